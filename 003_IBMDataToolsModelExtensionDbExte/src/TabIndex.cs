@@ -1,0 +1,17 @@
+namespace IBM.Data.Tools.ModelExtension.DbExtension
+{
+	using IBM.Data.Tools.Extension.Common;
+	using IBM.Data.Tools.Provider.Common;
+	using IBM.Data.Tools.ModelExtension.Common;
+
+	/// <summary>Extensions to support IBM Indexes</summary>
+	public class TabIndex: IBM.Data.Tools.ModelExtension.Common.MExtensionBase
+	{
+		/// <summary>
+		/// Constructor
+		/// </summary>
+		public TabIndex()
+		{
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using IBM.Data.Tools.db2vcbse;
+using IBM.Data.Tools.db2vcnui;
+
+namespace IBM.Data.Tools.db2vdbax
+{
+	/// <summary>
+	/// Has no members.
+	/// </summary>
+	public class DbDataType
+	{
+		public DbDataType()
+		{
+		}
+	}
+}

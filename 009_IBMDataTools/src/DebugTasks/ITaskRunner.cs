@@ -1,0 +1,14 @@
+/*
+ * Defines a debug task runner that takes an EventBroker in Initialize and a broker with a
+ * DebugSession in Run.
+ */
+namespace IBM.Data.Tools.DebugTasks
+{
+    public interface ITaskRunner
+    {
+
+        void Initialize(EventBroker A_0);
+
+        void Run(EventBroker A_0, DebugSession A_1);
+    }
+}

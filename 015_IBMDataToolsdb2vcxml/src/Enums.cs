@@ -1,0 +1,228 @@
+using System.Windows.Forms;
+using System.Xml.XPath;
+using System.Xml.Xsl;
+using System.Reflection;
+
+using System.Drawing.Design;
+
+using IBM.Data.DB2;
+using IBM.Data.Tools.db2vutlx;
+
+// db2vcutl.dll : .NET Class Library supporting xml infrastructures 
+namespace IBM.Data.Tools.db2vcxml
+{
+    /// <summary>
+    /// The enum names are kept as written, because their ToString values are used as XML element
+    /// and attribute names.
+    /// </summary>
+    [Obfuscation(Feature = "renaming", ApplyToMembers = true, Exclude = true)]
+    public enum FilterMode
+    {
+        NONE,
+        AND,
+        OR
+    }
+
+    [Obfuscation(Feature = "renaming", ApplyToMembers = true, Exclude = true)]
+    public enum FilterType
+    {
+        NONE,
+        NAME,
+        SCHEMA,
+        LANGUAGE
+    }
+
+    [Obfuscation(Feature = "renaming", ApplyToMembers = true, Exclude = true)]
+    public enum DbObjectType
+    {
+        NONE,
+        TABLE,
+        VIEW,
+        SP,
+        UDF,
+        COLUMN
+    }
+
+    [Obfuscation(Feature = "renaming", ApplyToMembers = true, Exclude = true)]
+    public enum DbPlatformName
+    {
+        NONE,
+        UW,
+        OS390,
+        AS400,
+        AIX,
+        LINUX,
+        SOLARIS,
+        LUW,
+        IDS
+    }
+
+    /// <summary>
+    /// The values equal the major version numbers, so a numeric version can be cast directly to a
+    /// member.
+    /// </summary>
+    [Obfuscation(Feature = "renaming", ApplyToMembers = true, Exclude = true)]
+    public enum DbPlatformVersion
+    {
+        NONE = 0,
+        DB_VERSION_5 = 5,
+        DB_VERSION_6 = 6,
+        DB_VERSION_7 = 7,
+        DB_VERSION_8 = 8,
+        DB_VERSION_9 = 9
+    }
+
+    [Obfuscation(Feature = "renaming", ApplyToMembers = true, Exclude = true)]
+    public enum DB2Utils
+    {
+        db2look
+    }
+
+    [Obfuscation(Feature = "renaming", ApplyToMembers = true, Exclude = true)]
+    public enum CodeGenElem
+    {
+        DB2_OBJECTS,
+        DB2_OBJECT,
+        OBJECT_CLASS,
+        DRAGGED_COLUMNS,
+        DRAGGED_COLUMN
+    }
+
+    [Obfuscation(Feature = "renaming", ApplyToMembers = true, Exclude = true)]
+    public enum CacheLocation
+    {
+        APPDATA,
+        USERPROFILE,
+        SystemDrive,
+        USERNAME
+    }
+
+    [Obfuscation(Feature = "renaming", ApplyToMembers = true, Exclude = true)]
+    public enum InstanceTypes
+    {
+        SERVERS,
+        DATABASES
+    }
+
+    /// <summary>
+    /// Members are used through ToString as XML element and attribute names, so renaming a member
+    /// or changing its case changes the cache format. Adding "S" to a member gives its plural
+    /// container name, e.g. DATACONNECTIONS.
+    /// </summary>
+    [Obfuscation(Feature = "renaming", ApplyToMembers = true, Exclude = true)]
+    public enum CacheElem
+    {
+        NewDataSet,
+        TABLE,
+        TABLES,
+        VIEW,
+        VIEWS,
+        SP,
+        SPS,
+        UDF,
+        UDFS,
+        COLUMN,
+        COLUMNS,
+        DATACONNECTION,
+        DATACONNECTIONS,
+        version,
+        product,
+        description,
+        node,
+        name,
+        DBALIAS,
+        SERVERS,
+        SERVER,
+        DATABASES,
+        TIMEOUT,
+        refreshTimeStamp,
+        DBTYPE,
+        DB2,
+        DB2e,
+        HOSTNAME,
+        NAME,
+        hostname,
+        DBCONNNAME,
+        DBUSER,
+        DBPASSWORD,
+        DBDEFAULTOWNER,
+        DBPACKAGEOWNER,
+        DBBUILDOWNER,
+        DBPLATFORMNAME,
+        DBPLATFORMVERSION,
+        DBCONNSTRING,
+        DBCONNISONLINE,
+        DBDEFSCHEMA,
+        FILTER,
+        MODE,
+        FILTERELEMENT,
+        FILTERTYPE,
+        CRITERIA,
+        VALUE,
+        LANGUAGE,
+        ExcludeSystemSchemas,
+        UseFilter,
+        TABSCHEMA,
+        TABNAME,
+        KEYSEQ,
+        NULLS,
+        IDENTITY,
+        TYPE,
+        T,
+        N,
+        PROCSCHEMA,
+        PROCNAME,
+        FUNCSCHEMA,
+        FUNCNAME,
+        PARMNAME,
+        SPECIFICNAME,
+        PARM_MODE,
+        IN,
+        OUT,
+        INOUT,
+        RETURN,
+        RESULT_SETS,
+        PACKAGENAME,
+        COMMENT,
+        REMARKS,
+        FENCED,
+        S,
+        PARM_STYLE,
+        PARM_COUNT,
+        ROWTYPE,
+        R,
+        C,
+        P,
+        COLNAME,
+        TYPENAME,
+        UDSCHEMA,
+        LENGTH,
+        SCALE,
+        SOURCE,
+        db2sp,
+        db2udf,
+        DDL,
+        CONFIG,
+        BUILDFORDEBUG,
+        SaveUserInfo,
+        CacheFileSizeMsgShowAgain
+    }
+
+    /// <summary>
+    /// Lower numbers mean higher priority: Main is 1 and Empty is 10.
+    /// </summary>
+    internal struct Levels
+    {
+        public const int Empty = 10;
+        public const int Diagnostics = 9;
+        public const int Polling = 8;
+        public const int User = 7;
+        public const int Utility = 6;
+        public const int MoreVerbose = 5;
+        public const int Verbose = 4;
+        public const int Private = 3;
+        public const int Public = 2;
+        public const int Main = 1;
+    }
+
+} // namespace

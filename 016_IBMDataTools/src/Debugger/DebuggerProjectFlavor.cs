@@ -1,0 +1,198 @@
+using System;
+using System.Runtime.InteropServices;
+
+using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.Shell;
+using Microsoft.VisualStudio.Shell.Flavor;
+using Microsoft.VisualStudio.Shell.Interop;
+
+using EnvDTE;
+
+using IBM.Data.Tools.db2vutlx;
+
+
+namespace IBM.Data.Tools.Debugger
+{
+	[ClassInterface(ClassInterfaceType.None)]
+	[Guid("9e250b48-7e67-4cae-bc81-1bc9a12545be")]
+	[ComVisible(false)]
+	internal class DebuggerProjectFlavor :
+		FlavoredProjectBase,
+		IVsProjectFlavorCfgProvider
+	{
+		private static string flagVariableName = "";
+		private static string traceSource = "";
+
+		private DebuggerPackage debuggerPackage;
+		private bool isEnabled;
+		private object innerProjectObject;
+		private IVsProjectFlavorCfgProvider innerCfgProvider;
+
+		internal DebuggerProjectFlavor(DebuggerPackage package)
+		{
+			this.isEnabled = true;
+			TraceLog trace = new TraceLog("constructor", TraceKinds.TraceCategory.Debugger, 3, traceSource);
+			this.debuggerPackage = package;
+			trace.Exit(0, 0);
+		}
+
+		protected override void Close()
+		{
+			TraceLog trace;
+			try
+			{
+				trace = new TraceLog("Close", TraceKinds.TraceCategory.Debugger, 3, traceSource);
+				trace.Exit(0, 0);
+			}
+			finally
+			{
+				base.Close();
+			}
+		}
+
+		protected override void ReleaseInnerObjects()
+		{
+			TraceLog trace = new TraceLog("CloseInner", TraceKinds.TraceCategory.Debugger, 2, traceSource);
+			base.ReleaseInnerObjects();
+			if (Marshal.IsComObject(this.innerProjectObject))
+			{
+				Marshal.ReleaseComObject(innerProjectObject);
+				innerProjectObject = null;
+			}
+			if (innerCfgProvider != null)
+			{
+				if (Marshal.IsComObject(this.innerCfgProvider))
+				{
+					Marshal.ReleaseComObject(innerCfgProvider);
+				}
+				innerCfgProvider = null;
+			}
+			trace.Exit(0, 0);
+		}
+
+
+
+
+		protected override void InitializeForOuter(string fileName, string location, string name, uint flags, ref Guid guidProject, out bool cancel)
+		{
+			TraceLog trace = new TraceLog("InitializeForOuter {0}", TraceKinds.TraceCategory.Debugger, 2, fileName);
+			base.InitializeForOuter(fileName, location, name, flags, ref guidProject, out cancel);
+
+			object extObject;
+			ErrorHandler.ThrowOnFailure(((IVsHierarchy) this).GetProperty(0xfffffffe, (int) __VSHPROPID.VSHPROPID_ExtObject, out extObject));
+			EnvDTE.Project project = (EnvDTE.Project) extObject;
+			if (project.Globals.get_VariableExists(flagVariableName))
+			{
+				string propValue = (string) project.Globals.get_VariableValue(flagVariableName);
+				this.isEnabled = propValue.CompareTo("true") == 0 ? false : true;
+			}
+
+			trace.Exit(0, 0);
+		}
+
+		protected override void SetInnerProject(IntPtr innerIUnknown)
+		{
+			TraceLog trace = new TraceLog("SetInnerProject", TraceKinds.TraceCategory.Debugger, 2, traceSource);
+			object inner = null;
+
+			inner = Marshal.GetObjectForIUnknown(innerIUnknown);
+
+			if (fallbackPackage == null) fallbackPackage = this.debuggerPackage;
+
+			base.SetInnerProject(innerIUnknown);
+			this.innerProjectObject = inner;
+			this.innerCfgProvider = inner as IVsProjectFlavorCfgProvider;
+
+			trace.Exit(0, 0);
+		}
+
+		protected override void OnAggregationComplete()
+		{
+			TraceLog trace = new TraceLog("OnAggregationComplete", TraceKinds.TraceCategory.Debugger, 2, traceSource);
+			base.OnAggregationComplete();
+			this.debuggerPackage.EnableSchemaProperty();
+			trace.Exit(0, 0);
+		}
+
+		protected override int GetProperty(uint itemId, int propId, out object property)
+		{
+			TraceLog trace = new TraceLog("GetProperty", TraceKinds.TraceCategory.Debugger, 5, traceSource);
+			int hr = 0;
+
+			if (!this.isEnabled) 
+			{
+				hr = base.GetProperty(itemId, propId, out property);
+			}
+			else
+			{
+				switch (propId) 
+				{
+
+					case (int) __VSHPROPID.VSHPROPID_ExtObject :
+						hr = this.GetExtObjectProperty(itemId, propId, out property);
+						break;
+
+					case (int) __VSHPROPID2.VSHPROPID_CfgPropertyPagesCLSIDList :
+						hr = this.GetConfigPropertyPagesProperty(itemId, propId, out property);
+						break;
+
+					default :
+						hr = base.GetProperty(itemId, propId, out property);
+						break;
+				}
+			}
+
+			trace.Exit(0, hr);
+			return hr;
+		}
+
+		// System hook, get_ExtObject
+		private int GetExtObjectProperty(uint itemId, int propId, out object property)
+		{
+			TraceLog trace = new TraceLog("GetExtObjectProperty", TraceKinds.TraceCategory.Debugger, 5, traceSource);
+			int hr = 0;
+
+			if (null != this.innerHierarchy) 
+			{
+				hr = this.innerHierarchy.GetProperty(itemId, propId, out property);
+			}
+			else 
+			{
+				hr = base.GetProperty(itemId, propId, out property);
+			}
+
+			trace.Exit(0, hr);
+			return hr;
+		}
+
+		// Adds the debugger page to the configuration property pages
+		private int GetConfigPropertyPagesProperty(uint itemId, int propId, out object property)
+		{
+			TraceLog trace = new TraceLog("GetConfigPropertyPagesProperty", TraceKinds.TraceCategory.Debugger, 4, traceSource);
+			int hr = 0;
+			ErrorHandler.ThrowOnFailure(base.GetProperty(itemId, propId,  out property));
+			string pageList = ((string) property).ToUpper(System.Globalization.CultureInfo.InvariantCulture);
+			property = pageList + ';' + typeof(DB2SQLDebuggerPropertyPage).GUID.ToString("B");
+			hr = VSConstants.S_OK;
+			trace.Exit(0, hr);
+			return hr;
+		}
+
+		int IVsProjectFlavorCfgProvider.CreateProjectFlavorCfg(IVsCfg pCfg, out IVsProjectFlavorCfg ppFlavorCfg)
+		{
+			TraceLog trace = new TraceLog("CreateProjectFlavorCfg", TraceKinds.TraceCategory.Debugger, 2, traceSource);
+			int hr = 0;
+
+			IVsProjectFlavorCfg innerProjectFlavorCfg = null;
+
+			if (this.innerCfgProvider != null)
+			    this.innerCfgProvider.CreateProjectFlavorCfg(pCfg, out innerProjectFlavorCfg);
+
+			FlavoredConfig flavorCfg = new FlavoredConfig(pCfg, innerProjectFlavorCfg);
+			ppFlavorCfg = flavorCfg;
+
+			trace.Exit(0, hr);
+			return hr;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace IBM.Data.Tools.Debugger
+{
+    public interface IExecutable
+    {
+        void Execute();
+    }
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+internal class DebuggerTaskStatusCommand
+{
+    internal static Dictionary<string, int> NameToCode;
+    internal static Dictionary<string, int> AliasToCode;
+}

@@ -1,0 +1,5 @@
+using IBM.Data.Tools.Utilities;
+
+namespace IBM.Data.Tools.BravoZa
+{
+}

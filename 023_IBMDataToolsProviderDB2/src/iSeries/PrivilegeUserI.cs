@@ -1,0 +1,21 @@
+/*
+ * Keeps the base user privilege behaviour, except that GetDbObject always returns null instead of
+ * a command.
+ */
+using IBM.Data.Tools.Provider.Common;
+
+namespace IBM.Data.Tools.Provider.DB2.iSeries
+{
+    public class PrivilegeUserI : PrivilegeUserDB2
+    {
+        public PrivilegeUserI(VSConnection vsConnection) : 
+                                base(vsConnection)
+        {
+        }
+        
+        public override VSCommand GetDbObject()
+        {
+            return null;
+        }
+    }
+}

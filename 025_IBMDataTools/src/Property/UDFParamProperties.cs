@@ -1,0 +1,356 @@
+namespace IBM.Data.Tools.Property
+{
+    using System;
+    using System.ComponentModel;
+    using System.Drawing.Design;
+    using System.Resources;
+    using System.Collections.Generic;
+    using System.Windows.Forms;
+    using System.Data.OleDb;
+    using EnvDTE;
+    using EnvDTE80;
+    using Microsoft.VisualStudio.Shell;
+    using Microsoft.VisualStudio.Shell.Interop;
+    using IBM.Data.Tools;
+    using IBM.Data.Tools.BravoZa;
+    using Microsoft.VisualStudio.VSHelp;
+    using IBM.Data.DB2;
+    using IBM.Data.Informix;
+    using IBM.Data.Tools.Provider.Common;
+
+    /// <summary>
+    /// Base property-sheet model for user-defined function parameters. It mirrors
+    /// SPParamProperties, but Mode is hidden from the grid here.
+    /// </summary>
+    public class UDFParamProperties : UIPropertyClass
+    {
+        protected VSConnection vsConnInst;
+
+        [Browsable(false)]
+        public VSConnection VsConnInst 
+        { 
+            get { return vsConnInst; }
+            set { vsConnInst = value; } 
+        }
+
+        private List<string> dataTypes;
+
+
+        [Browsable(false)]
+        public List<string> ListOfDataTypes
+        {
+            get { return dataTypes; }
+            set { dataTypes = value; }
+        }
+
+        #region CONSTRUCTORS
+        public UDFParamProperties()
+        { }
+
+        public UDFParamProperties(IParameter param)
+        { }
+
+        public UDFParamProperties(VSConnection vsConn)
+        {
+            if (vsConn == null)
+            {
+                // A missing connection is rejected here because the supported data types are read
+                // from it right below.
+                throw new ArgumentException("UDFParamProperties");
+            }
+            VsConnInst = vsConn;
+            // The data type list is captured once and is not updated if VsConnInst is replaced
+            // later.
+            dataTypes = vsConn.GetSupportedDataTypes();
+        }
+        #endregion
+
+        [Browsable(false)]
+        virtual public IParameter ContainedObject
+        {
+            get
+            {
+                // Returns null in the base class; subclasses are expected to wrap the real
+                // parameter.
+                return null;
+            }
+            set
+            {
+            }
+        }
+
+
+        #region "General"
+
+        /// <summary>
+        /// Hidden through Browsable(false) but kept virtual, so subclasses can still read or set it
+        /// from code.
+        /// </summary>
+        [Description("SPPARAM_WGT_MODE_Desc")]
+        [Category("SPPARAM_WGT_GENERAL")]
+        [Browsable(false)]
+        [TypeConverter(typeof(PropertyList))]
+        [DisplayName("SPPARAM_WGT_MODE")]
+        virtual public string Mode
+        {
+            get { return null; }
+            set { }
+        }
+        [Category("UDFPARAM_WGT_GENERAL")]
+        [Editor(typeof(string), typeof(string))]
+        [Description("UDFPARAM_WGT_COLUMN_NAME_Desc")]
+        [DisplayName("UDFPARAM_WGT_COLUMN_NAME")]
+        virtual public string Name
+        {
+            set { }
+            get
+            { return null; }
+        }
+        [Category("UDFPARAM_WGT_GENERAL")]
+        [Editor(typeof(PropertyCombo), typeof(UITypeEditor))]
+        [Description("UDFPARAM_WGT_DATA_TYPE_Desc")]
+        [DisplayName("UDFPARAM_WGT_DATA_TYPE")]
+        virtual public string DataType
+        {
+            get { return null; }
+            set { }
+        }
+        /// <summary>
+        /// Uses the TABCOLS category key, unlike its UDFPARAM neighbours, so it may be grouped
+        /// separately in the grid.
+        /// </summary>
+        [Category("TABCOLS_WGT_GENERAL")]
+        [Editor(typeof(string), typeof(string))]
+        [Description("TABCOLS_WGT_DATATYPE_SCHEMA_Desc")]
+        [DisplayName("TABCOLS_WGT_DATATYPE_SCHEMA")]
+        virtual public string DataTypeSchema
+        {
+            get { return null; }
+            set { }
+        }
+
+        [Category("UDFPARAM_WGT_GENERAL")]
+        [Editor(typeof(int), typeof(int))]
+        [Description("UDFPARAM_WGT_LENGTH_Desc")]
+        [DisplayName("UDFPARAM_WGT_LENGTH")]
+        virtual public int Length
+        {
+            get { return 0; }
+            set { }
+        }
+        [Category("UDFPARAM_WGT_GENERAL")]
+        [Editor(typeof(int), typeof(int))]
+        [Description("UDFPARAM_WGT_PRECISION_Desc")]
+        [DisplayName("UDFPARAM_WGT_PRECISION")]
+        virtual public int Precision
+        {
+            get { return 0; }
+            set { }
+        }
+        [Category("UDFPARAM_WGT_GENERAL")]
+        [Editor(typeof(int), typeof(int))]
+        [Description("UDFPARAM_WGT_SCALE_Desc")]
+        [DisplayName("UDFPARAM_WGT_SCALE")]
+        virtual public int Scale
+        {
+            get { return 0; }
+            set { }
+        }
+        [Category("UDFPARAM_WGT_GENERAL")]
+        [TypeConverter(typeof(bool))]
+        [Description("UDFPARAM_WGT_BINARY_DATA_Desc")]
+        [DisplayName("UDFPARAM_WGT_BINARY_DATA")]
+        virtual public bool IsBinaryData
+        {
+            // Defaults to true when a subclass does not override it.
+            get { return true; }
+            set
+            {
+            }
+        }
+        [Category("UDFPARAM_WGT_GENERAL")]
+        [TypeConverter(typeof(PropertyList))]
+        [Description("UDFPARAM_WGT_UNITS_Desc")]
+        [DisplayName("UDFPARAM_WGT_UNITS")]
+        virtual public string Units
+        {
+            get { return null; }
+            set { }
+        }
+        [Category("UDFPARAM_WGT_GENERAL")]
+        [Editor(typeof(string), typeof(string))]
+        [Description("UDFPARAM_WGT_COMMENT_Desc")]
+        [DisplayName("UDFPARAM_WGT_COMMENT")]
+        virtual public string Comment
+        {
+            get { return null; }
+            set { }
+        }
+        /// <summary>
+        /// The SPPARAM category key is reused here, so this may group apart from the UDFPARAM
+        /// general properties.
+        /// </summary>
+        [Category("SPPARAM_WGT_GENERAL")]
+        [TypeConverter(typeof(PropertyList))]
+        [Description("IDS_PARAM_SPECIFY_DTYPE_DESC")]
+        [DisplayName("IDS_PARAM_SPECIFY_DTYPE")]
+        virtual public string DataTypeStyle
+        {
+            get
+            { return null; }
+            set { }
+        }
+        #endregion
+
+        #region "Like"
+        [Category("IDS_PARAM_LIKE")]
+        [Editor(typeof(PropertyCombo), typeof(UITypeEditor))]
+        [Description("IDS_PARAM_LIKE_OWNER_DESC")]
+        [DisplayName("IDS_PARAM_LIKE_OWNER")]
+        virtual public string Like_OwnerName
+        {
+            get { return null; }
+            set { }
+        }
+        [Category("IDS_PARAM_LIKE")]
+        [Editor(typeof(PropertyCombo), typeof(UITypeEditor))]
+        [Description("IDS_PARAM_LIKE_TABLE_DESC")]
+        [DisplayName("IDS_PARAM_LIKE_TABLE")]
+        virtual public string Like_TableName
+        {
+            get { return null; }
+            set { }
+        }
+
+        [Category("IDS_PARAM_LIKE")]
+        [Editor(typeof(PropertyCombo), typeof(UITypeEditor))]
+        [Description("IDS_PARAM_LIKE_COL_DESC")]
+        [DisplayName("IDS_PARAM_LIKE_COL")]
+        virtual public string Like_ColumnName
+        {
+            get { return null; }
+            set { }
+        }
+
+
+        #endregion
+
+        #region "References"
+        [Category("IDS_PARAM_REF")]
+        [TypeConverter(typeof(PropertyList))]
+        [DisplayName("IDS_PARAM_REF_TYPE")]
+        [Description("IDS_PARAM_REF_TYPE_DESC")]
+        virtual public string References_Type
+        {
+            get { return null; }
+            set { }
+        }
+
+        [Category("IDS_PARAM_REF")]
+        [TypeConverter(typeof(bool))]
+        [DisplayName("IDS_PARAM_REF_DEFAULT_TO_NULL")]
+        [Description("IDS_PARAM_REF_DEFAULT_TO_NULL_DESC")]
+        virtual public bool References_DefaultNull
+        {
+            get { return false; }
+            set { }
+        }
+
+        #endregion
+
+        #region "Table Specific Properties"
+
+
+        [Category("SPPARAM_WGT_GENERAL")]
+        [Editor(typeof(string), typeof(string))]
+        [Description("SP_IDS_DEFAULT_VALUE_DESC")]
+        [DisplayName("SP_IDS_DEFAULT_VALUE")]
+        virtual public string DefaultValue
+        {
+            get { return null; }
+            set { }
+        }
+        [Category("SPPARAM_WGT_GENERAL")]
+        [Editor(typeof(int), typeof(int))]
+        [Description("TABCOLS_WGT_START_INDEX_Desc")]
+        [DisplayName("TABCOLS_WGT_START_INDEX")]
+        virtual public int StartIndex
+        {
+            get { return 0; }
+            set { }
+        }
+
+        [Category("SPPARAM_WGT_GENERAL")]
+        [Editor(typeof(string), typeof(string))]
+        [Description("TABCOLS_WGT_TIME_QUALIFIER_Desc")]
+        [DisplayName("TABCOLS_WGT_TIME_QUALIFIER")]
+        virtual public string TimeQualifier
+        {
+            get { return null; }
+            set { }
+        }
+
+        [Category("SPPARAM_WGT_GENERAL")]
+        [Editor(typeof(string), typeof(string))]
+        [Description("TABCOLS_WGT_Storage_Desc")]
+        [DisplayName("TABCOLS_WGT_Storage")]
+        virtual public string Storage
+        {
+            get { return null; }
+            set { }
+        }
+
+        [Category("SPPARAM_WGT_GENERAL")]
+        [Editor(typeof(int), typeof(int))]
+        [Description("TABCOLS_WGT_Reserve_Desc")]
+        [DisplayName("TABCOLS_WGT_Reserve")]
+        virtual public int Reserve
+        {
+            get { return 0; }
+            set { }
+        }
+
+        #endregion
+
+        #region Implementation of a form for the 'Dialog' style property
+        /// <summary>
+        /// Forwards to the subclass hook; the base implementation returns null, meaning no list.
+        /// </summary>
+        virtual public object QueryListBox(String whichProp)
+        {
+            return CheckWithTheSubClass(whichProp);
+        }
+
+        virtual protected object CheckWithTheSubClass(String whichProp)
+        {
+            return null;
+        }
+        #endregion
+
+        /// <summary>
+        /// Template method: subclasses add their commands through AddSubClassPropertyCommands.
+        /// </summary>
+        virtual public void AddPropertyCommands()
+        {
+            AddSubClassPropertyCommands();
+        }
+
+        #region Default No Implemention; expected to the Subclass when needed
+
+
+        virtual protected void AddSubClassPropertyCommands()
+        {
+        }
+
+        /// <summary>
+        /// Returns null unless a subclass supplies a dialog for the given property.
+        /// </summary>
+        virtual public Form QueryDialog(String whichProp)
+        {
+            Form f = null;
+
+            return f;
+        }
+        #endregion
+    }
+}

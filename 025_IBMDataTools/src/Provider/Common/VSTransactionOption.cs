@@ -1,0 +1,12 @@
+namespace IBM.Data.Tools.Provider.Common
+{
+  public enum VSTransactionOption
+  {
+    /// <summary>
+    /// None is 0 and is therefore the value of an unset option.
+    /// </summary>
+    None,
+    Commit,
+    Rollback
+  }
+}

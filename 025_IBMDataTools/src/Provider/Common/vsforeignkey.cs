@@ -1,0 +1,118 @@
+using System;
+using System.Data;
+using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.ModelExtension.Common;
+using IBM.ObjectModel;
+using IBM.Data.Tools.Task.Common;
+using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.db2vcxml;
+using IBM.Data.Tools.Provider.Package.Common;
+using IBM.Data.Provider.Exceptions;
+using IBM.Data.Tools;
+
+namespace IBM.Data.Tools.Provider.Common
+{
+    /// <summary>
+    /// Foreign key details are fetched per table, cached under the table element and returned as
+    /// XML.
+    /// </summary>
+    public class VSForeignKey : VSProviderObjectBase<IForeignKey>
+    {
+        public VSForeignKey(VSConnection vsConnection)
+            : base(vsConnection)
+        {
+            ObjectModelTypeNameStr = "IBM.Data.Tools.BravoZa.ForeignKey";
+            VSCacheElementColumnStr = ObjectType.ForeignKey.ToString();
+            ObjectTypeVal = ObjectType.ForeignKey;
+            VSCacheElementStr = ObjectType.Table.ToString();
+            SchemaColumnName = "TABSCHEMA";
+            NameColumnName = "TABNAME";
+            FolderName = CNLS.loadString("ForeignKeysFolder");
+        }
+
+        protected override TaskGetObjectDetails getGetObjectDetailsTask(string schemaName, string uniqueName)
+        {
+            return TaskServer.createTaskGetForeignKeys(schemaName, uniqueName, VSServiceProvider.TaskManagerInst, VsConnectionInst);
+        }
+
+        /// <summary>
+        /// The base version returns null for every input; derived providers are expected to map
+        /// catalog rule codes to display text.
+        /// </summary>
+        public virtual string ConvertOnUpdateRuleToString(string catalogStr)
+        {
+            return null;
+        }
+
+        public virtual string ConvertOnDeleteRuleToString(string catalogStr)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Returns cached XML if present, or null when no command is built. Other failures are
+        /// traced with id 784 and rethrown as VSProviderException, with the schema and name in the
+        /// message.
+        /// </summary>
+        public override string GetXmlDbObjectDetails(string schemaName, string uniqueName)
+        {
+            string xmlstring = null;
+            try
+            {
+                xmlstring = GetStringDetailsFromVSCache(schemaName, uniqueName);
+
+                if (xmlstring == null)
+                {
+                    string[] param1 = { FolderName, schemaName + "." + uniqueName, this.VsConnectionInst.DataConn.ConnectionName };
+                    try { VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("GettingDetailsFromDatabase", param1)); }
+                    catch { }
+
+                    VSCommand command = GetDbObjectDetails(schemaName, uniqueName);
+
+                    if (command == null)
+                    {
+                        return null;
+                    }
+
+                    DataTable MyTable = command.GetDataTable();
+                    MyTable.TableName = VSCacheElementColumnStr;
+                    string[] param = { FolderName };
+                    try { VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("TaskRetrievedFromDatabase", param)); }
+                    catch { }
+                    // Caching happens before XML generation, so the cache is filled even if
+                    // serialisation throws.
+                    SetDataTableDetailsToVSCache(schemaName, uniqueName, MyTable);
+                    // A table that already has a DataSet cannot join a new one, so the owning set
+                    // is renamed and serialised instead.
+                    if (MyTable.DataSet == null)
+                    {
+                        DataSet dataset = new DataSet(this.VSCacheElementColumnStr + "S");
+                        dataset.Tables.Add(MyTable);
+                        xmlstring = dataset.GetXml();
+                    }
+                    else
+                    {
+                        MyTable.DataSet.DataSetName = this.VSCacheElementColumnStr + "S";
+                        xmlstring = MyTable.DataSet.GetXml();
+                    }
+                }
+
+            }
+            catch (Exception e)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderCommon).TraceError, e.Message);
+                VsaiDB2Trace.FncData(784, 1, e.Message);
+                throw new VSProviderException("GetDataReaderDbObjectDetails failed: " + schemaName + ":" + uniqueName, e);
+            }
+
+            if (xmlstring == null || xmlstring.Length == 0)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderCommon).TraceError, "GetXmlDbObjectDetails returned null");
+                VsaiDB2Trace.FncData(784, 2, "GetXmlDbObjectDetails returned null");
+            }
+            VsaiDB2Trace.FncData(784, 3, xmlstring);
+            return xmlstring;
+        }
+
+    }
+}

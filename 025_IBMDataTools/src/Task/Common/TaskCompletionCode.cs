@@ -1,0 +1,17 @@
+namespace IBM.Data.Tools.Task.Common
+{
+  /// <summary>
+  /// Enumeration
+  /// </summary>
+  public enum TaskCompletionCode
+  {
+    /// <summary>
+    /// NONE is 0, so a code that is never assigned reads as NONE, not SUCCESS or FAIL.
+    /// </summary>
+    NONE,
+
+    SUCCESS,
+
+    FAIL
+  }
+}

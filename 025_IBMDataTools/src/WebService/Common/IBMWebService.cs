@@ -1,0 +1,33 @@
+using System.Windows.Forms;
+using System.Data.Common;
+
+using IBM.Data.Tools.Common;
+using IBM.Data.Tools.Common.EventArgs;
+using IBM.Data.Tools.DataType.Common;
+using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.Provider.Common;
+
+namespace IBM.Data.Tools.WebService.Common
+{
+	//Our WebService Methods class
+	public class IBMWebService
+	{
+		private VSConnection vsConnInst;
+
+		public VSConnection VsConnInst
+		{ 
+			get{ return vsConnInst; }
+			set{ vsConnInst = value; }
+		}
+
+		//instantiate our VSConnection instances
+		public IBMWebService(VSConnection vsConn)
+		{
+			vsConnInst = vsConn;
+		}
+
+		private IBMWebService()
+		{
+		}
+	}
+}
