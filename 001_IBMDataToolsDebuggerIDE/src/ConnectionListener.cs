@@ -1,5 +1,4 @@
 using System;
-using Debugger;
 using common;
 using System.Diagnostics;
 using DEBUGPROCESSORLib;

@@ -8,7 +8,6 @@ using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml;
-using CommonToolsRegistryComponent.DbProvidersEnum.Name;
 using System.Configuration;
 namespace CommonToolsRegistryComponent
 {

@@ -4,7 +4,6 @@ using IBM.Data.Tools;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.ModelExtension.Common;
-using IBM.Data.Tools.Shell.Common;
 using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator;
 using IBM.Data.Tools.Provider.Common;

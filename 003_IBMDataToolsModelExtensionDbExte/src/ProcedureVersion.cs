@@ -18,7 +18,6 @@ using System.ComponentModel;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.Widgets;
-using IBM.Data.Tools.Parser.SQL;
 using IBM.Data.Tools.ModelExtension.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.Package.Common;

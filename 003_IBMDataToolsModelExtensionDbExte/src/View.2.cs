@@ -5,7 +5,6 @@ using IBM.Data.Tools.ModelExtension.DbExtension.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.Package.Common;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.GUI.Views;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.db2vcxml;
 using System.Windows.Forms;

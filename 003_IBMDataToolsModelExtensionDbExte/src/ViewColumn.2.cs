@@ -1,7 +1,5 @@
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Data.AdoDotNet;
-using Microsoft.VisualStudio.Data.QueryDesign;
-using Microsoft.VisualStudio.Data.Framework;
 using IBM.Data.DB2;
 
 using IBM.Data.Tools.ModelExtension.Common;

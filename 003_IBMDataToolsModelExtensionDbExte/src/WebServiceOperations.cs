@@ -16,9 +16,7 @@ using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator;
 using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.db2vcui.gui;
 using System.IO;
-using IBM.Data.Tools.db2vcutl.webservice;
 namespace IBM.Data.Tools.ModelExtension.DbExtension
 {
 	public class WebServiceOperations : MExtension

@@ -4,8 +4,6 @@ using Microsoft.VisualStudio.Shell.Interop;
 using IBM.Data.Tools.ModelExtension.Common;
 using IBM.Data.Tools.Extension.Common;
 using System.Windows.Forms;
-using IBM.Data.Tools.db2vcmui.nongui.messages;
-using IBM.Data.Tools.db2vcmui.nongui.exceptions;
 using IBM.Data.Tools.Utilities.Common;
 using System.Data;
 using IBM.Data.Tools.GUI.Designers;

@@ -6,7 +6,6 @@ using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.ModelExtension.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.Package.Common;
-using IBM.Data.Tools.Provider.Package.Developer;
 using IBM.Data.Tools.BravoZa;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.OLE.Interop;

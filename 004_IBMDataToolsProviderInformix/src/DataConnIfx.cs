@@ -10,7 +10,6 @@ using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Win32;
 
 namespace IBM.Data.Tools.Provider.Informix
 {

@@ -18,7 +18,6 @@ using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.Core;
 using IBM.Data.Tools.Provider.Common;
 using Microsoft.VisualStudio.TextManager.Interop;
-using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data;
 using IBM.Data.Tools.Connections.Common.VSDesignerServices;
 using IBM.Data.Tools.Utilities.Common;

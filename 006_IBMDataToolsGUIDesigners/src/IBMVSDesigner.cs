@@ -6,23 +6,16 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using System.IO;
 using System.Xml;
-using IBMDataServerDriver;
 using System.Collections.Generic;
 
 using IBM.Data.Tools;
-using IBM.Data.Tools.Utility;
-using IBM.Data.Tools.db2vcui;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.IBMResourceSelector;
 using Microsoft.VisualStudio.Data;
 using IBM.Data.Tools.db2vmdl;
-using IBM.Data.Tools.db2vutl;
 using IBM.Data.Tools.db2vdbg;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
-using IBM.Data.Tools.db2vdba.router;
 using IBM.Data.Tools.Designer.Common;
-using IBM.Data.Tools.db2vmdl.connectiondlg;
 
 
 namespace IBM.Data.Tools.GUI.Designers

@@ -1,5 +1,4 @@
 using System;
-using IBM.Data.Tools.Utility;
 using System.Runtime.InteropServices;
 
 namespace IBM.Data.Tools.GUI.Designers

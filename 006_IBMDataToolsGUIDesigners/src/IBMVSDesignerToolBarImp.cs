@@ -6,9 +6,7 @@ using EnvDTE;
 using Microsoft.VisualStudio.Shell;
 using System.Drawing;
 using System.Runtime.InteropServices;
-using IBM.Data.Tools.GUI.Interop;
 using System.Collections;
-using IBM.Data.Tools.GUI.Configuration;
 using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.GUI.Designers

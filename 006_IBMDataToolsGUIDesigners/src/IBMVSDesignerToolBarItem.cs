@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Collections;
-using IBM.Data.Tools.GUI.Interop;
 using System.Runtime.InteropServices;
 using Microsoft.VisualStudio.CommandBars;
 using EnvDTE;

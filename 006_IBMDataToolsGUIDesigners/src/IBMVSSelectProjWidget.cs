@@ -7,11 +7,7 @@ using System.Runtime.InteropServices;
 using System.Xml;
 using System.Collections;
 using System.IO;
-using IBM.Data.Tools.DesignTime;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.VSUtilities.Common;
-using IBM.Data.Tools.Utilities.Exceptions;
-using IBM.Data.DataTools.Interop;
 
 namespace IBM.Data.Tools.GUI.Designers
 {

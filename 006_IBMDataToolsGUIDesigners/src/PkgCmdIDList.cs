@@ -15,9 +15,6 @@ using IBM.Data.Tools.BravoZa;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.Shell;
 
-using IBMVSDesignerModel;
-using IBMVSCodeGenerator;
-using IBM.Data.Schema.VisualStudio;
 using IBM.Data.Tools.GUI.EditControls;
 using IBM.Data.Tools.Utilities.Common;
 

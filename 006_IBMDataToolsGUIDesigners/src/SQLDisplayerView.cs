@@ -20,13 +20,8 @@ using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.GUI.EditControls;
-using IBM.Data.Tools.GUI.EditControls.DataSetSupport;
 
-using IBMVSCodeGenerator;
-using IBM.Data.Schema.VisualStudio;
 
-using XMLManager = IBMVSDesignerModel.XMLManager;
-using IBMVSDesignerModel;
 using RegistryKey = Microsoft.Win32.RegistryKey;
 
 namespace IBM.Data.Tools.GUI.Designers

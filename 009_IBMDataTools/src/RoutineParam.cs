@@ -1,9 +1,6 @@
 using System.Data;
 using System.Data.OleDb;
-using IBM.Data.Tools.db2vcbse;
 using IBM.Data.Tools.db2vcnui;
-using IBM.Data.Tools.db2vcbi;
-using IBM.Data.Tools.db2vddsx;
 using IBM.Data.Tools.db2vcxml;
 
 /// <summary>

@@ -14,12 +14,7 @@ using System.Xml;
 using System.Windows.Forms;
 
 using IBM.Data.DB2;
-using IBM.Data.Tools.db2vfile;
-using IBM.Data.Tools.db2vfile.net;
-using IBM.Data.Tools.db2vasp.net;
 using IBM.Data.Tools.db2vutlx;
-using IBM.Data.Tools.db2exprt.net;
-using IBM.Data.Tools.db2vutln;
 
 namespace IBM.Data.Tools.db2vcxml
 {

@@ -4,7 +4,6 @@ using System.Xml;
 using System.Reflection;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vutlx;
-using IBM.Data.Tools.db2vcui;
 
 namespace IBM.Data.Tools.db2vcxml
 {

@@ -4,7 +4,6 @@ using System.Data;
 using System.Xml;
 using System.Windows.Forms;
 using IBM.Data.DB2;
-using IBM.Data.DB2.DB2Enumerator;
 using System.IO;
 using System.Security.Cryptography;
 namespace IBM.Data.Tools.db2vcxml

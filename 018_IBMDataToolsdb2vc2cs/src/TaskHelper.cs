@@ -8,16 +8,12 @@ using System.Runtime.InteropServices;
 
 using IBM.Data.Tools.VSCache;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Traces;
-using IBM.Data.Tools.Provider.Model;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vmdlx;
 using IBM.Data.Tools.db2vutlx;
-using IBM.Data.Tools.db2vstri;
 using IBM.Data.Tools.Task;
 using IBM.Data.Tools.Task.Common;
 using IBM.Data.Tools.Provider.Package.Common;
-using IBM.Data.Tools.Provider.Connections;
 
 #endregion Using directives
 

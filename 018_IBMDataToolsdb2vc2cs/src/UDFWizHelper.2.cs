@@ -1,5 +1,4 @@
 using System;
-using IBM.Data.Tools.db2vstri;
 using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.db2vwiz.udf.gui;
 using System.Windows.Forms;

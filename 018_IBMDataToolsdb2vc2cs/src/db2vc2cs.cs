@@ -8,7 +8,6 @@ using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Data;
 
 using IBM.Data.Tools.db2vutlx;
-using IBM.Data.Tools.VSConnMgr.Data.Design;
 
 using db2vdbtk = IBM.Data.Tools.db2vdbtk;
 using db2vtask = IBM.Data.Tools.db2vtask;

@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using IBM.Data.DB2;
 using System.Windows.Forms;
 using IBM.Data.Tools.db2vutlx;
-using IBM.Data.DB2Internal;
 using IBM.Data.Tools.db2vwiz;
 using IBM.Data.Tools.db2vwiz.sp.gui;
 using IBM.Data.Tools.db2vwiz.sp.model;

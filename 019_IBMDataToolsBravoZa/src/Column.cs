@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using System.ComponentModel;
 
-using IBM.Data.Tools.Designer.DBObject;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
 

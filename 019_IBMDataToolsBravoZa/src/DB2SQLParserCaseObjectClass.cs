@@ -3,7 +3,6 @@ using System.Collections;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
-using IBM.Data.Tools.Metadata;
 
 namespace IBM.Data.Tools.BravoZa
 {

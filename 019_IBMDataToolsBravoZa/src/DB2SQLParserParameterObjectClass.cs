@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using System.Xml;
 using System.Windows.Forms;
 
-using IBM.Data.Tools.VSCCIWrappers;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 // The UDB Object Model namespace
 using Microsoft.VisualStudio.Data.AdoDotNet;
@@ -11,8 +10,6 @@ using Microsoft.VisualStudio.Data.AdoDotNet;
 // The ET Extension Common namespace
 using IBM.Data.Tools.Utilities.Common;
 
-using IBM.Data.Tools.CCIWrappers.DB2CLIWrappers;
-using IBM.Data.Tools.Metadata;
 
 namespace IBM.Data.Tools.BravoZa
 {

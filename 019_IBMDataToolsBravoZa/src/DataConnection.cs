@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Runtime.InteropServices;
-using VSPackage;
 using System.Windows.Forms;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcmui.nongui;

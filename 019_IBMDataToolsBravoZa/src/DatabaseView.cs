@@ -9,17 +9,13 @@ namespace IBM.Data.Tools.BravoZa
 	using System.Runtime.InteropServices;
 
 	using IBM.Data.Tools;
-	using IBM.Data.Tools.Design.Commands;
 	using IBM.Data.Tools.Utilities.Common;
 	using IBM.Data.Tools.Base;
-	using IBM.Data.Tools.BravoZa.Design;
-	using IBM.Data.Tools.Base.Design;
 	using IBM.Data.Tools.Property;
 	using IBM.Data.Tools.Provider.Common;
 	using IBM.Data.Tools.Provider.DB2;
 	using IBM.Data.Tools.BravoZa;
 	using Microsoft.VisualStudio.Shell.Interop; 
-	using IBM.Data.Tools.db2vcui.gui;
 	using IBM.Data.Tools.db2vcmui.nongui;
 	using IBM.Data.Tools.db2vcmui.nongui.utilities;
 #if (!STANDALONE)

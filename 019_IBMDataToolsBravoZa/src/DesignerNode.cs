@@ -23,7 +23,6 @@ namespace IBM.Data.Tools.BravoZa
     using IBM.Data.Tools.Property;
     using IBM.Data.Tools.Provider.Common;
     using IBM.Data.Tools.Utilities.Common;
-    using DiagramManager;
 
     [Guid("ADE4FCBF-A685-45a8-ABDB-3BDB99DCCB3A")]
     public class DesignerNode : Routine, IFunction

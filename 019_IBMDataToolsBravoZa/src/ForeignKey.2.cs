@@ -9,14 +9,11 @@ using System.Diagnostics;
 
 using Microsoft.VisualStudio.Data.AdoDotNet;
 
-using IBM.Data.Tools.VSCCIWrappers;
 using IBM.Data.Tools.Property;
-using IBM.Data.Tools.ObjectView;
 using IBM.Data.Tools.Provider.Common;
 
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
-using Microsoft.VisualStudio.Data.Framework;
 
 /// <summary>
 /// IBM.Data.Tools.BravoZa:

@@ -2,14 +2,11 @@ using System;
 using System.Runtime.InteropServices;
 
 
-using IBM.Data.Tools.VSCCIWrappers;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 // The UDB Object Model namespace
 using Microsoft.VisualStudio.Data.AdoDotNet;
 
 
-using IBM.Data.Tools.CCIWrappers.DB2CLIWrappers;
-using IBM.Data.Tools.Metadata;
 namespace IBM.Data.Tools.BravoZa
 {
   /// <summary>

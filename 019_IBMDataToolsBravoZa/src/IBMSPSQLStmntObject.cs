@@ -7,7 +7,6 @@ namespace IBM.Data.Tools.BravoZa
 	using IBM.Data.Tools.db2vcmui.nongui.utilities;
 	using IBM.Data.Tools.Utilities.Common;
 
-    using IBM.Data.Tools.Utilities.Resources;
 
 	/// <summary>
 	/// A SQL statement of a stored procedure, with the code generated around it.

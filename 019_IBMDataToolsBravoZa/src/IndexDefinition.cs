@@ -14,20 +14,10 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Xml;
 using System.Xml.Serialization;
-using IBM.Data.Tools.Design.Core;
 using IBM.Data.Tools.Core;
-using IBM.Data.Tools.Design.Core.ExtensionProvider.BaseClasses;
-using IBM.Data.Tools.Design.Common.Model.DB2;
-using IBM.Data.Tools.Design.Core.FrameworkProvider;
-using IBM.Data.Tools.Design.Common.Common.Interfaces;
-using IBM.Data.Tools.Design.Common.Common;
-using IBM.Data.Tools.Design.Core.FrameworkProvider.Internal;
-using IBM.Data.Tools.Design.Core.ExtensionProvider;
-using IBM.Data.Tools.Design.Core.FrameworkLabel;
 
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Property;
-using IBM.Data.Tools.Provider.Data.IBMQ;
 using IBM.Data.Tools.db2vcmui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 

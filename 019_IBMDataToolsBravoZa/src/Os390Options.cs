@@ -13,15 +13,11 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using IBM.Data.Tools.Core;
-using IBM.Data.Tools.Design.Core;
-using IBM.Data.Tools.Design.Core.FrameworkProvider.Internal;
-using IBM.Data.Tools.Design.Common.Common.Interfaces;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcxml;
 
 using System.Xml.Serialization;
-using IBM.Data.Tools.Design.Core.FrameworkProvider;
 using IBM.Data.Tools.Extension;
 
 namespace IBM.Data.Tools.BravoZa

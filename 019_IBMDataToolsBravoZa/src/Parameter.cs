@@ -10,17 +10,14 @@
 using System;
 using System.Runtime.InteropServices;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Session.Common;
 using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.Provider.Common;
 using System.Xml.Serialization;
 using System.Xml;
 using IBM.Data.Tools.Property;
 using System.Runtime.CompilerServices;
-using IBM.Data.Tools.db2vcnui.nongui;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.DataType.Common;
-using IBM.Data.Tools.Object.Common;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 

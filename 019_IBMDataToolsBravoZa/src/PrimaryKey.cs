@@ -5,9 +5,7 @@
  * what they do to the provider's UIParamPropertiesInst before returning it.
  */
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Property.Common;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Session.Common;
 
 namespace IBM.Data.Tools.BravoZa
 {

@@ -8,7 +8,6 @@ using System.Xml.Serialization ;
 using IBM.Data.Tools.VSCache ;
 using IBM.Data.Tools.Utilities.Common ;
 using IBM.Data.Tools.Provider.Common ;
-using IBM.Data.Tools.Exceptions.Common ;
 
 namespace IBM.Data.Tools.BravoZa 
 {

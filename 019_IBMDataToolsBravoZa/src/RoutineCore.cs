@@ -9,16 +9,11 @@ using System.Runtime.InteropServices;
 
 using System.Diagnostics;
 
-using Microsoft.VisualStudio.Data.Services.SupportEntities;
 using Microsoft.VisualStudio.Data.AdoDotNet;
 
-using IBM.Data.Tools.VSCCIWrappers;
 using IBM.Data.Tools.Property;
-using IBM.Data.Tools.ObjectView;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Debug;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Common.DbObjects;
 using IBM.Data.Tools.db2vcxml;
 
 /// <summary>

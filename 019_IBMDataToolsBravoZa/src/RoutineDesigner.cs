@@ -15,8 +15,6 @@ using IBM.Data.Tools;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Property;
-using VSLang;
-using Core;
 using IBM.Data.Tools.Core;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;

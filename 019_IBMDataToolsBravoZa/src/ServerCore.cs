@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Collections;
 
-using IBM.Data.Tools.Designer.DBObject;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.BravoZa.Metadata;
 
 namespace IBM.Data.Tools.BravoZa
 {

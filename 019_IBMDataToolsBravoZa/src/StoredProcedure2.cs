@@ -18,7 +18,6 @@ using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.DataType.Common;
-using IBM.Data.Tools.RuntimeDbProvider.Common;
 
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vcxml;

@@ -8,7 +8,6 @@ using IBM.Data.Tools.db2vcmui.nongui.utilities ;
 using IBM.Data.Tools.Property ;
 using IBM.Data.Tools.db2vcxml ;
 using IBM.Data.Tools.Provider.Common ;
-using IBM.Data.Tools.Exceptions.Common ;
 
 namespace IBM.Data.Tools.BravoZa
 {

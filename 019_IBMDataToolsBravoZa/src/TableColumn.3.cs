@@ -6,7 +6,6 @@ using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.DataType.Common;
-using IBM.Data.Tools.Common.Interface;
 
 namespace IBM.Data.Tools.BravoZa
 {

@@ -8,7 +8,6 @@
 using System;
 using System.Windows.Forms;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.db2vcmui.controls;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2;
 using IBM.Data.Tools.Property;

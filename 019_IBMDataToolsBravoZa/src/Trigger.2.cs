@@ -7,7 +7,6 @@ using IBM.Data.Tools.db2vcxml ;
 using IBM.Data.Tools.Property ;
 using IBM.Data.Tools.Utilities.Common ;
 using IBM.Data.Tools.Provider.Common ;
-using IBM.Data.Tools.Exceptions.Common ;
 
 namespace IBM.Data.Tools.BravoZa
 {

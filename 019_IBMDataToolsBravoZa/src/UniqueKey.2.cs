@@ -1,9 +1,7 @@
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.db2vcmui.Common;
 using System.Xml.Serialization;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Db2i.DevTools.PropertyHelper;
 namespace IBM.Data.Tools.BravoZa
 {
 	/// <summary>

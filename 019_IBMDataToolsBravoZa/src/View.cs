@@ -1,7 +1,6 @@
 using System;
 using IBM.Data.Tools.Property;
 using System.Xml;
-using IBM.Data.Tools.db2vcmui.Common;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.Utilities.Common;
 using System.Text.RegularExpressions;
@@ -10,7 +9,6 @@ using System.Collections;
 using System.Xml.Serialization;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
-using IBM.Data.Db2i.DevTools.PropertyHelper;
 using System.Data;
 namespace IBM.Data.Tools.BravoZa
 {

@@ -26,7 +26,6 @@ using IBM.Data.Tools.Property;
 using Microsoft.VisualStudio.Data;
 using Microsoft.Win32;
 
-using DB2Model;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 
 

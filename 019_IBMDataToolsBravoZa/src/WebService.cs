@@ -7,10 +7,8 @@ namespace IBM.Data.Tools.BravoZa
 	using System.ComponentModel;
 	using IBM.Data.Tools.db2vcmui.nongui.utilities;
 	using IBM.Data.Tools.db2vcmui.nongui;
-	using IBM.Data.Tools.db2vcmui.nongui.resourceloader;
 	using IBM.Data.Tools.Provider.Common;
 	using IBM.Data.Tools.Utilities.Common;
-    using IBM.Data.Tools.Utilities.Resources;
 
 	/// <summary>
 	/// Web Service class 

@@ -12,12 +12,8 @@ using System.Collections;
 using System.Xml;
 using IBM.Data.Tools.Controls.Common;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Provider.Explorer;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Provider.Base;
 using IBM.Data.Tools.Utilities;
-using IBM.Data.Tools.Environment.Base;
-using IBM.Data.Tools.Controls.Base;
 using SysCom = System.Collections;
 
 namespace IBM.Data.Tools.BravoZa

@@ -11,10 +11,7 @@ using System.Data;
 using Constants = IBM.Data.Tools.db2vcmui.nongui.channels.Constants;
 
 using IBM.Data.Tools.Property;
-using IBM.Data.Tools.Packages;
-using IBM.Data.Tools.Queries;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Dashboard;
 
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.db2vcmui.nongui.channels;

@@ -12,10 +12,7 @@ using System.Text.RegularExpressions;
 using Constants = IBM.Data.Tools.db2vcmui.nongui.channels.Constants;
 
 using IBM.Data.Tools.Property;
-using IBM.Data.Tools.Packages;
-using IBM.Data.Tools.Queries;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Dashboard;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 
 using IBM.Data.Tools.Provider.Common;

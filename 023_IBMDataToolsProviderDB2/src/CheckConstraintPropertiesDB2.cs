@@ -6,7 +6,6 @@
  * it later. The string setters turn null or whitespace-only input into null instead of storing it.
  * AddPropertyCommands registers the four properties by name with the base class.
  */
-using IBM.Data.Tools.DB2.Design.PropertyGridControls;
 using System;
 using System.ComponentModel;
 using IBM.Data.Tools.Utilities.Common;
@@ -14,7 +13,6 @@ using
 IBM.Data.Tools.Property;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vcmui.nongui;
-using vcnContainerBase = IBM.Data.Tools.db2vcnui.c;
 using IBM.Data.Tools.db2vcnui;
 
 namespace IBM.Data.Tools.Provider.DB2

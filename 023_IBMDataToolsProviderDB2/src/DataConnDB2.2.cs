@@ -3,7 +3,6 @@ using System.Xml;
 using System.Xml.Serialization;
 
 using Microsoft.VisualStudio.Data;
-using Microsoft.VisualStudio.Data.Services;
 
 namespace IBM.Data.Tools.Provider.DB2
 {

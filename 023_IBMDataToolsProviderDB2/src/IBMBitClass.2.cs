@@ -1,6 +1,5 @@
 using System;
 using System.Data.Common;
-using IBM.Data.Tools.Provider.DB2.Common;
 using IBM.Data.Tools.DataType.Common;
 
 namespace IBM.Data.Tools.Provider.DB2

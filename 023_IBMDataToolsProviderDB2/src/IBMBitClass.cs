@@ -9,7 +9,6 @@
  */
 using System;
 using IBM.Data.DB2;
-using IBM.Data.Tools.Base.Db;
 using IBM.Data.Tools.DataType.Common;
 
 namespace IBM.Data.Tools.Provider.DB2

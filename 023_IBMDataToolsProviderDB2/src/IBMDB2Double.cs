@@ -8,7 +8,6 @@
 using System;
 using System.Data.Common;
 using IBM.Data.DB2;
-using VSDataTypeMapping;
 using System.Collections;
 using VSDataType = IBM.Data.Tools.DataType.Common.VSDataType;
 

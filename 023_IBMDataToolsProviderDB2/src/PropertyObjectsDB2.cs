@@ -8,7 +8,6 @@ using IBM.Data.Tools.db2vcmui;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Procedure.Common;
 using IBM.Data.Tools.DataType.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;

@@ -2,26 +2,17 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Microsoft.VisualStudio.Data.Tools.Package;
-using Microsoft.VisualStudio.Data.Tools.Package.Editors;
-using Microsoft.VisualStudio.Data.Tools.Package.Project;
-using IBM.Data.Tools.Project;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Property;
-using Microsoft.VisualStudio.Data.Project;
 using Microsoft.VisualStudio.Data;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.db2vcmui;
 using IBM.Data.Tools.db2vcmui.nongui;
-using IBM.Data.Tools.Utilities.Common.DBVIBMExceptions;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using IBM.Data.Tools.Provider.Common.Editors;
 
 using IBM.Data.Tools.DataType.Common;
-using IBM.Data.Tools.BravoZa.Metadata;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Common.DBVCExceptions;
 
 
 namespace IBM.Data.Tools.Provider.DB2

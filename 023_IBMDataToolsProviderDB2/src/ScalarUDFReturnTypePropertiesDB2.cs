@@ -18,10 +18,8 @@ using IBM.Data.Tools.BravoZa;
 using System.Drawing.Design;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Utilities;
-using IBM.Data.Tools.Wizard;
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Provider.Common.Dialogs;
 
 
 

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Windows.Forms;
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.BravoZa.TypeConverter;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.DataType.Common;
 using IBM.Data.Tools.GUI.Widgets;

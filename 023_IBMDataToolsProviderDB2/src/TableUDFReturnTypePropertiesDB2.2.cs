@@ -9,7 +9,6 @@ using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Drawing;
 using IBM.Data.Tools.DataType.Common;
 using IBM.Data.Tools.db2vcmui.nongui;
 using System.Collections.Generic;

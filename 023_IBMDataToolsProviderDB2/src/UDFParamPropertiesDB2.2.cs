@@ -5,16 +5,13 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 
 using Microsoft.VisualStudio.Data;
-using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.AdoDotNet;
-using Microsoft.VisualStudio.Data.Framework;
 
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools;
 using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Dtype;
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.GUI.Common;

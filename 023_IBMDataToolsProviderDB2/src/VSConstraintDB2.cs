@@ -8,10 +8,8 @@
  * text when the name or expression fails f.b.
  */
 using System;
-using IBM.Data.Tools.DesignerHost;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Provider.Common;
-using vcnContainerBase = IBM.Data.Tools.db2vcnui.c;
 using IBM.Data.Tools.db2vcxml;
 using ibmobx = IBM.Data.Tools.BravoZa;
 

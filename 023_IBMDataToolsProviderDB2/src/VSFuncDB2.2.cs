@@ -10,24 +10,14 @@ using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Shell.Interop;
 
-using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.AdoDotNet;
 
 using IBM.Data.Tools.DataType.Common;
-using IBM.Data.Tools.Data.Services;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Designers.AdoProvider;
 
-using IBM.Data.Tools.GUI.Explorer;
-using IBM.Data.Tools.Utilities.Exceptions;
 
 using IBM.Data.Tools.Property;
-using IBM.Data.Tools.Utilities.Databinding;
-using IBM.Data.Tools.Utilities.Filters;
 
-using IBM.Data.Tools.Logging;
-using IBM.Data.Tools.Logging.Loggers;
-using IBM.Data.Tools.Logging.TraceListeners;
 
 using EnvDTE;
 using System.Windows.Forms;

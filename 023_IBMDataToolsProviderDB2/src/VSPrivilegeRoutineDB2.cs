@@ -2,7 +2,6 @@
  * Routine privilege class that only passes the connection on to VSPrivilegeDB2.
  */
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Provider.DB2.Properties;
 using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.Provider.DB2

@@ -1,6 +1,5 @@
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.db2vcutl.nongui.dbobjectutilities;
 
 namespace IBM.Data.Tools.Provider.DB2
 {

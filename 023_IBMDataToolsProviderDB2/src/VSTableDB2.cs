@@ -12,7 +12,6 @@ using System.Data.OleDb;
 using System.Runtime.CompilerServices;
 using System.Xml;
 using Microsoft.VisualStudio.Data;
-using IBM.Data.Common;
 using IBM.Data.DB2;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Property;

@@ -4,7 +4,6 @@ using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.db2vcutl.nongui;
 
 
 namespace IBM.Data.Tools.Provider.DB2

@@ -1,7 +1,6 @@
 using System;
 using System.Data.Common;
 using IBM.Data.DB2;
-using IBM.Data.Tools.db2vcbse;
 using IBM.Data.Tools.db2vcnui;
 using IBM.Data.Tools.db2vcxml;
 namespace IBM.Data.Tools.db2vdbax

@@ -1,4 +1,3 @@
-using IBM.Data.Tools.db2vcbse;
 using IBM.Data.Tools.db2vcnui;
 
 namespace IBM.Data.Tools.db2vdbax

@@ -1,12 +1,10 @@
 using System;
 using System.Collections;
 using System.Data;
-using IBM.Data.Tools.Utilities.ErrorHandling;
 using IBM.Data.DB2;
 using System.Data.Common;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
-using IBM.Data.Tools.Utilities.DB2ObjectOperation;
 using IBM.Data.Tools.db2vtask;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2vutlx;

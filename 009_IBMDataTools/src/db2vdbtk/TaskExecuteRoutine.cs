@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Data;
-using IBM.Data.Tools.Utilities.ErrorHandling;
 using IBM.Data.DB2;
 using System.Data.Common;
 using Microsoft.Win32;

@@ -12,8 +12,6 @@ using IBM.Data.Tools.db2vcmui;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2vdbax;
-using IBM.Data.Tools.db2vcui; 
-using IBM.Data.Tools.db2vdbui;
 
 namespace IBM.Data.Tools.db2vdbtk
 {

@@ -7,7 +7,6 @@ using IBM.Data.Tools.db2vtask;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.db2vlog;
 using IBM.Data.Tools.Utilities.Common;
 
 

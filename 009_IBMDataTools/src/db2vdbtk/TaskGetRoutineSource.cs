@@ -3,15 +3,12 @@ using System.Data;
 using System.Collections;
 
 using IBM.Data.Tools.db2vtask;
-using IBM.Data.Tools.db2vlog;
-using IBM.Data.Tools.db2vlogtk;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.db2vcutl;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vdbax;
-using IBM.Data.Tools.db2vmodel;
 using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.db2vdbtk

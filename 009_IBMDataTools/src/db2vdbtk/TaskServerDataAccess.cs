@@ -1,8 +1,6 @@
 using System;
 
 using IBM.Data.Tools.db2vutlx;
-using IBM.Data.Tools.db2vutlx.Interfaces;
-using IBM.Data.Tools.db2vutlx.Support;
 
 using IBM.Data.Tools.db2vdbax;
 

@@ -7,9 +7,7 @@ using IBM.Data.Tools.db2vdbax;
 using IBM.Data.Tools.db2vtask;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2vutlx;
-using IBM.Data.Tools.Utilities.UI;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Collection;
 
 namespace IBM.Data.Tools.db2vdbtk
 {

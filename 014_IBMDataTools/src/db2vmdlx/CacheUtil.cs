@@ -5,7 +5,6 @@ using System.Collections;
 using System.IO;
 using System.Windows.Forms;
 using IBM.Data.Tools.db2vcxml;
-using IBM.Data.DB2.DB2Enumerator;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vdbtk;
 using IBM.Data.Tools.db2vtask;

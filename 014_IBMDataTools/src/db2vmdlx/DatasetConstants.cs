@@ -4,14 +4,10 @@ using System.Data.Common;
 
 using IBM.Data.Tools.db2vdbax;
 using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.db2vutl;
 using IBM.Data.Tools.db2vcutl;
-using IBM.Data.Tools.db2vmdlx.Buildtimemodel;
-using IBM.Data.Tools.db2vmdlx.Runtimemodel;
 
 using IBM.Data.Tools.db2vcnui;
 using System.Windows.Forms;
-using IBM.Data.Tools.Extension.Common.DDLTextEditor;
 
 
 namespace IBM.Data.Tools.db2vmdlx

@@ -12,7 +12,6 @@ using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.db2vcutl;
 using IBM.Data.Tools.db2vcnui;
 using IBM.Data.Tools.db2vtask;
-using IBM.Data.Tools.db2vcore;
 
 namespace modelTest
 {

@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using System.Runtime.InteropServices;
 using IBM.Data.Tools.Debugger;
-using IBM.Data.Tools.Debugger.Interop;
 
 using IBM.Data.Tools.db2vutlx;
 

@@ -15,20 +15,11 @@ using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.Data;
 
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Provider.UI;
-using IBM.Data.Tools.Provider.Utilities;
-using IBM.Data.Tools.Provider.Package.Widgets;
 using IBM.Data.Tools.Provider.Package.Common;
-using IBM.Data.Tools.Provider.Utilities.SecureStore;
-using IBM.Data.Tools.Provider.Package.UI;
 using IBM.Data.Tools.Widgets;
-using IBM.Data.Tools.Widgets.VSBackingStore;
-using IBM.Data.Tools.Widgets.Result;
 using IBM.Data.Tools.Debugger.Unified.Client;
 using IBM.Data.Tools.Debugger.Unified;
 
-using IBM.Data.Tools.Db;
-using IBM.Data.Tools.Db.Core;
 
 using IBM.Data.Tools.db2vcnui;
 using IBM.Data.Tools.db2vutlx;

@@ -9,24 +9,13 @@ using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using EnvDTE;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Provider.UI;
-using IBM.Data.Tools.Provider.Utilities;
-using IBM.Data.Tools.Provider.Package.Widgets;
-using IBM.Data.Tools.Provider.HighPerf;
 using IBM.Data.Tools.Provider.Package.Common;
-using IBM.Data.Tools.Provider.Package.UI;
-using IBM.Data.Tools.Provider.Utilities.SecureStore;
-using IBM.Data.Tools.Provider.Results;
 using IBM.Data.Tools.Widgets;
-using IBM.Data.Tools.Widgets.VSBackingStore;
-using IBM.Data.Tools.Widgets.Result;
 using IBM.Data.Tools.Debugger;
 
 using IBM.Data.Tools.db2vcutl;
 using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.db2vcnui;
-using IBM.Data.Tools.Db;
-using IBM.Data.Tools.Db.Core;
 
 namespace IBM.Data.Tools.Debugger
 {

@@ -5,27 +5,19 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Data.Common;
-using IBM.Data.Tools.DCA;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Provider.Common.Exceptions;
 using IBM.Data.Tools.VSCache;
 using IBM.Data.Tools.Debugger.Client;
 using IBM.Data.Tools.db2psmd;
 using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.db2vmdlx;
-using IBM.Data.Tools.db2vmdlx.Xmi;
 using IBM.Data.Tools.db2vcmui;
-using IBM.Data.Tools.shared;
-using IBM.Data.Tools.Metadata;
-using IBM.Data.Tools.Debugger.Unified.Common;
 using IBM.Data.Tools.Debugger.Unified.Client;
-using IBM.Data.Tools.Debugger.Unified.DBB;
 using IBM.Data.DB2;
 using Microsoft.VisualStudio.Shell.Interop;
 using EnvDTE;
 using Microsoft.VisualStudio.Shell;
 using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.Interop;
 using IBM.Data.Tools.Task.Common;
 
 namespace IBM.Data.Tools.db2vdbg

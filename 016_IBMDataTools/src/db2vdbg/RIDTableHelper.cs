@@ -6,7 +6,6 @@ using System.Data.Common;
 using System.Xml;
 using System.Runtime.InteropServices;
 using Microsoft.VisualStudio.Shell;
-using Microsoft.VisualStudio.Data.Services;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.CommandManagement;
 using IBM.Data.Tools.db2vmdlx;

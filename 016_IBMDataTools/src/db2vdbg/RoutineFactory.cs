@@ -3,8 +3,6 @@ using System.Runtime.InteropServices;
 using IBM.Data.Tools.db2psmd;
 using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.db2vdbg;
-using IBM.Data.Tools.shared;
-using IBM.Data.Tools.debugshared;
 using IBM.Data.Tools.Debugger.Client;
 
 namespace IBM.Data.Tools.db2vdbg

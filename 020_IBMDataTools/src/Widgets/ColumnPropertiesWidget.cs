@@ -4,9 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 using IBM.Data.Tools.GUI.Designers;
-using IBM.Data.Tools.GUI.Framework;
-using IBM.Data.Tools.GUI.Property;
-using IBM.Data.Tools.GUI.Controls;
 namespace IBM.Data.Tools.Widgets
 {
     /// <summary>

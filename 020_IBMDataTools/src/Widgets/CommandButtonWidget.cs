@@ -5,7 +5,6 @@ using System.ComponentModel;
 using IBM.Data.Tools.GUI;
 using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Core.Design;
 
 namespace IBM.Data.Tools.Widgets
 {

@@ -10,12 +10,9 @@ namespace IBM.Data.Tools.Widgets {
   using IBM.Data.Tools.Utilities.Common;
   using IBM.Data.Tools.GUI.Designers;
   using IBM.Data.Tools.GUI;
-  using IBM.Data.Tools.nongui.plugin;
-  using IBM.Data.Tools.GUI.View;
   using IBM.Data.Tools.Provider.Common;
 
   using IBM.Data.Tools.db2vcmui.gui;
-  using IBM.Data.Tools.db2vcmui.gui.guigridhelpers;
   using IBM.Data.Tools.db2vcmui.gutilities;
   using IBM.Data.Tools.db2vcmui.nongui.utilities;
 

@@ -9,7 +9,6 @@ using IBM.Data.Tools.GUI.Designers;
 
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Provider.Db2;
 
 namespace IBM.Data.Tools.Widgets
 {

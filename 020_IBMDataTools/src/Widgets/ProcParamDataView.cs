@@ -14,7 +14,6 @@ using IBM.Data.Tools.db2vcmui.gui.ArraySupport;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.GUI.Designers;
-using IBM.Data.Tools.Utilities.WidgetManager;
 using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.GUI.Widgets;
@@ -28,16 +27,7 @@ using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.Win32;
-using IBM.Data.Tools.GenericCommandDialog;
-using IBM.Data.Tools.Desktop;
-using IBM.Data.Tools.Utilities.Commands;
-using IBM.Data.Tools.Utilities.NonGUI.Settings;
-using IBM.Data.Tools.db2vcutl.Outils;
-using IBM.Data.Tools.db2vcnui.commands;
 using IBM.Data.Tools.db2vcnui.gui;
-using IBM.Data.Tools.db2vcnui.nongui;
-using IBM.Data.Tools.GUI.Windowing;
-using IBM.Data.Tools.ProjectExtensions.Database;
 using IBM.Data.Tools.db2vcmui.gui;
 
 namespace IBM.Data.Tools.Widgets

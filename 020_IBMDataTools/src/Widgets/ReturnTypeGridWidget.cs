@@ -7,7 +7,6 @@ using System.Resources;
 
 using Microsoft.Win32;
 using C1.Win.C1FlexGrid;
-using C1.Win.C1FlexGrid.Util;
 using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.db2vcxml;
 

@@ -8,7 +8,6 @@ using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Common.Data;
 using IBM.Data.DB2;
 using System.Collections.Generic;
 using IBM.Data.Tools.db2vcmui.gui;

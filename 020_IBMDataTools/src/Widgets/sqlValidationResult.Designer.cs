@@ -5,7 +5,6 @@ namespace IBM.Data.Tools.Widgets
 	using System.Windows.Forms;
 	using System.ComponentModel;
 	using IBM.Data.Tools;
-	using IBM.Data.Tools.Utilities.VS;
 	using IBM.Data.Tools.Utilities.Common;
 		
 	/// <summary>

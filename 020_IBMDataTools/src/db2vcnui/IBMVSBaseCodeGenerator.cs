@@ -1,7 +1,6 @@
 using System.Runtime.InteropServices;
 using System;
 using IBM.Data.Tools.GUI.Designers;
-using IBM.Data.Tools.Utilities.VSPackage;
 using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vcmui.nongui;

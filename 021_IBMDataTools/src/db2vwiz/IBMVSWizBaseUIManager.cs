@@ -11,7 +11,6 @@ using IBM.Data.Tools.db2vcmui;
 using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vcnui;
-using IBM.Data.Tools.db2vcnui.nongui;
 using IBM.Data.Tools.db2vcnui.gui;
 using IBM.Data.Tools.db2vcutl;
 using IBM.Data.Tools.db2vmdlx;

@@ -16,7 +16,6 @@ using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Utilities.Common.Model;
 using IBM.Data.Tools.Provider.DB2Common;
-using IBM.Data.Tools.BravoZa.Validator;
 
 namespace IBM.Data.Tools.Provider.DB2.Informix
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Data.Common;
 using System.Text;
-using IBM.Data.Tools.Provider.DB2.Common;
 using IBM.Data.Tools.DataType.Common;
 using IBM.Data.DB2;
 

@@ -10,7 +10,6 @@
 using System;
 using System.Text;
 using IBM.Data.DB2;
-using IBM.Data.Tools.Base.Db;
 using System.Collections;
 using IBM.Data.Tools.DataType.Common;
 

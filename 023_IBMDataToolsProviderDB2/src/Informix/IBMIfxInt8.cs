@@ -1,5 +1,4 @@
 using System.Collections;
-using IBM.Data.Tools.Provider.DB2.Common;
 using IBM.Data.Tools.DataType.Common;
 
 namespace IBM.Data.Tools.Provider.DB2.Informix

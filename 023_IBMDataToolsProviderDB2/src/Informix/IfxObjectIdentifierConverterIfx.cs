@@ -15,7 +15,6 @@ using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.db2vcxml;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Data.AdoDotNet;
-using Microsoft.VisualStudio.Data.Services;
 
 namespace IBM.Data.Tools.Provider.DB2.Informix
 {

@@ -1,4 +1,3 @@
-using IBM.Data.Tools.CommonUserInterface;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.DataType.Common;
 using IBM.Data.Tools.Provider.Common;

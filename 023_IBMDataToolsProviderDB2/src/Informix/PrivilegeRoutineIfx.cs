@@ -10,15 +10,10 @@ using Microsoft.Win32;
 using IBM.Data.DB2;
 using System.Collections;
 using System.Windows.Forms;
-using Microsoft.VisualStudio.Data.Services;
 using IBM.Data.Tools.Common;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.IBMUI;
-using IBM.Data.Tools.IBMUI.Provider;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Provider.Datasource;
-using IBM.Data.Tools.Provider.Datasource.Exceptions;
 using IBM.Data.Tools.Utilities.Common;
 namespace IBM.Data.Tools.Provider.DB2.Informix 
 {

@@ -11,7 +11,6 @@ using System.Diagnostics;
 using IBM.Data.Tools.Provider.DB2;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.db2vcutl.nongui.dbobjectutilities;
 
 namespace IBM.Data.Tools.Provider.DB2.Informix
 {

@@ -11,7 +11,6 @@ using IBM.Data.DB2;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.Package;
 using IBM.Data.Tools.Provider.Package.Common;
-using IBM.Data.Tools.Resources.Package;
 using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.Widgets;

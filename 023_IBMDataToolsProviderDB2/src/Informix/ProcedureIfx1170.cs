@@ -3,9 +3,6 @@ using System.Data;
 using System.Xml;
 
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Provider.DB2.DB2Console;
-using IBM.Data.Tools.Provider.DB2.DB2Debugger;
-using IBM.Data.Tools.Provider.DB2.Nodes;
 using IBM.Data.Tools.Provider.Package;
 using IBM.Data.Tools.Provider.Package.Common;
 using IBM.Data.Tools.BravoZa;

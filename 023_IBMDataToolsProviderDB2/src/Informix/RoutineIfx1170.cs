@@ -7,8 +7,6 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
     using System.Text;
     using System.Text.RegularExpressions;
     using System.Threading;
-    using IBM.Data.Tools.Design.Core;
-    using IBM.Data.Tools.Design.Core.DB2;
     using IBM.Data.Tools.Utilities.Common;
 
     public class RoutineIfx1170 : RoutineIfx

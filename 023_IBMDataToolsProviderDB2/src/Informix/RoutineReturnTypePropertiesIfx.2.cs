@@ -7,14 +7,11 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
   using IBM.Data.Tools.DataType.Common;
   using IBM.Data.Tools.BravoZa;
   using IBM.Data.Tools.Provider.DB2;
-  using IBM.Data.Tools.Provider.DB2.Design;
   using IBM.Data.Tools.Property;
   using IBM.Data.Tools.Utilities;
-  using IBM.Data.Tools.Dialogs;
   using IBM.Data.Tools.Provider.Common;
   using IBM.Data.Tools.Utilities.Common;
   using IBM.Data.Tools.db2vcmui.nongui;
-  using IBM.Data.Tools.Utilities.Common.DB2.Informix;
   using System.Windows.Forms;
 
   public class RoutineReturnTypePropertiesIfx : UDFReturnTypeProperties

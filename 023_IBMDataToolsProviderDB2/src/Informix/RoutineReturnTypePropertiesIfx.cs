@@ -17,7 +17,6 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
     using System.ComponentModel;
     using System.Windows.Forms;
     using System.Drawing.Design;
-    using Microsoft.VisualStudio.Data.Core;//SysType
    
     using RenbeVio = IBM.Data.Tools.Designer;
     using IBM.Data.Tools.BravoZa;

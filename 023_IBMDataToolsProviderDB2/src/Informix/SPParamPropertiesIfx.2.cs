@@ -12,7 +12,6 @@ using IBM.Data.Tools.Common;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
-using IBM.Data.Tools.db2vcmui.nongui.db2model;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.Provider.DB2;

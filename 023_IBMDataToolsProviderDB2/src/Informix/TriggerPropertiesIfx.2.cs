@@ -6,12 +6,7 @@ using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Designer.Interfaces;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Property;
-using IBM.Data.Tools.Repository;
-using IBM.Data.Tools.UI;
-using IBM.Data.Tools.UI.Utilities;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Common.XML;
-using IBM.Data.Tools.Utilities.Common.TypeConversion;
 using System.Windows.Forms;
 
 namespace IBM.Data.Tools.Provider.DB2.Informix

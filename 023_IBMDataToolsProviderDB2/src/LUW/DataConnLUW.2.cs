@@ -5,7 +5,6 @@ using System.Data.Common;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Utilities.Definition;
 using IBM.Data.Tools.db2vcxml;
 
 namespace IBM.Data.Tools.Provider.DB2.LUW

@@ -1,7 +1,6 @@
 using System;
 using System.Data.Common;
 using IBM.Data.DB2;
-using IBM.Data.Tools.Utilities.Exception;
 
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities;

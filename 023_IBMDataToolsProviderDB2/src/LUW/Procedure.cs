@@ -16,7 +16,6 @@ using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Common.DNA;
 using IBM.Data.Tools.db2vcxml;
 
 

@@ -2,9 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using Microsoft.VisualStudio.Data.Package;
-using Microsoft.VisualStudio.Data.Framework.AdoDotNet;
-using Microsoft.VisualStudio.Data.Framework;
 
 using EnvDTE;
 using IBM.Data.DB2;

@@ -1,11 +1,6 @@
 using System;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using IBM.Data.Tools.Base.Util;
-using IBM.Data.Tools.Base.Core;
-using IBM.Data.Tools.Base.Property;
-using IBM.Data.Tools.Base.Widgets;
-using IBM.Data.Tools.Base.Util.CLP;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2;
 using IBM.Data.Tools.BravoZa;

@@ -3,23 +3,16 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using System.Drawing.Design;
-using IBM.Data.Tools.Base.Property;
-using IBM.Data.Tools.Base.Widgets;
 using IBM.Data.Tools.db2vcnui;
 using EnvDTE;
 using IBM.Data.Tools.db2vcmui;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Base.Util;
-using IBM.Data.Tools.Base.Util.CDB;
 using IBM.Data.Tools.db2vcmui.gui.ArraySupport;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Provider.DB2;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Dialogs.AdvancedPackage;
 using System.Data.OleDb;
 using Microsoft.Win32;
-using IBM.Data.Tools.Designer.Controls;
-using IBM.Data.Tools.Designer.Model;
 
 namespace IBM.Data.Tools.Provider.DB2.LUW
 {

@@ -6,10 +6,8 @@ using System.Collections.Generic;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Common.DB2;
 using IBM.Data.Tools.DataType.Common;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
-using IBM.Data.Tools.MMUtility;
 using IBM.Data.DB2;
 
 

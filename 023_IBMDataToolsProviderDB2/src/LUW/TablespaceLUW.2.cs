@@ -2,7 +2,6 @@ using System.Data.Common;
 
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
-using ALTOVsaiTraceUtility;
 
 namespace IBM.Data.Tools.Provider.DB2.LUW
 {

@@ -4,8 +4,6 @@ using System.Data.Common;
 
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Utilities.Exception;
-using ALTOVsaiTraceUtility;
 
 namespace IBM.Data.Tools.Provider.DB2.LUW
 {

@@ -3,7 +3,6 @@ using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcmui;
 using IBM.Data.Tools.db2vcutl;
 using Microsoft.VisualStudio.Data;
-using Microsoft.VisualStudio.Data.Interop;
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Utilities.Common;

@@ -9,7 +9,6 @@ using System.Diagnostics;
 
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Common.Resources;
 
 using IBM.Data.Tools.BravoZa;
 namespace IBM.Data.Tools.Provider.DB2.LUW

@@ -8,7 +8,6 @@ using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Property;
 using IBM.Data.DB2;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Common.Resources;
 
 namespace IBM.Data.Tools.Provider.DB2.LUW
 {

@@ -7,7 +7,6 @@ using IBM.Data.Tools.Task.Common;
 using IBM.Data.Tools.Utilities.Common;
 
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.VSProgram;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.Package.Common;
 

@@ -4,21 +4,15 @@ using System.Data.OleDb;
 using System.Drawing.Design;
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Data.AdoDotNet;
-using IBM.openAS400.vs.designer.IBMVSPG;
 using IBM.Data.Tools.DataType.Common;
 using IBM.Data.Tools.db2vcmui;
 using IBM.Data.Tools.Extension.Common;
-using IBM.Data.Tools.Extension.Common.Utilities;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Procedure.Common;
 using IBM.Data.Tools.Provider;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2;
 using IBM.Data.Tools.Provider.DB2.LUW;
-using IBM.Data.Tools.Provider.Common.DB2.LUW;
-using IBM.Data.Tools.Provider.DB2.Common.LUW;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Common.SQLStatement;
 using win = System.Windows.Forms;
 namespace IBM.Data.Tools.Provider.DB2.LUW
 {

@@ -2,24 +2,15 @@ using System.Data.Common;
 using System.Data.Odbc;
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Data.AdoDotNet;
-using IBM.openAS400.vs.designer.IBMVSPG;
 using IBM.Data.Tools.DataType.Common;
 using IBM.Data.Tools.db2vcmui;
 using IBM.Data.Tools.Extension.Common;
-using IBM.Data.Tools.Extension.Common.Utilities;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Procedure.Common;
 using IBM.Data.Tools.Provider;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2;
 using IBM.Data.Tools.Provider.DB2.LUW;
-using IBM.Data.Tools.Provider.DB2.Wizard.ProcsAndFuncs;
-using IBM.Data.Tools.Provider.Common.DB2.LUW;
-using IBM.Data.Tools.Provider.DB2.Common;
-using IBM.Data.Tools.Provider.DB2.Common.LUW;
-using IBM.Data.Tools.Provider.DB2.Wizard.TableAndView;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Common.SQLStatement;
 
 namespace IBM.Data.Tools.Provider.DB2.LUW
 {

@@ -7,9 +7,6 @@
  * and only add tracing.
  */
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Provider.DB2.DDLBuilder;
-using IBM.Data.Tools.Provider.DB2.Helper;
-using IBM.Data.Tools.Provider.DB2.Helpers;
 using IBM.Data.Tools.Utilities.Common;
 using System;
 

@@ -7,7 +7,6 @@ using Microsoft.VisualStudio.Data;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Provider.DB2.CommandProc;
 
 namespace IBM.Data.Tools.Provider.DB2.U2
 {

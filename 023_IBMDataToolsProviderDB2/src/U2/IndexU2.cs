@@ -3,7 +3,6 @@ using System.Data;
 using System.IO;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2.U2;
-using IBM.Data.Tools.Provider.DB2.Utility;
 using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.Provider.DB2.U2

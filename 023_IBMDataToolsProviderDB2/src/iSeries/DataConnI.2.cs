@@ -6,7 +6,6 @@ using Microsoft.Win32;
 using IBM.Data.Tools.Provider.Common;
 using System.Xml.Serialization;
 
-using db2vutlx91;
 using IBM.Data.DB2;
 namespace IBM.Data.Tools.Provider.DB2.iSeries
 {

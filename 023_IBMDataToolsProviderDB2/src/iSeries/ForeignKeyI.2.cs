@@ -1,7 +1,6 @@
 using System;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.BravoZa.ServerExplorerExtension;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.Utilities.Common;
 

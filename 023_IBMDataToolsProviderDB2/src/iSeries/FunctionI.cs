@@ -20,7 +20,6 @@ using IBM.Data.Tools.Provider.DB2;
 using IBM.Data.Tools.Provider.Common;
 
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Data.Common;
 
 namespace IBM.Data.Tools.Provider.DB2.iSeries
 {

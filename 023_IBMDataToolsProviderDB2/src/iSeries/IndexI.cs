@@ -7,7 +7,6 @@
  */
 using System;
 using System.Data;
-using IBM.Data.Tools.Data.Common;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Provider.Common;

@@ -1,7 +1,6 @@
 using System;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Data;
-using Microsoft.VisualStudio.Data.Services;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2;

@@ -1,6 +1,5 @@
 using System;
 using Microsoft.VisualStudio.Data;
-using Microsoft.VisualStudio.Data.Services;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.BravoZa;

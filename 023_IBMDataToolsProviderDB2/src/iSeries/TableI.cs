@@ -11,7 +11,6 @@ using System;
 using System.Data;
 using System.Collections;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Provider.Common.DataProvider;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.DataType.Common;
 using System.Windows.Forms;

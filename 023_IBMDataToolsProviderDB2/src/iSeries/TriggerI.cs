@@ -16,7 +16,6 @@ using Microsoft.VisualStudio.Data;
 using EnvDTE;
 
 using System.Windows.Forms;
-using IBM.Data.DB2.iSeries;
 using IBM.Data.Tools.Tasks;
 
 

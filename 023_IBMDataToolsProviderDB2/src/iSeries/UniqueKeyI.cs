@@ -8,7 +8,6 @@ using System;
 using System.Windows.Forms;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.db2vcmui.nongui.dialogs;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;

@@ -6,11 +6,8 @@ using System.Data.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Provider.Utilities;
-using IBM.Data.Tools.Provider.DB2.Utilities;
 using IBM.Data.Tools.DataType.Common;
 using IBM.Data.Tools.Extension.Common;
-using IBM.Data.Tools.Provider.DB2.Explorer;
 
 
 namespace IBM.Data.Tools.Provider.DB2.iSeries

@@ -17,7 +17,6 @@ using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Databinding;
 using IBM.Data.Tools.Provider.DB2;
-using Microsoft.VisualStudio.Data.Services;
 using IBM.Data.Tools.Provider.DB2.ENDYL;
 using IBM.Data.Tools.Data.DB2Client;
 using IBM.Data.Tools.DataType.Common;

@@ -4,7 +4,6 @@ using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Provider.DB2;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Common.UI;
 using IBM.Data.Tools.Designer;
 
 

@@ -3,9 +3,6 @@ using System.Data.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Provider.Utilities;
-using IBM.Data.Tools.Provider.DB2.Utilities;
-using IBM.Data.Tools.Provider.DB2.Explorer;
 using IBM.Data.Tools.DataType.Common;
 using IBM.Data.Tools.Extension.Common;
 

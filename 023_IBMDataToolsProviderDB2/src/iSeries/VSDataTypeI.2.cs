@@ -3,7 +3,6 @@ using IBM.Data.Tools.DataType.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Common.UI;
 using IBM.Data.Tools.UI.Common;
 
 namespace IBM.Data.Tools.Provider.DB2.iSeries

@@ -3,7 +3,6 @@
  * constructor sets the default long varchar length to 32681. The value is written through the
  * VSDataType type, so it applies beyond the single instance being built.
  */
-using Microsoft.VisualStudio.Data.Design;
 using Microsoft.VisualStudio.Data;
 using IBM.Data.Tools;
 using IBM.Data.Tools.DataType.Common;

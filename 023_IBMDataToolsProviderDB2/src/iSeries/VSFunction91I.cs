@@ -1,13 +1,10 @@
 using System;
 using System.Data;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.DB2Objects;
-using IBM.Data.Tools.DBUtilities;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcutl;
 using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.iSeries.Providers.Cmds;
 
 
 

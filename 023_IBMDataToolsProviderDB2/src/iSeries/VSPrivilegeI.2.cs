@@ -5,7 +5,6 @@ using System.Data.Common;
 using Microsoft.Win32;
 
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Common.UI;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2;
 using IBM.Data.Tools.BravoZa;

@@ -9,7 +9,6 @@ using System;
 using System.Collections;
 
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.db2vcmui.nongui.dialogs;
 using IBM.Data.Tools.db2vcutl;
 
 using IBM.Data.Tools.Provider.Common;

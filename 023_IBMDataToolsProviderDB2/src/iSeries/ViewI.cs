@@ -20,7 +20,6 @@ using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcnui.nongui.localizeMsgs ;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 
-using IBM.Data.DB2.iSeries;
 
 using IBM.Data.Tools.Provider.DB2.iSeries ;
 

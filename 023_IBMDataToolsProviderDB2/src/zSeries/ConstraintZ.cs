@@ -5,7 +5,6 @@
  * the result to GetSQLCommand.
  */
 using System;
-using IBM.Data.Tools.DesignerHost;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
 

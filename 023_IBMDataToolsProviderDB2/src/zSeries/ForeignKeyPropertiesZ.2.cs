@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 using IBM.Data.Tools.Designer;
-using IBM.Data.Tools.Designer.Interop;
-using IBM.Data.Tools.Designer.Model;
 using IBM.Data.Tools.Provider.Common;
 
 

@@ -3,8 +3,6 @@ using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.db2vcquatx.Controller;
-using IBM.Data.Tools.db2vnx9.Controller;
 
 namespace IBM.Data.Tools.Provider.DB2.zSeries
 {

@@ -3,10 +3,8 @@ using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.GUI;
-using IBM.Data.Tools.db2vcquatx.Controller;
 using IBM.Data.Tools.BravoZa;
 using System.Windows.Forms;
-using IBM.Data.Tools.GUI.Widgets.Wizards;
 using IBM.Data.Tools.GUI.Widgets;
 
 namespace IBM.Data.Tools.Provider.DB2.zSeries

@@ -9,20 +9,14 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 	using System.Resources;
 
 	using Microsoft.VisualStudio.Data;	
-	using Microsoft.VisualStudio.Data.Framework;
-	using Microsoft.VisualStudio.Data.Service;	
     using VsShell = Microsoft.VisualStudio.Shell;
     using VsShellInterop = Microsoft.VisualStudio.Shell.Interop;
 
-    using IBM.Data.Tools.Data;
     using IBM.Data.Tools.BravoZa;
 
     using IBM.Data.Tools.Provider.Common;
 	using IBM.Data.Tools.Utilities.Common;
-	using IBM.Data.Tools.BravoZa.DB2;
-	using IBM.Data.Tools.UI.Tree;
 	using IBM.Data.Tools.db2vcxml;
-    using IBM.Data.Tools.Provider.Common.ErrorHandling;
     using IBM.Data.DB2;
 
     /// <summary>

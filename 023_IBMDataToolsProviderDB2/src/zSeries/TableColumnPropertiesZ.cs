@@ -12,7 +12,6 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 
 using IBM.Data.Tools.DataType.Common;
-using IBM.Data.Tools.GUI.Container;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.GUI.Widgets;

@@ -12,8 +12,6 @@ using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.BravoZa;
-using com.ibm.db2.tools.common;
-using c = IBM.Data.Tools.db2vcnui.c;
 using db2vcnui=IBM.Data.Tools.db2vcnui;
 using IBM.Data.Tools.DataType.Common;
 

@@ -6,7 +6,6 @@
  * debugger builder supplies no run-session-manager command.
  */
 using System.Data.Common;
-using IBM.Data.Tools.Connectivity;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Extension.Common;

@@ -14,7 +14,6 @@ using EnvDTE;
 using IBM.Data.DB2;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.DatabaseModels.Common;
 using IBM.Data.Tools.DataType.Common;
 using IBM.Data.Tools.Task.Common;
 using IBM.Data.Tools.Extension.Common;

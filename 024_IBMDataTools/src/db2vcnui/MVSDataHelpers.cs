@@ -7,7 +7,6 @@ using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.OLE.Interop;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.DB2CmdLib.PDA;
 using System.Runtime.InteropServices;
 using System.Reflection;
 using IBM.Data.Tools.db2vutlx;

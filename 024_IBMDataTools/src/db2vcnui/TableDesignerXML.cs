@@ -1,6 +1,5 @@
 using System;
 using java.util.zip;
-using java.lang;
 using java.util;
 
 namespace IBM.Data.Tools.db2vcnui

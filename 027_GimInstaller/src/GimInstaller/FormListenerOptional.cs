@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using IBM.Selnetec.Installer;
 using IBM.Selnetec.Interop;
-using IBM.Selnetec.Diagnostics;
 using IBM.Selnetec.BaseForms;
 using System.Diagnostics;
 

@@ -10,7 +10,6 @@ using Microsoft.Win32;
 using Microsoft.Win32.SafeHandles;
 using IBM.Selnetec.Interop;
 using IBM.Selnetec.BaseForms;
-using IBM.Selnetec.Diagnostics;
 using IBM.Selnetec.Installer;
 using Guid = System.Guid;
 

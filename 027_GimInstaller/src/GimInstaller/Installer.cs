@@ -4,8 +4,6 @@ using System.ServiceProcess;
 using System.Windows.Forms;
 using System.Net.NetworkInformation;
 using GimInstaller.Properties;
-using IBM.Selnetec.Windows.Forms;
-using IBM.Selnetec.Win;
 using IBM.Selnetec.Installer;
 
 namespace GimInstaller

@@ -7,7 +7,6 @@ using Microsoft.Win32;
 using Microsoft.Win32.SafeHandles;
 using IBM.Selnetec.BaseForms;
 using IBM.Selnetec.Installer;
-using IBM.Selnetec.Diagnostics;
 using IBM.Selnetec.Interop;
 
 namespace GimInstaller

@@ -8,7 +8,6 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
     using Microsoft.VisualStudio;
     using Microsoft.VisualStudio.Data;
 
-    using VSProviderContracts;
 
     using IBM.Data.Tools.Extension.Common;
     using IBM.Data.Tools.DataType.Common;

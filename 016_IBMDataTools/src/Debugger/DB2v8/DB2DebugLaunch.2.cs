@@ -19,7 +19,6 @@ using db2vdbtk = IBM.Data.Tools.db2vdbtk;
 using dbgUtil=IBM.Data.Tools.db2vcxml;
 
 using IBM.Data.Tools.Debugger;
-using IBM.Data.Tools.Debugger.Resources;
 using IBM.Data.Tools.db2vtask;
 using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.db2vdbax;

@@ -14,10 +14,8 @@ using System.Windows.Forms;
 using System.Security.Authentication.ExtendedProtection;
 using IBM.Data.Tools.Debugger;
 using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.Helper;
 using IBM.Data.Tools.Provider.Package.Common;
 using System.Data.Common;
-using IBM.Data.Tools.Metadata.Schema.Common;
 using EnvDTE;
 using System.Text;
 

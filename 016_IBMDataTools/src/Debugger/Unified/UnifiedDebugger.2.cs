@@ -18,7 +18,6 @@ using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
 
-using IBM.Data.Tools.Extension.Common.Interfaces;
 
 using DbConnection = System.Data.Common.DbConnection;
 using DbTransaction = System.Data.Common.DbTransaction;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using Microsoft.VisualStudio.Debugger.Interop;
-using Microsoft.VisualStudio.Debugger.Visualizers;
 using System.Threading;
 using System.Diagnostics;
 using System.Text;

@@ -6,12 +6,8 @@ using System.Drawing.Design;
 
 using Microsoft.VisualStudio.Shell.Interop;
 
-using IBM.Data.Tools.Design.Core.Surface;
-using IBM.Data.Tools.Design.Core.Surface.FlexGrid;
-using IBM.Data.Tools.Design.Core.ComponentModel.Design;
 
 using IBM.Data.Tools.Widgets;
-using IBM.Data.Tools.GUI.Grid;
 
 namespace IBM.Data.Tools.GUI.Designers
 {

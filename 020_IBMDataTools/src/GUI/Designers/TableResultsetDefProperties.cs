@@ -3,10 +3,6 @@ using System.ComponentModel.Design;
 using System.Windows.Forms;
 using System.Resources;
 
-using IBM.Data.Tools.Design.Core.ComponentModel;
-using IBM.Data.Tools.Design.Core.ComponentModel.Design;
-using IBM.Data.Tools.Design.Core.ComponentModel.Actions;
-using IBM.Data.Tools.Design.Core.ComponentModel.Perspectives;
 
 namespace IBM.Data.Tools.GUI.Designers
 {

@@ -9,8 +9,6 @@ namespace IBM.Data.Tools.db2vcmui.gui
     using System.Collections;
     using System.Data;
     using IBM.Data.Tools.db2vcmui.nongui.utilities;
-    using IBM.Data.Tools.Client.Connection.UI.widgets;
-    using IBM.Data.Tools.db2vcmui.gui.extractors;
     using IBM.Data.Tools.CoreControls;
     using IBM.Data.DB2;
     using IBM.Data.Tools.db2vcmui.gutilities;

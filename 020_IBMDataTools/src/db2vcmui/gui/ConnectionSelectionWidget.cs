@@ -7,7 +7,6 @@ using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.VSCache;
 using IBM.Data.DB2;
-using IBM.Data.Tools.VSCache.Exp;
 namespace IBM.Data.Tools.db2vcmui.gui
 {
   public class ConnectionSelectionWidget : UserControl

@@ -8,9 +8,7 @@ using System.Windows.Forms;
 using System.Xml;
 
 using EnvDTE;
-using ActiproSoftware.Shared.WinForms;
 using ActiproSoftware.SyntaxEditor;
-using ActiproSoftware.Wizard.WinForms;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.OLE.Interop;

@@ -3,12 +3,10 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
-using ActiproSoftware.ProductLicensing;
 
 using ActiproSoftware.SyntaxEditor;
 using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.db2vcmui;
-using IBM.Data.Tools.db2vcmui.util;
 
 using ActiproSoftware.Wizard;
 using EnvDTE;

@@ -5,18 +5,13 @@ using System.Data;
 using System.Diagnostics;
 using Microsoft.Win32;
 using EnvDTE;
-using IBM.Data.Tools.db2vcnui.utilities;
 using IBM.Data.DB2;
 using ActiproSoftware.Wizard;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.db2vmdl.utilities;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
-using IBM.Data.Tools.db2vmdlx.Interface;
 using IBM.Data.Tools.db2vcmui.gutilities;
-using IBM.Data.Tools.db2vutl;
 using IBM.Data.Tools.db2vcnui;
-using IBM.Data.Tools.db2vcnui.nongui;
 using IBM.Data.Tools.db2vmdlx.Model;
 
 namespace IBM.Data.Tools.db2vcmui.gui

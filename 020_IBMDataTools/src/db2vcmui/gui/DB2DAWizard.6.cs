@@ -11,18 +11,10 @@ using System.Resources;
 using ActiproSoftware.Wizard;
 using IBM.Data.DB2;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.db2vcdaext.nongui;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Package.Utilities.Common;
-using IBM.Data.Tools.db2vscmd.guiedit.guiframework.framework;
-using IBM.Data.Tools.db2vcnui.guiedit.guiframework;
-using IBM.Data.Tools.db2vcnui.util.datautilities;
-using IBM.Data.Tools.db2vscmd.guinongui.database;
 using IBM.Data.Tools.db2vcmui.nongui;
-using IBM.Data.Tools.db2vcmui.utils;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vcmui;
-using IBM.Data.Tools.db2vcmui.nongui.utilities.grid;
 
 
 namespace IBM.Data.Tools.db2vcmui.gui

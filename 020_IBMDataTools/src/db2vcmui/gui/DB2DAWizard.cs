@@ -6,7 +6,6 @@ using IBM.Data.Tools.db2vcnui;
 using IBM.Data.Tools.db2vcutl;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2vutlx;
-using IBM.Data.Tools.Design.Uniwiz;
 using IBM.Data.Tools.Utilities.Common;
 using System;
 using System.Collections;

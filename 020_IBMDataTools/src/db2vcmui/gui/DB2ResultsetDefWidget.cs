@@ -13,7 +13,6 @@ using IBM.Data.Tools.GUI.Designers;
 using Microsoft.Win32;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.db2vcmui.nongui.Exceptions;
 
 namespace IBM.Data.Tools.db2vcmui.gui
 {

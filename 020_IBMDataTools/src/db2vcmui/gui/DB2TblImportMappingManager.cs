@@ -5,11 +5,9 @@ using System.ComponentModel;
 using System.Drawing ;
 using System.Windows.Forms ;
 
-using ActiproSoftware.Wizard.WinForms ;
 
 using IBM.Data.DB2;
 
-using IBM.Data.Tools.Designers.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.Utilities.Common;
@@ -17,7 +15,6 @@ using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 
-using IBM.Data.Tools.db2vcmui.gui.parser;
 
 namespace IBM.Data.Tools.db2vcmui.gui
 {

@@ -14,18 +14,13 @@ using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vcnui;
 using IBM.Data.DB2;
-using IBM.Data.Tools.db2vmui;
 using Microsoft.VisualStudio.Data;
 
 using IBM.Data.Tools.db2vcxml;
 using System.Collections;
-using IBM.Data.Tools.db2vtools;
 using IBM.Data.Tools.db2vdbax;
 using IBM.Data.Tools.db2vdbtk;
 using IBM.Data.Tools.db2vutlx;
-using IBM.Data.Tools.db2vcnui.nongui;
-using IBM.Data.Tools.db2vnlsx;
-using IBM.Data.Tools.db2vici.icf_core;
 using IBM.Data.Tools.db2vtask;
 
 

@@ -10,7 +10,6 @@ using IBM.Data.Tools.Provider.Common;
 using C1.Win.C1FlexGrid;
 using IBM.Data.DB2;
 using IBM.Data.Tools.Extension.Common;
-using IBM.Data.Tools.Miscellaneous;
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell;

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcnui;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.VSPackage;
 using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.db2vcxml;
 

@@ -4,9 +4,7 @@ using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
-using IBM.Data.Tools.db2vcmui.gui.exceptions;
 
-using Microsoft.VisualStudio.Data.Services;
 
 
 namespace IBM.Data.Tools.db2vcmui.gui

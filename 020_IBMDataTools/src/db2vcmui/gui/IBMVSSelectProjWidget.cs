@@ -9,10 +9,8 @@ using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.GUI.Designers;
-using IBM.Data.Tools.GUI.Designers.Wizards;
 
 using Microsoft.VisualStudio.Shell.Interop;
-using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data;
 using System.ComponentModel;
 

@@ -6,7 +6,6 @@ using System.Resources;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.GUI.Designers;
-using IBM.Data.Tools.GUI.Designers.Wizards;
 
 namespace IBM.Data.Tools.db2vcmui.gui
 {

@@ -9,11 +9,8 @@ using System.Windows.Forms;
 using EnvDTE;
 using Microsoft.VisualStudio.Data;
 
-using IBM.Data.Tools.Design.Model;
-using IBM.Data.Tools.Design.Core;
 using System.Collections.Generic;
 using IBM.Data.Tools.GUI.Designers;
-using IBM.Data.Tools.Design.DataView;
 using System.Windows.Forms.Design;
 using CommonUtil = IBM.Data.Tools.Utilities.Common;
 

@@ -5,9 +5,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 
-using IBM.Data.Tools.Design.Core;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Design.Model;
 using IBM.Data.Tools.VSCache;
 using CommonUtil = IBM.Data.Tools.Utilities.Common;
 

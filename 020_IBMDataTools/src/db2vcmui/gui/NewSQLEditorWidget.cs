@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Drawing;
-using IBM.Data.Tools.DesignTime.DB2SQLAnalysis;
 using IBM.Data.Tools.GUI.Designers;
 
 namespace IBM.Data.Tools.db2vcmui.gui

@@ -9,7 +9,6 @@ using Common = IBM.Data.Tools.Utilities.Common;
 
 
 using BravoZa = IBM.Data.Tools.BravoZa;
-using DB2 = IBM.Data.Tools.Packaging;
 using db2Vcutl91 = IBM.Data.Tools.db2vcutl;
 using System.Xml;
 using IBM.Data.Tools.db2vmdlx;

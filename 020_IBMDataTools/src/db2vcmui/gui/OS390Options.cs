@@ -9,17 +9,10 @@ using IBM.Data.Tools.Base;
 using IBM.Data.Tools.Extension;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.DAMUtilities;
-using IBM.Data.Tools.Framework.Internal.VisualStudio;
 
 using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.db2vcmui.gutilities;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Internal.Files;
-using IBM.Data.Tools.Interfaces.Framework.Common.Services;
-using IBM.Data.Tools.Interfaces.Framework.VisualStudio;
-using IBM.Data.Tools.Interfaces.Framework.VisualStudio.Services;
-using IBM.Data.Tools.Interfaces.Framework.VisualStudio.Native;
 using IBM.Data.Tools.db2vcnui;
 
 namespace IBM.Data.Tools.db2vcmui.gui

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using IBM.Data.Tools.Provider;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Layout;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.Package.Common;
 using System.Xml;

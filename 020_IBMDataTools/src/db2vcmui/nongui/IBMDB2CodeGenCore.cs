@@ -13,7 +13,6 @@ using System.Windows.Forms;
 using IBM.Data.Tools.Utilities.Common;
 using System.Reflection;
 using System.Data;
-using IBM.Data.Tools.db2vcmui.mvc;
 using System.Data.Design;
 
 namespace IBM.Data.Tools.db2vcmui.nongui

@@ -1,6 +1,5 @@
 using EnvDTE;
 
-using Microsoft.VisualStudio.Data.Services;
 using System.IO;
 using System.Xml;
 using System.Data;
@@ -11,14 +10,10 @@ using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.Utilities;
 
 using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.db2vcmui.gui.utilities;
 using IBM.Data.Tools.Utilities.Common;
 
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
-using IBM.Data.Tools.Utilities.nongui;
-using IBM.Data.Tools.Utilities.nongui.errors;
-using IBM.Data.Tools.Utilities.nongui.nls;
 using Common = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities;
 namespace IBM.Data.Tools.db2vcmui.nongui
 {

@@ -6,16 +6,11 @@ using System.Data.Common;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcxml;
 using EnvDTE;
-using IBM.Data.Tools.Utilities.AC;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Common.Message;
 using IBM.Data.Tools.GUI.Designers.SP;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.GUI.Util;
 using IBM.Data.Tools.db2vcmui.gui;
-using IBM.Data.Tools.db2vcmui.vs;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
-using IBM.Data.Tools.db2vcutil;
 
 namespace IBM.Data.Tools.db2vwiz.cutomdialogues
 {

@@ -3,8 +3,6 @@ using System.Xml;
 
 using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Exceptions;
-using IBM.Data.Tools.Core.Connection;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vcnui;
 

@@ -11,7 +11,6 @@ using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider;
 using IBM.Data.Tools.Widgets;
 using IBM.Data.Tools.GUI.Designers;
-using IBM.Data.Tools.GUI.Designers.Delegates;
 using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.GUI.Designers

@@ -2,14 +2,11 @@ using IBM.Data.Tools.BravoZa;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using IBM.Data.Tools.Commands;
 using IBM.Data.Tools.Designers.Core;
 
 using IBM.Data.Tools.Util;
 using IBM.Data.Tools.Utils;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.DB2LUW;
-using IBM.DB2ZOS;
 
 namespace IBM.Data.Tools.GUI.Designers
 {

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Windows.Forms;
 using IBM.Data.DB2;
-using IBM.Data.Tools.Commands;
 using IBM.Data.Tools.Designers.Core;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.BravoZa;
@@ -12,17 +11,8 @@ using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Util;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Utils;
-using IBM.Data.Tools.Properties;
-using IBM.DB2LUW;
-using IBM.DB2ZOS;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
-using MindFusion.Diagramming.WinForms.Controls.AutoCompletion;
-using MindFusion.Diagramming.WinForms.Controls.DataBinding;
-using MindFusion.Diagramming.WinForms.Controls.FlowDiagramming;
-using MindFusion.Diagramming.WinForms.Controls.HexGrid;
-using MindFusion.Diagramming.WinForms.Controls.Printing;
-using MindFusion.LicenseManagement;
 
 namespace IBM.Data.Tools.GUI.Designers
 {

@@ -3,7 +3,6 @@ using System.Xml.XPath;
 using EnvDTE;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2vcutl;
-using IBM.Data.Tools.db2vstri;
 using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.ModelExtension.Common;

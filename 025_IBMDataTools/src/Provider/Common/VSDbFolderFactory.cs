@@ -1,7 +1,6 @@
 using System;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Data;
-using Microsoft.VisualStudio.Data.Objects;
 
 namespace IBM.Data.Tools.Provider.Common
 {

@@ -14,11 +14,9 @@ using IBM.Data.Tools;
 using IBM.Data.Tools.Task.Common;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Property;
-using IBM.Data.Tools.Properties;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.Provider.Package.Common;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.ProjectSystem.Common;
 
 using Microsoft.VisualStudio;
 //****DB2 Start Switching for v9.1****

@@ -5,7 +5,6 @@ using System.Reflection;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.ModelExtension.Common;
 using IBM.Data.Tools.Task.Common;
-using IBM.Data.Tools.Provider.NativeInterop;
 using IBM.Data.Tools.Provider.Package.Common;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcxml;

@@ -12,11 +12,8 @@ using EnvDTE80;
 using IBM.Data.Tools;
 using IBM.Data.Tools.ModelExtension.Common;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.db2Objects;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Provider;
-using IBM.Data.Tools.ModelExtension.ModelView;
 
 namespace IBM.Data.Tools.Provider.Common
 {

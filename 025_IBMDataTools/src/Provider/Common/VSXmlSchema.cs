@@ -6,8 +6,6 @@ using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Data;
-using Microsoft.VisualStudio.Data.Objects;
-using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.AdoDotNet;
 
 namespace IBM.Data.Tools.Provider.Common

@@ -3,11 +3,9 @@ using System.Collections;
 using System.Data;
 using System.Data.Common;
 using Microsoft.VisualStudio.Data;
-using Microsoft.VisualStudio.Data.Services;
 
 using IBM.Data.DB2;
 using IBM.Data.Tools.Task;
-using IBM.Data.Tools.Services;
 using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Provider.Common;

@@ -9,7 +9,6 @@ using IBM.Data.Informix;
 using System.Data.Odbc;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Extension.Controls;
 using IBM.Data.Tools.db2vcxml;
 
 

@@ -12,8 +12,6 @@ namespace IBM.Data.Tools.Task.Common
     using IBM.Data.Tools.db2vcutl;
     using IBM.Data.Tools.BravoZa;
     using IBM.Data.Tools.Provider.DB2;
-    using IBM.Data.Tools.DB2Data;
-    using IBM.Data.Tools.DB2WS;
     using IBM.Data.Tools.Provider.Common;
     using IBM.Data.Tools.Utilities.Common;
 

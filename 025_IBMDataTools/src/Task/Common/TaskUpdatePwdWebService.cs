@@ -4,7 +4,6 @@ using System.Data;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.Package.Common;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.db2vdesignhost;
 using IBM.Data.Tools.db2vcxml;
 
 namespace IBM.Data.Tools.Task.Common

@@ -6,12 +6,10 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using C1.Win.C1FlexGrid;
 using IBM.Data.Tools;
-using IBM.Data.Tools.UDDI;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Widgets;
 using IBM.Data.Tools.GUI;
 using IBM.Data.Tools.Utilities;
-using IBM.Data.Tools.Utilities.VS;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcmui.gui;
 

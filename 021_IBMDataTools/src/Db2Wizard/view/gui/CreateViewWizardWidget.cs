@@ -24,7 +24,6 @@ using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcxml;
 using ActiproSoftware.Wizard;
 using System.Drawing.Drawing2D;
-using ActiproSoftware;
 
 
 namespace IBM.Data.Tools.Db2Wizard.view.gui

@@ -7,13 +7,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 using IBM.Data.Tools.GUI.Designers;
-using IBM.Data.Tools.db2vcmui.nongui.dataobjects;
 using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Widgets;
-using IBM.Data.Tools.RDBModel.Core;
-using IBM.Data.Tools.RDBModel.Physical;
-using IBM.Data.Tools.RDBModel.Common;
 
 #endregion
 

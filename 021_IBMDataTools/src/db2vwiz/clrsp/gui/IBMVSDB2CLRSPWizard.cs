@@ -9,7 +9,6 @@ using ActiproSoftware.Wizard;
 using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.db2vcnui;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Exceptions;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.DB2;
 

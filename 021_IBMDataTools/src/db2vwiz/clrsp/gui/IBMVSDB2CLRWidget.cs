@@ -17,10 +17,8 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.gui
 	using IBM.Data.Tools.Utilities.Common;
 	using IBM.Data.Tools.db2vwiz.clrsp.nongui;
 	using IBM.Data.Tools.db2vcnui;
-    using IBM.Data.Tools.db2vutlx.nongui;
 	using System.Resources;
 
-	using IBM.Data.Tools.db2vcmui.gui.utilities;
 
 	/// <summary>
 	/// Wizard widget that creates DB2 CLR procedures from the methods of a Visual Studio project.

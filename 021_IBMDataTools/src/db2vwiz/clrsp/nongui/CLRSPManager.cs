@@ -8,12 +8,9 @@ using System.Xml;
 using EnvDTE;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
-using IBM.Data.Tools.IBMCommonCode;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Explorer;
 using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.DB2.routines;
 
 namespace IBM.Data.Tools.db2vwiz.clrsp.nongui
 {

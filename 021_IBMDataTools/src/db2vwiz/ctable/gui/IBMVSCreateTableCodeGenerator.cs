@@ -1,11 +1,8 @@
 using System;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.GUI.Utilities.Common;
 using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.Utilities;
-using IBM.Data.Tools.db2JCCUtilities;
 using IBM.Data.Tools.db2vcnui;
-using IBM.Data.Tools.ObjectModel;
 using IBM.Data.Tools.GUI;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.Widgets;

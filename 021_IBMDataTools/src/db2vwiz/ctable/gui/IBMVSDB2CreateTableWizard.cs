@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using IBM.Data.Tools.GUI.Designers;
-using IBM.Data.Tools.db2vcmn.nongui.publickeywords;
 using IBM.Data.Tools.db2vwiz.ctable.gui;
 using IBM.Data.Tools.db2vcxml;
 

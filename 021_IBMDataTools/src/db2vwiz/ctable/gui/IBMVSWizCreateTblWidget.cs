@@ -8,7 +8,6 @@ using System.Xml;
 using ActiproSoftware.Wizard;
 using ActiproSoftware.Drawing;
 using IBM.Data.Tools.db2vcnui;
-using IBM.Data.Tools.db2vcmui.schema.gui;
 using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.db2vcmui.nongui;

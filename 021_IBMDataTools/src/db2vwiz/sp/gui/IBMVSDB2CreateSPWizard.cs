@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using IBM.Data.Tools.db2vcmn.nongui.publickeywords;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vwiz.sp;

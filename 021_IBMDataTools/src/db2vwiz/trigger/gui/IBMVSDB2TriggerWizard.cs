@@ -9,7 +9,6 @@ using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.DB2.VSIP.Wizards;
 using IBM.Data.Tools;
-using IBM.Data.DB2.VSIP.Wizards.Trigger;
 using IBM.Data.Tools.db2vwiz.gui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 

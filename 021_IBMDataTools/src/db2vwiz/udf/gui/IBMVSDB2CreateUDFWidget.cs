@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 
-using ActiproSoftware.Wizard.WinForms;
 
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcmui;
@@ -15,17 +14,10 @@ using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vcnui;
 using IBM.Data.Tools.db2vcutl;
-using IBM.Data.Tools.db2vcutl.gui;
-using IBM.Data.Tools.db2vcutl.nongui;
-using IBM.Data.Tools.db2vmdlx.gui;
-using IBM.Data.Tools.db2vmdlx.xmlgen;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Utilities.Application;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.db2vmdlx.events;
 using IBM.Data.Tools.GUI.Designers.SP;
 using IBM.Data.Tools.db2vwiz.sp.gui;
-using IBM.Data.Tools.BravoZa.nongui;
 
 namespace IBM.Data.Tools.db2vwiz.udf.gui
 {

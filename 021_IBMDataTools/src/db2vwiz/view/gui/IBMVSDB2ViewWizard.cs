@@ -7,7 +7,6 @@ using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.DB2.VSIP.Wizards;
 using IBM.Data.Tools;
 using IBM.Data.Tools.db2vcxml;
-using IBM.Data.DB2.VSIP.Wizards.View;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 
 namespace IBM.Data.Tools.db2vwiz.view.gui

@@ -8,8 +8,6 @@ using IBM.Data.Tools.GUI.Designers;
 
 using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
-using IBM.Data.Tools.db2vtresx;
-using IBM.Data.Tools.db2vcmisc;
 using IBM.Data.Tools.db2vcmui.gutilities;
 
 namespace IBM.Data.Tools.db2vwiz.view.gui

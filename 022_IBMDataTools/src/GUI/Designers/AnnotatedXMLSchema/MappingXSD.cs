@@ -1,6 +1,5 @@
 using System.Linq;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Db2.Tools.Thin.Diagnostic;
 using IBM.Data.Tools.ADO.NET.UI;
 using IBM.Data.Tools.Bridge;
 using IBM.Data.Tools.db2vcCommon;

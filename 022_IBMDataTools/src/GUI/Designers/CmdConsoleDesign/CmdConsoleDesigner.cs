@@ -7,22 +7,13 @@ using System.IO;
 
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
-using MindFusion.Diagramming.WinForms.Controls.AutoCompletion;
-using MindFusion.Diagramming.WinForms.Controls.FlowDiagramming;
-using MindFusion.Diagramming.WinForms.Controls.HexGrid;
-using MindFusion.Diagramming.WinForms.Controls.Printing;
-using MindFusion.Diagramming.WinForms.Controls.DataBinding;
-using MindFusion.LicenseManagement;
 
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Designers;
 using IBM.Data.Tools.Designers.Core;
-using IBM.Data.Tools.DataConnection;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Models.XSD.Core;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Util.QueryBuilder;
 using LandaNex;
 
 namespace IBM.Data.Tools.GUI.Designers.CmdConsoleDesign

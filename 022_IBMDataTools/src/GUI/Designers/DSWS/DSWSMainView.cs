@@ -4,38 +4,25 @@ using System.ComponentModel;
 using System.Web.Services;
 
 
-using Microsoft.VisualStudio.Data.Services.SupportEntities;
 
-using MindFusion;
 using MindFusion.Diagramming.WinForms;
 
 using pd = MindFusion.Diagramming.ChildPosition;
 using pe = MindFusion.Diagramming.ChildSize;
 
-using IBM.Data.Tools.Designers.Model;
-using IBM.Data.Tools.Designers.Model.DataSource;
 using IBM.Data.Tools.Designers;
-using IBM.Data.Tools.Designers.Utils;
-using IBM.Data.Tools.Designers.Idle;
-using IBM.Data.Tools.Designers.Resolver;
-using IBM.Data.Tools.Designers.CodeGeneration;
 
-using IISTools;
-using IISDDConnection;
 
-using TypeName = IBM.Data.Tools.Designers.Model.DataSource.Type;
 
 using Contracts = IBM.Data.Tools.Designers.Model.Contracts;
 using Connection = IBM.Data.Tools.Designers.Model.Contracts.Connection;
 using Operation = IBM.Data.Tools.Designers.Model.Contracts.Operation;
-using Parameter = IBM.Data.Tools.Designers.Model.Contracts.Parameter;
 
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.TextManager.Interop;
 
 
-using AST = IBM.Data.Tools.Designers.CodeGeneration.AST;
 
 
 

@@ -7,7 +7,6 @@ using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Utilities.Map;
 
 using Microsoft.VisualStudio.Shell.Interop;
-using Microsoft.VisualStudio.Data.Services;
 using System.Reflection;
 
 namespace IBM.Data.Tools.GUI.Designers.DataView

@@ -18,7 +18,6 @@ using System.ComponentModel;
 using IBM.Data.Tools;
 using IBM.Data.Tools.db2vcmui;
 using IBM.Data.Tools.db2vcmui.nongui;
-using IBM.Data.Tools.db2vcmui.nongui.Commands;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.GUI.Designers.SP;
@@ -28,9 +27,7 @@ using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vcmui.eventargs;
 
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Compare;
 using IBM.Data.Tools.Widgets;
-using Microsoft.VisualStudio.Data.Services;
 using IBM.Data.Tools.db2vcxml;
 
 namespace IBM.Data.Tools.GUI.Designers.Function

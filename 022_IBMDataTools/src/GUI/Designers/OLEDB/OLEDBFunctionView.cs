@@ -14,7 +14,6 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
 	using IBM.Data.Tools.BravoZa;
 
 	using IBM.Data.Tools.Utilities.Common;
-	using IBM.Data.Tools.GUI.Generators.OLEDB;
 	using IBM.Data.Tools.db2vcmui.nongui.utilities;
 	using IBM.Data.Tools.db2vcmui.gui;
 	using IBM.Data.Tools.db2vcxml;

@@ -7,7 +7,6 @@ using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.GUI.Designers.Oledb;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Provider.Common;
-using Microsoft.VisualStudio.Data.Services;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcxml;
 using System.Reflection;

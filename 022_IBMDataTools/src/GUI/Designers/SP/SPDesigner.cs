@@ -13,8 +13,6 @@ namespace IBM.Data.Tools.GUI.Designers.SP
   using IBM.Data.Tools.Debugger;
   using IBM.Data.Tools.DataType.Common;
   using IBM.Data.Tools.Extension.Common;
-  using IBM.Data.Tools.GUI.Connectivity;
-  using IBM.Data.Tools.Logger;
   using IBM.Data.Tools.BravoZa;
   using IBMO = IBM.Data.Tools.BravoZa;
   using IBM.Data.Tools.Utilities.Common;

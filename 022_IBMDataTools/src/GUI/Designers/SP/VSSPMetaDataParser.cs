@@ -1,10 +1,8 @@
 using System;
 using IBM.Data.Tools.BravoZa;
-using db2nt.IBM.Data.Tools.db2vcmeta;
 using IBM.Data.Tools;
 using System.Data.Common;
 using IBM.Data.Tools.Utilities.Common;
-using VSDBMetaDataparser = IBM.Data.Tools.GUI.Designers.SQLEditor.VSDBMetaDataparser;
 
 
 namespace IBM.Data.Tools.GUI.Designers.SP

@@ -3,10 +3,8 @@ using System.Collections;
 
 using IBM.Data.Tools;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.SqlMigration;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.db2vcmeta;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 
 

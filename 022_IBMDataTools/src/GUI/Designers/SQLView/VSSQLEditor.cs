@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using db2nt.IBM.Data.Tools.db2vcmeta;
 using System.Data;
 
 using IBM.Data.Tools.Utilities.Common;

@@ -8,14 +8,12 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using IBM.Data.Tools.db2vcmui.gui;
-using IBM.Data.Tools.db2vcnui.sql;
 using IBM.Data.Tools.db2vcutl;
 using IBM.Data.Tools.GUI.Designers.Table;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcmui.nongui;
-using IBM.Data.Tools.Widgets.gui;
 using IBM.Data.Tools.Widgets;
 using VSTrace = IBM.Data.Tools.Utilities.Common.VSTrace;
 using IBM.Data.Tools.Provider.Common;

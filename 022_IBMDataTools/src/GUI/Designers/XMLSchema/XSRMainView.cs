@@ -1,17 +1,10 @@
 using System;
 using System.Collections;
 
-using IBM.Data.Tools.db2vcutl.data;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.IBMDataObjects;
 using IBM.Data.Tools.Widgets;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Common.gui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
-using IBM.Data.Tools.db2vcmui.gui.dialogs;
-using IBM.Data.Tools.Utilities.Common.data;
-using IBM.Data.Tools.IBMDataObjects.interfaces;
-using IBM.Data.Tools.Utilities.Compatibility.Support;
 using System.IO;
 using C1.Win.C1FlexGrid;
 using System.Xml;

@@ -22,11 +22,8 @@ using IBM.Data.Tools.Extension.Common;
 using System.Runtime.InteropServices;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.CommandBars;
-using IBM.Data.Tools.Shared.Common.Resources;
 using System.Data;
 using IBM.Data.Tools.VSCache;
-using db2cmd = IBM.Data.Tools.VSCache.db2cmd;
-using IBM.Data.Tools.Designer.EntityDesigner.Common;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcxml;
 

@@ -7,16 +7,9 @@ using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Data.AdoDotNet;
-using Microsoft.VisualStudio.Data.Adapting;
-using Microsoft.VisualStudio.Data.Services;
-using Microsoft.VisualStudio.Data.Framework;
 
 using IBM.Data.DB2;
-using IBM.Data.Tools.Enum;
-using IBM.Data.Tools.DB2;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.DB2.Commands;
-using IBM.Data.Tools.DB2.Commands.SQL;
 using IBM.Data.Tools.Provider.Common;
 
 namespace IBM.Data.Tools.Provider.Package.Common

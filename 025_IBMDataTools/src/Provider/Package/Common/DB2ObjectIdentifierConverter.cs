@@ -5,13 +5,8 @@ using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Data.AdoDotNet;
 
 using IBM.Data.DB2;
-using IBM.Data.Tools.Enum;
-using IBM.Data.Tools.DB2;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.DB2.Commands;
-using IBM.Data.Tools.DB2.Commands.SQL;
 using IBM.Data.Tools.Provider.Common;
-using Microsoft.VisualStudio.Data.Framework.AdoDotNet;
 
 namespace IBM.Data.Tools.Provider.Package.Common
 {

@@ -1,7 +1,6 @@
 using System;
 
 using Microsoft.VisualStudio.Data;
-using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.AdoDotNet;
 
 namespace IBM.Data.Tools.Provider.Package.Common

@@ -11,21 +11,14 @@ using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Data.AdoDotNet;
 using Microsoft.VisualStudio;
-using Microsoft.VisualStudio.Data.Adapting;
-using Microsoft.VisualStudio.Data.Services;
-using Microsoft.VisualStudio.Data.Framework;
 
 using IBM.Data.DB2;
 using IBM.Data.Tools;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.DB2;
-using IBM.Data.Tools.Enum;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.VSCache;
-using IBM.Data.Tools.DB2.Commands;
-using IBM.Data.Tools.DB2.Commands.SQL;
 
 namespace IBM.Data.Tools.Provider.Package.Common
 {

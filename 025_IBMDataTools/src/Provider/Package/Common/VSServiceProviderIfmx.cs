@@ -14,7 +14,6 @@ using Microsoft.VisualStudio.Data;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Task.Common;
-using IBM.Data.Tools.LogUtil;
 using IBM.Data.Tools.Designer.Common;
 using IBM.Data.Tools.Extension.Common;
 

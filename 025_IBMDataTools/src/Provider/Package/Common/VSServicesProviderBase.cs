@@ -5,8 +5,6 @@ using System.Reflection;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Data;
-using Microsoft.VisualStudio.Data.Core;
-using Microsoft.VisualStudio.Data.Framework;
 using Microsoft.VisualStudio.Data.AdoDotNet;
 
 using Microsoft.VisualStudio.Shell.Interop;

@@ -8,13 +8,7 @@ using System.Windows.Forms;
 using System.Xml;
 using IBM.Data.DB2; 
 using IBM.Data.Tools.Common; 
-using IBM.Data.Tools.Commands; 
 using IBM.Data.Tools.db2vcxml; 
-using IBM.Data.Tools.Package.Common;
-using IBM.Data.Tools.Resources;
-using IBM.Data.Tools.ServerExplorer.DB2;
-using IBM.Data.Tools.UI.DB2;
-using IBM.Data.Tools.UI.Shared; 
 using IBM.Data.Tools.Utilities.Common;  
 using IBM.Data.Tools.WebService.Common; 
 

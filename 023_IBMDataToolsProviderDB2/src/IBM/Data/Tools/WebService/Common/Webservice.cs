@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Extension.Common.Windows;
 using IBM.Data.DB2;
 
 namespace IBM.Data.Tools.WebService.Common
