@@ -18,7 +18,7 @@ namespace IBM.Data.Tools.db2vcxml
  * Assumptions:     none
  * 
  **************************************************************/
-    public class UserSettingsUtil
+    public partial class UserSettingsUtil
     {
         /// <summary>
         /// Point size of 8, exposed for callers. Nothing in this class reads it; font sizes here

@@ -16,7 +16,7 @@ using System.Drawing;
 
 namespace IBM.Data.Tools.db2vcxml
 {
-   public class UserSettingsUtil
+   public partial class UserSettingsUtil
    {
       /// <summary>
       /// Shared by every method in the class. It starts as an empty document, so until a settings

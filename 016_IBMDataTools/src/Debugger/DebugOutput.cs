@@ -10,7 +10,7 @@ namespace IBM.Data.Tools.Debugger
    /// Central class for collecting and redirecting debug ouput
    /// </summary>
    [ComVisible(false)]
-   public class DebugOutput
+   public partial class DebugOutput
    {
 
       /// <summary>

@@ -4,17 +4,6 @@ using SR = System.Runtime;
 
 namespace IBM.Data.Tools.Debugger
 {
-    /// <summary>
-    /// DebuggerException is the base type for the tool's errors. It is not exposed to COM. The
-    /// ResourceID constructor loads a localized message.
-    /// </summary>
-    [ComVisible(false)]
-    public class DebuggerException : ApplicationException
-    {
-        public DebuggerException(String message) : base(message) { }
-        public DebuggerException(ResourceID resourceID) : base(resourceID.LoadString()) { }
-        public DebuggerException(String message, Exception inner) : base(message, inner) { }
-    }
 
     [ComVisible(false)]
     public class ConnectionNotFoundException : DebuggerException
@@ -40,23 +29,5 @@ namespace IBM.Data.Tools.Debugger
             /// failure text can carry run-time details.
             /// </summary>
             public TaskExecutionFailedException(String message) : base(message) { }
-     }
-
-     [ComVisible(false)]
-     public class SchemaNameNotSpecifiedException : DebuggerException
-     {
-            public SchemaNameNotSpecifiedException() : base(ResourceIDs.SchemaNameNotSpecified) { }
-     }
-     
-     [ComVisible(false)]
-     public class SpecificNameNotSpecifiedException : DebuggerException
-     {
-         public SpecificNameNotSpecifiedException() : base(ResourceIDs.SpecificNameNotSpecified) { }
-     }
-
-     [ComVisible(false)]
-     public class DaemonManagerNotFoundException : DebuggerException
-     {
-            public DaemonManagerNotFoundException() : base(ResourceIDs.DaemonManagerNotFound) { }
      }
 }

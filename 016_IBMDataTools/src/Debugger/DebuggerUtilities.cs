@@ -494,77 +494,8 @@ namespace IBM.Data.Tools.Debugger
         public string PostRunScript;
         public bool CommitAfterRun;
     }
-
-    [System.Runtime.InteropServices.ComVisible(false)]
-    public class DebugModeChangeTask : TaskBase, IVsDebuggerEvents, IExecutable, ITask
-    {
-        private Microsoft.VisualStudio.Shell.Interop.DBGMODE m_expectedMode;
-        private uint m_cookie;
-
-        public DebugModeChangeTask(ResourceID description, Microsoft.VisualStudio.Shell.Interop.DBGMODE expectedMode) : base(description)
-        {
-            m_expectedMode = expectedMode;
-            IVsDebugger dbg = DebuggerPackage.s_Instance.TryGetService<IVsDebugger>();
-            if (dbg != null)
-                dbg.AdviseDebuggerEvents(this, out m_cookie);            
-        }
-
-        public override bool IsSkipped()
-        {
-            return false;
-        }
-
-        bool ITask.IsSkipped()
-        {
-            return IsSkipped();
-        }
-        
-
-        public override bool TryStart()
-        {
-            return false;
-        }
-
-        bool ITask.TryStart()
-        {
-            return TryStart();
-        }
-
-        protected override void run()
-        {
-        }
-        #region IVsDebuggerEvents Members
-
-        int IVsDebuggerEvents.OnModeChange(Microsoft.VisualStudio.Shell.Interop.DBGMODE dbgmodeNew)
-        {
-            if (dbgmodeNew == m_expectedMode)
-            {
-                //Remove the listener
-                try
-                {
-                    IVsDebugger dbg = DebuggerPackage.s_Instance.TryGetService<IVsDebugger>();
-                    if (dbg != null)
-                        dbg.UnadviseDebuggerEvents(m_cookie);
-                }
-                catch (Exception)
-                {
-                }
-                Execute();
-            }
-            return 0;
-        }
-
-        #endregion
-                
-		public void Execute()
-		{
-            state = TaskStatus.Completed;
-			this.OnProgress(this, new System.EventArgs());
-		}
-    }
     
-    [System.Runtime.InteropServices.ComVisible(false)]
-    public class DebugOutput
+    public partial class DebugOutput
     {
         private const TraceWriter.TraceCategory m_ntc = TraceWriter.TraceCategory.NTCDebugger;
         private const string scFilename = "DebugOutput.cs";

@@ -28,18 +28,6 @@ namespace IBM.Data.Tools.Debugger
 				// nothing
 			}
 		}
-
-	#endregion
-	#region ConnectionNotFoundException
-
-		[ComVisible(false)]
-		public class ConnectionNotFoundException : DebuggerException
-		{
-			public ConnectionNotFoundException() : base(ResourceIDs.ConnectionNotFound)
-			{
-				// nothing
-			}
-		}
 	#endregion
 	#region TaskCreationException
 
@@ -95,130 +83,6 @@ namespace IBM.Data.Tools.Debugger
 				// nothing
 			}
 		}
-	#endregion
-	#region DebuggerProtocolException
-
-		[ComVisible(false)]
-		public class DebuggerProtocolException : DebuggerException
-		{
-			private int m_sessionManagerErrorCode;
-			private string m_sessionManagerProtocolResponse;
-			private string m_sessionManagerProtocolToken;
-			public DebuggerProtocolException(int _sessionManagerErrorCode, string _sessionManagerProtocolResponse) : base(GetMessage(_sessionManagerErrorCode, _sessionManagerProtocolResponse != null ? _sessionManagerProtocolResponse : "", ""))
-			{
-				m_sessionManagerErrorCode = _sessionManagerErrorCode;
-				m_sessionManagerProtocolResponse = _sessionManagerProtocolResponse != null ? _sessionManagerProtocolResponse : "";
-				m_sessionManagerProtocolToken = "";
-			}
-			public DebuggerProtocolException(int _sessionManagerErrorCode, string _sessionManagerProtocolResponse, string _sessionManagerProtocolToken) : base(GetMessage(_sessionManagerErrorCode, _sessionManagerProtocolResponse != null ? _sessionManagerProtocolResponse : "", _sessionManagerProtocolToken != null ? _sessionManagerProtocolToken : ""))
-			{
-				m_sessionManagerErrorCode = _sessionManagerErrorCode;
-				m_sessionManagerProtocolResponse = _sessionManagerProtocolResponse != null ? _sessionManagerProtocolResponse : "";
-				m_sessionManagerProtocolToken = _sessionManagerProtocolToken != null ? _sessionManagerProtocolToken : "";
-			}			
-			static private string GetMessage(int _sessionManagerErrorCode, string _sessionManagerProtocolResponse, string _sessionManagerProtocolToken )
-			{
-				string errorString = "";
-				try
-				{
-					switch ((TaskStatus)_sessionManagerErrorCode)
-					{
-						case TaskStatus.Busy:
-							errorString = ResourceIDs.ClientAlreadyExistsError.ToString();
-							break;
-						case TaskStatus.Conflict:
-							errorString = ResourceIDs.ClientNotFoundError.ToString();
-							break;
-						case TaskStatus.Unavailable:
-							errorString = ResourceIDs.ConnectionTimeoutError.ToString();
-							break;
-						case TaskStatus.AccessDenied:
-							errorString = ResourceIDs.ConnectionNotFound.ToString();
-							break;
-						case TaskStatus.InvalidArgument:
-							errorString = ResourceIDs.RoutineNotSupportedError.ToString();
-							break;
-						case TaskStatus.NotFound:
-							errorString = ResourceIDs.RoutineNotFoundError.ToString();
-							break;
-						case TaskStatus.Cancelled:
-							errorString = ResourceIDs.ManagerCommunicationError.ToString();
-							break;
-						case TaskStatus.Timeout:
-							errorString = ResourceIDs.UserPrivilegeError.ToString();
-							break;
-						default:
-							if(!string.IsNullOrEmpty(_sessionManagerProtocolToken))
-								errorString = ResourceIDs.DebuggerProtocolError.FormatString(_sessionManagerErrorCode.ToString(), _sessionManagerProtocolResponse != null ? _sessionManagerProtocolResponse : "", _sessionManagerProtocolToken != null ? _sessionManagerProtocolToken : "");
-							else
-								errorString = ResourceIDs.DebuggerProtocolErrorNoToken.FormatString(_sessionManagerErrorCode.ToString(), _sessionManagerProtocolResponse != null ? _sessionManagerProtocolResponse : "");
-							break;
-					}
-				}
-				catch  //General Exceptions
-				{
-				}
-				return errorString;
-			}
-		}
-		#endregion
-	#region DaemonStartException
-
-	[ComVisible(false)]
-		public class DaemonStartException : DebuggerException
-		{
-			public DaemonStartException() : base(ResourceIDs.FailedToStartDaemon)
-			{
-				// nothing
-			}
-			public DaemonStartException(System.Exception ex) : base((string)ResourceIDs.FailedToStartDaemon, ex)
-			{
-				// nothing
-			}
-			public DaemonStartException(String _exceptionMessage) : base(_exceptionMessage)
-			{
-				// nothing
-			}
-			public DaemonStartException(String _exceptionMessage, Exception _innerException) : base(_exceptionMessage, _innerException)
-			{
-				// nothing
-			}
-		}
-
-	#endregion
-	#region DaemonStopException
-
-	[ComVisible(false)]
-		public class DaemonStopException : DebuggerException
-		{
-			public DaemonStopException() : base(ResourceIDs.FailedToStopDaemon)
-			{
-				// nothing
-			}
-			public DaemonStopException(Exception ex) : base((string)ResourceIDs.FailedToStopDaemon, ex)
-			{
-				// nothing
-			}
-			public DaemonStopException(String _exceptionMessage) : base(_exceptionMessage)
-			{
-				// nothing
-			}
-			public DaemonStopException(String _exceptionMessage, Exception _innerException) : base(_exceptionMessage,_innerException)
-			{
-				// nothing
-			}
-		}
-	#endregion		
-	#region ProtocolException
-
-	[ComVisible(false)]
-		public class ProtocolException : DebuggerException
-		{
-			public ProtocolException():base(ResourceIDs.ProtocolError)
-			{
-				// nothing
-			}		  
-		}
 	#endregion		
 	#region CommandTimeoutException
 
@@ -226,28 +90,6 @@ namespace IBM.Data.Tools.Debugger
 		public class CommandTimeoutException : DebuggerException
 		{
 			public CommandTimeoutException() : base(ResourceIDs.CommandExecutionTimedout)
-			{
-				// nothing
-			}		  
-		}
-	#endregion		
-	#region NoConnectionAvailableException
-
-	[ComVisible(false)]
-		public class NoConnectionAvailableException : DebuggerException
-		{
-			public NoConnectionAvailableException() : base(ResourceIDs.NoConnectionAvailable)
-			{
-				// nothing
-			}		  
-		}
-	#endregion		
-	#region DebuggerAlreadyRunningException
-
-	[ComVisible(false)]
-		public class DebuggerAlreadyRunningException : DebuggerException
-		{
-			public DebuggerAlreadyRunningException() : base(ResourceIDs.DebuggerAlreadyRunning)
 			{
 				// nothing
 			}		  
@@ -303,17 +145,6 @@ namespace IBM.Data.Tools.Debugger
 		public class SessionManagerPasswordNotAvailableException : DebuggerException
 		{
 			public SessionManagerPasswordNotAvailableException() : base(ResourceIDs.SessionManagerPasswordNotAvailable)
-			{
-				// nothing
-			}		  
-		}
-	#endregion
-	#region TaskStatusWindowPaneException
-
-	[ComVisible(false)]
-		public class TaskStatusWindowPaneException : DebuggerException
-		{
-			public TaskStatusWindowPaneException() : base(ResourceIDs.TaskStatusWindowPaneExceptionMessage)
 			{
 				// nothing
 			}		  
@@ -395,16 +226,5 @@ namespace IBM.Data.Tools.Debugger
 			// Nothing
 		}
 	}
-	#endregion
-	#region SessionManagerNotSupportedException
-
-	[ComVisible(false)]
-		public class SessionManagerNotSupportedException : DebuggerException
-		{
-			public SessionManagerNotSupportedException() : base(ResourceIDs.SessionManagerNotSupported)
-			{
-				// nothing
-			}		  
-		}
 	#endregion
 }

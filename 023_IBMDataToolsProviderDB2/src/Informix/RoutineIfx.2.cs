@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 using IBM.Data.Tools.DataType.Common;
 namespace IBM.Data.Tools.Provider.DB2.Informix
 {
-    public class RoutineIfx
+    public partial class RoutineIfx
     {
         /// <summary>
         /// Called form controls to refresh routines

@@ -22,7 +22,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
     /// Stateless holder for static helpers. Every piece of working data lives in database temp
     /// tables named per process and thread, not in fields.
     /// </summary>
-    public class RoutineIfx
+    public partial class RoutineIfx
     {
         #region Internal Helper Method
         /// <summary>

@@ -397,35 +397,4 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 		}
 	}
 
-	/// <summary>
-	///The connection for iseries - V5R2
-	/// </summary>
-	public class VSConnectionIv52 : VSConnectionI 
-	{
-		public VSConnectionIv52 ()
-		{
-			
-		}
-		
-		/// <summary>
-		/// initialize VSConnectionDB2 in order to create all required
-		/// object and properties associated with a connection 
-		/// </summary>
-		/// <param name="dbConnection"> DbConnection object that has been established and
-		/// and will be manage by the object created with this class</param>
-		public override void InitializeConnection(VSProvider vsProvider, DbConnection dbConnection)
-		{		
-			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.GUARDPIL).TraceInfo); 
-			
-			base.InitializeConnection (vsProvider, dbConnection);
-			
-					// The version string is fixed here, whatever version the server reports.
-					this.DataConn = new DataConnI(this, "AS","05.02.0000");
-					
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.GUARDPIL).TraceInfo); 
-
-
-		}
-	}
-
 }
