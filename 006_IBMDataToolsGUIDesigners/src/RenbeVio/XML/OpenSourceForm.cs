@@ -294,7 +294,7 @@ namespace RenbeVio.XML
                         // Dependent schema files are included or imported documents; column 1 of
                         // each row holds a path. They are copied beside the main schema so that
                         // its relative references still resolve inside the project.
-                        DataTable t = XmlSampleGenerator.DependentDocument(selectedXmlSchemaFile);
+                        DataTable t = IBM.Data.Tools.db2vcmui.gui.XMLPatternGen.DependentDocument(selectedXmlSchemaFile);
                         
                         if (t != null)
                         {
