@@ -607,7 +607,7 @@ namespace IBM.Data.Tools.Provider.Informix
         
 
 //         -------------------------------------------------------------    
-        public override AdoDotNetObjectIdentifierConverter GetObjectIdentifierConvertor(DataConnection connection)
+        public override AdoDotNetObjectIdentifierConverter GetObjectIdentifierConvertor(Microsoft.VisualStudio.Data.DataConnection connection)
         {
             // A new converter is built for each call and is bound to the data connection passed
             // in.

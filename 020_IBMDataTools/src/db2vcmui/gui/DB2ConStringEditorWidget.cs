@@ -22,7 +22,6 @@ using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2vcnui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vcmui.gutilities;
-using FILTERRET = Microsoft.VisualStudio.Data.DataExplorerFilterResult;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.GUI.Designers;

@@ -1605,7 +1605,7 @@ namespace IBM.Data.Tools.Provider.Common
             return null;
         }
 
-        public virtual AdoDotNetObjectIdentifierConverter GetObjectIdentifierConvertor(DataConnection connection)
+        public virtual AdoDotNetObjectIdentifierConverter GetObjectIdentifierConvertor(Microsoft.VisualStudio.Data.DataConnection connection)
         {
             return null;
         }
