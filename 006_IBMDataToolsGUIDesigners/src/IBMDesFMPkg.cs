@@ -1884,7 +1884,7 @@ namespace IBM.Data.Tools.GUI.Designers
 								try
 								{
 									DataExplorerConnection connection = connectionManager.FindConnection(conStrName);
-									if (connection != null && MVSDataHelpers.HierarchyAccessorFromConnection(connection ,ref accessor ))
+									if (connection != null && MVSDataHelpers.HierarchyAccessorFromConnection(connection ,out accessor ))
 									{
 										nc = accessor.Connection.ConnectionSupport.ConnectionString;
 									}

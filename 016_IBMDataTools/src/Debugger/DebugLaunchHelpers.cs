@@ -99,7 +99,7 @@ namespace IBM.Data.Tools.Debugger
 								DebuggerPackage.s_Instance.GetService<DataProviderManager>(),
 								DebuggerPackage.s_Instance.GetService<DataExplorerConnectionManager>(),
 								DebuggerPackage.s_Instance.GetService<DataConnectionFactory>(),
-								vsConn, ref dva))
+								vsConn, out dva))
 							{
 
 								// The positions in this array are read by the data-view designer.
@@ -335,7 +335,7 @@ namespace IBM.Data.Tools.Debugger
 							DebuggerPackage.s_Instance.GetService<DataProviderManager>(),
 							DebuggerPackage.s_Instance.GetService<DataExplorerConnectionManager>(),
 							DebuggerPackage.s_Instance.GetService<DataConnectionFactory>(),
-							vsConn, ref dva))
+							vsConn, out dva))
 						{
 							IVsUIHierarchy hier = dva.Hierarchy;
 

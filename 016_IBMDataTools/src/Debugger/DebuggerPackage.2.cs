@@ -967,9 +967,9 @@ namespace IBM.Data.Tools.Debugger
 
             // The provider must first map to a GUID; if it does not, or no saved connection
             // matches, the name stays null and false is returned.
-            if (IBM.Data.Tools.db2vcnui.MVSDataHelpers.ProviderGuidFromInvariantName(providerManager, providerName, ref providerGuid))
+            if (IBM.Data.Tools.db2vcnui.MVSDataHelpers.ProviderGuidFromInvariantName(providerManager, providerName, out providerGuid))
             {
-                if (IBM.Data.Tools.db2vcnui.MVSDataHelpers.ConnectionFromConnectionString(connectionManager, connectionFactory, providerGuid, connectionString, ref existingConnection))
+                if (IBM.Data.Tools.db2vcnui.MVSDataHelpers.ConnectionFromConnectionString(connectionManager, connectionFactory, providerGuid, connectionString, out existingConnection))
                 {
                     connectionName = existingConnection.DisplayName;
                     ret = true;

@@ -136,6 +136,10 @@ namespace Microsoft.VisualStudio.Data.AdoDotNet
 			_connection = connection;
 		}
 
+		/// <summary>
+		/// Opens the ADO.NET connection (made first when there is none); the base cannot tell
+		/// which failures the user could mend, so every failure is thrown.
+		/// </summary>
 		public override bool Open(bool doPromptCheck)
 		{
 			if (_connection == null)
