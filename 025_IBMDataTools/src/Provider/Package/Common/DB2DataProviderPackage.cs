@@ -865,9 +865,9 @@ namespace IBM.Data.Tools.Provider.Package.Common
                     string connString = conn.DbConnectionInst.ConnectionString;
                     
                     Boolean flag = true;
-                    // The preload user setting decides whether pre-refresh runs; it starts as true
-                    // if the setting leaves it unchanged.
-                    UserSettingsUtil.getPreloadSetting(ref flag);
+                    // The preload user setting decides whether pre-refresh runs; it reads false
+                    // when no setting is stored.
+                    UserSettingsUtil.getPreloadSetting(out flag);
 
                     // Filter options from a just-completed add-connection dialog take priority and
                     // are consumed once by setting them back to null; without them the filter is
