@@ -152,8 +152,8 @@ namespace IBM.Data.Tools.Provider.Common
 			// The shared privilege provider of the connection is reconfigured in place for
 			// function privileges, so these settings stay on it for later callers.
 			VSPrivilege funcPrivilegeProvider = VsConnectionInst.PrivilegeRoutineObjectProvider;
-			funcPrivilegeProvider.VSCacheElementColumnStr = ObjectType.FunctionPrivilege.ToString();
-			funcPrivilegeProvider.ObjectTypeVal = ObjectType.FunctionPrivilege;
+			funcPrivilegeProvider.VSCacheElementColumnStr = ObjectType.PRIVILEGEROUTINE.ToString();
+			funcPrivilegeProvider.ObjectTypeVal = ObjectType.PRIVILEGEROUTINE;
 			funcPrivilegeProvider.NameColumnName = NameColumnName;
 			funcPrivilegeProvider.SchemaColumnName = SchemaColumnName;
 			return getEmbeddedObjectsStr(funcPrivilegeProvider, schemaName, uniqueName);

@@ -60,9 +60,9 @@ namespace IBM.Data.Tools.Provider.Common
             : base(vsConnection)
         {
             ObjectModelTypeNameStr = "IBM.Data.Tools.BravoZa.Procedure";
-            VSCacheElementStr = ObjectType.Procedure.ToString();
+            VSCacheElementStr = ObjectType.SP.ToString();
             SetModelFeatureType(ModelFeature.Procedures);
-            ObjectTypeVal = ObjectType.Procedure;
+            ObjectTypeVal = ObjectType.SP;
             SchemaColumnName = "PROCSCHEMA";
             NameColumnName = "SPECIFICNAME";
             FolderName = CNLS.loadString("SPS");
@@ -1699,8 +1699,8 @@ namespace IBM.Data.Tools.Provider.Common
             // The shared privilege provider is switched to routine privileges and this class's key
             // columns before each use.
             VSPrivilege privileges = VsConnectionInst.PrivilegeRoutineObjectProvider;
-            privileges.VSCacheElementColumnStr = ObjectType.PrivilegeRoutine.ToString();
-            privileges.ObjectTypeVal = ObjectType.PrivilegeRoutine;
+            privileges.VSCacheElementColumnStr = ObjectType.PRIVILEGEROUTINE.ToString();
+            privileges.ObjectTypeVal = ObjectType.PRIVILEGEROUTINE;
             privileges.NameColumnName = NameColumnName;
             privileges.SchemaColumnName = SchemaColumnName;
             return getEmbeddedObjectsStr(privileges, schemaName, uniqueName);

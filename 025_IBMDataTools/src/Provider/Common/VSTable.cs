@@ -296,8 +296,8 @@ namespace IBM.Data.Tools.Provider.Common
             VSPrivilege tmp_PriviligeTableObjectProvider = VsConnectionInst.PrivilegeTableObjectProvider;
             // The shared privilege provider is set to table privileges and the TABSCHEMA/TABNAME
             // columns before reading.
-            tmp_PriviligeTableObjectProvider.VSCacheElementColumnStr = ObjectType.PRIVILEGE_TABLE.ToString();
-            tmp_PriviligeTableObjectProvider.ObjectTypeVal = ObjectType.PRIVILEGE_TABLE;
+            tmp_PriviligeTableObjectProvider.VSCacheElementColumnStr = ObjectType.PRIVILEGETABLE.ToString();
+            tmp_PriviligeTableObjectProvider.ObjectTypeVal = ObjectType.PRIVILEGETABLE;
             tmp_PriviligeTableObjectProvider.SchemaColumnName = "TABSCHEMA";
             tmp_PriviligeTableObjectProvider.NameColumnName = "TABNAME";
             return getEmbeddedObjectsStr(tmp_PriviligeTableObjectProvider, schemaName, uniqueName);

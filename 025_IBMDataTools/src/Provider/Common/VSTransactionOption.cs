@@ -7,6 +7,11 @@ namespace IBM.Data.Tools.Provider.Common
     /// </summary>
     None,
     Commit,
-    Rollback
+    Rollback,
+
+    // The names the commands and tasks give running with no transaction of their own.
+    NoCommit = None,
+    NoTransaction = None,
+    eVSTNone = None
   }
 }

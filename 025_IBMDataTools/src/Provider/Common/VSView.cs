@@ -24,9 +24,9 @@ namespace IBM.Data.Tools.Provider.Common
 		public VSView(VSConnection vsConnection) : base(vsConnection)
 		{
 			ObjectModelTypeNameStr = "IBM.Data.Tools.BravoZa.View";
-			VSCacheElementStr = ObjectType.View.ToString();
+			VSCacheElementStr = ObjectType.VIEW.ToString();
 			SetModelFeatureType(ModelFeature.Views);
-			ObjectTypeVal = ObjectType.View;
+			ObjectTypeVal = ObjectType.VIEW;
 			SchemaColumnName = "TABSCHEMA";
 			NameColumnName = "TABNAME";
 			FolderName = CNLS.loadString("VIEWS");
@@ -207,8 +207,8 @@ namespace IBM.Data.Tools.Provider.Common
             // The shared privilege provider is reconfigured on every call for view privileges,
             // keyed by TABSCHEMA and TABNAME like the view itself.
             VSPrivilege vsPrivilege = VsConnectionInst.PrivilegeViewObjectProvider;
-            vsPrivilege.VSCacheElementColumnStr = ObjectType.PrivilegeView.ToString();
-            vsPrivilege.ObjectTypeVal = ObjectType.PrivilegeView;
+            vsPrivilege.VSCacheElementColumnStr = ObjectType.PRIVILEGEVIEW.ToString();
+            vsPrivilege.ObjectTypeVal = ObjectType.PRIVILEGEVIEW;
             vsPrivilege.SchemaColumnName = "TABSCHEMA";
             vsPrivilege.NameColumnName = "TABNAME";
             return getEmbeddedObjectsStr(vsPrivilege, schemaName, uniqueName);

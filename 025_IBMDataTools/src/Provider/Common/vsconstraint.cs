@@ -22,9 +22,9 @@ namespace IBM.Data.Tools.Provider.Common
             : base(vsConnection)
         {
             ObjectModelTypeNameStr = "IBM.Data.Tools.BravoZa.Constraint";
-            VSCacheElementColumnStr = ObjectType.Constraint.ToString();
-            ObjectTypeVal = ObjectType.Constraint;
-            VSCacheElementStr = ObjectType.Table.ToString();
+            VSCacheElementColumnStr = ObjectType.CONSTRAINT.ToString();
+            ObjectTypeVal = ObjectType.CONSTRAINT;
+            VSCacheElementStr = ObjectType.TABLE.ToString();
             SchemaColumnName = "TABSCHEMA";
             NameColumnName = "TABNAME";
             FolderName = CNLS.loadString("ConstraintsFolder");

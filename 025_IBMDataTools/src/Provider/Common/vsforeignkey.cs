@@ -22,9 +22,9 @@ namespace IBM.Data.Tools.Provider.Common
             : base(vsConnection)
         {
             ObjectModelTypeNameStr = "IBM.Data.Tools.BravoZa.ForeignKey";
-            VSCacheElementColumnStr = ObjectType.ForeignKey.ToString();
-            ObjectTypeVal = ObjectType.ForeignKey;
-            VSCacheElementStr = ObjectType.Table.ToString();
+            VSCacheElementColumnStr = ObjectType.FOREIGNKEY.ToString();
+            ObjectTypeVal = ObjectType.FOREIGNKEY;
+            VSCacheElementStr = ObjectType.TABLE.ToString();
             SchemaColumnName = "TABSCHEMA";
             NameColumnName = "TABNAME";
             FolderName = CNLS.loadString("ForeignKeysFolder");

@@ -23,11 +23,11 @@ namespace IBM.Data.Tools.Provider.Common
             : base(vsConnection)
         {
             ObjectModelTypeNameStr = "IBM.Data.Tools.BravoZa.Index";
-            VSCacheElementColumnStr = ObjectType.Index.ToString();
-            ObjectTypeVal = ObjectType.Index;
+            VSCacheElementColumnStr = ObjectType.INDEX.ToString();
+            ObjectTypeVal = ObjectType.INDEX;
             // The cache element is the owning table, so index details are stored under the table
             // rather than under each index.
-            VSCacheElementStr = ObjectType.Table.ToString();
+            VSCacheElementStr = ObjectType.TABLE.ToString();
             SchemaColumnName = "TABSCHEMA";
             NameColumnName = "TABNAME";
             FolderName = CNLS.loadString("INDEXS");

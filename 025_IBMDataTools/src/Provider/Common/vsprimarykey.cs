@@ -22,9 +22,9 @@ namespace IBM.Data.Tools.Provider.Common
             : base(vsConnection)
         {
             ObjectModelTypeNameStr = "IBM.Data.Tools.BravoZa.PrimaryKey";
-            VSCacheElementColumnStr = ObjectType.PrimaryKey.ToString();
-            ObjectTypeVal = ObjectType.PrimaryKey;
-            VSCacheElementStr = ObjectType.Table.ToString();
+            VSCacheElementColumnStr = ObjectType.PRIMARYKEY.ToString();
+            ObjectTypeVal = ObjectType.PRIMARYKEY;
+            VSCacheElementStr = ObjectType.TABLE.ToString();
             SchemaColumnName = "TABSCHEMA";
             NameColumnName = "TABNAME";
             FolderName = CNLS.loadString("PrimaryKeysFolder");

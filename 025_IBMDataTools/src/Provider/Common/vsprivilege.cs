@@ -31,8 +31,8 @@ namespace IBM.Data.Tools.Provider.Common
         public VSPrivilegeTable(VSConnection vsConnection)
             : base(vsConnection)
         {
-            VSCacheElementColumnStr = ObjectType.PrivilegeTable.ToString();
-            ObjectTypeVal = ObjectType.PrivilegeTable;
+            VSCacheElementColumnStr = ObjectType.PRIVILEGETABLE.ToString();
+            ObjectTypeVal = ObjectType.PRIVILEGETABLE;
             SchemaColumnName = "TABSCHEMA";
             NameColumnName = "TABNAME";
         }
@@ -45,8 +45,8 @@ namespace IBM.Data.Tools.Provider.Common
         {
             try
             {
-                VSCacheElementColumnStr = ObjectType.PrivilegeView.ToString();
-                ObjectTypeVal = ObjectType.PrivilegeView;
+                VSCacheElementColumnStr = ObjectType.PRIVILEGEVIEW.ToString();
+                ObjectTypeVal = ObjectType.PRIVILEGEVIEW;
                 SchemaColumnName = "TABSCHEMA";
                 NameColumnName = "TABNAME";
             }
@@ -66,8 +66,8 @@ namespace IBM.Data.Tools.Provider.Common
             try
             {
                 ObjectModelTypeNameStr = "IBM.Data.Tools.BravoZa.Privilege";
-                VSCacheElementColumnStr = ObjectType.PrivilegeView.ToString();
-                ObjectTypeVal = ObjectType.PrivilegeRoutine;
+                VSCacheElementColumnStr = ObjectType.PRIVILEGEVIEW.ToString();
+                ObjectTypeVal = ObjectType.PRIVILEGEROUTINE;
                 SchemaColumnName = "PROCSCHEMA";
                 NameColumnName = "SPECIFICNAME";
             }
@@ -87,9 +87,9 @@ namespace IBM.Data.Tools.Provider.Common
             try
             {
                 ObjectModelTypeNameStr = "IBM.Data.Tools.BravoZa.Privilege";
-                VSCacheElementStr = ObjectType.PrivilegeUser.ToString();
-                VSCacheElementColumnStr = ObjectType.PrivilegeUser.ToString();
-                ObjectTypeVal = ObjectType.PrivilegeUser;
+                VSCacheElementStr = ObjectType.PRIVILEGEUSER.ToString();
+                VSCacheElementColumnStr = ObjectType.PRIVILEGEUSER.ToString();
+                ObjectTypeVal = ObjectType.PRIVILEGEUSER;
                 SetModelFeatureType(ModelFeature.Priviledge_User);
                 FolderName = CNLS.loadString("Priviledge_user_folderName");
             }
@@ -113,9 +113,9 @@ namespace IBM.Data.Tools.Provider.Common
             try
             {
                 ObjectModelTypeNameStr = "IBM.Data.Tools.BravoZa.Privilege";
-                VSCacheElementStr = ObjectType.PrivilegeGroup.ToString();
-                VSCacheElementColumnStr = ObjectType.PrivilegeGroup.ToString();
-                ObjectTypeVal = ObjectType.PrivilegeGroup;
+                VSCacheElementStr = ObjectType.PRIVILEGEGROUP.ToString();
+                VSCacheElementColumnStr = ObjectType.PRIVILEGEGROUP.ToString();
+                ObjectTypeVal = ObjectType.PRIVILEGEGROUP;
                 SetModelFeatureType(ModelFeature.Priviledge_Group);
                 FolderName = CNLS.loadString("Priviledge_group_folderName");
             }

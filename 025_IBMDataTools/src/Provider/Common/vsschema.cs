@@ -23,8 +23,8 @@ namespace IBM.Data.Tools.Provider.Common
             try
             {
                 ObjectModelTypeNameStr = "IBM.Data.Tools.BravoZa.Schema";
-                VSCacheElementStr = ObjectType.Schema.ToString();
-                ObjectTypeVal = ObjectType.Schema;
+                VSCacheElementStr = ObjectType.SCHEMA.ToString();
+                ObjectTypeVal = ObjectType.SCHEMA;
                 FolderName = CNLS.loadString("SchemasFolder");
                 SetModelFeatureType(ModelFeature.Schema);
             }

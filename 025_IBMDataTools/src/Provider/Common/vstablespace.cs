@@ -22,8 +22,8 @@ namespace IBM.Data.Tools.Provider.Common
             try
             {
                 ObjectModelTypeNameStr = "IBM.Data.Tools.BravoZa.Tablespace";
-                VSCacheElementStr = ObjectType.Tablespace.ToString();
-                ObjectTypeVal = ObjectType.Tablespace;
+                VSCacheElementStr = ObjectType.TABLESPACE.ToString();
+                ObjectTypeVal = ObjectType.TABLESPACE;
                 FolderName = CNLS.loadString("TablespacesFolder");
                 SetModelFeatureType(ModelFeature.Tablespaces);
 

@@ -20,8 +20,8 @@ namespace IBM.Data.Tools.Provider.Common
             : base(vsConnection)
         {
             ObjectModelTypeNameStr = "IBM.Data.Tools.BravoZa.Trigger";
-            VSCacheElementColumnStr = ObjectType.Trigger.ToString();
-            ObjectTypeVal = ObjectType.Trigger;
+            VSCacheElementColumnStr = ObjectType.TRIGGER.ToString();
+            ObjectTypeVal = ObjectType.TRIGGER;
             SchemaColumnName = "TABSCHEMA";
             NameColumnName = "TABNAME";
             FolderName = CNLS.loadString("TRIGGERS");

@@ -22,9 +22,9 @@ namespace IBM.Data.Tools.Provider.Common
             : base(vsConnection)
         {
             ObjectModelTypeNameStr = "IBM.Data.Tools.BravoZa.UniqueKey";
-            VSCacheElementColumnStr = ObjectType.UniqueKey.ToString();
-            ObjectTypeVal = ObjectType.UniqueKey;
-            VSCacheElementStr = ObjectType.Table.ToString();
+            VSCacheElementColumnStr = ObjectType.UNIQUEKEY.ToString();
+            ObjectTypeVal = ObjectType.UNIQUEKEY;
+            VSCacheElementStr = ObjectType.TABLE.ToString();
             SchemaColumnName = "TABSCHEMA";
             NameColumnName = "TABNAME";
              FolderName = CNLS.loadString("UniqueKeysFolder");

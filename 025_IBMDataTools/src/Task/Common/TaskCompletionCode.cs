@@ -12,6 +12,10 @@ namespace IBM.Data.Tools.Task.Common
 
     SUCCESS,
 
-    FAIL
+    FAIL,
+
+    // The names the database tasks report with.
+    TASKCOMPLETIONCODES_SUCCESS = SUCCESS,
+    TASKCOMPLETIONCODES_FAILED = FAIL
   }
 }

@@ -18,7 +18,7 @@ namespace IBM.Data.Tools.Task.Common
             TaskRequestorBase taskRequestorBase,
             TaskManager taskManager,
             VSConnection vsConn, int taskType)
-            : base (ObjectType.Function, owner, uniqueName, friendlyName, taskServer,
+            : base (ObjectType.UDF, owner, uniqueName, friendlyName, taskServer,
                 taskRequestorBase, taskManager, vsConn, taskType)
         { }
 
@@ -29,7 +29,7 @@ namespace IBM.Data.Tools.Task.Common
             TaskRequestorBase taskRequestorBase,
             TaskManager taskManager,
             VSConnection vsConn, int taskType)
-            : base (ObjectType.Function, owner, uniqueName, taskServer, 
+            : base (ObjectType.UDF, owner, uniqueName, taskServer, 
                 taskRequestorBase, taskManager, vsConn, taskType)
         { }
 
@@ -40,7 +40,7 @@ namespace IBM.Data.Tools.Task.Common
             TaskServer taskServer, 
             TaskManager taskManager,
             VSConnection vsConn, int taskType)
-            : base (ObjectType.Function, owner,uniqueName,friendlyName,taskServer, 
+            : base (ObjectType.UDF, owner,uniqueName,friendlyName,taskServer, 
                 taskManager,vsConn,taskType)
         { }
 
@@ -50,7 +50,7 @@ namespace IBM.Data.Tools.Task.Common
             TaskServer taskServer,
             TaskManager taskManager,
             VSConnection vsConn, int taskType)
-            : base (ObjectType.Function, owner,uniqueName,taskServer,
+            : base (ObjectType.UDF, owner,uniqueName,taskServer,
                 taskManager,vsConn,taskType)
         { }
 

@@ -31,7 +31,7 @@ namespace IBM.Data.Tools.Task.Common
             TaskRequestorBase taskRequestorBase,
             TaskManager taskManager,
             VSConnection vsConn, int taskType)
-            : base (ObjectType.StoredProcedure, owner,uniqueName,friendlyName,taskServer,
+            : base (ObjectType.SP, owner,uniqueName,friendlyName,taskServer,
                 taskRequestorBase,taskManager,vsConn,taskType)
         { }
 
@@ -42,7 +42,7 @@ namespace IBM.Data.Tools.Task.Common
             TaskRequestorBase taskRequestorBase,
             TaskManager taskManager,
             VSConnection vsConn, int taskType)
-            : base (ObjectType.StoredProcedure, owner,uniqueName,taskServer,
+            : base (ObjectType.SP, owner,uniqueName,taskServer,
                 taskRequestorBase,taskManager,vsConn,taskType)
         { }
 
@@ -53,7 +53,7 @@ namespace IBM.Data.Tools.Task.Common
             TaskServer taskServer, 
             TaskManager taskManager,
             VSConnection vsConn, int taskType)
-            : base (ObjectType.StoredProcedure, owner,uniqueName,friendlyName, taskServer,
+            : base (ObjectType.SP, owner,uniqueName,friendlyName, taskServer,
                 taskManager,vsConn,taskType)
         { }
 
@@ -63,7 +63,7 @@ namespace IBM.Data.Tools.Task.Common
             TaskServer taskServer,
             TaskManager taskManager,
             VSConnection vsConn, int taskType)
-            : base (ObjectType.StoredProcedure, owner,uniqueName,taskServer, 
+            : base (ObjectType.SP, owner,uniqueName,taskServer, 
                 taskManager,vsConn,taskType)
         { }
 
@@ -76,7 +76,7 @@ namespace IBM.Data.Tools.Task.Common
             TaskRequestorBase taskRequestorBase,
             TaskManager taskManager,
             VSConnection vsConn, int taskType)
-            : base (ObjectType.StoredProcedure, owner, uniqueName, friendlyName, taskServer,
+            : base (ObjectType.SP, owner, uniqueName, friendlyName, taskServer,
                 taskRequestorBase, taskManager, vsConn, taskType)
         {
             this.version = version;
@@ -95,7 +95,7 @@ namespace IBM.Data.Tools.Task.Common
             TaskRequestorBase taskRequestorBase,
             TaskManager taskManager,
             VSConnection vsConn, int taskType)
-            : base (ObjectType.StoredProcedure, owner, uniqueName, taskServer, taskRequestorBase, taskManager, vsConn, taskType)
+            : base (ObjectType.SP, owner, uniqueName, taskServer, taskRequestorBase, taskManager, vsConn, taskType)
         {
             this.version = version;
         }
@@ -108,7 +108,7 @@ namespace IBM.Data.Tools.Task.Common
             TaskServer taskServer, 
             TaskManager taskManager,
             VSConnection vsConn, int taskType)
-            : base(ObjectType.StoredProcedure, owner, uniqueName, friendlyName, taskServer,
+            : base(ObjectType.SP, owner, uniqueName, friendlyName, taskServer,
                 taskManager, vsConn, taskType)
         { 
             this.version = version;
@@ -126,7 +126,7 @@ namespace IBM.Data.Tools.Task.Common
             TaskServer taskServer,
             TaskManager taskManager,
             VSConnection vsConn, int taskType)
-            : base(ObjectType.StoredProcedure, owner, uniqueName, taskServer,
+            : base(ObjectType.SP, owner, uniqueName, taskServer,
                 taskManager, vsConn, taskType)
         {
             this.version = version;

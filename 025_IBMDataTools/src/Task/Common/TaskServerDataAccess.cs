@@ -325,7 +325,7 @@ namespace IBM.Data.Tools.Task.Common
 
         try
         {
-            task = new TaskExecuteRoutine(ObjectType.Procedure, settings,
+            task = new TaskExecuteRoutine(ObjectType.SP, settings,
             (TaskServer)this,
             taskRequestorBase,
             taskManager, vsConn,
@@ -362,7 +362,7 @@ namespace IBM.Data.Tools.Task.Common
 
         try
         {
-            task = new TaskExecuteRoutine(ObjectType.Procedure, settings, (TaskServer)this,
+            task = new TaskExecuteRoutine(ObjectType.SP, settings, (TaskServer)this,
                                                   taskManager, vsConn, (int)TaskType.ExecuteRoutine, bIgnoreTimeout);
         }
         catch (Exception e)
@@ -378,7 +378,7 @@ namespace IBM.Data.Tools.Task.Common
 
     /// <summary>
     /// Same checks as the procedure path, but the routine is marked as a scalar function
-    /// (ObjectType.Func).
+    /// (ObjectType.UDF).
     /// </summary>
     public TaskExecuteRoutine createTaskExecuteScalarUDF(RuntimeSettingsRoutine settings,
                                                          TaskManager taskManager, VSConnection vsConn)
@@ -390,7 +390,7 @@ namespace IBM.Data.Tools.Task.Common
 
         try
         {
-            task = new TaskExecuteRoutine(ObjectType.Func, settings,
+            task = new TaskExecuteRoutine(ObjectType.UDF, settings,
                                                   (TaskServer)this,
                                                   taskManager, vsConn, (int)TaskType.ExecuteRoutine);
         }

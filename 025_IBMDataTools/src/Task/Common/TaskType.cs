@@ -61,6 +61,24 @@ namespace IBM.Data.Tools.Task.Common
 
     DISCOVER_SERVER,
 
-    EXEC_CMD
+    EXEC_CMD,
+
+    // The names the task server creates its tasks under.
+    ExecuteRoutine = EXECUTE_ROUTINE,
+    ExecuteScript = EXECUTE_SCRIPT,
+    GetProcedureSource = GET_ROUTINESOURCE,
+    CreateDb = CREATE_DB,
+    DropDb = DROP_DB,
+    GetObjectDetails = GET_SERVEROBJECTDETAILS,
+    GetObjects = GET_SERVEROBJECTS,
+    DeploytWS = DEPLOY_WS,
+    RemoveWS = REMOVE_WS,
+    ReplaceWS = REPLACE_WS,
+    UpdatePasswordWS = UPDATE_PWD_WS,
+    BatchExec = BATCH_EXEC,
+    SaveToFile = SAVE_TO_FILE,
+    DiscoverDataBase = DISCOVER_DB,
+    DiscoverServer = DISCOVER_SERVER,
+    ExecuteCommand = EXEC_CMD
   }
 }
