@@ -113,7 +113,20 @@ namespace IBM.Data.Tools.db2vcxml
         CONFIG,
         BUILDFORDEBUG,
         SaveUserInfo,
-        CacheFileSizeMsgShowAgain
+        CacheFileSizeMsgShowAgain,
+        // Names the provider's cache, password and script-option code of 025 writes and reads.
+        VSCACHE,
+        Connection,
+        Properties,
+        USEADMIN,
+        PASSWORD_ELEM,
+        PASSWORD_ATTRIB,
+        USERID_ATTRIB,
+        CONNSTR_ATTRIB,
+        CONNPWD_ATTRIB,
+        WARNING_SQLSTATE,
+        Procedure,
+        FileExtensionFunction
     }
 
     /// <summary>

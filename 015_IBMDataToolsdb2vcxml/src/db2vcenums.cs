@@ -48,6 +48,13 @@ namespace IBM.Data.Tools.db2vcxml
         SaveUserInfo,
         CommitAfterRoutineRun,
         TableTypeFilter,
+
+        // Attributes of the option pages' layout whose values are NLS ids (ExtensionUtil).
+        objectpiperpname,
+        objectspiperpname,
+        objecttitlepiperpname,
+        valuetitlepiperpname,
+        optionrpname,
     }
 
 	/// <summary>

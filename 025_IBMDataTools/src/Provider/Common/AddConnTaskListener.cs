@@ -50,7 +50,7 @@ namespace IBM.Data.Tools.Provider.Common
                 {
                     // The task type decides the target list: server discovery fills the server
                     // combo, any other type fills the database combo.
-                    if (((IBM.Data.Tools.Task.Common.Task)sender).Type == ENUM_TASK_TYPE.RefreshServerDiscovery)
+                    if (((IBM.Data.Tools.Task.Common.Task)sender).Type == (int)TaskType.DiscoverServer)
                     {
                         addConnDlg.populateServerCombo(ds);
                     }
@@ -65,7 +65,7 @@ namespace IBM.Data.Tools.Provider.Common
                 // Exceptions are traced and swallowed so a bad result set cannot break the task
                 // that raised the event.
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderCommon).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(TRACE_ID.vsaiDB2_FNC_ID_853, 1, e.StackTrace);
+                VsaiDB2Trace.FncData(853, 1, e.StackTrace);
             }
 
             // Always true, so the listener stays registered for the remaining result sets and the
@@ -91,7 +91,7 @@ namespace IBM.Data.Tools.Provider.Common
             {
                 // On failure the matching combo is filled from an empty DataSet, so stale entries
                 // from an earlier discovery are not left on show.
-                if (((IBM.Data.Tools.Task.Common.Task)sender).Type == ENUM_TASK_TYPE.RefreshServerDiscovery)
+                if (((IBM.Data.Tools.Task.Common.Task)sender).Type == (int)TaskType.DiscoverServer)
                 {
                     addConnDlg.populateServerCombo(new DataSet());
                 }

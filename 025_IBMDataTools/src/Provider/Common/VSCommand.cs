@@ -606,7 +606,7 @@ namespace IBM.Data.Tools.Provider.Common
                 do
                 {
                     int iTimeout = 0;
-                    if (UserSettingsUtil.getTimeout2(out iTimeout))
+                    if (UserSettingsUtil.getTimeout(out iTimeout))
                     {
                         this.dbCommand.CommandTimeout = iTimeout;
                         VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderCommon).TraceInfo,
@@ -701,7 +701,7 @@ namespace IBM.Data.Tools.Provider.Common
                 if (!bIgnoreTimeout)
                 {
                     int iTimeout = 0;
-                    if (UserSettingsUtil.getTimeout2(out iTimeout))
+                    if (UserSettingsUtil.getTimeout(out iTimeout))
                     {
                         this.dbCommand.CommandTimeout = iTimeout;
                     }
@@ -902,7 +902,7 @@ namespace IBM.Data.Tools.Provider.Common
                 if (!bIgnoreTimeout)
                 {
                     int iTimeout = 0;
-                    if (UserSettingsUtil.getTimeout2(out iTimeout))
+                    if (UserSettingsUtil.getTimeout(out iTimeout))
                     {
                         this.dbCommand.CommandTimeout = iTimeout;
                     }

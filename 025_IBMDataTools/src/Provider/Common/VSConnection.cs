@@ -1611,6 +1611,43 @@ namespace IBM.Data.Tools.Provider.Common
         }
 
         /// <summary>
+        /// One row with the connection's user, database, server type and version; the platform
+        /// connections give it.
+        /// </summary>
+        public virtual DataReader GetDataReaderDbObject()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The SQL type a parameter's value is cast to when it is shown as a string.
+        /// </summary>
+        public virtual string GetCastAsStringForType(VSParameter parm)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Refreshes the WLM environment a z/OS routine runs in; other servers have none.
+        /// </summary>
+        public virtual void handleWLMRefresh(VSCommand vsCmd, string wlmEnvName, out string errMessage)
+        {
+            errMessage = null;
+        }
+
+        /// <summary>
+        /// The commands that start and end a debug session on the server and the debugger
+        /// daemon's address; servers without a debugger give none.
+        /// </summary>
+        public virtual void InitializeDebug(int sessionID, out VSCommand setSessionCommand, out VSCommand cleanupSessionCommand, out string daemonHost, out ushort daemonPort)
+        {
+            setSessionCommand = null;
+            cleanupSessionCommand = null;
+            daemonHost = null;
+            daemonPort = 0;
+        }
+
+        /// <summary>
         /// The match is exact and case-sensitive. Lower-case or unknown types return false.
         /// </summary>
         public virtual bool SupportsScriptType(string scriptType)

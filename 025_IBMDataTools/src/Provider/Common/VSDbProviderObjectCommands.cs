@@ -85,6 +85,11 @@ namespace IBM.Data.Tools.Provider.Common
       return null;
     }
 
+    public virtual VSCommand GetRunRoutineCmd(string schemaName, string uniqueName, string specificName)
+    {
+      return null;
+    }
+
     public virtual VSCommand GetVersionRoutineCmd(string schemaName, string uniqueName)
     {
       return null;

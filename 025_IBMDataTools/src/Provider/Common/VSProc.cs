@@ -1308,7 +1308,7 @@ namespace IBM.Data.Tools.Provider.Common
 				if(taskExecuteRoutine != null)
 				{
 					string errMsg = null;
-					object[] objReturn = taskExecuteRoutine.RunSync(out errMsg);
+					ArrayList objReturn = taskExecuteRoutine.RunSync(out errMsg);
 					dsReturn = (DataSet)objReturn[0];
 				}	
 			}
@@ -1351,7 +1351,7 @@ namespace IBM.Data.Tools.Provider.Common
 				if(taskExecuteRoutine != null)
 				{
 					string errMsg = null;
-					object[] objReturn = taskExecuteRoutine.RunSync(out errMsg);
+					ArrayList objReturn = taskExecuteRoutine.RunSync(out errMsg);
 					dsReturn = (DataSet)objReturn[0];
 				}	
 			}
@@ -1380,7 +1380,7 @@ namespace IBM.Data.Tools.Provider.Common
                 string retStr = null;
                 // In Debug0 mode the script runs with the admin property set in the XML passed to
                 // the script run.
-                if (newDbObject.IntDebugMode == (int)DebugType.Debug0)
+                if (newDbObject.IntDebugMode == (int)RoutineCore.DebugModeOptions.ALLOW)
                 {
                     string propXmlStr = "<" + CacheElem.Properties.ToString() + "><" + CacheElem.USEADMIN.ToString() + ">" +
                         bool.TrueString + "</" + CacheElem.USEADMIN.ToString() + "></" + CacheElem.Properties.ToString() + ">";
@@ -1443,7 +1443,7 @@ namespace IBM.Data.Tools.Provider.Common
             try
             {
                 string retStr = null;
-                if (dbObject.IntDebugMode == (int)DebugType.Debug0)
+                if (dbObject.IntDebugMode == (int)RoutineCore.DebugModeOptions.ALLOW)
                 {
                     string propXmlStr = "<" + CacheElem.Properties.ToString() + "><" + CacheElem.USEADMIN.ToString() + ">" +
                         bool.TrueString + "</" + CacheElem.USEADMIN.ToString() + "></" + CacheElem.Properties.ToString() + ">";

@@ -177,7 +177,7 @@ namespace IBM.Data.Tools.Provider.Common
                 doc.LoadXml(filterInfoStr);
                 // The root element must be named Filter, as written by FilterInfo.toXMLString.
                 XmlNode node = doc.SelectSingleNode("Filter");
-                Object obj = XmlObjectUtil.CreateObject(node, "IBM.Data.Tools.Provider.Common.FilterInfo");
+                Object obj = IBM.Data.Tools.Utilities.Common.XmlObjectUtil.CreateObject(node, "IBM.Data.Tools.Provider.Common.FilterInfo");
                 // "as" yields null when the created object is not a FilterInfo, and that case is
                 // raised as an exception below.
                 filterInfo = obj as FilterInfo;
@@ -288,9 +288,9 @@ namespace IBM.Data.Tools.Provider.Common
 
             bool bSaveUserInfo = true;
 
-            // true stays the default when the setting call leaves the value unchanged. The setting
-            // decides whether passwords are kept in connPwdStr.
-            UserSettingsUtil.getSaveUserInfo(ref bSaveUserInfo);
+            // The setting decides whether passwords are kept in connPwdStr; it reads false when no
+            // setting is stored.
+            UserSettingsUtil.getSaveUserInfo(out bSaveUserInfo);
 
             try
             {

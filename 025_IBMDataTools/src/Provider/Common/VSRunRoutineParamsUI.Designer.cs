@@ -31,7 +31,7 @@ namespace IBM.Data.Tools.Provider.Common
             this.components = new System.ComponentModel.Container();
             this.dataGridView1 = new System.Windows.Forms.DataGridView();
             this.rtnParamDataSet = new IBM.Data.Tools.Provider.Common.rtnParamDataSet();
-            this.rTNPARAMTableAdapter = new IBM.Data.Tools.Provider.Common.rtnParamDataSetTableAdapters.RTNPARAMTableAdapter();
+            this.rTNPARAMTableAdapter = new IBM.Data.Tools.Provider.Common.RTNPARAMTableAdapter();
             this.dataGridViewTextBoxColumn1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.dataGridViewTextBoxColumn2 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.dataGridViewTextBoxColumn3 = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -104,7 +104,7 @@ namespace IBM.Data.Tools.Provider.Common
 
         private System.Windows.Forms.DataGridView dataGridView1;
         private IBM.Data.Tools.Provider.Common.rtnParamDataSet rtnParamDataSet;
-        private IBM.Data.Tools.Provider.Common.rtnParamDataSetTableAdapters.RTNPARAMTableAdapter rTNPARAMTableAdapter;
+        private IBM.Data.Tools.Provider.Common.RTNPARAMTableAdapter rTNPARAMTableAdapter;
         private System.Windows.Forms.DataGridViewTextBoxColumn dataGridViewTextBoxColumn1;
         private System.Windows.Forms.DataGridViewTextBoxColumn dataGridViewTextBoxColumn2;
         private System.Windows.Forms.DataGridViewTextBoxColumn dataGridViewTextBoxColumn3;

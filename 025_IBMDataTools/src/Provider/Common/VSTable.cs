@@ -396,7 +396,7 @@ namespace IBM.Data.Tools.Provider.Common
                 DataConn dataConn = ((dbObject).Parent) as DataConn;
 
                 //obtain indexlist
-                IndexList indexList = (dbObject).IndexListProp;
+                SortedList indexList = (dbObject).IndexListProp;
 
                 //check table name
                 if (!(StringUtil.bIsStringValid(aTable.Name)))

@@ -30,7 +30,7 @@ namespace IBM.Data.Tools.Provider.Common
             ObjectModelTypeNameStr = "IBM.Data.Tools.BravoZa.WebService";	
             VSCacheElementStr = "WEB_SERVICE";
             SetModelFeatureType(global::IBM.Data.Tools.ModelExtension.Common.ModelFeature.WebService);
-            ObjectTypeVal = IBM.Data.Tools.db2vcxml.ObjectType.XmlElement;
+            ObjectTypeVal = IBM.Data.Tools.db2vcxml.ObjectType.WEB_SERVICE;
             NameColumnName = "name";
             FolderName = CNLS.loadString("WebService");
         }

@@ -72,7 +72,7 @@ namespace IBM.Data.Tools.Task.Common
 				dbTrans.Commit();
 				// Errors are not rethrown. Callers find out about failure only through
 				// errorMessage and the completion code, and on failure the result list is empty.
-				completionCode =  TaskCompletionCode.TASKCOMPLETIONCODES_SUCCESS;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_SUCCESS;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_SUCCESS);
 				AddMessage(CNLS.loadString("executedSuccessfully"));
 			}
@@ -103,7 +103,7 @@ namespace IBM.Data.Tools.Task.Common
 					}
 				}
 
-				completionCode = TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED);
 			}
 			catch (VSCommandException vsCmdEx)
@@ -146,7 +146,7 @@ namespace IBM.Data.Tools.Task.Common
 					}
 				}
 
-				completionCode = TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED);
 			}
 			catch (Exception ex)
@@ -165,7 +165,7 @@ namespace IBM.Data.Tools.Task.Common
 					AddMessage(CNLS.loadString("GeneralErrorWindow", args));
 				}
 
-				completionCode = TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED);
 			}
 			finally
@@ -234,7 +234,7 @@ namespace IBM.Data.Tools.Task.Common
 					}
 				}
 
-				completionCode =  TaskCompletionCode.TASKCOMPLETIONCODES_SUCCESS;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_SUCCESS;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_SUCCESS);
 				AddMessage(CNLS.loadString("executedSuccessfully"));
 			}
@@ -262,7 +262,7 @@ namespace IBM.Data.Tools.Task.Common
 					}
 				}
 
-				completionCode = TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED);
 			}
 			catch (VSCommandException vsCmdEx)
@@ -305,7 +305,7 @@ namespace IBM.Data.Tools.Task.Common
 					}
 				}
 
-				completionCode = TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED);
 			}
 			catch (Exception ex)
@@ -324,7 +324,7 @@ namespace IBM.Data.Tools.Task.Common
 					AddMessage(CNLS.loadString("GeneralErrorWindow", args));
 				}
 
-				completionCode = TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED);
 			}
 			finally
@@ -377,7 +377,7 @@ namespace IBM.Data.Tools.Task.Common
 
 				result = executeScript(script, config, vsCmd);
 
-				completionCode =  TaskCompletionCode.TASKCOMPLETIONCODES_SUCCESS;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_SUCCESS;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_SUCCESS);
 				AddMessage(CNLS.loadString("executedSuccessfully"));
 			}
@@ -392,7 +392,7 @@ namespace IBM.Data.Tools.Task.Common
 					AddMessage(errorMessage);
 				}
 
-				completionCode = TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED);
 			}
 			catch (VSCommandException vsCmdEx)
@@ -420,13 +420,13 @@ namespace IBM.Data.Tools.Task.Common
 					AddMessage(errorMessage);
 				}
 
-				completionCode = TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED);
 			}
 			catch (Exception ex)
 			{
 				errorMessage = ex.Message;
-				completionCode = TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED);
 			}
 			finally

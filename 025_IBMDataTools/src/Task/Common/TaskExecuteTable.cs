@@ -198,8 +198,8 @@ namespace IBM.Data.Tools.Task.Common
                 // The success message is sent before NotifyCompleted, the reverse of the routine
                 // source task.
                 SuccessMessage();
-                completionCode = (int)TaskCompleteEventArgs.CompletedCodeEnum.SUCCESS;
-                NotifyCompleted((int)TaskCompleteEventArgs.CompletedCodeEnum.SUCCESS); 
+                completionCode = (int)TaskCompletionCode.SUCCESS;
+                NotifyCompleted((int)TaskCompletionCode.SUCCESS); 
             }
             // DB errors
             catch (DbException dbException)
@@ -208,8 +208,8 @@ namespace IBM.Data.Tools.Task.Common
                 errorMessage += CNLS.loadString("GeneralError") + ": " + dbException.Message + ": "
                     + dbException.ErrorCode + ": " + dbException.Source;
                 AddMessage(errorMessage);
-                completionCode = (int)TaskCompleteEventArgs.CompletedCodeEnum.FAIL;
-                NotifyCompleted((int)TaskCompleteEventArgs.CompletedCodeEnum.FAIL);
+                completionCode = (int)TaskCompletionCode.FAIL;
+                NotifyCompleted((int)TaskCompletionCode.FAIL);
             }
             catch (VSCommandException commandException)
             {
@@ -243,8 +243,8 @@ namespace IBM.Data.Tools.Task.Common
                         param);
                 }
                 AddMessage(errorMessage);
-                completionCode = (int)TaskCompleteEventArgs.CompletedCodeEnum.FAIL;
-                NotifyCompleted((int)TaskCompleteEventArgs.CompletedCodeEnum.FAIL);
+                completionCode = (int)TaskCompletionCode.FAIL;
+                NotifyCompleted((int)TaskCompletionCode.FAIL);
             }
             catch (Exception e)
             {
@@ -255,8 +255,8 @@ namespace IBM.Data.Tools.Task.Common
                 AddMessage(
                     CNLS.loadString("GeneralErrorWindow",
                         param));
-                completionCode = (int)TaskCompleteEventArgs.CompletedCodeEnum.FAIL;
-                NotifyCompleted((int)TaskCompleteEventArgs.CompletedCodeEnum.FAIL);
+                completionCode = (int)TaskCompletionCode.FAIL;
+                NotifyCompleted((int)TaskCompletionCode.FAIL);
             }
             return returnDS;
         }
@@ -430,8 +430,8 @@ namespace IBM.Data.Tools.Task.Common
                 // pending state and can be saved again.
                 returnDS.AcceptChanges();
                 SuccessMessage();
-                completionCode = (int)TaskCompleteEventArgs.CompletedCodeEnum.SUCCESS;
-                NotifyCompleted((int)TaskCompleteEventArgs.CompletedCodeEnum.SUCCESS); 
+                completionCode = (int)TaskCompletionCode.SUCCESS;
+                NotifyCompleted((int)TaskCompletionCode.SUCCESS); 
             }
             // DB errors
             catch (DbException dbException)
@@ -440,8 +440,8 @@ namespace IBM.Data.Tools.Task.Common
                 errorMessage += CNLS.loadString("GeneralError") + ": " + dbException.Message + ": "
                     + dbException.ErrorCode + ": " + dbException.Source;
                 AddMessage(errorMessage);
-                completionCode = (int)TaskCompleteEventArgs.CompletedCodeEnum.FAIL;
-                NotifyCompleted((int)TaskCompleteEventArgs.CompletedCodeEnum.FAIL);
+                completionCode = (int)TaskCompletionCode.FAIL;
+                NotifyCompleted((int)TaskCompletionCode.FAIL);
             }
             catch (VSCommandException commandException)
             {
@@ -465,8 +465,8 @@ namespace IBM.Data.Tools.Task.Common
                         param);
                 }
                 AddMessage(errorMessage);
-                completionCode = (int)TaskCompleteEventArgs.CompletedCodeEnum.FAIL;
-                NotifyCompleted((int)TaskCompleteEventArgs.CompletedCodeEnum.FAIL);
+                completionCode = (int)TaskCompletionCode.FAIL;
+                NotifyCompleted((int)TaskCompletionCode.FAIL);
             }
             catch (Exception e)
             {
@@ -475,8 +475,8 @@ namespace IBM.Data.Tools.Task.Common
                 AddMessage(
                     CNLS.loadString("GeneralErrorWindow",
                         param));
-                completionCode = (int)TaskCompleteEventArgs.CompletedCodeEnum.FAIL;
-                NotifyCompleted((int)TaskCompleteEventArgs.CompletedCodeEnum.FAIL);
+                completionCode = (int)TaskCompletionCode.FAIL;
+                NotifyCompleted((int)TaskCompletionCode.FAIL);
             }
             // Returns the caller's own DataSet on success and null on failure.
             return returnDS;

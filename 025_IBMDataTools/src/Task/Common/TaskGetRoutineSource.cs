@@ -198,8 +198,8 @@ namespace IBM.Data.Tools.Task.Common
                 returnDS = getSource();
                 // completionCode is set before NotifyCompleted so a listener that reads it during
                 // the event already sees SUCCESS.
-                completionCode = (int)TaskCompleteEventArgs.CompletedCodeEnum.SUCCESS;
-                NotifyCompleted((int)TaskCompleteEventArgs.CompletedCodeEnum.SUCCESS);
+                completionCode = (int)TaskCompletionCode.SUCCESS;
+                NotifyCompleted((int)TaskCompletionCode.SUCCESS);
                 string[] success_param = { this.uniqueName, this.VsConnInst.DataConn.ConnectionName };
                 // This message is raised after completion was signalled, so listeners may get it
                 // after TaskCompleted.
@@ -214,8 +214,8 @@ namespace IBM.Data.Tools.Task.Common
                 errorMessage += CNLS.loadString("GeneralError") + ": " + dbException.Message + ": "
                     + dbException.ErrorCode + ": " + dbException.Source;
                 AddMessage(errorMessage);
-                completionCode = (int)TaskCompleteEventArgs.CompletedCodeEnum.FAIL;
-                NotifyCompleted((int)TaskCompleteEventArgs.CompletedCodeEnum.FAIL);
+                completionCode = (int)TaskCompletionCode.FAIL;
+                NotifyCompleted((int)TaskCompletionCode.FAIL);
             }
             catch (VSCommandException commandException)
             {
@@ -242,8 +242,8 @@ namespace IBM.Data.Tools.Task.Common
                         param);
                 }
                 AddMessage(errorMessage);
-                completionCode = (int)TaskCompleteEventArgs.CompletedCodeEnum.FAIL;
-                NotifyCompleted((int)TaskCompleteEventArgs.CompletedCodeEnum.FAIL);
+                completionCode = (int)TaskCompletionCode.FAIL;
+                NotifyCompleted((int)TaskCompletionCode.FAIL);
             }
             catch (Exception e)
             {
@@ -254,8 +254,8 @@ namespace IBM.Data.Tools.Task.Common
                 AddMessage(
                     CNLS.loadString("GeneralErrorWindow",
                         param));
-                completionCode = (int)TaskCompleteEventArgs.CompletedCodeEnum.FAIL;
-                NotifyCompleted((int)TaskCompleteEventArgs.CompletedCodeEnum.FAIL);
+                completionCode = (int)TaskCompletionCode.FAIL;
+                NotifyCompleted((int)TaskCompletionCode.FAIL);
             }
             // Null on every failure path, since returnDS is only assigned after getSource returns.
             return returnDS;

@@ -16,6 +16,15 @@ namespace IBM.Data.Tools.Task.Common
         // instance of TaskManager class
         private static TaskManager taskManagerInstance;
 
+        /// <summary>
+        /// How a task completed, as the completion codes its listeners read.
+        /// </summary>
+        public enum Status
+        {
+            Completed_Success = TaskCompletionCode.SUCCESS,
+            Completed_Failure = TaskCompletionCode.FAIL
+        }
+
         //================================================================
         // AddTaskEvent and RemoveTaskEvent Handlers
         //================================================================

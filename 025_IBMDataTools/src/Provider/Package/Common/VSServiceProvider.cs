@@ -752,6 +752,51 @@ namespace IBM.Data.Tools.Provider.Package.Common
         }
 
         /// <summary>
+        /// Called by VS when it loads the package: keeps the shell's services, its registry root
+        /// and DTE, loads the tools, starts the task system and the DB2 trace, and proffers the
+        /// provider object factory (revoked again in Close).
+        /// </summary>
+        public override int SetSite(Microsoft.VisualStudio.OLE.Interop.IServiceProvider psp)
+        {
+            _serviceProvider = psp;
+            instance = this;
+            SetRegistryRoot(psp);
+            DteInst = GetService(typeof(SDTE).GUID) as EnvDTE._DTE;
+            LoadTools();
+            initializeTaskSystem();
+            initializeDB2TrcTask();
+            EnableDB2MEFExtension();
+
+            IntPtr pIUnknown;
+            _serviceProvider.QueryService(ref gProffer, ref gProffer, out pIUnknown);
+            IProfferService profferService = (IProfferService)Marshal.GetObjectForIUnknown(pIUnknown);
+            profferService.ProfferService(ref gDB2Factory, this, out uiCookie);
+            Marshal.Release(pIUnknown);
+            return VSConstants.S_OK;
+        }
+
+        public override int GetAutomationObject(string pszPropName, out object ppDisp)
+        {
+            ppDisp = null;
+            return VSConstants.E_NOTIMPL;
+        }
+
+        public override int CreateTool(ref Guid rguidPersistenceSlot)
+        {
+            return VSConstants.E_NOTIMPL;
+        }
+
+        public override int ResetDefaults(uint grfFlags)
+        {
+            return VSConstants.S_OK;
+        }
+
+        public override int GetPropertyPage(ref Guid rguidPage, VSPROPSHEETPAGE[] ppage)
+        {
+            return VSConstants.E_NOTIMPL;
+        }
+
+        /// <summary>
         /// Called when VS is 'closing'.
         /// </summary>
         /// <returns></returns>

@@ -2,7 +2,7 @@ using System;
 using Microsoft.VisualStudio.Data;
 using System.Reflection;
 
-namespace IBM.Data.Tools.Provider.Common.Provider.Common
+namespace IBM.Data.Tools.Provider.Common
 {
 	/// <summary>
 	/// Every override passes straight through to the base specializer and returns its result
