@@ -501,8 +501,8 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                 t1.CellFrameStyle = CellFrameStyle.Simple;
                 t1.Columns[0].Width = 30;
                 t1.Columns[1].Width = 25;
-                t1.Columns[0].ColumnStyle = ColumnStyle.AutoWidth;
-                t1.Columns[1].ColumnStyle = ColumnStyle.AutoWidth;
+                t1.Columns[0].ColumnStyle = MindFusion.Diagramming.ColumnStyle.AutoWidth;
+                t1.Columns[1].ColumnStyle = MindFusion.Diagramming.ColumnStyle.AutoWidth;
                 t1.HandlesStyle = HandlesStyle.HatchHandles;
                 t1.Caption = tablename;
                 t1.Rows.Clear();
@@ -522,8 +522,8 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                     t1[0, i].Text = texttowrite;
                     t1[1, i].Text = dt.Rows[i]["TYPENAME"].ToString();
                 }
-                t1.Columns[0].ColumnStyle = ColumnStyle.AutoWidth;
-                t1.Columns[1].ColumnStyle = ColumnStyle.AutoWidth;
+                t1.Columns[0].ColumnStyle = MindFusion.Diagramming.ColumnStyle.AutoWidth;
+                t1.Columns[1].ColumnStyle = MindFusion.Diagramming.ColumnStyle.AutoWidth;
                 float r = fc.TableRowHeight;
                 float h = fc.TableCaptionHeight;
                 MindFusion.Drawing.LinearGradientBrush bb = new MindFusion.Drawing.LinearGradientBrush(

@@ -7,8 +7,6 @@ using System.Web.Services;
 
 using MindFusion.Diagramming.WinForms;
 
-using pd = MindFusion.Diagramming.ChildPosition;
-using pe = MindFusion.Diagramming.ChildSize;
 
 using IBM.Data.Tools.Designers;
 
