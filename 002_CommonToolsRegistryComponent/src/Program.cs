@@ -9,6 +9,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml;
 using System.Configuration;
+using IBM.Data.Tools.Utilities.Common;
 namespace CommonToolsRegistryComponent
 {
 
@@ -980,8 +981,8 @@ namespace CommonToolsRegistryComponent
                {
                   //subkey
                   String keyToken = aLine.Substring(1, aLine.Length - 2);
-                  // A key is deleted only when the next header line is reached. Its values are
-                  // removed first, while it is still the current key.
+                  // A key is deleted when the next header line is reached, the last one after the
+                  // loop. Its values are removed first, while it is still the current key.
                   RegistryKey prev = aKey;
                   aKey = Registry.openKey(keyToken);
                   if (prev != null)
@@ -1017,6 +1018,13 @@ namespace CommonToolsRegistryComponent
                Console.Error.WriteLine(ex.Message);
                isError = true;
             }
+         }
+         if (aKey != null)
+         {
+            String subkey = aKey.ToString();
+            aKey.Close();
+            writeLineLog("Deleting key " + subkey);
+            Registry.deleteKey(subkey);
          }
          writeLineLog("\nFinished removing registry entries for Visual Studio version " + VSVersion);
          writeLineLog("\nExit removeRegistryEntries..");

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Win32;
 using System.Windows.Forms;
+using IBM.Data.Tools.Utilities.Common;
 
 namespace RegisterIBMDatabaseAddIns
 {
