@@ -470,7 +470,7 @@ namespace IBM.Data.Tools
         }
         private static void SetEnvVariable(string name, string value)
         {
-            SetEnvironmentVariable( name, value);
+            Environment.SetEnvironmentVariable( name, value);
 
         }
 
