@@ -1,0 +1,21 @@
+using System.Net;
+
+namespace IBM.Selnetec.Interop
+{
+	/// <summary>
+	/// System facts that System.Environment does not give.
+	/// </summary>
+	public static class EnvironmentEx
+	{
+		/// <summary>
+		/// The machine's fully qualified DNS name, as the name resolver gives it for the host name.
+		/// </summary>
+		public static string FullDnsName
+		{
+			get
+			{
+				return Dns.GetHostEntry(Dns.GetHostName()).HostName;
+			}
+		}
+	}	// End of Class "EnvironmentEx"
+}
