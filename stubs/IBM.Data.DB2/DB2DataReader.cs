@@ -1,0 +1,178 @@
+// Stand-in for the DB2 ADO.NET provider's DB2DataReader: reads the rows the PostgreSQL server that
+// stands in for DB2 gives back, with names and type names as DB2 gives them.
+using System;
+using System.Collections;
+using System.Data;
+using System.Data.Common;
+using IBM.Data.StandIn;
+using Npgsql;
+
+namespace IBM.Data.DB2
+{
+	public sealed class DB2DataReader : DbDataReader
+	{
+		private readonly NpgsqlCommand _cmd;
+		private readonly NpgsqlDataReader _reader;
+		private readonly DB2Connection _closeWith;
+
+		internal DB2DataReader(NpgsqlCommand cmd, NpgsqlDataReader reader, DB2Connection closeWith)
+		{
+			_cmd = cmd;
+			_reader = reader;
+			_closeWith = closeWith;
+		}
+
+		/// <summary>DB2's name of a server data type.</summary>
+		internal static string Db2TypeName(string serverType)
+		{
+			string t = serverType.ToLowerInvariant();
+			int paren = t.IndexOf('(');
+			if (paren >= 0)
+				t = t.Substring(0, paren).Trim();
+			bool array = t.EndsWith("[]");
+			if (array)
+				return "ARRAY";
+			switch (t)
+			{
+			case "smallint": case "int2": return "SMALLINT";
+			case "integer": case "int4": case "int": case "oid": return "INTEGER";
+			case "bigint": case "int8": return "BIGINT";
+			case "real": case "float4": return "REAL";
+			case "double precision": case "float8": return "DOUBLE";
+			case "numeric": case "decimal": return "DECIMAL";
+			case "date": return "DATE";
+			case "time": case "time without time zone": return "TIME";
+			case "timestamp": case "timestamp without time zone": return "TIMESTAMP";
+			case "timestamp with time zone": case "timestamptz": return "TIMESTAMP WITH TIME ZONE";
+			case "character": case "bpchar": case "char": case "\"char\"": return "CHARACTER";
+			case "character varying": case "varchar": case "name": return "VARCHAR";
+			case "text": return "CLOB";
+			case "bytea": return "BLOB";
+			case "boolean": case "bool": return "BOOLEAN";
+			case "xml": return "XML";
+			}
+			return t.ToUpperInvariant();
+		}
+
+		/// <summary>The DB2Type of a server data type.</summary>
+		internal static DB2Type Db2TypeOf(string serverType)
+		{
+			switch (Db2TypeName(serverType))
+			{
+			case "SMALLINT": return DB2Type.SmallInt;
+			case "INTEGER": return DB2Type.Integer;
+			case "BIGINT": return DB2Type.BigInt;
+			case "REAL": return DB2Type.Real;
+			case "DOUBLE": return DB2Type.Double;
+			case "DECIMAL": return DB2Type.Decimal;
+			case "DATE": return DB2Type.Date;
+			case "TIME": return DB2Type.Time;
+			case "TIMESTAMP": return DB2Type.Timestamp;
+			case "TIMESTAMP WITH TIME ZONE": return DB2Type.TimeStampWithTimeZone;
+			case "CHARACTER": return DB2Type.Char;
+			case "VARCHAR": return DB2Type.VarChar;
+			case "CLOB": return DB2Type.Clob;
+			case "BLOB": return DB2Type.Blob;
+			case "BOOLEAN": return DB2Type.Boolean;
+			case "XML": return DB2Type.Xml;
+			case "ARRAY": return DB2Type.DynArray;
+			}
+			return DB2Type.VarChar;
+		}
+
+		public override object this[int ordinal] { get { return GetValue(ordinal); } }
+		public override object this[string name] { get { return GetValue(GetOrdinal(name)); } }
+		public override int Depth { get { return _reader.Depth; } }
+		public override int FieldCount { get { return _reader.FieldCount; } }
+		public override bool HasRows { get { return _reader.HasRows; } }
+		public override bool IsClosed { get { return _reader.IsClosed; } }
+		public override int RecordsAffected { get { return _reader.RecordsAffected; } }
+
+		public override bool GetBoolean(int ordinal) { return _reader.GetBoolean(ordinal); }
+		public override byte GetByte(int ordinal) { return _reader.GetByte(ordinal); }
+		public override long GetBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length) { return _reader.GetBytes(ordinal, dataOffset, buffer, bufferOffset, length); }
+		public override char GetChar(int ordinal) { return _reader.GetChar(ordinal); }
+		public override long GetChars(int ordinal, long dataOffset, char[] buffer, int bufferOffset, int length) { return _reader.GetChars(ordinal, dataOffset, buffer, bufferOffset, length); }
+		public override string GetDataTypeName(int ordinal) { return Db2TypeName(_reader.GetDataTypeName(ordinal)); }
+		public override DateTime GetDateTime(int ordinal) { return _reader.GetDateTime(ordinal); }
+		public override decimal GetDecimal(int ordinal) { return _reader.GetDecimal(ordinal); }
+		public override double GetDouble(int ordinal) { return _reader.GetDouble(ordinal); }
+		public override Type GetFieldType(int ordinal) { return _reader.GetFieldType(ordinal); }
+		public override float GetFloat(int ordinal) { return _reader.GetFloat(ordinal); }
+		public override Guid GetGuid(int ordinal) { return _reader.GetGuid(ordinal); }
+		public override short GetInt16(int ordinal) { return Convert.ToInt16(_reader.GetValue(ordinal)); }
+		public override int GetInt32(int ordinal) { return Convert.ToInt32(_reader.GetValue(ordinal)); }
+		public override long GetInt64(int ordinal) { return Convert.ToInt64(_reader.GetValue(ordinal)); }
+		public override string GetName(int ordinal) { return SqlText.ToDb2Name(_reader.GetName(ordinal)); }
+		public override string GetString(int ordinal) { return Convert.ToString(_reader.GetValue(ordinal)); }
+		public override object GetValue(int ordinal) { return _reader.GetValue(ordinal); }
+		public override int GetValues(object[] values) { return _reader.GetValues(values); }
+		public override bool IsDBNull(int ordinal) { return _reader.IsDBNull(ordinal); }
+		public override bool NextResult() { return _reader.NextResult(); }
+		public override bool Read() { return _reader.Read(); }
+
+		public override int GetOrdinal(string name)
+		{
+			for (int i = 0; i < FieldCount; i++)
+				if (string.Equals(GetName(i), name, StringComparison.Ordinal))
+					return i;
+			for (int i = 0; i < FieldCount; i++)
+				if (string.Equals(GetName(i), name, StringComparison.OrdinalIgnoreCase))
+					return i;
+			throw new IndexOutOfRangeException(name);
+		}
+
+		public override IEnumerator GetEnumerator()
+		{
+			return new DbEnumerator(this, false);
+		}
+
+		/// <summary>The server's schema table, with DB2's names, type names and DB2Type as ProviderType.</summary>
+		public override DataTable GetSchemaTable()
+		{
+			DataTable table = _reader.GetSchemaTable();
+			if (table == null)
+				return null;
+			table.Columns["ProviderType"].ReadOnly = false;
+			DataTable result = table.Clone();
+			result.Columns["ProviderType"].DataType = typeof(int);
+			foreach (DataRow row in table.Rows)
+			{
+				DataRow copy = result.NewRow();
+				foreach (DataColumn column in table.Columns)
+				{
+					object value = row[column];
+					if (value is string && (column.ColumnName == "ColumnName" || column.ColumnName == "BaseColumnName"
+						|| column.ColumnName == "BaseTableName" || column.ColumnName == "BaseSchemaName"))
+						value = SqlText.ToDb2Name((string)value);
+					else if (column.ColumnName == "BaseCatalogName" || column.ColumnName == "BaseServerName")
+						value = DBNull.Value;
+					else if (column.ColumnName == "DataTypeName" && value is string)
+						value = Db2TypeName((string)value);
+					else if (column.ColumnName == "ProviderType")
+						value = (int)Db2TypeOf(_reader.GetDataTypeName(Convert.ToInt32(row["ColumnOrdinal"])));
+					if (result.Columns.Contains(column.ColumnName))
+						copy[column.ColumnName] = value;
+				}
+				result.Rows.Add(copy);
+			}
+			return result;
+		}
+
+		public override void Close()
+		{
+			if (!_reader.IsClosed)
+				_reader.Close();
+			_cmd.Dispose();
+			if (_closeWith != null)
+				_closeWith.Close();
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				Close();
+			base.Dispose(disposing);
+		}
+	}
+}

@@ -1,0 +1,300 @@
+// Stand-in for the DB2 server's SQL dialect: turns the SQL text the add-in sends to DB2 into the
+// PostgreSQL text that the stand-in server (stubs/db2-server.sh) runs. Shared mechanics (parameter
+// markers, identifier case, special registers) that another provider's stand-in may compile in too.
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+namespace IBM.Data.StandIn
+{
+	internal static class SqlText
+	{
+		/// <summary>
+		/// Name of the positional parameter n (1-based) in the text Translate gives back.
+		/// </summary>
+		internal static string MarkerName(int n)
+		{
+			return "p" + n;
+		}
+
+		/// <summary>
+		/// DB2 folds ordinary identifiers to upper case and PostgreSQL to lower case: a name the
+		/// server holds in lower case is the DB2 name in upper case, and back.
+		/// </summary>
+		internal static string ToDb2Name(string name)
+		{
+			if (name == null || name != name.ToLowerInvariant())
+				return name;
+			return name.ToUpperInvariant();
+		}
+
+		internal static string ToServerName(string name)
+		{
+			if (name == null || name != name.ToUpperInvariant())
+				return name;
+			return name.ToLowerInvariant();
+		}
+
+		private class Token
+		{
+			internal string Text;
+			internal char Kind;   // w word, q quoted identifier, s string, m marker, c comment, p punctuation, b blank
+			internal Token(char kind, string text) { Kind = kind; Text = text; }
+			internal string Upper { get { return Kind == 'w' ? Text.ToUpperInvariant() : null; } }
+		}
+
+		private static List<Token> Tokenize(string sql)
+		{
+			List<Token> list = new List<Token>();
+			int i = 0;
+			while (i < sql.Length)
+			{
+				char c = sql[i];
+				int start = i;
+				if (c == '\'' || c == '"')
+				{
+					i++;
+					while (i < sql.Length)
+					{
+						if (sql[i] == c)
+						{
+							if (i + 1 < sql.Length && sql[i + 1] == c) { i += 2; continue; }
+							i++;
+							break;
+						}
+						i++;
+					}
+					list.Add(new Token(c == '\'' ? 's' : 'q', sql.Substring(start, i - start)));
+				}
+				else if (c == '-' && i + 1 < sql.Length && sql[i + 1] == '-')
+				{
+					while (i < sql.Length && sql[i] != '\n') i++;
+					list.Add(new Token('c', sql.Substring(start, i - start)));
+				}
+				else if (c == '/' && i + 1 < sql.Length && sql[i + 1] == '*')
+				{
+					int end = sql.IndexOf("*/", i + 2, StringComparison.Ordinal);
+					i = end < 0 ? sql.Length : end + 2;
+					list.Add(new Token('c', sql.Substring(start, i - start)));
+				}
+				else if (char.IsWhiteSpace(c))
+				{
+					while (i < sql.Length && char.IsWhiteSpace(sql[i])) i++;
+					list.Add(new Token('b', sql.Substring(start, i - start)));
+				}
+				else if (char.IsLetterOrDigit(c) || c == '_' || c == '$' || c == '#' || c == '@')
+				{
+					while (i < sql.Length && (char.IsLetterOrDigit(sql[i]) || sql[i] == '_' || sql[i] == '$' || sql[i] == '#' || sql[i] == '@')) i++;
+					list.Add(new Token('w', sql.Substring(start, i - start)));
+				}
+				else if (c == '?')
+				{
+					i++;
+					list.Add(new Token('m', "?"));
+				}
+				else
+				{
+					i++;
+					list.Add(new Token('p', sql.Substring(start, 1)));
+				}
+			}
+			return list;
+		}
+
+		/// <summary>Index of the next token that is not blank or comment, or -1.</summary>
+		private static int Next(List<Token> t, int i)
+		{
+			for (i = i + 1; i < t.Count; i++)
+				if (t[i].Kind != 'b' && t[i].Kind != 'c')
+					return i;
+			return -1;
+		}
+
+		private static bool IsWord(List<Token> t, int i, string word)
+		{
+			return i >= 0 && i < t.Count && t[i].Kind == 'w' && t[i].Upper == word;
+		}
+
+		/// <summary>Maps a quoted identifier: "NAME" in DB2 is the unquoted name, lower case on the server.</summary>
+		private static string QuotedToServer(string quoted)
+		{
+			string inner = quoted.Substring(1, quoted.Length - 2).Replace("\"\"", "\"");
+			return "\"" + ToServerName(inner).Replace("\"", "\"\"") + "\"";
+		}
+
+		/// <summary>
+		/// Gives the PostgreSQL text of one DB2 statement; markerCount is the number of ? markers,
+		/// which become @p1, @p2, ... in order.
+		/// </summary>
+		internal static string Translate(string sql, out int markerCount)
+		{
+			markerCount = 0;
+			if (sql == null)
+				return null;
+			List<Token> t = Tokenize(sql);
+			StringBuilder sb = new StringBuilder(sql.Length + 16);
+			int first = Next(t, -1);
+			int last = -1;
+			for (int k = t.Count - 1; k >= 0; k--)
+				if (t[k].Kind != 'b' && t[k].Kind != 'c' && !(t[k].Kind == 'p' && t[k].Text == ";")) { last = k; break; }
+
+			// SET [CURRENT] SCHEMA [=] name  ->  SET search_path TO name
+			if (IsWord(t, first, "SET"))
+			{
+				int j = Next(t, first);
+				if (IsWord(t, j, "CURRENT")) j = Next(t, j);
+				if (IsWord(t, j, "SCHEMA") || IsWord(t, j, "SQLID"))
+				{
+					j = Next(t, j);
+					if (j >= 0 && t[j].Kind == 'p' && t[j].Text == "=") j = Next(t, j);
+					if (j >= 0)
+					{
+						string value;
+						if (t[j].Kind == 's')
+							value = "\"" + ToServerName(t[j].Text.Substring(1, t[j].Text.Length - 2).Replace("''", "'")).Replace("\"", "\"\"") + "\"";
+						else if (t[j].Kind == 'q')
+							value = QuotedToServer(t[j].Text);
+						else if (t[j].Kind == 'm')
+						{
+							markerCount = 1;
+							return "SELECT set_config('search_path', sysibm.db2servername(CAST(@" + MarkerName(1) + " AS text)), false)";
+						}
+						else
+							value = t[j].Text;
+						return "SET search_path TO " + value;
+					}
+				}
+			}
+
+			// Isolation and cursor clauses at the end of a query: WITH UR|CS|RS|RR, FOR READ|FETCH ONLY.
+			if (last > 0 && t[last].Kind == 'w')
+			{
+				string u = t[last].Upper;
+				int prev = PrevWord(t, last);
+				if ((u == "UR" || u == "CS" || u == "RS" || u == "RR") && IsWord(t, prev, "WITH"))
+					Blank(t, prev, last);
+				else if (u == "ONLY" && (IsWord(t, prev, "READ") || IsWord(t, prev, "FETCH")) && IsWord(t, PrevWord(t, prev), "FOR"))
+					Blank(t, PrevWord(t, prev), last);
+			}
+
+			// VALUES expr (a statement of its own, no parenthesis)  ->  SELECT expr
+			if (IsWord(t, first, "VALUES"))
+			{
+				int j = Next(t, first);
+				if (!(j >= 0 && t[j].Kind == 'p' && t[j].Text == "("))
+					t[first].Text = "SELECT";
+			}
+
+			for (int i = 0; i < t.Count; i++)
+			{
+				Token tok = t[i];
+				if (tok == null)
+					continue;
+				switch (tok.Kind)
+				{
+				case 'm':
+					markerCount++;
+					sb.Append('@').Append(MarkerName(markerCount));
+					break;
+				case 'q':
+					sb.Append(QuotedToServer(tok.Text));
+					break;
+				case 'w':
+					i = Word(t, i, sb);
+					break;
+				default:
+					sb.Append(tok.Text);
+					break;
+				}
+			}
+			return sb.ToString();
+		}
+
+		private static int PrevWord(List<Token> t, int i)
+		{
+			for (i = i - 1; i >= 0; i--)
+			{
+				if (t[i] == null || t[i].Kind == 'b' || t[i].Kind == 'c')
+					continue;
+				return i;
+			}
+			return -1;
+		}
+
+		private static void Blank(List<Token> t, int from, int to)
+		{
+			for (int k = from; k <= to; k++)
+				t[k] = null;
+		}
+
+		/// <summary>Special registers and DB2 type names; returns the index of the last token used.</summary>
+		private static int Word(List<Token> t, int i, StringBuilder sb)
+		{
+			string u = t[i].Upper;
+			int j = Next(t, i);
+			bool qualified = i > 0 && t[i - 1] != null && t[i - 1].Kind == 'p' && t[i - 1].Text == ".";
+			bool qualifies = j == i + 1 && t[j].Kind == 'p' && t[j].Text == ".";
+			if (qualified || qualifies)
+			{
+				sb.Append(t[i].Text);
+				return i;
+			}
+			if (u == "CURRENT" && j >= 0 && t[j].Kind == 'w')
+			{
+				string reg = t[j].Upper;
+				string pg = null;
+				if (reg == "SCHEMA" || reg == "SQLID")
+					pg = "sysibm.db2name(current_schema())";
+				else if (reg == "SERVER")
+					pg = "current_database()";
+				else if (reg == "USER")
+					pg = "sysibm.db2name(CAST(current_user AS text))";
+				else if (reg == "DATE")
+					pg = "CURRENT_DATE";
+				else if (reg == "TIME")
+					pg = "LOCALTIME";
+				else if (reg == "TIMESTAMP")
+					pg = "LOCALTIMESTAMP";
+				else if (reg == "PATH" || reg == "FUNCTION")
+					pg = "current_setting('search_path')";
+				else if (reg == "CLIENT_APPLNAME")
+					pg = "current_setting('application_name')";
+				else if (reg == "CLIENT_WRKSTNNAME")
+					pg = "current_setting('db2.client_wrkstnname', true)";
+				if (pg != null)
+				{
+					sb.Append(pg);
+					return j;
+				}
+			}
+			if (u == "CURRENT_SCHEMA")
+			{
+				sb.Append("sysibm.db2name(current_schema())");
+				return i;
+			}
+			if (u == "USER" || u == "SESSION_USER")
+			{
+				sb.Append("sysibm.db2name(CAST(" + u.ToLowerInvariant() + " AS text))");
+				return i;
+			}
+			if (u == "DOUBLE" && !IsWord(t, j, "PRECISION"))
+			{
+				sb.Append("DOUBLE PRECISION");
+				return i;
+			}
+			if (u == "CLOB" || u == "DBCLOB" || u == "BLOB")
+			{
+				sb.Append(u == "BLOB" ? "bytea" : "text");
+				if (j >= 0 && t[j].Kind == 'p' && t[j].Text == "(")
+				{
+					int k = j;
+					while (k < t.Count && !(t[k] != null && t[k].Kind == 'p' && t[k].Text == ")")) k++;
+					return k;
+				}
+				return i;
+			}
+			sb.Append(t[i].Text);
+			return i;
+		}
+	}
+}

@@ -1,0 +1,60 @@
+#!/usr/bin/env bash
+# Stand-in for the DB2 server: starts a private PostgreSQL cluster on 127.0.0.1:50000 with database
+# SAMPLE, a user, and DB2's catalog views (stubs/IBM.Data.DB2/db2catalog.sql). The stand-in provider
+# (stubs/IBM.Data.DB2) hands the add-in's SQL on to it.
+#   bash stubs/db2-server.sh [start|stop|status]
+# Settings (environment): DB2_STANDIN_DIR (cluster folder, default /tmp/db2-standin),
+# DB2_STANDIN_USER / DB2_STANDIN_PASSWORD (default db2inst1 / db2inst1).
+set -euo pipefail
+here="$(cd "$(dirname "$0")" && pwd)"
+dir="${DB2_STANDIN_DIR:-/tmp/db2-standin}"
+user="${DB2_STANDIN_USER:-db2inst1}"
+password="${DB2_STANDIN_PASSWORD:-db2inst1}"
+port=50000
+action="${1:-start}"
+
+if ! ls /usr/lib/postgresql/*/bin/pg_ctl >/dev/null 2>&1; then
+	export DEBIAN_FRONTEND=noninteractive
+	apt-get update -qq
+	apt-get install -y -qq postgresql >/dev/null
+fi
+bin="$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)"
+# PostgreSQL refuses to run as root: the cluster runs as the postgres user.
+as_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi; }
+psql_pg() { as_pg "$bin/psql" -X -q -v ON_ERROR_STOP=1 -h "$dir" -p "$port" -U postgres "$@"; }
+
+case "$action" in
+stop)
+	as_pg "$bin/pg_ctl" -D "$dir/data" stop -m fast || true
+	exit 0 ;;
+status)
+	as_pg "$bin/pg_ctl" -D "$dir/data" status
+	exit $? ;;
+esac
+
+mkdir -p "$dir"
+if [ "$(id -u)" = 0 ]; then chown postgres: "$dir"; fi
+if [ ! -f "$dir/data/PG_VERSION" ]; then
+	as_pg "$bin/initdb" -D "$dir/data" -U postgres -A trust --auth-host=scram-sha-256 -E UTF8 --locale=C.UTF-8 >/dev/null
+fi
+if ! as_pg "$bin/pg_ctl" -D "$dir/data" status >/dev/null 2>&1; then
+	as_pg "$bin/pg_ctl" -D "$dir/data" -l "$dir/server.log" -w \
+		-o "-p $port -k $dir -c listen_addresses=127.0.0.1" start >/dev/null
+fi
+
+# The user, its schema (DB2's default schema is the user's name) and database SAMPLE, owned by it.
+psql_pg -d postgres -v u="$user" -v p="$password" <<'SQL'
+SELECT format('CREATE ROLE %I LOGIN CREATEDB', :'u') WHERE NOT EXISTS (SELECT 1 FROM pg_roles WHERE rolname = :'u') \gexec
+SELECT format('ALTER ROLE %I PASSWORD %L', :'u', :'p') \gexec
+SELECT format('CREATE DATABASE %I OWNER %I', 'SAMPLE', :'u') WHERE NOT EXISTS (SELECT 1 FROM pg_database WHERE datname = 'SAMPLE') \gexec
+SQL
+psql_pg -d SAMPLE -v u="$user" -c "SELECT 1" >/dev/null
+psql_pg -d SAMPLE -v u="$user" <<'SQL'
+SELECT format('CREATE SCHEMA IF NOT EXISTS %I AUTHORIZATION %I', :'u', :'u') \gexec
+SQL
+# DB2's catalog (SYSCAT, SYSIBM, SYSPROC), loaded into template1 too so that databases created
+# through the stand-in have it.
+for db in SAMPLE template1; do
+	psql_pg -d "$db" -f "$here/IBM.Data.DB2/db2catalog.sql" >/dev/null
+done
+echo "DB2 stand-in server: 127.0.0.1:$port database SAMPLE user $user"
