@@ -21,7 +21,7 @@ fi
 bin="$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)"
 # PostgreSQL refuses to run as root: the cluster runs as the postgres user.
 as_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi; }
-psql_pg() { as_pg "$bin/psql" -X -q -v ON_ERROR_STOP=1 -h "$dir" -p "$port" -U postgres "$@"; }
+psql_pg() { PGOPTIONS="-c client_min_messages=warning" as_pg "$bin/psql" -X -q -v ON_ERROR_STOP=1 -h "$dir" -p "$port" -U postgres "$@"; }
 
 case "$action" in
 stop)

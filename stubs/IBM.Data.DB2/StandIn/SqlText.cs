@@ -105,14 +105,14 @@ namespace IBM.Data.StandIn
 		private static int Next(List<Token> t, int i)
 		{
 			for (i = i + 1; i < t.Count; i++)
-				if (t[i].Kind != 'b' && t[i].Kind != 'c')
+				if (t[i] != null && t[i].Kind != 'b' && t[i].Kind != 'c')
 					return i;
 			return -1;
 		}
 
 		private static bool IsWord(List<Token> t, int i, string word)
 		{
-			return i >= 0 && i < t.Count && t[i].Kind == 'w' && t[i].Upper == word;
+			return i >= 0 && i < t.Count && t[i] != null && t[i].Kind == 'w' && t[i].Upper == word;
 		}
 
 		/// <summary>Maps a quoted identifier: "NAME" in DB2 is the unquoted name, lower case on the server.</summary>
@@ -233,7 +233,7 @@ namespace IBM.Data.StandIn
 			string u = t[i].Upper;
 			int j = Next(t, i);
 			bool qualified = i > 0 && t[i - 1] != null && t[i - 1].Kind == 'p' && t[i - 1].Text == ".";
-			bool qualifies = j == i + 1 && t[j].Kind == 'p' && t[j].Text == ".";
+			bool qualifies = j == i + 1 && t[j] != null && t[j].Kind == 'p' && t[j].Text == ".";
 			if (qualified || qualifies)
 			{
 				sb.Append(t[i].Text);
