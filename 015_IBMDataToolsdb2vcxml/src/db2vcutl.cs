@@ -4,6 +4,7 @@ using System.Data;
 using System.Xml;
 using System.Windows.Forms;
 using IBM.Data.DB2;
+using static IBM.Data.DB2.DB2Enumerator;
 using System.IO;
 using System.Security.Cryptography;
 namespace IBM.Data.Tools.db2vcxml

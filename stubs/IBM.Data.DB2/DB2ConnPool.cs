@@ -193,6 +193,8 @@ namespace IBM.Data.DB2
 		/// <summary>Drops database dbName on the server (host:port).</summary>
 		public static void InternalOperation18(string dbName, string host, string port, string user, string password)
 		{
+			// Idle pooled connections of this process to the database are closed first.
+			NpgsqlConnection.ClearAllPools();
 			using (NpgsqlConnection conn = ServerConnection(host, port, user, password, "postgres"))
 				Run(conn, "DROP DATABASE " + Quote(dbName.Trim().ToUpperInvariant()));
 		}

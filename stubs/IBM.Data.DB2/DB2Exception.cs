@@ -86,7 +86,8 @@ namespace IBM.Data.DB2
 					}
 				}
 				string text = pe.MessageText + (pe.Detail != null ? " " + pe.Detail : "");
-				return new DB2Exception(new DB2Error(string.Format("SQL{0:0000}N  {1}  SQLSTATE={2}", -code, text, state), state, code), e);
+				string message = code == -1 ? string.Format("{0}  SQLSTATE={1}", text, state) : string.Format("SQL{0:0000}N  {1}  SQLSTATE={2}", -code, text, state);
+				return new DB2Exception(new DB2Error(message, state, code), e);
 			}
 			if (e is NpgsqlException || e is SocketException || e is TimeoutException)
 				return new DB2Exception(new DB2Error(string.Format("SQL30081N  A communication error has been detected. {0}  SQLSTATE=08001", e.Message), "08001", -30081), e);

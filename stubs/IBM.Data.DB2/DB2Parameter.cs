@@ -99,6 +99,13 @@ namespace IBM.Data.DB2
 			_value = value;
 		}
 
+		public DB2Parameter(string parameterName, DbType dbType, int size, ParameterDirection direction, bool isNullable,
+			byte precision, byte scale, string sourceColumn, DataRowVersion sourceVersion, object value)
+			: this(parameterName, DB2Type.VarChar, size, direction, isNullable, precision, scale, sourceColumn, sourceVersion, value)
+		{
+			DbType = dbType;
+		}
+
 		public DB2Type DB2Type
 		{
 			get { return _db2Type; }

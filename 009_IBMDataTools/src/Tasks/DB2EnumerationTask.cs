@@ -74,7 +74,7 @@ namespace IBM.Data.Tools.Tasks
                 switch (this.iType)
                 {
                     case 0:
-                        alList = DB2Enumerator.InternalOperation3(0);
+                        alList = new ArrayList(DB2Enumerator.InternalOperation3(0));
                         this.SchemaList = alList;
                         dsResult = DataSetBuilder.FromSchemaList(alList);
                         break;
@@ -93,7 +93,7 @@ namespace IBM.Data.Tools.Tasks
                                 sPort = saParts[1];
                             }
                         }
-                        alList = DB2Enumerator.InternalOperation2(new DB2Enumerator.DB2EnumInstance(sServer, sPort), "", "");
+                        alList = new ArrayList(DB2Enumerator.InternalOperation2(new DB2Enumerator.DB2EnumInstance(sServer, sPort), "", ""));
                         this.InstanceList = alList;
                         dsResult = DataSetBuilder.FromInstanceList(alList);
                         break;
@@ -149,7 +149,7 @@ namespace IBM.Data.Tools.Tasks
                 switch (this.iType)
                 {
                     case 0:
-                        alList = DB2Enumerator.InternalOperation3(0);
+                        alList = new ArrayList(DB2Enumerator.InternalOperation3(0));
                         this.SchemaList = alList;
                         dsResult = DataSetBuilder.FromSchemaList(alList);
                         break;
@@ -165,7 +165,7 @@ namespace IBM.Data.Tools.Tasks
                                 sPort = saParts[1];
                             }
                         }
-                        alList = DB2Enumerator.InternalOperation2(new DB2Enumerator.DB2EnumInstance(sServer, sPort), "", "");
+                        alList = new ArrayList(DB2Enumerator.InternalOperation2(new DB2Enumerator.DB2EnumInstance(sServer, sPort), "", ""));
                         this.InstanceList = alList;
                         dsResult = DataSetBuilder.FromInstanceList(alList);
                         break;

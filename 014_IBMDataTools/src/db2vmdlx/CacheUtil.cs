@@ -10,6 +10,7 @@ using IBM.Data.Tools.db2vdbtk;
 using IBM.Data.Tools.db2vtask;
 using System.Data;
 using IBM.Data.Tools.db2vutlx;
+using static IBM.Data.DB2.DB2Enumerator;
 
 namespace IBM.Data.Tools.db2vmdlx
 {

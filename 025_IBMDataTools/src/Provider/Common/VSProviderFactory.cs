@@ -9,6 +9,7 @@ using IBM.Data.Tools.BravoZa;
 using System.Data.Common;
 namespace IBM.Data.Tools.Provider.Common
 {
+    using DB2 = IBM.Data.DB2;
     /// <summary>
     /// This class is the factory that is used to create objects that are 
     /// needed for the VS provider.
