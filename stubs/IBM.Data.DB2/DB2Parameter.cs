@@ -223,6 +223,10 @@ namespace IBM.Data.DB2
 			}
 			if (value is byte[])
 				return DB2Type.VarBinary;
+			if (value is DB2Types.DB2TimeStamp)
+				return DB2Type.Timestamp;
+			if (value is DB2Types.DB2TimeStampOffset || value is DateTimeOffset)
+				return DB2Type.TimeStampWithTimeZone;
 			if (value is TimeSpan)
 				return DB2Type.Time;
 			return DB2Type.VarChar;

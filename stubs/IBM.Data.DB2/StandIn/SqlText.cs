@@ -185,7 +185,15 @@ namespace IBM.Data.StandIn
 					t[first].Text = "SELECT";
 			}
 
-			for (int i = 0; i < t.Count; i++)
+			bool query = IsWord(t, first, "SELECT") || IsWord(t, first, "WITH");
+			Render(t, 0, t.Count, sb, ref markerCount, query);
+			return sb.ToString();
+		}
+
+		/// <summary>Writes the server's text of tokens [from, to).</summary>
+		private static void Render(List<Token> t, int from, int to, StringBuilder sb, ref int markerCount, bool query)
+		{
+			for (int i = from; i < to; i++)
 			{
 				Token tok = t[i];
 				if (tok == null)
@@ -200,14 +208,65 @@ namespace IBM.Data.StandIn
 					sb.Append(QuotedToServer(tok.Text));
 					break;
 				case 'w':
-					i = Word(t, i, sb);
+					if (tok.Upper == "DECODE")
+					{
+						int end = Decode(t, i, to, sb, ref markerCount, query);
+						if (end > 0)
+						{
+							i = end;
+							break;
+						}
+					}
+					i = Word(t, i, sb, query);
 					break;
 				default:
 					sb.Append(tok.Text);
 					break;
 				}
 			}
-			return sb.ToString();
+		}
+
+		/// <summary>DECODE(e, s1, r1, ..., [d])  ->  CASE e WHEN s1 THEN r1 ... [ELSE d] END; -1 when no call.</summary>
+		private static int Decode(List<Token> t, int i, int to, StringBuilder sb, ref int markerCount, bool query)
+		{
+			int open = Next(t, i);
+			if (open < 0 || t[open].Kind != 'p' || t[open].Text != "(")
+				return -1;
+			List<int> cuts = new List<int>();
+			cuts.Add(open);
+			int depth = 0;
+			int close = -1;
+			for (int k = open + 1; k < to && close < 0; k++)
+			{
+				if (t[k] == null || t[k].Kind != 'p')
+					continue;
+				if (t[k].Text == "(")
+					depth++;
+				else if (t[k].Text == ")" && depth-- == 0)
+					close = k;
+				else if (t[k].Text == "," && depth == 0)
+					cuts.Add(k);
+			}
+			if (close < 0 || cuts.Count < 3)
+				return -1;
+			cuts.Add(close);
+			sb.Append("CASE ");
+			Render(t, cuts[0] + 1, cuts[1], sb, ref markerCount, query);
+			int n = 1;
+			for (; n + 2 < cuts.Count; n += 2)
+			{
+				sb.Append(" WHEN ");
+				Render(t, cuts[n] + 1, cuts[n + 1], sb, ref markerCount, query);
+				sb.Append(" THEN ");
+				Render(t, cuts[n + 1] + 1, cuts[n + 2], sb, ref markerCount, query);
+			}
+			if (n + 1 < cuts.Count)
+			{
+				sb.Append(" ELSE ");
+				Render(t, cuts[n] + 1, cuts[n + 1], sb, ref markerCount, query);
+			}
+			sb.Append(" END");
+			return close;
 		}
 
 		private static int PrevWord(List<Token> t, int i)
@@ -228,7 +287,7 @@ namespace IBM.Data.StandIn
 		}
 
 		/// <summary>Special registers and DB2 type names; returns the index of the last token used.</summary>
-		private static int Word(List<Token> t, int i, StringBuilder sb)
+		private static int Word(List<Token> t, int i, StringBuilder sb, bool query)
 		{
 			string u = t[i].Upper;
 			int j = Next(t, i);
@@ -276,6 +335,30 @@ namespace IBM.Data.StandIn
 			{
 				sb.Append("sysibm.db2name(CAST(" + u.ToLowerInvariant() + " AS text))");
 				return i;
+			}
+			// DEFAULT as a column of a query (SYSCAT.COLUMNS.DEFAULT), not the keyword.
+			if (u == "DEFAULT" && query)
+			{
+				int p = PrevWord(t, i);
+				bool before = p >= 0 && (t[p].Kind == 'p' && t[p].Text == "," || IsWord(t, p, "SELECT"));
+				bool after = j < 0 || t[j].Kind == 'p' && (t[j].Text == "," || t[j].Text == ")") || IsWord(t, j, "FROM") || IsWord(t, j, "AS");
+				if (before && after)
+				{
+					sb.Append("\"default\"");
+					return i;
+				}
+			}
+			if (u == "VALUE" && j >= 0 && t[j].Kind == 'p' && t[j].Text == "(")
+			{
+				sb.Append("COALESCE");
+				return i;
+			}
+			if (u == "OPTIMIZE" && IsWord(t, j, "FOR"))
+			{
+				int n = Next(t, j);
+				int rows = Next(t, n);
+				if (n >= 0 && t[n].Kind == 'w' && char.IsDigit(t[n].Text[0]) && (IsWord(t, rows, "ROW") || IsWord(t, rows, "ROWS")))
+					return rows;
 			}
 			if (u == "DOUBLE" && !IsWord(t, j, "PRECISION"))
 			{
