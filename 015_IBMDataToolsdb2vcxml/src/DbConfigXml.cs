@@ -14,6 +14,7 @@ using System.Xml;
 using System.Windows.Forms;
 
 using IBM.Data.DB2;
+using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vutlx;
 
 namespace IBM.Data.Tools.db2vcxml
@@ -169,13 +170,13 @@ namespace IBM.Data.Tools.db2vcxml
                 //MODE
                 strVal=oNode.Attributes[CacheElem.MODE.ToString()].Value;
 				if (strVal != null)
-					objFilter.setFilterMode(ParseFilterMode(strVal));
+					objFilter.FilterType = ParseFilterMode(strVal);
 				else
-					objFilter.setFilterMode(FilterMode.OR);
+					objFilter.FilterType = FilterMode.OR;
 				//EXCLUDE System Schema
                 strVal = oNode.Attributes[CacheElem.ExcludeSystemSchemas.ToString()].Value;
 				if (strVal != null)
-					objFilter.setExcludeSystemSchemas(ParseBool(strVal));
+					objFilter.IsEnabled = ParseBool(strVal);
 
 				//USE FILTER
                 strVal = "true";//DEFAULT: no filter string
@@ -184,7 +185,7 @@ namespace IBM.Data.Tools.db2vcxml
                 if (oNode.Attributes[CacheElem.UseFilter.ToString()] != null)
                     strVal = oNode.Attributes[CacheElem.UseFilter.ToString()].Value;
 				if (StringUtils.HasText(strVal))
-					objFilter.setUseFilter(ParseBool(strVal));
+					objFilter.UseFilter = ParseBool(strVal);
 
 				//ELEMENTS
 				ArrayList oElements=new ArrayList();
@@ -205,7 +206,7 @@ namespace IBM.Data.Tools.db2vcxml
 					FilterClause dbfe=new FilterClause(type,criteria,arrValues);
 					oElements.Add(dbfe);
 				}
-				objFilter.setElements(oElements);
+				objFilter.Filters = oElements;
 
 			}
 
@@ -220,34 +221,34 @@ namespace IBM.Data.Tools.db2vcxml
 		public static void WriteFilterSettings(XmlDocument oDoc, FilterSet objFilter, ref XmlNode oNode)
 		{
             XmlAttribute mode = oDoc.CreateAttribute(CacheElem.MODE.ToString());
-			mode.Value=objFilter.getFilterMode().ToString();
+			mode.Value=objFilter.FilterType.ToString();
 			oNode.Attributes.Append(mode);
             XmlAttribute exclude = oDoc.CreateAttribute(CacheElem.ExcludeSystemSchemas.ToString());
-			// The ExcludeSystemSchemas attribute takes its value from IsEnabled(), and the enum
+			// The ExcludeSystemSchemas attribute takes its value from IsEnabled, and the enum
 			// and bool values are written as their ToString text. ParseBool reads the resulting
 			// "True" or "False" without regard to case.
-			exclude.Value=objFilter.IsEnabled().ToString();
+			exclude.Value=objFilter.IsEnabled.ToString();
 			oNode.Attributes.Append(exclude);
 
             XmlAttribute use = oDoc.CreateAttribute(CacheElem.UseFilter.ToString());
-			use.Value=objFilter.getUseFilter().ToString();
+			use.Value=objFilter.UseFilter.ToString();
 			oNode.Attributes.Append(use);
 			
-			if (objFilter.getElements() != null)
+			if (objFilter.Filters != null)
 			{
-				foreach (FilterClause element in objFilter.getElements())
+				foreach (FilterClause element in objFilter.Filters)
 				{
                     XmlNode eNode = oDoc.CreateNode(XmlNodeType.Element, CacheElem.FILTERELEMENT.ToString(), "");
 					oNode.AppendChild(eNode);
                     XmlAttribute typeatt = oDoc.CreateAttribute(CacheElem.FILTERTYPE.ToString());
-					typeatt.Value=element.getFilterType().ToString();
+					typeatt.Value=element.Type.ToString();
 					eNode.Attributes.Append(typeatt);
                     XmlAttribute critAtt = oDoc.CreateAttribute(CacheElem.CRITERIA.ToString());
-					critAtt.Value=element.getCriteria();
+					critAtt.Value=element.Name;
 					eNode.Attributes.Append(critAtt);
-					if (element.getValues() != null)
+					if (element.Matches != null)
 					{
-                        foreach (string sValue in element.getValues())
+                        foreach (string sValue in element.Matches)
 						{
                             XmlNode vNode = oDoc.CreateNode(XmlNodeType.Element, CacheElem.VALUE.ToString(), "");
 							vNode.InnerText=sValue;
@@ -259,7 +260,7 @@ namespace IBM.Data.Tools.db2vcxml
 		}
 		
 		/// <summary>
-		/// Reads the enum names written by WriteDbSettings through getPlatform().ToString(). The
+		/// Reads the enum names written by WriteDbSettings through dbPlatformName.ToString(). The
 		/// match is exact and case-sensitive, and anything else, including "LUW", gives NONE.
 		/// </summary>
 		public static DbPlatformName ParsePlatformName(string plat)
@@ -417,12 +418,12 @@ namespace IBM.Data.Tools.db2vcxml
 			}
 
 			ConnectionSettings dbconn = new ConnectionSettings(name,dbAlias,dbType,timeout,cache,ipAddress,userID,password,defschema,plat,ver,connstring,packageOwner,buildOwner);
-            // DBDEFSCHEMA is passed in through setDefSchema only when the attribute exists, after
+            // DBDEFSCHEMA is passed in through Password only when the attribute exists, after
             // the object is built.
             if (node.Attributes[CacheElem.DBDEFSCHEMA.ToString()] != null)
             {
                 string strScheVal = node.Attributes[CacheElem.DBDEFSCHEMA.ToString()].Value;
-                dbconn.setDefSchema(strScheVal);
+                dbconn.Password = strScheVal;
             }
 			return dbconn;
 		}
@@ -471,7 +472,7 @@ namespace IBM.Data.Tools.db2vcxml
                 if (doc.DocumentElement.Attributes[CacheElem.DBDEFSCHEMA.ToString()] != null)
                 {
                     strScheVal = doc.DocumentElement.Attributes[CacheElem.DBDEFSCHEMA.ToString()].Value;
-                    conn.setDefSchema(strScheVal);
+                    conn.Password = strScheVal;
                 }
 
 			}
@@ -480,60 +481,60 @@ namespace IBM.Data.Tools.db2vcxml
 
 		/// <summary>
 		/// Writes the attributes that ReadDbSettings reads, so the node can be read back. The
-		/// values come from the connection's accessors in pairs: Server() goes to DBALIAS, Schema()
-		/// to DBTYPE, UserName() to DBCONNNAME, ServerVersion() to DBUSER, ClientName() to
-		/// DBCONNSTRING, Options to DBDEFAULTOWNER, Domain to DBPACKAGEOWNER, Realm to DBBUILDOWNER
-		/// and Password() to DBDEFSCHEMA.
+		/// values come from the connection's properties in pairs: Server goes to DBALIAS, Schema
+		/// to DBTYPE, UserName to DBCONNNAME, ServerVersion to DBUSER, dbUser to DBPASSWORD,
+		/// ClientName to DBCONNSTRING, Options to DBDEFAULTOWNER, Domain to DBPACKAGEOWNER, Realm to
+		/// DBBUILDOWNER and Password to DBDEFSCHEMA.
 		/// </summary>
 		public static void WriteDbSettings(XmlDocument oDoc, ConnectionSettings dbConn, ref XmlNode node)
 		{
 			XmlAttribute att=oDoc.CreateAttribute("DBALIAS");
-			att.Value=dbConn.Server();
+			att.Value=dbConn.Server;
 			node.Attributes.Append(att);
 			// SERVER is the only attribute left out when its source is null or empty; on reading,
 			// a missing SERVER becomes an empty string.
-			if (dbConn.Database()!= null)
+			if (dbConn.Database!= null)
 			{
-				if (dbConn.Database().Length>0)
+				if (dbConn.Database.Length>0)
 				{
                     att = oDoc.CreateAttribute(CacheElem.SERVER.ToString());
-					att.Value=dbConn.Database();
+					att.Value=dbConn.Database;
 					node.Attributes.Append(att);
 				}
 			}
             // Convert.ToString writes the timeout as plain digits, which Convert.ToInt32 in the
             // readers parses back.
             att = oDoc.CreateAttribute(CacheElem.TIMEOUT.ToString());
-			att.Value=Convert.ToString(dbConn.getTimeOut());
+			att.Value=Convert.ToString(dbConn.dbUID);
 			node.Attributes.Append(att);
 
             att = oDoc.CreateAttribute(UserSettings.PrefetchCache.ToString());
-            att.Value = Convert.ToString((dbConn.getPreFetchCache()));
+            att.Value = Convert.ToString((dbConn.dbEnc));
 			node.Attributes.Append(att);
             att = oDoc.CreateAttribute(CacheElem.DBTYPE.ToString());
-			att.Value=dbConn.Schema();
+			att.Value=dbConn.Schema;
 			node.Attributes.Append(att);
 
             att = oDoc.CreateAttribute(CacheElem.DBCONNNAME.ToString());
-			att.Value=dbConn.UserName();
+			att.Value=dbConn.UserName;
 			node.Attributes.Append(att);
 
             att = oDoc.CreateAttribute(CacheElem.DBUSER.ToString());
-            att.Value = dbConn.ServerVersion();
+            att.Value = dbConn.ServerVersion;
             node.Attributes.Append(att);
             att = oDoc.CreateAttribute(CacheElem.DBPASSWORD.ToString());
-			att.Value=dbConn.getPassword();
+			att.Value=dbConn.dbUser;
 			node.Attributes.Append(att);
             att = oDoc.CreateAttribute(CacheElem.DBCONNSTRING.ToString());
-			att.Value=dbConn.ClientName();
+			att.Value=dbConn.ClientName;
 			node.Attributes.Append(att);
             // Platform and version are written as enum names, the form ParsePlatformName and
             // ParsePlatformVersion expect.
             att = oDoc.CreateAttribute(CacheElem.DBPLATFORMNAME.ToString());
-			att.Value=dbConn.getPlatform().ToString();
+			att.Value=dbConn.dbPlatformName.ToString();
 			node.Attributes.Append(att);
             att = oDoc.CreateAttribute(CacheElem.DBPLATFORMVERSION.ToString());
-			att.Value=dbConn.getVersion().ToString();
+			att.Value=dbConn.dbPlatformVersion.ToString();
 			node.Attributes.Append(att);
             att = oDoc.CreateAttribute(CacheElem.DBDEFAULTOWNER.ToString());
 			att.Value=dbConn.Options;
@@ -545,10 +546,10 @@ namespace IBM.Data.Tools.db2vcxml
 			att.Value=dbConn.Realm;
 			node.Attributes.Append(att);
             att = oDoc.CreateAttribute(CacheElem.DBCONNISONLINE.ToString());
-			att.Value=((dbConn.isOnline()).ToString());
+			att.Value=((dbConn.dbConnectionValid).ToString());
 			node.Attributes.Append(att);
             att = oDoc.CreateAttribute(CacheElem.DBDEFSCHEMA.ToString());
-            att.Value = dbConn.Password();
+            att.Value = dbConn.Password;
             node.Attributes.Append(att);
 			
 		}
@@ -607,9 +608,9 @@ namespace IBM.Data.Tools.db2vcxml
 				{
                     if (StringUtils.HasText(AliasName))
                     {
-                        if ((testConnectionObj.getPlatform() == DbPlatformName.OS390)
-                            && ((testConnectionObj.getVersion() == DbPlatformVersion.DB_VERSION_6)
-                            || (testConnectionObj.getVersion() == DbPlatformVersion.DB_VERSION_7)))
+                        if ((testConnectionObj.dbPlatformName == DbPlatformName.OS390)
+                            && ((testConnectionObj.dbPlatformVersion == DbPlatformVersion.DB_VERSION_6)
+                            || (testConnectionObj.dbPlatformVersion == DbPlatformVersion.DB_VERSION_7)))
                             AliasName = AliasName.PadRight(18, ' ');
                         // Success means the connection was given and the name has text, whether or
                         // not padding was applied.

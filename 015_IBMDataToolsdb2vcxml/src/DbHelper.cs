@@ -8,6 +8,7 @@
 using System;
 using System.Collections;
 using IBM.Data.DB2;
+using IBM.Data.Tools.Utilities.Common;
 using System.Windows.Forms;
 
 
@@ -110,7 +111,7 @@ namespace IBM.Data.Tools.db2vcxml
                 return false;
 
             string testSql;
-            return ReadColumnInfo(keys.Server,keys.ServerVersion,keys.ConnectPassword,outfile,
+            return ReadColumnInfo(keys.Server,keys.ServerVersion,keys.dbUser,outfile,
                 out colNames,out colTypes,out testSql);
         }
         
@@ -190,12 +191,12 @@ namespace IBM.Data.Tools.db2vcxml
             // or empty, the server= part is left out.
             if ( keys.Database != null && keys.Database.Length > 0 )
                 conn.ConnectionString = "server=" + keys.Database + 
-                    ";database=" + keys.Server + ";Connect Timeout=" + keys.ConnectTimeout + ";user Id=" +
-                    keys.ServerVersion + ";password=" + keys.ConnectPassword;
+                    ";database=" + keys.Server + ";Connect Timeout=" + keys.dbUID + ";user Id=" +
+                    keys.ServerVersion + ";password=" + keys.dbUser;
             else
                 conn.ConnectionString = "database=" + keys.Server + 
-                    ";Connect Timeout=" + keys.ConnectTimeout + ";user Id=" +
-                    keys.ServerVersion + ";password=" + keys.ConnectPassword;
+                    ";Connect Timeout=" + keys.dbUID + ";user Id=" +
+                    keys.ServerVersion + ";password=" + keys.dbUser;
 
 
 			targetErr=conn.ConnectionString;
@@ -209,7 +210,7 @@ namespace IBM.Data.Tools.db2vcxml
         }
 
         /// <summary>
-        /// Connects only when StringUtils.HasText accepts both ServerVersion and ConnectPassword;
+        /// Connects only when StringUtils.HasText accepts both ServerVersion and dbUser;
         /// otherwise it skips the connection and still returns true. A DB2Exception gives false and
         /// an errmsg made of the user name and one line per DB2 error. Other exception types reach
         /// the caller, and errmsg is untouched on success.
@@ -227,7 +228,7 @@ namespace IBM.Data.Tools.db2vcxml
 				return false;
 
 			try {
-				if ( StringUtils.HasText(keys.ServerVersion) && StringUtils.HasText(keys.ConnectPassword) )
+				if ( StringUtils.HasText(keys.ServerVersion) && StringUtils.HasText(keys.dbUser) )
 					GetServerInfo(keys,out DbName,out version,out targetErr);
 				retVal = true;
 			} catch ( DB2Exception error ) {				
@@ -257,9 +258,9 @@ namespace IBM.Data.Tools.db2vcxml
 				
 				if ( bAuthFailed ) 
 				{
-					// In that case the settings' ConnectPassword and ClientName are cleared before
+					// In that case the settings' dbUser and ClientName are cleared before
 					// Database is rewritten.
-					keys.ConnectPassword = "";
+					keys.dbUser = "";
 					keys.ClientName = "";
 					tmpMsg = keys.ClientName;
 					if ( StringUtils.HasText(tmpMsg) )

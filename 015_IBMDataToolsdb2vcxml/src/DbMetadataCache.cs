@@ -13,6 +13,7 @@ using System.Data;
 using System.Xml;
 using System.Windows.Forms;
 using IBM.Data.DB2;
+using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.db2vcxml
 {

@@ -61,6 +61,12 @@ namespace IBM.Data.Tools.db2vcxml
             set { m_filterMode = value; }
         }
 
+        public bool UseFilter
+        {
+            get { return m_UseFilter; }
+            set { m_UseFilter = value; }
+        }
+
         private bool m_ShowFilters;
         private bool m_FilterValid;
         /// <summary>
@@ -69,6 +75,7 @@ namespace IBM.Data.Tools.db2vcxml
         /// </summary>
         private ArrayList m_Filters = new ArrayList();
         private FilterMode m_filterMode;
+        private bool m_UseFilter;
     }
 
 

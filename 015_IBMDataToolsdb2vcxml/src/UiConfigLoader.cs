@@ -34,9 +34,9 @@ namespace IBM.Data.Tools.db2vcxml
     /// </summary>
     public static System.Collections.ArrayList RootMenuItems = new System.Collections.ArrayList();
 
-    private static ResourceStore ClsRc = new ResourceStore();
-    private static ResourceStore ClsRc2 = new ResourceStore();
-    private static ResourceStore ClsRc3 = new ResourceStore();
+    private static Db2Utility.TraceLogger ClsRc = new Db2Utility.TraceLogger();
+    private static Db2Utility.TraceLogger ClsRc2 = new Db2Utility.TraceLogger();
+    private static Db2Utility.TraceLogger ClsRc3 = new Db2Utility.TraceLogger();
     /// <summary>
     /// XPath built from UserUIElem and ObjectType member names: it selects the Folder elements
     /// directly inside a second-level Folder whose type attribute equals ObjectType.CONNECTION.
@@ -432,14 +432,14 @@ namespace IBM.Data.Tools.db2vcxml
 
           if( name == null       ) continue;
           if( name.Length == 0 ) continue;
-          // The name's form picks the path. "!x.dll" has an empty first part and maps to
-          // InstallLocator.a() + @"\bin\x.dll". "dir\!x.dll" splits in two and joins to
+          // The name's form picks the path. "!x.dll" has an empty first part and maps to the DB2
+          // install path + @"\bin\x.dll". "dir\!x.dll" splits in two and joins to
           // "dir\x.dll". Any other form leaves strPath null.
           string[] strParts = name.Split('!');
           string strPath = null;
           if( null == strParts[0] || strParts[0].Length == 0 )
           {
-            strPath = InstallLocator.a() + @"\bin\" + name.Substring( 1, name.Length - 1 );
+            strPath = Db2Utility.Db2PathLocator.GetInstallPath() + @"\bin\" + name.Substring( 1, name.Length - 1 );
           }
           else
           {

@@ -482,7 +482,7 @@ namespace IBM.Data.Tools.db2vcxml
 						trustedSecure = true;
 					}
 					errorString+=(i+": "+
-						IBM.Data.DB2.CNLS.loadString("GeneralError")+": "+
+						IBM.Data.Tools.Utilities.Common.CNLS.loadString("GeneralError")+": "+
 						sqle.Errors[i].Message+": "+
 						sqle.Errors[i].NativeError.ToString()+": "+
 						sqle.Errors[i].Source+": "+
@@ -578,7 +578,7 @@ namespace IBM.Data.Tools.db2vcxml
 				for(int i = 0; i < sqle.Errors.Count; i++)
 				{
 					errorString+=(i+": "+
-						IBM.Data.DB2.CNLS.loadString("GeneralError")+": "+
+						IBM.Data.Tools.Utilities.Common.CNLS.loadString("GeneralError")+": "+
 						sqle.Errors[i].Message+": "+
 						sqle.Errors[i].NativeError.ToString()+": "+
 						sqle.Errors[i].Source+": "+
@@ -613,19 +613,19 @@ namespace IBM.Data.Tools.db2vcxml
                 Cursor.Current = currentCursor;
                 if (result == true)
                 {
-                    MessageBox.Show(IBM.Data.DB2.CNLS.loadString("TestConnectionSucceeded"), 
-                        IBM.Data.DB2.CNLS.loadString("NMP_DAWIZARD_CONPAGE_CAPTION"));
+                    MessageBox.Show(IBM.Data.Tools.Utilities.Common.CNLS.loadString("TestConnectionSucceeded"), 
+                        IBM.Data.Tools.Utilities.Common.CNLS.loadString("NMP_DAWIZARD_CONPAGE_CAPTION"));
                 }
                 else
                 {
-                    MessageBox.Show(IBM.Data.DB2.CNLS.loadString("TestConnectionFailed") + " : " + error, 
-                        IBM.Data.DB2.CNLS.loadString("NMP_DAWIZARD_CONPAGE_CAPTION"));
+                    MessageBox.Show(IBM.Data.Tools.Utilities.Common.CNLS.loadString("TestConnectionFailed") + " : " + error, 
+                        IBM.Data.Tools.Utilities.Common.CNLS.loadString("NMP_DAWIZARD_CONPAGE_CAPTION"));
                 }
             }
             catch (Exception e)
             {
-                MessageBox.Show(IBM.Data.DB2.CNLS.loadString("TestConnectionFailed") + e.Message, 
-                    IBM.Data.DB2.CNLS.loadString("NMP_DAWIZARD_CONPAGE_CAPTION"));
+                MessageBox.Show(IBM.Data.Tools.Utilities.Common.CNLS.loadString("TestConnectionFailed") + e.Message, 
+                    IBM.Data.Tools.Utilities.Common.CNLS.loadString("NMP_DAWIZARD_CONPAGE_CAPTION"));
             }
         }
 

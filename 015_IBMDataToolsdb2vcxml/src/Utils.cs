@@ -50,7 +50,7 @@ namespace IBM.Data.Tools.db2vcxml
                 // Without a handler or an assembly the method returns false without reaching the
                 // type lookup.
                 if (handler != null)
-                    asm = handler.GetInitMethod();
+                    asm = handler.GetAssembly();
                 if (asm != null)
                 {
                     asm.GetTypes();
@@ -90,7 +90,7 @@ namespace IBM.Data.Tools.db2vcxml
                 else
                     handler = (PluginHandler)UiConfigLoader.HandlersById[parts[0]];
                 if (handler != null)
-                    asm = handler.GetInitMethod();
+                    asm = handler.GetAssembly();
                 if (asm != null)
                 {
                     asm.GetTypes();
@@ -130,7 +130,7 @@ namespace IBM.Data.Tools.db2vcxml
                 else
                     handler = (PluginHandler)UiConfigLoader.HandlersById[parts[0]];
                 if (handler != null)
-                    asm = handler.GetInitMethod();
+                    asm = handler.GetAssembly();
                 if (asm != null)
                 {
                     asm.GetTypes();

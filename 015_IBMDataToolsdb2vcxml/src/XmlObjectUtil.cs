@@ -4,6 +4,7 @@ using System.Xml;
 using System.Data;
 using System.Xml.XPath;
 using IBM.Data.DB2;
+using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcutl;
 
 namespace IBM.Data.Tools.db2vcxml

@@ -8,6 +8,7 @@ using System.Xml.XPath;
 using System.Data;
 
 using IBM.Data.DB2;
+using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vutlx;
 
 // db2vcutl.dll : .NET Class Library supporting xml infrastructures 

@@ -12,6 +12,7 @@ using System;
 using System.Text;
 using System.Xml;
 using IBM.Data.DB2;
+using IBM.Data.Tools.Utilities.Common;
 
 using IBM.Data.Tools.db2vutlx;
 
@@ -276,9 +277,9 @@ namespace IBM.Data.Tools.db2vcxml
             // from the template is copied except the root and the names and values resolved below.
             settingsDocument = new XmlDocument();
 
-            // The declaration's encoding comes from f.b(); a null or empty result falls back to
-            // ISO-8859-1.
-            string encoding = f.b();
+            // The declaration's encoding comes from _CNLS.getXmlEncoding(); a null or empty result
+            // falls back to ISO-8859-1.
+            string encoding = _CNLS.getXmlEncoding();
 
             if (encoding == null || encoding.Length == 0)
             {

@@ -4,6 +4,7 @@ using System.Xml;
 using System.Xml.Xsl;
 using System.Xml.XPath;
 using IBM.Data.DB2;
+using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vutlx;
 
 // db2vcutl.dll : .NET Class Library supporting xml infrastructures 

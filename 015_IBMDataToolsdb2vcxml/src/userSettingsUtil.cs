@@ -11,6 +11,7 @@
 using System;
 using System.Xml;
 using IBM.Data.Tools.db2vutlx;
+using IBM.Data.Tools.Db2Utility;
 using System.Windows.Forms;
 using System.Drawing;
 
@@ -49,20 +50,20 @@ namespace IBM.Data.Tools.db2vcxml
       /// One trace store per settings area, so each group of methods writes its entry and exit
       /// records to its own store.
       /// </summary>
-      static ResourceStore s_tsUserSettingsUtil = new ResourceStore();
-      static ResourceStore s_tsDbAccess         = new ResourceStore();
-      static ResourceStore s_tsTimeout          = new ResourceStore();
-      static ResourceStore s_tsConnectTimeout   = new ResourceStore();
-      static ResourceStore s_tsPlatformName     = new ResourceStore();
+      static TraceLogger s_tsUserSettingsUtil = new TraceLogger();
+      static TraceLogger s_tsDbAccess         = new TraceLogger();
+      static TraceLogger s_tsTimeout          = new TraceLogger();
+      static TraceLogger s_tsConnectTimeout   = new TraceLogger();
+      static TraceLogger s_tsPlatformName     = new TraceLogger();
       // Trace Switches for Debugger Configuration Options.
-      static ResourceStore s_tsDebugLog = new ResourceStore();
-      static ResourceStore s_tsSessionTimeout = new ResourceStore();
-      static ResourceStore s_tsMaxVarLength = new ResourceStore();
-      static ResourceStore s_tsBoolOption = new ResourceStore();
-      static ResourceStore s_tsStringOption = new ResourceStore();
-      static ResourceStore s_tsIntOption = new ResourceStore();
-      static ResourceStore s_tsDebugDaemonHost = new ResourceStore();
-      static ResourceStore s_tsDebugDaemonPort = new ResourceStore();
+      static TraceLogger s_tsDebugLog = new TraceLogger();
+      static TraceLogger s_tsSessionTimeout = new TraceLogger();
+      static TraceLogger s_tsMaxVarLength = new TraceLogger();
+      static TraceLogger s_tsBoolOption = new TraceLogger();
+      static TraceLogger s_tsStringOption = new TraceLogger();
+      static TraceLogger s_tsIntOption = new TraceLogger();
+      static TraceLogger s_tsDebugDaemonHost = new TraceLogger();
+      static TraceLogger s_tsDebugDaemonPort = new TraceLogger();
       #endregion Trace Members
 
       /// <summary>
@@ -93,19 +94,19 @@ namespace IBM.Data.Tools.db2vcxml
       {
          set
          {
-            s_tsUserSettingsUtil.Trace("Set - UserSettingsAsDom", ResourceStore.TraceFlags.Verbose, 1, "userSettingsUtil.cs", 20);
+            s_tsUserSettingsUtil.TraceEntry("Set - UserSettingsAsDom", TraceLogger.TraceKind.Verbose, 1, "userSettingsUtil.cs", 20);
             // Every later lookup and the next SaveUserSettings use this instance in place of the
             // earlier one.
             SettingsDocument = value;
-            s_tsUserSettingsUtil.Trace(22, SettingsDocument.OuterXml);
-            s_tsUserSettingsUtil.Trace(27, 0);
+            s_tsUserSettingsUtil.TraceText(22, SettingsDocument.OuterXml);
+            s_tsUserSettingsUtil.TraceExit(27, 0);
          }
 
          get
          {
-            s_tsUserSettingsUtil.Trace("Get - UserSettingsAsDom", ResourceStore.TraceFlags.Verbose, 1, "userSettingsUtil.cs", 30);
-            s_tsUserSettingsUtil.Trace(25, SettingsDocument.OuterXml);
-            s_tsUserSettingsUtil.Trace(37, 0);
+            s_tsUserSettingsUtil.TraceEntry("Get - UserSettingsAsDom", TraceLogger.TraceKind.Verbose, 1, "userSettingsUtil.cs", 30);
+            s_tsUserSettingsUtil.TraceText(25, SettingsDocument.OuterXml);
+            s_tsUserSettingsUtil.TraceExit(37, 0);
             return SettingsDocument;
          }
       }
@@ -118,7 +119,7 @@ namespace IBM.Data.Tools.db2vcxml
       {
          set
          {
-            s_tsUserSettingsUtil.Trace("Set - UserSettingsAsXml", ResourceStore.TraceFlags.Verbose, 1, "userSettingsUtil.cs", 20);
+            s_tsUserSettingsUtil.TraceEntry("Set - UserSettingsAsXml", TraceLogger.TraceKind.Verbose, 1, "userSettingsUtil.cs", 20);
             // A null or empty string leaves the currently loaded document unchanged instead of
             // clearing it.
             if (value!=null && value.Length!=0)
@@ -129,19 +130,19 @@ namespace IBM.Data.Tools.db2vcxml
                // Replaces the whole content of the shared document. Malformed text throws
                // XmlException, which is not caught here.
                SettingsDocument.LoadXml(value);
-               s_tsUserSettingsUtil.Trace(23, value);
+               s_tsUserSettingsUtil.TraceText(23, value);
             }
-            s_tsUserSettingsUtil.Trace(25, 0);
+            s_tsUserSettingsUtil.TraceExit(25, 0);
          }
 
          get
          {
-            s_tsUserSettingsUtil.Trace("Get - UserSettingsAsXml", ResourceStore.TraceFlags.Verbose, 1, "userSettingsUtil.cs", 10);
+            s_tsUserSettingsUtil.TraceEntry("Get - UserSettingsAsXml", TraceLogger.TraceKind.Verbose, 1, "userSettingsUtil.cs", 10);
             string value = null;
         	if(SettingsDocument != null)
         		value = SettingsDocument.OuterXml;
-            s_tsUserSettingsUtil.Trace(12, value);
-            s_tsUserSettingsUtil.Trace(15, 0);
+            s_tsUserSettingsUtil.TraceText(12, value);
+            s_tsUserSettingsUtil.TraceExit(15, 0);
             return value;
          }
       }
@@ -156,7 +157,7 @@ namespace IBM.Data.Tools.db2vcxml
       /// </summary>
       public static bool GetPlatformName(string aliasName, out DbPlatformName platformName)
       {
-         s_tsPlatformName.Trace("getPlatformName", ResourceStore.TraceFlags.Verbose, 1, "userSettingsUtil.cs", 200);
+         s_tsPlatformName.TraceEntry("getPlatformName", TraceLogger.TraceKind.Verbose, 1, "userSettingsUtil.cs", 200);
          bool found = false;
          platformName = DbPlatformName.NONE;
          // A null or empty alias returns at once, before any lookup, with platformName left at
@@ -222,8 +223,8 @@ namespace IBM.Data.Tools.db2vcxml
             found = false;
          }
 
-         s_tsPlatformName.TraceValue(205, platformName.ToString());
-         s_tsPlatformName.Trace(210, 0);
+         s_tsPlatformName.TraceText(205, platformName.ToString());
+         s_tsPlatformName.TraceExit(210, 0);
          return found;
       }
       #endregion GetDBPlatform
@@ -235,7 +236,7 @@ namespace IBM.Data.Tools.db2vcxml
       /// </summary>
       public static bool GetStatementSeparator(out string statementSeparator)
       {
-         s_tsUserSettingsUtil.Trace("getStatementSeparator", ResourceStore.TraceFlags.Verbose, 1, "userSettingsUtil.cs", 40);
+         s_tsUserSettingsUtil.TraceEntry("getStatementSeparator", TraceLogger.TraceKind.Verbose, 1, "userSettingsUtil.cs", 40);
          bool success = false;
          statementSeparator = null;
          try
@@ -265,8 +266,8 @@ namespace IBM.Data.Tools.db2vcxml
          {
             success = false;
          }
-         s_tsUserSettingsUtil.TraceValue(45, statementSeparator);
-         s_tsUserSettingsUtil.Trace(47, 0);
+         s_tsUserSettingsUtil.TraceText(45, statementSeparator);
+         s_tsUserSettingsUtil.TraceExit(47, 0);
          return success;
       }
       #endregion GetStatementSeparator
@@ -277,7 +278,7 @@ namespace IBM.Data.Tools.db2vcxml
       /// </summary>
       public static bool GetSaveUserInfo(out bool saveUserInfo)
       {
-         s_tsDbAccess.Trace("getSaveUserInfo", ResourceStore.TraceFlags.Verbose, 1, "userSettingsUtil.cs", 100);
+         s_tsDbAccess.TraceEntry("getSaveUserInfo", TraceLogger.TraceKind.Verbose, 1, "userSettingsUtil.cs", 100);
          bool success = false;
          saveUserInfo = false;
          try
@@ -310,8 +311,8 @@ namespace IBM.Data.Tools.db2vcxml
          {
             success = false;
          }
-         s_tsDbAccess.TraceValue(102, saveUserInfo.ToString());
-         s_tsDbAccess.Trace(104, 0);
+         s_tsDbAccess.TraceText(102, saveUserInfo.ToString());
+         s_tsDbAccess.TraceExit(104, 0);
          return success;
       }
       #endregion GetSaveUserInfo
@@ -322,7 +323,7 @@ namespace IBM.Data.Tools.db2vcxml
       /// </summary>
       public static bool GetCommitRollback(out bool commitRollback)
       {
-         s_tsDbAccess.Trace("getCommitRollback", ResourceStore.TraceFlags.Verbose, 1, "userSettingsUtil.cs", 100);
+         s_tsDbAccess.TraceEntry("getCommitRollback", TraceLogger.TraceKind.Verbose, 1, "userSettingsUtil.cs", 100);
          bool success = false;
          commitRollback = false;
          try
@@ -351,8 +352,8 @@ namespace IBM.Data.Tools.db2vcxml
          {
             success = false;
          }
-         s_tsDbAccess.TraceValue(102, commitRollback.ToString());
-         s_tsDbAccess.Trace(104, 0);
+         s_tsDbAccess.TraceText(102, commitRollback.ToString());
+         s_tsDbAccess.TraceExit(104, 0);
          return success;
       }
       #endregion GetCommitRollback
@@ -362,7 +363,7 @@ namespace IBM.Data.Tools.db2vcxml
       /// </summary>
       public static bool GetPreloadSetting(out bool preload)
       {
-         s_tsDbAccess.Trace("getPreloadSetting", ResourceStore.TraceFlags.Verbose, 1, "userSettingsUtil.cs", 100);
+         s_tsDbAccess.TraceEntry("getPreloadSetting", TraceLogger.TraceKind.Verbose, 1, "userSettingsUtil.cs", 100);
          bool success = false;
          preload = false;
          try
@@ -390,8 +391,8 @@ namespace IBM.Data.Tools.db2vcxml
          {
             success = false;
          }
-         s_tsDbAccess.TraceValue(102, preload.ToString());
-         s_tsDbAccess.Trace(104, 0);
+         s_tsDbAccess.TraceText(102, preload.ToString());
+         s_tsDbAccess.TraceExit(104, 0);
          return success;
       }
       #endregion GetPreloadSetting
@@ -402,7 +403,7 @@ namespace IBM.Data.Tools.db2vcxml
       /// </summary>
       public static bool GetTimeout(out int timeout)
       {
-         s_tsTimeout.Trace("getTimeout", ResourceStore.TraceFlags.Verbose, 1, "userSettingsUtil.cs", 100);
+         s_tsTimeout.TraceEntry("getTimeout", TraceLogger.TraceKind.Verbose, 1, "userSettingsUtil.cs", 100);
          bool success = false;
          // This default is assigned first, so callers get 30 even when the method returns false.
          timeout = 30;
@@ -433,8 +434,8 @@ namespace IBM.Data.Tools.db2vcxml
          {
             success = false;
          }
-         s_tsTimeout.TraceValue(102, timeout.ToString());
-         s_tsTimeout.Trace(104, 0);
+         s_tsTimeout.TraceText(102, timeout.ToString());
+         s_tsTimeout.TraceExit(104, 0);
          return success;
       }
       #endregion GetTimeout
@@ -445,7 +446,7 @@ namespace IBM.Data.Tools.db2vcxml
       /// </summary>
       public static bool GetConnectTimeout(out int timeout)
       {
-         s_tsConnectTimeout.Trace("getConnectTimeout", ResourceStore.TraceFlags.Verbose, 1, "userSettingsUtil.cs", 100);
+         s_tsConnectTimeout.TraceEntry("getConnectTimeout", TraceLogger.TraceKind.Verbose, 1, "userSettingsUtil.cs", 100);
          bool success = false;
          timeout = 30;
          // Once a non-empty value has been cached, later calls take the else branch and never look
@@ -485,8 +486,8 @@ namespace IBM.Data.Tools.db2vcxml
             timeout = Convert.ToInt32(ConnectTimeoutSetting);
          }
 
-         s_tsConnectTimeout.TraceValue(102, timeout.ToString());
-         s_tsConnectTimeout.Trace(104, 0);
+         s_tsConnectTimeout.TraceText(102, timeout.ToString());
+         s_tsConnectTimeout.TraceExit(104, 0);
          return success;
       }
       #endregion GetConnectTimeout
@@ -497,7 +498,7 @@ namespace IBM.Data.Tools.db2vcxml
       /// </summary>
       public static bool GetTableTypeFilter(out string tableTypeFilter)
       {
-         s_tsUserSettingsUtil.Trace("getTableTypeFilter", ResourceStore.TraceFlags.Verbose, 1, "userSettingsUtil.cs", 100);
+         s_tsUserSettingsUtil.TraceEntry("getTableTypeFilter", TraceLogger.TraceKind.Verbose, 1, "userSettingsUtil.cs", 100);
          bool success = false;
          tableTypeFilter = null;
          try
@@ -523,8 +524,8 @@ namespace IBM.Data.Tools.db2vcxml
          {
             success = false;
          }
-         s_tsUserSettingsUtil.TraceValue(105, tableTypeFilter);
-         s_tsUserSettingsUtil.Trace(107, 0);
+         s_tsUserSettingsUtil.TraceText(105, tableTypeFilter);
+         s_tsUserSettingsUtil.TraceExit(107, 0);
          return success;
       }
       #endregion GetTableTypeFilter
@@ -538,7 +539,7 @@ namespace IBM.Data.Tools.db2vcxml
       /// </summary>
       public static bool Get390BuildUtility(out string buildUtility)
       {
-         s_tsUserSettingsUtil.Trace("get390BuildUtility", ResourceStore.TraceFlags.Verbose, 1, "userSettingsUtil.cs", 100);
+         s_tsUserSettingsUtil.TraceEntry("get390BuildUtility", TraceLogger.TraceKind.Verbose, 1, "userSettingsUtil.cs", 100);
          bool success = false;
          buildUtility = null;
          try
@@ -564,8 +565,8 @@ namespace IBM.Data.Tools.db2vcxml
          {
             success = false;
          }
-         s_tsUserSettingsUtil.TraceValue(105, buildUtility);
-         s_tsUserSettingsUtil.Trace(107, 0);
+         s_tsUserSettingsUtil.TraceText(105, buildUtility);
+         s_tsUserSettingsUtil.TraceExit(107, 0);
          return success;
       }
       #endregion Get390BuildUtility
@@ -575,7 +576,7 @@ namespace IBM.Data.Tools.db2vcxml
       /// </summary>
       public static bool Get390WlmEnv(out string WLMEnv)
       {
-         s_tsUserSettingsUtil.Trace("get390WLMEnv", ResourceStore.TraceFlags.Verbose, 1, "userSettingsUtil.cs", 110);
+         s_tsUserSettingsUtil.TraceEntry("get390WLMEnv", TraceLogger.TraceKind.Verbose, 1, "userSettingsUtil.cs", 110);
          bool success = false;
          WLMEnv = null;
          try
@@ -601,8 +602,8 @@ namespace IBM.Data.Tools.db2vcxml
          {
             success = false;
          }
-         s_tsUserSettingsUtil.TraceValue(115, WLMEnv);
-         s_tsUserSettingsUtil.Trace(117, 0);
+         s_tsUserSettingsUtil.TraceText(115, WLMEnv);
+         s_tsUserSettingsUtil.TraceExit(117, 0);
          return success;
       }
       #endregion Get390WLMEnv
@@ -652,7 +653,7 @@ namespace IBM.Data.Tools.db2vcxml
       /// </summary>
       public static bool GetUserPrimaryKeyOption(out bool usePrimaryKeys)
       {
-         s_tsUserSettingsUtil.Trace("getUserPrimaryKeyOption", ResourceStore.TraceFlags.Verbose, 1, "userSettingsUtil.cs", 60);
+         s_tsUserSettingsUtil.TraceEntry("getUserPrimaryKeyOption", TraceLogger.TraceKind.Verbose, 1, "userSettingsUtil.cs", 60);
          bool success = false;
          usePrimaryKeys = false;
          try
@@ -689,8 +690,8 @@ namespace IBM.Data.Tools.db2vcxml
          {
             success = false;
          }
-         s_tsUserSettingsUtil.TraceValue(65, usePrimaryKeys.ToString());
-         s_tsUserSettingsUtil.Trace(67, 0);
+         s_tsUserSettingsUtil.TraceText(65, usePrimaryKeys.ToString());
+         s_tsUserSettingsUtil.TraceExit(67, 0);
          return success;
       }
       #endregion GetUserPrimaryKeyOption
@@ -1418,11 +1419,11 @@ namespace IBM.Data.Tools.db2vcxml
       /// <returns>true if value was successfully set</returns>
       public static bool GetDebugLogEnabled(out bool aValue)
       {
-         s_tsDebugLog.Trace("userSettingsUtil.getDebugLogXML", ResourceStore.TraceFlags.Verbose, 4, "userSettingsUtil.cs", 0);
+         s_tsDebugLog.TraceEntry("userSettingsUtil.getDebugLogXML", TraceLogger.TraceKind.Verbose, 4, "userSettingsUtil.cs", 0);
          string xmlPath = UserOptionsPath + "/Debugger/EnableLogging";
          // Delegates to GetBoolOption, so the value must be "true" or "false" in any letter case.
          bool retVal = GetBoolOption(xmlPath, out aValue);
-         s_tsDebugLog.Trace(0, (retVal) ? 1 : 0);
+         s_tsDebugLog.TraceExit(0, (retVal) ? 1 : 0);
          return retVal;
       }
 
@@ -1436,12 +1437,12 @@ namespace IBM.Data.Tools.db2vcxml
       /// <returns>true if value was successfully set</returns>
       public static bool GetDebugMaxVariableLength(out int aValue)
       {
-         s_tsMaxVarLength.Trace("userSettingsUtil.getDebugMaxVariableLength", ResourceStore.TraceFlags.Verbose, 4, "userSettingsUtil.cs", 0);
+         s_tsMaxVarLength.TraceEntry("userSettingsUtil.getDebugMaxVariableLength", TraceLogger.TraceKind.Verbose, 4, "userSettingsUtil.cs", 0);
          string xmlPath = UserOptionsPath + "/Debugger/MaxVariableLength";
          // GetIntOption converts the text with Convert.ChangeType to int. Text that is not an
          // integer returns false with aValue at 0.
          bool retVal = GetIntOption<int>(xmlPath, out aValue);
-         s_tsMaxVarLength.Trace(0, (retVal) ? 1 : 0);
+         s_tsMaxVarLength.TraceExit(0, (retVal) ? 1 : 0);
          return retVal;
       }
 
@@ -1452,10 +1453,10 @@ namespace IBM.Data.Tools.db2vcxml
       /// </summary>
       public static bool SetDebugMaxVariableLength(string aValue)
       {
-         s_tsMaxVarLength.Trace("userSettingsUtil.getDebugMaxVariableLength", ResourceStore.TraceFlags.Verbose, 4, "userSettingsUtil.cs", 0);
+         s_tsMaxVarLength.TraceEntry("userSettingsUtil.getDebugMaxVariableLength", TraceLogger.TraceKind.Verbose, 4, "userSettingsUtil.cs", 0);
          string xmlPath = UserOptionsPath + "/Debugger/MaxVariableLength";
          bool retVal = SetStringOption(xmlPath, aValue);
-         s_tsMaxVarLength.Trace(0, (retVal) ? 1 : 0);
+         s_tsMaxVarLength.TraceExit(0, (retVal) ? 1 : 0);
          return retVal;
       }
       #endregion Setting Max Variable Length
@@ -1468,12 +1469,12 @@ namespace IBM.Data.Tools.db2vcxml
       /// <returns>true if value was successfully set</returns>
       public static bool GetDebugTraceLevel(out ushort aValue)
       {
-         TraceScope log = new TraceScope("userSettingsUtil.getDebugTraceLevel", ResourceStore.TraceFlags.Verbose, 4, "userSettingsUtil.cs", 0);
+         TraceScope log = new TraceScope("userSettingsUtil.getDebugTraceLevel", TraceLogger.TraceKind.Verbose, 4, "userSettingsUtil.cs", 0);
          string xmlPath = UserOptionsPath + "/Debugger/TraceLevel";
          // ushort limits the value to 0 through 65535. "70000" overflows during conversion and the
          // method returns false with aValue at 0.
          bool retVal = GetIntOption<ushort>(xmlPath, out aValue);
-         log.end(0, (retVal) ? 1 : 0);
+         log.RecordExit(0, (retVal) ? 1 : 0);
          return retVal;
       }
       /// <summary>
@@ -1482,10 +1483,10 @@ namespace IBM.Data.Tools.db2vcxml
       /// </summary>
       public static bool SetDebugTraceLevel(string aValue)
       {
-         TraceScope log = new TraceScope("userSettingsUtil.setDebugTraceLevel", ResourceStore.TraceFlags.Verbose, 4, "userSettingsUtil.cs", 0);
+         TraceScope log = new TraceScope("userSettingsUtil.setDebugTraceLevel", TraceLogger.TraceKind.Verbose, 4, "userSettingsUtil.cs", 0);
          string xmlPath = UserOptionsPath + "/Debugger/TraceLevel";
          bool retVal = SetStringOption(xmlPath, aValue);
-         log.end(0, (retVal) ? 1 : 0);
+         log.RecordExit(0, (retVal) ? 1 : 0);
          return retVal;
       }
 
@@ -1500,10 +1501,10 @@ namespace IBM.Data.Tools.db2vcxml
       /// <returns>true if successful</returns>
       public static bool SetDebugSessionTimeout(string aValue)
       {
-         s_tsSessionTimeout.Trace("userSettingsUtil.getDebugSessionTimeout", ResourceStore.TraceFlags.Verbose, 4, "userSettingsUtil.cs", 0);
+         s_tsSessionTimeout.TraceEntry("userSettingsUtil.getDebugSessionTimeout", TraceLogger.TraceKind.Verbose, 4, "userSettingsUtil.cs", 0);
          string xmlPath = UserOptionsPath + "/Debugger/SessionTimeout";
          bool retVal = SetStringOption(xmlPath, aValue);
-         s_tsSessionTimeout.Trace(0, (retVal) ? 1 : 0);
+         s_tsSessionTimeout.TraceExit(0, (retVal) ? 1 : 0);
          return retVal;
       }
 
@@ -1514,12 +1515,12 @@ namespace IBM.Data.Tools.db2vcxml
       /// <returns>true if successful</returns>
       public static bool GetDebugSessionTimeout(out int aValue)
       {
-         s_tsSessionTimeout.Trace("userSettingsUtil.getDebugSessionTimeout", ResourceStore.TraceFlags.Verbose, 4, "userSettingsUtil.cs", 0);
+         s_tsSessionTimeout.TraceEntry("userSettingsUtil.getDebugSessionTimeout", TraceLogger.TraceKind.Verbose, 4, "userSettingsUtil.cs", 0);
          string xmlPath = UserOptionsPath + "/Debugger/SessionTimeout";
          // Reads Debugger/SessionTimeout as an int. A missing element or text that is not an
          // integer returns false with aValue at 0.
          bool retVal = GetIntOption<int>(xmlPath, out aValue);
-         s_tsSessionTimeout.Trace(0, (retVal) ? 1 : 0);
+         s_tsSessionTimeout.TraceExit(0, (retVal) ? 1 : 0);
          return retVal;
       }
 
@@ -1534,12 +1535,12 @@ namespace IBM.Data.Tools.db2vcxml
       /// <returns>true if successfully set</returns>
       public static bool GetDebugDaemonHost(out string aValue)
       {
-         s_tsDebugDaemonHost.Trace("userSettingsUtil.getDebugDaemonHost", ResourceStore.TraceFlags.Verbose, 4, "userSettingsUtil.cs", 0);
+         s_tsDebugDaemonHost.TraceEntry("userSettingsUtil.getDebugDaemonHost", TraceLogger.TraceKind.Verbose, 4, "userSettingsUtil.cs", 0);
          string xmlPath = UserOptionsPath + "/Debugger/DaemonHost";
          // Returns the raw val attribute text, so an empty attribute still returns true with an
          // empty string.
          bool retVal = GetStringOption(xmlPath, out aValue);
-         s_tsDebugDaemonHost.Trace(0, (retVal) ? 1 : 0);
+         s_tsDebugDaemonHost.TraceExit(0, (retVal) ? 1 : 0);
          return retVal;
       }
 
@@ -1550,10 +1551,10 @@ namespace IBM.Data.Tools.db2vcxml
       /// <returns>true if host name was successfully set</returns>
       public static bool SetDebugDaemonHost(string aValue)
       {
-         s_tsDebugDaemonHost.Trace("userSettingsUtil.getDebugDaemonHost", ResourceStore.TraceFlags.Verbose, 4, "userSettingsUtil.cs", 0);
+         s_tsDebugDaemonHost.TraceEntry("userSettingsUtil.getDebugDaemonHost", TraceLogger.TraceKind.Verbose, 4, "userSettingsUtil.cs", 0);
          string xmlPath = UserOptionsPath + "/Debugger/DaemonHost";
          bool retVal = SetStringOption(xmlPath, aValue);
-         s_tsDebugDaemonHost.Trace(0, (retVal) ? 1 : 0);
+         s_tsDebugDaemonHost.TraceExit(0, (retVal) ? 1 : 0);
          return retVal;
       }
       #endregion Daemon Host
@@ -1567,7 +1568,7 @@ namespace IBM.Data.Tools.db2vcxml
       /// <returns>true if port was successfully determined</returns>
       public static bool GetDebugDaemonPort(out ushort aValue)
       {
-         s_tsDebugDaemonPort.Trace("userSettingsUtil.getDebugDaemonPort", ResourceStore.TraceFlags.Verbose, 4, "userSettingsUtil.cs", 0);
+         s_tsDebugDaemonPort.TraceEntry("userSettingsUtil.getDebugDaemonPort", TraceLogger.TraceKind.Verbose, 4, "userSettingsUtil.cs", 0);
          aValue = 0;
          string xmlPath = UserOptionsPath + "/Debugger/DaemonPort";
          int portNum = 0;
@@ -1584,13 +1585,13 @@ namespace IBM.Data.Tools.db2vcxml
             }
             catch (OverflowException e)
             {
-               s_tsDebugDaemonPort.Trace(0, e.Message, 0);
-               s_tsDebugDaemonPort.TraceValue(0, string.Format("Value {0} for option {1} could not be converted to a UInt16", portNum, xmlPath));
+               s_tsDebugDaemonPort.TraceError(0, e.Message, 0);
+               s_tsDebugDaemonPort.TraceText(0, string.Format("Value {0} for option {1} could not be converted to a UInt16", portNum, xmlPath));
                retVal = false;
             }
          }
 
-         s_tsDebugDaemonPort.Trace(0, (retVal) ? 1 : 0);
+         s_tsDebugDaemonPort.TraceExit(0, (retVal) ? 1 : 0);
          return retVal;
       }
 
@@ -1601,10 +1602,10 @@ namespace IBM.Data.Tools.db2vcxml
       /// <returns>true if successful</returns>
       public static bool SetDebugDaemonPort(string aValue)
       {
-         s_tsDebugDaemonPort.Trace("userSettingsUtil.getDebugDaemonPort", ResourceStore.TraceFlags.Verbose, 4, "userSettingsUtil.cs", 0);
+         s_tsDebugDaemonPort.TraceEntry("userSettingsUtil.getDebugDaemonPort", TraceLogger.TraceKind.Verbose, 4, "userSettingsUtil.cs", 0);
          string xmlPath = UserOptionsPath + "/Debugger/DaemonPort";
          bool retVal = SetStringOption(xmlPath, aValue);
-         s_tsDebugDaemonPort.Trace(0, (retVal) ? 1 : 0);
+         s_tsDebugDaemonPort.TraceExit(0, (retVal) ? 1 : 0);
          return retVal;
       }
 
@@ -1677,7 +1678,7 @@ namespace IBM.Data.Tools.db2vcxml
       /// </returns>
       private static bool GetIntOption<T>(string aOption, out T aValue)
       {
-         s_tsIntOption.Trace("userSettingsUtil.getIntOption<T>", ResourceStore.TraceFlags.Verbose, 4, "userSettingsUtil.cs", 0);
+         s_tsIntOption.TraceEntry("userSettingsUtil.getIntOption<T>", TraceLogger.TraceKind.Verbose, 4, "userSettingsUtil.cs", 0);
          // aValue keeps this default value of T whenever reading or converting fails.
          aValue = default(T);
          string tempValAsStr;
@@ -1706,11 +1707,11 @@ namespace IBM.Data.Tools.db2vcxml
 
             if (!retVal)
             {
-               s_tsIntOption.TraceValue(0, string.Format("Value {0} for option {1} could not be converted to a long", tempValAsStr, aOption));
+               s_tsIntOption.TraceText(0, string.Format("Value {0} for option {1} could not be converted to a long", tempValAsStr, aOption));
             }
          }
 
-         s_tsIntOption.Trace(0, (retVal) ? 1 : 0);
+         s_tsIntOption.TraceExit(0, (retVal) ? 1 : 0);
          return retVal;
       }
 
@@ -1724,7 +1725,7 @@ namespace IBM.Data.Tools.db2vcxml
       /// </returns>
       private static bool GetBoolOption(string aOption, out bool aValue)
       {
-         s_tsBoolOption.Trace("userSettingsUtil.getBoolOption", ResourceStore.TraceFlags.Verbose, 4, "userSettingsUtil.cs", 0);
+         s_tsBoolOption.TraceEntry("userSettingsUtil.getBoolOption", TraceLogger.TraceKind.Verbose, 4, "userSettingsUtil.cs", 0);
          aValue = false;
 
          string tempValAsStr;
@@ -1736,11 +1737,11 @@ namespace IBM.Data.Tools.db2vcxml
             retVal = bool.TryParse(tempValAsStr, out aValue);
             if (false == retVal)
             {
-               s_tsBoolOption.TraceValue(0, string.Format("Value {0} for setting {1} could not be converted to boolean", tempValAsStr, aOption));
+               s_tsBoolOption.TraceText(0, string.Format("Value {0} for setting {1} could not be converted to boolean", tempValAsStr, aOption));
             }
          }
 
-         s_tsBoolOption.Trace(0, (retVal) ? 1 : 0);
+         s_tsBoolOption.TraceExit(0, (retVal) ? 1 : 0);
          return retVal;
       }
 
@@ -1754,7 +1755,7 @@ namespace IBM.Data.Tools.db2vcxml
       /// </returns>
       private static bool GetStringOption(string aOption, out string aValue)
       {
-         s_tsStringOption.Trace("userSettingsUtil.getStringOption", ResourceStore.TraceFlags.Verbose, 4, "userSettingsUtil.cs", 0);
+         s_tsStringOption.TraceEntry("userSettingsUtil.getStringOption", TraceLogger.TraceKind.Verbose, 4, "userSettingsUtil.cs", 0);
          bool retVal = false;
 
          // Get Option if existant
@@ -1775,7 +1776,7 @@ namespace IBM.Data.Tools.db2vcxml
             }
          }
 
-         s_tsStringOption.Trace(0, (retVal) ? 1 : 0);
+         s_tsStringOption.TraceExit(0, (retVal) ? 1 : 0);
          return retVal;
       }
 
@@ -1789,7 +1790,7 @@ namespace IBM.Data.Tools.db2vcxml
       /// </returns>
       private static bool SetStringOption(string aOption, string aValue)
       {
-         s_tsStringOption.Trace("userSettingsUtil.setStringOption", ResourceStore.TraceFlags.Verbose, 4, "userSettingsUtil.cs", 0);
+         s_tsStringOption.TraceEntry("userSettingsUtil.setStringOption", TraceLogger.TraceKind.Verbose, 4, "userSettingsUtil.cs", 0);
          bool retVal = false;
 
          // Get Option if existant
@@ -1806,7 +1807,7 @@ namespace IBM.Data.Tools.db2vcxml
                retVal = true;
             }
          }
-         s_tsStringOption.Trace(0, (retVal) ? 1 : 0);
+         s_tsStringOption.TraceExit(0, (retVal) ? 1 : 0);
          return retVal;
       }
       #endregion Option Helpers

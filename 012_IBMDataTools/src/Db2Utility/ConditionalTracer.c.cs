@@ -31,7 +31,9 @@ namespace IBM.Data.Tools.Db2Utility {
 		private void TraceEntry( String csFunction, TraceLogger.TraceKind eTRACE_CLASS, int lineNum, String file, int bufSize ) 
 		{
 			// Static and rewritten by every construction; nothing after this method reads it.
-			m_bTrace = (Db2Interop.traceGetTraceOn()==0)?false:true;
+			// Without the native trace library tracing stays off.
+			try { m_bTrace = (Db2Interop.traceGetTraceOn()==0)?false:true; }
+			catch (DllNotFoundException) { m_bTrace = false; }
 
 			if (m_bTrace)
 			{

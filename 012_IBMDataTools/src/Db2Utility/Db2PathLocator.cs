@@ -1,6 +1,6 @@
 /*
  * Calls the native path function through P/Invoke with a 1024-character ANSI buffer and returns
- * whatever text it wrote, an empty string if none.
+ * whatever text it wrote, an empty string if none (null when the native library is absent).
  */
 using System.Text;
 using System.Runtime.InteropServices;
@@ -15,7 +15,9 @@ namespace IBM.Data.Tools.Db2Utility
 		public static string GetInstallPath()
 		{
 			StringBuilder sb = new StringBuilder(1024);
-			vsnGetDB2Path(sb, sb.Capacity);
+			// Without the native library the path is unknown: null.
+			try { vsnGetDB2Path(sb, sb.Capacity); }
+			catch (System.DllNotFoundException) { return null; }
 			return(sb.ToString());
 		}
 	}

@@ -18,10 +18,18 @@ namespace IBM.Data.Tools.Db2Utility
 
 		public TraceLogger() 
 		{
-			if( Db2Interop.traceGetTraceOn() == 0 ) 
+			// Without the native trace library tracing stays off.
+			try
+			{
+				if( Db2Interop.traceGetTraceOn() == 0 ) 
+					m_bTrace = false;
+				else 
+					m_bTrace = true;
+			}
+			catch( DllNotFoundException )
+			{
 				m_bTrace = false;
-			else 
-				m_bTrace = true;
+			}
 
 			// Initialize our handle to 0.
 			m_iCtraceHdl = 0;
@@ -150,7 +158,9 @@ namespace IBM.Data.Tools.Db2Utility
 			Bind      = 7,
 			Commit    = 8,
 			Rollback  = 9,
-			Connect   = 10
+			Connect   = 10,
+			Verbose   = 11,
+			Method    = 12
 		}
 
 

@@ -19,7 +19,9 @@ namespace IBM.Data.Tools.db2vutlx
 			// The buffer holds 1024 characters. Its capacity is passed to the native call as the
 			// size limit.
 			StringBuilder buffer = new StringBuilder(1024);
-			vsnGetDB2Path(buffer, buffer.Capacity);
+			// Without the native library the path is unknown: null.
+			try { vsnGetDB2Path(buffer, buffer.Capacity); }
+			catch (System.DllNotFoundException) { return null; }
 			// An empty buffer gives an empty string, not null.
 			path = buffer.ToString();
 			return path;

@@ -29,6 +29,8 @@ namespace IBM.Data.Tools.db2vutlx
 			Wizards,
 			Misc,
 			Debugger,
+			MONIKER,
+			BETA_ALTERNATE,
 			ComponentsCount
 		}
 
@@ -246,7 +248,9 @@ namespace IBM.Data.Tools.db2vutlx
 		public CTrace()	
 		{
 					// Every new instance asks the native library again whether tracing is on.
-					traceOn = CUtilAPIs.traceGetTraceOn() == 0 ? false : true;
+					// Without the native trace library tracing stays off.
+					try { traceOn = CUtilAPIs.traceGetTraceOn() == 0 ? false : true; }
+					catch (DllNotFoundException) { traceOn = false; }
 					traceRoutineId = 0; // default state
 					traceCondition = traceOn;
 		}

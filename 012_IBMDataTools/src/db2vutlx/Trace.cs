@@ -71,7 +71,9 @@ namespace IBM.Data.Tools.db2vutlx
     {
       // The trace state is read again on every entry, so a change in the native setting is picked
       // up by the next Trace that is created.
-      traceOn = CUtilAPIs.traceGetTraceOn() == 0 ? false : true;
+      // Without the native trace library tracing stays off.
+      try { traceOn = CUtilAPIs.traceGetTraceOn() == 0 ? false : true; }
+      catch (DllNotFoundException) { traceOn = false; }
 
       if (traceOn)
       {
