@@ -2145,8 +2145,13 @@ namespace IBM.Data.Tools.db2vcxml
             return retValue;
         }
 
-        // file contents of registry dom document in which all the user options are stored
-        static public System.Xml.XmlDocument fileContentsDom = new System.Xml.XmlDocument();
+        // file contents of registry dom document in which all the user options are stored; the
+        // same document as SettingsDocument, so both halves of the class read what either loads
+        static public System.Xml.XmlDocument fileContentsDom
+        {
+            get { return SettingsDocument; }
+            set { SettingsDocument = value; }
+        }
         /// <summary>
         /// The root element name of the options document. Every option path above starts from it.
         /// </summary>

@@ -112,10 +112,10 @@ namespace IBM.Data.Tools.db2vutlx
 				string str = "/NLS_STRINGS/" + node1.Name;
 				XmlNode node2 = doc2.SelectSingleNode(str);
 				// A key counts as missing both when the element is absent and when its text is
-				// empty or only whitespace.
+				// empty or only whitespace. A repeated missing key is listed once.
 				if (node2 == null || node2.InnerText==null || node2.InnerText.Trim().Length==0 ) 
 				{
-					diffList.Add(node1.Name, MISSING_ID);
+					diffList[node1.Name] = MISSING_ID;
 				}
                 else
                 {                  
