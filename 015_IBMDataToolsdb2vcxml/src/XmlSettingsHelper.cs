@@ -1214,7 +1214,10 @@ namespace IBM.Data.Tools.db2vcxml
 
     public enum DB2Utils
     {
-        db2look
+        db2look,
+        // Names the callers use as keys beside the ones above.
+        DB2,
+        DB2Z
     }
 
     #region InstanceTypes
