@@ -91,16 +91,17 @@ namespace IBM.Data.Tools.Db2Utility
 				string xPath = "/NLS_STRINGS/" + node.Name;
 				XmlNode newNode = to.SelectSingleNode(xPath);
 
+				// A repeated unmatched name is listed once.
 				if ( newNode == null ) 
 				{ // check if extra object only in this file
-					List.Add( node.Name, UNMATCHED );
+					List[node.Name] = UNMATCHED;
 					continue;
 				}
 
 				// Whitespace-only text counts the same as a missing element.
 				if ( newNode.InnerText == null || newNode.InnerText.Trim().Length == 0 ) 
 				{ // check if no content in other file
-					List.Add( node.Name, UNMATCHED );
+					List[node.Name] = UNMATCHED;
 					continue;
 				}
         
