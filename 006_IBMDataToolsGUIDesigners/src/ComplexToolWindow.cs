@@ -296,7 +296,7 @@ namespace IBM.Data.Tools.GUI.Designers
         /// </summary>
         int IOleCommandTarget.Exec(ref Guid pguidCmdGroup, uint nCmdID, uint nCmdexecopt, IntPtr pvaIn, IntPtr pvaOut)
         {
-            int status = OleConstants.OLECMDERR_E_NOTSUPPORTED;
+            int status = (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
             if (activeTextView != null)
             {
                 IOleCommandTarget t = (IOleCommandTarget)activeTextView;
@@ -311,7 +311,7 @@ namespace IBM.Data.Tools.GUI.Designers
         /// </summary>
         int IOleCommandTarget.QueryStatus(ref Guid pguidCmdGroup, uint cCmds, OLECMD[] prgCmds, IntPtr pCmdText)
         {
-            int status = OleConstants.OLECMDERR_E_NOTSUPPORTED;
+            int status = (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
             if (activeTextView != null)
             {
                 IOleCommandTarget t = (IOleCommandTarget)activeTextView;

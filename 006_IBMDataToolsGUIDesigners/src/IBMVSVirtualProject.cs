@@ -527,7 +527,7 @@ namespace IBM.Data.Tools.GUI.Designers
 			IntPtr pvaIn, 
 			IntPtr pvaOut)
 		{
-			return VSConstants.OLECMDERR_E_NOTSUPPORTED;
+			return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
 		}
 
 		public int QueryStatusCommand(uint itemid, 

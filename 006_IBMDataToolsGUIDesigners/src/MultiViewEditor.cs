@@ -1175,7 +1175,7 @@ namespace IBM.Data.Tools.GUI.Designers
                         {
                             cView.PrepareToShowServerExplorer();
                         }
-                        return VSConstants.OLECMDERR_E_NOTSUPPORTED;
+                        return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
                 }
             }
             CodeView m_cView = m_codeView;

@@ -20,7 +20,7 @@ namespace IBM.Data.Tools.db2vc2cs
 	{
         void IDTWizard.Execute(
               object Application,            // DTE object for Microsoft Visual Studio
-              int hwndOwner,                 // Parent window
+              IntPtr hwndOwner,              // Parent window
               ref object[] ContextParams,    // Wizard context information
               ref object[] CustomParams,     // Wizard action parameters
               ref wizardResult retval)       // DTWizardResult object

@@ -497,7 +497,7 @@ namespace IBM.Data.Tools.Debugger
                     break;
                 default:
                     pguid = Guid.Empty;
-                    hr = Microsoft.VisualStudio.Shell.Interop.Constants.DISP_E_MEMBERNOTFOUND;
+                    hr = VSCONST.DISP_E_MEMBERNOTFOUND;
                     break;
             }
             GetGuidPropertyTrace.exit(0, hr);
@@ -559,7 +559,7 @@ namespace IBM.Data.Tools.Debugger
                     case VSHPROPID.VSHPROPID_IconImgList:
                     case VSHPROPID.VSHPROPID_IconIndex:
                         propVal = null;
-                        hr = Microsoft.VisualStudio.Shell.Interop.Constants.DISP_E_MEMBERNOTFOUND;
+                        hr = VSCONST.DISP_E_MEMBERNOTFOUND;
                         break;
                     case VSHPROPID.VSHPROPID_HasEnumerationSideEffects:
                         propVal = false;
@@ -635,7 +635,7 @@ namespace IBM.Data.Tools.Debugger
                         // Unhandled properties return DISP_E_MEMBERNOTFOUND; the value 0 is never
                         // meant to be used.
                         propVal = 0;
-                        hr = Microsoft.VisualStudio.Shell.Interop.Constants.DISP_E_MEMBERNOTFOUND;
+                        hr = VSCONST.DISP_E_MEMBERNOTFOUND;
                         break;
                 }
             }
@@ -781,8 +781,8 @@ namespace IBM.Data.Tools.Debugger
         public int ExecCommand(uint itemid, ref Guid pguidCmdGroup, uint nCmdID, uint nCmdexecopt, IntPtr pvaIn, IntPtr pvaOut)
         {
             Trace trc = new Trace("DebugProject.ExecCommand(uint, ref Guid, uint, uint, IntPtr, IntPtr)", CTrace.traceComponents.Debugger, 10, fileName, 0);
-            trc.exit(0, VSCONST.OLECMDERR_E_NOTSUPPORTED);
-            return VSCONST.OLECMDERR_E_NOTSUPPORTED;
+            trc.exit(0, (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED);
+            return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
         }
 
         public int QueryStatusCommand(uint itemid, ref Guid pguidCmdGroup, uint cCmds, OLECMD[] prgCmds, IntPtr pCmdText)

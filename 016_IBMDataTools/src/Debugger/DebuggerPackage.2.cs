@@ -799,7 +799,7 @@ namespace IBM.Data.Tools.Debugger
                 int hresult = Marshal.GetHRForException(e);
                 // A cancelled save prompt comes back as this HRESULT and is not reported as an
                 // error.
-                if ((int)OleConstants.OLE_E_PROMPTSAVECANCELLED != hresult)
+                if (VSConstants.OLE_E_PROMPTSAVECANCELLED != hresult)
                 {
                     IVsUIShell uiShell = GetService(typeof(IVsUIShell)) as IVsUIShell;
                     if (null != uiShell)

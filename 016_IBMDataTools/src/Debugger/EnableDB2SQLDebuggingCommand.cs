@@ -212,7 +212,7 @@ namespace IBM.Data.Tools.Debugger
       }
 
       // Only projects that support aggregation can have their subtype list rewritten.
-      IVsAggregatableProjectCorrected aggregatableProject = hierarchy as IVsAggregatableProjectCorrected;
+      IVsAggregatableProject aggregatableProject = hierarchy as IVsAggregatableProject;
 
       if (aggregatableProject == null)
       {
@@ -387,7 +387,7 @@ namespace IBM.Data.Tools.Debugger
       }
       else
       {
-        IVsAggregatableProjectCorrected aggregatableProject = hierarchy as IVsAggregatableProjectCorrected;
+        IVsAggregatableProject aggregatableProject = hierarchy as IVsAggregatableProject;
 
         if (null != aggregatableProject)
         {

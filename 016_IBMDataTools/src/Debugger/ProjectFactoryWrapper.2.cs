@@ -29,14 +29,14 @@ namespace IBM.Data.Tools.Debugger
 
       // Throws InvalidOperationException if the local registry service is missing, because the
       // factory cannot be created without it.
-      Microsoft.VisualStudio.Shell.Flavor.ILocalRegistryCorrected pLocalRegistry = 
-        (Microsoft.VisualStudio.Shell.Flavor.ILocalRegistryCorrected)Package.GetGlobalService(typeof(SLocalRegistry));
+      ILocalRegistry pLocalRegistry = 
+        (ILocalRegistry)Package.GetGlobalService(typeof(SLocalRegistry));
       if (pLocalRegistry == null)
       {
         throw new InvalidOperationException();
       }
       // Throws on a failing HRESULT, so ppv is only used once CreateInstance has succeeded.
-      ErrorHandler.ThrowOnFailure(pLocalRegistry.CreateInstance(baseProjectFactoryGuid, IntPtr.Zero, ref unkwn, index, out ppv));
+      ErrorHandler.ThrowOnFailure(pLocalRegistry.CreateInstance(baseProjectFactoryGuid, null, ref unkwn, index, out ppv));
       
       // The runtime callable wrapper holds its own reference, so the raw reference from
       // CreateInstance is released at the end of the constructor.

@@ -616,13 +616,13 @@ namespace IBM.Data.Tools.Provider.Package.Common {
             break;
           default:
             DebugString += " ---> OLECMDERR_E_NOTSUPPORTED";
-            retValue = VSConstants.OLECMDERR_E_NOTSUPPORTED;
+            retValue = (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
             break;
         }
       }
       else {
         DebugString += " ---> OLECMDERR_E_UNKNOWNGROUP";
-        retValue = VSConstants.OLECMDERR_E_UNKNOWNGROUP;
+        retValue = (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_UNKNOWNGROUP;
       }
 
       DMVSTrace.FncExit("DB2VSServiceProvider.Exec");
@@ -650,19 +650,19 @@ namespace IBM.Data.Tools.Provider.Package.Common {
             break;
           default:
             DebugString += " ---> OLECMDERR_E_NOTSUPPORTED";
-            retValue = VSConstants.OLECMDERR_E_NOTSUPPORTED;
+            retValue = (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
             break;
         }
       }
       else {
         DebugString += " ---> OLECMDERR_E_UNKNOWNGROUP";
-        retValue = VSConstants.OLECMDERR_E_UNKNOWNGROUP;
+        retValue = (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_UNKNOWNGROUP;
       }
 
       DebugString += " iOut=" + retValue;
       // The switch above only fills the trace string; whatever it decided, this line makes every
       // command report as not supported, so the package never claims a command's status.
-      retValue = VSConstants.OLECMDERR_E_NOTSUPPORTED;
+      retValue = (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
       DMVSTrace.FncExit("QueryStatus");
       VsaiDB2Trace.FncData(746, 1, retValue);
       return retValue;

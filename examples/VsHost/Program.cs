@@ -1,0 +1,169 @@
+// VsHost: does Visual Studio's part for the add-in, and no more. It loads the add-in's assembly,
+// creates its packages by type name as Visual Studio does from their registration, sites them with
+// stand-ins of the shell's services (Shell.cs), which calls their initialisation, and starts the job
+// named on the command line: a menu command routed through the package's command service, or an
+// operation of the data provider. A part that is not in the build yet is reported as not there yet.
+//
+//   mono VsHost.exe          the packages, then the list of jobs
+//   mono VsHost.exe JOB      the packages, then the job
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.OLE.Interop;
+using Microsoft.VisualStudio.Shell.Interop;
+
+namespace VsHost
+{
+    static class Program
+    {
+        private const string Designers = "IBM.Data.Tools.GUI.Designers.IBMDesFMPkg";
+        private const string Debugger = "IBM.Data.Tools.Debugger.DebuggerPackage";
+        // The data provider's package, and the service by which it hands out its object factory.
+        private const string Provider = "IBM.Data.Tools.Provider.Package.Common.VSServiceProvider";
+        private static readonly Guid ProviderFactoryService = new Guid("8E1E490F-8E14-4C78-A207-994344B7C84D");
+
+        private static readonly string[] Packages = { Designers, Debugger, Provider };
+
+        // The jobs, one line each: a menu command (its package, command set and id, as the package adds
+        // it in Initialize) or a provider operation (the DDEX type the provider's factory makes).
+        private static readonly Job[] Jobs =
+        {
+            Job.Command("create-database", Designers, "5da716bb-3626-4c3c-a7ad-d53005fdc6a7", 4137),
+            Job.Command("drop-database", Designers, "5da716bb-3626-4c3c-a7ad-d53005fdc6a7", 4144),
+            Job.Command("xsr-register", Designers, "755fbd54-184e-4372-839e-ca1118f8693f", 2304),
+            Job.Command("xlinq", Designers, "0cc37773-ad7a-4031-8b53-185dfb3289e5", 377),
+            Job.Command("debugger-task-status", Debugger, "eac6ae28-890e-4906-9ca0-cbb1bcce50c0", 354),
+            Job.Command("sql-debugging", Debugger, "eac6ae28-890e-4906-9ca0-cbb1bcce50c0", 356),
+            Job.Make("connection-support", "Microsoft.VisualStudio.Data.DataConnectionSupport"),
+            Job.Make("connection-properties", "Microsoft.VisualStudio.Data.DataConnectionProperties"),
+            Job.Make("connection-dialog", "Microsoft.VisualStudio.Data.DataConnectionUIControl"),
+        };
+
+        [STAThread]
+        static int Main(string[] args)
+        {
+            Job job = null;
+            if (args.Length > 0 && (job = Jobs.FirstOrDefault(j => j.Name == args[0])) == null)
+            {
+                Console.Error.WriteLine("VsHost: no job " + args[0]);
+                return 2;
+            }
+            Assembly addIn = Assembly.Load("IBM.Data.Tools");
+            Shell shell = new Shell(addIn);
+            foreach (string name in Packages)
+            {
+                Type type = addIn.GetType(name);
+                if (type == null)
+                {
+                    Console.WriteLine("{0}: not there yet (its class is not in the build)", name);
+                    continue;
+                }
+                try
+                {
+                    shell.LoadPackage(type.GUID);
+                    Console.WriteLine("{0}: sited and initialised", name);
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("{0}: its initialisation failed: {1}", name, e.GetBaseException().Message);
+                }
+            }
+            if (job == null)
+            {
+                Console.WriteLine("jobs: " + string.Join(", ", Jobs.Select(j => j.Name)));
+                return 0;
+            }
+            int result = job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
+            if (result == 0 && Application.OpenForms.Count > 0)
+            {
+                Application.Run(Application.OpenForms[0]);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Asks the package for the command's state, as the shell does for a menu, and runs it when
+        /// the package shows and enables it.
+        /// </summary>
+        private static int RunCommand(Shell shell, Assembly addIn, Job job)
+        {
+            Type type = addIn.GetType(job.Package);
+            IOleCommandTarget package = type == null ? null : shell.LoadPackage(type.GUID) as IOleCommandTarget;
+            if (package == null)
+            {
+                Console.WriteLine("{0}: not there yet ({1} is not in the build)", job.Name, job.Package);
+                return 1;
+            }
+            Guid group = job.CommandSet;
+            OLECMD[] command = { new OLECMD { cmdID = job.CommandId } };
+            int hr = package.QueryStatus(ref group, 1, command, IntPtr.Zero);
+            OLECMDF state = (OLECMDF)command[0].cmdf;
+            if (ErrorHandler.Failed(hr) || (state & OLECMDF.OLECMDF_SUPPORTED) == 0)
+            {
+                Console.WriteLine("{0}: the package has no such command (0x{1:X8})", job.Name, hr);
+                return 1;
+            }
+            if ((state & OLECMDF.OLECMDF_INVISIBLE) != 0 || (state & OLECMDF.OLECMDF_ENABLED) == 0)
+            {
+                Console.WriteLine("{0}: the package hides or disables the command now", job.Name);
+                return 1;
+            }
+            hr = package.Exec(ref group, job.CommandId, 0, IntPtr.Zero, IntPtr.Zero);
+            Console.WriteLine("{0}: ran (0x{1:X8})", job.Name, hr);
+            return ErrorHandler.Succeeded(hr) ? 0 : 1;
+        }
+
+        /// <summary>
+        /// Has the provider's object factory make an object of the DDEX type, as Server Explorer
+        /// does; a control is shown in a window.
+        /// </summary>
+        private static int MakeObject(Shell shell, Assembly addIn, string typeName)
+        {
+            Type type = addIn.GetType(Provider);
+            Microsoft.VisualStudio.OLE.Interop.IServiceProvider provider = type == null ? null : shell.LoadPackage(type.GUID) as Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
+            Type wanted = AppDomain.CurrentDomain.GetAssemblies().SelectMany(Shell.Types).FirstOrDefault(t => t.FullName == typeName);
+            if (provider == null || wanted == null)
+            {
+                Console.WriteLine("{0}: not there yet", provider == null ? Provider : typeName);
+                return 1;
+            }
+            Guid factoryService = ProviderFactoryService;
+            Guid unknown = VSConstants.IID_IUnknown;
+            IntPtr pointer;
+            ErrorHandler.ThrowOnFailure(provider.QueryService(ref factoryService, ref unknown, out pointer));
+            object factory = System.Runtime.InteropServices.Marshal.GetObjectForIUnknown(pointer);
+            object made = factory.GetType().GetMethod("CreateObject", new[] { typeof(Type) }).Invoke(factory, new object[] { wanted });
+            Console.WriteLine("{0}: the provider made {1}", typeName, made == null ? "nothing" : made.GetType().FullName);
+            Control control = made as Control;
+            if (control != null)
+            {
+                Form form = new Form { Text = typeName, Width = 640, Height = 480 };
+                control.Dock = DockStyle.Fill;
+                form.Controls.Add(control);
+                form.Show();
+            }
+            return made == null ? 1 : 0;
+        }
+
+        private sealed class Job
+        {
+            public string Name;
+            public string Package;
+            public Guid CommandSet;
+            public uint CommandId;
+            public string Target;
+
+            public static Job Command(string name, string package, string commandSet, uint commandId)
+            {
+                return new Job { Name = name, Package = package, CommandSet = new Guid(commandSet), CommandId = commandId };
+            }
+
+            public static Job Make(string name, string ddexType)
+            {
+                return new Job { Name = name, Target = ddexType };
+            }
+        }
+    }
+}

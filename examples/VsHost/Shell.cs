@@ -1,0 +1,193 @@
+// VsHost: the site of the add-in's packages. It answers QueryService with stand-ins of the shell's
+// services (only the members the add-in calls), with the services the packages proffer, and loads
+// the add-in's packages as Visual Studio does: by type, sited, then initialised.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.Shell.Interop;
+using IOleServiceProvider = Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
+
+namespace VsHost
+{
+    sealed class Shell : IOleServiceProvider
+    {
+        // The Visual Studio version VsHost plays: 2008 (9.0), the registry root of the debugger package.
+        private const string Version = "9.0";
+
+        private readonly Assembly addIn;
+        private readonly Dictionary<Guid, object> services = new Dictionary<Guid, object>();
+        private readonly Dictionary<uint, KeyValuePair<Guid, IOleServiceProvider>> proffered = new Dictionary<uint, KeyValuePair<Guid, IOleServiceProvider>>();
+        private readonly Dictionary<Guid, IVsPackage> packages = new Dictionary<Guid, IVsPackage>();
+        private readonly Dictionary<uint, object> registered = new Dictionary<uint, object>();
+        private readonly Dictionary<Guid, IVsOutputWindowPane> panes = new Dictionary<Guid, IVsOutputWindowPane>();
+        private readonly List<IVsHierarchy> virtualProjects = new List<IVsHierarchy>();
+        private uint lastCookie;
+
+        public Shell(Assembly addIn)
+        {
+            this.addIn = addIn;
+            Offer(StandIn.Of<IVsShell>(
+                ("LoadPackage", a => { a[1] = LoadPackage((Guid)a[0]); return a[1] == null ? VSConstants.E_FAIL : VSConstants.S_OK; }),
+                ("GetProperty", a =>
+                {
+                    // VsHost shows its windows: it is not Visual Studio's command-line (no UI) mode.
+                    if ((int)a[0] != (int)__VSSPROPID.VSSPROPID_IsInCommandLineMode) return VSConstants.E_NOTIMPL;
+                    a[1] = false;
+                    return VSConstants.S_OK;
+                })), typeof(SVsShell), typeof(IVsShell));
+            Offer(StandIn.Of<IVsUIShell>(
+                ("ShowMessageBox", a =>
+                {
+                    MessageBoxIcon[] icons = { MessageBoxIcon.None, MessageBoxIcon.Error, MessageBoxIcon.Question, MessageBoxIcon.Warning, MessageBoxIcon.Information };
+                    a[10] = (int)MessageBox.Show((string)a[3], (string)a[2], (MessageBoxButtons)(int)a[6], icons[(int)a[8]]);
+                    return VSConstants.S_OK;
+                }),
+                ("GetDialogOwnerHwnd", a => { a[0] = Form.ActiveForm != null ? Form.ActiveForm.Handle : IntPtr.Zero; return VSConstants.S_OK; }),
+                ("CreateToolWindow", a => { a[9] = Frame.Of(this, a[2] as IVsWindowPane, (string)a[7]); return VSConstants.S_OK; })),
+                typeof(SVsUIShell), typeof(IVsUIShell));
+            Offer(StandIn.Of<IVsOutputWindow>(
+                ("GetPane", a => { a[1] = Pane((Guid)a[0]); return VSConstants.S_OK; }),
+                ("CreatePane", a => { Pane((Guid)a[0]); return VSConstants.S_OK; })), typeof(SVsOutputWindow), typeof(IVsOutputWindow));
+            Offer(StandIn.Of<IVsStatusbar>(
+                ("SetText", a => { Console.WriteLine("status: " + a[0]); return VSConstants.S_OK; }),
+                ("SetWaitCursor", a => { Cursor.Current = Cursors.WaitCursor; return VSConstants.S_OK; })), typeof(SVsStatusbar), typeof(IVsStatusbar));
+            // No solution is open and nothing is selected in it.
+            Offer(StandIn.Of<IVsSolution>(
+                ("AdviseSolutionEvents", a => { a[1] = Register(a[0]); return VSConstants.S_OK; }),
+                ("UnadviseSolutionEvents", a => { this.registered.Remove((uint)a[0]); return VSConstants.S_OK; }),
+                ("AddVirtualProject", a => { this.virtualProjects.Add((IVsHierarchy)a[0]); return VSConstants.S_OK; }),
+                ("RemoveVirtualProject", a => this.virtualProjects.Remove((IVsHierarchy)a[0]) ? VSConstants.S_OK : VSConstants.E_INVALIDARG)),
+                typeof(SVsSolution), typeof(IVsSolution));
+            Offer(StandIn.Of<IVsMonitorSelection>(
+                ("GetCurrentSelection", a => { a[1] = VSConstants.VSITEMID_NIL; return VSConstants.S_OK; })), typeof(SVsShellMonitorSelection), typeof(IVsMonitorSelection));
+            // Editors and project types: the shell sites an editor factory when it is registered.
+            Offer(StandIn.Of<IVsRegisterEditors>(
+                ("RegisterEditor", a => { ErrorHandler.ThrowOnFailure(((IVsEditorFactory)a[1]).SetSite(this)); a[2] = Register(a[1]); return VSConstants.S_OK; }),
+                ("UnregisterEditor", a => { object f; return this.registered.TryGetValue((uint)a[0], out f) && this.registered.Remove((uint)a[0]) ? ((IVsEditorFactory)f).Close() : VSConstants.E_INVALIDARG; })),
+                typeof(SVsRegisterEditors), typeof(IVsRegisterEditors));
+            Offer(StandIn.Of<IVsRegisterProjectTypes>(
+                ("RegisterProjectType", a => { a[2] = Register(a[1]); return VSConstants.S_OK; }),
+                ("UnregisterProjectType", a => this.registered.Remove((uint)a[0]) ? VSConstants.S_OK : VSConstants.E_INVALIDARG)),
+                typeof(SVsRegisterProjectTypes), typeof(IVsRegisterProjectTypes));
+            Offer(StandIn.Of<IProfferService>(
+                ("ProfferService", a =>
+                {
+                    uint cookie = Register(a[1]);
+                    this.proffered[cookie] = new KeyValuePair<Guid, IOleServiceProvider>((Guid)a[0], (IOleServiceProvider)a[1]);
+                    a[2] = cookie;
+                    return VSConstants.S_OK;
+                }),
+                ("RevokeService", a => this.proffered.Remove((uint)a[0]) ? VSConstants.S_OK : VSConstants.E_INVALIDARG)),
+                typeof(SProfferService), typeof(IProfferService));
+            Offer(StandIn.Of<EnvDTE._DTE>(("get_Version", a => Version)), typeof(EnvDTE._DTE), typeof(EnvDTE.DTE));
+        }
+
+        private void Offer(object service, params Type[] ids)
+        {
+            foreach (Type id in ids)
+            {
+                this.services[id.GUID] = service;
+            }
+        }
+
+        private uint Register(object item)
+        {
+            this.registered[++this.lastCookie] = item;
+            return this.lastCookie;
+        }
+
+        /// <summary>
+        /// An output window pane writes to the console.
+        /// </summary>
+        private IVsOutputWindowPane Pane(Guid guid)
+        {
+            IVsOutputWindowPane pane;
+            if (!this.panes.TryGetValue(guid, out pane))
+            {
+                pane = StandIn.Of<IVsOutputWindowPane>(
+                    ("OutputString", a => { Console.Write(a[0]); return VSConstants.S_OK; }),
+                    ("OutputStringThreadSafe", a => { Console.Write(a[0]); return VSConstants.S_OK; }),
+                    ("Activate", a => VSConstants.S_OK));
+                this.panes[guid] = pane;
+            }
+            return pane;
+        }
+
+        /// <summary>
+        /// The add-in's package with this GUID: the one already loaded, or a new one, sited and
+        /// initialised. Null when the add-in has no such package in the build.
+        /// </summary>
+        public IVsPackage LoadPackage(Guid guid)
+        {
+            IVsPackage package;
+            if (this.packages.TryGetValue(guid, out package))
+            {
+                return package;
+            }
+            Type type = Types(this.addIn).FirstOrDefault(t => t.GUID == guid && typeof(IVsPackage).IsAssignableFrom(t) && !t.IsAbstract);
+            if (type == null)
+            {
+                Console.Error.WriteLine("VsHost: package {0:B} is not one of the add-in's, or not in the build yet", guid);
+                return null;
+            }
+            package = (IVsPackage)Activator.CreateInstance(type);
+            this.packages[guid] = package;
+            ErrorHandler.ThrowOnFailure(package.SetSite(this));
+            return package;
+        }
+
+        /// <summary>
+        /// The types of an assembly that load (those whose outside parts are missing are left out).
+        /// </summary>
+        public static IEnumerable<Type> Types(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null);
+            }
+        }
+
+        public int QueryService(ref Guid guidService, ref Guid riid, out IntPtr ppvObject)
+        {
+            ppvObject = IntPtr.Zero;
+            object service;
+            if (guidService == typeof(IOleServiceProvider).GUID)
+            {
+                service = this;
+            }
+            else if (!this.services.TryGetValue(guidService, out service))
+            {
+                Guid sid = guidService;
+                foreach (KeyValuePair<Guid, IOleServiceProvider> offer in this.proffered.Values.Where(p => p.Key == sid))
+                {
+                    return offer.Value.QueryService(ref guidService, ref riid, out ppvObject);
+                }
+                Type known = AppDomain.CurrentDomain.GetAssemblies().SelectMany(Types).FirstOrDefault(t => t.GUID == sid && t.IsInterface);
+                Console.Error.WriteLine("VsHost: service {0} is not there yet", known != null ? known.FullName : sid.ToString("B"));
+                return VSConstants.E_NOINTERFACE;
+            }
+            IntPtr unknown = Marshal.GetIUnknownForObject(service);
+            if (riid == VSConstants.IID_IUnknown)
+            {
+                ppvObject = unknown;
+                return VSConstants.S_OK;
+            }
+            try
+            {
+                return Marshal.QueryInterface(unknown, ref riid, out ppvObject);
+            }
+            finally
+            {
+                Marshal.Release(unknown);
+            }
+        }
+    }
+}

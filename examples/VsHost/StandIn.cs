@@ -1,0 +1,79 @@
+// VsHost: a stand-in of one of Visual Studio's service interfaces. The members VsHost answers are
+// given as functions of the call's arguments (they set out and ref arguments in the array); any other
+// member is reported as not there yet: one that returns an HRESULT returns E_NOTIMPL, any other
+// throws NotImplementedException.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using Microsoft.VisualStudio;
+
+namespace VsHost
+{
+    sealed class StandIn : RealProxy
+    {
+        private readonly Type type;
+        private readonly Dictionary<string, Func<object[], object>> members = new Dictionary<string, Func<object[], object>>();
+
+        private StandIn(Type type)
+            : base(type)
+        {
+            this.type = type;
+        }
+
+        /// <summary>
+        /// A stand-in of T that answers the members given (a property by get_Name).
+        /// </summary>
+        public static T Of<T>(params (string name, Func<object[], object> answer)[] members)
+        {
+            StandIn standIn = new StandIn(typeof(T));
+            foreach (var member in members)
+            {
+                standIn.members[member.name] = member.answer;
+            }
+            return (T)standIn.GetTransparentProxy();
+        }
+
+        public override IMessage Invoke(IMessage msg)
+        {
+            IMethodCallMessage call = (IMethodCallMessage)msg;
+            MethodInfo method = (MethodInfo)call.MethodBase;
+            ParameterInfo[] parameters = method.GetParameters();
+            object[] args = (object[])call.Args.Clone();
+            // Out arguments start as their type's default (remoting wants a value back for each).
+            for (int i = 0; i < args.Length; i++)
+            {
+                Type argType = parameters[i].ParameterType;
+                if (args[i] == null && parameters[i].IsOut && argType.IsByRef && argType.GetElementType().IsValueType)
+                {
+                    args[i] = Activator.CreateInstance(argType.GetElementType());
+                }
+                else if (args[i] == null && parameters[i].IsOut && argType.IsArray)
+                {
+                    args[i] = Array.CreateInstance(argType.GetElementType(), 0);
+                }
+            }
+            Func<object[], object> member;
+            if (!this.members.TryGetValue(call.MethodName, out member))
+            {
+                string missing = "VsHost: " + this.type.Name + "." + call.MethodName + " is not there yet";
+                Console.Error.WriteLine(missing);
+                if (method.ReturnType != typeof(int))
+                {
+                    return new ReturnMessage(new NotImplementedException(missing), call);
+                }
+                member = a => VSConstants.E_NOTIMPL;
+            }
+            try
+            {
+                object result = member(args);
+                return new ReturnMessage(result, args, args.Length, call.LogicalCallContext, call);
+            }
+            catch (Exception e)
+            {
+                return new ReturnMessage(e, call);
+            }
+        }
+    }
+}
