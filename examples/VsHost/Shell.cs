@@ -83,7 +83,8 @@ namespace VsHost
                 }),
                 ("RevokeService", a => this.proffered.Remove((uint)a[0]) ? VSConstants.S_OK : VSConstants.E_INVALIDARG)),
                 typeof(SProfferService), typeof(IProfferService));
-            Offer(StandIn.Of<EnvDTE._DTE>(("get_Version", a => Version)), typeof(EnvDTE._DTE), typeof(EnvDTE.DTE));
+            // DTE and _DTE are one COM interface (one GUID): the stand-in serves both.
+            Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version)), typeof(EnvDTE.DTE));
         }
 
         private void Offer(object service, params Type[] ids)

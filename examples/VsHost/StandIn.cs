@@ -5,13 +5,14 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using Microsoft.VisualStudio;
 
 namespace VsHost
 {
-    sealed class StandIn : RealProxy
+    sealed class StandIn : RealProxy, IRemotingTypeInfo
     {
         private readonly Type type;
         private readonly Dictionary<string, Func<object[], object>> members = new Dictionary<string, Func<object[], object>>();
@@ -33,6 +34,19 @@ namespace VsHost
                 standIn.members[member.name] = member.answer;
             }
             return (T)standIn.GetTransparentProxy();
+        }
+
+        // As a COM object does (QueryInterface by IID), the stand-in casts to its interface, to those
+        // that one derives from and to any other declaration of the same interface (e.g. _DTE and DTE).
+        public string TypeName
+        {
+            get { return this.type.FullName; }
+            set { }
+        }
+
+        public bool CanCastTo(Type fromType, object o)
+        {
+            return fromType.IsAssignableFrom(this.type) || (fromType.IsInterface && fromType.GUID == this.type.GUID);
         }
 
         public override IMessage Invoke(IMessage msg)

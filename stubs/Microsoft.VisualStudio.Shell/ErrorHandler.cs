@@ -22,16 +22,7 @@ namespace Microsoft.VisualStudio
         /// </summary>
         public static int ThrowOnFailure(int hr)
         {
-            return ThrowOnFailure(hr, null);
-        }
-
-        /// <summary>
-        /// As ThrowOnFailure(hr), except that the failures listed in expectedHRFailure are
-        /// returned instead of thrown.
-        /// </summary>
-        public static int ThrowOnFailure(int hr, params int[] expectedHRFailure)
-        {
-            if (Failed(hr) && (expectedHRFailure == null || Array.IndexOf(expectedHRFailure, hr) < 0))
+            if (Failed(hr))
             {
                 Exception known = Marshal.GetExceptionForHR(hr);
                 throw new COMException(known != null ? known.Message : null, hr);

@@ -123,7 +123,6 @@ namespace Microsoft.VisualStudio.Shell
                 throw new InvalidOperationException("The shell offers no SVsUIShell to make tool windows.");
             }
             ToolWindowPane pane = (ToolWindowPane)Activator.CreateInstance(toolWindowType);
-            pane.Package = this;
             Guid clsid = Guid.Empty;
             Guid slot = toolWindowType.GUID;
             Guid autoActivate = Guid.Empty;

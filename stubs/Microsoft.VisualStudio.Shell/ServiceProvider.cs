@@ -39,7 +39,7 @@ namespace Microsoft.VisualStudio.Shell
         /// <summary>
         /// Asks the shell for the service with this GUID; null when it has none.
         /// </summary>
-        public object GetService(Guid guid)
+        private object GetService(Guid guid)
         {
             if (this.serviceProvider == null)
             {

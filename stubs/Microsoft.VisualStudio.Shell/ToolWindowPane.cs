@@ -42,11 +42,6 @@ namespace Microsoft.VisualStudio.Shell
         }
 
         /// <summary>
-        /// The package that made the pane.
-        /// </summary>
-        public object Package { get; set; }
-
-        /// <summary>
         /// The bitmap of the frame's tab: a resource of the package and the index in it.
         /// </summary>
         public int BitmapResourceID { get; set; }
