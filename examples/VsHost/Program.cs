@@ -100,9 +100,14 @@ namespace VsHost
             OLECMD[] command = { new OLECMD { cmdID = job.CommandId } };
             int hr = package.QueryStatus(ref group, 1, command, IntPtr.Zero);
             OLECMDF state = (OLECMDF)command[0].cmdf;
-            if (ErrorHandler.Failed(hr) || (state & OLECMDF.OLECMDF_SUPPORTED) == 0)
+            if (ErrorHandler.Failed(hr))
             {
                 Console.WriteLine("{0}: the package has no such command (0x{1:X8})", job.Name, hr);
+                return 1;
+            }
+            if ((state & OLECMDF.OLECMDF_SUPPORTED) == 0)
+            {
+                Console.WriteLine("{0}: the package does not support the command now", job.Name);
                 return 1;
             }
             if ((state & OLECMDF.OLECMDF_INVISIBLE) != 0 || (state & OLECMDF.OLECMDF_ENABLED) == 0)
