@@ -5,6 +5,8 @@ using IBM.Data.Tools.db2vcmui.nongui.utilities;
 
 namespace IBM.Data.Tools.BravoZa
 {
+	using Utilities = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities;
+
 	/// <summary>
     /// constraint
 	/// </summary>

@@ -46,7 +46,7 @@ namespace IBM.Data.Tools.BravoZa
 			string retVal = null;
 			//First allow for a user settable default for SQL statements
 			if (db2vcxml.UserSettingsUtil.getDefaultScript(
-				platForm, db2vcxml.ObjectType.UDF, ref retVal))
+				platForm, db2vcxml.ObjectType.UDF, out retVal))
 			{
 				// A user-set default script takes priority over every platform default below.
 				m_defaultSQLStatement = retVal;

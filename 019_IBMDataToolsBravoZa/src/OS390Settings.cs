@@ -71,19 +71,19 @@ namespace IBM.Data.Tools.BravoZa
             : base()
         {
             String builtUtility = null;
-            if (UserSettingsUtil.get390BuildUtility(ref builtUtility))
+            if (UserSettingsUtil.get390BuildUtility(out builtUtility))
             {
                 OS390Settings.DEFAULT_BUILT_UTILITY = builtUtility;
             }
 
             String wlm = null;
-            if (UserSettingsUtil.get390WLMEnv(ref wlm))
+            if (UserSettingsUtil.get390WLMEnv(out wlm))
             {
                 OS390Settings.DEFAULT_WLM_ENV = wlm;
             }
 
             String externalUtility = null;
-            if (UserSettingsUtil.getDefaultExternalSecurity(ref externalUtility))
+            if (UserSettingsUtil.getDefaultExternalSecurity(out externalUtility))
             {
                 OS390Settings.DEFAULT_EXTERNAL_UTILITY = externalUtility;
             }
@@ -97,12 +97,12 @@ namespace IBM.Data.Tools.BravoZa
             String bosql = null;
             bool stayResident = false;
 
-            if (UserSettingsUtil.getDefaultStayResident(ref stayResident))
+            if (UserSettingsUtil.getDefaultStayResident(out stayResident))
             {
                 OS390Settings.DEFAULT_STAY_RESIDENT = stayResident;
             }
             // When no runtime options are saved, FixedRunTimeOptions stays null.
-            if (UserSettingsUtil.getDefaultRuntimeOptions(ref rmh))
+            if (UserSettingsUtil.getDefaultRuntimeOptions(out rmh))
             {
                 this.m_fixedRuneTimeOptions = rmh;
                 this.OS390RunTimeOptions = rmh;
@@ -113,36 +113,36 @@ namespace IBM.Data.Tools.BravoZa
                 this.m_fixedBindOptions = null;
             }
 
-            if (UserSettingsUtil.getDefaultStayResident(ref stayResident))
+            if (UserSettingsUtil.getDefaultStayResident(out stayResident))
             {
                 OS390Settings.DEFAULT_STAY_RESIDENT = stayResident;
             }
 
-            if (UserSettingsUtil.getDefaultBuildOwner(ref bo))
+            if (UserSettingsUtil.getDefaultBuildOwner(out bo))
             {
                 this.m_buildOwner = bo;
             }
-            if (UserSettingsUtil.getDefaultPrecompileOptions(ref pco))
+            if (UserSettingsUtil.getDefaultPrecompileOptions(out pco))
             {
                 OS390Settings.DEFAULT_PRECOMPILE_OPTIONS = pco;
             }
 
-            if (UserSettingsUtil.getDefaultCompileOptions(ref co))
+            if (UserSettingsUtil.getDefaultCompileOptions(out co))
             {
                 OS390Settings.DEFAULT_FIXED_COMPILE_OPTIONS = co;
             }
 
-            if (UserSettingsUtil.getDefaultPrelinkOptions(ref plk))
+            if (UserSettingsUtil.getDefaultPrelinkOptions(out plk))
             {
                 this.m_preLinkOptions = plk;
             }
 
-            if (UserSettingsUtil.getDefaultLinkOptions(ref lo))
+            if (UserSettingsUtil.getDefaultLinkOptions(out lo))
             {
                 this.m_linkOptions = lo;
             }
 
-            if (UserSettingsUtil.getDefaultBindOptions(ref bosql))
+            if (UserSettingsUtil.getDefaultBindOptions(out bosql))
             {
                 OS390Settings.DEFAULT_BIND_OPTIONS = bosql;
             }
@@ -175,7 +175,7 @@ namespace IBM.Data.Tools.BravoZa
 
             // The collection ID from user settings replaces the null set above when one exists.
             String collid = null;
-            if (UserSettingsUtil.get390CollID(ref collid))
+            if (UserSettingsUtil.get390CollID(out collid))
             {
                 this.m_OS390ColID = collid;
             }
@@ -619,7 +619,7 @@ namespace IBM.Data.Tools.BravoZa
                 if (value == null)
                 {
                     String colid = null;
-                    if (UserSettingsUtil.get390CollID(ref colid))
+                    if (UserSettingsUtil.get390CollID(out colid))
                     {
                         value = colid;
                     }

@@ -1,7 +1,6 @@
 using System ;
 using System.Data.Common ;
 using System.Reflection ;
-using IBM.Data.Tools.Core ;
 using System.Collections ;
 using System.Xml ;
 using System.Xml.Serialization ;

@@ -6,16 +6,12 @@ using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
 using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.mvw.impl;
 using IBM.Data.Tools.db2vmdlx;
-using IBM.Data.Tools.Marlin.BravoZa;
 using System.Reflection;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.DataType.Common;
-using IBM.Data.Tools.mvw.util;
-using IBM.Data.Tools.Dialogs.Common;
 
 namespace IBM.Data.Tools.BravoZa
 {

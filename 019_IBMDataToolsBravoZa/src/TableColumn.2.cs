@@ -2,7 +2,6 @@ using System ;
 using System.Data.Common ;
 using System.Xml.Serialization ;
 
-using IBM.Data.Tools.Core ;
 using IBM.Data.Tools.Utilities.Common ;
 using IBM.Data.Tools.db2vcmui.nongui.utilities ;
 using IBM.Data.Tools.Property ;

@@ -1,6 +1,5 @@
 using System ;
 using System.Xml ;
-using IBM.Data.Tools.Core ;
 using System.Reflection ;
 using System.Collections ;
 using IBM.Data.Tools.db2vcxml ;

@@ -8,13 +8,11 @@ using System.Xml;
 using System.Data;
 
 
-using Constants = IBM.Data.Tools.db2vcmui.nongui.channels.Constants;
 
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.Utilities.Common;
 
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.db2vcmui.nongui.channels;
 
 namespace IBM.Data.Tools.BravoZa
 {

@@ -9,14 +9,12 @@ using System.Data;
 
 using System.Text.RegularExpressions;
 
-using Constants = IBM.Data.Tools.db2vcmui.nongui.channels.Constants;
 
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.db2vcmui.nongui.channels;
 
 namespace IBM.Data.Tools.BravoZa
 {

@@ -82,7 +82,18 @@ namespace IBM.Data.Tools.BravoZa
         #endregion Methods
 
         #region Efficiency Methods
-        public enum DesignerOpenMode { ALTER, CLONE };
+        /// <summary>
+        /// The model classes and their callers name the same two modes in several ways: opening an
+        /// existing object is ALTER, copying one is CLONE. INSERT_TABLE and the two NEW_SP modes
+        /// are modes of their own.
+        /// </summary>
+        public enum DesignerOpenMode
+        {
+            ALTER, CLONE, INSERT_TABLE, NEW_SP_FROM_FOLDER, NEW_SP_FROM_STANDALONE_FOLDER,
+            Open = ALTER, Design = ALTER, EDIT = ALTER, DESIGN_OPEN = ALTER, DESIGNER_CREATE = ALTER,
+            New = ALTER, NONE = ALTER, OBJECT_PERSISTED = ALTER, BuildCreate = ALTER,
+            Clone = CLONE, DUPLICATE = CLONE
+        };
         #endregion
         #region Properties
         [XmlElement(DataType = "string")]
