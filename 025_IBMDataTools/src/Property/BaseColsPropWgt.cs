@@ -12,7 +12,6 @@ using System.Reflection;
 using Microsoft.Win32;
 using IBM.Data.Tools.Provider.Common;
 using Microsoft.VisualStudio.Shell.Interop;
-using IBM.Data.Informix;
 
 namespace IBM.Data.Tools.Property
 {

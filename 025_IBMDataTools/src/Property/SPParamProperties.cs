@@ -14,7 +14,6 @@ namespace IBM.Data.Tools.Property
     using IBM.Data.Tools.BravoZa;
     using Microsoft.VisualStudio.VSHelp;
     using IBM.Data.DB2;
-    using IBM.Data.Informix;
     using IBM.Data.Tools.Provider.Common;
 
     /// <summary>

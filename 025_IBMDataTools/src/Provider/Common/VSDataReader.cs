@@ -4,7 +4,6 @@ using System.Data.Common;
 using System.Text;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.DB2;
-using IBM.Data.Informix;
 
 namespace IBM.Data.Tools.Provider.Common
 {

@@ -283,7 +283,7 @@ namespace IBM.Data.Tools.Provider.Common
             // The path is PASSWORD_ELEM/PASSWORD_ELEM, that is, nested elements of the same name
             // under the document root.
             string strXPath
-                = strCacheElem11Tag + VSConstants.PUNC_SLASH
+                = strCacheElem11Tag + "/"
                 + CacheElem.PASSWORD_ELEM.ToString();
 
             bool bSaveUserInfo = true;

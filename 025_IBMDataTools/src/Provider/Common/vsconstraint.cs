@@ -2,12 +2,10 @@ using System;
 using System.Data;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.ModelExtension.Common;
-using IBM.ObjectModel;
 using IBM.Data.Tools.Task.Common;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.Provider.Package.Common;
-using IBM.Data.Provider.Exceptions;
 using IBM.Data.Tools;
 
 namespace IBM.Data.Tools.Provider.Common

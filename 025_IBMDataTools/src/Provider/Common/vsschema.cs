@@ -1,11 +1,9 @@
 using System.Security.Principal;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.ModelExtension.Common;
-using IBM.ObjectModel;
 using IBM.Data.Tools.Task.Common;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Provider.Exceptions;
 using IBM.Data.Tools.Provider.Package.Common;
 using IBM.Data.Tools;
 

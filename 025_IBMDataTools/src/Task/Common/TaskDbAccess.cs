@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.Common;
 using System.Collections;
 using System.Xml;
-using IBM.Data.Informix;
 using System.Data.Odbc;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;

@@ -378,7 +378,7 @@ namespace IBM.Data.Tools.Task.Common
 
     /// <summary>
     /// Same checks as the procedure path, but the routine is marked as a scalar function
-    /// (ObjectType.UDF).
+    /// (ObjectType.SCALARUDF).
     /// </summary>
     public TaskExecuteRoutine createTaskExecuteScalarUDF(RuntimeSettingsRoutine settings,
                                                          TaskManager taskManager, VSConnection vsConn)
@@ -390,7 +390,7 @@ namespace IBM.Data.Tools.Task.Common
 
         try
         {
-            task = new TaskExecuteRoutine(ObjectType.UDF, settings,
+            task = new TaskExecuteRoutine(ObjectType.SCALARUDF, settings,
                                                   (TaskServer)this,
                                                   taskManager, vsConn, (int)TaskType.ExecuteRoutine);
         }
@@ -406,7 +406,7 @@ namespace IBM.Data.Tools.Task.Common
     }
 
     /// <summary>
-    /// Same checks again, with ObjectType.TableFunction, for functions that return result sets.
+    /// Same checks again, with ObjectType.TABLEUDF, for functions that return result sets.
     /// </summary>
     public TaskExecuteRoutine createTaskExecuteTableUDF(RuntimeSettingsRoutine settings,
                                                         TaskManager taskManager, VSConnection vsConn)
@@ -418,7 +418,7 @@ namespace IBM.Data.Tools.Task.Common
 
         try
         {
-            task = new TaskExecuteRoutine(ObjectType.TableFunction, settings,
+            task = new TaskExecuteRoutine(ObjectType.TABLEUDF, settings,
                                                   (TaskServer)this,
                                                   taskManager, vsConn, (int)TaskType.ExecuteRoutine);
         }

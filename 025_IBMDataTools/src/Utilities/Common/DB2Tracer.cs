@@ -242,7 +242,7 @@ namespace IBM.Data.Tools.Utilities.Common
 				bVSTraceSwitchSetFromRegistry = false;
 				VSTraceSwitchLevel = null;
 				// Get content of registry
-				if (UserSettingsUtil.getTraceSwitch(aSwitch, ref VSTraceSwitchLevel) )
+				if (UserSettingsUtil.getTraceSwitch(aSwitch, out VSTraceSwitchLevel) )
 				{
 					try
 					{
@@ -330,7 +330,7 @@ namespace IBM.Data.Tools.Utilities.Common
 					//Create FileStreamTrace
 					FileStreamTrace fst = new FileStreamTrace(vsTraceLocation, vsTraceFileSize, vsTraceMaxNoFiles, FileMode.Append, vsTraceSplitFiles);
 					//Create custome Trace listener
-					VSTraceListener vsListener = new VSTraceListener(fst);
+					VSTraceListenerWithTime vsListener = new VSTraceListenerWithTime(fst);
 					
 					//set the autoflush member of trace to true so that we do a flush on every write
 					System.Diagnostics.Trace.AutoFlush = true;

@@ -24,6 +24,14 @@ namespace IBM.Data.Tools.Utilities.Common
         public static uint PD_TYPE_SINT = 13;
         public static uint PD_TYPE_BOOL = 34;
         public static uint PD_TYPE_DECIMAL = 35;
+
+        /// <summary>
+        /// The probe number a record of that severity is traced under.
+        /// </summary>
+        public enum Severity
+        {
+            ERROR = 1
+        }
         /// <summary>
         /// Stays false until initVsai_CheckDB2Trace runs, so every trace call before that is a
         /// no-op.

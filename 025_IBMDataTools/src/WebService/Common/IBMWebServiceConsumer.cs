@@ -19,7 +19,6 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 
 using IBM.Data.DB2;
-using IBM.Data.Informix;
 using IBM.Data.Tools.Provider.Common;
 
 
