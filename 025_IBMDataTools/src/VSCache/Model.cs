@@ -896,7 +896,7 @@ namespace IBM.Data.Tools.VSCache
         public static bool getToolsSetting(string settingTag, out string settingVal)
         {
             settingVal = null;
-            return XmlUtil.getToolsSetting(settingTag, CacheUtil.domInstance, ref settingVal);
+            return XmlUtil.getToolsSetting(settingTag, CacheUtil.domInstance, out settingVal);
         }
 
         /// <summary>
