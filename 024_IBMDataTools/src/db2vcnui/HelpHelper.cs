@@ -22,7 +22,7 @@ namespace IBM.Data.Tools.db2vcnui
 		/// </summary>
 		private void control_HelpRequested(object sender, HelpEventArgs hlpevent)
 		{
-			Utilities.HelpDisplayHelpFromKeyword(m_f1keyword);
+			db2vcmui.nongui.utilities.Utilities.HelpDisplayHelpFromKeyword(m_f1keyword);
 		}
 		
 		public HelpHelper(Control control, string f1keyword)

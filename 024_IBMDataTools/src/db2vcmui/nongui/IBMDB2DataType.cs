@@ -9,15 +9,15 @@ using System.Globalization;
 using IBM.Data.DB2;
 
 using EnvDTE;
-using IBM.Data.Tools.db2vssi;
 
-using IBM.Data.Tools.db2vcmui.Controls;
 using IBM.Data.Tools.db2vcmui.eventargs;
-using IBM.Data.Tools.db2vcutl.nongui.network;
+using DataTypeXMLTags = IBM.Data.Tools.db2vcnui.IBMDB2DataTypeXML;
 
 
 namespace IBM.Data.Tools.db2vcmui.nongui
 {
+	using Utilities = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities;
+
 	public class IBMDB2DataType
 	{
 		public static string SQL_TYPE_BIGINT="BIGINT";
@@ -1101,10 +1101,10 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 
 			//if child type node exists
 			//parse it and create an instance of it
-			if(dNode.SelectSingleNode(DataTypeXMLTags.TYPENAME.ToString())!=null)
+			if(dNode.SelectSingleNode(DataTypeXMLTags.NAME.ToString())!=null)
 			{
 				string dtype = Utilities.GetChildNodeToString(dNode, 
-					DataTypeXMLTags.TYPENAME.ToString());
+					DataTypeXMLTags.NAME.ToString());
 
 				dt=IBMDB2DataType.ClassFactory(dtype);
 			}
@@ -1235,7 +1235,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 
 			XmlNode child = root.OwnerDocument.CreateNode(
 				XmlNodeType.Element,
-				DataTypeXMLTags.TYPENAME.ToString(), "");
+				DataTypeXMLTags.NAME.ToString(), "");
 			child.InnerText = this.Type;
 			node.AppendChild(child);
 

@@ -114,7 +114,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             foreach (XmlNode currParam in mlist)
             {
                 // A missing or non-numeric ORDER makes int.Parse throw.
-                int key1 = int.Parse(Utilities.GetChildNodeToInt(currParam, "ORDER"));
+                int key1 = int.Parse(utilities.Utilities.GetChildNodeToInt(currParam, "ORDER"));
                 // XML entries whose order is not among this method's parameters are ignored.
                 if (ParameterList.Contains(key1))
                 {

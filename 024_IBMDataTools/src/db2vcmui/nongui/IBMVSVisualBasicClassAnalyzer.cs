@@ -34,7 +34,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                 if (projItem == null) return null;
                 Project theProj = projItem.ContainingProject;
                 if (theProj == null) return null;
-                Property projProp = null;
+                EnvDTE.Property projProp = null;
 
                 string rootName = null;
 				try
