@@ -31,6 +31,7 @@ namespace IBM.Data.Tools.db2vutlx
 			Debugger,
 			MONIKER,
 			BETA_ALTERNATE,
+			VStudioMonikerDDex,
 			ComponentsCount
 		}
 
