@@ -165,27 +165,27 @@ namespace IBM.Data.Tools.db2vmdlx
 
           
                 string os390property="";                
-                if (!UserSettingsUtil.get390WLMEnv(ref os390property))
+                if (!UserSettingsUtil.get390WLMEnv(out os390property))
                     os390property="";
                 
                 XmlNode propnode = domInstance.CreateNode(XmlNodeType.Element, Options390.WLMENV.ToString(), "");
                 propnode.InnerText = os390property;
                 if(propnode!=null)
                     node390.AppendChild(propnode); 
-                if (!UserSettingsUtil.get390BuildUtility(ref os390property))
+                if (!UserSettingsUtil.get390BuildUtility(out os390property))
                     os390property = "";
                 propnode = domInstance.CreateNode(XmlNodeType.Element, Options390.BUILDUTILITY.ToString(), "");
                 propnode.InnerText = os390property;
                 if (propnode != null)
                     node390.AppendChild(propnode); 
-                if (!UserSettingsUtil.get390CollID(ref os390property))
+                if (!UserSettingsUtil.get390CollID(out os390property))
                     os390property = "";
                 propnode = domInstance.CreateNode(XmlNodeType.Element, Options390.COLLID.ToString(), "");
                 propnode.InnerText = os390property;
                 if(propnode!=null)
                     node390.AppendChild(propnode); 
                 
-                if (!UserSettingsUtil.getDefaultExternalSecurity(ref os390property))
+                if (!UserSettingsUtil.getDefaultExternalSecurity(out os390property))
                     os390property = "";
                 propnode = domInstance.CreateNode(XmlNodeType.Element, Options390.EXTSEC.ToString(), "");
                 propnode.InnerText = os390property;
@@ -195,7 +195,7 @@ namespace IBM.Data.Tools.db2vmdlx
                 // Stay-resident is a bool setting, so it is stored as "True"/"False", or as an
                 // empty string when the setting is missing.
                 bool tempProp=false;
-                if(!UserSettingsUtil.getDefaultStayResident(ref tempProp))
+                if(!UserSettingsUtil.getDefaultStayResident(out tempProp))
                     os390property="";
                 else
                     os390property=tempProp.ToString();                
@@ -204,46 +204,46 @@ namespace IBM.Data.Tools.db2vmdlx
                 propnode.InnerText = os390property;
                 if(propnode!=null)
                     node390.AppendChild(propnode); 
-                if (!UserSettingsUtil.getDefaultRuntimeOptions(ref os390property))
+                if (!UserSettingsUtil.getDefaultRuntimeOptions(out os390property))
                     os390property = "";
                 propnode = domInstance.CreateNode(XmlNodeType.Element, Options390.RUNOPTS.ToString(), "");
                 propnode.InnerText = os390property;
                 if(propnode!=null)
                     node390.AppendChild(propnode);
 
-                if (!UserSettingsUtil.getDefaultPrecompileOptions(ref os390property))
+                if (!UserSettingsUtil.getDefaultPrecompileOptions(out os390property))
                     os390property = "";
                 propnode = domInstance.CreateNode(XmlNodeType.Element, Options390.PRECOMPILEOPTS.ToString(), "");
                 propnode.InnerText = os390property;
                 if(propnode!=null)
                     node390.AppendChild(propnode); 
-                if (!UserSettingsUtil.getDefaultCompileOptions(ref os390property))
+                if (!UserSettingsUtil.getDefaultCompileOptions(out os390property))
                     os390property = "";
                 propnode = domInstance.CreateNode(XmlNodeType.Element, Options390.COPTS.ToString(), "");
                 propnode.InnerText = os390property;
                 if(propnode!=null)
                     node390.AppendChild(propnode);
 
-                if (!UserSettingsUtil.getDefaultPrelinkOptions(ref os390property))
+                if (!UserSettingsUtil.getDefaultPrelinkOptions(out os390property))
                     os390property = "";
                 propnode = domInstance.CreateNode(XmlNodeType.Element, Options390.PREOPTS.ToString(), "");
                 propnode.InnerText = os390property;
                 if(propnode!=null)
                     node390.AppendChild(propnode); 
-                if (!UserSettingsUtil.getDefaultLinkOptions(ref os390property))
+                if (!UserSettingsUtil.getDefaultLinkOptions(out os390property))
                     os390property = "";
                 propnode = domInstance.CreateNode(XmlNodeType.Element, Options390.LOPTS.ToString(), "");
                 propnode.InnerText = os390property;
                 if(propnode!=null)
                     node390.AppendChild(propnode);
 
-                if (!UserSettingsUtil.getDefaultBindOptions(ref os390property))
+                if (!UserSettingsUtil.getDefaultBindOptions(out os390property))
                     os390property = "";
                 propnode = domInstance.CreateNode(XmlNodeType.Element, Options390.BOPTS.ToString(), "");
                 propnode.InnerText = os390property;
                 if(propnode!=null)
                     node390.AppendChild(propnode); 
-                if (!UserSettingsUtil.getDefaultBuildOwner(ref os390property))
+                if (!UserSettingsUtil.getDefaultBuildOwner(out os390property))
                     os390property = "";
                 propnode = domInstance.CreateNode(XmlNodeType.Element, Options390.BUILDOWNER.ToString(), "");
                 propnode.InnerText = os390property;
@@ -326,7 +326,7 @@ namespace IBM.Data.Tools.db2vmdlx
                                     {
                                         currentUserSettings.AppendChild(importNode);
 
-                                        if (XmlUtil.fixTemplateToInstance(currentUserSettings, ref finalUserSettings))
+                                        if (XmlUtil.fixTemplateToInstance(currentUserSettings, out finalUserSettings))
                                         {
                                             if (oldUserOptions != null)
                                             {
@@ -415,7 +415,7 @@ namespace IBM.Data.Tools.db2vmdlx
             string quote = "\"";
             // The helper may switch the delimiter to an apostrophe so a name containing a double
             // quote can still form an XPath string literal.
-            XmlUtil.getXPathFixChar(connName, ref  quote);
+            XmlUtil.getXPathFixChar(connName, out  quote);
 
             String xPath = commonXpath + "[@DBCONNNAME=" + quote + connName + quote + "]";
             XmlNode node;
@@ -465,7 +465,7 @@ namespace IBM.Data.Tools.db2vmdlx
             domInstance.AppendChild(rootNode);
 
             string quote = "\"";
-            XmlUtil.getXPathFixChar(connName, ref  quote);
+            XmlUtil.getXPathFixChar(connName, out  quote);
 
             String xPath = commonXpath + "[@DBCONNNAME=" + quote + connName + quote + "]";
 
@@ -855,7 +855,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
                     XmlDocument wizDom = null;
                     ddlFromCacheOnDisk = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.ReadFromTheFile(fileName);
-                    if (XmlUtil.bIsValidXml(xmlFromWizard, ref wizDom))
+                    if (XmlUtil.bIsValidXml(xmlFromWizard, out wizDom))
                     {
                         if (ddlFromCacheOnDisk != null && ddlFromCacheOnDisk.Length != 0)
                         {
@@ -1068,7 +1068,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
 
             String quote = "\"";
-            XmlUtil.getXPathFixChar(connName, ref  quote);
+            XmlUtil.getXPathFixChar(connName, out  quote);
 
 
             String xPath = commonXpath + "[@DBCONNNAME=" +
@@ -1093,10 +1093,10 @@ namespace IBM.Data.Tools.db2vmdlx
             try
             {
                 XmlDocument doc = new XmlDocument();
-                if (XmlUtil.bIsValidXml(zOSConnInfo, ref doc))
+                if (XmlUtil.bIsValidXml(zOSConnInfo, out doc))
                 {
                     string quote = "\"";
-                    XmlUtil.getXPathFixChar(connName, ref  quote);
+                    XmlUtil.getXPathFixChar(connName, out  quote);
 
                     String xPath1 = commonXpath + "[@DBCONNNAME=" + quote + connName + quote + "]/" + Options390.OptionsOs390.ToString();
 
@@ -1128,7 +1128,7 @@ namespace IBM.Data.Tools.db2vmdlx
             String connInfoString = null;
 
             string quote = "\"";
-            XmlUtil.getXPathFixChar(connName, ref  quote);
+            XmlUtil.getXPathFixChar(connName, out  quote);
 
             String xPath = commonXpath + "[@DBCONNNAME=" +
                                          quote + connName + quote + "]";
@@ -1148,7 +1148,7 @@ namespace IBM.Data.Tools.db2vmdlx
         internal void getConnectionInfo(String connName, out ModelConn modelConn)
         {
             string quote = "\"";
-            XmlUtil.getXPathFixChar(connName, ref  quote);
+            XmlUtil.getXPathFixChar(connName, out  quote);
 
             String xPath = commonXpath + "[@DBCONNNAME=" +
                                          quote + connName + quote + "]";
@@ -1171,7 +1171,7 @@ namespace IBM.Data.Tools.db2vmdlx
             String connInfoString = null;
 
             string quote = "\"";
-            XmlUtil.getXPathFixChar(connName, ref  quote);
+            XmlUtil.getXPathFixChar(connName, out  quote);
 
 
             String xPath = commonXpath + "[@DBCONNNAME=" +
@@ -1202,7 +1202,7 @@ namespace IBM.Data.Tools.db2vmdlx
             String connInfoString = null;
 
             string quote = "\"";
-            XmlUtil.getXPathFixChar(connName, ref  quote);
+            XmlUtil.getXPathFixChar(connName, out  quote);
 
             String xPath = commonXpath + "[@DBCONNNAME=" +
                                          quote + org_connName + quote + "]";
@@ -1330,7 +1330,7 @@ namespace IBM.Data.Tools.db2vmdlx
         internal void removeConnection(String connName)
         {
             String quote = "\"";
-            XmlUtil.getXPathFixChar(connName, ref  quote);
+            XmlUtil.getXPathFixChar(connName, out  quote);
             String xPath = commonXpath + "[@DBCONNNAME=" + quote + connName + quote + "]";
 
             XmlNode node = domInstance.SelectSingleNode(xPath);
@@ -1379,7 +1379,7 @@ namespace IBM.Data.Tools.db2vmdlx
         internal void renameConnection(String oldConnName, String newConnName)
         {
             String quote = "\"";
-            XmlUtil.getXPathFixChar(connName, ref  quote);
+            XmlUtil.getXPathFixChar(connName, out  quote);
             String xPath = commonXpath + "[@DBCONNNAME=" +
                                   quote + oldConnName + quote + "]";
 
@@ -1736,7 +1736,7 @@ namespace IBM.Data.Tools.db2vmdlx
         internal string buildXPathForConn(String connName)
         {
             String quote = "\"";
-            XmlUtil.getXPathFixChar(connName, ref  quote);
+            XmlUtil.getXPathFixChar(connName, out  quote);
             String xPath = commonXpath + "[@DBCONNNAME=" + quote + connName + quote + "]";
 
             return xPath;
@@ -1757,7 +1757,7 @@ namespace IBM.Data.Tools.db2vmdlx
         internal string getConnXPath(String connName)
         {
             String quote = "\"";
-            XmlUtil.getXPathFixChar(connName, ref  quote);
+            XmlUtil.getXPathFixChar(connName, out  quote);
             return commonXpath + "[@DBCONNNAME=" + quote + connName + quote + "]";
         }
         /// <summary>
@@ -1830,8 +1830,8 @@ namespace IBM.Data.Tools.db2vmdlx
                         if (resultDom != null && resultDom.DocumentElement!=null)
                         {
 
-                            DbUtil.getObjectColumnForPlatform(invocationObjType, platformName, ref objectSchemaStr,
-                                                        ref objectNameOrIdColStr);
+                            DbUtil.getObjectColumnForPlatform(invocationObjType, platformName, out objectSchemaStr,
+                                                        out objectNameOrIdColStr);
 
                             // Without the parent's name, schema and key column names the parent
                             // path cannot be built, so the result is dropped.
@@ -1984,7 +1984,7 @@ namespace IBM.Data.Tools.db2vmdlx
                     {
 
                         XmlDocument confDom = new XmlDocument();
-                        if (XmlUtil.bIsValidXml(config, ref confDom))
+                        if (XmlUtil.bIsValidXml(config, out confDom))
                         {
                             if (confDom != null && confDom.DocumentElement != null)
                             {
@@ -2007,9 +2007,9 @@ namespace IBM.Data.Tools.db2vmdlx
                                     string invObjName = null;
                                     // INV_OBJTYPE names the parent's type (table or view).
                                     // INV_OBJSCHEMA and INV_OBJNAME identify the parent row.
-                                    XmlUtil.getAttribute(objNode, "INV_OBJTYPE", ref actRoutineName);
-                                    XmlUtil.getAttribute(objNode, "INV_OBJSCHEMA", ref invObjSchema);
-                                    XmlUtil.getAttribute(objNode, "INV_OBJNAME", ref invObjName);
+                                    XmlUtil.getAttribute(objNode, "INV_OBJTYPE", out actRoutineName);
+                                    XmlUtil.getAttribute(objNode, "INV_OBJSCHEMA", out invObjSchema);
+                                    XmlUtil.getAttribute(objNode, "INV_OBJNAME", out invObjName);
 
                                     parentObjectType = XmlObjectUtil.getObjectTypeFromString(actRoutineName);
 
@@ -2607,7 +2607,7 @@ namespace IBM.Data.Tools.db2vmdlx
                                     Directory.CreateDirectory(sourceLocation);
                                 XmlDocument resultDomSource = new XmlDocument();
 
-                                if (result != null && XmlUtil.bIsValidXml(result.GetXml(), ref resultDomSource))
+                                if (result != null && XmlUtil.bIsValidXml(result.GetXml(), out resultDomSource))
                                 {
                                     FileStream fs = null;
 
@@ -2714,7 +2714,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
             XmlDocument wizDOM = new XmlDocument();
 
-            if (XmlUtil.bIsValidXml(xmlFromWizard, ref wizDOM))
+            if (XmlUtil.bIsValidXml(xmlFromWizard, out wizDOM))
             {
                if (wizDOM.DocumentElement == null)
                     return null;
@@ -2729,7 +2729,7 @@ namespace IBM.Data.Tools.db2vmdlx
                  */
 
                String quote = "\"";
-               XmlUtil.getXPathFixChar(connName, ref quote);
+               XmlUtil.getXPathFixChar(connName, out quote);
                String xPath = commonXpath + "[@DBCONNNAME=" + quote + connName + quote + "]";
 
                XmlNode node = domInstance.SelectSingleNode(xPath);
@@ -2790,7 +2790,7 @@ namespace IBM.Data.Tools.db2vmdlx
                     String passWordsString = null;
                     XmlDocument xDoc = null;
                     CloneDom(backup_domInstance, out xDoc);
-                    XmlObjectUtil.removePasswords(ref xDoc, ref passWordsString);
+                    XmlObjectUtil.removePasswords(ref xDoc, out passWordsString);
 
                     xDoc.Save(cacheLoc);
                     if (passWordsString != null && passWordsString.Length != 0)
@@ -2819,7 +2819,7 @@ namespace IBM.Data.Tools.db2vmdlx
                     String passWordsString = null;
                     // Passwords are taken out before saving so the XML file holds none; they are
                     // written, encrypted, to passwords.txt instead.
-                    XmlObjectUtil.removePasswords(ref domInstance, ref passWordsString);
+                    XmlObjectUtil.removePasswords(ref domInstance, out passWordsString);
                     domInstance.Save(cacheLocation);
                     // retVal is true only when passwords were written. A cache saved without any
                     // passwords reports false.
@@ -2893,7 +2893,7 @@ namespace IBM.Data.Tools.db2vmdlx
                     {
                         XmlDocument resultDom = new XmlDocument();
 
-                        if (XmlUtil.bIsValidXml(ds.GetXml(), ref resultDom))
+                        if (XmlUtil.bIsValidXml(ds.GetXml(), out resultDom))
                         {
                             if (resultDom.DocumentElement == null)
                                 return null;
@@ -3027,7 +3027,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
                     XmlDocument resultDom = new XmlDocument();
 
-                    if (XmlUtil.bIsValidXml(ds.GetXml(), ref resultDom))
+                    if (XmlUtil.bIsValidXml(ds.GetXml(), out resultDom))
                     {
                         if (resultDom.DocumentElement == null)
                             return null;

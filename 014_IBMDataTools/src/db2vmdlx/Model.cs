@@ -293,7 +293,7 @@ namespace IBM.Data.Tools.db2vmdlx
 					String outError = null;
 					// Only the first DataSet in the results is processed; an error text is
 					// returned in place of XML, so callers cannot tell the two apart by type.
-					System.Collections.ArrayList retResultsList = task.RunSync(ref outError);
+					System.Collections.ArrayList retResultsList = task.RunSync(out outError);
 					if (null != outError && outError.Length != 0)
 						retXml = outError;
 					else if (null != retResultsList && retResultsList.Count != 0)
@@ -334,7 +334,7 @@ namespace IBM.Data.Tools.db2vmdlx
 						String outError = null;
 						// The sync results are not processed here, so on success this returns
 						// null; exceptions are swallowed and also give null.
-						task.RunSync(ref outError);
+						task.RunSync(out outError);
 						if (null != outError && outError.Length != 0)
 							retValue = outError;
 					}
@@ -451,7 +451,7 @@ namespace IBM.Data.Tools.db2vmdlx
 			try
 			{
 				TaskGetServerObjectDetails task = dataAccessServer.createTaskGetServerObjectDetails(objectType, owner, uniqueName, (TaskRequestorBase)this, taskManager, modelConn);
-				ArrayList retResults = task.RunSync(ref outError);
+				ArrayList retResults = task.RunSync(out outError);
 				// Every DataSet is processed into the cache, and the XML from the last non-empty
 				// one wins.
 				if (StringUtil.bIsStringValid(outError) == false && null != retResults && retResults.Count != 0)
@@ -700,7 +700,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				}
 
 				TaskExecuteScript taskExecuteScript = dataAccessServer.createTaskExecuteScript(deleteScript, "", null, taskManager, modelConn);
-				taskExecuteScript.RunSync(ref outError);
+				taskExecuteScript.RunSync(out outError);
 				// The cache entry is removed only after the server drop succeeded, so a failed
 				// drop leaves the cache unchanged.
 				if (null == outError || outError.Length == 0)
@@ -785,7 +785,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				if (true == bRunSync)
 				{
 					String outError = null;
-					System.Collections.ArrayList retResultsList = task.RunSync(ref outError);
+					System.Collections.ArrayList retResultsList = task.RunSync(out outError);
 					if (null != outError && outError.Length != 0)
 						retXml = outError;
 					else if (null != retResultsList && retResultsList.Count != 0)
@@ -846,7 +846,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				if (true == bRunSync)
 				{
 					String outError = null;
-					System.Collections.ArrayList retResultsList = task.RunSync(ref outError);
+					System.Collections.ArrayList retResultsList = task.RunSync(out outError);
 					if (null != outError && outError.Length != 0)
 						retXml = outError;
 					else if (null != retResultsList && retResultsList.Count != 0)
@@ -913,7 +913,7 @@ namespace IBM.Data.Tools.db2vmdlx
 			if (null == filename || false == (filename.Length > 0))
 			{
 				TaskGetRoutineSource task = dataAccessServer.createTaskGetRoutineSource(objectType, owner,uniqueName, (TaskRequestorBase)this, taskManager, this.modelConn);
-				ArrayList retResults = task.RunSync(ref errorMessage);
+				ArrayList retResults = task.RunSync(out errorMessage);
 				// Get the routine source only from the first dataset of the results
 				if (StringUtil.bIsStringValid(errorMessage) == false && null != retResults && retResults.Count != 0)
 				{
@@ -1078,7 +1078,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				// add the statement separator
 				string statementSeparator = null;
 				// The separator is appended only when a user setting exists and is a valid string.
-				if (UserSettingsUtil.getStatementSeparator(ref statementSeparator))
+				if (UserSettingsUtil.getStatementSeparator(out statementSeparator))
 				{
 					if (StringUtil.bIsStringValid(statementSeparator))
 					{
@@ -1093,7 +1093,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				if (true == bRunSync)
 				{
 					String outError = null;
-					System.Collections.ArrayList retResultsList = task.RunSync(ref outError);
+					System.Collections.ArrayList retResultsList = task.RunSync(out outError);
 					if (null != outError && outError.Length != 0)
 						retValue = outError;
 					else if (null != retResultsList && retResultsList.Count != 0)
@@ -1312,13 +1312,13 @@ namespace IBM.Data.Tools.db2vmdlx
 		public static bool getToolsSetting(string settingTag, string connName, out string settingVal)
 		{
 			settingVal = null;
-			return XmlUtil.getToolsSetting(settingTag, connName, CacheUtil.domInstance, ref settingVal);
+			return XmlUtil.getToolsSetting(settingTag, connName, CacheUtil.domInstance, out settingVal);
 		}
 
 		public static bool getToolsSetting(string settingTag, out string settingVal)
 		{
 			settingVal = null;
-			return XmlUtil.getToolsSetting( settingTag, CacheUtil.domInstance, ref settingVal);
+			return XmlUtil.getToolsSetting( settingTag, CacheUtil.domInstance, out settingVal);
 		}
 
 		public static bool setToolsSetting(string settingTag, string connName, string settingVal)
@@ -1383,7 +1383,7 @@ namespace IBM.Data.Tools.db2vmdlx
 			{
 				TaskExecuteScript task = dataAccessServer.createTaskExecuteScript(sql, config,(TaskRequestorBase)tkListener, taskManager, modelConn);  
                 if (null != task)
-                    task.RunSync(ref errorStr);
+                    task.RunSync(out errorStr);
 			}
 			catch (Exception e)
 			{
@@ -1438,7 +1438,7 @@ namespace IBM.Data.Tools.db2vmdlx
                         retVal = true;
                         return retVal;
                     }
-                    taskExecuteScript.RunSync(ref outError);
+                    taskExecuteScript.RunSync(out outError);
                     if (null == outError || outError.Length == 0)
                         cacheUtil.removeIndexesTriggers(owner, uniqueName, objectType, invocationObjType, modelConn, tableName, tableSchema);
                     else
@@ -1494,7 +1494,7 @@ namespace IBM.Data.Tools.db2vmdlx
 					return retValue;
 				
 				String outError = null;
-				System.Collections.ArrayList retResultsList = task.RunSync(ref outError);
+				System.Collections.ArrayList retResultsList = task.RunSync(out outError);
 
 				if (null != outError && outError.Length != 0)
 					retValue = outError;
