@@ -1248,7 +1248,10 @@ namespace IBM.Data.Tools.db2vcxml
         LINUX,
         SOLARIS,
         LUW,
-        IDS
+        IDS,
+        // Names the callers use beside the ones above.
+        DB2_DBPLAT_UX,
+        DB2_DBPLAT_VM
     }
     #endregion
 

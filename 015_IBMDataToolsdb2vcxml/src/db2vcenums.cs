@@ -128,7 +128,9 @@ namespace IBM.Data.Tools.db2vcxml
 		PRIVILEGEVIEW,
 		XmlSchema,
 		XmlSchemaComponent,
-		NA
+		NA,
+		// Names the callers use beside the ones above.
+		UDT
 	};
 
 	/// <summary>

@@ -38,7 +38,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
             // The path is relative: for an element name X it reads "XS/X". It therefore matches
             // every connection element that sits one level under the root collection element.
-            commonXpath = CacheElem.DataConnection + "S/" + CacheElem.DataConnection;
+            commonXpath = CacheElem.DATACONNECTION + "S/" + CacheElem.DATACONNECTION;
 
             connXPath = null;
 
@@ -68,7 +68,7 @@ namespace IBM.Data.Tools.db2vmdlx
             {
                 domInstance.AppendChild(xmldecl);
             }
-            XmlNode rootNode = domInstance.CreateNode(XmlNodeType.Element, CacheElem.CacheRootName.ToString(), "");
+            XmlNode rootNode = domInstance.CreateNode(XmlNodeType.Element, CacheElem.DATACONNECTIONS.ToString(), "");
 
             XmlAttribute attr = domInstance.CreateAttribute(CacheElem.Version.ToString());
             if (attr != null)
@@ -101,7 +101,7 @@ namespace IBM.Data.Tools.db2vmdlx
         /// </summary>
         private void createFilterNode(Filter filter, ref XmlNode filterNode)
         {
-            filterNode = domInstance.CreateNode(XmlNodeType.Element, CacheElem.Filter.ToString(), "");
+            filterNode = domInstance.CreateNode(XmlNodeType.Element, CacheElem.FILTER.ToString(), "");
             if (filter != null)
                 XmlObjectUtil.setNodeFromFilter(domInstance, filter, ref filterNode);
         }
@@ -113,7 +113,7 @@ namespace IBM.Data.Tools.db2vmdlx
         /// </summary>
         private XmlNode createDataConnectionTemplate(Filter filter, ModelConn modelConn)
         {
-            XmlNode rootConnNode = domInstance.CreateNode(XmlNodeType.Element, CacheElem.DataConnection.ToString(), "");
+            XmlNode rootConnNode = domInstance.CreateNode(XmlNodeType.Element, CacheElem.DATACONNECTION.ToString(), "");
             domInstance.DocumentElement.AppendChild(rootConnNode);
 
             XmlNode filterNode = null;
@@ -123,22 +123,22 @@ namespace IBM.Data.Tools.db2vmdlx
             rootConnNode.AppendChild(filterNode);
 
             createFilterNode(filter, ref filterNode);
-            XmlNode node = domInstance.CreateNode(XmlNodeType.Element, CacheElem.Tables.ToString(), "");
+            XmlNode node = domInstance.CreateNode(XmlNodeType.Element, CacheElem.TABLES.ToString(), "");
             node.AppendChild(filterNode);
             rootConnNode.AppendChild(node);
 
             createFilterNode(filter, ref filterNode);
-            node = domInstance.CreateNode(XmlNodeType.Element, CacheElem.Views.ToString(), "");
+            node = domInstance.CreateNode(XmlNodeType.Element, CacheElem.VIEWS.ToString(), "");
             node.AppendChild(filterNode);
             rootConnNode.AppendChild(node);
 
             createFilterNode(filter, ref filterNode);
-            node = domInstance.CreateNode(XmlNodeType.Element, CacheElem.Procedures.ToString(), "");
+            node = domInstance.CreateNode(XmlNodeType.Element, CacheElem.SPS.ToString(), "");
             node.AppendChild(filterNode);
             rootConnNode.AppendChild(node);
 
             createFilterNode(filter, ref filterNode);
-            node = domInstance.CreateNode(XmlNodeType.Element, CacheElem.Functions.ToString(), "");
+            node = domInstance.CreateNode(XmlNodeType.Element, CacheElem.UDFS.ToString(), "");
             node.AppendChild(filterNode);
             rootConnNode.AppendChild(node);
 
@@ -157,7 +157,7 @@ namespace IBM.Data.Tools.db2vmdlx
             // Only z/OS connections get the OS/390 options block. It is seeded from the user's
             // default settings, and any setting that cannot be read is stored as an empty element
             // rather than left out.
-            if (modelConn.PlatformName == DbPlatformName.DB2_DBPLAT_390)
+            if (modelConn.PlatformName == DbPlatformName.OS390)
             {
                 XmlNode node390 = domInstance.CreateNode(XmlNodeType.Element, Options390.OptionsOs390.ToString(), "");
                 if (node390 != null)
@@ -461,7 +461,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
             domInstance = new XmlDocument();
 
-            XmlNode rootNode = domInstance.CreateNode(XmlNodeType.Element, CacheElem.CacheRootName.ToString(), "");
+            XmlNode rootNode = domInstance.CreateNode(XmlNodeType.Element, CacheElem.DATACONNECTIONS.ToString(), "");
             domInstance.AppendChild(rootNode);
 
             string quote = "\"";
@@ -506,7 +506,7 @@ namespace IBM.Data.Tools.db2vmdlx
         {
             domInstance = new XmlDocument();
 
-            XmlNode rootNode = domInstance.CreateNode(XmlNodeType.Element, CacheElem.CacheRootName.ToString(), "");
+            XmlNode rootNode = domInstance.CreateNode(XmlNodeType.Element, CacheElem.DATACONNECTIONS.ToString(), "");
             domInstance.AppendChild(rootNode);
 
             foreach (XmlNode connNode in dom.DocumentElement.ChildNodes)
@@ -561,7 +561,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
             // An unknown platform is resolved from the connection element first, because the key
             // column names differ by platform.
-            if (modelConn.PlatformName == DbPlatformName.UNKNOWN)
+            if (modelConn.PlatformName == DbPlatformName.NONE)
             {
                 XmlNode connNode = domInstance.SelectSingleNode(connXPath);
                 String platformNameString = null;
@@ -608,7 +608,7 @@ namespace IBM.Data.Tools.db2vmdlx
             String objectNameOrIdColStr;
             String objectSchemaStr;
 
-            if (modelConn.PlatformName == DbPlatformName.UNKNOWN)
+            if (modelConn.PlatformName == DbPlatformName.NONE)
             {
                 XmlNode connNode = domInstance.SelectSingleNode(connXPath);
                 String platformNameString = null;
@@ -705,10 +705,10 @@ namespace IBM.Data.Tools.db2vmdlx
                     String extension = "";
                     switch (objectType)
                     {
-                        case ObjectType.PROCEDURE:
+                        case ObjectType.SP:
                             extension = CacheElem.ProcedureSrcExtn.ToString();
                             break;
-                        case ObjectType.FUNCTION:
+                        case ObjectType.UDF:
                             extension = CacheElem.FunctionSrcExtn.ToString();
                             break;
                     }
@@ -730,7 +730,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
                     // z/OS returns the routine definition in CREATESTMT; the other platforms
                     // return it in TEXT.
-                    if (platformName == DbPlatformName.DB2_DBPLAT_390)
+                    if (platformName == DbPlatformName.OS390)
                         xPath1 = "/NewDataSet/" + objectType.ToString() + "/CREATESTMT";
                     else
                         xPath1 = "/NewDataSet/" + objectType.ToString() + "/TEXT";
@@ -771,8 +771,8 @@ namespace IBM.Data.Tools.db2vmdlx
 
                 if (StringUtil.bIsStringValid(fileName))
                 {
-                    String xPath = CacheElem.CacheRootName + "/" +CacheElem.DataConnection + "/" +
-                                   ObjectType.PROCEDURE.ToString()+ "S/" + ObjectType.PROCEDURE.ToString() +
+                    String xPath = CacheElem.DATACONNECTIONS + "/" +CacheElem.DATACONNECTION + "/" +
+                                   ObjectType.SP.ToString()+ "S/" + ObjectType.SP.ToString() +
                                    "[@" + CacheElem.FileName + "=\"" + fileName + "\"]";
 
                     XmlNode tempNode = domInstance.SelectSingleNode(xPath);
@@ -802,7 +802,7 @@ namespace IBM.Data.Tools.db2vmdlx
             String objectNameOrIdColStr;
             String objectSchemaStr;
 
-            if (modelConn.PlatformName == DbPlatformName.UNKNOWN)
+            if (modelConn.PlatformName == DbPlatformName.NONE)
             {
                 XmlNode connNode = domInstance.SelectSingleNode(connXPath);
                 String platformNameString = null;
@@ -909,45 +909,45 @@ namespace IBM.Data.Tools.db2vmdlx
 
         /// <summary>
         /// The match is exact and case-sensitive. A name matching none of the four types leaves
-        /// DUMMY.
+        /// NONE.
         /// </summary>
         public void getObjectTypeFromString(string objectName, out ObjectType objectType)
         {
-            objectType = ObjectType.DUMMY;
+            objectType = ObjectType.NONE;
 
             if (string.Compare(objectName, ObjectType.TABLE.ToString()) == 0)
                 objectType = ObjectType.TABLE;
             if (string.Compare(objectName, ObjectType.VIEW.ToString()) == 0)
                 objectType = ObjectType.VIEW;
-            if (string.Compare(objectName, ObjectType.PROCEDURE.ToString()) == 0)
-                objectType = ObjectType.PROCEDURE;
-            if (string.Compare(objectName, ObjectType.FUNCTION.ToString()) == 0)
-                objectType = ObjectType.FUNCTION;
+            if (string.Compare(objectName, ObjectType.SP.ToString()) == 0)
+                objectType = ObjectType.SP;
+            if (string.Compare(objectName, ObjectType.UDF.ToString()) == 0)
+                objectType = ObjectType.UDF;
 
         }
 
         /// <summary>
-        /// The match ignores case. An unrecognised string gives UNKNOWN.
+        /// The match ignores case. An unrecognised string gives NONE.
         /// </summary>
         public DbPlatformName getPlatformNameFromString(string platformNameStr)
         {
-            DbPlatformName platFormName = DbPlatformName.UNKNOWN;
+            DbPlatformName platFormName = DbPlatformName.NONE;
 
-            if (string.Compare(platformNameStr, DbPlatformName.UDB_DBPLAT_BLUE.ToString(),
+            if (string.Compare(platformNameStr, DbPlatformName.LUW.ToString(),
                     true) == 0)
-                platFormName = DbPlatformName.UDB_DBPLAT_BLUE;
-            if (string.Compare(platformNameStr, DbPlatformName.DB2_DBPLAT_390.ToString(),
+                platFormName = DbPlatformName.LUW;
+            if (string.Compare(platformNameStr, DbPlatformName.OS390.ToString(),
                                            true) == 0)
-                platFormName = DbPlatformName.DB2_DBPLAT_390;
-            if (string.Compare(platformNameStr, DbPlatformName.DB2_DBPLAT_400.ToString(),
+                platFormName = DbPlatformName.OS390;
+            if (string.Compare(platformNameStr, DbPlatformName.AS400.ToString(),
                                            true) == 0)
-                platFormName = DbPlatformName.DB2_DBPLAT_400;
+                platFormName = DbPlatformName.AS400;
             if (string.Compare(platformNameStr, DbPlatformName.DB2_DBPLAT_UX.ToString(),
                                            true) == 0)
                 platFormName = DbPlatformName.DB2_DBPLAT_UX;
-            if (string.Compare(platformNameStr, DbPlatformName.DB2_DBPLAT_UW.ToString(),
+            if (string.Compare(platformNameStr, DbPlatformName.UW.ToString(),
                                            true) == 0)
-                platFormName = DbPlatformName.DB2_DBPLAT_UW;
+                platFormName = DbPlatformName.UW;
             if (string.Compare(platformNameStr, DbPlatformName.DB2_DBPLAT_VM.ToString(),
                                            true) == 0)
                 platFormName = DbPlatformName.DB2_DBPLAT_VM;
@@ -970,21 +970,21 @@ namespace IBM.Data.Tools.db2vmdlx
 
             switch (platformName)
             {
-                case DbPlatformName.UDB_DBPLAT_BLUE:
+                case DbPlatformName.LUW:
                 case DbPlatformName.DB2_DBPLAT_UX:
-                case DbPlatformName.DB2_DBPLAT_UW:
+                case DbPlatformName.UW:
                 case DbPlatformName.DB2_DBPLAT_VM:
                     if (objectType == ObjectType.TABLE || objectType == ObjectType.VIEW)
                     {
                         schemaColName = "TABSCHEMA";
                         objectNameOrIdColName = "TABNAME";
                     }
-                    if (objectType == ObjectType.PROCEDURE)
+                    if (objectType == ObjectType.SP)
                     {
                         schemaColName = "PROCSCHEMA";
                         objectNameOrIdColName = "SPECIFICNAME";
                     }
-                    if (objectType == ObjectType.FUNCTION)
+                    if (objectType == ObjectType.UDF)
                     {
                         schemaColName = "FUNCSCHEMA";
                         objectNameOrIdColName = "SPECIFICNAME";
@@ -1001,19 +1001,19 @@ namespace IBM.Data.Tools.db2vmdlx
                     }
                     break;
 
-                case DbPlatformName.DB2_DBPLAT_390:
+                case DbPlatformName.OS390:
                     if (objectType == ObjectType.TABLE || objectType == ObjectType.VIEW)
                     {
                         schemaColName = "TABSCHEMA";
                         objectNameOrIdColName = "TABNAME";
                     }
-                    if (objectType == ObjectType.PROCEDURE)
+                    if (objectType == ObjectType.SP)
                     {
 
                         schemaColName = "PROCSCHEMA";
                         objectNameOrIdColName = "PROCNAME";
                     }
-                    if (objectType == ObjectType.FUNCTION)
+                    if (objectType == ObjectType.UDF)
                     {
                         schemaColName = "FUNCSCHEMA";
                         objectNameOrIdColName = "SPECIFICNAME";
@@ -1029,18 +1029,18 @@ namespace IBM.Data.Tools.db2vmdlx
                         objectNameOrIdColName = "TRIGNAME";
                     }
                     break;
-                case DbPlatformName.DB2_DBPLAT_400:
+                case DbPlatformName.AS400:
                     if (objectType == ObjectType.TABLE || objectType == ObjectType.VIEW)
                     {
                         schemaColName = "TABSCHEMA";
                         objectNameOrIdColName = "TABNAME";
                     }
-                    if (objectType == ObjectType.PROCEDURE)
+                    if (objectType == ObjectType.SP)
                     {
                         schemaColName = "PROCSCHEMA";
                         objectNameOrIdColName = "SPECIFICNAME";                        
                     }
-                    if (objectType == ObjectType.FUNCTION)
+                    if (objectType == ObjectType.UDF)
                     {
                         schemaColName = "FUNCSCHEMA";
                         objectNameOrIdColName = "SPECIFICNAME";
@@ -1234,13 +1234,13 @@ namespace IBM.Data.Tools.db2vmdlx
             xmldoc.LoadXml(allConnInfoString);
 
             XmlDocument outputDom = new XmlDocument();
-            XmlElement rootElem = outputDom.CreateElement(CacheElem.CacheRootName.ToString());
+            XmlElement rootElem = outputDom.CreateElement(CacheElem.DATACONNECTIONS.ToString());
             outputDom.AppendChild(rootElem);
             XmlNode newNode = null;
 
             if (xmldoc != null)
             {
-                String xpath = CacheElem.DataConnection.ToString();
+                String xpath = CacheElem.DATACONNECTION.ToString();
                 XmlNodeList connNodes = xmldoc.DocumentElement.SelectNodes(xpath);
 
                 if (connNodes != null)
@@ -1388,7 +1388,7 @@ namespace IBM.Data.Tools.db2vmdlx
             {
                 // Renaming touches only the attribute; the source folder on disk keeps the old
                 // file-friendly name.
-                node.Attributes[CacheElem.ConnName.ToString()].Value = newConnName;
+                node.Attributes[CacheElem.DBCONNNAME.ToString()].Value = newConnName;
 
             }
         }
@@ -1411,7 +1411,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
                 if (tableNode != null)
                 {
-                    String specXPath = xPath + "/" + CacheElem.Filter;
+                    String specXPath = xPath + "/" + CacheElem.FILTER;
                     XmlNode filterNode = domInstance.SelectSingleNode(specXPath);
 
 
@@ -1435,7 +1435,7 @@ namespace IBM.Data.Tools.db2vmdlx
                 tableNode = domInstance.SelectSingleNode(xPath);
                 if (tableNode != null)
                 {
-                    String specXPath = xPath + "/" + CacheElem.Filter;
+                    String specXPath = xPath + "/" + CacheElem.FILTER;
                     XmlNode filterNode = domInstance.SelectSingleNode(specXPath);
 
 
@@ -1450,12 +1450,12 @@ namespace IBM.Data.Tools.db2vmdlx
                         tableNode.AppendChild(newFilterNode);
                 }
 
-                xPath = connXPath + "/" + ObjectType.PROCEDURE + "S";
+                xPath = connXPath + "/" + ObjectType.SP + "S";
 
                 tableNode = domInstance.SelectSingleNode(xPath);
                 if (tableNode != null)
                 {
-                    String specXPath = xPath + "/" + CacheElem.Filter;
+                    String specXPath = xPath + "/" + CacheElem.FILTER;
                     XmlNode filterNode = domInstance.SelectSingleNode(specXPath);
 
 
@@ -1469,12 +1469,12 @@ namespace IBM.Data.Tools.db2vmdlx
                     if (newFilterNode != null)
                         tableNode.AppendChild(newFilterNode);
                 }
-                xPath = connXPath + "/" + ObjectType.FUNCTION + "S";
+                xPath = connXPath + "/" + ObjectType.UDF + "S";
 
                 tableNode = domInstance.SelectSingleNode(xPath);
                 if (tableNode != null)
                 {
-                    String specXPath = xPath + "/" + CacheElem.Filter;
+                    String specXPath = xPath + "/" + CacheElem.FILTER;
                     XmlNode filterNode = domInstance.SelectSingleNode(specXPath);
 
 
@@ -1494,7 +1494,7 @@ namespace IBM.Data.Tools.db2vmdlx
                 tableNode = domInstance.SelectSingleNode(xPath);
                 if (tableNode != null)
                 {
-                    String specXPath = xPath + "/" + CacheElem.Filter;
+                    String specXPath = xPath + "/" + CacheElem.FILTER;
                     XmlNode filterNode = domInstance.SelectSingleNode(specXPath);
 
 
@@ -1514,7 +1514,7 @@ namespace IBM.Data.Tools.db2vmdlx
                 tableNode = domInstance.SelectSingleNode(xPath);
                 if (tableNode != null)
                 {
-                    String specXPath = xPath + "/" + CacheElem.Filter;
+                    String specXPath = xPath + "/" + CacheElem.FILTER;
                     XmlNode filterNode = domInstance.SelectSingleNode(specXPath);
 
 
@@ -1537,7 +1537,7 @@ namespace IBM.Data.Tools.db2vmdlx
             String objectNameOrIdColStr=null;
             String objectSchemaStr=null;
 
-            if (modelConn.PlatformName == DbPlatformName.UNKNOWN)
+            if (modelConn.PlatformName == DbPlatformName.NONE)
             {
                 XmlNode connNode = domInstance.SelectSingleNode(connXPath);
                 String platformNameString = null;
@@ -1589,7 +1589,7 @@ namespace IBM.Data.Tools.db2vmdlx
             String indexObjectNameOrIdColStr=null;
             String indexObjectSchemaStr=null;
 
-            if (modelConn.PlatformName == DbPlatformName.UNKNOWN)
+            if (modelConn.PlatformName == DbPlatformName.NONE)
             {
                 XmlNode connNode = domInstance.SelectSingleNode(connXPath);
                 String platformNameString = null;
@@ -1653,9 +1653,9 @@ namespace IBM.Data.Tools.db2vmdlx
             XmlNode node = null;
 
             if (objectType == ObjectType.CONNECTION || objectType == ObjectType.SCHEMA)
-                specXPath = connXPath + "/" + CacheElem.Filter;
+                specXPath = connXPath + "/" + CacheElem.FILTER;
             else
-                specXPath = connXPath + "/" + objectType.ToString() + "S/" + CacheElem.Filter;
+                specXPath = connXPath + "/" + objectType.ToString() + "S/" + CacheElem.FILTER;
             node = domInstance.SelectSingleNode(specXPath);
 
             Filter filter = new Filter();
@@ -1671,9 +1671,9 @@ namespace IBM.Data.Tools.db2vmdlx
             XmlNode node = null;
             String specxPath = null;
             if (objectType == ObjectType.CONNECTION || objectType == ObjectType.SCHEMA)
-                specxPath = connXPath + "/" + CacheElem.Filter;
+                specxPath = connXPath + "/" + CacheElem.FILTER;
             else
-                specxPath = connXPath + "/" + objectType.ToString() + "S/" + CacheElem.Filter;
+                specxPath = connXPath + "/" + objectType.ToString() + "S/" + CacheElem.FILTER;
             node = domInstance.SelectSingleNode(specxPath);
             // Only an existing FILTER is replaced. If the collection has none, the call changes
             // nothing.
@@ -1765,10 +1765,10 @@ namespace IBM.Data.Tools.db2vmdlx
         /// the changed XML, a file name, or a merged wizard document in the event args. It returns
         /// null when nothing was produced or a precondition failed.
         /// </summary>
-        internal ModelResultEventArgs ProcessResult(Task task, System.Data.DataSet result)
+        internal ModelResultEventArgs ProcessResult(db2vtask.Task task, System.Data.DataSet result)
         {
 
-            traceMethodProcessResults.enter("ProcessResult", CTrace.traceComponents.VMDATALIB, 1, "CacheUtil.cs", 10);
+            traceMethodProcessResults.enter("ProcessResult", CTrace.traceComponents.DataModel, 1, "CacheUtil.cs", 10);
             traceMethodProcessResults.xml(12, result.GetXml());
             
 
@@ -1776,7 +1776,7 @@ namespace IBM.Data.Tools.db2vmdlx
             resultDom.LoadXml(result.GetXml());
 
             string xpath = null;
-            ObjectType objectType = ObjectType.DUMMY;
+            ObjectType objectType = ObjectType.NONE;
             ObjectType parentObjectType;
 
             string owner = null;
@@ -1791,7 +1791,7 @@ namespace IBM.Data.Tools.db2vmdlx
             ModelResultEventArgs retVal = null;
 
             string xmlFromWizard= null;
-            DbPlatformName platformName = DbPlatformName.UNKNOWN;
+            DbPlatformName platformName = DbPlatformName.NONE;
             TaskDbAccess connTask = task as TaskDbAccess;
             String connName=null;
             // Database tasks must name a connection. A platform reported by the task is stored on
@@ -1802,7 +1802,7 @@ namespace IBM.Data.Tools.db2vmdlx
                 if(!StringUtil.bIsStringValid(connName))
                     return null;
                 platformName=connTask.PlatformName;
-                if(connTask.PlatformName!=DbPlatformName.UNKNOWN)
+                if(connTask.PlatformName!=DbPlatformName.NONE)
                     setPlatformInfo(getConnXPath(connName),connTask.PlatformName, connTask.PlatformVersion);
 
             }
@@ -1813,7 +1813,7 @@ namespace IBM.Data.Tools.db2vmdlx
             XmlNode newNode = null;
             bool bNewRoutine = true;
 
-            switch (task.Type)
+            switch ((TaskType)task.Type)
             {
 
                 case TaskType.GET_SERVEROBJECTS:
@@ -1917,8 +1917,8 @@ namespace IBM.Data.Tools.db2vmdlx
                         XmlNode objectsXmlNode = domInstance.SelectSingleNode(xpath);
                         if (objectsXmlNode != null)
                         {
-                            if (objectType == ObjectType.PROCEDURE ||
-                                objectType == ObjectType.FUNCTION)
+                            if (objectType == ObjectType.SP ||
+                                objectType == ObjectType.UDF)
                             {
                                 // The old entries are about to be discarded together with their
                                 // FileName attributes. Their source files are deleted first so
@@ -1927,7 +1927,7 @@ namespace IBM.Data.Tools.db2vmdlx
                                      tempFileNode != null;
                                      tempFileNode = tempFileNode.NextSibling)
                                 {
-                                    if (string.Compare(tempFileNode.Name, CacheElem.Filter.ToString()) != 0)
+                                    if (string.Compare(tempFileNode.Name, CacheElem.FILTER.ToString()) != 0)
                                     {
                                         XmlAttribute tempAttr = tempFileNode.Attributes[CacheElem.FileName.ToString()];
                                         if (tempAttr != null)
@@ -2490,10 +2490,10 @@ namespace IBM.Data.Tools.db2vmdlx
                         String extension = "";
                         switch (objectType)
                         {
-                            case ObjectType.PROCEDURE:
+                            case ObjectType.SP:
                                 extension = CacheElem.ProcedureSrcExtn.ToString();
                                 break;
-                            case ObjectType.FUNCTION:
+                            case ObjectType.UDF:
                                 extension = CacheElem.FunctionSrcExtn.ToString();
                                 break;
                         }
@@ -2526,7 +2526,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
                                 XmlNode connSourceNode = resultDomSource.SelectSingleNode(xpath);
 
-                                if (platformName == DbPlatformName.DB2_DBPLAT_390)
+                                if (platformName == DbPlatformName.OS390)
                                     xpath = "/NewDataSet/" + objectType.ToString() + "/CREATESTMT";
                                 else
                                     xpath = "/NewDataSet/" + objectType.ToString() + "/TEXT";
@@ -2551,7 +2551,7 @@ namespace IBM.Data.Tools.db2vmdlx
                     uniqueName = ((TaskGetDDL)task).UniqueName;
                     // DDL is always processed as a UDB result. That picks the TABSCHEMA/TABNAME
                     // keys and the DDLOUTPUT column, whatever the connection's platform.
-                    platformName = DbPlatformName.UDB_DBPLAT_BLUE;
+                    platformName = DbPlatformName.LUW;
 
                     xmlFromWizard = ((TaskGetDDL)task).XmlFromWizard;
 
@@ -2611,7 +2611,7 @@ namespace IBM.Data.Tools.db2vmdlx
                                 {
                                     FileStream fs = null;
 
-                                    if (platformName == DbPlatformName.DB2_DBPLAT_390)
+                                    if (platformName == DbPlatformName.OS390)
                                         xpath = "/NewDataSet/" + objectType.ToString() + "/CREATESTMT";
                                     else
                                         xpath = "/NewDataSet/DDLOUTPUT/DDLOUTPUT";
@@ -2854,7 +2854,7 @@ namespace IBM.Data.Tools.db2vmdlx
                 XmlDocument dom = domInstance;
                 if (domInstance == null)
                     return null;
-                xPath = "/" + CacheElem.CacheRootName + "/" + CacheElem.Instances;
+                xPath = "/" + CacheElem.DATACONNECTIONS + "/" + CacheElem.Instances;
                 XmlNode node = dom.SelectSingleNode(xPath);
                 if (node == null)
                     return "";
@@ -2902,7 +2902,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
                             if (node != null)
                             {
-                                xPath = "/" + CacheElem.CacheRootName + "/" + CacheElem.Instances;
+                                xPath = "/" + CacheElem.DATACONNECTIONS + "/" + CacheElem.Instances;
 
                                 XmlNode destinationNode = dom.SelectSingleNode(xPath);
 
@@ -2910,7 +2910,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
                                 if (destinationNode == null)
                                 {
-                                    xPath = "/" + CacheElem.CacheRootName;
+                                    xPath = "/" + CacheElem.DATACONNECTIONS;
                                     destinationNode = dom.SelectSingleNode(xPath);
                                     // The first discovery appends the list under the root.
                                     destinationNode.AppendChild(node);
@@ -2924,7 +2924,7 @@ namespace IBM.Data.Tools.db2vmdlx
                                     // every DATABASES block cached under the old servers.
                                     destinationParent.AppendChild(node.Clone());
                                 }
-                                xPath = "/" + CacheElem.CacheRootName + "/" + CacheElem.Instances;
+                                xPath = "/" + CacheElem.DATACONNECTIONS + "/" + CacheElem.Instances;
 
                                 destinationNode = dom.SelectSingleNode(xPath);
                                 XmlAttribute attr = dom.CreateAttribute(CacheElem.LastUpdated.ToString());
@@ -2968,7 +2968,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
                 // The server name is wrapped in apostrophes, so a name containing an apostrophe
                 // does not form a valid XPath and the error ends in the message box.
-                xPath = "/" + CacheElem.CacheRootName + "/" + CacheElem.Instances + "/" +
+                xPath = "/" + CacheElem.DATACONNECTIONS + "/" + CacheElem.Instances + "/" +
                                 CacheElem.DBServer + "[" + CacheElem.ServerName + "='" + serverString + "']";
 
                 XmlNode node = null;
@@ -3036,8 +3036,8 @@ namespace IBM.Data.Tools.db2vmdlx
                         if (node != null)
                         {
 
-                            xPathServers = "/" + CacheElem.CacheRootName;
-                            xPath = "/" + CacheElem.CacheRootName + "/" + CacheElem.Instances + "/" +
+                            xPathServers = "/" + CacheElem.DATACONNECTIONS;
+                            xPath = "/" + CacheElem.DATACONNECTIONS + "/" + CacheElem.Instances + "/" +
                                             CacheElem.DBServer + "[" + CacheElem.ServerName + "='" + serverString + "']";
                             xPathParent = xPath;
                             xPath = xPath + "/" + CacheElem.Databases;

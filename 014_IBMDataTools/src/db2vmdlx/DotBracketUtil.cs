@@ -55,10 +55,10 @@ namespace IBM.Data.Tools.db2vmdlx
                     }
                     else
                     {
-                        getDotInfoObjectForConn(ID, DbObjectType.DB2_TABLE, s, ref dbObjectList);
-                        getDotInfoObjectForConn(ID, DbObjectType.DB2_VIEW, s, ref dbObjectList);
-                        getDotInfoObjectForConn(ID, DbObjectType.DB2_STORED_PROCEDURE, s, ref dbObjectList);
-                        getDotInfoObjectForConn(ID, DbObjectType.DB2_USER_DEFINED_FUNCTION, s, ref dbObjectList);
+                        getDotInfoObjectForConn(ID, DbObjectType.TABLE, s, ref dbObjectList);
+                        getDotInfoObjectForConn(ID, DbObjectType.VIEW, s, ref dbObjectList);
+                        getDotInfoObjectForConn(ID, DbObjectType.SP, s, ref dbObjectList);
+                        getDotInfoObjectForConn(ID, DbObjectType.UDF, s, ref dbObjectList);
                     }
                 }
 
@@ -88,10 +88,10 @@ namespace IBM.Data.Tools.db2vmdlx
             bool bRet = false;
             try
             {
-                getDotInfoColumnForConn(schemaName, objectName, DbObjectType.DB2_TABLE, modelConnName, ref dbObjectList);
-                getDotInfoColumnForConn(schemaName, objectName, DbObjectType.DB2_VIEW, modelConnName, ref dbObjectList);
-                getDotInfoColumnForConn(schemaName, objectName, DbObjectType.DB2_STORED_PROCEDURE, modelConnName, ref dbObjectList);
-                getDotInfoColumnForConn(schemaName, objectName, DbObjectType.DB2_USER_DEFINED_FUNCTION, modelConnName, ref dbObjectList);
+                getDotInfoColumnForConn(schemaName, objectName, DbObjectType.TABLE, modelConnName, ref dbObjectList);
+                getDotInfoColumnForConn(schemaName, objectName, DbObjectType.VIEW, modelConnName, ref dbObjectList);
+                getDotInfoColumnForConn(schemaName, objectName, DbObjectType.SP, modelConnName, ref dbObjectList);
+                getDotInfoColumnForConn(schemaName, objectName, DbObjectType.UDF, modelConnName, ref dbObjectList);
 
                 bRet = false;
             }
@@ -184,8 +184,8 @@ namespace IBM.Data.Tools.db2vmdlx
                 String xPathColumnSchema = null;
                 switch (objectType)
                 {
-                    case RoutineType.DB2_STORED_PROCEDURE: xPathColumnSchema = "PROCSCHEMA"; xPathValueName = "PROCNAME"; break;
-                    case RoutineType.DB2_USER_DEFINED_FUNCTION: xPathColumnSchema = "FUNCSCHEMA"; xPathValueName = "FUNCNAME"; break;
+                    case RoutineType.SP: xPathColumnSchema = "PROCSCHEMA"; xPathValueName = "PROCNAME"; break;
+                    case RoutineType.UDF: xPathColumnSchema = "FUNCSCHEMA"; xPathValueName = "FUNCNAME"; break;
                 }
                 bRet = getBracketNodes(schemaName, objectName, objectType, xPathColumnSchema, xPathValueName, xPath, ref dbObjectList);
 
@@ -195,10 +195,10 @@ namespace IBM.Data.Tools.db2vmdlx
                 if (modelconn != null)
                 {
                     DbPlatformName platform = modelconn.PlatformName;
-                    // Platforms other than DB2_COMMON also get catalog objects from
+                    // Platforms other than NONE also get catalog objects from
                     // SysCacheInstance, matched on the PLATFORM attribute rather than the
                     // connection name.
-                    if (platform != DbPlatformName.DB2_COMMON)
+                    if (platform != DbPlatformName.NONE)
                     {
                         xPath = commonXpath + "[@" + CacheElem.PLATFORM + "=\"" + platform + "\"]";
                         bRet = getBracketNodes(SysCacheInstance, schemaName, objectName, objectType, xPathColumnSchema, xPathValueName, xPath, ref dbObjectList);
@@ -367,8 +367,8 @@ namespace IBM.Data.Tools.db2vmdlx
             bool bRet = false;
             try
             {
-                getBracketInfoColumnForConn(schemaName, objectName, RoutineType.DB2_STORED_PROCEDURE, modelConnName, ref dbObjectList);
-                getBracketInfoColumnForConn(schemaName, objectName, RoutineType.DB2_USER_DEFINED_FUNCTION, modelConnName, ref dbObjectList);
+                getBracketInfoColumnForConn(schemaName, objectName, RoutineType.SP, modelConnName, ref dbObjectList);
+                getBracketInfoColumnForConn(schemaName, objectName, RoutineType.UDF, modelConnName, ref dbObjectList);
 
                 bRet = false;
             }
@@ -398,10 +398,10 @@ namespace IBM.Data.Tools.db2vmdlx
 
                 switch (objectType)
                 {
-                    case DbObjectType.DB2_TABLE:
-                    case DbObjectType.DB2_VIEW: xPathColumnSchema = "TABSCHEMA"; xPathValueName = "TABNAME"; break;
-                    case DbObjectType.DB2_STORED_PROCEDURE: xPathColumnSchema = "PROCSCHEMA"; xPathValueName = "PROCNAME"; break;
-                    case DbObjectType.DB2_USER_DEFINED_FUNCTION: xPathColumnSchema = "FUNCSCHEMA"; xPathValueName = "FUNCNAME"; break;
+                    case DbObjectType.TABLE:
+                    case DbObjectType.VIEW: xPathColumnSchema = "TABSCHEMA"; xPathValueName = "TABNAME"; break;
+                    case DbObjectType.SP: xPathColumnSchema = "PROCSCHEMA"; xPathValueName = "PROCNAME"; break;
+                    case DbObjectType.UDF: xPathColumnSchema = "FUNCSCHEMA"; xPathValueName = "FUNCNAME"; break;
                 }
 
                 String objectNameEmbedChar = "\"";
@@ -492,10 +492,10 @@ namespace IBM.Data.Tools.db2vmdlx
                 String xPathColumnSchema = null;
                 switch (objectType)
                 {
-                    case DbObjectType.DB2_TABLE:
-                    case DbObjectType.DB2_VIEW: xPathColumnSchema = "TABSCHEMA"; xPathValueName = "TABNAME"; break;
-                    case DbObjectType.DB2_STORED_PROCEDURE: xPathColumnSchema = "PROCSCHEMA"; xPathValueName = "PROCNAME"; break;
-                    case DbObjectType.DB2_USER_DEFINED_FUNCTION: xPathColumnSchema = "FUNCSCHEMA"; xPathValueName = "FUNCNAME"; break;
+                    case DbObjectType.TABLE:
+                    case DbObjectType.VIEW: xPathColumnSchema = "TABSCHEMA"; xPathValueName = "TABNAME"; break;
+                    case DbObjectType.SP: xPathColumnSchema = "PROCSCHEMA"; xPathValueName = "PROCNAME"; break;
+                    case DbObjectType.UDF: xPathColumnSchema = "FUNCSCHEMA"; xPathValueName = "FUNCNAME"; break;
                 }
                 bRet = getDotNodes(schemaName, objectType, xPathColumnSchema, xPathValueName, xPath, ref dbObjectList);
 
@@ -505,7 +505,7 @@ namespace IBM.Data.Tools.db2vmdlx
                 if (modelconn != null)
                 {
                     DbPlatformName platform = modelconn.PlatformName;
-                    if (platform != DbPlatformName.DB2_COMMON)
+                    if (platform != DbPlatformName.NONE)
                     {
                         xPath = commonXpath + "[@" + CacheElem.PLATFORM + "=\"" + platform + "\"]";
                         bRet = getDotNodes(SysCacheInstance, schemaName, objectType, xPathColumnSchema, xPathValueName, xPath, ref dbObjectList);
@@ -644,7 +644,7 @@ namespace IBM.Data.Tools.db2vmdlx
                     {
                         foreach (DbObjectType objectType in objectTypes)
                         {
-                            if (objectType != DbObjectType.DB2_COLUMN)
+                            if (objectType != DbObjectType.COLUMN)
                             {
                                 getMatchInfoForConn(schemaName, objectName, objectType, s, ref dbObjectList);
                             }
@@ -674,10 +674,10 @@ namespace IBM.Data.Tools.db2vmdlx
             bool bRet = false;
             try
             {
-                getMatchInfoForConn(schemaName, objectName, DbObjectType.DB2_TABLE, connName, ref dbObjectList);
-                getMatchInfoForConn(schemaName, objectName, DbObjectType.DB2_VIEW, connName, ref dbObjectList);
-                getMatchInfoForConn(schemaName, objectName, DbObjectType.DB2_STORED_PROCEDURE, connName, ref dbObjectList);
-                getMatchInfoForConn(schemaName, objectName, DbObjectType.DB2_USER_DEFINED_FUNCTION, connName, ref dbObjectList);
+                getMatchInfoForConn(schemaName, objectName, DbObjectType.TABLE, connName, ref dbObjectList);
+                getMatchInfoForConn(schemaName, objectName, DbObjectType.VIEW, connName, ref dbObjectList);
+                getMatchInfoForConn(schemaName, objectName, DbObjectType.SP, connName, ref dbObjectList);
+                getMatchInfoForConn(schemaName, objectName, DbObjectType.UDF, connName, ref dbObjectList);
 
                 bRet = false;
             }
@@ -703,10 +703,10 @@ namespace IBM.Data.Tools.db2vmdlx
                 String xPathColumnSchema = null;
                 switch (objectType)
                 {
-                    case DbObjectType.DB2_TABLE:
-                    case DbObjectType.DB2_VIEW: xPathColumnSchema = "TABSCHEMA"; xPathValueName = "TABNAME"; break;
-                    case DbObjectType.DB2_STORED_PROCEDURE: xPathColumnSchema = "PROCSCHEMA"; xPathValueName = "PROCNAME"; break;
-                    case DbObjectType.DB2_USER_DEFINED_FUNCTION: xPathColumnSchema = "FUNCSCHEMA"; xPathValueName = "FUNCNAME"; break;
+                    case DbObjectType.TABLE:
+                    case DbObjectType.VIEW: xPathColumnSchema = "TABSCHEMA"; xPathValueName = "TABNAME"; break;
+                    case DbObjectType.SP: xPathColumnSchema = "PROCSCHEMA"; xPathValueName = "PROCNAME"; break;
+                    case DbObjectType.UDF: xPathColumnSchema = "FUNCSCHEMA"; xPathValueName = "FUNCNAME"; break;
                 }
 
 
@@ -802,10 +802,10 @@ namespace IBM.Data.Tools.db2vmdlx
 
                 switch (objectType)
                 {
-                    case DbObjectType.DB2_TABLE:
-                    case DbObjectType.DB2_VIEW: xPathColumnSchema = "TABSCHEMA"; xPathValueName = "TABNAME"; break;
-                    case DbObjectType.DB2_STORED_PROCEDURE: xPathColumnSchema = "PROCSCHEMA"; xPathValueName = "PROCNAME"; break;
-                    case DbObjectType.DB2_USER_DEFINED_FUNCTION: xPathColumnSchema = "FUNCSCHEMA"; xPathValueName = "FUNCNAME"; break;
+                    case DbObjectType.TABLE:
+                    case DbObjectType.VIEW: xPathColumnSchema = "TABSCHEMA"; xPathValueName = "TABNAME"; break;
+                    case DbObjectType.SP: xPathColumnSchema = "PROCSCHEMA"; xPathValueName = "PROCNAME"; break;
+                    case DbObjectType.UDF: xPathColumnSchema = "FUNCSCHEMA"; xPathValueName = "FUNCNAME"; break;
                 }
                 String objectNameEmbedChar = "\"";
                 String schemaNameEmbedChar = "\"";

@@ -639,17 +639,17 @@ namespace IBM.Data.Tools.db2vmdlx
 
 			switch (objectType)
 			{
-				case ObjectType.Table:
+				case ObjectType.TABLE:
 					deleteScript = "drop table ";
 					break;
-				case ObjectType.View:
+				case ObjectType.VIEW:
 					deleteScript = "drop view ";
 					break;	
 				
-				case ObjectType.StoredProcedure:
-					// On platform Z the routine is dropped by name; elsewhere by specific name, so
+				case ObjectType.SP:
+					// On OS390 the routine is dropped by name; elsewhere by specific name, so
 					// uniqueName is expected to hold the specific name.
-					if (DbPlatformName.Z == platformName)
+					if (DbPlatformName.OS390 == platformName)
 					{
 						deleteScript = "drop procedure ";
 					}
@@ -660,8 +660,8 @@ namespace IBM.Data.Tools.db2vmdlx
 					
 					break;
 
-				case ObjectType.UserDefinedFunction:
-					if (DbPlatformName.Z == platformName)
+				case ObjectType.UDF:
+					if (DbPlatformName.OS390 == platformName)
 					{
 						deleteScript = "drop function ";
 					}
@@ -671,8 +671,8 @@ namespace IBM.Data.Tools.db2vmdlx
 					}
 					break;
 
-				case ObjectType.DataConnection:
-					// DataConnection drops only the cache entry; with no script it returns false.
+				case ObjectType.CONNECTION:
+					// CONNECTION drops only the cache entry; with no script it returns false.
 					cacheUtil.removeObject(null, null, objectType, connName);
 					break;
 
@@ -689,7 +689,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				DbUtil.getQuotedNameForObject(ref tempOwner);
 				DbUtil.getQuotedNameForObject(ref tempUniqueName);				
 				
-				if (DbPlatformName.Z == platformName)
+				if (DbPlatformName.OS390 == platformName)
 				{
 					// Only for Z are the quoted parts trimmed before they are joined.
 					deleteScript = deleteScript + tempOwner.Trim() + "." + tempUniqueName.Trim();
@@ -722,7 +722,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				setDefaultConnection(this.defaultConnectionName);		
 			}	
 			
-			cacheUtil.removeObject(null, null, ObjectType.DataConnection, connName);
+			cacheUtil.removeObject(null, null, ObjectType.CONNECTION, connName);
 		}
 
 		public void removeObject(string owner, string uniqueName, ObjectType objectType, string connName, DbPlatformName platformName, IntPtr handle, bool bCacheOnly)
@@ -1063,14 +1063,14 @@ namespace IBM.Data.Tools.db2vmdlx
 
 				// Only tables and views get options; for any other object type the options string
 				// stays empty apart from a statement separator.
-				if (ObjectType.Table == objectType)
+				if (ObjectType.TABLE == objectType)
 				{
 					// The name is wrapped in backslash-escaped double quotes so it reaches the
 					// command as a quoted, case-preserved identifier; the owner is passed without
 					// that quoting.
 					options = " -d " + modelConn.DatabaseAliasName + " -t \\\"" + tempName + "\\\" -z " + owner + " -a -e -l -x -c ";
 				}
-				else if (ObjectType.View == objectType)
+				else if (ObjectType.VIEW == objectType)
 				{
 					options = " -d " + modelConn.DatabaseAliasName + " -v \\\"" + tempName  + "\\\" -a -e -l -x -c ";
 				}
@@ -1335,14 +1335,14 @@ namespace IBM.Data.Tools.db2vmdlx
 		{
 			// Processes result sets from async tasks into the cache; listeners are notified even
 			// when the result is null, with null args.
-			traceMethodX.enter("TaskResultSetAdded", CTrace.traceComponents.trace_component_3, 1, "Model.cs", 10);
+			traceMethodX.enter("TaskResultSetAdded", CTrace.traceComponents.DataModel, 1, "Model.cs", 10);
 
 			//Process the cache and send event to listeners
 			ModelResultEventArgs args = null;
 			if (null != eventArgs.Result)
 			{
 				traceMethodX.xml(15, eventArgs.Result.GetXml());
-				args  = cacheUtil.ProcessResult((Task)sender, eventArgs.Result);
+				args  = cacheUtil.ProcessResult((db2vtask.Task)sender, eventArgs.Result);
 			}
 			OnModelResult(args);
 			traceMethodX.exit(20, 0);
@@ -1411,12 +1411,12 @@ namespace IBM.Data.Tools.db2vmdlx
 
                 switch (objectType)
                 {
-                    case ObjectType.Index:
+                    case ObjectType.INDEX:
                         // Only indexes and triggers have a script; any other type returns false
                         // without doing anything.
                         deleteScript = "drop index ";
                         break;
-                    case ObjectType.Trigger:
+                    case ObjectType.TRIGGER:
                         deleteScript = "drop trigger ";
                         break;
                 }

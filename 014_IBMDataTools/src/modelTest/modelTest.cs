@@ -1,7 +1,7 @@
 /*
  * Main builds a TestClient and calls its Start method. TestClient writes one console line for each
- * DbObjectInfo passed to OnMessage, and TaskTestClient writes the XML of each TaskResult passed to
- * OnResult.
+ * DbObjectInfo passed to OnMessage, and TaskTestClient writes the XML of each result set passed to
+ * TaskResultSetAdded.
  */
 using System;
 using System.IO;
@@ -12,6 +12,7 @@ using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.db2vcutl;
 using IBM.Data.Tools.db2vcnui;
 using IBM.Data.Tools.db2vtask;
+using IBM.Data.Tools.db2vmdlx;
 
 namespace modelTest
 {
@@ -33,18 +34,18 @@ namespace modelTest
 		Console.WriteLine("In Client: " + msg.Name + " : " + msg.Schema + "." + msg.Path + " : " + msg.Alias + " : " + msg.Kind + " : " + msg.Platform.ToString());
 		}
 
-		public DataConnectionManager InputEndpoint;
-		public DataConnectionManager OutputEndpoint;
-		public DataConnectionManager LogEndpoint;
+		public Model InputEndpoint;
+		public Model OutputEndpoint;
+		public Model LogEndpoint;
 
 		public void Start() {
 
 		}
 	}
 
-	public class TaskTestClient: TaskHandler
+	public class TaskTestClient: TaskRequestor
 	{
-	    public override bool OnResult( object sender, TaskResult result )
+	    public override bool TaskResultSetAdded( object sender, ResultsetEventArgs result )
 	    {
 			System.Console.WriteLine ("TaskTester client received result");
 			// A null Result is skipped, so GetXml is only called when there is a result to
