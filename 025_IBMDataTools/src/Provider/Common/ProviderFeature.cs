@@ -462,6 +462,9 @@ namespace IBM.Data.Tools.Provider.Common
     sessionManager,
     sp_DeriveVersions,
     steproc_debug,
-    v91LUW
+    v91LUW,
+    OBJECTS_IDS_LOCALTIMEZONESELECTOR,
+    PRIVILEGE_GROUP,
+    SUPPORTS_INFORMIX
   }
 }

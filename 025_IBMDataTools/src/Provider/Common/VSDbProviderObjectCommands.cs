@@ -260,6 +260,11 @@ namespace IBM.Data.Tools.Provider.Common
     {
       return null;
     }
+
+    public virtual UIPropertyClass CreateUIRtnTypePropertyInst()
+    {
+      return null;
+    }
     #endregion
   }
 }

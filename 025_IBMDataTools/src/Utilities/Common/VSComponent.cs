@@ -334,6 +334,9 @@ namespace IBM.Data.Tools.Utilities.Common
     XMLMapping,
     XmlModel,
     db2ProviderBase,
-    vsServicesAddIn
+    vsServicesAddIn,
+    BL,
+    BravoZaComponent,
+    DATAOBJECTSERVICES
   };
 }
