@@ -7,10 +7,14 @@
 //   mono VsHost.exe          the packages, then the list of jobs
 //   mono VsHost.exe JOB      the packages, then the job
 using System;
+using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.Data;
+using Microsoft.VisualStudio.Data.AdoDotNet;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell.Interop;
 
@@ -23,6 +27,10 @@ namespace VsHost
         // The data provider's package, and the service by which it hands out its object factory.
         private const string Provider = "IBM.Data.Tools.Provider.Package.Common.VSServiceProvider";
         private static readonly Guid ProviderFactoryService = new Guid("8E1E490F-8E14-4C78-A207-994344B7C84D");
+        // The DB2 data provider as Visual Studio registers it, and the DB2 server (see README).
+        private static readonly Guid DB2Provider = new Guid("39B21764-295F-4DA0-88AF-41EF43E72AFB");
+        private static readonly string ConnectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+            ?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
 
         private static readonly string[] Packages = { Designers, Debugger, Provider };
 
@@ -39,6 +47,7 @@ namespace VsHost
             Job.Make("connection-support", "Microsoft.VisualStudio.Data.DataConnectionSupport"),
             Job.Make("connection-properties", "Microsoft.VisualStudio.Data.DataConnectionProperties"),
             Job.Make("connection-dialog", "Microsoft.VisualStudio.Data.DataConnectionUIControl"),
+            Job.List("provider-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables"),
         };
 
         [STAThread]
@@ -75,7 +84,7 @@ namespace VsHost
                 Console.WriteLine("jobs: " + string.Join(", ", Jobs.Select(j => j.Name)));
                 return 0;
             }
-            int result = job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
+            int result = job.Types != null ? ListObjects(shell, addIn, job) : job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
             if (result == 0 && Application.OpenForms.Count > 0)
             {
                 Application.Run(Application.OpenForms[0]);
@@ -126,19 +135,13 @@ namespace VsHost
         /// </summary>
         private static int MakeObject(Shell shell, Assembly addIn, string typeName)
         {
-            Type type = addIn.GetType(Provider);
-            Microsoft.VisualStudio.OLE.Interop.IServiceProvider provider = type == null ? null : shell.LoadPackage(type.GUID) as Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
             Type wanted = AppDomain.CurrentDomain.GetAssemblies().SelectMany(Shell.Types).FirstOrDefault(t => t.FullName == typeName);
-            if (provider == null || wanted == null)
+            object factory = Factory(shell, addIn);
+            if (factory == null || wanted == null)
             {
-                Console.WriteLine("{0}: not there yet", provider == null ? Provider : typeName);
+                Console.WriteLine("{0}: not there yet", factory == null ? Provider : typeName);
                 return 1;
             }
-            Guid factoryService = ProviderFactoryService;
-            Guid unknown = VSConstants.IID_IUnknown;
-            IntPtr pointer;
-            ErrorHandler.ThrowOnFailure(provider.QueryService(ref factoryService, ref unknown, out pointer));
-            object factory = System.Runtime.InteropServices.Marshal.GetObjectForIUnknown(pointer);
             object made = factory.GetType().GetMethod("CreateObject", new[] { typeof(Type) }).Invoke(factory, new object[] { wanted });
             Console.WriteLine("{0}: the provider made {1}", typeName, made == null ? "nothing" : made.GetType().FullName);
             Control control = made as Control;
@@ -152,6 +155,68 @@ namespace VsHost
             return made == null ? 1 : 0;
         }
 
+        /// <summary>
+        /// The object factory the provider's package hands out, or null when the package is not in
+        /// the build.
+        /// </summary>
+        private static object Factory(Shell shell, Assembly addIn)
+        {
+            Type type = addIn.GetType(Provider);
+            Microsoft.VisualStudio.OLE.Interop.IServiceProvider provider = type == null ? null : shell.LoadPackage(type.GUID) as Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
+            if (provider == null)
+            {
+                return null;
+            }
+            Guid factoryService = ProviderFactoryService;
+            Guid unknown = VSConstants.IID_IUnknown;
+            IntPtr pointer;
+            ErrorHandler.ThrowOnFailure(provider.QueryService(ref factoryService, ref unknown, out pointer));
+            return System.Runtime.InteropServices.Marshal.GetObjectForIUnknown(pointer);
+        }
+
+        /// <summary>
+        /// As Server Explorer does for a DB2 connection: registers the provider with the package's
+        /// object factory, opens a data connection to the DB2 server through it and lists the
+        /// objects of each type with the provider's enumerator (type:parameter, as db2vsdos.xml
+        /// gives them).
+        /// </summary>
+        private static int ListObjects(Shell shell, Assembly addIn, Job job)
+        {
+            DataProviderObjectFactory factory = Factory(shell, addIn) as DataProviderObjectFactory;
+            Type enumeratorType = addIn.GetType(job.Target);
+            if (factory == null || enumeratorType == null)
+            {
+                Console.WriteLine("{0}: not there yet", factory == null ? Provider : job.Target);
+                return 1;
+            }
+            DataProvider provider = new DataProvider(DB2Provider,
+                new Dictionary<string, object> { { "InvariantName", "IBM.Data.DB2" } }, factory);
+            DataConnectionManager connections = new DataConnectionManager(
+                new DataConnectionFactory(new DataProviderManager(provider), null));
+            DataConnection connection = connections.GetDataConnection(DB2Provider, ConnectionString, false);
+            connection.Open();
+            AdoDotNetObjectEnumerator enumerator = (AdoDotNetObjectEnumerator)Activator.CreateInstance(enumeratorType);
+            enumerator.Connection = connection;
+            int result = 0;
+            foreach (string type in job.Types)
+            {
+                string[] parts = type.Split(':');
+                AdoDotNetDataTableReader reader = enumerator.EnumerateObjects(parts[0], null, null, null, new object[] { parts[1] }) as AdoDotNetDataTableReader;
+                if (reader == null)
+                {
+                    Console.WriteLine("{0}: the provider listed nothing", parts[1]);
+                    result = 1;
+                    continue;
+                }
+                Console.WriteLine("{0}: {1}", parts[1], reader.InnerDataTable.Rows.Count);
+                foreach (DataRow row in reader.InnerDataTable.Rows)
+                {
+                    Console.WriteLine("  " + string.Join(" | ", row.ItemArray.Take(3)));
+                }
+            }
+            return result;
+        }
+
         private sealed class Job
         {
             public string Name;
@@ -159,6 +224,7 @@ namespace VsHost
             public Guid CommandSet;
             public uint CommandId;
             public string Target;
+            public string[] Types;
 
             public static Job Command(string name, string package, string commandSet, uint commandId)
             {
@@ -168,6 +234,11 @@ namespace VsHost
             public static Job Make(string name, string ddexType)
             {
                 return new Job { Name = name, Target = ddexType };
+            }
+
+            public static Job List(string name, string enumerator, params string[] types)
+            {
+                return new Job { Name = name, Target = enumerator, Types = types };
             }
         }
     }

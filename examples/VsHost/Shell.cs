@@ -3,12 +3,14 @@
 // the add-in's packages as Visual Studio does: by type, sited, then initialised.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell.Interop;
+using Microsoft.Win32;
 using IOleServiceProvider = Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
 
 namespace VsHost
@@ -83,8 +85,26 @@ namespace VsHost
                 }),
                 ("RevokeService", a => this.proffered.Remove((uint)a[0]) ? VSConstants.S_OK : VSConstants.E_INVALIDARG)),
                 typeof(SProfferService), typeof(IProfferService));
-            // DTE and _DTE are one COM interface (one GUID): the stand-in serves both.
-            Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version)), typeof(EnvDTE.DTE));
+            // DTE and _DTE are one COM interface (one GUID): the stand-in serves both. No document or
+            // window is active.
+            Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null)), typeof(EnvDTE.DTE));
+            Offer(StandIn.Of<ILocalRegistry2>(("GetLocalRegistryRoot", a => { a[0] = RegistryRoot; return VSConstants.S_OK; })), typeof(SLocalRegistry), typeof(ILocalRegistry2));
+            RegisterAddIn();
+        }
+
+        private const string RegistryRoot = @"Software\Microsoft\VisualStudio\" + Version;
+
+        /// <summary>
+        /// Writes the registration that the add-in's installation gives Visual Studio and that the
+        /// add-in reads back: the Codebase of its data project package, whose folder is the tools
+        /// folder (the provider loads its extensions and data files from there).
+        /// </summary>
+        private void RegisterAddIn()
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(RegistryRoot + @"\Packages\{1a1d2d85-ed10-48c5-83cf-b916629793cd}"))
+            {
+                key.SetValue("Codebase", Path.GetDirectoryName(this.addIn.Location) + @"\" + Path.GetFileName(this.addIn.Location));
+            }
         }
 
         private void Offer(object service, params Type[] ids)
