@@ -136,13 +136,13 @@ namespace VsHost
         private static int MakeObject(Shell shell, Assembly addIn, string typeName)
         {
             Type wanted = AppDomain.CurrentDomain.GetAssemblies().SelectMany(Shell.Types).FirstOrDefault(t => t.FullName == typeName);
-            object factory = Factory(shell, addIn);
+            DataProviderObjectFactory factory = Factory(shell, addIn);
             if (factory == null || wanted == null)
             {
                 Console.WriteLine("{0}: not there yet", factory == null ? Provider : typeName);
                 return 1;
             }
-            object made = factory.GetType().GetMethod("CreateObject", new[] { typeof(Type) }).Invoke(factory, new object[] { wanted });
+            object made = factory.CreateObject(wanted);
             Console.WriteLine("{0}: the provider made {1}", typeName, made == null ? "nothing" : made.GetType().FullName);
             Control control = made as Control;
             if (control != null)
@@ -156,10 +156,11 @@ namespace VsHost
         }
 
         /// <summary>
-        /// The object factory the provider's package hands out, or null when the package is not in
-        /// the build.
+        /// The object factory the provider's package hands out, registered as the DB2 data
+        /// provider's (as Visual Studio does from the provider's registration), or null when the
+        /// package is not in the build.
         /// </summary>
-        private static object Factory(Shell shell, Assembly addIn)
+        private static DataProviderObjectFactory Factory(Shell shell, Assembly addIn)
         {
             Type type = addIn.GetType(Provider);
             Microsoft.VisualStudio.OLE.Interop.IServiceProvider provider = type == null ? null : shell.LoadPackage(type.GUID) as Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
@@ -171,28 +172,27 @@ namespace VsHost
             Guid unknown = VSConstants.IID_IUnknown;
             IntPtr pointer;
             ErrorHandler.ThrowOnFailure(provider.QueryService(ref factoryService, ref unknown, out pointer));
-            return System.Runtime.InteropServices.Marshal.GetObjectForIUnknown(pointer);
+            DataProviderObjectFactory factory = (DataProviderObjectFactory)System.Runtime.InteropServices.Marshal.GetObjectForIUnknown(pointer);
+            new DataProvider(DB2Provider, new Dictionary<string, object> { { "InvariantName", "IBM.Data.DB2" } }, factory);
+            return factory;
         }
 
         /// <summary>
-        /// As Server Explorer does for a DB2 connection: registers the provider with the package's
-        /// object factory, opens a data connection to the DB2 server through it and lists the
-        /// objects of each type with the provider's enumerator (type:parameter, as db2vsdos.xml
-        /// gives them).
+        /// As Server Explorer does for a DB2 connection: opens a data connection to the DB2 server
+        /// through the provider and lists the objects of each type with the provider's enumerator
+        /// (type:parameter, as db2vsdos.xml gives them).
         /// </summary>
         private static int ListObjects(Shell shell, Assembly addIn, Job job)
         {
-            DataProviderObjectFactory factory = Factory(shell, addIn) as DataProviderObjectFactory;
+            DataProviderObjectFactory factory = Factory(shell, addIn);
             Type enumeratorType = addIn.GetType(job.Target);
             if (factory == null || enumeratorType == null)
             {
                 Console.WriteLine("{0}: not there yet", factory == null ? Provider : job.Target);
                 return 1;
             }
-            DataProvider provider = new DataProvider(DB2Provider,
-                new Dictionary<string, object> { { "InvariantName", "IBM.Data.DB2" } }, factory);
             DataConnectionManager connections = new DataConnectionManager(
-                new DataConnectionFactory(new DataProviderManager(provider), null));
+                new DataConnectionFactory(new DataProviderManager(factory.DataProvider), null));
             DataConnection connection = connections.GetDataConnection(DB2Provider, ConnectionString, false);
             connection.Open();
             AdoDotNetObjectEnumerator enumerator = (AdoDotNetObjectEnumerator)Activator.CreateInstance(enumeratorType);

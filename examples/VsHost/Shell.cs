@@ -87,7 +87,14 @@ namespace VsHost
                 typeof(SProfferService), typeof(IProfferService));
             // DTE and _DTE are one COM interface (one GUID): the stand-in serves both. No document or
             // window is active.
-            Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null)), typeof(EnvDTE.DTE));
+            // Its Output window has panes that write to the console.
+            EnvDTE.OutputWindowPane outputPane = StandIn.Of<EnvDTE.OutputWindowPane>(
+                ("OutputString", a => { Console.Write(a[0]); return null; }), ("Activate", a => null), ("Clear", a => null), ("ForceItemsToTaskList", a => null));
+            EnvDTE.OutputWindow outputWindow = StandIn.Of<EnvDTE.OutputWindow>(
+                ("get_OutputWindowPanes", a => StandIn.Of<EnvDTE.OutputWindowPanes>(("Add", b => outputPane))));
+            EnvDTE.Window output = StandIn.Of<EnvDTE.Window>(("get_Object", a => outputWindow), ("Activate", a => null));
+            EnvDTE.Windows windows = StandIn.Of<EnvDTE.Windows>(("Item", a => EnvDTE.Constants.vsWindowKindOutput.Equals(a[0]) ? output : null));
+            Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null), ("get_Windows", a => windows)), typeof(EnvDTE.DTE));
             Offer(StandIn.Of<ILocalRegistry2>(("GetLocalRegistryRoot", a => { a[0] = RegistryRoot; return VSConstants.S_OK; })), typeof(SLocalRegistry), typeof(ILocalRegistry2));
             RegisterAddIn();
         }
@@ -203,7 +210,17 @@ namespace VsHost
             }
             try
             {
-                return Marshal.QueryInterface(unknown, ref riid, out ppvObject);
+                int hr = Marshal.QueryInterface(unknown, ref riid, out ppvObject);
+                // Mono's COM wrapper of a stand-in answers only IUnknown: for an interface the
+                // stand-in casts to, its IUnknown is the answer (it gives back the stand-in).
+                Guid iid = riid;
+                if (ErrorHandler.Failed(hr) && AppDomain.CurrentDomain.GetAssemblies().SelectMany(Types).Any(t => t.IsInterface && t.GUID == iid && t.IsInstanceOfType(service)))
+                {
+                    Marshal.AddRef(unknown);
+                    ppvObject = unknown;
+                    hr = VSConstants.S_OK;
+                }
+                return hr;
             }
             finally
             {
