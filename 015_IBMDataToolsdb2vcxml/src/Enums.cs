@@ -209,7 +209,9 @@ namespace IBM.Data.Tools.db2vcxml
         Views,
         VSCACHE,
         WARNING_SQLSTATE,
-        WIDGET
+        WIDGET,
+        SkipDebug,
+        SPOptions
     }
 
     /// <summary>

@@ -31,9 +31,10 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 
 		/// <summary>
 		/// Fills the model connection through the DB2 base first, then overwrites the platform name
-		/// and version with the U2 values, so the base must not run after these assignments.
+		/// and version with the U2 values (the model has no U2 platform: none), so the base must not
+		/// run after these assignments.
 		/// </summary>
-		public override void InitializeModelConnection(ref db2vcxml.h modelConn)
+		public override void InitializeModelConnection(ref ModelConn modelConn)
 		{
 			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2PROVIDER).TraceInfo, "DataConnU2::InitializeModelConnection()");
 			// Throws ArgumentException, not ArgumentNullException, for a null model connection.
@@ -42,9 +43,9 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 
 			base.InitializeModelConnection(ref modelConn);
 
-			modelConn.DbPlatformName = db2vcxml.DbPlatformName.dbPlatformU2;
+			modelConn.PlatformName = db2vcxml.DbPlatformName.NONE;
 
-			modelConn.DbPlatformVersion = db2vcxml.DbPlatformVersion.dbPlatformVersionU2;
+			modelConn.PlatformVersion = db2vcxml.DbPlatformVersion.NONE;
 
 			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2PROVIDER).TraceInfo, "DataConnU2::InitializeModelConnection()");
 		}

@@ -29,11 +29,11 @@ namespace IBM.Data.Tools.Provider.DB2.U2
     public FunctionU2(VSConnection vsConnection)
       : base(vsConnection)
     {
-      VSTrace.EnterIf(VSTrace.GetTraceSwitch(XmlHelper.COMPONENT_NAME).TraceInfo, "FunctionU2::FunctionU2()");
+      VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2PROVIDER).TraceInfo, "FunctionU2::FunctionU2()");
       // GetDbObject reads the server platform through this field; it holds the same object the
       // constructor gave the base.
       this.vsConnection = vsConnection;
-      VSTrace.ExitIf(VSTrace.GetTraceSwitch(XmlHelper.COMPONENT_NAME).TraceInfo, "FunctionU2::FunctionU2()");
+      VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2PROVIDER).TraceInfo, "FunctionU2::FunctionU2()");
     }
 
     /// <summary>
@@ -42,7 +42,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
     /// <returns></returns>
     public override VSCommand GetDbObject()
     {
-      VSTrace.EnterIf(VSTrace.GetTraceSwitch(XmlHelper.COMPONENT_NAME).TraceInfo, "FunctionU2::GetDbObject()");
+      VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2PROVIDER).TraceInfo, "FunctionU2::GetDbObject()");
       // Stays string.Empty when the base connection or its DataConn is null, since neither query
       // below is then chosen.
       string strEmpSql = string.Empty;
@@ -74,16 +74,16 @@ namespace IBM.Data.Tools.Provider.DB2.U2
     /// <param name="uniqueName">procName</param>
     public override VSCommand GetDbObject(string schemaName, string uniqueName)
     {
-      VSTrace.EnterIf(VSTrace.GetTraceSwitch(XmlHelper.COMPONENT_NAME).TraceInfo, "FunctionU2::GetDbObject(string schemaName, string uniqueName)");
+      VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2PROVIDER).TraceInfo, "FunctionU2::GetDbObject(string schemaName, string uniqueName)");
       // Both the schema and the function name must be non-null and non-empty; for example
       // ("ADMIN", "") throws after the error trace is written.
       if (schemaName == null || schemaName.Length == 0 || (uniqueName == null || uniqueName.Length == 0))
       {
-        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(XmlHelper.COMPONENT_NAME).TraceError, "ArgumentException: FunctionU2::GetDbObject(string schemaName, string uniqueName)");
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2PROVIDER).TraceError, "ArgumentException: FunctionU2::GetDbObject(string schemaName, string uniqueName)");
         throw new ArgumentException("GetDbObjectDetails");
       }
       VSCommand vsCommand = base.GetDbObject(schemaName, uniqueName);
-      VSTrace.ExitIf(VSTrace.GetTraceSwitch(XmlHelper.COMPONENT_NAME).TraceInfo, "FunctionU2::GetDbObject(string schemaName, string uniqueName)");
+      VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2PROVIDER).TraceInfo, "FunctionU2::GetDbObject(string schemaName, string uniqueName)");
       return vsCommand;
     }
 
@@ -94,9 +94,9 @@ namespace IBM.Data.Tools.Provider.DB2.U2
     /// <returns></returns>
     public override VSCommand GetDbObjectDetails()
     {
-      VSTrace.EnterIf(VSTrace.GetTraceSwitch(XmlHelper.COMPONENT_NAME).TraceInfo, "FunctionU2::GetDbObjectDetails()");
+      VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2PROVIDER).TraceInfo, "FunctionU2::GetDbObjectDetails()");
       VSCommand vsCommand = base.GetDbObjectDetails();
-      VSTrace.ExitIf(VSTrace.GetTraceSwitch(XmlHelper.COMPONENT_NAME).TraceInfo, "FunctionU2::GetDbObjectDetails()");
+      VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2PROVIDER).TraceInfo, "FunctionU2::GetDbObjectDetails()");
       return vsCommand;
     }
 
@@ -109,19 +109,19 @@ namespace IBM.Data.Tools.Provider.DB2.U2
     /// <param name="uniqueName">The unique procedure name.</param>
     public override VSCommand GetDbObjectDetails(string catalogName, string owner, string uniqueName)
     {
-      VSTrace.EnterIf(VSTrace.GetTraceSwitch(XmlHelper.COMPONENT_NAME).TraceInfo, "FunctionU2::GetDbObjectDetails(string catalogName, string owner, string uniqueName)");
+      VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2PROVIDER).TraceInfo, "FunctionU2::GetDbObjectDetails(string catalogName, string owner, string uniqueName)");
       // All three must be non-empty, so a null catalogName is rejected here too.
       if (owner == null || owner.Length == 0 ||
         catalogName == null || catalogName.Length == 0 ||
         uniqueName == null || uniqueName.Length == 0)
       {
-        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(XmlHelper.COMPONENT_NAME).TraceError, "ArgumentException: FunctionU2::GetDbObjectDetails(string catalogName, string owner, string uniqueName)");
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2PROVIDER).TraceError, "ArgumentException: FunctionU2::GetDbObjectDetails(string catalogName, string owner, string uniqueName)");
         throw new ArgumentException("GetDbObjectDetails");
       }
       // Only the validation and tracing are U2-specific; the detail query itself is the base
       // class's.
       VSCommand vsCommand = base.GetDbObjectDetails(catalogName, owner, uniqueName);
-      VSTrace.ExitIf(VSTrace.GetTraceSwitch(XmlHelper.COMPONENT_NAME).TraceInfo, "FunctionU2::GetDbObjectDetails(string catalogName, string owner, string uniqueName)");
+      VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2PROVIDER).TraceInfo, "FunctionU2::GetDbObjectDetails(string catalogName, string owner, string uniqueName)");
       return vsCommand;
     }
 	
@@ -133,16 +133,16 @@ namespace IBM.Data.Tools.Provider.DB2.U2
     /// <param name="uniqueName">The unique procedure name.</param>
     public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
     {
-      VSTrace.EnterIf(VSTrace.GetTraceSwitch(XmlHelper.COMPONENT_NAME).TraceInfo, "FunctionU2::GetDbObjectDetails(string schemaName, string uniqueName)");
+      VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2PROVIDER).TraceInfo, "FunctionU2::GetDbObjectDetails(string schemaName, string uniqueName)");
       // Same schema and name rule as GetDbObject.
       if (schemaName == null || schemaName.Length == 0 ||
         uniqueName == null || uniqueName.Length == 0)
       {
-        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(XmlHelper.COMPONENT_NAME).TraceError, "ArgumentException: FunctionU2::GetDbObjectDetails(string schemaName, string uniqueName)");
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2PROVIDER).TraceError, "ArgumentException: FunctionU2::GetDbObjectDetails(string schemaName, string uniqueName)");
         throw new ArgumentException("GetDbObjectDetails");
       }
       VSCommand vsCommand = base.GetDbObjectDetails(schemaName, uniqueName);
-      VSTrace.ExitIf(VSTrace.GetTraceSwitch(XmlHelper.COMPONENT_NAME).TraceInfo, "FunctionU2::GetDbObjectDetails(string schemaName, string uniqueName)");
+      VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2PROVIDER).TraceInfo, "FunctionU2::GetDbObjectDetails(string schemaName, string uniqueName)");
       return vsCommand;
     }
   }

@@ -191,7 +191,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
         /// CustomizeVSDataTableDetails method (overrides the base class virtual method) to change the columns for the catalog description
         /// </summary>
         /// <param name="dt">DataTable</param>
-        protected override void customizeVSDataTableDetails(ref DataTable dt)
+        protected internal override void customizeVSDataTableDetails(ref DataTable dt)
         {
             if (dt == null)
                 throw new ArgumentException("customizeVSDataTableDetails");
@@ -229,7 +229,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
         /// CustomizeVSDataTable method (overrides the base class virtual method) to change the columns for the catalog description
         /// </summary>
         /// <param name="dt">DataTable</param>
-        protected override void customizeVSDataTable(ref DataTable dt)
+        protected internal override void customizeVSDataTable(ref DataTable dt)
         {
             if (dt == null)
                 throw new ArgumentException("customizeVSDataTable");

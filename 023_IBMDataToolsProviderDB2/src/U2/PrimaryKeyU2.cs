@@ -174,7 +174,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 		/// <summary>
 		/// Rejects a null table with ArgumentException, not ArgumentNullException.
 		/// </summary>
-		protected override void customizeVSDataTableDetails(ref DataTable dt)
+		protected internal override void customizeVSDataTableDetails(ref DataTable dt)
 		{
 			//validate input
 			if (dt == null)

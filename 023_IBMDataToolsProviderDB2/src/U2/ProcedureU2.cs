@@ -536,7 +536,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
                     try { ds = getResultSetDefDataset(VsConnectionInst, schemaName, uniqueName); cleanUpDatasetForMsBug(ref ds); }
                     catch { }
                     procsXml = procObj.GetXmlDbObjectDetails(schemaName, uniqueName);
-                    Procedure p = new Procedure(VsConnectionInst.DataConn);
+                    StoredProcedure p = new StoredProcedure(VsConnectionInst.DataConn);
 
                     p.SetXML(procsXml);
                     string specificName = p.Name;
@@ -559,7 +559,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
             return ds;
         }
 
-        protected override void customizeVSDataTable(ref DataTable dt)
+        protected internal override void customizeVSDataTable(ref DataTable dt)
         {
             if (dt == null)
                 throw new System.ArgumentException("customizeVSDataTable");
@@ -860,7 +860,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
         /// Turns a procedure row into one row per parameter. If anything fails, it is only traced
         /// and dt is left as it stands.
         /// </summary>
-        protected override void customizeVSDataTableDetails(ref DataTable dt)
+        protected internal override void customizeVSDataTableDetails(ref DataTable dt)
         {
             try
             {

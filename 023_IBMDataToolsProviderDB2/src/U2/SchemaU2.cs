@@ -39,7 +39,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 			return base.GetSQLCommand(sql);
 		}
 
-		protected override void customizeVSDataTable(ref DataTable dt)
+		protected internal override void customizeVSDataTable(ref DataTable dt)
 		{
 			// A null table is rejected before any column is touched, so no partial changes are
 			// made.

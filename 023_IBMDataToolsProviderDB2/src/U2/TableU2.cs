@@ -268,7 +268,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 			return retCommand;
 		} // ends GetDbObjectDetails
 		
-		protected override void customizeVSDataTable(ref DataTable dt)
+		protected internal override void customizeVSDataTable(ref DataTable dt)
 		{
 			if(dt == (DataTable) null)
 			{
@@ -334,7 +334,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 			}
 		} // ends customizeVSDataTable
 		
-		protected override void customizeVSDataTableDetails(ref DataTable dt)
+		protected internal override void customizeVSDataTableDetails(ref DataTable dt)
 		{
 			if(dt == (DataTable) null)
 			{

@@ -22,9 +22,9 @@ namespace IBM.Data.Tools.Provider.DB2.U2
   [ExportConnectionProperties(typeof(U2ConnectionPropertyProvider), "ConnectionPropertyProviderExtension")]
 #else
   [ExportConnection("9.0.0")]
-  [ExportConnectionProperties(typeof(DB2ConnectionPropertyProvider), "DB2ConnectionPropertyProviderExtension")]
+  [ExportConnectionProperties(typeof(Package.Common.VSConnectionProperties), "DB2ConnectionPropertyProviderExtension")]
 #endif
-  [ExportDataSourceInformation(typeof(U2SourceInformation))]
+  [ExportDataSourceInformation(typeof(Package.Common.DB2DataSourceInformation))]
   public sealed class VSConnectionU2 : VSConnectionDB2
   {
     bool iFile = false;
@@ -70,7 +70,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
       tablesFolderProvider = new TableU2(this);
       viewsFolderProvider = new ViewU2(this);
       procFolderProvider = new ProcedureU2(this);
-      funcFolderProvider = new ComnFunctionU2(this);
+      funcFolderProvider = new FunctionU2(this);
       indexObjectProvider = new IndexU2(this);
       triggerObjectProvider = new TriggerU2(this);
       schemaObjectProvider = new SchemaU2(this);

@@ -178,7 +178,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 		/// columns. Every step checks first whether the column exists, so running it on a table
 		/// already in the target layout is harmless.
 		/// </summary>
-		protected override void customizeVSDataTable(ref DataTable dt)
+		protected internal override void customizeVSDataTable(ref DataTable dt)
 		{
 			if( dt == null )
 			{
@@ -236,7 +236,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 		/// The base customisation runs first, so the renames below act on whatever columns it
 		/// leaves.
 		/// </summary>
-		protected override void customizeVSDataTableDetails(ref DataTable dt)
+		protected internal override void customizeVSDataTableDetails(ref DataTable dt)
 		{
 			if( dt == null )
 			{

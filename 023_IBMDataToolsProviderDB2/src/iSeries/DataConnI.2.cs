@@ -41,10 +41,10 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 
                 if (ServerVersion.StartsWith("05"))
                 {
-                    return (IBM.Data.Tools.db2vcxml.DbPlatformVersion.V95.ToString());
+                    return (IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_5.ToString());
                 }
                 else
-                    return (IBM.Data.Tools.db2vcxml.DbPlatformVersion.VNone.ToString());
+                    return (IBM.Data.Tools.db2vcxml.DbPlatformVersion.NONE.ToString());
             }
         }
             
@@ -53,7 +53,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
         {
             get
             {
-                return (IBM.Data.Tools.db2vcxml.DbPlatformName.iSeries.ToString());
+                return (IBM.Data.Tools.db2vcxml.DbPlatformName.AS400.ToString());
             }
         }
 
@@ -67,13 +67,13 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             // The base setup runs first, so the platform name set next replaces whatever the base
             // assigned.
             base.InitializeModelConnection(ref modelConn);
-            modelConn.PlatformName = IBM.Data.Tools.db2vcxml.DbPlatformName.iSeries;
+            modelConn.PlatformName = IBM.Data.Tools.db2vcxml.DbPlatformName.AS400;
 
             // The platform version is set only for "05" versions, so for any other version the
             // base class value is kept.
             if (ServerVersion.StartsWith("05"))
             {
-                modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.V95;
+                modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_5;
             }
         }
  

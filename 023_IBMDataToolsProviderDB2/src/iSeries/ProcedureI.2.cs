@@ -5,9 +5,7 @@ using System.Data.Common;
 using System.Xml;
 
 using IBM.Data.Tools.db2vcmui;
-using IBM.Data.Tools.db2vcmui.nongui.storedprocedure;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
-using IBM.Data.Tools.db2vcmui.storedprocedure;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Provider.Common;
@@ -108,7 +106,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
         /// Modifies the given DataTable to include context-specific columns.
         /// </summary>
         /// <param name="dt">The DataTable to modify.</param>
-        protected override void customizeVSDataTable(ref DataTable dt)
+        protected internal override void customizeVSDataTable(ref DataTable dt)
         {
             if (dt == null)
             {
@@ -164,7 +162,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
         /// Modifies the given DataTable to include context-specific columns.
         /// </summary>
         /// <param name="dt">The DataTable to modify.</param>
-        protected override void customizeVSDataTableDetails(ref DataTable dt)
+        protected internal override void customizeVSDataTableDetails(ref DataTable dt)
         {
             if (dt == null)
             {
@@ -249,7 +247,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
         {
             if (schemaName == null || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
             {
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((int)VSComponent.VSDB2).TraceError, "ArgumentException: GetDbObjectDetails");
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDB2).TraceError, "ArgumentException: GetDbObjectDetails");
             VsaiDB2Trace.FncData(518, 1, "ArgumentException: GetDbObjectDetails");
                 throw new ArgumentException("GetDbObjectDetails");
             }
@@ -271,7 +269,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
         {
             if (schemaName == null || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((int)VSComponent.VSDB2).TraceError, "ArgumentException: GetDbObjectDrop");
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDB2).TraceError, "ArgumentException: GetDbObjectDrop");
                 VsaiDB2Trace.FncData(517, 1, "ArgumentException: GetDbObjectDrop");
                 throw new ArgumentException("GetDbObjectDrop");
             }
@@ -321,8 +319,8 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             String DropStmt = "DROP ";
             StoredProcedure sp = dbObject as StoredProcedure;
             string sStmtSep = null;
-            if (!UserSettingsUtil.getStatementSeparator(ref sStmtSep))
-                sStmtSep = conStatementSeparatorEx;
+            if (!UserSettingsUtil.getStatementSeparator(out sStmtSep))
+                sStmtSep = Core.StatementSeparator;
 
             //check the schemaname is exist or not 
             string schemaName = sp.SchemaName;
@@ -359,8 +357,8 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             String DropStmt = "-- Uncomment drop and commit to drop the procedure \r\n\r\n -- DROP ";
             StoredProcedure sp = dbObject as StoredProcedure;
             string sStmtSep = null;
-            if (!UserSettingsUtil.getStatementSeparator(ref sStmtSep))
-                sStmtSep = conStatementSeparatorEx;
+            if (!UserSettingsUtil.getStatementSeparator(out sStmtSep))
+                sStmtSep = Core.StatementSeparator;
             //check the schemaname is exist or not 
             string schemaName = sp.SchemaName;
             if (schemaName != null && schemaName.Trim().Length > 0)
@@ -423,7 +421,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
                                 // through and reports the null result below.
                                 try
                                 {
-                                    dbText = Utilities.GetChildNodeToString(node, "TEXT").Trim();
+                                    dbText = db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(node, "TEXT").Trim();
                                 }
                                 catch
                                 {
@@ -437,7 +435,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             }
             catch (Exception e)
             {
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((int)VSComponent.VSDB2).TraceError,e.Message);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDB2).TraceError,e.Message);
                 VsaiDB2Trace.FncData(516, 1, e.StackTrace);
                 throw new VSProviderException("GetDataReaderDbObjectDetails failed: " + schemaName + ":" + uniqueName, e);
             } // catch
@@ -446,7 +444,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             // than an exception.
             if (!StringUtil.bIsStringValid(dbText))
             {
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((int)VSComponent.VSDB2).TraceError,"GetRoutineSource returned null");
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDB2).TraceError,"GetRoutineSource returned null");
                 VsaiDB2Trace.FncData(516, 2, "GetRoutineSource returned null");
             }
 
@@ -475,7 +473,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
                 validationErrors += CNLS.loadString("USER_ERROR_PROC_NAME") + "\r\n";
             }
             String refUserMsg = "";
-            String signature = sp.GetSignature(conn.VsConnInst, ref refUserMsg);
+            String signature = sp.GetSignature(conn.VsConnInst, out refUserMsg);
             if (refUserMsg != null && refUserMsg.Length > 0)
             {
                 validationErrors += refUserMsg;
@@ -526,8 +524,8 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
                         // list, switches to the longer script form. In that form, when no specific
                         // name is set, the grant statements are wrapped so that their errors are
                         // switched off.
-                        if (curParam.Dtype.Type.ToUpperInvariant().Equals(ColumnInfoI400.conDataTypeREAL) ||
-                            curParam.Dtype.Type.ToUpperInvariant().Equals(ColumnInfoI400.conDataTypeFLOAT))
+                        if (curParam.Dtype.Type.ToUpperInvariant().Equals("REAL") ||
+                            curParam.Dtype.Type.ToUpperInvariant().Equals("FLOAT"))
                         {
                             isValidDataType = true;
                             break;
@@ -588,7 +586,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             // raised all at once. The partly built script travels with the exception.
             if (validationErrors != null && validationErrors.Length > 0)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((int)VSComponent.VSDB2).TraceError, validationErrors);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDB2).TraceError, validationErrors);
                 VsaiDB2Trace.FncData(515, 1, validationErrors);
                 throw new VSCreateDDLException(validationErrors, createStmt);
             }
@@ -621,7 +619,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             }
             catch (Exception ex)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((int)VSComponent.VSDB2).TraceError, ex.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDB2).TraceError, ex.StackTrace);
                 VsaiDB2Trace.FncData(514, 2, ex.StackTrace);
             }
             return grantStmt;
@@ -818,13 +816,13 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
                 // Debug mode
                 switch (newSP.DebugMode)
                 {
-                    case RoutineCore.DebugModeOptions.Allow:
+                    case RoutineCore.DebugModeOptions.ALLOW:
                         sDebugMode = "\r\n ALLOW DEBUG MODE ";
                         break;
-                    case RoutineCore.DebugModeOptions.Disable:
+                    case RoutineCore.DebugModeOptions.DISABLE:
                         sDebugMode = "\r\n DISABLE DEBUG MODE ";
                         break;
-                    case RoutineCore.DebugModeOptions.Disallow:
+                    case RoutineCore.DebugModeOptions.DISALLOW:
                         sDebugMode = "\r\n DISALLOW DEBUG MODE ";
                         break;
                     default:
@@ -928,17 +926,17 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
                 int basicDeclSize = currParam.Name.Length;
                 switch (currParam.Mode)
                 {
-                    case Parameter.ParamMode.None://IN
+                    case Parameter.ParamMode.IN:
                         basicDeclSize += 2;
                         break;
-                    case Parameter.ParamMode.Out:
+                    case Parameter.ParamMode.OUT:
                         basicDeclSize += 3;
                         break;
-                    case Parameter.ParamMode.InOut:
+                    case Parameter.ParamMode.INOUT:
                         basicDeclSize += 5;
                         break;
                 }
-                paramString = currParam.GetParamDecl(vsConnection, ref objectName);
+                paramString = currParam.GetParamDecl(vsConnection, out objectName);
                 // Strips the parameter name, its mode keyword and two separator characters from
                 // the front of the declaration, leaving only the type. For a parameter named ABC
                 // with mode Out that is 3 + 3 + 2 = 8 characters, which assumes the declaration
@@ -976,7 +974,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             while (myEnumer.MoveNext())
             {
                 currParam = (Parameter)myEnumer.Current;
-                AfterSignature += currParam.GetParamDecl(vsConnection, ref objectName) + " , \r\n    ";
+                AfterSignature += currParam.GetParamDecl(vsConnection, out objectName) + " , \r\n    ";
             }
             if (newSP.ParamList.Count > 0)
             {

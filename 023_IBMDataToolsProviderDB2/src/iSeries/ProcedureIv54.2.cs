@@ -86,7 +86,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 
             string errStr = "";
             // Signature errors are added to the name check so all problems are reported together.
-            string sSignature = sp.GetSignature(dbConn.VsConnInst, ref errStr);
+            string sSignature = sp.GetSignature(dbConn.VsConnInst, out errStr);
 
             if (errStr != null && errStr.Length > 0)
             {
@@ -119,13 +119,13 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             // Any other debug mode writes no clause.
             switch (sp.DebugMode)
             {
-                case RoutineCore.DebugModeOptions.Allow:
+                case RoutineCore.DebugModeOptions.ALLOW:
                     ret += "ALLOW DEBUG MODE\r\n";
                     break;
-                case RoutineCore.DebugModeOptions.Disallow:
+                case RoutineCore.DebugModeOptions.DISALLOW:
                     ret += "DISALLOW DEBUG MODE\r\n";
                     break;
-                case RoutineCore.DebugModeOptions.Disable:
+                case RoutineCore.DebugModeOptions.DISABLE:
                     ret += "DISABLE DEBUG MODE\r\n";
                     break;
                 default:
@@ -198,7 +198,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			// still show it.
 			if (validationErrors != null && validationErrors.Length > 0)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProcedure).TraceError,validationErrors);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.iSeriesComponent).TraceError,validationErrors);
                 VsaiDB2Trace.FncData(519, 1, validationErrors);
 				throw new VSCreateDDLException(validationErrors, ret);
 			}

@@ -96,7 +96,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             String outErrors = "";
             // The signature supplies the qualified name and parameter list; its errors are added
             // to the ones found here rather than stopping generation.
-            string ColumnClause = aProc.GetSignature(aDataConn.VsConnInst, ref outErrors);
+            string ColumnClause = aProc.GetSignature(aDataConn.VsConnInst, out outErrors);
             if ((outErrors != null) && (outErrors.Length > 0))
                 validationErrors += outErrors;
 
@@ -127,13 +127,13 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             // Any other debug mode adds no clause, leaving the server default.
             switch (aProc.DebugMode)
             {
-                case RoutineCore.DebugModeOptions.PERMIT:
+                case RoutineCore.DebugModeOptions.ALLOW:
                     script = script + "ALLOW DEBUG MODE\r\n";
                     break;
                 case RoutineCore.DebugModeOptions.DISABLE:
                     script = script + "DISABLE DEBUG MODE\r\n";
                     break;
-                case RoutineCore.DebugModeOptions.NOTPERMIT:
+                case RoutineCore.DebugModeOptions.DISALLOW:
                     script = script + "DISALLOW DEBUG MODE\r\n";
                     break;
             }
@@ -218,7 +218,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             if (validationErrors != null && validationErrors.Length != 0)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TP_DB2_LUW_SOURCE).TraceError, validationErrors);
-                VsaiDB2Trace.FncData(VsaiDB2Trace.TP_DB2_LUW_SOURCE, VsaiDB2Trace.s_lDTLvlBasic, validationErrors);
+                VsaiDB2Trace.FncData((int)DB2iProviderFunc.TP_DB2_LUW_SOURCE, 1, validationErrors);
                 throw new VSCreateDDLException(validationErrors, script);                
             }
             return script;

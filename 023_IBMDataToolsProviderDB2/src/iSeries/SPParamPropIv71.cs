@@ -63,7 +63,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
         [Description("SPPARAM_WGT_ARRAY_TYPE_Desc")]
         [DisplayName("SPPARAM_WGT_ARRAY_TYPE")]
         [Category("SPPARAM_WGT_GENERAL")]
-        [Editor(typeof(IBM.Data.Tools.Widgets.PropertyButton), typeof(System.Drawing.Design.UITypeEditor))]
+        [Editor(typeof(IBM.Data.Tools.Property.PropertyButton), typeof(System.Drawing.Design.UITypeEditor))]
         [TypeConverter(typeof(IBM.Data.Tools.Property.PropertyButton))]
         [ReadOnly(true)]
         public String ArrayType

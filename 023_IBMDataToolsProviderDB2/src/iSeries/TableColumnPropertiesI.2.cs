@@ -70,7 +70,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             ListBox LB = new ListBox();
             if (whichProp.Equals(CNLS.loadString("TABCOLS_WGT_DATA_TYPE")))
             {
-                if (string.Compare(m_col.ActionFlag, ServerCore.ACTION_FLAG.UPDATE.ToString(), true) == 0)
+                if (string.Compare(m_col.ActionFlag, ServerCore.ACTION_FLAG.ALTER.ToString(), true) == 0)
                 {
                     System.String[] eTypes = null;
                     bool ret = false;
@@ -94,7 +94,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
                     }
                 }
                 //For Insert check if the list box contains all the datatype supported by this column
-                if (string.Compare(m_col.ActionFlag, ServerCore.ACTION_FLAG.INSERT.ToString(), false) == 0)
+                if (string.Compare(m_col.ActionFlag, ServerCore.ACTION_FLAG.CREATE.ToString(), false) == 0)
                 {
                     List<string> returning = vsConnInst.GetSupportedDataTypes();
                     returning.Sort();

@@ -227,7 +227,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 									" ORDER BY TABSCHEMA, TABNAME, ORDINAL_POSITION ";
 		}
 
-		protected override void customizeVSDataTable(ref DataTable dt)
+		protected internal override void customizeVSDataTable(ref DataTable dt)
 		{
 			if (dt == null)
 			{
@@ -261,7 +261,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			
 		}
 
-		protected override void customizeVSDataTableDetails(ref DataTable dt)
+		protected internal override void customizeVSDataTableDetails(ref DataTable dt)
 		{
 			if (dt == null)
 			{
@@ -527,14 +527,14 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 					if (curCol != null)
 					{
 						// ActionFlag is compared case-sensitively against the enum member names.
-						if (String.Compare(curCol.ActionFlag, BravoZa.ServerCore.ACTION_FLAG.Add.ToString(), false) == 0)
+						if (String.Compare(curCol.ActionFlag, BravoZa.ServerCore.ACTION_FLAG.CREATE.ToString(), false) == 0)
 						{
 							getString = " ADD COLUMN ";
-							getString = getString + curCol.GetString(vsConn, ref strErrors);
+							getString = getString + curCol.GetString(vsConn, out strErrors);
 						}
 						else if (
-							String.Compare(curCol.ActionFlag, BravoZa.ServerCore.ACTION_FLAG.Update.ToString(), false) == 0 || 
-							String.Compare(curCol.ActionFlag, BravoZa.ServerCore.ACTION_FLAG.Modified.ToString(), false) == 0 )
+							String.Compare(curCol.ActionFlag, BravoZa.ServerCore.ACTION_FLAG.ALTER.ToString(), false) == 0 || 
+							String.Compare(curCol.ActionFlag, BravoZa.ServerCore.ACTION_FLAG.ALTER.ToString(), false) == 0 )
 						{
 							string getAlterString = "";
 							int colPosition = -1;
@@ -857,7 +857,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 							{
 								BravoZa.UniqueKey oldUKey = null;
 
-								if (String.Compare(newUKey.ActionFlag, BravoZa.ServerCore.ACTION_FLAG.Update.ToString(), false) == 0)
+								if (String.Compare(newUKey.ActionFlag, BravoZa.ServerCore.ACTION_FLAG.ALTER.ToString(), false) == 0)
 								{
 									int pos = -1;
 									if (BravoZa.Core.ContainsMatch(oldTable.UniqueKeyList, newUKey.OriginalName, out pos))
@@ -954,7 +954,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 								newFKey != null)
 							{
 								BravoZa.ForeignKey oldFKey = null;
-								if (String.Compare(newFKey.ActionFlag, BravoZa.ServerCore.ACTION_FLAG.Update.ToString(), false) == 0)
+								if (String.Compare(newFKey.ActionFlag, BravoZa.ServerCore.ACTION_FLAG.ALTER.ToString(), false) == 0)
 								{
 									int pos = -1;
 									if (BravoZa.Core.ContainsMatch(oldTable.ForeignKeyList, newFKey.OriginalName, out pos))
@@ -1043,7 +1043,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
                                 // builds DDL from them.
                                 newCC.Parent = newTable;
 								BravoZa.CheckConstraint oldCC = null;
-								if (String.Compare(newCC.ActionFlag, BravoZa.ServerCore.ACTION_FLAG.Update.ToString(), false) == 0)
+								if (String.Compare(newCC.ActionFlag, BravoZa.ServerCore.ACTION_FLAG.ALTER.ToString(), false) == 0)
 								{
 									int pos = -1;
 									if (BravoZa.Core.ContainsMatch(oldTable.CheckConstraintList, newCC.OriginalName, out pos))

@@ -122,12 +122,12 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 					AlterDDL += "\r\n" + Core.StatementSeparator + "\r\n";
 					AlterDDL +=  GetDropDDL(newObj);
 				}
-				else if (newObj.ActionFlag == ServerCore.ACTION_FLAG.ADD.ToString())
+				else if (newObj.ActionFlag == ServerCore.ACTION_FLAG.CREATE.ToString())
 				{
 					AlterDDL += "\r\n" + Core.StatementSeparator + "\r\n";
 					AlterDDL +=  GetCreateDDL(newObj);
 				}
-				else if (newObj.ActionFlag == ServerCore.ACTION_FLAG.MODIFY.ToString())
+				else if (newObj.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString())
 				{
 					AlterDDL += "\r\n" + Core.StatementSeparator + "\r\n";
 					AlterDDL +=  GetDropDDL(newObj);

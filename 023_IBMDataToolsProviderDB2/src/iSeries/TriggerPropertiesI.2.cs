@@ -7,7 +7,6 @@ using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2;
-using IBM.Data.Tools.Provider.Common.UI;
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.Designer;
 
@@ -46,19 +45,19 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 		{
 			triggerModeList	=	new string[2];
 			// Each mode is stored at the index equal to its enum value, so the array of two
-			// assumes NEWSAVEPOINT and SAMESAVEPOINT are the values 0 and 1; a new mode or
+			// assumes DB2SQL and DB2ROW are the values 0 and 1; a new mode or
 			// renumbered enum needs a larger array.
-			triggerModeList[(int)Trigger.TRIGGER_MODE.NEWSAVEPOINT]	=	Trigger.TRIGGER_MODE.NEWSAVEPOINT.ToString();
-			triggerModeList[(int)Trigger.TRIGGER_MODE.SAMESAVEPOINT]	=	Trigger.TRIGGER_MODE.SAMESAVEPOINT.ToString();
+			triggerModeList[(int)Trigger.TRIGGER_MODE.DB2SQL]	=	Trigger.TRIGGER_MODE.DB2SQL.ToString();
+			triggerModeList[(int)Trigger.TRIGGER_MODE.DB2ROW]	=	Trigger.TRIGGER_MODE.DB2ROW.ToString();
 			// The default trigger body is built after the mode list, and if building it fails the
 			// error is only logged and the trigger keeps whatever text it had.
 			m_trigger.TriggerText					= getADefaultTrigText();
 		}
 		catch(Exception exc)
 		{
-			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent._COMMON_UI).TraceError, exc.StackTrace);
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CommonWidgets).TraceError, exc.StackTrace);
 			// MyChange // Added for Logging Error
-			VsaiDB2Trace.FncData(538,(int)LogMsgTypeDB2.MsgTypeError,exc.StackTrace);
+			VsaiDB2Trace.FncData(538,(int)VsaiDB2Trace.Severity.ERROR,exc.StackTrace);
 		}
 		}
 
@@ -81,9 +80,9 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			}
 			catch(Exception exc)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent._COMMON_UI).TraceError, exc.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CommonWidgets).TraceError, exc.StackTrace);
 				//for logging error
-				VsaiDB2Trace.FncData(537,(int)LogMsgTypeDB2.MsgTypeError,exc.StackTrace);
+				VsaiDB2Trace.FncData(537,(int)VsaiDB2Trace.Severity.ERROR,exc.StackTrace);
 			}
 
 			return localTrigDef;
@@ -122,9 +121,9 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 		}
 		catch(Exception exc)
 		{
-			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent._COMMON_UI).TraceError, exc.StackTrace);
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CommonWidgets).TraceError, exc.StackTrace);
 			// MyChange // Added for Logging Error
-			VsaiDB2Trace.FncData(516,(int)LogMsgTypeDB2.MsgTypeError,exc.StackTrace);
+			VsaiDB2Trace.FncData(516,(int)VsaiDB2Trace.Severity.ERROR,exc.StackTrace);
 		}
 		}
 

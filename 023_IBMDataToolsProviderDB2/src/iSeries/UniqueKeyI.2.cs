@@ -88,7 +88,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			string vsTraceStr = null;
 			String errList="";
 			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2).TraceInfo);
-			VsaiDB2Trace.FncEntry((int)iProviderFunc.UNIQUE_KEY_PROVIDER_PRODUCE_CREATE_DDL);
+			VsaiDB2Trace.FncEntry((int)DB2iProviderFunc.UNIQUE_KEY_PROVIDER_PRODUCE_CREATE_DDL);
 
 			try
 			{
@@ -118,14 +118,14 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			catch (Exception ex)
 			{
 				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2).TraceError, ex.Message);
-				VsaiDB2Trace.FncData((int)iProviderFunc.UNIQUE_KEY_PROVIDER_PRODUCE_CREATE_DDL, (int)TraceType.trcTYPE_STR, ex.Message);
+				VsaiDB2Trace.FncData((int)DB2iProviderFunc.UNIQUE_KEY_PROVIDER_PRODUCE_CREATE_DDL, (int)TraceType.trcTYPE_STR, ex.Message);
 			}
 			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2).TraceError, vsTraceStr);
 			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2).TraceInfo);
 
 			if ((errList != null)&&(errList.Length != 0))
 			{
-				VsaiDB2Trace.FncData((int)iProviderFunc.UNIQUE_KEY_PROVIDER_PRODUCE_CREATE_DDL, 2, errList);
+				VsaiDB2Trace.FncData((int)DB2iProviderFunc.UNIQUE_KEY_PROVIDER_PRODUCE_CREATE_DDL, 2, errList);
 				// The collected errors are thrown with whatever text was built.
 				throw new VSCreateDDLException(errList, vsTraceStr);
 			}

@@ -38,7 +38,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
         /// </summary>
         public override void InitializeConnection(VSProvider vsProvider, DbConnection dbConnection)
         {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
             base.InitializeConnection(vsProvider, dbConnection);
 
             // this is necessary to handle database ep2,v5r3 strings, that do not provde version from object only, obtaining from vr3 connection string
@@ -80,7 +80,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             privilegeRoutineObjectProvider = new VSPrivilegeRoutineI(this);
             schemaObjectProvider = new SchemaI(this);
             
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
         }
 
 
@@ -154,7 +154,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
         /// </summary>
         protected override void InitializeFeatureList()
         {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
             base.InitializeFeatureList();
             List<String> compareList = new List<String>();
             compareList.Add(VSDataType.SQL_TYPE_SMALLINIT);
@@ -254,7 +254,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
                 }
             
             }
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
         }
 
         /// <summary>
@@ -298,7 +298,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 
         public override void InitializeConnection(VSProvider vsProvider, DbConnection dbConnection)
         {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
 
             base.InitializeConnection(vsProvider, dbConnection);
             
@@ -309,16 +309,16 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             procFolderProvider = new ProcedureIv54(this);
             schemaObjectProvider = new SchemaI61(this);
             
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
         }
 
         public override void SignUpFeatureList()
         {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
 
             base.SignUpFeatureList();
             
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
         }
 
         /// <summary>
@@ -327,7 +327,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
         /// </summary>
         protected override void InitializeFeatureList()
         {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
             base.InitializeFeatureList();
 
             // decfloat supported in this version
@@ -335,7 +335,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 
             ListOfDataTypeFeatures.Add(VSDataType.SQL_TYPE_DECFLOAT, SupportEnum.SUPPORTED);
 
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
         }
 
     }
@@ -351,19 +351,19 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 
         public override void InitializeConnection(VSProvider vsProvider, DbConnection dbConnection)
         {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
             base.InitializeConnection(vsProvider, dbConnection);
             DataConn = new DataConnI(this, "AS", dbConnection.ServerVersion);
             procFolderProvider = new ProcedureIv71(this);
             schemaObjectProvider = new SchemaI61(this);
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
         }
 
         public override void SignUpFeatureList()
         {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
             base.SignUpFeatureList();
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
         }
 
         /// <summary>
@@ -372,7 +372,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
         /// </summary>
         protected override void InitializeFeatureList()
         {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
             base.InitializeFeatureList();
             // xml available
             // xml supported in this version
@@ -385,7 +385,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             }
            
 
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
         }
     }
 

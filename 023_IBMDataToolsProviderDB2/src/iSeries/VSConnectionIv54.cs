@@ -11,9 +11,7 @@ using IBM.Data.Tools.Extension;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Databinding;
 using IBM.Data.Tools.Provider.DB2;
-using IBM.Data.Tools.Data.DB2Client;
 using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.Provider.DB2.iSeries

@@ -30,13 +30,13 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
         {
             // Release 7.2. It derives from the 6.1 class rather than the 7.1 class, so it sets the
             // 7.1 procedure handler itself.
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
             base.InitializeConnection(vsProvider, dbConnection);
             // The version string is fixed and not taken from what the server reports.
             DataConn = new DataConnI(this, "AS", "07.02.0000");
             procFolderProvider = new ProcedureIv71(this);
             schemaObjectProvider = new SchemaI61(this);
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
         }
 
         /// <summary>
@@ -44,9 +44,9 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
         /// </summary>
         public override void SignUpFeatureList()
         {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
             base.SignUpFeatureList();
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
         /// </summary>
         protected override void InitializeFeatureList()
         {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
             // Because this class does not derive from 7.1, it adds XML itself. Add throws if XML
             // is already present, and the empty catch ignores that.
             base.InitializeFeatureList();
@@ -68,7 +68,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             catch
             {
             }
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch((int)VSComponent.VSProviderDb2iSQL).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderDb2iSQL).TraceInfo);
         }
 
 

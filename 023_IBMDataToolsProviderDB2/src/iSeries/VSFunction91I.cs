@@ -205,7 +205,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 //  Create a data table to contain the list of Udf objects and add some columns that are
 //		are dervied from other columns
 //-------------------------------------------------------------------------------------
-		protected override void customizeVSDataTable(ref DataTable dt)
+		protected internal override void customizeVSDataTable(ref DataTable dt)
 		{
 			if (dt == null)
 				throw new ArgumentException("customizeVSDataTable");
@@ -273,7 +273,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			
 		}
 
-		protected override void customizeVSDataTableDetails(ref DataTable dt)
+		protected internal override void customizeVSDataTableDetails(ref DataTable dt)
 		{
 			if (dt == null)
 				throw new ArgumentException("customizeVSDataTable");
@@ -584,7 +584,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 		}
 
 
-		protected override void customizeVSDataTableDetails(ref DataTable dt)
+		protected internal override void customizeVSDataTableDetails(ref DataTable dt)
 		{
 
 			if(dt.Columns["UNIQUERULE"] == null)

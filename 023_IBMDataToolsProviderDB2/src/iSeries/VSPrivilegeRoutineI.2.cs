@@ -6,8 +6,6 @@ using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.UI.Common;
-using IBM.Data.Tools.Provider.Common.UI;
 
 namespace IBM.Data.Tools.Provider.DB2.iSeries
 {
@@ -39,10 +37,10 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			}
 			catch(Exception exc)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent._COMMON_DATABASE).TraceError, "Error in GetPrivileges in VSPrivilegeRoutineI");
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent._COMMON_DATABASE).TraceError, exc.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.iSeriesComponent).TraceError, "Error in GetPrivileges in VSPrivilegeRoutineI");
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.iSeriesComponent).TraceError, exc.StackTrace);
 				// MyChange // Added for Logging Error
-				VsaiDB2Trace.FncData(544,(int)LogMsgTypeDB2.MsgTypeError,exc.StackTrace);
+				VsaiDB2Trace.FncData(544,(int)VsaiDB2Trace.Severity.ERROR,exc.StackTrace);
 			}
 			return privilegeList;
 		}
@@ -86,10 +84,10 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			}
 			catch(Exception exc)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent._COMMON_DATABASE).TraceError, "Error in GenerateGrantRevokeStatement in VSPrivilegeRoutineI");
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent._COMMON_DATABASE).TraceError, exc.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.iSeriesComponent).TraceError, "Error in GenerateGrantRevokeStatement in VSPrivilegeRoutineI");
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.iSeriesComponent).TraceError, exc.StackTrace);
 				// MyChange // Added for Logging Error
-				VsaiDB2Trace.FncData(543,(int)LogMsgTypeDB2.MsgTypeError,exc.StackTrace);
+				VsaiDB2Trace.FncData(543,(int)VsaiDB2Trace.Severity.ERROR,exc.StackTrace);
 			}
 			return grantRevoke;
 		}

@@ -53,31 +53,31 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
             base.InitializeModelConnection(ref modelConn);
 
-            modelConn.PlatformName = IBM.Data.Tools.db2vcxml.DbPlatformName.DB2_FAMILY;
+            modelConn.PlatformName = IBM.Data.Tools.db2vcxml.DbPlatformName.OS390;
             // Matching uses only the two-character prefix, so a server version like "08.01.0005"
-            // maps to Z_8. A prefix other than 06 to 09 leaves whatever PlatformVersion the base
+            // maps to DB_VERSION_8. A prefix other than 06 to 09 leaves whatever PlatformVersion the base
             // call set.
             if (this.ServerVersion.StartsWith("09"))
             {
-                modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.Z_9;
+                modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_9;
             }
             else if (this.ServerVersion.StartsWith("08"))
             {
-                modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.Z_8;
+                modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_8;
             }
             else if (this.ServerVersion.StartsWith("07"))
             {
-                modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.Z_7;
+                modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_7;
             }
             else if (this.ServerVersion.StartsWith("06"))
             {
-                modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.Z_6;
+                modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_6;
             }
         }
 
         /// <summary>
         /// Uses the same prefix mapping as InitializeModelConnection, but any unknown prefix gives
-        /// UNDEFINED instead of leaving a value in place. Keep the two lists in step.
+        /// NONE instead of leaving a value in place. Keep the two lists in step.
         /// </summary>
         [XmlAttribute("DBPLATFORMVERSION")]
         public override string DbPlatformVersion
@@ -86,23 +86,23 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             {
                 if (this.ServerVersion.StartsWith("09"))
                 {
-                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.Z_9.ToString();
+                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_9.ToString();
                 }
                 else if (this.ServerVersion.StartsWith("08"))
                 {
-                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.Z_8.ToString();
+                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_8.ToString();
                 }
                 else if (this.ServerVersion.StartsWith("07"))
                 {
-                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.Z_7.ToString();
+                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_7.ToString();
                 }
                 else if (this.ServerVersion.StartsWith("06"))
                 {
-                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.Z_6.ToString();
+                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_6.ToString();
                 }
                 else
                 {
-                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.UNDEFINED.ToString();
+                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.NONE.ToString();
                 }
             }
         }
@@ -112,7 +112,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         {
             get
             {
-                return IBM.Data.Tools.db2vcxml.DbPlatformName.DB2_FAMILY.ToString();
+                return IBM.Data.Tools.db2vcxml.DbPlatformName.OS390.ToString();
             }
         }
     }

@@ -108,7 +108,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             return base.GetSQLCommand(dbbquery + modulestr + "." + uniqueNameStr);
         }
 
-        protected override void customizeVSDataTable(ref DataTable dt)
+        protected internal override void customizeVSDataTable(ref DataTable dt)
         {
             if (dt == null)
             {
@@ -130,7 +130,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             }
         }
 
-        protected override void customizeVSDataTableDetails(ref DataTable dt)
+        protected internal override void customizeVSDataTableDetails(ref DataTable dt)
         {
             if (dt == null)
             {
@@ -253,7 +253,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             Function iDbObject = dbObject as Function;
             string stmtend = null;
             // When no statement separator is configured, @ is used.
-            if (!UserSettingsUtil.getStatementSeparator(ref stmtend))
+            if (!UserSettingsUtil.getStatementSeparator(out stmtend))
             {
                 stmtend = "@";
             }

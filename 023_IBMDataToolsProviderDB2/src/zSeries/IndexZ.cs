@@ -69,7 +69,7 @@ namespace  IBM.Data.Tools.Provider.DB2.zSeries
 			return sqlString;
 		}
 
-		protected override void customizeVSDataTableDetails(ref DataTable dt)
+		protected internal override void customizeVSDataTableDetails(ref DataTable dt)
 		{
 			if (dt!=null)
 			{

@@ -144,7 +144,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
 			// Falls back to "@" when the user has not configured a statement separator.
 			string termChar = null;
-			bool fVal = UserSettingsUtil.getStatementSeparator(ref termChar);
+			bool fVal = UserSettingsUtil.getStatementSeparator(out termChar);
 			if (!fVal)
 				termChar = "@";
 
@@ -173,7 +173,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 			StoredProcedure sp = dbObject as StoredProcedure;
 
 			string termChar = null;
-			bool fVal = UserSettingsUtil.getStatementSeparator(ref termChar);
+			bool fVal = UserSettingsUtil.getStatementSeparator(out termChar);
 			if (!fVal)
 				termChar = "@";
 
@@ -236,7 +236,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
 			string procError = "";
 			
-			string paramString = sp.GetSignature(dc.VsConnInst, ref procError);
+			string paramString = sp.GetSignature(dc.VsConnInst, out procError);
 
 			if (procError != null && procError.Length != 0)
 				validationErrors += procError;
@@ -548,11 +548,11 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 			if (sp == null)
 				return "";
 
-			if (sp.DebugMode == StoredProcedure.DebugModeOptions.Allow)   
+			if (sp.DebugMode == StoredProcedure.DebugModeOptions.ALLOW)   
 				sTemp = sTemp + "ALLOW DEBUG MODE " + "\r\n";
-			else if (sp.DebugMode == StoredProcedure.DebugModeOptions.Disable)   
+			else if (sp.DebugMode == StoredProcedure.DebugModeOptions.DISABLE)   
 				sTemp = sTemp + "DISABLE DEBUG MODE "	+ "\r\n";
-			else if (sp.DebugMode == StoredProcedure.DebugModeOptions.Disallow)   
+			else if (sp.DebugMode == StoredProcedure.DebugModeOptions.DISALLOW)   
 				sTemp = sTemp + "DISALLOW DEBUG MODE " + "\r\n";
 			
 			return sTemp;		           
@@ -628,8 +628,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 			}
 			else if (isExternal == false)
 			{                        
-				if (sp.DebugMode == StoredProcedure.DebugModeOptions.Allow ||
-					sp.DebugMode == StoredProcedure.DebugModeOptions.Disallow)
+				if (sp.DebugMode == StoredProcedure.DebugModeOptions.ALLOW ||
+					sp.DebugMode == StoredProcedure.DebugModeOptions.DISALLOW)
 				{
 					if ((sp.OS290SetupObject != null) && (sp.OS290SetupObject.OS390WLMEnv != null && sp.OS290SetupObject.OS390WLMEnv.Trim().Length != 0))
 						sTemp = sTemp + "WLM ENVIRONMENT FOR DEBUG MODE " + sp.OS290SetupObject.OS390WLMEnv + "\r\n";
@@ -680,7 +680,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 					validationErrors += (CNLS.loadString("USER_ERROR_PROC_NAME") + "\r\n");
 				
 				string procError = "";
-				string signature = sp_new.GetSignature(dc.VsConnInst, ref procError);
+				string signature = sp_new.GetSignature(dc.VsConnInst, out procError);
 				
 				if (procError != null && procError.Length != 0)
 					validationErrors += procError;
@@ -695,7 +695,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 				sp_new_FullName += sp_new.Name;
 	
 				//*********** for version alter menu ********** 
-				if (sp_new.MenuInvoked == StoredProcedure.InvocationMenus.AddNewVersion)
+				if (sp_new.MenuInvoked == StoredProcedure.InvocationMenus.ADD_VERSION)
 				{
 					sql = Get_AddVersionDDL(sp_old, sp_new, sp_new_FullName, signature);
 					return sql;
@@ -711,7 +711,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 				{
 					if (String.Compare(sp_old.OS290SetupObject.ProcedureType, OS390Settings.EXTERNAL, true) == 0)
 					{
-						ProcedureFolderProvider	folder = dc.VsConnInst.ProceduresFolderProvider;
+						VSProc	folder = dc.VsConnInst.ProceduresFolderProvider;
 
 						//for external procedures change related options
 						alterSql = "";
@@ -874,7 +874,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 			
 			// Only DISALLOW rebuilds without debug support; every other debug mode rebuilds the
 			// debug variant.
-			if (newSP.DebugMode == StoredProcedure.DebugModeOptions.Disallow)
+			if (newSP.DebugMode == StoredProcedure.DebugModeOptions.DISALLOW)
 				ddl = "ALTER REBUILD PROCEDURE ";
 			else
 				ddl = "ALTER REBUILD DEBUG PROCEDURE ";
@@ -929,7 +929,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 			StoredProcedure sp = dbObject as StoredProcedure;
 
 			string termChar = null;
-			bool fVal = UserSettingsUtil.getStatementSeparator(ref termChar);
+			bool fVal = UserSettingsUtil.getStatementSeparator(out termChar);
 			if (!fVal)
 				termChar = "@";
                      
@@ -937,7 +937,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 			if (schemaPart != null && schemaPart.Trim().Length > 0)
 				schemaPart = schemaPart + ".";
 
-			if (sp.MenuInvoked == StoredProcedure.InvocationMenus.DropVersion)
+			if (sp.MenuInvoked == StoredProcedure.InvocationMenus.DROP_VERSION)
 			{
 				sVersionDDL = " ALTER PROCEDURE " + schemaPart + sp.Name
 								+ " DROP VERSION " + sp.Version + "\r\n" + termChar + "\r\n"

@@ -337,7 +337,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         /// <summary>
         /// Adds the extra detail columns to the data table.
         /// </summary>
-        protected override void customizeVSDataTableDetails(ref System.Data.DataTable dt)
+        protected internal override void customizeVSDataTableDetails(ref System.Data.DataTable dt)
         {
             // The base class receives dt by ref and could replace it, so the null check must come
             // before that call.
@@ -390,7 +390,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             string errMsgReturnedEmpty = "";
             // Signature errors are collected rather than thrown, so every validation problem is
             // reported together at the end.
-            string signature = sp.GetSignature(dc.VsConnInst, ref errMsgReturnedEmpty);
+            string signature = sp.GetSignature(dc.VsConnInst, out errMsgReturnedEmpty);
 
             if (errMsgReturnedEmpty != null && errMsgReturnedEmpty.Length != 0)
             {
@@ -649,7 +649,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
             // "@" is the separator used whenever no user setting can be read. This same fallback
             // is repeated in every script builder here.
-            if (!UserSettingsUtil.getStatementSeparator(ref statementSeparator))
+            if (!UserSettingsUtil.getStatementSeparator(out statementSeparator))
             {
                 statementSeparator = "@";
             }
@@ -682,7 +682,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
             string statementSeparator = null;
 
-            if (!UserSettingsUtil.getStatementSeparator(ref statementSeparator))
+            if (!UserSettingsUtil.getStatementSeparator(out statementSeparator))
             {
                 statementSeparator = "@";
             }
@@ -918,7 +918,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
                 string statementSeparator = null;
 
-                if (!UserSettingsUtil.getStatementSeparator(ref statementSeparator))
+                if (!UserSettingsUtil.getStatementSeparator(out statementSeparator))
                 {
                     statementSeparator = "@";
                 }
@@ -974,7 +974,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
                 string statementSeparator = null;
 
-                if (!UserSettingsUtil.getStatementSeparator(ref statementSeparator))
+                if (!UserSettingsUtil.getStatementSeparator(out statementSeparator))
                 {
                     statementSeparator = "@";
                 }

@@ -84,7 +84,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             if ((schemaName == null || schemaName.Length == 0)
                     || (uniqueName == null || uniqueName.Length == 0))
             {
-                IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(IBM.Data.Tools.Utilities.Common.VSComponent.ProviderAIDebug).TraceError, "ArgumentException: GetDbObjectDrop");
+                IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(IBM.Data.Tools.Utilities.Common.VSComponent.Debugger).TraceError, "ArgumentException: GetDbObjectDrop");
                 
                 IBM.Data.Tools.Utilities.Common.VsaiDB2Trace.FncData(633, 1, "ArgumentException: GetDbObjectDrop");
 
@@ -109,7 +109,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             if ((schemaName == null || schemaName.Length == 0)
                 || (uniqueName == null || uniqueName.Length == 0))
             {
-                IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(IBM.Data.Tools.Utilities.Common.VSComponent.ProviderAIDebug).TraceError, "ArgumentException: GetDbObjectDrop");
+                IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(IBM.Data.Tools.Utilities.Common.VSComponent.Debugger).TraceError, "ArgumentException: GetDbObjectDrop");
 
                 IBM.Data.Tools.Utilities.Common.VsaiDB2Trace.FncData(633, 2, "ArgumentException: GetDbObjectDrop");
 
@@ -304,7 +304,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
             if (validationErrors != null && validationErrors.Length > 0)
             {
-                IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(IBM.Data.Tools.Utilities.Common.VSComponent.ProviderDB2zSQLScript).TraceError, validationErrors);
+                IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(IBM.Data.Tools.Utilities.Common.VSComponent.zSeriesComponent).TraceError, validationErrors);
 
                 IBM.Data.Tools.Utilities.Common.VsaiDB2Trace.FncData(632, 1, validationErrors);
 
@@ -390,7 +390,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
             // visible and enabled stay false unless the connection supports launching the unified
             // debugger.
-            if (VsConnectionInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.LaunchUnifiedDebuggerSeven))
+            if (VsConnectionInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.UnifiedDebugger))
             {
                 DebugLaunch.QueryStatusLaunchUnifiedDebugger(this,
                     procedureName, procedureSchema, specificName,
@@ -482,7 +482,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 // In debug-ready mode, the options document gets a SkipDebug element set to "True"
                 // (bool.TrueString). External procedures send it together with the OS/390 settings
                 // as its child. Native SQL procedures run without any options document.
-                if (dbObject.IntDebugMode == (int)DebugModes.ReadyForDebugging)
+                if (dbObject.IntDebugMode == (int)RoutineCore.DebugModeOptions.ALLOW)
                 {
                     string xmlStringDebugMode = "<" + CacheElem.SPOptions.ToString() + "><" + CacheElem.SkipDebug.ToString() + ">" + bool.TrueString + "</" + CacheElem.SkipDebug.ToString() + "></" + CacheElem.SPOptions.ToString() + ">";
                     XmlDocument docDebugCMD = new XmlDocument();
@@ -588,7 +588,7 @@ return (retVal);
                 string debugCommand = null;
                 // The same rules as in ExecuteCreateObject apply, using the new object's settings
                 // and debug mode.
-                if (newDbObject.IntDebugMode == (int)DebugModes.ReadyForDebugging)
+                if (newDbObject.IntDebugMode == (int)RoutineCore.DebugModeOptions.ALLOW)
                 {
                     string xmlStringDebugMode = "<" + CacheElem.SPOptions.ToString() + "><" + CacheElem.SkipDebug.ToString() + ">" + bool.TrueString + "</" + CacheElem.SkipDebug.ToString() + "></" + CacheElem.SPOptions.ToString() + ">";
                     XmlDocument docDebugCMD = new XmlDocument();
@@ -661,14 +661,14 @@ return (retVal);
             }
 
 
-            // Debug-mode values other than ALLOW, DISABLED and DISALLOW add no clause.
+            // Debug-mode values other than ALLOW, DISABLE and DISALLOW add no clause.
             switch (sp.DebugMode)
             {
                 case RoutineCore.DebugModeOptions.ALLOW:
                     ddlString = ddlString + "ALLOW DEBUG MODE \r\n";
                     break;
 
-                case RoutineCore.DebugModeOptions.DISABLED:
+                case RoutineCore.DebugModeOptions.DISABLE:
                     ddlString = ddlString + "DISABLE DEBUG MODE \r\n";
                     break;
 
@@ -866,7 +866,7 @@ return (retVal);
                 // The add-version path returns here. It skips the privilege and validation-error
                 // checks at the end of this method, so signature or name errors gathered above are
                 // not thrown on this path.
-                if (newProc.MenuInvoked == StoredProcedure.InvocationMenus.AddVersion)
+                if (newProc.MenuInvoked == StoredProcedure.InvocationMenus.ADD_VERSION)
                 {
                     alterDDL = Get_AddVersionDDL(oldProc, newProc,
                         newSP_FullName, newSP_Signature);
@@ -1035,7 +1035,7 @@ return (retVal);
 
             catch (VSCreateDDLException ddlEx)
             {
-                IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(IBM.Data.Tools.Utilities.Common.VSComponent.ProviderDB2zSQLScript).TraceError, ddlEx.StackTrace);
+                IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(IBM.Data.Tools.Utilities.Common.VSComponent.zSeriesComponent).TraceError, ddlEx.StackTrace);
 
                 alterDDL += ddlEx.DDL;
 
@@ -1043,7 +1043,7 @@ return (retVal);
             }
             catch (Exception ex)
             {
-                IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(IBM.Data.Tools.Utilities.Common.VSComponent.ProviderDB2zSQLScript).TraceError, ex.StackTrace);
+                IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(IBM.Data.Tools.Utilities.Common.VSComponent.zSeriesComponent).TraceError, ex.StackTrace);
 
                 IBM.Data.Tools.Utilities.Common.VsaiDB2Trace.FncData(630, 2, ex.StackTrace);
             }
@@ -1052,7 +1052,7 @@ return (retVal);
             // carries that script.
             if (validationErrors != null && validationErrors.Length > 0)
             {
-                IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(IBM.Data.Tools.Utilities.Common.VSComponent.ProviderDB2zSQLScript).TraceError, validationErrors);
+                IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(IBM.Data.Tools.Utilities.Common.VSComponent.zSeriesComponent).TraceError, validationErrors);
 
                 IBM.Data.Tools.Utilities.Common.VsaiDB2Trace.FncData(630, 3, validationErrors);
 
@@ -1145,7 +1145,7 @@ return (retVal);
 
             // The DropVersion menu removes only that version through ALTER. Otherwise the whole
             // procedure is dropped. Both forms are followed by a delimited COMMIT.
-            if (procedure.MenuInvoked == StoredProcedure.InvocationMenus.DropVersion)
+            if (procedure.MenuInvoked == StoredProcedure.InvocationMenus.DROP_VERSION)
             {
                 ddlString = " ALTER PROCEDURE " + owner + procedure.Name + " " +
                     "DROP VERSION " + procedure.Version + "\r\n" + statementDelim + "\r\nCOMMIT\r\n" + statementDelim + "\r\n";
@@ -1188,7 +1188,7 @@ return (retVal);
             if ((schemaName == null || schemaName.Length == 0)
                     || (uniqueName == null || uniqueName.Length == 0))
             {
-                IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(IBM.Data.Tools.Utilities.Common.VSComponent.ProviderModels).TraceError, "ArgumentException: GetDbObjectDetails");
+                IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(IBM.Data.Tools.Utilities.Common.VSComponent.zSeriesComponent).TraceError, "ArgumentException: GetDbObjectDetails");
 
                 IBM.Data.Tools.Utilities.Common.VsaiDB2Trace.FncData(629, 1, "ArgumentException: GetDbObjectDetails");
 

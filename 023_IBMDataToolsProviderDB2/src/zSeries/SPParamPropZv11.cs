@@ -50,7 +50,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             set => m_sp.ArraySize = value;
         }
 
-        [TypeConverter(typeof(IBM.Data.Tools.Property.PropertyButton)), Editor(typeof(IBM.Data.Tools.Widgets.PropertyButton), typeof(UITypeEditor)), Category("SPPARAM_WGT_GENERAL"), DisplayName("SPPARAM_WGT_ARRAY_TYPE"), ReadOnly(true), Description("SPPARAM_WGT_ARRAY_TYPE_Desc")]
+        [TypeConverter(typeof(IBM.Data.Tools.Property.PropertyButton)), Editor(typeof(IBM.Data.Tools.Property.PropertyButton), typeof(UITypeEditor)), Category("SPPARAM_WGT_GENERAL"), DisplayName("SPPARAM_WGT_ARRAY_TYPE"), ReadOnly(true), Description("SPPARAM_WGT_ARRAY_TYPE_Desc")]
         public string ArrayType
         {
             // The type name is shown formatted as a user identifier, but the setter stores the raw

@@ -8,7 +8,7 @@ using System.ComponentModel;
 using IBM.Data.Tools.Property;
 using System.Windows.Forms;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.BravoZa.ServerCore;
+using static IBM.Data.Tools.BravoZa.ServerCore;
 
 namespace IBM.Data.Tools.Provider.DB2.zSeries
 {
@@ -58,7 +58,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             {
                 // A column being modified may change only to one of the equivalent types. With no
                 // connection or no equivalents, it keeps its current type.
-                if (string.Compare(m_col.ActionFlag, ((int)ACTION_FLAG.MODIFY).ToString(), true) == 0)
+                if (string.Compare(m_col.ActionFlag, ACTION_FLAG.ALTER.ToString(), true) == 0)
                 {
                     string[] equivtypes = null;
                     bool temp = false;
@@ -78,7 +78,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                         return whichLstBox;
                     }
                 }
-                else if (string.Compare(m_col.ActionFlag, ((int)ACTION_FLAG.NEW).ToString(), false) == 0)
+                else if (string.Compare(m_col.ActionFlag, ACTION_FLAG.CREATE.ToString(), false) == 0)
                 {
                     // New columns can take any supported type, sorted for display.
                     List<string> dtypeList = vsConnInst.GetSupportedDataTypes();

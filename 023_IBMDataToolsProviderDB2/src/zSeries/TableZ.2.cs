@@ -98,7 +98,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         /// <summary>
         /// Ensures a COLCOUNT column exists and fills it with 0, so code reading it finds a value.
         /// </summary>
-        protected override void customizeVSDataTable(ref System.Data.DataTable dt)
+        protected internal override void customizeVSDataTable(ref System.Data.DataTable dt)
         {
             if (dt == null)
             {
@@ -123,7 +123,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         /// Ensures an IDENTITY column exists, filled with empty strings when the query did not
         /// return one.
         /// </summary>
-        protected override void customizeVSDataTableDetails(ref DataTable dt)
+        protected internal override void customizeVSDataTableDetails(ref DataTable dt)
         {
             if (dt == null)
             {
@@ -433,7 +433,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                         continue;
                     }
 
-                    if (String.Compare(targetColumn.ActionFlag, ServerCore.ACTION_FLAG.ACTION_FLAG_ADD.ToString(), false) == 0)
+                    if (String.Compare(targetColumn.ActionFlag, ServerCore.ACTION_FLAG.CREATE.ToString(), false) == 0)
                     {
 
                         // retVal holds only the current column's clause. It is appended to tmpVal
@@ -451,14 +451,14 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                         retVal += " ADD COLUMN ";
                         // Validation messages from GetString are gathered per column and moved
                         // into validationErrors after each iteration.
-                        retVal += targetColumn.GetString(vsConn, ref validation);
+                        retVal += targetColumn.GetString(vsConn, out validation);
                         count++;
                     }
-                    else if (String.Compare(targetColumn.ActionFlag, ServerCore.ACTION_FLAG.ACTION_FLAG_DROP.ToString(), false) == 0)
+                    else if (String.Compare(targetColumn.ActionFlag, ServerCore.ACTION_FLAG.DROP.ToString(), false) == 0)
                     {
                         // do nothing not allowed//
                     }
-                    else if (String.Compare(targetColumn.ActionFlag, ServerCore.ACTION_FLAG.ACTION_FLAG_ALTER.ToString(), false) == 0)
+                    else if (String.Compare(targetColumn.ActionFlag, ServerCore.ACTION_FLAG.ALTER.ToString(), false) == 0)
                     {
                         //Is this Columnn in the original tbl ? if not kick out
                         int index = -1;
@@ -726,7 +726,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                             {
                                 UniqueKey origUQKey = null;
 
-                                if (uqKey.ActionFlag == ServerCore.ACTION_FLAG.ACTION_FLAG_ALTER.ToString())
+                                if (uqKey.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString())
                                 {
                                     int index = -1;
                                     if (Core.ContainsMatch(oldTable.UniqueKeyList, uqKey.OriginalName, out index))
@@ -829,7 +829,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
                                 IBM.Data.Tools.BravoZa.ForeignKey origFKey = null;
 
-                                if (fKey.ActionFlag == ServerCore.ACTION_FLAG.ACTION_FLAG_ALTER.ToString())
+                                if (fKey.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString())
                                 {
                                     int index = -1;
                                     if (Core.ContainsMatch(oldTable.ForeignKeyList, fKey.OriginalName, out index))
@@ -929,7 +929,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
                                 IBM.Data.Tools.BravoZa.CheckConstraint origChkCons = null;
 
-                                if (chkCons.ActionFlag == ServerCore.ACTION_FLAG.ACTION_FLAG_ALTER.ToString())
+                                if (chkCons.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString())
                                 {
                                     int index = -1;
                                     if (Core.ContainsMatch(oldTable.CheckConstraintList, chkCons.OriginalName, out index))

@@ -93,7 +93,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             /// call. It also returns 0 when the utility reports failure but no readable error text
             /// can be built from its result.
             /// </summary>
-            protected override int ExecuteCommand(VSCommand vsCmd, 
+            protected internal override int ExecuteCommand(VSCommand vsCmd, 
                                                 string config)
             {
             if (config.Contains("OS390OPTIONS"))
@@ -337,7 +337,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             if(ds != null)
             {
 
-                if(XmlUtil.bIsValidXml(ds.GetXml(), ref xmlDoc))
+                if(XmlUtil.bIsValidXml(ds.GetXml(), out xmlDoc))
                 {
 
                     XmlNodeList xmlNodeLevel1 = xmlDoc.DocumentElement.ChildNodes;
@@ -755,7 +755,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             }
             else
             {
-                bool isOk = UserSettingsUtil.get390BuildUtility(ref utilName);
+                bool isOk = UserSettingsUtil.get390BuildUtility(out utilName);
                 if(!isOk || utilName == null || utilName.Length == 0)
                 {
                     utilName = "SYSPROC.DSNTPSMP";

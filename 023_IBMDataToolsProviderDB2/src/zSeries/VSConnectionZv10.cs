@@ -68,7 +68,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         /// Returns 0 when an OS390OPTIONS command was handled, -1 when it is not a stored-procedure
         /// command, and otherwise the result of running the command.
         /// </summary>
-        protected override int ExecuteCommand(VSCommand vsCmd, string config)
+        protected internal override int ExecuteCommand(VSCommand vsCmd, string config)
         {
             // Commands whose config carries OS390OPTIONS go through stored-procedure build
             // handling and never reach the plain execution below.

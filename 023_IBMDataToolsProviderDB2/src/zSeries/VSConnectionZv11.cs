@@ -52,7 +52,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         /// Same flow as v10: 0 for a handled OS390OPTIONS command, -1 for one that is not a
         /// stored-procedure command, otherwise the command's own result.
         /// </summary>
-        protected override int ExecuteCommand(VSCommand vsCmd, string config)
+        protected internal override int ExecuteCommand(VSCommand vsCmd, string config)
         {
             if (config.Contains("OS390OPTIONS"))
             {

@@ -116,7 +116,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 		/// the caller to use the base execution path. Without OS390OPTIONS, the command runs
 		/// directly.
 		/// </summary>
-		protected override int ExecuteCommand(VSCommand vsCmd, String config)
+		protected internal override int ExecuteCommand(VSCommand vsCmd, String config)
 		{
             if (config.Contains("OS390OPTIONS"))
             {
@@ -352,7 +352,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 			if (ds != null)
 			{
                 XmlDocument doc = new XmlDocument();
-                if (XmlUtil.bIsValidXml(ds.GetXml(), ref doc))
+                if (XmlUtil.bIsValidXml(ds.GetXml(), out doc))
                 {
 
                     XmlNodeList nodeList = doc.DocumentElement.ChildNodes;
@@ -773,7 +773,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 			}
 			else
 			{
-				bool bUtilUserSettingsValid = UserSettingsUtil.get390BuildUtility(ref extraInfo);
+				bool bUtilUserSettingsValid = UserSettingsUtil.get390BuildUtility(out extraInfo);
 				if (false == bUtilUserSettingsValid || null == extraInfo || extraInfo.Length == 0)
 				{
 					extraInfo = "SYSPROC.DSNTPSMP";
@@ -1057,10 +1057,10 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
 			vsCmd.DbCommandInst.CommandText = sStatementToExecute;
 
-            // The statement runs only in reader mode. In any other mode it is only validated, and
+            // The statement runs only in execute mode. In any other mode it is only validated, and
             // the result is appended to SQLValidateResult, so getExecStatus then reads an output
             // parameter that was never set by a call.
-            if (VSDbCommandInstOption.ExecuteReader == vsDbCommandInstOption)
+            if (VSDbCommandInstOption.Execute == vsDbCommandInstOption)
 			{
 				DataTable tempTable = vsCmd.GetDataTable();
 				if (tempTable.DataSet == null)
@@ -1141,12 +1141,12 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             setSessionCommand = null; //As per recommendation from C++ provider PM 
             cleanupSessionCommand = null; //As per recommendation from C++ provider PM 
 
-            if (!UserSettingsUtil.getDebugDaemonHost(ref daemonHost))
+            if (!UserSettingsUtil.getDebugDaemonHost(out daemonHost))
             {
                 daemonHost = DebuggingSettings.DefaultDaemonHost;
             }
 
-            if (!UserSettingsUtil.getDebugDaemonPort(ref daemonPort))
+            if (!UserSettingsUtil.getDebugDaemonPort(out daemonPort))
             {
                 daemonPort = DebuggingSettings.DefaultDaemonPort;
             }

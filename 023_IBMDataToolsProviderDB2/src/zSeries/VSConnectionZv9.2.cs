@@ -64,7 +64,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                                 {
                                     //Check if script contains external SP
                                     string statementSeparator = null;
-                                    UserSettingsUtil.getStatementSeparator(ref statementSeparator);
+                                    UserSettingsUtil.getStatementSeparator(out statementSeparator);
                                     if (null == statementSeparator || 0 == statementSeparator.Length)
                                     {
                                         statementSeparator = "@";
@@ -127,7 +127,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         /// Execute a command
         /// </summary>
         /// <param name="cmdInst">instance to VSCommand</param>
-        protected override int ExecuteCommand(VSCommand vsCmd, string config)
+        protected internal override int ExecuteCommand(VSCommand vsCmd, string config)
         {
             int res = -1;
             // When the config carries OS390OPTIONS, procedure statements are sent to the build
@@ -343,7 +343,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             if (null != ds)
             {
                 XmlDocument doc = new XmlDocument();
-                if (XmlUtil.bIsValidXml(ds.GetXml(), ref doc))
+                if (XmlUtil.bIsValidXml(ds.GetXml(), out doc))
                 {
                     XmlNodeList nl = doc.DocumentElement.ChildNodes;
                     if (null != nl)
@@ -771,7 +771,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 // The CALL target is resolved in this order: BUILD_UTILITY from the config XML,
                 // then the user setting, then SYSPROC.DSNTPSMP. An empty value at any level falls
                 // through to the next.
-                if (false == UserSettingsUtil.get390BuildUtility(ref utility) || null == utility || 0 == utility.Length)
+                if (false == UserSettingsUtil.get390BuildUtility(out utility) || null == utility || 0 == utility.Length)
                 {
                     utility = "SYSPROC.DSNTPSMP";
                 }
@@ -1070,9 +1070,9 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
             vsCmd.DbCommandInst.CommandText = call_stmt.ToString();
 
-            // A DataSet is produced only in data-reader mode. Otherwise the call is validated, the
+            // A DataSet is produced only in execute mode. Otherwise the call is validated, the
             // text is appended to SQLValidateResult, and null is returned.
-            if (VSDbCommandInstOption.VSDataReader == this.vsDbCommandInstOption)
+            if (VSDbCommandInstOption.Execute == this.vsDbCommandInstOption)
             {
                 DataTable dataTable = vsCmd.GetDataTable();
                 // A table that is not already in a DataSet is wrapped in a new one. Callers can
@@ -1184,14 +1184,14 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             setSessionCommand = null;
             cleanupSessionCommand = null;
             // Get the daemon host
-            if (!UserSettingsUtil.getDebugDaemonHost(ref daemonHost))
+            if (!UserSettingsUtil.getDebugDaemonHost(out daemonHost))
             {
                 // Stored user settings take precedence, and the defaults apply only when a setting
                 // cannot be read.
                 daemonHost = DebuggingSettings.DefaultDaemonHost;
             }
             // Get the daemon port
-            if (!UserSettingsUtil.getDebugDaemonPort(ref daemonPort))
+            if (!UserSettingsUtil.getDebugDaemonPort(out daemonPort))
             {
                 daemonPort = DebuggingSettings.DefaultDaemonPort;
             }

@@ -95,7 +95,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             " ORDER BY TABNAME, TABSCHEMA");
     }
 
-    protected override void customizeVSDataTable(ref DataTable dt)
+    protected internal override void customizeVSDataTable(ref DataTable dt)
     {
       // The table is modified through the reference, so a null table is rejected before the base
       // class sees it.

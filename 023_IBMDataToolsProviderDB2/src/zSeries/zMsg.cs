@@ -1,0 +1,17 @@
+/*
+ * Trace function ids of the z/OS procedure provider (ProcedureZ), after the numbers the other
+ * functions use.
+ */
+namespace IBM.Data.Tools.Provider.DB2.zSeries
+{
+	internal enum zMsg
+	{
+		iProcedureGetDbObjectDetails = 920,
+		iProcedureGetCreateDDL,
+		iProcedureGetGenerateGrantRevokeStatementForPrivileges,
+		iProcedureConstructAlterPrivilegesSql,
+		iProcedureGetDbObjectDrop,
+		iProcedureGetComments,
+		iProcedureGetPrepareRoutineCmd
+	}
+}
