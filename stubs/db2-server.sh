@@ -1,7 +1,9 @@
 #!/usr/bin/env bash
 # Stand-in for the DB2 server: starts a private PostgreSQL cluster on 127.0.0.1:50000 with database
 # SAMPLE, a user, and DB2's catalog views (stubs/IBM.Data.DB2/db2catalog.sql). The stand-in provider
-# (stubs/IBM.Data.DB2) hands the add-in's SQL on to it.
+# (stubs/IBM.Data.DB2) hands the add-in's SQL on to it. Databases SAMPLE_ZOS, SAMPLE_I and SAMPLE_U2
+# hold the catalogs of DB2 for z/OS, DB2 for IBM i and U2 (zoscatalog.sql, ibmicatalog.sql,
+# u2catalog.sql), for connections whose ServerType setting names those servers.
 #   bash stubs/db2-server.sh [start|stop|status]
 # Settings (environment): DB2_STANDIN_DIR (cluster folder, default /tmp/db2-standin),
 # DB2_STANDIN_USER / DB2_STANDIN_PASSWORD (default db2inst1 / db2inst1).
@@ -57,4 +59,19 @@ SQL
 for db in SAMPLE template1; do
 	psql_pg -d "$db" -f "$here/IBM.Data.DB2/db2catalog.sql" >/dev/null
 done
-echo "DB2 stand-in server: 127.0.0.1:$port database SAMPLE user $user"
+# The other DB2 servers, each in a database of its own beside SAMPLE (from the empty template, with
+# the user's schema), with its catalog and the level it answers as (IBM.Data.DB2/StandIn/Platform.cs:
+# a connection whose ServerType setting names the platform works on that database).
+for platform in ZOS:zoscatalog.sql:11010005 I:ibmicatalog.sql:07020000 U2:u2catalog.sql:11030000; do
+	IFS=: read -r suffix catalog level <<<"$platform"
+	psql_pg -d postgres -v u="$user" -v d="SAMPLE_$suffix" <<'SQL'
+SELECT format('CREATE DATABASE %I OWNER %I TEMPLATE template0 ENCODING %L LC_COLLATE %L LC_CTYPE %L', :'d', :'u', 'UTF8', 'C.UTF-8', 'C.UTF-8')
+	WHERE NOT EXISTS (SELECT 1 FROM pg_database WHERE datname = :'d') \gexec
+SQL
+	psql_pg -d "SAMPLE_$suffix" -v u="$user" <<'SQL'
+SELECT format('CREATE SCHEMA IF NOT EXISTS %I AUTHORIZATION %I', :'u', :'u') \gexec
+SQL
+	psql_pg -d "SAMPLE_$suffix" -v version="$((10#$level))" -f "$here/IBM.Data.DB2/db2platforms.sql" >/dev/null
+	psql_pg -d "SAMPLE_$suffix" -f "$here/IBM.Data.DB2/$catalog" >/dev/null
+done
+echo "DB2 stand-in server: 127.0.0.1:$port database SAMPLE user $user; z/OS, IBM i, U2: SAMPLE_ZOS, SAMPLE_I, SAMPLE_U2"

@@ -1,5 +1,6 @@
 // Stand-in for the DB2 ADO.NET provider's DB2Connection: a connection to the PostgreSQL server that
-// stands in for DB2 (stubs/db2-server.sh), through Npgsql; it answers as DB2 for Linux/Unix/Windows.
+// stands in for DB2 (stubs/db2-server.sh), through Npgsql; it answers as DB2 for Linux/Unix/Windows,
+// or as the server its connection string's ServerType setting names (StandIn/Platform.cs).
 using System;
 using System.Data;
 using System.Data.Common;
@@ -134,7 +135,10 @@ namespace IBM.Data.DB2
 			get { return State == ConnectionState.Open; }
 		}
 
-		/// <summary>Operating system of the server, as DB2 for Linux/Unix/Windows names it (e.g. DB2/LINUXX8664).</summary>
+		/// <summary>
+		/// Operating system of the server, as DB2 for Linux/Unix/Windows names it (e.g. DB2/LINUXX8664),
+		/// or the ServerType setting of the connection string (DB2, AS, DB2AS400, UNIVERSE, UNIDATA).
+		/// </summary>
 		public string ServerType
 		{
 			get
@@ -149,7 +153,7 @@ namespace IBM.Data.DB2
 			get
 			{
 				CheckOpen();
-				return DB2ServerType.DB2_UW;
+				return Platform.Kind(_serverType);
 			}
 		}
 
@@ -274,7 +278,7 @@ namespace IBM.Data.DB2
 					r.Read();
 					int v = Convert.ToInt32(r.GetValue(0));
 					_serverVersion = string.Format("{0:00}.{1:00}.{2:0000}", v / 1000000, v / 10000 % 100, v % 10000);
-					_serverType = PlatformOf(r.GetString(1));
+					_serverType = Platform.ServerType(_connectionString) ?? PlatformOf(r.GetString(1));
 				}
 			}
 			catch (Exception e)
@@ -328,7 +332,7 @@ namespace IBM.Data.DB2
 		public override void ChangeDatabase(string databaseName)
 		{
 			CheckOpen();
-			_conn.ChangeDatabase(databaseName.ToUpperInvariant());
+			_conn.ChangeDatabase(Platform.Database(databaseName.ToUpperInvariant(), Platform.ServerType(_connectionString)));
 		}
 
 		public new DB2Transaction BeginTransaction()

@@ -69,7 +69,7 @@ namespace IBM.Data.StandIn
 			pg.Port = port;
 			string db = Get(b, "Database", "DBName");
 			if (db != null)
-				pg.Database = db.ToUpperInvariant();
+				pg.Database = Platform.Database(db.ToUpperInvariant(), Platform.ServerType(connectionString));
 			string uid = Get(b, "UID", "User ID", "UserID");
 			if (uid != null)
 				pg.Username = SqlText.ToServerName(uid);

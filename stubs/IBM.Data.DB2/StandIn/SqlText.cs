@@ -166,16 +166,36 @@ namespace IBM.Data.StandIn
 				}
 			}
 
-			// Isolation and cursor clauses at the end of a query: WITH UR|CS|RS|RR, FOR READ|FETCH ONLY.
+			// Isolation and cursor clauses at the end of a query: [FOR READ|FETCH ONLY] [WITH UR|CS|RS|RR].
 			if (last > 0 && t[last].Kind == 'w')
 			{
 				string u = t[last].Upper;
 				int prev = PrevWord(t, last);
 				if ((u == "UR" || u == "CS" || u == "RS" || u == "RR") && IsWord(t, prev, "WITH"))
+				{
 					Blank(t, prev, last);
-				else if (u == "ONLY" && (IsWord(t, prev, "READ") || IsWord(t, prev, "FETCH")) && IsWord(t, PrevWord(t, prev), "FOR"))
+					last = PrevWord(t, prev);
+					u = last > 0 && t[last].Kind == 'w' ? t[last].Upper : null;
+					prev = PrevWord(t, last);
+				}
+				if (u == "ONLY" && (IsWord(t, prev, "READ") || IsWord(t, prev, "FETCH")) && IsWord(t, PrevWord(t, prev), "FOR"))
 					Blank(t, PrevWord(t, prev), last);
 			}
+
+			// U2: CALL *ACCOUNT.PROGRAM(args), a cataloged program that gives back rows  ->  SELECT * FROM account.program(args)
+			if (IsWord(t, first, "CALL"))
+			{
+				int j = Next(t, first);
+				if (j >= 0 && t[j].Kind == 'p' && t[j].Text == "*")
+				{
+					t[first].Text = "SELECT * FROM";
+					t[j] = null;
+				}
+			}
+
+			// U2 (UniVerse): a query ending in SAMPLE n  ->  LIMIT n
+			if (last > 0 && t[last].Kind == 'w' && char.IsDigit(t[last].Text[0]) && IsWord(t, PrevWord(t, last), "SAMPLE"))
+				t[PrevWord(t, last)].Text = "LIMIT";
 
 			// VALUES expr (a statement of its own, no parenthesis)  ->  SELECT expr
 			if (IsWord(t, first, "VALUES"))
@@ -331,22 +351,29 @@ namespace IBM.Data.StandIn
 				sb.Append("sysibm.db2name(current_schema())");
 				return i;
 			}
-			if (u == "USER" || u == "SESSION_USER")
+			if ((u == "USER" || u == "SESSION_USER") && !IsWord(t, PrevWord(t, i), "AS"))
 			{
 				sb.Append("sysibm.db2name(CAST(" + u.ToLowerInvariant() + " AS text))");
 				return i;
 			}
-			// DEFAULT as a column of a query (SYSCAT.COLUMNS.DEFAULT), not the keyword.
-			if (u == "DEFAULT" && query)
+			// DEFAULT and CHECK as columns of a query (SYSCAT.COLUMNS.DEFAULT, z/OS's SYSVIEWS.CHECK), not the keywords.
+			if ((u == "DEFAULT" || u == "CHECK") && query)
 			{
 				int p = PrevWord(t, i);
 				bool before = p >= 0 && (t[p].Kind == 'p' && t[p].Text == "," || IsWord(t, p, "SELECT"));
 				bool after = j < 0 || t[j].Kind == 'p' && (t[j].Text == "," || t[j].Text == ")") || IsWord(t, j, "FROM") || IsWord(t, j, "AS");
 				if (before && after)
 				{
-					sb.Append("\"default\"");
+					sb.Append("\"" + u.ToLowerInvariant() + "\"");
 					return i;
 				}
+			}
+			// TABLE (fullselect) as a table reference  ->  (fullselect)
+			if (u == "TABLE" && query && j >= 0 && t[j].Kind == 'p' && t[j].Text == "(")
+			{
+				int p = PrevWord(t, i);
+				if (IsWord(t, p, "JOIN") || IsWord(t, p, "FROM") || p >= 0 && t[p].Kind == 'p' && t[p].Text == ",")
+					return i;
 			}
 			if (u == "VALUE" && j >= 0 && t[j].Kind == 'p' && t[j].Text == "(")
 			{
