@@ -194,7 +194,7 @@ namespace IBM.Data.StandIn
 			}
 
 			// U2 (UniVerse): a query ending in SAMPLE n  ->  LIMIT n
-			if (last > 0 && t[last].Kind == 'w' && char.IsDigit(t[last].Text[0]) && IsWord(t, PrevWord(t, last), "SAMPLE"))
+			if (last > 0 && t[last] != null && t[last].Kind == 'w' && char.IsDigit(t[last].Text[0]) && IsWord(t, PrevWord(t, last), "SAMPLE"))
 				t[PrevWord(t, last)].Text = "LIMIT";
 
 			// VALUES expr (a statement of its own, no parenthesis)  ->  SELECT expr
@@ -369,7 +369,7 @@ namespace IBM.Data.StandIn
 				}
 			}
 			// TABLE (fullselect) as a table reference  ->  (fullselect)
-			if (u == "TABLE" && query && j >= 0 && t[j].Kind == 'p' && t[j].Text == "(")
+			if (u == "TABLE" && query && j >= 0 && t[j].Kind == 'p' && t[j].Text == "(" && IsWord(t, Next(t, j), "SELECT"))
 			{
 				int p = PrevWord(t, i);
 				if (IsWord(t, p, "JOIN") || IsWord(t, p, "FROM") || p >= 0 && t[p].Kind == 'p' && t[p].Text == ",")
