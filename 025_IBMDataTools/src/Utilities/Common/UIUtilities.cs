@@ -163,6 +163,10 @@ namespace IBM.Data.Tools.Utilities.Common
                 case "DB2":
                     strPlatform = "DB2/ZOS";
                     break;
+                case "UNIVERSE":
+                case "UNIDATA":
+                    strPlatform = "U2";
+                    break;
                 // The slash forms map to "IDS", while INFORMIX and the underscore forms map to
                 // "INFORMIX".
                 case "IDS/NT":
