@@ -116,7 +116,7 @@ namespace IBM.Data.Tools.Provider.DB2
             // Starts as null and is filled by the out argument; if the conversion produces
             // nothing, the parameter value stays null.
             byte[] pwdBytes = null;
-            IBM.Data.Tools.db2vcxml.EncryptionUtil.stringToEncryptedByte(vsConn.DataConn.Password, out pwdBytes);
+            IBM.Data.Tools.db2vcxml.CryptoHelper.TryEncryptText(vsConn.DataConn.Password, out pwdBytes);
             parm.Value = pwdBytes;
             vsCmd.DbCommandInst.Parameters.Add(parm);
 
@@ -884,6 +884,42 @@ namespace IBM.Data.Tools.Provider.DB2
         public override void CreateProviderToolbars()
         {
             setupToolBar();
+        }
+
+        /// <summary>
+        /// Adds the DB2 development command bar to the IDE, one button per tool, each wired to its
+        /// Click handler below. A bar of that name that already exists is reused.
+        /// </summary>
+        private void setupToolBar()
+        {
+            CommandBars cmdBars = (CommandBars)IBM.Data.Tools.Provider.Package.Common.VSServiceProvider.DteInst.CommandBars;
+            string barName = CNLS.loadString("DB2Toolbar");
+            CommandBar bar = null;
+            foreach (CommandBar cb in cmdBars)
+            {
+                if (cb.Name == barName)
+                {
+                    bar = cb;
+                }
+            }
+            if (bar == null)
+            {
+                bar = cmdBars.Add(barName, MsoBarPosition.msoBarTop, System.Reflection.Missing.Value, true);
+            }
+            System.Drawing.Image img = new System.Drawing.Bitmap(16, 16);
+            devctr = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_devctr"), img, devctr_Click);
+            ctlctr = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_ctlctr"), img, ctlctr_Click);
+            replctr = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_replctr"), img, replctr_Click);
+            cmdctr = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_cmdctr"), img, cmdctr_Click);
+            taskctr = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_taskctr"), img, taskctr_Click);
+            hlthctr = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_hlthctr"), img, hlthctr_Click);
+            jrnlctr = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_jrnlctr"), img, jrnlctr_Click);
+            infoctr = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_infoctr"), img, infoctr_Click);
+            ods = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_ods"), img, ods_Click);
+            oda = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_oda"), img, oda_Click);
+            ida = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_ida"), img, ida_Click);
+            querytuner = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_querytuner"), img, querytuner_Click);
+            bar.Visible = true;
         }
 
         #region Button Click Handlers

@@ -14,7 +14,6 @@ using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.GUI.Common;
 using IBM.Data.Tools.DataType.Common;
 
 namespace IBM.Data.Tools.Provider.DB2

@@ -332,7 +332,7 @@ namespace IBM.Data.Tools.Provider.DB2
             try
             {
                 XmlDocument doc = new XmlDocument();
-                if (XmlUtil.bIsValidXml(config, ref doc))
+                if (XmlUtil.bIsValidXml(config, out doc))
                 {
                     // The flag is looked up at the CONNECTION/SWITCH_DATABASE_CONNECT_DEBUG_MODE
                     // element path.

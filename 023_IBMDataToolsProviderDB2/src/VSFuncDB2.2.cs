@@ -70,7 +70,7 @@ namespace IBM.Data.Tools.Provider.DB2
             return UIParamPropertiesInst;
         }
 
-        protected override void customizeVSDataTableDetails(ref DataTable dt)
+        protected internal override void customizeVSDataTableDetails(ref DataTable dt)
         {
             if (dt == null)
             {
@@ -532,7 +532,7 @@ namespace IBM.Data.Tools.Provider.DB2
                 string tempSignature = "";
                 // GetSignature returns the signature text and reports problems through the ref
                 // argument. Those problems are appended to the errors.
-                string tempSignature1 = ((RoutineCore)Fn).GetSignature(dc.VsConnInst, ref tempSignature);
+                string tempSignature1 = ((RoutineCore)Fn).GetSignature(dc.VsConnInst, out tempSignature);
                 if ((tempSignature != null) && (tempSignature.Length != 0))
                     validationErrors += tempSignature;
 
@@ -544,7 +544,7 @@ namespace IBM.Data.Tools.Provider.DB2
                 DDL = "CREATE FUNCTION " + tempSignature1 + "\r\n";
 
                 string tempReturnType = "";
-                string tempReturnType2 = ((RoutineCore)Fn).GetReturnType(dc.VsConnInst, ref tempReturnType);
+                string tempReturnType2 = ((RoutineCore)Fn).GetReturnType(dc.VsConnInst, out tempReturnType);
                 string ReturnsMsgParmName = CNLS.loadString("USER_ERROR_PARAM_NAME") + "\r\n";
 
                 // The missing-parameter-name message is dropped for scalar functions. For table
@@ -967,7 +967,7 @@ namespace IBM.Data.Tools.Provider.DB2
 
                 string statementSeparator =  null;
                 // Falls back to "@" when no separator is configured in user settings.
-                if (!UserSettingsUtil.getStatementSeparator(ref statementSeparator))
+                if (!UserSettingsUtil.getStatementSeparator(out statementSeparator))
                     statementSeparator = "@";
 
                 // A comment made only of whitespace produces no statement.
@@ -1005,7 +1005,7 @@ namespace IBM.Data.Tools.Provider.DB2
                 }
 
                 string statementSeparator =  null;
-                if (!UserSettingsUtil.getStatementSeparator(ref statementSeparator))
+                if (!UserSettingsUtil.getStatementSeparator(out statementSeparator))
                     statementSeparator = "@";
 
                 // A statement is written only when the comment changed, and the new object's

@@ -326,7 +326,7 @@ namespace IBM.Data.Tools.Provider.DB2
                 }
                 String seperator = null;
                 // If the user setting for the separator cannot be read, "@" is used.
-                if (!UserSettingsUtil.getStatementSeparator(ref seperator))
+                if (!UserSettingsUtil.getStatementSeparator(out seperator))
                 {
                     seperator = "@";
                 }
@@ -371,7 +371,7 @@ namespace IBM.Data.Tools.Provider.DB2
                     return null;
                 }
                 String seperator = null;
-                if (!UserSettingsUtil.getStatementSeparator(ref seperator))
+                if (!UserSettingsUtil.getStatementSeparator(out seperator))
                 {
                     seperator = "@";
                 }

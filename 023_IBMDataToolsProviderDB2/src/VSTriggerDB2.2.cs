@@ -84,7 +84,7 @@ namespace IBM.Data.Tools.Provider.DB2
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(70, (long)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
+                VsaiDB2Trace.FncData(70, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
             }
             return str;
         }
@@ -166,7 +166,7 @@ namespace IBM.Data.Tools.Provider.DB2
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(71, (long)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
+                VsaiDB2Trace.FncData(71, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
             }
 
 
@@ -323,7 +323,7 @@ namespace IBM.Data.Tools.Provider.DB2
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(72, (long)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
+                VsaiDB2Trace.FncData(72, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
             }
 
 
@@ -349,7 +349,7 @@ namespace IBM.Data.Tools.Provider.DB2
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(73, (long)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
+                VsaiDB2Trace.FncData(73, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
             }
 
             return str;
@@ -377,7 +377,7 @@ namespace IBM.Data.Tools.Provider.DB2
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(74, (long)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
+                VsaiDB2Trace.FncData(74, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
             }
 
             return stmt;
@@ -408,14 +408,14 @@ namespace IBM.Data.Tools.Provider.DB2
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(75, (long)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
+                VsaiDB2Trace.FncData(75, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
             }
 
             VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, "TriggersAlterStatement");
             VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, stmt);
             IBM.Data.Tools.Utilities.Common.VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceInfo);
-            VsaiDB2Trace.FncData(75, (long)VsaiDB2return_codes.vsaiDB2Exit1, "TriggersAlterStatement: " + stmt);
-            VsaiDB2Trace.FncRetcode(75, (long)VsaiDB2return_codes.vsaiDB2Rc0);
+            VsaiDB2Trace.FncData(75, (int)VsaiDB2return_codes.vsaiDB2Exit1, "TriggersAlterStatement: " + stmt);
+            VsaiDB2Trace.FncRetcode(75, (int)VsaiDB2return_codes.vsaiDB2Rc0);
 
             return stmt;
         }
@@ -505,15 +505,15 @@ namespace IBM.Data.Tools.Provider.DB2
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(76, (long)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
+                VsaiDB2Trace.FncData(76, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
             }
 
 
             VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, "TriggersAlterStatement");
             VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, stmt);
             IBM.Data.Tools.Utilities.Common.VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceInfo);
-            VsaiDB2Trace.FncData(76, (long)VsaiDB2return_codes.vsaiDB2Exit1, stmt);
-            VsaiDB2Trace.FncRetcode(76, (long)VsaiDB2return_codes.vsaiDB2Rc0);
+            VsaiDB2Trace.FncData(76, (int)VsaiDB2return_codes.vsaiDB2Exit1, stmt);
+            VsaiDB2Trace.FncRetcode(76, (int)VsaiDB2return_codes.vsaiDB2Rc0);
 
             // The exception carries the generated script, so the caller receives both the
             // user-facing message and the DDL built so far, including parts for valid triggers.
@@ -601,7 +601,7 @@ namespace IBM.Data.Tools.Provider.DB2
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(77, (long)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
+                VsaiDB2Trace.FncData(77, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
                 // Unlike the create path, a failure here returns null and throws away the partial
                 // script instead of returning it.
                 return null;
@@ -610,8 +610,8 @@ namespace IBM.Data.Tools.Provider.DB2
             VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, "TriggersAlterStatement");
             VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, stmt);
             IBM.Data.Tools.Utilities.Common.VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceInfo);
-            VsaiDB2Trace.FncData(77, (long)VsaiDB2return_codes.vsaiDB2Exit1, stmt);
-            VsaiDB2Trace.FncRetcode(77, (long)VsaiDB2return_codes.vsaiDB2Rc0);
+            VsaiDB2Trace.FncData(77, (int)VsaiDB2return_codes.vsaiDB2Exit1, stmt);
+            VsaiDB2Trace.FncRetcode(77, (int)VsaiDB2return_codes.vsaiDB2Rc0);
 
             if (userDefinedTrigger)
             {
@@ -654,7 +654,7 @@ namespace IBM.Data.Tools.Provider.DB2
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(78, (long)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
+                VsaiDB2Trace.FncData(78, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
             }
             return null;
         }

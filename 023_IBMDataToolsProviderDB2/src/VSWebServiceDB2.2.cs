@@ -37,7 +37,7 @@ namespace IBM.Data.Tools.Provider.DB2
             UIParamPropertiesInst = new UDFParamPropertiesDB2(VsConnectionInst);
         }
 
-        protected override void customizeVSDataTableDetails(ref DataTable dt)
+        protected internal override void customizeVSDataTableDetails(ref DataTable dt)
         {
             // Throws ArgumentException, not ArgumentNullException, when the table is null.
             if (null == dt) { throw new ArgumentException("customizeVSDataTable"); }
@@ -271,8 +271,8 @@ namespace IBM.Data.Tools.Provider.DB2
             }
             catch (Exception Ex)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.P_DB2).TraceError, "Error in massaging xml for duplicates for Privileges in VSfnDB2 ");
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.P_DB2).TraceError, Ex.Message);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_DB2).TraceError, "Error in massaging xml for duplicates for Privileges in VSfnDB2 ");
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_DB2).TraceError, Ex.Message);
                 VsaiDB2Trace.FncData(VSTraceLevel.Error, 1, "Error in massaging xml for duplicates for Privileges in VSfnDB2 " + Ex.Message);
             }
             return doc.OuterXml;

@@ -49,21 +49,21 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 				throw new ArgumentException("InitializeModelConnection");
 			}			
 			base.InitializeModelConnection (ref modelConn);
-			modelConn.PlatformName = IBM.Data.Tools.db2vcxml.DbPlatformName.DB2;
+			modelConn.PlatformName = IBM.Data.Tools.db2vcxml.DbPlatformName.LUW;
 
 			// Only the first two characters of ServerVersion are checked. For a version other than
 			// 07, 08 or 09, PlatformVersion is left as the base call set it.
 			if (this.ServerVersion.StartsWith("09"))
 			{
-				modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.V9;
+				modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_9;
 			}
 			else if (this.ServerVersion.StartsWith("08"))
 			{
-				modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.V8;
+				modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_8;
 			}
 			else if (this.ServerVersion.StartsWith("07"))
 			{
-				modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.V7;
+				modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_7;
 			}			
 		}
 		#endregion
@@ -82,11 +82,11 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 				// InitializeModelConnection maps it to V7.
 				if (this.ServerVersion.StartsWith("09"))
 				{
-					return IBM.Data.Tools.db2vcxml.DbPlatformVersion.V9.ToString ();
+					return IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_9.ToString ();
 				}
 				if (this.ServerVersion.StartsWith("08"))
 				{
-					return IBM.Data.Tools.db2vcxml.DbPlatformVersion.V8.ToString ();
+					return IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_8.ToString ();
 				}
 				return IBM.Data.Tools.db2vcxml.DbPlatformVersion.NONE.ToString ();
 			}
@@ -99,18 +99,18 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 		}
 
 		/// <summary>
-		/// DB2 is the name for all DB2 servers that are UDB , CS or AS400
+		/// LUW is the platform name of every DB2 server this class connects to
 		/// </summary>
 		[System.Xml.Serialization.XmlAttribute("DBPLATFORMNAME")]
 		public override string DbPlatformName
 		{
 			get
 			{
-				return IBM.Data.Tools.db2vcxml.DbPlatformName.DB2.ToString ();
+				return IBM.Data.Tools.db2vcxml.DbPlatformName.LUW.ToString ();
 			}
 			set
 			{
-				// The getter always returns DB2, whatever value is set.
+				// The getter always returns LUW, whatever value is set.
 				base.DbPlatformName = value;
 			}
 		}

@@ -196,7 +196,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 		/// Add any specific column to FUNC_COLLECTION schema.
 		/// </summary>
 		/// <param name="dt">data table containing the FUNC_COLLECTION definition</param>
-		protected override void customizeVSDataTable(ref DataTable dt)
+		protected internal override void customizeVSDataTable(ref DataTable dt)
 		{
 			// The base class is never called with a null table; the check fails first.
 			if(dt == null)
@@ -218,7 +218,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 		/// Add any specific column to FUNC_DT schema.
 		/// </summary>
 		/// <param name="dt">data table containing the FUNC_DT definition</param>
-		protected override void customizeVSDataTableDetails(ref DataTable dt)
+		protected internal override void customizeVSDataTableDetails(ref DataTable dt)
 		{
 			if(dt == null)
 			{

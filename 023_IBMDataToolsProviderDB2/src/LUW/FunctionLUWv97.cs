@@ -26,7 +26,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 		/// Add any specific column to FUNC_COLLECTION schema.
 		/// </summary>
 		/// <param name="dt">data table containing the FUNC_COLLECTION definition</param>
-		protected override void customizeVSDataTable(ref DataTable dt)
+		protected internal override void customizeVSDataTable(ref DataTable dt)
 		{
 			// The check throws before anything is added; this override adds no columns of its own.
 			if(dt == null)
@@ -41,7 +41,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 		/// Add any specific column to FUNC_DT schema.
 		/// </summary>
 		/// <param name="dt">data table containing the FUNC_DT definition</param>
-		protected override void customizeVSDataTableDetails(ref DataTable dt)
+		protected internal override void customizeVSDataTableDetails(ref DataTable dt)
 		{
 			if(dt == null)
 			{

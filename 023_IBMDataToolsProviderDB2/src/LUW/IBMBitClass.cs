@@ -2,7 +2,6 @@ using IBM.Data.Tools.DataType.Common;
 using IBM.Data.Tools.Utilities.Common;
 using System;
 using IBM.Data.Tools.Provider.DB2;
-using IBM.Data.Tools.Provider.Common.Conversion;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.DB2;
 using System.Data.Common;

@@ -3,7 +3,6 @@ using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Utilities.Common;
 using System;
 using IBM.Data.Tools.Provider.DB2;
-using IBM.Data.Tools.Provider.Common.Conversion;
 using IBM.Data.DB2;
 using System.Text;
 using System.Data;

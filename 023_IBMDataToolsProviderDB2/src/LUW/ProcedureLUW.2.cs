@@ -164,7 +164,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             if (schemaName == null || schemaName.Length == 0 || 
                 uniqueName == null || uniqueName.Length == 0)
             {
-                if (VSTrace.GetTraceSwitch(VSComponent.ProcedureLUW).TraceError) VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ProcedureLUW).TraceError, "ArgumentException: GetDbObjectDetails");
+                if (VSTrace.GetTraceSwitch(VSComponent.PDB2Procedure).TraceError) VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PDB2Procedure).TraceError, "ArgumentException: GetDbObjectDetails");
                 VsaiDB2Trace.FncData(577, 1,
                     "ArgumentException: GetDbObjectDetails");
                 throw new ArgumentException("GetDbObjectDetails");
@@ -264,7 +264,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             String sig = "";
             // GetSignature returns the name and parameter list, and writes any signature problems
             // into sig. Those problems are added to validationErrors.
-            String argNameParameterList = sp.GetSignature(dc.VsConnInst, ref sig);
+            String argNameParameterList = sp.GetSignature(dc.VsConnInst, out sig);
             if (sig != null && sig.Length > 0)
             {
                 validationErrors = validationErrors + sig;
@@ -354,7 +354,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             // partial DDL alongside the errors.
             if (validationErrors != null && validationErrors.Length > 0)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2ProviderDBCreateDDL).TraceError, validationErrors);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CREATEDDL).TraceError, validationErrors);
                 VsaiDB2Trace.FncData(576, 1, validationErrors);
                 VsaiDB2Trace.FncData(576, 2, sql);
                 throw new VSCreateDDLException(validationErrors, sql);
@@ -390,7 +390,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             }
             catch (Exception ex)
             {
-                if (VSTrace.GetTraceSwitch(VSComponent.DB2ProviderDBPrivilege).TraceError) VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2ProviderDBPrivilege).TraceError, ex.StackTrace);
+                if (VSTrace.GetTraceSwitch(VSComponent.DB2ProviderPrivilege).TraceError) VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2ProviderPrivilege).TraceError, ex.StackTrace);
                 VsaiDB2Trace.FncData(575, 2,
                     ex.StackTrace);
             } //we should not do anything
@@ -433,7 +433,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             }
             catch (Exception ex)
             {
-                if (VSTrace.GetTraceSwitch(VSComponent.DB2ProviderDBPrivilege).TraceError) VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2ProviderDBPrivilege).TraceError, ex.StackTrace);
+                if (VSTrace.GetTraceSwitch(VSComponent.DB2ProviderPrivilege).TraceError) VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2ProviderPrivilege).TraceError, ex.StackTrace);
                 VsaiDB2Trace.FncData(574, 2,
                     ex.StackTrace);
             } //we should not do anything
@@ -453,7 +453,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             String delimiter = "@";  //default delimiter
             // If no statement separator is configured, "@" is used. It ends the DROP statement
             // below.
-            if (false == UserSettingsUtil.getStatementSeparator(ref delimiter))
+            if (false == UserSettingsUtil.getStatementSeparator(out delimiter))
             {
                 delimiter = "@";  //default delimiter
             }

@@ -154,7 +154,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 			string procParamDescription = "";
 			// GetSignature reports parameter problems through procParamDescription. Those problems
 			// count as validation errors but do not stop the script from being built.
-			string signature = sp.GetSignature(dc.VsConnInst, ref procParamDescription);
+			string signature = sp.GetSignature(dc.VsConnInst, out procParamDescription);
 			if (procParamDescription != null && procParamDescription.Length > 0)
 				validationErrors += procParamDescription;
 
@@ -289,7 +289,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
                 validationErrors += CNLS.loadString("USER_ERROR_PROC_NAME") + "\r\n";
 
             string procParamDescription = "";
-            string signature = sp.GetSignature(dc.VsConnInst, ref procParamDescription);
+            string signature = sp.GetSignature(dc.VsConnInst, out procParamDescription);
             if (procParamDescription != null && procParamDescription.Length > 0)
             {
                 validationErrors += procParamDescription;
@@ -414,7 +414,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 			}
 			catch(Exception ex)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.COMMON).TraceError, ex.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Common).TraceError, ex.StackTrace);
 				VsaiDB2Trace.FncData( 579, 2, ex.StackTrace );
 			}
 
@@ -453,7 +453,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             }
             catch (Exception ex)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.COMMON).TraceError, ex.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Common).TraceError, ex.StackTrace);
                 VsaiDB2Trace.FncData(578, 1, ex.StackTrace);
             }
 
@@ -470,7 +470,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 			IBM.Data.Tools.BravoZa.StoredProcedure sp = dbObject as IBM.Data.Tools.BravoZa.StoredProcedure;
 			string statementSeparator = null;
 			// When no separator is configured in user settings, "@" is used.
-			if (UserSettingsUtil.getStatementSeparator(ref statementSeparator) == false)
+			if (UserSettingsUtil.getStatementSeparator(out statementSeparator) == false)
             {
 				statementSeparator = "@";
             }

@@ -30,7 +30,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 		/// The command object is reused for the compile-mode calls and then restored. Its text is
 		/// saved beforehand, and its type is reset to Text before the real statement runs.
 		/// </summary>
-		protected override int ExecuteCommand(VSCommand vsCmd, string config)
+		protected internal override int ExecuteCommand(VSCommand vsCmd, string config)
 		{
 			if (vsCmd == null || vsCmd.DbCommandInst.CommandText == null || vsCmd.DbCommandInst.CommandText.Length == 0)
 				throw new ArgumentException("ExecuteCommand");

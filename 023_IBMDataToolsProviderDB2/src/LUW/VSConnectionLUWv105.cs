@@ -3,8 +3,6 @@ using System.Data.Common;
 using IBM.Data.Tools.Utilities.Common;
 using EnvDTE;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Schema.Common;
-using IBM.Data.Tools.Provider.Common.Conversion;
 using IBM.Data.Tools.DataType.Common;
 using System.Windows.Forms;
 using System.Resources;

@@ -1,15 +1,11 @@
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Controls.Common;
 
 using IBM.Data.Tools.Provider.DB2;
 using System.Data.Common;
-using IBM.Data.Tools.Schema.Common;
-using IBM.Data.Tools.UDF;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.BravoZa;
 using System;
 using IBM.Data.Tools.Extension.Common;
-using IBM.Data.Tools.Provider.Common.Conversion;
 
 namespace IBM.Data.Tools.Provider.DB2.LUW
 {

@@ -1,8 +1,6 @@
-using IBM.Data.Tools.Controls.Common;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2;
-using IBM.Data.Tools.Schema.Common;
 using IBM.Data.Tools.Utilities.Common;
 using System.Data.Common;
 using IBM.Data.Tools.Extension.Common;

@@ -66,7 +66,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
         /// Requires a non-null table; null raises ArgumentException. The base customization runs
         /// first, so this override only adds columns the base left out.
         /// </summary>
-        protected override void customizeVSDataTable(ref DataTable dt)
+        protected internal override void customizeVSDataTable(ref DataTable dt)
         {
             if (dt != null)
             {
@@ -118,7 +118,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
         /// The base DB2 override runs first and fills blank PARMNAME values. SOURCETYPE is then
         /// added as an empty-string column only if it is absent.
         /// </summary>
-        protected override void customizeVSDataTableDetails(ref DataTable dt)
+        protected internal override void customizeVSDataTableDetails(ref DataTable dt)
         {
             if (dt != null)
             {

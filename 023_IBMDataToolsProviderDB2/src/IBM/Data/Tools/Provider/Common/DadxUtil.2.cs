@@ -172,7 +172,7 @@ namespace IBM.Data.Tools.Provider.Common
 					template = WebServiceUtil.dadxCallTemplate;
 				else
 					template = WebServiceUtil.dadxSelectTemplate;
-				if (XmlUtil.bIsValidXml(template, ref docSelect))
+				if (XmlUtil.bIsValidXml(template, out docSelect))
 				{
 					bRet = false;
 					//get "query" node
@@ -275,7 +275,7 @@ namespace IBM.Data.Tools.Provider.Common
 								}
 								XmlDocument rsShapeDoc = new XmlDocument();
 								string rsShapeXml = result.GetXml();
-								if (XmlUtil.bIsValidXml(rsShapeXml, ref rsShapeDoc))
+								if (XmlUtil.bIsValidXml(rsShapeXml, out rsShapeDoc))
 								{
 									getResultSetSchema(tableNamesList, rsShapeDoc, ref docSelect, ref dadxTemplateDoc,
 									                   ref node1);
@@ -350,7 +350,7 @@ namespace IBM.Data.Tools.Provider.Common
 					return bRet;
 
 				XmlDocument docCommand = new XmlDocument();
-				if (XmlUtil.bIsValidXml(template, ref docCommand))
+				if (XmlUtil.bIsValidXml(template, out docCommand))
 				{
 					XmlNode queryNode = docCommand.DocumentElement;
 

@@ -380,7 +380,7 @@ namespace IBM.Data.Tools.WebService.DB2
             XmlDocument doc = new XmlDocument();
             // If the stored definition is not valid XML, or has no test URL, the method returns
             // false without showing anything.
-            if (XmlUtil.bIsValidXml(wsDefinitionXML, ref doc))
+            if (XmlUtil.bIsValidXml(wsDefinitionXML, out doc))
             {
                 // Throws if the stored definition has no TestUrl attribute, and nothing in this
                 // method catches that.

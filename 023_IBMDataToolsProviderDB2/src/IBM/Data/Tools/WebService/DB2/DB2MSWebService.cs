@@ -41,7 +41,7 @@ namespace IBM.Data.Tools.WebService.DB2
                 string defaultProj = null;
                 // The helper reports failure through its return value; any exception is also
                 // treated as no project.
-                if (Utilities.GetTheListOfWebServiceProjects(ref projList, ref defaultProj) == false)
+                if (Utilities.GetTheListOfWebServiceProjects(out projList, out defaultProj) == false)
                 {
                     return false;
                 }
