@@ -46,7 +46,7 @@ namespace IBM.Data.Tools.Provider.Common
 			{
 				doc = null;
 				//Generate the DADX template.
-				if (XmlUtil.bIsValidXml(WebServiceUtil.dadxTemplate, ref doc))
+				if (XmlUtil.bIsValidXml(WebServiceUtil.dadxTemplate, out doc))
 				{
 					if (StringUtil.bIsStringValid(wsUI.WsCtl.WsdlDescr))
 					{
@@ -611,7 +611,7 @@ namespace IBM.Data.Tools.Provider.Common
 				{
 					//get the record template
 					XmlDocument resultSetMetaData = null;
-					if (XmlUtil.bIsValidXml(WebServiceUtil.rsMetaDataTemplate, ref resultSetMetaData))
+					if (XmlUtil.bIsValidXml(WebServiceUtil.rsMetaDataTemplate, out resultSetMetaData))
 					{
 						XmlNode retNode = null;
 						XmlAttribute attrib = null;
@@ -625,7 +625,7 @@ namespace IBM.Data.Tools.Provider.Common
 						//now add result sets into result template
 						//resultTemplate
 						XmlDocument resultTemplate = null;
-						if (XmlUtil.bIsValidXml(WebServiceUtil.rsTemplate, ref resultTemplate))
+						if (XmlUtil.bIsValidXml(WebServiceUtil.rsTemplate, out resultTemplate))
 						{
 							resultTemplate.DocumentElement.Attributes["name"].Value = tableName + "1";
 							resultTemplate.DocumentElement.Attributes["metadata"].Value = tableName;
@@ -661,7 +661,7 @@ namespace IBM.Data.Tools.Provider.Common
 						{
 							// The column template is reloaded for every column so that values from
 							// the previous column do not carry over.
-							if (XmlUtil.bIsValidXml(WebServiceUtil.rsColumnTemplate, ref col_template))
+							if (XmlUtil.bIsValidXml(WebServiceUtil.rsColumnTemplate, out col_template))
 							{
 								schemaXPath = "ColumnName";
 								node = columnNode.SelectSingleNode(schemaXPath);

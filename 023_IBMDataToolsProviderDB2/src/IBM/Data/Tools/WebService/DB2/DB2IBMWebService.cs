@@ -736,7 +736,7 @@ namespace IBM.Data.Tools.WebService.DB2
                 string wsDefn = null;
 
                 XmlDocument outputXmlDoc = new XmlDocument();
-                XmlNode outputRoot = outputXmlDoc.CreateElement(ObjectType.IBMWEBSERVICES.ToString());
+                XmlNode outputRoot = outputXmlDoc.CreateElement(ObjectType.WEB_SERVICE.ToString());
 
                 outputXmlDoc.AppendChild(outputRoot);
                 XmlAttribute attribute = outputXmlDoc.CreateAttribute("name");

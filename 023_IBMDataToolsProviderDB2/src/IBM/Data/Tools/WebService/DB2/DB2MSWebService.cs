@@ -480,7 +480,7 @@ namespace IBM.Data.Tools.WebService.DB2
 
                 // The namespace name is fixed, not derived from daName, to match the class name
                 // set in codeGenMethod.
-                CodeNamespace generatedns = new CodeNamespace("XML_DECOMPOSEDOCUMENT");
+                System.CodeDom.CodeNamespace generatedns = new System.CodeDom.CodeNamespace("XML_DECOMPOSEDOCUMENT");
                 string wsFileName = null;
                 bool isWebService = false;
 
@@ -714,7 +714,7 @@ namespace IBM.Data.Tools.WebService.DB2
 
                 // The generated namespace is named after daName, the schema and object joined by
                 // '_'.
-                CodeNamespace generatedns = new CodeNamespace(daName);
+                System.CodeDom.CodeNamespace generatedns = new System.CodeDom.CodeNamespace(daName);
 
                 string wsFileName = null;
                 bool isWebService = false;
@@ -1017,7 +1017,7 @@ namespace IBM.Data.Tools.WebService.DB2
         {
             bool ret = false;
 
-            if (commandType == DACommandTypes.UNDEFINED)
+            if (commandType == DACommandTypes.NONE)
                 return ret;           
 
             try
@@ -1208,7 +1208,7 @@ namespace IBM.Data.Tools.WebService.DB2
         {
             bool ret = false;
 
-            if (commandType == DACommandTypes.UNDEFINED)
+            if (commandType == DACommandTypes.NONE)
                 return ret;
 
             try
