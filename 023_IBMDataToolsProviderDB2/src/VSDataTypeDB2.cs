@@ -1199,7 +1199,7 @@ namespace IBM.Data.Tools.Provider.DB2
         {
           // The element content is read through Utilities and parsed as an integer; text that is not
           // a number ends the check with false.
-          codepageExist = Int32.Parse(Utilities.GetChildNodeToInt(dNode, "CODEPAGE"));
+          codepageExist = Int32.Parse(IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToInt(dNode, "CODEPAGE"));
         }
         catch (Exception e)
         {
@@ -1212,7 +1212,7 @@ namespace IBM.Data.Tools.Provider.DB2
         if (codepageExist == 0)
         {
           // we can have a char or a varchar of 0 length...too !!!
-          String type = Utilities.GetChildNodeToString(dNode, "TYPESCHEMA");
+          String type = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(dNode, "TYPESCHEMA");
           if (type != null && type.Trim().ToUpper().Equals("SYSIBM"))
           {
             return true;
@@ -1241,49 +1241,49 @@ namespace IBM.Data.Tools.Provider.DB2
       // Each element is optional, and a missing element leaves that property at its current value.
       // Int32.Parse and Boolean.Parse are not guarded, so malformed content throws to the caller.
       if (p_node.SelectSingleNode("LENGTH") != null)
-        p_vsdt.Length = Int32.Parse(Utilities.GetChildNodeToString(p_node, "LENGTH"));
+        p_vsdt.Length = Int32.Parse(IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(p_node, "LENGTH"));
 
       if (p_node.SelectSingleNode("PRECISION") != null)
-        p_vsdt.m_precision = Int32.Parse(Utilities.GetChildNodeToString(p_node, "PRECISION"));
+        p_vsdt.m_precision = Int32.Parse(IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(p_node, "PRECISION"));
 
       if (p_node.SelectSingleNode("SCALE") != null)
-        p_vsdt.m_scale = Int32.Parse(Utilities.GetChildNodeToString(p_node, "SCALE"));
+        p_vsdt.m_scale = Int32.Parse(IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(p_node, "SCALE"));
 
       if (p_node.SelectSingleNode("UNIT") != null)
-        p_vsdt.m_unit = Utilities.GetChildNodeToString(p_node, "UNIT");
+        p_vsdt.m_unit = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(p_node, "UNIT");
 
 
       // When FOR_BIT_DATA is absent, as in catalog rows, the bit-data flag is derived from
       // CODEPAGE and TYPESCHEMA instead.
       if (p_node.SelectSingleNode("FOR_BIT_DATA") != null)
-        p_vsdt.ForBitData = Boolean.Parse(Utilities.GetChildNodeToBool(p_node, "FOR_BIT_DATA"));
+        p_vsdt.ForBitData = Boolean.Parse(IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToBool(p_node, "FOR_BIT_DATA"));
       else
         p_vsdt.ForBitData = CheckForBitDataExistence(p_node);
 
 
       if (p_node.SelectSingleNode("FOR_SBCS_DATA") != null)
-        p_vsdt.ForSBCSData = Boolean.Parse(Utilities.GetChildNodeToBool(p_node, "FOR_SBCS_DATA"));
+        p_vsdt.ForSBCSData = Boolean.Parse(IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToBool(p_node, "FOR_SBCS_DATA"));
 
       if (p_node.SelectSingleNode("FOR_MIXED_DATA") != null)
-        p_vsdt.ForMixedData = Boolean.Parse(Utilities.GetChildNodeToBool(p_node, "FOR_MIXED_DATA"));
+        p_vsdt.ForMixedData = Boolean.Parse(IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToBool(p_node, "FOR_MIXED_DATA"));
 
 
 			// The element names read here match the ones ToXML and GetXML write, so output from
 			// either writer can be read back by this method.
 			if (p_node.SelectSingleNode("EBCDIC_SCHEMA") != null)
-				p_vsdt.EBCDICSchema = Boolean.Parse(Utilities.GetChildNodeToBool(p_node, "EBCDIC_SCHEMA"));
+				p_vsdt.EBCDICSchema = Boolean.Parse(IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToBool(p_node, "EBCDIC_SCHEMA"));
 
 			if (p_node.SelectSingleNode("ASCII_SCHEMA") != null)
-				p_vsdt.ASCIISchema = Boolean.Parse(Utilities.GetChildNodeToBool(p_node, "ASCII_SCHEMA"));
+				p_vsdt.ASCIISchema = Boolean.Parse(IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToBool(p_node, "ASCII_SCHEMA"));
 
 			if (p_node.SelectSingleNode("DATA_TYPE_SCHEMA") != null)
-				p_vsdt.DataTypeSchema = Utilities.GetChildNodeToString(p_node, "DATA_TYPE_SCHEMA");
+				p_vsdt.DataTypeSchema = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(p_node, "DATA_TYPE_SCHEMA");
 
 			if (p_node.SelectSingleNode("CCSID") != null)
-				p_vsdt.CCSID = Boolean.Parse(Utilities.GetChildNodeToBool(p_node, "CCSID"));
+				p_vsdt.CCSID = Boolean.Parse(IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToBool(p_node, "CCSID"));
 
 			if (p_node.SelectSingleNode("CCSID_LENGTH") != null)
-				p_vsdt.CCSIDLength = Int32.Parse(Utilities.GetChildNodeToInt(p_node, "CCSID_LENGTH"));
+				p_vsdt.CCSIDLength = Int32.Parse(IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToInt(p_node, "CCSID_LENGTH"));
 
 
       // for decimal and float the precision defaults to the length
@@ -1293,7 +1293,7 @@ namespace IBM.Data.Tools.Provider.DB2
         // PRECISION if present. With LENGTH 10 and no PRECISION element, precision becomes 10.
         p_vsdt.m_precision = p_vsdt.Length;
         if (p_node.SelectSingleNode("PRECISION") != null)
-          p_vsdt.m_precision = Int32.Parse(Utilities.GetChildNodeToString(p_node, "PRECISION"));
+          p_vsdt.m_precision = Int32.Parse(IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(p_node, "PRECISION"));
       }
 
 

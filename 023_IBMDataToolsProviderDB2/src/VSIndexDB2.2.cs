@@ -403,7 +403,7 @@ namespace IBM.Data.Tools.Provider.DB2
 
             string statementSep = null;
             if (!UserSettingsUtil.getStatementSeparator(out statementSep))
-                statementSep = UserSettingsUtil.DefaultStatementSeparator;
+                statementSep = "@";
 
             string ddlData = GetDropDDL(dbObject);
             if (ddlData != null && ddlData.Length > 0)

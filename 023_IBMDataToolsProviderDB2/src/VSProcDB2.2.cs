@@ -736,7 +736,7 @@ namespace IBM.Data.Tools.Provider.DB2
                 if (VSProc.invokeEDMProcInParamDlg)
                 {
                     EDMProcedureInputParamDlg epi = new EDMProcedureInputParamDlg(
-                        ProcParamDataView.MODE.MODE_EXECUTE,
+                        ProcParamDataView.MODE.Execute,
                         VsConnectionInst,
                         schemaName,
                         uniqueName,

@@ -60,7 +60,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 
 		[Category("SPPARAM_WGT_GENERAL")]
 		[TypeConverter(typeof(IBM.Data.Tools.Property.PropertyButton))]
-		[Editor(typeof(IBM.Data.Tools.Widgets.PropertyButton), typeof(UITypeEditor))]
+		[Editor(typeof(IBM.Data.Tools.Property.PropertyButton), typeof(UITypeEditor))]
 		[Description("SPPARAM_WGT_ARRAY_TYPE_Desc")]
 		[ReadOnly(true)]
 		[DisplayName("SPPARAM_WGT_ARRAY_TYPE")]

@@ -170,10 +170,10 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
                     // The old name is schema-qualified, but the new name is written without a
                     // schema, because RENAME TABLE keeps the table in its schema. Every later
                     // ALTER statement uses the new name, so the rename must come first.
-                    DDLStatement = "RENAME TABLE " + Utilities.CombineTheNames(oldTable.SchemaName, oldTable.Name, null) + " TO " + newTable.Name + "\n\r" + StatementSeparator + "\n\r";
+                    DDLStatement = "RENAME TABLE " + SQLIdentifierFormatter.CombineTheNames(oldTable.SchemaName, oldTable.Name, null) + " TO " + newTable.Name + "\n\r" + StatementSeparator + "\n\r";
                 }
 
-                string sAlterTableStmt = "ALTER TABLE " + Utilities.CombineTheNames(newTable.SchemaName, newTable.Name, null);
+                string sAlterTableStmt = "ALTER TABLE " + SQLIdentifierFormatter.CombineTheNames(newTable.SchemaName, newTable.Name, null);
 
                 // This flag tracks whether the "ALTER TABLE" prefix has already been written. It
                 // ensures that each key or constraint clause after the first is appended to the
@@ -266,7 +266,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.MMDevProvider).TraceError, e.Message);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ProviderTable).TraceError, e.Message);
                 VsaiDB2Trace.FncData(592, 1, e.Message);
             }
 
@@ -274,7 +274,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             // partial script, so the caller can show it next to the messages.
             if (validationErrors != null && validationErrors.Length > 0)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.MMDevProvider).TraceError, validationErrors);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ProviderTable).TraceError, validationErrors);
                 VsaiDB2Trace.FncData(592, 2, validationErrors);
                 throw new VSCreateDDLException(validationErrors, ddl);
             }
@@ -316,7 +316,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.MMDevProvider).TraceError, e.Message);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ProviderTable).TraceError, e.Message);
                 VsaiDB2Trace.FncData(591, 3, e.Message);
             }
 
@@ -357,7 +357,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
                             ddl = " ADD COLUMN ";
                             // Validation messages for a new column are gathered in the local
                             // buffer and moved to the shared errors after each column.
-                            ddl += c.GetString(vsConn, ref sValidationErrors);
+                            ddl += c.GetString(vsConn, out sValidationErrors);
                         }
                         else if (String.Compare(c.ActionFlag, ServerCore.ACTION_FLAG.DELETED.ToString(), false) != 0)      // not dropped and not new, check for data type change ?
                         {
@@ -377,7 +377,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
                                         // CHARACTER columns, or a precision change on TIMESTAMP
                                         // columns, is emitted. Any other change on such a server
                                         // produces no clause.
-                                        if (vsConn.IsFeatureSupported(ProviderFeature.AlterColumnType))
+                                        if (vsConn.IsFeatureSupported(ProviderFeature.ModifyColumnType))
                                         {
                                             if (String.Compare(oldCol.DataType.Trim(), c.DataType.Trim(), false) != 0 ||
                                                 oldCol.Length != c.Length)
@@ -433,7 +433,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.MMDevProvider).TraceError, e.Message);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ProviderTable).TraceError, e.Message);
                 VsaiDB2Trace.FncData(590, 1, e.Message);
             }
 
@@ -469,7 +469,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.MMDevProvider).TraceError, e.Message);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ProviderTable).TraceError, e.Message);
                 VsaiDB2Trace.FncData(589, 3, e.Message);
             }
 
@@ -503,7 +503,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.MMDevProvider).TraceError, e.Message);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ProviderTable).TraceError, e.Message);
                 VsaiDB2Trace.FncData(588, 3, e.Message);
             }
 
@@ -540,7 +540,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.MMDevProvider).TraceError, e.Message);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ProviderTable).TraceError, e.Message);
                 VsaiDB2Trace.FncData(587, 3, e.Message);
             }
 
@@ -601,7 +601,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.MMDevProvider).TraceError, e.Message);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ProviderTable).TraceError, e.Message);
                 VsaiDB2Trace.FncData(586, 1, e.Message);
             }
 
@@ -674,7 +674,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.MMDevProvider).TraceError, e.Message);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ProviderTable).TraceError, e.Message);
                 VsaiDB2Trace.FncData(585, 1, e.Message);
             }
 
@@ -752,7 +752,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.MMDevProvider).TraceError, e.Message);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ProviderTable).TraceError, e.Message);
                 VsaiDB2Trace.FncData(584, 1, e.Message);
             }
 
@@ -827,7 +827,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.MMDevProvider).TraceError, e.Message);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ProviderTable).TraceError, e.Message);
                 VsaiDB2Trace.FncData(583, 1, e.Message);
             }
 

@@ -27,7 +27,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 		/// </summary>
 		public override void SetProviderDefaults(string designer)
 		{
-			m_trigger.triggerEvent = getDefaultTriggerEvent();
+			m_trigger.TriggerEvent = getDefaultTriggerEvent();
 		}
 
 		/// <summary>

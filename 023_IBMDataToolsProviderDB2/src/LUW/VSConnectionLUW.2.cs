@@ -75,7 +75,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 				}
 				catch (Exception e)
 				{
-					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("GeneralErrorWindow", e.Message));
+					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("GeneralErrorWindow", new string[] { e.Message }));
 					isErrorInSetCompile = true;
 				}
 			}
@@ -116,7 +116,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 				}
 				catch (Exception e)
 				{
-					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("GeneralErrorWindow", e.Message));
+					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("GeneralErrorWindow", new string[] { e.Message }));
 					isErrorInSetCompile = true;
 				}
 			}
@@ -353,7 +353,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 		{
 			// The set and cleanup commands carry the same session ID so that they act on the same
 			// debug session.
-			Trace t = new Trace("VSConnectionLUW.InitializeDebug", CTrace.traceComponents.ProviderLUW, 3, "VSConnectionLUW.cs");
+			Trace t = new Trace("VSConnectionLUW.InitializeDebug", CTrace.traceComponents.DataAccess, 3, "VSConnectionLUW.cs");
 			t.text(0, string.Format("Creating setSession and cleanupSession with session ID: {0}", sessionID));
 
 			// The daemon host and port are not used here; the session is driven through the
@@ -397,7 +397,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 			cleanupSessionCommand.DbCommandInst.Parameters.Add(sessionParam.DbParameterInst);
 			cleanupSessionCommand.DbCommandInst.Parameters.Add(resultParam.DbParameterInst);
 
-			t.exit(0);
+			t.exit(0, 0);
 		}
 
 		/// <summary>

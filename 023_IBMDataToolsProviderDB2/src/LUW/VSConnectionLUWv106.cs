@@ -3,6 +3,7 @@ using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2;
 using System.Data.Common;
 using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.DataType.Common;
 using IBM.Data.Tools.BravoZa;
 using System;
 using IBM.Data.Tools.Extension.Common;
