@@ -165,16 +165,16 @@ namespace IBM.Data.Tools.Provider.DB2
 			string privilegeFor = "";
 			string strOption = "";
 
-			string identifier = priv.UniqueName;
+			string identifier = priv.AuthName;
 			bool isFirstGrant = false;
 			bool isFirstGrantOption = false;
 
 			try
 			{
-				SortedList sortedList = priv.PrivilegesList;
+				SortedList sortedList = priv.Privileges;
 				priv.IsAlreadyBuilt();
 
-				if (priv.IsUser())
+				if (priv.IsUser)
 					privilegeFor = "USER";
 				else
 					privilegeFor = "GROUP";
@@ -250,18 +250,18 @@ namespace IBM.Data.Tools.Provider.DB2
 			string privilegeFor = "";
 			string strOption = "";
 
-			string identifier = newPriv.UniqueName;
+			string identifier = newPriv.AuthName;
 			bool isFirstGrant = false;
 			bool isFirstRevoke = false;
 			bool isFirstGrantOption = false;
 
 			try
 			{
-				SortedList sortedListNew = newPriv.PrivilegesList;
-				SortedList sortedListOld = oldPriv.PrivilegesList;
+				SortedList sortedListNew = newPriv.Privileges;
+				SortedList sortedListOld = oldPriv.Privileges;
 				newPriv.IsAlreadyBuilt();
 
-				if (newPriv.IsUser())
+				if (newPriv.IsUser)
 					privilegeFor = "USER";
 				else
 					privilegeFor = "GROUP";
@@ -369,8 +369,8 @@ namespace IBM.Data.Tools.Provider.DB2
 							IBM.Data.Tools.BravoZa.Privilege oldPriv = privOld as IBM.Data.Tools.BravoZa.Privilege;
 							// A match needs the same name and the same user-or-group kind. If no
 							// old entry matches, the entry adds nothing to the script.
-							if (newPriv.UniqueName.Equals(oldPriv.UniqueName))
-								if (newPriv.IsUser() == oldPriv.IsUser())
+							if (newPriv.AuthName.Equals(oldPriv.AuthName))
+								if (newPriv.IsUser == oldPriv.IsUser)
 								{
 									sqlString = sqlString + CreateGrantRevokeStatement(newPriv, oldPriv);
 									break;
@@ -430,8 +430,8 @@ namespace IBM.Data.Tools.Provider.DB2
 								IBM.Data.Tools.BravoZa.Privilege priv2 = listOfDbObjects[j] as IBM.Data.Tools.BravoZa.Privilege;
 								// A user and a group with the same name do not count as
 								// duplicates.
-								if (priv1.UniqueName.Equals(priv2.UniqueName))
-									if (priv1.IsUser() == priv2.IsUser())
+								if (priv1.AuthName.Equals(priv2.AuthName))
+									if (priv1.IsUser == priv2.IsUser)
 									{
 										isDuplicate = true;
 										return isDuplicate;
@@ -457,7 +457,7 @@ namespace IBM.Data.Tools.Provider.DB2
 		{
 			// Needs scObj to be set first by a GetGrantRevokeStatement overload; it builds the
 			// schema-qualified name of that object for every ON clause.
-			return utilities.getQualifiedName(sc.Schema, sc.Name, null);
+			return utilities.getQualifiedName(sc.SchemaName, sc.Name, null);
 		}
 
 	}
