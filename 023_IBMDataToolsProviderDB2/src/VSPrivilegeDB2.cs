@@ -457,7 +457,7 @@ namespace IBM.Data.Tools.Provider.DB2
 		{
 			// Needs scObj to be set first by a GetGrantRevokeStatement overload; it builds the
 			// schema-qualified name of that object for every ON clause.
-			return utilities.getQualifiedName(sc.SchemaName, sc.Name, null);
+			return SQLIdentifierFormatter.CombineTheNames(sc.SchemaName, sc.Name, null);
 		}
 
 	}
