@@ -132,7 +132,7 @@ namespace IBM.Data.Tools.db2vdbax
             // Replaces the list made by the field initializer, so Columns is empty and never null
             // with either constructor.
             columnsList = new System.Collections.ArrayList();
-            UserSettingsUtil.getMaxRows(ref maxRows);
+            UserSettingsUtil.getMaxRows(out maxRows);
             this.commitRollback = commitRollback;
         }
 

@@ -114,8 +114,8 @@ namespace IBM.Data.Tools.db2vdbax
                                   ";user id=" + usrUserName +
                                   ";password=" + usrPassword ;
 
-      platformName    = DbPlatformName.DB2 ;
-      platformVersion = DbPlatformVersion.V7RLS0 ;
+      platformName    = DbPlatformName.UW ;
+      platformVersion = DbPlatformVersion.DB_VERSION_7 ;
 
       this.currentUser   = usrUserName ;
       this.defaultSchema = defaultSchema ;
@@ -230,7 +230,7 @@ namespace IBM.Data.Tools.db2vdbax
     private DataSet processSql(string dataSetName, string sql)
     {
       traceDBConn.enter("processSql",
-                        CTrace.traceComponents.COMPONENTDBACCESS, 1,
+                        CTrace.traceComponents.DataAccess, 1,
                         "DbConn.cs", 10);
          // The early return skips traceDBConn.exit, leaving the enter unmatched.
          if (!StringUtil.bIsStringValid(sql))
@@ -256,7 +256,7 @@ namespace IBM.Data.Tools.db2vdbax
        command.Connection = adoConn;
 
        int qerrto = 30 ;
-       UserSettingsUtil.getTimeout(ref qerrto) ;
+       UserSettingsUtil.getTimeout(out qerrto) ;
        command.CommandTimeout = qerrto ;
 
 
@@ -297,7 +297,7 @@ namespace IBM.Data.Tools.db2vdbax
     {
 
       int qerrto = 30 ;
-      UserSettingsUtil.getTimeout(ref qerrto) ;
+      UserSettingsUtil.getTimeout(out qerrto) ;
        
       return processSqlParam(datasetName, sql, routineParams, isSP, qerrto) ;
     }
@@ -313,7 +313,7 @@ namespace IBM.Data.Tools.db2vdbax
                                     int timeout)
     {
       traceDBConn.enter("processSqlParam",
-                        CTrace.traceComponents.COMPONENTDBACCESS, 1,
+                        CTrace.traceComponents.DataAccess, 1,
                         "DbConn.cs", 20);
 
        if ((!StringUtil.bIsStringValid(sql)) ||
@@ -396,7 +396,7 @@ namespace IBM.Data.Tools.db2vdbax
        // A negative max-rows setting, the default, means no limit. 0 or more caps the rows read
        // from the first record, for example 100 gives rows 0 to 99.
        int qmaxrows = -1  ;
-       UserSettingsUtil.getMaxRows(ref qmaxrows) ;
+       UserSettingsUtil.getMaxRows(out qmaxrows) ;
        if (qmaxrows >= 0)
          da.Fill(ds, 0, qmaxrows,  datasetName);
        else
@@ -545,8 +545,8 @@ namespace IBM.Data.Tools.db2vdbax
 	//
 	// DB2 V8 won't have SYSPROC.DNET_INSTALLASSEMBLY
 	//
-	if (platformName == DbPlatformName.DB2 &&
-	    PlatformVersion == DbPlatformVersion.V8RLS0)
+	if (platformName == DbPlatformName.UW &&
+	    PlatformVersion == DbPlatformVersion.DB_VERSION_8)
 	{
 	command.CommandText = "db2psmdr!InstallAssembly";
 	}
@@ -723,7 +723,7 @@ namespace IBM.Data.Tools.db2vdbax
     private DataSet processSqlRowsAffected(string dataSetName, string sql)
     {
       traceDBConn.enter("processSqlRowsAffected",
-                        CTrace.traceComponents.COMPONENTDBACCESS, 1,
+                        CTrace.traceComponents.DataAccess, 1,
                         "DbConn.cs", 30);
      if ((! StringUtil.bIsStringValid(sql)) ||
          (! StringUtil.bIsStringValid(dataSetName)))
@@ -750,7 +750,7 @@ namespace IBM.Data.Tools.db2vdbax
      command.Connection = adoConn;
 
      int qerrto = 30;
-     UserSettingsUtil.getTimeout(ref qerrto);
+     UserSettingsUtil.getTimeout(out qerrto);
      command.CommandTimeout = qerrto;
 
      //
@@ -920,7 +920,7 @@ namespace IBM.Data.Tools.db2vdbax
                                XmlDocument doc, SPBuildOptions buildOptions)
   {
     trace390.enter("executeSQL390",
-                   CTrace.traceComponents.COMPONENTDBACCESS, 1,
+                   CTrace.traceComponents.DataAccess, 1,
                    "DbConn.cs", 50);
 
     DataSet ds = null ;
@@ -929,7 +929,7 @@ namespace IBM.Data.Tools.db2vdbax
     // A NULL build option returns null before anything runs. Every option except QUERYLEVEL needs
     // a procedure name, and BUILD, REBUILD and BUILD_DEBUG also need the options document; a
     // missing one also returns null.
-    if (buildOptions == SPBuildOptions.NULL)
+    if (buildOptions == SPBuildOptions.NONE)
     {
       return ds ;
     }
@@ -985,7 +985,7 @@ namespace IBM.Data.Tools.db2vdbax
     else
     {
       // Fallback order for the utility: document tag, then user setting, then SYSPROC.DSNTPSMP.
-      bRetVal =  UserSettingsUtil.get390BuildUtility(ref build390Utility);
+      bRetVal =  UserSettingsUtil.get390BuildUtility(out build390Utility);
       if (bRetVal == false || build390Utility == null || build390Utility.Length == 0)
         build390Utility = "SYSPROC.DSNTPSMP" ;
 
@@ -1250,7 +1250,7 @@ namespace IBM.Data.Tools.db2vdbax
     
     // Execute the SP
     //
-    ds = processSqlParam(ObjectType.PROJECT.ToString(),
+    ds = processSqlParam(RoutineConstant.RESULTSET.ToString(),
                          procSql, alParams, false);
     if (ds != null)
     {

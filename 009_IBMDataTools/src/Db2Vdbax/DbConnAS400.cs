@@ -39,30 +39,30 @@ namespace IBM.Data.Tools.db2vdbax
             // only a schema column, so Name and Language filters on schemas get no column.
             switch (objectType)
             {
-                case ObjectType.Table:
-                case ObjectType.View:
+                case ObjectType.TABLE:
+                case ObjectType.VIEW:
                     column = "TABNAME";
                     schemaColumn = "TABSCHEMA";
                     break;
-                case ObjectType.Procedure:
+                case ObjectType.SP:
                     column = "PROCNAME";
                     schemaColumn = "PROCSCHEMA";
                     languageColumn = "LANGUAGE";
                     break;
-                case ObjectType.Function:
+                case ObjectType.UDF:
                     column = "FUNCNAME";
                     schemaColumn = "FUNCSCHEMA";
                     languageColumn = "LANGUAGE";
                     break;
-                case ObjectType.Trigger:
+                case ObjectType.TRIGGER:
                     column = "TABNAME";
                     schemaColumn = "TABSCHEMA";
                     break;
-                case ObjectType.Index:
+                case ObjectType.INDEX:
                     column = "TBNAME";
                     schemaColumn = "TBCREATOR";
                     break;
-                case ObjectType.Schema:
+                case ObjectType.SCHEMA:
                     schemaColumn = "SCHEMA_NAME";
                     break;
             }
@@ -88,13 +88,13 @@ namespace IBM.Data.Tools.db2vdbax
                 // condition is then written without a column name.
                 switch (fe.FilterType)
                 {
-                    case FilterType.Name:
+                    case FilterType.NAME:
                         feColumn = column;
                         break;
-                    case FilterType.Schema:
+                    case FilterType.SCHEMA:
                         feColumn = schemaColumn;
                         break;
-                    case FilterType.Language:
+                    case FilterType.LANGUAGE:
                         feColumn = languageColumn;
                         break;
                 }
@@ -267,30 +267,30 @@ namespace IBM.Data.Tools.db2vdbax
             string languageColumn = null;
             switch (objectType)
             {
-                case ObjectType.Table:
-                case ObjectType.View:
+                case ObjectType.TABLE:
+                case ObjectType.VIEW:
                     column = "TABNAME";
                     schemaColumn = "TABSCHEMA";
                     break;
-                case ObjectType.Procedure:
+                case ObjectType.SP:
                     column = "PROCNAME";
                     schemaColumn = "PROCSCHEMA";
                     languageColumn = "LANGUAGE";
                     break;
-                case ObjectType.Function:
+                case ObjectType.UDF:
                     column = "FUNCNAME";
                     schemaColumn = "FUNCSCHEMA";
                     languageColumn = "LANGUAGE";
                     break;
-                case ObjectType.Trigger:
+                case ObjectType.TRIGGER:
                     column = "TABNAME";
                     schemaColumn = "TABSCHEMA";
                     break;
-                case ObjectType.Index:
+                case ObjectType.INDEX:
                     column = "TBNAME";
                     schemaColumn = "TBCREATOR";
                     break;
-                case ObjectType.Schema:
+                case ObjectType.SCHEMA:
                     schemaColumn = "SCHEMA_NAME";
                     break;
             }
@@ -302,7 +302,7 @@ namespace IBM.Data.Tools.db2vdbax
             {
             	// Skipping Language elements means hasFilter stays false if they are the only
             	// elements. The system-schema exclusion below then still starts its own "where".
-            	if (fe.FilterType != FilterType.Language)
+            	if (fe.FilterType != FilterType.LANGUAGE)
             	{
             		if (!hasFilter)
                 	{
@@ -315,13 +315,13 @@ namespace IBM.Data.Tools.db2vdbax
                 	string feColumn = null;
                 	switch (fe.FilterType)
                 	{
-                    	case FilterType.Name:
+                    	case FilterType.NAME:
                         	feColumn = column;
                         	break;
-                    	case FilterType.Schema:
+                    	case FilterType.SCHEMA:
                         	feColumn = schemaColumn;
                         	break;
-                    	case FilterType.Language:
+                    	case FilterType.LANGUAGE:
                         	feColumn = languageColumn;
                         	break;
                 	}
@@ -516,7 +516,7 @@ namespace IBM.Data.Tools.db2vdbax
 
             switch (objectType)
             {
-                case ObjectType.Table:
+                case ObjectType.TABLE:
                     // Tables always get a type restriction, so user conditions are joined to it
                     // with AND after the filter's own "where".
                     if (aFilter == null || aFilter.Length == 0)
@@ -535,7 +535,7 @@ namespace IBM.Data.Tools.db2vdbax
                     query += whereClause;
                     query += " ORDER BY TABNAME, TABSCHEMA";
                     break;
-                case ObjectType.View:
+                case ObjectType.VIEW:
 
                     if (aFilter == null || aFilter.Length == 0)
                     {
@@ -558,7 +558,7 @@ namespace IBM.Data.Tools.db2vdbax
     				query += whereClause;
                     query += " ORDER BY TABNAME, TABSCHEMA";
                     break;
-                case ObjectType.Trigger:
+                case ObjectType.TRIGGER:
                     query =
                         "SELECT TRIGSCHEMA, TRIGNAME, TABSCHEMA, TABNAME, TRIGTIME, TRIGEVENT, GRANULARITY, TEXT, REMARKS " +
                         "FROM (SELECT TRIGGER_SCHEMA AS TRIGSCHEMA, TRIGGER_NAME AS TRIGNAME, EVENT_OBJECT_SCHEMA AS TABSCHEMA, " +
@@ -567,14 +567,14 @@ namespace IBM.Data.Tools.db2vdbax
                     // Triggers are not ordered, and the filter is appended as given.
                     query += aFilter;
                     break;
-                case ObjectType.Index:
+                case ObjectType.INDEX:
                     // Index filters use TBNAME and TBCREATOR, which are columns of sysindexes
                     // itself, so no subquery is needed.
                     query = "select NAME, CREATOR, TBNAME, TBCREATOR, TBDBNAME, UNIQUERULE, COLCOUNT," +
                         "DBNAME, SYS_IXNAME, SYS_IDNAME, SYS_TNAME from sysindexes ";
                     query += aFilter;
                     break;
-                case ObjectType.Function:
+                case ObjectType.UDF:
                     // PARM_COUNT here is input parameters plus results, and the SQL data access
                     // value is shortened to one letter: N, C, R or M.
                     query =
@@ -590,7 +590,7 @@ namespace IBM.Data.Tools.db2vdbax
                     query += aFilter;
                     query += " ORDER BY FUNCNAME, FUNCSCHEMA";
                     break;
-                case ObjectType.Procedure:
+                case ObjectType.SP:
                     // PARM_COUNT here adds IN, OUT and INOUT parameters. The access value is
                     // shortened the same way as for functions.
                     query =
@@ -603,7 +603,7 @@ namespace IBM.Data.Tools.db2vdbax
                     query += aFilter;
                     query += " ORDER BY PROCNAME, PROCSCHEMA";
                     break;
-                case ObjectType.Schema:
+                case ObjectType.SCHEMA:
                     break;
             }
             return query;
@@ -621,34 +621,34 @@ namespace IBM.Data.Tools.db2vdbax
 
             switch (objectType)
             {
-                case ObjectType.Table:
-                case ObjectType.View:
+                case ObjectType.TABLE:
+                case ObjectType.VIEW:
                     schemaColumn = "TABSCHEMA";
                     column = "TABNAME";
                     break;
-                case ObjectType.Procedure:
+                case ObjectType.SP:
                     column = "PROCNAME";
                     schemaColumn = "PROCSCHEMA";
 
                     break;
-                case ObjectType.Function:
+                case ObjectType.UDF:
                     column = "SPECIFICNAME";
                     schemaColumn = "FUNCSCHEMA";
 
                     break;
-                case ObjectType.Trigger:
+                case ObjectType.TRIGGER:
                     column = "TABNAME";
 
                     schemaColumn = "TABSCHEMA";
 
                     break;
-                case ObjectType.Index:
+                case ObjectType.INDEX:
                     column = "TBNAME";
 
                     schemaColumn = "TBCREATOR";
 
                     break;
-                case ObjectType.Schema:
+                case ObjectType.SCHEMA:
                     schemaColumn = "SCHEMA_NAME";
                     break;
             }
@@ -681,7 +681,7 @@ namespace IBM.Data.Tools.db2vdbax
             string filterString = null;
             // Routine detail queries read from SYSPARMS, which has no LANGUAGE column, so Language
             // filter elements are removed for these two types.
-            if (objectType == ObjectType.Procedure || objectType == ObjectType.Function)
+            if (objectType == ObjectType.SP || objectType == ObjectType.UDF)
             {
                 filterString = getFilterStringNoLanguage(objectType, filterObj);
             }
@@ -726,7 +726,7 @@ namespace IBM.Data.Tools.db2vdbax
                 aFilter = "";
             switch (objectType)
             {
-                case ObjectType.Table:
+                case ObjectType.TABLE:
                     // Columns are joined to SYSTABLES with type 'T', so view columns are kept out.
                     // The outer join to SYSTYPES leaves SOURCETYPE null for columns that are not
                     // of a user-defined type.
@@ -753,7 +753,7 @@ namespace IBM.Data.Tools.db2vdbax
                     // within each table.
                     query += " ORDER BY TABSCHEMA, TABNAME, ORDINAL_POSITION ";
                     break;
-                case ObjectType.View:
+                case ObjectType.VIEW:
                     // This is the same shape as the table query but restricted to type 'V', with
                     // the columns listed in a different order.
                     query =
@@ -777,7 +777,7 @@ namespace IBM.Data.Tools.db2vdbax
                     query += " ORDER BY TABSCHEMA, TABNAME, ORDINAL_POSITION ";
                     break;
 
-                case ObjectType.Procedure:
+                case ObjectType.SP:
                     // Parameters are the driving rows, and procedures and types are outer-joined
                     // to them. A parameter row is kept even when no matching procedure or type row
                     // exists. AS_LOCATOR is shortened to Y or N.
@@ -799,7 +799,7 @@ namespace IBM.Data.Tools.db2vdbax
                     // overload together and in declaration order.
                     query += " ORDER BY SPECIFICNAME, ORDINAL ASC";
                     break;
-                case ObjectType.Function:
+                case ObjectType.UDF:
                     // This is the parameter query for functions, which adds ROWTYPE and leaves out
                     // nullability and mode.
                     query =
@@ -840,8 +840,8 @@ namespace IBM.Data.Tools.db2vdbax
 
             switch (objectType)
             {
-                case ObjectType.Procedure:
-                case ObjectType.Function:
+                case ObjectType.SP:
+                case ObjectType.UDF:
                     query = "select ROUTINE_DEFINITION as text from QSYS2.SYSROUTINES where ROUTINE_NAME = '"
                         + uniqueName + "' and ROUTINE_SCHEMA = '" + owner + "'";
                     break;

@@ -39,31 +39,31 @@ namespace IBM.Data.Tools.db2vdbax
 				// The column names must match the FROM list that getSQL builds for each type. The
 				// function query aliases SYSCAT.FUNCTIONS as FF, which is why the function columns
 				// are qualified.
-				case ObjectType.StoredProcedure:
+				case ObjectType.SP:
 					aName = "PROCNAME";
 					aSchema = "PROCSCHEMA";
 					aLanguage = "LANGUAGE";
 					break;
-				case ObjectType.Function:
+				case ObjectType.UDF:
 					aName = "FF.FUNCNAME";
 					aSchema = "FF.FUNCSCHEMA";
 					aLanguage = "LANGUAGE";
 					break;
-				case ObjectType.Trigger:
+				case ObjectType.TRIGGER:
 					aName = "TABNAME";
 					aSchema = "TABSCHEMA";
 					break;
-				case ObjectType.Index:
+				case ObjectType.INDEX:
 					aName = "TABNAME";
 					aSchema = "TABSCHEMA";
 					break;
 				// A schema has no name column, so a Name filter on schemas leaves aColName null
 				// and emits an empty column reference.
-				case ObjectType.Schema:
+				case ObjectType.SCHEMA:
 					aSchema = "SCHEMANAME";
 					break;
-				case ObjectType.Table:
-				case ObjectType.View:
+				case ObjectType.TABLE:
+				case ObjectType.VIEW:
 					aName = "TABNAME";
 					aSchema = "TABSCHEMA";
 					break;
@@ -88,13 +88,13 @@ namespace IBM.Data.Tools.db2vdbax
 				string aColName = null;
 				switch (fe.FilterType)
 				{
-					case FilterType.Name:
+					case FilterType.NAME:
 						aColName = aName;
 						break;
-					case FilterType.Schema:
+					case FilterType.SCHEMA:
 						aColName = aSchema;
 						break;
-					case FilterType.Language:
+					case FilterType.LANGUAGE:
 						aColName = aLanguage;
 						break;
 				}
@@ -205,7 +205,7 @@ namespace IBM.Data.Tools.db2vdbax
 						}
 						
 						//special case for schemas, add RTRIM on left since schema charaters are defined as CHAR and may be padded with blanks 
-						if (fe.FilterType == FilterType.Schema)
+						if (fe.FilterType == FilterType.SCHEMA)
 							aWhereClause = aWhereClause +" rtrim(" +aColName +") ";
 						else
 							aWhereClause = aWhereClause +" " +aColName +" ";
@@ -337,29 +337,29 @@ namespace IBM.Data.Tools.db2vdbax
 			//get column names for query based on object type
 			switch (objectType)
 			{
-				case ObjectType.StoredProcedure:
+				case ObjectType.SP:
 					aName = "PROCNAME";
 					aSchema = "PROCSCHEMA";
 					aLanguage = "LANGUAGE";
 					break;
-				case ObjectType.Function:
+				case ObjectType.UDF:
 					aName = "FF.FUNCNAME";
 					aSchema = "FF.FUNCSCHEMA";
 					aLanguage = "LANGUAGE";
 					break;
-				case ObjectType.Trigger:
+				case ObjectType.TRIGGER:
 					aName = "TABNAME";
 					aSchema = "TABSCHEMA";
 					break;
-				case ObjectType.Index:
+				case ObjectType.INDEX:
 					aName = "TABNAME";
 					aSchema = "TABSCHEMA";
 					break;
-				case ObjectType.Schema:
+				case ObjectType.SCHEMA:
 					aSchema = "SCHEMANAME";
 					break;
-				case ObjectType.Table:
-				case ObjectType.View:
+				case ObjectType.TABLE:
+				case ObjectType.VIEW:
 					aName = "TABNAME";
 					aSchema = "TABSCHEMA";
 					break;
@@ -371,7 +371,7 @@ namespace IBM.Data.Tools.db2vdbax
 			{
 				// Skipped Language elements must not set isFirstElement. Otherwise a filter made
 				// only of Language elements would leave a bare "where".
-				if (fe.FilterType != FilterType.Language)
+				if (fe.FilterType != FilterType.LANGUAGE)
 				{
 					if (isFirstElement == false)
 					{
@@ -385,13 +385,13 @@ namespace IBM.Data.Tools.db2vdbax
 					string aColName = null;
 					switch (fe.FilterType)
 					{
-						case FilterType.Name:
+						case FilterType.NAME:
 							aColName = aName;
 							break;
-						case FilterType.Schema:
+						case FilterType.SCHEMA:
 							aColName = aSchema;
 							break;
-						case FilterType.Language:
+						case FilterType.LANGUAGE:
 							aColName = aLanguage;
 							break;
 					}
@@ -498,7 +498,7 @@ namespace IBM.Data.Tools.db2vdbax
 							}
 							
 							//special case for schemas, add RTRIM on left since schema charaters are defined as CHAR and may be padded with blanks 
-							if (fe.FilterType == FilterType.Schema)
+							if (fe.FilterType == FilterType.SCHEMA)
 								aWhereClause = aWhereClause +" rtrim(" +aColName +") ";
 							else
 								aWhereClause = aWhereClause +" " +aColName +" ";
@@ -655,7 +655,7 @@ namespace IBM.Data.Tools.db2vdbax
 			switch (objectType)
 			{
 					
-				case ObjectType.Table:
+				case ObjectType.TABLE:
 					if (aFilter == null || aFilter == "")
 					{
 						// The TYPE list restricts SYSCAT.TABLES to table-like objects, which keeps
@@ -669,7 +669,7 @@ namespace IBM.Data.Tools.db2vdbax
 					
 					aSQL = "SELECT TABSCHEMA, TABNAME, TYPE, TBSPACE, COLCOUNT, REMARKS FROM SYSCAT.TABLES " +aWhere +" ORDER BY TABNAME, TABSCHEMA";
 					break;
-				case ObjectType.View:
+				case ObjectType.VIEW:
 					// SYSCAT.VIEWS and SYSCAT.TABLES are joined in the WHERE clause below. The
 					// join condition must be present in both the filtered and the unfiltered form,
 					// or the query becomes a cross product.
@@ -689,7 +689,7 @@ namespace IBM.Data.Tools.db2vdbax
 
 					aSQL+= " ORDER BY TABNAME, TABSCHEMA";
 					break;
-				case ObjectType.Trigger:
+				case ObjectType.TRIGGER:
 					aBaseSQL = "SELECT TRIGSCHEMA, TRIGNAME, DEFINER, TABSCHEMA, TABNAME, TRIGTIME, TRIGEVENT, GRANULARITY, TEXT, REMARKS FROM SYSCAT.TRIGGERS ";
 
 					if (aFilter == null)
@@ -697,14 +697,14 @@ namespace IBM.Data.Tools.db2vdbax
 
 					aSQL = 	aBaseSQL+ aFilter;	
 					break;
-				case ObjectType.Index:
+				case ObjectType.INDEX:
 					aBaseSQL = "SELECT INDSCHEMA, INDNAME,TABSCHEMA, TABNAME,COLNAMES, UNIQUERULE, INDEXTYPE, IENAME, REMARKS FROM SYSCAT.INDEXES ";					
 					if (aFilter == null)
 						aFilter = "";
 					
 					aSQL = 	aBaseSQL + aFilter;	
 					break;
-				case ObjectType.Function:
+				case ObjectType.UDF:
 					// METHOD='N' keeps methods out of the list, and ORIGIN<>'S' excludes built-in
 					// system functions.
 					string aExtraWhere = " METHOD='N' AND ORIGIN<>'S' ";
@@ -718,7 +718,7 @@ namespace IBM.Data.Tools.db2vdbax
 					aSQL = "WITH PARAM (PCOUNT, SP) AS (SELECT COUNT(*), FF.SPECIFICNAME FROM SYSCAT.FUNCPARMS PP, SYSCAT.FUNCTIONS FF WHERE PP.SPECIFICNAME = FF.SPECIFICNAME GROUP BY FF.SPECIFICNAME) SELECT FF.FUNCSCHEMA, FF.FUNCNAME, FF.SPECIFICNAME, DEFINER, ORIGIN, TYPE, PCOUNT AS PARM_COUNT, FENCED, NULLCALL, CONTAINS_SQL, LANGUAGE, CLASS, JAR_ID, REMARKS, PARM_STYLE, RESULT_COLS FROM SYSCAT.FUNCTIONS FF LEFT OUTER JOIN PARAM ON (FF.SPECIFICNAME = SP) " + aFilter + " ORDER BY FF.FUNCNAME, FF.FUNCSCHEMA";
 
 					break;
-				case ObjectType.StoredProcedure:
+				case ObjectType.SP:
 					
 					if (aFilter == null)
 						aFilter = "";
@@ -726,7 +726,7 @@ namespace IBM.Data.Tools.db2vdbax
 					// The z/OS variant reads SYSIBM.SYSPROCEDURES in place of SYSCAT.PROCEDURES.
 					// Wrapping the query in TEMP lets the filter use the unqualified PROCNAME and
 					// PROCSCHEMA.
-					if (this.platformVersion == DbPlatformVersion.zOS)
+					if (this.platformName == DbPlatformName.OS390)
 					{
 						aSQL = "SELECT PROCSCHEMA, PROCNAME, SPECIFICNAME, DEFINER, PARM_COUNT, FENCED, LANGUAGE, CLASS, JAR_ID, PARM_STYLE, CONTAINS_SQL, PROGRAM_TYPE, RESULT_SETS, REMARKS, PACKAGENAME FROM (SELECT PROCSCHEMA, PROCNAME, SPECIFICNAME, DEFINER, PARM_COUNT, FENCED, LANGUAGE, CLASS, JAR_ID, PARM_STYLE, CONTAINS_SQL, PROGRAM_TYPE, RESULT_SETS, REMARKS, BNAME AS PACKAGENAME FROM SYSIBM.SYSPROCEDURES PP LEFT OUTER JOIN SYSIBM.SYSDEPENDENCIES PD ON (PD.DSCHEMA = PP.PROCSCHEMA AND PD.DNAME = PP.SPECIFICNAME AND PD.BTYPE = 'K')) AS TEMP " + aFilter + " ORDER BY PROCNAME, PROCSCHEMA";
 					}
@@ -736,14 +736,14 @@ namespace IBM.Data.Tools.db2vdbax
 					}
 					break;
 					
-				case ObjectType.Schema:
+				case ObjectType.SCHEMA:
 							
 					// A null filter concatenates as empty. A non-null filter is followed directly
 					// by "ORDER" with no space, so the filter text must end in a space or ")".
 					aSQL = "SELECT schemaName, owner, definer, create_time, remarks FROM SYSCAT.Schemata  " +aFilter +"ORDER BY schemaName  FOR FETCH ONLY WITH UR";
 					break;
 					
-				case ObjectType.TableSpace:
+				case ObjectType.TABLESPACE:
 					// The tablespace list ignores every filter.
 					aSQL = "SELECT DISTINCT t.TBSpace, t.TbSpaceType, t.Datatype,t.Extentsize,  t.PreFetchSize, t.Overhead, t.TransferRate,t.NGName, t.BufferpoolId, b.bpName,  t.Remarks, t.TBSpaceId , t.PAGESIZE from SYSCAT.tablespaces as t, SYSCAT.bufferpools as b  where t.Bufferpoolid = b.Bufferpoolid  ORDER BY TBSpace  FOR FETCH ONLY WITH UR";
 					break;
@@ -764,33 +764,33 @@ namespace IBM.Data.Tools.db2vdbax
 			
 			switch (objectType)
 			{
-				case ObjectType.Table:
-				case ObjectType.View:
+				case ObjectType.TABLE:
+				case ObjectType.VIEW:
 					aSchemaCol = "TABSCHEMA";
 					aUniqueCol = "TABNAME";
 					break;
 					
-				case ObjectType.StoredProcedure:
+				case ObjectType.SP:
 					aUniqueCol = "SPECIFICNAME";
 					aSchemaCol = "PROCSCHEMA";
 					break;
 					
-				case ObjectType.Function:
+				case ObjectType.UDF:
 					aUniqueCol = "SPECIFICNAME";
 					aSchemaCol = "FUNCSCHEMA";
 					break;
 					
-				case ObjectType.Trigger:
+				case ObjectType.TRIGGER:
 					aUniqueCol = "TABNAME";
 					aSchemaCol = "TABSCHEMA";
 					break;
 					
-				case ObjectType.Index:
+				case ObjectType.INDEX:
 					aUniqueCol = "TABNAME";
 					aSchemaCol = "TABSCHEMA";
 					break;
 					
-				case ObjectType.Schema:
+				case ObjectType.SCHEMA:
 					aSchemaCol = "SCHEMANAME";
 					break;
 			}
@@ -809,7 +809,7 @@ namespace IBM.Data.Tools.db2vdbax
 		{
 			string aFilter = null;
 			
-			if (objectType == ObjectType.StoredProcedure || objectType ==  ObjectType.Function)
+			if (objectType == ObjectType.SP || objectType ==  ObjectType.UDF)
 			{
 				aFilter = getFilterStringNoLanguage(objectType, filterObj);
 			}
@@ -852,7 +852,7 @@ namespace IBM.Data.Tools.db2vdbax
 			switch (objectType)
 			{
 					
-				case ObjectType.Table:
+				case ObjectType.TABLE:
 				{
 					
 					aSQL = "SELECT TABSCHEMA, TABNAME, COLNO, COLNAME, TYPESCHEMA, TYPENAME, LENGTH, UDSCHEMA, SOURCETYPE, SCALE, CODEPAGE, NULLS, KEYSEQ, IDENTITY, REMARKS FROM " +
@@ -868,7 +868,7 @@ namespace IBM.Data.Tools.db2vdbax
 					break;
 				}
 					
-				case ObjectType.View:
+				case ObjectType.VIEW:
 				{
 					aSQL = "SELECT TABSCHEMA, TABNAME, COLNO, COLNAME, TYPESCHEMA, TYPENAME, LENGTH, UDSCHEMA, SOURCETYPE, SCALE, CODEPAGE, NULLS, REMARKS FROM " +
 						" (SELECT C.TABSCHEMA, C.TABNAME, C.COLNO, C.COLNAME, C.TYPESCHEMA, C.TYPENAME, C.LENGTH, " +
@@ -882,13 +882,13 @@ namespace IBM.Data.Tools.db2vdbax
 					break;
 				}
 					
-				case ObjectType.StoredProcedure:
+				case ObjectType.SP:
 				{
 					aSQL = "SELECT PROCSCHEMA, PROCNAME, SPECIFICNAME, PARMNAME, PP.TYPENAME, PP.TYPESCHEMA AS UDSCHEMA, SOURCENAME AS SOURCETYPE, PP.NULLS, PP.LENGTH, PP.SCALE, PARM_MODE, AS_LOCATOR, PP.CODEPAGE, DBCS_CODEPAGE FROM SYSCAT.PROCPARMS PP LEFT OUTER JOIN SYSCAT.DATATYPES DD ON (DD.TYPESCHEMA = PP.TYPESCHEMA AND DD.TYPENAME = PP.TYPENAME) " + aFilter + " ORDER BY SPECIFICNAME, ORDINAL ASC";
 					break;
 				}
 					
-				case ObjectType.Function:
+				case ObjectType.UDF:
 				{
 					// The function filter uses FF.FUNCNAME and FF.FUNCSCHEMA. FF is aliased to
 					// SYSCAT.FUNCPARMS here, which has those columns.
@@ -915,13 +915,13 @@ namespace IBM.Data.Tools.db2vdbax
 			switch (objectType)
 			{
 					
-				case ObjectType.StoredProcedure:
+				case ObjectType.SP:
 				{
 					aSQL = "select text from syscat.routines where specificname = '" +uniqueName +"' and routineschema = '" +owner +"'";
 					break;
 				}
 					
-				case ObjectType.Function:
+				case ObjectType.UDF:
 				{
 					aSQL = "select text from syscat.routines where specificname = '" +uniqueName +"' and routineschema = '" +owner +"'";
 					break;

@@ -44,12 +44,12 @@ namespace IBM.Data.Tools.db2vdbax
             // has no name column, so an Identifier element for a schema gets a null column.
             switch (objectType)
             {
-                case ObjectType.Table:
-                case ObjectType.View:
+                case ObjectType.TABLE:
+                case ObjectType.VIEW:
                     nameCol = "TABNAME";
                     ownerCol = "TABSCHEMA";
                     break;
-                case ObjectType.Procedure:
+                case ObjectType.SP:
                     nameCol = "PROCNAME";
                     ownerCol = "PROCSCHEMA";
                     languageCol = "LANGUAGE";
@@ -59,15 +59,15 @@ namespace IBM.Data.Tools.db2vdbax
                     ownerCol = "FUNCSCHEMA";
                     languageCol = "LANGUAGE";
                     break;
-                case ObjectType.Trigger:
+                case ObjectType.TRIGGER:
                     nameCol = "TABNAME";
                     ownerCol = "TABSCHEMA";
                     break;
-                case ObjectType.Index:
+                case ObjectType.INDEX:
                     nameCol = "TBNAME";
                     ownerCol = "TBCREATOR";
                     break;
-                case ObjectType.Schema:
+                case ObjectType.SCHEMA:
                     ownerCol = "SCHEMANAME";
                     break;
             }
@@ -92,13 +92,13 @@ namespace IBM.Data.Tools.db2vdbax
                 string specificColumn = null;
                 switch (element.FilterType)
                 {
-                    case FilterType.Identifier:
+                    case FilterType.NAME:
                         specificColumn = nameCol;
                         break;
-                    case FilterType.Owner:
+                    case FilterType.SCHEMA:
                         specificColumn = ownerCol;
                         break;
-                    case FilterType.Language:
+                    case FilterType.LANGUAGE:
                         specificColumn = languageCol;
                         break;
                 }
@@ -369,12 +369,12 @@ namespace IBM.Data.Tools.db2vdbax
 
             switch (objectType)
             {
-                case ObjectType.Table:
-                case ObjectType.View:
+                case ObjectType.TABLE:
+                case ObjectType.VIEW:
                     nameCol = "TABNAME";
                     ownerCol = "TABSCHEMA";
                     break;
-                case ObjectType.Procedure:
+                case ObjectType.SP:
                     nameCol = "PROCNAME";
                     ownerCol = "PROCSCHEMA";
                     languageCol = "LANGUAGE";
@@ -384,15 +384,15 @@ namespace IBM.Data.Tools.db2vdbax
                     ownerCol = "FUNCSCHEMA";
                     languageCol = "LANGUAGE";
                     break;
-                case ObjectType.Trigger:
+                case ObjectType.TRIGGER:
                     nameCol = "TABNAME";
                     ownerCol = "TABSCHEMA";
                     break;
-                case ObjectType.Index:
+                case ObjectType.INDEX:
                     nameCol = "TBNAME";
                     ownerCol = "TBCREATOR";
                     break;
-                case ObjectType.Schema:
+                case ObjectType.SCHEMA:
                     ownerCol = "SCHEMANAME";
                     break;
             }
@@ -403,7 +403,7 @@ namespace IBM.Data.Tools.db2vdbax
             foreach (FilterElement element in filterObj.FilterElements)
             {
                 // only include the element if it does not constrain by language
-                if (element.FilterType != FilterType.Language)
+                if (element.FilterType != FilterType.LANGUAGE)
                 {
                     if (!first)
                     {
@@ -418,13 +418,13 @@ namespace IBM.Data.Tools.db2vdbax
                     string specificColumn = null;
                     switch (element.FilterType)
                     {
-                        case FilterType.Identifier:
+                        case FilterType.NAME:
                             specificColumn = nameCol;
                             break;
-                        case FilterType.Owner:
+                        case FilterType.SCHEMA:
                             specificColumn = ownerCol;
                             break;
-                        case FilterType.Language:
+                        case FilterType.LANGUAGE:
                             specificColumn = languageCol;
                             break;
                     }
@@ -636,7 +636,7 @@ namespace IBM.Data.Tools.db2vdbax
                             aFilter += ")";
                             break;
                     }
-                } // if (element.FilterType != FilterType.Language)
+                } // if (element.FilterType != FilterType.LANGUAGE)
             } // for each filter element
 
             // if we are to exclude the System schema, take care of it here
@@ -648,7 +648,7 @@ namespace IBM.Data.Tools.db2vdbax
                 // the connective branch runs on an empty filter.
                 if ((filterObj.FilterElements.Count == 0) ||
                     ((filterObj.FilterElements.Count == 1) && 
-                     ((FilterElement)filterObj.FilterElements[0]).FilterType == FilterType.Language))
+                     ((FilterElement)filterObj.FilterElements[0]).FilterType == FilterType.LANGUAGE))
                 {
                     aFilter = "where";
                 }
@@ -715,7 +715,7 @@ namespace IBM.Data.Tools.db2vdbax
 
             switch (objectType)
             {
-                case ObjectType.Table:
+                case ObjectType.TABLE:
                     // only base table
                     if (aFilter == null || aFilter.Length == 0)
                     {
@@ -738,7 +738,7 @@ namespace IBM.Data.Tools.db2vdbax
                     sql += aFilter2;
                     sql += " ORDER BY TABNAME, TABSCHEMA";
                     break;
-                case ObjectType.View:
+                case ObjectType.VIEW:
                     // only views
                     if (aFilter == null || aFilter.Length == 0)
                     {
@@ -755,7 +755,7 @@ namespace IBM.Data.Tools.db2vdbax
                     sql += aFilter2;
                     sql += " ORDER BY TABNAME, TABSCHEMA";
                     break;
-                case ObjectType.Trigger:
+                case ObjectType.TRIGGER:
                     // need to cast some of the columns so that the resulting data types match what is expected
                     sql = "SELECT TRIGSCHEMA, TRIGNAME, DEFINER, TABSCHEMA, TABNAME, " +
                         "TRIGTIME, TRIGEVENT, GRANULARITY, TEXT, REMARKS " +
@@ -765,7 +765,7 @@ namespace IBM.Data.Tools.db2vdbax
 
                     sql += aFilter;
                     break;
-                case ObjectType.Index:
+                case ObjectType.INDEX:
                     // Partitioned indexes (PARTITION > 0) are grouped into one row whose last
                     // column is the number of distinct partitions. Non-partitioned indexes have a
                     // single partition-0 row and return that 0 in the same position, so both
@@ -808,7 +808,7 @@ namespace IBM.Data.Tools.db2vdbax
                     break;
                 case ObjectType.UDF:
                     // need to cast some of the columns so that the resulting data types match what is expected
-                    if (platformVersion == DbPlatformVersion.zOS)
+                    if (platformName == DbPlatformName.OS390)
                     {
                         // 390DBAM_BEGIN
                         sql = "SELECT FUNCSCHEMA, FUNCNAME, SPECIFICNAME, DEFINER, ORIGIN, TYPE, PARM_COUNT, " +
@@ -849,10 +849,10 @@ namespace IBM.Data.Tools.db2vdbax
                     sql += aFilter;
                     sql += " ORDER BY FUNCNAME, FUNCSCHEMA";
                     break;
-                case ObjectType.Procedure:
+                case ObjectType.SP:
                     // need to cast some of the columns so that the resulting data types match what is expected
                     // 390DBAM_BEGIN
-                    if (platformVersion == DbPlatformVersion.zOS)
+                    if (platformName == DbPlatformName.OS390)
                     {
                         // The procedure's option columns come from SYSPSMOPTS through a LEFT OUTER
                         // JOIN, so procedures without options still appear.
@@ -892,13 +892,13 @@ namespace IBM.Data.Tools.db2vdbax
                     sql += aFilter;
                     sql += " ORDER BY PROCNAME, PROCSCHEMA";
                     break;
-                case ObjectType.Schema:
+                case ObjectType.SCHEMA:
                     // 390DBAM_BEGIN
                     sql = "select GRANTOR, GRANTEE, SCHEMANAME, AUTHHOWGOT, Grantor, CREATEINAUTH, ALTERINAUTH, DROPINAUTH, GRANTEDTS, " +
                           "IBMREQD from SYSIBM.SYSSCHEMAAUTH";
                     // 390DBAM_END
                     break;
-                case ObjectType.TSpace:
+                case ObjectType.TABLESPACE:
                     // 390DBAM_BEGIN
                     sql = "select NAME as TBSpace, CREATOR, DBNAME, DBID, OBID, PSID, BPOOL, PARTITIONS, LOCKRULE, PGSIZE, ERASERULE, STATUS, IMPLICIT, " +
                           "NTABLES, NACTIVE, CLOSERULE from SYSIBM.SYSTABLESPACE";
@@ -926,12 +926,12 @@ namespace IBM.Data.Tools.db2vdbax
 
             switch (objectType)
             {
-                case ObjectType.Table:
-                case ObjectType.View:
+                case ObjectType.TABLE:
+                case ObjectType.VIEW:
                     aSchema = "TABSCHEMA";
                     aName = "TABNAME";
                     break;
-                case ObjectType.Procedure:
+                case ObjectType.SP:
                     aName = "PROCNAME";
                     aSchema = "PROCSCHEMA";
                     break;
@@ -942,15 +942,15 @@ namespace IBM.Data.Tools.db2vdbax
                     // need to use specificname for oS/390 bug
                     aSchema = "FUNCSCHEMA";
                     break;
-                case ObjectType.Trigger:
+                case ObjectType.TRIGGER:
                     aName = "TABNAME";
                     aSchema = "TABSCHEMA";
                     break;
-                case ObjectType.Index:
+                case ObjectType.INDEX:
                     aName = "TBNAME";
                     aSchema = "TBCREATOR";
                     break;
-                case ObjectType.Schema:
+                case ObjectType.SCHEMA:
                     aSchema = "SCHEMANAME";
                     break;
             }
@@ -970,7 +970,7 @@ namespace IBM.Data.Tools.db2vdbax
         {
             string aFilter = null;
             // want to avoid filtering by language for native SQLPL procedures or functions
-            if (objectType == ObjectType.Procedure || objectType == ObjectType.UDF)
+            if (objectType == ObjectType.SP || objectType == ObjectType.UDF)
             {
                 aFilter = getFilterStringNoLanguage(objectType, filterObj);
             }
@@ -1018,7 +1018,7 @@ namespace IBM.Data.Tools.db2vdbax
 
             switch (objectType)
             {
-                case ObjectType.Table:
+                case ObjectType.TABLE:
                     sql = "SELECT TABSCHEMA, TABNAME, COLNO, COLNAME, TYPESCHEMA, TYPENAME, UDSCHEMA, " +
                           "LENGTH,SCALE, SOURCETYPEID, DATATYPEID, NULLS, REMARKS " +
                           "FROM (SELECT C.TBCREATOR AS TABSCHEMA, C.TBNAME AS TABNAME, COLNO-1 as COLNO, " +
@@ -1032,7 +1032,7 @@ namespace IBM.Data.Tools.db2vdbax
                     sql += aFilter;
                     sql += " ORDER BY TABSCHEMA, TABNAME, COLNO FOR FETCH ONLY";
                     break;
-                case ObjectType.View:
+                case ObjectType.VIEW:
                     sql = "SELECT TABSCHEMA, TABNAME, COLNO, COLNAME, TYPESCHEMA, TYPENAME, UDSCHEMA, " +
                           "LENGTH,SCALE, SOURCETYPEID, DATATYPEID, NULLS, REMARKS " +
                           "FROM (SELECT C.TBCREATOR AS TABSCHEMA, C.TBNAME AS TABNAME, COLNO-1 as COLNO, " +
@@ -1046,7 +1046,7 @@ namespace IBM.Data.Tools.db2vdbax
                     sql += aFilter;
                     sql += " ORDER BY TABSCHEMA, TABNAME, COLNO FOR FETCH ONLY";
                     break;
-                case ObjectType.Procedure:
+                case ObjectType.SP:
                     // 390DBAM_BEGIN
                     sql = "SELECT PROCSCHEMA, PROCNAME, SPECIFICNAME, PARMNAME, TYPENAME, UDSCHEMA, " +
                           "DATATYPEID, SOURCETYPEID, LENGTH, SCALE, PARM_MODE, AS_LOCATOR, ENCODING_SCHEME, ROWTYPE " +
@@ -1103,9 +1103,9 @@ namespace IBM.Data.Tools.db2vdbax
 
             switch (objectType)
             {
-                case ObjectType.Procedure:
+                case ObjectType.SP:
                 case ObjectType.UDF:
-                    if (platformVersion == DbPlatformVersion.zOS)
+                    if (platformName == DbPlatformName.OS390)
                     {
                         // 390DBAM_BEGIN
                         sql = "SELECT PROCCREATESTMT  as CREATESTMT " +

@@ -38,14 +38,14 @@ namespace IBM.Data.Tools.db2vdbtk
                 String strParentType = listener.GetType().BaseType.ToString();
                 if (String.Compare(strParentType, "IBM.Data.Tools.db2vtask.TaskRequestor", false) == 0)
                 {
-                    TaskCompletedEvent += new Task.TaskCompletedHandler(listener.TaskCompleted);
-                    ResultSetEvent += new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+                    TaskCompletedEvent += new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
+                    ResultSetEvent += new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
                 }
                 else
                 {
-                    TaskCompletedEvent += new Task.TaskCompletedHandler(listener.TaskCompleted);
-                    ResultSetEvent += new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
-                    MessageEvent += new Task.MessageEventHandler(listener.TaskMessageAdded);
+                    TaskCompletedEvent += new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
+                    ResultSetEvent += new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+                    MessageEvent += new db2vtask.Task.MessageEventHandler(listener.TaskMessageAdded);
                 }
             }
         }
@@ -57,7 +57,7 @@ namespace IBM.Data.Tools.db2vdbtk
         public override void Run()
         {
             String errorMessage = null;
-            foreach (Task tk in tasks)
+            foreach (db2vtask.Task tk in tasks)
             {
                 // Checked before running so that the failure of the previous task ends the loop;
                 // the message for that failure has already been added below.
@@ -75,7 +75,7 @@ namespace IBM.Data.Tools.db2vdbtk
     /// Only reports the outcome of creating or dropping a database; the shown code issues no
     /// statement itself.
     /// </summary>
-    public class TaskCreateDb : Task
+    public class TaskCreateDb : db2vtask.Task
     {
         private String dbName;
         public String DbName
@@ -105,14 +105,14 @@ namespace IBM.Data.Tools.db2vdbtk
                 String strParentType = listener.GetType().BaseType.ToString();
                 if (String.Compare(strParentType, "IBM.Data.Tools.db2vtask.TaskRequestor", false) == 0)
                 {
-                    TaskCompletedEvent += new Task.TaskCompletedHandler(listener.TaskCompleted);
-                    ResultSetEvent += new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+                    TaskCompletedEvent += new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
+                    ResultSetEvent += new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
                 }
                 else
                 {
-                    TaskCompletedEvent += new Task.TaskCompletedHandler(listener.TaskCompleted);
-                    ResultSetEvent += new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
-                    MessageEvent += new Task.MessageEventHandler(listener.TaskMessageAdded);
+                    TaskCompletedEvent += new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
+                    ResultSetEvent += new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+                    MessageEvent += new db2vtask.Task.MessageEventHandler(listener.TaskMessageAdded);
                 }
             }
         }
@@ -127,14 +127,14 @@ namespace IBM.Data.Tools.db2vdbtk
             {
                 if (Type == 12)
                 {
-                    completionCode = CompletionCodeSuccess;
+                    completionCode = (int)TaskCompletionCode.SUCCESS;
                     String[] param = new String[1];
                     param[0] = dbName;
                     AddMessage(CNLS.loadString("DatabaseCreatedSuccessfully", param));
                 }
                 else if (Type == 13)
                 {
-                    completionCode = CompletionCodeSuccess;
+                    completionCode = (int)TaskCompletionCode.SUCCESS;
                     String[] param = new String[1];
                     param[0] = dbName;
                     AddMessage(CNLS.loadString("DatabaseDroppedSuccessfully", param));
@@ -159,7 +159,7 @@ namespace IBM.Data.Tools.db2vdbtk
                 {
                     AddMessage(i + ": " + CNLS.loadString("GeneralError") + ": " + e.Errors[i].Message + ": " + e.Errors[i].NativeError + ": " + e.Errors[i].Source + ": " + e.Errors[i].SQLState);
                 }
-                completionCode = CompletionCodeFailure;
+                completionCode = (int)TaskCompletionCode.FAIL;
             }
             catch (System.Exception e)
             {
@@ -177,7 +177,7 @@ namespace IBM.Data.Tools.db2vdbtk
                 String[] param1 = new String[1];
                 param1[0] = e.Message;
                 AddMessage(CNLS.loadString("GeneralErrorWindow", param1));
-                completionCode = CompletionCodeFailure;
+                completionCode = (int)TaskCompletionCode.FAIL;
             }
         }
     }

@@ -15,7 +15,7 @@ using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.db2vdbtk {
-    public class TaskDbAccess : Task
+    public class TaskDbAccess : db2vtask.Task
     {
         public string ConnName { get { return this.connName; } }
         private static CTrace traceMethodX = new CTrace();
@@ -42,15 +42,15 @@ namespace IBM.Data.Tools.db2vdbtk {
             traceMethodInitConn.text(105, ((object)modelConn.PlatformName).ToString());
             switch (modelConn.PlatformName) {
                 case DbPlatformName.UW:
-                case DbPlatformName.V7:
-                case DbPlatformName.LNX:
-                case DbPlatformName.V8:
+                case DbPlatformName.SOLARIS:
+                case DbPlatformName.LINUX:
+                case DbPlatformName.AIX:
                     dbConnection = new DbConnUW(modelConn);
                     break;
-                case DbPlatformName.MZ:
+                case DbPlatformName.OS390:
                     dbConnection = new DbConn390(modelConn);
                     break;
-                case DbPlatformName.I5:
+                case DbPlatformName.AS400:
                     dbConnection = new DbConnAS400(modelConn);
                     break;
                 default:
@@ -330,7 +330,7 @@ namespace IBM.Data.Tools.db2vdbtk {
 
             //if no statement seporator option exists use the user defined option
             if ((statementSeperator == null) || (statementSeperator.Length == 0)){
-                UserSettingsUtil.getStatementSeparator(ref statementSeperator);
+                UserSettingsUtil.getStatementSeparator(out statementSeperator);
                 //if there is no user defined option either use the default option
                 if ((statementSeperator == null) || (statementSeperator.Length == 0)) {
                     statementSeperator = "@";
@@ -419,21 +419,21 @@ namespace IBM.Data.Tools.db2vdbtk {
                             traceMethodX.sql(33, "Platform Script option:platformLUW:" + bplatformLUW.ToString());
 
                             // A statement runs only when the platform flag for the connection's
-                            // platform is on. I5 and every non-MZ platform listed here are
+                            // platform is on. AS400 and every non-OS390 platform listed here are
                             // governed by platformLUW. A platform not named here never runs any
                             // statement.
-                            if ((bplatform390 == true && dbConnection.PlatformName == DbPlatformName.MZ) ||
+                            if ((bplatform390 == true && dbConnection.PlatformName == DbPlatformName.OS390) ||
                                 (bplatformLUW == true && dbConnection.PlatformName == DbPlatformName.UW ||
-                                 bplatformLUW == true && dbConnection.PlatformName == DbPlatformName.V11 ||
-                                 bplatformLUW == true && dbConnection.PlatformName == DbPlatformName.V8 ||
-                                 bplatformLUW == true && dbConnection.PlatformName == DbPlatformName.V7 ||
-                                 bplatformLUW == true && dbConnection.PlatformName == DbPlatformName.LNX ||
-                                 bplatformLUW == true && dbConnection.PlatformName == DbPlatformName.I5)) {
+                                 bplatformLUW == true && dbConnection.PlatformName == DbPlatformName.LUW ||
+                                 bplatformLUW == true && dbConnection.PlatformName == DbPlatformName.AIX ||
+                                 bplatformLUW == true && dbConnection.PlatformName == DbPlatformName.SOLARIS ||
+                                 bplatformLUW == true && dbConnection.PlatformName == DbPlatformName.LINUX ||
+                                 bplatformLUW == true && dbConnection.PlatformName == DbPlatformName.AS400)) {
                                 DataSet returnSet = null;
                                 bool bSpHandled = false;
 
                                 //zOS call to server impl
-                                if (dbConnection.PlatformName == DbPlatformName.MZ) {
+                                if (dbConnection.PlatformName == DbPlatformName.OS390) {
                                     bool bSpHandlingRes = false;
                                  
                                     string scriptContentCopy = String.Copy(statement);
@@ -502,12 +502,12 @@ namespace IBM.Data.Tools.db2vdbtk {
                                     bool bEnableCompileMode = false;
 
                                     // Debug compile mode is switched on only for CREATE PROCEDURE
-                                    // while debug mode is enabled in config, and only on V11 and
+                                    // while debug mode is enabled in config, and only on LUW and
                                     // UW connections.
                                     bEnableCompileMode = isCreateSpForDebug(statement, config);
 
                                     if (bEnableCompileMode) {
-                                        if (dbConnection.PlatformName == DbPlatformName.V11 ||
+                                        if (dbConnection.PlatformName == DbPlatformName.LUW ||
                                             dbConnection.PlatformName == DbPlatformName.UW)
                                         {
                                             try {
@@ -551,7 +551,7 @@ namespace IBM.Data.Tools.db2vdbtk {
                                         XmlDocument sqlinDoc = new XmlDocument();
                                         // An empty DataSet XML root with no children counts as no
                                         // rows retrieved.
-                                        if (returnSet == null || !XmlUtil.bIsValidXml(returnSet.GetXml(), ref sqlinDoc) || sqlinDoc.DocumentElement.ChildNodes.Count == 0) {
+                                        if (returnSet == null || !XmlUtil.bIsValidXml(returnSet.GetXml(), out sqlinDoc) || sqlinDoc.DocumentElement.ChildNodes.Count == 0) {
                                             this.AddMessage(CNLS.loadString("NoDataRetrieved"));
                                         }
                                    }
@@ -572,7 +572,7 @@ namespace IBM.Data.Tools.db2vdbtk {
                                     // succeeded. If executeSQL throws first, this reset is skipped
                                     // and compile mode stays on for the session.
                                     if (bEnableCompileMode && !bCompileModeFailed) {
-                                        if (dbConnection.PlatformName == DbPlatformName.V11 ||
+                                        if (dbConnection.PlatformName == DbPlatformName.LUW ||
                                             dbConnection.PlatformName == DbPlatformName.UW) {
                                             try {
                                                 ArrayList parms = new ArrayList();
@@ -645,7 +645,7 @@ namespace IBM.Data.Tools.db2vdbtk {
             string res = null;
             if (ds != null){
                 XmlDocument document = new XmlDocument();
-                if (XmlUtil.bIsValidXml(ds.GetXml(), ref document)) {
+                if (XmlUtil.bIsValidXml(ds.GetXml(), out document)) {
                     XmlNodeList nlist = document.DocumentElement.ChildNodes;
                     if (nlist != null) {
 
@@ -714,7 +714,7 @@ namespace IBM.Data.Tools.db2vdbtk {
                 // A BUILD is upgraded to BUILD_DEBUG only on V81 with debug mode on. DESTROY is
                 // never changed.
                 if (buildOptions == SPBuildOptions.BUILD) {
-                    if (platformVersion == DbPlatformVersion.V81){
+                    if (platformVersion == DbPlatformVersion.DB_VERSION_8){
                         buildOptions = SPBuildOptions.BUILD_DEBUG;
                     }
                 }
@@ -902,7 +902,7 @@ namespace IBM.Data.Tools.db2vdbtk {
             try {
                 XmlDocument configDoc = new XmlDocument();
 
-                if (XmlUtil.bIsValidXml(config, ref configDoc)) {
+                if (XmlUtil.bIsValidXml(config, out configDoc)) {
                     string debugModeNodeStr = CacheElem.CLROPTIONS + "/" + CacheElem.ENABLE_DEBUGMODE;
                     XmlNode debugModeNode = null;
                     debugModeNode = configDoc.SelectSingleNode(debugModeNodeStr);

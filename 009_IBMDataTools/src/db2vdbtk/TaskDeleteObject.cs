@@ -171,14 +171,14 @@ namespace  IBM.Data.Tools.db2vdbtk
 				// TaskRequestor falls into the second branch.
 				if (string.Compare(str, "IBM.Data.Tools.db2vtask.TaskRequestor", false)==0)
 				{
-					this.TaskCompletedEvent +=new Task.TaskCompletedHandler(listener.TaskCompleted);
-					this.ResultSetEvent +=new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+					this.TaskCompletedEvent +=new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
+					this.ResultSetEvent +=new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
 				}
 				else
 				{
-					this.TaskCompletedEvent +=new Task.TaskCompletedHandler(listener.TaskCompleted);
-					this.ResultSetEvent +=new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
-					this.MessageEvent +=new Task.MessageEventHandler(listener.TaskMessageAdded);
+					this.TaskCompletedEvent +=new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
+					this.ResultSetEvent +=new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+					this.MessageEvent +=new db2vtask.Task.MessageEventHandler(listener.TaskMessageAdded);
 				}
 			}
 		}
@@ -190,16 +190,16 @@ namespace  IBM.Data.Tools.db2vdbtk
 		{
 			// Run reports the outcome only through completionCode and messages; unlike RunSync it
 			// never calls NotifyCompleted itself.
-			traceMethodRun.enter("Run", CTrace.traceComponents.Tasks, 1, "TaskDeleteObject.cs", 40);
+			traceMethodRun.enter("Run", CTrace.traceComponents.DataAccess, 1, "TaskDeleteObject.cs", 40);
 			//This script will be executed
 			switch (objectType)
 			{
-				case ObjectType.Table: script ="drop table "; break;
-				case ObjectType.View: script ="drop view "; break;
-				case ObjectType.Procedure:
+				case ObjectType.TABLE: script ="drop table "; break;
+				case ObjectType.VIEW: script ="drop view "; break;
+				case ObjectType.SP:
 					// On DB2 the routine is dropped by its name; on other platforms the unique
 					// name is passed to DROP SPECIFIC, so it has to be the specific name there.
-					if (platformName == DbPlatformName.DB2) 
+					if (platformName == DbPlatformName.OS390) 
 					{
 						script ="drop procedure "; 
 					} 
@@ -208,8 +208,8 @@ namespace  IBM.Data.Tools.db2vdbtk
 						script ="drop specific procedure ";
 					}
 					break;
-				case ObjectType.Function:
-					if (platformName == DbPlatformName.DB2) 
+				case ObjectType.UDF:
+					if (platformName == DbPlatformName.OS390) 
 					{
 						script ="drop function "; 
 					} 
@@ -218,9 +218,6 @@ namespace  IBM.Data.Tools.db2vdbtk
 						script ="drop specific function ";
 					}
 					break;
-				case ObjectType.Alias: break;
-				case ObjectType.Package: break;
-				case ObjectType.Variable: break;
 			}//End select objecttype
             
 			// --Make the execute script
@@ -234,7 +231,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 				DbUtil.getQuotedNameForObject(ref tempUniqueName);
 				// Only the DB2 branch trims, so padded names keep their blanks inside the quotes
 				// on other platforms.
-				if (platformName == DbPlatformName.DB2) 
+				if (platformName == DbPlatformName.OS390) 
 				{
 					script += tempOwner.Trim() + "." + tempUniqueName.Trim();
 				} 
@@ -260,7 +257,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 					// unqualified names are resolved.
 					if (StringUtil.bIsStringValid(DbConnection.defaultSchema))
 					{
-						if (DbConnection.PlatformName==DbPlatformName.DB2)
+						if (DbConnection.PlatformName==DbPlatformName.OS390)
 						{
 							// On DB2 the schema is set through CURRENT SQLID as a single-quoted
 							// literal; elsewhere the schema text is put into CURRENT SCHEMA
@@ -290,7 +287,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 					// --Commit/Rollback Transaction
 					commitRollback(DbCommitRollback.Commit);
                     
-					completionCode = Task.TaskSuccessful;
+					completionCode = (int)TaskCompletionCode.SUCCESS;
 					traceMethodRun.text(42, "completion notify success");
 
 					AddMessage(CNLS.loadString("executedSuccessfully"));
@@ -317,7 +314,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 					
 					// A failure is only recorded in completionCode; the listeners hear nothing
 					// unless the caller acts on it.
-					completionCode = Task.TaskFailed;
+					completionCode = (int)TaskCompletionCode.FAIL;
 					traceMethodRun.text(44, "completion notify fail");
 				}
 				catch(Exception exc)
@@ -333,7 +330,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 						AddMessage(CNLS.loadString("GeneralErrorWindow", new string[] {IBM.Data.Tools.Utilities.Common.CNLS.loadString("ConnectionFailed")}));
 					}
 					
-					completionCode = Task.TaskFailed;
+					completionCode = (int)TaskCompletionCode.FAIL;
 					traceMethodRun.text(46, "completion notify fail");
 				}
 				finally
@@ -369,10 +366,10 @@ namespace  IBM.Data.Tools.db2vdbtk
 			//This script will be executed
 			switch (objectType)
 			{
-				case ObjectType.Table: script ="drop table "; break;
-				case ObjectType.View: script ="drop view "; break;
-				case ObjectType.Procedure:
-					if (platformName == DbPlatformName.DB2) 
+				case ObjectType.TABLE: script ="drop table "; break;
+				case ObjectType.VIEW: script ="drop view "; break;
+				case ObjectType.SP:
+					if (platformName == DbPlatformName.OS390) 
 					{
 						script ="drop procedure "; 
 					} 
@@ -381,8 +378,8 @@ namespace  IBM.Data.Tools.db2vdbtk
 						script ="drop specific procedure ";
 					}
 					break;
-				case ObjectType.Function:
-					if (platformName == DbPlatformName.DB2) 
+				case ObjectType.UDF:
+					if (platformName == DbPlatformName.OS390) 
 					{
 						script ="drop function "; 
 					} 
@@ -391,9 +388,6 @@ namespace  IBM.Data.Tools.db2vdbtk
 						script ="drop specific function ";
 					}
 					break;
-				case ObjectType.Alias: break;
-				case ObjectType.Package: break;
-				case ObjectType.Variable: break;
 			}//End select objecttype
             
 			// --Make the execute script
@@ -403,7 +397,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 				String tempUniqueName = uniqueName;
 				DbUtil.getQuotedNameForObject(ref tempOwner);
 				DbUtil.getQuotedNameForObject(ref tempUniqueName);
-				if (platformName == DbPlatformName.DB2) 
+				if (platformName == DbPlatformName.OS390) 
 				{
 					script += tempOwner.Trim()+"."+tempUniqueName.Trim();
 				}
@@ -424,7 +418,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 					string setSchema = null;
 					if (StringUtil.bIsStringValid(DbConnection.defaultSchema))
 					{
-						if (DbConnection.PlatformName==DbPlatformName.DB2)
+						if (DbConnection.PlatformName==DbPlatformName.OS390)
 						{
 							string sqlId = DbConnection.defaultSchema;
 							DbUtil.getSingleQuotedNameForObject(ref sqlId);
@@ -453,7 +447,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 					commitRollback(DbCommitRollback.Commit);
 					// Listeners are notified before the success message is added, so they see
 					// completion first.
-					completionCode = Task.TaskSuccessful;
+					completionCode = (int)TaskCompletionCode.SUCCESS;
 					NotifyCompleted(completionCode);
 					AddMessage(CNLS.loadString("executedSuccessfully"));
 				}
@@ -485,7 +479,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 							AddMessage(CNLS.loadString("GeneralErrorWindow", new string[] {IBM.Data.Tools.Utilities.Common.CNLS.loadString("ConnectionFailed")}));
 						}
 					}
-					completionCode = Task.TaskFailed;
+					completionCode = (int)TaskCompletionCode.FAIL;
 					NotifyCompleted(completionCode);
 				}
 				catch(Exception exc)
@@ -500,7 +494,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 					{ // ADO.NET - the connection may be already closed - so do not re-throw the exception
 						AddMessage(CNLS.loadString("GeneralErrorWindow", new string[] {IBM.Data.Tools.Utilities.Common.CNLS.loadString("ConnectionFailed")}));
 					}
-					completionCode = Task.TaskFailed;
+					completionCode = (int)TaskCompletionCode.FAIL;
 					NotifyCompleted(completionCode);
 				}
 				finally

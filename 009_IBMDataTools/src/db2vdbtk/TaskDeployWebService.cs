@@ -28,7 +28,7 @@ namespace IBM.Data.Tools.db2vdbtk
                                     ModelConn modelConn, RuntimeSettingsRoutine settings, 
                                     TaskServer taskServer, TaskRequestorBase taskRequestorBase, 
                                     TaskManager taskManager, int taskType)
-			: base("db2eas.createdadxwebservice", ObjectType.TYPE_PROCEDURE, settings, taskServer, taskRequestorBase, taskManager, taskType)
+			: base("db2eas.createdadxwebservice", ObjectType.SP, settings, taskServer, taskRequestorBase, taskManager, taskType)
 		{
 			RuntimeSettings = settings;
 			// Replaces any parameters already on the shared settings object, so it must be set
@@ -62,7 +62,7 @@ namespace IBM.Data.Tools.db2vdbtk
 		/// </summary>
 		public TaskDeployWebService(string dadxFileName, string dadxContent, string wuid, string wpwd, ModelConn modelConn, RuntimeSettingsRoutine settings, 
 									TaskServer taskServer, TaskRequestorBase taskRequestorBase, TaskManager taskManager, int taskType) 
-			: base("db2eas.createdadxwebservice", ObjectType.TYPE_PROCEDURE, settings, taskServer, taskRequestorBase, taskManager, taskType)
+			: base("db2eas.createdadxwebservice", ObjectType.SP, settings, taskServer, taskRequestorBase, taskManager, taskType)
 		{
 			RuntimeSettings = settings;
 			RuntimeSettings.Parms = new System.Collections.ArrayList();
@@ -195,14 +195,14 @@ namespace IBM.Data.Tools.db2vdbtk
 				string baseType = listener.GetType().BaseType.ToString();
 				if (string.Compare(baseType, "IBM.Data.Tools.db2vtask.TaskRequestor", false) == 0)
 				{
-					TaskCompletedEvent += new Task.TaskCompletedHandler(listener.TaskCompleted);
-					ResultSetEvent += new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+					TaskCompletedEvent += new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
+					ResultSetEvent += new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
 				}
 				else
 				{
-					TaskCompletedEvent += new Task.TaskCompletedHandler(listener.TaskCompleted);
-					ResultSetEvent += new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
-					MessageEvent += new Task.MessageEventHandler(listener.TaskMessageAdded);
+					TaskCompletedEvent += new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
+					ResultSetEvent += new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+					MessageEvent += new db2vtask.Task.MessageEventHandler(listener.TaskMessageAdded);
 				}
 			}
 		}
@@ -235,7 +235,7 @@ namespace IBM.Data.Tools.db2vdbtk
 				DbConnection.open();
 				
 				// A transaction is begun and ended only when a commit or rollback mode is set.
-				if (RuntimeSettings.CommitRollback != DbCommitRollback.NoCommitRollback)
+				if (RuntimeSettings.CommitRollback != DbCommitRollback.NONE)
 				{
 					beginTransaction();
 				}
@@ -260,7 +260,7 @@ namespace IBM.Data.Tools.db2vdbtk
 					AddMessage("Post Exec Script completed");
 				}
 
-				if (RuntimeSettings.CommitRollback != DbCommitRollback.NoCommitRollback)
+				if (RuntimeSettings.CommitRollback != DbCommitRollback.NONE)
 				{
 					commitRollback(RuntimeSettings.CommitRollback);
 				}
@@ -292,7 +292,7 @@ namespace IBM.Data.Tools.db2vdbtk
 					{
 						errorMessage = outRc + ":" + outMsg;
 
-						completionCode = (int) TaskExecutionStatus.TASK_STATUS_FAILURE;
+						completionCode = (int)TaskCompletionCode.FAIL;
 						NotifyCompleted(completionCode);
 						AddMessage(CNLS.loadString("DeployError") + ":" + errorMessage);
 					}
@@ -304,7 +304,7 @@ namespace IBM.Data.Tools.db2vdbtk
 							url = (string)urlParam.Value;
 						}
 
-						completionCode = (int) TaskExecutionStatus.TASK_STATUS_SUCCESS;
+						completionCode = (int)TaskCompletionCode.SUCCESS;
 						NotifyCompleted(completionCode);
 						AddMessage(CNLS.loadString("DeploySuccess"));
 					}
@@ -324,7 +324,7 @@ namespace IBM.Data.Tools.db2vdbtk
 						e.Errors[i].Source + ": " +
 						e.Errors[i].SQLState;
 				}
-				completionCode = (int)TaskExecutionStatus.TASK_STATUS_FAILURE;
+				completionCode = (int)TaskCompletionCode.FAIL;
 				NotifyCompleted(completionCode);
 				AddMessage(CNLS.loadString("DeployError") + ":" + errorMessage);
 			}
@@ -334,7 +334,7 @@ namespace IBM.Data.Tools.db2vdbtk
 				// Only the general handler rolls back; a DB2Exception leaves any open transaction
 				// to the connection close.
 				commitRollback(DbCommitRollback.Rollback);
-				completionCode = (int)TaskExecutionStatus.TASK_STATUS_FAILURE;
+				completionCode = (int)TaskCompletionCode.FAIL;
 				NotifyCompleted(completionCode);
 				AddMessage(CNLS.loadString("DeployError") + ":" + errorMessage);
 			}

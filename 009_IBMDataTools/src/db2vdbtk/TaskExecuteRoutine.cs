@@ -37,7 +37,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 		/// This task executes routines  functions, procedures, methods
 		/// </summary>
 		/// <param name="routineName">name of the routine</param>
-		/// <param name="routineType">routine type  ObjectType.ScalarFunction, ObjectType.Procedure, ObjectType.TableFunction</param>
+		/// <param name="routineType">routine type  ObjectType.SCALARUDF, ObjectType.SP, ObjectType.TABLEUDF</param>
 		/// <param name="settings">ExecutePLSetting specific to the execute routine functionality</param>
 		public TaskExecuteRoutine(String routineName, ObjectType routineType, RuntimeSettingsRoutine settings, TaskServer taskServer, TaskRequestorBase taskRequestorBase, TaskManager taskManager, int taskType) : base(taskServer,taskRequestorBase, taskManager, taskType)
 		{
@@ -64,14 +64,14 @@ namespace  IBM.Data.Tools.db2vdbtk
 				string str = listener.GetType().BaseType.ToString();
 				if (string.Compare(str, "IBM.Data.Tools.db2vtask.TaskRequestor", false)==0)
 				{
-					this.TaskCompletedEvent +=new Task.TaskCompletedHandler(listener.TaskCompleted);
-					this.ResultSetEvent +=new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+					this.TaskCompletedEvent +=new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
+					this.ResultSetEvent +=new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
 				}
 				else
 				{
-					this.TaskCompletedEvent +=new Task.TaskCompletedHandler(listener.TaskCompleted);
-					this.ResultSetEvent +=new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
-					this.MessageEvent +=new Task.MessageEventHandler(listener.TaskMessageAdded);
+					this.TaskCompletedEvent +=new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
+					this.ResultSetEvent +=new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+					this.MessageEvent +=new db2vtask.Task.MessageEventHandler(listener.TaskMessageAdded);
 				}
 			}
 		}
@@ -119,7 +119,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 					commitRollback(RuntimeSettings.CommitRollback); 
 				}
 
-				completionCode = Task.TaskSuccessful;
+				completionCode = (int)TaskCompletionCode.SUCCESS;
 				NotifyCompleted(completionCode);
 			}
 			catch(DB2Exception db2exc)
@@ -130,13 +130,13 @@ namespace  IBM.Data.Tools.db2vdbtk
 				{
 					AddMessage(i+": "+CNLS.loadString("GeneralError")+": "+db2exc.Errors[i].Message+": "+db2exc.Errors[i].NativeError+": "+db2exc.Errors[i].Source+": "+db2exc.Errors[i].SQLState);
 				}
-				completionCode = Task.TaskFailed;
+				completionCode = (int)TaskCompletionCode.FAIL;
 				NotifyCompleted(completionCode);
 			}
 			catch(Exception exc)
 			{
 				AddMessage(CNLS.loadString("GeneralErrorWindow", new string[] {exc.Message}));
-				completionCode = Task.TaskFailed;
+				completionCode = (int)TaskCompletionCode.FAIL;
 				NotifyCompleted(completionCode);
 			}
 			finally
@@ -151,7 +151,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 		#region RunSync
 		public override ArrayList RunSync()
 		{	
-			traceMethodX.enter("RunSync", CTrace.traceComponents.Tasks, 1, "TaskExecuteRoutine.cs", 10);
+			traceMethodX.enter("RunSync", CTrace.traceComponents.DataAccess, 1, "TaskExecuteRoutine.cs", 10);
 			ArrayList resultAl = new ArrayList();
 			
 			try
@@ -191,7 +191,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 				}
 
 				//End Commit
-				completionCode = Task.TaskSuccessful;
+				completionCode = (int)TaskCompletionCode.SUCCESS;
 				// Notify of Complete
 				NotifyCompleted(completionCode);
 
@@ -201,7 +201,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 				// --Rollback Transaction
 				commitRollback(DbCommitRollback.Rollback);
 
-				completionCode = Task.TaskFailed;
+				completionCode = (int)TaskCompletionCode.FAIL;
 				// Notify of failure				
 				NotifyCompleted(completionCode);
 			}
@@ -210,7 +210,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 				// --Rollback Transaction
 				commitRollback(DbCommitRollback.Rollback);
 				
-				completionCode = Task.TaskFailed;
+				completionCode = (int)TaskCompletionCode.FAIL;
 				// --Notify of failure				
 				NotifyCompleted(completionCode);
 			}
@@ -266,7 +266,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 				}
 
 				//End Commit
-				completionCode = Task.TaskSuccessful;
+				completionCode = (int)TaskCompletionCode.SUCCESS;
 				// Notify of Complete
 				NotifyCompleted(completionCode);
 
@@ -279,7 +279,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 				{
 					errorMessage += i+": "+CNLS.loadString("GeneralError")+": "+db2exc.Errors[i].Message+": "+db2exc.Errors[i].NativeError+": "+db2exc.Errors[i].Source+": "+db2exc.Errors[i].SQLState;
 				}
-				completionCode = Task.TaskFailed;
+				completionCode = (int)TaskCompletionCode.FAIL;
 				// Notify of failure				
 				NotifyCompleted(completionCode);
 			}
@@ -289,7 +289,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 				// --Rollback Transaction
 				commitRollback(DbCommitRollback.Rollback);
 				
-				completionCode = Task.TaskFailed;
+				completionCode = (int)TaskCompletionCode.FAIL;
 				// --Notify of failure				
 				NotifyCompleted(completionCode);
 			}
@@ -338,7 +338,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 			switch (RoutineType)
 			{
 				// Exec the Procedure
-				case ObjectType.Procedure:
+				case ObjectType.SP:
 				{
 					// Execute the Procedure
 					// --Setup the return values
@@ -355,12 +355,12 @@ namespace  IBM.Data.Tools.db2vdbtk
 				}// End Procedure
 				
 				// Exec the udf
-				case ObjectType.ScalarFunction:
+				case ObjectType.SCALARUDF:
 				{
 					// DB2 and iSeries call a scalar function through a SELECT on the one-row
 					// SYSIBM.SYSDUMMY1 table; other platforms use VALUES.
-					if (DbConnection.PlatformName==DbPlatformName.DB2 || 
-						DbConnection.PlatformName==DbPlatformName.ISERIES)
+					if (DbConnection.PlatformName==DbPlatformName.OS390 || 
+						DbConnection.PlatformName==DbPlatformName.AS400)
 					{
 						callSQL = "Select "+RoutineName+"(";	
 						addParamsUdf(ref callSQL);
@@ -388,7 +388,7 @@ namespace  IBM.Data.Tools.db2vdbtk
 				}
 
 				// exec the table function
-				case ObjectType.TableFunction:
+				case ObjectType.TABLEUDF:
 				{
 					// Example: routine S.F with an integer input of 5 gives "select * from table
 					// (S.F(INTEGER(5)) ) as z". The z correlation name is needed because a table

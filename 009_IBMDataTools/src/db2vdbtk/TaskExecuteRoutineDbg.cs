@@ -9,7 +9,6 @@ using IBM.Data.Tools.db2vcmui;
 using IBM.Data.Tools.db2vtask;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.db2vutlx.messages;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 
 namespace IBM.Data.Tools.db2vdbtk
@@ -26,7 +25,7 @@ namespace IBM.Data.Tools.db2vdbtk
         // coverity[member_decl : FALSE]
         private static CTrace ExecuteRoutineTrace = new CTrace();
         private const string fileName = "TaskExecuteRoutine.cs";
-        private const CTrace.traceComponents traceComponent = CTrace.traceComponents.TASKS_COMPONENT;
+        private const CTrace.traceComponents traceComponent = CTrace.traceComponents.DataAccess;
         private const int traceLevel = 2;
         /// <summary>
         /// Runtime parameters for this task.  See
@@ -66,7 +65,7 @@ namespace IBM.Data.Tools.db2vdbtk
             : base(taskServer, taskRequestorBase, taskManager, taskType)
         {
             this.RoutineName = routineName;
-            this.RoutineType = ObjectType.PROCEDURE;
+            this.RoutineType = ObjectType.SP;
             this.RuntimeSettings = settings;
             mDebuggingSettings = debuggingSettings;
 
@@ -92,14 +91,14 @@ namespace IBM.Data.Tools.db2vdbtk
         {
             bDisplayGrid = true;
             this.RoutineName = routineName;
-            this.RoutineType = ObjectType.PROCEDURE;
+            this.RoutineType = ObjectType.SP;
             this.RuntimeSettings = settings;
             mDebuggingSettings = debuggingSettings;
 
             int defaultTimeoutSec = 30;
             // Thirty seconds is the default when the user setting cannot be read, because the
             // return code of getTimeout is ignored.
-            UserSettingsUtil.getTimeout(ref defaultTimeoutSec);	// ignore return code
+            UserSettingsUtil.getTimeout(out defaultTimeoutSec);	// ignore return code
             this.Timeout = defaultTimeoutSec;
             this.AddListener(taskRequestorBase);
             mCommandBuilder = DBCommandBuilderFactory.createDBCommandBuilder(debuggingSettings);
@@ -124,14 +123,14 @@ namespace IBM.Data.Tools.db2vdbtk
                 String s = listener.GetType().BaseType.ToString();
                 if (String.Compare(s, "IBM.Data.Tools.db2vtask.TaskRequestor") == 0)
                 {
-                    this.TaskCompletedEvent += new Task.TaskCompletedHandler(listener.TaskCompleted);
-                    this.ResultSetEvent += new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+                    this.TaskCompletedEvent += new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
+                    this.ResultSetEvent += new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
                 }
                 else
                 {
-                    this.TaskCompletedEvent += new Task.TaskCompletedHandler(listener.TaskCompleted);
-                    this.ResultSetEvent += new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
-                    this.MessageEvent += new Task.MessageEventHandler(listener.TaskMessageAdded);
+                    this.TaskCompletedEvent += new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
+                    this.ResultSetEvent += new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+                    this.MessageEvent += new db2vtask.Task.MessageEventHandler(listener.TaskMessageAdded);
                 }
             }
         }
@@ -147,7 +146,7 @@ namespace IBM.Data.Tools.db2vdbtk
             {
                 DbConnection.open();
                 // Run dereferences RuntimeSettings here before the null check that follows.
-                if (RuntimeSettings.CommitRollback != db2vdbax.DbCommitRollback.None)
+                if (RuntimeSettings.CommitRollback != db2vdbax.DbCommitRollback.NONE)
                 {
                     // Run begins the transaction at ReadCommitted, while RunSync uses the default
                     // isolation of beginTransaction.
@@ -177,12 +176,12 @@ namespace IBM.Data.Tools.db2vdbtk
                     mCleanupCommand.ExecuteNonQuery();
                 }
 
-                if (RuntimeSettings.CommitRollback != db2vdbax.DbCommitRollback.None)
+                if (RuntimeSettings.CommitRollback != db2vdbax.DbCommitRollback.NONE)
                 {
                     this.commitRollback(RuntimeSettings.CommitRollback);
                 }
-                completionCode = DbRuntimeCompletionCode.SUCCESS;
-                NotifyCompleted(DbRuntimeCompletionCode.SUCCESS);
+                completionCode = (int)TaskCompletionCode.SUCCESS;
+                NotifyCompleted((int)TaskCompletionCode.SUCCESS);
             }
             catch (DB2Exception db2Ex)
             {
@@ -195,15 +194,15 @@ namespace IBM.Data.Tools.db2vdbtk
                     db2Ex.Errors[i].Source + ": " +
                     db2Ex.Errors[i].SQLState);
                 }
-                completionCode = DbRuntimeCompletionCode.FAILURE;
-                NotifyCompleted(DbRuntimeCompletionCode.FAILURE);
+                completionCode = (int)TaskCompletionCode.FAIL;
+                NotifyCompleted((int)TaskCompletionCode.FAIL);
             }
             catch (Exception ex)
             {
                 string[] stringArray = { ex.Message };
                 AddMessage(CNLS.loadString("GeneralErrorWindow", stringArray));
-                completionCode = DbRuntimeCompletionCode.FAILURE;
-                NotifyCompleted(DbRuntimeCompletionCode.FAILURE);
+                completionCode = (int)TaskCompletionCode.FAIL;
+                NotifyCompleted((int)TaskCompletionCode.FAIL);
             }
             finally
             {
@@ -228,7 +227,7 @@ namespace IBM.Data.Tools.db2vdbtk
             RunSyncTrace.enter("TaskExecuteRoutineDbg.RunSync", traceComponent, traceLevel, fileName, 0);
             ArrayList resultsetList = new ArrayList();
             errorMessage = null;
-            completionCode = DbRuntimeCompletionCode.NONE;
+            completionCode = (int)TaskCompletionCode.NONE;
 
             string saveAppId = null;
             string saveWkstn = null;
@@ -264,7 +263,7 @@ namespace IBM.Data.Tools.db2vdbtk
 
                 // A transaction is opened only when a commit or rollback is requested. Otherwise
                 // DbConnection.AdoTrans is assigned to the session commands as it stands.
-                if (RuntimeSettings.CommitRollback != db2vdbax.DbCommitRollback.None)
+                if (RuntimeSettings.CommitRollback != db2vdbax.DbCommitRollback.NONE)
                 {
                     RunSyncTrace.text(0, "starting beginTransaction");
                     this.beginTransaction();
@@ -310,7 +309,7 @@ namespace IBM.Data.Tools.db2vdbtk
                         Db2Ex.Errors[i].SQLState;
                         RunSyncTrace.text(0, errorMessage);
                     }
-                    completionCode = DbRuntimeCompletionCode.FAILURE;
+                    completionCode = (int)TaskCompletionCode.FAIL;
                 }
 
                 if (RuntimeSettings != null &&
@@ -346,14 +345,14 @@ namespace IBM.Data.Tools.db2vdbtk
                 // NONE at this point means the routine did not fail, so it becomes SUCCESS. Only a
                 // SUCCESS result lets the configured commit or rollback run; any other result
                 // forces a rollback.
-                if (completionCode == DbRuntimeCompletionCode.NONE)
+                if (completionCode == (int)TaskCompletionCode.NONE)
                 {
-                    completionCode = DbRuntimeCompletionCode.SUCCESS;
+                    completionCode = (int)TaskCompletionCode.SUCCESS;
                 }
 
-                if (completionCode == DbRuntimeCompletionCode.SUCCESS)
+                if (completionCode == (int)TaskCompletionCode.SUCCESS)
                 {
-                    if (RuntimeSettings.CommitRollback != db2vdbax.DbCommitRollback.None)
+                    if (RuntimeSettings.CommitRollback != db2vdbax.DbCommitRollback.NONE)
                     {
                         RunSyncTrace.text(0, "starting RuntimeSettings.CommitRollback");
                         this.commitRollback(RuntimeSettings.CommitRollback);
@@ -388,7 +387,7 @@ namespace IBM.Data.Tools.db2vdbtk
                     }
                 }
                 this.commitRollback(db2vdbax.DbCommitRollback.Rollback);
-                completionCode = DbRuntimeCompletionCode.FAILURE;
+                completionCode = (int)TaskCompletionCode.FAIL;
                 // The exception is rethrown after the rollback, so a caller of RunSync gets both
                 // errorMessage and the exception. Because this uses "throw Db2Ex" rather than a
                 // bare throw, the stack trace restarts here.
@@ -403,12 +402,12 @@ namespace IBM.Data.Tools.db2vdbtk
                 }
                 RunSyncTrace.text(0, errorMessage);
                 this.commitRollback(db2vdbax.DbCommitRollback.Rollback);
-                completionCode = DbRuntimeCompletionCode.FAILURE;
+                completionCode = (int)TaskCompletionCode.FAIL;
                 throw Ex;
             }
             finally
             {
-                RunSyncTrace.assert(completionCode!=DbRuntimeCompletionCode.NONE, 0,
+                RunSyncTrace.assert(completionCode!=(int)TaskCompletionCode.NONE, 0,
                     "Unexpected completion code NONE");
                 // Listeners are notified on every path, including failures that are rethrown. This
                 // happens before the connection is closed, so they see the final completionCode.
@@ -441,13 +440,13 @@ namespace IBM.Data.Tools.db2vdbtk
                 "TaskExecuteRoutineDbg.executeRoutine",
                 traceComponent, traceLevel, fileName, 0);
 
-            ArrayList nameArray = Utilities.ParseUserIdentifiers(this.RoutineName);
+            ArrayList nameArray = db2vcmui.nongui.utilities.Utilities.ParseUserIdentifiers(this.RoutineName);
 
             // The "executing" message is added only when the name parses into exactly two parts,
             // schema and routine. An unqualified or unparsable name gets no message.
             if (nameArray != null && nameArray.Count == 2)
             {
-                string[] parms = { Utilities.FormatModelIdentifier((String)nameArray[0]) + "." + Utilities.FormatModelIdentifier((String)nameArray[1]) };
+                string[] parms = { db2vcmui.nongui.utilities.Utilities.FormatModelIdentifier((String)nameArray[0]) + "." + db2vcmui.nongui.utilities.Utilities.FormatModelIdentifier((String)nameArray[1]) };
                 AddMessage(CNLS.loadString("TaskExecutingRoutine", parms));
             }
 
@@ -467,7 +466,7 @@ namespace IBM.Data.Tools.db2vdbtk
 
             switch (RoutineType)
             {
-                case ObjectType.PROCEDURE:
+                case ObjectType.SP:
                     ExecuteRoutineTrace.text(0, "starting DbConnection.executeSP" );
                     // RoutineType is always PROCEDURE, set in both constructors. Only this branch
                     // runs, and the FUNCTION and TABLE_FUNCTION branches are never reached.
@@ -479,8 +478,8 @@ namespace IBM.Data.Tools.db2vdbtk
                         if (DisplayGrid) AddResultSet(resultSet);
                     }
                     break;
-                case ObjectType.FUNCTION:
-                    if (DbConnection.PlatformName == DbPlatformName.ZOS ||
+                case ObjectType.UDF:
+                    if (DbConnection.PlatformName == DbPlatformName.OS390 ||
                             DbConnection.PlatformName == DbPlatformName.OS390)
                     {
                         sql = "Select " + RoutineName + "(";
@@ -501,7 +500,7 @@ namespace IBM.Data.Tools.db2vdbtk
                     }
                     break;
 
-                case ObjectType.TABLE_FUNCTION:
+                case ObjectType.TABLEUDF:
                     sql = "select * from table (";
                     sql = sql + RoutineName + "(";
                     this.addParamsUdf(ref sql);

@@ -60,21 +60,21 @@ namespace IBM.Data.Tools.db2vdbtk
                 string strParentType = listener.GetType().BaseType.ToString();
                 if (string.Compare(strParentType, "IBM.Data.Tools.db2vtask.TaskRequestor", false) == 0)
                 {
-                    TaskCompletedEvent += new Task.TaskCompletedHandler(listener.TaskCompleted);
-                    ResultSetEvent += new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+                    TaskCompletedEvent += new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
+                    ResultSetEvent += new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
                 }
                 else
                 {
-                    TaskCompletedEvent += new Task.TaskCompletedHandler(listener.TaskCompleted);
-                    ResultSetEvent += new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
-                    MessageEvent += new Task.MessageEventHandler(listener.TaskMessageAdded);
+                    TaskCompletedEvent += new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
+                    ResultSetEvent += new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+                    MessageEvent += new db2vtask.Task.MessageEventHandler(listener.TaskMessageAdded);
                 }
             }
         }
 
         public override void Run()
         {
-            traceMethodRun.enter("Run", CTrace.traceComponents.db2Task, 1, "TaskExecuteScript.cs", 40);
+            traceMethodRun.enter("Run", CTrace.traceComponents.DataAccess, 1, "TaskExecuteScript.cs", 40);
             // A null or empty script does nothing: no connection is opened and no completion is
             // reported.
             if (this.script != null && this.script.Length > 0)
@@ -115,7 +115,7 @@ namespace IBM.Data.Tools.db2vdbtk
                         }
 
                         commitRollback(DbCommitRollback.Commit);
-                        this.completionCode = CompletionCodeSuccess;
+                        this.completionCode = (int)TaskCompletionCode.SUCCESS;
                         traceMethodRun.text(42, "completion notify success");
                         AddMessage(CNLS.loadString("executedSuccessfully"));
                     }
@@ -159,7 +159,7 @@ namespace IBM.Data.Tools.db2vdbtk
                                 // don't care about rollback error.
                             }
                         }
-                        this.completionCode = CompletionCodeFailure;
+                        this.completionCode = (int)TaskCompletionCode.FAIL;
                         traceMethodRun.text(44, "completion notify fail");
                     }
                     catch (Exception e)
@@ -193,7 +193,7 @@ namespace IBM.Data.Tools.db2vdbtk
                             param1[0] = CNLS.loadString("ConnectionFailed");
                             AddMessage(CNLS.loadString("GeneralErrorWindow", param1));
                         }                        
-                        this.completionCode = CompletionCodeFailure;
+                        this.completionCode = (int)TaskCompletionCode.FAIL;
                         traceMethodRun.text(46, "completion notify fail");
                     }
                 }
@@ -216,7 +216,7 @@ namespace IBM.Data.Tools.db2vdbtk
         /// </summary>
         public override ArrayList RunSync()
         {
-            traceMethodX.enter("RunSync", CTrace.traceComponents.db2Task, 1, "TaskExecuteScript.cs", 10);
+            traceMethodX.enter("RunSync", CTrace.traceComponents.DataAccess, 1, "TaskExecuteScript.cs", 10);
             ArrayList rsArray=new ArrayList();
             if (this.script != null && this.script.Length > 0)
             {
@@ -254,8 +254,8 @@ namespace IBM.Data.Tools.db2vdbtk
 
                         rsArray = this.executeScript(script, config);
                         commitRollback(DbCommitRollback.Commit);
-                        this.completionCode = CompletionCodeSuccess;
-                        NotifyCompleted(CompletionCodeSuccess);
+                        this.completionCode = (int)TaskCompletionCode.SUCCESS;
+                        NotifyCompleted((int)TaskCompletionCode.SUCCESS);
                         AddMessage(CNLS.loadString("executedSuccessfully"));
                     }
                     catch (DB2Exception e)
@@ -285,8 +285,8 @@ namespace IBM.Data.Tools.db2vdbtk
                             }
                         }
 
-                        this.completionCode = CompletionCodeFailure;
-                        NotifyCompleted(CompletionCodeFailure);                        
+                        this.completionCode = (int)TaskCompletionCode.FAIL;
+                        NotifyCompleted((int)TaskCompletionCode.FAIL);                        
                     }
                     catch (Exception)
                     {
@@ -302,8 +302,8 @@ namespace IBM.Data.Tools.db2vdbtk
                             param[0] = CNLS.loadString("ConnectionFailed");
                             AddMessage(CNLS.loadString("GeneralErrorWindow", param));
                         }                        
-                        this.completionCode = CompletionCodeFailure;
-                        NotifyCompleted(CompletionCodeFailure);
+                        this.completionCode = (int)TaskCompletionCode.FAIL;
+                        NotifyCompleted((int)TaskCompletionCode.FAIL);
                     }
                 }
                 finally
@@ -359,8 +359,8 @@ namespace IBM.Data.Tools.db2vdbtk
                         }
 
                         commitRollback(DbCommitRollback.Commit);
-                        this.completionCode = CompletionCodeSuccess;
-                        NotifyCompleted(CompletionCodeSuccess);
+                        this.completionCode = (int)TaskCompletionCode.SUCCESS;
+                        NotifyCompleted((int)TaskCompletionCode.SUCCESS);
                         AddMessage(CNLS.loadString("executedSuccessfully"));
                     }
                     catch (DB2Exception e)
@@ -411,8 +411,8 @@ namespace IBM.Data.Tools.db2vdbtk
                                 AddMessage(CNLS.loadString("GeneralErrorWindow", param));
                             }
                         }
-                        this.completionCode = CompletionCodeFailure;
-                        NotifyCompleted(CompletionCodeFailure);
+                        this.completionCode = (int)TaskCompletionCode.FAIL;
+                        NotifyCompleted((int)TaskCompletionCode.FAIL);
                     }
                     catch (Exception e)
                     {
@@ -443,8 +443,8 @@ namespace IBM.Data.Tools.db2vdbtk
                             param[0] = CNLS.loadString("ConnectionFailed");
                             AddMessage(CNLS.loadString("GeneralErrorWindow", param));
                         }
-                        this.completionCode = CompletionCodeFailure;
-                        NotifyCompleted(CompletionCodeFailure);
+                        this.completionCode = (int)TaskCompletionCode.FAIL;
+                        NotifyCompleted((int)TaskCompletionCode.FAIL);
                     }
                 }
                 finally

@@ -40,7 +40,7 @@ namespace IBM.Data.Tools.db2vdbtk
          // formatting.
          string fixedOwner = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatModelIdentifier(objOwner);
          string fixedObjName = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatModelIdentifier(objName);
-         if (objType == ObjectType.storedProcedure)
+         if (objType == ObjectType.SP)
             this.fixedObjName = fixedObjName;
          else
          this.fixedObjName = fixedOwner + "." + fixedObjName;
@@ -98,28 +98,28 @@ namespace IBM.Data.Tools.db2vdbtk
          try
          {
         	 string[] tokenArray = new string[1] {this.fixedObjName};
-             if (Type == TaskType.ExecuteSQLNoCommit ||
-                 Type == TaskType.ExecuteSQLWithCommit)
+             if (Type == (int)TaskType.EXECUTE_TABLE ||
+                 Type == (int)TaskType.EXECUTE_SCRIPT)
              {
                  //for generic queries not update of view objects.
                  String sqlStmt = ((DbCommand)dataAdapter.SelectCommand).CommandText;
                  AddMessage(CNLS.loadString("ExecutingSQL") + sqlStmt);
              }                
-             else if (ObjType == ObjectType.table)
+             else if (ObjType == ObjectType.TABLE)
              {
                 AddMessage(CNLS.loadString("EditGrid_UpdatingTable", tokenArray));	
              }
-             else if (ObjType == ObjectType.view)
+             else if (ObjType == ObjectType.VIEW)
              {
                 AddMessage(CNLS.loadString("EditGrid_UpdatingView", tokenArray));	
              }
-             else if (ObjType == ObjectType.storedProcedure)
+             else if (ObjType == ObjectType.SP)
              {
                 AddMessage(CNLS.loadString("EditGrid_UpdatingDA", tokenArray));	
              }
             /// here is where we do the Fill of the dataset
             DataSet dataset = new DataSet();
-            if (Type == TaskType.ExecuteSQLNoCommit)
+            if (Type == (int)TaskType.EXECUTE_TABLE)
             {
                // Check the number of result sets returned by the dataadapter
                int totalResultsetCount = findNumberOfResultsetsReturned(dataAdapter.SelectShape);                  
@@ -135,7 +135,7 @@ namespace IBM.Data.Tools.db2vdbtk
             }
             AddResultSet(dataset);
 
-            if (Type == TaskType.ExecuteSQLNoCommit)
+            if (Type == (int)TaskType.EXECUTE_TABLE)
             {
                XmlDocument doc = new XmlDocument();        	
                // A retrieve counts as empty when the data set's xml fails to parse or its root
@@ -145,30 +145,30 @@ namespace IBM.Data.Tools.db2vdbtk
                    ! XmlUtil.bIsValidXml(dataset.GetXml(), out doc) ||  
                    doc.DocumentElement.ChildNodes.Count == 0)
                {
-                   if (ObjType == ObjectType.table)
+                   if (ObjType == ObjectType.TABLE)
                    {
                       AddMessage(CNLS.loadString("EditGrid_NoRowsRetrievedForTable", tokenArray));
                    }
-                   else if (ObjType == ObjectType.view)
+                   else if (ObjType == ObjectType.VIEW)
                    {
                       AddMessage(CNLS.loadString("EditGrid_NoRowsRetrievedForView", tokenArray));
                    }
-                   else if (ObjType == ObjectType.storedProcedure)
+                   else if (ObjType == ObjectType.SP)
                    {
                       AddMessage(CNLS.loadString("EditGrid_NoRowsRetrievedForDA", tokenArray));
                    }
                }
                else
                {
-                if (ObjType == ObjectType.table)
+                if (ObjType == ObjectType.TABLE)
                 {
                 	AddMessage(CNLS.loadString("EditGrid_RetrieveTableSucceeded", tokenArray));
                 }
-                else if (ObjType == ObjectType.view)
+                else if (ObjType == ObjectType.VIEW)
                 {
                 	AddMessage(CNLS.loadString("EditGrid_RetrieveViewSucceeded", tokenArray));
                 }
-                else if (ObjType == ObjectType.storedProcedure)
+                else if (ObjType == ObjectType.SP)
                 {
                 	  AddMessage(CNLS.loadString("EditGrid_RetrieveDASucceeded", tokenArray));
                 }
@@ -201,15 +201,15 @@ namespace IBM.Data.Tools.db2vdbtk
                    dataAdapter.Update(DataSetToUpdate);
                 }
 
-		if (ObjType == ObjectType.table)
+		if (ObjType == ObjectType.TABLE)
 		{
 			AddMessage(CNLS.loadString("EditGrid_UpdateTableSucceeded", tokenArray));
 		}
-		else if (ObjType == ObjectType.view)
+		else if (ObjType == ObjectType.VIEW)
 		{
 			AddMessage(CNLS.loadString("EditGrid_UpdateViewSucceeded", tokenArray));
 		}
-		else if (ObjType == ObjectType.storedProcedure)
+		else if (ObjType == ObjectType.SP)
 		{
 		AddMessage(CNLS.loadString("EditGrid_UpdateDASucceeded", tokenArray));
 		}
@@ -221,7 +221,7 @@ namespace IBM.Data.Tools.db2vdbtk
                 }
             }
 
-          completionCode = TaskCompletionCode.Successfully;
+          completionCode = (int)TaskCompletionCode.SUCCESS;
             }
          catch (DB2Exception ex)
          {
@@ -237,7 +237,7 @@ namespace IBM.Data.Tools.db2vdbtk
                       + ex.Errors[i].Source + ": " 
                       + ex.Errors[i].SQLState);
          	}
-            completionCode = TaskCompletionCode.TerminatedWithErrors;
+            completionCode = (int)TaskCompletionCode.FAIL;
             // Rollback is attempted only while the connection is still open. If a message has
             // already closed the connection, the rollback is skipped.
             if (dataAdapter.SelectCommand.Connection.State == System.Data.ConnectionState.Open)
@@ -256,7 +256,7 @@ namespace IBM.Data.Tools.db2vdbtk
              String[] exceptionMessage = new String[1] {ex.Message};
         	 displayTaskFailedMessage();
          	AddMessage(CNLS.loadString("GeneralErrorWindow",exceptionMessage));
-            completionCode = TaskCompletionCode.TerminatedWithErrors;
+            completionCode = (int)TaskCompletionCode.FAIL;
             if (dataAdapter.SelectCommand.Connection.State == System.Data.ConnectionState.Open)
             {
                // check to see if to rollback now
@@ -282,37 +282,37 @@ namespace IBM.Data.Tools.db2vdbtk
 
         /// <summary>
         /// Adds the retrieve-failed or update-failed message that matches the task type and object
-        /// type. Task types other than ExecuteSQLNoCommit and 14 add nothing here.
+        /// type. Task types other than EXECUTE_TABLE and 14 add nothing here.
         /// </summary>
         private void displayTaskFailedMessage()
         {
             String[] tokenArray = new String[1] { fixedObjName};
-            if (Type == TaskType.ExecuteSQLNoCommit)
+            if (Type == (int)TaskType.EXECUTE_TABLE)
             {
-                if (ObjType == ObjectType.table)
+                if (ObjType == ObjectType.TABLE)
                 {
                     AddMessage(CNLS.loadString("EditGrid_RetrieveTableFailed", tokenArray));
                 }
-                else if (ObjType == ObjectType.view)
+                else if (ObjType == ObjectType.VIEW)
                 {
                     AddMessage(CNLS.loadString("EditGrid_RetrieveViewFailed", tokenArray));
                 }
-                else if (ObjType == ObjectType.storedProcedure)
+                else if (ObjType == ObjectType.SP)
                 {
                     AddMessage(CNLS.loadString("EditGrid_RetrieveDAFailed", tokenArray));
                 }
             }
             else if (Type == 14)
             {
-                if (ObjType == ObjectType.table)
+                if (ObjType == ObjectType.TABLE)
                 {
                     AddMessage(CNLS.loadString("EditGrid_UpdateTableFailed", tokenArray));
                 }
-                else if (ObjType == ObjectType.view)
+                else if (ObjType == ObjectType.VIEW)
                 {
                     AddMessage(CNLS.loadString("EditGrid_UpdateViewFailed", tokenArray));
                 }
-                else if (ObjType == ObjectType.storedProcedure)
+                else if (ObjType == ObjectType.SP)
                 {
                     AddMessage(CNLS.loadString("EditGrid_UpdateDAFailed", tokenArray));
                 }
@@ -332,28 +332,28 @@ namespace IBM.Data.Tools.db2vdbtk
             try
             {
                 string[] objNameTokenArray = new string[1] { this.fixedObjName };
-                if (Type == TaskType.ExecuteSQLNoCommit ||
-                    Type == TaskType.ExecuteSQLWithCommit)
+                if (Type == (int)TaskType.EXECUTE_TABLE ||
+                    Type == (int)TaskType.EXECUTE_SCRIPT)
                 {
                     //for generic queries not update of view objects.
                     String sqlStmt = ((DbCommand)dataAdapter.SelectCommand).CommandText;
                     AddMessage(CNLS.loadString("ExecutingSQL") + sqlStmt);
                 }
-                else if (ObjType == ObjectType.table)
+                else if (ObjType == ObjectType.TABLE)
                 {
                     AddMessage(CNLS.loadString("EditGrid_UpdatingTable", objNameTokenArray));
                 }
-                else if (ObjType == ObjectType.view)
+                else if (ObjType == ObjectType.VIEW)
                 {
                     AddMessage(CNLS.loadString("EditGrid_UpdatingView", objNameTokenArray));
                 }
-                else if (ObjType == ObjectType.storedProcedure)
+                else if (ObjType == ObjectType.SP)
                 {
                     AddMessage(CNLS.loadString("EditGrid_UpdatingDA", objNameTokenArray));
                 }
 
                 DataSet dataset = new DataSet();
-                if (Type == TaskType.ExecuteSQLNoCommit)
+                if (Type == (int)TaskType.EXECUTE_TABLE)
                 {
                     // Check the number of result sets returned by the dataadapter
                     int totalResultsetCount = findNumberOfResultsetsReturned(dataAdapter.SelectShape);
@@ -368,37 +368,37 @@ namespace IBM.Data.Tools.db2vdbtk
                 }
                 AddResultSet(dataset);
 
-                if (Type == TaskType.ExecuteSQLNoCommit)
+                if (Type == (int)TaskType.EXECUTE_TABLE)
                 {
                     XmlDocument doc = new XmlDocument();
                     if (dataset == null ||
                         !XmlUtil.bIsValidXml(dataset.GetXml(), out doc) ||
                         doc.DocumentElement.ChildNodes.Count == 0)
                     {
-                        if (ObjType == ObjectType.table)
+                        if (ObjType == ObjectType.TABLE)
                         {
                             AddMessage(CNLS.loadString("EditGrid_NoRowsRetrievedForTable", objNameTokenArray));
                         }
-                        else if (ObjType == ObjectType.view)
+                        else if (ObjType == ObjectType.VIEW)
                         {
                             AddMessage(CNLS.loadString("EditGrid_NoRowsRetrievedForView", objNameTokenArray));
                         }
-                        else if (ObjType == ObjectType.storedProcedure)
+                        else if (ObjType == ObjectType.SP)
                         {
                             AddMessage(CNLS.loadString("EditGrid_NoRowsRetrievedForDA", objNameTokenArray));
                         }
                     }
                     else
                     {
-                        if (ObjType == ObjectType.table)
+                        if (ObjType == ObjectType.TABLE)
                         {
                             AddMessage(CNLS.loadString("EditGrid_RetrieveTableSucceeded", objNameTokenArray));
                         }
-                        else if (ObjType == ObjectType.view)
+                        else if (ObjType == ObjectType.VIEW)
                         {
                             AddMessage(CNLS.loadString("EditGrid_RetrieveViewSucceeded", objNameTokenArray));
                         }
-                        else if (ObjType == ObjectType.storedProcedure)
+                        else if (ObjType == ObjectType.SP)
                         {
                             AddMessage(CNLS.loadString("EditGrid_RetrieveDASucceeded", objNameTokenArray));
                         }
@@ -426,15 +426,15 @@ namespace IBM.Data.Tools.db2vdbtk
                         dataAdapter.Update(DataSetToUpdate);
                     }
 
-                    if (ObjType == ObjectType.table)
+                    if (ObjType == ObjectType.TABLE)
                     {
                         AddMessage(CNLS.loadString("EditGrid_UpdateTableSucceeded", objNameTokenArray));
                     }
-                    else if (ObjType == ObjectType.view)
+                    else if (ObjType == ObjectType.VIEW)
                     {
                         AddMessage(CNLS.loadString("EditGrid_UpdateViewSucceeded", objNameTokenArray));
                     }
-                    else if (ObjType == ObjectType.storedProcedure)
+                    else if (ObjType == ObjectType.SP)
                     {
                         AddMessage(CNLS.loadString("EditGrid_UpdateDASucceeded", objNameTokenArray));
                     }
@@ -444,7 +444,7 @@ namespace IBM.Data.Tools.db2vdbtk
                     }
                 }
 
-                this.completionCode = TaskCompletionCode.Successfully;
+                this.completionCode = (int)TaskCompletionCode.SUCCESS;
             }
             catch (DB2Exception ex)
             {
@@ -461,7 +461,7 @@ namespace IBM.Data.Tools.db2vdbtk
                         + ex.Errors[i].SQLState;
                 }
                 AddMessage(errorMessage);
-                completionCode = TaskCompletionCode.TerminatedWithErrors;
+                completionCode = (int)TaskCompletionCode.FAIL;
                 if (dataAdapter.SelectCommand.Connection.State == System.Data.ConnectionState.Open)
                 {
                     // check to see if to rollback now
@@ -480,7 +480,7 @@ namespace IBM.Data.Tools.db2vdbtk
                 errorMessage = ex.Message;
                 this.displayTaskFailedMessage();
                 AddMessage(CNLS.loadString("GeneralErrorWindow", exceptionMessage));
-                completionCode = TaskCompletionCode.TerminatedWithErrors;
+                completionCode = (int)TaskCompletionCode.FAIL;
                 if (dataAdapter.SelectCommand.Connection.State == System.Data.ConnectionState.Open)
                 {
                     // check to see if to rollback now

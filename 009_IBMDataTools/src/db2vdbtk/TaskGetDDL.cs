@@ -18,7 +18,7 @@ namespace IBM.Data.Tools.db2vdbtk
     /// Runs the database command-line tool with caller-supplied arguments and returns its standard
     /// output as a one-row, one-column dataset named by DatasetName.
     /// </summary>
-    public class TaskGetDDL : Task
+    public class TaskGetDDL : db2vtask.Task
     {
         private ObjectType objectType;
         private String owner;
@@ -138,7 +138,7 @@ namespace IBM.Data.Tools.db2vdbtk
                 // AddMessage may be called with a null or empty string here.
                 if (StringUtil.bIsStringValid(errMsg) || ds == null)
                 {                    
-                    completionCode = STATUS_COMPLETED_FAILURE;
+                    completionCode = (int)TaskCompletionCode.FAIL;
                     AddMessage(errMsg);
                 }
                 else
@@ -148,7 +148,7 @@ namespace IBM.Data.Tools.db2vdbtk
                     {
                         AddResultSet(ds);
                     }
-                    completionCode = STATUS_COMPLETED_SUCCESS;
+                    completionCode = (int)TaskCompletionCode.SUCCESS;
                     AddMessage(CNLS.loadString("CreateScriptSucceeded", msgArgs));
                 }
             }
@@ -162,7 +162,7 @@ namespace IBM.Data.Tools.db2vdbtk
                 {
                     AddMessage(i + ": " + CNLS.loadString("GeneralError") + ": " + db2Ex.Errors[i].Message + ": " + db2Ex.Errors[i].NativeError + ": " + db2Ex.Errors[i].Source + ": " + db2Ex.Errors[i].SQLState);
                 }
-                completionCode = STATUS_COMPLETED_FAILURE;
+                completionCode = (int)TaskCompletionCode.FAIL;
             }
             catch (Exception e)
             {
@@ -170,7 +170,7 @@ namespace IBM.Data.Tools.db2vdbtk
 
                 String[] errorMsgArgs = new String[1] { e.Message };
                 AddMessage(CNLS.loadString("GeneralErrorWindow", errorMsgArgs));
-                completionCode = STATUS_COMPLETED_FAILURE;
+                completionCode = (int)TaskCompletionCode.FAIL;
             }
 
         }
@@ -193,10 +193,10 @@ namespace IBM.Data.Tools.db2vdbtk
 
                 if (StringUtil.bIsStringValid(errorMessage) || ds==null)
                 {
-                    completionCode = STATUS_COMPLETED_FAILURE;
+                    completionCode = (int)TaskCompletionCode.FAIL;
                     // Completion is signalled before the message is added, so listeners see the
                     // completion first.
-                    NotifyCompleted(STATUS_COMPLETED_FAILURE);
+                    NotifyCompleted((int)TaskCompletionCode.FAIL);
                     AddMessage(errorMessage);
                 }
                 else
@@ -205,8 +205,8 @@ namespace IBM.Data.Tools.db2vdbtk
                     {
                         datasets.Add(ds);
                     }
-                    completionCode = STATUS_COMPLETED_SUCCESS;
-                    NotifyCompleted(STATUS_COMPLETED_SUCCESS);
+                    completionCode = (int)TaskCompletionCode.SUCCESS;
+                    NotifyCompleted((int)TaskCompletionCode.SUCCESS);
                     AddMessage(CNLS.loadString("CreateScriptSucceeded", msgArgs));
                 }
             }
@@ -222,16 +222,16 @@ namespace IBM.Data.Tools.db2vdbtk
                     // ...".
                     errorMessage += i + ": " + CNLS.loadString("GeneralError") + ": " + db2Ex.Errors[i].Message + ": " + db2Ex.Errors[i].NativeError + ": " + db2Ex.Errors[i].Source + ": " + db2Ex.Errors[i].SQLState;
                 }
-                completionCode = STATUS_COMPLETED_FAILURE;
-                NotifyCompleted(STATUS_COMPLETED_FAILURE);
+                completionCode = (int)TaskCompletionCode.FAIL;
+                NotifyCompleted((int)TaskCompletionCode.FAIL);
 
             }
             catch (Exception e)
             {
                 AddMessage(CNLS.loadString("CreateScriptFailed", msgArgs));                
                 errorMessage = e.Message;                         
-                completionCode = STATUS_COMPLETED_FAILURE;
-                NotifyCompleted(STATUS_COMPLETED_FAILURE);
+                completionCode = (int)TaskCompletionCode.FAIL;
+                NotifyCompleted((int)TaskCompletionCode.FAIL);
             }
             return datasets;
         }

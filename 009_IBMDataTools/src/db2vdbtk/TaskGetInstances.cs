@@ -8,7 +8,6 @@ using IBM.Data.Tools.db2vutlx;
 
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.db2vctka;
 using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.db2vdbtk
@@ -16,7 +15,7 @@ namespace IBM.Data.Tools.db2vdbtk
     /// <summary>
     /// Lists server instances or, for one server, its databases, depending on retObjectType.
     /// </summary>
-    public class TaskGetInstances : Task
+    public class TaskGetInstances : db2vtask.Task
     {
         /// <summary>
         /// Last enumeration result; only the list matching retObjectType is filled by a run.
@@ -78,13 +77,13 @@ namespace IBM.Data.Tools.db2vdbtk
                 DataSet ds = null;
                 List<DB2Enumerator.DB2EnumInstance> tmpServers = null;
                 List<DB2Enumerator.DB2EnumDatabase> tmpDatabases= null;
-                if (retObjectType == ObjectTypes.INSTANCE)
+                if (retObjectType == (int)InstanceTypes.SERVERS)
                 {
                     tmpServers = DB2Enumerator.InternalOperation3(0);
                     servers = tmpServers;
                     ds = DiscoveryUtil.convertInstancesToDataSet(tmpServers);                    
                 }
-                else if (retObjectType == ObjectTypes.DATABASE)
+                else if (retObjectType == (int)InstanceTypes.DATABASES)
                 {
                     string port_number = null;
                     string tmpServerName = ServerName;
@@ -109,9 +108,9 @@ namespace IBM.Data.Tools.db2vdbtk
                 // Only an empty instance list counts as failure; an empty database list is still
                 // success.
                 if (tmpServers != null && tmpServers.Count == 0)
-                    completionCode = STATUS_COMPLETED_FAILURE;                
+                    completionCode = (int)TaskCompletionCode.FAIL;                
                 else
-                    completionCode = STATUS_COMPLETED_SUCCESS;
+                    completionCode = (int)TaskCompletionCode.SUCCESS;
             }
             catch (IBM.Data.DB2.DB2Exception db2Ex)
             {
@@ -119,13 +118,13 @@ namespace IBM.Data.Tools.db2vdbtk
                 {
                     AddMessage(i + ": " + CNLS.loadString("GeneralError") + ": " + db2Ex.Errors[i].Message + ": " + db2Ex.Errors[i].NativeError + ": " + db2Ex.Errors[i].Source + ": " + db2Ex.Errors[i].SQLState);
                 }
-                completionCode = STATUS_COMPLETED_FAILURE;
+                completionCode = (int)TaskCompletionCode.FAIL;
             }
             catch (Exception e)
             {
                 String[] errorMsgArgs = new String[1] { e.Message };
                 AddMessage(CNLS.loadString("GeneralErrorWindow", errorMsgArgs));
-                completionCode = STATUS_COMPLETED_FAILURE;
+                completionCode = (int)TaskCompletionCode.FAIL;
             }                
         }   
        
@@ -142,13 +141,13 @@ namespace IBM.Data.Tools.db2vdbtk
                 System.Data.DataSet ds = null;
                 List<DB2Enumerator.DB2EnumInstance> tmpServers = null;
                 List<DB2Enumerator.DB2EnumDatabase> tmpDatabases = null;
-                if (retObjectType == ObjectTypes.INSTANCE)
+                if (retObjectType == (int)InstanceTypes.SERVERS)
                 {
                     tmpServers = DB2Enumerator.InternalOperation3(0);
                     servers = tmpServers;
                     ds = DiscoveryUtil.convertInstancesToDataSet(tmpServers);
                 }
-                else if (retObjectType == ObjectTypes.DATABASE)
+                else if (retObjectType == (int)InstanceTypes.DATABASES)
                 {
                     string port_number = null;
                     string tmpServerName = ServerName;
@@ -167,8 +166,8 @@ namespace IBM.Data.Tools.db2vdbtk
                     datasets.Add(ds);
                     AddResultSet(ds);
                 }                
-                completionCode = STATUS_COMPLETED_SUCCESS;
-                NotifyCompleted(STATUS_COMPLETED_SUCCESS);
+                completionCode = (int)TaskCompletionCode.SUCCESS;
+                NotifyCompleted((int)TaskCompletionCode.SUCCESS);
             }
             catch (IBM.Data.DB2.DB2Exception db2Ex)
             {
@@ -178,15 +177,15 @@ namespace IBM.Data.Tools.db2vdbtk
                 {
                     errorMessage = errorMessage + i + ": " + CNLS.loadString("GeneralError") + ": " + db2Ex.Errors[i].Message + ": " + db2Ex.Errors[i].NativeError + ": " + db2Ex.Errors[i].Source + ": " + db2Ex.Errors[i].SQLState;
                 }
-                completionCode = STATUS_COMPLETED_FAILURE;
-                NotifyCompleted(STATUS_COMPLETED_FAILURE);
+                completionCode = (int)TaskCompletionCode.FAIL;
+                NotifyCompleted((int)TaskCompletionCode.FAIL);
 
             }
             catch (Exception exc)
             {                
                 errorMessage = exc.Message;
-                completionCode = STATUS_COMPLETED_FAILURE;
-                NotifyCompleted(STATUS_COMPLETED_FAILURE);
+                completionCode = (int)TaskCompletionCode.FAIL;
+                NotifyCompleted((int)TaskCompletionCode.FAIL);
                 String[] errorMsgArgs = new String[1]{exc.Message};
                 AddMessage(CNLS.loadString("GeneralErrorWindow", errorMsgArgs));
             }   

@@ -85,8 +85,8 @@ namespace IBM.Data.Tools.db2vdbtk
                     // it.
                     result = DbConnection.getRoutineSource(objectType, owner, uniqueName);
                     AddResultSet(result);
-                    completionCode = STATUS_COMPLETED_SUCCESS;
-                    NotifyCompleted(STATUS_COMPLETED_SUCCESS);
+                    completionCode = (int)TaskCompletionCode.SUCCESS;
+                    NotifyCompleted((int)TaskCompletionCode.SUCCESS);
 
                 }
                 catch (IBM.Data.DB2.DB2Exception db2Ex)
@@ -95,15 +95,15 @@ namespace IBM.Data.Tools.db2vdbtk
                     {
                         AddMessage(i + ": " + CNLS.loadString("GeneralError") + ": " + db2Ex.Errors[i].Message + ": " + db2Ex.Errors[i].NativeError + ": " + db2Ex.Errors[i].Source + ": " + db2Ex.Errors[i].SQLState);
                     }
-                    completionCode = STATUS_COMPLETED_FAILURE;
-                    NotifyCompleted(STATUS_COMPLETED_FAILURE);
+                    completionCode = (int)TaskCompletionCode.FAIL;
+                    NotifyCompleted((int)TaskCompletionCode.FAIL);
                 }
                 catch (Exception e)
                 {
                     String[] errorMsgArgs = new String[1] { e.Message };
                     AddMessage(CNLS.loadString("GeneralErrorWindow", errorMsgArgs));                    
-                    completionCode = STATUS_COMPLETED_FAILURE;
-                    NotifyCompleted(STATUS_COMPLETED_FAILURE);
+                    completionCode = (int)TaskCompletionCode.FAIL;
+                    NotifyCompleted((int)TaskCompletionCode.FAIL);
                 }
             }
             finally
@@ -129,8 +129,8 @@ namespace IBM.Data.Tools.db2vdbtk
                         datasets.Add(result);
                         AddResultSet(result);
                     }
-                    completionCode = STATUS_COMPLETED_SUCCESS;
-                    NotifyCompleted(STATUS_COMPLETED_SUCCESS);
+                    completionCode = (int)TaskCompletionCode.SUCCESS;
+                    NotifyCompleted((int)TaskCompletionCode.SUCCESS);
                 }
                 catch (IBM.Data.DB2.DB2Exception db2Ex)
                 {
@@ -139,8 +139,8 @@ namespace IBM.Data.Tools.db2vdbtk
                     {
                         errorMessage = errorMessage + i + ": " + CNLS.loadString("GeneralError") + ": " + db2Ex.Errors[i].Message + ": " + db2Ex.Errors[i].NativeError + ": " + db2Ex.Errors[i].Source + ": " + db2Ex.Errors[i].SQLState;
                     }
-                    completionCode = STATUS_COMPLETED_FAILURE;
-                    NotifyCompleted(STATUS_COMPLETED_FAILURE);
+                    completionCode = (int)TaskCompletionCode.FAIL;
+                    NotifyCompleted((int)TaskCompletionCode.FAIL);
 
                 }
                 catch (Exception exc)
@@ -149,8 +149,8 @@ namespace IBM.Data.Tools.db2vdbtk
                     // Only this general-exception path rolls back; a driver exception leaves the
                     // transaction to the close in finally.
                     commitRollback(DbCommitRollback.Rollback);
-                    completionCode = STATUS_COMPLETED_FAILURE;
-                    NotifyCompleted(STATUS_COMPLETED_FAILURE);
+                    completionCode = (int)TaskCompletionCode.FAIL;
+                    NotifyCompleted((int)TaskCompletionCode.FAIL);
 
                 }
             }

@@ -83,16 +83,16 @@ namespace IBM.Data.Tools.db2vdbtk
                 if (String.Compare(clsName, "IBM.Data.Tools.db2vtask.TaskRequestor", false) == 0)
                 {
                     this.TaskCompletedEvent +=
-                      new Task.TaskCompletedHandler(listener.TaskCompleted);
+                      new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
                     this.ResultSetEvent +=
-                      new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+                      new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
                 }
                 else
                 {
                     this.TaskCompletedEvent +=
-                      new Task.TaskCompletedHandler(listener.TaskCompleted);
+                      new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
                     this.MessageEvent +=
-                      new Task.MessageEventHandler(listener.TaskMessageAdded);
+                      new db2vtask.Task.MessageEventHandler(listener.TaskMessageAdded);
                 }
             }
         }
@@ -113,8 +113,8 @@ namespace IBM.Data.Tools.db2vdbtk
 
                     // completionCode is set before NotifyCompleted so that handlers reading it
                     // during the event see the final status.
-                    this.completionCode = (int)TaskCompletionStatus.Success;
-                    this.NotifyCompleted((int)TaskCompletionStatus.Success);
+                    this.completionCode = (int)TaskCompletionCode.SUCCESS;
+                    this.NotifyCompleted((int)TaskCompletionCode.SUCCESS);
                 }
                 catch (IBM.Data.DB2.DB2Exception de)
                 {
@@ -128,15 +128,15 @@ namespace IBM.Data.Tools.db2vdbtk
                             de.Errors[index].NativeError+": "+
                             de.Errors[index].Source+": "+de.Errors[index].SQLState);
                     }
-                    this.completionCode = (int)TaskCompletionStatus.Error;
-                    this.NotifyCompleted((int)TaskCompletionStatus.Error);
+                    this.completionCode = (int)TaskCompletionCode.FAIL;
+                    this.NotifyCompleted((int)TaskCompletionCode.FAIL);
                 }
                 catch (System.Exception e)
                 {
                     String[] msgText = { e.Message };
                     this.AddMessage(CNLS.loadString("GeneralErrorWindow", msgText));
-                    this.completionCode = (int)TaskCompletionStatus.Error;
-                    this.NotifyCompleted((int)TaskCompletionStatus.Error);
+                    this.completionCode = (int)TaskCompletionCode.FAIL;
+                    this.NotifyCompleted((int)TaskCompletionCode.FAIL);
                 }
             }
             finally
@@ -166,8 +166,8 @@ namespace IBM.Data.Tools.db2vdbtk
                         this.AddResultSet(ds);
                     }
 
-                    this.completionCode = (int) TaskCompletionStatus.Success;
-                    this.NotifyCompleted ((int) TaskCompletionStatus.Success);
+                    this.completionCode = (int)TaskCompletionCode.SUCCESS;
+                    this.NotifyCompleted ((int)TaskCompletionCode.SUCCESS);
                 }
                 catch (IBM.Data.DB2.DB2Exception de)
                 {
@@ -182,14 +182,14 @@ namespace IBM.Data.Tools.db2vdbtk
                             de.Errors[index].NativeError + ": " +
                             de.Errors[index].Source + ": " + de.Errors[index].SQLState;
                     }
-                    this.completionCode = (int) TaskCompletionStatus.Error;
-                    this.NotifyCompleted ((int) TaskCompletionStatus.Error);
+                    this.completionCode = (int)TaskCompletionCode.FAIL;
+                    this.NotifyCompleted ((int)TaskCompletionCode.FAIL);
                 }
                 catch (System.Exception e)
                 {
                     errorMessage = e.Message;
-                    this.completionCode = (int)TaskCompletionStatus.Error;
-                    this.NotifyCompleted((int)TaskCompletionStatus.Error);
+                    this.completionCode = (int)TaskCompletionCode.FAIL;
+                    this.NotifyCompleted((int)TaskCompletionCode.FAIL);
                 }
             }
             finally

@@ -91,16 +91,16 @@ namespace IBM.Data.Tools.db2vdbtk
                 if (String.Compare(clsName, "IBM.Data.Tools.db2vtask.TaskRequestor", false) == 0)
                 {
                     this.TaskCompletedEvent +=
-                        new Task.TaskCompletedHandler(listener.TaskCompleted);
+                        new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
                     this.ResultSetEvent +=
-                        new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+                        new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
                 }
                 else
                 {
                     this.TaskCompletedEvent +=
-                        new Task.TaskCompletedHandler(listener.TaskCompleted);
+                        new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
                     this.MessageEvent +=
-                        new Task.MessageEventHandler(listener.TaskMessageAdded);
+                        new db2vtask.Task.MessageEventHandler(listener.TaskMessageAdded);
                 }
             }
         }
@@ -119,16 +119,16 @@ namespace IBM.Data.Tools.db2vdbtk
                         this.AddResultSet(ds);
                         // These two object types get no "retrieved from database" message,
                         // although their result set is still added.
-                        if (objectType != ObjectType.AbstractType && objectType != ObjectType.AssociatedTables)
+                        if (objectType != ObjectType.SCHEMA && objectType != ObjectType.TABLESPACE)
                         {
-                            String[] taskArgs = { XmlObjectUtil.getObjectTypeDisplayName(objectType) };
+                            String[] taskArgs = { db2vcxml.XmlObjectUtil.getObjectTypeDisplayName(objectType) };
                             this.AddMessage(CNLS.loadString("TaskRetrievedFromDatabase", taskArgs));
                         }
                     }                    
 
                     // Status is stored before notifying so completion handlers see it already set.
-                    this.completionCode = (int) TaskCompletionStatus.Success;
-                    this.NotifyCompleted ((int) TaskCompletionStatus.Success);
+                    this.completionCode = (int)TaskCompletionCode.SUCCESS;
+                    this.NotifyCompleted ((int)TaskCompletionCode.SUCCESS);
                 }
                 catch (IBM.Data.DB2.DB2Exception de)
                 {
@@ -142,8 +142,8 @@ namespace IBM.Data.Tools.db2vdbtk
                             de.Errors[index].NativeError+": "+
                             de.Errors[index].Source+": "+de.Errors[index].SQLState);
                     }
-                    this.completionCode = (int) TaskCompletionStatus.Error;
-                    this.NotifyCompleted ((int) TaskCompletionStatus.Error);
+                    this.completionCode = (int)TaskCompletionCode.FAIL;
+                    this.NotifyCompleted ((int)TaskCompletionCode.FAIL);
                 }
                 catch (System.Exception e)
                 {
@@ -151,8 +151,8 @@ namespace IBM.Data.Tools.db2vdbtk
                     // exception text.
                     String[] msgText = { e.Message };
                     this.AddMessage(CNLS.loadString("GeneralErrorWindow", msgText));
-                    this.completionCode = (int) TaskCompletionStatus.Error;
-                    this.NotifyCompleted ((int) TaskCompletionStatus.Error);
+                    this.completionCode = (int)TaskCompletionCode.FAIL;
+                    this.NotifyCompleted ((int)TaskCompletionCode.FAIL);
                 }
             }
             finally
@@ -180,15 +180,15 @@ namespace IBM.Data.Tools.db2vdbtk
                     {
                         retCode.Add(ds);
                         this.AddResultSet(ds);
-                        if (objectType != ObjectType.AbstractType && objectType != ObjectType.AssociatedTables)
+                        if (objectType != ObjectType.SCHEMA && objectType != ObjectType.TABLESPACE)
                         {
-                            String[] taskArgs = { XmlObjectUtil.getObjectTypeDisplayName(objectType) };
+                            String[] taskArgs = { db2vcxml.XmlObjectUtil.getObjectTypeDisplayName(objectType) };
                             this.AddMessage(CNLS.loadString("TaskRetrievedFromDatabase", taskArgs));
                         }
                     }
 
-                    this.completionCode = (int) TaskCompletionStatus.Success;
-                    this.NotifyCompleted ((int) TaskCompletionStatus.Success);
+                    this.completionCode = (int)TaskCompletionCode.SUCCESS;
+                    this.NotifyCompleted ((int)TaskCompletionCode.SUCCESS);
                 }
                 catch (IBM.Data.DB2.DB2Exception de)
                 {
@@ -203,14 +203,14 @@ namespace IBM.Data.Tools.db2vdbtk
                             de.Errors[index].NativeError + ": " +
                             de.Errors[index].Source + ": " + de.Errors[index].SQLState;
                     }
-                    this.completionCode = (int) TaskCompletionStatus.Error;
-                    this.NotifyCompleted ((int) TaskCompletionStatus.Error);
+                    this.completionCode = (int)TaskCompletionCode.FAIL;
+                    this.NotifyCompleted ((int)TaskCompletionCode.FAIL);
                 }
                 catch (System.Exception e)
                 {
                     errorMessage = e.Message;
-                    this.completionCode = (int) TaskCompletionStatus.Error;
-                    this.NotifyCompleted ((int) TaskCompletionStatus.Error);
+                    this.completionCode = (int)TaskCompletionCode.FAIL;
+                    this.NotifyCompleted ((int)TaskCompletionCode.FAIL);
                 }
             }
             finally

@@ -89,16 +89,16 @@ namespace IBM.Data.Tools.db2vdbtk
                 if (String.Compare(clsName, "IBM.Data.Tools.db2vtask.TaskRequestor", false) == 0)
                 {
                     this.TaskCompletedEvent +=
-                        new Task.TaskCompletedHandler(listener.TaskCompleted);
+                        new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
                     this.ResultSetEvent +=
-                        new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+                        new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
                 }
                 else
                 {
                     this.TaskCompletedEvent +=
-                        new Task.TaskCompletedHandler(listener.TaskCompleted);
+                        new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
                     this.MessageEvent +=
-                        new Task.MessageEventHandler(listener.TaskMessageAdded);
+                        new db2vtask.Task.MessageEventHandler(listener.TaskMessageAdded);
                 }
             }
         }
@@ -117,17 +117,17 @@ namespace IBM.Data.Tools.db2vdbtk
                         this.AddResultSet(ds);
                         // Completion is signalled before the "retrieved details" message is added,
                         // so listeners get the message after the completed event.
-                        this.completionCode = (int) TaskCompletionStatus.Success;
-                        this.NotifyCompleted ((int) TaskCompletionStatus.Success);
-                        String[] taskArgs = { XmlObjectUtil.getObjectTypeDisplayName(objectType) };
+                        this.completionCode = (int)TaskCompletionCode.SUCCESS;
+                        this.NotifyCompleted ((int)TaskCompletionCode.SUCCESS);
+                        String[] taskArgs = { db2vcxml.XmlObjectUtil.getObjectTypeDisplayName(objectType) };
                         this.AddMessage(CNLS.loadString("TaskRetrievedDetailsFromDatabase", taskArgs));
                     }
                     else
                     {
                         // The null-result error path adds no message, so listeners see an Error
                         // status without any explanation.
-                        this.completionCode = (int) TaskCompletionStatus.Error;
-                        this.NotifyCompleted ((int) TaskCompletionStatus.Error);
+                        this.completionCode = (int)TaskCompletionCode.FAIL;
+                        this.NotifyCompleted ((int)TaskCompletionCode.FAIL);
                     }
                    
                 }
@@ -141,15 +141,15 @@ namespace IBM.Data.Tools.db2vdbtk
                             de.Errors[index].NativeError+": "+
                             de.Errors[index].Source+": "+de.Errors[index].SQLState);
                     }
-                    this.completionCode = (int) TaskCompletionStatus.Error;
-                    this.NotifyCompleted ((int) TaskCompletionStatus.Error);
+                    this.completionCode = (int)TaskCompletionCode.FAIL;
+                    this.NotifyCompleted ((int)TaskCompletionCode.FAIL);
                 }
                 catch (System.Exception e)
                 {
                     String[] msgText = { e.Message };
                     this.AddMessage(CNLS.loadString("GeneralErrorWindow", msgText));
-                    this.completionCode = (int) TaskCompletionStatus.Error;
-                    this.NotifyCompleted ((int) TaskCompletionStatus.Error);
+                    this.completionCode = (int)TaskCompletionCode.FAIL;
+                    this.NotifyCompleted ((int)TaskCompletionCode.FAIL);
                 }
             }
             finally
@@ -176,16 +176,16 @@ namespace IBM.Data.Tools.db2vdbtk
                     {
                         retCode.Add(ds);
                         this.AddResultSet(ds);
-                        String[] taskArgs = { XmlObjectUtil.getObjectTypeDisplayName(objectType) };
+                        String[] taskArgs = { db2vcxml.XmlObjectUtil.getObjectTypeDisplayName(objectType) };
                         this.AddMessage(CNLS.loadString("TaskRetrievedDetailsFromDatabase", taskArgs));
-                        this.completionCode = (int) TaskCompletionStatus.Success;
-                        this.NotifyCompleted ((int) TaskCompletionStatus.Success);
+                        this.completionCode = (int)TaskCompletionCode.SUCCESS;
+                        this.NotifyCompleted ((int)TaskCompletionCode.SUCCESS);
                     }
                     else
                     {
                         // errorMessage stays null on this path even though the status is Error.
-                        this.completionCode = (int) TaskCompletionStatus.Error;
-                        this.NotifyCompleted ((int) TaskCompletionStatus.Error);
+                        this.completionCode = (int)TaskCompletionCode.FAIL;
+                        this.NotifyCompleted ((int)TaskCompletionCode.FAIL);
                     }
                 }
                 catch (IBM.Data.DB2.DB2Exception de)
@@ -200,14 +200,14 @@ namespace IBM.Data.Tools.db2vdbtk
                             de.Errors[index].NativeError + ": " +
                             de.Errors[index].Source + ": " + de.Errors[index].SQLState;
                     }
-                    this.completionCode = (int) TaskCompletionStatus.Error;
-                    this.NotifyCompleted ((int) TaskCompletionStatus.Error);
+                    this.completionCode = (int)TaskCompletionCode.FAIL;
+                    this.NotifyCompleted ((int)TaskCompletionCode.FAIL);
                 }
                 catch (System.Exception e)
                 {
                     errorMessage = e.Message;
-                    this.completionCode = (int) TaskCompletionStatus.Error;
-                    this.NotifyCompleted ((int) TaskCompletionStatus.Error);
+                    this.completionCode = (int)TaskCompletionCode.FAIL;
+                    this.NotifyCompleted ((int)TaskCompletionCode.FAIL);
                 }
             }
             finally

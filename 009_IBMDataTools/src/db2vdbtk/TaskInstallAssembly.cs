@@ -50,20 +50,20 @@ namespace IBM.Data.Tools.db2vdbtk
                 if (taskRequestorType == typeof(TaskRequestor))
                 {
                     this.TaskCompletedEvent +=
-                      new Task.TaskCompletedHandler(listener.TaskCompleted);
+                      new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
                     this.ResultSetEvent +=
-                      new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+                      new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
                 }
                 else
                 {
                     // Other listeners receive result sets, messages and completion, unlike in the
                     // fetch tasks.
                     this.TaskCompletedEvent +=
-                      new Task.TaskCompletedHandler(listener.TaskCompleted);
+                      new db2vtask.Task.TaskCompletedHandler(listener.TaskCompleted);
                 this.ResultSetEvent +=
-                    new Task.ResultsetEventHandler(listener.TaskResultSetAdded);
+                    new db2vtask.Task.ResultsetEventHandler(listener.TaskResultSetAdded);
                     this.MessageEvent +=
-                      new Task.MessageEventHandler(listener.TaskMessageAdded);
+                      new db2vtask.Task.MessageEventHandler(listener.TaskMessageAdded);
                 }
 
             }
@@ -97,8 +97,8 @@ namespace IBM.Data.Tools.db2vdbtk
                     try { this.commitRollback(DbCommitRollback.Commit); }
                     catch (System.Exception) { };
 
-                    this.completionCode = (int)TaskCompletionStatus.Success;
-                    this.NotifyCompleted((int)TaskCompletionStatus.Success);
+                    this.completionCode = (int)TaskCompletionCode.SUCCESS;
+                    this.NotifyCompleted((int)TaskCompletionCode.SUCCESS);
                 }
                 catch (IBM.Data.DB2.DB2Exception de)
                 {
@@ -123,8 +123,8 @@ namespace IBM.Data.Tools.db2vdbtk
                     try { this.commitRollback(DbCommitRollback.Rollback); }
                     catch (System.Exception) { };
 
-                    this.completionCode = (int)TaskCompletionStatus.Error;
-                    this.NotifyCompleted((int)TaskCompletionStatus.Error);
+                    this.completionCode = (int)TaskCompletionCode.FAIL;
+                    this.NotifyCompleted((int)TaskCompletionCode.FAIL);
                 }
                 catch (System.Exception e)
                 {
@@ -137,8 +137,8 @@ namespace IBM.Data.Tools.db2vdbtk
                     this.AddMessage(modelInstallMessage);
                     this.m_resultCode = -101;
                     this.m_resultToken = modelInstallMessage;
-                    this.completionCode = (int)TaskCompletionStatus.Error;
-                    this.NotifyCompleted((int)TaskCompletionStatus.Error);
+                    this.completionCode = (int)TaskCompletionCode.FAIL;
+                    this.NotifyCompleted((int)TaskCompletionCode.FAIL);
                 }
             }
             finally

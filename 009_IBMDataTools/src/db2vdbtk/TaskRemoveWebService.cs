@@ -32,7 +32,7 @@ namespace IBM.Data.Tools.db2vdbtk
                                 TaskRequestorBase taskRequestorBase,
                                 TaskManager taskManager,
                                 int taskType)
-            : base("db2eas.removedadxwebservice", ObjectType.StoredProc, settings, taskServer, taskRequestorBase, taskManager, taskType)
+            : base("db2eas.removedadxwebservice", ObjectType.SP, settings, taskServer, taskRequestorBase, taskManager, taskType)
         {
             RuntimeSettings = settings;
             // Parameter order must match the procedure: group, filename, optional wuid and wpwd,
@@ -63,7 +63,7 @@ namespace IBM.Data.Tools.db2vdbtk
                                 TaskRequestorBase taskRequestorBase,
                                 TaskManager taskManager,
                                 int taskType)
-            : base("db2eas.removedadxwebservice", ObjectType.StoredProc, settings, taskServer, taskRequestorBase, taskManager, taskType)
+            : base("db2eas.removedadxwebservice", ObjectType.SP, settings, taskServer, taskRequestorBase, taskManager, taskType)
         {
             RuntimeSettings = settings;
             RuntimeSettings.Parms = new System.Collections.ArrayList();
@@ -203,7 +203,7 @@ namespace IBM.Data.Tools.db2vdbtk
                 DbConnection.open();
                 // A transaction is started only when a commit/rollback mode is configured. The
                 // same mode is applied after the post script.
-                if (RuntimeSettings.CommitRollback != DbCommitRollback.None)
+                if (RuntimeSettings.CommitRollback != DbCommitRollback.NONE)
                 {
                     beginTransaction();
                 }
@@ -230,7 +230,7 @@ namespace IBM.Data.Tools.db2vdbtk
                     AddMessage("Post Exec Script completed");
                 }
 
-                if (RuntimeSettings.CommitRollback != DbCommitRollback.None)
+                if (RuntimeSettings.CommitRollback != DbCommitRollback.NONE)
                 {
                     commitRollback(RuntimeSettings.CommitRollback);
                 }

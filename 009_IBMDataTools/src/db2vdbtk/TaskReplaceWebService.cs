@@ -33,7 +33,7 @@ namespace IBM.Data.Tools.db2vdbtk
                                     TaskRequestorBase taskRequestorBase,
                                     TaskManager taskManager,
                                     int taskType)
-            : base("db2eas.replacedadxwebservice", ObjectType.StoredProc, settings, taskServer, taskRequestorBase, taskManager, taskType)
+            : base("db2eas.replacedadxwebservice", ObjectType.SP, settings, taskServer, taskRequestorBase, taskManager, taskType)
         {
             RuntimeSettings = settings;
             // Parameter order must match the procedure: group, filename, content, optional wuid
@@ -70,7 +70,7 @@ namespace IBM.Data.Tools.db2vdbtk
                                     TaskRequestorBase taskRequestorBase,
                                     TaskManager taskManager,
                                     int taskType)
-            : base("db2eas.replacedadxwebservice", ObjectType.StoredProc, settings, taskServer, taskRequestorBase, taskManager, taskType)
+            : base("db2eas.replacedadxwebservice", ObjectType.SP, settings, taskServer, taskRequestorBase, taskManager, taskType)
         {
             RuntimeSettings = settings;
             RuntimeSettings.Parms = new System.Collections.ArrayList();
@@ -218,7 +218,7 @@ namespace IBM.Data.Tools.db2vdbtk
                 DbConnection.open();
                 // A transaction is started only when a commit/rollback mode is configured. The
                 // same mode is applied after the post script.
-                if (RuntimeSettings.CommitRollback != DbCommitRollback.None)
+                if (RuntimeSettings.CommitRollback != DbCommitRollback.NONE)
                 {
                     beginTransaction();
                 }
@@ -245,7 +245,7 @@ namespace IBM.Data.Tools.db2vdbtk
                     AddMessage("Post Exec Script completed");
                 }
 
-                if (RuntimeSettings.CommitRollback != DbCommitRollback.None)
+                if (RuntimeSettings.CommitRollback != DbCommitRollback.NONE)
                 {
                     commitRollback(RuntimeSettings.CommitRollback);
                 }

@@ -294,7 +294,7 @@ namespace IBM.Data.Tools.db2vdbtk
 			TaskManager			taskManager,
 			ModelConn			modelConn )
 		{
-			traceMethodX.enter ("createTaskDeleteObject", CTrace.traceComponents.TC_CL, 1, "TaskDbAccess.cs", 10) ;
+			traceMethodX.enter ("createTaskDeleteObject", CTrace.traceComponents.DataAccess, 1, "TaskDbAccess.cs", 10) ;
 			TaskDeleteObject deleteObjectTask = null ;
 			
 			if ( modelConn != null )
@@ -318,7 +318,7 @@ namespace IBM.Data.Tools.db2vdbtk
 				// with construction when modelConn is null.
 				deleteObjectTask.initializeConn( modelConn ) ;
 			}		
-			traceMethodX.exit (11) ;				
+			traceMethodX.exit (11, 0) ;				
 			return deleteObjectTask ;
 		}
 		
@@ -339,7 +339,7 @@ namespace IBM.Data.Tools.db2vdbtk
 			TaskManager			taskManager,
 			ModelConn			modelConn )
 		{
-			traceMethodX.enter ("createTaskExecuteScript", CTrace.traceComponents.TC_CL, 1, "TaskDbAccess.cs", 10) ;
+			traceMethodX.enter ("createTaskExecuteScript", CTrace.traceComponents.DataAccess, 1, "TaskDbAccess.cs", 10) ;
 			TaskExecuteScript excuteScriptTask = null ;
 
 			if ( modelConn != null )
@@ -349,7 +349,7 @@ namespace IBM.Data.Tools.db2vdbtk
 				excuteScriptTask = new TaskExecuteScript ( script, config, this, taskRequestorBase, taskManager, (int) TaskType.EXECUTE_SCRIPT ) ;
 				excuteScriptTask.initializeConn( modelConn ) ;
 			}		
-			traceMethodX.exit (11) ;				
+			traceMethodX.exit (11, 0) ;				
 			return excuteScriptTask ;
 		}
 
@@ -368,7 +368,7 @@ namespace IBM.Data.Tools.db2vdbtk
 			TaskManager			taskManager,
 			ModelConn			modelConn )
 		{
-			traceMethodX.enter ("createTaskExecuteScript", CTrace.traceComponents.TC_CL, 1, "TaskDbAccess.cs", 20) ;
+			traceMethodX.enter ("createTaskExecuteScript", CTrace.traceComponents.DataAccess, 1, "TaskDbAccess.cs", 20) ;
 			TaskExecuteScript excuteScriptTask = null ;
 
 			if ( modelConn != null )
@@ -378,7 +378,7 @@ namespace IBM.Data.Tools.db2vdbtk
 				excuteScriptTask = new TaskExecuteScript ( script, config, this, taskManager, (int) TaskType.EXECUTE_SCRIPT ) ;
 				excuteScriptTask.initializeConn( modelConn ) ;
 			}		
-			traceMethodX.exit (21) ;				
+			traceMethodX.exit (21, 0) ;				
 			return excuteScriptTask ;
 		}
 
@@ -400,7 +400,7 @@ namespace IBM.Data.Tools.db2vdbtk
 			string				connXml,
 			string				sourceXmlInfo)
 		{
-			traceMethodX.enter ("createTaskExecuteScript", CTrace.traceComponents.TC_CL, 1, "TaskDbAccess.cs", 30) ;
+			traceMethodX.enter ("createTaskExecuteScript", CTrace.traceComponents.DataAccess, 1, "TaskDbAccess.cs", 30) ;
 
 			if ( config != null && config.Length > 0 )
 			{
@@ -430,7 +430,7 @@ namespace IBM.Data.Tools.db2vdbtk
 					excuteScriptTask.initializeConn( modelConn ) ;
 				}
 			}		
-			traceMethodX.exit (31) ;				
+			traceMethodX.exit (31, 0) ;				
 			return excuteScriptTask ;
 		}	// end of createTaskExecuteScript
 		
@@ -469,7 +469,7 @@ namespace IBM.Data.Tools.db2vdbtk
 																	this,
 																	taskRequestorBase, 
 																	taskManager,
-																	(int) TaskType.DEPLOY_WEB_SERVICE ) ;
+																	(int) TaskType.DEPLOY_WS ) ;
 				// The server connection goes to the constructor and the deployment connection to
 				// initializeConn, so the two are never interchangeable. Only modelConn is checked
 				// for null. enabledConn reaches initializeConn as given, and a null there is
@@ -517,7 +517,7 @@ namespace IBM.Data.Tools.db2vdbtk
 																	this,
 																	taskRequestorBase, 
 																	taskManager,
-																	(int) TaskType.REPLACE_WEB_SERVICE ) ;
+																	(int) TaskType.REPLACE_WS ) ;
 				taskReplaceWebService.initializeConn( enabledConn ) ;
 			}
 			
@@ -558,7 +558,7 @@ namespace IBM.Data.Tools.db2vdbtk
 																	this,
 																	taskRequestorBase, 
 																	taskManager,
-																	(int) TaskType.REMOVE_WEB_SERVICE ) ;
+																	(int) TaskType.REMOVE_WS ) ;
 				taskRemoveWebService.initializeConn( enabledConn ) ;
 			}
 			
@@ -599,7 +599,7 @@ namespace IBM.Data.Tools.db2vdbtk
 																		this,
 																		taskRequestorBase, 
 																		taskManager,
-																		(int) TaskType.UPDATE_PWD_WEB_SERVICE ) ;
+																		(int) TaskType.UPDATE_PWD_WS ) ;
 				taskUpdatePwdWebService.initializeConn( enabledConn ) ;
 			}
 			
@@ -646,7 +646,7 @@ namespace IBM.Data.Tools.db2vdbtk
 																	this,
 																	taskRequestorBase, 
 																	taskManager,
-																	(int) TaskType.DEPLOY_WEB_SERVICE ) ;
+																	(int) TaskType.DEPLOY_WS ) ;
 				taskDeployWebService.initializeConn( enabledConn ) ;
 			}
 			
@@ -696,7 +696,7 @@ namespace IBM.Data.Tools.db2vdbtk
 																	this,
 																	taskRequestorBase, 
 																	taskManager,
-																	(int) TaskType.REPLACE_WEB_SERVICE ) ;
+																	(int) TaskType.REPLACE_WS ) ;
 				taskReplaceWebService.initializeConn( enabledConn ) ;
 			}
 			
@@ -742,7 +742,7 @@ namespace IBM.Data.Tools.db2vdbtk
 																	this,
 																	taskRequestorBase, 
 																	taskManager,
-																	(int) TaskType.REMOVE_WEB_SERVICE ) ;
+																	(int) TaskType.REMOVE_WS ) ;
 				taskRemoveWebService.initializeConn( enabledConn ) ;
 			}
 			
@@ -789,7 +789,7 @@ namespace IBM.Data.Tools.db2vdbtk
 																		this,
 																		taskRequestorBase, 
 																		taskManager,
-																		(int) TaskType.UPDATE_PWD_WEB_SERVICE ) ;
+																		(int) TaskType.UPDATE_PWD_WS ) ;
 				taskUpdatePwdWebService.initializeConn( enabledConn ) ;
 			}
 			
@@ -822,7 +822,7 @@ namespace IBM.Data.Tools.db2vdbtk
 			if ( StringUtil.bIsStringValid ( cmdName ) )
 			{
 				executeCommandTask = new TaskExecuteCommand ( cmdName, cmdArgs, this, taskRequestorBase, taskManager,
-															  (int) TaskType.EXECUTE_COMMAND ) ;
+															  (int) TaskType.EXEC_CMD ) ;
 			}
 			return executeCommandTask ;
 		}	// end of createTaskExecuteCommand
@@ -844,7 +844,7 @@ namespace IBM.Data.Tools.db2vdbtk
 			TaskManager			taskManager,
 			string				connXml )
 		{
-			traceMethodX.enter ("createTaskExecuteScript", CTrace.traceComponents.TC_CL, 1, "TaskDbAccess.cs", 40) ;
+			traceMethodX.enter ("createTaskExecuteScript", CTrace.traceComponents.DataAccess, 1, "TaskDbAccess.cs", 40) ;
 			TaskExecuteScript excuteScriptTask = null ;
 
 			if ( connXml != null && connXml.Length > 0 )
@@ -858,7 +858,7 @@ namespace IBM.Data.Tools.db2vdbtk
 					excuteScriptTask.initializeConn( modelConn ) ;
 				}
 			}		
-			traceMethodX.exit (41) ;		
+			traceMethodX.exit (41, 0) ;		
 			return excuteScriptTask ;
 		}	// end of createTaskExecuteScript
 
@@ -930,7 +930,7 @@ namespace IBM.Data.Tools.db2vdbtk
 				// The friendly name is passed through only in this overload. Without a connection,
 				// null is returned.
 				taskgetroutinesource = new TaskGetRoutineSource ( objectType, owner, uniqueName, friendlyName, this,
-					 															taskRequestorBase, taskManager, (int) TaskType.GET_ROUTINE_SOURCE ) ;
+					 															taskRequestorBase, taskManager, (int) TaskType.GET_ROUTINESOURCE ) ;
                 taskgetroutinesource.initializeConn( modelConn ) ;
 			}			
 			return taskgetroutinesource ;
@@ -959,7 +959,7 @@ namespace IBM.Data.Tools.db2vdbtk
 			if ( modelConn != null )
 			{
 				taskgetroutinesource = new TaskGetRoutineSource ( objectType, owner, uniqueName, this, taskRequestorBase,
-																  taskManager, (int) TaskType.GET_ROUTINE_SOURCE ) ;
+																  taskManager, (int) TaskType.GET_ROUTINESOURCE ) ;
                 taskgetroutinesource.initializeConn( modelConn ) ;
 			}			
 			return taskgetroutinesource ;
@@ -1105,7 +1105,7 @@ namespace IBM.Data.Tools.db2vdbtk
 			TaskGetInstances taskgetinstances = null ;
 			// Always builds a task, with no connection and no checks. The object type arrives here
 			// as a plain int rather than an ObjectType.
-			taskgetinstances = new TaskGetInstances ( retObjectType, serverName, this, taskRequestorBase, taskManager, (int) TaskType.GET_INSTANCE ) ;
+			taskgetinstances = new TaskGetInstances ( retObjectType, serverName, this, taskRequestorBase, taskManager, (int) TaskType.GET_INSTANCES ) ;
 			return taskgetinstances ;
 		}
 
@@ -1134,7 +1134,7 @@ namespace IBM.Data.Tools.db2vdbtk
 				// The requestor is given to the task so results can be reported back, and the
 				// connection is attached right after construction.
 				taskgetsrvobjectdetails = new TaskGetServerObjectDetails ( objectType, owner, uniqueName, this,
-                											   taskRequestorBase, taskManager, (int) TaskType.GET_SRV_OBJ_DTL ) ;
+                											   taskRequestorBase, taskManager, (int) TaskType.GET_SERVEROBJECTDETAILS ) ;
 				taskgetsrvobjectdetails.initializeConn ( modelConn ) ;
 			}
 			return taskgetsrvobjectdetails ;
@@ -1163,7 +1163,7 @@ namespace IBM.Data.Tools.db2vdbtk
 				// This overload takes no requestor, so nobody is notified back through one. The
 				// connection is still required and attached right after construction.
 				taskgetsrvobjectdetails = new TaskGetServerObjectDetails ( objectType, owner, uniqueName, this,
-                											   taskManager, (int) TaskType.GET_SRV_OBJ_DTL ) ;
+                											   taskManager, (int) TaskType.GET_SERVEROBJECTDETAILS ) ;
 				taskgetsrvobjectdetails.initializeConn ( modelConn ) ;
 			}
 			return taskgetsrvobjectdetails ;
@@ -1192,7 +1192,7 @@ namespace IBM.Data.Tools.db2vdbtk
 				// The filter is passed through unchecked. Only a null connection prevents the task
 				// from being built.
 				taskgetsrvobjects = new TaskGetServerObjects ( objectType, filter, this, taskRequestorBase,
-																	taskManager, (int) TaskType.GET_SRV_OBJ ) ;
+																	taskManager, (int) TaskType.GET_SERVEROBJECTS ) ;
                 taskgetsrvobjects.initializeConn( modelConn ) ;
 			}
 			return taskgetsrvobjects ;
@@ -1227,7 +1227,7 @@ namespace IBM.Data.Tools.db2vdbtk
 				// This overload scopes the retrieval by an invocation object's type, name and
 				// schema, passed in that order.
 				taskgetsrvobjects = new TaskGetServerObjects ( objectType, invocationObjType, invocationObjName, invocationObjSchema, filter, this, taskRequestorBase,
-					taskManager, (int) TaskType.GET_SRV_OBJ ) ;
+					taskManager, (int) TaskType.GET_SERVEROBJECTS ) ;
 				taskgetsrvobjects.initializeConn( modelConn ) ;
 			}
 			return taskgetsrvobjects ;
@@ -1257,7 +1257,7 @@ namespace IBM.Data.Tools.db2vdbtk
 				// type, GET_SRV_OBJS_DTL, which is separate from GET_SRV_OBJ_DTL for a single
 				// object.
 				taskgetsrvobjectsdetails = new TaskGetServerObjectsDetails ( objectType, filter, this, taskRequestorBase, 
-					 														taskManager, (int) TaskType.GET_SRV_OBJS_DTL ) ;
+					 														taskManager, (int) TaskType.GET_SERVEROBJECTSDETAILS ) ;
 				taskgetsrvobjectsdetails.initializeConn( modelConn ) ;
 			}
 			return taskgetsrvobjectsdetails ;
@@ -1288,7 +1288,7 @@ namespace IBM.Data.Tools.db2vdbtk
 				// Refreshing a single object requires a connection, with the same null rule as the
 				// other tasks.
 				taskrefreshsrvobject = new TaskRefreshServerObject ( objectType, owner, uniqueName, this, taskRequestorBase, taskManager, 
-																			(int) TaskType.REFRESH_SRV_OBJ ) ;
+																			(int) TaskType.REFRESH_SERVEROBJECT ) ;
 				taskrefreshsrvobject.initializeConn( modelConn ) ;
 			}
 			return taskrefreshsrvobject ;
@@ -1320,7 +1320,7 @@ namespace IBM.Data.Tools.db2vdbtk
 			{
 				// This overload also carries the configuration string to the refresh task.
 				taskrefreshsrvobject = new TaskRefreshServerObject ( objectType, owner, uniqueName, config, this, taskRequestorBase, taskManager, 
-					(int) TaskType.REFRESH_SRV_OBJ ) ;
+					(int) TaskType.REFRESH_SERVEROBJECT ) ;
 				taskrefreshsrvobject.initializeConn( modelConn ) ;
 			}
 			return taskrefreshsrvobject ;
@@ -1348,7 +1348,7 @@ namespace IBM.Data.Tools.db2vdbtk
 													this,
 													taskRequestorBase,
 													taskManager,
-													(int) TaskType.BATCHEXEC ) ;
+													(int) TaskType.BATCH_EXEC ) ;
 			}
 			return taskbatchexec ;
 		}	// end of createTaskBatchExec 

@@ -14,7 +14,7 @@ namespace IBM.Data.Tools.db2vdbtk
     /// <summary>
     /// Custom Task object responsible for updating a password through a database routine.
     /// </summary>
-    public class TaskUpdatePwdWebService : db2vdbax.TaskExecuteRoutine
+    public class TaskUpdatePwdWebService : TaskExecuteRoutine
     {
         /// <summary>
         /// Hides the base RuntimeSettings so that this task keeps a typed reference to the routine
@@ -38,7 +38,7 @@ namespace IBM.Data.Tools.db2vdbtk
           int taskType)
           : base(
           "db2eas.updatepassword",
-            db2vcxml.ObjectType.DB_Jdbc,
+            db2vcxml.ObjectType.SP,
             settings,
             taskServer,
             taskRequestorBase,
@@ -85,7 +85,7 @@ namespace IBM.Data.Tools.db2vdbtk
             int taskType)
             : base(
             "db2eas.updatepassword",
-            db2vcxml.ObjectType.DB_Jdbc,
+            db2vcxml.ObjectType.SP,
             settings,
             taskServer,
             taskRequestorBase,
@@ -225,7 +225,7 @@ namespace IBM.Data.Tools.db2vdbtk
 
                 // A transaction is started only when the settings ask for commit or rollback, and
                 // it is ended by the matching call after the post-exec script.
-                if (this.RuntimeSettings.CommitRollback != DbCommitRollback.None)
+                if (this.RuntimeSettings.CommitRollback != DbCommitRollback.NONE)
                 {
                     this.beginTransaction();
                 }
@@ -256,7 +256,7 @@ namespace IBM.Data.Tools.db2vdbtk
                     AddMessage("Post Exec Script completed");
                 }
 
-                if (this.RuntimeSettings.CommitRollback != DbCommitRollback.None)
+                if (this.RuntimeSettings.CommitRollback != DbCommitRollback.NONE)
                 {
                     this.commitRollback(this.RuntimeSettings.CommitRollback);
                 }

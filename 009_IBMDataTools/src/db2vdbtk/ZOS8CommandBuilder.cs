@@ -58,7 +58,7 @@ namespace IBM.Data.Tools.db2vdbtk
         private static CTrace Build0Trace = new CTrace();
 
         private static CTrace GetGetReportCommandTrace = new CTrace();
-        private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.sqllib_trace_debugger;
+        private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
 
         private static CTrace GetBuilderIdTrace = new CTrace();
 
@@ -121,7 +121,7 @@ namespace IBM.Data.Tools.db2vdbtk
         /// </summary>
         public void build()
         {
-            BuildTrace.enter("DBCommandBuilder.build()", CTrace.traceComponents.sqllib_trace_debugger, 4, fileName, FileMarks.BuildEnter);
+            BuildTrace.enter("DBCommandBuilder.build()", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.BuildEnter);
             // Order only matters for tracing; each builder is independent. Set-session and cleanup
             // builders return null, so those two fields are always null after this call.
             mInitSessionCommand = buildInitSession();
@@ -141,7 +141,7 @@ namespace IBM.Data.Tools.db2vdbtk
         {
             // The trace label names a string argument that this overload does not take; it is only
             // a label.
-            Build0Trace.enter("DBCommandBuilder.build(String, DB2Connection)", CTrace.traceComponents.sqllib_trace_debugger, 4, fileName, FileMarks.Build0Enter);
+            Build0Trace.enter("DBCommandBuilder.build(String, DB2Connection)", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.Build0Enter);
             // Commands are rebuilt from scratch, so any connection or parameter values set on
             // earlier commands are discarded.
             build();
@@ -161,7 +161,7 @@ namespace IBM.Data.Tools.db2vdbtk
         {
             get
             {
-                GetGetReportCommandTrace.enter("DBCommandBuilder.GetReportCommand", CTrace.traceComponents.sqllib_trace_debugger, 4, fileName, FileMarks.GetGetReportCommandEnter);
+                GetGetReportCommandTrace.enter("DBCommandBuilder.GetReportCommand", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.GetGetReportCommandEnter);
                 // The exit trace value is 1 when the command exists and 0 when build has not run
                 // yet.
                 GetGetReportCommandTrace.exit((int)FileMarks.GetGetReportCommandExit, (mGetReportCommand == null ? 0 : 1));
@@ -176,7 +176,7 @@ namespace IBM.Data.Tools.db2vdbtk
         {
             get
             {
-                GetInitSessionCommandTrace.enter("DBCommandBuilder.InitSessionCommand", CTrace.traceComponents.sqllib_trace_debugger, 4, fileName, FileMarks.GetInitSessionCommandEnter);
+                GetInitSessionCommandTrace.enter("DBCommandBuilder.InitSessionCommand", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.GetInitSessionCommandEnter);
                 GetInitSessionCommandTrace.exit((int)FileMarks.GetInitSessionCommandExit, (mInitSessionCommand == null ? 0 : 1));
                 return mInitSessionCommand;
             }
@@ -189,7 +189,7 @@ namespace IBM.Data.Tools.db2vdbtk
         {
             get
             {
-                GetSendCommandTrace.enter("DBCommandBuilder.SendCommand", CTrace.traceComponents.sqllib_trace_debugger, 4, fileName, FileMarks.GetSendCommandEnter);
+                GetSendCommandTrace.enter("DBCommandBuilder.SendCommand", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.GetSendCommandEnter);
                 GetSendCommandTrace.exit((int)FileMarks.GetSendCommandExit, (mSendCommand == null ? 0 : 1));
                 return mSendCommand;
             }
@@ -202,7 +202,7 @@ namespace IBM.Data.Tools.db2vdbtk
         {
             get
             {
-                GetSetSessionCommandTrace.enter("DBCommandBuilder.SetSessionCommand", CTrace.traceComponents.sqllib_trace_debugger, 4, fileName, FileMarks.GetSetSessionCommandEnter);
+                GetSetSessionCommandTrace.enter("DBCommandBuilder.SetSessionCommand", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.GetSetSessionCommandEnter);
                 // Always returns null after build, since buildSetSession creates no command.
                 GetSetSessionCommandTrace.exit((int)FileMarks.GetSetSessionCommandExit, (mSetSessionCommand == null ? 0 : 1));
                 return mSetSessionCommand;
@@ -216,7 +216,7 @@ namespace IBM.Data.Tools.db2vdbtk
         {
             get
             {
-                GetCleanupCommandTrace.enter("DBCommandBuilder.CleanupCommand", CTrace.traceComponents.sqllib_trace_debugger, 4, fileName, FileMarks.GetCleanupCommandEnter);
+                GetCleanupCommandTrace.enter("DBCommandBuilder.CleanupCommand", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.GetCleanupCommandEnter);
                 // Always returns null after build, since buildCleanupSession creates no command.
                 GetCleanupCommandTrace.exit((int)FileMarks.GetCleanupCommandExit, (mCleanupCommand == null ? 0 : 1));
                 return mCleanupCommand;
@@ -230,7 +230,7 @@ namespace IBM.Data.Tools.db2vdbtk
         {
             get
             {
-                GetKillSessionCommandTrace.enter("DBCommandBuilder.KillSessionCommand", CTrace.traceComponents.sqllib_trace_debugger, 4, fileName, FileMarks.GetKillSessionCommandEnter);
+                GetKillSessionCommandTrace.enter("DBCommandBuilder.KillSessionCommand", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.GetKillSessionCommandEnter);
                 GetKillSessionCommandTrace.exit((int)FileMarks.GetKillSessionCommandExit, (mKillSessionCommand == null ? 0 : 1));
                 return mKillSessionCommand;
             }
@@ -241,7 +241,7 @@ namespace IBM.Data.Tools.db2vdbtk
         /// </summary>
         public DB2Command buildInitSession()
         {
-            BuildInitSessionTrace.enter("DBCommandBuilder.buildInitSession()", CTrace.traceComponents.sqllib_trace_debugger, 4, fileName, FileMarks.BuildInitSessionEnter);
+            BuildInitSessionTrace.enter("DBCommandBuilder.buildInitSession()", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.BuildInitSessionEnter);
             // The first command object is replaced on the next line and never used.
             DB2Command retCmd = new DB2Command();
             retCmd = new DB2Command();
@@ -270,7 +270,7 @@ namespace IBM.Data.Tools.db2vdbtk
         {
             // V8 has no set-session procedure, so this returns null and callers must check for
             // null before use.
-            BuildSetSessionTrace.enter("DBCommandBuilder.buildSetSession()", CTrace.traceComponents.sqllib_trace_debugger, 4, fileName, FileMarks.BuildSetSessionEnter);
+            BuildSetSessionTrace.enter("DBCommandBuilder.buildSetSession()", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.BuildSetSessionEnter);
             BuildSetSessionTrace.exit((int)FileMarks.BuildSetSessionExit, 0);
             return null;
         }
@@ -280,7 +280,7 @@ namespace IBM.Data.Tools.db2vdbtk
         /// </summary>
         public DB2Command buildSendCommand()
         {
-            BuildSendCommandTrace.enter("DBCommandBuilder.buildSendCommand()", CTrace.traceComponents.sqllib_trace_debugger, 4, fileName, FileMarks.BuildSendCommandEnter);
+            BuildSendCommandTrace.enter("DBCommandBuilder.buildSendCommand()", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.BuildSendCommandEnter);
             DB2Command retCmd = new DB2Command();
             retCmd.CommandText = mSendCommandCall;
             retCmd.CommandType = System.Data.CommandType.StoredProcedure;
@@ -301,7 +301,7 @@ namespace IBM.Data.Tools.db2vdbtk
         /// </summary>
         public DB2Command buildGetReport()
         {
-            BuildGetReportTrace.enter("DBCommandBuilder.buildGetReport()", CTrace.traceComponents.sqllib_trace_debugger, 4, fileName, FileMarks.BuildGetReportEnter);
+            BuildGetReportTrace.enter("DBCommandBuilder.buildGetReport()", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.BuildGetReportEnter);
             DB2Command retCmd = new DB2Command();
             retCmd.CommandText = mGetReportCall;
             retCmd.CommandType = System.Data.CommandType.StoredProcedure;
@@ -331,7 +331,7 @@ namespace IBM.Data.Tools.db2vdbtk
         {
             // V8 has no cleanup procedure, so this returns null; ending a session is done only
             // through the kill-session command.
-            BuildCleanupSessionTrace.enter("DBCommandBuilder.buildCleanupSession()", CTrace.traceComponents.sqllib_trace_debugger, 4, fileName, FileMarks.BuildCleanupSessionEnter);
+            BuildCleanupSessionTrace.enter("DBCommandBuilder.buildCleanupSession()", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.BuildCleanupSessionEnter);
             BuildCleanupSessionTrace.exit((int)FileMarks.BuildCleanupSessionExit, 0);
             return null;
         }
@@ -341,7 +341,7 @@ namespace IBM.Data.Tools.db2vdbtk
         /// </summary>
         public DB2Command buildKillSession()
         {
-            BuildKillSessionTrace.enter("DBCommandBuilder.buildKillSession()", CTrace.traceComponents.sqllib_trace_debugger, 4, fileName, FileMarks.BuildKillSessionEnter);
+            BuildKillSessionTrace.enter("DBCommandBuilder.buildKillSession()", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.BuildKillSessionEnter);
             DB2Command retCmd = new DB2Command();
             retCmd.CommandText = mKillSessionCall;
             retCmd.CommandType = System.Data.CommandType.StoredProcedure;

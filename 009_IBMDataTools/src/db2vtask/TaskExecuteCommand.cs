@@ -69,13 +69,13 @@ namespace IBM.Data.Tools.db2vtask
                 // and is shown to the listener.
                 if (StringUtil.bIsStringValid(errorMessage))
                 {
-                    completionCode = (int)TaskExecutionStatus.TASK_STATUS_FAILURE;
+                    completionCode = (int)db2vdbtk.TaskCompletionCode.FAIL;
                     NotifyCompleted(completionCode);
                     AddMessage(errorMessage);
                 }
                 else
                 {
-                    completionCode = (int)TaskExecutionStatus.TASK_STATUS_SUCCESS;
+                    completionCode = (int)db2vdbtk.TaskCompletionCode.SUCCESS;
                     NotifyCompleted(completionCode);
                 }
 			}
@@ -85,7 +85,7 @@ namespace IBM.Data.Tools.db2vtask
 				// message.
 				string[] toks = new string[] { e.Message };
 				AddMessage(CNLS.loadString("GeneralErrorWindow", toks));
-				completionCode = (int)TaskExecutionStatus.TASK_STATUS_FAILURE;
+				completionCode = (int)db2vdbtk.TaskCompletionCode.FAIL;
 				NotifyCompleted(completionCode);
 			}
 		}
@@ -101,13 +101,13 @@ namespace IBM.Data.Tools.db2vtask
 
                 if (StringUtil.bIsStringValid(errorMessage))
                 {
-                    completionCode = (int)TaskExecutionStatus.TASK_STATUS_FAILURE;
+                    completionCode = (int)db2vdbtk.TaskCompletionCode.FAIL;
                     NotifyCompleted(completionCode);
                     AddMessage(errorMessage);
                 }
                 else
                 {
-                    completionCode = (int)TaskExecutionStatus.TASK_STATUS_SUCCESS;
+                    completionCode = (int)db2vdbtk.TaskCompletionCode.SUCCESS;
                     NotifyCompleted(completionCode);
                 }
 			}
@@ -118,7 +118,7 @@ namespace IBM.Data.Tools.db2vtask
                 errorMessage = e.Message;
 				string[] toks = new string[] { e.Message };
                 AddMessage(CNLS.loadString("GeneralErrorWindow", toks));
-                completionCode = (int)TaskExecutionStatus.TASK_STATUS_FAILURE;
+                completionCode = (int)db2vdbtk.TaskCompletionCode.FAIL;
                 NotifyCompleted(completionCode);
 			}
 
