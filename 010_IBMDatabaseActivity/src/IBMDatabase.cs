@@ -99,8 +99,12 @@ namespace IBMDatabaseActivity
                if (commandType != CommandType.TableDirect)
                {
                   // Parameters are derived on the open connection at run time, so they follow the
-                  // live procedure signature rather than the design-time list.
-                  DB2CommandBuilder.DeriveParameters(command);
+                  // live procedure signature rather than the design-time list; a text command takes
+                  // the parameters its text names, as the designer lists them.
+                  if (commandType == CommandType.Text)
+                     IBMDatabaseHelper.GetTextParameters(command);
+                  else
+                     DB2CommandBuilder.DeriveParameters(command);
 
                   // we'll need to supply values
                   // for the input and input/output parameters

@@ -359,6 +359,14 @@ namespace IBM.Data.DB2
 			return Add(new DB2Parameter(parameterName, db2Type, size));
 		}
 
+		public DB2Parameter Add(string parameterName, object value)
+		{
+			DB2Parameter parameter = new DB2Parameter();
+			parameter.ParameterName = parameterName;
+			parameter.Value = value;
+			return Add(parameter);
+		}
+
 		public override int Add(object value)
 		{
 			_items.Add((DB2Parameter)value);
