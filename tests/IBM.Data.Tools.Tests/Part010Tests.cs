@@ -1,0 +1,106 @@
+// Part 010: the IBMDatabase workflow activity run as the root of a workflow against the DB2
+// stand-in server: a query fills the DataSet, a statement without rows reports the rows it changed,
+// a failing statement terminates the workflow, and no connection string skips the command.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Workflow.Runtime;
+using IBM.Data.DB2;
+using IBMDatabaseActivity;
+using Xunit;
+
+namespace IBM.Data.Tools.Tests
+{
+	public class Part010Tests
+	{
+		private static string ConnectionString
+		{
+			get
+			{
+				string cs = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING");
+				return string.IsNullOrEmpty(cs) ? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1" : cs;
+			}
+		}
+
+		/// <summary>
+		/// Runs the activity with the given properties; the outputs when it completed, else the
+		/// exception that terminated it.
+		/// </summary>
+		private static Dictionary<string, object> Run(Dictionary<string, object> arguments, out Exception terminated)
+		{
+			Dictionary<string, object> outputs = null;
+			Exception error = null;
+			using (WorkflowRuntime runtime = new WorkflowRuntime())
+			{
+				System.Threading.ManualResetEvent done = new System.Threading.ManualResetEvent(false);
+				runtime.WorkflowCompleted += delegate(object s, WorkflowCompletedEventArgs e) { outputs = e.OutputParameters; done.Set(); };
+				runtime.WorkflowTerminated += delegate(object s, WorkflowTerminatedEventArgs e) { error = e.Exception; done.Set(); };
+				runtime.CreateWorkflow(typeof(IBMDatabase), arguments).Start();
+				done.WaitOne(60000);
+			}
+			terminated = error;
+			return outputs;
+		}
+
+		private static Dictionary<string, object> TextCommand(string sql, bool executeDataset)
+		{
+			Dictionary<string, object> arguments = new Dictionary<string, object>();
+			arguments["ConnectionString"] = ConnectionString;
+			arguments["CommandType"] = CommandType.Text;
+			arguments["CommandText"] = sql;
+			arguments["ExecuteDataset"] = executeDataset;
+			return arguments;
+		}
+
+		[Fact]
+		public void AQueryFillsTheDataSetAndCountsItsRows()
+		{
+			Exception terminated;
+			Dictionary<string, object> outputs = Run(TextCommand(
+				"SELECT TABNAME FROM SYSCAT.TABLES WHERE TABSCHEMA = 'SYSCAT' AND TABNAME IN ('TABLES', 'VIEWS') ORDER BY TABNAME", true), out terminated);
+
+			Assert.Null(terminated);
+			DataSet data = (DataSet)outputs["DataSet"];
+			Assert.Equal(2, outputs["RowsAffected"]);
+			Assert.Equal("TABLES", data.Tables[0].Rows[0][0]);
+			Assert.Equal("VIEWS", data.Tables[0].Rows[1][0]);
+		}
+
+		[Fact]
+		public void WithoutADataSetTheRowsChangedAreReported()
+		{
+			string table = "P010_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			Exception terminated;
+			Run(TextCommand("CREATE TABLE " + table + " (ID INTEGER)", false), out terminated);
+			Assert.Null(terminated);
+			try
+			{
+				Dictionary<string, object> outputs = Run(TextCommand("INSERT INTO " + table + " VALUES (1), (2), (3)", false), out terminated);
+
+				Assert.Null(terminated);
+				Assert.Equal(3, outputs["RowsAffected"]);
+				Assert.Empty(((DataSet)outputs["DataSet"]).Tables);
+			}
+			finally
+			{
+				Run(TextCommand("DROP TABLE " + table, false), out terminated);
+			}
+		}
+
+		[Fact]
+		public void AFailingStatementTerminatesTheWorkflowAndNoConnectionStringSkipsIt()
+		{
+			Exception terminated;
+			Dictionary<string, object> outputs = Run(TextCommand("SELECT * FROM NO_SUCH_TABLE_P010", true), out terminated);
+			Assert.Null(outputs);
+			Assert.IsType<DB2Exception>(terminated);
+
+			Dictionary<string, object> arguments = TextCommand("SELECT * FROM NO_SUCH_TABLE_P010", true);
+			arguments.Remove("ConnectionString");
+			outputs = Run(arguments, out terminated);
+			Assert.Null(terminated);
+			Assert.Equal(0, outputs["RowsAffected"]);
+			Assert.Null(outputs["DataSet"]);
+		}
+	}
+}
