@@ -354,6 +354,35 @@ namespace IBM.Data.DB2
 			}
 		}
 
+		/// <summary>
+		/// The "Tables" and "Procedures" collections, read from the catalog: catalog, schema and name
+		/// columns first (Tables adds TABLE_TYPE: SYSTEM TABLE for the SYS schemas, VIEW or TABLE);
+		/// the schema and name restrictions are LIKE patterns.
+		/// </summary>
+		public override DataTable GetSchema(string collectionName, string[] restrictionValues)
+		{
+			string sql;
+			if (string.Equals(collectionName, "Tables", StringComparison.OrdinalIgnoreCase))
+				sql = "SELECT CAST(NULL AS VARCHAR(128)) AS TABLE_CATALOG, TABSCHEMA AS TABLE_SCHEMA, TABNAME AS TABLE_NAME,"
+					+ " CASE WHEN TABSCHEMA LIKE 'SYS%' THEN 'SYSTEM TABLE' WHEN TYPE = 'V' THEN 'VIEW' ELSE 'TABLE' END AS TABLE_TYPE"
+					+ " FROM SYSCAT.TABLES WHERE TABSCHEMA LIKE ? AND TABNAME LIKE ? ORDER BY TABSCHEMA, TABNAME";
+			else if (string.Equals(collectionName, "Procedures", StringComparison.OrdinalIgnoreCase))
+				sql = "SELECT CAST(NULL AS VARCHAR(128)) AS PROCEDURE_CATALOG, PROCSCHEMA AS PROCEDURE_SCHEMA, PROCNAME AS PROCEDURE_NAME"
+					+ " FROM SYSCAT.PROCEDURES WHERE PROCSCHEMA LIKE ? AND PROCNAME LIKE ? ORDER BY PROCSCHEMA, PROCNAME";
+			else
+				return base.GetSchema(collectionName, restrictionValues);
+
+			DB2Command command = new DB2Command(sql, this);
+			for (int i = 1; i <= 2; i++)
+			{
+				string pattern = (restrictionValues != null && restrictionValues.Length > i) ? restrictionValues[i] : null;
+				command.Parameters.Add("P" + i, DB2Type.VarChar).Value = pattern ?? "%";
+			}
+			DataTable table = new DataTable(collectionName);
+			new DB2DataAdapter(command).Fill(table);
+			return table;
+		}
+
 		public new DB2Command CreateCommand()
 		{
 			return new DB2Command(null, this);

@@ -1,8 +1,11 @@
 // Part 010: the IBMDatabase workflow activity run as the root of a workflow against the DB2
 // stand-in server: a query fills the DataSet, a statement without rows reports the rows it changed,
-// a failing statement terminates the workflow, and no connection string skips the command.
+// a failing statement terminates the workflow, and no connection string skips the command; at
+// design time the source-table list offers the database's tables, with or without views.
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
 using System.Workflow.Runtime;
 using IBM.Data.DB2;
@@ -101,6 +104,56 @@ namespace IBM.Data.Tools.Tests
 			Assert.Null(terminated);
 			Assert.Equal(0, outputs["RowsAffected"]);
 			Assert.Null(outputs["DataSet"]);
+		}
+
+		/// <summary>
+		/// The designer's context for a property of the given activity.
+		/// </summary>
+		private sealed class Context : ITypeDescriptorContext
+		{
+			private object instance;
+			public Context(object instance) { this.instance = instance; }
+			public object Instance { get { return instance; } }
+			public IContainer Container { get { return null; } }
+			public PropertyDescriptor PropertyDescriptor { get { return null; } }
+			public bool OnComponentChanging() { return true; }
+			public void OnComponentChanged() { }
+			public object GetService(Type serviceType) { return null; }
+		}
+
+		private static object[] Names(ICollection values)
+		{
+			List<object> names = new List<object>();
+			foreach (object value in values)
+				names.Add(value);
+			return names.ToArray();
+		}
+
+		[Fact]
+		public void TheSourceTableListOffersTheTablesAndTheViewsOnlyWhenAsked()
+		{
+			string name = "P010_" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+			Exception terminated;
+			Run(TextCommand("CREATE TABLE " + name + " (ID INTEGER)", false), out terminated);
+			Run(TextCommand("CREATE VIEW " + name + "V AS SELECT ID FROM " + name, false), out terminated);
+			try
+			{
+				IBMDatabase activity = new IBMDatabase();
+				activity.ConnectionString = ConnectionString;
+				activity.ObjectNameFilter = name + "%";
+				IBMSourceTableConverter converter = new IBMSourceTableConverter();
+
+				activity.IncludeViews = false;
+				Assert.Equal(new object[] { "DB2INST1." + name }, Names(converter.GetStandardValues(new Context(activity))));
+
+				activity.IncludeViews = true;
+				Assert.Equal(new object[] { "DB2INST1." + name, "DB2INST1." + name + "V" }, Names(converter.GetStandardValues(new Context(activity))));
+			}
+			finally
+			{
+				Run(TextCommand("DROP VIEW " + name + "V", false), out terminated);
+				Run(TextCommand("DROP TABLE " + name, false), out terminated);
+			}
 		}
 	}
 }
