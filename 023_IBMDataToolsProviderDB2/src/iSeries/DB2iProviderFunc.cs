@@ -5,7 +5,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 {
 	internal enum DB2iProviderFunc
 	{
-		UNIQUE_KEY_PROVIDER_GET_DB_OBJ_DET = 940,
+		UNIQUE_KEY_PROVIDER_GET_DB_OBJ_DET = 960,
 		UNIQUE_KEY_PROVIDER_PRODUCE_CREATE_DDL,
 		TP_DB2_LUW_SOURCE
 	}

@@ -6,7 +6,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 {
 	internal enum zMsg
 	{
-		iProcedureGetDbObjectDetails = 920,
+		iProcedureGetDbObjectDetails = 950,
 		iProcedureGetCreateDDL,
 		iProcedureGetGenerateGrantRevokeStatementForPrivileges,
 		iProcedureConstructAlterPrivilegesSql,
