@@ -331,6 +331,18 @@ EXCEPTION WHEN OTHERS THEN
 	RAISE WARNING '%', SQLERRM;
 END $$;
 
+-- Binds a package: BIND PACKAGE(location.collection) COPY(schema.procedure) ... copies the package
+-- of a procedure. The server keeps no packages, so it checks that the procedure to copy is there:
+-- reason code 0 when it is, 8 when it is not or the command names none.
+CREATE OR REPLACE PROCEDURE sysproc.dsntbind(bind_command varchar, flag varchar, INOUT reason_code varchar)
+LANGUAGE plpgsql AS $$
+DECLARE
+	source text[] := regexp_match(bind_command, 'COPY\s*\(\s*([^.)\s]+)\s*\.\s*([^)\s]+)\s*\)', 'i');
+BEGIN
+	reason_code := CASE WHEN source IS NOT NULL AND EXISTS (SELECT 1 FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
+		WHERE n.nspname = sysibm.db2servername(source[1]) AND p.proname = sysibm.db2servername(source[2])) THEN '0' ELSE '8' END;
+END $$;
+
 -- Refreshes a WLM application environment: the server has none to refresh, so it answers that the
 -- environment was refreshed.
 CREATE OR REPLACE PROCEDURE sysproc.wlm_refresh(wlm_env varchar, ssid varchar, INOUT message varchar, INOUT return_code int)
