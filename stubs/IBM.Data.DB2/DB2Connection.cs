@@ -182,7 +182,10 @@ namespace IBM.Data.DB2
 			get { return int.Parse(ServerVersion.Split('.')[2]); }
 		}
 
-		/// <summary>Whether the server has a feature: a data type feature when SYSCAT.DATATYPES lists the type.</summary>
+		/// <summary>
+		/// Whether the server has a feature: a data type feature when SYSCAT.DATATYPES lists the type (on
+		/// the other platforms, when the server has the type).
+		/// </summary>
 		public bool ServerSupports(DB2ServerFeatures feature)
 		{
 			string type = null;
@@ -196,9 +199,13 @@ namespace IBM.Data.DB2
 			case DB2ServerFeatures.XML: type = "XML"; break;
 			default: return false;
 			}
-			using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT COUNT(*) FROM syscat.datatypes WHERE typename = @t", _conn))
+			// The other platforms' catalogs have no SYSCAT: their servers' built-in types are asked for.
+			bool platform = Platform.ServerType(_connectionString) != null;
+			using (NpgsqlCommand cmd = new NpgsqlCommand(platform
+				? "SELECT COUNT(*) FROM pg_type WHERE typnamespace = 'pg_catalog'::regnamespace AND typname = @t"
+				: "SELECT COUNT(*) FROM syscat.datatypes WHERE typename = @t", _conn))
 			{
-				cmd.Parameters.AddWithValue("t", type);
+				cmd.Parameters.AddWithValue("t", platform ? Platform.ServerTypeName(type) : type);
 				return Convert.ToInt64(cmd.ExecuteScalar()) > 0;
 			}
 		}

@@ -48,6 +48,17 @@ namespace IBM.Data.StandIn
 			return serverType == null ? database : database + DatabaseSuffix(serverType);
 		}
 
+		/// <summary>The stand-in server's name of a DB2 built-in type (the name itself when the server has none).</summary>
+		internal static string ServerTypeName(string db2Type)
+		{
+			switch (db2Type)
+			{
+			case "BIGINT": return "int8";
+			case "TIMESTAMP WITH TIME ZONE": return "timestamptz";
+			default: return db2Type.ToLowerInvariant();
+			}
+		}
+
 		internal static DB2ServerType Kind(string serverType)
 		{
 			switch (serverType)
