@@ -166,6 +166,31 @@ namespace IBM.Data.StandIn
 				}
 			}
 
+			// SET CURRENT DEBUG MODE value, SET CURRENT ROUTINE VERSION = value (z/OS registers the server
+			// has none of)  ->  the settings db2.debug_mode, db2.routine_version
+			if (IsWord(t, first, "SET"))
+			{
+				int c = Next(t, first), r1 = Next(t, c), r2 = Next(t, r1);
+				if (IsWord(t, c, "CURRENT") && (IsWord(t, r1, "DEBUG") && IsWord(t, r2, "MODE") || IsWord(t, r1, "ROUTINE") && IsWord(t, r2, "VERSION")))
+				{
+					int v = Next(t, r2);
+					if (v >= 0 && t[v].Kind == 'p' && t[v].Text == "=")
+						v = Next(t, v);
+					if (v >= 0)
+					{
+						string value;
+						if (t[v].Kind == 'm')
+						{
+							markerCount = 1;
+							value = "CAST(@" + MarkerName(1) + " AS text)";
+						}
+						else
+							value = t[v].Kind == 's' ? t[v].Text : "'" + t[v].Text.Replace("'", "''") + "'";
+						return "SELECT set_config('db2." + t[r1].Upper.ToLowerInvariant() + "_" + t[r2].Upper.ToLowerInvariant() + "', " + value + ", false)";
+					}
+				}
+			}
+
 			// Isolation and cursor clauses at the end of a query: [FOR READ|FETCH ONLY] [WITH UR|CS|RS|RR].
 			if (last > 0 && t[last].Kind == 'w')
 			{
