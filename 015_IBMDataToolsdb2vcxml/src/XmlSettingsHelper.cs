@@ -1251,7 +1251,9 @@ namespace IBM.Data.Tools.db2vcxml
         IDS,
         // Names the callers use beside the ones above.
         DB2_DBPLAT_UX,
-        DB2_DBPLAT_VM
+        DB2_DBPLAT_VM,
+        VE,
+        DB2IDAA
     }
     #endregion
 

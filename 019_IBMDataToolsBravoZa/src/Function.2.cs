@@ -604,10 +604,10 @@ namespace IBM.Data.Tools.BravoZa
                     }
                     else
                     {
-                        DbPlatformName platfrmName = DbPlatformName.UNKNOWN;
-                        if (dcon.DbPlatformName.Trim().Equals(DbPlatformName.Os390.ToString()))
+                        DbPlatformName platfrmName = DbPlatformName.NONE;
+                        if (dcon.DbPlatformName.Trim().Equals(DbPlatformName.OS390.ToString()))
                         {
-                            platfrmName = DbPlatformName.Os390;
+                            platfrmName = DbPlatformName.OS390;
                         }
                         else if (dcon.DbPlatformName.Trim().Equals(DbPlatformName.AS400.ToString()))
                         {
@@ -616,7 +616,7 @@ namespace IBM.Data.Tools.BravoZa
                         // The platform stays UNKNOWN unless the name matches Os390 or AS400
                         // exactly. A user default script is prefixed with "RETURN", and so is the
                         // built-in default, which already starts with "RETURN".
-                        if (!UserSettingsUtil.getDefaultScript(platfrmName, ObjectType.TYPE_FUNCTION, ref sql))
+                        if (!UserSettingsUtil.getDefaultScript(platfrmName, ObjectType.UDF, out sql))
                         {
                             sql = defaultSQL();
                         }

@@ -35,7 +35,7 @@ namespace IBM.Data.Tools.BravoZa
 
         protected LandaNexQLAnalyzer m_sqlParserAnalyzer;
 
-        DbPlatformVersion m_DbPlatformVersion = DbPlatformVersion.UNKNOWN;
+        DbPlatformVersion m_DbPlatformVersion = DbPlatformVersion.NONE;
 
         string m_modelSchema = null;
         System.Enum m_dbVendor;
@@ -55,7 +55,7 @@ namespace IBM.Data.Tools.BravoZa
             if (mc == null)
             {
                 luw = true;
-                return DbPlatformVersion.V91;
+                return DbPlatformVersion.DB_VERSION_9;
             }
 
 
@@ -114,7 +114,7 @@ namespace IBM.Data.Tools.BravoZa
         private void internalInitialization(string connXML, ModelConn conn)
         {
             m_sqlParserAnalyzer = new LandaNexQLAnalyzer(connXML);
-            m_DbPlatformVersion = DbPlatformVersion.V91;
+            m_DbPlatformVersion = DbPlatformVersion.DB_VERSION_9;
 
             DBVendor = IBMSPMetaDataParser.DBVENDOR.IBM_DB2;
 
@@ -206,14 +206,14 @@ namespace IBM.Data.Tools.BravoZa
         /// </summary>
         public ArrayList ExecuteSP(string procName, ArrayList dbParamList)
         {
-            RuntimeSettingsRoutine dssPacket = new RuntimeSettingsRoutine(null, null, dbParamList, DbCommitRollback.UNSPECIFIED);
+            RuntimeSettingsRoutine dssPacket = new RuntimeSettingsRoutine(null, null, dbParamList, DbCommitRollback.NONE);
 
             TaskManager tm = TaskManager.createTaskManager();
 
             TaskServerDataAccess tsda = new TaskServerDataAccess();
 
             TaskExecuteRoutine task = null;
-            task = tsda.createTaskExecuteRoutine(procName, ObjectType.PROCEDURE, dssPacket, null, tm, m_modelConn);
+            task = tsda.createTaskExecuteRoutine(procName, ObjectType.SP, dssPacket, null, tm, m_modelConn);
             if (task == null)
             {
                 return null;
@@ -310,13 +310,13 @@ namespace IBM.Data.Tools.BravoZa
         {
             get
             {
-                if (m_DbPlatformVersion.Equals(DbPlatformVersion.V91))
+                if (m_DbPlatformVersion.Equals(DbPlatformVersion.DB_VERSION_9))
                 {
                     return 8;
                 }
                 else
                 {
-                    if (m_DbPlatformVersion.Equals(DbPlatformVersion.V81))
+                    if (m_DbPlatformVersion.Equals(DbPlatformVersion.DB_VERSION_8))
                     {
                         return 7;
                     }

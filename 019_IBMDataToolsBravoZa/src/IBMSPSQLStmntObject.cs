@@ -66,7 +66,7 @@ namespace IBM.Data.Tools.BravoZa
             string newDefaultScript;
             // A user-configured default script takes precedence over the platform defaults.
             // Because the value is static, it affects every statement created afterwards.
-            if (IBM.Data.Tools.db2vcxml.UserSettingsUtil.getDefaultScript(platForm, IBM.Data.Tools.db2vcxml.ObjectType.SP_PROC, out newDefaultScript))
+            if (IBM.Data.Tools.db2vcxml.UserSettingsUtil.getDefaultScript(platForm, IBM.Data.Tools.db2vcxml.ObjectType.SP, out newDefaultScript))
             {
                 m_defaultSQLStatement = newDefaultScript;
             }

@@ -101,7 +101,7 @@ namespace IBM.Data.Tools.BravoZa
                 if (Conn.DbPlatformName == null || Conn.DbPlatformName.Trim().Length == 0)
                     return false;
 
-                return (Conn.DbPlatformName.Trim().Equals(DbPlatformName.OS400.ToString()));
+                return (Conn.DbPlatformName.Trim().Equals(DbPlatformName.AS400.ToString()));
             }
         }
 
@@ -116,7 +116,7 @@ namespace IBM.Data.Tools.BravoZa
                 if (Conn.DbPlatformName == null || Conn.DbPlatformName.Trim().Length == 0)
                     return false;
 
-                return (Conn.DbPlatformName.Trim().Equals(DbPlatformName.UNIDB2.ToString()));
+                return (Conn.DbPlatformName.Trim().Equals(DbPlatformName.LUW.ToString()));
             }
         }
 
@@ -131,7 +131,7 @@ namespace IBM.Data.Tools.BravoZa
                 if (Conn.DbPlatformName == null || Conn.DbPlatformName.Trim().Length == 0)
                     return false;
 
-                return (Conn.DbPlatformName.Trim().Equals(DbPlatformName.S390.ToString()));
+                return (Conn.DbPlatformName.Trim().Equals(DbPlatformName.OS390.ToString()));
             }
         }
 

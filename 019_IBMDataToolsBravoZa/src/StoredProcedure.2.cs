@@ -1147,19 +1147,19 @@ namespace IBM.Data.Tools.BravoZa
                     }
                     else
                     {
-                        DbPlatformName platform = DbPlatformName.DB2_PLATFORM;
+                        DbPlatformName platform = DbPlatformName.LUW;
                         // The platform is chosen by exact match against the enum names after
                         // trimming. Any other name uses the DB2 default script.
-                        if (tmpDataconn.DbPlatformName.Trim().Equals(DbPlatformName.AS400_PLATFORM.ToString()))
+                        if (tmpDataconn.DbPlatformName.Trim().Equals(DbPlatformName.AS400.ToString()))
                         {
-                            platform = DbPlatformName.AS400_PLATFORM;
+                            platform = DbPlatformName.AS400;
                         }
                         else
-                            if (tmpDataconn.DbPlatformName.Trim().Equals(DbPlatformName.OS390_PLATFORM.ToString()))
+                            if (tmpDataconn.DbPlatformName.Trim().Equals(DbPlatformName.OS390.ToString()))
                             {
-                                platform = DbPlatformName.OS390_PLATFORM;
+                                platform = DbPlatformName.OS390;
                             }
-                        if (!UserSettingsUtil.getDefaultScript(platform, ObjectType.StoredProcedureObj, ref sql))
+                        if (!UserSettingsUtil.getDefaultScript(platform, ObjectType.SP, out sql))
                             sql = defaultSQL();
                     }
                 }

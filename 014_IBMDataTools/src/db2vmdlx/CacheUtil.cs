@@ -379,7 +379,7 @@ namespace IBM.Data.Tools.db2vmdlx
                     String passWordsString = null;
                     // Passwords are kept outside the XML file. If decryption fails, the result is
                     // false even though the XML itself loaded.
-                    bRetVal = EncryptionUtil.FileDecrypt(passwordsFileName, ref passWordsString);
+                    bRetVal = CryptoHelper.DecryptFromFile(passwordsFileName, out passWordsString);
 
 
                     if (bRetVal && passWordsString != null && passWordsString.Length != 0)
@@ -2797,7 +2797,7 @@ namespace IBM.Data.Tools.db2vmdlx
                     {
                         string passwordsFileName = FileUtil.getDefaultCacheLocation(false) + "\\passwordsBackup.txt";
 
-                        retval = EncryptionUtil.FileEncrypt(passwordsFileName, passWordsString);
+                        retval = CryptoHelper.EncryptToFile(passwordsFileName, passWordsString);
                     }
                 }
             }
@@ -2827,7 +2827,7 @@ namespace IBM.Data.Tools.db2vmdlx
                     {
                         string passwordsFileName = FileUtil.getDefaultCacheLocation(false) + "\\passwords.txt";
                         
-                        retVal = EncryptionUtil.FileEncrypt(passwordsFileName, passWordsString);
+                        retVal = CryptoHelper.EncryptToFile(passwordsFileName, passWordsString);
                     }
                 }
             }

@@ -22,6 +22,25 @@ namespace IBM.Data.Tools.Provider.Common
         }
 
         /// <summary>
+        /// A DB2 parameter described in full; nullability, precision and scale are kept here.
+        /// </summary>
+        public VSParameter(string name, System.Data.DbType dbType, int size, System.Data.ParameterDirection direction,
+            bool isNullable, byte precision, byte scale, string sourceColumn, System.Data.DataRowVersion sourceVersion, object value)
+            : this(new IBM.Data.DB2.DB2Parameter())
+        {
+            dbParameter.ParameterName = name;
+            dbParameter.DbType = dbType;
+            dbParameter.Size = size;
+            dbParameter.Direction = direction;
+            dbParameter.SourceColumn = sourceColumn;
+            dbParameter.SourceVersion = sourceVersion;
+            dbParameter.Value = value;
+            this.isNullable = isNullable;
+            this.precision = precision;
+            this.scale = scale;
+        }
+
+        /// <summary>
         /// Leaves dbParameter null, so DbParameterInst returns null until a derived class assigns
         /// it.
         /// </summary>
