@@ -68,8 +68,33 @@ namespace IBM.Data.Tools.BravoZa
 			get{ return m_IsDeleted;}
 			set{ m_IsDeleted=value;}
 		}
+		/// <summary>
+		/// The privilege's state on the server as ACTION_FLAG text: CREATE when its grant already
+		/// stands there (IsAlreadyBuilt), NONE when it was only added in the designer.
+		/// </summary>
+		public string StatusId
+		{
+			get{ return IsAlreadyBuilt() ? ACTION_FLAG.CREATE.ToString() : ACTION_FLAG.NONE.ToString();}
+		}
 		#endregion properties
 		#region class functions
+
+		/// <summary>
+		/// True when the grant already stands on the server: the privilege was loaded from it or
+		/// has been saved, so its action flag is no longer CREATE.
+		/// </summary>
+		public bool IsAlreadyBuilt()
+		{
+			return !ACTION_FLAG.CREATE.ToString().Equals(ActionFlag);
+		}
+		/// <summary>
+		/// A grantee removed in the designer keeps only the privileges it had, to be revoked: each
+		/// of them counts as not granted.
+		/// </summary>
+		public bool IsPrivilegesOnly()
+		{
+			return m_IsDeleted;
+		}
 
 		/// <summary>
 		/// False whenever the parent connection or its feature list is missing; errors are traced

@@ -85,6 +85,14 @@ namespace IBM.Data.Tools.BravoZa
             set { m_privilegeRoles = value; }
         }
 
+        /// <summary>
+        /// The roles the object's privileges name, as the designer last wrote them.
+        /// </summary>
+        public ArrayList RefreshRolesList()
+        {
+            return m_privilegeRoles;
+        }
+
         [System.Xml.Serialization.XmlElement(DataType = "string")]
         public virtual string SchemaName
         {

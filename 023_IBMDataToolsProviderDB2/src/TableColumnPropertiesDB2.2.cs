@@ -396,7 +396,7 @@ namespace IBM.Data.Tools.Provider.DB2
             {
                 // For an existing column the list is limited to types equivalent to the current
                 // one. The comparison ignores case.
-                if (string.Compare(m_col.ActionFlag, ServerCore.ACTION_FLAG.UPDATE.ToString(), true) == 0)
+                if (string.Compare(m_col.ActionFlag, ServerCore.ACTION_FLAG.ALTER.ToString(), true) == 0)
                 {
                     string[] eTypes = null;
                     bool ret = false;
@@ -422,7 +422,7 @@ namespace IBM.Data.Tools.Provider.DB2
                     }
                 }
                 //For Insert check if the list box contains all the datatype supported by this column
-                else if (string.Compare(m_col.ActionFlag, ServerCore.ACTION_FLAG.INSERT.ToString(), false) == 0)
+                else if (string.Compare(m_col.ActionFlag, ServerCore.ACTION_FLAG.CREATE.ToString(), false) == 0)
                 {
                     // The full supported list is sorted in place before display. This uses
                     // vsConnInst, not the VsConnInst member that is null-checked above.

@@ -559,7 +559,7 @@ namespace IBM.Data.Tools.Provider.DB2
 			if (whichProp.Equals(CNLS.loadString("TABCOLS_WGT_DATA_TYPE")))
 			{
 				//add type and any compatible types.
-				if (String.Compare(m_col.ActionFlag, ((int)ServerCore.ACTION_FLAG.ACTION_ALTER).ToString(), true) == 0)
+				if (String.Compare(m_col.ActionFlag, ((int)ServerCore.ACTION_FLAG.ALTER).ToString(), true) == 0)
 				{
 					// When an existing column is altered, only types equivalent to the current one
 					// are offered, so the column cannot be switched to an unrelated type.
@@ -586,7 +586,7 @@ namespace IBM.Data.Tools.Provider.DB2
 						return lb;
 					}
 				}
-				else if (String.Compare(m_col.ActionFlag, ((int)ServerCore.ACTION_FLAG.ACTION_CREATE).ToString(), false) == 0)
+				else if (String.Compare(m_col.ActionFlag, ((int)ServerCore.ACTION_FLAG.CREATE).ToString(), false) == 0)
 				{
 					// A new column may take any type the connection supports. The list is sorted
 					// before display, so the order shown does not depend on the order the provider

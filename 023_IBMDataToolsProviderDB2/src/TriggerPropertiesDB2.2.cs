@@ -103,9 +103,9 @@ namespace IBM.Data.Tools.Provider.DB2
           triggerFrequencyList = new string[]{CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_EACHROW")}; 
         }
         
-        // Every new trigger starts FENCED. The mode list is never filled in here, so QueryListBox
+        // Every new trigger starts in mode DB2SQL. The mode list is never filled in here, so QueryListBox
         // gives null for mode unless a subclass or caller sets triggerModeList.
-        TriggerMode = (Trigger.TRIGGER_MODE.TRIGGER_MODE_FENCED).ToString ();
+        TriggerMode = (Trigger.TRIGGER_MODE.DB2SQL).ToString ();
 
         TriggerEvent =  CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT");
         TriggerFrequency  = CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_EACHROW");
@@ -540,11 +540,11 @@ namespace IBM.Data.Tools.Provider.DB2
     {
       try
       {
-        if (m_trigger.ActionFlag.Equals (ServerCore.ACTION_FLAG.ACTION_FLAG_CREATE.ToString()))
+        if (m_trigger.ActionFlag.Equals (ServerCore.ACTION_FLAG.CREATE.ToString()))
         {
           this.EnableDisableProperties_Create();
         }
-        else if (m_trigger.ActionFlag.Equals (ServerCore.ACTION_FLAG.ACTION_FLAG_MODIFY.ToString()))
+        else if (m_trigger.ActionFlag.Equals (ServerCore.ACTION_FLAG.ALTER.ToString()))
         {
           this.EnableDisableProperties_Alter();
         }
@@ -563,7 +563,7 @@ namespace IBM.Data.Tools.Provider.DB2
       {
         // A trigger that is being modified keeps the locks set when it was opened, so nothing here
         // is recalculated for it.
-        if (m_trigger.ActionFlag.Equals (ServerCore.ACTION_FLAG.ACTION_FLAG_MODIFY.ToString()))
+        if (m_trigger.ActionFlag.Equals (ServerCore.ACTION_FLAG.ALTER.ToString()))
         {
           return;
         }
@@ -598,8 +598,8 @@ namespace IBM.Data.Tools.Provider.DB2
         }
 
 
-        // AFTER and INSTEAD OF take the same path. For each row, FENCED opens row and table
-        // references and NOT FENCED is handled like a BEFORE trigger with row references only. For
+        // AFTER and INSTEAD OF take the same path. For each row, DB2SQL opens row and table
+        // references and DB2ROW is handled like a BEFORE trigger with row references only. For
         // each statement, only table references open. When frequency or mode is null, or matches
         // none of these, all four fields stay locked.
         if (TriggerTime != null)
@@ -611,11 +611,11 @@ namespace IBM.Data.Tools.Provider.DB2
             {
               if (TriggerFrequency.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_EACHROW").Trim()))
               {
-                if (TriggerMode != null && TriggerMode.Equals(Trigger.TRIGGER_MODE.TRIGGER_MODE_FENCED.ToString()))
+                if (TriggerMode != null && TriggerMode.Equals(Trigger.TRIGGER_MODE.DB2SQL.ToString()))
                 {
                   enableDisableProperties_After_EachRow_Trigger();
                 }
-                if (TriggerMode != null && TriggerMode.Equals(Trigger.TRIGGER_MODE.TRIGGER_MODE_NOT_FENCED.ToString()))
+                if (TriggerMode != null && TriggerMode.Equals(Trigger.TRIGGER_MODE.DB2ROW.ToString()))
                 {
                   enableDisableProperties_BeforeTrigger();                 
                 }
@@ -663,8 +663,8 @@ namespace IBM.Data.Tools.Provider.DB2
     }
 
     /// <summary>
-    /// Works for BEFORE triggers and for AFTER or INSTEAD OF triggers that are each row and NOT
-    /// FENCED. It opens only row references, chosen by event: new for INSERT, old for DELETE, both
+    /// Works for BEFORE triggers and for AFTER or INSTEAD OF triggers that are each row in mode
+    /// DB2ROW. It opens only row references, chosen by event: new for INSERT, old for DELETE, both
     /// for UPDATE. It never unlocks the frequency field or a table reference.
     /// </summary>
     private void enableDisableProperties_BeforeTrigger()
@@ -703,7 +703,7 @@ namespace IBM.Data.Tools.Provider.DB2
     }
 
     /// <summary>
-    /// Works for AFTER or INSTEAD OF triggers that are each row and FENCED. Each event opens both
+    /// Works for AFTER or INSTEAD OF triggers that are each row in mode DB2SQL. Each event opens both
     /// its row and its table reference: new for INSERT, old for DELETE, all four for UPDATE.
     /// </summary>
     private void enableDisableProperties_After_EachRow_Trigger()

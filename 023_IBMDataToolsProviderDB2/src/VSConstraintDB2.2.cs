@@ -199,9 +199,9 @@ namespace IBM.Data.Tools.Provider.DB2
 		{
 			string sql = null;
 
-			// Only Drop, Add and CheckNGenerate produce output; any other action flag returns
+			// Only DROP, CREATE and ALTER produce output; any other action flag returns
 			// null.
-			if(newCC.ActionFlag == ((ServerCore.ACTION_FLAG)ServerCore.ACTION_FLAG.Drop).ToString())
+			if(newCC.ActionFlag == ((ServerCore.ACTION_FLAG)ServerCore.ACTION_FLAG.DROP).ToString())
 			{
 				// sql starts as null; appending to null yields just the appended text.
 				sql += (GetDropDDL(newCC));
@@ -212,7 +212,7 @@ namespace IBM.Data.Tools.Provider.DB2
 						sql += "\r\n";
 				}
 			}
-			else if (newCC.ActionFlag == ((ServerCore.ACTION_FLAG)ServerCore.ACTION_FLAG.Add).ToString())
+			else if (newCC.ActionFlag == ((ServerCore.ACTION_FLAG)ServerCore.ACTION_FLAG.CREATE).ToString())
 			{
 				sql += (@" ADD " + GetCreateDDL(newCC));
 
@@ -222,9 +222,9 @@ namespace IBM.Data.Tools.Provider.DB2
 						sql += "\r\n";
 				}
 			}
-			else if(newCC.ActionFlag == ((ServerCore.ACTION_FLAG)ServerCore.ACTION_FLAG.CheckNGenerate).ToString())
+			else if(newCC.ActionFlag == ((ServerCore.ACTION_FLAG)ServerCore.ACTION_FLAG.ALTER).ToString())
 			{
-				// For CheckNGenerate the constraint is rebuilt as a drop followed by an add, and
+				// For ALTER the constraint is rebuilt as a drop followed by an add, and
 				// only when the name or expression differs.
 				if(isCheckConstraintAltered(oldCC, newCC))
 				{
@@ -306,9 +306,9 @@ namespace IBM.Data.Tools.Provider.DB2
 						return ret;
 
 					bool doComment = false;
-					// Check-and-generate always emits a comment statement, even when the comment
+					// ALTER always emits a comment statement, even when the comment
 					// is empty.
-					if(chkConst.ActionFlag.Equals(ServerCore.ACTION_FLAG.CheckNGenerate.ToString()))
+					if(chkConst.ActionFlag.Equals(ServerCore.ACTION_FLAG.ALTER.ToString()))
 					{
 						// Always generate comments if action flag is Check and Generate#
 						// because we may have to "comment out" the generated constraint.

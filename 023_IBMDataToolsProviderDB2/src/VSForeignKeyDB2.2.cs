@@ -210,17 +210,17 @@ namespace IBM.Data.Tools.Provider.DB2
 
 			try
 			{
-				if (newFK.ActionFlag == ServerCore.ACTION_FLAG.ACTION_FLAG_DELETE.ToString())
+				if (newFK.ActionFlag == ServerCore.ACTION_FLAG.DROP.ToString())
 				{
 					retSql += GetDropDDL(newFK);
 					retSql += "\r\n";
 				}
-				else if (newFK.ActionFlag == ServerCore.ACTION_FLAG.ACTION_FLAG_CREATE.ToString())
+				else if (newFK.ActionFlag == ServerCore.ACTION_FLAG.CREATE.ToString())
 				{
 					retSql += " ADD " + GetCreateDDL(newFK);					
 					retSql += "\r\n";
 				}
-				else if ((newFK.ActionFlag == ServerCore.ACTION_FLAG.ACTION_FLAG_CHANGE.ToString()) && isFKeyAltered(oldFK, newFK))
+				else if ((newFK.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString()) && isFKeyAltered(oldFK, newFK))
 				{
 					// Reset straight after the drop so later plain drops use the current name
 					// again.

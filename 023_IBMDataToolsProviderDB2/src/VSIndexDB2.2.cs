@@ -121,7 +121,7 @@ namespace IBM.Data.Tools.Provider.DB2
                 ddl += this.GetDropDDL(idx);
                 ddl += ("\r\n" + statementSeparator + "\r\n");
             }
-            else if (idx.ActionFlag == ServerCore.ACTION_FLAG.ADD.ToString())
+            else if (idx.ActionFlag == ServerCore.ACTION_FLAG.CREATE.ToString())
             {
                 ddl += this.GetCreateDDL(idx);
             }
@@ -132,7 +132,7 @@ namespace IBM.Data.Tools.Provider.DB2
                 ddl += ("\r\n" + statementSeparator + "\r\n");
                 ddl += this.GetCreateDDL(idx);
             }
-            else if (idx.ActionFlag == ServerCore.ACTION_FLAG.REFRESH.ToString())
+            else if (idx.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString())
             {
                 ddl += this.GetDropDDL(idx);
                 ddl += this.GetCreateDDL(idx);

@@ -220,7 +220,7 @@ namespace IBM.Data.Tools.Provider.DB2
 				}
 
 				string objName = GetObjectName(scObj);
-				identifier = utilities.removeProtectedChar(identifier);
+				UIUtilities.CleanupSpecialChars(ref identifier);
 				// A null revoke list with revokeExists set to false means only grant statements
 				// can come out for a new grantee.
 				sqlString = GenerateGrantRevokeStatement(grantString, null, grantOptionString, isFirstGrant, false, isFirstGrantOption, identifier, privilegeFor, objName);
@@ -336,7 +336,7 @@ namespace IBM.Data.Tools.Provider.DB2
 				}
 
 				string objName = GetObjectName(scObj);
-				identifier = utilities.removeProtectedChar(identifier);
+				UIUtilities.CleanupSpecialChars(ref identifier);
 				sqlString = GenerateGrantRevokeStatement(grantString, revokeString, grantOptionString, isFirstGrant, isFirstRevoke, isFirstGrantOption, identifier, privilegeFor, objName);
 			}
 			catch(Exception e)
@@ -360,9 +360,9 @@ namespace IBM.Data.Tools.Provider.DB2
 				foreach (IBM.Data.Tools.BravoZa.IPrivilege privNew in listOfNewPrivObjects)
 				{
 					IBM.Data.Tools.BravoZa.Privilege newPriv = privNew as IBM.Data.Tools.BravoZa.Privilege;
-					// Entries flagged NEW are compared against their old counterpart; all other
+					// Entries whose grant stands on the server are compared against their old counterpart; all other
 					// entries get a full grant from their current settings.
-					if (newPriv.StatusId.Equals(IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.NEW.ToString()))
+					if (newPriv.StatusId.Equals(IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.CREATE.ToString()))
 					{
 						foreach (IBM.Data.Tools.BravoZa.IPrivilege privOld in listOfOldPrivObjects)
 						{

@@ -59,7 +59,7 @@ namespace IBM.Data.Tools.Provider.DB2
                     // For a source-change trigger the COMMENT statement is emitted even when the
                     // comment is blank, so clearing a comment in the editor also clears it on the
                     // server. For other actions, a blank comment produces no statement.
-                    if (trigger.ActionFlag.Equals(ServerCore.ACTION_FLAG.ACTION_SOURCE_CHANGE.ToString()))
+                    if (trigger.ActionFlag.Equals(ServerCore.ACTION_FLAG.ALTER.ToString()))
                     {
                         commentDefined = true;
                     }
@@ -101,13 +101,13 @@ namespace IBM.Data.Tools.Provider.DB2
             try
             {
                 Trigger trigger = iTrig as Trigger;
-                if (trigger.ActionFlag == ServerCore.ACTION_FLAG.ACTION_DROP.ToString())
+                if (trigger.ActionFlag == ServerCore.ACTION_FLAG.DROP.ToString())
                 {
                     //drop trigger
                     returnValue = returnValue + "\r\n" + IBM.Data.Tools.BravoZa.Core.StatementSeparator + "\r\n";
                     returnValue += GetDropDDL(trigger);
                 }
-                else if (trigger.ActionFlag == ServerCore.ACTION_FLAG.ACTION_CREATE.ToString())
+                else if (trigger.ActionFlag == ServerCore.ACTION_FLAG.CREATE.ToString())
                 {
                     // Switches the session back to USER before a generated CREATE when an earlier
                     // alter in the same batch moved it to a trigger's qualifier.
@@ -134,7 +134,7 @@ namespace IBM.Data.Tools.Provider.DB2
                         }
                     }
                 }
-                else if (trigger.ActionFlag == ServerCore.ACTION_FLAG.ACTION_ALTER.ToString())
+                else if (trigger.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString())
                 {
                     // An alter is emitted as a DROP followed by the full CREATE text, because the
                     // trigger is recreated rather than altered in place.
@@ -446,7 +446,7 @@ namespace IBM.Data.Tools.Provider.DB2
                         (trigger.TriggerText == null) || (trigger.TriggerText.Length == 0))
                         userDefinedTrigger = true;
 
-                    if (trigger.ActionFlag.Equals(ServerCore.ACTION_FLAG.ACTION_SOURCE_CHANGE.ToString()))
+                    if (trigger.ActionFlag.Equals(ServerCore.ACTION_FLAG.ALTER.ToString()))
                     {
                         //Add source code is a special case, which has two part
                         //one is set current schema, other one is the sources code
@@ -558,7 +558,7 @@ namespace IBM.Data.Tools.Provider.DB2
                         (newVSTrig.TriggerText == null) || (newVSTrig.TriggerText.Length == 0))
                         userDefinedTrigger = true;
 
-                    if (newVSTrig.ActionFlag.Equals(ServerCore.ACTION_FLAG.ACTION_SOURCE_CHANGE.ToString()))
+                    if (newVSTrig.ActionFlag.Equals(ServerCore.ACTION_FLAG.ALTER.ToString()))
                     {
                         // For a source-change trigger, the matching old trigger is found by schema
                         // and trimmed name; only a changed comment emits DDL, because the new

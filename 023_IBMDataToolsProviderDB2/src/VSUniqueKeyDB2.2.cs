@@ -161,21 +161,21 @@ namespace IBM.Data.Tools.Provider.DB2
 
 			// The action flag on the new key picks drop, add, or drop-then-add; any other flag
 			// yields null.
-			if (newUK.ActionFlag == ServerCore.ACTION_FLAG.ACT_DEL.ToString())
+			if (newUK.ActionFlag == ServerCore.ACTION_FLAG.DROP.ToString())
 			{
 				// Drop
 				retSql += this.GetDropDDL(newUK);
 				retSql += "\r\n";
 
 			}	
-			else if (newUK.ActionFlag == ServerCore.ACTION_FLAG.ACT_CRE.ToString())
+			else if (newUK.ActionFlag == ServerCore.ACTION_FLAG.CREATE.ToString())
 			{
 				// Create
 				retSql = retSql + " ADD " + this.GetCreateDDL(newUK);
 				retSql += "\r\n";
 
 			}
-			else if (newUK.ActionFlag == ServerCore.ACTION_FLAG.ACT_MOD.ToString()) 
+			else if (newUK.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString()) 
                     {	
 				//the previous unique key need to be dropped and created on alter.
 				

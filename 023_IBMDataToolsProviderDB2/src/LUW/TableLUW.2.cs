@@ -352,16 +352,16 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
                     TableColumn c = newTbl.ListOfColumns[i.Current] as TableColumn;
                     if (c != null)
                     {
-                        if (String.Compare(c.ActionFlag, ServerCore.ACTION_FLAG.ADDED.ToString(), false) == 0)
+                        if (String.Compare(c.ActionFlag, ServerCore.ACTION_FLAG.CREATE.ToString(), false) == 0)
                         {
                             ddl = " ADD COLUMN ";
                             // Validation messages for a new column are gathered in the local
                             // buffer and moved to the shared errors after each column.
                             ddl += c.GetString(vsConn, out sValidationErrors);
                         }
-                        else if (String.Compare(c.ActionFlag, ServerCore.ACTION_FLAG.DELETED.ToString(), false) != 0)      // not dropped and not new, check for data type change ?
+                        else if (String.Compare(c.ActionFlag, ServerCore.ACTION_FLAG.DROP.ToString(), false) != 0)      // not dropped and not new, check for data type change ?
                         {
-                            if (String.Compare(c.ActionFlag, ServerCore.ACTION_FLAG.MODIFIED.ToString(), false) == 0)
+                            if (String.Compare(c.ActionFlag, ServerCore.ACTION_FLAG.ALTER.ToString(), false) == 0)
                             {
                                 int intPosition = -1;
                                 Core.ContainsMatch(oldTbl.ListOfColumns, c, out intPosition);
@@ -637,7 +637,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
                             {
                                 UniqueKey oldKey = null;
                                 // get old unique key
-                                if (newKey.ActionFlag == ServerCore.ACTION_FLAG.MODIFIED.ToString())
+                                if (newKey.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString())
                                 {
                                     int intPosition = -1;
                                     if (Core.ContainsMatch(oldTable.UniqueKeyList, newKey.OriginalName, out intPosition))
@@ -716,7 +716,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 
                                 CheckConstraint oldKey = null;
                                 // get old check constraint
-                                if (newKey.ActionFlag == ServerCore.ACTION_FLAG.MODIFIED.ToString())
+                                if (newKey.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString())
                                 {
                                     int intPosition = -1;
                                     if (Core.ContainsMatch(oldTable.CheckConstraintList, newKey.OriginalName, out intPosition))
@@ -794,7 +794,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
                             {
                                 ForeignKey oldKey = null;
                                 // get old foreign key
-                                if (newKey.ActionFlag == ServerCore.ACTION_FLAG.MODIFIED.ToString())
+                                if (newKey.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString())
                                 {
                                     int intPosition = -1;
                                     if (Core.ContainsMatch(oldTable.ForeignKeyList, newKey.OriginalName, out intPosition))

@@ -31,6 +31,7 @@ namespace IBM.Data.Tools.Extension.Common
     enumNotSupported = NotSupported,
     Disabled = NotSupported,
     No = NotSupported,
+    NO = NotSupported,
     Off = NotSupported,
 
     // Set by the connections with no meaning of their own in the code.

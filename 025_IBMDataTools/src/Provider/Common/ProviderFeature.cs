@@ -465,6 +465,10 @@ namespace IBM.Data.Tools.Provider.Common
     v91LUW,
     OBJECTS_IDS_LOCALTIMEZONESELECTOR,
     PRIVILEGE_GROUP,
-    SUPPORTS_INFORMIX
+    SUPPORTS_INFORMIX,
+    AccessPlanversion1,
+    GoToRoutineProc,
+    GO_TO_ROUTINE_WIZARD,
+    V9LobWithFileOption
   }
 }

@@ -165,6 +165,15 @@ namespace IBM.Data.Tools.Provider.Common
             // Create toolbars for the provider
         } // method CreateProviderToolbars
 
+        /// <summary>
+        /// The key the extension loader validates a provider and its connections by; each
+        /// provider names its own.
+        /// </summary>
+        public virtual string GetValidateKey()
+        {
+            return String.Empty;
+        }
+
         public virtual VSDiscoveryServers GetDiscoveryServers()
         {
             //This will return a default VSDiscoveryServers object       

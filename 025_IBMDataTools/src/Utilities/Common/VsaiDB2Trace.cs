@@ -33,6 +33,17 @@ namespace IBM.Data.Tools.Utilities.Common
             ERROR = 1
         }
         /// <summary>
+        /// Trace function ids of the DB2 provider's constraint and connection classes, after the
+        /// numbers the other functions use.
+        /// </summary>
+        public enum Function
+        {
+            Constraint_GetDbObjectDetails = 970,
+            Constraint_GetConstraintCode,
+            ConstraintI_GetConstraintCode,
+            DataConnDB2_ServerTypeVersionStr
+        }
+        /// <summary>
         /// Stays false until initVsai_CheckDB2Trace runs, so every trace call before that is a
         /// no-op.
         /// </summary>

@@ -29,5 +29,20 @@ namespace IBM.Data.Tools.WebService.Common
 		private IBMWebService()
 		{
 		}
+
+		public virtual bool DeployIBMWebService(string schemaName, string objectName, DbCommand cmd)
+		{
+			return false;
+		}
+
+		public virtual bool ReplaceIBMWebService(string wsName)
+		{
+			return false;
+		}
+
+		public virtual bool DeleteIBMWebService(string wsName)
+		{
+			return false;
+		}
 	}
 }

@@ -29,6 +29,16 @@ namespace IBM.Data.Tools.WebService.Common
 		public MSWebService()
 		{
 		}
+
+		public virtual bool DeployMSWebService(string schemaName, string objectName, DbCommand cmd)
+		{
+			return false;
+		}
+
+		public virtual bool DeployXSRWebService(string schemaName, string objectName, DbCommand cmd, string xsrSchema, string xsrName)
+		{
+			return false;
+		}
 	}
 
 }
