@@ -7,6 +7,7 @@ using System.Xml;
 using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.Provider.Common;
+using Trace = IBM.Data.Tools.db2vutlx.Trace;
 
 namespace IBM.Data.Tools.Debugger
 {
@@ -142,7 +143,7 @@ namespace IBM.Data.Tools.Debugger
             uint threadID)
         {
             Trace trace = new Trace(@"ConnectionMap.AddConnection(string, string, string)",
-                CTrace.traceComponents.traceComponentMDDebugger, 2, fileName);
+                CTrace.traceComponents.Debugger, 2, fileName);
 
             trace.text(0, @"Adding connection ID " + connectionID + @", connection string " + connectionString +
                 @", thread ID " + threadID);
@@ -258,13 +259,13 @@ namespace IBM.Data.Tools.Debugger
                 dirty = true;
             }
 
-            trace.exit(0);
+            trace.exit(0, 0);
         }
 
         public bool FindConnection(string connectionID, out Connection connection)
         {
             Trace trace = new Trace("ConnectionMap.FindConnection(string, out Connection",
-                CTrace.traceComponents.traceComponentMDDebugger, 2, fileName);
+                CTrace.traceComponents.Debugger, 2, fileName);
 
             bool success = true;
 
@@ -277,7 +278,7 @@ namespace IBM.Data.Tools.Debugger
         public bool WaitForConnection(string connectionID, out Connection connection)
         {
             Trace trace = new Trace("ConnectionMap.FindConnection(string, out Connection",
-                CTrace.traceComponents.traceComponentMDDebugger, 2, fileName);
+                CTrace.traceComponents.Debugger, 2, fileName);
 
             bool success = false;
             connection = null;
@@ -302,14 +303,14 @@ namespace IBM.Data.Tools.Debugger
         {
             Trace trace = new Trace(
                 "ConnectionMap.StartSession()",
-                CTrace.traceComponents.traceComponentMDDebugger,
+                CTrace.traceComponents.Debugger,
                 2, fileName);
 
             // Only the per-session ID map is cleared. Saved name mappings persist across sessions,
             // and the dirty flag is untouched.
             connectionMap.Clear();
 
-            trace.exit(0);
+            trace.exit(0, 0);
         }
 
         public bool IsDirty()

@@ -21,7 +21,7 @@ namespace IBM.Data.Tools.Debugger
         internal DebugEnvironment()
         {
             Tools.db2vutlx.Trace trc = new Tools.db2vutlx.Trace("DebugEnvironment.DebugEnvironment",
-                Tools.db2vutlx.CTrace.traceComponents.VS_DEBUGGER, 3, fileName);
+                Tools.db2vutlx.CTrace.traceComponents.Debugger, 3, fileName);
             IVsDebugger debugger = null;
             debugger = DebuggerPackage.s_Instance.TryGetService<IVsDebugger>();
             if (debugger != null)
@@ -45,7 +45,7 @@ namespace IBM.Data.Tools.Debugger
                 }
             }
             trc.text(0, "Initial state is " + m_debugState.ToString());
-            trc.exit();
+            trc.exit(0, 0);
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace IBM.Data.Tools.Debugger
         ~DebugEnvironment()
         {
             Tools.db2vutlx.Trace trc = new Tools.db2vutlx.Trace("DebugEnvironment.~DebugEnvironment()",
-                Tools.db2vutlx.CTrace.traceComponents.VS_DEBUGGER, 3, fileName);
+                Tools.db2vutlx.CTrace.traceComponents.Debugger, 3, fileName);
             // A finalizer runs with no guarantee about the state of other managed objects, so this
             // only traces that listeners were never unadvised.
             if (m_listeners.Count > 0)
@@ -62,7 +62,7 @@ namespace IBM.Data.Tools.Debugger
                 trc.text(0, "Listeners are still attached.  m_listeners.Count == " + m_listeners.Count);
 
             }
-            trc.exit();
+            trc.exit(0, 0);
         }
 
         /// <summary>
@@ -71,9 +71,9 @@ namespace IBM.Data.Tools.Debugger
         public int GetDebugState(out Tools.Utilities.Common.DebugState debugState)
         {
             Tools.db2vutlx.Trace trc = new Tools.db2vutlx.Trace("DebugEnvironment.GetDebugState",
-                Tools.db2vutlx.CTrace.traceComponents.VS_DEBUGGER, 2, fileName);
+                Tools.db2vutlx.CTrace.traceComponents.Debugger, 2, fileName);
             debugState = m_debugState;
-            trc.exit();
+            trc.exit(0, 0);
             // Always 0, since the cached state is always available, even if it was never set from
             // the debugger.
             return 0;
@@ -85,7 +85,7 @@ namespace IBM.Data.Tools.Debugger
         public int AdviseDebugEnvironmentEvents(Tools.Utilities.Common.IDebugEnvironmentEvents listener)
         {
             Tools.db2vutlx.Trace trc = new Tools.db2vutlx.Trace("DebugEnvironment.AdviseDebugEnvironmentEvents(IDebugEnvironmentEvents)",
-                Tools.db2vutlx.CTrace.traceComponents.VS_DEBUGGER, 2, fileName);
+                Tools.db2vutlx.CTrace.traceComponents.Debugger, 2, fileName);
             int rc = 0;
             lock(m_listeners)
             {
@@ -111,7 +111,7 @@ namespace IBM.Data.Tools.Debugger
         public int UnadviseDebugEnvironmentEvents(Tools.Utilities.Common.IDebugEnvironmentEvents listener)
         {
             Tools.db2vutlx.Trace trc = new Tools.db2vutlx.Trace("DebugEnvironment.UnadviseDebugEnvironmentEvents(IDebugEnvironmentEvents)",
-                Tools.db2vutlx.CTrace.traceComponents.VS_DEBUGGER, 2, fileName);
+                Tools.db2vutlx.CTrace.traceComponents.Debugger, 2, fileName);
             int rc = 0;
             lock (m_listeners)
             {
@@ -138,7 +138,7 @@ namespace IBM.Data.Tools.Debugger
         internal void ChangeDebugState(Tools.Utilities.Common.DebugState newState)
         {
           Tools.db2vutlx.Trace trc = new Tools.db2vutlx.Trace("DebugEnvironment.ChangeDebugState(DebugState)",
-              Tools.db2vutlx.CTrace.traceComponents.VS_DEBUGGER, 3, fileName);
+              Tools.db2vutlx.CTrace.traceComponents.Debugger, 3, fileName);
           trc.text(0, "Current state is " + m_debugState.ToString());
           trc.text(0, "Changing to state " + newState.ToString());
           lock (m_listeners)
@@ -174,7 +174,7 @@ namespace IBM.Data.Tools.Debugger
                   }
               }
           }
-          trc.exit();
+          trc.exit(0, 0);
         }
     }
 }

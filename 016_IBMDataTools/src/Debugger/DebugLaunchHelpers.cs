@@ -26,6 +26,7 @@ using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.GUI.Designers.DataView;
+using IDaemonManager = IBM.Data.Tools.db2psmd.IDaemonManager;
 
 namespace IBM.Data.Tools.Debugger
 {
@@ -51,7 +52,7 @@ namespace IBM.Data.Tools.Debugger
 		/// <param name="uniqueName">procedure's unique name</param>
 		internal static void ExecuteWithoutDebugging(VSConnection vsConn, string procedureName, string schemaName, string uniqueName)
 		{
-			ExecuteWithoutDebuggingTrace.enter("DebugLaunchHelpers.ExecuteWithoutDebugging", CTrace.traceComponents.DEBUG_COMPONENT, 0x0003, fileName);
+			ExecuteWithoutDebuggingTrace.enter("DebugLaunchHelpers.ExecuteWithoutDebugging", CTrace.traceComponents.Debugger, 0x0003, fileName, 0);
 
 			try
 			{
@@ -181,7 +182,7 @@ namespace IBM.Data.Tools.Debugger
 		/// <param name="enabled">true if enabled</param>
 		internal static void QueryStatusExecute(VSConnection connection, string procedureName, string procedureSchema, string specificName, out bool visible, out bool enabled)
 		{
-			QueryStatusExecuteTrace.enter("DebugLaunchHelpers.QueryStatusExecute", CTrace.traceComponents.DEBUG_COMPONENT, 0x0007, fileName);
+			QueryStatusExecuteTrace.enter("DebugLaunchHelpers.QueryStatusExecute", CTrace.traceComponents.Debugger, 0x0007, fileName, 0);
 
 			visible = false;
 			enabled = false;
@@ -219,7 +220,7 @@ namespace IBM.Data.Tools.Debugger
 		/// <param name="enabled">true if enabled</param>
 		internal static void QueryStatusExecute(string procedureName, string procedureSchema, string specificName, out bool visible, out bool enabled)
 		{
-			QueryStatusExecuteTrace.enter("DebugLaunchHelpers.QueryStatusExecute", CTrace.traceComponents.DEBUG_COMPONENT, 0x0007, fileName);
+			QueryStatusExecuteTrace.enter("DebugLaunchHelpers.QueryStatusExecute", CTrace.traceComponents.Debugger, 0x0007, fileName, 0);
 
 			visible = false;
 			enabled = false;
@@ -261,7 +262,7 @@ namespace IBM.Data.Tools.Debugger
 		/// <returns>bool - true if ok, false if cancel</returns>
 		internal static bool RunProcedureOptionsDialog(VSConnection vsConn, string procedureName, string schemaName, string uniqueName, string version, out ProcedureOptions procedureOptions)
 		{
-			RunProcedureOptionsDialogTrace.enter("DebugLaunchHelpers.RunProcedureOptionsDialog", CTrace.traceComponents.DEBUG_COMPONENT, 0x0003, fileName);
+			RunProcedureOptionsDialogTrace.enter("DebugLaunchHelpers.RunProcedureOptionsDialog", CTrace.traceComponents.Debugger, 0x0003, fileName, 0);
 
 			bool bValidProcedureRunOptionsData = false;
 
@@ -310,7 +311,7 @@ namespace IBM.Data.Tools.Debugger
 		/// <param name="uniqueName">procedure's unique name</param>
 		internal static void ShowResultsInDataGrid(VSCommand cmd, DataSet ds, string schemaName, string procedureName, string dataConnectionName, VSConnection vsConn, string uniqueName)
 		{
-			ShowResultsInDataGridTrace.enter("DebugLaunchHelpers.DebugEventsHandler.ShowResultsInDataGrid", CTrace.traceComponents.DEBUG_COMPONENT, 0x0003, fileName);
+			ShowResultsInDataGridTrace.enter("DebugLaunchHelpers.DebugEventsHandler.ShowResultsInDataGrid", CTrace.traceComponents.Debugger, 0x0003, fileName, 0);
 
 			if (ds != null)
 			{
@@ -432,7 +433,7 @@ namespace IBM.Data.Tools.Debugger
 		/// <param name="settings">debugging settings used to create the DaemonManager</param>
 		internal static void startDaemonManager(ref IDaemonManager daemonManager, ref DebuggingSettings settings)
 		{
-			IBM.Data.Tools.db2vutlx.Trace trace = new IBM.Data.Tools.db2vutlx.Trace("DebugLaunchHelpers.startDaemonManager()", CTrace.traceComponents.DEBUG_COMPONENT, 0x0003, fileName);
+			IBM.Data.Tools.db2vutlx.Trace trace = new IBM.Data.Tools.db2vutlx.Trace("DebugLaunchHelpers.startDaemonManager()", CTrace.traceComponents.Debugger, 0x0003, fileName);
 
 			try
 			{
@@ -468,7 +469,7 @@ namespace IBM.Data.Tools.Debugger
 		/// <param name="daemonManager">current DaemonManager for this user</param>
 		internal static void stopDaemonManager(ref IDaemonManager daemonManager)
 		{
-			IBM.Data.Tools.db2vutlx.Trace trace = new IBM.Data.Tools.db2vutlx.Trace("DebugLaunchHelpers.stopDaemonManager()", CTrace.traceComponents.DEBUG_COMPONENT, 0x0003, fileName);
+			IBM.Data.Tools.db2vutlx.Trace trace = new IBM.Data.Tools.db2vutlx.Trace("DebugLaunchHelpers.stopDaemonManager()", CTrace.traceComponents.Debugger, 0x0003, fileName);
 
 			if (daemonManager != null)
 			{
@@ -491,7 +492,7 @@ namespace IBM.Data.Tools.Debugger
 			UInt16 port,
 			string mode)
 		{
-			IBM.Data.Tools.db2vutlx.Trace trace = new IBM.Data.Tools.db2vutlx.Trace("DebugLaunchHelpers.CreateDebuggingSettings(string, string, string, ushort, string)", CTrace.traceComponents.DEBUG_COMPONENT, 0x0003, fileName);
+			IBM.Data.Tools.db2vutlx.Trace trace = new IBM.Data.Tools.db2vutlx.Trace("DebugLaunchHelpers.CreateDebuggingSettings(string, string, string, ushort, string)", CTrace.traceComponents.Debugger, 0x0003, fileName);
 
 			DebuggingSettings settings = null;
 

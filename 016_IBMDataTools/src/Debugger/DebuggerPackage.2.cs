@@ -84,7 +84,7 @@ namespace IBM.Data.Tools.Debugger
         // creating and manging a virtual project
         private uint m_solutionEventsCookie = 0;
         private IBM.Data.Tools.Debugger.Unified.DebuggingSession m_session;
-        private ScriptDesignerLauncher m_scriptDesignerLauncher;
+        private ScriptViewHost m_scriptDesignerLauncher;
         private static string fileName = "DebuggerPackage.cs";
         private Debugger.Client.DebugAnimation m_animator = null;
         #endregion
@@ -109,9 +109,9 @@ namespace IBM.Data.Tools.Debugger
         // GetService - Get VS Service
         private object GetService(Type serviceType)
         {
-            CTrace.Tfsiplevel level = 0;
+            int level = 0;
             GetServiceTrace.enter("DebuggerPackage.GetService",
-                CTrace.traceComponents.CID_package,
+                CTrace.traceComponents.Debugger,
                 4,
                 fileName,
                 level);
@@ -171,12 +171,12 @@ namespace IBM.Data.Tools.Debugger
             }
             catch (Exception ex)
             {
-                GetServiceTrace.error(CTrace.NO_MSGNUM, ex.ToString());
+                GetServiceTrace.error(0, ex.ToString(), 0);
                 throw;
             }
             finally
             {
-                GetServiceTrace.exit(CTrace.NO_MSGNUM,
+                GetServiceTrace.exit(0,
                     service != null ? 1 : 0);
             }
             return service;
@@ -219,9 +219,9 @@ namespace IBM.Data.Tools.Debugger
         // Initialize
         protected override void Initialize()
         {
-            CTrace.Tfsiplevel level = 0;
+            int level = 0;
             InitializeTrace.enter("DebuggerPackage.Initialize",
-                CTrace.traceComponents.CID_package,
+                CTrace.traceComponents.Debugger,
                 2,
                 fileName,
                 level);
@@ -252,17 +252,17 @@ namespace IBM.Data.Tools.Debugger
                 // The session and launcher are created last, so a failure in any earlier
                 // registration leaves both null.
                 m_session = new IBM.Data.Tools.Debugger.Unified.DebuggingSession(); 
-                m_scriptDesignerLauncher = new ScriptDesignerLauncher();
+                m_scriptDesignerLauncher = new ScriptViewHost();
             }
             catch (Exception ex)
             {
-                InitializeTrace.error(CTrace.NO_MSGNUM,
-                    ex.ToString());
+                InitializeTrace.error(0,
+                    ex.ToString(), 0);
                 throw;
             }
             finally
             {
-                InitializeTrace.exit(CTrace.NO_MSGNUM);
+                InitializeTrace.exit(0, 0);
             }
         }
         /// <summary>
@@ -335,9 +335,9 @@ namespace IBM.Data.Tools.Debugger
         // OnCreateService
         private object OnCreateService(IServiceContainer container, Type serviceType)
         {
-            CTrace.Tfsiplevel level = 0;
+            int level = 0;
             OnCreateServiceTrace.enter("DebuggerPackage.OnCreateService",
-                CTrace.traceComponents.CID_package,
+                CTrace.traceComponents.Debugger,
                 2,
                 fileName,
                 level);
@@ -381,13 +381,13 @@ namespace IBM.Data.Tools.Debugger
             }
             catch (Exception ex)
             {
-                OnCreateServiceTrace.error(CTrace.NO_MSGNUM,
-                    ex.ToString());
+                OnCreateServiceTrace.error(0,
+                    ex.ToString(), 0);
                 throw;
             }
             finally
             {
-                OnCreateServiceTrace.exit(CTrace.NO_MSGNUM);
+                OnCreateServiceTrace.exit(0, 0);
             }
         }
         /////////////////////////////////////////////////////////////////////////////
@@ -395,9 +395,9 @@ namespace IBM.Data.Tools.Debugger
         // Dispose
         protected override void Dispose(bool disposing)
         {
-            CTrace.Tfsiplevel level = 0;
+            int level = 0;
             DisposeTrace.enter("DebuggerPackage.Dispose",
-                CTrace.traceComponents.CID_package,
+                CTrace.traceComponents.Debugger,
                 2,
                 fileName,
                 level);
@@ -420,35 +420,35 @@ namespace IBM.Data.Tools.Debugger
             }
             catch (Exception ex)
             {
-                DisposeTrace.error(CTrace.NO_MSGNUM,
-                    ex.ToString());
+                DisposeTrace.error(0,
+                    ex.ToString(), 0);
                 throw;
             }
             finally
             {
-                DisposeTrace.exit(CTrace.NO_MSGNUM);
+                DisposeTrace.exit(0, 0);
             }
         }
         //-------------------------------
         // GetAutomationObject
         protected override object GetAutomationObject(string propName)
         {
-            CTrace.Tfsiplevel level = 0;
+            int level = 0;
             GetAutomationObjectTrace.enter("DebuggerPackage.GetAutomationObject",
-                CTrace.traceComponents.CID_package,
-                CTrace.traceLevels.CLevel_interface,
+                CTrace.traceComponents.Debugger,
+                2,
                 fileName,
                 level);
             try
             {
                 if (propName == "IBM.Data.Tools.Debugger.IDB2DebugLaunch")
                 {
-                    GetAutomationObjectTrace.text(CTrace.NO_MSGNUM, "GetAutomationObject called for IDebugLaunch");
+                    GetAutomationObjectTrace.text(0, "GetAutomationObject called for IDebugLaunch");
                     return GetService(typeof(IBM.Data.Tools.Utilities.Common.IDebugLaunch));
                 }
                 if (propName == "IBM.Data.Tools.Debugger.IUnifiedDebugLaunch")
                 {
-                    GetAutomationObjectTrace.text(CTrace.NO_MSGNUM, "GetAutomationObject called for IDebugLaunchUnified");
+                    GetAutomationObjectTrace.text(0, "GetAutomationObject called for IDebugLaunchUnified");
                     return GetService(typeof(IBM.Data.Tools.Utilities.Common.IDebugLaunchUnified));
                 }
                 // Only the two names declared with ProvideAutomationObject on this class are
@@ -457,7 +457,7 @@ namespace IBM.Data.Tools.Debugger
             }
             finally
             {
-                GetAutomationObjectTrace.exit(CTrace.NO_MSGNUM);
+                GetAutomationObjectTrace.exit(0, 0);
             }
         }
         #endregion
@@ -491,10 +491,10 @@ namespace IBM.Data.Tools.Debugger
         // LoadRequiredPackages
         internal void LoadRequiredPackages()
         {
-            CTrace.Tfsiplevel level = 0;
+            int level = 0;
             LoadRequiredPackagesTrace.enter("DebuggerPackage.LoadRequiredPackages",
-                CTrace.traceComponents.CID_package,
-                CTrace.traceLevels.CLevel_external,
+                CTrace.traceComponents.Debugger,
+                3,
                 fileName,
                 level);
             // Make sure the packages this package depends on are loaded.
@@ -506,7 +506,7 @@ namespace IBM.Data.Tools.Debugger
             IVsPackage dataViewPackage = null;
             shell.LoadPackage(ref guid1, out dataViewPackage);
             shell.LoadPackage(ref guid2, out dataViewPackage);
-            LoadRequiredPackagesTrace.exit(CTrace.NO_MSGNUM);
+            LoadRequiredPackagesTrace.exit(0, 0);
         }
 
         //-------------------------------
@@ -514,8 +514,8 @@ namespace IBM.Data.Tools.Debugger
         public void CreateVirtualProject()
         {
             Trace trace = new Trace("DebuggerPackage.CreateVirtualProject",
-                CTrace.traceComponents.CID_package,
-                CTrace.traceLevels.CLevel_function,
+                CTrace.traceComponents.Debugger,
+                4,
                 fileName);
 
             int hr = VSConstants.S_OK;
@@ -551,17 +551,17 @@ namespace IBM.Data.Tools.Debugger
                 }
                 else
                 {
-                    trace.text(CTrace.NO_MSGNUM, "CreateVirtualProject called when there is already a virtual project");
+                    trace.text(0, "CreateVirtualProject called when there is already a virtual project");
                 }
             }
             catch (Exception e)
             {
-                trace.error(CTrace.NO_MSGNUM, e.ToString(), Marshal.GetHRForException(e));
+                trace.error(0, e.ToString(), Marshal.GetHRForException(e));
                 throw e;
             }
             finally
             {
-                trace.exit(CTrace.NO_MSGNUM);
+                trace.exit(0, 0);
             }
         }
         //-------------------------------
@@ -569,8 +569,8 @@ namespace IBM.Data.Tools.Debugger
         internal void RemoveVirtualProject()
         {
             Trace trace = new Trace("DebuggerPackage.RemoveVirtualProject",
-                CTrace.traceComponents.CID_package,
-                CTrace.traceLevels.CLevel_function,
+                CTrace.traceComponents.Debugger,
+                4,
                 fileName);
 
             try
@@ -583,7 +583,7 @@ namespace IBM.Data.Tools.Debugger
                 }
                 else
                 {
-                    trace.text(CTrace.NO_MSGNUM, "RemoveVirtualProject called when there is no a virtual project");
+                    trace.text(0, "RemoveVirtualProject called when there is no a virtual project");
                 }
 
                 // Unsubscribing is done apart from removing the project, so a cookie left over
@@ -598,11 +598,11 @@ namespace IBM.Data.Tools.Debugger
             }
             catch (Exception e)
             {
-                trace.error(CTrace.NO_MSGNUM, e.ToString());
+                trace.error(0, e.ToString(), 0);
             }
             finally
             {
-                trace.exit(CTrace.NO_MSGNUM);
+                trace.exit(0, 0);
             }
         }
 
@@ -611,8 +611,8 @@ namespace IBM.Data.Tools.Debugger
         private void RegisterDebugProtocol()
         {
             Trace trace = new Trace("DebuggerPackage.RegisterDebugProtocol",
-                CTrace.traceComponents.CID_package,
-                CTrace.traceLevels.CLevel_function,
+                CTrace.traceComponents.Debugger,
+                4,
                 fileName);
 
             try
@@ -643,7 +643,7 @@ namespace IBM.Data.Tools.Debugger
             }
             finally
             {
-                trace.exit(CTrace.NO_MSGNUM);
+                trace.exit(0, 0);
             }
 
         }
@@ -652,8 +652,8 @@ namespace IBM.Data.Tools.Debugger
         private void UnregisterDebugProtocol()
         {
             Trace trace = new Trace("DebuggerPackage.UnregisterDebugProtocol",
-                CTrace.traceComponents.CID_package,
-                CTrace.traceLevels.CLevel_function,
+                CTrace.traceComponents.Debugger,
+                4,
                 fileName);
 
             IVsDebuggableProtocol vsDebuggableProtocol = this.TryGetService<IVsDebuggableProtocol>();
@@ -662,7 +662,7 @@ namespace IBM.Data.Tools.Debugger
                 // This passes the prefix without the colon that RegisterDebugProtocol added.
                 vsDebuggableProtocol.RemoveDebuggableProtocol(s_debugProtocolPrefix);
             }
-            trace.exit(CTrace.NO_MSGNUM);
+            trace.exit(0, 0);
         }
 
         //-------------------------------
@@ -670,8 +670,8 @@ namespace IBM.Data.Tools.Debugger
         private void RegisterDebugOutput()
         {
             Trace trace = new Trace("DebuggerPackage.RegisterDebugOutput",
-                CTrace.traceComponents.CID_package,
-                CTrace.traceLevels.CLevel_function,
+                CTrace.traceComponents.Debugger,
+                4,
                 fileName);
             
             try
@@ -680,11 +680,11 @@ namespace IBM.Data.Tools.Debugger
             }
             catch (Exception e)
             {
-                trace.error(CTrace.NO_MSGNUM, e.ToString());
+                trace.error(0, e.ToString(), 0);
             }
             finally
             {
-                trace.exit(CTrace.NO_MSGNUM);
+                trace.exit(0, 0);
             }
         }
 
@@ -693,8 +693,8 @@ namespace IBM.Data.Tools.Debugger
         private void UnregisterDebugOutput()
         {
             Trace trace = new Trace("DebuggerPackage.UnregisterDebugOutput",
-                CTrace.traceComponents.CID_package,
-                CTrace.traceLevels.CLevel_function,
+                CTrace.traceComponents.Debugger,
+                4,
                 fileName);
             
             try
@@ -703,11 +703,11 @@ namespace IBM.Data.Tools.Debugger
             }
             catch (Exception e)
             {
-                trace.error(CTrace.NO_MSGNUM, e.ToString());
+                trace.error(0, e.ToString(), 0);
             }
             finally
             {
-                trace.exit(CTrace.NO_MSGNUM);
+                trace.exit(0, 0);
             }
         }
 
@@ -715,10 +715,10 @@ namespace IBM.Data.Tools.Debugger
         // InCmdLineMode
         private bool InCmdLineMode()
         {
-            CTrace.Tfsiplevel level = 0;
+            int level = 0;
             InCmdLineModeTrace.enter("DebuggerPackage.InCmdLineMode",
-                CTrace.traceComponents.CID_package,
-                CTrace.traceLevels.CLevel_function,
+                CTrace.traceComponents.Debugger,
+                4,
                 fileName,
                 level);
             bool ret = false;
@@ -736,7 +736,7 @@ namespace IBM.Data.Tools.Debugger
                     ret = ((bool)variant);
                 }
             }
-            InCmdLineModeTrace.exit(CTrace.NO_MSGNUM,
+            InCmdLineModeTrace.exit(0,
                 ret ? 1 : 0);
             return ret;
         }
@@ -746,8 +746,8 @@ namespace IBM.Data.Tools.Debugger
         private void CreateDebugEnvironment()
         {
             Trace trace = new Trace("DebuggerPackage.CreateDebugEnvironment",
-                CTrace.traceComponents.CID_package,
-                CTrace.traceLevels.CLevel_function,
+                CTrace.traceComponents.Debugger,
+                4,
                 fileName);
 
             if (null == m_debugEnvironment)
@@ -755,17 +755,17 @@ namespace IBM.Data.Tools.Debugger
                 m_debugEnvironment = new DebugEnvironment();
             }
 
-            trace.exit(CTrace.NO_MSGNUM);
+            trace.exit(0, 0);
         }
 
         //-------------------------------
         // InAutomationFunction
         private bool InAutomationFunction()
         {
-            CTrace.Tfsiplevel level = 0;
+            int level = 0;
             InAutomationFunctionTrace.enter("DebuggerPackage.InAutomationFunction",
-                CTrace.traceComponents.CID_package,
-                CTrace.traceLevels.CLevel_function,
+                CTrace.traceComponents.Debugger,
+                4,
                 fileName,
                 level);
             bool ret = false;
@@ -779,7 +779,7 @@ namespace IBM.Data.Tools.Debugger
                 // Any nonzero return counts as being inside an automation call.
                 ret = (0 != hr) ? true : false;
             }
-            InAutomationFunctionTrace.exit(CTrace.NO_MSGNUM,
+            InAutomationFunctionTrace.exit(0,
                 ret ? 1 : 0);
             return ret;
         }
@@ -788,9 +788,9 @@ namespace IBM.Data.Tools.Debugger
         // ReportException
         internal void ReportException(Exception e, ResourceID title)
         {
-            CTrace.Tfsiplevel level = 0;
+            int level = 0;
             ReportExceptionTrace.enter("DebuggerPackage.ReportException",
-                CTrace.traceComponents.CID_package,
+                CTrace.traceComponents.Debugger,
                 2,
                 fileName,
                 level);
@@ -821,7 +821,7 @@ namespace IBM.Data.Tools.Debugger
             }
             finally
             {
-                ReportExceptionTrace.exit(CTrace.NO_MSGNUM);
+                ReportExceptionTrace.exit(0, 0);
             }
         }
 
@@ -859,14 +859,14 @@ namespace IBM.Data.Tools.Debugger
         internal void WriteDebugMessage(string message)
         {
             WriteDebugMessageTrace.enter("DebuggerPackage.WriteDebugMessage",
-                CTrace.traceComponents.CID_package,
-                CTrace.traceLevels.CLevel_function,
-                fileName);
+                CTrace.traceComponents.Debugger,
+                4,
+                fileName, 0);
 
             // Null and empty messages are only traced and never reach the output window.
             if (null != message && message.Length > 0)
             {
-                WriteDebugMessageTrace.text(CTrace.NO_MSGNUM, message);
+                WriteDebugMessageTrace.text(0, message);
 
                 // The pane GUID is used as it stands; if the pane cannot be found the message is
                 // dropped without error.
@@ -884,9 +884,9 @@ namespace IBM.Data.Tools.Debugger
             }
             else
             {
-                WriteDebugMessageTrace.text(CTrace.NO_MSGNUM, "--- null or empty message ---");
+                WriteDebugMessageTrace.text(0, "--- null or empty message ---");
             }
-            WriteDebugMessageTrace.exit();
+            WriteDebugMessageTrace.exit(0, 0);
         }
 
         #region Named connection objects
@@ -896,11 +896,11 @@ namespace IBM.Data.Tools.Debugger
         internal static string CorrectConnectionStringInConnectionXml(string connectionXml)
         {
             Trace trace = new Trace("DebuggerPackage.CorrectConnectionStringInConnectionXml",
-                CTrace.traceComponents.CID_package,
-                CTrace.traceLevels.CLevel_external,
+                CTrace.traceComponents.Debugger,
+                3,
                 fileName);
 
-            trace.xml(Trace.NO_MSGNUM, connectionXml);
+            trace.xml(0, connectionXml);
 
             DataExplorerConnectionManager connectionManager =
                 (DataExplorerConnectionManager)Package.GetGlobalService(typeof(DataExplorerConnectionManager));
@@ -913,7 +913,7 @@ namespace IBM.Data.Tools.Debugger
                     connectionManager, providerManager, connectionFactory, ref connectionXml);
 
             trace.xml(1, connectionXml);
-            trace.exit();
+            trace.exit(0, 0);
             return connectionXml;
         }
 
@@ -984,8 +984,8 @@ namespace IBM.Data.Tools.Debugger
         internal static bool RemovePassword(ref string connectionString)
         {
             Trace trace = new Trace("DebuggerPackage.RemovePassword(ref string)",
-                CTrace.traceComponents.CID_package,
-                CTrace.traceLevels.CLevel_function,
+                CTrace.traceComponents.Debugger,
+                4,
                 fileName);
 
             bool ret = true;
@@ -998,7 +998,7 @@ namespace IBM.Data.Tools.Debugger
 
             connectionString = builder.ConnectionString;
 
-            trace.exit(CTrace.NO_MSGNUM,
+            trace.exit(0,
                 ret ? 1 : 0);
             return ret;
         }
@@ -1110,7 +1110,7 @@ namespace IBM.Data.Tools.Debugger
         public int OnAfterOpenSolution(object pUnkReserved, int fNewSolution)
         {
             Trace trace = new Trace("DebuggerPackage.OnAfterOpenSolution",
-                CTrace.traceComponents.CID_package,
+                CTrace.traceComponents.Debugger,
                 2,
                 fileName);
             int hr = VSConstants.S_OK;
@@ -1124,13 +1124,13 @@ namespace IBM.Data.Tools.Debugger
             }
             catch (Exception ex)
             {
-                trace.error(CTrace.NO_MSGNUM,
-                    ex.ToString());
+                trace.error(0,
+                    ex.ToString(), 0);
                 throw;
             }
             finally
             {
-                trace.exit(CTrace.NO_MSGNUM);
+                trace.exit(0, 0);
             }
             return hr;
         }

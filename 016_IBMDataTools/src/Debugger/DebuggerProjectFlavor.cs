@@ -31,17 +31,17 @@ namespace IBM.Data.Tools.Debugger
 		internal DebuggerProjectFlavor(DebuggerPackage package)
 		{
 			this.isEnabled = true;
-			TraceLog trace = new TraceLog("constructor", TraceKinds.TraceCategory.Debugger, 3, traceSource);
+			Trace trace = new Trace("constructor", CTrace.traceComponents.Debugger, 3, traceSource);
 			this.debuggerPackage = package;
 			trace.Exit(0, 0);
 		}
 
 		protected override void Close()
 		{
-			TraceLog trace;
+			Trace trace;
 			try
 			{
-				trace = new TraceLog("Close", TraceKinds.TraceCategory.Debugger, 3, traceSource);
+				trace = new Trace("Close", CTrace.traceComponents.Debugger, 3, traceSource);
 				trace.Exit(0, 0);
 			}
 			finally
@@ -52,7 +52,7 @@ namespace IBM.Data.Tools.Debugger
 
 		protected override void ReleaseInnerObjects()
 		{
-			TraceLog trace = new TraceLog("CloseInner", TraceKinds.TraceCategory.Debugger, 2, traceSource);
+			Trace trace = new Trace("CloseInner", CTrace.traceComponents.Debugger, 2, traceSource);
 			base.ReleaseInnerObjects();
 			if (Marshal.IsComObject(this.innerProjectObject))
 			{
@@ -75,7 +75,7 @@ namespace IBM.Data.Tools.Debugger
 
 		protected override void InitializeForOuter(string fileName, string location, string name, uint flags, ref Guid guidProject, out bool cancel)
 		{
-			TraceLog trace = new TraceLog("InitializeForOuter {0}", TraceKinds.TraceCategory.Debugger, 2, fileName);
+			Trace trace = new Trace("InitializeForOuter {0}", CTrace.traceComponents.Debugger, 2, fileName);
 			base.InitializeForOuter(fileName, location, name, flags, ref guidProject, out cancel);
 
 			object extObject;
@@ -92,7 +92,7 @@ namespace IBM.Data.Tools.Debugger
 
 		protected override void SetInnerProject(IntPtr innerIUnknown)
 		{
-			TraceLog trace = new TraceLog("SetInnerProject", TraceKinds.TraceCategory.Debugger, 2, traceSource);
+			Trace trace = new Trace("SetInnerProject", CTrace.traceComponents.Debugger, 2, traceSource);
 			object inner = null;
 
 			inner = Marshal.GetObjectForIUnknown(innerIUnknown);
@@ -108,7 +108,7 @@ namespace IBM.Data.Tools.Debugger
 
 		protected override void OnAggregationComplete()
 		{
-			TraceLog trace = new TraceLog("OnAggregationComplete", TraceKinds.TraceCategory.Debugger, 2, traceSource);
+			Trace trace = new Trace("OnAggregationComplete", CTrace.traceComponents.Debugger, 2, traceSource);
 			base.OnAggregationComplete();
 			this.debuggerPackage.EnableSchemaProperty();
 			trace.Exit(0, 0);
@@ -116,7 +116,7 @@ namespace IBM.Data.Tools.Debugger
 
 		protected override int GetProperty(uint itemId, int propId, out object property)
 		{
-			TraceLog trace = new TraceLog("GetProperty", TraceKinds.TraceCategory.Debugger, 5, traceSource);
+			Trace trace = new Trace("GetProperty", CTrace.traceComponents.Debugger, 5, traceSource);
 			int hr = 0;
 
 			if (!this.isEnabled) 
@@ -149,7 +149,7 @@ namespace IBM.Data.Tools.Debugger
 		// System hook, get_ExtObject
 		private int GetExtObjectProperty(uint itemId, int propId, out object property)
 		{
-			TraceLog trace = new TraceLog("GetExtObjectProperty", TraceKinds.TraceCategory.Debugger, 5, traceSource);
+			Trace trace = new Trace("GetExtObjectProperty", CTrace.traceComponents.Debugger, 5, traceSource);
 			int hr = 0;
 
 			if (null != this.innerHierarchy) 
@@ -168,7 +168,7 @@ namespace IBM.Data.Tools.Debugger
 		// Adds the debugger page to the configuration property pages
 		private int GetConfigPropertyPagesProperty(uint itemId, int propId, out object property)
 		{
-			TraceLog trace = new TraceLog("GetConfigPropertyPagesProperty", TraceKinds.TraceCategory.Debugger, 4, traceSource);
+			Trace trace = new Trace("GetConfigPropertyPagesProperty", CTrace.traceComponents.Debugger, 4, traceSource);
 			int hr = 0;
 			ErrorHandler.ThrowOnFailure(base.GetProperty(itemId, propId,  out property));
 			string pageList = ((string) property).ToUpper(System.Globalization.CultureInfo.InvariantCulture);
@@ -180,7 +180,7 @@ namespace IBM.Data.Tools.Debugger
 
 		int IVsProjectFlavorCfgProvider.CreateProjectFlavorCfg(IVsCfg pCfg, out IVsProjectFlavorCfg ppFlavorCfg)
 		{
-			TraceLog trace = new TraceLog("CreateProjectFlavorCfg", TraceKinds.TraceCategory.Debugger, 2, traceSource);
+			Trace trace = new Trace("CreateProjectFlavorCfg", CTrace.traceComponents.Debugger, 2, traceSource);
 			int hr = 0;
 
 			IVsProjectFlavorCfg innerProjectFlavorCfg = null;

@@ -16,7 +16,7 @@ namespace IBM.Data.Tools.Debugger
   internal class NewConnectionTask : Task
   {
     private const string fileName = "NewConnectionTask.cs";
-    private static CTrace.traceComponents traceDebugger = CTrace.traceComponents.traceDebugger;
+    private static CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
 
     private string m_invariantName;
     private string m_connectionString;

@@ -18,14 +18,14 @@ namespace IBM.Data.Tools.Debugger
 
 		public ProjectFactory(DebuggerPackage package)
 		{
-			TraceLog trace = new TraceLog("constructor", TraceKinds.TraceCategory.Debugger, 4, traceSource);
+			Trace trace = new Trace("constructor", CTrace.traceComponents.Debugger, 4, traceSource);
 			this.debuggerPackage = package;
 			trace.Exit(0, 0);
 		}
 
 		protected override object GetFlavoredObject(IntPtr punkProject)
 		{
-			TraceLog trace = new TraceLog("GetFlavoredObject", TraceKinds.TraceCategory.Debugger, 2, traceSource);
+			Trace trace = new Trace("GetFlavoredObject", CTrace.traceComponents.Debugger, 2, traceSource);
 			DebuggerProjectFlavor provider = new DebuggerProjectFlavor(this.debuggerPackage);
 			trace.Exit(0, 0);
 			return provider;

@@ -168,7 +168,7 @@ namespace IBM.Data.Tools.db2psmd
             EnqueueData0
         };
 
-        private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.traceDebugger;
+        private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
         /// <summary>
         /// One tracer per traced method or accessor. Each enter/exit pair uses its own instance so
         /// the traces of different methods stay separate.

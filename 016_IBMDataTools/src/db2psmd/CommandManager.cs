@@ -609,7 +609,7 @@ namespace IBM.Data.Tools.db2psmd
     private string mConnectionString;
     private IDBCommandBuilder mCommandBuilder;
     private bool mActiveSession = false;
-    private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.CCDebug;
+    private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
     private static CTrace CommandManagerCtorTrace = new CTrace();
     private static CTrace CommandManagerDtorTrace = new CTrace();
     private static CTrace InitTrace = new CTrace();

@@ -12,7 +12,7 @@ namespace IBM.Data.Tools.db2psmd
 	[ComVisible(false)]
 	public class DaemonManagerFactory
 	{
-		private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.debugger;
+		private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
 		private const string fileName = "DaemonManagerFactory.cs";
 		
 		private static CTrace CreateDaemonManagerTrace = new CTrace();
@@ -31,10 +31,10 @@ namespace IBM.Data.Tools.db2psmd
 			// Only z/OS V8 and V9 get a ZOS8DaemonManager; every other platform or version,
 			// including other z/OS versions, falls through to NoDaemonManager, so the result is
 			// never null.
-			if( dbPlatformName == DbPlatformName.DbPlatformNameZOS )
+			if( dbPlatformName == DbPlatformName.OS390 )
 			{
-			if( dbPlatformVersion == DbPlatformVersion.DbPlatformVersionV8 ||
-				dbPlatformVersion == DbPlatformVersion.DbPlatformVersionV9 )
+			if( dbPlatformVersion == DbPlatformVersion.DB_VERSION_8 ||
+				dbPlatformVersion == DbPlatformVersion.DB_VERSION_9 )
 			{
 					CreateDaemonManagerTrace.text(0, "z/OS v8 or v9 server detected.  Creating ZOS8DaemonManager.");
 					daemonManager = new ZOS8DaemonManager(debuggingSettings);

@@ -6,6 +6,8 @@ using System.Runtime.InteropServices;
 
 using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.Debugger;
+using XmlSanitizer = IBM.Data.Tools.Debugger.Unified.Client.XmlSanitizer;
+using VariableType = IBM.Data.Tools.Debugger.Unified.VariableType;
 
 namespace IBM.Data.Tools.db2psmd
 {
@@ -589,7 +591,7 @@ namespace IBM.Data.Tools.db2psmd
             public const int Invoke0Text1 = 39;
         }
 
-        private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.vdebugger;
+        private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
         private const String fileName = "ReportHandler.cs";
 
         private static CTrace ReportHandlerCtorTrace = new CTrace();

@@ -23,7 +23,7 @@ namespace IBM.Data.Tools.db2psmd
     public class RouterFactory : IRouterFactory
 	{
 		#region Private data members
-		private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.uwTraceAutoDebugger;
+		private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
 		private const string fileName = "RouterFactory.cs";
 		/// <summary>
 		/// Static, so every instance shares the template path. Each constructor overwrites it for
@@ -76,7 +76,7 @@ namespace IBM.Data.Tools.db2psmd
 		public IRouter CreateRouter(string DebuggingSettings, IController processor, int unused)
 		{
 			CreateRouterTrace.enter("RouterFactory.CreateRouter(string, IController)",
-                                          CTrace.traceComponents.uwTraceAutoDebugger,
+                                          CTrace.traceComponents.Debugger,
                                           4, fileName,
                                           FileMarks.CreateRouterEnter);
 			if (null == DebuggingSettings) throw(new ArgumentException("RouterFactory.CreateRouter: DebuggingSettings == null"));

@@ -17,7 +17,7 @@ namespace IBM.Data.Tools.db2psmd
   [System.Runtime.InteropServices.ComVisible(false)]
   public class RouterThread
   {
-    const CTrace.traceComponents traceDebugger = CTrace.traceComponents.TC_DEBUGGER;
+    const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
     const string fileName = "RouterThread.cs";
 
     private Thread thread;
@@ -153,7 +153,7 @@ namespace IBM.Data.Tools.db2psmd
 
       _init(new CommandComposer(this, templateFile), debuggingSettings, controller);
 
-      RouterThreadCtorTrace.exit(FileMarks.RouterThreadCtorExit);
+      RouterThreadCtorTrace.exit(FileMarks.RouterThreadCtorExit, 0);
     }
 
     private void _init(CommandComposer commandComposer, String debuggingSettings, IController controller)
@@ -213,7 +213,7 @@ namespace IBM.Data.Tools.db2psmd
 
       thread.Name = this.GetType().Name;
 
-      InitTrace.exit(FileMarks.InitExit);
+      InitTrace.exit(FileMarks.InitExit, 0);
     }
 
     public void start()
@@ -222,7 +222,7 @@ namespace IBM.Data.Tools.db2psmd
 
       thread.Start();
 
-      StartTrace.exit(FileMarks.StartExit);
+      StartTrace.exit(FileMarks.StartExit, 0);
     }
 
     // initializes the session with the router
@@ -255,7 +255,7 @@ namespace IBM.Data.Tools.db2psmd
           throw exc;
         }
       }
-      InitSessionTrace.exit(FileMarks.InitSessionExit);
+      InitSessionTrace.exit(FileMarks.InitSessionExit, 0);
     }
 
     public bool loop()
@@ -407,7 +407,7 @@ namespace IBM.Data.Tools.db2psmd
         mThreadEndEvent.Set();
       }
 
-      RunTrace.exit(FileMarks.RunExit);
+      RunTrace.exit(FileMarks.RunExit, 0);
     }
 
     // terminates the session with the router
@@ -450,7 +450,7 @@ namespace IBM.Data.Tools.db2psmd
         }
       }
       KillSessionTrace.text(FileMarks.KillSessionUnlockedCommandManager0, "unlocked commandManager");
-      KillSessionTrace.exit(0);
+      KillSessionTrace.exit(0, 0);
     }
 
     private void sendCommand(Payload commandData)
@@ -459,7 +459,7 @@ namespace IBM.Data.Tools.db2psmd
 
       commandManager.send(commandData);
 
-      SendCommandTrace.exit(FileMarks.SendCommandExit);
+      SendCommandTrace.exit(FileMarks.SendCommandExit, 0);
     }
 
     private void handleReports()
@@ -485,7 +485,7 @@ namespace IBM.Data.Tools.db2psmd
         }
       }
 
-      HandleReportsTrace.exit(FileMarks.HandleReportsExit);
+      HandleReportsTrace.exit(FileMarks.HandleReportsExit, 0);
     }
 
     public CommandComposer CmdComposer
@@ -555,7 +555,7 @@ namespace IBM.Data.Tools.db2psmd
       {
         ShutdownTrace.text(FileMarks.ShutdownText3, "duplicate shutdown request ignored.");
       }
-      ShutdownTrace.exit(FileMarks.ShutdownExit);
+      ShutdownTrace.exit(FileMarks.ShutdownExit, 0);
     }
 
     /// <summary>
@@ -583,7 +583,7 @@ namespace IBM.Data.Tools.db2psmd
 
       abortThread.Start();
 
-      AbortTrace.exit(FileMarks.AbortExit);
+      AbortTrace.exit(FileMarks.AbortExit, 0);
     }
 
     public void monitor()
@@ -633,7 +633,7 @@ namespace IBM.Data.Tools.db2psmd
       // run()'s finally block.
       killSession();
 
-      MonitorTrace.exit(FileMarks.MonitorExit);
+      MonitorTrace.exit(FileMarks.MonitorExit, 0);
     }
   }
 }

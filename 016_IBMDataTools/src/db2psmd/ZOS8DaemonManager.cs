@@ -13,7 +13,7 @@ namespace IBM.Data.Tools.db2psmd
     [System.Runtime.InteropServices.ComVisible(false)]
     public class ZOS8DaemonManager : IDaemonManager
     {
-        private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.traceComponentMDDebugger;
+        private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
         private const string fileName = "ZOS8DaemonManager.cs";
 
         private string mDaemonHost;

@@ -4,6 +4,7 @@ using System.Reflection;
 using IBM.Data.Tools.db2psmd;
 using IBM.Data.Tools.db2vcxml;
 using System.Security;
+using RoutineType = IBM.Data.Tools.db2psmd.RoutineType;
 
 namespace IBM.Data.Tools.db2vdbg
 {

@@ -19,6 +19,7 @@ using EnvDTE;
 using Microsoft.VisualStudio.Shell;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.Task.Common;
+using RoutineType = IBM.Data.Tools.db2psmd.RoutineType;
 
 namespace IBM.Data.Tools.db2vdbg
 {
@@ -76,7 +77,7 @@ namespace IBM.Data.Tools.db2vdbg
             public const int GetInnerTextFromNodeExit1    = 0x001c;
         }
 
-        private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.traceDebugger;
+        private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
 
         private static CTrace RIDTableHelperCtorTrace = new CTrace();
         private static CTrace GetFileNameAndLineRangeByRoutineTrace = new CTrace();
@@ -93,8 +94,8 @@ namespace IBM.Data.Tools.db2vdbg
         
         public RIDTableHelper()
         {              
-            RIDTableHelperCtorTrace.enter("RIDTableHelper.RIDTableHelper()", traceDebugger, 4, fileName, (uint)FileMarks.RIDTableHelperCtorEnter);
-            RIDTableHelperCtorTrace.exit((uint)FileMarks.RIDTableHelperCtorExit, 0);
+            RIDTableHelperCtorTrace.enter("RIDTableHelper.RIDTableHelper()", traceDebugger, 4, fileName, (int)FileMarks.RIDTableHelperCtorEnter);
+            RIDTableHelperCtorTrace.exit((int)FileMarks.RIDTableHelperCtorExit, 0);
         }
 
         /// <summary>
@@ -120,9 +121,9 @@ namespace IBM.Data.Tools.db2vdbg
         [Obsolete("Use GetFileNameAndLineRangeByRoutine(string ConnectionName, string Schema, string Name, string Specific,\tout string FileName, out uint StartLine, out uint EndLine)")]
         public uint GetFileNameAndLineRangeByRoutine(string ConnectionName, string Schema, string Specific, out string FileName, out uint StartLine, out uint EndLine)
         {
-            GetFileNameAndLineRangeByRoutineTrace.enter("RIDTableHelper.GetFileNameAndLineRangeByRoutine(string, string, string, out string, out uint, out uint)", traceDebugger, 2, fileName, (uint)FileMarks.GetFileNameAndLineRangeByRoutineEnter);
+            GetFileNameAndLineRangeByRoutineTrace.enter("RIDTableHelper.GetFileNameAndLineRangeByRoutine(string, string, string, out string, out uint, out uint)", traceDebugger, 2, fileName, (int)FileMarks.GetFileNameAndLineRangeByRoutineEnter);
             // this should no longer be used. Asserting it will get us to fix the compatibility layer.
-            GetFileNameAndLineRangeByRoutineTrace.assert(false, (uint)FileMarks.GetFileNameAndLineRangeByRoutineAssert0, "This method is obsolete and should not be used");                                               
+            GetFileNameAndLineRangeByRoutineTrace.assert(false, (int)FileMarks.GetFileNameAndLineRangeByRoutineAssert0, "This method is obsolete and should not be used");                                               
             
             FileName = null;
             StartLine = 0;
@@ -130,7 +131,7 @@ namespace IBM.Data.Tools.db2vdbg
             // A failure HRESULT with the severity bit set, so callers testing the high bit treat
             // the call as failed.
             uint hr = 0x80000001;
-            GetFileNameAndLineRangeByRoutineTrace.exit((uint)FileMarks.GetFileNameAndLineRangeByRoutineExit, (int)hr);           
+            GetFileNameAndLineRangeByRoutineTrace.exit((int)FileMarks.GetFileNameAndLineRangeByRoutineExit, (int)hr);           
             return hr;
         }
 
@@ -142,7 +143,7 @@ namespace IBM.Data.Tools.db2vdbg
                                                            out string FileName, out uint StartLine, out uint EndLine)
         {
             GetFileNameAndLineRangeByRoutine1Trace.enter("RIDTableHelper.GetFileNameAndLineRangeByRoutine(string, string, string, string, out string, out uint, out uint)", traceDebugger,
-                        2, fileName, (uint)FileMarks.GetFileNameAndLineRangeByRoutine0Enter);
+                        2, fileName, (int)FileMarks.GetFileNameAndLineRangeByRoutine0Enter);
             uint ret = 0;
             FileName = "";
             StartLine = 0;
@@ -167,7 +168,7 @@ namespace IBM.Data.Tools.db2vdbg
                 string providerName = settings.getProviderName();
                 // On OS400 the routine name is passed where the other platforms pass the specific
                 // name, so the lookup keys on name there.
-                string query = platform == DbPlatformName.OS400 ? Name : Specific;
+                string query = platform == DbPlatformName.AS400 ? Name : Specific;
                 // Schema is trimmed here, so a null Schema throws NullReferenceException, which
                 // the VSCacheException handler does not catch.
                 ret = GetFileNameAndLineRangeByRoutine(cxnString, providerName, Schema.Trim(), Name, query, out FileName, out StartLine, out EndLine);
@@ -194,7 +195,7 @@ namespace IBM.Data.Tools.db2vdbg
                                                           out string FileName, out uint StartLine, out uint EndLine)
         {
             GetFileNameAndLineRangeByRoutine0Trace.enter("RIDTableHelper.GetFileNameAndLineRangeByRoutine(string, string, string, string, out string, out uint, out uint)", traceDebugger, 
-                        2, fileName, (uint)FileMarks.GetFileNameAndLineRangeByRoutine0Enter);
+                        2, fileName, (int)FileMarks.GetFileNameAndLineRangeByRoutine0Enter);
             uint ret = 0;
             FileName = "";            
             StartLine = 0;
@@ -251,7 +252,7 @@ namespace IBM.Data.Tools.db2vdbg
                     GetFileNameAndLineRangeByRoutine0Trace.text(0, "Finished vsProc.GetRoutineSource");
                     if (FileName != null && FileName.Length > 0)
                     {                        
-                        GetFileNameAndLineRangeByRoutine0Trace.text((uint)FileMarks.GetFileNameAndLineRangeByRoutine0Text0, string.Format("Routine source file is {0}", FileName));
+                        GetFileNameAndLineRangeByRoutine0Trace.text((int)FileMarks.GetFileNameAndLineRangeByRoutine0Text0, string.Format("Routine source file is {0}", FileName));
                         System.IO.StreamReader input = System.IO.File.OpenText(FileName);                        
                         
                         // stop starts at 1 and gains one per line read, so EndLine is the line
@@ -265,27 +266,27 @@ namespace IBM.Data.Tools.db2vdbg
                         input.Close();
                         StartLine = start;
                         EndLine = stop;
-                        GetFileNameAndLineRangeByRoutine0Trace.text((uint)FileMarks.GetFileNameAndLineRangeByRoutine0Text1, string.Format("Routine source range is lines {0}-{1}", StartLine, EndLine));
+                        GetFileNameAndLineRangeByRoutine0Trace.text((int)FileMarks.GetFileNameAndLineRangeByRoutine0Text1, string.Format("Routine source range is lines {0}-{1}", StartLine, EndLine));
                     }
                     else
                     {
-                        GetFileNameAndLineRangeByRoutine0Trace.text((uint)FileMarks.GetFileNameAndLineRangeByRoutine0Text2, string.Format("Empty or null filename for schema: {0}, specific: {1}, name: {2}", Schema, Specific, Name));
+                        GetFileNameAndLineRangeByRoutine0Trace.text((int)FileMarks.GetFileNameAndLineRangeByRoutine0Text2, string.Format("Empty or null filename for schema: {0}, specific: {1}, name: {2}", Schema, Specific, Name));
                         // This exit is traced here and again in the finally block.
-                        GetFileNameAndLineRangeByRoutine0Trace.exit((uint)FileMarks.GetFileNameAndLineRangeByRoutine0Exit1, 1);
+                        GetFileNameAndLineRangeByRoutine0Trace.exit((int)FileMarks.GetFileNameAndLineRangeByRoutine0Exit1, 1);
                         ret = 1;                        
                     }
                 }
             }
             catch (FileNotFoundException fnfe)
             {
-                GetFileNameAndLineRangeByRoutine0Trace.text((uint)FileMarks.GetFileNameAndLineRangeByRoutine0Text3, fnfe.ToString());
-                GetFileNameAndLineRangeByRoutine0Trace.exit((uint)FileMarks.GetFileNameAndLineRangeByRoutine0Exit2, 1);
+                GetFileNameAndLineRangeByRoutine0Trace.text((int)FileMarks.GetFileNameAndLineRangeByRoutine0Text3, fnfe.ToString());
+                GetFileNameAndLineRangeByRoutine0Trace.exit((int)FileMarks.GetFileNameAndLineRangeByRoutine0Exit2, 1);
                 ret = 1;
             }
             catch (DirectoryNotFoundException dnfe)
             {
-                GetFileNameAndLineRangeByRoutine0Trace.text((uint)FileMarks.GetFileNameAndLineRangeByRoutine0Text5, dnfe.ToString());
-                GetFileNameAndLineRangeByRoutine0Trace.exit((uint)FileMarks.GetFileNameAndLineRangeByRoutine0Exit3, 1);
+                GetFileNameAndLineRangeByRoutine0Trace.text((int)FileMarks.GetFileNameAndLineRangeByRoutine0Text5, dnfe.ToString());
+                GetFileNameAndLineRangeByRoutine0Trace.exit((int)FileMarks.GetFileNameAndLineRangeByRoutine0Exit3, 1);
                 ret = 1;
             }
             catch (Exception e)
@@ -314,7 +315,7 @@ namespace IBM.Data.Tools.db2vdbg
         public uint LookupRoutineByFileName(string FileName, out IRoutine Routine)
         {
             LookupRoutineByFileNameTrace.enter("RIDTableHelper.LookupRoutineByFileName(string)", traceDebugger, 
-                        2, fileName, (uint)FileMarks.LookupRoutineByFileNameEnter);
+                        2, fileName, (int)FileMarks.LookupRoutineByFileNameEnter);
             string RID = null;
             string specific = null;
             string name = null;
@@ -328,8 +329,8 @@ namespace IBM.Data.Tools.db2vdbg
 
             if ( routineNode == null )
             {
-                LookupRoutineByFileNameTrace.text((uint)FileMarks.LookupRoutineByFileNameText0, "routineNode == null");
-                LookupRoutineByFileNameTrace.exit((uint)FileMarks.LookupRoutineByFileNameExit0, 1);
+                LookupRoutineByFileNameTrace.text((int)FileMarks.LookupRoutineByFileNameText0, "routineNode == null");
+                LookupRoutineByFileNameTrace.exit((int)FileMarks.LookupRoutineByFileNameExit0, 1);
                 ret = 1;
             }
             else
@@ -345,12 +346,12 @@ namespace IBM.Data.Tools.db2vdbg
                 // passes specific before name; the order in each call has to match what that
                 // caller means.
                 Routine = new Routine(RID, name, specific, schema, RoutineType.UNKNOWN, specificSchema, version);
-                LookupRoutineByFileNameTrace.text((uint)FileMarks.LookupRoutineByFileNameText1, string.Format("RID={0}, name={1}, specific={2}, schema={3}", RID,name,specific,schema)); 
+                LookupRoutineByFileNameTrace.text((int)FileMarks.LookupRoutineByFileNameText1, string.Format("RID={0}, name={1}, specific={2}, schema={3}", RID,name,specific,schema)); 
             }
 
             // On the null-node path an exit trace was already written, so that path logs two
             // exits.
-            LookupRoutineByFileNameTrace.exit((uint)FileMarks.LookupRoutineByFileNameExit1, (int)ret);
+            LookupRoutineByFileNameTrace.exit((int)FileMarks.LookupRoutineByFileNameExit1, (int)ret);
             return ret;
         }
 
@@ -423,7 +424,7 @@ namespace IBM.Data.Tools.db2vdbg
         private string GetInnerTextFromNode(XmlNode routineNode, string xpathQuery)
         {
             GetInnerTextFromNodeTrace.enter("RIDTableHelper.GetInnerTextFromNode(XmlNode, string)", traceDebugger, 
-                            3, fileName, (uint)FileMarks.GetInnerTextFromNodeEnter);
+                            3, fileName, (int)FileMarks.GetInnerTextFromNodeEnter);
             string ret = null;
             // The query is applied relative to routineNode, so element names such as "PROCNAME"
             // match direct children only.
@@ -431,20 +432,20 @@ namespace IBM.Data.Tools.db2vdbg
             if (innerNod != null)
             {
                 ret = innerNod.InnerText;
-                GetInnerTextFromNodeTrace.text((uint)FileMarks.GetInnerTextFromNodeText0, "inner text value is " + ret);
+                GetInnerTextFromNodeTrace.text((int)FileMarks.GetInnerTextFromNodeText0, "inner text value is " + ret);
             }
             else
             {
-                GetInnerTextFromNodeTrace.text((uint)FileMarks.GetInnerTextFromNodeText1, string.Format("No node found in query {0}", xpathQuery));
-                GetInnerTextFromNodeTrace.xml((uint)FileMarks.GetInnerTextFromNodeXml0, routineNode.OuterXml);
-                GetInnerTextFromNodeTrace.exit((uint)FileMarks.GetInnerTextFromNodeExit0, 1);
+                GetInnerTextFromNodeTrace.text((int)FileMarks.GetInnerTextFromNodeText1, string.Format("No node found in query {0}", xpathQuery));
+                GetInnerTextFromNodeTrace.xml((int)FileMarks.GetInnerTextFromNodeXml0, routineNode.OuterXml);
+                GetInnerTextFromNodeTrace.exit((int)FileMarks.GetInnerTextFromNodeExit0, 1);
                 // A missing element is signalled by a COMException carrying HRESULT 1, which is
                 // S_FALSE, so a COM caller sees a success code with no data.
                 COMException e = new COMException("S_FALSE", 1);
                 throw e;
             }
 
-            GetInnerTextFromNodeTrace.exit((uint)FileMarks.GetInnerTextFromNodeExit1, 0);
+            GetInnerTextFromNodeTrace.exit((int)FileMarks.GetInnerTextFromNodeExit1, 0);
             return ret;
         }        
     }

@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2psmd;
+using RoutineType = IBM.Data.Tools.db2psmd.RoutineType;
 
 namespace IBM.Data.Tools.db2vdbg
 {

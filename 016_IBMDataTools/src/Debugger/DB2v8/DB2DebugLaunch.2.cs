@@ -68,7 +68,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
             string procedureSchema,
             string specificName)
         {
-            LaunchDebuggerTrace.enter("DB2DebugLaunch.LaunchDebugger", CTrace.traceComponents.DEBUGGER_PACKAGE, 1, fileName);
+            LaunchDebuggerTrace.enter("DB2DebugLaunch.LaunchDebugger", CTrace.traceComponents.Debugger, 1, fileName, 0);
             try
             {
                 // Both the schema and the specific name must be non-empty before any dialog is
@@ -132,7 +132,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
 
                 else
                 {
-                    LaunchDebuggerTrace.error(0, "connection == null");
+                    LaunchDebuggerTrace.error(0, "connection == null", 0);
                     throw new ConnectionNotFoundException();
                 }
             }
@@ -140,12 +140,12 @@ namespace IBM.Data.Tools.Debugger.DB2v8
             {
                 // Every failure in the launch sequence ends here. It is logged and reported to the
                 // user instead of being propagated to the caller.
-                LaunchDebuggerTrace.error(0, ex.ToString());
+                LaunchDebuggerTrace.error(0, ex.ToString(), 0);
                 DebuggerPackage.s_Instance.ReportException(ex, ResourceIDs.StepIntoExceptionCaption);
             }
             finally
             {
-                LaunchDebuggerTrace.exit();
+                LaunchDebuggerTrace.exit(0, 0);
             }
         }
 
@@ -155,13 +155,13 @@ namespace IBM.Data.Tools.Debugger.DB2v8
             string schemaName,
             string uniqueName)
         {
-            ExecuteWithoutDebuggingTrace.enter("DB2DebugLaunch.ExecuteWithoutDebugging", CTrace.traceComponents.DEBUGGER_PACKAGE, 3, fileName);
+            ExecuteWithoutDebuggingTrace.enter("DB2DebugLaunch.ExecuteWithoutDebugging", CTrace.traceComponents.Debugger, 3, fileName, 0);
             DebugLaunchHelpers.ExecuteWithoutDebugging(
                 connection,
                 procedureName,
                 schemaName,
                 uniqueName);
-            ExecuteWithoutDebuggingTrace.exit();
+            ExecuteWithoutDebuggingTrace.exit(0, 0);
         }
 
         public void QueryStatusDebug(
@@ -172,7 +172,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
             out bool visible,
             out bool enabled)
         {
-            QueryStatusDebugTrace.enter("DB2DebugLaunch.QueryStatusDebug", CTrace.traceComponents.DEBUGGER_PACKAGE, 7, fileName);
+            QueryStatusDebugTrace.enter("DB2DebugLaunch.QueryStatusDebug", CTrace.traceComponents.Debugger, 7, fileName, 0);
 
             visible = false;
             enabled = false;
@@ -262,11 +262,11 @@ namespace IBM.Data.Tools.Debugger.DB2v8
             }
             catch (Exception exc)
             {
-                QueryStatusDebugTrace.error(0, exc.ToString());
+                QueryStatusDebugTrace.error(0, exc.ToString(), 0);
             }
             finally
             {
-                QueryStatusDebugTrace.exit();
+                QueryStatusDebugTrace.exit(0, 0);
             }
         }
 
@@ -277,7 +277,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
             out bool visible,
             out bool enabled)
         {
-            QueryStatusDebugTrace.enter("DB2DebugLaunch.QueryStatusDebug", CTrace.traceComponents.DEBUGGER_PACKAGE, 7, fileName);
+            QueryStatusDebugTrace.enter("DB2DebugLaunch.QueryStatusDebug", CTrace.traceComponents.Debugger, 7, fileName, 0);
 
             visible = false;
             enabled = false;
@@ -303,11 +303,11 @@ namespace IBM.Data.Tools.Debugger.DB2v8
             }
             catch (Exception exc)
             {
-                QueryStatusDebugTrace.error(0, exc.ToString());
+                QueryStatusDebugTrace.error(0, exc.ToString(), 0);
             }
             finally
             {
-                QueryStatusDebugTrace.exit();
+                QueryStatusDebugTrace.exit(0, 0);
             }
         }
 
@@ -319,7 +319,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
             out bool visible,
             out bool enabled)
         {
-            QueryStatusExecuteTrace.enter("DB2DebugLaunch.QueryStatusExecute", CTrace.traceComponents.DEBUGGER_PACKAGE, 7, fileName);
+            QueryStatusExecuteTrace.enter("DB2DebugLaunch.QueryStatusExecute", CTrace.traceComponents.Debugger, 7, fileName, 0);
             visible = false;
             enabled = false;
             DebugLaunchHelpers.QueryStatusExecute(
@@ -329,7 +329,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                 specificName,
                 out visible,
                 out enabled);
-            QueryStatusExecuteTrace.exit();
+            QueryStatusExecuteTrace.exit(0, 0);
         }
 
         public void QueryStatusExecute(
@@ -339,7 +339,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
             out bool visible,
             out bool enabled)
         {
-            QueryStatusExecuteTrace.enter("DB2DebugLaunch.QueryStatusExecute", CTrace.traceComponents.DEBUGGER_PACKAGE, 7, fileName);
+            QueryStatusExecuteTrace.enter("DB2DebugLaunch.QueryStatusExecute", CTrace.traceComponents.Debugger, 7, fileName, 0);
             visible = false;
             enabled = false;
             DebugLaunchHelpers.QueryStatusExecute(
@@ -348,7 +348,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                 specificName,
                 out visible,
                 out enabled);
-            QueryStatusExecuteTrace.exit();
+            QueryStatusExecuteTrace.exit(0, 0);
         }
 
         private static bool RunProcedureOptionsDialog(
@@ -358,7 +358,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
             string uniqueName,
             out ProcedureOptions procedureOptions)
         {
-            RunProcedureOptionsDialogTrace.enter("DB2DebugLaunch.RunProcedureOptionsDialog", CTrace.traceComponents.DEBUGGER_PACKAGE, 3, fileName);
+            RunProcedureOptionsDialogTrace.enter("DB2DebugLaunch.RunProcedureOptionsDialog", CTrace.traceComponents.Debugger, 3, fileName, 0);
             bool result = false;
             procedureOptions = null;
             result = DebugLaunchHelpers.RunProcedureOptionsDialog(vsConn, procedureName, schemaName, uniqueName, null, out procedureOptions);
@@ -375,7 +375,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
             out VSCommand cleanupSessionCommand)
             
         {
-            CreateDebuggingSettingsTrace.enter("DB2DebugLaunch.CreateDebuggingSettings", CTrace.traceComponents.DEBUGGER_PACKAGE, 3, fileName);
+            CreateDebuggingSettingsTrace.enter("DB2DebugLaunch.CreateDebuggingSettings", CTrace.traceComponents.Debugger, 3, fileName, 0);
             bool success = false;
             try
             {
@@ -464,7 +464,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
             }
             finally
             {
-                CreateDebuggingSettingsTrace.exit();
+                CreateDebuggingSettingsTrace.exit(0, 0);
             }
         }
 
@@ -472,13 +472,13 @@ namespace IBM.Data.Tools.Debugger.DB2v8
             dbgUtil.DebuggingSettings settings,
             DebugEventsHandler debugEventsHandler)
         {
-            StartDebuggerTrace.enter("DB2DebugLaunch.StartDebugger", CTrace.traceComponents.DEBUGGER_PACKAGE, 3, fileName);
+            StartDebuggerTrace.enter("DB2DebugLaunch.StartDebugger", CTrace.traceComponents.Debugger, 3, fileName, 0);
             try
             {
                 IVsDebugger debugger = DebuggerPackage.s_Instance.GetService<IVsDebugger>();
                 if (debugger == null)
                 {
-                    StartDebuggerTrace.error(0, "DebuggerPackage.s_Instance.GetService(typeof(Microsoft.VisualStudio.Shell.Interop.IVsDebugger)) failed");
+                    StartDebuggerTrace.error(0, "DebuggerPackage.s_Instance.GetService(typeof(Microsoft.VisualStudio.Shell.Interop.IVsDebugger)) failed", 0);
                     throw new NullReferenceException();
                 }
 
@@ -649,25 +649,25 @@ namespace IBM.Data.Tools.Debugger.DB2v8
             }
             catch (Exception exc)
             {
-                StartDebuggerTrace.error(0, exc.ToString());
+                StartDebuggerTrace.error(0, exc.ToString(), 0);
                 throw exc;
             }
 
             finally
             {
-                StartDebuggerTrace.exit();
+                StartDebuggerTrace.exit(0, 0);
             }
         }
 
         private static bool RunScript(VSConnection connection, string script)
         {
-            RunScriptTrace.enter("DB2DebugLaunch.RunScript", CTrace.traceComponents.DEBUGGER_PACKAGE, 3, fileName);
+            RunScriptTrace.enter("DB2DebugLaunch.RunScript", CTrace.traceComponents.Debugger, 3, fileName, 0);
             bool result = true;
             try
             {
                 if (connection == null)
                 {
-                    RunScriptTrace.error(0, "connection == null");
+                    RunScriptTrace.error(0, "connection == null", 0);
                     throw new ArgumentNullException("connection");
                 }
 
@@ -717,7 +717,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                 EventWaitHandle stopEvent,
                 DebugEnvironment environment)
             {
-                DebugEventsHandlerTrace.enter("DB2DebugLaunch.DebugEventsHandler.DebugEventsHandler", CTrace.traceComponents.DEBUGGER_PACKAGE, 3, fileName);
+                DebugEventsHandlerTrace.enter("DB2DebugLaunch.DebugEventsHandler.DebugEventsHandler", CTrace.traceComponents.Debugger, 3, fileName, 0);
                 try
                 {
                     if (connection == null)
@@ -761,29 +761,29 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                 }
                 catch (Exception exc)
                 {
-                    DebugEventsHandlerTrace.error(0, exc.ToString());
+                    DebugEventsHandlerTrace.error(0, exc.ToString(), 0);
                     throw exc;
                 }
                 finally
                 {
-                    DebugEventsHandlerTrace.exit();
+                    DebugEventsHandlerTrace.exit(0, 0);
                 }
             }
 
             internal void SetDataSet(DataSet dataSet)
             {
-                SetDataSetTrace.enter("DB2DebugLaunch.DebugEventsHandler.SetDataSet", CTrace.traceComponents.DEBUGGER_PACKAGE, 3, fileName);
+                SetDataSetTrace.enter("DB2DebugLaunch.DebugEventsHandler.SetDataSet", CTrace.traceComponents.Debugger, 3, fileName, 0);
                 lock (this)
                 {
                     SetDataSetTrace.text(0, "locked this");
                     m_dataSet = dataSet;
                 }
-                SetDataSetTrace.exit();
+                SetDataSetTrace.exit(0, 0);
             }
 
             internal int AdviseDebugEvents(IVsDebugger debugger)
             {
-                AdviseDebugEventsTrace.enter("DB2DebugLaunch.DebugEventsHandler.AdviseDebugEvents", CTrace.traceComponents.DEBUGGER_PACKAGE, 3, fileName);
+                AdviseDebugEventsTrace.enter("DB2DebugLaunch.DebugEventsHandler.AdviseDebugEvents", CTrace.traceComponents.Debugger, 3, fileName, 0);
                 int hr = 0;
                 if (debugger == null)
                 {
@@ -801,7 +801,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
 
             private void ShowResultsInDataGrid()
             {
-                ShowResultsInDataGridTrace.enter("DB2DebugLaunch.DebugEventsHandler.ShowResultsInDataGrid", CTrace.traceComponents.DEBUGGER_PACKAGE, 3, fileName);
+                ShowResultsInDataGridTrace.enter("DB2DebugLaunch.DebugEventsHandler.ShowResultsInDataGrid", CTrace.traceComponents.Debugger, 3, fileName, 0);
                 VSCommand command = null;
                 DataSet dataSet = null;
                 string schemaName = null;
@@ -832,14 +832,14 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                     vsConn,
                     uniqueName);
 
-                ShowResultsInDataGridTrace.exit();
+                ShowResultsInDataGridTrace.exit(0, 0);
             }
 
             #region IVsDebuggerEvents Members
 
             public int OnModeChange(DBGMODE dbgmodeNew)
             {
-                OnModeChangeTrace.enter("DB2DebugLaunch.DebugEventsHandler.OnModeChange", CTrace.traceComponents.DEBUGGER_PACKAGE, 3, fileName);
+                OnModeChangeTrace.enter("DB2DebugLaunch.DebugEventsHandler.OnModeChange", CTrace.traceComponents.Debugger, 3, fileName, 0);
                 int hr = 0;
                 try
                 {
@@ -971,7 +971,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                 EventWaitHandle startEvent,
                 EventWaitHandle stopEvent)
             {
-                RunnerThreadTrace.enter("DB2DebugLaunch.RunnerThread.RunnerThread", CTrace.traceComponents.DEBUGGER_PACKAGE, 3, fileName);
+                RunnerThreadTrace.enter("DB2DebugLaunch.RunnerThread.RunnerThread", CTrace.traceComponents.Debugger, 3, fileName, 0);
                 try
                 {
                     if (procedureOptions == null)
@@ -993,12 +993,12 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                 }
                 catch (Exception exc)
                 {
-                    RunnerThreadTrace.error(0, exc.ToString());
+                    RunnerThreadTrace.error(0, exc.ToString(), 0);
                     throw exc;
                 }
                 finally
                 {
-                    RunnerThreadTrace.exit();
+                    RunnerThreadTrace.exit(0, 0);
                 }
 
             }
@@ -1012,7 +1012,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                 EventWaitHandle startEvent,
                 EventWaitHandle stopEvent)
             {
-                RunnerThreadInitTrace.enter("DB2DebugLaunch.RunnerThread.init", CTrace.traceComponents.DEBUGGER_PACKAGE, 3, fileName);
+                RunnerThreadInitTrace.enter("DB2DebugLaunch.RunnerThread.init", CTrace.traceComponents.Debugger, 3, fileName, 0);
                 try
                 {
                     this.m_procedureOptions = procedureOptions;
@@ -1027,7 +1027,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                 }
                 finally
                 {
-                    RunnerThreadInitTrace.exit();
+                    RunnerThreadInitTrace.exit(0, 0);
                 }
             }
 
@@ -1049,7 +1049,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
 
             public void run()
             {
-                runTrace.enter("DB2DebugLaunch.RunnerThread.run", CTrace.traceComponents.DEBUGGER_PACKAGE, 3, fileName);
+                runTrace.enter("DB2DebugLaunch.RunnerThread.run", CTrace.traceComponents.Debugger, 3, fileName, 0);
 
                 bool shouldQuit;
                 DataSet dataSet;
@@ -1081,7 +1081,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                 }
                 catch (Exception exc)
                 {
-                    runTrace.error(0, exc.ToString());
+                    runTrace.error(0, exc.ToString(), 0);
                 }
                 finally
                 {
@@ -1095,16 +1095,16 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                     }
                     catch (System.Exception exThreadStopException)
                     {
-                        runTrace.error(0, exThreadStopException.ToString());
+                        runTrace.error(0, exThreadStopException.ToString(), 0);
                     }
 
-                    runTrace.exit();
+                    runTrace.exit(0, 0);
                 }
             }
 
             private DataSet ExecuteCommandDebug()
             {
-                ExecuteCommandDebugTrace.enter("DB2DebugLaunch.RunnerThread.ExecuteCommandDebug", CTrace.traceComponents.DEBUGGER_PACKAGE, 3, "ProcParamDataView.cs");
+                ExecuteCommandDebugTrace.enter("DB2DebugLaunch.RunnerThread.ExecuteCommandDebug", CTrace.traceComponents.Debugger, 3, "ProcParamDataView.cs", 0);
                 
                 DataSet dataSet = null;
                 try
@@ -1197,7 +1197,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                         }
                         catch (Exception exc)
                         {
-                            ExecuteCommandDebugTrace.error(0, exc.ToString());        
+                            ExecuteCommandDebugTrace.error(0, exc.ToString(), 0);        
                             throw exc;
                         }
 

@@ -19,7 +19,7 @@ namespace IBM.Data.Tools.Debugger.IDE
     public static DebugSessionService getService()
     {
       Trace wT = new Trace("DebugSessionService.GetService()",
-                           CTrace.traceComponents.IBMDBG_TRACE_DEBUGGER,
+                           CTrace.traceComponents.Debugger,
                            2,
                            fileName);
 
@@ -47,7 +47,7 @@ namespace IBM.Data.Tools.Debugger.IDE
     /// </summary>
     private void start()
     {
-      Trace wT = new Trace("DebugSessionService.start()", CTrace.traceComponents.IBMDBG_TRACE_DEBUGGER,
+      Trace wT = new Trace("DebugSessionService.start()", CTrace.traceComponents.Debugger,
                           3, fileName);
 
       try
@@ -83,7 +83,7 @@ namespace IBM.Data.Tools.Debugger.IDE
       }
       finally
       {
-        wT.exit();
+        wT.exit(0, 0);
       }
     }
 
@@ -92,7 +92,7 @@ namespace IBM.Data.Tools.Debugger.IDE
       set
       {
         Trace wT = new Trace("DebugSessionService.DebugInfoString set",
-                           CTrace.traceComponents.IBMDBG_TRACE_DEBUGGER,
+                           CTrace.traceComponents.Debugger,
                            2,
                            fileName);
 
@@ -116,7 +116,7 @@ namespace IBM.Data.Tools.Debugger.IDE
           wT.text(0, "SetDebugInfoAndCommandTimeout returned " + returnCode);
           throw new EnablingExternalDebuggingFailedException();
         }
-        wT.exit();
+        wT.exit(0, 0);
       }
     }
 
@@ -131,7 +131,7 @@ namespace IBM.Data.Tools.Debugger.IDE
       set
       {
         Trace wT = new Trace("DebugSessionService.ConnectionListener set",
-                           CTrace.traceComponents.IBMDBG_TRACE_DEBUGGER,
+                           CTrace.traceComponents.Debugger,
                            2,
                            fileName);
 
@@ -152,7 +152,7 @@ namespace IBM.Data.Tools.Debugger.IDE
           }
         }
         if (value == null) { wT.text(0, "s_listener set to null"); }
-        wT.exit();
+        wT.exit(0, 0);
       }
     }
     
@@ -162,7 +162,7 @@ namespace IBM.Data.Tools.Debugger.IDE
     /// </summary>
     private void RunConnectionThread()
     {
-      Trace wT = new Trace("DebugSessionService.RunConnectionThread", CTrace.traceComponents.IBMDBG_TRACE_DEBUGGER,
+      Trace wT = new Trace("DebugSessionService.RunConnectionThread", CTrace.traceComponents.Debugger,
                           3, fileName);
 
       try
@@ -242,13 +242,13 @@ namespace IBM.Data.Tools.Debugger.IDE
       {
         wT.error(0, ex.ToString(), System.Runtime.InteropServices.Marshal.GetHRForException(ex));
       }
-      wT.exit();
+      wT.exit(0, 0);
     }
 
     private static int GetDebugInfoAndConnectionString(ref string connectionString)
     {
       Trace wT = new Trace("DebugSessionService.GetDebugInfoAndConnectionString(ref string)",
-                           CTrace.traceComponents.IBMDBG_TRACE_DEBUGGER, 3, fileName);
+                           CTrace.traceComponents.Debugger, 3, fileName);
 
       int rc = DB2ConnPool.InternalOperation15(ref connectionString);
 
@@ -261,9 +261,9 @@ namespace IBM.Data.Tools.Debugger.IDE
 
     private DebugSessionService()
     {
-      Trace wT = new Trace("DebugSessionService.DebugSessionService()", CTrace.traceComponents.IBMDBG_TRACE_DEBUGGER,
+      Trace wT = new Trace("DebugSessionService.DebugSessionService()", CTrace.traceComponents.Debugger,
                            3, fileName);
-      wT.exit();
+      wT.exit(0, 0);
     }
 
     private Thread m_connectionListenerThread;

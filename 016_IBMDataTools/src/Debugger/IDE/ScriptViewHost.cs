@@ -13,7 +13,7 @@ using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.Debugger.IDE
 {
-    internal class ScriptViewHost : Control, IConnectionNotifier
+    internal class ScriptViewHost : Control, IConnectionNotifier, IScriptDesignerLauncher
     {
         delegate void DesignerLaunchHandler(VSConnection conn, String connString);
 

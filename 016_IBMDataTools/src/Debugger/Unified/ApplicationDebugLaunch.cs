@@ -17,6 +17,7 @@ using Microsoft.VisualStudio.Shell.Interop;
 using ErrorHandler = Microsoft.VisualStudio.ErrorHandler;
 using EnvDTE;
 using IBM.Data.Tools.Debugger.Unified;
+using IDaemonManager = IBM.Data.Tools.db2psmd.IDaemonManager;
 
 namespace IBM.Data.Tools.Debugger.Unified
 {
@@ -29,7 +30,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 	{
 		#region Constants
 		static private string fileName = "ApplicationDebugLaunch.cs";
-		private const CTrace.traceComponents traceDebugger = (CTrace.traceComponents) CTrace.traceComponentTypes.Dd;
+		private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
 		#endregion
 
 		#region Fields
@@ -130,7 +131,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 		{
 			// Define a new trace object for this method.
 			Trace trace = new Trace("ApplicationDebugLaunch.LaunchDebugger(VSProc, ConnectionMap, uint, ushort, EnvDTE.Project)",
-				traceDebugger, Trace.info, fileName);
+				traceDebugger, 4, fileName);
 
 			try
 			{
@@ -300,13 +301,13 @@ namespace IBM.Data.Tools.Debugger.Unified
 			{
 				// The HRESULT comes from whatever exception type was thrown, so it is not a
 				// meaningful code by itself.
-				trace.error(CTrace.NoMessage, ex.ToString(), Marshal.GetHRForException(ex)); // hr could be anything
+				trace.error(0, ex.ToString(), Marshal.GetHRForException(ex)); // hr could be anything
 
 				DebuggerPackage.s_Instance.ReportException(ex, ResourceIDs.StepIntoExceptionCaption);
 			}
 
 			// Signal end of trace.
-			trace.exit(Trace.Void, Trace.noReturn);
+			trace.exit(0, 0);
 		}
 		
 		#endregion
@@ -321,7 +322,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 		private void StartDebugger(DebuggingSettings settings, ConnectionMap connectionMap, uint flags, EnvDTE.Project project)
 		{
 			// Define a new trace object for this method.
-			Trace trace = new Trace("ApplicationDebugLaunch.StartDebugger(DebuggingSettings, ConnectionMap, __VSDBGLAUNCHFLAGS, EnvDTE.Project)", traceDebugger, Trace.entry, fileName, 0);
+			Trace trace = new Trace("ApplicationDebugLaunch.StartDebugger(DebuggingSettings, ConnectionMap, __VSDBGLAUNCHFLAGS, EnvDTE.Project)", traceDebugger, 4, fileName, 0);
 			
 			
 
@@ -333,7 +334,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 				Microsoft.VisualStudio.Shell.Interop.IVsDebugger debugger = DebuggerPackage.s_Instance.GetService<Microsoft.VisualStudio.Shell.Interop.IVsDebugger>();
 				if (debugger == null)
 				{
-					trace.error(CTrace.NoMessage, "DebuggerPackage.s_Instance.GetService(typeof(Microsoft.VisualStudio.Shell.Interop.IVsDebugger)) failed", CTrace.NoReturnCode);
+					trace.error(0, "DebuggerPackage.s_Instance.GetService(typeof(Microsoft.VisualStudio.Shell.Interop.IVsDebugger)) failed", 0);
 					throw new NullReferenceException();
 				}
 
@@ -537,7 +538,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 				// If it fails, raise an exception.
 				if (ErrorHandler.Failed(hr))
 				{
-					trace.error(CTrace.NoMessage, "debugger.LaunchDebugTargets failed", hr);
+					trace.error(0, "debugger.LaunchDebugTargets failed", hr);
 					// GetExceptionForHR turns the failed HRESULT into the exception that the catch
 					// below rethrows.
 					throw Marshal.GetExceptionForHR(hr);
@@ -557,7 +558,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 				catch (Exception)
 				{
 				}
-				trace.error(Trace.NoMessage, ex.ToString(), Trace.NoReturnCode);
+				trace.error(0, ex.ToString(), 0);
 
 				// Using "throw ex" resets the stack trace to this line.
 				throw ex;
@@ -565,7 +566,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 			finally
 			{
 				// Signal end of trace.
-				trace.exit(Trace.Void, Trace.noReturn);	
+				trace.exit(0, 0);	
 			}
 		}
 		#endregion
@@ -581,9 +582,9 @@ namespace IBM.Data.Tools.Debugger.Unified
 		internal int AdviseDebugEvents(Microsoft.VisualStudio.Shell.Interop.IVsDebugger debugger)
 		{ 
 			// Define a new trace object for this method.
-			Trace trace = new Trace("ApplicationDebugLaunch.AdviseDebugEvents", traceDebugger, Trace.entry, fileName, 0);
+			Trace trace = new Trace("ApplicationDebugLaunch.AdviseDebugEvents", traceDebugger, 4, fileName, 0);
 			// Both outcomes go back to the caller. The launch path ignores the returned value.
-			int hr = Trace.NoReturnCode;
+			int hr = 0;
 
 			if (debugger == null) {
 			hr = Microsoft.VisualStudio.VSConstants.E_POINTER;
@@ -594,7 +595,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 			}
 			
 			// Signal end of trace.
-			trace.exit(Trace.Void, hr);
+			trace.exit(0, hr);
 
 			return hr;
 		}
@@ -609,9 +610,9 @@ namespace IBM.Data.Tools.Debugger.Unified
     /// <returns></returns>
     public int OnModeChange(Microsoft.VisualStudio.Shell.Interop.DBGMODE dbgmodeNew)
     {
-      IBM.Data.Tools.db2vutlx.Trace trace = new IBM.Data.Tools.db2vutlx.Trace("ApplicationDebugLaunch.OnModeChange(DBGMODE)", traceDebugger, (int)CTrace.traceTypes.Entry, "ApplicationDebugLaunch.cs", 0);
+      IBM.Data.Tools.db2vutlx.Trace trace = new IBM.Data.Tools.db2vutlx.Trace("ApplicationDebugLaunch.OnModeChange(DBGMODE)", traceDebugger, 4, "ApplicationDebugLaunch.cs", 0);
       // The Enc bit is masked off, so the trace names only the base mode.
-      trace.text((int)IBM.Data.Tools.db2vutlx.CTrace.traceTypes.Informational, "Debug mode changed to " + ((Microsoft.VisualStudio.Shell.Interop.DBGMODE)((int)dbgmodeNew & (int)~Microsoft.VisualStudio.Shell.Interop.DBGMODE.DBGMODE_Enc)).ToString());
+      trace.text(0, "Debug mode changed to " + ((Microsoft.VisualStudio.Shell.Interop.DBGMODE)((int)dbgmodeNew & (int)~Microsoft.VisualStudio.Shell.Interop.DBGMODE.DBGMODE_Enc)).ToString());
 
       int hr = Microsoft.VisualStudio.VSConstants.S_OK;
       try
@@ -625,7 +626,7 @@ namespace IBM.Data.Tools.Debugger.Unified
           // Unadvise and Release when we go back to Design mode.
           if (((int)dbgmodeNew & (int)~Microsoft.VisualStudio.Shell.Interop.DBGMODE.DBGMODE_Enc) == 0)
           {
-            trace.text((int)CTrace.traceTypes.Informational, "Debug mode completed");
+            trace.text(0, "Debug mode completed");
 
             // java change b198464 start
             // apply VS2010 related changes
@@ -669,14 +670,14 @@ namespace IBM.Data.Tools.Debugger.Unified
 
 			if (m_stopEvent != null)
 			{
-				trace.text((int)CTrace.traceTypes.Informational, "Setting m_stopEvent");
+				trace.text(0, "Setting m_stopEvent");
 				// Setting the stop event first releases the routers and the pool waiting on it,
 				// before the client session ends.
 				m_stopEvent.Set();
 			}
 			else
 			{
-				trace.text((int)CTrace.traceTypes.Informational, "m_stopEvent == null; cannot stop router");
+				trace.text(0, "m_stopEvent == null; cannot stop router");
 			}
 
 			// java change b197509: rewrote the method so the client can release itself prior to the routers. Issues
@@ -693,7 +694,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 					String clientID = m_settings.getClientID();
 					if (clientID != null)
 					{
-						trace.text((int)CTrace.traceTypes.Informational, "Ending client session");
+						trace.text(0, "Ending client session");
 						DebuggerPackage.SetStatusBarText(ResourceIDs.StatusStoppingSession);
 						if (m_stopEvent != null)
 							m_stopEvent.Set();
@@ -701,7 +702,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 					}
 					else
 					{
-						trace.text((int)CTrace.traceTypes.Informational, "clientID == null; client session cannot be stopped");
+						trace.text(0, "clientID == null; client session cannot be stopped");
 					}
 				}
 				catch (Exception e)
@@ -712,17 +713,17 @@ namespace IBM.Data.Tools.Debugger.Unified
 					//   at System.Net.Sockets.Socket.Connect(EndPoint remoteEP)
 					//   at IBM.Data.Tools.Debugger.Controller.DSPController.EndSession(String clientID)
 					//b189501
-					trace.error(Trace.NoMessage, e.ToString(), Trace.NoReturnCode);
+					trace.error(0, e.ToString(), 0);
 				}
 			} 
 			else
 			{
-				trace.text((int)CTrace.traceTypes.Informational, "m_debugger == null; can not end client session");
+				trace.text(0, "m_debugger == null; can not end client session");
 			}
 
 			if (m_debugger != null)
 			{
-				trace.text((int)CTrace.traceTypes.Informational, "Releasing debugger");
+				trace.text(0, "Releasing debugger");
 				// The reference is dropped only when the count reaches zero. Other holders keep
 				// the instance alive.
 				if (m_debugger.Release() == 0)
@@ -736,14 +737,14 @@ namespace IBM.Data.Tools.Debugger.Unified
 				// been released. Its errors are traced and not rethrown.
 				if (m_daemonManager != null)
 				{
-					trace.text((int)CTrace.traceTypes.Informational, "Stopping daemon manager.");
+					trace.text(0, "Stopping daemon manager.");
 					DebugLaunchHelpers.stopDaemonManager(ref m_daemonManager);
 				}
 			}
 			catch (Exception e)
 			{
 				// java change b213619: Connection is sometimes closed before the method is invoked.
-				trace.error(Trace.NoMessage, e.ToString(), Trace.NoReturnCode);
+				trace.error(0, e.ToString(), 0);
 			}
 
 			//Task for the debugger mode change phase.
@@ -763,12 +764,12 @@ namespace IBM.Data.Tools.Debugger.Unified
       {
         // Any failure during cleanup becomes the HRESULT that is returned to the IDE debugger.
         hr = Marshal.GetHRForException(e);
-        trace.error(Trace.NoMessage, e.ToString(), hr);
+        trace.error(0, e.ToString(), hr);
       }
       finally
       {
         // Signal end of trace.
-        trace.exit(Trace.Void, hr);
+        trace.exit(0, hr);
       }
 
       return hr;

@@ -20,7 +20,7 @@ namespace IBM.Data.Tools.Debugger.Unified
   public class ConnectionPool : IDisposable
   {
     private const string fileName = "ConnectionPool.cs";
-    const CTrace.traceComponents traceDebugger = CTrace.traceComponents.DEBUGGER;
+    const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
 
     private string m_connectionString;
     private string m_invariantName;
@@ -63,7 +63,7 @@ namespace IBM.Data.Tools.Debugger.Unified
           m_vsDbConnection.Open();
         }
       }
-      trc.exit();
+      trc.exit(0, 0);
     }
 
     ~ConnectionPool()
@@ -169,7 +169,7 @@ namespace IBM.Data.Tools.Debugger.Unified
         }
       }
 
-      trc.exit();
+      trc.exit(0, 0);
     }
 
     void connection_StateChange(object sender, StateChangeEventArgs e)
@@ -183,7 +183,7 @@ namespace IBM.Data.Tools.Debugger.Unified
         ReturnConnection(connection);
       }
 
-      trc.exit();
+      trc.exit(0, 0);
     }
 
     public VSConnection AttachConnection(System.Data.Common.DbConnection connection)
@@ -213,7 +213,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 
       AttachConnection(m_vsDbConnection);
 
-      trc.exit();
+      trc.exit(0, 0);
     }
 
     #region IDisposable Members
@@ -233,7 +233,7 @@ namespace IBM.Data.Tools.Debugger.Unified
         m_vsConnection = null;
       }
 
-      trc.exit();
+      trc.exit(0, 0);
     }
 
     #endregion

@@ -12,7 +12,7 @@ namespace IBM.Data.Tools.Debugger.Unified
   public class ObjectMap
   {
     const string fileName = "ObjectMap.cs";
-    private static CTrace.traceComponents traceDebugger = CTrace.traceComponents.traceDebugger;
+    private static CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
 
     /// <summary>
     /// The map is created once per AppDomain, before any member is used, so every component in the

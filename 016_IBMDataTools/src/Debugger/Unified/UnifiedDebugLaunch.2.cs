@@ -37,6 +37,7 @@ using IBM.Data.DB2;
 using IBM.Data.Informix;
 using System.Xml;
 using Trace = IBM.Data.Tools.db2vutlx.Trace;
+using IDaemonManager = IBM.Data.Tools.db2psmd.IDaemonManager;
 #pragma warning disable 0169
 
 namespace IBM.Data.Tools.Debugger.Unified {
@@ -48,7 +49,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
 
         private object m_lock = new object();
 
-        private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Tools_Debugger;
+        private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
         private static string fileName = "UnifiedDebugLaunch.cs";
 
         public static string ProcedureName;
@@ -440,7 +441,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
                 trace.error(0, e.ToString(), Marshal.GetHRForException(e));
                 DebuggerPackage.s_Instance.ReportException(e, ResourceIDs.StepIntoExceptionCaption);
             }
-            trace.exit(0);
+            trace.exit(0, 0);
         }
 
         /// <summary>
@@ -725,7 +726,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
                 trace.error(0, x.ToString(), 0);
                 throw x;
             } finally {
-                trace.exit(0);
+                trace.exit(0, 0);
             }
         }
 #endregion
@@ -773,7 +774,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
                 trace.text(0, "locked this");
                 m_dataSet = dataSet;
             }
-            trace.exit(0);
+            trace.exit(0, 0);
         }
 
         /// <summary>
@@ -828,7 +829,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
                     vsConn = null;
                 }
             }
-            trace.exit(0);
+            trace.exit(0, 0);
         }
 
         /// <summary>
@@ -971,7 +972,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
                     trace.error(1, x1.ToString(), 0);
                 }
             } finally {
-                trace.exit(0);
+                trace.exit(0, 0);
             }
         }
 
@@ -1037,7 +1038,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
                     trace.text(0, "completed task.RunSync");
                 }
             } finally {
-                trace.exit(0);
+                trace.exit(0, 0);
             }
         }
 
@@ -1188,7 +1189,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
         public override void TaskManagerShuttingDown(TaskManager taskManager) {
             Trace trace = new Trace("UnifiedDebuggerLaunch.TaskManagerShuttingDown", traceDebugger, 10, fileName);
             base.TaskManagerShuttingDown(taskManager);
-            trace.exit(0);
+            trace.exit(0, 0);
         }
 
         /// <summary>

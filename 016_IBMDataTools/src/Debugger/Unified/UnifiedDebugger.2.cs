@@ -32,7 +32,7 @@ namespace IBM.Data.Tools.Debugger.Unified
    public class UnifiedDebugger : IDisposable
    {
       private const string fileName = "Debugger.cs";
-      private const Trace.traceComponents traceDebugger = Trace.traceComponents.tcDebugger;
+      private const Trace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
 
       private uint m_RefCount = 0;
 
@@ -50,12 +50,12 @@ namespace IBM.Data.Tools.Debugger.Unified
       public UnifiedDebugger(DebuggingSettings settings, ConnectionPool connectionPool)
       {
          Trace trace = new Trace("UnifiedDebugger.UnifiedDebugger(DebuggingSettings, ConnectionPool)",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcInfo, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 3, "Debugger.cs");
 
          this.m_settings = settings;
          this.m_connectionPool = connectionPool;
 
-         trace.exit();
+         trace.exit(0, 0);
       }
 
       /// <summary>
@@ -100,23 +100,23 @@ namespace IBM.Data.Tools.Debugger.Unified
       public void Initialize()
       {
          Trace trace = new Trace("UnifiedDebuger.Initialize()",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcInternal, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 5, "Debugger.cs");
 
          OpenConnectionAndBeginTransaction(out m_connection, out m_transaction);
 
-         trace.exit();
+         trace.exit(0, 0);
       }
 
       public void Uninitialize()
       {
          Trace trace = new Trace("UnifiedDebugger.Uninitialize()",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcInternal, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 5, "Debugger.cs");
 
-         trace.text((int)Trace.UserDefGroups.group0, "Returning debugger connection");
+         trace.text(0, "Returning debugger connection");
 
          RollbackAndClose(ref m_connection, ref m_transaction);
 
-         trace.exit();
+         trace.exit(0, 0);
       }
 
       /// <summary>
@@ -134,7 +134,7 @@ namespace IBM.Data.Tools.Debugger.Unified
       public void EndClientSession(string clientID, string host, int port)
       {
          Trace trace = new Trace("UnifiedDebugger.EndClientSession(string, string, int)",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcInternal, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 5, "Debugger.cs");
 
          string reply;
          string request = "<?xml version=\"1.0\" encoding=\"UTF-8\" ?>"
@@ -150,22 +150,22 @@ namespace IBM.Data.Tools.Debugger.Unified
          {
             TerminateClient(m_transaction, host, port, request, out reply);
 
-            trace.xml((int)Trace.UserDefGroups.group0, reply);
+            trace.xml(0, reply);
 
             UnifiedDebugger.CheckReply(reply);
          }
          else
          {
-            trace.error((int)Trace.UserDefGroups.group0, "m_transaction == null", 0);
+            trace.error(0, "m_transaction == null", 0);
          }
 
-         trace.exit();
+         trace.exit(0, 0);
       }
 
       public void StartClientSession(string clientID, string host, int port)
       {
          Trace trace = new Trace("UnifiedDebugger.StartClientSession(string, string, int)",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcInternal, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 5, "Debugger.cs");
 
          string reply = null;
          // The client ID is XML-escaped, so quotes or angle brackets in it cannot break the
@@ -180,23 +180,23 @@ namespace IBM.Data.Tools.Debugger.Unified
             + "    </SupportedRoutines>"
             + "  </InitializeClient>"
             + "</PSMDRequest>";
-         trace.xml((int)Trace.UserDefGroups.group0, request.Trim());
+         trace.xml(0, request.Trim());
 
          // Unlike EndClientSession, there is no null check on m_transaction here. Initialize must
          // have run first.
          InitializeClient(m_transaction, host, port, request.Trim(), out reply);
 
-         trace.xml((int)Trace.UserDefGroups.group0, reply);
+         trace.xml(0, reply);
 
          UnifiedDebugger.CheckReply(reply);
 
-         trace.exit();
+         trace.exit(0, 0);
       }
 
       internal static void CheckReply(string reply)
       {
          Trace trace = new Trace("UnifiedDebugger.CheckReply(string)",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcInternal, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 5, "Debugger.cs");
          try
          {
             // <PSMDReply version="1.0">
@@ -242,21 +242,21 @@ namespace IBM.Data.Tools.Debugger.Unified
          }
          catch (Exception e)
          {
-            trace.error((int)Trace.UserDefGroups.group0, e.ToString(), Marshal.GetHRForException(e));
+            trace.error(0, e.ToString(), Marshal.GetHRForException(e));
             throw e;
          }
          finally
          {
-            trace.exit();
+            trace.exit(0, 0);
          }
       }
 
       private void OpenConnectionAndBeginTransaction(out DbConnection connection, out DbTransaction transaction)
       {
          Trace trace = new Trace("Debugger.OpenConnectionAndBeginTransaction(out DbConnection, out DbTransaction)",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcDefault, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 4, "Debugger.cs");
 
-         trace.text((int)Trace.UserDefGroups.group0, "Getting debugger connection.");
+         trace.text(0, "Getting debugger connection.");
 
          connection = m_connectionPool.NewConnection();
          // A null from the pool is turned into NoConnectionAvailableException, so the out
@@ -268,13 +268,13 @@ namespace IBM.Data.Tools.Debugger.Unified
          // RollbackAndClose.
          transaction = connection.BeginTransaction(System.Data.IsolationLevel.ReadUncommitted);
 
-         trace.exit();
+         trace.exit(0, 0);
       }
 
       private void RollbackAndClose(ref DbConnection connection, ref DbTransaction transaction)
       {
          Trace trace = new Trace("UnifiedDebugger.RollbackAndClose(ref DbConnection, ref DbTransaction)",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcDefault, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 4, "Debugger.cs");
          try
          {
             if (transaction != null)
@@ -285,17 +285,17 @@ namespace IBM.Data.Tools.Debugger.Unified
                   // swallowed so that the connection is still returned to the pool below.
                   if (transaction.Connection.State == System.Data.ConnectionState.Open)
                   {
-                     trace.text((int)Trace.UserDefGroups.group0, "Rolling back transaction");
+                     trace.text(0, "Rolling back transaction");
                      transaction.Rollback();
                   }
                   else
                   {
-                     trace.text((int)Trace.UserDefGroups.group0, "Connection state is " + transaction.Connection.State.ToString() + ".  Transaction cannot be rolled back.");
+                     trace.text(0, "Connection state is " + transaction.Connection.State.ToString() + ".  Transaction cannot be rolled back.");
                   }
                }
                catch (Exception e)
                {
-                  trace.error((int)Trace.UserDefGroups.group0, e.ToString(), Marshal.GetHRForException(e));
+                  trace.error(0, e.ToString(), Marshal.GetHRForException(e));
                }
                // Both references are cleared through ref, so a second call, for example from
                // Release and then Dispose, sends nothing twice.
@@ -312,14 +312,14 @@ namespace IBM.Data.Tools.Debugger.Unified
          }
          catch (InvalidOperationException e)
          {
-            trace.error((int)Trace.UserDefGroups.group0, e.ToString(), 0);
+            trace.error(0, e.ToString(), 0);
          }
          catch (System.Data.Common.DbException e)
          {
-            trace.error((int)Trace.UserDefGroups.group0, e.ToString(), 0);
+            trace.error(0, e.ToString(), 0);
          }
          
-         trace.exit();
+         trace.exit(0, 0);
       }
 
       /// <summary>
@@ -328,7 +328,7 @@ namespace IBM.Data.Tools.Debugger.Unified
       private void buildInitializeClientCommand()
       {
          Trace trace = new Trace("UnifiedDebugger.buildInitializeClientCommand()",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcDefault, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 4, "Debugger.cs");
 
          // The command builder is fetched from the pool once and then reused. If the pool returns
          // null, the command stays null.
@@ -338,7 +338,7 @@ namespace IBM.Data.Tools.Debugger.Unified
          if (this.m_commandBuilder != null)
              this.initializeClientCommand = this.m_commandBuilder.GetInitializeClientCommand();
 
-         trace.exit();
+         trace.exit(0, 0);
       }
 
       /// <summary>
@@ -347,7 +347,7 @@ namespace IBM.Data.Tools.Debugger.Unified
       private void buildRecvClientReportsCommand()
       {
          Trace trace = new Trace("UnifiedDebugger.buildRecvClientReportsCommand()",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcDefault, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 4, "Debugger.cs");
           
          if(this.m_commandBuilder == null)
              this.m_commandBuilder = m_connectionPool.GetCommandBuilder();
@@ -356,7 +356,7 @@ namespace IBM.Data.Tools.Debugger.Unified
              this.recvClientReportsCommand = this.m_commandBuilder.GetRecvClientReportsCommand();
          
 
-         trace.exit();
+         trace.exit(0, 0);
       }
 
       private static void SetTypeToBlob(VSParameter parameter)
@@ -379,7 +379,7 @@ namespace IBM.Data.Tools.Debugger.Unified
       private void buildSendClientCommandsCommand()
       {
          Trace trace = new Trace("UnifiedDebugger.buildSendClientCommandsCommand()",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcDefault, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 4, "Debugger.cs");
 
         if(this.m_commandBuilder == null)
            this.m_commandBuilder = m_connectionPool.GetCommandBuilder();
@@ -387,7 +387,7 @@ namespace IBM.Data.Tools.Debugger.Unified
         if(this.m_commandBuilder != null)
            this.sendClientCommandsCommand = m_commandBuilder.GetSendClientCommandsCommand();
         
-         trace.exit();
+         trace.exit(0, 0);
       }
 
       /// <summary>
@@ -396,7 +396,7 @@ namespace IBM.Data.Tools.Debugger.Unified
       private void buildSendClientRequestsCommand()
       {
          Trace trace = new Trace("UnifiedDebugger.buildSendClientRequestsCommand()",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcDefault, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 4, "Debugger.cs");
          
          if(this.m_commandBuilder == null)
             this.m_commandBuilder = m_connectionPool.GetCommandBuilder();
@@ -404,7 +404,7 @@ namespace IBM.Data.Tools.Debugger.Unified
          if(this.m_commandBuilder != null)
             this.sendClientRequestsCommand = m_commandBuilder.GetSendClientRequestsCommand();
 
-         trace.exit();
+         trace.exit(0, 0);
       }
 
       /// <summary>
@@ -413,7 +413,7 @@ namespace IBM.Data.Tools.Debugger.Unified
       private void buildTerminateClientCommand()
       {
          Trace trace = new Trace("UnifiedDebugger.buildTerminateClientCommand()",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcDefault, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 4, "Debugger.cs");
 
          if(this.m_commandBuilder == null)
             this.m_commandBuilder = m_connectionPool.GetCommandBuilder();
@@ -421,13 +421,13 @@ namespace IBM.Data.Tools.Debugger.Unified
          if(this.m_commandBuilder != null)
             this.terminateClientCommand = m_commandBuilder.GetTerminateClientCommand();
       
-         trace.exit();
+         trace.exit(0, 0);
       }
 
       private void InitializeClient(DbTransaction transaction, string host, int port, string request, out string reply)
       {
          Trace trace = new Trace("UnifiedDebugger.InitializeClient(DbTransaction, string, int, string, out string)",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcInternal, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 5, "Debugger.cs");
 
          VsaiDB2Trace.FncEntry((int)VsaiDB2Trace.TraceFuncNames.DebuggerInitializeClient);
 
@@ -464,7 +464,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 
             VsaiDB2Trace.FncRetcode((int)VsaiDB2Trace.TraceFuncNames.DebuggerInitializeClient, 
                                                 (int)VsaiDB2Trace.ReturnCode.SQLOK);
-            trace.exit();
+            trace.exit(0, 0);
          }
          catch(Exception e)
          {
@@ -480,7 +480,7 @@ namespace IBM.Data.Tools.Debugger.Unified
       public void RecvClientReports(DbTransaction transaction, string host, int port, string request, out string reply, out string xmlData, out byte[] binData)
       {
          Trace trace = new Trace("UnifiedDebugger.RecvClientReports(DbTransaction, string, int, string, out string, out string, out byte[])",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcExtended, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 8, "Debugger.cs");
 
          VsaiDB2Trace.FncEntry((int)VsaiDB2Trace.TraceFuncNames.DebuggerRecvClientReports);
 
@@ -513,7 +513,7 @@ namespace IBM.Data.Tools.Debugger.Unified
                                     xmlData);
             VsaiDB2Trace.FncRetcode((int)VsaiDB2Trace.TraceFuncNames.DebuggerRecvClientReports,
                                                  (int)VsaiDB2Trace.ReturnCode.SQLOK);
-            trace.exit();
+            trace.exit(0, 0);
          }
          catch (Exception e)
          {
@@ -530,7 +530,7 @@ namespace IBM.Data.Tools.Debugger.Unified
       public void SendClientCommands(DbTransaction transaction, string host, int port, string request, string xmlData, byte[] binData, out string reply)
       {
          Trace trace = new Trace("UnifiedDebugger.SendClientCommands(DbTransaction, string, int, string, string, byte[], out string)",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcInternal, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 5, "Debugger.cs");
 
          reply = "";
 
@@ -555,7 +555,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 
             reply = UnifiedDebugger.ByteArrayToString((byte[])this.sendClientCommandsCommand.DbCommandInst.Parameters["XMLREPLY"].Value);
 
-            trace.exit();
+            trace.exit(0, 0);
 
             VsaiDB2Trace.FncData((int)VsaiDB2Trace.TraceFuncNames.DebuggerSendClientCommands,
                                     (int)VsaiDB2Trace.TraceFuncDataLabels.RequestXML,
@@ -574,7 +574,7 @@ namespace IBM.Data.Tools.Debugger.Unified
       public void SendClientRequests(DbTransaction transaction, string host, int port, string request, out string reply)
       {
          Trace trace = new Trace("UnifiedDebugger.SendClientRequests(DbTransaction, string, int, string, out string)",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcInternal, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 5, "Debugger.cs");
 
          reply = "";
 
@@ -607,7 +607,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 
             reply = UnifiedDebugger.ByteArrayToString((byte[])this.sendClientRequestsCommand.DbCommandInst.Parameters["XMLREPLY"].Value);
 
-            trace.exit();
+            trace.exit(0, 0);
 
             VsaiDB2Trace.FncData((int)VsaiDB2Trace.TraceFuncNames.DebuggerSendClientRequests, 
                                     (int)VsaiDB2Trace.TraceFuncDataLabels.RequestXML,
@@ -626,7 +626,7 @@ namespace IBM.Data.Tools.Debugger.Unified
       private void TerminateClient(DbTransaction transaction, string host, int port, string request, out string reply)
       {
          Trace trace = new Trace("UnifiedDebugger.TerminateClient(DbTransaction, string, int, string, out string)",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcInternal, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 5, "Debugger.cs");
          reply = "";
 
          VsaiDB2Trace.FncEntry((int)VsaiDB2Trace.TraceFuncNames.DebuggerTerminateClient);
@@ -657,7 +657,7 @@ namespace IBM.Data.Tools.Debugger.Unified
               reply = "";
             }
 
-               trace.exit();
+               trace.exit(0, 0);
             VsaiDB2Trace.FncData((int)VsaiDB2Trace.TraceFuncNames.DebuggerTerminateClient,
                                     (int)VsaiDB2Trace.TraceFuncDataLabels.RequestXML, reply);
             VsaiDB2Trace.FncRetcode((int)VsaiDB2Trace.TraceFuncNames.DebuggerTerminateClient,
@@ -677,31 +677,31 @@ namespace IBM.Data.Tools.Debugger.Unified
       public static string ByteArrayToString(byte[] byteArray)
       {
          Trace trace = new Trace("UnifiedDebugger.ByteArrayToString(byte[])",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcExtended, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 8, "Debugger.cs");
 
-         trace.data((int)Trace.UserDefGroups.group0, "Input array", byteArray);
+         trace.data(0, "Input array", byteArray);
    
          UTF8Encoding encoding = new UTF8Encoding();
          // A null array throws here. The procedures are expected always to fill XMLREPLY.
          string result = encoding.GetString(byteArray, 0, byteArray.Length);
-         trace.text((int)Trace.UserDefGroups.group0, result);
-         trace.exit();
+         trace.text(0, result);
+         trace.exit(0, 0);
          return result;
       }
 
       public static byte[] StringToByteArray(string request)
       {
          Trace trace = new Trace("UnifedDebugger.StringToByteArray(string)",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcExtended, "Debugger.cs");
+            CTrace.traceComponents.Debugger, 8, "Debugger.cs");
 
-         trace.text((int)Trace.UserDefGroups.group0, request);
+         trace.text(0, request);
          UTF8Encoding encoding = new UTF8Encoding();
          // A null request becomes an empty byte array rather than a null parameter value.
          byte[] result = (request != null) ? encoding.GetBytes(request) : new byte[] { };
 
-         trace.data((int)Trace.UserDefGroups.group0, "Result: ", result);
+         trace.data(0, "Result: ", result);
 
-         trace.exit();
+         trace.exit(0, 0);
          return result;
       }
 
@@ -711,8 +711,8 @@ namespace IBM.Data.Tools.Debugger.Unified
                                        ref ushort diagnosticLevel)
       {
          Trace trace = new Trace("Debugger.CrackDebugInfo(string, ref string, ref int, ref string, ref uint, ref uint, ref uint, ref uint, ref int)",
-            Trace.traceComponents.tcDebugger, (int)Trace.enTraceLevel.trcDefault, "Debugger.cs");
-         trace.text((int)Trace.UserDefGroups.group0, debugInfo);
+            CTrace.traceComponents.Debugger, 4, "Debugger.cs");
+         trace.text(0, debugInfo);
          // Every output is reset first, so a field missing from debugInfo reads as "" or 0 rather
          // than keeping the caller's value.
          host = "";
@@ -742,7 +742,7 @@ namespace IBM.Data.Tools.Debugger.Unified
                         // traced. The same holds for the other numeric fields.
                         if (!ushort.TryParse((string)endpoint[1], out port))
                         {
-                           trace.text((int)Trace.UserDefGroups.group0, "Unrecognized M: " + endpoint[1]);
+                           trace.text(0, "Unrecognized M: " + endpoint[1]);
                         }
                         break;
                      }
@@ -750,7 +750,7 @@ namespace IBM.Data.Tools.Debugger.Unified
                      {
                         if (!ushort.TryParse(token.Substring(1), out diagnosticLevel))
                         {
-                           trace.text((int)Trace.UserDefGroups.group0, "Unrecognized L: " + token.Substring(1));
+                           trace.text(0, "Unrecognized L: " + token.Substring(1));
                         }
                         break;
                      }
@@ -763,7 +763,7 @@ namespace IBM.Data.Tools.Debugger.Unified
                      {
                         if (!uint.TryParse(token.Substring(1), out processID))
                         {
-                           trace.text((int)Trace.UserDefGroups.group0, "Unrecognized P: " + token.Substring(1));
+                           trace.text(0, "Unrecognized P: " + token.Substring(1));
                         }
                         break;
                      }
@@ -771,7 +771,7 @@ namespace IBM.Data.Tools.Debugger.Unified
                      {
                         if (!uint.TryParse(token.Substring(1), out threadID))
                         {
-                           trace.text((int)Trace.UserDefGroups.group0, "Unrecognized T: " + token.Substring(1));
+                           trace.text(0, "Unrecognized T: " + token.Substring(1));
                         }
                         break;
                      }
@@ -779,7 +779,7 @@ namespace IBM.Data.Tools.Debugger.Unified
                      {
                         if (!uint.TryParse(token.Substring(1), out connectionID))
                         {
-                           trace.text((int)Trace.UserDefGroups.group0, "Unrecognized C: " + token.Substring(1));
+                           trace.text(0, "Unrecognized C: " + token.Substring(1));
                         }
                         break;
                      }
@@ -787,13 +787,13 @@ namespace IBM.Data.Tools.Debugger.Unified
                   // parsing.
                   default:
                      {
-                        trace.text((int)Trace.UserDefGroups.group0, "Unrecognized debug info component: " + c);
+                        trace.text(0, "Unrecognized debug info component: " + c);
                         break;
                      }
                }
             }
          }
-         trace.exit();
+         trace.exit(0, 0);
       }
 
       #region IDisposable Members

@@ -25,7 +25,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 	public class CommandComposer : IDisposable
 	{
 
-		private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.ADMGUI_DEBUGGER_CLIENT;
+		private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
 		private const String fileName = "CommandComposerUD.cs";
 
 
@@ -139,7 +139,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             // The caller's queue is used directly, so requests enqueued here show up in the
             // caller's queue immediately.
             mRequestQueue = commandQueue;
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
 		/// <summary>
@@ -288,7 +288,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 									// take effect for a specific client(and possible a specified rid within that client).
 			mConnectionID = null;
 
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 
 		}
 
@@ -354,7 +354,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 			requestsXmlDoc = null;
 			commandXmlDoc = null;
 			binStream = null;
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
 
@@ -393,7 +393,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 			getOrCreateAttribute(traceElement, "mode", mode);
 			getOrCreateAttribute(clientRequestElement, "key", key);
 
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
 		/// <summary>
@@ -407,7 +407,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 			XmlElement clientRequestElement = getClientRequestElement(clientID);
 			getOrCreateElement(clientRequestElement, "Terminate");
 
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
 		/// <summary>
@@ -424,7 +424,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 			// The timeout is sent as the decimal text of the long value.
 			getOrCreateAttribute(optionsElement, "sessionTimeout", timeout.ToString());
 
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
 		/// <summary>
@@ -440,7 +440,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 			XmlElement optionsElement = getOrCreateElement(clientRequestElement, "Options");
 			getOrCreateAttribute(optionsElement, "maxVarReportSize", size.ToString());
 
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
 		/// <summary>
@@ -458,7 +458,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 			// and mFID as they are.
 			setConnectionID(connectionID);
 
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
 		/// <summary>
@@ -474,7 +474,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 			createElement(connectionRequestElement, "StepInto");
 			setConnectionID(connectionID);
 
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
 		/// <summary>
@@ -490,7 +490,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 			createElement(connectionRequestElement, "StepReturn");
 			setConnectionID(connectionID);
 
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
 		/// <summary>
@@ -506,7 +506,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 			createElement(connectionRequestElement, "StepOver");
 			setConnectionID(connectionID);
 
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
 		/// <summary>
@@ -522,7 +522,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 			createElement(connectionRequestElement, "StepReturn");
 			setConnectionID(connectionID);
 
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
 		/// <summary>
@@ -538,7 +538,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 			createElement(connectionRequestElement, "Run");
 			setConnectionID(connectionID);
 
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
 		/// <summary>
@@ -558,7 +558,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 			createAttribute(runToLineElement, "line", line.ToString());
 			setConnectionID(connectionID);
 
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
 		/// <summary>
@@ -573,7 +573,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 			XmlElement routineRequestsElement = getRoutineRequestsElement(clientID, rid);
 			createElement(routineRequestsElement, "RemoveAllBreakPts");
 
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
 		/// <summary>
@@ -604,7 +604,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 				createAttribute(addLineBreakPtElement, "hitMode", hitMode.ToString());
 			}
 
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
 		/// <summary>
@@ -647,7 +647,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             createAttribute(addVarBreakPtElement, "hitCount", hitCount.ToString());
             createAttribute(addVarBreakPtElement, "hitMode", hitMode.ToString());
 
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
 		/// <summary>
@@ -664,7 +664,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 			XmlElement removeBreakPtElement = createElement(routineRequestsElement, "RemoveBreakPt");
 			createAttribute(removeBreakPtElement, "bid", bid.ToString());
 
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
 		/// <summary>
@@ -681,7 +681,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 			XmlElement enableBreakPtElement = createElement(routineRequestsElement, "EnableBreakPt");
 			createAttribute(enableBreakPtElement, "bid", bid);
 
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
 		/// <summary>
@@ -698,7 +698,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 			XmlElement disableBreakPtElement = createElement(routineRequestsElement, "DisableBreakPt");
 			createAttribute(disableBreakPtElement, "bid", bid);
 
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
         /// <summary>
@@ -749,7 +749,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             mFID = fid;
             setConnectionID(connectionID);
 
-            debugTrace.exit(0);
+            debugTrace.exit(0, 0);
 
         }
 
@@ -794,7 +794,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             mFID = fid;
             setConnectionID(connectionID);
 
-            debugTrace.exit(0);
+            debugTrace.exit(0, 0);
 
         }
 
@@ -834,7 +834,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             mFID = fid;
             setConnectionID(connectionID);
 
-            debugTrace.exit(0);
+            debugTrace.exit(0, 0);
 
         }
 
@@ -874,7 +874,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             mFID = fid;
             setConnectionID(connectionID);
 
-            debugTrace.exit(0);
+            debugTrace.exit(0, 0);
         }
 
         /// <summary>
@@ -913,7 +913,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             mFID = fid;
             setConnectionID(connectionID);
 
-            debugTrace.exit(0);
+            debugTrace.exit(0, 0);
         }
 
         /// <summary>
@@ -949,7 +949,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             mFID = fid;
             setConnectionID(connectionID);
 
-            debugTrace.exit(0);
+            debugTrace.exit(0, 0);
         }
 		#endregion core request APIs
 
@@ -1186,7 +1186,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             {
                 mThread.shutdown();
             }
-            debugTrace.exit(0);
+            debugTrace.exit(0, 0);
         }
 		/// <summary>
 		/// Sets the connectionID that the next command applies to
@@ -1199,7 +1199,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 			 debugTrace.text(0, "Connection ID: " + connectionID);
 
 			 mConnectionID = connectionID;
-			debugTrace.exit(0);
+			debugTrace.exit(0, 0);
 		}
 
         /// <summary>

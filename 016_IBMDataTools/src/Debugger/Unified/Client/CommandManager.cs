@@ -22,7 +22,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 		// Constructor/Destructor
 		//
 
-		private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.debugger;
+		private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
 		private const string fileName = "CommandManagerUD.cs";
 		
 		private static CTrace CommandManagerCtorTrace = new CTrace();

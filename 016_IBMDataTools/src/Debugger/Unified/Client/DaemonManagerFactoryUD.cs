@@ -1,5 +1,6 @@
 using IBM.Data.Tools.db2vutlx;
 using Microsoft.Win32;
+using IDaemonManager = IBM.Data.Tools.db2psmd.IDaemonManager;
 
 namespace IBM.Data.Tools.Debugger.Unified.Client
 {
@@ -7,7 +8,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
     public class DaemonManagerFactoryUD
     {
         const string fileName = "DaemonManagerFactoryUD.cs";
-        const CTrace.traceComponents traceDebugger = CTrace.traceComponents.IBMDBG_TRACE_DEBUGGER;
+        const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
 
         private DaemonManagerFactoryUD()
         {

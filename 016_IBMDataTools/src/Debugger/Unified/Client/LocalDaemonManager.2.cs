@@ -8,6 +8,8 @@ using IBM.Data.Tools.Debugger;
 using IBM.Data.Tools.db2vc2cs;
 using IBM.Data.Tools.db2vutlx;
 using System.IO;
+using IDaemonManager = IBM.Data.Tools.db2psmd.IDaemonManager;
+using Trace = IBM.Data.Tools.db2vutlx.Trace;
 
 namespace IBM.Data.Tools.Debugger.Unified.Client
 {
@@ -18,7 +20,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
     public class LocalDaemonManager : IDaemonManager
     {
         private const string fileName = "LocalDaemonManagerUD.cs";
-        private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.TRACE_DB2_TOOLS_DEBUGGER_COMMON;
+        private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
         
         private string mDaemonHost;
         private ushort mDaemonPort;

@@ -13,6 +13,7 @@ using IBM.Data.Tools.Debugger.Unified;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Task.Common;
 using IBM.Data.Tools.Utilities.Common;
+using IDaemonManager = IBM.Data.Tools.db2psmd.IDaemonManager;
 
 namespace IBM.Data.Tools.Debugger.Unified.Client
 {
@@ -24,7 +25,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
     public class RemoteDaemonManager : Task, IDaemonManager, ILookupDaemonHost
     {
         private const String fileName = "RemoteDaemonManager.cs";
-        private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.UNIFIED_DEBUGGER;
+        private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
 
         private VSCommand endSessionManagerCommand = null;
         private VSCommand lookupSessionManagerCommand = null;
@@ -44,7 +45,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             : base(ResourceIDs.StartingSessionManager)
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.RemoteDaemonManager(DebuggingSettings)", traceDebugger, Trace.entry, fileName);
+            ras = new Trace("RemoteDaemonManager.RemoteDaemonManager(DebuggingSettings)", traceDebugger, 4, fileName);
             ras.xml(0, settings.ToString());
             m_settings = settings;
             m_taskServerDataAccess = new TaskServerDataAccess();
@@ -54,7 +55,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         ~RemoteDaemonManager()
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.~RemoteDaemonManager()", traceDebugger, Trace.all_entry, fileName);
+            ras = new Trace("RemoteDaemonManager.~RemoteDaemonManager()", traceDebugger, 4, fileName);
 
             // The finalizer rolls back any open transaction and closes the connection.
             if (m_transaction != null)
@@ -74,7 +75,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         private void CloseConnection()
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.CloseConnection", traceDebugger, Trace.all_functions, fileName);
+            ras = new Trace("RemoteDaemonManager.CloseConnection", traceDebugger, 4, fileName);
 
             if ((m_connection != null) &&
                 (m_connection.DbConnectionInst != null))
@@ -99,7 +100,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         void IDaemonManager.start()
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.start()", traceDebugger, Trace.all_functions, fileName);
+            ras = new Trace("RemoteDaemonManager.start()", traceDebugger, 4, fileName);
             try
             {
                 try
@@ -166,7 +167,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         void IDaemonManager.stop()
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.stop()", traceDebugger, Trace.all_functions, fileName);
+            ras = new Trace("RemoteDaemonManager.stop()", traceDebugger, 4, fileName);
 
             RollbackAndClose();
 
@@ -176,7 +177,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         bool IDaemonManager.canStart()
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.canStart()", traceDebugger, Trace.all_functions, fileName);
+            ras = new Trace("RemoteDaemonManager.canStart()", traceDebugger, 4, fileName);
 
             bool fCanStart = true;
 
@@ -193,7 +194,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         private void OpenConnectionAndBeginTransaction()
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.OpenConnectionAndBeginTransaction()", traceDebugger, Trace.entry_exit, fileName);
+            ras = new Trace("RemoteDaemonManager.OpenConnectionAndBeginTransaction()", traceDebugger, 4, fileName);
 
             // The connection is reopened only when it is missing or not open. An open connection
             // keeps its existing transaction.
@@ -218,7 +219,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         private VSConnection createConnection()
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.createConnection", traceDebugger, Trace.all_entry, fileName);
+            ras = new Trace("RemoteDaemonManager.createConnection", traceDebugger, 4, fileName);
 
             // An empty session-manager connection string falls back to the main debugging
             // connection string.
@@ -245,7 +246,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         private void RollbackAndClose()
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.RollbackAndClose", traceDebugger, Trace.all_entry, fileName);
+            ras = new Trace("RemoteDaemonManager.RollbackAndClose", traceDebugger, 4, fileName);
 
             try
             {
@@ -281,7 +282,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         private bool StartSessionManager(string host, int port)
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.StartSessionManager(string, int)", traceDebugger, Trace.entry_exit, fileName);
+            ras = new Trace("RemoteDaemonManager.StartSessionManager(string, int)", traceDebugger, 4, fileName);
             bool returnValue = false;
             string xmlString = null;
             EventWaitHandle sessionManagerStartedEvent = new EventWaitHandle(false, EventResetMode.ManualReset);
@@ -419,7 +420,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         private void StartSessionManagerThread(SessionManagerConfig config)
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.StartSessionManagerThread(int)", traceDebugger, Trace.all_entry, fileName);
+            ras = new Trace("RemoteDaemonManager.StartSessionManagerThread(int)", traceDebugger, 4, fileName);
 
             // A background thread does not keep the process alive on exit. It opens its own
             // connection, so this object's m_connection is not used by it directly.
@@ -441,7 +442,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         private void RunSessionManagerThread(object configObj)
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.RunSessionManagerThread(object)", traceDebugger, Trace.entry_exit, fileName);
+            ras = new Trace("RemoteDaemonManager.RunSessionManagerThread(object)", traceDebugger, 4, fileName);
             DbTransaction transaction = null;
             DbConnection connection = null;
             SessionManagerConfig config = (SessionManagerConfig)configObj;
@@ -605,7 +606,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         private VSCommand createCommand(string commandText, CommandType commandType)
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.createCommand(string, CommandType", traceDebugger, Trace.all_entry, fileName);
+            ras = new Trace("RemoteDaemonManager.createCommand(string, CommandType", traceDebugger, 4, fileName);
 
             VSCommand command = m_connection.CreateCommand(commandText, commandType);
 
@@ -617,7 +618,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         private void buildEndSessionManagerCommand()
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.buildEndSessionManagerCommand()", traceDebugger, Trace.all_entry, fileName);
+            ras = new Trace("RemoteDaemonManager.buildEndSessionManagerCommand()", traceDebugger, 4, fileName);
             DebuggerCommandBuilder sessionCommands;
             sessionCommands = m_connection.GetDebuggerCommandBuilder();
             if (sessionCommands != null)
@@ -630,7 +631,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         private void buildLookupSessionManagerCommand()
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.buildLookupSessionManagerCommand()", traceDebugger, Trace.all_entry, fileName);
+            ras = new Trace("RemoteDaemonManager.buildLookupSessionManagerCommand()", traceDebugger, 4, fileName);
 
             DebuggerCommandBuilder sessionCommands;
             sessionCommands = m_connection.GetDebuggerCommandBuilder();
@@ -647,7 +648,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         private void buildPingSessionManagerCommand()
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.buildPingSessionManagerCommand()", traceDebugger, Trace.all_entry, fileName);
+            ras = new Trace("RemoteDaemonManager.buildPingSessionManagerCommand()", traceDebugger, 4, fileName);
             DebuggerCommandBuilder sessionCommands;
             sessionCommands = m_connection.GetDebuggerCommandBuilder();
             if (sessionCommands != null)
@@ -659,7 +660,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         private void buildRunSessionManagerCommand()
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.buildRunSessionManagerCommand()", traceDebugger, Trace.all_entry, fileName);
+            ras = new Trace("RemoteDaemonManager.buildRunSessionManagerCommand()", traceDebugger, 4, fileName);
             DebuggerCommandBuilder sessionCommands;
             sessionCommands = m_connection.GetDebuggerCommandBuilder();
             if (sessionCommands != null)
@@ -719,7 +720,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         private void ExecuteCommandAndWait(ref VSCommand command, int timeout)
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.ExecuteCommandAndWait(VSCommand)", traceDebugger, Trace.all_entry, fileName);
+            ras = new Trace("RemoteDaemonManager.ExecuteCommandAndWait(VSCommand)", traceDebugger, 4, fileName);
 
             // timeout is in seconds. The same value bounds the wait below as timeout × 1000 ms. A
             // value of 0 makes WaitOne only test the event, without waiting.
@@ -765,7 +766,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         private void EndSessionManager(DbTransaction transaction, string host, string port, out string reply)
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.EndSessionManager(DbTransaction,string,string,out string)", traceDebugger, Trace.all_entry, fileName);
+            ras = new Trace("RemoteDaemonManager.EndSessionManager(DbTransaction,string,string,out string)", traceDebugger, 4, fileName);
             if (endSessionManagerCommand == null)
             {
                 buildEndSessionManagerCommand();
@@ -787,7 +788,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         public void LookupSessionManager(out string host, out Int32 port)
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.LookupSessionManager(out string, out int)", traceDebugger, Trace.all_functions, fileName, 0);
+            ras = new Trace("RemoteDaemonManager.LookupSessionManager(out string, out int)", traceDebugger, 4, fileName, 0);
 
             OpenConnectionAndBeginTransaction();
 
@@ -814,7 +815,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         private void LookupSessionManager(DbTransaction transaction, out string host, out Int32 port)
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.LookupSessionManager(DbTransaction,out string, out int)", traceDebugger, Trace.all_entry, fileName);
+            ras = new Trace("RemoteDaemonManager.LookupSessionManager(DbTransaction,out string, out int)", traceDebugger, 4, fileName);
 
             if (lookupSessionManagerCommand == null)
             {
@@ -847,7 +848,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             try
             {
                 Trace ras;
-                ras = new Trace("RemoteDaemonManager.PingSessionManager(DbTransaction,string,int,out string)", traceDebugger, Trace.all_entry, fileName);
+                ras = new Trace("RemoteDaemonManager.PingSessionManager(DbTransaction,string,int,out string)", traceDebugger, 4, fileName);
                 if (pingSessionManagerCommand == null)
                 {
                     buildPingSessionManagerCommand();
@@ -889,7 +890,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         private void RunSessionManager(DbTransaction transaction, int port, int timeout, out string reply)
         {
             Trace ras;
-            ras = new Trace("RemoteDaemonManager.RunSessionManager(DbTransaction,int,int,out string)", traceDebugger, Trace.all_entry, fileName);
+            ras = new Trace("RemoteDaemonManager.RunSessionManager(DbTransaction,int,int,out string)", traceDebugger, 4, fileName);
             if (runSessionManagerCommand == null)
             {
                 buildRunSessionManagerCommand();

@@ -16,7 +16,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 	public class ReportHandler : IDisposable
 	{
 		// Class level trace obj & file name.
-		private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.uwTraceAutoDebugger;
+		private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
 		private const string fileName = "ReportHandlerUD.cs";
 		
 		private IController controller;
@@ -34,7 +34,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 
             this.controller = controller;
 
-            t.exit();
+            t.exit(0, 0);
 		}
 
 		public void initSession()
@@ -44,7 +44,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             if(controller != null)
                 controller.atSessionStart();
 
-            t.exit();
+            t.exit(0, 0);
 		}
 
 		/// <summary>
@@ -63,7 +63,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             }
             finally
             {
-                t.exit();
+                t.exit(0, 0);
             }
         }
 
@@ -139,7 +139,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             }
             finally
             {
-                t.exit();
+                t.exit(0, 0);
             }
 
         }
@@ -235,7 +235,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             }
             finally
             {
-                t.exit();
+                t.exit(0, 0);
             }
 
         }
@@ -392,14 +392,14 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             t.error(0, "Unrecognized element " + n.Name + " in report", 0);
             t.xml(0, n.OuterXml);
 
-            t.exit();
+            t.exit(0, 0);
 		}
 
 		private void handleOptions(XmlNode n)
         {
             Trace t = new Trace("ReportHandler.handleOptions(XmlNode)", traceDebugger, 4, fileName);
 
-            t.exit();
+            t.exit(0, 0);
         }
 
 		/// <summary>
@@ -449,7 +449,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             }
             finally
             {
-                t.exit();
+                t.exit(0, 0);
             }
         }
 
@@ -477,7 +477,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             }
             finally
             {
-                t.exit();
+                t.exit(0, 0);
             }
         }
 
@@ -494,7 +494,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             }
             finally
             {
-                t.exit();
+                t.exit(0, 0);
             }
         }
 
@@ -511,7 +511,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             }
             finally
             {
-                t.exit();
+                t.exit(0, 0);
             }
         }
 
@@ -540,7 +540,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             }
             finally
             {
-                t.exit();
+                t.exit(0, 0);
             }
         }
 
@@ -556,7 +556,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             }
             finally
             {
-                t.exit();
+                t.exit(0, 0);
             }
         }
 
@@ -604,7 +604,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             }
             finally
             {
-                t.exit();
+                t.exit(0, 0);
             }
         }
 
@@ -627,7 +627,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             }
             finally
             {
-                t.exit();
+                t.exit(0, 0);
             }
         }
 
@@ -655,7 +655,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             }
             finally
             {
-                t.exit();
+                t.exit(0, 0);
             }
         }
 
@@ -674,7 +674,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             }
             finally
             {
-                t.exit();
+                t.exit(0, 0);
             }
         }
 
@@ -689,7 +689,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             }
             finally
             {
-                t.exit();
+                t.exit(0, 0);
             }
         }
 
@@ -711,7 +711,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             }
             finally
             {
-                t.exit();
+                t.exit(0, 0);
             }
 
             return result;
@@ -795,7 +795,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         {
             Trace t = new Trace("ReportHandler.Dispose()", traceDebugger, 5, fileName);
 
-            t.exit();
+            t.exit(0, 0);
         }
 
         

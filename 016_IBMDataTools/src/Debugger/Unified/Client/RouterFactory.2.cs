@@ -18,7 +18,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
     public class RouterFactory
 	{
 		#region Private data members
-		private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.uwTraceAutoDebugger;
+		private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
 		private const string fileName = "RouterFactoryUD.cs";
 
 		[ComVisibleAttribute(false)]
@@ -54,7 +54,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         public CommandComposer  CreateCommandComposer(DebuggingSettings debuggingSettings, IController processor)
 		{
 			CreateRouterTrace.enter("RouterFactory.CreateCommandComposer(string, IController2)",
-                                          CTrace.traceComponents.uwTraceAutoDebugger,
+                                          CTrace.traceComponents.Debugger,
                                           4, fileName,
                                           FileMarks.CreateRouterEnter);
 			if (null == debuggingSettings) throw(new ArgumentException("RouterFactory.CreateCommandComposer: DebuggingSettings == null"));

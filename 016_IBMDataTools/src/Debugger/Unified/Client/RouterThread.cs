@@ -30,7 +30,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
   public class RouterThread : IDisposable
   {
     // Constants --------------------------------------------------------------
-    private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.db2jdbcclient;
+    private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
     private const string fileName = "RouterThreadUD.cs";
 
     // Static Fields ----------------------------------------------------------

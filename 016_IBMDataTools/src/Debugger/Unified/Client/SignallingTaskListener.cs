@@ -28,7 +28,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         /// <param name="taskCompleteEvent">An event to set when the task is complete</param>
         internal SignallingTaskListener(IBM.Data.Tools.Task.Common.Task task, EventWaitHandle taskCompleteEvent)
         {
-            Trace t = new Trace("SignallingTaskListener.SignallingTaskListener(Task, EventWaitHandle)", CTrace.traceComponents.traceDebugger,
+            Trace t = new Trace("SignallingTaskListener.SignallingTaskListener(Task, EventWaitHandle)", CTrace.traceComponents.Debugger,
                 5, fileName);
             m_task = task;
             m_taskCompleteEvent = taskCompleteEvent;
@@ -45,7 +45,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         /// </returns>
         public override bool TaskCompleted(object sender, TaskCompletedEventArgs eventData)
         {
-            Trace t = new Trace("SignallingTaskListener.TaskCompleted(object, TaskCompletedEventArgs", CTrace.traceComponents.traceDebugger,
+            Trace t = new Trace("SignallingTaskListener.TaskCompleted(object, TaskCompletedEventArgs", CTrace.traceComponents.Debugger,
                 4, fileName);
 
             // Only the monitored task may record a completion code and release the waiter;
@@ -98,7 +98,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         /// </returns>
         public override bool TaskMessageAdded(object sender, MessageEventArgs eventData)
         {
-            Trace t = new Trace("SignallingTaskListener.TaskMessageAdded(object, MessageEventArgs", CTrace.traceComponents.traceDebugger,
+            Trace t = new Trace("SignallingTaskListener.TaskMessageAdded(object, MessageEventArgs", CTrace.traceComponents.Debugger,
                 4, fileName);
             // Messages accumulate in arrival order with no separator, so two messages "A" and "B"
             // read back as "AB".
