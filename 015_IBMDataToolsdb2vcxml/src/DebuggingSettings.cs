@@ -154,6 +154,7 @@ namespace IBM.Data.Tools.db2vcxml
 		public ushort getDebuggerDaemonPort() { return has("DebuggerDaemonPort") ? Convert.ToUInt16(get("DebuggerDaemonPort")) : (ushort)0; }
 		public bool hasDebuggerDaemonPort() { return has("DebuggerDaemonPort"); }
 		public void removeDebuggerDaemonPort() { remove("DebuggerDaemonPort"); }
+		public string AlternateHost { get { return get("AlternateHost"); } set { set("AlternateHost", value); } }
 
 		public void setDebugInfoString(string value) { set("DebugInfoString", value); }
 		public void setDebuggerName(string value) { set("DebuggerName", value); }

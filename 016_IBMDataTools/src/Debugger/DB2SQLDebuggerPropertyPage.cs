@@ -11,11 +11,9 @@ using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.VSHelp;
 using Microsoft.VisualStudio;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Services.Common;
-using IBM.Data.Tools.VSPackage;
 using IBM.Data.Tools.Common;
-using IBM.Data.Tools.Common.Utils;
 using IBM.Data.Tools.db2vcnui;
+using IBM.Data.Tools.db2vutlx;
 
 namespace IBM.Data.Tools.Debugger
 {
@@ -28,7 +26,7 @@ namespace IBM.Data.Tools.Debugger
         #region Constructor
         public DB2SQLDebuggerPropertyPage()
         {
-            TraceHelper.Trace(s_ClassName);
+            new Trace(s_ClassName, CTrace.traceComponents.Debugger, 4, s_ClassName);
 
             InitializeComponent();
 
@@ -50,7 +48,7 @@ namespace IBM.Data.Tools.Debugger
         /// <param name="bModal"> Indicates whether the page is should create a modal dialog or not</param>
         public void Activate(IntPtr hWindowParent, RECT[] pRect, int bModal)
         {
-            TraceHelper.Trace(s_ClassName);
+            new Trace(s_ClassName, CTrace.traceComponents.Debugger, 4, s_ClassName);
 
             //Activate ourselves.
             Microsoft.VisualStudio.Win32Methods.SetParent(this.Handle, hWindowParent);
@@ -93,7 +91,7 @@ namespace IBM.Data.Tools.Debugger
         /// </summary>
         public int Apply()
         {
-            TraceHelper.Trace(s_ClassName);
+            new Trace(s_ClassName, CTrace.traceComponents.Debugger, 4, s_ClassName);
 
             int result = VSConstants.S_OK;
 
@@ -122,7 +120,7 @@ namespace IBM.Data.Tools.Debugger
         /// </summary>
         private void UpdateUI()
         {
-            TraceHelper.Trace(s_ClassName);
+            new Trace(s_ClassName, CTrace.traceComponents.Debugger, 4, s_ClassName);
 
             // A project had to have been initialized before Activate and Show
             // It is done in SetObjects below
@@ -199,7 +197,7 @@ namespace IBM.Data.Tools.Debugger
         /// <param name="pPageInfo">Structure for various property page information. </param>
         public void GetPageInfo(PROPPAGEINFO[] pPageInfo)
         {
-            TraceHelper.Trace(s_ClassName);
+            new Trace(s_ClassName, CTrace.traceComponents.Debugger, 4, s_ClassName);
 
             PROPPAGEINFO info = new PROPPAGEINFO();
 
@@ -236,7 +234,7 @@ namespace IBM.Data.Tools.Debugger
         /// </summary>
         public int IsPageDirty()
         {
-            TraceHelper.Trace(s_ClassName);
+            new Trace(s_ClassName, CTrace.traceComponents.Debugger, 4, s_ClassName);
             //Return our dirty state, otherwise the frame won't call Apply
             return IsDirty ? (int)VSConstants.S_OK : (int)VSConstants.S_FALSE;
         }
@@ -247,7 +245,7 @@ namespace IBM.Data.Tools.Debugger
         /// <param name="pRect">RECT structure containing the page's displayed dimensions</param>
         void IPropertyPage.Move(RECT[] pRect)
         {
-            TraceHelper.Trace(s_ClassName);
+            new Trace(s_ClassName, CTrace.traceComponents.Debugger, 4, s_ClassName);
 
             if (pRect == null || pRect.Length == 0)
             {
@@ -264,7 +262,7 @@ namespace IBM.Data.Tools.Debugger
         /// <param name="ppUnk">Array of IUnknown interface pointers representing project configuration and equipment objects. </param>
         public void SetObjects(uint cObjects, object[] ppUnk)
         {
-            TraceHelper.Trace(s_ClassName);
+            new Trace(s_ClassName, CTrace.traceComponents.Debugger, 4, s_ClassName);
 
             if (cObjects == 0)
             {
@@ -294,7 +292,7 @@ namespace IBM.Data.Tools.Debugger
         /// <param name="pPageSite">Holds the unknown pointer to the property page site </param>
         public void SetPageSite(IPropertyPageSite pPageSite)
         {
-            TraceHelper.Trace(s_ClassName);
+            new Trace(s_ClassName, CTrace.traceComponents.Debugger, 4, s_ClassName);
 
             //Save away the site so we can do things.
             pageSite = pPageSite;
@@ -306,7 +304,7 @@ namespace IBM.Data.Tools.Debugger
         /// <param name="nCmdShow"> Specifies whether the page is to be activated or deactivated. </param>
         public void Show(uint nCmdShow)
         {
-            TraceHelper.Trace(s_ClassName);
+            new Trace(s_ClassName, CTrace.traceComponents.Debugger, 4, s_ClassName);
 
             if (nCmdShow != 0)
             {
@@ -370,7 +368,7 @@ namespace IBM.Data.Tools.Debugger
             }
             set
             {
-                TraceHelper.Trace(s_ClassName);
+                new Trace(s_ClassName, CTrace.traceComponents.Debugger, 4, s_ClassName);
 
                 if (value != m_bDirty && !m_bInitialising)
                 {
@@ -395,7 +393,7 @@ namespace IBM.Data.Tools.Debugger
         }
         private bool IsValid()
         {
-            TraceHelper.Trace(s_ClassName);
+            new Trace(s_ClassName, CTrace.traceComponents.Debugger, 4, s_ClassName);
 
             ushort port = 0;
             string usmd_dbpt_SessionManagerPort = txt_SessionManagerPortNumber.Text;
@@ -422,7 +420,7 @@ namespace IBM.Data.Tools.Debugger
 
         private void chkb_EnableDB2Debugging_CheckedChanged(object sender, EventArgs e)
         {
-            TraceHelper.Trace(s_ClassName);
+            new Trace(s_ClassName, CTrace.traceComponents.Debugger, 4, s_ClassName);
 
             bool data = false;
 
@@ -434,7 +432,7 @@ namespace IBM.Data.Tools.Debugger
 
         private void cmb_SessionManagerConnectionList_SelectedValueChanged(object sender, EventArgs e)
         {
-            TraceHelper.Trace(s_ClassName);
+            new Trace(s_ClassName, CTrace.traceComponents.Debugger, 4, s_ClassName);
 
             String data = "";
 
@@ -446,7 +444,7 @@ namespace IBM.Data.Tools.Debugger
 
         private void PopulateSessionManagerConnectionList()
         {
-            TraceHelper.Trace(s_ClassName);
+            new Trace(s_ClassName, CTrace.traceComponents.Debugger, 4, s_ClassName);
 
             DataExplorerConnectionManager connManager = DebuggerPackage.s_Instance.GetService<DataExplorerConnectionManager>();
             DataProviderManager providerManager = DebuggerPackage.s_Instance.GetService<DataProviderManager>();
@@ -527,7 +525,7 @@ namespace IBM.Data.Tools.Debugger
 
         private void txt_HostName_TextChanged(object sender, EventArgs e)
         {
-            TraceHelper.Trace(s_ClassName);
+            new Trace(s_ClassName, CTrace.traceComponents.Debugger, 4, s_ClassName);
 
             string data = m_userSettings.SessionManagerHost;
 

@@ -31,16 +31,16 @@ namespace IBM.Data.Tools.Debugger
                 {
 
                     // Clear the Edit-and-Continue bits so the mode compares cleanly with Design; a
-                    // design-time mode with an ENC flag set would otherwise count as On.
+                    // design-time mode with an ENC flag set would otherwise count as Debugging.
                     dbgmodes[0] &= ~DBGMODE.DBGMODE_EncMask;
                     
                     // Any mode other than Design (break or run) is treated as debugging. If the
                     // debugger service or GetMode is unavailable, the field keeps its default
                     // value.
                     if (dbgmodes[0] == DBGMODE.DBGMODE_Design)
-                        m_debugState = Tools.Utilities.Common.DebugState.Off;
+                        m_debugState = Tools.Utilities.Common.DebugState.Design;
                     else 
-                        m_debugState = Tools.Utilities.Common.DebugState.On;
+                        m_debugState = Tools.Utilities.Common.DebugState.Debugging;
                     
                 }
             }
@@ -144,7 +144,7 @@ namespace IBM.Data.Tools.Debugger
           lock (m_listeners)
           {
               m_debugState = newState;
-              if (newState == Tools.Utilities.Common.DebugState.On)
+              if (newState == Tools.Utilities.Common.DebugState.Debugging)
               {
                   DebuggerPackage.StartAnimation();
               }

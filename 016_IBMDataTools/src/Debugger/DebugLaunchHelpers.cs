@@ -515,7 +515,7 @@ namespace IBM.Data.Tools.Debugger
 				long lSessionTimeout = 0;
 				int tmp_SessionTimeout = 0;
 
-				bool proceed = UserSettingsUtil.getDebugSessionTimeout(ref tmp_SessionTimeout);
+				bool proceed = UserSettingsUtil.getDebugSessionTimeout(out tmp_SessionTimeout);
 
 	            // User settings override the defaults. A setting that cannot be read falls back to
 	            // the DebuggingSettings default.
@@ -532,7 +532,7 @@ namespace IBM.Data.Tools.Debugger
 				long lMaxVariableLength = 0;
 				int tempMaxVariableLength = 0;
 
-				proceed = UserSettingsUtil.getDebugMaxVariableLength(ref tempMaxVariableLength);
+				proceed = UserSettingsUtil.getDebugMaxVariableLength(out tempMaxVariableLength);
 				lMaxVariableLength = (proceed) 
 								   ? tempMaxVariableLength
 								   : DebuggingSettings.DefaultMaxVariableLength;
@@ -545,7 +545,7 @@ namespace IBM.Data.Tools.Debugger
 
 				bool bLogXML = false;
 
-				proceed = UserSettingsUtil.getDebugLogXML(ref bLogXML);
+				proceed = UserSettingsUtil.getDebugLogXML(out bLogXML);
 				if ( ! proceed )
 	            {
 					bLogXML = DebuggingSettings.DefaultLogXML;

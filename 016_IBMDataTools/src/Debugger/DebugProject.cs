@@ -302,7 +302,7 @@ namespace IBM.Data.Tools.Debugger
                 // The versioned object is only built when the provider can derive versions and the
                 // moniker's version is present in the returned XML; otherwise sp stays null and
                 // the default lookup below is used.
-                if (conn.IsFeatureSupported(ProviderFeature.sp_DeriveVersions))
+                if (conn.IsFeatureSupported(ProviderFeature.SP_Versions))
                 {
                     string versions = null;
                     versions = proc.DeriveVersions(connSchema, spName);

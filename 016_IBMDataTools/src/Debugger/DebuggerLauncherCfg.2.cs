@@ -5,7 +5,6 @@ using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell.Interop;
 using System.Reflection;
-using IBM.Data.Tools.db2vdbgi;
 using IBM.Data.Tools.db2vutlx;
 using System.Collections.Generic;
 using IBM.Data.Tools.db2vdbax;
@@ -673,7 +672,7 @@ namespace IBM.Data.Tools.Debugger
         // flag; a missing global means the flavor is off.
         if (project.Globals.get_VariableExists("IBMUnifiedDebugger"))
         {
-            string switchvalue = (string) project.Globals.get_VariableValue("IBMUnifiedDebugger");
+            string switchvalue = (string) project.Globals["IBMUnifiedDebugger"];
             // Only the exact lowercase "false" turns the flavor off; any other value, even
             // "False", turns it on.
             retVal = (switchvalue.CompareTo("false") == 0) ? false : true;

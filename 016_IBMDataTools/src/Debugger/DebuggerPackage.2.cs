@@ -1148,7 +1148,7 @@ namespace IBM.Data.Tools.Debugger
         public int OnBeforeCloseSolution(object pUnkReserved)
         {
             IVsSolution Solution = this.GetService<IVsSolution>();
-            Solution.RemoveVirtualProject(m_hierarchy, (uint)__VSREMOVEVPFLAGS.REMOVEVP_PromptToSaveHierarchy);
+            Solution.RemoveVirtualProject(m_hierarchy, 0);
             return VSConstants.S_OK;
         }
 

@@ -33,7 +33,7 @@ namespace IBM.Data.Tools.Debugger
 			this.isEnabled = true;
 			Trace trace = new Trace("constructor", CTrace.traceComponents.Debugger, 3, traceSource);
 			this.debuggerPackage = package;
-			trace.Exit(0, 0);
+			trace.exit(0, 0);
 		}
 
 		protected override void Close()
@@ -42,7 +42,7 @@ namespace IBM.Data.Tools.Debugger
 			try
 			{
 				trace = new Trace("Close", CTrace.traceComponents.Debugger, 3, traceSource);
-				trace.Exit(0, 0);
+				trace.exit(0, 0);
 			}
 			finally
 			{
@@ -67,7 +67,7 @@ namespace IBM.Data.Tools.Debugger
 				}
 				innerCfgProvider = null;
 			}
-			trace.Exit(0, 0);
+			trace.exit(0, 0);
 		}
 
 
@@ -83,11 +83,11 @@ namespace IBM.Data.Tools.Debugger
 			EnvDTE.Project project = (EnvDTE.Project) extObject;
 			if (project.Globals.get_VariableExists(flagVariableName))
 			{
-				string propValue = (string) project.Globals.get_VariableValue(flagVariableName);
+				string propValue = (string) project.Globals[flagVariableName];
 				this.isEnabled = propValue.CompareTo("true") == 0 ? false : true;
 			}
 
-			trace.Exit(0, 0);
+			trace.exit(0, 0);
 		}
 
 		protected override void SetInnerProject(IntPtr innerIUnknown)
@@ -97,21 +97,18 @@ namespace IBM.Data.Tools.Debugger
 
 			inner = Marshal.GetObjectForIUnknown(innerIUnknown);
 
-			if (fallbackPackage == null) fallbackPackage = this.debuggerPackage;
-
 			base.SetInnerProject(innerIUnknown);
 			this.innerProjectObject = inner;
 			this.innerCfgProvider = inner as IVsProjectFlavorCfgProvider;
 
-			trace.Exit(0, 0);
+			trace.exit(0, 0);
 		}
 
 		protected override void OnAggregationComplete()
 		{
 			Trace trace = new Trace("OnAggregationComplete", CTrace.traceComponents.Debugger, 2, traceSource);
 			base.OnAggregationComplete();
-			this.debuggerPackage.EnableSchemaProperty();
-			trace.Exit(0, 0);
+			trace.exit(0, 0);
 		}
 
 		protected override int GetProperty(uint itemId, int propId, out object property)
@@ -142,7 +139,7 @@ namespace IBM.Data.Tools.Debugger
 				}
 			}
 
-			trace.Exit(0, hr);
+			trace.exit(0, hr);
 			return hr;
 		}
 
@@ -161,7 +158,7 @@ namespace IBM.Data.Tools.Debugger
 				hr = base.GetProperty(itemId, propId, out property);
 			}
 
-			trace.Exit(0, hr);
+			trace.exit(0, hr);
 			return hr;
 		}
 
@@ -174,7 +171,7 @@ namespace IBM.Data.Tools.Debugger
 			string pageList = ((string) property).ToUpper(System.Globalization.CultureInfo.InvariantCulture);
 			property = pageList + ';' + typeof(DB2SQLDebuggerPropertyPage).GUID.ToString("B");
 			hr = VSConstants.S_OK;
-			trace.Exit(0, hr);
+			trace.exit(0, hr);
 			return hr;
 		}
 
@@ -188,10 +185,10 @@ namespace IBM.Data.Tools.Debugger
 			if (this.innerCfgProvider != null)
 			    this.innerCfgProvider.CreateProjectFlavorCfg(pCfg, out innerProjectFlavorCfg);
 
-			FlavoredConfig flavorCfg = new FlavoredConfig(pCfg, innerProjectFlavorCfg);
+			DebuggerLauncherCfg flavorCfg = new DebuggerLauncherCfg(pCfg, innerProjectFlavorCfg);
 			ppFlavorCfg = flavorCfg;
 
-			trace.Exit(0, hr);
+			trace.exit(0, hr);
 			return hr;
 		}
 	}

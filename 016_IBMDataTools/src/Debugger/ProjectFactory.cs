@@ -20,14 +20,14 @@ namespace IBM.Data.Tools.Debugger
 		{
 			Trace trace = new Trace("constructor", CTrace.traceComponents.Debugger, 4, traceSource);
 			this.debuggerPackage = package;
-			trace.Exit(0, 0);
+			trace.exit(0, 0);
 		}
 
 		protected override object GetFlavoredObject(IntPtr punkProject)
 		{
 			Trace trace = new Trace("GetFlavoredObject", CTrace.traceComponents.Debugger, 2, traceSource);
 			DebuggerProjectFlavor provider = new DebuggerProjectFlavor(this.debuggerPackage);
-			trace.Exit(0, 0);
+			trace.exit(0, 0);
 			return provider;
 		}
 	}

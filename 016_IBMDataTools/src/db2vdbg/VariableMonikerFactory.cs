@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using System.Reflection;
 using IBM.Data.Tools.db2psmd;
 using IBM.Data.Tools.db2vcxml;
+using RoutineType = IBM.Data.Tools.db2psmd.RoutineType;
 
 namespace IBM.Data.Tools.db2vdbg
 {

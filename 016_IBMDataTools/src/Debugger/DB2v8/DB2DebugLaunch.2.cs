@@ -192,7 +192,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
 
                 // Check whether a connection object exists at all. If not, the menu
                 // does not apply.
-                else if ((connection != null) && (connection.IsFeatureSupported(ProviderFeature.DEBUG_PROCEDURES) == true))
+                else if ((connection != null) && (connection.IsFeatureSupported(ProviderFeature.Debug_SP) == true))
                 {
                     // Before enabling the menu we check the SP attributes in the catalog.
                     string connectionXml = connection.GetXml();
@@ -385,7 +385,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                 // Each user setting falls back to its DebuggingSettings default when it cannot be
                 // read. The same intValue is reused for both reads, and it is only consulted on
                 // success.
-                success = dbgUtil.UserSettingsUtil.getDebugSessionTimeout(ref intValue);
+                success = dbgUtil.UserSettingsUtil.getDebugSessionTimeout(out intValue);
                 if (success)
                 {
                     sessionTimeout = intValue;
@@ -398,7 +398,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
 
                 settings.setSessionTimeout(sessionTimeout);
                 long maxVariableLength = 0;
-                success = dbgUtil.UserSettingsUtil.getDebugMaxVariableLength(ref intValue);
+                success = dbgUtil.UserSettingsUtil.getDebugMaxVariableLength(out intValue);
                 if (success)
                 {
                     maxVariableLength = intValue;
@@ -411,7 +411,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
 
                 settings.setMaxVariableLength(maxVariableLength);
                 bool logXML = false;
-                success = dbgUtil.UserSettingsUtil.getDebugLogXML(ref logXML);
+                success = dbgUtil.UserSettingsUtil.getDebugLogXML(out logXML);
                 if (!success)
                 {
                     logXML = dbgUtil.DebuggingSettings.DefaultLogXML;
@@ -610,7 +610,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                 // completed only if the launch fails; on success, OnModeChange resets it later.
                 if (m_environment != null)
                 {
-                    m_environment.ChangeDebugState(DebugState.DebugInProgress);
+                    m_environment.ChangeDebugState(DebugState.Debugging);
                 }
 
                 // One target is launched from the block built above.
@@ -619,7 +619,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                 {
                     if (m_environment != null)
                     {
-                        m_environment.ChangeDebugState(DebugState.DebugCompleted);
+                        m_environment.ChangeDebugState(DebugState.Design);
                     }
                 }
                 // The unmanaged block and both BSTRs are released whether the launch succeeded or
@@ -854,7 +854,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
 
                         if (m_environment != null)
                         {
-                            m_environment.ChangeDebugState(DebugState.DebugCompleted);
+                            m_environment.ChangeDebugState(DebugState.Design);
                         }
 
 
@@ -1187,7 +1187,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
 
                         try
                         {
-                            ArrayList result = task.RunSync(ref errorMessage);
+                            ArrayList result = task.RunSync(out errorMessage);
                             // A result is kept only when RunSync returns exactly one item. Any
                             // other count leaves dataSet null, which is shown as no results.
                             if (result.Count == 1)

@@ -244,7 +244,7 @@ namespace IBM.Data.Tools.Debugger.IDE
 		/// <returns>value true if minor version is FP13+</returns>
 		private bool MinorLevelIsSupported(VSConnection connection)
 		{
-			return ((connection != null) && connection.ListOfFeatures.IsFeatureSupported(ProviderFeature.UnifiedDebuggerLUW8Support));
+			return ((connection != null) && connection.ListOfFeatures.IsFeatureSupported(ProviderFeature.Unified_Debugger));
 		}
 		/// <summary>
 		/// produce SQL script from a list of procedures to be updated/created

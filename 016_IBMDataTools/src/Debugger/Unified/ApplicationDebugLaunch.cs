@@ -141,7 +141,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 				// Make sure the server explorer is visible
 				DebuggerPackage.s_Instance.ShowServerExplorer();
 
-				DataConnection dataConnection = vsProc.VsConnectionInst.DataConn;
+				IBM.Data.Tools.BravoZa.DataConn dataConnection = vsProc.VsConnectionInst.DataConn;
 				string providerInvariantName = dataConnection.InvariantName;
 				String hostName = "";
 				ushort sessionPort = 0;
@@ -475,10 +475,10 @@ namespace IBM.Data.Tools.Debugger.Unified
 				info.guidPortSupplier = Guid.Empty;
 				info.bstrPortName = null;
 				info.bstrOptions = null;
-				info.hStdInput = 0;
-				info.hStdOutput = 0;
-				info.hStdError = 0;
-				info.fSendToOutputWindow = 0;
+				info.hStdInput = IntPtr.Zero;
+				info.hStdOutput = IntPtr.Zero;
+				info.hStdError = IntPtr.Zero;
+				info.fSendToOutputWindow = false;
 				info.dwProcessId = 0;
 				info.pUnknown = null;
 				info.guidProcessLanguage = Guid.Empty;
@@ -504,7 +504,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 				// Set data_dev global debug state variables
 				if (m_environment != null)
 				{
-					m_environment.ChangeDebugState (DebugState.STARTING);
+					m_environment.ChangeDebugState (DebugState.Debugging);
 				}
 				// Call debugger.LaunchDebugTargets2()
 				// java change b213217
@@ -513,7 +513,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 				
 				// It seems that when the debugger is running, the DBGMODE will not return to DesignMode.
 				if ( ErrorHandler.Failed( hr ) && m_environment != null)
-					m_environment.ChangeDebugState(DebugState.STOPPED);
+					m_environment.ChangeDebugState(DebugState.Design);
 
 				// Both the structure's BSTR fields and the GUID buffer are freed before a failure
 				// is examined. If an exception is thrown before this point, they are not freed.
@@ -632,7 +632,7 @@ namespace IBM.Data.Tools.Debugger.Unified
             // apply VS2010 related changes
             if (m_environment != null)
             {
-              m_environment.ChangeDebugState(DebugState.STOPPED);
+              m_environment.ChangeDebugState(DebugState.Design);
             }
 
             // end java change b198464

@@ -17,7 +17,7 @@ namespace IBM.Data.Tools.Debugger.Unified
       get
       {
         String s = null;
-        UserSettingsUtil.getUnifiedDebuggerSessionManagerConnection(ref s);
+        UserSettingsUtil.getUnifiedDebuggerSessionManagerConnection(out s);
         return s;
       }
       set
@@ -32,7 +32,7 @@ namespace IBM.Data.Tools.Debugger.Unified
       {
         // If the settings store leaves the value untouched, the getter returns 0.
         ushort i = 0;
-        UserSettingsUtil.getUnifiedDebuggerSessionManagerPort(ref i);
+        UserSettingsUtil.getUnifiedDebuggerSessionManagerPort(out i);
         return i;
       }
       set
@@ -46,7 +46,7 @@ namespace IBM.Data.Tools.Debugger.Unified
       get
       {
         String s = null;
-        UserSettingsUtil.getDebugDaemonHost(ref s);
+        UserSettingsUtil.getDebugDaemonHost(out s);
         return s;
       }
       set
@@ -60,7 +60,7 @@ namespace IBM.Data.Tools.Debugger.Unified
       get
       {
         ushort i = 0;
-        UserSettingsUtil.getDebugDaemonPort(ref i);
+        UserSettingsUtil.getDebugDaemonPort(out i);
         return i;
       }
       // Assigned values are dropped, so the getter always returns whatever is in user settings.

@@ -29,15 +29,15 @@ using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.VSCache;
 using IBM.Data.Tools.Task.Common;
 using IBM.Data.Tools.db2vutlx;
-using IBM.Data.Tools.db2vopts;
-using IBM.Data.Tools.db2vdbgc;
 using IBM.Data.Tools.db2vdbax;
-using IBM.Data.Tools.VS_Model.Common;
 using IBM.Data.DB2;
 using IBM.Data.Informix;
 using System.Xml;
 using Trace = IBM.Data.Tools.db2vutlx.Trace;
 using IDaemonManager = IBM.Data.Tools.db2psmd.IDaemonManager;
+using RuntimeSettingsRoutine = IBM.Data.Tools.Task.Common.RuntimeSettingsRoutine;
+using Process = System.Diagnostics.Process;
+using Thread = System.Threading.Thread;
 #pragma warning disable 0169
 
 namespace IBM.Data.Tools.Debugger.Unified {
@@ -492,7 +492,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
 
         private void CheckSessionManagerSupport(VSConnection m_connection) {
             if (m_connection != null) {
-                if (!m_connection.ListOfFeatures.IsFeatureSupported(ProviderFeature.SessionManager)) {
+                if (!m_connection.ListOfFeatures.IsFeatureSupported(ProviderFeature.DEBUGGER_SESSION_MGR)) {
                     throw new SessionManagerNotSupportedException();
                 }
             }
@@ -512,7 +512,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
             bool imvcvEligible = false;
             bool SMsupported = false;
 
-            SMsupported = (vsProc.VsConnectionInst != null) ? vsProc.VsConnectionInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.UnifiedDebugger) : false;
+            SMsupported = (vsProc.VsConnectionInst != null) ? vsProc.VsConnectionInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Unified_Debugger) : false;
 
             if (!isDbg)
                 if (SMsupported) {
@@ -551,7 +551,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
                                     dbgModeStr = dbgModeNode.InnerText.Trim();
                                 }
                             }
-                            imvcvEligible = (sp.getDebugMode(dbgModeStr) == RoutineCore.DebugModeOptions.Disable);
+                            imvcvEligible = (sp.getDebugMode(dbgModeStr) == RoutineCore.DebugModeOptions.DISABLE);
                         }
                     }
                 }
@@ -696,7 +696,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
                     taskManager.AddTask(new DebugModeChangeTask(ResourceIDs.StartingDebugger, DBGMODE.DBGMODE_Break));
 
                 if (null != m_environment)
-                    m_environment.ChangeDebugState(DebugState.Running);
+                    m_environment.ChangeDebugState(DebugState.Debugging);
 
                 int hr = debugger.LaunchDebugTargets(1, prgProgram);
 
@@ -704,7 +704,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
                 // freed and the failure is rethrown as an exception.
                 if (ErrorHandler.Failed(hr))
                     if (null != m_environment)
-                        m_environment.ChangeDebugState(DebugState.Stopped);
+                        m_environment.ChangeDebugState(DebugState.Design);
 
                 if (prgProgram != IntPtr.Zero) {
                     Marshal.FreeCoTaskMem(prgProgram);
@@ -852,7 +852,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
                     trace.text(0, "Debug mode completed");
 
                     if (null != m_environment)
-                        m_environment.ChangeDebugState(DebugState.Stopped);
+                        m_environment.ChangeDebugState(DebugState.Design);
 
                     // Only the DB2 pool's debug info is cleared here.
                     DB2ConnPool.SetDebugInfo("");
@@ -1005,7 +1005,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
                 } else
                     trace.text(0, "dataAccessServer == null");
 
-                RuntimeSettingsRoutine routineTasksSettings = new RuntimeSettingsRoutine(null, null, m_procedureOptions.command, VSTransactionOption.Ignore);
+                RuntimeSettingsRoutine routineTasksSettings = new RuntimeSettingsRoutine(null, null, m_procedureOptions.command, VSTransactionOption.None);
                 VSConnection vsConnection = m_connectionPool.AttachConnection(m_spConnection);
                 if (vsConnection == null) {
                     trace.error(0, "vsConnection == null", 0);
@@ -1108,7 +1108,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
                         } catch (Exception e) {
                             trace.error(0, e.ToString(), Marshal.GetHRForException(e));
                         }
-                        if (eventData.CompletionCode == TaskCompletionCode.Failed) {
+                        if (eventData.CompletionCode == TaskCompletionCode.FAIL) {
                             trace.text(0, "Task failed");
                             if (m_spTransaction != null) {
                                 // A rollback is attempted only while the connection is open and

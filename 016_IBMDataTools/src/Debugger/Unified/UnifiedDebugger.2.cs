@@ -32,7 +32,7 @@ namespace IBM.Data.Tools.Debugger.Unified
    public class UnifiedDebugger : IDisposable
    {
       private const string fileName = "Debugger.cs";
-      private const Trace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
+      private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
 
       private uint m_RefCount = 0;
 

@@ -417,7 +417,7 @@ namespace IBM.Data.Tools.Debugger.Visualizers
       
       // The webBrowser_Navigated handler replaces this text with the page URL once navigation
       // completes.
-      this.lblFileFormat.Text = CNLS.loadString("DB2VDBGC_FILE_FORMAT", "(." + sFormat + ")");
+      this.lblFileFormat.Text = CNLS.loadString("DB2VDBGC_FILE_FORMAT", new string[] { "(." + sFormat + ")" });
     }
 
     private void initWebBrowser(string url)

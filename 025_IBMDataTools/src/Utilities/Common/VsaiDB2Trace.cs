@@ -393,6 +393,28 @@ namespace IBM.Data.Tools.Utilities.Common
                 pdFncExitRC(Convert.ToUInt32(uiTraceFunction), Convert.ToInt32(uiRc));
         }
 
+        // The unified debugger's trace points (UnifiedDebugger): its function numbers, probe labels and
+        // return code, passed to FncEntry, FncData and FncRetcode as ints.
+        public enum TraceFuncNames
+        {
+            DebuggerInitializeClient = 1,
+            DebuggerRecvClientReports,
+            DebuggerSendClientCommands,
+            DebuggerSendClientRequests,
+            DebuggerTerminateClient
+        }
+
+        public enum TraceFuncDataLabels
+        {
+            RequestXML = 1,
+            Error
+        }
+
+        public enum ReturnCode
+        {
+            SQLOK = 0
+        }
+
         
     }
 }

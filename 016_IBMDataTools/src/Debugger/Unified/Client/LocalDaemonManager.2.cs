@@ -170,7 +170,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
                 // mDaemonProcess keeps its earlier value, and stop() only acts on a non-null
                 // value.
                 mDaemonProcess = process;
-                DebugOutput.OutputFormattedDebugString(ResourceIDs.StartedDaemon, mDaemonHost, mDaemonPort);
+                DebugOutput.OutputFormattedDebugString(ResourceIDs.StartedDaemon, new object[] { mDaemonHost, mDaemonPort });
             }
             catch (Exception ex)
             {

@@ -183,7 +183,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 
             if (m_connection != null)
             {
-                fCanStart = m_connection.ListOfFeatures.IsFeatureSupported(ProviderFeature.sessionManager);
+                fCanStart = m_connection.ListOfFeatures.IsFeatureSupported(ProviderFeature.DEBUGGER_SESSION_MGR);
             }
 
             ras.exit(0, fCanStart ? 1 : 0);
@@ -676,7 +676,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         /// <param name="command"></param>
         private void ExecuteCancellableCommandAndWait(string description, ref VSCommand command)
         {
-            RuntimeSettingsRoutine settings = new RuntimeSettingsRoutine(null, null, command, VSTransactionOption.innerConnection);
+            RuntimeSettingsRoutine settings = new RuntimeSettingsRoutine(null, null, command, VSTransactionOption.None);
             IBM.Data.Tools.Task.Common.Task innerTask = m_taskServerDataAccess.createTaskExecuteProcedure(settings, null, m_connection);
             innerTask.SetTaskTitle(command.DbCommandInst.CommandText);
 
@@ -697,7 +697,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 
             // Anything other than success, including a cancelled command, is turned into
             // TaskExecutionFailedException.
-            if (task.completionCode == TaskCompletionCode.success)
+            if (task.completionCode == TaskCompletionCode.SUCCESS)
             {
                 return; // all is well
             }
@@ -725,7 +725,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             // timeout is in seconds. The same value bounds the wait below as timeout × 1000 ms. A
             // value of 0 makes WaitOne only test the event, without waiting.
             command.DbCommandInst.CommandTimeout = timeout;
-            RuntimeSettingsRoutine settings = new RuntimeSettingsRoutine(null, null, command, VSTransactionOption.innerConnection);
+            RuntimeSettingsRoutine settings = new RuntimeSettingsRoutine(null, null, command, VSTransactionOption.None);
             if (m_connection == null)
             {
                 ras.error(0, "m_connection == null", 0);
@@ -755,7 +755,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 
             // Reaching this point means the task finished within the timeout. Its completion code
             // still decides success.
-            if (taskListener.CompletionCode != TaskCompletionCode.success)
+            if (taskListener.CompletionCode != TaskCompletionCode.SUCCESS)
             {
                 throw new TaskExecutionFailedException(taskListener.Message);
             }
