@@ -19,6 +19,14 @@ if ! ls /usr/lib/postgresql/*/bin/pg_ctl >/dev/null 2>&1; then
 	apt-get install -y -qq postgresql >/dev/null
 fi
 bin="$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)"
+# The server's debugger routines (SYSPROC.DBG_*) are written in PL/Python and debug the routines
+# through the PL/pgSQL debugger: both come as packages of the server's version.
+version="$(basename "$(dirname "$bin")")"
+if [ ! -f "$bin/../lib/plugin_debugger.so" ] || [ ! -f "$bin/../lib/plpython3.so" ]; then
+	export DEBIAN_FRONTEND=noninteractive
+	apt-get update -qq
+	apt-get install -y -qq "postgresql-plpython3-$version" "postgresql-$version-pldebugger" >/dev/null
+fi
 # PostgreSQL refuses to run as root: the cluster runs as the postgres user.
 as_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi; }
 psql_pg() { PGOPTIONS="-c client_min_messages=warning" as_pg "$bin/psql" -X -q -v ON_ERROR_STOP=1 -h "$dir" -p "$port" -U postgres "$@"; }
@@ -39,7 +47,7 @@ if [ ! -f "$dir/data/PG_VERSION" ]; then
 fi
 if ! as_pg "$bin/pg_ctl" -D "$dir/data" status >/dev/null 2>&1; then
 	as_pg "$bin/pg_ctl" -D "$dir/data" -l "$dir/server.log" -w \
-		-o "-p $port -k $dir -c listen_addresses=127.0.0.1" start >/dev/null
+		-o "-p $port -k $dir -c listen_addresses=127.0.0.1 -c shared_preload_libraries=plugin_debugger" start >/dev/null
 fi
 
 # The user, its schema (DB2's default schema is the user's name) and database SAMPLE, owned by it.
@@ -57,4 +65,9 @@ SQL
 for db in SAMPLE template1; do
 	psql_pg -d "$db" -f "$here/IBM.Data.DB2/db2catalog.sql" >/dev/null
 done
+# The session manager that SYSPROC.DBG_RunSessionManager starts (stubs/db2dbgm, built with the
+# solution).
+psql_pg -d postgres -v p="$here/db2dbgm/bin/Debug/net48/db2dbgm.exe" <<'SQL'
+ALTER DATABASE "SAMPLE" SET db2.session_manager = :'p';
+SQL
 echo "DB2 stand-in server: 127.0.0.1:$port database SAMPLE user $user"

@@ -228,7 +228,7 @@ namespace IBM.Data.DB2
 		/// <summary>Debug mode of the routines this connection calls.</summary>
 		public bool DebugOn { get; set; }
 
-		/// <summary>The debug information this connection was opened with (see DB2ConnPool.SetDebugInfo).</summary>
+		/// <summary>The debug information this connection was opened with (see DB2ConnPool.SetDebugInfo), as the server gives it back.</summary>
 		public string InternalProperty2
 		{
 			get { return _debugInfo; }
@@ -286,6 +286,10 @@ namespace IBM.Data.DB2
 			if (_clientWorkStation != null)
 				SetSetting("db2.client_wrkstnname", _clientWorkStation);
 			_debugInfo = DB2ConnPool.OnOpen(this);
+			// As the server gives it back, the debug information names the connection (I: its server
+			// process), which the session manager debugs the routines of (stubs/db2dbgm).
+			if (_debugInfo.Length > 0)
+				_debugInfo += ",I" + conn.ProcessID;
 		}
 
 		/// <summary>DB2's name for the platform a server's version() text names.</summary>

@@ -610,6 +610,93 @@ BEGIN
 	DELETE FROM sysibm.sysxsrobjects WHERE xsrobjectschema = coalesce(rschema, sysibm.db2name(current_schema())) AND xsrobjectname = name;
 END $$;
 
+-- The unified debugger's server routines (SYSPROC.DBG_*). Each hands the debug client's request to
+-- the session manager at HOST:PORT (stubs/db2dbgm: one TCP connection per request, lines of
+-- base64: the operation, the XML request, the XML data, the binary data) and gives back its answer
+-- (XML reply, XML data, binary data). DBG_RunSessionManager starts a session manager on this
+-- server (with the server's rights, as the server's own process); the program is the setting
+-- db2.session_manager (stubs/db2-server.sh sets it), and it debugs the routines through
+-- PostgreSQL's PL/pgSQL debugger (pldbgapi).
+CREATE EXTENSION IF NOT EXISTS plpython3u;
+CREATE EXTENSION IF NOT EXISTS pldbgapi;
+
+CREATE OR REPLACE FUNCTION sysproc.dbg_relay(operation text, host varchar, port int, request bytea, xmldata bytea, bindata bytea,
+	OUT reply bytea, OUT data bytea, OUT bin bytea)
+LANGUAGE plpython3u AS $$
+import base64, html, socket
+def line(value):
+	return base64.b64encode(bytes(value) if value is not None else b'').decode('ascii') + '\n'
+try:
+	connection = socket.create_connection((host, port), 30)
+except OSError as e:
+	# As a failed call would end the client's transaction, a session manager that is not there
+	# is told in the reply: no reply to a ping, else the communication error (rc 7).
+	if operation == 'PingSessionManager':
+		return [b'', b'', b'']
+	failure = '<?xml version="1.0" encoding="UTF-8"?><PSMDReply version="1.0"><Reply rc="7" message="The session manager at %s:%s cannot be reached: %s"/></PSMDReply>'
+	return [(failure % (html.escape(host), port, html.escape(str(e)))).encode('utf-8'), b'', b'']
+with connection:
+	connection.sendall((operation + '\n' + line(request) + line(xmldata) + line(bindata)).encode('ascii'))
+	received = b''
+	while True:
+		chunk = connection.recv(65536)
+		if not chunk:
+			break
+		received += chunk
+parts = received.decode('ascii').split('\n')
+if len(parts) < 3:
+	plpy.error('The session manager at %s:%s gave no answer' % (host, port), sqlstate='08006')
+return [base64.b64decode(part) for part in parts[:3]]
+$$;
+
+CREATE OR REPLACE PROCEDURE sysproc.dbg_pingsessionmanager(host varchar, port int, OUT xmlreply bytea)
+LANGUAGE plpgsql AS $$
+BEGIN
+	SELECT r.reply INTO xmlreply FROM sysproc.dbg_relay('PingSessionManager', host, port, NULL, NULL, NULL) r;
+END $$;
+
+CREATE OR REPLACE PROCEDURE sysproc.dbg_runsessionmanager(port int, idletimeout int, OUT xmlreply bytea)
+LANGUAGE plpython3u SECURITY DEFINER AS $$
+import subprocess
+program = plpy.execute("SELECT current_setting('db2.session_manager', true) AS p")[0]['p']
+if not program:
+	plpy.error('No session manager program is set (db2.session_manager)', sqlstate='58031')
+server = plpy.execute("SELECT split_part(current_setting('unix_socket_directories'), ',', 1) AS d, current_setting('port') AS p, current_database() AS db")[0]
+subprocess.Popen(['mono', program, str(port), str(idletimeout), server['d'], server['p'], server['db']],
+	stdin=subprocess.DEVNULL, stdout=subprocess.DEVNULL, stderr=subprocess.DEVNULL, close_fds=True, start_new_session=True)
+return [b'<?xml version="1.0" encoding="UTF-8"?><PSMDReply version="1.0"><Reply rc="0"/></PSMDReply>']
+$$;
+
+CREATE OR REPLACE PROCEDURE sysproc.dbg_initializeclient(host varchar, port int, xmlrequest bytea, OUT xmlreply bytea)
+LANGUAGE plpgsql AS $$
+BEGIN
+	SELECT r.reply INTO xmlreply FROM sysproc.dbg_relay('InitializeClient', host, port, xmlrequest, NULL, NULL) r;
+END $$;
+
+CREATE OR REPLACE PROCEDURE sysproc.dbg_terminateclient(host varchar, port int, xmlrequest bytea, OUT xmlreply bytea)
+LANGUAGE plpgsql AS $$
+BEGIN
+	SELECT r.reply INTO xmlreply FROM sysproc.dbg_relay('TerminateClient', host, port, xmlrequest, NULL, NULL) r;
+END $$;
+
+CREATE OR REPLACE PROCEDURE sysproc.dbg_sendclientrequests(host varchar, port int, xmlrequest bytea, OUT xmlreply bytea)
+LANGUAGE plpgsql AS $$
+BEGIN
+	SELECT r.reply INTO xmlreply FROM sysproc.dbg_relay('SendClientRequests', host, port, xmlrequest, NULL, NULL) r;
+END $$;
+
+CREATE OR REPLACE PROCEDURE sysproc.dbg_sendclientcommands(host varchar, port int, xmlrequest bytea, xmldata bytea, bindata bytea, OUT xmlreply bytea)
+LANGUAGE plpgsql AS $$
+BEGIN
+	SELECT r.reply INTO xmlreply FROM sysproc.dbg_relay('SendClientCommands', host, port, xmlrequest, xmldata, bindata) r;
+END $$;
+
+CREATE OR REPLACE PROCEDURE sysproc.dbg_recvclientreports(host varchar, port int, xmlrequest bytea, OUT xmlreply bytea, OUT xmldata bytea, OUT bindata bytea)
+LANGUAGE plpgsql AS $$
+BEGIN
+	SELECT r.reply, r.data, r.bin INTO xmlreply, xmldata, bindata FROM sysproc.dbg_relay('RecvClientReports', host, port, xmlrequest, NULL, NULL) r;
+END $$;
+
 -- Every user reads the catalog and registers XML schemas.
 GRANT USAGE ON SCHEMA sysibm, syscat, sysproc TO PUBLIC;
 GRANT SELECT ON ALL TABLES IN SCHEMA sysibm, syscat TO PUBLIC;
@@ -617,3 +704,4 @@ GRANT INSERT, UPDATE, DELETE ON sysibm.sysxsrobjects, sysibm.sysxsrobjectcompone
 GRANT USAGE ON ALL SEQUENCES IN SCHEMA sysibm TO PUBLIC;
 GRANT EXECUTE ON ALL FUNCTIONS IN SCHEMA sysibm TO PUBLIC;
 GRANT EXECUTE ON ALL PROCEDURES IN SCHEMA sysproc TO PUBLIC;
+GRANT EXECUTE ON FUNCTION sysproc.dbg_relay TO PUBLIC;
