@@ -248,8 +248,8 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                                     debugMode = node.InnerText.Trim();
                                 }
                                 // The command stays visible, but it is enabled only when the
-                                // catalog's debug mode is not NONE.
-                                enabled = (sp.getDebugMode(debugMode) == StoredProcedure.DebugModeOptions.NONE);
+                                // catalog's debug mode allows debugging.
+                                enabled = (sp.getDebugMode(debugMode) == StoredProcedure.DebugModeOptions.ALLOW);
                             }
                         }
                     }
@@ -1149,9 +1149,9 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                     }
 
                     //Add IsolationLevel bug fix
-                    DbCommitRollback iso = DbCommitRollback.DB_ExplicitTran;
+                    DbCommitRollback iso = DbCommitRollback.NONE;
                     if(m_procedureOptions.commitAfterExecute == true)
-                        iso = DbCommitRollback.DB_CommitOnSuccess;
+                        iso = DbCommitRollback.Commit;
 
 
                     // The session ID is passed as a string, so the execution can be tied to the
