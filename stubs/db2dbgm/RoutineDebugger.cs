@@ -90,7 +90,7 @@ namespace Db2Dbgm
                 if (!attached)
                     return;
                 Scalar("SELECT pldbg_deposit_value(@s, @n, -1, @v)", "n", name, "v", value ?? "NULL");
-                Stopped(null, false);
+                Stopped(null, false, false);
             });
         }
 
@@ -119,7 +119,7 @@ namespace Db2Dbgm
                     waiting.ExecuteScalar();
                     waiting = null;
                     attached = true;
-                    Stopped(Frame("SELECT * FROM pldbg_wait_for_breakpoint(@s)"), true);
+                    Stopped(Frame("SELECT * FROM pldbg_wait_for_breakpoint(@s)"), true, true);
                     while (attached)
                     {
                         Action command = commands.Take();
@@ -195,7 +195,7 @@ namespace Db2Dbgm
             {
                 frame = null;
             }
-            Stopped(frame, true);
+            Stopped(frame, true, call == "pldbg_continue");
         }
 
         private void StepReturn()
@@ -244,11 +244,12 @@ namespace Db2Dbgm
 
         /// <summary>
         /// Reports a stop: new routines of the call stack, the call stack, the line, the
-        /// breakpoint there, and the variables. A null frame: the routine returned.
+        /// breakpoint there when running on stopped at one (not when a step ends on its line), and
+        /// the variables. A move that gives no frame: the routine returned.
         /// </summary>
-        private void Stopped(Tuple<string, int> frame, bool move)
+        private void Stopped(Tuple<string, int> frame, bool moved, bool run)
         {
-            if (move && frame == null)
+            if (moved && frame == null)
             {
                 attached = false;
                 applied.Clear();
@@ -283,7 +284,7 @@ namespace Db2Dbgm
             {
                 report.Append("<AtLine" + Client.Attribute("line", line) + "/>");
                 string bid;
-                if (move && client.Lines(frame.Item1).TryGetValue(line, out bid))
+                if (run && client.Lines(frame.Item1).TryGetValue(line, out bid))
                     report.Append("<AtBreakPt" + Client.Attribute("bid", bid) + "/>");
             }
             List<byte> binary = new List<byte>();
