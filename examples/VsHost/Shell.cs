@@ -73,10 +73,6 @@ namespace VsHost
                 ("RegisterProjectType", a => { a[2] = Register(a[1]); return VSConstants.S_OK; }),
                 ("UnregisterProjectType", a => this.registered.Remove((uint)a[0]) ? VSConstants.S_OK : VSConstants.E_INVALIDARG)),
                 typeof(SVsRegisterProjectTypes), typeof(IVsRegisterProjectTypes));
-            // Classes made through the local registry: none of the add-in's native ones (such as the
-            // debugger's base project factory) is registered here, so each is refused as COM refuses
-            // a class it does not know (REGDB_E_CLASSNOTREG).
-            Offer(StandIn.Of<ILocalRegistry>(("CreateInstance", a => unchecked((int)0x80040154))), typeof(SLocalRegistry), typeof(ILocalRegistry));
             Offer(StandIn.Of<IProfferService>(
                 ("ProfferService", a =>
                 {
