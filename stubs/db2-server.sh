@@ -1,16 +1,20 @@
 #!/usr/bin/env bash
 # Stand-in for the DB2 server: starts a private PostgreSQL cluster on 127.0.0.1:50000 with database
 # SAMPLE, a user, and DB2's catalog views (stubs/IBM.Data.DB2/db2catalog.sql). The stand-in provider
-# (stubs/IBM.Data.DB2) hands the add-in's SQL on to it.
+# (stubs/IBM.Data.DB2) hands the add-in's SQL on to it. The same server stands in for Informix with
+# a database of its own and Informix's catalog (stubs/IBM.Data.Informix/ifxcatalog.sql), for the
+# Informix stand-in provider (stubs/IBM.Data.Informix).
 #   bash stubs/db2-server.sh [start|stop|status]
 # Settings (environment): DB2_STANDIN_DIR (cluster folder, default /tmp/db2-standin),
-# DB2_STANDIN_USER / DB2_STANDIN_PASSWORD (default db2inst1 / db2inst1).
+# DB2_STANDIN_USER / DB2_STANDIN_PASSWORD (default db2inst1 / db2inst1), IFX_STANDIN_DATABASE (the
+# Informix database, default STORES).
 set -euo pipefail
 here="$(cd "$(dirname "$0")" && pwd)"
 dir="${DB2_STANDIN_DIR:-/tmp/db2-standin}"
 user="${DB2_STANDIN_USER:-db2inst1}"
 password="${DB2_STANDIN_PASSWORD:-db2inst1}"
 port=50000
+ifxdb="${IFX_STANDIN_DATABASE:-STORES}"
 action="${1:-start}"
 
 if ! ls /usr/lib/postgresql/*/bin/pg_ctl >/dev/null 2>&1; then
@@ -57,4 +61,14 @@ SQL
 for db in SAMPLE template1; do
 	psql_pg -d "$db" -f "$here/IBM.Data.DB2/db2catalog.sql" >/dev/null
 done
-echo "DB2 stand-in server: 127.0.0.1:$port database SAMPLE user $user"
+# The Informix database, from the empty template (no DB2 catalog), with the user's schema (Informix's
+# owner) and Informix's catalog.
+psql_pg -d postgres -v u="$user" -v d="$ifxdb" <<'SQL'
+SELECT format('CREATE DATABASE %I OWNER %I TEMPLATE template0 ENCODING %L LC_COLLATE %L LC_CTYPE %L', :'d', :'u', 'UTF8', 'C.UTF-8', 'C.UTF-8')
+	WHERE NOT EXISTS (SELECT 1 FROM pg_database WHERE datname = :'d') \gexec
+SQL
+psql_pg -d "$ifxdb" -v u="$user" <<'SQL'
+SELECT format('CREATE SCHEMA IF NOT EXISTS %I AUTHORIZATION %I', :'u', :'u') \gexec
+SQL
+psql_pg -d "$ifxdb" -f "$here/IBM.Data.Informix/ifxcatalog.sql" >/dev/null
+echo "DB2 stand-in server: 127.0.0.1:$port database SAMPLE user $user; Informix database $ifxdb"

@@ -35,7 +35,7 @@ namespace IBM.Data.StandIn
 			return name.ToLowerInvariant();
 		}
 
-		private class Token
+		internal class Token
 		{
 			internal string Text;
 			internal char Kind;   // w word, q quoted identifier, s string, m marker, c comment, p punctuation, b blank
@@ -43,7 +43,7 @@ namespace IBM.Data.StandIn
 			internal string Upper { get { return Kind == 'w' ? Text.ToUpperInvariant() : null; } }
 		}
 
-		private static List<Token> Tokenize(string sql)
+		internal static List<Token> Tokenize(string sql)
 		{
 			List<Token> list = new List<Token>();
 			int i = 0;
@@ -102,7 +102,7 @@ namespace IBM.Data.StandIn
 		}
 
 		/// <summary>Index of the next token that is not blank or comment, or -1.</summary>
-		private static int Next(List<Token> t, int i)
+		internal static int Next(List<Token> t, int i)
 		{
 			for (i = i + 1; i < t.Count; i++)
 				if (t[i] != null && t[i].Kind != 'b' && t[i].Kind != 'c')
@@ -110,7 +110,7 @@ namespace IBM.Data.StandIn
 			return -1;
 		}
 
-		private static bool IsWord(List<Token> t, int i, string word)
+		internal static bool IsWord(List<Token> t, int i, string word)
 		{
 			return i >= 0 && i < t.Count && t[i] != null && t[i].Kind == 'w' && t[i].Upper == word;
 		}
@@ -269,7 +269,7 @@ namespace IBM.Data.StandIn
 			return close;
 		}
 
-		private static int PrevWord(List<Token> t, int i)
+		internal static int PrevWord(List<Token> t, int i)
 		{
 			for (i = i - 1; i >= 0; i--)
 			{
