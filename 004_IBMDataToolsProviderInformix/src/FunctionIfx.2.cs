@@ -164,7 +164,7 @@ namespace IBM.Data.Tools.Provider.Informix
         /// Adds CLASS, JAR_ID and REMARKS only when the base table lacks them, and fills existing
         /// rows with empty strings so consumers never see DBNull in them.
         /// </summary>
-        protected override void customizeVSDataTable(ref DataTable dt)
+        protected internal override void customizeVSDataTable(ref DataTable dt)
         {
             if (dt == null)
             {
@@ -217,7 +217,7 @@ namespace IBM.Data.Tools.Provider.Informix
         /// Makes sure a SOURCETYPE column is present, filled with empty strings, whether or not the
         /// query supplied it.
         /// </summary>
-        protected override void customizeVSDataTableDetails(ref DataTable dt)
+        protected internal override void customizeVSDataTableDetails(ref DataTable dt)
         {
             if (dt == null)
             {

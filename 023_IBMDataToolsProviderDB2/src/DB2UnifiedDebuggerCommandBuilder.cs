@@ -26,7 +26,7 @@ namespace IBM.Data.Tools.Provider.DB2
         /// Connection that every command is created from. The constructor sets it and nothing here
         /// replaces it, so all cached commands come from this one connection.
         /// </summary>
-        VSConnectionDB2 m_connection;
+        VSConnection m_connection;
         /// <summary>
         /// This field and the eight below each cache one stored-procedure command. Each stays null
         /// until its getter first runs and is never reset, so a getter only calls its build method
@@ -46,7 +46,7 @@ namespace IBM.Data.Tools.Provider.DB2
         /// Stores the connection without checking it. A null connection only shows up later, as a
         /// NullReferenceException when a getter's first call reaches m_connection.CreateCommand.
         /// </summary>
-        public DB2UnifiedDebuggerCommandBuilder(VSConnectionDB2 connection) 
+        public DB2UnifiedDebuggerCommandBuilder(VSConnection connection) 
         {
             m_connection = connection;
         }

@@ -336,8 +336,18 @@ WHERE y.typtype IN ('e', 'c') AND n.nspname NOT IN ('pg_catalog', 'information_s
 CREATE OR REPLACE VIEW informix.sysxtdtypeauth AS
 SELECT CAST(NULL AS varchar(32)) AS grantor, CAST(NULL AS varchar(32)) AS grantee, 0 AS type, CAST(NULL AS char(2)) AS auth WHERE false;
 
--- The text pieces of a view or routine add up to its whole text (SUM over character values).
+-- The text pieces of a view or routine add up to its whole text (SUM over character values), and
+-- the built-in routine that joins two of them, which a function may be created over.
 CREATE OR REPLACE AGGREGATE informix.sum(text) (SFUNC = textcat, STYPE = text);
+CREATE OR REPLACE FUNCTION informix.lvarchar_concat(a text, b text) RETURNS text LANGUAGE sql IMMUTABLE AS
+$$ SELECT a || b $$;
+
+-- The server's dbspaces (its tablespaces).
+CREATE OR REPLACE VIEW informix.sysdbspaces AS
+SELECT CAST(s.oid AS int) AS dbsnum, CAST(s.spcname AS varchar(128)) AS name, CAST(pg_get_userbyid(s.spcowner) AS varchar(32)) AS owner,
+	CAST(current_setting('block_size') AS int) AS pagesize, 1 AS fchunk, 1 AS nchunks,
+	0 AS is_mirrored, 0 AS is_blobspace, 0 AS is_sbspace, 0 AS is_temp, 0 AS flags
+FROM pg_tablespace s;
 
 -- The catalog is readable by every user, and unqualified names find it after the user's own.
 GRANT USAGE ON SCHEMA informix TO PUBLIC;

@@ -159,7 +159,7 @@ namespace IBM.Data.Tools.Provider.Informix
         {
             object retVal = null;
             // Parsed parts are upper-cased, so "proc1" becomes "PROC1".
-            retVal = SQLIdentifierFormatter.ParseUserIdentifier(identifierPart, FormatFlags.ConvertToUpperCase);
+            retVal = SQLIdentifierFormatter.ParseUserIdentifier(identifierPart, FormatFlags.Default);
 
             return retVal;
         }

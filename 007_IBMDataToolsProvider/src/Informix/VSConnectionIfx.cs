@@ -111,7 +111,7 @@ namespace IBM.Data.Tools.Provider.Informix
 
             // The web service provider receives this connection, the same as the object providers
             // above.
-            MSWebServiceProvider =  new WebService.Informix.DB2MSWebService(this);
+            MSWebServiceProvider =  new WebService.DB2.DB2MSWebService(this);
 
             // DataConn is created last, from the data source and server version of the connection
             // passed in, after every object provider above is in place.
@@ -675,7 +675,7 @@ namespace IBM.Data.Tools.Provider.Informix
         /// <returns>A set of flags to be used for formatting text</returns>
         public override FormatFlags GetFormatFlags()
         {
-            return FormatFlags.TSAttribs;
+            return FormatFlags.DefaultLowerCase;
         }
 
         public override bool SupportsScriptType(string scriptType)

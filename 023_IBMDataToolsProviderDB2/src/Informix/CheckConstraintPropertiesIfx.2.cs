@@ -82,7 +82,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                 if (name == null || name.Trim().Length == 0)
                     m_chkConst.Name = null;
                 else
-                    m_chkConst.Name = Utilities.FormatUserIdentifier(name);
+                    m_chkConst.Name = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(name);
                     
             }
         }
@@ -152,7 +152,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                 if (value == null || value.Trim().Length == 0)
                     m_chkConst.Expression = null;
                 else
-                    m_chkConst.Expression = Utilities.FormatUserIdentifier(value);
+                    m_chkConst.Expression = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(value);
                 
             }
         }

@@ -25,7 +25,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
       // The base runs first. The platform, timeout and default owner set after it override
       // whatever the base assigned.
       base.InitializeModelConnection(ref modelConn);
-      modelConn.PlatformName = IBM.Data.Tools.db2vcxml.DbPlatformName.INFORMIX;
+      modelConn.PlatformName = IBM.Data.Tools.db2vcxml.DbPlatformName.IDS;
       modelConn.Timeout = timeout;
       // The current schema becomes the default owner for unqualified objects in the model
       // connection.
@@ -38,7 +38,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
       get
       {
         // This always reports INFORMIX, whatever value was last passed to the setter.
-        return IBM.Data.Tools.db2vcxml.DbPlatformName.INFORMIX.ToString();
+        return IBM.Data.Tools.db2vcxml.DbPlatformName.IDS.ToString();
       }
       set
       {

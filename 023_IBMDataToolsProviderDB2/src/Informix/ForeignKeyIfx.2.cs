@@ -7,7 +7,6 @@ using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
-using DConstants = IBM.Data.Tools.db2vcmui.nongui.utilities.Constants;
 
 namespace IBM.Data.Tools.Provider.DB2.Informix
 {
@@ -54,7 +53,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
         public override string GetDropSource(IForeignKey dbObject)
         {
             string statementSeparator = null;
-            if (!db2vcxml.UserSettingsUtil.getStatementSeparator(ref statementSeparator))
+            if (!db2vcxml.UserSettingsUtil.getStatementSeparator(out statementSeparator))
             {
                 statementSeparator = "@"; // safe default
             }
@@ -193,17 +192,17 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             {
                 // Delete emits only a DROP, New only an ADD, and Modified a DROP followed by an
                 // ADD. Any other flag yields null.
-                if (newFK.ActionFlag == ServerCore.ACTION_FLAG.Delete.ToString())
+                if (newFK.ActionFlag == ServerCore.ACTION_FLAG.DROP.ToString())
                 {
                     alterFKeyDDL = alterFKeyDDL + GetDropDDL(newFK);
                     alterFKeyDDL += "\r\n";
                 }
-                else if (newFK.ActionFlag == ServerCore.ACTION_FLAG.New.ToString())
+                else if (newFK.ActionFlag == ServerCore.ACTION_FLAG.CREATE.ToString())
                 {
                     alterFKeyDDL = alterFKeyDDL + " ADD " + GetCreateDDL(newFK);
                     alterFKeyDDL += "\r\n";
                 }
-                else if (newFK.ActionFlag == ServerCore.ACTION_FLAG.Modified.ToString())
+                else if (newFK.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString())
                 {
                     // A modified key with no relevant difference produces no DDL at all.
                     if (isFKeyAltered(oldFK, newFK))

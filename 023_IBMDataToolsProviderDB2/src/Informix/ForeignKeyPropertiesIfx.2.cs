@@ -87,7 +87,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                     return;
                 }
                 // Only non-blank input reaches the formatter.
-                m_key.Name = Utilities.FormatUserIdentifier(value);
+                m_key.Name = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(value);
             }
         }
 
@@ -157,7 +157,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                     m_key.ForeignKeyTableName = null;
                     return;
                 }
-                m_key.ForeignKeyTableName = Utilities.FormatUserIdentifier(value);
+                m_key.ForeignKeyTableName = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(value);
             }
         }
         /// <summary>
@@ -179,7 +179,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                     m_key.ForeignKeyTableSchema = null;
                     return;
                 }
-                m_key.ForeignKeyTableSchema = Utilities.FormatUserIdentifier(value);
+                m_key.ForeignKeyTableSchema = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(value);
             }
         }
 
@@ -204,7 +204,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                     return;
                 }
                 // The chosen action text goes through the same identifier formatting as names.
-                m_key.ActionOnUpdate = Utilities.FormatUserIdentifier(value);
+                m_key.ActionOnUpdate = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(value);
             }
         }
 
@@ -228,7 +228,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                     m_key.ActionOnDelete = null;
                     return;
                 }
-                m_key.ActionOnDelete = Utilities.FormatUserIdentifier(value);
+                m_key.ActionOnDelete = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(value);
             }
         }
 

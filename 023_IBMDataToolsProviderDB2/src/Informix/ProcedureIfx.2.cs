@@ -387,7 +387,7 @@ order by 2, 1";
             string statementSeparator = null;
             // When the user has no separator setting, "@" is used. The class field of the same
             // name is hidden by this local.
-            if (!UserSettingsUtil.getStatementSeparator(ref statementSeparator))
+            if (!UserSettingsUtil.getStatementSeparator(out statementSeparator))
             {
                 statementSeparator = "@";
             }
@@ -429,7 +429,7 @@ order by 2, 1";
             string DropDDL = "DROP ";
             StoredProcedure _sp = dbObject as StoredProcedure;
             string statementSeparator = null;
-            if (!UserSettingsUtil.getStatementSeparator(ref statementSeparator))
+            if (!UserSettingsUtil.getStatementSeparator(out statementSeparator))
             {
                 statementSeparator = "@";
             }
@@ -501,7 +501,7 @@ order by 2, 1";
             }
 
             string mesg = "";
-            string sSignature = _sp.GetSignature(currentConnection.VsConnInst, ref mesg);
+            string sSignature = _sp.GetSignature(currentConnection.VsConnInst, out mesg);
             if (mesg != null && mesg.Length != 0)
             {
                 validationErrors += mesg;

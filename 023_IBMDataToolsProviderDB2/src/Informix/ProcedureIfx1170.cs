@@ -308,7 +308,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             }
 
             String signatureErrors = "";
-            String procSignature = ((RoutineCore)iSP).GetSignature(dataConn.VsConnInst, ref signatureErrors);
+            String procSignature = ((RoutineCore)iSP).GetSignature(dataConn.VsConnInst, out signatureErrors);
             if ((signatureErrors != null) && (signatureErrors.Length != 0))
             {
                 validationErrors += signatureErrors;

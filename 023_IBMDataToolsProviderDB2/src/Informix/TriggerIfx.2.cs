@@ -19,6 +19,9 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
     public class TriggerIfx : VSTrigger
     {
         private const String USER = "USER";
+        // A drop script comments out the DROP statement; "@" ends it when no separator is set.
+        private const String DropSourceLine = "-- ";
+        private const String DropSourceSeparator = "@";
         private VSConnection vsConn;
         /// <summary>
         /// This is never set to true in this class, so the schema reset at the end of
@@ -62,13 +65,13 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 
                 // If iTrig is not a Trigger, this line throws; the exception is logged and null is
                 // returned.
-                if (trigger.ActionFlag == ServerCore.ACTION_FLAG.ACTION_FLAG_DELETE.ToString())
+                if (trigger.ActionFlag == ServerCore.ACTION_FLAG.DROP.ToString())
                 {
                     ddlCode += "\r\n" + BravoZa.Core.StatementSeparator + "\r\n";//next statement
 
                     ddlCode += GetDropDDL(trigger);//attach drop DDL
                 }
-                else if (trigger.ActionFlag == ServerCore.ACTION_FLAG.ACTION_FLAG_EDIT.ToString())
+                else if (trigger.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString())
                 {
                     ddlCode += "\r\n" + BravoZa.Core.StatementSeparator + "\r\n";//next statement
                     String createCode = GetCreateDDL(trigger);//attach create DDL
@@ -122,18 +125,18 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                     // label that is not insert, update or select falls through to DELETE.
                     if (trigger.TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()))
                     {
-                        ddl += Trigger.TRIGGER_EVENTLIST.TRIG_EVENT_LIST_INS.ToString();//"INSERT"
+                        ddl += Trigger.TRIGGER_EVENTLIST.INSERT.ToString();//"INSERT"
                     }
                     else if (trigger.TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()) ||
                              trigger.TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT").Trim()))
                     {
                         if (trigger.TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
                         {
-                            ddl += Trigger.TRIGGER_EVENTLIST.TRIG_EVENT_LIST_UPD.ToString();//"UPDATE"
+                            ddl += Trigger.TRIGGER_EVENTLIST.UPDATE.ToString();//"UPDATE"
                         }
                         else
                         {
-                            ddl += Trigger.TRIGGER_EVENTLIST.TRIG_EVENT_LIST_SEL.ToString();//"SELECT"
+                            ddl += Trigger.TRIGGER_EVENTLIST.SELECT.ToString();//"SELECT"
                         }
 
                         // The column list is used only for UPDATE and SELECT; when it is empty the
@@ -157,7 +160,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                     }
                     else
                     {
-                        ddl += Trigger.TRIGGER_EVENTLIST.TRIG_EVENT_LIST_DEL.ToString();//"DELETE"
+                        ddl += Trigger.TRIGGER_EVENTLIST.DELETE.ToString();//"DELETE"
                     }
                 }
 
@@ -317,7 +320,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                 // rest of the list is not processed.
                 foreach (Trigger DBObject in listOfTrigObjects)//loop listOfTrigObjects
                 {
-                    if (!DBObject.ActionFlag.Equals(ServerCore.ACTION_FLAG.ACTION_FLAG_DELETE.ToString()))//if NOT DELETED
+                    if (!DBObject.ActionFlag.Equals(ServerCore.ACTION_FLAG.DROP.ToString()))//if NOT DELETED
                     {
                         alterStatement += "\r\n" + BravoZa.Core.StatementSeparator + "\r\n";//next statement
                         String tmp = "";
@@ -329,7 +332,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                             logAllGetTextAttempt = true;
                         }
 
-                        if (DBObject.ActionFlag.Equals(ServerCore.ACTION_FLAG.ACTION_FLAG_CREATE.ToString()))
+                        if (DBObject.ActionFlag.Equals(ServerCore.ACTION_FLAG.CREATE.ToString()))
                         {
                             tmp += DBObject.TriggerText;
                         }
@@ -401,7 +404,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                             //can't be blank as the user changed it, which means user intentionally changed the value (can't be blank)
                             logAllGetTextAttempt = true;
                     }
-                    if (theWrapper.ActionFlag.Equals(ServerCore.ACTION_FLAG.ACTION_FLAG_CREATE.ToString()))//if CREATED
+                    if (theWrapper.ActionFlag.Equals(ServerCore.ACTION_FLAG.CREATE.ToString()))//if CREATED
                     {
                         // New triggers add only comment changes, and GetComments returns null
                         // here, so this produces no DDL. Matching requires the same schema and the

@@ -467,13 +467,11 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
         {
             get
             {
-                // This returns the enum name, so IN_OUT comes back as "IN_OUT", a string the
-                // setter does not match as INOUT; passing the getter's value back to the setter
-                // turns IN_OUT into OUT.
+                // This returns the enum name (IN, OUT or INOUT), which the setter reads back.
                 return m_sp.Mode.ToString();
             }
-            // Matching ignores case and surrounding spaces, so " inout " selects IN_OUT. Any text
-            // that is neither IN nor INOUT, including an empty string and "IN_OUT", sets OUT.
+            // Matching ignores case and surrounding spaces, so " inout " selects INOUT. Any text
+            // that is neither IN nor INOUT, including an empty string, sets OUT.
             set
             {
                 // Just in case this is null. Default to IN.
@@ -490,7 +488,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                 }
                 else if (value.Equals("INOUT"))
                 {
-                    m_sp.Mode = Parameter.ParamMode.IN_OUT;
+                    m_sp.Mode = Parameter.ParamMode.INOUT;
                 }
                 else
                 {

@@ -6,7 +6,7 @@ using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.BravoZa.ModelDevelopment.DatabaseDevExpress;
-using IBM.Data.Tools.Provider.DB2.Informix.Debugger;
+using IBM.Data.Tools.Provider.Informix;
 
 namespace IBM.Data.Tools.Provider.DB2.Informix
 {

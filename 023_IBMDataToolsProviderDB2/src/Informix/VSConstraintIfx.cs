@@ -168,13 +168,13 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                 if ((s2 != null) && (s2.Length > 0))
                     s2 += StatementSeparatorChar.NewLine;
             }
-            else if (newCC.ActionFlag == ServerCore.ACTION_FLAG.ADD.ToString())
+            else if (newCC.ActionFlag == ServerCore.ACTION_FLAG.CREATE.ToString())
             {
                 s2 += " ADD " + GetCreateDDL(newCC);
                 if ((s2 != null) && (s2.Length > 0))
                     s2 += StatementSeparatorChar.NewLine;
             }
-            else if (newCC.ActionFlag == ServerCore.ACTION_FLAG.ALTERED.ToString() && isCheckConstraintAltered(oldCC, newCC))
+            else if (newCC.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString() && isCheckConstraintAltered(oldCC, newCC))
             {
                 ////To Drop the Check constraint with original name
                 useOriginalNameForDrop = true;

@@ -34,6 +34,7 @@ namespace IBM.Data.StandIn
 			{
 			}
 			t = RewriteIntoTemp(t);
+			t = RewriteExternal(t);
 			StringBuilder sb = new StringBuilder(sql.Length + 32);
 			Render(t, 0, t.Count, sb);
 			return sb.ToString();
@@ -302,6 +303,85 @@ namespace IBM.Data.StandIn
 			return result;
 		}
 
+		/// <summary>
+		/// CREATE FUNCTION name(params) RETURNS|RETURNING type [WITH (...)] EXTERNAL NAME '(routine)'
+		/// LANGUAGE C: a function over one of the server's built-in routines, which the stand-in's
+		/// catalog holds as informix.routine  ->  a SQL function that calls it.
+		/// </summary>
+		private static List<Token> RewriteExternal(List<Token> t)
+		{
+			int first = FirstSignificant(t, 0, t.Count);
+			if (!SqlText.IsWord(t, first, "CREATE"))
+				return t;
+			int kind = SqlText.Next(t, first);
+			if (SqlText.IsWord(t, kind, "DBA"))
+				kind = SqlText.Next(t, kind);
+			if (!SqlText.IsWord(t, kind, "FUNCTION"))
+				return t;
+			int open = kind;
+			while (open >= 0 && !IsPunct(t[open], "("))
+				open = SqlText.Next(t, open);
+			if (open < 0)
+				return t;
+			int close = open;
+			int depth = 0;
+			int arguments = 0;
+			bool any = false;
+			for (close = open + 1; close < t.Count; close++)
+			{
+				if (IsPunct(t[close], "("))
+					depth++;
+				else if (IsPunct(t[close], ")") && depth-- == 0)
+					break;
+				else if (IsPunct(t[close], ",") && depth == 0)
+					arguments++;
+				else if (Significant(t[close]))
+					any = true;
+			}
+			if (any)
+				arguments++;
+			int returns = SqlText.Next(t, close);
+			if (!SqlText.IsWord(t, returns, "RETURNS") && !SqlText.IsWord(t, returns, "RETURNING"))
+				return t;
+			int typeEnd = returns;
+			string routine = null;
+			for (int j = returns + 1; j < t.Count; j++)
+			{
+				if (typeEnd == returns && (SqlText.IsWord(t, j, "WITH") || SqlText.IsWord(t, j, "EXTERNAL")))
+					typeEnd = j;
+				if (SqlText.IsWord(t, j, "NAME") && SqlText.IsWord(t, PrevSignificant(t, j), "EXTERNAL"))
+				{
+					int literal = SqlText.Next(t, j);
+					if (literal >= 0 && t[literal].Kind == 's')
+					{
+						string name = t[literal].Text.Substring(1, t[literal].Text.Length - 2);
+						int paren = name.LastIndexOf('(');
+						routine = paren >= 0 ? name.Substring(paren + 1).TrimEnd(')') : name;
+					}
+				}
+			}
+			if (routine == null || typeEnd == returns)
+				return t;
+			List<Token> result = Range(t, 0, kind);
+			result.Add(new Token('w', "FUNCTION"));
+			result.AddRange(Range(t, kind + 1, close + 1));
+			result.Add(new Token('w', " RETURNS"));
+			result.AddRange(Range(t, returns + 1, typeEnd));
+			StringBuilder call = new StringBuilder(" LANGUAGE sql AS 'SELECT informix." + routine.Replace("'", "''") + "(");
+			for (int n = 1; n <= arguments; n++)
+				call.Append(n == 1 ? "$" : ", $").Append(n);
+			result.Add(new Token('w', call.Append(")'").ToString()));
+			return result;
+		}
+
+		private static int PrevSignificant(List<Token> t, int i)
+		{
+			for (i = i - 1; i >= 0; i--)
+				if (Significant(t[i]))
+					return i;
+			return -1;
+		}
+
 		/// <summary>Writes the server's text of tokens [from, to).</summary>
 		private static void Render(List<Token> t, int from, int to, StringBuilder sb)
 		{
@@ -380,6 +460,15 @@ namespace IBM.Data.StandIn
 			{
 				sb.Append(t[i].Text);
 				return i;
+			}
+			// sysmaster:[owner.]table, the server's own database: the stand-in's catalog holds its tables.
+			if (u == "SYSMASTER" && j == i + 1 && IsPunct(t[j], ":"))
+			{
+				sb.Append("informix.");
+				int table = j + 1;
+				if (table + 1 < t.Count && IsPunct(t[table + 1], "."))
+					return table + 1;
+				return j;
 			}
 			switch (u)
 			{

@@ -328,7 +328,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 		   }
 		   // Type.GetType returns null for names it cannot resolve; for example "System.Int" has
 		   // no matching type. Such names fall through to the full list.
-		   Type nt = Type.GetType(type);
+		   Type nt = System.Type.GetType(type);
 		   if (nt == null)
 			return VSDataType.getAllInstancesOfTheDataTypesAsArray();
             if (nt.Equals(typeof(float)))
@@ -1181,7 +1181,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 	       	}
 	       	set
 	       	{
-	       		m_storage = IBM.Data.Tools.db2vcmui.nongui.utilities.a.c(value);
+	       		m_storage = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(value);
 	       	}
 	       }
 
@@ -1193,7 +1193,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 	       	}
 	       	set
 	       	{
-	       		m_timeQualifier = IBM.Data.Tools.db2vcmui.nongui.utilities.a.c(value);
+	       		m_timeQualifier = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(value);
 	       	}
 	       }
 	       

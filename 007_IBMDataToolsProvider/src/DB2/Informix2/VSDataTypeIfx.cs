@@ -221,7 +221,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix2
             // driver value with DOUBLE.
             if (type.Equals(VSDataType.SQL_TYPE_DOUBLE_PRECISION))
             {
-                return new IBMIfxDoublePrecision();
+                return new Informix.IBMIfxDoublePrecision();
             }
             if (type.Equals(VSDataType.SQL_TYPE_ROWID))
             {
@@ -1621,7 +1621,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix2
             }
             set
             {
-                m_storage = Utilities.FormatUserIdentifier(value);
+                m_storage = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(value);
             }
         }
 
@@ -1636,7 +1636,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix2
             }
             set
             {
-                m_timeQualifier = Utilities.FormatUserIdentifier(value);
+                m_timeQualifier = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(value);
             }
         }
 

@@ -197,7 +197,7 @@ namespace IBM.Data.Tools.Utilities.Common
 
 	}
 
-	public static class VSTrace
+	public static partial class VSTrace
 	{
 
 		private static bool m_fFlush = true;
