@@ -125,7 +125,7 @@ namespace IBM.Data.Tools.Provider.Informix
             if (schemaName == null || schemaName.Length == 0 ||
                 uniqueName == null || uniqueName.Length == 0)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSC_UTILITIES).TraceError, "ArgumentException: GetDbObjectDetails");
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProvider).TraceError, "ArgumentException: GetDbObjectDetails");
                 VsaiDB2Trace.FncData(0xD6, 0x1, "ArgumentException: GetDbObjectDetails" );
                 throw new ArgumentException("GetDbObjectDetails");
 
@@ -149,7 +149,7 @@ namespace IBM.Data.Tools.Provider.Informix
             if (schemaName == null || schemaName.Length == 0 ||
                 uniqueName == null || uniqueName.Length == 0)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSC_UTILITIES).TraceError, "ArgumentException: GetTableFunctionColumns");
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProvider).TraceError, "ArgumentException: GetTableFunctionColumns");
 				VsaiDB2Trace.FncData(0xD7, 0x1, "ArgumentException: GetTableFunctionColumns" );
                 throw new ArgumentException("GetTableFunctionColumns");
 

@@ -26,6 +26,17 @@ namespace IBM.Data.Tools.Utilities.Common
     }
 }
 
+namespace IBM.Data.Tools.Utilities.Common
+{
+    /// <summary>
+    /// The probe a trace data record of the trigger properties is written under.
+    /// </summary>
+    public partial class VsaiDB2Trace
+    {
+        public const int Start = 1;
+    }
+}
+
 namespace IBM.Data.Tools.BravoZa.ModelDevelopment.DatabaseDevExpress
 {
     /// <summary>

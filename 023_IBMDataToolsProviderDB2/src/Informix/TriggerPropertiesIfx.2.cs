@@ -84,7 +84,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			}
 			catch (Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UIObjectModel).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
 				VsaiDB2Trace.FncData(491 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
 		}
@@ -139,7 +139,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			}
 			catch (Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UIObjectModel).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
 				VsaiDB2Trace.FncData(490 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
 		}
@@ -172,7 +172,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			}
 			catch (Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UIObjectModel).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
 				VsaiDB2Trace.FncData(489 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
 			return trigText;
@@ -493,7 +493,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			}
 			catch (Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UIObjectModel).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
 				VsaiDB2Trace.FncData(488 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
 			return row;
@@ -524,7 +524,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			}
 			catch (Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UIObjectModel).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
 				VsaiDB2Trace.FncData(487 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
 			return null;
@@ -538,18 +538,18 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 		{
 			try
 			{
-				if (m_trigger.ActionFlag.Equals(IBM.Data.Tools.BravoZa.Trigger.ACTION_FLAG.ACTION_CREATE.ToString()))
+				if (m_trigger.ActionFlag.Equals(IBM.Data.Tools.BravoZa.Trigger.ACTION_FLAG.CREATE.ToString()))
 				{
 					EnableDisableProperties_Create();
 				}
-				else if (m_trigger.ActionFlag.Equals(IBM.Data.Tools.BravoZa.Trigger.ACTION_FLAG.ACTION_ALTER.ToString()))
+				else if (m_trigger.ActionFlag.Equals(IBM.Data.Tools.BravoZa.Trigger.ACTION_FLAG.ALTER.ToString()))
 				{
 					EnableDisableProperties_Alter();
 				}
 			}
 			catch(Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UIObjectModel).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
 				VsaiDB2Trace.FncData(486 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
 		}
@@ -564,7 +564,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			// disable the Reference properties
 			try
 			{
-				if (m_trigger.ActionFlag.Equals(IBM.Data.Tools.BravoZa.Trigger.ACTION_FLAG.ACTION_ALTER.ToString()))
+				if (m_trigger.ActionFlag.Equals(IBM.Data.Tools.BravoZa.Trigger.ACTION_FLAG.ALTER.ToString()))
 				{
 					return;
 				}
@@ -633,7 +633,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			}
 			catch(Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UIObjectModel).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
 				VsaiDB2Trace.FncData(485 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
 		}
@@ -667,7 +667,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			}
 			catch(Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UIObjectModel).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
 				VsaiDB2Trace.FncData(484 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
 		}
@@ -703,7 +703,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			}
 			catch(Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UIObjectModel).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
 				VsaiDB2Trace.FncData(483 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
 		}
@@ -736,7 +736,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			}
 			catch(Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UIObjectModel).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
 				VsaiDB2Trace.FncData(482 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
 		}
@@ -784,7 +784,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			}
 			catch(Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UIObjectModel).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
 				VsaiDB2Trace.FncData(481 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
 		}
@@ -834,7 +834,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			}
 			catch(Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UIObjectModel).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
 				VsaiDB2Trace.FncData(480 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
 		}

@@ -431,7 +431,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 		/// Adds an empty IDENTITY column to the view detail table.
 		/// </summary>
 		/// <param name="dt">The dataTable for update.</param>
-		protected override void customizeVSDataTableDetails(ref DataTable dt)
+		protected internal override void customizeVSDataTableDetails(ref DataTable dt)
 		{
 			if (dt == null)
 			{

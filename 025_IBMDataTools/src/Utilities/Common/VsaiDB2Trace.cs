@@ -8,7 +8,7 @@ namespace IBM.Data.Tools.Utilities.Common
     /// Thin wrappers over the DB2 trace facility; each call does nothing unless
     /// initVsai_CheckDB2Trace has enabled tracing.
     /// </summary>
-    public class VsaiDB2Trace
+    public partial class VsaiDB2Trace
     {
 
         private static uint ECF_ID_CAT_INTERNAL_API = 2;
