@@ -314,7 +314,8 @@ WHERE a.privilege_type = 'EXECUTE';
 CREATE OR REPLACE VIEW informix.sysroleauth AS
 SELECT CAST(r.rolname AS varchar(32)) AS rolename, CAST(u.rolname AS varchar(32)) AS grantee,
 	CAST(CASE WHEN m.admin_option THEN 'y' ELSE 'n' END AS char(1)) AS is_grantable
-FROM pg_auth_members m JOIN pg_roles r ON r.oid = m.roleid JOIN pg_roles u ON u.oid = m.member;
+FROM pg_auth_members m JOIN pg_roles r ON r.oid = m.roleid JOIN pg_roles u ON u.oid = m.member
+WHERE r.rolname NOT LIKE 'pg\_%' AND u.rolname NOT LIKE 'pg\_%';
 
 CREATE OR REPLACE VIEW informix.sysfragauth AS
 SELECT CAST(NULL AS varchar(32)) AS grantor, CAST(NULL AS varchar(32)) AS grantee, 0 AS tabid,

@@ -35,6 +35,7 @@ namespace IBM.Data.StandIn
 			}
 			t = RewriteIntoTemp(t);
 			t = RewriteExternal(t);
+			NameDerivedTables(t);
 			StringBuilder sb = new StringBuilder(sql.Length + 32);
 			Render(t, 0, t.Count, sb);
 			return sb.ToString();
@@ -380,6 +381,66 @@ namespace IBM.Data.StandIn
 				if (Significant(t[i]))
 					return i;
 			return -1;
+		}
+
+		/// <summary>Words that may follow a derived table that has no name of its own.</summary>
+		private static readonly string[] AfterTable = { "WHERE", "GROUP", "ORDER", "HAVING", "UNION", "INTO", "INTERSECT", "EXCEPT", "LIMIT",
+			"JOIN", "LEFT", "RIGHT", "INNER", "FULL", "CROSS", "ON" };
+
+		/// <summary>
+		/// FROM (SELECT ...) with no name after it, which Informix allows: the derived table gets one
+		/// (derived_n).
+		/// </summary>
+		private static void NameDerivedTables(List<Token> t)
+		{
+			int named = 0;
+			for (int i = 0; i < t.Count; i++)
+			{
+				if (!IsPunct(t[i], "(") || !SqlText.IsWord(t, SqlText.Next(t, i), "SELECT"))
+					continue;
+				int before = PrevSignificant(t, i);
+				if (!(SqlText.IsWord(t, before, "FROM") || SqlText.IsWord(t, before, "JOIN") || before >= 0 && IsPunct(t[before], ",") && InFromList(t, before)))
+					continue;
+				int depth = 0;
+				int close = -1;
+				for (int k = i + 1; k < t.Count && close < 0; k++)
+				{
+					if (IsPunct(t[k], "("))
+						depth++;
+					else if (IsPunct(t[k], ")") && depth-- == 0)
+						close = k;
+				}
+				if (close < 0)
+					continue;
+				int after = SqlText.Next(t, close);
+				bool hasName = after >= 0 && (t[after].Kind == 'q' || t[after].Kind == 'w' && Array.IndexOf(AfterTable, t[after].Upper) < 0);
+				if (!hasName)
+					t.Insert(close + 1, new Token('w', " AS derived_" + (++named)));
+			}
+		}
+
+		/// <summary>Whether the comma at index i separates the tables of a FROM list.</summary>
+		private static bool InFromList(List<Token> t, int i)
+		{
+			int depth = 0;
+			for (int k = i - 1; k >= 0; k--)
+			{
+				if (IsPunct(t[k], ")"))
+					depth++;
+				else if (IsPunct(t[k], "("))
+				{
+					if (depth-- == 0)
+						return false;
+				}
+				else if (depth == 0 && t[k].Kind == 'w')
+				{
+					if (t[k].Upper == "FROM")
+						return true;
+					if (t[k].Upper == "SELECT" || t[k].Upper == "WHERE")
+						return false;
+				}
+			}
+			return false;
 		}
 
 		/// <summary>Writes the server's text of tokens [from, to).</summary>
