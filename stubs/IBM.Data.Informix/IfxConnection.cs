@@ -73,9 +73,13 @@ namespace IBM.Data.Informix
 			}
 		}
 
+		/// <summary>
+		/// The kind of server the connection is open on, as ServerType gives it: the tools take it
+		/// for the platform of their connection description (DataConn), which they map to IDS.
+		/// </summary>
 		public override string DataSource
 		{
-			get { return _conn != null ? _conn.Host + ":" + _conn.Port : ""; }
+			get { return _conn != null ? _serverType : ""; }
 		}
 
 		public string UserId
