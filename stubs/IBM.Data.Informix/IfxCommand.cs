@@ -106,20 +106,27 @@ namespace IBM.Data.Informix
 		private string RoutineCall(int arguments)
 		{
 			string name = _commandText.Trim();
-			bool procedure;
-			using (NpgsqlCommand kind = new NpgsqlCommand("SELECT bool_or(prokind = 'p') FROM pg_proc WHERE oid IN (SELECT procid FROM informix.sysprocedures WHERE procname = lower(@n) AND numargs = @c)", _connection.ServerConnection))
-			{
-				int dot = name.LastIndexOf('.');
-				kind.Parameters.AddWithValue("n", (dot < 0 ? name : name.Substring(dot + 1)).Trim('"'));
-				kind.Parameters.AddWithValue("c", arguments);
-				object result = kind.ExecuteScalar();
-				procedure = result is bool && (bool)result;
-			}
-			StringBuilder call = new StringBuilder(procedure ? "CALL " : "SELECT * FROM ");
+			StringBuilder call = new StringBuilder(IsProcedure(name, arguments) ? "CALL " : "SELECT * FROM ");
 			call.Append(name).Append('(');
 			for (int n = 0; n < arguments; n++)
 				call.Append(n == 0 ? "?" : ", ?");
 			return call.Append(')').ToString();
+		}
+
+		/// <summary>Whether the server holds a routine of the name that gives back no rows (a procedure).</summary>
+		private bool IsProcedure(string name, int arguments)
+		{
+			string sql = "SELECT bool_or(prokind = 'p') FROM pg_proc WHERE oid IN (SELECT procid FROM informix.sysprocedures WHERE procname = @n"
+				+ (arguments < 0 ? "" : " AND numargs = @c") + ")";
+			using (NpgsqlCommand kind = new NpgsqlCommand(sql, _connection.ServerConnection))
+			{
+				int dot = name.LastIndexOf('.');
+				string routine = (dot < 0 ? name : name.Substring(dot + 1)).Trim();
+				kind.Parameters.AddWithValue("n", routine.StartsWith("\"") ? routine.Trim('"') : routine.ToLowerInvariant());
+				kind.Parameters.AddWithValue("c", arguments);
+				object result = kind.ExecuteScalar();
+				return result is bool && (bool)result;
+			}
 		}
 
 		/// <summary>The PostgreSQL command for this one: the text mapped, parameters in marker order.</summary>
@@ -139,6 +146,13 @@ namespace IBM.Data.Informix
 			else if (_commandType == CommandType.TableDirect)
 			{
 				text = "SELECT * FROM " + text;
+			}
+			else if (text.TrimStart().StartsWith("CALL ", StringComparison.OrdinalIgnoreCase) && text.IndexOf('(') > 0)
+			{
+				// CALL of a routine that gives back values: the server runs it as a query of its rows.
+				string body = text.TrimStart().Substring(5);
+				if (!IsProcedure(body.Substring(0, body.IndexOf('(')).Trim(), -1))
+					text = "SELECT * FROM " + body;
 			}
 			int markers;
 			NpgsqlCommand cmd = new NpgsqlCommand(IfxSqlText.Translate(text, out markers), _connection.ServerConnection);
