@@ -1,5 +1,6 @@
 // Stand-in for the DB2 ADO.NET provider's DB2Connection: a connection to the PostgreSQL server that
-// stands in for DB2 (stubs/db2-server.sh), through Npgsql; it answers as DB2 for Linux/Unix/Windows.
+// stands in for DB2 (stubs/db2-server.sh), through Npgsql; it answers as DB2 for Linux/Unix/Windows,
+// or as the server its connection string's ServerType setting names (StandIn/Platform.cs).
 using System;
 using System.Data;
 using System.Data.Common;
@@ -134,7 +135,10 @@ namespace IBM.Data.DB2
 			get { return State == ConnectionState.Open; }
 		}
 
-		/// <summary>Operating system of the server, as DB2 for Linux/Unix/Windows names it (e.g. DB2/LINUXX8664).</summary>
+		/// <summary>
+		/// Operating system of the server, as DB2 for Linux/Unix/Windows names it (e.g. DB2/LINUXX8664),
+		/// or the ServerType setting of the connection string (DB2, AS, DB2AS400, UNIVERSE, UNIDATA).
+		/// </summary>
 		public string ServerType
 		{
 			get
@@ -149,7 +153,7 @@ namespace IBM.Data.DB2
 			get
 			{
 				CheckOpen();
-				return DB2ServerType.DB2_UW;
+				return Platform.Kind(_serverType);
 			}
 		}
 
@@ -178,7 +182,10 @@ namespace IBM.Data.DB2
 			get { return int.Parse(ServerVersion.Split('.')[2]); }
 		}
 
-		/// <summary>Whether the server has a feature: a data type feature when SYSCAT.DATATYPES lists the type.</summary>
+		/// <summary>
+		/// Whether the server has a feature: a data type feature when SYSCAT.DATATYPES lists the type (on
+		/// the other platforms, when the server has the type).
+		/// </summary>
 		public bool ServerSupports(DB2ServerFeatures feature)
 		{
 			string type = null;
@@ -192,9 +199,13 @@ namespace IBM.Data.DB2
 			case DB2ServerFeatures.XML: type = "XML"; break;
 			default: return false;
 			}
-			using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT COUNT(*) FROM syscat.datatypes WHERE typename = @t", _conn))
+			// The other platforms' catalogs have no SYSCAT: their servers' built-in types are asked for.
+			bool platform = Platform.ServerType(_connectionString) != null;
+			using (NpgsqlCommand cmd = new NpgsqlCommand(platform
+				? "SELECT COUNT(*) FROM pg_type WHERE typnamespace = 'pg_catalog'::regnamespace AND typname = @t"
+				: "SELECT COUNT(*) FROM syscat.datatypes WHERE typename = @t", _conn))
 			{
-				cmd.Parameters.AddWithValue("t", type);
+				cmd.Parameters.AddWithValue("t", platform ? Platform.ServerTypeName(type) : type);
 				return Convert.ToInt64(cmd.ExecuteScalar()) > 0;
 			}
 		}
@@ -274,7 +285,7 @@ namespace IBM.Data.DB2
 					r.Read();
 					int v = Convert.ToInt32(r.GetValue(0));
 					_serverVersion = string.Format("{0:00}.{1:00}.{2:0000}", v / 1000000, v / 10000 % 100, v % 10000);
-					_serverType = PlatformOf(r.GetString(1));
+					_serverType = Platform.ServerType(_connectionString) ?? PlatformOf(r.GetString(1));
 				}
 			}
 			catch (Exception e)
@@ -328,7 +339,7 @@ namespace IBM.Data.DB2
 		public override void ChangeDatabase(string databaseName)
 		{
 			CheckOpen();
-			_conn.ChangeDatabase(databaseName.ToUpperInvariant());
+			_conn.ChangeDatabase(Platform.Database(databaseName.ToUpperInvariant(), Platform.ServerType(_connectionString)));
 		}
 
 		public new DB2Transaction BeginTransaction()
@@ -352,6 +363,35 @@ namespace IBM.Data.DB2
 			{
 				throw DB2Exception.From(e);
 			}
+		}
+
+		/// <summary>
+		/// The "Tables" and "Procedures" collections, read from the catalog: catalog, schema and name
+		/// columns first (Tables adds TABLE_TYPE: SYSTEM TABLE for the SYS schemas, VIEW or TABLE);
+		/// the schema and name restrictions are LIKE patterns.
+		/// </summary>
+		public override DataTable GetSchema(string collectionName, string[] restrictionValues)
+		{
+			string sql;
+			if (string.Equals(collectionName, "Tables", StringComparison.OrdinalIgnoreCase))
+				sql = "SELECT CAST(NULL AS VARCHAR(128)) AS TABLE_CATALOG, TABSCHEMA AS TABLE_SCHEMA, TABNAME AS TABLE_NAME,"
+					+ " CASE WHEN TABSCHEMA LIKE 'SYS%' THEN 'SYSTEM TABLE' WHEN TYPE = 'V' THEN 'VIEW' ELSE 'TABLE' END AS TABLE_TYPE"
+					+ " FROM SYSCAT.TABLES WHERE TABSCHEMA LIKE ? AND TABNAME LIKE ? ORDER BY TABSCHEMA, TABNAME";
+			else if (string.Equals(collectionName, "Procedures", StringComparison.OrdinalIgnoreCase))
+				sql = "SELECT CAST(NULL AS VARCHAR(128)) AS PROCEDURE_CATALOG, PROCSCHEMA AS PROCEDURE_SCHEMA, PROCNAME AS PROCEDURE_NAME"
+					+ " FROM SYSCAT.PROCEDURES WHERE PROCSCHEMA LIKE ? AND PROCNAME LIKE ? ORDER BY PROCSCHEMA, PROCNAME";
+			else
+				return base.GetSchema(collectionName, restrictionValues);
+
+			DB2Command command = new DB2Command(sql, this);
+			for (int i = 1; i <= 2; i++)
+			{
+				string pattern = (restrictionValues != null && restrictionValues.Length > i) ? restrictionValues[i] : null;
+				command.Parameters.Add("P" + i, DB2Type.VarChar).Value = pattern ?? "%";
+			}
+			DataTable table = new DataTable(collectionName);
+			new DB2DataAdapter(command).Fill(table);
+			return table;
 		}
 
 		public new DB2Command CreateCommand()
