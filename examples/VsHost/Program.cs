@@ -31,8 +31,15 @@ namespace VsHost
         private static readonly Guid DB2Provider = new Guid("39B21764-295F-4DA0-88AF-41EF43E72AFB");
         private static readonly string ConnectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
             ?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+        // The Informix data provider: its package, the service of its object factory, its
+        // registration, and the Informix server (see README).
+        private const string InformixProvider = "IBM.Data.Tools.Provider.Package.Common.VSServiceProviderIfmx";
+        private static readonly Source Informix = new Source(InformixProvider, "E00A1EBA-6A65-4cb6-AC35-802C2A6BF1FE",
+            "D9F05D12-6C8E-4cab-98DC-E61A1AA5FD05", "IBM.Data.Informix",
+            Environment.GetEnvironmentVariable("IFX_CONNECTION_STRING") ?? "Server=127.0.0.1:50000;Database=stores;UID=db2inst1;PWD=db2inst1");
+        private static readonly Source DB2 = new Source(Provider, ProviderFactoryService.ToString(), DB2Provider.ToString(), "IBM.Data.DB2", ConnectionString);
 
-        private static readonly string[] Packages = { Designers, Debugger, Provider };
+        private static readonly string[] Packages = { Designers, Debugger, Provider, InformixProvider };
 
         // The jobs, one line each: a menu command (its package, command set and id, as the package adds
         // it in Initialize) or a provider operation (the DDEX type the provider's factory makes).
@@ -48,6 +55,7 @@ namespace VsHost
             Job.Make("connection-properties", "Microsoft.VisualStudio.Data.DataConnectionProperties"),
             Job.Make("connection-dialog", "Microsoft.VisualStudio.Data.DataConnectionUIControl"),
             Job.List("provider-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables"),
+            Job.List("informix-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views").From(Informix),
         };
 
         [STAThread]
@@ -162,18 +170,24 @@ namespace VsHost
         /// </summary>
         private static DataProviderObjectFactory Factory(Shell shell, Assembly addIn)
         {
-            Type type = addIn.GetType(Provider);
+            return Factory(shell, addIn, DB2);
+        }
+
+        /// <summary>The object factory of a data provider's package, registered as that provider's.</summary>
+        private static DataProviderObjectFactory Factory(Shell shell, Assembly addIn, Source source)
+        {
+            Type type = addIn.GetType(source.Package);
             Microsoft.VisualStudio.OLE.Interop.IServiceProvider provider = type == null ? null : shell.LoadPackage(type.GUID) as Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
             if (provider == null)
             {
                 return null;
             }
-            Guid factoryService = ProviderFactoryService;
+            Guid factoryService = source.FactoryService;
             Guid unknown = VSConstants.IID_IUnknown;
             IntPtr pointer;
             ErrorHandler.ThrowOnFailure(provider.QueryService(ref factoryService, ref unknown, out pointer));
             DataProviderObjectFactory factory = (DataProviderObjectFactory)System.Runtime.InteropServices.Marshal.GetObjectForIUnknown(pointer);
-            new DataProvider(DB2Provider, new Dictionary<string, object> { { "InvariantName", "IBM.Data.DB2" } }, factory);
+            new DataProvider(source.Provider, new Dictionary<string, object> { { "InvariantName", source.InvariantName } }, factory);
             return factory;
         }
 
@@ -184,16 +198,16 @@ namespace VsHost
         /// </summary>
         private static int ListObjects(Shell shell, Assembly addIn, Job job)
         {
-            DataProviderObjectFactory factory = Factory(shell, addIn);
+            DataProviderObjectFactory factory = Factory(shell, addIn, job.Source);
             Type enumeratorType = addIn.GetType(job.Target);
             if (factory == null || enumeratorType == null)
             {
-                Console.WriteLine("{0}: not there yet", factory == null ? Provider : job.Target);
+                Console.WriteLine("{0}: not there yet", factory == null ? job.Source.Package : job.Target);
                 return 1;
             }
             DataConnectionManager connections = new DataConnectionManager(
                 new DataConnectionFactory(new DataProviderManager(factory.DataProvider), null));
-            DataConnection connection = connections.GetDataConnection(DB2Provider, ConnectionString, false);
+            DataConnection connection = connections.GetDataConnection(job.Source.Provider, job.Source.ConnectionString, false);
             connection.Open();
             AdoDotNetObjectEnumerator enumerator = (AdoDotNetObjectEnumerator)Activator.CreateInstance(enumeratorType);
             enumerator.Connection = connection;
@@ -225,6 +239,13 @@ namespace VsHost
             public uint CommandId;
             public string Target;
             public string[] Types;
+            public Source Source = DB2;
+
+            public Job From(Source source)
+            {
+                Source = source;
+                return this;
+            }
 
             public static Job Command(string name, string package, string commandSet, uint commandId)
             {
@@ -239,6 +260,25 @@ namespace VsHost
             public static Job List(string name, string enumerator, params string[] types)
             {
                 return new Job { Name = name, Target = enumerator, Types = types };
+            }
+        }
+
+        /// <summary>A data provider as Visual Studio registers it, and the server its connections go to.</summary>
+        private sealed class Source
+        {
+            public readonly string Package;
+            public readonly Guid FactoryService;
+            public readonly Guid Provider;
+            public readonly string InvariantName;
+            public readonly string ConnectionString;
+
+            public Source(string package, string factoryService, string provider, string invariantName, string connectionString)
+            {
+                Package = package;
+                FactoryService = new Guid(factoryService);
+                Provider = new Guid(provider);
+                InvariantName = invariantName;
+                ConnectionString = connectionString;
             }
         }
     }
