@@ -15,7 +15,6 @@ using IBM.Data.DB2;
 using System.Collections.Generic;
 using IBM.Data.Tools.Utilities.Common;
 using DbType = IBM.Data.DB2.DB2Type;
-using IBM.Data.Tools.db2vcmui.gui.ArraySupport;
 using IBM.Data.Tools.Provider.DB2.iSeries;
 using IBM.Data.Tools.db2vcmui.gui;
 

@@ -205,9 +205,13 @@ namespace VsHost
                 Console.WriteLine("{0}: not there yet", factory == null ? job.Source.Package : job.Target);
                 return 1;
             }
+            // As the Add Connection dialog does: the provider's connection properties take the
+            // connection string.
+            DataConnectionProperties properties = (DataConnectionProperties)factory.CreateObject(typeof(DataConnectionProperties));
+            properties.Parse(job.Source.ConnectionString);
             DataConnectionManager connections = new DataConnectionManager(
                 new DataConnectionFactory(new DataProviderManager(factory.DataProvider), null));
-            DataConnection connection = connections.GetDataConnection(job.Source.Provider, job.Source.ConnectionString, false);
+            DataConnection connection = connections.GetDataConnection(job.Source.Provider, properties.ToFullString(), false);
             connection.Open();
             AdoDotNetObjectEnumerator enumerator = (AdoDotNetObjectEnumerator)Activator.CreateInstance(enumeratorType);
             enumerator.Connection = connection;

@@ -7,7 +7,6 @@ using IBM.Data.Tools.db2vcnui;
 using EnvDTE;
 using IBM.Data.Tools.db2vcmui;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.db2vcmui.gui.ArraySupport;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Provider.DB2;
 using IBM.Data.Tools.BravoZa;

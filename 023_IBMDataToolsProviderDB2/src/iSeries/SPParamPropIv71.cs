@@ -6,7 +6,6 @@ using IBM.Data.Tools.Widgets;
 using IBM.Data.Tools.Provider.Common;
 using System.Windows.Forms;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.db2vcmui.gui.ArraySupport;
 using IBM.Data.Tools.db2vcmui.gui;
 
 namespace IBM.Data.Tools.Provider.DB2.iSeries

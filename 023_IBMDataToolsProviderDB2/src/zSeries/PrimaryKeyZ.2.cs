@@ -5,7 +5,6 @@ using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.GUI;
 using IBM.Data.Tools.BravoZa;
 using System.Windows.Forms;
-using IBM.Data.Tools.GUI.Widgets;
 
 namespace IBM.Data.Tools.Provider.DB2.zSeries
 {

@@ -2,7 +2,6 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 {
     using IBM.Data.DB2;
     using IBM.Data.Tools.Provider.Common;
-    using IBM.Data.Tools.db2vcmui.gui.ArraySupport;
     using IBM.Data.Tools.BravoZa;
     using IBM.Data.Tools.Property;
     using IBM.Data.Tools.Utilities.Common;
