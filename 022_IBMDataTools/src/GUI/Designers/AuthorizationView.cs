@@ -56,7 +56,7 @@ namespace IBM.Data.Tools.GUI.Designers
             this.OnActivateHandler += new ActivateDesignerEventHandler(AuthorizationView_OnActivateHandler);
         }
 
-        protected override void InitializeTheChildren(IBM.Data.Tools.Utilities.Common.IBMVSWidgetManager manager, string xPath)
+        protected override void InitializeTheChildren(IBM.Data.Tools.GUI.Designers.IBMVSWidgetManager manager, string xPath)
         {
           
             privileges = new ArrayList();
@@ -281,7 +281,7 @@ namespace IBM.Data.Tools.GUI.Designers
             this.pvw.IncludeConnectionXML = true;
             this.pvw.Location = new System.Drawing.Point(3, 132);
             this.pvw.MasterModelDOM = null;
-            this.pvw.Mode = IBM.Data.Tools.Utilities.Common.IBMVSCodeGenerator.CodeGeneratorMode.Design;
+            this.pvw.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Design;
             this.pvw.ModelDOMXpath = null;
             this.pvw.Name = "pvw";
             this.pvw.OriginalMasterModelDOM = null;
@@ -302,7 +302,7 @@ namespace IBM.Data.Tools.GUI.Designers
             this.privilegesRolesWidget1.IncludeConnectionXML = true;
             this.privilegesRolesWidget1.Location = new System.Drawing.Point(3, 3);
             this.privilegesRolesWidget1.MasterModelDOM = null;
-            this.privilegesRolesWidget1.Mode = IBM.Data.Tools.Utilities.Common.IBMVSCodeGenerator.CodeGeneratorMode.Design;
+            this.privilegesRolesWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Design;
             this.privilegesRolesWidget1.ModelDOMXpath = null;
             this.privilegesRolesWidget1.Name = "privilegesRolesWidget1";
             this.privilegesRolesWidget1.OriginalMasterModelDOM = null;

@@ -2,10 +2,8 @@ using IBM.Data.Tools.BravoZa;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using IBM.Data.Tools.Designers.Core;
 
 using IBM.Data.Tools.Util;
-using IBM.Data.Tools.Utils;
 using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.GUI.Designers
@@ -19,13 +17,13 @@ namespace IBM.Data.Tools.GUI.Designers
 
 
         private System.Windows.Forms.ImageList imageList1;
-        private IBM.Data.Tools.Designers.Core.IBMVSIDECodeEditor ibmvsideCodeEditor1;
+        private IBM.Data.Tools.GUI.Designers.IBMVSIDECodeEditor ibmvsideCodeEditor1;
 
         private void InitializeComponent()
         {
                 this.components = new System.ComponentModel.Container();
 
-            this.ibmvsideCodeEditor1 = new IBM.Data.Tools.Designers.Core.IBMVSIDECodeEditor();
+            this.ibmvsideCodeEditor1 = new IBM.Data.Tools.GUI.Designers.IBMVSIDECodeEditor();
             this.imageList1 = new System.Windows.Forms.ImageList(this.components);
 
 
@@ -41,7 +39,7 @@ namespace IBM.Data.Tools.GUI.Designers
             ((IBMVSWidgetManager)this.ibmvsideCodeEditor1).IncludeConnectionXML = true;
             this.ibmvsideCodeEditor1.Location = new System.Drawing.Point(3, 0);
             ((IBMVSWidgetCore)this.ibmvsideCodeEditor1).MasterModelDOM = null;
-            ((IBMVSWidgetManager)this.ibmvsideCodeEditor1).Mode = IBMVSCodeGenerator.CodeGeneratorMode.PARSE;
+            ((IBMVSWidgetManager)this.ibmvsideCodeEditor1).Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             ((IBMVSWidgetCore)this.ibmvsideCodeEditor1).ModelDOMXpath = null;
             this.ibmvsideCodeEditor1.Name = "ibmvsideCodeEditor1";
             ((IBMVSWidgetManager)this.ibmvsideCodeEditor1).OriginalMasterModelDOM = null;

@@ -4,13 +4,11 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Windows.Forms;
 using IBM.Data.DB2;
-using IBM.Data.Tools.Designers.Core;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Util;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utils;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 

@@ -280,7 +280,7 @@ namespace IBM.Data.Tools.GUI.Designers
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ScriptViewMain));
             this.imageList1 = new System.Windows.Forms.ImageList(this.components);
-            this.ibmvsideCodeEditor1 = new IBM.Data.Tools.Widgets.IBMVSIDECodeEditor();
+            this.ibmvsideCodeEditor1 = new IBM.Data.Tools.GUI.Designers.IBMVSIDECodeEditor();
             this.gridControlWidget1 = new IBM.Data.Tools.Widgets.GridControlWidget();
             this.SuspendLayout();
             // 
@@ -299,7 +299,7 @@ namespace IBM.Data.Tools.GUI.Designers
             this.ibmvsideCodeEditor1.IncludeConnectionXML = true;
             this.ibmvsideCodeEditor1.Location = new System.Drawing.Point(3, 0);
             this.ibmvsideCodeEditor1.MasterModelDOM = null;
-            this.ibmvsideCodeEditor1.Mode = IBM.Data.Tools.Utilities.Common.IBMVSCodeGenerator.CodeGeneratorMode.Normal;
+            this.ibmvsideCodeEditor1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Normal;
             this.ibmvsideCodeEditor1.ModelDOMXpath = null;
             this.ibmvsideCodeEditor1.Name = "ibmvsideCodeEditor1";
             this.ibmvsideCodeEditor1.OriginalMasterModelDOM = null;
@@ -327,7 +327,7 @@ namespace IBM.Data.Tools.GUI.Designers
             this.gridControlWidget1.IncludeConnectionXML = true;
             this.gridControlWidget1.Location = new System.Drawing.Point(18, 335);
             this.gridControlWidget1.MasterModelDOM = null;
-            this.gridControlWidget1.Mode = IBM.Data.Tools.Utilities.Common.IBMVSCodeGenerator.CodeGeneratorMode.Normal;
+            this.gridControlWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Normal;
             this.gridControlWidget1.ModelDOMXpath = null;
             this.gridControlWidget1.Name = "gridControlWidget1";
             this.gridControlWidget1.OriginalMasterModelDOM = null;

@@ -9,8 +9,6 @@ using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Designers;
-using IBM.Data.Tools.Designers.Core;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Utilities.Common;
@@ -121,7 +119,7 @@ namespace IBM.Data.Tools.GUI.Designers.CmdConsoleDesign
                     // later inserts use oldCaretPos and column 0.
                     cmdconsole.codeView.InsertText("\n", oldCaretPos-1, newlineLength);
 
-                        System.Collections.ArrayList resultDataSetList=dataConn.VsConnInst.ExecuteScript(curText,Provider.Common.VSTransactionOption.UseExisting,out errorInfo);
+                        System.Collections.ArrayList resultDataSetList=dataConn.VsConnInst.ExecuteScript(curText,Provider.Common.VSTransactionOption.None,out errorInfo);
                         if (errorInfo != null && errorInfo.Length !=0)
                         {
                             // Drops the last two colon-separated segments of the message. With

@@ -30,7 +30,7 @@ namespace IBM.Data.Tools.GUI.Designers.DSWS
     /// <summary>
     /// Hosts the definition, operations and test sections in one scrollable designer view.
     /// </summary>
-    public class DSWSMainView : IBM.Data.Tools.Designers.ScriptCodeEditorView
+    public class DSWSMainView : IBM.Data.Tools.GUI.Designers.ScriptCodeEditorView
     {
         internal CodeView m_cw = null;
 

@@ -23,7 +23,7 @@ namespace IBM.Data.Tools.GUI.Designers.DataView
 	// * (and the columns have some additional attributes).
 	/// </summary>
 	[Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = false)]		
-	public class DB2ProcResultsetDefView : IBM.Data.Tools.db2vcmui.IBMVSDesignerView
+	public class DB2ProcResultsetDefView : IBM.Data.Tools.GUI.Designers.IBMVSDesignerView
 	{
 		#region Private DataMembers
 		/// <summary>
@@ -108,7 +108,7 @@ namespace IBM.Data.Tools.GUI.Designers.DataView
 			this.resultDef.ListOfDataMappingObjects = null;
 			this.resultDef.Location = new System.Drawing.Point(0, 0);
 			this.resultDef.MasterModelDOM = null;
-			this.resultDef.Mode = IBM.Data.Tools.db2vcmui.IBMVSCodeGenerator.CodeGeneratorMode.UI;
+			this.resultDef.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.UI;
 			this.resultDef.ModelDOMXpath = null;
 			this.resultDef.Name = "resultDef";
 			this.resultDef.OriginalMasterModelDOM = null;

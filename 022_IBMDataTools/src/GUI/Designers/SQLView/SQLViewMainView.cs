@@ -411,9 +411,9 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 
 			this.gridControlWidget1.Grid.ShowCursor = true;
 			//      register event handlers
-			this.OnActivateHandler += new IBM.Data.Tools.Common.IBMVSDesignerCore.ActivateDesignerEventHandler ( this.SQLView_OnActivateHandler );
-            this.OnDeActivateHandler += new IBM.Data.Tools.Common.IBMVSDesignerCore.ActivateDesignerEventHandler(this.SQLView_OnDeActivateHandler);
-			this.OnCloseHandler += new IBM.Data.Tools.Common.IBMVSDesignerCore.CloseDesignerEventHandler(this.SQLView_OnCloseHandler);
+			this.OnActivateHandler += new IBM.Data.Tools.GUI.Designers.IBMVSDesignerCore.ActivateDesignerEventHandler ( this.SQLView_OnActivateHandler );
+            this.OnDeActivateHandler += new IBM.Data.Tools.GUI.Designers.IBMVSDesignerCore.ActivateDesignerEventHandler(this.SQLView_OnDeActivateHandler);
+			this.OnCloseHandler += new IBM.Data.Tools.GUI.Designers.IBMVSDesignerCore.CloseDesignerEventHandler(this.SQLView_OnCloseHandler);
             this.ToolbarActivateImage=DB2DesignerGraphics.GetSQLViewImage();
 		}
 

@@ -26,7 +26,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 #if !WINEA
   [global::System.Reflection.Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = false)]
 #endif //!WINEA
-  public  class TableCheckConstraintsView : IBM.Data.Tools.GUI.IBMVSDesignerView
+  public  class TableCheckConstraintsView : IBM.Data.Tools.GUI.Designers.IBMVSDesignerView
   {
 
     private KeysListWidget keysListWidget1;
@@ -233,7 +233,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 
     #region Class implementation
 
-    private void TableCheckConstraintsView_OnCloseHandler(object sender, IBM.Data.Tools.GUI.IBMVSDesignerActivateEventArgs args)
+    private void TableCheckConstraintsView_OnCloseHandler(object sender, IBM.Data.Tools.GUI.Designers.IBMVSDesignerActivateEventArgs args)
     {
         return;
     }
@@ -277,7 +277,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
       this.keysListWidget1.IncludeConnectionXML = true;
       this.keysListWidget1.Location = new System.Drawing.Point(15, 16);
       this.keysListWidget1.MasterModelDOM = null;
-      this.keysListWidget1.Mode = IBM.Data.Tools.GUI.IBMVSCodeGenerator.CodeGeneratorMode.Design;
+      this.keysListWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Design;
       this.keysListWidget1.ModelDOMXpath = null;
       this.keysListWidget1.Name = "keysListWidget1";
       this.keysListWidget1.OriginalMasterModelDOM = null;
@@ -305,7 +305,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
       this.ibmvssqlEditor1.IncludeConnectionXML = true;
       this.ibmvssqlEditor1.Location = new System.Drawing.Point(15, 317);
       this.ibmvssqlEditor1.MasterModelDOM = null;
-      this.ibmvssqlEditor1.Mode = IBM.Data.Tools.GUI.IBMVSCodeGenerator.CodeGeneratorMode.Design;
+      this.ibmvssqlEditor1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Design;
       this.ibmvssqlEditor1.ModelDOMXpath = null;
       this.ibmvssqlEditor1.Name = "ibmvssqlEditor1";
       this.ibmvssqlEditor1.OriginalMasterModelDOM = null;

@@ -20,7 +20,7 @@ using System.Windows.Forms;
 namespace IBM.Data.Tools.GUI.Designers.XMLSchema
 {
     [Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = false)]
-    public class XSRMainView : IBM.Data.Tools.Widgets.IBMVSDesignerView
+    public class XSRMainView : IBM.Data.Tools.GUI.Designers.IBMVSDesignerView
     {
         #region Events
         public delegate void ButtonClickedEventHandler(object sender, EventArgs e);
