@@ -29,10 +29,10 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
         private bool bopenFromOutside = false;
         /// <summary>
         /// Used to make the new schema document window a child of this view; the window handle
-        /// comes from EnvDTE as an int.
+        /// comes from EnvDTE as an IntPtr.
         /// </summary>
         [DllImport("user32")]
-        public static extern int SetParent(int hWndChild, IntPtr hWndNewParent);
+        public static extern int SetParent(IntPtr hWndChild, IntPtr hWndNewParent);
 
         public IBMVSCodeGenerator.CodeGeneratorMode originalMode = IBMVSCodeGenerator.CodeGeneratorMode.DESIGNER;
 	    public string Comment = "";

@@ -34,13 +34,13 @@ namespace IBM.Data.Tools.GUI.Designers.XMLSchema
         private DB2Transaction trans;
         private Window xsrwindow;
         private bool bopenFromOutside = false;
-        public IBMVSCodeGenerator.CodeGeneratorMode originalMode = IBMVSCodeGenerator.CodeGeneratorMode.Design;
+        public IBMVSCodeGenerator.CodeGeneratorMode originalMode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
         public string Comment = "";
         private string connXML = "";
         #endregion
 
         [DllImport("user32", EntryPoint = "SetParent")]
-        public static extern int SetParent(int hWndChild, IntPtr hWndNewParent);
+        public static extern int SetParent(IntPtr hWndChild, IntPtr hWndNewParent);
 
         #region Constructor
         public XSRMainView():base()
@@ -171,7 +171,7 @@ namespace IBM.Data.Tools.GUI.Designers.XMLSchema
             this.viewObjectHeaderName1.IncludeConnectionXML = true;
             this.viewObjectHeaderName1.Location = new System.Drawing.Point(3, 3);
             this.viewObjectHeaderName1.MasterModelDOM = null;
-            this.viewObjectHeaderName1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Design;
+            this.viewObjectHeaderName1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.viewObjectHeaderName1.ModelDOMXpath = null;
             this.viewObjectHeaderName1.Name = "viewObjectHeaderName1";
             this.viewObjectHeaderName1.ObjectComment = "";
@@ -212,7 +212,7 @@ namespace IBM.Data.Tools.GUI.Designers.XMLSchema
             this.gridControlWidget1.IncludeConnectionXML = true;
             this.gridControlWidget1.Location = new System.Drawing.Point(3, 174);
             this.gridControlWidget1.MasterModelDOM = null;
-            this.gridControlWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Design;
+            this.gridControlWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.gridControlWidget1.ModelDOMXpath = null;
             this.gridControlWidget1.Name = "gridControlWidget1";
             this.gridControlWidget1.OriginalMasterModelDOM = null;
@@ -395,7 +395,7 @@ namespace IBM.Data.Tools.GUI.Designers.XMLSchema
             {
                 object[] userData = ParentDesigner.UserData;
                 currentVsConn = userData[1] as VSConnection;
-                if (ParentDesigner.Mode == IBMVSCodeGenerator.CodeGeneratorMode.Normal)
+                if (ParentDesigner.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
                 {
                     bAlreadyRegistered = true;
                 }
@@ -638,7 +638,7 @@ namespace IBM.Data.Tools.GUI.Designers.XMLSchema
             this.Comment = viewObjectHeaderName1.ObjectCommentControl.Text;
             if (ParentDesigner != null)
             {
-                ParentDesigner.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Normal;   
+                ParentDesigner.Mode = IBMVSCodeGenerator.CodeGeneratorMode.ALTER;   
             }
             AddNodeToTree();
             viewObjectHeaderName1.ObjectCommentControl.Focus();
@@ -789,7 +789,7 @@ namespace IBM.Data.Tools.GUI.Designers.XMLSchema
                     Window openWindow = data[3] as Window;
                     if (openWindow != null)
                     {
-                        if (ParentDesigner.Mode != IBMVSCodeGenerator.CodeGeneratorMode.Normal)
+                        if (ParentDesigner.Mode != IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
                         {
                             // Marks the window as owned elsewhere so closing this designer does
                             // not close it.
@@ -827,7 +827,7 @@ namespace IBM.Data.Tools.GUI.Designers.XMLSchema
             // [8].
             object[] userData = this.ParentDesigner.UserData;
             if (userData == null) return;
-            if (ParentDesigner.Mode == IBMVSCodeGenerator.CodeGeneratorMode.Design)
+            if (ParentDesigner.Mode == IBMVSCodeGenerator.CodeGeneratorMode.CREATE)
             {
                 return;
             }
@@ -859,7 +859,7 @@ namespace IBM.Data.Tools.GUI.Designers.XMLSchema
             catch { }
             // Switching to Normal makes a later RegisterXSR skip registration and only update the
             // comment.
-            ParentDesigner.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Normal;
+            ParentDesigner.Mode = IBMVSCodeGenerator.CodeGeneratorMode.ALTER;
             try
             {
                 this.viewObjectHeaderName1.txtNameSpace.Text = userData[7].ToString();
