@@ -299,7 +299,7 @@ namespace IBM.Data.Tools.GUI.Designers
             this.ibmvsideCodeEditor1.IncludeConnectionXML = true;
             this.ibmvsideCodeEditor1.Location = new System.Drawing.Point(3, 0);
             this.ibmvsideCodeEditor1.MasterModelDOM = null;
-            this.ibmvsideCodeEditor1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Normal;
+            this.ibmvsideCodeEditor1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.ibmvsideCodeEditor1.ModelDOMXpath = null;
             this.ibmvsideCodeEditor1.Name = "ibmvsideCodeEditor1";
             this.ibmvsideCodeEditor1.OriginalMasterModelDOM = null;
@@ -327,7 +327,7 @@ namespace IBM.Data.Tools.GUI.Designers
             this.gridControlWidget1.IncludeConnectionXML = true;
             this.gridControlWidget1.Location = new System.Drawing.Point(18, 335);
             this.gridControlWidget1.MasterModelDOM = null;
-            this.gridControlWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Normal;
+            this.gridControlWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.gridControlWidget1.ModelDOMXpath = null;
             this.gridControlWidget1.Name = "gridControlWidget1";
             this.gridControlWidget1.OriginalMasterModelDOM = null;
