@@ -281,7 +281,7 @@ namespace IBM.Data.Tools.GUI.Designers
             this.pvw.IncludeConnectionXML = true;
             this.pvw.Location = new System.Drawing.Point(3, 132);
             this.pvw.MasterModelDOM = null;
-            this.pvw.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Design;
+            this.pvw.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.pvw.ModelDOMXpath = null;
             this.pvw.Name = "pvw";
             this.pvw.OriginalMasterModelDOM = null;
@@ -302,7 +302,7 @@ namespace IBM.Data.Tools.GUI.Designers
             this.privilegesRolesWidget1.IncludeConnectionXML = true;
             this.privilegesRolesWidget1.Location = new System.Drawing.Point(3, 3);
             this.privilegesRolesWidget1.MasterModelDOM = null;
-            this.privilegesRolesWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Design;
+            this.privilegesRolesWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.privilegesRolesWidget1.ModelDOMXpath = null;
             this.privilegesRolesWidget1.Name = "privilegesRolesWidget1";
             this.privilegesRolesWidget1.OriginalMasterModelDOM = null;
@@ -861,7 +861,7 @@ namespace IBM.Data.Tools.GUI.Designers
                             }
                             // Rows loaded with the DELETE action flag are added as non-editable,
                             // so IdentifierGrid_GridBeforeEdit blocks editing them.
-                            if (privile.ActionFlag.Equals(Privilege.ACTION_FLAG.DELETE.ToString()) )
+                            if (privile.ActionFlag.Equals(Privilege.ACTION_FLAG.DROP.ToString()) )
                                 AddGridRowMethod(tempPrivilegesDT, privile.AuthName, privile.IsUser, false);
                             else
                                 AddGridRowMethod(tempPrivilegesDT ,privile.AuthName,privile.IsUser,true);

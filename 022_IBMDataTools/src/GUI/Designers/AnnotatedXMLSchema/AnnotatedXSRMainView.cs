@@ -34,7 +34,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
         [DllImport("user32")]
         public static extern int SetParent(IntPtr hWndChild, IntPtr hWndNewParent);
 
-        public IBMVSCodeGenerator.CodeGeneratorMode originalMode = IBMVSCodeGenerator.CodeGeneratorMode.DESIGNER;
+        public IBMVSCodeGenerator.CodeGeneratorMode originalMode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 	    public string Comment = "";
         private string connXML = "";
         public AnnotatedXSRMainView()
@@ -164,7 +164,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
             this.linkprop.IncludeConnectionXML = true;
             this.linkprop.Location = new System.Drawing.Point(0, 366);
             this.linkprop.MasterModelDOM = null;
-            this.linkprop.Mode = IBMVSCodeGenerator.CodeGeneratorMode.DESIGNER;
+            this.linkprop.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.linkprop.ModelDOMXpath = null;
             this.linkprop.Name = "linkprop";
             this.linkprop.OriginalMasterModelDOM = null;
@@ -185,7 +185,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
             this.mappingXSD1.IncludeConnectionXML = true;
             this.mappingXSD1.Location = new System.Drawing.Point(3, 3);
             this.mappingXSD1.MasterModelDOM = null;
-            this.mappingXSD1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.DESIGNER;
+            this.mappingXSD1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.mappingXSD1.ModelDOMXpath = null;
             this.mappingXSD1.Name = "mappingXSD1";
             this.mappingXSD1.OriginalMasterModelDOM = null;

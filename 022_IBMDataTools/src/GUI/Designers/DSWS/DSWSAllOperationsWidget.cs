@@ -70,7 +70,7 @@ namespace IBM.Data.Tools.GUI.Designers.DSWS
 			this.deleteOperationWidget.IncludeConnectionXML = true;
 			this.deleteOperationWidget.Location = new System.Drawing.Point(3, 443);
 			this.deleteOperationWidget.MasterModelDOM = null;
-			this.deleteOperationWidget.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.NONE;
+			this.deleteOperationWidget.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.deleteOperationWidget.ModelDOMXpath = null;
 			this.deleteOperationWidget.Name = "deleteOperationWidget";
 			this.deleteOperationWidget.OriginalMasterModelDOM = null;
@@ -92,7 +92,7 @@ namespace IBM.Data.Tools.GUI.Designers.DSWS
 			this.updateOperationWidget.IncludeConnectionXML = true;
 			this.updateOperationWidget.Location = new System.Drawing.Point(0, 321);
 			this.updateOperationWidget.MasterModelDOM = null;
-			this.updateOperationWidget.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.NONE;
+			this.updateOperationWidget.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.updateOperationWidget.ModelDOMXpath = null;
 			this.updateOperationWidget.Name = "updateOperationWidget";
 			this.updateOperationWidget.OriginalMasterModelDOM = null;
@@ -114,7 +114,7 @@ namespace IBM.Data.Tools.GUI.Designers.DSWS
 			this.insertOperationWidget.IncludeConnectionXML = true;
 			this.insertOperationWidget.Location = new System.Drawing.Point(3, 166);
 			this.insertOperationWidget.MasterModelDOM = null;
-			this.insertOperationWidget.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.NONE;
+			this.insertOperationWidget.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.insertOperationWidget.ModelDOMXpath = null;
 			this.insertOperationWidget.Name = "insertOperationWidget";
 			this.insertOperationWidget.OriginalMasterModelDOM = null;
@@ -136,7 +136,7 @@ namespace IBM.Data.Tools.GUI.Designers.DSWS
 			this.selectOperationWidget.IncludeConnectionXML = true;
 			this.selectOperationWidget.Location = new System.Drawing.Point(3, 3);
 			this.selectOperationWidget.MasterModelDOM = null;
-			this.selectOperationWidget.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.NONE;
+			this.selectOperationWidget.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.selectOperationWidget.ModelDOMXpath = null;
 			this.selectOperationWidget.Name = "selectOperationWidget";
 			this.selectOperationWidget.OriginalMasterModelDOM = null;

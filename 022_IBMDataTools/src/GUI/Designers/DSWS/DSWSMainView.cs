@@ -104,7 +104,7 @@ namespace IBM.Data.Tools.GUI.Designers.DSWS
             this.dswsDefinitionWidget1.IncludeConnectionXML = true;
             this.dswsDefinitionWidget1.Location = new System.Drawing.Point(3, 3);
             this.dswsDefinitionWidget1.MasterModelDOM = null;
-            this.dswsDefinitionWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.GENERATE;
+            this.dswsDefinitionWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.dswsDefinitionWidget1.ModelDOMXpath = null;
             this.dswsDefinitionWidget1.Name = "dswsDefinitionWidget1";
             this.dswsDefinitionWidget1.OriginalMasterModelDOM = null;
@@ -126,7 +126,7 @@ namespace IBM.Data.Tools.GUI.Designers.DSWS
             this.dswsAllOperationsWidget1.IncludeConnectionXML = true;
             this.dswsAllOperationsWidget1.Location = new System.Drawing.Point(3, 208);
             this.dswsAllOperationsWidget1.MasterModelDOM = null;
-            this.dswsAllOperationsWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.GENERATE;
+            this.dswsAllOperationsWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.dswsAllOperationsWidget1.ModelDOMXpath = null;
             this.dswsAllOperationsWidget1.Name = "dswsAllOperationsWidget1";
             this.dswsAllOperationsWidget1.OriginalMasterModelDOM = null;
@@ -144,7 +144,7 @@ namespace IBM.Data.Tools.GUI.Designers.DSWS
             this.testWidget1.IncludeConnectionXML = true;
             this.testWidget1.Location = new System.Drawing.Point(21, 838);
             this.testWidget1.MasterModelDOM = null;
-            this.testWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.GENERATE;
+            this.testWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.testWidget1.ModelDOMXpath = null;
             this.testWidget1.Name = "testWidget1";
             this.testWidget1.OriginalMasterModelDOM = null;

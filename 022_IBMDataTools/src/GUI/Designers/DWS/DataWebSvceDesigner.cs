@@ -274,7 +274,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
 
             // In ALTER mode an unchanged designer returns null so nothing is regenerated; in
             // CREATE mode the WSDL is always returned.
-            if (this.Mode == CodeGeneratorMode.ALTER)
+            if (this.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
             {
                 if (this.IsDesignerDirty() == (int)DB2DesignerSpecificEnums.DESIGNER_HAS_NO_CHANGES)
                 {
@@ -361,7 +361,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
                 WebSvceInfoView webSvceInfoView = ListOfDesignerViews[0] as WebSvceInfoView;
                 // A duplicate name blocks only CREATE; in ALTER mode an existing service is
                 // expected and gets redeployed.
-                if (webSvceInfoView.checkIfDuplicateWebSvce() && Mode == CodeGeneratorMode.CREATE)
+                if (webSvceInfoView.checkIfDuplicateWebSvce() && Mode == IBMVSCodeGenerator.CodeGeneratorMode.CREATE)
                 {
 
                     wsDesErrors = "* " + CNLS.loadString("USER_ERROR_DESIGNER_HEADER") + " " + CNLS.loadString("WEBSVCE_ERROR_HEADER") + " *\r\n"
@@ -390,7 +390,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
                 saveToDatabase();
                 saveDone = true;
                 //After successful execution, DB Object's mode is set to Alter for further changes
-                this.Mode = CodeGeneratorMode.ALTER;
+                this.Mode = IBMVSCodeGenerator.CodeGeneratorMode.ALTER;
                 //Once done with saving to DB, the original object should be set to a new complement object.
                 SetObject(this.InputObject);
                 
@@ -446,7 +446,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
         {
             WebSvceInfoView webSvceInfoView = ListOfDesignerViews[0] as WebSvceInfoView;
             // ALTER updates the existing record; CREATE inserts a new one.
-            if (Mode == CodeGeneratorMode.ALTER)
+            if (Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
                 webSvceInfoView.saveUpdateWebServiceInfoToDB();
             else
                 webSvceInfoView.saveWebServiceInfoToDB();
@@ -491,7 +491,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
 
             // The run button is offered only once the service exists, either saved in this session
             // or opened in ALTER mode.
-            if ((this.saveDone || this.Mode.Equals(CodeGeneratorMode.ALTER)))
+            if ((this.saveDone || this.Mode.Equals(IBMVSCodeGenerator.CodeGeneratorMode.ALTER)))
             {
                 visible = true;
                 enabled = true;

@@ -108,7 +108,7 @@ namespace IBM.Data.Tools.GUI.Designers.DataView
 			this.resultDef.ListOfDataMappingObjects = null;
 			this.resultDef.Location = new System.Drawing.Point(0, 0);
 			this.resultDef.MasterModelDOM = null;
-			this.resultDef.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.UI;
+			this.resultDef.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.resultDef.ModelDOMXpath = null;
 			this.resultDef.Name = "resultDef";
 			this.resultDef.OriginalMasterModelDOM = null;

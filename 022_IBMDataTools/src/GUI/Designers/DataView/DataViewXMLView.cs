@@ -384,7 +384,7 @@ namespace IBM.Data.Tools.GUI.Designers.DataView {
             this.ibmvsideCodeEditor1.IncludeConnectionXML = true;
             this.ibmvsideCodeEditor1.Location = new System.Drawing.Point(0, 9);
             this.ibmvsideCodeEditor1.MasterModelDOM = null;
-            this.ibmvsideCodeEditor1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Design;
+            this.ibmvsideCodeEditor1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.ibmvsideCodeEditor1.ModelDOMXpath = null;
             this.ibmvsideCodeEditor1.Name = "ibmvsideCodeEditor1";
             this.ibmvsideCodeEditor1.OriginalMasterModelDOM = null;
@@ -413,7 +413,7 @@ namespace IBM.Data.Tools.GUI.Designers.DataView {
             this.dataGrid1.IncludeConnectionXML = true;
             this.dataGrid1.Location = new System.Drawing.Point(0, 344);
             this.dataGrid1.MasterModelDOM = null;
-            this.dataGrid1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Design;
+            this.dataGrid1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.dataGrid1.ModelDOMXpath = null;
             this.dataGrid1.Name = "dataGrid1";
             this.dataGrid1.OriginalMasterModelDOM = null;
@@ -435,7 +435,7 @@ namespace IBM.Data.Tools.GUI.Designers.DataView {
             this.propertyControlWidget1.IncludeConnectionXML = true;
             this.propertyControlWidget1.Location = new System.Drawing.Point(11, 497);
             this.propertyControlWidget1.MasterModelDOM = null;
-            this.propertyControlWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Design;
+            this.propertyControlWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.propertyControlWidget1.ModelDOMXpath = null;
             this.propertyControlWidget1.Name = "propertyControlWidget1";
             this.propertyControlWidget1.OriginalMasterModelDOM = null;

@@ -277,12 +277,12 @@ namespace IBM.Data.Tools.GUI.Designers.Function
 						// In Create mode all current privileges are granted. In Alter mode only
 						// the difference from the original list is emitted. In any other mode DDL
 						// stays null.
-						if (this.Mode == CodeGeneratorMode.Create)
+						if (this.Mode == IBMVSCodeGenerator.CodeGeneratorMode.CREATE)
 						{
 							// Create: always show privileges from the current object
 							DDL = PrivProviderObj.GetGrantRevokeStatement(newObj.ListOfPrivileges, newObj);
 						}
-						else if (this.Mode == CodeGeneratorMode.Alter)
+						else if (this.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
 						{
 							// Alter: show only the changes
 							DDL = PrivProviderObj.GetGrantRevokeStatement(origObj.ListOfPrivileges, newObj.ListOfPrivileges, newObj);
@@ -321,7 +321,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                 }
                 // In Alter mode only the changed comments are generated, by comparing the original
                 // object with the new one.
-                if (this.Mode == CodeGeneratorMode.Alter)
+                if (this.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
                 {
                     return GenerateCommentsForAlter();
                 }
@@ -464,7 +464,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                 catch { }
             }
 
-            if (this.Mode == CodeGeneratorMode.Alter)
+            if (this.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
             {
                 if (dbSchema != null && dbSchema.VsConnInst != null)
                 {

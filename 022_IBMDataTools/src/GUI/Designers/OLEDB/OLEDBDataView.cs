@@ -223,7 +223,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
       this.OLEDBSourceDataWidget1.IncludeConnectionXML = true;
       this.OLEDBSourceDataWidget1.Location = new System.Drawing.Point(50, 15);
       this.OLEDBSourceDataWidget1.MasterModelDOM = null;
-      this.OLEDBSourceDataWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.DATA_TO_WIDGET;
+      this.OLEDBSourceDataWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
       this.OLEDBSourceDataWidget1.ModelDOMXpath = null;
       this.OLEDBSourceDataWidget1.Name = "OLEDBSourceDataWidget1";
       this.OLEDBSourceDataWidget1.OriginalMasterModelDOM = null;
@@ -251,7 +251,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
       this.OLEDBShowSampleDataWidget1.IncludeConnectionXML = true;
       this.OLEDBShowSampleDataWidget1.Location = new System.Drawing.Point(77, 240);
       this.OLEDBShowSampleDataWidget1.MasterModelDOM = null;
-      this.OLEDBShowSampleDataWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.DATA_TO_WIDGET;
+      this.OLEDBShowSampleDataWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
       this.OLEDBShowSampleDataWidget1.ModelDOMXpath = null;
       this.OLEDBShowSampleDataWidget1.Name = "OLEDBShowSampleDataWidget1";
       this.OLEDBShowSampleDataWidget1.OriginalMasterModelDOM = null;
@@ -276,7 +276,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
       this.columnsSelectorWidget1.IncludeConnectionXML = true;
       this.columnsSelectorWidget1.Location = new System.Drawing.Point(55, 485);
       this.columnsSelectorWidget1.MasterModelDOM = null;
-      this.columnsSelectorWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.DATA_TO_WIDGET;
+      this.columnsSelectorWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
       this.columnsSelectorWidget1.ModelDOMXpath = null;
       this.columnsSelectorWidget1.Name = "columnsSelectorWidget1";
       this.columnsSelectorWidget1.OriginalMasterModelDOM = null;
@@ -301,7 +301,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
       this.OLEDBColumnMappingWidget.IncludeConnectionXML = true;
       this.OLEDBColumnMappingWidget.Location = new System.Drawing.Point(55, 715);
       this.OLEDBColumnMappingWidget.MasterModelDOM = null;
-      this.OLEDBColumnMappingWidget.Mode = IBMVSCodeGenerator.CodeGeneratorMode.DATA_TO_WIDGET;
+      this.OLEDBColumnMappingWidget.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
       this.OLEDBColumnMappingWidget.ModelDOMXpath = null;
       this.OLEDBColumnMappingWidget.Name = "OLEDBColumnMappingWidget";
       this.OLEDBColumnMappingWidget.OriginalMasterModelDOM = null;

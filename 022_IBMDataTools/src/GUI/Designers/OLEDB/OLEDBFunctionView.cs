@@ -194,7 +194,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
 			this.FunctionNameWidget1.IncludeConnectionXML = true;
 			this.FunctionNameWidget1.Location = new System.Drawing.Point(51, 3);
 			this.FunctionNameWidget1.MasterModelDOM = null;
-			this.FunctionNameWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.NONE;
+			this.FunctionNameWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.FunctionNameWidget1.ModelDOMXpath = null;
 			this.FunctionNameWidget1.Name = "FunctionNameWidget1";
 			this.FunctionNameWidget1.ObjectComment = "";
@@ -226,7 +226,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
 			this.OLEDBProviderWidget1.IncludeConnectionXML = true;
 			this.OLEDBProviderWidget1.Location = new System.Drawing.Point(85, 126);
 			this.OLEDBProviderWidget1.MasterModelDOM = null;
-			this.OLEDBProviderWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.NONE;
+			this.OLEDBProviderWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.OLEDBProviderWidget1.ModelDOMXpath = null;
 			this.OLEDBProviderWidget1.Name = "OLEDBProviderWidget1";
 			this.OLEDBProviderWidget1.OriginalMasterModelDOM = null;
@@ -250,7 +250,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
 			this.OLEDBOptionsWidget1.IncludeConnectionXML = true;
 			this.OLEDBOptionsWidget1.Location = new System.Drawing.Point(92, 373);
 			this.OLEDBOptionsWidget1.MasterModelDOM = null;
-			this.OLEDBOptionsWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.NONE;
+			this.OLEDBOptionsWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.OLEDBOptionsWidget1.ModelDOMXpath = null;
 			this.OLEDBOptionsWidget1.Name = "OLEDBOptionsWidget1";
 			this.OLEDBOptionsWidget1.OriginalMasterModelDOM = null;

@@ -190,9 +190,9 @@ namespace IBM.Data.Tools.GUI.Designers.OLEDB
 						// Create grants the whole privilege list; Alter passes both old and new
 						// lists so only the differences are granted or revoked. Any other mode
 						// returns null.
-						if (this.Mode == CodeGeneratorMode.Create)
+						if (this.Mode == IBMVSCodeGenerator.CodeGeneratorMode.CREATE)
 							ddStatement = VSProd.GetGrantRevokeStatement(fn.ListOfPrivileges, fn);
-						else if (this.Mode == CodeGeneratorMode.Alter)
+						else if (this.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
 							ddStatement = VSProd.GetGrantRevokeStatement(orgFn.ListOfPrivileges, fn.ListOfPrivileges, fn);						
 					}
 				}
@@ -292,7 +292,7 @@ namespace IBM.Data.Tools.GUI.Designers.OLEDB
             
             
             // In Alter mode the designer always reports clean, whatever the object holds.
-            if ((this.Mode).Equals(CodeGeneratorMode.Alter))
+            if ((this.Mode).Equals(IBMVSCodeGenerator.CodeGeneratorMode.ALTER))
             {
                 return 0;
             }

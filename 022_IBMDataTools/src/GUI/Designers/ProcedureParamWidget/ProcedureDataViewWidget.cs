@@ -170,7 +170,7 @@ namespace IBM.Data.Tools.GUI.Designers.ProcedureParamWidget
             this.m_ParamDataGrid.IncludeConnectionXML = true;
             this.m_ParamDataGrid.Location = new System.Drawing.Point(0, 20);
             this.m_ParamDataGrid.MasterModelDOM = null;
-            this.m_ParamDataGrid.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.UI;
+            this.m_ParamDataGrid.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.m_ParamDataGrid.ModelDOMXpath = null;
             this.m_ParamDataGrid.Name = "m_ParamDataGrid";
             this.m_ParamDataGrid.OriginalMasterModelDOM = null;

@@ -1223,7 +1223,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 
       // Replace order is drop, separator, create, comments, grant; the drop must come first so the
       // create does not collide with the existing procedure.
-      if (Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTERREPLACE)
+      if (Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALWAYS_CREATE)
       {
         generateHeader();
         generateDrop();
@@ -1434,11 +1434,11 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 						// name.
 						if ( (param.DataType.Equals(VSDataType.SQL_TYPE_CURSOR)) || (MOUIUTILS.getObjectNameWithoutQuotes(param.DataType).Equals(VSDataType.SQL_TYPE_CURSOR) ) )
               {
-							// Only parameters flagged VALIDATE are switched to ACCEPT; other flags
-							// are kept.
-							if (param.ActionFlag == ServerCore.ACTION_FLAG.VALIDATE.ToString())
+							// Only new cursor parameters (CREATE) are accepted as they are (NONE);
+							// other flags are kept.
+							if (param.ActionFlag == ServerCore.ACTION_FLAG.CREATE.ToString())
                 {
-								param.ActionFlag = ServerCore.ACTION_FLAG.ACCEPT.ToString();
+								param.ActionFlag = ServerCore.ACTION_FLAG.NONE.ToString();
                 }
               }
           }

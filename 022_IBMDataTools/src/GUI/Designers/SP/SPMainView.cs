@@ -474,7 +474,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
                         this.initializeThePropertyClass(node);
                         // Default options are applied to every mode except EDIT, so an edited
                         // procedure keeps its stored settings.
-                        if (string.Compare(ParentDesigner.Mode.ToString(), IBMVSCodeGenerator.CodeGeneratorMode.EDIT.ToString(), false) != 0)
+                        if (string.Compare(ParentDesigner.Mode.ToString(), IBMVSCodeGenerator.CodeGeneratorMode.ALTER.ToString(), false) != 0)
                         {
                             m_os390Properties.SetDefaultOS390Options(node);
                         }
@@ -488,7 +488,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
                         {
                             this.initializeThePropertyClass(node);
 
-                            if (string.Compare(ParentDesigner.Mode.ToString(), IBMVSCodeGenerator.CodeGeneratorMode.EDIT.ToString(), false) != 0)
+                            if (string.Compare(ParentDesigner.Mode.ToString(), IBMVSCodeGenerator.CodeGeneratorMode.ALTER.ToString(), false) != 0)
                             {
                                 m_os390Properties.SetDefaultOS390Options(node);
                             }
@@ -510,7 +510,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
                                 if (connZoSNode != null)
                                 {
                                     this.initializeThePropertyClass(connZoSNode);
-                                    if (string.Compare(ParentDesigner.Mode.ToString(), IBMVSCodeGenerator.CodeGeneratorMode.EDIT.ToString(), false) != 0)
+                                    if (string.Compare(ParentDesigner.Mode.ToString(), IBMVSCodeGenerator.CodeGeneratorMode.ALTER.ToString(), false) != 0)
                                     {
                                         m_os390Properties.SetDefaultOS390Options(connZoSNode);
                                     }
@@ -834,7 +834,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
             this.ibmvsideCodeEditor1.IncludeConnectionXML = true;
             this.ibmvsideCodeEditor1.Location = new System.Drawing.Point(11, 802);
             this.ibmvsideCodeEditor1.MasterModelDOM = null;
-            this.ibmvsideCodeEditor1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.ADD;
+            this.ibmvsideCodeEditor1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.ibmvsideCodeEditor1.ModelDOMXpath = null;
             this.ibmvsideCodeEditor1.Name = "ibmvsideCodeEditor1";
             this.ibmvsideCodeEditor1.OriginalMasterModelDOM = null;
@@ -855,7 +855,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
             this.spidWidget1.IncludeConnectionXML = true;
             this.spidWidget1.Location = new System.Drawing.Point(33, 4);
             this.spidWidget1.MasterModelDOM = null;
-            this.spidWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.ADD;
+            this.spidWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.spidWidget1.ModelDOMXpath = null;
             this.spidWidget1.Name = "spidWidget1";
             this.spidWidget1.OriginalMasterModelDOM = null;
@@ -875,7 +875,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
             this.propertyControlWidget1.IncludeConnectionXML = true;
             this.propertyControlWidget1.Location = new System.Drawing.Point(11, 290);
             this.propertyControlWidget1.MasterModelDOM = null;
-            this.propertyControlWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.ADD;
+            this.propertyControlWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.propertyControlWidget1.ModelDOMXpath = null;
             this.propertyControlWidget1.Name = "propertyControlWidget1";
             this.propertyControlWidget1.OriginalMasterModelDOM = null;
@@ -898,7 +898,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
             this.spParamWidge1.IncludeConnectionXML = true;
             this.spParamWidge1.Location = new System.Drawing.Point(3, 513);
             this.spParamWidge1.MasterModelDOM = null;
-            this.spParamWidge1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.ADD;
+            this.spParamWidge1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.spParamWidge1.ModelDOMXpath = null;
             this.spParamWidge1.Name = "spParamWidge1";
             this.spParamWidge1.OriginalMasterModelDOM = null;

@@ -98,7 +98,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 			this.columnPropertiesWidget1.IncludeConnectionXML = true;
 			this.columnPropertiesWidget1.Location = new System.Drawing.Point(353, 30);
 			this.columnPropertiesWidget1.MasterModelDOM = null;
-			this.columnPropertiesWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.VISUAL_EDITOR;
+			this.columnPropertiesWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.columnPropertiesWidget1.ModelDOMXpath = null;
 			this.columnPropertiesWidget1.Name = "columnPropertiesWidget1";
 			this.columnPropertiesWidget1.OriginalMasterModelDOM = null;
@@ -139,7 +139,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 			this.spParamGridWidget1.IncludeConnectionXML = true;
 			this.spParamGridWidget1.Location = new System.Drawing.Point(3, 30);
 			this.spParamGridWidget1.MasterModelDOM = null;
-			this.spParamGridWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.VISUAL_EDITOR;
+			this.spParamGridWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.spParamGridWidget1.ModelDOMXpath = null;
 			this.spParamGridWidget1.Name = "spParamGridWidget1";
 			this.spParamGridWidget1.OriginalMasterModelDOM = null;

@@ -54,7 +54,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
             return Path.GetTempPath();
         }
 
-		public IBMVSCodeGenerator.CodeGeneratorMode originalMode=IBMVSCodeGenerator.CodeGeneratorMode.Create;
+		public IBMVSCodeGenerator.CodeGeneratorMode originalMode=IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 		private string connXML = "";
 
 		public SQLViewMainView()
@@ -242,7 +242,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 			this.viewObjectHeaderName1.IncludeConnectionXML = true;
 			this.viewObjectHeaderName1.Location = new System.Drawing.Point(15, 4);
 			this.viewObjectHeaderName1.MasterModelDOM = null;
-			this.viewObjectHeaderName1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Create;
+			this.viewObjectHeaderName1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.viewObjectHeaderName1.ModelDOMXpath = null;
 			this.viewObjectHeaderName1.Name = "viewObjectHeaderName1";
 			this.viewObjectHeaderName1.ObjectComment = "";
@@ -269,7 +269,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 			this.dB2ViewCheckOptions1.IncludeConnectionXML = true;
 			this.dB2ViewCheckOptions1.Location = new System.Drawing.Point(133, 44);
 			this.dB2ViewCheckOptions1.MasterModelDOM = null;
-			this.dB2ViewCheckOptions1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Create;
+			this.dB2ViewCheckOptions1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.dB2ViewCheckOptions1.ModelDOMXpath = null;
 			this.dB2ViewCheckOptions1.Name = "dB2ViewCheckOptions1";
 			this.dB2ViewCheckOptions1.OriginalMasterModelDOM = null;
@@ -290,7 +290,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 			this.ibmvssqlEditor1.IncludeConnectionXML = true;
 			this.ibmvssqlEditor1.Location = new System.Drawing.Point(85, 118);
 			this.ibmvssqlEditor1.MasterModelDOM = null;
-			this.ibmvssqlEditor1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Create;
+			this.ibmvssqlEditor1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.ibmvssqlEditor1.ModelDOMXpath = null;
 			this.ibmvssqlEditor1.Name = "ibmvssqlEditor1";
 			this.ibmvssqlEditor1.OriginalMasterModelDOM = null;
@@ -322,7 +322,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 			this.gridControlWidget1.IncludeConnectionXML = true;
 			this.gridControlWidget1.Location = new System.Drawing.Point(6, 151);
 			this.gridControlWidget1.MasterModelDOM = null;
-			this.gridControlWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Create;
+			this.gridControlWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.gridControlWidget1.ModelDOMXpath = null;
 			this.gridControlWidget1.Name = "gridControlWidget1";
 			this.gridControlWidget1.OriginalMasterModelDOM = null;
@@ -581,7 +581,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 
 				// In Modify mode the schema, check option and SQL text are always locked. The view
 				// name is locked too when the provider does not support view operations.
-				if(this.ParentDesigner.Mode == IBMVSCodeGenerator.CodeGeneratorMode.Modify)
+				if(this.ParentDesigner.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
 				{
 					if(!this.isControlsAndToolbarEnable())
 					{
@@ -599,7 +599,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 						this.EnableToolbars(false);
 					}			
 				}
-				this.originalMode =IBMVSCodeGenerator.CodeGeneratorMode.Modify;
+				this.originalMode =IBMVSCodeGenerator.CodeGeneratorMode.ALTER;
 			}
 			catch(System.Exception)
 			{
@@ -682,7 +682,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 		{
 			IBM.Data.Tools.BravoZa.View view = this.ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.View;
 			bool result=true;
-			if(this.ParentDesigner.Mode == IBMVSCodeGenerator.CodeGeneratorMode.Modify)
+			if(this.ParentDesigner.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
 			{
 				DataConn dc = view.Parent as IBM.Data.Tools.BravoZa.DataConn;
 				if(dc==null)

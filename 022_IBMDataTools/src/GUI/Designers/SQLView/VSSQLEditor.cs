@@ -162,7 +162,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
             this.ibmvssqlDisplayerControl1.Location = new System.Drawing.Point(4, 30);
             this.ibmvssqlDisplayerControl1.Margin = new System.Windows.Forms.Padding(3, 3, 2, 3);
             this.ibmvssqlDisplayerControl1.MasterModelDOM = null;
-            this.ibmvssqlDisplayerControl1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.USER_EDIT;
+            this.ibmvssqlDisplayerControl1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.ibmvssqlDisplayerControl1.ModelDOMXpath = null;
             this.ibmvssqlDisplayerControl1.Name = "ibmvssqlDisplayerControl1";
             this.ibmvssqlDisplayerControl1.OriginalMasterModelDOM = null;

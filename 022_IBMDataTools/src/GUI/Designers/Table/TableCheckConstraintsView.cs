@@ -277,7 +277,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
       this.keysListWidget1.IncludeConnectionXML = true;
       this.keysListWidget1.Location = new System.Drawing.Point(15, 16);
       this.keysListWidget1.MasterModelDOM = null;
-      this.keysListWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Design;
+      this.keysListWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
       this.keysListWidget1.ModelDOMXpath = null;
       this.keysListWidget1.Name = "keysListWidget1";
       this.keysListWidget1.OriginalMasterModelDOM = null;
@@ -305,7 +305,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
       this.ibmvssqlEditor1.IncludeConnectionXML = true;
       this.ibmvssqlEditor1.Location = new System.Drawing.Point(15, 317);
       this.ibmvssqlEditor1.MasterModelDOM = null;
-      this.ibmvssqlEditor1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Design;
+      this.ibmvssqlEditor1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
       this.ibmvssqlEditor1.ModelDOMXpath = null;
       this.ibmvssqlEditor1.Name = "ibmvssqlEditor1";
       this.ibmvssqlEditor1.OriginalMasterModelDOM = null;
@@ -544,11 +544,11 @@ namespace IBM.Data.Tools.GUI.Designers.Table
             if ((chkCons != null) && (((CheckConstraint)cc.ContainedObject).SchemaName == chkCons.SchemaName) && (cc.Name == chkCons.Name))
             {
               state = chkCons.ActionFlag.ToString();
-              if (state.CompareTo(CheckConstraint.ACTION_FLAG.NEW.ToString()) == 0)
+              if (state.CompareTo(CheckConstraint.ACTION_FLAG.CREATE.ToString()) == 0)
               {
                 // staged Check Cons should not be removed, but flag reset to UNCHANGED,
                 // so next time when added, can be contructed into sql successfully.
-                chkCons.ActionFlag = CheckConstraint.ACTION_FLAG.UNCHANGED.ToString();
+                chkCons.ActionFlag = CheckConstraint.ACTION_FLAG.NONE.ToString();
                 break;
               }
             }
@@ -617,7 +617,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
         foreach (object i in existingTable.CheckConstraintList.Keys)
         {
           IBM.Data.Tools.BravoZa.CheckConstraint chkCons = existingTable.CheckConstraintList[i] as IBM.Data.Tools.BravoZa.CheckConstraint;
-          if (chkCons.ActionFlag == IBM.Data.Tools.BravoZa.CheckConstraint.ACTION_FLAG.UNCHANGED.ToString())
+          if (chkCons.ActionFlag == IBM.Data.Tools.BravoZa.CheckConstraint.ACTION_FLAG.NONE.ToString())
           {
             tmpList.Add(keyID++, chkCons);
           }

@@ -243,7 +243,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
             this.objectNameWidget1.IncludeConnectionXML = true;
             this.objectNameWidget1.Location = new System.Drawing.Point(50, 15);
             this.objectNameWidget1.MasterModelDOM = null;
-            this.objectNameWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Create;
+            this.objectNameWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.objectNameWidget1.ModelDOMXpath = null;
             this.objectNameWidget1.Name = "objectNameWidget1";
             this.objectNameWidget1.ObjectComment = "";
@@ -273,7 +273,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
             this.columnsGridWidget1.IncludeConnectionXML = true;
             this.columnsGridWidget1.Location = new System.Drawing.Point(19, 150);
             this.columnsGridWidget1.MasterModelDOM = null;
-            this.columnsGridWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Create;
+            this.columnsGridWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.columnsGridWidget1.ModelDOMXpath = null;
             this.columnsGridWidget1.Name = "columnsGridWidget1";
             this.columnsGridWidget1.OriginalMasterModelDOM = null;
@@ -295,7 +295,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
             this.columnPropertiesWidget1.IncludeConnectionXML = true;
             this.columnPropertiesWidget1.Location = new System.Drawing.Point(63, 346);
             this.columnPropertiesWidget1.MasterModelDOM = null;
-            this.columnPropertiesWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Create;
+            this.columnPropertiesWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.columnPropertiesWidget1.ModelDOMXpath = null;
             this.columnPropertiesWidget1.Name = "columnPropertiesWidget1";
             this.columnPropertiesWidget1.OriginalMasterModelDOM = null;
@@ -372,7 +372,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
                     setColumnsFromObject(tbl);
                 }
               
-                if (this.Mode == IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Alter)
+                if (this.Mode == IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
                 {
                     restrictUIForAlter();
                 }
@@ -694,7 +694,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
             // handlers as the grid buttons.
             initContextMenu();
             //check if the mode is Alter mode before trying ot disable UI
-            if (this.Mode == IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Alter)
+            if (this.Mode == IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
                 restrictUIForAlter();
             // The primary key icons are redrawn for every data row, starting after the header row.
             for (int rows = 1;rows < columnsGridWidget1.gridColumns.Rows; rows++)

@@ -449,9 +449,9 @@ namespace IBM.Data.Tools.GUI.Designers.Table
             // In create mode all privileges on the new table are granted. In alter mode grants and
             // revokes come from comparing the original list with the edited one. Any other mode
             // yields null.
-            if (this.Mode == CodeGeneratorMode.Create)
+            if (this.Mode == IBMVSCodeGenerator.CodeGeneratorMode.CREATE)
               grantrevokeDDL = vsObject.GetGrantRevokeStatement(inputObject.ListOfPrivileges, inputObject);
-            else if (this.Mode == CodeGeneratorMode.Alter)
+            else if (this.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
               grantrevokeDDL = vsObject.GetGrantRevokeStatement(originalObject.ListOfPrivileges, inputObject.ListOfPrivileges, inputObject);
           }
         }
@@ -488,7 +488,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
         VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceInfo);
         // In alter mode the comment script comes from comparing the original and edited objects,
         // so this path does not use the single-object version.
-        if (this.Mode == CodeGeneratorMode.Alter)
+        if (this.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
           return GenerateCommentsForAlter();
         Table inputObject = this.InputObject as Table;
 
@@ -619,7 +619,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
     {
       // The in-memory lists are reconciled only after a successful alter. A create or drop run
       // skips straight to notifying the views.
-      if (this.Mode == CodeGeneratorMode.Alter)
+      if (this.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
       {
         Table inpObj = this.InputObject as Table;
         if (inpObj == null)
@@ -734,11 +734,11 @@ namespace IBM.Data.Tools.GUI.Designers.Table
             // Columns marked DELETE are gone from the server, so they are dropped from the list.
             // Columns marked ADD now exist, so they are reset to NONE; otherwise the next alter
             // would try to add them again.
-            if (tc1.ActionFlag == IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.DELETE.ToString())
+            if (tc1.ActionFlag == IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.DROP.ToString())
             {
               columnsToBeRemoved.Add(er.Current);
             }
-            else if (tc1.ActionFlag == IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.ADD.ToString())
+            else if (tc1.ActionFlag == IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.CREATE.ToString())
             {
               //Reset action flag if  column is added and then on updated.
               tc1.ActionFlag = IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.NONE.ToString();
@@ -782,9 +782,9 @@ namespace IBM.Data.Tools.GUI.Designers.Table
           UniqueKey ukt1 = tabObj.UniqueKeyList[er.Current] as UniqueKey;
           if (ukt1 != null)
           {
-            if (ukt1.ActionFlag == IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.DELETE.ToString())
+            if (ukt1.ActionFlag == IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.DROP.ToString())
               keysToBeRemoved.Add(er.Current);
-            else if (ukt1.ActionFlag == IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.ADD.ToString())
+            else if (ukt1.ActionFlag == IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.CREATE.ToString())
               ukt1.ActionFlag = IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.NONE.ToString();
 
           }
@@ -804,9 +804,9 @@ namespace IBM.Data.Tools.GUI.Designers.Table
           ForeignKey fk1 = tabObj.ForeignKeyList[er.Current] as ForeignKey;
           if (fk1 != null)
           {
-            if (fk1.ActionFlag == IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.DELETE.ToString())
+            if (fk1.ActionFlag == IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.DROP.ToString())
               keysToBeRemoved.Add(er.Current);
-            else if (fk1.ActionFlag == IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.ADD.ToString())
+            else if (fk1.ActionFlag == IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.CREATE.ToString())
               fk1.ActionFlag = IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.NONE.ToString();
           }
 
@@ -824,9 +824,9 @@ namespace IBM.Data.Tools.GUI.Designers.Table
           if (ck1 != null)
           {
 
-            if (ck1.ActionFlag == IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.DELETE.ToString())
+            if (ck1.ActionFlag == IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.DROP.ToString())
               keysToBeRemoved.Add(er.Current);
-            else if (ck1.ActionFlag == IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.ADD.ToString())
+            else if (ck1.ActionFlag == IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.CREATE.ToString())
               ck1.ActionFlag = IBM.Data.Tools.BravoZa.ServerCore.ACTION_FLAG.NONE.ToString();
           }
         }

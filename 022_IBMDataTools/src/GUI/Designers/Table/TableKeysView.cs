@@ -471,7 +471,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
             this.keysListWidget1.IncludeConnectionXML = true;
             this.keysListWidget1.Location = new System.Drawing.Point(29, 20);
             this.keysListWidget1.MasterModelDOM = null;
-            this.keysListWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Inserts;
+            this.keysListWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.keysListWidget1.ModelDOMXpath = null;
             this.keysListWidget1.Name = "keysListWidget1";
             this.keysListWidget1.OriginalMasterModelDOM = null;
@@ -516,7 +516,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
             this.columnsSelectorWidget1.IncludeConnectionXML = true;
             this.columnsSelectorWidget1.Location = new System.Drawing.Point(29, 304);
             this.columnsSelectorWidget1.MasterModelDOM = null;
-            this.columnsSelectorWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Inserts;
+            this.columnsSelectorWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.columnsSelectorWidget1.ModelDOMXpath = null;
             this.columnsSelectorWidget1.Name = "columnsSelectorWidget1";
             this.columnsSelectorWidget1.OriginalMasterModelDOM = null;
@@ -701,7 +701,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 					while(uniqueKeyEnum.MoveNext())
 					{
 						UniqueKey uniqueKey = existingTable.UniqueKeyList[uniqueKeyEnum.Current] as UniqueKey;
-						if(uniqueKey.ActionFlag == ServerCore.ACTION_FLAG.Deleted.ToString())
+						if(uniqueKey.ActionFlag == ServerCore.ACTION_FLAG.DROP.ToString())
 							uniqueKeys.Add(uniqueKeyListIndex++, uniqueKey);
 					}
 				
@@ -709,7 +709,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 					while(foreignKeyEnum.MoveNext())
 					{
 						ForeignKey foreignKey = existingTable.ForeignKeyList[foreignKeyEnum.Current] as ForeignKey;
-						if(foreignKey.ActionFlag == ServerCore.ACTION_FLAG.Deleted.ToString())
+						if(foreignKey.ActionFlag == ServerCore.ACTION_FLAG.DROP.ToString())
 							foreignKeys.Add(foreignKeyListIndex++, foreignKey);
 					}
 				}
@@ -1549,9 +1549,9 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 								// Only keys flagged Added are marked Deleted, and only the first
 								// match is marked. ToObject then carries Deleted keys forward.
 								// Keys with any other flag are left unchanged.
-								if (string.Compare(flag, ServerCore.ACTION_FLAG.Added.ToString())==0)
+								if (string.Compare(flag, ServerCore.ACTION_FLAG.CREATE.ToString())==0)
 								{
-									localUKey.ActionFlag = ServerCore.ACTION_FLAG.Deleted.ToString();
+									localUKey.ActionFlag = ServerCore.ACTION_FLAG.DROP.ToString();
 									break;
 								}
 							}
@@ -1570,9 +1570,9 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 								fKeyProp.Name == localFKey.Name )
 							{
 								flag = localFKey.ActionFlag.ToString();
-								if (string.Compare(flag, ServerCore.ACTION_FLAG.Added.ToString())==0)
+								if (string.Compare(flag, ServerCore.ACTION_FLAG.CREATE.ToString())==0)
 								{
-									localFKey.ActionFlag = ServerCore.ACTION_FLAG.Deleted.ToString();
+									localFKey.ActionFlag = ServerCore.ACTION_FLAG.DROP.ToString();
 									break;
 								}
 							}

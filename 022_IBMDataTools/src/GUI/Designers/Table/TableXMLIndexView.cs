@@ -259,7 +259,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 			this.keysListWidget1.IncludeConnectionXML = true;
 			this.keysListWidget1.Location = new System.Drawing.Point(0, 4);
 			this.keysListWidget1.MasterModelDOM = null;
-			this.keysListWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.WidgetTesting;
+			this.keysListWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.keysListWidget1.ModelDOMXpath = null;
 			this.keysListWidget1.Name = "keysListWidget1";
 			this.keysListWidget1.OriginalMasterModelDOM = null;
@@ -283,7 +283,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 			this.xmlPatternGen1.IncludeConnectionXML = true;
 			this.xmlPatternGen1.Location = new System.Drawing.Point(3, 290);
 			this.xmlPatternGen1.MasterModelDOM = null;
-			this.xmlPatternGen1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.WidgetTesting;
+			this.xmlPatternGen1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.xmlPatternGen1.ModelDOMXpath = null;
 			this.xmlPatternGen1.Name = "xmlPatternGen1";
 			this.xmlPatternGen1.OriginalMasterModelDOM = null;
@@ -731,7 +731,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 								pk2Action = idx.ActionFlag.ToString();
 								if (string.Compare (pk2Action, IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.VIRTUAL.ToString(), false) == 0)
 								{
-									idx.ActionFlag = IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.DELETE.ToString();
+									idx.ActionFlag = IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.DROP.ToString();
 								}
 
 							}
@@ -772,7 +772,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 			private void addRow()
 			{
 				TableXMLIndexProperties pk2 = new TableXMLIndexProperties();
-				pk2.ActionFlag = IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.NEW;
+				pk2.ActionFlag = IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.CREATE;
 				this.keysListWidget1.gridKeys.AddRow(getDataForGridRow (pk2));
 				// The added row is the last one; Rows includes the header, so its index is Rows -
 				// 1.
@@ -1007,7 +1007,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 							foreach (IBM.Data.Tools.BravoZa.Index idx in indexList0)
 							{
 
-								if (idx.ActionFlag == IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.DELETE.ToString()) 
+								if (idx.ActionFlag == IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.DROP.ToString()) 
 								{
 									this.indexList.Add(idx);
 								}
@@ -1078,7 +1078,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 							foreach (IBM.Data.Tools.BravoZa.Index idx in tbl.ListOfIndexes)
 							{
 								if (idx.IndexType != null && idx.IndexType.ToUpperInvariant() == "RELATIONAL INDEX" && 
-									idx.ActionFlag != IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.DELETE.ToString() &&
+									idx.ActionFlag != IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.DROP.ToString() &&
 									!this.indexList.Contains(idx))
 								{
 									this.indexList.Add(idx);

@@ -71,7 +71,7 @@ namespace IBM.Data.Tools.GUI.Designers.Triggers {
             this.keysListWidget1.IncludeConnectionXML = true;
             this.keysListWidget1.Location = new Point(32, 36);
             this.keysListWidget1.MasterModelDOM =  null;
-            this.keysListWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Create;
+            this.keysListWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.keysListWidget1.ModelDOMXpath =  null;
             this.keysListWidget1.Name = "keysListWidget1";
             this.keysListWidget1.OriginalMasterModelDOM =  null;
@@ -95,7 +95,7 @@ namespace IBM.Data.Tools.GUI.Designers.Triggers {
             this.columnsSelectorWidget1.IncludeConnectionXML = true;
             this.columnsSelectorWidget1.Location = new Point(32, 520);
             this.columnsSelectorWidget1.MasterModelDOM =  null;
-            this.columnsSelectorWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Create;
+            this.columnsSelectorWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.columnsSelectorWidget1.ModelDOMXpath =  null;
             this.columnsSelectorWidget1.Name = "columnsSelectorWidget1";
             this.columnsSelectorWidget1.OriginalMasterModelDOM =  null;
@@ -123,7 +123,7 @@ namespace IBM.Data.Tools.GUI.Designers.Triggers {
             this.ibmvssqlEditor1.IncludeConnectionXML = true;
             this.ibmvssqlEditor1.Location = new Point(32, 315);
             this.ibmvssqlEditor1.MasterModelDOM =  null;
-            this.ibmvssqlEditor1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Create;
+            this.ibmvssqlEditor1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.ibmvssqlEditor1.ModelDOMXpath =  null;
             this.ibmvssqlEditor1.Name = "ibmvssqlEditor1";
             this.ibmvssqlEditor1.OriginalMasterModelDOM =  null;
@@ -324,7 +324,7 @@ namespace IBM.Data.Tools.GUI.Designers.Triggers {
                     tp = (TriggerProperties) keysListWidget1.gridKeys.UserData(skip);
                     if ( tp != null ) {
                         tp.TriggerSeq = ++skip;
-                        if ( ! ((Trigger) tp.ContainedObject).ActionFlag.Equals(ServerCore.ACTION_FLAG.NOT_MODIFIED.ToString()) ) {
+                        if ( ! ((Trigger) tp.ContainedObject).ActionFlag.Equals(ServerCore.ACTION_FLAG.NONE.ToString()) ) {
                             tp.ContainedObject = item;
                             tp.EnableDisableProperties_Initialize();
                             keysListWidget1.gridKeys.UserData (skip, tp);
@@ -351,15 +351,15 @@ namespace IBM.Data.Tools.GUI.Designers.Triggers {
 
                 // Only a trigger that came from the server needs a drop. One that is still ADDED
                 // exists only in this editor, so removing its grid row is enough.
-                if ( tp != null && ! ((Trigger) tp.ContainedObject).ActionFlag.Equals(ServerCore.ACTION_FLAG.ADDED.ToString()) ) {
+                if ( tp != null && ! ((Trigger) tp.ContainedObject).ActionFlag.Equals(ServerCore.ACTION_FLAG.CREATE.ToString()) ) {
                     // Is it there in the clone if not, it has not been added to the server yet.
                     // So no need to delete it. Don't mark for dropping.
                     foreach (Trigger item in listOfExistingTriggers) {
                         // The trigger is matched by schema and name, and only a NOT_MODIFIED clone
                         // is marked DROPPED. The break makes sure that only one entry is marked.
                         if ( item != null && tp != null && tp.SchemaName == item.SchemaName &&
-                             tp.Name == item.Name && item.ActionFlag.Equals(ServerCore.ACTION_FLAG.NOT_MODIFIED.ToString()) ) {
-                            item.ActionFlag = ServerCore.ACTION_FLAG.DROPPED.ToString();
+                             tp.Name == item.Name && item.ActionFlag.Equals(ServerCore.ACTION_FLAG.NONE.ToString()) ) {
+                            item.ActionFlag = ServerCore.ACTION_FLAG.DROP.ToString();
                             break;
                         }
                     }
@@ -694,7 +694,7 @@ namespace IBM.Data.Tools.GUI.Designers.Triggers {
                 cols_listOfTriggers.Clear();
                 if ( listOfExistingTriggers != null )
                     foreach (Trigger item in listOfExistingTriggers) {
-                        if ( item.ActionFlag.Equals(ServerCore.ACTION_FLAG.DROPPED.ToString()) )
+                        if ( item.ActionFlag.Equals(ServerCore.ACTION_FLAG.DROP.ToString()) )
                             cols_listOfTriggers.Add (item);
                     }
                 int gridKeysRowCount = keysListWidget1.gridKeys.Rows;
@@ -713,8 +713,8 @@ namespace IBM.Data.Tools.GUI.Designers.Triggers {
                         TriggerProperties next_tp = (TriggerProperties)keysListWidget1.gridKeys.UserData(ctr2);
                         Trigger next_trigger = (Trigger)next_tp.ContainedObject;
 
-                        if ( ( current_trigger.ActionFlag.Equals (ServerCore.ACTION_FLAG.NOT_MODIFIED.ToString()) ) ||
-                             ( next_trigger.ActionFlag.Equals (ServerCore.ACTION_FLAG.NOT_MODIFIED.ToString()) ) ) {
+                        if ( ( current_trigger.ActionFlag.Equals (ServerCore.ACTION_FLAG.NONE.ToString()) ) ||
+                             ( next_trigger.ActionFlag.Equals (ServerCore.ACTION_FLAG.NONE.ToString()) ) ) {
                                  if ( current_tp.TriggerSeq > next_tp.TriggerSeq ) {
                                      grid_reordered = true;
                                      break;
@@ -739,12 +739,12 @@ namespace IBM.Data.Tools.GUI.Designers.Triggers {
                     // From the first out-of-order row to the end, each unchanged trigger is marked
                     // MODIFIED_NOT_ADDED. Its script is then regenerated, which places it in its
                     // new position. Rows before that point keep their flag.
-                    if ( grid_reordered && triggerObj.ActionFlag.Equals (ServerCore.ACTION_FLAG.NOT_MODIFIED.ToString()) &&
+                    if ( grid_reordered && triggerObj.ActionFlag.Equals (ServerCore.ACTION_FLAG.NONE.ToString()) &&
                          rowNum >= first_reordered_rownumber ) {
                         // irrespective of add or drop position, SP or VH knows how to generate add
                         // scripts if the seq is reset to modified_notadd. Can do that for all. Only that it
                         // is done here only for grid_reordered, rest it is done in the listofExisting code
-                        triggerObj.ActionFlag = ServerCore.ACTION_FLAG.MODIFIED_NOT_ADDED.ToString();
+                        triggerObj.ActionFlag = ServerCore.ACTION_FLAG.ALTER.ToString();
                     }
                     triggerObj.ParentSchemaName = cols.SchemaName;
                     triggerObj.ParentName       = cols.Name;

@@ -212,16 +212,16 @@ namespace IBM.Data.Tools.GUI.Designers.WebService
                     privilegeRoutineObjectProvider = dataConn.VsConnInst.PrivilegeRoutineObjectProvider as VSPrivilegeRoutine;
                     if (privilegeRoutineObjectProvider != null)
                     {
-                        // In ALTER mode the statement is built from the current privilege list
-                        // alone; in DDLDIFF mode the original and current lists are compared. Any
-                        // other mode leaves the result null.
-                        if (this.Mode == CodeGeneratorMode.ALTER)
+                        // In CREATE mode the statement is built from the current privilege list
+                        // alone; in ALTER mode the original and current lists are compared, as the
+                        // other function designers do. Any other mode leaves the result null.
+                        if (this.Mode == IBMVSCodeGenerator.CodeGeneratorMode.CREATE)
                         {
                             str = privilegeRoutineObjectProvider.GetGrantRevokeStatement(orgObject.ListOfPrivileges, orgObject);
                         }
-                        else if (this.Mode == CodeGeneratorMode.DDLDIFF)
+                        else if (this.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
                         {
-                            // DDLDIFF reads the original input object's privileges, so
+                            // ALTER reads the original input object's privileges, so
                             // OriginalInputObject must also be a WebServiceFunction in this mode.
                             str = privilegeRoutineObjectProvider.GetGrantRevokeStatement(old.ListOfPrivileges, orgObject.ListOfPrivileges, orgObject);
                         }
