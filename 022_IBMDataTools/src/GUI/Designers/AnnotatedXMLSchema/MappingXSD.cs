@@ -3229,7 +3229,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
           try
               { 
                VSCommand sqlCmd = vsConn.CreateCommand(selectQuery, System.Data.CommandType.Text);
-               dataTable = sqlCmd.GetDataTable(IBM.Data.Tools.Provider.Common.VSTransactionOption.TXNREQ);
+               dataTable = sqlCmd.GetDataTable(IBM.Data.Tools.Provider.Common.VSTransactionOption.Commit);
           }
              catch (VSCommandException cnox)
           {
@@ -3277,7 +3277,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
           }
 
               VSCommand sqlCmd = vsConn.CreateCommand(selectQuery, System.Data.CommandType.Text);
-              dataTable = sqlCmd.GetDataTable(IBM.Data.Tools.Provider.Common.VSTransactionOption.TXNREQ);
+              dataTable = sqlCmd.GetDataTable(IBM.Data.Tools.Provider.Common.VSTransactionOption.Commit);
 
               // The id comes from the first row; no match throws and ends in the message box. The
               // id is appended to the second query as read from the catalog.
@@ -3296,7 +3296,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
               }
 
               sqlCmd = vsConn.CreateCommand(selectQuery, System.Data.CommandType.Text);
-              dataTable = sqlCmd.GetDataTable(IBM.Data.Tools.Provider.Common.VSTransactionOption.TXNREQ);
+              dataTable = sqlCmd.GetDataTable(IBM.Data.Tools.Provider.Common.VSTransactionOption.Commit);
 
           }
           catch (VSCommandException cnox)

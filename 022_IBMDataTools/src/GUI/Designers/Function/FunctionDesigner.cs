@@ -679,12 +679,12 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                 if (dbObj != null)
                 {
                     String error = null;
-                    // The command option is switched to SQLWorksheet only for the duration of the
-                    // syntax check and is then reset to Default. If ExecuteScript throws, the
+                    // The command option is switched to Prepare only for the duration of the
+                    // syntax check and is then reset to Execute. If ExecuteScript throws, the
                     // reset is skipped.
-                    dbObj.VsConnInst.vsDbCommandInstOption = VSDbCommandInstOption.SQLWorksheet;
-                    dbObj.VsConnInst.ExecuteScript(this.GenerateCode(), VSTransactionOption.NoSupport, out error);
-                    dbObj.VsConnInst.vsDbCommandInstOption = VSDbCommandInstOption.Default;
+                    dbObj.VsConnInst.vsDbCommandInstOption = VSDbCommandInstOption.Prepare;
+                    dbObj.VsConnInst.ExecuteScript(this.GenerateCode(), VSTransactionOption.None, out error);
+                    dbObj.VsConnInst.vsDbCommandInstOption = VSDbCommandInstOption.Execute;
                     Form f = null;
                     f = new sqlValidationResult(dbObj.VsConnInst.SQLValidateResult.ToString().Trim());
                     f.ShowDialog();

@@ -930,7 +930,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
       try
       {
         string error = null;
-        ArrayList resultSetList = OLEDBShowSampleDataWidget1.vsConn.ExecuteScript(sqlString.ToString(), VSTransactionOption.COMMIT, out error);
+        ArrayList resultSetList = OLEDBShowSampleDataWidget1.vsConn.ExecuteScript(sqlString.ToString(), VSTransactionOption.Commit, out error);
         if (resultSetList.Count > 0)
         {
           DataSet ds = resultSetList[0] as DataSet;
@@ -1163,7 +1163,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
       string error = "";
       try
       {
-        ArrayList resultSetList = OLEDBShowSampleDataWidget1.vsConn.ExecuteScript(sqlString.ToString(), VSTransactionOption.COMMIT, out error);
+        ArrayList resultSetList = OLEDBShowSampleDataWidget1.vsConn.ExecuteScript(sqlString.ToString(), VSTransactionOption.Commit, out error);
         if (resultSetList.Count > 0)
         {
           return true;

@@ -388,12 +388,12 @@ namespace IBM.Data.Tools.GUI.Designers.SP
         if ( dc != null )
         {
           String errorText =null;
-          // The script is run in validate mode with auto-commit off, and the option is set back to
-          // NONE afterwards. If the execute throws, the reset is skipped and the connection stays
-          // in validate mode.
-          dc.VsConnInst.vsDbCommandInstOption = Provider.Common.VSDbCommandInstOption.VALIDATE;
-          dc.VsConnInst.ExecuteScript ( GenerateCode(), Provider.Common.VSTransactionOption.AUTO_COMMIT_OFF, out errorText );
-          dc.VsConnInst.vsDbCommandInstOption = Provider.Common.VSDbCommandInstOption.NONE;
+          // The script is prepared (validated) in a transaction that is rolled back, and the
+          // option is set back to Execute afterwards. If the execute throws, the reset is skipped
+          // and the connection stays in prepare mode.
+          dc.VsConnInst.vsDbCommandInstOption = Provider.Common.VSDbCommandInstOption.Prepare;
+          dc.VsConnInst.ExecuteScript ( GenerateCode(), Provider.Common.VSTransactionOption.Rollback, out errorText );
+          dc.VsConnInst.vsDbCommandInstOption = Provider.Common.VSDbCommandInstOption.Execute;
 
           Form sqlResultDialog = null;
           // SQLValidateResult is cleared and set to null after the dialog, so the next syntax

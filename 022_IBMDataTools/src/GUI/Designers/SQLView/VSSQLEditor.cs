@@ -226,7 +226,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
                 // Get SQL text
                 VSCommand vsCommand = vsConn.CreateCommand(this.ibmvssqlDisplayerControl1.Text, CommandType.Text);
                 
-                data = vsCommand.GetDataTable(VSTransactionOption.Default);
+                data = vsCommand.GetDataTable(VSTransactionOption.None);
 
                 this.Table = data;
 
