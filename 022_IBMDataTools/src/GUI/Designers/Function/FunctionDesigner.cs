@@ -82,7 +82,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
             OnExecuteBeforeScriptHandler += new ScriptEventHandler(OnExecuteBeforeScriptHandler_Method);
             OnSuccessfulScriptExecutionHandler += new ScriptEventHandler(OnSuccessfulScriptExecutionHandler_Method);
             OnShowScriptHandler += new ScriptEventHandler(OnShowScriptHandler_Method);
-            OnCloseHandler += new CloseDesignerEventHandler(FunctionDesigner_OnCloseHandler);
+            OnCloseHandler += new IBMVSDesignerCore.CloseDesignerEventHandler(FunctionDesigner_OnCloseHandler);
             OnExecuteAfterScriptHandler += new ScriptEventHandler(FunctionDesigner_OnExecuteAfterScriptHandler);
             DB2DesignerGraphics.InitializeTheBuiltInToolBarItemImageList();
             VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.CORE).TraceInfo);

@@ -61,8 +61,8 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
 			string hostName = "";
 			string [] connStringComponents = new string[4];
 			int portNumIndex=0;
-			Utilities.ParseTheConnectionString(OLEDBProviderWidget1.vsConn.DbConnectionInst.ConnectionString, ref connStringComponents[0], ref connStringComponents[1], ref connStringComponents[2], ref connStringComponents[3]);
-			IPAddress[] allIpsFromPingFromSystem =  Utilities.GetTheIPAddress(null, ref ipAddressToUseForPing);
+			Utilities.ParseTheConnectionString(OLEDBProviderWidget1.vsConn.DbConnectionInst.ConnectionString, out connStringComponents[0], out connStringComponents[1], out connStringComponents[2], out connStringComponents[3]);
+			IPAddress[] allIpsFromPingFromSystem =  Utilities.GetTheIPAddress(null, out ipAddressToUseForPing);
 			machineName = Dns.GetHostEntry(ipAddressToUseForPing).HostName;		
 			portNumIndex = connStringComponents[3].IndexOf(":");
 			if( portNumIndex > -1)

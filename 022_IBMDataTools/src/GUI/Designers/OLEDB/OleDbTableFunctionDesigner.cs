@@ -40,11 +40,11 @@ namespace IBM.Data.Tools.GUI.Designers.OLEDB
 
 			// The separator is read once here, so a change to the user setting is not seen by a
 			// designer that is already open.
-			UserSettingsUtil.getStatementSeparator(ref StatementSeparator);
+			UserSettingsUtil.getStatementSeparator(out StatementSeparator);
 			OnExecuteBeforeScriptHandler += new ScriptEventHandler(OnExecuteBeforeScriptHandler_Method); 
 			OnSuccessfulScriptExecutionHandler += new ScriptEventHandler(OnSuccessfulScriptExecutionHandler_Method);
 			OnShowScriptHandler += new ScriptEventHandler(OnShowScriptHandler_Method);
-			OnCloseHandler += new CloseDesignerEventHandler(OLEDBTableFunctionDesigner_OnCloseHandler);			
+			OnCloseHandler += new IBMVSDesignerCore.CloseDesignerEventHandler(OLEDBTableFunctionDesigner_OnCloseHandler);			
 			DB2DesignerGraphics.InitializeTheBuiltInToolBarItemImageList();
 			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.ViewSource).TraceInfo);
 		}

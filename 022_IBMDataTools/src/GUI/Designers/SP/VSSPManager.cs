@@ -211,9 +211,9 @@ namespace IBM.Data.Tools.GUI.Designers.SP
             if (dbVendor != null)
             {
                 if (dbVendor.Equals(MS_SQL_SERVER_VENDOR))
-                    m_dbParser.DBVendor = IBMSPMetaDataParser.DBVENDOR.MSSQLSERVER;
+                    m_dbParser.DBVendor = IBMSPMetaDataParser.DBVENDOR.MS_SQL_SERVER;
                 else
-                    m_dbParser.DBVendor = IBMSPMetaDataParser.DBVENDOR.DB2;
+                    m_dbParser.DBVendor = IBMSPMetaDataParser.DBVENDOR.IBM_DB2;
             }
 
             if (platform != null)
@@ -400,7 +400,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
                 if (value)
                 {
                     m_os390 = false;
-                    IBMSPSQLStmntObject.SetTheDefaultSPSQLStatement(DbPlatformName.i5OS);
+                    IBMSPSQLStmntObject.SetTheDefaultSPSQLStatement(DbPlatformName.AS400);
                 }
             }
         }

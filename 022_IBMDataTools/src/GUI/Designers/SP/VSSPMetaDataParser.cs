@@ -25,7 +25,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
             : base(conn) {
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
             System.Xml.XmlNode node = null;
-            IBM.Data.Tools.db2vcxml.XmlObjectUtil.setNodeFromModelConn(doc, conn, out node);
+            IBM.Data.Tools.db2vcxml.XmlObjectUtil.setNodeFromModelConn(doc, conn, ref node);
 
             if (node == null) {
                //no connection

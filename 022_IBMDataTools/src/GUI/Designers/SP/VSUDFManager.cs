@@ -19,6 +19,7 @@ using IBM.Data.Tools.GUI.Designers.SP;
 
 namespace IBM.Data.Tools.GUI.Designers.SP
 {
+    using Utilities = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities;
     #region "VSUDFManager"
     /// <summary>
     /// The class is exposed to COM under this fixed GUID, so changing it breaks existing
