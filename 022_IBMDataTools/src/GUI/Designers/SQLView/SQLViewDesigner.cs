@@ -14,7 +14,6 @@ using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.Providers.Common;
 using IBM.Data.Tools.db2vcmui;
 using IBM.Data.Tools.db2vcmui.nongui;
-using IBM.Data.Tools.db2vcmui.nongui.mdo;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Task.Common;
@@ -330,7 +329,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 
                      sql=sql+ GenerateGrantStatement()+";";
 
-					object[] userData = this.ParentDesigner.UserData;
+					object[] userData = this.UserData;
 					if (userData == null)
 					{
 						VSTrace.WriteLineIf (VSTrace.GetTraceSwitch(VSComponent.SQLViewManager).TraceError, "Save_OnMenu1Click : Manager is null");						
@@ -370,7 +369,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 				
 				   sql = sql + GenerateGrantStatement()+";";
   
-        			object[] userData = this.ParentDesigner.UserData;
+        			object[] userData = this.UserData;
 					IBM.Data.Tools.Provider.Common.VSConnection vsConn = userData[1] as IBM.Data.Tools.Provider.Common.VSConnection;
 					IBM.Data.Tools.Provider.Common.VSCommand cmd = vsConn.CreateCommand(sql, System.Data.CommandType.Text);
 

@@ -33,7 +33,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 	public partial class SQLViewMainView: IBMVSDesignerView
 	{
 		private bool informixSupported = false  ;
-		private ViewObjectHeaderName viewObjectHeaderName1;
+		private ObjectNameWidget viewObjectHeaderName1;
 
 		public delegate void ButtonClickedEventHandler(object sender, EventArgs e);
 
@@ -227,7 +227,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 		private void InitializeComponent()
 		{
 			ComponentResourceManager resources = new ComponentResourceManager(typeof(SQLViewMainView));
-			this.viewObjectHeaderName1 = new ViewObjectHeaderName();
+			this.viewObjectHeaderName1 = new ObjectNameWidget();
 			this.dB2ViewCheckOptions1 = new DB2ViewCheckOptions();
 			this.ibmvssqlEditor1 = new VSSQLEditor();
 			this.gridControlWidget1 = new IBM.Data.Tools.Widgets.GridControlWidget();
@@ -489,7 +489,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 			}
 		}
 
-		public ViewObjectHeaderName ObjectHeader
+		public ObjectNameWidget ObjectHeader
 		{
 			get
 			{
@@ -689,7 +689,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 				{
 					return false;
 				}
-				IBMViews viewsFolder = dc.VsConnInst.ViewsFolderProvider;
+				VSView viewsFolder = dc.VsConnInst.ViewsFolderProvider;
 				result = dc.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.VIEW_OPERATIONS);
 				
 			}
@@ -772,6 +772,25 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 			this.ibmvssqlEditor1.CheckSyntax();
 		}
 		
+		/// <summary>
+		/// The editor's query builder button: opens the Query Designer on the editor's SQL; when
+		/// its document closes, DocumentEvents_DocumentClosing brings the SQL back.
+		/// </summary>
+		private void ibmvssqlEditor1_ButtonClicked(object sender, EventArgs e)
+		{
+			EnvDTE._DTE dte = this.ParentDesigner == null ? null : this.ParentDesigner.GetTheDTEObject();
+			if (dte == null)
+				return;
+			dte.ExecuteCommand("Data.NewQuery", "");
+			this.xd = dte.ActiveDocument;
+			if (this.xd == null)
+				return;
+			this._documentEvents = dte.Events.get_DocumentEvents(this.xd);
+			this._documentEvents.DocumentClosing += new _dispDocumentEvents_DocumentClosingEventHandler(this.DocumentEvents_DocumentClosing);
+			int mainWindow = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle.ToInt32();
+			Win32Window.HwndGet(this.xd.ActiveWindow.Caption, mainWindow, out this.validHandle, this.SQL);
+		}
+
 		private void DocumentEvents_DocumentClosing (Document Document)
 		{
 			string str=null;
