@@ -352,7 +352,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 				IBM.Data.Tools.Utilities.Common.VSTrace.ExitIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(IBM.Data.Tools.Utilities.Common.VSComponent.TABLE).TraceInfo);
 			}
 			/// <summary>
-			/// Marks every grid row and every table index as VIRTUAL, so each is treated as already
+			/// Marks every grid row and every table index as NONE, so each is treated as already
 			/// existing and no create or drop is pending.
 			/// </summary>
 			public void setAllColumnActionFlagtoNone(IBM.Data.Tools.BravoZa.Table tbl)
@@ -363,7 +363,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 					TableXMLIndexProperties indexProp = this.keysListWidget1.gridKeys.UserData(row) as TableXMLIndexProperties;
 					if (indexProp != null)
 					{
-						indexProp.ActionFlag = IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.VIRTUAL;
+						indexProp.ActionFlag = IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.NONE;
 					}
 				}
 
@@ -372,7 +372,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 				{
 					foreach(IBM.Data.Tools.BravoZa.Index idx in tbl.ListOfIndexes)
 					{
-						idx.ActionFlag = IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.VIRTUAL.ToString();
+						idx.ActionFlag = IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.NONE.ToString();
 					}
 				}
 			}
@@ -657,9 +657,9 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 					tabProp.Name = keyProp.Name;
 					tabProp.Owner = keyProp.Owner;
 					
-					// VIRTUAL (already existing) indexes are shown read-only; NEW ones stay
+					// NONE (already existing) indexes are shown read-only; new (CREATE) ones stay
 					// editable.
-					if (keyProp.ActionFlag == IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.VIRTUAL)
+					if (keyProp.ActionFlag == IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.NONE)
 					{
 						EnableFields(tabProp, true);
 					}
@@ -724,12 +724,12 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 						if (ldx != null && ldx.Count > 0)
 						{
 							// Matches on owner and name; only an index that already exists
-							// (VIRTUAL) becomes DELETE. A NEW index just disappears with its row.
+							// (NONE) becomes DROP. A new index just disappears with its row.
 							IBM.Data.Tools.BravoZa.Index idx = getIndexFromList(pk2, ldx);
 							if (idx != null)
 							{
 								pk2Action = idx.ActionFlag.ToString();
-								if (string.Compare (pk2Action, IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.VIRTUAL.ToString(), false) == 0)
+								if (string.Compare (pk2Action, IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.NONE.ToString(), false) == 0)
 								{
 									idx.ActionFlag = IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.DROP.ToString();
 								}
@@ -1114,7 +1114,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 						return ;
 					}
 					// After a save, every grid row is added on top of the baseline index list and
-					// reset to VIRTUAL, so the indexes now count as existing and the editors lock.
+					// reset to NONE, so the indexes now count as existing and the editors lock.
 					indexList = new System.Collections.Generic.List<IBM.Data.Tools.BravoZa.IIndex>();
 					if (existingTable != null)
 					{
@@ -1149,8 +1149,8 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 								idx.Comment = _indexProp.Comment;
 								idx.SystemGenerated = _indexProp.SystemGenerated;
 							
-								_indexProp.ActionFlag = IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.VIRTUAL;
-								idx.ActionFlag = IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.VIRTUAL.ToString();
+								_indexProp.ActionFlag = IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.NONE;
+								idx.ActionFlag = IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.NONE.ToString();
 
 								if (tbl.Primary_Key != null && tbl.Primary_Key.Name.Equals(_indexProp.Name))
 								{
@@ -1220,7 +1220,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 						return;
 					}
 					// When the grid already holds rows (header row plus data), the view is not
-					// reloaded; the rows and the table's indexes are instead reset to VIRTUAL, the
+					// reloaded; the rows and the table's indexes are instead reset to NONE, the
 					// state that marks an index as already existing in the database.
 					if (keysListWidget1.gridKeys.Rows > 1)
 					{
@@ -1274,10 +1274,10 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 							indexProp.IndexType = IBM.Data.Tools.Utilities.Common.CNLS.loadString("XML_INDEX");
 							indexProp.Namespace = idx.Namespace;
 							indexProp.IsUnique = idx.IsUnique;
-							// Loaded indexes start as VIRTUAL, which makes their properties
+							// Loaded indexes start as NONE, which makes their properties
 							// read-only and disables the pattern helper until the index is
 							// recreated as new.
-							indexProp.ActionFlag = IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.VIRTUAL;
+							indexProp.ActionFlag = IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.NONE;
 							indexProp.SystemGenerated = idx.SystemGenerated;
 							if (tbl.Primary_Key != null && tbl.Primary_Key.Name.Equals(idx.Name))
 							{
@@ -1381,7 +1381,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 		}
 
 		/// <summary>
-		/// Pattern edits from the helper apply only to rows that are not VIRTUAL, since existing
+		/// Pattern edits from the helper apply only to rows that are not NONE, since existing
 		/// indexes are read-only.
 		/// </summary>
 		private void xmlPatternGen1_XMLPatternChanged(object sender, EventArgs e)
@@ -1392,7 +1392,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 			{
 				return;
 			}
-			if (kp.ActionFlag == IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.VIRTUAL)
+			if (kp.ActionFlag == IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.NONE)
 			{
 				return;
 			}
@@ -1405,7 +1405,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 					return;
 				}
 				TableXMLIndexProperties tabProp = (TableXMLIndexProperties)this.keysListWidget1.gridKeys.UserData(this.keysListWidget1.gridCurIndex);
-				if (tabProp.ActionFlag == IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.VIRTUAL)
+				if (tabProp.ActionFlag == IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.NONE)
 				{
 					return;
 				}
@@ -1444,7 +1444,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 			{
 				return;
 			}
-			if (kp.ActionFlag == IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.VIRTUAL)
+			if (kp.ActionFlag == IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.NONE)
 			{
 				return;
 			}
@@ -1457,7 +1457,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 					return;
 				}
 				TableXMLIndexProperties tabProp = (TableXMLIndexProperties)this.keysListWidget1.gridKeys.UserData(this.keysListWidget1.gridCurIndex);
-				if (tabProp.ActionFlag == IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.VIRTUAL)
+				if (tabProp.ActionFlag == IBM.Data.Tools.BravoZa.Table.ACTION_FLAG.NONE)
 				{
 					return;
 				}
