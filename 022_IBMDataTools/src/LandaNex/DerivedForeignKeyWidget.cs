@@ -808,11 +808,11 @@ namespace LandaNex
 				SortedList sel_cols_cnt=null;
 				// Both lists are cloned so the replacements below never change the caller's lists
 				// until selCols is reassigned at the end.
-				ColumnsCore.ColumnsListClone(selCols, ref sel_cols_cnt);
+				ColumnsCore.ColumnsListClone(selCols, out sel_cols_cnt);
 
 
 				SortedList all_cols_cnt=null;
-				ColumnsCore.ColumnsListClone(allCols, ref all_cols_cnt);
+				ColumnsCore.ColumnsListClone(allCols, out all_cols_cnt);
 			
 				// Need to store the column names in the base wgt
 				// class: Will be needed to set the

@@ -456,7 +456,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                     // cleared, then turned back on.
                     fnReturnTypeWidget1.returnTypeGridWidget1.SkipEnterCell_And_AfterRowColChange = true;
 
-                    fnReturnTypeWidget1.returnTypeGridWidget1.gridColumns.ClearAll(GridControlWidget.CLEAR_OPTION.ClearRowsOnly);
+                    fnReturnTypeWidget1.returnTypeGridWidget1.gridColumns.ClearAll(GridControlWidget.CLEAR_OPTION.ContentOnly);
 
                     fnReturnTypeWidget1.returnTypeGridWidget1.SkipEnterCell_And_AfterRowColChange = false;
 
@@ -1042,7 +1042,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                     VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.FUNCTION).TraceInfo);
 
                     fnParamWidge1.spParamGridWidget1.SkipEnterCell_And_AfterRowColChange = true;
-                    fnParamWidge1.spParamGridWidget1.gridColumns.ClearAll(GridControlWidget.CLEAR_OPTION.ClearRowsOnly);
+                    fnParamWidge1.spParamGridWidget1.gridColumns.ClearAll(GridControlWidget.CLEAR_OPTION.ContentOnly);
                     fnParamWidge1.spParamGridWidget1.SkipEnterCell_And_AfterRowColChange = false;
 
                     IEnumerator paramKeys = fn.ParamList.Keys.GetEnumerator();

@@ -678,7 +678,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
         // ClearAll is repeated once per data row. Each pass clears data only, not the grid layout.
         for (int i = 0; i < numRows - 1; i++)
         {
-          this.columnsSelectorWidget1.gridSelectedColumns.ClearAll(GridControlWidget.CLEAR_OPTION.DATA_ONLY);
+          this.columnsSelectorWidget1.gridSelectedColumns.ClearAll(GridControlWidget.CLEAR_OPTION.ContentOnly);
         }
         this.OLEDBColumnMappingWidget.clearTheWidget();
 

@@ -280,7 +280,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 				// Row and column change handling is suppressed while the grid is cleared, so the
 				// clear does not fire per-row cell logic.
 				this.spParamGridWidget1.SkipEnterCell_And_AfterRowColChange = true;
-				this.spParamGridWidget1.gridColumns.ClearAll(IBM.Data.Tools.Widgets.GridControlWidget.CLEAR_OPTION.CLEAR_USER_DATA);
+				this.spParamGridWidget1.gridColumns.ClearAll(IBM.Data.Tools.Widgets.GridControlWidget.CLEAR_OPTION.ContentOnly);
 				this.spParamGridWidget1.SkipEnterCell_And_AfterRowColChange = false;
 				IEnumerator enumSPParams = sp.ParamList.Keys.GetEnumerator();
 				IBM.Data.Tools.Property.SPParamProperties spParamPropertiesInst = null;

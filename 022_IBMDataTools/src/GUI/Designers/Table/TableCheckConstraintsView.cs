@@ -191,9 +191,9 @@ namespace IBM.Data.Tools.GUI.Designers.Table
     #endregion
     private bool TableCheckConstraintsView_OnActivateHandler(Object sender, IBMVSDesignerActivateEventArgs args)
     {
-      if (!((TableDesigner)ParentDesigner).viewActivated[(int)TableDesigner.VIEW_TP.CHECK_CONSTR_VIEW])
+      if (!((TableDesigner)ParentDesigner).viewActivated[4])
       {
-        ((TableDesigner)ParentDesigner).viewActivated[(int)TableDesigner.VIEW_TP.CHECK_CONSTR_VIEW] = true;
+        ((TableDesigner)ParentDesigner).viewActivated[4] = true;
         FromObject( ParentDesigner.OriginalInputObject);
       }
 
@@ -653,12 +653,12 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 
     public override void FromObject( IBM.Data.Tools.BravoZa.Core obj)
     {
-      if (!((TableDesigner)ParentDesigner).viewActivated[(int)TableDesigner.VIEW_TP.CHECK_CONSTR_VIEW]
+      if (!((TableDesigner)ParentDesigner).viewActivated[4]
         && !((TableDesigner)ParentDesigner).scriptExecuted) return;
       try
       {
       VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.UI_TABLE_VIEW).TraceInfo);
-      keysListWidget1.gridKeys.ClearAll((GridControlWidget.CLEAR_OPTION)GridControlWidget.CLEAR_OPTION.CLEAR);
+      keysListWidget1.gridKeys.ClearAll((GridControlWidget.CLEAR_OPTION)GridControlWidget.CLEAR_OPTION.ContentOnly);
 
       
       m_checkConst = new CheckConstraint();

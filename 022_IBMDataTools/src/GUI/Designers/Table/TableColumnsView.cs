@@ -59,7 +59,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
                 DataConn dataConn = tb.Parent as DataConn;
                 if (dataConn != null)
                 {
-                    ProviderTablesFolder tblfldrprov = dataConn.VsConnInst.TablesFolderProvider;
+                    VSTable tblfldrprov = dataConn.VsConnInst.TablesFolderProvider;
           
                     bool hasNodeGroup = dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(
                         ProviderFeature.NodeGroup_NODEGROUPS);
@@ -399,7 +399,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
             // Enter-cell and row/col-change handling is suppressed while the grid is cleared, so
             // those events do not run against rows that are being removed.
             this.columnsGridWidget1.SkipEnterCell_And_AfterRowColChange= true;
-            this.columnsGridWidget1.gridColumns.ClearAll(GridControlWidget.CLEAR_OPTION.CO_DATASOURCE);
+            this.columnsGridWidget1.gridColumns.ClearAll(GridControlWidget.CLEAR_OPTION.ContentOnly);
             this.columnsGridWidget1.SkipEnterCell_And_AfterRowColChange = false;
             System.Collections.IEnumerator keyEnum = listOfCols.Keys.GetEnumerator();
             TableColumnProperties tableColProps = null;

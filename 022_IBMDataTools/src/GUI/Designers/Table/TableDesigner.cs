@@ -63,7 +63,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 
       // The separator is read from user settings once per designer, so a later settings change
       // does not reach a designer that is already open.
-      UserSettingsUtil.getStatementSeparator(ref this.StatementSeparator);
+      UserSettingsUtil.getStatementSeparator(out this.StatementSeparator);
       base.OnExecuteAfterScriptHandler += new ScriptEventHandler(this.OnExecuteAfterScriptHandler_Method);
       base.OnExecuteBeforeScriptHandler += new ScriptEventHandler(this.OnExecuteBeforeScriptHandler_Method);
       base.OnSuccessfulScriptExecutionHandler += new ScriptEventHandler(this.OnSuccessfulScriptExecutionHandler_Method);

@@ -16,7 +16,6 @@ using IBM.Data.Tools.Widgets;
 using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.GUI.HelpIds;
 using LandaNex;
 namespace IBM.Data.Tools.GUI.Designers.Table
 {
@@ -122,7 +121,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 		{
 			if(dc == null)
 				return;
-			IBM.Data.Tools.Provider.Common.FolderProvider tablesFolder = dc.VsConnInst.TablesFolderProvider;
+			IBM.Data.Tools.Provider.Common.VSTable tablesFolder = dc.VsConnInst.TablesFolderProvider;
 
 			bool updateRuleSupported = dc.VsConnInst.ListOfFeatures.IsFeatureSupported(IBM.Data.Tools.Provider.Common.ProviderFeature.SCHEMA_SUPPORTED);
 			// The update rule controls are hidden when the connection lacks the SCHEMA_SUPPORTED
@@ -201,7 +200,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 		}
 		public override void NLSize()
 		{
-			DB2Designer designer = ParentDesigner as DB2Designer;
+			IBMVSDesigner designer = ParentDesigner as IBMVSDesigner;
 
 			DesignerTitle                = CNLS.loadString("TABLE_KEYS_VIEW_TITLE");
 			ToolbarActivateToolTip       = CNLS.loadString("TABLE_KEYS_VIEW_TITLE");
@@ -562,7 +561,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 				// Each load starts from an empty grid and fresh prototype key objects. These
 				// prototypes only serve as factories for property instances in
 				// CreateUIParamPropertyInst.
-				keysListWidget1.gridKeys.ClearAll(GridControlWidget.CLEAR_OPTION.REMOVE_ALL_ROWS_COLS);
+				keysListWidget1.gridKeys.ClearAll(GridControlWidget.CLEAR_OPTION.ContentOnly);
 				
 				// BEGIN m_ object initialization addition
 				m_primaryKey = new PrimaryKey();
@@ -2025,8 +2024,8 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 			{
 				IBM.Data.Tools.BravoZa.ColumnsCore obj = ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.ColumnsCore ;
 				SortedList  availableColumns = obj.ListOfColumns;
-				SortedList  newAvailableColumns = new IBM.Data.Tools.db2vcmui.Core.DataStructs.UIParamList();
-				IBM.Data.Tools.BravoZa.ColumnsCore.ColumnsListClone(availableColumns, ref newAvailableColumns);
+				SortedList  newAvailableColumns = new SortedList();
+				IBM.Data.Tools.BravoZa.ColumnsCore.ColumnsListClone(availableColumns, out newAvailableColumns);
 
 				if( newAvailableColumns != null && keyCols != null )
 					columnsSelectorWidget1.UpdateColumnsList(availableColumns, ref newAvailableColumns, ref keyCols);

@@ -620,7 +620,7 @@ namespace IBM.Data.Tools.GUI.Designers.Triggers {
                     return;
                  // The grid is emptied before it is filled again, so calling this method more than
                  // once does not list any trigger twice.
-                 keysListWidget1.gridKeys.ClearAll(GridControlWidget.CLEAR_OPTION.RESET_MODEL_DOM);
+                 keysListWidget1.gridKeys.ClearAll(GridControlWidget.CLEAR_OPTION.ContentOnly);
 
                 // we need a clone of the list, because the VH constraints will remove columns if we view and make changes
                 // but dont save. The list will be out of sync and can cause exceptions or wrong scripts to run.
