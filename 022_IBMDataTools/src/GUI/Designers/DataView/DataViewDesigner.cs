@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Data;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Map;
 
 using Microsoft.VisualStudio.Shell.Interop;
 using System.Reflection;
