@@ -159,18 +159,20 @@ namespace IBM.Data.Tools.GUI.Designers.DataView
 		{
 			if (this.DataGrid.Grid.Rows.Count > 1)
 			{
-				this.DataGrid.Grid.TopRow = 1;
 				this.DataGrid.Grid.Row = 1;
+				this.DataGrid.Grid.ShowCell(1, this.DataGrid.Grid.Col < 1 ? 1 : this.DataGrid.Grid.Col);
 			}
 			updateRecordLabel();
 		}
 
 		/// <summary>
-		/// Ends the cell edit in progress, so its value reaches the table.
+		/// Ends the cell edit in progress, so its value reaches the table: the grid takes the
+		/// focus from its editor.
 		/// </summary>
 		public void finishEdit()
 		{
-			this.DataGrid.Grid.FinishEditing();
+			if (this.DataGrid.Grid.Editor != null)
+				this.DataGrid.Grid.Focus();
 		}
 
 		/// <summary>

@@ -15,6 +15,8 @@ using C1.Win.C1FlexGrid ;
 using System.Drawing;
 using EnvDTE;
 using System.Text;
+using IBM.Data.Tools.Widgets;
+using RenbeVio.XML;
 
 namespace IBM.Data.Tools.GUI.Designers.DataView {
 	public class DataViewXMLView : ScriptCodeEditorView {
@@ -124,7 +126,7 @@ namespace IBM.Data.Tools.GUI.Designers.DataView {
             // With no resolver, includes are not fetched at read time. Only the main document's
             // own include list is counted.
             schemaReader.XmlResolver = null;
-            XmlSchema xmlO= XmlSchema.Read(schemaReader, null);
+            System.Xml.Schema.XmlSchema xmlO= System.Xml.Schema.XmlSchema.Read(schemaReader, null);
             //check if the XML Schema is multi-XSD
            if(xmlO.Includes.Count > 0)
             {
