@@ -284,9 +284,9 @@ namespace IBM.Data.Tools.GUI.Designers.DataView
                 schemaName = obj[2].ToString();
                 uniqueName = obj[7].ToString();
 
-                // The dialog is opened in RESULT mode. In that mode the widget's Result is read
+                // The dialog is opened in Discovery mode. In that mode the widget's Result is read
                 // back as the DataSet of discovered columns.
-                ProcedureRunOptionsDlg genResult = new ProcedureRunOptionsDlg(ProcParamDataView.MODE.RESULT, vsConn, schemaName, uniqueName);
+                ProcedureRunOptionsDlg genResult = new ProcedureRunOptionsDlg(ProcParamDataView.MODE.Discovery, vsConn, schemaName, uniqueName);
                 ProcParamDataView m_genResult = genResult.ProcedureRuntOptionWidget;
                 
                 genResult.ShowDialog();

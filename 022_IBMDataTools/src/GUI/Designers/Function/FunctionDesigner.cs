@@ -909,11 +909,11 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                     // boolean flags differ, and they are swapped between the two branches.
                     if (newObj.m_outputType.Equals("Scalar"))
                     {
-                        dlg = new IBM.Data.Tools.Widgets.ProcedureRunOptionsDlg(IBM.Data.Tools.Widgets.ProcParamDataView.MODE.FUNCTION_INVOCATION, dbSchema.VsConnInst, schemaName, finalName, true, false, newObj.Name);
+                        dlg = new IBM.Data.Tools.Widgets.ProcedureRunOptionsDlg(IBM.Data.Tools.Widgets.ProcParamDataView.MODE.Execute, dbSchema.VsConnInst, schemaName, finalName, true, false, newObj.Name);
                     }
                     else
                     {
-                        dlg = new IBM.Data.Tools.Widgets.ProcedureRunOptionsDlg(IBM.Data.Tools.Widgets.ProcParamDataView.MODE.FUNCTION_INVOCATION, dbSchema.VsConnInst, schemaName, finalName, false, true, newObj.Name);
+                        dlg = new IBM.Data.Tools.Widgets.ProcedureRunOptionsDlg(IBM.Data.Tools.Widgets.ProcParamDataView.MODE.Execute, dbSchema.VsConnInst, schemaName, finalName, false, true, newObj.Name);
                     }//Zen UDF w/ quoted names
                     IBM.Data.Tools.Widgets.ProcParamDataView genWidget = dlg.ProcedureRuntOptionWidget;
 
