@@ -78,7 +78,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
 
             }
 
-            UserSettingsUtil.getStatementSeparator(ref this.StatementSeparator);
+            UserSettingsUtil.getStatementSeparator(out this.StatementSeparator);
             OnExecuteBeforeScriptHandler += new ScriptEventHandler(OnExecuteBeforeScriptHandler_Method);
             OnSuccessfulScriptExecutionHandler += new ScriptEventHandler(OnSuccessfulScriptExecutionHandler_Method);
             OnShowScriptHandler += new ScriptEventHandler(OnShowScriptHandler_Method);

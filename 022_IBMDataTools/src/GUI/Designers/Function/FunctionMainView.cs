@@ -11,14 +11,9 @@ using IBM.Data.DB2;
 using IBM.Data.Tools.GUI.Designers.SP;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Property;
-using IBM.Data.Tools.Querybuilder.Datastore;
-using IBM.Data.Tools.Querybuilder.Util;
-using IBM.Data.Tools.Querybuilder.UI.Util;
 using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.GUI.Designers;
-using IBM.Data.Tools.Utilities.Designers;
-using IBM.Data.Tools.db2vcnui.gui;
 using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.Widgets;
 using IBM.Data.Tools.Provider.Common;
@@ -819,7 +814,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
 
         private void txtObjectName_TextChanged(object sender, EventArgs e)
         {
-            BaseDesigner bd = this.ParentDesigner;
+            IBMVSDesigner bd = this.ParentDesigner;
             // Keeps the designer's input object name in step with every keystroke in the name box.
             bd.InputObject.Name = FunctionNameWidget1.ObjectName;
         }

@@ -10,12 +10,9 @@ using System.Xml;
 using EnvDTE;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Common;
-using IBM.Data.Tools.Designers;
 using IBM.Data.Tools.Provider;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Util;
-using IBM.Data.Tools.CodeGenerators;
-using IBM.Data.Tools.db2vcnui.gui;
 using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.GUI.Designers.OLEDB;
 using IBM.Data.Tools.GUI.Designers.QBuilderHandle;
@@ -551,6 +548,25 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
     /// through validHandle. Empty or whitespace text leaves the editor as it is. The handle is
     /// reset to 0 afterwards in every case.
     /// </summary>
+    /// <summary>
+    /// The source data widget's query builder button: opens the Query Designer on the query's
+    /// SQL; when its document closes, DocumentEvents_DocumentClosing brings the SQL back.
+    /// </summary>
+    private void OLEDBSourceDataWidget1_ButtonClicked(object sender, EventArgs e)
+    {
+      EnvDTE._DTE dte = this.ParentDesigner == null ? null : this.ParentDesigner.GetTheDTEObject();
+      if (dte == null)
+        return;
+      dte.ExecuteCommand("Data.NewQuery", "");
+      xd = dte.ActiveDocument;
+      if (xd == null)
+        return;
+      _documentEvents = dte.Events.get_DocumentEvents(xd);
+      _documentEvents.DocumentClosing += new _dispDocumentEvents_DocumentClosingEventHandler(DocumentEvents_DocumentClosing);
+      int mainWindow = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle.ToInt32();
+      Win32Window.HwndGet(xd.ActiveWindow.Caption, mainWindow, out validHandle, this.OLEDBSourceDataWidget1.ibmvssqlEditor1.Text);
+    }
+
     private void DocumentEvents_DocumentClosing(Document Document)
     {
       StringBuilder windoText = new StringBuilder(255);
