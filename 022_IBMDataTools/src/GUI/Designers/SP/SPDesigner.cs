@@ -22,7 +22,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
   using NONGUIPARSER = IBM.Data.Tools.db2vcmui.nongui;
 
   [System.Reflection.Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = false)]
-  public class SPDesigner : IBM.Data.Tools.GUI.Designers.IBMVSScriptDesigner , IDebuggable , IExecutable, Microsoft.VisualStudio.Shell.Interop.IVsDebuggerEvents, ISupportBreakpoints, IDebugEnvironmentEvents
+  public class SPDesigner : IBM.Data.Tools.GUI.Designers.IBMVSScriptDesigner , IDebuggable , IBM.Data.Tools.Utilities.Common.IExecutable, Microsoft.VisualStudio.Shell.Interop.IVsDebuggerEvents, ISupportBreakpoints, IDebugEnvironmentEvents
   {
 
     internal VSSPManager SPManager = null;
@@ -36,7 +36,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
     //For debugging
     private Microsoft.VisualStudio.Shell.Interop.IVsDebugger vsDebugger;
     private uint m_dwDebuggerEventsCookie;
-    private IBM.Data.Tools.Utilities.Common.DebugState m_currentDebugMode = Utilities.Common.DebugState.DsDesignMode;
+    private IBM.Data.Tools.Utilities.Common.DebugState m_currentDebugMode = Utilities.Common.DebugState.Design;
     private IBM.Data.Tools.Utilities.Common.IDebugEnvironment debugEnvironment;
 
     public SPDesigner ()
@@ -418,7 +418,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
       {
         StoredProcedure sp = (StoredProcedure)this.InputObject;
         StoredProcedure.DebugModeOptions debugMode = sp.DebugMode;
-        if (debugMode == StoredProcedure.DebugModeOptions.DB2SP_ALLOW_DEBUG_MODE)
+        if (debugMode == StoredProcedure.DebugModeOptions.ALLOW)
           enable = true;
       }
       return enable;
@@ -1132,7 +1132,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 
     internal bool InDebugMode()
     {
-      return (m_currentDebugMode == Utilities.Common.DebugState.DsDebugMode);
+      return (m_currentDebugMode == Utilities.Common.DebugState.Debugging);
     }
 
     public int OnModeChange(Microsoft.VisualStudio.Shell.Interop.DBGMODE dbgmodeNew)
@@ -1457,7 +1457,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
       m_currentDebugMode = newMode;
       // The display argument is true only in design mode; every other state switches the view to
       // debug mode.
-      UpdateCodeDisplayMode((newMode == Utilities.Common.DebugState.DsDesignMode));
+      UpdateCodeDisplayMode((newMode == Utilities.Common.DebugState.Design));
       return 0;
     }
 

@@ -16,7 +16,6 @@ using IBM.Data.Tools.db2vmdlx;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Widgets;
 using IBM.Data.Tools.db2vcmui.nongui;
-using IBM.Data.Tools.db2vcmui.utilities;
 
 namespace IBM.Data.Tools.GUI.Designers.SP
 {
@@ -105,8 +104,8 @@ namespace IBM.Data.Tools.GUI.Designers.SP
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SSD).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(VsaiDB2TraceID.VsaiDB2UiWinPrj_SPMain_InitializeTheChildren_10,
-                   VsaiDB2TraceEvent.Error, e.StackTrace);
+                VsaiDB2Trace.FncData(148,
+                   (int)VsaiDB2Trace.Severity.ERROR, e.StackTrace);
             }
         }
 
@@ -142,8 +141,8 @@ namespace IBM.Data.Tools.GUI.Designers.SP
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SSD).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(VsaiDB2TraceID.VsaiDB2UiWinPrj_SPMain_initializeThePropertyClass_10,
-                   VsaiDB2TraceEvent.Error, e.StackTrace);
+                VsaiDB2Trace.FncData(149,
+                   (int)VsaiDB2Trace.Severity.ERROR, e.StackTrace);
             }
       }
 
@@ -184,7 +183,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
         }
 
         /// <summary>
-        /// Debug is hidden and disabled when the debug mode is OFF. In every other mode it follows
+        /// Debug is hidden and disabled when the debug mode is DISABLE. In every other mode it follows
         /// the same rules as Execute.
         /// </summary>
         public void QueryStatusDebug(out bool visible, out bool enabled)
@@ -194,7 +193,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 
             if (this.spidWidget1 != null)
             {
-                if (this.spidWidget1.DebugModeComboBox.Text.Equals(StoredProcedure.DebugModeOptions.OFF.ToString()))
+                if (this.spidWidget1.DebugModeComboBox.Text.Equals(StoredProcedure.DebugModeOptions.DISABLE.ToString()))
                 {
                     visible = false;
                     enabled = false;
@@ -441,9 +440,10 @@ namespace IBM.Data.Tools.GUI.Designers.SP
                         return;
                     }
 
-                    // When the procedure was opened from the OUTPUT menu, the parameter section is
+                    // When the procedure was opened to add a version (ADD_VERSION), whose
+                    // parameters must stay those of the procedure, the parameter section is
                     // disabled and collapsed.
-                    if (sp.MenuInvoked == StoredProcedure.InvocationMenus.OUTPUT)
+                    if (sp.MenuInvoked == StoredProcedure.InvocationMenus.ADD_VERSION)
                     {
                         this.spParamWidge1.Enabled = false;
                         Collapse(spParamWidge1, true);
@@ -552,8 +552,8 @@ namespace IBM.Data.Tools.GUI.Designers.SP
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SSD).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(VsaiDB2TraceID.VsaiDB2UiWinPrj_SPMain_PostInitialize_10,
-                   VsaiDB2TraceEvent.Error, e.StackTrace);
+                VsaiDB2Trace.FncData(150,
+                   (int)VsaiDB2Trace.Severity.ERROR, e.StackTrace);
             }
         }
 
@@ -1014,8 +1014,8 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 
         /// <summary>
         /// Sets the procedure type to EXTERNAL unless the provider supports the native type only.
-        /// EXTERNAL enables the z/OS options section and removes the TEST debug mode. NATIVE
-        /// collapses and disables the section and restores TEST. Any other type changes nothing.
+        /// EXTERNAL enables the z/OS options section and removes the DISABLE debug mode. NATIVE
+        /// collapses and disables the section and restores DISABLE. Any other type changes nothing.
         /// </summary>
         public void EnableDisable_zOS_Section()
         {
@@ -1048,9 +1048,9 @@ namespace IBM.Data.Tools.GUI.Designers.SP
                     Collapse(this.propertyControlWidget1, false);
                     spidWidget1.EnableSpecificNameField(false);
                     if (
-                        spidWidget1.DebugModeComboBox.Items.Contains(StoredProcedure.DebugModeOptions.TEST.ToString()))
+                        spidWidget1.DebugModeComboBox.Items.Contains(StoredProcedure.DebugModeOptions.DISABLE.ToString()))
                     {
-                        spidWidget1.DebugModeComboBox.Items.Remove(StoredProcedure.DebugModeOptions.TEST.ToString());
+                        spidWidget1.DebugModeComboBox.Items.Remove(StoredProcedure.DebugModeOptions.DISABLE.ToString());
                     }
                     // update list of params types
                     this.spParamWidge1.spParamGridWidget1.updateListOfParameterDataTypes();
@@ -1061,9 +1061,9 @@ namespace IBM.Data.Tools.GUI.Designers.SP
                     this.propertyControlWidget1.Enabled = false;
                     spidWidget1.EnableSpecificNameField(true);
                     if (
-                        !spidWidget1.DebugModeComboBox.Items.Contains(StoredProcedure.DebugModeOptions.TEST.ToString()))
+                        !spidWidget1.DebugModeComboBox.Items.Contains(StoredProcedure.DebugModeOptions.DISABLE.ToString()))
                     {
-                        spidWidget1.DebugModeComboBox.Items.Add(StoredProcedure.DebugModeOptions.TEST.ToString());
+                        spidWidget1.DebugModeComboBox.Items.Add(StoredProcedure.DebugModeOptions.DISABLE.ToString());
                     }
                     this.spParamWidge1.spParamGridWidget1.updateListOfParameterDataTypes();
                 }
@@ -1197,9 +1197,9 @@ namespace IBM.Data.Tools.GUI.Designers.SP
         /// later calls from the expand button or script execution do nothing.
         /// </summary>
         public void populateSPParamWidget() {
-            if (!((SPDesigner)ParentDesigner).viewActivated[(int)SPDesigner.Constants.MAINVIEW])
+            if (!((SPDesigner)ParentDesigner).viewActivated[0])
             {
-                ((SPDesigner)ParentDesigner).viewActivated[(int)SPDesigner.Constants.MAINVIEW] = true;
+                ((SPDesigner)ParentDesigner).viewActivated[0] = true;
                 spParamWidge1.FromObject((BravoZa.StoredProcedure)((SPDesigner)ParentDesigner).OriginalInputObject.Clone());
             }
         }

@@ -186,7 +186,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 				// import.
 				IBMVSDesignerView ibmVsDesignerView = this.UIManager as IBMVSDesignerView;
 				StoredProcedure sp = new StoredProcedure();
-				Function function = new Function();
+				IBM.Data.Tools.BravoZa.Function function = new IBM.Data.Tools.BravoZa.Function();
 				Type obj1 = sp.GetType();
 				object inputObject1 = ibmVsDesignerView.ParentDesigner.InputObject;
 				if (inputObject1.GetType().Equals(obj1))
@@ -201,7 +201,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 					object inputObject2 = ibmVsDesignerView.ParentDesigner.InputObject;
 					if (inputObject2.GetType().Equals(obj2))
 					{
-						function = ibmVsDesignerView.ParentDesigner.InputObject as Function;
+						function = ibmVsDesignerView.ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.Function;
 						// This tests sp, not function, and sp still holds the new instance made
 						// above, so the function branch always takes function.Parent.
 						if (sp != null)
@@ -368,7 +368,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 				if (parentCol == null) return;
 
 				StoredProcedure sp = new StoredProcedure();
-				Function function = new Function();
+				IBM.Data.Tools.BravoZa.Function function = new IBM.Data.Tools.BravoZa.Function();
 				IBMVSDesignerView ibmVsDesignerView = this.UIManager as IBMVSDesignerView;
 				if (ibmVsDesignerView.ParentDesigner.InputObject.GetType().Equals(sp.GetType()))
 				{
@@ -377,7 +377,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 				}
 				else if (ibmVsDesignerView.ParentDesigner.InputObject.GetType().Equals(function.GetType()))
 				{
-					function = ibmVsDesignerView.ParentDesigner.InputObject as Function;
+					function = ibmVsDesignerView.ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.Function;
 					if (function == null) return;
 				}
 				if (this.dc == null) return;
