@@ -311,7 +311,7 @@ namespace IBM.Data.Tools.GUI.Designers.Triggers {
                 // The trigger list is cloned again here, because this method is reached without
                 // FromObject. Adds and removes change the model list in place, so sharing that
                 // list would keep the clone from staying apart from it.
-                ColumnsCore.TriggersListClone (cols.ListOfTriggers, ref listOfExistingTriggers);
+                ColumnsCore.TriggersListClone (cols.ListOfTriggers, out listOfExistingTriggers);
 
                 // set ColSeq attr in the TriggerProps of gridrows
                 int skip = -1;
@@ -499,7 +499,7 @@ namespace IBM.Data.Tools.GUI.Designers.Triggers {
                     ColumnsCore cols       = ParentDesigner.InputObject as ColumnsCore;
                     SortedList tableCols   = cols.ListOfColumns;
                     SortedList tmpTableCols = new SortedList();
-                    ColumnsCore.ColumnsListClone (tableCols, ref tmpTableCols);
+                    ColumnsCore.ColumnsListClone (tableCols, out tmpTableCols);
 
                     if ( tmpTableCols != null && triggerCols != null )
                         columnsSelectorWidget1.UpdateColumnsList (tableCols, ref tmpTableCols, ref triggerCols);
@@ -522,7 +522,7 @@ namespace IBM.Data.Tools.GUI.Designers.Triggers {
                 ColumnsCore cols     = ParentDesigner.InputObject as ColumnsCore;
                 SortedList tableCols = cols.ListOfColumns;
                 SortedList tmpTableCols = new SortedList();
-                ColumnsCore.ColumnsListClone (tableCols, ref tmpTableCols);
+                ColumnsCore.ColumnsListClone (tableCols, out tmpTableCols);
 
                 if ( tmpTableCols != null && trigCols != null )
                     columnsSelectorWidget1.UpdateColumnsList (tableCols, ref tmpTableCols, ref trigCols);
@@ -629,7 +629,7 @@ namespace IBM.Data.Tools.GUI.Designers.Triggers {
                 // The triggers are cloned because later edits that are never saved must leave the
                 // model's own list as it was. Otherwise that list falls out of step and can lead
                 // to exceptions or wrong scripts.
-                ColumnsCore.TriggersListClone (cols.ListOfTriggers, ref listOfExistingTriggers);
+                ColumnsCore.TriggersListClone (cols.ListOfTriggers, out listOfExistingTriggers);
 
                 TriggerProperties obj_triggerProp;
                 foreach (Trigger item in listOfExistingTriggers) {
