@@ -9,6 +9,7 @@ using System.Xml;
 using IBM.Data.DB2;
 using System.Runtime.InteropServices;
 using IBM.Data.Tools.db2vcxml;
+using CNLS = IBM.Data.Tools.Utilities.Common.CNLS;
 
 namespace LandaNex
 {
@@ -379,13 +380,13 @@ namespace LandaNex
 		//Released
 		private void initializeNLSStrings()
 		{
-			IBM.Data.DB2.CNLS.loadStringControlText( "DB2_webservice_title", this); 
-			IBM.Data.DB2.CNLS.loadStringControlText( "WEBSERVICE_WSDLLOCATION", labelWSDLFileLocation);
-			IBM.Data.DB2.CNLS.loadStringControlText( "WEBSERVICE_WSDESCRIPTION", labelWebServiceDesc);
-			IBM.Data.DB2.CNLS.loadStringControlText( "WEBSERVICE_OPENTESTCLIENT", checkBoxOpenTestClient);
-			IBM.Data.DB2.CNLS.loadStringControlText( "DeployUser", labelUser);
-			IBM.Data.DB2.CNLS.loadStringControlText( "DeployPassword", labelPassword);
-			IBM.Data.DB2.CNLS.loadStringControlText( "OperationDetails", labelGrid);
+			CNLS.loadStringControlText( "DB2_webservice_title", this); 
+			CNLS.loadStringControlText( "WEBSERVICE_WSDLLOCATION", labelWSDLFileLocation);
+			CNLS.loadStringControlText( "WEBSERVICE_WSDESCRIPTION", labelWebServiceDesc);
+			CNLS.loadStringControlText( "WEBSERVICE_OPENTESTCLIENT", checkBoxOpenTestClient);
+			CNLS.loadStringControlText( "DeployUser", labelUser);
+			CNLS.loadStringControlText( "DeployPassword", labelPassword);
+			CNLS.loadStringControlText( "OperationDetails", labelGrid);
 			IBM.Data.Tools.db2vcnui.HelpHelper.RegisterDynamicHelp(this, "vs.ibmdb.webservices");
 				
 			// Set accessible names
