@@ -141,7 +141,7 @@ namespace LandaNex.XML.AnnotatedXSD
 			}
 			catch (Exception ex)
 			{
-				IBMVSDesigner.WriteOutput(ex.Message);
+				IBM.Data.Tools.GUI.Designers.IBMVSDesigner.WriteOutput(ex.Message);
 			}
 			this.rbXSR.Enabled = this.cmbXSRSchema.Items.Count > 0;
 		}
@@ -158,7 +158,7 @@ namespace LandaNex.XML.AnnotatedXSD
 			}
 			catch (Exception ex)
 			{
-				IBMVSDesigner.WriteOutput(ex.Message);
+				IBM.Data.Tools.GUI.Designers.IBMVSDesigner.WriteOutput(ex.Message);
 			}
 			if (this.cmbXSRName.Items.Count > 0)
 				this.cmbXSRName.SelectedIndex = 0;
