@@ -846,7 +846,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 						if (!informixSupported)
 						{
 						if (tableColumn.AllowNulls == false &&
-							!(Widgets.ColumnsGridWidget.m_pKeyNotApplicable.Contains(tableColumn.Dtype.Type)) )
+							!(IBM.Data.Tools.Widgets.ColumnsGridWidget.m_pKeyNotApplicable.Contains(tableColumn.Dtype.Type)) )
 						{
 							list.Add(indx++,tableColumn);
 						}
@@ -856,7 +856,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 						// Add 2006/12/01: Enabling Primary Key definition (for IDS) 
 						else 
 						{
-							if (!(Widgets.ColumnsGridWidget.m_pKeyNotApplicable.Contains(tableColumn.Dtype.Type)) )
+							if (!(IBM.Data.Tools.Widgets.ColumnsGridWidget.m_pKeyNotApplicable.Contains(tableColumn.Dtype.Type)) )
 							{
 								list.Add(indx++,tableColumn);
 							}

@@ -538,7 +538,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 				}
 				else
 				{
-					pk2.PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand(IBM.Data.Tools.Utilities.Common.CNLS.loadString("INDEX_LIST_NAME"), isEnabled, isEnabled));
+					pk2.PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand(IBM.Data.Tools.Utilities.Common.CNLS.loadString("INDEX_LIST_NAME"), isEnabled, isEnabled));
 				}
 				if (pk2.PropertyCommands.Contains(IBM.Data.Tools.Utilities.Common.CNLS.loadString("INDEX_LIST_IS_UNIQUE")))
 				{
@@ -546,7 +546,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 				}
 				else
 				{
-					pk2.PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand(IBM.Data.Tools.Utilities.Common.CNLS.loadString("INDEX_LIST_IS_UNIQUE"), isEnabled, isEnabled));
+					pk2.PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand(IBM.Data.Tools.Utilities.Common.CNLS.loadString("INDEX_LIST_IS_UNIQUE"), isEnabled, isEnabled));
 				}
 				if (pk2.PropertyCommands.Contains("Owner"))
 				{
@@ -554,7 +554,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 				}
 				else
 				{
-					pk2.PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand("Owner", isEnabled, isEnabled));
+					pk2.PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand("Owner", isEnabled, isEnabled));
 				}
 
 				if (pk2.PropertyCommands.Contains(IBM.Data.Tools.Utilities.Common.CNLS.loadString("INDEX_LIST_COMMENT")))
@@ -563,7 +563,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 				}
 				else
 				{
-					pk2.PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand(IBM.Data.Tools.Utilities.Common.CNLS.loadString("INDEX_LIST_COMMENT"), isEnabled, isEnabled));
+					pk2.PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand(IBM.Data.Tools.Utilities.Common.CNLS.loadString("INDEX_LIST_COMMENT"), isEnabled, isEnabled));
 				}
 
 				if (pk2.PropertyCommands.Contains("Column"))
@@ -572,7 +572,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 				}
 				else
 				{
-					pk2.PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand("Column", isEnabled, isEnabled));
+					pk2.PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand("Column", isEnabled, isEnabled));
 				}
 				
 				if (pk2.PropertyCommands.Contains(IBM.Data.Tools.Utilities.Common.CNLS.loadString("DataType")))
@@ -581,7 +581,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 				}
 				else
 				{
-					pk2.PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand(IBM.Data.Tools.Utilities.Common.CNLS.loadString("DataType"), isEnabled, isEnabled));
+					pk2.PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand(IBM.Data.Tools.Utilities.Common.CNLS.loadString("DataType"), isEnabled, isEnabled));
 				}
 				if (pk2.PropertyCommands.Contains("Namespace"))
 				{
@@ -589,7 +589,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 				}
 				else
 				{
-					pk2.PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand("Namespace", isEnabled, isEnabled));
+					pk2.PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand("Namespace", isEnabled, isEnabled));
 				}
 
 				if (pk2.PropertyCommands.Contains(IBM.Data.Tools.Utilities.Common.CNLS.loadString("XMLPattern")))
@@ -598,7 +598,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 				}
 				else
 				{
-					pk2.PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand(IBM.Data.Tools.Utilities.Common.CNLS.loadString("XMLPattern"), isEnabled, isEnabled));
+					pk2.PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand(IBM.Data.Tools.Utilities.Common.CNLS.loadString("XMLPattern"), isEnabled, isEnabled));
 				}
 				enableXMLPatternSelector(!isEnabled);
 			}
