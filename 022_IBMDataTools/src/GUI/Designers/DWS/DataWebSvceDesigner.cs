@@ -1,20 +1,15 @@
 using System;
 using System.Collections.Generic;
-using IBM.Data.Tools.BravoZa.GUIExtensions;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.db2vcmui.nongui;
-using IBM.Data.Tools.db2vcmui.designers;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Provider.Package.Common;
 using IBM.Data.Tools.Widgets;
 using System.Windows.Forms;
-using IBM.Data.Tools.Base.GUIExtensions.Exceptions;
 using System.Collections;
 using IBM.Data.Tools.db2vcmui.eventargs;
-using IBM.Data.Tools.db2vcmui.nongui.managers;
 using IBM.Data.Tools.db2vcutl;
-using IBM.Data.Tools.db2vcmui.dialogs;
 using IBM.Data.Tools.db2vcxml;
 using System.Reflection;
 
@@ -66,13 +61,13 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
         {
             // The casts run before the null check on args, so a null array throws
             // NullReferenceException here rather than the ArgumentException below.
-            IBMVSNetNode node = args[0] as IBMVSNetNode;
-            IBMVSNetNodeProject project = args[1] as IBMVSNetNodeProject;
+            Core node = args[0] as Core;
+            Core project = args[1] as Core;
             VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceInfo);
             if (args == null)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceError, "ArgumentException: DesignerInitializer");
-                VsaiDB2Trace.FncData((int)VsaiDB2Trace.FunctionName.DWS_DESIGNERINITIALIZE, (int)VsaiDB2Trace.TraceLevel.ERROR, "ArgumentException: DesignerInitializer");
+                VsaiDB2Trace.FncData(870, (int)VsaiDB2Trace.Severity.ERROR, "ArgumentException: DesignerInitializer");
                 throw new ArgumentException("DesignerInitializer");
             }
             // The separator is read once at initialization; later changes to the user setting are
@@ -119,7 +114,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
             string assemblyName = System.IO.Path.Combine(Extension.Common.ExtensionUtil.ToolsLocation,"LandaNex.dll");
             if (base.InputObject != null && base.InputObject.Parent != null)
             {
-                IBMVSNetNode node = base.InputObject.Parent;
+                Core node = base.InputObject.Parent;
             }
             result.Add(assemblyName);
             result.Add("IBM.Data.Tools.GUI.Designers.DWS.WebSvceInfoView");
@@ -144,7 +139,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData((int)VsaiDB2Trace.FunctionName.NAMESTR_ONERROR, (int)VsaiDB2Trace.TraceLevel.ERROR, e.StackTrace);
+                VsaiDB2Trace.FncData(871, (int)VsaiDB2Trace.Severity.ERROR, e.StackTrace);
             }
         }
 
@@ -167,7 +162,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
                 if (webServiceObj == null)
                 {
                     VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceError, "Web Service object is null ");
-                    VsaiDB2Trace.FncData((int)VsaiDB2Trace.FunctionName.DWS_GENERATECREATE, (int)VsaiDB2Trace.TraceLevel.ERROR, "Web Service object is null ");
+                    VsaiDB2Trace.FncData(872, (int)VsaiDB2Trace.Severity.ERROR, "Web Service object is null ");
                     // Null means there is nothing to render when the input is not a web service.
                     return null;
                 }
@@ -189,7 +184,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
                 // ending with "* ".
                 string strAfter = "* " + CNLS.loadString("USER_ERROR_DESIGNER_HEADER") + " " + CNLS.loadString("WEBSVCE_ERROR_HEADER") + " *\r\n" + strBefore + "\r\n* " + CNLS.loadString("USER_ERROR_DESIGNER_TRAILER") + " " + CNLS.loadString("WEBSVCE_ERROR_HEADER") + " *";
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceError, strAfter);
-                VsaiDB2Trace.FncData((int)VsaiDB2Trace.FunctionName.DWS_GENERATECREATE, (int)VsaiDB2Trace.TraceLevel.ERROR, strAfter);
+                VsaiDB2Trace.FncData(872, (int)VsaiDB2Trace.Severity.ERROR, strAfter);
                 this.wsDesErrors = strAfter;
                 // The DDL exception is rethrown with the framed text so the caller sees the header
                 // and trailer; any other exception is only traced and null or the partial result
@@ -200,7 +195,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceError, @"Error in Code generation for create");
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceError, ex3.Message);
-                VsaiDB2Trace.FncData((int)VsaiDB2Trace.FunctionName.DWS_GENERATECREATE, (int)VsaiDB2Trace.TraceLevel.WARNING, ex3.Message);
+                VsaiDB2Trace.FncData(872, 2, ex3.Message);
             }
             VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceInfo);
             return xmlInString;
@@ -369,7 +364,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
                      + "\r\n* " + CNLS.loadString("USER_ERROR_DESIGNER_TRAILER") + " " + CNLS.loadString("WEBSVCE_ERROR_HEADER") + " *";
 
                     VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceError, wsDesErrors);
-                    VsaiDB2Trace.FncData((int)VsaiDB2Trace.FunctionName.DWS_EXECUTESCRIPT, (int)VsaiDB2Trace.TraceLevel.ERROR, wsDesErrors);
+                    VsaiDB2Trace.FncData(873, (int)VsaiDB2Trace.Severity.ERROR, wsDesErrors);
                     throw new VSCreateDDLException(wsDesErrors, null);
                 }
                 else
@@ -381,7 +376,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
                              + CNLS.loadString("USER_ERROR_WEBSERVICE_DEPLOY_ERROR")
                              + "\r\n* " + CNLS.loadString("USER_ERROR_DESIGNER_TRAILER") + " " + CNLS.loadString("WEBSVCE_ERROR_HEADER") + " *";
                         VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceError, wsDesErrors);
-                        VsaiDB2Trace.FncData((int)VsaiDB2Trace.FunctionName.DWS_EXECUTESCRIPT, (int)VsaiDB2Trace.TraceLevel.WARNING, wsDesErrors);
+                        VsaiDB2Trace.FncData(873, 2, wsDesErrors);
                         throw new VSCreateDDLException(wsDesErrors, null);
                     }
                 }
@@ -479,7 +474,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData((int)VsaiDB2Trace.FunctionName.DWS_GETDESIGNERTOOLBARITEMS, (int)VsaiDB2Trace.TraceLevel.ERROR, e.StackTrace);
+                VsaiDB2Trace.FncData(874, (int)VsaiDB2Trace.Severity.ERROR, e.StackTrace);
             }
             return list;
         }
@@ -506,13 +501,13 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
             try
             {
                 VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceInfo);
-                VsaiDB2Trace.FncEntry((int)VsaiDB2Trace.FunctionName.DWS_OBJECT_EXECUTE);
+                VsaiDB2Trace.FncEntry(875);
                 this.Execute();
             }
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData((int)VsaiDB2Trace.FunctionName.DWS_OBJECT_EXECUTE, (int)VsaiDB2Trace.TraceLevel.ERROR, e.StackTrace);
+                VsaiDB2Trace.FncData(875, (int)VsaiDB2Trace.Severity.ERROR, e.StackTrace);
             }
             VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceInfo);
         }
@@ -523,9 +518,9 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
             {
                 webServiceInvocationDlgWindow execRoutine = new webServiceInvocationDlgWindow();
                 DataConn conn = null;
-                // The web service comes from the parent designer's input; a missing parent or
+                // The web service comes from the designer's input; a missing parent or
                 // connection throws and is swallowed below with no message.
-                IBM.Data.Tools.BravoZa.WebService webService = base.ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.WebService;
+                IBM.Data.Tools.BravoZa.WebService webService = base.InputObject as IBM.Data.Tools.BravoZa.WebService;
                 conn = webService.Parent as DataConn;          
                 execRoutine.vsConn = conn.VsConnInst;
                 WebSvceInfoView webSvceInfoView = ListOfDesignerViews[0] as WebSvceInfoView;
