@@ -60,9 +60,9 @@ namespace IBM.Data.Tools.Provider.Common
             : base(vsConnection)
         {
             ObjectModelTypeNameStr = "IBM.Data.Tools.BravoZa.Procedure";
-            VSCacheElementStr = ObjectType.Procedure.ToString();
+            VSCacheElementStr = ObjectType.SP.ToString();
             SetModelFeatureType(ModelFeature.Procedures);
-            ObjectTypeVal = ObjectType.Procedure;
+            ObjectTypeVal = ObjectType.SP;
             SchemaColumnName = "PROCSCHEMA";
             NameColumnName = "SPECIFICNAME";
             FolderName = CNLS.loadString("SPS");
@@ -1308,7 +1308,7 @@ namespace IBM.Data.Tools.Provider.Common
 				if(taskExecuteRoutine != null)
 				{
 					string errMsg = null;
-					object[] objReturn = taskExecuteRoutine.RunSync(out errMsg);
+					ArrayList objReturn = taskExecuteRoutine.RunSync(out errMsg);
 					dsReturn = (DataSet)objReturn[0];
 				}	
 			}
@@ -1351,7 +1351,7 @@ namespace IBM.Data.Tools.Provider.Common
 				if(taskExecuteRoutine != null)
 				{
 					string errMsg = null;
-					object[] objReturn = taskExecuteRoutine.RunSync(out errMsg);
+					ArrayList objReturn = taskExecuteRoutine.RunSync(out errMsg);
 					dsReturn = (DataSet)objReturn[0];
 				}	
 			}
@@ -1380,7 +1380,7 @@ namespace IBM.Data.Tools.Provider.Common
                 string retStr = null;
                 // In Debug0 mode the script runs with the admin property set in the XML passed to
                 // the script run.
-                if (newDbObject.IntDebugMode == (int)DebugType.Debug0)
+                if (newDbObject.IntDebugMode == (int)RoutineCore.DebugModeOptions.ALLOW)
                 {
                     string propXmlStr = "<" + CacheElem.Properties.ToString() + "><" + CacheElem.USEADMIN.ToString() + ">" +
                         bool.TrueString + "</" + CacheElem.USEADMIN.ToString() + "></" + CacheElem.Properties.ToString() + ">";
@@ -1443,7 +1443,7 @@ namespace IBM.Data.Tools.Provider.Common
             try
             {
                 string retStr = null;
-                if (dbObject.IntDebugMode == (int)DebugType.Debug0)
+                if (dbObject.IntDebugMode == (int)RoutineCore.DebugModeOptions.ALLOW)
                 {
                     string propXmlStr = "<" + CacheElem.Properties.ToString() + "><" + CacheElem.USEADMIN.ToString() + ">" +
                         bool.TrueString + "</" + CacheElem.USEADMIN.ToString() + "></" + CacheElem.Properties.ToString() + ">";
@@ -1699,8 +1699,8 @@ namespace IBM.Data.Tools.Provider.Common
             // The shared privilege provider is switched to routine privileges and this class's key
             // columns before each use.
             VSPrivilege privileges = VsConnectionInst.PrivilegeRoutineObjectProvider;
-            privileges.VSCacheElementColumnStr = ObjectType.PrivilegeRoutine.ToString();
-            privileges.ObjectTypeVal = ObjectType.PrivilegeRoutine;
+            privileges.VSCacheElementColumnStr = ObjectType.PRIVILEGEROUTINE.ToString();
+            privileges.ObjectTypeVal = ObjectType.PRIVILEGEROUTINE;
             privileges.NameColumnName = NameColumnName;
             privileges.SchemaColumnName = SchemaColumnName;
             return getEmbeddedObjectsStr(privileges, schemaName, uniqueName);

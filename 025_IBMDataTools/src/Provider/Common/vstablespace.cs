@@ -1,11 +1,9 @@
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.ModelExtension.Common;
-using IBM.ObjectModel;
 using IBM.Data.Tools.Task.Common;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.Provider.Package.Common;
-using IBM.Data.Provider.Exceptions;
 using System.Security.Principal;
 using IBM.Data.Tools;
 
@@ -22,8 +20,8 @@ namespace IBM.Data.Tools.Provider.Common
             try
             {
                 ObjectModelTypeNameStr = "IBM.Data.Tools.BravoZa.Tablespace";
-                VSCacheElementStr = ObjectType.Tablespace.ToString();
-                ObjectTypeVal = ObjectType.Tablespace;
+                VSCacheElementStr = ObjectType.TABLESPACE.ToString();
+                ObjectTypeVal = ObjectType.TABLESPACE;
                 FolderName = CNLS.loadString("TablespacesFolder");
                 SetModelFeatureType(ModelFeature.Tablespaces);
 
