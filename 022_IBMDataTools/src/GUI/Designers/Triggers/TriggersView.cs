@@ -53,7 +53,7 @@ namespace IBM.Data.Tools.GUI.Designers.Triggers {
         }
 
         private void InitializeComponent() {
-            this.keysListWidget1 = new Widgets.KeysListWidget();
+            this.keysListWidget1 = new IBM.Data.Tools.Widgets.KeysListWidget();
             this.columnsSelectorWidget1 = new db2vcmui.gui.ColumnsSelectorWidget();
             this.ibmvssqlEditor1 = new db2vcmui.gui.IBMVSSQLEditor();
             this.SuspendLayout();
