@@ -1,13 +1,28 @@
 // Part 022: the designers. Their toolbars and views take their images from one palette,
-// DB2DesignerGraphics, whose image list comes from the assembly's resources.
+// DB2DesignerGraphics, whose image list comes from the assembly's resources. The web service
+// viewer (J81) lists a data adapter's statements as operations named after the adapter.
+using System;
+using System.Data;
 using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using IBM.Data.Tools.GUI.Designers;
+using IBM.Data.Tools.Utilities.Common;
 using Xunit;
 
 namespace IBM.Data.Tools.Tests
 {
 	public class Part022Tests
 	{
+		// The messages are read from msg two folders above the add-in's folder, which the test
+		// runner's shadow copy would hide: the folder the add-in was built to is given instead.
+		static Part022Tests()
+		{
+			string toolsFolder = Path.GetDirectoryName(new Uri(typeof(CNLS).Assembly.CodeBase).LocalPath);
+			CNLS.SetLocaleFileLocation(Path.GetDirectoryName(Path.GetDirectoryName(toolsFolder)));
+		}
+
 		[Fact]
 		public void TheDesignersPaletteHoldsAnImageForEveryToolbarItemAndView()
 		{
@@ -18,6 +33,25 @@ namespace IBM.Data.Tools.Tests
 			Image last = DB2DesignerGraphics.GetWebSvceInfoViewImage();
 			Assert.Equal(new Size(16, 16), first.Size);
 			Assert.Equal(new Size(16, 16), last.Size);
+		}
+	
+		[Fact]
+		public void TheWebServiceViewerNamesOneOperationPerStatementOfTheAdapter()
+		{
+			LandaNex.WebServiceViewer viewer = new LandaNex.WebServiceViewer();
+
+			viewer.internalInitialization("<DATA_ADAPTER><DA_NAME>Orders</DA_NAME></DATA_ADAPTER>", "ordersAdapter", "SAMPLE");
+			Assert.Equal(new[] { "Orders_Select", "Orders_Insert", "Orders_Update", "Orders_Delete" }, Operations(viewer));
+
+			viewer.internalInitialization("<DA_UPDATE_STMNT>UPDATE ORDERS SET QTY = ?</DA_UPDATE_STMNT>", "ordersAdapter", "SAMPLE");
+			Assert.Equal(new[] { "ordersAdapter_Update" }, Operations(viewer));
+		}
+
+		private static string[] Operations(Control viewer)
+		{
+			DataGrid grid = viewer.Controls.OfType<DataGrid>().Single();
+			DataTable operations = (DataTable)grid.DataSource;
+			return operations.Rows.Cast<DataRow>().Select(r => r[1].ToString()).ToArray();
 		}
 	}
 }
