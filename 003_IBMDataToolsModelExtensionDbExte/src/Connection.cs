@@ -194,9 +194,9 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             // signup all the features that this component supports
             base.SignUpFeatureList();
 
-			ListOfFeatures.SetFeature(ModelFeature.QUERYMANAGEMENT_CREATEDB, SupportEnum.Support);
-			ListOfFeatures.SetFeature(ModelFeature.QUERYMANAGEMENT_DROPDB, SupportEnum.Support);
-			ListOfFeatures.SetFeature(ModelFeature.QUERYMANAGEMENT_NEW_XQUERY, SupportEnum.Support);
+			ListOfFeatures.SetFeature(ModelFeature.cmdIBMCreateDb, SupportEnum.Supported);
+			ListOfFeatures.SetFeature(ModelFeature.cmdIBMDropDb, SupportEnum.Supported);
+			ListOfFeatures.SetFeature(ModelFeature.cmdIBMNewXQuery, SupportEnum.Supported);
 
 
 		}

@@ -55,7 +55,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 						xmlFromWizard = theWiz.GetXML();
 						XmlDocument masterDom = theWiz.GetDom();
 						
-						failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.Table, vsConn);
+						failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.TABLE, vsConn);
 					}
 					
 					// The loop runs again only while a failure is pending; failure is cleared
@@ -126,18 +126,18 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 			}
 
 			string typeAttr = masterDom.DocumentElement.GetAttribute("TYPE");
-			// The CLR wizard marks its DOM with TYPE CLR, which is mapped to TrustedRoutine so it
+			// The CLR wizard marks its DOM with TYPE CLR, which is mapped to SP so it
 			// takes the same path as SQL procedures.
 			if (String.Compare(typeAttr, "CLR", true) == 0)
 			{
-				typeAttr = ObjectType.TrustedRoutine.ToString();
+				typeAttr = ObjectType.SP.ToString();
 			}
-			ObjectType type = XmlObjectUtil.getObjectTypeFromString(typeAttr);
+			ObjectType type = IBM.Data.Tools.db2vcxml.XmlObjectUtil.getObjectTypeFromString(typeAttr);
 
 			string isGood = null, deploy = null, schema = null, name = null;
 			string invocationSchema = null, invocationName = null;
 			string specificName = null;
-			string router = XmlProcessor.processXmlFromWizard(masterDom, type, createInfoNode, out isGood, out deploy, out schema, out name, out specificName, out invocationSchema, out invocationName);
+			string router = IBM.Data.Tools.GUI.Designers.XmlProcessor.processXmlFromWizard(masterDom, type, createInfoNode, out isGood, out deploy, out schema, out name, out specificName, out invocationSchema, out invocationName);
 
 			// Any isGood value other than NO_PROJECT, including null, routes the generated SQL to
 			// the project handler before the deploy check; a nonzero code only logs a message and
@@ -147,7 +147,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				int code = -1;
 				string errorMsg = "";
 
-				CUtilAPIs.processDB2ProjectXML(router, sql, ref code, ref errorMsg);
+				CUtilAPIs.processDB2ProjectXML(router, sql, out code, out errorMsg);
 
 				if (code != 0)
 				{
@@ -167,9 +167,9 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				// For routines on LUW or iSeries the plain name is used; on other platforms the
 				// specific name is preferred and the plain name is the fallback. If neither is
 				// valid the name attribute stays empty.
-				if (type == ObjectType.TrustedRoutine || type == ObjectType.Routine)
+				if (type == ObjectType.SP || type == ObjectType.UDF)
 				{
-					if (String.Compare(serverPlatform, DbPlatformName.LUW.ToString(), false) == 0 || String.Compare(serverPlatform, DbPlatformName.iSeries.ToString(), false) == 0)
+					if (String.Compare(serverPlatform, DbPlatformName.LUW.ToString(), false) == 0 || String.Compare(serverPlatform, DbPlatformName.AS400.ToString(), false) == 0)
 					{
 						if (StringUtil.bIsStringValid(name))
 						{
@@ -217,7 +217,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				configDoc.AppendChild(configElem);
 
 				// invocation
-				if (type == ObjectType.Index || type == ObjectType.Trigger)
+				if (type == ObjectType.INDEX || type == ObjectType.TRIGGER)
 				{
 					theAttr = configDoc.CreateAttribute("INV_OBJTYPE");
 					theAttr.Value = invocationObjType.ToString();
@@ -235,7 +235,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				// The SP_SPECIFIC_DESCRIPTION options are copied only for trusted routines on LUW,
 				// and are placed under CONFIG as a sibling of CREATEINFO, not inside the object
 				// element.
-				if (type == ObjectType.TrustedRoutine && String.Compare(serverPlatform, DbPlatformName.LUW.ToString(), false) == 0)
+				if (type == ObjectType.SP && String.Compare(serverPlatform, DbPlatformName.LUW.ToString(), false) == 0)
 				{
 					string xpath = "SP_SPECIFIC_DESCRIPTION/" + Options390.SP_Specific_Description.ToString();
 					XmlNode opts390Node = masterDom.DocumentElement.SelectSingleNode(xpath);
@@ -266,7 +266,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 			string failure = "";
 
 			XmlNode theElement = null;
-			ObjectType type = ObjectType.Unknown;
+			ObjectType type = ObjectType.NONE;
 
 			XmlDocument configDoc = new XmlDocument();
 			if (StringUtil.bIsStringValid(config))
@@ -280,8 +280,8 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 					XmlNode n = createInfoNode.FirstChild;
 					while (n != null)
 					{
-						type = XmlObjectUtil.getObjectTypeFromString(n.Name.ToString());
-						if (type != ObjectType.Unknown)
+						type = IBM.Data.Tools.db2vcxml.XmlObjectUtil.getObjectTypeFromString(n.Name.ToString());
+						if (type != ObjectType.NONE)
 						{
 							theElement = n;
 							break;
@@ -295,7 +295,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 					// A config whose first child names no known object type returns an empty
 					// failure, which the wizard loops treat as success, so no SQL is run and the
 					// wizard closes.
-					if (type == ObjectType.Unknown)
+					if (type == ObjectType.NONE)
 						return failure;
 					if (theElement != null)
 					{
@@ -309,7 +309,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
 					// Each object type runs the same script on the open connection and refreshes
 					// the tree only when ExecuteScript returns null or an empty string.
-					if (type == ObjectType.Table)
+					if (type == ObjectType.TABLE)
 					{
 						failure = vsConn.ExecuteScript(sql);
 
@@ -334,7 +334,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 						}
 
 					}
-					else if (type == ObjectType.View)
+					else if (type == ObjectType.VIEW)
 					{
 						failure = vsConn.ExecuteScript(sql);
 
@@ -357,7 +357,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 						}
 
 					}
-					else if (type == ObjectType.TrustedRoutine)
+					else if (type == ObjectType.SP)
 					{
 						failure = vsConn.ExecuteScript(sql);
 
@@ -370,7 +370,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 						}
 
 					}
-					else if (type == ObjectType.Routine)
+					else if (type == ObjectType.UDF)
 					{
 						failure = vsConn.ExecuteScript(sql);
 
@@ -382,7 +382,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 							vsFunc.AddNodeToTree();
 						}
 					}
-					else if (type == ObjectType.Trigger)
+					else if (type == ObjectType.TRIGGER)
 					{
 						failure = vsConn.ExecuteScript(sql);
 
@@ -392,7 +392,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 							vsTrigger.AddNodeToTree();
 						}
 					}
-					else if (type == ObjectType.Index)
+					else if (type == ObjectType.INDEX)
 					{
 						failure = vsConn.ExecuteScript(sql);
 
@@ -433,7 +433,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 						sql = theWiz.GetCode();
 						xmlFromWizard = theWiz.GetXML();
 						XmlDocument masterDom = theWiz.GetDom();
-						failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.View, vsConn);
+						failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.VIEW, vsConn);
 					}
 					if (failure != null && failure.Length != 0)
 					{
@@ -475,7 +475,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 					sql = theWiz.GetCode();
 					xmlFromWizard = theWiz.GetXML();
 					XmlDocument masterDom = theWiz.GetDom();
-					failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.Routine, vsConn);
+					failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.UDF, vsConn);
 				}
 				if (failure != null && failure.Length != 0)
 				{
@@ -518,7 +518,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 					sql = theWiz.GetCode();
 					xmlFromWizard = theWiz.GetXML();
 					XmlDocument masterDom = theWiz.GetDom();
-					failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.TrustedRoutine, vsConn);
+					failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.SP, vsConn);
 				}
 				if (failure != null && failure.Length != 0)
 				{
@@ -564,7 +564,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 					xmlFromWizard = theWiz.GetXML();
 					
 					XmlDocument masterDom = theWiz.GetDom();
-					failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.TrustedRoutine, vsConn);
+					failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.SP, vsConn);
 				}
 				
 				if (failure != null && failure.Length != 0)
@@ -611,7 +611,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 					sql = theWiz.GetCode();
 					xmlFromWizard = theWiz.GetXML();
 					XmlDocument masterDom = theWiz.GetDom();
-					failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.Index, vsConn);
+					failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.INDEX, vsConn);
 				}
 				if (failure != null && failure.Length != 0)
 				{
@@ -655,7 +655,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 					sql = theWiz.GetCode();
 					xmlFromWizard = theWiz.GetXML();
 					XmlDocument masterDom = theWiz.GetDom();
-					failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.Trigger, vsConn);
+					failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.TRIGGER, vsConn);
 				}
 				if (failure != null && failure.Length != 0)
 				{

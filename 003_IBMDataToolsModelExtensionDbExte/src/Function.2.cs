@@ -65,7 +65,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                     bool IsAS400 = false;
                     if (vsConn.DataConn != null && vsConn != null && vsConn.DataConn.VsConnInst.ListOfFeatures != null)
                     {
-                        IsAS400 = vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.SignatureColumn);
+                        IsAS400 = vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Informix);
                     }
                     if (IsAS400)
                     {
@@ -85,7 +85,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
                     /* RTC RTC106195 - VSExpress/VS2008: RDBMS: DB2: PACKAGED MODULES: When 2K+ objects are added in modules, UI hangs and the modules are not displayed.
                        So check if connection supports packages and get property MODULE as required. Don't get it for connections not supporting the feature */
-                    if(dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Packages))
+                    if(dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.ModuleSupported))
                     {
                         string module = null;
                         try
@@ -149,7 +149,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 bool IsAS400 = false;
                 if (vsConn.DataConn != null && vsConn != null && vsConn.DataConn.VsConnInst.ListOfFeatures != null)
                 {
-                    IsAS400 = vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.SignatureColumn);
+                    IsAS400 = vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Informix);
                 }
                 // On signature-column connections the designer identifies the function by its
                 // signature, not by the specific name that was passed in.
@@ -170,11 +170,11 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 // dialog in scalar mode.
                 if (string.Compare(nodeType,"T") == 0) // function returns table
                 {
-                    proc = new ProcedureRunOptionsDlg(ProcParamDataView.MODE.RUN_FUNCTION, vsConn, schemaName, uniqueName, false, true, nodeID);
+                    proc = new ProcedureRunOptionsDlg(ProcParamDataView.MODE.Execute, vsConn, schemaName, uniqueName, false, true, nodeID);
                 }
                 else             // function returns scalar
                 {
-                    proc = new ProcedureRunOptionsDlg(ProcParamDataView.MODE.RUN_FUNCTION, vsConn, schemaName, uniqueName, true, false, nodeID);
+                    proc = new ProcedureRunOptionsDlg(ProcParamDataView.MODE.Execute, vsConn, schemaName, uniqueName, true, false, nodeID);
                 }
 
                 ProcParamDataView provider = proc.ProcedureRuntOptionWidget;
@@ -292,7 +292,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             bool IsAS400 = false;
             if (vsConn.DataConn != null && vsConn != null && vsConn.DataConn.VsConnInst.ListOfFeatures != null)
             {
-                IsAS400 = vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.SignatureColumn);
+                IsAS400 = vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Informix);
             } 
 
             schemaName = processSchemaModuleName(schemaName.Trim(), hier, itemId);
@@ -392,7 +392,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             //fix defect 82575
             IBMVSDesigner myDesigner = IBMVSDesignerManager.LaunchDesigner(
                 "B6C55FCB-23E8-4a26-9B7E-C65459C0DE91",
-                schValues, func, cmdString, Params, func.Name, IBMVSCodeGenerator.CodeGeneratorMode.OPEN);
+                schValues, func, cmdString, Params, func.Name, IBMVSCodeGenerator.CodeGeneratorMode.ALTER);
 
                 myDesigner.DataViewHierarchy = hier;
 
@@ -588,7 +588,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             return returnString;
         }
         /// <summary>
-        /// The same flow as Click_FuncOpenDefn, but loaded in DUPLICATE mode and launched in CLONE
+        /// The same flow as Click_FuncOpenDefn, but loaded in DUPLICATE mode and launched in CREATE
         /// mode.
         /// </summary>
         public void Click_FuncClone(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId, string specificName)
@@ -616,7 +616,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             bool IsAS400 = false;
             if (vsConn.DataConn != null && vsConn != null && vsConn.DataConn.VsConnInst.ListOfFeatures != null)
             {
-                IsAS400 = vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.SignatureColumn);
+                IsAS400 = vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Informix);
             } 
 
 
@@ -692,7 +692,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             cmdString = vsConn.GetXml();
             //fix defect 82618
             IBMVSDesigner myDesigner = IBMVSDesignerManager.LaunchDesigner(
-                "B6C55FCB-23E8-4a26-9B7E-C65459C0DE91",name, func, cmdString,Params, func.Name, IBMVSCodeGenerator.CodeGeneratorMode.CLONE);
+                "B6C55FCB-23E8-4a26-9B7E-C65459C0DE91",name, func, cmdString,Params, func.Name, IBMVSCodeGenerator.CodeGeneratorMode.CREATE);
 
                 myDesigner.DataViewHierarchy = hier;
         }
@@ -714,7 +714,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 bool IsAS400 = false;
                 if (vsConn.DataConn != null && vsConn != null && vsConn.DataConn.VsConnInst.ListOfFeatures != null)
                 {
-                    IsAS400 = vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.SignatureColumn);
+                    IsAS400 = vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Informix);
                 }
                 // SIGNATURE is read for every path but is used only on signature-column
                 // connections.
@@ -792,7 +792,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                             script = script + VSProviderUtil.GenerateDrop("-- DROP SPECIFIC FUNCTION " + schemaName.Trim() + "." + uniqueName);
                             // A module routine (schema contains '.') replaces the DROP SPECIFIC
                             // preamble with an ALTER MODULE … DROP FUNCTION preamble.
-                            if (vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Packages))
+                            if (vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.ModuleSupported))
                             {
                                 string [] tokens = schemaName.Split('.');
                                 if (tokens.Length > 1)
@@ -830,7 +830,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                                 {
                                     script = VSProviderUtil.GenerateSeparatorStatement();
                                     script = script + VSProviderUtil.GenerateDrop("-- DROP SPECIFIC FUNCTION " + schemaName.Trim() + "." + uniqueName);
-                                    if (vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Packages))
+                                    if (vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.ModuleSupported))
                                     {
                                         string[] tokens = schemaName.Split('.');
                                         if (tokens.Length > 1)
@@ -901,35 +901,35 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             // on top.
             base.SignUpFeatureList();
 
-            base.ListOfFeatures.SetFeature(ModelFeature.Function_Delete,
-                                           Extension.Common.SupportEnum.OK);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMFuncDelete,
+                                           Extension.Common.SupportEnum.Supported);
 
             // Open SQL Body in Sql Editor
             base.ListOfFeatures.SetFeature(ModelFeature.Function_Open_SQLBody_In_Editor,
-                                            Extension.Common.SupportEnum.OK);
+                                            Extension.Common.SupportEnum.Supported);
 
             //Sql Script
-            base.ListOfFeatures.SetFeature(ModelFeature.Function_Script,
-                                           Extension.Common.SupportEnum.OK);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMShowFuncScript,
+                                           Extension.Common.SupportEnum.Supported);
 
             //data
-            base.ListOfFeatures.SetFeature(ModelFeature.Function_Data,
-                                           Extension.Common.SupportEnum.OK);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMShowFuncData,
+                                           Extension.Common.SupportEnum.Supported);
 
-            base.ListOfFeatures.SetFeature(ModelFeature.Function_Open_Defn,
-                                           Extension.Common.SupportEnum.OK);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMFuncOpenDefn,
+                                           Extension.Common.SupportEnum.Supported);
 
             base.ListOfFeatures.SetFeature(ModelFeature.Function_Quick_Open_Canvas,
-                                           Extension.Common.SupportEnum.OK);
+                                           Extension.Common.SupportEnum.Supported);
 
-            base.ListOfFeatures.SetFeature(ModelFeature.Function_Make_A_Copy,
-                                           Extension.Common.SupportEnum.OK);
-            base.ListOfFeatures.SetFeature(ModelFeature.Function_MSWS,
-                                           Extension.Common.SupportEnum.OK);
-            base.ListOfFeatures.SetFeature(ModelFeature.Function_IBMWS,
-                                           Extension.Common.SupportEnum.OK);
-            base.ListOfFeatures.SetFeature(ModelFeature.Function_DWS,
-                                           Extension.Common.SupportEnum.OK);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMFuncClone,
+                                           Extension.Common.SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMFuncMSWS,
+                                           Extension.Common.SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMFuncIBMWS,
+                                           Extension.Common.SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMFuncDWS,
+                                           Extension.Common.SupportEnum.Supported);
         }
         #endregion
 
@@ -1087,7 +1087,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                     vsConn.DataConn.ConnectionName = orgConnName;
                 }
 
-                BravoZa.WebService webService = new WebService(vsConn.DataConn);
+                BravoZa.WebService webService = new BravoZa.WebService(vsConn.DataConn);
                 webService.Parent = vsConn.DataConn;
                 // This shares the counter with the open and copy designers, so default web service
                 // names may skip numbers.
@@ -1110,7 +1110,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                         , cmdString
                         , Params
                         , name
-                        , IBMVSCodeGenerator.CodeGeneratorMode.CLONE);
+                        , IBMVSCodeGenerator.CodeGeneratorMode.CREATE);
 
                 designer.DataViewHierarchy = hier;
             }

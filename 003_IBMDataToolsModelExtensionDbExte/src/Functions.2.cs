@@ -5,7 +5,7 @@ using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.ModelExtension.Common;
 using IBM.Data.Tools.GUI.Designers;
-using IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator;
+using static IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.Package.Common;
 using System.ComponentModel.Design;
@@ -73,10 +73,10 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
         public override void SignUpFeatureList()
         {
             base.SignUpFeatureList();
-            base.ListOfFeatures.SetFeature(ModelFeature.New_Function, SupportEnum.Supported);
-            base.ListOfFeatures.SetFeature(ModelFeature.New_Function_Wizard, SupportEnum.Supported);
-            base.ListOfFeatures.SetFeature(ModelFeature.NewOLEDBTableFunc, SupportEnum.Supported);
-            base.ListOfFeatures.SetFeature(ModelFeature.NewWebServiceFunc, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMNewFunc, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMNewFuncWiz, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMNewOLEDBTableFunc, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMNewWSFunc, SupportEnum.Supported);
         }
 
         public void Click_NewOLEDBTableFunc(VSConnection vsConn, string nodeID,
@@ -103,7 +103,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
                 // The caption carries the counter, so two designers opened in one session get
                 // different captions.
-                IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("B1ED73B1-6094-4355-9071-4E175046CA11", "OLE DB Table Function Designer" + m_int, func, xmlInputArgs, pRecord, fname, CodeGeneratorMode.Create);
+                IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("B1ED73B1-6094-4355-9071-4E175046CA11", "OLE DB Table Function Designer" + m_int, func, xmlInputArgs, pRecord, fname, CodeGeneratorMode.CREATE);
                 designer.DataViewHierarchy = hier;
             }
             catch (Exception e)
@@ -135,7 +135,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 func.Name = fname;
                 object[] pRecord = new object[] { fname };
 
-                IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("EC1137DA-FD41-4f09-83CD-BBC62EF64EE5", "IBM Web Service Function Designer" + m_int, func, xmlInputArgs, pRecord, fname, CodeGeneratorMode.Create);
+                IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("EC1137DA-FD41-4f09-83CD-BBC62EF64EE5", "IBM Web Service Function Designer" + m_int, func, xmlInputArgs, pRecord, fname, CodeGeneratorMode.CREATE);
                 designer.DataViewHierarchy = hier;
             }
             catch (Exception e)
@@ -171,7 +171,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 if (VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out wellFormedConName))
                     vsConn.DataConn.ConnectionName = wellFormedConName;
               
-                Function func = new Function(vsConn.DataConn);
+                BravoZa.Function func = new BravoZa.Function(vsConn.DataConn);
                 func.Parent = vsConn.DataConn; 
                 m_int++;
                 string systemName = null;
@@ -183,7 +183,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 // as null so the designer fills them in.
                 object[] pRecord = new object[] { systemName, schemaName, fname };
 
-                IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("B6C55FCB-23E8-4a26-9B7E-C65459C0DE91", "Function Designer" + m_int, func, xmlInputArgs, pRecord, fname, CodeGeneratorMode.Create);
+                IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("B6C55FCB-23E8-4a26-9B7E-C65459C0DE91", "Function Designer" + m_int, func, xmlInputArgs, pRecord, fname, CodeGeneratorMode.CREATE);
                 designer.DataViewHierarchy = hier;
             }
             catch (Exception e)

@@ -54,7 +54,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             {
                 // check if this is for a Module Procedure
                 DataConn dataconn = vsConnection.DataConn;
-                if (dataconn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Module))
+                if (dataconn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.ModuleSupported))
                 {
                     // On module-capable servers this marker is appended to the schema, for example
                     // "S1" becomes "S1.IGNOR_MODULE_IMPLEMENTATION_4NOW_LID014504", and the same
@@ -171,7 +171,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
         public override void SignUpFeatureList()
         {
             base.SignUpFeatureList();
-            base.ListOfFeatures.SetFeature(ModelFeature.ProcedureResultSets, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMOpenRSDefn, SupportEnum.Supported);
         }
     }
 }

@@ -148,7 +148,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 			IBM.Data.Tools.BravoZa.StoredProcedure tabObj = new IBM.Data.Tools.BravoZa.StoredProcedure(vsConn.DataConn);
 			tabObj.SetXML(xml);
 
-			tabObj.MenuInvoked = IBM.Data.Tools.BravoZa.StoredProcedure.InvocationMenus.ValidationMenu;
+			tabObj.MenuInvoked = IBM.Data.Tools.BravoZa.StoredProcedure.InvocationMenus.OPEN_DEF_VERSION;
 
 			string title = null;
 			string args = null;
@@ -176,7 +176,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				IBM.Data.Tools.db2vcxml.Moniker.SPType, nodeID, "ADMF001", specificName, lstrGuidFromConnStr,
 				lstrInvariantName, schema, version);
 
-			IBM.Data.Tools.GUI.Designers.IBMVSScriptDesigner scr = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("D7C2005F-5BD7-4d2d-9186-225EB75A5132", modName, tabObj, newxml, userData, label, IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Validation, monikerBase.ToString()) as IBM.Data.Tools.GUI.Designers.IBMVSScriptDesigner;
+			IBM.Data.Tools.GUI.Designers.IBMVSScriptDesigner scr = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("D7C2005F-5BD7-4d2d-9186-225EB75A5132", modName, tabObj, newxml, userData, label, IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.ALTER, monikerBase.ToString()) as IBM.Data.Tools.GUI.Designers.IBMVSScriptDesigner;
 			scr.DataViewHierarchy = hier;
 			scr.DataViewHierarchy = hier;
 		}
@@ -307,13 +307,13 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				// match it is just "P1".
 				if (specificName.Equals(routineName))
 				{
-					dlg = new Widgets.ProcedureRunOptionsDlg(Widgets.ProcParamDataView.MODE.Run,
+					dlg = new Widgets.ProcedureRunOptionsDlg(Widgets.ProcParamDataView.MODE.Execute,
 						vsConn, schemaName, specificName, routineName, version);
 					key = specificName;
 				}
 				else
 				{
-					dlg = new Widgets.ProcedureRunOptionsDlg(Widgets.ProcParamDataView.MODE.Run,
+					dlg = new Widgets.ProcedureRunOptionsDlg(Widgets.ProcParamDataView.MODE.Execute,
 						vsConn, schemaName, specificName, routineName, version);
 					key = specificName + "(" + routineName + ")";
 				}
@@ -682,16 +682,16 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 		public override void SignUpFeatureList()
 		{
 			base.SignUpFeatureList();
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.DEP_PROCVER_ACTIVATE, SupportEnum.Yes);
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.DEP_PROCVER_OPENDEF, SupportEnum.Yes);
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.DEP_PROCVER_SHOWSCR, SupportEnum.Yes);
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.DEP_PROCVER_RUN, SupportEnum.Yes);
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.DEP_PROCVER_STEP_INTO, SupportEnum.Yes);
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.DEP_PROCVER_ENABLE_DBG, SupportEnum.Yes);
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.DEP_PROCVER_DISABLE_DBG, SupportEnum.Yes);
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.DEP_PROCVER_DELETE, SupportEnum.Yes);
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.DEP_PROCVER_DEPLOY, SupportEnum.Yes);
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.DEP_PROCVER_DEFINEPKGS, SupportEnum.Yes);
+			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerActivateVersion, SupportEnum.Supported);
+			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerOpenDef, SupportEnum.Supported);
+			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerShowScript, SupportEnum.Supported);
+			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerRun, SupportEnum.Supported);
+			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerStepInto, SupportEnum.Supported);
+			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerEnableDebugging, SupportEnum.Supported);
+			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerDisableDebugging, SupportEnum.Supported);
+			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerDelete, SupportEnum.Supported);
+			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerDeploy, SupportEnum.Supported);
+			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerDefinePackages, SupportEnum.Supported);
 		}
 	}
 }

@@ -66,7 +66,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                     // sets already exist.
                     dr = new AdoDotNetDataTableReader(new DataTable());
 
-                    string []sortedList = vsConnection.ProceduresFolderProvider.GetRoutineResultSets(schemaName, spname); 
+                    string sortedList = vsConnection.ProceduresFolderProvider.GetRoutineResultSets(schemaName, spname); 
                     
                     // checks for js_fix
                     if (sortedList == null  || sortedList.Length == 0)
@@ -136,7 +136,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
         public override void SignUpFeatureList()
         {
             base.SignUpFeatureList();
-            base.ListOfFeatures.SetFeature(ModelFeature.ProcedureResultSets, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMOpenRSDefn, SupportEnum.Supported);
         }
     }
 

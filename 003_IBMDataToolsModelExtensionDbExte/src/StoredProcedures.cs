@@ -58,7 +58,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 spname = restrictions[1].ToString();
                 // check for module procedure
                 DataConn dataconn = vsConnection.DataConn;
-                if (dataconn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Module))
+                if (dataconn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.ModuleSupported))
                 {
                     schemaName = schemaName + "." + MODULE_IGNORE;
                 }
@@ -144,7 +144,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
 
                 DataConn dataConn = vsConnection.DataConn;
-                if (dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Module))
+                if (dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.ModuleSupported))
                 {
                     string[] parts = schemaName.Split(".".ToCharArray());
                     // The module marker is removed before the schema reaches the dialog and the

@@ -21,7 +21,7 @@ using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vcxml;
 
-using IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator;
+using static IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator;
 using IBM.Data.Tools.GUI.Designers;
 namespace IBM.Data.Tools.ModelExtension.DbExtension
 {
@@ -82,7 +82,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             {
                 bool IsFetchSupported = false;
 
-                if (vsConn.DataConn != null && vsConn != null && vsConn.DataConn.VsConnInst.ListOfFeatures != null && vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.DataViewerSQL))
+                if (vsConn.DataConn != null && vsConn != null && vsConn.DataConn.VsConnInst.ListOfFeatures != null && vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Informix))
                 {
                     IsFetchSupported = true;
                 }
@@ -103,7 +103,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 if (!IsFetchSupported)
                 {
 
-                    UserSettingsUtil.getMaxRows(ref maxRows);
+                    UserSettingsUtil.getMaxRows(out maxRows);
 
                     /* To support Unlimited number of rows */
                     if (maxRows < 0)
@@ -134,7 +134,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 					// This branch runs when the provider supports the data viewer SQL feature. The
 					// limit is placed as "first N" right after SELECT instead of after the table
 					// name. The same rule applies: negative values other than -1 become 100.
-					UserSettingsUtil.getMaxRows(ref maxRowToRetrieve);
+					UserSettingsUtil.getMaxRows(out maxRowToRetrieve);
 					if (maxRowToRetrieve < 0)
 					{
 						if (maxRowToRetrieve != -1)
@@ -278,7 +278,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 bool bIsZOS = false;
                 try
                 {
-                    if (vsConn.IsFeatureSupported(ProviderFeature.XSRDialog))
+                    if (vsConn.IsFeatureSupported(ProviderFeature.XmlSchemas))
                     {
 
                         string queryScript = "";
@@ -287,9 +287,9 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                         float fDB2Version = float.Parse(vsConn.DataConn.ServerVersion.Substring(0, 2));
 
                         // The z/OS catalog query is used only when the platform is OS390 and the
-                        // connection also reports the DataViewerXSR feature. Otherwise OS390 falls
+                        // connection also reports the XML server feature. Otherwise OS390 falls
                         // through to the generic SYSIBM.SYSXSROBJECTS query.
-                        if (vsConn.DataConn.DbPlatformName.ToUpperInvariant() == "OS390" && VSProviderFactory.isZOSFeatureSupported(vsConn.DbConnectionInst as DB2Connection, ProviderFeature.DataViewerXSR.ToString().ToUpperInvariant()))
+                        if (vsConn.DataConn.DbPlatformName.ToUpperInvariant() == "OS390" && VSProviderFactory.isZOSFeatureSupported(vsConn.DbConnectionInst as DB2Connection, ProviderFeature.XML.ToString().ToUpperInvariant()))
                         {
                             bIsZOS = true;
                         }
@@ -800,17 +800,17 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
         public override void SignUpFeatureList()
         {
             base.SignUpFeatureList();
-            base.ListOfFeatures.SetFeature(ModelFeature.TableDeleteTable, SupportEnum.ENABLED);
-            base.ListOfFeatures.SetFeature(ModelFeature.TableShowData, SupportEnum.ENABLED);
-            base.ListOfFeatures.SetFeature(ModelFeature.TableShowScript, SupportEnum.ENABLED);
-            base.ListOfFeatures.SetFeature(ModelFeature.TableAddAsMSWebService, SupportEnum.ENABLED);
-            base.ListOfFeatures.SetFeature(ModelFeature.TableAddAsDStudioWebService, SupportEnum.ENABLED);
-            base.ListOfFeatures.SetFeature(ModelFeature.TableAddAsIBMWebService, SupportEnum.ENABLED);
-            base.ListOfFeatures.SetFeature(ModelFeature.TableNewTrigger, SupportEnum.ENABLED);
-            base.ListOfFeatures.SetFeature(ModelFeature.TableNewXaML, SupportEnum.ENABLED);
-            base.ListOfFeatures.SetFeature(ModelFeature.TableNewIndex, SupportEnum.ENABLED);
-            base.ListOfFeatures.SetFeature(ModelFeature.TableDDLStudioWebService, SupportEnum.ENABLED);
-            base.ListOfFeatures.SetFeature(ModelFeature.TableOpenDefinition, SupportEnum.ENABLED);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableDelete, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableShowData, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableShowScript, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableMSWS, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableDWS, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableIBMWS, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableNewTrigger, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableNewXaml, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableNewIdx, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableClone, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableOpenDefn, SupportEnum.Supported);
         }
 
         #region SOLUTION EXPLORER NODE HANDLERS - TABLE OPEN DEFINITION
@@ -867,7 +867,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             String vsConnXml = "";
             vsConnXml = vsConn.GetXml();
             IBMVSDesigner designer;
-            designer = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("660CCF19-FB6B-41ab-8EE3-65F76B3F31BF", uniqueKey, tbl, vsConnXml, designParam, tbl.Name, CodeGeneratorMode.OPENEXISTING);
+            designer = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("660CCF19-FB6B-41ab-8EE3-65F76B3F31BF", uniqueKey, tbl, vsConnXml, designParam, tbl.Name, CodeGeneratorMode.ALTER);
             designer.DataViewHierarchy = hier;
         }
         #endregion
@@ -928,7 +928,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 			String vsConnXml = "";
 			vsConnXml = vsConn.GetXml();
 			IBMVSDesigner designer;
-			designer = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("660CCF19-FB6B-41ab-8EE3-65F76B3F31BF", uniqueKey, tbl, vsConnXml, designParam, tbl.Name, CodeGeneratorMode.CLONE);
+			designer = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("660CCF19-FB6B-41ab-8EE3-65F76B3F31BF", uniqueKey, tbl, vsConnXml, designParam, tbl.Name, CodeGeneratorMode.CREATE);
 			designer.DataViewHierarchy = hier;
 		}
 		#endregion
@@ -971,7 +971,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
 			// The output file and directory stay null here, so the designer decides where the
 			// service is written.
-			WebService webservice = new WebService(vsConn.DataConn);
+			BravoZa.WebService webservice = new BravoZa.WebService(vsConn.DataConn);
 			webservice.Parent = vsConn.DataConn;
 			m_int++;
 
@@ -986,7 +986,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 			IBMVSDesigner designer;
 			// The designer key includes the node name and the shared counter, so every launch
 			// opens a new designer.
-			designer = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("18A6DB3F-3FEB-46ba-BFD2-CA45F8E862BC", "Data Web Service Designer" + nodeName + m_int, webservice, vsConnXml, designParam, webServiceName, CodeGeneratorMode.CLONE);
+			designer = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("18A6DB3F-3FEB-46ba-BFD2-CA45F8E862BC", "Data Web Service Designer" + nodeName + m_int, webservice, vsConnXml, designParam, webServiceName, CodeGeneratorMode.CREATE);
 			designer.DataViewHierarchy = hier;
 		}
 

@@ -7,7 +7,7 @@ using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.Package.Common;
 using IBM.Data.Tools.GUI.Designers;
-using IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator;
+using static IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Extension.Common;
 
@@ -59,7 +59,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                     vsConn.DataConn.ConnectionName = newName;
 
                 // compose a table
-                Table tab = new Table();
+                BravoZa.Table tab = new BravoZa.Table();
                 // The new table is parented to the selected connection before the designer
                 // receives it.
                 tab.Parent = vsConn.DataConn;
@@ -87,7 +87,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                     "660CCF19-FB6B-41ab-8EE3-65F76B3F31BF",
                     "Table Designer" + m_int,
                     tab, xmlData, args, tmpname,
-                    CodeGeneratorMode.LIVE_MODE);
+                    CodeGeneratorMode.CREATE);
 
                 // The hierarchy is set after launch, so if LaunchDesigner throws, nothing is
                 // attached and the error path runs.
@@ -158,9 +158,9 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             // Base features are registered first, so the settings below are added on top of them.
             base.SignUpFeatureList();
             // All platforms new table
-            base.ListOfFeatures.SetFeature(ModelFeature.NEW_TABLE, SupportEnum.YES);
-            base.ListOfFeatures.SetFeature(ModelFeature.NEW_TABLE_WITH_WIZARD, SupportEnum.YES);
-            base.ListOfProviderFeatures.SetFeature(ProviderFeature.IS_CLIENT, SupportEnum.YES);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMNewTable, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMNewTableWiz, SupportEnum.Supported);
+            base.ListOfProviderFeatures.SetFeature(ProviderFeature.IS_CLIENT, SupportEnum.Supported);
         }
         #endregion
     }

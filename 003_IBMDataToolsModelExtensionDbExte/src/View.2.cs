@@ -1,7 +1,6 @@
 using System;
 
 using IBM.Data.Tools.ModelExtension.Common;
-using IBM.Data.Tools.ModelExtension.DbExtension.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.Package.Common;
 using IBM.Data.Tools.BravoZa;
@@ -87,7 +86,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             // designer window.
             welcomeTitle = "//" + vsConn.DataConn.ConnectionName + "/" + view.DbConnection.Database + "/" + nodeName + "/" + schemaName + "/" + nodeID;
 
-            IBM.Data.Tools.GUI.Designers.IBMVSDesigner uivu = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("B7420DCC-8CB7-4364-8187-47840CB8E8EC", welcomeTitle, ibmView, openViewKey, param, schemaName + "." + nodeID, IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.OpenDDL);
+            IBM.Data.Tools.GUI.Designers.IBMVSDesigner uivu = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("B7420DCC-8CB7-4364-8187-47840CB8E8EC", welcomeTitle, ibmView, openViewKey, param, schemaName + "." + nodeID, IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.ALTER);
             uivu.DataViewHierarchy = hier;
         }
 
@@ -167,7 +166,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             string welcomeTitle = "";
             welcomeTitle = "//" + vsConn.DataConn.ConnectionName + "/" + view.DbConnection.Database + "/" + nodeName + "/" + schemaName + "/" + viewObject.Name;
 
-            IBM.Data.Tools.GUI.Designers.IBMVSDesigner uivu = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("B7420DCC-8CB7-4364-8187-47840CB8E8EC", welcomeTitle, viewObject, "", param, schemaName + "." + viewObject.Name, IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CloneDDL);
+            IBM.Data.Tools.GUI.Designers.IBMVSDesigner uivu = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("B7420DCC-8CB7-4364-8187-47840CB8E8EC", welcomeTitle, viewObject, "", param, schemaName + "." + viewObject.Name, IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE);
             uivu.DataViewHierarchy = hier;
         }
 
@@ -186,7 +185,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                     {
                         if (vsConn.DataConn.VsConnInst.ListOfFeatures != null)
                         {
-                            bFeatureExist = vsConn.ListOfFeatures.IsFeatureSupported(ProviderFeature.MaxRowsSQL);
+                            bFeatureExist = vsConn.ListOfFeatures.IsFeatureSupported(ProviderFeature.Informix);
                         }
                     }
                 }
@@ -196,19 +195,19 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
                 VSView viewProvider = vsConn.ViewsFolderProvider;
                 int iMaxRows = 0;
-                UserSettingsUtil.getMaxRows(ref iMaxRows);
+                UserSettingsUtil.getMaxRows(out iMaxRows);
                 // -1 means no row limit. Any other negative value is coerced to 100, e.g. -5
                 // becomes 100. Zero and positive values are passed through unchanged.
                 if ((iMaxRows < 0) && (iMaxRows != -1))
                     iMaxRows = 100;
                 VSCommand vSCommand = null;
-                // Three query shapes: no limit, the provider's "first n" syntax when MaxRowsSQL is
+                // Three query shapes: no limit, the provider's "first n" syntax when the Informix feature is
                 // supported, or a provider-built suffix from GetSQLForMaxRowsSQL otherwise.
                 if (iMaxRows == -1)
                     vSCommand = vsConn.CreateCommand("Select * from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "."
                                                     + SQLIdentifierFormatter.FormatModelIdentifier(nodeID), System.Data.CommandType.Text);
                 else
-                    if (vsConn.ListOfFeatures.IsFeatureSupported(ProviderFeature.MaxRowsSQL))
+                    if (vsConn.ListOfFeatures.IsFeatureSupported(ProviderFeature.Informix))
                     vSCommand = vsConn.CreateCommand("Select first " + iMaxRows.ToString() + " * from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "."
                                                                                             + SQLIdentifierFormatter.FormatModelIdentifier(nodeID), System.Data.CommandType.Text);
                 else
@@ -300,15 +299,15 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 try
                 {
                     // XML schema repository objects are queried only when the provider reports
-                    // XMLRelationalSchemaUsage. Otherwise an empty table is passed to the
+                    // XmlSchemas. Otherwise an empty table is passed to the
                     // designer.
-                    if (vsConn.IsFeatureSupported(ProviderFeature.XMLRelationalSchemaUsage))
+                    if (vsConn.IsFeatureSupported(ProviderFeature.XmlSchemas))
                     {
                         string xsrObjectsSql = "";
                         // The z/OS catalog is used only when the platform name is "OS390" and the
                         // z/OS SQL feature is supported. The two catalogs use different table
                         // names, and only the non-z/OS query filters OBJECTTYPE = 'S'.
-                        if ((vsConn.DataConn.DbPlatformName.ToUpperInvariant() == "OS390") && VSProviderFactory.isZOSFeatureSupported(vsConn.DbConnectionInst, ProviderFeature.ZOSSQLSupport.ToString().ToUpperInvariant()))
+                        if ((vsConn.DataConn.DbPlatformName.ToUpperInvariant() == "OS390") && VSProviderFactory.isZOSFeatureSupported(vsConn.DbConnectionInst as IBM.Data.DB2.DB2Connection, ProviderFeature.XML.ToString().ToUpperInvariant()))
                             bIsZOS = true;
                         if (bIsZOS)
                         {
@@ -372,7 +371,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 // The designer reads this array by position, so the order and count of the
                 // elements must not change.
                 object[] param = { dt, "TABLE", schemaName, nodeID, vSCommand, vsConn.DataConn.Name, vsConn, ds, dtXSROBJECTS, dtColumns, "VIEW" };
-                XmlObjectUtil.CreateXmlDocument(vsConn.DataConn);
+                IBM.Data.Tools.Utilities.Common.XmlObjectUtil.CreateXmlDocument(vsConn.DataConn);
 
                 string viewKey = schemaName + "." + nodeID;
                 string welcomeTitle = "";
@@ -652,15 +651,15 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
         {
             base.SignUpFeatureList();
 
-            ListOfFeatures.SetFeature(ModelFeature.NewView, SupportEnum.Supported);
-            ListOfFeatures.SetFeature(ModelFeature.OpenViewDefinition, SupportEnum.Supported);
-            ListOfFeatures.SetFeature(ModelFeature.ViewDelete, SupportEnum.Supported);
-            ListOfFeatures.SetFeature(ModelFeature.CloneView, SupportEnum.Supported);
-            ListOfFeatures.SetFeature(ModelFeature.ViewGenerateToScript, SupportEnum.Supported);
-            ListOfFeatures.SetFeature(ModelFeature.ShowViewData, SupportEnum.Supported);
-            ListOfFeatures.SetFeature(ModelFeature.ViewNewXaml, SupportEnum.Supported);
-            ListOfFeatures.SetFeature(ModelFeature.ViewMSWS, SupportEnum.Supported);
-            ListOfFeatures.SetFeature(ModelFeature.ViewIBMWS, SupportEnum.Supported);
+            ListOfFeatures.SetFeature(ModelFeature.cmdIBMNewView, SupportEnum.Supported);
+            ListOfFeatures.SetFeature(ModelFeature.cmdIBMViewOpenDefn, SupportEnum.Supported);
+            ListOfFeatures.SetFeature(ModelFeature.cmdIBMViewDelete, SupportEnum.Supported);
+            ListOfFeatures.SetFeature(ModelFeature.cmdIBMViewClone, SupportEnum.Supported);
+            ListOfFeatures.SetFeature(ModelFeature.cmdIBMShowViewScript, SupportEnum.Supported);
+            ListOfFeatures.SetFeature(ModelFeature.cmdIBMShowViewData, SupportEnum.Supported);
+            ListOfFeatures.SetFeature(ModelFeature.cmdIBMViewNewXaml, SupportEnum.Supported);
+            ListOfFeatures.SetFeature(ModelFeature.cmdIBMViewMSWS, SupportEnum.Supported);
+            ListOfFeatures.SetFeature(ModelFeature.cmdIBMViewIBMWS, SupportEnum.Supported);
         }
         public void Click_ViewDWS(VSConnection vsConn, string nodeID, string nodeName, Microsoft.VisualStudio.Shell.Interop.IVsUIHierarchy uiHier, string schemaName, Microsoft.VisualStudio.Data.DataViewHierarchyAccessor hier, int itemID)
         {
@@ -670,7 +669,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 string newConnName = vsConn.DataConn.ConnectionName;
                 if (VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out newConnName))
                     vsConn.DataConn.ConnectionName = newConnName;
-                IBM.Data.Tools.BravoZa.WebService ws = new WebService(vsConn.DataConn);
+                IBM.Data.Tools.BravoZa.WebService ws = new IBM.Data.Tools.BravoZa.WebService(vsConn.DataConn);
                 ws.Parent = vsConn.DataConn;
                 // Shared with Click_ViewOpenDefn, so web service default names keep counting
                 // across both commands.
@@ -684,7 +683,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 // The designer reads these values by position. The type, model file and last two
                 // slots are left null.
                 object[] param = { webServiceType, modelFileName, webServiceName, nodeName, schemaName, nodeID, null, null };
-                IBM.Data.Tools.GUI.Designers.IBMVSDesigner uivu = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("18A6DB3F-3FEB-46ba-BFD2-CA45F8E862BC", "Data Web Service Designer" + nodeName + m_int, ws, modelURL1, param, webServiceName, IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CloneDDL);
+                IBM.Data.Tools.GUI.Designers.IBMVSDesigner uivu = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("18A6DB3F-3FEB-46ba-BFD2-CA45F8E862BC", "Data Web Service Designer" + nodeName + m_int, ws, modelURL1, param, webServiceName, IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE);
                 uivu.DataViewHierarchy = hier;
             }
             catch (Exception e)

@@ -93,7 +93,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             // Also,pass xml fragment for save file.
             // (Xml representation for object aggregations)                            
             IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner(
-                "B7420DCC-8CB7-4364-8187-47840CB8E8EC",instanceKey,core, xmlFragment, designerParams,  viewName,IBMVSCodeGenerator.CodeGeneratorMode.MODE_CREATE);
+                "B7420DCC-8CB7-4364-8187-47840CB8E8EC",instanceKey,core, xmlFragment, designerParams,  viewName,IBMVSCodeGenerator.CodeGeneratorMode.CREATE);
             // The hierarchy accessor is handed to the designer after launch, so the designer can
             // work with the data view tree it was opened from.
             designer.DataViewHierarchy = hier;
@@ -130,8 +130,8 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             base.SignUpFeatureList();
             // Both the designer and the wizard entries must be announced here; a feature not
             // announced is treated as unsupported and its menu item is ignored.
-            ListOfFeatures.SetFeature(ModelFeature.FeatureNewView, Extension.Common.SupportEnum.Supported);
-            ListOfFeatures.SetFeature(ModelFeature.FeatureNewViewWiz, Extension.Common.SupportEnum.Supported);
+            ListOfFeatures.SetFeature(ModelFeature.cmdIBMNewView, Extension.Common.SupportEnum.Supported);
+            ListOfFeatures.SetFeature(ModelFeature.cmdIBMNewViewWiz, Extension.Common.SupportEnum.Supported);
         }
         public void Click_NewViewWiz(VSConnection vsConn,
             string nodeID,

@@ -9,7 +9,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 	using IBM.Data.Tools.ModelExtension.Common;
 	using IBM.Data.Tools.Utilities.Common;
 	using IBM.Data.Tools.GUI.Designers;
-	using IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator;
+	using static IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator;
 	using IBM.Data.Tools.BravoZa;
 	using IBM.Data.Tools.VSCache;
 	using Microsoft.VisualStudio.Shell.Interop;
@@ -73,7 +73,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 			ProcessStartInfo psi = new ProcessStartInfo("IExplore.exe");
 			psi.WindowStyle = ProcessWindowStyle.Minimized; 
 			psi.Arguments = TestUrl;
-			Process.Start(psi);
+			System.Diagnostics.Process.Start(psi);
 		}
 		public void Click_RunDWS(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
 		{
@@ -242,7 +242,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 			// The fixed GUID selects the designer. Its document name has the form
 			// "connection.service", and its key has the form "schema.node".
 			IBMVSDesigner codeGen=IBMVSDesignerManager.LaunchDesigner(
-				"18A6DB3F-3FEB-46ba-BFD2-CA45F8E862BC", IDEString, VDWebservice, connstr, optArray, (schemaName + "." + nodeID),CodeGeneratorMode.OPEN_WEB_SERVICE);
+				"18A6DB3F-3FEB-46ba-BFD2-CA45F8E862BC", IDEString, VDWebservice, connstr, optArray, (schemaName + "." + nodeID),CodeGeneratorMode.ALTER);
 			codeGen.DataViewHierarchy = hier;
 			return;
 		}
@@ -250,16 +250,16 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 		#region extension methodes
 		
 		/// <summary>
-		/// The base registers its features first. These four web-service features are then marked
-		/// unsupported, and that later setting overrides any earlier one.
+		/// The base registers its features first. The web-service node's four commands (redeploy,
+		/// run, delete, open) are then marked Supported, so that their Click_ handlers are called.
 		/// </summary>
 		public override void SignUpFeatureList()
 		{
 			base.SignUpFeatureList();
-			base.ListOfFeatures.SetFeature(ModelFeature.DATABASE_WEBSERVICE_WEBSERVICE, SupportEnum.CANNOTSUPPORT);			
-			base.ListOfFeatures.SetFeature(ModelFeature.DATABASE_WEBSERVICE_RUNWEBSERVICE, SupportEnum.CANNOTSUPPORT);			
-			base.ListOfFeatures.SetFeature(ModelFeature.DATABASE_WEBSERVICE_DELETE, SupportEnum.CANNOTSUPPORT);			
-			base.ListOfFeatures.SetFeature(ModelFeature.DATABASE_WEBSERVICE_OPEN, SupportEnum.CANNOTSUPPORT);	
+			base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMRedeployIBMWS, SupportEnum.Supported);			
+			base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMRunIBMWS, SupportEnum.Supported);			
+			base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMDeleteIBMWS, SupportEnum.Supported);			
+			base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMWSOpenDefn, SupportEnum.Supported);	
 		}
 		
 		/// <summary>

@@ -230,7 +230,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
                 IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("18A6DB3F-3FEB-46ba-BFD2-CA45F8E862BC",
                     "Data Web Service Designer" + m_int, core, xmlFragment, designerParams, initialname, 
-                    IBMVSCodeGenerator.CodeGeneratorMode.MODE_CREATE);
+                    IBMVSCodeGenerator.CodeGeneratorMode.CREATE);
                 designer.DataViewHierarchy = hier;
             }
             catch (Exception ex)
@@ -250,9 +250,10 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
         public override void SignUpFeatureList()
         {
             base.SignUpFeatureList();
-            ListOfFeatures.SetFeature(ModelFeature.FeatureNewCLRWS, Extension.Common.SupportEnum.Supported);
-            ListOfFeatures.SetFeature(ModelFeature.FeatureNewDB2WS, Extension.Common.SupportEnum.Supported);
-            ListOfFeatures.SetFeature(ModelFeature.FeatureCreateDeployDWS, Extension.Common.SupportEnum.Supported);
+            ListOfFeatures.SetFeature(ModelFeature.cmdIBMNewCLRWS, Extension.Common.SupportEnum.Supported);
+            ListOfFeatures.SetFeature(ModelFeature.cmdIBMNewDB2WS, Extension.Common.SupportEnum.Supported);
+            ListOfFeatures.SetFeature(ModelFeature.cmdIBMCreateDeployDWS, Extension.Common.SupportEnum.Supported);
+            ListOfFeatures.SetFeature(ModelFeature.cmdIBMEnableDb, Extension.Common.SupportEnum.Supported);
         }
 
         /// <summary>
@@ -370,7 +371,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 columns.Add(new System.Data.DataColumn(CNLS.loadString("WEB_SERVICES_WSDL_LOCN"), typeof(System.String)));
 
                 XmlDocument xdoc = new XmlDocument();
-                if (StringUtil.bIsValidXml(viewXml, out xdoc))
+                if (XmlUtil.bIsValidXml(viewXml, out xdoc))
                 {
                     DataRow dataRow;
                     foreach (XmlNode node in xdoc.DocumentElement.ChildNodes)

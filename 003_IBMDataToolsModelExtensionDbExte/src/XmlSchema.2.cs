@@ -148,7 +148,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 // do not remove the first argument for now
                 object[] options_args = { xsdfilename, vsConn, nodeID, objSchemaName, Comment, "false", boundDocumentID, schemalocation, decomposition };
                 string title = "XML Schema " + nodeID;
-                IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("B555C92E-3889-4182-AFA3-C41821E8E356", options, (IBM.Data.Tools.BravoZa.Core)xmlSchema, text, options_args, null, IBMVSCodeGenerator.CodeGeneratorMode.Read);
+                IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("B555C92E-3889-4182-AFA3-C41821E8E356", options, (IBM.Data.Tools.BravoZa.Core)xmlSchema, text, options_args, null, IBMVSCodeGenerator.CodeGeneratorMode.ALTER);
                 designer.DataViewHierarchy = hier;
             }
             catch { }
@@ -630,7 +630,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 // the primary ('P') component of a complete ('C') object; the id goes into the SQL
                 // unquoted because it is numeric.
                 VSCommand cmd = vsConn.CreateCommand(cmdText, System.Data.CommandType.Text);
-                dt = cmd.GetDataTable(VSTransactionOption.Database);
+                dt = cmd.GetDataTable(VSTransactionOption.Commit);
                 // If no catalog row matches, indexing Rows[0] throws. The catch below shows the
                 // message and returns null, and callers treat null as "nothing to open".
                 id = dt.Rows[0][0].ToString();
@@ -654,7 +654,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                         " SYSIBM.SYSXSROBJECTS.XSROBJECTID =" + id;
                 }
                 cmd = vsConn.CreateCommand(cmdText, System.Data.CommandType.Text);
-                dt = cmd.GetDataTable(VSTransactionOption.Database);
+                dt = cmd.GetDataTable(VSTransactionOption.Commit);
             }
             catch (Exception ex)
             {
@@ -958,13 +958,13 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
         public override void SignUpFeatureList()
         {
             base.SignUpFeatureList();
-            base.ListOfFeatures.SetFeature(ModelFeature.xmlm_dcharsetencode_common, SupportEnum.SupportAlwaysEnabled);
-            base.ListOfFeatures.SetFeature(ModelFeature.xmlm_dopenxsr, SupportEnum.SupportAlwaysEnabled);
-            base.ListOfFeatures.SetFeature(ModelFeature.xmlm_dcompare, SupportEnum.SupportAlwaysEnabled);
-            base.ListOfFeatures.SetFeature(ModelFeature.xmlm_ddecompmsws, SupportEnum.SupportAlwaysEnabled);
-            base.ListOfFeatures.SetFeature(ModelFeature.xmlm_dclone, SupportEnum.SupportAlwaysEnabled);
-            base.ListOfFeatures.SetFeature(ModelFeature.xmlm_ddrop, SupportEnum.SupportAlwaysEnabled);
-            base.ListOfFeatures.SetFeature(ModelFeature.xmlm_dgensample, SupportEnum.SupportAlwaysEnabled);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMViewXMLSchema, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMOpenXSRDefn, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMCompareXMLSchemas, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMGenerateWebMethod, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMXSRClone, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMUnRegisterXSR, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMGenSample, SupportEnum.Supported);
         }
 
 

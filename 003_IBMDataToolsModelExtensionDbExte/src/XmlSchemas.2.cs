@@ -36,7 +36,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 MessageBox.Show(" DataConn is Null");
             }
 
-            XmlSchema xmlschema = new XmlSchema();
+            BravoZa.XmlSchema xmlschema = new BravoZa.XmlSchema();
             xmlschema.Parent = vsConn.DataConn;
 
             // The counter is static, so it is shared by every instance and by both designers and
@@ -59,7 +59,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
             IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner(
                 "B555C92E-3889-4182-AFA3-C41821E8E356", vsBrowserUrlFormat, xmlschema, schemaxml, args,
-                xmlschemaName, IBMVSCodeGenerator.CodeGeneratorMode.EDIT);
+                xmlschemaName, IBMVSCodeGenerator.CodeGeneratorMode.CREATE);
 
             // Attaches the designer to the data-view hierarchy the command came from.
             designer.DataViewHierarchy = hier;
@@ -86,7 +86,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 string sql = "select XSROBJECTID from sysibm.sysxsrobjects where XSROBJECTNAME='"+safeName+"' and  XSROBJECTSCHEMA ='"+safeSchema+"'";
 
                 IBM.Data.Tools.Provider.Common.VSCommand comm= vsConn.CreateCommand(sql,CommandType.Text);
-                dt = comm.GetDataTable(IBM.Data.Tools.Provider.Common.VSTransactionOption.Isolate);
+                dt = comm.GetDataTable(IBM.Data.Tools.Provider.Common.VSTransactionOption.Commit);
                 // Only the first matching row's id is used. When nothing matches, indexing throws,
                 // and the general catch shows the message and returns null.
                 id=dt.Rows[0][0].ToString();
@@ -98,7 +98,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                                       "     (SYSIBM.SYSXSROBJECTHIERARCHIES.HTYPE = 'P') AND (SYSIBM.SYSXSROBJECTS.STATUS = 'C') AND (SYSIBM.SYSXSROBJECTS.OBJECTTYPE = 'S') and " +
                                       " SYSIBM.SYSXSROBJECTS.XSROBJECTID ="+id ;
                 comm = vsConn.CreateCommand(sql, CommandType.Text);
-                dt = comm.GetDataTable(IBM.Data.Tools.Provider.Common.VSTransactionOption.Isolate);
+                dt = comm.GetDataTable(IBM.Data.Tools.Provider.Common.VSTransactionOption.Commit);
                 return dt;
             }
             catch (IBM.Data.Tools.Provider.Common.VSCommandException e)
@@ -143,7 +143,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 MessageBox.Show(" DataConn is Null");
             }
 
-            XmlSchema xmlschema = new XmlSchema();
+            BravoZa.XmlSchema xmlschema = new BravoZa.XmlSchema();
             xmlschema.Parent = vsConn.DataConn;
 
             m_int++;
@@ -164,7 +164,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
             IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner(
                 "B8F265F8-7EFD-4bd7-BF31-414A6CF49BA7", vsBrowserUrlFormat, xmlschema, schemaxml, args,
-                xmlschemaName, IBMVSCodeGenerator.CodeGeneratorMode.EDIT);
+                xmlschemaName, IBMVSCodeGenerator.CodeGeneratorMode.CREATE);
 
             designer.DataViewHierarchy = hier;
         }
@@ -227,14 +227,16 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
 		
         /// <summary>
-        /// Advertises register, unregister and compare as supported for this node.
+        /// Advertises register, unregister, compare and the XML helper code sample as supported for
+        /// this node.
         /// </summary>
         public override void SignUpFeatureList()
         {
             base.SignUpFeatureList();
-            this.ListOfFeatures.SetFeature(ModelFeature.RegisterXSR, SupportEnum.Success);
-            this.ListOfFeatures.SetFeature(ModelFeature.UnRegisterXSR, SupportEnum.Success);
-            this.ListOfFeatures.SetFeature(ModelFeature.CompareXSRs, SupportEnum.Success);
+            this.ListOfFeatures.SetFeature(ModelFeature.cmdIBMRegisterXSR, SupportEnum.Supported);
+            this.ListOfFeatures.SetFeature(ModelFeature.cmdIBMUnRegisterXSR, SupportEnum.Supported);
+            this.ListOfFeatures.SetFeature(ModelFeature.cmdIBMCompareXSRs, SupportEnum.Supported);
+            this.ListOfFeatures.SetFeature(ModelFeature.cmdGenerateXMLHelperCode, SupportEnum.Supported);
         }
 
 
@@ -341,7 +343,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             }
 
             IBM.Data.Tools.Provider.Common.VSCommand cmd = vsConnection.CreateCommand(sqlCmd, CommandType.Text);
-            DataTable xsrDataTable = cmd.GetDataTable(IBM.Data.Tools.Provider.Common.VSTransactionOption.Isolate);
+            DataTable xsrDataTable = cmd.GetDataTable(IBM.Data.Tools.Provider.Common.VSTransactionOption.Commit);
             Microsoft.VisualStudio.Data.DataReader reader = null;
 
             try

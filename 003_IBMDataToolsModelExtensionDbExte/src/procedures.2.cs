@@ -63,7 +63,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
           "D7C2005F-5BD7-4d2d-9186-225EB75A5132",
           "CreateSpDesigner" + m_spNum++, sp, connXml,
           new object[] { szDom, szRel, providerType },
-          procName, IBMVSCodeGenerator.CodeGeneratorMode.CreateMode) as IBMVSScriptDesigner;
+          procName, IBMVSCodeGenerator.CodeGeneratorMode.CREATE) as IBMVSScriptDesigner;
       // The launch result is cast with "as", so anything that is not an IBMVSScriptDesigner comes
       // back as null. In that case no hierarchy is attached.
       if (designer == null)
@@ -138,10 +138,10 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
       // The base features are registered first, so the procedure features set below add to or
       // override them.
       base.SignUpFeatureList();
-      base.ListOfFeatures.SetFeature(ModelFeature.Create_Procedure, SupportEnum.supported);
-      base.ListOfFeatures.SetFeature(ModelFeature.Alter_Procedure, SupportEnum.supported);
-      base.ListOfFeatures.SetFeature(ModelFeature.Call_Procedure, SupportEnum.supported);
-      base.ListOfFeatures.SetFeature(ModelFeature.Stored_Procedures_Wizard_With_CLR, SupportEnum.supported);
+      base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMNewProc, SupportEnum.Supported);
+      base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMNewProcWiz, SupportEnum.Supported);
+      base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMzOSOptions, SupportEnum.Supported);
+      base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMNewProcCLRWiz, SupportEnum.Supported);
     }
 
     /// <summary>
@@ -204,9 +204,9 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
     public bool Visible_NewProcCLRWiz(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, DataViewHierarchyAccessor hier, int itemID)
     {
       // This checks the provider feature reported by the connection, not the
-      // Stored_Procedures_Wizard_With_CLR model feature registered in SignUpFeatureList. The entry
+      // cmdIBMNewProcCLRWiz model feature registered in SignUpFeatureList. The entry
       // is visible only when the provider supports CLR routines.
-      if (vsConn.ListOfFeatures.IsFeatureSupported(ProviderFeature.Stored_Procedure_CLR_routine))
+      if (vsConn.ListOfFeatures.IsFeatureSupported(ProviderFeature.CLR_SP))
         return true;
       return false;
     }
