@@ -2,12 +2,10 @@ using System;
 using System.Data;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.ModelExtension.Common;
-using IBM.ObjectModel;
 using IBM.Data.Tools.Task.Common;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.Provider.Package.Common;
-using IBM.Data.Provider.Exceptions;
 using IBM.Data.Tools;
 
 namespace IBM.Data.Tools.Provider.Common
@@ -23,11 +21,11 @@ namespace IBM.Data.Tools.Provider.Common
             : base(vsConnection)
         {
             ObjectModelTypeNameStr = "IBM.Data.Tools.BravoZa.Index";
-            VSCacheElementColumnStr = ObjectType.Index.ToString();
-            ObjectTypeVal = ObjectType.Index;
+            VSCacheElementColumnStr = ObjectType.INDEX.ToString();
+            ObjectTypeVal = ObjectType.INDEX;
             // The cache element is the owning table, so index details are stored under the table
             // rather than under each index.
-            VSCacheElementStr = ObjectType.Table.ToString();
+            VSCacheElementStr = ObjectType.TABLE.ToString();
             SchemaColumnName = "TABSCHEMA";
             NameColumnName = "TABNAME";
             FolderName = CNLS.loadString("INDEXS");

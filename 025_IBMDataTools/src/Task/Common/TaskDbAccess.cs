@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.Common;
 using System.Collections;
 using System.Xml;
-using IBM.Data.Informix;
 using System.Data.Odbc;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
@@ -72,7 +71,7 @@ namespace IBM.Data.Tools.Task.Common
 				dbTrans.Commit();
 				// Errors are not rethrown. Callers find out about failure only through
 				// errorMessage and the completion code, and on failure the result list is empty.
-				completionCode =  TaskCompletionCode.TASKCOMPLETIONCODES_SUCCESS;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_SUCCESS;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_SUCCESS);
 				AddMessage(CNLS.loadString("executedSuccessfully"));
 			}
@@ -103,7 +102,7 @@ namespace IBM.Data.Tools.Task.Common
 					}
 				}
 
-				completionCode = TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED);
 			}
 			catch (VSCommandException vsCmdEx)
@@ -146,7 +145,7 @@ namespace IBM.Data.Tools.Task.Common
 					}
 				}
 
-				completionCode = TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED);
 			}
 			catch (Exception ex)
@@ -165,7 +164,7 @@ namespace IBM.Data.Tools.Task.Common
 					AddMessage(CNLS.loadString("GeneralErrorWindow", args));
 				}
 
-				completionCode = TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED);
 			}
 			finally
@@ -234,7 +233,7 @@ namespace IBM.Data.Tools.Task.Common
 					}
 				}
 
-				completionCode =  TaskCompletionCode.TASKCOMPLETIONCODES_SUCCESS;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_SUCCESS;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_SUCCESS);
 				AddMessage(CNLS.loadString("executedSuccessfully"));
 			}
@@ -262,7 +261,7 @@ namespace IBM.Data.Tools.Task.Common
 					}
 				}
 
-				completionCode = TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED);
 			}
 			catch (VSCommandException vsCmdEx)
@@ -305,7 +304,7 @@ namespace IBM.Data.Tools.Task.Common
 					}
 				}
 
-				completionCode = TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED);
 			}
 			catch (Exception ex)
@@ -324,7 +323,7 @@ namespace IBM.Data.Tools.Task.Common
 					AddMessage(CNLS.loadString("GeneralErrorWindow", args));
 				}
 
-				completionCode = TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED);
 			}
 			finally
@@ -377,7 +376,7 @@ namespace IBM.Data.Tools.Task.Common
 
 				result = executeScript(script, config, vsCmd);
 
-				completionCode =  TaskCompletionCode.TASKCOMPLETIONCODES_SUCCESS;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_SUCCESS;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_SUCCESS);
 				AddMessage(CNLS.loadString("executedSuccessfully"));
 			}
@@ -392,7 +391,7 @@ namespace IBM.Data.Tools.Task.Common
 					AddMessage(errorMessage);
 				}
 
-				completionCode = TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED);
 			}
 			catch (VSCommandException vsCmdEx)
@@ -420,13 +419,13 @@ namespace IBM.Data.Tools.Task.Common
 					AddMessage(errorMessage);
 				}
 
-				completionCode = TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED);
 			}
 			catch (Exception ex)
 			{
 				errorMessage = ex.Message;
-				completionCode = TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
+				completionCode = (int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED;
 				NotifyCompleted((int) TaskCompletionCode.TASKCOMPLETIONCODES_FAILED);
 			}
 			finally
