@@ -27,6 +27,9 @@ namespace VsHost
         // The data provider's package, and the service by which it hands out its object factory.
         private const string Provider = "IBM.Data.Tools.Provider.Package.Common.VSServiceProvider";
         private static readonly Guid ProviderFactoryService = new Guid("8E1E490F-8E14-4C78-A207-994344B7C84D");
+        // The provider's handler of the commands on Server Explorer's nodes, and their command set.
+        private const string CommandHandler = "IBM.Data.Tools.Provider.Common.VSDataViewCommandHandler";
+        private const string NodeCommandSet = "1A44F6EB-4368-4D38-A05B-2C328420EDE2";
         // The DB2 data provider as Visual Studio registers it, and the DB2 server (see README).
         private static readonly Guid DB2Provider = new Guid("39B21764-295F-4DA0-88AF-41EF43E72AFB");
         private static readonly string ConnectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
@@ -48,6 +51,8 @@ namespace VsHost
             Job.Make("connection-properties", "Microsoft.VisualStudio.Data.DataConnectionProperties"),
             Job.Make("connection-dialog", "Microsoft.VisualStudio.Data.DataConnectionUIControl"),
             Job.List("provider-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables"),
+            Job.Node("procedure-show-script", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1042),
+            Job.Node("table-show-script", "Table__SE:Tables", "/Connection/Tables/Table", 530),
         };
 
         [STAThread]
@@ -84,7 +89,7 @@ namespace VsHost
                 Console.WriteLine("jobs: " + string.Join(", ", Jobs.Select(j => j.Name)));
                 return 0;
             }
-            int result = job.Types != null ? ListObjects(shell, addIn, job) : job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
+            int result = job.NodePath != null ? RunNodeCommand(shell, addIn, job) : job.Types != null ? ListObjects(shell, addIn, job) : job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
             if (result == 0 && Application.OpenForms.Count > 0)
             {
                 Application.Run(Application.OpenForms[0]);
@@ -217,6 +222,56 @@ namespace VsHost
             return result;
         }
 
+        /// <summary>
+        /// As Server Explorer does for a command on a node of a DB2 connection: the connection in the
+        /// data explorer, the provider's command handler sited on its node tree, the node of the
+        /// first object the provider lists in the folder (its path carries the object's properties),
+        /// the command's state and, when shown and enabled, the command.
+        /// </summary>
+        private static int RunNodeCommand(Shell shell, Assembly addIn, Job job)
+        {
+            DataProviderObjectFactory factory = Factory(shell, addIn);
+            Type handlerType = addIn.GetType(CommandHandler);
+            Type enumeratorType = addIn.GetType("IBM.Data.Tools.Provider.Common.VSEnumerator");
+            if (factory == null || handlerType == null || enumeratorType == null)
+            {
+                Console.WriteLine("{0}: not there yet", factory == null ? Provider : handlerType == null ? CommandHandler : "VSEnumerator");
+                return 1;
+            }
+            DataProviderManager providers = new DataProviderManager(factory.DataProvider);
+            DataExplorerConnectionManager explorer = new DataExplorerConnectionManager(providers,
+                new DataConnectionManager(new DataConnectionFactory(providers, null)));
+            DataExplorerConnection connection = explorer.AddConnection("SAMPLE", DB2Provider, ConnectionString, false);
+            DataViewCommandHandler handler = (DataViewCommandHandler)Activator.CreateInstance(handlerType);
+            handler.Site = connection.Hierarchy;
+
+            AdoDotNetObjectEnumerator enumerator = (AdoDotNetObjectEnumerator)Activator.CreateInstance(enumeratorType);
+            enumerator.Connection = handler.DataViewHierarchyAccessor.Connection;
+            string[] folder = job.Types[0].Split(':');
+            AdoDotNetDataTableReader reader = enumerator.EnumerateObjects(folder[0], null, null, null, new object[] { folder[1] }) as AdoDotNetDataTableReader;
+            if (reader == null || reader.InnerDataTable.Rows.Count == 0)
+            {
+                Console.WriteLine("{0}: the provider listed no {1}", job.Name, folder[1]);
+                return 1;
+            }
+            DataRow row = reader.InnerDataTable.Rows[0];
+            string path = job.NodePath + "[" + string.Join(" and ", reader.InnerDataTable.Columns.Cast<DataColumn>()
+                .Where(c => row[c] != DBNull.Value && row[c].ToString().IndexOf('\'') < 0)
+                .Select(c => "@" + c.ColumnName + "='" + row[c] + "'")) + "]";
+            int itemId = handler.DataViewHierarchyAccessor.GetItemIdFromNodePath(path);
+
+            OleCommand command = new OleCommand(job.CommandSet, (int)job.CommandId);
+            OleCommandStatus status = handler.GetCommandStatus(new[] { itemId }, command, OleCommandTextType.None, new OleCommandStatus());
+            if (!status.Supported || !status.Visible || !status.Enabled)
+            {
+                Console.WriteLine("{0}: the provider hides or disables the command on {1}", job.Name, path);
+                return 1;
+            }
+            handler.ExecuteCommand(itemId, command, OleCommandExecutionOption.DoDefault, null);
+            Console.WriteLine("{0}: ran on {1}", job.Name, path);
+            return 0;
+        }
+
         private sealed class Job
         {
             public string Name;
@@ -225,6 +280,7 @@ namespace VsHost
             public uint CommandId;
             public string Target;
             public string[] Types;
+            public string NodePath;
 
             public static Job Command(string name, string package, string commandSet, uint commandId)
             {
@@ -239,6 +295,11 @@ namespace VsHost
             public static Job List(string name, string enumerator, params string[] types)
             {
                 return new Job { Name = name, Target = enumerator, Types = types };
+            }
+
+            public static Job Node(string name, string folder, string nodePath, uint commandId)
+            {
+                return new Job { Name = name, Types = new[] { folder }, NodePath = nodePath, CommandSet = new Guid(NodeCommandSet), CommandId = commandId };
             }
         }
     }
