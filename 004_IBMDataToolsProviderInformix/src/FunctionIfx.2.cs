@@ -125,7 +125,7 @@ namespace IBM.Data.Tools.Provider.Informix
             if (schemaName == null || schemaName.Length == 0 ||
                 uniqueName == null || uniqueName.Length == 0)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSC_UTILITIES).TraceError, "ArgumentException: GetDbObjectDetails");
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProvider).TraceError, "ArgumentException: GetDbObjectDetails");
                 VsaiDB2Trace.FncData(0xD6, 0x1, "ArgumentException: GetDbObjectDetails" );
                 throw new ArgumentException("GetDbObjectDetails");
 
@@ -149,7 +149,7 @@ namespace IBM.Data.Tools.Provider.Informix
             if (schemaName == null || schemaName.Length == 0 ||
                 uniqueName == null || uniqueName.Length == 0)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSC_UTILITIES).TraceError, "ArgumentException: GetTableFunctionColumns");
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProvider).TraceError, "ArgumentException: GetTableFunctionColumns");
 				VsaiDB2Trace.FncData(0xD7, 0x1, "ArgumentException: GetTableFunctionColumns" );
                 throw new ArgumentException("GetTableFunctionColumns");
 
@@ -164,7 +164,7 @@ namespace IBM.Data.Tools.Provider.Informix
         /// Adds CLASS, JAR_ID and REMARKS only when the base table lacks them, and fills existing
         /// rows with empty strings so consumers never see DBNull in them.
         /// </summary>
-        protected override void customizeVSDataTable(ref DataTable dt)
+        protected internal override void customizeVSDataTable(ref DataTable dt)
         {
             if (dt == null)
             {
@@ -217,7 +217,7 @@ namespace IBM.Data.Tools.Provider.Informix
         /// Makes sure a SOURCETYPE column is present, filled with empty strings, whether or not the
         /// query supplied it.
         /// </summary>
-        protected override void customizeVSDataTableDetails(ref DataTable dt)
+        protected internal override void customizeVSDataTableDetails(ref DataTable dt)
         {
             if (dt == null)
             {
