@@ -78,11 +78,11 @@ namespace IBM.Data.Tools.GUI.Designers.Function
 
             }
 
-            UserSettingsUtil.getStatementSeparator(ref this.StatementSeparator);
+            UserSettingsUtil.getStatementSeparator(out this.StatementSeparator);
             OnExecuteBeforeScriptHandler += new ScriptEventHandler(OnExecuteBeforeScriptHandler_Method);
             OnSuccessfulScriptExecutionHandler += new ScriptEventHandler(OnSuccessfulScriptExecutionHandler_Method);
             OnShowScriptHandler += new ScriptEventHandler(OnShowScriptHandler_Method);
-            OnCloseHandler += new CloseDesignerEventHandler(FunctionDesigner_OnCloseHandler);
+            OnCloseHandler += new IBMVSDesignerCore.CloseDesignerEventHandler(FunctionDesigner_OnCloseHandler);
             OnExecuteAfterScriptHandler += new ScriptEventHandler(FunctionDesigner_OnExecuteAfterScriptHandler);
             DB2DesignerGraphics.InitializeTheBuiltInToolBarItemImageList();
             VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.CORE).TraceInfo);
@@ -277,12 +277,12 @@ namespace IBM.Data.Tools.GUI.Designers.Function
 						// In Create mode all current privileges are granted. In Alter mode only
 						// the difference from the original list is emitted. In any other mode DDL
 						// stays null.
-						if (this.Mode == CodeGeneratorMode.Create)
+						if (this.Mode == IBMVSCodeGenerator.CodeGeneratorMode.CREATE)
 						{
 							// Create: always show privileges from the current object
 							DDL = PrivProviderObj.GetGrantRevokeStatement(newObj.ListOfPrivileges, newObj);
 						}
-						else if (this.Mode == CodeGeneratorMode.Alter)
+						else if (this.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
 						{
 							// Alter: show only the changes
 							DDL = PrivProviderObj.GetGrantRevokeStatement(origObj.ListOfPrivileges, newObj.ListOfPrivileges, newObj);
@@ -321,7 +321,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                 }
                 // In Alter mode only the changed comments are generated, by comparing the original
                 // object with the new one.
-                if (this.Mode == CodeGeneratorMode.Alter)
+                if (this.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
                 {
                     return GenerateCommentsForAlter();
                 }
@@ -464,7 +464,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                 catch { }
             }
 
-            if (this.Mode == CodeGeneratorMode.Alter)
+            if (this.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
             {
                 if (dbSchema != null && dbSchema.VsConnInst != null)
                 {
@@ -679,12 +679,12 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                 if (dbObj != null)
                 {
                     String error = null;
-                    // The command option is switched to SQLWorksheet only for the duration of the
-                    // syntax check and is then reset to Default. If ExecuteScript throws, the
+                    // The command option is switched to Prepare only for the duration of the
+                    // syntax check and is then reset to Execute. If ExecuteScript throws, the
                     // reset is skipped.
-                    dbObj.VsConnInst.vsDbCommandInstOption = VSDbCommandInstOption.SQLWorksheet;
-                    dbObj.VsConnInst.ExecuteScript(this.GenerateCode(), VSTransactionOption.NoSupport, out error);
-                    dbObj.VsConnInst.vsDbCommandInstOption = VSDbCommandInstOption.Default;
+                    dbObj.VsConnInst.vsDbCommandInstOption = VSDbCommandInstOption.Prepare;
+                    dbObj.VsConnInst.ExecuteScript(this.GenerateCode(), VSTransactionOption.None, out error);
+                    dbObj.VsConnInst.vsDbCommandInstOption = VSDbCommandInstOption.Execute;
                     Form f = null;
                     f = new sqlValidationResult(dbObj.VsConnInst.SQLValidateResult.ToString().Trim());
                     f.ShowDialog();
@@ -909,11 +909,11 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                     // boolean flags differ, and they are swapped between the two branches.
                     if (newObj.m_outputType.Equals("Scalar"))
                     {
-                        dlg = new IBM.Data.Tools.Widgets.ProcedureRunOptionsDlg(IBM.Data.Tools.Widgets.ProcParamDataView.MODE.FUNCTION_INVOCATION, dbSchema.VsConnInst, schemaName, finalName, true, false, newObj.Name);
+                        dlg = new IBM.Data.Tools.Widgets.ProcedureRunOptionsDlg(IBM.Data.Tools.Widgets.ProcParamDataView.MODE.Execute, dbSchema.VsConnInst, schemaName, finalName, true, false, newObj.Name);
                     }
                     else
                     {
-                        dlg = new IBM.Data.Tools.Widgets.ProcedureRunOptionsDlg(IBM.Data.Tools.Widgets.ProcParamDataView.MODE.FUNCTION_INVOCATION, dbSchema.VsConnInst, schemaName, finalName, false, true, newObj.Name);
+                        dlg = new IBM.Data.Tools.Widgets.ProcedureRunOptionsDlg(IBM.Data.Tools.Widgets.ProcParamDataView.MODE.Execute, dbSchema.VsConnInst, schemaName, finalName, false, true, newObj.Name);
                     }//Zen UDF w/ quoted names
                     IBM.Data.Tools.Widgets.ProcParamDataView genWidget = dlg.ProcedureRuntOptionWidget;
 

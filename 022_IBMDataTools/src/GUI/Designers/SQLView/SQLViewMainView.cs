@@ -33,7 +33,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 	public partial class SQLViewMainView: IBMVSDesignerView
 	{
 		private bool informixSupported = false  ;
-		private ViewObjectHeaderName viewObjectHeaderName1;
+		private ObjectNameWidget viewObjectHeaderName1;
 
 		public delegate void ButtonClickedEventHandler(object sender, EventArgs e);
 
@@ -54,7 +54,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
             return Path.GetTempPath();
         }
 
-		public IBMVSCodeGenerator.CodeGeneratorMode originalMode=IBMVSCodeGenerator.CodeGeneratorMode.Create;
+		public IBMVSCodeGenerator.CodeGeneratorMode originalMode=IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 		private string connXML = "";
 
 		public SQLViewMainView()
@@ -227,7 +227,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 		private void InitializeComponent()
 		{
 			ComponentResourceManager resources = new ComponentResourceManager(typeof(SQLViewMainView));
-			this.viewObjectHeaderName1 = new ViewObjectHeaderName();
+			this.viewObjectHeaderName1 = new ObjectNameWidget();
 			this.dB2ViewCheckOptions1 = new DB2ViewCheckOptions();
 			this.ibmvssqlEditor1 = new VSSQLEditor();
 			this.gridControlWidget1 = new IBM.Data.Tools.Widgets.GridControlWidget();
@@ -242,7 +242,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 			this.viewObjectHeaderName1.IncludeConnectionXML = true;
 			this.viewObjectHeaderName1.Location = new System.Drawing.Point(15, 4);
 			this.viewObjectHeaderName1.MasterModelDOM = null;
-			this.viewObjectHeaderName1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Create;
+			this.viewObjectHeaderName1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.viewObjectHeaderName1.ModelDOMXpath = null;
 			this.viewObjectHeaderName1.Name = "viewObjectHeaderName1";
 			this.viewObjectHeaderName1.ObjectComment = "";
@@ -269,7 +269,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 			this.dB2ViewCheckOptions1.IncludeConnectionXML = true;
 			this.dB2ViewCheckOptions1.Location = new System.Drawing.Point(133, 44);
 			this.dB2ViewCheckOptions1.MasterModelDOM = null;
-			this.dB2ViewCheckOptions1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Create;
+			this.dB2ViewCheckOptions1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.dB2ViewCheckOptions1.ModelDOMXpath = null;
 			this.dB2ViewCheckOptions1.Name = "dB2ViewCheckOptions1";
 			this.dB2ViewCheckOptions1.OriginalMasterModelDOM = null;
@@ -290,7 +290,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 			this.ibmvssqlEditor1.IncludeConnectionXML = true;
 			this.ibmvssqlEditor1.Location = new System.Drawing.Point(85, 118);
 			this.ibmvssqlEditor1.MasterModelDOM = null;
-			this.ibmvssqlEditor1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Create;
+			this.ibmvssqlEditor1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.ibmvssqlEditor1.ModelDOMXpath = null;
 			this.ibmvssqlEditor1.Name = "ibmvssqlEditor1";
 			this.ibmvssqlEditor1.OriginalMasterModelDOM = null;
@@ -322,7 +322,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 			this.gridControlWidget1.IncludeConnectionXML = true;
 			this.gridControlWidget1.Location = new System.Drawing.Point(6, 151);
 			this.gridControlWidget1.MasterModelDOM = null;
-			this.gridControlWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Create;
+			this.gridControlWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.gridControlWidget1.ModelDOMXpath = null;
 			this.gridControlWidget1.Name = "gridControlWidget1";
 			this.gridControlWidget1.OriginalMasterModelDOM = null;
@@ -411,9 +411,9 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 
 			this.gridControlWidget1.Grid.ShowCursor = true;
 			//      register event handlers
-			this.OnActivateHandler += new IBM.Data.Tools.Common.IBMVSDesignerCore.ActivateDesignerEventHandler ( this.SQLView_OnActivateHandler );
-            this.OnDeActivateHandler += new IBM.Data.Tools.Common.IBMVSDesignerCore.ActivateDesignerEventHandler(this.SQLView_OnDeActivateHandler);
-			this.OnCloseHandler += new IBM.Data.Tools.Common.IBMVSDesignerCore.CloseDesignerEventHandler(this.SQLView_OnCloseHandler);
+			this.OnActivateHandler += new IBM.Data.Tools.GUI.Designers.IBMVSDesignerCore.ActivateDesignerEventHandler ( this.SQLView_OnActivateHandler );
+            this.OnDeActivateHandler += new IBM.Data.Tools.GUI.Designers.IBMVSDesignerCore.ActivateDesignerEventHandler(this.SQLView_OnDeActivateHandler);
+			this.OnCloseHandler += new IBM.Data.Tools.GUI.Designers.IBMVSDesignerCore.CloseDesignerEventHandler(this.SQLView_OnCloseHandler);
             this.ToolbarActivateImage=DB2DesignerGraphics.GetSQLViewImage();
 		}
 
@@ -489,7 +489,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 			}
 		}
 
-		public ViewObjectHeaderName ObjectHeader
+		public ObjectNameWidget ObjectHeader
 		{
 			get
 			{
@@ -581,7 +581,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 
 				// In Modify mode the schema, check option and SQL text are always locked. The view
 				// name is locked too when the provider does not support view operations.
-				if(this.ParentDesigner.Mode == IBMVSCodeGenerator.CodeGeneratorMode.Modify)
+				if(this.ParentDesigner.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
 				{
 					if(!this.isControlsAndToolbarEnable())
 					{
@@ -599,7 +599,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 						this.EnableToolbars(false);
 					}			
 				}
-				this.originalMode =IBMVSCodeGenerator.CodeGeneratorMode.Modify;
+				this.originalMode =IBMVSCodeGenerator.CodeGeneratorMode.ALTER;
 			}
 			catch(System.Exception)
 			{
@@ -682,14 +682,14 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 		{
 			IBM.Data.Tools.BravoZa.View view = this.ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.View;
 			bool result=true;
-			if(this.ParentDesigner.Mode == IBMVSCodeGenerator.CodeGeneratorMode.Modify)
+			if(this.ParentDesigner.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
 			{
 				DataConn dc = view.Parent as IBM.Data.Tools.BravoZa.DataConn;
 				if(dc==null)
 				{
 					return false;
 				}
-				IBMViews viewsFolder = dc.VsConnInst.ViewsFolderProvider;
+				VSView viewsFolder = dc.VsConnInst.ViewsFolderProvider;
 				result = dc.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.VIEW_OPERATIONS);
 				
 			}
@@ -772,6 +772,25 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 			this.ibmvssqlEditor1.CheckSyntax();
 		}
 		
+		/// <summary>
+		/// The editor's query builder button: opens the Query Designer on the editor's SQL; when
+		/// its document closes, DocumentEvents_DocumentClosing brings the SQL back.
+		/// </summary>
+		private void ibmvssqlEditor1_ButtonClicked(object sender, EventArgs e)
+		{
+			EnvDTE._DTE dte = this.ParentDesigner == null ? null : this.ParentDesigner.GetTheDTEObject();
+			if (dte == null)
+				return;
+			dte.ExecuteCommand("Data.NewQuery", "");
+			this.xd = dte.ActiveDocument;
+			if (this.xd == null)
+				return;
+			this._documentEvents = dte.Events.get_DocumentEvents(this.xd);
+			this._documentEvents.DocumentClosing += new _dispDocumentEvents_DocumentClosingEventHandler(this.DocumentEvents_DocumentClosing);
+			int mainWindow = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle.ToInt32();
+			Win32Window.HwndGet(this.xd.ActiveWindow.Caption, mainWindow, out this.validHandle, this.SQL);
+		}
+
 		private void DocumentEvents_DocumentClosing (Document Document)
 		{
 			string str=null;
