@@ -1,0 +1,113 @@
+// Part 023: the connection class the DB2 server's platform picks (J32), and the grant and revoke
+// script of a table's privileges the designers save. (Server Explorer's enumerator, J29, asks the
+// shell's DTE: examples/VsHost's provider-objects job runs it.)
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using IBM.Data.DB2;
+using Privilege = IBM.Data.Tools.BravoZa.Privilege;
+using IPrivilege = IBM.Data.Tools.BravoZa.IPrivilege;
+using ServerCore = IBM.Data.Tools.BravoZa.ServerCore;
+using Table = IBM.Data.Tools.BravoZa.Table;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Provider.DB2.LUW;
+using IBM.Data.Tools.Provider.Package.Common;
+using Microsoft.Win32;
+using Xunit;
+
+namespace IBM.Data.Tools.Tests
+{
+	public class Part023Tests
+	{
+		private static string ConnectionString
+		{
+			get
+			{
+				return Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+					?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+			}
+		}
+
+		static Part023Tests()
+		{
+			// The add-in's package is registered as its installer does (the tools folder is its
+			// Codebase's), and Visual Studio loads it before anything of the provider serves.
+			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\VisualStudio\10.0\Packages\{1a1d2d85-ed10-48c5-83cf-b916629793cd}"))
+			{
+				string addIn = typeof(VSServiceProvider).Assembly.Location;
+				key.SetValue("Codebase", System.IO.Path.GetDirectoryName(addIn) + @"\" + System.IO.Path.GetFileName(addIn));
+			}
+			new VSServiceProvider();
+		}
+
+		private static VSConnection ToolsConnection(string connectionString)
+		{
+			DB2Connection conn = new DB2Connection(connectionString);
+			conn.Open();
+			return new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(conn);
+		}
+
+		[Theory]
+		[InlineData("", "IBM.Data.Tools.Provider.DB2.LUW")]
+		[InlineData(";ServerType=DB2", "IBM.Data.Tools.Provider.DB2.zSeries")]
+		[InlineData(";ServerType=AS", "IBM.Data.Tools.Provider.DB2.iSeries")]
+		[InlineData(";ServerType=UNIVERSE", "IBM.Data.Tools.Provider.DB2.U2")]
+		public void TheServersPlatformPicksTheConnectionClass(string serverType, string classNamespace)
+		{
+			VSConnection connection = ToolsConnection(ConnectionString + serverType);
+
+			Assert.Equal(classNamespace, connection.GetType().Namespace);
+		}
+
+		private static Privilege Grantee(string name, string select, string insert)
+		{
+			Privilege p = new Privilege();
+			p.AuthName = name;
+			p.IsUser = true;
+			p.Privileges = new SortedList { { "Select", select }, { "Insert", insert } };
+			return p;
+		}
+
+		[Fact]
+		public void SavingATablesPrivilegesGrantsTheNewRevokesTheRemovedAndChangesOnlyWhatChanged()
+		{
+			PrivilegeTableLUW privileges = new PrivilegeTableLUW(ToolsConnection(ConnectionString));
+			Table table = new Table();
+			table.SchemaName = "DB2INST1";
+			table.Name = "DEPT";
+			Privilege kept = Grantee("\"ANNA\"", "Yes", "No");
+			kept.ActionFlag = ServerCore.ACTION_FLAG.NONE.ToString();
+			Privilege removed = Grantee("\"BERT\"", "Yes", "Grant");
+			removed.ActionFlag = ServerCore.ACTION_FLAG.NONE.ToString();
+			List<IPrivilege> old = new List<IPrivilege> { kept, removed };
+
+			Privilege keptNow = Grantee("\"ANNA\"", "Yes", "Yes");
+			keptNow.ActionFlag = ServerCore.ACTION_FLAG.NONE.ToString();
+			Privilege removedNow = Grantee("\"BERT\"", "Yes", "Grant");
+			removedNow.ActionFlag = ServerCore.ACTION_FLAG.NONE.ToString();
+			removedNow.IsDeleted = true;
+			Privilege added = Grantee("PUBLIC", "Yes", "No");
+
+			string script = privileges.GetGrantRevokeStatement(old, new List<IPrivilege> { keptNow, removedNow, added }, table);
+
+			Assert.Contains("GRANT INSERT ON TABLE DB2INST1.DEPT TO USER \"ANNA\"", script);
+			Assert.DoesNotContain("SELECT ON TABLE DB2INST1.DEPT TO USER \"ANNA\"", script);
+			Assert.Contains("REVOKE INSERT, SELECT ON TABLE DB2INST1.DEPT FROM USER \"BERT\"", script);
+			Assert.Contains("GRANT SELECT ON TABLE DB2INST1.DEPT TO PUBLIC", script);
+		}
+
+		[Fact]
+		public void AGranteeListedTwiceStillGetsItsScriptButTheSaveIsRefused()
+		{
+			PrivilegeTableLUW privileges = new PrivilegeTableLUW(ToolsConnection(ConnectionString));
+			Table table = new Table();
+			table.SchemaName = "DB2INST1";
+			table.Name = "DEPT";
+
+			VSCreateDDLException e = Assert.Throws<VSCreateDDLException>(() => privileges.GetGrantRevokeStatement(
+				new List<IPrivilege> { Grantee("\"ANNA\"", "Yes", "No"), Grantee("\"ANNA\"", "No", "Yes") }, table));
+
+			Assert.Contains("GRANT SELECT ON TABLE DB2INST1.DEPT TO USER \"ANNA\"", e.DDL);
+		}
+	}
+}
