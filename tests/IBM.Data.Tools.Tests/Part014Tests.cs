@@ -1,0 +1,59 @@
+// Part 014: the server object model (J101): a connection added to the model, the objects of a type
+// listed from the DB2 server through the model's task when the cache holds none, and answered from
+// the cache afterwards.
+using System;
+using System.IO;
+using IBM.Data.DB2;
+using IBM.Data.Tools.db2vcxml;
+using IBM.Data.Tools.db2vmdlx;
+using Xunit;
+
+namespace IBM.Data.Tools.Tests
+{
+	public class Part014Tests
+	{
+		static Part014Tests()
+		{
+			// The model keeps its per-user cache under APPDATA, which Mono does not set.
+			if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("APPDATA")))
+			{
+				Environment.SetEnvironmentVariable("APPDATA", Path.Combine(Path.GetTempPath(), "IBM.Data.Tools.Tests"));
+			}
+		}
+
+		private static void Run(string connectionString, string sql)
+		{
+			using (DB2Connection conn = new DB2Connection(connectionString))
+			{
+				conn.Open();
+				new DB2Command(sql, conn).ExecuteNonQuery();
+			}
+		}
+
+		[Fact]
+		public void TheModelListsTheTablesFromTheServerAndThenFromItsCache()
+		{
+			DB2ConnectionStringBuilder cs = new DB2ConnectionStringBuilder(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			try
+			{
+				Run(cs.ConnectionString, "DROP TABLE DB2INST1.PART014_T");
+			}
+			catch (DB2Exception)
+			{
+			}
+			Run(cs.ConnectionString, "CREATE TABLE DB2INST1.PART014_T (C1 INTEGER)");
+			Model model = Model.createMaster(null);
+			ModelConn mc = new ModelConn("PART014", cs.Database, cs.UserID, cs.Password, "DB2INST1");
+			mc.ServerName = cs.Server;
+			model.addConnection(mc, new Filter());
+
+			string fromServer = model.getServerObjects(ObjectType.TABLE, new Filter(), "PART014", false, true);
+			Run(cs.ConnectionString, "DROP TABLE DB2INST1.PART014_T");
+			string fromCache = model.getServerObjects(ObjectType.TABLE, new Filter(), "PART014", true, true);
+
+			Assert.Contains("PART014_T", fromServer);
+			Assert.Contains("PART014_T", fromCache);
+		}
+	}
+}
