@@ -795,7 +795,7 @@ namespace IBM.Data.Tools.db2vc2cs
         public static string GetDB2Path()
         {
             IBM.Data.DB2.DB2ConnPool dbConnPool = null;
-            IBM.Data.Tools.db2vutlx.Trace trace = new IBM.Data.Tools.db2vutlx.Trace("CommandHelper.GetDB2Path()", CTrace.traceComponents.db2vc2cs, 1, m_thisFile);
+            IBM.Data.Tools.db2vutlx.Trace trace = new IBM.Data.Tools.db2vutlx.Trace("CommandHelper.GetDB2Path()", CTrace.traceComponents.Misc, 1, m_thisFile);
             // Get DB2 install path
             String path = null;
             try
@@ -933,6 +933,6 @@ namespace IBM.Data.Tools.db2vc2cs
         private static CTrace ReadFileIntoWriterTrace = new CTrace();
 
         private static string m_thisFile = "CommandHelper.cs";
-        private static CTrace.traceComponents m_traceComp = CTrace.traceComponents.db2vc2cs;
+        private static CTrace.traceComponents m_traceComp = CTrace.traceComponents.Misc;
     } // end class CommandHelper
 } // end namespace 

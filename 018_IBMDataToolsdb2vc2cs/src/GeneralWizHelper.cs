@@ -25,7 +25,7 @@ namespace IBM.Data.Tools.db2vc2cs
 		private static string m_thisFile = "GeneralWizHelper.cs";
 
 		// trace component
-		private static CTrace.traceComponents m_traceComp = CTrace.traceComponents.VCSPROJMGR;
+		private static CTrace.traceComponents m_traceComp = CTrace.traceComponents.Misc;
 
 		///--------------------------------------------------------------------
 		/// <summary>

@@ -17,7 +17,7 @@ namespace IBM.Data.Tools.db2vc2cs
         private static string m_thisFile = "ServerCatalogHelper.cs";
 
         // trace component
-        private static CTrace.traceComponents m_traceComp = CTrace.traceComponents.VCSPROJMGR;
+        private static CTrace.traceComponents m_traceComp = CTrace.traceComponents.Misc;
 
         private static CTrace ServerCatalogHelperTrace = new CTrace();
         private static CTrace AddCatalogListenerTrace = new CTrace();

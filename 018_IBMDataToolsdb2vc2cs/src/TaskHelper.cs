@@ -33,7 +33,7 @@ namespace IBM.Data.Tools.db2vc2cs
         private static string m_thisFile = "TaskHelper.cs";
 
         // Traces
-        static private db2vutlx.CTrace.traceComponents m_traceComp = db2vutlx.CTrace.traceComponents.VC2CS;
+        static private db2vutlx.CTrace.traceComponents m_traceComp = db2vutlx.CTrace.traceComponents.Misc;
         /// <summary>
         /// There is one static trace object per method, shared by every instance of the class.
         /// </summary>
@@ -70,7 +70,7 @@ namespace IBM.Data.Tools.db2vc2cs
             {
                 GetConnXMLTrace.enter("GetConnXML", m_traceComp, 1, m_thisFile, 150);
                 connXML = "";
-                Model vscModel = Model.createMaster();
+                VSCache.Model vscModel = VSCache.Model.createMaster();
                 List<string> vscConnNameList = vscModel.GetAllVSConnectionNames();
                 // Names are matched case-insensitively under the current culture. If the list has
                 // duplicates that differ only in case, Find returns the first one.

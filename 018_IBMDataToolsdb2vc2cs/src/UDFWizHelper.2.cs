@@ -17,13 +17,13 @@ namespace IBM.Data.Tools.db2vc2cs
 	
 	public class UDFWizHelper : IUDFWizHelper
 	{
-		private static CTrace.traceComponents m_traceComp = (CTrace.traceComponents)TRACE_COMPONENT.UDFWizard;
+		private static CTrace.traceComponents m_traceComp = CTrace.traceComponents.Wizards;
 		private static string m_thisFile = "UDFWizHelper.cs";
 
 
 		public UDFWizHelper() {
 			Trace thisExc = new Trace("UDFWizHelper", m_traceComp, 1, m_thisFile, 10);
-			thisExc.exit(10);
+			thisExc.exit(10, 0);
 		}
 
 		public void RunWizard(string connName, string xmlFileName, string sourceFileName, out int outRC)
@@ -45,7 +45,7 @@ namespace IBM.Data.Tools.db2vc2cs
 				wizard.GetCode();
 				outRC = 0;
 			}
-			thisExc.exit(20);
+			thisExc.exit(20, 0);
 		}
 
 		public void RunWizard2(string connName, out string xml, out string code, out int outRC)
@@ -74,7 +74,7 @@ namespace IBM.Data.Tools.db2vc2cs
 				xml = wizard.GetXML();
 				code = wizard.GetCode();
 			}
-			thisExc.exit(30);
+			thisExc.exit(30, 0);
 		}
 	}
 }

@@ -35,6 +35,14 @@ namespace IBM.Data.Tools.db2vutlx
 			ComponentsCount
 		}
 
+		/// <summary>
+		/// Trace levels, passed to enter as its level.
+		/// </summary>
+		public enum vrb
+		{
+			REQUIRED = 1
+		}
+
 		// Input parameters are Routine name, Component, Trace level, Filename, return code
 		/// 
 		/// <summary>

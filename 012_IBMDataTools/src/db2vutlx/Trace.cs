@@ -19,6 +19,14 @@ namespace IBM.Data.Tools.db2vutlx
     // routine id to identify the tracer context, once entered
     private int traceRoutineId;
 
+    /// <summary>
+    /// Trace levels, passed to the constructor as its level.
+    /// </summary>
+    public enum vrb
+    {
+      REQUIRED = 1
+    }
+
 
     /// 
     /// <summary>
