@@ -17,6 +17,7 @@ using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Data.AdoDotNet;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell.Interop;
+using IBM.Data.Tools.db2vc2cs;
 
 namespace VsHost
 {
@@ -56,6 +57,16 @@ namespace VsHost
             Job.Make("connection-dialog", "Microsoft.VisualStudio.Data.DataConnectionUIControl"),
             Job.List("provider-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables"),
             Job.List("informix-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views").From(Informix),
+            // The helpers the native DB2 add-in creates (by ProgId or class id) and calls through their
+            // COM interfaces, most with the DB2 connection in Server Explorer; the word after the
+            // job's name is the input, else the one given here.
+            Job.Helper("load-string", "IBM.db2vc2cs.LoadStringHelper.2", "GeneralError", (h, a) => { string text; return ((ILoadStringHelper)h).DoLoadString(a, out text) + ": " + text; }),
+            Job.Helper("server-catalog", "{38e5e0a3-80bf-4523-b5aa-14a26e045aa1}", "", (h, a) => Catalog(((IServerCatalogAccessor)h).getCatalogInstance())).Connected(),
+            Job.Helper("task-execute", "IBM.db2vc2cs.TaskHelper.3", "SELECT TABNAME FROM SYSCAT.TABLES WHERE TABSCHEMA = 'DB2INST1'", (h, a) => ExecuteTask((ITaskHelper3)h, a)).Connected(),
+            Job.Helper("model-xml", "IBM.db2vc2cs.CommandHelper.3", "", (h, a) => { string xml; ((ICommandHelper2)h).GetModelXML(a, out xml); return xml; }).Connected(),
+            Job.Helper("table-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewTableScriptWizard(a, out script, out xml, out rc); return rc + ": " + script; }).Connected(),
+            Job.Helper("procedure-wizard", "IBM.db2vc2cs.SPWizHelper.2", "SAMPLE", (h, a) => { string xml, code; int rc; ((ISPWizHelper)h).RunWizard2(a, out xml, out code, out rc); return rc + ": " + code; }).Connected(),
+            Job.Helper("function-wizard", "IBM.db2vc2cs.UDFWizHelper.2", "SAMPLE", (h, a) => { string xml, code; int rc; ((IUDFWizHelper)h).RunWizard2(a, out xml, out code, out rc); return rc + ": " + code; }).Connected(),
         };
 
         [STAThread]
@@ -92,7 +103,7 @@ namespace VsHost
                 Console.WriteLine("jobs: " + string.Join(", ", Jobs.Select(j => j.Name)));
                 return 0;
             }
-            int result = job.Types != null ? ListObjects(shell, addIn, job) : job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
+            int result = job.Call != null ? CallHelper(shell, addIn, job, args.Length > 1 ? args[1] : job.Input) : job.Types != null ? ListObjects(shell, addIn, job) : job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
             if (result == 0 && Application.OpenForms.Count > 0)
             {
                 Application.Run(Application.OpenForms[0]);
@@ -231,6 +242,70 @@ namespace VsHost
             return result;
         }
 
+        /// <summary>
+        /// As the native add-in does: the DB2 connection is in Server Explorer (which asks the
+        /// provider for the connection's data views when it shows it), then the helper is created
+        /// as COM creates the class registered under its ProgId or class id, and called.
+        /// </summary>
+        private static int CallHelper(Shell shell, Assembly addIn, Job job, string input)
+        {
+            Type type = Shell.Types(addIn).FirstOrDefault(t => t.GetCustomAttributes(typeof(System.Runtime.InteropServices.ProgIdAttribute), false)
+                .Cast<System.Runtime.InteropServices.ProgIdAttribute>().Any(p => p.Value == job.Target) || t.GUID.ToString("B") == job.Target);
+            DataProviderObjectFactory factory = Factory(shell, addIn);
+            if (type == null || factory == null)
+            {
+                Console.WriteLine("{0}: not there yet ({1} is not in the build)", job.Name, type == null ? job.Target : Provider);
+                return 1;
+            }
+            if (job.Connect)
+            {
+                ShowConnection(factory);
+            }
+            Console.WriteLine("{0}: {1}", job.Name, job.Call(Activator.CreateInstance(type), input));
+            return 0;
+        }
+
+        /// <summary>
+        /// As Server Explorer does when it shows the DB2 connection: opens it and asks its support
+        /// for the connection's data views (the provider enters the connection in its cache then).
+        /// </summary>
+        private static void ShowConnection(DataProviderObjectFactory factory)
+        {
+            DataConnection connection = new DataConnectionManager(new DataConnectionFactory(new DataProviderManager(factory.DataProvider), null))
+                .GetDataConnection(DB2Provider, ConnectionString, false);
+            connection.Open();
+            MethodInfo service = typeof(DataConnectionSupport).GetMethod("GetServiceImpl", BindingFlags.Instance | BindingFlags.NonPublic);
+            ((DataViewSupport)service.Invoke(connection.ConnectionSupport, new object[] { typeof(DataViewSupport) })).GetDataViews().Dispose();
+        }
+
+        /// <summary>The catalog, with a listener told of it when it changes (to the same catalog).</summary>
+        private static string Catalog(ICatalog catalog)
+        {
+            catalog.addCatalogListener(new CatalogListener());
+            string xml = catalog.getCatalog();
+            catalog.catalogChanged(xml);
+            return xml;
+        }
+
+        private sealed class CatalogListener : ICatalogListener
+        {
+            public void catalogChanged(string newCatalog)
+            {
+                Console.WriteLine("catalog changed ({0} characters)", newCatalog.Length);
+            }
+        }
+
+        /// <summary>Runs the script on the connection the DB2 project names (the first in the cache).</summary>
+        private static string ExecuteTask(ITaskHelper3 helper, string script)
+        {
+            string name = IBM.Data.Tools.VSCache.Model.createMaster().GetAllVSConnectionNames().FirstOrDefault();
+            string connXml, messages;
+            int code;
+            helper.GetConnXML(name, out connXml);
+            helper.ExecuteTask(connXml, script, "", "", "VsHost", out code, out messages);
+            return "completion code " + code + "\n" + messages;
+        }
+
         private sealed class Job
         {
             public string Name;
@@ -240,10 +315,19 @@ namespace VsHost
             public string Target;
             public string[] Types;
             public Source Source = DB2;
+            public string Input;
+            public Func<object, string, string> Call;
+            public bool Connect;
 
             public Job From(Source source)
             {
                 Source = source;
+                return this;
+            }
+
+            public Job Connected()
+            {
+                Connect = true;
                 return this;
             }
 
@@ -260,6 +344,11 @@ namespace VsHost
             public static Job List(string name, string enumerator, params string[] types)
             {
                 return new Job { Name = name, Target = enumerator, Types = types };
+            }
+
+            public static Job Helper(string name, string progId, string input, Func<object, string, string> call)
+            {
+                return new Job { Name = name, Target = progId, Input = input, Call = call };
             }
         }
 
