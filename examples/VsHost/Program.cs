@@ -63,11 +63,14 @@ namespace VsHost
             Job.Helper("load-string", "IBM.db2vc2cs.LoadStringHelper.2", "GeneralError", (h, a) => { string text; return ((ILoadStringHelper)h).DoLoadString(a, out text) + ": " + text; }),
             Job.Helper("server-catalog", "{38e5e0a3-80bf-4523-b5aa-14a26e045aa1}", "", (h, a) => Catalog(((IServerCatalogAccessor)h).getCatalogInstance())).Connected(),
             Job.Helper("task-execute", "IBM.db2vc2cs.TaskHelper.3", "SELECT TABNAME FROM SYSCAT.TABLES WHERE TABSCHEMA = 'DB2INST1'", (h, a) => ExecuteTask((ITaskHelper3)h, a)).Connected(),
+            Job.Helper("new-script", "{50b52fd7-d1ac-4d3a-835e-d73779cbbc72}", "NEWTABLE", (h, a) => NewScript((EnvDTE.IDTWizard)h, a)),
             Job.Helper("model-xml", "IBM.db2vc2cs.CommandHelper.3", "", (h, a) => { string xml; ((ICommandHelper2)h).GetModelXML(a, out xml); return xml; }).Connected(),
             Job.Helper("table-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewTableScriptWizard(a, out script, out xml, out rc); return rc + ": " + script; }).Connected(),
             Job.Helper("procedure-wizard", "IBM.db2vc2cs.SPWizHelper.2", "SAMPLE", (h, a) => { string xml, code; int rc; ((ISPWizHelper)h).RunWizard2(a, out xml, out code, out rc); return rc + ": " + code; }).Connected(),
             Job.Helper("function-wizard", "IBM.db2vc2cs.UDFWizHelper.2", "SAMPLE", (h, a) => { string xml, code; int rc; ((IUDFWizHelper)h).RunWizard2(a, out xml, out code, out rc); return rc + ": " + code; }).Connected(),
         };
+
+        private static Shell host;
 
         [STAThread]
         static int Main(string[] args)
@@ -79,7 +82,7 @@ namespace VsHost
                 return 2;
             }
             Assembly addIn = Assembly.Load("IBM.Data.Tools");
-            Shell shell = new Shell(addIn);
+            Shell shell = host = new Shell(addIn);
             foreach (string name in Packages)
             {
                 Type type = addIn.GetType(name);
@@ -293,6 +296,24 @@ namespace VsHost
             {
                 Console.WriteLine("catalog changed ({0} characters)", newCatalog.Length);
             }
+        }
+
+        /// <summary>
+        /// As Add New Item does with the DB2 script template: the item wizard named by the template,
+        /// run with the shell's DTE on a new item of a project folder (no connection given).
+        /// </summary>
+        private static string NewScript(EnvDTE.IDTWizard wizard, string scriptType)
+        {
+            Guid dteService = typeof(EnvDTE.DTE).GUID, unknown = VSConstants.IID_IUnknown;
+            IntPtr dte;
+            ErrorHandler.ThrowOnFailure(host.QueryService(ref dteService, ref unknown, out dte));
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "VsHost" + Guid.NewGuid().ToString("N")) + System.IO.Path.DirectorySeparatorChar;
+            System.IO.Directory.CreateDirectory(folder);
+            object[] context = { EnvDTE.Constants.vsWizardAddItem, Guid.Empty, null, folder, "Script1.db2", null, null };
+            object[] custom = { "SCRIPTTYPE=" + scriptType };
+            EnvDTE.wizardResult result = EnvDTE.wizardResult.wizardResultFailure;
+            wizard.Execute(System.Runtime.InteropServices.Marshal.GetObjectForIUnknown(dte), IntPtr.Zero, ref context, ref custom, ref result);
+            return result + ", " + folder + "Script1.db2:\n" + System.IO.File.ReadAllText(folder + "Script1.db2");
         }
 
         /// <summary>Runs the script on the connection the DB2 project names (the first in the cache).</summary>

@@ -48,6 +48,7 @@ namespace VsHost
                     a[10] = (int)MessageBox.Show((string)a[3], (string)a[2], (MessageBoxButtons)(int)a[6], icons[(int)a[8]]);
                     return VSConstants.S_OK;
                 }),
+                ("SetWaitCursor", a => { Cursor.Current = Cursors.WaitCursor; return VSConstants.S_OK; }),
                 ("GetDialogOwnerHwnd", a => { a[0] = Form.ActiveForm != null ? Form.ActiveForm.Handle : IntPtr.Zero; return VSConstants.S_OK; }),
                 ("CreateToolWindow", a => { a[9] = Frame.Of(this, a[2] as IVsWindowPane, (string)a[7]); return VSConstants.S_OK; })),
                 typeof(SVsUIShell), typeof(IVsUIShell));
@@ -94,7 +95,9 @@ namespace VsHost
                 ("get_OutputWindowPanes", a => StandIn.Of<EnvDTE.OutputWindowPanes>(("Add", b => outputPane))));
             EnvDTE.Window output = StandIn.Of<EnvDTE.Window>(("get_Object", a => outputWindow), ("Activate", a => null));
             EnvDTE.Windows windows = StandIn.Of<EnvDTE.Windows>(("Item", a => EnvDTE.Constants.vsWindowKindOutput.Equals(a[0]) ? output : null));
-            Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null), ("get_Windows", a => windows)), typeof(EnvDTE.DTE));
+            // Like Visual Studio's, it is a service provider too (the shell's services).
+            Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null), ("get_Windows", a => windows),
+                ("QueryService", a => { Guid sid = (Guid)a[0], iid = (Guid)a[1]; IntPtr p; int hr = QueryService(ref sid, ref iid, out p); a[2] = p; return hr; })), typeof(EnvDTE.DTE));
             Offer(StandIn.Of<ILocalRegistry2>(("GetLocalRegistryRoot", a => { a[0] = RegistryRoot; return VSConstants.S_OK; })), typeof(SLocalRegistry), typeof(ILocalRegistry2));
             RegisterAddIn();
         }

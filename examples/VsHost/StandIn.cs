@@ -4,6 +4,7 @@
 // throws NotImplementedException.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
@@ -37,7 +38,8 @@ namespace VsHost
         }
 
         // As a COM object does (QueryInterface by IID), the stand-in casts to its interface, to those
-        // that one derives from and to any other declaration of the same interface (e.g. _DTE and DTE).
+        // that one derives from, to any other declaration of the same interface (e.g. _DTE and DTE)
+        // and to another interface whose members it all answers (e.g. DTE's IServiceProvider).
         public string TypeName
         {
             get { return this.type.FullName; }
@@ -46,7 +48,8 @@ namespace VsHost
 
         public bool CanCastTo(Type fromType, object o)
         {
-            return fromType.IsAssignableFrom(this.type) || (fromType.IsInterface && fromType.GUID == this.type.GUID);
+            return fromType.IsAssignableFrom(this.type) || (fromType.IsInterface && fromType.GUID == this.type.GUID)
+                || (fromType.IsInterface && fromType.GetMethods().All(m => this.members.ContainsKey(m.Name)));
         }
 
         public override IMessage Invoke(IMessage msg)
