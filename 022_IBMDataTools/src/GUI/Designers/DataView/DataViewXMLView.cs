@@ -15,6 +15,8 @@ using C1.Win.C1FlexGrid ;
 using System.Drawing;
 using EnvDTE;
 using System.Text;
+using IBM.Data.Tools.Widgets;
+using RenbeVio.XML;
 
 namespace IBM.Data.Tools.GUI.Designers.DataView {
 	public class DataViewXMLView : ScriptCodeEditorView {
@@ -124,7 +126,7 @@ namespace IBM.Data.Tools.GUI.Designers.DataView {
             // With no resolver, includes are not fetched at read time. Only the main document's
             // own include list is counted.
             schemaReader.XmlResolver = null;
-            XmlSchema xmlO= XmlSchema.Read(schemaReader, null);
+            System.Xml.Schema.XmlSchema xmlO= System.Xml.Schema.XmlSchema.Read(schemaReader, null);
             //check if the XML Schema is multi-XSD
            if(xmlO.Includes.Count > 0)
             {
@@ -384,7 +386,7 @@ namespace IBM.Data.Tools.GUI.Designers.DataView {
             this.ibmvsideCodeEditor1.IncludeConnectionXML = true;
             this.ibmvsideCodeEditor1.Location = new System.Drawing.Point(0, 9);
             this.ibmvsideCodeEditor1.MasterModelDOM = null;
-            this.ibmvsideCodeEditor1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Design;
+            this.ibmvsideCodeEditor1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.ibmvsideCodeEditor1.ModelDOMXpath = null;
             this.ibmvsideCodeEditor1.Name = "ibmvsideCodeEditor1";
             this.ibmvsideCodeEditor1.OriginalMasterModelDOM = null;
@@ -413,7 +415,7 @@ namespace IBM.Data.Tools.GUI.Designers.DataView {
             this.dataGrid1.IncludeConnectionXML = true;
             this.dataGrid1.Location = new System.Drawing.Point(0, 344);
             this.dataGrid1.MasterModelDOM = null;
-            this.dataGrid1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Design;
+            this.dataGrid1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.dataGrid1.ModelDOMXpath = null;
             this.dataGrid1.Name = "dataGrid1";
             this.dataGrid1.OriginalMasterModelDOM = null;
@@ -435,7 +437,7 @@ namespace IBM.Data.Tools.GUI.Designers.DataView {
             this.propertyControlWidget1.IncludeConnectionXML = true;
             this.propertyControlWidget1.Location = new System.Drawing.Point(11, 497);
             this.propertyControlWidget1.MasterModelDOM = null;
-            this.propertyControlWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Design;
+            this.propertyControlWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.propertyControlWidget1.ModelDOMXpath = null;
             this.propertyControlWidget1.Name = "propertyControlWidget1";
             this.propertyControlWidget1.OriginalMasterModelDOM = null;

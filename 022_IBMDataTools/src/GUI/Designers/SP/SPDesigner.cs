@@ -22,7 +22,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
   using NONGUIPARSER = IBM.Data.Tools.db2vcmui.nongui;
 
   [System.Reflection.Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = false)]
-  public class SPDesigner : IBM.Data.Tools.GUI.Designers.IBMVSScriptDesigner , IDebuggable , IExecutable, Microsoft.VisualStudio.Shell.Interop.IVsDebuggerEvents, ISupportBreakpoints, IDebugEnvironmentEvents
+  public class SPDesigner : IBM.Data.Tools.GUI.Designers.IBMVSScriptDesigner , IDebuggable , IBM.Data.Tools.Utilities.Common.IExecutable, Microsoft.VisualStudio.Shell.Interop.IVsDebuggerEvents, ISupportBreakpoints, IDebugEnvironmentEvents
   {
 
     internal VSSPManager SPManager = null;
@@ -36,7 +36,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
     //For debugging
     private Microsoft.VisualStudio.Shell.Interop.IVsDebugger vsDebugger;
     private uint m_dwDebuggerEventsCookie;
-    private IBM.Data.Tools.Utilities.Common.DebugState m_currentDebugMode = Utilities.Common.DebugState.DsDesignMode;
+    private IBM.Data.Tools.Utilities.Common.DebugState m_currentDebugMode = Utilities.Common.DebugState.Design;
     private IBM.Data.Tools.Utilities.Common.IDebugEnvironment debugEnvironment;
 
     public SPDesigner ()
@@ -388,12 +388,12 @@ namespace IBM.Data.Tools.GUI.Designers.SP
         if ( dc != null )
         {
           String errorText =null;
-          // The script is run in validate mode with auto-commit off, and the option is set back to
-          // NONE afterwards. If the execute throws, the reset is skipped and the connection stays
-          // in validate mode.
-          dc.VsConnInst.vsDbCommandInstOption = Provider.Common.VSDbCommandInstOption.VALIDATE;
-          dc.VsConnInst.ExecuteScript ( GenerateCode(), Provider.Common.VSTransactionOption.AUTO_COMMIT_OFF, out errorText );
-          dc.VsConnInst.vsDbCommandInstOption = Provider.Common.VSDbCommandInstOption.NONE;
+          // The script is prepared (validated) in a transaction that is rolled back, and the
+          // option is set back to Execute afterwards. If the execute throws, the reset is skipped
+          // and the connection stays in prepare mode.
+          dc.VsConnInst.vsDbCommandInstOption = Provider.Common.VSDbCommandInstOption.Prepare;
+          dc.VsConnInst.ExecuteScript ( GenerateCode(), Provider.Common.VSTransactionOption.Rollback, out errorText );
+          dc.VsConnInst.vsDbCommandInstOption = Provider.Common.VSDbCommandInstOption.Execute;
 
           Form sqlResultDialog = null;
           // SQLValidateResult is cleared and set to null after the dialog, so the next syntax
@@ -418,7 +418,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
       {
         StoredProcedure sp = (StoredProcedure)this.InputObject;
         StoredProcedure.DebugModeOptions debugMode = sp.DebugMode;
-        if (debugMode == StoredProcedure.DebugModeOptions.DB2SP_ALLOW_DEBUG_MODE)
+        if (debugMode == StoredProcedure.DebugModeOptions.ALLOW)
           enable = true;
       }
       return enable;
@@ -1132,7 +1132,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 
     internal bool InDebugMode()
     {
-      return (m_currentDebugMode == Utilities.Common.DebugState.DsDebugMode);
+      return (m_currentDebugMode == Utilities.Common.DebugState.Debugging);
     }
 
     public int OnModeChange(Microsoft.VisualStudio.Shell.Interop.DBGMODE dbgmodeNew)
@@ -1223,7 +1223,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 
       // Replace order is drop, separator, create, comments, grant; the drop must come first so the
       // create does not collide with the existing procedure.
-      if (Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTERREPLACE)
+      if (Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALWAYS_CREATE)
       {
         generateHeader();
         generateDrop();
@@ -1434,11 +1434,11 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 						// name.
 						if ( (param.DataType.Equals(VSDataType.SQL_TYPE_CURSOR)) || (MOUIUTILS.getObjectNameWithoutQuotes(param.DataType).Equals(VSDataType.SQL_TYPE_CURSOR) ) )
               {
-							// Only parameters flagged VALIDATE are switched to ACCEPT; other flags
-							// are kept.
-							if (param.ActionFlag == ServerCore.ACTION_FLAG.VALIDATE.ToString())
+							// Only new cursor parameters (CREATE) are accepted as they are (NONE);
+							// other flags are kept.
+							if (param.ActionFlag == ServerCore.ACTION_FLAG.CREATE.ToString())
                 {
-								param.ActionFlag = ServerCore.ACTION_FLAG.ACCEPT.ToString();
+								param.ActionFlag = ServerCore.ACTION_FLAG.NONE.ToString();
                 }
               }
           }
@@ -1457,7 +1457,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
       m_currentDebugMode = newMode;
       // The display argument is true only in design mode; every other state switches the view to
       // debug mode.
-      UpdateCodeDisplayMode((newMode == Utilities.Common.DebugState.DsDesignMode));
+      UpdateCodeDisplayMode((newMode == Utilities.Common.DebugState.Design));
       return 0;
     }
 
