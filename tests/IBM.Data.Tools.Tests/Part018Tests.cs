@@ -10,12 +10,26 @@ using System.Threading;
 using EnvDTE;
 using IBM.Data.Tools.db2vc2cs;
 using IBM.Data.Tools.Task.Common;
+using IBM.Data.Tools.Utilities.Common;
 using Xunit;
 
 namespace IBM.Data.Tools.Tests
 {
 	public class Part018Tests
 	{
+		/// <summary>
+		/// As in the program, where the provider's package has started when the native add-in calls:
+		/// its tracing is set up (its file in the temporary folder), and the messages are read from
+		/// msg two folders above the add-in's own folder (not the test runner's copy of it).
+		/// </summary>
+		public Part018Tests()
+		{
+			Environment.SetEnvironmentVariable("VSTRACE", Path.GetTempPath());
+			VSTrace.InitializeTrace();
+			string tools = Path.GetDirectoryName(new Uri(typeof(CNLS).Assembly.CodeBase).LocalPath);
+			CNLS.SetLocaleFileLocation(Path.GetDirectoryName(Path.GetDirectoryName(tools)));
+		}
+
 		[Fact]
 		public void LoadStringHelperTellsAKnownKeyFromAMissingOne()
 		{
