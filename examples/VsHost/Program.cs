@@ -72,6 +72,7 @@ namespace VsHost
             Job.Helper("model-xml", "IBM.db2vc2cs.CommandHelper.3", "", (h, a) => { string xml; ((ICommandHelper2)h).GetModelXML(a, out xml); return xml; }).Connected(),
             Job.Helper("table-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewTableScriptWizard(a, out script, out xml, out rc); return rc + ": " + script; }).Connected(),
             Job.Helper("procedure-wizard", "IBM.db2vc2cs.SPWizHelper.2", "SAMPLE", (h, a) => { string xml, code; int rc; ((ISPWizHelper)h).RunWizard2(a, out xml, out code, out rc); return rc + ": " + code; }).Connected(),
+            Job.Helper("clr-procedure-wizard", "IBM.db2vc2cs.SPClassWizHelper.2", "", (h, a) => { string xml, script; int rc; ((ISPClassWizHelper)h).RunProcedureScriptWizard("", "", "", "", "", "", "", a, out xml, out script, out rc); return rc + ": " + script; }).Connected(),
             Job.Helper("function-wizard", "IBM.db2vc2cs.UDFWizHelper.2", "SAMPLE", (h, a) => { string xml, code; int rc; ((IUDFWizHelper)h).RunWizard2(a, out xml, out code, out rc); return rc + ": " + code; }).Connected(),
         };
 
