@@ -11,7 +11,6 @@ using IBM.Data.Tools.db2vcmui;
 using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vcnui;
-using IBM.Data.Tools.db2vcnui.gui;
 using IBM.Data.Tools.db2vcutl;
 using IBM.Data.Tools.db2vmdlx;
 using IBM.Data.Tools.db2vtask;
@@ -167,9 +166,9 @@ namespace IBM.Data.Tools.db2vwiz
             UserSettingsUtil.setFontForControl(m_wizard);
 
             string fontName = null;
-            UserSettingsUtil.getFontName(ref fontName);
+            UserSettingsUtil.getFontName(out fontName);
             System.Single fontSize = 0;
-            UserSettingsUtil.getFontSize(ref fontSize);
+            UserSettingsUtil.getFontSize(out fontSize);
 
             // The new size is the renderer's caption size minus 8 plus the user's font size, so
             // the user setting acts as an offset from a base of 8. For example, a 12 pt caption
@@ -544,7 +543,7 @@ namespace IBM.Data.Tools.db2vwiz
                 System.Xml.XmlDocument doc = null;
 
                 // Check the xml
-		        if (!XmlUtil.bIsValidXml(xml, ref doc)) { return result; }
+		        if (!XmlUtil.bIsValidXml(xml, out doc)) { return result; }
 		        
 		        // The object can only be built when the XML carries a DB2 connection node.
 		        XmlNode innerNode = doc.DocumentElement.SelectSingleNode(((CacheElem)CacheElem.DB2_CONNECTION).ToString());
@@ -555,10 +554,10 @@ namespace IBM.Data.Tools.db2vwiz
 	    
                 // Based on the current object type, fill the xml with the new values
                 string type = doc.DocumentElement.GetAttribute("TYPE");
-                ObjectType objType = XmlObjectUtil.getObjectTypeFromString(type);
+                ObjectType objType = db2vcxml.XmlObjectUtil.getObjectTypeFromString(type);
 
                 // An unknown TYPE attribute stops processing before any SQL is run.
-                if (objType == ObjectType.Undefined)
+                if (objType == ObjectType.NONE)
                 {
                     return result;
                 }
@@ -569,7 +568,7 @@ namespace IBM.Data.Tools.db2vwiz
                 string paramStyle;
                 name = ret_create = database = doSyntaxOnly = owner = sqlPl = paramStyle = null;
 	    
-		        XmlProcessor.processXmlFromWizard(doc, objType, innerNode, out name, out ret_create, out database, out doSyntaxOnly,
+		        GUI.Designers.XmlProcessor.processXmlFromWizard(doc, objType, innerNode, out name, out ret_create, out database, out doSyntaxOnly,
 				        out paramStyle, out owner, out sqlPl);
 	    
 		        // The object is created only when the create flag is "TRUE", compared without
@@ -625,11 +624,11 @@ namespace IBM.Data.Tools.db2vwiz
             // sent.
             if (null == containerNode)
             {
-                model.createNewObjectSync(sql, null, (TaskRequestor)null, ref errorString);
+                model.createNewObjectSync(sql, null, (TaskRequestor)null, out errorString);
             }
             else
             {
-                model.createNewObjectSync(sql, cfgNode.OuterXml, (TaskRequestor)null, ref errorString);
+                model.createNewObjectSync(sql, cfgNode.OuterXml, (TaskRequestor)null, out errorString);
             }
         }
 	}

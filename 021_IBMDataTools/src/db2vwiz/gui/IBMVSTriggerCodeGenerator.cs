@@ -9,6 +9,8 @@ using IBM.Data.Tools.db2vcnui;
 
 namespace IBM.Data.Tools.db2vwiz.gui
 {
+    using Utilities = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities;
+
     /// <summary>
     /// Wizard specific code generator for trigger
     /// </summary>

@@ -65,7 +65,7 @@ namespace IBM.Data.Tools.db2vwiz.cindx.gui
 
 			// Add in the index-level stuff 
 
-			if (!modelConn.PlatformName.Equals(DbPlatformName.iSeries))	// Not iSeries
+			if (!modelConn.PlatformName.Equals(DbPlatformName.AS400))	// Not iSeries
 			{
 				string minPctUsedClause;
 
@@ -73,7 +73,7 @@ namespace IBM.Data.Tools.db2vwiz.cindx.gui
 
 				// Informix gets no MINPCTUSED clause; concatenating null adds nothing, so the
 				// PCTFREE clause stands alone.
-				if (modelConn.PlatformName.Equals(DbPlatformName.Informix))
+				if (modelConn.PlatformName.Equals(DbPlatformName.IDS))
 					minPctUsedClause = null;
 
 				if (ciw.m_cluster)
@@ -121,8 +121,8 @@ namespace IBM.Data.Tools.db2vwiz.cindx.gui
 			ModelConn modelConn = XmlObjectUtil.setModelConnFromNode(ciw.DataConnectionXML);
 
 			// No grant for Informix or iSeries
-			if (modelConn.PlatformName.Equals(DbPlatformName.Informix) ||
-				modelConn.PlatformName.Equals(DbPlatformName.iSeries))
+			if (modelConn.PlatformName.Equals(DbPlatformName.IDS) ||
+				modelConn.PlatformName.Equals(DbPlatformName.AS400))
 			{
 				return null;
 			}

@@ -471,7 +471,7 @@ namespace IBM.Data.Tools.db2vwiz.cindx.gui
       this.wizScriptOptionsPage1.HideGrantPermStmntCheckBox = false;
       this.wizScriptOptionsPage1.IncludeConnectionXML = true;
       this.wizScriptOptionsPage1.MasterModelDOM = null;
-      this.wizScriptOptionsPage1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.SaveToAFile;
+      this.wizScriptOptionsPage1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
       this.wizScriptOptionsPage1.ModelDOMXpath = null;
       this.wizScriptOptionsPage1.Name = "wizScriptOptionsPage1";
       this.wizScriptOptionsPage1.OriginalMasterModelDOM = null;
@@ -502,7 +502,7 @@ namespace IBM.Data.Tools.db2vwiz.cindx.gui
       this.ibmvsdB2SelectProjWidget.Name = "ibmvsdB2SelectProjWidget";
       this.ibmvsdB2SelectProjWidget.Sectionlize = true;
       this.ibmvsdB2SelectProjWidget.UIManager = null;
-      this.ibmvsdB2SelectProjWidget.UserProjectSelection = IBM.Data.Tools.GUI.Designers.IBMVSSelectProjWidget.UserSelection.SelectedProjects;
+      this.ibmvsdB2SelectProjWidget.UserProjectSelection = IBM.Data.Tools.GUI.Designers.IBMVSSelectProjWidget.UserSelection.NO_PROJECT;
       this.ibmvsdB2SelectProjWidget.Value = null;
       // 
       // summaryPage

@@ -896,8 +896,8 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.gui
             CLRMethodHandler method = (CLRMethodHandler) this.Object;
             IBMVSMethodAnalyzer methodWrapper = (IBMVSMethodAnalyzer) method.Object;
             
-            if (method.OSPlatformID.Equals(DB2SchemaConnComboBox.OSPlatformID.NONISeries.ToString()) ||
-                method.OSPlatformID.Equals(DB2SchemaConnComboBox.OSPlatformID.PUREISeries.ToString()))
+            if (method.OSPlatformID.Equals(DB2SchemaConnComboBox.OSPlatformID.LUW.ToString()) ||
+                method.OSPlatformID.Equals(DB2SchemaConnComboBox.OSPlatformID.OS390.ToString()))
 			{
                 this.SpIDProcNameTextField.MaxLength = VSSPManager.MAX_PROC_NAME_LENGTH;
 				this.SpIDSpecNameTextField.MaxLength = VSSPManager.MAX_NAME_LENGTH;
@@ -986,11 +986,11 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.gui
             if (OnDB2PlatformIDChanged != null)
                 OnDB2PlatformIDChanged(this, platformID, dbVersionID);
             
-            // NONISeries and PUREISeries use the general procedure and specific name limits. Every
+            // LUW and OS390 use the general procedure and specific name limits. Every
             // other platform gets the shorter AS/400 limit for both. FillInTheFields applies the
             // same rule from the stored platform string.
-            if (platformID.Equals(DB2SchemaConnComboBox.OSPlatformID.NONISeries) ||
-                platformID.Equals(DB2SchemaConnComboBox.OSPlatformID.PUREISeries))
+            if (platformID.Equals(DB2SchemaConnComboBox.OSPlatformID.LUW) ||
+                platformID.Equals(DB2SchemaConnComboBox.OSPlatformID.OS390))
 			{
                 SpIDProcNameTextField.MaxLength = VSSPManager.MAX_PROC_NAME_LENGTH;
 				SpIDSpecNameTextField.MaxLength = VSSPManager.MAX_NAME_LENGTH;

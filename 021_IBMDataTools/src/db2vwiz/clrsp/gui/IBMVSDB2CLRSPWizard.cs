@@ -14,6 +14,8 @@ using IBM.Data.DB2;
 
 namespace IBM.Data.Tools.db2vwiz.clrsp.gui
 {
+    using Utilities = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities;
+
     /// <summary>
     /// This form allows DB2 Stored Procedure Wizard to be displayed as a stand-alone wizard.
     /// </summary>
@@ -255,7 +257,7 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.gui
             this.ibmvsdB2CLRWidget1.UserScriptOptionsWidget = null;
             this.ibmvsdB2CLRWidget1.Value = null;
             this.ibmvsdB2CLRWidget1.Visible = ((bool)(resources.GetObject("ibmvsdB2CLRWidget1.Visible")));
-            this.ibmvsdB2CLRWidget1.WizardButtonsClickEvent += new IBM.Data.Tools.GUI.Designers.IBMVSWizBaseUIManager.IBMVSWizPageChangeEventHandler(this.ibmvsdB2CLRWidget1_WizardButtonsClickEvent);
+            this.ibmvsdB2CLRWidget1.WizardButtonsClickEvent += new IBM.Data.Tools.db2vwiz.IBMVSWizBaseUIManager.IBMVSWizPageChangeEventHandler(this.ibmvsdB2CLRWidget1_WizardButtonsClickEvent);
             this.ibmvsdB2CLRWidget1.XMLManagerRootTagName = "IBM_VS_WIZARD_UI_MANAGER";
             // 
             // IBMVSDB2CLRSPWizard

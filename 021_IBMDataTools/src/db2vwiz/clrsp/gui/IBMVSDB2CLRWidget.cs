@@ -896,7 +896,7 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.gui
 			this.ibmvsdB2SelectProjWidget1.Size = new System.Drawing.Size(708, 248);
 			this.ibmvsdB2SelectProjWidget1.TabIndex = 1;
 			this.ibmvsdB2SelectProjWidget1.UIManager = null;
-			this.ibmvsdB2SelectProjWidget1.UserProjectSelection = IBM.Data.Tools.GUI.Designers.IBMVSSelectProjWidget.UserSelection.Existing;
+			this.ibmvsdB2SelectProjWidget1.UserProjectSelection = IBM.Data.Tools.GUI.Designers.IBMVSSelectProjWidget.UserSelection.EXISTING_PROJECT;
 			this.ibmvsdB2SelectProjWidget1.Value = null;
 			// 
 			// IBMVSDB2CLRWidget

@@ -77,7 +77,7 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.nongui
 			{
 				m_modelConn = value;
 				m_dbPlatformVersion = GUtilities.GetThePlatformDBInfo(value,
-							ref m_OS390, ref m_AS400, ref m_LUW, ref m_IDS);
+							out m_OS390, out m_AS400, out m_LUW, out m_IDS);
 				// The platform flags must be refreshed from the new connection before the names
 				// are trimmed to that platform's limits.
 				AdjustTheNameAndSpecificName(this.OSPlatformID,ref m_specificName,ref m_spName);

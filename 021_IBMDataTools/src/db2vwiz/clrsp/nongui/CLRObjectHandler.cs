@@ -304,7 +304,7 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.nongui
 			Enum dummyCMElement = null;
 			foreach (ProjectItem i in project.ProjectItems)
 			{
-				FileCodeModel fm = IBMVSCodeBridge.GetFileCodeModel(i, ref dummyCMElement);
+				FileCodeModel fm = IBMVSCodeBridge.GetFileCodeModel(i, out dummyCMElement);
 				if (fm == null)
 					continue;
 				CLRModuleHandler module = new CLRModuleHandler(this, fm, i);

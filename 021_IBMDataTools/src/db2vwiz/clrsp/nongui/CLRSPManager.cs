@@ -265,7 +265,7 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.nongui
                 if (value == null)
                 {
 
-                    DTE dte = IBMVSCodeBridge.GetTheDTEInstanceObject();
+                    _DTE dte = IBMVSCodeBridge.GetTheDTEInstanceObject();
 
                     // With no DTE, no solution or no solution file name, CurrentSolutionName
                     // becomes null and nothing is scanned.
@@ -519,7 +519,7 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.nongui
 
                     m_codeGenManager.GenerateTheCommentStatement();
                     // Add 'GRANT PERMISSION' after the procedure statements only for OS390
-                    if ((procHndl.m_OS390) || (procHndl.DBPlatVersion.Equals(DbPlatformVersion.DBPVS390V8)))
+                    if ((procHndl.m_OS390) || (procHndl.DBPlatVersion.Equals(DbPlatformVersion.DB_VERSION_8)))
                     {
                         if (GenerateGrantPermissionStmnt)
                         {

@@ -62,11 +62,12 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 			//This will fix the Finish button
 			LastWizardPage = null;
 			// The last page is set to null above, unlike the stored-procedure wizard. The widget
-			// gets the table root tag name and the CreateTable cache element name.
+			// gets the table root tag name and the TABLE object type name (the TYPE the wizard
+			// XML carries for ExtensionUtil.processCreateWizard).
 			ibmvsdB2CreateTableWizWidget1.Initialize (
 				"TABLE_WIZARD_XML_ROOT",
 				dataConnXML,
-				this, CacheElem.CreateTable.ToString(), false, hideDB2ProjSelPage);
+				this, ObjectType.TABLE.ToString(), false, hideDB2ProjSelPage);
 			WindowTitleText = IBM.Data.Tools.Utilities.Common.CNLS.loadString ("TABLE_WIZ_TITLEBAR");
 		}
 

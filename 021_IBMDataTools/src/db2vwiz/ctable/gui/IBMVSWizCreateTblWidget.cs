@@ -728,7 +728,7 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 			this.scriptOptionWidget.HideGrantPermStmntCheckBox = false;
 			this.scriptOptionWidget.IncludeConnectionXML = true;
 			this.scriptOptionWidget.MasterModelDOM = null;
-			this.scriptOptionWidget.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Script;
+			this.scriptOptionWidget.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.scriptOptionWidget.ModelDOMXpath = null;
 			this.scriptOptionWidget.Name = "scriptOptionWidget";
 			this.scriptOptionWidget.OriginalMasterModelDOM = null;
@@ -764,7 +764,7 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 			this.ibmvsdB2SelectProjWidget1.Name = "ibmvsdB2SelectProjWidget1";
 			this.ibmvsdB2SelectProjWidget1.Sectionlize = true;
 			this.ibmvsdB2SelectProjWidget1.UIManager = null;
-			this.ibmvsdB2SelectProjWidget1.UserProjectSelection = IBM.Data.Tools.GUI.Designers.IBMVSSelectProjWidget.UserSelection.ShowAbsolutePath;
+			this.ibmvsdB2SelectProjWidget1.UserProjectSelection = IBM.Data.Tools.GUI.Designers.IBMVSSelectProjWidget.UserSelection.NO_PROJECT;
 			this.ibmvsdB2SelectProjWidget1.Value = null;
 			// 
 			// summaryPage
@@ -1979,7 +1979,7 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 			HelpHelper.RegisterDynamicHelp(this.scriptOptionsPage, "vs.ibmdb.table");
 			HelpHelper.RegisterDynamicHelp(this.ProjectSelectionPage, "vs.ibmdb.table");
 			HelpHelper.RegisterDynamicHelp(this.summaryPage, "vs.ibmdb.table");
-			ModelConn mConn = XmlObjectUtil.setModelConnFromNode(this.DataConnectionXML);
+			ModelConn mConn = db2vcxml.XmlObjectUtil.setModelConnFromNode(this.DataConnectionXML);
 			if (manager != null)
 			{
 			    // Without a manager, MaxCharsAllowed keeps its default of 128.
@@ -2689,7 +2689,7 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 
 			foreach (DataMapColumnObject col in list)
 			{
-				string parentTable = col.ParentTable;
+				DataMapTableObject parentTable = col.ParentTable;
 				m_currentColumn = new TableColumn();
 				m_currentColumn.Name = col.SourceName;
 				//This 'clone' accepted only for DataTypes - because the accepted changes by the user on the second

@@ -176,7 +176,7 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 				modelConn = XmlObjectUtil.setModelConnFromNode(connXML);
 				// Only DB2 LUW at version V6 takes the unnamed form; every other platform, or no
 				// connection info, gets a named CONSTRAINT clause.
-				if(modelConn.PlatformName.Equals(DbPlatformName.DB2LUW) && modelConn.PlatformVersion.Equals(DbPlatformVersion.V6))
+				if(modelConn.PlatformName.Equals(DbPlatformName.UW) && modelConn.PlatformVersion.Equals(DbPlatformVersion.DB_VERSION_6))
 				{
 					sameDB2Version = false;
 				}
@@ -206,7 +206,7 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 			if(connXML != null && connXML.Trim().Length != 0)
 			{
 				modelConn = XmlObjectUtil.setModelConnFromNode(connXML);
-				if(modelConn.PlatformName.Equals(DbPlatformName.DB2LUW) && modelConn.PlatformVersion.Equals(DbPlatformVersion.V6))
+				if(modelConn.PlatformName.Equals(DbPlatformName.UW) && modelConn.PlatformVersion.Equals(DbPlatformVersion.DB_VERSION_6))
 				{
 					sameDB2Version = false;
 				}

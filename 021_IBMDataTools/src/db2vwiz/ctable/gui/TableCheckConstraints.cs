@@ -11,7 +11,6 @@ using IBM.Data.Tools.db2vcmui.eventargs;
 using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcnui;
-using IBM.Data.Tools.db2vcnui.gui;
 
 namespace IBM.Data.Tools.db2vwiz.ctable.gui
 {

@@ -2080,7 +2080,7 @@ namespace IBM.Data.Tools.db2vwiz.sp.gui
             // Parameters are taken from the SQL before the page is switched, but they are added
             // only if the next page is allowed.
             System.Collections.SortedList paramList =
-               m_spManager.GetTheSQLStatementsParameters(Db2SqlAnalyzer, ref placeHolderText);
+               m_spManager.GetTheSQLStatementsParameters(Db2SqlAnalyzer, out placeHolderText);
             if (!DecideTheNextSQLWizardPage(sender, e))
                return;
             paramListHandler(paramList);
@@ -2798,7 +2798,7 @@ namespace IBM.Data.Tools.db2vwiz.sp.gui
 
       private void createAndAddANewSQLStatementToTheSQLListBox()
       {
-         m_currentSQL = m_spManager.CreateASQLStatement(null);
+         m_currentSQL = m_spManager.CreateASQLStatement((string)null);
          SQLListBox.AddToTheListBox(m_currentSQL, m_currentSQL.Name);
          // The order is read from the selection after the add, one-based.
          m_currentSQL.SQLOrder = SQLListBox.SelectedListBoxItemIndex + 1;
@@ -2909,7 +2909,7 @@ namespace IBM.Data.Tools.db2vwiz.sp.gui
          string selItem = (string)ParamListBox.m_IBMVSListBox.SelectedItem;
          foreach (DataMapColumnObject mapper in list)
          {
-            DataMapTableWrapper w = mapper.ParentTable;
+            DataMapTableObject w = mapper.ParentTable;
             m_currentParam = new IBMSPParamObject();
             IBMSPParamDefinitionWidget.ConvertDataTblColMappingToDB2Param(mapper, m_currentParam);
             ParamListBox.AddToTheListBox(m_currentParam, m_currentParam.paramName);
@@ -2971,7 +2971,7 @@ namespace IBM.Data.Tools.db2vwiz.sp.gui
          // Finishing from the SQL page still harvests parameters from the SQL, without moving to
          // another page.
          System.Collections.SortedList paramList =
-            m_spManager.GetTheSQLStatementsParameters(Db2SqlAnalyzer, ref placeHolderText);
+            m_spManager.GetTheSQLStatementsParameters(Db2SqlAnalyzer, out placeHolderText);
          paramListHandler(paramList);
       }
 

@@ -114,7 +114,7 @@ namespace IBM.Data.Tools.db2vwiz.udf.gui
                 String st = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(spDesNode, "TYPE");
                 // Any TYPE other than the Scalar enum name, including a missing or misspelled one,
                 // is treated as table output.
-                if (st.Equals(VSSPManager.UDFOutPutType.Scalar.ToString()))
+                if (st.Equals(VSSPManager.UDFOutPutType.SCALAR.ToString()))
                     m_spManager.OutPutType = CNLS.loadString("WIS_UDF_OUT_SCALAR_TYPE");
                 else
                     m_spManager.OutPutType = CNLS.loadString("WIS_UDF_OUT_TABLE_TYPE");
@@ -225,7 +225,7 @@ namespace IBM.Data.Tools.db2vwiz.udf.gui
                 IBMSPParamObject a;
                 SortedList a1 = m_spManager.ReorganizeTheColumnListBasedOnParamOrder();
 
-                if (m_spManager.OutPutTypeXML.Equals(VSSPManager.UDFOutPutType.Scalar))
+                if (m_spManager.OutPutTypeXML.Equals(VSSPManager.UDFOutPutType.SCALAR))
                 {
                     // Scalar mode expects the reordered list to hold an entry at key 0. If it
                     // holds none, a is null and the next call throws.
@@ -268,7 +268,7 @@ namespace IBM.Data.Tools.db2vwiz.udf.gui
         {
             get
             {
-                if (m_spManager.OutPutTypeXML.Equals(VSSPManager.UDFOutPutType.Scalar))
+                if (m_spManager.OutPutTypeXML.Equals(VSSPManager.UDFOutPutType.SCALAR))
                     return CNLS.loadString("WIZ_UDF_PAGE2_SCALAR_DESCRIPTION");
                 else
                     return CNLS.loadString("WIZ_UDF_PAGE2_TABLE_DESCRIPTION");
@@ -627,7 +627,7 @@ namespace IBM.Data.Tools.db2vwiz.udf.gui
             e.Cancel = true;
             if (display)
                 wizard1.SelectedPage = this.UDFReturnTypePage;
-            if (m_spManager.OutPutTypeXML.Equals(VSSPManager.UDFOutPutType.Scalar))
+            if (m_spManager.OutPutTypeXML.Equals(VSSPManager.UDFOutPutType.SCALAR))
             {
                 TableUDFReturnColumnsListBox.Clear();
                 // Assumes the result set list is not null in scalar mode, because sl[0] is read
@@ -667,7 +667,7 @@ namespace IBM.Data.Tools.db2vwiz.udf.gui
         private void changeTheReturnTypePageVisualization()
         {
             UDFReturnTypePage.SuspendLayout();
-            if (m_spManager.OutPutTypeXML.Equals(VSSPManager.UDFOutPutType.Scalar))
+            if (m_spManager.OutPutTypeXML.Equals(VSSPManager.UDFOutPutType.SCALAR))
             {
                 UDFImportBtn.Visible = false;
                 UDFReturnTypeGroupBox.Dock = DockStyle.Fill;
@@ -765,7 +765,7 @@ namespace IBM.Data.Tools.db2vwiz.udf.gui
             String str = m_currentSQL.SQLStatement;
             if (str == null || str.Trim().Length == 0)
             {
-                if (m_spManager.OutPutTypeXML.Equals(VSSPManager.UDFOutPutType.Table))
+                if (m_spManager.OutPutTypeXML.Equals(VSSPManager.UDFOutPutType.TABLE))
                 {
                     m_currentSQL.SQLStatement = IBMUDFSQLStmntObject.DEFAULT_TABLE_UDF_STATEMENT;
                 }
@@ -789,7 +789,7 @@ namespace IBM.Data.Tools.db2vwiz.udf.gui
                 String[] strings = str.Split(new char[] { ' ', '\r', '\n' });
                 String[] emptyStrings = new String[] { "", "\r\n", "\r", "\n" };
                 m_currentSQL.SQLTextDirty = true;
-                if (m_spManager.OutPutTypeXML.Equals(VSSPManager.UDFOutPutType.Table))
+                if (m_spManager.OutPutTypeXML.Equals(VSSPManager.UDFOutPutType.TABLE))
                 {
                     if (IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.StringArrayEquals(strings, IBMUDFSQLStmntObject.DEFAULT_SCALAR_UDF_STATEMENT.Split(new char[] { ' ' }), emptyStrings))
                     {

@@ -87,8 +87,8 @@ namespace IBM.Data.Tools.db2vwiz.udf.gui
             // Only the function dialog sets a last page. The trigger and view dialogs leave it
             // null.
             LastWizardPage = ibmvsdB2CreateUDFWidget1.ProjectSelectionPage;
-            // ObjectType.FUNCTION.ToString() yields the member name "FUNCTION".
-            ibmvsdB2CreateUDFWidget1.Initialize("UDF", dataConnXML, this, ObjectType.FUNCTION.ToString(), false, hideDB2ProjSelPage);
+            // ObjectType.UDF.ToString() yields the member name "UDF".
+            ibmvsdB2CreateUDFWidget1.Initialize("UDF", dataConnXML, this, ObjectType.UDF.ToString(), false, hideDB2ProjSelPage);
             WindowTitleText = CNLS.loadString("MAIN_UDF_WIZARD_TITLE");
         }
 

@@ -60,7 +60,7 @@ namespace IBM.Data.Tools.db2vwiz.view.gui
 			// The root tag and ManagerID identify this widget's section in the shared model and
 			// must stay stable for saved models to load.
 			XMLManagerRootTagName = "VIEW_WIZ_DESC";
-			ManagerID = db2vcxml.ObjectType.View.ToString();
+			ManagerID = db2vcxml.ObjectType.VIEW.ToString();
 		}
 
 		/// Clean up any resources being used.
@@ -338,7 +338,7 @@ namespace IBM.Data.Tools.db2vwiz.view.gui
             this.sqlStEditor.IncludeConnectionXML = true;
             this.sqlStEditor.Location = new System.Drawing.Point(0, 16);
             this.sqlStEditor.MasterModelDOM = null;
-            this.sqlStEditor.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.BatchMode;
+            this.sqlStEditor.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.sqlStEditor.ModelDOMXpath = null;
             this.sqlStEditor.Name = "sqlStEditor";
             this.sqlStEditor.OriginalMasterModelDOM = null;
@@ -404,7 +404,7 @@ namespace IBM.Data.Tools.db2vwiz.view.gui
             this.wizScriptOptionsPage.IncludeConnectionXML = true;
             this.wizScriptOptionsPage.Location = new System.Drawing.Point(0, 0);
             this.wizScriptOptionsPage.MasterModelDOM = null;
-            this.wizScriptOptionsPage.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.BatchMode;
+            this.wizScriptOptionsPage.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.wizScriptOptionsPage.ModelDOMXpath = null;
             this.wizScriptOptionsPage.Name = "wizScriptOptionsPage";
             this.wizScriptOptionsPage.OriginalMasterModelDOM = null;
@@ -445,7 +445,7 @@ namespace IBM.Data.Tools.db2vwiz.view.gui
             this.ibmvsdB2SelectProjWidget.Size = new System.Drawing.Size(598, 240);
             this.ibmvsdB2SelectProjWidget.TabIndex = 0;
             this.ibmvsdB2SelectProjWidget.UIManager = null;
-            this.ibmvsdB2SelectProjWidget.UserProjectSelection = IBM.Data.Tools.GUI.Designers.IBMVSSelectProjWidget.UserSelection.AddProjectRef;
+            this.ibmvsdB2SelectProjWidget.UserProjectSelection = IBM.Data.Tools.GUI.Designers.IBMVSSelectProjWidget.UserSelection.NO_PROJECT;
             this.ibmvsdB2SelectProjWidget.Value = null;
             // 
             // summaryPage
