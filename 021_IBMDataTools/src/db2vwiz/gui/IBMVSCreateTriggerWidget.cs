@@ -40,6 +40,12 @@ namespace IBM.Data.Tools.db2vwiz.gui
 		/// </summary>
 		public string m_dbplatform = "";
 
+		/// <summary>
+		/// The live connection the wizard is started on (from Server Explorer); when set, the
+		/// tables of a schema are read through it.
+		/// </summary>
+		public IBM.Data.Tools.Provider.Common.VSConnection VsConnInst;
+
 		private SortedList m_listOfTables = new SortedList();
 		private string m_requiredFields = "";
 
@@ -428,7 +434,7 @@ namespace IBM.Data.Tools.db2vwiz.gui
 
 		/// <summary>
 		/// The tables and then the views of the chosen schema (a trigger INSTEAD OF is defined on
-		/// a view).
+		/// a view); on a live connection its tables, as the index wizard reads them.
 		/// </summary>
 		private void populateTheTableComboBox()
 		{
@@ -437,7 +443,9 @@ namespace IBM.Data.Tools.db2vwiz.gui
 			updateColumnsListBox.Items.Clear();
 			m_listOfTables.Clear();
 
-			SortedList[] lists = { tableSchemaComboBox.SchemaTables, tableSchemaComboBox.SchemaViews };
+			SortedList[] lists = VsConnInst != null
+				? new SortedList[] { tableSchemaComboBox.GetVSSchemaTables(VsConnInst) }
+				: new SortedList[] { tableSchemaComboBox.SchemaTables, tableSchemaComboBox.SchemaViews };
 			foreach (SortedList list in lists)
 			{
 				if (list == null)
