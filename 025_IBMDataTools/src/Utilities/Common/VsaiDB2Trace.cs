@@ -8,7 +8,7 @@ namespace IBM.Data.Tools.Utilities.Common
     /// Thin wrappers over the DB2 trace facility; each call does nothing unless
     /// initVsai_CheckDB2Trace has enabled tracing.
     /// </summary>
-    public class VsaiDB2Trace
+    public partial class VsaiDB2Trace
     {
 
         private static uint ECF_ID_CAT_INTERNAL_API = 2;
@@ -24,6 +24,14 @@ namespace IBM.Data.Tools.Utilities.Common
         public static uint PD_TYPE_SINT = 13;
         public static uint PD_TYPE_BOOL = 34;
         public static uint PD_TYPE_DECIMAL = 35;
+
+        /// <summary>
+        /// The probe number a record of that severity is traced under.
+        /// </summary>
+        public enum Severity
+        {
+            ERROR = 1
+        }
         /// <summary>
         /// Stays false until initVsai_CheckDB2Trace runs, so every trace call before that is a
         /// no-op.
@@ -391,6 +399,28 @@ namespace IBM.Data.Tools.Utilities.Common
         public static void FncRetcode(int uiTraceFunction, int uiRc)
         {
                 pdFncExitRC(Convert.ToUInt32(uiTraceFunction), Convert.ToInt32(uiRc));
+        }
+
+        // The unified debugger's trace points (UnifiedDebugger): its function numbers, probe labels and
+        // return code, passed to FncEntry, FncData and FncRetcode as ints.
+        public enum TraceFuncNames
+        {
+            DebuggerInitializeClient = 1,
+            DebuggerRecvClientReports,
+            DebuggerSendClientCommands,
+            DebuggerSendClientRequests,
+            DebuggerTerminateClient
+        }
+
+        public enum TraceFuncDataLabels
+        {
+            RequestXML = 1,
+            Error
+        }
+
+        public enum ReturnCode
+        {
+            SQLOK = 0
         }
 
         
