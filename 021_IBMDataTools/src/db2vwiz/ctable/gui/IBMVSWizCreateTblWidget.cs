@@ -906,7 +906,9 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 
 				columNameTextBox.Text = null;
 				allowNullCheckBox.Checked = false;
-				columndefcommentTextBox.Text = null;
+				// Emptied with "" rather than null: Mono raises TextChanged when an empty box is
+				// set to null, and the handler writes to the (absent) current column.
+				columndefcommentTextBox.Text = "";
 				ibmdB2DataTypeWidget1.Type = null;
 				columnDetailsGroupBox.Enabled = false;
 				wizard1.FinishButtonEnabled = columnDetailsGroupBox.Enabled;
