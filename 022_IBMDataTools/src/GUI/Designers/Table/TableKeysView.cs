@@ -16,7 +16,6 @@ using IBM.Data.Tools.Widgets;
 using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.GUI.HelpIds;
 using LandaNex;
 namespace IBM.Data.Tools.GUI.Designers.Table
 {
@@ -122,7 +121,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 		{
 			if(dc == null)
 				return;
-			IBM.Data.Tools.Provider.Common.FolderProvider tablesFolder = dc.VsConnInst.TablesFolderProvider;
+			IBM.Data.Tools.Provider.Common.VSTable tablesFolder = dc.VsConnInst.TablesFolderProvider;
 
 			bool updateRuleSupported = dc.VsConnInst.ListOfFeatures.IsFeatureSupported(IBM.Data.Tools.Provider.Common.ProviderFeature.SCHEMA_SUPPORTED);
 			// The update rule controls are hidden when the connection lacks the SCHEMA_SUPPORTED
@@ -201,7 +200,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 		}
 		public override void NLSize()
 		{
-			DB2Designer designer = ParentDesigner as DB2Designer;
+			IBMVSDesigner designer = ParentDesigner as IBMVSDesigner;
 
 			DesignerTitle                = CNLS.loadString("TABLE_KEYS_VIEW_TITLE");
 			ToolbarActivateToolTip       = CNLS.loadString("TABLE_KEYS_VIEW_TITLE");
@@ -471,7 +470,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
             this.keysListWidget1.IncludeConnectionXML = true;
             this.keysListWidget1.Location = new System.Drawing.Point(29, 20);
             this.keysListWidget1.MasterModelDOM = null;
-            this.keysListWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Inserts;
+            this.keysListWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.keysListWidget1.ModelDOMXpath = null;
             this.keysListWidget1.Name = "keysListWidget1";
             this.keysListWidget1.OriginalMasterModelDOM = null;
@@ -516,7 +515,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
             this.columnsSelectorWidget1.IncludeConnectionXML = true;
             this.columnsSelectorWidget1.Location = new System.Drawing.Point(29, 304);
             this.columnsSelectorWidget1.MasterModelDOM = null;
-            this.columnsSelectorWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Inserts;
+            this.columnsSelectorWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
             this.columnsSelectorWidget1.ModelDOMXpath = null;
             this.columnsSelectorWidget1.Name = "columnsSelectorWidget1";
             this.columnsSelectorWidget1.OriginalMasterModelDOM = null;
@@ -562,7 +561,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 				// Each load starts from an empty grid and fresh prototype key objects. These
 				// prototypes only serve as factories for property instances in
 				// CreateUIParamPropertyInst.
-				keysListWidget1.gridKeys.ClearAll(GridControlWidget.CLEAR_OPTION.REMOVE_ALL_ROWS_COLS);
+				keysListWidget1.gridKeys.ClearAll(GridControlWidget.CLEAR_OPTION.ContentOnly);
 				
 				// BEGIN m_ object initialization addition
 				m_primaryKey = new PrimaryKey();
@@ -701,7 +700,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 					while(uniqueKeyEnum.MoveNext())
 					{
 						UniqueKey uniqueKey = existingTable.UniqueKeyList[uniqueKeyEnum.Current] as UniqueKey;
-						if(uniqueKey.ActionFlag == ServerCore.ACTION_FLAG.Deleted.ToString())
+						if(uniqueKey.ActionFlag == ServerCore.ACTION_FLAG.DROP.ToString())
 							uniqueKeys.Add(uniqueKeyListIndex++, uniqueKey);
 					}
 				
@@ -709,7 +708,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 					while(foreignKeyEnum.MoveNext())
 					{
 						ForeignKey foreignKey = existingTable.ForeignKeyList[foreignKeyEnum.Current] as ForeignKey;
-						if(foreignKey.ActionFlag == ServerCore.ACTION_FLAG.Deleted.ToString())
+						if(foreignKey.ActionFlag == ServerCore.ACTION_FLAG.DROP.ToString())
 							foreignKeys.Add(foreignKeyListIndex++, foreignKey);
 					}
 				}
@@ -847,7 +846,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 						if (!informixSupported)
 						{
 						if (tableColumn.AllowNulls == false &&
-							!(Widgets.ColumnsGridWidget.m_pKeyNotApplicable.Contains(tableColumn.Dtype.Type)) )
+							!(IBM.Data.Tools.Widgets.ColumnsGridWidget.m_pKeyNotApplicable.Contains(tableColumn.Dtype.Type)) )
 						{
 							list.Add(indx++,tableColumn);
 						}
@@ -857,7 +856,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 						// Add 2006/12/01: Enabling Primary Key definition (for IDS) 
 						else 
 						{
-							if (!(Widgets.ColumnsGridWidget.m_pKeyNotApplicable.Contains(tableColumn.Dtype.Type)) )
+							if (!(IBM.Data.Tools.Widgets.ColumnsGridWidget.m_pKeyNotApplicable.Contains(tableColumn.Dtype.Type)) )
 							{
 								list.Add(indx++,tableColumn);
 							}
@@ -1549,9 +1548,9 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 								// Only keys flagged Added are marked Deleted, and only the first
 								// match is marked. ToObject then carries Deleted keys forward.
 								// Keys with any other flag are left unchanged.
-								if (string.Compare(flag, ServerCore.ACTION_FLAG.Added.ToString())==0)
+								if (string.Compare(flag, ServerCore.ACTION_FLAG.CREATE.ToString())==0)
 								{
-									localUKey.ActionFlag = ServerCore.ACTION_FLAG.Deleted.ToString();
+									localUKey.ActionFlag = ServerCore.ACTION_FLAG.DROP.ToString();
 									break;
 								}
 							}
@@ -1570,9 +1569,9 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 								fKeyProp.Name == localFKey.Name )
 							{
 								flag = localFKey.ActionFlag.ToString();
-								if (string.Compare(flag, ServerCore.ACTION_FLAG.Added.ToString())==0)
+								if (string.Compare(flag, ServerCore.ACTION_FLAG.CREATE.ToString())==0)
 								{
-									localFKey.ActionFlag = ServerCore.ACTION_FLAG.Deleted.ToString();
+									localFKey.ActionFlag = ServerCore.ACTION_FLAG.DROP.ToString();
 									break;
 								}
 							}
@@ -2025,8 +2024,8 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 			{
 				IBM.Data.Tools.BravoZa.ColumnsCore obj = ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.ColumnsCore ;
 				SortedList  availableColumns = obj.ListOfColumns;
-				SortedList  newAvailableColumns = new IBM.Data.Tools.db2vcmui.Core.DataStructs.UIParamList();
-				IBM.Data.Tools.BravoZa.ColumnsCore.ColumnsListClone(availableColumns, ref newAvailableColumns);
+				SortedList  newAvailableColumns = new SortedList();
+				IBM.Data.Tools.BravoZa.ColumnsCore.ColumnsListClone(availableColumns, out newAvailableColumns);
 
 				if( newAvailableColumns != null && keyCols != null )
 					columnsSelectorWidget1.UpdateColumnsList(availableColumns, ref newAvailableColumns, ref keyCols);
