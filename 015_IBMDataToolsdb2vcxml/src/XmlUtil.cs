@@ -363,6 +363,22 @@ namespace IBM.Data.Tools.db2vcxml
             return bIsValid;
         }
         
+        /// <summary>
+        /// Writes a message to the trace listeners, as an error unless isError is false.
+        /// </summary>
+        public static void logMessage(string message, bool isError)
+        {
+            if (isError)
+                System.Diagnostics.Trace.TraceError(message);
+            else
+                System.Diagnostics.Trace.TraceInformation(message);
+        }
+
+        public static void logMessage(string message)
+        {
+            logMessage(message, true);
+        }
+
         public static bool getRefreshTimestamp(string xml, out string refreshTimestamp)
         {
             bool bRC = false;

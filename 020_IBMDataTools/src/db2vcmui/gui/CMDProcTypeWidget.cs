@@ -9,7 +9,6 @@ namespace IBM.Data.Tools.db2vcmui.gui
     using System.Collections;
     using System.Data;
     using IBM.Data.Tools.db2vcmui.nongui.utilities;
-    using IBM.Data.Tools.CoreControls;
     using IBM.Data.DB2;
     using IBM.Data.Tools.db2vcmui.gutilities;
 	
@@ -38,7 +37,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
         private DB2Command m_db2Command = null;
 
         private DB2SchemaConnComboBox dB2SchemaConnComboBox1;
-        private IBM.Data.Tools.CoreControls.SQLISenseCtrl ProcSignatureField;
+        private SQLISenseCtrl ProcSignatureField;
         internal bool DirtyFlag=true; //The supplied variable determining whether the widget need to be updated before ...OK button is clicked
 
         private string m_schema=null;
@@ -85,7 +84,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             this.CommentLabel = new System.Windows.Forms.Label();
             this.CommentTextField = new System.Windows.Forms.TextBox();
             this.dB2SchemaConnComboBox1 = new IBM.Data.Tools.db2vcmui.gui.DB2SchemaConnComboBox();
-            this.ProcSignatureField = new IBM.Data.Tools.CoreControls.SQLISenseCtrl();
+            this.ProcSignatureField = new SQLISenseCtrl();
             this.SuspendLayout();
             // 
             // CommandTypeLabel

@@ -11,7 +11,6 @@ namespace IBM.Data.Tools.db2vcmui.gui
 	using IBM.Data.Tools.db2vcmui.nongui;
 	using System.Windows.Forms;
 	using IBM.Data.DB2;
-	using IBM.Data.Tools.VSDesignHelper;
 	using IBM.Data.Tools.GUI.Designers;
 	using System.Xml;
 	using IBM.Data.Tools.Utilities.Common;

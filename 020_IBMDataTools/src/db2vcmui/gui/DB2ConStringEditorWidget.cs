@@ -727,7 +727,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			ModelConn fconn = null;
 			try
 			{
-				VSCache.Model model = VSCache.Model.createMaster();
+				IBM.Data.Tools.db2vmdlx.Model model = IBM.Data.Tools.db2vmdlx.Model.createMaster((ModelListenerBase)null);
 				 fconn = model.getConnectionInfo(this.ConnectionName);
 			}
 			catch (Exception)
@@ -1046,7 +1046,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			this.ConnectionString = this.ComposeTheConnectionString();
 			try
 			{
-				VSCache.Model model = VSCache.Model.createMaster();
+				IBM.Data.Tools.db2vmdlx.Model model = IBM.Data.Tools.db2vmdlx.Model.createMaster((ModelListenerBase)null);
 
 				ModelConn fconn = model.getConnectionInfo(this.ConnectionName);
 				DbPlatformVersion ver = fconn.PlatformVersion;

@@ -12,7 +12,6 @@ using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vcmui.gutilities;
 using IBM.Data.Tools.db2vcnui;
-using IBM.Data.Tools.db2vmdlx.Model;
 
 namespace IBM.Data.Tools.db2vcmui.gui
 {

@@ -309,9 +309,9 @@ namespace IBM.Data.Tools.db2vcmui.gui
         System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
         // Validation is attempted twice. An empty name is returned when the XML is still invalid
         // on the second attempt.
-        if (!XmlUtil.bIsValidXml(daxml, ref doc))
+        if (!XmlUtil.bIsValidXml(daxml, out doc))
         {
-          if (XmlUtil.bIsValidXml(daxml, ref doc))
+          if (XmlUtil.bIsValidXml(daxml, out doc))
           {
             XmlUtil.logMessage("The Massaged Xml is valid now..Yea!!!", false);
           }

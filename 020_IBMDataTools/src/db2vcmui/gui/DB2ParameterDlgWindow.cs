@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using IBM.Data.Tools.db2vcnui;
 using IBM.Data.DB2;
-using IBM.Data.Informix;
 using IBM.Data.Tools.db2vcmui.eventargs;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcxml;
@@ -75,7 +74,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		private void internalInitialization(DB2Command cmd)
 		{
 			m_hideTheForm = false;
-			CNLS.SetControlsImeModeProperty(this);
+			_CNLS.SetControlsImeModeProperty(this);
 			UserSettingsUtil.setFontForDialog(this);
 			putUpAllTheLabels();
 			// Must run after InitializeComponent, because the setter clears and refills the

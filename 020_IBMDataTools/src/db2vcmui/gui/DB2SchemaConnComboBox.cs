@@ -23,7 +23,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 	using Filter = IBM.Data.Tools.db2vcxml.Filter;
 	using ObjectType = IBM.Data.Tools.db2vcxml.ObjectType;
 	using CacheElem = IBM.Data.Tools.db2vcxml.CacheElem;
-	using DataConnect = IBM.Data.Tools.xml.DataConnect;
+	using DataConnect = IBM.Data.Tools.db2vcnui.IBMVSWidgetManagerXML;
 
 	using XmlUtil = IBM.Data.Tools.db2vcxml.XmlObjectUtil;
 	using UserSettingsUtil = IBM.Data.Tools.db2vcxml.UserSettingsUtil;
@@ -470,7 +470,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
   	    public OSPlatformID GetSchemaConnPlatformID(String schemaName)
 	    {
             // The version is reset first so that every early return reports UNKNOWN alongside LUW.
-            m_dbPlatformVersion = DbPlatformVersion.UNKNOWN;
+            m_dbPlatformVersion = DbPlatformVersion.NONE;
 		    if (schemaName == null || schemaName.Trim().Length == 0)
                 return (OSPlatformID.LUW);
 

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Xml;
 
-using IBM.Data.Tools.Base;
 using IBM.Data.Tools.Extension;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.BravoZa;

@@ -119,7 +119,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			foreach(DbObject dbObj in dbObjectList)
 			{
                 // Create a UDF object and add it to the list
-                UDFObject udfObj = new UDFObject(dbObj.Node, mc, FormatFlags.FORMAT);
+                UDFObject udfObj = new UDFObject(dbObj.Node, mc, FormatFlags.Default);
                 // Unlike procedures, UDFs are added without a name check.
                 udfArrayList.Add(udfObj);
 
@@ -308,7 +308,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			StoredProcObject spObj = new StoredProcObject(
 				node,
 				mc,
-				FormatFlags.FORMAT);
+				FormatFlags.Default);
 
 			// Also skips silently when no list is given, so the object is built and then
 			// discarded.

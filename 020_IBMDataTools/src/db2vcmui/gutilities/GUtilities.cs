@@ -9,9 +9,6 @@ using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.db2vdbax;
-using IBM.Data.Tools.GenericUI;
-using IBM.Data.Tools.db2vsvix;
-using IBM.Data.Tools.db2vcmui.nongui.gutilities;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vcmui.nongui;
 namespace IBM.Data.Tools.db2vcmui.gutilities
@@ -31,7 +28,7 @@ namespace IBM.Data.Tools.db2vcmui.gutilities
 
         public static DbPlatformVersion GetThePlatformDBInfo(ModelConn mc, out bool os390, out bool as400, out bool luw, out bool ids)
         {
-            return GSPCommands.GetThePlatformDBInfo(mc, out os390, out as400, out luw, out ids);
+            return IBM.Data.Tools.BravoZa.IBMSPMetaDataParser.GetThePlatformDBInfo(mc, out os390, out as400, out luw, out ids);
         }
 
         /// <summary>
@@ -123,7 +120,7 @@ namespace IBM.Data.Tools.db2vcmui.gutilities
             try
             {
                 IBM.Data.Tools.db2vmdlx.Model model = IBM.Data.Tools.db2vmdlx.Model.createMaster((ModelListenerBase)null); // model
-                ModelConn mc = XmlObjectUtil.setModelConnFromNode(dataConn);
+                ModelConn mc = IBM.Data.Tools.db2vcxml.XmlObjectUtil.setModelConnFromNode(dataConn);
         
                 //////////////////////////////////////////////////////
                 // first get default shema and shema list
@@ -136,7 +133,7 @@ namespace IBM.Data.Tools.db2vcmui.gutilities
                     defaultSchema = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(defaultSchema);
                 m_defaultSchemaName = defaultSchema;
 
-                String ret = model.getServerObjects(ObjectType.Schema, new Filter(), mc.ConnName, true, false);
+                String ret = model.getServerObjects(ObjectType.SCHEMA, new Filter(), mc.ConnName, true, false);
                 // Anything other than a SCHEMAS document, such as an error text, leaves the list
                 // null.
                 if (ret == null || ret.Trim().Length == 0 || !ret.Trim().ToUpperInvariant().StartsWith("<SCHEMAS"))

@@ -778,10 +778,10 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 					notifyTheCodeGenEngineOfAnypropertyChange(vsCodeBridge,db2CodeGen);
 					if (platFormName != null && platFormName.Trim().Length != 0){
 						// Enum.Parse is case-sensitive here and throws on an unknown name, which
-						// ends the whole run as GENERAL_FAILURE. A blank name defaults to DB2.
+						// ends the whole run as GENERAL_FAILURE. A blank name defaults to LUW.
 						db2CodeGen.PlatFormName = (IBM.Data.Tools.db2vcxml.DbPlatformName) System.Enum.Parse(typeof(IBM.Data.Tools.db2vcxml.DbPlatformName),platFormName);
 					}else
-						db2CodeGen.PlatFormName = IBM.Data.Tools.db2vcxml.DbPlatformName.DB2;
+						db2CodeGen.PlatFormName = IBM.Data.Tools.db2vcxml.DbPlatformName.LUW;
 
 					db2CodeGen.DoGenerateCode(vsCodeBridge,objNode);
 					// newCode starts null and string concatenation treats null as empty, so the

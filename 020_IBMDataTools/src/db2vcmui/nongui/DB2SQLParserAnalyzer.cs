@@ -95,7 +95,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                 return null;
             }
             ArrayList myMatches = null;
-            RoutineType[] rTypes = new RoutineType[] { RoutineType.UDF, RoutineType.SPROC };
+            RoutineType[] rTypes = new RoutineType[] { RoutineType.UDF, RoutineType.SP };
             IBM.Data.Tools.Utilities.Common.FormatFlags m_ff = 0;
             if (this.Parent != null)
             {
@@ -117,7 +117,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                 ArrayList names = IBM.Data.Tools.Utilities.Common.SQLIdentifierFormatter.ParseUserIdentifiers(token, m_ff);
                 if (names != null && names.Count == 1)
                 {
-                    token = Utilities.Utilities.CombineTheNames(this.DefaultSchemaName, token, null);
+                    token = utilities.Utilities.CombineTheNames(this.DefaultSchemaName, token, null);
                     if (!this.ModelMaster.getBracketMatchList(token, this.ConnectionName, rTypes, out myMatches))
                     {
                         return null;
@@ -159,8 +159,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             ArrayList myMatches = null;
             // tableschema
             // catTabId -> to get all columns
-            DbObjectType[] dbObjTypes = new DbObjectType[] { DbObjectType.TABLE, DbObjectType.VIEW, 
-                DbObjectType.SYNONYM, DbObjectType.ALIAS, DbObjectType.SCHEMA };
+            DbObjectType[] dbObjTypes = new DbObjectType[] { DbObjectType.TABLE, DbObjectType.VIEW };
             bool isVSConnection = false;
             if (this.Parent != null)
             {
@@ -181,7 +180,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                             ArrayList names = IBM.Data.Tools.Utilities.Common.SQLIdentifierFormatter.ParseUserIdentifiers(token, ff);
                             if (names != null && names.Count == 1)
                             {
-                                token = Utilities.Utilities.CombineTheNames(this.DefaultSchemaName, token, null);
+                                token = utilities.Utilities.CombineTheNames(this.DefaultSchemaName, token, null);
                                 if (!this.ModelMaster.getDotMatchList(token, this.ConnectionName, dbObjTypes, out myMatches))
                                 {
                                     return null;
@@ -205,10 +204,10 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                     VSConnection vsConn = ivsFactory.CreateConnection(vsConnStr, "IBM.Data.DB2");
                     if (!vsCache.GetVSDotMatchList(token, vsConn, dbObjTypes, out myMatches))
                     {
-                        ArrayList names = Utilities.Utilities.ParseUserIdentifiers(token);
+                        ArrayList names = utilities.Utilities.ParseUserIdentifiers(token);
                         if (names != null && names.Count == 1)
                         {
-                            token = Utilities.Utilities.CombineTheNames(this.DefaultSchemaName, token, null);
+                            token = utilities.Utilities.CombineTheNames(this.DefaultSchemaName, token, null);
                             if (!this.ModelMaster.getDotMatchList(token, this.ConnectionName, dbObjTypes, out myMatches))
                             {
                                 return null;
@@ -232,7 +231,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                 m_connXML = value;
                 // Setting the XML also sets the connection name and default schema from it. XML
                 // that yields no ModelConn clears both.
-                ModelConn mc = XmlObjectUtil.setModelConnFromNode(m_connXML);
+                ModelConn mc = IBM.Data.Tools.db2vcxml.XmlObjectUtil.setModelConnFromNode(m_connXML);
                 this.ModelConnObject = mc;
                 if (mc != null)
                 {
@@ -273,7 +272,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             XmlDocument xdoc = new XmlDocument();
             xdoc.LoadXml("<DATACONNECTION></DATACONNECTION>");
             XmlNode node = xdoc.SelectSingleNode("/DATACONNECTION");
-            XmlObjectUtil.setNodeFromModelConn(xdoc, mc, ref node);
+            IBM.Data.Tools.db2vcxml.XmlObjectUtil.setNodeFromModelConn(xdoc, mc, ref node);
             if (node == null)
             {
                 return null;
@@ -339,7 +338,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                             for (int j = 0; j < colObject.ParentTable.Columns.Count; j++)
                             {
                                 DB2SQLParserColumnObjectClass obj = (DB2SQLParserColumnObjectClass)colObject.ParentTable.Columns[j];
-                                string fName = Utilities.Utilities.ParseUserIdentifier(obj.Name);    
+                                string fName = utilities.Utilities.ParseUserIdentifier(obj.Name);    
                                 DataMapColumnObject newColumn = new DataMapColumnObject(
                                   null, fName, obj.Name, fName, dataTblObj, obj.DB2DataType);
                                 newColumn.Nullable = obj.Nullable;
@@ -434,7 +433,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             // This piece of code only applied to the connection[XML] knowledge
             // When there are only two connections pass in (i.e. schemaName is null or empty), we try
             // to exertain the match with the dot match method
-            string connStr = Utilities.Utilities.CombineTheNames(schemaName, tblName, null);
+            string connStr = utilities.Utilities.CombineTheNames(schemaName, tblName, null);
             // A full two-part name uses the VS match list directly. Otherwise the combined name is
             // used for a dot match.
             if (tblName != null && tblName.Trim().Length != 0 && schemaName != null
@@ -520,12 +519,12 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             }
             // Both names go through parse, model format and user format so they compare in the
             // same form as the cached objects.
-            string tempSchemaName = Utilities.Utilities.FormatUserIdentifier(
-                Utilities.Utilities.FormatModelIdentifier(
-                    Utilities.Utilities.ParseUserIdentifier(schemaName)));
-            string tempTblName = Utilities.Utilities.FormatUserIdentifier(
-                Utilities.Utilities.FormatModelIdentifier(
-                    Utilities.Utilities.ParseUserIdentifier(tblName)));
+            string tempSchemaName = utilities.Utilities.FormatUserIdentifier(
+                utilities.Utilities.FormatModelIdentifier(
+                    utilities.Utilities.ParseUserIdentifier(schemaName)));
+            string tempTblName = utilities.Utilities.FormatUserIdentifier(
+                utilities.Utilities.FormatModelIdentifier(
+                    utilities.Utilities.ParseUserIdentifier(tblName)));
             DB2SQLParserTableObjectClass tbl = null;
             // Cached tables are searched before cached views.
             tbl = _aliasLookUp(ListOfModelTablesSortedList, tempSchemaName, tempTblName);
@@ -561,9 +560,9 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             {
                 return null;
             }
-            schemaName = Utilities.Utilities.FormatUserIdentifier(
-                Utilities.Utilities.FormatModelIdentifier(
-                    Utilities.Utilities.ParseUserIdentifier(schemaName)));
+            schemaName = utilities.Utilities.FormatUserIdentifier(
+                utilities.Utilities.FormatModelIdentifier(
+                    utilities.Utilities.ParseUserIdentifier(schemaName)));
             // A cached schema list is returned as is. Otherwise tables, views and routines are
             // loaded, and each loader also fills its own per-kind cache.
             if (ListOfSchemas.Contains(schemaName))
@@ -583,7 +582,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                 {
                     loadUpTheViews(modelNodes, returnList);
                 }
-                DbObjectType[] types = new DbObjectType[] { DbObjectType.UDF, DbObjectType.STOREDPROC };
+                DbObjectType[] types = new DbObjectType[] { DbObjectType.UDF, DbObjectType.SP };
                 if (LoadTheSchemaFuncObject(schemaName, types, out modelNodes, ModelMaster, ConnectionName))
                 {
                     loadUpTheFuncs(modelNodes, returnList);
@@ -639,17 +638,17 @@ namespace IBM.Data.Tools.db2vcmui.nongui
         {
             if (schemaName == null || schemaName.Trim().Length == 0)
             {
-                schemaName = Utilities.Utilities.FormatUserIdentifier(
-                    Utilities.Utilities.FormatModelIdentifier(
-                        Utilities.Utilities.ParseUserIdentifier(DefaultSchemaName)));
+                schemaName = utilities.Utilities.FormatUserIdentifier(
+                    utilities.Utilities.FormatModelIdentifier(
+                        utilities.Utilities.ParseUserIdentifier(DefaultSchemaName)));
             }
             else
             {
-                schemaName = Utilities.Utilities.FormatUserIdentifier(
-                    Utilities.Utilities.FormatModelIdentifier(
-                        Utilities.Utilities.ParseUserIdentifier(schemaName)));
+                schemaName = utilities.Utilities.FormatUserIdentifier(
+                    utilities.Utilities.FormatModelIdentifier(
+                        utilities.Utilities.ParseUserIdentifier(schemaName)));
             }
-            string myCompareStr = Utilities.Utilities.CombineTheNames(schemaName, fName, null);
+            string myCompareStr = utilities.Utilities.CombineTheNames(schemaName, fName, null);
 
             // Function does not cache the spcific name version
             if (ListOfModelFunctionsSortedList.Contains(myCompareStr))
@@ -681,7 +680,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             foreach (DbObject myNObj in modelNodes)
             {
                 XmlNode myNode = myNObj.Node;
-                DB2SQLParserItemObject.ItemType type = DB2SQLParserItemObject.ItemType.STOREDPROC;
+                DB2SQLParserItemObject.ItemType type = DB2SQLParserItemObject.ItemType.SP;
                 if (myNode.Name.Equals("UDF"))
                 {
                     type = DB2SQLParserItemObject.ItemType.UDF;
@@ -728,7 +727,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
         public static bool LoadTheSchemaFuncObject2(string contextString, out ArrayList rsArray, Model model, string connName)
         {
             rsArray = null;
-            RoutineType[] types = new RoutineType[] { RoutineType.UDF, RoutineType.SPROC };
+            RoutineType[] types = new RoutineType[] { RoutineType.UDF, RoutineType.SP };
             if (!model.getBracketMatchList(contextString, connName, types, out rsArray))
                 return false;
             return true;
@@ -942,7 +941,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                 string bTblName = null;
                 for (int i = 0; i < schemaTable.Rows.Count; i++)
                 {
-                    bTblName = Utilities.Utilities.CombineTheNames(
+                    bTblName = utilities.Utilities.CombineTheNames(
                         schemaTable.Rows[i]["BaseSchemaName"].ToString(), schemaTable.Rows[i]["BaseTableName"].ToString(), null);
                     // A result column with no base schema or table, such as a literal in the
                     // select list, gets the synthetic table name "Table_" + (i + 1). The third
@@ -1173,8 +1172,8 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                             if (!param.NoNameChangedAllowed || param.paramName == null || 
                                 param.paramName.Trim().Length == 0)
                             {
-                                param.paramName = Utilities.Utilities.FormatModelIdentifier(
-                                    "Original_" + Utilities.Utilities.ParseUserIdentifier(param.SourceColumn));
+                                param.paramName = utilities.Utilities.FormatModelIdentifier(
+                                    "Original_" + utilities.Utilities.ParseUserIdentifier(param.SourceColumn));
                             }
                         }
                         else if (!param.NoNameChangedAllowed)
@@ -1201,8 +1200,8 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                             {
                                 param.SourceDataRowVersion = DataRowVersion.Original;
                                 param.SourceVersion = DataRowVersion.Original.ToString();
-                                realParamName = Utilities.Utilities.FormatModelIdentifier("Original_" +
-                                    Utilities.Utilities.ParseUserIdentifier(param.SourceColumn));
+                                realParamName = utilities.Utilities.FormatModelIdentifier("Original_" +
+                                    utilities.Utilities.ParseUserIdentifier(param.SourceColumn));
                             }
                             else
                             {
@@ -1211,8 +1210,8 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                                 // then ID_1.
                                 param.SourceDataRowVersion = DataRowVersion.Current;
                                 param.SourceVersion = DataRowVersion.Current.ToString();
-                                realParamName = Utilities.Utilities.FormatModelIdentifier(
-                                    Utilities.Utilities.ParseUserIdentifier(param.SourceColumn) + "_1");
+                                realParamName = utilities.Utilities.FormatModelIdentifier(
+                                    utilities.Utilities.ParseUserIdentifier(param.SourceColumn) + "_1");
                             }
                             string pName = realParamName;
                             // If the chosen name is still taken, a counter is appended to it.

@@ -726,6 +726,11 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             Name = DefaultFixedName + NumGenID.ToString();
         }
 
+        protected virtual string GetAComment(string msgId, string arg1, string arg2)
+        {
+            return GetAComment(msgId, arg1, arg2, null);
+        }
+
         protected virtual string GetAComment(string msgId, string arg1, string arg2, string arg3)
         {
             string[] triple = { arg1, arg2, arg3 };
@@ -876,8 +881,8 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             string database1 = null, database2 = null;
             string username1 = null, username2 = null;
 
-            utilities.Utilities.ParseTheConnectionString(conn1.ConnectionString, ref host1, ref port1, ref database1, ref username1);
-            utilities.Utilities.ParseTheConnectionString(conn2.ConnectionString, ref host2, ref port2, ref database2, ref username2);
+            utilities.Utilities.ParseTheConnectionString(conn1.ConnectionString, out host1, out port1, out database1, out username1);
+            utilities.Utilities.ParseTheConnectionString(conn2.ConnectionString, out host2, out port2, out database2, out username2);
 
             // Without a port, a match needs host, database and user name to agree; the user name
             // is compared ignoring case and surrounding spaces.

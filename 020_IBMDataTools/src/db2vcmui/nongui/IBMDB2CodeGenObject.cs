@@ -14,9 +14,9 @@ using IBM.Data.Tools.Utilities.Common;
 
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
-using Common = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities;
 namespace IBM.Data.Tools.db2vcmui.nongui
 {
+    using Common = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities;
     /// <summary>
     /// Generates code for a dragged set of columns from one table; only the dragged columns take
     /// part in select, update and column mappings, while insert also keeps the not-nullable ones.
@@ -406,7 +406,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                 {
                     // The two branches differ only in that ZOS also trims PROCNAME; elsewhere the
                     // name is kept as stored.
-                    if (!this.PlatFormName.Equals(DbPlatformName.ZOS))
+                    if (!this.PlatFormName.Equals(DbPlatformName.OS390))
                     {
                         value = Common.FormatModelIdentifier(Common.GetChildNodeToString(m_currentTopLevelNode, "PROCSCHEMA").Trim()) +
                             "." + Common.FormatModelIdentifier(Common.GetChildNodeToString(m_currentTopLevelNode, "PROCNAME"));
@@ -855,9 +855,9 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                 string udfType = m_currentTopLevelNode.SelectSingleNode("TYPE").InnerText;
                 if (null != udfType && udfType.Trim().ToUpperInvariant().Equals("S"))
                 {
-                    // ZOS and IDZ have no VALUES form here, so they select the function from
+                    // OS390 and IDS have no VALUES form here, so they select the function from
                     // SYSIBM.SYSDUMMY1; e.g. S.F(CAST(? as INTEGER)).
-                    if (!PlatFormName.Equals(DbPlatformName.ZOS) && !PlatFormName.Equals(DbPlatformName.IDZ))
+                    if (!PlatFormName.Equals(DbPlatformName.OS390) && !PlatFormName.Equals(DbPlatformName.IDS))
                     {
                         return "VALUES (" + ProcName + "(" + m_paramList + "))";
                     }

@@ -110,7 +110,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                     //
                     IBMVSCodeBridge idDTE;
                 
-                    idDTE = IBMVSCodeBridge.GetInstance(Utilities.GetTheDTEInstanceObject());
+                    idDTE = IBMVSCodeBridge.GetInstance(utilities.Utilities.GetTheDTEInstanceObject());
                     // Designer work applies only to the active project. For any other project
                     // idDTE is cleared and only the XSD step runs.
                     if(idDTE != null && idDTE.GetTheCurrentActiveProject() != proj)
@@ -191,7 +191,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                     //
                     IBMVSCodeBridge idDTE;
                     
-                    idDTE = IBMVSCodeBridge.GetInstance(Utilities.GetTheDTEInstanceObject());
+                    idDTE = IBMVSCodeBridge.GetInstance(utilities.Utilities.GetTheDTEInstanceObject());
                     if(idDTE != null && idDTE.GetTheCurrentActiveProject() != proj)
                     {
                         idDTE = null;
@@ -517,7 +517,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                 return false;
             }
 
-            Utilities.GetChildNodeToString(fullNode, "DA_SELECT_STMNT");
+            utilities.Utilities.GetChildNodeToString(fullNode, "DA_SELECT_STMNT");
             foreach(DataMapTableObject dataMapTableObj in allTables)
             {
                 // Create a DataTable 
