@@ -5,11 +5,11 @@ namespace IBM.Data.Tools.GUI.Designers
     using System.Data.SqlClient;
     using Microsoft.VisualStudio.Shell;
     using Microsoft.VisualStudio.Shell.Interop;
-    using IBM.Data.Tools.Widgets;
+    using IBM.Data.Tools.Property;
     using IBM.Data.Tools.db2vcmui.components;
     using System.Windows.Forms;
     using IBM.Data.Tools.db2vcmui.gui;
-    using IBM.Data.Tools.BravoZa.ServerCore;
+    using static IBM.Data.Tools.BravoZa.ServerCore;
     using System.Drawing.Design;
     using IBM.Data.Tools.Utilities.Common;
     using IBM.Data.Tools.db2vcmui.nongui.utilities;
@@ -18,7 +18,7 @@ namespace IBM.Data.Tools.GUI.Designers
     /// This is the property definition class for a procedure package. It defines the 
     /// properties that are displayed in the property summary view.
     /// </summary>	
-    public class DB2ProcPackageProperties : GlobalizedClassAttribute
+    public class DB2ProcPackageProperties : UIPropertyClass
     {
         private System.Windows.Forms.ListBox m_listCollection;
         private System.Windows.Forms.ListBox m_listConnection;

@@ -12,7 +12,7 @@ namespace IBM.Data.Tools.GUI.Designers
     /// Property-grid object over the user's debugger settings; it holds no state, so every getter
     /// reads and every setter writes through UserSettingsUtil at once.
     /// </summary>
-    public class Db2DebuggingSettingsProperties : IBM.Data.Tools.Widgets.GlobalizedClassAttribute
+    public class Db2DebuggingSettingsProperties : IBM.Data.Tools.Property.UIPropertyClass
     {
         public Db2DebuggingSettingsProperties()
         { }
@@ -71,7 +71,7 @@ namespace IBM.Data.Tools.GUI.Designers
         /// The PropertyCombo editor fills its drop-down from QueryListBox, which offers this
         /// machine's addresses as host choices.
         /// </summary>
-        [Editor(typeof(Widgets.PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
+        [Editor(typeof(IBM.Data.Tools.Property.PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
         [Description("DEBUG_DAEMON_HOST_DESC")]
         [DisplayName("DEBUG_DAEMON_HOST")]
         public String Debug_Daemon_Host
@@ -146,7 +146,7 @@ namespace IBM.Data.Tools.GUI.Designers
     /// Property-grid view over one OS390Settings object; every browsable property reads and writes
     /// the wrapped settings directly, so edits in the grid land in that object at once.
     /// </summary>
-    public class OS390SPOptionProperties : IBM.Data.Tools.Widgets.GlobalizedClassAttribute
+    public class OS390SPOptionProperties : IBM.Data.Tools.Property.UIPropertyClass
     {
         protected OS390Settings m_os390Setting;
         public SortedList BuildUtilityList;
@@ -276,7 +276,7 @@ namespace IBM.Data.Tools.GUI.Designers
 
         [DisplayName("OS390_EXTERNAL_UTILITY_OPTION")]
         [Description("OS390_EXTERNAL_UTILITY_DESC")]
-        [TypeConverter(typeof(IBM.Data.Tools.Widgets.PropertyList))]
+        [TypeConverter(typeof(IBM.Data.Tools.Property.PropertyList))]
         [Category("OS390_RUNTIME_OPTIONS")]
         public string ExternalUtility
         {
@@ -495,20 +495,20 @@ namespace IBM.Data.Tools.GUI.Designers
         {
             try
             {
-                PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand("ExternalUtility", true, false));
-                PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand("RuntimeOptions", true, false));
-                PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand("StayResident", true, false));
+                PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand("ExternalUtility", true, false));
+                PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand("RuntimeOptions", true, false));
+                PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand("StayResident", true, false));
 
-                PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand("BuildOwner", true, false));
-                PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand("BuildUtility", true, false));
-                PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand("CompileOptions", true, false));
-                PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand("PreCompileOptions", true, false));
-                PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand("PreLinkOptions", true, false));
-                PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand("LinkOptions", true, false));
-                PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand("BindOptions", true, false));
+                PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand("BuildOwner", true, false));
+                PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand("BuildUtility", true, false));
+                PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand("CompileOptions", true, false));
+                PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand("PreCompileOptions", true, false));
+                PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand("PreLinkOptions", true, false));
+                PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand("LinkOptions", true, false));
+                PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand("BindOptions", true, false));
 
-                PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand("Collid", true, false));
-                PropertyCommands.Add(new IBM.Data.Tools.Widgets.PropertyCommand("ExternalName", true, false));
+                PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand("Collid", true, false));
+                PropertyCommands.Add(new IBM.Data.Tools.Property.PropertyCommand("ExternalName", true, false));
             }
             catch (Exception)
             {

@@ -7,19 +7,20 @@ using System.Data;
 
 using IBM.Data.DB2;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.BravoZa.ServerCore;
+using static IBM.Data.Tools.BravoZa.ServerCore;
 
 using System.Data.Common;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
-using IBM.Data.Tools.Widgets;
-using Common = IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.Property;
 
 namespace IBM.Data.Tools.GUI.Designers
 {
+    using Common = IBM.Data.Tools.Utilities.Common;
+
     /// <summary>
     /// Index General Page Class for "Index Editor" 
     /// </summary>
-    public class TableIndexProperties : GlobalizedClassAttribute
+    public class TableIndexProperties : UIPropertyClass
     {
 
         /* Primary Key and Unique Key Properties */
@@ -70,7 +71,7 @@ namespace IBM.Data.Tools.GUI.Designers
         [Category("KEYS_LIST_GENERAL")]
         [DisplayName("INDEX_LIST_SCHEMA_DESC")]
         [Description("INDEX_LIST_SCHEMA_DESC_DESC")]
-        [Editor(typeof(Widgets.PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
+        [Editor(typeof(IBM.Data.Tools.Property.PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
         public string Owner
         {
             get
@@ -135,7 +136,7 @@ namespace IBM.Data.Tools.GUI.Designers
         [DisplayName("INDEX_LIST_PAGE_SPLIT")]
         [Category("INDEX_LIST_PKEY_UKEY_SPECS")]
         [Browsable(false)]
-        [Editor(typeof(Widgets.PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
+        [Editor(typeof(IBM.Data.Tools.Property.PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
         public string PageSplit
         {
             get
@@ -193,7 +194,7 @@ namespace IBM.Data.Tools.GUI.Designers
         /// <summary>
         /// Operator
         /// </summary>
-        [Editor(typeof(Widgets.PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
+        [Editor(typeof(IBM.Data.Tools.Property.PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
         [DisplayName("Operator")]
         [Description("Operator")]
         [Category("INDEX_LIST_PKEY_UKEY_SPECS")]

@@ -7,7 +7,7 @@ using System.Drawing.Design;
 using Microsoft.VisualStudio.Shell.Interop;
 
 
-using IBM.Data.Tools.Widgets;
+using IBM.Data.Tools.Property;
 
 namespace IBM.Data.Tools.GUI.Designers
 {
@@ -15,7 +15,7 @@ namespace IBM.Data.Tools.GUI.Designers
    /// One result-set column as edited in the property grid; the defaults describe a non-nullable
    /// VARCHAR of length 256.
    /// </summary>
-   public class TableResultsetDefColumnProperties:IBM.Data.Tools.Widgets.GlobalizedClassAttribute
+   public class TableResultsetDefColumnProperties:IBM.Data.Tools.Property.UIPropertyClass
    { 
       protected string    m_DataType = "VARCHAR";
       protected int       m_Length = 256;
@@ -66,7 +66,7 @@ namespace IBM.Data.Tools.GUI.Designers
       /// dTypes.
       /// </summary>
       [System.ComponentModel.DisplayName("RESULTSET_DEF_COL_DATATYPE"), System.ComponentModel.Description("RESULTSET_DEF_COL_DATATYPE_DESC")]
-      [Editor(typeof(IBM.Data.Tools.Widgets.PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
+      [Editor(typeof(IBM.Data.Tools.Property.PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
       [DefaultValueAttribute("VARCHAR")]
       public string DataType
       {

@@ -6,7 +6,7 @@ using System.Resources;
 
 namespace IBM.Data.Tools.GUI.Designers
 {
-   public class TableResultsetDefProperties:IBM.Data.Tools.Widgets.GlobalizedClassAttribute
+   public class TableResultsetDefProperties:IBM.Data.Tools.Property.UIPropertyClass
    {    
       protected string    m_Result_Name;
 

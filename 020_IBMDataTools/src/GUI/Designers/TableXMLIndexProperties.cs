@@ -6,10 +6,10 @@ namespace IBM.Data.Tools.GUI.Designers
     using System.Data.SqlClient;
     using Microsoft.VisualStudio.Shell;
     using Microsoft.VisualStudio.Shell.Interop;
-    using IBM.Data.Tools.Widgets;
+    using IBM.Data.Tools.Property;
     using IBM.Data.Tools.db2vcmui.components;
     using System.Windows.Forms;
-    using IBM.Data.Tools.BravoZa.ServerCore;
+    using static IBM.Data.Tools.BravoZa.ServerCore;
     using System.Drawing.Design;
     using IBM.Data.Tools.Utilities.Common;
     using IBM.Data.Tools.db2vcmui.nongui.utilities;
@@ -17,7 +17,7 @@ namespace IBM.Data.Tools.GUI.Designers
     /// <summary>
     /// Settings of an XML index on a table, as shown in the designer's property grid.
     /// </summary>
-    public class TableXMLIndexProperties : GlobalizedClassAttribute
+    public class TableXMLIndexProperties : UIPropertyClass
     {
         protected string m_owner = "";
         private string m_XMLPattern = "";

@@ -8,7 +8,7 @@ namespace IBM.Data.Tools.GUI.Designers
     using Microsoft.VisualStudio.Shell;
     using Microsoft.VisualStudio.Shell.Interop;
     using IBM.Data.Tools.Utilities.Common;
-    using IBM.Data.Tools.Widgets;
+    using IBM.Data.Tools.Property;
     using IBM.Data.Tools.BravoZa;
 
 
@@ -16,7 +16,7 @@ namespace IBM.Data.Tools.GUI.Designers
     /// Settings for XML validation of a column against an XSR object, as shown in the designer's
     /// property grid.
     /// </summary>
-    public class XMLValidationProperties : GlobalizedClassAttribute
+    public class XMLValidationProperties : UIPropertyClass
     {
         protected string m_owner = "";
         protected string m_xsrid = "";

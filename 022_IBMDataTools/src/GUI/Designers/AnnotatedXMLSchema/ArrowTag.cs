@@ -15,7 +15,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
     /// by name.
     /// </summary>
     [Obfuscation( Feature = "renaming", Exclude = true, ApplyToMembers = true)]
-    public class ArrowTag: GlobalizedClassAttribute
+    public class ArrowTag: UIPropertyClass
     {
         internal ArrayList links = new ArrayList();
         internal int dstIdx;
