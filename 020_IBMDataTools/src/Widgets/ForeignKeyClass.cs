@@ -1,11 +1,11 @@
 using System;
 using System.Windows.Forms;
 using System.Collections;
-using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vcmui.gui;
 
 namespace IBM.Data.Tools.Widgets
 {
+	using IBM.Data.Tools.db2vcmui.nongui.utilities;
 	/// <summary>
 	/// Summary description for ForeignKeyClass.
 	/// </summary>

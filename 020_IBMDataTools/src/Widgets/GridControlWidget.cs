@@ -3155,7 +3155,7 @@ namespace IBM.Data.Tools.Widgets
 				int sourceColumnCount = this.DataSource.Columns.Count;
 				if (sourceColumnCount != dataArray.Length)
 				{
-					IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(VSComponent.DataView).TraceError, "Error in setItemArray: column count is not equal to num of items in the array");
+					IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceError, "Error in setItemArray: column count is not equal to num of items in the array");
 					IBM.Data.Tools.Utilities.Common.VsaiDB2Trace.FncData(298, 1, "Error in setItemArray: column count is not equal to num of items in the array");
 					return;
 				}
@@ -3170,7 +3170,7 @@ namespace IBM.Data.Tools.Widgets
 			}
 			catch (Exception exc)
 			{
-				IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(VSComponent.DataView).TraceError, exc.StackTrace);
+				IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceError, exc.StackTrace);
 				IBM.Data.Tools.Utilities.Common.VsaiDB2Trace.FncData(298, 2, exc.StackTrace);
 			}
 		}

@@ -100,7 +100,7 @@ namespace IBM.Data.Tools.Widgets
 
             DataTable gridColTable = new DataTable();
 
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Widgets).TraceInfo);
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceInfo);
             VsaiDB2Trace.FncEntry(313);
 
             try
@@ -134,11 +134,11 @@ namespace IBM.Data.Tools.Widgets
             }
             catch (Exception exc)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Widgets).TraceError, exc.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceError, exc.StackTrace);
                 VsaiDB2Trace.FncData(313, 1, exc.StackTrace);
             }
 
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Widgets).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceInfo);
 
             return gridColTable;
         }
@@ -146,7 +146,7 @@ namespace IBM.Data.Tools.Widgets
         {
             try
             {
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Widgets).TraceInfo);
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceInfo);
                 VsaiDB2Trace.FncEntry(312);
 
                 ColumnPropertiesWidget widget = sender as ColumnPropertiesWidget;
@@ -233,11 +233,11 @@ namespace IBM.Data.Tools.Widgets
             }
             catch (Exception exc)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Widgets).TraceError, exc.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceError, exc.StackTrace);
                 VsaiDB2Trace.FncData(312, 1, exc.StackTrace);
             }
 
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Widgets).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceInfo);
         }
 
 		/// <summary>
@@ -251,7 +251,7 @@ namespace IBM.Data.Tools.Widgets
 		{
 			try
 			{
-				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Designer).TraceInfo);
+				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceInfo);
 				VsaiDB2Trace.FncEntry(311);
 
 				/*
@@ -342,7 +342,7 @@ namespace IBM.Data.Tools.Widgets
 			}
 			catch (Exception exc)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Widgets).TraceError, exc.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceError, exc.StackTrace);
 				VsaiDB2Trace.FncData(311, 1, exc.StackTrace);
 			}
 		}
@@ -426,7 +426,7 @@ namespace IBM.Data.Tools.Widgets
                 // Any exception makes the method report false. OnGridBeforeEdit then does not
                 // cancel the edit.
                 retVal= false;
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Widgets).TraceError, exc.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceError, exc.StackTrace);
                 VsaiDB2Trace.FncData(310, 1, exc.StackTrace);
             }
             
@@ -521,7 +521,7 @@ namespace IBM.Data.Tools.Widgets
         {
             try
             {
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Widgets).TraceInfo);
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceInfo);
                 VsaiDB2Trace.FncEntry(309);
 
                 IBMVSDesignerView designer = ((IBMVSWidgetCore)(this.UIManager)).UIManager as IBMVSDesignerView;
@@ -572,11 +572,11 @@ namespace IBM.Data.Tools.Widgets
             }
             catch (Exception exc)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Widgets).TraceError, exc.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceError, exc.StackTrace);
                 VsaiDB2Trace.FncData(309, 1, exc.StackTrace);
             }
 
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Widgets).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceInfo);
         }
 
         /// <summary>
@@ -588,7 +588,7 @@ namespace IBM.Data.Tools.Widgets
         {
             try
             {
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Widgets).TraceInfo);
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceInfo);
                 VsaiDB2Trace.FncEntry(308);
                 // Row 0 is the header and is never removed.
                 if (index > 0)
@@ -630,11 +630,11 @@ namespace IBM.Data.Tools.Widgets
             }
             catch (Exception exc)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Widgets).TraceError, exc.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceError, exc.StackTrace);
                 VsaiDB2Trace.FncData(308, 1, exc.StackTrace);
             }
 
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Widgets).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceInfo);
 
         }
 
@@ -664,7 +664,7 @@ namespace IBM.Data.Tools.Widgets
             }
             catch (Exception exc)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Widgets).TraceError, exc.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceError, exc.StackTrace);
                 VsaiDB2Trace.FncData(307, 1, exc.StackTrace);
             }
 

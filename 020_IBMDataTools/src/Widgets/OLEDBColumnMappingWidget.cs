@@ -171,7 +171,7 @@ namespace IBM.Data.Tools.Widgets
             }
             catch (System.Exception exc)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SC_UI_WIDGET).TraceError, exc.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceError, exc.StackTrace);
                 VsaiDB2Trace.FncData(314, 1, exc.StackTrace);
             }
         }

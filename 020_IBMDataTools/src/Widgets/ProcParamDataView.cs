@@ -884,7 +884,7 @@ namespace IBM.Data.Tools.Widgets
 
             ParamDataGrid.ReadOnly = false;
 
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DataViewNodeSwitch).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceInfo);
         }
 
 
@@ -1308,11 +1308,11 @@ namespace IBM.Data.Tools.Widgets
                 result = result + "<DIRECTION>" + p.Direction.ToString() + "</DIRECTION>\n\r";
                 result = result + "<NAME>" + p.ParameterName + "</NAME>\n\r";
 
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DataViewNodeSwitch).TraceInfo);
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceInfo);
 
                 if (p == null)
                 {
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewConnSwitch).TraceError, "InitializeTheChildren: this.ParentDesigner.UserData is null");
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceError, "InitializeTheChildren: this.ParentDesigner.UserData is null");
                     VsaiDB2Trace.FncData(323, 1, "InitializeTheChildren: this.ParentDesigner.UserData is null");
                     throw new ArgumentException("ToObject: parameter is null");
                 }
@@ -1485,7 +1485,7 @@ namespace IBM.Data.Tools.Widgets
                 SetCurrentRoutineVersion(procVersion);
             }
             bool bRet = true;
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DataViewNodeSwitch).TraceInfo);
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceInfo);
             try
             {
                 try
@@ -1497,7 +1497,7 @@ namespace IBM.Data.Tools.Widgets
                     List<DB2.DB2Parameter> defaultParamList;
                     if (vsCon == null)
                     {
-                        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewNodeSwitch).TraceError, "Procedure execute command:vsConn is null");
+                        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceError, "Procedure execute command:vsConn is null");
                         VsaiDB2Trace.FncData(322, 1, "Procedure execute command:vsConn is null");
                         throw new ArgumentException("Procedure execute command: vsCon is null");
                     }
@@ -1513,7 +1513,7 @@ namespace IBM.Data.Tools.Widgets
                         {
                             if (p == null)
                             {
-                                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewNodeSwitch).TraceError, "Procedure execute command:Param is null");
+                                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceError, "Procedure execute command:Param is null");
                                 VsaiDB2Trace.FncData(322, 2, "Procedure execute command:Param is null");
                                 throw new ArgumentException("Procedure execute command: parameter is null");
                             }
@@ -1767,7 +1767,7 @@ namespace IBM.Data.Tools.Widgets
                         {
                             if (p == null)
                             {
-                                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewNodeSwitch).TraceError, "Procedure execute command:Param is null");
+                                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceError, "Procedure execute command:Param is null");
                                 VsaiDB2Trace.FncData(322, 3, "Procedure execute command:Param is null");
                                 throw new ArgumentException("Procedure execute command: parameter is null");
                             }
@@ -2081,7 +2081,7 @@ namespace IBM.Data.Tools.Widgets
                 }
                 catch (Exception e)
                 {
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewNodeSwitch).TraceError, "Error executing procedure:" + e.Message);
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceError, "Error executing procedure:" + e.Message);
                     VsaiDB2Trace.FncData(322, 5, "Error executing procedure:" + e.Message);
                     // In Discovery mode the failure is shown in a message box as well as the
                     // output pane. The other modes only write to the output pane. Either way the
@@ -2112,7 +2112,7 @@ namespace IBM.Data.Tools.Widgets
                     SetCurrentRoutineVersion(null);
                 }
             }
-                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DataViewNodeSwitch).TraceInfo);
+                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceInfo);
 
                 return bRet;
             }

@@ -169,7 +169,7 @@ namespace IBM.Data.Tools.Widgets
 			// A new table is created on every call, so rows already bound to an earlier table are
 			// not carried over.
 			dt = new DataTable();
-			Tools.Utilities.Common.VSTrace.EnterIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceInfo);
+			Tools.Utilities.Common.VSTrace.EnterIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceInfo);
 			try
 			{			
 				// Define Columns for DataGrid
@@ -190,10 +190,10 @@ namespace IBM.Data.Tools.Widgets
 			catch (Exception ex)
 			{
 				// Errors are traced and swallowed, so a partly built table can still be returned.
-				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceError, ex.StackTrace);
+				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceError, ex.StackTrace);
 				Tools.Utilities.Common.VsaiDB2Trace.FncData(342, 1, ex.StackTrace);
 			}
-			Tools.Utilities.Common.VSTrace.ExitIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceInfo);
+			Tools.Utilities.Common.VSTrace.ExitIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceInfo);
 			return dt;
 		}
 
@@ -212,7 +212,7 @@ namespace IBM.Data.Tools.Widgets
 			// which fields can be edited.
 			try
 			{
-				Tools.Utilities.Common.VSTrace.EnterIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceInfo);
+				Tools.Utilities.Common.VSTrace.EnterIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceInfo);
 				Tools.Utilities.Common.VsaiDB2Trace.FncEntry(341);
 
 				// If there are no columns in the grid, return.
@@ -344,10 +344,10 @@ namespace IBM.Data.Tools.Widgets
 			}
 			catch (Exception ex) 
 			{
-				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceError, ex.StackTrace);
+				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceError, ex.StackTrace);
 				Tools.Utilities.Common.VsaiDB2Trace.FncData(341, 1, ex.StackTrace);
 			}
-			Tools.Utilities.Common.VSTrace.ExitIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceInfo);
+			Tools.Utilities.Common.VSTrace.ExitIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceInfo);
 		}
 
 		/// <summary>
@@ -374,7 +374,7 @@ namespace IBM.Data.Tools.Widgets
 			}
 			catch (Exception ex)
 			{
-				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceError, ex.StackTrace);
+				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceError, ex.StackTrace);
 				Tools.Utilities.Common.VsaiDB2Trace.FncData(340, 1, ex.StackTrace);
 			}
 
@@ -415,7 +415,7 @@ namespace IBM.Data.Tools.Widgets
 			}
 			catch (Exception ex)
 			{
-				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceError, ex.StackTrace);
+				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceError, ex.StackTrace);
 				Tools.Utilities.Common.VsaiDB2Trace.FncData(340, 2, ex.StackTrace);
 			}
 
@@ -432,7 +432,7 @@ namespace IBM.Data.Tools.Widgets
 		{
 			try
 			{
-				Tools.Utilities.Common.VSTrace.EnterIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceInfo);
+				Tools.Utilities.Common.VSTrace.EnterIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceInfo);
 				Tools.Utilities.Common.VsaiDB2Trace.FncEntry(339);
 
 
@@ -544,11 +544,11 @@ namespace IBM.Data.Tools.Widgets
 			}
 			catch (Exception ex)
 			{
-				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceError, ex.StackTrace);
+				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceError, ex.StackTrace);
 				Tools.Utilities.Common.VsaiDB2Trace.FncData(339, 1, ex.StackTrace);
 			}
 
-			Tools.Utilities.Common.VSTrace.ExitIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceInfo);
+			Tools.Utilities.Common.VSTrace.ExitIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceInfo);
 		}
 
 		/// <summary>
@@ -564,7 +564,7 @@ namespace IBM.Data.Tools.Widgets
 		{
 			try
 			{
-				Tools.Utilities.Common.VSTrace.EnterIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_CONTROLS).TraceInfo);
+				Tools.Utilities.Common.VSTrace.EnterIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceInfo);
 				Tools.Utilities.Common.VsaiDB2Trace.FncEntry(338);
 
 				// If there are no parameters, return.
@@ -743,7 +743,7 @@ namespace IBM.Data.Tools.Widgets
 			}
 			catch (Exception ex)
 			{
-				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceError, ex.StackTrace);
+				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceError, ex.StackTrace);
 				Tools.Utilities.Common.VsaiDB2Trace.FncData(338, 1, ex.StackTrace); 
 			}
 		}
@@ -894,7 +894,7 @@ namespace IBM.Data.Tools.Widgets
 			catch (Exception ex)
 			{
 				success = false;
-				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceError, ex.StackTrace);
+				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceError, ex.StackTrace);
 				Tools.Utilities.Common.VsaiDB2Trace.FncData(337, 1, ex.StackTrace); 
 			}
 
@@ -1074,7 +1074,7 @@ namespace IBM.Data.Tools.Widgets
 			catch (Exception ex)
 			{
 				success = false;
-				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceError, ex.StackTrace);
+				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceError, ex.StackTrace);
 				Tools.Utilities.Common.VsaiDB2Trace.FncData(336, 1, ex.StackTrace);
 			}
 			return success;
@@ -1242,7 +1242,7 @@ namespace IBM.Data.Tools.Widgets
 			catch (Exception ex)
 			{
 				success = false;
-				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceError, ex.StackTrace);
+				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceError, ex.StackTrace);
 				Tools.Utilities.Common.VsaiDB2Trace.FncData(335, 1, ex.StackTrace);
 			}
 			return success;
@@ -1257,7 +1257,7 @@ namespace IBM.Data.Tools.Widgets
 		{
 			try
 			{
-				Tools.Utilities.Common.VSTrace.EnterIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceInfo);
+				Tools.Utilities.Common.VSTrace.EnterIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceInfo);
 				Tools.Utilities.Common.VsaiDB2Trace.FncEntry(334);
 
 				IBMVSDesignerView designerView = ((IBMVSWidgetCore)UIManager).UIManager as IBMVSDesignerView;
@@ -1319,11 +1319,11 @@ namespace IBM.Data.Tools.Widgets
 			}
 			catch (Exception ex)
 			{
-				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceError, ex.StackTrace);
+				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceError, ex.StackTrace);
 				Tools.Utilities.Common.VsaiDB2Trace.FncData(334, 1, ex.StackTrace); 
 			}
 
-			Tools.Utilities.Common.VSTrace.ExitIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceInfo);
+			Tools.Utilities.Common.VSTrace.ExitIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceInfo);
 
 		}
 
@@ -1335,7 +1335,7 @@ namespace IBM.Data.Tools.Widgets
 		{
 			try
 			{
-				Tools.Utilities.Common.VSTrace.EnterIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.UDFPROP_LIB).TraceInfo);
+				Tools.Utilities.Common.VSTrace.EnterIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceInfo);
 				Tools.Utilities.Common.VsaiDB2Trace.FncEntry(333);
 				
 				if (index > 0)
@@ -1378,11 +1378,11 @@ namespace IBM.Data.Tools.Widgets
 			}
 			catch (Exception ex)
 			{
-				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.UDFPROP_LIB).TraceError, ex.StackTrace);
+				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceError, ex.StackTrace);
 				Tools.Utilities.Common.VsaiDB2Trace.FncData(333, 1, ex.StackTrace);
 			}
 
-			Tools.Utilities.Common.VSTrace.ExitIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.UDFPROP_LIB).TraceInfo);
+			Tools.Utilities.Common.VSTrace.ExitIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceInfo);
 
 		}
 
@@ -1397,7 +1397,7 @@ namespace IBM.Data.Tools.Widgets
 		{
 			try
 			{
-				Tools.Utilities.Common.VSTrace.EnterIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceInfo);
+				Tools.Utilities.Common.VSTrace.EnterIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceInfo);
 				Tools.Utilities.Common.VsaiDB2Trace.FncEntry(333); 
 				
 				if (index > 0)
@@ -1412,7 +1412,7 @@ namespace IBM.Data.Tools.Widgets
 								// Action flags are stored as the enum's integer value in string
 								// form, so comparisons go through the int value converted to a
 								// string.
-								if (String.Compare(((Tools.BravoZa.Column)(Tools.BravoZa.Parameter)spRtnType.ContainedObject).ActionFlag, ((int)Tools.BravoZa.ServerCore.ACTION_FLAG.NEW).ToString(), false) == 0)
+								if (String.Compare(((Tools.BravoZa.Column)(Tools.BravoZa.Parameter)spRtnType.ContainedObject).ActionFlag, Tools.BravoZa.ServerCore.ACTION_FLAG.CREATE.ToString(), false) == 0)
 								{
 									gridColumns.RemoveRow(index);
 									
@@ -1438,9 +1438,9 @@ namespace IBM.Data.Tools.Widgets
 									
 									ColProperties.ColumnProperty.RefreshProperty();
 								}
-								else if (((Tools.BravoZa.Column)(Tools.BravoZa.Parameter)spRtnType.ContainedObject).ActionFlag == ((int)Tools.BravoZa.ServerCore.ACTION_FLAG.UPD).ToString())
+								else if (((Tools.BravoZa.Column)(Tools.BravoZa.Parameter)spRtnType.ContainedObject).ActionFlag == Tools.BravoZa.ServerCore.ACTION_FLAG.ALTER.ToString())
 								{
-									((Tools.BravoZa.Column)(Tools.BravoZa.Parameter)spRtnType.ContainedObject).ActionFlag = ((int)Tools.BravoZa.ServerCore.ACTION_FLAG.DEL).ToString();
+									((Tools.BravoZa.Column)(Tools.BravoZa.Parameter)spRtnType.ContainedObject).ActionFlag = Tools.BravoZa.ServerCore.ACTION_FLAG.DROP.ToString();
 								}				
 								
 							}
@@ -1451,7 +1451,7 @@ namespace IBM.Data.Tools.Widgets
 								if (udfRtnType == null)
 									return;
 
-								if (String.Compare(((Tools.BravoZa.Column)(Tools.BravoZa.Parameter)udfRtnType.ContainedObject).ActionFlag, ((int)Tools.BravoZa.ServerCore.ACTION_FLAG.NEW).ToString(), false) == 0)
+								if (String.Compare(((Tools.BravoZa.Column)(Tools.BravoZa.Parameter)udfRtnType.ContainedObject).ActionFlag, Tools.BravoZa.ServerCore.ACTION_FLAG.CREATE.ToString(), false) == 0)
 								{
 									gridColumns.RemoveRow(index);
 									
@@ -1477,9 +1477,9 @@ namespace IBM.Data.Tools.Widgets
 									
 									ColProperties.ColumnProperty.RefreshProperty();
 								}
-								else if (((Tools.BravoZa.Column)(Tools.BravoZa.Parameter)udfRtnType.ContainedObject).ActionFlag == ((int)Tools.BravoZa.ServerCore.ACTION_FLAG.UPD).ToString())
+								else if (((Tools.BravoZa.Column)(Tools.BravoZa.Parameter)udfRtnType.ContainedObject).ActionFlag == Tools.BravoZa.ServerCore.ACTION_FLAG.ALTER.ToString())
 								{
-									((Tools.BravoZa.Column)(Tools.BravoZa.Parameter)udfRtnType.ContainedObject).ActionFlag = ((int)Tools.BravoZa.ServerCore.ACTION_FLAG.DEL).ToString();
+									((Tools.BravoZa.Column)(Tools.BravoZa.Parameter)udfRtnType.ContainedObject).ActionFlag = Tools.BravoZa.ServerCore.ACTION_FLAG.DROP.ToString();
 								}
 							}
 
@@ -1494,11 +1494,11 @@ namespace IBM.Data.Tools.Widgets
 			}
 			catch (Exception ex)
 			{
-				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceError, ex.StackTrace);
+				Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceError, ex.StackTrace);
 				Tools.Utilities.Common.VsaiDB2Trace.FncData(333, 2, ex.StackTrace);
 			}
 
-			Tools.Utilities.Common.VSTrace.ExitIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.SPPROP_LIB).TraceInfo);
+			Tools.Utilities.Common.VSTrace.ExitIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceInfo);
 
 		}
 

@@ -200,7 +200,7 @@ namespace IBM.Data.Tools.Widgets
             string dtype;
             string size;
             DataTable dt = new DataTable();
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceInfo);
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceInfo);
             VsaiDB2Trace.FncEntry(354);
             try
             {
@@ -241,10 +241,10 @@ namespace IBM.Data.Tools.Widgets
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceError, e.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceError, e.StackTrace);
                 VsaiDB2Trace.FncData(354, 1, e.StackTrace);
             }
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceInfo);
             return dt;
         }
 
@@ -258,7 +258,7 @@ namespace IBM.Data.Tools.Widgets
         {
             try
             {
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceInfo);
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceInfo);
                 VsaiDB2Trace.FncEntry(353);
                 // With DEFAULT_NUM_ROWS or fewer rows there is no parameter row to update.
                 if (this.gridColumns.Rows <= DEFAULT_NUM_ROWS)
@@ -435,10 +435,10 @@ namespace IBM.Data.Tools.Widgets
             }
             catch (Exception up)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceError, up.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceError, up.StackTrace);
                 VsaiDB2Trace.FncData(353, 1, up.StackTrace);
             }
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceInfo);
         }
 
         /// <summary>
@@ -463,7 +463,7 @@ namespace IBM.Data.Tools.Widgets
             }
             catch (Exception ex)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceError, ex.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceError, ex.StackTrace);
                 VsaiDB2Trace.FncData(352, 1, ex.StackTrace);
             }
             return row_items;
@@ -490,7 +490,7 @@ namespace IBM.Data.Tools.Widgets
             }
             catch (Exception ex)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceError, ex.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceError, ex.StackTrace);
                 VsaiDB2Trace.FncData(352, 2, ex.StackTrace);
             }
             return row_items;
@@ -505,7 +505,7 @@ namespace IBM.Data.Tools.Widgets
         {
             try
             {
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceInfo);
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceInfo);
                 VsaiDB2Trace.FncEntry(351);
                 IBMVSDesignerView designerView = (((IBMVSWidgetCore)this.UIManager).UIManager as IBMVSDesignerView);
                 if (objType.Equals("SP"))
@@ -576,10 +576,10 @@ namespace IBM.Data.Tools.Widgets
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceError, e.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceError, e.StackTrace);
                 VsaiDB2Trace.FncData(351, 1, e.StackTrace);
             }
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceInfo);
         }
 
         /// <summary>
@@ -591,7 +591,7 @@ namespace IBM.Data.Tools.Widgets
         {
             try
             {
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_SP_PARAMWIDGET).TraceInfo);
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceInfo);
                 VsaiDB2Trace.FncEntry(350);
                 if (skipEnterCell_And_AfterRowColChange)
                 {
@@ -804,7 +804,7 @@ namespace IBM.Data.Tools.Widgets
             }
             catch (Exception err)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceError, err.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceError, err.StackTrace);
                 VsaiDB2Trace.FncData(350, 1, err.StackTrace);
             }
         }
@@ -831,7 +831,7 @@ namespace IBM.Data.Tools.Widgets
             catch (Exception e)
             {
                 returnVal = false;
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceError, e.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceError, e.StackTrace);
                 VsaiDB2Trace.FncData(349, 1, e.StackTrace);
             }
             return returnVal;
@@ -1185,7 +1185,7 @@ namespace IBM.Data.Tools.Widgets
             catch (Exception e)
             {
                 returnVal = false;
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceError, e.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceError, e.StackTrace);
                 VsaiDB2Trace.FncData(348, 1, e.StackTrace);
             }
             return returnVal;
@@ -1698,7 +1698,7 @@ namespace IBM.Data.Tools.Widgets
             catch (Exception e)
             {
                 returnVal = false;
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceError, e.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceError, e.StackTrace);
                 VsaiDB2Trace.FncData(347, 1, e.StackTrace);
             }
             return returnVal;
@@ -1788,7 +1788,7 @@ namespace IBM.Data.Tools.Widgets
         {
             try
             {
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceInfo);
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceInfo);
                 VsaiDB2Trace.FncEntry(346);
                 IBMVSDesignerView designerView = (((IBMVSWidgetCore)this.UIManager).UIManager as IBMVSDesignerView);
                 Function f = (designerView.ParentDesigner.InputObject as Function);
@@ -1839,10 +1839,10 @@ namespace IBM.Data.Tools.Widgets
             }
             catch (Exception err)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceError, err.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceError, err.StackTrace);
                 VsaiDB2Trace.FncData(346, 1, err.StackTrace);
             }
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceInfo);
         }
 
         /// <summary>
@@ -1854,7 +1854,7 @@ namespace IBM.Data.Tools.Widgets
         {
             try
             {
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceInfo);
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceInfo);
                 VsaiDB2Trace.FncEntry(345);
                 if (index > 0)
                 {
@@ -1895,9 +1895,9 @@ namespace IBM.Data.Tools.Widgets
                             }
                             this.ColProperties.ColumnProperty.RefreshProperty();
                         }
-                        else if (((Parameter)prop.ContainedObject).ActionFlag == ServerCore.ACTION_FLAG.LOADED.ToString())
+                        else if (((Parameter)prop.ContainedObject).ActionFlag == ServerCore.ACTION_FLAG.NONE.ToString())
                         {
-                            ((Parameter)prop.ContainedObject).ActionFlag = ServerCore.ACTION_FLAG.DROPPED.ToString();
+                            ((Parameter)prop.ContainedObject).ActionFlag = ServerCore.ACTION_FLAG.DROP.ToString();
                         }
                     }
                     else if (objType.Equals("FN"))
@@ -1930,19 +1930,19 @@ namespace IBM.Data.Tools.Widgets
                             }
                             this.ColProperties.ColumnProperty.RefreshProperty();
                         }
-                        else if (((Parameter)prop.ContainedObject).ActionFlag == ServerCore.ACTION_FLAG.LOADED.ToString())
+                        else if (((Parameter)prop.ContainedObject).ActionFlag == ServerCore.ACTION_FLAG.NONE.ToString())
                         {
-                            ((Parameter)prop.ContainedObject).ActionFlag = ServerCore.ACTION_FLAG.DROPPED.ToString();
+                            ((Parameter)prop.ContainedObject).ActionFlag = ServerCore.ACTION_FLAG.DROP.ToString();
                         }
                     }
                 }
             }
             catch (Exception err)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceError, err.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceError, err.StackTrace);
                 VsaiDB2Trace.FncData(345, 1, err.StackTrace);
             }
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMP_TRWIDGET).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceInfo);
         }
 
         public override void Accesselize()

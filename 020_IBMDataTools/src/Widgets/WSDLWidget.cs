@@ -95,7 +95,7 @@ namespace IBM.Data.Tools.Widgets
             catch (Exception ex)
             {
                 // Failures are traced and swallowed, so the caller is not told the binding failed.
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UIWidgets).TraceError, "Error while setting privilegesgrid datasource in the privilegesWidget");
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.WSFunctionDesigner).TraceError, "Error while setting privilegesgrid datasource in the privilegesWidget");
                 VsaiDB2Trace.FncData(356, 1, "Error while setting privilegesgrid datasource in the privilegesWidget");
                 VsaiDB2Trace.FncData(356, 2, ex.StackTrace);
             }

@@ -103,7 +103,7 @@ namespace IBM.Data.Tools.Widgets
             }
             catch (Exception ex)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSGUIWidget).TraceError, ex.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.XmlSchema).TraceError, ex.StackTrace);
                 Utilities.Common.VsaiDB2Trace.FncData(372, 1, ex.StackTrace);
             }
         }
@@ -133,7 +133,7 @@ namespace IBM.Data.Tools.Widgets
             }
             catch (Exception ex)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSGUIWidget).TraceError, ex.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.XmlSchema).TraceError, ex.StackTrace);
                 Utilities.Common.VsaiDB2Trace.FncData(371, 1, ex.StackTrace);
             }
         }
@@ -169,7 +169,7 @@ namespace IBM.Data.Tools.Widgets
             }
             catch (Exception ex)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSGUIWidget).TraceError, ex.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.XmlSchema).TraceError, ex.StackTrace);
                 Utilities.Common.VsaiDB2Trace.FncData(370, 1, ex.StackTrace);
             }
         }

@@ -107,7 +107,7 @@ namespace IBM.Data.Tools.Widgets
             string sData = "";
 			System.Data.DataTable dbTblColumns = new System.Data.DataTable();
 
-			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceInfo);
+			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceInfo);
 			
 			try
 			{
@@ -126,10 +126,10 @@ namespace IBM.Data.Tools.Widgets
 			}
 			catch(System.Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceError, e.StackTrace);
 				VsaiDB2Trace.FncData(369, 1, e.StackTrace);
 			}
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceInfo);
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceInfo);
 			// On failure the table is still returned, possibly with no columns, because exceptions
 			// are only traced here.
 			return dbTblColumns;
@@ -143,14 +143,14 @@ namespace IBM.Data.Tools.Widgets
 		{
             try
             {
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceInfo);
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceInfo);
             }
             catch (System.Exception ee)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceError, ee.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceError, ee.StackTrace);
                 VsaiDB2Trace.FncData(368, 1, ee.StackTrace);
             }
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceInfo);
 		}
 		//=============================================================================
 		// End of UpdateGridMethod
@@ -161,16 +161,16 @@ namespace IBM.Data.Tools.Widgets
 		{
 			try
 			{
-				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceInfo);
+				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceInfo);
                 object uiManager = ((IBMVSWidgetCore)UIManager).UIManager;
                 this.gridColumns.AddRow(GetDataForGridRow());
 			}
 			catch(System.Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceError, e.StackTrace);
 				VsaiDB2Trace.FncData(367, 1, e.StackTrace);
 			}
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceInfo);
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceInfo);
 		}
 		//=============================================================================
 		// End of AddGridRow
@@ -182,15 +182,15 @@ namespace IBM.Data.Tools.Widgets
 		{
 			try
 			{
-				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceInfo);
+				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceInfo);
 				this.gridColumns.RemoveRow(index);			
 			}
 			catch(System.Exception ee)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceError, ee.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceError, ee.StackTrace);
 				VsaiDB2Trace.FncData(366, 1, ee.StackTrace);
 			}
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceInfo);
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceInfo);
 		}
 		//=============================================================================
 		// End of RemoveGridRow
@@ -220,7 +220,7 @@ namespace IBM.Data.Tools.Widgets
 			}
 			catch(System.Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceError, e.StackTrace);
 				VsaiDB2Trace.FncData(365, 1, e.StackTrace);
 			}
 			// Returns null if building the row threw, and AddGridRow passes that straight to the

@@ -259,7 +259,7 @@ namespace IBM.Data.Tools.Provider.Common
             }
             catch (Exception exc)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.COMPONENT_VCUI).TraceError, exc.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.WebServiceDesigner).TraceError, exc.StackTrace);
                 VsaiDB2Trace.FncData(300, 1, exc.StackTrace);
 
             }

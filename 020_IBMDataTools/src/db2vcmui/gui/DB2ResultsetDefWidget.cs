@@ -81,7 +81,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             }
             catch (Exception e)
             {
-                if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError) VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError, e.Message);
+                if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError) VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError, e.Message);
                 VsaiDB2Trace.FncData(285, 1, e.Message);
             }
         }
@@ -629,8 +629,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
         public void DataTblTree_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e)
         {
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "DataTblTree_AfterSelect");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "DataTblTree_AfterSelect");
 
             VsaiDB2Trace.FncEntry(284);
 
@@ -645,14 +645,14 @@ namespace IBM.Data.Tools.db2vcmui.gui
             }
             else
             {
-                if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError)
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError, "DataTblTree_AfterSelect:Object property is null in tree");
+                if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError)
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError, "DataTblTree_AfterSelect:Object property is null in tree");
 
                 VsaiDB2Trace.FncData(284, 1, "DataTblTree_AfterSelect:Object property is null in tree");
             }
 
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "Exit: DataTblTree_AfterSelect");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "Exit: DataTblTree_AfterSelect");
         }
 
         public void RemoveButton_Click(object sender, System.EventArgs e)
@@ -660,8 +660,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
             if (DataTblTree.SelectedNode == null)
                 return;
 
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "RemoveButton_Click");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "RemoveButton_Click");
 
             VsaiDB2Trace.FncEntry(283);
 
@@ -675,14 +675,14 @@ namespace IBM.Data.Tools.db2vcmui.gui
             }
             catch (Exception ex)
             {
-                if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError)
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError, ex.Message);
+                if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError)
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError, ex.Message);
 
                 VsaiDB2Trace.FncData(283, 1, ex.Message);
             }
 
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "Exit: RemoveButton_Click");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "Exit: RemoveButton_Click");
         }
 
         /// <summary>
@@ -727,8 +727,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
         public void AddButton_Click(object sender, System.EventArgs e)
         {
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "AddButton_Click");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "AddButton_Click");
 
             VsaiDB2Trace.FncEntry(282);
 
@@ -791,27 +791,27 @@ namespace IBM.Data.Tools.db2vcmui.gui
             }
             catch (Exception ex)
             {
-                if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError)
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError, ex.Message);
+                if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError)
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError, ex.Message);
 
                 VsaiDB2Trace.FncData(282, 1, ex.Message);
             }
 
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "Exit: AddButton_Click");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "Exit: AddButton_Click");
         }
 
         public void PopulateDataType(VSConnection vsConn)
         {
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "PopulateDataType");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "PopulateDataType");
 
             VsaiDB2Trace.FncEntry(281);
 
             if (vsConn == null)
             {
-                if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError)
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError, "PopulateDataType: vSConn is null");
+                if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError)
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError, "PopulateDataType: vSConn is null");
                 return;
             }
 
@@ -825,14 +825,14 @@ namespace IBM.Data.Tools.db2vcmui.gui
             }
             catch (Exception ex)
             {
-                if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError)
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError, ex.Message);
+                if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError)
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError, ex.Message);
 
                 VsaiDB2Trace.FncData(281, 1, ex.Message);
             }
 
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "Exit: PopulateDataType");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "Exit: PopulateDataType");
         }
 
         /// <summary>
@@ -964,8 +964,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
         public void ItemMoveUpButton_Click(System.Object sender, System.EventArgs e)
         {
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "ItemMoveUpButton_Click");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "ItemMoveUpButton_Click");
 
             VsaiDB2Trace.FncEntry(280);
 
@@ -980,20 +980,20 @@ namespace IBM.Data.Tools.db2vcmui.gui
             }
             catch (Exception ex)
             {
-                if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError)
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError, ex.Message);
+                if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError)
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError, ex.Message);
 
                 VsaiDB2Trace.FncData(280, 1, ex.Message);
             }
 
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "Exit: ItemMoveUpButton_Click");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "Exit: ItemMoveUpButton_Click");
         }
 
         public void ItemMoveDownButton_Click(System.Object sender, System.EventArgs e)
         {
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "ItemMoveDownButton_Click");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "ItemMoveDownButton_Click");
 
             VsaiDB2Trace.FncEntry(279);
 
@@ -1009,14 +1009,14 @@ namespace IBM.Data.Tools.db2vcmui.gui
             }
             catch (Exception ex)
             {
-                if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError)
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError, ex.Message);
+                if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError)
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError, ex.Message);
 
                 VsaiDB2Trace.FncData(279, 1, ex.Message);
             }
 
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "Exit: ItemMoveDownButton_Click");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "Exit: ItemMoveDownButton_Click");
         }
 
         /// <summary>
@@ -1026,8 +1026,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
         /// <returns></returns>
         DataMapTableObject tableAlreadyInTheList(DataMapTableObject tblObject)
         {
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "tableAlreadyInTheList");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "tableAlreadyInTheList");
 
             VsaiDB2Trace.FncEntry(278);
 
@@ -1046,14 +1046,14 @@ namespace IBM.Data.Tools.db2vcmui.gui
             }
             catch (Exception ex)
             {
-                if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError)
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError, ex.Message);
+                if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError)
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError, ex.Message);
 
                 VsaiDB2Trace.FncData(278, 1, ex.Message);
             }
 
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "Exit: tableAlreadyInTheList");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "Exit: tableAlreadyInTheList");
 
             return null;
         }
@@ -1084,8 +1084,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
         public void PopulateTheTreeWithDiscoveredColumns(DataSet ds)
         {
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "PopulateTheTreeWithDiscoveredColumns");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "PopulateTheTreeWithDiscoveredColumns");
 
             VsaiDB2Trace.FncEntry(276);
 
@@ -1108,14 +1108,14 @@ namespace IBM.Data.Tools.db2vcmui.gui
             }
             catch (Exception ex)
             {
-                if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError)
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError, ex.Message);
+                if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError)
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError, ex.Message);
 
                 VsaiDB2Trace.FncData(276, 1, ex.Message);
             }
 
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "Exit: PopulateTheTreeWithDiscoveredColumns");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "Exit: PopulateTheTreeWithDiscoveredColumns");
         }
         /// <summary>
         /// Adds discovered columns to the tree. When the selected node has no table mapping object,
@@ -1127,8 +1127,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
         /// </summary>
         public void PopulateTheTreeWithDiscoveredColumns(ArrayList list, bool wipeOut)
         {
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "PopulateTheTreeWithDiscoveredColumns");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "PopulateTheTreeWithDiscoveredColumns");
 
             VsaiDB2Trace.FncEntry(276);
 
@@ -1253,21 +1253,21 @@ namespace IBM.Data.Tools.db2vcmui.gui
             }
             catch (Exception ex)
             {
-                if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError)
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError, ex.Message);
+                if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError)
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError, ex.Message);
 
                 VsaiDB2Trace.FncData(276, 1, ex.Message);
             }
 
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "Exit: PopulateTheTreeWithDiscoveredColumns");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "Exit: PopulateTheTreeWithDiscoveredColumns");
         }
 
         //executes when the import button is clicked.
         void btnImport_Click(System.Object sender, System.EventArgs e)
         {
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "btnImport_Click");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "btnImport_Click");
 
             VsaiDB2Trace.FncEntry(275);
 
@@ -1280,20 +1280,20 @@ namespace IBM.Data.Tools.db2vcmui.gui
             }
             catch (Exception ex)
             {
-                if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError)
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError, "DataTblTree_AfterSelect:Object property is null in tree");
+                if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError)
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError, "DataTblTree_AfterSelect:Object property is null in tree");
 
                 VsaiDB2Trace.FncData(275, 1, ex.Message);
             }
 
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "Exit: btnImport_Click");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "Exit: btnImport_Click");
         }
 
         void propertyKeys_SelectedItemValueChanged(System.Object sender, System.EventArgs e)
         {
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "propertyKeys_SelectedItemValueChanged");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "propertyKeys_SelectedItemValueChanged");
 
             VsaiDB2Trace.FncEntry(274);
 
@@ -1356,20 +1356,20 @@ namespace IBM.Data.Tools.db2vcmui.gui
             }
             catch (Exception ex)
             {
-                if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError)
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceError, ex.Message);
+                if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError)
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError, ex.Message);
 
                 VsaiDB2Trace.FncData(274, 1, ex.Message);
             }
 
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo)
-                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ResultSetDefWidgetGUI).TraceInfo, "Exit: propertyKeys_SelectedItemValueChanged");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo)
+                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceInfo, "Exit: propertyKeys_SelectedItemValueChanged");
         }
 
         private void btnDiscover_Click(object sender, EventArgs e)
         {
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ProceduresFolderProvider).TraceInfo)
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ProceduresFolderProvider).TraceInfo, "Exit: PopulateResultDefFromDataset");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpRunOptions).TraceInfo)
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SpRunOptions).TraceInfo, "Exit: PopulateResultDefFromDataset");
 
             VsaiDB2Trace.FncEntry(273);
 
@@ -1399,12 +1399,12 @@ namespace IBM.Data.Tools.db2vcmui.gui
             }
             catch (Exception ex)
             {
-                if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ProceduresFolderProvider).TraceError)
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ProceduresFolderProvider).TraceError, ex.Message);
+                if (VSTrace.GetTraceSwitch(VSComponent.SpRunOptions).TraceError)
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SpRunOptions).TraceError, ex.Message);
             }
 
-            if (VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ProceduresFolderProvider).TraceInfo)
-                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2VCMUI_T_ProceduresFolderProvider).TraceInfo, "Exit: PopulateResultDefFromDataset");
+            if (VSTrace.GetTraceSwitch(VSComponent.SpRunOptions).TraceInfo)
+                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.SpRunOptions).TraceInfo, "Exit: PopulateResultDefFromDataset");
 
             VsaiDB2Trace.FncData(273, 1, "Exit: PopulateResultDefFromDataset");
         }

@@ -5,11 +5,11 @@ using System.Drawing;
 using System.ComponentModel.Design;
 using Microsoft.VisualStudio;
 using IBM.Data.Tools.db2vcmui.nongui;
-using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using EnvDTE;
 using Microsoft.VisualStudio.OLE.Interop;
 namespace IBM.Data.Tools.db2vcmui.gui
 {
+	using IBM.Data.Tools.db2vcmui.nongui.utilities;
 	public class UIDataMappingObject
 	{
 		public TreeNode UINode;

@@ -7,7 +7,6 @@ using System.Xml;
 
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcmui.nongui;
-using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.GUI.Designers;
 
 using Microsoft.VisualStudio.Shell.Interop;
@@ -17,12 +16,13 @@ using System.ComponentModel;
 
 namespace IBM.Data.Tools.db2vcmui.gui
 {
+	using IBM.Data.Tools.db2vcmui.nongui.utilities;
 	/// <summary>
 	/// Wizard page that lists the open projects of the kind in projType and stores the chosen
 	/// project name under USERSELECTION_FILE. The combo is a DropDownList, so only listed names can
 	/// be selected.
 	/// </summary>
-	public class IBMVSSelectProjWidget : IBMVSBaseUIWidget
+	public class IBMVSSelectProjWidget : IBM.Data.Tools.GUI.Designers.IBMVSWidgetCore
 	{
 		private System.Windows.Forms.Label projSelection;
 		public System.Windows.Forms.ComboBox existingProjSelection;

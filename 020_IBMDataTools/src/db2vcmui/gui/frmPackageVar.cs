@@ -66,12 +66,12 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		/// </summary>
 		private object[] getDataForGridRow(DB2ProcPackageProperties kp, string collectionid, string packageName)
 		{
-			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2PACKAGE).TraceInfo);
+			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.zSeriesComponent).TraceInfo);
 			VsaiDB2Trace.FncEntry(287);
 
 			if (this.packagelist.gridKeys.DataSource == null)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2PACKAGE).TraceError, "getDataForGridRow: gridKey datasource is null");
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.zSeriesComponent).TraceError, "getDataForGridRow: gridKey datasource is null");
 				VsaiDB2Trace.FncData(287, 1, "getDataForGridRow: gridKey datasource is null");
 				return null;
 			}
@@ -90,7 +90,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			rowData[0] = collectionid.ToString();
 			rowData[1] = packageName.ToString();
 			
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2PACKAGE).TraceInfo);
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.zSeriesComponent).TraceInfo);
 
 			return (object[])rowData;
 		}
@@ -170,7 +170,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 				pkgProp.PackageID = packageName;
 				pkgProp.VersionID = versionID;
 				pkgProp.ConnectionList = cmbConnections;
-				pkgProp.ActionFlag = ServerCore.ACTION_FLAG.ACTION_F_NONE;
+				pkgProp.ActionFlag = ServerCore.ACTION_FLAG.NONE;
 				pkgProp.CollectionID1 = collectionId;
 				pkgProp.BindOptions = "";
 				pkgProp.ServerBindOptions = buildServerOption(dt,i);
@@ -663,7 +663,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		private void EnableFields(DB2ProcPackageProperties pk2)
 		{
 			bool cp = true;
-			if (pk2.ActionFlag == ServerCore.ACTION_FLAG.ACTION_F_NONE)
+			if (pk2.ActionFlag == ServerCore.ACTION_FLAG.NONE)
 			{
 				cp =true;
 			}
@@ -713,7 +713,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			pkgProp.VersionID = versionID; // adding the version number for z/OS
 			pkgProp.PackageID = packageName;
 			pkgProp.Location = connectionName;
-			pkgProp.ActionFlag = ServerCore.ACTION_FLAG.ACTION_F_ADD;
+			pkgProp.ActionFlag = ServerCore.ACTION_FLAG.CREATE;
 
 			packagelist.gridKeys.AddRow( getDataForGridRow(pkgProp, "",packageName));
 			int row = packagelist.gridKeys.Rows-1;
@@ -742,11 +742,11 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			}
 			catch (Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2PACKAGE).TraceError, "updatePropertyControlData:keyProp:" + e.Message);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.zSeriesComponent).TraceError, "updatePropertyControlData:keyProp:" + e.Message);
 				VsaiDB2Trace.FncData(286, 1, e.Message);
 			}
 									
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2PACKAGE).TraceInfo);
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.zSeriesComponent).TraceInfo);
 		}
 
 		/// <summary>
@@ -813,7 +813,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			for ( int i = 1; i < packagelist.gridKeys.Rows; i++ )
 			{
 				DB2ProcPackageProperties pkgProp = packagelist.gridKeys.UserData(i) as DB2ProcPackageProperties;
-				if (pkgProp != null && pkgProp.ActionFlag == ServerCore.ACTION_FLAG.ACTION_F_ADD)
+				if (pkgProp != null && pkgProp.ActionFlag == ServerCore.ACTION_FLAG.CREATE)
 				{
 					enable = false;
 					break;
@@ -1019,7 +1019,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			for ( int i = 1; i < packagelist.gridKeys.Rows; i++ )
 			{
 				DB2ProcPackageProperties pkgProp = packagelist.gridKeys.UserData(i) as DB2ProcPackageProperties;
-				if (pkgProp != null && pkgProp.ActionFlag == ServerCore.ACTION_FLAG.ACTION_F_ADD)
+				if (pkgProp != null && pkgProp.ActionFlag == ServerCore.ACTION_FLAG.CREATE)
 				{
 					return pkgProp.CollectionID2;
 				}
@@ -1031,7 +1031,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			for ( int i = 1; i < packagelist.gridKeys.Rows; i++ )
 			{
 				DB2ProcPackageProperties pkgProp = packagelist.gridKeys.UserData(i) as DB2ProcPackageProperties;
-				if (pkgProp != null && pkgProp.ActionFlag == ServerCore.ACTION_FLAG.ACTION_F_ADD)
+				if (pkgProp != null && pkgProp.ActionFlag == ServerCore.ACTION_FLAG.CREATE)
 				{
 					return true;
 				}
@@ -1043,7 +1043,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			for ( int i = 1; i < packagelist.gridKeys.Rows; i++ )
 			{
 				DB2ProcPackageProperties pkgProp = packagelist.gridKeys.UserData(i) as DB2ProcPackageProperties;
-				if (pkgProp != null && pkgProp.ActionFlag == ServerCore.ACTION_FLAG.ACTION_F_ADD)
+				if (pkgProp != null && pkgProp.ActionFlag == ServerCore.ACTION_FLAG.CREATE)
 				{
 					return pkgProp.BindOptions;
 				}

@@ -190,7 +190,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
 			}
 			catch(Exception _) 
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Widget).TraceError, _.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.FunctionDesigner).TraceError, _.StackTrace);
 				VsaiDB2Trace.FncData(344, 1, _.StackTrace);	
 			}
 		}
@@ -218,7 +218,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
 		{
 			try
 			{
-				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Widget).TraceInfo);
+				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.FunctionDesigner).TraceInfo);
 				VsaiDB2Trace.FncEntry(343);
 
 				ColumnsGridWidget gridWidget = sender as ColumnsGridWidget;
@@ -255,10 +255,10 @@ namespace IBM.Data.Tools.GUI.Designers.Function
 			}
 			catch(Exception _) 
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Widget).TraceError, _.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.FunctionDesigner).TraceError, _.StackTrace);
 				VsaiDB2Trace.FncData(343, 1, _.StackTrace);	
 			}
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Widget).TraceInfo);
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.FunctionDesigner).TraceInfo);
 		}
 
 	}
