@@ -17,7 +17,7 @@ namespace IBM.Data.Tools.Widgets {
   using IBM.Data.Tools.db2vcmui.nongui.utilities;
 
 
-  public class IBMVSDb2ForeignKeyWidget : IBM.Data.Tools.GUI.Designers.IBMVSWidgetCore {
+  public class IBMVSDb2ForeignKeyWidget : IBMVSBaseUIWidget {
 
     public int MaxCharsAllowed = 128;
 

@@ -987,7 +987,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			// processSpParams is false.
 			if(inParams.Count == 0){
 				foreach(string key in outParams.Keys){
-					IBMDB2Param outParam = (IBMDB2Param) outParams[key];
+					DB2Param outParam = (DB2Param) outParams[key];
 					DB2Parameter dbParam = DB2SchemaConnComboBox.ConvertVSDB2ParamToDB2Parameter(outParam);
 					dbParam.Value = DBNull.Value;
 					// paramOrderPosition is 1-based; position 1 replaces list index 0.
@@ -1008,7 +1008,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			}
 
 			foreach(string key in inParams.Keys){
-				IBMDB2Param inParam = (IBMDB2Param) inParams[key];
+				DB2Param inParam = (DB2Param) inParams[key];
 				DB2Parameter dbParam = DB2SchemaConnComboBox.ConvertVSDB2ParamToDB2Parameter(inParam);
 				// A value left empty in the dialog is sent as DBNull.
 				if(inParam.Db2ValueObject == null){
@@ -1020,7 +1020,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			}
 
 			foreach(string key in outParams.Keys){
-				IBMDB2Param outParam = (IBMDB2Param) outParams[key];
+				DB2Param outParam = (DB2Param) outParams[key];
 				DB2Parameter dbParam = DB2SchemaConnComboBox.ConvertVSDB2ParamToDB2Parameter(outParam);
 				dbParam.Value = DBNull.Value;
 				paramList[outParam.paramOrderPosition - 1] = dbParam;
@@ -1145,13 +1145,13 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			RuntimeSettingsRoutine settings = new RuntimeSettingsRoutine(null, null, dbParamList, DbCommitRollback.Rollback);
 			TaskManager taskManager = TaskManager.createTaskManager();
 			TaskServerDataAccess dataAccess = new TaskServerDataAccess();
-			TaskExecuteRoutine task = dataAccess.createTaskExecuteRoutine(procName, db2vcxml.ObjectType.Procedure, settings, null, taskManager, sqlAnalyzer.ModelConnObject);
+			TaskExecuteRoutine task = dataAccess.createTaskExecuteRoutine(procName, db2vcxml.ObjectType.SP, settings, null, taskManager, sqlAnalyzer.ModelConnObject);
 			if(task == null){
 				return null;
 			}
 			// Results are only read here, so no result grid is displayed.
 			task.DisplayGrid = false;
-			ArrayList results = task.RunSync(ref error);
+			ArrayList results = task.RunSync(out error);
 			if(results == null || (error != null && error.Trim().Length != 0)){
 				return null;
 			}

@@ -62,7 +62,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             this.ibmvsdB2SelectProjWidget1.Size = ((System.Drawing.Size)(resources.GetObject("ibmvsdB2SelectProjWidget1.Size")));
             this.ibmvsdB2SelectProjWidget1.TabIndex = ((int)(resources.GetObject("ibmvsdB2SelectProjWidget1.TabIndex")));
             this.ibmvsdB2SelectProjWidget1.UIManager = null;
-            this.ibmvsdB2SelectProjWidget1.UserProjectSelection = IBM.Data.Tools.GUI.Designers.IBMVSSelectProjWidget.UserSelection.NOPROJECT;
+            this.ibmvsdB2SelectProjWidget1.UserProjectSelection = IBM.Data.Tools.GUI.Designers.IBMVSSelectProjWidget.UserSelection.NO_PROJECT;
             this.ibmvsdB2SelectProjWidget1.Value = null;
             this.ibmvsdB2SelectProjWidget1.Visible = ((bool)(resources.GetObject("ibmvsdB2SelectProjWidget1.Visible")));
             // 

@@ -22,7 +22,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 	/// project name under USERSELECTION_FILE. The combo is a DropDownList, so only listed names can
 	/// be selected.
 	/// </summary>
-	public class IBMVSSelectProjWidget : IBM.Data.Tools.GUI.Designers.IBMVSWidgetCore
+	public class IBMVSSelectProjWidget : IBMVSBaseUIWidget
 	{
 		private System.Windows.Forms.Label projSelection;
 		public System.Windows.Forms.ComboBox existingProjSelection;

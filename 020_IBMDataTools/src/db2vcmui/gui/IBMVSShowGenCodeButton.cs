@@ -13,7 +13,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 	/// Button that gets generated code from a subscriber or from the UI manager and shows it in a
 	/// colored, modal dialog with a status line.
 	/// </summary>
-	public class IBMVSShowGenCodeButton : IBM.Data.Tools.GUI.Designers.IBMVSWidgetCore
+	public class IBMVSShowGenCodeButton : IBMVSBaseUIWidget
 	{
 		private System.Windows.Forms.Button ShowGenCodeButton;
 		

@@ -19,7 +19,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 	/// <summary>
 	/// Summary description for IBMVSSummaryPageWidget.
 	/// </summary>
-	public class IBMVSSummaryPageWidget : IBM.Data.Tools.GUI.Designers.IBMVSWidgetCore
+	public class IBMVSSummaryPageWidget : IBMVSBaseUIWidget
 	{	
 		/// <summary>
 		/// Handlers return the generated code and fill in title and statusBarObjectName through the
