@@ -94,7 +94,7 @@ namespace IBM.Data.Tools.Widgets
             this.ColumnProperty.IncludeConnectionXML = true;
             this.ColumnProperty.Location = new System.Drawing.Point(3, 3);
             this.ColumnProperty.MasterModelDOM = null;
-            this.ColumnProperty.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.DOTNET;
+            this.ColumnProperty.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.ColumnProperty.ModelDOMXpath = null;
             this.ColumnProperty.Name = "ColumnProperty";
             this.ColumnProperty.OriginalMasterModelDOM = null;

@@ -86,7 +86,7 @@ namespace IBM.Data.Tools.Widgets
             this.columnPropertiesWidget1.IncludeConnectionXML = true;
             this.columnPropertiesWidget1.Location = new System.Drawing.Point(353, 16);
             this.columnPropertiesWidget1.MasterModelDOM = null;
-            this.columnPropertiesWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Defer;
+            this.columnPropertiesWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.columnPropertiesWidget1.ModelDOMXpath = null;
             this.columnPropertiesWidget1.Name = "columnPropertiesWidget1";
             this.columnPropertiesWidget1.OriginalMasterModelDOM = null;
@@ -129,7 +129,7 @@ namespace IBM.Data.Tools.Widgets
             this.OLEDBColumnGridWidget1.IncludeConnectionXML = true;
             this.OLEDBColumnGridWidget1.Location = new System.Drawing.Point(3, 16);
             this.OLEDBColumnGridWidget1.MasterModelDOM = null;
-            this.OLEDBColumnGridWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Defer;
+            this.OLEDBColumnGridWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.OLEDBColumnGridWidget1.ModelDOMXpath = null;
             this.OLEDBColumnGridWidget1.Name = "OLEDBColumnGridWidget1";
             this.OLEDBColumnGridWidget1.OriginalMasterModelDOM = null;

@@ -158,7 +158,7 @@ namespace IBM.Data.Tools.Widgets
             this.gridControlWidget1.IncludeConnectionXML = true;
             this.gridControlWidget1.Location = new System.Drawing.Point(3, 3);
             this.gridControlWidget1.MasterModelDOM = null;
-            this.gridControlWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.GUI;
+            this.gridControlWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.gridControlWidget1.ModelDOMXpath = null;
             this.gridControlWidget1.Name = "gridControlWidget1";
             this.gridControlWidget1.OriginalMasterModelDOM = null;

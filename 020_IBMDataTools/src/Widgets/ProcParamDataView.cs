@@ -962,7 +962,7 @@ namespace IBM.Data.Tools.Widgets
             this.uiManager.IsForDialog = false;
             this.uiManager.Location = new System.Drawing.Point(0, 0);
             this.uiManager.MasterModelDOM = null;
-            this.uiManager.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.View;
+            this.uiManager.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.uiManager.ModelDOMXpath = null;
             this.uiManager.Name = "uiManager";
             this.uiManager.OriginalMasterModelDOM = null;
@@ -984,7 +984,7 @@ namespace IBM.Data.Tools.Widgets
             this.chkCommit.IncludeConnectionXML = true;
             this.chkCommit.Location = new System.Drawing.Point(0, 4);
             this.chkCommit.MasterModelDOM = null;
-            this.chkCommit.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.View;
+            this.chkCommit.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.chkCommit.ModelDOMXpath = null;
             this.chkCommit.Name = "chkCommit";
             this.chkCommit.OriginalMasterModelDOM = null;
@@ -1006,7 +1006,7 @@ namespace IBM.Data.Tools.Widgets
             this.procedureDataViewWidget1.IncludeConnectionXML = true;
             this.procedureDataViewWidget1.Location = new System.Drawing.Point(4, 136);
             this.procedureDataViewWidget1.MasterModelDOM = null;
-            this.procedureDataViewWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.View;
+            this.procedureDataViewWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.procedureDataViewWidget1.ModelDOMXpath = null;
             this.procedureDataViewWidget1.Name = "procedureDataViewWidget1";
             this.procedureDataViewWidget1.OriginalMasterModelDOM = null;
@@ -1032,7 +1032,7 @@ namespace IBM.Data.Tools.Widgets
             this.postScript.IncludeConnectionXML = true;
             this.postScript.Location = new System.Drawing.Point(4, 296);
             this.postScript.MasterModelDOM = null;
-            this.postScript.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.View;
+            this.postScript.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.postScript.ModelDOMXpath = null;
             this.postScript.Name = "postScript";
             this.postScript.OriginalMasterModelDOM = null;
@@ -1059,7 +1059,7 @@ namespace IBM.Data.Tools.Widgets
             this.preScript.IncludeConnectionXML = true;
             this.preScript.Location = new System.Drawing.Point(0, 82);
             this.preScript.MasterModelDOM = null;
-            this.preScript.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.View;
+            this.preScript.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.preScript.ModelDOMXpath = null;
             this.preScript.Name = "preScript";
             this.preScript.OriginalMasterModelDOM = null;

@@ -69,7 +69,7 @@ namespace IBM.Data.Tools.Widgets
             this.commandButtonWidget1.IncludeConnectionXML = true;
             this.commandButtonWidget1.Location = new System.Drawing.Point(11, 416);
             this.commandButtonWidget1.MasterModelDOM = null;
-            this.commandButtonWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Design;
+            this.commandButtonWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.commandButtonWidget1.ModelDOMXpath = null;
             this.commandButtonWidget1.Name = "commandButtonWidget1";
             this.commandButtonWidget1.OriginalMasterModelDOM = null;
@@ -103,7 +103,7 @@ namespace IBM.Data.Tools.Widgets
             this.dataGrid1.IncludeConnectionXML = true;
             this.dataGrid1.Location = new System.Drawing.Point(4, 4);
             this.dataGrid1.MasterModelDOM = null;
-            this.dataGrid1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Design;
+            this.dataGrid1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.dataGrid1.ModelDOMXpath = null;
             this.dataGrid1.Name = "dataGrid1";
             this.dataGrid1.OriginalMasterModelDOM = null;

@@ -233,7 +233,7 @@ namespace IBM.Data.Tools.Widgets
             this.gridControlWidget1.IncludeConnectionXML = true;
             this.gridControlWidget1.Location = new Point(0, 137);
             this.gridControlWidget1.MasterModelDOM = null;
-            this.gridControlWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Runtime;
+            this.gridControlWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.gridControlWidget1.ModelDOMXpath = null;
             this.gridControlWidget1.Name = "gridControlWidget1";
             this.gridControlWidget1.OriginalMasterModelDOM = null;

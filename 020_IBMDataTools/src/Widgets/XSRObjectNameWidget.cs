@@ -584,7 +584,7 @@ namespace IBM.Data.Tools.Widgets
             this.fileSelectionWidget1.IncludeConnectionXML = true;
             this.fileSelectionWidget1.Location = new System.Drawing.Point(132, 7);
             this.fileSelectionWidget1.MasterModelDOM = null;
-            this.fileSelectionWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.XSD_OPEN_SELECT;
+            this.fileSelectionWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.fileSelectionWidget1.ModelDOMXpath = null;
             this.fileSelectionWidget1.Name = "fileSelectionWidget1";
             this.fileSelectionWidget1.OriginalMasterModelDOM = null;

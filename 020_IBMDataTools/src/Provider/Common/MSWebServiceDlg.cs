@@ -403,7 +403,7 @@ namespace IBM.Data.Tools.Provider.Common
             this.ibmvsideCodeEditor1.IncludeConnectionXML = true;
             this.ibmvsideCodeEditor1.Location = new System.Drawing.Point(259, 139);
             this.ibmvsideCodeEditor1.MasterModelDOM = null;
-            this.ibmvsideCodeEditor1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.DESIGN_MODE;
+            this.ibmvsideCodeEditor1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.ibmvsideCodeEditor1.ModelDOMXpath = null;
             this.ibmvsideCodeEditor1.Name = "ibmvsideCodeEditor1";
             this.ibmvsideCodeEditor1.OriginalMasterModelDOM = null;
@@ -466,7 +466,7 @@ namespace IBM.Data.Tools.Provider.Common
             this.deleteStmtEditor.IncludeConnectionXML = true;
             this.deleteStmtEditor.Location = new System.Drawing.Point(191, 329);
             this.deleteStmtEditor.MasterModelDOM = null;
-            this.deleteStmtEditor.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.DESIGN_MODE;
+            this.deleteStmtEditor.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.deleteStmtEditor.ModelDOMXpath = null;
             this.deleteStmtEditor.Name = "deleteStmtEditor";
             this.deleteStmtEditor.OriginalMasterModelDOM = null;
@@ -495,7 +495,7 @@ namespace IBM.Data.Tools.Provider.Common
             this.updateStmtEditor.IncludeConnectionXML = true;
             this.updateStmtEditor.Location = new System.Drawing.Point(191, 244);
             this.updateStmtEditor.MasterModelDOM = null;
-            this.updateStmtEditor.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.DESIGN_MODE;
+            this.updateStmtEditor.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.updateStmtEditor.ModelDOMXpath = null;
             this.updateStmtEditor.Name = "updateStmtEditor";
             this.updateStmtEditor.OriginalMasterModelDOM = null;
@@ -537,7 +537,7 @@ namespace IBM.Data.Tools.Provider.Common
             this.selectStmtEditor.IncludeConnectionXML = true;
             this.selectStmtEditor.Location = new System.Drawing.Point(191, 66);
             this.selectStmtEditor.MasterModelDOM = null;
-            this.selectStmtEditor.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.DESIGN_MODE;
+            this.selectStmtEditor.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.selectStmtEditor.ModelDOMXpath = null;
             this.selectStmtEditor.Name = "selectStmtEditor";
             this.selectStmtEditor.OriginalMasterModelDOM = null;
@@ -566,7 +566,7 @@ namespace IBM.Data.Tools.Provider.Common
             this.insertStmtEditor.IncludeConnectionXML = true;
             this.insertStmtEditor.Location = new System.Drawing.Point(191, 161);
             this.insertStmtEditor.MasterModelDOM = null;
-            this.insertStmtEditor.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.DESIGN_MODE;
+            this.insertStmtEditor.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.insertStmtEditor.ModelDOMXpath = null;
             this.insertStmtEditor.Name = "insertStmtEditor";
             this.insertStmtEditor.OriginalMasterModelDOM = null;

@@ -460,7 +460,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			this.ibmvssqlEditor1.ExpandInitially = false;
 			this.ibmvssqlEditor1.IncludeConnectionXML = true;
 			this.ibmvssqlEditor1.MasterModelDOM = null;
-			this.ibmvssqlEditor1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.SQLStatement;
+			this.ibmvssqlEditor1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
 			this.ibmvssqlEditor1.ModelDOMXpath = null;
 			this.ibmvssqlEditor1.Name = "ibmvssqlEditor1";
 			this.ibmvssqlEditor1.OriginalMasterModelDOM = null;

@@ -36,7 +36,7 @@ namespace IBM.Data.Tools.db2vcmui.gui {
             this.mProp.IncludeConnectionXML = true;
             this.mProp.Location = new System.Drawing.Point(0, 0);
             this.mProp.MasterModelDOM = null;
-            this.mProp.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.NATIVE;
+            this.mProp.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.mProp.ModelDOMXpath = null;
             this.mProp.Name = "mProp";
             this.mProp.OriginalMasterModelDOM = null;

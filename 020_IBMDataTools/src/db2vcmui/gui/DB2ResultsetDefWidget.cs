@@ -385,7 +385,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             this.propertyKeys.IncludeConnectionXML = true;
             this.propertyKeys.Location = new System.Drawing.Point(288, 21);
             this.propertyKeys.MasterModelDOM = null;
-            this.propertyKeys.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.Edit;
+            this.propertyKeys.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.ALTER;
             this.propertyKeys.ModelDOMXpath = null;
             this.propertyKeys.Name = "propertyKeys";
             this.propertyKeys.OriginalMasterModelDOM = null;

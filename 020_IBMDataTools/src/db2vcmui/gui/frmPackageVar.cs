@@ -1193,7 +1193,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			this.packagelist.IncludeConnectionXML = true;
 			this.packagelist.Location = new System.Drawing.Point(10, 6);
 			this.packagelist.MasterModelDOM = null;
-			this.packagelist.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Edit;
+			this.packagelist.Mode = IBMVSCodeGenerator.CodeGeneratorMode.ALTER;
 			this.packagelist.ModelDOMXpath = null;
 			this.packagelist.Name = "packagelist";
 			this.packagelist.OriginalMasterModelDOM = null;

@@ -91,7 +91,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
 			this.columnPropertiesWidget1.IncludeConnectionXML = true;
 			this.columnPropertiesWidget1.Location = new System.Drawing.Point(353, 30);
 			this.columnPropertiesWidget1.MasterModelDOM = null;
-			this.columnPropertiesWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Full;
+			this.columnPropertiesWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
 			this.columnPropertiesWidget1.ModelDOMXpath = null;
 			this.columnPropertiesWidget1.Name = "columnPropertiesWidget1";
 			this.columnPropertiesWidget1.OriginalMasterModelDOM = null;
@@ -131,7 +131,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
 			this.returnTypeGridWidget1.IncludeConnectionXML = true;
 			this.returnTypeGridWidget1.Location = new System.Drawing.Point(3, 30);
 			this.returnTypeGridWidget1.MasterModelDOM = null;
-			this.returnTypeGridWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Full;
+			this.returnTypeGridWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
 			this.returnTypeGridWidget1.ModelDOMXpath = null;
 			this.returnTypeGridWidget1.Name = "returnTypeGridWidget1";
 			this.returnTypeGridWidget1.OriginalMasterModelDOM = null;

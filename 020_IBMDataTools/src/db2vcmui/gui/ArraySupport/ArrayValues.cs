@@ -1348,7 +1348,7 @@ namespace IBM.Data.Tools.db2vcmui.gui.ArraySupport
                 this.inputValueGrid.IncludeConnectionXML = true;
                 this.inputValueGrid.Location = new System.Drawing.Point(3, 3);
                 this.inputValueGrid.MasterModelDOM = null;
-                this.inputValueGrid.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.DESIGN_TIME;
+                this.inputValueGrid.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
                 this.inputValueGrid.ModelDOMXpath = null;
                 this.inputValueGrid.Name = "inputValueGrid";
                 this.inputValueGrid.OriginalMasterModelDOM = null;
