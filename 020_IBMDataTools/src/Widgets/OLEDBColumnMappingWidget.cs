@@ -13,6 +13,20 @@ namespace IBM.Data.Tools.Widgets
     [System.Reflection.Obfuscation(Exclude = true, ApplyToMembers = true, Feature = "renaming")]
     public class OLEDBColumnMappingWidget : IBMVSWidgetManager
     {
+        // The images of the add, remove, move and import/export buttons that grids of values
+        // share (the art is absent: blank placeholders).
+        public static System.Drawing.Image Plus { get { return BlankButtonImage(); } }
+        public static System.Drawing.Image Minus { get { return BlankButtonImage(); } }
+        public static System.Drawing.Image UpArrow { get { return BlankButtonImage(); } }
+        public static System.Drawing.Image DownArrow { get { return BlankButtonImage(); } }
+        public static System.Drawing.Image ImportData { get { return BlankButtonImage(); } }
+        public static System.Drawing.Image ExportData { get { return BlankButtonImage(); } }
+
+        private static System.Drawing.Image BlankButtonImage()
+        {
+            return new System.Drawing.Bitmap(16, 16);
+        }
+
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
         public  System.Windows.Forms.Label LabelParameterGrid;
         public System.Windows.Forms.Label labelParamProperties;

@@ -441,7 +441,7 @@ namespace IBM.Data.Tools.Widgets
 			try
 			{						
 					 String script;
-					ArrayList exts = vsConn.ExecuteScript(selectQuery.ToString(), VSTransactionOption.Execution, out script);
+					ArrayList exts = vsConn.ExecuteScript(selectQuery.ToString(), VSTransactionOption.None, out script);
 
 					// Any non-empty script output is treated as failure, and the grid and max-row
 					// controls are reset.

@@ -1885,11 +1885,11 @@ namespace IBM.Data.Tools.Widgets
                                 //issue 15
                                 if (RoutineCmdScalarUDF)
                                 {
-                                    ds = vsCon.FuncFolderProvider.ExecuteScalarUDF(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.CommitOnSuccess, vsCmd);
+                                    ds = vsCon.FuncFolderProvider.ExecuteScalarUDF(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.Commit, vsCmd);
                                 }
                                 else if (RoutineCmdTableUDF)
                                 {
-                                    ds = vsCon.FuncFolderProvider.ExecuteTableUDF(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.CommitOnSuccess, vsCmd);
+                                    ds = vsCon.FuncFolderProvider.ExecuteTableUDF(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.Commit, vsCmd);
                                 }
                                 else
                                 {
@@ -1908,7 +1908,7 @@ namespace IBM.Data.Tools.Widgets
                                         vsCmd.DbCommandInst.CommandText = command;
                                         vsCmd.DbCommandInst.CommandType = CommandType.Text;
                                     }//end if modified
-                                    ds = vsCon.ProceduresFolderProvider.ExecuteRoutine(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.CommitOnSuccess, vsCmd);
+                                    ds = vsCon.ProceduresFolderProvider.ExecuteRoutine(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.Commit, vsCmd);
                                     //get name from specific name
                                     string procdetails = vsCon.ProceduresFolderProvider.GetXmlDbObjectDetails(schemaName, procSpecificName);//GetXmlSourceUsingOS2
                                     if ((procdetails != null) && (procdetails.Length > 0))
@@ -1944,11 +1944,11 @@ namespace IBM.Data.Tools.Widgets
                                 //issue 15, handle the table or scalar function separately, UDF does not require post/pre scripts handled
                                 if (RoutineCmdScalarUDF)
                                 {
-                                    ds = vsCon.FuncFolderProvider.ExecuteScalarUDF(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.TurnOffTransaction, vsCmd);
+                                    ds = vsCon.FuncFolderProvider.ExecuteScalarUDF(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.Rollback, vsCmd);
                                 }
                                 else if (RoutineCmdTableUDF)
                                 {
-                                    ds = vsCon.FuncFolderProvider.ExecuteTableUDF(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.TurnOffTransaction, vsCmd);
+                                    ds = vsCon.FuncFolderProvider.ExecuteTableUDF(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.Rollback, vsCmd);
                                 }
                                 else
                                 {       //for a ddm issue 
@@ -1960,7 +1960,7 @@ namespace IBM.Data.Tools.Widgets
                                         vsCmd.DbCommandInst.CommandText = command;
                                         vsCmd.DbCommandInst.CommandType = CommandType.Text;
                                     }//end if modified
-                                    ds = vsCon.ProceduresFolderProvider.ExecuteRoutine(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.TurnOffTransaction, vsCmd);
+                                    ds = vsCon.ProceduresFolderProvider.ExecuteRoutine(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.Rollback, vsCmd);
                                     //get name from specific name
                                     string modifiedSpName = null;
                                     // Quotes are stripped from schema and specific name for this

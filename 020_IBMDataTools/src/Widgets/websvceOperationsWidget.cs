@@ -15,13 +15,7 @@ using Microsoft.VisualStudio.Data.AdoDotNet;
 
 using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.Property;
-using IBM.Data.Tools.GUI.DB2Explorer.Common;
-using IBM.Data.Tools.GUI.DataFlavorDesigner;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.BravoZa.Common;
-using IBM.Data.Tools.Wizards.Explorer.SupportedDb;
-using IBM.Data.Tools.Widgets.Model;
-using IBM.Data.Tools.Utilities.XmlUtilities;
 using IBM.Data.Tools.BravoZa;
 using CDiagnostics = System.Diagnostics;
 

@@ -31,7 +31,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 	  /// </summary>
 	  private void InitializeComponent()
 		{
-      this.ibmvssqlEditor1 = new IBM.Data.Tools.GUI.Designers.IBMVSSQLEditor();
+      this.ibmvssqlEditor1 = new IBM.Data.Tools.db2vcmui.gui.IBMVSSQLEditor();
       this.SuspendLayout();
       //
 			// ibmvssqlEditor1

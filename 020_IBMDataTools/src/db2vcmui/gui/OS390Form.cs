@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Data;
 using IBM.Data.Tools.db2vcmui.eventargs;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
-using Common = IBM.Data.Tools.Utilities.Common;
 
 
 using BravoZa = IBM.Data.Tools.BravoZa;
@@ -18,6 +17,7 @@ using IBM.Data.Tools.db2vcxml;
 
 namespace IBM.Data.Tools.db2vcmui.gui
 {
+	using Common = IBM.Data.Tools.Utilities.Common;
     /// <summary>
     /// Summary description for os390form.
     /// </summary>

@@ -259,7 +259,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
                 VSCommand xsrCommand = vsConn.CreateCommand(sql, CommandType.Text);
                 // The query runs in its own transaction, apart from any transaction open on the
                 // connection.
-                dtXS = xsrCommand.GetDataTable(VSTransactionOption.CreateIndependentTx);
+                dtXS = xsrCommand.GetDataTable(VSTransactionOption.Commit);
             }
             catch (VSCommandException cmdEx)
             {

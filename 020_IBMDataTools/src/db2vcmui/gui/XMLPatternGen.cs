@@ -21,6 +21,8 @@ using Microsoft.Xml.XMLGen;
 using System.Diagnostics;
 using C1.Win.C1FlexGrid;
 using System.Web;
+using RenbeVio.XML;
+using XmlSchema = System.Xml.Schema.XmlSchema;
 
 namespace IBM.Data.Tools.db2vcmui.gui
 {
@@ -293,7 +295,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
                     strselect = "select XSROBJECTID from sysibm.sysxsrobjects where XSROBJECTNAME='" + safeName+"'"+" and  XSROBJECTSCHEMA ='"+ safeSchema + "'";
                 }
 				VSCommand cmd = vsConn.CreateCommand(strselect,CommandType.Text);
-				dt = cmd.GetDataTable(VSTransactionOption.UseStatementTransaction);
+				dt = cmd.GetDataTable(VSTransactionOption.None);
 				id = dt.Rows[0][0].ToString();
                 if (impPlatform.ToUpperInvariant() == "OS390")
                 {
@@ -312,7 +314,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
                     " SYSIBM.SYSXSROBJECTS.XSROBJECTID =" + id;
                 } 
 				cmd = vsConn.CreateCommand(strselect,CommandType.Text);
-				dt = cmd.GetDataTable(VSTransactionOption.UseStatementTransaction);
+				dt = cmd.GetDataTable(VSTransactionOption.None);
 			}
 			catch (Exception e)
 			{

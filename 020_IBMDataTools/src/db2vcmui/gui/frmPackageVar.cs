@@ -15,6 +15,7 @@ using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.GUI;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Widgets;
+using IBM.Data.Tools.Property;
 using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.VSCache;
 using IBM.Data.Tools.db2vcxml;
@@ -535,8 +536,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
             cmdCancel.Text = CNLS.loadString("CANCEL_BUTTON");
 			string fontname = null;
 			float fontSize = 0;
-			IBM.Data.Tools.db2vcxml.UserSettingsUtil.getFontName(ref fontname);
-			IBM.Data.Tools.db2vcxml.UserSettingsUtil.getFontSize(ref fontSize);
+			IBM.Data.Tools.db2vcxml.UserSettingsUtil.getFontName(out fontname);
+			IBM.Data.Tools.db2vcxml.UserSettingsUtil.getFontSize(out fontSize);
 			Font f = new Font(fontname, fontSize, packagelist.gridKeys.Font.Style);
 			cmdOk.Font = f;	
 			cmdCancel.Font = f;

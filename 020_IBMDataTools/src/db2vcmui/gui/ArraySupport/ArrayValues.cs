@@ -76,7 +76,7 @@ namespace IBM.Data.Tools.db2vcmui.gui.ArraySupport
                 this.Text = CNLS.loadString( "SPPARAM_UDT_ARRAY_VALUES" );
                 // The caption shows the parameter's element type in upper case and the parameter
                 // name.
-                lblTop.Text = CNLS.loadString("SPPARAM_UDT_ARRAY_ADDVALUE", param.DB2Type.ToString().ToUpperInvariant(), param.ParameterName );
+                lblTop.Text = CNLS.loadString("SPPARAM_UDT_ARRAY_ADDVALUE", new string[] { param.DB2Type.ToString().ToUpperInvariant(), param.ParameterName } );
                 sIndex = CNLS.loadString("INDEX_LIST_INDEX");
                 sValue = CNLS.loadString("INDX_WIZ_VALUE");
                 btnOk.Text = CNLS.loadString("OK_BUTTON");
@@ -472,7 +472,7 @@ namespace IBM.Data.Tools.db2vcmui.gui.ArraySupport
 			}
 			else
 			{
-                MessageBox.Show(  CNLS.loadString( "ARRAYVAL_LENGTH_WARNING", param.ParameterName, Convert.ToString( param.ArrayLength ) ),
+                MessageBox.Show(  CNLS.loadString( "ARRAYVAL_LENGTH_WARNING", new string[] { param.ParameterName, Convert.ToString( param.ArrayLength ) } ),
 																				CNLS.loadString( "Warning" ),
                                                                                 MessageBoxButtons.OK );
 			}
