@@ -1,5 +1,6 @@
 // Stand-in for the DB2 ADO.NET provider's DB2Connection: a connection to the PostgreSQL server that
-// stands in for DB2 (stubs/db2-server.sh), through Npgsql; it answers as DB2 for Linux/Unix/Windows.
+// stands in for DB2 (stubs/db2-server.sh), through Npgsql; it answers as DB2 for Linux/Unix/Windows,
+// or as the server its connection string's ServerType setting names (StandIn/Platform.cs).
 using System;
 using System.Data;
 using System.Data.Common;
@@ -134,7 +135,10 @@ namespace IBM.Data.DB2
 			get { return State == ConnectionState.Open; }
 		}
 
-		/// <summary>Operating system of the server, as DB2 for Linux/Unix/Windows names it (e.g. DB2/LINUXX8664).</summary>
+		/// <summary>
+		/// Operating system of the server, as DB2 for Linux/Unix/Windows names it (e.g. DB2/LINUXX8664),
+		/// or the ServerType setting of the connection string (DB2, AS, DB2AS400, UNIVERSE, UNIDATA).
+		/// </summary>
 		public string ServerType
 		{
 			get
@@ -149,7 +153,7 @@ namespace IBM.Data.DB2
 			get
 			{
 				CheckOpen();
-				return DB2ServerType.DB2_UW;
+				return Platform.Kind(_serverType);
 			}
 		}
 
@@ -178,7 +182,10 @@ namespace IBM.Data.DB2
 			get { return int.Parse(ServerVersion.Split('.')[2]); }
 		}
 
-		/// <summary>Whether the server has a feature: a data type feature when SYSCAT.DATATYPES lists the type.</summary>
+		/// <summary>
+		/// Whether the server has a feature: a data type feature when SYSCAT.DATATYPES lists the type (on
+		/// the other platforms, when the server has the type).
+		/// </summary>
 		public bool ServerSupports(DB2ServerFeatures feature)
 		{
 			string type = null;
@@ -192,9 +199,13 @@ namespace IBM.Data.DB2
 			case DB2ServerFeatures.XML: type = "XML"; break;
 			default: return false;
 			}
-			using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT COUNT(*) FROM syscat.datatypes WHERE typename = @t", _conn))
+			// The other platforms' catalogs have no SYSCAT: their servers' built-in types are asked for.
+			bool platform = Platform.ServerType(_connectionString) != null;
+			using (NpgsqlCommand cmd = new NpgsqlCommand(platform
+				? "SELECT COUNT(*) FROM pg_type WHERE typnamespace = 'pg_catalog'::regnamespace AND typname = @t"
+				: "SELECT COUNT(*) FROM syscat.datatypes WHERE typename = @t", _conn))
 			{
-				cmd.Parameters.AddWithValue("t", type);
+				cmd.Parameters.AddWithValue("t", platform ? Platform.ServerTypeName(type) : type);
 				return Convert.ToInt64(cmd.ExecuteScalar()) > 0;
 			}
 		}
@@ -274,7 +285,7 @@ namespace IBM.Data.DB2
 					r.Read();
 					int v = Convert.ToInt32(r.GetValue(0));
 					_serverVersion = string.Format("{0:00}.{1:00}.{2:0000}", v / 1000000, v / 10000 % 100, v % 10000);
-					_serverType = PlatformOf(r.GetString(1));
+					_serverType = Platform.ServerType(_connectionString) ?? PlatformOf(r.GetString(1));
 				}
 			}
 			catch (Exception e)
@@ -328,7 +339,7 @@ namespace IBM.Data.DB2
 		public override void ChangeDatabase(string databaseName)
 		{
 			CheckOpen();
-			_conn.ChangeDatabase(databaseName.ToUpperInvariant());
+			_conn.ChangeDatabase(Platform.Database(databaseName.ToUpperInvariant(), Platform.ServerType(_connectionString)));
 		}
 
 		public new DB2Transaction BeginTransaction()
