@@ -383,7 +383,7 @@ namespace IBM.Data.Tools.Widgets
                 if (prop == null)
                     continue;
                 prop.Name = checkForDuplicateAndGetColumnName(col.SourceName);
-                Column column = prop.ContainedObject as Column;
+                IBM.Data.Tools.BravoZa.Column column = prop.ContainedObject as IBM.Data.Tools.BravoZa.Column;
                 if (column != null && col.DType != null)
                     CopyOldDataTypeAttributesToVSDataType(col.DType.Clone(), column.Dtype);
                 else if (col.DType != null)

@@ -52,7 +52,7 @@ namespace IBM.Data.Tools.Widgets
         public int gridCurIndex;
         public int gridPrevIndex;
 
-        public TableLayoutPanel tableLayoutPanel;
+        public TableLayoutPanel tableLayoutPanel1;
         public GridControlWidget gridKeys;
         public PropertyControlWidget propertyKeys;
         public Button btnAdd;
@@ -70,7 +70,7 @@ namespace IBM.Data.Tools.Widgets
 
         private void InitializeComponent()
         {
-            tableLayoutPanel = new TableLayoutPanel();
+            tableLayoutPanel1 = new TableLayoutPanel();
             gridKeys = new GridControlWidget();
             propertyKeys = new PropertyControlWidget();
             btnAdd = new Button();
@@ -80,23 +80,23 @@ namespace IBM.Data.Tools.Widgets
             m_gridLabel = new Label();
             m_propertiesLabel = new Label();
             m_buttonsPanel = new FlowLayoutPanel();
-            tableLayoutPanel.SuspendLayout();
+            tableLayoutPanel1.SuspendLayout();
             SuspendLayout();
 
-            tableLayoutPanel.ColumnCount = 3;
-            tableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50F));
-            tableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 40F));
-            tableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50F));
-            tableLayoutPanel.RowCount = 2;
-            tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, 20F));
-            tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
-            tableLayoutPanel.Dock = DockStyle.Fill;
-            tableLayoutPanel.Name = "tableLayoutPanel";
-            tableLayoutPanel.Controls.Add(m_gridLabel, 0, 0);
-            tableLayoutPanel.Controls.Add(m_propertiesLabel, 2, 0);
-            tableLayoutPanel.Controls.Add(gridKeys, 0, 1);
-            tableLayoutPanel.Controls.Add(m_buttonsPanel, 1, 1);
-            tableLayoutPanel.Controls.Add(propertyKeys, 2, 1);
+            tableLayoutPanel1.ColumnCount = 3;
+            tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50F));
+            tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 40F));
+            tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50F));
+            tableLayoutPanel1.RowCount = 2;
+            tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 20F));
+            tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
+            tableLayoutPanel1.Dock = DockStyle.Fill;
+            tableLayoutPanel1.Name = "tableLayoutPanel1";
+            tableLayoutPanel1.Controls.Add(m_gridLabel, 0, 0);
+            tableLayoutPanel1.Controls.Add(m_propertiesLabel, 2, 0);
+            tableLayoutPanel1.Controls.Add(gridKeys, 0, 1);
+            tableLayoutPanel1.Controls.Add(m_buttonsPanel, 1, 1);
+            tableLayoutPanel1.Controls.Add(propertyKeys, 2, 1);
 
             m_gridLabel.Dock = DockStyle.Fill;
             m_propertiesLabel.Dock = DockStyle.Fill;
@@ -121,10 +121,10 @@ namespace IBM.Data.Tools.Widgets
             gridKeys.GridComboClose += new GridControlWidget.ComboCloseEventHandler(gridKeys_ComboClose);
             propertyKeys.SelectedItemValueChanged += new PropertyControlWidget.SelectValueEventHandler(propertyKeys_SelectedItemValueChanged);
 
-            Controls.Add(tableLayoutPanel);
+            Controls.Add(tableLayoutPanel1);
             Name = "KeysListWidget";
             Size = new Size(560, 240);
-            tableLayoutPanel.ResumeLayout(false);
+            tableLayoutPanel1.ResumeLayout(false);
             ResumeLayout(false);
         }
 

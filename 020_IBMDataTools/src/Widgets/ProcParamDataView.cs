@@ -27,7 +27,6 @@ using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.Win32;
-using IBM.Data.Tools.db2vcnui.gui;
 using IBM.Data.Tools.db2vcmui.gui;
 
 namespace IBM.Data.Tools.Widgets
@@ -301,7 +300,7 @@ namespace IBM.Data.Tools.Widgets
             get { return bool.Parse(chkCommit.CommitCheckbox.Text); }
         }
         private IBM.Data.Tools.Widgets.CommitTransOptionsWidget chkCommit;
-        private IBM.Data.Tools.Widgets.ProcedureDataViewWidget procedureDataViewWidget1;
+        private IBM.Data.Tools.GUI.Designers.ProcedureParamWidget.ProcedureDataViewWidget procedureDataViewWidget1;
         private db2vcmui.gui.IBMVSSQLEditor postScript;
         private db2vcmui.gui.IBMVSSQLEditor preScript;
         private CollectionOptionsWidget collWidget;
@@ -946,7 +945,7 @@ namespace IBM.Data.Tools.Widgets
             this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
             this.uiManager = new IBM.Data.Tools.GUI.Designers.IBMVSCollapsingControlUIManager();
             this.chkCommit = new IBM.Data.Tools.Widgets.CommitTransOptionsWidget();
-            this.procedureDataViewWidget1 = new IBM.Data.Tools.Widgets.ProcedureDataViewWidget();
+            this.procedureDataViewWidget1 = new IBM.Data.Tools.GUI.Designers.ProcedureParamWidget.ProcedureDataViewWidget();
             this.postScript = new IBM.Data.Tools.db2vcmui.gui.IBMVSSQLEditor();
             this.preScript = new IBM.Data.Tools.db2vcmui.gui.IBMVSSQLEditor();
             this.SuspendLayout();
@@ -1016,7 +1015,7 @@ namespace IBM.Data.Tools.Widgets
             this.procedureDataViewWidget1.UIManager = null;
             this.procedureDataViewWidget1.Value = null;
             this.procedureDataViewWidget1.XMLManagerRootTagName = "IBM_VS_WIDGET_MANAGER";
-            this.procedureDataViewWidget1.ButtonClicked += new IBM.Data.Tools.Widgets.ProcedureDataViewWidget.ButtonClickedEventHandler(this.procedureDataViewWidget1_ButtonClicked);
+            this.procedureDataViewWidget1.ButtonClicked += new IBM.Data.Tools.GUI.Designers.ProcedureParamWidget.ProcedureDataViewWidget.ButtonClickedEventHandler(this.procedureDataViewWidget1_ButtonClicked);
             // 
             // postScript
             // 

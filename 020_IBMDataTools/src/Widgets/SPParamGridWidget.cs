@@ -620,13 +620,13 @@ namespace IBM.Data.Tools.Widgets
                             if (!dr_prev[1].ToString().Equals(parm.Mode.ToString()))
                             {
                                 gridColumns.DataSource.Rows[gridPrevIndex - 1][1] = parm.Mode.ToString();
-                                MessageBox.Show(CNLS.loadString("ARRAYVAL_WARNING1", CNLS.loadString("SPPARAM_WGT_MODE")), CNLS.loadString("Warning"), MessageBoxButtons.OK);
+                                MessageBox.Show(CNLS.loadString("ARRAYVAL_WARNING1", new string[] { CNLS.loadString("SPPARAM_WGT_MODE") }), CNLS.loadString("Warning"), MessageBoxButtons.OK);
                                 return;
                             }
                             if (!dr_prev[2].ToString().Equals(parm.DataType))
                             {
                                 gridColumns.DataSource.Rows[gridPrevIndex - 1][2] = parm.DataType;
-                                MessageBox.Show(CNLS.loadString("ARRAYVAL_WARNING1", CNLS.loadString("Type")), CNLS.loadString("Warning"), MessageBoxButtons.OK);
+                                MessageBox.Show(CNLS.loadString("ARRAYVAL_WARNING1", new string[] { CNLS.loadString("Type") }), CNLS.loadString("Warning"), MessageBoxButtons.OK);
                                 return;
                             }
                             if ((int)dr_prev[3] != parm.Length)
@@ -635,7 +635,7 @@ namespace IBM.Data.Tools.Widgets
                                 // The local copy is also reset so dr_prev agrees with the restored
                                 // cell.
                                 dr_prev[3] = parm.Length;
-                                MessageBox.Show(CNLS.loadString("ARRAYVAL_WARNING1", CNLS.loadString("SPPARAM_WGT_LENGTH")), CNLS.loadString("Warning"), MessageBoxButtons.OK);
+                                MessageBox.Show(CNLS.loadString("ARRAYVAL_WARNING1", new string[] { CNLS.loadString("SPPARAM_WGT_LENGTH") }), CNLS.loadString("Warning"), MessageBoxButtons.OK);
                                 return;
                             }
                         }
@@ -715,12 +715,12 @@ namespace IBM.Data.Tools.Widgets
                                     {
                                         if (sp.ContainedObject.ActionFlag.Equals("NONE"))
                                         {
-                                            MessageBox.Show(CNLS.loadString("LUWSP_CURPARAM_ININOUT_MODECHANGE_NOTSUPP", CNLS.loadString("SPPARAM_WGT_MODE")), CNLS.loadString("Warning"), MessageBoxButtons.OK);
+                                            MessageBox.Show(CNLS.loadString("LUWSP_CURPARAM_ININOUT_MODECHANGE_NOTSUPP", new string[] { CNLS.loadString("SPPARAM_WGT_MODE") }), CNLS.loadString("Warning"), MessageBoxButtons.OK);
                                             this.gridColumns.DataSource.Rows[this.gridCurIndex - 1][1] = Parameter.ParamMode.OUT;
                                         }
                                         else
                                         {
-                                            MessageBox.Show(CNLS.loadString("LUWSP_CURPARAM_ININOUT_NOTSUPP", CNLS.loadString("SPPARAM_WGT_MODE")), CNLS.loadString("Warning"), MessageBoxButtons.OK);
+                                            MessageBox.Show(CNLS.loadString("LUWSP_CURPARAM_ININOUT_NOTSUPP", new string[] { CNLS.loadString("SPPARAM_WGT_MODE") }), CNLS.loadString("Warning"), MessageBoxButtons.OK);
                                             this.gridColumns.DataSource.Rows[this.gridCurIndex - 1][1] = Parameter.ParamMode.OUT;
                                         }
                                     }
