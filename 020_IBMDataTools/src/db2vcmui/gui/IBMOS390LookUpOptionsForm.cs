@@ -111,7 +111,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             InitializeComponent();
             schemaText.Text = schema == null ? "" : schema;
             tableText.Text = name == null ? "" : name;
-            Common._CNLS.SetControlsImeModeProperty(this);
+            IBM.Data.Tools.db2vutlx._CNLS.SetControlsImeModeProperty(this);
             okButton.Enabled = false;
         }
 
