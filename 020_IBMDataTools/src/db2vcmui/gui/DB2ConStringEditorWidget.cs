@@ -391,7 +391,9 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			// from the cached model rather than from conXML. conXML only decides whether that
 			// happens at all; for example, a null value returns early.
 			this.ConnectionComboBox.Items.Clear();
-			XmlNodeList nl = ndoc.DocumentElement.SelectNodes("/DATACONNECTIONS/DATACONNECTION");
+			// The cache holds one VSCACHE element per Server Explorer connection, each with the
+			// connection's DATACONNECTION description.
+			XmlNodeList nl = ndoc.DocumentElement.SelectNodes(CacheElem.VSCACHE.ToString() + "/" + CacheElem.DATACONNECTION.ToString());
 			foreach (XmlNode cn in nl)
 			{
 				string con =  Utilities.GetXmlAttribute (cn, ".", CacheElem.DBCONNNAME.ToString());
