@@ -396,9 +396,40 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			XmlNodeList nl = ndoc.DocumentElement.SelectNodes(CacheElem.VSCACHE.ToString() + "/" + CacheElem.DATACONNECTION.ToString());
 			foreach (XmlNode cn in nl)
 			{
-				string con =  Utilities.GetXmlAttribute (cn, ".", CacheElem.DBCONNNAME.ToString());
-				_addToTheConnectionList(cn);
+				_addToTheConnectionList(ConnectionStringNodeFromCache(cn));
 			}
+		}
+
+		/// <summary>
+		/// The cache describes a connection with the provider's attribute names (DBALIAS, DBUSER,
+		/// DBPASSWORD, DBCONNSTRING, DBPLATFORMNAME, DBPLATFORMVERSION, SERVER); the widget keeps
+		/// each connection as the element ComposeTheConXMLString writes. This gives that element
+		/// for a cache entry (the entry itself is left alone).
+		/// </summary>
+		internal static XmlNode ConnectionStringNodeFromCache(XmlNode cacheNode)
+		{
+			XmlDocument doc = new XmlDocument();
+			XmlElement node = doc.CreateElement(CacheElem.CONNECTIONSTRING_ELEMENT_STRING.ToString());
+			doc.AppendChild(node);
+			string[,] names = {
+				{ CacheElem.DERIVED_DB_ALIAS.ToString(), "DBALIAS" },
+				{ CacheElem.DBCONNNAME.ToString(), CacheElem.DBCONNNAME.ToString() },
+				{ CacheElem.USERID_ATTR.ToString(), CacheElem.DBUSER.ToString() },
+				{ CacheElem.PASSWORD_ATTR.ToString(), CacheElem.DBPASSWORD.ToString() },
+				{ CacheElem.CONNSTRING.ToString(), CacheElem.DBCONNSTRING.ToString() },
+				{ CacheElem.PLATFORMNAME.ToString(), CacheElem.DBPLATFORMNAME.ToString() },
+				{ CacheElem.DB_VERSION_STRING.ToString(), CacheElem.DBPLATFORMVERSION.ToString() },
+				{ CacheElem.DEFAULT_OWNER.ToString(), CacheElem.DBDEFAULTOWNER.ToString() },
+				{ "SERVER", CacheElem.SERVER.ToString() } };
+			for (int i = 0; i < names.GetLength(0); i++)
+			{
+				string value = Utilities.GetXmlAttribute(cacheNode, ".", names[i, 1]);
+				if (value != null)
+					node.SetAttribute(names[i, 0], value);
+			}
+			XmlNode options = cacheNode.SelectSingleNode("OS390OPTIONS");
+			node.AppendChild(options != null ? doc.ImportNode(options, true) : doc.CreateElement("OS390OPTIONS"));
+			return node;
 		}
 
 		private bool _addToTheConnectionList(XmlNode conNode)
