@@ -428,7 +428,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             WizardPageStepNumber = WizardPageStepNumber + 1;
             // The connection string of the chosen connection (its DBCONNSTRING, or CONNSTRING in the
             // connection element the connection page keeps) tells whether the database changed.
-            string dbName = ConnectionStringOfConnXML(m_db2SQLParserAnalyzer.ConnXML);
+            string dbName = DB2SQLParserAnalyzer.ConnectionStringOfConnXML(m_db2SQLParserAnalyzer.ConnXML);
 
             // When the database changes, the select page is reset to an empty text command so that
             // SQL or a procedure picked for the old database is not carried over.
@@ -439,29 +439,6 @@ namespace IBM.Data.Tools.db2vcmui.gui
                 SelectCommandTextWidget.cmdProcTypeWidget1.CurrentSPObject = null;
                 SelectCommandTextWidget.mustInitialize = true;  
                 m_connStr = dbName;
-            }
-        }
-        /// <summary>
-        /// The connection string a connection description holds: the DBCONNSTRING attribute of a
-        /// DATACONNECTION, or the CONNSTRING attribute of the connection page's element; empty
-        /// when there is neither.
-        /// </summary>
-        internal static string ConnectionStringOfConnXML(string connXML)
-        {
-            if (connXML == null || connXML.Trim().Length == 0)
-                return "";
-            try
-            {
-                System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-                doc.LoadXml(connXML);
-                System.Xml.XmlElement root = doc.DocumentElement;
-                if (root.HasAttribute(IBM.Data.Tools.db2vcxml.CacheElem.DBCONNSTRING.ToString()))
-                    return root.GetAttribute(IBM.Data.Tools.db2vcxml.CacheElem.DBCONNSTRING.ToString());
-                return root.GetAttribute(IBM.Data.Tools.db2vcxml.CacheElem.CONNSTRING.ToString());
-            }
-            catch (System.Xml.XmlException)
-            {
-                return "";
             }
         }
         /// <summary>

@@ -743,6 +743,10 @@ namespace IBM.Data.Tools.db2vcmui.nongui
         {
         }
 
+        /// <summary>
+        /// The connection string of the Server Explorer connection of that name; when Server
+        /// Explorer has none (or can't be asked), the one the connection description holds.
+        /// </summary>
         public string ComposeTheConnectionString()
         {
             string connStr = null;
@@ -755,9 +759,39 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             }
             catch (Exception)
             {
-                return null;
+                connStr = null;
+            }
+            if (connStr == null || connStr.Trim().Length == 0)
+            {
+                connStr = ConnectionStringOfConnXML(this.ConnXML);
+                if (connStr.Trim().Length == 0)
+                    connStr = null;
             }
             return connStr;
+        }
+
+        /// <summary>
+        /// The connection string a connection description holds: the DBCONNSTRING attribute of a
+        /// DATACONNECTION, or the CONNSTRING attribute of the connection element the connection
+        /// page keeps; empty when there is neither.
+        /// </summary>
+        public static string ConnectionStringOfConnXML(string connXML)
+        {
+            if (connXML == null || connXML.Trim().Length == 0)
+                return "";
+            try
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.LoadXml(connXML);
+                XmlElement root = doc.DocumentElement;
+                if (root.HasAttribute(CacheElem.DBCONNSTRING.ToString()))
+                    return root.GetAttribute(CacheElem.DBCONNSTRING.ToString());
+                return root.GetAttribute(CacheElem.CONNSTRING.ToString());
+            }
+            catch (XmlException)
+            {
+                return "";
+            }
         }
 
         public void CloseTheConnection()
