@@ -127,6 +127,33 @@ namespace IBM.Data.DB2
 				throw new InvalidOperationException("Prepare requires an open connection.");
 		}
 
+		/// <summary>
+		/// Has the server prepare and describe the command's text without running it: a statement
+		/// the server rejects throws as running it would. Gives the number of its parameter markers.
+		/// </summary>
+		internal int Describe()
+		{
+			if (_connection == null || !_connection.IsOpen)
+				throw new InvalidOperationException("The command's connection is not open.");
+			int markers;
+			using (NpgsqlCommand cmd = new NpgsqlCommand(SqlText.Translate(_commandText, out markers), _connection.ServerConnection))
+			{
+				for (int i = 1; i <= markers; i++)
+					cmd.Parameters.Add(new NpgsqlParameter(SqlText.MarkerName(i), NpgsqlTypes.NpgsqlDbType.Unknown) { Value = DBNull.Value });
+				try
+				{
+					using (cmd.ExecuteReader(CommandBehavior.SchemaOnly))
+					{
+					}
+				}
+				catch (Exception e)
+				{
+					throw DB2Exception.From(e);
+				}
+			}
+			return markers;
+		}
+
 		/// <summary>The PostgreSQL command for this one: the text mapped, parameters in marker order.</summary>
 		private NpgsqlCommand Build()
 		{

@@ -129,14 +129,23 @@ namespace IBM.Data.DB2
 
 		/// <summary>
 		/// Fills the parameters of a stored procedure command from the server's catalog
-		/// (SYSCAT.ROUTINEPARMS), in their order.
+		/// (SYSCAT.ROUTINEPARMS), in their order. A text command is prepared and described by the
+		/// server (a wrong statement throws; nothing runs) and gets an input parameter per marker.
 		/// </summary>
 		public static void DeriveParameters(DB2Command command)
 		{
 			if (command == null)
 				throw new ArgumentNullException("command");
+			if (command.CommandType == CommandType.Text)
+			{
+				int markers = command.Describe();
+				command.Parameters.Clear();
+				for (int i = 1; i <= markers; i++)
+					command.Parameters.Add(new DB2Parameter("PARAM" + i, DB2Type.VarChar));
+				return;
+			}
 			if (command.CommandType != CommandType.StoredProcedure)
-				throw new InvalidOperationException("DeriveParameters requires a command of type StoredProcedure.");
+				throw new InvalidOperationException("DeriveParameters requires a command of type StoredProcedure or Text.");
 			string name = command.CommandText.Trim();
 			string schema = null;
 			int dot = name.LastIndexOf('.');
