@@ -48,6 +48,8 @@ namespace VsHost
             Job.Make("connection-properties", "Microsoft.VisualStudio.Data.DataConnectionProperties"),
             Job.Make("connection-dialog", "Microsoft.VisualStudio.Data.DataConnectionUIControl"),
             Job.List("provider-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables"),
+            Job.Verb("data-adapter-wizard", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 0),
+            Job.Verb("generate-dataset", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 1),
         };
 
         [STAThread]
@@ -84,12 +86,33 @@ namespace VsHost
                 Console.WriteLine("jobs: " + string.Join(", ", Jobs.Select(j => j.Name)));
                 return 0;
             }
-            int result = job.Types != null ? ListObjects(shell, addIn, job) : job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
+            int result = job.Component != null ? RunVerb(addIn, job) : job.Types != null ? ListObjects(shell, addIn, job) : job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
             if (result == 0 && Application.OpenForms.Count > 0)
             {
                 Application.Run(Application.OpenForms[0]);
             }
             return result;
+        }
+
+        /// <summary>
+        /// Puts the designer on a new component, as the forms designer does when the component is
+        /// dropped on a form, and runs the designer's verb (its entry on the component's menu).
+        /// </summary>
+        private static int RunVerb(Assembly addIn, Job job)
+        {
+            Type designerType = addIn.GetType(job.Target);
+            Type componentType = Type.GetType(job.Component);
+            if (designerType == null || componentType == null)
+            {
+                Console.WriteLine("{0}: not there yet ({1} is not in the build)", job.Name, designerType == null ? job.Target : job.Component);
+                return 1;
+            }
+            System.ComponentModel.Design.IDesigner designer = (System.ComponentModel.Design.IDesigner)Activator.CreateInstance(designerType);
+            designer.Initialize((System.ComponentModel.IComponent)Activator.CreateInstance(componentType));
+            System.ComponentModel.Design.DesignerVerb verb = designer.Verbs[(int)job.CommandId];
+            Console.WriteLine("{0}: {1}", job.Name, verb.Text);
+            verb.Invoke();
+            return 0;
         }
 
         /// <summary>
@@ -225,6 +248,7 @@ namespace VsHost
             public uint CommandId;
             public string Target;
             public string[] Types;
+            public string Component;
 
             public static Job Command(string name, string package, string commandSet, uint commandId)
             {
@@ -239,6 +263,11 @@ namespace VsHost
             public static Job List(string name, string enumerator, params string[] types)
             {
                 return new Job { Name = name, Target = enumerator, Types = types };
+            }
+
+            public static Job Verb(string name, string designer, string component, uint verb)
+            {
+                return new Job { Name = name, Target = designer, Component = component, CommandId = verb };
             }
         }
     }
