@@ -27,12 +27,22 @@ namespace VsHost
         // The data provider's package, and the service by which it hands out its object factory.
         private const string Provider = "IBM.Data.Tools.Provider.Package.Common.VSServiceProvider";
         private static readonly Guid ProviderFactoryService = new Guid("8E1E490F-8E14-4C78-A207-994344B7C84D");
+        // The provider's handler of the commands on Server Explorer's nodes, and their command set.
+        private const string CommandHandler = "IBM.Data.Tools.Provider.Common.VSDataViewCommandHandler";
+        private const string NodeCommandSet = "1A44F6EB-4368-4D38-A05B-2C328420EDE2";
         // The DB2 data provider as Visual Studio registers it, and the DB2 server (see README).
         private static readonly Guid DB2Provider = new Guid("39B21764-295F-4DA0-88AF-41EF43E72AFB");
         private static readonly string ConnectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
             ?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+        // The Informix data provider: its package, the service of its object factory, its
+        // registration, and the Informix server (see README).
+        private const string InformixProvider = "IBM.Data.Tools.Provider.Package.Common.VSServiceProviderIfmx";
+        private static readonly Source Informix = new Source(InformixProvider, "E00A1EBA-6A65-4cb6-AC35-802C2A6BF1FE",
+            "D9F05D12-6C8E-4cab-98DC-E61A1AA5FD05", "IBM.Data.Informix",
+            Environment.GetEnvironmentVariable("IFX_CONNECTION_STRING") ?? "Server=127.0.0.1:50000;Database=stores;UID=db2inst1;PWD=db2inst1");
+        private static readonly Source DB2 = new Source(Provider, ProviderFactoryService.ToString(), DB2Provider.ToString(), "IBM.Data.DB2", ConnectionString);
 
-        private static readonly string[] Packages = { Designers, Debugger, Provider };
+        private static readonly string[] Packages = { Designers, Debugger, Provider, InformixProvider };
 
         // The jobs, one line each: a menu command (its package, command set and id, as the package adds
         // it in Initialize) or a provider operation (the DDEX type the provider's factory makes).
@@ -48,6 +58,9 @@ namespace VsHost
             Job.Make("connection-properties", "Microsoft.VisualStudio.Data.DataConnectionProperties"),
             Job.Make("connection-dialog", "Microsoft.VisualStudio.Data.DataConnectionUIControl"),
             Job.List("provider-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables"),
+            Job.Node("procedure-show-script", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1042),
+            Job.Node("table-show-script", "Table__SE:Tables", "/Connection/Tables/Table", 530),
+            Job.List("informix-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views").From(Informix),
             Job.Verb("data-adapter-wizard", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 0),
             Job.Verb("generate-dataset", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 1),
         };
@@ -86,7 +99,7 @@ namespace VsHost
                 Console.WriteLine("jobs: " + string.Join(", ", Jobs.Select(j => j.Name)));
                 return 0;
             }
-            int result = job.Component != null ? RunVerb(addIn, job) : job.Types != null ? ListObjects(shell, addIn, job) : job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
+            int result = job.Component != null ? RunVerb(addIn, job) : job.NodePath != null ? RunNodeCommand(shell, addIn, job) : job.Types != null ? ListObjects(shell, addIn, job) : job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
             if (result == 0 && Application.OpenForms.Count > 0)
             {
                 Application.Run(Application.OpenForms[0]);
@@ -185,18 +198,24 @@ namespace VsHost
         /// </summary>
         private static DataProviderObjectFactory Factory(Shell shell, Assembly addIn)
         {
-            Type type = addIn.GetType(Provider);
+            return Factory(shell, addIn, DB2);
+        }
+
+        /// <summary>The object factory of a data provider's package, registered as that provider's.</summary>
+        private static DataProviderObjectFactory Factory(Shell shell, Assembly addIn, Source source)
+        {
+            Type type = addIn.GetType(source.Package);
             Microsoft.VisualStudio.OLE.Interop.IServiceProvider provider = type == null ? null : shell.LoadPackage(type.GUID) as Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
             if (provider == null)
             {
                 return null;
             }
-            Guid factoryService = ProviderFactoryService;
+            Guid factoryService = source.FactoryService;
             Guid unknown = VSConstants.IID_IUnknown;
             IntPtr pointer;
             ErrorHandler.ThrowOnFailure(provider.QueryService(ref factoryService, ref unknown, out pointer));
             DataProviderObjectFactory factory = (DataProviderObjectFactory)System.Runtime.InteropServices.Marshal.GetObjectForIUnknown(pointer);
-            new DataProvider(DB2Provider, new Dictionary<string, object> { { "InvariantName", "IBM.Data.DB2" } }, factory);
+            new DataProvider(source.Provider, new Dictionary<string, object> { { "InvariantName", source.InvariantName } }, factory);
             return factory;
         }
 
@@ -207,16 +226,16 @@ namespace VsHost
         /// </summary>
         private static int ListObjects(Shell shell, Assembly addIn, Job job)
         {
-            DataProviderObjectFactory factory = Factory(shell, addIn);
+            DataProviderObjectFactory factory = Factory(shell, addIn, job.Source);
             Type enumeratorType = addIn.GetType(job.Target);
             if (factory == null || enumeratorType == null)
             {
-                Console.WriteLine("{0}: not there yet", factory == null ? Provider : job.Target);
+                Console.WriteLine("{0}: not there yet", factory == null ? job.Source.Package : job.Target);
                 return 1;
             }
             DataConnectionManager connections = new DataConnectionManager(
                 new DataConnectionFactory(new DataProviderManager(factory.DataProvider), null));
-            DataConnection connection = connections.GetDataConnection(DB2Provider, ConnectionString, false);
+            DataConnection connection = connections.GetDataConnection(job.Source.Provider, job.Source.ConnectionString, false);
             connection.Open();
             AdoDotNetObjectEnumerator enumerator = (AdoDotNetObjectEnumerator)Activator.CreateInstance(enumeratorType);
             enumerator.Connection = connection;
@@ -240,6 +259,56 @@ namespace VsHost
             return result;
         }
 
+        /// <summary>
+        /// As Server Explorer does for a command on a node of a DB2 connection: the connection in the
+        /// data explorer, the provider's command handler sited on its node tree, the node of the
+        /// first object the provider lists in the folder (its path carries the object's properties),
+        /// the command's state and, when shown and enabled, the command.
+        /// </summary>
+        private static int RunNodeCommand(Shell shell, Assembly addIn, Job job)
+        {
+            DataProviderObjectFactory factory = Factory(shell, addIn, job.Source);
+            Type handlerType = addIn.GetType(CommandHandler);
+            Type enumeratorType = addIn.GetType("IBM.Data.Tools.Provider.Common.VSEnumerator");
+            if (factory == null || handlerType == null || enumeratorType == null)
+            {
+                Console.WriteLine("{0}: not there yet", factory == null ? job.Source.Package : handlerType == null ? CommandHandler : "VSEnumerator");
+                return 1;
+            }
+            DataProviderManager providers = new DataProviderManager(factory.DataProvider);
+            DataExplorerConnectionManager explorer = new DataExplorerConnectionManager(providers,
+                new DataConnectionManager(new DataConnectionFactory(providers, null)));
+            DataExplorerConnection connection = explorer.AddConnection("SAMPLE", job.Source.Provider, job.Source.ConnectionString, false);
+            DataViewCommandHandler handler = (DataViewCommandHandler)Activator.CreateInstance(handlerType);
+            handler.Site = connection.Hierarchy;
+
+            AdoDotNetObjectEnumerator enumerator = (AdoDotNetObjectEnumerator)Activator.CreateInstance(enumeratorType);
+            enumerator.Connection = handler.DataViewHierarchyAccessor.Connection;
+            string[] folder = job.Types[0].Split(':');
+            AdoDotNetDataTableReader reader = enumerator.EnumerateObjects(folder[0], null, null, null, new object[] { folder[1] }) as AdoDotNetDataTableReader;
+            if (reader == null || reader.InnerDataTable.Rows.Count == 0)
+            {
+                Console.WriteLine("{0}: the provider listed no {1}", job.Name, folder[1]);
+                return 1;
+            }
+            DataRow row = reader.InnerDataTable.Rows[0];
+            string path = job.NodePath + "[" + string.Join(" and ", reader.InnerDataTable.Columns.Cast<DataColumn>()
+                .Where(c => row[c] != DBNull.Value && row[c].ToString().IndexOf('\'') < 0)
+                .Select(c => "@" + c.ColumnName + "='" + row[c] + "'")) + "]";
+            int itemId = handler.DataViewHierarchyAccessor.GetItemIdFromNodePath(path);
+
+            OleCommand command = new OleCommand(job.CommandSet, (int)job.CommandId);
+            OleCommandStatus status = handler.GetCommandStatus(new[] { itemId }, command, OleCommandTextType.None, new OleCommandStatus());
+            if (!status.Supported || !status.Visible || !status.Enabled)
+            {
+                Console.WriteLine("{0}: the provider hides or disables the command on {1}", job.Name, path);
+                return 1;
+            }
+            handler.ExecuteCommand(itemId, command, OleCommandExecutionOption.DoDefault, null);
+            Console.WriteLine("{0}: ran on {1}", job.Name, path);
+            return 0;
+        }
+
         private sealed class Job
         {
             public string Name;
@@ -248,7 +317,15 @@ namespace VsHost
             public uint CommandId;
             public string Target;
             public string[] Types;
+            public string NodePath;
             public string Component;
+            public Source Source = DB2;
+
+            public Job From(Source source)
+            {
+                Source = source;
+                return this;
+            }
 
             public static Job Command(string name, string package, string commandSet, uint commandId)
             {
@@ -268,6 +345,30 @@ namespace VsHost
             public static Job Verb(string name, string designer, string component, uint verb)
             {
                 return new Job { Name = name, Target = designer, Component = component, CommandId = verb };
+            }
+
+            public static Job Node(string name, string folder, string nodePath, uint commandId)
+            {
+                return new Job { Name = name, Types = new[] { folder }, NodePath = nodePath, CommandSet = new Guid(NodeCommandSet), CommandId = commandId };
+            }
+        }
+
+        /// <summary>A data provider as Visual Studio registers it, and the server its connections go to.</summary>
+        private sealed class Source
+        {
+            public readonly string Package;
+            public readonly Guid FactoryService;
+            public readonly Guid Provider;
+            public readonly string InvariantName;
+            public readonly string ConnectionString;
+
+            public Source(string package, string factoryService, string provider, string invariantName, string connectionString)
+            {
+                Package = package;
+                FactoryService = new Guid(factoryService);
+                Provider = new Guid(provider);
+                InvariantName = invariantName;
+                ConnectionString = connectionString;
             }
         }
     }

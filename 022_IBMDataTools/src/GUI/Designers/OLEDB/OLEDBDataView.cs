@@ -10,12 +10,9 @@ using System.Xml;
 using EnvDTE;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Common;
-using IBM.Data.Tools.Designers;
 using IBM.Data.Tools.Provider;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Util;
-using IBM.Data.Tools.CodeGenerators;
-using IBM.Data.Tools.db2vcnui.gui;
 using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.GUI.Designers.OLEDB;
 using IBM.Data.Tools.GUI.Designers.QBuilderHandle;
@@ -223,7 +220,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
       this.OLEDBSourceDataWidget1.IncludeConnectionXML = true;
       this.OLEDBSourceDataWidget1.Location = new System.Drawing.Point(50, 15);
       this.OLEDBSourceDataWidget1.MasterModelDOM = null;
-      this.OLEDBSourceDataWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.DATA_TO_WIDGET;
+      this.OLEDBSourceDataWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
       this.OLEDBSourceDataWidget1.ModelDOMXpath = null;
       this.OLEDBSourceDataWidget1.Name = "OLEDBSourceDataWidget1";
       this.OLEDBSourceDataWidget1.OriginalMasterModelDOM = null;
@@ -251,7 +248,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
       this.OLEDBShowSampleDataWidget1.IncludeConnectionXML = true;
       this.OLEDBShowSampleDataWidget1.Location = new System.Drawing.Point(77, 240);
       this.OLEDBShowSampleDataWidget1.MasterModelDOM = null;
-      this.OLEDBShowSampleDataWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.DATA_TO_WIDGET;
+      this.OLEDBShowSampleDataWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
       this.OLEDBShowSampleDataWidget1.ModelDOMXpath = null;
       this.OLEDBShowSampleDataWidget1.Name = "OLEDBShowSampleDataWidget1";
       this.OLEDBShowSampleDataWidget1.OriginalMasterModelDOM = null;
@@ -276,7 +273,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
       this.columnsSelectorWidget1.IncludeConnectionXML = true;
       this.columnsSelectorWidget1.Location = new System.Drawing.Point(55, 485);
       this.columnsSelectorWidget1.MasterModelDOM = null;
-      this.columnsSelectorWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.DATA_TO_WIDGET;
+      this.columnsSelectorWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
       this.columnsSelectorWidget1.ModelDOMXpath = null;
       this.columnsSelectorWidget1.Name = "columnsSelectorWidget1";
       this.columnsSelectorWidget1.OriginalMasterModelDOM = null;
@@ -301,7 +298,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
       this.OLEDBColumnMappingWidget.IncludeConnectionXML = true;
       this.OLEDBColumnMappingWidget.Location = new System.Drawing.Point(55, 715);
       this.OLEDBColumnMappingWidget.MasterModelDOM = null;
-      this.OLEDBColumnMappingWidget.Mode = IBMVSCodeGenerator.CodeGeneratorMode.DATA_TO_WIDGET;
+      this.OLEDBColumnMappingWidget.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
       this.OLEDBColumnMappingWidget.ModelDOMXpath = null;
       this.OLEDBColumnMappingWidget.Name = "OLEDBColumnMappingWidget";
       this.OLEDBColumnMappingWidget.OriginalMasterModelDOM = null;
@@ -551,6 +548,25 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
     /// through validHandle. Empty or whitespace text leaves the editor as it is. The handle is
     /// reset to 0 afterwards in every case.
     /// </summary>
+    /// <summary>
+    /// The source data widget's query builder button: opens the Query Designer on the query's
+    /// SQL; when its document closes, DocumentEvents_DocumentClosing brings the SQL back.
+    /// </summary>
+    private void OLEDBSourceDataWidget1_ButtonClicked(object sender, EventArgs e)
+    {
+      EnvDTE._DTE dte = this.ParentDesigner == null ? null : this.ParentDesigner.GetTheDTEObject();
+      if (dte == null)
+        return;
+      dte.ExecuteCommand("Data.NewQuery", "");
+      xd = dte.ActiveDocument;
+      if (xd == null)
+        return;
+      _documentEvents = dte.Events.get_DocumentEvents(xd);
+      _documentEvents.DocumentClosing += new _dispDocumentEvents_DocumentClosingEventHandler(DocumentEvents_DocumentClosing);
+      int mainWindow = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle.ToInt32();
+      Win32Window.HwndGet(xd.ActiveWindow.Caption, mainWindow, out validHandle, this.OLEDBSourceDataWidget1.ibmvssqlEditor1.Text);
+    }
+
     private void DocumentEvents_DocumentClosing(Document Document)
     {
       StringBuilder windoText = new StringBuilder(255);
@@ -678,7 +694,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
         // ClearAll is repeated once per data row. Each pass clears data only, not the grid layout.
         for (int i = 0; i < numRows - 1; i++)
         {
-          this.columnsSelectorWidget1.gridSelectedColumns.ClearAll(GridControlWidget.CLEAR_OPTION.DATA_ONLY);
+          this.columnsSelectorWidget1.gridSelectedColumns.ClearAll(GridControlWidget.CLEAR_OPTION.ContentOnly);
         }
         this.OLEDBColumnMappingWidget.clearTheWidget();
 
@@ -930,7 +946,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
       try
       {
         string error = null;
-        ArrayList resultSetList = OLEDBShowSampleDataWidget1.vsConn.ExecuteScript(sqlString.ToString(), VSTransactionOption.COMMIT, out error);
+        ArrayList resultSetList = OLEDBShowSampleDataWidget1.vsConn.ExecuteScript(sqlString.ToString(), VSTransactionOption.Commit, out error);
         if (resultSetList.Count > 0)
         {
           DataSet ds = resultSetList[0] as DataSet;
@@ -1163,7 +1179,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
       string error = "";
       try
       {
-        ArrayList resultSetList = OLEDBShowSampleDataWidget1.vsConn.ExecuteScript(sqlString.ToString(), VSTransactionOption.COMMIT, out error);
+        ArrayList resultSetList = OLEDBShowSampleDataWidget1.vsConn.ExecuteScript(sqlString.ToString(), VSTransactionOption.Commit, out error);
         if (resultSetList.Count > 0)
         {
           return true;
