@@ -479,11 +479,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
                 setUpTheTableMapping(tblNmMappingList);
                 m_tableMappingXML = iBMVSDataTblMappingDlg.GetXML();
                 if (this.m_tableMappingXML != null) {
-                    // The offset 14 skips "DBCONNSTRING" (12 characters) plus the two characters
-                    // that follow it, taken to be '=' and the opening quote. The value ends at the
-                    // first quote followed by a space after the key. If either marker is missing,
-                    // IndexOf returns -1 and the length or start comes out wrong.
-                    this.m_connStr = this.m_tableMappingXML.Substring(this.m_tableMappingXML.IndexOf("DBCONNSTRING") + 14, this.m_tableMappingXML.IndexOf("\" ", this.m_tableMappingXML.IndexOf("DBCONNSTRING")) - this.m_tableMappingXML.IndexOf("DBCONNSTRING") - 14);
+                    // The connection string of the connection the mapping was made on.
+                    this.m_connStr = DB2SQLParserAnalyzer.ConnectionStringOfConnXML(this.m_tableMappingXML);
                 }
                 
                 m_db2SQLParserAnalyzer.m_connStr = m_connStr;

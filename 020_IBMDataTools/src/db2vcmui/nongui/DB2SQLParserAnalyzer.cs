@@ -771,9 +771,9 @@ namespace IBM.Data.Tools.db2vcmui.nongui
         }
 
         /// <summary>
-        /// The connection string a connection description holds: the DBCONNSTRING attribute of a
-        /// DATACONNECTION, or the CONNSTRING attribute of the connection element the connection
-        /// page keeps; empty when there is neither.
+        /// The connection string a connection description (or a document holding one) gives: the
+        /// first DBCONNSTRING attribute of a DATACONNECTION, else the first CONNSTRING attribute
+        /// of the connection element the connection page keeps; empty when there is neither.
         /// </summary>
         public static string ConnectionStringOfConnXML(string connXML)
         {
@@ -783,10 +783,10 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             {
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(connXML);
-                XmlElement root = doc.DocumentElement;
-                if (root.HasAttribute(CacheElem.DBCONNSTRING.ToString()))
-                    return root.GetAttribute(CacheElem.DBCONNSTRING.ToString());
-                return root.GetAttribute(CacheElem.CONNSTRING.ToString());
+                XmlNode attr = doc.SelectSingleNode("//@" + CacheElem.DBCONNSTRING.ToString());
+                if (attr == null)
+                    attr = doc.SelectSingleNode("//@" + CacheElem.CONNSTRING.ToString());
+                return attr == null ? "" : attr.Value;
             }
             catch (XmlException)
             {
@@ -1003,10 +1003,8 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                         else
                         {
                             obj = new DB2SQLParserTableObjectClass(schemaTable.Rows[i]);
-                            // This requires ConnXML to be set and to contain a DBCONNSTRING
-                            // attribute followed by a quote and a space.
-                            string dataset = ConnXML.Substring(ConnXML.IndexOf("DBCONNSTRING") + 14,
-                                ConnXML.IndexOf("\" ", ConnXML.IndexOf("DBCONNSTRING")) - ConnXML.IndexOf("DBCONNSTRING") - 14);
+                            // The connection string of the connection the statement runs on.
+                            string dataset = ConnectionStringOfConnXML(ConnXML);
                             // The table keeps its base name unless it has a name, the connection
                             // string in ConnXML equals m_connStr, m_daSelectStmt is "Text", and a
                             // dataset table name is set. Only then is the dataset table name used
