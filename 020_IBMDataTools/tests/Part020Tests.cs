@@ -1,0 +1,125 @@
+// Part 020: the data adapter wizard (J68) gives a DB2 data adapter the connection and the commands
+// typed on its pages; the rule it rests on: a statement the server rejects keeps the wizard on its
+// page. Held beside the part until 020 leaves pending (its classes wait on 006).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using IBM.Data.DB2;
+using IBM.Data.Tools.db2vcmui.gui;
+using IBM.Data.Tools.Provider.Common;
+using Xunit;
+
+namespace IBM.Data.Tools.Tests
+{
+	public class Part020Tests
+	{
+		private static readonly string ConnectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+			?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+
+		/// <summary>
+		/// A Server Explorer connection to the DB2 server, as Server Explorer adds it when it shows
+		/// the connection: the provider describes it in its cache, where the wizard's connection
+		/// page finds it.
+		/// </summary>
+		private static void AddAServerExplorerConnection()
+		{
+			DB2Connection db = new DB2Connection(ConnectionString);
+			db.Open();
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db);
+			connection.AddConnection(new FilterInfo());
+		}
+
+		private static T Find<T>(Control parent, string name) where T : Control
+		{
+			return (T)parent.Controls.Find(name, true).Single();
+		}
+
+		private static Button WizardButton(DB2DAWizard wizard, string text)
+		{
+			return Descendants(wizard.Wizard).OfType<Button>().First(b => b.Text.Replace("&", "") == text);
+		}
+
+		private static IEnumerable<Control> Descendants(Control c)
+		{
+			foreach (Control child in c.Controls)
+			{
+				yield return child;
+				foreach (Control d in Descendants(child))
+					yield return d;
+			}
+		}
+
+		private static void Next(DB2DAWizard wizard)
+		{
+			WizardButton(wizard, "Next >").PerformClick();
+			Application.DoEvents();
+		}
+
+		/// <summary>The wizard on the SELECT page, the server's connection chosen on the way.</summary>
+		private static DB2DAWizard WizardAtTheSelectPage(DB2DataAdapter da, bool allCommands)
+		{
+			AddAServerExplorerConnection();
+			DB2DAWizard wizard = new DB2DAWizard(da, true);
+			wizard.Show();
+			Application.DoEvents();
+			Next(wizard);
+			ComboBox connection = Find<ComboBox>(wizard, "ConnectionComboBox");
+			connection.SelectedIndex = 0;
+			TextBox password = Find<TextBox>(wizard, "PasswordField");
+			if (password.Text.Length == 0)
+				password.Text = new DB2ConnectionStringBuilder(ConnectionString)["PWD"].ToString();
+			Next(wizard);
+			foreach (string box in new[] { "GenInsertCheckBox", "GenUpdateCheckBox", "GenDeleteCheckBox" })
+				Find<CheckBox>(wizard, box).Checked = allCommands;
+			Next(wizard);
+			return wizard;
+		}
+
+		private static void Type(DB2DAWizard wizard, string commandWidget, string sql)
+		{
+			Control editor = Find<Control>(Find<Control>(wizard, commandWidget), "ibmvssqlEditor1");
+			editor.Focus();
+			editor.Text = sql;
+		}
+
+		[Fact]
+		public void TheWizardGivesTheAdapterTheCommandsTypedOnItsPages()
+		{
+			DB2DataAdapter da = new DB2DataAdapter();
+			DB2DAWizard wizard = WizardAtTheSelectPage(da, true);
+			Type(wizard, "SelectCommandTextWidget", "SELECT VERSIONNUMBER, VERSIONBUILDLEVEL FROM SYSIBM.SYSVERSIONS");
+			Next(wizard);
+			Type(wizard, "InsertCommandTextWidget", "INSERT INTO SYSIBM.SYSVERSIONS (VERSIONNUMBER, VERSIONBUILDLEVEL) VALUES (?, ?)");
+			Next(wizard);
+			Type(wizard, "UpdateCommandTextWidget", "UPDATE SYSIBM.SYSVERSIONS SET VERSIONBUILDLEVEL = ? WHERE VERSIONNUMBER = ?");
+			Next(wizard);
+			Type(wizard, "DeleteCommandTextWidget", "DELETE FROM SYSIBM.SYSVERSIONS WHERE VERSIONNUMBER = ?");
+			Next(wizard);
+			WizardButton(wizard, "Finish").PerformClick();
+			Application.DoEvents();
+
+			Assert.True(wizard.IsDisposed || !wizard.Visible);
+			Assert.Equal("SELECT VERSIONNUMBER, VERSIONBUILDLEVEL FROM SYSIBM.SYSVERSIONS", da.SelectCommand.CommandText);
+			Assert.Equal(2, da.InsertCommand.Parameters.Count);
+			Assert.Equal(2, da.UpdateCommand.Parameters.Count);
+			Assert.Equal(1, da.DeleteCommand.Parameters.Count);
+			Assert.Same(da.SelectCommand.Connection, da.DeleteCommand.Connection);
+			Assert.Contains("SAMPLE", da.SelectCommand.Connection.ConnectionString, StringComparison.OrdinalIgnoreCase);
+			Assert.Equal(1, da.TableMappings.Count);
+		}
+
+		[Fact]
+		public void AStatementTheServerRejectsKeepsTheWizardOnItsPage()
+		{
+			DB2DataAdapter da = new DB2DataAdapter();
+			DB2DAWizard wizard = WizardAtTheSelectPage(da, false);
+			int select = wizard.Wizard.SelectedIndex;
+			Type(wizard, "SelectCommandTextWidget", "SELECT NO_SUCH_COLUMN FROM SYSIBM.SYSVERSIONS");
+			Next(wizard);
+
+			Assert.Equal(select, wizard.Wizard.SelectedIndex);
+			wizard.Close();
+		}
+	}
+}
