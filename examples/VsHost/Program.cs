@@ -17,6 +17,7 @@ using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Data.AdoDotNet;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell.Interop;
+using IBM.Data.Tools.db2vc2cs;
 
 namespace VsHost
 {
@@ -61,9 +62,23 @@ namespace VsHost
             Job.Node("procedure-show-script", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1042),
             Job.Node("table-show-script", "Table__SE:Tables", "/Connection/Tables/Table", 530),
             Job.List("informix-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views").From(Informix),
+            // The helpers the native DB2 add-in creates (by ProgId or class id) and calls through their
+            // COM interfaces, most with the DB2 connection in Server Explorer; the word after the
+            // job's name is the input, else the one given here.
+            Job.Helper("load-string", "IBM.db2vc2cs.LoadStringHelper.2", "GeneralError", (h, a) => { string text; return ((ILoadStringHelper)h).DoLoadString(a, out text) + ": " + text; }),
+            Job.Helper("server-catalog", "{38e5e0a3-80bf-4523-b5aa-14a26e045aa1}", "", (h, a) => Catalog(((IServerCatalogAccessor)h).getCatalogInstance())).Connected(),
+            Job.Helper("task-execute", "IBM.db2vc2cs.TaskHelper.3", "SELECT TABNAME FROM SYSCAT.TABLES WHERE TABSCHEMA = 'DB2INST1'", (h, a) => ExecuteTask((ITaskHelper3)h, a)).Connected(),
+            Job.Helper("new-script", "{50b52fd7-d1ac-4d3a-835e-d73779cbbc72}", "NEWTABLE", (h, a) => NewScript((EnvDTE.IDTWizard)h, a)),
+            Job.Helper("model-xml", "IBM.db2vc2cs.CommandHelper.3", "", (h, a) => { string xml; ((ICommandHelper2)h).GetModelXML(a, out xml); return xml; }).Connected(),
+            Job.Helper("table-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewTableScriptWizard(a, out script, out xml, out rc); return rc + ": " + script; }).Connected(),
+            Job.Helper("procedure-wizard", "IBM.db2vc2cs.SPWizHelper.2", "SAMPLE", (h, a) => { string xml, code; int rc; ((ISPWizHelper)h).RunWizard2(a, out xml, out code, out rc); return rc + ": " + code; }).Connected(),
+            Job.Helper("clr-procedure-wizard", "IBM.db2vc2cs.SPClassWizHelper.2", "", (h, a) => { string xml, script; int rc; ((ISPClassWizHelper)h).RunProcedureScriptWizard("", "", "", "", "", "", "", a, out xml, out script, out rc); return rc + ": " + script; }).Connected(),
+            Job.Helper("function-wizard", "IBM.db2vc2cs.UDFWizHelper.2", "SAMPLE", (h, a) => { string xml, code; int rc; ((IUDFWizHelper)h).RunWizard2(a, out xml, out code, out rc); return rc + ": " + code; }).Connected(),
             Job.Verb("data-adapter-wizard", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 0),
             Job.Verb("generate-dataset", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 1),
         };
+
+        private static Shell host;
 
         [STAThread]
         static int Main(string[] args)
@@ -75,7 +90,7 @@ namespace VsHost
                 return 2;
             }
             Assembly addIn = Assembly.Load("IBM.Data.Tools");
-            Shell shell = new Shell(addIn);
+            Shell shell = host = new Shell(addIn);
             foreach (string name in Packages)
             {
                 Type type = addIn.GetType(name);
@@ -99,7 +114,7 @@ namespace VsHost
                 Console.WriteLine("jobs: " + string.Join(", ", Jobs.Select(j => j.Name)));
                 return 0;
             }
-            int result = job.Component != null ? RunVerb(addIn, job) : job.NodePath != null ? RunNodeCommand(shell, addIn, job) : job.Types != null ? ListObjects(shell, addIn, job) : job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
+            int result = job.Component != null ? RunVerb(addIn, job) : job.Call != null ? CallHelper(shell, addIn, job, args.Length > 1 ? args[1] : job.Input) : job.NodePath != null ? RunNodeCommand(shell, addIn, job) : job.Types != null ? ListObjects(shell, addIn, job) : job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
             if (result == 0 && Application.OpenForms.Count > 0)
             {
                 Application.Run(Application.OpenForms[0]);
@@ -260,6 +275,88 @@ namespace VsHost
         }
 
         /// <summary>
+        /// As the native add-in does: the DB2 connection is in Server Explorer (which asks the
+        /// provider for the connection's data views when it shows it), then the helper is created
+        /// as COM creates the class registered under its ProgId or class id, and called.
+        /// </summary>
+        private static int CallHelper(Shell shell, Assembly addIn, Job job, string input)
+        {
+            Type type = Shell.Types(addIn).FirstOrDefault(t => t.GetCustomAttributes(typeof(System.Runtime.InteropServices.ProgIdAttribute), false)
+                .Cast<System.Runtime.InteropServices.ProgIdAttribute>().Any(p => p.Value == job.Target) || t.GUID.ToString("B") == job.Target);
+            DataProviderObjectFactory factory = Factory(shell, addIn);
+            if (type == null || factory == null)
+            {
+                Console.WriteLine("{0}: not there yet ({1} is not in the build)", job.Name, type == null ? job.Target : Provider);
+                return 1;
+            }
+            if (job.Connect)
+            {
+                ShowConnection(factory);
+            }
+            Console.WriteLine("{0}: {1}", job.Name, job.Call(Activator.CreateInstance(type), input));
+            return 0;
+        }
+
+        /// <summary>
+        /// As Server Explorer does when it shows the DB2 connection: opens it and asks its support
+        /// for the connection's data views (the provider enters the connection in its cache then).
+        /// </summary>
+        private static void ShowConnection(DataProviderObjectFactory factory)
+        {
+            DataConnection connection = new DataConnectionManager(new DataConnectionFactory(new DataProviderManager(factory.DataProvider), null))
+                .GetDataConnection(DB2Provider, ConnectionString, false);
+            connection.Open();
+            MethodInfo service = typeof(DataConnectionSupport).GetMethod("GetServiceImpl", BindingFlags.Instance | BindingFlags.NonPublic);
+            ((DataViewSupport)service.Invoke(connection.ConnectionSupport, new object[] { typeof(DataViewSupport) })).GetDataViews().Dispose();
+        }
+
+        /// <summary>The catalog, with a listener told of it when it changes (to the same catalog).</summary>
+        private static string Catalog(ICatalog catalog)
+        {
+            catalog.addCatalogListener(new CatalogListener());
+            string xml = catalog.getCatalog();
+            catalog.catalogChanged(xml);
+            return xml;
+        }
+
+        private sealed class CatalogListener : ICatalogListener
+        {
+            public void catalogChanged(string newCatalog)
+            {
+                Console.WriteLine("catalog changed ({0} characters)", newCatalog.Length);
+            }
+        }
+
+        /// <summary>
+        /// As Add New Item does with the DB2 script template: the item wizard named by the template,
+        /// run with the shell's DTE on a new item of a project folder (no connection given).
+        /// </summary>
+        private static string NewScript(EnvDTE.IDTWizard wizard, string scriptType)
+        {
+            Guid dteService = typeof(EnvDTE.DTE).GUID, unknown = VSConstants.IID_IUnknown;
+            IntPtr dte;
+            ErrorHandler.ThrowOnFailure(host.QueryService(ref dteService, ref unknown, out dte));
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "VsHost" + Guid.NewGuid().ToString("N")) + System.IO.Path.DirectorySeparatorChar;
+            System.IO.Directory.CreateDirectory(folder);
+            object[] context = { EnvDTE.Constants.vsWizardAddItem, Guid.Empty, null, folder, "Script1.db2", null, null };
+            object[] custom = { "SCRIPTTYPE=" + scriptType };
+            EnvDTE.wizardResult result = EnvDTE.wizardResult.wizardResultFailure;
+            wizard.Execute(System.Runtime.InteropServices.Marshal.GetObjectForIUnknown(dte), IntPtr.Zero, ref context, ref custom, ref result);
+            return result + ", " + folder + "Script1.db2:\n" + System.IO.File.ReadAllText(folder + "Script1.db2");
+        }
+
+        /// <summary>Runs the script on the connection the DB2 project names (the first in the cache).</summary>
+        private static string ExecuteTask(ITaskHelper3 helper, string script)
+        {
+            string name = IBM.Data.Tools.VSCache.Model.createMaster().GetAllVSConnectionNames().FirstOrDefault();
+            string connXml, messages;
+            int code;
+            helper.GetConnXML(name, out connXml);
+            helper.ExecuteTask(connXml, script, "", "", "VsHost", out code, out messages);
+            return "completion code " + code + "\n" + messages;
+        }
+
+        /// <summary>
         /// As Server Explorer does for a command on a node of a DB2 connection: the connection in the
         /// data explorer, the provider's command handler sited on its node tree, the node of the
         /// first object the provider lists in the folder (its path carries the object's properties),
@@ -317,13 +414,22 @@ namespace VsHost
             public uint CommandId;
             public string Target;
             public string[] Types;
-            public string NodePath;
             public string Component;
+            public string NodePath;
             public Source Source = DB2;
+            public string Input;
+            public Func<object, string, string> Call;
+            public bool Connect;
 
             public Job From(Source source)
             {
                 Source = source;
+                return this;
+            }
+
+            public Job Connected()
+            {
+                Connect = true;
                 return this;
             }
 
@@ -337,14 +443,19 @@ namespace VsHost
                 return new Job { Name = name, Target = ddexType };
             }
 
+            public static Job Verb(string name, string designer, string component, uint verb)
+            {
+                return new Job { Name = name, Target = designer, Component = component, CommandId = verb };
+            }
+
             public static Job List(string name, string enumerator, params string[] types)
             {
                 return new Job { Name = name, Target = enumerator, Types = types };
             }
 
-            public static Job Verb(string name, string designer, string component, uint verb)
+            public static Job Helper(string name, string progId, string input, Func<object, string, string> call)
             {
-                return new Job { Name = name, Target = designer, Component = component, CommandId = verb };
+                return new Job { Name = name, Target = progId, Input = input, Call = call };
             }
 
             public static Job Node(string name, string folder, string nodePath, uint commandId)
