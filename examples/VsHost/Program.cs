@@ -74,6 +74,8 @@ namespace VsHost
             Job.Helper("procedure-wizard", "IBM.db2vc2cs.SPWizHelper.2", "SAMPLE", (h, a) => { string xml, code; int rc; ((ISPWizHelper)h).RunWizard2(a, out xml, out code, out rc); return rc + ": " + code; }).Connected(),
             Job.Helper("clr-procedure-wizard", "IBM.db2vc2cs.SPClassWizHelper.2", "", (h, a) => { string xml, script; int rc; ((ISPClassWizHelper)h).RunProcedureScriptWizard("", "", "", "", "", "", "", a, out xml, out script, out rc); return rc + ": " + script; }).Connected(),
             Job.Helper("function-wizard", "IBM.db2vc2cs.UDFWizHelper.2", "SAMPLE", (h, a) => { string xml, code; int rc; ((IUDFWizHelper)h).RunWizard2(a, out xml, out code, out rc); return rc + ": " + code; }).Connected(),
+            Job.Verb("data-adapter-wizard", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 0),
+            Job.Verb("generate-dataset", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 1),
         };
 
         private static Shell host;
@@ -112,12 +114,33 @@ namespace VsHost
                 Console.WriteLine("jobs: " + string.Join(", ", Jobs.Select(j => j.Name)));
                 return 0;
             }
-            int result = job.Call != null ? CallHelper(shell, addIn, job, args.Length > 1 ? args[1] : job.Input) : job.NodePath != null ? RunNodeCommand(shell, addIn, job) : job.Types != null ? ListObjects(shell, addIn, job) : job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
+            int result = job.Component != null ? RunVerb(addIn, job) : job.Call != null ? CallHelper(shell, addIn, job, args.Length > 1 ? args[1] : job.Input) : job.NodePath != null ? RunNodeCommand(shell, addIn, job) : job.Types != null ? ListObjects(shell, addIn, job) : job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
             if (result == 0 && Application.OpenForms.Count > 0)
             {
                 Application.Run(Application.OpenForms[0]);
             }
             return result;
+        }
+
+        /// <summary>
+        /// Puts the designer on a new component, as the forms designer does when the component is
+        /// dropped on a form, and runs the designer's verb (its entry on the component's menu).
+        /// </summary>
+        private static int RunVerb(Assembly addIn, Job job)
+        {
+            Type designerType = addIn.GetType(job.Target);
+            Type componentType = Type.GetType(job.Component);
+            if (designerType == null || componentType == null)
+            {
+                Console.WriteLine("{0}: not there yet ({1} is not in the build)", job.Name, designerType == null ? job.Target : job.Component);
+                return 1;
+            }
+            System.ComponentModel.Design.IDesigner designer = (System.ComponentModel.Design.IDesigner)Activator.CreateInstance(designerType);
+            designer.Initialize((System.ComponentModel.IComponent)Activator.CreateInstance(componentType));
+            System.ComponentModel.Design.DesignerVerb verb = designer.Verbs[(int)job.CommandId];
+            Console.WriteLine("{0}: {1}", job.Name, verb.Text);
+            verb.Invoke();
+            return 0;
         }
 
         /// <summary>
@@ -395,6 +418,7 @@ namespace VsHost
             public uint CommandId;
             public string Target;
             public string[] Types;
+            public string Component;
             public string NodePath;
             public Source Source = DB2;
             public string Input;
@@ -421,6 +445,11 @@ namespace VsHost
             public static Job Make(string name, string ddexType)
             {
                 return new Job { Name = name, Target = ddexType };
+            }
+
+            public static Job Verb(string name, string designer, string component, uint verb)
+            {
+                return new Job { Name = name, Target = designer, Component = component, CommandId = verb };
             }
 
             public static Job List(string name, string enumerator, params string[] types)

@@ -13,6 +13,20 @@ namespace IBM.Data.Tools.Widgets
     [System.Reflection.Obfuscation(Exclude = true, ApplyToMembers = true, Feature = "renaming")]
     public class OLEDBColumnMappingWidget : IBMVSWidgetManager
     {
+        // The images of the add, remove, move and import/export buttons that grids of values
+        // share (the art is absent: blank placeholders).
+        public static System.Drawing.Image Plus { get { return BlankButtonImage(); } }
+        public static System.Drawing.Image Minus { get { return BlankButtonImage(); } }
+        public static System.Drawing.Image UpArrow { get { return BlankButtonImage(); } }
+        public static System.Drawing.Image DownArrow { get { return BlankButtonImage(); } }
+        public static System.Drawing.Image ImportData { get { return BlankButtonImage(); } }
+        public static System.Drawing.Image ExportData { get { return BlankButtonImage(); } }
+
+        private static System.Drawing.Image BlankButtonImage()
+        {
+            return new System.Drawing.Bitmap(16, 16);
+        }
+
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
         public  System.Windows.Forms.Label LabelParameterGrid;
         public System.Windows.Forms.Label labelParamProperties;
@@ -86,7 +100,7 @@ namespace IBM.Data.Tools.Widgets
             this.columnPropertiesWidget1.IncludeConnectionXML = true;
             this.columnPropertiesWidget1.Location = new System.Drawing.Point(353, 16);
             this.columnPropertiesWidget1.MasterModelDOM = null;
-            this.columnPropertiesWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Defer;
+            this.columnPropertiesWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.columnPropertiesWidget1.ModelDOMXpath = null;
             this.columnPropertiesWidget1.Name = "columnPropertiesWidget1";
             this.columnPropertiesWidget1.OriginalMasterModelDOM = null;
@@ -129,7 +143,7 @@ namespace IBM.Data.Tools.Widgets
             this.OLEDBColumnGridWidget1.IncludeConnectionXML = true;
             this.OLEDBColumnGridWidget1.Location = new System.Drawing.Point(3, 16);
             this.OLEDBColumnGridWidget1.MasterModelDOM = null;
-            this.OLEDBColumnGridWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Defer;
+            this.OLEDBColumnGridWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.OLEDBColumnGridWidget1.ModelDOMXpath = null;
             this.OLEDBColumnGridWidget1.Name = "OLEDBColumnGridWidget1";
             this.OLEDBColumnGridWidget1.OriginalMasterModelDOM = null;
@@ -171,7 +185,7 @@ namespace IBM.Data.Tools.Widgets
             }
             catch (System.Exception exc)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SC_UI_WIDGET).TraceError, exc.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceError, exc.StackTrace);
                 VsaiDB2Trace.FncData(314, 1, exc.StackTrace);
             }
         }

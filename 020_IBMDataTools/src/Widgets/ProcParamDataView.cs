@@ -27,7 +27,6 @@ using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.Win32;
-using IBM.Data.Tools.db2vcnui.gui;
 using IBM.Data.Tools.db2vcmui.gui;
 
 namespace IBM.Data.Tools.Widgets
@@ -301,7 +300,7 @@ namespace IBM.Data.Tools.Widgets
             get { return bool.Parse(chkCommit.CommitCheckbox.Text); }
         }
         private IBM.Data.Tools.Widgets.CommitTransOptionsWidget chkCommit;
-        private IBM.Data.Tools.Widgets.ProcedureDataViewWidget procedureDataViewWidget1;
+        private IBM.Data.Tools.GUI.Designers.ProcedureParamWidget.ProcedureDataViewWidget procedureDataViewWidget1;
         private db2vcmui.gui.IBMVSSQLEditor postScript;
         private db2vcmui.gui.IBMVSSQLEditor preScript;
         private CollectionOptionsWidget collWidget;
@@ -884,7 +883,7 @@ namespace IBM.Data.Tools.Widgets
 
             ParamDataGrid.ReadOnly = false;
 
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DataViewNodeSwitch).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceInfo);
         }
 
 
@@ -946,7 +945,7 @@ namespace IBM.Data.Tools.Widgets
             this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
             this.uiManager = new IBM.Data.Tools.GUI.Designers.IBMVSCollapsingControlUIManager();
             this.chkCommit = new IBM.Data.Tools.Widgets.CommitTransOptionsWidget();
-            this.procedureDataViewWidget1 = new IBM.Data.Tools.Widgets.ProcedureDataViewWidget();
+            this.procedureDataViewWidget1 = new IBM.Data.Tools.GUI.Designers.ProcedureParamWidget.ProcedureDataViewWidget();
             this.postScript = new IBM.Data.Tools.db2vcmui.gui.IBMVSSQLEditor();
             this.preScript = new IBM.Data.Tools.db2vcmui.gui.IBMVSSQLEditor();
             this.SuspendLayout();
@@ -962,7 +961,7 @@ namespace IBM.Data.Tools.Widgets
             this.uiManager.IsForDialog = false;
             this.uiManager.Location = new System.Drawing.Point(0, 0);
             this.uiManager.MasterModelDOM = null;
-            this.uiManager.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.View;
+            this.uiManager.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.uiManager.ModelDOMXpath = null;
             this.uiManager.Name = "uiManager";
             this.uiManager.OriginalMasterModelDOM = null;
@@ -984,7 +983,7 @@ namespace IBM.Data.Tools.Widgets
             this.chkCommit.IncludeConnectionXML = true;
             this.chkCommit.Location = new System.Drawing.Point(0, 4);
             this.chkCommit.MasterModelDOM = null;
-            this.chkCommit.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.View;
+            this.chkCommit.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.chkCommit.ModelDOMXpath = null;
             this.chkCommit.Name = "chkCommit";
             this.chkCommit.OriginalMasterModelDOM = null;
@@ -1006,7 +1005,7 @@ namespace IBM.Data.Tools.Widgets
             this.procedureDataViewWidget1.IncludeConnectionXML = true;
             this.procedureDataViewWidget1.Location = new System.Drawing.Point(4, 136);
             this.procedureDataViewWidget1.MasterModelDOM = null;
-            this.procedureDataViewWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.View;
+            this.procedureDataViewWidget1.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.procedureDataViewWidget1.ModelDOMXpath = null;
             this.procedureDataViewWidget1.Name = "procedureDataViewWidget1";
             this.procedureDataViewWidget1.OriginalMasterModelDOM = null;
@@ -1016,7 +1015,7 @@ namespace IBM.Data.Tools.Widgets
             this.procedureDataViewWidget1.UIManager = null;
             this.procedureDataViewWidget1.Value = null;
             this.procedureDataViewWidget1.XMLManagerRootTagName = "IBM_VS_WIDGET_MANAGER";
-            this.procedureDataViewWidget1.ButtonClicked += new IBM.Data.Tools.Widgets.ProcedureDataViewWidget.ButtonClickedEventHandler(this.procedureDataViewWidget1_ButtonClicked);
+            this.procedureDataViewWidget1.ButtonClicked += new IBM.Data.Tools.GUI.Designers.ProcedureParamWidget.ProcedureDataViewWidget.ButtonClickedEventHandler(this.procedureDataViewWidget1_ButtonClicked);
             // 
             // postScript
             // 
@@ -1032,7 +1031,7 @@ namespace IBM.Data.Tools.Widgets
             this.postScript.IncludeConnectionXML = true;
             this.postScript.Location = new System.Drawing.Point(4, 296);
             this.postScript.MasterModelDOM = null;
-            this.postScript.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.View;
+            this.postScript.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.postScript.ModelDOMXpath = null;
             this.postScript.Name = "postScript";
             this.postScript.OriginalMasterModelDOM = null;
@@ -1059,7 +1058,7 @@ namespace IBM.Data.Tools.Widgets
             this.preScript.IncludeConnectionXML = true;
             this.preScript.Location = new System.Drawing.Point(0, 82);
             this.preScript.MasterModelDOM = null;
-            this.preScript.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.View;
+            this.preScript.Mode = IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.preScript.ModelDOMXpath = null;
             this.preScript.Name = "preScript";
             this.preScript.OriginalMasterModelDOM = null;
@@ -1308,11 +1307,11 @@ namespace IBM.Data.Tools.Widgets
                 result = result + "<DIRECTION>" + p.Direction.ToString() + "</DIRECTION>\n\r";
                 result = result + "<NAME>" + p.ParameterName + "</NAME>\n\r";
 
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DataViewNodeSwitch).TraceInfo);
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceInfo);
 
                 if (p == null)
                 {
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewConnSwitch).TraceError, "InitializeTheChildren: this.ParentDesigner.UserData is null");
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceError, "InitializeTheChildren: this.ParentDesigner.UserData is null");
                     VsaiDB2Trace.FncData(323, 1, "InitializeTheChildren: this.ParentDesigner.UserData is null");
                     throw new ArgumentException("ToObject: parameter is null");
                 }
@@ -1485,7 +1484,7 @@ namespace IBM.Data.Tools.Widgets
                 SetCurrentRoutineVersion(procVersion);
             }
             bool bRet = true;
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DataViewNodeSwitch).TraceInfo);
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceInfo);
             try
             {
                 try
@@ -1497,7 +1496,7 @@ namespace IBM.Data.Tools.Widgets
                     List<DB2.DB2Parameter> defaultParamList;
                     if (vsCon == null)
                     {
-                        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewNodeSwitch).TraceError, "Procedure execute command:vsConn is null");
+                        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceError, "Procedure execute command:vsConn is null");
                         VsaiDB2Trace.FncData(322, 1, "Procedure execute command:vsConn is null");
                         throw new ArgumentException("Procedure execute command: vsCon is null");
                     }
@@ -1513,7 +1512,7 @@ namespace IBM.Data.Tools.Widgets
                         {
                             if (p == null)
                             {
-                                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewNodeSwitch).TraceError, "Procedure execute command:Param is null");
+                                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceError, "Procedure execute command:Param is null");
                                 VsaiDB2Trace.FncData(322, 2, "Procedure execute command:Param is null");
                                 throw new ArgumentException("Procedure execute command: parameter is null");
                             }
@@ -1767,7 +1766,7 @@ namespace IBM.Data.Tools.Widgets
                         {
                             if (p == null)
                             {
-                                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewNodeSwitch).TraceError, "Procedure execute command:Param is null");
+                                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceError, "Procedure execute command:Param is null");
                                 VsaiDB2Trace.FncData(322, 3, "Procedure execute command:Param is null");
                                 throw new ArgumentException("Procedure execute command: parameter is null");
                             }
@@ -1885,11 +1884,11 @@ namespace IBM.Data.Tools.Widgets
                                 //issue 15
                                 if (RoutineCmdScalarUDF)
                                 {
-                                    ds = vsCon.FuncFolderProvider.ExecuteScalarUDF(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.CommitOnSuccess, vsCmd);
+                                    ds = vsCon.FuncFolderProvider.ExecuteScalarUDF(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.Commit, vsCmd);
                                 }
                                 else if (RoutineCmdTableUDF)
                                 {
-                                    ds = vsCon.FuncFolderProvider.ExecuteTableUDF(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.CommitOnSuccess, vsCmd);
+                                    ds = vsCon.FuncFolderProvider.ExecuteTableUDF(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.Commit, vsCmd);
                                 }
                                 else
                                 {
@@ -1908,7 +1907,7 @@ namespace IBM.Data.Tools.Widgets
                                         vsCmd.DbCommandInst.CommandText = command;
                                         vsCmd.DbCommandInst.CommandType = CommandType.Text;
                                     }//end if modified
-                                    ds = vsCon.ProceduresFolderProvider.ExecuteRoutine(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.CommitOnSuccess, vsCmd);
+                                    ds = vsCon.ProceduresFolderProvider.ExecuteRoutine(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.Commit, vsCmd);
                                     //get name from specific name
                                     string procdetails = vsCon.ProceduresFolderProvider.GetXmlDbObjectDetails(schemaName, procSpecificName);//GetXmlSourceUsingOS2
                                     if ((procdetails != null) && (procdetails.Length > 0))
@@ -1944,11 +1943,11 @@ namespace IBM.Data.Tools.Widgets
                                 //issue 15, handle the table or scalar function separately, UDF does not require post/pre scripts handled
                                 if (RoutineCmdScalarUDF)
                                 {
-                                    ds = vsCon.FuncFolderProvider.ExecuteScalarUDF(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.TurnOffTransaction, vsCmd);
+                                    ds = vsCon.FuncFolderProvider.ExecuteScalarUDF(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.Rollback, vsCmd);
                                 }
                                 else if (RoutineCmdTableUDF)
                                 {
-                                    ds = vsCon.FuncFolderProvider.ExecuteTableUDF(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.TurnOffTransaction, vsCmd);
+                                    ds = vsCon.FuncFolderProvider.ExecuteTableUDF(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.Rollback, vsCmd);
                                 }
                                 else
                                 {       //for a ddm issue 
@@ -1960,7 +1959,7 @@ namespace IBM.Data.Tools.Widgets
                                         vsCmd.DbCommandInst.CommandText = command;
                                         vsCmd.DbCommandInst.CommandType = CommandType.Text;
                                     }//end if modified
-                                    ds = vsCon.ProceduresFolderProvider.ExecuteRoutine(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.TurnOffTransaction, vsCmd);
+                                    ds = vsCon.ProceduresFolderProvider.ExecuteRoutine(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.Rollback, vsCmd);
                                     //get name from specific name
                                     string modifiedSpName = null;
                                     // Quotes are stripped from schema and specific name for this
@@ -2081,7 +2080,7 @@ namespace IBM.Data.Tools.Widgets
                 }
                 catch (Exception e)
                 {
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewNodeSwitch).TraceError, "Error executing procedure:" + e.Message);
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceError, "Error executing procedure:" + e.Message);
                     VsaiDB2Trace.FncData(322, 5, "Error executing procedure:" + e.Message);
                     // In Discovery mode the failure is shown in a message box as well as the
                     // output pane. The other modes only write to the output pane. Either way the
@@ -2112,7 +2111,7 @@ namespace IBM.Data.Tools.Widgets
                     SetCurrentRoutineVersion(null);
                 }
             }
-                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DataViewNodeSwitch).TraceInfo);
+                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DataViewDesigner).TraceInfo);
 
                 return bRet;
             }

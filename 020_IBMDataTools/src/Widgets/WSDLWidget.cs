@@ -95,7 +95,7 @@ namespace IBM.Data.Tools.Widgets
             catch (Exception ex)
             {
                 // Failures are traced and swallowed, so the caller is not told the binding failed.
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UIWidgets).TraceError, "Error while setting privilegesgrid datasource in the privilegesWidget");
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.WSFunctionDesigner).TraceError, "Error while setting privilegesgrid datasource in the privilegesWidget");
                 VsaiDB2Trace.FncData(356, 1, "Error while setting privilegesgrid datasource in the privilegesWidget");
                 VsaiDB2Trace.FncData(356, 2, ex.StackTrace);
             }
@@ -233,7 +233,7 @@ namespace IBM.Data.Tools.Widgets
             this.gridControlWidget1.IncludeConnectionXML = true;
             this.gridControlWidget1.Location = new Point(0, 137);
             this.gridControlWidget1.MasterModelDOM = null;
-            this.gridControlWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Runtime;
+            this.gridControlWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.AUTOMATIC;
             this.gridControlWidget1.ModelDOMXpath = null;
             this.gridControlWidget1.Name = "gridControlWidget1";
             this.gridControlWidget1.OriginalMasterModelDOM = null;

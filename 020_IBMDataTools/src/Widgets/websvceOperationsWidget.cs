@@ -15,13 +15,7 @@ using Microsoft.VisualStudio.Data.AdoDotNet;
 
 using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.Property;
-using IBM.Data.Tools.GUI.DB2Explorer.Common;
-using IBM.Data.Tools.GUI.DataFlavorDesigner;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.BravoZa.Common;
-using IBM.Data.Tools.Wizards.Explorer.SupportedDb;
-using IBM.Data.Tools.Widgets.Model;
-using IBM.Data.Tools.Utilities.XmlUtilities;
 using IBM.Data.Tools.BravoZa;
 using CDiagnostics = System.Diagnostics;
 
@@ -107,7 +101,7 @@ namespace IBM.Data.Tools.Widgets
             string sData = "";
 			System.Data.DataTable dbTblColumns = new System.Data.DataTable();
 
-			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceInfo);
+			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceInfo);
 			
 			try
 			{
@@ -126,10 +120,10 @@ namespace IBM.Data.Tools.Widgets
 			}
 			catch(System.Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceError, e.StackTrace);
 				VsaiDB2Trace.FncData(369, 1, e.StackTrace);
 			}
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceInfo);
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceInfo);
 			// On failure the table is still returned, possibly with no columns, because exceptions
 			// are only traced here.
 			return dbTblColumns;
@@ -143,14 +137,14 @@ namespace IBM.Data.Tools.Widgets
 		{
             try
             {
-                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceInfo);
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceInfo);
             }
             catch (System.Exception ee)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceError, ee.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceError, ee.StackTrace);
                 VsaiDB2Trace.FncData(368, 1, ee.StackTrace);
             }
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceInfo);
 		}
 		//=============================================================================
 		// End of UpdateGridMethod
@@ -161,16 +155,16 @@ namespace IBM.Data.Tools.Widgets
 		{
 			try
 			{
-				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceInfo);
+				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceInfo);
                 object uiManager = ((IBMVSWidgetCore)UIManager).UIManager;
                 this.gridColumns.AddRow(GetDataForGridRow());
 			}
 			catch(System.Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceError, e.StackTrace);
 				VsaiDB2Trace.FncData(367, 1, e.StackTrace);
 			}
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceInfo);
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceInfo);
 		}
 		//=============================================================================
 		// End of AddGridRow
@@ -182,15 +176,15 @@ namespace IBM.Data.Tools.Widgets
 		{
 			try
 			{
-				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceInfo);
+				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceInfo);
 				this.gridColumns.RemoveRow(index);			
 			}
 			catch(System.Exception ee)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceError, ee.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceError, ee.StackTrace);
 				VsaiDB2Trace.FncData(366, 1, ee.StackTrace);
 			}
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceInfo);
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceInfo);
 		}
 		//=============================================================================
 		// End of RemoveGridRow
@@ -220,7 +214,7 @@ namespace IBM.Data.Tools.Widgets
 			}
 			catch(System.Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UI).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceError, e.StackTrace);
 				VsaiDB2Trace.FncData(365, 1, e.StackTrace);
 			}
 			// Returns null if building the row threw, and AddGridRow passes that straight to the

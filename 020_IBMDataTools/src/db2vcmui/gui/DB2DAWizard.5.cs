@@ -426,15 +426,9 @@ namespace IBM.Data.Tools.db2vcmui.gui
         private void SQLOptionPage_NextButtonClick(object sender, ActiproSoftware.Wizard.WizardPageCancelEventArgs e)
         {
             WizardPageStepNumber = WizardPageStepNumber + 1;
-            // The name is cut from the raw ConnXML text: it starts 14 characters past
-            // "DBCONNSTRING" (the 12-character key plus two characters for the equals sign and
-            // opening quote) and runs up to the next quote followed by a space. For
-            // DBCONNSTRING="SAMPLE" x it yields SAMPLE. If the key is missing, IndexOf returns -1
-            // and Substring takes a wrong slice or throws.
-            string dbName = m_db2SQLParserAnalyzer.ConnXML.Substring(m_db2SQLParserAnalyzer.ConnXML.IndexOf("DBCONNSTRING") + 14,
-                                                                     m_db2SQLParserAnalyzer.ConnXML.IndexOf("\" ",m_db2SQLParserAnalyzer.ConnXML.IndexOf("DBCONNSTRING"))
-                                                                     -
-                                                                     m_db2SQLParserAnalyzer.ConnXML.IndexOf("DBCONNSTRING") - 14);
+            // The connection string of the chosen connection (its DBCONNSTRING, or CONNSTRING in the
+            // connection element the connection page keeps) tells whether the database changed.
+            string dbName = DB2SQLParserAnalyzer.ConnectionStringOfConnXML(m_db2SQLParserAnalyzer.ConnXML);
 
             // When the database changes, the select page is reset to an empty text command so that
             // SQL or a procedure picked for the old database is not carried over.

@@ -15,6 +15,7 @@ using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.GUI;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Widgets;
+using IBM.Data.Tools.Property;
 using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.VSCache;
 using IBM.Data.Tools.db2vcxml;
@@ -66,12 +67,12 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		/// </summary>
 		private object[] getDataForGridRow(DB2ProcPackageProperties kp, string collectionid, string packageName)
 		{
-			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2PACKAGE).TraceInfo);
+			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.zSeriesComponent).TraceInfo);
 			VsaiDB2Trace.FncEntry(287);
 
 			if (this.packagelist.gridKeys.DataSource == null)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2PACKAGE).TraceError, "getDataForGridRow: gridKey datasource is null");
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.zSeriesComponent).TraceError, "getDataForGridRow: gridKey datasource is null");
 				VsaiDB2Trace.FncData(287, 1, "getDataForGridRow: gridKey datasource is null");
 				return null;
 			}
@@ -90,7 +91,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			rowData[0] = collectionid.ToString();
 			rowData[1] = packageName.ToString();
 			
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2PACKAGE).TraceInfo);
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.zSeriesComponent).TraceInfo);
 
 			return (object[])rowData;
 		}
@@ -170,7 +171,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 				pkgProp.PackageID = packageName;
 				pkgProp.VersionID = versionID;
 				pkgProp.ConnectionList = cmbConnections;
-				pkgProp.ActionFlag = ServerCore.ACTION_FLAG.ACTION_F_NONE;
+				pkgProp.ActionFlag = ServerCore.ACTION_FLAG.NONE;
 				pkgProp.CollectionID1 = collectionId;
 				pkgProp.BindOptions = "";
 				pkgProp.ServerBindOptions = buildServerOption(dt,i);
@@ -535,8 +536,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
             cmdCancel.Text = CNLS.loadString("CANCEL_BUTTON");
 			string fontname = null;
 			float fontSize = 0;
-			IBM.Data.Tools.db2vcxml.UserSettingsUtil.getFontName(ref fontname);
-			IBM.Data.Tools.db2vcxml.UserSettingsUtil.getFontSize(ref fontSize);
+			IBM.Data.Tools.db2vcxml.UserSettingsUtil.getFontName(out fontname);
+			IBM.Data.Tools.db2vcxml.UserSettingsUtil.getFontSize(out fontSize);
 			Font f = new Font(fontname, fontSize, packagelist.gridKeys.Font.Style);
 			cmdOk.Font = f;	
 			cmdCancel.Font = f;
@@ -663,7 +664,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		private void EnableFields(DB2ProcPackageProperties pk2)
 		{
 			bool cp = true;
-			if (pk2.ActionFlag == ServerCore.ACTION_FLAG.ACTION_F_NONE)
+			if (pk2.ActionFlag == ServerCore.ACTION_FLAG.NONE)
 			{
 				cp =true;
 			}
@@ -713,7 +714,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			pkgProp.VersionID = versionID; // adding the version number for z/OS
 			pkgProp.PackageID = packageName;
 			pkgProp.Location = connectionName;
-			pkgProp.ActionFlag = ServerCore.ACTION_FLAG.ACTION_F_ADD;
+			pkgProp.ActionFlag = ServerCore.ACTION_FLAG.CREATE;
 
 			packagelist.gridKeys.AddRow( getDataForGridRow(pkgProp, "",packageName));
 			int row = packagelist.gridKeys.Rows-1;
@@ -742,11 +743,11 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			}
 			catch (Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2PACKAGE).TraceError, "updatePropertyControlData:keyProp:" + e.Message);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.zSeriesComponent).TraceError, "updatePropertyControlData:keyProp:" + e.Message);
 				VsaiDB2Trace.FncData(286, 1, e.Message);
 			}
 									
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2PACKAGE).TraceInfo);
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.zSeriesComponent).TraceInfo);
 		}
 
 		/// <summary>
@@ -813,7 +814,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			for ( int i = 1; i < packagelist.gridKeys.Rows; i++ )
 			{
 				DB2ProcPackageProperties pkgProp = packagelist.gridKeys.UserData(i) as DB2ProcPackageProperties;
-				if (pkgProp != null && pkgProp.ActionFlag == ServerCore.ACTION_FLAG.ACTION_F_ADD)
+				if (pkgProp != null && pkgProp.ActionFlag == ServerCore.ACTION_FLAG.CREATE)
 				{
 					enable = false;
 					break;
@@ -1019,7 +1020,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			for ( int i = 1; i < packagelist.gridKeys.Rows; i++ )
 			{
 				DB2ProcPackageProperties pkgProp = packagelist.gridKeys.UserData(i) as DB2ProcPackageProperties;
-				if (pkgProp != null && pkgProp.ActionFlag == ServerCore.ACTION_FLAG.ACTION_F_ADD)
+				if (pkgProp != null && pkgProp.ActionFlag == ServerCore.ACTION_FLAG.CREATE)
 				{
 					return pkgProp.CollectionID2;
 				}
@@ -1031,7 +1032,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			for ( int i = 1; i < packagelist.gridKeys.Rows; i++ )
 			{
 				DB2ProcPackageProperties pkgProp = packagelist.gridKeys.UserData(i) as DB2ProcPackageProperties;
-				if (pkgProp != null && pkgProp.ActionFlag == ServerCore.ACTION_FLAG.ACTION_F_ADD)
+				if (pkgProp != null && pkgProp.ActionFlag == ServerCore.ACTION_FLAG.CREATE)
 				{
 					return true;
 				}
@@ -1043,7 +1044,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			for ( int i = 1; i < packagelist.gridKeys.Rows; i++ )
 			{
 				DB2ProcPackageProperties pkgProp = packagelist.gridKeys.UserData(i) as DB2ProcPackageProperties;
-				if (pkgProp != null && pkgProp.ActionFlag == ServerCore.ACTION_FLAG.ACTION_F_ADD)
+				if (pkgProp != null && pkgProp.ActionFlag == ServerCore.ACTION_FLAG.CREATE)
 				{
 					return pkgProp.BindOptions;
 				}
@@ -1193,7 +1194,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			this.packagelist.IncludeConnectionXML = true;
 			this.packagelist.Location = new System.Drawing.Point(10, 6);
 			this.packagelist.MasterModelDOM = null;
-			this.packagelist.Mode = IBMVSCodeGenerator.CodeGeneratorMode.Edit;
+			this.packagelist.Mode = IBMVSCodeGenerator.CodeGeneratorMode.ALTER;
 			this.packagelist.ModelDOMXpath = null;
 			this.packagelist.Name = "packagelist";
 			this.packagelist.OriginalMasterModelDOM = null;
