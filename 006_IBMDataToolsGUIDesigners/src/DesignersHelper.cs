@@ -70,7 +70,7 @@ namespace IBM.Data.Tools.GUI.Designers
                 return 128;
             }
             IBM.Data.Tools.db2vcxml.ModelConn connModel = IBM.Data.Tools.db2vcxml.XmlObjectUtil.setModelConnFromNode(connXML);
-            if (connModel.PlatformName == DbPlatformName.DB2LUW)
+            if (connModel.PlatformName == DbPlatformName.LUW)
             { 
                 return 128;
             }
@@ -93,7 +93,7 @@ namespace IBM.Data.Tools.GUI.Designers
                 return 128;
             }
             IBM.Data.Tools.db2vcxml.ModelConn connModel = IBM.Data.Tools.db2vcxml.XmlObjectUtil.setModelConnFromNode(connXML);
-            if (connModel.PlatformName == DbPlatformName.DB2LUW)
+            if (connModel.PlatformName == DbPlatformName.LUW)
             {
                 // For columns, DB2LUW gives 30 instead of 128. AS400 stays at 18, and other
                 // platforms get 128.
@@ -305,11 +305,11 @@ namespace IBM.Data.Tools.GUI.Designers
             // sent, not an empty CONFIG element.
             if (zSeriesNode == null)
             {
-                aModelHost.createNewObjectSync(script, null, null, ref errorString);
+                aModelHost.createNewObjectSync(script, null, null, out errorString);
             }
             else
             {
-                aModelHost.createNewObjectSync(script, configProperties.OuterXml, null, ref errorString);
+                aModelHost.createNewObjectSync(script, configProperties.OuterXml, null, out errorString);
             }
 
         }
@@ -509,6 +509,35 @@ namespace IBM.Data.Tools.GUI.Designers
 
         internal int m_designerID = UNKNOWN_DESIGNER_VIEW_ID;
         internal bool InternalIBMView = false;
+        private ArrayList m_codeEditors = null;
+
+        /// <summary>
+        /// The view's code editor places (IBMVSIDECodeEditor), as the view was made; the
+        /// multi-view editor puts a code window in each.
+        /// </summary>
+        internal ArrayList m_listOfCodeEditors
+        {
+            get
+            {
+                if (m_codeEditors == null)
+                {
+                    m_codeEditors = new ArrayList();
+                    collectTheCodeEditors(this);
+                }
+                return m_codeEditors;
+            }
+        }
+
+        private void collectTheCodeEditors(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                if (child is IBMVSIDECodeEditor)
+                    m_codeEditors.Add(child);
+                else
+                    collectTheCodeEditors(child);
+            }
+        }
 
         private System.ComponentModel.IContainer components;
 

@@ -30,6 +30,9 @@ using IBM.Data.Tools.Provider.Package.Common;
 using IBM.Data.Tools.Utilities.Common;
 
 using IBM.Data.Tools.VSCache;
+using IBM.Data.Tools.db2vcmui.gui;
+using IBM.Data.Tools.GUI.Designers.QBuilderHandle;
+using Trace = System.Diagnostics.Trace;
 
 namespace IBM.Data.Tools.GUI.Designers
 {

@@ -20,6 +20,7 @@ namespace IBM.Data.Tools.GUI.Designers
     using IBM.Data.Tools.db2vcmui.nongui.utilities;
     using IBM.Data.Tools.Extension.Common;
     using IBM.Data.Tools.db2vcxml;
+    using IBM.Data.Tools.GUI.Designers.QBuilderHandle;
 
 
 	public partial class IBMIntellisenseEditor :IBMVSWidgetManager
@@ -865,31 +866,31 @@ namespace IBM.Data.Tools.GUI.Designers
                 // The image index for each object kind follows the order of
                 // intelliPromptImageList: table 0, view 1, column 2, procedure 3, function 4.
                 // Nodes of any other kind are skipped.
-                if (node.Name.Equals(DbObjectType.DBOT_TABLE.ToString()))
+                if (node.Name.Equals(DbObjectType.TABLE.ToString()))
                 {
                     typeText2Show = SQLIdentifierFormatter.FormatModelIdentifier(Utilities.GetChildNodeToString(node, "TABNAME"), formatFlags);
                     comment2Show = Utilities.GetChildNodeToString(node, "REMARKS");
                     imgIndex = 0;
                 }
-                else if (node.Name.Equals(DbObjectType.DBOT_VIEW.ToString()))
+                else if (node.Name.Equals(DbObjectType.VIEW.ToString()))
                 {
                     typeText2Show = SQLIdentifierFormatter.FormatModelIdentifier(Utilities.GetChildNodeToString(node, "TABNAME"), formatFlags);
                     comment2Show = Utilities.GetChildNodeToString(node, "REMARKS");
                     imgIndex = 1;
                 }
-                else if (node.Name.Equals(DbObjectType.DBOT_COLUMN.ToString()))
+                else if (node.Name.Equals(DbObjectType.COLUMN.ToString()))
                 {
                     typeText2Show = SQLIdentifierFormatter.FormatModelIdentifier(Utilities.GetChildNodeToString(node, "COLNAME"), formatFlags);
                     comment2Show = Utilities.GetChildNodeToString(node, "REMARKS");
                     imgIndex = 2;
                 }
-                else if (node.Name.Equals(DbObjectType.DBOT_PROCEDURE.ToString()))
+                else if (node.Name.Equals(DbObjectType.SP.ToString()))
                 {
                     typeText2Show = SQLIdentifierFormatter.FormatModelIdentifier(Utilities.GetChildNodeToString(node, "PROCNAME"), formatFlags);
                     comment2Show = Utilities.GetChildNodeToString(node, "REMARKS");
                     imgIndex = 3;
                 }
-                else if (node.Name.Equals(DbObjectType.DBOT_FUNCTION.ToString()))
+                else if (node.Name.Equals(DbObjectType.UDF.ToString()))
                 {
                     typeText2Show = SQLIdentifierFormatter.FormatModelIdentifier(Utilities.GetChildNodeToString(node, "FUNCNAME"), formatFlags);
                     comment2Show = Utilities.GetChildNodeToString(node, "REMARKS");
@@ -1234,6 +1235,30 @@ namespace IBM.Data.Tools.GUI.Designers
         internal void contextRedoMenuItem_Click(object sender, System.EventArgs e)
         {
             ExecuteAppAction(AppAction.EditRedo);
+        }
+
+        /// <summary>
+        /// Opens the Query Designer with the SQL in its SQL pane; when the Query Designer's document
+        /// closes, its SQL comes back into the editor (DocumentEvents_DocumentClosing).
+        /// </summary>
+        internal string runQBuilder(string sql)
+        {
+            EnvDTE._DTE dte = IBMVSDesignerImp.m_applicationObject;
+            if (dte == null && IBMDesFMPkg.Instance != null)
+                dte = IBMDesFMPkg.Instance.m_dteObject;
+            if (dte == null)
+                return sql;
+            dte.ExecuteCommand("Data.NewQuery", "");
+            xd = dte.ActiveDocument;
+            if (xd == null)
+                return sql;
+            _documentEvents = dte.Events.get_DocumentEvents(xd);
+            _documentEvents.DocumentClosing += new EnvDTE._dispDocumentEvents_DocumentClosingEventHandler(DocumentEvents_DocumentClosing);
+            int mainWindow = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle.ToInt32();
+            int sqlEditHandle;
+            Win32Window.HwndGet(xd.ActiveWindow.Caption, mainWindow, out sqlEditHandle, sql == null ? "" : sql);
+            validHandle = sqlEditHandle;
+            return sql;
         }
 
         private void DocumentEvents_DocumentClosing(EnvDTE.Document Document)

@@ -68,7 +68,7 @@ namespace IBM.Data.Tools.GUI.Designers
             int count = 0;
             // JAZZ 71685
             _DTE dteObj = IBMVSDesignerImp.m_applicationObject;
-            if (dteObj == null) dteObj = (_DTE)IBM.Data.Tools.GUI.Configuration.IBMDesFMPkg.Instance.m_dteObject;
+            if (dteObj == null) dteObj = (_DTE)IBM.Data.Tools.GUI.Designers.IBMDesFMPkg.Instance.m_dteObject;
             if (dteObj == null) return true;
             
             try
@@ -151,7 +151,7 @@ namespace IBM.Data.Tools.GUI.Designers
             int count = 0;
             // JAZZ 71685
             _DTE dteObj = IBMVSDesignerImp.m_applicationObject;
-            if (dteObj == null) dteObj = (_DTE)IBM.Data.Tools.GUI.Configuration.IBMDesFMPkg.Instance.m_dteObject;
+            if (dteObj == null) dteObj = (_DTE)IBM.Data.Tools.GUI.Designers.IBMDesFMPkg.Instance.m_dteObject;
             if (dteObj == null) return;
 
             try
@@ -333,6 +333,17 @@ namespace IBM.Data.Tools.GUI.Designers
                 MessageBox.Show(e.Message);
                 return null;
             }
+        }
+
+        /// <summary> Makes the item's button on the IBM Designer toolbar; the button's clicks go to
+        /// the item </summary>
+        internal void Initialize(IBMVSDesignerToolBarItem toolBarItem)
+        {
+            m_designerToolBarItem = toolBarItem;
+            m_parentDesigner = toolBarItem.ParentDesigner == null ? null : toolBarItem.ParentDesigner.m_designer;
+            m_cmdBarButton = createAToolBarButton(toolBarItem.ToolBarItemLabel, toolBarItem.ToolBarItemImage,
+                new _CommandBarButtonEvents_ClickEventHandler(toolBarItem_Click), MsoControlType.msoControlButton);
+            SetToolBarToolTip(toolBarItem.ToolBarItemToolTip);
         }
 
         private void OnMenuItem_Click(CommandBarButton barButton, ref bool someBool)

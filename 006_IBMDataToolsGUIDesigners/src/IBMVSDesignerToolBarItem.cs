@@ -118,7 +118,7 @@ namespace IBM.Data.Tools.GUI.Designers
             // Finds a bar only by this exact name; it returns null if no bar has that name.
             string strCommandBarName = "IBM Table Designer";
             EnvDTE._DTE dteObj =  IBM.Data.Tools.GUI.Designers.IBMVSDesignerImp.m_applicationObject;
-            if (dteObj == null) dteObj = (_DTE)IBM.Data.Tools.GUI.Configuration.IBMDesFMPkg.Instance.m_dteObject;
+            if (dteObj == null) dteObj = (_DTE)IBM.Data.Tools.GUI.Designers.IBMDesFMPkg.Instance.m_dteObject;
             if (dteObj == null) return null;
             
             try

@@ -5,7 +5,6 @@ using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell.Interop;
 using EnvDTE;
-using IBM.Data.Tools.Base.Utils;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.DB2;
@@ -217,7 +216,7 @@ namespace IBM.Data.Tools.GUI.Designers {
             catch(IBM.Data.Tools.Provider.Common.VSCreateDDLException exc) {
 
                 args.Cancel = true;
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.GUI).TraceError, exc.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DesignerCommon).TraceError, exc.StackTrace);
                 IBM.Data.Tools.Provider.Package.Common.VSServiceProvider.OutputManagerInst.AddMessage(exc.DDL);
                 IBM.Data.Tools.Provider.Package.Common.VSServiceProvider.OutputManagerInst.AddMessage(exc.Message);
                 Cursor.Current = c;
@@ -349,7 +348,7 @@ namespace IBM.Data.Tools.GUI.Designers {
             }
             catch (IBM.Data.Tools.Provider.Common.VSCreateDDLException ddlex)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.GUI).TraceError, ddlex.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DesignerCommon).TraceError, ddlex.StackTrace);
                 IBM.Data.Tools.Provider.Package.Common.VSServiceProvider.OutputManagerInst.AddMessage(ddlex.Message);
                 // GenCodeWithPartialCode concatenates this text, so null becomes an empty string.
                 if (ddlex.DDL == null)
@@ -416,7 +415,7 @@ namespace IBM.Data.Tools.GUI.Designers {
 
             // A nonzero errorCode means failure. It starts at -1, so a call that never sets it
             // also counts as failure.
-            IBM.Data.Tools.db2vutlx.CUtilAPIs.processDB2ProjectXML(customProjXML, args.script, ref errorCode, ref errorText);
+            IBM.Data.Tools.db2vutlx.CUtilAPIs.processDB2ProjectXML(customProjXML, args.script, out errorCode, out errorText);
             if (OnAfterAddToProjectHandler != null)
             {
                 if (errorCode != 0)

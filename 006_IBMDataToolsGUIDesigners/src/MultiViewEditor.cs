@@ -22,9 +22,9 @@ namespace IBM.Data.Tools.GUI.Designers
 	using IBM.Data.Tools.db2vcmui.nongui.utilities;
 	using IBM.Data.Tools.Debugger;
 	using IBM.Data.Tools.db2vcnui;
-	using IBM.Data.Tools.GUI.Utilities;
     
 	using IBM.Data.Tools.GUI.Designers.Canvas;
+	using IBM.Data.Tools.GUI.Designers.QBuilderHandle;
 
 
     using IBM.Data.Tools.Utilities.Common;
@@ -546,11 +546,11 @@ namespace IBM.Data.Tools.GUI.Designers
                 {
                     switch (prgCmds[0].cmdID)
                     {
-                        case PkgCmdIDList.viewSchemaCommand:
+                        case PkgCmdIDList.cmdidView:
                             //This is for the alter functionality, should always be true in current scenario though.
                             if (m_currentView.ParentDesigner.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
                             {
-                                if (dataConn != null && dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(IBM.Data.Tools.Provider.Common.ProviderFeature.Catalog))
+                                if (dataConn != null && dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(IBM.Data.Tools.Provider.Common.ProviderFeature.CatalogSupported))
                                 {
                                     prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
                                 }
@@ -564,8 +564,8 @@ namespace IBM.Data.Tools.GUI.Designers
                                 prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
                             }
                             return (VSConstants.S_OK);
-                        case PkgCmdIDList.executeViewCommand:
-                            if (dataConn != null && dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(IBM.Data.Tools.Provider.Common.ProviderFeature.AlterEnabled))
+                        case PkgCmdIDList.cmdidViewExecuteSQL:
+                            if (dataConn != null && dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(IBM.Data.Tools.Provider.Common.ProviderFeature.AlterView_SQL))
                             {
                                 prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
                             }
@@ -584,11 +584,11 @@ namespace IBM.Data.Tools.GUI.Designers
                 {
                     switch (prgCmds[0].cmdID)
                     {
-                        case PkgCmdIDList.viewSchemaTableCommand:
+                        case PkgCmdIDList.cmdidTableColumnView:
                             //This is for the alter functionality, should always be true in current scenario though.
                             if (m_currentView.ParentDesigner.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
                             {
-                                if (dataConn != null && dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(IBM.Data.Tools.Provider.Common.ProviderFeature.Catalog))
+                                if (dataConn != null && dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(IBM.Data.Tools.Provider.Common.ProviderFeature.CatalogSupported))
                                 {
                                     prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
                                 }
@@ -602,26 +602,8 @@ namespace IBM.Data.Tools.GUI.Designers
                                 prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
                             }
                             return (VSConstants.S_OK);
-                        case PkgCmdIDList.statisticsTableCommand:
-                            if (dataConn != null && dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(IBM.Data.Tools.Provider.Common.ProviderFeature.PopSchema))
-                            {
-                                //Statistics should remain disbable for AS/400
-                                if ( dataConn.DbPlatformName != null && dataConn.DbPlatformName.Equals( "AS400" ) )
-                                {
-                                    prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED;
-                                }
-                                else
-                                {
-                                    prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
-                                }
-                            }
-                            else
-                            {
-                                prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED;
-                            }
-                            return (VSConstants.S_OK);
-                        case PkgCmdIDList.privilegesTableCommand:
-                            if (dataConn != null && dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(IBM.Data.Tools.Provider.Common.ProviderFeature.Grant))
+                        case PkgCmdIDList.cmdidTablePrivileges:
+                            if (dataConn != null && dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(IBM.Data.Tools.Provider.Common.ProviderFeature.Authorization))
                             {
                                 prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
                             }
@@ -630,27 +612,6 @@ namespace IBM.Data.Tools.GUI.Designers
                                 prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED;
                             }
                             return (VSConstants.S_OK);
-                        case PkgCmdIDList.bindTableCommand:
-                            if (dataConn != null && dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(IBM.Data.Tools.Provider.Common.ProviderFeature.Bind))
-                            {
-                                prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
-                            }
-                            else
-                            {
-                                prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED;
-                            }
-                            return (VSConstants.S_OK);
-                        case PkgCmdIDList.reorgTableCommand:
-                            if (dataConn != null && dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(IBM.Data.Tools.Provider.Common.ProviderFeature.Reorg))
-                            {
-                                prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
-                            }
-                            else
-                            {
-                                prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED;
-                            }
-                            return (VSConstants.S_OK);
-
                         default:
                             prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
                             return (VSConstants.S_OK);
@@ -661,11 +622,11 @@ namespace IBM.Data.Tools.GUI.Designers
                 {
                     switch (prgCmds[0].cmdID)
                     {
-                        case PkgCmdIDList.viewSchemaProcCommand:
+                        case PkgCmdIDList.cmdidProcedure:
                             //This is for the alter functionality, should always be true in current scenario though.
                             if (m_currentView.ParentDesigner.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER)
                             {
-                                if (dataConn != null && dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(IBM.Data.Tools.Provider.Common.ProviderFeature.Catalog))
+                                if (dataConn != null && dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(IBM.Data.Tools.Provider.Common.ProviderFeature.CatalogSupported))
                                 {
                                     prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
                                 }
@@ -679,7 +640,7 @@ namespace IBM.Data.Tools.GUI.Designers
                                 prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
                             }
                             return (VSConstants.S_OK);
-                        case PkgCmdIDList.stepIntoProcCommand:
+                        case PkgCmdIDList.cmdidProcedureStepInto:
                         {
                             //Get Debugger capability, call function to verify
                             bool visible = false, enabled = false;
@@ -706,7 +667,7 @@ namespace IBM.Data.Tools.GUI.Designers
                             return ( VSConstants.S_OK );
                         }
 
-                        case PkgCmdIDList.executeProcCommand:
+                        case PkgCmdIDList.cmdidProcedureExecute:
                         {
                             //Get Execution capability, call function to verify
                             bool visible = false, enabled = false;
@@ -755,19 +716,6 @@ namespace IBM.Data.Tools.GUI.Designers
             {
                 switch (prgCmds[0].cmdID)
                 {
-                    case PkgCmdIDList.statisticsDataStreamCommand:
-                        // These branches read the parent designer's input object without a null
-                        // check, so that input object must exist here.
-                        DataConn dataConn = m_parentDesigner.InputObject.Parent as DataConn;
-                        if ( dataConn != null && m_currentView.ParentDesigner.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER )
-                        {
-                            prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
-                        }
-                        else
-                        {
-                            prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED;
-                        }
-                        return (VSConstants.S_OK);
                     default:
                         prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
                         return (VSConstants.S_OK);
@@ -779,17 +727,6 @@ namespace IBM.Data.Tools.GUI.Designers
             {
                 switch (prgCmds[0].cmdID)
                 {
-                    case PkgCmdIDList.statisticsFunctionCommand:
-                        DataConn dataConn = m_parentDesigner.InputObject.Parent as DataConn;
-                        if ( dataConn != null && m_currentView.ParentDesigner.Mode == IBMVSCodeGenerator.CodeGeneratorMode.ALTER )
-                        {
-                            prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
-                        }
-                        else
-                        {
-                            prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED;
-                        }                   
-                        return (VSConstants.S_OK);
                     default:
                         prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
                         return (VSConstants.S_OK);
@@ -893,24 +830,6 @@ namespace IBM.Data.Tools.GUI.Designers
                         break;
                 }               
             }
-            if(guidCmdGroup == s_DB2EditorCommandsGuid)
-            {
-                switch ( prgCmds[0].cmdID )
-                {
-                    case PkgCmdIDList.cmdRunToCursor:
-                    case PkgCmdIDList.cmdDisplayEst:
-                    case PkgCmdIDList.cmdDisplayEstGraph:
-                    case PkgCmdIDList.cmdSaveEst:
-                    case PkgCmdIDList.cmdSaveEstGraph:
-                    case PkgCmdIDList.cmdPrintEst:
-                    case PkgCmdIDList.cmdPrintEstGraph:
-                    case PkgCmdIDList.cmdOpenVisualSQLBuilder:
-                    case PkgCmdIDList.cmdSaveVisualSQL:
-                        // These editor commands are always hidden in this editor.
-                        prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_INVISIBLE | (uint)OLECMDF.OLECMDF_DEFHIDEONCTXTMENU;
-                        return (VSConstants.S_OK);
-                }
-            }
 
 
 
@@ -930,79 +849,10 @@ namespace IBM.Data.Tools.GUI.Designers
 
 
             CodeView cView = m_codeView;
-            // The focused, visible code view gets priority: this editor answers its own DB2
-            // commands, and everything else goes to the code window's command target.
+            // The focused, visible code view gets priority: its commands go to the code window's
+            // command target.
             if (cView != null && cView.Visible && cView.HasFocus)
             {
-                //If its DB2 commands we own, handle them locally
-                if(cCmds == 1 && prgCmds != null && guidCmdGroup == s_DB2EditorCommandsGuid)
-                {
-                    switch ( prgCmds[0].cmdID)
-                    {
-                        case PkgCmdIDList.commandStepInto:
-                        {
-                            //Get Debugger capability, call function to verify
-                            bool visible = false, enabled = false;
-                            CanStepInto( out visible, out enabled );
-
-                            //Get the toolbar commands based on the QS
-                            if ( visible )
-                            {
-                                if ( enabled )
-                                {
-                                    prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
-                                }
-                                else
-                                {
-                                    prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED;
-                                }
-                            }
-                            else
-                            {
-                                prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_INVISIBLE | (uint)OLECMDF.OLECMDF_DEFHIDEONCTXTMENU;
-                            }
-                            return ( VSConstants.S_OK );
-                        }
-                        case PkgCmdIDList.commandExecute:
-                        {
-                            //Get Execution capability, call function to verify
-                            bool visible = false, enabled = false;
-                            CanExecute( out visible, out enabled );
-
-                            //Get the toolbar commands based on the QS
-                            if ( visible )
-                            {
-                                if ( enabled )
-                                {
-                                    prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
-                                }
-                                else
-                                {
-                                    prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED;
-                                }
-                            }
-                            else
-                            {
-                                prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_INVISIBLE | (uint)OLECMDF.OLECMDF_DEFHIDEONCTXTMENU;
-                            }
-                            return ( VSConstants.S_OK );
-                        }
-                        case PkgCmdIDList.cmdValidateSQL:
-                            if (CanValidateSQL())
-                                prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
-                            else
-                                prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_INVISIBLE | (uint)OLECMDF.OLECMDF_DEFHIDEONCTXTMENU;
-                            return (int)VSConstants.S_OK;
-                        case PkgCmdIDList.cmdRunQueryBuilder:
-                            if (CanRunQueryBuilder())
-                                prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_ENABLED;
-                            else
-                                prgCmds[0].cmdf = (uint)OLECMDF.OLECMDF_SUPPORTED | (uint)OLECMDF.OLECMDF_INVISIBLE | (uint)OLECMDF.OLECMDF_DEFHIDEONCTXTMENU;
-                            return (int)VSConstants.S_OK;
-                        default:
-                            break;
-                    }
-                }
                 // has focus, pass true to delegate the call to codeView's QueryStatus and not multiview
                 return cView.m_codeWindowCmdTarg.QueryStatus(ref guidCmdGroup, cCmds, prgCmds, pCmdText);
             }
@@ -1183,28 +1033,6 @@ namespace IBM.Data.Tools.GUI.Designers
             // to the design view.
             if (m_cView != null && m_cView.Visible == true && m_cView.HasFocus == true)
             {
-                if(guidCmdGroup == s_DB2EditorCommandsGuid)
-                {
-                    switch(nCmdID)
-                    {
-                        case PkgCmdIDList.commandStepInto:
-                            StepInto();
-                            return VSConstants.S_OK;
-
-                        case PkgCmdIDList.commandExecute:
-                            Execute();
-                            return VSConstants.S_OK;
-                        
-                        case PkgCmdIDList.cmdValidateSQL:                        
-                            ValidateSQL();
-                            return VSConstants.S_OK;
-
-                        case PkgCmdIDList.cmdRunQueryBuilder:
-                            RunQueryBuilder();
-                            return VSConstants.S_OK;
-
-                    }
-                }
             
                    
                 // has focus, pass true to delegate the call to codeWindow's Exec and not multiview
@@ -1906,7 +1734,7 @@ namespace IBM.Data.Tools.GUI.Designers
 
         public void Execute()
         {
-            IExecutable executeObj = m_parentDesigner as IExecutable;
+            IBM.Data.Tools.Utilities.Common.IExecutable executeObj = m_parentDesigner as IBM.Data.Tools.Utilities.Common.IExecutable;
 
             if (executeObj != null)
                 executeObj.Execute();
@@ -1917,7 +1745,7 @@ namespace IBM.Data.Tools.GUI.Designers
             visible = false;
             enabled = false;
 
-            IExecutable executeObj = m_parentDesigner as IExecutable;
+            IBM.Data.Tools.Utilities.Common.IExecutable executeObj = m_parentDesigner as IBM.Data.Tools.Utilities.Common.IExecutable;
 
             if ( executeObj != null )
                 executeObj.QueryStatusExecute( out visible, out enabled );
@@ -2005,6 +1833,30 @@ namespace IBM.Data.Tools.GUI.Designers
         #endregion
 
         #region Document Events
+
+        /// <summary>
+        /// Opens the Query Designer with the SQL in its SQL pane; when the Query Designer's document
+        /// closes, its SQL comes back into the editor (DocumentEvents_DocumentClosing).
+        /// </summary>
+        internal string runQBuilder(string sql)
+        {
+            EnvDTE._DTE dte = IBMVSDesignerImp.m_applicationObject;
+            if (dte == null && IBMDesFMPkg.Instance != null)
+                dte = IBMDesFMPkg.Instance.m_dteObject;
+            if (dte == null)
+                return sql;
+            dte.ExecuteCommand("Data.NewQuery", "");
+            xd = dte.ActiveDocument;
+            if (xd == null)
+                return sql;
+            _documentEvents = dte.Events.get_DocumentEvents(xd);
+            _documentEvents.DocumentClosing += new EnvDTE._dispDocumentEvents_DocumentClosingEventHandler(DocumentEvents_DocumentClosing);
+            int mainWindow = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle.ToInt32();
+            int sqlEditHandle;
+            Win32Window.HwndGet(xd.ActiveWindow.Caption, mainWindow, out sqlEditHandle, sql == null ? "" : sql);
+            validHandle = sqlEditHandle;
+            return sql;
+        }
 
         private void DocumentEvents_DocumentClosing( EnvDTE.Document Document )
         {

@@ -15,7 +15,6 @@ using IBM.Data.Tools.BravoZa;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.Shell;
 
-using IBM.Data.Tools.GUI.EditControls;
 using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.GUI.Designers

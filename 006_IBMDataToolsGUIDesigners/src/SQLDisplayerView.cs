@@ -19,7 +19,6 @@ using Microsoft.VisualStudio.Shell;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.GUI.EditControls;
 
 
 using RegistryKey = Microsoft.Win32.RegistryKey;
@@ -77,7 +76,7 @@ namespace IBM.Data.Tools.GUI.Designers
 
       
     }
-    internal void populateMode(CodeGeneratorMode mode)
+    internal void populateMode(IBMVSCodeGenerator.CodeGeneratorMode mode)
     {
         this.sqlDisplayerWidget1.Mode = mode;
         this.sqlDisplayerWidget1.populateModeDropDown();
@@ -257,8 +256,8 @@ namespace IBM.Data.Tools.GUI.Designers
     {
         this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
         this.sqlDisplayerWidget1 = new IBM.Data.Tools.GUI.Designers.SQLDisplayerWidget();
-        this.ScriptHeaderEditor = new IBM.Data.Tools.GUI.EditControls.IBMIntellisenseEditor();
-        this.ScriptTrailerEditor = new IBM.Data.Tools.GUI.EditControls.IBMIntellisenseEditor();
+        this.ScriptHeaderEditor = new IBM.Data.Tools.GUI.Designers.IBMIntellisenseEditor();
+        this.ScriptTrailerEditor = new IBM.Data.Tools.GUI.Designers.IBMIntellisenseEditor();
         this.SuspendLayout();
         // 
         // sqlDisplayerWidget1

@@ -32,7 +32,7 @@ namespace IBM.Data.Tools.GUI.Designers
             try
             {
                 XmlDocument xmlDoc = new XmlDocument();
-                if (StringUtil.bIsStringValid(xmlFromWizard) && XmlUtil.bIsValidXml(xmlFromWizard, ref xmlDoc) && xmlDoc != null && xmlDoc.DocumentElement != null)
+                if (StringUtil.bIsStringValid(xmlFromWizard) && XmlUtil.bIsValidXml(xmlFromWizard, out xmlDoc) && xmlDoc != null && xmlDoc.DocumentElement != null)
                 {
                     string xPathExpr = "DDLCONTENTS";
                     doc = xmlDoc.DocumentElement.SelectSingleNode(xPathExpr);
@@ -338,7 +338,7 @@ namespace IBM.Data.Tools.GUI.Designers
                       Directory.CreateDirectory(fullTypePath);
                     }
 
-                    ObjectType objectTypeEnum = XmlObjectUtil.getObjectTypeFromString(objectTypeStr);
+                    ObjectType objectTypeEnum = IBM.Data.Tools.db2vcxml.XmlObjectUtil.getObjectTypeFromString(objectTypeStr);
                     FileStream newSQLFile = null;
                     // The unique file gets a "_tmp" marker, so a second script for the same type
                     // is given a new name instead of overwriting the last one. A null stream means
@@ -508,13 +508,13 @@ namespace IBM.Data.Tools.GUI.Designers
                         nameXpath = "";
                         schemaSpName = "VIEW_SCHEMA";
                         break;
-                    case ObjectType.PROCEDURE:
+                    case ObjectType.SP:
                         schemaXpath = "PROCNAME";
                         nameXpath = "SPECIFICNAME";
                         schemaSpName = "PROCSCHEMA";
                         specificNameXPath = "SP_SPECIFIC_DESCRIPTION";
                         break;
-                    case ObjectType.FUNCTION:
+                    case ObjectType.UDF:
                         schemaXpath = "FUNCNAME";
                         nameXpath = "SPECIFICNAME";
                         schemaSpName = "FUNCSCHEMA";
@@ -597,8 +597,8 @@ namespace IBM.Data.Tools.GUI.Designers
                                 }
                             }
                         }
-                    } else if (objType == ObjectType.PROCEDURE ||
-                              objType == ObjectType.FUNCTION)
+                    } else if (objType == ObjectType.SP ||
+                              objType == ObjectType.UDF)
                     {
                         // There is a specific description XML node with still more information.
                         XmlNode spSpecificDescNode = null;
@@ -792,7 +792,7 @@ namespace IBM.Data.Tools.GUI.Designers
                         commandElement2 = doc1.CreateElement("DB2FILE_TYPE");
                         // The file type is mapped from objType through XmlObjectUtil, not taken
                         // from the wizard text.
-                        commandElement2.InnerText = XmlObjectUtil.getObjectNameForProjectOptions(objType);
+                        commandElement2.InnerText = IBM.Data.Tools.db2vcxml.XmlObjectUtil.getObjectNameForProjectOptions(objType);
                         commandElement1.AppendChild(commandElement2);
 
                         // DB2FILE_NAME and DB2FILE_CONTENTS are written as empty elements, so the
@@ -866,7 +866,7 @@ namespace IBM.Data.Tools.GUI.Designers
             DataSet dSet = null;
             try
             {
-                if (StringUtil.bIsStringValid(xmlString) && XmlUtil.bIsValidXml(xmlString, ref docOut) && docOut != null && docOut.DocumentElement != null)
+                if (StringUtil.bIsStringValid(xmlString) && XmlUtil.bIsValidXml(xmlString, out docOut) && docOut != null && docOut.DocumentElement != null)
                 {
 
                     string doctype = docOut.DocumentElement.Name.ToString();

@@ -887,7 +887,7 @@ namespace RenbeVio.XML
                          "                         (SYSIBM.SYSXSROBJECTHIERARCHIES.HTYPE = 'P') AND (SYSIBM.SYSXSROBJECTS.STATUS = 'C') AND (SYSIBM.SYSXSROBJECTS.OBJECTTYPE = 'S') and SYSIBM.SYSXSROBJECTS.XSROBJECTSCHEMA ='"+EscapeSqlLiteral(schemaname)+"'";
                 }
                 VSCommand cmd = vsConn.CreateCommand(qryStr, CommandType.Text);
-                dt = cmd.GetDataTable(VSTransactionOption.SuppressTransactions);
+                dt = cmd.GetDataTable(VSTransactionOption.None);
             }
             catch (VSCommandException vsce)
             {
@@ -1657,7 +1657,7 @@ namespace RenbeVio.XML
 
                 
                 VSCommand cmd = vsConn.CreateCommand(cmdTxt, CommandType.Text);
-                dt = cmd.GetDataTable(VSTransactionOption.SuppressTransactions);
+                dt = cmd.GetDataTable(VSTransactionOption.None);
             }
             catch (VSCommandException vsce)
             {

@@ -1,0 +1,42 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace IBM.Data.Tools.GUI.Designers.Canvas
+{
+    /// <summary>
+    /// The window functions of user32 the designers' windows call.
+    /// </summary>
+    public static class User32
+    {
+        [DllImport("user32.dll")]
+        public static extern IntPtr GetFocus();
+
+        [DllImport("user32.dll", CharSet = CharSet.Auto)]
+        public static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+
+        [DllImport("user32.dll")]
+        public static extern IntPtr SetParent(IntPtr hWndChild, IntPtr hWndNewParent);
+
+        [DllImport("user32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        public static extern bool IsChild(IntPtr hWndParent, IntPtr hWnd);
+
+        [DllImport("user32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        public static extern bool MoveWindow(IntPtr hWnd, int x, int y, int width, int height, [MarshalAs(UnmanagedType.Bool)] bool repaint);
+    }
+
+    /// <summary>
+    /// The window messages the designers' windows send or translate.
+    /// </summary>
+    public enum Msgs
+    {
+        WM_KEYDOWN = 0x0100,
+        WM_CHAR = 0x0102,
+        WM_SYSKEYDOWN = 0x0104,
+        WM_SYSCHAR = 0x0106,
+        WM_CUT = 0x0300,
+        WM_COPY = 0x0301,
+        WM_PASTE = 0x0302
+    }
+}
