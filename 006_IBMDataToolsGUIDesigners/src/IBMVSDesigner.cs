@@ -277,13 +277,13 @@ namespace IBM.Data.Tools.GUI.Designers
 
                 foreach (XmlNode xmddesFactory in nodeList)
                 {
-                    asesmblyName = Utilities.GetChildNodeToString(xmddesFactory, "FACTORY_ASSEMBLY_NAME");
+                    asesmblyName = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(xmddesFactory, "FACTORY_ASSEMBLY_NAME");
 
                     //  Next line is here to account for future refactoring of LandaNex.dll assembly.  If it
                     //  gets refactored again, this is to trap for the incorrect assembly name within the vs wizard template vsfs
                     asesmblyName = lookForInternalFactories(asesmblyName);
 
-                    className = Utilities.GetChildNodeToString(xmddesFactory, "FACTORY_CLASS_NAME");
+                    className = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(xmddesFactory, "FACTORY_CLASS_NAME");
 
                     // load the assembly using this line below
                     IBMVSDesignerFactory desFactory = null;
@@ -291,7 +291,7 @@ namespace IBM.Data.Tools.GUI.Designers
          
                     // Creates the factory by class name from the named assembly. A failure here
                     // throws into the catch below.
-                    object factPlugIn = Utilities.InstantiateTheObject(className, asesmblyName);
+                    object factPlugIn = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.InstantiateTheObject(className, asesmblyName);
                     string tempAsmbly = factPlugIn.GetType().Assembly.CodeBase;
                     string tempAsmblyAssemblyQualifiedName = factPlugIn.GetType().AssemblyQualifiedName;
                     string tempBaseType = factPlugIn.GetType().BaseType.Name;
@@ -578,7 +578,7 @@ namespace IBM.Data.Tools.GUI.Designers
             string className;
             factory.GetDesignerInfo(out assemblyName, out className);
 
-            des =  Utilities.InstantiateTheObject(className, assemblyName) as IBMVSDesigner;
+            des =  IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.InstantiateTheObject(className, assemblyName) as IBMVSDesigner;
             // SortedList.Add throws ArgumentException if keyID is already present. GetDesigner
             // only gets here after checking that the key is absent.
             ListOfDesigners.Add(keyID, des);

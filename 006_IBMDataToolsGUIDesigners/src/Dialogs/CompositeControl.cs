@@ -103,7 +103,7 @@ namespace IBM.Data.Tools.db2vdbx
                 return null;
             try
             {
-                object component = grid[grid.Row, "COMPONENT"];
+                object component = grid[grid.Row, grid.Cols.IndexOf(grid.Cols["COMPONENT"])];
                 return component == null || component.ToString().Trim().Length == 0 ? null : component.ToString();
             }
             catch (Exception)
