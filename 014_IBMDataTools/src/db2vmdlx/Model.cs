@@ -293,7 +293,7 @@ namespace IBM.Data.Tools.db2vmdlx
 					String outError = null;
 					// Only the first DataSet in the results is processed; an error text is
 					// returned in place of XML, so callers cannot tell the two apart by type.
-					System.Collections.ArrayList retResultsList = task.RunSync(ref outError);
+					System.Collections.ArrayList retResultsList = task.RunSync(out outError);
 					if (null != outError && outError.Length != 0)
 						retXml = outError;
 					else if (null != retResultsList && retResultsList.Count != 0)
@@ -334,7 +334,7 @@ namespace IBM.Data.Tools.db2vmdlx
 						String outError = null;
 						// The sync results are not processed here, so on success this returns
 						// null; exceptions are swallowed and also give null.
-						task.RunSync(ref outError);
+						task.RunSync(out outError);
 						if (null != outError && outError.Length != 0)
 							retValue = outError;
 					}
@@ -451,7 +451,7 @@ namespace IBM.Data.Tools.db2vmdlx
 			try
 			{
 				TaskGetServerObjectDetails task = dataAccessServer.createTaskGetServerObjectDetails(objectType, owner, uniqueName, (TaskRequestorBase)this, taskManager, modelConn);
-				ArrayList retResults = task.RunSync(ref outError);
+				ArrayList retResults = task.RunSync(out outError);
 				// Every DataSet is processed into the cache, and the XML from the last non-empty
 				// one wins.
 				if (StringUtil.bIsStringValid(outError) == false && null != retResults && retResults.Count != 0)
@@ -639,17 +639,17 @@ namespace IBM.Data.Tools.db2vmdlx
 
 			switch (objectType)
 			{
-				case ObjectType.Table:
+				case ObjectType.TABLE:
 					deleteScript = "drop table ";
 					break;
-				case ObjectType.View:
+				case ObjectType.VIEW:
 					deleteScript = "drop view ";
 					break;	
 				
-				case ObjectType.StoredProcedure:
-					// On platform Z the routine is dropped by name; elsewhere by specific name, so
+				case ObjectType.SP:
+					// On OS390 the routine is dropped by name; elsewhere by specific name, so
 					// uniqueName is expected to hold the specific name.
-					if (DbPlatformName.Z == platformName)
+					if (DbPlatformName.OS390 == platformName)
 					{
 						deleteScript = "drop procedure ";
 					}
@@ -660,8 +660,8 @@ namespace IBM.Data.Tools.db2vmdlx
 					
 					break;
 
-				case ObjectType.UserDefinedFunction:
-					if (DbPlatformName.Z == platformName)
+				case ObjectType.UDF:
+					if (DbPlatformName.OS390 == platformName)
 					{
 						deleteScript = "drop function ";
 					}
@@ -671,8 +671,8 @@ namespace IBM.Data.Tools.db2vmdlx
 					}
 					break;
 
-				case ObjectType.DataConnection:
-					// DataConnection drops only the cache entry; with no script it returns false.
+				case ObjectType.CONNECTION:
+					// CONNECTION drops only the cache entry; with no script it returns false.
 					cacheUtil.removeObject(null, null, objectType, connName);
 					break;
 
@@ -689,7 +689,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				DbUtil.getQuotedNameForObject(ref tempOwner);
 				DbUtil.getQuotedNameForObject(ref tempUniqueName);				
 				
-				if (DbPlatformName.Z == platformName)
+				if (DbPlatformName.OS390 == platformName)
 				{
 					// Only for Z are the quoted parts trimmed before they are joined.
 					deleteScript = deleteScript + tempOwner.Trim() + "." + tempUniqueName.Trim();
@@ -700,7 +700,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				}
 
 				TaskExecuteScript taskExecuteScript = dataAccessServer.createTaskExecuteScript(deleteScript, "", null, taskManager, modelConn);
-				taskExecuteScript.RunSync(ref outError);
+				taskExecuteScript.RunSync(out outError);
 				// The cache entry is removed only after the server drop succeeded, so a failed
 				// drop leaves the cache unchanged.
 				if (null == outError || outError.Length == 0)
@@ -722,7 +722,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				setDefaultConnection(this.defaultConnectionName);		
 			}	
 			
-			cacheUtil.removeObject(null, null, ObjectType.DataConnection, connName);
+			cacheUtil.removeObject(null, null, ObjectType.CONNECTION, connName);
 		}
 
 		public void removeObject(string owner, string uniqueName, ObjectType objectType, string connName, DbPlatformName platformName, IntPtr handle, bool bCacheOnly)
@@ -785,7 +785,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				if (true == bRunSync)
 				{
 					String outError = null;
-					System.Collections.ArrayList retResultsList = task.RunSync(ref outError);
+					System.Collections.ArrayList retResultsList = task.RunSync(out outError);
 					if (null != outError && outError.Length != 0)
 						retXml = outError;
 					else if (null != retResultsList && retResultsList.Count != 0)
@@ -846,7 +846,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				if (true == bRunSync)
 				{
 					String outError = null;
-					System.Collections.ArrayList retResultsList = task.RunSync(ref outError);
+					System.Collections.ArrayList retResultsList = task.RunSync(out outError);
 					if (null != outError && outError.Length != 0)
 						retXml = outError;
 					else if (null != retResultsList && retResultsList.Count != 0)
@@ -913,7 +913,7 @@ namespace IBM.Data.Tools.db2vmdlx
 			if (null == filename || false == (filename.Length > 0))
 			{
 				TaskGetRoutineSource task = dataAccessServer.createTaskGetRoutineSource(objectType, owner,uniqueName, (TaskRequestorBase)this, taskManager, this.modelConn);
-				ArrayList retResults = task.RunSync(ref errorMessage);
+				ArrayList retResults = task.RunSync(out errorMessage);
 				// Get the routine source only from the first dataset of the results
 				if (StringUtil.bIsStringValid(errorMessage) == false && null != retResults && retResults.Count != 0)
 				{
@@ -1063,14 +1063,14 @@ namespace IBM.Data.Tools.db2vmdlx
 
 				// Only tables and views get options; for any other object type the options string
 				// stays empty apart from a statement separator.
-				if (ObjectType.Table == objectType)
+				if (ObjectType.TABLE == objectType)
 				{
 					// The name is wrapped in backslash-escaped double quotes so it reaches the
 					// command as a quoted, case-preserved identifier; the owner is passed without
 					// that quoting.
 					options = " -d " + modelConn.DatabaseAliasName + " -t \\\"" + tempName + "\\\" -z " + owner + " -a -e -l -x -c ";
 				}
-				else if (ObjectType.View == objectType)
+				else if (ObjectType.VIEW == objectType)
 				{
 					options = " -d " + modelConn.DatabaseAliasName + " -v \\\"" + tempName  + "\\\" -a -e -l -x -c ";
 				}
@@ -1078,7 +1078,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				// add the statement separator
 				string statementSeparator = null;
 				// The separator is appended only when a user setting exists and is a valid string.
-				if (UserSettingsUtil.getStatementSeparator(ref statementSeparator))
+				if (UserSettingsUtil.getStatementSeparator(out statementSeparator))
 				{
 					if (StringUtil.bIsStringValid(statementSeparator))
 					{
@@ -1093,7 +1093,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				if (true == bRunSync)
 				{
 					String outError = null;
-					System.Collections.ArrayList retResultsList = task.RunSync(ref outError);
+					System.Collections.ArrayList retResultsList = task.RunSync(out outError);
 					if (null != outError && outError.Length != 0)
 						retValue = outError;
 					else if (null != retResultsList && retResultsList.Count != 0)
@@ -1312,13 +1312,13 @@ namespace IBM.Data.Tools.db2vmdlx
 		public static bool getToolsSetting(string settingTag, string connName, out string settingVal)
 		{
 			settingVal = null;
-			return XmlUtil.getToolsSetting(settingTag, connName, CacheUtil.domInstance, ref settingVal);
+			return XmlUtil.getToolsSetting(settingTag, connName, CacheUtil.domInstance, out settingVal);
 		}
 
 		public static bool getToolsSetting(string settingTag, out string settingVal)
 		{
 			settingVal = null;
-			return XmlUtil.getToolsSetting( settingTag, CacheUtil.domInstance, ref settingVal);
+			return XmlUtil.getToolsSetting( settingTag, CacheUtil.domInstance, out settingVal);
 		}
 
 		public static bool setToolsSetting(string settingTag, string connName, string settingVal)
@@ -1335,14 +1335,14 @@ namespace IBM.Data.Tools.db2vmdlx
 		{
 			// Processes result sets from async tasks into the cache; listeners are notified even
 			// when the result is null, with null args.
-			traceMethodX.enter("TaskResultSetAdded", CTrace.traceComponents.trace_component_3, 1, "Model.cs", 10);
+			traceMethodX.enter("TaskResultSetAdded", CTrace.traceComponents.DataModel, 1, "Model.cs", 10);
 
 			//Process the cache and send event to listeners
 			ModelResultEventArgs args = null;
 			if (null != eventArgs.Result)
 			{
 				traceMethodX.xml(15, eventArgs.Result.GetXml());
-				args  = cacheUtil.ProcessResult((Task)sender, eventArgs.Result);
+				args  = cacheUtil.ProcessResult((db2vtask.Task)sender, eventArgs.Result);
 			}
 			OnModelResult(args);
 			traceMethodX.exit(20, 0);
@@ -1383,7 +1383,7 @@ namespace IBM.Data.Tools.db2vmdlx
 			{
 				TaskExecuteScript task = dataAccessServer.createTaskExecuteScript(sql, config,(TaskRequestorBase)tkListener, taskManager, modelConn);  
                 if (null != task)
-                    task.RunSync(ref errorStr);
+                    task.RunSync(out errorStr);
 			}
 			catch (Exception e)
 			{
@@ -1411,12 +1411,12 @@ namespace IBM.Data.Tools.db2vmdlx
 
                 switch (objectType)
                 {
-                    case ObjectType.Index:
+                    case ObjectType.INDEX:
                         // Only indexes and triggers have a script; any other type returns false
                         // without doing anything.
                         deleteScript = "drop index ";
                         break;
-                    case ObjectType.Trigger:
+                    case ObjectType.TRIGGER:
                         deleteScript = "drop trigger ";
                         break;
                 }
@@ -1438,7 +1438,7 @@ namespace IBM.Data.Tools.db2vmdlx
                         retVal = true;
                         return retVal;
                     }
-                    taskExecuteScript.RunSync(ref outError);
+                    taskExecuteScript.RunSync(out outError);
                     if (null == outError || outError.Length == 0)
                         cacheUtil.removeIndexesTriggers(owner, uniqueName, objectType, invocationObjType, modelConn, tableName, tableSchema);
                     else
@@ -1494,7 +1494,7 @@ namespace IBM.Data.Tools.db2vmdlx
 					return retValue;
 				
 				String outError = null;
-				System.Collections.ArrayList retResultsList = task.RunSync(ref outError);
+				System.Collections.ArrayList retResultsList = task.RunSync(out outError);
 
 				if (null != outError && outError.Length != 0)
 					retValue = outError;
