@@ -166,6 +166,14 @@ namespace IBM.Data.Tools.GUI.Designers
             _postInitialize();
         }
 
+        /// <summary>
+        /// Initializes the widget as a child of the manager, with the manager's user data.
+        /// </summary>
+        public void Initialize(IBMVSWidgetManager manager)
+        {
+            Initialize(manager, null);
+        }
+
         internal void _postInitialize()
         {
             if (this.UIManager != null)

@@ -537,6 +537,14 @@ namespace IBM.Data.Tools.GUI.Designers
 
         internal void CallOnClose(object sender, IBMVSDesignerCloseEventArgs args)
         {
+            OnClose(sender, args);
+        }
+
+        /// <summary>
+        /// The designer's window is being closed: OnCloseHandler is raised.
+        /// </summary>
+        protected virtual void OnClose(object sender, IBMVSDesignerCloseEventArgs args)
+        {
             if (OnCloseHandler != null)
                 OnCloseHandler(sender, args);
         }

@@ -525,6 +525,20 @@ namespace IBM.Data.Tools.GUI.Designers
         }
 
         /// <summary>
+        /// Takes the widget, with its section if it has one, out of the view.
+        /// </summary>
+        public void RemoveSection(Control widget)
+        {
+            Control shown = ListOfSections[widget] as Control;
+            if (shown == null)
+                shown = widget;
+            if (shown.Parent != null)
+                shown.Parent.Controls.Remove(shown);
+            ListOfSections.Remove(widget);
+            m_collapsedSections.Remove(widget);
+        }
+
+        /// <summary>
         /// Puts the control in the place of the widget (in its section, if it has one).
         /// </summary>
         public void ReplaceSection(IBMVSWidgetCore oldWidget, Control newControl)
