@@ -5,7 +5,6 @@ using EnvDTE;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vmdlx;
 using System.Runtime.InteropServices;
-using IBM.Data.Tools.db2vtask;
 using IBM.Data.Tools.db2vcxml;
 using System.Xml;
 using System.Windows.Forms;

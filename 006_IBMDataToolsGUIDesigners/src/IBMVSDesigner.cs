@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using IBM.Data.Tools;
 using IBM.Data.Tools.BravoZa;
 using Microsoft.VisualStudio.Data;
-using IBM.Data.Tools.db2vdbg;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.Designer.Common;
