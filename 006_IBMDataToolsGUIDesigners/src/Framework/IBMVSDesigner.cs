@@ -296,12 +296,12 @@ namespace IBM.Data.Tools.GUI.Designers
             return m_designer.CreateAndAppendNode(nodeTagName, parent);
         }
 
-        public void ToXML()
+        public virtual void ToXML()
         {
             m_designer.ToXML();
         }
 
-        public void FromXML()
+        public virtual void FromXML()
         {
             m_designer.FromXML();
         }
