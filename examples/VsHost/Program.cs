@@ -79,6 +79,7 @@ namespace VsHost
                     Console.WriteLine("{0}: its initialisation failed: {1}", name, e.GetBaseException().Message);
                 }
             }
+            OfferDataServices(shell, addIn);
             if (job == null)
             {
                 Console.WriteLine("jobs: " + string.Join(", ", Jobs.Select(j => j.Name)));
@@ -90,6 +91,25 @@ namespace VsHost
                 Application.Run(Application.OpenForms[0]);
             }
             return result;
+        }
+
+        /// <summary>
+        /// Server Explorer's data services, which the packages ask for: the DB2 provider (when its
+        /// package is in the build) and a connection to the DB2 server, named after its database.
+        /// </summary>
+        private static void OfferDataServices(Shell shell, Assembly addIn)
+        {
+            DataProviderObjectFactory factory = null;
+            try
+            {
+                factory = Factory(shell, addIn);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("{0}: no object factory: {1}", Provider, e.GetBaseException().Message);
+            }
+            string database = (string)new System.Data.Common.DbConnectionStringBuilder { ConnectionString = ConnectionString }["Database"];
+            shell.OfferDataServices(factory == null ? new DataProvider[0] : new[] { factory.DataProvider }, Tuple.Create(database, DB2Provider, ConnectionString));
         }
 
         /// <summary>

@@ -9,6 +9,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.Win32;
 using IOleServiceProvider = Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
@@ -94,7 +95,11 @@ namespace VsHost
                 ("get_OutputWindowPanes", a => StandIn.Of<EnvDTE.OutputWindowPanes>(("Add", b => outputPane))));
             EnvDTE.Window output = StandIn.Of<EnvDTE.Window>(("get_Object", a => outputWindow), ("Activate", a => null));
             EnvDTE.Windows windows = StandIn.Of<EnvDTE.Windows>(("Item", a => EnvDTE.Constants.vsWindowKindOutput.Equals(a[0]) ? output : null));
-            Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null), ("get_Windows", a => windows)), typeof(EnvDTE.DTE));
+            // No command bar is there: the add-in finds none of the toolbars and menus it looks for.
+            Microsoft.VisualStudio.CommandBars.CommandBars commandBars = StandIn.Of<Microsoft.VisualStudio.CommandBars.CommandBars>(
+                ("GetEnumerator", a => new object[0].GetEnumerator()));
+            Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null), ("get_Windows", a => windows),
+                ("get_CommandBars", a => commandBars), ("get_Globals", a => null)), typeof(EnvDTE.DTE));
             Offer(StandIn.Of<ILocalRegistry2>(("GetLocalRegistryRoot", a => { a[0] = RegistryRoot; return VSConstants.S_OK; })), typeof(SLocalRegistry), typeof(ILocalRegistry2));
             RegisterAddIn();
         }
@@ -112,6 +117,27 @@ namespace VsHost
             {
                 key.SetValue("Codebase", Path.GetDirectoryName(this.addIn.Location) + @"\" + Path.GetFileName(this.addIn.Location));
             }
+        }
+
+        /// <summary>
+        /// The data services of Visual Studio's Server Explorer (asked for by their classes): the data
+        /// providers registered and, for each connection given (its name, provider and connection
+        /// string), a data connection in the explorer.
+        /// </summary>
+        public void OfferDataServices(DataProvider[] providers, params Tuple<string, Guid, string>[] connections)
+        {
+            DataProviderManager providerManager = new DataProviderManager(providers);
+            DataConnectionFactory connectionFactory = new DataConnectionFactory(providerManager, null);
+            DataConnectionManager connectionManager = new DataConnectionManager(connectionFactory);
+            DataExplorerConnectionManager explorer = new DataExplorerConnectionManager(providerManager, connectionManager);
+            foreach (Tuple<string, Guid, string> connection in connections.Where(c => providerManager.GetDataProvider(c.Item2) != null))
+            {
+                explorer.AddConnection(connection.Item1, connection.Item2, connection.Item3, false);
+            }
+            Offer(providerManager, typeof(DataProviderManager));
+            Offer(connectionFactory, typeof(DataConnectionFactory));
+            Offer(connectionManager, typeof(DataConnectionManager));
+            Offer(explorer, typeof(DataExplorerConnectionManager));
         }
 
         private void Offer(object service, params Type[] ids)

@@ -140,6 +140,8 @@ namespace Microsoft.VisualStudio.Data
 	}
 
 	/// <summary>Makes data connections through the registered providers.</summary>
+	// A service of the shell, asked for by its class: the GUID the shell knows it by (Mono gives a class without one the empty GUID).
+	[System.Runtime.InteropServices.Guid("CE1EB461-6642-4A00-A8B1-97CFDB51C946")]
 	public sealed class DataConnectionFactory
 	{
 		private readonly DataProviderManager _providers;
@@ -185,6 +187,8 @@ namespace Microsoft.VisualStudio.Data
 	/// Keeps one data connection for each provider and connection string, shared by all who ask
 	/// for it.
 	/// </summary>
+	// A service of the shell, asked for by its class: the GUID the shell knows it by (Mono gives a class without one the empty GUID).
+	[System.Runtime.InteropServices.Guid("4099E890-77B6-4F45-9E60-79E7BD389A25")]
 	public sealed class DataConnectionManager
 	{
 		private readonly DataConnectionFactory _factory;

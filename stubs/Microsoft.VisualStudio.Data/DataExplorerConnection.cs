@@ -71,6 +71,8 @@ namespace Microsoft.VisualStudio.Data
 	}
 
 	/// <summary>The connections of the data explorer.</summary>
+	// A service of the shell, asked for by its class: the GUID the shell knows it by (Mono gives a class without one the empty GUID).
+	[System.Runtime.InteropServices.Guid("893C4A00-E67B-44CF-A58E-E662AB6A5569")]
 	public sealed class DataExplorerConnectionManager
 	{
 		private readonly DataProviderManager _providers;

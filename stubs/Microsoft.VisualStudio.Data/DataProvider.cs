@@ -72,6 +72,8 @@ namespace Microsoft.VisualStudio.Data
 	}
 
 	/// <summary>The data providers Visual Studio knows.</summary>
+	// A service of the shell, asked for by its class: the GUID the shell knows it by (Mono gives a class without one the empty GUID).
+	[System.Runtime.InteropServices.Guid("E920EE40-9B58-496E-9FC5-AB0635411E8B")]
 	public sealed class DataProviderManager
 	{
 		private readonly List<DataProvider> _providers = new List<DataProvider>();
