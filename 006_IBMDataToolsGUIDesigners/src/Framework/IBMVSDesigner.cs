@@ -370,6 +370,24 @@ namespace IBM.Data.Tools.GUI.Designers
         }
 
         /// <summary>
+        /// Closes the designer: its document window closes without saving (FRAMECLOSE_NoSave) and
+        /// the window's closing tells the designer; a designer without a window is told at once.
+        /// </summary>
+        public void Close()
+        {
+            IVsWindowFrame frame = WindowFrame;
+            if (frame != null)
+            {
+                frame.CloseFrame((uint)__FRAMECLOSE.FRAMECLOSE_NoSave);
+                return;
+            }
+            if (!m_designerBeingClosed)
+            {
+                CallTheOnClosingEventCallBackHandler();
+            }
+        }
+
+        /// <summary>
         /// The buttons of the designer's toolbars follow the state of their items.
         /// </summary>
         public void CheckToolbarState()

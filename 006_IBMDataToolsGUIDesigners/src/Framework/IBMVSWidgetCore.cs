@@ -69,7 +69,7 @@ namespace IBM.Data.Tools.GUI.Designers
             set { m_userData = value; }
         }
 
-        public object Value
+        public virtual object Value
         {
             get { return m_value; }
             set { m_value = value; }
