@@ -738,12 +738,12 @@ namespace IBM.Data.Tools.GUI.Designers
                 return assemblyName;
             }
 
-            // Any path whose file name is landanex.dll, ignoring case, is redirected to
-            // ExtensionUtil.ToolsLocation. For example, "old\LandaNex.DLL" becomes
-            // ToolsLocation combined with "LandaNex.dll".
+            // Any path whose file name is landanex.dll, ignoring case, is redirected to the
+            // assembly of the designer framework: this build compiles the designers (022) into
+            // it, and has no LandaNex.dll.
             if (Path.GetFileName(assemblyName).Equals("landanex.dll", StringComparison.OrdinalIgnoreCase))
             {
-                return Path.Combine(ExtensionUtil.ToolsLocation, "LandaNex.dll");
+                return typeof(IBMVSDesignerFactory).Assembly.Location;
             }
             return assemblyName;
         }
