@@ -31,18 +31,18 @@ namespace IBM.Data.Tools.Debugger
 		internal DebuggerProjectFlavor(DebuggerPackage package)
 		{
 			this.isEnabled = true;
-			TraceLog trace = new TraceLog("constructor", TraceKinds.TraceCategory.Debugger, 3, traceSource);
+			Trace trace = new Trace("constructor", CTrace.traceComponents.Debugger, 3, traceSource);
 			this.debuggerPackage = package;
-			trace.Exit(0, 0);
+			trace.exit(0, 0);
 		}
 
 		protected override void Close()
 		{
-			TraceLog trace;
+			Trace trace;
 			try
 			{
-				trace = new TraceLog("Close", TraceKinds.TraceCategory.Debugger, 3, traceSource);
-				trace.Exit(0, 0);
+				trace = new Trace("Close", CTrace.traceComponents.Debugger, 3, traceSource);
+				trace.exit(0, 0);
 			}
 			finally
 			{
@@ -52,7 +52,7 @@ namespace IBM.Data.Tools.Debugger
 
 		protected override void ReleaseInnerObjects()
 		{
-			TraceLog trace = new TraceLog("CloseInner", TraceKinds.TraceCategory.Debugger, 2, traceSource);
+			Trace trace = new Trace("CloseInner", CTrace.traceComponents.Debugger, 2, traceSource);
 			base.ReleaseInnerObjects();
 			if (Marshal.IsComObject(this.innerProjectObject))
 			{
@@ -67,7 +67,7 @@ namespace IBM.Data.Tools.Debugger
 				}
 				innerCfgProvider = null;
 			}
-			trace.Exit(0, 0);
+			trace.exit(0, 0);
 		}
 
 
@@ -75,7 +75,7 @@ namespace IBM.Data.Tools.Debugger
 
 		protected override void InitializeForOuter(string fileName, string location, string name, uint flags, ref Guid guidProject, out bool cancel)
 		{
-			TraceLog trace = new TraceLog("InitializeForOuter {0}", TraceKinds.TraceCategory.Debugger, 2, fileName);
+			Trace trace = new Trace("InitializeForOuter {0}", CTrace.traceComponents.Debugger, 2, fileName);
 			base.InitializeForOuter(fileName, location, name, flags, ref guidProject, out cancel);
 
 			object extObject;
@@ -83,40 +83,37 @@ namespace IBM.Data.Tools.Debugger
 			EnvDTE.Project project = (EnvDTE.Project) extObject;
 			if (project.Globals.get_VariableExists(flagVariableName))
 			{
-				string propValue = (string) project.Globals.get_VariableValue(flagVariableName);
+				string propValue = (string) project.Globals[flagVariableName];
 				this.isEnabled = propValue.CompareTo("true") == 0 ? false : true;
 			}
 
-			trace.Exit(0, 0);
+			trace.exit(0, 0);
 		}
 
 		protected override void SetInnerProject(IntPtr innerIUnknown)
 		{
-			TraceLog trace = new TraceLog("SetInnerProject", TraceKinds.TraceCategory.Debugger, 2, traceSource);
+			Trace trace = new Trace("SetInnerProject", CTrace.traceComponents.Debugger, 2, traceSource);
 			object inner = null;
 
 			inner = Marshal.GetObjectForIUnknown(innerIUnknown);
-
-			if (fallbackPackage == null) fallbackPackage = this.debuggerPackage;
 
 			base.SetInnerProject(innerIUnknown);
 			this.innerProjectObject = inner;
 			this.innerCfgProvider = inner as IVsProjectFlavorCfgProvider;
 
-			trace.Exit(0, 0);
+			trace.exit(0, 0);
 		}
 
 		protected override void OnAggregationComplete()
 		{
-			TraceLog trace = new TraceLog("OnAggregationComplete", TraceKinds.TraceCategory.Debugger, 2, traceSource);
+			Trace trace = new Trace("OnAggregationComplete", CTrace.traceComponents.Debugger, 2, traceSource);
 			base.OnAggregationComplete();
-			this.debuggerPackage.EnableSchemaProperty();
-			trace.Exit(0, 0);
+			trace.exit(0, 0);
 		}
 
 		protected override int GetProperty(uint itemId, int propId, out object property)
 		{
-			TraceLog trace = new TraceLog("GetProperty", TraceKinds.TraceCategory.Debugger, 5, traceSource);
+			Trace trace = new Trace("GetProperty", CTrace.traceComponents.Debugger, 5, traceSource);
 			int hr = 0;
 
 			if (!this.isEnabled) 
@@ -142,14 +139,14 @@ namespace IBM.Data.Tools.Debugger
 				}
 			}
 
-			trace.Exit(0, hr);
+			trace.exit(0, hr);
 			return hr;
 		}
 
 		// System hook, get_ExtObject
 		private int GetExtObjectProperty(uint itemId, int propId, out object property)
 		{
-			TraceLog trace = new TraceLog("GetExtObjectProperty", TraceKinds.TraceCategory.Debugger, 5, traceSource);
+			Trace trace = new Trace("GetExtObjectProperty", CTrace.traceComponents.Debugger, 5, traceSource);
 			int hr = 0;
 
 			if (null != this.innerHierarchy) 
@@ -161,26 +158,26 @@ namespace IBM.Data.Tools.Debugger
 				hr = base.GetProperty(itemId, propId, out property);
 			}
 
-			trace.Exit(0, hr);
+			trace.exit(0, hr);
 			return hr;
 		}
 
 		// Adds the debugger page to the configuration property pages
 		private int GetConfigPropertyPagesProperty(uint itemId, int propId, out object property)
 		{
-			TraceLog trace = new TraceLog("GetConfigPropertyPagesProperty", TraceKinds.TraceCategory.Debugger, 4, traceSource);
+			Trace trace = new Trace("GetConfigPropertyPagesProperty", CTrace.traceComponents.Debugger, 4, traceSource);
 			int hr = 0;
 			ErrorHandler.ThrowOnFailure(base.GetProperty(itemId, propId,  out property));
 			string pageList = ((string) property).ToUpper(System.Globalization.CultureInfo.InvariantCulture);
 			property = pageList + ';' + typeof(DB2SQLDebuggerPropertyPage).GUID.ToString("B");
 			hr = VSConstants.S_OK;
-			trace.Exit(0, hr);
+			trace.exit(0, hr);
 			return hr;
 		}
 
 		int IVsProjectFlavorCfgProvider.CreateProjectFlavorCfg(IVsCfg pCfg, out IVsProjectFlavorCfg ppFlavorCfg)
 		{
-			TraceLog trace = new TraceLog("CreateProjectFlavorCfg", TraceKinds.TraceCategory.Debugger, 2, traceSource);
+			Trace trace = new Trace("CreateProjectFlavorCfg", CTrace.traceComponents.Debugger, 2, traceSource);
 			int hr = 0;
 
 			IVsProjectFlavorCfg innerProjectFlavorCfg = null;
@@ -188,10 +185,10 @@ namespace IBM.Data.Tools.Debugger
 			if (this.innerCfgProvider != null)
 			    this.innerCfgProvider.CreateProjectFlavorCfg(pCfg, out innerProjectFlavorCfg);
 
-			FlavoredConfig flavorCfg = new FlavoredConfig(pCfg, innerProjectFlavorCfg);
+			DebuggerLauncherCfg flavorCfg = new DebuggerLauncherCfg(pCfg, innerProjectFlavorCfg);
 			ppFlavorCfg = flavorCfg;
 
-			trace.Exit(0, hr);
+			trace.exit(0, hr);
 			return hr;
 		}
 	}

@@ -1,29 +1,12 @@
 using System.Linq;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.ADO.NET.UI;
-using IBM.Data.Tools.Bridge;
-using IBM.Data.Tools.db2vcCommon;
-using IBM.Data.Tools.db2vcusr;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2vdbg;
-using IBM.Data.Tools.db2vmdl;
-using IBM.Data.Tools.db2vstrc;
 using IBM.Data.Tools.db2vstrt;
-using IBM.Data.Tools.Exports.Common;
-using IBM.Data.Tools.GUI.Designers.Common;
-using IBM.Data.Tools.GUI.Designers.Design.Srs;
-using IBM.Data.Tools.GUI.Designers.Designers.Common;
-using IBM.Data.Tools.GUI.Designers.XML;
 using IBM.Data.Tools.GUI.Designers.XMLSchema;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Packages.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.Package.Common;
-using IBM.Data.Tools.Provider.Package.UIDatasource;
-using IBM.Data.Tools.RoutineGenerator.OtherRoutineGenerator;
-using IBM.Data.Tools.Server.Management.UI.M4P.DEFormV2;
-using IBM.Data.Tools.SQLDEDesigner;
-using IBM.Data.Tools.Thin.Diagnostic;
 
 using System;
 using System.Collections;
@@ -40,6 +23,9 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
+using XmlSchema = System.Xml.Schema.XmlSchema;
+using XmlObjectUtil = IBM.Data.Tools.Utilities.Common.XmlObjectUtil;
+using RootSelectionForm = RenbeVio.XML.RootSelectionForm;
 
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
@@ -569,9 +555,9 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
             this.toolStripComboBox1.ComboBox.KeyDown += new KeyEventHandler(this.ComboBox_KeyDown);
             this.toolStripComboBox1.ComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
             string fontName = null;
-            UserSettingsUtil.getFontName(ref fontName);
+            UserSettingsUtil.getFontName(out fontName);
             float fontSize = 0;
-            UserSettingsUtil.getFontSize(ref fontSize);
+            UserSettingsUtil.getFontSize(out fontSize);
             f = new Font(fontName, fontSize, this.Font.Style);
             fc.DiagramStyle.FontFamily = fontName;
             fc.DiagramStyle.FontSize = fontSize;
@@ -3229,7 +3215,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
           try
               { 
                VSCommand sqlCmd = vsConn.CreateCommand(selectQuery, System.Data.CommandType.Text);
-               dataTable = sqlCmd.GetDataTable(IBM.Data.Tools.Provider.Common.VSTransactionOption.TXNREQ);
+               dataTable = sqlCmd.GetDataTable(IBM.Data.Tools.Provider.Common.VSTransactionOption.Commit);
           }
              catch (VSCommandException cnox)
           {
@@ -3277,7 +3263,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
           }
 
               VSCommand sqlCmd = vsConn.CreateCommand(selectQuery, System.Data.CommandType.Text);
-              dataTable = sqlCmd.GetDataTable(IBM.Data.Tools.Provider.Common.VSTransactionOption.TXNREQ);
+              dataTable = sqlCmd.GetDataTable(IBM.Data.Tools.Provider.Common.VSTransactionOption.Commit);
 
               // The id comes from the first row; no match throws and ends in the message box. The
               // id is appended to the second query as read from the catalog.
@@ -3296,7 +3282,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
               }
 
               sqlCmd = vsConn.CreateCommand(selectQuery, System.Data.CommandType.Text);
-              dataTable = sqlCmd.GetDataTable(IBM.Data.Tools.Provider.Common.VSTransactionOption.TXNREQ);
+              dataTable = sqlCmd.GetDataTable(IBM.Data.Tools.Provider.Common.VSTransactionOption.Commit);
 
           }
           catch (VSCommandException cnox)

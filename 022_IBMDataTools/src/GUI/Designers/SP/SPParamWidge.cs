@@ -98,7 +98,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 			this.columnPropertiesWidget1.IncludeConnectionXML = true;
 			this.columnPropertiesWidget1.Location = new System.Drawing.Point(353, 30);
 			this.columnPropertiesWidget1.MasterModelDOM = null;
-			this.columnPropertiesWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.VISUAL_EDITOR;
+			this.columnPropertiesWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.columnPropertiesWidget1.ModelDOMXpath = null;
 			this.columnPropertiesWidget1.Name = "columnPropertiesWidget1";
 			this.columnPropertiesWidget1.OriginalMasterModelDOM = null;
@@ -139,7 +139,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 			this.spParamGridWidget1.IncludeConnectionXML = true;
 			this.spParamGridWidget1.Location = new System.Drawing.Point(3, 30);
 			this.spParamGridWidget1.MasterModelDOM = null;
-			this.spParamGridWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.VISUAL_EDITOR;
+			this.spParamGridWidget1.Mode = IBMVSCodeGenerator.CodeGeneratorMode.CREATE;
 			this.spParamGridWidget1.ModelDOMXpath = null;
 			this.spParamGridWidget1.Name = "spParamGridWidget1";
 			this.spParamGridWidget1.OriginalMasterModelDOM = null;
@@ -186,7 +186,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 				// import.
 				IBMVSDesignerView ibmVsDesignerView = this.UIManager as IBMVSDesignerView;
 				StoredProcedure sp = new StoredProcedure();
-				Function function = new Function();
+				IBM.Data.Tools.BravoZa.Function function = new IBM.Data.Tools.BravoZa.Function();
 				Type obj1 = sp.GetType();
 				object inputObject1 = ibmVsDesignerView.ParentDesigner.InputObject;
 				if (inputObject1.GetType().Equals(obj1))
@@ -201,7 +201,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 					object inputObject2 = ibmVsDesignerView.ParentDesigner.InputObject;
 					if (inputObject2.GetType().Equals(obj2))
 					{
-						function = ibmVsDesignerView.ParentDesigner.InputObject as Function;
+						function = ibmVsDesignerView.ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.Function;
 						// This tests sp, not function, and sp still holds the new instance made
 						// above, so the function branch always takes function.Parent.
 						if (sp != null)
@@ -280,7 +280,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 				// Row and column change handling is suppressed while the grid is cleared, so the
 				// clear does not fire per-row cell logic.
 				this.spParamGridWidget1.SkipEnterCell_And_AfterRowColChange = true;
-				this.spParamGridWidget1.gridColumns.ClearAll(IBM.Data.Tools.Widgets.GridControlWidget.CLEAR_OPTION.CLEAR_USER_DATA);
+				this.spParamGridWidget1.gridColumns.ClearAll(IBM.Data.Tools.Widgets.GridControlWidget.CLEAR_OPTION.ContentOnly);
 				this.spParamGridWidget1.SkipEnterCell_And_AfterRowColChange = false;
 				IEnumerator enumSPParams = sp.ParamList.Keys.GetEnumerator();
 				IBM.Data.Tools.Property.SPParamProperties spParamPropertiesInst = null;
@@ -368,7 +368,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 				if (parentCol == null) return;
 
 				StoredProcedure sp = new StoredProcedure();
-				Function function = new Function();
+				IBM.Data.Tools.BravoZa.Function function = new IBM.Data.Tools.BravoZa.Function();
 				IBMVSDesignerView ibmVsDesignerView = this.UIManager as IBMVSDesignerView;
 				if (ibmVsDesignerView.ParentDesigner.InputObject.GetType().Equals(sp.GetType()))
 				{
@@ -377,7 +377,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 				}
 				else if (ibmVsDesignerView.ParentDesigner.InputObject.GetType().Equals(function.GetType()))
 				{
-					function = ibmVsDesignerView.ParentDesigner.InputObject as Function;
+					function = ibmVsDesignerView.ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.Function;
 					if (function == null) return;
 				}
 				if (this.dc == null) return;
