@@ -107,22 +107,32 @@ namespace VsHost
         }
 
         /// <summary>
-        /// Server Explorer's data services, which the packages ask for: the DB2 provider (when its
-        /// package is in the build) and a connection to the DB2 server, named after its database.
+        /// Server Explorer's data services, which the packages ask for: the data providers whose
+        /// packages are in the build (DB2, Informix) and a connection to each one's server, named
+        /// after its database.
         /// </summary>
         private static void OfferDataServices(Shell shell, Assembly addIn)
         {
-            DataProviderObjectFactory factory = null;
-            try
+            List<DataProvider> providers = new List<DataProvider>();
+            List<Tuple<string, Guid, string>> connections = new List<Tuple<string, Guid, string>>();
+            foreach (Source source in new[] { DB2, Informix })
             {
-                factory = Factory(shell, addIn);
+                try
+                {
+                    DataProviderObjectFactory factory = Factory(shell, addIn, source);
+                    if (factory != null)
+                    {
+                        providers.Add(factory.DataProvider);
+                        string database = (string)new System.Data.Common.DbConnectionStringBuilder { ConnectionString = source.ConnectionString }["Database"];
+                        connections.Add(Tuple.Create(database, source.Provider, source.ConnectionString));
+                    }
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("{0}: no object factory: {1}", source.Package, e.GetBaseException().Message);
+                }
             }
-            catch (Exception e)
-            {
-                Console.WriteLine("{0}: no object factory: {1}", Provider, e.GetBaseException().Message);
-            }
-            string database = (string)new System.Data.Common.DbConnectionStringBuilder { ConnectionString = ConnectionString }["Database"];
-            shell.OfferDataServices(factory == null ? new DataProvider[0] : new[] { factory.DataProvider }, Tuple.Create(database, DB2Provider, ConnectionString));
+            shell.OfferDataServices(providers.ToArray(), connections.ToArray());
         }
 
         /// <summary>
