@@ -49,6 +49,7 @@ namespace VsHost
                     a[10] = (int)MessageBox.Show((string)a[3], (string)a[2], (MessageBoxButtons)(int)a[6], icons[(int)a[8]]);
                     return VSConstants.S_OK;
                 }),
+                ("SetWaitCursor", a => { Cursor.Current = Cursors.WaitCursor; return VSConstants.S_OK; }),
                 ("GetDialogOwnerHwnd", a => { a[0] = Form.ActiveForm != null ? Form.ActiveForm.Handle : IntPtr.Zero; return VSConstants.S_OK; }),
                 ("CreateToolWindow", a => { a[9] = Frame.Of(this, a[2] as IVsWindowPane, (string)a[7]); return VSConstants.S_OK; })),
                 typeof(SVsUIShell), typeof(IVsUIShell));
@@ -98,8 +99,10 @@ namespace VsHost
             // No command bar is there: the add-in finds none of the toolbars and menus it looks for.
             Microsoft.VisualStudio.CommandBars.CommandBars commandBars = StandIn.Of<Microsoft.VisualStudio.CommandBars.CommandBars>(
                 ("GetEnumerator", a => new object[0].GetEnumerator()));
+            // Like Visual Studio's, it is a service provider too (the shell's services).
             Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null), ("get_Windows", a => windows),
-                ("get_CommandBars", a => commandBars), ("get_Globals", a => null)), typeof(EnvDTE.DTE));
+                ("get_CommandBars", a => commandBars), ("get_Globals", a => null),
+                ("QueryService", a => { Guid sid = (Guid)a[0], iid = (Guid)a[1]; IntPtr p; int hr = QueryService(ref sid, ref iid, out p); a[2] = p; return hr; })), typeof(EnvDTE.DTE));
             Offer(StandIn.Of<ILocalRegistry2>(("GetLocalRegistryRoot", a => { a[0] = RegistryRoot; return VSConstants.S_OK; })), typeof(SLocalRegistry), typeof(ILocalRegistry2));
             RegisterAddIn();
         }
