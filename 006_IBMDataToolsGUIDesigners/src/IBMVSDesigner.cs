@@ -11,8 +11,6 @@ using System.Collections.Generic;
 using IBM.Data.Tools;
 using IBM.Data.Tools.BravoZa;
 using Microsoft.VisualStudio.Data;
-using IBM.Data.Tools.db2vmdl;
-using IBM.Data.Tools.db2vdbg;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.Designer.Common;
@@ -278,13 +276,13 @@ namespace IBM.Data.Tools.GUI.Designers
 
                 foreach (XmlNode xmddesFactory in nodeList)
                 {
-                    asesmblyName = Utilities.GetChildNodeToString(xmddesFactory, "FACTORY_ASSEMBLY_NAME");
+                    asesmblyName = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(xmddesFactory, "FACTORY_ASSEMBLY_NAME");
 
                     //  Next line is here to account for future refactoring of LandaNex.dll assembly.  If it
                     //  gets refactored again, this is to trap for the incorrect assembly name within the vs wizard template vsfs
                     asesmblyName = lookForInternalFactories(asesmblyName);
 
-                    className = Utilities.GetChildNodeToString(xmddesFactory, "FACTORY_CLASS_NAME");
+                    className = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(xmddesFactory, "FACTORY_CLASS_NAME");
 
                     // load the assembly using this line below
                     IBMVSDesignerFactory desFactory = null;
@@ -292,7 +290,7 @@ namespace IBM.Data.Tools.GUI.Designers
          
                     // Creates the factory by class name from the named assembly. A failure here
                     // throws into the catch below.
-                    object factPlugIn = Utilities.InstantiateTheObject(className, asesmblyName);
+                    object factPlugIn = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.InstantiateTheObject(className, asesmblyName);
                     string tempAsmbly = factPlugIn.GetType().Assembly.CodeBase;
                     string tempAsmblyAssemblyQualifiedName = factPlugIn.GetType().AssemblyQualifiedName;
                     string tempBaseType = factPlugIn.GetType().BaseType.Name;
@@ -579,7 +577,7 @@ namespace IBM.Data.Tools.GUI.Designers
             string className;
             factory.GetDesignerInfo(out assemblyName, out className);
 
-            des =  Utilities.InstantiateTheObject(className, assemblyName) as IBMVSDesigner;
+            des =  IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.InstantiateTheObject(className, assemblyName) as IBMVSDesigner;
             // SortedList.Add throws ArgumentException if keyID is already present. GetDesigner
             // only gets here after checking that the key is absent.
             ListOfDesigners.Add(keyID, des);
@@ -740,12 +738,12 @@ namespace IBM.Data.Tools.GUI.Designers
                 return assemblyName;
             }
 
-            // Any path whose file name is landanex.dll, ignoring case, is redirected to
-            // ExtensionUtil.ToolsLocation. For example, "old\LandaNex.DLL" becomes
-            // ToolsLocation combined with "LandaNex.dll".
+            // Any path whose file name is landanex.dll, ignoring case, is redirected to the
+            // assembly of the designer framework: this build compiles the designers (022) into
+            // it, and has no LandaNex.dll.
             if (Path.GetFileName(assemblyName).Equals("landanex.dll", StringComparison.OrdinalIgnoreCase))
             {
-                return Path.Combine(ExtensionUtil.ToolsLocation, "LandaNex.dll");
+                return typeof(IBMVSDesignerFactory).Assembly.Location;
             }
             return assemblyName;
         }

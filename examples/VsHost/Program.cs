@@ -109,6 +109,7 @@ namespace VsHost
                     Console.WriteLine("{0}: its initialisation failed: {1}", name, e.GetBaseException().Message);
                 }
             }
+            OfferDataServices(shell, addIn);
             if (job == null)
             {
                 Console.WriteLine("jobs: " + string.Join(", ", Jobs.Select(j => j.Name)));
@@ -141,6 +142,35 @@ namespace VsHost
             Console.WriteLine("{0}: {1}", job.Name, verb.Text);
             verb.Invoke();
             return 0;
+        }
+
+        /// <summary>
+        /// Server Explorer's data services, which the packages ask for: the data providers whose
+        /// packages are in the build (DB2, Informix) and a connection to each one's server, named
+        /// after its database.
+        /// </summary>
+        private static void OfferDataServices(Shell shell, Assembly addIn)
+        {
+            List<DataProvider> providers = new List<DataProvider>();
+            List<Tuple<string, Guid, string>> connections = new List<Tuple<string, Guid, string>>();
+            foreach (Source source in new[] { DB2, Informix })
+            {
+                try
+                {
+                    DataProviderObjectFactory factory = Factory(shell, addIn, source);
+                    if (factory != null)
+                    {
+                        providers.Add(factory.DataProvider);
+                        string database = (string)new System.Data.Common.DbConnectionStringBuilder { ConnectionString = source.ConnectionString }["Database"];
+                        connections.Add(Tuple.Create(database, source.Provider, source.ConnectionString));
+                    }
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("{0}: no object factory: {1}", source.Package, e.GetBaseException().Message);
+                }
+            }
+            shell.OfferDataServices(providers.ToArray(), connections.ToArray());
         }
 
         /// <summary>
