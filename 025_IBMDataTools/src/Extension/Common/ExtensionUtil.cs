@@ -316,7 +316,7 @@ namespace IBM.Data.Tools.Extension.Common
 				vsnetLocation = System.IO.Path.GetDirectoryName(vsnetLocation);
 
 				//remove version of product we're installing in from the path
-				vsnetLocation = vsnetLocation.Substring(0, vsnetLocation.LastIndexOf("\\")+1);
+				vsnetLocation = vsnetLocation.Substring(0, vsnetLocation.LastIndexOf(System.IO.Path.DirectorySeparatorChar)+1);
 
 				// Example: "C:\P\a\b" becomes "C:\P\" and then "C:\P\tools\vsnet\vs2010".
 				vsnetLocation += @"tools\vsnet\vs2010";
