@@ -343,8 +343,10 @@ namespace IBM.Selnetec.IO
             // Update the end of the file pointer incrementing it by the count.
             writeFilePointer += count;
 
-            // Set the file length to the new write file pointer.
-            base.SetLength(writeFilePointer);
+            // Set the file length to the new write file pointer while the ring is not yet full
+            // (once it is, the old data past the writer stays to be overwritten).
+            if (base.Length < MaxFileLength)
+                base.SetLength(writeFilePointer);
 
             // Check whether we have reached or passed the maximum
             // file length and, if true, write the file at its next position,
