@@ -218,10 +218,8 @@ namespace IBM.Data.Tools.db2vcxml
             return found;
          }
 
-         if (platformName == DbPlatformName.NONE)
-         {
-            found = false;
-         }
+         // A platform other than NONE is what the search found.
+         found = platformName != DbPlatformName.NONE;
 
          s_tsPlatformName.TraceText(205, platformName.ToString());
          s_tsPlatformName.TraceExit(210, 0);

@@ -1,0 +1,208 @@
+// Part 015: the user options (J104) as the tools read them from the user's saved options file,
+// the connection description and filter as the caches write and read them, and the routine
+// monikers the debugger passes about.
+using System;
+using System.Collections;
+using System.IO;
+using System.Xml;
+using IBM.Data.Tools.db2vcxml;
+using Xunit;
+
+// The parts' tests share the add-in's static state (user options, caches, trace switches, the
+// per-user folder) and one DB2 server: they run one class at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace IBM.Data.Tools.Tests
+{
+	public class Part015Tests : IDisposable
+	{
+		private readonly string before = UserSettingsUtil.UserSettingsAsDom.OuterXml;
+		private readonly string optionsFile;
+
+		public Part015Tests()
+		{
+			// The options live under APPDATA, which Mono does not set.
+			if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("APPDATA")))
+			{
+				Environment.SetEnvironmentVariable("APPDATA", Path.Combine(Path.GetTempPath(), "IBM.Data.Tools.Tests"));
+			}
+			Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("APPDATA"), "IBM", "vsnet2005"));
+			optionsFile = FileUtil.getDefaultUserSettingsFile();
+		}
+
+		public void Dispose()
+		{
+			File.Delete(optionsFile);
+			XmlDocument doc = new XmlDocument();
+			if (before.Length != 0)
+			{
+				doc.LoadXml(before);
+			}
+			UserSettingsUtil.UserSettingsAsDom = doc;
+		}
+
+		/// <summary>The user's options file as the options pages save it, loaded as the provider does.</summary>
+		private void SavedOptions(string groups)
+		{
+			File.WriteAllText(optionsFile, "<userOptions>" + groups + "</userOptions>");
+			Assert.True(IBM.Data.Tools.VSCache.Model.InitializeUserOptions());
+		}
+
+		[Fact]
+		public void SavedOptionsAreReadAsTypedValuesAndAChangedOptionIsSavedForTheNextSession()
+		{
+			SavedOptions("<Editor><StatementSeparator val=\"@\"/></Editor>"
+				+ "<DBAccess><Timeout val=\"45\"/><SaveUserInfo val=\"True\"/></DBAccess>"
+				+ "<Debugger><DaemonHost val=\"localhost\"/><DaemonPort val=\"4553\"/></Debugger>");
+
+			string separator;
+			int timeout;
+			bool saveUserInfo;
+			ushort port;
+			Assert.True(UserSettingsUtil.getStatementSeparator(out separator));
+			Assert.True(UserSettingsUtil.getTimeout(out timeout));
+			Assert.True(UserSettingsUtil.getSaveUserInfo(out saveUserInfo));
+			Assert.True(UserSettingsUtil.getDebugDaemonPort(out port));
+			Assert.Equal("@", separator);
+			Assert.Equal(45, timeout);
+			Assert.True(saveUserInfo);
+			Assert.Equal(4553, port);
+
+			Assert.True(UserSettingsUtil.setDebugDaemonHost("debughost"));
+			Assert.True(UserSettingsUtil.DoSave());
+			UserSettingsUtil.UserSettingsAsXml = "<userOptions/>";
+			IBM.Data.Tools.VSCache.Model.InitializeUserOptions();
+
+			string host;
+			Assert.True(UserSettingsUtil.getDebugDaemonHost(out host));
+			Assert.Equal("debughost", host);
+		}
+
+		[Fact]
+		public void AnOptionOutsideItsTypeOrMissingFallsBackToItsDefaultAndSaysSo()
+		{
+			SavedOptions("<DBAccess><Timeout val=\"30s\"/></DBAccess>"
+				+ "<Debugger><DaemonPort val=\"65536\"/><SessionManagerPort val=\"-1\"/><MaxVariableLength val=\"abc\"/>"
+				+ "<EnableLogging val=\"yes\"/><SessionTimeout val=\"\"/></Debugger>");
+
+			int timeout, length, sessionTimeout;
+			ushort port, managerPort;
+			bool log;
+			string absent;
+			Assert.False(UserSettingsUtil.getTimeout(out timeout));
+			Assert.Equal(30, timeout);
+			Assert.False(UserSettingsUtil.getDebugDaemonPort(out port));
+			Assert.Equal(0, port);
+			Assert.False(UserSettingsUtil.getUnifiedDebuggerSessionManagerPort(out managerPort));
+			Assert.False(UserSettingsUtil.getDebugMaxVariableLength(out length));
+			Assert.False(UserSettingsUtil.getDebugLogXML(out log));
+			Assert.False(log);
+			Assert.False(UserSettingsUtil.getDebugSessionTimeout(out sessionTimeout));
+			Assert.False(UserSettingsUtil.getDebugDaemonHost(out absent));
+			// An option the file lacks is not created by setting it.
+			Assert.False(UserSettingsUtil.setDebugDaemonHost("debughost"));
+			Assert.False(UserSettingsUtil.getDebugDaemonHost(out absent));
+		}
+
+		[Fact]
+		public void TheServersPlatformTextIsFoundAmongThePlatformOptionsWhateverItsCase()
+		{
+			SavedOptions("<DBAccess><Timeout val=\"30\"/><IDS val=\"DB2/LINUXX8664\"/><LUW val=\"DB2/LINUXX8664\"/><OS390 val=\"DB2\"/><AS400 val=\"AS\"/></DBAccess>");
+
+			DbPlatformName platform;
+			Assert.True(UserSettingsUtil.getPlatformName("db2/linuxx8664", out platform));
+			Assert.Equal(DbPlatformName.UW, platform);
+			Assert.True(UserSettingsUtil.getPlatformName("DB2", out platform));
+			Assert.Equal(DbPlatformName.OS390, platform);
+			Assert.True(UserSettingsUtil.GetPlatformName("AS", out platform));
+			Assert.Equal(DbPlatformName.AS400, platform);
+			Assert.False(UserSettingsUtil.getPlatformName("DB2/NT", out platform));
+			Assert.Equal(DbPlatformName.NONE, platform);
+		}
+
+		[Fact]
+		public void BothHalvesOfTheOptionsReadTheOneDocumentWhicheverLoadedIt()
+		{
+			UserSettingsUtil.UserSettingsXml = "<userOptions><DBAccess><Timeout val=\"12\"/></DBAccess><Editor><StatementSeparator val=\"!\"/></Editor></userOptions>";
+			int timeout;
+			string separator;
+			Assert.True(UserSettingsUtil.getTimeout(out timeout));
+			Assert.Equal(12, timeout);
+
+			UserSettingsUtil.UserSettingsAsXml = "<userOptions><DBAccess><Timeout val=\"13\"/></DBAccess></userOptions>";
+			Assert.True(UserSettingsUtil.GetTimeout(out timeout));
+			Assert.Equal(13, timeout);
+			Assert.False(UserSettingsUtil.GetStatementSeparator(out separator));
+		}
+
+		[Fact]
+		public void AConnectionAndItsFilterReadBackFromTheCachesXmlAsTheyWereWritten()
+		{
+			ModelConn conn = new ModelConn("SAMPLECONN", "SAMPLE", "DB2", 15, true, "127.0.0.1:50000", "db2inst1", "secret",
+				"DB2INST1", DbPlatformName.OS390, DbPlatformVersion.DB_VERSION_8, "Database=SAMPLE", "PKGOWN", "BLDOWN");
+			conn.DefaultSchema = "APP";
+			Filter filter = new Filter();
+			filter.Mode = FilterMode.AND;
+			filter.ExcludeSystemSchemas = true;
+			filter.UseFilter = false;
+			filter.FilterElements = new ArrayList
+			{
+				new FilterElement(FilterType.SCHEMA, "LIKE", new ArrayList { "DB2%", "APP" }),
+				new FilterElement(FilterType.NAME, "NOT LIKE", new ArrayList { "T%" })
+			};
+
+			XmlDocument doc = new XmlDocument();
+			XmlNode connNode = doc.AppendChild(doc.CreateElement("DATACONNECTION"));
+			XmlObjectUtil.setNodeFromModelConn(doc, conn, ref connNode);
+			XmlNode filterNode = connNode.AppendChild(doc.CreateElement("FILTER"));
+			XmlObjectUtil.setNodeFromFilter(doc, filter, ref filterNode);
+			ModelConn read = XmlObjectUtil.setModelConnFromNode(doc.OuterXml);
+			Filter readFilter = XmlObjectUtil.setFilterFromNode(filterNode);
+
+			Assert.Equal(new object[] { "SAMPLECONN", "SAMPLE", "DB2", 15, true, "127.0.0.1:50000", "db2inst1", "secret", "DB2INST1",
+				DbPlatformName.OS390, DbPlatformVersion.DB_VERSION_8, "Database=SAMPLE", "PKGOWN", "BLDOWN", "APP" },
+				new object[] { read.ConnName, read.DatabaseAliasName, read.DbType, read.Timeout, read.Prefetch, read.ServerName, read.UserName,
+				read.Password, read.DefaultOwner, read.PlatformName, read.PlatformVersion, read.ConnString, read.DefaultPackageOwner,
+				read.DefaultBuildOwner, read.DefaultSchema });
+			Assert.Equal(FilterMode.AND, readFilter.Mode);
+			Assert.True(readFilter.ExcludeSystemSchemas);
+			Assert.False(readFilter.UseFilter);
+			Assert.Equal(2, readFilter.FilterElements.Count);
+			FilterElement second = (FilterElement)readFilter.FilterElements[1];
+			Assert.Equal(FilterType.NAME, second.FilterType);
+			Assert.Equal("NOT LIKE", second.Criteria);
+			Assert.Equal(new ArrayList { "DB2%", "APP" }, ((FilterElement)readFilter.FilterElements[0]).Values);
+		}
+
+		[Fact]
+		public void ARoutineMonikerReadsBackWithoutThePasswordAndItsVariableMonikerToo()
+		{
+			Moniker moniker = new Moniker(Moniker.SPType, "MY:PROC 1", "DB2INST1", "SQL0101", "Server=127.0.0.1:50000;Database=SAMPLE;PWD=secret;UID=db2inst1",
+				"IBM.Data.DB2", "DB2INST1", "V1");
+			VariableMoniker variable = new VariableMoniker(Moniker.SPType, "MY:PROC 1", "DB2INST1", "SQL0101", "Database=SAMPLE;Password=x",
+				"IBM.Data.DB2", "a:b", "DB2INST1", "V1");
+
+			Moniker read = new Moniker(moniker.ToString());
+			VariableMoniker readVariable = new VariableMoniker(variable.ToString());
+
+			Assert.Same(Moniker.SPType, read.Type);
+			Assert.Equal(new[] { "MY:PROC 1", "DB2INST1", "SQL0101", "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1", "IBM.Data.DB2", "DB2INST1", "V1" },
+				new[] { read.Name, read.Schema, read.SpecificName, read.ConnectionString, read.ProviderName, read.SpecificSchema, read.Version });
+			Assert.Equal("a:b", readVariable.VariableName);
+			Assert.Equal("Database=SAMPLE", readVariable.Moniker.ConnectionString);
+			Assert.Equal("MY:PROC 1", readVariable.Moniker.Name);
+		}
+
+		[Fact]
+		public void AMonikerOfAnotherFormIsRefused()
+		{
+			string good = new Moniker(Moniker.UDFType, "F", "S", "SQL1", "", "IBM.Data.DB2", "S", "").ToString();
+
+			Assert.Same(Moniker.UDFType, new Moniker(good.Replace(":UDF:", ":udf:")).Type);
+			Assert.Throws<MonikerFormatException>(() => new Moniker(good.Replace(":UDF:", ":VIEW:")));
+			Assert.Throws<MonikerFormatException>(() => new Moniker("db2:" + good.Substring("db2sql:".Length)));
+			Assert.Throws<MonikerFormatException>(() => new Moniker(good + ":extra"));
+			Assert.Throws<MonikerFormatException>(() => new VariableMoniker("novariable"));
+		}
+	}
+}
