@@ -290,7 +290,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             {
                 return;
             }
-            string xmlFile = DB2XSRControl.GenerateSampleXml(xsdfilename);
+            string xmlFile = IBM.Data.Tools.db2vcmui.gui.XMLPatternGen.GenerateSampleXml(xsdfilename);
             try
             {
 

@@ -659,6 +659,17 @@ namespace IBM.Data.Tools.BravoZa
         }
 
         //
+        // Returns the header of the function, SCHEMA.NAME( type, ...), with the parameter
+        // types as the IDS declaration of its connection writes them.
+        //
+        public string GetFunctionHeader()
+        {
+            string validationErrStr;
+            DataConn dcon = this.Parent as DataConn;
+            return SetParamDeclForIDS(dcon == null ? null : dcon.VsConnInst, out validationErrStr);
+        }
+
+        //
         //Returns a default body for a new IDS function
         //
         public string GetDefaultSQLbody_IDS()
