@@ -406,6 +406,9 @@ namespace VsHost
                 Console.WriteLine("{0}: not there yet", factory == null ? job.Source.Package : handlerType == null ? CommandHandler : "VSEnumerator");
                 return 1;
             }
+            // As Visual Studio does with a saved connection: the provider's connection properties
+            // read its connection string.
+            ((DataConnectionProperties)factory.CreateObject(typeof(DataConnectionProperties))).Parse(job.Source.ConnectionString);
             DataProviderManager providers = new DataProviderManager(factory.DataProvider);
             DataExplorerConnectionManager explorer = new DataExplorerConnectionManager(providers,
                 new DataConnectionManager(new DataConnectionFactory(providers, null)));
