@@ -428,7 +428,9 @@ namespace VsHost
             DataRow row = reader.InnerDataTable.Rows[0];
             string path = job.NodePath + "[" + string.Join(" and ", reader.InnerDataTable.Columns.Cast<DataColumn>()
                 .Where(c => row[c] != DBNull.Value && row[c].ToString().IndexOf('\'') < 0)
-                .Select(c => "@" + c.ColumnName + "='" + row[c] + "'")) + "]";
+                .Select(c => "@" + c.ColumnName + "='" + row[c] + "'"))
+                // The node's identifier (Schema, Name), as the object support names the first columns.
+                + " and @Schema='" + row[0].ToString().Trim() + "' and @Name='" + row[1].ToString().Trim() + "']";
             int itemId = handler.DataViewHierarchyAccessor.GetItemIdFromNodePath(path);
 
             OleCommand command = new OleCommand(job.CommandSet, (int)job.CommandId);
