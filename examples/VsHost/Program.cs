@@ -61,6 +61,10 @@ namespace VsHost
             Job.List("provider-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables"),
             Job.Node("procedure-show-script", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1042),
             Job.Node("table-show-script", "Table__SE:Tables", "/Connection/Tables/Table", 530),
+            Job.Node("table-show-data", "Table__SE:Tables", "/Connection/Tables/Table", 528),
+            Job.Node("procedure-show-data", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1040),
+            Job.Node("function-show-data", "Function__SE:Functions", "/Connection/Functions/Function", 1552),
+            Job.Node("function-show-script", "Function__SE:Functions", "/Connection/Functions/Function", 1554),
             Job.List("informix-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views").From(Informix),
             // The helpers the native DB2 add-in creates (by ProgId or class id) and calls through their
             // COM interfaces, most with the DB2 connection in Server Explorer; the word after the
