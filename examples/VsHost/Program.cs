@@ -58,10 +58,10 @@ namespace VsHost
             Job.Make("connection-support", "Microsoft.VisualStudio.Data.DataConnectionSupport"),
             Job.Make("connection-properties", "Microsoft.VisualStudio.Data.DataConnectionProperties"),
             Job.Make("connection-dialog", "Microsoft.VisualStudio.Data.DataConnectionUIControl"),
-            Job.List("provider-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables"),
+            Job.List("provider-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views", "Procedure__SE:Procedures", "Function__SE:Functions"),
             Job.Node("procedure-show-script", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1042),
             Job.Node("table-show-script", "Table__SE:Tables", "/Connection/Tables/Table", 530),
-            Job.List("informix-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views").From(Informix),
+            Job.List("informix-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views", "Procedure__SE:Procedures", "Function__SE:Functions").From(Informix),
             // The helpers the native DB2 add-in creates (by ProgId or class id) and calls through their
             // COM interfaces, most with the DB2 connection in Server Explorer; the word after the
             // job's name is the input, else the one given here.
@@ -101,7 +101,7 @@ namespace VsHost
                 }
                 try
                 {
-                    shell.LoadPackage(type.GUID);
+                    shell.LoadPackage(type);
                     Console.WriteLine("{0}: sited and initialised", name);
                 }
                 catch (Exception e)
@@ -180,7 +180,7 @@ namespace VsHost
         private static int RunCommand(Shell shell, Assembly addIn, Job job)
         {
             Type type = addIn.GetType(job.Package);
-            IOleCommandTarget package = type == null ? null : shell.LoadPackage(type.GUID) as IOleCommandTarget;
+            IOleCommandTarget package = type == null ? null : shell.LoadPackage(type) as IOleCommandTarget;
             if (package == null)
             {
                 Console.WriteLine("{0}: not there yet ({1} is not in the build)", job.Name, job.Package);
@@ -250,7 +250,7 @@ namespace VsHost
         private static DataProviderObjectFactory Factory(Shell shell, Assembly addIn, Source source)
         {
             Type type = addIn.GetType(source.Package);
-            Microsoft.VisualStudio.OLE.Interop.IServiceProvider provider = type == null ? null : shell.LoadPackage(type.GUID) as Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
+            Microsoft.VisualStudio.OLE.Interop.IServiceProvider provider = type == null ? null : shell.LoadPackage(type) as Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
             if (provider == null)
             {
                 return null;

@@ -24,7 +24,7 @@ namespace VsHost
         private readonly Assembly addIn;
         private readonly Dictionary<Guid, object> services = new Dictionary<Guid, object>();
         private readonly Dictionary<uint, KeyValuePair<Guid, IOleServiceProvider>> proffered = new Dictionary<uint, KeyValuePair<Guid, IOleServiceProvider>>();
-        private readonly Dictionary<Guid, IVsPackage> packages = new Dictionary<Guid, IVsPackage>();
+        private readonly Dictionary<Type, IVsPackage> packages = new Dictionary<Type, IVsPackage>();
         private readonly Dictionary<uint, object> registered = new Dictionary<uint, object>();
         private readonly Dictionary<Guid, IVsOutputWindowPane> panes = new Dictionary<Guid, IVsOutputWindowPane>();
         private readonly List<IVsHierarchy> virtualProjects = new List<IVsHierarchy>();
@@ -180,19 +180,28 @@ namespace VsHost
         /// </summary>
         public IVsPackage LoadPackage(Guid guid)
         {
-            IVsPackage package;
-            if (this.packages.TryGetValue(guid, out package))
-            {
-                return package;
-            }
             Type type = Types(this.addIn).FirstOrDefault(t => t.GUID == guid && typeof(IVsPackage).IsAssignableFrom(t) && !t.IsAbstract);
             if (type == null)
             {
                 Console.Error.WriteLine("VsHost: package {0:B} is not one of the add-in's, or not in the build yet", guid);
                 return null;
             }
+            return LoadPackage(type);
+        }
+
+        /// <summary>
+        /// Loads a package by its type, once. (Kept by type: the data providers' packages carry no
+        /// GUID attribute, and Mono gives every such type the empty GUID.)
+        /// </summary>
+        public IVsPackage LoadPackage(Type type)
+        {
+            IVsPackage package;
+            if (this.packages.TryGetValue(type, out package))
+            {
+                return package;
+            }
             package = (IVsPackage)Activator.CreateInstance(type);
-            this.packages[guid] = package;
+            this.packages[type] = package;
             ErrorHandler.ThrowOnFailure(package.SetSite(this));
             return package;
         }

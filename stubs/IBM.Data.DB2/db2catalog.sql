@@ -410,6 +410,11 @@ FROM syscat.routines;
 CREATE OR REPLACE VIEW sysibm.sysroutineparms AS
 SELECT routinename, routineschema, specificname, parmname, rowtype, ordinal, typename, typeschema, length, scale
 FROM syscat.routineparms;
+-- What a routine depends on (BTYPE 'K': the package of an SQL routine): the server keeps no packages.
+CREATE OR REPLACE VIEW sysibm.sysdependencies AS
+SELECT CAST(NULL AS varchar) AS dschema, CAST(NULL AS varchar) AS dname, CAST(NULL AS char(1)) AS dtype,
+	CAST(NULL AS varchar) AS bschema, CAST(NULL AS varchar) AS bname, CAST(NULL AS char(1)) AS btype
+WHERE false;
 
 -- Privileges ---------------------------------------------------------------------------------------
 CREATE OR REPLACE VIEW syscat.tabauth AS

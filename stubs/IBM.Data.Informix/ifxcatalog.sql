@@ -308,7 +308,7 @@ SELECT CAST(CASE WHEN a.grantor = 0 THEN 'public' ELSE pg_get_userbyid(a.grantor
 	CAST(p.oid AS int) AS procid, CAST(CASE WHEN a.is_grantable THEN 'E' ELSE 'e' END AS char(1)) AS procauth
 FROM pg_proc p JOIN informix.sysprocedures x ON x.procid = CAST(p.oid AS int),
 	aclexplode(coalesce(p.proacl, acldefault('f', p.proowner))) a
-WHERE a.privilege_type = 'EXECUTE';
+WHERE a.privilege_type = 'EXECUTE' AND a.grantee <> p.proowner; -- the owner's own right is no grant
 
 -- Roles granted to users.
 CREATE OR REPLACE VIEW informix.sysroleauth AS

@@ -107,7 +107,8 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             // BEGIN, CLOSE, OPEN, and OTHER functions are 
             // Generated internal only to Compound Blocks
             // and are not available to end user queries!
-            string extraFilter = " ASSIGN_FUNCTION='N' AND ORIGIN<>'S'";
+            // SYSCAT.ROUTINES holds the procedures too: functions only.
+            string extraFilter = " ROUTINETYPE='F' AND ASSIGN_FUNCTION='N' AND ORIGIN<>'S'";
             // The filter string must carry its own WHERE; the fixed conditions are joined with AND
             // or supply WHERE when it is empty.
             if ((whereClause == null) || (whereClause.Length == 0))

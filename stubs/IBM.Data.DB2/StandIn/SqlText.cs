@@ -405,6 +405,12 @@ namespace IBM.Data.StandIn
 				sb.Append("COALESCE");
 				return i;
 			}
+			// [NOT] IN 'value' (one value, no parenthesis)  ->  IN ('value')
+			if (u == "IN" && j >= 0 && t[j].Kind == 's')
+			{
+				sb.Append(t[i].Text).Append(" (").Append(t[j].Text).Append(")");
+				return j;
+			}
 			if (u == "OPTIMIZE" && IsWord(t, j, "FOR"))
 			{
 				int n = Next(t, j);
