@@ -1,10 +1,14 @@
-// Part 023: the connection class the DB2 server's platform picks (J32), and the grant and revoke
-// script of a table's privileges the designers save. (Server Explorer's enumerator, J29, asks the
-// shell's DTE: examples/VsHost's provider-objects job runs it.)
+// Part 023: Server Explorer's folders of each platform's connection class, listed as the provider's
+// enumerator lists them (J29, J32; the enumerator itself asks the shell's DTE: examples/VsHost's
+// provider-objects and informix-objects jobs run it), the rules the listings rest on, and the grant
+// and revoke script of a table's privileges the designers save.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using IBM.Data.DB2;
+using IBM.Data.Informix;
 using Privilege = IBM.Data.Tools.BravoZa.Privilege;
 using IPrivilege = IBM.Data.Tools.BravoZa.IPrivilege;
 using ServerCore = IBM.Data.Tools.BravoZa.ServerCore;
@@ -12,6 +16,7 @@ using Table = IBM.Data.Tools.BravoZa.Table;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2.LUW;
 using IBM.Data.Tools.Provider.Package.Common;
+using Microsoft.VisualStudio.Data.AdoDotNet;
 using Microsoft.Win32;
 using Xunit;
 
@@ -47,16 +52,73 @@ namespace IBM.Data.Tools.Tests
 			return new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(conn);
 		}
 
+		/// <summary>
+		/// Makes the objects the listings look for, in the stand-in server's own SQL (the server of
+		/// the connection's platform).
+		/// </summary>
+		private static void MakeObjects(System.Data.Common.DbConnection conn)
+		{
+			foreach (string sql in new[] {
+				"CREATE SCHEMA IF NOT EXISTS p023",
+				"CREATE TABLE IF NOT EXISTS p023.staff (id integer PRIMARY KEY, name varchar(20))",
+				"CREATE OR REPLACE PROCEDURE p023.raise(p_id integer) LANGUAGE sql AS 'SELECT 1'",
+				"CREATE OR REPLACE FUNCTION p023.twice(x integer) RETURNS integer LANGUAGE sql AS 'SELECT x * 2'" })
+			{
+				System.Data.Common.DbCommand cmd = conn.CreateCommand();
+				cmd.CommandText = sql;
+				cmd.ExecuteNonQuery();
+			}
+		}
+
+		/// <summary>The rows a folder of Server Explorer lists.</summary>
+		private static List<object[]> Listed(VSDbProviderObjectBase folder)
+		{
+			DataTable rows = ((AdoDotNetDataTableReader)folder.GetDataReaderDbObject()).InnerDataTable;
+			return rows.Rows.Cast<DataRow>().Select(r => r.ItemArray).ToList();
+		}
+
 		[Theory]
 		[InlineData("", "IBM.Data.Tools.Provider.DB2.LUW")]
 		[InlineData(";ServerType=DB2", "IBM.Data.Tools.Provider.DB2.zSeries")]
 		[InlineData(";ServerType=AS", "IBM.Data.Tools.Provider.DB2.iSeries")]
 		[InlineData(";ServerType=UNIVERSE", "IBM.Data.Tools.Provider.DB2.U2")]
-		public void TheServersPlatformPicksTheConnectionClass(string serverType, string classNamespace)
+		public void EachPlatformsConnectionClassListsTheServersTables(string serverType, string classNamespace)
 		{
 			VSConnection connection = ToolsConnection(ConnectionString + serverType);
+			MakeObjects(connection.DbConnectionInst);
 
 			Assert.Equal(classNamespace, connection.GetType().Namespace);
+			Assert.Contains(Listed(connection.TablesFolderProvider), r => r.Contains("STAFF"));
+		}
+
+		[Fact]
+		public void TheFunctionsFolderListsFunctionsAndTheProceduresFolderProcedures()
+		{
+			VSConnection connection = ToolsConnection(ConnectionString);
+			MakeObjects(connection.DbConnectionInst);
+
+			List<object[]> functions = Listed(connection.FuncFolderProvider);
+			List<object[]> procedures = Listed(connection.ProceduresFolderProvider);
+
+			Assert.Contains(functions, r => r.Contains("TWICE"));
+			Assert.DoesNotContain(functions, r => r.Contains("RAISE"));
+			Assert.Contains(procedures, r => r.Contains("RAISE"));
+			Assert.DoesNotContain(procedures, r => r.Contains("TWICE"));
+		}
+
+		[Fact]
+		public void InformixListsEachRoutineOnceThroughTheProviderOfItsADONetProvidersVersion()
+		{
+			IfxConnection conn = new IfxConnection(Environment.GetEnvironmentVariable("IFX_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=stores;UID=db2inst1;PWD=db2inst1");
+			conn.Open();
+			MakeObjects(conn);
+			VSProvider provider = new VSProviderFactory().CreateProvider("IBM.Data.Informix");
+
+			VSConnection connection = provider.CreateConnection(conn);
+
+			Assert.Equal("IBM.Data.Tools.Provider.Informix.IfxVSProvider", provider.GetType().FullName);
+			Assert.Single(Listed(connection.ProceduresFolderProvider), r => r.Contains("p023") && r.Contains("raise"));
 		}
 
 		private static Privilege Grantee(string name, string select, string insert)
