@@ -413,6 +413,8 @@ namespace VsHost
             DataViewCommandHandler handler = (DataViewCommandHandler)Activator.CreateInstance(handlerType);
             handler.Site = connection.Hierarchy;
 
+            // Server Explorer shows the connection (its data views) before the nodes under it.
+            ShowConnection(factory);
             AdoDotNetObjectEnumerator enumerator = (AdoDotNetObjectEnumerator)Activator.CreateInstance(enumeratorType);
             enumerator.Connection = handler.DataViewHierarchyAccessor.Connection;
             string[] folder = job.Types[0].Split(':');
