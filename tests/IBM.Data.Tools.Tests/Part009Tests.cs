@@ -1,0 +1,302 @@
+// Part 009: the background database tasks (J106-J117) as the program starts them: made by the
+// data-access task server, registered with the task manager, run on the DB2 stand-in server, with
+// their result sets, messages and completion reported to the requestor; then the script rules the
+// tasks rest on (the script options, a failure rolling the script back).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Xml;
+using IBM.Data.DB2;
+using IBM.Data.Tools.db2vc2cs;
+using IBM.Data.Tools.db2vcxml;
+using IBM.Data.Tools.db2vdbax;
+using IBM.Data.Tools.db2vdbtk;
+using IBM.Data.Tools.db2vtask;
+using Xunit;
+
+namespace IBM.Data.Tools.Tests
+{
+	public class Part009Tests
+	{
+		private static readonly string ConnectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+			?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+		private static readonly TaskServerDataAccess Server = new TaskServerDataAccess();
+		private static readonly TaskManager Manager = TaskManager.createTaskManager();
+
+		/// <summary>
+		/// The requestor the tasks report to: it keeps what it hears.
+		/// </summary>
+		private class Requestor : TaskRequestorBase
+		{
+			public readonly List<string> Messages = new List<string>();
+			public readonly List<DataSet> Results = new List<DataSet>();
+			public readonly ManualResetEvent Done = new ManualResetEvent(false);
+			public int Code = -1;
+			public override bool TaskMessageAdded(object sender, MessageEventArgs e) { lock (Messages) Messages.Add(e.Message); return true; }
+			public override bool TaskResultSetAdded(object sender, ResultsetEventArgs e) { lock (Results) Results.Add(e.Result); return true; }
+			public override bool TaskCompleted(object sender, TaskCompletedEventArgs e) { Code = e.CompletionCode; Done.Set(); return true; }
+		}
+
+		/// <summary>
+		/// The connection as the model keeps it once tested: the server's platform is known.
+		/// </summary>
+		private static ModelConn Conn()
+		{
+			DB2ConnectionStringBuilder cs = new DB2ConnectionStringBuilder(ConnectionString);
+			ModelConn mc = new ModelConn("PART009", cs.Database, cs.UserID, cs.Password, "DB2INST1");
+			mc.ServerName = cs.Server;
+			mc.PlatformName = DbPlatformName.UW;
+			return mc;
+		}
+
+		private static void Sql(string sql)
+		{
+			using (DB2Connection conn = new DB2Connection(ConnectionString))
+			{
+				conn.Open();
+				new DB2Command(sql, conn).ExecuteNonQuery();
+			}
+		}
+
+		private static object Scalar(string sql)
+		{
+			using (DB2Connection conn = new DB2Connection(ConnectionString))
+			{
+				conn.Open();
+				return new DB2Command(sql, conn).ExecuteScalar();
+			}
+		}
+
+		private static string Table(string stem)
+		{
+			return "P009" + stem + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+		}
+
+		private static Requestor Script(string script, out string error, out ArrayList returned)
+		{
+			Requestor requestor = new Requestor();
+			returned = Server.createTaskExecuteScript(script, "", requestor, Manager, Conn()).RunSync(out error);
+			return requestor;
+		}
+
+		[Fact]
+		public void AScriptRunsInTheBackgroundAndReportsItsResultsAndCompletion()
+		{
+			Requestor requestor = new Requestor();
+			TaskExecuteScript task = Server.createTaskExecuteScript("SELECT TABNAME FROM SYSCAT.TABLES WHERE TABNAME = 'TABLES'@VALUES 1", "", requestor, Manager, Conn());
+			task.RunAsync();
+
+			Assert.True(requestor.Done.WaitOne(30000));
+			Assert.Equal((int)TaskCompletionCode.SUCCESS, requestor.Code);
+			Assert.Equal(2, requestor.Results.Count);
+			Assert.Equal("TABLES", requestor.Results[0].Tables[0].Rows[0][0]);
+			Assert.Contains("Running SQL:VALUES 1", requestor.Messages);
+		}
+
+		[Fact]
+		public void TheScriptOptionsSetTheSeparatorThePlatformAndTheGridAndAFailureRollsTheScriptBack()
+		{
+			string t = Table("S");
+			string error;
+			ArrayList returned;
+			Requestor requestor = Script("--<ScriptOptions statementSeparator=\"!\"/>\n"
+				+ "CREATE TABLE " + t + " (ID INTEGER)!INSERT INTO " + t + " VALUES (1)!"
+				+ "--<ScriptOptions platformLUW=\"off\"/>\nINSERT INTO " + t + " VALUES (2)!INSERT INTO " + t + " VALUES (3)!"
+				+ "--<ScriptOptions platformLUW=\"on\" displayGrid=\"off\"/>\nSELECT ID FROM " + t, out error, out returned);
+			Assert.Null(error);
+			Assert.Equal((int)TaskCompletionCode.SUCCESS, requestor.Code);
+			// The grid shows the first two statements' results; the query's rows go back to the caller.
+			Assert.Equal(2, requestor.Results.Count);
+			DataTable rows = ((DataSet)Assert.Single(returned)).Tables[0];
+			Assert.Equal(1, Convert.ToInt32(Assert.Single(rows.Rows.Cast<DataRow>())[0]));
+
+			requestor = Script("INSERT INTO " + t + " VALUES (2)@INSERT INTO NO_SUCH_TABLE_P009 VALUES (1)@INSERT INTO " + t + " VALUES (3)", out error, out returned);
+			Assert.Contains("42704", error);
+			Assert.Equal((int)TaskCompletionCode.FAIL, requestor.Code);
+			Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM " + t)));
+			Sql("DROP TABLE " + t);
+		}
+
+		[Fact]
+		public void AProcedureRunsWithItsParametersAndGivesBackItsOutput()
+		{
+			Sql("CREATE OR REPLACE PROCEDURE DB2INST1.P009_TWICE(IN A INTEGER, INOUT B INTEGER) LANGUAGE plpgsql AS $$ BEGIN B := A * 2; END $$");
+			DB2Parameter a = new DB2Parameter("A", DB2Type.Integer);
+			a.Value = 21;
+			DB2Parameter b = new DB2Parameter("B", DB2Type.Integer);
+			b.Direction = ParameterDirection.InputOutput;
+			b.Value = 0;
+			Requestor requestor = new Requestor();
+			string error;
+			Server.createTaskExecuteRoutine("DB2INST1.P009_TWICE", ObjectType.SP,
+				new RuntimeSettingsRoutine(null, null, new ArrayList { a, b }, DbCommitRollback.Commit), requestor, Manager, Conn()).RunSync(out error);
+
+			Assert.Null(error);
+			Assert.Equal((int)TaskCompletionCode.SUCCESS, requestor.Code);
+			Assert.Equal(42, Convert.ToInt32(b.Value));
+		}
+
+		[Fact]
+		public void ADroppedTableIsGoneFromTheServer()
+		{
+			string t = Table("D");
+			Sql("CREATE TABLE DB2INST1." + t + " (ID INTEGER)");
+			TaskDeleteObject task = Server.createTaskDeleteObject("DB2INST1", t, ObjectType.TABLE, "PART009", DbPlatformName.UW, IntPtr.Zero, "", null, Manager, Conn());
+			string error;
+			task.RunSync(out error);
+
+			Assert.Null(error);
+			Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM SYSCAT.TABLES WHERE TABNAME = '" + t + "'")));
+		}
+
+		[Fact]
+		public void TheDatabaseTasksReportTheDatabaseCreatedOrDropped()
+		{
+			Requestor created = new Requestor();
+			Requestor dropped = new Requestor();
+			Server.createTaskCreateDb("NEWDB", created, Manager).Run();
+			Server.createTaskDropDb("OLDDB", dropped, Manager).Run();
+
+			Assert.Contains("NEWDB", created.Messages[0]);
+			Assert.Contains("NEWDB", dropped.Messages[0].Replace("OLDDB", "NEWDB"));
+			Assert.NotEqual(created.Messages[0], dropped.Messages[0].Replace("OLDDB", "NEWDB"));
+		}
+
+		[Fact]
+		public void ATablesRowsAreReadIntoTheGridUpToTheRowCap()
+		{
+			string t = Table("G");
+			Sql("CREATE TABLE DB2INST1." + t + " (ID INTEGER)");
+			Sql("INSERT INTO DB2INST1." + t + " VALUES (1), (2), (3)");
+			try
+			{
+				DB2Connection conn = new DB2Connection(ConnectionString);
+				DB2DataAdapter adapter = new DB2DataAdapter(new DB2Command("SELECT ID FROM DB2INST1." + t + " ORDER BY ID", conn));
+				Requestor requestor = new Requestor();
+				string error;
+				Server.createTaskExecuteTable(adapter, new DataSet(), ObjectType.TABLE, "DB2INST1", t, null, TaskType.EXECUTE_TABLE,
+					new RuntimeSettingsTable(2, DbCommitRollback.NONE), requestor, Manager).RunSync(out error);
+
+				Assert.Null(error);
+				DataTable rows = requestor.Results[0].Tables[0];
+				Assert.Equal(2, rows.Rows.Count);
+				Assert.Equal(1, Convert.ToInt32(rows.Rows[0][0]));
+			}
+			finally
+			{
+				Sql("DROP TABLE DB2INST1." + t);
+			}
+		}
+
+		[Fact]
+		public void AnObjectsDetailsComeFromTheServerCatalog()
+		{
+			string t = Table("O");
+			Sql("CREATE TABLE DB2INST1." + t + " (ID INTEGER, NAME VARCHAR(20))");
+			try
+			{
+				Requestor requestor = new Requestor();
+				string error;
+				ArrayList results = Server.createTaskGetServerObjectDetails(ObjectType.TABLE, "DB2INST1", t, requestor, Manager, Conn()).RunSync(out error);
+
+				Assert.Null(error);
+				Assert.Contains("NAME", ((DataSet)results[0]).GetXml());
+			}
+			finally
+			{
+				Sql("DROP TABLE DB2INST1." + t);
+			}
+		}
+
+		[Fact]
+		public void ARoutinesSourceIsReadFromTheCatalog()
+		{
+			Sql("CREATE OR REPLACE FUNCTION DB2INST1.P009_SRC(A INTEGER) RETURNS INTEGER LANGUAGE SQL AS 'SELECT A + 9009'");
+			string specificName = (string)Scalar("SELECT SPECIFICNAME FROM SYSCAT.ROUTINES WHERE ROUTINENAME = 'P009_SRC'");
+			Requestor requestor = new Requestor();
+			string error;
+			ArrayList results = Server.createTaskGetRoutineSource(ObjectType.UDF, "DB2INST1", specificName, requestor, Manager, Conn()).RunSync(out error);
+
+			Assert.Null(error);
+			Assert.Contains("9009", ((DataSet)results[0]).GetXml());
+		}
+
+		[Fact]
+		public void TheServersDatabasesAreDiscovered()
+		{
+			DB2ConnectionStringBuilder cs = new DB2ConnectionStringBuilder(ConnectionString);
+			Requestor requestor = new Requestor();
+			string error;
+			ArrayList results = Server.createTaskGetInstances((int)InstanceTypes.DATABASES, cs.Server, requestor, Manager).RunSync(out error);
+
+			Assert.Null(error);
+			Assert.Contains(cs.Database.ToUpperInvariant(), ((DataSet)results[0]).GetXml().ToUpperInvariant());
+		}
+
+		[Fact]
+		public void ACommandRunsAsATaskAndAMissingProgramFails()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "p009-" + Guid.NewGuid().ToString("N"));
+			Requestor requestor = new Requestor();
+			string error;
+			Server.createTaskExecuteCommand("/bin/sh", "-c \"echo done > " + file + "\"", requestor, Manager).RunSync(out error);
+			Assert.Null(error);
+			Assert.Equal((int)TaskCompletionCode.SUCCESS, requestor.Code);
+			Assert.Equal("done", File.ReadAllText(file).Trim());
+			File.Delete(file);
+
+			requestor = new Requestor();
+			Server.createTaskExecuteCommand("/no/such/program-p009", "x", requestor, Manager).RunSync(out error);
+			Assert.NotNull(error);
+			Assert.Equal((int)TaskCompletionCode.FAIL, requestor.Code);
+		}
+
+		[Fact]
+		public void AWebServiceDeploysThroughTheServersRoutineWhichGivesItsUrlOrItsError()
+		{
+			// The routine the WORF runtime installs on an enabled server, answering as it does.
+			Sql("CREATE SCHEMA IF NOT EXISTS DB2EAS");
+			Sql("CREATE OR REPLACE PROCEDURE DB2EAS.CREATEDADXWEBSERVICE(FILENAME VARCHAR, CONTENT TEXT, DBNAME VARCHAR, UID VARCHAR, PWD VARCHAR,"
+				+ " SERVER VARCHAR, PORT INTEGER, INOUT URL VARCHAR, INOUT OUTMSG VARCHAR, INOUT OUTRC INTEGER) LANGUAGE plpgsql AS $$ BEGIN"
+				+ " IF CONTENT = '' THEN OUTRC := 8; OUTMSG := 'no content'; ELSE OUTRC := 0; OUTMSG := 'deployed'; URL := 'http://' || SERVER || '/worf/' || FILENAME; END IF; END $$");
+			Requestor requestor = new Requestor();
+			string error;
+			TaskDeployWebService task = Server.createTaskDeployWebService("p009.dadx", "<DADX/>",
+				new RuntimeSettingsRoutine(null, null, null, DbCommitRollback.Commit), requestor, Manager, Conn(), Conn());
+			task.RunSync(out error);
+			Assert.Null(error);
+			Assert.Equal((int)TaskCompletionCode.SUCCESS, requestor.Code);
+			Assert.Equal("http://127.0.0.1/worf/p009.dadx", task.url);
+
+			task = Server.createTaskDeployWebService("p009.dadx", "",
+				new RuntimeSettingsRoutine(null, null, null, DbCommitRollback.Commit), requestor, Manager, Conn(), Conn());
+			task.RunSync(out error);
+			Assert.Equal("8:no content", error);
+			Assert.Equal((int)TaskCompletionCode.FAIL, requestor.Code);
+		}
+
+		[Fact]
+		public void AnAssemblyIsInstalledThroughTheServersProcedureAndAMissingFileIsSaidSo()
+		{
+			// As TaskHelper.InstallCLRAssembly makes and runs it, from the connection's XML.
+			XmlDocument doc = new XmlDocument();
+			XmlNode node = doc.AppendChild(doc.CreateElement("DATACONNECTION"));
+			XmlObjectUtil.setNodeFromModelConn(doc, Conn(), ref node);
+
+			TaskInstallAssembly task = Server.createTaskInstallAssembly(doc.OuterXml, "/no/such/assembly-p009.dll", "", "P009", null, Manager);
+			task.RunSync();
+			Assert.Equal(-2, task.m_resultCode);
+			Assert.Contains("assembly-p009.dll", task.m_resultToken);
+
+			// The stand-in server has no SYSPROC.DNET_INSTALLASSEMBLY: the server's error comes back.
+			task = Server.createTaskInstallAssembly(doc.OuterXml, typeof(Part009Tests).Assembly.Location, "", "P009", null, Manager);
+			task.RunSync();
+			Assert.Equal(-1, task.m_resultCode);
+			Assert.Contains("DNET_INSTALLASSEMBLY", task.m_resultToken.ToUpperInvariant());
+		}
+	}
+}
