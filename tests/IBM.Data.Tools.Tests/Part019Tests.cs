@@ -1,0 +1,112 @@
+// Part 019: the object model the designers fill. A table designer's table, its columns and unique
+// keys marked by their action flags, handed to the DB2 LUW table provider, which writes the ALTER
+// script from the flags (a changed key is found among the old ones by its original name).
+using System;
+using System.Collections;
+using IBM.Data.DB2;
+using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Provider.DB2.LUW;
+using IBM.Data.Tools.Provider.Package.Common;
+using Microsoft.Win32;
+using Xunit;
+
+namespace IBM.Data.Tools.Tests
+{
+	public class Part019Tests
+	{
+		private static readonly string ConnectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+			?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+
+		static Part019Tests()
+		{
+			// The add-in's package is registered as its installer does, and Visual Studio loads it
+			// before anything of the provider serves.
+			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\VisualStudio\10.0\Packages\{1a1d2d85-ed10-48c5-83cf-b916629793cd}"))
+			{
+				string addIn = typeof(VSServiceProvider).Assembly.Location;
+				key.SetValue("Codebase", System.IO.Path.GetDirectoryName(addIn) + @"\" + System.IO.Path.GetFileName(addIn));
+			}
+			new VSServiceProvider();
+		}
+
+		private static VSConnection ToolsConnection()
+		{
+			DB2Connection conn = new DB2Connection(ConnectionString);
+			conn.Open();
+			return new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(conn);
+		}
+
+		private static TableColumn Column(VSConnection vsConn, string name, string type, int length, ServerCore.ACTION_FLAG flag)
+		{
+			TableColumn c = new TableColumn(vsConn);
+			c.Name = name;
+			c.DataType = type;
+			c.Length = length;
+			c.AllowNulls = true;
+			c.ActionFlag = flag.ToString();
+			return c;
+		}
+
+		private static Table Table(string name, params TableColumn[] columns)
+		{
+			Table t = new Table();
+			t.SchemaName = "DB2INST1";
+			t.Name = name;
+			SortedList list = new SortedList();
+			for (int i = 0; i < columns.Length; i++)
+				list.Add(i, columns[i]);
+			t.ListOfColumns = list;
+			return t;
+		}
+
+		[Fact]
+		public void TheAlterScriptFollowsTheColumnsActionFlags()
+		{
+			VSConnection vsConn = ToolsConnection();
+			string name = "P019" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+			Table old = Table(name, Column(vsConn, "ID", "INTEGER", 4, ServerCore.ACTION_FLAG.NONE),
+				Column(vsConn, "NAME", "VARCHAR", 10, ServerCore.ACTION_FLAG.NONE));
+			Table changed = Table(name, Column(vsConn, "ID", "INTEGER", 4, ServerCore.ACTION_FLAG.NONE),
+				Column(vsConn, "NAME", "VARCHAR", 20, ServerCore.ACTION_FLAG.ALTER),
+				Column(vsConn, "NOTE", "VARCHAR", 30, ServerCore.ACTION_FLAG.CREATE));
+
+			string ddl = new TableLUW(vsConn).GetAlterDDL(old, changed);
+
+			Assert.Equal("ALTER TABLE DB2INST1." + name + " ALTER COLUMN NAME SET DATA TYPE VARCHAR ( 20 ) \r\n ADD COLUMN NOTE VARCHAR ( 30 )  \r\n", ddl);
+		}
+
+		private static UniqueKey Key(VSConnection vsConn, string name, string column, ServerCore.ACTION_FLAG flag)
+		{
+			UniqueKey k = new UniqueKey();
+			k.Name = name;
+			k.OriginalName = name;
+			k.ListOfColumns.Add(1, Column(vsConn, column, "INTEGER", 4, ServerCore.ACTION_FLAG.NONE));
+			k.ActionFlag = flag.ToString();
+			return k;
+		}
+
+		[Fact]
+		public void UniqueKeysAreDroppedAddedOrRebuiltByTheirFlagsAndAnUnchangedOneIsLeft()
+		{
+			VSConnection vsConn = ToolsConnection();
+			Table old = Table("P019K", Column(vsConn, "A", "INTEGER", 4, ServerCore.ACTION_FLAG.NONE));
+			Table changed = Table("P019K", Column(vsConn, "A", "INTEGER", 4, ServerCore.ACTION_FLAG.NONE));
+			// As the table's loader numbers them: from 1, in the server's order.
+			old.UniqueKeyList.Add(1, Key(vsConn, "UK_A", "A", ServerCore.ACTION_FLAG.NONE));
+			old.UniqueKeyList.Add(2, Key(vsConn, "UK_B", "B", ServerCore.ACTION_FLAG.NONE));
+			old.UniqueKeyList.Add(3, Key(vsConn, "UK_C", "C", ServerCore.ACTION_FLAG.NONE));
+			changed.UniqueKeyList.Add(1, Key(vsConn, "UK_A", "A", ServerCore.ACTION_FLAG.DROP));
+			changed.UniqueKeyList.Add(2, Key(vsConn, "UK_B", "B", ServerCore.ACTION_FLAG.ALTER));
+			changed.UniqueKeyList.Add(3, Key(vsConn, "UK_C", "D", ServerCore.ACTION_FLAG.ALTER));
+			changed.UniqueKeyList.Add(4, Key(vsConn, "UK_E", "E", ServerCore.ACTION_FLAG.CREATE));
+
+			string ddl = new TableLUW(vsConn).GetAlterDDL(old, changed);
+
+			Assert.Contains("DROP UNIQUE UK_A", ddl);
+			Assert.DoesNotContain("UK_B", ddl);
+			Assert.Contains("DROP UNIQUE UK_C\r\n ADD \r\n\tCONSTRAINT UK_C UNIQUE (D)", ddl);
+			Assert.Contains("CONSTRAINT UK_E UNIQUE (E)", ddl);
+		}
+	}
+}
