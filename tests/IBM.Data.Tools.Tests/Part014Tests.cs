@@ -1,8 +1,10 @@
 // Part 014: the server object model (J101): a connection added to the model, the objects of a type
 // listed from the DB2 server through the model's task when the cache holds none, and answered from
-// the cache afterwards.
+// the cache afterwards; an object dropped through the model leaves the server and the cache, and a
+// failed drop says so. The modelTest program (J103) starts and its task client prints each result.
 using System;
 using System.IO;
+using System.Data;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2vmdlx;
@@ -54,6 +56,49 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.Contains("PART014_T", fromServer);
 			Assert.Contains("PART014_T", fromCache);
+		}
+
+		[Fact]
+		public void ATableDroppedThroughTheModelLeavesTheServerAndTheCacheAndAFailedDropSaysSo()
+		{
+			DB2ConnectionStringBuilder cs = new DB2ConnectionStringBuilder(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			string name = "P014R" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+			Run(cs.ConnectionString, "CREATE TABLE DB2INST1." + name + " (C1 INTEGER)");
+			Model model = Model.createMaster(null);
+			ModelConn mc = new ModelConn("PART014R", cs.Database, cs.UserID, cs.Password, "DB2INST1");
+			mc.ServerName = cs.Server;
+			mc.PlatformName = DbPlatformName.UW;
+			model.addConnection(mc, new Filter());
+			Assert.Contains(name, model.getServerObjects(ObjectType.TABLE, new Filter(), "PART014R", false, true));
+
+			Assert.False(model.removeObjectSync("DB2INST1", name, ObjectType.TABLE, "PART014R", DbPlatformName.UW));
+			Assert.DoesNotContain(name, model.getServerObjects(ObjectType.TABLE, new Filter(), "PART014R", true, true));
+			Assert.DoesNotContain(name, model.getServerObjects(ObjectType.TABLE, new Filter(), "PART014R", false, true));
+			Assert.True(model.removeObjectSync("DB2INST1", name, ObjectType.TABLE, "PART014R", DbPlatformName.UW));
+		}
+
+		[Fact]
+		public void TheModelTestProgramStartsAndItsTaskClientPrintsEachResult()
+		{
+			TextWriter console = Console.Out;
+			StringWriter output = new StringWriter();
+			Console.SetOut(output);
+			try
+			{
+				typeof(modelTest.TaskTestClient).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
+				Assert.Equal("", output.ToString());
+
+				DataSet result = new DataSet("R");
+				result.Tables.Add("T").Columns.Add("C");
+				result.Tables[0].Rows.Add("v");
+				new modelTest.TaskTestClient().TaskResultSetAdded(null, new IBM.Data.Tools.db2vtask.ResultsetEventArgs(result));
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			Assert.Contains("<C>v</C>", output.ToString());
 		}
 	}
 }
