@@ -1,7 +1,9 @@
 // Part 024: the data adapter manager the Data Adapter wizard hands its adapters to; the commands
-// bound to an adapter are disposed with it.
+// bound to an adapter are disposed with it. The C# code bridge the wizard's code generation writes
+// through: a connection's declaration, creation and connection string as C#.
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcmui.nongui;
+using System.Xml;
 using Xunit;
 
 namespace IBM.Data.Tools.Tests
@@ -44,6 +46,23 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.False(firstDisposed);
 			Assert.True(secondDisposed);
+		}
+
+		[Fact]
+		public void TheCSharpBridgeWritesTheConnectionTheWizardDescribes()
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml("<DB2_OBJECT><DATACONNECTION DBCONNNAME=\"SAMPLE\" DBCONNSTRING=\"Database=SAMPLE;UID=u\" /></DB2_OBJECT>");
+			IBMDB2CodeGenConnection connection = new IBMDB2CodeGenConnection();
+			connection.LiveObjectCreation = false;
+			connection.CodeWriteOut = true;
+
+			connection.DoGenerateCode(new IBMVSCSharpBridge(null, null, null, null), doc.DocumentElement);
+
+			string code = connection.GeneratedCode;
+			Assert.Contains("private IBM.Data.DB2.DB2Connection db2Connection0;", code);
+			Assert.Contains("this.db2Connection0 = new IBM.Data.DB2.DB2Connection();", code);
+			Assert.Contains("this.db2Connection0.ConnectionString = \"Database=SAMPLE;UID=u\";", code);
 		}
 	}
 }
