@@ -103,22 +103,28 @@ namespace IBM.Data.Tools.Tests
 			string t = Table("S");
 			string error;
 			ArrayList returned;
-			Requestor requestor = Script("--<ScriptOptions statementSeparator=\"!\"/>\n"
-				+ "CREATE TABLE " + t + " (ID INTEGER)!INSERT INTO " + t + " VALUES (1)!"
-				+ "--<ScriptOptions platformLUW=\"off\"/>\nINSERT INTO " + t + " VALUES (2)!INSERT INTO " + t + " VALUES (3)!"
-				+ "--<ScriptOptions platformLUW=\"on\" displayGrid=\"off\"/>\nSELECT ID FROM " + t, out error, out returned);
-			Assert.Null(error);
-			Assert.Equal((int)TaskCompletionCode.SUCCESS, requestor.Code);
-			// The grid shows the first two statements' results; the query's rows go back to the caller.
-			Assert.Equal(2, requestor.Results.Count);
-			DataTable rows = ((DataSet)Assert.Single(returned)).Tables[0];
-			Assert.Equal(1, Convert.ToInt32(Assert.Single(rows.Rows.Cast<DataRow>())[0]));
+			try
+			{
+				Requestor requestor = Script("--<ScriptOptions statementSeparator=\"!\"/>\n"
+					+ "CREATE TABLE " + t + " (ID INTEGER)!INSERT INTO " + t + " VALUES (1)!"
+					+ "--<ScriptOptions platformLUW=\"off\"/>\nINSERT INTO " + t + " VALUES (2)!INSERT INTO " + t + " VALUES (3)!"
+					+ "--<ScriptOptions platformLUW=\"on\" displayGrid=\"off\"/>\nSELECT ID FROM " + t, out error, out returned);
+				Assert.Null(error);
+				Assert.Equal((int)TaskCompletionCode.SUCCESS, requestor.Code);
+				// The grid shows the first two statements' results; the query's rows go back to the caller.
+				Assert.Equal(2, requestor.Results.Count);
+				DataTable rows = ((DataSet)Assert.Single(returned)).Tables[0];
+				Assert.Equal(1, Convert.ToInt32(Assert.Single(rows.Rows.Cast<DataRow>())[0]));
 
-			requestor = Script("INSERT INTO " + t + " VALUES (2)@INSERT INTO NO_SUCH_TABLE_P009 VALUES (1)@INSERT INTO " + t + " VALUES (3)", out error, out returned);
-			Assert.Contains("42704", error);
-			Assert.Equal((int)TaskCompletionCode.FAIL, requestor.Code);
-			Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM " + t)));
-			Sql("DROP TABLE " + t);
+				requestor = Script("INSERT INTO " + t + " VALUES (2)@INSERT INTO NO_SUCH_TABLE_P009 VALUES (1)@INSERT INTO " + t + " VALUES (3)", out error, out returned);
+				Assert.Contains("42704", error);
+				Assert.Equal((int)TaskCompletionCode.FAIL, requestor.Code);
+				Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM " + t)));
+			}
+			finally
+			{
+				Sql("DROP TABLE " + t);
+			}
 		}
 
 		[Fact]
