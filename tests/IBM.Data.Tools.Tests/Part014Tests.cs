@@ -1,6 +1,6 @@
 // Part 014: the server object model (J101): a connection added to the model, the objects of a type
 // listed from the DB2 server through the model's task when the cache holds none, and answered from
-// the cache afterwards; an object dropped through the model leaves the server and the cache, and a
+// the cache afterwards, or in the background to the model's listeners; an object dropped through the model leaves the server and the cache, and a
 // failed drop says so. The modelTest program (J103) starts and its task client prints each result.
 using System;
 using System.IO;
@@ -76,6 +76,46 @@ namespace IBM.Data.Tools.Tests
 			Assert.DoesNotContain(name, model.getServerObjects(ObjectType.TABLE, new Filter(), "PART014R", true, true));
 			Assert.DoesNotContain(name, model.getServerObjects(ObjectType.TABLE, new Filter(), "PART014R", false, true));
 			Assert.True(model.removeObjectSync("DB2INST1", name, ObjectType.TABLE, "PART014R", DbPlatformName.UW));
+		}
+
+		[Fact]
+		public void ObjectsListedInTheBackgroundReachTheModelsListenersAndItsCache()
+		{
+			DB2ConnectionStringBuilder cs = new DB2ConnectionStringBuilder(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			string name = "P014V" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+			Run(cs.ConnectionString, "CREATE VIEW DB2INST1." + name + " AS SELECT 1 AS C1 FROM SYSIBM.SYSDUMMY1");
+			try
+			{
+				Model model = Model.createMaster(null);
+				ModelConn mc = new ModelConn("PART014A", cs.Database, cs.UserID, cs.Password, "DB2INST1");
+				mc.ServerName = cs.Server;
+				mc.PlatformName = DbPlatformName.UW;
+				model.addConnection(mc, new Filter());
+				string heard = null;
+				System.Threading.ManualResetEvent done = new System.Threading.ManualResetEvent(false);
+				Model.ModelResultEventHandler listener = delegate(object sender, ModelResultEventArgs e)
+				{
+					if (e != null && e.ConnName == "PART014A") { heard = e.XmlResult; done.Set(); }
+				};
+				model.modelResultEvent += listener;
+				try
+				{
+					Assert.Null(model.getServerObjects(ObjectType.VIEW, new Filter(), "PART014A", false, false));
+					Assert.True(done.WaitOne(30000));
+				}
+				finally
+				{
+					model.modelResultEvent -= listener;
+				}
+
+				Assert.Contains(name, heard);
+				Assert.Contains(name, model.getServerObjects(ObjectType.VIEW, new Filter(), "PART014A", true, true));
+			}
+			finally
+			{
+				Run(cs.ConnectionString, "DROP VIEW DB2INST1." + name);
+			}
 		}
 
 		[Fact]

@@ -417,6 +417,12 @@ namespace IBM.Data.StandIn
 				sb.Append("DOUBLE PRECISION");
 				return i;
 			}
+			// LONG VARCHAR, LONG VARGRAPHIC  ->  text
+			if (u == "LONG" && (IsWord(t, j, "VARCHAR") || IsWord(t, j, "VARGRAPHIC")))
+			{
+				sb.Append("text");
+				return j;
+			}
 			if (u == "CLOB" || u == "DBCLOB" || u == "BLOB")
 			{
 				sb.Append(u == "BLOB" ? "bytea" : "text");
