@@ -98,6 +98,29 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
+		public void ABatchRunsItsTasksInTurnInTheBackgroundAndStopsAtTheFirstFailure()
+		{
+			string t = Table("B");
+			Requestor requestor = new Requestor();
+			ArrayList tasks = new ArrayList();
+			tasks.Add(Server.createTaskExecuteScript("CREATE TABLE " + t + " (ID INTEGER)@INSERT INTO " + t + " VALUES (1)", "", null, Manager, Conn()));
+			tasks.Add(Server.createTaskExecuteScript("INSERT INTO NO_SUCH_TABLE_P009 VALUES (1)", "", null, Manager, Conn()));
+			tasks.Add(Server.createTaskExecuteScript("INSERT INTO " + t + " VALUES (2)", "", null, Manager, Conn()));
+			try
+			{
+				Server.createTaskBatchExec(tasks, requestor, Manager).RunAsync();
+
+				Assert.True(requestor.Done.WaitOne(30000));
+				Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM " + t)));
+				Assert.Contains("42704", Assert.Single(requestor.Messages));
+			}
+			finally
+			{
+				Sql("DROP TABLE " + t);
+			}
+		}
+
+		[Fact]
 		public void TheScriptOptionsSetTheSeparatorThePlatformAndTheGridAndAFailureRollsTheScriptBack()
 		{
 			string t = Table("S");
