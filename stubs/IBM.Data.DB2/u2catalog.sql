@@ -89,6 +89,22 @@ FROM hs.sqlspecialcolumns k
 WHERE upper(what) = 'KEYS' AND (coalesce(account, '') IN ('', '.') OR k.table_owner = account) AND k.table_name = name
 $$;
 
+-- UniVerse's map of the globally cataloged programs (the server's procedures), which the verb
+-- MAKE.MAP.FILE makes: as a view it is always made, so the verb has nothing left to do.
+CREATE OR REPLACE VIEW hs."&map&" AS
+SELECT sysibm.db2name(p.proname) AS name, sysibm.db2name(n.nspname) AS who, CAST(0 AS int) AS var,
+	CAST(p.pronargs AS int) AS args, CAST(0 AS int) AS constants
+FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
+WHERE p.prokind = 'p' AND n.nspname NOT IN ('pg_catalog', 'information_schema', 'hs', 'sysibm');
+CREATE OR REPLACE PROCEDURE hs."make.map.file"() LANGUAGE sql AS 'SELECT 1';
+
+-- The account's VOC file: a file (F) entry for each table; its programs are all in the map
+-- (globally cataloged), so it has no cataloged-program (V, B, BN) entries.
+CREATE OR REPLACE VIEW hs.voc AS
+SELECT table_name AS name, CAST('F' AS varchar(4)) AS type, CAST(table_name AS varchar) AS f3,
+	CAST(NULL AS varchar) AS f4, table_name AS "cat.name"
+FROM hs.sqltables WHERE table_type = 'TABLE';
+
 GRANT USAGE ON SCHEMA sysibm, hs TO PUBLIC;
 GRANT SELECT ON ALL TABLES IN SCHEMA sysibm, hs TO PUBLIC;
 GRANT EXECUTE ON ALL FUNCTIONS IN SCHEMA sysibm, hs TO PUBLIC;

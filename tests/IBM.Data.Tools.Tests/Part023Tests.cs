@@ -82,13 +82,14 @@ namespace IBM.Data.Tools.Tests
 		[InlineData(";ServerType=DB2", "IBM.Data.Tools.Provider.DB2.zSeries")]
 		[InlineData(";ServerType=AS", "IBM.Data.Tools.Provider.DB2.iSeries")]
 		[InlineData(";ServerType=UNIVERSE", "IBM.Data.Tools.Provider.DB2.U2")]
-		public void EachPlatformsConnectionClassListsTheServersTables(string serverType, string classNamespace)
+		public void EachPlatformsConnectionClassListsTheServersTablesAndProcedures(string serverType, string classNamespace)
 		{
 			VSConnection connection = ToolsConnection(ConnectionString + serverType);
 			MakeObjects(connection.DbConnectionInst);
 
 			Assert.Equal(classNamespace, connection.GetType().Namespace);
 			Assert.Contains(Listed(connection.TablesFolderProvider), r => r.Contains("STAFF"));
+			Assert.Contains(Listed(connection.ProceduresFolderProvider), r => r.Contains("RAISE"));
 		}
 
 		[Fact]

@@ -218,6 +218,36 @@ namespace IBM.Data.StandIn
 				}
 			}
 
+			// U2 (UniVerse): CALL VERB.NAME, a verb whose name has dots, without arguments  ->  CALL "verb.name"()
+			if (IsWord(t, first, "CALL") && Dotted(t, Next(t, first)) > 1)
+			{
+				int j = Next(t, first);
+				int k = Join(t, j, Dotted(t, j));
+				int n = Next(t, k);
+				if (!(n >= 0 && t[n].Kind == 'p' && t[n].Text == "("))
+					t[k] = new Token('p', QuotedToServer(t[k].Text) + "()");
+			}
+
+			// U2: a query of a U2 file (&NAME&, as &MAP&) names the file and its dotted fields (CAT.NAME)
+			// as one identifier each: "&map&", "cat.name".
+			bool u2File = false;
+			for (int k = 0; k + 2 < t.Count; k++)
+				if (t[k] != null && t[k].Kind == 'p' && t[k].Text == "&" && t[k + 1] != null && t[k + 1].Kind == 'w' && t[k + 2] != null && t[k + 2].Kind == 'p' && t[k + 2].Text == "&")
+				{
+					t[k] = new Token('q', "\"&" + t[k + 1].Text + "&\"");
+					t[k + 1] = t[k + 2] = null;
+					u2File = true;
+				}
+			if (u2File)
+				for (int k = 0; k < t.Count; k++)
+				{
+					int p = PrevWord(t, k), n = Next(t, k + 2);
+					bool part = k > 0 && t[k - 1] != null && t[k - 1].Kind == 'p' && t[k - 1].Text == ".";
+					bool call = n >= 0 && t[n].Kind == 'p' && t[n].Text == "(";
+					if (Dotted(t, k) == 1 && !part && !call && !IsWord(t, p, "FROM") && !IsWord(t, p, "JOIN"))
+						Join(t, k, 1);
+				}
+
 			// U2 (UniVerse): a query ending in SAMPLE n  ->  LIMIT n
 			if (last > 0 && t[last] != null && t[last].Kind == 'w' && char.IsDigit(t[last].Text[0]) && IsWord(t, PrevWord(t, last), "SAMPLE"))
 				t[PrevWord(t, last)].Text = "LIMIT";
@@ -312,6 +342,33 @@ namespace IBM.Data.StandIn
 			}
 			sb.Append(" END");
 			return close;
+		}
+
+		/// <summary>How many dots join the words from token i on (word.word...), with no blanks between; 0 for none.</summary>
+		private static int Dotted(List<Token> t, int i)
+		{
+			int dots = 0;
+			if (i < 0 || t[i] == null || t[i].Kind != 'w')
+				return 0;
+			while (i + 2 < t.Count && t[i + 1] != null && t[i + 1].Kind == 'p' && t[i + 1].Text == "." && t[i + 2] != null && t[i + 2].Kind == 'w')
+			{
+				dots++;
+				i += 2;
+			}
+			return dots;
+		}
+
+		/// <summary>Makes the dotted words from token i on one quoted identifier; gives its index.</summary>
+		private static int Join(List<Token> t, int i, int dots)
+		{
+			StringBuilder name = new StringBuilder(t[i].Text);
+			for (int k = 0; k < dots; k++)
+			{
+				name.Append('.').Append(t[i + 2 * k + 2].Text);
+				t[i + 2 * k + 1] = t[i + 2 * k + 2] = null;
+			}
+			t[i] = new Token('q', "\"" + name + "\"");
+			return i;
 		}
 
 		internal static int PrevWord(List<Token> t, int i)
