@@ -23,7 +23,8 @@ namespace IBM.Data.Tools.GUI.Designers
             ALWAYS_CREATE,
             CREATE,
             ALTER,
-            DROP
+            DROP,
+            Unified
         }
 
         protected XmlDocument m_masterDOM;

@@ -76,7 +76,7 @@ namespace IBM.Data.Tools.Debugger
 					// "PROC" gives "P1(PROC)", while equal names give just "P1".
 					string getUniqueName = uniqueName.Equals(procedureName) ? uniqueName : uniqueName + "(" + procedureName + ")";
 
-					ProcedureRunOptionsDlg procOpt = new ProcedureRunOptionsDlg(ProcParamDataView.MODE.RUN_WITHOUT_DEBUG, vsConn, schemaName, uniqueName, procedureName);
+					ProcedureRunOptionsDlg procOpt = new ProcedureRunOptionsDlg(ProcParamDataView.MODE.Execute, vsConn, schemaName, uniqueName, procedureName);
 					// The widget is taken before ShowDialog so its results can be read after the
 					// dialog closes.
 					ProcParamDataView widget = procOpt.ProcedureRuntOptionWidget;
@@ -274,7 +274,7 @@ namespace IBM.Data.Tools.Debugger
 
 				ProcedureRunOptionsDlg procedureRunOptionsDlg = null;
 
-				procedureRunOptionsDlg = new ProcedureRunOptionsDlg(IBM.Data.Tools.Widgets.ProcParamDataView.MODE.RUN_WITH_DEBUG, vsConn, schemaName, uniqueName, procedureName, version);
+				procedureRunOptionsDlg = new ProcedureRunOptionsDlg(IBM.Data.Tools.Widgets.ProcParamDataView.MODE.ExecuteForDebug, vsConn, schemaName, uniqueName, procedureName, version);
 				// The options are read whether or not the user pressed OK. A null command is what
 				// signals that the run should not go ahead.
 				procedureRunOptionsDlg.ShowDialog();

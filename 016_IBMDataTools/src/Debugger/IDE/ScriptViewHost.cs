@@ -69,7 +69,7 @@ namespace IBM.Data.Tools.Debugger.IDE
             // Now, set the datasource that we are connecting to the design time connection
             // because it fails quite regularly....
             DataViewHierarchyAccessor hierarchy = null;
-            bool b = MVSDataHelpers.TryGetDataViewHierarchy(DebuggerPackage.s_Instance.GetService<DataProviderManager>(), 
+            bool b = MVSDataHelpers.HierarchyAccessorFromVSConnection(DebuggerPackage.s_Instance.GetService<DataProviderManager>(), 
                 DebuggerPackage.s_Instance.GetService<DataExplorerConnectionManager>(),
                                                       DebuggerPackage.s_Instance.GetService<DataConnectionFactory>(),
                                                       conn, out hierarchy);
