@@ -103,11 +103,21 @@ namespace VsHost
             Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null), ("get_Windows", a => windows),
                 ("get_CommandBars", a => commandBars), ("get_Globals", a => null),
                 ("QueryService", a => { Guid sid = (Guid)a[0], iid = (Guid)a[1]; IntPtr p; int hr = QueryService(ref sid, ref iid, out p); a[2] = p; return hr; })), typeof(EnvDTE.DTE));
-            Offer(StandIn.Of<ILocalRegistry2>(("GetLocalRegistryRoot", a => { a[0] = RegistryRoot; return VSConstants.S_OK; })), typeof(SLocalRegistry), typeof(ILocalRegistry2));
+            // A class is made as COM makes one registered by the add-in's assemblies; any other is
+            // not registered (as the native debug engine's classes are not here).
+            Offer(StandIn.Of<ILocalRegistry2>(("GetLocalRegistryRoot", a => { a[0] = RegistryRoot; return VSConstants.S_OK; }),
+                ("CreateInstance", a =>
+                {
+                    Type made = AppDomain.CurrentDomain.GetAssemblies().SelectMany(Types).FirstOrDefault(t => t.GUID == (Guid)a[0] && t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null);
+                    if (made == null) return REGDB_E_CLASSNOTREG;
+                    a[4] = Marshal.GetIUnknownForObject(Activator.CreateInstance(made));
+                    return VSConstants.S_OK;
+                })), typeof(SLocalRegistry), typeof(ILocalRegistry2));
             RegisterAddIn();
         }
 
         private const string RegistryRoot = @"Software\Microsoft\VisualStudio\" + Version;
+        private const int REGDB_E_CLASSNOTREG = unchecked((int)0x80040154);
 
         /// <summary>
         /// Writes the registration that the add-in's installation gives Visual Studio and that the

@@ -298,7 +298,8 @@ namespace Microsoft.VisualStudio.Shell
             ppvObject = IntPtr.Zero;
             foreach (Type serviceType in new List<Type>(this.services.Keys))
             {
-                if (serviceType.GUID != guidService)
+                // A type with no GUID of its own (Mono gives it the empty one) is no COM service.
+                if (serviceType.GUID != guidService || guidService == Guid.Empty)
                 {
                     continue;
                 }
