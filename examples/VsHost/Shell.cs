@@ -66,6 +66,13 @@ namespace VsHost
                 ("AddVirtualProject", a => { this.virtualProjects.Add((IVsHierarchy)a[0]); return VSConstants.S_OK; }),
                 ("RemoveVirtualProject", a => this.virtualProjects.Remove((IVsHierarchy)a[0]) ? VSConstants.S_OK : VSConstants.E_INVALIDARG)),
                 typeof(SVsSolution), typeof(IVsSolution));
+            // The debugger is in design mode; the debug engine a launch names is not registered (the
+            // native debug engine is not here), so a launch fails as Visual Studio's does then.
+            Offer(StandIn.Of<IVsDebugger>(
+                ("GetMode", a => { ((DBGMODE[])a[0])[0] = DBGMODE.DBGMODE_Design; return VSConstants.S_OK; }),
+                ("AdviseDebuggerEvents", a => { a[1] = Register(a[0]); return VSConstants.S_OK; }),
+                ("UnadviseDebuggerEvents", a => this.registered.Remove((uint)a[0]) ? VSConstants.S_OK : VSConstants.E_INVALIDARG),
+                ("LaunchDebugTargets", a => REGDB_E_CLASSNOTREG)), typeof(SVsShellDebugger), typeof(IVsDebugger));
             Offer(StandIn.Of<IVsMonitorSelection>(
                 ("GetCurrentSelection", a => { a[1] = VSConstants.VSITEMID_NIL; return VSConstants.S_OK; })), typeof(SVsShellMonitorSelection), typeof(IVsMonitorSelection));
             // Editors and project types: the shell sites an editor factory when it is registered.
@@ -102,6 +109,8 @@ namespace VsHost
             // Like Visual Studio's, it is a service provider too (the shell's services).
             Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null), ("get_Windows", a => windows),
                 ("get_CommandBars", a => commandBars), ("get_Globals", a => null),
+                // An automation object is asked of the packages loaded, as the shell does of the package registered for it.
+                ("GetObject", a => { object o = null; return this.packages.Values.Any(p => ErrorHandler.Succeeded(p.GetAutomationObject((string)a[0], out o))) ? o : null; }),
                 ("QueryService", a => { Guid sid = (Guid)a[0], iid = (Guid)a[1]; IntPtr p; int hr = QueryService(ref sid, ref iid, out p); a[2] = p; return hr; })), typeof(EnvDTE.DTE));
             // A class is made as COM makes one registered by the add-in's assemblies; any other is
             // not registered (as the native debug engine's classes are not here).
@@ -126,6 +135,8 @@ namespace VsHost
         /// </summary>
         private void RegisterAddIn()
         {
+            // The native debug engine's classes (its stand-in) are registered beside the add-in.
+            Assembly.Load("db2vdbg91");
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(RegistryRoot + @"\Packages\{1a1d2d85-ed10-48c5-83cf-b916629793cd}"))
             {
                 key.SetValue("Codebase", Path.GetDirectoryName(this.addIn.Location) + @"\" + Path.GetFileName(this.addIn.Location));
