@@ -29,6 +29,7 @@ namespace VsHost
         private readonly Dictionary<Guid, IVsOutputWindowPane> panes = new Dictionary<Guid, IVsOutputWindowPane>();
         private readonly List<IVsHierarchy> virtualProjects = new List<IVsHierarchy>();
         private uint lastCookie;
+        private Form mainWindow;
 
         public Shell(Assembly addIn)
         {
@@ -50,7 +51,8 @@ namespace VsHost
                     return VSConstants.S_OK;
                 }),
                 ("SetWaitCursor", a => { Cursor.Current = Cursors.WaitCursor; return VSConstants.S_OK; }),
-                ("GetDialogOwnerHwnd", a => { a[0] = Form.ActiveForm != null ? Form.ActiveForm.Handle : IntPtr.Zero; return VSConstants.S_OK; }),
+                // As Visual Studio's main window does, a window of VsHost owns the dialogs when none is active.
+                ("GetDialogOwnerHwnd", a => { a[0] = (Form.ActiveForm ?? MainWindow).Handle; return VSConstants.S_OK; }),
                 ("CreateToolWindow", a => { a[9] = Frame.Of(this, a[2] as IVsWindowPane, (string)a[7]); return VSConstants.S_OK; })),
                 typeof(SVsUIShell), typeof(IVsUIShell));
             Offer(StandIn.Of<IVsOutputWindow>(
@@ -170,6 +172,12 @@ namespace VsHost
             {
                 this.services[id.GUID] = service;
             }
+        }
+
+        /// <summary>The window that stands for Visual Studio's main window (never shown).</summary>
+        private Form MainWindow
+        {
+            get { return this.mainWindow ?? (this.mainWindow = new Form { Text = "VsHost", ShowInTaskbar = false }); }
         }
 
         private uint Register(object item)
