@@ -408,7 +408,9 @@ SELECT routinename AS name, routineschema AS schema, specificname, routinetype, 
 	parm_count, language, fenced, result_sets, text, definer, remarks
 FROM syscat.routines;
 CREATE OR REPLACE VIEW sysibm.sysroutineparms AS
-SELECT routinename, routineschema, specificname, parmname, rowtype, ordinal, typename, typeschema, length, scale
+SELECT routinename, routineschema, specificname, parmname, rowtype, ordinal, typename, typeschema, length, scale,
+	routinemodulename, routinemoduleid, routinetype, typemodulename, locator, typestringunits, stringunitslength, codepage,
+	target_typeschema, target_typename, scope_tabschema, scope_tabname, "default", remarks
 FROM syscat.routineparms;
 
 -- Privileges ---------------------------------------------------------------------------------------
