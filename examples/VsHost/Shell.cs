@@ -29,6 +29,7 @@ namespace VsHost
         private readonly Dictionary<Guid, IVsOutputWindowPane> panes = new Dictionary<Guid, IVsOutputWindowPane>();
         private readonly List<IVsHierarchy> virtualProjects = new List<IVsHierarchy>();
         private uint lastCookie;
+        private Form mainWindow;
 
         public Shell(Assembly addIn)
         {
@@ -50,7 +51,8 @@ namespace VsHost
                     return VSConstants.S_OK;
                 }),
                 ("SetWaitCursor", a => { Cursor.Current = Cursors.WaitCursor; return VSConstants.S_OK; }),
-                ("GetDialogOwnerHwnd", a => { a[0] = Form.ActiveForm != null ? Form.ActiveForm.Handle : IntPtr.Zero; return VSConstants.S_OK; }),
+                // As Visual Studio's main window does, a window of VsHost owns the dialogs when none is active.
+                ("GetDialogOwnerHwnd", a => { a[0] = (Form.ActiveForm ?? MainWindow).Handle; return VSConstants.S_OK; }),
                 ("CreateToolWindow", a => { a[9] = Frame.Of(this, a[2] as IVsWindowPane, (string)a[7]); return VSConstants.S_OK; })),
                 typeof(SVsUIShell), typeof(IVsUIShell));
             Offer(StandIn.Of<IVsOutputWindow>(
@@ -66,6 +68,13 @@ namespace VsHost
                 ("AddVirtualProject", a => { this.virtualProjects.Add((IVsHierarchy)a[0]); return VSConstants.S_OK; }),
                 ("RemoveVirtualProject", a => this.virtualProjects.Remove((IVsHierarchy)a[0]) ? VSConstants.S_OK : VSConstants.E_INVALIDARG)),
                 typeof(SVsSolution), typeof(IVsSolution));
+            // The debugger is in design mode; the debug engine a launch names is not registered (the
+            // native debug engine is not here), so a launch fails as Visual Studio's does then.
+            Offer(StandIn.Of<IVsDebugger>(
+                ("GetMode", a => { ((DBGMODE[])a[0])[0] = DBGMODE.DBGMODE_Design; return VSConstants.S_OK; }),
+                ("AdviseDebuggerEvents", a => { a[1] = Register(a[0]); return VSConstants.S_OK; }),
+                ("UnadviseDebuggerEvents", a => this.registered.Remove((uint)a[0]) ? VSConstants.S_OK : VSConstants.E_INVALIDARG),
+                ("LaunchDebugTargets", a => REGDB_E_CLASSNOTREG)), typeof(SVsShellDebugger), typeof(IVsDebugger));
             Offer(StandIn.Of<IVsMonitorSelection>(
                 ("GetCurrentSelection", a => { a[1] = VSConstants.VSITEMID_NIL; return VSConstants.S_OK; })), typeof(SVsShellMonitorSelection), typeof(IVsMonitorSelection));
             // Editors and project types: the shell sites an editor factory when it is registered.
@@ -102,12 +111,24 @@ namespace VsHost
             // Like Visual Studio's, it is a service provider too (the shell's services).
             Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null), ("get_Windows", a => windows),
                 ("get_CommandBars", a => commandBars), ("get_Globals", a => null),
+                // An automation object is asked of the packages loaded, as the shell does of the package registered for it.
+                ("GetObject", a => { object o = null; return this.packages.Values.Any(p => ErrorHandler.Succeeded(p.GetAutomationObject((string)a[0], out o))) ? o : null; }),
                 ("QueryService", a => { Guid sid = (Guid)a[0], iid = (Guid)a[1]; IntPtr p; int hr = QueryService(ref sid, ref iid, out p); a[2] = p; return hr; })), typeof(EnvDTE.DTE));
-            Offer(StandIn.Of<ILocalRegistry2>(("GetLocalRegistryRoot", a => { a[0] = RegistryRoot; return VSConstants.S_OK; })), typeof(SLocalRegistry), typeof(ILocalRegistry2));
+            // A class is made as COM makes one registered by the add-in's assemblies; any other is
+            // not registered (as the native debug engine's classes are not here).
+            Offer(StandIn.Of<ILocalRegistry2>(("GetLocalRegistryRoot", a => { a[0] = RegistryRoot; return VSConstants.S_OK; }),
+                ("CreateInstance", a =>
+                {
+                    Type made = AppDomain.CurrentDomain.GetAssemblies().SelectMany(Types).FirstOrDefault(t => t.GUID == (Guid)a[0] && t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null);
+                    if (made == null) return REGDB_E_CLASSNOTREG;
+                    a[4] = Marshal.GetIUnknownForObject(Activator.CreateInstance(made));
+                    return VSConstants.S_OK;
+                })), typeof(SLocalRegistry), typeof(ILocalRegistry2));
             RegisterAddIn();
         }
 
         private const string RegistryRoot = @"Software\Microsoft\VisualStudio\" + Version;
+        private const int REGDB_E_CLASSNOTREG = unchecked((int)0x80040154);
 
         /// <summary>
         /// Writes the registration that the add-in's installation gives Visual Studio and that the
@@ -116,6 +137,8 @@ namespace VsHost
         /// </summary>
         private void RegisterAddIn()
         {
+            // The native debug engine's classes (its stand-in) are registered beside the add-in.
+            Assembly.Load("db2vdbg91");
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(RegistryRoot + @"\Packages\{1a1d2d85-ed10-48c5-83cf-b916629793cd}"))
             {
                 key.SetValue("Codebase", Path.GetDirectoryName(this.addIn.Location) + @"\" + Path.GetFileName(this.addIn.Location));
@@ -149,6 +172,12 @@ namespace VsHost
             {
                 this.services[id.GUID] = service;
             }
+        }
+
+        /// <summary>The window that stands for Visual Studio's main window (never shown).</summary>
+        private Form MainWindow
+        {
+            get { return this.mainWindow ?? (this.mainWindow = new Form { Text = "VsHost", ShowInTaskbar = false }); }
         }
 
         private uint Register(object item)
