@@ -99,18 +99,18 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 		}
 
 		/// <summary>
-		/// LUW is the platform name of every DB2 server this class connects to
+		/// UW is the platform name of every DB2 server this class connects to
 		/// </summary>
 		[System.Xml.Serialization.XmlAttribute("DBPLATFORMNAME")]
 		public override string DbPlatformName
 		{
 			get
 			{
-				return IBM.Data.Tools.db2vcxml.DbPlatformName.LUW.ToString ();
+				return IBM.Data.Tools.db2vcxml.DbPlatformName.UW.ToString ();
 			}
 			set
 			{
-				// The getter always returns LUW, whatever value is set.
+				// The getter always returns UW, whatever value is set.
 				base.DbPlatformName = value;
 			}
 		}
