@@ -43,7 +43,9 @@ namespace VsHost
             Environment.GetEnvironmentVariable("IFX_CONNECTION_STRING") ?? "Server=127.0.0.1:50000;Database=stores;UID=db2inst1;PWD=db2inst1");
         private static readonly Source DB2 = new Source(Provider, ProviderFactoryService.ToString(), DB2Provider.ToString(), "IBM.Data.DB2", ConnectionString);
 
-        private static readonly string[] Packages = { Designers, Debugger, Provider, InformixProvider };
+        // The data providers' packages first: Visual Studio loads them when Server Explorer shows
+        // their connections, and the others find the add-in's registry root through them.
+        private static readonly string[] Packages = { Provider, InformixProvider, Designers, Debugger };
 
         // The jobs, one line each: a menu command (its package, command set and id, as the package adds
         // it in Initialize) or a provider operation (the DDEX type the provider's factory makes).
@@ -70,15 +72,16 @@ namespace VsHost
             Job.Helper("task-execute", "IBM.db2vc2cs.TaskHelper.3", "SELECT TABNAME FROM SYSCAT.TABLES WHERE TABSCHEMA = 'DB2INST1'", (h, a) => ExecuteTask((ITaskHelper3)h, a)).Connected(),
             Job.Helper("new-script", "{50b52fd7-d1ac-4d3a-835e-d73779cbbc72}", "NEWTABLE", (h, a) => NewScript((EnvDTE.IDTWizard)h, a)),
             Job.Helper("model-xml", "IBM.db2vc2cs.CommandHelper.3", "", (h, a) => { string xml; ((ICommandHelper2)h).GetModelXML(a, out xml); return xml; }).Connected(),
-            Job.Helper("table-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewTableScriptWizard(a, out script, out xml, out rc); return rc + ": " + script; }).Connected(),
-            Job.Helper("procedure-wizard", "IBM.db2vc2cs.SPWizHelper.2", "SAMPLE", (h, a) => { string xml, code; int rc; ((ISPWizHelper)h).RunWizard2(a, out xml, out code, out rc); return rc + ": " + code; }).Connected(),
-            Job.Helper("clr-procedure-wizard", "IBM.db2vc2cs.SPClassWizHelper.2", "", (h, a) => { string xml, script; int rc; ((ISPClassWizHelper)h).RunProcedureScriptWizard("", "", "", "", "", "", "", a, out xml, out script, out rc); return rc + ": " + script; }).Connected(),
-            Job.Helper("function-wizard", "IBM.db2vc2cs.UDFWizHelper.2", "SAMPLE", (h, a) => { string xml, code; int rc; ((IUDFWizHelper)h).RunWizard2(a, out xml, out code, out rc); return rc + ": " + code; }).Connected(),
+            Job.Helper("table-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewTableScriptWizard(ConnectionXml(), out script, out xml, out rc); return rc + ": " + script; }).Connected(),
+            Job.Helper("procedure-wizard", "IBM.db2vc2cs.SPWizHelper.2", "", (h, a) => { string xml, code; int rc; ((ISPWizHelper)h).RunWizard2(ConnectionXml(), out xml, out code, out rc); return rc + ": " + code; }).Connected(),
+            Job.Helper("clr-procedure-wizard", "IBM.db2vc2cs.SPClassWizHelper.2", "", (h, a) => { string xml, script; int rc; ((ISPClassWizHelper)h).RunProcedureScriptWizard("", "", "", "", "", "", "", ConnectionXml(), out xml, out script, out rc); return rc + ": " + script; }).Connected(),
+            Job.Helper("function-wizard", "IBM.db2vc2cs.UDFWizHelper.2", "", (h, a) => { string xml, code; int rc; ((IUDFWizHelper)h).RunWizard2(ConnectionXml(), out xml, out code, out rc); return rc + ": " + code; }).Connected(),
             Job.Verb("data-adapter-wizard", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 0),
             Job.Verb("generate-dataset", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 1),
         };
 
         private static Shell host;
+        private static readonly PendingTasks tasks = new PendingTasks();
 
         [STAThread]
         static int Main(string[] args)
@@ -110,6 +113,7 @@ namespace VsHost
                 }
             }
             OfferDataServices(shell, addIn);
+            tasks.Join(addIn);
             if (job == null)
             {
                 Console.WriteLine("jobs: " + string.Join(", ", Jobs.Select(j => j.Name)));
@@ -120,6 +124,7 @@ namespace VsHost
             {
                 Application.Run(Application.OpenForms[0]);
             }
+            tasks.Wait();
             return result;
         }
 
@@ -162,7 +167,10 @@ namespace VsHost
                     {
                         providers.Add(factory.DataProvider);
                         string database = (string)new System.Data.Common.DbConnectionStringBuilder { ConnectionString = source.ConnectionString }["Database"];
-                        connections.Add(Tuple.Create(database, source.Provider, source.ConnectionString));
+                        // As the Add Connection dialog does: the provider's properties give the string kept.
+                        DataConnectionProperties properties = (DataConnectionProperties)factory.CreateObject(typeof(DataConnectionProperties));
+                        properties.Parse(source.ConnectionString);
+                        connections.Add(Tuple.Create(database, source.Provider, properties.ToFullString()));
                     }
                 }
                 catch (Exception e)
@@ -379,15 +387,43 @@ namespace VsHost
             return result + ", " + folder + "Script1.db2:\n" + System.IO.File.ReadAllText(folder + "Script1.db2");
         }
 
-        /// <summary>Runs the script on the connection the DB2 project names (the first in the cache).</summary>
+        /// <summary>
+        /// Runs the script on the connection the DB2 project names (the first in the cache): its
+        /// XML as the cache keeps it (no password), run in the background, which puts the
+        /// connection string of Server Explorer's connection back in; a listener tells of the task.
+        /// </summary>
         private static string ExecuteTask(ITaskHelper3 helper, string script)
         {
-            string name = IBM.Data.Tools.VSCache.Model.createMaster().GetAllVSConnectionNames().FirstOrDefault();
-            string connXml, messages;
-            int code;
-            helper.GetConnXML(name, out connXml);
-            helper.ExecuteTask(connXml, script, "", "", "VsHost", out code, out messages);
-            return "completion code " + code + "\n" + messages;
+            string connXml, guid;
+            helper.GetConnXML(ConnectionName(), out connXml);
+            helper.setTaskExecutionListener(new TaskListener());
+            helper.ExecuteTaskAsync(connXml, script, "", "", "VsHost", out guid);
+            return "task " + guid;
+        }
+
+        /// <summary>The XML of the first connection in the add-in's cache, as the native add-in has it.</summary>
+        private static string ConnectionXml()
+        {
+            return IBM.Data.Tools.VSCache.Model.createMaster().GetConnectionInfoString(ConnectionName());
+        }
+
+        /// <summary>The name of the first connection in the add-in's cache.</summary>
+        private static string ConnectionName()
+        {
+            return IBM.Data.Tools.VSCache.Model.createMaster().GetAllVSConnectionNames().FirstOrDefault();
+        }
+
+        private sealed class TaskListener : ITaskExecutionListener
+        {
+            public void taskMessageAdded(string taskGuid, string message)
+            {
+                Console.WriteLine(message);
+            }
+
+            public void taskCompleted(string taskGuid, int completionCode)
+            {
+                Console.WriteLine("completion code " + completionCode);
+            }
         }
 
         /// <summary>
@@ -438,6 +474,47 @@ namespace VsHost
             handler.ExecuteCommand(itemId, command, OleCommandExecutionOption.DoDefault, null);
             Console.WriteLine("{0}: ran on {1}", job.Name, path);
             return 0;
+        }
+
+        /// <summary>
+        /// The tasks the add-in runs in the background (its task manager tells of each one added and
+        /// removed when it completes): VsHost, like Visual Studio, stays until they have completed.
+        /// </summary>
+        private sealed class PendingTasks : IBM.Data.Tools.Task.Common.TaskListener
+        {
+            private int pending;
+
+            public void Join(Assembly addIn)
+            {
+                if (addIn.GetType(Provider) != null)
+                {
+                    // Ahead of the add-in's own listeners: its output pane's stops the notice there.
+                    IBM.Data.Tools.Task.Common.TaskManager manager = IBM.Data.Tools.Task.Common.TaskManager.createTaskManager();
+                    manager.AddTaskEvent = new IBM.Data.Tools.Task.Common.TaskManager.AddTaskHandler(TaskAdded) + manager.AddTaskEvent;
+                    manager.RemoveTaskEvent = new IBM.Data.Tools.Task.Common.TaskManager.RemoveTaskHandler(TaskRemoved) + manager.RemoveTaskEvent;
+                }
+            }
+
+            public void Wait()
+            {
+                while (System.Threading.Volatile.Read(ref this.pending) > 0)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(100);
+                }
+            }
+
+            public override bool TaskAdded(object sender, IBM.Data.Tools.Task.Common.AddRemoveTaskEventArgs eventData)
+            {
+                System.Threading.Interlocked.Increment(ref this.pending);
+                return true;
+            }
+
+            public override bool TaskRemoved(object sender, IBM.Data.Tools.Task.Common.AddRemoveTaskEventArgs eventData)
+            {
+                System.Threading.Interlocked.Decrement(ref this.pending);
+                return true;
+            }
         }
 
         private sealed class Job

@@ -101,7 +101,7 @@ namespace VsHost
                 ("GetEnumerator", a => new object[0].GetEnumerator()));
             // Like Visual Studio's, it is a service provider too (the shell's services).
             Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null), ("get_Windows", a => windows),
-                ("get_CommandBars", a => commandBars), ("get_Globals", a => null),
+                ("get_CommandBars", a => commandBars), ("get_Globals", a => null), ("get_Solution", a => null),
                 ("QueryService", a => { Guid sid = (Guid)a[0], iid = (Guid)a[1]; IntPtr p; int hr = QueryService(ref sid, ref iid, out p); a[2] = p; return hr; })), typeof(EnvDTE.DTE));
             Offer(StandIn.Of<ILocalRegistry2>(("GetLocalRegistryRoot", a => { a[0] = RegistryRoot; return VSConstants.S_OK; })), typeof(SLocalRegistry), typeof(ILocalRegistry2));
             RegisterAddIn();

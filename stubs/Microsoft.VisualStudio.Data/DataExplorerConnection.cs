@@ -147,6 +147,14 @@ namespace Microsoft.VisualStudio.Data
 				}
 				DbConnectionStringBuilder candidate = new DbConnectionStringBuilder();
 				candidate.ConnectionString = connection.ConnectionString;
+				// A string without the password (as a provider keeps it) finds its connection too.
+				foreach (string password in new[] { "Password", "PWD" })
+				{
+					if (!wanted.ContainsKey(password))
+					{
+						candidate.Remove(password);
+					}
+				}
 				if (candidate.EquivalentTo(wanted))
 				{
 					return connection;
