@@ -73,11 +73,14 @@ namespace VsHost
             Job.Helper("new-script", "{50b52fd7-d1ac-4d3a-835e-d73779cbbc72}", "NEWTABLE", (h, a) => NewScript((EnvDTE.IDTWizard)h, a)),
             Job.Helper("model-xml", "IBM.db2vc2cs.CommandHelper.3", "", (h, a) => { string xml; ((ICommandHelper2)h).GetModelXML(a, out xml); return xml; }).Connected(),
             Job.Helper("table-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewTableScriptWizard(ConnectionXml(), out script, out xml, out rc); return rc + ": " + script; }).Connected(),
+            Job.Helper("view-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewViewScriptWizard(ConnectionXml(), out script, out xml, out rc); return rc + ": " + script; }).Connected(),
+            Job.Helper("index-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewIndexScriptWizard(ConnectionXml(), out script, out xml, out rc); return rc + ": " + script; }).Connected(),
+            Job.Helper("trigger-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewTriggerScriptWizard(ConnectionXml(), out script, out xml, out rc); return rc + ": " + script; }).Connected(),
             Job.Helper("procedure-wizard", "IBM.db2vc2cs.SPWizHelper.2", "", (h, a) => { string xml, code; int rc; ((ISPWizHelper)h).RunWizard2(ConnectionXml(), out xml, out code, out rc); return rc + ": " + code; }).Connected(),
             Job.Helper("clr-procedure-wizard", "IBM.db2vc2cs.SPClassWizHelper.2", "", (h, a) => { string xml, script; int rc; ((ISPClassWizHelper)h).RunProcedureScriptWizard("", "", "", "", "", "", "", ConnectionXml(), out xml, out script, out rc); return rc + ": " + script; }).Connected(),
             Job.Helper("function-wizard", "IBM.db2vc2cs.UDFWizHelper.2", "", (h, a) => { string xml, code; int rc; ((IUDFWizHelper)h).RunWizard2(ConnectionXml(), out xml, out code, out rc); return rc + ": " + code; }).Connected(),
-            Job.Verb("data-adapter-wizard", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 0),
-            Job.Verb("generate-dataset", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 1),
+            Job.Verb("data-adapter-wizard", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 0).Connected(),
+            Job.Verb("generate-dataset", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 1).Connected(),
         };
 
         private static Shell host;
@@ -140,6 +143,10 @@ namespace VsHost
             {
                 Console.WriteLine("{0}: not there yet ({1} is not in the build)", job.Name, designerType == null ? job.Target : job.Component);
                 return 1;
+            }
+            if (job.Connect)
+            {
+                ShowConnection(Factory(host, addIn));
             }
             System.ComponentModel.Design.IDesigner designer = (System.ComponentModel.Design.IDesigner)Activator.CreateInstance(designerType);
             designer.Initialize((System.ComponentModel.IComponent)Activator.CreateInstance(componentType));
