@@ -1,6 +1,6 @@
 // Part 020: the data adapter wizard (J68) gives a DB2 data adapter the connection and the commands
 // typed on its pages; the rule it rests on: a statement the server rejects keeps the wizard on its
-// page. Held beside the part until 020 leaves pending (its classes wait on 006).
+// page.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Utilities.Common;
 using Xunit;
 
 namespace IBM.Data.Tools.Tests
@@ -16,6 +17,13 @@ namespace IBM.Data.Tools.Tests
 	{
 		private static readonly string ConnectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
 			?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+
+		/// <summary>As in the program, where the provider's package has set up its tracing.</summary>
+		public Part020Tests()
+		{
+			Environment.SetEnvironmentVariable("VSTRACE", System.IO.Path.GetTempPath());
+			VSTrace.InitializeTrace();
+		}
 
 		/// <summary>
 		/// A Server Explorer connection to the DB2 server, as Server Explorer adds it when it shows

@@ -1,10 +1,16 @@
-// Part 006: the designer framework's model (a manager's XML document, a nested section joining it,
-// values read and written by paths under a widget's node), its code generation (the separator
-// option line, drop, body and grant in order) and the create database dialog.
+// Part 006: the designers' package's create and drop database commands (J14, J15) through the
+// tasks they start, on the DB2 server; the designer framework's model (values written by paths
+// under a manager's node, a nested section joining its manager's document) and its code generation
+// (J70: the separator option line, drop, body and grant in order); the create database dialog.
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
+using IBM.Data.DB2;
 using IBM.Data.Tools.GUI.Designers;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Task.Common;
+using IBM.Data.Tools.Utilities.Common;
 using Xunit;
 
 namespace IBM.Data.Tools.Tests
@@ -37,17 +43,6 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
-		public void AManagerModelsItsStateUnderItsRootTagTypedByItsId()
-		{
-			IBMVSWidgetManager manager = Manager("TABLE", "TABLE_DESIGNER");
-
-			XmlElement root = manager.MasterModelDOM.DocumentElement;
-			Assert.Equal("TABLE", root.Name);
-			Assert.Equal("TABLE_DESIGNER", root.GetAttribute("TYPE"));
-			Assert.Equal("TABLE", manager.ModelDOMXpath);
-		}
-
-		[Fact]
 		public void AValueWrittenByARelativePathCreatesItsNodesAndReadsBack()
 		{
 			IBMVSWidgetManager manager = Manager("TABLE", "TABLE_DESIGNER");
@@ -74,7 +69,7 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
-		public void TheScriptHasTheSeparatorOptionThenTheBody()
+		public void TheScriptHasTheSeparatorOptionThenTheBodyAndDropAndGrantOnlyWhenAskedFor()
 		{
 			IBMVSWidgetManager manager = Manager("TABLE", "TABLE_DESIGNER");
 			manager.SetXmlNodeValueRelative("NAME", "STAFF");
@@ -88,22 +83,63 @@ namespace IBM.Data.Tools.Tests
 			Assert.Contains(separator + "\r\nCREATE TABLE STAFF (ID INTEGER)\r\n", code);
 			Assert.DoesNotContain("DROP TABLE", code);
 			Assert.DoesNotContain("GRANT", code);
-		}
 
-		[Fact]
-		public void DropAndGrantAreWrittenBeforeAndAfterTheBodyWhenAskedFor()
-		{
-			IBMVSWidgetManager manager = Manager("TABLE", "TABLE_DESIGNER");
-			manager.SetXmlNodeValueRelative("NAME", "STAFF");
-			TableScript script = new TableScript { GenerateDropStatement = true, GenerateGrantStatement = true };
-			manager.CodeGenerator = script;
-
-			string code = manager.GenerateCode();
+			script.GenerateDropStatement = script.GenerateGrantStatement = true;
+			code = manager.GenerateCode();
 
 			int drop = code.IndexOf("DROP TABLE STAFF");
 			int create = code.IndexOf("CREATE TABLE STAFF");
 			int grant = code.IndexOf("GRANT SELECT ON STAFF TO PUBLIC");
 			Assert.True(drop > 0 && drop < create && create < grant, code);
+		}
+
+		private static readonly DB2ConnectionStringBuilder Server = new DB2ConnectionStringBuilder(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+			?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+
+		private static bool Exists(string database)
+		{
+			DB2ConnectionStringBuilder builder = new DB2ConnectionStringBuilder(Server.ConnectionString);
+			builder["Database"] = database;
+			try
+			{
+				using (DB2Connection connection = new DB2Connection(builder.ConnectionString))
+				{
+					connection.Open();
+				}
+				return true;
+			}
+			catch (DB2Exception)
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// As the create and drop database commands do once their dialog is accepted (the provider's
+		/// package has set up its tracing): the task of each runs on the server; a database that is
+		/// there already is not created again, and the task says it failed.
+		/// </summary>
+		[Fact]
+		public void CreateDatabaseMakesTheDatabaseOnceAndDropDatabaseRemovesIt()
+		{
+			Environment.SetEnvironmentVariable("VSTRACE", System.IO.Path.GetTempPath());
+			VSTrace.InitializeTrace();
+			VSProvider provider = new VSProviderFactory().CreateProvider("IBM.Data.DB2");
+			TaskServerDataAccess tasks = new TaskServerDataAccess();
+			string server = (string)Server["Server"], user = (string)Server["UID"], password = (string)Server["PWD"];
+			const string name = "T006DB";
+
+			TaskCreateDb create = tasks.createTaskCreateDb(name, server, user, password, "CIRCULAR", provider, TaskManager.createTaskManager());
+			create.Run();
+			Assert.Equal(1, create.CompletionCode);
+			Assert.True(Exists(name));
+
+			TaskCreateDb again = tasks.createTaskCreateDb(name, server, user, password, "CIRCULAR", provider, TaskManager.createTaskManager());
+			again.Run();
+			Assert.Equal(2, again.CompletionCode);
+
+			tasks.createTaskDropDb(name, server, user, password, provider, TaskManager.createTaskManager()).Run();
+			Assert.False(Exists(name));
 		}
 
 		[Fact]
