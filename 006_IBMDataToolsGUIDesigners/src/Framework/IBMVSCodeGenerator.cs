@@ -66,10 +66,12 @@ namespace IBM.Data.Tools.GUI.Designers
             Code = null;
             GenerateHeader();
             GenerateDrop();
+            // The separator comes first: a generator may write part of its body itself (the
+            // index wizard's CREATE before the COMMENT it returns).
+            WriteCode(StatementSeparator);
             string body = GetBodyStatement();
             if (body != null && body.Trim().Length != 0)
             {
-                WriteCode(StatementSeparator);
                 WriteCode(body);
             }
             GenerateGrant();

@@ -1,0 +1,152 @@
+// Part 021: the create wizards (J60-J64, J66) as the DB2 project helpers run them (GeneralWizHelper,
+// SPWizHelper, UDFWizHelper): each on the connection's XML from the add-in's cache, its pages filled
+// in, and the script it generates; the rules under them: the script options page's drop and grant
+// choices, quotes doubled in a comment, the index's comment after its own separator.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using IBM.Data.DB2;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.db2vwiz;
+using Xunit;
+
+namespace IBM.Data.Tools.Tests
+{
+	public class Part021Tests
+	{
+		/// <summary>As in the program, where the provider's package has set up its tracing.</summary>
+		public Part021Tests()
+		{
+			Environment.SetEnvironmentVariable("VSTRACE", System.IO.Path.GetTempPath());
+			VSTrace.InitializeTrace();
+		}
+
+		/// <summary>
+		/// The XML of the DB2 connection as the add-in's cache keeps it once Server Explorer has
+		/// shown the connection (the native add-in hands the wizards this).
+		/// </summary>
+		private static string ConnectionXml()
+		{
+			DB2Connection db = new DB2Connection(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			db.Open();
+			new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db).AddConnection(new FilterInfo());
+			VSCache.Model model = VSCache.Model.createMaster();
+			return model.GetConnectionInfoString(model.GetAllVSConnectionNames().First());
+		}
+
+		/// <summary>The wizard with its pages made (as Launch does), not shown.</summary>
+		private static T Wizard<T>(T wizard) where T : IBMVSWizardWidgetHosterForm
+		{
+			wizard.Launch(null, false);
+			return wizard;
+		}
+
+		private static IEnumerable<Control> Descendants(Control c)
+		{
+			foreach (Control child in c.Controls)
+			{
+				yield return child;
+				foreach (Control d in Descendants(child))
+					yield return d;
+			}
+		}
+
+		private static T Find<T>(Control parent, string name) where T : Control
+		{
+			return Descendants(parent).OfType<T>().First(c => c.Name == name);
+		}
+
+		[Fact]
+		public void TheViewWizardWritesTheViewWithItsCheckOptionAndComment()
+		{
+			var wizard = Wizard(new db2vwiz.view.gui.IBMVSDB2ViewWizard(ConnectionXml()));
+			Find<TextBox>(wizard, "viewNameTextBox").Text = "V021";
+			ComboBox check = Find<ComboBox>(wizard, "checkOptionscomboBox");
+			check.SelectedIndex = check.Items.IndexOf("LOCAL");
+			Find<TextBox>(wizard, "commentTextBox").Text = "it's";
+
+			string code = wizard.GetCode();
+
+			Assert.Contains("@\r\n-- Drop the view\r\nDROP VIEW \"V021\"\r\n@", code);
+			Assert.Contains("CREATE VIEW \"V021\" AS\r\n", code);
+			Assert.Contains("\r\n       WITH LOCAL CHECK OPTION\r\n@\r\nCOMMENT ON TABLE \"V021\" IS 'it''s'\r\n@", code);
+			Assert.Contains("GRANT ALL ON \"V021\" TO PUBLIC", code);
+
+			Find<CheckBox>(wizard, "GenDropStmnt").Checked = false;
+			Find<CheckBox>(wizard, "GrantPermStmnt").Checked = false;
+			code = wizard.GetCode();
+
+			Assert.DoesNotContain("DROP VIEW", code);
+			Assert.DoesNotContain("GRANT", code);
+		}
+
+		[Fact]
+		public void TheTableWizardWritesTheTableAndItsGrant()
+		{
+			var wizard = Wizard(new db2vwiz.ctable.gui.IBMVSDB2CreateTableWizard(ConnectionXml()));
+			Find<TextBox>(wizard, "idTableNameTextBox").Text = "T021";
+
+			string code = wizard.GetCode();
+
+			Assert.Contains("@\r\nDROP TABLE T021\r\n@\r\nCREATE TABLE T021", code);
+			Assert.Contains("@\r\nGRANT ALL ON TABLE T021 TO PUBLIC\r\n@", code);
+		}
+
+		[Fact]
+		public void TheIndexWizardWritesItsCommentAfterTheIndexEachAfterASeparator()
+		{
+			var wizard = Wizard(new db2vwiz.cindx.gui.IBMVSDB2CreateIndexWizard(ConnectionXml()));
+			Find<CheckBox>(wizard, "uniqueCheckBox").Checked = true;
+			Find<TextBox>(wizard, "commentTextBox").Text = "by name";
+
+			string code = wizard.GetCode();
+
+			Assert.Contains("DROP INDEX INDEX1\r\n@\r\nCREATE  UNIQUE  INDEX INDEX1 ON ", code);
+			Assert.Contains(" PCTFREE 10 MINPCTUSED 10\r\n@\r\n COMMENT ON INDEX INDEX1 IS 'by name' \r\n@", code);
+			Assert.Contains("GRANT CONTROL ON INDEX INDEX1 TO PUBLIC", code);
+		}
+
+		[Fact]
+		public void TheTriggerWizardWritesTheTriggerOnItsTable()
+		{
+			var wizard = Wizard(new db2vwiz.trigger.gui.IBMVSDB2TriggerWizard(ConnectionXml()));
+			// The pages' unnamed fields in order: trigger name, table, comment; time, event and
+			// granularity; old and new names, condition and action.
+			Control[] fields = Descendants(wizard).Where(c => (c is TextBox || c is ComboBox) && c.Name == "").ToArray();
+			fields[0].Text = "T021";
+			fields[1].Text = "STAFF";
+			fields[9].Text = "SET N.SALARY = 0";
+
+			string code = wizard.GetCode();
+
+			Assert.Contains("CREATE TRIGGER \"T021\" AFTER INSERT  ON \"STAFF\"\r\nFOR EACH ROW MODE DB2SQL", code);
+			Assert.Contains("SET N.SALARY = 0", code);
+		}
+
+		[Fact]
+		public void TheProcedureWizardWritesAProcedureReturningItsStatementsResultSet()
+		{
+			var wizard = Wizard(new db2vwiz.sp.gui.IBMVSDB2CreateSPWizard(ConnectionXml(), null, null, true));
+
+			string code = wizard.GetCode();
+
+			Assert.Contains("CREATE PROCEDURE PROCEDURE1()\r\n\tSPECIFIC PROCEDURE1\r\n\tDYNAMIC RESULT SETS 1", code);
+			Assert.Contains("DECLARE DB2_SP_SQL1 CURSOR WITH RETURN FOR \r\n\tSelect PROCNAME, PROCSCHEMA from SYSCAT.PROCEDURES;", code);
+			Assert.Contains("OPEN DB2_SP_SQL1;", code);
+		}
+
+		[Fact]
+		public void TheFunctionWizardWritesAScalarFunctionReturningItsStatement()
+		{
+			var wizard = Wizard(new db2vwiz.udf.gui.IBMVSDB2CreateUDFWizard(ConnectionXml()));
+
+			string code = wizard.GetCode();
+
+			Assert.Contains("CREATE FUNCTION FUNC1()\r\n\tRETURNS INTEGER\r\n\tSPECIFIC FUNC1", code);
+			Assert.Contains("RETURN SELECT COUNT(*) FROM SYSIBM.SYSTABLES AS TABLES;", code);
+		}
+	}
+}
