@@ -1,5 +1,6 @@
-// Part 018: the helpers the native DB2 add-in calls through their COM interfaces (strings, the shared
-// catalog, server tasks) and the item wizard of the DB2 script templates.
+// Part 018: the helpers the native DB2 add-in calls through their COM interfaces (strings, identifiers
+// and providers, the shared catalog, server tasks) and the item wizard of the DB2 script templates.
+// The wizard helpers' wizards are tested in Part021Tests.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -39,6 +40,24 @@ namespace IBM.Data.Tools.Tests
 			Assert.True(helper.DoLoadString("GeneralError", out text));
 			Assert.Equal("Error", text);
 			Assert.False(helper.DoLoadString("NO_SUCH_KEY_IN_THE_MESSAGES", out text));
+		}
+
+		[Fact]
+		public void CommandHelperFormatsIdentifiersAndKnowsTheInstalledProviders()
+		{
+			ICommandHelper2 helper = new CommandHelper();
+			string name;
+
+			// A model name is always quoted; a name the user types is folded to upper case
+			// unless quoted, and then kept as written.
+			helper.FormatModelIdentifier("My Table", out name);
+			Assert.Equal("\"My Table\"", name);
+			helper.ParseUserIdentifier("staff", out name);
+			Assert.Equal("STAFF", name);
+			helper.ParseUserIdentifier("\"My Table\"", out name);
+			Assert.Equal("My Table", name);
+			Assert.True(helper.IsProviderInstalled("IBM.Data.DB2"));
+			Assert.False(helper.IsProviderInstalled("No.Such.Provider"));
 		}
 
 		[Fact]
