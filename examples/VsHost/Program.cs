@@ -79,6 +79,7 @@ namespace VsHost
             Job.Helper("procedure-wizard", "IBM.db2vc2cs.SPWizHelper.2", "", (h, a) => { string xml, code; int rc; ((ISPWizHelper)h).RunWizard2(ConnectionXml(), out xml, out code, out rc); return rc + ": " + code; }).Connected(),
             Job.Helper("clr-procedure-wizard", "IBM.db2vc2cs.SPClassWizHelper.2", "", (h, a) => { string xml, script; int rc; ((ISPClassWizHelper)h).RunProcedureScriptWizard("", "", "", "", "", "", "", ConnectionXml(), out xml, out script, out rc); return rc + ": " + script; }).Connected(),
             Job.Helper("function-wizard", "IBM.db2vc2cs.UDFWizHelper.2", "", (h, a) => { string xml, code; int rc; ((IUDFWizHelper)h).RunWizard2(ConnectionXml(), out xml, out code, out rc); return rc + ": " + code; }).Connected(),
+            Job.Helper("xml-column-editor", "{0cc37773-ad7a-4031-8b53-185dfb3289e5}", "<staff><name>Sanders</name></staff>", (h, a) => ((IBM.Data.Tools.GUI.Designers.IBMDesFMPkg)h).ShowToolWindow(a, 0, 0, "DOC", "STAFF", "DB2INST1", 0, new DataTable(), null).Caption),
             Job.Verb("data-adapter-wizard", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 0).Connected(),
             Job.Verb("generate-dataset", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 1).Connected(),
         };
@@ -342,7 +343,9 @@ namespace VsHost
             {
                 ShowConnection(factory);
             }
-            Console.WriteLine("{0}: {1}", job.Name, job.Call(Activator.CreateInstance(type), input));
+            // A package is the one Visual Studio has loaded; any other helper is made anew.
+            object helper = typeof(IVsPackage).IsAssignableFrom(type) ? shell.LoadPackage(type.GUID) : Activator.CreateInstance(type);
+            Console.WriteLine("{0}: {1}", job.Name, job.Call(helper, input));
             return 0;
         }
 

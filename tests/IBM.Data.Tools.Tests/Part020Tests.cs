@@ -1,12 +1,15 @@
 // Part 020: the data adapter wizard (J68) gives a DB2 data adapter the connection and the commands
-// typed on its pages; the rule it rests on: a statement the server rejects keeps the wizard on its
-// page.
+// typed on its pages, and the typed DataSet is generated from the adapter (J69); the rule it rests
+// on: a statement the server rejects keeps the wizard on its page.
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcmui.gui;
+using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
 using Xunit;
@@ -115,6 +118,32 @@ namespace IBM.Data.Tools.Tests
 			Assert.Same(da.SelectCommand.Connection, da.DeleteCommand.Connection);
 			Assert.Contains("SAMPLE", da.SelectCommand.Connection.ConnectionString, StringComparison.OrdinalIgnoreCase);
 			Assert.Equal(1, da.TableMappings.Count);
+		}
+
+		/// <summary>
+		/// As Generate Dataset does with the configured adapter (J69): the typed DataSet's schema
+		/// holds a table of the adapter's mapping with its columns' types, written as the .xsd.
+		/// </summary>
+		[Fact]
+		public void TheDataSetIsGeneratedFromTheAdaptersMapping()
+		{
+			DB2DataAdapter da = new DB2DataAdapter();
+			DB2DAWizard wizard = WizardAtTheSelectPage(da, false);
+			Type(wizard, "SelectCommandTextWidget", "SELECT VERSIONNUMBER, VERSIONBUILDLEVEL FROM SYSIBM.SYSVERSIONS");
+			Next(wizard);
+			WizardButton(wizard, "Finish").PerformClick();
+			Application.DoEvents();
+			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Part020Tests");
+			System.IO.Directory.CreateDirectory(folder);
+			SortedList adapters = new SortedList { { da.TableMappings[0].DataSetTable, da } };
+
+			string file;
+			DataSet ds = new IBMVSDataSetGenerator("dataSet1", null, adapters).Generate(out file, folder);
+
+			DataTable table = ds.Tables[da.TableMappings[0].DataSetTable];
+			Assert.Equal(new[] { "VERSIONNUMBER", "VERSIONBUILDLEVEL" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+			Assert.Equal(typeof(int), table.Columns[0].DataType);
+			Assert.Contains("VERSIONBUILDLEVEL", System.IO.File.ReadAllText(file));
 		}
 
 		[Fact]
