@@ -63,6 +63,7 @@ namespace VsHost
             Job.List("provider-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables"),
             Job.Node("procedure-show-script", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1042),
             Job.Node("table-show-script", "Table__SE:Tables", "/Connection/Tables/Table", 530),
+            Job.Node("table-designer", "Table__SE:Tables", "/Connection/Tables/Table", 576),
             Job.List("informix-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views").From(Informix),
             // The helpers the native DB2 add-in creates (by ProgId or class id) and calls through their
             // COM interfaces, most with the DB2 connection in Server Explorer; the word after the
