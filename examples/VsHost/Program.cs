@@ -45,7 +45,7 @@ namespace VsHost
 
         // The data providers' packages first: Visual Studio loads them when Server Explorer shows
         // their connections, and the others find the add-in's registry root through them.
-        private static readonly string[] Packages = { Provider, InformixProvider, Designers, Debugger };
+        private static readonly string[] Packages = { Designers, Debugger, Provider, InformixProvider };
 
         // The jobs, one line each: a menu command (its package, command set and id, as the package adds
         // it in Initialize) or a provider operation (the DDEX type the provider's factory makes).

@@ -117,7 +117,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(1, da.DeleteCommand.Parameters.Count);
 			Assert.Same(da.SelectCommand.Connection, da.DeleteCommand.Connection);
 			Assert.Contains("SAMPLE", da.SelectCommand.Connection.ConnectionString, StringComparison.OrdinalIgnoreCase);
-			Assert.Equal(1, da.TableMappings.Count);
+			Assert.Single(da.TableMappings);
 		}
 
 		/// <summary>
