@@ -43,8 +43,6 @@ namespace VsHost
             Environment.GetEnvironmentVariable("IFX_CONNECTION_STRING") ?? "Server=127.0.0.1:50000;Database=stores;UID=db2inst1;PWD=db2inst1");
         private static readonly Source DB2 = new Source(Provider, ProviderFactoryService.ToString(), DB2Provider.ToString(), "IBM.Data.DB2", ConnectionString);
 
-        // The data providers' packages first: Visual Studio loads them when Server Explorer shows
-        // their connections, and the others find the add-in's registry root through them.
         private static readonly string[] Packages = { Designers, Debugger, Provider, InformixProvider };
 
         // The jobs, one line each: a menu command (its package, command set and id, as the package adds
