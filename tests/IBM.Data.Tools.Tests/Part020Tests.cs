@@ -1,13 +1,17 @@
 // Part 020: the data adapter wizard (J68) gives a DB2 data adapter the connection and the commands
-// typed on its pages; the rule it rests on: a statement the server rejects keeps the wizard on its
-// page. Held beside the part until 020 leaves pending (its classes wait on 006).
+// typed on its pages, and the typed DataSet is generated from the adapter (J69); the rule it rests
+// on: a statement the server rejects keeps the wizard on its page.
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcmui.gui;
+using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Utilities.Common;
 using Xunit;
 
 namespace IBM.Data.Tools.Tests
@@ -16,6 +20,13 @@ namespace IBM.Data.Tools.Tests
 	{
 		private static readonly string ConnectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
 			?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+
+		/// <summary>As in the program, where the provider's package has set up its tracing.</summary>
+		public Part020Tests()
+		{
+			Environment.SetEnvironmentVariable("VSTRACE", System.IO.Path.GetTempPath());
+			VSTrace.InitializeTrace();
+		}
 
 		/// <summary>
 		/// A Server Explorer connection to the DB2 server, as Server Explorer adds it when it shows
@@ -106,7 +117,33 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(1, da.DeleteCommand.Parameters.Count);
 			Assert.Same(da.SelectCommand.Connection, da.DeleteCommand.Connection);
 			Assert.Contains("SAMPLE", da.SelectCommand.Connection.ConnectionString, StringComparison.OrdinalIgnoreCase);
-			Assert.Equal(1, da.TableMappings.Count);
+			Assert.Single(da.TableMappings);
+		}
+
+		/// <summary>
+		/// As Generate Dataset does with the configured adapter (J69): the typed DataSet's schema
+		/// holds a table of the adapter's mapping with its columns' types, written as the .xsd.
+		/// </summary>
+		[Fact]
+		public void TheDataSetIsGeneratedFromTheAdaptersMapping()
+		{
+			DB2DataAdapter da = new DB2DataAdapter();
+			DB2DAWizard wizard = WizardAtTheSelectPage(da, false);
+			Type(wizard, "SelectCommandTextWidget", "SELECT VERSIONNUMBER, VERSIONBUILDLEVEL FROM SYSIBM.SYSVERSIONS");
+			Next(wizard);
+			WizardButton(wizard, "Finish").PerformClick();
+			Application.DoEvents();
+			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Part020Tests");
+			System.IO.Directory.CreateDirectory(folder);
+			SortedList adapters = new SortedList { { da.TableMappings[0].DataSetTable, da } };
+
+			string file;
+			DataSet ds = new IBMVSDataSetGenerator("dataSet1", null, adapters).Generate(out file, folder);
+
+			DataTable table = ds.Tables[da.TableMappings[0].DataSetTable];
+			Assert.Equal(new[] { "VERSIONNUMBER", "VERSIONBUILDLEVEL" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+			Assert.Equal(typeof(int), table.Columns[0].DataType);
+			Assert.Contains("VERSIONBUILDLEVEL", System.IO.File.ReadAllText(file));
 		}
 
 		[Fact]
