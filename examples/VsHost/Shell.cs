@@ -142,6 +142,8 @@ namespace VsHost
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(RegistryRoot + @"\Packages\{1a1d2d85-ed10-48c5-83cf-b916629793cd}"))
             {
                 key.SetValue("Codebase", Path.GetDirectoryName(this.addIn.Location) + @"\" + Path.GetFileName(this.addIn.Location));
+                // The add-in's package under this GUID is the DB2 data provider's (its class carries no GUID).
+                key.SetValue("Class", "IBM.Data.Tools.Provider.Package.Common.VSServiceProvider");
             }
         }
 
@@ -210,6 +212,11 @@ namespace VsHost
         public IVsPackage LoadPackage(Guid guid)
         {
             Type type = Types(this.addIn).FirstOrDefault(t => t.GUID == guid && typeof(IVsPackage).IsAssignableFrom(t) && !t.IsAbstract);
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(RegistryRoot + @"\Packages\" + guid.ToString("B")))
+            {
+                // As Visual Studio does, a package registered under the GUID is made from its class.
+                type = type ?? (key == null || key.GetValue("Class") == null ? null : this.addIn.GetType((string)key.GetValue("Class")));
+            }
             if (type == null)
             {
                 Console.Error.WriteLine("VsHost: package {0:B} is not one of the add-in's, or not in the build yet", guid);

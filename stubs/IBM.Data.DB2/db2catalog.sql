@@ -499,7 +499,10 @@ SELECT CAST(CASE t.spcname WHEN 'pg_default' THEN 'USERSPACE1' WHEN 'pg_global' 
 	CAST(32 AS int) AS extentsize, CAST(-1 AS int) AS prefetchsize,
 	CAST(current_setting('block_size') AS int) AS pagesize, CAST('IBMDEFAULTGROUP' AS varchar) AS dbpgname,
 	CAST(1 AS int) AS bufferpoolid, CAST('N' AS char(1)) AS drop_recovery,
-	CAST(obj_description(t.oid, 'pg_tablespace') AS varchar(254)) AS remarks
+	CAST(obj_description(t.oid, 'pg_tablespace') AS varchar(254)) AS remarks,
+	CAST(current_setting('seq_page_cost') AS double precision) AS overhead,
+	CAST(current_setting('random_page_cost') AS double precision) AS transferrate,
+	CAST('IBMDEFAULTGROUP' AS varchar) AS ngname
 FROM pg_tablespace t;
 
 CREATE OR REPLACE VIEW syscat.tbspaceauth AS

@@ -1,7 +1,9 @@
 // Stand-in for the db2vstrt type library of the native DB2 add-in (db2vstrt91): the VSIP helper that
 // the native package registers with COM, and the accessor that hands out its global instance.
-// The native add-in is not part of this tree, so asking for the global helper fails as COM does
-// when a class is not registered (REGDB_E_CLASSNOTREG); the callers take their COMException branch.
+// The native add-in is not part of this tree: its helper hands out the shell's DTE, as the native
+// package does from inside Visual Studio, and its DB2 project system is not there, so the project
+// calls fail as COM does for a member not implemented (E_NOTIMPL); the callers take their
+// COMException branch.
 using System.Runtime.InteropServices;
 
 namespace IBM.Data.Tools.db2vstrt
@@ -21,11 +23,35 @@ namespace IBM.Data.Tools.db2vstrt
 
 	public class VSIPHelperAccessor : IVSIPHelperAccessor
 	{
-		const int REGDB_E_CLASSNOTREG = unchecked((int)0x80040154);
-
 		public VSIPHelper GetGlobalVSIPHelper()
 		{
-			throw new COMException("Class not registered: the native DB2 add-in (db2vstrt) is not installed.", REGDB_E_CLASSNOTREG);
+			return new NativeHelper();
+		}
+
+		/// <summary>The native add-in's helper: the shell's DTE; no DB2 projects.</summary>
+		private class NativeHelper : VSIPHelper
+		{
+			const int E_NOTIMPL = unchecked((int)0x80004001);
+
+			public void ProcessDB2ProjectXML(string projectXml, string scriptContents, out int code, out string outXml)
+			{
+				throw new COMException("The native DB2 add-in's project system is not installed.", E_NOTIMPL);
+			}
+
+			public string GetAllDB2ProjectNames()
+			{
+				throw new COMException("The native DB2 add-in's project system is not installed.", E_NOTIMPL);
+			}
+
+			public string GetDB2ProjectCatalog(string projectName)
+			{
+				throw new COMException("The native DB2 add-in's project system is not installed.", E_NOTIMPL);
+			}
+
+			public object GetDTEInstance()
+			{
+				return Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(Microsoft.VisualStudio.Shell.Interop.SDTE));
+			}
 		}
 	}
 
