@@ -408,8 +408,15 @@ SELECT routinename AS name, routineschema AS schema, specificname, routinetype, 
 	parm_count, language, fenced, result_sets, text, definer, remarks
 FROM syscat.routines;
 CREATE OR REPLACE VIEW sysibm.sysroutineparms AS
-SELECT routinename, routineschema, specificname, parmname, rowtype, ordinal, typename, typeschema, length, scale
+SELECT routinename, routineschema, specificname, parmname, rowtype, ordinal, typename, typeschema, length, scale,
+	routinemodulename, routinemoduleid, routinetype, typemodulename, locator, typestringunits, stringunitslength, codepage,
+	target_typeschema, target_typename, scope_tabschema, scope_tabname, "default", remarks
 FROM syscat.routineparms;
+-- What a routine depends on (BTYPE 'K': the package of an SQL routine): the server keeps no packages.
+CREATE OR REPLACE VIEW sysibm.sysdependencies AS
+SELECT CAST(NULL AS varchar) AS dschema, CAST(NULL AS varchar) AS dname, CAST(NULL AS char(1)) AS dtype,
+	CAST(NULL AS varchar) AS bschema, CAST(NULL AS varchar) AS bname, CAST(NULL AS char(1)) AS btype
+WHERE false;
 
 -- Privileges ---------------------------------------------------------------------------------------
 CREATE OR REPLACE VIEW syscat.tabauth AS
@@ -492,7 +499,10 @@ SELECT CAST(CASE t.spcname WHEN 'pg_default' THEN 'USERSPACE1' WHEN 'pg_global' 
 	CAST(32 AS int) AS extentsize, CAST(-1 AS int) AS prefetchsize,
 	CAST(current_setting('block_size') AS int) AS pagesize, CAST('IBMDEFAULTGROUP' AS varchar) AS dbpgname,
 	CAST(1 AS int) AS bufferpoolid, CAST('N' AS char(1)) AS drop_recovery,
-	CAST(obj_description(t.oid, 'pg_tablespace') AS varchar(254)) AS remarks
+	CAST(obj_description(t.oid, 'pg_tablespace') AS varchar(254)) AS remarks,
+	CAST(current_setting('seq_page_cost') AS double precision) AS overhead,
+	CAST(current_setting('random_page_cost') AS double precision) AS transferrate,
+	CAST('IBMDEFAULTGROUP' AS varchar) AS ngname
 FROM pg_tablespace t;
 
 CREATE OR REPLACE VIEW syscat.tbspaceauth AS
