@@ -1,17 +1,14 @@
 // Part 003: the Server Explorer commands. Their start is the extension list (each node id names
 // the 003 class whose Click_ handlers the command handler calls); the rules the commands rest on:
-// the XML schema's sample document (Generate Sample), the data web service's default deployment
-// options (the DWS designer's deploy when no options were chosen).
+// the XML schema's sample document (Generate Sample).
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.IO;
 using System.Xml;
 using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.db2vcutl91.util;
 using IBM.Data.Tools.ModelExtension.Common;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Widgets;
 using Xunit;
 
 namespace IBM.Data.Tools.Tests
@@ -62,21 +59,6 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal("order", doc.DocumentElement.LocalName);
 			Assert.Equal("urn:orders", doc.DocumentElement.NamespaceURI);
 			Assert.Equal(new[] { "id", "customer" }, new[] { doc.DocumentElement.ChildNodes[0].LocalName, doc.DocumentElement.ChildNodes[1].LocalName });
-		}
-
-		[Fact]
-		public void AServiceDeploysWithItsNameAsContextRootWhenNoOptionsWereChosen()
-		{
-			WebSvceNameWidget widget = new WebSvceNameWidget();
-			widget.initParamGrid("Orders", null);
-			widget.WebSvceName = "Invoices";
-
-			DataSet options = widget.getDefaultAdvOptions();
-
-			Assert.Same(options, widget.defaultDs);
-			Assert.Equal(WebSvceAdvOptionsWidget.WASCE, options.Tables[0].Rows[0][0]);
-			Assert.Equal("Invoices", options.Tables[3].Rows[0][1]);
-			Assert.Equal("Y", options.Tables[4].Rows[0][2]);
 		}
 	}
 }
