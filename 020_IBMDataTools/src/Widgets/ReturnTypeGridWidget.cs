@@ -1654,6 +1654,14 @@ namespace IBM.Data.Tools.Widgets
 		}
 
 		/// <summary>
+		/// Shows or hides the button that discovers the returned columns from the function body.
+		/// </summary>
+		public void ShowDiscoverReturnedTypes(bool val)
+		{
+			btnDiscoverReturnedTypes.Visible = val;
+		}
+
+		/// <summary>
 		/// Define the event delegate that will be used to signal
 		/// changes that have been made to the parameters.
 		/// </summary>
