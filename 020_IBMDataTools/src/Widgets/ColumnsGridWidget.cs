@@ -94,6 +94,14 @@ namespace IBM.Data.Tools.Widgets
         public SortedList m_dataTypeList = new SortedList();
 
         /// <summary>
+        /// The data types a primary or unique key column cannot have (large objects, long strings
+        /// and XML).
+        /// </summary>
+        public static ArrayList m_pKeyNotApplicable = new ArrayList(new string[] {
+            VSDataType.SQL_TYPE_BLOB, VSDataType.SQL_TYPE_CLOB, VSDataType.SQL_TYPE_DBCLOB,
+            VSDataType.SQL_TYPE_LONGVARCHAR, VSDataType.SQL_TYPE_LONGVARGRAPHIC, VSDataType.SQL_TYPE_XML });
+
+        /// <summary>
         /// The connection of the object designed, once SetUpForDtypes found it.
         /// </summary>
         public DataConn dc;

@@ -38,7 +38,7 @@ namespace IBM.Data.Tools.Widgets
             ObjectSelection.Dock = DockStyle.Right;
             ObjectSelection.AccessibleName = "Browse";
             ObjectSelection.AccessibleDescription = "Browse";
-            ObjectSelection.Click += new EventHandler(objectSelection_Click);
+            ObjectSelection.Click += new EventHandler(btnFileSelection_Click);
             Controls.Add(txtObjectName);
             Controls.Add(ObjectSelection);
             Name = "FileSelectionWidget";
@@ -52,7 +52,7 @@ namespace IBM.Data.Tools.Widgets
             set { txtObjectName.Text = value; }
         }
 
-        private void objectSelection_Click(object sender, EventArgs e)
+        public void btnFileSelection_Click(object sender, EventArgs e)
         {
             using (OpenFileDialog dialog = new OpenFileDialog())
             {

@@ -90,7 +90,7 @@ namespace IBM.Data.Tools.GUI.Designers.XMLSchema
                 if (this.viewObjectHeaderName1.lblObjectName.Text.ToUpperInvariant().IndexOf(key.ToUpperInvariant()) >= 0)
                 {                    
                     this.viewObjectHeaderName1.fileSelectionWidget1.btnFileSelection_Click(this, new EventArgs());
-                    this.viewObjectHeaderName1.fileSelectionWidget1.btnFileSelection.Focus();
+                    this.viewObjectHeaderName1.fileSelectionWidget1.ObjectSelection.Focus();
                 }
                 if (this.viewObjectHeaderName1.tblObjectID.Text.ToUpperInvariant().IndexOf(key.ToUpperInvariant()) >= 0)
                     this.viewObjectHeaderName1.txtObjectID.Focus();
