@@ -1,0 +1,161 @@
+// Part 022, the table designer's keys and index views, the triggers view and the authorization
+// view: the columns a key, an index or a trigger takes (ColumnsSelectorWidget), as the views keep
+// them in the model and the DDL is generated from them, and each identifier's own privileges
+// (PrivilegesWidget). The widgets run in a window, as in the views, so their buttons click.
+using System;
+using System.Collections;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.db2vcmui.gui;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Provider.DB2;
+using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.Widgets;
+using Xunit;
+
+namespace IBM.Data.Tools.Tests
+{
+	public class Part022TableTests
+	{
+		// As in the program, where the provider's package has started: its tracing is set up, and
+		// the messages are read from msg two folders above the add-in's folder (see Part018Tests).
+		static Part022TableTests()
+		{
+			Environment.SetEnvironmentVariable("VSTRACE", Path.GetTempPath());
+			VSTrace.InitializeTrace();
+			string toolsFolder = Path.GetDirectoryName(new Uri(typeof(CNLS).Assembly.CodeBase).LocalPath);
+			CNLS.SetLocaleFileLocation(Path.GetDirectoryName(Path.GetDirectoryName(toolsFolder)));
+		}
+
+		private static VSConnection Connection()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+			return new VSProviderFactory().CreateConnection(connectionString, "IBM.Data.DB2");
+		}
+
+		private static TableColumn Column(VSConnection connection, string name, string type)
+		{
+			TableColumn column = new TableColumn(connection);
+			column.Name = name;
+			column.DataType = type;
+			return column;
+		}
+
+		private static string[] Names(SortedList columns)
+		{
+			return columns.Values.Cast<Core>().Select(c => c.Name).ToArray();
+		}
+
+		private static Form Show(Control widget)
+		{
+			Form form = new Form();
+			widget.Dock = DockStyle.Fill;
+			form.Controls.Add(widget);
+			form.Show();
+			return form;
+		}
+
+		[Fact]
+		public void KeysTakeTheTablesColumnsOnceEachAndTheKeyListsThemInTheOrderChosen()
+		{
+			VSConnection connection = Connection();
+			SortedList table = new SortedList { { 0, Column(connection, "ID", "INTEGER") }, { 1, Column(connection, "NAME", "VARCHAR") }, { 2, Column(connection, "CODE", "CHAR") } };
+			SortedList available;
+			ColumnsCore.ColumnsListClone(table, out available);
+			// The primary key names a column the columns view has since dropped.
+			SortedList primary = new SortedList { { 1, Column(connection, "ID", "INTEGER") }, { 2, Column(connection, "GONE", "INTEGER") } };
+			SortedList unique = new SortedList { { 1, Column(connection, "CODE", "CHAR") } };
+			ColumnsSelectorWidget selector = new ColumnsSelectorWidget();
+
+			selector.UpdateColumnsList(table, ref available, ref primary);
+			selector.UpdateColumnsList(table, ref available, ref unique);
+
+			Assert.Equal(new[] { "ID" }, Names(primary));
+			Assert.Same(table[0], primary[1]);
+			Assert.Equal(new[] { "NAME" }, Names(available));
+
+			using (Form form = Show(selector))
+			{
+				selector.SetAvailableColumns(available);
+				selector.SetSelectedColumns(primary);
+				selector.gridAvailableColumns.Row = 1;
+				selector.btnForward.PerformClick();
+
+				PrimaryKey key = new PrimaryKey();
+				key.ListOfColumns = selector.GetSelectedColumns(connection);
+				Assert.Equal("ID, NAME", key.GetString());
+				Assert.Same(table[0], key.ListOfColumns[1]);
+				Assert.Equal(0, selector.gridAvailableColumns.DataSource.Rows.Count);
+			}
+		}
+
+		[Fact]
+		public void AnIndexTakesItsColumnsInTheOrderChosenAndItsDDLListsThemAscending()
+		{
+			ColumnsSelectorWidget selector = new ColumnsSelectorWidget();
+			int told = 0;
+			selector.ButtonAddClicked += delegate { told++; };
+			selector.MoveUpButtonClicked += delegate { told++; };
+			using (Form form = Show(selector))
+			{
+				selector.ShowOrderColumn(true);
+				selector.DefineAvailableGridColumns();
+				selector.gridAvailableColumns.DataSource.Rows.Add("ID", "INTEGER");
+				selector.gridAvailableColumns.DataSource.Rows.Add("NAME", "VARCHAR");
+
+				selector.gridAvailableColumns.Row = 2;
+				selector.btnForward.PerformClick();
+				selector.gridAvailableColumns.Row = 1;
+				selector.btnForward.PerformClick();
+				selector.gridSelectedColumns.Row = 2;
+				selector.btnUp.PerformClick();
+
+				Index index = new Index();
+				index.Name = "IX1";
+				index.Owner = "DB2INST1";
+				index.TableName = "T1";
+				index.TableSchemaName = "DB2INST1";
+				index.IndexType = "Relational Index";
+				index.ColumnsList = selector.gridSelectedColumns.DataSource;
+				Assert.Equal("ID(ASC),NAME(ASC)", index.Columns);
+				Assert.Equal(3, told);
+				Assert.Contains("(ID ASC,NAME ASC)", new VSIndexDB2(Connection()).GetCreateDDL(index));
+			}
+		}
+
+		[Fact]
+		public void EachIdentifierShowsItsOwnPrivilegesAndTheOwnerReadsARowBeforeItGoes()
+		{
+			PrivilegesWidget privileges = new PrivilegesWidget();
+			DataTable identifiers = new DataTable();
+			identifiers.Columns.Add("Type", typeof(string));
+			identifiers.Columns.Add("Identifier", typeof(string));
+			DataTable alice = new DataTable();
+			alice.Columns.Add("Privilege", typeof(string));
+			DataTable bob = alice.Clone();
+			string removed = null;
+			privileges.OnRemoveGridRowHandler += delegate { removed = privileges.IdentifierGrid.GetValue(2, privileges.IdentifierGrid.Row); };
+			using (Form form = Show(privileges))
+			{
+				privileges.SetIdentifierGridColumnsDefinition(identifiers);
+				// As the authorization view adds a row: its privileges table first, then the row.
+				privileges.IdentifierGrid.UserData(1, alice);
+				privileges.IdentifierGrid.AddRow(new object[] { "User", "ALICE" });
+				privileges.IdentifierGrid.UserData(2, bob);
+				privileges.IdentifierGrid.AddRow(new object[] { "User", "BOB" });
+
+				privileges.IdentifierGrid.Row = 1;
+				Assert.Same(alice, privileges.PrivilegesGrid.DataSource);
+
+				privileges.btnRemove.PerformClick();
+				Assert.Equal("ALICE", removed);
+				Assert.Equal("BOB", privileges.IdentifierGrid.GetValue(2, 1));
+				Assert.Same(bob, privileges.PrivilegesGrid.DataSource);
+			}
+		}
+	}
+}
