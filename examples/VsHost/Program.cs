@@ -60,10 +60,10 @@ namespace VsHost
             Job.Make("connection-dialog", "Microsoft.VisualStudio.Data.DataConnectionUIControl"),
             Job.List("provider-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables"),
             Job.Node("procedure-show-script", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1042),
-            Job.Node("table-show-script", "Table__SE:Tables", "/Connection/Tables/Table", 530),
             Job.Node("table-designer", "Table__SE:Tables", "/Connection/Tables/Table", 576),
             Job.Node("xsr-designer", null, "/Connection/XmlSchemas", 1792),
             Job.Node("oledb-function-designer", null, "/Connection/Functions", 1542),
+            Job.Node("table-show-script", "Table__SE:Tables", "/Connection/Tables/Table", 530),
             Job.List("informix-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views").From(Informix),
             // The helpers the native DB2 add-in creates (by ProgId or class id) and calls through their
             // COM interfaces, most with the DB2 connection in Server Explorer; the word after the
@@ -394,6 +394,25 @@ namespace VsHost
         }
 
         /// <summary>
+        /// The node path of the first object the provider lists in the job's folder (a job with no
+        /// folder runs on the node path itself, a folder node); null when it lists none.
+        /// </summary>
+        private static string ObjectPath(Job job, AdoDotNetObjectEnumerator enumerator)
+        {
+            string[] folder = job.Types[0].Split(':');
+            AdoDotNetDataTableReader reader = enumerator.EnumerateObjects(folder[0], null, null, null, new object[] { folder[1] }) as AdoDotNetDataTableReader;
+            if (reader == null || reader.InnerDataTable.Rows.Count == 0)
+            {
+                Console.WriteLine("{0}: the provider listed no {1}", job.Name, folder[1]);
+                return null;
+            }
+            DataRow row = reader.InnerDataTable.Rows[0];
+            return job.NodePath + "[" + string.Join(" and ", reader.InnerDataTable.Columns.Cast<DataColumn>()
+                .Where(c => row[c] != DBNull.Value && row[c].ToString().IndexOf('\'') < 0)
+                .Select(c => "@" + c.ColumnName + "='" + row[c] + "'")) + "]";
+        }
+
+        /// <summary>
         /// As Server Explorer does for a command on a node of a DB2 connection: the connection in the
         /// data explorer, the provider's command handler sited on its node tree, the node of the
         /// first object the provider lists in the folder (its path carries the object's properties),
@@ -435,25 +454,6 @@ namespace VsHost
             handler.ExecuteCommand(itemId, command, OleCommandExecutionOption.DoDefault, null);
             Console.WriteLine("{0}: ran on {1}", job.Name, path);
             return 0;
-        }
-
-        /// <summary>
-        /// The node path of the first object the provider lists in the job's folder (a job with no
-        /// folder runs on the node path itself, a folder node); null when it lists none.
-        /// </summary>
-        private static string ObjectPath(Job job, AdoDotNetObjectEnumerator enumerator)
-        {
-            string[] folder = job.Types[0].Split(':');
-            AdoDotNetDataTableReader reader = enumerator.EnumerateObjects(folder[0], null, null, null, new object[] { folder[1] }) as AdoDotNetDataTableReader;
-            if (reader == null || reader.InnerDataTable.Rows.Count == 0)
-            {
-                Console.WriteLine("{0}: the provider listed no {1}", job.Name, folder[1]);
-                return null;
-            }
-            DataRow row = reader.InnerDataTable.Rows[0];
-            return job.NodePath + "[" + string.Join(" and ", reader.InnerDataTable.Columns.Cast<DataColumn>()
-                .Where(c => row[c] != DBNull.Value && row[c].ToString().IndexOf('\'') < 0)
-                .Select(c => "@" + c.ColumnName + "='" + row[c] + "'")) + "]";
         }
 
         private sealed class Job
