@@ -58,13 +58,15 @@ namespace VsHost
             Job.Make("connection-support", "Microsoft.VisualStudio.Data.DataConnectionSupport"),
             Job.Make("connection-properties", "Microsoft.VisualStudio.Data.DataConnectionProperties"),
             Job.Make("connection-dialog", "Microsoft.VisualStudio.Data.DataConnectionUIControl"),
-            Job.List("provider-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables"),
+            Job.List("provider-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views", "Procedure__SE:Procedures", "Function__SE:Functions"),
             Job.Node("procedure-show-script", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1042),
             Job.Node("table-designer", "Table__SE:Tables", "/Connection/Tables/Table", 576),
             Job.Node("xsr-designer", null, "/Connection/XmlSchemas", 1792),
             Job.Node("oledb-function-designer", null, "/Connection/Functions", 1542),
             Job.Node("table-show-script", "Table__SE:Tables", "/Connection/Tables/Table", 530),
-            Job.List("informix-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views").From(Informix),
+            Job.Node("procedure-debug", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1104),
+            Job.Node("table-designer", "Table__SE:Tables", "/Connection/Tables/Table", 576),
+            Job.List("informix-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views", "Procedure__SE:Procedures", "Function__SE:Functions").From(Informix),
             // The helpers the native DB2 add-in creates (by ProgId or class id) and calls through their
             // COM interfaces, most with the DB2 connection in Server Explorer; the word after the
             // job's name is the input, else the one given here.
@@ -73,15 +75,20 @@ namespace VsHost
             Job.Helper("task-execute", "IBM.db2vc2cs.TaskHelper.3", "SELECT TABNAME FROM SYSCAT.TABLES WHERE TABSCHEMA = 'DB2INST1'", (h, a) => ExecuteTask((ITaskHelper3)h, a)).Connected(),
             Job.Helper("new-script", "{50b52fd7-d1ac-4d3a-835e-d73779cbbc72}", "NEWTABLE", (h, a) => NewScript((EnvDTE.IDTWizard)h, a)),
             Job.Helper("model-xml", "IBM.db2vc2cs.CommandHelper.3", "", (h, a) => { string xml; ((ICommandHelper2)h).GetModelXML(a, out xml); return xml; }).Connected(),
-            Job.Helper("table-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewTableScriptWizard(a, out script, out xml, out rc); return rc + ": " + script; }).Connected(),
-            Job.Helper("procedure-wizard", "IBM.db2vc2cs.SPWizHelper.2", "SAMPLE", (h, a) => { string xml, code; int rc; ((ISPWizHelper)h).RunWizard2(a, out xml, out code, out rc); return rc + ": " + code; }).Connected(),
-            Job.Helper("clr-procedure-wizard", "IBM.db2vc2cs.SPClassWizHelper.2", "", (h, a) => { string xml, script; int rc; ((ISPClassWizHelper)h).RunProcedureScriptWizard("", "", "", "", "", "", "", a, out xml, out script, out rc); return rc + ": " + script; }).Connected(),
-            Job.Helper("function-wizard", "IBM.db2vc2cs.UDFWizHelper.2", "SAMPLE", (h, a) => { string xml, code; int rc; ((IUDFWizHelper)h).RunWizard2(a, out xml, out code, out rc); return rc + ": " + code; }).Connected(),
-            Job.Verb("data-adapter-wizard", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 0),
-            Job.Verb("generate-dataset", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 1),
+            Job.Helper("table-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewTableScriptWizard(ConnectionXml(), out script, out xml, out rc); return rc + ": " + script; }).Connected(),
+            Job.Helper("view-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewViewScriptWizard(ConnectionXml(), out script, out xml, out rc); return rc + ": " + script; }).Connected(),
+            Job.Helper("index-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewIndexScriptWizard(ConnectionXml(), out script, out xml, out rc); return rc + ": " + script; }).Connected(),
+            Job.Helper("trigger-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewTriggerScriptWizard(ConnectionXml(), out script, out xml, out rc); return rc + ": " + script; }).Connected(),
+            Job.Helper("procedure-wizard", "IBM.db2vc2cs.SPWizHelper.2", "", (h, a) => { string xml, code; int rc; ((ISPWizHelper)h).RunWizard2(ConnectionXml(), out xml, out code, out rc); return rc + ": " + code; }).Connected(),
+            Job.Helper("clr-procedure-wizard", "IBM.db2vc2cs.SPClassWizHelper.2", "", (h, a) => { string xml, script; int rc; ((ISPClassWizHelper)h).RunProcedureScriptWizard("", "", "", "", "", "", "", ConnectionXml(), out xml, out script, out rc); return rc + ": " + script; }).Connected(),
+            Job.Helper("function-wizard", "IBM.db2vc2cs.UDFWizHelper.2", "", (h, a) => { string xml, code; int rc; ((IUDFWizHelper)h).RunWizard2(ConnectionXml(), out xml, out code, out rc); return rc + ": " + code; }).Connected(),
+            Job.Helper("xml-column-editor", "{0cc37773-ad7a-4031-8b53-185dfb3289e5}", "<staff><name>Sanders</name></staff>", (h, a) => ((IBM.Data.Tools.GUI.Designers.IBMDesFMPkg)h).ShowToolWindow(a, 0, 0, "DOC", "STAFF", "DB2INST1", 0, new DataTable(), null).Caption),
+            Job.Verb("data-adapter-wizard", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 0).Connected(),
+            Job.Verb("generate-dataset", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 1).Connected(),
         };
 
         private static Shell host;
+        private static readonly PendingTasks tasks = new PendingTasks();
 
         [STAThread]
         static int Main(string[] args)
@@ -104,7 +111,7 @@ namespace VsHost
                 }
                 try
                 {
-                    shell.LoadPackage(type.GUID);
+                    shell.LoadPackage(type);
                     Console.WriteLine("{0}: sited and initialised", name);
                 }
                 catch (Exception e)
@@ -113,6 +120,7 @@ namespace VsHost
                 }
             }
             OfferDataServices(shell, addIn);
+            tasks.Join(addIn);
             if (job == null)
             {
                 Console.WriteLine("jobs: " + string.Join(", ", Jobs.Select(j => j.Name)));
@@ -123,6 +131,7 @@ namespace VsHost
             {
                 Application.Run(Application.OpenForms[0]);
             }
+            tasks.Wait();
             return result;
         }
 
@@ -138,6 +147,10 @@ namespace VsHost
             {
                 Console.WriteLine("{0}: not there yet ({1} is not in the build)", job.Name, designerType == null ? job.Target : job.Component);
                 return 1;
+            }
+            if (job.Connect)
+            {
+                ShowConnection(Factory(host, addIn));
             }
             System.ComponentModel.Design.IDesigner designer = (System.ComponentModel.Design.IDesigner)Activator.CreateInstance(designerType);
             designer.Initialize((System.ComponentModel.IComponent)Activator.CreateInstance(componentType));
@@ -165,7 +178,10 @@ namespace VsHost
                     {
                         providers.Add(factory.DataProvider);
                         string database = (string)new System.Data.Common.DbConnectionStringBuilder { ConnectionString = source.ConnectionString }["Database"];
-                        connections.Add(Tuple.Create(database, source.Provider, source.ConnectionString));
+                        // As the Add Connection dialog does: the provider's properties give the string kept.
+                        DataConnectionProperties properties = (DataConnectionProperties)factory.CreateObject(typeof(DataConnectionProperties));
+                        properties.Parse(source.ConnectionString);
+                        connections.Add(Tuple.Create(database, source.Provider, properties.ToFullString()));
                     }
                 }
                 catch (Exception e)
@@ -183,7 +199,7 @@ namespace VsHost
         private static int RunCommand(Shell shell, Assembly addIn, Job job)
         {
             Type type = addIn.GetType(job.Package);
-            IOleCommandTarget package = type == null ? null : shell.LoadPackage(type.GUID) as IOleCommandTarget;
+            IOleCommandTarget package = type == null ? null : shell.LoadPackage(type) as IOleCommandTarget;
             if (package == null)
             {
                 Console.WriteLine("{0}: not there yet ({1} is not in the build)", job.Name, job.Package);
@@ -253,7 +269,7 @@ namespace VsHost
         private static DataProviderObjectFactory Factory(Shell shell, Assembly addIn, Source source)
         {
             Type type = addIn.GetType(source.Package);
-            Microsoft.VisualStudio.OLE.Interop.IServiceProvider provider = type == null ? null : shell.LoadPackage(type.GUID) as Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
+            Microsoft.VisualStudio.OLE.Interop.IServiceProvider provider = type == null ? null : shell.LoadPackage(type) as Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
             if (provider == null)
             {
                 return null;
@@ -330,7 +346,9 @@ namespace VsHost
             {
                 ShowConnection(factory);
             }
-            Console.WriteLine("{0}: {1}", job.Name, job.Call(Activator.CreateInstance(type), input));
+            // A package is the one Visual Studio has loaded; any other helper is made anew.
+            object helper = typeof(IVsPackage).IsAssignableFrom(type) ? shell.LoadPackage(type.GUID) : Activator.CreateInstance(type);
+            Console.WriteLine("{0}: {1}", job.Name, job.Call(helper, input));
             return 0;
         }
 
@@ -382,15 +400,43 @@ namespace VsHost
             return result + ", " + folder + "Script1.db2:\n" + System.IO.File.ReadAllText(folder + "Script1.db2");
         }
 
-        /// <summary>Runs the script on the connection the DB2 project names (the first in the cache).</summary>
+        /// <summary>
+        /// Runs the script on the connection the DB2 project names (the first in the cache): its
+        /// XML as the cache keeps it (no password), run in the background, which puts the
+        /// connection string of Server Explorer's connection back in; a listener tells of the task.
+        /// </summary>
         private static string ExecuteTask(ITaskHelper3 helper, string script)
         {
-            string name = IBM.Data.Tools.VSCache.Model.createMaster().GetAllVSConnectionNames().FirstOrDefault();
-            string connXml, messages;
-            int code;
-            helper.GetConnXML(name, out connXml);
-            helper.ExecuteTask(connXml, script, "", "", "VsHost", out code, out messages);
-            return "completion code " + code + "\n" + messages;
+            string connXml, guid;
+            helper.GetConnXML(ConnectionName(), out connXml);
+            helper.setTaskExecutionListener(new TaskListener());
+            helper.ExecuteTaskAsync(connXml, script, "", "", "VsHost", out guid);
+            return "task " + guid;
+        }
+
+        /// <summary>The XML of the first connection in the add-in's cache, as the native add-in has it.</summary>
+        private static string ConnectionXml()
+        {
+            return IBM.Data.Tools.VSCache.Model.createMaster().GetConnectionInfoString(ConnectionName());
+        }
+
+        /// <summary>The name of the first connection in the add-in's cache.</summary>
+        private static string ConnectionName()
+        {
+            return IBM.Data.Tools.VSCache.Model.createMaster().GetAllVSConnectionNames().FirstOrDefault();
+        }
+
+        private sealed class TaskListener : ITaskExecutionListener
+        {
+            public void taskMessageAdded(string taskGuid, string message)
+            {
+                Console.WriteLine(message);
+            }
+
+            public void taskCompleted(string taskGuid, int completionCode)
+            {
+                Console.WriteLine("completion code " + completionCode);
+            }
         }
 
         /// <summary>
@@ -435,6 +481,8 @@ namespace VsHost
             DataViewCommandHandler handler = (DataViewCommandHandler)Activator.CreateInstance(handlerType);
             handler.Site = connection.Hierarchy;
 
+            // Server Explorer shows the connection (its data views) before the nodes under it.
+            ShowConnection(factory);
             AdoDotNetObjectEnumerator enumerator = (AdoDotNetObjectEnumerator)Activator.CreateInstance(enumeratorType);
             enumerator.Connection = handler.DataViewHierarchyAccessor.Connection;
             string path = job.Types[0] == null ? job.NodePath : ObjectPath(job, enumerator);
@@ -454,6 +502,47 @@ namespace VsHost
             handler.ExecuteCommand(itemId, command, OleCommandExecutionOption.DoDefault, null);
             Console.WriteLine("{0}: ran on {1}", job.Name, path);
             return 0;
+        }
+
+        /// <summary>
+        /// The tasks the add-in runs in the background (its task manager tells of each one added and
+        /// removed when it completes): VsHost, like Visual Studio, stays until they have completed.
+        /// </summary>
+        private sealed class PendingTasks : IBM.Data.Tools.Task.Common.TaskListener
+        {
+            private int pending;
+
+            public void Join(Assembly addIn)
+            {
+                if (addIn.GetType(Provider) != null)
+                {
+                    // Ahead of the add-in's own listeners: its output pane's stops the notice there.
+                    IBM.Data.Tools.Task.Common.TaskManager manager = IBM.Data.Tools.Task.Common.TaskManager.createTaskManager();
+                    manager.AddTaskEvent = new IBM.Data.Tools.Task.Common.TaskManager.AddTaskHandler(TaskAdded) + manager.AddTaskEvent;
+                    manager.RemoveTaskEvent = new IBM.Data.Tools.Task.Common.TaskManager.RemoveTaskHandler(TaskRemoved) + manager.RemoveTaskEvent;
+                }
+            }
+
+            public void Wait()
+            {
+                while (System.Threading.Volatile.Read(ref this.pending) > 0)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(100);
+                }
+            }
+
+            public override bool TaskAdded(object sender, IBM.Data.Tools.Task.Common.AddRemoveTaskEventArgs eventData)
+            {
+                System.Threading.Interlocked.Increment(ref this.pending);
+                return true;
+            }
+
+            public override bool TaskRemoved(object sender, IBM.Data.Tools.Task.Common.AddRemoveTaskEventArgs eventData)
+            {
+                System.Threading.Interlocked.Decrement(ref this.pending);
+                return true;
+            }
         }
 
         private sealed class Job

@@ -408,8 +408,15 @@ SELECT routinename AS name, routineschema AS schema, specificname, routinetype, 
 	parm_count, language, fenced, result_sets, text, definer, remarks
 FROM syscat.routines;
 CREATE OR REPLACE VIEW sysibm.sysroutineparms AS
-SELECT routinename, routineschema, specificname, parmname, rowtype, ordinal, typename, typeschema, length, scale
+SELECT routinename, routineschema, specificname, parmname, rowtype, ordinal, typename, typeschema, length, scale,
+	routinemodulename, routinemoduleid, routinetype, typemodulename, locator, typestringunits, stringunitslength, codepage,
+	target_typeschema, target_typename, scope_tabschema, scope_tabname, "default", remarks
 FROM syscat.routineparms;
+-- What a routine depends on (BTYPE 'K': the package of an SQL routine): the server keeps no packages.
+CREATE OR REPLACE VIEW sysibm.sysdependencies AS
+SELECT CAST(NULL AS varchar) AS dschema, CAST(NULL AS varchar) AS dname, CAST(NULL AS char(1)) AS dtype,
+	CAST(NULL AS varchar) AS bschema, CAST(NULL AS varchar) AS bname, CAST(NULL AS char(1)) AS btype
+WHERE false;
 
 -- Privileges ---------------------------------------------------------------------------------------
 CREATE OR REPLACE VIEW syscat.tabauth AS
