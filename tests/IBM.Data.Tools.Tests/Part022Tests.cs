@@ -47,6 +47,32 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(new[] { "ordersAdapter_Update" }, Operations(viewer));
 		}
 
+		// The OLE DB table function designer hands its source's connection string to the server's
+		// OLE DB functions as an SQL string literal; with none, the data view names no source.
+		[Fact]
+		public void TheOLEDBFunctionViewQuotesTheConnectionStringAsALiteralAndHasNoneWhenBlank()
+		{
+			IBM.Data.Tools.GUI.Designers.Oledb.OLEDBFunctionView view = new IBM.Data.Tools.GUI.Designers.Oledb.OLEDBFunctionView();
+
+			view.OLEDBProviderWidget1.txtSpecOLEDBCS.Text = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=C:\\O'Brien.mdb";
+			Assert.Equal("'Provider=Microsoft.Jet.OLEDB.4.0;Data Source=C:\\O''Brien.mdb'", view.OLEDBProviderWidget1.GetConnString());
+
+			view.OLEDBProviderWidget1.txtSpecOLEDBCS.Text = "  ";
+			Assert.Null(view.OLEDBProviderWidget1.GetConnString());
+		}
+
+		// The function designer shows a z/OS or Informix body from its first comment on, and turns
+		// a table function's return columns into the types Informix's RETURNING clause lists.
+		[Fact]
+		public void TheFunctionViewCutsTheBodyAtItsCommentAndKeepsOnlyTheReturnedTypes()
+		{
+			IBM.Data.Tools.GUI.Designers.Function.FunctionMainView view = new IBM.Data.Tools.GUI.Designers.Function.FunctionMainView();
+
+			Assert.Equal("-- body\nRETURN 1", view.getSqlBody("CREATE FUNCTION F() -- body\nRETURN 1"));
+			Assert.Equal("RETURN 1 -- one", view.getSqlBody("RETURN 1 -- one"));
+			Assert.Equal(" INTEGER, CHAR(5)", view.getParsedRtnClause("C1 INTEGER, C2 CHAR(5)"));
+		}
+
 		private static string[] Operations(Control viewer)
 		{
 			DataGrid grid = viewer.Controls.OfType<DataGrid>().Single();
