@@ -60,6 +60,10 @@ namespace VsHost
             Job.Make("connection-dialog", "Microsoft.VisualStudio.Data.DataConnectionUIControl"),
             Job.List("provider-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views", "Procedure__SE:Procedures", "Function__SE:Functions"),
             Job.Node("procedure-show-script", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1042),
+            Job.Node("xsr-designer", null, "/Connection/XmlSchemas", 1792),
+            Job.Node("oledb-function-designer", null, "/Connection/Functions", 1542),
+            Job.Node("view-designer", null, "/Connection/Views", 768),
+            Job.Node("function-designer", null, "/Connection/Functions", 1536),
             Job.Node("table-show-script", "Table__SE:Tables", "/Connection/Tables/Table", 530),
             Job.Node("table-show-data", "Table__SE:Tables", "/Connection/Tables/Table", 528),
             Job.Node("procedure-show-data", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1040),
@@ -441,6 +445,27 @@ namespace VsHost
         }
 
         /// <summary>
+        /// The node path of the first object the provider lists in the job's folder (a job with no
+        /// folder runs on the node path itself, a folder node); null when it lists none.
+        /// </summary>
+        private static string ObjectPath(Job job, AdoDotNetObjectEnumerator enumerator)
+        {
+            string[] folder = job.Types[0].Split(':');
+            AdoDotNetDataTableReader reader = enumerator.EnumerateObjects(folder[0], null, null, null, new object[] { folder[1] }) as AdoDotNetDataTableReader;
+            if (reader == null || reader.InnerDataTable.Rows.Count == 0)
+            {
+                Console.WriteLine("{0}: the provider listed no {1}", job.Name, folder[1]);
+                return null;
+            }
+            DataRow row = reader.InnerDataTable.Rows[0];
+            return job.NodePath + "[" + string.Join(" and ", reader.InnerDataTable.Columns.Cast<DataColumn>()
+                .Where(c => row[c] != DBNull.Value && row[c].ToString().IndexOf('\'') < 0)
+                .Select(c => "@" + c.ColumnName + "='" + row[c] + "'"))
+                // The node's identifier (Schema, Name), as the object support names the first columns.
+                + " and @Schema='" + row[0].ToString().Trim() + "' and @Name='" + row[1].ToString().Trim() + "']";
+        }
+
+        /// <summary>
         /// As Server Explorer does for a command on a node of a DB2 connection: the connection in the
         /// data explorer, the provider's command handler sited on its node tree, the node of the
         /// first object the provider lists in the folder (its path carries the object's properties),
@@ -470,19 +495,11 @@ namespace VsHost
             ShowConnection(factory);
             AdoDotNetObjectEnumerator enumerator = (AdoDotNetObjectEnumerator)Activator.CreateInstance(enumeratorType);
             enumerator.Connection = handler.DataViewHierarchyAccessor.Connection;
-            string[] folder = job.Types[0].Split(':');
-            AdoDotNetDataTableReader reader = enumerator.EnumerateObjects(folder[0], null, null, null, new object[] { folder[1] }) as AdoDotNetDataTableReader;
-            if (reader == null || reader.InnerDataTable.Rows.Count == 0)
+            string path = job.Types[0] == null ? job.NodePath : ObjectPath(job, enumerator);
+            if (path == null)
             {
-                Console.WriteLine("{0}: the provider listed no {1}", job.Name, folder[1]);
                 return 1;
             }
-            DataRow row = reader.InnerDataTable.Rows[0];
-            string path = job.NodePath + "[" + string.Join(" and ", reader.InnerDataTable.Columns.Cast<DataColumn>()
-                .Where(c => row[c] != DBNull.Value && row[c].ToString().IndexOf('\'') < 0)
-                .Select(c => "@" + c.ColumnName + "='" + row[c] + "'"))
-                // The node's identifier (Schema, Name), as the object support names the first columns.
-                + " and @Schema='" + row[0].ToString().Trim() + "' and @Name='" + row[1].ToString().Trim() + "']";
             int itemId = handler.DataViewHierarchyAccessor.GetItemIdFromNodePath(path);
 
             OleCommand command = new OleCommand(job.CommandSet, (int)job.CommandId);

@@ -1,6 +1,4 @@
-// Part 016, parked until the debugger's package and launch paths leave build/pending.props (they wait
-// on 022's SPDesigner through DebugProject): move these tests into
-// tests/IBM.Data.Tools.Tests/Part016Tests.cs then. The unified debug launch (J83) finds the session
+// Part 016: the unified debug launch (J83) finds the session
 // manager's host from the connection string, and reads the debug info string it builds and the
 // provider completes (session manager address, trace level, client, process, thread, connection).
 using IBM.Data.Tools.Debugger.Unified;
