@@ -111,6 +111,8 @@ namespace VsHost
             // Like Visual Studio's, it is a service provider too (the shell's services).
             Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null), ("get_Windows", a => windows),
                 ("get_CommandBars", a => commandBars), ("get_Globals", a => null), ("get_Solution", a => null),
+                // Its debugger is in design mode (no debug session runs).
+                ("get_Debugger", a => StandIn.Of<EnvDTE.Debugger>(("get_CurrentMode", b => EnvDTE.dbgDebugMode.dbgDesignMode))),
                 // An automation object is asked of the packages loaded, as the shell does of the package registered for it.
                 ("GetObject", a => { object o = null; return this.packages.Values.Any(p => ErrorHandler.Succeeded(p.GetAutomationObject((string)a[0], out o))) ? o : null; }),
                 ("QueryService", a => { Guid sid = (Guid)a[0], iid = (Guid)a[1]; IntPtr p; int hr = QueryService(ref sid, ref iid, out p); a[2] = p; return hr; })), typeof(EnvDTE.DTE));
