@@ -1,0 +1,134 @@
+// Part 016: the debugger package as the shell sites it (J22) and its two menu commands: with no
+// project selected, the command that enables DB2 SQL debugging is hidden (J24); the task status
+// command opens the task status window, which tells that no task is running (J23).
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using IBM.Data.Tools.Debugger;
+using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.OLE.Interop;
+using Microsoft.VisualStudio.Shell.Interop;
+using Xunit;
+
+namespace IBM.Data.Tools.Tests
+{
+	public class Part016PackageTests
+	{
+		private static readonly Guid CommandSet = new Guid("eac6ae28-890e-4906-9ca0-cbb1bcce50c0");
+
+		/// <summary>
+		/// A shell service: each member answers S_OK, its out values empty, unless given here.
+		/// </summary>
+		private class Service : RealProxy
+		{
+			private readonly Dictionary<string, Func<object[], object>> members = new Dictionary<string, Func<object[], object>>();
+
+			public static T Of<T>(params (string, Func<object[], object>)[] members)
+			{
+				Service service = new Service(typeof(T));
+				foreach ((string, Func<object[], object>) member in members)
+				{
+					service.members[member.Item1] = member.Item2;
+				}
+				return (T)service.GetTransparentProxy();
+			}
+
+			private Service(Type type) : base(type) { }
+
+			public override IMessage Invoke(IMessage message)
+			{
+				IMethodCallMessage call = (IMethodCallMessage)message;
+				System.Reflection.MethodInfo method = (System.Reflection.MethodInfo)call.MethodBase;
+				object[] args = (object[])call.Args.Clone();
+				System.Reflection.ParameterInfo[] parameters = method.GetParameters();
+				for (int i = 0; i < args.Length; i++)
+				{
+					Type type = parameters[i].ParameterType.IsByRef ? parameters[i].ParameterType.GetElementType() : null;
+					if (args[i] == null && type != null && (type.IsValueType || type.IsArray))
+					{
+						args[i] = type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type);
+					}
+				}
+				Func<object[], object> member;
+				object result = this.members.TryGetValue(call.MethodName, out member) ? member(args)
+					: method.ReturnType == typeof(int) ? (object)VSConstants.S_OK : null;
+				return new ReturnMessage(result, args, args.Length, call.LogicalCallContext, call);
+			}
+		}
+
+		/// <summary>
+		/// The shell's service provider: the services the package asks for on its way up and for
+		/// its two commands; the local registry makes the native engine's project factory.
+		/// </summary>
+		private class Shell : Microsoft.VisualStudio.OLE.Interop.IServiceProvider
+		{
+			private readonly Dictionary<Guid, object> services = new Dictionary<Guid, object>();
+
+			public Shell()
+			{
+				Offer(Service.Of<IVsShell>(), typeof(SVsShell), typeof(IVsShell));
+				Offer(Service.Of<IProfferService>(), typeof(SProfferService), typeof(IProfferService));
+				Offer(Service.Of<IVsRegisterProjectTypes>(), typeof(SVsRegisterProjectTypes), typeof(IVsRegisterProjectTypes));
+				Offer(Service.Of<IVsMonitorSelection>(), typeof(IVsMonitorSelection));
+				// A tool window's frame, when shown, has the pane make its window.
+				Offer(Service.Of<IVsUIShell>(("CreateToolWindow", a =>
+				{
+					IVsWindowPane pane = (IVsWindowPane)a[2];
+					a[9] = Service.Of<IVsWindowFrame>(("Show", b => { IntPtr window; return pane.CreatePaneWindow(IntPtr.Zero, 0, 0, 400, 300, out window); }));
+					return VSConstants.S_OK;
+				})), typeof(SVsUIShell), typeof(IVsUIShell));
+				Offer(Service.Of<ILocalRegistry>(("CreateInstance", a => { a[4] = Marshal.GetIUnknownForObject(new db2vdbg91.DebugProjectFactory()); return VSConstants.S_OK; })), typeof(SLocalRegistry), typeof(ILocalRegistry));
+			}
+
+			private void Offer(object service, params Type[] types)
+			{
+				foreach (Type type in types)
+				{
+					this.services[type.GUID] = service;
+				}
+			}
+
+			public int QueryService(ref Guid guidService, ref Guid riid, out IntPtr ppvObject)
+			{
+				object service;
+				ppvObject = this.services.TryGetValue(guidService, out service) ? Marshal.GetIUnknownForObject(service) : IntPtr.Zero;
+				return service == null ? VSConstants.E_NOINTERFACE : VSConstants.S_OK;
+			}
+		}
+
+		private static readonly DebuggerPackage Package = Site();
+
+		private static DebuggerPackage Site()
+		{
+			DebuggerPackage package = new DebuggerPackage();
+			ErrorHandler.ThrowOnFailure(((IVsPackage)package).SetSite(new Shell()));
+			return package;
+		}
+
+		private static OLECMDF Status(uint command)
+		{
+			Guid set = CommandSet;
+			OLECMD[] commands = { new OLECMD { cmdID = command } };
+			Assert.Equal(VSConstants.S_OK, ((IOleCommandTarget)Package).QueryStatus(ref set, 1, commands, IntPtr.Zero));
+			return (OLECMDF)commands[0].cmdf;
+		}
+
+		[Fact]
+		public void WithNoProjectSelectedSqlDebuggingIsHidden()
+		{
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_INVISIBLE, Status(356));
+		}
+
+		[Fact]
+		public void TaskStatusOpensItsWindowWithNoTaskRunning()
+		{
+			Assert.Equal(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED, Status(354));
+			Guid set = CommandSet;
+			Assert.Equal(VSConstants.S_OK, ((IOleCommandTarget)Package).Exec(ref set, 354, 0, IntPtr.Zero, IntPtr.Zero));
+			DebuggerTaskStatusWindowPane pane = (DebuggerTaskStatusWindowPane)Package.FindToolWindow(typeof(DebuggerTaskStatusWindowPane), 0, false);
+			Assert.Equal("No task is running.", ((DebuggerTaskStatusWindowControl)pane.Window).TaskDescription);
+		}
+	}
+}
