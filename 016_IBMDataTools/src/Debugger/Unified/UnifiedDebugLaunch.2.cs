@@ -551,7 +551,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
                                     dbgModeStr = dbgModeNode.InnerText.Trim();
                                 }
                             }
-                            imvcvEligible = (sp.getDebugMode(dbgModeStr) == RoutineCore.DebugModeOptions.DISABLE);
+                            imvcvEligible = (sp.getDebugMode(dbgModeStr) == RoutineCore.DebugModeOptions.ALLOW);
                         }
                     }
                 }
