@@ -325,7 +325,7 @@ SELECT sysibm.db2name(n.nspname) AS routineschema, CAST(NULL AS varchar) AS rout
 	CAST(CASE WHEN p.proretset THEN 1 ELSE 0 END AS smallint) AS result_cols,
 	CAST(CASE WHEN l.lanname NOT IN ('sql', 'plpgsql') THEN p.prosrc END AS varchar(254)) AS implementation,
 	CAST(0 AS int) AS text_body_offset, CAST(pg_get_functiondef(p.oid) AS text) AS text,
-	CAST('DISALLOW' AS varchar(8)) AS debug_mode, CAST(NULL AS timestamp) AS last_regen_time,
+	CAST(CASE WHEN l.lanname = 'plpgsql' THEN 'ALLOW' ELSE 'DISALLOW' END AS varchar(8)) AS debug_mode, CAST(NULL AS timestamp) AS last_regen_time,
 	CAST(NULL AS varchar) AS precompile_options, CAST(NULL AS varchar) AS compile_options,
 	CAST(1208 AS smallint) AS codepage, CAST('U' AS char(1)) AS encoding_scheme,
 	sysibm.db2name(pg_get_userbyid(p.proowner)) AS definer, CAST('N' AS char(1)) AS secure,
