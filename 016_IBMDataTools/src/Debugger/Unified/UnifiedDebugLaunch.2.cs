@@ -502,7 +502,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
         /// The command is visible and enabled only in design mode, when the connection supports the
         /// unified debugger, and when the routine qualifies. "SQL" is matched case-sensitively and
         /// "SPL" case-insensitively. An empty DEBUG_MODE falls back to DEBUG_MODE_EXT, and when a
-        /// mode node is present, eligibility becomes whether the mode maps to Disable.
+        /// mode node is present, eligibility becomes whether the mode maps to Allow.
         /// </summary>
         public void QueryStatusDebug(VSProc vsProc, string procedureName, string procedureSchema, string specificName, out bool visible, out bool enabled) {
             VsaiDB2Trace.FncEntry(TraceComp.DEBUGUI);
