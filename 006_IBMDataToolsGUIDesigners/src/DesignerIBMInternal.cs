@@ -423,7 +423,7 @@ namespace IBM.Data.Tools.GUI.Designers
             }
             try
             {
-                view = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.InstantiateTheObject(className, assemblyName) as IBMVSDesignerView;
+                view = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.InstantiateTheObject(className, IBMVSDesignerManager.lookForInternalFactories(assemblyName)) as IBMVSDesignerView;
             }
             catch (Exception exception)
             {

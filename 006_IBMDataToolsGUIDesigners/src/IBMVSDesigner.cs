@@ -577,7 +577,7 @@ namespace IBM.Data.Tools.GUI.Designers
             string className;
             factory.GetDesignerInfo(out assemblyName, out className);
 
-            des =  IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.InstantiateTheObject(className, assemblyName) as IBMVSDesigner;
+            des =  IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.InstantiateTheObject(className, lookForInternalFactories(assemblyName)) as IBMVSDesigner;
             // SortedList.Add throws ArgumentException if keyID is already present. GetDesigner
             // only gets here after checking that the key is absent.
             ListOfDesigners.Add(keyID, des);
@@ -729,7 +729,7 @@ namespace IBM.Data.Tools.GUI.Designers
         /// </summary>
         /// <param name="assemblyName"></param>
         /// <returns></returns>
-        static private string lookForInternalFactories(string assemblyName)
+        static internal string lookForInternalFactories(string assemblyName)
         {
 
             // Null or blank names are returned unchanged.
