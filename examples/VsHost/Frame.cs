@@ -1,25 +1,42 @@
 // VsHost: the frame of a tool window, a form that holds the pane's window (IVsWindowPane).
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell.Interop;
+using IOleServiceProvider = Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
 
 namespace VsHost
 {
     static class Frame
     {
-        public static IVsWindowFrame Of(Shell shell, IVsWindowPane pane, string caption)
+        public static IVsWindowFrame Of(Shell shell, IVsWindowPane pane, string caption, Guid? logicalView = null)
         {
             Form form = new Form { Text = caption ?? "", Width = 640, Height = 400 };
             Dictionary<int, object> properties = new Dictionary<int, object>();
             bool created = false;
-            return StandIn.Of<IVsWindowFrame>(
+            IVsWindowFrame frame = null;
+            // The pane's site is the shell's, and answers the pane's frame (this one) too. A document's pane (opened
+            // in a logical view) is sited when its frame is made, a tool window's when it is first shown.
+            Action site = () => ErrorHandler.ThrowOnFailure(
+                pane.SetSite(StandIn.Of<IOleServiceProvider>(("QueryService", b =>
+                {
+                    Guid sid = (Guid)b[0], iid = (Guid)b[1];
+                    IntPtr p;
+                    if (sid != typeof(IVsWindowFrame).GUID && sid != typeof(SVsWindowFrame).GUID) { int hr = shell.QueryService(ref sid, ref iid, out p); b[2] = p; return hr; }
+                    b[2] = Marshal.GetIUnknownForObject(frame);
+                    return VSConstants.S_OK;
+                }))));
+            frame = StandIn.Of<IVsWindowFrame>(
                 ("Show", a =>
                 {
                     if (!created && pane != null)
                     {
-                        ErrorHandler.ThrowOnFailure(pane.SetSite(shell));
+                        if (logicalView == null)
+                        {
+                            site();
+                        }
                         IntPtr hwnd;
                         ErrorHandler.ThrowOnFailure(pane.CreatePaneWindow(form.Handle, 0, 0, form.ClientSize.Width, form.ClientSize.Height, out hwnd));
                         Control window = Control.FromHandle(hwnd);
@@ -28,6 +45,13 @@ namespace VsHost
                             window.Dock = DockStyle.Fill;
                         }
                         form.FormClosed += (sender, e) => pane.ClosePane();
+                        // A document of several views shows the one it was opened in.
+                        IVsMultiViewDocumentView views = pane as IVsMultiViewDocumentView;
+                        if (logicalView != null && views != null)
+                        {
+                            Guid view = logicalView.Value;
+                            ErrorHandler.ThrowOnFailure(views.ActivateLogicalView(ref view));
+                        }
                     }
                     created = true;
                     form.Show();
@@ -53,6 +77,11 @@ namespace VsHost
                     return known ? VSConstants.S_OK : VSConstants.E_INVALIDARG;
                 }),
                 ("SetGuidProperty", a => { properties[(int)a[0]] = a[1]; return VSConstants.S_OK; }));
+            if (logicalView != null && pane != null)
+            {
+                site();
+            }
+            return frame;
         }
     }
 }

@@ -28,6 +28,7 @@ namespace VsHost
         private readonly Dictionary<uint, object> registered = new Dictionary<uint, object>();
         private readonly Dictionary<Guid, IVsOutputWindowPane> panes = new Dictionary<Guid, IVsOutputWindowPane>();
         private readonly List<IVsHierarchy> virtualProjects = new List<IVsHierarchy>();
+        private readonly Dictionary<Guid, IVsEditorFactory> editors = new Dictionary<Guid, IVsEditorFactory>();
         private uint lastCookie;
         private Form mainWindow;
 
@@ -77,11 +78,34 @@ namespace VsHost
                 ("LaunchDebugTargets", a => REGDB_E_CLASSNOTREG)), typeof(SVsShellDebugger), typeof(IVsDebugger));
             Offer(StandIn.Of<IVsMonitorSelection>(
                 ("GetCurrentSelection", a => { a[1] = VSConstants.VSITEMID_NIL; return VSConstants.S_OK; })), typeof(SVsShellMonitorSelection), typeof(IVsMonitorSelection));
+            // An editor's help context (F1) is kept, and made the selection's, with nothing more done.
+            Offer(StandIn.Of<IVsMonitorUserContext>(
+                ("CreateEmptyContext", a =>
+                {
+                    a[0] = StandIn.Of<IVsUserContext>(("AdviseUpdate", b => { b[1] = Register(b[0]); return VSConstants.S_OK; }),
+                        ("UnadviseUpdate", b => this.registered.Remove((uint)b[0]) ? VSConstants.S_OK : VSConstants.E_INVALIDARG));
+                    return VSConstants.S_OK;
+                })), typeof(SVsMonitorUserContext), typeof(IVsMonitorUserContext));
+            Offer(StandIn.Of<IVsTrackSelectionEx>(("OnElementValueChange", a => VSConstants.S_OK)), typeof(SVsTrackSelectionEx), typeof(IVsTrackSelectionEx));
             // Editors and project types: the shell sites an editor factory when it is registered.
             Offer(StandIn.Of<IVsRegisterEditors>(
-                ("RegisterEditor", a => { ErrorHandler.ThrowOnFailure(((IVsEditorFactory)a[1]).SetSite(this)); a[2] = Register(a[1]); return VSConstants.S_OK; }),
+                ("RegisterEditor", a => { ErrorHandler.ThrowOnFailure(((IVsEditorFactory)a[1]).SetSite(this)); this.editors[(Guid)a[0]] = (IVsEditorFactory)a[1]; a[2] = Register(a[1]); return VSConstants.S_OK; }),
                 ("UnregisterEditor", a => { object f; return this.registered.TryGetValue((uint)a[0], out f) && this.registered.Remove((uint)a[0]) ? ((IVsEditorFactory)f).Close() : VSConstants.E_INVALIDARG; })),
                 typeof(SVsRegisterEditors), typeof(IVsRegisterEditors));
+            // A document opens in a window of its own: the editor registered for the type makes its view.
+            Offer(StandIn.Of<IVsUIShellOpenDocument>(
+                ("OpenSpecificEditor", a =>
+                {
+                    IVsEditorFactory factory;
+                    IntPtr view, data;
+                    string caption;
+                    Guid cmdUI;
+                    int flags;
+                    if (!this.editors.TryGetValue((Guid)a[2], out factory)) return VSConstants.E_FAIL;
+                    int hr = factory.CreateEditorInstance(VSConstants.CEF_OPENFILE, (string)a[1], (string)a[3], (IVsHierarchy)a[6], (uint)a[7], (IntPtr)a[8], out view, out data, out caption, out cmdUI, out flags);
+                    if (ErrorHandler.Succeeded(hr)) a[10] = Frame.Of(this, Marshal.GetObjectForIUnknown(view) as IVsWindowPane, (string)a[1] + caption, (Guid)a[4]);
+                    return hr;
+                })), typeof(SVsUIShellOpenDocument), typeof(IVsUIShellOpenDocument));
             Offer(StandIn.Of<IVsRegisterProjectTypes>(
                 ("RegisterProjectType", a => { a[2] = Register(a[1]); return VSConstants.S_OK; }),
                 ("UnregisterProjectType", a => this.registered.Remove((uint)a[0]) ? VSConstants.S_OK : VSConstants.E_INVALIDARG)),

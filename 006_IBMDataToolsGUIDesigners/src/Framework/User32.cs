@@ -14,8 +14,12 @@ namespace IBM.Data.Tools.GUI.Designers.Canvas
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         public static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 
-        [DllImport("user32.dll")]
-        public static extern IntPtr SetParent(IntPtr hWndChild, IntPtr hWndNewParent);
+        // Done as the package framework's Win32Methods does it (Windows Forms), so that it also works
+        // where user32 is not there (Mono).
+        public static IntPtr SetParent(IntPtr hWndChild, IntPtr hWndNewParent)
+        {
+            return Microsoft.VisualStudio.Win32Methods.SetParent(hWndChild, hWndNewParent);
+        }
 
         [DllImport("user32.dll")]
         [return: MarshalAs(UnmanagedType.Bool)]

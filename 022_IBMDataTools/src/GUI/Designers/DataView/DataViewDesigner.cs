@@ -45,6 +45,7 @@ namespace IBM.Data.Tools.GUI.Designers.DataView
 			// The root tag and the manager ID are both set to the same "DATAVIEW" string.
 			this.XMLManagerRootTagName = "DATAVIEW";
 			this.ManagerID = "DATAVIEW";
+			IBM.Data.Tools.GUI.Designers.DB2DesignerGraphics.InitializeTheBuiltInToolBarItemImageList();
 		}
 
 		/// <summary>
