@@ -363,8 +363,10 @@ namespace VsHost
         /// </summary>
         private static void ShowConnection(DataProviderObjectFactory factory)
         {
+            DataConnectionProperties properties = (DataConnectionProperties)factory.CreateObject(typeof(DataConnectionProperties));
+            properties.Parse(ConnectionString);
             DataConnection connection = new DataConnectionManager(new DataConnectionFactory(new DataProviderManager(factory.DataProvider), null))
-                .GetDataConnection(DB2Provider, ConnectionString, false);
+                .GetDataConnection(DB2Provider, properties.ToFullString(), false);
             connection.Open();
             MethodInfo service = typeof(DataConnectionSupport).GetMethod("GetServiceImpl", BindingFlags.Instance | BindingFlags.NonPublic);
             ((DataViewSupport)service.Invoke(connection.ConnectionSupport, new object[] { typeof(DataViewSupport) })).GetDataViews().Dispose();
@@ -482,12 +484,13 @@ namespace VsHost
                 return 1;
             }
             // As Visual Studio does with a saved connection: the provider's connection properties
-            // read its connection string.
-            ((DataConnectionProperties)factory.CreateObject(typeof(DataConnectionProperties))).Parse(job.Source.ConnectionString);
+            // read its connection string, and Server Explorer keeps the string they give back.
+            DataConnectionProperties properties = (DataConnectionProperties)factory.CreateObject(typeof(DataConnectionProperties));
+            properties.Parse(job.Source.ConnectionString);
             DataProviderManager providers = new DataProviderManager(factory.DataProvider);
             DataExplorerConnectionManager explorer = new DataExplorerConnectionManager(providers,
                 new DataConnectionManager(new DataConnectionFactory(providers, null)));
-            DataExplorerConnection connection = explorer.AddConnection("SAMPLE", job.Source.Provider, job.Source.ConnectionString, false);
+            DataExplorerConnection connection = explorer.AddConnection("SAMPLE", job.Source.Provider, properties.ToFullString(), false);
             DataViewCommandHandler handler = (DataViewCommandHandler)Activator.CreateInstance(handlerType);
             handler.Site = connection.Hierarchy;
 

@@ -301,6 +301,11 @@ namespace IBM.Data.DB2
 			// process), which the session manager debugs the routines of (stubs/db2dbgm).
 			if (_debugInfo.Length > 0)
 				_debugInfo += ",I" + conn.ProcessID;
+			// As ADO.NET providers do, the open connection's string leaves the password out unless
+			// Persist Security Info is true (the add-in puts it back from its own cache).
+			object persist;
+			if (!ConnectionStringMap.Parse(_connectionString).TryGetValue("Persist Security Info", out persist) || !"true".Equals(persist as string, StringComparison.OrdinalIgnoreCase))
+				_hidePassword = true;
 		}
 
 		/// <summary>DB2's name for the platform a server's version() text names.</summary>

@@ -41,13 +41,11 @@ namespace IBM.Data.StandIn
 			return b;
 		}
 
-		/// <summary>The connection string without its password (PWD, Password).</summary>
+		/// <summary>The connection string without its password (PWD, Password), the rest as given.</summary>
 		internal static string WithoutPassword(string connectionString)
 		{
-			DbConnectionStringBuilder b = Parse(connectionString);
-			b.Remove("PWD");
-			b.Remove("Password");
-			return b.ConnectionString;
+			Parse(connectionString);
+			return System.Text.RegularExpressions.Regex.Replace(connectionString ?? "", @"(?i)\s*(pwd|password)\s*=[^;]*;?", "").TrimEnd(';');
 		}
 
 		/// <summary>The PostgreSQL connection string for a DB2 one.</summary>
