@@ -62,8 +62,16 @@ namespace VsHost
             Offer(StandIn.Of<IVsStatusbar>(
                 ("SetText", a => { Console.WriteLine("status: " + a[0]); return VSConstants.S_OK; }),
                 ("SetWaitCursor", a => { Cursor.Current = Cursors.WaitCursor; return VSConstants.S_OK; })), typeof(SVsStatusbar), typeof(IVsStatusbar));
-            // No solution is open and nothing is selected in it.
+            // No solution is open and nothing is selected in it; a solution made silently (as a designer
+            // with a code view asks) is an empty one.
             Offer(StandIn.Of<IVsSolution>(
+                ("GetProperty", a =>
+                {
+                    if ((int)a[0] != (int)__VSPROPID.VSPROPID_IsSolutionOpen) return VSConstants.E_NOTIMPL;
+                    a[1] = this.solutionOpen;
+                    return VSConstants.S_OK;
+                }),
+                ("CreateSolution", a => { this.solutionOpen = true; return VSConstants.S_OK; }),
                 ("AdviseSolutionEvents", a => { a[1] = Register(a[0]); return VSConstants.S_OK; }),
                 ("UnadviseSolutionEvents", a => { this.registered.Remove((uint)a[0]); return VSConstants.S_OK; }),
                 ("AddVirtualProject", a => { this.virtualProjects.Add((IVsHierarchy)a[0]); return VSConstants.S_OK; }),
@@ -145,7 +153,7 @@ namespace VsHost
             Offer(StandIn.Of<ILocalRegistry2>(("GetLocalRegistryRoot", a => { a[0] = RegistryRoot; return VSConstants.S_OK; }),
                 ("CreateInstance", a =>
                 {
-                    Type made = AppDomain.CurrentDomain.GetAssemblies().SelectMany(Types).FirstOrDefault(t => t.GUID == (Guid)a[0] && t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null);
+                    Type made = AppDomain.CurrentDomain.GetAssemblies().SelectMany(Types).FirstOrDefault(t => t.GUID == (Guid)a[0] && t.IsClass && !t.IsImport && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null);
                     if (made == null) return REGDB_E_CLASSNOTREG;
                     a[4] = Marshal.GetIUnknownForObject(Activator.CreateInstance(made));
                     return VSConstants.S_OK;
@@ -153,6 +161,7 @@ namespace VsHost
             RegisterAddIn();
         }
 
+        private bool solutionOpen;
         private const string RegistryRoot = @"Software\Microsoft\VisualStudio\" + Version;
         private const int REGDB_E_CLASSNOTREG = unchecked((int)0x80040154);
 
