@@ -455,7 +455,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 					// unsupported.
 					if ((major == 8) && (minor == 2) && (rev >= 8))
 						support = true;
-					ListOfFeatures.SetFeature(ProviderFeature.UnifiedDebugger, (support ? SupportEnum.Supported : SupportEnum.Unsupported));
+					ListOfFeatures.SetFeature(ProviderFeature.Unified_Debugger, (support ? SupportEnum.Supported : SupportEnum.Unsupported));
 				}
 				catch (Exception) { }
 			}
@@ -530,7 +530,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 		{
 			// A builder is returned only when SignUpFeatureList marked the unified debugger as
 			// supported. Callers must handle a null result.
-			if (ListOfFeatures.IsFeatureSupported(ProviderFeature.UnifiedDebugger))
+			if (ListOfFeatures.IsFeatureSupported(ProviderFeature.Unified_Debugger))
 				return new LUWv8UnifiedDebuggerCommandBuilder(this);
 			return null;
 		}

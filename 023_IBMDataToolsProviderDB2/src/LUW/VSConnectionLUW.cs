@@ -61,6 +61,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             // NOT_SUPPORTED for any server other than 8.2.
             this.ListOfFeatures.SetFeature(ProviderFeature.TableFunctionSupport, SupportEnum.SUPPORTED);
             this.ListOfFeatures.SetFeature(ProviderFeature.TableFunction92Syntax, SupportEnum.SUPPORTED);
+            this.ListOfFeatures.SetFeature(ProviderFeature.Unified_Debugger, SupportEnum.SUPPORTED);
 			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.LUW).TraceInfo);
 		}
 

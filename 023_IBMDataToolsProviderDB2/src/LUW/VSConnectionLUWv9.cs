@@ -41,12 +41,13 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
     public override void SignUpFeatureList()
     {
       VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceInfo);
-      // Base features are registered first, and the three settings below override them for this
-      // release.
+      // Base features are registered first, and the four settings below override them for this
+      // release (the base marks the unified debugger supported on 8.2 only).
       base.SignUpFeatureList();
       base.ListOfFeatures.SetFeature(ProviderFeature.AccessPlanversion1, SupportEnum.YES);
       base.ListOfFeatures.SetFeature(ProviderFeature.GoToRoutineProc, SupportEnum.NO);
       base.ListOfFeatures.SetFeature(ProviderFeature.GO_TO_ROUTINE_WIZARD, SupportEnum.NO);
+      base.ListOfFeatures.SetFeature(ProviderFeature.Unified_Debugger, SupportEnum.YES);
       VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceInfo);
     }
 

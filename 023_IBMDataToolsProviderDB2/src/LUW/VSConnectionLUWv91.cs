@@ -46,12 +46,13 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
     public override void SignUpFeatureList()
     {
       VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceInfo);
-      // Base features first, then overrides: access plan version 1 is on, routine navigation and
-      // the routine wizard are off.
+      // Base features first, then overrides: access plan version 1 and the unified debugger are
+      // on, routine navigation and the routine wizard are off.
       base.SignUpFeatureList();
       base.ListOfFeatures.SetFeature(ProviderFeature.AccessPlanversion1, SupportEnum.YES);
       base.ListOfFeatures.SetFeature(ProviderFeature.GoToRoutineProc, SupportEnum.NO);
       base.ListOfFeatures.SetFeature(ProviderFeature.GO_TO_ROUTINE_WIZARD, SupportEnum.NO);
+      base.ListOfFeatures.SetFeature(ProviderFeature.Unified_Debugger, SupportEnum.YES);
       VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceInfo);
     }
 

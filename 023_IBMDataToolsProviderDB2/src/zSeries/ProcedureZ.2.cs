@@ -358,7 +358,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 			if (specificName != null)
 				specificName = specificName.Replace("\"", " ").Trim();
 
-			if (VsConnectionInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.UnifiedDebugger))
+			if (VsConnectionInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Unified_Debugger))
 				DebugLaunch.QueryStatusLaunchUnifiedDebugger(this, procedureName, procedureSchema, specificName, out visible, out enabled);	
 		}
 

@@ -390,7 +390,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
             // visible and enabled stay false unless the connection supports launching the unified
             // debugger.
-            if (VsConnectionInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.UnifiedDebugger))
+            if (VsConnectionInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Unified_Debugger))
             {
                 DebugLaunch.QueryStatusLaunchUnifiedDebugger(this,
                     procedureName, procedureSchema, specificName,
