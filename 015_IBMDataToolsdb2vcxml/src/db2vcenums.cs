@@ -55,8 +55,6 @@ namespace IBM.Data.Tools.db2vcxml
         optionrpname,
         OPTIONS,
         PROFILEDETAILS,
-        RootTag,
-        User,
         valuetitlepiperpname
     }
 

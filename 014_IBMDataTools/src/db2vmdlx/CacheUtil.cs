@@ -282,7 +282,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
                         bool olderVersionExists = false;
 
-                        FileUtil.olderFileExists(userSettingsName, UserSettings.User.ToString(),
+                        FileUtil.olderFileExists(userSettingsName, UserSettings.userOptions.ToString(),
                                                  out olderVersionExists);
 
                         // The settings are rebuilt from the registration template when the user
@@ -310,7 +310,7 @@ namespace IBM.Data.Tools.db2vmdlx
                             XmlDocument regFileDom = new XmlDocument();
                             regFileDom.XmlResolver = null;
                             regFileDom.Load(currentRegFileName);
-                            string xpath = "/" + UserSettings.RootTag + "/" + UserSettings.User;
+                            string xpath = "/" + UserSettings.Installation + "/" + UserSettings.userOptions;
                             XmlNode node = regFileDom.SelectSingleNode(xpath);
 
                             if (node != null)

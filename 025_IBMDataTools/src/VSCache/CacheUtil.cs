@@ -110,7 +110,8 @@ namespace IBM.Data.Tools.VSCache
         }
 
         /// <summary>
-        /// Loads the user options (userOptions.xml) into UserSettingsUtil, when the user has them.
+        /// Loads the user options (userOptions.xml) into UserSettingsUtil; a new user's are made
+        /// by the object model (db2vmdlx) from the registration template, as it does when it loads.
         /// </summary>
         public static bool InitializeUserSettings()
         {
@@ -119,7 +120,8 @@ namespace IBM.Data.Tools.VSCache
                 string file = FileUtil.getDefaultUserSettingsFile();
                 if (file == null || !File.Exists(file))
                 {
-                    return false;
+                    IBM.Data.Tools.db2vmdlx.Model.createMaster(null);
+                    return UserSettingsUtil.UserSettingsAsDom.DocumentElement != null;
                 }
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
