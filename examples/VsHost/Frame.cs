@@ -17,8 +17,8 @@ namespace VsHost
             Dictionary<int, object> properties = new Dictionary<int, object>();
             bool created = false;
             IVsWindowFrame frame = null;
-            // The pane's site is the shell's, and answers the pane's frame (this one) too. A document's pane (opened
-            // in a logical view) is sited when its frame is made, a tool window's when it is first shown.
+            // The pane's site is the shell's, and answers the pane's frame (this one) too. Both are sited when the
+            // frame is made.
             Action site = () => ErrorHandler.ThrowOnFailure(
                 pane.SetSite(StandIn.Of<IOleServiceProvider>(("QueryService", b =>
                 {
@@ -28,32 +28,38 @@ namespace VsHost
                     b[2] = Marshal.GetIUnknownForObject(frame);
                     return VSConstants.S_OK;
                 }))));
+            // The pane's window is made in the frame's form: a tool window's when its frame is made (its
+            // control may be used before it is first shown), a document's when it is first shown.
+            Action create = () =>
+            {
+                if (!created && pane != null)
+                {
+                    if (logicalView == null)
+                    {
+                        site();
+                    }
+                    IntPtr hwnd;
+                    ErrorHandler.ThrowOnFailure(pane.CreatePaneWindow(form.Handle, 0, 0, form.ClientSize.Width, form.ClientSize.Height, out hwnd));
+                    Control window = Control.FromHandle(hwnd);
+                    if (window != null)
+                    {
+                        window.Dock = DockStyle.Fill;
+                    }
+                    form.FormClosed += (sender, e) => pane.ClosePane();
+                    // A document of several views shows the one it was opened in.
+                    IVsMultiViewDocumentView views = pane as IVsMultiViewDocumentView;
+                    if (logicalView != null && views != null)
+                    {
+                        Guid view = logicalView.Value;
+                        ErrorHandler.ThrowOnFailure(views.ActivateLogicalView(ref view));
+                    }
+                }
+                created = true;
+            };
             frame = StandIn.Of<IVsWindowFrame>(
                 ("Show", a =>
                 {
-                    if (!created && pane != null)
-                    {
-                        if (logicalView == null)
-                        {
-                            site();
-                        }
-                        IntPtr hwnd;
-                        ErrorHandler.ThrowOnFailure(pane.CreatePaneWindow(form.Handle, 0, 0, form.ClientSize.Width, form.ClientSize.Height, out hwnd));
-                        Control window = Control.FromHandle(hwnd);
-                        if (window != null)
-                        {
-                            window.Dock = DockStyle.Fill;
-                        }
-                        form.FormClosed += (sender, e) => pane.ClosePane();
-                        // A document of several views shows the one it was opened in.
-                        IVsMultiViewDocumentView views = pane as IVsMultiViewDocumentView;
-                        if (logicalView != null && views != null)
-                        {
-                            Guid view = logicalView.Value;
-                            ErrorHandler.ThrowOnFailure(views.ActivateLogicalView(ref view));
-                        }
-                    }
-                    created = true;
+                    create();
                     form.Show();
                     return VSConstants.S_OK;
                 }),
@@ -80,6 +86,10 @@ namespace VsHost
             if (logicalView != null && pane != null)
             {
                 site();
+            }
+            else
+            {
+                create();
             }
             return frame;
         }
