@@ -1,7 +1,16 @@
 // Part 016: the unified debug launch (J83) finds the session
 // manager's host from the connection string, and reads the debug info string it builds and the
-// provider completes (session manager address, trace level, client, process, thread, connection).
+// provider completes (session manager address, trace level, client, process, thread, connection);
+// a DB2 LUW 10.5 connection offers the unified debugger (the Debug command's status asks it), and a
+// new user's options, made from the registration template, hold the debugger's defaults.
+using System;
+using System.Xml;
+using IBM.Data.DB2;
+using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.Debugger.Unified;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Provider.Package.Common;
+using Microsoft.Win32;
 using Xunit;
 
 namespace IBM.Data.Tools.Tests
@@ -30,6 +39,53 @@ namespace IBM.Data.Tools.Tests
 			// What the string leaves out is reset, and a port that is no number reads as 0.
 			UnifiedDebugger.CrackDebugInfo("Mhost:port", ref host, ref port, ref client, ref process, ref thread, ref connection, ref level);
 			Assert.Equal(new object[] { "host", (ushort)0, (ushort)0, "", 0u, 0u, 0u }, new object[] { host, port, level, client, process, thread, connection });
+		}
+
+		[Fact]
+		public void ALuw105ConnectionOffersTheUnifiedDebugger()
+		{
+			// The add-in's package is registered as its installer does, and loaded (as Part023Tests).
+			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\VisualStudio\10.0\Packages\{1a1d2d85-ed10-48c5-83cf-b916629793cd}"))
+			{
+				string addIn = typeof(VSServiceProvider).Assembly.Location;
+				key.SetValue("Codebase", System.IO.Path.GetDirectoryName(addIn) + @"\" + System.IO.Path.GetFileName(addIn));
+			}
+			new VSServiceProvider();
+			DB2Connection conn = new DB2Connection(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			conn.Open();
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(conn);
+
+			Assert.True(connection.ListOfFeatures.IsFeatureSupported(ProviderFeature.Unified_Debugger));
+			Assert.NotNull(connection.GetDebuggerCommandBuilder());
+		}
+
+		[Fact]
+		public void ANewUsersOptionsHoldTheDebuggerDefaults()
+		{
+			// As the object model (db2vmdlx) makes a new user's options: the user node of the
+			// registration template the add-in ships, made an instance.
+			XmlDocument template = new XmlDocument();
+			template.Load(FileUtil.getDefaultRegFileLocation(true));
+			XmlDocument user = new XmlDocument();
+			user.AppendChild(user.ImportNode(template.SelectSingleNode("/" + UserSettings.Installation + "/" + UserSettings.userOptions), true));
+			XmlDocument options;
+			Assert.True(XmlUtil.fixTemplateToInstance(user, out options));
+			XmlDocument before = UserSettingsUtil.UserSettingsAsDom;
+			UserSettingsUtil.UserSettingsAsDom = options;
+			try
+			{
+				string host, connection;
+				ushort port;
+				Assert.True(UserSettingsUtil.getDebugDaemonHost(out host));
+				Assert.True(UserSettingsUtil.getUnifiedDebuggerSessionManagerConnection(out connection));
+				Assert.True(UserSettingsUtil.getUnifiedDebuggerSessionManagerPort(out port));
+				Assert.Equal(new object[] { "", "", DebuggingSettings.DefaultDaemonPort }, new object[] { host, connection, port });
+			}
+			finally
+			{
+				UserSettingsUtil.UserSettingsAsDom = before;
+			}
 		}
 	}
 }
