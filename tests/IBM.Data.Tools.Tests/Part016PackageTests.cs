@@ -72,6 +72,8 @@ namespace IBM.Data.Tools.Tests
 				Offer(Service.Of<IProfferService>(), typeof(SProfferService), typeof(IProfferService));
 				Offer(Service.Of<IVsRegisterProjectTypes>(), typeof(SVsRegisterProjectTypes), typeof(IVsRegisterProjectTypes));
 				Offer(Service.Of<IVsMonitorSelection>(), typeof(IVsMonitorSelection));
+				// No data provider in Server Explorer: a debug session's connection keeps its own string.
+				Offer(new Microsoft.VisualStudio.Data.DataProviderManager(), typeof(Microsoft.VisualStudio.Data.DataProviderManager));
 				// A tool window's frame, when shown, has the pane make its window.
 				Offer(Service.Of<IVsUIShell>(("CreateToolWindow", a =>
 				{
@@ -98,7 +100,7 @@ namespace IBM.Data.Tools.Tests
 			}
 		}
 
-		private static readonly DebuggerPackage Package = Site();
+		internal static readonly DebuggerPackage Package = Site();
 
 		private static DebuggerPackage Site()
 		{

@@ -1213,7 +1213,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             {
                 lock (mRequestQueue)
                 {
-                    result = mRequestQueue.Count > 0;
+                    result = mRequestQueue.Count == 0;
                 }
             }
             else

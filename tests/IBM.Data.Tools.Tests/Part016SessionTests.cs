@@ -1,0 +1,143 @@
+// Part 016: a unified debug session (J83) through the program's own client, as the debug engine
+// drives it (J88): the session is started on the session manager as the launch does, the router
+// factory gives the engine its command composer, the routine called on the runner connection stops
+// on entry, a breakpoint set on one of its lines is reached and reported through the report
+// handler, and running on ends the session.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Net.Sockets;
+using IBM.Data.DB2;
+using IBM.Data.Tools.db2vcxml;
+using IBM.Data.Tools.Debugger.Unified;
+using IBM.Data.Tools.Debugger.Unified.Client;
+using IBM.Data.Tools.Provider.Package.Common;
+using Microsoft.Win32;
+using Xunit;
+using IController = IBM.Data.Tools.Debugger.Unified.Client.IController;
+using HandlerType = IBM.Data.Tools.db2psmd.HandlerType;
+using RoutineType = IBM.Data.Tools.db2psmd.RoutineType;
+using VariableType = IBM.Data.Tools.Debugger.Unified.VariableType;
+
+namespace IBM.Data.Tools.Tests
+{
+	public class Part016SessionTests
+	{
+		/// <summary>
+		/// The debug engine's side of a unified session: it records the callbacks it gets.
+		/// </summary>
+		private class Engine : IController
+		{
+			public readonly List<string> Calls = new List<string>();
+			public string Rid, Connection;
+
+			private void Add(string call) { lock (Calls) Calls.Add(call); }
+			public void atSessionStart() { Add("start"); }
+			public void atSessionEnd() { Add(Calls.Contains("end") ? "end end" : "end"); }
+			public void addRoutine(string rid, string schema, string name, string specificSchema, string specificName, RoutineType type, string version) { Rid = rid; Add("routine " + schema + "." + name); }
+			public void failure(string reasonCode, string schema, string name, string specificSchema, string specificName, RoutineType type, string language) { Add("failure " + reasonCode); }
+			public void clearCallStack(string connectionId, string threadId) { Connection = connectionId; }
+			public void addCallStackFrame(string connectionId, string threadId, int stackFrame, string rid, int line) { }
+			public void atLine(int line) { Add("line " + line); }
+			public void atBreak() { Add("break"); }
+			public void atBreakpoint(int bid) { Add("breakpoint " + bid); }
+			public void atException(HandlerType type) { Add("exception " + type); }
+			public void addDiagnosticVariable(string name, string value) { }
+			public void SessionTimeout() { Add("timeout"); }
+			public void defineVariable(string id, string name, string scope, int line, VariableType type, int size, int scale, bool updatable) { }
+			public void updateVariable(string id, bool isNull, int offset, int size, byte[] data) { }
+			public void updateVariableVisibility(string id, bool visible) { }
+
+			public void WaitFor(string call)
+			{
+				Stopwatch time = Stopwatch.StartNew();
+				while (time.Elapsed.TotalSeconds < 60)
+				{
+					lock (Calls)
+						if (Calls.Contains(call))
+							return;
+					System.Threading.Thread.Sleep(100);
+				}
+				lock (Calls)
+					Assert.True(false, "no " + call + " in " + string.Join(", ", Calls));
+			}
+		}
+
+		[Fact]
+		public void ASessionStopsAtABreakpointLineAndEnds()
+		{
+			string cs = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING") ?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+			ushort port = 4561;
+			using (DB2Connection conn = new DB2Connection(cs))
+			{
+				conn.Open();
+				new DB2Command("CREATE OR REPLACE PROCEDURE P016SESSION(IN A INTEGER, INOUT B INTEGER) LANGUAGE plpgsql AS $$ BEGIN\n B := A + 1;\n B := B * 2;\nEND $$", conn).ExecuteNonQuery();
+				// The session manager, as the remote daemon manager has the server start it.
+				new DB2Command("CALL SYSPROC.DBG_RUNSESSIONMANAGER(" + port + ", 30, NULL)", conn).ExecuteNonQuery();
+			}
+			for (int i = 0; i < 100; i++)
+			{
+				try { using (new TcpClient("127.0.0.1", port)) break; }
+				catch (SocketException) { System.Threading.Thread.Sleep(200); }
+			}
+			// As UnifiedDebugLaunch.LaunchDebugger: the runner connection opened with the debug info,
+			// which the server completes; the client session on the debugger's own connection.
+			// The add-in's package registered and loaded (as Part016LaunchTests), the debugger's package sited as the shell does (Part016PackageTests).
+			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\VisualStudio\10.0\Packages\{1a1d2d85-ed10-48c5-83cf-b916629793cd}"))
+			{
+				string addIn = typeof(VSServiceProvider).Assembly.Location;
+				key.SetValue("Codebase", System.IO.Path.GetDirectoryName(addIn) + @"\" + System.IO.Path.GetFileName(addIn));
+			}
+			new VSServiceProvider();
+			// The task status window, where the pool's connection tasks run, shown (its command).
+			Guid set = new Guid("eac6ae28-890e-4906-9ca0-cbb1bcce50c0");
+			((Microsoft.VisualStudio.OLE.Interop.IOleCommandTarget)Part016PackageTests.Package).Exec(ref set, 354, 0, IntPtr.Zero, IntPtr.Zero);
+			ConnectionPool pool = new ConnectionPool(cs, "IBM.Data.DB2");
+			DB2ConnPool.SetDebugInfo(string.Format("M{0}:{1},L{2}", "127.0.0.1", port, 0));
+			DB2Connection runner = (DB2Connection)pool.NewConnection();
+			DB2ConnPool.SetDebugInfo(null);
+			string host = null, clientId = null;
+			uint pid = (uint)Process.GetCurrentProcess().Id, tid = 0, cid = 0;
+			ushort level = 0;
+			UnifiedDebugger.CrackDebugInfo(runner.InternalProperty2, ref host, ref port, ref clientId, ref pid, ref tid, ref cid, ref level);
+			clientId = string.Format("{0}:{1}", clientId, Process.GetCurrentProcess().Id);
+			DebuggingSettings settings = new DebuggingSettings();
+			settings.setDebuggerDaemonHost(host);
+			settings.setDebuggerDaemonPort(port);
+			string poolName = Guid.NewGuid().ToString("B"), transactionName = Guid.NewGuid().ToString("B");
+			ObjectMap.RegisterObject(poolName, pool);
+			settings.setConnectionPoolName(poolName);
+			settings.setConnectionID(cid.ToString());
+			settings.setClientID(clientId);
+			UnifiedDebugger debugger = new UnifiedDebugger(settings, pool);
+			debugger.AddRef();
+			debugger.Initialize();
+			debugger.StartClientSession(clientId, host, port);
+			ObjectMap.RegisterObject(transactionName, debugger.ClientTransaction);
+			settings.setTransactionName(transactionName);
+
+			// The engine, handed the settings' XML by the launch, makes its router.
+			Engine engine = new Engine();
+			CommandComposer composer = new RouterFactory().CreateCommandComposer(new DebuggingSettings(settings.asXML()), engine);
+			runner.DebugOn = true;
+			System.Threading.Tasks.Task call = System.Threading.Tasks.Task.Run(() => new DB2Command("CALL P016SESSION(1, NULL)", runner).ExecuteNonQuery());
+			engine.WaitFor("break");
+			composer.startCommandBatch();
+			composer.AddLineBreakpoint(clientId, engine.Rid, 1, 3, true, 0, CommandComposer.HitMode.Always);
+			composer.Run(clientId, engine.Connection);
+			composer.endCommandBatch();
+			engine.WaitFor("breakpoint 1");
+			composer.startCommandBatch();
+			composer.Run(clientId, engine.Connection);
+			composer.endCommandBatch();
+			engine.WaitFor("end");
+			Assert.True(call.Wait(30000));
+			// The engine ends its router: the client is terminated, and the router reports the end.
+			composer.shutdown();
+			engine.WaitFor("end end");
+			debugger.Release();
+
+			Assert.Equal(new[] { "start", "routine DB2INST1.P016SESSION", "line 2", "break", "line 3", "breakpoint 1", "end", "end end" }, engine.Calls);
+		}
+	}
+}
