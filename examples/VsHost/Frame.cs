@@ -11,9 +11,16 @@ namespace VsHost
 {
     static class Frame
     {
-        public static IVsWindowFrame Of(Shell shell, IVsWindowPane pane, string caption, Guid? logicalView = null)
+        public static IVsWindowFrame Of(Shell shell, IVsWindowPane pane, string caption, Guid? logicalView = null, IVsPersistDocData document = null)
         {
-            Form form = new Form { Text = caption ?? "", Width = 640, Height = 400 };
+            Form form = new Form { Text = caption ?? "", Width = 640, Height = 400, KeyPreview = document != null };
+            // Ctrl+S saves the window's document, as File > Save does.
+            form.KeyDown += (sender, e) =>
+            {
+                string name;
+                int cancelled;
+                if (document != null && e.KeyData == (Keys.Control | Keys.S)) ErrorHandler.ThrowOnFailure(document.SaveDocData(VSSAVEFLAGS.VSSAVE_Save, out name, out cancelled));
+            };
             Dictionary<int, object> properties = new Dictionary<int, object>();
             bool created = false;
             IVsWindowFrame frame = null;

@@ -111,7 +111,7 @@ namespace VsHost
                     int flags;
                     if (!this.editors.TryGetValue((Guid)a[2], out factory)) return VSConstants.E_FAIL;
                     int hr = factory.CreateEditorInstance(VSConstants.CEF_OPENFILE, (string)a[1], (string)a[3], (IVsHierarchy)a[6], (uint)a[7], (IntPtr)a[8], out view, out data, out caption, out cmdUI, out flags);
-                    if (ErrorHandler.Succeeded(hr)) a[10] = Frame.Of(this, Marshal.GetObjectForIUnknown(view) as IVsWindowPane, (string)a[1] + caption, (Guid)a[4]);
+                    if (ErrorHandler.Succeeded(hr)) a[10] = Frame.Of(this, Marshal.GetObjectForIUnknown(view) as IVsWindowPane, (string)a[1] + caption, (Guid)a[4], Marshal.GetObjectForIUnknown(data) as IVsPersistDocData);
                     return hr;
                 })), typeof(SVsUIShellOpenDocument), typeof(IVsUIShellOpenDocument));
             Offer(StandIn.Of<IVsRegisterProjectTypes>(
