@@ -71,6 +71,7 @@ namespace VsHost
             Job.Node("function-show-script", "Function__SE:Functions", "/Connection/Functions/Function", 1554),
             Job.Node("procedure-debug", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1104),
             Job.Node("table-designer", "Table__SE:Tables", "/Connection/Tables/Table", 576),
+            Job.Node("procedure-designer", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1088),
             Job.List("informix-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views", "Procedure__SE:Procedures", "Function__SE:Functions").From(Informix),
             // The helpers the native DB2 add-in creates (by ProgId or class id) and calls through their
             // COM interfaces, most with the DB2 connection in Server Explorer; the word after the
@@ -125,6 +126,9 @@ namespace VsHost
                 }
             }
             OfferDataServices(shell, addIn);
+            // The provider's package hands its native caller the designers' manager loader (nothing
+            // managed calls GetDesignerManagerLoader): the designers' package then makes its manager.
+            ((IBM.Data.Tools.Provider.Package.Common.VSServiceProvider)shell.LoadPackage(addIn.GetType(Provider))).GetDesignerManagerLoader(shell);
             tasks.Join(addIn);
             if (job == null)
             {
