@@ -73,6 +73,32 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(" INTEGER, CHAR(5)", view.getParsedRtnClause("C1 INTEGER, C2 CHAR(5)"));
 		}
 
+		// A designer given its object (when it opens, and again after a save) shows it in each of
+		// its views: the view, function and procedure designers' main views fill their widgets
+		// from it (FromObject).
+		[Fact]
+		public void ADesignerGivenItsObjectHandsItToEachOfItsViews()
+		{
+			IBMVSDesigner designer = new IBMVSDesigner();
+			ShowingView view = new ShowingView();
+			designer.ListOfDesignerViews.Add(view);
+			IBM.Data.Tools.BravoZa.View viewObject = new IBM.Data.Tools.BravoZa.View();
+
+			designer.SetObject(viewObject);
+
+			Assert.Same(viewObject, view.Shown);
+		}
+
+		private sealed class ShowingView : IBMVSDesignerView
+		{
+			public IBM.Data.Tools.BravoZa.Core Shown;
+
+			public override void FromObject(IBM.Data.Tools.BravoZa.Core obj)
+			{
+				Shown = obj;
+			}
+		}
+
 		private static string[] Operations(Control viewer)
 		{
 			DataGrid grid = viewer.Controls.OfType<DataGrid>().Single();
