@@ -23,6 +23,7 @@ namespace IBM.Data.Tools.Tests
 		{
 			Environment.SetEnvironmentVariable("VSTRACE", Path.GetTempPath());
 			VSTrace.InitializeTrace();
+			Installation.Register();
 		}
 
 		[Fact]

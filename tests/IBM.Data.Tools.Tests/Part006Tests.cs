@@ -124,6 +124,7 @@ namespace IBM.Data.Tools.Tests
 		{
 			Environment.SetEnvironmentVariable("VSTRACE", System.IO.Path.GetTempPath());
 			VSTrace.InitializeTrace();
+			Installation.Register();
 			VSProvider provider = new VSProviderFactory().CreateProvider("IBM.Data.DB2");
 			TaskServerDataAccess tasks = new TaskServerDataAccess();
 			string server = (string)Server["Server"], user = (string)Server["UID"], password = (string)Server["PWD"];

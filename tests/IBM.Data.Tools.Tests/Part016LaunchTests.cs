@@ -10,7 +10,6 @@ using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.Debugger.Unified;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.Package.Common;
-using Microsoft.Win32;
 using Xunit;
 
 namespace IBM.Data.Tools.Tests
@@ -44,13 +43,7 @@ namespace IBM.Data.Tools.Tests
 		[Fact]
 		public void ALuw105ConnectionOffersTheUnifiedDebugger()
 		{
-			// The add-in's package is registered as its installer does, and loaded (as Part023Tests).
-			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\VisualStudio\10.0\Packages\{1a1d2d85-ed10-48c5-83cf-b916629793cd}"))
-			{
-				string addIn = typeof(VSServiceProvider).Assembly.Location;
-				key.SetValue("Codebase", System.IO.Path.GetDirectoryName(addIn) + @"\" + System.IO.Path.GetFileName(addIn));
-			}
-			new VSServiceProvider();
+			Installation.Register();
 			DB2Connection conn = new DB2Connection(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
 				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
 			conn.Open();

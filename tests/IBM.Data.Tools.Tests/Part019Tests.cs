@@ -8,7 +8,6 @@ using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2.LUW;
 using IBM.Data.Tools.Provider.Package.Common;
-using Microsoft.Win32;
 using Xunit;
 
 namespace IBM.Data.Tools.Tests
@@ -20,14 +19,7 @@ namespace IBM.Data.Tools.Tests
 
 		static Part019Tests()
 		{
-			// The add-in's package is registered as its installer does, and Visual Studio loads it
-			// before anything of the provider serves.
-			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\VisualStudio\10.0\Packages\{1a1d2d85-ed10-48c5-83cf-b916629793cd}"))
-			{
-				string addIn = typeof(VSServiceProvider).Assembly.Location;
-				key.SetValue("Codebase", System.IO.Path.GetDirectoryName(addIn) + @"\" + System.IO.Path.GetFileName(addIn));
-			}
-			new VSServiceProvider();
+			Installation.Register();
 		}
 
 		private static VSConnection ToolsConnection()

@@ -26,6 +26,7 @@ namespace IBM.Data.Tools.Tests
 		{
 			Environment.SetEnvironmentVariable("VSTRACE", System.IO.Path.GetTempPath());
 			VSTrace.InitializeTrace();
+			Installation.Register();
 		}
 
 		/// <summary>

@@ -21,6 +21,7 @@ namespace IBM.Data.Tools.Tests
 		{
 			Environment.SetEnvironmentVariable("VSTRACE", System.IO.Path.GetTempPath());
 			VSTrace.InitializeTrace();
+			Installation.Register();
 		}
 
 		/// <summary>

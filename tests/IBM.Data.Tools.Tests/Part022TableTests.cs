@@ -26,6 +26,7 @@ namespace IBM.Data.Tools.Tests
 		{
 			Environment.SetEnvironmentVariable("VSTRACE", Path.GetTempPath());
 			VSTrace.InitializeTrace();
+			Installation.Register();
 			string toolsFolder = Path.GetDirectoryName(new Uri(typeof(CNLS).Assembly.CodeBase).LocalPath);
 			CNLS.SetLocaleFileLocation(Path.GetDirectoryName(Path.GetDirectoryName(toolsFolder)));
 		}

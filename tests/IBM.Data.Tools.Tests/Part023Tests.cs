@@ -17,7 +17,6 @@ using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2.LUW;
 using IBM.Data.Tools.Provider.Package.Common;
 using Microsoft.VisualStudio.Data.AdoDotNet;
-using Microsoft.Win32;
 using Xunit;
 
 namespace IBM.Data.Tools.Tests
@@ -35,14 +34,7 @@ namespace IBM.Data.Tools.Tests
 
 		static Part023Tests()
 		{
-			// The add-in's package is registered as its installer does (the tools folder is its
-			// Codebase's), and Visual Studio loads it before anything of the provider serves.
-			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\VisualStudio\10.0\Packages\{1a1d2d85-ed10-48c5-83cf-b916629793cd}"))
-			{
-				string addIn = typeof(VSServiceProvider).Assembly.Location;
-				key.SetValue("Codebase", System.IO.Path.GetDirectoryName(addIn) + @"\" + System.IO.Path.GetFileName(addIn));
-			}
-			new VSServiceProvider();
+			Installation.Register();
 		}
 
 		private static VSConnection ToolsConnection(string connectionString)
