@@ -148,14 +148,15 @@ namespace VsHost
                 // An automation object is asked of the packages loaded, as the shell does of the package registered for it.
                 ("GetObject", a => { object o = null; return this.packages.Values.Any(p => ErrorHandler.Succeeded(p.GetAutomationObject((string)a[0], out o))) ? o : null; }),
                 ("QueryService", a => { Guid sid = (Guid)a[0], iid = (Guid)a[1]; IntPtr p; int hr = QueryService(ref sid, ref iid, out p); a[2] = p; return hr; })), typeof(EnvDTE.DTE));
-            // A class is made as COM makes one registered by the add-in's assemblies; any other is
-            // not registered (as the native debug engine's classes are not here).
+            // A class is made as COM makes one registered by the add-in's assemblies, or Visual Studio's
+            // text editor (Editor.cs); any other is not registered (as the native debug engine's classes are not here).
             Offer(StandIn.Of<ILocalRegistry2>(("GetLocalRegistryRoot", a => { a[0] = RegistryRoot; return VSConstants.S_OK; }),
                 ("CreateInstance", a =>
                 {
                     Type made = AppDomain.CurrentDomain.GetAssemblies().SelectMany(Types).FirstOrDefault(t => t.GUID == (Guid)a[0] && t.IsClass && !t.IsImport && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null);
-                    if (made == null) return REGDB_E_CLASSNOTREG;
-                    a[4] = Marshal.GetIUnknownForObject(Activator.CreateInstance(made));
+                    object editor = Editor.Make((Guid)a[0]);
+                    if (made == null && editor == null) return REGDB_E_CLASSNOTREG;
+                    a[4] = Marshal.GetIUnknownForObject(editor ?? Activator.CreateInstance(made));
                     return VSConstants.S_OK;
                 })), typeof(SLocalRegistry), typeof(ILocalRegistry2));
             RegisterAddIn();

@@ -25,9 +25,15 @@ namespace IBM.Data.Tools.GUI.Designers.Canvas
         [return: MarshalAs(UnmanagedType.Bool)]
         public static extern bool IsChild(IntPtr hWndParent, IntPtr hWnd);
 
-        [DllImport("user32.dll")]
-        [return: MarshalAs(UnmanagedType.Bool)]
-        public static extern bool MoveWindow(IntPtr hWnd, int x, int y, int width, int height, [MarshalAs(UnmanagedType.Bool)] bool repaint);
+        // Done with Windows Forms, as SetParent is.
+        public static bool MoveWindow(IntPtr hWnd, int x, int y, int width, int height, bool repaint)
+        {
+            System.Windows.Forms.Control window = hWnd == IntPtr.Zero ? null : System.Windows.Forms.Control.FromHandle(hWnd);
+            if (window == null)
+                return false;
+            window.SetBounds(x, y, width, height);
+            return true;
+        }
     }
 
     /// <summary>
