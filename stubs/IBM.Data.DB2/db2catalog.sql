@@ -405,7 +405,7 @@ SELECT sysibm.db2name(n.nspname) AS moduleschema, CAST(NULL AS varchar) AS modul
 FROM pg_namespace n WHERE false; -- the server has no modules
 CREATE OR REPLACE VIEW sysibm.sysroutines AS
 SELECT routinename AS name, routineschema AS schema, specificname, routinetype, origin, functiontype,
-	parm_count, language, fenced, result_sets, text, definer, remarks
+	parm_count, language, fenced, result_sets, text, definer, remarks, routinename, routineschema
 FROM syscat.routines;
 CREATE OR REPLACE VIEW sysibm.sysroutineparms AS
 SELECT routinename, routineschema, specificname, parmname, rowtype, ordinal, typename, typeschema, length, scale,
