@@ -614,14 +614,16 @@ namespace IBM.Data.Tools.BravoZa
                             platfrmName = DbPlatformName.AS400;
                         }
                         // The platform stays UNKNOWN unless the name matches Os390 or AS400
-                        // exactly. A user default script is prefixed with "RETURN", and so is the
-                        // built-in default, which already starts with "RETURN".
+                        // exactly. A user default script is prefixed with "RETURN"; the built-in
+                        // default already starts with it.
                         if (!UserSettingsUtil.getDefaultScript(platfrmName, ObjectType.UDF, out sql))
                         {
                             sql = defaultSQL();
                         }
-
-                        sql = "RETURN " + sql;
+                        else
+                        {
+                            sql = "RETURN " + sql;
+                        }
                     }
                 }
             }

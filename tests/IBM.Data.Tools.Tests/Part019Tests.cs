@@ -1,6 +1,7 @@
 // Part 019: the object model the designers fill. A table designer's table, its columns and unique
 // keys marked by their action flags, handed to the DB2 LUW table provider, which writes the ALTER
-// script from the flags (a changed key is found among the old ones by its original name).
+// script from the flags (a changed key is found among the old ones by its original name); a new
+// function's default body.
 using System;
 using System.Collections;
 using IBM.Data.DB2;
@@ -66,6 +67,20 @@ namespace IBM.Data.Tools.Tests
 			string ddl = new TableLUW(vsConn).GetAlterDDL(old, changed);
 
 			Assert.Equal("ALTER TABLE DB2INST1." + name + " ALTER COLUMN NAME SET DATA TYPE VARCHAR ( 20 ) \r\n ADD COLUMN NOTE VARCHAR ( 30 )  \r\n", ddl);
+		}
+
+		// A new SQL function on DB2 LUW gets the built-in default body, already a RETURN
+		// statement, once inside its BEGIN ATOMIC block.
+		[Fact]
+		public void ANewFunctionsDefaultBodyReturnsOnce()
+		{
+			Function f = new Function();
+			f.Parent = ToolsConnection().DataConn;
+
+			string body = f.GetDefaultSQLbody();
+
+			Assert.Contains("F1: BEGIN ATOMIC\r\n--\r\nRETURN ", body);
+			Assert.DoesNotContain("RETURN RETURN", body);
 		}
 
 		private static UniqueKey Key(VSConnection vsConn, string name, string column, ServerCore.ACTION_FLAG flag)
