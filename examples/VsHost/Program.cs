@@ -43,7 +43,7 @@ namespace VsHost
             Environment.GetEnvironmentVariable("IFX_CONNECTION_STRING") ?? "Server=127.0.0.1:50000;Database=stores;UID=db2inst1;PWD=db2inst1");
         private static readonly Source DB2 = new Source(Provider, ProviderFactoryService.ToString(), DB2Provider.ToString(), "IBM.Data.DB2", ConnectionString);
 
-        private static readonly string[] Packages = { Designers, Debugger, Provider, InformixProvider };
+        private static readonly string[] Packages = { Provider, InformixProvider, Designers, Debugger };
 
         // The jobs, one line each: a menu command (its package, command set and id, as the package adds
         // it in Initialize) or a provider operation (the DDEX type the provider's factory makes).
@@ -71,6 +71,7 @@ namespace VsHost
             Job.Node("function-show-script", "Function__SE:Functions", "/Connection/Functions/Function", 1554),
             Job.Node("procedure-debug", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1104),
             Job.Node("table-designer", "Table__SE:Tables", "/Connection/Tables/Table", 576),
+            Job.Node("procedure-designer", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1088),
             Job.List("informix-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views", "Procedure__SE:Procedures", "Function__SE:Functions").From(Informix),
             // The helpers the native DB2 add-in creates (by ProgId or class id) and calls through their
             // COM interfaces, most with the DB2 connection in Server Explorer; the word after the
@@ -125,6 +126,9 @@ namespace VsHost
                 }
             }
             OfferDataServices(shell, addIn);
+            // The provider's package hands its native caller the designers' manager loader (nothing
+            // managed calls GetDesignerManagerLoader): the designers' package then makes its manager.
+            ((IBM.Data.Tools.Provider.Package.Common.VSServiceProvider)shell.LoadPackage(addIn.GetType(Provider))).GetDesignerManagerLoader(shell);
             tasks.Join(addIn);
             if (job == null)
             {
