@@ -14,6 +14,7 @@ using Xunit;
 
 namespace IBM.Data.Tools.Tests
 {
+	[Collection("DebuggerPackage")]
 	public class Part016PackageTests
 	{
 		private static readonly Guid CommandSet = new Guid("eac6ae28-890e-4906-9ca0-cbb1bcce50c0");

@@ -21,6 +21,8 @@ using VariableType = IBM.Data.Tools.Debugger.Unified.VariableType;
 
 namespace IBM.Data.Tools.Tests
 {
+	// One sited debugger package: its task status window runs this test's tasks, not beside Part016PackageTests'.
+	[Collection("DebuggerPackage")]
 	public class Part016SessionTests
 	{
 		/// <summary>
@@ -80,9 +82,8 @@ namespace IBM.Data.Tools.Tests
 				try { using (new TcpClient("127.0.0.1", port)) break; }
 				catch (SocketException) { System.Threading.Thread.Sleep(200); }
 			}
-			// As UnifiedDebugLaunch.LaunchDebugger: the runner connection opened with the debug info,
-			// which the server completes; the client session on the debugger's own connection.
-			// The add-in's package registered and loaded (as Part016LaunchTests), the debugger's package sited as the shell does (Part016PackageTests).
+			// The add-in's package registered and loaded (as Part016LaunchTests); the debugger's
+			// package sited as the shell does (Part016PackageTests).
 			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\VisualStudio\10.0\Packages\{1a1d2d85-ed10-48c5-83cf-b916629793cd}"))
 			{
 				string addIn = typeof(VSServiceProvider).Assembly.Location;
@@ -92,6 +93,8 @@ namespace IBM.Data.Tools.Tests
 			// The task status window, where the pool's connection tasks run, shown (its command).
 			Guid set = new Guid("eac6ae28-890e-4906-9ca0-cbb1bcce50c0");
 			((Microsoft.VisualStudio.OLE.Interop.IOleCommandTarget)Part016PackageTests.Package).Exec(ref set, 354, 0, IntPtr.Zero, IntPtr.Zero);
+			// As UnifiedDebugLaunch.LaunchDebugger: the runner connection opened with the debug info,
+			// which the server completes; the client session on the debugger's own connection.
 			ConnectionPool pool = new ConnectionPool(cs, "IBM.Data.DB2");
 			DB2ConnPool.SetDebugInfo(string.Format("M{0}:{1},L{2}", "127.0.0.1", port, 0));
 			DB2Connection runner = (DB2Connection)pool.NewConnection();
