@@ -435,7 +435,6 @@ namespace IBM.Data.Tools.Provider.Common
     TriggerEnableDisable,
     UDF_Get_Comments,
     UPDATE_VIEWS,
-    UnifiedDebuggerLUW8Support,
     UseXMLAsDataType,
     UserObjectSearch,
     VALUES_FUNCTION,
