@@ -43,7 +43,9 @@ namespace VsHost
             Environment.GetEnvironmentVariable("IFX_CONNECTION_STRING") ?? "Server=127.0.0.1:50000;Database=stores;UID=db2inst1;PWD=db2inst1");
         private static readonly Source DB2 = new Source(Provider, ProviderFactoryService.ToString(), DB2Provider.ToString(), "IBM.Data.DB2", ConnectionString);
 
-        private static readonly string[] Packages = { Designers, Debugger, Provider, InformixProvider };
+        // The data provider's first, as Server Explorer loads it before any command of its nodes
+        // loads the others: it keeps the shell's registry root, where they find the add-in's folder.
+        private static readonly string[] Packages = { Provider, Designers, Debugger, InformixProvider };
 
         // The jobs, one line each: a menu command (its package, command set and id, as the package adds
         // it in Initialize) or a provider operation (the DDEX type the provider's factory makes).
