@@ -151,6 +151,20 @@ namespace IBM.Data.Tools.GUI.Designers.Table
             this.columnPropertiesWidget1.AccessibleDescription = this.columnPropertiesWidget1.TitleCaption;
         }
     
+        /// <summary>
+        /// The children take the view as their manager; the columns grid gets its columns, shows
+        /// the selected column's properties and asks the view to import columns.
+        /// </summary>
+        protected override void InitializeTheChildren(IBMVSWidgetManager manager, string xPath)
+        {
+            this.objectNameWidget1.Initialize(this, null);
+            this.columnsGridWidget1.Initialize(this, null);
+            this.columnPropertiesWidget1.Initialize(this, null);
+            this.columnsGridWidget1.RegisterPropertyControl(columnPropertiesWidget1);
+            this.columnsGridWidget1.SetGridColumnsDefinition(this.columnsGridWidget1.DefineGridColumns());
+            this.columnsGridWidget1.OnImportHandler += new IBM.Data.Tools.Widgets.ColumnsGridWidget.ImportEventHandler(this.OnImportMethod);
+        }
+
         protected override void PostInitialize()
         {
             tblDesigner = this.ParentDesigner as TableDesigner;
