@@ -11,14 +11,21 @@ namespace VsHost
 {
     static class Frame
     {
-        public static IVsWindowFrame Of(Shell shell, IVsWindowPane pane, string caption, Guid? logicalView = null)
+        public static IVsWindowFrame Of(Shell shell, IVsWindowPane pane, string caption, Guid? logicalView = null, IVsPersistDocData document = null)
         {
-            Form form = new Form { Text = caption ?? "", Width = 640, Height = 400 };
+            Form form = new Form { Text = caption ?? "", Width = 640, Height = 400, KeyPreview = document != null };
+            // Ctrl+S saves the window's document, as File > Save does.
+            form.KeyDown += (sender, e) =>
+            {
+                string name;
+                int cancelled;
+                if (document != null && e.KeyData == (Keys.Control | Keys.S)) ErrorHandler.ThrowOnFailure(document.SaveDocData(VSSAVEFLAGS.VSSAVE_Save, out name, out cancelled));
+            };
             Dictionary<int, object> properties = new Dictionary<int, object>();
             bool created = false;
             IVsWindowFrame frame = null;
-            // The pane's site is the shell's, and answers the pane's frame (this one) too. A document's pane (opened
-            // in a logical view) is sited when its frame is made, a tool window's when it is first shown.
+            // The pane's site is the shell's, and answers the pane's frame (this one) too. Both are sited when the
+            // frame is made.
             Action site = () => ErrorHandler.ThrowOnFailure(
                 pane.SetSite(StandIn.Of<IOleServiceProvider>(("QueryService", b =>
                 {
@@ -28,32 +35,38 @@ namespace VsHost
                     b[2] = Marshal.GetIUnknownForObject(frame);
                     return VSConstants.S_OK;
                 }))));
+            // The pane's window is made in the frame's form: a tool window's when its frame is made (its
+            // control may be used before it is first shown), a document's when it is first shown.
+            Action create = () =>
+            {
+                if (!created && pane != null)
+                {
+                    if (logicalView == null)
+                    {
+                        site();
+                    }
+                    IntPtr hwnd;
+                    ErrorHandler.ThrowOnFailure(pane.CreatePaneWindow(form.Handle, 0, 0, form.ClientSize.Width, form.ClientSize.Height, out hwnd));
+                    Control window = Control.FromHandle(hwnd);
+                    if (window != null)
+                    {
+                        window.Dock = DockStyle.Fill;
+                    }
+                    form.FormClosed += (sender, e) => pane.ClosePane();
+                    // A document of several views shows the one it was opened in.
+                    IVsMultiViewDocumentView views = pane as IVsMultiViewDocumentView;
+                    if (logicalView != null && views != null)
+                    {
+                        Guid view = logicalView.Value;
+                        ErrorHandler.ThrowOnFailure(views.ActivateLogicalView(ref view));
+                    }
+                }
+                created = true;
+            };
             frame = StandIn.Of<IVsWindowFrame>(
                 ("Show", a =>
                 {
-                    if (!created && pane != null)
-                    {
-                        if (logicalView == null)
-                        {
-                            site();
-                        }
-                        IntPtr hwnd;
-                        ErrorHandler.ThrowOnFailure(pane.CreatePaneWindow(form.Handle, 0, 0, form.ClientSize.Width, form.ClientSize.Height, out hwnd));
-                        Control window = Control.FromHandle(hwnd);
-                        if (window != null)
-                        {
-                            window.Dock = DockStyle.Fill;
-                        }
-                        form.FormClosed += (sender, e) => pane.ClosePane();
-                        // A document of several views shows the one it was opened in.
-                        IVsMultiViewDocumentView views = pane as IVsMultiViewDocumentView;
-                        if (logicalView != null && views != null)
-                        {
-                            Guid view = logicalView.Value;
-                            ErrorHandler.ThrowOnFailure(views.ActivateLogicalView(ref view));
-                        }
-                    }
-                    created = true;
+                    create();
                     form.Show();
                     return VSConstants.S_OK;
                 }),
@@ -80,6 +93,10 @@ namespace VsHost
             if (logicalView != null && pane != null)
             {
                 site();
+            }
+            else
+            {
+                create();
             }
             return frame;
         }

@@ -1,6 +1,7 @@
 // Part 019: the object model the designers fill. A table designer's table, its columns and unique
 // keys marked by their action flags, handed to the DB2 LUW table provider, which writes the ALTER
-// script from the flags (a changed key is found among the old ones by its original name).
+// script from the flags (a changed key is found among the old ones by its original name); a new
+// function's default body.
 using System;
 using System.Collections;
 using IBM.Data.DB2;
@@ -8,7 +9,6 @@ using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2.LUW;
 using IBM.Data.Tools.Provider.Package.Common;
-using Microsoft.Win32;
 using Xunit;
 
 namespace IBM.Data.Tools.Tests
@@ -20,14 +20,7 @@ namespace IBM.Data.Tools.Tests
 
 		static Part019Tests()
 		{
-			// The add-in's package is registered as its installer does, and Visual Studio loads it
-			// before anything of the provider serves.
-			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\VisualStudio\10.0\Packages\{1a1d2d85-ed10-48c5-83cf-b916629793cd}"))
-			{
-				string addIn = typeof(VSServiceProvider).Assembly.Location;
-				key.SetValue("Codebase", System.IO.Path.GetDirectoryName(addIn) + @"\" + System.IO.Path.GetFileName(addIn));
-			}
-			new VSServiceProvider();
+			Installation.Register();
 		}
 
 		private static VSConnection ToolsConnection()
@@ -74,6 +67,20 @@ namespace IBM.Data.Tools.Tests
 			string ddl = new TableLUW(vsConn).GetAlterDDL(old, changed);
 
 			Assert.Equal("ALTER TABLE DB2INST1." + name + " ALTER COLUMN NAME SET DATA TYPE VARCHAR ( 20 ) \r\n ADD COLUMN NOTE VARCHAR ( 30 )  \r\n", ddl);
+		}
+
+		// A new SQL function on DB2 LUW gets the built-in default body, already a RETURN
+		// statement, once inside its BEGIN ATOMIC block.
+		[Fact]
+		public void ANewFunctionsDefaultBodyReturnsOnce()
+		{
+			Function f = new Function();
+			f.Parent = ToolsConnection().DataConn;
+
+			string body = f.GetDefaultSQLbody();
+
+			Assert.Contains("F1: BEGIN ATOMIC\r\n--\r\nRETURN ", body);
+			Assert.DoesNotContain("RETURN RETURN", body);
 		}
 
 		private static UniqueKey Key(VSConnection vsConn, string name, string column, ServerCore.ACTION_FLAG flag)
