@@ -172,7 +172,8 @@ namespace IBM.Data.Tools.Widgets
         public void SetGridColumnsDefinition(DataTable columns)
         {
             gridKeys.DataSource = columns;
-            gridCurIndex = gridPrevIndex = gridKeys.Row;
+            // With no row selected the grid answers -1; the index stays on the first data row.
+            gridCurIndex = gridPrevIndex = Math.Max(gridKeys.Row, DEFAULT_NUM_ROWS);
             EnableTheButtons();
         }
 
@@ -206,7 +207,7 @@ namespace IBM.Data.Tools.Widgets
             gridKeys.RemoveRow(index);
             if (OnAfterRemoveGridRowHandler != null)
                 OnAfterRemoveGridRowHandler();
-            gridPrevIndex = gridCurIndex = gridKeys.Row;
+            gridPrevIndex = gridCurIndex = Math.Max(gridKeys.Row, DEFAULT_NUM_ROWS);
             if (gridKeys.Rows <= DEFAULT_NUM_ROWS)
                 propertyKeys.PropertyClass = null;
             else if (OnUpdatePropertyHandler != null)
