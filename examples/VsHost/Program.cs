@@ -43,7 +43,7 @@ namespace VsHost
             Environment.GetEnvironmentVariable("IFX_CONNECTION_STRING") ?? "Server=127.0.0.1:50000;Database=stores;UID=db2inst1;PWD=db2inst1");
         private static readonly Source DB2 = new Source(Provider, ProviderFactoryService.ToString(), DB2Provider.ToString(), "IBM.Data.DB2", ConnectionString);
 
-        private static readonly string[] Packages = { Designers, Debugger, Provider, InformixProvider };
+        private static readonly string[] Packages = { Provider, InformixProvider, Designers, Debugger };
 
         // The jobs, one line each: a menu command (its package, command set and id, as the package adds
         // it in Initialize) or a provider operation (the DDEX type the provider's factory makes).
