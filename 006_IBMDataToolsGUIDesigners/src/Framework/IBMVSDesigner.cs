@@ -168,12 +168,20 @@ namespace IBM.Data.Tools.GUI.Designers
         }
 
         /// <summary>
-        /// The designer edits the object from now on; the copy kept as the original is made now.
+        /// The designer edits the object from now on; the copy kept as the original is made now,
+        /// and the views show the object.
         /// </summary>
         public virtual void SetObject(Core obj)
         {
             m_inputObject = obj;
             m_originalInputObject = obj == null ? null : obj.Clone();
+            if (obj == null)
+                return;
+            foreach (IBMVSDesignerView view in ListOfDesignerViews)
+            {
+                if (!view.InternalIBMView)
+                    view.FromObject(obj);
+            }
         }
 
         /// <summary>
