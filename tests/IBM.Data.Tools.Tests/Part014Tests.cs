@@ -1,7 +1,8 @@
 // Part 014: the server object model (J101): a connection added to the model, the objects of a type
 // listed from the DB2 server through the model's task when the cache holds none, and answered from
 // the cache afterwards, or in the background to the model's listeners; an object dropped through the model leaves the server and the cache, and a
-// failed drop says so. The modelTest program (J103) starts and its task client prints each result.
+// failed drop says so. The modelTest program (J103) lists the tables of DB2_CONNECTION_STRING's database to its
+// client and its task client prints a query's result.
 using System;
 using System.IO;
 using System.Data;
@@ -119,7 +120,7 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
-		public void TheModelTestProgramStartsAndItsTaskClientPrintsEachResult()
+		public void TheModelTestProgramListsTheTablesToItsClientAndItsTaskClientPrintsTheQuerysResult()
 		{
 			TextWriter console = Console.Out;
 			StringWriter output = new StringWriter();
@@ -127,18 +128,15 @@ namespace IBM.Data.Tools.Tests
 			try
 			{
 				typeof(modelTest.TaskTestClient).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
-				Assert.Equal("", output.ToString());
-
-				DataSet result = new DataSet("R");
-				result.Tables.Add("T").Columns.Add("C");
-				result.Tables[0].Rows.Add("v");
-				new modelTest.TaskTestClient().TaskResultSetAdded(null, new IBM.Data.Tools.db2vtask.ResultsetEventArgs(result));
 			}
 			finally
 			{
 				Console.SetOut(console);
 			}
-			Assert.Contains("<C>v</C>", output.ToString());
+			Assert.Contains("<TABNAME>SYSVERSIONS</TABNAME>", output.ToString());
+			Assert.Contains(" : modelTest : TABLE : UW", output.ToString());
+			Assert.Contains("TaskTester client received result", output.ToString());
+			Assert.Contains("<RESULTSET>", output.ToString());
 		}
 	}
 }

@@ -5,6 +5,7 @@
  */
 using System;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using IBM.Data.Tools.CacheExport;
 using IBM.Data.Tools.db2vdbax;
@@ -13,6 +14,8 @@ using IBM.Data.Tools.db2vcutl;
 using IBM.Data.Tools.db2vcnui;
 using IBM.Data.Tools.db2vtask;
 using IBM.Data.Tools.db2vmdlx;
+using IBM.Data.Tools.db2vcxml;
+using IBM.Data.DB2;
 
 namespace modelTest
 {
@@ -38,8 +41,41 @@ namespace modelTest
 		public Model OutputEndpoint;
 		public Model LogEndpoint;
 
+		/// <summary>
+		/// The model on the connection that DB2_CONNECTION_STRING names (InputEndpoint, the master
+		/// that holds it), the tables listed through OutputEndpoint to OnMessage, and a query run
+		/// through LogEndpoint whose result TaskTestClient prints.
+		/// </summary>
 		public void Start() {
+			DB2ConnectionStringBuilder cs = new DB2ConnectionStringBuilder(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			ModelConn conn = new ModelConn("modelTest", cs.Database, cs.UserID, cs.Password, cs.UserID.ToUpperInvariant());
+			conn.ServerName = cs.Server;
+			conn.PlatformName = DbPlatformName.UW;
+			InputEndpoint = Model.createMaster(null);
+			InputEndpoint.addConnection(conn, new Filter());
+			OutputEndpoint = InputEndpoint.getInstance(conn.ConnName);
+			LogEndpoint = InputEndpoint.getInstance(conn.ConnName);
 
+			// The model answers in the background: each result comes to OnMessage as the object it
+			// is about, and the task manager drops the task once its results are in.
+			ManualResetEvent listed = new ManualResetEvent(false);
+			OutputEndpoint.modelResultEvent += delegate(object sender, ModelResultEventArgs e) {
+				if (e != null)
+					OnMessage(sender, new DbObjectInfo(e.XmlResult, e.Owner, e.UniqueName, e.ObjectType, e.ConnName, e.PlatformName));
+			};
+			TaskManager.createTaskManager().RemoveTaskEvent += delegate(object sender, AddRemoveTaskEventArgs e) {
+				if (e.NewTask.Requestor == OutputEndpoint)
+					listed.Set();
+				return true;
+			};
+			OutputEndpoint.refreshServerObjects(ObjectType.TABLE, new Filter());
+			listed.WaitOne();
+
+			string error;
+			LogEndpoint.createNewObjectSync("SELECT CURRENT SERVER, CURRENT SCHEMA FROM SYSIBM.SYSDUMMY1", "", new TaskTestClient(), out error);
+			if (!string.IsNullOrEmpty(error))
+				Console.WriteLine(error);
 		}
 	}
 
