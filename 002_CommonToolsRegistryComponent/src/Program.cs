@@ -611,7 +611,7 @@ namespace CommonToolsRegistryComponent
                {
                   // The version folder name becomes the suffix. For example, ...\VisualStudio\14.0
                   // gives DefaultView.SEView_14.0, which RestoreSettings rebuilds the same way.
-                  String backupFile = tempDir + "DefaultView.SEView_" + dir.Substring(dir.LastIndexOf("\\") + 1);
+                  String backupFile = tempDir + "DefaultView.SEView_" + Path.GetFileName(dir);
                   if (File.Exists(backupFile))
                   {
                      writeLineLog("Deleting " + backupFile);
@@ -619,12 +619,12 @@ namespace CommonToolsRegistryComponent
                   }
 
                   File.Move(fileNameDir, backupFile);
-                  writeLineLog("Backup of DefaultView.SEView for " + dir.Substring(dir.LastIndexOf("\\") + 1) + " is Done");
+                  writeLineLog("Backup of DefaultView.SEView for " + Path.GetFileName(dir) + " is Done");
                   bRet = true;
                }
                else
                {
-                  writeLineLog("DefaultView.SEVeiw doesn't exist for version " + dir.Substring(dir.LastIndexOf("\\") + 1) + "  !!");
+                  writeLineLog("DefaultView.SEVeiw doesn't exist for version " + Path.GetFileName(dir) + "  !!");
                }
             }
 
@@ -691,7 +691,7 @@ namespace CommonToolsRegistryComponent
                String fileNameDir = dir;
                fileNameDir += "\\ServerExplorer\\DefaultView.SEView";
 
-               String version = dir.Substring(dir.LastIndexOf("\\") + 1);
+               String version = Path.GetFileName(dir);
                //Restore
                String backupFile = tempDir + "DefaultView.SEView_" + version;
                if (File.Exists(backupFile))
@@ -708,7 +708,7 @@ namespace CommonToolsRegistryComponent
                }
                else
                {
-                  writeLineLog("DefaultView.SEVeiw for VS version " + dir.Substring(dir.LastIndexOf("\\") + 1) + "  doesn't exist to restore!!");
+                  writeLineLog("DefaultView.SEVeiw for VS version " + Path.GetFileName(dir) + "  doesn't exist to restore!!");
                }
             }
 
