@@ -677,6 +677,7 @@ namespace IBM.Data.Tools
 
                         // The count is captured before any entries are appended, so this loop only
                         // looks at entries that were already in the file.
+                        List<string> existingCultures = new List<string>();
                         for (int j = 0; j < dependentAssemblyCount; j++)
                         {
                             XmlElement idependent = assemblyBindingChildNodes[j] as XmlElement;
@@ -691,6 +692,10 @@ namespace IBM.Data.Tools
                                 if (assembliesToAddlist.TryGetValue(depIdentity.ToLowerInvariant(), out bAdd))
                                 {
                                     assembliesToAddlist[depIdentity.ToLowerInvariant()] = false;
+                                }
+                                if (depIdentity.Equals("IBM.Data.Tools.Extension.Common.resources", StringComparison.OrdinalIgnoreCase))
+                                {
+                                    existingCultures.Add(GetDependentAssemblyCulture(idependent));
                                 }
                                 Log(idependent.OuterXml, true);
                             }
@@ -729,10 +734,9 @@ namespace IBM.Data.Tools
                         //
                         foreach (string cn in cultures)
                         {
-                            // Resource entries are not checked against existing ones, so each run
-                            // adds eight more dependentAssembly nodes, one per culture, to an
-                            // existing block.
-                            if (0 == String.Compare(appliesTo, "v2.0.50727", true))
+                            // A culture whose resource entry the block already holds is not added
+                            // again, as the tool entries above.
+                            if (0 == String.Compare(appliesTo, "v2.0.50727", true) && !existingCultures.Contains(cn))
                             {
                                 CreateDependentAssembly(configDoc,
                                     dependent,
