@@ -1,6 +1,6 @@
 // Part 013: the circular log stream (J12). A writer appends to a ring file and a reader opened on
 // the same file follows it; the header rules a handle opens by; the reader's seeks; and the ring
-// once the writer has gone round it.
+// once the writer has gone round it, a write that reaches its end going on from its beginning.
 using System;
 using System.IO;
 using System.Text;
@@ -146,17 +146,20 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
-		public void OnceTheWriterHasGoneRoundTheRingANewReaderReadsTheOldDataThenTheNewest()
+		public void AWriteThatReachesTheRingsEndGoesOnFromItsBeginningAndANewReaderReadsTheOldDataThenTheNewest()
 		{
 			using (CircularStream writer = Open(FileMode.Create, FileAccess.ReadWrite))
+			using (CircularStream follower = Open(FileMode.Open, FileAccess.Read))
 			{
-				byte[] fill = new byte[RingEnd - Header];
+				byte[] fill = new byte[RingEnd - Header - 1];
 				for (int i = 0; i < fill.Length; i++)
 				{
 					fill[i] = (byte)('a' + i % 26);
 				}
 				writer.Write(fill, 0, fill.Length);
+				Assert.Equal(fill.Length, ReadAll(follower).Length);
 				Write(writer, "NEW");
+				Assert.Equal("NEW", ReadAll(follower));
 
 				// The ring keeps its size; the one byte past the writer is held back.
 				Assert.Equal(RingEnd, new FileInfo(path).Length);
@@ -168,7 +171,7 @@ namespace IBM.Data.Tools.Tests
 				string all = ReadAll(reader);
 
 				Assert.Equal(RingEnd - Header - 1, all.Length);
-				Assert.StartsWith("efghij", all);
+				Assert.StartsWith("defghi", all);
 				Assert.EndsWith("NEW", all);
 			}
 		}

@@ -331,28 +331,36 @@ namespace IBM.Selnetec.IO
         /// <param name="count">The maximum number of bytes to write.</param>
         public override void Write(byte[] buffer, int offset, int count)
         {
-            // Position the writer at the end of the file.
-            base.Seek(writeFilePointer, SeekOrigin.Begin);
+            // The data goes up to the maximum file length at most, and what is left of it
+            // from the beginning, so the file keeps its size and readers find it in order.
+            while (count > 0)
+            {
+                int part = (int) Math.Min(count, MaxFileLength - writeFilePointer);
 
-            // Write the data.
-            base.Write(buffer, offset, count);
-                
-            // Force the file system to write the data to disk.
-            base.Flush(true);
+                // Position the writer at the end of the file.
+                base.Seek(writeFilePointer, SeekOrigin.Begin);
 
-            // Update the end of the file pointer incrementing it by the count.
-            writeFilePointer += count;
+                // Write the data.
+                base.Write(buffer, offset, part);
 
-            // Set the file length to the new write file pointer while the ring is not yet full
-            // (once it is, the old data past the writer stays to be overwritten).
-            if (base.Length < MaxFileLength)
-                base.SetLength(writeFilePointer);
+                // Force the file system to write the data to disk.
+                base.Flush(true);
 
-            // Check whether we have reached or passed the maximum
-            // file length and, if true, write the file at its next position,
-            // which is the beginning.
-            if (writeFilePointer >= MaxFileLength)
-                writeFilePointer = HeaderSize;
+                // Update the end of the file pointer incrementing it by the part written.
+                writeFilePointer += part;
+                offset += part;
+                count -= part;
+
+                // Set the file length to the new write file pointer while the ring is not yet full
+                // (once it is, the old data past the writer stays to be overwritten).
+                if (base.Length < MaxFileLength)
+                    base.SetLength(writeFilePointer);
+
+                // Check whether we have reached the maximum file length and, if true,
+                // write the file at its next position, which is the beginning.
+                if (writeFilePointer >= MaxFileLength)
+                    writeFilePointer = HeaderSize;
+            }
 
             // Write the new write file pointer.
             WriteHeader(writeFilePointer);
