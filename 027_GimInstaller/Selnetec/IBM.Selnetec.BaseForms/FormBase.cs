@@ -6,8 +6,9 @@ namespace IBM.Selnetec.BaseForms
 	/// <summary>
 	/// The layout every installer page shares: a white banner across the top (panelTop) for the
 	/// page's title, and a strip along the bottom (groupBoxBottom) with the Next button. The Next
-	/// button closes the page with DialogResult.Yes; a page's own Click handler may set
-	/// DialogResult.None to keep it open.
+	/// button leaves the page's DialogResult to the page: a page with a check sets Yes or None in
+	/// its own Click handler, a page without one gives the button DialogResult.Yes (Mono closes a
+	/// modal form as soon as the button sets it, before any Click handler runs).
 	/// </summary>
 	public class FormBase : FormRoot
 	{
@@ -48,7 +49,6 @@ namespace IBM.Selnetec.BaseForms
 			// buttonNext
 			// 
 			this.buttonNext.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-			this.buttonNext.DialogResult = System.Windows.Forms.DialogResult.Yes;
 			this.buttonNext.Location = new System.Drawing.Point(548, 16);
 			this.buttonNext.Name = "buttonNext";
 			this.buttonNext.Size = new System.Drawing.Size(110, 28);

@@ -200,6 +200,7 @@ namespace GimInstaller
             // 
             // buttonNext
             // 
+            this.buttonNext.DialogResult = System.Windows.Forms.DialogResult.Yes;
             this.buttonNext.Text = "Install >";
             // 
             // labelSetupType
