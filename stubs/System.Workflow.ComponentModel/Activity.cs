@@ -1,9 +1,11 @@
 // Stand-in for Windows Workflow Foundation 3's activity model (System.Workflow.ComponentModel):
-// dependency properties kept per object, event handlers kept under their property, the activity's
-// name and Execute, and the parameter bindings a root activity reads and writes.
+// dependency properties kept per object, event handlers and bindings kept under their property, the
+// activity's name, parent and Execute, a composite activity's children (a component, as a designer
+// host sites it), and the parameter bindings a root activity reads and writes.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
@@ -73,9 +75,36 @@ namespace System.Workflow.ComponentModel
 		}
 	}
 
-	public abstract class DependencyObject
+	public abstract class DependencyObject : IComponent
 	{
 		private Dictionary<DependencyProperty, object> values = new Dictionary<DependencyProperty, object>();
+		private Dictionary<DependencyProperty, ActivityBind> bindings = new Dictionary<DependencyProperty, ActivityBind>();
+
+		public event EventHandler Disposed;
+
+		public ISite Site { get; set; }
+
+		public void Dispose()
+		{
+			if (Disposed != null)
+				Disposed(this, EventArgs.Empty);
+		}
+
+		public ActivityBind GetBinding(DependencyProperty dependencyProperty)
+		{
+			ActivityBind bind;
+			return bindings.TryGetValue(dependencyProperty, out bind) ? bind : null;
+		}
+
+		public void SetBinding(DependencyProperty dependencyProperty, ActivityBind bind)
+		{
+			bindings[dependencyProperty] = bind;
+		}
+
+		public bool IsBindingSet(DependencyProperty dependencyProperty)
+		{
+			return bindings.ContainsKey(dependencyProperty);
+		}
 
 		public object GetValue(DependencyProperty dependencyProperty)
 		{
@@ -126,6 +155,7 @@ namespace System.Workflow.ComponentModel
 	public class Activity : DependencyObject
 	{
 		private string name;
+		private CompositeActivity parent;
 
 		public Activity()
 		{
@@ -135,6 +165,15 @@ namespace System.Workflow.ComponentModel
 		{
 			get { return name; }
 			set { name = value; }
+		}
+
+		/// <summary>
+		/// The composite activity this one was added to; null for a workflow's root.
+		/// </summary>
+		public CompositeActivity Parent
+		{
+			get { return parent; }
+			internal set { parent = value; }
 		}
 
 		protected internal virtual ActivityExecutionStatus Execute(ActivityExecutionContext executionContext)
@@ -158,6 +197,65 @@ namespace System.Workflow.ComponentModel
 		internal ActivityExecutionStatus ExecuteRoot()
 		{
 			return Execute(new ActivityExecutionContext());
+		}
+	}
+
+	public class CompositeActivity : Activity
+	{
+		private ActivityCollection activities;
+
+		public CompositeActivity()
+		{
+			activities = new ActivityCollection(this);
+		}
+
+		public ActivityCollection Activities
+		{
+			get { return activities; }
+		}
+	}
+
+	/// <summary>
+	/// A composite activity's children; an activity added becomes the owner's child.
+	/// </summary>
+	public sealed class ActivityCollection : List<Activity>
+	{
+		private CompositeActivity owner;
+
+		public ActivityCollection(CompositeActivity owner)
+		{
+			this.owner = owner;
+		}
+
+		public new void Add(Activity item)
+		{
+			item.Parent = owner;
+			base.Add(item);
+		}
+	}
+
+	/// <summary>
+	/// Binds a property to a member (Path) of another activity (Name) of the workflow.
+	/// </summary>
+	public sealed class ActivityBind
+	{
+		private string name;
+		private string path;
+
+		public ActivityBind(string name, string path)
+		{
+			this.name = name;
+			this.path = path;
+		}
+
+		public string Name
+		{
+			get { return name; }
+		}
+
+		public string Path
+		{
+			get { return path; }
 		}
 	}
 

@@ -69,10 +69,13 @@ namespace System.Workflow.Runtime
 				runtime.OnTerminated(new WorkflowTerminatedEventArgs(e));
 				return;
 			}
+			// The outputs are the public properties of the root's type and of the activity types it
+			// derives from (a workflow subclassing an activity keeps its outputs), not those of the
+			// workflow model itself.
 			Dictionary<string, object> outputs = new Dictionary<string, object>();
-			foreach (PropertyInfo property in root.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+			foreach (PropertyInfo property in root.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
 			{
-				if (property.CanRead && property.GetIndexParameters().Length == 0)
+				if (property.CanRead && property.GetIndexParameters().Length == 0 && property.DeclaringType.Assembly != typeof(Activity).Assembly)
 					outputs[property.Name] = property.GetValue(root, null);
 			}
 			runtime.OnCompleted(new WorkflowCompletedEventArgs(outputs));

@@ -1,12 +1,17 @@
 // Part 010: the IBMDatabase workflow activity run as the root of a workflow against the DB2
-// stand-in server: a query fills the DataSet, a statement without rows reports the rows it changed,
-// a failing statement terminates the workflow, and no connection string skips the command; at
-// design time the source-table list offers the database's tables, with or without views.
+// stand-in server: a query fills the DataSet (also in a workflow that subclasses the activity), a
+// statement without rows reports the rows it changed, a failing statement terminates the workflow,
+// and no connection string skips the command; at design time the source-table list offers the database's
+// tables, with or without views, the designer shows the text's parameters and hides the DataSet when
+// none is filled, and the validator wants a connection string of an activity in a tree.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.Data;
+using System.Workflow.ComponentModel;
+using System.Workflow.ComponentModel.Compiler;
 using System.Workflow.Runtime;
 using IBM.Data.DB2;
 using IBMDatabaseActivity;
@@ -29,7 +34,7 @@ namespace IBM.Data.Tools.Tests
 		/// Runs the activity with the given properties; the outputs when it completed, else the
 		/// exception that terminated it.
 		/// </summary>
-		private static Dictionary<string, object> Run(Dictionary<string, object> arguments, out Exception terminated)
+		private static Dictionary<string, object> Run(Dictionary<string, object> arguments, out Exception terminated, Type workflowType = null)
 		{
 			Dictionary<string, object> outputs = null;
 			Exception error = null;
@@ -38,7 +43,7 @@ namespace IBM.Data.Tools.Tests
 				System.Threading.ManualResetEvent done = new System.Threading.ManualResetEvent(false);
 				runtime.WorkflowCompleted += delegate(object s, WorkflowCompletedEventArgs e) { outputs = e.OutputParameters; done.Set(); };
 				runtime.WorkflowTerminated += delegate(object s, WorkflowTerminatedEventArgs e) { error = e.Exception; done.Set(); };
-				runtime.CreateWorkflow(typeof(IBMDatabase), arguments).Start();
+				runtime.CreateWorkflow(workflowType ?? typeof(IBMDatabase), arguments).Start();
 				done.WaitOne(60000);
 			}
 			terminated = error;
@@ -55,12 +60,19 @@ namespace IBM.Data.Tools.Tests
 			return arguments;
 		}
 
+		/// <summary>
+		/// A workflow of its user's that subclasses the activity.
+		/// </summary>
+		public class UserQuery : IBMDatabase
+		{
+		}
+
 		[Fact]
-		public void AQueryFillsTheDataSetAndCountsItsRows()
+		public void AQueryFillsTheDataSetAndCountsItsRowsAlsoInAWorkflowThatSubclassesTheActivity()
 		{
 			Exception terminated;
 			Dictionary<string, object> outputs = Run(TextCommand(
-				"SELECT TABNAME FROM SYSCAT.TABLES WHERE TABSCHEMA = 'SYSCAT' AND TABNAME IN ('TABLES', 'VIEWS') ORDER BY TABNAME", true), out terminated);
+				"SELECT TABNAME FROM SYSCAT.TABLES WHERE TABSCHEMA = 'SYSCAT' AND TABNAME IN ('TABLES', 'VIEWS') ORDER BY TABNAME", true), out terminated, typeof(UserQuery));
 
 			Assert.Null(terminated);
 			DataSet data = (DataSet)outputs["DataSet"];
@@ -154,6 +166,36 @@ namespace IBM.Data.Tools.Tests
 				Run(TextCommand("DROP VIEW " + name + "V", false), out terminated);
 				Run(TextCommand("DROP TABLE " + name, false), out terminated);
 			}
+		}
+
+		[Fact]
+		public void AtDesignTimeTheDesignerListsTheTextsParametersAndHidesTheDataSetAndTheValidatorWantsAConnectionStringInATree()
+		{
+			IBMDatabase activity = new IBMDatabase();
+			activity.ConnectionString = ConnectionString;
+			activity.CommandType = CommandType.Text;
+			activity.CommandText = "SELECT * FROM SYSCAT.TABLES WHERE TABNAME = @NAME";
+			activity.ExecuteDataset = false;
+			IDesigner designer = TypeDescriptor.CreateDesigner(activity, typeof(IDesigner));
+			designer.Initialize(activity);
+			Hashtable properties = new Hashtable();
+			foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(activity))
+				properties[property.Name] = property;
+			((IDesignerFilter)designer).PreFilterProperties(properties);
+
+			Assert.IsType<IBMDatabaseDesigner>(designer);
+			Assert.True(properties.Contains("@NAME"));
+			Assert.True(properties.Contains("CommandText"));
+			Assert.False(properties.Contains("DataSet"));
+			Assert.False(properties.Contains("SourceTable"));
+
+			IBMDatabaseValidator validator = new IBMDatabaseValidator();
+			IBMDatabase child = new IBMDatabase();
+			Assert.Empty(validator.Validate(new ValidationManager(null), child));
+			new CompositeActivity().Activities.Add(child);
+			Assert.Equal("ConnectionString", Assert.Single(validator.Validate(new ValidationManager(null), child)).PropertyName);
+			child.SetBinding(IBMDatabase.ConnectionStringProperty, new ActivityBind("Workflow", "ConnectionString"));
+			Assert.Empty(validator.Validate(new ValidationManager(null), child));
 		}
 	}
 }
