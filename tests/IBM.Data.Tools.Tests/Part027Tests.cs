@@ -1,0 +1,31 @@
+// Part 027: the GIM installer's setup-type page, shown modal as the installer shows it: Install with
+// an empty field keeps the page open (its check marks the field), and with both addresses it closes
+// the page to go on.
+using System.Windows.Forms;
+using GimInstaller;
+using Xunit;
+
+namespace IBM.Data.Tools.Tests
+{
+	public class Part027Tests
+	{
+		[Fact]
+		public void InstallWithAnEmptyFieldKeepsTheSetupTypePageOpenAndWithBothAddressesGoesOn()
+		{
+			FormMode page = new FormMode();
+			int closings = 0, closingsWhenEmpty = -1;
+			page.FormClosing += delegate { closings++; };
+			page.Shown += delegate
+			{
+				page.AcceptButton.PerformClick();
+				closingsWhenEmpty = closings;
+				page.LocalIp = "10.1.2.3";
+				page.TapHostAddress = "10.9.9.9";
+				page.AcceptButton.PerformClick();
+			};
+
+			Assert.Equal(DialogResult.Yes, page.ShowDialog());
+			Assert.Equal(0, closingsWhenEmpty);
+		}
+	}
+}
