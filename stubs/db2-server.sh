@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # Stand-in for the DB2 server: starts a private PostgreSQL cluster on 127.0.0.1:50000 with database
 # SAMPLE, a user, and DB2's catalog views (stubs/IBM.Data.DB2/db2catalog.sql). The stand-in provider
-# (stubs/IBM.Data.DB2) hands the add-in's SQL on to it. Databases SAMPLE_ZOS, SAMPLE_I and SAMPLE_U2
+# (stubs/IBM.Data.DB2) hands the add-in's SQL on to it; each DB2 database also holds what the stand-in
+# keeps of the routines made through it (db2routines.sql). Databases SAMPLE_ZOS, SAMPLE_I and SAMPLE_U2
 # hold the catalogs of DB2 for z/OS, DB2 for IBM i and U2 (zoscatalog.sql, ibmicatalog.sql,
 # u2catalog.sql), for connections whose ServerType setting names those servers. The same server
 # stands in for Informix with a database of its own and Informix's catalog
@@ -69,6 +70,7 @@ SQL
 # DB2's catalog (SYSCAT, SYSIBM, SYSPROC), loaded into template1 too so that databases created
 # through the stand-in have it.
 for db in SAMPLE template1; do
+	psql_pg -d "$db" -f "$here/IBM.Data.DB2/db2routines.sql" >/dev/null
 	psql_pg -d "$db" -f "$here/IBM.Data.DB2/db2catalog.sql" >/dev/null
 done
 # The session manager that SYSPROC.DBG_RunSessionManager starts (stubs/db2dbgm, built with the
@@ -89,6 +91,7 @@ SQL
 SELECT format('CREATE SCHEMA IF NOT EXISTS %I AUTHORIZATION %I', :'u', :'u') \gexec
 SQL
 	psql_pg -d "SAMPLE_$suffix" -v version="$((10#$level))" -f "$here/IBM.Data.DB2/db2platforms.sql" >/dev/null
+	psql_pg -d "SAMPLE_$suffix" -f "$here/IBM.Data.DB2/db2routines.sql" >/dev/null
 	psql_pg -d "SAMPLE_$suffix" -f "$here/IBM.Data.DB2/$catalog" >/dev/null
 done
 # The Informix database, from the empty template (no DB2 catalog), with the user's schema (Informix's

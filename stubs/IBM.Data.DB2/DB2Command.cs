@@ -1,6 +1,8 @@
 // Stand-in for the DB2 ADO.NET provider's DB2Command: runs the statement on the PostgreSQL server that
-// stands in for DB2; ? markers take the parameters in order, DB2 forms are mapped by StandIn.SqlText.
+// stands in for DB2; ? markers take the parameters in order (@NAME markers the parameter of that
+// name), DB2 forms are mapped by StandIn.SqlText and StandIn.SqlRoutine.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Data.Common;
@@ -20,6 +22,7 @@ namespace IBM.Data.DB2
 		private readonly DB2ParameterCollection _parameters = new DB2ParameterCollection();
 		private UpdateRowSource _updatedRowSource = UpdateRowSource.Both;
 		private NpgsqlCommand _running;
+		private readonly List<DB2Parameter> _bound = new List<DB2Parameter>();
 
 		public DB2Command()
 		{
@@ -136,7 +139,9 @@ namespace IBM.Data.DB2
 			if (_connection == null || !_connection.IsOpen)
 				throw new InvalidOperationException("The command's connection is not open.");
 			int markers;
-			using (NpgsqlCommand cmd = new NpgsqlCommand(SqlText.Translate(_commandText, out markers), _connection.ServerConnection))
+			List<string> names;
+			_connection.Release();
+			using (NpgsqlCommand cmd = new NpgsqlCommand(ServerText(_commandText, out markers, out names), _connection.ServerConnection))
 			{
 				for (int i = 1; i <= markers; i++)
 					cmd.Parameters.Add(new NpgsqlParameter(SqlText.MarkerName(i), NpgsqlTypes.NpgsqlDbType.Unknown) { Value = DBNull.Value });
@@ -154,7 +159,24 @@ namespace IBM.Data.DB2
 			return markers;
 		}
 
-		/// <summary>The PostgreSQL command for this one: the text mapped, parameters in marker order.</summary>
+		/// <summary>
+		/// The server's text of a DB2 statement: its own forms (StandIn/SqlRoutine.cs: routines, specific
+		/// names, ...) or the mapped text (StandIn/SqlText.cs).
+		/// </summary>
+		private static string ServerText(string text, out int markers, out List<string> names)
+		{
+			string routine = SqlRoutine.Translate(text);
+			if (routine == null)
+				return SqlText.Translate(text, out markers, out names);
+			markers = 0;
+			names = new List<string>();
+			return routine;
+		}
+
+		/// <summary>
+		/// The PostgreSQL command for this one: the text mapped, parameters in marker order (a named
+		/// marker takes the parameter of its name).
+		/// </summary>
 		private NpgsqlCommand Build()
 		{
 			if (_connection == null || !_connection.IsOpen)
@@ -177,46 +199,107 @@ namespace IBM.Data.DB2
 				text = "SELECT * FROM " + text;
 			}
 			int markers;
-			NpgsqlCommand cmd = new NpgsqlCommand(SqlText.Translate(text, out markers), _connection.ServerConnection);
+			List<string> names;
+			_connection.Release();
+			NpgsqlCommand cmd = new NpgsqlCommand(ServerText(text, out markers, out names), _connection.ServerConnection);
 			// A command of a debug session never times out (DB2ConnPool.InternalOperation11).
 			cmd.CommandTimeout = DB2ConnPool.DebugCommandTimeout > 0 && _connection.InternalProperty2.Length > 0 ? 0 : _commandTimeout;
-			int marker = 0;
-			foreach (DB2Parameter p in _parameters)
+			_bound.Clear();
+			int next = 0;
+			for (int marker = 1; marker <= markers; marker++)
 			{
-				if (p.Direction == ParameterDirection.ReturnValue)
-					continue;
-				if (++marker > markers)
-					break;
+				DB2Parameter p = names[marker - 1] == null ? null : Named(names[marker - 1]);
+				while (p == null && next < _parameters.Count)
+					if (_parameters[next++].Direction != ParameterDirection.ReturnValue)
+						p = _parameters[next - 1];
+				if (p == null)
+					throw new DB2Exception(new DB2Error("Wrong number of parameters: the statement has " + markers + " markers.", "07004", -313));
+				_bound.Add(p);
 				cmd.Parameters.Add(p.ToServer(SqlText.MarkerName(marker)));
 			}
-			if (marker < markers)
-				throw new DB2Exception(new DB2Error("Wrong number of parameters: the statement has " + markers + " markers.", "07004", -313));
 			return cmd;
 		}
 
-		/// <summary>Sets output parameters from the row a CALL gives back.</summary>
-		private void SetOutputs(DbDataReader r)
+		/// <summary>The parameter a named marker (@NAME) takes: named @NAME or NAME.</summary>
+		private DB2Parameter Named(string marker)
 		{
-			if (_commandType != CommandType.StoredProcedure || r.FieldCount == 0 || !r.Read())
-				return;
-			int field = 0;
 			foreach (DB2Parameter p in _parameters)
-			{
-				if (p.Direction != ParameterDirection.Output && p.Direction != ParameterDirection.InputOutput)
-					continue;
-				if (field < r.FieldCount)
-					p.Value = r.GetValue(field++);
-			}
+				if (string.Equals(p.ParameterName, marker, StringComparison.OrdinalIgnoreCase) || string.Equals(p.ParameterName, marker.Substring(1), StringComparison.OrdinalIgnoreCase))
+					return p;
+			return null;
 		}
 
-		private bool HasOutputs
+		/// <summary>Whether the command calls a procedure (a CALL statement, or a stored procedure's name).</summary>
+		private bool IsCall
 		{
 			get
 			{
-				foreach (DB2Parameter p in _parameters)
-					if (p.Direction == ParameterDirection.Output || p.Direction == ParameterDirection.InputOutput)
-						return true;
-				return false;
+				List<SqlText.Token> t = SqlText.Tokenize(_commandText);
+				return _commandType == CommandType.StoredProcedure || SqlText.IsWord(t, SqlText.Next(t, -1), "CALL");
+			}
+		}
+
+		/// <summary>
+		/// Runs a CALL: the row it gives back holds the procedure's OUT and INOUT values, which go to
+		/// the output parameters bound to its markers, in order, and the cursors it left open WITH
+		/// RETURN (its refcursor values), whose rows are the reader's result sets. The cursors live in
+		/// a transaction: the call's own when the connection is in none (rolled back when only the
+		/// result sets' schema is asked for).
+		/// </summary>
+		private DB2DataReader Call(NpgsqlCommand cmd, CommandBehavior behavior)
+		{
+			NpgsqlTransaction own = null;
+			try
+			{
+				own = _connection.ServerConnection.BeginTransaction();
+			}
+			catch (InvalidOperationException)
+			{
+			}
+			try
+			{
+				List<string> cursors = new List<string>();
+				using (NpgsqlDataReader r = cmd.ExecuteReader())
+				{
+					List<DB2Parameter> outputs = _bound.FindAll(p => p.Direction == ParameterDirection.Output || p.Direction == ParameterDirection.InputOutput);
+					for (int i = 0, k = 0, row = r.FieldCount > 0 && r.Read() ? r.FieldCount : 0; i < row; i++)
+					{
+						if (r.GetDataTypeName(i) == "refcursor")
+						{
+							if (!r.IsDBNull(i))
+								cursors.Add(r.GetString(i));
+						}
+						else if (k < outputs.Count)
+							outputs[k++].Value = r.GetValue(i);
+					}
+				}
+				DB2DataReader result = new DB2DataReader(null, null, null);
+				if (cursors.Count > 0)
+				{
+					StringBuilder fetch = new StringBuilder(), close = new StringBuilder();
+					foreach (string cursor in cursors)
+					{
+						fetch.Append("FETCH ALL FROM \"").Append(cursor.Replace("\"", "\"\"")).Append("\";");
+						close.Append("CLOSE \"").Append(cursor.Replace("\"", "\"\"")).Append("\";");
+					}
+					NpgsqlCommand rows = new NpgsqlCommand(fetch.ToString(), _connection.ServerConnection);
+					result = new DB2DataReader(rows, rows.ExecuteReader(), null);
+					result.Buffer();
+					if (own == null)
+						using (NpgsqlCommand done = new NpgsqlCommand(close.ToString(), _connection.ServerConnection))
+							done.ExecuteNonQuery();
+				}
+				if (own != null && (behavior & CommandBehavior.SchemaOnly) != 0)
+					own.Rollback();
+				else if (own != null)
+					own.Commit();
+				return result;
+			}
+			catch
+			{
+				if (own != null && own.Connection != null)
+					own.Rollback();
+				throw;
 			}
 		}
 
@@ -227,13 +310,10 @@ namespace IBM.Data.DB2
 				try
 				{
 					_running = cmd;
-					if (HasOutputs)
+					if (IsCall)
 					{
-						using (NpgsqlDataReader r = cmd.ExecuteReader())
-						{
-							SetOutputs(r);
-							return r.RecordsAffected;
-						}
+						using (DB2DataReader r = Call(cmd, CommandBehavior.Default))
+							return -1;
 					}
 					return cmd.ExecuteNonQuery();
 				}
@@ -271,13 +351,17 @@ namespace IBM.Data.DB2
 			NpgsqlCommand cmd = Build();
 			try
 			{
-				if (HasOutputs)
+				DB2DataReader reader;
+				if (IsCall)
 				{
-					using (NpgsqlDataReader r = cmd.ExecuteReader())
-						SetOutputs(r);
-					behavior |= CommandBehavior.SchemaOnly;
+					using (cmd)
+						reader = Call(cmd, behavior);
+					reader.CloseWith((behavior & CommandBehavior.CloseConnection) != 0 ? _connection : null);
 				}
-				return new DB2DataReader(cmd, cmd.ExecuteReader(behavior & ~CommandBehavior.CloseConnection), (behavior & CommandBehavior.CloseConnection) != 0 ? _connection : null);
+				else
+					reader = new DB2DataReader(cmd, cmd.ExecuteReader(behavior & ~CommandBehavior.CloseConnection), (behavior & CommandBehavior.CloseConnection) != 0 ? _connection : null);
+				_connection.Reading(reader);
+				return reader;
 			}
 			catch (Exception e)
 			{

@@ -48,6 +48,7 @@ namespace IBM.Data.DB2
 		private string _clientApplicationInformation;
 		private string _clientWorkStation;
 		private string _debugInfo = "";
+		private DB2DataReader _reading;
 
 		public DB2Connection()
 		{
@@ -61,6 +62,23 @@ namespace IBM.Data.DB2
 		internal NpgsqlConnection ServerConnection
 		{
 			get { return _conn; }
+		}
+
+		/// <summary>The reader of the command this connection ran last.</summary>
+		internal void Reading(DB2DataReader reader)
+		{
+			_reading = reader;
+		}
+
+		/// <summary>
+		/// Frees the server connection for another command: a reader still open on it has the rest
+		/// of its rows read into memory (a DB2 connection runs commands while a reader is open).
+		/// </summary>
+		internal void Release()
+		{
+			if (_reading != null && !_reading.IsClosed)
+				_reading.Buffer();
+			_reading = null;
 		}
 
 		/// <summary>The connection string; without its password once HidePassword was called.</summary>
@@ -201,6 +219,7 @@ namespace IBM.Data.DB2
 			}
 			// The other platforms' catalogs have no SYSCAT: their servers' built-in types are asked for.
 			bool platform = Platform.ServerType(_connectionString) != null;
+			Release();
 			using (NpgsqlCommand cmd = new NpgsqlCommand(platform
 				? "SELECT COUNT(*) FROM pg_type WHERE typnamespace = 'pg_catalog'::regnamespace AND typname = @t"
 				: "SELECT COUNT(*) FROM syscat.datatypes WHERE typename = @t", _conn))
@@ -247,6 +266,7 @@ namespace IBM.Data.DB2
 
 		private string Setting(string name)
 		{
+			Release();
 			using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT current_setting(@n, true)", _conn))
 			{
 				cmd.Parameters.AddWithValue("n", name);
@@ -257,6 +277,7 @@ namespace IBM.Data.DB2
 
 		private void SetSetting(string name, string value)
 		{
+			Release();
 			using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT set_config(@n, @v, false)", _conn))
 			{
 				cmd.Parameters.AddWithValue("n", name);
@@ -364,6 +385,7 @@ namespace IBM.Data.DB2
 		protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
 		{
 			CheckOpen();
+			Release();
 			try
 			{
 				return new DB2Transaction(this, _conn.BeginTransaction(isolationLevel));

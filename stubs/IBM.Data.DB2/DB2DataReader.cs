@@ -1,7 +1,9 @@
 // Stand-in for the DB2 ADO.NET provider's DB2DataReader: reads the rows the PostgreSQL server that
-// stands in for DB2 gives back, with names and type names as DB2 gives them.
+// stands in for DB2 gives back, with names and type names as DB2 gives them; the rows are read into
+// memory when the connection runs another command meanwhile (DB2DataReader.Buffer).
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using IBM.Data.StandIn;
@@ -11,15 +13,75 @@ namespace IBM.Data.DB2
 {
 	public sealed class DB2DataReader : DbDataReader
 	{
-		private readonly NpgsqlCommand _cmd;
-		private readonly NpgsqlDataReader _reader;
-		private readonly DB2Connection _closeWith;
+		private NpgsqlCommand _cmd;
+		private DbDataReader _reader;
+		private DB2Connection _closeWith;
+		// Once buffered: each result's server type names and schema table, and the result read.
+		private List<string[]> _types;
+		private List<DataTable> _schemas;
+		private int _result;
+		private bool _onRow;
 
+		/// <summary>A reader of the server's rows; with no reader, one of no result set.</summary>
 		internal DB2DataReader(NpgsqlCommand cmd, NpgsqlDataReader reader, DB2Connection closeWith)
 		{
 			_cmd = cmd;
 			_reader = reader;
 			_closeWith = closeWith;
+			if (reader == null)
+			{
+				_reader = new DataTableReader(new DataTable());
+				_types = new List<string[]> { new string[0] };
+				_schemas = new List<DataTable> { null };
+			}
+		}
+
+		internal void CloseWith(DB2Connection connection)
+		{
+			_closeWith = connection;
+		}
+
+		/// <summary>
+		/// Reads the rest of the server's rows into memory (the row read, then the rest of its
+		/// result and the other results), so that the connection can run other commands while
+		/// this reader is still read, as DB2's connections do.
+		/// </summary>
+		internal void Buffer()
+		{
+			if (_types != null || _reader.IsClosed)
+				return;
+			NpgsqlDataReader server = (NpgsqlDataReader)_reader;
+			List<DataTable> results = new List<DataTable>(), schemas = new List<DataTable>();
+			List<string[]> typeNames = new List<string[]>();
+			bool onRow = _onRow;
+			do
+			{
+				DataTable table = new DataTable();
+				string[] types = new string[server.FieldCount];
+				for (int i = 0; i < server.FieldCount; i++)
+				{
+					types[i] = server.GetDataTypeName(i);
+					table.Columns.Add(server.GetName(i) + "\u0001" + i, server.GetFieldType(i));
+				}
+				schemas.Add(server.FieldCount > 0 ? GetSchemaTable() : null);
+				object[] values = new object[server.FieldCount];
+				while (onRow || server.Read())
+				{
+					onRow = false;
+					server.GetValues(values);
+					table.Rows.Add(values);
+				}
+				results.Add(table);
+				typeNames.Add(types);
+			}
+			while (server.NextResult());
+			server.Close();
+			_types = typeNames;
+			_schemas = schemas;
+			_reader = new DataTableReader(results.ToArray());
+			_result = 0;
+			if (_onRow)
+				_reader.Read();
 		}
 
 		/// <summary>DB2's name of a server data type.</summary>
@@ -93,7 +155,7 @@ namespace IBM.Data.DB2
 		public override long GetBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length) { return _reader.GetBytes(ordinal, dataOffset, buffer, bufferOffset, length); }
 		public override char GetChar(int ordinal) { return _reader.GetChar(ordinal); }
 		public override long GetChars(int ordinal, long dataOffset, char[] buffer, int bufferOffset, int length) { return _reader.GetChars(ordinal, dataOffset, buffer, bufferOffset, length); }
-		public override string GetDataTypeName(int ordinal) { return Db2TypeName(_reader.GetDataTypeName(ordinal)); }
+		public override string GetDataTypeName(int ordinal) { return Db2TypeName(ServerTypeName(ordinal)); }
 		public override DateTime GetDateTime(int ordinal) { return _reader.GetDateTime(ordinal); }
 		public override decimal GetDecimal(int ordinal) { return _reader.GetDecimal(ordinal); }
 		public override double GetDouble(int ordinal) { return _reader.GetDouble(ordinal); }
@@ -103,13 +165,29 @@ namespace IBM.Data.DB2
 		public override short GetInt16(int ordinal) { return Convert.ToInt16(_reader.GetValue(ordinal)); }
 		public override int GetInt32(int ordinal) { return Convert.ToInt32(_reader.GetValue(ordinal)); }
 		public override long GetInt64(int ordinal) { return Convert.ToInt64(_reader.GetValue(ordinal)); }
-		public override string GetName(int ordinal) { return SqlText.ToDb2Name(_reader.GetName(ordinal)); }
+		public override string GetName(int ordinal) { return SqlText.ToDb2Name(_types == null ? _reader.GetName(ordinal) : _reader.GetName(ordinal).Substring(0, _reader.GetName(ordinal).LastIndexOf('\u0001'))); }
 		public override string GetString(int ordinal) { return Convert.ToString(_reader.GetValue(ordinal)); }
 		public override object GetValue(int ordinal) { return _reader.GetValue(ordinal); }
 		public override int GetValues(object[] values) { return _reader.GetValues(values); }
 		public override bool IsDBNull(int ordinal) { return _reader.IsDBNull(ordinal); }
-		public override bool NextResult() { return _reader.NextResult(); }
-		public override bool Read() { return _reader.Read(); }
+		public override bool NextResult()
+		{
+			_onRow = false;
+			if (!_reader.NextResult())
+				return false;
+			_result++;
+			return true;
+		}
+
+		public override bool Read()
+		{
+			return _onRow = _reader.Read();
+		}
+
+		private string ServerTypeName(int ordinal)
+		{
+			return _types == null ? _reader.GetDataTypeName(ordinal) : _types[_result][ordinal];
+		}
 
 		public override int GetOrdinal(string name)
 		{
@@ -130,6 +208,8 @@ namespace IBM.Data.DB2
 		/// <summary>The server's schema table, with DB2's names, type names and DB2Type as ProviderType.</summary>
 		public override DataTable GetSchemaTable()
 		{
+			if (_types != null)
+				return _schemas[_result];
 			DataTable table = _reader.GetSchemaTable();
 			if (table == null)
 				return null;
@@ -150,7 +230,7 @@ namespace IBM.Data.DB2
 					else if (column.ColumnName == "DataTypeName" && value is string)
 						value = Db2TypeName((string)value);
 					else if (column.ColumnName == "ProviderType")
-						value = (int)Db2TypeOf(_reader.GetDataTypeName(Convert.ToInt32(row["ColumnOrdinal"])));
+						value = (int)Db2TypeOf(ServerTypeName(Convert.ToInt32(row["ColumnOrdinal"])));
 					if (result.Columns.Contains(column.ColumnName))
 						copy[column.ColumnName] = value;
 				}
@@ -163,7 +243,8 @@ namespace IBM.Data.DB2
 		{
 			if (!_reader.IsClosed)
 				_reader.Close();
-			_cmd.Dispose();
+			if (_cmd != null)
+				_cmd.Dispose();
 			if (_closeWith != null)
 				_closeWith.Close();
 		}

@@ -298,13 +298,13 @@ SELECT sysibm.db2name(n.nspname) AS routineschema, CAST(NULL AS varchar) AS rout
 	sysibm.db2name(p.proname) AS routinename,
 	CAST(CASE WHEN p.prokind = 'p' THEN 'P' ELSE 'F' END AS char(1)) AS routinetype,
 	sysibm.db2name(pg_get_userbyid(p.proowner)) AS owner, CAST('U' AS char(1)) AS ownertype,
-	CAST('SQL' || p.oid AS varchar) AS specificname, CAST(p.oid AS int) AS routineid, CAST(NULL AS int) AS routinemoduleid,
+	sysibm.db2specificname(p.oid) AS specificname, CAST(p.oid AS int) AS routineid, CAST(NULL AS int) AS routinemoduleid,
 	CASE WHEN p.prokind <> 'p' THEN sysibm.db2typeschema(p.prorettype) END AS return_typeschema,
 	CAST(NULL AS varchar) AS return_typemodule,
 	CASE WHEN p.prokind <> 'p' THEN sysibm.db2typename(p.prorettype) END AS return_typename,
 	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN 'Q' WHEN l.lanname = 'internal' THEN 'B' ELSE 'E' END AS char(1)) AS origin,
 	CAST(CASE WHEN p.prokind = 'p' THEN ' ' WHEN p.proretset THEN 'T' WHEN p.prokind = 'a' THEN 'C' ELSE 'S' END AS char(1)) AS functiontype,
-	CAST(p.pronargs AS smallint) AS parm_count,
+	sysibm.db2parmcount(p) AS parm_count,
 	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN 'SQL' ELSE upper(l.lanname) END AS varchar(8)) AS language,
 	CAST('DB2SQL' AS varchar(10)) AS dialect,
 	CAST(CASE WHEN p.provolatile = 'i' THEN 'Y' ELSE 'N' END AS char(1)) AS deterministic,
@@ -317,20 +317,21 @@ SELECT sysibm.db2name(n.nspname) AS routineschema, CAST(NULL AS varchar) AS rout
 	CAST('N' AS char(1)) AS fenced,
 	CAST(CASE p.provolatile WHEN 'v' THEN 'M' ELSE 'R' END AS char(1)) AS sql_data_access,
 	CAST('N' AS char(1)) AS dbinfo, CAST('S' AS char(1)) AS programtype, CAST('N' AS char(1)) AS commit_on_return,
-	CAST(CASE WHEN p.prokind = 'p' THEN 0 END AS smallint) AS result_sets,
+	CAST(CASE WHEN p.prokind = 'p' THEN sysibm.db2resultsets(p) END AS smallint) AS result_sets,
 	CAST('N' AS char(1)) AS threadsafe, CAST('Y' AS char(1)) AS valid,
 	CAST(NULL AS varchar) AS class, CAST(NULL AS varchar) AS jar_id, CAST(NULL AS varchar) AS jarschema,
 	CAST(NULL AS timestamp) AS create_time, CAST(NULL AS timestamp) AS alter_time,
 	CAST(current_setting('search_path') AS varchar) AS func_path, sysibm.db2name(n.nspname) AS qualifier,
 	CAST(CASE WHEN p.proretset THEN 1 ELSE 0 END AS smallint) AS result_cols,
 	CAST(CASE WHEN l.lanname NOT IN ('sql', 'plpgsql') THEN p.prosrc END AS varchar(254)) AS implementation,
-	CAST(0 AS int) AS text_body_offset, CAST(pg_get_functiondef(p.oid) AS text) AS text,
+	coalesce(s.text_body_offset, 0) AS text_body_offset, coalesce(s.text, CAST(pg_get_functiondef(p.oid) AS text)) AS text,
 	CAST(CASE WHEN l.lanname = 'plpgsql' THEN 'ALLOW' ELSE 'DISALLOW' END AS varchar(8)) AS debug_mode, CAST(NULL AS timestamp) AS last_regen_time,
 	CAST(NULL AS varchar) AS precompile_options, CAST(NULL AS varchar) AS compile_options,
 	CAST(1208 AS smallint) AS codepage, CAST('U' AS char(1)) AS encoding_scheme,
 	sysibm.db2name(pg_get_userbyid(p.proowner)) AS definer, CAST('N' AS char(1)) AS secure,
 	CAST(obj_description(p.oid, 'pg_proc') AS varchar(254)) AS remarks
 FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace JOIN pg_language l ON l.oid = p.prolang
+	LEFT JOIN sysibm.sysroutinesource s ON s.routineid = p.oid
 WHERE n.nspname NOT IN ('pg_catalog', 'information_schema') AND p.prokind IN ('f', 'p')
 	AND n.nspname <> 'sysibm';
 
@@ -339,7 +340,7 @@ WHERE n.nspname NOT IN ('pg_catalog', 'information_schema') AND p.prokind IN ('f
 CREATE OR REPLACE VIEW syscat.routineparms AS
 SELECT sysibm.db2name(n.nspname) AS routineschema, CAST(NULL AS varchar) AS routinemodulename,
 	sysibm.db2name(p.proname) AS routinename, CAST(NULL AS int) AS routinemoduleid,
-	CAST('SQL' || p.oid AS varchar) AS specificname,
+	sysibm.db2specificname(p.oid) AS specificname,
 	CAST(CASE WHEN p.prokind = 'p' THEN 'P' ELSE 'F' END AS char(1)) AS routinetype,
 	CAST(sysibm.db2name(coalesce(p.proargnames[a.i], '')) AS varchar) AS parmname,
 	CAST(CASE WHEN p.proargmodes IS NULL OR p.proargmodes[a.i] = 'i' THEN 'P' WHEN p.proargmodes[a.i] = 'o' AND p.prokind = 'p' THEN 'O'
@@ -354,9 +355,9 @@ SELECT sysibm.db2name(n.nspname) AS routineschema, CAST(NULL AS varchar) AS rout
 	CAST(NULL AS varchar) AS "default", CAST(NULL AS varchar(254)) AS remarks
 FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
 	CROSS JOIN LATERAL unnest(coalesce(p.proallargtypes, CAST(p.proargtypes AS oid[]))) WITH ORDINALITY AS a(t, i)
-WHERE n.nspname NOT IN ('pg_catalog', 'information_schema', 'sysibm') AND p.prokind IN ('f', 'p')
+WHERE n.nspname NOT IN ('pg_catalog', 'information_schema', 'sysibm') AND p.prokind IN ('f', 'p') AND a.t <> 'refcursor'::regtype
 UNION ALL
-SELECT sysibm.db2name(n.nspname), NULL, sysibm.db2name(p.proname), NULL, CAST('SQL' || p.oid AS varchar), CAST('F' AS char(1)),
+SELECT sysibm.db2name(n.nspname), NULL, sysibm.db2name(p.proname), NULL, sysibm.db2specificname(p.oid), CAST('F' AS char(1)),
 	CAST('' AS varchar), CAST('C' AS char(1)), CAST(0 AS smallint),
 	sysibm.db2typeschema(p.prorettype), NULL, sysibm.db2typename(p.prorettype), CAST('N' AS char(1)),
 	sysibm.db2length(p.prorettype, -1), sysibm.db2scale(p.prorettype, -1), NULL, NULL, CAST(0 AS smallint),
@@ -439,7 +440,7 @@ CREATE OR REPLACE VIEW syscat.routineauth AS
 SELECT sysibm.db2name(pg_get_userbyid(p.proowner)) AS grantor, CAST('U' AS char(1)) AS grantortype,
 	CAST(CASE WHEN a.grantee = 0 THEN 'PUBLIC' ELSE sysibm.db2name(pg_get_userbyid(a.grantee)) END AS varchar) AS grantee,
 	CAST(CASE WHEN a.grantee = 0 THEN 'G' ELSE 'U' END AS char(1)) AS granteetype,
-	sysibm.db2name(n.nspname) AS schema, CAST('SQL' || p.oid AS varchar) AS specificname,
+	sysibm.db2name(n.nspname) AS schema, sysibm.db2specificname(p.oid) AS specificname,
 	CAST(CASE WHEN p.prokind = 'p' THEN 'P' ELSE 'F' END AS char(1)) AS routinetype,
 	CAST(CASE WHEN a.is_grantable OR a.grantee = p.proowner THEN 'G' ELSE 'Y' END AS char(1)) AS executeauth,
 	CAST(NULL AS timestamp) AS grant_time

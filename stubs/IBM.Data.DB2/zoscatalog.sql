@@ -181,20 +181,74 @@ SELECT sysibm.db2name(g.tgname) AS name, sysibm.db2name(n.nspname) AS schema,
 FROM pg_trigger g JOIN pg_class c ON c.oid = g.tgrelid JOIN pg_namespace n ON n.oid = c.relnamespace
 WHERE NOT g.tgisinternal;
 
+-- A routine's versions (ALTER PROCEDURE ... ACTIVATE VERSION, ALTER [ACTIVE] VERSION ... DEBUG MODE,
+-- StandIn/SqlRoutine.cs): a routine with no row here has the one version V1, active. The server runs
+-- one body whichever version is active. DEBUG_MODE A allow, D disallow, N disable.
+CREATE TABLE IF NOT EXISTS sysibm.sysroutineversions (
+	routineid oid NOT NULL,
+	version varchar(122) NOT NULL,
+	active char(1) NOT NULL DEFAULT 'N',
+	debug_mode char(1) NOT NULL DEFAULT 'D',
+	createdts timestamp NOT NULL DEFAULT LOCALTIMESTAMP,
+	PRIMARY KEY (routineid, version));
+CREATE OR REPLACE FUNCTION sysibm.zosversions(r oid) RETURNS TABLE (version varchar(122), active char(1), debug_mode char(1), createdts timestamp)
+LANGUAGE sql STABLE AS $$
+SELECT v.version, v.active, v.debug_mode, v.createdts FROM sysibm.sysroutineversions v WHERE v.routineid = r
+UNION ALL
+SELECT CAST('V1' AS varchar(122)), CAST('Y' AS char(1)), CAST('D' AS char(1)), CAST(NULL AS timestamp)
+WHERE NOT EXISTS (SELECT 1 FROM sysibm.sysroutineversions v WHERE v.routineid = r) $$;
+
+-- A routine made through the stand-in: as on the other servers, and its version (the CREATE
+-- statement's VERSION, else V1) active.
+CREATE OR REPLACE PROCEDURE sysibm.db2routinesource(signature text, specific text, text text, body int, version text)
+LANGUAGE plpgsql AS $$
+DECLARE r oid := CAST(signature AS regprocedure);
+BEGIN
+	INSERT INTO sysibm.sysroutinesource (routineid, specificname, text, text_body_offset) VALUES (r, specific, text, body)
+	ON CONFLICT (routineid) DO UPDATE SET specificname = EXCLUDED.specificname, text = EXCLUDED.text, text_body_offset = EXCLUDED.text_body_offset;
+	DELETE FROM sysibm.sysroutineversions WHERE routineid = r;
+	INSERT INTO sysibm.sysroutineversions (routineid, version, active) VALUES (r, coalesce(version, 'V1'), 'Y');
+END $$;
+
+-- ALTER PROCEDURE name ACTIVATE VERSION v (action ACTIVATE), ALTER VERSION v or ALTER ACTIVE VERSION
+-- (v null) ALLOW, DISALLOW or DISABLE DEBUG MODE.
+CREATE OR REPLACE PROCEDURE sysibm.zosalterversion(rschema text, name text, version text, action text)
+LANGUAGE plpgsql AS $$
+DECLARE r oid;
+BEGIN
+	SELECT p.oid INTO r FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
+	WHERE n.nspname = sysibm.db2servername(coalesce(rschema, sysibm.db2name(current_schema()))) AND p.proname = sysibm.db2servername(name) AND p.prokind = 'p';
+	IF r IS NULL THEN
+		RAISE EXCEPTION '"%.%" is an undefined name', rschema, name USING ERRCODE = '42704';
+	END IF;
+	INSERT INTO sysibm.sysroutineversions (routineid, version, active)
+		SELECT r, 'V1', 'Y' WHERE NOT EXISTS (SELECT 1 FROM sysibm.sysroutineversions WHERE routineid = r);
+	IF NOT EXISTS (SELECT 1 FROM sysibm.sysroutineversions WHERE routineid = r AND (sysroutineversions.version = zosalterversion.version OR zosalterversion.version IS NULL AND active = 'Y')) THEN
+		RAISE EXCEPTION 'Version % of "%.%" is not found', version, rschema, name USING ERRCODE = '42704';
+	END IF;
+	IF action = 'ACTIVATE' THEN
+		UPDATE sysibm.sysroutineversions SET active = CASE WHEN sysroutineversions.version = zosalterversion.version THEN 'Y' ELSE 'N' END WHERE routineid = r;
+	ELSE
+		UPDATE sysibm.sysroutineversions SET debug_mode = CASE action WHEN 'ALLOW' THEN 'A' WHEN 'DISALLOW' THEN 'D' ELSE 'N' END
+		WHERE routineid = r AND (sysroutineversions.version = zosalterversion.version OR zosalterversion.version IS NULL AND active = 'Y');
+	END IF;
+END $$;
+GRANT INSERT, UPDATE, DELETE ON sysibm.sysroutineversions TO PUBLIC;
+
 -- Routines ------------------------------------------------------------------------------------------
 -- ROUTINETYPE P procedure, F function; ORIGIN N native SQL procedure, Q SQL function, E external;
--- FUNCTION_TYPE S scalar, T table; SQL_DATA_ACCESS M modifies, R reads; ACTIVE Y for the one
--- version the server has.
+-- FUNCTION_TYPE S scalar, T table; SQL_DATA_ACCESS M modifies, R reads; a row per version
+-- (SYSROUTINEVERSIONS), ACTIVE Y for the active one.
 CREATE OR REPLACE VIEW sysibm.sysroutines AS
 SELECT sysibm.db2name(n.nspname) AS schema, sysibm.db2name(p.proname) AS name,
 	CAST(CASE WHEN p.prokind = 'p' THEN 'P' ELSE 'F' END AS char(1)) AS routinetype,
 	sysibm.db2name(pg_get_userbyid(p.proowner)) AS owner, sysibm.db2name(pg_get_userbyid(p.proowner)) AS createdby,
-	CAST('SQL' || p.oid AS varchar(128)) AS specificname, CAST(p.oid AS int) AS routineid,
+	CAST(sysibm.db2specificname(p.oid) AS varchar(128)) AS specificname, CAST(p.oid AS int) AS routineid,
 	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN CASE WHEN p.prokind = 'p' THEN 'N' ELSE 'Q' END ELSE 'E' END AS char(1)) AS origin,
 	CAST(CASE WHEN p.prokind = 'p' THEN ' ' WHEN p.proretset THEN 'T' ELSE 'S' END AS char(1)) AS function_type,
-	CAST(p.pronargs AS smallint) AS parm_count,
+	sysibm.db2parmcount(p) AS parm_count,
 	CAST(CASE WHEN p.proretset THEN 1 ELSE 0 END AS smallint) AS result_cols,
-	CAST(CASE WHEN p.prokind = 'p' THEN 0 ELSE 0 END AS smallint) AS result_sets,
+	CAST(CASE WHEN p.prokind = 'p' THEN sysibm.db2resultsets(p) ELSE 0 END AS smallint) AS result_sets,
 	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN 'SQL' ELSE upper(l.lanname) END AS varchar(8)) AS language,
 	CAST(CASE WHEN p.provolatile = 'i' THEN 'Y' ELSE 'N' END AS char(1)) AS deterministic,
 	CAST(CASE WHEN p.proisstrict THEN 'N' ELSE 'Y' END AS char(1)) AS null_call,
@@ -206,17 +260,18 @@ SELECT sysibm.db2name(n.nspname) AS schema, sysibm.db2name(p.proname) AS name,
 	CAST(NULL AS varchar(128)) AS jarschema, CAST(NULL AS varchar(128)) AS jar_id,
 	CAST(sysibm.db2name(n.nspname) AS varchar(128)) AS collid, CAST(NULL AS varchar(18)) AS wlm_environment,
 	CAST(0 AS int) AS asutime, CAST('N' AS char(1)) AS stayresident, CAST('D' AS char(1)) AS external_security,
-	CAST(NULL AS varchar(762)) AS runopts, CAST('D' AS char(1)) AS debug_mode,
-	CAST('V1' AS varchar(122)) AS version, CAST('Y' AS char(1)) AS active,
+	CAST(NULL AS varchar(762)) AS runopts, CAST(v.debug_mode AS char(1)) AS debug_mode,
+	CAST(v.version AS varchar(122)) AS version, CAST(v.active AS char(1)) AS active,
 	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN pg_get_functiondef(p.oid) END AS text) AS text,
-	CAST(NULL AS timestamp) AS createdts,
+	v.createdts,
 	CAST(obj_description(p.oid, 'pg_proc') AS varchar(762)) AS remarks
 FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace JOIN pg_language l ON l.oid = p.prolang
+	CROSS JOIN LATERAL sysibm.zosversions(p.oid) v
 WHERE n.nspname NOT IN ('pg_catalog', 'information_schema', 'sysibm') AND p.prokind IN ('f', 'p');
 
 -- ROWTYPE P in, O out, B in and out, C a function's result, S a table function's column.
 CREATE OR REPLACE VIEW sysibm.sysparms AS
-SELECT sysibm.db2name(n.nspname) AS schema, sysibm.db2name(p.proname) AS name, CAST('SQL' || p.oid AS varchar(128)) AS specificname,
+SELECT sysibm.db2name(n.nspname) AS schema, sysibm.db2name(p.proname) AS name, CAST(sysibm.db2specificname(p.oid) AS varchar(128)) AS specificname,
 	CAST(CASE WHEN p.prokind = 'p' THEN 'P' ELSE 'F' END AS char(1)) AS routinetype,
 	CAST(sysibm.db2name(coalesce(p.proargnames[a.i], '')) AS varchar(128)) AS parmname,
 	CAST(CASE WHEN p.proargmodes IS NULL OR p.proargmodes[a.i] = 'i' THEN 'P' WHEN p.proargmodes[a.i] = 'b' THEN 'B'
@@ -225,12 +280,13 @@ SELECT sysibm.db2name(n.nspname) AS schema, sysibm.db2name(p.proname) AS name, C
 	CAST(a.t AS int) AS datatypeid, CAST(coalesce((SELECT y.typbasetype FROM pg_type y WHERE y.oid = a.t AND y.typtype = 'd'), 0) AS int) AS sourcetypeid,
 	sysibm.db2length(a.t, -1) AS length, sysibm.db2scale(a.t, -1) AS scale,
 	CAST('N' AS char(1)) AS locator, CAST('U' AS char(1)) AS encoding_scheme,
-	CAST(CASE WHEN a.t = 17 THEN 'B' ELSE ' ' END AS char(1)) AS subtype, CAST('V1' AS varchar(122)) AS version
+	CAST(CASE WHEN a.t = 17 THEN 'B' ELSE ' ' END AS char(1)) AS subtype, CAST(v.version AS varchar(122)) AS version
 FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
 	CROSS JOIN LATERAL unnest(coalesce(p.proallargtypes, CAST(p.proargtypes AS oid[]))) WITH ORDINALITY AS a(t, i)
-WHERE n.nspname NOT IN ('pg_catalog', 'information_schema', 'sysibm') AND p.prokind IN ('f', 'p')
+	CROSS JOIN LATERAL sysibm.zosversions(p.oid) v
+WHERE n.nspname NOT IN ('pg_catalog', 'information_schema', 'sysibm') AND p.prokind IN ('f', 'p') AND a.t <> 'refcursor'::regtype
 UNION ALL
-SELECT sysibm.db2name(n.nspname), sysibm.db2name(p.proname), CAST('SQL' || p.oid AS varchar(128)), CAST('F' AS char(1)),
+SELECT sysibm.db2name(n.nspname), sysibm.db2name(p.proname), CAST(sysibm.db2specificname(p.oid) AS varchar(128)), CAST('F' AS char(1)),
 	CAST('' AS varchar(128)), CAST('C' AS char(1)), CAST(0 AS smallint),
 	sysibm.zostypeschema(p.prorettype), sysibm.zostypename(p.prorettype), CAST(p.prorettype AS int), 0,
 	sysibm.db2length(p.prorettype, -1), sysibm.db2scale(p.prorettype, -1), CAST('N' AS char(1)), CAST('U' AS char(1)),
@@ -275,7 +331,7 @@ WHERE c.relkind IN ('r', 'p', 'v', 'm') AND n.nspname NOT IN ('pg_catalog', 'inf
 	AND (r.oid = c.relowner OR EXISTS (SELECT 1 FROM aclexplode(c.relacl) e WHERE e.grantee = r.oid));
 CREATE OR REPLACE VIEW sysibm.sysroutineauth AS
 SELECT sysibm.db2name(pg_get_userbyid(p.proowner)) AS grantor, sysibm.db2name(r.rolname) AS grantee,
-	CAST(' ' AS char(1)) AS granteetype, sysibm.db2name(n.nspname) AS schema, CAST('SQL' || p.oid AS varchar(128)) AS specificname,
+	CAST(' ' AS char(1)) AS granteetype, sysibm.db2name(n.nspname) AS schema, CAST(sysibm.db2specificname(p.oid) AS varchar(128)) AS specificname,
 	CAST(CASE WHEN p.prokind = 'p' THEN 'P' ELSE 'F' END AS char(1)) AS routinetype,
 	sysibm.db2grant(p.proacl, 'f', p.proowner, r.oid, 'EXECUTE') AS executeauth
 FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace CROSS JOIN pg_roles r

@@ -128,7 +128,18 @@ namespace IBM.Data.StandIn
 		/// </summary>
 		internal static string Translate(string sql, out int markerCount)
 		{
+			List<string> names;
+			return Translate(sql, out markerCount, out names);
+		}
+
+		/// <summary>
+		/// As Translate, with the names of named parameter markers (@NAME, which take the parameter of
+		/// that name): markerNames[n - 1] is marker n's name, null for a ? marker.
+		/// </summary>
+		internal static string Translate(string sql, out int markerCount, out List<string> markerNames)
+		{
 			markerCount = 0;
+			markerNames = new List<string>();
 			if (sql == null)
 				return null;
 			List<Token> t = Tokenize(sql);
@@ -157,6 +168,7 @@ namespace IBM.Data.StandIn
 						else if (t[j].Kind == 'm')
 						{
 							markerCount = 1;
+							markerNames.Add(null);
 							return "SELECT set_config('search_path', sysibm.db2servername(CAST(@" + MarkerName(1) + " AS text)), false)";
 						}
 						else
@@ -182,6 +194,7 @@ namespace IBM.Data.StandIn
 						if (t[v].Kind == 'm')
 						{
 							markerCount = 1;
+							markerNames.Add(null);
 							value = "CAST(@" + MarkerName(1) + " AS text)";
 						}
 						else
@@ -261,12 +274,12 @@ namespace IBM.Data.StandIn
 			}
 
 			bool query = IsWord(t, first, "SELECT") || IsWord(t, first, "WITH");
-			Render(t, 0, t.Count, sb, ref markerCount, query);
+			Render(t, 0, t.Count, sb, ref markerCount, markerNames, query);
 			return sb.ToString();
 		}
 
 		/// <summary>Writes the server's text of tokens [from, to).</summary>
-		private static void Render(List<Token> t, int from, int to, StringBuilder sb, ref int markerCount, bool query)
+		private static void Render(List<Token> t, int from, int to, StringBuilder sb, ref int markerCount, List<string> markerNames, bool query)
 		{
 			for (int i = from; i < to; i++)
 			{
@@ -277,15 +290,24 @@ namespace IBM.Data.StandIn
 				{
 				case 'm':
 					markerCount++;
+					markerNames.Add(null);
 					sb.Append('@').Append(MarkerName(markerCount));
 					break;
 				case 'q':
 					sb.Append(QuotedToServer(tok.Text));
 					break;
 				case 'w':
+					// @NAME: a named parameter marker
+					if (tok.Text.Length > 1 && tok.Text[0] == '@' && char.IsLetter(tok.Text[1]))
+					{
+						markerCount++;
+						markerNames.Add(tok.Text);
+						sb.Append('@').Append(MarkerName(markerCount));
+						break;
+					}
 					if (tok.Upper == "DECODE")
 					{
-						int end = Decode(t, i, to, sb, ref markerCount, query);
+						int end = Decode(t, i, to, sb, ref markerCount, markerNames, query);
 						if (end > 0)
 						{
 							i = end;
@@ -302,7 +324,7 @@ namespace IBM.Data.StandIn
 		}
 
 		/// <summary>DECODE(e, s1, r1, ..., [d])  ->  CASE e WHEN s1 THEN r1 ... [ELSE d] END; -1 when no call.</summary>
-		private static int Decode(List<Token> t, int i, int to, StringBuilder sb, ref int markerCount, bool query)
+		private static int Decode(List<Token> t, int i, int to, StringBuilder sb, ref int markerCount, List<string> markerNames, bool query)
 		{
 			int open = Next(t, i);
 			if (open < 0 || t[open].Kind != 'p' || t[open].Text != "(")
@@ -326,19 +348,19 @@ namespace IBM.Data.StandIn
 				return -1;
 			cuts.Add(close);
 			sb.Append("CASE ");
-			Render(t, cuts[0] + 1, cuts[1], sb, ref markerCount, query);
+			Render(t, cuts[0] + 1, cuts[1], sb, ref markerCount, markerNames, query);
 			int n = 1;
 			for (; n + 2 < cuts.Count; n += 2)
 			{
 				sb.Append(" WHEN ");
-				Render(t, cuts[n] + 1, cuts[n + 1], sb, ref markerCount, query);
+				Render(t, cuts[n] + 1, cuts[n + 1], sb, ref markerCount, markerNames, query);
 				sb.Append(" THEN ");
-				Render(t, cuts[n + 1] + 1, cuts[n + 2], sb, ref markerCount, query);
+				Render(t, cuts[n + 1] + 1, cuts[n + 2], sb, ref markerCount, markerNames, query);
 			}
 			if (n + 1 < cuts.Count)
 			{
 				sb.Append(" ELSE ");
-				Render(t, cuts[n] + 1, cuts[n + 1], sb, ref markerCount, query);
+				Render(t, cuts[n] + 1, cuts[n + 1], sb, ref markerCount, markerNames, query);
 			}
 			sb.Append(" END");
 			return close;
@@ -456,6 +478,12 @@ namespace IBM.Data.StandIn
 				int p = PrevWord(t, i);
 				if (IsWord(t, p, "JOIN") || IsWord(t, p, "FROM") || p >= 0 && t[p].Kind == 'p' && t[p].Text == ",")
 					return i;
+			}
+			// TRIM(L|T|B chars FROM ...)  ->  TRIM(LEADING|TRAILING|BOTH ...)
+			if ((u == "L" || u == "T" || u == "B") && i > 1 && t[PrevWord(t, i)].Kind == 'p' && t[PrevWord(t, i)].Text == "(" && IsWord(t, PrevWord(t, PrevWord(t, i)), "TRIM"))
+			{
+				sb.Append(u == "L" ? "LEADING" : u == "T" ? "TRAILING" : "BOTH");
+				return i;
 			}
 			if (u == "VALUE" && j >= 0 && t[j].Kind == 'p' && t[j].Text == "(")
 			{

@@ -1,0 +1,591 @@
+// Stand-in for the DB2 server's statements that PostgreSQL has no form of its own for: SQL routines
+// as DB2 writes them (CREATE [OR REPLACE] PROCEDURE/FUNCTION with SPECIFIC, RESULT SETS, VERSION and
+// an SQL PL body: labels, BEGIN ATOMIC, DECLARE variables, cursors WITH RETURN and handlers, SET,
+// RETURN, RETURNS TABLE), statements naming a routine by its specific name (DROP/GRANT/REVOKE/COMMENT
+// ON SPECIFIC), COMMENT ON TABLE for a view, DROP XSROBJECT, XQUERY, and z/OS's procedure versions
+// (ALTER PROCEDURE ... ACTIVATE VERSION, ALTER [ACTIVE] VERSION ... DEBUG MODE). Each is turned into
+// PostgreSQL statements of the same effect, over what db2routines.sql (and zoscatalog.sql) keep.
+using System;
+using System.Collections.Generic;
+using System.Text;
+using Token = IBM.Data.StandIn.SqlText.Token;
+
+namespace IBM.Data.StandIn
+{
+	internal static class SqlRoutine
+	{
+		/// <summary>The prefix of the parameter that carries a procedure's cursor WITH RETURN (a result set).</summary>
+		internal const string ResultSetPrefix = "db2$";
+
+		/// <summary>The PostgreSQL text of a DB2 statement of these forms, or null for any other statement.</summary>
+		internal static string Translate(string sql)
+		{
+			if (sql == null)
+				return null;
+			List<Token> t = SqlText.Tokenize(sql);
+			int first = SqlText.Next(t, -1);
+			if (first < 0 || t[first].Kind != 'w')
+				return null;
+			switch (t[first].Upper)
+			{
+			case "XQUERY":
+				// XQUERY expression  ->  the expression's items, as the server's XPath gives them
+				return "SELECT unnest(xpath(" + Literal(sql.Substring(Next(t, first) < 0 ? sql.Length : Offset(t, Next(t, first))).Trim()) + ", CAST('<db2/>' AS xml))) AS \"1\"";
+			case "CREATE":
+				return Create(sql, t, first);
+			case "ALTER":
+				if (SqlText.IsWord(t, Next(t, first), "PROCEDURE"))
+					return Version(t, Next(t, first));
+				break;
+			case "DROP":
+				if (SqlText.IsWord(t, Next(t, first), "XSROBJECT"))
+				{
+					// DROP XSROBJECT [schema.]name  ->  SYSPROC.XSR_REMOVE(schema, name)
+					string[] name = Name(t, Next(t, Next(t, first)));
+					return "CALL sysproc.xsr_remove(" + Value(name[0]) + ", " + Value(name[1]) + ")";
+				}
+				break;
+			case "COMMENT":
+				int on = Next(t, first), table = Next(t, on);
+				if (SqlText.IsWord(t, on, "ON") && SqlText.IsWord(t, table, "TABLE"))
+				{
+					// COMMENT ON TABLE name IS ...  ->  COMMENT ON TABLE or VIEW, as the server has the name
+					int end = NameEnd(t, Next(t, table));
+					return Execute(Literal("COMMENT ON ") + " || sysibm.db2relation(" + Literal(Pg(Text(t, Next(t, table), end + 1))) + ") || "
+						+ Literal(Pg(Text(t, end + 1, t.Count))));
+				}
+				break;
+			}
+			// DROP, GRANT, REVOKE, COMMENT ON SPECIFIC {FUNCTION|PROCEDURE|ROUTINE} name  ->  the routine's signature
+			for (int k = first; k >= 0; k = Next(t, k))
+			{
+				int kind = Next(t, k);
+				if (SqlText.IsWord(t, k, "SPECIFIC") && (SqlText.IsWord(t, kind, "FUNCTION") || SqlText.IsWord(t, kind, "PROCEDURE") || SqlText.IsWord(t, kind, "ROUTINE")))
+				{
+					string[] name = Name(t, Next(t, kind));
+					int end = NameEnd(t, Next(t, kind));
+					return Execute(Literal(Pg(Text(t, 0, k)) + " " + t[kind].Upper + " ") + " || sysibm.db2specific(" + Value(name[0]) + ", " + Value(name[1]) + ") || "
+						+ Literal(" " + Pg(Text(t, end + 1, t.Count))));
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// ALTER PROCEDURE name ACTIVATE VERSION v | ALTER VERSION v | ALTER ACTIVE VERSION, then
+		/// {ALLOW|DISALLOW|DISABLE} DEBUG MODE  ->  the z/OS catalog's versions change.
+		/// </summary>
+		private static string Version(List<Token> t, int procedure)
+		{
+			int start = Next(t, procedure);
+			string[] name = Name(t, start);
+			int i = Next(t, NameEnd(t, start));
+			string version = null, action = null;
+			if (SqlText.IsWord(t, i, "ACTIVATE") && SqlText.IsWord(t, Next(t, i), "VERSION"))
+			{
+				version = Part(t[Next(t, Next(t, i))]);
+				action = "ACTIVATE";
+			}
+			else if (SqlText.IsWord(t, i, "ALTER"))
+			{
+				int v = Next(t, i);
+				if (SqlText.IsWord(t, v, "ACTIVE"))
+					v = Next(t, v);
+				else if (SqlText.IsWord(t, v, "VERSION"))
+					version = Part(t[v = Next(t, v)]);
+				int mode = Next(t, v);
+				if (SqlText.IsWord(t, v, "VERSION") || version != null)
+					action = mode >= 0 && SqlText.IsWord(t, Next(t, mode), "DEBUG") ? t[mode].Upper : null;
+			}
+			if (action == null)
+				return null;
+			return "CALL sysibm.zosalterversion(" + Value(name[0]) + ", " + Value(name[1]) + ", " + Value(version) + ", " + Literal(action) + ")";
+		}
+
+		/// <summary>
+		/// CREATE [OR REPLACE] {PROCEDURE|FUNCTION} name (parameters) options body, the body in SQL
+		/// (not a PostgreSQL routine's AS or another language)  ->  a PL/pgSQL routine of the same
+		/// parameters, result sets (refcursor parameters) and results; the catalog keeps its
+		/// specific name and the statement as written.
+		/// </summary>
+		private static string Create(string sql, List<Token> t, int first)
+		{
+			int i = Next(t, first);
+			bool replace = SqlText.IsWord(t, i, "OR") && SqlText.IsWord(t, Next(t, i), "REPLACE");
+			if (replace)
+				i = Next(t, Next(t, i));
+			bool procedure = SqlText.IsWord(t, i, "PROCEDURE");
+			if (!procedure && !SqlText.IsWord(t, i, "FUNCTION"))
+				return null;
+			int nameStart = Next(t, i), nameEnd = NameEnd(t, nameStart);
+			string[] name = Name(t, nameStart);
+			int open = Next(t, nameEnd);
+			if (open < 0 || !Is(t[open], "("))
+				return null;
+			int close = Close(t, open);
+
+			// The options, up to the body: RETURNS, SPECIFIC, VERSION are kept; the others have no
+			// effect here. A PostgreSQL routine (AS ...) or one of another language is not this form.
+			string returns = null, specific = null, version = null;
+			int body = Next(t, close);
+			while (body >= 0 && !BodyStart(t, body))
+			{
+				string u = t[body].Upper;
+				int n = Next(t, body);
+				if (u == "AS" || u == "LANGUAGE" && !SqlText.IsWord(t, n, "SQL") || u == "EXTERNAL" && SqlText.IsWord(t, n, "NAME") && !procedure || u == "SOURCE")
+					return null;
+				if (u == "RETURNS" && !SqlText.IsWord(t, n, "NULL"))
+				{
+					int end = n;
+					if (SqlText.IsWord(t, n, "TABLE"))
+						end = Close(t, Next(t, n));
+					else
+					{
+						while (Next(t, end) >= 0 && t[Next(t, end)].Kind == 'w' && !Option(t[Next(t, end)].Upper) && !BodyStart(t, Next(t, end)))
+							end = Next(t, end);
+						if (Next(t, end) >= 0 && Is(t[Next(t, end)], "("))
+							end = Close(t, Next(t, end));
+					}
+					returns = Pg(Type(t, n, end + 1));
+					n = Next(t, end);
+				}
+				else if (u == "SPECIFIC")
+				{
+					specific = Name(t, n)[1];
+					n = Next(t, NameEnd(t, n));
+				}
+				else if (u == "VERSION" && n >= 0)
+				{
+					version = Part(t[n]);
+					n = Next(t, n);
+				}
+				body = n;
+			}
+			if (body < 0 || !procedure && returns == null)
+				return null;
+
+			// The parameters: [IN|OUT|INOUT] name type [DEFAULT value]; a built-in type may be named
+			// with its schema SYSIBM.
+			StringBuilder parameters = new StringBuilder();
+			StringBuilder signature = new StringBuilder();
+			int count = 0;
+			for (int from = open; from < close; )
+			{
+				int to = from + 1, depth = 0;
+				for (; to < close; to++)
+					if (t[to].Kind == 'p' && t[to].Text == "(") depth++;
+					else if (t[to].Kind == 'p' && t[to].Text == ")") depth--;
+					else if (t[to].Kind == 'p' && t[to].Text == "," && depth == 0) break;
+				int p = Next(t, from);
+				if (p >= 0 && p < to)
+				{
+					string mode = "IN";
+					if (SqlText.IsWord(t, p, "IN") || SqlText.IsWord(t, p, "OUT") || SqlText.IsWord(t, p, "INOUT"))
+					{
+						mode = t[p].Upper;
+						p = Next(t, p);
+					}
+					int typeStart = Next(t, p), typeEnd = to;
+					for (int d = typeStart; d >= 0 && d < to; d = Next(t, d))
+						if (SqlText.IsWord(t, d, "DEFAULT"))
+						{
+							typeEnd = d;
+							break;
+						}
+					string type = Pg(Type(t, typeStart, typeEnd)).Trim();
+					parameters.Append(count++ == 0 ? "" : ", ").Append(mode).Append(' ').Append(Pg(t[p].Text)).Append(' ').Append(type).Append(Pg(Text(t, typeEnd, to)).TrimEnd());
+					if (mode != "OUT")
+						signature.Append(signature.Length == 0 ? "" : ", ").Append(type);
+				}
+				from = to;
+			}
+
+			List<string> cursors = new List<string>();
+			string plpgsql = Body(t, body, procedure, returns != null && returns.StartsWith("TABLE", StringComparison.OrdinalIgnoreCase), cursors);
+			foreach (string cursor in cursors)
+			{
+				parameters.Append(parameters.Length == 0 ? "" : ", ").Append("INOUT \"").Append(ResultSetPrefix).Append(cursor).Append("\" refcursor DEFAULT NULL");
+				signature.Append(signature.Length == 0 ? "" : ", ").Append("refcursor");
+			}
+			string routine = Pg(Text(t, nameStart, nameEnd + 1));
+			StringBuilder pg = new StringBuilder();
+			if (replace)
+				pg.Append("CALL sysibm.db2replaceroutine(").Append(Value(name[0])).Append(", ").Append(Value(name[1])).Append(", ").Append(Value(specific))
+					.Append(", ").Append(count).Append(", ").Append(procedure ? "'P'" : "'F'").Append(");\n");
+			pg.Append("CREATE ").Append(procedure ? "PROCEDURE " : "FUNCTION ").Append(routine).Append('(').Append(parameters).Append(")\n");
+			if (returns != null)
+				pg.Append("RETURNS ").Append(returns).Append('\n');
+			pg.Append("LANGUAGE plpgsql AS $db2$\n#variable_conflict use_column\n").Append(plpgsql).Append("\n$db2$;\n");
+			pg.Append("CALL sysibm.db2routinesource(").Append(Literal(routine + "(" + signature + ")")).Append(", ").Append(Value(specific))
+				.Append(", ").Append(Literal(sql)).Append(", ").Append(Offset(t, body)).Append(", ").Append(Value(version)).Append(')');
+			return pg.ToString();
+		}
+
+		/// <summary>
+		/// The PL/pgSQL block of an SQL body: [label:] BEGIN [ATOMIC] declarations statements END
+		/// [label], or a single statement (RETURN ...). The cursors WITH RETURN it declares are added
+		/// to cursors (their variables' names, which are also the portals' names).
+		/// </summary>
+		private static string Body(List<Token> t, int i, bool procedure, bool table, List<string> cursors)
+		{
+			string label = null;
+			int colon = Next(t, i);
+			if (t[i].Kind == 'w' && colon >= 0 && Is(t[colon], ":"))
+			{
+				label = t[i].Text;
+				i = Next(t, colon);
+			}
+			StringBuilder declarations = new StringBuilder();
+			string handler = null, notFound = null;
+			bool sqlcode = false;
+			int end = t.Count;
+			if (SqlText.IsWord(t, i, "BEGIN"))
+			{
+				end = BlockEnd(t, i);
+				i = Next(t, i);
+				if (SqlText.IsWord(t, i, "ATOMIC"))
+					i = Next(t, i);
+				else if (SqlText.IsWord(t, i, "NOT") && SqlText.IsWord(t, Next(t, i), "ATOMIC"))
+					i = Next(t, Next(t, i));
+				while (SqlText.IsWord(t, i, "DECLARE"))
+				{
+					int e = StatementEnd(t, i, end);
+					int d = Next(t, i), second = Next(t, d);
+					if (SqlText.IsWord(t, second, "HANDLER") || SqlText.IsWord(t, second, "CONTINUE") || SqlText.IsWord(t, second, "EXIT"))
+					{
+						// DECLARE {EXIT|CONTINUE} HANDLER FOR conditions statement: an exit handler is the
+						// block's exception handler; a continue handler for NOT FOUND runs after each FETCH
+						// that finds no row.
+						int h = Next(t, Next(t, d)), conditions = Next(t, h), action = conditions;
+						while (action >= 0 && action < e && (t[action].Kind == 'w' && (t[action].Upper == "SQLEXCEPTION" || t[action].Upper == "SQLWARNING" || t[action].Upper == "NOT" || t[action].Upper == "FOUND" || t[action].Upper == "SQLSTATE" || t[action].Upper == "VALUE")
+							|| t[action].Kind == 's' || Is(t[action], ",")))
+							action = Next(t, action);
+						string statement = Statements(t, action, e + 1, cursors, null, procedure, table);
+						if (t[d].Upper == "CONTINUE" && SqlText.IsWord(t, conditions, "NOT"))
+							notFound = statement;
+						else if (t[d].Upper == "EXIT")
+							handler = (handler ?? "") + "WHEN " + Conditions(t, conditions, action) + " THEN\n" + statement + "\n";
+					}
+					else if (SqlText.IsWord(t, second, "CURSOR"))
+					{
+						// DECLARE name CURSOR [WITH HOLD] [WITH RETURN [TO CALLER|CLIENT]] FOR query
+						int f = second;
+						bool returned = false;
+						while (f >= 0 && !SqlText.IsWord(t, f, "FOR"))
+						{
+							returned |= SqlText.IsWord(t, f, "RETURN");
+							f = Next(t, f);
+						}
+						declarations.Append(t[d].Text).Append(" CURSOR FOR ").Append(Text(t, Next(t, f), e)).Append(";\n");
+						if (returned)
+							cursors.Add(Pg(t[d].Text).Trim('"'));
+					}
+					else if (!SqlText.IsWord(t, second, "CONDITION"))
+					{
+						// DECLARE name[, name] type [DEFAULT value]
+						int type = d;
+						List<string> names = new List<string>();
+						for (; type >= 0 && type < e; type = Next(t, type))
+						{
+							names.Add(t[type].Text);
+							sqlcode |= t[type].Upper == "SQLCODE";
+							if (Next(t, type) < 0 || !Is(t[Next(t, type)], ","))
+								break;
+							type = Next(t, type);
+						}
+						foreach (string n in names)
+							declarations.Append(n).Append(' ').Append(Type(t, Next(t, type), e).Trim()).Append(";\n");
+					}
+					i = Next(t, e);
+				}
+			}
+			StringBuilder block = new StringBuilder();
+			if (label != null)
+				block.Append("<<").Append(label).Append(">>\n");
+			if (declarations.Length > 0)
+				block.Append("DECLARE\n").Append(declarations);
+			block.Append("BEGIN\n").Append(i < 0 || i >= end ? "" : Statements(t, i, end, cursors, notFound, procedure, table)).Append('\n');
+			if (handler != null)
+				block.Append("EXCEPTION\n").Append(sqlcode ? handler.Replace(" THEN\n", " THEN\nsqlcode := -1;\n") : handler);
+			block.Append("END").Append(label != null ? " " + label : "").Append(';');
+			return Pg(block.ToString());
+		}
+
+		/// <summary>
+		/// The statements of tokens [from, to) in PL/pgSQL form: SET v = e  ->  v := e; VALUES ... INTO
+		/// ->  SELECT ... INTO; WHILE ... DO ... END WHILE  ->  WHILE ... LOOP ... END LOOP; LEAVE/ITERATE
+		/// ->  EXIT/CONTINUE; a label  ->  &lt;&lt;label&gt;&gt;; OPEN of a cursor WITH RETURN hands it to its
+		/// parameter; a FETCH finding no row runs the NOT FOUND handler; RETURN of a query.
+		/// </summary>
+		private static string Statements(List<Token> t, int from, int to, List<string> cursors, string notFound, bool procedure, bool table)
+		{
+			StringBuilder sb = new StringBuilder();
+			bool start = true, assign = false, loop = false;
+			string after = null;
+			int depth = 0;
+			for (int i = from; i < to && i < t.Count; i++)
+			{
+				Token tok = t[i];
+				if (tok.Kind == 'b' || tok.Kind == 'c')
+				{
+					sb.Append(tok.Text);
+					continue;
+				}
+				if (Is(tok, "(")) depth++;
+				if (Is(tok, ")")) depth--;
+				if (start && tok.Kind == 'w')
+				{
+					start = false;
+					int n = Next(t, i);
+					string u = tok.Upper;
+					if (n >= 0 && Is(t[n], ":") && !(Next(t, n) >= 0 && Is(t[Next(t, n)], "=")))
+					{
+						sb.Append("<<").Append(tok.Text).Append(">>");
+						i = n;
+						start = true;
+						continue;
+					}
+					if (u == "SET")
+					{
+						assign = true;
+						continue;
+					}
+					if (u == "VALUES")
+					{
+						sb.Append("SELECT");
+						continue;
+					}
+					if (u == "WHILE")
+						loop = true;
+					if (u == "LEAVE" || u == "ITERATE")
+					{
+						sb.Append(u == "LEAVE" ? "EXIT" : "CONTINUE");
+						continue;
+					}
+					if (u == "END" && (SqlText.IsWord(t, n, "WHILE") || SqlText.IsWord(t, n, "FOR")))
+					{
+						sb.Append("END LOOP");
+						i = n;
+						continue;
+					}
+					if (u == "OPEN" && n >= 0 && cursors.Contains(Pg(t[n].Text).Trim('"')))
+						after = "\"" + ResultSetPrefix + Pg(t[n].Text).Trim('"') + "\" := " + t[n].Text + ";";
+					if (u == "FETCH" && notFound != null)
+						after = "IF NOT FOUND THEN " + notFound + " END IF;";
+					if (u == "RETURN")
+					{
+						int e = StatementEnd(t, i, to);
+						int q = Next(t, i);
+						string value = q >= 0 && q < e ? Text(t, q, e).Trim() : "";
+						bool query = SqlText.IsWord(t, q, "SELECT") || SqlText.IsWord(t, q, "WITH") || SqlText.IsWord(t, q, "VALUES");
+						if (table)
+							sb.Append("RETURN QUERY ").Append(query ? value : "SELECT " + value).Append(';');
+						else
+							sb.Append("RETURN").Append(value.Length == 0 ? "" : query ? " (" + value + ")" : " " + value).Append(';');
+						i = e;
+						start = true;
+						continue;
+					}
+				}
+				if (assign && depth == 0 && Is(tok, "="))
+				{
+					sb.Append(":=");
+					continue;
+				}
+				if (assign && depth == 0 && Is(tok, ","))
+				{
+					sb.Append(';');
+					continue;
+				}
+				if (loop && depth == 0 && tok.Kind == 'w' && tok.Upper == "DO")
+				{
+					sb.Append("LOOP");
+					loop = false;
+					start = true;
+					continue;
+				}
+				sb.Append(tok.Text);
+				if (Is(tok, ";"))
+				{
+					if (after != null)
+						sb.Append(' ').Append(after);
+					after = null;
+					assign = false;
+					start = true;
+				}
+				else if (tok.Kind == 'w' && (tok.Upper == "THEN" || tok.Upper == "ELSE" || tok.Upper == "BEGIN" || tok.Upper == "LOOP"))
+					start = true;
+			}
+			string text = sb.ToString().TrimEnd();
+			if (text.Length > 0 && !text.EndsWith(";"))
+				text += ";" + (after != null ? " " + after : "");
+			return text;
+		}
+
+		/// <summary>A handler's conditions: SQLEXCEPTION, SQLWARNING, NOT FOUND, SQLSTATE 'xxxxx'.</summary>
+		private static string Conditions(List<Token> t, int from, int to)
+		{
+			List<string> list = new List<string>();
+			for (int i = from; i >= 0 && i < to; i = Next(t, i))
+			{
+				if (SqlText.IsWord(t, i, "SQLEXCEPTION") || SqlText.IsWord(t, i, "SQLWARNING"))
+					list.Add("OTHERS");
+				else if (SqlText.IsWord(t, i, "FOUND"))
+					list.Add("NO_DATA_FOUND");
+				else if (t[i].Kind == 's')
+					list.Add("SQLSTATE " + t[i].Text);
+			}
+			return list.Contains("OTHERS") ? "OTHERS" : string.Join(" OR ", list);
+		}
+
+		/// <summary>Index of the END that closes the BEGIN at i.</summary>
+		private static int BlockEnd(List<Token> t, int i)
+		{
+			int depth = 0;
+			for (int k = i; k < t.Count; k++)
+			{
+				if (t[k].Kind != 'w')
+					continue;
+				if (t[k].Upper == "BEGIN" || t[k].Upper == "CASE")
+					depth++;
+				else if (t[k].Upper == "END")
+				{
+					int n = Next(t, k);
+					if (SqlText.IsWord(t, n, "IF") || SqlText.IsWord(t, n, "WHILE") || SqlText.IsWord(t, n, "LOOP") || SqlText.IsWord(t, n, "FOR") || SqlText.IsWord(t, n, "REPEAT"))
+						continue;
+					if (--depth == 0)
+						return k;
+				}
+			}
+			return t.Count;
+		}
+
+		/// <summary>Index of the ; that ends the statement at i (a BEGIN ... END in it included), or to.</summary>
+		private static int StatementEnd(List<Token> t, int i, int to)
+		{
+			for (int k = i; k < to && k < t.Count; k++)
+			{
+				if (SqlText.IsWord(t, k, "BEGIN") || SqlText.IsWord(t, k, "CASE"))
+					k = BlockEnd(t, k);
+				else if (Is(t[k], ";"))
+					return k;
+			}
+			return to;
+		}
+
+		/// <summary>Whether the body starts at token i: [label:] BEGIN, or RETURN.</summary>
+		private static bool BodyStart(List<Token> t, int i)
+		{
+			int n = Next(t, i);
+			return SqlText.IsWord(t, i, "BEGIN") || SqlText.IsWord(t, i, "RETURN")
+				|| t[i].Kind == 'w' && n >= 0 && Is(t[n], ":") && SqlText.IsWord(t, Next(t, n), "BEGIN");
+		}
+
+		/// <summary>Words that start a routine option after RETURNS type.</summary>
+		private static bool Option(string word)
+		{
+			switch (word)
+			{
+			case "SPECIFIC": case "LANGUAGE": case "DETERMINISTIC": case "NOT": case "NO": case "EXTERNAL": case "READS":
+			case "MODIFIES": case "CONTAINS": case "CALLED": case "INHERIT": case "STATIC": case "DYNAMIC": case "RESULT":
+			case "PARAMETER": case "FENCED": case "THREADSAFE": case "ALLOW": case "DISALLOW": case "DISABLE": case "VERSION":
+			case "RETURNS": case "PREDICATES": case "CARDINALITY": case "SECURED": case "COMMIT": case "OLD": case "NEW":
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>The text of a type in tokens [from, to), without the schema SYSIBM of a built-in type.</summary>
+		private static string Type(List<Token> t, int from, int to)
+		{
+			int dot = Next(t, from);
+			if (from < 0 || from >= to)
+				return "";
+			if (dot >= 0 && dot < to && Is(t[dot], ".") && (SqlText.IsWord(t, from, "SYSIBM") || t[from].Kind == 'q' && Part(t[from]) == "SYSIBM"))
+				from = Next(t, dot);
+			return Text(t, from, to);
+		}
+
+		/// <summary>A name of one or two parts at i: { schema or null, name }, as DB2 has them.</summary>
+		private static string[] Name(List<Token> t, int i)
+		{
+			int end = NameEnd(t, i);
+			return end == i ? new[] { null, Part(t[i]) } : new[] { Part(t[i]), Part(t[end]) };
+		}
+
+		/// <summary>Index of the last token of the name that starts at i (schema.name or name).</summary>
+		private static int NameEnd(List<Token> t, int i)
+		{
+			int dot = Next(t, i);
+			return dot >= 0 && Is(t[dot], ".") && Next(t, dot) >= 0 ? Next(t, dot) : i;
+		}
+
+		/// <summary>The DB2 name of an identifier token: a quoted one as written, an ordinary one in upper case.</summary>
+		private static string Part(Token tok)
+		{
+			return tok.Kind == 'q' ? tok.Text.Substring(1, tok.Text.Length - 2).Replace("\"\"", "\"") : tok.Text.ToUpperInvariant();
+		}
+
+		/// <summary>Index of the ) that closes the ( at i.</summary>
+		private static int Close(List<Token> t, int i)
+		{
+			int depth = 0;
+			for (int k = i; k < t.Count; k++)
+			{
+				if (Is(t[k], "(")) depth++;
+				else if (Is(t[k], ")") && --depth == 0) return k;
+			}
+			return t.Count - 1;
+		}
+
+		private static bool Is(Token tok, string punctuation)
+		{
+			return tok != null && tok.Kind == 'p' && tok.Text == punctuation;
+		}
+
+		private static int Next(List<Token> t, int i)
+		{
+			return SqlText.Next(t, i);
+		}
+
+		/// <summary>Character offset of token i in the statement.</summary>
+		private static int Offset(List<Token> t, int i)
+		{
+			int offset = 0;
+			for (int k = 0; k < i; k++)
+				offset += t[k].Text.Length;
+			return offset;
+		}
+
+		private static string Text(List<Token> t, int from, int to)
+		{
+			StringBuilder sb = new StringBuilder();
+			for (int k = Math.Max(from, 0); k < to && k < t.Count; k++)
+				sb.Append(t[k].Text);
+			return sb.ToString();
+		}
+
+		/// <summary>The server's text of a DB2 fragment (names, types, special registers).</summary>
+		private static string Pg(string db2)
+		{
+			int markers;
+			return SqlText.Translate(db2, out markers);
+		}
+
+		private static string Literal(string value)
+		{
+			return "'" + value.Replace("'", "''") + "'";
+		}
+
+		private static string Value(string value)
+		{
+			return value == null ? "NULL" : Literal(value);
+		}
+
+		/// <summary>A statement the server runs from the text the expression gives.</summary>
+		private static string Execute(string expression)
+		{
+			return "DO $db2$BEGIN EXECUTE " + expression + "; END$db2$";
+		}
+	}
+}

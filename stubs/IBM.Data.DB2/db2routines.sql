@@ -1,0 +1,70 @@
+-- Stand-in for what the DB2 servers keep of routines made through the stand-in provider from DB2's
+-- SQL routine statements (StandIn/SqlRoutine.cs), and the lookups its other DB2 statements map to
+-- (DROP/GRANT/REVOKE/COMMENT ON SPECIFIC, COMMENT ON TABLE for a view). stubs/db2-server.sh loads it
+-- into each DB2 database before that database's catalog (db2catalog.sql, zoscatalog.sql, ...).
+CREATE SCHEMA IF NOT EXISTS sysibm;
+
+-- Each keeps its specific name (the SPECIFIC clause's, else SQL and the server's id), its statement as
+-- written and where the body starts in it; a procedure's result sets are its refcursor parameters,
+-- which the catalog shows as RESULT_SETS and not as parameters.
+CREATE TABLE IF NOT EXISTS sysibm.sysroutinesource (
+	routineid oid PRIMARY KEY,
+	specificname varchar(128),
+	text text,
+	text_body_offset int);
+
+CREATE OR REPLACE FUNCTION sysibm.db2specificname(r oid) RETURNS varchar LANGUAGE sql STABLE AS $$
+SELECT coalesce((SELECT s.specificname FROM sysibm.sysroutinesource s WHERE s.routineid = r), 'SQL' || r) $$;
+
+CREATE OR REPLACE FUNCTION sysibm.db2resultsets(p pg_proc) RETURNS smallint LANGUAGE sql STABLE AS $$
+SELECT CAST(count(*) AS smallint) FROM unnest(coalesce(p.proallargtypes, CAST(p.proargtypes AS oid[]))) a WHERE a = 'refcursor'::regtype $$;
+
+-- A routine's parameters as DB2 counts them: in, out and in and out, less its result sets.
+CREATE OR REPLACE FUNCTION sysibm.db2parmcount(p pg_proc) RETURNS smallint LANGUAGE sql STABLE AS $$
+SELECT CAST(count(*) AS smallint) FROM unnest(coalesce(p.proallargtypes, CAST(p.proargtypes AS oid[])), coalesce(p.proargmodes, array_fill(CAST('i' AS "char"), ARRAY[p.pronargs]))) a(t, m)
+WHERE a.t <> 'refcursor'::regtype AND (a.m IN ('i', 'b') OR a.m = 'o' AND p.prokind = 'p') $$;
+
+-- The routine of a specific name in a schema (null: the current schema), as the server names it.
+CREATE OR REPLACE FUNCTION sysibm.db2specific(rschema text, specific text) RETURNS text LANGUAGE plpgsql STABLE AS $$
+DECLARE r text;
+BEGIN
+	SELECT CAST(CAST(p.oid AS regprocedure) AS text) INTO r FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
+	WHERE n.nspname = sysibm.db2servername(coalesce(rschema, sysibm.db2name(current_schema()))) AND sysibm.db2specificname(p.oid) = specific;
+	IF r IS NULL THEN
+		RAISE EXCEPTION '"%.%" is an undefined name', rschema, specific USING ERRCODE = '42704';
+	END IF;
+	RETURN r;
+END $$;
+
+-- A table, view or materialized view as COMMENT ON names it (its kind and name).
+CREATE OR REPLACE FUNCTION sysibm.db2relation(relation text) RETURNS text LANGUAGE sql STABLE AS $$
+SELECT CASE c.relkind WHEN 'v' THEN 'VIEW ' WHEN 'm' THEN 'MATERIALIZED VIEW ' WHEN 'f' THEN 'FOREIGN TABLE ' ELSE 'TABLE ' END
+	|| CAST(CAST(c.oid AS regclass) AS text)
+FROM pg_class c WHERE c.oid = CAST(relation AS regclass) $$;
+
+-- CREATE OR REPLACE: drops the routine the statement replaces (of its specific name, else of its
+-- name and number of parameters), whose parameters may change.
+CREATE OR REPLACE PROCEDURE sysibm.db2replaceroutine(rschema text, name text, specific text, parms int, kind char)
+LANGUAGE plpgsql AS $$
+DECLARE r regprocedure;
+BEGIN
+	FOR r IN SELECT p.oid FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
+		WHERE n.nspname = sysibm.db2servername(coalesce(rschema, sysibm.db2name(current_schema())))
+			AND CASE WHEN specific IS NULL THEN p.proname = sysibm.db2servername(name) AND sysibm.db2parmcount(p) = parms
+				ELSE sysibm.db2specificname(p.oid) = specific END LOOP
+		EXECUTE CASE WHEN kind = 'P' THEN 'DROP PROCEDURE ' ELSE 'DROP FUNCTION ' END || r;
+		DELETE FROM sysibm.sysroutinesource WHERE routineid = r;
+	END LOOP;
+END $$;
+
+-- Records a routine just made: its signature as the server names it, specific name, statement,
+-- where its body starts.
+CREATE OR REPLACE PROCEDURE sysibm.db2routinesource(signature text, specific text, text text, body int, version text)
+LANGUAGE plpgsql AS $$
+BEGIN
+	INSERT INTO sysibm.sysroutinesource (routineid, specificname, text, text_body_offset)
+	VALUES (CAST(signature AS regprocedure), specific, text, body)
+	ON CONFLICT (routineid) DO UPDATE SET specificname = EXCLUDED.specificname, text = EXCLUDED.text, text_body_offset = EXCLUDED.text_body_offset;
+END $$;
+GRANT INSERT, UPDATE, DELETE ON sysibm.sysroutinesource TO PUBLIC;
+GRANT EXECUTE ON ALL PROCEDURES IN SCHEMA sysibm TO PUBLIC;
