@@ -1903,8 +1903,7 @@ namespace IBM.Data.Tools.Widgets
                                         // CommandType switches to Text because the call statement
                                         // now carries its own argument list, including DEFAULT
                                         // keywords.
-                                        command = "call "+vsCmd.DbCommandInst.CommandText + "(" + command + ")";
-                                        vsCmd.DbCommandInst.CommandText = command;
+                                        vsCmd.DbCommandInst.CommandText = "call "+vsCmd.DbCommandInst.CommandText + "(" + command + ")";
                                         vsCmd.DbCommandInst.CommandType = CommandType.Text;
                                     }//end if modified
                                     ds = vsCon.ProceduresFolderProvider.ExecuteRoutine(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.Commit, vsCmd);
@@ -1924,10 +1923,7 @@ namespace IBM.Data.Tools.Widgets
                                         vsCmd.DbCommandInst.CommandText = schemaName + "." + relname;
                                         if (vsCmd.DbCommandInst.GetType().Name.Equals("DB2Command"))
                                         {
-                                            if (command.Length > 0)
-                                                command = command.Substring(0, command.Length - 1);
-                                            command = "call " + vsCmd.DbCommandInst.CommandText + "(" + command + ")";
-                                            vsCmd.DbCommandInst.CommandText = command;
+                                            vsCmd.DbCommandInst.CommandText = "call " + vsCmd.DbCommandInst.CommandText + "(" + command + ")";
                                             vsCmd.DbCommandInst.CommandType = CommandType.Text;
                                         }//end if
                                     }//end if
@@ -1955,8 +1951,7 @@ namespace IBM.Data.Tools.Widgets
                                     {
                                         if (command.Length > 0)
                                             command = command.Substring(0, command.Length - 1);
-                                        command = "call " + vsCmd.DbCommandInst.CommandText + "(" + command + ")";
-                                        vsCmd.DbCommandInst.CommandText = command;
+                                        vsCmd.DbCommandInst.CommandText = "call " + vsCmd.DbCommandInst.CommandText + "(" + command + ")";
                                         vsCmd.DbCommandInst.CommandType = CommandType.Text;
                                     }//end if modified
                                     ds = vsCon.ProceduresFolderProvider.ExecuteRoutine(preScript.Text, schemaName, procSpecificName, postScript.Text, VSTransactionOption.Rollback, vsCmd);
@@ -1976,10 +1971,7 @@ namespace IBM.Data.Tools.Widgets
                                         vsCmd.DbCommandInst.CommandText = schemaName + "." + relname;
                                         if (vsCmd.DbCommandInst.GetType().Name.Equals("DB2Command"))
                                         {
-                                            if (command.Length > 0)
-                                                command = command.Substring(0, command.Length - 1);
-                                            command = "call " + vsCmd.DbCommandInst.CommandText + "(" + command + ")";
-                                            vsCmd.DbCommandInst.CommandText = command;
+                                            vsCmd.DbCommandInst.CommandText = "call " + vsCmd.DbCommandInst.CommandText + "(" + command + ")";
                                             vsCmd.DbCommandInst.CommandType = CommandType.Text; 
                                         }//end if
                                     }//end if
