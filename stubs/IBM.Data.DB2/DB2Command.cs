@@ -229,13 +229,17 @@ namespace IBM.Data.DB2
 			return null;
 		}
 
-		/// <summary>Whether the command calls a procedure (a CALL statement, or a stored procedure's name).</summary>
+		/// <summary>
+		/// Whether the command calls a procedure (a CALL statement, or a stored procedure's name); not
+		/// U2's CALL *PROGRAM, a query.
+		/// </summary>
 		private bool IsCall
 		{
 			get
 			{
 				List<SqlText.Token> t = SqlText.Tokenize(_commandText);
-				return _commandType == CommandType.StoredProcedure || SqlText.IsWord(t, SqlText.Next(t, -1), "CALL");
+				int first = SqlText.Next(t, -1), next = SqlText.Next(t, first);
+				return _commandType == CommandType.StoredProcedure || SqlText.IsWord(t, first, "CALL") && !(next >= 0 && t[next].Text == "*");
 			}
 		}
 

@@ -170,6 +170,99 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
+		public void RoutinesAsTheDesignersWriteThemRunWithTheirResultSetsAndOutputsAndDropByTheirSpecificNames()
+		{
+			string p = Table("P"), f = Table("F");
+			string error;
+			ArrayList returned;
+			Script("CREATE PROCEDURE " + p + " (IN PCT INTEGER, INOUT TOTAL INTEGER)\r\n\tSPECIFIC " + p + "S\r\n\tDYNAMIC RESULT SETS 1\r\nP1: BEGIN\r\n"
+				+ "DECLARE N INTEGER DEFAULT 2;\r\nDECLARE C1 CURSOR WITH RETURN FOR\r\n\tSELECT PCT * N AS TWICE FROM SYSIBM.SYSDUMMY1;\r\n"
+				+ "DECLARE EXIT HANDLER FOR SQLEXCEPTION\r\n\tSET TOTAL = -1;\r\nSET TOTAL = TOTAL * 100 / PCT;\r\nOPEN C1;\r\nEND P1\r\n@\r\n"
+				+ "GRANT EXECUTE ON SPECIFIC PROCEDURE " + p + "S TO PUBLIC\r\n@\r\n"
+				+ "CREATE FUNCTION " + f + " (\"PARAM1\" VARCHAR(256))\r\nRETURNS TABLE (\"COLUMN1\" INTEGER)\r\nSPECIFIC " + f + "S\r\nF1: BEGIN ATOMIC\r\nRETURN LENGTH(PARAM1);\r\nEND", out error, out returned);
+			Assert.Null(error);
+			DB2Parameter pct = new DB2Parameter("PCT", DB2Type.Integer);
+			DB2Parameter total = new DB2Parameter("TOTAL", DB2Type.Integer);
+			total.Direction = ParameterDirection.InputOutput;
+			foreach (int value in new[] { 5, 0 })
+			{
+				pct.Value = value;
+				total.Value = 3;
+				Requestor requestor = new Requestor();
+				Server.createTaskExecuteRoutine("DB2INST1." + p, ObjectType.SP,
+					new RuntimeSettingsRoutine(null, null, new ArrayList { pct, total }, DbCommitRollback.Commit), requestor, Manager, Conn()).RunSync(out error);
+
+				Assert.Null(error);
+				// 0: the division fails and the exit handler sets the output; no result set is open.
+				Assert.Equal(value == 5 ? 60 : -1, Convert.ToInt32(total.Value));
+				Assert.Equal(value == 5 ? 1 : 0, requestor.Results.Count(r => r.Tables.Count > 0 && r.Tables[0].Columns.Contains("TWICE")));
+			}
+			Assert.Equal(1, Convert.ToInt32(Scalar("SELECT RESULT_SETS FROM SYSCAT.PROCEDURES WHERE SPECIFICNAME = '" + p + "S'")));
+			Assert.Equal(5, Convert.ToInt32(Scalar("SELECT COLUMN1 FROM " + f + "('hello') AS T")));
+
+			// Server Explorer's Delete: DROP SPECIFIC of each.
+			Server.createTaskDeleteObject("DB2INST1", p + "S", ObjectType.SP, "PART009", DbPlatformName.UW, IntPtr.Zero, "", null, Manager, Conn()).RunSync(out error);
+			Assert.Null(error);
+			Server.createTaskDeleteObject("DB2INST1", f + "S", ObjectType.UDF, "PART009", DbPlatformName.UW, IntPtr.Zero, "", null, Manager, Conn()).RunSync(out error);
+			Assert.Null(error);
+			Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM SYSCAT.ROUTINES WHERE ROUTINENAME IN ('" + p + "', '" + f + "')")));
+		}
+
+		[Fact]
+		public void TheServersOtherDB2StatementsTakeEffect()
+		{
+			string t = Table("N"), v = Table("V");
+			string error;
+			ArrayList returned;
+			Script("CREATE TABLE " + t + " (ID INTEGER, NAME VARCHAR(10))@INSERT INTO " + t + " VALUES (1, 'one'), (2, 'two')@"
+				+ "CREATE VIEW " + v + " AS SELECT ID FROM " + t + "@COMMENT ON TABLE " + v + " IS 'a view'", out error, out returned);
+			try
+			{
+				Assert.Null(error);
+				Assert.Equal("a view", Scalar("SELECT REMARKS FROM SYSCAT.TABLES WHERE TABNAME = '" + v + "'"));
+				Assert.Equal("1", Scalar("XQUERY 1").ToString());
+				using (DB2Connection conn = new DB2Connection(ConnectionString))
+				{
+					conn.Open();
+					// Named markers take the parameters of their names.
+					DB2Command insert = new DB2Command("INSERT INTO " + t + " VALUES(@ID, @NAME)", conn);
+					insert.Parameters.Add("@NAME", "three");
+					insert.Parameters.Add("@ID", 3);
+					insert.ExecuteNonQuery();
+					DB2Command query = new DB2Command("SELECT NAME FROM " + t + " WHERE ID = @ID", conn);
+					query.Parameters.Add("@ID", 3);
+					DataTable rows = new DataTable();
+					new DB2DataAdapter(query).Fill(rows);
+					Assert.Equal("three", Assert.Single(rows.Rows.Cast<DataRow>())[0]);
+
+					// A reader left open, as the connection's CURRENT SCHEMA lookup leaves it, does not
+					// stop the connection's next command.
+					DB2DataReader open = new DB2Command("SELECT ID FROM " + t + " ORDER BY ID", conn).ExecuteReader();
+					open.Read();
+					Assert.Equal("DB2INST1", new DB2Command("VALUES CURRENT SCHEMA", conn).ExecuteScalar());
+					Assert.True(open.Read());
+					Assert.Equal(2, Convert.ToInt32(open[0]));
+				}
+
+				// z/OS: a procedure's active version changes debug mode; a version it lacks is refused.
+				using (DB2Connection zos = new DB2Connection(ConnectionString + ";ServerType=DB2"))
+				{
+					zos.Open();
+					new DB2Command("CREATE PROCEDURE " + v + " (IN A INTEGER)\r\nP1: BEGIN\r\nEND P1", zos).ExecuteNonQuery();
+					new DB2Command("ALTER PROCEDURE DB2INST1." + v + " ALTER ACTIVE VERSION ALLOW DEBUG MODE", zos).ExecuteNonQuery();
+					Assert.Equal("A", new DB2Command("SELECT DEBUG_MODE FROM SYSIBM.SYSROUTINES WHERE NAME = '" + v + "' AND ACTIVE = 'Y'", zos).ExecuteScalar());
+					Assert.Equal("42704", Assert.Throws<DB2Exception>(() => new DB2Command("ALTER PROCEDURE DB2INST1." + v + " ACTIVATE VERSION V9", zos).ExecuteNonQuery()).Errors[0].SQLState);
+					new DB2Command("DROP PROCEDURE " + v, zos).ExecuteNonQuery();
+				}
+			}
+			finally
+			{
+				Sql("DROP VIEW " + v);
+				Sql("DROP TABLE " + t);
+			}
+		}
+
+		[Fact]
 		public void ADroppedTableIsGoneFromTheServer()
 		{
 			string t = Table("D");

@@ -127,6 +127,7 @@ namespace IBM.Data.StandIn
 			// The options, up to the body: RETURNS, SPECIFIC, VERSION are kept; the others have no
 			// effect here. A PostgreSQL routine (AS ...) or one of another language is not this form.
 			string returns = null, specific = null, version = null;
+			int resultSets = 0;
 			int body = Next(t, close);
 			while (body >= 0 && !BodyStart(t, body))
 			{
@@ -153,6 +154,11 @@ namespace IBM.Data.StandIn
 				{
 					specific = Name(t, n)[1];
 					n = Next(t, NameEnd(t, n));
+				}
+				else if (u == "RESULT" && SqlText.IsWord(t, n, "SETS") && Next(t, n) >= 0)
+				{
+					int.TryParse(t[Next(t, n)].Text, out resultSets);
+					n = Next(t, Next(t, n));
 				}
 				else if (u == "VERSION" && n >= 0)
 				{
@@ -202,6 +208,9 @@ namespace IBM.Data.StandIn
 
 			List<string> cursors = new List<string>();
 			string plpgsql = Body(t, body, procedure, returns != null && returns.StartsWith("TABLE", StringComparison.OrdinalIgnoreCase), cursors);
+			// As many result sets as RESULT SETS says, at least one a cursor WITH RETURN.
+			for (int k = cursors.Count; k < resultSets; k++)
+				cursors.Add((k + 1).ToString());
 			foreach (string cursor in cursors)
 			{
 				parameters.Append(parameters.Length == 0 ? "" : ", ").Append("INOUT \"").Append(ResultSetPrefix).Append(cursor).Append("\" refcursor DEFAULT NULL");
