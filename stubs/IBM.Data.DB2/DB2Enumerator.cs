@@ -1,6 +1,8 @@
 // Stand-in for the DB2 ADO.NET provider's server and database discovery (DB2Enumerator,
 // DB2DataSourceEnumerator): the stand-in knows the server its setting names (DB2_CONNECTION_STRING,
-// see DB2ConnPool) and lists the databases that server holds.
+// see DB2ConnPool) and lists the databases that server holds. As DB2's discovery does, a server row
+// gives the host in ServerName and the port in ServiceName, and a database row adds DatabaseName and
+// DatabaseAlias.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -95,24 +97,28 @@ namespace IBM.Data.DB2
 			table.Columns.Add("InstanceName", typeof(string));
 			table.Columns.Add("IsClustered", typeof(bool));
 			table.Columns.Add("Version", typeof(string));
+			table.Columns.Add("ServiceName", typeof(string));
 			return table;
 		}
 
-		/// <summary>The servers that answer, one row each (ServerName host:port).</summary>
+		/// <summary>The servers that answer, one row each (ServerName the host, ServiceName the port).</summary>
 		public override DataTable GetDataSources()
 		{
 			DataTable table = Table();
 			foreach (DB2Enumerator.DB2EnumInstance inst in DB2Enumerator.InternalOperation3(0))
-				table.Rows.Add(inst.Server + ":" + inst.Port, null, false, null);
+				table.Rows.Add(inst.Server, null, false, null, inst.Port);
 			return table;
 		}
 
-		/// <summary>The databases of a server, one row each (the name in ServerName).</summary>
+		/// <summary>The databases of a server (host and port), one row each (DatabaseName and DatabaseAlias the name).</summary>
 		public DataTable GetDataSources(string server, string port, string user, string password)
 		{
 			DataTable table = Table();
-			foreach (DB2Enumerator.DB2EnumDatabase db in DB2Enumerator.InternalOperation2(new DB2Enumerator.DB2EnumInstance(server, port), user, password))
-				table.Rows.Add(db.Database, null, false, null);
+			table.Columns.Add("DatabaseName", typeof(string));
+			table.Columns.Add("DatabaseAlias", typeof(string));
+			DB2Enumerator.DB2EnumInstance instance = new DB2Enumerator.DB2EnumInstance(server, string.IsNullOrEmpty(port) ? ConnectionStringMap.DefaultPort.ToString() : port);
+			foreach (DB2Enumerator.DB2EnumDatabase db in DB2Enumerator.InternalOperation2(instance, user, password))
+				table.Rows.Add(instance.Server, null, false, null, instance.Port, db.Database, db.Database);
 			return table;
 		}
 	}

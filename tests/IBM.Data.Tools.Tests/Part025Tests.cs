@@ -3,6 +3,9 @@
 // strings with their inserts).
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.Package.Common;
 using IBM.Data.Tools.Utilities.Common;
 using Microsoft.VisualStudio.Data;
@@ -13,6 +16,11 @@ namespace IBM.Data.Tools.Tests
 	public class Part025Tests
 	{
 		private static readonly Guid DB2Provider = new Guid("39B21764-295F-4DA0-88AF-41EF43E72AFB");
+
+		static Part025Tests()
+		{
+			Installation.Register();
+		}
 
 		private static DataProviderObjectFactory Factory()
 		{
@@ -45,6 +53,18 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(DataConnectionState.Open, connection.State);
 			Assert.StartsWith("DB2/", support.DbPlatformName);
 			Assert.Equal("DB2/LUW", UIUtilities.getServerPlatformType(support.DbPlatformName));
+		}
+
+		[Fact]
+		public void AddConnectionDiscoversTheServerWithItsPortAndTheServersDatabases()
+		{
+			VSProvider provider = new VSProviderFactory().CreateProvider("IBM.Data.DB2");
+			DataSet servers = provider.GetDiscoveryServers().GetDiscoveredObjectDataSet();
+			Assert.Equal(new[] { "127.0.0.1:50000" }, servers.Tables[0].Rows.Cast<DataRow>().Select(r => (string)r["ServerName"]));
+
+			// As the page hands them on: the host and the port of the server chosen.
+			DataSet databases = provider.GetDiscoveryDatabases().GetDiscoveredObjectDataSet("127.0.0.1", "50000", "db2inst1", "db2inst1");
+			Assert.Contains("SAMPLE", databases.Tables[0].Rows.Cast<DataRow>().Select(r => (string)r["DbName"]));
 		}
 
 		[Theory]

@@ -177,7 +177,8 @@ namespace IBM.Data.Tools.Provider.Common
         }
 
         /// <summary>
-        /// Discovers the databases of the server given when the list opens.
+        /// Discovers the databases of the server given (host:port, as the server list gives it)
+        /// when the list opens, as the user and password given see them.
         /// </summary>
         private void dbCombo_DropDown(object sender, EventArgs e)
         {
@@ -187,9 +188,10 @@ namespace IBM.Data.Tools.Provider.Common
             }
             try
             {
+                string[] server = serverCombo.Text.Split(':');
                 TaskServerDataAccess taskServer = new TaskServerDataAccess();
                 TaskDiscoverDatabases task = taskServer.createTaskDiscoverDatabases(vsProvider.GetDiscoveryDatabases(),
-                    serverCombo.Text, new AddConnTaskListener(this), VSServiceProvider.TaskManagerInst);
+                    server[0], server.Length > 1 ? server[1] : null, userText.Text, passwordText.Text, new AddConnTaskListener(this), VSServiceProvider.TaskManagerInst);
                 task.RunAsync();
             }
             catch (Exception ex)
