@@ -277,7 +277,7 @@ namespace IBM.Data.DB2
 						SetOutputs(r);
 					behavior |= CommandBehavior.SchemaOnly;
 				}
-				return new DB2DataReader(cmd, cmd.ExecuteReader(behavior & ~CommandBehavior.CloseConnection), (behavior & CommandBehavior.CloseConnection) != 0 ? _connection : null);
+				return new DB2DataReader(cmd, cmd.ExecuteReader(behavior & ~CommandBehavior.CloseConnection), (behavior & CommandBehavior.CloseConnection) != 0 ? _connection : null, _connection.CacheData);
 			}
 			catch (Exception e)
 			{

@@ -1,9 +1,13 @@
 // Stand-in for the DB2 ADO.NET provider's DB2DataReader: reads the rows the PostgreSQL server that
-// stands in for DB2 gives back, with names and type names as DB2 gives them.
+// stands in for DB2 gives back, with names and type names as DB2 gives them; an XML column's value
+// comes back as DB2Xml (GetDB2Xml).
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Text;
+using IBM.Data.DB2Types;
 using IBM.Data.StandIn;
 using Npgsql;
 
@@ -14,12 +18,16 @@ namespace IBM.Data.DB2
 		private readonly NpgsqlCommand _cmd;
 		private readonly NpgsqlDataReader _reader;
 		private readonly DB2Connection _closeWith;
+		private readonly bool _cacheData;
+		// The XML values handed out on the current row: they leave it with the reader.
+		private readonly List<DB2Xml> _xml = new List<DB2Xml>();
 
-		internal DB2DataReader(NpgsqlCommand cmd, NpgsqlDataReader reader, DB2Connection closeWith)
+		internal DB2DataReader(NpgsqlCommand cmd, NpgsqlDataReader reader, DB2Connection closeWith, bool cacheData)
 		{
 			_cmd = cmd;
 			_reader = reader;
 			_closeWith = closeWith;
+			_cacheData = cacheData;
 		}
 
 		/// <summary>DB2's name of a server data type.</summary>
@@ -108,8 +116,29 @@ namespace IBM.Data.DB2
 		public override object GetValue(int ordinal) { return _reader.GetValue(ordinal); }
 		public override int GetValues(object[] values) { return _reader.GetValues(values); }
 		public override bool IsDBNull(int ordinal) { return _reader.IsDBNull(ordinal); }
-		public override bool NextResult() { return _reader.NextResult(); }
-		public override bool Read() { return _reader.Read(); }
+		public override bool NextResult() { LeaveRow(); return _reader.NextResult(); }
+		public override bool Read() { LeaveRow(); return _reader.Read(); }
+
+		/// <summary>
+		/// An XML column's value (its document as UTF-8), DB2Xml.Null for NULL; unless the
+		/// connection caches data (DB2Connection.CacheData) it is read once, before the reader
+		/// leaves the row.
+		/// </summary>
+		public DB2Xml GetDB2Xml(int ordinal)
+		{
+			if (_reader.IsDBNull(ordinal))
+				return DB2Xml.Null;
+			DB2Xml value = new DB2Xml(Encoding.UTF8.GetBytes(_reader.GetString(ordinal)), _cacheData);
+			_xml.Add(value);
+			return value;
+		}
+
+		private void LeaveRow()
+		{
+			foreach (DB2Xml value in _xml)
+				value.OutOfScope = true;
+			_xml.Clear();
+		}
 
 		public override int GetOrdinal(string name)
 		{
@@ -161,6 +190,7 @@ namespace IBM.Data.DB2
 
 		public override void Close()
 		{
+			LeaveRow();
 			if (!_reader.IsClosed)
 				_reader.Close();
 			_cmd.Dispose();
