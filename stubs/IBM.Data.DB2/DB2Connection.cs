@@ -377,10 +377,26 @@ namespace IBM.Data.DB2
 		/// <summary>
 		/// The "Tables" and "Procedures" collections, read from the catalog: catalog, schema and name
 		/// columns first (Tables adds TABLE_TYPE: SYSTEM TABLE for the SYS schemas, VIEW or TABLE);
-		/// the schema and name restrictions are LIKE patterns.
+		/// the schema and name restrictions are LIKE patterns. "DataSourceInformation": the server's
+		/// product (ServerType) and version.
 		/// </summary>
+		public override DataTable GetSchema(string collectionName)
+		{
+			return GetSchema(collectionName, null);
+		}
+
 		public override DataTable GetSchema(string collectionName, string[] restrictionValues)
 		{
+			if (string.Equals(collectionName, DbMetaDataCollectionNames.DataSourceInformation, StringComparison.OrdinalIgnoreCase))
+			{
+				CheckOpen();
+				DataTable information = new DataTable(collectionName);
+				information.Columns.Add("DataSourceProductName", typeof(string));
+				information.Columns.Add("DataSourceProductVersion", typeof(string));
+				information.Columns.Add("DataSourceProductVersionNormalized", typeof(string));
+				information.Rows.Add(_serverType, _serverVersion, _serverVersion);
+				return information;
+			}
 			string sql;
 			if (string.Equals(collectionName, "Tables", StringComparison.OrdinalIgnoreCase))
 				sql = "SELECT CAST(NULL AS VARCHAR(128)) AS TABLE_CATALOG, TABSCHEMA AS TABLE_SCHEMA, TABNAME AS TABLE_NAME,"

@@ -53,6 +53,15 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(DataConnectionState.Open, connection.State);
 			Assert.StartsWith("DB2/", support.DbPlatformName);
 			Assert.Equal("DB2/LUW", UIUtilities.getServerPlatformType(support.DbPlatformName));
+
+			// Its data source information: DDEX's standard properties from the open connection,
+			// the provider's own, and no value for one the provider adds without a branch.
+			DB2DataSourceInformation information = new DB2DataSourceInformation(connection);
+			Assert.Equal("DB2/NT", information["DataSourceName"]);
+			Assert.Equal(support.DbPlatformName, information["DataSourceProductName"]);
+			Assert.Equal("10.05.0000", information["DataSourceVersion"]);
+			Assert.Equal("\"", information["IdentifierOpenQuote"]);
+			Assert.Null(information["IndexSupported"]);
 		}
 
 		[Fact]

@@ -9,16 +9,21 @@ using System.Data.Common;
 namespace Microsoft.VisualStudio.Data.AdoDotNet
 {
 	/// <summary>
-	/// Data source information read from the ADO.NET connection: its DataSourceInformation
-	/// schema collection, its data source version and its database.
+	/// Data source information read from the ADO.NET connection: DDEX's standard properties (its
+	/// data source, product name, version and database).
 	/// </summary>
 	public class AdoDotNetDataSourceInformation : DataSourceInformation
 	{
 		private DataTable _dataSourceInformation;
 
+		/// <summary>With DDEX's standard properties, whose values come from the open connection.</summary>
 		public AdoDotNetDataSourceInformation(DataConnection connection)
 			: base(connection)
 		{
+			AddProperty("DataSourceName");
+			AddProperty("DataSourceProductName");
+			AddProperty("DataSourceVersion");
+			AddProperty("DefaultCatalog");
 		}
 
 		public AdoDotNetDataSourceInformation(DataConnection connection, ICollection propertyNames)
@@ -56,41 +61,38 @@ namespace Microsoft.VisualStudio.Data.AdoDotNet
 		}
 
 		/// <summary>
-		/// "DataSourceVersion" and "DefaultCatalog" come from the connection (ServerVersion,
-		/// Database); any other property from the like-named column of the DataSourceInformation
-		/// collection.
+		/// The standard properties: "DataSourceName", "DataSourceVersion" and "DefaultCatalog" come
+		/// from the open connection (DataSource, ServerVersion, Database), "DataSourceProductName"
+		/// from its DataSourceInformation collection; any other property is the base's.
 		/// </summary>
 		protected override object RetrieveValue(string propertyName)
 		{
-			if (Connection == null)
+			if (string.Equals(propertyName, "DataSourceProductName", StringComparison.OrdinalIgnoreCase))
 			{
-				return null;
+				DataTable table = DataSourceInformation;
+				return table != null && table.Rows.Count > 0 && table.Columns.Contains(propertyName) && table.Rows[0][propertyName] != DBNull.Value
+					? table.Rows[0][propertyName] : null;
 			}
-			if (string.Equals(propertyName, "DataSourceVersion", StringComparison.OrdinalIgnoreCase)
-				|| string.Equals(propertyName, "DefaultCatalog", StringComparison.OrdinalIgnoreCase))
+			if (Connection == null || !(string.Equals(propertyName, "DataSourceName", StringComparison.OrdinalIgnoreCase)
+				|| string.Equals(propertyName, "DataSourceVersion", StringComparison.OrdinalIgnoreCase)
+				|| string.Equals(propertyName, "DefaultCatalog", StringComparison.OrdinalIgnoreCase)))
 			{
-				DbConnection connection = Connection.GetLockedProviderObject(-1) as DbConnection;
-				try
+				return base.RetrieveValue(propertyName);
+			}
+			DbConnection connection = Connection.GetLockedProviderObject(-1) as DbConnection;
+			try
+			{
+				if (connection == null || connection.State != ConnectionState.Open)
 				{
-					if (connection == null || connection.State != ConnectionState.Open)
-					{
-						return null;
-					}
-					return propertyName.Equals("DefaultCatalog", StringComparison.OrdinalIgnoreCase)
-						? connection.Database : connection.ServerVersion;
+					return null;
 				}
-				finally
-				{
-					Connection.UnlockProviderObject();
-				}
+				return propertyName.Equals("DefaultCatalog", StringComparison.OrdinalIgnoreCase) ? connection.Database
+					: propertyName.Equals("DataSourceName", StringComparison.OrdinalIgnoreCase) ? connection.DataSource : connection.ServerVersion;
 			}
-			DataTable table = DataSourceInformation;
-			if (table != null && table.Rows.Count > 0 && table.Columns.Contains(propertyName))
+			finally
 			{
-				object value = table.Rows[0][propertyName];
-				return value == DBNull.Value ? null : value;
+				Connection.UnlockProviderObject();
 			}
-			return null;
 		}
 	}
 }
