@@ -1,6 +1,7 @@
 // Stand-in for the DB2 ADO.NET provider's DB2Connection: a connection to the PostgreSQL server that
 // stands in for DB2 (stubs/db2-server.sh), through Npgsql; it answers as DB2 for Linux/Unix/Windows,
-// or as the server its connection string's ServerType setting names (StandIn/Platform.cs).
+// or as the server its connection string's ServerType setting names (StandIn/Platform.cs), at the
+// server's level or at the version the setting DB2_SERVER_VERSION (environment) gives.
 using System;
 using System.Data;
 using System.Data.Common;
@@ -157,7 +158,7 @@ namespace IBM.Data.DB2
 			}
 		}
 
-		/// <summary>The server's version as DB2 gives it, vv.rr.mmmm (from SYSIBM.SYSVERSIONS).</summary>
+		/// <summary>The server's version as DB2 gives it, vv.rr.mmmm (from SYSIBM.SYSVERSIONS, or DB2_SERVER_VERSION).</summary>
 		public override string ServerVersion
 		{
 			get
@@ -283,7 +284,8 @@ namespace IBM.Data.DB2
 				using (NpgsqlDataReader r = cmd.ExecuteReader())
 				{
 					r.Read();
-					int v = Convert.ToInt32(r.GetValue(0));
+					string version = Environment.GetEnvironmentVariable("DB2_SERVER_VERSION");
+					int v = string.IsNullOrEmpty(version) ? Convert.ToInt32(r.GetValue(0)) : Level(version);
 					_serverVersion = string.Format("{0:00}.{1:00}.{2:0000}", v / 1000000, v / 10000 % 100, v % 10000);
 					_serverType = Platform.ServerType(_connectionString) ?? PlatformOf(r.GetString(1));
 				}
@@ -306,6 +308,16 @@ namespace IBM.Data.DB2
 			object persist;
 			if (!ConnectionStringMap.Parse(_connectionString).TryGetValue("Persist Security Info", out persist) || !"true".Equals(persist as string, StringComparison.OrdinalIgnoreCase))
 				_hidePassword = true;
+		}
+
+		/// <summary>The level (vvrrmmmm) of a version v[.r[.m]], e.g. 9.1 -> 09010000.</summary>
+		private static int Level(string version)
+		{
+			string[] parts = version.Trim().Split('.');
+			int level = 0;
+			for (int i = 0; i < 3; i++)
+				level = level * (i == 2 ? 10000 : 100) + (i < parts.Length ? int.Parse(parts[i]) : 0);
+			return level;
 		}
 
 		/// <summary>DB2's name for the platform a server's version() text names.</summary>
