@@ -724,9 +724,9 @@ namespace IBM.Data.Tools.db2vcxml
 
 
         /// <summary>
-        /// Global settings live under DATACONNECTIONS/ToolsSettings, but a missing ToolsSettings is
-        /// appended to the root element itself. This works when the root is DATACONNECTIONS;
-        /// otherwise later lookups will not find the new node.
+        /// Global settings live under the root element's ToolsSettings (DATACONNECTIONS of the
+        /// object model's cache, VSCACHES of the VS cache); a missing ToolsSettings is appended to
+        /// the root element.
         /// </summary>
         internal static bool getOrCreateNode(string settingTag, XmlDocument dom, out XmlNode node)
         {
@@ -736,7 +736,7 @@ namespace IBM.Data.Tools.db2vcxml
             {
                 XmlNode dconNode, dType, tsNode;
                 string xPath;
-                xPath = CacheElem.DATACONNECTION.ToString() + "S/" + "ToolsSettings";
+                xPath = "*/" + "ToolsSettings";
                 node = dom.SelectSingleNode(xPath);
                 if (node == null)
                 {
@@ -775,7 +775,7 @@ namespace IBM.Data.Tools.db2vcxml
                 return bRC;
             }
             string xPath;
-            xPath = CacheElem.DATACONNECTION.ToString() + "S/" + "ToolsSettings" + "/" + settingTag;
+            xPath = "*/" + "ToolsSettings" + "/" + settingTag;
             node = dom.SelectSingleNode(xPath);
             if (node != null)
             {
