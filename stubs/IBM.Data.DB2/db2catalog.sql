@@ -376,7 +376,8 @@ CREATE OR REPLACE VIEW syscat.procparms AS
 SELECT routineschema AS procschema, routinename AS procname, specificname, CAST(NULL AS varchar) AS servername,
 	ordinal, parmname, typeschema, typename, length, scale, codepage,
 	CAST(CASE rowtype WHEN 'O' THEN 'OUT' WHEN 'B' THEN 'INOUT' ELSE 'IN' END AS varchar(5)) AS parm_mode,
-	locator AS as_locator, target_typeschema, target_typename, scope_tabschema, scope_tabname, remarks
+	locator AS as_locator, target_typeschema, target_typename, scope_tabschema, scope_tabname, remarks,
+	CAST('Y' AS char(1)) AS nulls, CAST(0 AS smallint) AS dbcs_codepage
 FROM syscat.routineparms WHERE routinetype = 'P';
 
 CREATE OR REPLACE VIEW syscat.functions AS

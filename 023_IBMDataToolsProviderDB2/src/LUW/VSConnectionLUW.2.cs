@@ -413,7 +413,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 			ListOfFeatures.SetFeature(ProviderFeature.ContentBrowseRestrictions, SupportEnum.Supported);
 			ListOfFeatures.SetFeature(ProviderFeature.Permissions, SupportEnum.Supported);
 			ListOfFeatures.SetFeature(ProviderFeature.Functions, SupportEnum.Supported);
-			ListOfFeatures.SetFeature(ProviderFeature.SPDebug, SupportEnum.Supported);
+			ListOfFeatures.SetFeature(ProviderFeature.Debug_SP, SupportEnum.Supported);
 			ListOfFeatures.SetFeature(ProviderFeature.SerialDefaultValue, SupportEnum.Supported);
 			ListOfFeatures.SetFeature(ProviderFeature.GroupSearch, SupportEnum.Supported);
 			ListOfFeatures.SetFeature(ProviderFeature.UserObjectSearch, SupportEnum.Supported);

@@ -351,7 +351,6 @@ namespace IBM.Data.Tools.Provider.Common
     RowID,
     SCHEMAS,
     SCHEMA_SUPPORTED,
-    SPDebug,
     SPMove,
     SPPARAM_ADD_RESULTSETPOINTER,
     SPPARAM_TIMESTAMPPRECISION,
