@@ -1,6 +1,8 @@
 #!/usr/bin/env bash
 # Stand-in for the DB2 server: starts a private PostgreSQL cluster on 127.0.0.1:50000 with database
-# SAMPLE, a user, and DB2's catalog views (stubs/IBM.Data.DB2/db2catalog.sql). The stand-in provider
+# SAMPLE, a user, DB2's catalog views (stubs/IBM.Data.DB2/db2catalog.sql), the data web services'
+# catalog (SYSWS) and database WEBSVCS, enabled for web services (DB2EAS's routines;
+# db2webservices.sql). The stand-in provider
 # (stubs/IBM.Data.DB2) hands the add-in's SQL on to it. Databases SAMPLE_ZOS, SAMPLE_I and SAMPLE_U2
 # hold the catalogs of DB2 for z/OS, DB2 for IBM i and U2 (zoscatalog.sql, ibmicatalog.sql,
 # u2catalog.sql), for connections whose ServerType setting names those servers. The same server
@@ -66,10 +68,15 @@ psql_pg -d SAMPLE -v u="$user" -c "SELECT 1" >/dev/null
 psql_pg -d SAMPLE -v u="$user" <<'SQL'
 SELECT format('CREATE SCHEMA IF NOT EXISTS %I AUTHORIZATION %I', :'u', :'u') \gexec
 SQL
-# DB2's catalog (SYSCAT, SYSIBM, SYSPROC), loaded into template1 too so that databases created
-# through the stand-in have it.
-for db in SAMPLE template1; do
+# The database web services are enabled on (the web services runtime's routines, DB2EAS), beside SAMPLE.
+psql_pg -d postgres -v u="$user" <<'SQL'
+SELECT format('CREATE DATABASE %I OWNER %I', 'WEBSVCS', :'u') WHERE NOT EXISTS (SELECT 1 FROM pg_database WHERE datname = 'WEBSVCS') \gexec
+SQL
+# DB2's catalog (SYSCAT, SYSIBM, SYSPROC) and the data web services' catalog (SYSWS), loaded into
+# template1 too so that databases created through the stand-in have them; WEBSVCS holds the runtime.
+for db in SAMPLE template1 WEBSVCS; do
 	psql_pg -d "$db" -f "$here/IBM.Data.DB2/db2catalog.sql" >/dev/null
+	psql_pg -d "$db" -v runtime="$([ "$db" = WEBSVCS ] && echo true || echo false)" -f "$here/IBM.Data.DB2/db2webservices.sql" >/dev/null
 done
 # The session manager that SYSPROC.DBG_RunSessionManager starts (stubs/db2dbgm, built with the
 # solution).
@@ -101,4 +108,4 @@ psql_pg -d "$ifxdb" -v u="$user" <<'SQL'
 SELECT format('CREATE SCHEMA IF NOT EXISTS %I AUTHORIZATION %I', :'u', :'u') \gexec
 SQL
 psql_pg -d "$ifxdb" -f "$here/IBM.Data.Informix/ifxcatalog.sql" >/dev/null
-echo "DB2 stand-in server: 127.0.0.1:$port database SAMPLE user $user; z/OS, IBM i, U2: SAMPLE_ZOS, SAMPLE_I, SAMPLE_U2; Informix: $ifxdb"
+echo "DB2 stand-in server: 127.0.0.1:$port database SAMPLE user $user; web services: WEBSVCS; z/OS, IBM i, U2: SAMPLE_ZOS, SAMPLE_I, SAMPLE_U2; Informix: $ifxdb"

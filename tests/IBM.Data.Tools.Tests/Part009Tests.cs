@@ -46,8 +46,13 @@ namespace IBM.Data.Tools.Tests
 		/// </summary>
 		private static ModelConn Conn()
 		{
+			return Conn(new DB2ConnectionStringBuilder(ConnectionString).Database);
+		}
+
+		private static ModelConn Conn(string database)
+		{
 			DB2ConnectionStringBuilder cs = new DB2ConnectionStringBuilder(ConnectionString);
-			ModelConn mc = new ModelConn("PART009", cs.Database, cs.UserID, cs.Password, "DB2INST1");
+			ModelConn mc = new ModelConn("PART009", database, cs.UserID, cs.Password, "DB2INST1");
 			mc.ServerName = cs.Server;
 			mc.PlatformName = DbPlatformName.UW;
 			return mc;
@@ -287,24 +292,20 @@ namespace IBM.Data.Tools.Tests
 		[Fact]
 		public void AWebServiceDeploysThroughTheServersRoutineWhichGivesItsUrlOrItsError()
 		{
-			// The routine the WORF runtime installs on an enabled server, answering as it does.
-			Sql("CREATE SCHEMA IF NOT EXISTS DB2EAS");
-			Sql("CREATE OR REPLACE PROCEDURE DB2EAS.CREATEDADXWEBSERVICE(FILENAME VARCHAR, CONTENT TEXT, DBNAME VARCHAR, UID VARCHAR, PWD VARCHAR,"
-				+ " SERVER VARCHAR, PORT INTEGER, INOUT URL VARCHAR, INOUT OUTMSG VARCHAR, INOUT OUTRC INTEGER) LANGUAGE plpgsql AS $$ BEGIN"
-				+ " IF CONTENT = '' THEN OUTRC := 8; OUTMSG := 'no content'; ELSE OUTRC := 0; OUTMSG := 'deployed'; URL := 'http://' || SERVER || '/worf/' || FILENAME; END IF; END $$");
+			// The routine of the web services runtime, on the database the server enables for it.
 			Requestor requestor = new Requestor();
 			string error;
 			TaskDeployWebService task = Server.createTaskDeployWebService("p009.dadx", "<DADX/>",
-				new RuntimeSettingsRoutine(null, null, null, DbCommitRollback.Commit), requestor, Manager, Conn(), Conn());
+				new RuntimeSettingsRoutine(null, null, null, DbCommitRollback.Commit), requestor, Manager, Conn("WEBSVCS"), Conn());
 			task.RunSync(out error);
 			Assert.Null(error);
 			Assert.Equal((int)TaskCompletionCode.SUCCESS, requestor.Code);
-			Assert.Equal("http://127.0.0.1/worf/p009.dadx", task.url);
+			Assert.Equal("http://127.0.0.1/DB2WebServices/SAMPLE/p009.dadx/TEST", task.url);
 
 			task = Server.createTaskDeployWebService("p009.dadx", "",
-				new RuntimeSettingsRoutine(null, null, null, DbCommitRollback.Commit), requestor, Manager, Conn(), Conn());
+				new RuntimeSettingsRoutine(null, null, null, DbCommitRollback.Commit), requestor, Manager, Conn("WEBSVCS"), Conn());
 			task.RunSync(out error);
-			Assert.Equal("8:no content", error);
+			Assert.Equal("8:The DADX file p009.dadx has no content.", error);
 			Assert.Equal((int)TaskCompletionCode.FAIL, requestor.Code);
 		}
 

@@ -76,6 +76,59 @@ namespace IBM.Data.Tools.Tests
 			Assert.Contains("SAMPLE", databases.Tables[0].Rows.Cast<DataRow>().Select(r => (string)r["DbName"]));
 		}
 
+		[Fact]
+		public void AWebServiceDeployedOnTheEnabledDatabaseIsRedeployedAndRemovedByTheGroupAndFileOfItsUrl()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+			// The database web services are enabled on, as the enable dialog keeps it.
+			Assert.True(IBMWSUtils.setEnableInfo(connectionString.Replace("SAMPLE", "WEBSVCS")));
+			IBM.Data.DB2.DB2Connection db2 = new IBM.Data.DB2.DB2Connection(connectionString);
+			db2.Open();
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db2);
+			// The user's password, as the add-in keeps it for its connection.
+			connection.DataConn.Password = new IBM.Data.DB2.DB2ConnectionStringBuilder(connectionString).Password;
+			Task.Common.TaskServerDataAccess server = new Task.Common.TaskServerDataAccess();
+			Task.Common.TaskManager manager = Task.Common.TaskManager.createTaskManager();
+			string error;
+
+			Task.Common.TaskDeployWebService deploy = server.createTaskDeployWS("P025_STAFF", "<DADX/>", connection, server, manager);
+			deploy.RunSync(out error);
+			Assert.Null(error);
+			string file, group;
+			Assert.True(IBMWSUtils.getGroupFromUrl(deploy.URL, out file, out group));
+			Assert.Equal("P025_STAFF.dadx", file);
+			Assert.Equal("SAMPLE", group);
+
+			Task.Common.TaskReplaceWebService replace = server.createTaskReplaceWS(file, "<DADX></DADX>", group, connection, server, manager);
+			replace.RunSync(out error);
+			Assert.Null(error);
+			Assert.Equal(deploy.URL, replace.URL);
+			server.createTaskRemoveWS(file, group, connection, server, manager).RunSync(out error);
+			Assert.Null(error);
+		}
+
+		[Theory]
+		[InlineData("8.2", "VSConnectionLUW", false)]
+		[InlineData("9.1", "VSConnectionLUWv91", false)]
+		[InlineData("9.7", "VSConnectionLUWv97", true)]
+		public void TheServersVersionPicksTheConnectionClassAndWhetherItHasWebServices(string version, string connectionClass, bool webServices)
+		{
+			Environment.SetEnvironmentVariable("DB2_SERVER_VERSION", version);
+			try
+			{
+				IBM.Data.DB2.DB2Connection db2 = new IBM.Data.DB2.DB2Connection(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+					?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+				VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db2);
+				Assert.Equal(connectionClass, connection.GetType().Name);
+				Assert.Equal(webServices, connection.IsWSSupported());
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("DB2_SERVER_VERSION", null);
+			}
+		}
+
 		[Theory]
 		[InlineData("DB2AS400", "DB2/I")]
 		[InlineData("db2", "DB2/ZOS")]
