@@ -277,7 +277,7 @@ namespace IBM.Data.DB2
 							outputs[k++].Value = r.GetValue(i);
 					}
 				}
-				DB2DataReader result = new DB2DataReader(null, null, null);
+				DB2DataReader result = new DB2DataReader(null, null, null, _connection.CacheData);
 				if (cursors.Count > 0)
 				{
 					StringBuilder fetch = new StringBuilder(), close = new StringBuilder();
@@ -287,7 +287,7 @@ namespace IBM.Data.DB2
 						close.Append("CLOSE \"").Append(cursor.Replace("\"", "\"\"")).Append("\";");
 					}
 					NpgsqlCommand rows = new NpgsqlCommand(fetch.ToString(), _connection.ServerConnection);
-					result = new DB2DataReader(rows, rows.ExecuteReader(), null);
+					result = new DB2DataReader(rows, rows.ExecuteReader(), null, _connection.CacheData);
 					result.Buffer();
 					if (own == null)
 						using (NpgsqlCommand done = new NpgsqlCommand(close.ToString(), _connection.ServerConnection))
@@ -363,7 +363,7 @@ namespace IBM.Data.DB2
 					reader.CloseWith((behavior & CommandBehavior.CloseConnection) != 0 ? _connection : null);
 				}
 				else
-					reader = new DB2DataReader(cmd, cmd.ExecuteReader(behavior & ~CommandBehavior.CloseConnection), (behavior & CommandBehavior.CloseConnection) != 0 ? _connection : null);
+					reader = new DB2DataReader(cmd, cmd.ExecuteReader(behavior & ~CommandBehavior.CloseConnection), (behavior & CommandBehavior.CloseConnection) != 0 ? _connection : null, _connection.CacheData);
 				_connection.Reading(reader);
 				return reader;
 			}

@@ -1,11 +1,14 @@
 // Stand-in for the DB2 ADO.NET provider's DB2DataReader: reads the rows the PostgreSQL server that
 // stands in for DB2 gives back, with names and type names as DB2 gives them; the rows are read into
-// memory when the connection runs another command meanwhile (DB2DataReader.Buffer).
+// memory when the connection runs another command meanwhile (DB2DataReader.Buffer); an XML column's
+// value comes back as DB2Xml (GetDB2Xml).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Text;
+using IBM.Data.DB2Types;
 using IBM.Data.StandIn;
 using Npgsql;
 
@@ -21,13 +24,17 @@ namespace IBM.Data.DB2
 		private List<DataTable> _schemas;
 		private int _result;
 		private bool _onRow;
+		private readonly bool _cacheData;
+		// The XML values handed out on the current row: they leave it with the reader.
+		private readonly List<DB2Xml> _xml = new List<DB2Xml>();
 
 		/// <summary>A reader of the server's rows; with no reader, one of no result set.</summary>
-		internal DB2DataReader(NpgsqlCommand cmd, NpgsqlDataReader reader, DB2Connection closeWith)
+		internal DB2DataReader(NpgsqlCommand cmd, NpgsqlDataReader reader, DB2Connection closeWith, bool cacheData)
 		{
 			_cmd = cmd;
 			_reader = reader;
 			_closeWith = closeWith;
+			_cacheData = cacheData;
 			if (reader == null)
 			{
 				_reader = new DataTableReader(new DataTable());
@@ -172,6 +179,7 @@ namespace IBM.Data.DB2
 		public override bool IsDBNull(int ordinal) { return _reader.IsDBNull(ordinal); }
 		public override bool NextResult()
 		{
+			LeaveRow();
 			_onRow = false;
 			if (!_reader.NextResult())
 				return false;
@@ -181,12 +189,34 @@ namespace IBM.Data.DB2
 
 		public override bool Read()
 		{
+			LeaveRow();
 			return _onRow = _reader.Read();
 		}
 
 		private string ServerTypeName(int ordinal)
 		{
 			return _types == null ? _reader.GetDataTypeName(ordinal) : _types[_result][ordinal];
+		}
+
+		/// <summary>
+		/// An XML column's value (its document as UTF-8), DB2Xml.Null for NULL; unless the
+		/// connection caches data (DB2Connection.CacheData) it is read once, before the reader
+		/// leaves the row.
+		/// </summary>
+		public DB2Xml GetDB2Xml(int ordinal)
+		{
+			if (_reader.IsDBNull(ordinal))
+				return DB2Xml.Null;
+			DB2Xml value = new DB2Xml(Encoding.UTF8.GetBytes(_reader.GetString(ordinal)), _cacheData);
+			_xml.Add(value);
+			return value;
+		}
+
+		private void LeaveRow()
+		{
+			foreach (DB2Xml value in _xml)
+				value.OutOfScope = true;
+			_xml.Clear();
 		}
 
 		public override int GetOrdinal(string name)
@@ -241,6 +271,7 @@ namespace IBM.Data.DB2
 
 		public override void Close()
 		{
+			LeaveRow();
 			if (!_reader.IsClosed)
 				_reader.Close();
 			if (_cmd != null)

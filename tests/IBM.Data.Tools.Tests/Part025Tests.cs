@@ -3,6 +3,9 @@
 // strings with their inserts).
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.Package.Common;
 using IBM.Data.Tools.Utilities.Common;
 using Microsoft.VisualStudio.Data;
@@ -13,6 +16,11 @@ namespace IBM.Data.Tools.Tests
 	public class Part025Tests
 	{
 		private static readonly Guid DB2Provider = new Guid("39B21764-295F-4DA0-88AF-41EF43E72AFB");
+
+		static Part025Tests()
+		{
+			Installation.Register();
+		}
 
 		private static DataProviderObjectFactory Factory()
 		{
@@ -45,6 +53,80 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(DataConnectionState.Open, connection.State);
 			Assert.StartsWith("DB2/", support.DbPlatformName);
 			Assert.Equal("DB2/LUW", UIUtilities.getServerPlatformType(support.DbPlatformName));
+
+			// Its data source information: DDEX's standard properties from the open connection,
+			// the provider's own, and no value for one the provider adds without a branch.
+			DB2DataSourceInformation information = new DB2DataSourceInformation(connection);
+			Assert.Equal("DB2/NT", information["DataSourceName"]);
+			Assert.Equal(support.DbPlatformName, information["DataSourceProductName"]);
+			Assert.Equal("10.05.0000", information["DataSourceVersion"]);
+			Assert.Equal("\"", information["IdentifierOpenQuote"]);
+			Assert.Null(information["IndexSupported"]);
+		}
+
+		[Fact]
+		public void AddConnectionDiscoversTheServerWithItsPortAndTheServersDatabases()
+		{
+			VSProvider provider = new VSProviderFactory().CreateProvider("IBM.Data.DB2");
+			DataSet servers = provider.GetDiscoveryServers().GetDiscoveredObjectDataSet();
+			Assert.Equal(new[] { "127.0.0.1:50000" }, servers.Tables[0].Rows.Cast<DataRow>().Select(r => (string)r["ServerName"]));
+
+			// As the page hands them on: the host and the port of the server chosen.
+			DataSet databases = provider.GetDiscoveryDatabases().GetDiscoveredObjectDataSet("127.0.0.1", "50000", "db2inst1", "db2inst1");
+			Assert.Contains("SAMPLE", databases.Tables[0].Rows.Cast<DataRow>().Select(r => (string)r["DbName"]));
+		}
+
+		[Fact]
+		public void AWebServiceDeployedOnTheEnabledDatabaseIsRedeployedAndRemovedByTheGroupAndFileOfItsUrl()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+			// The database web services are enabled on, as the enable dialog keeps it.
+			Assert.True(IBMWSUtils.setEnableInfo(connectionString.Replace("SAMPLE", "WEBSVCS")));
+			IBM.Data.DB2.DB2Connection db2 = new IBM.Data.DB2.DB2Connection(connectionString);
+			db2.Open();
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db2);
+			// The user's password, as the add-in keeps it for its connection.
+			connection.DataConn.Password = new IBM.Data.DB2.DB2ConnectionStringBuilder(connectionString).Password;
+			Task.Common.TaskServerDataAccess server = new Task.Common.TaskServerDataAccess();
+			Task.Common.TaskManager manager = Task.Common.TaskManager.createTaskManager();
+			string error;
+
+			Task.Common.TaskDeployWebService deploy = server.createTaskDeployWS("P025_STAFF", "<DADX/>", connection, server, manager);
+			deploy.RunSync(out error);
+			Assert.Null(error);
+			string file, group;
+			Assert.True(IBMWSUtils.getGroupFromUrl(deploy.URL, out file, out group));
+			Assert.Equal("P025_STAFF.dadx", file);
+			Assert.Equal("SAMPLE", group);
+
+			Task.Common.TaskReplaceWebService replace = server.createTaskReplaceWS(file, "<DADX></DADX>", group, connection, server, manager);
+			replace.RunSync(out error);
+			Assert.Null(error);
+			Assert.Equal(deploy.URL, replace.URL);
+			server.createTaskRemoveWS(file, group, connection, server, manager).RunSync(out error);
+			Assert.Null(error);
+		}
+
+		[Theory]
+		[InlineData("8.2", "VSConnectionLUW", false)]
+		[InlineData("9.1", "VSConnectionLUWv91", false)]
+		[InlineData("9.7", "VSConnectionLUWv97", true)]
+		public void TheServersVersionPicksTheConnectionClassAndWhetherItHasWebServices(string version, string connectionClass, bool webServices)
+		{
+			Environment.SetEnvironmentVariable("DB2_SERVER_VERSION", version);
+			try
+			{
+				IBM.Data.DB2.DB2Connection db2 = new IBM.Data.DB2.DB2Connection(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+					?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+				VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db2);
+				Assert.Equal(connectionClass, connection.GetType().Name);
+				Assert.Equal(webServices, connection.IsWSSupported());
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("DB2_SERVER_VERSION", null);
+			}
 		}
 
 		[Theory]
