@@ -1,15 +1,18 @@
 // Part 022, the table designer's keys and index views, the triggers view and the authorization
 // view: the columns a key, an index or a trigger takes (ColumnsSelectorWidget), as the views keep
 // them in the model and the DDL is generated from them, and each identifier's own privileges
-// (PrivilegesWidget). The widgets run in a window, as in the views, so their buttons click.
+// (PrivilegesWidget); the keys view's foreign key widget. The widgets run in a window, as in the
+// views, so their buttons click.
 using System;
 using System.Collections;
 using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using IBM.Data.DB2;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.db2vcmui.gui;
+using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2;
 using IBM.Data.Tools.Utilities.Common;
@@ -157,6 +160,27 @@ namespace IBM.Data.Tools.Tests
 				Assert.Equal("BOB", privileges.IdentifierGrid.GetValue(2, 1));
 				Assert.Same(bob, privileges.PrivilegesGrid.DataSource);
 			}
+		}
+
+		// The keys view makes its foreign key widget its child (BecomeAChildOfManager), which
+		// readies it: a modal box that disables the designer (Ctrl+S's confirmation) reaches the
+		// widget's handlers, which count the rows of its column grid.
+		[Fact]
+		public void TheKeysViewsForeignKeyWidgetIsReadyOnceMadeTheViewsChild()
+		{
+			DB2Connection db = new DB2Connection(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			db.Open();
+			new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db).AddConnection(new FilterInfo());
+			VSCache.Model model = VSCache.Model.createMaster();
+			IBMVSWidgetManager view = new IBMVSWidgetManager();
+			view.Initialize("KEYS_VIEW_ROOT", model.GetConnectionInfoString(model.GetAllVSConnectionNames().First()), null);
+			LandaNex.DerivedForeignKeyWidget foreignKeys = new LandaNex.DerivedForeignKeyWidget();
+
+			foreignKeys.BecomeAChildOfManager(view, null, null);
+
+			Assert.Equal(0, foreignKeys.dB2ColumnGridWidget3.Count);
+			Assert.NotNull(foreignKeys.GetXmlNodeRelative("LIST_OF_FOREIGN_KEYS"));
 		}
 	}
 }

@@ -124,34 +124,43 @@ namespace IBM.Data.Tools.GUI.Designers
         #region Initialization
 
         /// <summary>
-        /// Joins the widget to its manager, then lets it build its part of the model and its
-        /// children, and puts up its texts.
+        /// Joins the widget to its manager (see BecomeAChildOfManager); without a manager the widget
+        /// works in the node the path names.
         /// </summary>
         public virtual void Initialize(String topRootXMLNodeName, IBMVSWidgetManager manager, Object[] userData)
         {
-            UserData = userData;
-            if (userData == null && manager != null)
-                UserData = manager.UserData;
             if (manager != null)
+            {
                 BecomeAChildOfManager(manager, userData, null);
-            else
-                ModelDOMXpath = topRootXMLNodeName;
-            InitializeTheMasterDomModel(ModelDOMXpath);
-            InitializeTheChildren(manager, ModelDOMXpath);
-            NLSize();
-            Accesselize();
+                return;
+            }
+            UserData = userData;
+            ModelDOMXpath = topRootXMLNodeName;
+            InitializeTheWidget(null);
         }
 
         /// <summary>
         /// A widget that is no manager keeps its state in its manager's node (or in the node the
-        /// path names).
+        /// path names), and takes the manager's user data unless given its own; it then builds its
+        /// part of the model and its children, and puts up its texts (a view that only makes a
+        /// widget its child, as the table designer's keys view does, has it ready too).
         /// </summary>
         public virtual void BecomeAChildOfManager(IBMVSWidgetManager manager, Object[] userData, String xPath)
         {
+            UserData = userData == null ? manager.UserData : userData;
             UIManager = manager;
             ModelDOMXpath = (xPath == null || xPath.Trim().Length == 0) ? manager.ModelDOMXpath : xPath;
             if (!manager.m_listOfManagedOrphands.Contains(this))
                 manager.m_listOfManagedOrphands.Add(this);
+            InitializeTheWidget(manager);
+        }
+
+        private void InitializeTheWidget(IBMVSWidgetManager manager)
+        {
+            InitializeTheMasterDomModel(ModelDOMXpath);
+            InitializeTheChildren(manager, ModelDOMXpath);
+            NLSize();
+            Accesselize();
         }
 
         protected virtual void InitializeTheMasterDomModel(string xPath)
