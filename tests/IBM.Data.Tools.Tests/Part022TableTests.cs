@@ -1,10 +1,11 @@
 // Part 022, the table designer's keys and index views, the triggers view and the authorization
 // view: the columns a key, an index or a trigger takes (ColumnsSelectorWidget), as the views keep
 // them in the model and the DDL is generated from them, and each identifier's own privileges
-// (PrivilegesWidget); the keys view's foreign key widget. The widgets run in a window, as in the
-// views, so their buttons click.
+// (PrivilegesWidget); the keys view's foreign key widget; the texts of a designer's property
+// grid. The widgets run in a window, as in the views, so their buttons click.
 using System;
 using System.Collections;
+using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -181,6 +182,16 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.Equal(0, foreignKeys.dB2ColumnGridWidget3.Count);
 			Assert.NotNull(foreignKeys.GetXmlNodeRelative("LIST_OF_FOREIGN_KEYS"));
+		}
+
+		// The function designer's parameter grid shows the message file's text for the category,
+		// name and description keys its property class names (UIPropertyBase looks them up).
+		[Fact]
+		public void TheFunctionDesignersParameterPropertiesShowTextForTheirKeys()
+		{
+			PropertyDescriptor length = TypeDescriptor.GetProperties(new UDFParamPropertiesDB2(Connection()))["Length"];
+
+			Assert.Equal(new[] { "General", "Length", "The length of the data type." }, new[] { length.Category, length.DisplayName, length.Description });
 		}
 	}
 }

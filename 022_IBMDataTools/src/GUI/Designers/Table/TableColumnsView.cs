@@ -51,6 +51,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
             this.ToolbarActivateToolTip = CNLS.loadString("TABLE_COLUMNS_VIEW_TITLE");
        
             objectNameWidget1.NLSize();
+            columnPropertiesWidget1.TitleCaption = CNLS.loadString("TABLE_COLUMNS_VIEW_COL_PROP_SEC");
 
             //set the field name text ...for the table based on its type
             IBM.Data.Tools.BravoZa.Table tb = pardesgnr.InputObject as IBM.Data.Tools.BravoZa.Table;

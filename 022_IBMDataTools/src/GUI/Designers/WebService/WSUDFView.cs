@@ -93,6 +93,7 @@ namespace IBM.Data.Tools.GUI.Designers.WebService
 			DesignerTitle = CNLS.loadString("WS_FN_VIEW");
 			ToolbarActivateToolTip = CNLS.loadString("WS_FN_VIEW");
 			FunctionNameWidget1.NLSize();
+			wsdlWidget1.TitleCaption = CNLS.loadString("WSDL_WGT_SECTION_TITLE");
 		}
 
 		public override void Accesselize()
