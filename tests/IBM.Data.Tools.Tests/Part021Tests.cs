@@ -1,7 +1,8 @@
 // Part 021: the create wizards (J60-J64, J66) as the DB2 project helpers run them (GeneralWizHelper,
 // SPWizHelper, UDFWizHelper): each on the connection's XML from the add-in's cache, its pages filled
-// in, and the script it generates; the rules under them: the script options page's drop and grant
-// choices, quotes doubled in a comment, the index's comment after its own separator.
+// in, and the script it generates; the rules under them: the script options page's drop (run with
+// errors off) and grant choices, quotes doubled in a comment, the index's comment after its own
+// separator.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -85,14 +86,14 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
-		public void TheTableWizardWritesTheTableAndItsGrant()
+		public void TheTableWizardWritesTheTableAfterADropThatMayFail()
 		{
 			var wizard = Wizard(new db2vwiz.ctable.gui.IBMVSDB2CreateTableWizard(ConnectionXml()));
 			Find<TextBox>(wizard, "idTableNameTextBox").Text = "T021";
 
 			string code = wizard.GetCode();
 
-			Assert.Contains("@\r\nDROP TABLE T021\r\n@\r\nCREATE TABLE T021", code);
+			Assert.Contains("@\r\n-- <ScriptOptions errors=\"off\"/>\r\n@\r\nDROP TABLE T021\r\n@\r\n-- <ScriptOptions errors=\"on\"/>\r\n@\r\nCREATE TABLE T021", code);
 			Assert.Contains("@\r\nGRANT ALL ON TABLE T021 TO PUBLIC\r\n@", code);
 		}
 
@@ -105,7 +106,7 @@ namespace IBM.Data.Tools.Tests
 
 			string code = wizard.GetCode();
 
-			Assert.Contains("DROP INDEX INDEX1\r\n@\r\nCREATE  UNIQUE  INDEX INDEX1 ON ", code);
+			Assert.Contains("DROP INDEX INDEX1\r\n@\r\n-- <ScriptOptions errors=\"on\"/>\r\n@\r\nCREATE  UNIQUE  INDEX INDEX1 ON ", code);
 			Assert.Contains(" PCTFREE 10 MINPCTUSED 10\r\n@\r\n COMMENT ON INDEX INDEX1 IS 'by name' \r\n@", code);
 			Assert.Contains("GRANT CONTROL ON INDEX INDEX1 TO PUBLIC", code);
 		}

@@ -93,6 +93,11 @@ namespace IBM.Data.Tools.GUI.Designers
             WriteCode(text);
         }
 
+        /// <summary>
+        /// The drop runs with the script option errors="off", as the designers' generateDrop and
+        /// the procedure's code generator write it, so that the script of a new object goes on to
+        /// its CREATE; errors are turned back on after it.
+        /// </summary>
         public virtual void GenerateDrop()
         {
             if (!GenerateDropStatement)
@@ -101,7 +106,11 @@ namespace IBM.Data.Tools.GUI.Designers
             if (stmt == null || stmt.Trim().Length == 0)
                 return;
             WriteCode(StatementSeparator);
+            WriteCode("-- <ScriptOptions errors=\"off\"/>");
+            WriteCode(StatementSeparator);
             WriteCode(stmt);
+            WriteCode(StatementSeparator);
+            WriteCode("-- <ScriptOptions errors=\"on\"/>");
         }
 
         public virtual void GenerateGrant()
