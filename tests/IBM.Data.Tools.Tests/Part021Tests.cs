@@ -2,7 +2,7 @@
 // SPWizHelper, UDFWizHelper): each on the connection's XML from the add-in's cache, its pages filled
 // in, and the script it generates; the rules under them: the script options page's drop (run with
 // errors off) and grant choices, quotes doubled in a comment, the index's comment after its own
-// separator.
+// separator, the step in the title.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -86,7 +86,7 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
-		public void TheTableWizardWritesTheTableAfterADropThatMayFail()
+		public void TheTableWizardWritesTheTableAfterADropThatMayFailAndTitlesItsSteps()
 		{
 			var wizard = Wizard(new db2vwiz.ctable.gui.IBMVSDB2CreateTableWizard(ConnectionXml()));
 			Find<TextBox>(wizard, "idTableNameTextBox").Text = "T021";
@@ -95,6 +95,11 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.Contains("@\r\n-- <ScriptOptions errors=\"off\"/>\r\n@\r\nDROP TABLE T021\r\n@\r\n-- <ScriptOptions errors=\"on\"/>\r\n@\r\nCREATE TABLE T021", code);
 			Assert.Contains("@\r\nGRANT ALL ON TABLE T021 TO PUBLIC\r\n@", code);
+
+			wizard.Show();
+			Descendants(wizard).OfType<Button>().First(b => b.Text.Replace("&", "") == "Next >").PerformClick();
+			Assert.Equal("Create Table - Step 1", wizard.Text);
+			wizard.Close();
 		}
 
 		[Fact]
