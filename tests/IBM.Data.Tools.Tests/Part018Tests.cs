@@ -2,7 +2,9 @@
 // and providers, the shared catalog, server tasks) and the item wizard of the DB2 script templates.
 // The wizard helpers' wizards are tested in Part021Tests.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
@@ -10,6 +12,7 @@ using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using EnvDTE;
 using IBM.Data.Tools.db2vc2cs;
+using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Task.Common;
 using IBM.Data.Tools.Utilities.Common;
 using Xunit;
@@ -143,6 +146,26 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
+		public void ATaskRunInTheBackgroundTellsItsListenerEachMessageAndItsCompletionOnce()
+		{
+			VSConnection connection = new VSProviderFactory().CreateConnection(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1", "IBM.Data.DB2");
+			TaskHelper.VSTaskHelperClient client = new TaskHelper.VSTaskHelperClient();
+			TaskListener listener = new TaskListener();
+			client.setTaskExecutionListener(listener);
+			TaskExecuteScript task = new TaskServerDataAccess().createTaskExecuteScript("VALUES 1", "", client, TaskManager.createTaskManager(), connection);
+
+			// As ExecuteTaskAsync starts it. The task's last message comes after its completion;
+			// RunAsync's callback follows it.
+			task.RunAsync();
+			Assert.True(listener.LastMessage.WaitOne(30000));
+			System.Threading.Thread.Sleep(1000);
+
+			Assert.Equal(new[] { task.GetGuid() + " 1" }, listener.Completions);
+			Assert.Equal(listener.Messages.Distinct(), listener.Messages);
+		}
+
+		[Fact]
 		public void NewScriptWizardWritesTheDefaultScriptOfTheFirstScriptType()
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "Part018" + Guid.NewGuid().ToString("N"));
@@ -181,6 +204,25 @@ namespace IBM.Data.Tools.Tests
 			Assert.Throws<ArgumentException>(() => wizard.Execute(dte, IntPtr.Zero, ref context, ref noCustom, ref result));
 			Assert.Throws<ArgumentException>(() => wizard.Execute(dte, IntPtr.Zero, ref unnamedConnection, ref custom, ref result));
 			Assert.Equal(wizardResult.wizardResultFailure, result);
+		}
+
+		private sealed class TaskListener : ITaskExecutionListener
+		{
+			public readonly List<string> Messages = new List<string>();
+			public readonly List<string> Completions = new List<string>();
+			public readonly ManualResetEvent LastMessage = new ManualResetEvent(false);
+
+			public void taskMessageAdded(string taskGuid, string message)
+			{
+				Messages.Add(message);
+				if (message == CNLS.loadString("executedSuccessfully"))
+					LastMessage.Set();
+			}
+
+			public void taskCompleted(string taskGuid, int completionCode)
+			{
+				Completions.Add(taskGuid + " " + completionCode);
+			}
 		}
 
 		private sealed class Listener : ICatalogListener

@@ -40,6 +40,11 @@ namespace IBM.Data.Tools.Task.Common
         /// the type of this task
         /// </summary>
         private int myType;
+
+        /// <summary>
+        /// set once the listeners have been told that the task completed
+        /// </summary>
+        private bool completionNotified;
         
         /// <summary>
         /// the list of messages giving progress information
@@ -344,6 +349,11 @@ namespace IBM.Data.Tools.Task.Common
 		/// <param name="completionCode"></param>
 		public void NotifyCompleted(int completionCode)
 		{
+            // A task completes once: a Run that notifies itself is followed by RunAsync's
+            // callback, which notifies again.
+            if (completionNotified)
+                return;
+            completionNotified = true;
             TaskCompletedEventArgs args = new TaskCompletedEventArgs(completionCode);
 
             // Listeners are notified before the task leaves the manager's list.
