@@ -307,6 +307,27 @@ namespace IBM.Data.DB2
 			}
 		}
 
+		/// <summary>
+		/// Runs a statement as DB2 does in a transaction: a statement that fails is undone alone and
+		/// the transaction goes on (PostgreSQL would abort the whole transaction), through a savepoint.
+		/// </summary>
+		private T Statement<T>(Func<T> run)
+		{
+			NpgsqlTransaction transaction = _connection.Transaction;
+			if (transaction == null || transaction.Connection == null)
+				return run();
+			transaction.Save("db2statement");
+			try
+			{
+				return run();
+			}
+			catch (PostgresException)
+			{
+				transaction.Rollback("db2statement");
+				throw;
+			}
+		}
+
 		public override int ExecuteNonQuery()
 		{
 			using (NpgsqlCommand cmd = Build())
@@ -316,10 +337,10 @@ namespace IBM.Data.DB2
 					_running = cmd;
 					if (IsCall)
 					{
-						using (DB2DataReader r = Call(cmd, CommandBehavior.Default))
+						using (DB2DataReader r = Statement(() => Call(cmd, CommandBehavior.Default)))
 							return -1;
 					}
-					return cmd.ExecuteNonQuery();
+					return Statement(cmd.ExecuteNonQuery);
 				}
 				catch (Exception e)
 				{
@@ -359,11 +380,11 @@ namespace IBM.Data.DB2
 				if (IsCall)
 				{
 					using (cmd)
-						reader = Call(cmd, behavior);
+						reader = Statement(() => Call(cmd, behavior));
 					reader.CloseWith((behavior & CommandBehavior.CloseConnection) != 0 ? _connection : null);
 				}
 				else
-					reader = new DB2DataReader(cmd, cmd.ExecuteReader(behavior & ~CommandBehavior.CloseConnection), (behavior & CommandBehavior.CloseConnection) != 0 ? _connection : null, _connection.CacheData);
+					reader = new DB2DataReader(cmd, Statement(() => cmd.ExecuteReader(behavior & ~CommandBehavior.CloseConnection)), (behavior & CommandBehavior.CloseConnection) != 0 ? _connection : null, _connection.CacheData);
 				_connection.Reading(reader);
 				return reader;
 			}

@@ -65,6 +65,9 @@ namespace IBM.Data.DB2
 			get { return _conn; }
 		}
 
+		/// <summary>The transaction begun on this connection last (done once committed or rolled back).</summary>
+		internal NpgsqlTransaction Transaction { get; private set; }
+
 		/// <summary>The reader of the command this connection ran last.</summary>
 		internal void Reading(DB2DataReader reader)
 		{
@@ -400,7 +403,7 @@ namespace IBM.Data.DB2
 			Release();
 			try
 			{
-				return new DB2Transaction(this, _conn.BeginTransaction(isolationLevel));
+				return new DB2Transaction(this, Transaction = _conn.BeginTransaction(isolationLevel));
 			}
 			catch (Exception e)
 			{

@@ -126,7 +126,7 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
-		public void TheScriptOptionsSetTheSeparatorThePlatformAndTheGridAndAFailureRollsTheScriptBack()
+		public void TheScriptOptionsSetTheSeparatorThePlatformTheGridAndErrorsAndAFailureRollsTheScriptBack()
 		{
 			string t = Table("S");
 			string error;
@@ -148,6 +148,11 @@ namespace IBM.Data.Tools.Tests
 				Assert.Contains("42704", error);
 				Assert.Equal((int)TaskCompletionCode.FAIL, requestor.Code);
 				Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM " + t)));
+
+				// With errors off a failed statement is passed over, and the script goes on.
+				requestor = Script("--<ScriptOptions errors=\"off\"/>\nDROP TABLE NO_SUCH_TABLE_P009@--<ScriptOptions errors=\"on\"/>\nINSERT INTO " + t + " VALUES (4)", out error, out returned);
+				Assert.Equal((int)TaskCompletionCode.SUCCESS, requestor.Code);
+				Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM " + t)));
 			}
 			finally
 			{
