@@ -136,6 +136,7 @@ namespace VsHost
             if (job == null)
             {
                 Console.WriteLine("jobs: " + string.Join(", ", Jobs.Select(j => j.Name)));
+                shell.ClosePackages();
                 return 0;
             }
             int result = job.Component != null ? RunVerb(addIn, job) : job.Call != null ? CallHelper(shell, addIn, job, args.Length > 1 ? args[1] : job.Input) : job.NodePath != null ? RunNodeCommand(shell, addIn, job) : job.Types != null ? ListObjects(shell, addIn, job) : job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
@@ -144,6 +145,7 @@ namespace VsHost
                 Application.Run(Application.OpenForms[0]);
             }
             tasks.Wait();
+            shell.ClosePackages();
             return result;
         }
 

@@ -279,6 +279,28 @@ namespace VsHost
         }
 
         /// <summary>
+        /// As Visual Studio does when it shuts down: asks each package loaded whether it can close
+        /// (the data providers save their connection cache then) and, when none declines, closes
+        /// each one.
+        /// </summary>
+        public void ClosePackages()
+        {
+            foreach (KeyValuePair<Type, IVsPackage> package in this.packages)
+            {
+                int canClose;
+                if (ErrorHandler.Failed(package.Value.QueryClose(out canClose)) || canClose == 0)
+                {
+                    Console.WriteLine("{0}: declines to close", package.Key.FullName);
+                    return;
+                }
+            }
+            foreach (IVsPackage package in this.packages.Values)
+            {
+                package.Close();
+            }
+        }
+
+        /// <summary>
         /// The types of an assembly that load (those whose outside parts are missing are left out).
         /// </summary>
         public static IEnumerable<Type> Types(Assembly assembly)
