@@ -264,6 +264,15 @@ namespace VsHost
                 Form form = new Form { Text = typeName, Width = 640, Height = 480 };
                 control.Dock = DockStyle.Fill;
                 form.Controls.Add(control);
+                // As the connection dialog does: the page edits the connection's properties.
+                Microsoft.Data.ConnectionUI.IDataConnectionUIControl page = made as Microsoft.Data.ConnectionUI.IDataConnectionUIControl;
+                if (page != null)
+                {
+                    DataConnectionProperties properties = (DataConnectionProperties)factory.CreateObject(typeof(DataConnectionProperties));
+                    properties.Parse(ConnectionString);
+                    page.Initialize(properties);
+                    form.FormClosed += (sender, e) => Console.WriteLine("{0}: {1}", typeName, properties.ToDisplayString());
+                }
                 form.Show();
             }
             return made == null ? 1 : 0;
