@@ -162,9 +162,9 @@ namespace VsHost
                 Console.WriteLine("{0}: not there yet ({1} is not in the build)", job.Name, designerType == null ? job.Target : job.Component);
                 return 1;
             }
-            if (job.Connect)
+            if (job.Connect && !ShowConnection(Factory(host, addIn)))
             {
-                ShowConnection(Factory(host, addIn));
+                return 1;
             }
             System.ComponentModel.Design.IDesigner designer = (System.ComponentModel.Design.IDesigner)Activator.CreateInstance(designerType);
             designer.Initialize((System.ComponentModel.IComponent)Activator.CreateInstance(componentType));
@@ -327,7 +327,10 @@ namespace VsHost
             DataConnectionManager connections = new DataConnectionManager(
                 new DataConnectionFactory(new DataProviderManager(factory.DataProvider), null));
             DataConnection connection = connections.GetDataConnection(job.Source.Provider, properties.ToFullString(), false);
-            connection.Open();
+            if (!Open(connection))
+            {
+                return 1;
+            }
             AdoDotNetObjectEnumerator enumerator = (AdoDotNetObjectEnumerator)Activator.CreateInstance(enumeratorType);
             enumerator.Connection = connection;
             int result = 0;
@@ -365,9 +368,9 @@ namespace VsHost
                 Console.WriteLine("{0}: not there yet ({1} is not in the build)", job.Name, type == null ? job.Target : Provider);
                 return 1;
             }
-            if (job.Connect)
+            if (job.Connect && !ShowConnection(factory))
             {
-                ShowConnection(factory);
+                return 1;
             }
             // A package is the one Visual Studio has loaded; any other helper is made anew.
             object helper = typeof(IVsPackage).IsAssignableFrom(type) ? shell.LoadPackage(type.GUID) : Activator.CreateInstance(type);
@@ -378,16 +381,64 @@ namespace VsHost
         /// <summary>
         /// As Server Explorer does when it shows the DB2 connection: opens it and asks its support
         /// for the connection's data views (the provider enters the connection in its cache then).
+        /// False when the connection does not open.
         /// </summary>
-        private static void ShowConnection(DataProviderObjectFactory factory)
+        private static bool ShowConnection(DataProviderObjectFactory factory)
+        {
+            return ShowConnection(factory, new DataConnectionManager(new DataConnectionFactory(new DataProviderManager(factory.DataProvider), null)));
+        }
+
+        /// <summary>The same, with the data connection the connection manager keeps for it.</summary>
+        private static bool ShowConnection(DataProviderObjectFactory factory, DataConnectionManager connections)
         {
             DataConnectionProperties properties = (DataConnectionProperties)factory.CreateObject(typeof(DataConnectionProperties));
             properties.Parse(ConnectionString);
-            DataConnection connection = new DataConnectionManager(new DataConnectionFactory(new DataProviderManager(factory.DataProvider), null))
-                .GetDataConnection(DB2Provider, properties.ToFullString(), false);
-            connection.Open();
+            DataConnection connection = connections.GetDataConnection(DB2Provider, properties.ToFullString(), false);
+            if (!Open(connection))
+            {
+                return false;
+            }
             MethodInfo service = typeof(DataConnectionSupport).GetMethod("GetServiceImpl", BindingFlags.Instance | BindingFlags.NonPublic);
             ((DataViewSupport)service.Invoke(connection.ConnectionSupport, new object[] { typeof(DataViewSupport) })).GetDataViews().Dispose();
+            return true;
+        }
+
+        /// <summary>
+        /// Opens the connection as Server Explorer does when it expands it: the provider's error is
+        /// shown in a message box, and a prompt for what the connection lacks (e.g. the password)
+        /// that the user cancels leaves it closed with nothing shown. False when it is not open.
+        /// </summary>
+        private static bool Open(DataConnection connection)
+        {
+            try
+            {
+                connection.Open();
+                return true;
+            }
+            catch (OperationCanceledException)
+            {
+                Console.WriteLine("Server Explorer: the connection was not opened (the prompt was cancelled)");
+            }
+            catch (Exception e)
+            {
+                ShowError("Server Explorer: the connection was not opened", e);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// As Visual Studio shows an error (a command that failed, a connection that did not open):
+        /// the exception's message in a message box. The console has it too, with its causes.
+        /// </summary>
+        private static void ShowError(string what, Exception e)
+        {
+            string causes = "";
+            for (Exception inner = e.InnerException; inner != null; inner = inner.InnerException)
+            {
+                causes += " <- " + inner.GetType().Name + ": " + inner.Message;
+            }
+            Console.WriteLine("{0}: {1}: {2}{3}", what, e.GetType().Name, e.Message, causes);
+            MessageBox.Show(e.Message, "VsHost", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>The catalog, with a listener told of it when it changes (to the same catalog).</summary>
@@ -489,7 +540,8 @@ namespace VsHost
         /// As Server Explorer does for a command on a node of a DB2 connection: the connection in the
         /// data explorer, the provider's command handler sited on its node tree, the node of the
         /// first object the provider lists in the folder (its path carries the object's properties),
-        /// the command's state and, when shown and enabled, the command.
+        /// the command's state and, when shown and enabled, the command. A command that fails is
+        /// shown as Visual Studio shows it.
         /// </summary>
         private static int RunNodeCommand(Shell shell, Assembly addIn, Job job)
         {
@@ -506,14 +558,17 @@ namespace VsHost
             DataConnectionProperties properties = (DataConnectionProperties)factory.CreateObject(typeof(DataConnectionProperties));
             properties.Parse(job.Source.ConnectionString);
             DataProviderManager providers = new DataProviderManager(factory.DataProvider);
-            DataExplorerConnectionManager explorer = new DataExplorerConnectionManager(providers,
-                new DataConnectionManager(new DataConnectionFactory(providers, null)));
+            DataConnectionManager connections = new DataConnectionManager(new DataConnectionFactory(providers, null));
+            DataExplorerConnectionManager explorer = new DataExplorerConnectionManager(providers, connections);
             DataExplorerConnection connection = explorer.AddConnection("SAMPLE", job.Source.Provider, properties.ToFullString(), false);
             DataViewCommandHandler handler = (DataViewCommandHandler)Activator.CreateInstance(handlerType);
             handler.Site = connection.Hierarchy;
 
             // Server Explorer shows the connection (its data views) before the nodes under it.
-            ShowConnection(factory);
+            if (!ShowConnection(factory, connections))
+            {
+                return 1;
+            }
             AdoDotNetObjectEnumerator enumerator = (AdoDotNetObjectEnumerator)Activator.CreateInstance(enumeratorType);
             enumerator.Connection = handler.DataViewHierarchyAccessor.Connection;
             string path = job.Types[0] == null ? job.NodePath : ObjectPath(job, enumerator);
@@ -530,7 +585,15 @@ namespace VsHost
                 Console.WriteLine("{0}: the provider hides or disables the command on {1}", job.Name, path);
                 return 1;
             }
-            handler.ExecuteCommand(itemId, command, OleCommandExecutionOption.DoDefault, null);
+            try
+            {
+                handler.ExecuteCommand(itemId, command, OleCommandExecutionOption.DoDefault, null);
+            }
+            catch (Exception e)
+            {
+                ShowError(job.Name + ": failed on " + path, e);
+                return 1;
+            }
             Console.WriteLine("{0}: ran on {1}", job.Name, path);
             return 0;
         }
