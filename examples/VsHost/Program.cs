@@ -75,6 +75,67 @@ namespace VsHost
             Job.Node("procedure-debug", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1104),
             Job.Node("table-designer", "Table__SE:Tables", "/Connection/Tables/Table", 576),
             Job.Node("procedure-designer", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1088),
+            // The other commands the provider's command handler offers on each node (the word after
+            // the job's name picks the object, SCHEMA.NAME; without it, the first listed).
+            Job.Node("connection-create-database", null, "/Connection", 2048),
+            Job.Node("connection-drop-database", null, "/Connection", 2304),
+            Job.Node("new-query", null, "/Connection", 2336),
+            Job.Node("command-console", null, "/Connection", 2352),
+            Job.Node("new-table", null, "/Connection/Tables", 512),
+            Job.Node("table-delete", "Table__SE:Tables", "/Connection/Tables/Table", 560),
+            Job.Node("table-clone", "Table__SE:Tables", "/Connection/Tables/Table", 592),
+            Job.Node("table-ms-web-service", "Table__SE:Tables", "/Connection/Tables/Table", 608),
+            Job.Node("table-ibm-web-service", "Table__SE:Tables", "/Connection/Tables/Table", 624),
+            Job.Node("view-show-data", "View__SE:Views", "/Connection/Views/View", 784),
+            Job.Node("view-show-script", "View__SE:Views", "/Connection/Views/View", 786),
+            Job.Node("view-delete", "View__SE:Views", "/Connection/Views/View", 816),
+            Job.Node("view-open-definition", "View__SE:Views", "/Connection/Views/View", 832),
+            Job.Node("view-clone", "View__SE:Views", "/Connection/Views/View", 848),
+            Job.Node("view-ms-web-service", "View__SE:Views", "/Connection/Views/View", 864),
+            Job.Node("view-ibm-web-service", "View__SE:Views", "/Connection/Views/View", 880),
+            Job.Node("zos-options", null, "/Connection/Procedures", 256),
+            Job.Node("new-procedure", null, "/Connection/Procedures", 1024),
+            Job.Node("procedure-delete", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1072),
+            Job.Node("procedure-enable-debugging", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1105),
+            Job.Node("procedure-disable-debugging", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1106),
+            Job.Node("procedure-clone", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1136),
+            Job.Node("procedure-ms-web-service", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1152),
+            Job.Node("procedure-ibm-web-service", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1168),
+            Job.Node("procedure-deploy", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1169),
+            Job.Node("procedure-define-packages", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1170),
+            Job.Node("procedure-unified-debug", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1173),
+            Job.Node("procedure-add-version", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1174),
+            Job.Node("result-set-open-definition", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure/ResultSets/ProcedureRSet", 1120),
+            Job.Node("procedure-version-activate", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure/ProcedureVersions/ProcedureVersion", 1392),
+            Job.Node("procedure-version-open-definition", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure/ProcedureVersions/ProcedureVersion", 1394),
+            Job.Node("procedure-version-show-script", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure/ProcedureVersions/ProcedureVersion", 1396),
+            Job.Node("procedure-version-run", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure/ProcedureVersions/ProcedureVersion", 1398),
+            Job.Node("procedure-version-step-into", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure/ProcedureVersions/ProcedureVersion", 1400),
+            Job.Node("procedure-version-enable-debugging", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure/ProcedureVersions/ProcedureVersion", 1408),
+            Job.Node("procedure-version-disable-debugging", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure/ProcedureVersions/ProcedureVersion", 1410),
+            Job.Node("procedure-version-delete", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure/ProcedureVersions/ProcedureVersion", 1412),
+            Job.Node("procedure-version-deploy", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure/ProcedureVersions/ProcedureVersion", 1414),
+            Job.Node("procedure-version-define-packages", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure/ProcedureVersions/ProcedureVersion", 1416),
+            Job.Node("function-delete", "Function__SE:Functions", "/Connection/Functions/Function", 1584),
+            Job.Node("function-open-definition", "Function__SE:Functions", "/Connection/Functions/Function", 1600),
+            Job.Node("function-clone", "Function__SE:Functions", "/Connection/Functions/Function", 1616),
+            Job.Node("function-ms-web-service", "Function__SE:Functions", "/Connection/Functions/Function", 1632),
+            Job.Node("function-ibm-web-service", "Function__SE:Functions", "/Connection/Functions/Function", 1648),
+            Job.Node("xsr-helper-code", null, "/Connection/XmlSchemas", 1796),
+            Job.Node("xsr-unregister", "XmlSchema:XmlSchemas", "/Connection/XmlSchemas/XmlSchema", 1808),
+            Job.Node("xsr-open-definition", "XmlSchema:XmlSchemas", "/Connection/XmlSchemas/XmlSchema", 1824),
+            Job.Node("xsr-view", "XmlSchema:XmlSchemas", "/Connection/XmlSchemas/XmlSchema", 1840),
+            Job.Node("xsr-generate-sample", "XmlSchema:XmlSchemas", "/Connection/XmlSchemas/XmlSchema", 1845),
+            Job.Node("xsr-compare", "XmlSchema:XmlSchemas", "/Connection/XmlSchemas/XmlSchema", 1846),
+            Job.Node("xsr-generate-web-method", "XmlSchema:XmlSchemas", "/Connection/XmlSchemas/XmlSchema", 1847),
+            Job.Node("xsr-clone", "XmlSchema:XmlSchemas", "/Connection/XmlSchemas/XmlSchema", 1856),
+            Job.Node("new-web-service", null, "/Connection/WebServices", 1280),
+            Job.Node("new-clr-web-service", null, "/Connection/WebServices", 1296),
+            Job.Node("enable-web-services", null, "/Connection/WebServices", 1317),
+            Job.Node("web-service-run", "WebService:WebServices", "/Connection/WebServices/WebService", 1328),
+            Job.Node("web-service-redeploy", "WebService:WebServices", "/Connection/WebServices/WebService", 1344),
+            Job.Node("web-service-delete", "WebService:WebServices", "/Connection/WebServices/WebService", 1376),
+            Job.Node("web-service-open-definition", "WebService:WebServices", "/Connection/WebServices/WebService", 1377),
             Job.List("informix-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views", "Procedure__SE:Procedures", "Function__SE:Functions").From(Informix),
             // The helpers the native DB2 add-in creates (by ProgId or class id) and calls through their
             // COM interfaces, most with the DB2 connection in Server Explorer; the word after the
@@ -139,7 +200,7 @@ namespace VsHost
                 shell.ClosePackages();
                 return 0;
             }
-            int result = job.Component != null ? RunVerb(addIn, job) : job.Call != null ? CallHelper(shell, addIn, job, args.Length > 1 ? args[1] : job.Input) : job.NodePath != null ? RunNodeCommand(shell, addIn, job) : job.Types != null ? ListObjects(shell, addIn, job) : job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
+            int result = job.Component != null ? RunVerb(addIn, job) : job.Call != null ? CallHelper(shell, addIn, job, args.Length > 1 ? args[1] : job.Input) : job.NodePath != null ? RunNodeCommand(shell, addIn, job, args.Length > 1 ? args[1] : null) : job.Types != null ? ListObjects(shell, addIn, job) : job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
             if (result == 0 && Application.OpenForms.Count > 0)
             {
                 Application.Run(Application.OpenForms[0]);
@@ -516,34 +577,41 @@ namespace VsHost
         }
 
         /// <summary>
-        /// The node path of the first object the provider lists in the job's folder (a job with no
-        /// folder runs on the node path itself, a folder node); null when it lists none.
+        /// The node path of the object the user picked, SCHEMA.NAME (or its name as the folder lists
+        /// it), or of the first object the provider lists in the job's folder when none
+        /// is named: the job's path with the object's properties on its node's step (the folder's
+        /// type without __SE), so that a path may go on below the object. Null when the provider
+        /// lists no such object.
         /// </summary>
-        private static string ObjectPath(Job job, AdoDotNetObjectEnumerator enumerator)
+        private static string ObjectPath(Job job, AdoDotNetObjectEnumerator enumerator, string objectName)
         {
             string[] folder = job.Types[0].Split(':');
             AdoDotNetDataTableReader reader = enumerator.EnumerateObjects(folder[0], null, null, null, new object[] { folder[1] }) as AdoDotNetDataTableReader;
-            if (reader == null || reader.InnerDataTable.Rows.Count == 0)
+            DataRow row = reader == null ? null : reader.InnerDataTable.Rows.Cast<DataRow>().FirstOrDefault(r => objectName == null
+                || new[] { r[0].ToString().Trim() + "." + r[1].ToString().Trim(), r[1].ToString().Trim(), r[0].ToString().Trim() }
+                    .Contains(objectName, StringComparer.OrdinalIgnoreCase));
+            if (row == null)
             {
-                Console.WriteLine("{0}: the provider listed no {1}", job.Name, folder[1]);
+                Console.WriteLine("{0}: the provider listed no {1}{2}", job.Name, folder[1], objectName == null ? "" : " named " + objectName);
                 return null;
             }
-            DataRow row = reader.InnerDataTable.Rows[0];
-            return job.NodePath + "[" + string.Join(" and ", reader.InnerDataTable.Columns.Cast<DataColumn>()
+            string[] steps = job.NodePath.Split('/');
+            int node = Array.IndexOf(steps, folder[0].Replace("__SE", ""));
+            steps[node] += "[" + string.Join(" and ", reader.InnerDataTable.Columns.Cast<DataColumn>()
                 .Where(c => row[c] != DBNull.Value && row[c].ToString().IndexOf('\'') < 0)
                 .Select(c => "@" + c.ColumnName + "='" + row[c] + "'"))
                 // The node's identifier (Schema, Name), as the object support names the first columns.
                 + " and @Schema='" + row[0].ToString().Trim() + "' and @Name='" + row[1].ToString().Trim() + "']";
+            return string.Join("/", steps);
         }
 
         /// <summary>
         /// As Server Explorer does for a command on a node of a DB2 connection: the connection in the
-        /// data explorer, the provider's command handler sited on its node tree, the node of the
-        /// first object the provider lists in the folder (its path carries the object's properties),
-        /// the command's state and, when shown and enabled, the command. A command that fails is
-        /// shown as Visual Studio shows it.
+        /// data explorer, the provider's command handler sited on its node tree, the node the user
+        /// picked (its path carries the object's properties), the command's state and, when shown
+        /// and enabled, the command. A command that fails is shown as Visual Studio shows it.
         /// </summary>
-        private static int RunNodeCommand(Shell shell, Assembly addIn, Job job)
+        private static int RunNodeCommand(Shell shell, Assembly addIn, Job job, string objectName)
         {
             DataProviderObjectFactory factory = Factory(shell, addIn, job.Source);
             Type handlerType = addIn.GetType(CommandHandler);
@@ -571,7 +639,7 @@ namespace VsHost
             }
             AdoDotNetObjectEnumerator enumerator = (AdoDotNetObjectEnumerator)Activator.CreateInstance(enumeratorType);
             enumerator.Connection = handler.DataViewHierarchyAccessor.Connection;
-            string path = job.Types[0] == null ? job.NodePath : ObjectPath(job, enumerator);
+            string path = job.Types[0] == null ? job.NodePath : ObjectPath(job, enumerator, objectName);
             if (path == null)
             {
                 return 1;
