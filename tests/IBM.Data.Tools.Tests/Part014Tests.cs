@@ -1,4 +1,5 @@
-// Part 014: the server object model (J101): a connection added to the model, the objects of a type
+// Part 014: the server object model (J101): a connection Server Explorer has shown reaches the model
+// with its schemas (the provider's cache file, which the model loads); a connection added to the model, the objects of a type
 // listed from the DB2 server through the model's task when the cache holds none, and answered from
 // the cache afterwards, or in the background to the model's listeners; an object dropped through the model leaves the server and the cache, and a
 // failed drop says so. The modelTest program (J103) starts and its task client prints each result.
@@ -8,6 +9,8 @@ using System.Data;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2vmdlx;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Utilities.Common;
 using Xunit;
 
 namespace IBM.Data.Tools.Tests
@@ -30,6 +33,27 @@ namespace IBM.Data.Tools.Tests
 				conn.Open();
 				new DB2Command(sql, conn).ExecuteNonQuery();
 			}
+		}
+
+		[Fact]
+		public void AConnectionServerExplorerHasShownReachesTheModelWithItsSchemas()
+		{
+			VSTrace.InitializeTrace();
+			Installation.Register();
+			File.Delete(FileUtil.getDefaultCacheLocation(true));
+			DB2Connection db = new DB2Connection(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			db.Open();
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db);
+			connection.AddConnection(new FilterInfo());
+			// The model is made once, when first asked for: here as in a session that asks for it
+			// after Server Explorer has shown the connection.
+			typeof(Model).GetField("masterInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+			Model model = Model.createMaster(null);
+			string name = connection.DataConn.ConnectionName;
+
+			Assert.Contains("DBCONNNAME=\"" + name + "\"", model.getXMLForConn(name));
+			Assert.Contains("<SCHEMANAME>DB2INST1</SCHEMANAME>", model.getServerObjects(ObjectType.SCHEMA, new Filter(), name, true, false));
 		}
 
 		[Fact]

@@ -67,7 +67,7 @@ namespace IBM.Data.Tools.Tests
 			Listener listener = new Listener();
 
 			Assert.Same(catalog, new ServerCatalogAccessor().getCatalogInstance());
-			Assert.StartsWith("<VSCACHES", catalog.getCatalog());
+			Assert.StartsWith("<DATACONNECTIONS", catalog.getCatalog());
 			catalog.addCatalogListener(listener);
 			catalog.catalogChanged("<VSCACHES />");
 			catalog.removeCatalogListener(listener);

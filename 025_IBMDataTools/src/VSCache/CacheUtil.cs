@@ -13,20 +13,20 @@ namespace IBM.Data.Tools.VSCache
 {
     /// <summary>
     /// The cache behind Model: one XML document, shared by all instances (domInstance), kept in
-    /// the user's tools folder as VSCACHE.xml. Its root VSCACHES holds one VSCACHE element per
-    /// Server Explorer connection, found by its connGuid attribute (the connection's ToolsOptions
-    /// key or its connection string). A connection element holds its DATACONNECTION (the
-    /// connection's description, read back as a DataConn), its Filter, and the objects read from
-    /// the server: per folder the object list (SERVEROBJECTS), per object its details (DETAILS),
-    /// objects found by name alone (SPECIALOBJECTS) and routine sources (SOURCE, also written to
-    /// a file under server_files).
+    /// the user's cache file (userCache.xml), which the object model (db2vmdlx) reads in the same
+    /// form. Its root DATACONNECTIONS holds one DATACONNECTION element per Server Explorer
+    /// connection: its attributes describe the connection (read back as a DataConn), its connGuid
+    /// attribute finds it (the connection's ToolsOptions key or its connection string). It holds
+    /// its Filter and the objects read from the server: per folder the object list (an element
+    /// named for the object type with an S, e.g. SCHEMAS, holding the list's rows), per object its
+    /// details (DETAILS), objects found by name alone (SPECIALOBJECTS) and routine sources (SOURCE,
+    /// also written to a file under server_files).
     /// </summary>
     public class CacheUtil
     {
         public static XmlDocument domInstance;
 
         private const string ConnGuidAttr = "connGuid";
-        private const string ObjectsElem = "SERVEROBJECTS";
         private const string DetailsElem = "DETAILS";
         private const string SpecialElem = "SPECIALOBJECTS";
         private const string SourceElem = "SOURCE";
@@ -40,15 +40,10 @@ namespace IBM.Data.Tools.VSCache
 
         private static string RootName
         {
-            get { return CacheElem.VSCACHE.ToString() + "S"; }
+            get { return CacheElem.DATACONNECTIONS.ToString(); }
         }
 
         private static string ConnElemName
-        {
-            get { return CacheElem.VSCACHE.ToString(); }
-        }
-
-        private static string DataConnElemName
         {
             get { return CacheElem.DATACONNECTION.ToString(); }
         }
@@ -56,11 +51,7 @@ namespace IBM.Data.Tools.VSCache
         /// <summary>The cache file, or null when the user has no application data folder.</summary>
         private static string CacheFile
         {
-            get
-            {
-                string location = FileUtil.getDefaultCacheLocation(false);
-                return location == null ? null : location + "\\" + CacheElem.VSCACHE.ToString() + ".xml";
-            }
+            get { return FileUtil.getDefaultCacheLocation(true); }
         }
 
         #region initialization and saving
@@ -111,7 +102,9 @@ namespace IBM.Data.Tools.VSCache
 
         /// <summary>
         /// Loads the user options (userOptions.xml) into UserSettingsUtil; a new user's are made
-        /// by the object model (db2vmdlx) from the registration template, as it does when it loads.
+        /// by the object model (db2vmdlx) from the registration template, as it does when it loads
+        /// (a model of its own: the master model loads the cache when first asked for, with the
+        /// connections Server Explorer has opened by then).
         /// </summary>
         public static bool InitializeUserSettings()
         {
@@ -120,7 +113,7 @@ namespace IBM.Data.Tools.VSCache
                 string file = FileUtil.getDefaultUserSettingsFile();
                 if (file == null || !File.Exists(file))
                 {
-                    IBM.Data.Tools.db2vmdlx.Model.createMaster(null);
+                    new IBM.Data.Tools.db2vmdlx.Model().Initialize();
                     return UserSettingsUtil.UserSettingsAsDom.DocumentElement != null;
                 }
                 XmlDocument doc = new XmlDocument();
@@ -167,7 +160,7 @@ namespace IBM.Data.Tools.VSCache
                         return false;
                     }
                     XmlDocument copy = (XmlDocument)domInstance.CloneNode(true);
-                    foreach (XmlElement dataConn in copy.GetElementsByTagName(DataConnElemName))
+                    foreach (XmlElement dataConn in copy.GetElementsByTagName(ConnElemName))
                     {
                         dataConn.RemoveAttribute(CacheElem.DBPASSWORD.ToString());
                     }
@@ -221,13 +214,18 @@ namespace IBM.Data.Tools.VSCache
         {
             foreach (XmlElement conn in connections())
             {
-                XmlElement dataConn = child(conn, DataConnElemName);
-                if (dataConn != null && dataConn.GetAttribute(CacheElem.DBCONNNAME.ToString()) == connName)
+                if (conn.GetAttribute(CacheElem.DBCONNNAME.ToString()) == connName)
                 {
                     return conn;
                 }
             }
             return null;
+        }
+
+        /// <summary>The connection's description: its element without what it holds.</summary>
+        private static string description(XmlElement conn)
+        {
+            return conn == null ? null : conn.CloneNode(false).OuterXml;
         }
 
         private static XmlElement child(XmlElement parent, string name)
@@ -252,17 +250,12 @@ namespace IBM.Data.Tools.VSCache
             if (conn == null)
             {
                 conn = domInstance.CreateElement(ConnElemName);
-                conn.SetAttribute(ConnGuidAttr, connGuid);
                 domInstance.DocumentElement.AppendChild(conn);
             }
-            XmlElement dataConn = child(conn, DataConnElemName);
-            if (dataConn != null)
-            {
-                conn.RemoveChild(dataConn);
-            }
-            XmlNode node = domInstance.CreateElement(DataConnElemName);
+            conn.Attributes.RemoveAll();
+            conn.SetAttribute(ConnGuidAttr, connGuid);
+            XmlNode node = conn;
             db2vcxml.XmlObjectUtil.setNodeFromModelConn(domInstance, modelConn, ref node);
-            conn.PrependChild(node);
 
             XmlElement filter = child(conn, FilterElem);
             if (filter != null)
@@ -270,8 +263,8 @@ namespace IBM.Data.Tools.VSCache
                 conn.RemoveChild(filter);
             }
             XmlDocument filterDoc = Utilities.Common.XmlObjectUtil.CreateXmlDocument(filterInfo);
-            conn.InsertAfter(domInstance.ImportNode(filterDoc.DocumentElement, true), node);
-            return node.OuterXml;
+            conn.PrependChild(domInstance.ImportNode(filterDoc.DocumentElement, true));
+            return description(conn);
         }
 
         /// <summary>
@@ -283,26 +276,18 @@ namespace IBM.Data.Tools.VSCache
             currentConn = connectionByName(connName);
             if (currentConn != null)
             {
-                XmlElement dataConn = child(currentConn, DataConnElemName);
-                if (dataConn != null)
-                {
-                    modelConn = db2vcxml.XmlObjectUtil.setModelConnFromNode(dataConn);
-                }
+                modelConn = db2vcxml.XmlObjectUtil.setModelConnFromNode(currentConn);
             }
         }
 
         public string getVSConnectionInfoString(string connGuid)
         {
-            XmlElement conn = connection(connGuid);
-            XmlElement dataConn = conn == null ? null : child(conn, DataConnElemName);
-            return dataConn == null ? null : dataConn.OuterXml;
+            return description(connection(connGuid));
         }
 
         public string getConnectionInfoString(string connName)
         {
-            XmlElement conn = connectionByName(connName);
-            XmlElement dataConn = conn == null ? null : child(conn, DataConnElemName);
-            return dataConn == null ? null : dataConn.OuterXml;
+            return description(connectionByName(connName));
         }
 
         public string getVSFilterInfo(string connGuid)
@@ -315,15 +300,13 @@ namespace IBM.Data.Tools.VSCache
         public string getVSConnStr(string connGuid)
         {
             XmlElement conn = connection(connGuid);
-            XmlElement dataConn = conn == null ? null : child(conn, DataConnElemName);
-            return dataConn == null ? null : dataConn.GetAttribute(CacheElem.DBCONNSTRING.ToString());
+            return conn == null ? null : conn.GetAttribute(CacheElem.DBCONNSTRING.ToString());
         }
 
         public string getVSConnStrFromConnName(string connName)
         {
             XmlElement conn = connectionByName(connName);
-            XmlElement dataConn = conn == null ? null : child(conn, DataConnElemName);
-            return dataConn == null ? null : dataConn.GetAttribute(CacheElem.DBCONNSTRING.ToString());
+            return conn == null ? null : conn.GetAttribute(CacheElem.DBCONNSTRING.ToString());
         }
 
         /// <summary>The connection's element, found by its key or its connection string.</summary>
@@ -334,8 +317,7 @@ namespace IBM.Data.Tools.VSCache
             {
                 foreach (XmlElement candidate in connections())
                 {
-                    XmlElement dataConn = child(candidate, DataConnElemName);
-                    if (dataConn != null && dataConn.GetAttribute(CacheElem.DBCONNSTRING.ToString()) == connStr)
+                    if (candidate.GetAttribute(CacheElem.DBCONNSTRING.ToString()) == connStr)
                     {
                         return candidate;
                     }
@@ -348,10 +330,9 @@ namespace IBM.Data.Tools.VSCache
         public void fixVSconnectionStringHack(string orgConnStr, string connGuid)
         {
             XmlElement conn = connection(connGuid);
-            XmlElement dataConn = conn == null ? null : child(conn, DataConnElemName);
-            if (dataConn != null)
+            if (conn != null)
             {
-                dataConn.SetAttribute(CacheElem.DBCONNSTRING.ToString(), orgConnStr);
+                conn.SetAttribute(CacheElem.DBCONNSTRING.ToString(), orgConnStr);
             }
         }
 
@@ -371,19 +352,18 @@ namespace IBM.Data.Tools.VSCache
         public void renameVSConnection(string connGuid, string newConnName)
         {
             XmlElement conn = connection(connGuid);
-            XmlElement dataConn = conn == null ? null : child(conn, DataConnElemName);
-            if (dataConn != null)
+            if (conn != null)
             {
-                dataConn.SetAttribute(CacheElem.DBCONNNAME.ToString(), newConnName);
+                conn.SetAttribute(CacheElem.DBCONNNAME.ToString(), newConnName);
             }
         }
 
-        /// <summary>Drops the connections with no key or no description.</summary>
+        /// <summary>Drops the connections with no key or no name.</summary>
         public void removeVSConnectionGoneBad()
         {
             foreach (XmlElement conn in connections())
             {
-                if (conn.GetAttribute(ConnGuidAttr).Length == 0 || child(conn, DataConnElemName) == null)
+                if (conn.GetAttribute(ConnGuidAttr).Length == 0 || !conn.HasAttribute(CacheElem.DBCONNNAME.ToString()))
                 {
                     conn.ParentNode.RemoveChild(conn);
                 }
@@ -405,11 +385,7 @@ namespace IBM.Data.Tools.VSCache
             List<string> list = new List<string>();
             foreach (XmlElement conn in connections())
             {
-                XmlElement dataConn = child(conn, DataConnElemName);
-                if (dataConn != null)
-                {
-                    list.Add(dataConn.GetAttribute(CacheElem.DBCONNNAME.ToString()));
-                }
+                list.Add(conn.GetAttribute(CacheElem.DBCONNNAME.ToString()));
             }
             return list;
         }
@@ -419,11 +395,7 @@ namespace IBM.Data.Tools.VSCache
             List<string> list = new List<string>();
             foreach (XmlElement conn in connections())
             {
-                XmlElement dataConn = child(conn, DataConnElemName);
-                if (dataConn != null)
-                {
-                    list.Add(dataConn.GetAttribute(CacheElem.DBCONNSTRING.ToString()));
-                }
+                list.Add(conn.GetAttribute(CacheElem.DBCONNSTRING.ToString()));
             }
             return list;
         }
@@ -433,11 +405,7 @@ namespace IBM.Data.Tools.VSCache
             ArrayList list = new ArrayList();
             foreach (XmlElement conn in connections())
             {
-                XmlElement dataConn = child(conn, DataConnElemName);
-                if (dataConn != null)
-                {
-                    list.Add(db2vcxml.XmlObjectUtil.setModelConnFromNode(dataConn));
-                }
+                list.Add(db2vcxml.XmlObjectUtil.setModelConnFromNode(conn));
             }
             return list;
         }
@@ -512,21 +480,45 @@ namespace IBM.Data.Tools.VSCache
             return ds;
         }
 
+        /// <summary>
+        /// The connection's list of objects of that type: the element named for the type with an S
+        /// (SCHEMAS for SCHEMA), holding the list's rows, where the object model looks for them.
+        /// </summary>
+        private XmlElement objectList(XmlElement conn, string vsCacheElemStr, bool create)
+        {
+            return conn == null ? null : entry(conn, vsCacheElemStr + "S", create);
+        }
+
+        /// <summary>The list's rows as a data set's XML.</summary>
+        private static string rowsXml(XmlElement objects)
+        {
+            return "<NewDataSet>" + objects.InnerXml + "</NewDataSet>";
+        }
+
+        /// <summary>Puts the rows of a data set's XML in the list, in place of those it held.</summary>
+        private static void setRows(XmlElement objects, string xmlStr)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.XmlResolver = null;
+            doc.LoadXml(xmlStr);
+            objects.InnerXml = doc.DocumentElement.InnerXml;
+        }
+
         public string setServerObjects(string vsCacheElemStr, string xmlStr, string connGuid)
         {
-            XmlElement objects = entry(connGuid, ObjectsElem, true, "type", vsCacheElemStr);
+            XmlElement objects = objectList(connection(connGuid), vsCacheElemStr, true);
             if (objects == null)
             {
                 return null;
             }
-            objects.InnerText = xmlStr;
+            setRows(objects, xmlStr);
             return xmlStr;
         }
 
         public string getServerObjects(string vsCacheElemStr, string connGuid)
         {
-            XmlElement objects = entry(connGuid, ObjectsElem, false, "type", vsCacheElemStr);
-            return objects == null ? null : objects.InnerText;
+            XmlElement objects = objectList(connection(connGuid), vsCacheElemStr, false);
+            return objects == null ? null : rowsXml(objects);
         }
 
         /// <summary>The list row of one object, as a data set's XML.</summary>
@@ -603,10 +595,10 @@ namespace IBM.Data.Tools.VSCache
             {
                 return;
             }
-            XmlElement objects = entry(currentConn, ObjectsElem, false, "type", folder.VSCacheElementStr);
+            XmlElement objects = objectList(currentConn, folder.VSCacheElementStr, false);
             if (objects != null)
             {
-                DataTable table = VSProviderUtil.GetVSDataTableFromXmlStr(objects.InnerText);
+                DataTable table = VSProviderUtil.GetVSDataTableFromXmlStr(rowsXml(objects));
                 if (table != null && table.Columns.Contains(folder.SchemaColumnName) && table.Columns.Contains(folder.NameColumnName))
                 {
                     for (int i = table.Rows.Count - 1; i >= 0; i--)
@@ -621,7 +613,7 @@ namespace IBM.Data.Tools.VSCache
                     {
                         new DataSet().Tables.Add(table);
                     }
-                    objects.InnerText = table.DataSet.GetXml();
+                    setRows(objects, table.DataSet.GetXml());
                 }
             }
             List<XmlNode> children = new List<XmlNode>();
@@ -777,18 +769,14 @@ namespace IBM.Data.Tools.VSCache
         /// <summary>The schema of the routine with that specific name, among the cached routines.</summary>
         public string getSchemaFromSpcName(string specificName, string connGuid)
         {
-            XmlElement conn = connection(connGuid);
-            if (conn == null)
+            foreach (string type in new string[] { db2vcxml.ObjectType.SP.ToString(), db2vcxml.ObjectType.UDF.ToString() })
             {
-                return null;
-            }
-            foreach (XmlNode node in conn.ChildNodes)
-            {
-                if (node.Name != ObjectsElem)
+                string xmlStr = getServerObjects(type, connGuid);
+                if (xmlStr == null)
                 {
                     continue;
                 }
-                DataTable table = VSProviderUtil.GetVSDataTableFromXmlStr(node.InnerText);
+                DataTable table = VSProviderUtil.GetVSDataTableFromXmlStr(xmlStr);
                 if (table == null || !table.Columns.Contains(CacheElem.SPECIFICNAME.ToString()))
                 {
                     continue;

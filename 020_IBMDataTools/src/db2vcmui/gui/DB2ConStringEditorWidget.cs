@@ -391,9 +391,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			// from the cached model rather than from conXML. conXML only decides whether that
 			// happens at all; for example, a null value returns early.
 			this.ConnectionComboBox.Items.Clear();
-			// The cache holds one VSCACHE element per Server Explorer connection, each with the
-			// connection's DATACONNECTION description.
-			XmlNodeList nl = ndoc.DocumentElement.SelectNodes(CacheElem.VSCACHE.ToString() + "/" + CacheElem.DATACONNECTION.ToString());
+			XmlNodeList nl = ndoc.DocumentElement.SelectNodes("/DATACONNECTIONS/DATACONNECTION");
 			foreach (XmlNode cn in nl)
 			{
 				_addToTheConnectionList(ConnectionStringNodeFromCache(cn));

@@ -497,7 +497,7 @@ namespace IBM.Data.Tools.Provider.Common
 
             System.Xml.XmlNode SETTINGSControlServers = null;
             // XPath to the SERVERS element under ToolsSettings in the shared cache document.
-            string childNodeSERVERS = db2vcxml.CacheElem.VSCACHE.ToString() + "S/ToolsSettings/SERVERS";
+            string childNodeSERVERS = db2vcxml.CacheElem.DATACONNECTIONS.ToString() + "/ToolsSettings/SERVERS";
 
             SETTINGSControlServers = VSCache.CacheUtil.domInstance.SelectSingleNode(childNodeSERVERS);
             if (SETTINGSControlServers != null)
@@ -540,7 +540,7 @@ namespace IBM.Data.Tools.Provider.Common
             else
             {
 
-               string childNodeTS = db2vcxml.CacheElem.VSCACHE.ToString() + "S/ToolsSettings";
+               string childNodeTS = db2vcxml.CacheElem.DATACONNECTIONS.ToString() + "/ToolsSettings";
                // When SERVERS does not exist, ToolsSettings is looked up and created under the
                // document root if missing.
                SETTINGSControlServers = VSCache.CacheUtil.domInstance.SelectSingleNode(childNodeTS);
