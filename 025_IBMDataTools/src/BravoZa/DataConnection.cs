@@ -170,6 +170,7 @@ namespace IBM.Data.Tools.BravoZa
             modelConn.DatabaseAliasName = this.DatabaseAliasName;
             modelConn.DbType = this.InvariantName;
             modelConn.Password = this.Password;
+            modelConn.ServerName = this.ServerName;
             modelConn.UserName = this.UserName;
             return;
 

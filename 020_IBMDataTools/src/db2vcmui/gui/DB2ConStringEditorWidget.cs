@@ -767,9 +767,11 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			}
 			// When the model knows the connection, its password, server and user replace the
 			// values typed in the fields. Those fields are updated through the property setters.
+			// The cache is saved without passwords: a model that has none keeps the typed one.
 			if (fconn != null)
 			{
-				this.Password = fconn.Password;
+				if (fconn.Password != null && fconn.Password.Length != 0)
+					this.Password = fconn.Password;
 				this.Server = fconn.ServerName;
 				this.UserID = fconn.UserName;
 				server = this.Server;
@@ -901,7 +903,9 @@ namespace IBM.Data.Tools.db2vcmui.gui
             {
                 conn = null;
             }
-            if (conn != null)
+            // The cache is saved without passwords: when the model has none, the fields (with the
+            // typed password) make the string.
+            if (conn != null && conn.Password != null && conn.Password.Length != 0)
             {
                 cstring = conn.ConnString;
             }
@@ -1084,7 +1088,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
 				DbPlatformName name = fconn.PlatformName;
 				this.Platform = name.ToString();
 				this.DBVersion = ver.ToString();
-				this.Password = fconn.Password;
+				if (fconn.Password != null && fconn.Password.Length != 0)
+					this.Password = fconn.Password;
 				this.ConnectionName = fconn.ConnName;
 				
 			}
