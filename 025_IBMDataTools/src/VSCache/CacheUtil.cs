@@ -143,7 +143,8 @@ namespace IBM.Data.Tools.VSCache
         }
 
         /// <summary>
-        /// Saves the cache now, without the passwords of its connections.
+        /// Saves the cache now as the object model (db2vmdlx) saves it and loads it back: without
+        /// the passwords of its connections, which go, encrypted, to their own file beside it.
         /// </summary>
         public bool saveToFileSystemSync()
         {
@@ -160,12 +161,10 @@ namespace IBM.Data.Tools.VSCache
                         return false;
                     }
                     XmlDocument copy = (XmlDocument)domInstance.CloneNode(true);
-                    foreach (XmlElement dataConn in copy.GetElementsByTagName(ConnElemName))
-                    {
-                        dataConn.RemoveAttribute(CacheElem.DBPASSWORD.ToString());
-                    }
+                    string passwords;
+                    db2vcxml.XmlObjectUtil.removePasswords(ref copy, out passwords);
                     copy.Save(CacheFile);
-                    return true;
+                    return CryptoHelper.EncryptToFile(FileUtil.getDefaultCacheLocation(false) + "\\" + PathConstants.PasswordsFile, passwords);
                 }
                 catch (Exception e)
                 {

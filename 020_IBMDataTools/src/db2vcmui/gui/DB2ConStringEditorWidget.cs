@@ -767,13 +767,15 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			}
 			// When the model knows the connection, its password, server and user replace the
 			// values typed in the fields. Those fields are updated through the property setters.
-			// The cache is saved without passwords: a model that has none keeps the typed one.
+			// The cache is saved without passwords (and users, unless the options save them): a
+			// model that has none keeps the typed one.
 			if (fconn != null)
 			{
 				if (fconn.Password != null && fconn.Password.Length != 0)
 					this.Password = fconn.Password;
 				this.Server = fconn.ServerName;
-				this.UserID = fconn.UserName;
+				if (fconn.UserName != null && fconn.UserName.Length != 0)
+					this.UserID = fconn.UserName;
 				server = this.Server;
 				name = fconn.PlatformName;				
 				version = fconn.PlatformVersion; 
