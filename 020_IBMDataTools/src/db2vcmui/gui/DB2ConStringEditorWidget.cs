@@ -391,9 +391,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			// from the cached model rather than from conXML. conXML only decides whether that
 			// happens at all; for example, a null value returns early.
 			this.ConnectionComboBox.Items.Clear();
-			// The cache holds one VSCACHE element per Server Explorer connection, each with the
-			// connection's DATACONNECTION description.
-			XmlNodeList nl = ndoc.DocumentElement.SelectNodes(CacheElem.VSCACHE.ToString() + "/" + CacheElem.DATACONNECTION.ToString());
+			XmlNodeList nl = ndoc.DocumentElement.SelectNodes("/DATACONNECTIONS/DATACONNECTION");
 			foreach (XmlNode cn in nl)
 			{
 				_addToTheConnectionList(ConnectionStringNodeFromCache(cn));
@@ -769,11 +767,15 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			}
 			// When the model knows the connection, its password, server and user replace the
 			// values typed in the fields. Those fields are updated through the property setters.
+			// The cache is saved without passwords (and users, unless the options save them): a
+			// model that has none keeps the typed one.
 			if (fconn != null)
 			{
-				this.Password = fconn.Password;
+				if (fconn.Password != null && fconn.Password.Length != 0)
+					this.Password = fconn.Password;
 				this.Server = fconn.ServerName;
-				this.UserID = fconn.UserName;
+				if (fconn.UserName != null && fconn.UserName.Length != 0)
+					this.UserID = fconn.UserName;
 				server = this.Server;
 				name = fconn.PlatformName;				
 				version = fconn.PlatformVersion; 
@@ -903,7 +905,9 @@ namespace IBM.Data.Tools.db2vcmui.gui
             {
                 conn = null;
             }
-            if (conn != null)
+            // The cache is saved without passwords: when the model has none, the fields (with the
+            // typed password) make the string.
+            if (conn != null && conn.Password != null && conn.Password.Length != 0)
             {
                 cstring = conn.ConnString;
             }
@@ -1086,7 +1090,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
 				DbPlatformName name = fconn.PlatformName;
 				this.Platform = name.ToString();
 				this.DBVersion = ver.ToString();
-				this.Password = fconn.Password;
+				if (fconn.Password != null && fconn.Password.Length != 0)
+					this.Password = fconn.Password;
 				this.ConnectionName = fconn.ConnName;
 				
 			}
