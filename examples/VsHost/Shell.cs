@@ -77,13 +77,14 @@ namespace VsHost
                 ("AddVirtualProject", a => { this.virtualProjects.Add((IVsHierarchy)a[0]); return VSConstants.S_OK; }),
                 ("RemoveVirtualProject", a => this.virtualProjects.Remove((IVsHierarchy)a[0]) ? VSConstants.S_OK : VSConstants.E_INVALIDARG)),
                 typeof(SVsSolution), typeof(IVsSolution));
-            // The debugger is in design mode; the debug engine a launch names is not registered (the
-            // native debug engine is not here), so a launch fails as Visual Studio's does then.
+            // The debugger is in design mode; a launch is told, and fails as the debug engine it names
+            // is not registered (the native debug engine is not here), as Visual Studio's does then.
             Offer(StandIn.Of<IVsDebugger>(
                 ("GetMode", a => { ((DBGMODE[])a[0])[0] = DBGMODE.DBGMODE_Design; return VSConstants.S_OK; }),
                 ("AdviseDebuggerEvents", a => { a[1] = Register(a[0]); return VSConstants.S_OK; }),
                 ("UnadviseDebuggerEvents", a => this.registered.Remove((uint)a[0]) ? VSConstants.S_OK : VSConstants.E_INVALIDARG),
-                ("LaunchDebugTargets", a => REGDB_E_CLASSNOTREG)), typeof(SVsShellDebugger), typeof(IVsDebugger));
+                ("LaunchDebugTargets", a => Debugger.LaunchDebugTargets((uint)a[0], (IntPtr)a[1]))), typeof(SVsShellDebugger), typeof(IVsDebugger));
+            Offer(Debugger.Protocols(), typeof(SVsDebuggableProtocol), typeof(IVsDebuggableProtocol));
             Offer(StandIn.Of<IVsMonitorSelection>(
                 ("GetCurrentSelection", a => { a[1] = VSConstants.VSITEMID_NIL; return VSConstants.S_OK; })), typeof(SVsShellMonitorSelection), typeof(IVsMonitorSelection));
             // An editor's help context (F1) is kept, and made the selection's, with nothing more done.

@@ -1,6 +1,7 @@
 // Part 016: the debugger package as the shell sites it (J22) and its two menu commands: with no
 // project selected, the command that enables DB2 SQL debugging is hidden (J24); the task status
-// command opens the task status window, which tells that no task is running (J23).
+// command opens the task status window, which tells that no task is running (J23); the debug
+// launch hands Visual Studio's debugger a VsDebugTargetInfo laid out for the process's pointers.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -82,6 +83,15 @@ namespace IBM.Data.Tools.Tests
 					a[9] = Service.Of<IVsWindowFrame>(("Show", b => { IntPtr window; return pane.CreatePaneWindow(IntPtr.Zero, 0, 0, 400, 300, out window); }));
 					return VSConstants.S_OK;
 				})), typeof(SVsUIShell), typeof(IVsUIShell));
+				// No solution is open; the debugger keeps what a launch hands it, read as a VsDebugTargetInfo.
+				Offer(Service.Of<IVsSolution>(("GetProperty", a => { a[1] = false; return VSConstants.S_OK; })), typeof(SVsSolution), typeof(IVsSolution));
+				Offer(Service.Of<IVsDebugger>(("LaunchDebugTargets", a =>
+				{
+					Func<string, IntPtr> field = name => new IntPtr(((IntPtr)a[1]).ToInt64() + Marshal.OffsetOf(typeof(VsDebugTargetInfo), name).ToInt64());
+					Launched = new object[] { Marshal.ReadInt32((IntPtr)a[1]), Marshal.PtrToStructure(field("clsidCustom"), typeof(Guid)), Marshal.ReadInt32(field("grfLaunch")),
+						Marshal.PtrToStringBSTR(Marshal.ReadIntPtr(field("bstrExe"))), Marshal.PtrToStringBSTR(Marshal.ReadIntPtr(field("bstrArg"))) };
+					return VSConstants.S_OK;
+				})), typeof(SVsShellDebugger), typeof(IVsDebugger));
 				Offer(Service.Of<ILocalRegistry>(("CreateInstance", a => { a[4] = Marshal.GetIUnknownForObject(new db2vdbg91.DebugProjectFactory()); return VSConstants.S_OK; })), typeof(SLocalRegistry), typeof(ILocalRegistry));
 			}
 
@@ -102,6 +112,7 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		internal static readonly DebuggerPackage Package = Site();
+		private static object[] Launched;
 
 		private static DebuggerPackage Site()
 		{
@@ -132,6 +143,18 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(VSConstants.S_OK, ((IOleCommandTarget)Package).Exec(ref set, 354, 0, IntPtr.Zero, IntPtr.Zero));
 			DebuggerTaskStatusWindowPane pane = (DebuggerTaskStatusWindowPane)Package.FindToolWindow(typeof(DebuggerTaskStatusWindowPane), 0, false);
 			Assert.Equal("No task is running.", ((DebuggerTaskStatusWindowControl)pane.Window).TaskDescription);
+		}
+
+		[Fact]
+		public void TheDebugLaunchHandsTheDebuggerATargetInfoLaidOutForThisProcess()
+		{
+			Installation.Register();
+			IBM.Data.Tools.db2vcxml.DebuggingSettings settings = new IBM.Data.Tools.db2vcxml.DebuggingSettings();
+			settings.setRoutineSchema("DB2INST1");
+			settings.setRoutineName("P016");
+			object launch = Activator.CreateInstance(typeof(IBM.Data.Tools.Debugger.Unified.UnifiedDebugLaunch), true);
+			launch.GetType().GetMethod("StartDebugger", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(launch, new object[] { settings });
+			Assert.Equal(new object[] { Marshal.SizeOf(typeof(VsDebugTargetInfo)), new Guid("6eaefbd5-888f-44d9-9197-8ba86a3a9482"), 512, settings.asXML(), "DB2INST1.P016" }, Launched);
 		}
 	}
 }

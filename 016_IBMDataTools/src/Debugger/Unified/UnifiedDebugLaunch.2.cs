@@ -622,28 +622,29 @@ namespace IBM.Data.Tools.Debugger.Unified {
 
                 DebuggerPackage.s_Instance.CreateVirtualProject();
 
-                // The launch block is exactly 100 bytes, zeroed first and then filled field by
-                // field. Offsets are 0 size, 4 zero, 8 one, 12 zero, 16-31 GUID bytes, 32 settings
-                // BSTR, 36 program-name BSTR, 40 and 44 zero, 48-63 sixteen zero bytes, 64 and 68
-                // zero, 72 the value 512, and 76-96 six zero dwords. Every pointer is written as 4
-                // bytes, so the layout depends on 4-byte pointers, and any added field must keep
-                // the total at the allocated size.
-                int sizeof_VS_DEBUG_EXEINGINFO1 = 100;
+                // The launch block is a VsDebugTargetInfo, zeroed first and then filled field by
+                // field: size, remote machine, launch operation one, registered name, the engine's
+                // class id, settings BSTR, program-name BSTR, current dir, environment, port
+                // supplier's id (sixteen zero bytes), port name, options, the launch flags 512, the
+                // three standard handles, the id count, the id list and stdout-to-output. A field
+                // before a pointer takes a pointer's size, so the layout follows the process's
+                // pointer size (100 bytes in a 32-bit process).
+                int sizeof_VS_DEBUG_EXEINGINFO1 = Marshal.SizeOf(typeof(VsDebugTargetInfo));
 
                 IntPtr prgProgram = Marshal.AllocCoTaskMem(sizeof_VS_DEBUG_EXEINGINFO1);
-                int ptrToznull = prgProgram.ToInt32();
-                for (int ii = ptrToznull; ii < ptrToznull + sizeof_VS_DEBUG_EXEINGINFO1; ++ii)
+                long ptrToznull = prgProgram.ToInt64();
+                for (long ii = ptrToznull; ii < ptrToznull + sizeof_VS_DEBUG_EXEINGINFO1; ++ii)
                     Marshal.WriteByte(new IntPtr(ii), 0);
                 // The first dword carries the block size itself, which must stay equal to
                 // sizeof_VS_DEBUG_EXEINGINFO1.
                 Marshal.WriteInt32(new IntPtr(ptrToznull), sizeof_VS_DEBUG_EXEINGINFO1);
-                ptrToznull += 4;
-                Marshal.WriteInt32(new IntPtr(ptrToznull), 0);
-                ptrToznull += 4;
+                ptrToznull += IntPtr.Size;
+                Marshal.WriteIntPtr(new IntPtr(ptrToznull), IntPtr.Zero);
+                ptrToznull += IntPtr.Size;
                 Marshal.WriteInt32(new IntPtr(ptrToznull), 1);
-                ptrToznull += 4;
-                Marshal.WriteInt32(new IntPtr(ptrToznull), 0);
-                ptrToznull += 4;
+                ptrToznull += IntPtr.Size;
+                Marshal.WriteIntPtr(new IntPtr(ptrToznull), IntPtr.Zero);
+                ptrToznull += IntPtr.Size;
                 byte[] guid = new Guid("6eaefbd5-888f-44d9-9197-8ba86a3a9482").ToByteArray();
                 for (int ii = 0; ii < guid.Length; ii++) {
                     Marshal.WriteByte(new IntPtr(ptrToznull), guid[ii]);
@@ -653,39 +654,39 @@ namespace IBM.Data.Tools.Debugger.Unified {
                 // Both BSTRs must stay alive until LaunchDebugTargets returns. They are freed only
                 // after that call, on both its success and failure paths.
                 IntPtr xmlSettings = Marshal.StringToBSTR(settings.asXML());
-                Marshal.WriteInt32(new IntPtr(ptrToznull), xmlSettings.ToInt32());
-                ptrToznull += 4;
+                Marshal.WriteIntPtr(new IntPtr(ptrToznull), xmlSettings);
+                ptrToznull += IntPtr.Size;
                 string routineNameAndSchema = settings.getRoutineNameAndSchema();
                 IntPtr programName = Marshal.StringToBSTR(routineNameAndSchema);
-                Marshal.WriteInt32(new IntPtr(ptrToznull), programName.ToInt32());
-                ptrToznull += 4;
-                Marshal.WriteInt32(new IntPtr(ptrToznull), IntPtr.Zero.ToInt32());
-                ptrToznull += 4;
-                Marshal.WriteInt32(new IntPtr(ptrToznull), IntPtr.Zero.ToInt32());
-                ptrToznull += 4;
+                Marshal.WriteIntPtr(new IntPtr(ptrToznull), programName);
+                ptrToznull += IntPtr.Size;
+                Marshal.WriteIntPtr(new IntPtr(ptrToznull), IntPtr.Zero);
+                ptrToznull += IntPtr.Size;
+                Marshal.WriteIntPtr(new IntPtr(ptrToznull), IntPtr.Zero);
+                ptrToznull += IntPtr.Size;
                 for (int i = 0; i < ((4 * 4)); i++) {
                     Marshal.WriteByte(new IntPtr(ptrToznull), 0);
                     ++ptrToznull;
                 }
 
-                Marshal.WriteInt32(new IntPtr(ptrToznull), IntPtr.Zero.ToInt32());
-                ptrToznull += 4;
-                Marshal.WriteInt32(new IntPtr(ptrToznull), IntPtr.Zero.ToInt32());
-                ptrToznull += 4;
+                Marshal.WriteIntPtr(new IntPtr(ptrToznull), IntPtr.Zero);
+                ptrToznull += IntPtr.Size;
+                Marshal.WriteIntPtr(new IntPtr(ptrToznull), IntPtr.Zero);
+                ptrToznull += IntPtr.Size;
                 Marshal.WriteInt32(new IntPtr(ptrToznull), 512);
-                ptrToznull += 4;
+                ptrToznull += IntPtr.Size;
+                Marshal.WriteIntPtr(new IntPtr(ptrToznull), IntPtr.Zero);
+                ptrToznull += IntPtr.Size;
+                Marshal.WriteIntPtr(new IntPtr(ptrToznull), IntPtr.Zero);
+                ptrToznull += IntPtr.Size;
+                Marshal.WriteIntPtr(new IntPtr(ptrToznull), IntPtr.Zero);
+                ptrToznull += IntPtr.Size;
                 Marshal.WriteInt32(new IntPtr(ptrToznull), IntPtr.Zero.ToInt32());
-                ptrToznull += 4;
+                ptrToznull += IntPtr.Size;
+                Marshal.WriteIntPtr(new IntPtr(ptrToznull), IntPtr.Zero);
+                ptrToznull += IntPtr.Size;
                 Marshal.WriteInt32(new IntPtr(ptrToznull), IntPtr.Zero.ToInt32());
-                ptrToznull += 4;
-                Marshal.WriteInt32(new IntPtr(ptrToznull), IntPtr.Zero.ToInt32());
-                ptrToznull += 4;
-                Marshal.WriteInt32(new IntPtr(ptrToznull), IntPtr.Zero.ToInt32());
-                ptrToznull += 4;
-                Marshal.WriteInt32(new IntPtr(ptrToznull), IntPtr.Zero.ToInt32());
-                ptrToznull += 4;
-                Marshal.WriteInt32(new IntPtr(ptrToznull), IntPtr.Zero.ToInt32());
-                ptrToznull += 4;
+                ptrToznull += IntPtr.Size;
 
                 // allows us to connect to the UnifiedDebugger
                 AdviseDebugEvents(debugger);
