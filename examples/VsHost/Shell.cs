@@ -144,6 +144,13 @@ namespace VsHost
             // Like Visual Studio's, it is a service provider too (the shell's services).
             Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null), ("get_Windows", a => windows),
                 ("get_CommandBars", a => commandBars), ("get_Globals", a => null), ("get_Solution", a => null),
+                // Of its named commands, the Toolbox's that installs the controls copied for it.
+                ("ExecuteCommand", a =>
+                {
+                    if ((string)a[0] != "Tools.InstallCommunityControls") throw new NotImplementedException("VsHost: the command " + a[0] + " is not there yet");
+                    Toolbox.InstallCommunityControls();
+                    return null;
+                }),
                 // Its debugger is in design mode (no debug session runs).
                 ("get_Debugger", a => StandIn.Of<EnvDTE.Debugger>(("get_CurrentMode", b => EnvDTE.dbgDebugMode.dbgDesignMode))),
                 // An automation object is asked of the packages loaded, as the shell does of the package registered for it.
@@ -161,6 +168,7 @@ namespace VsHost
                     return VSConstants.S_OK;
                 })), typeof(SLocalRegistry), typeof(ILocalRegistry2));
             RegisterAddIn();
+            Toolbox.UserFolder();
         }
 
         private bool solutionOpen;
