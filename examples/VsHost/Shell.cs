@@ -62,8 +62,9 @@ namespace VsHost
             Offer(StandIn.Of<IVsStatusbar>(
                 ("SetText", a => { Console.WriteLine("status: " + a[0]); return VSConstants.S_OK; }),
                 ("SetWaitCursor", a => { Cursor.Current = Cursors.WaitCursor; return VSConstants.S_OK; })), typeof(SVsStatusbar), typeof(IVsStatusbar));
-            // No solution is open and nothing is selected in it; a solution made silently (as a designer
-            // with a code view asks) is an empty one.
+            // The solution (Solution.cs) is open, its C# project selected; a solution made silently (as
+            // a designer with a code view asks) is an empty one.
+            this.solution = new Solution();
             Offer(StandIn.Of<IVsSolution>(
                 ("GetProperty", a =>
                 {
@@ -72,6 +73,8 @@ namespace VsHost
                     return VSConstants.S_OK;
                 }),
                 ("CreateSolution", a => { this.solutionOpen = true; return VSConstants.S_OK; }),
+                ("GetProjectOfGuid", a => { a[1] = this.solution.ProjectOfGuid((Guid)a[0]); return a[1] == null ? VSConstants.E_INVALIDARG : VSConstants.S_OK; }),
+                ("SaveSolutionElement", a => this.solution.Save((IVsHierarchy)a[1])),
                 ("AdviseSolutionEvents", a => { a[1] = Register(a[0]); return VSConstants.S_OK; }),
                 ("UnadviseSolutionEvents", a => { this.registered.Remove((uint)a[0]); return VSConstants.S_OK; }),
                 ("AddVirtualProject", a => { this.virtualProjects.Add((IVsHierarchy)a[0]); return VSConstants.S_OK; }),
@@ -86,7 +89,8 @@ namespace VsHost
                 ("LaunchDebugTargets", a => Debugger.LaunchDebugTargets((uint)a[0], (IntPtr)a[1]))), typeof(SVsShellDebugger), typeof(IVsDebugger));
             Offer(Debugger.Protocols(), typeof(SVsDebuggableProtocol), typeof(IVsDebuggableProtocol));
             Offer(StandIn.Of<IVsMonitorSelection>(
-                ("GetCurrentSelection", a => { a[1] = VSConstants.VSITEMID_NIL; return VSConstants.S_OK; })), typeof(SVsShellMonitorSelection), typeof(IVsMonitorSelection));
+                ("GetCurrentSelection", a => { a[0] = Marshal.GetIUnknownForObject(this.solution.Projects[0].Hierarchy); a[1] = VSConstants.VSITEMID_ROOT; return VSConstants.S_OK; })),
+                typeof(SVsShellMonitorSelection), typeof(IVsMonitorSelection));
             // An editor's help context (F1) is kept, and made the selection's, with nothing more done.
             Offer(StandIn.Of<IVsMonitorUserContext>(
                 ("CreateEmptyContext", a =>
@@ -143,7 +147,7 @@ namespace VsHost
                 ("GetEnumerator", a => new object[0].GetEnumerator()));
             // Like Visual Studio's, it is a service provider too (the shell's services).
             Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null), ("get_Windows", a => windows),
-                ("get_CommandBars", a => commandBars), ("get_Globals", a => null), ("get_Solution", a => null),
+                ("get_CommandBars", a => commandBars), ("get_Globals", a => null), ("get_Solution", a => this.solution.Dte),
                 // Of its named commands, the Toolbox's that installs the controls copied for it.
                 ("ExecuteCommand", a =>
                 {
@@ -171,7 +175,8 @@ namespace VsHost
             Toolbox.UserFolder();
         }
 
-        private bool solutionOpen;
+        private readonly Solution solution;
+        private bool solutionOpen = true;
         private const string RegistryRoot = @"Software\Microsoft\VisualStudio\" + Version;
         private const int REGDB_E_CLASSNOTREG = unchecked((int)0x80040154);
 

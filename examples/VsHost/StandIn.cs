@@ -17,6 +17,7 @@ namespace VsHost
     {
         private readonly Type type;
         private readonly Dictionary<string, Func<object[], object>> members = new Dictionary<string, Func<object[], object>>();
+        private Type[] interfaces;
 
         private StandIn(Type type)
             : base(type)
@@ -29,7 +30,17 @@ namespace VsHost
         /// </summary>
         public static T Of<T>(params (string name, Func<object[], object> answer)[] members)
         {
+            return Of<T>(Type.EmptyTypes, members);
+        }
+
+        /// <summary>
+        /// A stand-in of T that is also of other interfaces (as a COM object answers QueryInterface
+        /// for each of its interfaces), answering the members given.
+        /// </summary>
+        public static T Of<T>(Type[] interfaces, params (string name, Func<object[], object> answer)[] members)
+        {
             StandIn standIn = new StandIn(typeof(T));
+            standIn.interfaces = interfaces;
             foreach (var member in members)
             {
                 standIn.members[member.name] = member.answer;
@@ -49,6 +60,7 @@ namespace VsHost
         public bool CanCastTo(Type fromType, object o)
         {
             return fromType.IsAssignableFrom(this.type) || (fromType.IsInterface && fromType.GUID == this.type.GUID)
+                || this.interfaces.Any(i => fromType.IsAssignableFrom(i))
                 || (fromType.IsInterface && fromType.GetMethods().All(m => this.members.ContainsKey(m.Name)));
         }
 
@@ -74,7 +86,7 @@ namespace VsHost
             Func<object[], object> member;
             if (!this.members.TryGetValue(call.MethodName, out member))
             {
-                string missing = "VsHost: " + this.type.Name + "." + call.MethodName + " is not there yet";
+                string missing = "VsHost: " + method.DeclaringType.Name + "." + call.MethodName + " is not there yet";
                 Console.Error.WriteLine(missing);
                 if (method.ReturnType != typeof(int))
                 {
