@@ -173,6 +173,9 @@ namespace VsHost
                 })), typeof(SLocalRegistry), typeof(ILocalRegistry2));
             RegisterAddIn();
             Toolbox.UserFolder();
+            Sdk.Install();
+            // Visual Studio is a windowed process: it has no console to read (a read gives nothing).
+            Console.SetIn(TextReader.Null);
         }
 
         private readonly Solution solution;

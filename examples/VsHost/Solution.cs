@@ -40,12 +40,21 @@ namespace VsHost
             }
             EnvDTE.Projects projects = StandIn.Of<EnvDTE.Projects>(("get_Count", a => Projects.Count),
                 ("Item", a => Projects[Convert.ToInt32(a[0]) - 1].Dte), ("GetEnumerator", a => Projects.Select(p => p.Dte).ToArray().GetEnumerator()));
-            Dte = StandIn.Of<EnvDTE.Solution>(("get_IsOpen", a => true), ("get_FullName", a => FullName), ("get_FileName", a => FullName),
+            Dte = StandIn.Of<EnvDTE.Solution>(("get_IsOpen", a => true), ("get_FullName", a => WindowsPath(FullName)), ("get_FileName", a => WindowsPath(FullName)),
                 ("get_Projects", a => projects));
             // The solution's own hierarchy (the project of the empty GUID): it reloads a project.
             Hierarchy = StandIn.Of<IVsHierarchy>(new[] { typeof(IVsPersistHierarchyItem2) },
                 ("GetProperty", a => { a[2] = Dte; return VSConstants.S_OK; }),
                 ("ReloadItem", a => { Projects[(int)(uint)a[0]].Reload(); return VSConstants.S_OK; }));
+        }
+
+        /// <summary>
+        /// A path as Visual Studio gives it, with backslashes (the add-in splits paths at them;
+        /// MONO_IOMAP reads them back).
+        /// </summary>
+        public static string WindowsPath(string path)
+        {
+            return path.Replace(Path.DirectorySeparatorChar, '\\');
         }
 
         /// <summary>The project of a GUID (the empty GUID is the solution's own).</summary>
@@ -136,8 +145,8 @@ namespace VsHost
             EnvDTE.Configuration configuration = StandIn.Of<EnvDTE.Configuration>(("get_Properties", a => StandIn.Of<EnvDTE.Properties>(("Item", b =>
                 StandIn.Of<EnvDTE.Property>(("set_Value", c => { Debug().SetElementValue(msbuild + (string)b[0], c[0].ToString().ToLowerInvariant()); return null; }),
                     ("get_Value", c => (string)Debug().Element(msbuild + (string)b[0])))))));
-            Dte = StandIn.Of<EnvDTE.Project>(("get_Name", a => this.name), ("get_FullName", a => FullName), ("get_FileName", a => FullName),
-                ("get_UniqueName", a => FullName), ("get_Kind", a => this.kind), ("get_Globals", a => globals),
+            Dte = StandIn.Of<EnvDTE.Project>(("get_Name", a => this.name), ("get_FullName", a => Solution.WindowsPath(FullName)),
+                ("get_FileName", a => Solution.WindowsPath(FullName)), ("get_UniqueName", a => Solution.WindowsPath(FullName)), ("get_Kind", a => this.kind), ("get_Globals", a => globals),
                 ("get_ConfigurationManager", a => StandIn.Of<EnvDTE.ConfigurationManager>(("get_ActiveConfiguration", b => configuration))),
                 ("get_ProjectItems", a => Items("")),
                 ("Save", a => { Save(); return null; }));
@@ -272,7 +281,7 @@ namespace VsHost
             bool isFolder = path.EndsWith("\\");
             string itemName = path.TrimEnd('\\').Split('\\').Last();
             string fileName = Path.Combine(Folder, path.TrimEnd('\\').Replace('\\', Path.DirectorySeparatorChar));
-            return StandIn.Of<EnvDTE.ProjectItem>(("get_Name", a => itemName), ("get_FileCount", a => (short)1), ("get_FileNames", a => fileName),
+            return StandIn.Of<EnvDTE.ProjectItem>(("get_Name", a => itemName), ("get_FileCount", a => (short)1), ("get_FileNames", a => Solution.WindowsPath(fileName)),
                 ("get_ProjectItems", a => isFolder ? Items(path) : StandIn.Of<EnvDTE.ProjectItems>(("get_Count", b => 0), ("GetEnumerator", b => new object[0].GetEnumerator()))),
                 ("get_SubProject", a => null), ("get_ContainingProject", a => Dte));
         }
