@@ -1,9 +1,13 @@
-// VsHost: the frame of a tool window, a form that holds the pane's window (IVsWindowPane).
+// VsHost: the frame of a tool window, a form that holds the pane's window (IVsWindowPane); the
+// document window shown last is the active one, into which a job types and whose toolbar buttons it
+// presses.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell.Interop;
 using IOleServiceProvider = Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
 
@@ -11,6 +15,64 @@ namespace VsHost
 {
     static class Frame
     {
+        private static IVsWindowPane activePane;
+        private static Form activeForm;
+
+        /// <summary>
+        /// Types the text into the active document's window (its first text box that takes text),
+        /// as a user does.
+        /// </summary>
+        public static void Type(string text)
+        {
+            TextBoxBase box = activeForm == null ? null : Controls(activeForm).OfType<TextBoxBase>().FirstOrDefault(b => b.Visible && !b.ReadOnly);
+            if (box != null)
+            {
+                box.Focus();
+                box.Text = text;
+            }
+        }
+
+        private static IEnumerable<Control> Controls(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+        }
+
+        /// <summary>
+        /// Presses a toolbar button (a command of the set), as the shell routes it: its state is the
+        /// first target's that supports it (the active document's window, then the package), and
+        /// when it is shown and enabled it goes down the same targets until one takes it.
+        /// </summary>
+        public static string Press(Guid set, uint id, IOleCommandTarget package)
+        {
+            Application.DoEvents();
+            IOleCommandTarget[] targets = new[] { activePane as IOleCommandTarget, package }.Where(t => t != null).ToArray();
+            uint state = 0;
+            foreach (IOleCommandTarget target in targets)
+            {
+                Guid group = set;
+                OLECMD[] command = { new OLECMD { cmdID = id } };
+                if (ErrorHandler.Succeeded(target.QueryStatus(ref group, 1, command, IntPtr.Zero)) && (command[0].cmdf & (uint)OLECMDF.OLECMDF_SUPPORTED) != 0)
+                {
+                    state = command[0].cmdf;
+                    break;
+                }
+            }
+            if ((state & (uint)OLECMDF.OLECMDF_ENABLED) == 0 || (state & (uint)OLECMDF.OLECMDF_INVISIBLE) != 0)
+            {
+                return "hidden or disabled";
+            }
+            foreach (IOleCommandTarget target in targets)
+            {
+                Guid group = set;
+                // A target that does not take the command passes it on.
+                int hr = target.Exec(ref group, id, 0, IntPtr.Zero, IntPtr.Zero);
+                if (hr != (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED && hr != (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_UNKNOWNGROUP)
+                {
+                    return string.Format("pressed (0x{0:X8})", hr);
+                }
+            }
+            return "no window or package supports it";
+        }
         public static IVsWindowFrame Of(Shell shell, IVsWindowPane pane, string caption, Guid? logicalView = null, IVsPersistDocData document = null)
         {
             Form form = new Form { Text = caption ?? "", Width = 640, Height = 400, KeyPreview = document != null };
@@ -68,6 +130,12 @@ namespace VsHost
                 {
                     create();
                     form.Show();
+                    // A document's window shown is the active one, whose commands the shell routes first.
+                    if (document != null)
+                    {
+                        activePane = pane;
+                        activeForm = form;
+                    }
                     return VSConstants.S_OK;
                 }),
                 ("Hide", a => { form.Hide(); return VSConstants.S_OK; }),

@@ -75,6 +75,10 @@ namespace VsHost
             Job.Node("procedure-debug", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1104),
             Job.Node("table-designer", "Table__SE:Tables", "/Connection/Tables/Table", 576),
             Job.Node("procedure-designer", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1088),
+            // A designer's toolbar button pressed in the window the command opened (the script
+            // typed first: the word after the job's name, else the one given here).
+            Job.Node("new-script-run", null, "/Connection", 2336).Pressing("31368678-08C9-44f4-8F04-E3F658AED765", 549, "SELECT NAME, SALARY FROM STAFF"),
+            Job.Node("table-designer-script", "Table__SE:Tables", "/Connection/Tables/Table", 576).Pressing("570C069D-48A4-4192-BADE-901F0145CAA6", 520, null),
             Job.List("informix-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views", "Procedure__SE:Procedures", "Function__SE:Functions").From(Informix),
             // The helpers the native DB2 add-in creates (by ProgId or class id) and calls through their
             // COM interfaces, most with the DB2 connection in Server Explorer; the word after the
@@ -139,12 +143,29 @@ namespace VsHost
                 return 0;
             }
             int result = job.Component != null ? RunVerb(addIn, job) : job.Call != null ? CallHelper(shell, addIn, job, args.Length > 1 ? args[1] : job.Input) : job.NodePath != null ? RunNodeCommand(shell, addIn, job) : job.Types != null ? ListObjects(shell, addIn, job) : job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
+            if (result == 0 && job.Button != null)
+            {
+                Press(shell, addIn, job, args.Length > 1 ? args[1] : job.Input);
+            }
             if (result == 0 && Application.OpenForms.Count > 0)
             {
                 Application.Run(Application.OpenForms[0]);
             }
             tasks.Wait();
             return result;
+        }
+
+        /// <summary>
+        /// Presses the job's toolbar button in the designer's window, as a user does, the text typed
+        /// into the window first (when the job gives one).
+        /// </summary>
+        private static void Press(Shell shell, Assembly addIn, Job job, string text)
+        {
+            if (text != null)
+            {
+                Frame.Type(text);
+            }
+            Console.WriteLine("{0}: button {1} {2}", job.Name, job.Button.Item2, Frame.Press(job.Button.Item1, job.Button.Item2, shell.LoadPackage(addIn.GetType(Designers)) as IOleCommandTarget));
         }
 
         /// <summary>
@@ -579,10 +600,18 @@ namespace VsHost
             public string Input;
             public Func<object, string, string> Call;
             public bool Connect;
+            public Tuple<Guid, uint> Button;
 
             public Job From(Source source)
             {
                 Source = source;
+                return this;
+            }
+
+            public Job Pressing(string commandSet, uint commandId, string text)
+            {
+                Button = Tuple.Create(new Guid(commandSet), commandId);
+                Input = text;
                 return this;
             }
 

@@ -30,7 +30,10 @@ namespace Microsoft.VisualStudio.Shell
         }
 
         /// <summary>
-        /// Runs the command with the argument the shell passes (a VARIANT, if any).
+        /// Runs the command with the argument the shell passes (a VARIANT, if any). Any command the
+        /// service supports runs: the shell sends a command that its routing (the active window's
+        /// status first) shows enabled, as a designer's toolbar buttons, which their package keeps
+        /// disabled.
         /// </summary>
         int IOleCommandTarget.Exec(ref Guid pguidCmdGroup, uint nCmdID, uint nCmdexecopt, IntPtr pvaIn, IntPtr pvaOut)
         {
@@ -39,9 +42,9 @@ namespace Microsoft.VisualStudio.Shell
             {
                 return (int)Constants.OLECMDERR_E_NOTSUPPORTED;
             }
-            if (!command.Enabled)
+            if (!command.Supported)
             {
-                return (int)Constants.OLECMDERR_E_DISABLED;
+                return (int)Constants.OLECMDERR_E_NOTSUPPORTED;
             }
             object argument = pvaIn == IntPtr.Zero ? null : Marshal.GetObjectForNativeVariant(pvaIn);
             command.Invoke(argument);
