@@ -95,6 +95,11 @@ namespace VsHost
             Job.Helper("procedure-wizard", "IBM.db2vc2cs.SPWizHelper.2", "", (h, a) => { string xml, code; int rc; ((ISPWizHelper)h).RunWizard2(ConnectionXml(), out xml, out code, out rc); return rc + ": " + code; }).Connected(),
             Job.Helper("clr-procedure-wizard", "IBM.db2vc2cs.SPClassWizHelper.2", "", (h, a) => { string xml, script; int rc; ((ISPClassWizHelper)h).RunProcedureScriptWizard("", "", "", "", "", "", "", ConnectionXml(), out xml, out script, out rc); return rc + ": " + script; }).Connected(),
             Job.Helper("function-wizard", "IBM.db2vc2cs.UDFWizHelper.2", "", (h, a) => { string xml, code; int rc; ((IUDFWizHelper)h).RunWizard2(ConnectionXml(), out xml, out code, out rc); return rc + ": " + code; }).Connected(),
+            // The debug engine's helpers (a routine's moniker and back; the file and lines of a
+            // routine's source), and the value visualizer shown on a debug property made from the input.
+            Job.Helper("debug-moniker", "IBM.db2vdbgc.MonikerFactory", "DB2INST1.P016SESSION", (h, a) => Moniker((IBM.Data.Tools.db2vdbg.IMonikerFactory)h, a)),
+            Job.Helper("rid-table", "IBM.db2vdbgc.RIDTableHelper.2", "DB2INST1.P016SESSION", (h, a) => RoutineSource((IBM.Data.Tools.db2vdbg.IRIDTableHelper2)h, a)).Connected(),
+            Job.Helper("value-visualizer", "{fc8d1df9-4229-4128-a695-44e6bae47870}", "<staff><name>Sanders</name></staff>", (h, a) => Visualize((Microsoft.VisualStudio.Debugger.Interop.IDebugCustomViewer)h, a)),
             Job.Helper("xml-column-editor", "{0cc37773-ad7a-4031-8b53-185dfb3289e5}", "<staff><name>Sanders</name></staff>", (h, a) => ((IBM.Data.Tools.GUI.Designers.IBMDesFMPkg)h).ShowToolWindow(a, 0, 0, "DOC", "STAFF", "DB2INST1", 0, new DataTable(), null).Caption),
             Job.Verb("data-adapter-wizard", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 0).Connected(),
             Job.Verb("generate-dataset", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 1).Connected(),
@@ -398,6 +403,51 @@ namespace VsHost
             connection.Open();
             MethodInfo service = typeof(DataConnectionSupport).GetMethod("GetServiceImpl", BindingFlags.Instance | BindingFlags.NonPublic);
             ((DataViewSupport)service.Invoke(connection.ConnectionSupport, new object[] { typeof(DataViewSupport) })).GetDataViews().Dispose();
+        }
+
+        /// <summary>A procedure's moniker (SCHEMA.NAME on the DB2 connection), and the routine read back from it.</summary>
+        private static string Moniker(IBM.Data.Tools.db2vdbg.IMonikerFactory factory, string routine)
+        {
+            string[] name = routine.Split('.');
+            string moniker = factory.CreateMoniker(IBM.Data.Tools.db2psmd.RoutineType.SP, name[1], name[0], "", name[0], "", ConnectionString, "IBM.Data.DB2").ToString();
+            IBM.Data.Tools.db2vdbg.IMoniker2 back = factory.CreateMonikerFromString(moniker);
+            return moniker + " -> " + back.RoutineType + " " + back.Schema + "." + back.Name;
+        }
+
+        /// <summary>The file and lines of a routine's source (SCHEMA.NAME), on the DB2 connection (cached first).</summary>
+        private static string RoutineSource(IBM.Data.Tools.db2vdbg.IRIDTableHelper2 helper, string routine)
+        {
+            string[] name = routine.Split('.');
+            string file, specific;
+            uint start, end;
+            // The routine's specific name, as the debug engine has it from the routine's moniker.
+            using (IBM.Data.DB2.DB2Connection connection = new IBM.Data.DB2.DB2Connection(ConnectionString))
+            {
+                connection.Open();
+                IBM.Data.DB2.DB2Command command = new IBM.Data.DB2.DB2Command("SELECT SPECIFICNAME FROM SYSCAT.ROUTINES WHERE ROUTINESCHEMA = ? AND ROUTINENAME = ?", connection);
+                command.Parameters.Add(new IBM.Data.DB2.DB2Parameter { Value = name[0] });
+                command.Parameters.Add(new IBM.Data.DB2.DB2Parameter { Value = name[1] });
+                specific = ((string)command.ExecuteScalar()).Trim();
+            }
+            helper.GetFileNameAndLineRangeByRoutine(ConnectionString, "IBM.Data.DB2", "", "", "", out file, out start, out end);
+            uint rc = helper.GetFileNameAndLineRangeByRoutine(ConnectionString, "IBM.Data.DB2", name[0], name[1], specific, out file, out start, out end);
+            return rc + ", lines " + start + "-" + end + ", file: " + file;
+        }
+
+        /// <summary>
+        /// As the debugger does for a variable's value: the viewer shows a debug property whose
+        /// value is the input (as text); the debug engine hands the value over in the file the
+        /// viewer reads when it asks the property's length.
+        /// </summary>
+        private static string Visualize(Microsoft.VisualStudio.Debugger.Interop.IDebugCustomViewer viewer, string value)
+        {
+            Microsoft.VisualStudio.Debugger.Interop.IDebugProperty3 property = StandIn.Of<Microsoft.VisualStudio.Debugger.Interop.IDebugProperty3>(("GetStringCharLength", a =>
+            {
+                System.IO.File.WriteAllBytes(IBM.Data.Tools.Debugger.Visualizers.DB2DebugCustomViewer.getVarValueSource(), System.Text.Encoding.UTF8.GetBytes(value));
+                a[0] = (uint)value.Length;
+                return VSConstants.S_OK;
+            }));
+            return "0x" + viewer.DisplayValue(IntPtr.Zero, 2, null, property).ToString("X8");
         }
 
         /// <summary>The catalog, with a listener told of it when it changes (to the same catalog).</summary>
