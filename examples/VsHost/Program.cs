@@ -102,7 +102,8 @@ namespace VsHost
             Job.Helper("value-visualizer", "{fc8d1df9-4229-4128-a695-44e6bae47870}", "<staff><name>Sanders</name></staff>", (h, a) => Visualize((Microsoft.VisualStudio.Debugger.Interop.IDebugCustomViewer)h, a)),
             Job.Helper("xml-column-editor", "{0cc37773-ad7a-4031-8b53-185dfb3289e5}", "<staff><name>Sanders</name></staff>", (h, a) => ((IBM.Data.Tools.GUI.Designers.IBMDesFMPkg)h).ShowToolWindow(a, 0, 0, "DOC", "STAFF", "DB2INST1", 0, new DataTable(), null).Caption),
             Job.Verb("data-adapter-wizard", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 0).Connected(),
-            Job.Verb("generate-dataset", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 1).Connected(),
+            // As a user does: the adapter configured by its wizard, then a DataSet generated from it.
+            Job.Verb("generate-dataset", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 0, 1).Connected(),
         };
 
         private static Shell host;
@@ -175,7 +176,7 @@ namespace VsHost
 
         /// <summary>
         /// Puts the designer on a new component, as the forms designer does when the component is
-        /// dropped on a form, and runs the designer's verb (its entry on the component's menu).
+        /// dropped on a form, and runs the designer's verbs in turn (its entries on the component's menu).
         /// </summary>
         private static int RunVerb(Assembly addIn, Job job)
         {
@@ -192,9 +193,12 @@ namespace VsHost
             }
             System.ComponentModel.Design.IDesigner designer = (System.ComponentModel.Design.IDesigner)Activator.CreateInstance(designerType);
             designer.Initialize((System.ComponentModel.IComponent)Activator.CreateInstance(componentType));
-            System.ComponentModel.Design.DesignerVerb verb = designer.Verbs[(int)job.CommandId];
-            Console.WriteLine("{0}: {1}", job.Name, verb.Text);
-            verb.Invoke();
+            foreach (uint index in job.Verbs)
+            {
+                System.ComponentModel.Design.DesignerVerb verb = designer.Verbs[(int)index];
+                Console.WriteLine("{0}: {1}", job.Name, verb.Text);
+                verb.Invoke();
+            }
             return 0;
         }
 
@@ -651,6 +655,7 @@ namespace VsHost
             public Func<object, string, string> Call;
             public bool Connect;
             public Tuple<Guid, uint> Button;
+            public uint[] Verbs;
 
             public Job From(Source source)
             {
@@ -681,9 +686,9 @@ namespace VsHost
                 return new Job { Name = name, Target = ddexType };
             }
 
-            public static Job Verb(string name, string designer, string component, uint verb)
+            public static Job Verb(string name, string designer, string component, params uint[] verbs)
             {
-                return new Job { Name = name, Target = designer, Component = component, CommandId = verb };
+                return new Job { Name = name, Target = designer, Component = component, Verbs = verbs };
             }
 
             public static Job List(string name, string enumerator, params string[] types)
