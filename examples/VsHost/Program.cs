@@ -136,6 +136,10 @@ namespace VsHost
             Job.Node("web-service-redeploy", "WebService:WebServices", "/Connection/WebServices/WebService", 1344),
             Job.Node("web-service-delete", "WebService:WebServices", "/Connection/WebServices/WebService", 1376),
             Job.Node("web-service-open-definition", "WebService:WebServices", "/Connection/WebServices/WebService", 1377),
+            // A designer's toolbar button pressed in the window the command opened (the script
+            // typed first: the word after the job's name, else the one given here).
+            Job.Node("new-script-run", null, "/Connection", 2336).Pressing("31368678-08C9-44f4-8F04-E3F658AED765", 549, "SELECT NAME, SALARY FROM STAFF"),
+            Job.Node("table-designer-script", "Table__SE:Tables", "/Connection/Tables/Table", 576).Pressing("570C069D-48A4-4192-BADE-901F0145CAA6", 520, null),
             Job.List("informix-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views", "Procedure__SE:Procedures", "Function__SE:Functions").From(Informix),
             // The helpers the native DB2 add-in creates (by ProgId or class id) and calls through their
             // COM interfaces, most with the DB2 connection in Server Explorer; the word after the
@@ -152,9 +156,15 @@ namespace VsHost
             Job.Helper("procedure-wizard", "IBM.db2vc2cs.SPWizHelper.2", "", (h, a) => { string xml, code; int rc; ((ISPWizHelper)h).RunWizard2(ConnectionXml(), out xml, out code, out rc); return rc + ": " + code; }).Connected(),
             Job.Helper("clr-procedure-wizard", "IBM.db2vc2cs.SPClassWizHelper.2", "", (h, a) => { string xml, script; int rc; ((ISPClassWizHelper)h).RunProcedureScriptWizard("", "", "", "", "", "", "", ConnectionXml(), out xml, out script, out rc); return rc + ": " + script; }).Connected(),
             Job.Helper("function-wizard", "IBM.db2vc2cs.UDFWizHelper.2", "", (h, a) => { string xml, code; int rc; ((IUDFWizHelper)h).RunWizard2(ConnectionXml(), out xml, out code, out rc); return rc + ": " + code; }).Connected(),
+            // The debug engine's helpers (a routine's moniker and back; the file and lines of a
+            // routine's source), and the value visualizer shown on a debug property made from the input.
+            Job.Helper("debug-moniker", "IBM.db2vdbgc.MonikerFactory", "DB2INST1.P016SESSION", (h, a) => Moniker((IBM.Data.Tools.db2vdbg.IMonikerFactory)h, a)),
+            Job.Helper("rid-table", "IBM.db2vdbgc.RIDTableHelper.2", "DB2INST1.P016SESSION", (h, a) => RoutineSource((IBM.Data.Tools.db2vdbg.IRIDTableHelper2)h, a)).Connected(),
+            Job.Helper("value-visualizer", "{fc8d1df9-4229-4128-a695-44e6bae47870}", "<staff><name>Sanders</name></staff>", (h, a) => Visualize((Microsoft.VisualStudio.Debugger.Interop.IDebugCustomViewer)h, a)),
             Job.Helper("xml-column-editor", "{0cc37773-ad7a-4031-8b53-185dfb3289e5}", "<staff><name>Sanders</name></staff>", (h, a) => ((IBM.Data.Tools.GUI.Designers.IBMDesFMPkg)h).ShowToolWindow(a, 0, 0, "DOC", "STAFF", "DB2INST1", 0, new DataTable(), null).Caption),
             Job.Verb("data-adapter-wizard", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 0).Connected(),
-            Job.Verb("generate-dataset", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 1).Connected(),
+            // As a user does: the adapter configured by its wizard, then a DataSet generated from it.
+            Job.Verb("generate-dataset", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 0, 1).Connected(),
         };
 
         private static Shell host;
@@ -201,6 +211,11 @@ namespace VsHost
                 return 0;
             }
             int result = job.Component != null ? RunVerb(addIn, job) : job.Call != null ? CallHelper(shell, addIn, job, args.Length > 1 ? args[1] : job.Input) : job.NodePath != null ? RunNodeCommand(shell, addIn, job, args.Length > 1 ? args[1] : null) : job.Types != null ? ListObjects(shell, addIn, job) : job.Package == null ? MakeObject(shell, addIn, job.Target) : RunCommand(shell, addIn, job);
+            if (result == 0 && job.Button != null)
+            {
+                // The word after a folder job's name is the text typed; an object job's names its object.
+                Press(shell, addIn, job, job.Types[0] == null && args.Length > 1 ? args[1] : job.Input);
+            }
             if (result == 0 && Application.OpenForms.Count > 0)
             {
                 Application.Run(Application.OpenForms[0]);
@@ -211,8 +226,21 @@ namespace VsHost
         }
 
         /// <summary>
+        /// Presses the job's toolbar button in the designer's window, as a user does, the text typed
+        /// into the window first (when the job gives one).
+        /// </summary>
+        private static void Press(Shell shell, Assembly addIn, Job job, string text)
+        {
+            if (text != null)
+            {
+                Frame.Type(text);
+            }
+            Console.WriteLine("{0}: button {1} {2}", job.Name, job.Button.Item2, Frame.Press(job.Button.Item1, job.Button.Item2, shell.LoadPackage(addIn.GetType(Designers)) as IOleCommandTarget));
+        }
+
+        /// <summary>
         /// Puts the designer on a new component, as the forms designer does when the component is
-        /// dropped on a form, and runs the designer's verb (its entry on the component's menu).
+        /// dropped on a form, and runs the designer's verbs in turn (its entries on the component's menu).
         /// </summary>
         private static int RunVerb(Assembly addIn, Job job)
         {
@@ -229,9 +257,12 @@ namespace VsHost
             }
             System.ComponentModel.Design.IDesigner designer = (System.ComponentModel.Design.IDesigner)Activator.CreateInstance(designerType);
             designer.Initialize((System.ComponentModel.IComponent)Activator.CreateInstance(componentType));
-            System.ComponentModel.Design.DesignerVerb verb = designer.Verbs[(int)job.CommandId];
-            Console.WriteLine("{0}: {1}", job.Name, verb.Text);
-            verb.Invoke();
+            foreach (uint index in job.Verbs)
+            {
+                System.ComponentModel.Design.DesignerVerb verb = designer.Verbs[(int)index];
+                Console.WriteLine("{0}: {1}", job.Name, verb.Text);
+                verb.Invoke();
+            }
             return 0;
         }
 
@@ -502,6 +533,51 @@ namespace VsHost
             MessageBox.Show(e.Message, "VsHost", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
+        /// <summary>A procedure's moniker (SCHEMA.NAME on the DB2 connection), and the routine read back from it.</summary>
+        private static string Moniker(IBM.Data.Tools.db2vdbg.IMonikerFactory factory, string routine)
+        {
+            string[] name = routine.Split('.');
+            string moniker = factory.CreateMoniker(IBM.Data.Tools.db2psmd.RoutineType.SP, name[1], name[0], "", name[0], "", ConnectionString, "IBM.Data.DB2").ToString();
+            IBM.Data.Tools.db2vdbg.IMoniker2 back = factory.CreateMonikerFromString(moniker);
+            return moniker + " -> " + back.RoutineType + " " + back.Schema + "." + back.Name;
+        }
+
+        /// <summary>The file and lines of a routine's source (SCHEMA.NAME), on the DB2 connection (cached first).</summary>
+        private static string RoutineSource(IBM.Data.Tools.db2vdbg.IRIDTableHelper2 helper, string routine)
+        {
+            string[] name = routine.Split('.');
+            string file, specific;
+            uint start, end;
+            // The routine's specific name, as the debug engine has it from the routine's moniker.
+            using (IBM.Data.DB2.DB2Connection connection = new IBM.Data.DB2.DB2Connection(ConnectionString))
+            {
+                connection.Open();
+                IBM.Data.DB2.DB2Command command = new IBM.Data.DB2.DB2Command("SELECT SPECIFICNAME FROM SYSCAT.ROUTINES WHERE ROUTINESCHEMA = ? AND ROUTINENAME = ?", connection);
+                command.Parameters.Add(new IBM.Data.DB2.DB2Parameter { Value = name[0] });
+                command.Parameters.Add(new IBM.Data.DB2.DB2Parameter { Value = name[1] });
+                specific = ((string)command.ExecuteScalar()).Trim();
+            }
+            helper.GetFileNameAndLineRangeByRoutine(ConnectionString, "IBM.Data.DB2", "", "", "", out file, out start, out end);
+            uint rc = helper.GetFileNameAndLineRangeByRoutine(ConnectionString, "IBM.Data.DB2", name[0], name[1], specific, out file, out start, out end);
+            return rc + ", lines " + start + "-" + end + ", file: " + file;
+        }
+
+        /// <summary>
+        /// As the debugger does for a variable's value: the viewer shows a debug property whose
+        /// value is the input (as text); the debug engine hands the value over in the file the
+        /// viewer reads when it asks the property's length.
+        /// </summary>
+        private static string Visualize(Microsoft.VisualStudio.Debugger.Interop.IDebugCustomViewer viewer, string value)
+        {
+            Microsoft.VisualStudio.Debugger.Interop.IDebugProperty3 property = StandIn.Of<Microsoft.VisualStudio.Debugger.Interop.IDebugProperty3>(("GetStringCharLength", a =>
+            {
+                System.IO.File.WriteAllBytes(IBM.Data.Tools.Debugger.Visualizers.DB2DebugCustomViewer.getVarValueSource(), System.Text.Encoding.UTF8.GetBytes(value));
+                a[0] = (uint)value.Length;
+                return VSConstants.S_OK;
+            }));
+            return "0x" + viewer.DisplayValue(IntPtr.Zero, 2, null, property).ToString("X8");
+        }
+
         /// <summary>The catalog, with a listener told of it when it changes (to the same catalog).</summary>
         private static string Catalog(ICatalog catalog)
         {
@@ -721,10 +797,19 @@ namespace VsHost
             public string Input;
             public Func<object, string, string> Call;
             public bool Connect;
+            public Tuple<Guid, uint> Button;
+            public uint[] Verbs;
 
             public Job From(Source source)
             {
                 Source = source;
+                return this;
+            }
+
+            public Job Pressing(string commandSet, uint commandId, string text)
+            {
+                Button = Tuple.Create(new Guid(commandSet), commandId);
+                Input = text;
                 return this;
             }
 
@@ -744,9 +829,9 @@ namespace VsHost
                 return new Job { Name = name, Target = ddexType };
             }
 
-            public static Job Verb(string name, string designer, string component, uint verb)
+            public static Job Verb(string name, string designer, string component, params uint[] verbs)
             {
-                return new Job { Name = name, Target = designer, Component = component, CommandId = verb };
+                return new Job { Name = name, Target = designer, Component = component, Verbs = verbs };
             }
 
             public static Job List(string name, string enumerator, params string[] types)

@@ -62,8 +62,9 @@ namespace VsHost
             Offer(StandIn.Of<IVsStatusbar>(
                 ("SetText", a => { Console.WriteLine("status: " + a[0]); return VSConstants.S_OK; }),
                 ("SetWaitCursor", a => { Cursor.Current = Cursors.WaitCursor; return VSConstants.S_OK; })), typeof(SVsStatusbar), typeof(IVsStatusbar));
-            // No solution is open and nothing is selected in it; a solution made silently (as a designer
-            // with a code view asks) is an empty one.
+            // The solution (Solution.cs) is open, its C# project selected; a solution made silently (as
+            // a designer with a code view asks) is an empty one.
+            this.solution = new Solution();
             Offer(StandIn.Of<IVsSolution>(
                 ("GetProperty", a =>
                 {
@@ -72,20 +73,24 @@ namespace VsHost
                     return VSConstants.S_OK;
                 }),
                 ("CreateSolution", a => { this.solutionOpen = true; return VSConstants.S_OK; }),
+                ("GetProjectOfGuid", a => { a[1] = this.solution.ProjectOfGuid((Guid)a[0]); return a[1] == null ? VSConstants.E_INVALIDARG : VSConstants.S_OK; }),
+                ("SaveSolutionElement", a => this.solution.Save((IVsHierarchy)a[1])),
                 ("AdviseSolutionEvents", a => { a[1] = Register(a[0]); return VSConstants.S_OK; }),
                 ("UnadviseSolutionEvents", a => { this.registered.Remove((uint)a[0]); return VSConstants.S_OK; }),
                 ("AddVirtualProject", a => { this.virtualProjects.Add((IVsHierarchy)a[0]); return VSConstants.S_OK; }),
                 ("RemoveVirtualProject", a => this.virtualProjects.Remove((IVsHierarchy)a[0]) ? VSConstants.S_OK : VSConstants.E_INVALIDARG)),
                 typeof(SVsSolution), typeof(IVsSolution));
-            // The debugger is in design mode; the debug engine a launch names is not registered (the
-            // native debug engine is not here), so a launch fails as Visual Studio's does then.
+            // The debugger is in design mode; a launch is told, and fails as the debug engine it names
+            // is not registered (the native debug engine is not here), as Visual Studio's does then.
             Offer(StandIn.Of<IVsDebugger>(
                 ("GetMode", a => { ((DBGMODE[])a[0])[0] = DBGMODE.DBGMODE_Design; return VSConstants.S_OK; }),
                 ("AdviseDebuggerEvents", a => { a[1] = Register(a[0]); return VSConstants.S_OK; }),
                 ("UnadviseDebuggerEvents", a => this.registered.Remove((uint)a[0]) ? VSConstants.S_OK : VSConstants.E_INVALIDARG),
-                ("LaunchDebugTargets", a => REGDB_E_CLASSNOTREG)), typeof(SVsShellDebugger), typeof(IVsDebugger));
+                ("LaunchDebugTargets", a => Debugger.LaunchDebugTargets((uint)a[0], (IntPtr)a[1]))), typeof(SVsShellDebugger), typeof(IVsDebugger));
+            Offer(Debugger.Protocols(), typeof(SVsDebuggableProtocol), typeof(IVsDebuggableProtocol));
             Offer(StandIn.Of<IVsMonitorSelection>(
-                ("GetCurrentSelection", a => { a[1] = VSConstants.VSITEMID_NIL; return VSConstants.S_OK; })), typeof(SVsShellMonitorSelection), typeof(IVsMonitorSelection));
+                ("GetCurrentSelection", a => { a[0] = Marshal.GetIUnknownForObject(this.solution.Projects[0].Hierarchy); a[1] = VSConstants.VSITEMID_ROOT; return VSConstants.S_OK; })),
+                typeof(SVsShellMonitorSelection), typeof(IVsMonitorSelection));
             // An editor's help context (F1) is kept, and made the selection's, with nothing more done.
             Offer(StandIn.Of<IVsMonitorUserContext>(
                 ("CreateEmptyContext", a =>
@@ -142,7 +147,14 @@ namespace VsHost
                 ("GetEnumerator", a => new object[0].GetEnumerator()));
             // Like Visual Studio's, it is a service provider too (the shell's services).
             Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null), ("get_Windows", a => windows),
-                ("get_CommandBars", a => commandBars), ("get_Globals", a => null), ("get_Solution", a => null),
+                ("get_CommandBars", a => commandBars), ("get_Globals", a => null), ("get_Solution", a => this.solution.Dte),
+                // Of its named commands, the Toolbox's that installs the controls copied for it.
+                ("ExecuteCommand", a =>
+                {
+                    if ((string)a[0] != "Tools.InstallCommunityControls") throw new NotImplementedException("VsHost: the command " + a[0] + " is not there yet");
+                    Toolbox.InstallCommunityControls();
+                    return null;
+                }),
                 // Its debugger is in design mode (no debug session runs).
                 ("get_Debugger", a => StandIn.Of<EnvDTE.Debugger>(("get_CurrentMode", b => EnvDTE.dbgDebugMode.dbgDesignMode))),
                 // An automation object is asked of the packages loaded, as the shell does of the package registered for it.
@@ -160,9 +172,14 @@ namespace VsHost
                     return VSConstants.S_OK;
                 })), typeof(SLocalRegistry), typeof(ILocalRegistry2));
             RegisterAddIn();
+            Toolbox.UserFolder();
+            Sdk.Install();
+            // Visual Studio is a windowed process: it has no console to read (a read gives nothing).
+            Console.SetIn(TextReader.Null);
         }
 
-        private bool solutionOpen;
+        private readonly Solution solution;
+        private bool solutionOpen = true;
         private const string RegistryRoot = @"Software\Microsoft\VisualStudio\" + Version;
         private const int REGDB_E_CLASSNOTREG = unchecked((int)0x80040154);
 
