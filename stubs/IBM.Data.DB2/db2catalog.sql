@@ -284,12 +284,13 @@ SELECT sysibm.db2name(n.nspname) AS trigschema, sysibm.db2name(g.tgname) AS trig
 	CAST(CASE WHEN (g.tgtype & 4) <> 0 THEN 'Y' ELSE 'N' END AS char(1)) AS eventinsert,
 	CAST(CASE WHEN (g.tgtype & 1) <> 0 THEN 'R' ELSE 'S' END AS char(1)) AS granularity,
 	CAST('Y' AS char(1)) AS valid, CAST(NULL AS timestamp) AS create_time, sysibm.db2name(n.nspname) AS qualifier,
-	CAST(current_setting('search_path') AS varchar) AS func_path, CAST(pg_get_triggerdef(g.oid) AS text) AS text,
+	CAST(current_setting('search_path') AS varchar) AS func_path, CAST(coalesce(s.text, pg_get_triggerdef(g.oid)) AS text) AS text,
 	CAST(NULL AS timestamp) AS last_regen_time, CAST(NULL AS timestamp) AS alter_time,
 	CAST(CASE WHEN g.tgenabled = 'D' THEN 'N' ELSE 'Y' END AS char(1)) AS enabled,
 	sysibm.db2name(pg_get_userbyid(c.relowner)) AS definer,
 	CAST(obj_description(g.oid, 'pg_trigger') AS varchar(254)) AS remarks
 FROM pg_trigger g JOIN pg_class c ON c.oid = g.tgrelid JOIN pg_namespace n ON n.oid = c.relnamespace
+	LEFT JOIN sysibm.sysroutinesource s ON s.routineid = g.tgfoid
 WHERE NOT g.tgisinternal;
 
 -- Routines: the server's procedures and functions ------------------------------------------------

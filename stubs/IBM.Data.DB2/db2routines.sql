@@ -1,6 +1,7 @@
 -- Stand-in for what the DB2 servers keep of routines made through the stand-in provider from DB2's
 -- SQL routine statements (StandIn/SqlRoutine.cs), and the lookups its other DB2 statements map to
--- (DROP/GRANT/REVOKE/COMMENT ON SPECIFIC, COMMENT ON TABLE for a view). stubs/db2-server.sh loads it
+-- (DROP/GRANT/REVOKE/COMMENT ON SPECIFIC, COMMENT ON TABLE for a view, DROP and COMMENT ON TRIGGER;
+-- a trigger's function is made in SYSIBM, whose routines the catalog does not list). stubs/db2-server.sh loads it
 -- into each DB2 database before that database's catalog (db2catalog.sql, zoscatalog.sql, ...).
 CREATE SCHEMA IF NOT EXISTS sysibm;
 
@@ -42,6 +43,37 @@ SELECT CASE c.relkind WHEN 'v' THEN 'VIEW ' WHEN 'm' THEN 'MATERIALIZED VIEW ' W
 	|| CAST(CAST(c.oid AS regclass) AS text)
 FROM pg_class c WHERE c.oid = CAST(relation AS regclass) $$;
 
+-- A trigger as DB2 names it (the schema of its table, null: the current schema; its name), as the
+-- server names it: name ON table.
+CREATE OR REPLACE FUNCTION sysibm.db2trigger(tschema text, name text) RETURNS text LANGUAGE plpgsql STABLE AS $$
+DECLARE r text;
+BEGIN
+	SELECT quote_ident(g.tgname) || ' ON ' || CAST(CAST(g.tgrelid AS regclass) AS text) INTO r
+	FROM pg_trigger g JOIN pg_class c ON c.oid = g.tgrelid JOIN pg_namespace n ON n.oid = c.relnamespace
+	WHERE NOT g.tgisinternal AND g.tgname = sysibm.db2servername(name)
+		AND n.nspname = sysibm.db2servername(coalesce(tschema, sysibm.db2name(current_schema())));
+	IF r IS NULL THEN
+		RAISE EXCEPTION '"%.%" is an undefined name', tschema, name USING ERRCODE = '42704';
+	END IF;
+	RETURN r;
+END $$;
+
+-- DROP TRIGGER: drops the trigger and the function the stand-in made for it.
+CREATE OR REPLACE PROCEDURE sysibm.db2droptrigger(tschema text, name text)
+LANGUAGE plpgsql AS $$
+DECLARE
+	target text := sysibm.db2trigger(tschema, name);
+	f regprocedure;
+BEGIN
+	SELECT CAST(g.tgfoid AS regprocedure) INTO f FROM pg_trigger g JOIN pg_proc p ON p.oid = g.tgfoid
+	WHERE quote_ident(g.tgname) || ' ON ' || CAST(CAST(g.tgrelid AS regclass) AS text) = target AND p.pronamespace = CAST('sysibm' AS regnamespace);
+	EXECUTE 'DROP TRIGGER ' || target;
+	IF f IS NOT NULL THEN
+		EXECUTE 'DROP FUNCTION ' || f;
+		DELETE FROM sysibm.sysroutinesource WHERE routineid = f;
+	END IF;
+END $$;
+
 -- CREATE OR REPLACE: drops the routine the statement replaces (of its specific name, else of its
 -- name and number of parameters), whose parameters may change.
 CREATE OR REPLACE PROCEDURE sysibm.db2replaceroutine(rschema text, name text, specific text, parms int, kind char)
@@ -67,4 +99,5 @@ BEGIN
 	ON CONFLICT (routineid) DO UPDATE SET specificname = EXCLUDED.specificname, text = EXCLUDED.text, text_body_offset = EXCLUDED.text_body_offset;
 END $$;
 GRANT INSERT, UPDATE, DELETE ON sysibm.sysroutinesource TO PUBLIC;
+GRANT CREATE ON SCHEMA sysibm TO PUBLIC;
 GRANT EXECUTE ON ALL PROCEDURES IN SCHEMA sysibm TO PUBLIC;

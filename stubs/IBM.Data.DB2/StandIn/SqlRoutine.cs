@@ -2,9 +2,11 @@
 // as DB2 writes them (CREATE [OR REPLACE] PROCEDURE/FUNCTION with SPECIFIC, RESULT SETS, VERSION and
 // an SQL PL body: labels, BEGIN ATOMIC, DECLARE variables, cursors WITH RETURN and handlers, SET,
 // RETURN, RETURNS TABLE), statements naming a routine by its specific name (DROP/GRANT/REVOKE/COMMENT
-// ON SPECIFIC), COMMENT ON TABLE for a view, DROP XSROBJECT, XQUERY, and z/OS's procedure versions
-// (ALTER PROCEDURE ... ACTIVATE VERSION, ALTER [ACTIVE] VERSION ... DEBUG MODE). Each is turned into
-// PostgreSQL statements of the same effect, over what db2routines.sql (and zoscatalog.sql) keep.
+// ON SPECIFIC), COMMENT ON TABLE for a view, DROP XSROBJECT, XQUERY, z/OS's procedure versions
+// (ALTER PROCEDURE ... ACTIVATE VERSION, ALTER [ACTIVE] VERSION ... DEBUG MODE), triggers (CREATE,
+// DROP, COMMENT ON TRIGGER) and indexes as the index wizard writes them (CREATE INDEX schema.name ...
+// PCTFREE, CLUSTER, GRANT CONTROL ON INDEX). Each is turned into PostgreSQL statements of the same
+// effect, over what db2routines.sql (and zoscatalog.sql) keep.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -32,7 +34,18 @@ namespace IBM.Data.StandIn
 				// XQUERY expression  ->  the expression's items, as the server's XPath gives them
 				return "SELECT unnest(xpath(" + Literal(sql.Substring(Next(t, first) < 0 ? sql.Length : Offset(t, Next(t, first))).Trim()) + ", CAST('<db2/>' AS xml))) AS \"1\"";
 			case "CREATE":
-				return Create(sql, t, first);
+				if (SqlText.IsWord(t, Next(t, first), "TRIGGER"))
+					return Trigger(sql, t, first);
+				return Index(t, first) ?? Create(sql, t, first);
+			case "GRANT":
+				// GRANT CONTROL ON INDEX name TO ...  ->  the index must be there (its owner alone controls it)
+				int control = Next(t, first), onIndex = Next(t, control);
+				if (SqlText.IsWord(t, control, "CONTROL") && SqlText.IsWord(t, onIndex, "ON") && SqlText.IsWord(t, Next(t, onIndex), "INDEX"))
+				{
+					int index = Next(t, Next(t, onIndex));
+					return "DO $db2$BEGIN PERFORM CAST(" + Literal(Pg(Text(t, index, NameEnd(t, index) + 1))) + " AS regclass); END$db2$";
+				}
+				break;
 			case "ALTER":
 				if (SqlText.IsWord(t, Next(t, first), "PROCEDURE"))
 					return Version(t, Next(t, first));
@@ -44,6 +57,12 @@ namespace IBM.Data.StandIn
 					string[] name = Name(t, Next(t, Next(t, first)));
 					return "CALL sysproc.xsr_remove(" + Value(name[0]) + ", " + Value(name[1]) + ")";
 				}
+				if (SqlText.IsWord(t, Next(t, first), "TRIGGER"))
+				{
+					// DROP TRIGGER [schema.]name  ->  the trigger on its table, and its function
+					string[] name = Name(t, Next(t, Next(t, first)));
+					return "CALL sysibm.db2droptrigger(" + Value(name[0]) + ", " + Value(name[1]) + ")";
+				}
 				break;
 			case "COMMENT":
 				int on = Next(t, first), table = Next(t, on);
@@ -53,6 +72,13 @@ namespace IBM.Data.StandIn
 					int end = NameEnd(t, Next(t, table));
 					return Execute(Literal("COMMENT ON ") + " || sysibm.db2relation(" + Literal(Pg(Text(t, Next(t, table), end + 1))) + ") || "
 						+ Literal(Pg(Text(t, end + 1, t.Count))));
+				}
+				if (SqlText.IsWord(t, on, "ON") && SqlText.IsWord(t, table, "TRIGGER"))
+				{
+					// COMMENT ON TRIGGER [schema.]name IS ...  ->  COMMENT ON TRIGGER name ON its table
+					string[] name = Name(t, Next(t, table));
+					return Execute(Literal("COMMENT ON TRIGGER ") + " || sysibm.db2trigger(" + Value(name[0]) + ", " + Value(name[1]) + ") || "
+						+ Literal(Pg(Text(t, NameEnd(t, Next(t, table)) + 1, t.Count))));
 				}
 				break;
 			}
@@ -100,6 +126,110 @@ namespace IBM.Data.StandIn
 			if (action == null)
 				return null;
 			return "CALL sysibm.zosalterversion(" + Value(name[0]) + ", " + Value(name[1]) + ", " + Value(version) + ", " + Literal(action) + ")";
+		}
+
+		/// <summary>
+		/// CREATE TRIGGER [schema.]name [NO CASCADE] {BEFORE|AFTER|INSTEAD OF} event ON table
+		/// [REFERENCING {OLD|NEW} [ROW] [AS] name | {OLD|NEW}[_]TABLE [AS] name ...] FOR EACH {ROW|STATEMENT}
+		/// [MODE DB2SQL] [WHEN (condition)] action  ->  a PL/pgSQL function in SYSIBM (where the catalog
+		/// lists no routines) that runs the action when the condition holds, the correlation names
+		/// aliases of NEW and OLD, and the trigger on the table (in the table's schema) that calls it;
+		/// the catalog keeps the statement as written.
+		/// </summary>
+		private static string Trigger(string sql, List<Token> t, int first)
+		{
+			int nameStart = Next(t, Next(t, first));
+			string[] name = Name(t, nameStart);
+			int timing = Next(t, NameEnd(t, nameStart));
+			if (SqlText.IsWord(t, timing, "NO") && SqlText.IsWord(t, Next(t, timing), "CASCADE"))
+				timing = Next(t, Next(t, timing));
+			int on = timing;
+			while (on >= 0 && !SqlText.IsWord(t, on, "ON"))
+				on = Next(t, on);
+			if (on < 0)
+				return null;
+			int tableEnd = NameEnd(t, Next(t, on));
+			StringBuilder aliases = new StringBuilder(), transitions = new StringBuilder();
+			int i = Next(t, tableEnd);
+			if (SqlText.IsWord(t, i, "REFERENCING"))
+				for (i = Next(t, i); SqlText.IsWord(t, i, "OLD") || SqlText.IsWord(t, i, "NEW") || SqlText.IsWord(t, i, "OLD_TABLE") || SqlText.IsWord(t, i, "NEW_TABLE"); i = Next(t, i))
+				{
+					string row = t[i].Upper.Substring(0, 3);
+					bool transition = t[i].Upper.EndsWith("_TABLE");
+					i = Next(t, i);
+					if (SqlText.IsWord(t, i, "TABLE") || SqlText.IsWord(t, i, "ROW"))
+					{
+						transition |= t[i].Upper == "TABLE";
+						i = Next(t, i);
+					}
+					if (SqlText.IsWord(t, i, "AS"))
+						i = Next(t, i);
+					if (transition)
+						transitions.Append(' ').Append(row).Append(" TABLE AS ").Append(Pg(t[i].Text));
+					else if (Part(t[i]) != row)
+						aliases.Append(Pg(t[i].Text)).Append(" ALIAS FOR ").Append(row).Append(";\n");
+				}
+			// FOR EACH ROW|STATEMENT [MODE DB2SQL|DB2ROW] [[NOT] SECURED] [WHEN (condition)]
+			string granularity = Text(t, i, Next(t, Next(t, i)) + 1);
+			for (i = Next(t, Next(t, Next(t, i))); SqlText.IsWord(t, i, "MODE") || SqlText.IsWord(t, i, "NOT") || SqlText.IsWord(t, i, "SECURED"); i = Next(t, i))
+				if (SqlText.IsWord(t, i, "MODE"))
+					i = Next(t, i);
+			string condition = null;
+			if (SqlText.IsWord(t, i, "WHEN"))
+			{
+				int close = Close(t, Next(t, i));
+				condition = Text(t, Next(t, i), close + 1);
+				i = Next(t, close);
+			}
+			if (i < 0)
+				return null;
+			string function = "sysibm.\"db2$trigger" + Guid.NewGuid().ToString("N") + "\"";
+			StringBuilder pg = new StringBuilder();
+			pg.Append("CREATE FUNCTION ").Append(function).Append("() RETURNS trigger\nLANGUAGE plpgsql AS $db2$\n#variable_conflict use_column\n");
+			if (aliases.Length > 0)
+				pg.Append("DECLARE\n").Append(aliases);
+			pg.Append("BEGIN\n").Append(condition == null ? "" : Pg("IF " + condition + " IS TRUE THEN\n"))
+				.Append(Body(t, i, false, false, new List<string>())).Append(condition == null ? "" : "\nEND IF;")
+				.Append("\nIF TG_OP = 'DELETE' THEN\nRETURN OLD;\nEND IF;\nRETURN NEW;\nEND\n$db2$;\n");
+			pg.Append("CREATE TRIGGER \"").Append(SqlText.ToServerName(name[1]).Replace("\"", "\"\"")).Append("\" ")
+				.Append(Pg(Text(t, timing, tableEnd + 1))).Append(transitions).Append(' ').Append(granularity).Append(" EXECUTE FUNCTION ").Append(function).Append("();\n");
+			pg.Append("CALL sysibm.db2routinesource(").Append(Literal(function + "()")).Append(", NULL, ").Append(Literal(sql)).Append(", ").Append(Offset(t, i)).Append(", NULL)");
+			return pg.ToString();
+		}
+
+		/// <summary>
+		/// CREATE [UNIQUE] INDEX [schema.]name ON table (columns) [CLUSTER] [PCTFREE n] [MINPCTUSED n]
+		/// [ALLOW|DISALLOW REVERSE SCANS]  ->  the index in its table's schema (the server's indexes
+		/// are in their tables' schemas), the table clustered on it for CLUSTER; the server has no
+		/// page space or scan options (the catalog gives their defaults). Null for another statement.
+		/// </summary>
+		private static string Index(List<Token> t, int first)
+		{
+			int i = Next(t, first);
+			if (SqlText.IsWord(t, i, "UNIQUE"))
+				i = Next(t, i);
+			if (!SqlText.IsWord(t, i, "INDEX"))
+				return null;
+			int nameEnd = NameEnd(t, Next(t, i)), on = Next(t, nameEnd);
+			if (!SqlText.IsWord(t, on, "ON"))
+				return null;
+			int tableEnd = NameEnd(t, Next(t, on));
+			string index = Pg(t[nameEnd].Text), table = Pg(Text(t, Next(t, on), tableEnd + 1));
+			bool cluster = false;
+			StringBuilder options = new StringBuilder();
+			for (int k = Next(t, Close(t, Next(t, tableEnd))); k >= 0; k = Next(t, k))
+			{
+				if (SqlText.IsWord(t, k, "PCTFREE") || SqlText.IsWord(t, k, "MINPCTUSED"))
+					k = Next(t, k);
+				else if (SqlText.IsWord(t, k, "ALLOW") || SqlText.IsWord(t, k, "DISALLOW"))
+					k = Next(t, Next(t, k));
+				else if (SqlText.IsWord(t, k, "CLUSTER"))
+					cluster = true;
+				else
+					options.Append(' ').Append(t[k].Text);
+			}
+			return Pg(Text(t, first, i + 1)) + " " + index + " ON " + table + Pg(Text(t, tableEnd + 1, Close(t, Next(t, tableEnd)) + 1)) + Pg(options.ToString())
+				+ (cluster ? ";\nALTER TABLE " + table + " CLUSTER ON " + index : "");
 		}
 
 		/// <summary>
