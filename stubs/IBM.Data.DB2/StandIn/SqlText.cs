@@ -273,6 +273,34 @@ namespace IBM.Data.StandIn
 					t[first].Text = "SELECT";
 			}
 
+			// CREATE TABLE ... IN ts [INDEX IN ts] [LONG IN ts], the table spaces as SYSCAT.TABLESPACES
+			// names the server's (USERSPACE1 its default, SYSCATSPACE pg_global)  ->  TABLESPACE ts; the
+			// server keeps a table's indexes and long data in the table's.
+			if (IsWord(t, first, "CREATE") && IsWord(t, Next(t, first), "TABLE"))
+			{
+				int depth = 0;
+				for (int k = first; k >= 0; k = Next(t, k))
+				{
+					if (t[k].Kind == 'p' && t[k].Text == "(")
+						depth++;
+					else if (t[k].Kind == 'p' && t[k].Text == ")")
+						depth--;
+					else if (depth == 0 && IsWord(t, k, "IN") && Next(t, k) >= 0)
+					{
+						int space = Next(t, k), p = PrevWord(t, k);
+						string name = t[space].Kind == 'q' ? t[space].Text.Substring(1, t[space].Text.Length - 2) : t[space].Text.ToUpperInvariant();
+						if (IsWord(t, p, "INDEX") || IsWord(t, p, "LONG"))
+							Blank(t, p, space);
+						else
+						{
+							t[k].Text = "TABLESPACE";
+							t[space] = new Token('q', "\"" + (name == "USERSPACE1" ? "pg_default" : name == "SYSCATSPACE" ? "pg_global" : name) + "\"");
+						}
+						k = space;
+					}
+				}
+			}
+
 			bool query = IsWord(t, first, "SELECT") || IsWord(t, first, "WITH");
 			Render(t, 0, t.Count, sb, ref markerCount, markerNames, query);
 			return sb.ToString();
@@ -448,6 +476,17 @@ namespace IBM.Data.StandIn
 				{
 					sb.Append(pg);
 					return j;
+				}
+			}
+			// COLUMN: a name in DB2 (the table designer's first new column), a keyword after ADD, ALTER,
+			// DROP, RENAME or ON  ->  "column"
+			if (u == "COLUMN")
+			{
+				int p = PrevWord(t, i);
+				if (!IsWord(t, p, "ADD") && !IsWord(t, p, "ALTER") && !IsWord(t, p, "DROP") && !IsWord(t, p, "RENAME") && !IsWord(t, p, "ON"))
+				{
+					sb.Append("\"column\"");
+					return i;
 				}
 			}
 			if (u == "CURRENT_SCHEMA")
