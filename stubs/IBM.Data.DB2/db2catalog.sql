@@ -710,8 +710,30 @@ BEGIN
 	SELECT r.reply, r.data, r.bin INTO xmlreply, xmldata, bindata FROM sysproc.dbg_relay('RecvClientReports', host, port, xmlrequest, NULL, NULL) r;
 END $$;
 
+-- The web service consumer's routine (DB2XML.SOAPHTTPC, which the web service functions the
+-- function designer makes call): posts the SOAP request (a whole envelope as given, else the body in
+-- a SOAP 1.1 envelope) to the endpoint with its SOAP action and gives back what the response's Body
+-- holds.
+CREATE SCHEMA IF NOT EXISTS db2xml;
+CREATE OR REPLACE FUNCTION db2xml.soaphttpc(endpoint_url varchar, soap_action varchar, soap_body text) RETURNS text
+LANGUAGE plpython3u AS $$
+import re, urllib.request
+envelope = soap_body.strip()
+if not re.match(r'(<\?xml[^>]*>\s*)?<([\w.-]+:)?Envelope\b', envelope):
+	envelope = '<soapenv:Envelope xmlns:soapenv="http://schemas.xmlsoap.org/soap/envelope/"><soapenv:Body>' + envelope + '</soapenv:Body></soapenv:Envelope>'
+if 'http://www.w3.org/2003/05/soap-envelope' in envelope:
+	headers = {'Content-Type': 'application/soap+xml; charset=utf-8; action="%s"' % soap_action}
+else:
+	headers = {'Content-Type': 'text/xml; charset=utf-8', 'SOAPAction': '"%s"' % soap_action}
+request = urllib.request.Request(endpoint_url, data=envelope.encode('utf-8'), headers=headers)
+with urllib.request.urlopen(request, timeout=60) as response:
+	reply = response.read().decode('utf-8')
+body = re.search(r'<(?:[\w.-]+:)?Body\b[^>]*>(.*)</(?:[\w.-]+:)?Body\s*>', reply, re.S)
+return body.group(1).strip() if body else reply
+$$;
+
 -- Every user reads the catalog and registers XML schemas.
-GRANT USAGE ON SCHEMA sysibm, syscat, sysproc TO PUBLIC;
+GRANT USAGE ON SCHEMA sysibm, syscat, sysproc, db2xml TO PUBLIC;
 GRANT SELECT ON ALL TABLES IN SCHEMA sysibm, syscat TO PUBLIC;
 GRANT INSERT, UPDATE, DELETE ON sysibm.sysxsrobjects, sysibm.sysxsrobjectcomponents, sysibm.sysxsrobjecthierarchies TO PUBLIC;
 GRANT USAGE ON ALL SEQUENCES IN SCHEMA sysibm TO PUBLIC;
