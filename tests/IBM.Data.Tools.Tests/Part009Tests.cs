@@ -8,6 +8,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using System.Xml;
 using IBM.Data.DB2;
@@ -268,6 +270,58 @@ namespace IBM.Data.Tools.Tests
 			finally
 			{
 				Sql("DROP VIEW " + v);
+				Sql("DROP TABLE " + t);
+			}
+		}
+
+		[Fact]
+		public void TheWizardsTablesIndexesTriggersAndWebServiceFunctionsTakeEffect()
+		{
+			string t = Table("W"), log = Table("L"), f = Table("F");
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/calc/";
+			free.Stop();
+			HttpListener endpoint = new HttpListener();
+			endpoint.Prefixes.Add(url);
+			endpoint.Start();
+			endpoint.BeginGetContext(call =>
+			{
+				HttpListenerContext c = endpoint.EndGetContext(call);
+				string request = new StreamReader(c.Request.InputStream).ReadToEnd();
+				byte[] reply = System.Text.Encoding.UTF8.GetBytes("<e:Envelope xmlns:e=\"http://www.w3.org/2003/05/soap-envelope\"><e:Body><R>"
+					+ (request.Contains("<a>2</a>") && c.Request.ContentType.Contains("VfAdd") ? "5" : "?") + "</R></e:Body></e:Envelope>");
+				c.Response.OutputStream.Write(reply, 0, reply.Length);
+				c.Response.Close();
+			}, null);
+			string error;
+			ArrayList returned;
+			// As the table designer, the index and trigger wizards and the web service function designer write them.
+			Script("CREATE TABLE \"DB2INST1\"." + t + " (\r\n\tID INTEGER , \r\n\tCOLUMN VARCHAR ( 10 ) )\r\n\tIN \"USERSPACE1\" INDEX IN \"USERSPACE1\"@CREATE TABLE " + log + " (ID INTEGER, NOTE VARCHAR(10))@"
+				+ "CREATE  UNIQUE  INDEX \"DB2INST1\".\"" + t + "I\" ON \"DB2INST1\"." + t + "(\r\n\tID ASC) CLUSTER PCTFREE 10 MINPCTUSED 10 ALLOW REVERSE SCANS @"
+				+ "GRANT CONTROL ON INDEX \"DB2INST1\".\"" + t + "I\" TO PUBLIC@"
+				+ "CREATE TRIGGER \"DB2INST1\".\"" + t + "G\" AFTER INSERT  ON \"DB2INST1\".\"" + t + "\"\r\nREFERENCING NEW AS N \r\nFOR EACH ROW MODE DB2SQL\r\n"
+				+ "WHEN (N.ID > 0)\r\nBEGIN ATOMIC INSERT INTO " + log + " VALUES (N.ID, N.COLUMN); END\r\n@COMMENT ON TRIGGER \"DB2INST1\".\"" + t + "G\" IS 'logs'@"
+				+ "INSERT INTO " + t + " (ID, COLUMN) VALUES (1, 'one'), (0, 'zero')@"
+				+ "CREATE FUNCTION " + f + " (\r\na CHARACTER(100)) \r\nRETURNS  CLOB (4000) \r\nSPECIFIC \"DB2INST1\"." + f + "\r\n F1: BEGIN ATOMIC\r\nreturn select db2xml.SOAPHTTPC('" + url + "'\r\n,'http://tempuri.org/VfAdd',"
+				+ "'<soap12:Envelope xmlns:soap12=\"http://www.w3.org/2003/05/soap-envelope\"> <soap12:Body><VfAdd xmlns=\"http://tempuri.org/\"> <a>' || TRIM(L ' ' From a)|| '</a> </VfAdd></soap12:Body></soap12:Envelope>') from sysibm.sysdummy1;\r\n END", out error, out returned);
+			try
+			{
+				Assert.Null(error);
+				Assert.Equal("one", Scalar("SELECT NOTE FROM " + log));
+				Assert.Equal("USERSPACE1", Scalar("SELECT TBSPACE FROM SYSCAT.TABLES WHERE TABNAME = '" + t + "'"));
+				Assert.Equal("Y", Scalar("SELECT CLUSTERING FROM SYSCAT.INDEXES WHERE INDNAME = '" + t + "I'"));
+				Assert.Equal("logs", Scalar("SELECT REMARKS FROM SYSCAT.TRIGGERS WHERE TRIGSCHEMA = 'DB2INST1' AND TRIGNAME = '" + t + "G' AND TEXT LIKE 'CREATE TRIGGER%'"));
+				Assert.Equal("<R>5</R>", Scalar("VALUES " + f + "('2')"));
+				Script("DROP TRIGGER \"DB2INST1\".\"" + t + "G\"", out error, out returned);
+				Assert.Null(error);
+				Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM SYSCAT.TRIGGERS WHERE TRIGNAME = '" + t + "G'")));
+			}
+			finally
+			{
+				endpoint.Close();
+				Sql("DROP FUNCTION " + f);
+				Sql("DROP TABLE " + log);
 				Sql("DROP TABLE " + t);
 			}
 		}
