@@ -192,7 +192,7 @@ namespace IBM.Data.StandIn
 				.Append(Body(t, i, false, false, new List<string>())).Append(condition == null ? "" : "\nEND IF;")
 				.Append("\nIF TG_OP = 'DELETE' THEN\nRETURN OLD;\nEND IF;\nRETURN NEW;\nEND\n$db2$;\n");
 			pg.Append("CREATE TRIGGER \"").Append(SqlText.ToServerName(name[1]).Replace("\"", "\"\"")).Append("\" ")
-				.Append(Pg(Text(t, timing, tableEnd + 1))).Append(transitions).Append(' ').Append(granularity).Append(" EXECUTE FUNCTION ").Append(function).Append("();\n");
+				.Append(Pg(Text(t, timing, tableEnd + 1))).Append(transitions.Length > 0 ? " REFERENCING" : "").Append(transitions).Append(' ').Append(granularity).Append(" EXECUTE FUNCTION ").Append(function).Append("();\n");
 			pg.Append("CALL sysibm.db2routinesource(").Append(Literal(function + "()")).Append(", NULL, ").Append(Literal(sql)).Append(", ").Append(Offset(t, i)).Append(", NULL)");
 			return pg.ToString();
 		}
