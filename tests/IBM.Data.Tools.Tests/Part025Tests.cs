@@ -81,7 +81,9 @@ namespace IBM.Data.Tools.Tests
 		{
 			string connectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
 				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
-			// The database web services are enabled on, as the enable dialog keeps it.
+			// The database web services are enabled on, as the enable dialog keeps it in the add-in's
+			// cache (loaded once Server Explorer has shown a connection).
+			VSCache.Model.createMaster();
 			Assert.True(IBMWSUtils.setEnableInfo(connectionString.Replace("SAMPLE", "WEBSVCS")));
 			IBM.Data.DB2.DB2Connection db2 = new IBM.Data.DB2.DB2Connection(connectionString);
 			db2.Open();
