@@ -154,7 +154,7 @@ namespace VsHost
             Job.Helper("index-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewIndexScriptWizard(ConnectionXml(), out script, out xml, out rc); return rc + ": " + script; }).Connected(),
             Job.Helper("trigger-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewTriggerScriptWizard(ConnectionXml(), out script, out xml, out rc); return rc + ": " + script; }).Connected(),
             Job.Helper("procedure-wizard", "IBM.db2vc2cs.SPWizHelper.2", "", (h, a) => { string xml, code; int rc; ((ISPWizHelper)h).RunWizard2(ConnectionXml(), out xml, out code, out rc); return rc + ": " + code; }).Connected(),
-            Job.Helper("clr-procedure-wizard", "IBM.db2vc2cs.SPClassWizHelper.2", "", (h, a) => { string xml, script; int rc; ((ISPClassWizHelper)h).RunProcedureScriptWizard("", "", "", "", "", "", "", ConnectionXml(), out xml, out script, out rc); return rc + ": " + script; }).Connected(),
+            Job.Helper("clr-procedure-wizard", "IBM.db2vc2cs.SPClassWizHelper.2", "", (h, a) => ClrProcedure((ISPClassWizHelper)h)).Connected(),
             Job.Helper("function-wizard", "IBM.db2vc2cs.UDFWizHelper.2", "", (h, a) => { string xml, code; int rc; ((IUDFWizHelper)h).RunWizard2(ConnectionXml(), out xml, out code, out rc); return rc + ": " + code; }).Connected(),
             // The debug engine's helpers (a routine's moniker and back; the file and lines of a
             // routine's source), and the value visualizer shown on a debug property made from the input.
@@ -601,16 +601,35 @@ namespace VsHost
         /// </summary>
         private static string NewScript(EnvDTE.IDTWizard wizard, string scriptType)
         {
-            Guid dteService = typeof(EnvDTE.DTE).GUID, unknown = VSConstants.IID_IUnknown;
-            IntPtr dte;
-            ErrorHandler.ThrowOnFailure(host.QueryService(ref dteService, ref unknown, out dte));
             string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "VsHost" + Guid.NewGuid().ToString("N")) + System.IO.Path.DirectorySeparatorChar;
             System.IO.Directory.CreateDirectory(folder);
             object[] context = { EnvDTE.Constants.vsWizardAddItem, Guid.Empty, null, folder, "Script1.db2", null, null };
             object[] custom = { "SCRIPTTYPE=" + scriptType };
             EnvDTE.wizardResult result = EnvDTE.wizardResult.wizardResultFailure;
-            wizard.Execute(System.Runtime.InteropServices.Marshal.GetObjectForIUnknown(dte), IntPtr.Zero, ref context, ref custom, ref result);
+            wizard.Execute(Dte(), IntPtr.Zero, ref context, ref custom, ref result);
             return result + ", " + folder + "Script1.db2:\n" + System.IO.File.ReadAllText(folder + "Script1.db2");
+        }
+
+        /// <summary>
+        /// As the native add-in does when a CLR procedure is added to its DB2 project (VsHost.db2p beside
+        /// the open solution): the wizard on the solution's projects, and the script it gives run as
+        /// the project runs its scripts, on the connection.
+        /// </summary>
+        private static string ClrProcedure(ISPClassWizHelper helper)
+        {
+            string solution = Dte().Solution.FullName, xml, script;
+            int rc;
+            helper.RunProcedureScriptWizard(solution, "", "", "", solution.Substring(0, solution.LastIndexOf('\\') + 1), "VsHost", ".db2p", ConnectionXml(), out xml, out script, out rc);
+            return rc + ": " + script + (rc == 0 ? "\n" + ExecuteTask(new TaskHelper(), script) : "");
+        }
+
+        /// <summary>The shell's DTE.</summary>
+        private static EnvDTE.DTE Dte()
+        {
+            Guid dteService = typeof(EnvDTE.DTE).GUID, unknown = VSConstants.IID_IUnknown;
+            IntPtr dte;
+            ErrorHandler.ThrowOnFailure(host.QueryService(ref dteService, ref unknown, out dte));
+            return (EnvDTE.DTE)System.Runtime.InteropServices.Marshal.GetObjectForIUnknown(dte);
         }
 
         /// <summary>

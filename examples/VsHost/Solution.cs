@@ -281,9 +281,15 @@ namespace VsHost
             bool isFolder = path.EndsWith("\\");
             string itemName = path.TrimEnd('\\').Split('\\').Last();
             string fileName = Path.Combine(Folder, path.TrimEnd('\\').Replace('\\', Path.DirectorySeparatorChar));
-            return StandIn.Of<EnvDTE.ProjectItem>(("get_Name", a => itemName), ("get_FileCount", a => (short)1), ("get_FileNames", a => Solution.WindowsPath(fileName)),
+            EnvDTE.ProjectItem item = null;
+            item = StandIn.Of<EnvDTE.ProjectItem>(("get_Name", a => itemName), ("get_FileCount", a => (short)1), ("get_FileNames", a => Solution.WindowsPath(fileName)),
                 ("get_ProjectItems", a => isFolder ? Items(path) : StandIn.Of<EnvDTE.ProjectItems>(("get_Count", b => 0), ("GetEnumerator", b => new object[0].GetEnumerator()))),
-                ("get_SubProject", a => null), ("get_ContainingProject", a => Dte));
+                ("get_SubProject", a => null), ("get_ContainingProject", a => Dte),
+                // A C# file has its code model (CodeModel.cs); any other item has none.
+                ("get_FileCodeModel", a => !isFolder && Path.GetExtension(fileName) == ".cs" ? CodeModel.Of(item, fileName) : null),
+                ("get_Properties", a => StandIn.Of<EnvDTE.Properties>(("Item", b => StandIn.Of<EnvDTE.Property>(("get_Value", c =>
+                    (string)b[0] == "FullPath" ? Solution.WindowsPath(fileName) : throw new ArgumentException("VsHost: the item property " + b[0] + " is not there yet")))))));
+            return item;
         }
     }
 }
