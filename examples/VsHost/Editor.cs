@@ -1,5 +1,6 @@
 // VsHost: Visual Studio's text editor, as the designers' code views use it: a text buffer
-// (VsTextBuffer) is the text of a text box, and a code window (VsCodeWindow) shows its buffer's text box.
+// (VsTextBuffer) is the text of a text box, and a code window (VsCodeWindow) shows its buffer's text box;
+// a file opened (ItemOperations.OpenFile) is shown in a text box of its own window.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -72,6 +73,16 @@ namespace VsHost
                     ("QueryStatus", a => (int)Constants.OLECMDERR_E_NOTSUPPORTED),
                     ("Exec", a => (int)Constants.OLECMDERR_E_NOTSUPPORTED));
             }
+            return null;
+        }
+
+        /// <summary>A file opened in the editor (ItemOperations.OpenFile): its text in a window of its own.</summary>
+        public static EnvDTE.Window Open(string fileName)
+        {
+            Form form = new Form { Text = System.IO.Path.GetFileName(fileName.Replace('\\', '/')), Width = 640, Height = 400 };
+            form.Controls.Add(new TextBox { Multiline = true, ScrollBars = ScrollBars.Both, WordWrap = false, Dock = DockStyle.Fill, Text = System.IO.File.ReadAllText(fileName) });
+            form.Show();
+            Console.WriteLine("editor: {0} opened", fileName);
             return null;
         }
 

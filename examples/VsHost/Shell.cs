@@ -148,6 +148,8 @@ namespace VsHost
             // Like Visual Studio's, it is a service provider too (the shell's services).
             Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null), ("get_Windows", a => windows),
                 ("get_CommandBars", a => commandBars), ("get_Globals", a => null), ("get_Solution", a => this.solution.Dte),
+                // A file opened is shown in a window of its own, its text in the editor.
+                ("get_ItemOperations", a => StandIn.Of<EnvDTE.ItemOperations>(("OpenFile", b => Editor.Open((string)b[0])))),
                 // Of its named commands, the Toolbox's that installs the controls copied for it.
                 ("ExecuteCommand", a =>
                 {

@@ -2,7 +2,7 @@
 // hierarchies, DTE's Solution and Project; only the members the add-in calls). It is kept under the
 // user's "Visual Studio 2008\Projects\VsHost" and made there the first time: a C# class library
 // (Library.csproj, with a class of static methods) and a web site (WebSite\, which has no project
-// file). Its C# project is the one selected in Solution Explorer.
+// file, made as a web service site). Its C# project is the one selected in Solution Explorer.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -32,6 +32,11 @@ namespace VsHost
             if (!File.Exists(FullName))
             {
                 Make(folder);
+            }
+            // Its web site is a web service site (one made by an earlier VsHost is made one).
+            if (!File.Exists(Path.Combine(folder, "WebSite", "Service.asmx")))
+            {
+                MakeWebService(Path.Combine(folder, "WebSite"));
             }
             foreach (string[] entry in File.ReadAllLines(FullName).Where(l => l.StartsWith("Project(")).Select(l => l.Split('"')))
             {
@@ -109,6 +114,21 @@ namespace VsHost
                 "Project(\"" + WebSite + "\") = \"WebSite\", \"WebSite\\\", \"" + webSiteGuid.ToString("B").ToUpperInvariant() + "\"",
                 "EndProject",
             });
+        }
+
+        /// <summary>
+        /// The web site as Visual Studio's ASP.NET Web Service template makes it: a web service
+        /// (Service.asmx) whose class is in App_Code, and the site's Web.config.
+        /// </summary>
+        private static void MakeWebService(string webSite)
+        {
+            Directory.CreateDirectory(Path.Combine(webSite, "App_Code"));
+            File.WriteAllText(Path.Combine(webSite, "Service.asmx"), "<%@ WebService Language=\"C#\" CodeBehind=\"~/App_Code/Service.cs\" Class=\"Service\" %>\n");
+            File.WriteAllText(Path.Combine(webSite, "App_Code", "Service.cs"),
+                "using System.Web.Services;\n\n[WebService(Namespace = \"http://tempuri.org/\")]\n[WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]\npublic class Service : WebService\n{\n"
+                + "    [WebMethod]\n    public string HelloWorld()\n    {\n        return \"Hello World\";\n    }\n}\n");
+            File.WriteAllText(Path.Combine(webSite, "Web.config"),
+                "<?xml version=\"1.0\"?>\n<configuration>\n  <system.web>\n    <compilation debug=\"true\" />\n  </system.web>\n</configuration>\n");
         }
     }
 
@@ -258,11 +278,12 @@ namespace VsHost
                     Add("Folder", path);
                     return Item(path);
                 }),
-                // A file of the project's folder is named in its file (code as Compile, any other as Content).
+                // A file of the project's folder is named in its file (code as Compile, any other as Content); a
+                // web site's files are its items.
                 ("AddFromFile", a =>
                 {
                     string path = Path.GetFullPath((string)a[0]).Substring(Folder.Length).Replace(Path.DirectorySeparatorChar, '\\');
-                    if (!Paths().Contains(path, StringComparer.OrdinalIgnoreCase)) Add(Path.GetExtension(path) == ".cs" ? "Compile" : "Content", path);
+                    if (this.file == null || !Paths().Contains(path, StringComparer.OrdinalIgnoreCase)) Add(Path.GetExtension(path) == ".cs" ? "Compile" : "Content", path);
                     return Item(path);
                 }));
         }

@@ -548,13 +548,13 @@ namespace IBM.Data.Tools.WebService.DB2
                         fp = projectName.Substring(0, index);
 
                         if (string.Compare(lang, "CSharp", true) == 0)
-                            fp = fp + "\\App_code\\" + fileName + ".cs";
+                            fp = fp + "\\App_Code\\" + fileName + ".cs";
                         else if (string.Compare(lang, "Visual Basic", true) == 0)
-                            fp = fp + "\\App_code\\" + fileName + ".vb";
+                            fp = fp + "\\App_Code\\" + fileName + ".vb";
 
                         // The service page and Web.config go in the site root, and the code file
-                        // goes under App_code. For example, "C:\Sites\Shop\x" with fileName
-                        // "ADMIN_ORDERS" gives "C:\Sites\Shop\App_code\ADMIN_ORDERS.cs" and
+                        // goes under App_Code. For example, "C:\Sites\Shop\x" with fileName
+                        // "ADMIN_ORDERS" gives "C:\Sites\Shop\App_Code\ADMIN_ORDERS.cs" and
                         // "C:\Sites\Shop\ADMIN_ORDERS.asmx".
                         filepath = projectName.Substring(0, index) + "\\" + fileName + ".asmx";
                         webconfigpath = projectName.Substring(0, index) + "\\Web.config";
@@ -794,9 +794,9 @@ namespace IBM.Data.Tools.WebService.DB2
                         fp = projectName.Substring(0, index);
 
                         if (string.Compare(lang, "CSharp", true) == 0)
-                            fp = fp + "\\App_code\\" + fileName + ".cs";
+                            fp = fp + "\\App_Code\\" + fileName + ".cs";
                         else if (string.Compare(lang, "Visual Basic", true) == 0)
-                            fp = fp + "\\App_code\\" + fileName + ".vb";
+                            fp = fp + "\\App_Code\\" + fileName + ".vb";
 
                         // Same layout as generateMethod, except the asmx page here points at the
                         // daName namespace and the fileName class.
