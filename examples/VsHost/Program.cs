@@ -161,6 +161,13 @@ namespace VsHost
             Job.Helper("debug-moniker", "IBM.db2vdbgc.MonikerFactory", "DB2INST1.P016SESSION", (h, a) => Moniker((IBM.Data.Tools.db2vdbg.IMonikerFactory)h, a)),
             Job.Helper("rid-table", "IBM.db2vdbgc.RIDTableHelper.2", "DB2INST1.P016SESSION", (h, a) => RoutineSource((IBM.Data.Tools.db2vdbg.IRIDTableHelper2)h, a)).Connected(),
             Job.Helper("value-visualizer", "{fc8d1df9-4229-4128-a695-44e6bae47870}", "<staff><name>Sanders</name></staff>", (h, a) => Visualize((Microsoft.VisualStudio.Debugger.Interop.IDebugCustomViewer)h, a)),
+            // The PSMD router the DB2 v8/9 debug engine makes for a routine's session (it tells each
+            // callback); TaskHelper.3 installing an assembly on the server (the file named, else the
+            // add-in's); the native add-in's VSIP helper as the add-in's utilities call it (its DTE,
+            // its DB2 projects, a project's catalog, a script added to the project named).
+            Job.Helper("psmd-router", "IBM.db2vpsmd.RouterFactory", "DB2INST1.P34", (h, a) => Router((IBM.Data.Tools.db2psmd.IRouterFactory)h, a)).Connected(),
+            Job.Helper("install-clr-assembly", "IBM.db2vc2cs.TaskHelper.3", "", (h, a) => InstallAssembly((TaskHelper)h, a.Length == 0 ? typeof(TaskHelper).Assembly.Location : a)).Connected(),
+            Job.Helper("vsip-helper", "IBM.Data.Tools.db2vutlx.CUtilAPIs", "VsHost", (h, a) => VsipHelper(a)),
             Job.Helper("xml-column-editor", "{0cc37773-ad7a-4031-8b53-185dfb3289e5}", "<staff><name>Sanders</name></staff>", (h, a) => ((IBM.Data.Tools.GUI.Designers.IBMDesFMPkg)h).ShowToolWindow(a, 0, 0, "DOC", "STAFF", "DB2INST1", 0, new DataTable(), null).Caption),
             Job.Verb("data-adapter-wizard", "IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner", "IBM.Data.DB2.DB2DataAdapter, IBM.Data.DB2", 0).Connected(),
             // As a user does: the adapter configured by its wizard, then a DataSet generated from it.
@@ -453,7 +460,7 @@ namespace VsHost
         private static int CallHelper(Shell shell, Assembly addIn, Job job, string input)
         {
             Type type = Shell.Types(addIn).FirstOrDefault(t => t.GetCustomAttributes(typeof(System.Runtime.InteropServices.ProgIdAttribute), false)
-                .Cast<System.Runtime.InteropServices.ProgIdAttribute>().Any(p => p.Value == job.Target) || t.GUID.ToString("B") == job.Target);
+                .Cast<System.Runtime.InteropServices.ProgIdAttribute>().Any(p => p.Value == job.Target) || t.GUID.ToString("B") == job.Target || t.FullName == job.Target);
             DataProviderObjectFactory factory = Factory(shell, addIn);
             if (type == null || factory == null)
             {
@@ -621,6 +628,106 @@ namespace VsHost
             int rc;
             helper.RunProcedureScriptWizard(solution, "", "", "", solution.Substring(0, solution.LastIndexOf('\\') + 1), "VsHost", ".db2p", ConnectionXml(), out xml, out script, out rc);
             return rc + ": " + script + (rc == 0 ? "\n" + ExecuteTask(new TaskHelper(), script) : "");
+        }
+
+        /// <summary>
+        /// As the DB2 v8/9 debug engine does with the settings the launch hands it: the router for a
+        /// session on the routine (SCHEMA.NAME) on the DB2 connection, its callbacks told, until the
+        /// session ends (or a minute has passed).
+        /// </summary>
+        private static string Router(IBM.Data.Tools.db2psmd.IRouterFactory routers, string routine)
+        {
+            string[] name = routine.Split('.');
+            // The connection's XML as the launch has it from the provider's connection (with the server's level).
+            DataProviderObjectFactory factory = Factory(host, Assembly.Load("IBM.Data.Tools"));
+            DataConnectionProperties properties = (DataConnectionProperties)factory.CreateObject(typeof(DataConnectionProperties));
+            properties.Parse(ConnectionString);
+            DataConnection connection = new DataConnectionManager(new DataConnectionFactory(new DataProviderManager(factory.DataProvider), null)).GetDataConnection(DB2Provider, properties.ToFullString(), false);
+            connection.Open();
+            IBM.Data.Tools.Provider.Common.VSConnection vsConnection = IBM.Data.Tools.Provider.Package.Common.VSDataObjectConceptMapper.GetVSConnectionReference(connection, (System.Data.Common.DbConnection)connection.ConnectionSupport.ProviderObject);
+            IBM.Data.Tools.db2vcxml.DebuggingSettings settings = new IBM.Data.Tools.db2vcxml.DebuggingSettings();
+            settings.setConnectionXml(vsConnection.GetXml());
+            settings.setRoutineSchema(name[0]);
+            settings.setRoutineName(name[1]);
+            settings.setSessionID((int)(DateTime.Now.Ticks & 0x7FFFFFFF));
+            PsmdController controller = new PsmdController();
+            IBM.Data.Tools.db2psmd.IRouter router;
+            try
+            {
+                router = routers.CreateRouter(settings.asXML(), controller, 0);
+            }
+            catch (Exception e)
+            {
+                // The engine gets the failure as the call's HRESULT.
+                return string.Format("no router (0x{0:X8}): {1}: {2}", System.Runtime.InteropServices.Marshal.GetHRForException(e), e.GetType().Name, e.Message);
+            }
+            bool ended = controller.Ended.WaitOne(60000);
+            if (!ended)
+            {
+                router.shutdown(true);
+            }
+            return ended ? "the session ended" : "no end of the session in a minute; the router is shut down";
+        }
+
+        /// <summary>The debug engine's side of a PSMD session: it tells each callback and its debug output.</summary>
+        private sealed class PsmdController : IBM.Data.Tools.db2psmd.IController, IBM.Data.Tools.Debugger.IDebugOutput
+        {
+            public readonly System.Threading.ManualResetEvent Ended = new System.Threading.ManualResetEvent(false);
+
+            private static void Tell(string call, params object[] args) { Console.WriteLine("router: {0}({1})", call, string.Join(", ", args)); }
+            public void outputDebugString(string message) { Console.Write("router: debug output: " + message); }
+            public void atSessionStart() { Tell("atSessionStart"); }
+            public void atSessionEnd() { Tell("atSessionEnd"); Ended.Set(); }
+            public void addRoutine(string rid, string schema, string name, string specific, IBM.Data.Tools.db2psmd.RoutineType type) { Tell("addRoutine", rid, schema, name, specific, type); }
+            public void clearCallStack() { Tell("clearCallStack"); }
+            public void addCallStackFrame(int session, string rid, int line) { Tell("addCallStackFrame", session, rid, line); }
+            public void atLine(int session, string rid, int line, int code, string state) { Tell("atLine", session, rid, line, code, state); }
+            public void atBreak(int session, string rid, int line, int code, string state) { Tell("atBreak", session, rid, line, code, state); }
+            public void atBreakpoint(int session, string rid, int bid, int line, int code, string state) { Tell("atBreakpoint", session, rid, bid, line, code, state); }
+            public void atException(int session, string rid, int line, int code, string state, string exception) { Tell("atException", session, rid, line, code, state, exception); }
+            public void SessionTimeout() { Tell("SessionTimeout"); }
+            public void defineTextVariable(int session, string rid, int vid, string name, string scope, int line, IBM.Data.Tools.Debugger.Unified.VariableType type, int size, int scale) { Tell("defineTextVariable", rid, vid, name, type); }
+            public void defineLargeTextVariable(int session, string rid, int vid, string name, string scope, int line, IBM.Data.Tools.Debugger.Unified.VariableType type, int size) { Tell("defineLargeTextVariable", rid, vid, name, type); }
+            public void defineBitVariable(int session, string rid, int vid, string name, string scope, int line, IBM.Data.Tools.Debugger.Unified.VariableType type, int size) { Tell("defineBitVariable", rid, vid, name, type); }
+            public void defineLargeBitVariable(int session, string rid, int vid, string name, string scope, int line, IBM.Data.Tools.Debugger.Unified.VariableType type, int size) { Tell("defineLargeBitVariable", rid, vid, name, type); }
+            public void updateTextVariable(int ignore, string rid, int vid, string value) { Tell("updateTextVariable", rid, vid, value); }
+            public void updateLargeTextVariable(int ignore, string rid, int vid, int offset, int size, string value) { Tell("updateLargeTextVariable", rid, vid, value); }
+            public void updateBitVariable(int ignore, string rid, int vid, byte[] value, int size) { Tell("updateBitVariable", rid, vid, size); }
+            public void updateLargeBitVariable(int ignore, string rid, int vid, int offset, int size, byte[] value) { Tell("updateLargeBitVariable", rid, vid, size); }
+            public void updateVariableToNull(int ignore, string rid, int vid) { Tell("updateVariableToNull", rid, vid); }
+            public void updateVariableVisibility(int ignore, string rid, int vid, bool visible) { Tell("updateVariableVisibility", rid, vid, visible); }
+        }
+
+        /// <summary>
+        /// As the native add-in does before it deploys a CLR procedure: the assembly (a file) installed
+        /// on the server of the DB2 connection; the result code and token, the assembly's GUID and
+        /// external name.
+        /// </summary>
+        private static string InstallAssembly(TaskHelper helper, string assembly)
+        {
+            string connXml, guid, externalName, token;
+            int rc;
+            helper.GetConnXML(ConnectionName(), out connXml);
+            helper.InstallCLRAssembly(connXml, assembly, "", System.IO.Path.GetFileNameWithoutExtension(assembly), out guid, out externalName, out rc, out token);
+            return rc + ", " + token + ", guid " + guid + ", external name " + externalName;
+        }
+
+        /// <summary>
+        /// The native add-in's VSIP helper as the add-in's utilities call it: the shell's DTE (the
+        /// registry root the add-in reads from it), the names of the DB2 projects, the catalog of a
+        /// project, and a script added to that project (its XML as a designer's Add to Project gives it).
+        /// </summary>
+        private static string VsipHelper(string project)
+        {
+            string names, catalog, outXml;
+            int code;
+            object dte = new IBM.Data.Tools.db2vstrt.VSIPHelperAccessorClass().GetGlobalVSIPHelper().GetDTEInstance();
+            IBM.Data.Tools.db2vutlx.CUtilAPIs.getAllDB2ProjectNames(out names);
+            IBM.Data.Tools.db2vutlx.CUtilAPIs.getDB2ProjectCatalog(project, out catalog);
+            IBM.Data.Tools.db2vutlx.CUtilAPIs.processDB2ProjectXML("<PROJECT_SELECTION_OPTIONS><USERSELECTION>EXISTING_PROJECT</USERSELECTION><USERSELECTION_FILE>"
+                + project + "</USERSELECTION_FILE></PROJECT_SELECTION_OPTIONS>", "SELECT NAME FROM STAFF", out code, out outXml);
+            return "DTE " + (dte == null ? "none" : "of registry root " + ((EnvDTE80.DTE2)dte).RegistryRoot) + "; DB2 projects: '" + names
+                + "'; catalog of " + project + ": '" + catalog + "'; script added to " + project + ": code " + code + ", '" + outXml + "'";
         }
 
         /// <summary>The shell's DTE.</summary>

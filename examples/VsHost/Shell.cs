@@ -146,7 +146,7 @@ namespace VsHost
             Microsoft.VisualStudio.CommandBars.CommandBars commandBars = StandIn.Of<Microsoft.VisualStudio.CommandBars.CommandBars>(
                 ("GetEnumerator", a => new object[0].GetEnumerator()));
             // Like Visual Studio's, it is a service provider too (the shell's services).
-            Offer(StandIn.Of<EnvDTE.DTE>(("get_Version", a => Version), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null), ("get_Windows", a => windows),
+            Offer(StandIn.Of<EnvDTE.DTE>(new[] { typeof(EnvDTE80.DTE2) }, ("get_Version", a => Version), ("get_RegistryRoot", a => RegistryRoot), ("get_ActiveDocument", a => null), ("get_ActiveWindow", a => null), ("get_Windows", a => windows),
                 ("get_CommandBars", a => commandBars), ("get_Globals", a => null), ("get_Solution", a => this.solution.Dte),
                 // A file opened is shown in a window of its own, its text in the editor.
                 ("get_ItemOperations", a => StandIn.Of<EnvDTE.ItemOperations>(("OpenFile", b => Editor.Open((string)b[0])))),
