@@ -8,8 +8,14 @@ namespace IBM.Data.Tools.GUI.Designers.Canvas
     /// </summary>
     public static class User32
     {
-        [DllImport("user32.dll")]
-        public static extern IntPtr GetFocus();
+        // Done with Windows Forms, as SetParent is: the window of the active form's focused control.
+        public static IntPtr GetFocus()
+        {
+            System.Windows.Forms.Control window = System.Windows.Forms.Form.ActiveForm;
+            while (window is System.Windows.Forms.ContainerControl && ((System.Windows.Forms.ContainerControl)window).ActiveControl != null)
+                window = ((System.Windows.Forms.ContainerControl)window).ActiveControl;
+            return window == null || !window.Focused ? IntPtr.Zero : window.Handle;
+        }
 
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         public static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
@@ -21,9 +27,15 @@ namespace IBM.Data.Tools.GUI.Designers.Canvas
             return Microsoft.VisualStudio.Win32Methods.SetParent(hWndChild, hWndNewParent);
         }
 
-        [DllImport("user32.dll")]
-        [return: MarshalAs(UnmanagedType.Bool)]
-        public static extern bool IsChild(IntPtr hWndParent, IntPtr hWnd);
+        // Done with Windows Forms, as SetParent is.
+        public static bool IsChild(IntPtr hWndParent, IntPtr hWnd)
+        {
+            System.Windows.Forms.Control window = hWnd == IntPtr.Zero ? null : System.Windows.Forms.Control.FromHandle(hWnd);
+            for (window = window == null ? null : window.Parent; window != null; window = window.Parent)
+                if (window.Handle == hWndParent)
+                    return true;
+            return false;
+        }
 
         // Done with Windows Forms, as SetParent is.
         public static bool MoveWindow(IntPtr hWnd, int x, int y, int width, int height, bool repaint)
