@@ -263,6 +263,8 @@ namespace VsHost
             {
                 return 1;
             }
+            // The component is dropped on a form of the C# project, open in the forms designer.
+            host.Solution.Projects[0].Open("Form1.cs", "namespace Library\n{\n    public class Form1 : System.Windows.Forms.Form\n    {\n    }\n}\n");
             System.ComponentModel.Design.IDesigner designer = (System.ComponentModel.Design.IDesigner)Activator.CreateInstance(designerType);
             designer.Initialize((System.ComponentModel.IComponent)Activator.CreateInstance(componentType));
             foreach (uint index in job.Verbs)

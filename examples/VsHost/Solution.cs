@@ -24,6 +24,8 @@ namespace VsHost
         public readonly List<Project> Projects = new List<Project>();
         public readonly IVsHierarchy Hierarchy;
         public readonly EnvDTE.Solution Dte;
+        // The document active in the editor or a designer (none until a job opens one).
+        public EnvDTE.Document ActiveDocument;
 
         public Solution()
         {
@@ -308,9 +310,43 @@ namespace VsHost
                 ("get_SubProject", a => null), ("get_ContainingProject", a => Dte),
                 // A C# file has its code model (CodeModel.cs); any other item has none.
                 ("get_FileCodeModel", a => !isFolder && Path.GetExtension(fileName) == ".cs" ? CodeModel.Of(item, fileName) : null),
-                ("get_Properties", a => StandIn.Of<EnvDTE.Properties>(("Item", b => StandIn.Of<EnvDTE.Property>(("get_Value", c =>
-                    (string)b[0] == "FullPath" ? Solution.WindowsPath(fileName) : throw new ArgumentException("VsHost: the item property " + b[0] + " is not there yet")))))));
+                // Its full path, and the custom tool that makes code of it (the item's Generator in the project file).
+                ("get_Properties", a => StandIn.Of<EnvDTE.Properties>(("Item", b => StandIn.Of<EnvDTE.Property>(
+                    ("get_Value", c => (string)b[0] == "FullPath" ? Solution.WindowsPath(fileName)
+                        : (string)b[0] == "CustomTool" ? (object)(string)Entry(path).Element(msbuild + "Generator") : throw new ArgumentException("VsHost: the item property " + b[0] + " is not there yet")),
+                    ("set_Value", c =>
+                    {
+                        if ((string)b[0] != "CustomTool") throw new ArgumentException("VsHost: the item property " + b[0] + " is not there yet");
+                        Entry(path).SetElementValue(msbuild + "Generator", c[0]);
+                        Console.WriteLine("solution: {0}'s custom tool is {1}", path, c[0]);
+                        return null;
+                    }))))));
             return item;
+        }
+
+        /// <summary>The project file's entry of an item.</summary>
+        private XElement Entry(string path)
+        {
+            return this.file.Root.Elements(msbuild + "ItemGroup").Elements().First(e => string.Equals((string)e.Attribute("Include"), path, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// Opens a file of the project in its designer, the active document (made with the text given,
+        /// and named in the project, when it is not there).
+        /// </summary>
+        public void Open(string path, string text)
+        {
+            string fileName = Path.Combine(Folder, path.Replace('\\', Path.DirectorySeparatorChar));
+            if (!File.Exists(fileName))
+            {
+                File.WriteAllText(fileName, text);
+                Add("Compile", path);
+                Save();
+            }
+            EnvDTE.ProjectItem item = Item(path);
+            this.solution.ActiveDocument = StandIn.Of<EnvDTE.Document>(("get_Name", a => item.Name), ("get_FullName", a => Solution.WindowsPath(fileName)),
+                ("get_ProjectItem", a => item));
+            Console.WriteLine("solution: {0} of {1} opened in the designer", path, this.name);
         }
     }
 }
