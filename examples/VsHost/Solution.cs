@@ -2,7 +2,7 @@
 // hierarchies, DTE's Solution and Project; only the members the add-in calls). It is kept under the
 // user's "Visual Studio 2008\Projects\VsHost" and made there the first time: a C# class library
 // (Library.csproj, with a class of static methods) and a web site (WebSite\, which has no project
-// file). Its C# project is the one selected in Solution Explorer.
+// file, made as a web service site). Its C# project is the one selected in Solution Explorer.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,6 +24,8 @@ namespace VsHost
         public readonly List<Project> Projects = new List<Project>();
         public readonly IVsHierarchy Hierarchy;
         public readonly EnvDTE.Solution Dte;
+        // The document active in the editor or a designer (none until a job opens one).
+        public EnvDTE.Document ActiveDocument;
 
         public Solution()
         {
@@ -32,6 +34,11 @@ namespace VsHost
             if (!File.Exists(FullName))
             {
                 Make(folder);
+            }
+            // Its web site is a web service site (one made by an earlier VsHost is made one).
+            if (!File.Exists(Path.Combine(folder, "WebSite", "Service.asmx")))
+            {
+                MakeWebService(Path.Combine(folder, "WebSite"));
             }
             foreach (string[] entry in File.ReadAllLines(FullName).Where(l => l.StartsWith("Project(")).Select(l => l.Split('"')))
             {
@@ -109,6 +116,21 @@ namespace VsHost
                 "Project(\"" + WebSite + "\") = \"WebSite\", \"WebSite\\\", \"" + webSiteGuid.ToString("B").ToUpperInvariant() + "\"",
                 "EndProject",
             });
+        }
+
+        /// <summary>
+        /// The web site as Visual Studio's ASP.NET Web Service template makes it: a web service
+        /// (Service.asmx) whose class is in App_Code, and the site's Web.config.
+        /// </summary>
+        private static void MakeWebService(string webSite)
+        {
+            Directory.CreateDirectory(Path.Combine(webSite, "App_Code"));
+            File.WriteAllText(Path.Combine(webSite, "Service.asmx"), "<%@ WebService Language=\"C#\" CodeBehind=\"~/App_Code/Service.cs\" Class=\"Service\" %>\n");
+            File.WriteAllText(Path.Combine(webSite, "App_Code", "Service.cs"),
+                "using System.Web.Services;\n\n[WebService(Namespace = \"http://tempuri.org/\")]\n[WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]\npublic class Service : WebService\n{\n"
+                + "    [WebMethod]\n    public string HelloWorld()\n    {\n        return \"Hello World\";\n    }\n}\n");
+            File.WriteAllText(Path.Combine(webSite, "Web.config"),
+                "<?xml version=\"1.0\"?>\n<configuration>\n  <system.web>\n    <compilation debug=\"true\" />\n  </system.web>\n</configuration>\n");
         }
     }
 
@@ -258,11 +280,12 @@ namespace VsHost
                     Add("Folder", path);
                     return Item(path);
                 }),
-                // A file of the project's folder is named in its file (code as Compile, any other as Content).
+                // A file of the project's folder is named in its file (code as Compile, any other as Content); a
+                // web site's files are its items.
                 ("AddFromFile", a =>
                 {
                     string path = Path.GetFullPath((string)a[0]).Substring(Folder.Length).Replace(Path.DirectorySeparatorChar, '\\');
-                    if (!Paths().Contains(path, StringComparer.OrdinalIgnoreCase)) Add(Path.GetExtension(path) == ".cs" ? "Compile" : "Content", path);
+                    if (this.file == null || !Paths().Contains(path, StringComparer.OrdinalIgnoreCase)) Add(Path.GetExtension(path) == ".cs" ? "Compile" : "Content", path);
                     return Item(path);
                 }));
         }
@@ -281,9 +304,49 @@ namespace VsHost
             bool isFolder = path.EndsWith("\\");
             string itemName = path.TrimEnd('\\').Split('\\').Last();
             string fileName = Path.Combine(Folder, path.TrimEnd('\\').Replace('\\', Path.DirectorySeparatorChar));
-            return StandIn.Of<EnvDTE.ProjectItem>(("get_Name", a => itemName), ("get_FileCount", a => (short)1), ("get_FileNames", a => Solution.WindowsPath(fileName)),
+            EnvDTE.ProjectItem item = null;
+            item = StandIn.Of<EnvDTE.ProjectItem>(("get_Name", a => itemName), ("get_FileCount", a => (short)1), ("get_FileNames", a => Solution.WindowsPath(fileName)),
                 ("get_ProjectItems", a => isFolder ? Items(path) : StandIn.Of<EnvDTE.ProjectItems>(("get_Count", b => 0), ("GetEnumerator", b => new object[0].GetEnumerator()))),
-                ("get_SubProject", a => null), ("get_ContainingProject", a => Dte));
+                ("get_SubProject", a => null), ("get_ContainingProject", a => Dte),
+                // A C# file has its code model (CodeModel.cs); any other item has none.
+                ("get_FileCodeModel", a => !isFolder && Path.GetExtension(fileName) == ".cs" ? CodeModel.Of(item, fileName) : null),
+                // Its full path, and the custom tool that makes code of it (the item's Generator in the project file).
+                ("get_Properties", a => StandIn.Of<EnvDTE.Properties>(("Item", b => StandIn.Of<EnvDTE.Property>(
+                    ("get_Value", c => (string)b[0] == "FullPath" ? Solution.WindowsPath(fileName)
+                        : (string)b[0] == "CustomTool" ? (object)(string)Entry(path).Element(msbuild + "Generator") : throw new ArgumentException("VsHost: the item property " + b[0] + " is not there yet")),
+                    ("set_Value", c =>
+                    {
+                        if ((string)b[0] != "CustomTool") throw new ArgumentException("VsHost: the item property " + b[0] + " is not there yet");
+                        Entry(path).SetElementValue(msbuild + "Generator", c[0]);
+                        Console.WriteLine("solution: {0}'s custom tool is {1}", path, c[0]);
+                        return null;
+                    }))))));
+            return item;
+        }
+
+        /// <summary>The project file's entry of an item.</summary>
+        private XElement Entry(string path)
+        {
+            return this.file.Root.Elements(msbuild + "ItemGroup").Elements().First(e => string.Equals((string)e.Attribute("Include"), path, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// Opens a file of the project in its designer, the active document (made with the text given,
+        /// and named in the project, when it is not there).
+        /// </summary>
+        public void Open(string path, string text)
+        {
+            string fileName = Path.Combine(Folder, path.Replace('\\', Path.DirectorySeparatorChar));
+            if (!File.Exists(fileName))
+            {
+                File.WriteAllText(fileName, text);
+                Add("Compile", path);
+                Save();
+            }
+            EnvDTE.ProjectItem item = Item(path);
+            this.solution.ActiveDocument = StandIn.Of<EnvDTE.Document>(("get_Name", a => item.Name), ("get_FullName", a => Solution.WindowsPath(fileName)),
+                ("get_ProjectItem", a => item));
+            Console.WriteLine("solution: {0} of {1} opened in the designer", path, this.name);
         }
     }
 }
