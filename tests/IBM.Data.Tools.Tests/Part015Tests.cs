@@ -136,6 +136,27 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
+		public void ASavedPasswordGoesEncryptedBesideTheCacheAndTheObjectModelLoadsItBack()
+		{
+			SavedOptions("<DBAccess><SaveUserInfo val=\"True\"/></DBAccess>");
+			IBM.Data.Tools.db2vmdlx.Model model = IBM.Data.Tools.db2vmdlx.Model.createMaster(null);
+			model.addConnection(new ModelConn("P015PWD", "SAMPLE", "db2inst1", "secret", "DB2INST1"), new Filter());
+			try
+			{
+				model.SaveToFileSystem();
+				IBM.Data.Tools.db2vmdlx.Model loaded = new IBM.Data.Tools.db2vmdlx.Model();
+
+				Assert.DoesNotContain("secret", File.ReadAllText(FileUtil.getDefaultCacheLocation(false) + "/passwords.txt"));
+				Assert.True(loaded.Initialize());
+				Assert.Equal("secret", loaded.getConnectionInfo("P015PWD").Password);
+			}
+			finally
+			{
+				model.removeConnection("P015PWD");
+			}
+		}
+
+		[Fact]
 		public void AConnectionAndItsFilterReadBackFromTheCachesXmlAsTheyWereWritten()
 		{
 			ModelConn conn = new ModelConn("SAMPLECONN", "SAMPLE", "DB2", 15, true, "127.0.0.1:50000", "db2inst1", "secret",
