@@ -77,6 +77,26 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
+		public void TheDebugEngineReadsTheLinesOfAProceduresSourceFromTheFileTheProviderKeepsItIn()
+		{
+			// As the provider's connection string builder writes it, so that the cache keys the
+			// connection Server Explorer has shown and the debug engine's own one alike.
+			string connectionString = "Database=SAMPLE;User ID=db2inst1;Password=db2inst1;Server=127.0.0.1:50000";
+			IBM.Data.DB2.DB2Connection db = new IBM.Data.DB2.DB2Connection(connectionString);
+			db.Open();
+			new IBM.Data.DB2.DB2Command("CREATE OR REPLACE PROCEDURE DB2INST1.P025SRC ()\nSPECIFIC P025SRC\nLANGUAGE SQL\nBEGIN\nEND", db).ExecuteNonQuery();
+			// Server Explorer has shown the connection: the provider's cache holds it.
+			new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db).AddConnection(new FilterInfo());
+			string file;
+			uint start, end;
+
+			Assert.Equal(0u, new IBM.Data.Tools.db2vdbg.RIDTableHelper().GetFileNameAndLineRangeByRoutine(connectionString, "IBM.Data.DB2",
+				"DB2INST1", "P025SRC", "P025SRC", out file, out start, out end));
+			Assert.StartsWith("CREATE OR REPLACE PROCEDURE DB2INST1.P025SRC", System.IO.File.ReadAllText(file));
+			Assert.Equal(new uint[] { 1, 6 }, new[] { start, end });
+		}
+
+		[Fact]
 		public void AWebServiceDeployedOnTheEnabledDatabaseIsRedeployedAndRemovedByTheGroupAndFileOfItsUrl()
 		{
 			string connectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")

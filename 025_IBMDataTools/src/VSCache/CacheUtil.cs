@@ -663,7 +663,8 @@ namespace IBM.Data.Tools.VSCache
         #region routines
         /// <summary>
         /// The source the data set holds (its first value), kept in the cache and written to a
-        /// file in the connection's server_files folder; gives the source.
+        /// file in the connection's server_files folder; gives the file's name, as the provider's
+        /// callers and the debug engine read it (the source itself when no file was written).
         /// </summary>
         public string writeVSSourceToFile(DataSet ds, VSDbProviderObjectBase folder, string owner, string uniqueName, string friendlyName, string connGuid)
         {
@@ -694,6 +695,7 @@ namespace IBM.Data.Tools.VSCache
                         writer.Write(source);
                     }
                     entryElem.SetAttribute("file", file.Name);
+                    return file.Name;
                 }
             }
             return source;
@@ -703,6 +705,10 @@ namespace IBM.Data.Tools.VSCache
         {
             XmlElement entryElem = entry(connGuid, SourceElem, false, "type", folder.VSCacheElementStr,
                 "schema", key(owner), "name", key(uniqueName), "friendly", key(friendlyName));
+            if (entryElem != null && File.Exists(entryElem.GetAttribute("file")))
+            {
+                return entryElem.GetAttribute("file");
+            }
             return entryElem == null ? null : entryElem.InnerText;
         }
 
