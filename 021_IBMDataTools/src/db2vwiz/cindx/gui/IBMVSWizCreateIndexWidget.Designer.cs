@@ -1240,6 +1240,8 @@ namespace IBM.Data.Tools.db2vwiz.cindx.gui
         SpecificationOnlyCheckBox.Checked = selectedTable.NickName;
         SpecificationOnlyCheckBox.Enabled = selectedTable.NickName;
       }
+      // Mono raises no TextChanged when a drop-down list's selection changes the text.
+      enableTheNextBtnBasedOnTableName();
     }
     #endregion
 
