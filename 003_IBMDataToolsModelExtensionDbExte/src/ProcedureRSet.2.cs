@@ -18,7 +18,7 @@ using System.Windows.Forms;
 namespace IBM.Data.Tools.ModelExtension.DbExtension
 {
     /// <summary>
-    /// Lists the columns of a procedure's first result set; when they cannot be derived it builds
+    /// Lists the columns of a procedure's first result set; when they cannot be derived it opens
     /// the definition dialog instead.
     /// </summary>
     public class ProcedureRSet : MExtensionBase
@@ -137,13 +137,12 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                     DataConn dataConnection = vsConnection.DataConn;
                     ResultsetDefdlg rsDlg = null;
                     rsDlg = new ResultsetDefdlg();
-                    // The dialog is set up but not shown here, so this path always returns the
-                    // empty reader.
                     rsDlg.Initialize(temp, resultSetDefCmd, schemaName, sp.Name, spname, vsConnection, xmlInputArgs);
                     rsDlg.StartPosition = FormStartPosition.CenterScreen;
-
-                    // MS changed the default behaviour to not show modal UIs in Model browser refresh. 
-                    // There might be side effects to this but we need to settle for this for now.
+                    rsDlg.ShowDialog();
+                    // With the definition saved (OK), the result set is derived again, from it.
+                    if (rsDlg.DialogResult != DialogResult.Cancel)
+                        dr = new AdoDotNetDataTableReader(vsConnection.ProceduresFolderProvider.DeriveResultSetsDS(schemaName, spname).Tables[0]);
                 }
                 catch (Exception inner)
                 {
@@ -159,11 +158,22 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
         }
 
         // To be able to call the Result set Open menu action and do stuff user has expanded gets here...
+        // The node is a column of the procedure's result set (PROCSCHEMA, SPECIFICNAME): the
+        // procedure's definition dialog opens, as when its result sets cannot be derived.
         public void Click_OpenRSDefn(VSConnection vsConn, string nodeID,
             string nodeName, IVsUIHierarchy uiHier, string schemaName,
             DataViewHierarchyAccessor hier, int itemId)
         {
-            MessageBox.Show("inside");
+            schemaName = (string)hier.GetObjectProperty(itemId, "PROCSCHEMA");
+            string spname = (string)hier.GetObjectProperty(itemId, "SPECIFICNAME");
+            DataSet definition = vsConn.ProceduresFolderProvider.getResultSetDefDataset(vsConn, schemaName, spname);
+            vsConn.ProceduresFolderProvider.cleanUpDatasetForMsBug(ref definition);
+            IBM.Data.Tools.BravoZa.StoredProcedure sp = new IBM.Data.Tools.BravoZa.StoredProcedure(vsConn.DataConn);
+            sp.SetXML(vsConn.ProceduresFolderProvider.GetXmlDbObjectDetails(schemaName, spname));
+            ResultsetDefdlg rsDlg = new ResultsetDefdlg();
+            rsDlg.Initialize(definition, vsConn.ProceduresFolderProvider.GetDeriveResultSetRoutineCmd(schemaName, spname), schemaName, sp.Name, spname, vsConn, vsConn.GetXml());
+            rsDlg.StartPosition = FormStartPosition.CenterScreen;
+            rsDlg.ShowDialog();
         }
         /// <summary>
         /// Marks the procedure result sets feature as supported for this node.

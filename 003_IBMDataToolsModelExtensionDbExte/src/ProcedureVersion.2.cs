@@ -71,7 +71,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 			}
 			string connname = vsConn.DataConn.ConnectionName;
 			string routineName = this.getObjectProperty(hier, itemId, "ROUTINE");
-			string specificName = this.getObjectProperty(hier, itemId, "SPECIFICNAME ");
+			string specificName = this.getObjectProperty(hier, itemId, "SPECIFICNAME");
 
 			// Must run before the connection name is read again below. It renames the connection
 			// to the node name when the cache lookup matches.
@@ -124,7 +124,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 		{
 			string connname = vsConn.DataConn.ConnectionName;
 			string routineName = this.getObjectProperty(hier, itemId, "ROUTINE");
-			string specificName = this.getObjectProperty(hier, itemId, "SPECIFICNAME ");
+			string specificName = this.getObjectProperty(hier, itemId, "SPECIFICNAME");
 
 			if (Provider.Package.Common.VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connname))
 			{
@@ -258,7 +258,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
 			string xml = null;
 			routineName = this.getObjectProperty(hier, itemId, "ROUTINE");
-			specificName = this.getObjectProperty(hier, itemId, "SPECIFICNAME ");
+			specificName = this.getObjectProperty(hier, itemId, "SPECIFICNAME");
 
 			// Same rule as the definition action: key the versions lookup by specific name when
 			// the provider supports it, otherwise by routine name.
@@ -286,7 +286,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 			{
 				string routineName = this.getObjectProperty(hier, itemId, "ROUTINE");
 				string specificName = this.getObjectProperty(hier, itemId,
-					"SPECIFICNAME ");
+					"SPECIFICNAME");
 				// Trim runs before the null checks, so a null schemaName or version throws
 				// NullReferenceException here. The catch below still turns it into a message box,
 				// because its Message does not start with "Proc".
@@ -401,7 +401,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				throw new ArgumentException("schemaName");
 			}
 			string routineName = this.getObjectProperty(hier, itemId, "ROUTINE");
-			string specificName = this.getObjectProperty(hier, itemId, "SPECIFICNAME ");
+			string specificName = this.getObjectProperty(hier, itemId, "SPECIFICNAME");
 			// The node id doubles as the unique name that the debugger is given.
 			string uName = nodeID;
 			// Debugging needs a specific name to identify the routine. The routine name may still
@@ -427,7 +427,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
 			string connname = vsConn.DataConn.ConnectionName;
 			string routineName = this.getObjectProperty(hier, itemId, "ROUTINE");
-			string specificName = this.getObjectProperty(hier, itemId, "SPECIFICNAME ");
+			string specificName = this.getObjectProperty(hier, itemId, "SPECIFICNAME");
 			if (Provider.Package.Common.VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connname))
 			{
 				vsConn.DataConn.ConnectionName = connname;
@@ -475,7 +475,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 			}
 			string connname = vsConn.DataConn.ConnectionName;
 			string routineName = this.getObjectProperty(hier, itemId, "ROUTINE");
-			string specificName = this.getObjectProperty(hier, itemId, "SPECIFICNAME ");
+			string specificName = this.getObjectProperty(hier, itemId, "SPECIFICNAME");
 			if (Provider.Package.Common.VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connname))
 			{
 				vsConn.DataConn.ConnectionName = connname;
@@ -580,9 +580,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				routineName = rName.ToString().Trim();
 			}
 
-			// The property key includes a trailing space. Every lookup in this class uses the same
-			// spelling.
-			rName = hier.GetObjectProperty(itemId, "SPECIFICNAME ");
+			rName = hier.GetObjectProperty(itemId, "SPECIFICNAME");
 			string specificName = null;
 			if (rName != null && (rName.ToString().Trim().Length != 0))
 			{
@@ -626,7 +624,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				routineName = rName.ToString().Trim();
 			}
 
-			rName = hier.GetObjectProperty(itemId, "SPECIFICNAME ");
+			rName = hier.GetObjectProperty(itemId, "SPECIFICNAME");
 
 			string specificName = null;
 			if (rName != null && (rName.ToString().Trim().Length != 0))

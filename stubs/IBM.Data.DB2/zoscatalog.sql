@@ -183,19 +183,19 @@ WHERE NOT g.tgisinternal;
 
 -- A routine's versions (ALTER PROCEDURE ... ACTIVATE VERSION, ALTER [ACTIVE] VERSION ... DEBUG MODE,
 -- StandIn/SqlRoutine.cs): a routine with no row here has the one version V1, active. The server runs
--- one body whichever version is active. DEBUG_MODE A allow, D disallow, N disable.
+-- one body whichever version is active. DEBUG_MODE 1 allow, 0 disallow, N disable.
 CREATE TABLE IF NOT EXISTS sysibm.sysroutineversions (
 	routineid oid NOT NULL,
 	version varchar(122) NOT NULL,
 	active char(1) NOT NULL DEFAULT 'N',
-	debug_mode char(1) NOT NULL DEFAULT 'D',
+	debug_mode char(1) NOT NULL DEFAULT '0',
 	createdts timestamp NOT NULL DEFAULT LOCALTIMESTAMP,
 	PRIMARY KEY (routineid, version));
 CREATE OR REPLACE FUNCTION sysibm.zosversions(r oid) RETURNS TABLE (version varchar(122), active char(1), debug_mode char(1), createdts timestamp)
 LANGUAGE sql STABLE AS $$
 SELECT v.version, v.active, v.debug_mode, v.createdts FROM sysibm.sysroutineversions v WHERE v.routineid = r
 UNION ALL
-SELECT CAST('V1' AS varchar(122)), CAST('Y' AS char(1)), CAST('D' AS char(1)), CAST(NULL AS timestamp)
+SELECT CAST('V1' AS varchar(122)), CAST('Y' AS char(1)), CAST('0' AS char(1)), CAST(NULL AS timestamp)
 WHERE NOT EXISTS (SELECT 1 FROM sysibm.sysroutineversions v WHERE v.routineid = r) $$;
 
 -- A routine made through the stand-in: as on the other servers, and its version (the CREATE
@@ -229,7 +229,7 @@ BEGIN
 	IF action = 'ACTIVATE' THEN
 		UPDATE sysibm.sysroutineversions SET active = CASE WHEN sysroutineversions.version = zosalterversion.version THEN 'Y' ELSE 'N' END WHERE routineid = r;
 	ELSE
-		UPDATE sysibm.sysroutineversions SET debug_mode = CASE action WHEN 'ALLOW' THEN 'A' WHEN 'DISALLOW' THEN 'D' ELSE 'N' END
+		UPDATE sysibm.sysroutineversions SET debug_mode = CASE action WHEN 'ALLOW' THEN '1' WHEN 'DISALLOW' THEN '0' ELSE 'N' END
 		WHERE routineid = r AND (sysroutineversions.version = zosalterversion.version OR zosalterversion.version IS NULL AND active = 'Y');
 	END IF;
 END $$;
@@ -238,12 +238,13 @@ GRANT INSERT, UPDATE, DELETE ON sysibm.sysroutineversions TO PUBLIC;
 -- Routines ------------------------------------------------------------------------------------------
 -- ROUTINETYPE P procedure, F function; ORIGIN N native SQL procedure, Q SQL function, E external;
 -- FUNCTION_TYPE S scalar, T table; SQL_DATA_ACCESS M modifies, R reads; a row per version
--- (SYSROUTINEVERSIONS), ACTIVE Y for the active one.
+-- (SYSROUTINEVERSIONS), ACTIVE Y for the active one. A procedure's SPECIFICNAME is its NAME; TEXT
+-- the statement as written (SYSROUTINESOURCE).
 CREATE OR REPLACE VIEW sysibm.sysroutines AS
 SELECT sysibm.db2name(n.nspname) AS schema, sysibm.db2name(p.proname) AS name,
 	CAST(CASE WHEN p.prokind = 'p' THEN 'P' ELSE 'F' END AS char(1)) AS routinetype,
 	sysibm.db2name(pg_get_userbyid(p.proowner)) AS owner, sysibm.db2name(pg_get_userbyid(p.proowner)) AS createdby,
-	CAST(sysibm.db2specificname(p.oid) AS varchar(128)) AS specificname, CAST(p.oid AS int) AS routineid,
+	CAST(CASE WHEN p.prokind = 'p' THEN sysibm.db2name(p.proname) COLLATE "default" ELSE sysibm.db2specificname(p.oid) END AS varchar(128)) AS specificname, CAST(p.oid AS int) AS routineid,
 	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN CASE WHEN p.prokind = 'p' THEN 'N' ELSE 'Q' END ELSE 'E' END AS char(1)) AS origin,
 	CAST(CASE WHEN p.prokind = 'p' THEN ' ' WHEN p.proretset THEN 'T' ELSE 'S' END AS char(1)) AS function_type,
 	sysibm.db2parmcount(p) AS parm_count,
@@ -262,7 +263,7 @@ SELECT sysibm.db2name(n.nspname) AS schema, sysibm.db2name(p.proname) AS name,
 	CAST(0 AS int) AS asutime, CAST('N' AS char(1)) AS stayresident, CAST('D' AS char(1)) AS external_security,
 	CAST(NULL AS varchar(762)) AS runopts, CAST(v.debug_mode AS char(1)) AS debug_mode,
 	CAST(v.version AS varchar(122)) AS version, CAST(v.active AS char(1)) AS active,
-	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN pg_get_functiondef(p.oid) END AS text) AS text,
+	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN coalesce((SELECT s.text FROM sysibm.sysroutinesource s WHERE s.routineid = p.oid), pg_get_functiondef(p.oid)) END AS text) AS text,
 	v.createdts,
 	CAST(obj_description(p.oid, 'pg_proc') AS varchar(762)) AS remarks
 FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace JOIN pg_language l ON l.oid = p.prolang
@@ -271,7 +272,8 @@ WHERE n.nspname NOT IN ('pg_catalog', 'information_schema', 'sysibm') AND p.prok
 
 -- ROWTYPE P in, O out, B in and out, C a function's result, S a table function's column.
 CREATE OR REPLACE VIEW sysibm.sysparms AS
-SELECT sysibm.db2name(n.nspname) AS schema, sysibm.db2name(p.proname) AS name, CAST(sysibm.db2specificname(p.oid) AS varchar(128)) AS specificname,
+SELECT sysibm.db2name(n.nspname) AS schema, sysibm.db2name(p.proname) AS name,
+	CAST(CASE WHEN p.prokind = 'p' THEN sysibm.db2name(p.proname) COLLATE "default" ELSE sysibm.db2specificname(p.oid) END AS varchar(128)) AS specificname,
 	CAST(CASE WHEN p.prokind = 'p' THEN 'P' ELSE 'F' END AS char(1)) AS routinetype,
 	CAST(sysibm.db2name(coalesce(p.proargnames[a.i], '')) AS varchar(128)) AS parmname,
 	CAST(CASE WHEN p.proargmodes IS NULL OR p.proargmodes[a.i] = 'i' THEN 'P' WHEN p.proargmodes[a.i] = 'b' THEN 'B'
@@ -331,7 +333,8 @@ WHERE c.relkind IN ('r', 'p', 'v', 'm') AND n.nspname NOT IN ('pg_catalog', 'inf
 	AND (r.oid = c.relowner OR EXISTS (SELECT 1 FROM aclexplode(c.relacl) e WHERE e.grantee = r.oid));
 CREATE OR REPLACE VIEW sysibm.sysroutineauth AS
 SELECT sysibm.db2name(pg_get_userbyid(p.proowner)) AS grantor, sysibm.db2name(r.rolname) AS grantee,
-	CAST(' ' AS char(1)) AS granteetype, sysibm.db2name(n.nspname) AS schema, CAST(sysibm.db2specificname(p.oid) AS varchar(128)) AS specificname,
+	CAST(' ' AS char(1)) AS granteetype, sysibm.db2name(n.nspname) AS schema,
+	CAST(CASE WHEN p.prokind = 'p' THEN sysibm.db2name(p.proname) COLLATE "default" ELSE sysibm.db2specificname(p.oid) END AS varchar(128)) AS specificname,
 	CAST(CASE WHEN p.prokind = 'p' THEN 'P' ELSE 'F' END AS char(1)) AS routinetype,
 	sysibm.db2grant(p.proacl, 'f', p.proowner, r.oid, 'EXECUTE') AS executeauth
 FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace CROSS JOIN pg_roles r

@@ -260,7 +260,7 @@ namespace IBM.Data.Tools.Tests
 					zos.Open();
 					new DB2Command("CREATE PROCEDURE " + v + " (IN A INTEGER)\r\nP1: BEGIN\r\nEND P1", zos).ExecuteNonQuery();
 					new DB2Command("ALTER PROCEDURE DB2INST1." + v + " ALTER ACTIVE VERSION ALLOW DEBUG MODE", zos).ExecuteNonQuery();
-					Assert.Equal("A", new DB2Command("SELECT DEBUG_MODE FROM SYSIBM.SYSROUTINES WHERE NAME = '" + v + "' AND ACTIVE = 'Y'", zos).ExecuteScalar());
+					Assert.Equal("1", new DB2Command("SELECT DEBUG_MODE FROM SYSIBM.SYSROUTINES WHERE NAME = '" + v + "' AND ACTIVE = 'Y'", zos).ExecuteScalar());
 					Assert.Equal("42704", Assert.Throws<DB2Exception>(() => new DB2Command("ALTER PROCEDURE DB2INST1." + v + " ACTIVATE VERSION V9", zos).ExecuteNonQuery()).Errors[0].SQLState);
 					new DB2Command("DROP PROCEDURE " + v, zos).ExecuteNonQuery();
 				}

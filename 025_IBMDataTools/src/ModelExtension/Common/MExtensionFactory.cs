@@ -291,8 +291,8 @@ namespace IBM.Data.Tools.ModelExtension.Common
                 string specificName;
                 if (specificObj != null)
                 {
-                    // The array is enlarged before getArguments runs, so the handler signature
-                    // must accept 7 or 8 parameters depending on whether SpecificName exists.
+                    // The array is enlarged before getArguments runs; a handler that takes 7
+                    // parameters gets the first 7 (invokeHandler).
                     args = new object[8];
                     specificName = (string)specificObj;
                     args[7] = specificName;
@@ -649,6 +649,7 @@ namespace IBM.Data.Tools.ModelExtension.Common
 
                         if (method != null)
                         {
+                             Array.Resize(ref args, method.GetParameters().Length);
                              method.Invoke(ext, args);
                              handled = true;
                              break;

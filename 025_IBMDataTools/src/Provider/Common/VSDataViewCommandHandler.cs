@@ -391,7 +391,7 @@ namespace IBM.Data.Tools.Provider.Common
 
 						case 1408:
 						{
-							if (enableDiableDebuggingForNativez9(hier, itemIds[0], "DEBUGMODE ").Equals("0"))
+							if (enableDiableDebuggingForNativez9(hier, itemIds[0], "DEBUG_MODE").Equals("0"))
 							{
 								status.Visible = true;
 								status.Enabled = true;
@@ -405,7 +405,7 @@ namespace IBM.Data.Tools.Provider.Common
 
 						case 1410:
 						{
-							if (enableDiableDebuggingForNativez9(hier, itemIds[0], "DEBUGMODE ").Equals("1"))
+							if (enableDiableDebuggingForNativez9(hier, itemIds[0], "DEBUG_MODE").Equals("1"))
 							{
 								status.Visible = true;
 								status.Enabled = true;
@@ -585,7 +585,8 @@ namespace IBM.Data.Tools.Provider.Common
 
 						case 1120:
 						{
-							if (removeForInformix(localDbPlatformName, tempInvariantName, assemblyName))
+							// A result set's node only: its extension (ProcedureRSet) handles it.
+							if (removeForInformix(localDbPlatformName, tempInvariantName, assemblyName) && hier.GetNodeId(itemIds[0]) == "ProcedureRSet")
 							{
 								status.Visible = true;
 								status.Enabled = true;
