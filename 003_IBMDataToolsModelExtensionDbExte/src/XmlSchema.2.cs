@@ -53,7 +53,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
         private string sutf8 = "encoding=" + Convert.ToChar(34).ToString() + "utf-8" + Convert.ToChar(34).ToString();
 
 
-        private string XSDDIR = "C:\\VSNETTEMPDIR";
+        private string XSDDIR = Path.Combine(GetTempDir(), "VSNETTEMPDIR");
 
         public XmlSchema()
         {
@@ -342,8 +342,8 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             DataTable dt = getXsrTable(vsConn);
             cmp.XsrTable = dt;
 
-            // Compare works on a copy of the primary document saved as C:\temp\<name>.xsd; that
-            // file is handed to the dialog as the original side.
+            // Compare works on a copy of the primary document saved in the temporary folder as
+            // <name>.xsd; that file is handed to the dialog as the original side.
             byte[] byteData = new byte[0];
             string id = "";
             DataTable dt2 = getXSRDataTable(objSchema, nodeID, vsConn, out id);
@@ -355,15 +355,15 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             byteData.GetUpperBound(0);
             try
             {
-                if (!System.IO.Directory.Exists(@"C:\temp"))
+                if (!System.IO.Directory.Exists(GetTempDir()))
                 {
-                    System.IO.Directory.CreateDirectory(@"C:\temp");
+                    System.IO.Directory.CreateDirectory(GetTempDir());
                 }
             }
             catch { }
 
-            string name = @"C:\temp\" + nodeID + ".xsd";
-            if (!isInsideDirectory(@"C:\temp", name))
+            string name = Path.Combine(GetTempDir(), nodeID + ".xsd");
+            if (!isInsideDirectory(GetTempDir(), name))
             {
                 return;
             }
@@ -527,14 +527,14 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             byteData.GetUpperBound(0);
             try
             {
-                if (!System.IO.Directory.Exists(@"C:\temp"))
+                if (!System.IO.Directory.Exists(GetTempDir()))
                 {
-                    System.IO.Directory.CreateDirectory(@"C:\temp");
+                    System.IO.Directory.CreateDirectory(GetTempDir());
                 }
             }
             catch { }
-            string name = @"C:\temp\" + nodeID + ".xsd";
-            if (!isInsideDirectory(@"C:\temp", name))
+            string name = Path.Combine(GetTempDir(), nodeID + ".xsd");
+            if (!isInsideDirectory(GetTempDir(), name))
             {
                 return;
             }
@@ -699,7 +699,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                     }
                 }
                 catch { }
-                result = XSDDIR + "\\" + objectID + ".xsd";
+                result = Path.Combine(XSDDIR, objectID + ".xsd");
                 if (!isInsideDirectory(XSDDIR, result))
                 {
                     return null;
@@ -880,7 +880,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 doc.PreserveWhitespace = true; // Defect 34243
                 doc.LoadXml(tempsrc);
 
-                string sqlFromsrcfilename = XSDDIR + "\\" + name;
+                string sqlFromsrcfilename = Path.Combine(XSDDIR, name);
                 if (!isInsideDirectory(XSDDIR, sqlFromsrcfilename))
                 {
                     return doc;

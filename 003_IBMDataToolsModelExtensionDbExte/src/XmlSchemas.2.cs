@@ -180,7 +180,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
         {
             EnvDTE._DTE dte = IBM.Data.Tools.Provider.Package.Common.VSServiceProvider.DteInst;
 
-            String destDir = "C:\\db2XmlHelperSample";
+            String destDir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "db2XmlHelperSample");
 
             System.IO.DirectoryInfo dirInfo;
             try
@@ -203,18 +203,18 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             String toolsPath = IBM.Data.Tools.Provider.Package.Common.VSHelperFncs.GetToolsInstallPath();
             // Drops the last path segment, e.g. "D:\\x\\bin" becomes "D:\\x", so the templates
             // folder is found beside it.
-            toolsPath = toolsPath.Substring(0, toolsPath.LastIndexOf("\\"));
+            toolsPath = System.IO.Path.GetDirectoryName(toolsPath);
 
             IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.copyDirectory(toolsPath + "\\tools\\vsnet\\projecttemplates\\db2XmlHelperSample", destDir);
             try
             {
                 // If opening fails, the copied files stay in place and the user is told where they
                 // are.
-                dte.Solution.Open(destDir + "\\db2XmlHelperSample.sln");
+                dte.Solution.Open(System.IO.Path.Combine(destDir, "db2XmlHelperSample.sln"));
             }
             catch (Exception e)
             {
-                MessageBox.Show("XML helper code is generated in C:\\db2XmlHelperSample but " + e.Message + "\r\nPlease load C:\\db2XmlHelperSample\\db2XmlHelperSample.sln in Visual Studio 2008 to convert the project", "Code Generation Information");
+                MessageBox.Show("XML helper code is generated in " + destDir + " but " + e.Message + "\r\nPlease load " + System.IO.Path.Combine(destDir, "db2XmlHelperSample.sln") + " in Visual Studio 2008 to convert the project", "Code Generation Information");
             }
         }
 
