@@ -67,7 +67,8 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 		}
 		public void Click_RunWORFWS(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
 		{
-			string TestUrl = (string)hier.GetObjectProperty(itemId, "TestUrl");
+			// The folder lists a deployed service's test URL (TestUrl) as its end point.
+			string TestUrl = (string)hier.GetObjectProperty(itemId, "Endpoint");
 			// Opens the node's test URL in a minimized browser window. A null or empty URL still
 			// starts the browser, with no page argument.
 			ProcessStartInfo psi = new ProcessStartInfo("IExplore.exe");

@@ -116,7 +116,18 @@ namespace IBM.Data.Tools.Provider.DB2
             // Starts as null and is filled by the out argument; if the conversion produces
             // nothing, the parameter value stays null.
             byte[] pwdBytes = null;
-            IBM.Data.Tools.db2vcxml.CryptoHelper.TryEncryptText(vsConn.DataConn.Password, out pwdBytes);
+            // The open connection's string holds no password: Server Explorer keeps the one the
+            // user saved with the connection.
+            string password = vsConn.DataConn.Password, connectionString = vsConn.DbConnectionInst.ConnectionString;
+            if (password == null && IBM.Data.Tools.db2vcnui.MVSDataHelpers.ConnectionStringWithPasswordFromConnectionStringWithoutPassword(
+                    (DataExplorerConnectionManager)Package.Common.VSServiceProvider.GetService(typeof(DataExplorerConnectionManager).GUID),
+                    (DataProviderManager)Package.Common.VSServiceProvider.GetService(typeof(DataProviderManager).GUID),
+                    (DataConnectionFactory)Package.Common.VSServiceProvider.GetService(typeof(DataConnectionFactory).GUID),
+                    vsConn.DataConn.InvariantName, ref connectionString))
+            {
+                password = new DB2ConnectionStringBuilder(connectionString).Password;
+            }
+            IBM.Data.Tools.db2vcxml.CryptoHelper.TryEncryptText(password, out pwdBytes);
             parm.Value = pwdBytes;
             vsCmd.DbCommandInst.Parameters.Add(parm);
 

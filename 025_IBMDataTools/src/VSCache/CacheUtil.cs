@@ -526,6 +526,18 @@ namespace IBM.Data.Tools.VSCache
         public string getServerObjects(string vsCacheElemStr, string connGuid)
         {
             XmlElement objects = entry(connGuid, ObjectsElem, false, "type", vsCacheElemStr);
+            XmlElement conn = connection(connGuid);
+            if (objects == null && conn != null && conn.SelectSingleNode(SpecialElem + "[@type='" + vsCacheElemStr + "']") != null)
+            {
+                // Objects kept one by one under their names (the web services the add-in
+                // deployed): their definitions, under one root.
+                string all = "";
+                foreach (XmlNode special in conn.SelectNodes(SpecialElem + "[@type='" + vsCacheElemStr + "']"))
+                {
+                    all += special.InnerText;
+                }
+                return "<" + vsCacheElemStr + "S>" + all + "</" + vsCacheElemStr + "S>";
+            }
             return objects == null ? null : objects.InnerText;
         }
 
@@ -642,8 +654,10 @@ namespace IBM.Data.Tools.VSCache
 
         public string setSpecialServerObjects(string vsCacheElemStr, string xmlStr, string connGuid)
         {
-            DataTable table = VSProviderUtil.GetVSDataTableFromXmlStr(xmlStr);
-            string name = table != null && table.Rows.Count > 0 ? table.Rows[0][0].ToString() : "";
+            // The object's name is its root's (a web service's definition: WEB_SERVICE name="...").
+            XmlDocument definition = new XmlDocument();
+            definition.LoadXml(xmlStr);
+            string name = definition.DocumentElement.GetAttribute("name");
             XmlElement special = entry(connGuid, SpecialElem, true, "type", vsCacheElemStr, "name", key(name));
             if (special == null)
             {

@@ -241,9 +241,11 @@ namespace IBM.Data.Tools.Provider.Common
                     int iMajor = 0;
                     int iMinor = 0;
                     UIUtilities.getDBMajorMinorVersion(this.DataConn.ServerVersion, out iMajor, out iMinor);
-                    // The server must be at version 9.7 or later. For example, 9.7 and 10.1 pass,
-                    // 9.5 fails, and a version that cannot be parsed leaves 0.0 and fails.
-                    if (iMajor > 9 || (iMajor == 9 && iMinor >= 7))
+                    // Data web services from version 9.7 on, IBM web services (the WORF runtime's,
+                    // which the commands deploy, redeploy and enable below 9.5) on 8 and 9.1. For
+                    // example, 8.2, 9.1, 9.7 and 10.1 pass, 9.5 fails, and a version that cannot be
+                    // parsed leaves 0.0 and fails.
+                    if (iMajor > 9 || (iMajor == 9 && iMinor >= 7) || iMajor == 8 || (iMajor == 9 && iMinor < 5))
                     {
                         return true;
                     }
