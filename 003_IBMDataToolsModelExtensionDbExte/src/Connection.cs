@@ -167,6 +167,20 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 			}
 		}
 
+		/// <summary>
+		/// The command console: its designer (CmdConsoleFactory), one per connection, on a script
+		/// of the connection; it runs its statements through the connection of its node.
+		/// </summary>
+		public void Click_CmdConsole(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, DataViewHierarchyAccessor hier, int itemID)
+		{
+			ScriptObj script = new ScriptObj();
+			script.ScriptText = "";
+			script.Parent = vsConn.DataConn;
+			IBMVSDesigner des = IBMVSDesignerManager.LaunchDesigner(ServerCore.CMDCONSOLE_DESIGNER_ID, "CmdConsole Designer" + vsConn.GetConnGuid(),
+				script, vsConn.GetXml(), new object[] { "CmdConsole Designer" }, CNLS.loadString("CMDCONSOLE_CAPTION") + "-" + vsConn.DataConn.ConnectionName);
+			des.DataViewHierarchy = hier;
+		}
+
 		public void Click_DebugOptions(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, DataViewHierarchyAccessor hier, int itemID)
 		{
 
@@ -186,8 +200,8 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
         #region ExtensionCallBacks
         /// <summary>
-        /// The base list is signed up first, then create, drop and new query are marked supported,
-        /// matching the three Click handlers above.
+        /// The base list is signed up first, then create, drop, new query and the command console
+        /// are marked supported, matching the Click handlers above.
         /// </summary>
         public override void SignUpFeatureList()
         {
@@ -197,6 +211,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 			ListOfFeatures.SetFeature(ModelFeature.cmdIBMCreateDb, SupportEnum.Supported);
 			ListOfFeatures.SetFeature(ModelFeature.cmdIBMDropDb, SupportEnum.Supported);
 			ListOfFeatures.SetFeature(ModelFeature.cmdIBMNewXQuery, SupportEnum.Supported);
+			ListOfFeatures.SetFeature(ModelFeature.cmdIBMCmdConsole, SupportEnum.Supported);
 
 
 		}
