@@ -433,8 +433,10 @@ namespace IBM.Data.Tools.Provider.DB2
                 string soapNs1 = " xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"";
                 string soapNs2 = " xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"";
                 string soapNs3 = " xmlns:soap12=\"http://www.w3.org/2003/05/soap-envelope\">";
+                // The operation's element and its action are in the WSDL's namespace.
+                string wsNamespace = dc.VsConnInst.IBMWebServiceConsumer.InpNamspace ?? "";
                 string soapBody = " <soap12:Body>"
-                                + "<Select xmlns=\"http://tempuri.org/\">";
+                                + "<Select xmlns=\"" + wsNamespace + "\">";
                 string soapRt = " <rt>VARCHAR</rt>";
                 string soapEnd = " </Select></soap12:Body></soap12:Envelope>'";
 
@@ -445,7 +447,7 @@ namespace IBM.Data.Tools.Provider.DB2
 
 
 
-                DDL += "'http://tempuri.org/" + webServiceFn.OperationName + "',";
+                DDL += "'" + (wsNamespace.Length == 0 || wsNamespace.EndsWith("/") ? wsNamespace : wsNamespace + "/") + webServiceFn.OperationName + "',";
 
                 soapFmt = soapAction + soapNs1 + soapNs2 + soapNs3 + soapBody + soapRt + soapEnd;
 

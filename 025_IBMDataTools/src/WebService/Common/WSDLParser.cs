@@ -189,7 +189,8 @@ namespace IBM.Data.Tools.WebService.Common
                         if (soapIn != null)
                         {
                             inputUse = soapIn.Use;
-                            inpNamspace = soapIn.Namespace;
+                            // A literal body names no namespace: its element is the WSDL's.
+                            inpNamspace = soapIn.Namespace.Length != 0 ? soapIn.Namespace : _services[0].TargetNamespace;
                         }
                     }
                     if (obin.Output != null)
