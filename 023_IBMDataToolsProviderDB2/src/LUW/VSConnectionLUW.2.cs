@@ -541,7 +541,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 		public override void CheckDebuggerSupport()
 		{
 			// If the service is not registered, no check is done and nothing is reported.
-			ICheckDebugSupport checkWorkspace = VSServiceProvider.GetService(new Guid("f9df2ec1-2e0f-46c8-9f04-f633ab14bce0")) as ICheckDebugSupport;
+			ICheckDebugSupport checkWorkspace = VSServiceProvider.GetService(typeof(IBM.Data.Tools.Debugger.IDE.CheckDebugSupportForLUWv8).GUID) as ICheckDebugSupport;
 			if (checkWorkspace != null)
 			{
 				checkWorkspace.CheckDebugSupport(this);
