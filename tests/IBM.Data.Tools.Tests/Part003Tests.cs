@@ -1,14 +1,22 @@
 // Part 003: the Server Explorer commands. Their start is the extension list (each node id names
-// the 003 class whose Click_ handlers the command handler calls); the rules the commands rest on:
-// the XML schema's sample document (Generate Sample).
+// the 003 class whose Click_ handlers the command handler calls); a z/OS procedure's versions
+// folder; the rules the commands rest on: the XML schema's file (View) and its sample document
+// (Generate Sample).
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Data;
+using System.Linq;
 using System.Xml;
+using System.Xml.Linq;
+using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.db2vcutl91.util;
 using IBM.Data.Tools.ModelExtension.Common;
+using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
+using Microsoft.VisualStudio.Data;
+using Microsoft.VisualStudio.Data.AdoDotNet;
 using Xunit;
 
 namespace IBM.Data.Tools.Tests
@@ -31,16 +39,64 @@ namespace IBM.Data.Tools.Tests
 		{
 			new MExtensionFactory().InitializeMetaData();
 
-			foreach (string folder in new[] { "Connection", "Schemas", "Tables", "Views", "Procedures", "Functions", "XmlSchemas", "WebServices", "ProcedureVersions" })
+			foreach (string folder in new[] { "Connection", "Schemas", "Tables", "Views", "Procedures", "Functions", "XmlSchemas", "WebServices" })
 			{
 				List<MExtension> found = MExtensionManager.GetManager().GetMExtensions(folder);
 				Assert.Equal("IBM.Data.Tools.ModelExtension.DbExtension." + folder, Assert.Single(found).GetType().FullName);
 			}
-			foreach (string node in new[] { "Table", "View", "Procedure", "Function", "XmlSchema", "WebService", "ProcedureVersion", "ProcedureRSet" })
+			// The folders below a procedure are listed with its restrictions, as its nodes are.
+			foreach (string node in new[] { "Table", "View", "Procedure", "Function", "XmlSchema", "WebService", "ProcedureVersion", "ProcedureVersions", "ProcedureRSet" })
 			{
 				List<MExtensionBase> found = MExtensionBaseManager.GetManager().GetMExtensionBases(node);
 				Assert.Equal("IBM.Data.Tools.ModelExtension.DbExtension." + node, Assert.Single(found).GetType().FullName);
 			}
+		}
+
+		private static VSConnection ToolsConnection(string serverType)
+		{
+			DB2Connection db2 = new DB2Connection((Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1") + serverType);
+			db2.Open();
+			return new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db2);
+		}
+
+		[Fact]
+		public void AZOSProceduresVersionsFolderListsItsOtherVersionsWithTheirRoutineAndDebugMode()
+		{
+			VSConnection zos = ToolsConnection(";ServerType=DB2");
+			new DB2Command("CREATE OR REPLACE PROCEDURE DB2INST1.P003V (IN A INTEGER) VERSION V1 LANGUAGE SQL BEGIN END", (DB2Connection)zos.DbConnectionInst).ExecuteNonQuery();
+			new DB2Command("INSERT INTO SYSIBM.SYSROUTINEVERSIONS (ROUTINEID, VERSION) SELECT ROUTINEID, 'V2' FROM SYSIBM.SYSROUTINES WHERE NAME = 'P003V'", (DB2Connection)zos.DbConnectionInst).ExecuteNonQuery();
+
+			// As db2vsdos.xml has the folder listed: type ProcedureVersion, its procedure's schema and name.
+			DataTable versions = ((AdoDotNetDataTableReader)MExtensionFactory.Enumerate("ProcedureVersion", zos, new object[] { "DB2INST1", "P003V" }, null, new object[] { "ProcedureVersions" })).InnerDataTable;
+
+			DataRow v2 = Assert.Single(versions.Rows.Cast<DataRow>());
+			Assert.Equal(new[] { "V2", "P003V", "P003V", "0" }, new[] { v2["VERSION"], v2["Routine"], v2["SPECIFICNAME"], v2["DEBUG_MODE"] });
+		}
+
+		[Fact]
+		public void AViewedXmlSchemaIsWrittenToTheTemporaryFolder()
+		{
+			VSConnection connection = ToolsConnection("");
+			DB2Connection server = (DB2Connection)connection.DbConnectionInst;
+			new DB2Command("CALL SYSPROC.XSR_REMOVE('DB2INST1', 'P003X')", server).ExecuteNonQuery();
+			DB2Command register = new DB2Command("CALL SYSPROC.XSR_REGISTER('DB2INST1', 'P003X', 'http://p003/x.xsd', ?, NULL)", server);
+			register.Parameters.Add("content", DB2Type.Blob).Value = System.Text.Encoding.UTF8.GetBytes("<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'><xs:element name='x'/></xs:schema>");
+			register.ExecuteNonQuery();
+			new DB2Command("CALL SYSPROC.XSR_COMPLETE('DB2INST1', 'P003X', NULL, 0)", server).ExecuteNonQuery();
+			// The schema's node in Server Explorer, with its object's properties.
+			Guid db2 = new Guid("39B21764-295F-4DA0-88AF-41EF43E72AFB");
+			Provider.Package.Common.VSProviderObjectFactory factory = new Provider.Package.Common.VSProviderObjectFactory();
+			DataProviderManager providers = new DataProviderManager(new DataProvider(db2, new Dictionary<string, object> { { "InvariantName", "IBM.Data.DB2" } }, factory));
+			DataViewHierarchyAccessor hier = new DataViewHierarchyAccessor(new DataExplorerConnectionManager(providers, new DataConnectionManager(new DataConnectionFactory(providers, null)))
+				.AddConnection("SAMPLE", db2, connection.DbConnectionInst.ConnectionString, false).Hierarchy);
+			string written = Path.Combine(Path.GetTempPath(), "VSNETTEMPDIR", "P003X.xsd");
+			File.Delete(written);
+
+			new ModelExtension.DbExtension.XmlSchema().Click_ViewXMLSchema(connection, "P003X", "P003X", null, "DB2INST1", hier,
+				hier.GetItemIdFromNodePath("/Connection/XmlSchemas/XmlSchema[@RelationalSchemaName='DB2INST1' and @Status='Complete']"));
+
+			Assert.Equal("x", XDocument.Load(written).Root.Element(XName.Get("element", "http://www.w3.org/2001/XMLSchema")).Attribute("name").Value);
 		}
 
 		[Fact]

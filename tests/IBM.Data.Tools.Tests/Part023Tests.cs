@@ -1,7 +1,7 @@
 // Part 023: Server Explorer's folders of each platform's connection class, listed as the provider's
 // enumerator lists them (J29, J32; the enumerator itself asks the shell's DTE: examples/VsHost's
-// provider-objects and informix-objects jobs run it), the rules the listings rest on, and the grant
-// and revoke script of a table's privileges the designers save.
+// provider-objects and informix-objects jobs run it), the rules the listings rest on, the grant
+// and revoke script of a table's privileges the designers save, and a web service function's SOAP call.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -112,6 +112,40 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.Equal("IBM.Data.Tools.Provider.Informix.IfxVSProvider", provider.GetType().FullName);
 			Assert.Single(Listed(connection.ProceduresFolderProvider), r => r.Contains("p023") && r.Contains("raise"));
+		}
+
+		[Fact]
+		public void AWebServiceFunctionCallsItsOperationInTheNamespaceOfItsWsdl()
+		{
+			string wsdl = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Part023Calc.wsdl");
+			System.IO.File.WriteAllText(wsdl,
+				"<definitions xmlns='http://schemas.xmlsoap.org/wsdl/' xmlns:soap='http://schemas.xmlsoap.org/wsdl/soap/' xmlns:s='http://www.w3.org/2001/XMLSchema' xmlns:tns='http://vf/calc' targetNamespace='http://vf/calc'>" +
+				"<types><s:schema elementFormDefault='qualified' targetNamespace='http://vf/calc'><s:element name='VfAdd'><s:complexType><s:sequence>" +
+				"<s:element name='a' type='s:int'/><s:element name='b' type='s:int'/></s:sequence></s:complexType></s:element>" +
+				"<s:element name='VfAddResponse'><s:complexType><s:sequence><s:element name='VfAddResult' type='s:int'/></s:sequence></s:complexType></s:element></s:schema></types>" +
+				"<message name='VfAddIn'><part name='parameters' element='tns:VfAdd'/></message><message name='VfAddOut'><part name='parameters' element='tns:VfAddResponse'/></message>" +
+				"<portType name='CalcPort'><operation name='VfAdd'><input message='tns:VfAddIn'/><output message='tns:VfAddOut'/></operation></portType>" +
+				"<binding name='CalcBinding' type='tns:CalcPort'><soap:binding transport='http://schemas.xmlsoap.org/soap/http' style='document'/>" +
+				"<operation name='VfAdd'><soap:operation soapAction='http://vf/calc/VfAdd'/><input><soap:body use='literal'/></input><output><soap:body use='literal'/></output></operation></binding>" +
+				"<service name='Calc'><port name='CalcPort' binding='tns:CalcBinding'><soap:address location='http://127.0.0.1/calc'/></port></service></definitions>");
+			VSConnection connection = ToolsConnection(ConnectionString);
+			// As the designer does: the WSDL read, its operation chosen, the function made of it.
+			connection.IBMWebServiceConsumer.Initialize(wsdl);
+			connection.IBMWebServiceConsumer.InitializeParamInfo("VfAdd");
+			IBM.Data.Tools.BravoZa.WebServiceFunction function = new IBM.Data.Tools.BravoZa.WebServiceFunction();
+			function.Parent = connection.DataConn;
+			function.Name = "VFADD";
+			function.WsdlName = wsdl;
+			function.OperationName = "VfAdd";
+			function.ParamNames = connection.IBMWebServiceConsumer.ParamNames;
+			function.ParamNameDbTypeList = connection.IBMWebServiceConsumer.ParamNameDbTypeList;
+			function.ParamNameWsdlTypeList = connection.IBMWebServiceConsumer.ParamNameWsdlTypeList;
+
+			string ddl = connection.FuncFolderProvider.GetCreateDDL(function);
+
+			Assert.Contains("'http://vf/calc/VfAdd'", ddl);
+			Assert.Contains("<VfAdd xmlns=\"http://vf/calc\">", ddl);
+			Assert.DoesNotContain("tempuri", ddl);
 		}
 
 		private static Privilege Grantee(string name, string select, string insert)

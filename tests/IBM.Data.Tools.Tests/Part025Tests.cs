@@ -1,6 +1,6 @@
 // Part 025: the provider's start (its object factory, a data connection to the DB2 server through
-// it) and the rules it rests on (the server platform that picks the connection class, the message
-// strings with their inserts).
+// it), the state of Server Explorer's node commands in its command handler, and the rules they rest
+// on (the server platform that picks the connection class, the message strings with their inserts).
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -108,9 +108,34 @@ namespace IBM.Data.Tools.Tests
 			Assert.Null(error);
 		}
 
+		[Fact]
+		public void ANodesCommandsShowByTheNodesObjectVersionsByTheirDebugModeAndResultSetsDefinitionOnAResultSetsNode()
+		{
+			// As the provider's package does when it starts: the provider and its extensions made.
+			new VSProviderFactory().CreateProvider("IBM.Data.DB2");
+			DataProviderManager providers = new DataProviderManager(Factory().DataProvider);
+			DataExplorerConnection explorer = new DataExplorerConnectionManager(providers, new DataConnectionManager(new DataConnectionFactory(providers, null)))
+				.AddConnection("SAMPLE", DB2Provider, Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+					?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1", false);
+			VSDataViewCommandHandler handler = new VSDataViewCommandHandler();
+			handler.Site = explorer.Hierarchy;
+			Func<string, int, bool> shown = (node, id) => handler.GetCommandStatus(new[] { handler.DataViewHierarchyAccessor.GetItemIdFromNodePath(node) },
+				new OleCommand(DMVSCommon.guidDB2VSPackageCmdSet, id), OleCommandTextType.None, new OleCommandStatus()).Visible;
+			string version = "/Connection/Procedures/Procedure/ProcedureVersions/ProcedureVersion[@VERSION='V2' and @DEBUG_MODE='0']";
+
+			// Enable debugging (1408) where it is disallowed, disable (1410) where it is allowed.
+			Assert.True(shown(version, 1408));
+			Assert.False(shown(version, 1410));
+			Assert.True(shown(version.Replace("'0'", "'1'"), 1410));
+			// The result set definition (1120): on a result set's column, not on its procedure.
+			Assert.True(shown("/Connection/Procedures/Procedure/ResultSets/ProcedureRSet[@ColumnName='ID']", 1120));
+			Assert.False(shown("/Connection/Procedures/Procedure[@Schema='DB2INST1' and @Name='P']", 1120));
+		}
+
 		[Theory]
-		[InlineData("8.2", "VSConnectionLUW", false)]
-		[InlineData("9.1", "VSConnectionLUWv91", false)]
+		[InlineData("8.2", "VSConnectionLUW", true)]
+		[InlineData("9.1", "VSConnectionLUWv91", true)]
+		[InlineData("9.5", "VSConnectionLUWv95", false)]
 		[InlineData("9.7", "VSConnectionLUWv97", true)]
 		public void TheServersVersionPicksTheConnectionClassAndWhetherItHasWebServices(string version, string connectionClass, bool webServices)
 		{
