@@ -642,14 +642,18 @@ namespace IBM.Data.Tools.db2vcxml
     public static DbPlatformName convertPlatformNameFromString(
           string dbPlatformNameString)
     {
-      // Uses the exact enum names, so this reads back what setNodeFromModelConn writes; unlike
-      // getPlatformNameFromString, the string "LUW" gives NONE here.
+      // Uses the exact enum names, so this reads back what setNodeFromModelConn writes.
       DbPlatformName eRet = DbPlatformName.NONE;
 
       if (String.Equals(DbPlatformName.UW.ToString(),
           dbPlatformNameString))
       {
         eRet = DbPlatformName.UW;
+      }
+      if (String.Equals(DbPlatformName.LUW.ToString(),
+          dbPlatformNameString))
+      {
+        eRet = DbPlatformName.LUW;
       }
       if (String.Equals(DbPlatformName.AS400.ToString(),
           dbPlatformNameString))

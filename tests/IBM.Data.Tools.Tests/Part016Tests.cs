@@ -2,13 +2,15 @@
 // a session's reports into the engine's callbacks (a routine, the call stack, a variable and its
 // value, the breakpoint reached), and once the session has ended it passes nothing on; the moniker
 // factory makes a routine's moniker text and reads it back, and refuses text that is no moniker
-// with the HRESULT the engine knows.
+// with the HRESULT the engine knows; the PSMD router's server commands follow the platform and
+// version of the launch's connection (LUW as the DB2 v8 launch writes it).
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Text;
 using IBM.Data.Tools.db2psmd;
 using IBM.Data.Tools.db2vdbg;
+using IBM.Data.Tools.db2vdbtk;
 using IBM.Data.Tools.Debugger.Unified;
 using Xunit;
 
@@ -73,6 +75,21 @@ namespace IBM.Data.Tools.Tests
 			handler.invoke("<PSMDReport><TimedOut/></PSMDReport>", new byte[0]);
 
 			Assert.Equal(new[] { "start", "line R1 4", "end" }, engine.Calls);
+		}
+
+		[Fact]
+		public void TheRoutersServerCommandsFollowTheLaunchsPlatformAndOtherServersAreRefused()
+		{
+			Func<string, string, IDBCommandBuilder> builder = (platform, version) =>
+			{
+				IBM.Data.Tools.db2vcxml.DebuggingSettings settings = new IBM.Data.Tools.db2vcxml.DebuggingSettings();
+				settings.setConnectionXml("<DATACONNECTION DBPLATFORMNAME=\"" + platform + "\" DBPLATFORMVERSION=\"" + version + "\"/>");
+				return DBCommandBuilderFactory.createDBCommandBuilder(settings);
+			};
+
+			Assert.IsType<DBCommandBuilder>(builder("LUW", "DB_VERSION_8"));
+			Assert.IsType<DBCommandBuilder>(builder("UW", "DB_VERSION_9"));
+			Assert.Throws<IBM.Data.Tools.Tasks.DebuggingNotSupportedException>(() => builder("LUW", "NONE"));
 		}
 
 		[Fact]

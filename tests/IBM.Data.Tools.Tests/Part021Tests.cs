@@ -141,7 +141,8 @@ namespace IBM.Data.Tools.Tests
 			string code = wizard.GetCode();
 
 			Assert.Contains("CREATE PROCEDURE PROCEDURE1()\r\n\tSPECIFIC PROCEDURE1\r\n\tDYNAMIC RESULT SETS 1", code);
-			Assert.Contains("DECLARE DB2_SP_SQL1 CURSOR WITH RETURN FOR \r\n\tSelect PROCNAME, PROCSCHEMA from SYSCAT.PROCEDURES;", code);
+			// A DB2 for Linux, Unix and Windows connection: that platform's default statements.
+			Assert.Contains("DECLARE DB2_SP_SQL1 CURSOR WITH RETURN FOR \r\n\tSelect ROUTINENAME, ROUTINESCHEMA from SYSIBM.SYSROUTINES;", code);
 			Assert.Contains("OPEN DB2_SP_SQL1;", code);
 		}
 
@@ -153,7 +154,7 @@ namespace IBM.Data.Tools.Tests
 			string code = wizard.GetCode();
 
 			Assert.Contains("CREATE FUNCTION FUNC1()\r\n\tRETURNS INTEGER\r\n\tSPECIFIC FUNC1", code);
-			Assert.Contains("RETURN SELECT COUNT(*) FROM SYSIBM.SYSTABLES AS TABLES;", code);
+			Assert.Contains("RETURN ABS(-10);", code);
 		}
 	}
 }
