@@ -1,7 +1,8 @@
 // Part 016: the debugger package as the shell sites it (J22) and its two menu commands: with no
 // project selected, the command that enables DB2 SQL debugging is hidden (J24); the task status
 // command opens the task status window, which tells that no task is running (J23); the debug
-// launch hands Visual Studio's debugger a VsDebugTargetInfo laid out for the process's pointers.
+// launches (unified and DB2 v8) hand Visual Studio's debugger a VsDebugTargetInfo laid out for the
+// process's pointers.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -146,7 +147,7 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
-		public void TheDebugLaunchHandsTheDebuggerATargetInfoLaidOutForThisProcess()
+		public void TheDebugLaunchesHandTheDebuggerATargetInfoLaidOutForThisProcess()
 		{
 			Installation.Register();
 			IBM.Data.Tools.db2vcxml.DebuggingSettings settings = new IBM.Data.Tools.db2vcxml.DebuggingSettings();
@@ -155,6 +156,12 @@ namespace IBM.Data.Tools.Tests
 			object launch = Activator.CreateInstance(typeof(IBM.Data.Tools.Debugger.Unified.UnifiedDebugLaunch), true);
 			launch.GetType().GetMethod("StartDebugger", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(launch, new object[] { settings });
 			Assert.Equal(new object[] { Marshal.SizeOf(typeof(VsDebugTargetInfo)), new Guid("6eaefbd5-888f-44d9-9197-8ba86a3a9482"), 512, settings.asXML(), "DB2INST1.P016" }, Launched);
+
+			// The DB2 v8 launch: the routine is the program and the settings its arguments.
+			launch = Activator.CreateInstance(typeof(IBM.Data.Tools.Debugger.DB2v8.DB2DebugLaunch), true);
+			object events = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(launch.GetType().GetNestedType("DebugEventsHandler", System.Reflection.BindingFlags.NonPublic));
+			launch.GetType().GetMethod("StartDebugger", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(launch, new object[] { settings, events });
+			Assert.Equal(new object[] { Marshal.SizeOf(typeof(VsDebugTargetInfo)), new Guid("6eaefbd5-888f-44d9-9197-8ba86a3a9482"), 512, "DB2INST1.P016", settings.asXML() }, Launched);
 		}
 	}
 }

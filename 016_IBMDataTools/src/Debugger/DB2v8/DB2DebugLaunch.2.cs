@@ -495,40 +495,42 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                 //strat the virtual project
                 DebuggerPackage.s_Instance.CreateVirtualProject();
 
-                // This is a 100-byte unmanaged block laid out with 4-byte pointer slots. The
-                // fields are: size, options, launch options and hwnd (offsets 0-15); the 16-byte
-                // engine CLSID (16-31); bstrExe (32); bstrArgs (36); current dir (40); environment
-                // (44); 16 zero bytes (48-63); then nine 4-byte fields from 64 to 99. The total is
-                // exactly 100, so any added field must also change size.
-                int size = 100;
+                // The block is a VsDebugTargetInfo: size, remote machine, launch operation one,
+                // registered name, the engine's class id, bstrExe (the routine), bstrArgs (the
+                // settings), current dir, environment, 16 zero bytes (the port supplier), then
+                // port name, options, the launch flags 512, the three standard handles, the id
+                // count, the id list and stdout-to-output. A field before a pointer takes a
+                // pointer's size, so the layout follows the process's pointer size (100 bytes in a
+                // 32-bit process).
+                int size = Marshal.SizeOf(typeof(VsDebugTargetInfo));
                 IntPtr debugTargetInfo = Marshal.AllocHGlobal(size);
 
                 {
                     // The whole block is zeroed first, so every field not written explicitly below
                     // is zero.
-                    int off = debugTargetInfo.ToInt32();
-                    for (int i = off; i < (off + size); ++i)
+                    long off = debugTargetInfo.ToInt64();
+                    for (long i = off; i < (off + size); ++i)
                     {
-                        Marshal.WriteByte((IntPtr)i, 0);
+                        Marshal.WriteByte(new IntPtr(i), 0);
                     }
                 }
 
-                int ptr = debugTargetInfo.ToInt32();
+                long ptr = debugTargetInfo.ToInt64();
                 //DebugInfo Size
-                Marshal.WriteInt32((IntPtr)ptr, size);
-                ptr += 4;
+                Marshal.WriteInt32(new IntPtr(ptr), size);
+                ptr += IntPtr.Size;
 
                 //DebugInfo Options
-                Marshal.WriteInt32((IntPtr)ptr, 0);
-                ptr += 4;
+                Marshal.WriteIntPtr(new IntPtr(ptr), IntPtr.Zero);
+                ptr += IntPtr.Size;
 
                 //DebugInfo LaunchOpts
-                Marshal.WriteInt32((IntPtr)ptr, 1);
-                ptr += 4;
+                Marshal.WriteInt32(new IntPtr(ptr), 1);
+                ptr += IntPtr.Size;
 
                 //DebugInfo Hwnd
-                Marshal.WriteInt32((IntPtr)ptr, 0);
-                ptr += 4;
+                Marshal.WriteIntPtr(new IntPtr(ptr), IntPtr.Zero);
+                ptr += IntPtr.Size;
 
                 //DebugInfo clsidCustom
                 const string clsidDB2Debugger = "6eaefbd5-888f-44d9-9197-8ba86a3a9482";
@@ -537,70 +539,70 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                 byte[] clsidDB2DebuggerBytes = new Guid(clsidDB2Debugger).ToByteArray();
                 for (int i = 0; i < clsidDB2DebuggerBytes.Length; i++)
                 {
-                    Marshal.WriteByte((IntPtr)ptr, clsidDB2DebuggerBytes[i]);
+                    Marshal.WriteByte(new IntPtr(ptr), clsidDB2DebuggerBytes[i]);
                     ptr++;
                 }
 
                 //DebugInfo bstrExe
                 IntPtr bstrExe = Marshal.StringToBSTR(settings.getRoutineNameAndSchema());
-                Marshal.WriteInt32((IntPtr)ptr, bstrExe.ToInt32());
-                ptr += 4;
+                Marshal.WriteIntPtr(new IntPtr(ptr), bstrExe);
+                ptr += IntPtr.Size;
 
                 //DebugInfo bstrArgs
                 IntPtr bstrArgs = Marshal.StringToBSTR(settings.asXML());
-                Marshal.WriteInt32((IntPtr)ptr, bstrArgs.ToInt32());
-                ptr += 4;
+                Marshal.WriteIntPtr(new IntPtr(ptr), bstrArgs);
+                ptr += IntPtr.Size;
 
                 //DebugInfo bstrCurDir
-                Marshal.WriteInt32((IntPtr)ptr, 0);
-                ptr += 4;
+                Marshal.WriteIntPtr(new IntPtr(ptr), IntPtr.Zero);
+                ptr += IntPtr.Size;
 
                 //DebugInfo bstrEnv
-                Marshal.WriteInt32((IntPtr)ptr, 0);
-                ptr += 4;
+                Marshal.WriteIntPtr(new IntPtr(ptr), IntPtr.Zero);
+                ptr += IntPtr.Size;
 
                 //DebugInfo fSendStdoutToOutputWindow
                 for (int i = 0; i < 16; i++)
                 {
-                    Marshal.WriteByte((IntPtr)ptr, 0);
+                    Marshal.WriteByte(new IntPtr(ptr), 0);
                     ptr++;
                 }
 
                 //DebugInfo pUnkProcess
-                Marshal.WriteInt32((IntPtr)ptr, 0);
-                ptr += 4;
+                Marshal.WriteIntPtr(new IntPtr(ptr), IntPtr.Zero);
+                ptr += IntPtr.Size;
 
                 //DebugInfo pClientScriptNode
-                Marshal.WriteInt32((IntPtr)ptr, 0);
-                ptr += 4;
+                Marshal.WriteIntPtr(new IntPtr(ptr), IntPtr.Zero);
+                ptr += IntPtr.Size;
 
                 //DebugInfo dwContinueCode
-                Marshal.WriteInt32((IntPtr)ptr, 512);
-                ptr += 4;
+                Marshal.WriteInt32(new IntPtr(ptr), 512);
+                ptr += IntPtr.Size;
 
                 //DebugInfo pStartupCallback
-                Marshal.WriteInt32((IntPtr)ptr, 0);
-                ptr += 4;
+                Marshal.WriteIntPtr(new IntPtr(ptr), IntPtr.Zero);
+                ptr += IntPtr.Size;
 
                 //DebugInfo pCallbackCookie
-                Marshal.WriteInt32((IntPtr)ptr, 0);
-                ptr += 4;
+                Marshal.WriteIntPtr(new IntPtr(ptr), IntPtr.Zero);
+                ptr += IntPtr.Size;
 
                 //DebugInfo LaunchFlags
-                Marshal.WriteInt32((IntPtr)ptr, 0);
-                ptr += 4;
+                Marshal.WriteIntPtr(new IntPtr(ptr), IntPtr.Zero);
+                ptr += IntPtr.Size;
 
                 //DebugInfo hStdInput
-                Marshal.WriteInt32((IntPtr)ptr, 0);
-                ptr += 4;
+                Marshal.WriteIntPtr(new IntPtr(ptr), IntPtr.Zero);
+                ptr += IntPtr.Size;
 
                 //DebugInfo hStdOutput
-                Marshal.WriteInt32((IntPtr)ptr, 0);
-                ptr += 4;
+                Marshal.WriteIntPtr(new IntPtr(ptr), IntPtr.Zero);
+                ptr += IntPtr.Size;
 
                 //DebugInfo hStdError
-                Marshal.WriteInt32((IntPtr)ptr, 0);
-                ptr += 4;
+                Marshal.WriteIntPtr(new IntPtr(ptr), IntPtr.Zero);
+                ptr += IntPtr.Size;
 
                 // The handler subscribes before LaunchDebugTargets, so the mode change back to
                 // design mode is not missed if the session ends quickly.
