@@ -649,7 +649,11 @@ namespace VsHost
             connection.Open();
             IBM.Data.Tools.Provider.Common.VSConnection vsConnection = IBM.Data.Tools.Provider.Package.Common.VSDataObjectConceptMapper.GetVSConnectionReference(connection, (System.Data.Common.DbConnection)connection.ConnectionSupport.ProviderObject);
             IBM.Data.Tools.db2vcxml.DebuggingSettings settings = new IBM.Data.Tools.db2vcxml.DebuggingSettings();
-            settings.setConnectionXml(vsConnection.GetXml());
+            // As the launch makes it (DebuggerPackage.CorrectConnectionStringInConnectionXml): the password put back from Server Explorer's connection.
+            string connectionXml = vsConnection.GetXml();
+            IBM.Data.Tools.db2vcnui.MVSDataHelpers.CorrectConnectionStringInConnectionXML((DataExplorerConnectionManager)Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(DataExplorerConnectionManager)),
+                (DataProviderManager)Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(DataProviderManager)), (DataConnectionFactory)Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(DataConnectionFactory)), ref connectionXml);
+            settings.setConnectionXml(connectionXml);
             settings.setRoutineSchema(name[0]);
             settings.setRoutineName(name[1]);
             settings.setSessionID((int)(DateTime.Now.Ticks & 0x7FFFFFFF));
