@@ -303,10 +303,10 @@ SELECT sysibm.db2name(n.nspname) AS routineschema, CAST(NULL AS varchar) AS rout
 	CASE WHEN p.prokind <> 'p' THEN sysibm.db2typeschema(p.prorettype) END AS return_typeschema,
 	CAST(NULL AS varchar) AS return_typemodule,
 	CASE WHEN p.prokind <> 'p' THEN sysibm.db2typename(p.prorettype) END AS return_typename,
-	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN 'Q' WHEN l.lanname = 'internal' THEN 'B' ELSE 'E' END AS char(1)) AS origin,
+	CAST(CASE WHEN s.language IS NULL AND l.lanname IN ('sql', 'plpgsql') THEN 'Q' WHEN l.lanname = 'internal' THEN 'B' ELSE 'E' END AS char(1)) AS origin,
 	CAST(CASE WHEN p.prokind = 'p' THEN ' ' WHEN p.proretset THEN 'T' WHEN p.prokind = 'a' THEN 'C' ELSE 'S' END AS char(1)) AS functiontype,
 	sysibm.db2parmcount(p) AS parm_count,
-	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN 'SQL' ELSE upper(l.lanname) END AS varchar(8)) AS language,
+	CAST(coalesce(s.language, CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN 'SQL' ELSE upper(l.lanname) END) AS varchar(8)) AS language,
 	CAST('DB2SQL' AS varchar(10)) AS dialect,
 	CAST(CASE WHEN p.provolatile = 'i' THEN 'Y' ELSE 'N' END AS char(1)) AS deterministic,
 	CAST(CASE WHEN p.provolatile = 'v' THEN 'E' ELSE 'N' END AS char(1)) AS external_action,
@@ -324,9 +324,9 @@ SELECT sysibm.db2name(n.nspname) AS routineschema, CAST(NULL AS varchar) AS rout
 	CAST(NULL AS timestamp) AS create_time, CAST(NULL AS timestamp) AS alter_time,
 	CAST(current_setting('search_path') AS varchar) AS func_path, sysibm.db2name(n.nspname) AS qualifier,
 	CAST(CASE WHEN p.proretset THEN 1 ELSE 0 END AS smallint) AS result_cols,
-	CAST(CASE WHEN l.lanname NOT IN ('sql', 'plpgsql') THEN p.prosrc END AS varchar(254)) AS implementation,
+	CAST(coalesce(s.implementation, CASE WHEN l.lanname NOT IN ('sql', 'plpgsql') THEN p.prosrc END) AS varchar(254)) AS implementation,
 	coalesce(s.text_body_offset, 0) AS text_body_offset, coalesce(s.text, CAST(pg_get_functiondef(p.oid) AS text)) AS text,
-	CAST(CASE WHEN l.lanname = 'plpgsql' THEN 'ALLOW' ELSE 'DISALLOW' END AS varchar(8)) AS debug_mode, CAST(NULL AS timestamp) AS last_regen_time,
+	CAST(CASE WHEN l.lanname = 'plpgsql' AND s.language IS NULL THEN 'ALLOW' ELSE 'DISALLOW' END AS varchar(8)) AS debug_mode, CAST(NULL AS timestamp) AS last_regen_time,
 	CAST(NULL AS varchar) AS precompile_options, CAST(NULL AS varchar) AS compile_options,
 	CAST(1208 AS smallint) AS codepage, CAST('U' AS char(1)) AS encoding_scheme,
 	sysibm.db2name(pg_get_userbyid(p.proowner)) AS definer, CAST('N' AS char(1)) AS secure,
@@ -709,6 +709,22 @@ LANGUAGE plpgsql AS $$
 BEGIN
 	SELECT r.reply, r.data, r.bin INTO xmlreply, xmldata, bindata FROM sysproc.dbg_relay('RecvClientReports', host, port, xmlrequest, NULL, NULL) r;
 END $$;
+
+-- DB2's procedure that installs a .NET assembly on the server (SYSPROC.DNET_INSTALLASSEMBLY, which
+-- the add-in's Install CLR Assembly calls): the assembly's bytes are written under its name in a
+-- folder of the install's GUID, below the folder given (if any), in the server's function folder
+-- (function/ in its data directory); that path is the external name routines name the assembly by.
+CREATE OR REPLACE PROCEDURE sysproc.dnet_installassembly(indirname varchar, inassemblyname varchar, inassemblyguid varchar,
+	inassemblybin bytea, OUT outassemblyexternal varchar, OUT outresultcode int, OUT outresulttoken varchar)
+LANGUAGE plpython3u SECURITY DEFINER AS $$
+import os
+external = os.path.join(indirname or '', inassemblyguid, inassemblyname)
+path = os.path.join(plpy.execute("SELECT current_setting('data_directory') AS d")[0]['d'], 'function', external)
+os.makedirs(os.path.dirname(path), exist_ok=True)
+with open(path, 'wb') as assembly:
+	assembly.write(inassemblybin)
+return [external, 0, '']
+$$;
 
 -- The web service consumer's routine (DB2XML.SOAPHTTPC, which the web service functions the
 -- function designer makes call): posts the SOAP request (a whole envelope as given, else the body in

@@ -13,6 +13,8 @@ CREATE TABLE IF NOT EXISTS sysibm.sysroutinesource (
 	specificname varchar(128),
 	text text,
 	text_body_offset int);
+-- An external routine (LANGUAGE CLR) also keeps its language and external name.
+ALTER TABLE sysibm.sysroutinesource ADD COLUMN IF NOT EXISTS language varchar(8), ADD COLUMN IF NOT EXISTS implementation varchar(254);
 
 CREATE OR REPLACE FUNCTION sysibm.db2specificname(r oid) RETURNS varchar LANGUAGE sql STABLE AS $$
 SELECT coalesce((SELECT s.specificname FROM sysibm.sysroutinesource s WHERE s.routineid = r), 'SQL' || r) $$;
@@ -97,6 +99,16 @@ BEGIN
 	INSERT INTO sysibm.sysroutinesource (routineid, specificname, text, text_body_offset)
 	VALUES (CAST(signature AS regprocedure), specific, text, body)
 	ON CONFLICT (routineid) DO UPDATE SET specificname = EXCLUDED.specificname, text = EXCLUDED.text, text_body_offset = EXCLUDED.text_body_offset;
+END $$;
+-- The call of an external routine whose code the server cannot load (LANGUAGE CLR: it runs no .NET
+-- code) fails as DB2's does (SQL0444N), naming the library (the external name's assembly) and the
+-- function (class!method).
+CREATE OR REPLACE FUNCTION sysibm.db2external(routine regprocedure) RETURNS void LANGUAGE plpgsql AS $$
+DECLARE implementation text := (SELECT s.implementation FROM sysibm.sysroutinesource s WHERE s.routineid = routine);
+BEGIN
+	RAISE EXCEPTION 'Routine "%" (specific name "%") is implemented with code in library or path "%", function "%" which cannot be accessed.',
+		(SELECT sysibm.db2name(p.proname) FROM pg_proc p WHERE p.oid = routine), sysibm.db2specificname(routine),
+		substring(implementation FROM '^(.*):[^:]*$'), substring(implementation FROM '([^:]*)$') USING ERRCODE = '42724';
 END $$;
 GRANT INSERT, UPDATE, DELETE ON sysibm.sysroutinesource TO PUBLIC;
 GRANT CREATE ON SCHEMA sysibm TO PUBLIC;

@@ -462,7 +462,7 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
-		public void AnAssemblyIsInstalledThroughTheServersProcedureAndAMissingFileIsSaidSo()
+		public void AnAssemblyIsInstalledThroughTheServersProcedureAndACLRProcedureOnItIsCataloguedButCannotRun()
 		{
 			// As TaskHelper.InstallCLRAssembly makes and runs it, from the connection's XML.
 			XmlDocument doc = new XmlDocument();
@@ -474,11 +474,35 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(-2, task.m_resultCode);
 			Assert.Contains("assembly-p009.dll", task.m_resultToken);
 
-			// The stand-in server has no SYSPROC.DNET_INSTALLASSEMBLY: the server's error comes back.
+			// The server keeps the assembly under its name in a folder of the install's GUID.
 			task = Server.createTaskInstallAssembly(doc.OuterXml, typeof(Part009Tests).Assembly.Location, "", "P009", null, Manager);
 			task.RunSync();
-			Assert.Equal(-1, task.m_resultCode);
-			Assert.Contains("DNET_INSTALLASSEMBLY", task.m_resultToken.ToUpperInvariant());
+			Assert.Equal(0, task.m_resultCode);
+			Assert.Equal(task.m_assemblyGuid + "/P009", task.m_assemblyExternalName);
+
+			// A procedure on it as the CLR procedure wizard writes it; the server runs no .NET code, so
+			// its call fails as one whose code cannot be loaded.
+			string p = Table("C"), error;
+			ArrayList returned;
+			Script("CREATE PROCEDURE " + p + "(\r\n\t\tIN\tSALARY\t\tINTEGER,\r\n\t\tOUT\tRAISED\t\tINTEGER)\r\n\tSPECIFIC " + p + "\r\n\tLANGUAGE CLR\r\n"
+				+ "\tPARAMETER STYLE GENERAL\r\n\tNO DBINFO\r\n\tFENCED\r\n\tMODIFIES SQL DATA\r\n\tDYNAMIC RESULT SETS 0\r\n\tPROGRAM TYPE SUB\r\n"
+				+ "\tEXTERNAL NAME '" + task.m_assemblyExternalName + ":Library.Procedures!Raise'\r\n-- <ScriptOptions regionEnd=\"CLR Procedure " + p + "\" type=\"clr\" />", out error, out returned);
+			try
+			{
+				Assert.Null(error);
+				Assert.Equal(task.m_assemblyExternalName + ":Library.Procedures!Raise", Scalar("SELECT IMPLEMENTATION FROM SYSCAT.ROUTINES WHERE ROUTINENAME = '" + p + "' AND LANGUAGE = 'CLR'"));
+				DB2Parameter salary = new DB2Parameter("SALARY", DB2Type.Integer);
+				salary.Value = 100;
+				DB2Parameter raised = new DB2Parameter("RAISED", DB2Type.Integer);
+				raised.Direction = ParameterDirection.Output;
+				Server.createTaskExecuteRoutine("DB2INST1." + p, ObjectType.SP,
+					new RuntimeSettingsRoutine(null, null, new ArrayList { salary, raised }, DbCommitRollback.Commit), new Requestor(), Manager, Conn()).RunSync(out error);
+				Assert.Contains("SQL0444N", error);
+			}
+			finally
+			{
+				Sql("DROP PROCEDURE " + p);
+			}
 		}
 	}
 }

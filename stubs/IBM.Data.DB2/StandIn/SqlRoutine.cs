@@ -236,7 +236,9 @@ namespace IBM.Data.StandIn
 		/// CREATE [OR REPLACE] {PROCEDURE|FUNCTION} name (parameters) options body, the body in SQL
 		/// (not a PostgreSQL routine's AS or another language)  ->  a PL/pgSQL routine of the same
 		/// parameters, result sets (refcursor parameters) and results; the catalog keeps its
-		/// specific name and the statement as written.
+		/// specific name and the statement as written. A routine of LANGUAGE CLR (its EXTERNAL NAME,
+		/// no body) is made so, its call failing as sysibm.db2external says (the server runs no .NET
+		/// code); the catalog keeps its language and external name.
 		/// </summary>
 		private static string Create(string sql, List<Token> t, int first)
 		{
@@ -254,16 +256,18 @@ namespace IBM.Data.StandIn
 				return null;
 			int close = Close(t, open);
 
-			// The options, up to the body: RETURNS, SPECIFIC, VERSION are kept; the others have no
-			// effect here. A PostgreSQL routine (AS ...) or one of another language is not this form.
-			string returns = null, specific = null, version = null;
+			// The options, up to the body: RETURNS, SPECIFIC, VERSION (and a CLR routine's EXTERNAL NAME)
+			// are kept; the others have no effect here. A PostgreSQL routine (AS ...) or one of another
+			// language than SQL or CLR is not this form.
+			string returns = null, specific = null, version = null, external = null;
+			bool clr = false;
 			int resultSets = 0;
 			int body = Next(t, close);
 			while (body >= 0 && !BodyStart(t, body))
 			{
 				string u = t[body].Upper;
 				int n = Next(t, body);
-				if (u == "AS" || u == "LANGUAGE" && !SqlText.IsWord(t, n, "SQL") || u == "EXTERNAL" && SqlText.IsWord(t, n, "NAME") && !procedure || u == "SOURCE")
+				if (u == "AS" || u == "LANGUAGE" && !SqlText.IsWord(t, n, "SQL") && !SqlText.IsWord(t, n, "CLR") || u == "SOURCE")
 					return null;
 				if (u == "RETURNS" && !SqlText.IsWord(t, n, "NULL"))
 				{
@@ -295,9 +299,20 @@ namespace IBM.Data.StandIn
 					version = Part(t[n]);
 					n = Next(t, n);
 				}
+				else if (u == "LANGUAGE")
+				{
+					clr = SqlText.IsWord(t, n, "CLR");
+					n = Next(t, n);
+				}
+				else if (u == "EXTERNAL" && SqlText.IsWord(t, n, "NAME") && Next(t, n) >= 0)
+				{
+					string literal = t[Next(t, n)].Text;
+					external = literal.Substring(1, literal.Length - 2).Replace("''", "'");
+					n = Next(t, Next(t, n));
+				}
 				body = n;
 			}
-			if (body < 0 || !procedure && returns == null)
+			if ((clr ? external == null : body < 0 || external != null && !procedure) || !procedure && returns == null)
 				return null;
 
 			// The parameters: [IN|OUT|INOUT] name type [DEFAULT value]; a built-in type may be named
@@ -337,7 +352,7 @@ namespace IBM.Data.StandIn
 			}
 
 			List<string> cursors = new List<string>();
-			string plpgsql = Body(t, body, procedure, returns != null && returns.StartsWith("TABLE", StringComparison.OrdinalIgnoreCase), cursors);
+			string plpgsql = clr ? null : Body(t, body, procedure, returns != null && returns.StartsWith("TABLE", StringComparison.OrdinalIgnoreCase), cursors);
 			// As many result sets as RESULT SETS says, at least one a cursor WITH RETURN.
 			for (int k = cursors.Count; k < resultSets; k++)
 				cursors.Add((k + 1).ToString());
@@ -347,6 +362,8 @@ namespace IBM.Data.StandIn
 				signature.Append(signature.Length == 0 ? "" : ", ").Append("refcursor");
 			}
 			string routine = Pg(Text(t, nameStart, nameEnd + 1));
+			if (clr)
+				plpgsql = "BEGIN\nPERFORM sysibm.db2external(" + Literal(routine + "(" + signature + ")") + ");\nEND";
 			StringBuilder pg = new StringBuilder();
 			if (replace)
 				pg.Append("CALL sysibm.db2replaceroutine(").Append(Value(name[0])).Append(", ").Append(Value(name[1])).Append(", ").Append(Value(specific))
@@ -357,6 +374,9 @@ namespace IBM.Data.StandIn
 			pg.Append("LANGUAGE plpgsql AS $db2$\n#variable_conflict use_column\n").Append(plpgsql).Append("\n$db2$;\n");
 			pg.Append("CALL sysibm.db2routinesource(").Append(Literal(routine + "(" + signature + ")")).Append(", ").Append(Value(specific))
 				.Append(", ").Append(Literal(sql)).Append(", ").Append(Offset(t, body)).Append(", ").Append(Value(version)).Append(')');
+			if (clr)
+				pg.Append(";\nUPDATE sysibm.sysroutinesource SET language = 'CLR', implementation = ").Append(Literal(external))
+					.Append(" WHERE routineid = CAST(").Append(Literal(routine + "(" + signature + ")")).Append(" AS regprocedure)");
 			return pg.ToString();
 		}
 
