@@ -1,7 +1,8 @@
 // Stand-in for ComponentOne FlexGrid's C1FlexGridBase (C1.Win.C1FlexGrid), continued: editing a
 // cell in place with a text box, a list (ComboList or DataMap), the column's own Editor or a check
 // box, and the events of an edit: BeforeEdit, StartEdit, SetupEditor, KeyPressEdit, ChangeEdit,
-// ComboDropDown, ComboCloseUp, ValidateEdit, AfterEdit and CancelAddRow.
+// ComboDropDown, ComboCloseUp, ValidateEdit, AfterEdit and CancelAddRow. Focus moving between the
+// grid and its editor stays in the grid: it raises no Enter of the grid.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,6 +19,7 @@ namespace C1.Win.C1FlexGrid
 		private bool finishing;
 		private int editRow = -1;
 		private int editCol = -1;
+		private bool editorFocusing;
 
 		/// <summary>The control editing the cursor cell, or null while no cell is edited.</summary>
 		public Control Editor
@@ -142,7 +144,9 @@ namespace C1.Win.C1FlexGrid
 			PlaceEditor();
 			ed.Visible = true;
 			ed.BringToFront();
+			editorFocusing = true;
 			ed.Focus();
+			editorFocusing = false;
 			TextBoxBase tbb = ed as TextBoxBase;
 			if (tbb != null)
 			{
@@ -284,9 +288,22 @@ namespace C1.Win.C1FlexGrid
 			}
 			if (hadFocus)
 			{
+				editorFocusing = true;
 				Focus();
+				editorFocusing = false;
 			}
 			Invalidate();
+		}
+
+		/// <summary>Windows raises no Enter of the grid when the focus moves between the grid and its
+		/// editor; Mono's Windows Forms does (a handler moving the cursor then closes the edit), so
+		/// that one is not raised.</summary>
+		protected override void OnEnter(EventArgs e)
+		{
+			if (!editorFocusing)
+			{
+				base.OnEnter(e);
+			}
 		}
 
 		/// <summary>Turns a check box cell over, with the events of an edit (Editor stays null).</summary>

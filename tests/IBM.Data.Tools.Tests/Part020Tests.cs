@@ -1,6 +1,7 @@
 // Part 020: the data adapter wizard (J68) gives a DB2 data adapter the connection and the commands
 // typed on its pages, and the typed DataSet is generated from the adapter (J69); the rule it rests
-// on: a statement the server rejects keeps the wizard on its page.
+// on: a statement the server rejects keeps the wizard on its page. A value typed into a grid widget
+// as the run dialog's parameter grid has it stays in its cell.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -158,6 +159,36 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.Equal(select, wizard.Wizard.SelectedIndex);
 			wizard.Close();
+		}
+
+		[Fact]
+		public void AValueTypedIntoTheParameterGridsSecondRowStaysInItsCell()
+		{
+			DataTable parameters = new DataTable();
+			parameters.Columns.Add("Name");
+			parameters.Columns.Add("Value");
+			parameters.Rows.Add("A", "");
+			parameters.Rows.Add("B", "");
+			// As ProcParamDataView has it: its GridEnterCell handler makes the widget go to the first
+			// cell when the grid gets the focus.
+			IBM.Data.Tools.Widgets.GridControlWidget grid = new IBM.Data.Tools.Widgets.GridControlWidget { Dock = DockStyle.Fill };
+			grid.GridEnterCell += delegate { };
+			using (Form form = new Form())
+			{
+				form.Controls.Add(grid);
+				form.Show();
+				grid.DataSource = parameters;
+				grid.ReadOnly = false;
+				grid.Grid.Focus();
+				grid.Grid.Select(2, 2);
+				// Two keys typed into B's value, then the cell left.
+				typeof(Control).GetMethod("OnKeyPress", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+					.Invoke(grid.Grid, new object[] { new KeyPressEventArgs('x') });
+				grid.Grid.Editor.Text += "y";
+				grid.Grid.Select(1, 2);
+			}
+
+			Assert.Equal(new object[] { "A", "", "B", "xy" }, parameters.Rows.Cast<DataRow>().SelectMany(r => r.ItemArray));
 		}
 	}
 }
