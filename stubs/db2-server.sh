@@ -81,9 +81,10 @@ for db in SAMPLE template1 WEBSVCS; do
 	psql_pg -d "$db" -v runtime="$([ "$db" = WEBSVCS ] && echo true || echo false)" -f "$here/IBM.Data.DB2/db2webservices.sql" >/dev/null
 done
 # The session manager that SYSPROC.DBG_RunSessionManager starts (stubs/db2dbgm, built with the
-# solution).
-psql_pg -d postgres -v p="$here/db2dbgm/bin/Debug/net48/db2dbgm.exe" <<'SQL'
+# solution), and the port SYSPROC.PSMD_INIT_SESSION starts it on for DB2 v8's debugger.
+psql_pg -d postgres -v p="$here/db2dbgm/bin/Debug/net48/db2dbgm.exe" -v q="$((port + 1))" <<'SQL'
 ALTER DATABASE "SAMPLE" SET db2.session_manager = :'p';
+ALTER DATABASE "SAMPLE" SET db2.psmd_port = :'q';
 SQL
 # The other DB2 servers, each in a database of its own beside SAMPLE (from the empty template, with
 # the user's schema), with its catalog and the level it answers as (IBM.Data.DB2/StandIn/Platform.cs:

@@ -710,6 +710,102 @@ BEGIN
 	SELECT r.reply, r.data, r.bin INTO xmlreply, xmldata, bindata FROM sysproc.dbg_relay('RecvClientReports', host, port, xmlrequest, NULL, NULL) r;
 END $$;
 
+-- DB2 v8's debugger routines (SYSPROC.PSMD_*). Their sessions are held by the session manager
+-- (stubs/db2dbgm, its PSMD front end) on this server's port db2.psmd_port (stubs/db2-server.sh sets
+-- it), which PSMD_INIT_SESSION starts when it is not there; a session is named by the SESSIONID
+-- its client picks, and the connection that calls PSMD_SET_SESSION with it is debugged. Each
+-- routine hands its operation, the SESSIONID, the calling connection (its server process) and the
+-- WAITTIME, with the command or report data, on as DBG_relay does, and gives back the RESULT
+-- (db2psmd.ResultCodes: 0 OK, 3 NOTFOUND, 4 DUPLICATE, 6 TIMEOUT) and MOREDATA.
+CREATE OR REPLACE FUNCTION sysproc.psmd_relay(operation text, sessionid double precision, waittime int, xmldata text, bindata bytea,
+	OUT result int, OUT moredata int, OUT xmlreport text, OUT binreport bytea)
+LANGUAGE plpython3u SECURITY DEFINER AS $$
+import base64, socket, subprocess, time
+port = int(plpy.execute("SELECT current_setting('db2.psmd_port', true) AS p")[0]['p'] or 0)
+def line(value):
+	return base64.b64encode(value).decode('ascii') + '\n'
+def connect():
+	try:
+		return socket.create_connection(('localhost', port), 30)
+	except OSError:
+		return None
+connection = connect()
+if connection is None and operation == 'InitSession':
+	# As DBG_RunSessionManager does, until it listens.
+	program = plpy.execute("SELECT current_setting('db2.session_manager', true) AS p")[0]['p']
+	if not program or not port:
+		plpy.error('No session manager program or port is set (db2.session_manager, db2.psmd_port)', sqlstate='58031')
+	server = plpy.execute("SELECT split_part(current_setting('unix_socket_directories'), ',', 1) AS d, current_setting('port') AS p, current_database() AS db")[0]
+	subprocess.Popen(['mono', program, str(port), '60', server['d'], server['p'], server['db']],
+		stdin=subprocess.DEVNULL, stdout=subprocess.DEVNULL, stderr=subprocess.DEVNULL, close_fds=True, start_new_session=True)
+	for attempt in range(150):
+		time.sleep(0.2)
+		connection = connect()
+		if connection is not None:
+			break
+if connection is None:
+	return [3, 0, None, b'']
+request = '%d %d %d' % (sessionid, plpy.execute("SELECT pg_backend_pid() AS p")[0]['p'], waittime or 0)
+with connection:
+	connection.sendall(('Psmd' + operation + '\n' + line(request.encode('ascii')) + line((xmldata or '').encode('utf-8')) + line(bytes(bindata or b''))).encode('ascii'))
+	received = b''
+	while True:
+		chunk = connection.recv(65536)
+		if not chunk:
+			break
+		received += chunk
+parts = received.decode('ascii').split('\n')
+if len(parts) < 3:
+	plpy.error('The session manager on port %s gave no answer' % port, sqlstate='08006')
+reply = base64.b64decode(parts[0]).decode('ascii').split()
+return [int(reply[0]), int(reply[1]), base64.b64decode(parts[1]).decode('utf-8'), base64.b64decode(parts[2])]
+$$;
+GRANT EXECUTE ON FUNCTION sysproc.psmd_relay TO PUBLIC;
+
+CREATE OR REPLACE PROCEDURE sysproc.psmd_init_session(sessionid double precision, OUT result int)
+LANGUAGE plpgsql AS $$
+BEGIN
+	SELECT r.result INTO result FROM sysproc.psmd_relay('InitSession', sessionid, NULL, NULL, NULL) r;
+END $$;
+
+CREATE OR REPLACE PROCEDURE sysproc.psmd_set_session(sessionid double precision, OUT result int)
+LANGUAGE plpgsql AS $$
+BEGIN
+	SELECT r.result INTO result FROM sysproc.psmd_relay('SetSession', sessionid, NULL, NULL, NULL) r;
+END $$;
+
+CREATE OR REPLACE PROCEDURE sysproc.psmd_put_command(sessionid double precision, xmldata varchar, bindata bytea, OUT result int)
+LANGUAGE plpgsql AS $$
+BEGIN
+	SELECT r.result INTO result FROM sysproc.psmd_relay('PutCommand', sessionid, NULL, xmldata, bindata) r;
+END $$;
+
+CREATE OR REPLACE PROCEDURE sysproc.psmd_get_report(sessionid double precision, OUT xmldata varchar, OUT bindata bytea, waittime int, OUT moredata int, OUT result int)
+LANGUAGE plpgsql AS $$
+BEGIN
+	SELECT r.xmlreport, r.binreport, r.moredata, r.result INTO xmldata, bindata, moredata, result
+	FROM sysproc.psmd_relay('GetReport', sessionid, waittime, NULL, NULL) r;
+END $$;
+
+CREATE OR REPLACE PROCEDURE sysproc.psmd_clear_session(sessionid double precision, OUT result int)
+LANGUAGE plpgsql AS $$
+BEGIN
+	SELECT r.result INTO result FROM sysproc.psmd_relay('ClearSession', sessionid, NULL, NULL, NULL) r;
+END $$;
+
+CREATE OR REPLACE PROCEDURE sysproc.psmd_term_session(sessionid double precision, OUT result int)
+LANGUAGE plpgsql AS $$
+BEGIN
+	SELECT r.result INTO result FROM sysproc.psmd_relay('TermSession', sessionid, NULL, NULL, NULL) r;
+END $$;
+
+-- The compile mode a connection's next CREATE PROCEDURE takes (1 for debugging, 0 not): every
+-- PL/pgSQL routine can be debugged here, so it changes nothing.
+CREATE OR REPLACE PROCEDURE sysproc.psmd_set_compilemode(compilemode int)
+LANGUAGE plpgsql AS $$
+BEGIN
+END $$;
+
 -- DB2's procedure that installs a .NET assembly on the server (SYSPROC.DNET_INSTALLASSEMBLY, which
 -- the add-in's Install CLR Assembly calls): the assembly's bytes are written under its name in a
 -- folder of the install's GUID, below the folder given (if any), in the server's function folder

@@ -1,9 +1,9 @@
 // Stand-in for the unified debugger's session manager (db2dbgm). The DB2 stand-in server starts it
-// (SYSPROC.DBG_RunSessionManager) and hands it each request of a debug client (the other
-// SYSPROC.DBG_* routines): one TCP connection per request, carrying the operation and the
-// routine's XML request, XML data and binary data, each base64 on a line of its own; the answer
-// comes back the same way (XML reply, XML data, binary data). It quits when it has had no client
-// for its idle time.
+// (SYSPROC.DBG_RunSessionManager; SYSPROC.PSMD_INIT_SESSION for DB2 v8's debugger, PsmdFrontEnd.cs)
+// and hands it each request of a debug client (the other SYSPROC.DBG_* or SYSPROC.PSMD_* routines):
+// one TCP connection per request, carrying the operation and the routine's XML request, XML data
+// and binary data, each base64 on a line of its own; the answer comes back the same way (XML reply,
+// XML data, binary data). It quits when it has had no client for its idle time.
 //
 //   mono db2dbgm.exe PORT IDLESECONDS SERVERSOCKETFOLDER SERVERPORT DATABASE
 using System;

@@ -261,7 +261,7 @@ namespace Db2Dbgm
             // The line of the stop is the top frame's, numbered as breakpoints are (the line a
             // debugger call gives back counts one more).
             int line = -1;
-            using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT f.level, f.func, f.linenumber, sysibm.db2name(p.proname), sysibm.db2name(n.nspname) "
+            using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT f.level, f.func, f.linenumber, sysibm.db2name(p.proname), sysibm.db2name(n.nspname), CASE p.prokind WHEN 'p' THEN 'SP' ELSE 'UDF' END "
                 + "FROM pldbg_get_stack(@s) f JOIN pg_proc p ON p.oid = f.func JOIN pg_namespace n ON n.oid = p.pronamespace ORDER BY f.level", db))
             {
                 cmd.Parameters.AddWithValue("s", session);
@@ -272,7 +272,7 @@ namespace Db2Dbgm
                         string rid = Convert.ToString(r.GetValue(1));
                         if (routines.Add(rid))
                             report.Append("<AddRoutine" + Client.Attribute("rid", rid) + Client.Attribute("name", r.GetString(3)) + Client.Attribute("schema", r.GetString(4))
-                                + Client.Attribute("specificName", r.GetString(3)) + Client.Attribute("specificSchema", r.GetString(4)) + Client.Attribute("version", "") + "/>");
+                                + Client.Attribute("specificName", r.GetString(3)) + Client.Attribute("specificSchema", r.GetString(4)) + Client.Attribute("type", r.GetString(5)) + Client.Attribute("version", "") + "/>");
                         stack.Append("<Routine" + Client.Attribute("rid", rid) + Client.Attribute("stackFrame", r.GetValue(0)) + Client.Attribute("line", r.GetValue(2)) + "/>");
                         if (line < 0)
                             line = Convert.ToInt32(r.GetValue(2));

@@ -19,23 +19,28 @@ namespace Db2Dbgm
 
         private readonly string server;
         private readonly Dictionary<string, Client> clients = new Dictionary<string, Client>();
+        private readonly PsmdFrontEnd psmd;
         private DateTime lastClient = DateTime.UtcNow;
 
         public SessionManager(string server)
         {
             this.server = server;
+            psmd = new PsmdFrontEnd(server);
         }
 
         public bool IdleSince(TimeSpan time)
         {
             lock (clients)
             {
-                return clients.Count == 0 && DateTime.UtcNow - lastClient > time;
+                return clients.Count == 0 && DateTime.UtcNow - lastClient > time && psmd.IdleSince(time);
             }
         }
 
         public Answer Handle(string operation, string request, string data, byte[] binary)
         {
+            // DB2 v8's debugger routines (SYSPROC.PSMD_*) speak their own protocol.
+            if (operation.StartsWith("Psmd"))
+                return psmd.Handle(operation.Substring(4), request, data, binary);
             XmlElement element = request.Length == 0 ? null : Parse(request).DocumentElement.FirstChild as XmlElement;
             switch (operation)
             {
@@ -219,7 +224,7 @@ namespace Db2Dbgm
             ID = id;
         }
 
-        public void Add(string xml, byte[] binary)
+        public virtual void Add(string xml, byte[] binary)
         {
             lock (reports)
             {
@@ -246,16 +251,20 @@ namespace Db2Dbgm
         /// </summary>
         public void Breakpoints(string rid, XmlElement request)
         {
+            Breakpoints(rid, request.Name, request.GetAttribute("bid"), request.GetAttribute("line"), request.GetAttribute("state"));
+        }
+
+        public void Breakpoints(string rid, string request, string bid, string line, string state)
+        {
             lock (breakpoints)
             {
                 Dictionary<string, Breakpoint> routine;
                 if (!breakpoints.TryGetValue(rid, out routine))
                     breakpoints[rid] = routine = new Dictionary<string, Breakpoint>();
-                string bid = request.GetAttribute("bid");
-                switch (request.Name)
+                switch (request)
                 {
                     case "AddLineBreakPt":
-                        routine[bid] = new Breakpoint { ID = bid, Line = int.Parse(request.GetAttribute("line")), Enabled = request.GetAttribute("state") != "0" };
+                        routine[bid] = new Breakpoint { ID = bid, Line = int.Parse(line), Enabled = state != "0" };
                         break;
                     case "RemoveBreakPt":
                         routine.Remove(bid);
@@ -264,7 +273,7 @@ namespace Db2Dbgm
                     case "DisableBreakPt":
                         Breakpoint breakpoint;
                         if (routine.TryGetValue(bid, out breakpoint))
-                            breakpoint.Enabled = request.Name == "EnableBreakPt";
+                            breakpoint.Enabled = request == "EnableBreakPt";
                         break;
                     case "RemoveAllBreakPts":
                         routine.Clear();

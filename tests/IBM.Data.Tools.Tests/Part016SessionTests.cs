@@ -2,7 +2,9 @@
 // drives it (J88): the session is started on the session manager as the launch does, the router
 // factory gives the engine its command composer, the routine called on the runner connection stops
 // on entry, a breakpoint set on one of its lines is reached and reported through the report
-// handler, and running on ends the session.
+// handler, and running on ends the session. A DB2 v8 (PSMD) session the same way, through the
+// PSMD router: the session the router opens on the server (SYSPROC.PSMD_*) is joined by the
+// runner's connection, as the v8 launch's runner does.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -63,6 +65,102 @@ namespace IBM.Data.Tools.Tests
 				lock (Calls)
 					Assert.True(false, "no " + call + " in " + string.Join(", ", Calls));
 			}
+		}
+
+		/// <summary>
+		/// The PSMD debug engine's side of a DB2 v8 session: it records the callbacks it gets, and
+		/// the variables' values by name.
+		/// </summary>
+		private class PsmdEngine : IBM.Data.Tools.db2psmd.IController
+		{
+			public readonly List<string> Calls = new List<string>();
+			public readonly Dictionary<string, string> Values = new Dictionary<string, string>();
+			private readonly Dictionary<int, string> names = new Dictionary<int, string>();
+			public string Rid;
+
+			private void Add(string call) { lock (Calls) Calls.Add(call); }
+			public void atSessionStart() { Add("start"); }
+			public void atSessionEnd() { Add("end"); }
+			public void addRoutine(string rid, string schema, string name, string specific, RoutineType type) { Rid = rid; Add("routine " + schema + "." + name + " " + type); }
+			public void clearCallStack() { }
+			public void addCallStackFrame(int session, string rid, int line) { }
+			public void atLine(int session, string rid, int line, int code, string state) { Add("line " + line); }
+			public void atBreak(int session, string rid, int line, int code, string state) { Add("break"); }
+			public void atBreakpoint(int session, string rid, int bid, int line, int code, string state) { Add("breakpoint " + bid + " line " + line); }
+			public void atException(int session, string rid, int line, int code, string state, string exception) { Add("exception " + exception); }
+			public void SessionTimeout() { Add("timeout"); }
+			public void defineTextVariable(int session, string rid, int vid, string name, string scope, int line, VariableType type, int size, int scale) { names[vid] = name; }
+			public void defineLargeTextVariable(int session, string rid, int vid, string name, string scope, int line, VariableType type, int size) { }
+			public void defineBitVariable(int session, string rid, int vid, string name, string scope, int line, VariableType type, int size) { }
+			public void defineLargeBitVariable(int session, string rid, int vid, string name, string scope, int line, VariableType type, int size) { }
+			public void updateTextVariable(int ignore, string rid, int vid, string value) { lock (Calls) Values[names[vid]] = value; }
+			public void updateLargeTextVariable(int ignore, string rid, int vid, int offset, int size, string value) { }
+			public void updateBitVariable(int ignore, string rid, int vid, byte[] value, int size) { }
+			public void updateLargeBitVariable(int ignore, string rid, int vid, int offset, int size, byte[] value) { }
+			public void updateVariableToNull(int ignore, string rid, int vid) { }
+			public void updateVariableVisibility(int ignore, string rid, int vid, bool visible) { }
+
+			public void WaitFor(string call)
+			{
+				Stopwatch time = Stopwatch.StartNew();
+				while (time.Elapsed.TotalSeconds < 60)
+				{
+					lock (Calls)
+						if (Calls.Contains(call))
+							return;
+					System.Threading.Thread.Sleep(100);
+				}
+				lock (Calls)
+					Assert.True(false, "no " + call + " in " + string.Join(", ", Calls));
+			}
+		}
+
+		[Fact]
+		public void APsmdSessionStopsAtTheFirstLineAndABreakpointAndEnds()
+		{
+			string cs = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING") ?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+			using (DB2Connection conn = new DB2Connection(cs))
+			{
+				conn.Open();
+				new DB2Command("CREATE OR REPLACE PROCEDURE P016PSMD(IN A INTEGER, INOUT B INTEGER) LANGUAGE plpgsql AS $$ BEGIN\n B := A + 1;\n B := B * 2;\nEND $$", conn).ExecuteNonQuery();
+			}
+			// The settings the v8 launch hands the engine: the DB2 8 connection and the session's ID.
+			DebuggingSettings settings = new DebuggingSettings();
+			settings.setConnectionXml("<DATACONNECTION DBCONNSTRING=\"" + System.Security.SecurityElement.Escape(cs) + "\" DBPLATFORMNAME=\"LUW\" DBPLATFORMVERSION=\"DB_VERSION_8\"/>");
+			int session = (int)(DateTime.Now.Ticks & 0x7FFFFFFF);
+			settings.setSessionID(session);
+			PsmdEngine engine = new PsmdEngine();
+			IBM.Data.Tools.db2psmd.IRouter router = new IBM.Data.Tools.db2psmd.RouterFactory().CreateRouter(settings.asXML(), engine, 0);
+			engine.WaitFor("start");
+			// As the launch's runner (TaskExecuteRoutineDbg): its connection joins the session, calls
+			// the routine, and leaves the session.
+			IBM.Data.Tools.db2vdbtk.IDBCommandBuilder builder = IBM.Data.Tools.db2vdbtk.DBCommandBuilderFactory.createDBCommandBuilder(settings);
+			using (DB2Connection runner = new DB2Connection(cs))
+			{
+				runner.Open();
+				DB2Command join = builder.buildSetSession(), leave = builder.buildCleanupSession();
+				join.Connection = leave.Connection = runner;
+				join.Parameters["SESSIONID"].Value = leave.Parameters["SESSIONID"].Value = (double)session;
+				join.ExecuteNonQuery();
+				System.Threading.Tasks.Task call = System.Threading.Tasks.Task.Run(() => new DB2Command("CALL P016PSMD(1, NULL)", runner).ExecuteNonQuery());
+				engine.WaitFor("line 2");
+				router.startCommandBatch();
+				router.addLineBreakPoint(engine.Rid, 1, true, 3, 0, 0);
+				router.stepRun();
+				router.endCommandBatch();
+				engine.WaitFor("breakpoint 1 line 3");
+				lock (engine.Calls)
+					Assert.Equal("2", engine.Values["b"]);
+				router.startCommandBatch();
+				router.stepRun();
+				router.endCommandBatch();
+				engine.WaitFor("end");
+				Assert.True(call.Wait(30000));
+				leave.ExecuteNonQuery();
+			}
+			router.shutdown(false);
+
+			Assert.Equal(new[] { "start", "routine DB2INST1.P016PSMD SP", "line 2", "breakpoint 1 line 3", "end" }, engine.Calls);
 		}
 
 		[Fact]
