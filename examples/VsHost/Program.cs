@@ -635,8 +635,10 @@ namespace VsHost
 
         /// <summary>
         /// As the DB2 v8/9 debug engine does with the settings the launch hands it: the router for a
-        /// session on the routine (SCHEMA.NAME) on the DB2 connection, its callbacks told, until the
-        /// session ends (or a minute has passed).
+        /// session on the routine (SCHEMA.NAME) on the DB2 connection, its callbacks told; once the
+        /// session is up, the routine run as the launch's runner does (on its own connection, which
+        /// joins the session; its parameters as the run options dialog reads them, with no values),
+        /// each stop run on, until the session ends (or a minute has passed).
         /// </summary>
         private static string Router(IBM.Data.Tools.db2psmd.IRouterFactory routers, string routine)
         {
@@ -668,29 +670,51 @@ namespace VsHost
                 // The engine gets the failure as the call's HRESULT.
                 return string.Format("no router (0x{0:X8}): {1}: {2}", System.Runtime.InteropServices.Marshal.GetHRForException(e), e.GetType().Name, e.Message);
             }
-            bool ended = controller.Ended.WaitOne(60000);
-            if (!ended)
+            controller.Router = router;
+            string error = null;
+            if (System.Threading.WaitHandle.WaitAny(new System.Threading.WaitHandle[] { controller.Started, controller.Ended }, 60000) == 0)
             {
-                router.shutdown(true);
+                System.Collections.ArrayList parameters = new System.Collections.ArrayList();
+                using (IBM.Data.DB2.DB2Connection db = new IBM.Data.DB2.DB2Connection(ConnectionString))
+                {
+                    db.Open();
+                    IBM.Data.DB2.DB2Command call = new IBM.Data.DB2.DB2Command(routine, db) { CommandType = CommandType.StoredProcedure };
+                    IBM.Data.DB2.DB2CommandBuilder.DeriveParameters(call);
+                    foreach (IBM.Data.DB2.DB2Parameter parameter in call.Parameters)
+                    {
+                        parameters.Add(parameter.Clone());
+                    }
+                }
+                IBM.Data.Tools.db2vdbtk.TaskExecuteRoutineDbg task = new IBM.Data.Tools.db2vdbtk.TaskServerDataAccess().createTaskExecuteRoutineDbg(routine,
+                    new IBM.Data.Tools.db2vdbax.RuntimeSettingsRoutineDbg(settings.getSessionID().ToString(), parameters, IBM.Data.Tools.db2vdbax.DbCommitRollback.NONE),
+                    0, null, IBM.Data.Tools.db2vtask.TaskManager.createTaskManager(null), settings);
+                task.RunSync(out error);
             }
-            return ended ? "the session ended" : "no end of the session in a minute; the router is shut down";
+            bool ended = controller.Ended.WaitOne(60000);
+            // The engine ends its router.
+            router.shutdown(!ended);
+            return (error != null ? "the routine's run: " + error + "\n" : "") + (ended ? "the session ended" : "no end of the session in a minute; the router is shut down");
         }
 
         /// <summary>The debug engine's side of a PSMD session: it tells each callback and its debug output.</summary>
         private sealed class PsmdController : IBM.Data.Tools.db2psmd.IController, IBM.Data.Tools.Debugger.IDebugOutput
         {
+            public readonly System.Threading.ManualResetEvent Started = new System.Threading.ManualResetEvent(false);
             public readonly System.Threading.ManualResetEvent Ended = new System.Threading.ManualResetEvent(false);
+            public IBM.Data.Tools.db2psmd.IRouter Router;
 
             private static void Tell(string call, params object[] args) { Console.WriteLine("router: {0}({1})", call, string.Join(", ", args)); }
+            /// <summary>A stop told, the routine is run on (as Continue does).</summary>
+            private void RunOn() { Router.startCommandBatch(); Router.stepRun(); Router.endCommandBatch(); }
             public void outputDebugString(string message) { Console.Write("router: debug output: " + message); }
-            public void atSessionStart() { Tell("atSessionStart"); }
+            public void atSessionStart() { Tell("atSessionStart"); Started.Set(); }
             public void atSessionEnd() { Tell("atSessionEnd"); Ended.Set(); }
             public void addRoutine(string rid, string schema, string name, string specific, IBM.Data.Tools.db2psmd.RoutineType type) { Tell("addRoutine", rid, schema, name, specific, type); }
             public void clearCallStack() { Tell("clearCallStack"); }
             public void addCallStackFrame(int session, string rid, int line) { Tell("addCallStackFrame", session, rid, line); }
-            public void atLine(int session, string rid, int line, int code, string state) { Tell("atLine", session, rid, line, code, state); }
-            public void atBreak(int session, string rid, int line, int code, string state) { Tell("atBreak", session, rid, line, code, state); }
-            public void atBreakpoint(int session, string rid, int bid, int line, int code, string state) { Tell("atBreakpoint", session, rid, bid, line, code, state); }
+            public void atLine(int session, string rid, int line, int code, string state) { Tell("atLine", session, rid, line, code, state); RunOn(); }
+            public void atBreak(int session, string rid, int line, int code, string state) { Tell("atBreak", session, rid, line, code, state); RunOn(); }
+            public void atBreakpoint(int session, string rid, int bid, int line, int code, string state) { Tell("atBreakpoint", session, rid, bid, line, code, state); RunOn(); }
             public void atException(int session, string rid, int line, int code, string state, string exception) { Tell("atException", session, rid, line, code, state, exception); }
             public void SessionTimeout() { Tell("SessionTimeout"); }
             public void defineTextVariable(int session, string rid, int vid, string name, string scope, int line, IBM.Data.Tools.Debugger.Unified.VariableType type, int size, int scale) { Tell("defineTextVariable", rid, vid, name, type); }
