@@ -100,9 +100,9 @@ namespace IBM.Data.Tools.db2vcxml
                 {
                   nIndex = connString.IndexOf(";password");
                 }
-                // Index 0 is not treated as a match, so the key is only removed when something
-                // comes before it.
-                if (nIndex > 0)
+                // A connection string that is only the password setPasswords added (";Password=x"
+                // on an empty string) loses it too.
+                if (nIndex >= 0)
                 {
                   // Searching from nIndex + 1 skips the semicolon that opens the password key and
                   // finds the one that ends its value.

@@ -78,7 +78,8 @@ namespace IBM.Data.Tools.Tests
 			Application.DoEvents();
 			Next(wizard);
 			ComboBox connection = Find<ComboBox>(wizard, "ConnectionComboBox");
-			connection.SelectedIndex = 0;
+			// Server Explorer's connection (the list also holds the object model's own).
+			connection.SelectedIndex = connection.Items.Cast<object>().Select(connection.GetItemText).ToList().FindIndex(t => t.Contains("@SAMPLE"));
 			TextBox password = Find<TextBox>(wizard, "PasswordField");
 			if (password.Text.Length == 0)
 				password.Text = new DB2ConnectionStringBuilder(ConnectionString)["PWD"].ToString();

@@ -53,6 +53,9 @@ namespace modelTest
 			conn.ServerName = cs.Server;
 			conn.PlatformName = DbPlatformName.UW;
 			InputEndpoint = Model.createMaster(null);
+			// The model appends a connection on each add: an earlier run's (kept without its
+			// user and password) goes first.
+			InputEndpoint.removeConnection(conn.ConnName);
 			InputEndpoint.addConnection(conn, new Filter());
 			OutputEndpoint = InputEndpoint.getInstance(conn.ConnName);
 			LogEndpoint = InputEndpoint.getInstance(conn.ConnName);

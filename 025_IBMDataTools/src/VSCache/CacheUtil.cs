@@ -70,6 +70,13 @@ namespace IBM.Data.Tools.VSCache
                 if (file != null && File.Exists(file))
                 {
                     doc.Load(file);
+                    // The passwords the save took out, back in, as the object model loads the file
+                    // (its save writes the passwords of the model's own connections too).
+                    string passwords;
+                    if (CryptoHelper.DecryptFromFile(FileUtil.getDefaultCacheLocation(false) + "\\" + PathConstants.PasswordsFile, out passwords))
+                    {
+                        db2vcxml.XmlObjectUtil.setPasswords(passwords, ref doc);
+                    }
                 }
             }
             catch (Exception e)
@@ -183,13 +190,17 @@ namespace IBM.Data.Tools.VSCache
         #endregion
 
         #region connections
+        /// <summary>
+        /// Server Explorer's connections: those with a connGuid (the file also holds the object
+        /// model's own connections, which have none).
+        /// </summary>
         private IEnumerable<XmlElement> connections()
         {
             List<XmlElement> list = new List<XmlElement>();
             foreach (XmlNode node in domInstance.DocumentElement.ChildNodes)
             {
                 XmlElement element = node as XmlElement;
-                if (element != null && element.Name == ConnElemName)
+                if (element != null && element.Name == ConnElemName && element.HasAttribute(ConnGuidAttr))
                 {
                     list.Add(element);
                 }
