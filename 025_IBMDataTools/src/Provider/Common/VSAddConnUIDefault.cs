@@ -143,6 +143,7 @@ namespace IBM.Data.Tools.Provider.Common
             filterInfo.ExcludeSystemSchemas = excludeSystemSchemasCheck.Checked;
             filterInfo.SchemaFilter = schemaFilterText.Text;
             filterInfo.BIsModify = vsConn != null;
+            filterInfo.PasswordHack = passwordText.Text;
             if (ConnectionProperties != null)
             {
                 filterInfo.ConnStr = ConnectionProperties.ToFullString();

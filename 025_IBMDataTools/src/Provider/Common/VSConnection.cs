@@ -1351,6 +1351,7 @@ namespace IBM.Data.Tools.Provider.Common
                     builder[this.VsProviderInst.PasswordProperty] = ConnFilterInfo.PasswordHack;
                     connStr = builder.ConnectionString;
                     this.dataConn.ConnString = connStr;
+                    this.dataConn.Password = ConnFilterInfo.PasswordHack;
                     fixHack = true;
                 }
             }
@@ -1374,6 +1375,7 @@ namespace IBM.Data.Tools.Provider.Common
                     builder[this.VsProviderInst.PasswordProperty] = passwordHack;
                     connStr = builder.ConnectionString;
                     this.dataConn.ConnString = connStr;
+                    this.dataConn.Password = passwordHack;
                     fixHack = true;
                 }
             }

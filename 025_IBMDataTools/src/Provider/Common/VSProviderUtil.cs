@@ -242,8 +242,9 @@ namespace IBM.Data.Tools.Provider.Common
             {
                 throw new ArgumentException("GetConnGuidFromConnStr");
             }
-            //if connettionguid does not exist, then the key is the connStr
-            string strConnGuid = connStr;
+            //if connettionguid does not exist, then the key is the connStr without its password
+            //(the connection's own string has none once open, and the key is saved as it is)
+            string strConnGuid = Regex.Replace(connStr, @"(?i)(^|;)\s*(pwd|password)\s*=[^;]*", "").Trim(';');
             // The match is case-sensitive and takes the first occurrence only.
             int index = connStr.IndexOf("ToolsOptions");
             if (index >= 0)

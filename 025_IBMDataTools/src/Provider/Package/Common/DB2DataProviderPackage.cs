@@ -683,6 +683,15 @@ namespace IBM.Data.Tools.Provider.Package.Common
                     }
                     string DBConnectionString;
                     DBConnectionString = this.ConnectionString.ToString();
+                    // The password the connection opens with, for the data views to keep with the
+                    // connection they add to the cache (PasswordHack serves that one connection).
+                    DbConnectionStringBuilder passwordBuilder = new DbConnectionStringBuilder();
+                    passwordBuilder.ConnectionString = DBConnectionString;
+                    object password;
+                    if (passwordBuilder.TryGetValue("Password", out password) || passwordBuilder.TryGetValue("PWD", out password))
+                    {
+                        ProviderCommon.PasswordHack = password.ToString();
+                    }
                     // Trim returns a new string and its result is discarded here and below, so
                     // surrounding whitespace stays in the value the index arithmetic works on.
                     DBConnectionString.Trim();
