@@ -2,7 +2,8 @@
 // SPWizHelper, UDFWizHelper): each on the connection's XML from the add-in's cache, its pages filled
 // in, and the script it generates; the rules under them: the script options page's drop (run with
 // errors off) and grant choices, quotes doubled in a comment, the index's comment after its own
-// separator, the step in the title.
+// separator, the step in the title, the tables of the schema picked (with their columns) through the
+// connection.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -114,6 +115,33 @@ namespace IBM.Data.Tools.Tests
 			Assert.Contains("DROP INDEX INDEX1\r\n@\r\n-- <ScriptOptions errors=\"on\"/>\r\n@\r\nCREATE  UNIQUE  INDEX INDEX1 ON ", code);
 			Assert.Contains(" PCTFREE 10 MINPCTUSED 10\r\n@\r\n COMMENT ON INDEX INDEX1 IS 'by name' \r\n@", code);
 			Assert.Contains("GRANT CONTROL ON INDEX INDEX1 TO PUBLIC", code);
+		}
+
+		[Fact]
+		public void TheSchemaBoxGivesTheSchemasTablesWithTheirColumnsThroughTheConnection()
+		{
+			DB2Connection db = new DB2Connection(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			db.Open();
+			try
+			{
+				new DB2Command("DROP TABLE DB2INST1.T021I", db).ExecuteNonQuery();
+			}
+			catch (DB2Exception)
+			{
+			}
+			new DB2Command("CREATE TABLE DB2INST1.T021I (ID INTEGER, NAME VARCHAR(20))", db).ExecuteNonQuery();
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db);
+			connection.AddConnection(new FilterInfo());
+			// The index and trigger wizards' table schema box, on the connection Server Explorer has
+			// open (the add-in's cache holds no tables of it yet).
+			db2vcmui.gui.DB2SchemaConnComboBox schemas = new db2vcmui.gui.DB2SchemaConnComboBox();
+			schemas.PopulateTheSchemaComboBox(connection.GetXml());
+			schemas.DB2SchemaName = "DB2INST1";
+
+			db2vcmui.gui.TableObject table = schemas.GetVSSchemaTables(connection).Values.Cast<db2vcmui.gui.TableObject>().Single(t => t.Name.Trim('"') == "T021I");
+
+			Assert.Equal(new[] { "ID", "NAME" }, table.Columns.Values.Cast<string>().Select(c => c.Trim('"')));
 		}
 
 		[Fact]

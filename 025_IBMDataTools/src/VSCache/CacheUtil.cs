@@ -865,7 +865,8 @@ namespace IBM.Data.Tools.VSCache
         #region name completion
         /// <summary>
         /// The cached objects of those types whose schema and name start as given (case does not
-        /// matter; an empty schema matches every schema).
+        /// matter; an empty schema matches every schema): each a copy of its list row, as the
+        /// object model's match lists give it (the callers read its TABSCHEMA, TABNAME, ...).
         /// </summary>
         public bool getVSMatchList(string schemaName, string objectName, string connGuid, DbObjectType[] objectTypes, FormatFlags flags, out ArrayList dbObjectList)
         {
@@ -877,23 +878,23 @@ namespace IBM.Data.Tools.VSCache
             }
             foreach (DbObjectType type in objectTypes)
             {
-                string xmlStr = getServerObjects(type.ToString(), connGuid);
-                if (xmlStr == null || xmlStr.Length == 0)
+                XmlElement objects = objectList(conn, type.ToString(), false);
+                if (objects == null)
                 {
                     continue;
                 }
-                DataTable table = VSProviderUtil.GetVSDataTableFromXmlStr(xmlStr);
-                if (table == null || table.Columns.Count < 2)
+                foreach (XmlNode row in objects.SelectNodes("*"))
                 {
-                    continue;
-                }
-                foreach (DataRow row in table.Rows)
-                {
-                    string schema = key(row[0].ToString());
-                    string name = key(row[1].ToString());
+                    XmlNodeList values = row.SelectNodes("*");
+                    if (values.Count < 2)
+                    {
+                        continue;
+                    }
+                    string schema = key(values[0].InnerText);
+                    string name = key(values[1].InnerText);
                     if (startsWith(schema, schemaName) && startsWith(name, objectName))
                     {
-                        dbObjectList.Add(new DbObject(matchNode(type.ToString(), schema, name), name));
+                        dbObjectList.Add(new DbObject(row.CloneNode(true), name));
                     }
                 }
             }
@@ -901,18 +902,19 @@ namespace IBM.Data.Tools.VSCache
         }
 
         /// <summary>
-        /// For "schema." the schema's objects, for "schema.name" or "name." those that start so.
+        /// As the object model's dot match, the names parsed by the connection's format flags: for
+        /// "schema" the schema's objects, for "schema.name" those of the schema that start so.
         /// </summary>
         public bool getVSDotMatchList(string contextStr, string connGuid, DbObjectType[] objectTypes, FormatFlags flags, out ArrayList dbObjectList)
         {
             dbObjectList = new ArrayList();
-            if (contextStr == null || contextStr.Length == 0)
+            ArrayList parts = SQLIdentifierFormatter.ParseUserIdentifiers(contextStr, flags);
+            if (parts == null || parts.Count == 0)
             {
                 return false;
             }
-            string[] parts = contextStr.Split('.');
-            string schema = parts.Length > 1 ? parts[parts.Length - 2] : "";
-            string name = parts[parts.Length - 1];
+            string schema = (string)parts[0];
+            string name = parts.Count > 1 ? (string)parts[1] : "";
             return getVSMatchList(schema, name, connGuid, objectTypes, flags, out dbObjectList);
         }
 
@@ -949,16 +951,6 @@ namespace IBM.Data.Tools.VSCache
         private static bool startsWith(string value, string start)
         {
             return start == null || start.Length == 0 || value.StartsWith(start, StringComparison.OrdinalIgnoreCase);
-        }
-
-        private static XmlNode matchNode(string type, string schema, string name)
-        {
-            XmlDocument doc = new XmlDocument();
-            XmlElement node = doc.CreateElement(type);
-            node.SetAttribute(CacheElem.NAME.ToString(), name);
-            node.SetAttribute("SCHEMA", schema);
-            doc.AppendChild(node);
-            return node;
         }
         #endregion
     }

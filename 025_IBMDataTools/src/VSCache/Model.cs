@@ -587,24 +587,82 @@ namespace IBM.Data.Tools.VSCache
 
         /// <summary>
         /// vsConn is dereferenced without a check, and the format flags come from the connection
-        /// itself.
+        /// itself. Tables and views the cache does not hold yet are read through the connection.
         /// </summary>
         public bool GetVSMatchList(string schemaName, string objectName, VSConnection vsConn, DbObjectType[] objectTypes, out ArrayList dbObjectList)
         {
             string connGuid = vsConn.GetConnGuid();
             FormatFlags flags = vsConn.GetFormatFlags();
-            return cacheUtil.getVSMatchList(schemaName, objectName, connGuid, objectTypes, flags, out dbObjectList);
+            readVSObjects(vsConn, objectTypes);
+            bool found = cacheUtil.getVSMatchList(schemaName, objectName, connGuid, objectTypes, flags, out dbObjectList);
+            readVSColumns(vsConn, dbObjectList);
+            return found;
         }
 
         /// <summary>
         /// The match list is filled through the out parameter. The bool result comes from the cache
-        /// lookup.
+        /// lookup, after the tables and views it does not hold yet are read through the connection.
         /// </summary>
         public bool GetVSDotMatchList(string contextStr, VSConnection vsConn, DbObjectType[] objectTypes, out ArrayList dbObjectList)
         {
             string connGuid = vsConn.GetConnGuid();
             FormatFlags flags = vsConn.GetFormatFlags();
-            return cacheUtil.getVSDotMatchList(contextStr, connGuid, objectTypes, flags, out dbObjectList);
+            readVSObjects(vsConn, objectTypes);
+            bool found = cacheUtil.getVSDotMatchList(contextStr, connGuid, objectTypes, flags, out dbObjectList);
+            readVSColumns(vsConn, dbObjectList);
+            return found;
+        }
+
+        /// <summary>The connection's folder of tables or of views, which reads and keeps them; else null.</summary>
+        private static VSDbProviderObjectBase vsFolder(VSConnection vsConn, string objectType)
+        {
+            if (objectType == DbObjectType.TABLE.ToString())
+            {
+                return vsConn.TablesFolderProvider;
+            }
+            if (objectType == DbObjectType.VIEW.ToString())
+            {
+                return vsConn.ViewsFolderProvider;
+            }
+            return null;
+        }
+
+        /// <summary>The lists the cache does not hold yet, read from the server by the folders, which keep them.</summary>
+        private static void readVSObjects(VSConnection vsConn, DbObjectType[] objectTypes)
+        {
+            foreach (DbObjectType type in objectTypes)
+            {
+                VSDbProviderObjectBase folder = vsFolder(vsConn, type.ToString());
+                if (folder != null)
+                {
+                    folder.GetXmlDbObject();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Each table or view found as its folder details it: its row with its columns
+        /// (COLUMNS/COLUMN), as the object model's nodes carry them (read from the server when the
+        /// folder keeps none).
+        /// </summary>
+        private static void readVSColumns(VSConnection vsConn, ArrayList dbObjectList)
+        {
+            foreach (DbObject dbObject in dbObjectList)
+            {
+                XmlNode row = dbObject.Node;
+                VSDbProviderObjectBase folder = vsFolder(vsConn, row.Name);
+                if (folder == null)
+                {
+                    continue;
+                }
+                XmlDocument details = new XmlDocument();
+                details.LoadXml(folder.GetXmlDbObjectDetails(row[folder.SchemaColumnName].InnerText, row[folder.NameColumnName].InnerText));
+                XmlNode detailed = details.DocumentElement.SelectSingleNode(row.Name);
+                if (detailed != null)
+                {
+                    dbObject.Node = detailed;
+                }
+            }
         }
 
         public bool getBracketMatchList(string contextStr, string connName, RoutineType[] objectTypes, FormatFlags formatFlags, out ArrayList dbObjectList)
