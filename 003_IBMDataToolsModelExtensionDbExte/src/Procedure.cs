@@ -246,6 +246,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 			string version = getObjectProperty(hier, itemId, "VERSION");
 			try
 			{
+				fixConnectionName(vsConn);
 				db2vcmui.gui.frmPackageVar frmDefPkgInst = new db2vcmui.gui.frmPackageVar(vsConn, schemaName, nodeID, specificName, version, vsConn.DataConn.ConnectionName, null, null);
 				frmDefPkgInst.ShowDialog();
 			}

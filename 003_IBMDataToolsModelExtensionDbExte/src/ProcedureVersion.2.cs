@@ -634,6 +634,11 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
 			try
 			{
+				string connname = vsConn.DataConn.ConnectionName;
+				if (Provider.Package.Common.VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connname))
+				{
+					vsConn.DataConn.ConnectionName = connname;
+				}
 				// The package wizard gets no script. Its last two arguments are null.
 				db2vcmui.gui.frmPackageVar frmDefPkgInst = new db2vcmui.gui.frmPackageVar(vsConn, schemaName, routineName, specificName, nodeID, vsConn.DataConn.ConnectionName, null, null);
 				frmDefPkgInst.ShowDialog();

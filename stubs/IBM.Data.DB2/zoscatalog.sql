@@ -2,8 +2,8 @@
 -- z/OS classes (023_IBMDataToolsProviderDB2/src/zSeries) read and call, as views over PostgreSQL's
 -- catalog, with the columns those classes name. stubs/db2-server.sh loads it, after db2platforms.sql,
 -- into the z/OS database (SAMPLE_ZOS), which a connection whose ServerType setting is DB2 works on.
--- Catalog tables of things the server does not have (Java and build options, plans, packages) are
--- empty tables of their own.
+-- Catalog tables of things the server does not have (Java and build options, plans, privileges on
+-- packages) are empty tables of their own.
 CREATE SCHEMA IF NOT EXISTS sysproc;
 
 -- z/OS's name of a type (SYSCOLUMNS.COLTYPE, TYPENAME).
@@ -315,6 +315,31 @@ CREATE TABLE IF NOT EXISTS sysibm.syspsmopts (
 	buildowner varchar(128), precompile_opts varchar(4096), compile_opts varchar(4096), prelink_opts varchar(4096),
 	link_opts varchar(4096), bind_opts varchar(4096));
 
+-- Packages: a native SQL procedure's own package, one per version (collection the procedure's
+-- schema, TYPE N), bound with the procedure's default options: ISOLATION S (CS), RELEASE C (COMMIT),
+-- VALIDATE R (RUN), DEFERPREP B (CURRENTDATA NO), DYNAMICRULES R (RUN), REOPTVAR N (NONE), DBPROTOCOL
+-- D (DRDA), N for the other options, and the server's encoding, Unicode (CCSID 1208).
+CREATE OR REPLACE VIEW sysibm.syspackage AS
+SELECT r.collid, r.name, r.owner, r.createdby AS creator, r.createdts AS bindtime, r.schema AS qualifier,
+	CAST('R' AS char(1)) AS validate, CAST('S' AS char(1)) AS isolation, CAST('C' AS char(1)) AS release,
+	CAST('N' AS char(1)) AS explain, CAST('B' AS char(1)) AS deferprep, CAST('N' AS char(1)) AS sqlerror,
+	r.version, CAST('1' AS char(3)) AS degree, CAST('R' AS char(1)) AS dynamicrules, CAST('N' AS char(1)) AS reoptvar,
+	CAST('N' AS char(1)) AS deferprepare, CAST('N' AS char(1)) AS keepdynamic, CAST('N' AS char(1)) AS type,
+	CAST('D' AS char(1)) AS dbprotocol, CAST('' AS varchar(128)) AS opthint, CAST(1208 AS int) AS encoding_ccsid,
+	CAST('N' AS char(1)) AS immedwrite
+FROM sysibm.sysroutines r WHERE r.routinetype = 'P' AND r.origin = 'N';
+
+-- The encoding scheme of a CCSID (ASCII, EBCDIC, UNICODE or UNKNOWN). As on DB2 for z/OS, where
+-- SYSIBM is on the SQL path, the function is found when named without its schema.
+CREATE OR REPLACE FUNCTION sysibm.ccsid_encoding(ccsid int) RETURNS varchar(8) LANGUAGE sql IMMUTABLE AS $$
+SELECT CAST(CASE WHEN ccsid IN (367, 1200, 1208, 13488, 17584) THEN 'UNICODE'
+	WHEN ccsid IN (37, 273, 277, 278, 280, 284, 285, 290, 297, 500, 871, 930, 939, 1047) OR ccsid BETWEEN 1140 AND 1149 THEN 'EBCDIC'
+	WHEN ccsid IN (437, 819, 850, 932, 943, 1250, 1251, 1252, 5348) THEN 'ASCII'
+	ELSE 'UNKNOWN' END AS varchar(8)) $$;
+DO $$ BEGIN
+	EXECUTE format('ALTER DATABASE %I SET search_path TO "$user", public, sysibm', current_database());
+END $$;
+
 -- Privileges: GRANTEETYPE blank for an authorization ID; an AUTH column G (with grant option), Y or blank.
 CREATE OR REPLACE VIEW sysibm.systabauth AS
 SELECT sysibm.db2name(pg_get_userbyid(c.relowner)) AS grantor, sysibm.db2name(r.rolname) AS grantee,
@@ -391,7 +416,7 @@ EXCEPTION WHEN OTHERS THEN
 END $$;
 
 -- Binds a package: BIND PACKAGE(location.collection) COPY(schema.procedure) ... copies the package
--- of a procedure. The server keeps no packages, so it checks that the procedure to copy is there:
+-- of a procedure. The server keeps no copies, so it checks that the procedure to copy is there:
 -- reason code 0 when it is, 8 when it is not or the command names none.
 CREATE OR REPLACE PROCEDURE sysproc.dsntbind(bind_command varchar, flag varchar, INOUT reason_code varchar)
 LANGUAGE plpgsql AS $$
