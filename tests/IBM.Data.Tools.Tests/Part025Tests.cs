@@ -97,6 +97,23 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
+		public void AConnectionShownWithItsPasswordIsFoundInTheCacheByAKeyWithoutIt()
+		{
+			IBM.Data.DB2.DB2Connection db = new IBM.Data.DB2.DB2Connection("Database=SAMPLE;User ID=db2inst1;Password=db2inst1;Server=127.0.0.1:50000");
+			db.Open();
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db);
+			// As the data views add a connection opened with a password.
+			FilterInfo filter = new FilterInfo();
+			filter.PasswordHack = "db2inst1";
+			connection.AddConnection(filter);
+
+			string key = connection.GetConnGuid();
+			Assert.DoesNotContain("Password", key, StringComparison.OrdinalIgnoreCase);
+			Assert.NotNull(IBM.Data.Tools.VSCache.Model.createMaster().GetVSFilterInfo(key));
+			Assert.Contains("Password=db2inst1", connection.DataConn.ConnString);
+		}
+
+		[Fact]
 		public void AWebServiceDeployedOnTheEnabledDatabaseIsRedeployedAndRemovedByTheGroupAndFileOfItsUrl()
 		{
 			string connectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")

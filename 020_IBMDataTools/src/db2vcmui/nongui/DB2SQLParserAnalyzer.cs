@@ -397,13 +397,6 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             // to exertain the match with the dot match method
             VSProviderFactory ivsFactory = new VSProviderFactory();
             string vsConnStr = m.GetVSConnStrFromConnName(connName);
-            // The cache keeps the string without the password: Server Explorer keeps the one the
-            // user saved with the connection.
-            IBM.Data.Tools.db2vcnui.MVSDataHelpers.ConnectionStringWithPasswordFromConnectionStringWithoutPassword(
-                (DataExplorerConnectionManager)IBM.Data.Tools.Provider.Package.Common.VSServiceProvider.GetService(typeof(DataExplorerConnectionManager).GUID),
-                (DataProviderManager)IBM.Data.Tools.Provider.Package.Common.VSServiceProvider.GetService(typeof(DataProviderManager).GUID),
-                (DataConnectionFactory)IBM.Data.Tools.Provider.Package.Common.VSServiceProvider.GetService(typeof(DataConnectionFactory).GUID),
-                "IBM.Data.DB2", ref vsConnStr);
             VSConnection vsConn = ivsFactory.CreateConnection(vsConnStr, "IBM.Data.DB2");
             // The VS cache dot match is tried first, with schemaName as the context string. The
             // Model lookups run only when that fails, using a three-part match when both names are

@@ -627,14 +627,15 @@ namespace IBM.Data.Tools.Provider.Common
       
         /// <summary>
         /// Returns the connection GUID that identifies this connection in the cache. It falls back
-        /// to the raw connection string when the ToolsOption feature is off, when no GUID is found,
-        /// or when anything throws. In the catch path a null DataConn still throws.
+        /// to the connection string without its password (the key AddConnection gives) when the
+        /// ToolsOption feature is off, to the raw string when no GUID is found, or when anything
+        /// throws. In the catch path a null DataConn still throws.
         /// </summary>
         public string GetConnGuid()
         {
             try
             {
-                string connGuid = this.DataConn.ConnString;               
+                string connGuid = VSProviderUtil.GetConnGuidFromConnStr(this.DataConn.ConnString);
                 if (this.ListOfFeatures.IsFeatureSupported(ProviderFeature.ToolsOption))
                 {
                     connGuid = VSProviderUtil.GetConnGuidFromConnStr(this.DataConn.ConnString);
