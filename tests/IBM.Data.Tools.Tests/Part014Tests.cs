@@ -1,5 +1,5 @@
 // Part 014: the server object model (J101): a connection Server Explorer has shown reaches the model
-// with its schemas (the provider's cache file, which the model loads); a connection added to the model, the objects of a type
+// with its schemas and gives a procedure's source (the provider's cache file, which the model loads); a connection added to the model, the objects of a type
 // listed from the DB2 server through the model's task when the cache holds none, and answered from
 // the cache afterwards, or in the background to the model's listeners; an object dropped through the model leaves the server and the cache, and a
 // failed drop says so. The modelTest program (J103) lists the tables of DB2_CONNECTION_STRING's database to its
@@ -37,16 +37,21 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
-		public void AConnectionServerExplorerHasShownReachesTheModelWithItsSchemas()
+		public void AConnectionServerExplorerHasShownReachesTheModelWithItsSchemasAndAProceduresSource()
 		{
 			VSTrace.InitializeTrace();
 			Installation.Register();
 			File.Delete(FileUtil.getDefaultCacheLocation(true));
-			DB2Connection db = new DB2Connection(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+			DB2ConnectionStringBuilder cs = new DB2ConnectionStringBuilder(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
 				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			DB2Connection db = new DB2Connection(cs.ConnectionString);
 			db.Open();
+			new DB2Command("CREATE OR REPLACE PROCEDURE DB2INST1.P014SRC ()\nSPECIFIC P014SRC\nLANGUAGE SQL\nBEGIN\nEND", db).ExecuteNonQuery();
 			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db);
-			connection.AddConnection(new FilterInfo());
+			// As the data views add a connection opened with its password.
+			FilterInfo filter = new FilterInfo();
+			filter.PasswordHack = cs.Password;
+			connection.AddConnection(filter);
 			// The model is made once, when first asked for: here as in a session that asks for it
 			// after Server Explorer has shown the connection.
 			typeof(Model).GetField("masterInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
@@ -55,6 +60,11 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.Contains("DBCONNNAME=\"" + name + "\"", model.getXMLForConn(name));
 			Assert.Contains("<SCHEMANAME>DB2INST1</SCHEMANAME>", model.getServerObjects(ObjectType.SCHEMA, new Filter(), name, true, false));
+			// The procedures listed, as the model's callers list an object before they ask for its source.
+			Assert.Contains("P014SRC", model.getServerObjects(ObjectType.SP, new Filter(), name, false, true));
+			string error;
+			string file = model.getRoutineSource(ObjectType.SP, "DB2INST1", "P014SRC", "P014SRC", name, out error);
+			Assert.StartsWith("CREATE OR REPLACE PROCEDURE DB2INST1.P014SRC", File.ReadAllText(file));
 		}
 
 		[Fact]

@@ -18,7 +18,8 @@ namespace IBM.Data.Tools.VSCache
     /// connection: its attributes describe the connection (read back as a DataConn), its connGuid
     /// attribute finds it (the connection's ToolsOptions key or its connection string). It holds
     /// its Filter and the objects read from the server: per folder the object list (an element
-    /// named for the object type with an S, e.g. SCHEMAS, holding the list's rows), per object its
+    /// named for the object type with an S, e.g. SCHEMAS, holding the list's rows and, as the model's
+    /// connections have them, a FILTER; it counts as read once stamped Refresh_TS), per object its
     /// details (DETAILS), objects found by name alone (SPECIALOBJECTS) and routine sources (SOURCE,
     /// also written to a file under server_files).
     /// </summary>
@@ -31,6 +32,7 @@ namespace IBM.Data.Tools.VSCache
         private const string SpecialElem = "SPECIALOBJECTS";
         private const string SourceElem = "SOURCE";
         private const string FilterElem = "Filter";
+        private static readonly string[] ModelLists = { "TABLES", "VIEWS", "SPS", "UDFS", "SCHEMAS", "TABLESPACES" };
 
         private static readonly object saveLock = new object();
         // In test mode the cache lives in memory only and is never saved.
@@ -274,6 +276,17 @@ namespace IBM.Data.Tools.VSCache
             }
             XmlDocument filterDoc = Utilities.Common.XmlObjectUtil.CreateXmlDocument(filterInfo);
             conn.PrependChild(domInstance.ImportNode(filterDoc.DocumentElement, true));
+            // The object model's lists, each with its FILTER, as its own connections have them:
+            // the model keeps what it reads (a procedure's source among it) only in a list there.
+            foreach (string list in ModelLists)
+            {
+                if (child(conn, list) == null)
+                {
+                    XmlNode filterNode = domInstance.CreateElement(CacheElem.FILTER.ToString());
+                    db2vcxml.XmlObjectUtil.setNodeFromFilter(domInstance, new Filter(), ref filterNode);
+                    conn.AppendChild(domInstance.CreateElement(list)).AppendChild(filterNode);
+                }
+            }
             return description(conn);
         }
 
@@ -496,22 +509,55 @@ namespace IBM.Data.Tools.VSCache
         /// </summary>
         private XmlElement objectList(XmlElement conn, string vsCacheElemStr, bool create)
         {
-            return conn == null ? null : entry(conn, vsCacheElemStr + "S", create);
+            XmlElement objects = conn == null ? null : entry(conn, vsCacheElemStr + "S", create);
+            // A list is read once it has its time stamp; until then (as the connection's template
+            // made it) it holds nothing.
+            return create || objects == null || objects.HasAttribute(CacheElem.Refresh_TS.ToString()) ? objects : null;
+        }
+
+        /// <summary>The list's rows: its elements but its FILTER.</summary>
+        private static List<XmlElement> rows(XmlElement objects)
+        {
+            List<XmlElement> list = new List<XmlElement>();
+            foreach (XmlNode node in objects.ChildNodes)
+            {
+                if (node is XmlElement && node.Name != CacheElem.FILTER.ToString())
+                {
+                    list.Add((XmlElement)node);
+                }
+            }
+            return list;
         }
 
         /// <summary>The list's rows as a data set's XML.</summary>
         private static string rowsXml(XmlElement objects)
         {
-            return "<NewDataSet>" + objects.InnerXml + "</NewDataSet>";
+            string xml = "";
+            foreach (XmlElement row in rows(objects))
+            {
+                xml += row.OuterXml;
+            }
+            return "<NewDataSet>" + xml + "</NewDataSet>";
         }
 
-        /// <summary>Puts the rows of a data set's XML in the list, in place of those it held.</summary>
+        /// <summary>
+        /// Puts the rows of a data set's XML in the list, in place of those it held (its FILTER
+        /// stays), and stamps the list with the time it was read, as the object model does.
+        /// </summary>
         private static void setRows(XmlElement objects, string xmlStr)
         {
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
             doc.LoadXml(xmlStr);
-            objects.InnerXml = doc.DocumentElement.InnerXml;
+            foreach (XmlElement row in rows(objects))
+            {
+                objects.RemoveChild(row);
+            }
+            foreach (XmlNode row in doc.DocumentElement.ChildNodes)
+            {
+                objects.AppendChild(objects.OwnerDocument.ImportNode(row, true));
+            }
+            objects.SetAttribute(CacheElem.Refresh_TS.ToString(), DiscoveryUtil.getCurrentTimeStamp());
         }
 
         public string setServerObjects(string vsCacheElemStr, string xmlStr, string connGuid)
@@ -883,7 +929,7 @@ namespace IBM.Data.Tools.VSCache
                 {
                     continue;
                 }
-                foreach (XmlNode row in objects.SelectNodes("*"))
+                foreach (XmlElement row in rows(objects))
                 {
                     XmlNodeList values = row.SelectNodes("*");
                     if (values.Count < 2)
