@@ -835,6 +835,24 @@ namespace VsHost
                 .Select(c => "@" + c.ColumnName + "='" + row[c] + "'"))
                 // The node's identifier (Schema, Name), as the object support names the first columns.
                 + " and @Schema='" + row[0].ToString().Trim() + "' and @Name='" + row[1].ToString().Trim() + "']";
+            int version = Array.IndexOf(steps, "ProcedureVersion");
+            if (version > node)
+            {
+                // A version below the procedure: the first the provider lists for it (restricted by
+                // the procedure's schema and name, as the view support's selection is), named by its
+                // VERSION as the node shows it.
+                AdoDotNetDataTableReader versions = enumerator.EnumerateObjects("ProcedureVersion", null, new object[] { row[0], row[1] }, null,
+                    new object[] { "ProcedureVersions" }) as AdoDotNetDataTableReader;
+                DataRow first = versions == null ? null : versions.InnerDataTable.Rows.Cast<DataRow>().FirstOrDefault();
+                if (first == null)
+                {
+                    Console.WriteLine("{0}: the provider listed no version of {1}", job.Name, row[1].ToString().Trim());
+                    return null;
+                }
+                steps[version] += "[" + string.Join(" and ", versions.InnerDataTable.Columns.Cast<DataColumn>()
+                    .Where(c => first[c] != DBNull.Value && first[c].ToString().IndexOf('\'') < 0)
+                    .Select(c => "@" + c.ColumnName + "='" + first[c] + "'")) + " and @Name='" + first["VERSION"].ToString().Trim() + "']";
+            }
             return string.Join("/", steps);
         }
 
