@@ -42,6 +42,8 @@ namespace IBM.Data.Tools.Tests
 			VSTrace.InitializeTrace();
 			Installation.Register();
 			File.Delete(FileUtil.getDefaultCacheLocation(true));
+			// As the provider's package starts a session: its cache read from the file (none here).
+			IBM.Data.Tools.VSCache.Model.InitializeModel();
 			DB2ConnectionStringBuilder cs = new DB2ConnectionStringBuilder(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
 				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
 			DB2Connection db = new DB2Connection(cs.ConnectionString);
