@@ -2,7 +2,8 @@
 // calls: one page of a Wizard, a panel holding the page's controls. Its caption and description
 // show in the wizard's header, its title bar text in a WizardDialogForm's caption. A click on a
 // wizard button is raised on the selected page when the page handles that button, otherwise on
-// the wizard itself, so a handler hooked on both hears each click once.
+// the wizard itself, so a handler hooked on both hears each click once. Its Enter is raised when
+// the focus comes into the page, not as it moves between the page's own controls.
 using System;
 using System.Windows.Forms;
 
@@ -69,6 +70,15 @@ namespace ActiproSoftware.Wizard
             if (wizard != null && wizard.SelectedPage != this)
                 value = false;
             base.SetVisibleCore(value);
+        }
+
+        /// <summary>Windows raises Enter of the page when the focus comes into it; Mono's Windows
+        /// Forms raises it on every move between the page's own controls too (the focus is still
+        /// inside the page then), so that one is not raised.</summary>
+        protected override void OnEnter(EventArgs e)
+        {
+            if (!ContainsFocus)
+                base.OnEnter(e);
         }
 
         internal void OnPageChanged()

@@ -3,7 +3,7 @@
 // in, and the script it generates; the rules under them: the script options page's drop (run with
 // errors off) and grant choices, quotes doubled in a comment, the index's comment after its own
 // separator, the step in the title, the tables of the schema picked (with their columns) through the
-// connection.
+// connection, the index name box keeping the focus.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -115,6 +115,22 @@ namespace IBM.Data.Tools.Tests
 			Assert.Contains("DROP INDEX INDEX1\r\n@\r\n-- <ScriptOptions errors=\"on\"/>\r\n@\r\nCREATE  UNIQUE  INDEX INDEX1 ON ", code);
 			Assert.Contains(" PCTFREE 10 MINPCTUSED 10\r\n@\r\n COMMENT ON INDEX INDEX1 IS 'by name' \r\n@", code);
 			Assert.Contains("GRANT CONTROL ON INDEX INDEX1 TO PUBLIC", code);
+		}
+
+		[Fact]
+		public void TheIndexNameTheUserClicksKeepsTheFocus()
+		{
+			var wizard = Wizard(new db2vwiz.cindx.gui.IBMVSDB2CreateIndexWizard(ConnectionXml()));
+			wizard.Show();
+			Button next = Descendants(wizard).OfType<Button>().First(b => b.Text.Replace("&", "") == "Next >");
+			next.Focus();
+			next.PerformClick();
+			TextBox name = Find<TextBox>(wizard, "indexNameTextBox");
+
+			name.Focus();
+
+			Assert.True(name.Focused);
+			wizard.Close();
 		}
 
 		[Fact]
