@@ -3,7 +3,7 @@
 // in, and the script it generates; the rules under them: the script options page's drop (run with
 // errors off) and grant choices, quotes doubled in a comment, the index's comment after its own
 // separator, the step in the title, the tables of the schema picked (with their columns) through the
-// connection, the index name box keeping the focus.
+// connection, the trigger's condition as its WHEN clause, the index name box keeping the focus.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -169,12 +169,12 @@ namespace IBM.Data.Tools.Tests
 			Control[] fields = Descendants(wizard).Where(c => (c is TextBox || c is ComboBox) && c.Name == "").ToArray();
 			fields[0].Text = "T021";
 			fields[1].Text = "STAFF";
+			fields[8].Text = "N.SALARY > 0";
 			fields[9].Text = "SET N.SALARY = 0";
 
 			string code = wizard.GetCode();
 
-			Assert.Contains("CREATE TRIGGER \"T021\" AFTER INSERT  ON \"STAFF\"\r\nFOR EACH ROW MODE DB2SQL", code);
-			Assert.Contains("SET N.SALARY = 0", code);
+			Assert.Contains("CREATE TRIGGER \"T021\" AFTER INSERT  ON \"STAFF\"\r\nFOR EACH ROW MODE DB2SQL\r\nWHEN (N.SALARY > 0)\r\nSET N.SALARY = 0", code);
 		}
 
 		[Fact]

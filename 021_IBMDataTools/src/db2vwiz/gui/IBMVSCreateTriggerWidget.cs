@@ -513,7 +513,9 @@ namespace IBM.Data.Tools.db2vwiz.gui
 			SetXmlNodeValueRelative("TRIGGER_MODE", "DB2SQL");
 			SetXmlNodeValueRelative("OLD_REFERENCE", oldReferenceTextBox.Enabled ? oldReferenceTextBox.Text.Trim() : "");
 			SetXmlNodeValueRelative("NEW_REFERENCE", newReferenceTextBox.Enabled ? newReferenceTextBox.Text.Trim() : "");
-			SetXmlNodeValueRelative("TABLEORVIEW_CONDITION_STMT", conditionTextBox.Text.Trim());
+			// The generator writes the stored text as the whole WHEN clause; the box holds the condition.
+			string condition = conditionTextBox.Text.Trim();
+			SetXmlNodeValueRelative("TABLEORVIEW_CONDITION_STMT", condition.Length == 0 ? "" : "WHEN (" + condition + ")");
 			SetXmlNodeValueRelative("TRIGGER_ACTION_STMT", actionTextBox.Text.Trim());
 			SetXmlNodeValueRelative("TRIGGER_COMMENT", commentTextBox.Text);
 
@@ -551,7 +553,8 @@ namespace IBM.Data.Tools.db2vwiz.gui
 			frequencyComboBox.SelectedItem = GetXmlNodeValueRelative("FREQUENCY_TO_TRIGGER_ACTION");
 			oldReferenceTextBox.Text = GetXmlNodeValueRelative("OLD_REFERENCE");
 			newReferenceTextBox.Text = GetXmlNodeValueRelative("NEW_REFERENCE");
-			conditionTextBox.Text = GetXmlNodeValueRelative("TABLEORVIEW_CONDITION_STMT");
+			string condition = GetXmlNodeValueRelative("TABLEORVIEW_CONDITION_STMT");
+			conditionTextBox.Text = condition.StartsWith("WHEN (") && condition.EndsWith(")") ? condition.Substring(6, condition.Length - 7) : condition;
 			actionTextBox.Text = GetXmlNodeValueRelative("TRIGGER_ACTION_STMT");
 			commentTextBox.Text = GetXmlNodeValueRelative("TRIGGER_COMMENT");
 
