@@ -148,8 +148,9 @@ namespace VsHost
             Job.Helper("load-string", "IBM.db2vc2cs.LoadStringHelper.2", "GeneralError", (h, a) => { string text; return ((ILoadStringHelper)h).DoLoadString(a, out text) + ": " + text; }),
             Job.Helper("server-catalog", "{38e5e0a3-80bf-4523-b5aa-14a26e045aa1}", "", (h, a) => Catalog(((IServerCatalogAccessor)h).getCatalogInstance())).Connected(),
             Job.Helper("task-execute", "IBM.db2vc2cs.TaskHelper.3", "SELECT TABNAME FROM SYSCAT.TABLES WHERE TABSCHEMA = 'DB2INST1'", (h, a) => ExecuteTask((ITaskHelper3)h, a)).Connected(),
-            Job.Helper("new-script", "{50b52fd7-d1ac-4d3a-835e-d73779cbbc72}", "NEWTABLE", (h, a) => NewScript((EnvDTE.IDTWizard)h, a)),
+            Job.Helper("new-script", "{50b52fd7-d1ac-4d3a-835e-d73779cbbc72}", "NEWTABLE", (h, a) => NewScript((EnvDTE.IDTWizard)h, a)).Connected(),
             Job.Helper("model-xml", "IBM.db2vc2cs.CommandHelper.3", "", (h, a) => { string xml; ((ICommandHelper2)h).GetModelXML(a, out xml); return xml; }).Connected(),
+            Job.Helper("script-type-support", "IBM.db2vc2cs.CommandHelper.3", "NEWTABLE", (h, a) => { bool open, supported; ((ICommandHelper2)h).ConnectionIsOpenAndSupportsThisScriptType((IBM.Data.Tools.db2vstrt.IServiceProvider)Dte(), ConnectionName(), a, out open, out supported); return "open " + open + ", supported " + supported; }).Connected(),
             Job.Helper("table-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewTableScriptWizard(ConnectionXml(), out script, out xml, out rc); return rc + ": " + script; }).Connected(),
             Job.Helper("view-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewViewScriptWizard(ConnectionXml(), out script, out xml, out rc); return rc + ": " + script; }).Connected(),
             Job.Helper("index-script-wizard", "IBM.db2vc2cs.GeneralWizHelper.2", "", (h, a) => { string script, xml; int rc; ((IGeneralWizHelper)h).RunNewIndexScriptWizard(ConnectionXml(), out script, out xml, out rc); return rc + ": " + script; }).Connected(),
@@ -481,13 +482,14 @@ namespace VsHost
         }
 
         /// <summary>
-        /// As Server Explorer does when it shows the DB2 connection: opens it and asks its support
-        /// for the connection's data views (the provider enters the connection in its cache then).
+        /// As Server Explorer does when it shows the DB2 connection: opens it through the shell's
+        /// connection manager (so the add-in finds it open there) and asks its support for the
+        /// connection's data views (the provider enters the connection in its cache then).
         /// False when the connection does not open.
         /// </summary>
         private static bool ShowConnection(DataProviderObjectFactory factory)
         {
-            return ShowConnection(factory, new DataConnectionManager(new DataConnectionFactory(new DataProviderManager(factory.DataProvider), null)));
+            return ShowConnection(factory, (DataConnectionManager)Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(DataConnectionManager)));
         }
 
         /// <summary>The same, with the data connection the connection manager keeps for it.</summary>
@@ -607,13 +609,13 @@ namespace VsHost
 
         /// <summary>
         /// As Add New Item does with the DB2 script template: the item wizard named by the template,
-        /// run with the shell's DTE on a new item of a project folder (no connection given).
+        /// run with the shell's DTE on a new item of a project folder, given the DB2 project's connection.
         /// </summary>
         private static string NewScript(EnvDTE.IDTWizard wizard, string scriptType)
         {
             string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "VsHost" + Guid.NewGuid().ToString("N")) + System.IO.Path.DirectorySeparatorChar;
             System.IO.Directory.CreateDirectory(folder);
-            object[] context = { EnvDTE.Constants.vsWizardAddItem, Guid.Empty, null, folder, "Script1.db2", null, null };
+            object[] context = { EnvDTE.Constants.vsWizardAddItem, Guid.Empty, null, folder, "Script1.db2", null, ConnectionXml() };
             object[] custom = { "SCRIPTTYPE=" + scriptType };
             EnvDTE.wizardResult result = EnvDTE.wizardResult.wizardResultFailure;
             wizard.Execute(Dte(), IntPtr.Zero, ref context, ref custom, ref result);
