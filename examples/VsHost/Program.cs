@@ -341,7 +341,16 @@ namespace VsHost
                 Console.WriteLine("{0}: the package hides or disables the command now", job.Name);
                 return 1;
             }
-            hr = package.Exec(ref group, job.CommandId, 0, IntPtr.Zero, IntPtr.Zero);
+            try
+            {
+                hr = package.Exec(ref group, job.CommandId, 0, IntPtr.Zero, IntPtr.Zero);
+            }
+            catch (System.Runtime.InteropServices.COMException e) when (e.ErrorCode == VSConstants.OLE_E_PROMPTSAVECANCELLED)
+            {
+                // As Visual Studio does, a command the user cancelled (a prompt answered No) ends silently.
+                Console.WriteLine("{0}: cancelled", job.Name);
+                return 0;
+            }
             Console.WriteLine("{0}: ran (0x{1:X8})", job.Name, hr);
             return ErrorHandler.Succeeded(hr) ? 0 : 1;
         }
