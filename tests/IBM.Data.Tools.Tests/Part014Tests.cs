@@ -55,7 +55,9 @@ namespace IBM.Data.Tools.Tests
 			filter.PasswordHack = cs.Password;
 			connection.AddConnection(filter);
 			// The model is made once, when first asked for: here as in a session that asks for it
-			// after Server Explorer has shown the connection.
+			// after Server Explorer has shown the connection, or a program of its own (modelTest)
+			// whose user options nothing has loaded yet.
+			UserSettingsUtil.UserSettingsAsDom = new System.Xml.XmlDocument();
 			typeof(Model).GetField("masterInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 			Model model = Model.createMaster(null);
 			string name = connection.DataConn.ConnectionName;

@@ -1,6 +1,6 @@
-// Part 015: the user options (J104) as the tools read them from the user's saved options file,
-// the connection description and filter as the caches write and read them, and the routine
-// monikers the debugger passes about.
+// Part 015: the user options (J104) as the tools read them from the user's saved options file, the
+// options' connection test of a new user, the connection description and filter as the caches write
+// and read them, and the routine monikers the debugger passes about.
 using System;
 using System.Collections;
 using System.IO;
@@ -154,6 +154,30 @@ namespace IBM.Data.Tools.Tests
 			{
 				model.removeConnection("P015PWD");
 			}
+		}
+
+		[Fact]
+		public void TheOptionsConnectionTestOfANewUserGivesTheServersPlatformOrTheServersMessage()
+		{
+			File.Delete(optionsFile);
+			Assert.True(IBM.Data.Tools.VSCache.Model.InitializeUserOptions());
+			IBM.Data.DB2.DB2ConnectionStringBuilder cs = new IBM.Data.DB2.DB2ConnectionStringBuilder(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			// The fields as GetServerInfo puts them into its connection string.
+			ConnectionSettings keys = new ConnectionSettings();
+			keys.Database = cs.Server;
+			keys.Server = cs.Database;
+			keys.ServerVersion = cs.UserID;
+			keys.dbUser = cs.Password;
+			DbPlatformName platform;
+			DbPlatformVersion version;
+			string target, error;
+
+			Assert.True(DbHelper.TryGetServerInfo(keys, out platform, out version, out target, out error));
+			Assert.Equal(DbPlatformName.UW, platform);
+			keys.dbUser = "wrong";
+			Assert.False(DbHelper.TryGetServerInfo(keys, out platform, out version, out target, out error));
+			Assert.Contains("SQL30082N", error);
 		}
 
 		[Fact]

@@ -56,8 +56,11 @@ namespace IBM.Data.Tools.db2vmdlx
 			{
 				masterInstance = new Model(listener);
 				VSCache.Model vsCacheModel = VSCache.Model.createMaster();
+				// The user options are loaded first, as the provider does at its start: the save
+				// keeps the connections' users and passwords only when they say so (SaveUserInfo).
 				// The cache model is saved before Initialize loads the DOM, so the order of these
-				// two steps should be kept.
+				// steps should be kept.
+				VSCache.Model.InitializeUserOptions();
 				vsCacheModel.SaveToFileSystemSync();
 				masterInstance.Initialize();
 			}
