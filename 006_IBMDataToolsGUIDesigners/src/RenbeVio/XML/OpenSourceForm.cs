@@ -69,8 +69,8 @@ namespace RenbeVio.XML
         private Button btnFileSelect;
         private Button btnCancel;
         public Button btnOk;
-        private string XSDDIR = "C:\\VSNETTEMPDIR";
-        private string XSDDIR2 = "C:\\VSNETTEMPDIR\\";
+        private string XSDDIR = Path.Combine(GetTempDir(), "VSNETTEMPDIR");
+        private string XSDDIR2 = Path.Combine(GetTempDir(), "VSNETTEMPDIR") + Path.DirectorySeparatorChar;
 
         /// <summary>
         /// The temp folder is created up front because every generated schema, sample and class
@@ -658,10 +658,10 @@ namespace RenbeVio.XML
             // the file dialog with filter 2, or TestFile with index 2.
             if (selectedXmlSchemaFile == "")
             {
-             // The output directory is appended without quotes, so it depends on XSDDIR2
-             // containing no spaces. It must also end with a backslash, because later paths are
-             // built by plain concatenation.
-             this.RunProcess(toolpath, "\"" + selectedXmlFile + "\" /outputdir:" + this.XSDDIR2, true);
+             // The output directory is quoted and given without its trailing separator (XSDDIR),
+             // which would escape the closing quote; later paths are built on XSDDIR2, which
+             // ends with the separator.
+             this.RunProcess(toolpath, "\"" + selectedXmlFile + "\" /outputdir:\"" + this.XSDDIR + "\"", true);
              FileInfo f = new FileInfo(selectedXmlFile);
              string s = f.Name;
              s = XSDDIR2 + s;
@@ -670,13 +670,31 @@ namespace RenbeVio.XML
              selectedXmlSchemaFile = s.Replace(".xml", ".xsd");
             }
 
+            // A schema that does not read or compile is reported, and nothing is added to the
+            // project.
+            try
+            {
+                using (XmlTextReader reader = new XmlTextReader(selectedXmlSchemaFile))
+                {
+                    reader.XmlResolver = null;
+                    XmlSchemaSet schemas = new XmlSchemaSet();
+                    schemas.Add(XmlSchema.Read(reader, null));
+                    schemas.Compile();
+                }
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show("Error in Schema - " + e.Message, "XML Schema Error");
+                return;
+            }
+
             string projtype = this.GetProjectTypeFromItem();
             // The class-generation step needs a schema file on disk. When the source was an XML
             // document, the block above first has xsd.exe infer one, and its name is predicted by
             // swapping ".xml" for ".xsd" on the input file name.
-            this.RunProcess(toolpath, "\"" + selectedXmlSchemaFile + "\" /classes /language:"+ projtype + " /outputdir:" + this.XSDDIR2, true);
+            this.RunProcess(toolpath, "\"" + selectedXmlSchemaFile + "\" /classes /language:"+ projtype + " /outputdir:\"" + this.XSDDIR + "\"", true);
             // The class file name is derived rather than read from the tool's output. For example,
-            // C:\VSNETTEMPDIR\orders.xsd with projtype "CS" gives C:\VSNETTEMPDIR\orders.cs. If
+            // VSNETTEMPDIR/orders.xsd with projtype "CS" gives VSNETTEMPDIR/orders.cs. If
             // the tool names its output differently, the File.Exists checks in addToProject are
             // false and no class is added.
             this.generatedClass =  selectedXmlSchemaFile.Replace(".xsd", "."+projtype.ToLowerInvariant());
@@ -705,7 +723,7 @@ namespace RenbeVio.XML
                 procInfo.RedirectStandardOutput =true;
                 // The working directory is the temp folder, so any relative output from the tool
                 // lands beside the generated schema and class files.
-                procInfo.WorkingDirectory = this.XSDDIR2;
+                procInfo.WorkingDirectory = this.XSDDIR;
                 procInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 System.Diagnostics.Process p;
                 p = System.Diagnostics.Process.Start(procInfo);
