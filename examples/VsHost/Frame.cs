@@ -1,6 +1,7 @@
 // VsHost: the frame of a tool window, a form that holds the pane's window (IVsWindowPane); the
 // document window shown last is the active one, into which a job types and whose toolbar buttons it
-// presses.
+// presses. A tool window shown is the automation model's active window (DTE.ActiveWindow) while it
+// is shown.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,6 +18,35 @@ namespace VsHost
     {
         private static IVsWindowPane activePane;
         private static Form activeForm;
+        private static EnvDTE.Window activeWindow;
+
+        /// <summary>The tool window shown last, while it is shown (else null).</summary>
+        public static EnvDTE.Window ActiveWindow
+        {
+            get { return activeWindow; }
+        }
+
+        /// <summary>
+        /// The automation model's window (EnvDTE.Window) on a form: its place and size, and Close, which
+        /// hides it as Visual Studio does a tool window's (its pane stays, to be shown again).
+        /// </summary>
+        public static EnvDTE.Window Window(Form form)
+        {
+            return StandIn.Of<EnvDTE.Window>(
+                ("get_Left", a => form.Left), ("set_Left", a => { form.Left = (int)a[0]; return null; }),
+                ("get_Top", a => form.Top), ("set_Top", a => { form.Top = (int)a[0]; return null; }),
+                ("get_Width", a => form.Width), ("set_Width", a => { form.Width = (int)a[0]; return null; }),
+                ("get_Height", a => form.Height), ("set_Height", a => { form.Height = (int)a[0]; return null; }),
+                // A frame's form is a window of its own: it floats.
+                ("set_IsFloating", a => null),
+                // As closing VsHost's last window does, closing one that leaves none shown ends VsHost's run.
+                ("Close", a =>
+                {
+                    form.Hide();
+                    if (!Application.OpenForms.Cast<Form>().Any(f => f.Visible)) Application.ExitThread();
+                    return null;
+                }));
+        }
 
         /// <summary>
         /// Types the text into the active document's window (its first text box that takes text),
@@ -76,6 +106,16 @@ namespace VsHost
         public static IVsWindowFrame Of(Shell shell, IVsWindowPane pane, string caption, Guid? logicalView = null, IVsPersistDocData document = null)
         {
             Form form = new Form { Text = caption ?? "", Width = 640, Height = 400, KeyPreview = document != null };
+            // A tool window is the active window while it is shown.
+            if (logicalView == null)
+            {
+                EnvDTE.Window window = Window(form);
+                form.VisibleChanged += (sender, e) =>
+                {
+                    if (form.Visible) activeWindow = window;
+                    else if (activeWindow == window) activeWindow = null;
+                };
+            }
             // Ctrl+S saves the window's document, as File > Save does.
             form.KeyDown += (sender, e) =>
             {

@@ -133,8 +133,9 @@ namespace VsHost
                 }),
                 ("RevokeService", a => this.proffered.Remove((uint)a[0]) ? VSConstants.S_OK : VSConstants.E_INVALIDARG)),
                 typeof(SProfferService), typeof(IProfferService));
-            // DTE and _DTE are one COM interface (one GUID): the stand-in serves both. No window is
-            // active; the active document is the one a job opened.
+            // DTE and _DTE are one COM interface (one GUID): the stand-in serves both. The active window
+            // is the tool window shown (Frame.cs); the active document is the one a job opened. Its main
+            // window is VsHost's.
             // Its Output window has panes that write to the console.
             EnvDTE.OutputWindowPane outputPane = StandIn.Of<EnvDTE.OutputWindowPane>(
                 ("OutputString", a => { Console.Write(a[0]); return null; }), ("Activate", a => null), ("Clear", a => null), ("ForceItemsToTaskList", a => null));
@@ -146,7 +147,7 @@ namespace VsHost
             Microsoft.VisualStudio.CommandBars.CommandBars commandBars = StandIn.Of<Microsoft.VisualStudio.CommandBars.CommandBars>(
                 ("GetEnumerator", a => new object[0].GetEnumerator()));
             // Like Visual Studio's, it is a service provider too (the shell's services).
-            Offer(StandIn.Of<EnvDTE.DTE>(new[] { typeof(EnvDTE80.DTE2) }, ("get_Version", a => Version), ("get_RegistryRoot", a => RegistryRoot), ("get_ActiveDocument", a => this.solution.ActiveDocument), ("get_ActiveWindow", a => null), ("get_Windows", a => windows),
+            Offer(StandIn.Of<EnvDTE.DTE>(new[] { typeof(EnvDTE80.DTE2) }, ("get_Version", a => Version), ("get_RegistryRoot", a => RegistryRoot), ("get_ActiveDocument", a => this.solution.ActiveDocument), ("get_ActiveWindow", a => Frame.ActiveWindow), ("get_MainWindow", a => Frame.Window(MainWindow)), ("get_Windows", a => windows),
                 ("get_CommandBars", a => commandBars), ("get_Globals", a => null), ("get_Solution", a => this.solution.Dte),
                 // A file opened is shown in a window of its own, its text in the editor.
                 ("get_ItemOperations", a => StandIn.Of<EnvDTE.ItemOperations>(("OpenFile", b => Editor.Open((string)b[0])))),

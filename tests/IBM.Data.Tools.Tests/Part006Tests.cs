@@ -1,9 +1,12 @@
 // Part 006: the designers' package's create and drop database commands (J14, J15) through the
 // tasks they start, on the DB2 server; the designer framework's model (values written by paths
 // under a manager's node, a nested section joining its manager's document) and its code generation
-// (J70: the separator option line, drop, body and grant in order); the create database dialog.
+// (J70: the separator option line, drop, body and grant in order); the create database dialog; the
+// XML column editor's check against a registered XML schema (J21).
 using System;
+using System.Data;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using IBM.Data.DB2;
@@ -159,6 +162,34 @@ namespace IBM.Data.Tools.Tests
 				Assert.Equal("TESTDB", dialog.DbName);
 				Assert.Equal("CIRCULAR", dialog.LoggingMode);
 			}
+		}
+
+		/// <summary>
+		/// The XML column editor's OK checks the document against the registered XML schema chosen in
+		/// its list, whose COMPONENT (the schema document, a BLOB) comes as bytes.
+		/// </summary>
+		[Fact]
+		public void TheXmlColumnEditorChecksTheDocumentAgainstTheRegisteredSchemaChosen()
+		{
+			DataTable xsrObjects = new DataTable();
+			xsrObjects.Columns.Add("XSROBJECTSCHEMA");
+			xsrObjects.Columns.Add("XSROBJECTNAME");
+			xsrObjects.Columns.Add("XSROBJECTID", typeof(long));
+			xsrObjects.Columns.Add("COMPONENT", typeof(byte[]));
+			xsrObjects.Rows.Add("DB2INST1", "T006ORDER", 1L, Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"UTF-8\"?>"
+				+ "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"><xs:element name=\"order\" type=\"xs:int\"/></xs:schema>"));
+			ComplexToolWindow window = new ComplexToolWindow();
+			window.Init("DOC", "T006ORDERS", "DB2INST1", 1, xsrObjects, null);
+			C1.Win.C1FlexGrid.C1FlexGrid schemas = window.CompositeControl.dB2XSRControl1.c1FlexGrid1;
+			schemas.Row = schemas.Rows.Count - 1;
+
+			window.SourceDocument = "<order>17</order>";
+			window.CompositeControl.button2_Click(null, EventArgs.Empty);
+			Assert.Equal("", window.CompositeControl.dB2XSRControl1.lbl.Text);
+
+			window.SourceDocument = "<order>seventeen</order>";
+			window.CompositeControl.button2_Click(null, EventArgs.Empty);
+			Assert.Contains("order", window.CompositeControl.dB2XSRControl1.lbl.Text);
 		}
 	}
 }

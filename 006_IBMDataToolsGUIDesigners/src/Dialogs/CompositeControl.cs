@@ -94,17 +94,18 @@ namespace IBM.Data.Tools.db2vdbx
         }
 
         /// <summary>
-        /// The schema document of the schema chosen in the list; null when none is chosen.
+        /// The schema document of the schema chosen in the list (its COMPONENT, the document's
+        /// bytes); null when none is chosen.
         /// </summary>
-        private string chosenSchemaDocument()
+        private byte[] chosenSchemaDocument()
         {
             C1.Win.C1FlexGrid.C1FlexGrid grid = dB2XSRControl1.c1FlexGrid1;
             if (grid.Row < grid.Rows.Fixed || grid.Cols.Count <= 1)
                 return null;
             try
             {
-                object component = grid[grid.Row, grid.Cols.IndexOf(grid.Cols["COMPONENT"])];
-                return component == null || component.ToString().Trim().Length == 0 ? null : component.ToString();
+                byte[] component = grid[grid.Row, grid.Cols.IndexOf(grid.Cols["COMPONENT"])] as byte[];
+                return component == null || component.Length == 0 ? null : component;
             }
             catch (Exception)
             {
@@ -114,7 +115,7 @@ namespace IBM.Data.Tools.db2vdbx
 
         private void showTheSample()
         {
-            string xsd = chosenSchemaDocument();
+            byte[] xsd = chosenSchemaDocument();
             if (xsd == null)
             {
                 rtSample.Text = "";
@@ -150,9 +151,9 @@ namespace IBM.Data.Tools.db2vdbx
             }
         }
 
-        private static XmlSchema readSchema(string xsd)
+        private static XmlSchema readSchema(byte[] xsd)
         {
-            XmlTextReader reader = new XmlTextReader(new StringReader(xsd));
+            XmlTextReader reader = new XmlTextReader(new MemoryStream(xsd));
             reader.XmlResolver = null;
             return XmlSchema.Read(reader, null);
         }
@@ -176,7 +177,7 @@ namespace IBM.Data.Tools.db2vdbx
             if (m_shownTab == GridView && ds != null)
                 coreEditorControl.SetText(ds.GetXml());
             string xml = coreEditorControl.GetText();
-            string xsd = chosenSchemaDocument();
+            byte[] xsd = chosenSchemaDocument();
             try
             {
                 XmlReaderSettings settings = new XmlReaderSettings();

@@ -468,8 +468,26 @@ namespace IBM.Data.Tools.GUI.Designers.DataView
 				xsrObjects = new DataTable();
 			object value = m_table.Rows[e.Row - 1][e.Col - 1];
 			System.Drawing.Point location = this.PointToScreen(new System.Drawing.Point(0, 0));
-			IBMDesFMPkg.Instance.ShowToolWindow(value == DBNull.Value ? "" : value.ToString(), location.X, location.Y,
+			ComplexToolWindow window = IBMDesFMPkg.Instance.ShowToolWindow(value == DBNull.Value ? "" : value.ToString(), location.X, location.Y,
 				m_table.Columns[e.Col - 1].ColumnName, m_objectName, m_schemaName, e.Row, xsrObjects, m_vsConn);
+			// OK takes the edited document back into the cell (the window keeps its row and column).
+			window.CompositeControl.dB2XSRControl1.btnOK.Click -= new EventHandler(this.xmlEditorOK_Click);
+			window.CompositeControl.dB2XSRControl1.btnOK.Click += new EventHandler(this.xmlEditorOK_Click);
+		}
+
+		/// <summary>
+		/// OK in the XML column editor: once the document has passed and the window has closed, the
+		/// edited document goes into the cell of this view's table the window was opened on, to be
+		/// saved with the table's data.
+		/// </summary>
+		private void xmlEditorOK_Click(object sender, EventArgs e)
+		{
+			ComplexToolWindow window = IBMDesFMPkg.XMLToolwindow as ComplexToolWindow;
+			if (window == null || m_table == null || window.Table != m_objectName || window.Schema != m_schemaName
+				|| ((Microsoft.VisualStudio.Shell.Interop.IVsWindowFrame)window.Frame).IsVisible() == Microsoft.VisualStudio.VSConstants.S_OK)
+				return;
+			m_table.Rows[window.RowNumber - 1][window.XMLColumn] = window.SourceDocument;
+			checkButtons();
 		}
 
 		#endregion
