@@ -261,6 +261,10 @@ namespace IBM.Data.DB2
 						value = Db2TypeName((string)value);
 					else if (column.ColumnName == "ProviderType")
 						value = (int)Db2TypeOf(ServerTypeName(Convert.ToInt32(row["ColumnOrdinal"])));
+					else if (column.ColumnName == "IsLong" && Db2TypeOf(ServerTypeName(Convert.ToInt32(row["ColumnOrdinal"]))) == DB2Type.Xml)
+						// An XML column is long data: a command builder leaves it out of its WHERE clause,
+						// as a DB2 server compares no XML values.
+						value = true;
 					if (result.Columns.Contains(column.ColumnName))
 						copy[column.ColumnName] = value;
 				}
