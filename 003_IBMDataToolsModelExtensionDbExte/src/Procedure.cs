@@ -127,9 +127,13 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				fixConnectionName(vsConn);
 				schemaName = processSchemaModuleName(schemaName.Trim(), hier, itemId);
 				IBM.Data.Tools.BravoZa.StoredProcedure sp = getSPObject(vsConn, schemaName, getUniqueName(vsConn, nodeID, specificName), BravoZa.Core.DesignerOpenMode.Design);
+				// A procedure with versions (DB2 for z/OS) gives the script of the node's version,
+				// as the version commands do.
+				string version = getObjectProperty(hier, itemId, "VERSION");
 
 				IBM.Data.Tools.BravoZa.ScriptObj objScript = new IBM.Data.Tools.BravoZa.ScriptObj();
-				objScript.ScriptText = vsConn.ProceduresFolderProvider.GenerateShowScript(sp);
+				objScript.ScriptText = version != null && vsConn.ProceduresFolderProvider.SupportsVersion(sp)
+					? vsConn.ProceduresFolderProvider.GenerateShowScript(sp, version, true) : vsConn.ProceduresFolderProvider.GenerateShowScript(sp);
 				objScript.Parent = vsConn.DataConn;
 
 				string title = "//ProcScriptView" + vsConn.DataConn.ConnectionName + "/" + nodeName + "/" + schemaName + "/" + nodeID;
@@ -216,14 +220,14 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 			string version = getObjectProperty(hier, itemId, "VERSION");
 			try
 			{
-				// The deploy wizard gets the script of the procedure, or null when it could not be
-				// built.
+				// The deploy wizard gets the script of the node's version of the procedure, or null
+				// when it could not be built.
 				string ddl = null;
 				try
 				{
 					fixConnectionName(vsConn);
 					IBM.Data.Tools.BravoZa.StoredProcedure sp = getSPObject(vsConn, schemaName, getUniqueName(vsConn, nodeID, specificName), BravoZa.Core.DesignerOpenMode.Design);
-					ddl = vsConn.ProceduresFolderProvider.GenerateShowScript(sp);
+					ddl = vsConn.ProceduresFolderProvider.GenerateShowScript(sp, version, true);
 				}
 				catch
 				{

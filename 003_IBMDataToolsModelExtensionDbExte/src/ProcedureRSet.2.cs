@@ -166,8 +166,14 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
         {
             schemaName = (string)hier.GetObjectProperty(itemId, "PROCSCHEMA");
             string spname = (string)hier.GetObjectProperty(itemId, "SPECIFICNAME");
-            DataSet definition = vsConn.ProceduresFolderProvider.getResultSetDefDataset(vsConn, schemaName, spname);
-            vsConn.ProceduresFolderProvider.cleanUpDatasetForMsBug(ref definition);
+            // A procedure whose result sets cannot be derived opens the dialog empty.
+            DataSet definition = new DataSet();
+            try
+            {
+                definition = vsConn.ProceduresFolderProvider.getResultSetDefDataset(vsConn, schemaName, spname);
+                vsConn.ProceduresFolderProvider.cleanUpDatasetForMsBug(ref definition);
+            }
+            catch { }
             IBM.Data.Tools.BravoZa.StoredProcedure sp = new IBM.Data.Tools.BravoZa.StoredProcedure(vsConn.DataConn);
             sp.SetXML(vsConn.ProceduresFolderProvider.GetXmlDbObjectDetails(schemaName, spname));
             ResultsetDefdlg rsDlg = new ResultsetDefdlg();

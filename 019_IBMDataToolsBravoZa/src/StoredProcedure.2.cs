@@ -391,8 +391,12 @@ namespace IBM.Data.Tools.BravoZa
 
                 }
                 this.ParamList = parms;
-                // The OS390 options are read only when the settings object was created in the
-                // constructor, which happens only on OS390 connections.
+                // On OS390 connections a procedure read without a settings object gets the one the
+                // constructor makes for a new procedure; the OS390 options are read into it.
+                if (OS290SetupObject == null)
+                {
+                    setXMLOS390_DefaultSettingsFromConn();
+                }
                 if (OS290SetupObject != null)
                 {
                     SetXMLFor_OS390_Options(node);

@@ -235,7 +235,10 @@ namespace IBM.Data.DB2
 			return new DbEnumerator(this, false);
 		}
 
-		/// <summary>The server's schema table, with DB2's names, type names and DB2Type as ProviderType.</summary>
+		/// <summary>
+		/// The server's schema table, with DB2's names, type names and DB2Type as ProviderType; its
+		/// DataType column takes any value (a type, or the type's name the tools put in its place).
+		/// </summary>
 		public override DataTable GetSchemaTable()
 		{
 			if (_types != null)
@@ -246,6 +249,7 @@ namespace IBM.Data.DB2
 			table.Columns["ProviderType"].ReadOnly = false;
 			DataTable result = table.Clone();
 			result.Columns["ProviderType"].DataType = typeof(int);
+			result.Columns["DataType"].DataType = typeof(object);
 			foreach (DataRow row in table.Rows)
 			{
 				DataRow copy = result.NewRow();

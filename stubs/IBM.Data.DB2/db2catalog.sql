@@ -193,7 +193,11 @@ SELECT sysibm.db2name(ni.nspname) AS indschema, sysibm.db2name(ic.relname) AS in
 	CAST('Y' AS char(1)) AS reverse_scans, CAST(-1 AS smallint) AS minpctused,
 	CAST(ic.reltablespace AS int) AS tbspaceid, CAST(CASE WHEN x.indisprimary THEN 1 ELSE 0 END AS smallint) AS system_required,
 	CAST('N' AS char(1)) AS compression, sysibm.db2name(pg_get_userbyid(ic.relowner)) AS definer,
-	CAST(obj_description(ic.oid, 'pg_class') AS varchar(254)) AS remarks
+	CAST(obj_description(ic.oid, 'pg_class') AS varchar(254)) AS remarks,
+	-- No index extensions; an index a primary key or unique constraint made is the system's.
+	CAST(NULL AS varchar(128)) AS iename,
+	CAST(CASE WHEN EXISTS (SELECT 1 FROM pg_constraint k WHERE k.conindid = ic.oid AND k.conrelid = tc.oid AND k.contype IN ('p', 'u'))
+		THEN 0 ELSE 1 END AS smallint) AS user_defined
 FROM pg_index x JOIN pg_class ic ON ic.oid = x.indexrelid JOIN pg_namespace ni ON ni.oid = ic.relnamespace
 	JOIN pg_class tc ON tc.oid = x.indrelid JOIN pg_namespace nt ON nt.oid = tc.relnamespace
 WHERE nt.nspname NOT IN ('pg_catalog', 'information_schema', 'pg_toast') AND nt.nspname NOT LIKE 'pg_temp%';

@@ -211,7 +211,8 @@ BEGIN
 END $$;
 
 -- ALTER PROCEDURE name ACTIVATE VERSION v (action ACTIVATE), ALTER VERSION v or ALTER ACTIVE VERSION
--- (v null) ALLOW, DISALLOW or DISABLE DEBUG MODE.
+-- (v null) ALLOW, DISALLOW or DISABLE DEBUG MODE, ADD VERSION v (action ADD: a version not active,
+-- which runs the routine's one body).
 CREATE OR REPLACE PROCEDURE sysibm.zosalterversion(rschema text, name text, version text, action text)
 LANGUAGE plpgsql AS $$
 DECLARE r oid;
@@ -223,6 +224,13 @@ BEGIN
 	END IF;
 	INSERT INTO sysibm.sysroutineversions (routineid, version, active)
 		SELECT r, 'V1', 'Y' WHERE NOT EXISTS (SELECT 1 FROM sysibm.sysroutineversions WHERE routineid = r);
+	IF action = 'ADD' THEN
+		IF EXISTS (SELECT 1 FROM sysibm.sysroutineversions WHERE routineid = r AND sysroutineversions.version = zosalterversion.version) THEN
+			RAISE EXCEPTION 'Version % of "%.%" already exists', version, rschema, name USING ERRCODE = '42710';
+		END IF;
+		INSERT INTO sysibm.sysroutineversions (routineid, version) VALUES (r, version);
+		RETURN;
+	END IF;
 	IF NOT EXISTS (SELECT 1 FROM sysibm.sysroutineversions WHERE routineid = r AND (sysroutineversions.version = zosalterversion.version OR zosalterversion.version IS NULL AND active = 'Y')) THEN
 		RAISE EXCEPTION 'Version % of "%.%" is not found', version, rschema, name USING ERRCODE = '42704';
 	END IF;

@@ -199,6 +199,20 @@ namespace IBM.Data.Informix
 			_conn.ChangeDatabase(databaseName.ToUpperInvariant());
 		}
 
+		/// <summary>"DataSourceInformation": the server's product (ServerType) and version.</summary>
+		public override DataTable GetSchema(string collectionName)
+		{
+			if (!string.Equals(collectionName, DbMetaDataCollectionNames.DataSourceInformation, StringComparison.OrdinalIgnoreCase))
+				return base.GetSchema(collectionName);
+			CheckOpen();
+			DataTable information = new DataTable(collectionName);
+			information.Columns.Add("DataSourceProductName", typeof(string));
+			information.Columns.Add("DataSourceProductVersion", typeof(string));
+			information.Columns.Add("DataSourceProductVersionNormalized", typeof(string));
+			information.Rows.Add(_serverType, _serverVersion, _serverVersion);
+			return information;
+		}
+
 		protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
 		{
 			CheckOpen();

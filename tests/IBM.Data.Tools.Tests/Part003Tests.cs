@@ -1,6 +1,7 @@
 // Part 003: the Server Explorer commands. Their start is the extension list (each node id names
 // the 003 class whose Click_ handlers the command handler calls); a z/OS procedure's versions
-// folder; the rules the commands rest on: the XML schema's file (View) and its sample document
+// folder, and the procedure as its node's commands read it; a result set's definition; the rules
+// the commands rest on: the XML schema's file (View) and its sample document
 // (Generate Sample).
 using System;
 using System.Collections.Generic;
@@ -64,14 +65,50 @@ namespace IBM.Data.Tools.Tests
 		public void AZOSProceduresVersionsFolderListsItsOtherVersionsWithTheirRoutineAndDebugMode()
 		{
 			VSConnection zos = ToolsConnection(";ServerType=DB2");
-			new DB2Command("CREATE OR REPLACE PROCEDURE DB2INST1.P003V (IN A INTEGER) VERSION V1 LANGUAGE SQL BEGIN END", (DB2Connection)zos.DbConnectionInst).ExecuteNonQuery();
-			new DB2Command("INSERT INTO SYSIBM.SYSROUTINEVERSIONS (ROUTINEID, VERSION) SELECT ROUTINEID, 'V2' FROM SYSIBM.SYSROUTINES WHERE NAME = 'P003V'", (DB2Connection)zos.DbConnectionInst).ExecuteNonQuery();
+			// In a schema other than its owner's (DB2INST1).
+			new DB2Command("CREATE SCHEMA IF NOT EXISTS S003", (DB2Connection)zos.DbConnectionInst).ExecuteNonQuery();
+			new DB2Command("CREATE OR REPLACE PROCEDURE S003.P003V (IN A INTEGER) VERSION V1 LANGUAGE SQL BEGIN END", (DB2Connection)zos.DbConnectionInst).ExecuteNonQuery();
+			new DB2Command("INSERT INTO SYSIBM.SYSROUTINEVERSIONS (ROUTINEID, VERSION) SELECT ROUTINEID, 'V2' FROM SYSIBM.SYSROUTINES WHERE SCHEMA = 'S003' AND NAME = 'P003V'", (DB2Connection)zos.DbConnectionInst).ExecuteNonQuery();
 
 			// As db2vsdos.xml has the folder listed: type ProcedureVersion, its procedure's schema and name.
-			DataTable versions = ((AdoDotNetDataTableReader)MExtensionFactory.Enumerate("ProcedureVersion", zos, new object[] { "DB2INST1", "P003V" }, null, new object[] { "ProcedureVersions" })).InnerDataTable;
+			DataTable versions = ((AdoDotNetDataTableReader)MExtensionFactory.Enumerate("ProcedureVersion", zos, new object[] { "S003", "P003V" }, null, new object[] { "ProcedureVersions" })).InnerDataTable;
 
 			DataRow v2 = Assert.Single(versions.Rows.Cast<DataRow>());
 			Assert.Equal(new[] { "V2", "P003V", "P003V", "0" }, new[] { v2["VERSION"], v2["Routine"], v2["SPECIFICNAME"], v2["DEBUG_MODE"] });
+		}
+
+		[Fact]
+		public void AZOSProcedureReadFromTheCatalogHasItsZOSSettingsAndVersions()
+		{
+			VSConnection zos = ToolsConnection(";ServerType=DB2");
+			new DB2Command("CREATE OR REPLACE PROCEDURE DB2INST1.P003Z (IN A INTEGER) VERSION V1 LANGUAGE SQL BEGIN END", (DB2Connection)zos.DbConnectionInst).ExecuteNonQuery();
+			// Server Explorer has shown the connection: the provider's cache holds it.
+			zos.AddConnection(new FilterInfo());
+
+			// As the procedure node's commands read it (Show Script, Deploy, Add Version).
+			BravoZa.StoredProcedure sp = new BravoZa.StoredProcedure();
+			sp.Parent = zos.DataConn;
+			sp.SetProcedureXML(zos.ProceduresFolderProvider.GetXmlDbObjectDetailsDeep("DB2INST1", "P003Z"), BravoZa.Core.DesignerOpenMode.Design);
+
+			Assert.Equal(BravoZa.OS390Settings.NATIVE, sp.OS290SetupObject.ProcedureType);
+			Assert.True(zos.ProceduresFolderProvider.SupportsVersion(sp));
+		}
+
+		[Fact]
+		public void TheDefinitionOfAProceduresResultSetHasItsColumnsWithTheirTypes()
+		{
+			VSConnection db2 = ToolsConnection("");
+			new DB2Command("CREATE OR REPLACE PROCEDURE DB2INST1.P003RS () SPECIFIC P003RS DYNAMIC RESULT SETS 1 LANGUAGE SQL BEGIN "
+				+ "DECLARE C1 CURSOR WITH RETURN FOR SELECT TABNAME AS NAME FROM SYSCAT.TABLES; OPEN C1; END", (DB2Connection)db2.DbConnectionInst).ExecuteNonQuery();
+			// As Define Result Sets reads the procedure's result set, and its dialog defines it (OK).
+			DataSet derived = db2.ProceduresFolderProvider.getResultSetDefDataset(db2, "DB2INST1", "P003RS");
+			db2.ProceduresFolderProvider.cleanUpDatasetForMsBug(ref derived);
+			DB2ResultsetDefWidget widget = new DB2ResultsetDefWidget();
+			widget.PopulateTheTreeWithDiscoveredColumns(derived);
+
+			DataRow name = Assert.Single(widget.ResultSetDefs().Tables[0].Rows.Cast<DataRow>());
+
+			Assert.Equal(new[] { "NAME", "String" }, new[] { name["ColumnName"], name["DataType"] });
 		}
 
 		[Fact]

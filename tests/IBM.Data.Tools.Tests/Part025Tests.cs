@@ -1,6 +1,7 @@
 // Part 025: the provider's start (its object factory, a data connection to the DB2 server through
-// it), the state of Server Explorer's node commands in its command handler, and the rules they rest
-// on (the server platform that picks the connection class, the message strings with their inserts).
+// it, its identifier services and data source information, Informix's too), the state of Server
+// Explorer's node commands in its command handler, and the rules they rest on (the server platform
+// that picks the connection class, the message strings with their inserts).
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -169,6 +170,41 @@ namespace IBM.Data.Tools.Tests
 			// The result set definition (1120): on a result set's column, not on its procedure.
 			Assert.True(shown("/Connection/Procedures/Procedure/ResultSets/ProcedureRSet[@ColumnName='ID']", 1120));
 			Assert.False(shown("/Connection/Procedures/Procedure[@Schema='DB2INST1' and @Name='P']", 1120));
+		}
+
+		/// <summary>A data connection's service, as the data explorer asks the connection's support for it.</summary>
+		private static T Service<T>(DataConnection connection)
+		{
+			return (T)typeof(DataConnectionSupport).GetMethod("GetServiceImpl", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+				.Invoke(connection.ConnectionSupport, new object[] { typeof(T) });
+		}
+
+		[Fact]
+		public void ATableNamedAloneExpandsToItsOwnSchemaAfterAnotherSchemasTableWasShown()
+		{
+			DataConnection connection = new DataConnectionManager(new DataConnectionFactory(new DataProviderManager(Factory().DataProvider), null))
+				.GetDataConnection(DB2Provider, Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING") ?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1", false);
+			connection.Open();
+			// Server Explorer has shown a table of another schema (its identifier converted to a string).
+			Service<DataObjectIdentifierConverter>(connection).ConvertToString("Table", new object[] { "S025", "T025LIST" }, DataObjectIdentifierFormat.FullDisplay);
+
+			object[] expanded = Service<DataObjectIdentifierResolver>(connection).ExpandIdentifier("Table", new object[] { "T025ORDERS" }, true);
+
+			Assert.Equal(new object[] { "DB2INST1", "T025ORDERS" }, expanded);
+		}
+
+		[Fact]
+		public void AnInformixConnectionNamesItsProductAndAnIdentifierWithoutItsSchema()
+		{
+			Guid informix = new Guid("D9F05D12-6C8E-4cab-98DC-E61A1AA5FD05");
+			VSProviderObjectFactory factory = new VSProviderObjectFactory();
+			new DataProvider(informix, new Dictionary<string, object> { { "InvariantName", "IBM.Data.Informix" } }, factory);
+			DataConnection connection = new DataConnectionManager(new DataConnectionFactory(new DataProviderManager(factory.DataProvider), null))
+				.GetDataConnection(informix, Environment.GetEnvironmentVariable("IFX_CONNECTION_STRING") ?? "Server=127.0.0.1:50000;Database=stores;UID=db2inst1;PWD=db2inst1", false);
+			connection.Open();
+
+			Assert.StartsWith("IDS/", (string)Service<DataSourceInformation>(connection)["DataSourceProductName"]);
+			Assert.Equal("t025", Service<DataObjectIdentifierConverter>(connection).ConvertToString("Table", new object[] { null, "t025" }, DataObjectIdentifierFormat.FullDisplay));
 		}
 
 		[Theory]

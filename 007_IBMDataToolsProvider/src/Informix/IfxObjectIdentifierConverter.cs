@@ -111,10 +111,15 @@ namespace IBM.Data.Tools.Provider.Informix
 
         protected override string FormatPart(string typeName, object identifierPart, bool withQuotes)
         {
+            // A null part gives an empty string, as DB2ObjectIdentifierConverter's does.
             string retVal = string.Empty;
 
             try
             {
+                if (identifierPart == null)
+                {
+                    return retVal;
+                }
                 if (withQuotes)
                 {
                     // Quoted output uses the identifier formatter from the common utilities

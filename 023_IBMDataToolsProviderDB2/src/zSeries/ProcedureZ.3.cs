@@ -1198,7 +1198,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Procedure).TraceInfo);
             VsaiDB2Trace.FncEntry((int)zMsg.iProcedureGetPrepareRoutineCmd);
 
-            // All three names are required, though the query below filters only on owner and name.
+            // All three names are required, though the query below filters only on schema and name.
             if (schemaName == null || schemaName.Length == 0 ||
                 routineName == null || routineName.Length == 0 ||
                 specificName == null || specificName.Length == 0)
@@ -1301,7 +1301,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                                               "ON (PP.SCHEMA = OPTS.SCHEMA AND PP.NAME = ROUTINENAME) " +
                                               "LEFT OUTER JOIN SYSIBM.SYSJAVAOPTS JJ " +
                                               "ON (PP.JARSCHEMA = JJ.JARSCHEMA AND PP.JAR_ID = JJ.JAR_ID) " +
-                                              " where owner='" + escapeLiteral(schemaName) + "' and name='" + escapeLiteral(routineName) +
+                                              " where PP.SCHEMA='" + escapeLiteral(schemaName) + "' and name='" + escapeLiteral(routineName) +
                                                    "' and routinetype='P' and origin='N' and Active='N') AS TEMP " +
                                               " ORDER BY PROCNAME, PROCSCHEMA"
                                     );

@@ -159,18 +159,17 @@ namespace IBM.Data.Tools.Provider.Common
                     {
                         schema = DB2ObjectIdentifierConverter.getfinalStr();
 
-                        if (schema != null && schema.Trim().Length != 0)
+                        // The converter's last string is taken as "schema.object"; its schema part
+                        // is used only when the object part matches slot 1, else the lookups below
+                        // find the schema.
+                        string[] newArr = schema == null ? new string[0] : schema.Split(new char[] {'.'});
+                        schema = null;
+                        if(newArr.Length >1 && newArr[1] != null &&
+                           expandIdentifier[1] != null &&
+                           SQLIdentifierFormatter.ParseUserIdentifier(newArr[1]).Equals(expandIdentifier[1].ToString()))
                         {
-                            // The converter string is taken as "schema.object"; its schema part is
-                            // used only when the object part matches slot 1.
-                            string[] newArr = schema.Split(new char[] {'.'});
-                            if(newArr.Length >1 && newArr[1] != null &&
-                               expandIdentifier[1] != null && 
-                               SQLIdentifierFormatter.ParseUserIdentifier(newArr[1]).Equals(expandIdentifier[1].ToString()))
-                            {
-                                schema = newArr[0];
-                                schema = SQLIdentifierFormatter.ParseUserIdentifier(schema);
-                            }
+                            schema = newArr[0];
+                            schema = SQLIdentifierFormatter.ParseUserIdentifier(schema);
                         }
                         else if (oldObj[1] != null &&
                                  oldObj[1].ToString().Trim().Length > 0 &&

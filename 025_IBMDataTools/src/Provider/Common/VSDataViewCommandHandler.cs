@@ -307,10 +307,10 @@ namespace IBM.Data.Tools.Provider.Common
 
 							if(status.Visible)
 							{
-								// This shows "enable" only while the DEBUGMODE property is "0".
+								// This shows "enable" only while the DEBUG_MODE property is "0".
 								// Case 1106 is the mirror and shows "disable" only for "1", so at
 								// most one of the pair is visible at a time.
-								if(enableDiableDebuggingForNativez9(hier, itemIds[0], "DEBUGMODE").Equals("0"))
+								if(enableDiableDebuggingForNativez9(hier, itemIds[0], "DEBUG_MODE").Equals("0"))
 								{
 									status.Visible = true;
 								}
@@ -341,7 +341,7 @@ namespace IBM.Data.Tools.Provider.Common
 
 							if(status.Visible)
 							{
-								if(enableDiableDebuggingForNativez9(hier, itemIds[0], "DEBUGMODE").Equals("1"))
+								if(enableDiableDebuggingForNativez9(hier, itemIds[0], "DEBUG_MODE").Equals("1"))
 								{
 									status.Visible = true;
 								}
