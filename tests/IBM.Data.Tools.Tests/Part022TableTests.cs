@@ -1,8 +1,9 @@
-// Part 022, the table designer's keys and index views, the triggers view and the authorization
-// view: the columns a key, an index or a trigger takes (ColumnsSelectorWidget), as the views keep
-// them in the model and the DDL is generated from them, and each identifier's own privileges
-// (PrivilegesWidget); the keys view's foreign key widget; the texts of a designer's property
-// grid. The widgets run in a window, as in the views, so their buttons click.
+// Part 022, the table designer's columns, keys and index views, the triggers view and the
+// authorization view: the columns grid's rows in their columns (ColumnsGridWidget); the columns a
+// key, an index or a trigger takes (ColumnsSelectorWidget), as the views keep them in the model and
+// the DDL is generated from them, and each identifier's own privileges (PrivilegesWidget); the keys
+// view's foreign key widget; the texts of a designer's property grid. The widgets run in a window,
+// as in the views, so their buttons click.
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -95,6 +96,36 @@ namespace IBM.Data.Tools.Tests
 				Assert.Equal("ID, NAME", key.GetString());
 				Assert.Same(table[0], key.ListOfColumns[1]);
 				Assert.Equal(0, selector.gridAvailableColumns.DataSource.Rows.Count);
+			}
+		}
+
+		// J71: the row typed last is in its column when the table is saved, with no other row
+		// selected after it; a column read from the server whose length is changed is altered.
+		[Fact]
+		public void TheColumnsGridsRowTypedLastIsInItsColumnAndAChangedColumnIsAltered()
+		{
+			VSConnection connection = Connection();
+			ColumnsGridWidget grid = new ColumnsGridWidget();
+			grid.RegisterPropertyControl(new ColumnPropertiesWidget());
+			using (Form form = Show(grid))
+			{
+				grid.SetGridColumnsDefinition(grid.DefineGridColumns());
+				TableColumnPropertiesDB2 typed = new TableColumnPropertiesDB2(connection) { Name = "COLUMN1" };
+				grid.AddGridRow(typed);
+				grid.gridColumns.Grid.Focus();
+				grid.gridColumns.Grid.Select(1, grid.NAME_COLNUM);
+				typeof(Control).GetMethod("OnKeyPress", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+					.Invoke(grid.gridColumns.Grid, new object[] { new KeyPressEventArgs('N') });
+				grid.gridColumns.Grid.Editor.Text = "NAME";
+				grid.gridColumns.Grid.Select(1, grid.SIZE_COLNUM);
+				Assert.Equal("NAME", typed.Name);
+
+				TableColumnPropertiesDB2 read = new TableColumnPropertiesDB2(connection) { Name = "CODE" };
+				read.ContainedObject.ActionFlag = ServerCore.ACTION_FLAG.NONE.ToString();
+				grid.AddGridRow(read);
+				read.Length = 60;
+				grid.ColProperties.OnRefreshGrid(grid.ColProperties, EventArgs.Empty);
+				Assert.Equal(ServerCore.ACTION_FLAG.ALTER.ToString(), read.ContainedObject.ActionFlag);
 			}
 		}
 

@@ -23,7 +23,8 @@ namespace IBM.Data.Tools.Widgets
     /// object (a IBM.Data.Tools.Property class) is the row's user data and is shown in the
     /// registered ColumnPropertiesWidget while the row is selected: when the selection moves,
     /// UpdatePropertyMethod writes the row left (gridPrevIndex) back into its object and shows the
-    /// new one (gridCurIndex); when a property is edited, UpdateGridMethod rewrites the row. The
+    /// new one (gridCurIndex), and after a cell edit it writes the selected row back; when a
+    /// property is edited, UpdateGridMethod rewrites the row. The
     /// size attributes of a data type (length, precision, scale, units) are kept by
     /// ProperlySetDtypeAttributes. Grid rows and columns count the header row and column, so data
     /// row i is grid row i + 1 and the DataTable column of grid column c is c - 1.
@@ -175,6 +176,7 @@ namespace IBM.Data.Tools.Widgets
             gridColumns.GridAfterRowColChange += new GridControlWidget.AFterRowColChangeEventHandler(gridColumns_AfterRowColChange);
             gridColumns.GridBeforeEdit += new GridControlWidget.BeforeEditEventHandler(gridColumns_BeforeEdit);
             gridColumns.GridComboClose += new GridControlWidget.ComboCloseEventHandler(gridColumns_ComboClose);
+            gridColumns.GridAfterEdit += new GridControlWidget.GridAfterEditEventHandler(gridColumns_AfterEdit);
 
             Controls.Add(m_layout);
             Name = "ColumnsGridWidget";
@@ -479,8 +481,21 @@ namespace IBM.Data.Tools.Widgets
             PropertyValueChangedEventArgs args = e as PropertyValueChangedEventArgs;
             if (args != null && args.ChangedItem != null && string.Compare(args.ChangedItem.Label, CNLS.loadString("TABCOLS_WGT_DATA_TYPE"), true) == 0)
                 EnableDisableFields(prop.DataType);
-            gridColumns.SetItemArray(gridCurIndex - 1, GetDataForTableRow(prop));
+            object[] values = GetDataForTableRow(prop);
+            FlagAltered(prop, gridColumns.DataSource.Rows[gridCurIndex - 1].ItemArray, values);
+            gridColumns.SetItemArray(gridCurIndex - 1, values);
             setPKIcon(gridCurIndex);
+        }
+
+        /// <summary>
+        /// A column read from the server whose row values changed is altered: the script compares
+        /// it with the column as read.
+        /// </summary>
+        private static void FlagAltered(TableColumnProperties prop, object[] before, object[] after)
+        {
+            if (prop.ContainedObject != null && prop.ContainedObject.ActionFlag == ServerCore.ACTION_FLAG.NONE.ToString()
+                && string.Join("\n", before) != string.Join("\n", after))
+                prop.ContainedObject.ActionFlag = ServerCore.ACTION_FLAG.ALTER.ToString();
         }
 
         /// <summary>
@@ -501,6 +516,7 @@ namespace IBM.Data.Tools.Widgets
             if (prev != null && gridPrevIndex - 1 < dt.Rows.Count && dt.Rows[gridPrevIndex - 1].RowState != DataRowState.Deleted)
             {
                 DataRow row = dt.Rows[gridPrevIndex - 1];
+                object[] before = GetDataForTableRow(prev);
                 prev.Name = row[NAME_COLNUM - 1].ToString();
                 string dtype = row[DATATYPE_COLNUM - 1].ToString();
                 if (!AreDataTypesEqual(prev.DataType, dtype))
@@ -522,6 +538,7 @@ namespace IBM.Data.Tools.Widgets
                     prev.AllowNulls = Convert.ToBoolean(row[NULLS_COLNUM - 1]);
                 if (dt.Columns.Count >= COMMENT_COLNUM && row[COMMENT_COLNUM - 1] != DBNull.Value)
                     prev.Comment = row[COMMENT_COLNUM - 1].ToString();
+                FlagAltered(prev, before, GetDataForTableRow(prev));
             }
             TableColumnProperties cur = gridColumns.UserData(gridCurIndex) as TableColumnProperties;
             if (cur != null)
@@ -851,6 +868,20 @@ namespace IBM.Data.Tools.Widgets
                 return;
             gridPrevIndex = gridCurIndex;
             gridCurIndex = row;
+            UpdatePropertyMethod(this, e);
+        }
+
+        /// <summary>
+        /// A cell of the selected row was edited: the row is written back into its column at
+        /// once, as when the row is left, so the row typed last is saved as typed.
+        /// </summary>
+        private void gridColumns_AfterEdit(object sender, EventArgs e)
+        {
+            RowColEventArgs args = e as RowColEventArgs;
+            if (skipEnterCell_And_AfterRowColChange || args == null || args.Row != gridCurIndex)
+                return;
+            skipUpdateProp = false;
+            gridPrevIndex = gridCurIndex;
             UpdatePropertyMethod(this, e);
         }
 

@@ -1471,8 +1471,8 @@ namespace IBM.Data.Tools.Provider.Common
 
         /// <summary>
         /// For an alter, a comment is emitted only for columns and constraints whose comment
-        /// changed (flag NONE), or for new ones (flag CREATE) that have a comment. Items with other
-        /// flags are skipped.
+        /// changed (flag NONE, or ALTER for a column), or for new ones (flag CREATE) that have a
+        /// comment. Items with other flags are skipped.
         /// </summary>
         public override string GetComments(ITable oldDbObject, ITable newDbObject)
         {
@@ -1513,7 +1513,7 @@ namespace IBM.Data.Tools.Provider.Common
                     bool gCommentFlag = false;
                     if (newTableColumn != null)
                     {
-                        if (newTableColumn.ActionFlag.Equals(ACTION_FLAG.NONE.ToString()))
+                        if (newTableColumn.ActionFlag.Equals(ACTION_FLAG.NONE.ToString()) || newTableColumn.ActionFlag.Equals(ACTION_FLAG.ALTER.ToString()))
                         {
                             int ccolPos = -1;
                             // The matching old item is looked up. Without a match (position below
