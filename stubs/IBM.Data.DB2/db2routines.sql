@@ -1,8 +1,9 @@
 -- Stand-in for what the DB2 servers keep of routines made through the stand-in provider from DB2's
 -- SQL routine statements (StandIn/SqlRoutine.cs), and the lookups its other DB2 statements map to
--- (DROP/GRANT/REVOKE/COMMENT ON SPECIFIC, COMMENT ON TABLE for a view, DROP and COMMENT ON TRIGGER;
--- a trigger's function is made in SYSIBM, whose routines the catalog does not list). stubs/db2-server.sh loads it
--- into each DB2 database before that database's catalog (db2catalog.sql, zoscatalog.sql, ...).
+-- (DROP/GRANT/REVOKE/COMMENT ON SPECIFIC, COMMENT ON PROCEDURE/FUNCTION name(types), COMMENT ON TABLE
+-- for a view, DROP and COMMENT ON TRIGGER; a trigger's function is made in SYSIBM, whose routines the
+-- catalog does not list). stubs/db2-server.sh loads it into each DB2 database before that database's
+-- catalog (db2catalog.sql, zoscatalog.sql, ...).
 CREATE SCHEMA IF NOT EXISTS sysibm;
 
 -- Each keeps its specific name (the SPECIFIC clause's, else SQL and the server's id), its statement as
@@ -35,6 +36,23 @@ BEGIN
 	WHERE n.nspname = sysibm.db2servername(coalesce(rschema, sysibm.db2name(current_schema()))) AND sysibm.db2specificname(p.oid) = specific;
 	IF r IS NULL THEN
 		RAISE EXCEPTION '"%.%" is an undefined name', rschema, specific USING ERRCODE = '42704';
+	END IF;
+	RETURN r;
+END $$;
+
+-- The routine of a name in a schema (null: the current schema), as the server names it: a procedure
+-- (kind P) or function (F) whose parameter types are those given (null: any), less its result sets.
+CREATE OR REPLACE FUNCTION sysibm.db2routine(rschema text, name text, kind char, types regtype[]) RETURNS text LANGUAGE plpgsql STABLE AS $$
+DECLARE r text;
+BEGIN
+	SELECT CAST(CAST(p.oid AS regprocedure) AS text) INTO r FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
+	WHERE n.nspname = sysibm.db2servername(coalesce(rschema, sysibm.db2name(current_schema()))) AND p.proname = sysibm.db2servername(name)
+		AND (p.prokind = 'p') = (kind = 'P') AND (types IS NULL OR CAST(types AS oid[]) = ARRAY(SELECT a.t
+			FROM unnest(coalesce(p.proallargtypes, CAST(p.proargtypes AS oid[])), coalesce(p.proargmodes, array_fill(CAST('i' AS "char"), ARRAY[p.pronargs]))) WITH ORDINALITY a(t, m, i)
+			WHERE a.t <> 'refcursor'::regtype AND (a.m IN ('i', 'b') OR a.m = 'o' AND p.prokind = 'p') ORDER BY a.i));
+	IF r IS NULL THEN
+		RAISE EXCEPTION 'No authorized routine named "%" of type "%" having compatible arguments was found', name,
+			CASE WHEN kind = 'P' THEN 'PROCEDURE' ELSE 'FUNCTION' END USING ERRCODE = '42883';
 	END IF;
 	RETURN r;
 END $$;

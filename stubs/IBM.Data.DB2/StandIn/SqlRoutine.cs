@@ -2,7 +2,8 @@
 // as DB2 writes them (CREATE [OR REPLACE] PROCEDURE/FUNCTION with SPECIFIC, RESULT SETS, VERSION and
 // an SQL PL body: labels, BEGIN ATOMIC, DECLARE variables, cursors WITH RETURN and handlers, SET,
 // RETURN, RETURNS TABLE), statements naming a routine by its specific name (DROP/GRANT/REVOKE/COMMENT
-// ON SPECIFIC), COMMENT ON TABLE for a view, DROP XSROBJECT, XQUERY, z/OS's procedure versions
+// ON SPECIFIC) or by its signature (COMMENT ON PROCEDURE/FUNCTION name(types)), COMMENT ON TABLE for a
+// view, COMMENT ON a table's columns, DROP and COMMENT ON XSROBJECT, XQUERY, z/OS's procedure versions
 // (ALTER PROCEDURE ... ACTIVATE VERSION, ALTER [ACTIVE] VERSION ... DEBUG MODE, ADD VERSION),
 // triggers (CREATE, DROP, COMMENT ON TRIGGER) and indexes as the index wizard writes them (CREATE
 // INDEX schema.name ... PCTFREE, CLUSTER, GRANT CONTROL ON INDEX). Each is turned into PostgreSQL
@@ -80,6 +81,27 @@ namespace IBM.Data.StandIn
 					return Execute(Literal("COMMENT ON TRIGGER ") + " || sysibm.db2trigger(" + Value(name[0]) + ", " + Value(name[1]) + ") || "
 						+ Literal(Pg(Text(t, NameEnd(t, Next(t, table)) + 1, t.Count))));
 				}
+				if (SqlText.IsWord(t, on, "ON") && (SqlText.IsWord(t, table, "PROCEDURE") || SqlText.IsWord(t, table, "FUNCTION")))
+					return CommentOnRoutine(t, table);
+				if (SqlText.IsWord(t, on, "ON") && SqlText.IsWord(t, table, "XSROBJECT"))
+				{
+					// COMMENT ON XSROBJECT [schema.]name IS ...  ->  the repository's REMARKS of the object
+					string[] name = Name(t, Next(t, table));
+					int text = Next(t, Next(t, NameEnd(t, Next(t, table))));
+					return "DO $db2$BEGIN UPDATE sysibm.sysxsrobjects SET remarks = " + Text(t, text, t.Count).Trim()
+						+ " WHERE xsrobjectschema = coalesce(" + Value(name[0]) + ", sysibm.db2name(current_schema())) AND xsrobjectname = " + Value(name[1])
+						+ "; IF NOT FOUND THEN RAISE EXCEPTION '\"%.%\" is an undefined name', " + Value(name[0]) + ", " + Value(name[1])
+						+ " USING ERRCODE = '42704'; END IF; END$db2$";
+				}
+				if (SqlText.IsWord(t, on, "ON") && table >= 0 && Next(t, NameEnd(t, table)) >= 0 && Is(t[Next(t, NameEnd(t, table))], "("))
+				{
+					// COMMENT ON table (column IS ..., ...)  ->  COMMENT ON COLUMN table.column IS ... for each
+					StringBuilder columns = new StringBuilder();
+					string relation = Pg(Text(t, table, NameEnd(t, table) + 1));
+					for (int column = Next(t, Next(t, NameEnd(t, table))); column >= 0 && !Is(t[column], ")"); column = Next(t, Next(t, Next(t, Next(t, column)))))
+						columns.Append("COMMENT ON COLUMN " + relation + "." + Pg(t[column].Text) + " IS " + t[Next(t, Next(t, column))].Text + ";");
+					return columns.ToString();
+				}
 				break;
 			}
 			// DROP, GRANT, REVOKE, COMMENT ON SPECIFIC {FUNCTION|PROCEDURE|ROUTINE} name  ->  the routine's signature
@@ -95,6 +117,37 @@ namespace IBM.Data.StandIn
 				}
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// COMMENT ON {PROCEDURE|FUNCTION} [schema.]name [(type, ...)] IS ...  ->  COMMENT ON the routine
+		/// of that name (and parameter types, as the server has them, less a procedure's result sets).
+		/// </summary>
+		private static string CommentOnRoutine(List<Token> t, int kind)
+		{
+			int start = Next(t, kind), end = NameEnd(t, start), open = Next(t, end), close = end;
+			string[] name = Name(t, start);
+			string types = "NULL";
+			if (open >= 0 && Is(t[open], "("))
+			{
+				close = Close(t, open);
+				List<string> list = new List<string>();
+				for (int from = Next(t, open), k = from, depth = 0; from >= 0 && from < close; k = Next(t, k))
+				{
+					if (Is(t[k], "("))
+						depth++;
+					else if (Is(t[k], ")") && k < close)
+						depth--;
+					else if (k == close || depth == 0 && Is(t[k], ","))
+					{
+						list.Add(Literal(Pg(Type(t, from, k)).Trim()));
+						from = k == close ? -1 : Next(t, k);
+					}
+				}
+				types = "CAST(ARRAY[" + string.Join(", ", list) + "]::text[] AS regtype[])";
+			}
+			return Execute(Literal("COMMENT ON " + t[kind].Upper + " ") + " || sysibm.db2routine(" + Value(name[0]) + ", " + Value(name[1]) + ", "
+				+ Literal(t[kind].Upper.Substring(0, 1)) + ", " + types + ") || " + Literal(" " + Pg(Text(t, Next(t, close), t.Count))));
 		}
 
 		/// <summary>
@@ -282,6 +335,9 @@ namespace IBM.Data.StandIn
 						end = Close(t, Next(t, n));
 					else
 					{
+						// A type named with its schema ("SYSIBM".INTEGER) ends after the schema's dot.
+						if (Next(t, n) >= 0 && Is(t[Next(t, n)], "."))
+							end = Next(t, Next(t, n));
 						while (Next(t, end) >= 0 && t[Next(t, end)].Kind == 'w' && !Option(t[Next(t, end)].Upper) && !BodyStart(t, Next(t, end)))
 							end = Next(t, end);
 						if (Next(t, end) >= 0 && Is(t[Next(t, end)], "("))
