@@ -141,6 +141,7 @@ namespace VsHost
             Job.Node("new-script-run", null, "/Connection", 2336).Pressing("31368678-08C9-44f4-8F04-E3F658AED765", 549, "SELECT NAME, SALARY FROM STAFF"),
             Job.Node("table-designer-script", "Table__SE:Tables", "/Connection/Tables/Table", 576).Pressing("570C069D-48A4-4192-BADE-901F0145CAA6", 520, null),
             Job.Node("procedure-designer-execute", "Procedure__SE:Procedures", "/Connection/Procedures/Procedure", 1088).Pressing("A592F9EB-D22F-4441-8B7B-D12E6AF8A183", 535, null),
+            Job.Node("command-console-run", null, "/Connection", 2352).Pressing("06047FE3-F02B-4283-B84B-097C4FA2AAE3", 577, "SELECT TABNAME FROM SYSCAT.TABLES WHERE TABSCHEMA = 'DB2INST1'"),
             Job.List("informix-objects", "IBM.Data.Tools.Provider.Common.VSEnumerator", "Schema:Schemas", "Table__SE:Tables", "View__SE:Views", "Procedure__SE:Procedures", "Function__SE:Functions").From(Informix),
             // The helpers the native DB2 add-in creates (by ProgId or class id) and calls through their
             // COM interfaces, most with the DB2 connection in Server Explorer; the word after the

@@ -88,6 +88,8 @@ namespace VsHost
                 ("UnadviseDebuggerEvents", a => this.registered.Remove((uint)a[0]) ? VSConstants.S_OK : VSConstants.E_INVALIDARG),
                 ("LaunchDebugTargets", a => Debugger.LaunchDebugTargets((uint)a[0], (IntPtr)a[1]))), typeof(SVsShellDebugger), typeof(IVsDebugger));
             Offer(Debugger.Protocols(), typeof(SVsDebuggableProtocol), typeof(IVsDebuggableProtocol));
+            // The DB2 SQL language service's procedure body locator (its stand-in, db2vls91).
+            Offer(new db2vls91.ProcedureBodyLocator(), typeof(IBM.Data.Tools.LanguageService.IDB2ProcedureBodyLocator));
             Offer(StandIn.Of<IVsMonitorSelection>(
                 ("GetCurrentSelection", a => { a[0] = Marshal.GetIUnknownForObject(this.solution.Projects[0].Hierarchy); a[1] = VSConstants.VSITEMID_ROOT; return VSConstants.S_OK; })),
                 typeof(SVsShellMonitorSelection), typeof(IVsMonitorSelection));
