@@ -110,7 +110,6 @@ namespace IBM.Data.Tools.GUI.Designers.WebService
 				DataConn dataConn = wsFn.Parent as DataConn;
 				if (dataConn != null)
 					FunctionNameWidget1.txtObjectSchema.PopulateTheSchemaComboBox(dataConn.VsConnInst);
-				FunctionNameWidget1.ObjectSpecificName = wsFn.Name;
 			}
 			this.F1HelpKeyword = "vs.ibmdb.dsgnr.wsfunction";
 		}
