@@ -1,6 +1,7 @@
 // Stand-in for the DB2 ADO.NET provider's DB2Command: runs the statement on the PostgreSQL server that
 // stands in for DB2; ? markers take the parameters in order (@NAME markers the parameter of that
-// name), DB2 forms are mapped by StandIn.SqlText and StandIn.SqlRoutine.
+// name), DB2 forms are mapped by StandIn.SqlText and StandIn.SqlRoutine. The commands of one
+// connection from several threads run one at a time, as DB2's client runs them.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -140,23 +141,36 @@ namespace IBM.Data.DB2
 				throw new InvalidOperationException("The command's connection is not open.");
 			int markers;
 			List<string> names;
-			_connection.Release();
-			using (NpgsqlCommand cmd = new NpgsqlCommand(ServerText(_commandText, out markers, out names), _connection.ServerConnection))
+			lock (Serial)
 			{
-				for (int i = 1; i <= markers; i++)
-					cmd.Parameters.Add(new NpgsqlParameter(SqlText.MarkerName(i), NpgsqlTypes.NpgsqlDbType.Unknown) { Value = DBNull.Value });
-				try
+				_connection.Release();
+				using (NpgsqlCommand cmd = new NpgsqlCommand(ServerText(_commandText, out markers, out names), _connection.ServerConnection))
 				{
-					using (cmd.ExecuteReader(CommandBehavior.SchemaOnly))
+					for (int i = 1; i <= markers; i++)
+						cmd.Parameters.Add(new NpgsqlParameter(SqlText.MarkerName(i), NpgsqlTypes.NpgsqlDbType.Unknown) { Value = DBNull.Value });
+					try
 					{
+						using (cmd.ExecuteReader(CommandBehavior.SchemaOnly))
+						{
+						}
 					}
-				}
-				catch (Exception e)
-				{
-					throw DB2Exception.From(e);
+					catch (Exception e)
+					{
+						throw DB2Exception.From(e);
+					}
 				}
 			}
 			return markers;
+		}
+
+		/// <summary>
+		/// What a command holds while it runs: its connection's server connection, so that the
+		/// commands of one connection (and their readers' reads) from two threads run one after the
+		/// other, as DB2's client runs them.
+		/// </summary>
+		private object Serial
+		{
+			get { return _connection == null || _connection.ServerConnection == null ? (object)this : _connection.ServerConnection; }
 		}
 
 		/// <summary>
@@ -330,6 +344,7 @@ namespace IBM.Data.DB2
 
 		public override int ExecuteNonQuery()
 		{
+			lock (Serial)
 			using (NpgsqlCommand cmd = Build())
 			{
 				try
@@ -373,25 +388,28 @@ namespace IBM.Data.DB2
 
 		protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
 		{
-			NpgsqlCommand cmd = Build();
-			try
+			lock (Serial)
 			{
-				DB2DataReader reader;
-				if (IsCall)
+				NpgsqlCommand cmd = Build();
+				try
 				{
-					using (cmd)
-						reader = Statement(() => Call(cmd, behavior));
-					reader.CloseWith((behavior & CommandBehavior.CloseConnection) != 0 ? _connection : null);
+					DB2DataReader reader;
+					if (IsCall)
+					{
+						using (cmd)
+							reader = Statement(() => Call(cmd, behavior));
+						reader.CloseWith((behavior & CommandBehavior.CloseConnection) != 0 ? _connection : null);
+					}
+					else
+						reader = new DB2DataReader(cmd, Statement(() => cmd.ExecuteReader(behavior & ~CommandBehavior.CloseConnection)), (behavior & CommandBehavior.CloseConnection) != 0 ? _connection : null, _connection.CacheData);
+					_connection.Reading(reader);
+					return reader;
 				}
-				else
-					reader = new DB2DataReader(cmd, Statement(() => cmd.ExecuteReader(behavior & ~CommandBehavior.CloseConnection)), (behavior & CommandBehavior.CloseConnection) != 0 ? _connection : null, _connection.CacheData);
-				_connection.Reading(reader);
-				return reader;
-			}
-			catch (Exception e)
-			{
-				cmd.Dispose();
-				throw DB2Exception.From(e);
+				catch (Exception e)
+				{
+					cmd.Dispose();
+					throw DB2Exception.From(e);
+				}
 			}
 		}
 

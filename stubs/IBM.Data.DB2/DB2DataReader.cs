@@ -179,18 +179,34 @@ namespace IBM.Data.DB2
 		public override bool IsDBNull(int ordinal) { return _reader.IsDBNull(ordinal); }
 		public override bool NextResult()
 		{
-			LeaveRow();
-			_onRow = false;
-			if (!_reader.NextResult())
-				return false;
-			_result++;
-			return true;
+			lock (Serial)
+			{
+				LeaveRow();
+				_onRow = false;
+				if (!_reader.NextResult())
+					return false;
+				_result++;
+				return true;
+			}
 		}
 
 		public override bool Read()
 		{
-			LeaveRow();
-			return _onRow = _reader.Read();
+			lock (Serial)
+			{
+				LeaveRow();
+				return _onRow = _reader.Read();
+			}
+		}
+
+		/// <summary>
+		/// What a read holds: the server connection its command ran on, as the connection's commands
+		/// do (DB2Command.Serial), so that another thread's command does not read the rest of the rows
+		/// into memory meanwhile.
+		/// </summary>
+		private object Serial
+		{
+			get { return _cmd == null || _cmd.Connection == null ? (object)this : _cmd.Connection; }
 		}
 
 		private string ServerTypeName(int ordinal)
@@ -279,13 +295,16 @@ namespace IBM.Data.DB2
 
 		public override void Close()
 		{
-			LeaveRow();
-			if (!_reader.IsClosed)
-				_reader.Close();
-			if (_cmd != null)
-				_cmd.Dispose();
-			if (_closeWith != null)
-				_closeWith.Close();
+			lock (Serial)
+			{
+				LeaveRow();
+				if (!_reader.IsClosed)
+					_reader.Close();
+				if (_cmd != null)
+					_cmd.Dispose();
+				if (_closeWith != null)
+					_closeWith.Close();
+			}
 		}
 
 		protected override void Dispose(bool disposing)
