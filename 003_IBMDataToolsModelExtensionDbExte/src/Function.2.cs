@@ -973,8 +973,9 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
               
                 schemaName = processSchemaModuleName(schemaName.Trim(), hier, itemId);
                 string routineType = (string)hier.GetObjectProperty(itemId, "FunctionType");
+                string specificname = (string)hier.GetObjectProperty(itemId, "Specificname");
                 // Unlike Click_FuncMSWS, the names are passed without identifier formatting.
-                vsConn.FuncFolderProvider.DeployIBMWebService(schemaName, nodeID, routineType);
+                vsConn.FuncFolderProvider.DeployIBMWebService(schemaName, nodeID, specificname, routineType);
             }
             catch
             {

@@ -167,13 +167,18 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
             EnableWSDialog enableWS = new EnableWSDialog();
             // When a connection is already stored, its server, database, user and password prefill
-            // the dialog.
+            // the dialog; the password is the stored string's (PWD), as a connection made from a
+            // string keeps none.
             if (getEnableInfo(out enabledConn))
             {
                 enableWS.ServerName = enabledConn.DataConn.ServerName;
                 enableWS.Database = enabledConn.DataConn.DatabaseAliasName;
                 enableWS.UserName = enabledConn.DataConn.UserName;
-                enableWS.Password = enabledConn.DataConn.Password;
+                string connNode;
+                VSCache.Model.getToolsSetting("WSEnabledConn", out connNode);
+                DbConnectionStringBuilder stored = new DbConnectionStringBuilder();
+                stored.ConnectionString = connNode;
+                enableWS.Password = stored.ContainsKey("PWD") ? (string)stored["PWD"] : enabledConn.DataConn.Password;
             }
             
             DialogResult result =  enableWS.ShowDialog();

@@ -114,14 +114,15 @@ namespace IBM.Data.Tools.Provider.DB2
             return VsConnectionInst.MSWebServiceProvider.DeployMSWebService(schemaName, objectName, vsCommand.DbCommandInst);
         }
 
-        public override bool DeployIBMWebService(string schemaName, string objectName, string type)
+        public override bool DeployIBMWebService(string schemaName, string objectName, string specificname, string type)
         {
             VSCommand vsCommand = null;
 
+            // As DeployMSWebService: the specific name finds the function's parameters.
             if (type == "T")
-                vsCommand = VsConnectionInst.FuncFolderProvider.GetRunRoutineCmdTableUDF(schemaName, objectName);
+                vsCommand = VsConnectionInst.FuncFolderProvider.GetRunRoutineCmdTableUDF(schemaName, specificname, objectName);
             else
-                vsCommand = VsConnectionInst.FuncFolderProvider.GetRunRoutineCmdScalarUDF(schemaName, objectName);
+                vsCommand = VsConnectionInst.FuncFolderProvider.GetRunRoutineCmdScalarUDF(schemaName, specificname, objectName);
 
             return VsConnectionInst.IBMWebServiceProvider.DeployIBMWebService(schemaName, objectName, vsCommand.DbCommandInst);
         }

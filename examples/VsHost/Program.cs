@@ -845,7 +845,8 @@ namespace VsHost
                 .Where(c => row[c] != DBNull.Value && row[c].ToString().IndexOf('\'') < 0)
                 .Select(c => "@" + c.ColumnName + "='" + row[c] + "'"))
                 // The node's identifier (Schema, Name), as the object support names the first columns.
-                + " and @Schema='" + row[0].ToString().Trim() + "' and @Name='" + row[1].ToString().Trim() + "']";
+                + " and @Schema='" + row[0].ToString().Trim() + "' and @Name='" + row[1].ToString().Trim() + "'"
+                + ObjectProperties(enumerator.Connection, folder[0], row) + "]";
             int version = Array.IndexOf(steps, "ProcedureVersion");
             if (version > node)
             {
@@ -865,6 +866,23 @@ namespace VsHost
                     .Select(c => "@" + c.ColumnName + "='" + first[c] + "'")) + " and @Name='" + first["VERSION"].ToString().Trim() + "']";
             }
             return string.Join("/", steps);
+        }
+
+        /// <summary>
+        /// The properties the object support gives the type's objects (Properties/Property, each
+        /// named by the listing's column it holds, itemName), as tests of the node's step.
+        /// </summary>
+        private static string ObjectProperties(DataConnection connection, string type, DataRow row)
+        {
+            MethodInfo service = typeof(DataConnectionSupport).GetMethod("GetServiceImpl", BindingFlags.Instance | BindingFlags.NonPublic);
+            System.Xml.XmlDocument types = new System.Xml.XmlDocument();
+            using (System.IO.Stream stream = ((DataObjectSupport)service.Invoke(connection.ConnectionSupport, new object[] { typeof(DataObjectSupport) })).GetDataObjectTypes())
+            {
+                types.Load(stream);
+            }
+            return string.Concat(types.SelectNodes("//Type[@name='" + type + "']/Properties/Property").Cast<System.Xml.XmlElement>()
+                .Where(p => row.Table.Columns.Contains(p.GetAttribute("itemName")) && row[p.GetAttribute("itemName")] != DBNull.Value)
+                .Select(p => " and @" + p.GetAttribute("name") + "='" + row[p.GetAttribute("itemName")].ToString().Trim() + "'"));
         }
 
         /// <summary>

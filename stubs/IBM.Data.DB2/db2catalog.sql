@@ -340,6 +340,12 @@ FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace JOIN pg_language l 
 WHERE n.nspname NOT IN ('pg_catalog', 'information_schema') AND p.prokind IN ('f', 'p')
 	AND n.nspname <> 'sysibm';
 
+-- The length a routine's statement gives a CHAR parameter or column (name CHAR(n)), which the
+-- server does not keep for a routine's parameters; null when it gives none.
+CREATE OR REPLACE FUNCTION sysibm.db2parmlength(text text, parm text) RETURNS int LANGUAGE sql IMMUTABLE AS $$
+SELECT CAST(substring(text FROM '(?i)[(,]\s*(?:IN\s+|OUT\s+|INOUT\s+)?"?' || regexp_replace(parm, '(\W)', '\\\1', 'g')
+	|| '"?\s+CHAR(?:ACTER)?\s*\(\s*(\d+)') AS int) $$;
+
 -- One row a parameter: 'P' in, 'O' out, 'B' in and out; a function's result is 'C' (ordinal 0),
 -- a table function's columns 'R'.
 CREATE OR REPLACE VIEW syscat.routineparms AS
@@ -352,13 +358,14 @@ SELECT sysibm.db2name(n.nspname) AS routineschema, CAST(NULL AS varchar) AS rout
 		WHEN p.proargmodes[a.i] = 'b' THEN 'B' WHEN p.proargmodes[a.i] = 't' THEN 'R' ELSE 'O' END AS char(1)) AS rowtype,
 	CAST(a.i AS smallint) AS ordinal,
 	sysibm.db2typeschema(a.t) AS typeschema, CAST(NULL AS varchar) AS typemodulename, sysibm.db2typename(a.t) AS typename,
-	CAST('N' AS char(1)) AS locator, sysibm.db2length(a.t, -1) AS length, sysibm.db2scale(a.t, -1) AS scale,
+	CAST('N' AS char(1)) AS locator,
+	coalesce(CASE WHEN a.t = 1042 THEN sysibm.db2parmlength(s.text, p.proargnames[a.i]) END, sysibm.db2length(a.t, -1)) AS length, sysibm.db2scale(a.t, -1) AS scale,
 	CAST(NULL AS varchar(11)) AS typestringunits, CAST(NULL AS int) AS stringunitslength,
 	CAST(CASE WHEN a.t IN (1042, 1043, 25) THEN 1208 ELSE 0 END AS smallint) AS codepage,
 	CAST(NULL AS varchar) AS target_typeschema, CAST(NULL AS varchar) AS target_typename,
 	CAST(NULL AS varchar) AS scope_tabschema, CAST(NULL AS varchar) AS scope_tabname,
 	CAST(NULL AS varchar) AS "default", CAST(NULL AS varchar(254)) AS remarks
-FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
+FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace LEFT JOIN sysibm.sysroutinesource s ON s.routineid = p.oid
 	CROSS JOIN LATERAL unnest(coalesce(p.proallargtypes, CAST(p.proargtypes AS oid[]))) WITH ORDINALITY AS a(t, i)
 WHERE n.nspname NOT IN ('pg_catalog', 'information_schema', 'sysibm') AND p.prokind IN ('f', 'p') AND a.t <> 'refcursor'::regtype
 UNION ALL
@@ -625,6 +632,51 @@ BEGIN
 	WHERE h.xsrcomponentid = c.xsrcomponentid AND h.xsrobjectid = o.xsrobjectid
 		AND o.xsrobjectschema = coalesce(rschema, sysibm.db2name(current_schema())) AND o.xsrobjectname = name;
 	DELETE FROM sysibm.sysxsrobjects WHERE xsrobjectschema = coalesce(rschema, sysibm.db2name(current_schema())) AND xsrobjectname = name;
+END $$;
+
+-- Decomposes an XML document into the tables an XML schema registered for decomposition maps it to:
+-- the declarations annotated db2-xdb:rowSet and db2-xdb:column (the table and column; the schema's
+-- db2-xdb:defaultSQLSchema, else the current schema, holds the table). A row set gets one row per
+-- occurrence of its elements and attributes in the document, the n-th value of each in the n-th
+-- row. The server has no XML schema validator: VALIDATION is not done.
+CREATE OR REPLACE PROCEDURE sysproc.xdbdecompxml(rschema varchar, xmlschemaname varchar, xmldoc bytea, documentid varchar,
+	validation int, actionfile bytea, docstore bytea, "continue" int)
+LANGUAGE plpgsql AS $$
+DECLARE
+	ns text[] := ARRAY[ARRAY['xs', 'http://www.w3.org/2001/XMLSchema'], ARRAY['db2-xdb', 'http://www.ibm.com/xmlns/prod/db2/xdb1']];
+	mapped text := '(//xs:element[@db2-xdb:rowSet] | //xs:attribute[@db2-xdb:rowSet])';
+	xsd xml;
+	doc xml := CAST(convert_from(xmldoc, 'UTF8') AS xml);
+	sqlschema text;
+	r record;
+BEGIN
+	SELECT CAST(convert_from(c.component, 'UTF8') AS xml) INTO xsd
+	FROM sysibm.sysxsrobjects o JOIN sysibm.sysxsrobjecthierarchies h ON h.xsrobjectid = o.xsrobjectid AND h.htype = 'P'
+		JOIN sysibm.sysxsrobjectcomponents c ON c.xsrcomponentid = h.xsrcomponentid
+	WHERE o.xsrobjectschema = coalesce(rschema, sysibm.db2name(current_schema())) AND o.xsrobjectname = xmlschemaname
+		AND o.status = 'C' AND o.decomposition = 'Y';
+	IF xsd IS NULL THEN
+		RAISE EXCEPTION 'XML schema %.% is not registered for decomposition', rschema, xmlschemaname USING ERRCODE = '42704';
+	END IF;
+	sqlschema := coalesce(CAST((xpath('//db2-xdb:defaultSQLSchema/text()', xsd, ns))[1] AS text), sysibm.db2name(current_schema()));
+	FOR r IN
+		WITH items AS (
+			SELECT CAST((xpath(mapped || '[' || i || ']/@db2-xdb:rowSet', xsd, ns))[1] AS text) AS rowset,
+				CAST((xpath(mapped || '[' || i || ']/@db2-xdb:column', xsd, ns))[1] AS text) AS col,
+				CAST((xpath(mapped || '[' || i || ']/@name', xsd, ns))[1] AS text) AS name,
+				CAST((xpath('local-name(' || mapped || '[' || i || '])', xsd, ns))[1] AS text) AS kind
+			FROM generate_series(1, CAST(CAST(CAST((xpath('count(' || mapped || ')', xsd, ns))[1] AS text) AS numeric) AS int)) i),
+		vals AS (
+			SELECT items.rowset, items.col, v.value, v.n
+			FROM items CROSS JOIN LATERAL unnest(xpath(CASE WHEN items.kind = 'attribute'
+				THEN '//@*[local-name()=''' || items.name || ''']' ELSE '//*[local-name()=''' || items.name || ''']/text()' END, doc))
+				WITH ORDINALITY AS v(value, n))
+		SELECT rowset, n, string_agg(format('%I', sysibm.db2servername(col)), ', ') AS cols,
+			string_agg(quote_nullable(CAST(value AS text)), ', ') AS vals
+		FROM vals GROUP BY rowset, n ORDER BY rowset, n
+	LOOP
+		EXECUTE format('INSERT INTO %I.%I (%s) VALUES (%s)', sysibm.db2servername(sqlschema), sysibm.db2servername(r.rowset), r.cols, r.vals);
+	END LOOP;
 END $$;
 
 -- The unified debugger's server routines (SYSPROC.DBG_*). Each hands the debug client's request to

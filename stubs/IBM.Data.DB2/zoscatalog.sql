@@ -181,9 +181,9 @@ SELECT sysibm.db2name(g.tgname) AS name, sysibm.db2name(n.nspname) AS schema,
 FROM pg_trigger g JOIN pg_class c ON c.oid = g.tgrelid JOIN pg_namespace n ON n.oid = c.relnamespace
 WHERE NOT g.tgisinternal;
 
--- A routine's versions (ALTER PROCEDURE ... ACTIVATE VERSION, ALTER [ACTIVE] VERSION ... DEBUG MODE,
--- StandIn/SqlRoutine.cs): a routine with no row here has the one version V1, active. The server runs
--- one body whichever version is active. DEBUG_MODE 1 allow, 0 disallow, N disable.
+-- A routine's versions (ALTER PROCEDURE ... ACTIVATE VERSION, DROP VERSION, ALTER [ACTIVE] VERSION ...
+-- DEBUG MODE, StandIn/SqlRoutine.cs): a routine with no row here has the one version V1, active. The
+-- server runs one body whichever version is active. DEBUG_MODE 1 allow, 0 disallow, N disable.
 CREATE TABLE IF NOT EXISTS sysibm.sysroutineversions (
 	routineid oid NOT NULL,
 	version varchar(122) NOT NULL,
@@ -210,9 +210,9 @@ BEGIN
 	INSERT INTO sysibm.sysroutineversions (routineid, version, active) VALUES (r, coalesce(version, 'V1'), 'Y');
 END $$;
 
--- ALTER PROCEDURE name ACTIVATE VERSION v (action ACTIVATE), ALTER VERSION v or ALTER ACTIVE VERSION
--- (v null) ALLOW, DISALLOW or DISABLE DEBUG MODE, ADD VERSION v (action ADD: a version not active,
--- which runs the routine's one body).
+-- ALTER PROCEDURE name ACTIVATE VERSION v (action ACTIVATE), DROP VERSION v (DROP: not the active
+-- one), ALTER VERSION v or ALTER ACTIVE VERSION (v null) ALLOW, DISALLOW or DISABLE DEBUG MODE, ADD
+-- VERSION v (action ADD: a version not active, which runs the routine's one body).
 CREATE OR REPLACE PROCEDURE sysibm.zosalterversion(rschema text, name text, version text, action text)
 LANGUAGE plpgsql AS $$
 DECLARE r oid;
@@ -236,6 +236,11 @@ BEGIN
 	END IF;
 	IF action = 'ACTIVATE' THEN
 		UPDATE sysibm.sysroutineversions SET active = CASE WHEN sysroutineversions.version = zosalterversion.version THEN 'Y' ELSE 'N' END WHERE routineid = r;
+	ELSIF action = 'DROP' THEN
+		DELETE FROM sysibm.sysroutineversions WHERE routineid = r AND sysroutineversions.version = zosalterversion.version AND active = 'N';
+		IF NOT FOUND THEN
+			RAISE EXCEPTION 'Version % of "%.%" is the active version', version, rschema, name;
+		END IF;
 	ELSE
 		UPDATE sysibm.sysroutineversions SET debug_mode = CASE action WHEN 'ALLOW' THEN '1' WHEN 'DISALLOW' THEN '0' ELSE 'N' END
 		WHERE routineid = r AND (sysroutineversions.version = zosalterversion.version OR zosalterversion.version IS NULL AND active = 'Y');

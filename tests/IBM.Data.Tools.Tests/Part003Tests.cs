@@ -1,7 +1,7 @@
 // Part 003: the Server Explorer commands. Their start is the extension list (each node id names
 // the 003 class whose Click_ handlers the command handler calls); a z/OS procedure's versions
-// folder, and the procedure as its node's commands read it; a result set's definition; the rules
-// the commands rest on: the XML schema's file (View) and its sample document
+// folder, the drop of a version, and the procedure as its node's commands read it; a result set's
+// definition; the rules the commands rest on: the XML schema's file (View) and its sample document
 // (Generate Sample).
 using System;
 using System.Collections.Generic;
@@ -75,6 +75,19 @@ namespace IBM.Data.Tools.Tests
 
 			DataRow v2 = Assert.Single(versions.Rows.Cast<DataRow>());
 			Assert.Equal(new[] { "V2", "P003V", "P003V", "0" }, new[] { v2["VERSION"], v2["Routine"], v2["SPECIFICNAME"], v2["DEBUG_MODE"] });
+		}
+
+		// Delete on a z/OS procedure's version other than the active one (J35) drops it from the server.
+		[Fact]
+		public void AZOSProceduresOtherVersionIsDropped()
+		{
+			VSConnection zos = ToolsConnection(";ServerType=DB2");
+			new DB2Command("CREATE OR REPLACE PROCEDURE DB2INST1.P003D (IN A INTEGER) VERSION V1 LANGUAGE SQL BEGIN END", (DB2Connection)zos.DbConnectionInst).ExecuteNonQuery();
+			new DB2Command("INSERT INTO SYSIBM.SYSROUTINEVERSIONS (ROUTINEID, VERSION) SELECT ROUTINEID, 'V2' FROM SYSIBM.SYSROUTINES WHERE NAME = 'P003D'", (DB2Connection)zos.DbConnectionInst).ExecuteNonQuery();
+
+			zos.ProceduresFolderProvider.ExecuteDropObject("DB2INST1", "P003D", "V2");
+
+			Assert.Empty(((AdoDotNetDataTableReader)MExtensionFactory.Enumerate("ProcedureVersion", zos, new object[] { "DB2INST1", "P003D" }, null, new object[] { "ProcedureVersions" })).InnerDataTable.Rows);
 		}
 
 		[Fact]

@@ -2,7 +2,8 @@
 // view: the columns a key, an index or a trigger takes (ColumnsSelectorWidget), as the views keep
 // them in the model and the DDL is generated from them, and each identifier's own privileges
 // (PrivilegesWidget); the keys view's foreign key widget; the texts of a designer's property
-// grid. The widgets run in a window, as in the views, so their buttons click.
+// grid; a table's data view, which writes its edited rows back. The widgets run in a window, as in
+// the views, so their buttons click.
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -182,6 +183,42 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.Equal(0, foreignKeys.dB2ColumnGridWidget3.Count);
 			Assert.NotNull(foreignKeys.GetXmlNodeRelative("LIST_OF_FOREIGN_KEYS"));
+		}
+
+		// The data view of a table (Show Data, J36): an edited cell is written to the table, and
+		// the view reads the table again on Refresh.
+		[Fact]
+		public void TheDataViewOfATableSavesAnEditedCellAndShowsItAfterARefresh()
+		{
+			VSConnection connection = Connection();
+			foreach (string sql in new[] { "CREATE TABLE IF NOT EXISTS DB2INST1.P022DATA (ID INTEGER NOT NULL PRIMARY KEY, NAME VARCHAR(20))",
+				"DELETE FROM DB2INST1.P022DATA", "INSERT INTO DB2INST1.P022DATA VALUES (1, 'Abel'), (2, 'Dorn')" })
+				connection.CreateCommand(sql, CommandType.Text).ExecuteCommand();
+			DataTable rows = connection.CreateCommand("SELECT * FROM DB2INST1.P022DATA ORDER BY ID", CommandType.Text).GetDataTable();
+			IBMVSDesigner designer = new IBMVSDesigner();
+			IBM.Data.Tools.GUI.Designers.DataView.DataViewMainView view = new IBM.Data.Tools.GUI.Designers.DataView.DataViewMainView();
+			view.ParentDesigner = designer;
+			// As Show Data on a table hands them: the rows, TABLE, its schema and name, the last
+			// command it ran (the XML schemas' query), the connection's name and the connection.
+			designer.UserData = new object[] { rows, "TABLE", "DB2INST1", "P022DATA", connection.CreateCommand("SELECT 1 FROM SYSCAT.XSROBJECTS", CommandType.Text), "SAMPLE", connection };
+			view.RefreshViewData();
+
+			rows.Rows[1]["NAME"] = "Lutz";
+			// The output pane the save reports to (Visual Studio's, which the test has none of).
+			IBM.Data.Tools.Provider.Package.Common.VSServiceProvider.OutputManagerInst = (IBM.Data.Tools.Task.Common.OutputManager)
+				System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(IBM.Data.Tools.Task.Common.OutputManager));
+			try
+			{
+				Assert.True(view.SaveData());
+			}
+			finally
+			{
+				IBM.Data.Tools.Provider.Package.Common.VSServiceProvider.OutputManagerInst = null;
+			}
+			view.RefreshData();
+
+			Assert.Equal("Lutz", connection.CreateCommand("SELECT NAME FROM DB2INST1.P022DATA WHERE ID = 2", CommandType.Text).GetDataTable().Rows[0][0]);
+			Assert.Equal(new object[] { "Abel", "Lutz" }, view.DataGrid.DataSource.Rows.Cast<DataRow>().OrderBy(r => r["ID"]).Select(r => r["NAME"]).ToArray());
 		}
 
 		// The function designer's parameter grid shows the message file's text for the category,

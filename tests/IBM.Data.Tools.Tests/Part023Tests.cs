@@ -1,7 +1,8 @@
 // Part 023: Server Explorer's folders of each platform's connection class, listed as the provider's
 // enumerator lists them (J29, J32; the enumerator itself asks the shell's DTE: examples/VsHost's
 // provider-objects and informix-objects jobs run it), the rules the listings rest on, the grant
-// and revoke script of a table's privileges the designers save, and a web service function's SOAP call.
+// and revoke script of a table's privileges the designers save, a web service function's SOAP call,
+// and the web method that decomposes a document by an annotated XML schema.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -146,6 +147,26 @@ namespace IBM.Data.Tools.Tests
 			Assert.Contains("'http://vf/calc/VfAdd'", ddl);
 			Assert.Contains("<VfAdd xmlns=\"http://vf/calc\">", ddl);
 			Assert.DoesNotContain("tempuri", ddl);
+		}
+
+		// Generate Web Method on an annotated XML schema (J55): the decomposition procedure's web
+		// method, Shred, takes the procedure's parameters (the document among them).
+		[Fact]
+		public void TheDecompositionWebMethodTakesTheProceduresParameters()
+		{
+			DB2Connection conn = new DB2Connection(ConnectionString);
+			conn.Open();
+			DB2DataAdapter adapter = new DB2DataAdapter(new DB2Command("SYSPROC.XDBDECOMPXML", conn) { CommandType = CommandType.StoredProcedure });
+			DB2CommandBuilder.DeriveParameters(adapter.SelectCommand);
+			System.CodeDom.CodeTypeDeclaration generated = new System.CodeDom.CodeTypeDeclaration();
+			object[] args = { adapter, "SYSPROC_XDBDECOMPXML", true, generated, "DB2INST1^1", "P023X" };
+
+			// As DeployXSRWebService has it generate the class (DB2MSWebService is the assembly's own).
+			typeof(VSConnection).Assembly.GetType("IBM.Data.Tools.WebService.DB2.DB2MSWebService").GetMethod("codeGenMethod").Invoke(null, args);
+
+			System.CodeDom.CodeMemberMethod shred = Assert.Single(((System.CodeDom.CodeTypeDeclaration)args[3]).Members.OfType<System.CodeDom.CodeMemberMethod>());
+			Assert.Equal("Shred", shred.Name);
+			Assert.Contains("XMLDOC_param", shred.Parameters.Cast<System.CodeDom.CodeParameterDeclarationExpression>().Select(p => p.Name));
 		}
 
 		private static Privilege Grantee(string name, string select, string insert)

@@ -1,7 +1,8 @@
 // Part 025: the provider's start (its object factory, a data connection to the DB2 server through
 // it, its identifier services and data source information, Informix's too), the state of Server
-// Explorer's node commands in its command handler, and the rules they rest on (the server platform
-// that picks the connection class, the message strings with their inserts).
+// Explorer's node commands in its command handler, the web service tasks, a table function's run
+// command, and the rules they rest on (the server platform that picks the connection class, the
+// message strings with their inserts).
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -115,7 +116,7 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
-		public void AWebServiceDeployedOnTheEnabledDatabaseIsRedeployedAndRemovedByTheGroupAndFileOfItsUrl()
+		public void AWebServiceDeployedOnTheEnabledDatabaseIsRedeployedAndRemovedByTheGroupAndFileOfItsUrlEachTaskCompleting()
 		{
 			string connectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
 				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
@@ -131,8 +132,12 @@ namespace IBM.Data.Tools.Tests
 			Task.Common.TaskServerDataAccess server = new Task.Common.TaskServerDataAccess();
 			Task.Common.TaskManager manager = Task.Common.TaskManager.createTaskManager();
 			string error;
+			// Each task completes, as the task manager and the host waiting on it are told.
+			int completed = 0;
+			Task.Common.Task.TaskCompletedHandler complete = (sender, e) => ++completed > 0;
 
 			Task.Common.TaskDeployWebService deploy = server.createTaskDeployWS("P025_STAFF", "<DADX/>", connection, server, manager);
+			deploy.TaskCompletedEvent += complete;
 			deploy.RunSync(out error);
 			Assert.Null(error);
 			string file, group;
@@ -141,11 +146,34 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal("SAMPLE", group);
 
 			Task.Common.TaskReplaceWebService replace = server.createTaskReplaceWS(file, "<DADX></DADX>", group, connection, server, manager);
+			replace.TaskCompletedEvent += complete;
 			replace.RunSync(out error);
 			Assert.Null(error);
 			Assert.Equal(deploy.URL, replace.URL);
-			server.createTaskRemoveWS(file, group, connection, server, manager).RunSync(out error);
+			Task.Common.TaskRemoveWebService remove = server.createTaskRemoveWS(file, group, connection, server, manager);
+			remove.TaskCompletedEvent += complete;
+			remove.RunSync(out error);
 			Assert.Null(error);
+			Assert.Equal(3, completed);
+		}
+
+		// Show Data on a table function (J37) runs it as a table reference: its rows come back as
+		// its columns, its CHAR parameter's value whole.
+		[Fact]
+		public void ATableFunctionsRunCommandGivesItsRowsAsItsColumns()
+		{
+			IBM.Data.DB2.DB2Connection db2 = new IBM.Data.DB2.DB2Connection(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			db2.Open();
+			new IBM.Data.DB2.DB2Command("CREATE OR REPLACE FUNCTION DB2INST1.P025TF (PCODE CHAR(3)) RETURNS TABLE (CODE CHAR(3), N INTEGER) SPECIFIC P025TF_S"
+				+ " F1: BEGIN ATOMIC RETURN SELECT PCODE, 7 FROM SYSIBM.SYSDUMMY1; END", db2).ExecuteNonQuery();
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db2);
+
+			VSCommand run = connection.FuncFolderProvider.GetRunRoutineCmdTableUDF("DB2INST1", "P025TF_S", "P025TF");
+			run.DbCommandInst.Parameters[0].Value = "A01";
+			DataRow row = Assert.Single(run.GetDataTable().Rows.Cast<DataRow>());
+
+			Assert.Equal(new object[] { "A01", 7 }, row.ItemArray);
 		}
 
 		[Fact]

@@ -3,10 +3,10 @@
 // an SQL PL body: labels, BEGIN ATOMIC, DECLARE variables, cursors WITH RETURN and handlers, SET,
 // RETURN, RETURNS TABLE), statements naming a routine by its specific name (DROP/GRANT/REVOKE/COMMENT
 // ON SPECIFIC), COMMENT ON TABLE for a view, DROP XSROBJECT, XQUERY, z/OS's procedure versions
-// (ALTER PROCEDURE ... ACTIVATE VERSION, ALTER [ACTIVE] VERSION ... DEBUG MODE, ADD VERSION),
-// triggers (CREATE, DROP, COMMENT ON TRIGGER) and indexes as the index wizard writes them (CREATE
-// INDEX schema.name ... PCTFREE, CLUSTER, GRANT CONTROL ON INDEX). Each is turned into PostgreSQL
-// statements of the same effect, over what db2routines.sql (and zoscatalog.sql) keep.
+// (ALTER PROCEDURE ... ACTIVATE VERSION, DROP VERSION, ALTER [ACTIVE] VERSION ... DEBUG MODE, ADD
+// VERSION), triggers (CREATE, DROP, COMMENT ON TRIGGER) and indexes as the index wizard writes them
+// (CREATE INDEX schema.name ... PCTFREE, CLUSTER, GRANT CONTROL ON INDEX). Each is turned into
+// PostgreSQL statements of the same effect, over what db2routines.sql (and zoscatalog.sql) keep.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -98,9 +98,9 @@ namespace IBM.Data.StandIn
 		}
 
 		/// <summary>
-		/// ALTER PROCEDURE name ACTIVATE VERSION v | ALTER VERSION v | ALTER ACTIVE VERSION, then
-		/// {ALLOW|DISALLOW|DISABLE} DEBUG MODE | ADD VERSION v (parameters) options body  ->  the z/OS
-		/// catalog's versions change (an added version runs the routine's one body).
+		/// ALTER PROCEDURE name ACTIVATE VERSION v | DROP VERSION v | ALTER VERSION v | ALTER ACTIVE
+		/// VERSION, then {ALLOW|DISALLOW|DISABLE} DEBUG MODE | ADD VERSION v (parameters) options body
+		/// ->  the z/OS catalog's versions change (an added version runs the routine's one body).
 		/// </summary>
 		private static string Version(List<Token> t, int procedure)
 		{
@@ -117,6 +117,11 @@ namespace IBM.Data.StandIn
 			{
 				version = Part(t[Next(t, Next(t, i))]);
 				action = "ADD";
+			}
+			else if (SqlText.IsWord(t, i, "DROP") && SqlText.IsWord(t, Next(t, i), "VERSION"))
+			{
+				version = Part(t[Next(t, Next(t, i))]);
+				action = "DROP";
 			}
 			else if (SqlText.IsWord(t, i, "ALTER"))
 			{

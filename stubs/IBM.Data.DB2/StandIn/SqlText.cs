@@ -511,12 +511,17 @@ namespace IBM.Data.StandIn
 					return i;
 				}
 			}
-			// TABLE (fullselect) as a table reference  ->  (fullselect)
-			if (u == "TABLE" && query && j >= 0 && t[j].Kind == 'p' && t[j].Text == "(" && IsWord(t, Next(t, j), "SELECT"))
+			// TABLE (fullselect) as a table reference  ->  (fullselect); TABLE (function call)  ->
+			// ROWS FROM (function call)
+			if (u == "TABLE" && query && j >= 0 && t[j].Kind == 'p' && t[j].Text == "(")
 			{
 				int p = PrevWord(t, i);
 				if (IsWord(t, p, "JOIN") || IsWord(t, p, "FROM") || p >= 0 && t[p].Kind == 'p' && t[p].Text == ",")
+				{
+					if (!IsWord(t, Next(t, j), "SELECT"))
+						sb.Append("ROWS FROM");
 					return i;
+				}
 			}
 			// TRIM(L|T|B chars FROM ...)  ->  TRIM(LEADING|TRAILING|BOTH ...)
 			if ((u == "L" || u == "T" || u == "B") && i > 1 && t[PrevWord(t, i)].Kind == 'p' && t[PrevWord(t, i)].Text == "(" && IsWord(t, PrevWord(t, PrevWord(t, i)), "TRIM"))

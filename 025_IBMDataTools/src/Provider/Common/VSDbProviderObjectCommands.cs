@@ -209,6 +209,11 @@ namespace IBM.Data.Tools.Provider.Common
       return false;
     }
 
+    public virtual bool DeployIBMWebService(string schemaName, string uniqueName, string specificName, string functionType)
+    {
+      return false;
+    }
+
     public virtual bool DeployIBMWebService(string schemaName, string uniqueName, DbCommand cmd)
     {
       return false;

@@ -126,6 +126,8 @@ namespace IBM.Data.Tools.Task.Common
                 conn.VsProviderInst.SetupParams_IBMWSStartApp(ref vsCmdInst);
                 vsCmdInst.ExecuteCommand();
             }
+            completionCode = StringUtil.bIsStringValid(url) ? (int)TaskCompletionCode.SUCCESS : (int)TaskCompletionCode.FAIL;
+            NotifyCompleted(completionCode);
 
             // This always returns null. The deployed address is available through URL.
             return null;

@@ -89,6 +89,8 @@ namespace IBM.Data.Tools.Task.Common
                     VSServiceProvider.OutputManagerInst.AddMessage(errorMessage);
                 }
             }
+            completionCode = outRc == 0 ? (int)TaskCompletionCode.SUCCESS : (int)TaskCompletionCode.FAIL;
+            NotifyCompleted(completionCode);
             return null;
         }
     }

@@ -91,6 +91,8 @@ namespace IBM.Data.Tools.Task.Common
                 tmpVsConn.VsProviderInst.SetupParams_IBMWSStartApp(ref vsCmdInst);
                 vsCmdInst.ExecuteCommand();
             }
+            completionCode = StringUtil.bIsStringValid(url) ? (int)TaskCompletionCode.SUCCESS : (int)TaskCompletionCode.FAIL;
+            NotifyCompleted(completionCode);
             return null;
             
         }

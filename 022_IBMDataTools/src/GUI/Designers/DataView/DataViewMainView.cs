@@ -17,9 +17,9 @@ namespace IBM.Data.Tools.GUI.Designers.DataView
 	/// or a routine's result, in a grid with the update, delete, cancel, refresh, import and export
 	/// buttons (VSDataView). The designer's user data gives, by position: 0 the rows (DataTable or
 	/// DataSet), 1 the object kind ("TABLE" or "PROC"), 2 the schema, 3 the name, 4 the select
-	/// command, 6 the connection and, for tables and views, 8 the XML schema repository objects.
-	/// Routine results are shown read-only; a table's changes are written back through a data
-	/// adapter on the select command.
+	/// command (a routine's), 6 the connection and, for tables and views, 8 the XML schema
+	/// repository objects. Routine results are shown read-only; a table's changes are written back,
+	/// and its rows read again, through the connection's tables provider.
 	/// </summary>
 	[System.Reflection.Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = false)]
 	public class DataViewMainView : IBMVSDesignerView
@@ -220,10 +220,12 @@ namespace IBM.Data.Tools.GUI.Designers.DataView
 				return true;
 			try
 			{
-				VSDataAdapter vsAdapter = m_vsConn.CreateDataAdapter(m_selectCmd);
-				DbDataAdapter adapter = vsAdapter.DbDataAdapterInst;
-				DB2CommandBuilder builder = new DB2CommandBuilder(adapter as DB2DataAdapter);
-				adapter.Update(m_table);
+				// The update task leaves the changes pending when it fails.
+				DataSet changes = new DataSet();
+				changes.Tables.Add(m_table.GetChanges());
+				m_vsConn.TablesFolderProvider.UpdateTable(m_schemaName, m_objectName, changes);
+				if (changes.HasChanges())
+					return false;
 				m_table.AcceptChanges();
 				IBMVSDesigner.WriteOutput(CNLS.loadString("DATA_VIEW_TITLE") + ": " + m_schemaName + "." + m_objectName);
 			}
@@ -240,7 +242,8 @@ namespace IBM.Data.Tools.GUI.Designers.DataView
 		}
 
 		/// <summary>
-		/// Reads the rows again with the select command; pending changes are lost.
+		/// Reads the rows again (a table's through the tables provider, a routine's result with
+		/// its command); pending changes are lost.
 		/// </summary>
 		public void RefreshData()
 		{
@@ -248,7 +251,7 @@ namespace IBM.Data.Tools.GUI.Designers.DataView
 				return;
 			try
 			{
-				m_table = m_selectCmd.GetDataTable();
+				m_table = m_readOnly ? m_selectCmd.GetDataTable() : m_vsConn.TablesFolderProvider.ExecuteTable(m_schemaName, m_objectName);
 				this.DataGrid.DataSource = m_table;
 			}
 			catch (Exception e)

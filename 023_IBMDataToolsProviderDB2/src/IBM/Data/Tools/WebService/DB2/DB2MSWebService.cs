@@ -1240,10 +1240,27 @@ namespace IBM.Data.Tools.WebService.DB2
                 // Handle returns
                 if (daInst.SelectCommand.CommandType == CommandType.StoredProcedure)
                 {
-                    // remove return parameter from select command parameter as it is already
-                    // there is method return parameter
-                    DB2Parameter oRetParam = daInst.SelectCommand.Parameters["RETURN"];
-                    daInst.SelectCommand.Parameters.Remove(oRetParam);
+                    try
+                    {
+                        // remove return parameter from select command parameter as it is already
+                        // there is method return parameter
+                        DB2Parameter oRetParam = daInst.SelectCommand.Parameters["RETURN"];
+                        daInst.SelectCommand.Parameters.Remove(oRetParam);
+                    }
+                    catch
+                    {
+                        try
+                        {
+                            // As codeGenSelect does: without a parameter named "RETURN", a leading
+                            // ReturnValue parameter is removed instead.
+                            DB2Parameter firstParam = daInst.SelectCommand.Parameters[0];
+                            if (firstParam.Direction == ParameterDirection.ReturnValue)
+                            {
+                                daInst.SelectCommand.Parameters.Remove(firstParam);
+                            }
+                        }
+                        catch { } // No return param.
+                    }
                 }
 
                 methodName = "Shred";
