@@ -4,10 +4,10 @@
 // RETURN, RETURNS TABLE), statements naming a routine by its specific name (DROP/GRANT/REVOKE/COMMENT
 // ON SPECIFIC) or by its signature (COMMENT ON PROCEDURE/FUNCTION name(types)), COMMENT ON TABLE for a
 // view, COMMENT ON a table's columns, DROP and COMMENT ON XSROBJECT, XQUERY, z/OS's procedure versions
-// (ALTER PROCEDURE ... ACTIVATE VERSION, ALTER [ACTIVE] VERSION ... DEBUG MODE, ADD VERSION),
-// triggers (CREATE, DROP, COMMENT ON TRIGGER) and indexes as the index wizard writes them (CREATE
-// INDEX schema.name ... PCTFREE, CLUSTER, GRANT CONTROL ON INDEX). Each is turned into PostgreSQL
-// statements of the same effect, over what db2routines.sql (and zoscatalog.sql) keep.
+// (ALTER PROCEDURE ... ACTIVATE VERSION, DROP VERSION, ALTER [ACTIVE] VERSION ... DEBUG MODE, ADD
+// VERSION), triggers (CREATE, DROP, COMMENT ON TRIGGER) and indexes as the index wizard writes them
+// (CREATE INDEX schema.name ... PCTFREE, CLUSTER, GRANT CONTROL ON INDEX). Each is turned into
+// PostgreSQL statements of the same effect, over what db2routines.sql (and zoscatalog.sql) keep.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -151,9 +151,9 @@ namespace IBM.Data.StandIn
 		}
 
 		/// <summary>
-		/// ALTER PROCEDURE name ACTIVATE VERSION v | ALTER VERSION v | ALTER ACTIVE VERSION, then
-		/// {ALLOW|DISALLOW|DISABLE} DEBUG MODE | ADD VERSION v (parameters) options body  ->  the z/OS
-		/// catalog's versions change (an added version runs the routine's one body).
+		/// ALTER PROCEDURE name ACTIVATE VERSION v | DROP VERSION v | ALTER VERSION v | ALTER ACTIVE
+		/// VERSION, then {ALLOW|DISALLOW|DISABLE} DEBUG MODE | ADD VERSION v (parameters) options body
+		/// ->  the z/OS catalog's versions change (an added version runs the routine's one body).
 		/// </summary>
 		private static string Version(List<Token> t, int procedure)
 		{
@@ -170,6 +170,11 @@ namespace IBM.Data.StandIn
 			{
 				version = Part(t[Next(t, Next(t, i))]);
 				action = "ADD";
+			}
+			else if (SqlText.IsWord(t, i, "DROP") && SqlText.IsWord(t, Next(t, i), "VERSION"))
+			{
+				version = Part(t[Next(t, Next(t, i))]);
+				action = "DROP";
 			}
 			else if (SqlText.IsWord(t, i, "ALTER"))
 			{
