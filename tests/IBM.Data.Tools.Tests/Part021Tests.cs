@@ -139,21 +139,22 @@ namespace IBM.Data.Tools.Tests
 			DB2Connection db = new DB2Connection(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
 				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
 			db.Open();
+			new DB2Command("CREATE SCHEMA IF NOT EXISTS T021S", db).ExecuteNonQuery();
 			try
 			{
-				new DB2Command("DROP TABLE DB2INST1.T021I", db).ExecuteNonQuery();
+				new DB2Command("DROP TABLE T021S.T021I", db).ExecuteNonQuery();
 			}
 			catch (DB2Exception)
 			{
 			}
-			new DB2Command("CREATE TABLE DB2INST1.T021I (ID INTEGER, NAME VARCHAR(20))", db).ExecuteNonQuery();
+			new DB2Command("CREATE TABLE T021S.T021I (ID INTEGER, NAME VARCHAR(20))", db).ExecuteNonQuery();
 			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db);
 			connection.AddConnection(new FilterInfo());
 			// The index and trigger wizards' table schema box, on the connection Server Explorer has
-			// open (the add-in's cache holds no tables of it yet).
+			// open (the add-in's cache holds no tables of the schema yet: no other test lists it).
 			db2vcmui.gui.DB2SchemaConnComboBox schemas = new db2vcmui.gui.DB2SchemaConnComboBox();
 			schemas.PopulateTheSchemaComboBox(connection.GetXml());
-			schemas.DB2SchemaName = "DB2INST1";
+			schemas.DB2SchemaName = "T021S";
 
 			db2vcmui.gui.TableObject table = schemas.GetVSSchemaTables(connection).Values.Cast<db2vcmui.gui.TableObject>().Single(t => t.Name.Trim('"') == "T021I");
 
