@@ -196,9 +196,6 @@ namespace IBM.Data.Tools.Debugger.Visualizers
         /// </summary>
         public static string getImageSourceLocation()
         {
-            string sysDirPath = Environment.SystemDirectory;
-            string temp_src = sysDirPath.Substring(0, 3);
-
             string location = FileUtil.getAppDataLocation();
             if (location == null || location.Length == 0)
             {
