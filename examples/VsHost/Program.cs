@@ -565,7 +565,8 @@ namespace VsHost
                 IBM.Data.DB2.DB2Command command = new IBM.Data.DB2.DB2Command("SELECT SPECIFICNAME FROM SYSCAT.ROUTINES WHERE ROUTINESCHEMA = ? AND ROUTINENAME = ?", connection);
                 command.Parameters.Add(new IBM.Data.DB2.DB2Parameter { Value = name[0] });
                 command.Parameters.Add(new IBM.Data.DB2.DB2Parameter { Value = name[1] });
-                specific = ((string)command.ExecuteScalar()).Trim();
+                // None for a routine the server does not have: the helper answers for it.
+                specific = ((string)command.ExecuteScalar())?.Trim();
             }
             helper.GetFileNameAndLineRangeByRoutine(ConnectionString, "IBM.Data.DB2", "", "", "", out file, out start, out end);
             uint rc = helper.GetFileNameAndLineRangeByRoutine(ConnectionString, "IBM.Data.DB2", name[0], name[1], specific, out file, out start, out end);
