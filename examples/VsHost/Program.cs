@@ -639,7 +639,7 @@ namespace VsHost
         /// session on the routine (SCHEMA.NAME) on the DB2 connection, its callbacks told; once the
         /// session is up, the routine run as the launch's runner does (on its own connection, which
         /// joins the session; its parameters as the run options dialog reads them, with no values),
-        /// each stop run on, until the session ends (or a minute has passed).
+        /// each stop stepped over (line by line), until the session ends (or a minute has passed).
         /// </summary>
         private static string Router(IBM.Data.Tools.db2psmd.IRouterFactory routers, string routine)
         {
@@ -705,8 +705,8 @@ namespace VsHost
             public IBM.Data.Tools.db2psmd.IRouter Router;
 
             private static void Tell(string call, params object[] args) { Console.WriteLine("router: {0}({1})", call, string.Join(", ", args)); }
-            /// <summary>A stop told, the routine is run on (as Continue does).</summary>
-            private void RunOn() { Router.startCommandBatch(); Router.stepRun(); Router.endCommandBatch(); }
+            /// <summary>A stop told, the routine is run on to its next line (as Step Over does).</summary>
+            private void RunOn() { Router.startCommandBatch(); Router.stepOver(); Router.endCommandBatch(); }
             public void outputDebugString(string message) { Console.Write("router: debug output: " + message); }
             public void atSessionStart() { Tell("atSessionStart"); Started.Set(); }
             public void atSessionEnd() { Tell("atSessionEnd"); Ended.Set(); }

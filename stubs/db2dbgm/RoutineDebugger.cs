@@ -26,6 +26,7 @@ namespace Db2Dbgm
         private int session;
         private volatile bool stopping;
         private bool attached;
+        private Tuple<string, int> stoppedAt;
         private readonly ManualResetEvent watching = new ManualResetEvent(false);
 
         public RoutineDebugger(string server, int connection, Client client)
@@ -181,7 +182,8 @@ namespace Db2Dbgm
 
         /// <summary>
         /// Sets the client's breakpoints on the debugger (and drops those it removed), then moves
-        /// the routine on with the debugger call given and reports where it stops.
+        /// the routine on with the debugger call given and reports where it stops. A step goes on
+        /// to another line (the server's form of a source line can hold more than one statement).
         /// </summary>
         private void Resume(string call)
         {
@@ -189,7 +191,9 @@ namespace Db2Dbgm
             Tuple<string, int> frame;
             try
             {
-                frame = Frame("SELECT * FROM " + call + "(@s)");
+                do
+                    frame = Frame("SELECT * FROM " + call + "(@s)");
+                while (call != "pldbg_continue" && frame != null && frame.Equals(stoppedAt));
             }
             catch (PostgresException)
             {
@@ -249,6 +253,7 @@ namespace Db2Dbgm
         /// </summary>
         private void Stopped(Tuple<string, int> frame, bool moved, bool run)
         {
+            stoppedAt = frame ?? stoppedAt;
             if (moved && frame == null)
             {
                 attached = false;
@@ -288,7 +293,10 @@ namespace Db2Dbgm
                     report.Append("<AtBreakPt" + Client.Attribute("bid", bid) + "/>");
             }
             List<byte> binary = new List<byte>();
-            using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT name, varclass, linenumber, isconst, dtype, value FROM pldbg_get_variables(@s)", db))
+            // The routine's own variables, with DB2's type names: not the cursors' variables and
+            // result sets' parameters (refcursor) the server's form of the routine adds.
+            using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT name, varclass, linenumber, isconst, sysibm.db2typename(dtype), value FROM pldbg_get_variables(@s) "
+                + "WHERE dtype <> CAST('refcursor' AS regtype)", db))
             {
                 cmd.Parameters.AddWithValue("s", session);
                 using (NpgsqlDataReader r = cmd.ExecuteReader())

@@ -122,7 +122,8 @@ namespace IBM.Data.Tools.Tests
 			using (DB2Connection conn = new DB2Connection(cs))
 			{
 				conn.Open();
-				new DB2Command("CREATE OR REPLACE PROCEDURE P016PSMD(IN A INTEGER, INOUT B INTEGER) LANGUAGE plpgsql AS $$ BEGIN\n B := A + 1;\n B := B * 2;\nEND $$", conn).ExecuteNonQuery();
+				// As the designers write it: the stops are on the source's lines.
+				new DB2Command("CREATE OR REPLACE PROCEDURE P016PSMD(IN A INTEGER, INOUT B INTEGER)\nLANGUAGE SQL\nP1: BEGIN\n DECLARE C INTEGER DEFAULT 2;\n SET B = A + 1;\n SET B = B * C;\nEND P1", conn).ExecuteNonQuery();
 			}
 			// The settings the v8 launch hands the engine: the DB2 8 connection and the session's ID.
 			DebuggingSettings settings = new DebuggingSettings();
@@ -143,12 +144,12 @@ namespace IBM.Data.Tools.Tests
 				join.Parameters["SESSIONID"].Value = leave.Parameters["SESSIONID"].Value = (double)session;
 				join.ExecuteNonQuery();
 				System.Threading.Tasks.Task call = System.Threading.Tasks.Task.Run(() => new DB2Command("CALL P016PSMD(1, NULL)", runner).ExecuteNonQuery());
-				engine.WaitFor("line 2");
+				engine.WaitFor("line 5");
 				router.startCommandBatch();
-				router.addLineBreakPoint(engine.Rid, 1, true, 3, 0, 0);
+				router.addLineBreakPoint(engine.Rid, 1, true, 6, 0, 0);
 				router.stepRun();
 				router.endCommandBatch();
-				engine.WaitFor("breakpoint 1 line 3");
+				engine.WaitFor("breakpoint 1 line 6");
 				lock (engine.Calls)
 					Assert.Equal("2", engine.Values["b"]);
 				router.startCommandBatch();
@@ -160,7 +161,7 @@ namespace IBM.Data.Tools.Tests
 			}
 			router.shutdown(false);
 
-			Assert.Equal(new[] { "start", "routine DB2INST1.P016PSMD SP", "line 2", "breakpoint 1 line 3", "end" }, engine.Calls);
+			Assert.Equal(new[] { "start", "routine DB2INST1.P016PSMD SP", "line 5", "breakpoint 1 line 6", "end" }, engine.Calls);
 		}
 
 		[Fact]

@@ -371,7 +371,7 @@ namespace IBM.Data.StandIn
 			pg.Append("CREATE ").Append(procedure ? "PROCEDURE " : "FUNCTION ").Append(routine).Append('(').Append(parameters).Append(")\n");
 			if (returns != null)
 				pg.Append("RETURNS ").Append(returns).Append('\n');
-			pg.Append("LANGUAGE plpgsql AS $db2$\n#variable_conflict use_column\n").Append(plpgsql).Append("\n$db2$;\n");
+			pg.Append("LANGUAGE plpgsql AS $db2$#variable_conflict use_column ").Append(plpgsql).Append("\n$db2$;\n");
 			pg.Append("CALL sysibm.db2routinesource(").Append(Literal(routine + "(" + signature + ")")).Append(", ").Append(Value(specific))
 				.Append(", ").Append(Literal(sql)).Append(", ").Append(Offset(t, body)).Append(", ").Append(Value(version)).Append(')');
 			if (clr)
@@ -383,18 +383,23 @@ namespace IBM.Data.StandIn
 		/// <summary>
 		/// The PL/pgSQL block of an SQL body: [label:] BEGIN [ATOMIC] declarations statements END
 		/// [label], or a single statement (RETURN ...). The cursors WITH RETURN it declares are added
-		/// to cursors (their variables' names, which are also the portals' names).
+		/// to cursors (their variables' names, which are also the portals' names). Each declaration
+		/// and statement is on the line it has in the statement (the block's line 1 the statement's),
+		/// so that the debugger's lines are the source's.
 		/// </summary>
 		private static string Body(List<Token> t, int i, bool procedure, bool table, List<string> cursors)
 		{
+			StringBuilder block = new StringBuilder();
+			Pad(block, t, i);
 			string label = null;
 			int colon = Next(t, i);
 			if (t[i].Kind == 'w' && colon >= 0 && Is(t[colon], ":"))
 			{
 				label = t[i].Text;
+				block.Append("<<").Append(label).Append(">> ");
 				i = Next(t, colon);
 			}
-			StringBuilder declarations = new StringBuilder();
+			block.Append("DECLARE ");
 			string handler = null, notFound = null;
 			bool sqlcode = false;
 			int end = t.Count;
@@ -435,7 +440,7 @@ namespace IBM.Data.StandIn
 							returned |= SqlText.IsWord(t, f, "RETURN");
 							f = Next(t, f);
 						}
-						declarations.Append(t[d].Text).Append(" CURSOR FOR ").Append(Text(t, Next(t, f), e)).Append(";\n");
+						Pad(block, t, d).Append(t[d].Text).Append(" CURSOR FOR ").Append(Text(t, Next(t, f), e)).Append("; ");
 						if (returned)
 							cursors.Add(Pg(t[d].Text).Trim('"'));
 					}
@@ -453,21 +458,30 @@ namespace IBM.Data.StandIn
 							type = Next(t, type);
 						}
 						foreach (string n in names)
-							declarations.Append(n).Append(' ').Append(Type(t, Next(t, type), e).Trim()).Append(";\n");
+							Pad(block, t, d).Append(n).Append(' ').Append(Type(t, Next(t, type), e).Trim()).Append("; ");
 					}
 					i = Next(t, e);
 				}
 			}
-			StringBuilder block = new StringBuilder();
-			if (label != null)
-				block.Append("<<").Append(label).Append(">>\n");
-			if (declarations.Length > 0)
-				block.Append("DECLARE\n").Append(declarations);
-			block.Append("BEGIN\n").Append(i < 0 || i >= end ? "" : Statements(t, i, end, cursors, notFound, procedure, table)).Append('\n');
+			block.Append("BEGIN ");
+			if (i >= 0 && i < end)
+				Pad(block, t, i).Append(Statements(t, i, end, cursors, notFound, procedure, table));
+			block.Append('\n');
 			if (handler != null)
 				block.Append("EXCEPTION\n").Append(sqlcode ? handler.Replace(" THEN\n", " THEN\nsqlcode := -1;\n") : handler);
 			block.Append("END").Append(label != null ? " " + label : "").Append(';');
 			return Pg(block.ToString());
+		}
+
+		/// <summary>New lines added to text (its line 1 the statement's) up to the line of token k.</summary>
+		private static StringBuilder Pad(StringBuilder text, List<Token> t, int k)
+		{
+			int line = 0, at = 0;
+			for (int j = 0; j < k && j < t.Count; j++)
+				line += t[j].Text.Split('\n').Length - 1;
+			foreach (char c in text.ToString())
+				at += c == '\n' ? 1 : 0;
+			return text.Append('\n', Math.Max(line - at, 0));
 		}
 
 		/// <summary>
