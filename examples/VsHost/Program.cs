@@ -577,7 +577,8 @@ namespace VsHost
                 IBM.Data.DB2.DB2Command command = new IBM.Data.DB2.DB2Command("SELECT SPECIFICNAME FROM SYSCAT.ROUTINES WHERE ROUTINESCHEMA = ? AND ROUTINENAME = ?", connection);
                 command.Parameters.Add(new IBM.Data.DB2.DB2Parameter { Value = name[0] });
                 command.Parameters.Add(new IBM.Data.DB2.DB2Parameter { Value = name[1] });
-                specific = ((string)command.ExecuteScalar()).Trim();
+                // None for a routine the server does not have: the helper answers for it.
+                specific = ((string)command.ExecuteScalar())?.Trim();
             }
             helper.GetFileNameAndLineRangeByRoutine(ConnectionString, "IBM.Data.DB2", "", "", "", out file, out start, out end);
             uint rc = helper.GetFileNameAndLineRangeByRoutine(ConnectionString, "IBM.Data.DB2", name[0], name[1], specific, out file, out start, out end);
@@ -650,7 +651,7 @@ namespace VsHost
         /// session on the routine (SCHEMA.NAME) on the DB2 connection, its callbacks told; once the
         /// session is up, the routine run as the launch's runner does (on its own connection, which
         /// joins the session; its parameters as the run options dialog reads them, with no values),
-        /// each stop run on, until the session ends (or a minute has passed).
+        /// each stop stepped over (line by line), until the session ends (or a minute has passed).
         /// </summary>
         private static string Router(IBM.Data.Tools.db2psmd.IRouterFactory routers, string routine)
         {
@@ -716,8 +717,8 @@ namespace VsHost
             public IBM.Data.Tools.db2psmd.IRouter Router;
 
             private static void Tell(string call, params object[] args) { Console.WriteLine("router: {0}({1})", call, string.Join(", ", args)); }
-            /// <summary>A stop told, the routine is run on (as Continue does).</summary>
-            private void RunOn() { Router.startCommandBatch(); Router.stepRun(); Router.endCommandBatch(); }
+            /// <summary>A stop told, the routine is run on to its next line (as Step Over does).</summary>
+            private void RunOn() { Router.startCommandBatch(); Router.stepOver(); Router.endCommandBatch(); }
             public void outputDebugString(string message) { Console.Write("router: debug output: " + message); }
             public void atSessionStart() { Tell("atSessionStart"); Started.Set(); }
             public void atSessionEnd() { Tell("atSessionEnd"); Ended.Set(); }
