@@ -215,14 +215,14 @@ namespace IBM.Data.Tools.Tests
 			Assert.NotNull(foreignKeys.GetXmlNodeRelative("LIST_OF_FOREIGN_KEYS"));
 		}
 
-		// The data view of a table (Show Data, J36): an edited cell is written to the table, and
-		// the view reads the table again on Refresh.
+		// The data view of a table (Show Data, J36): an edited cell is written to the table (its
+		// row updated, an XML column's too), and the view reads the table again on Refresh.
 		[Fact]
 		public void TheDataViewOfATableSavesAnEditedCellAndShowsItAfterARefresh()
 		{
 			VSConnection connection = Connection();
-			foreach (string sql in new[] { "CREATE TABLE IF NOT EXISTS DB2INST1.P022DATA (ID INTEGER NOT NULL PRIMARY KEY, NAME VARCHAR(20))",
-				"DELETE FROM DB2INST1.P022DATA", "INSERT INTO DB2INST1.P022DATA VALUES (1, 'Abel'), (2, 'Dorn')" })
+			foreach (string sql in new[] { "DROP TABLE IF EXISTS DB2INST1.P022DATA", "CREATE TABLE DB2INST1.P022DATA (ID INTEGER NOT NULL PRIMARY KEY, NAME VARCHAR(20), DOC XML)",
+				"INSERT INTO DB2INST1.P022DATA VALUES (1, 'Abel', '<n/>'), (2, 'Dorn', '<n/>')" })
 				connection.CreateCommand(sql, CommandType.Text).ExecuteCommand();
 			DataTable rows = connection.CreateCommand("SELECT * FROM DB2INST1.P022DATA ORDER BY ID", CommandType.Text).GetDataTable();
 			IBMVSDesigner designer = new IBMVSDesigner();
@@ -234,6 +234,7 @@ namespace IBM.Data.Tools.Tests
 			view.RefreshViewData();
 
 			rows.Rows[1]["NAME"] = "Lutz";
+			rows.Rows[1]["DOC"] = "<n>Lutz</n>";
 			// The output pane the save reports to (Visual Studio's, which the test has none of).
 			IBM.Data.Tools.Provider.Package.Common.VSServiceProvider.OutputManagerInst = (IBM.Data.Tools.Task.Common.OutputManager)
 				System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(IBM.Data.Tools.Task.Common.OutputManager));
@@ -247,7 +248,7 @@ namespace IBM.Data.Tools.Tests
 			}
 			view.RefreshData();
 
-			Assert.Equal("Lutz", connection.CreateCommand("SELECT NAME FROM DB2INST1.P022DATA WHERE ID = 2", CommandType.Text).GetDataTable().Rows[0][0]);
+			Assert.Equal(new object[] { 2, "Lutz", "<n>Lutz</n>" }, connection.CreateCommand("SELECT ID, NAME, CAST(DOC AS VARCHAR(20)) FROM DB2INST1.P022DATA WHERE ID = 2", CommandType.Text).GetDataTable().Rows[0].ItemArray);
 			Assert.Equal(new object[] { "Abel", "Lutz" }, view.DataGrid.DataSource.Rows.Cast<DataRow>().OrderBy(r => r["ID"]).Select(r => r["NAME"]).ToArray());
 		}
 

@@ -130,8 +130,9 @@ namespace IBM.Data.Tools.Provider.Common
         /// <summary>
         /// Builds a table from the reader row by row. XML columns become string columns marked with
         /// the extended property "xmldatatype" = "true". A cell that cannot be read is stored as
-        /// DBNull instead of failing the whole table. This overload leaves the reader open for the
-        /// caller to close.
+        /// DBNull instead of failing the whole table. As DataTable.Load does, the rows read are left
+        /// unchanged, so a save of the table's data updates only the rows edited. This overload
+        /// leaves the reader open for the caller to close.
         /// </summary>
         private DataTable createXmlDataTable(DbDataReader dr)
         {
@@ -173,6 +174,7 @@ namespace IBM.Data.Tools.Provider.Common
                     }
                 }
             }
+            dt.AcceptChanges();
             return dt;
         }
 
