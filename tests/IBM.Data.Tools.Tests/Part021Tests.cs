@@ -35,9 +35,10 @@ namespace IBM.Data.Tools.Tests
 			DB2Connection db = new DB2Connection(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
 				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
 			db.Open();
-			new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db).AddConnection(new FilterInfo());
-			VSCache.Model model = VSCache.Model.createMaster();
-			return model.GetConnectionInfoString(model.GetAllVSConnectionNames().First());
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db);
+			connection.AddConnection(new FilterInfo());
+			// This connection's: the cache also keeps those other tests have shown (z/OS's among them).
+			return VSCache.Model.createMaster().GetConnectionInfoString(connection.DataConn.ConnectionName);
 		}
 
 		/// <summary>The wizard with its pages made (as Launch does), not shown.</summary>

@@ -203,10 +203,10 @@ namespace IBM.Data.Tools.Tests
 			DB2Connection db = new DB2Connection(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
 				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
 			db.Open();
-			new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db).AddConnection(new FilterInfo());
-			VSCache.Model model = VSCache.Model.createMaster();
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db);
+			connection.AddConnection(new FilterInfo());
 			IBMVSWidgetManager view = new IBMVSWidgetManager();
-			view.Initialize("KEYS_VIEW_ROOT", model.GetConnectionInfoString(model.GetAllVSConnectionNames().First()), null);
+			view.Initialize("KEYS_VIEW_ROOT", VSCache.Model.createMaster().GetConnectionInfoString(connection.DataConn.ConnectionName), null);
 			LandaNex.DerivedForeignKeyWidget foreignKeys = new LandaNex.DerivedForeignKeyWidget();
 
 			foreignKeys.BecomeAChildOfManager(view, null, null);
