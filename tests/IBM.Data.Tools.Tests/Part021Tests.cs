@@ -150,9 +150,11 @@ namespace IBM.Data.Tools.Tests
 			}
 			new DB2Command("CREATE TABLE T021S.T021I (ID INTEGER, NAME VARCHAR(20))", db).ExecuteNonQuery();
 			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db);
+			// Shown the first time: the provider's cache holds no list another test read before.
+			VSCache.Model.createMaster().RemoveVSConnection(connection.GetConnGuid());
 			connection.AddConnection(new FilterInfo());
 			// The index and trigger wizards' table schema box, on the connection Server Explorer has
-			// open (the add-in's cache holds no tables of the schema yet: no other test lists it).
+			// open (the add-in's cache holds no tables of it yet).
 			db2vcmui.gui.DB2SchemaConnComboBox schemas = new db2vcmui.gui.DB2SchemaConnComboBox();
 			schemas.PopulateTheSchemaComboBox(connection.GetXml());
 			schemas.DB2SchemaName = "T021S";

@@ -42,7 +42,11 @@ namespace IBM.Data.Tools.Tests
 		{
 			DB2Connection conn = new DB2Connection(connectionString);
 			conn.Open();
-			return new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(conn);
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(conn);
+			// Listed afresh, as for a connection Server Explorer shows the first time: the provider's
+			// cache holds no lists another test read before this test's objects were made.
+			VSCache.Model.createMaster().RemoveVSConnection(connection.GetConnGuid());
+			return connection;
 		}
 
 		/// <summary>
