@@ -209,9 +209,13 @@ namespace IBM.Data.Tools.Provider.Common
       return false;
     }
 
+    /// <summary>
+    /// With the function's specific name, which finds its parameters; a provider that needs none
+    /// (Informix's) deploys by the name alone.
+    /// </summary>
     public virtual bool DeployIBMWebService(string schemaName, string uniqueName, string specificName, string functionType)
     {
-      return false;
+      return DeployIBMWebService(schemaName, uniqueName, functionType);
     }
 
     public virtual bool DeployIBMWebService(string schemaName, string uniqueName, DbCommand cmd)
