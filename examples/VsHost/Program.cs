@@ -730,7 +730,7 @@ namespace VsHost
             public void atBreakpoint(int session, string rid, int bid, int line, int code, string state) { Tell("atBreakpoint", session, rid, bid, line, code, state); RunOn(); }
             public void atException(int session, string rid, int line, int code, string state, string exception) { Tell("atException", session, rid, line, code, state, exception); }
             public void SessionTimeout() { Tell("SessionTimeout"); }
-            public void defineTextVariable(int session, string rid, int vid, string name, string scope, int line, IBM.Data.Tools.Debugger.Unified.VariableType type, int size, int scale) { Tell("defineTextVariable", rid, vid, name, type); }
+            public void defineTextVariable(int session, string rid, int vid, string name, string scope, int line, IBM.Data.Tools.Debugger.Unified.VariableType type, int size, int scale) { Tell("defineTextVariable", rid, vid, name, type, size, scale); }
             public void defineLargeTextVariable(int session, string rid, int vid, string name, string scope, int line, IBM.Data.Tools.Debugger.Unified.VariableType type, int size) { Tell("defineLargeTextVariable", rid, vid, name, type); }
             public void defineBitVariable(int session, string rid, int vid, string name, string scope, int line, IBM.Data.Tools.Debugger.Unified.VariableType type, int size) { Tell("defineBitVariable", rid, vid, name, type); }
             public void defineLargeBitVariable(int session, string rid, int vid, string name, string scope, int line, IBM.Data.Tools.Debugger.Unified.VariableType type, int size) { Tell("defineLargeBitVariable", rid, vid, name, type); }

@@ -250,7 +250,7 @@ namespace Db2Dbgm
             report.Append("<RoutineUpdates" + Attribute("rid", rid) + ">");
             foreach (XmlElement variable in stop.SelectNodes("VarDefine"))
                 report.Append("<TextVarDefine" + Attribute("tvid", VariableID(rid, variable.GetAttribute("vid"))) + Attribute("name", variable.GetAttribute("name")) + Attribute("scope", variable.GetAttribute("scope"))
-                    + Attribute("line", variable.GetAttribute("line")) + Attribute("type", variable.GetAttribute("type")) + Attribute("size", variable.GetAttribute("size")) + "/>");
+                    + Attribute("line", variable.GetAttribute("line")) + Attribute("type", variable.GetAttribute("type")) + Attribute("size", variable.GetAttribute("size")) + Attribute("scale", variable.GetAttribute("scale")) + "/>");
             foreach (XmlElement value in stop.SelectNodes("VarValue"))
             {
                 int id = VariableID(rid, value.GetAttribute("vid"));

@@ -183,7 +183,8 @@ namespace Db2Dbgm
         /// <summary>
         /// Sets the client's breakpoints on the debugger (and drops those it removed), then moves
         /// the routine on with the debugger call given and reports where it stops. A step goes on
-        /// to another line (the server's form of a source line can hold more than one statement).
+        /// past what the server's form adds to a source line (an OPEN's hand-over of its result
+        /// set, a FETCH's NOT FOUND test).
         /// </summary>
         private void Resume(string call)
         {
@@ -193,13 +194,22 @@ namespace Db2Dbgm
             {
                 do
                     frame = Frame("SELECT * FROM " + call + "(@s)");
-                while (call != "pldbg_continue" && frame != null && frame.Equals(stoppedAt));
+                while (call != "pldbg_continue" && frame != null && frame.Equals(stoppedAt) && Added(frame));
             }
             catch (PostgresException)
             {
                 frame = null;
             }
             Stopped(frame, true, call == "pldbg_continue");
+        }
+
+        /// <summary>
+        /// Whether the line of a frame holds a statement the server's form of the routine adds (the
+        /// line a debugger call gives back counts one more).
+        /// </summary>
+        private bool Added(Tuple<string, int> frame)
+        {
+            return (bool)Scalar("SELECT split_part(prosrc, E'\\n', @l) ~ '\"db2\\$|IF NOT FOUND THEN' FROM pg_proc WHERE oid = @f", "f", uint.Parse(frame.Item1), "l", frame.Item2 - 1);
         }
 
         private void StepReturn()
@@ -294,11 +304,18 @@ namespace Db2Dbgm
             }
             List<byte> binary = new List<byte>();
             // The routine's own variables, with DB2's type names: not the cursors' variables and
-            // result sets' parameters (refcursor) the server's form of the routine adds.
-            using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT name, varclass, linenumber, isconst, sysibm.db2typename(dtype), value FROM pldbg_get_variables(@s) "
-                + "WHERE dtype <> CAST('refcursor' AS regtype)", db))
+            // result sets' parameters (refcursor) the server's form of the routine adds. Their
+            // length and scale are those the routine declares (a parameter's in its statement
+            // before the body, a variable's on its line of the server's form), else the type's.
+            using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT v.name, v.varclass, v.linenumber, v.isconst, sysibm.db2typename(v.dtype), v.value, "
+                + "coalesce(CAST(d.m[1] AS int), sysibm.db2length(v.dtype, -1)), coalesce(CAST(d.m[2] AS int), sysibm.db2scale(v.dtype, -1)) "
+                + "FROM pldbg_get_variables(@s) v JOIN pg_proc p ON p.oid = @f LEFT JOIN sysibm.sysroutinesource s ON s.routineid = p.oid "
+                + "CROSS JOIN LATERAL regexp_match(CASE v.varclass WHEN 'A' THEN left(s.text, s.text_body_offset) ELSE split_part(p.prosrc, E'\\n', v.linenumber) END, "
+                + "'(?:^|[\\s(,])\"?' || regexp_replace(v.name, '(\\W)', '\\\\\\1', 'g') || '\"?\\s+\\w+(?:\\s+VARYING)?\\s*\\(\\s*(\\d+)\\s*(?:,\\s*(\\d+)\\s*)?\\)', 'i') AS d(m) "
+                + "WHERE v.dtype <> CAST('refcursor' AS regtype)", db))
             {
                 cmd.Parameters.AddWithValue("s", session);
+                cmd.Parameters.AddWithValue("f", NpgsqlTypes.NpgsqlDbType.Oid, uint.Parse(stoppedAt.Item1));
                 using (NpgsqlDataReader r = cmd.ExecuteReader())
                 {
                     while (r.Read())
@@ -308,7 +325,7 @@ namespace Db2Dbgm
                         byte[] value = isNull ? new byte[0] : Encoding.UTF8.GetBytes(r.GetString(5));
                         report.Append("<VarDefine" + Client.Attribute("vid", name) + Client.Attribute("name", name)
                             + Client.Attribute("scope", r.GetString(1) == "A" ? "parameter" : "local") + Client.Attribute("line", r.GetValue(2))
-                            + Client.Attribute("type", r.GetValue(4)) + Client.Attribute("size", value.Length) + Client.Attribute("updatable", r.GetBoolean(3) ? 0 : 1) + "/>");
+                            + Client.Attribute("type", r.GetValue(4)) + Client.Attribute("size", r.GetValue(6)) + Client.Attribute("scale", r.GetValue(7)) + Client.Attribute("updatable", r.GetBoolean(3) ? 0 : 1) + "/>");
                         if (isNull)
                             report.Append("<VarValue" + Client.Attribute("vid", name) + Client.Attribute("null", 1) + "/>");
                         else

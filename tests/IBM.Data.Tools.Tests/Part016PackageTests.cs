@@ -2,7 +2,7 @@
 // project selected, the command that enables DB2 SQL debugging is hidden (J24); the task status
 // command opens the task status window, which tells that no task is running (J23); the debug
 // launches (unified and DB2 v8) hand Visual Studio's debugger a VsDebugTargetInfo laid out for the
-// process's pointers.
+// process's pointers; a package closed takes no more debug output.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -75,6 +75,8 @@ namespace IBM.Data.Tools.Tests
 				Offer(Service.Of<IProfferService>(), typeof(SProfferService), typeof(IProfferService));
 				Offer(Service.Of<IVsRegisterProjectTypes>(), typeof(SVsRegisterProjectTypes), typeof(IVsRegisterProjectTypes));
 				Offer(Service.Of<IVsMonitorSelection>(), typeof(IVsMonitorSelection));
+				// The output window, without its debug pane.
+				Offer(Service.Of<IVsOutputWindow>(), typeof(SVsOutputWindow), typeof(IVsOutputWindow));
 				// No data provider in Server Explorer: a debug session's connection keeps its own string.
 				Offer(new Microsoft.VisualStudio.Data.DataProviderManager(), typeof(Microsoft.VisualStudio.Data.DataProviderManager));
 				// A tool window's frame, when shown, has the pane make its window.
@@ -144,6 +146,17 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(VSConstants.S_OK, ((IOleCommandTarget)Package).Exec(ref set, 354, 0, IntPtr.Zero, IntPtr.Zero));
 			DebuggerTaskStatusWindowPane pane = (DebuggerTaskStatusWindowPane)Package.FindToolWindow(typeof(DebuggerTaskStatusWindowPane), 0, false);
 			Assert.Equal("No task is running.", ((DebuggerTaskStatusWindowControl)pane.Window).TaskDescription);
+		}
+
+		[Fact]
+		public void AClosedPackageNoLongerTakesTheDebugOutput()
+		{
+			DebuggerPackage closed = Site();
+			// Its constructor made it the package the debugger's helpers ask: the sited one stays that.
+			DebuggerPackage.s_Instance = Package;
+			((IVsPackage)closed).Close();
+			// Told to a closed package, the message would have it ask its site, gone, for the output window.
+			DebugOutput.OutputDebugString("after the close\n");
 		}
 
 		[Fact]

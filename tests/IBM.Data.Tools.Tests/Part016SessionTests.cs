@@ -4,7 +4,8 @@
 // on entry, a breakpoint set on one of its lines is reached and reported through the report
 // handler, and running on ends the session. A DB2 v8 (PSMD) session the same way, through the
 // PSMD router: the session the router opens on the server (SYSPROC.PSMD_*) is joined by the
-// runner's connection, as the v8 launch's runner does.
+// runner's connection, as the v8 launch's runner does; stepped over, it stops on each pass of a
+// loop and once on an OPEN, its variables of the types the routine declares.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -75,8 +76,12 @@ namespace IBM.Data.Tools.Tests
 		{
 			public readonly List<string> Calls = new List<string>();
 			public readonly Dictionary<string, string> Values = new Dictionary<string, string>();
+			public readonly Dictionary<string, string> Types = new Dictionary<string, string>();
 			private readonly Dictionary<int, string> names = new Dictionary<int, string>();
 			public string Rid;
+			// When set, each stop tells this variable's value and is stepped over.
+			public string Watch;
+			public IBM.Data.Tools.db2psmd.IRouter Router;
 
 			private void Add(string call) { lock (Calls) Calls.Add(call); }
 			public void atSessionStart() { Add("start"); }
@@ -84,12 +89,21 @@ namespace IBM.Data.Tools.Tests
 			public void addRoutine(string rid, string schema, string name, string specific, RoutineType type) { Rid = rid; Add("routine " + schema + "." + name + " " + type); }
 			public void clearCallStack() { }
 			public void addCallStackFrame(int session, string rid, int line) { }
-			public void atLine(int session, string rid, int line, int code, string state) { Add("line " + line); }
+			public void atLine(int session, string rid, int line, int code, string state)
+			{
+				Add("line " + line + (Watch != null ? " " + Watch + " " + Values[Watch] : ""));
+				if (Watch != null)
+				{
+					Router.startCommandBatch();
+					Router.stepOver();
+					Router.endCommandBatch();
+				}
+			}
 			public void atBreak(int session, string rid, int line, int code, string state) { Add("break"); }
 			public void atBreakpoint(int session, string rid, int bid, int line, int code, string state) { Add("breakpoint " + bid + " line " + line); }
 			public void atException(int session, string rid, int line, int code, string state, string exception) { Add("exception " + exception); }
 			public void SessionTimeout() { Add("timeout"); }
-			public void defineTextVariable(int session, string rid, int vid, string name, string scope, int line, VariableType type, int size, int scale) { names[vid] = name; }
+			public void defineTextVariable(int session, string rid, int vid, string name, string scope, int line, VariableType type, int size, int scale) { names[vid] = name; Types[name] = type + "(" + size + "," + scale + ")"; }
 			public void defineLargeTextVariable(int session, string rid, int vid, string name, string scope, int line, VariableType type, int size) { }
 			public void defineBitVariable(int session, string rid, int vid, string name, string scope, int line, VariableType type, int size) { }
 			public void defineLargeBitVariable(int session, string rid, int vid, string name, string scope, int line, VariableType type, int size) { }
@@ -115,26 +129,26 @@ namespace IBM.Data.Tools.Tests
 			}
 		}
 
-		[Fact]
-		public void APsmdSessionStopsAtTheFirstLineAndABreakpointAndEnds()
+		/// <summary>
+		/// A DB2 v8 session on the procedure made from its statement: the engine's router made with
+		/// the settings the v8 launch hands it (the DB2 8 connection and the session's ID); the
+		/// routine called as the launch's runner (TaskExecuteRoutineDbg) does: its connection joins
+		/// the session, calls the routine, and leaves the session once drive has seen it end.
+		/// </summary>
+		private static void PsmdSession(string procedure, string call, PsmdEngine engine, Action drive)
 		{
 			string cs = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING") ?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
 			using (DB2Connection conn = new DB2Connection(cs))
 			{
 				conn.Open();
-				// As the designers write it: the stops are on the source's lines.
-				new DB2Command("CREATE OR REPLACE PROCEDURE P016PSMD(IN A INTEGER, INOUT B INTEGER)\nLANGUAGE SQL\nP1: BEGIN\n DECLARE C INTEGER DEFAULT 2;\n SET B = A + 1;\n SET B = B * C;\nEND P1", conn).ExecuteNonQuery();
+				new DB2Command(procedure, conn).ExecuteNonQuery();
 			}
-			// The settings the v8 launch hands the engine: the DB2 8 connection and the session's ID.
 			DebuggingSettings settings = new DebuggingSettings();
 			settings.setConnectionXml("<DATACONNECTION DBCONNSTRING=\"" + System.Security.SecurityElement.Escape(cs) + "\" DBPLATFORMNAME=\"LUW\" DBPLATFORMVERSION=\"DB_VERSION_8\"/>");
 			int session = (int)(DateTime.Now.Ticks & 0x7FFFFFFF);
 			settings.setSessionID(session);
-			PsmdEngine engine = new PsmdEngine();
-			IBM.Data.Tools.db2psmd.IRouter router = new IBM.Data.Tools.db2psmd.RouterFactory().CreateRouter(settings.asXML(), engine, 0);
+			engine.Router = new IBM.Data.Tools.db2psmd.RouterFactory().CreateRouter(settings.asXML(), engine, 0);
 			engine.WaitFor("start");
-			// As the launch's runner (TaskExecuteRoutineDbg): its connection joins the session, calls
-			// the routine, and leaves the session.
 			IBM.Data.Tools.db2vdbtk.IDBCommandBuilder builder = IBM.Data.Tools.db2vdbtk.DBCommandBuilderFactory.createDBCommandBuilder(settings);
 			using (DB2Connection runner = new DB2Connection(cs))
 			{
@@ -143,25 +157,49 @@ namespace IBM.Data.Tools.Tests
 				join.Connection = leave.Connection = runner;
 				join.Parameters["SESSIONID"].Value = leave.Parameters["SESSIONID"].Value = (double)session;
 				join.ExecuteNonQuery();
-				System.Threading.Tasks.Task call = System.Threading.Tasks.Task.Run(() => new DB2Command("CALL P016PSMD(1, NULL)", runner).ExecuteNonQuery());
+				System.Threading.Tasks.Task called = System.Threading.Tasks.Task.Run(() => new DB2Command(call, runner).ExecuteNonQuery());
+				drive();
+				Assert.True(called.Wait(30000));
+				leave.ExecuteNonQuery();
+			}
+			engine.Router.shutdown(false);
+		}
+
+		[Fact]
+		public void APsmdSessionStopsAtTheFirstLineAndABreakpointAndEnds()
+		{
+			PsmdEngine engine = new PsmdEngine();
+			// As the designers write it: the stops are on the source's lines.
+			PsmdSession("CREATE OR REPLACE PROCEDURE P016PSMD(IN A INTEGER, INOUT B INTEGER)\nLANGUAGE SQL\nP1: BEGIN\n DECLARE C INTEGER DEFAULT 2;\n SET B = A + 1;\n SET B = B * C;\nEND P1",
+				"CALL P016PSMD(1, NULL)", engine, () =>
+			{
 				engine.WaitFor("line 5");
-				router.startCommandBatch();
-				router.addLineBreakPoint(engine.Rid, 1, true, 6, 0, 0);
-				router.stepRun();
-				router.endCommandBatch();
+				engine.Router.startCommandBatch();
+				engine.Router.addLineBreakPoint(engine.Rid, 1, true, 6, 0, 0);
+				engine.Router.stepRun();
+				engine.Router.endCommandBatch();
 				engine.WaitFor("breakpoint 1 line 6");
 				lock (engine.Calls)
 					Assert.Equal("2", engine.Values["b"]);
-				router.startCommandBatch();
-				router.stepRun();
-				router.endCommandBatch();
+				engine.Router.startCommandBatch();
+				engine.Router.stepRun();
+				engine.Router.endCommandBatch();
 				engine.WaitFor("end");
-				Assert.True(call.Wait(30000));
-				leave.ExecuteNonQuery();
-			}
-			router.shutdown(false);
+			});
 
 			Assert.Equal(new[] { "start", "routine DB2INST1.P016PSMD SP", "line 5", "breakpoint 1 line 6", "end" }, engine.Calls);
+		}
+
+		[Fact]
+		public void APsmdSessionStepsOverEachPassOfALoopAndAnOpenOnceWithTheDeclaredTypes()
+		{
+			PsmdEngine engine = new PsmdEngine { Watch = "v_i" };
+			PsmdSession("CREATE OR REPLACE PROCEDURE P016STEP(OUT P_SUM DECIMAL(8,2))\nLANGUAGE SQL\nDYNAMIC RESULT SETS 1\nBEGIN\n DECLARE V_I INTEGER DEFAULT 0;\n"
+				+ " DECLARE C1 CURSOR WITH RETURN FOR SELECT 1 FROM SYSIBM.SYSDUMMY1;\n OPEN C1;\n WHILE V_I < 2 DO\n  SET V_I = V_I + 1;\n END WHILE;\n SET P_SUM = V_I;\nEND",
+				"CALL P016STEP(NULL)", engine, () => engine.WaitFor("end"));
+
+			Assert.Equal(new[] { "start", "routine DB2INST1.P016STEP SP", "line 7 v_i 0", "line 8 v_i 0", "line 9 v_i 0", "line 9 v_i 1", "line 11 v_i 2", "end" }, engine.Calls);
+			Assert.Equal("DECIMAL(8,2)", engine.Types["p_sum"]);
 		}
 
 		[Fact]

@@ -699,7 +699,7 @@ namespace IBM.Data.Tools.Debugger
             
             try
             {
-                DebugOutput.AddDebugOutput(this);
+                DebugOutput.RemoveDebugOutput(this);
             }
             catch (Exception e)
             {
