@@ -1,8 +1,9 @@
 // VsHost: the solution Visual Studio has open, as the add-in asks it (IVsSolution, the projects'
 // hierarchies, DTE's Solution and Project; only the members the add-in calls). It is kept under the
 // user's "Visual Studio 2008\Projects\VsHost" and made there the first time: a C# class library
-// (Library.csproj, with a class of static methods) and a web site (WebSite\, which has no project
-// file, made as a web service site). Its C# project is the one selected in Solution Explorer.
+// (Library.csproj, with the references of Visual Studio 2008's class library template and a class
+// of static methods) and a web site (WebSite\, which has no project file, made as a web service
+// site). Its C# project is the one selected in Solution Explorer.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -101,7 +102,8 @@ namespace VsHost
                     new XElement(msbuild + "TargetFrameworkVersion", "v3.5")),
                 new XElement(msbuild + "PropertyGroup", new XAttribute("Condition", " '$(Configuration)|$(Platform)' == 'Debug|AnyCPU' "),
                     new XElement(msbuild + "OutputPath", @"bin\Debug\")),
-                new XElement(msbuild + "ItemGroup", new XElement(msbuild + "Reference", new XAttribute("Include", "System"))),
+                new XElement(msbuild + "ItemGroup", new[] { "System", "System.Core", "System.Data", "System.Data.DataSetExtensions", "System.Xml", "System.Xml.Linq" }
+                    .Select(reference => new XElement(msbuild + "Reference", new XAttribute("Include", reference)))),
                 new XElement(msbuild + "ItemGroup", new XElement(msbuild + "Compile", new XAttribute("Include", "Procedures.cs"))),
                 new XElement(msbuild + "Import", new XAttribute("Project", @"$(MSBuildToolsPath)\Microsoft.CSharp.targets"))))
                 .Save(Path.Combine(library, "Library.csproj"));

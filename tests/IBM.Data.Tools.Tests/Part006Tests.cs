@@ -165,28 +165,38 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		/// <summary>
-		/// The XML column editor's OK checks the document against the registered XML schema chosen in
-		/// its list, whose COMPONENT (the schema document, a BLOB) comes as bytes.
+		/// The XML column editor's OK checks the document against the registered XML schema ticked
+		/// Referenced in its list, whose COMPONENT (the schema document, a BLOB) comes as bytes, not
+		/// the one under the list's cursor; with none ticked, only that it is well formed.
 		/// </summary>
 		[Fact]
-		public void TheXmlColumnEditorChecksTheDocumentAgainstTheRegisteredSchemaChosen()
+		public void TheXmlColumnEditorChecksTheDocumentAgainstTheSchemaTickedReferenced()
 		{
 			DataTable xsrObjects = new DataTable();
 			xsrObjects.Columns.Add("XSROBJECTSCHEMA");
 			xsrObjects.Columns.Add("XSROBJECTNAME");
 			xsrObjects.Columns.Add("XSROBJECTID", typeof(long));
 			xsrObjects.Columns.Add("COMPONENT", typeof(byte[]));
-			xsrObjects.Rows.Add("DB2INST1", "T006ORDER", 1L, Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"UTF-8\"?>"
-				+ "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"><xs:element name=\"order\" type=\"xs:int\"/></xs:schema>"));
+			xsrObjects.Columns.Add(CNLS.loadString("XSR_REF"), typeof(bool));
+			foreach (string name in new[] { "note", "order" })
+				xsrObjects.Rows.Add("DB2INST1", "T006" + name.ToUpperInvariant(), 1L, Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"UTF-8\"?>"
+					+ "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"><xs:element name=\"" + name + "\" type=\"xs:int\"/></xs:schema>"), false);
 			ComplexToolWindow window = new ComplexToolWindow();
 			window.Init("DOC", "T006ORDERS", "DB2INST1", 1, xsrObjects, null);
 			C1.Win.C1FlexGrid.C1FlexGrid schemas = window.CompositeControl.dB2XSRControl1.c1FlexGrid1;
-			schemas.Row = schemas.Rows.Count - 1;
+			schemas.Row = schemas.Rows.Fixed;
 
+			window.SourceDocument = "<memo>no schema</memo>";
+			window.CompositeControl.button2_Click(null, EventArgs.Empty);
+			Assert.Equal("", window.CompositeControl.dB2XSRControl1.lbl.Text);
+			window.SourceDocument = "<memo>no schema</memo";
+			window.CompositeControl.button2_Click(null, EventArgs.Empty);
+			Assert.NotEqual("", window.CompositeControl.dB2XSRControl1.lbl.Text);
+
+			xsrObjects.Rows[1][CNLS.loadString("XSR_REF")] = true;
 			window.SourceDocument = "<order>17</order>";
 			window.CompositeControl.button2_Click(null, EventArgs.Empty);
 			Assert.Equal("", window.CompositeControl.dB2XSRControl1.lbl.Text);
-
 			window.SourceDocument = "<order>seventeen</order>";
 			window.CompositeControl.button2_Click(null, EventArgs.Empty);
 			Assert.Contains("order", window.CompositeControl.dB2XSRControl1.lbl.Text);

@@ -18,7 +18,7 @@ namespace IBM.Data.Tools.db2vdbx
     /// The contents of the XML column editor tool window: the column's XML document as text (a
     /// code editor) and as a grid, a sample document of the chosen registered schema, and the
     /// schema list with the OK, Cancel, Help and Open File buttons. OK checks the document (against
-    /// the chosen schema, when one is chosen) and closes the window.
+    /// the schema ticked Referenced, else only that it is well formed) and closes the window.
     /// </summary>
     public class CompositeControl : UserControl
     {
@@ -94,18 +94,26 @@ namespace IBM.Data.Tools.db2vdbx
         }
 
         /// <summary>
-        /// The schema document of the schema chosen in the list (its COMPONENT, the document's
-        /// bytes); null when none is chosen.
+        /// The schema document of the schema ticked Referenced in the list (its COMPONENT, the
+        /// document's bytes); null when none is ticked.
         /// </summary>
         private byte[] chosenSchemaDocument()
         {
             C1.Win.C1FlexGrid.C1FlexGrid grid = dB2XSRControl1.c1FlexGrid1;
-            if (grid.Row < grid.Rows.Fixed || grid.Cols.Count <= 1)
+            if (grid.Cols.Count <= 1)
                 return null;
             try
             {
-                byte[] component = grid[grid.Row, grid.Cols.IndexOf(grid.Cols["COMPONENT"])] as byte[];
-                return component == null || component.Length == 0 ? null : component;
+                int referenced = grid.Cols.IndexOf(grid.Cols[CNLS.loadString("XSR_REF")]);
+                for (int row = grid.Rows.Fixed; row < grid.Rows.Count; row++)
+                {
+                    if (true.Equals(grid[row, referenced]))
+                    {
+                        byte[] component = grid[row, grid.Cols.IndexOf(grid.Cols["COMPONENT"])] as byte[];
+                        return component == null || component.Length == 0 ? null : component;
+                    }
+                }
+                return null;
             }
             catch (Exception)
             {
@@ -169,8 +177,8 @@ namespace IBM.Data.Tools.db2vdbx
         }
 
         /// <summary>
-        /// Checks the document (against the chosen schema, when one is chosen); a good document
-        /// closes the window, a bad one is reported in the status line.
+        /// Checks the document (against the schema ticked Referenced, else only that it is well
+        /// formed); a good document closes the window, a bad one is reported in the status line.
         /// </summary>
         public void button2_Click(object sender, EventArgs e)
         {
