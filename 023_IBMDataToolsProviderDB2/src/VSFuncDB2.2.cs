@@ -1011,9 +1011,9 @@ namespace IBM.Data.Tools.Provider.DB2
                 if (!UserSettingsUtil.getStatementSeparator(out statementSeparator))
                     statementSeparator = "@";
 
-                // A statement is written only when the comment changed, and the new object's
-                // comment is used.
-                if (UIUtilities.IsPropertyChanged(fn1.Comment, fn2.Comment))
+                // A statement is written when the comment changed, or when GetAlterDDL re-creates
+                // the function (the drop takes its comment), and the new object's comment is used.
+                if (UIUtilities.IsPropertyChanged(fn1.Comment, fn2.Comment) || ((Function)fn2).isFNDirty((Function)fn1) || isSQLBodyDirty((Function)fn1, (Function)fn2))
                 {
                     comments += getCommentForAFunction(fn2, statementSeparator);  
                 }

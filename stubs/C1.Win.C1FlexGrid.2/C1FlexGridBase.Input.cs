@@ -421,6 +421,13 @@ namespace C1.Win.C1FlexGrid
 			return base.IsInputKey(keyData);
 		}
 
+		/// <summary>A character typed on an editable cell is the grid's, which starts the edit with
+		/// it (OnKeyPress), not a mnemonic of the form's buttons.</summary>
+		protected override bool IsInputChar(char charCode)
+		{
+			return (!char.IsControl(charCode) && CanEdit(cursorRow, cursorCol)) || base.IsInputChar(charCode);
+		}
+
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
 			base.OnKeyDown(e);

@@ -1,7 +1,8 @@
 // Part 020: the data adapter wizard (J68) gives a DB2 data adapter the connection and the commands
 // typed on its pages, and the typed DataSet is generated from the adapter (J69); the rule it rests
 // on: a statement the server rejects keeps the wizard on its page. A value typed into a grid widget
-// as the run dialog's parameter grid has it stays in its cell.
+// as the run dialog's parameter grid has it stays in its cell, its first letter the cell's, not the
+// Run button's mnemonic.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -162,25 +163,35 @@ namespace IBM.Data.Tools.Tests
 			wizard.Close();
 		}
 
-		[Fact]
-		public void AValueTypedIntoTheParameterGridsSecondRowStaysInItsCell()
+		/// <summary>
+		/// A grid widget as the run dialog's parameter grid has it, on a form shown, with the
+		/// parameters named and their values empty; ProcParamDataView's GridEnterCell handler makes
+		/// the widget go to the first cell when the grid gets the focus.
+		/// </summary>
+		private static IBM.Data.Tools.Widgets.GridControlWidget ParameterGrid(Form form, params string[] names)
 		{
 			DataTable parameters = new DataTable();
 			parameters.Columns.Add("Name");
 			parameters.Columns.Add("Value");
-			parameters.Rows.Add("A", "");
-			parameters.Rows.Add("B", "");
-			// As ProcParamDataView has it: its GridEnterCell handler makes the widget go to the first
-			// cell when the grid gets the focus.
+			foreach (string name in names)
+				parameters.Rows.Add(name, "");
 			IBM.Data.Tools.Widgets.GridControlWidget grid = new IBM.Data.Tools.Widgets.GridControlWidget { Dock = DockStyle.Fill };
 			grid.GridEnterCell += delegate { };
+			form.Controls.Add(grid);
+			form.Show();
+			grid.DataSource = parameters;
+			grid.ReadOnly = false;
+			grid.Grid.Focus();
+			return grid;
+		}
+
+		[Fact]
+		public void AValueTypedIntoTheParameterGridsSecondRowStaysInItsCell()
+		{
+			IBM.Data.Tools.Widgets.GridControlWidget grid;
 			using (Form form = new Form())
 			{
-				form.Controls.Add(grid);
-				form.Show();
-				grid.DataSource = parameters;
-				grid.ReadOnly = false;
-				grid.Grid.Focus();
+				grid = ParameterGrid(form, "A", "B");
 				grid.Grid.Select(2, 2);
 				// Two keys typed into B's value, then the cell left.
 				typeof(Control).GetMethod("OnKeyPress", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
@@ -189,7 +200,28 @@ namespace IBM.Data.Tools.Tests
 				grid.Grid.Select(1, 2);
 			}
 
-			Assert.Equal(new object[] { "A", "", "B", "xy" }, parameters.Rows.Cast<DataRow>().SelectMany(r => r.ItemArray));
+			Assert.Equal(new object[] { "A", "", "B", "xy" }, grid.DataSource.Rows.Cast<DataRow>().SelectMany(r => r.ItemArray));
+		}
+
+		[Fact]
+		public void ALetterTypedIntoTheParameterGridIsTheCellsNotTheRunButtonsMnemonic()
+		{
+			bool run = false;
+			using (Form form = new Form())
+			{
+				Button button = new Button { Text = "&Run", Dock = DockStyle.Bottom };
+				button.Click += delegate { run = true; };
+				form.Controls.Add(button);
+				IBM.Data.Tools.Widgets.GridControlWidget grid = ParameterGrid(form, "A");
+				grid.Grid.Select(1, 2);
+				// R typed on A's value, as the message loop hands it on: to the form's mnemonics
+				// unless the grid takes it.
+				Message m = Message.Create(grid.Grid.Handle, 0x0102, (IntPtr)'R', IntPtr.Zero);
+
+				Assert.False(grid.Grid.PreProcessMessage(ref m));
+			}
+
+			Assert.False(run);
 		}
 	}
 }

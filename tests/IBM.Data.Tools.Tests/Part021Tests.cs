@@ -3,7 +3,8 @@
 // in, and the script it generates; the rules under them: the script options page's drop (run with
 // errors off) and grant choices, quotes doubled in a comment, the index's comment after its own
 // separator, the step in the title, the tables of the schema picked (with their columns) through the
-// connection, the trigger's condition as its WHEN clause, the index name box keeping the focus.
+// connection, the trigger's condition (or the WHEN clause typed whole) as its WHEN clause, the index
+// name box keeping the focus.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -164,8 +165,11 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(new[] { "ID", "NAME" }, table.Columns.Values.Cast<string>().Select(c => c.Trim('"')));
 		}
 
-		[Fact]
-		public void TheTriggerWizardWritesTheTriggerOnItsTable()
+		// The condition as the page asks for it, or as the box's label names it (the WHEN clause).
+		[Theory]
+		[InlineData("N.SALARY > 0")]
+		[InlineData("WHEN (N.SALARY > 0)")]
+		public void TheTriggerWizardWritesTheTriggerOnItsTable(string condition)
 		{
 			var wizard = Wizard(new db2vwiz.trigger.gui.IBMVSDB2TriggerWizard(ConnectionXml()));
 			// The pages' unnamed fields in order: trigger name, table, comment; time, event and
@@ -173,7 +177,7 @@ namespace IBM.Data.Tools.Tests
 			Control[] fields = Descendants(wizard).Where(c => (c is TextBox || c is ComboBox) && c.Name == "").ToArray();
 			fields[0].Text = "T021";
 			fields[1].Text = "STAFF";
-			fields[8].Text = "N.SALARY > 0";
+			fields[8].Text = condition;
 			fields[9].Text = "SET N.SALARY = 0";
 
 			string code = wizard.GetCode();

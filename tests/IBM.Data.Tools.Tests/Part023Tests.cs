@@ -1,8 +1,9 @@
 // Part 023: Server Explorer's folders of each platform's connection class, listed as the provider's
 // enumerator lists them (J29, J32; the enumerator itself asks the shell's DTE: examples/VsHost's
 // provider-objects and informix-objects jobs run it), the rules the listings rest on, the grant
-// and revoke script of a table's privileges the designers save, a web service function's SOAP call,
-// and the web method that decomposes a document by an annotated XML schema.
+// and revoke script of a table's privileges the designers save, the comment of a function a save
+// makes again, a web service function's SOAP call, and the web method that decomposes a document by
+// an annotated XML schema.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -117,6 +118,20 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.Equal("IBM.Data.Tools.Provider.Informix.IfxVSProvider", provider.GetType().FullName);
 			Assert.Single(Listed(connection.ProceduresFolderProvider), r => r.Contains("p023") && r.Contains("raise"));
+		}
+
+		// The function designer's save of an opened function whose body changed: GetAlterDDL drops
+		// and makes it again, so its comment, unchanged, is written again.
+		[Fact]
+		public void AFunctionMadeAgainOnSaveKeepsItsComment()
+		{
+			VSConnection connection = ToolsConnection(ConnectionString);
+			Func<string, IBM.Data.Tools.BravoZa.Function> function = body => new IBM.Data.Tools.BravoZa.Function
+				{ Parent = connection.DataConn, SchemaName = "DB2INST1", Name = "XL_F", m_specificName = "XL_FS", Comment = "xg count all", SQLBody = body };
+
+			string comments = connection.FuncFolderProvider.GetComments(function("RETURN 1"), function("RETURN 2"));
+
+			Assert.Contains("COMMENT ON SPECIFIC FUNCTION DB2INST1.XL_FS IS 'xg count all'", comments);
 		}
 
 		[Fact]

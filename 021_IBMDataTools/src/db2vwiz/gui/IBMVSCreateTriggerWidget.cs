@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -513,9 +514,10 @@ namespace IBM.Data.Tools.db2vwiz.gui
 			SetXmlNodeValueRelative("TRIGGER_MODE", "DB2SQL");
 			SetXmlNodeValueRelative("OLD_REFERENCE", oldReferenceTextBox.Enabled ? oldReferenceTextBox.Text.Trim() : "");
 			SetXmlNodeValueRelative("NEW_REFERENCE", newReferenceTextBox.Enabled ? newReferenceTextBox.Text.Trim() : "");
-			// The generator writes the stored text as the whole WHEN clause; the box holds the condition.
+			// The generator writes the stored text as the whole WHEN clause; the box holds the condition,
+			// or the clause itself as the box's label names it.
 			string condition = conditionTextBox.Text.Trim();
-			SetXmlNodeValueRelative("TABLEORVIEW_CONDITION_STMT", condition.Length == 0 ? "" : "WHEN (" + condition + ")");
+			SetXmlNodeValueRelative("TABLEORVIEW_CONDITION_STMT", condition.Length == 0 || Regex.IsMatch(condition, @"^WHEN\b", RegexOptions.IgnoreCase) ? condition : "WHEN (" + condition + ")");
 			SetXmlNodeValueRelative("TRIGGER_ACTION_STMT", actionTextBox.Text.Trim());
 			SetXmlNodeValueRelative("TRIGGER_COMMENT", commentTextBox.Text);
 
