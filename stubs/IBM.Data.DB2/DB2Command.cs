@@ -1,7 +1,8 @@
 // Stand-in for the DB2 ADO.NET provider's DB2Command: runs the statement on the PostgreSQL server that
 // stands in for DB2; ? markers take the parameters in order (@NAME markers the parameter of that
-// name), DB2 forms are mapped by StandIn.SqlText and StandIn.SqlRoutine. The commands of one
-// connection from several threads run one at a time, as DB2's client runs them.
+// name), DB2 forms (and the CREATE PROCEDURE statement a call of SYSPROC.DSNTPSMP hands on) are
+// mapped by StandIn.SqlText and StandIn.SqlRoutine. The commands of one connection from several
+// threads run one at a time, as DB2's client runs them.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -219,6 +220,7 @@ namespace IBM.Data.DB2
 			// A command of a debug session never times out (DB2ConnPool.InternalOperation11).
 			cmd.CommandTimeout = DB2ConnPool.DebugCommandTimeout > 0 && _connection.InternalProperty2.Length > 0 ? 0 : _commandTimeout;
 			_bound.Clear();
+			bool build = SqlRoutine.IsBuild(text);
 			int next = 0;
 			for (int marker = 1; marker <= markers; marker++)
 			{
@@ -229,7 +231,11 @@ namespace IBM.Data.DB2
 				if (p == null)
 					throw new DB2Exception(new DB2Error("Wrong number of parameters: the statement has " + markers + " markers.", "07004", -313));
 				_bound.Add(p);
-				cmd.Parameters.Add(p.ToServer(SqlText.MarkerName(marker)));
+				NpgsqlParameter value = p.ToServer(SqlText.MarkerName(marker));
+				// SYSPROC.DSNTPSMP's source goes to the server's text, as the statement sent alone does.
+				if (build && marker == 3 && value.Value is string)
+					value.Value = SqlRoutine.Translate((string)value.Value) ?? value.Value;
+				cmd.Parameters.Add(value);
 			}
 			return cmd;
 		}

@@ -340,12 +340,6 @@ FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace JOIN pg_language l 
 WHERE n.nspname NOT IN ('pg_catalog', 'information_schema') AND p.prokind IN ('f', 'p')
 	AND n.nspname <> 'sysibm';
 
--- The length a routine's statement gives a CHAR parameter or column (name CHAR(n)), which the
--- server does not keep for a routine's parameters; null when it gives none.
-CREATE OR REPLACE FUNCTION sysibm.db2parmlength(text text, parm text) RETURNS int LANGUAGE sql IMMUTABLE AS $$
-SELECT CAST(substring(text FROM '(?i)[(,]\s*(?:IN\s+|OUT\s+|INOUT\s+)?"?' || regexp_replace(parm, '(\W)', '\\\1', 'g')
-	|| '"?\s+CHAR(?:ACTER)?\s*\(\s*(\d+)') AS int) $$;
-
 -- One row a parameter: 'P' in, 'O' out, 'B' in and out; a function's result is 'C' (ordinal 0),
 -- a table function's columns 'R'.
 CREATE OR REPLACE VIEW syscat.routineparms AS
@@ -359,7 +353,8 @@ SELECT sysibm.db2name(n.nspname) AS routineschema, CAST(NULL AS varchar) AS rout
 	CAST(a.i AS smallint) AS ordinal,
 	sysibm.db2typeschema(a.t) AS typeschema, CAST(NULL AS varchar) AS typemodulename, sysibm.db2typename(a.t) AS typename,
 	CAST('N' AS char(1)) AS locator,
-	coalesce(CASE WHEN a.t = 1042 THEN sysibm.db2parmlength(s.text, p.proargnames[a.i]) END, sysibm.db2length(a.t, -1)) AS length, sysibm.db2scale(a.t, -1) AS scale,
+	coalesce(CASE WHEN a.t IN (1042, 1043, 1700) THEN sysibm.db2parmlength(s.text, p.proargnames[a.i]) END, sysibm.db2length(a.t, -1)) AS length,
+	coalesce(CASE WHEN a.t = 1700 THEN sysibm.db2parmscale(s.text, p.proargnames[a.i]) END, sysibm.db2scale(a.t, -1)) AS scale,
 	CAST(NULL AS varchar(11)) AS typestringunits, CAST(NULL AS int) AS stringunitslength,
 	CAST(CASE WHEN a.t IN (1042, 1043, 25) THEN 1208 ELSE 0 END AS smallint) AS codepage,
 	CAST(NULL AS varchar) AS target_typeschema, CAST(NULL AS varchar) AS target_typename,

@@ -28,6 +28,16 @@ CREATE OR REPLACE FUNCTION sysibm.db2parmcount(p pg_proc) RETURNS smallint LANGU
 SELECT CAST(count(*) AS smallint) FROM unnest(coalesce(p.proallargtypes, CAST(p.proargtypes AS oid[])), coalesce(p.proargmodes, array_fill(CAST('i' AS "char"), ARRAY[p.pronargs]))) a(t, m)
 WHERE a.t <> 'refcursor'::regtype AND (a.m IN ('i', 'b') OR a.m = 'o' AND p.prokind = 'p') $$;
 
+-- The length a routine's statement gives a CHAR or VARCHAR parameter or column (name CHAR(n)), or a
+-- DECIMAL's precision, and a DECIMAL's scale (name DECIMAL(p, s)), which the server does not keep for
+-- a routine's parameters; null when it gives none.
+CREATE OR REPLACE FUNCTION sysibm.db2parmlength(text text, parm text) RETURNS int LANGUAGE sql IMMUTABLE AS $$
+SELECT CAST(substring(text FROM '(?i)[(,]\s*(?:IN\s+|OUT\s+|INOUT\s+)?"?' || regexp_replace(parm, '(\W)', '\\\1', 'g')
+	|| '"?\s+(?:CHAR(?:ACTER)?(?:\s+VARYING)?|VARCHAR|DEC(?:IMAL)?|NUMERIC)\s*\(\s*(\d+)') AS int) $$;
+CREATE OR REPLACE FUNCTION sysibm.db2parmscale(text text, parm text) RETURNS smallint LANGUAGE sql IMMUTABLE AS $$
+SELECT CAST(substring(text FROM '(?i)[(,]\s*(?:IN\s+|OUT\s+|INOUT\s+)?"?' || regexp_replace(parm, '(\W)', '\\\1', 'g')
+	|| '"?\s+(?:DEC(?:IMAL)?|NUMERIC)\s*\(\s*\d+\s*,\s*(\d+)') AS smallint) $$;
+
 -- The routine of a specific name in a schema (null: the current schema), as the server names it.
 CREATE OR REPLACE FUNCTION sysibm.db2specific(rschema text, specific text) RETURNS text LANGUAGE plpgsql STABLE AS $$
 DECLARE r text;

@@ -183,7 +183,9 @@ WHERE NOT g.tgisinternal;
 
 -- A routine's versions (ALTER PROCEDURE ... ACTIVATE VERSION, DROP VERSION, ALTER [ACTIVE] VERSION ...
 -- DEBUG MODE, StandIn/SqlRoutine.cs): a routine with no row here has the one version V1, active. The
--- server runs one body whichever version is active. DEBUG_MODE 1 allow, 0 disallow, N disable.
+-- server runs the active version's body. DEBUG_MODE 1 allow, 0 disallow, N disable. A version added
+-- (ADD VERSION) keeps its statement (TEXT) and its body (SOURCE, the routine's PL/pgSQL source), a
+-- version no longer active its body.
 CREATE TABLE IF NOT EXISTS sysibm.sysroutineversions (
 	routineid oid NOT NULL,
 	version varchar(122) NOT NULL,
@@ -191,12 +193,17 @@ CREATE TABLE IF NOT EXISTS sysibm.sysroutineversions (
 	debug_mode char(1) NOT NULL DEFAULT '0',
 	createdts timestamp NOT NULL DEFAULT LOCALTIMESTAMP,
 	PRIMARY KEY (routineid, version));
+ALTER TABLE sysibm.sysroutineversions ADD COLUMN IF NOT EXISTS text text, ADD COLUMN IF NOT EXISTS source text;
 CREATE OR REPLACE FUNCTION sysibm.zosversions(r oid) RETURNS TABLE (version varchar(122), active char(1), debug_mode char(1), createdts timestamp)
 LANGUAGE sql STABLE AS $$
 SELECT v.version, v.active, v.debug_mode, v.createdts FROM sysibm.sysroutineversions v WHERE v.routineid = r
 UNION ALL
 SELECT CAST('V1' AS varchar(122)), CAST('Y' AS char(1)), CAST('0' AS char(1)), CAST(NULL AS timestamp)
 WHERE NOT EXISTS (SELECT 1 FROM sysibm.sysroutineversions v WHERE v.routineid = r) $$;
+-- The statement of a routine's version: the version's own, else the routine's.
+CREATE OR REPLACE FUNCTION sysibm.zostext(r oid, version text) RETURNS text LANGUAGE sql STABLE AS $$
+SELECT coalesce((SELECT v.text FROM sysibm.sysroutineversions v WHERE v.routineid = r AND v.version = zostext.version),
+	(SELECT s.text FROM sysibm.sysroutinesource s WHERE s.routineid = r)) $$;
 
 -- A routine made through the stand-in: as on the other servers, and its version (the CREATE
 -- statement's VERSION, else V1) active.
@@ -210,12 +217,13 @@ BEGIN
 	INSERT INTO sysibm.sysroutineversions (routineid, version, active) VALUES (r, coalesce(version, 'V1'), 'Y');
 END $$;
 
--- ALTER PROCEDURE name ACTIVATE VERSION v (action ACTIVATE), DROP VERSION v (DROP: not the active
--- one), ALTER VERSION v or ALTER ACTIVE VERSION (v null) ALLOW, DISALLOW or DISABLE DEBUG MODE, ADD
--- VERSION v (action ADD: a version not active, which runs the routine's one body).
-CREATE OR REPLACE PROCEDURE sysibm.zosalterversion(rschema text, name text, version text, action text)
+-- ALTER PROCEDURE name ACTIVATE VERSION v (action ACTIVATE: the routine runs the version's body), DROP
+-- VERSION v (DROP: not the active one), ALTER VERSION v or ALTER ACTIVE VERSION (v null) ALLOW,
+-- DISALLOW or DISABLE DEBUG MODE, ADD VERSION v (action ADD: a version not active, with its statement
+-- and body).
+CREATE OR REPLACE PROCEDURE sysibm.zosalterversion(rschema text, name text, version text, action text, statement text, body text)
 LANGUAGE plpgsql AS $$
-DECLARE r oid;
+DECLARE r oid; routine text;
 BEGIN
 	SELECT p.oid INTO r FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
 	WHERE n.nspname = sysibm.db2servername(coalesce(rschema, sysibm.db2name(current_schema()))) AND p.proname = sysibm.db2servername(name) AND p.prokind = 'p';
@@ -228,13 +236,20 @@ BEGIN
 		IF EXISTS (SELECT 1 FROM sysibm.sysroutineversions WHERE routineid = r AND sysroutineversions.version = zosalterversion.version) THEN
 			RAISE EXCEPTION 'Version % of "%.%" already exists', version, rschema, name USING ERRCODE = '42710';
 		END IF;
-		INSERT INTO sysibm.sysroutineversions (routineid, version) VALUES (r, version);
+		INSERT INTO sysibm.sysroutineversions (routineid, version, text, source) VALUES (r, version, statement, body);
 		RETURN;
 	END IF;
 	IF NOT EXISTS (SELECT 1 FROM sysibm.sysroutineversions WHERE routineid = r AND (sysroutineversions.version = zosalterversion.version OR zosalterversion.version IS NULL AND active = 'Y')) THEN
 		RAISE EXCEPTION 'Version % of "%.%" is not found', version, rschema, name USING ERRCODE = '42704';
 	END IF;
 	IF action = 'ACTIVATE' THEN
+		UPDATE sysibm.sysroutineversions SET source = (SELECT p.prosrc FROM pg_proc p WHERE p.oid = r) WHERE routineid = r AND active = 'Y';
+		SELECT format('CREATE OR REPLACE PROCEDURE %s.%I(%s) LANGUAGE plpgsql AS %L', p.pronamespace::regnamespace, p.proname, pg_get_function_arguments(r), v.source)
+		INTO routine FROM pg_proc p JOIN sysibm.sysroutineversions v ON v.routineid = p.oid
+		WHERE p.oid = r AND v.version = zosalterversion.version AND v.source IS NOT NULL;
+		IF routine IS NOT NULL THEN
+			EXECUTE routine;
+		END IF;
 		UPDATE sysibm.sysroutineversions SET active = CASE WHEN sysroutineversions.version = zosalterversion.version THEN 'Y' ELSE 'N' END WHERE routineid = r;
 	ELSIF action = 'DROP' THEN
 		DELETE FROM sysibm.sysroutineversions WHERE routineid = r AND sysroutineversions.version = zosalterversion.version AND active = 'N';
@@ -252,7 +267,7 @@ GRANT INSERT, UPDATE, DELETE ON sysibm.sysroutineversions TO PUBLIC;
 -- ROUTINETYPE P procedure, F function; ORIGIN N native SQL procedure, Q SQL function, E external;
 -- FUNCTION_TYPE S scalar, T table; SQL_DATA_ACCESS M modifies, R reads; a row per version
 -- (SYSROUTINEVERSIONS), ACTIVE Y for the active one. A procedure's SPECIFICNAME is its NAME; TEXT
--- the statement as written (SYSROUTINESOURCE).
+-- the version's statement as written (an added version's, else SYSROUTINESOURCE's).
 CREATE OR REPLACE VIEW sysibm.sysroutines AS
 SELECT sysibm.db2name(n.nspname) AS schema, sysibm.db2name(p.proname) AS name,
 	CAST(CASE WHEN p.prokind = 'p' THEN 'P' ELSE 'F' END AS char(1)) AS routinetype,
@@ -276,7 +291,7 @@ SELECT sysibm.db2name(n.nspname) AS schema, sysibm.db2name(p.proname) AS name,
 	CAST(0 AS int) AS asutime, CAST('N' AS char(1)) AS stayresident, CAST('D' AS char(1)) AS external_security,
 	CAST(NULL AS varchar(762)) AS runopts, CAST(v.debug_mode AS char(1)) AS debug_mode,
 	CAST(v.version AS varchar(122)) AS version, CAST(v.active AS char(1)) AS active,
-	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN coalesce((SELECT s.text FROM sysibm.sysroutinesource s WHERE s.routineid = p.oid), pg_get_functiondef(p.oid)) END AS text) AS text,
+	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN coalesce(sysibm.zostext(p.oid, v.version), pg_get_functiondef(p.oid)) END AS text) AS text,
 	v.createdts,
 	CAST(obj_description(p.oid, 'pg_proc') AS varchar(762)) AS remarks
 FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace JOIN pg_language l ON l.oid = p.prolang
@@ -293,7 +308,8 @@ SELECT sysibm.db2name(n.nspname) AS schema, sysibm.db2name(p.proname) AS name,
 		WHEN p.proargmodes[a.i] = 't' THEN 'S' ELSE 'O' END AS char(1)) AS rowtype,
 	CAST(a.i AS smallint) AS ordinal, sysibm.zostypeschema(a.t) AS typeschema, sysibm.zostypename(a.t) AS typename,
 	CAST(a.t AS int) AS datatypeid, CAST(coalesce((SELECT y.typbasetype FROM pg_type y WHERE y.oid = a.t AND y.typtype = 'd'), 0) AS int) AS sourcetypeid,
-	sysibm.db2length(a.t, -1) AS length, sysibm.db2scale(a.t, -1) AS scale,
+	coalesce(CASE WHEN a.t IN (1042, 1043, 1700) THEN sysibm.db2parmlength(sysibm.zostext(p.oid, v.version), p.proargnames[a.i]) END, sysibm.db2length(a.t, -1)) AS length,
+	coalesce(CASE WHEN a.t = 1700 THEN sysibm.db2parmscale(sysibm.zostext(p.oid, v.version), p.proargnames[a.i]) END, sysibm.db2scale(a.t, -1)) AS scale,
 	CAST('N' AS char(1)) AS locator, CAST('U' AS char(1)) AS encoding_scheme,
 	CAST(CASE WHEN a.t = 17 THEN 'B' ELSE ' ' END AS char(1)) AS subtype, CAST(v.version AS varchar(122)) AS version
 FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
@@ -408,15 +424,17 @@ CREATE TABLE IF NOT EXISTS sysibm.sysresauth (grantor varchar(128), grantee varc
 CREATE TABLE IF NOT EXISTS sysibm.sysuserauth (grantor varchar(128), grantee varchar(128), granteetype char(1));
 
 -- The SQL procedure processor: ACTION BUILD or REBUILD runs the CREATE PROCEDURE statement in the
--- source (REBUILD drops the procedure first), DESTROY drops the procedure, QUERYLEVEL only answers.
--- RETURN_CODE 0 means done, 8 that the statement failed (its message is in the return text).
+-- source, which the stand-in provider hands on as it does the statement sent alone
+-- (StandIn/SqlRoutine.cs), REBUILD dropping the procedure first; DESTROY drops the procedure,
+-- QUERYLEVEL only answers. RETURN_CODE 0 means done, 8 that the statement failed (its message is in
+-- the return text).
 CREATE OR REPLACE PROCEDURE sysproc.dsntpsmp(action varchar, sqlprocedurename varchar, sqlproceduresource text,
 	bind_options varchar, compiler_options varchar, precompiler_options varchar, prelink_options varchar,
 	link_options varchar, alter_statement varchar, source_dataset varchar, build_owner varchar,
-	build_utility varchar, INOUT return_code int)
+	build_utility varchar, INOUT return_code varchar)
 LANGUAGE plpgsql AS $$
 BEGIN
-	return_code := 0;
+	return_code := '0';
 	IF upper(action) IN ('REBUILD', 'REBUILD_DEBUG', 'DESTROY') THEN
 		EXECUTE 'DROP PROCEDURE IF EXISTS ' || sysibm.db2servername(sqlprocedurename);
 	END IF;
@@ -424,7 +442,7 @@ BEGIN
 		EXECUTE sqlproceduresource;
 	END IF;
 EXCEPTION WHEN OTHERS THEN
-	return_code := 8;
+	return_code := '8';
 	RAISE WARNING '%', SQLERRM;
 END $$;
 

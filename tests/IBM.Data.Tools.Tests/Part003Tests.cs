@@ -1,8 +1,9 @@
 // Part 003: the Server Explorer commands. Their start is the extension list (each node id names
 // the 003 class whose Click_ handlers the command handler calls); a z/OS procedure's versions
-// folder, the drop of a version, and the procedure as its node's commands read it; a result set's
-// definition; the rules the commands rest on: the XML schema's file (View) and its sample document
-// (Generate Sample).
+// folder, the drop of a version, and the procedure as its node's commands read it; a procedure's
+// clone, and a z/OS procedure's added version deployed and activated; a result set's definition;
+// the rules the commands rest on: the XML schema's file (View) and its sample document (Generate
+// Sample).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -105,6 +106,78 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.Equal(BravoZa.OS390Settings.NATIVE, sp.OS290SetupObject.ProcedureType);
 			Assert.True(zos.ProceduresFolderProvider.SupportsVersion(sp));
+		}
+
+		/// <summary>A procedure as the node's commands read it for their designer.</summary>
+		private static BravoZa.StoredProcedure Procedure(VSConnection connection, string name, BravoZa.Core.DesignerOpenMode mode)
+		{
+			BravoZa.StoredProcedure sp = new BravoZa.StoredProcedure();
+			sp.Parent = connection.DataConn;
+			sp.SetProcedureXML(connection.ProceduresFolderProvider.GetXmlDbObjectDetailsDeep("DB2INST1", name), mode);
+			return sp;
+		}
+
+		/// <summary>A connection Server Explorer has shown, with a procedure the statement has made on it.</summary>
+		private static VSConnection Shown(string serverType, string statement)
+		{
+			VSConnection connection = ToolsConnection(serverType);
+			new DB2Command(statement, (DB2Connection)connection.DbConnectionInst).ExecuteNonQuery();
+			connection.AddConnection(new FilterInfo());
+			return connection;
+		}
+
+		/// <summary>The value a procedure's call gives its one output parameter (the call's marker).</summary>
+		private static int Output(VSConnection connection, string call)
+		{
+			DB2Command command = new DB2Command(call, (DB2Connection)connection.DbConnectionInst);
+			command.Parameters.Add("B", DB2Type.Integer).Direction = ParameterDirection.Output;
+			command.ExecuteNonQuery();
+			return Convert.ToInt32(command.Parameters[0].Value);
+		}
+
+		// Clone, saved from its designer (on z/OS an EXTERNAL procedure, built by the SQL procedure
+		// processor): the copy declares the parameters as the original does, and runs.
+		[Theory]
+		[InlineData("")]
+		[InlineData(";ServerType=DB2")]
+		public void AClonedProcedureDeclaresItsParametersAsTheOriginalAndRuns(string serverType)
+		{
+			VSConnection connection = Shown(serverType, "CREATE OR REPLACE PROCEDURE DB2INST1.P003C (IN N VARCHAR(20), IN D DECIMAL(7,2), OUT B INTEGER) SPECIFIC P003C LANGUAGE SQL\r\nP1: BEGIN SET B = LENGTH(N); END P1");
+			new DB2Command("DROP PROCEDURE IF EXISTS DB2INST1.P003K", (DB2Connection)connection.DbConnectionInst).ExecuteNonQuery();
+			BravoZa.StoredProcedure sp = Procedure(connection, "P003C", BravoZa.Core.DesignerOpenMode.Clone);
+			// As the designer's view takes the copy: its body, a new name, on z/OS an EXTERNAL procedure.
+			sp.SQLBody = GUI.Designers.IBMVSDesignerUtilities.LocateSPBody(sp.SQLBody);
+			sp.Name = sp.SpecificName = "P003K";
+			if (serverType.Length > 0)
+				sp.OS290SetupObject.ProcedureType = BravoZa.OS390Settings.EXTERNAL;
+
+			string ddl = connection.ProceduresFolderProvider.GetCreateDDL(sp);
+			connection.ProceduresFolderProvider.ExecuteCreateObject(sp, ddl);
+
+			Assert.Contains("VARCHAR ( 20 )", ddl);
+			Assert.Contains("DECIMAL ( 7,2 )", ddl);
+			Assert.Equal(3, Output(connection, "CALL DB2INST1.P003K('abc', 1.5, ?)"));
+		}
+
+		// Add Version on a z/OS procedure, then Deploy and Activate on the version: the version's
+		// statement is its own, and once active its call runs its own body.
+		[Fact]
+		public void AZOSProceduresAddedVersionDeploysItsOwnStatementAndRunsItsOwnBodyOnceActive()
+		{
+			VSConnection zos = Shown(";ServerType=DB2", "CREATE OR REPLACE PROCEDURE DB2INST1.P003A (IN A INTEGER, IN N VARCHAR(20), OUT B INTEGER) VERSION V1 LANGUAGE SQL BEGIN SET B = A * 10; END");
+			BravoZa.StoredProcedure original = Procedure(zos, "P003A", BravoZa.Core.DesignerOpenMode.Design);
+			BravoZa.StoredProcedure sp = Procedure(zos, "P003A", BravoZa.Core.DesignerOpenMode.Design);
+			sp.MenuInvoked = BravoZa.StoredProcedure.InvocationMenus.ADD_VERSION;
+			sp.Version = "V2";
+			sp.SQLBody = "BEGIN SET B = A * 20; END";
+			zos.ProceduresFolderProvider.ExecuteAlterObject(original, sp, zos.ProceduresFolderProvider.GetAlterDDL(original, sp));
+
+			string deployed = zos.ProceduresFolderProvider.GenerateShowScript(original, "V2", false);
+			zos.ExecuteScriptNative(" ALTER PROCEDURE DB2INST1.P003A ACTIVATE VERSION V2\r\n" + BravoZa.Core.StatementSeparator);
+
+			Assert.Contains("ADD VERSION V2 (IN \"A\" \"SYSIBM\".INTEGER , IN \"N\" VARCHAR ( 20 )", deployed);
+			Assert.Contains("SET B = A * 20", deployed);
+			Assert.Equal(80, Output(zos, "CALL DB2INST1.P003A(4, 'x', ?)"));
 		}
 
 		[Fact]

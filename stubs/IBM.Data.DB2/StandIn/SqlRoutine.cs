@@ -120,6 +120,17 @@ namespace IBM.Data.StandIn
 		}
 
 		/// <summary>
+		/// Whether a statement calls z/OS's SQL procedure processor, SYSPROC.DSNTPSMP, whose source (its
+		/// third parameter) is a DB2 CREATE PROCEDURE statement.
+		/// </summary>
+		internal static bool IsBuild(string sql)
+		{
+			List<Token> t = SqlText.Tokenize(sql ?? "");
+			int first = SqlText.Next(t, -1);
+			return SqlText.IsWord(t, first, "CALL") && Next(t, first) >= 0 && Name(t, Next(t, first))[1] == "DSNTPSMP";
+		}
+
+		/// <summary>
 		/// COMMENT ON {PROCEDURE|FUNCTION} [schema.]name [(type, ...)] IS ...  ->  COMMENT ON the routine
 		/// of that name (and parameter types, as the server has them, less a procedure's result sets).
 		/// </summary>
@@ -153,14 +164,15 @@ namespace IBM.Data.StandIn
 		/// <summary>
 		/// ALTER PROCEDURE name ACTIVATE VERSION v | DROP VERSION v | ALTER VERSION v | ALTER ACTIVE
 		/// VERSION, then {ALLOW|DISALLOW|DISABLE} DEBUG MODE | ADD VERSION v (parameters) options body
-		/// ->  the z/OS catalog's versions change (an added version runs the routine's one body).
+		/// ->  the z/OS catalog's versions change (an added version keeps the statement and its body in
+		/// PL/pgSQL, which the routine runs once the version is activated).
 		/// </summary>
 		private static string Version(List<Token> t, int procedure)
 		{
 			int start = Next(t, procedure);
 			string[] name = Name(t, start);
 			int i = Next(t, NameEnd(t, start));
-			string version = null, action = null;
+			string version = null, action = null, source = null;
 			if (SqlText.IsWord(t, i, "ACTIVATE") && SqlText.IsWord(t, Next(t, i), "VERSION"))
 			{
 				version = Part(t[Next(t, Next(t, i))]);
@@ -170,6 +182,12 @@ namespace IBM.Data.StandIn
 			{
 				version = Part(t[Next(t, Next(t, i))]);
 				action = "ADD";
+				// The version's body, after its parameters and options, in PL/pgSQL as CREATE has it.
+				int body = Next(t, Close(t, Next(t, Next(t, Next(t, i)))));
+				while (body >= 0 && !BodyStart(t, body))
+					body = Next(t, body);
+				if (body >= 0)
+					source = "#variable_conflict use_column " + Body(t, body, true, false, new List<string>()) + "\n";
 			}
 			else if (SqlText.IsWord(t, i, "DROP") && SqlText.IsWord(t, Next(t, i), "VERSION"))
 			{
@@ -189,7 +207,8 @@ namespace IBM.Data.StandIn
 			}
 			if (action == null)
 				return null;
-			return "CALL sysibm.zosalterversion(" + Value(name[0]) + ", " + Value(name[1]) + ", " + Value(version) + ", " + Literal(action) + ")";
+			return "CALL sysibm.zosalterversion(" + Value(name[0]) + ", " + Value(name[1]) + ", " + Value(version) + ", " + Literal(action) + ", "
+				+ Value(source == null ? null : Text(t, 0, t.Count)) + ", " + Value(source) + ")";
 		}
 
 		/// <summary>
