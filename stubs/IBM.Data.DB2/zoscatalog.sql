@@ -221,6 +221,7 @@ END $$;
 -- VERSION v (DROP: not the active one), ALTER VERSION v or ALTER ACTIVE VERSION (v null) ALLOW,
 -- DISALLOW or DISABLE DEBUG MODE, ADD VERSION v (action ADD: a version not active, with its statement
 -- and body).
+DROP PROCEDURE IF EXISTS sysibm.zosalterversion(text, text, text, text);
 CREATE OR REPLACE PROCEDURE sysibm.zosalterversion(rschema text, name text, version text, action text, statement text, body text)
 LANGUAGE plpgsql AS $$
 DECLARE r oid; routine text;
@@ -428,6 +429,7 @@ CREATE TABLE IF NOT EXISTS sysibm.sysuserauth (grantor varchar(128), grantee var
 -- (StandIn/SqlRoutine.cs), REBUILD dropping the procedure first; DESTROY drops the procedure,
 -- QUERYLEVEL only answers. RETURN_CODE 0 means done, 8 that the statement failed (its message is in
 -- the return text).
+DROP PROCEDURE IF EXISTS sysproc.dsntpsmp(varchar, varchar, text, varchar, varchar, varchar, varchar, varchar, varchar, varchar, varchar, varchar, int);
 CREATE OR REPLACE PROCEDURE sysproc.dsntpsmp(action varchar, sqlprocedurename varchar, sqlproceduresource text,
 	bind_options varchar, compiler_options varchar, precompiler_options varchar, prelink_options varchar,
 	link_options varchar, alter_statement varchar, source_dataset varchar, build_owner varchar,
