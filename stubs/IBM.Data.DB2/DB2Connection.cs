@@ -415,7 +415,7 @@ namespace IBM.Data.DB2
 		/// The "Tables" and "Procedures" collections, read from the catalog: catalog, schema and name
 		/// columns first (Tables adds TABLE_TYPE: SYSTEM TABLE for the SYS schemas, VIEW or TABLE);
 		/// the schema and name restrictions are LIKE patterns. "DataSourceInformation": the server's
-		/// product (ServerType) and version, and its named parameter markers (@NAME) for a command
+		/// product (ServerType) and version, and its positional parameter markers (?) for a command
 		/// builder that names parameters after the columns.
 		/// </summary>
 		public override DataTable GetSchema(string collectionName)
@@ -435,7 +435,7 @@ namespace IBM.Data.DB2
 				information.Columns.Add("ParameterMarkerFormat", typeof(string));
 				information.Columns.Add("ParameterNameMaxLength", typeof(int));
 				information.Columns.Add("ParameterNamePattern", typeof(string));
-				information.Rows.Add(_serverType, _serverVersion, _serverVersion, "@{0}", 128, @"^[\p{L}_#$][\p{L}\p{Nd}_@#$]*$");
+				information.Rows.Add(_serverType, _serverVersion, _serverVersion, "?", 128, @"^[\p{L}_#$][\p{L}\p{Nd}_@#$]*$");
 				return information;
 			}
 			string sql;

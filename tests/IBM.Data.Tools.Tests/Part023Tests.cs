@@ -2,7 +2,8 @@
 // enumerator lists them (J29, J32; the enumerator itself asks the shell's DTE: examples/VsHost's
 // provider-objects and informix-objects jobs run it), the rules the listings rest on, the grant
 // and revoke script of a table's privileges the designers save, a web service function's SOAP call,
-// and the web method that decomposes a document by an annotated XML schema.
+// the web method that decomposes a document by an annotated XML schema, and a table's IBM web
+// service description (DADX).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -171,6 +172,25 @@ namespace IBM.Data.Tools.Tests
 			System.CodeDom.CodeMemberMethod shred = Assert.Single(((System.CodeDom.CodeTypeDeclaration)args[3]).Members.OfType<System.CodeDom.CodeMemberMethod>());
 			Assert.Equal("Shred", shred.Name);
 			Assert.Contains("XMLDOC_param", shred.Parameters.Cast<System.CodeDom.CodeParameterDeclarationExpression>().Select(p => p.Name));
+		}
+
+		// IBM web service for a table (J41): the DADX's INSERT takes the parameters the command builder
+		// names after the columns, each at its :NAME marker.
+		[Fact]
+		public void ATablesIBMWebServiceInsertsAtTheColumnsNamedMarkers()
+		{
+			DB2Connection conn = new DB2Connection(ConnectionString);
+			conn.Open();
+			new DB2Command("CREATE TABLE IF NOT EXISTS T023WS (ID INTEGER NOT NULL PRIMARY KEY, NAME VARCHAR(20))", conn).ExecuteNonQuery();
+			DB2DataAdapter adapter = new DB2DataAdapter(new DB2Command("SELECT * FROM T023WS", conn));
+			adapter.InsertCommand = new DB2CommandBuilder(adapter).GetInsertCommand(true);
+			IBMWebServiceDlg dialog = new IBMWebServiceDlg(ToolsConnection(ConnectionString));
+			dialog.WsCtl.InsertStmt = adapter.InsertCommand.CommandText;
+			dialog.WsCtl.IncludeInsert = true;
+			string dadx;
+
+			Assert.True(DadxUtil.generateDadx(adapter, dialog, out dadx));
+			Assert.Contains("VALUES (:ID, :NAME)</dadx:SQL_update>", dadx);
 		}
 
 		private static Privilege Grantee(string name, string select, string insert)

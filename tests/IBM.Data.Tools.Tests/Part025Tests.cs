@@ -1,8 +1,8 @@
 // Part 025: the provider's start (its object factory, a data connection to the DB2 server through
 // it, its identifier services and data source information, Informix's too), the state of Server
-// Explorer's node commands in its command handler, the web service tasks, a table function's run
-// command, and the rules they rest on (the server platform that picks the connection class, the
-// message strings with their inserts).
+// Explorer's node commands in its command handler, the web service tasks, the password prompt before
+// code is generated, a table function's run command, and the rules they rest on (the server
+// platform that picks the connection class, the message strings with their inserts).
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -157,6 +157,21 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(3, completed);
 		}
 
+		// The password prompt before an ASP.NET web service's code is generated (J40): a password the
+		// server refuses is thrown to the caller, which reports it.
+		[Fact]
+		public void TheCodeGenerationPromptThrowsAPasswordTheServerRefuses()
+		{
+			CodegenPromptDlg prompt = new CodegenPromptDlg(new IBM.Data.DB2.DB2Connection("Database=SAMPLE;User ID=db2inst1;Server=127.0.0.1:50000"));
+			prompt.Shown += (sender, e) =>
+			{
+				prompt.Controls[0].Controls.OfType<System.Windows.Forms.TextBox>().Last().Text = "nope";
+				((System.Windows.Forms.Button)prompt.AcceptButton).PerformClick();
+			};
+
+			Assert.Throws<IBM.Data.DB2.DB2Exception>(() => prompt.ShowDialog());
+		}
+
 		// Show Data on a table function (J37) runs it as a table reference: its rows come back as
 		// its columns, its CHAR parameter's value whole.
 		[Fact]
@@ -221,18 +236,47 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(new object[] { "DB2INST1", "T025ORDERS" }, expanded);
 		}
 
-		[Fact]
-		public void AnInformixConnectionNamesItsProductAndAnIdentifierWithoutItsSchema()
+		private static readonly string InformixConnectionString = Environment.GetEnvironmentVariable("IFX_CONNECTION_STRING")
+			?? "Server=127.0.0.1:50000;Database=stores;UID=db2inst1;PWD=db2inst1";
+
+		/// <summary>A data connection to the Informix server through its provider, open.</summary>
+		private static DataConnection InformixConnection()
 		{
 			Guid informix = new Guid("D9F05D12-6C8E-4cab-98DC-E61A1AA5FD05");
 			VSProviderObjectFactory factory = new VSProviderObjectFactory();
 			new DataProvider(informix, new Dictionary<string, object> { { "InvariantName", "IBM.Data.Informix" } }, factory);
 			DataConnection connection = new DataConnectionManager(new DataConnectionFactory(new DataProviderManager(factory.DataProvider), null))
-				.GetDataConnection(informix, Environment.GetEnvironmentVariable("IFX_CONNECTION_STRING") ?? "Server=127.0.0.1:50000;Database=stores;UID=db2inst1;PWD=db2inst1", false);
+				.GetDataConnection(informix, InformixConnectionString, false);
 			connection.Open();
+			return connection;
+		}
+
+		[Fact]
+		public void AnInformixConnectionNamesItsProductAndAnIdentifierWithoutItsSchema()
+		{
+			DataConnection connection = InformixConnection();
 
 			Assert.StartsWith("IDS/", (string)Service<DataSourceInformation>(connection)["DataSourceProductName"]);
 			Assert.Equal("t025", Service<DataObjectIdentifierConverter>(connection).ConvertToString("Table", new object[] { null, "t025" }, DataObjectIdentifierFormat.FullDisplay));
+		}
+
+		[Fact]
+		public void AnInformixTableNamedAloneExpandsToItsOwner()
+		{
+			using (IBM.Data.Informix.IfxConnection ifx = new IBM.Data.Informix.IfxConnection(InformixConnectionString))
+			{
+				ifx.Open();
+				foreach (string sql in new[] { "CREATE SCHEMA IF NOT EXISTS s025o", "CREATE TABLE IF NOT EXISTS s025o.t025owned (id integer)" })
+				{
+					System.Data.Common.DbCommand cmd = ifx.CreateCommand();
+					cmd.CommandText = sql;
+					cmd.ExecuteNonQuery();
+				}
+			}
+
+			object[] expanded = Service<DataObjectIdentifierResolver>(InformixConnection()).ExpandIdentifier("Table", new object[] { "t025owned" }, true);
+
+			Assert.Equal(new object[] { "s025o", "t025owned" }, expanded);
 		}
 
 		[Theory]

@@ -238,13 +238,13 @@ namespace IBM.Data.Tools.Provider.Common
                           "  FROM informix.systables " +
                           "  WHERE tabname = ?";
 
-                    IBM.Data.DB2.DB2Connection conn = (IBM.Data.DB2.DB2Connection)_connection.DbConnectionInst;
-                    IBM.Data.DB2.DB2Command cmd = conn.CreateCommand();
+                    System.Data.Common.DbConnection conn = _connection.DbConnectionInst;
+                    System.Data.Common.DbCommand cmd = conn.CreateCommand();
                     cmd.CommandText = SQL;
                     System.Data.Common.DbParameter tabNameParam = cmd.CreateParameter();
                     tabNameParam.Value = objectName;
                     cmd.Parameters.Add(tabNameParam);
-                    IBM.Data.DB2.DB2DataReader dr = cmd.ExecuteReader();
+                    System.Data.Common.DbDataReader dr = cmd.ExecuteReader();
                     // With no matching row, GetString throws; the catch below turns that into a
                     // null owner.
                     dr.Read();

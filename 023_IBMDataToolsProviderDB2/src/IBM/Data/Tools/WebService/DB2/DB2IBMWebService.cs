@@ -425,8 +425,6 @@ namespace IBM.Data.Tools.WebService.DB2
                         XmlAttribute incAction = xmlNode.Attributes["IncludeInsert"];
                         if (incAction != null)
                             iwd.WsCtl.IncludeInsert = Convert.ToBoolean(incAction.Value);
-                        // These commands have no connection set, so deriving their parameters
-                        // after the dialog may fail. Each failure is swallowed per statement.
                         dbCmd = new DB2Command(iwd.WsCtl.InsertStmt);
                         da.InsertCommand = dbCmd;
                     }
@@ -458,6 +456,19 @@ namespace IBM.Data.Tools.WebService.DB2
                             iwd.WsCtl.IncludeUpdate = Convert.ToBoolean(incAction.Value);
                         dbCmd = new DB2Command(iwd.WsCtl.UpdateStmt);
                         da.UpdateCommand = dbCmd;
+                    }
+
+                    // The statements run on the service's connection, and their parameters are
+                    // derived before the dialog, as deploy derives the select's.
+                    foreach (DB2Command stmtCmd in new DB2Command[] { da.SelectCommand, da.InsertCommand, da.DeleteCommand, da.UpdateCommand })
+                    {
+                        try
+                        {
+                            stmtCmd.Connection = (DB2Connection)this.VsConnInst.DbConnectionInst;
+                            DB2CommandBuilder.DeriveParameters(stmtCmd);
+                        }
+                        catch
+                        {}
                     }
 
                     iwd.WsCtl.WsNameVal = wsName;

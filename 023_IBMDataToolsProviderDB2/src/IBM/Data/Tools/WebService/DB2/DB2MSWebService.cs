@@ -304,6 +304,12 @@ namespace IBM.Data.Tools.WebService.DB2
                             {
                                 // succeeded with ID and password
                                 db2DataAdapter.SelectCommand.Connection = (DB2Connection)dlg.DbConn;
+                                // The builder's commands, made before the prompt, get it too.
+                                foreach (DB2Command builtCommand in new DB2Command[] { db2DataAdapter.InsertCommand, db2DataAdapter.DeleteCommand, db2DataAdapter.UpdateCommand })
+                                {
+                                    if (builtCommand != null)
+                                        builtCommand.Connection = (DB2Connection)dlg.DbConn;
+                                }
                             }
                         }
                 }
