@@ -175,6 +175,11 @@ namespace VsHost
                     {
                         activePane = pane;
                         activeForm = form;
+                        // The running document table polls a document for its state once the shell is idle: the
+                        // designers compare their later changes (a routine's body) with what they have then.
+                        EventHandler poll = null;
+                        poll = (sender, e) => { Application.Idle -= poll; int dirty; document.IsDocDataDirty(out dirty); };
+                        Application.Idle += poll;
                     }
                     return VSConstants.S_OK;
                 }),

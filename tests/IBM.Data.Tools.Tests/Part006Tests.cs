@@ -2,7 +2,8 @@
 // tasks they start, on the DB2 server; the designer framework's model (values written by paths
 // under a manager's node, a nested section joining its manager's document) and its code generation
 // (J70: the separator option line, drop, body and grant in order); the create database dialog; the
-// XML column editor's check against a registered XML schema (J21).
+// XML column editor's check against a registered XML schema (J21); a code editor's section expands
+// once the code window is in its place.
 using System;
 using System.Data;
 using System.Linq;
@@ -200,6 +201,31 @@ namespace IBM.Data.Tools.Tests
 			window.SourceDocument = "<order>seventeen</order>";
 			window.CompositeControl.button2_Click(null, EventArgs.Empty);
 			Assert.Contains("order", window.CompositeControl.dB2XSRControl1.lbl.Text);
+		}
+
+		/// <summary>
+		/// A routine's body: the code editor's section, its widget replaced by the code window as the
+		/// multi-view editor does, expands with the widget's button.
+		/// </summary>
+		[Fact]
+		public void TheCodeWindowPutInPlaceOfItsWidgetExpandsWithTheSectionsButton()
+		{
+			IBMVSDesignerView view = new IBMVSDesignerView();
+			IBMVSIDECodeEditor body = new IBMVSIDECodeEditor { Sectionlize = true, Height = 120 };
+			view.Controls.Add(body);
+			typeof(IBMVSDesignerCore).GetMethod("HandleTheSections", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(view, null);
+			CodeView code = new CodeView();
+			view.ReplaceSection(body, code);
+			using (Form form = new Form())
+			{
+				view.Dock = DockStyle.Fill;
+				form.Controls.Add(view);
+				form.Show();
+
+				body.CollapseExpandButton.PerformClick();
+
+				Assert.Equal(120, code.Height);
+			}
 		}
 	}
 }

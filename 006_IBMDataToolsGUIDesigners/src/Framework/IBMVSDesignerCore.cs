@@ -539,7 +539,8 @@ namespace IBM.Data.Tools.GUI.Designers
         }
 
         /// <summary>
-        /// Puts the control in the place of the widget (in its section, if it has one).
+        /// Puts the control in the place of the widget (in its section, if it has one). The widget
+        /// keeps its section too, as its section's button collapses and expands it.
         /// </summary>
         public void ReplaceSection(IBMVSWidgetCore oldWidget, Control newControl)
         {
@@ -567,7 +568,6 @@ namespace IBM.Data.Tools.GUI.Designers
             object section = ListOfSections[oldWidget];
             if (section != null)
             {
-                ListOfSections.Remove(oldWidget);
                 ListOfSections[newControl] = section;
             }
         }
