@@ -2,8 +2,8 @@
 // a document's schema, inferred as a DataSet reads the document (`xsd FILE.xml /outputdir:DIR`),
 // and a schema's classes, one for each global element and the types below it (`xsd FILE.xsd
 // /classes /language:CS /outputdir:DIR`), written as the Windows SDK's tool writes them: in no
-// namespace unless /namespace: names one, under `using System.Xml.Serialization;` (Mono's xsd puts
-// them in namespace Schemas without that line).
+// namespace, under `using System.Xml.Serialization;` (Mono's xsd puts them in namespace Schemas
+// without that line).
 using System;
 using System.CodeDom;
 using System.CodeDom.Compiler;
@@ -19,25 +19,23 @@ namespace VsHost.Xsd
     {
         static int Main(string[] args)
         {
-            string input = null, language = "CS", outputDir = Directory.GetCurrentDirectory(), name = "";
+            string input = null, language = "CS", outputDir = Directory.GetCurrentDirectory();
             bool classes = false;
             foreach (string arg in args)
             {
                 // A file named from its root starts with '/', as an option does.
                 if (File.Exists(arg))
                     input = arg;
-                else if (arg == "/classes" || arg == "/c")
+                else if (arg == "/classes")
                     classes = true;
-                else if (arg.StartsWith("/language:") || arg.StartsWith("/l:"))
+                else if (arg.StartsWith("/language:"))
                     language = arg.Substring(arg.IndexOf(':') + 1);
-                else if (arg.StartsWith("/outputdir:") || arg.StartsWith("/o:"))
+                else if (arg.StartsWith("/outputdir:"))
                     outputDir = arg.Substring(arg.IndexOf(':') + 1);
-                else if (arg.StartsWith("/namespace:") || arg.StartsWith("/n:"))
-                    name = arg.Substring(arg.IndexOf(':') + 1);
             }
             if (input == null || (!classes && Path.GetExtension(input) == ".xsd"))
             {
-                Console.WriteLine("xsd: FILE.xml [/outputdir:DIR] | FILE.xsd /classes [/language:CS|VB] [/namespace:NAME] [/outputdir:DIR]");
+                Console.WriteLine("xsd: FILE.xml [/outputdir:DIR] | FILE.xsd /classes [/language:CS|VB] [/outputdir:DIR]");
                 return 1;
             }
             string output = Path.Combine(outputDir, Path.GetFileNameWithoutExtension(input));
@@ -55,7 +53,7 @@ namespace VsHost.Xsd
                 schemas.Add(XmlSchema.Read(reader, null));
             }
             schemas.Compile(null, true);
-            CodeNamespace code = new CodeNamespace(name);
+            CodeNamespace code = new CodeNamespace("");
             code.Imports.Add(new CodeNamespaceImport("System.Xml.Serialization"));
             XmlSchemaImporter importer = new XmlSchemaImporter(schemas);
             XmlCodeExporter exporter = new XmlCodeExporter(code);
