@@ -21,6 +21,11 @@ namespace IBM.Data.Tools.Tests
 {
 	public class Part018Tests
 	{
+		static Part018Tests()
+		{
+			Installation.Register();
+		}
+
 		/// <summary>
 		/// As in the program, where the provider's package has started when the native add-in calls:
 		/// its tracing is set up (its file in the temporary folder), and the messages are read from

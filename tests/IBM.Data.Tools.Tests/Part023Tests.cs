@@ -3,7 +3,7 @@
 // provider-objects and informix-objects jobs run it), the rules the listings rest on, the grant
 // and revoke script of a table's privileges the designers save, the comment of a function a save
 // makes again, a web service function's SOAP call, the web method that decomposes a document by an
-// annotated XML schema, and a table's IBM web service description (DADX).
+// annotated XML schema, and a table's IBM web service description (DADX), deployed and redeployed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -205,6 +205,58 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.True(DadxUtil.generateDadx(adapter, dialog, out dadx));
 			Assert.Contains("VALUES (:ID, :NAME)</dadx:SQL_update>", dadx);
+		}
+
+		// A table's IBM web service redeployed (J56) keeps the INSERT, UPDATE and DELETE the command
+		// builder gave at deploy, their parameters named and typed after the columns.
+		[Fact]
+		public void ATablesIBMWebServiceRedeployedKeepsItsStatementsNamedAndTypedParameters()
+		{
+			DB2Connection conn = new DB2Connection(ConnectionString);
+			conn.Open();
+			new DB2Command("CREATE TABLE IF NOT EXISTS T023RWS (ID INTEGER NOT NULL PRIMARY KEY, NAME VARCHAR(20))", conn).ExecuteNonQuery();
+			VSCache.Model.createMaster();
+			Assert.True(IBM.Data.Tools.Utilities.Common.IBMWSUtils.setEnableInfo(ConnectionString.Replace("SAMPLE", "WEBSVCS")));
+			DB2Connection deployed = new DB2Connection(ConnectionString);
+			deployed.Open();
+			VSConnection deployer = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(deployed);
+			deployer.DataConn.Password = new DB2ConnectionStringBuilder(ConnectionString).Password;
+			IBM.Data.Tools.Task.Common.TaskDeployWebService deploy = new IBM.Data.Tools.Task.Common.TaskServerDataAccess().createTaskDeployWS("DB2INST1_T023RWS", "<DADX/>", deployer, null, null);
+			string error;
+			deploy.RunSync(out error);
+			// As the deploy keeps the service in the add-in's cache, with the command builder's statements,
+			// for the connection Server Explorer shows.
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(conn);
+			FilterInfo filter = new FilterInfo();
+			filter.PasswordHack = deployer.DataConn.Password;
+			connection.AddConnection(filter);
+			DB2CommandBuilder builder = new DB2CommandBuilder(new DB2DataAdapter(new DB2Command("SELECT * FROM DB2INST1.T023RWS", conn)));
+			Assert.NotEmpty(VSCache.Model.createMaster().SetVSSpecialServerObjects(new VSWebService(connection), new System.Xml.Linq.XElement("WEB_SERVICE",
+				new System.Xml.Linq.XAttribute("name", "DB2INST1_T023RWS"), new System.Xml.Linq.XAttribute("TestUrl", deploy.URL),
+				new System.Xml.Linq.XElement("SELECT", new System.Xml.Linq.XAttribute("IncludeSelect", true), "SELECT * FROM DB2INST1.T023RWS"),
+				new System.Xml.Linq.XElement("INSERT", new System.Xml.Linq.XAttribute("IncludeInsert", true), builder.GetInsertCommand(true).CommandText),
+				new System.Xml.Linq.XElement("DELETE", new System.Xml.Linq.XAttribute("IncludeDelete", true), builder.GetDeleteCommand(true).CommandText),
+				new System.Xml.Linq.XElement("UPDATE", new System.Xml.Linq.XAttribute("IncludeUpdate", true), builder.GetUpdateCommand(true).CommandText)).ToString()));
+			// The user presses OK in the redeploy's dialog; the output pane is Visual Studio's.
+			EventHandler ok = (sender, e) => System.Windows.Forms.Application.OpenForms.OfType<IBMWebServiceDlg>().ToList().ForEach(d => d.DialogResult = System.Windows.Forms.DialogResult.OK);
+			System.Windows.Forms.Application.Idle += ok;
+			VSServiceProvider.OutputManagerInst = (IBM.Data.Tools.Task.Common.OutputManager)
+				System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(IBM.Data.Tools.Task.Common.OutputManager));
+			try
+			{
+				connection.IBMWebServiceProvider.ReplaceIBMWebService("DB2INST1_T023RWS");
+			}
+			finally
+			{
+				System.Windows.Forms.Application.Idle -= ok;
+				VSServiceProvider.OutputManagerInst = null;
+			}
+
+			DB2Connection websvcs = new DB2Connection(ConnectionString.Replace("SAMPLE", "WEBSVCS"));
+			websvcs.Open();
+			string dadx = (string)new DB2Command("SELECT content FROM db2eas.dadxservices WHERE filename = 'DB2INST1_T023RWS.dadx'", websvcs).ExecuteScalar();
+			Assert.Contains("VALUES (:ID, :NAME)</dadx:SQL_update><dadx:parameter name=\"ID\" type=\"xsd:int\"", dadx);
+			Assert.Contains("<dadx:parameter name=\"Original_ID\" type=\"xsd:int\"", dadx);
 		}
 
 		private static Privilege Grantee(string name, string select, string insert)

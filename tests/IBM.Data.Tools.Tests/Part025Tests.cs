@@ -157,6 +157,45 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(3, completed);
 		}
 
+		// A web service task whose call the server refuses (the database named in Enable Web Services
+		// holds no web services runtime) completes as failed and hands on the server's reason.
+		[Fact]
+		public void AWebServiceTaskTheServerRefusesCompletesAsFailedWithTheServersReason()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+			VSCache.Model.createMaster();
+			Assert.True(IBMWSUtils.setEnableInfo(connectionString));
+			IBM.Data.DB2.DB2Connection db2 = new IBM.Data.DB2.DB2Connection(connectionString);
+			db2.Open();
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db2);
+			connection.DataConn.Password = new IBM.Data.DB2.DB2ConnectionStringBuilder(connectionString).Password;
+			Task.Common.TaskServerDataAccess server = new Task.Common.TaskServerDataAccess();
+			Task.Common.TaskManager manager = Task.Common.TaskManager.createTaskManager();
+			List<Task.Common.TaskCompletionCode> completions = new List<Task.Common.TaskCompletionCode>();
+			// The output pane the reason also goes to (Visual Studio's, which the test has none of).
+			VSServiceProvider.OutputManagerInst = (Task.Common.OutputManager)
+				System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Task.Common.OutputManager));
+			try
+			{
+				foreach (Task.Common.Task task in new Task.Common.Task[] {
+					server.createTaskDeployWS("P025_REFUSED", "<DADX/>", connection, server, manager),
+					server.createTaskReplaceWS("P025_REFUSED.dadx", "<DADX/>", "SAMPLE", connection, server, manager),
+					server.createTaskRemoveWS("P025_REFUSED.dadx", "SAMPLE", connection, server, manager) })
+				{
+					task.TaskCompletedEvent += (sender, e) => { completions.Add(e.CompletionCode); return true; };
+					string error;
+					task.RunSync(out error);
+					Assert.StartsWith("SQL0204N", error);
+				}
+			}
+			finally
+			{
+				VSServiceProvider.OutputManagerInst = null;
+			}
+			Assert.Equal(Enumerable.Repeat(Task.Common.TaskCompletionCode.FAIL, 3), completions);
+		}
+
 		// The password prompt before an ASP.NET web service's code is generated (J40): a password the
 		// server refuses is thrown to the caller, which reports it.
 		[Fact]

@@ -98,13 +98,25 @@ namespace IBM.Data.Tools.Task.Common
             errorMessage = null;
             // The command runs only when enable info yields a connection. Otherwise the parameters
             // are read without the command having been executed.
-            if (IBMWSUtils.getEnableInfo(out conn))
+            try
             {
-                if (conn != null)
+                if (IBMWSUtils.getEnableInfo(out conn))
                 {
-                    vsCmdInst.DbCommandInst.Connection = conn.DbConnectionInst;
-                    conn.ExecuteCommand(vsCmdInst);
+                    if (conn != null)
+                    {
+                        vsCmdInst.DbCommandInst.Connection = conn.DbConnectionInst;
+                        conn.ExecuteCommand(vsCmdInst);
+                    }
                 }
+            }
+            catch (Exception e)
+            {
+                // A call the server refuses completes the task as failed, with the server's reason.
+                errorMessage = (e.InnerException ?? e).Message;
+                Provider.Package.Common.VSServiceProvider.OutputManagerInst.AddMessage(errorMessage);
+                completionCode = (int)TaskCompletionCode.FAIL;
+                NotifyCompleted(completionCode);
+                return null;
             }
             
             // An empty or invalid url counts as failure. The return code and message are reported

@@ -67,13 +67,25 @@ namespace IBM.Data.Tools.Task.Common
             // The command runs only on the connection returned here, not on the one given to the
             // constructor. If none is available it never runs, and the read below sees the
             // parameters as set up.
-            if (IBMWSUtils.getEnableInfo(out tmpVsConn))
+            try
             {
-                if (tmpVsConn != null)
+                if (IBMWSUtils.getEnableInfo(out tmpVsConn))
                 {
-                    vsCmdInst.DbCommandInst.Connection = tmpVsConn.DbConnectionInst;
-                    tmpVsConn.ExecuteCommand(vsCmdInst);
+                    if (tmpVsConn != null)
+                    {
+                        vsCmdInst.DbCommandInst.Connection = tmpVsConn.DbConnectionInst;
+                        tmpVsConn.ExecuteCommand(vsCmdInst);
+                    }
                 }
+            }
+            catch (Exception e)
+            {
+                // A call the server refuses completes the task as failed, with the server's reason.
+                errorMessage = (e.InnerException ?? e).Message;
+                VSServiceProvider.OutputManagerInst.AddMessage(errorMessage);
+                completionCode = (int)TaskCompletionCode.FAIL;
+                NotifyCompleted(completionCode);
+                return null;
             }
             // Reading outrc needs the provider to have defined that parameter. A DBNull value
             // makes Convert.ToInt32 throw.

@@ -65,13 +65,25 @@ namespace IBM.Data.Tools.Task.Common
             errorMessage = null;
             // If no connection is returned, the command never runs and url is read from the
             // parameters as set up.
-            if (IBMWSUtils.getEnableInfo(out tmpVsConn))
+            try
             {
-                if (tmpVsConn != null)
+                if (IBMWSUtils.getEnableInfo(out tmpVsConn))
                 {
-                    vsCmdInst.DbCommandInst.Connection = tmpVsConn.DbConnectionInst;
-                    tmpVsConn.ExecuteCommand(vsCmdInst);
+                    if (tmpVsConn != null)
+                    {
+                        vsCmdInst.DbCommandInst.Connection = tmpVsConn.DbConnectionInst;
+                        tmpVsConn.ExecuteCommand(vsCmdInst);
+                    }
                 }
+            }
+            catch (Exception e)
+            {
+                // A call the server refuses completes the task as failed, with the server's reason.
+                errorMessage = (e.InnerException ?? e).Message;
+                VSServiceProvider.OutputManagerInst.AddMessage(errorMessage);
+                completionCode = (int)TaskCompletionCode.FAIL;
+                NotifyCompleted(completionCode);
+                return null;
             }
             // A non-empty url is taken as success; outrc is read only when url is empty.
             url = vsCmdInst.DbCommandInst.Parameters["url"].Value.ToString();

@@ -470,6 +470,31 @@ namespace IBM.Data.Tools.WebService.DB2
                         catch
                         {}
                     }
+                    // A stored statement that is the command builder's for the select takes the
+                    // builder's command, its parameters named and typed after the columns, as deploy
+                    // does; the stored text's markers carry no names.
+                    DB2CommandBuilder cmdbuilder = new DB2CommandBuilder(da);
+                    try
+                    {
+                        if (da.DeleteCommand.CommandText == cmdbuilder.GetDeleteCommand(true).CommandText)
+                            da.DeleteCommand = cmdbuilder.GetDeleteCommand(true);
+                    }
+                    catch
+                    {}
+                    try
+                    {
+                        if (da.InsertCommand.CommandText == cmdbuilder.GetInsertCommand(true).CommandText)
+                            da.InsertCommand = cmdbuilder.GetInsertCommand(true);
+                    }
+                    catch
+                    {}
+                    try
+                    {
+                        if (da.UpdateCommand.CommandText == cmdbuilder.GetUpdateCommand(true).CommandText)
+                            da.UpdateCommand = cmdbuilder.GetUpdateCommand(true);
+                    }
+                    catch
+                    {}
 
                     iwd.WsCtl.WsNameVal = wsName;
                     DialogResult result = iwd.ShowDialog();
