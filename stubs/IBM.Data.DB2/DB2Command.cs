@@ -232,9 +232,10 @@ namespace IBM.Data.DB2
 					throw new DB2Exception(new DB2Error("Wrong number of parameters: the statement has " + markers + " markers.", "07004", -313));
 				_bound.Add(p);
 				NpgsqlParameter value = p.ToServer(SqlText.MarkerName(marker));
-				// SYSPROC.DSNTPSMP's source goes to the server's text, as the statement sent alone does.
+				// SYSPROC.DSNTPSMP's source goes to the server's text, as the statement sent alone does
+				// (an ALTER_REBUILD's, the procedure's new body).
 				if (build && marker == 3 && value.Value is string)
-					value.Value = SqlRoutine.Translate((string)value.Value) ?? value.Value;
+					value.Value = (Convert.ToString(_bound[0].Value).StartsWith("ALTER_REBUILD") ? SqlRoutine.Rebuild((string)value.Value) : SqlRoutine.Translate((string)value.Value)) ?? value.Value;
 				cmd.Parameters.Add(value);
 			}
 			return cmd;

@@ -185,7 +185,8 @@ WHERE NOT g.tgisinternal;
 -- DEBUG MODE, StandIn/SqlRoutine.cs): a routine with no row here has the one version V1, active. The
 -- server runs the active version's body. DEBUG_MODE 1 allow, 0 disallow, N disable. A version added
 -- (ADD VERSION) keeps its statement (TEXT) and its body (SOURCE, the routine's PL/pgSQL source), a
--- version no longer active its body.
+-- version no longer active its body. An SQL procedure built by SYSPROC.DSNTPSMP is external: its one
+-- version is '' (none).
 CREATE TABLE IF NOT EXISTS sysibm.sysroutineversions (
 	routineid oid NOT NULL,
 	version varchar(122) NOT NULL,
@@ -220,7 +221,10 @@ END $$;
 -- ALTER PROCEDURE name ACTIVATE VERSION v (action ACTIVATE: the routine runs the version's body), DROP
 -- VERSION v (DROP: not the active one), ALTER VERSION v or ALTER ACTIVE VERSION (v null) ALLOW,
 -- DISALLOW or DISABLE DEBUG MODE, ADD VERSION v (action ADD: a version not active, with its statement
--- and body).
+-- and body), REPLACE VERSION v or REPLACE ACTIVE VERSION (REPLACE: the version's statement and body,
+-- the routine's body when the version is active), an external procedure's options (OPTIONS: the
+-- server keeps none of them, the catalog lists their defaults), and SYSPROC.DSNTPSMP's ALTER_REBUILD
+-- of an external procedure (REBUILD: its body, in its statement too).
 DROP PROCEDURE IF EXISTS sysibm.zosalterversion(text, text, text, text);
 CREATE OR REPLACE PROCEDURE sysibm.zosalterversion(rschema text, name text, version text, action text, statement text, body text)
 LANGUAGE plpgsql AS $$
@@ -230,6 +234,9 @@ BEGIN
 	WHERE n.nspname = sysibm.db2servername(coalesce(rschema, sysibm.db2name(current_schema()))) AND p.proname = sysibm.db2servername(name) AND p.prokind = 'p';
 	IF r IS NULL THEN
 		RAISE EXCEPTION '"%.%" is an undefined name', rschema, name USING ERRCODE = '42704';
+	END IF;
+	IF action = 'OPTIONS' THEN
+		RETURN;
 	END IF;
 	INSERT INTO sysibm.sysroutineversions (routineid, version, active)
 		SELECT r, 'V1', 'Y' WHERE NOT EXISTS (SELECT 1 FROM sysibm.sysroutineversions WHERE routineid = r);
@@ -252,6 +259,18 @@ BEGIN
 			EXECUTE routine;
 		END IF;
 		UPDATE sysibm.sysroutineversions SET active = CASE WHEN sysroutineversions.version = zosalterversion.version THEN 'Y' ELSE 'N' END WHERE routineid = r;
+	ELSIF action IN ('REPLACE', 'REBUILD') THEN
+		IF action = 'REPLACE' THEN
+			UPDATE sysibm.sysroutineversions SET text = statement, source = body
+			WHERE routineid = r AND (sysroutineversions.version = zosalterversion.version OR zosalterversion.version IS NULL AND active = 'Y');
+		ELSE
+			UPDATE sysibm.sysroutinesource SET text = left(text, text_body_offset) || statement WHERE routineid = r;
+		END IF;
+		IF EXISTS (SELECT 1 FROM sysibm.sysroutineversions WHERE routineid = r AND active = 'Y' AND (sysroutineversions.version = zosalterversion.version OR zosalterversion.version IS NULL)) THEN
+			SELECT format('CREATE OR REPLACE PROCEDURE %s.%I(%s) LANGUAGE plpgsql AS %L', p.pronamespace::regnamespace, p.proname, pg_get_function_arguments(r), body)
+			INTO routine FROM pg_proc p WHERE p.oid = r;
+			EXECUTE routine;
+		END IF;
 	ELSIF action = 'DROP' THEN
 		DELETE FROM sysibm.sysroutineversions WHERE routineid = r AND sysroutineversions.version = zosalterversion.version AND active = 'N';
 		IF NOT FOUND THEN
@@ -265,7 +284,8 @@ END $$;
 GRANT INSERT, UPDATE, DELETE ON sysibm.sysroutineversions TO PUBLIC;
 
 -- Routines ------------------------------------------------------------------------------------------
--- ROUTINETYPE P procedure, F function; ORIGIN N native SQL procedure, Q SQL function, E external;
+-- ROUTINETYPE P procedure, F function; ORIGIN N native SQL procedure, Q SQL function, E external (an
+-- SQL procedure built by SYSPROC.DSNTPSMP too, FENCED Y);
 -- FUNCTION_TYPE S scalar, T table; SQL_DATA_ACCESS M modifies, R reads; a row per version
 -- (SYSROUTINEVERSIONS), ACTIVE Y for the active one. A procedure's SPECIFICNAME is its NAME; TEXT
 -- the version's statement as written (an added version's, else SYSROUTINESOURCE's).
@@ -274,7 +294,7 @@ SELECT sysibm.db2name(n.nspname) AS schema, sysibm.db2name(p.proname) AS name,
 	CAST(CASE WHEN p.prokind = 'p' THEN 'P' ELSE 'F' END AS char(1)) AS routinetype,
 	sysibm.db2name(pg_get_userbyid(p.proowner)) AS owner, sysibm.db2name(pg_get_userbyid(p.proowner)) AS createdby,
 	CAST(CASE WHEN p.prokind = 'p' THEN sysibm.db2name(p.proname) COLLATE "default" ELSE sysibm.db2specificname(p.oid) END AS varchar(128)) AS specificname, CAST(p.oid AS int) AS routineid,
-	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN CASE WHEN p.prokind = 'p' THEN 'N' ELSE 'Q' END ELSE 'E' END AS char(1)) AS origin,
+	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') AND v.version <> '' THEN CASE WHEN p.prokind = 'p' THEN 'N' ELSE 'Q' END ELSE 'E' END AS char(1)) AS origin,
 	CAST(CASE WHEN p.prokind = 'p' THEN ' ' WHEN p.proretset THEN 'T' ELSE 'S' END AS char(1)) AS function_type,
 	sysibm.db2parmcount(p) AS parm_count,
 	CAST(CASE WHEN p.proretset THEN 1 ELSE 0 END AS smallint) AS result_cols,
@@ -282,7 +302,7 @@ SELECT sysibm.db2name(n.nspname) AS schema, sysibm.db2name(p.proname) AS name,
 	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN 'SQL' ELSE upper(l.lanname) END AS varchar(8)) AS language,
 	CAST(CASE WHEN p.provolatile = 'i' THEN 'Y' ELSE 'N' END AS char(1)) AS deterministic,
 	CAST(CASE WHEN p.proisstrict THEN 'N' ELSE 'Y' END AS char(1)) AS null_call,
-	CAST('N' AS char(1)) AS fenced,
+	CAST(CASE WHEN v.version = '' THEN 'Y' ELSE 'N' END AS char(1)) AS fenced,
 	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN ' ' ELSE 'D' END AS char(1)) AS parameter_style,
 	CAST(CASE p.provolatile WHEN 'v' THEN 'M' ELSE 'R' END AS char(1)) AS sql_data_access,
 	CAST(CASE WHEN l.lanname NOT IN ('sql', 'plpgsql') THEN p.prosrc END AS varchar(762)) AS external_name,
@@ -327,8 +347,9 @@ FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
 WHERE n.nspname NOT IN ('pg_catalog', 'information_schema', 'sysibm') AND p.prokind = 'f' AND NOT p.proretset;
 
 -- Build options of routines built by the SQL procedure processor, Java routines' options, the
--- source of version 6 SQL procedures and of routines built from source: the server has none of
--- these, so the tables are empty.
+-- source of version 6 SQL procedures: the server has none of these, so the tables are empty. The
+-- source of routines built from source is the statement of each SQL procedure SYSPROC.DSNTPSMP
+-- built (SYSROUTINES_SRC, a view since it lists them).
 CREATE TABLE IF NOT EXISTS sysibm.sysroutines_opts (
 	schema varchar(128), routinename varchar(128), buildschema varchar(128), buildname varchar(128),
 	buildowner varchar(128), precompile_opts varchar(4096), compile_opts varchar(4096), prelink_opts varchar(4096),
@@ -336,8 +357,15 @@ CREATE TABLE IF NOT EXISTS sysibm.sysroutines_opts (
 CREATE TABLE IF NOT EXISTS sysibm.sysjavaopts (
 	jarschema varchar(128), jar_id varchar(128), buildschema varchar(128), buildname varchar(128),
 	buildowner varchar(128), bind_opts varchar(4096));
-CREATE TABLE IF NOT EXISTS sysibm.sysroutines_src (
-	schema varchar(128), routinename varchar(128), seqno int, createstmt varchar(4096));
+DO $$ BEGIN
+	IF (SELECT c.relkind FROM pg_class c WHERE c.oid = to_regclass('sysibm.sysroutines_src')) = 'r' THEN
+		DROP TABLE sysibm.sysroutines_src;
+	END IF;
+END $$;
+CREATE OR REPLACE VIEW sysibm.sysroutines_src AS
+SELECT sysibm.db2name(n.nspname) AS schema, sysibm.db2name(p.proname) AS routinename, CAST(1 AS int) AS seqno, s.text AS createstmt
+FROM sysibm.sysroutinesource s JOIN pg_proc p ON p.oid = s.routineid JOIN pg_namespace n ON n.oid = p.pronamespace
+WHERE EXISTS (SELECT 1 FROM sysibm.sysroutineversions v WHERE v.routineid = p.oid AND v.version = '');
 CREATE TABLE IF NOT EXISTS sysibm.syspsm (
 	schema varchar(128), procedurename varchar(128), seqno int, proccreatestmt varchar(4096));
 CREATE TABLE IF NOT EXISTS sysibm.syspsmopts (
@@ -426,8 +454,9 @@ CREATE TABLE IF NOT EXISTS sysibm.sysuserauth (grantor varchar(128), grantee var
 
 -- The SQL procedure processor: ACTION BUILD or REBUILD runs the CREATE PROCEDURE statement in the
 -- source, which the stand-in provider hands on as it does the statement sent alone
--- (StandIn/SqlRoutine.cs), REBUILD dropping the procedure first; DESTROY drops the procedure,
--- QUERYLEVEL only answers. RETURN_CODE 0 means done, 8 that the statement failed (its message is in
+-- (StandIn/SqlRoutine.cs), REBUILD dropping the procedure first, and the procedure built is external
+-- (its one version ''); ALTER_REBUILD replaces its body (the source, as the provider hands it on);
+-- DESTROY drops the procedure, QUERYLEVEL only answers. RETURN_CODE 0 means done, 8 that the statement failed (its message is in
 -- the return text).
 DROP PROCEDURE IF EXISTS sysproc.dsntpsmp(varchar, varchar, text, varchar, varchar, varchar, varchar, varchar, varchar, varchar, varchar, varchar, int);
 CREATE OR REPLACE PROCEDURE sysproc.dsntpsmp(action varchar, sqlprocedurename varchar, sqlproceduresource text,
@@ -441,6 +470,9 @@ BEGIN
 		EXECUTE 'DROP PROCEDURE IF EXISTS ' || sysibm.db2servername(sqlprocedurename);
 	END IF;
 	IF upper(action) IN ('BUILD', 'BUILD_DEBUG', 'REBUILD', 'REBUILD_DEBUG') THEN
+		EXECUTE sqlproceduresource;
+		UPDATE sysibm.sysroutineversions SET version = '' WHERE routineid = to_regproc(sysibm.db2servername(sqlprocedurename));
+	ELSIF upper(action) IN ('ALTER_REBUILD', 'ALTER_REBUILD_DEBUG') THEN
 		EXECUTE sqlproceduresource;
 	END IF;
 EXCEPTION WHEN OTHERS THEN

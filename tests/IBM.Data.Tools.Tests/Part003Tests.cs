@@ -1,7 +1,8 @@
 // Part 003: the Server Explorer commands. Their start is the extension list (each node id names
 // the 003 class whose Click_ handlers the command handler calls); a z/OS procedure's versions
 // folder, the drop of a version, and the procedure as its node's commands read it; a procedure's
-// clone, and a z/OS procedure's added version deployed and activated; a result set's definition;
+// clone, a z/OS procedure's added version deployed and activated, a z/OS native procedure's and
+// an external one's (built by the SQL procedure processor) changed body saved; a result set's definition;
 // the rules the commands rest on: the XML schema's file (View) and its sample document (Generate
 // Sample).
 using System;
@@ -178,6 +179,43 @@ namespace IBM.Data.Tools.Tests
 			Assert.Contains("ADD VERSION V2 (IN \"A\" \"SYSIBM\".INTEGER , IN \"N\" VARCHAR ( 20 )", deployed);
 			Assert.Contains("SET B = A * 20", deployed);
 			Assert.Equal(80, Output(zos, "CALL DB2INST1.P003A(4, 'x', ?)"));
+		}
+
+		// A z/OS native procedure opened, its body changed and saved (ALTER PROCEDURE ... REPLACE ACTIVE
+		// VERSION): its call runs the new body.
+		[Fact]
+		public void AZOSNativeProceduresChangedBodySavedRuns()
+		{
+			VSConnection zos = Shown(";ServerType=DB2", "CREATE OR REPLACE PROCEDURE DB2INST1.P003N (IN A INTEGER, OUT B INTEGER) VERSION V1 LANGUAGE SQL BEGIN SET B = A * 10; END");
+			BravoZa.StoredProcedure original = Procedure(zos, "P003N", BravoZa.Core.DesignerOpenMode.Design);
+			BravoZa.StoredProcedure sp = Procedure(zos, "P003N", BravoZa.Core.DesignerOpenMode.Design);
+			sp.SQLBody = "BEGIN SET B = A * 20; END";
+
+			zos.ProceduresFolderProvider.ExecuteAlterObject(original, sp, zos.ProceduresFolderProvider.GetAlterDDL(original, sp));
+
+			Assert.Equal(80, Output(zos, "CALL DB2INST1.P003N(4, ?)"));
+		}
+
+		// A z/OS SQL procedure the designer builds through the SQL procedure processor (here a clone)
+		// is external, and opened, its body changed and saved (the processor's rebuild), runs the new body.
+		[Fact]
+		public void AZOSProcedureBuiltByTheSQLProcedureProcessorIsExternalAndItsChangedBodySavedRuns()
+		{
+			VSConnection zos = Shown(";ServerType=DB2", "CREATE OR REPLACE PROCEDURE DB2INST1.P003B (IN A INTEGER, OUT B INTEGER) VERSION V1 LANGUAGE SQL BEGIN SET B = A * 10; END");
+			new DB2Command("DROP PROCEDURE IF EXISTS DB2INST1.P003X", (DB2Connection)zos.DbConnectionInst).ExecuteNonQuery();
+			BravoZa.StoredProcedure clone = Procedure(zos, "P003B", BravoZa.Core.DesignerOpenMode.Clone);
+			clone.SQLBody = GUI.Designers.IBMVSDesignerUtilities.LocateSPBody(clone.SQLBody);
+			clone.Name = clone.SpecificName = "P003X";
+			clone.OS290SetupObject.ProcedureType = BravoZa.OS390Settings.EXTERNAL;
+			zos.ProceduresFolderProvider.ExecuteCreateObject(clone, zos.ProceduresFolderProvider.GetCreateDDL(clone));
+
+			BravoZa.StoredProcedure original = Procedure(zos, "P003X", BravoZa.Core.DesignerOpenMode.Design);
+			BravoZa.StoredProcedure sp = Procedure(zos, "P003X", BravoZa.Core.DesignerOpenMode.Design);
+			sp.SQLBody = "BEGIN SET B = A * 20; END";
+			zos.ProceduresFolderProvider.ExecuteAlterObject(original, sp, zos.ProceduresFolderProvider.GetAlterDDL(original, sp));
+
+			Assert.Equal(BravoZa.OS390Settings.EXTERNAL, original.OS290SetupObject.ProcedureType);
+			Assert.Equal(80, Output(zos, "CALL DB2INST1.P003X(4, ?)"));
 		}
 
 		[Fact]

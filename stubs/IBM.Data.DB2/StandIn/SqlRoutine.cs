@@ -5,8 +5,9 @@
 // ON SPECIFIC) or by its signature (COMMENT ON PROCEDURE/FUNCTION name(types)), COMMENT ON TABLE for a
 // view, COMMENT ON a table's columns, DROP and COMMENT ON XSROBJECT, XQUERY, z/OS's procedure versions
 // (ALTER PROCEDURE ... ACTIVATE VERSION, DROP VERSION, ALTER [ACTIVE] VERSION ... DEBUG MODE, ADD
-// VERSION), triggers (CREATE, DROP, COMMENT ON TRIGGER) and indexes as the index wizard writes them
-// (CREATE INDEX schema.name ... PCTFREE, CLUSTER, GRANT CONTROL ON INDEX). Each is turned into
+// VERSION, REPLACE [ACTIVE] VERSION, an external procedure's options; SYSPROC.DSNTPSMP's
+// ALTER_REBUILD), triggers (CREATE, DROP, COMMENT ON TRIGGER) and indexes as the index wizard writes
+// them (CREATE INDEX schema.name ... PCTFREE, CLUSTER, GRANT CONTROL ON INDEX). Each is turned into
 // PostgreSQL statements of the same effect, over what db2routines.sql (and zoscatalog.sql) keep.
 using System;
 using System.Collections.Generic;
@@ -163,9 +164,10 @@ namespace IBM.Data.StandIn
 
 		/// <summary>
 		/// ALTER PROCEDURE name ACTIVATE VERSION v | DROP VERSION v | ALTER VERSION v | ALTER ACTIVE
-		/// VERSION, then {ALLOW|DISALLOW|DISABLE} DEBUG MODE | ADD VERSION v (parameters) options body
-		/// ->  the z/OS catalog's versions change (an added version keeps the statement and its body in
-		/// PL/pgSQL, which the routine runs once the version is activated).
+		/// VERSION, then {ALLOW|DISALLOW|DISABLE} DEBUG MODE | {ADD|REPLACE} VERSION v | REPLACE ACTIVE
+		/// VERSION, then (parameters) options body | an external procedure's options  ->  the z/OS
+		/// catalog's versions change (an added or replaced version keeps the statement and its body in
+		/// PL/pgSQL, which the routine runs once the version is active).
 		/// </summary>
 		private static string Version(List<Token> t, int procedure)
 		{
@@ -178,10 +180,11 @@ namespace IBM.Data.StandIn
 				version = Part(t[Next(t, Next(t, i))]);
 				action = "ACTIVATE";
 			}
-			else if (SqlText.IsWord(t, i, "ADD") && SqlText.IsWord(t, Next(t, i), "VERSION"))
+			else if ((SqlText.IsWord(t, i, "ADD") || SqlText.IsWord(t, i, "REPLACE")) && (SqlText.IsWord(t, Next(t, i), "VERSION") || SqlText.IsWord(t, Next(t, i), "ACTIVE")))
 			{
-				version = Part(t[Next(t, Next(t, i))]);
-				action = "ADD";
+				// ADD VERSION v, REPLACE VERSION v or REPLACE ACTIVE VERSION (v null), then (parameters)
+				version = SqlText.IsWord(t, Next(t, i), "ACTIVE") ? null : Part(t[Next(t, Next(t, i))]);
+				action = t[i].Upper;
 				// The version's body, after its parameters and options, in PL/pgSQL as CREATE has it.
 				int body = Next(t, Close(t, Next(t, Next(t, Next(t, i)))));
 				while (body >= 0 && !BodyStart(t, body))
@@ -205,10 +208,31 @@ namespace IBM.Data.StandIn
 				if (SqlText.IsWord(t, v, "VERSION") || version != null)
 					action = mode >= 0 && SqlText.IsWord(t, Next(t, mode), "DEBUG") ? t[mode].Upper : null;
 			}
+			else if (i >= 0)
+				action = "OPTIONS";
 			if (action == null)
 				return null;
 			return "CALL sysibm.zosalterversion(" + Value(name[0]) + ", " + Value(name[1]) + ", " + Value(version) + ", " + Literal(action) + ", "
 				+ Value(source == null ? null : Text(t, 0, t.Count)) + ", " + Value(source) + ")";
+		}
+
+		/// <summary>
+		/// The source of z/OS's SQL procedure processor's ALTER_REBUILD, CREATE PROCEDURE name () options
+		/// body (the procedure keeps its parameters)  ->  the procedure's body replaced, in its statement
+		/// too (zoscatalog.sql's zosalterversion, REBUILD).
+		/// </summary>
+		internal static string Rebuild(string sql)
+		{
+			List<Token> t = SqlText.Tokenize(sql ?? "");
+			int start = Next(t, Next(t, SqlText.Next(t, -1)));
+			int body = start < 0 ? -1 : Next(t, NameEnd(t, start));
+			while (body >= 0 && !BodyStart(t, body))
+				body = Next(t, body);
+			if (body < 0)
+				return null;
+			string[] name = Name(t, start);
+			return "CALL sysibm.zosalterversion(" + Value(name[0]) + ", " + Value(name[1]) + ", NULL, 'REBUILD', " + Literal(Text(t, body, t.Count)) + ", "
+				+ Literal("#variable_conflict use_column " + Body(t, body, true, false, new List<string>()) + "\n") + ")";
 		}
 
 		/// <summary>
