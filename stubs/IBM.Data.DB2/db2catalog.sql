@@ -27,11 +27,12 @@ CREATE OR REPLACE FUNCTION sysibm.db2typeschema(t oid) RETURNS varchar LANGUAGE 
 SELECT CASE WHEN n.nspname = 'pg_catalog' THEN 'SYSIBM' ELSE sysibm.db2name(n.nspname) END
 FROM pg_type y JOIN pg_namespace n ON n.oid = y.typnamespace WHERE y.oid = t $$;
 
--- Length of a value of type t with modifier m, as DB2 gives it (precision for DECIMAL).
+-- Length of a value of type t with modifier m, as DB2 gives it (precision for DECIMAL; a DECIMAL
+-- declared without one is DECIMAL(5,0)).
 CREATE OR REPLACE FUNCTION sysibm.db2length(t oid, m int) RETURNS int LANGUAGE sql STABLE AS $$
 SELECT CASE y.typname
 	WHEN 'int2' THEN 2 WHEN 'int4' THEN 4 WHEN 'int8' THEN 8 WHEN 'float4' THEN 4 WHEN 'float8' THEN 8
-	WHEN 'numeric' THEN CASE WHEN m >= 4 THEN ((m - 4) >> 16) & 65535 ELSE 31 END
+	WHEN 'numeric' THEN CASE WHEN m >= 4 THEN ((m - 4) >> 16) & 65535 ELSE 5 END
 	WHEN 'varchar' THEN CASE WHEN m >= 4 THEN m - 4 ELSE 32672 END
 	WHEN 'bpchar' THEN CASE WHEN m >= 4 THEN m - 4 ELSE 1 END
 	WHEN 'text' THEN 1048576 WHEN 'bytea' THEN 1048576 WHEN 'xml' THEN 0

@@ -11,11 +11,12 @@ $$ SELECT CASE WHEN n = lower(n) THEN upper(n) ELSE n END $$;
 CREATE OR REPLACE FUNCTION sysibm.db2servername(n text) RETURNS text LANGUAGE sql IMMUTABLE AS
 $$ SELECT CASE WHEN n = upper(n) THEN lower(n) ELSE n END $$;
 
--- Length of a value of type t with modifier m (precision for DECIMAL), and its scale.
+-- Length of a value of type t with modifier m (precision for DECIMAL; a DECIMAL declared without
+-- one is DECIMAL(5,0)), and its scale.
 CREATE OR REPLACE FUNCTION sysibm.db2length(t oid, m int) RETURNS int LANGUAGE sql STABLE AS $$
 SELECT CASE y.typname
 	WHEN 'int2' THEN 2 WHEN 'int4' THEN 4 WHEN 'int8' THEN 8 WHEN 'float4' THEN 4 WHEN 'float8' THEN 8
-	WHEN 'numeric' THEN CASE WHEN m >= 4 THEN ((m - 4) >> 16) & 65535 ELSE 31 END
+	WHEN 'numeric' THEN CASE WHEN m >= 4 THEN ((m - 4) >> 16) & 65535 ELSE 5 END
 	WHEN 'varchar' THEN CASE WHEN m >= 4 THEN m - 4 ELSE 32672 END
 	WHEN 'bpchar' THEN CASE WHEN m >= 4 THEN m - 4 ELSE 1 END
 	WHEN 'text' THEN 1048576 WHEN 'bytea' THEN 1048576 WHEN 'xml' THEN 0

@@ -346,9 +346,15 @@ CREATE TABLE IF NOT EXISTS sysibm.syspsmopts (
 	link_opts varchar(4096), bind_opts varchar(4096));
 
 -- Packages: a native SQL procedure's own package, one per version (collection the procedure's
--- schema, TYPE N), bound with the procedure's default options: ISOLATION S (CS), RELEASE C (COMMIT),
+-- schema, TYPE N), and the copies SYSPROC.DSNTBIND binds (TYPE blank, their ISOLATION the BIND's),
+-- bound with the procedure's default options: ISOLATION S (CS), RELEASE C (COMMIT),
 -- VALIDATE R (RUN), DEFERPREP B (CURRENTDATA NO), DYNAMICRULES R (RUN), REOPTVAR N (NONE), DBPROTOCOL
 -- D (DRDA), N for the other options, and the server's encoding, Unicode (CCSID 1208).
+CREATE TABLE IF NOT EXISTS sysibm.syspackcopies (
+	collid varchar(128) NOT NULL, name varchar(128) NOT NULL, version varchar(122) NOT NULL,
+	owner varchar(128), creator varchar(128), bindtime timestamp NOT NULL DEFAULT LOCALTIMESTAMP,
+	qualifier varchar(128), isolation char(1), PRIMARY KEY (collid, name, version));
+GRANT INSERT, UPDATE ON sysibm.syspackcopies TO PUBLIC;
 CREATE OR REPLACE VIEW sysibm.syspackage AS
 SELECT r.collid, r.name, r.owner, r.createdby AS creator, r.createdts AS bindtime, r.schema AS qualifier,
 	CAST('R' AS char(1)) AS validate, CAST('S' AS char(1)) AS isolation, CAST('C' AS char(1)) AS release,
@@ -357,7 +363,11 @@ SELECT r.collid, r.name, r.owner, r.createdby AS creator, r.createdts AS bindtim
 	CAST('N' AS char(1)) AS deferprepare, CAST('N' AS char(1)) AS keepdynamic, CAST('N' AS char(1)) AS type,
 	CAST('D' AS char(1)) AS dbprotocol, CAST('' AS varchar(128)) AS opthint, CAST(1208 AS int) AS encoding_ccsid,
 	CAST('N' AS char(1)) AS immedwrite
-FROM sysibm.sysroutines r WHERE r.routinetype = 'P' AND r.origin = 'N';
+FROM sysibm.sysroutines r WHERE r.routinetype = 'P' AND r.origin = 'N'
+UNION ALL
+SELECT c.collid, c.name, c.owner, c.creator, c.bindtime, c.qualifier, 'R', c.isolation, 'C', 'N', 'B', 'N', c.version, '1', 'R', 'N',
+	'N', 'N', ' ', 'D', '', 1208, 'N'
+FROM sysibm.syspackcopies c;
 
 -- The encoding scheme of a CCSID (ASCII, EBCDIC, UNICODE or UNKNOWN). As on DB2 for z/OS, where
 -- SYSIBM is on the SQL path, the function is found when named without its schema.
@@ -448,16 +458,26 @@ EXCEPTION WHEN OTHERS THEN
 	RAISE WARNING '%', SQLERRM;
 END $$;
 
--- Binds a package: BIND PACKAGE(location.collection) COPY(schema.procedure) ... copies the package
--- of a procedure. The server keeps no copies, so it checks that the procedure to copy is there:
--- reason code 0 when it is, 8 when it is not or the command names none.
+-- Binds a package: BIND PACKAGE(location.collection) COPY(schema.procedure) [COPYVER(version)]
+-- [ISOLATION(RR|CS|RS|UR)] ... copies the package of a procedure into the collection, kept in
+-- SYSIBM.SYSPACKAGE (a copy bound again is replaced): reason code 0 when the procedure to copy is
+-- there, 8 when it is not or the command names none or no collection.
 CREATE OR REPLACE PROCEDURE sysproc.dsntbind(bind_command varchar, flag varchar, INOUT reason_code varchar)
 LANGUAGE plpgsql AS $$
 DECLARE
 	source text[] := regexp_match(bind_command, 'COPY\s*\(\s*([^.)\s]+)\s*\.\s*([^)\s]+)\s*\)', 'i');
+	collection text := (regexp_match(bind_command, 'PACKAGE\s*\(\s*(?:[^.)]*\.)?\s*([^.)\s]+)\s*\)', 'i'))[1];
 BEGIN
-	reason_code := CASE WHEN source IS NOT NULL AND EXISTS (SELECT 1 FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
+	reason_code := CASE WHEN source IS NOT NULL AND collection IS NOT NULL AND EXISTS (SELECT 1 FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
 		WHERE n.nspname = sysibm.db2servername(source[1]) AND p.proname = sysibm.db2servername(source[2])) THEN '0' ELSE '8' END;
+	IF reason_code = '0' THEN
+		INSERT INTO sysibm.syspackcopies (collid, name, version, owner, creator, qualifier, isolation)
+		VALUES (collection, source[2], coalesce((regexp_match(bind_command, 'COPYVER\s*\(\s*([^)\s]+)\s*\)', 'i'))[1], ''),
+			sysibm.db2name(current_user), sysibm.db2name(current_user), source[1],
+			CASE upper((regexp_match(bind_command, 'ISOLATION\s*\(\s*(\w+)\s*\)', 'i'))[1]) WHEN 'RR' THEN 'R' WHEN 'RS' THEN 'T' WHEN 'UR' THEN 'U' ELSE 'S' END)
+		ON CONFLICT (collid, name, version) DO UPDATE SET owner = EXCLUDED.owner, creator = EXCLUDED.creator,
+			bindtime = EXCLUDED.bindtime, qualifier = EXCLUDED.qualifier, isolation = EXCLUDED.isolation;
+	END IF;
 END $$;
 
 -- Refreshes a WLM application environment: the server has none to refresh, so it answers that the

@@ -136,13 +136,14 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		// Clone, saved from its designer (on z/OS an EXTERNAL procedure, built by the SQL procedure
-		// processor): the copy declares the parameters as the original does, and runs.
+		// processor): the copy declares the parameters as the original does (a plain DECIMAL as DB2's
+		// DECIMAL(5,0)), and runs.
 		[Theory]
 		[InlineData("")]
 		[InlineData(";ServerType=DB2")]
 		public void AClonedProcedureDeclaresItsParametersAsTheOriginalAndRuns(string serverType)
 		{
-			VSConnection connection = Shown(serverType, "CREATE OR REPLACE PROCEDURE DB2INST1.P003C (IN N VARCHAR(20), IN D DECIMAL(7,2), OUT B INTEGER) SPECIFIC P003C LANGUAGE SQL\r\nP1: BEGIN SET B = LENGTH(N); END P1");
+			VSConnection connection = Shown(serverType, "CREATE OR REPLACE PROCEDURE DB2INST1.P003C (IN N VARCHAR(20), IN D DECIMAL(7,2), IN E DECIMAL, OUT B INTEGER) SPECIFIC P003C LANGUAGE SQL\r\nP1: BEGIN SET B = LENGTH(N); END P1");
 			new DB2Command("DROP PROCEDURE IF EXISTS DB2INST1.P003K", (DB2Connection)connection.DbConnectionInst).ExecuteNonQuery();
 			BravoZa.StoredProcedure sp = Procedure(connection, "P003C", BravoZa.Core.DesignerOpenMode.Clone);
 			// As the designer's view takes the copy: its body, a new name, on z/OS an EXTERNAL procedure.
@@ -156,7 +157,8 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.Contains("VARCHAR ( 20 )", ddl);
 			Assert.Contains("DECIMAL ( 7,2 )", ddl);
-			Assert.Equal(3, Output(connection, "CALL DB2INST1.P003K('abc', 1.5, ?)"));
+			Assert.Contains("\"E\" DECIMAL ( 5,0 )", ddl);
+			Assert.Equal(3, Output(connection, "CALL DB2INST1.P003K('abc', 1.5, 9, ?)"));
 		}
 
 		// Add Version on a z/OS procedure, then Deploy and Activate on the version: the version's

@@ -2,7 +2,8 @@
 // typed on its pages, and the typed DataSet is generated from the adapter (J69); the rule it rests
 // on: a statement the server rejects keeps the wizard on its page. A value typed into a grid widget
 // as the run dialog's parameter grid has it stays in its cell, its first letter the cell's, not the
-// Run button's mnemonic.
+// Run button's mnemonic. A z/OS procedure's Define Packages binds a copy into the collection given
+// (none refused), which the dialog lists and offers when opened again.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,6 +15,7 @@ using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.Widgets;
 using Xunit;
 
 namespace IBM.Data.Tools.Tests
@@ -161,6 +163,75 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.Equal(select, wizard.Wizard.SelectedIndex);
 			wizard.Close();
+		}
+
+		/// <summary>The output pane the add-in writes to (Visual Studio's): the text written.</summary>
+		private sealed class Pane : System.Runtime.Remoting.Proxies.RealProxy
+		{
+			public readonly System.Text.StringBuilder Text = new System.Text.StringBuilder();
+
+			public Pane() : base(typeof(EnvDTE.OutputWindowPane)) { }
+
+			public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage message)
+			{
+				System.Runtime.Remoting.Messaging.IMethodCallMessage call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)message;
+				Text.Append(call.MethodName == "OutputString" ? call.Args[0] : "");
+				return new System.Runtime.Remoting.Messaging.ReturnMessage(null, null, 0, call.LogicalCallContext, call);
+			}
+		}
+
+		/// <summary>
+		/// Define Packages on the procedure's node (its version V1), shown, with a package added
+		/// for the collection given.
+		/// </summary>
+		private static frmPackageVar DefinePackages(VSConnection zos, string collection)
+		{
+			frmPackageVar dialog = new frmPackageVar(zos, "DB2INST1", "P020K", "P020K", "V1", zos.DataConn.ConnectionName, null, null);
+			dialog.Show();
+			KeysListWidget packages = Find<KeysListWidget>(dialog, "packagelist");
+			packages.btnAdd.PerformClick();
+			((IBM.Data.Tools.GUI.Designers.DB2ProcPackageProperties)packages.propertyKeys.PropertyClass).CollectionID2 = collection;
+			return dialog;
+		}
+
+		[Fact]
+		public void AZOSProceduresPackageBoundIntoACollectionIsListedAndOfferedAndOneWithoutIsRefused()
+		{
+			DB2Connection db = new DB2Connection(ConnectionString + ";ServerType=DB2");
+			db.Open();
+			new DB2Command("CREATE OR REPLACE PROCEDURE DB2INST1.P020K (IN A INTEGER) VERSION V1 LANGUAGE SQL BEGIN END", db).ExecuteNonQuery();
+			VSConnection zos = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db);
+			// Server Explorer has shown it (with its password); the node's command names it as the
+			// provider's cache does.
+			zos.AddConnection(new FilterInfo { PasswordHack = "db2inst1" });
+			string name;
+			if (IBM.Data.Tools.Provider.Package.Common.VSServiceProvider.FixConnNameInVSCache(zos.DataConn.ConnString, zos.DataConn.InvariantName, out name))
+				zos.DataConn.ConnectionName = name;
+			Pane pane = new Pane();
+			IBM.Data.Tools.Task.Common.OutputManager output = (IBM.Data.Tools.Task.Common.OutputManager)
+				System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(IBM.Data.Tools.Task.Common.OutputManager));
+			typeof(IBM.Data.Tools.Task.Common.OutputManager).GetField("OWp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+				.SetValue(output, pane.GetTransparentProxy());
+			IBM.Data.Tools.Provider.Package.Common.VSServiceProvider.OutputManagerInst = output;
+			try
+			{
+				Find<Button>(DefinePackages(zos, ""), "cmdOk").PerformClick();
+				Assert.Contains("SYSPROC.DSNTBIND Error", pane.Text.ToString());
+				Find<Button>(DefinePackages(zos, "C020K"), "cmdOk").PerformClick();
+				Assert.Contains("Package created successfully", pane.Text.ToString());
+
+				// Opened again: the copy is listed, and the package added is offered its collection.
+				using (frmPackageVar again = DefinePackages(zos, ""))
+				{
+					KeysListWidget packages = Find<KeysListWidget>(again, "packagelist");
+					Assert.Equal(new[] { "DB2INST1", "C020K" }, Enumerable.Range(1, packages.gridKeys.Rows - 2).Select(i => ((IBM.Data.Tools.GUI.Designers.DB2ProcPackageProperties)packages.gridKeys.UserData(i)).CollectionID1));
+					Assert.Contains("C020K", ((IBM.Data.Tools.GUI.Designers.DB2ProcPackageProperties)packages.propertyKeys.PropertyClass).CollectionList.Items.Cast<object>());
+				}
+			}
+			finally
+			{
+				IBM.Data.Tools.Provider.Package.Common.VSServiceProvider.OutputManagerInst = null;
+			}
 		}
 
 		/// <summary>
