@@ -2,11 +2,14 @@
 // tasks they start, on the DB2 server; the designer framework's model (values written by paths
 // under a manager's node, a nested section joining its manager's document) and its code generation
 // (J70: the separator option line, drop, body and grant in order); the create database dialog; the
-// XML column editor's check against a registered XML schema (J21); a code editor's section expands
-// once the code window is in its place.
+// XML column editor's check against the registered XML schemas ticked (J21); a code editor's section
+// expands once the code window is in its place, a section's mnemonic presses its button; the XLinq
+// helper's test class runs on its file.
 using System;
 using System.Data;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
@@ -168,10 +171,11 @@ namespace IBM.Data.Tools.Tests
 		/// <summary>
 		/// The XML column editor's OK checks the document against the registered XML schema ticked
 		/// Referenced in its list, whose COMPONENT (the schema document, a BLOB) comes as bytes, not
-		/// the one under the list's cursor; with none ticked, only that it is well formed.
+		/// the one under the list's cursor, and with two ticked against both together; with none
+		/// ticked, only that it is well formed.
 		/// </summary>
 		[Fact]
-		public void TheXmlColumnEditorChecksTheDocumentAgainstTheSchemaTickedReferenced()
+		public void TheXmlColumnEditorChecksTheDocumentAgainstTheSchemasTickedReferenced()
 		{
 			DataTable xsrObjects = new DataTable();
 			xsrObjects.Columns.Add("XSROBJECTSCHEMA");
@@ -201,6 +205,17 @@ namespace IBM.Data.Tools.Tests
 			window.SourceDocument = "<order>seventeen</order>";
 			window.CompositeControl.button2_Click(null, EventArgs.Empty);
 			Assert.Contains("order", window.CompositeControl.dB2XSRControl1.lbl.Text);
+
+			xsrObjects.Rows[0][CNLS.loadString("XSR_REF")] = true;
+			foreach (string valid in new[] { "<note>5</note>", "<order>17</order>" })
+			{
+				window.SourceDocument = valid;
+				window.CompositeControl.button2_Click(null, EventArgs.Empty);
+				Assert.Equal("", window.CompositeControl.dB2XSRControl1.lbl.Text);
+			}
+			window.SourceDocument = "<memo>17</memo>";
+			window.CompositeControl.button2_Click(null, EventArgs.Empty);
+			Assert.Contains("memo", window.CompositeControl.dB2XSRControl1.lbl.Text);
 		}
 
 		/// <summary>
@@ -225,6 +240,87 @@ namespace IBM.Data.Tools.Tests
 				body.CollapseExpandButton.PerformClick();
 
 				Assert.Equal(120, code.Height);
+			}
+		}
+
+		/// <summary>
+		/// A section's title keeps its caption's mnemonic, which presses the section's button (Alt+B
+		/// expands the Body, again collapses it); a view not shown takes none (its &amp;Privileges
+		/// leaves Alt+P to the shown view's &amp;Parameters).
+		/// </summary>
+		[Fact]
+		public void ASectionsMnemonicPressesItsButtonInTheViewShown()
+		{
+			IBMVSDesignerView hidden = new IBMVSDesignerView { Visible = false };
+			IBMVSDesignerView shown = new IBMVSDesignerView();
+			hidden.Controls.Add(new IBMVSWidgetCore { Sectionlize = true, TitleCaption = "&Privileges" });
+			IBMVSWidgetCore parameters = new IBMVSWidgetCore { Sectionlize = true, TitleCaption = "&Parameters" };
+			IBMVSWidgetCore body = new IBMVSWidgetCore { Sectionlize = true, TitleCaption = "&Body", Top = 200 };
+			shown.Controls.Add(parameters);
+			shown.Controls.Add(body);
+			MethodInfo sections = typeof(IBMVSDesignerCore).GetMethod("HandleTheSections", BindingFlags.Instance | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+			sections.Invoke(hidden, null);
+			sections.Invoke(shown, null);
+			MethodInfo mnemonic = typeof(Control).GetMethod("ProcessMnemonic", BindingFlags.Instance | BindingFlags.NonPublic);
+			using (Form form = new Form())
+			{
+				form.Controls.Add(hidden);
+				form.Controls.Add(shown);
+				form.Show();
+
+				Assert.True((bool)mnemonic.Invoke(form, new object[] { 'b' }));
+				Assert.Equal("-", body.CollapseExpandButton.Text);
+				mnemonic.Invoke(form, new object[] { 'b' });
+				Assert.Equal("+", body.CollapseExpandButton.Text);
+				Assert.True((bool)mnemonic.Invoke(form, new object[] { 'p' }));
+				Assert.Equal("-", parameters.CollapseExpandButton.Text);
+			}
+		}
+
+		/// <summary>
+		/// The XLinq helper's test class, appended to the classes of a schema with a repeating
+		/// element (read one by one with its class, their member printed) and of one without, builds
+		/// and its Query() runs on the chosen file.
+		/// </summary>
+		[Fact]
+		public void TheXLinqTestClassRunsOnItsFile()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "Part006" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			string header = "using System.Xml.Serialization;\n[XmlType(AnonymousType = true)]\n[XmlRoot(Namespace = \"\", IsNullable = false)]\n";
+			string[][] cases = {
+				new[] { "t006catalog", header + "public partial class t006catalog { [XmlElement(\"book\")] public t006catalogBook[] book { get; set; } }\n"
+					+ "[XmlType(AnonymousType = true)]\npublic partial class t006catalogBook { public string title { get; set; } [XmlAttribute] public int id { get; set; } }\n",
+					"<t006catalog><book id=\"1\"><title>Dune</title></book><book id=\"2\"><title>Emma</title></book></t006catalog>", "Dune\nEmma\n" },
+				new[] { "t006note", header + "public partial class t006note { public string to { get; set; } }\n", "<t006note><to>Tove</to></t006note>", "" } };
+			TextWriter console = Console.Out;
+			string directory = Environment.CurrentDirectory;
+			try
+			{
+				foreach (string[] c in cases)
+				{
+					RenbeVio.XML.OpenSourceForm form = new RenbeVio.XML.OpenSourceForm();
+					form.generatedClass = Path.Combine(folder, c[0] + ".cs");
+					form.selectedXmlFile = Path.Combine(folder, c[0] + ".xml");
+					File.WriteAllText(form.generatedClass, c[1]);
+					File.WriteAllText(form.selectedXmlFile, c[2]);
+					form.addTestClass();
+					System.CodeDom.Compiler.CompilerParameters options = new System.CodeDom.Compiler.CompilerParameters(
+						new[] { "System.dll", "System.Core.dll", "System.Data.dll", "System.Xml.dll", "System.Xml.Linq.dll" });
+					System.CodeDom.Compiler.CompilerResults built = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromFile(options, form.generatedClass);
+					Assert.False(built.Errors.HasErrors);
+					StringWriter output = new StringWriter();
+					Console.SetOut(output);
+					Environment.CurrentDirectory = folder;
+					built.CompiledAssembly.GetTypes().Single(t => t.Name.EndsWith("XLinq")).GetMethod("Query").Invoke(null, null);
+					Console.SetOut(console);
+					Assert.Contains(c[3], output.ToString().Replace("\r", ""));
+				}
+			}
+			finally
+			{
+				Console.SetOut(console);
+				Environment.CurrentDirectory = directory;
 			}
 		}
 	}

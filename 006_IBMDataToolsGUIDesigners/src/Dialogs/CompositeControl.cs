@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.IO;
@@ -18,7 +19,7 @@ namespace IBM.Data.Tools.db2vdbx
     /// The contents of the XML column editor tool window: the column's XML document as text (a
     /// code editor) and as a grid, a sample document of the chosen registered schema, and the
     /// schema list with the OK, Cancel, Help and Open File buttons. OK checks the document (against
-    /// the schema ticked Referenced, else only that it is well formed) and closes the window.
+    /// the schemas ticked Referenced, else only that it is well formed) and closes the window.
     /// </summary>
     public class CompositeControl : UserControl
     {
@@ -94,14 +95,15 @@ namespace IBM.Data.Tools.db2vdbx
         }
 
         /// <summary>
-        /// The schema document of the schema ticked Referenced in the list (its COMPONENT, the
-        /// document's bytes); null when none is ticked.
+        /// The schema documents of the schemas ticked Referenced in the list (their COMPONENT, the
+        /// documents' bytes), in the list's order; none when none is ticked.
         /// </summary>
-        private byte[] chosenSchemaDocument()
+        private List<byte[]> chosenSchemaDocuments()
         {
+            List<byte[]> documents = new List<byte[]>();
             C1.Win.C1FlexGrid.C1FlexGrid grid = dB2XSRControl1.c1FlexGrid1;
             if (grid.Cols.Count <= 1)
-                return null;
+                return documents;
             try
             {
                 int referenced = grid.Cols.IndexOf(grid.Cols[CNLS.loadString("XSR_REF")]);
@@ -110,20 +112,22 @@ namespace IBM.Data.Tools.db2vdbx
                     if (true.Equals(grid[row, referenced]))
                     {
                         byte[] component = grid[row, grid.Cols.IndexOf(grid.Cols["COMPONENT"])] as byte[];
-                        return component == null || component.Length == 0 ? null : component;
+                        if (component != null && component.Length > 0)
+                            documents.Add(component);
                     }
                 }
-                return null;
+                return documents;
             }
             catch (Exception)
             {
-                return null;
+                return new List<byte[]>();
             }
         }
 
         private void showTheSample()
         {
-            byte[] xsd = chosenSchemaDocument();
+            List<byte[]> schemas = chosenSchemaDocuments();
+            byte[] xsd = schemas.Count == 0 ? null : schemas[0];
             if (xsd == null)
             {
                 rtSample.Text = "";
@@ -177,20 +181,20 @@ namespace IBM.Data.Tools.db2vdbx
         }
 
         /// <summary>
-        /// Checks the document (against the schema ticked Referenced, else only that it is well
-        /// formed); a good document closes the window, a bad one is reported in the status line.
+        /// Checks the document (against the schemas ticked Referenced together, else only that it is
+        /// well formed); a good document closes the window, a bad one is reported in the status line.
         /// </summary>
         public void button2_Click(object sender, EventArgs e)
         {
             if (m_shownTab == GridView && ds != null)
                 coreEditorControl.SetText(ds.GetXml());
             string xml = coreEditorControl.GetText();
-            byte[] xsd = chosenSchemaDocument();
+            List<byte[]> schemas = chosenSchemaDocuments();
             try
             {
                 XmlReaderSettings settings = new XmlReaderSettings();
                 settings.XmlResolver = null;
-                if (xsd != null)
+                foreach (byte[] xsd in schemas)
                 {
                     settings.Schemas.Add(readSchema(xsd));
                     settings.ValidationType = ValidationType.Schema;

@@ -449,17 +449,21 @@ namespace IBM.Data.Tools.GUI.Designers
             button.Location = new Point(2, 2);
             button.TabStop = true;
             button.AccessibleName = widget.TitleCaption;
+            // Mono draws a button's text only where a whole line fits 4 pixels inside its edges
+            // (10 of the 18 pixels): the sign's font is small enough to be drawn.
+            button.Font = new Font(this.Font.FontFamily, 8F, FontStyle.Bold, GraphicsUnit.Pixel);
 
-            Label title = new Label();
+            SectionTitle title = new SectionTitle();
+            title.Button = button;
             title.AutoSize = false;
             title.Dock = DockStyle.Fill;
             title.Padding = new Padding(SectionHeaderHeight, 0, 0, 0);
             title.TextAlign = ContentAlignment.MiddleLeft;
             title.Font = new Font(this.Font, FontStyle.Bold);
-            title.Text = widget.TitleCaption == null ? "" : widget.TitleCaption.Replace("&", "");
+            title.Text = widget.TitleCaption == null ? "" : widget.TitleCaption;
             widget.TitleCaptionChanged += delegate(object sender, EventArgs args)
             {
-                title.Text = widget.TitleCaption == null ? "" : widget.TitleCaption.Replace("&", "");
+                title.Text = widget.TitleCaption == null ? "" : widget.TitleCaption;
                 button.AccessibleName = title.Text;
             };
 
@@ -569,6 +573,23 @@ namespace IBM.Data.Tools.GUI.Designers
             if (section != null)
             {
                 ListOfSections[newControl] = section;
+            }
+        }
+
+        /// <summary>
+        /// A section's title: its mnemonic (the letter after its caption's ampersand) presses the
+        /// section's button, one that can be pressed (its view shown).
+        /// </summary>
+        private class SectionTitle : Label
+        {
+            internal Button Button;
+
+            protected override bool ProcessMnemonic(char charCode)
+            {
+                if (!IsMnemonic(charCode, Text) || !Button.CanSelect)
+                    return false;
+                Button.PerformClick();
+                return true;
             }
         }
 
