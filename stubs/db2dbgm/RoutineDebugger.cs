@@ -182,9 +182,9 @@ namespace Db2Dbgm
 
         /// <summary>
         /// Sets the client's breakpoints on the debugger (and drops those it removed), then moves
-        /// the routine on with the debugger call given and reports where it stops. A step goes on
-        /// past what the server's form adds to a source line (an OPEN's hand-over of its result
-        /// set, a FETCH's NOT FOUND test).
+        /// the routine on with the debugger call given and reports where it stops. A step or a run
+        /// goes on past what the server's form adds to a source line (an OPEN's hand-over of its
+        /// result set, a FETCH's NOT FOUND test) as long as no FETCH has run again (Pass).
         /// </summary>
         private void Resume(string call)
         {
@@ -192,15 +192,22 @@ namespace Db2Dbgm
             Tuple<string, int> frame;
             try
             {
+                object pass = Pass();
                 do
                     frame = Frame("SELECT * FROM " + call + "(@s)");
-                while (call != "pldbg_continue" && frame != null && frame.Equals(stoppedAt) && Added(frame));
+                while (frame != null && frame.Equals(stoppedAt) && Added(frame) && Pass().Equals(pass));
             }
             catch (PostgresException)
             {
                 frame = null;
             }
             Stopped(frame, true, call == "pldbg_continue");
+        }
+
+        /// <summary>The values of the FETCHes' db2$pass variables, one of which changes each time its FETCH runs.</summary>
+        private object Pass()
+        {
+            return Scalar("SELECT string_agg(value, ',') FROM pldbg_get_variables(@s) WHERE name = 'db2$pass'");
         }
 
         /// <summary>
@@ -304,15 +311,16 @@ namespace Db2Dbgm
             }
             List<byte> binary = new List<byte>();
             // The routine's own variables, with DB2's type names: not the cursors' variables and
-            // result sets' parameters (refcursor) the server's form of the routine adds. Their
-            // length and scale are those the routine declares (a parameter's in its statement
-            // before the body, a variable's on its line of the server's form), else the type's.
+            // result sets' parameters (refcursor) the server's form of the routine adds, nor its
+            // FETCHes' db2$ variables. Their length and scale are those the routine declares (a
+            // parameter's in its statement before the body, a variable's on its line of the
+            // server's form), else the type's.
             using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT v.name, v.varclass, v.linenumber, v.isconst, sysibm.db2typename(v.dtype), v.value, "
                 + "coalesce(CAST(d.m[1] AS int), sysibm.db2length(v.dtype, -1)), coalesce(CAST(d.m[2] AS int), sysibm.db2scale(v.dtype, -1)) "
                 + "FROM pldbg_get_variables(@s) v JOIN pg_proc p ON p.oid = @f LEFT JOIN sysibm.sysroutinesource s ON s.routineid = p.oid "
                 + "CROSS JOIN LATERAL regexp_match(CASE v.varclass WHEN 'A' THEN left(s.text, s.text_body_offset) ELSE split_part(p.prosrc, E'\\n', v.linenumber) END, "
                 + "'(?:^|[\\s(,])\"?' || regexp_replace(v.name, '(\\W)', '\\\\\\1', 'g') || '\"?\\s+\\w+(?:\\s+VARYING)?\\s*\\(\\s*(\\d+)\\s*(?:,\\s*(\\d+)\\s*)?\\)', 'i') AS d(m) "
-                + "WHERE v.dtype <> CAST('refcursor' AS regtype)", db))
+                + "WHERE v.dtype <> CAST('refcursor' AS regtype) AND v.name NOT LIKE 'db2$%'", db))
             {
                 cmd.Parameters.AddWithValue("s", session);
                 cmd.Parameters.AddWithValue("f", NpgsqlTypes.NpgsqlDbType.Oid, uint.Parse(stoppedAt.Item1));

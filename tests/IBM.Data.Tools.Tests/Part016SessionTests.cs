@@ -5,7 +5,8 @@
 // handler, and running on ends the session. A DB2 v8 (PSMD) session the same way, through the
 // PSMD router: the session the router opens on the server (SYSPROC.PSMD_*) is joined by the
 // runner's connection, as the v8 launch's runner does; stepped over, it stops on each pass of a
-// loop and once on an OPEN, its variables of the types the routine declares.
+// loop, once on an OPEN and on a FETCH each time it runs, its variables of the types the routine
+// declares.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -190,15 +191,19 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(new[] { "start", "routine DB2INST1.P016PSMD SP", "line 5", "breakpoint 1 line 6", "end" }, engine.Calls);
 		}
 
+		// A loop whose body is a FETCH stops there each time it runs, with the row it fetched last;
+		// the FETCH that finds no row leaves the variable as it was.
 		[Fact]
-		public void APsmdSessionStepsOverEachPassOfALoopAndAnOpenOnceWithTheDeclaredTypes()
+		public void APsmdSessionStepsOverEachPassOfALoopAnOpenOnceAndAFetchEachTimeWithTheDeclaredTypes()
 		{
 			PsmdEngine engine = new PsmdEngine { Watch = "v_i" };
-			PsmdSession("CREATE OR REPLACE PROCEDURE P016STEP(OUT P_SUM DECIMAL(8,2))\nLANGUAGE SQL\nDYNAMIC RESULT SETS 1\nBEGIN\n DECLARE V_I INTEGER DEFAULT 0;\n"
-				+ " DECLARE C1 CURSOR WITH RETURN FOR SELECT 1 FROM SYSIBM.SYSDUMMY1;\n OPEN C1;\n WHILE V_I < 2 DO\n  SET V_I = V_I + 1;\n END WHILE;\n SET P_SUM = V_I;\nEND",
+			PsmdSession("CREATE OR REPLACE PROCEDURE P016STEP(OUT P_SUM DECIMAL(8,2))\nLANGUAGE SQL\nDYNAMIC RESULT SETS 1\nBEGIN\n DECLARE V_I, AT_END INTEGER DEFAULT 0;\n"
+				+ " DECLARE C1 CURSOR WITH RETURN FOR SELECT 1 FROM SYSIBM.SYSDUMMY1;\n DECLARE C2 CURSOR FOR SELECT 3 FROM SYSIBM.SYSDUMMY1 UNION ALL SELECT 4 FROM SYSIBM.SYSDUMMY1;\n"
+				+ " DECLARE CONTINUE HANDLER FOR NOT FOUND SET AT_END = 1;\n OPEN C1;\n WHILE V_I < 2 DO\n  SET V_I = V_I + 1;\n END WHILE;\n OPEN C2;\n WHILE AT_END = 0 DO\n  FETCH C2 INTO V_I;\n END WHILE;\n SET P_SUM = V_I;\nEND",
 				"CALL P016STEP(NULL)", engine, () => engine.WaitFor("end"));
 
-			Assert.Equal(new[] { "start", "routine DB2INST1.P016STEP SP", "line 7 v_i 0", "line 8 v_i 0", "line 9 v_i 0", "line 9 v_i 1", "line 11 v_i 2", "end" }, engine.Calls);
+			Assert.Equal(new[] { "start", "routine DB2INST1.P016STEP SP", "line 9 v_i 0", "line 10 v_i 0", "line 11 v_i 0", "line 11 v_i 1", "line 13 v_i 2", "line 14 v_i 2",
+				"line 15 v_i 2", "line 15 v_i 3", "line 15 v_i 4", "line 17 v_i 4", "end" }, engine.Calls);
 			Assert.Equal("DECIMAL(8,2)", engine.Types["p_sum"]);
 		}
 

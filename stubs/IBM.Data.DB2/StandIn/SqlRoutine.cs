@@ -574,7 +574,8 @@ namespace IBM.Data.StandIn
 		/// The statements of tokens [from, to) in PL/pgSQL form: SET v = e  ->  v := e; VALUES ... INTO
 		/// ->  SELECT ... INTO; WHILE ... DO ... END WHILE  ->  WHILE ... LOOP ... END LOOP; LEAVE/ITERATE
 		/// ->  EXIT/CONTINUE; a label  ->  &lt;&lt;label&gt;&gt;; OPEN of a cursor WITH RETURN hands it to its
-		/// parameter; a FETCH finding no row runs the NOT FOUND handler; RETURN of a query.
+		/// parameter; a FETCH finding no row keeps its INTO variables and runs the NOT FOUND handler;
+		/// RETURN of a query.
 		/// </summary>
 		private static string Statements(List<Token> t, int from, int to, List<string> cursors, string notFound, bool procedure, bool table)
 		{
@@ -629,8 +630,26 @@ namespace IBM.Data.StandIn
 					}
 					if (u == "OPEN" && n >= 0 && cursors.Contains(Pg(t[n].Text).Trim('"')))
 						after = "\"" + ResultSetPrefix + Pg(t[n].Text).Trim('"') + "\" := " + t[n].Text + ";";
-					if (u == "FETCH" && notFound != null)
-						after = "IF NOT FOUND THEN " + notFound + " END IF;";
+					if (u == "FETCH")
+					{
+						// A block of its own: a FETCH finding no row puts back its INTO variables' values
+						// (PL/pgSQL's sets them to NULL); db2$pass changes each time it runs (for the debugger).
+						int e = StatementEnd(t, i, to), into = i, target = 0;
+						while (into < e && !SqlText.IsWord(t, into, "INTO"))
+							into++;
+						sb.Append("DECLARE \"db2$pass\" timestamp := clock_timestamp();");
+						after = " " + notFound + " END IF; END;";
+						for (int v = into + 1, c = v; v <= e; v++)
+							if (v == e || Is(t[v], ","))
+							{
+								string name = Text(t, c, v).Trim();
+								sb.Append(" \"db2$was" + ++target + "\" " + name + "%TYPE := " + name + ";");
+								after = " " + name + " := \"db2$was" + target + "\";" + after;
+								c = v + 1;
+							}
+						sb.Append(" BEGIN ");
+						after = "IF NOT FOUND THEN" + after;
+					}
 					if (u == "RETURN")
 					{
 						int e = StatementEnd(t, i, to);
