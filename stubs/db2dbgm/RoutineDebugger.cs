@@ -318,7 +318,7 @@ namespace Db2Dbgm
             using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT v.name, v.varclass, v.linenumber, v.isconst, sysibm.db2typename(v.dtype), v.value, "
                 + "coalesce(CAST(d.m[1] AS int), sysibm.db2length(v.dtype, -1)), coalesce(CAST(d.m[2] AS int), sysibm.db2scale(v.dtype, -1)) "
                 + "FROM pldbg_get_variables(@s) v JOIN pg_proc p ON p.oid = @f LEFT JOIN sysibm.sysroutinesource s ON s.routineid = p.oid "
-                + "CROSS JOIN LATERAL regexp_match(CASE v.varclass WHEN 'A' THEN left(s.text, s.text_body_offset) ELSE split_part(p.prosrc, E'\\n', v.linenumber) END, "
+                + "CROSS JOIN LATERAL regexp_match(CASE WHEN v.varclass = 'A' OR v.linenumber = 0 THEN left(s.text, s.text_body_offset) ELSE split_part(p.prosrc, E'\\n', v.linenumber) END, "
                 + "'(?:^|[\\s(,])\"?' || regexp_replace(v.name, '(\\W)', '\\\\\\1', 'g') || '\"?\\s+\\w+(?:\\s+VARYING)?\\s*\\(\\s*(\\d+)\\s*(?:,\\s*(\\d+)\\s*)?\\)', 'i') AS d(m) "
                 + "WHERE v.dtype <> CAST('refcursor' AS regtype) AND v.name NOT LIKE 'db2$%'", db))
             {

@@ -29,6 +29,11 @@ namespace IBM.Data.Tools.Tests
 	[Collection("DebuggerPackage")]
 	public class Part016SessionTests
 	{
+		static Part016SessionTests()
+		{
+			Installation.Register();
+		}
+
 		/// <summary>
 		/// The debug engine's side of a unified session: it records the callbacks it gets.
 		/// </summary>
@@ -205,6 +210,17 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(new[] { "start", "routine DB2INST1.P016STEP SP", "line 9 v_i 0", "line 10 v_i 0", "line 11 v_i 0", "line 11 v_i 1", "line 13 v_i 2", "line 14 v_i 2",
 				"line 15 v_i 2", "line 15 v_i 3", "line 15 v_i 4", "line 17 v_i 4", "end" }, engine.Calls);
 			Assert.Equal("DECIMAL(8,2)", engine.Types["p_sum"]);
+		}
+
+		// A procedure whose one parameter is OUT and that declares no variable: its parameter has no line.
+		[Fact]
+		public void APsmdSessionOfAProcedureWithOnlyAnOutParameterStopsAtItsLines()
+		{
+			PsmdEngine engine = new PsmdEngine { Watch = "n" };
+			PsmdSession("CREATE OR REPLACE PROCEDURE P016OUT(OUT N INTEGER)\nLANGUAGE SQL\nBEGIN\n SET N = 5;\n SET N = N + 1;\nEND",
+				"CALL P016OUT(NULL)", engine, () => engine.WaitFor("end"));
+
+			Assert.Contains("line 5 n 5", engine.Calls);
 		}
 
 		[Fact]
