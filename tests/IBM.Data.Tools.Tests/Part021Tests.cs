@@ -4,7 +4,7 @@
 // errors off) and grant choices, quotes doubled in a comment, the index's comment after its own
 // separator, the step in the title, the tables of the schema picked (with their columns) through the
 // connection, the trigger's condition (or the WHEN clause typed whole) as its WHEN clause, the index
-// name box keeping the focus.
+// name box keeping the focus, the script options page without the designer's generated-code button.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -196,6 +196,25 @@ namespace IBM.Data.Tools.Tests
 			// A DB2 for Linux, Unix and Windows connection: that platform's default statements.
 			Assert.Contains("DECLARE DB2_SP_SQL1 CURSOR WITH RETURN FOR \r\n\tSelect ROUTINENAME, ROUTINESCHEMA from SYSIBM.SYSROUTINES;", code);
 			Assert.Contains("OPEN DB2_SP_SQL1;", code);
+		}
+
+		[Fact]
+		public void TheScriptOptionsPageShowsNoGeneratedCodeButtonOutsideTheDesigner()
+		{
+			var wizard = Wizard(new db2vwiz.sp.gui.IBMVSDB2CreateSPWizard(ConnectionXml(), null, null, true));
+			wizard.Show();
+			Button next = Descendants(wizard).OfType<Button>().First(b => b.Text.Replace("&", "") == "Next >");
+			CheckBox drop = Find<CheckBox>(wizard, "GenDropStmnt");
+			while (!drop.Visible)
+				next.PerformClick();
+
+			bool shown = Find<Control>(wizard, "ibmvsShowGenCodeButton1").Visible;
+			// Cancelled: its procedure's default name is free again for the wizards that follow.
+			Descendants(wizard).OfType<Button>().First(b => b.Text == "Cancel").PerformClick();
+			wizard.Close();
+
+			// Only the designer shows it: its click finds no wizard behind the page.
+			Assert.False(shown);
 		}
 
 		[Fact]
