@@ -176,11 +176,15 @@ namespace IBM.Data.DB2
 
 		/// <summary>
 		/// The server's text of a DB2 statement: its own forms (StandIn/SqlRoutine.cs: routines, specific
-		/// names, ...) or the mapped text (StandIn/SqlText.cs).
+		/// names, ..., ALTER PROCEDURE as the connection's server has it) or the mapped text (StandIn/SqlText.cs).
 		/// </summary>
-		private static string ServerText(string text, out int markers, out List<string> names)
+		private string ServerText(string text, out int markers, out List<string> names)
 		{
-			string routine = SqlRoutine.Translate(text);
+			// A COMMIT or ROLLBACK in a transaction ends its unit of work and the transaction goes on, as on DB2.
+			string end = text.Trim().TrimEnd(';').Trim().ToUpperInvariant();
+			if ((end == "COMMIT" || end == "ROLLBACK") && _connection.Transaction != null && _connection.Transaction.Connection != null)
+				text = end + " AND CHAIN";
+			string routine = SqlRoutine.Translate(text, _connection.eServerType == DB2ServerType.DB2_400);
 			if (routine == null)
 				return SqlText.Translate(text, out markers, out names);
 			markers = 0;

@@ -27,11 +27,15 @@ SELECT CAST(CASE y.typname
 	ELSE 1111 END AS smallint)
 FROM pg_type y WHERE y.oid = t $$;
 
--- A routine's specific name: its name, unless the schema has more routines of that name.
+-- A routine's specific name: its SPECIFIC clause's, else its name, unless the schema has more routines
+-- of that name. DROP/COMMENT/GRANT SPECIFIC (db2routines.sql's db2specific) take it here.
 CREATE OR REPLACE FUNCTION qsys2.specificname(r oid) RETURNS varchar LANGUAGE sql STABLE AS $$
-SELECT CAST(CASE WHEN (SELECT count(*) FROM pg_proc q WHERE q.proname = p.proname AND q.pronamespace = p.pronamespace) > 1
-	THEN sysibm.db2name(p.proname) || p.oid ELSE sysibm.db2name(p.proname) END AS varchar(128))
+SELECT CAST(coalesce((SELECT s.specificname FROM sysibm.sysroutinesource s WHERE s.routineid = p.oid),
+	CASE WHEN (SELECT count(*) FROM pg_proc q WHERE q.proname = p.proname AND q.pronamespace = p.pronamespace) > 1
+	THEN sysibm.db2name(p.proname) || p.oid ELSE sysibm.db2name(p.proname) END) AS varchar(128))
 FROM pg_proc p WHERE p.oid = r $$;
+CREATE OR REPLACE FUNCTION sysibm.db2specificname(r oid) RETURNS varchar LANGUAGE sql STABLE AS $$
+SELECT qsys2.specificname(r) $$;
 
 -- Schemas, tables, views, columns ------------------------------------------------------------------
 CREATE OR REPLACE VIEW sysibm.schemata AS
@@ -182,14 +186,17 @@ FROM pg_trigger g JOIN pg_class c ON c.oid = g.tgrelid JOIN pg_namespace n ON n.
 WHERE NOT g.tgisinternal;
 
 -- Routines --------------------------------------------------------------------------------------------
--- The routines with their source (SYSROUTINES), procedures (SYSPROCS), functions (SYSFUNCS) and the
--- older layout of both (SYSROUTINE). SQL_DATA_ACCESS MODIFIES or READS.
+-- The routines with their source (SYSROUTINES: ROUTINE_DEFINITION the body of the DB2 statement that
+-- made the routine, db2routines.sql's SYSROUTINESOURCE), procedures (SYSPROCS; RESULT_SETS their
+-- result sets, which are not parameters) and functions (SYSFUNCS), and the older layout of both
+-- (SYSROUTINE). SQL_DATA_ACCESS MODIFIES or READS.
 CREATE OR REPLACE VIEW qsys2.sysroutines AS
 SELECT sysibm.db2name(n.nspname) AS routine_schema, sysibm.db2name(p.proname) AS routine_name,
 	sysibm.db2name(n.nspname) AS specific_schema, qsys2.specificname(p.oid) AS specific_name,
 	CAST(CASE WHEN p.prokind = 'p' THEN 'PROCEDURE' ELSE 'FUNCTION' END AS varchar(9)) AS routine_type,
-	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN pg_get_functiondef(p.oid) END AS text) AS routine_definition
+	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN coalesce(substr(s.text, s.text_body_offset + 1), pg_get_functiondef(p.oid)) END AS text) AS routine_definition
 FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace JOIN pg_language l ON l.oid = p.prolang
+	LEFT JOIN sysibm.sysroutinesource s ON s.routineid = p.oid
 WHERE n.nspname NOT IN ('pg_catalog', 'information_schema', 'sysibm', 'qsys2') AND p.prokind IN ('f', 'p');
 
 CREATE OR REPLACE VIEW qsys2.sysprocs AS
@@ -198,13 +205,13 @@ SELECT sysibm.db2name(n.nspname) AS routine_schema, sysibm.db2name(p.proname) AS
 	sysibm.db2name(pg_get_userbyid(p.proowner)) AS routine_definer,
 	CAST((SELECT count(*) FROM unnest(coalesce(p.proargmodes, array_fill(CAST('i' AS "char"), ARRAY[p.pronargs]))) m WHERE m = 'i') AS int) AS in_parms,
 	CAST((SELECT count(*) FROM unnest(p.proargmodes) m WHERE m = 'o') AS int) AS out_parms,
-	CAST((SELECT count(*) FROM unnest(p.proargmodes) m WHERE m = 'b') AS int) AS inout_parms,
+	CAST((SELECT count(*) FROM unnest(p.proargmodes, p.proallargtypes) a(m, t) WHERE a.m = 'b' AND a.t <> 'refcursor'::regtype) AS int) AS inout_parms,
 	CAST(CASE WHEN p.provolatile = 'i' THEN 'YES' ELSE 'NO' END AS varchar(3)) AS is_deterministic,
 	CAST(CASE WHEN l.lanname NOT IN ('sql', 'plpgsql') THEN upper(l.lanname) END AS varchar(8)) AS external_language,
 	CAST(CASE WHEN l.lanname NOT IN ('sql', 'plpgsql') THEN p.prosrc END AS varchar(279)) AS external_name,
 	CAST(CASE WHEN l.lanname IN ('sql', 'plpgsql') THEN NULL ELSE 'GENERAL' END AS varchar(7)) AS parameter_style,
 	CAST(CASE p.provolatile WHEN 'v' THEN 'MODIFIES' ELSE 'READS' END AS varchar(8)) AS sql_data_access,
-	CAST(0 AS int) AS result_sets, CAST(obj_description(p.oid, 'pg_proc') AS varchar(2000)) AS long_comment
+	CAST(sysibm.db2resultsets(p) AS int) AS result_sets, CAST(obj_description(p.oid, 'pg_proc') AS varchar(2000)) AS long_comment
 FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace JOIN pg_language l ON l.oid = p.prolang
 WHERE n.nspname NOT IN ('pg_catalog', 'information_schema', 'sysibm', 'qsys2') AND p.prokind = 'p';
 
@@ -243,7 +250,8 @@ SELECT routine_schema, routine_name, specific_schema, specific_name, routine_def
 FROM qsys2.sysfuncs;
 
 -- PARAMETER_MODE IN, OUT, INOUT; a function's result has ROW_TYPE R (ORDINAL_POSITION 0), a
--- parameter P.
+-- parameter P; a CHAR, VARCHAR or DECIMAL parameter has the length, precision and scale its statement
+-- declares. A procedure's result sets are none of its parameters.
 CREATE OR REPLACE VIEW qsys2.sysparms AS
 SELECT sysibm.db2name(n.nspname) AS specific_schema, qsys2.specificname(p.oid) AS specific_name,
 	CAST(sysibm.db2name(coalesce(p.proargnames[a.i], '')) AS varchar(128)) AS parameter_name,
@@ -253,15 +261,16 @@ SELECT sysibm.db2name(n.nspname) AS specific_schema, qsys2.specificname(p.oid) A
 	qsys2.ibmitypename(a.t) AS data_type,
 	CAST(CASE WHEN y.typtype = 'd' THEN sysibm.db2name(yn.nspname) END AS varchar(128)) AS data_type_schema,
 	CAST(CASE WHEN y.typtype = 'd' THEN sysibm.db2name(y.typname) END AS varchar(128)) AS data_type_name,
-	CAST(CASE WHEN a.t IN (1042, 1043, 25, 17) THEN sysibm.db2length(a.t, -1) END AS int) AS character_maximum_length,
-	CAST(CASE WHEN a.t IN (21, 23, 20, 700, 701, 1700) THEN sysibm.db2length(a.t, -1) END AS int) AS numeric_precision,
-	CAST(CASE WHEN a.t = 1700 THEN sysibm.db2scale(a.t, -1) END AS int) AS numeric_scale,
+	CAST(CASE WHEN a.t IN (1042, 1043, 25, 17) THEN coalesce(CASE WHEN a.t IN (1042, 1043) THEN sysibm.db2parmlength(s.text, p.proargnames[a.i]) END, sysibm.db2length(a.t, -1)) END AS int) AS character_maximum_length,
+	CAST(CASE WHEN a.t IN (21, 23, 20, 700, 701, 1700) THEN coalesce(CASE WHEN a.t = 1700 THEN sysibm.db2parmlength(s.text, p.proargnames[a.i]) END, sysibm.db2length(a.t, -1)) END AS int) AS numeric_precision,
+	CAST(CASE WHEN a.t = 1700 THEN coalesce(sysibm.db2parmscale(s.text, p.proargnames[a.i]), sysibm.db2scale(a.t, -1)) END AS int) AS numeric_scale,
 	CAST('Y' AS char(1)) AS is_nullable, CAST('NO' AS varchar(3)) AS as_locator,
 	CAST(CASE WHEN a.t IN (1042, 1043, 25) THEN 1208 END AS int) AS ccsid
 FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
 	CROSS JOIN LATERAL unnest(coalesce(p.proallargtypes, CAST(p.proargtypes AS oid[]))) WITH ORDINALITY AS a(t, i)
 	JOIN pg_type y ON y.oid = a.t JOIN pg_namespace yn ON yn.oid = y.typnamespace
-WHERE n.nspname NOT IN ('pg_catalog', 'information_schema', 'sysibm', 'qsys2') AND p.prokind IN ('f', 'p');
+	LEFT JOIN sysibm.sysroutinesource s ON s.routineid = p.oid
+WHERE n.nspname NOT IN ('pg_catalog', 'information_schema', 'sysibm', 'qsys2') AND p.prokind IN ('f', 'p') AND a.t <> 'refcursor'::regtype;
 
 CREATE OR REPLACE VIEW sysibm.sqlprocedurecols AS
 SELECT sysibm.db2name(n.nspname) AS procedure_schem, sysibm.db2name(p.proname) AS procedure_name,
@@ -269,7 +278,46 @@ SELECT sysibm.db2name(n.nspname) AS procedure_schem, sysibm.db2name(p.proname) A
 	qsys2.odbctype(a.t) AS data_type, CAST(a.i AS int) AS ordinal_position
 FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
 	CROSS JOIN LATERAL unnest(coalesce(p.proallargtypes, CAST(p.proargtypes AS oid[]))) WITH ORDINALITY AS a(t, i)
-WHERE n.nspname NOT IN ('pg_catalog', 'information_schema', 'sysibm', 'qsys2') AND p.prokind = 'p';
+WHERE n.nspname NOT IN ('pg_catalog', 'information_schema', 'sysibm', 'qsys2') AND p.prokind = 'p' AND a.t <> 'refcursor'::regtype;
+
+-- ALTER PROCEDURE (StandIn/SqlRoutine.cs): the procedure of a name (and parameter types, null: its
+-- only one), with its options alone, RESULT SETS n (null: the options have none, nothing changes), has
+-- n result sets (at least its cursors WITH RETURN, as CREATE gives it) and its statement says so; with
+-- REPLACE, the statement (the server's text of CREATE PROCEDURE of its new parameters, options and
+-- body) makes it again. It keeps its specific name and comment.
+CREATE OR REPLACE PROCEDURE qsys2.alterprocedure(rschema text, name text, types regtype[], resultsets int, statement text)
+LANGUAGE plpgsql AS $$
+DECLARE
+	r regprocedure := CAST(sysibm.db2routine(rschema, name, 'P', types) AS regprocedure);
+	p pg_proc := (SELECT x FROM pg_proc x WHERE x.oid = r);
+	s sysibm.sysroutinesource := (SELECT x FROM sysibm.sysroutinesource x WHERE x.routineid = r);
+	remarks text := obj_description(r, 'pg_proc');
+	arguments text := regexp_replace(pg_get_function_arguments(r), '(, )?INOUT "db2\$\d+" refcursor DEFAULT NULL::refcursor', '', 'g');
+	head text := left(s.text, s.text_body_offset);
+	others oid[];
+BEGIN
+	IF statement IS NULL AND resultsets IS NULL THEN
+		RETURN;
+	ELSIF statement IS NULL THEN
+		-- The refcursors of its cursors WITH RETURN (db2$name), then as many more (db2$n) as make n.
+		FOR k IN (SELECT count(*) FROM unnest(p.proargnames) a WHERE a ~ '^db2\$\D') + 1 .. resultsets LOOP
+			arguments := arguments || CASE WHEN arguments = '' THEN '' ELSE ', ' END || format('INOUT %I refcursor DEFAULT NULL', 'db2$' || k);
+		END LOOP;
+		statement := format('CREATE PROCEDURE %s.%I(%s) LANGUAGE plpgsql AS %L', p.pronamespace::regnamespace, p.proname, arguments, p.prosrc);
+		head := CASE WHEN head ~* '\mRESULT\s+SETS\s+\d' THEN regexp_replace(head, '(\mRESULT\s+SETS\s+)\d+', '\1' || resultsets, 'i')
+			ELSE regexp_replace(head, '(\s*)$', ' RESULT SETS ' || resultsets || '\1') END;
+		s.text := head || substr(s.text, s.text_body_offset + 1);
+		s.text_body_offset := length(head);
+	END IF;
+	others := ARRAY(SELECT x.oid FROM pg_proc x WHERE x.pronamespace = p.pronamespace AND x.proname = p.proname AND x.oid <> r);
+	EXECUTE 'DROP PROCEDURE ' || r;
+	DELETE FROM sysibm.sysroutinesource WHERE routineid = r;
+	EXECUTE statement;
+	SELECT x.oid INTO r FROM pg_proc x WHERE x.pronamespace = p.pronamespace AND x.proname = p.proname AND x.oid <> ALL (others);
+	INSERT INTO sysibm.sysroutinesource (routineid, specificname, text, text_body_offset) VALUES (r, s.specificname, s.text, s.text_body_offset)
+		ON CONFLICT (routineid) DO UPDATE SET specificname = EXCLUDED.specificname;
+	EXECUTE format('COMMENT ON PROCEDURE %s IS %L', r, remarks);
+END $$;
 
 GRANT USAGE ON SCHEMA sysibm, qsys2 TO PUBLIC;
 GRANT SELECT ON ALL TABLES IN SCHEMA sysibm, qsys2 TO PUBLIC;

@@ -2,7 +2,8 @@
 // the 003 class whose Click_ handlers the command handler calls); a z/OS procedure's versions
 // folder, the drop of a version, and the procedure as its node's commands read it; a procedure's
 // clone, a z/OS procedure's added version deployed and activated, a z/OS native procedure's and
-// an external one's (built by the SQL procedure processor) changed body saved; a result set's definition;
+// an external one's (built by the SQL procedure processor) changed body saved, IBM i procedures'
+// changed body, result sets and parameters saved; a result set's definition;
 // the rules the commands rest on: the XML schema's file (View) and its sample document (Generate
 // Sample).
 using System;
@@ -218,6 +219,37 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.Equal(BravoZa.OS390Settings.EXTERNAL, original.OS290SetupObject.ProcedureType);
 			Assert.Equal(80, Output(zos, "CALL DB2INST1.P003X(4, ?)"));
+		}
+
+		/// <summary>A procedure opened in its designer, changed and saved.</summary>
+		private static void Save(VSConnection connection, string name, Action<BravoZa.StoredProcedure> change)
+		{
+			BravoZa.StoredProcedure original = Procedure(connection, name, BravoZa.Core.DesignerOpenMode.Design);
+			BravoZa.StoredProcedure sp = Procedure(connection, name, BravoZa.Core.DesignerOpenMode.Design);
+			change(sp);
+			connection.ProceduresFolderProvider.ExecuteAlterObject(original, sp, connection.ProceduresFolderProvider.GetAlterDDL(original, sp));
+		}
+
+		// IBM i procedures opened and saved with their body changed (dropped by the specific name the
+		// catalog gives, then made again), their result sets changed (ALTER PROCEDURE ... RESULT SETS)
+		// and a parameter added (ALTER PROCEDURE ... REPLACE): their calls give the new results, and
+		// opened again they have the DB2 body, result sets and parameters saved.
+		[Fact]
+		public void IBMiProceduresSavedWithTheirBodyResultSetsOrParametersChangedRunAsSaved()
+		{
+			VSConnection i = Shown(";ServerType=AS", "CREATE OR REPLACE PROCEDURE DB2INST1.P003I (IN A INTEGER, OUT B INTEGER) LANGUAGE SQL BEGIN SET B = A * 10; END");
+			new DB2Command("CREATE OR REPLACE PROCEDURE DB2INST1.P003R (IN N INTEGER) RESULT SETS 1 LANGUAGE SQL BEGIN "
+				+ "DECLARE C1 CURSOR WITH RETURN FOR SELECT N * 2 FROM SYSIBM.SYSDUMMY1; OPEN C1; END", (DB2Connection)i.DbConnectionInst).ExecuteNonQuery();
+
+			Save(i, "P003I", sp => sp.SQLBody = "BEGIN SET B = A * 20; END");
+			Save(i, "P003R", sp => sp.NumResultSets = 2);
+			Save(i, "P003R", sp => sp.ParamList.Add(sp.ParamList.Count + 1, new Provider.DB2.SPParamPropertiesDB2(i) { Name = "T" }.ContainedObject));
+			BravoZa.StoredProcedure r = Procedure(i, "P003R", BravoZa.Core.DesignerOpenMode.Design);
+
+			Assert.Equal(80, Output(i, "CALL DB2INST1.P003I(4, ?)"));
+			Assert.Equal(6, Convert.ToInt32(new DB2Command("CALL DB2INST1.P003R(3, 'x')", (DB2Connection)i.DbConnectionInst).ExecuteScalar()));
+			Assert.Equal("BEGIN SET B = A * 20; END", i.ProceduresFolderProvider.GetSourceSQL("DB2INST1", "P003I").DbCommandInst.ExecuteScalar());
+			Assert.Equal(new[] { 2, 2 }, new[] { r.NumResultSets, r.ParamList.Count });
 		}
 
 		[Fact]

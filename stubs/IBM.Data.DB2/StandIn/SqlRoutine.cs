@@ -3,12 +3,14 @@
 // an SQL PL body: labels, BEGIN ATOMIC, DECLARE variables, cursors WITH RETURN and handlers, SET,
 // RETURN, RETURNS TABLE), statements naming a routine by its specific name (DROP/GRANT/REVOKE/COMMENT
 // ON SPECIFIC) or by its signature (COMMENT ON PROCEDURE/FUNCTION name(types)), COMMENT ON TABLE for a
-// view, COMMENT ON a table's columns, DROP and COMMENT ON XSROBJECT, XQUERY, z/OS's procedure versions
+// view, COMMENT ON a table's columns, DROP and COMMENT ON XSROBJECT, XQUERY, IBM i's ALTER PROCEDURE
+// (its options, REPLACE of its parameters, options and body), z/OS's procedure versions
 // (ALTER PROCEDURE ... ACTIVATE VERSION, DROP VERSION, ALTER [ACTIVE] VERSION ... DEBUG MODE, ADD
 // VERSION, REPLACE [ACTIVE] VERSION, an external procedure's options; SYSPROC.DSNTPSMP's
 // ALTER_REBUILD), triggers (CREATE, DROP, COMMENT ON TRIGGER) and indexes as the index wizard writes
 // them (CREATE INDEX schema.name ... PCTFREE, CLUSTER, GRANT CONTROL ON INDEX). Each is turned into
-// PostgreSQL statements of the same effect, over what db2routines.sql (and zoscatalog.sql) keep.
+// PostgreSQL statements of the same effect, over what db2routines.sql (and zoscatalog.sql,
+// ibmicatalog.sql) keep.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -21,8 +23,11 @@ namespace IBM.Data.StandIn
 		/// <summary>The prefix of the parameter that carries a procedure's cursor WITH RETURN (a result set).</summary>
 		internal const string ResultSetPrefix = "db2$";
 
-		/// <summary>The PostgreSQL text of a DB2 statement of these forms, or null for any other statement.</summary>
-		internal static string Translate(string sql)
+		/// <summary>
+		/// The PostgreSQL text of a DB2 statement of these forms (ALTER PROCEDURE as DB2 for IBM i's when
+		/// ibmi), or null for any other statement.
+		/// </summary>
+		internal static string Translate(string sql, bool ibmi = false)
 		{
 			if (sql == null)
 				return null;
@@ -50,7 +55,7 @@ namespace IBM.Data.StandIn
 				break;
 			case "ALTER":
 				if (SqlText.IsWord(t, Next(t, first), "PROCEDURE"))
-					return Version(t, Next(t, first));
+					return ibmi ? Alter(t, Next(t, first)) : Version(t, Next(t, first));
 				break;
 			case "DROP":
 				if (SqlText.IsWord(t, Next(t, first), "XSROBJECT"))
@@ -141,25 +146,57 @@ namespace IBM.Data.StandIn
 			string[] name = Name(t, start);
 			string types = "NULL";
 			if (open >= 0 && Is(t[open], "("))
-			{
-				close = Close(t, open);
-				List<string> list = new List<string>();
-				for (int from = Next(t, open), k = from, depth = 0; from >= 0 && from < close; k = Next(t, k))
-				{
-					if (Is(t[k], "("))
-						depth++;
-					else if (Is(t[k], ")") && k < close)
-						depth--;
-					else if (k == close || depth == 0 && Is(t[k], ","))
-					{
-						list.Add(Literal(Pg(Type(t, from, k)).Trim()));
-						from = k == close ? -1 : Next(t, k);
-					}
-				}
-				types = "CAST(ARRAY[" + string.Join(", ", list) + "]::text[] AS regtype[])";
-			}
+				types = Types(t, open, close = Close(t, open));
 			return Execute(Literal("COMMENT ON " + t[kind].Upper + " ") + " || sysibm.db2routine(" + Value(name[0]) + ", " + Value(name[1]) + ", "
 				+ Literal(t[kind].Upper.Substring(0, 1)) + ", " + types + ") || " + Literal(" " + Pg(Text(t, Next(t, close), t.Count))));
+		}
+
+		/// <summary>The server's types (regtype[]) of a routine's parameter types (type, ...) between the ( at open and the ) at close.</summary>
+		private static string Types(List<Token> t, int open, int close)
+		{
+			List<string> list = new List<string>();
+			for (int from = Next(t, open), k = from, depth = 0; from >= 0 && from < close; k = Next(t, k))
+			{
+				if (Is(t[k], "("))
+					depth++;
+				else if (Is(t[k], ")") && k < close)
+					depth--;
+				else if (k == close || depth == 0 && Is(t[k], ","))
+				{
+					list.Add(Literal(Pg(Type(t, from, k)).Trim()));
+					from = k == close ? -1 : Next(t, k);
+				}
+			}
+			return "CAST(ARRAY[" + string.Join(", ", list) + "]::text[] AS regtype[])";
+		}
+
+		/// <summary>
+		/// DB2 for IBM i's ALTER PROCEDURE name [(types)] {[ALTER] options | REPLACE [(parameters)]
+		/// options body}  ->  the procedure of that name (and parameter types) given the options'
+		/// RESULT SETS, or made again as CREATE PROCEDURE name (parameters) options body makes one
+		/// (ibmicatalog.sql's alterprocedure).
+		/// </summary>
+		private static string Alter(List<Token> t, int procedure)
+		{
+			int start = Next(t, procedure), i = Next(t, NameEnd(t, start)), count;
+			string[] name = Name(t, start);
+			string types = "NULL", resultSets = "NULL", statement = null;
+			if (i >= 0 && Is(t[i], "("))
+			{
+				types = Types(t, i, Close(t, i));
+				i = Next(t, Close(t, i));
+			}
+			if (SqlText.IsWord(t, i, "REPLACE"))
+			{
+				string create = "CREATE PROCEDURE " + Text(t, start, NameEnd(t, start) + 1) + (Next(t, i) >= 0 && Is(t[Next(t, i)], "(") ? " " : " () ") + Text(t, Next(t, i), t.Count);
+				List<Token> c = SqlText.Tokenize(create);
+				if ((statement = Create(create, c, SqlText.Next(c, -1))) == null)
+					return null;
+			}
+			for (; statement == null && i >= 0; i = Next(t, i))
+				if (SqlText.IsWord(t, i, "RESULT") && SqlText.IsWord(t, Next(t, i), "SETS") && Next(t, Next(t, i)) >= 0 && int.TryParse(t[Next(t, Next(t, i))].Text, out count))
+					resultSets = count.ToString();
+			return "CALL qsys2.alterprocedure(" + Value(name[0]) + ", " + Value(name[1]) + ", " + types + ", " + resultSets + ", " + Value(statement) + ")";
 		}
 
 		/// <summary>
