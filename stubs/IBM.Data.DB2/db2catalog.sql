@@ -368,9 +368,10 @@ UNION ALL
 SELECT sysibm.db2name(n.nspname), NULL, sysibm.db2name(p.proname), NULL, sysibm.db2specificname(p.oid), CAST('F' AS char(1)),
 	CAST('' AS varchar), CAST('C' AS char(1)), CAST(0 AS smallint),
 	sysibm.db2typeschema(p.prorettype), NULL, sysibm.db2typename(p.prorettype), CAST('N' AS char(1)),
-	sysibm.db2length(p.prorettype, -1), sysibm.db2scale(p.prorettype, -1), NULL, NULL, CAST(0 AS smallint),
+	coalesce(CASE WHEN p.prorettype IN (1042, 1043, 1700) THEN sysibm.db2returnslength(s.text) END, sysibm.db2length(p.prorettype, -1)),
+	coalesce(CASE WHEN p.prorettype = 1700 THEN sysibm.db2returnsscale(s.text) END, sysibm.db2scale(p.prorettype, -1)), NULL, NULL, CAST(0 AS smallint),
 	NULL, NULL, NULL, NULL, NULL, NULL
-FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
+FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace LEFT JOIN sysibm.sysroutinesource s ON s.routineid = p.oid
 WHERE n.nspname NOT IN ('pg_catalog', 'information_schema', 'sysibm') AND p.prokind = 'f' AND NOT p.proretset;
 
 CREATE OR REPLACE VIEW syscat.procedures AS

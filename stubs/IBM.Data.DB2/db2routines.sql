@@ -37,6 +37,11 @@ SELECT CAST(substring(text FROM '(?i)[(,]\s*(?:IN\s+|OUT\s+|INOUT\s+)?"?' || reg
 CREATE OR REPLACE FUNCTION sysibm.db2parmscale(text text, parm text) RETURNS smallint LANGUAGE sql IMMUTABLE AS $$
 SELECT CAST(substring(text FROM '(?i)[(,]\s*(?:IN\s+|OUT\s+|INOUT\s+)?"?' || regexp_replace(parm, '(\W)', '\\\1', 'g')
 	|| '"?\s+(?:DEC(?:IMAL)?|NUMERIC)\s*\(\s*\d+\s*,\s*(\d+)') AS smallint) $$;
+-- The same of a function's result (RETURNS type(n) or RETURNS DECIMAL(p, s)).
+CREATE OR REPLACE FUNCTION sysibm.db2returnslength(text text) RETURNS int LANGUAGE sql IMMUTABLE AS $$
+SELECT CAST(substring(text FROM '(?i)\mRETURNS\s+(?:CHAR(?:ACTER)?(?:\s+VARYING)?|VARCHAR|DEC(?:IMAL)?|NUMERIC)\s*\(\s*(\d+)') AS int) $$;
+CREATE OR REPLACE FUNCTION sysibm.db2returnsscale(text text) RETURNS smallint LANGUAGE sql IMMUTABLE AS $$
+SELECT CAST(substring(text FROM '(?i)\mRETURNS\s+(?:DEC(?:IMAL)?|NUMERIC)\s*\(\s*\d+\s*,\s*(\d+)') AS smallint) $$;
 
 -- The routine of a specific name in a schema (null: the current schema), as the server names it.
 CREATE OR REPLACE FUNCTION sysibm.db2specific(rschema text, specific text) RETURNS text LANGUAGE plpgsql STABLE AS $$

@@ -222,9 +222,9 @@ END $$;
 -- VERSION v (DROP: not the active one), ALTER VERSION v or ALTER ACTIVE VERSION (v null) ALLOW,
 -- DISALLOW or DISABLE DEBUG MODE, ADD VERSION v (action ADD: a version not active, with its statement
 -- and body), REPLACE VERSION v or REPLACE ACTIVE VERSION (REPLACE: the version's statement and body,
--- the routine's body when the version is active), an external procedure's options (OPTIONS: the
--- server keeps none of them, the catalog lists their defaults), and SYSPROC.DSNTPSMP's ALTER_REBUILD
--- of an external procedure (REBUILD: its body, in its statement too).
+-- which must compile, the routine's body when the version is active), an external procedure's
+-- options (OPTIONS: the server keeps none of them, the catalog lists their defaults), and
+-- SYSPROC.DSNTPSMP's ALTER_REBUILD of an external procedure (REBUILD: its body, in its statement too).
 DROP PROCEDURE IF EXISTS sysibm.zosalterversion(text, text, text, text);
 CREATE OR REPLACE PROCEDURE sysibm.zosalterversion(rschema text, name text, version text, action text, statement text, body text)
 LANGUAGE plpgsql AS $$
@@ -260,6 +260,9 @@ BEGIN
 		END IF;
 		UPDATE sysibm.sysroutineversions SET active = CASE WHEN sysroutineversions.version = zosalterversion.version THEN 'Y' ELSE 'N' END WHERE routineid = r;
 	ELSIF action IN ('REPLACE', 'REBUILD') THEN
+		-- The body must compile, as a CREATE's must, active or not; else the ALTER fails and the version stays.
+		EXECUTE format('CREATE PROCEDURE pg_temp."db2$check"(%s) LANGUAGE plpgsql AS %L', pg_get_function_arguments(r), body);
+		EXECUTE format('DROP PROCEDURE pg_temp."db2$check"(%s)', pg_get_function_identity_arguments(r));
 		IF action = 'REPLACE' THEN
 			UPDATE sysibm.sysroutineversions SET text = statement, source = body
 			WHERE routineid = r AND (sysroutineversions.version = zosalterversion.version OR zosalterversion.version IS NULL AND active = 'Y');
@@ -341,7 +344,8 @@ UNION ALL
 SELECT sysibm.db2name(n.nspname), sysibm.db2name(p.proname), CAST(sysibm.db2specificname(p.oid) AS varchar(128)), CAST('F' AS char(1)),
 	CAST('' AS varchar(128)), CAST('C' AS char(1)), CAST(0 AS smallint),
 	sysibm.zostypeschema(p.prorettype), sysibm.zostypename(p.prorettype), CAST(p.prorettype AS int), 0,
-	sysibm.db2length(p.prorettype, -1), sysibm.db2scale(p.prorettype, -1), CAST('N' AS char(1)), CAST('U' AS char(1)),
+	coalesce(CASE WHEN p.prorettype IN (1042, 1043, 1700) THEN sysibm.db2returnslength(sysibm.zostext(p.oid, 'V1')) END, sysibm.db2length(p.prorettype, -1)),
+	coalesce(CASE WHEN p.prorettype = 1700 THEN sysibm.db2returnsscale(sysibm.zostext(p.oid, 'V1')) END, sysibm.db2scale(p.prorettype, -1)), CAST('N' AS char(1)), CAST('U' AS char(1)),
 	CAST(' ' AS char(1)), CAST('V1' AS varchar(122))
 FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
 WHERE n.nspname NOT IN ('pg_catalog', 'information_schema', 'sysibm') AND p.prokind = 'f' AND NOT p.proretset;

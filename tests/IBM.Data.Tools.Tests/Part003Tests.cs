@@ -2,7 +2,8 @@
 // the 003 class whose Click_ handlers the command handler calls); a z/OS procedure's versions
 // folder, the drop of a version, and the procedure as its node's commands read it; a procedure's
 // clone, a z/OS procedure's added version deployed and activated, a z/OS native procedure's and
-// an external one's (built by the SQL procedure processor) changed body saved; a result set's definition;
+// an external one's (built by the SQL procedure processor) changed body saved (one that does not
+// compile refused); a function's clone; a result set's definition;
 // the rules the commands rest on: the XML schema's file (View) and its sample document (Generate
 // Sample).
 using System;
@@ -184,18 +185,39 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		// A z/OS native procedure opened, its body changed and saved (ALTER PROCEDURE ... REPLACE ACTIVE
-		// VERSION): its call runs the new body.
+		// VERSION): a body that does not compile is refused, the call running the version as it was;
+		// another saved, its call runs the new body.
 		[Fact]
-		public void AZOSNativeProceduresChangedBodySavedRuns()
+		public void AZOSNativeProceduresChangedBodySavedRunsAndOneThatDoesNotCompileIsRefused()
 		{
 			VSConnection zos = Shown(";ServerType=DB2", "CREATE OR REPLACE PROCEDURE DB2INST1.P003N (IN A INTEGER, OUT B INTEGER) VERSION V1 LANGUAGE SQL BEGIN SET B = A * 10; END");
 			BravoZa.StoredProcedure original = Procedure(zos, "P003N", BravoZa.Core.DesignerOpenMode.Design);
 			BravoZa.StoredProcedure sp = Procedure(zos, "P003N", BravoZa.Core.DesignerOpenMode.Design);
+			sp.SQLBody = "BEGIN SET B = ; END";
+			zos.ProceduresFolderProvider.ExecuteAlterObject(original, sp, zos.ProceduresFolderProvider.GetAlterDDL(original, sp));
+			int refused = Output(zos, "CALL DB2INST1.P003N(4, ?)");
 			sp.SQLBody = "BEGIN SET B = A * 20; END";
 
 			zos.ProceduresFolderProvider.ExecuteAlterObject(original, sp, zos.ProceduresFolderProvider.GetAlterDDL(original, sp));
 
+			Assert.Equal(40, refused);
 			Assert.Equal(80, Output(zos, "CALL DB2INST1.P003N(4, ?)"));
+		}
+
+		// A function's clone (Clone on its node, the designer's script): its result declared as the
+		// original's, as the catalog lists it (DECIMAL(9,2)).
+		[Theory]
+		[InlineData("")]
+		[InlineData(";ServerType=DB2")]
+		public void AClonedFunctionDeclaresItsResultAsTheOriginal(string serverType)
+		{
+			VSConnection connection = Shown(serverType, "CREATE OR REPLACE FUNCTION DB2INST1.F003H (P DECIMAL(9,2)) RETURNS DECIMAL(9,2) SPECIFIC F003H RETURN P / 2");
+			BravoZa.Function function = new BravoZa.Function();
+			function.Parent = connection.DataConn;
+
+			function.SetFunctionXML(connection.FuncFolderProvider.GetXmlDbObjectDetailsDeep("DB2INST1", "F003H"), BravoZa.Core.DesignerOpenMode.DUPLICATE);
+
+			Assert.Contains("RETURNS DECIMAL ( 9,2 )", connection.FuncFolderProvider.GetCreateDDL(function));
 		}
 
 		// A z/OS SQL procedure the designer builds through the SQL procedure processor (here a clone)

@@ -595,7 +595,7 @@ namespace IBM.Data.StandIn
 		}
 
 		/// <summary>
-		/// The statements of tokens [from, to) in PL/pgSQL form: SET v = e  ->  v := e; VALUES ... INTO
+		/// The statements of tokens [from, to) in PL/pgSQL form: SET v = e  ->  v := (e); VALUES ... INTO
 		/// ->  SELECT ... INTO; WHILE ... DO ... END WHILE  ->  WHILE ... LOOP ... END LOOP; LEAVE/ITERATE
 		/// ->  EXIT/CONTINUE; a label  ->  &lt;&lt;label&gt;&gt;; OPEN of a cursor WITH RETURN hands it to its
 		/// parameter; a FETCH finding no row keeps its INTO variables and runs the NOT FOUND handler;
@@ -604,7 +604,7 @@ namespace IBM.Data.StandIn
 		private static string Statements(List<Token> t, int from, int to, List<string> cursors, string notFound, bool procedure, bool table)
 		{
 			StringBuilder sb = new StringBuilder();
-			bool start = true, assign = false, loop = false;
+			bool start = true, assign = false, loop = false, valued = false;
 			string after = null;
 			int depth = 0;
 			for (int i = from; i < to && i < t.Count; i++)
@@ -689,16 +689,21 @@ namespace IBM.Data.StandIn
 						continue;
 					}
 				}
-				if (assign && depth == 0 && Is(tok, "="))
+				// SET v = e  ->  v := (e): a value, as DB2 takes it (an empty one is refused)
+				if (assign && !valued && depth == 0 && Is(tok, "="))
 				{
-					sb.Append(":=");
+					sb.Append(":= (");
+					valued = true;
 					continue;
 				}
 				if (assign && depth == 0 && Is(tok, ","))
 				{
-					sb.Append(';');
+					sb.Append(valued ? ");" : ";");
+					valued = false;
 					continue;
 				}
+				if (valued && Is(tok, ";"))
+					sb.Append(')');
 				if (loop && depth == 0 && tok.Kind == 'w' && tok.Upper == "DO")
 				{
 					sb.Append("LOOP");
@@ -712,7 +717,7 @@ namespace IBM.Data.StandIn
 					if (after != null)
 						sb.Append(' ').Append(after);
 					after = null;
-					assign = false;
+					assign = valued = false;
 					start = true;
 				}
 				else if (tok.Kind == 'w' && (tok.Upper == "THEN" || tok.Upper == "ELSE" || tok.Upper == "BEGIN" || tok.Upper == "LOOP"))
