@@ -3,7 +3,8 @@
 // folder, the drop of a version, and the procedure as its node's commands read it; a procedure's
 // clone, a z/OS procedure's added version deployed and activated, a z/OS native procedure's and
 // an external one's (built by the SQL procedure processor) changed body saved, IBM i procedures'
-// changed body, result sets and parameters saved; a result set's definition;
+// changed body, result sets and parameters saved, and one saved opened again with the body saved;
+// a result set's definition;
 // the rules the commands rest on: the XML schema's file (View) and its sample document (Generate
 // Sample).
 using System;
@@ -250,6 +251,21 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(6, Convert.ToInt32(new DB2Command("CALL DB2INST1.P003R(3, 'x')", (DB2Connection)i.DbConnectionInst).ExecuteScalar()));
 			Assert.Equal("BEGIN SET B = A * 20; END", i.ProceduresFolderProvider.GetSourceSQL("DB2INST1", "P003I").DbCommandInst.ExecuteScalar());
 			Assert.Equal(new[] { 2, 2 }, new[] { r.NumResultSets, r.ParamList.Count });
+		}
+
+		// An IBM i procedure saved with its body changed, then opened again and saved with a parameter
+		// added (ALTER PROCEDURE ... REPLACE, with the body): once the procedures are listed anew, as the
+		// save's refresh lists them, it opens with the body saved, and the second save keeps that body.
+		[Fact]
+		public void AProcedureSavedOpensAgainWithTheBodySavedOnceTheProceduresAreListedAnew()
+		{
+			VSConnection i = Shown(";ServerType=AS", "CREATE OR REPLACE PROCEDURE DB2INST1.P003J (IN A INTEGER, OUT B INTEGER) LANGUAGE SQL BEGIN SET B = A * 10; END");
+			Save(i, "P003J", sp => sp.SQLBody = "BEGIN SET B = A * 20; END");
+			string error;
+			new Task.Common.TaskServerDataAccess().createTaskGetProcs(Provider.Package.Common.VSServiceProvider.TaskManagerInst, i).RunSync(out error);
+			Save(i, "P003J", sp => sp.ParamList.Add(sp.ParamList.Count + 1, new Provider.DB2.SPParamPropertiesDB2(i) { Name = "T" }.ContainedObject));
+
+			Assert.Equal(80, Output(i, "CALL DB2INST1.P003J(4, ?, 'x')"));
 		}
 
 		[Fact]

@@ -567,6 +567,17 @@ namespace IBM.Data.Tools.VSCache
             {
                 return null;
             }
+            // As the object model does, a routine list read anew (the refresh after a save among
+            // them) drops the sources kept for the old list, and their files: each is read again.
+            XmlElement source;
+            while ((source = entry((XmlElement)objects.ParentNode, SourceElem, false, "type", vsCacheElemStr)) != null)
+            {
+                if (File.Exists(source.GetAttribute("file")))
+                {
+                    File.Delete(source.GetAttribute("file"));
+                }
+                source.ParentNode.RemoveChild(source);
+            }
             setRows(objects, xmlStr);
             return xmlStr;
         }
