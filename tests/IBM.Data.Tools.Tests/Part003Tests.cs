@@ -4,7 +4,7 @@
 // clone, a z/OS procedure's added version deployed and activated, a z/OS native procedure's and
 // an external one's (built by the SQL procedure processor) changed body saved (one that does not
 // compile refused), IBM i procedures' changed body, result sets and parameters saved; a function's
-// clone; a result set's definition;
+// clone, a z/OS function's changed body saved; a result set's definition;
 // the rules the commands rest on: the XML schema's file (View) and its sample document (Generate
 // Sample).
 using System;
@@ -219,6 +219,24 @@ namespace IBM.Data.Tools.Tests
 			function.SetFunctionXML(connection.FuncFolderProvider.GetXmlDbObjectDetailsDeep("DB2INST1", "F003H"), BravoZa.Core.DesignerOpenMode.DUPLICATE);
 
 			Assert.Contains("RETURNS DECIMAL ( 9,2 )", connection.FuncFolderProvider.GetCreateDDL(function));
+		}
+
+		// A z/OS function opened (Open Definition), its body changed and saved (dropped and made
+		// again, the script run with the connection's z/OS options): it returns the new body's
+		// value, as DECIMAL(9,2).
+		[Fact]
+		public void AZOSFunctionsChangedBodySavedRunsWithItsResultAsDeclared()
+		{
+			VSConnection zos = Shown(";ServerType=DB2", "CREATE OR REPLACE FUNCTION DB2INST1.F003Z (P DECIMAL(9,2)) RETURNS DECIMAL(9,2) SPECIFIC F003Z RETURN P / 2");
+			BravoZa.Function original = new BravoZa.Function { Parent = zos.DataConn };
+			original.SetXML(zos.FuncFolderProvider.GetXmlDbObjectDetailsDeep("DB2INST1", "F003Z"));
+			BravoZa.Function function = new BravoZa.Function { Parent = zos.DataConn };
+			function.SetXML(zos.FuncFolderProvider.GetXmlDbObjectDetailsDeep("DB2INST1", "F003Z"));
+			function.SQLBody = "RETURN P / 2 + 1";
+
+			function.ExecuteAlterObject(function, zos.FuncFolderProvider.GetAlterDDL(original, function));
+
+			Assert.Equal(4.75m, Convert.ToDecimal(new DB2Command("VALUES DB2INST1.F003Z(7.5)", (DB2Connection)zos.DbConnectionInst).ExecuteScalar()));
 		}
 
 		// A z/OS SQL procedure the designer builds through the SQL procedure processor (here a clone)

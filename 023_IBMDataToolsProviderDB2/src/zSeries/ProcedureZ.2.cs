@@ -416,7 +416,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 				//insert a debug mode input value to send the server in job message
 				if (dbObject.IntDebugMode == 0)
 				{
-					string dataString = "<" + CacheElem.PARAMETER.ToString() + "><" + CacheElem.INPUT.ToString() + ">" + Boolean.TrueString + "</" + CacheElem.INPUT.ToString() + "></" + CacheElem.PARAMETER.ToString() + ">";
+					string dataString = "<" + CacheElem.CONFIG.ToString() + "><" + CacheElem.INPUT.ToString() + ">" + Boolean.TrueString + "</" + CacheElem.INPUT.ToString() + "></" + CacheElem.CONFIG.ToString() + ">";
 					XmlDocument paramDocument = new XmlDocument();
 					paramDocument.LoadXml(dataString);
 				
@@ -434,7 +434,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 				}
 				else if (String.Compare(sp.OS290SetupObject.ProcedureType, "EXTERNAL", true) == 0)
 				{
-					string dataString = "<" + CacheElem.PARAMETER.ToString() + ">" + jobMessage + "</" + CacheElem.PARAMETER.ToString() + ">";
+					string dataString = "<" + CacheElem.CONFIG.ToString() + ">" + jobMessage + "</" + CacheElem.CONFIG.ToString() + ">";
 
 					dataOut = VsConnectionInst.ExecuteScript(sql, dataString);					
 				}
@@ -496,7 +496,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 				//insert a debug mode input value to send in job message if needed
 				if (newDbObject.IntDebugMode == 0)
 				{
-					string dataString = "<" + CacheElem.PARAMETER.ToString() + "><" + CacheElem.INPUT.ToString() + ">" + Boolean.TrueString + "</" + CacheElem.INPUT.ToString() + "></" + CacheElem.PARAMETER.ToString() + ">";
+					string dataString = "<" + CacheElem.CONFIG.ToString() + "><" + CacheElem.INPUT.ToString() + ">" + Boolean.TrueString + "</" + CacheElem.INPUT.ToString() + "></" + CacheElem.CONFIG.ToString() + ">";
 					XmlDocument paramDocument = new XmlDocument();
 					paramDocument.LoadXml(dataString);
 				
@@ -514,7 +514,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 				}
 				else if (String.Compare(sp.OS290SetupObject.ProcedureType, "EXTERNAL", true) == 0)
 				{
-					string dataString = "<" + CacheElem.PARAMETER.ToString() + ">" + jobMessage + "</" + CacheElem.PARAMETER.ToString() + ">";
+					string dataString = "<" + CacheElem.CONFIG.ToString() + ">" + jobMessage + "</" + CacheElem.CONFIG.ToString() + ">";
 
 					dataOut = VsConnectionInst.ExecuteScript(sql, dataString);					
 				}

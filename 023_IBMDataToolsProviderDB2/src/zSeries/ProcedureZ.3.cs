@@ -755,15 +755,15 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
                 string strDescribeResult = null;
                 // An IntDebugMode of 0 causes the request to set DebugOn true, with the OS390
-                // settings imported as a child of ScriptOptions. Other modes send the settings
-                // alone.
+                // settings imported as a child of CONFIG. Other modes send the settings alone
+                // under CONFIG, where the connection's script reads the z/OS options.
                 if (dbObject.IntDebugMode == 0)
                 {
-                    string req = "<" + CacheElem.ScriptOptions + "><" 
+                    string req = "<" + CacheElem.CONFIG + "><" 
                         + CacheElem.DebugOn + ">"
                         + Convert.ToString(true)
                         + "</" + CacheElem.DebugOn + "></" 
-                        + CacheElem.ScriptOptions + ">";
+                        + CacheElem.CONFIG + ">";
                     XmlDocument reqDoc = new XmlDocument();
                     reqDoc.LoadXml(req);
                     // ImportNode is needed because a node from one XmlDocument cannot be appended
@@ -777,8 +777,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 }
                 else
                 {
-                    string req = "<" + CacheElem.ScriptOptions + ">" + osXML
-                        + "</" + CacheElem.ScriptOptions + ">";
+                    string req = "<" + CacheElem.CONFIG + ">" + osXML
+                        + "</" + CacheElem.CONFIG + ">";
                     strDescribeResult = base.VsConnectionInst.ExecuteScript(sql, req);
                 }
 
@@ -843,11 +843,11 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 string strDescribeResult = null;
                 if (newDbObject.IntDebugMode == 0)
                 {
-                    string req = "<" + CacheElem.ScriptOptions + "><" 
+                    string req = "<" + CacheElem.CONFIG + "><" 
                         + CacheElem.DebugOn + ">"
                         + Convert.ToString(true)
                         + "</" + CacheElem.DebugOn + "></" 
-                        + CacheElem.ScriptOptions + ">";
+                        + CacheElem.CONFIG + ">";
                     XmlDocument reqDoc = new XmlDocument();
                     reqDoc.LoadXml(req);
                     XmlNode importNode = reqDoc.ImportNode(os390XmlDoc.DocumentElement, true);
@@ -859,8 +859,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 }
                 else
                 {
-                    string req = "<" + CacheElem.ScriptOptions + ">" + osXML
-                        + "</" + CacheElem.ScriptOptions + ">";
+                    string req = "<" + CacheElem.CONFIG + ">" + osXML
+                        + "</" + CacheElem.CONFIG + ">";
                     strDescribeResult = base.VsConnectionInst.ExecuteScript(sql, req);
                 }
 

@@ -484,7 +484,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 // as its child. Native SQL procedures run without any options document.
                 if (dbObject.IntDebugMode == (int)RoutineCore.DebugModeOptions.ALLOW)
                 {
-                    string xmlStringDebugMode = "<" + CacheElem.SPOptions.ToString() + "><" + CacheElem.SkipDebug.ToString() + ">" + bool.TrueString + "</" + CacheElem.SkipDebug.ToString() + "></" + CacheElem.SPOptions.ToString() + ">";
+                    string xmlStringDebugMode = "<" + CacheElem.CONFIG.ToString() + "><" + CacheElem.SkipDebug.ToString() + ">" + bool.TrueString + "</" + CacheElem.SkipDebug.ToString() + "></" + CacheElem.CONFIG.ToString() + ">";
                     XmlDocument docDebugCMD = new XmlDocument();
 
                     docDebugCMD.LoadXml(xmlStringDebugMode);
@@ -507,14 +507,14 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 }
                 else
                 {
-                    // Outside debug mode, the raw settings XML is wrapped in an SPOptions element
+                    // Outside debug mode, the raw settings XML is wrapped in a CONFIG element
                     // for external procedures. Native SQL procedures again run through
                     // ExecuteScriptNative.
                     if (String.Compare(osSettings.ProcedureType, "EXTERNAL", true) == 0)
                     {
                         string outerXMLString =
-                            "<" + CacheElem.SPOptions.ToString() + ">" + sXmlOS390 +
-                                "</" + CacheElem.SPOptions.ToString() + ">";
+                            "<" + CacheElem.CONFIG.ToString() + ">" + sXmlOS390 +
+                                "</" + CacheElem.CONFIG.ToString() + ">";
 
                         debugCommand = VsConnectionInst.ExecuteScript(sql, outerXMLString);
                     }
@@ -590,7 +590,7 @@ return (retVal);
                 // and debug mode.
                 if (newDbObject.IntDebugMode == (int)RoutineCore.DebugModeOptions.ALLOW)
                 {
-                    string xmlStringDebugMode = "<" + CacheElem.SPOptions.ToString() + "><" + CacheElem.SkipDebug.ToString() + ">" + bool.TrueString + "</" + CacheElem.SkipDebug.ToString() + "></" + CacheElem.SPOptions.ToString() + ">";
+                    string xmlStringDebugMode = "<" + CacheElem.CONFIG.ToString() + "><" + CacheElem.SkipDebug.ToString() + ">" + bool.TrueString + "</" + CacheElem.SkipDebug.ToString() + "></" + CacheElem.CONFIG.ToString() + ">";
                     XmlDocument docDebugCMD = new XmlDocument();
 
                     docDebugCMD.LoadXml(xmlStringDebugMode);
@@ -615,7 +615,7 @@ return (retVal);
                 {
                     if (String.Compare(osSettings.ProcedureType, "EXTERNAL", true) == 0)
                     {
-                        string outerXMLString = "<" + CacheElem.SPOptions.ToString() + ">" + sXmlOS390 + "</" + CacheElem.SPOptions.ToString() + ">";
+                        string outerXMLString = "<" + CacheElem.CONFIG.ToString() + ">" + sXmlOS390 + "</" + CacheElem.CONFIG.ToString() + ">";
                         debugCommand = VsConnectionInst.ExecuteScript(sql, outerXMLString);
                     }
                     else

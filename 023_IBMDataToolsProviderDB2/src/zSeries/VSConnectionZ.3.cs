@@ -48,7 +48,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                             {
                                 m_xmldoc.AppendChild(xmldecl);
 
-                                XmlNode root = m_xmldoc.CreateNode(XmlNodeType.Element, CacheElem.PropCONFIG.ToString(), "");
+                                XmlNode root = m_xmldoc.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), "");
                                 m_xmldoc.AppendChild(root);
                                 XmlNode os390options = m_xmldoc.ImportNode(node, true);
                                 if (os390options != null)
@@ -232,7 +232,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                         {
                             m_xmldoc.AppendChild(xmldecl);
 
-                            XmlNode root = m_xmldoc.CreateNode(XmlNodeType.Element, CacheElem.PropCONFIG.ToString(), "");
+                            XmlNode root = m_xmldoc.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), "");
                             m_xmldoc.AppendChild(root);
                             XmlNode os390options = m_xmldoc.ImportNode(node, true);
                             if (os390options != null)
@@ -301,7 +301,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                     {
                         m_xmldoc.AppendChild(xmldecl);
 
-                        XmlNode root = m_xmldoc.CreateNode(XmlNodeType.Element, CacheElem.PropCONFIG.ToString(), "");
+                        XmlNode root = m_xmldoc.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), "");
                         m_xmldoc.AppendChild(root);
                         XmlNode os390options = m_xmldoc.ImportNode(node, true);
                         if (os390options != null)

@@ -234,10 +234,23 @@ namespace IBM.Data.Tools.VSCache
             return null;
         }
 
-        /// <summary>The connection's description: its element without what it holds.</summary>
+        /// <summary>
+        /// The connection's description: its element without what it holds, but for a z/OS
+        /// connection's options (OS390OPTIONS), which its scripts run with.
+        /// </summary>
         private static string description(XmlElement conn)
         {
-            return conn == null ? null : conn.CloneNode(false).OuterXml;
+            if (conn == null)
+            {
+                return null;
+            }
+            XmlNode desc = conn.CloneNode(false);
+            XmlElement options = child(conn, Options390.OS390OPTIONS.ToString());
+            if (options != null)
+            {
+                desc.AppendChild(options.CloneNode(true));
+            }
+            return desc.OuterXml;
         }
 
         private static XmlElement child(XmlElement parent, string name)
@@ -286,6 +299,14 @@ namespace IBM.Data.Tools.VSCache
                     db2vcxml.XmlObjectUtil.setNodeFromFilter(domInstance, new Filter(), ref filterNode);
                     conn.AppendChild(domInstance.CreateElement(list)).AppendChild(filterNode);
                 }
+            }
+            // A z/OS connection's options, from the user's defaults, as the model's own z/OS
+            // connections are made with them.
+            if (modelConn.PlatformName == DbPlatformName.OS390 && child(conn, Options390.OS390OPTIONS.ToString()) == null)
+            {
+                XmlDocument options = new XmlDocument();
+                options.LoadXml(new BravoZa.OS390Settings().ToXML(false));
+                conn.AppendChild(domInstance.ImportNode(options.DocumentElement, true));
             }
             return description(conn);
         }
