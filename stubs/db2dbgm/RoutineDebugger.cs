@@ -15,13 +15,21 @@ namespace Db2Dbgm
 {
     class RoutineDebugger
     {
+        // Reason code of a failure the client is told of (its Debugger.Unified.ErrorCode): the
+        // session manager lost the routine.
+        private const int ManagerCommunication = 7;
+
         private readonly string server;
         private readonly int connection;
         private readonly Client client;
         private readonly BlockingCollection<Action> commands = new BlockingCollection<Action>();
         private readonly Dictionary<string, HashSet<int>> applied = new Dictionary<string, HashSet<int>>();
-        private readonly HashSet<string> routines = new HashSet<string>();
+        // The routines of the call stack, with their AddRoutine report's attributes.
+        private readonly Dictionary<string, string> routines = new Dictionary<string, string>();
         private NpgsqlConnection db;
+        // Watches the debugged connection's call while the routine runs (Move).
+        private NpgsqlConnection watcher;
+        private object calledAt;
         private NpgsqlCommand waiting;
         private int session;
         private volatile bool stopping;
@@ -101,6 +109,8 @@ namespace Db2Dbgm
             {
                 db = new NpgsqlConnection(server);
                 db.Open();
+                watcher = new NpgsqlConnection(server);
+                watcher.Open();
                 session = Convert.ToInt32(Scalar("SELECT pldbg_create_listener()"));
                 // Every PL/pgSQL routine outside the catalog schemas stops on entry when this
                 // connection calls it.
@@ -115,11 +125,14 @@ namespace Db2Dbgm
                 watching.Set();
                 while (!stopping)
                 {
+                    Scalar(Hold(false));
                     waiting = new NpgsqlCommand("SELECT pldbg_wait_for_target(@s)", db);
                     waiting.Parameters.AddWithValue("s", session);
                     waiting.ExecuteScalar();
                     waiting = null;
                     attached = true;
+                    Scalar(Hold(true));
+                    calledAt = Scalar("SELECT CAST(query_start AS text) FROM pg_stat_activity WHERE pid = @p", "p", connection);
                     Stopped(Frame("SELECT * FROM pldbg_wait_for_breakpoint(@s)"), true, true);
                     while (attached)
                     {
@@ -136,13 +149,44 @@ namespace Db2Dbgm
             {
                 if (!stopping)
                     Console.Error.WriteLine("db2dbgm: routine debugger of connection " + connection + ": " + e.Message);
+                // The session can't go on: its routine, which would stay stopped, is ended, and
+                // the client is told.
+                if (attached)
+                {
+                    try
+                    {
+                        Scalar("SELECT pldbg_abort_target(@s)");
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    string routine = null;
+                    if (stoppedAt != null)
+                        routines.TryGetValue(stoppedAt.Item1, out routine);
+                    client.Add("<Failure><Routine" + Client.Attribute("reasonCode", ManagerCommunication) + routine + "/></Failure>"
+                        + "<CallStack" + Client.Attribute("connectionID", connection) + Client.Attribute("event", "exit") + "/>", null);
+                }
             }
             finally
             {
                 watching.Set();
                 if (db != null)
                     db.Dispose();
+                if (watcher != null)
+                    watcher.Dispose();
             }
+        }
+
+        /// <summary>
+        /// Holds (or lets through) the signals the server sends its backends on its own (its
+        /// timers' SIGALRM, SIGUSR1, SIGHUP) on this connection's backend: one that comes while the
+        /// PL/pgSQL debugger waits for the routine's answer fails the wait ("select() failed waiting
+        /// for target"), which it doesn't retry, and leaves the answer unread. They are held while
+        /// a routine is debugged (an error lets them through again).
+        /// </summary>
+        private static string Hold(bool hold)
+        {
+            return "DO LANGUAGE plpython3u $$\nimport signal\nsignal.pthread_sigmask(signal." + (hold ? "SIG_BLOCK" : "SIG_UNBLOCK") + ", {signal.SIGALRM, signal.SIGUSR1, signal.SIGHUP})\n$$";
         }
 
         private object Scalar(string sql, params object[] parameters)
@@ -194,14 +238,52 @@ namespace Db2Dbgm
             {
                 object pass = Pass();
                 do
-                    frame = Frame("SELECT * FROM " + call + "(@s)");
+                    frame = Move(call);
                 while (frame != null && frame.Equals(stoppedAt) && Added(frame) && Pass().Equals(pass));
             }
-            catch (PostgresException)
+            catch (PostgresException e)
             {
+                // The routine returned.
+                if (e.MessageText != "debugger connection terminated")
+                    throw;
                 frame = null;
             }
             Stopped(frame, true, call == "pldbg_continue");
+        }
+
+        /// <summary>
+        /// The stop a debugger call that moves the routine on gives. The PL/pgSQL debugger tells
+        /// nothing of the routine's return: once the debugged connection's call has ended, the
+        /// call's wait is cancelled (as the routine's return, below).
+        /// </summary>
+        private Tuple<string, int> Move(string call)
+        {
+            System.Threading.Tasks.Task<Tuple<string, int>> moved = System.Threading.Tasks.Task.Run(() => Frame("SELECT * FROM " + call + "(@s)"));
+            bool returned = false;
+            try
+            {
+                using (NpgsqlCommand running = new NpgsqlCommand("SELECT count(*) FROM pg_stat_activity WHERE pid = @p AND state = 'active' AND CAST(query_start AS text) = @t", watcher))
+                using (NpgsqlCommand cancel = new NpgsqlCommand("SELECT pg_cancel_backend(@p)", watcher))
+                {
+                    running.Parameters.AddWithValue("p", connection);
+                    running.Parameters.AddWithValue("t", calledAt);
+                    cancel.Parameters.AddWithValue("p", db.ProcessID);
+                    while (!moved.Wait(200))
+                    {
+                        if (Convert.ToInt64(running.ExecuteScalar()) > 0)
+                            continue;
+                        returned = true;
+                        cancel.ExecuteScalar();
+                    }
+                }
+                return moved.Result;
+            }
+            catch (AggregateException e)
+            {
+                if (returned)
+                    return null;
+                throw e.InnerException;
+            }
         }
 
         /// <summary>The values of the FETCHes' db2$pass variables, one of which changes each time its FETCH runs.</summary>
@@ -244,7 +326,7 @@ namespace Db2Dbgm
 
         private void ApplyBreakpoints()
         {
-            foreach (string rid in routines)
+            foreach (string rid in routines.Keys)
             {
                 HashSet<int> set;
                 if (!applied.TryGetValue(rid, out set))
@@ -292,9 +374,12 @@ namespace Db2Dbgm
                     while (r.Read())
                     {
                         string rid = Convert.ToString(r.GetValue(1));
-                        if (routines.Add(rid))
-                            report.Append("<AddRoutine" + Client.Attribute("rid", rid) + Client.Attribute("name", r.GetString(3)) + Client.Attribute("schema", r.GetString(4))
-                                + Client.Attribute("specificName", r.GetString(3)) + Client.Attribute("specificSchema", r.GetString(4)) + Client.Attribute("type", r.GetString(5)) + Client.Attribute("version", "") + "/>");
+                        if (!routines.ContainsKey(rid))
+                        {
+                            routines[rid] = Client.Attribute("rid", rid) + Client.Attribute("name", r.GetString(3)) + Client.Attribute("schema", r.GetString(4))
+                                + Client.Attribute("specificName", r.GetString(3)) + Client.Attribute("specificSchema", r.GetString(4)) + Client.Attribute("type", r.GetString(5)) + Client.Attribute("version", "");
+                            report.Append("<AddRoutine" + routines[rid] + "/>");
+                        }
                         stack.Append("<Routine" + Client.Attribute("rid", rid) + Client.Attribute("stackFrame", r.GetValue(0)) + Client.Attribute("line", r.GetValue(2)) + "/>");
                         if (line < 0)
                             line = Convert.ToInt32(r.GetValue(2));

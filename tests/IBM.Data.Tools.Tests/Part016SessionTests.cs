@@ -2,7 +2,8 @@
 // drives it (J88): the session is started on the session manager as the launch does, the router
 // factory gives the engine its command composer, the routine called on the runner connection stops
 // on entry, a breakpoint set on one of its lines is reached and reported through the report
-// handler, and running on ends the session. A DB2 v8 (PSMD) session the same way, through the
+// handler, and running on ends the session, also when the server signals its backends while the
+// routine runs. A DB2 v8 (PSMD) session the same way, through the
 // PSMD router: the session the router opens on the server (SYSPROC.PSMD_*) is joined by the
 // runner's connection, as the v8 launch's runner does; stepped over, it stops on each pass of a
 // loop, once on an OPEN and on a FETCH each time it runs, its variables of the types the routine
@@ -223,15 +224,19 @@ namespace IBM.Data.Tools.Tests
 			Assert.Contains("line 5 n 5", engine.Calls);
 		}
 
-		[Fact]
-		public void ASessionStopsAtABreakpointLineAndEnds()
+		/// <summary>
+		/// A unified session on the procedure made from its statement, started as the launch does:
+		/// the routine called on the runner connection, moved on by drive through the engine's
+		/// command composer (with the client's ID); once the call is done the engine ends its router.
+		/// </summary>
+		private static void UnifiedSession(string procedure, string call, Engine engine, Action<CommandComposer, string> drive)
 		{
 			string cs = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING") ?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
 			ushort port = 4561;
 			using (DB2Connection conn = new DB2Connection(cs))
 			{
 				conn.Open();
-				new DB2Command("CREATE OR REPLACE PROCEDURE P016SESSION(IN A INTEGER, INOUT B INTEGER) LANGUAGE plpgsql AS $$ BEGIN\n B := A + 1;\n B := B * 2;\nEND $$", conn).ExecuteNonQuery();
+				new DB2Command(procedure, conn).ExecuteNonQuery();
 				// The session manager, as the remote daemon manager has the server start it.
 				new DB2Command("CALL SYSPROC.DBG_RUNSESSIONMANAGER(" + port + ", 30, NULL)", conn).ExecuteNonQuery();
 			}
@@ -278,27 +283,83 @@ namespace IBM.Data.Tools.Tests
 			settings.setTransactionName(transactionName);
 
 			// The engine, handed the settings' XML by the launch, makes its router.
-			Engine engine = new Engine();
 			CommandComposer composer = new RouterFactory().CreateCommandComposer(new DebuggingSettings(settings.asXML()), engine);
 			runner.DebugOn = true;
-			System.Threading.Tasks.Task call = System.Threading.Tasks.Task.Run(() => new DB2Command("CALL P016SESSION(1, NULL)", runner).ExecuteNonQuery());
-			engine.WaitFor("break");
-			composer.startCommandBatch();
-			composer.AddLineBreakpoint(clientId, engine.Rid, 1, 3, true, 0, CommandComposer.HitMode.Always);
-			composer.Run(clientId, engine.Connection);
-			composer.endCommandBatch();
-			engine.WaitFor("breakpoint 1");
-			composer.startCommandBatch();
-			composer.Run(clientId, engine.Connection);
-			composer.endCommandBatch();
-			engine.WaitFor("end");
-			Assert.True(call.Wait(30000));
+			System.Threading.Tasks.Task called = System.Threading.Tasks.Task.Run(() => new DB2Command(call, runner).ExecuteNonQuery());
+			drive(composer, clientId);
+			Assert.True(called.Wait(30000));
 			// The engine ends its router: the client is terminated, and the router reports the end.
 			composer.shutdown();
 			engine.WaitFor("end end");
 			debugger.Release();
+		}
+
+		/// <summary>The client's breakpoint set on a line (when given) and the routine run on.</summary>
+		private static void RunOn(CommandComposer composer, string clientId, Engine engine, int breakpointLine)
+		{
+			composer.startCommandBatch();
+			if (breakpointLine > 0)
+				composer.AddLineBreakpoint(clientId, engine.Rid, 1, breakpointLine, true, 0, CommandComposer.HitMode.Always);
+			composer.Run(clientId, engine.Connection);
+			composer.endCommandBatch();
+		}
+
+		[Fact]
+		public void ASessionStopsAtABreakpointLineAndEnds()
+		{
+			Engine engine = new Engine();
+			UnifiedSession("CREATE OR REPLACE PROCEDURE P016SESSION(IN A INTEGER, INOUT B INTEGER) LANGUAGE plpgsql AS $$ BEGIN\n B := A + 1;\n B := B * 2;\nEND $$",
+				"CALL P016SESSION(1, NULL)", engine, (composer, clientId) =>
+			{
+				engine.WaitFor("break");
+				RunOn(composer, clientId, engine, 3);
+				engine.WaitFor("breakpoint 1");
+				RunOn(composer, clientId, engine, 0);
+				engine.WaitFor("end");
+			});
 
 			Assert.Equal(new[] { "start", "routine DB2INST1.P016SESSION", "line 2", "break", "line 3", "breakpoint 1", "end", "end end" }, engine.Calls);
+		}
+
+		// The signal a DROP DATABASE sends every backend, while the session manager waits for the
+		// routine (on a lock), neither ends the session nor leaves the routine stopped.
+		[Fact]
+		public void ASessionGoesOnThroughASignalWhileItWaitsForTheRoutine()
+		{
+			string cs = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING") ?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+			Engine engine = new Engine();
+			System.Threading.Tasks.Task dropped = null;
+			using (DB2Connection locker = new DB2Connection(cs))
+			{
+				locker.Open();
+				new DB2Command("CREATE TABLE IF NOT EXISTS P016LOCK (N INTEGER)", locker).ExecuteNonQuery();
+				UnifiedSession("CREATE OR REPLACE PROCEDURE P016WAIT(INOUT B INTEGER) LANGUAGE plpgsql AS $$ BEGIN\n B := 1;\n LOCK TABLE P016LOCK;\n B := B + 1;\nEND $$",
+					"CALL P016WAIT(NULL)", engine, (composer, clientId) =>
+				{
+					engine.WaitFor("break");
+					DB2Transaction held = locker.BeginTransaction();
+					new DB2Command("LOCK TABLE P016LOCK IN EXCLUSIVE MODE", locker, held).ExecuteNonQuery();
+					RunOn(composer, clientId, engine, 4);
+					System.Threading.Thread.Sleep(1000);
+					dropped = System.Threading.Tasks.Task.Run(() =>
+					{
+						using (DB2Connection conn = new DB2Connection(cs))
+						{
+							conn.Open();
+							new DB2Command("CREATE DATABASE P016SIGNAL TEMPLATE template0", conn).ExecuteNonQuery();
+							new DB2Command("DROP DATABASE P016SIGNAL", conn).ExecuteNonQuery();
+						}
+					});
+					System.Threading.Thread.Sleep(2000);
+					held.Commit();
+					engine.WaitFor("breakpoint 1");
+					RunOn(composer, clientId, engine, 0);
+					engine.WaitFor("end");
+				});
+			}
+			Assert.True(dropped.Wait(30000));
+
+			Assert.Equal(new[] { "start", "routine DB2INST1.P016WAIT", "line 2", "break", "line 4", "breakpoint 1", "end", "end end" }, engine.Calls);
 		}
 	}
 }
