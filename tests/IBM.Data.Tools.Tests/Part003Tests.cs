@@ -262,6 +262,20 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(80, Output(zos, "CALL DB2INST1.P003X(4, ?)"));
 		}
 
+		/// <summary>
+		/// The IBM i procedures of that name dropped, each by its specific name: an earlier run's save
+		/// left it with a parameter added, beside which CREATE OR REPLACE makes a second one.
+		/// </summary>
+		private static void Dropped(string name)
+		{
+			DB2Connection i = (DB2Connection)ToolsConnection(";ServerType=AS").DbConnectionInst;
+			DB2Command specifics = new DB2Command("SELECT SPECIFIC_NAME FROM QSYS2.SYSROUTINES WHERE ROUTINE_SCHEMA = 'DB2INST1' AND ROUTINE_NAME = ?", i);
+			specifics.Parameters.Add("NAME", DB2Type.VarChar).Value = name;
+			// One at a time: while two share the name, the catalog tells them apart by a suffix.
+			for (object specific; (specific = specifics.ExecuteScalar()) != null; )
+				new DB2Command("DROP SPECIFIC PROCEDURE DB2INST1." + specific, i).ExecuteNonQuery();
+		}
+
 		/// <summary>A procedure opened in its designer, changed and saved.</summary>
 		private static void Save(VSConnection connection, string name, Action<BravoZa.StoredProcedure> change)
 		{
@@ -278,6 +292,7 @@ namespace IBM.Data.Tools.Tests
 		[Fact]
 		public void IBMiProceduresSavedWithTheirBodyResultSetsOrParametersChangedRunAsSaved()
 		{
+			Dropped("P003R");
 			VSConnection i = Shown(";ServerType=AS", "CREATE OR REPLACE PROCEDURE DB2INST1.P003I (IN A INTEGER, OUT B INTEGER) LANGUAGE SQL BEGIN SET B = A * 10; END");
 			new DB2Command("CREATE OR REPLACE PROCEDURE DB2INST1.P003R (IN N INTEGER) RESULT SETS 1 LANGUAGE SQL BEGIN "
 				+ "DECLARE C1 CURSOR WITH RETURN FOR SELECT N * 2 FROM SYSIBM.SYSDUMMY1; OPEN C1; END", (DB2Connection)i.DbConnectionInst).ExecuteNonQuery();
@@ -299,6 +314,7 @@ namespace IBM.Data.Tools.Tests
 		[Fact]
 		public void AProcedureSavedOpensAgainWithTheBodySavedOnceTheProceduresAreListedAnew()
 		{
+			Dropped("P003J");
 			VSConnection i = Shown(";ServerType=AS", "CREATE OR REPLACE PROCEDURE DB2INST1.P003J (IN A INTEGER, OUT B INTEGER) LANGUAGE SQL BEGIN SET B = A * 10; END");
 			Save(i, "P003J", sp => sp.SQLBody = "BEGIN SET B = A * 20; END");
 			string error;

@@ -227,7 +227,8 @@ namespace IBM.Data.Tools.Tests
 		/// <summary>
 		/// A unified session on the procedure made from its statement, started as the launch does:
 		/// the routine called on the runner connection, moved on by drive through the engine's
-		/// command composer (with the client's ID); once the call is done the engine ends its router.
+		/// command composer (with the client's ID); once the call is done the engine ends its router,
+		/// and the client session is ended.
 		/// </summary>
 		private static void UnifiedSession(string procedure, string call, Engine engine, Action<CommandComposer, string> drive)
 		{
@@ -286,12 +287,20 @@ namespace IBM.Data.Tools.Tests
 			CommandComposer composer = new RouterFactory().CreateCommandComposer(new DebuggingSettings(settings.asXML()), engine);
 			runner.DebugOn = true;
 			System.Threading.Tasks.Task called = System.Threading.Tasks.Task.Run(() => new DB2Command(call, runner).ExecuteNonQuery());
-			drive(composer, clientId);
-			Assert.True(called.Wait(30000));
-			// The engine ends its router: the client is terminated, and the router reports the end.
-			composer.shutdown();
-			engine.WaitFor("end end");
-			debugger.Release();
+			try
+			{
+				drive(composer, clientId);
+				Assert.True(called.Wait(30000));
+				// The engine ends its router: the client's debugging is terminated, and the router reports the end.
+				composer.shutdown();
+				engine.WaitFor("end end");
+			}
+			finally
+			{
+				// As the launch ends: the client session ended, so the session manager quits when idle.
+				debugger.EndClientSession(clientId, host, port);
+				debugger.Release();
+			}
 		}
 
 		/// <summary>The client's breakpoint set on a line (when given) and the routine run on.</summary>
