@@ -97,10 +97,10 @@ namespace CommonToolsRegistryComponent
                 valueName = null; 
             }
 
-            // Example: "dword:0000000a" becomes 10. The hex is parsed as Int64 and then stored as
-            // DWord. A value above 0xFFFFFFFF does not fit a DWord and fails in SetValue.
+            // Example: "dword:0000000a" becomes 10. The hex is parsed as UInt32 and then stored as
+            // DWord with the same bits. A value above 0xFFFFFFFF does not fit a DWord and fails in the parse.
             if (valueData.ToLowerInvariant().StartsWith("dword:")) {
-                key.SetValue(valueName, Int64.Parse(valueData.Substring(6), System.Globalization.NumberStyles.HexNumber), RegistryValueKind.DWord);
+                key.SetValue(valueName, unchecked((int)UInt32.Parse(valueData.Substring(6), System.Globalization.NumberStyles.HexNumber)), RegistryValueKind.DWord);
             }
             else { 
                 key.SetValue(valueName, valueData, RegistryValueKind.String); 
@@ -140,33 +140,45 @@ namespace CommonToolsRegistryComponent
                     // both loops start at index 1 and the hive itself is never deleted.
                     keys[0] = rKey;
 
-                    // Traverse from base key to sub key and store the key in an array
-                    for (int i = 1; i < path.Length; i++)
+                    try
                     {
-                        // If the current key is null stop because we can't go any further
-                        if (keys[i - 1] == null)
-                            return;
+                        // Traverse from base key to sub key and store the key in an array
+                        for (int i = 1; i < path.Length; i++)
+                        {
+                            // If the current key is null stop because we can't go any further
+                            if (keys[i - 1] == null)
+                                return;
 
-                        // Open the subkey also with writing permissions so we can delete it if we need to
-                        keys[i] = keys[i - 1].OpenSubKey(path[i], true);
+                            // Open the subkey also with writing permissions so we can delete it if we need to
+                            keys[i] = keys[i - 1].OpenSubKey(path[i], true);
+                        }
+
+                        // Traverse from sub key to base key after deleting any empty keys
+                        for (int i = path.Length - 1; i > 0; i--)
+                        {
+                            // If the current key is null stop because we can't go any further
+                            if (keys[i] == null)
+                                return;
+
+                            // If our key has subkeys or value pairs then we can't delete it
+                            if (keys[i].SubKeyCount > 0 || keys[i].ValueCount > 0)
+                                return;
+
+                            // Close our connection to the registry because we want to delete our active key
+                            keys[i].Close();
+
+                            // Delete our key
+                            keys[i - 1].DeleteSubKey(path[i]);
+                        }
                     }
-
-                    // Traverse from sub key to base key after deleting any empty keys
-                    for (int i = path.Length - 1; i > 0; i--)
+                    finally
                     {
-                        // If the current key is null stop because we can't go any further
-                        if (keys[i] == null)
-                            return;
-
-                        // If our key has subkeys or value pairs then we can't delete it
-                        if (keys[i].SubKeyCount > 0 || keys[i].ValueCount > 0)
-                            return;
-
-                        // Close our connection to the registry because we want to delete our active key
-                        keys[i].Close();
-
-                        // Delete our key
-                        keys[i - 1].DeleteSubKey(path[i]);
+                        // Release every subkey handle that is still open
+                        for (int i = 1; i < keys.Length; i++)
+                        {
+                            if (keys[i] != null)
+                                keys[i].Close();
+                        }
                     }
                 }
             }
@@ -303,6 +315,7 @@ namespace CommonToolsRegistryComponent
         /// </summary>
         private static int maxRetries = 30;
         private int retryCount;
+        private uint lastTickCount;
 
         uint IMessageFilter.HandleInComingCall(uint dwCallType, IntPtr htaskCaller, uint dwTickCount, INTERFACEINFO[] lpInterfaceInfo)
         {
@@ -323,10 +336,12 @@ namespace CommonToolsRegistryComponent
             // SERVERCALL_REJECTED, cancels at once.
             if (dwRejectType == 2)   // SERVERCALL_RETRYLATER
             {
-                // retryCount belongs to the filter instance and is never reset. That gives a
-                // budget of 30 retries at 100 ms each, about 3 seconds, for the filter's whole
-                // lifetime, not 30 per call. Once the budget is spent, every later rejected call
-                // is cancelled straight away.
+                // retryCount belongs to the filter instance and is reset when dwTickCount shows
+                // that a new call started. That gives a budget of 30 retries at 100 ms each,
+                // about 3 seconds, per call. Once the budget is spent, that call is cancelled.
+                if (dwTickCount <= lastTickCount)
+                    retryCount = 0;
+                lastTickCount = dwTickCount;
                 if (retryCount < maxRetries)
                 {
                     retryCount++;
@@ -871,8 +886,7 @@ namespace CommonToolsRegistryComponent
              
                 // Reading the ACL is a probe. It throws UnauthorizedAccessException before
                 // anything is copied or removed, and the instance is then skipped. A missing
-                // folder throws a different exception that this method does not catch, so the
-                // caller ends the whole enumeration.
+                // folder throws DirectoryNotFoundException, and the instance is skipped as well.
                 var dacl = Directory.GetAccessControl(dstPath);
 
                 writeLineLog("\nSeems to have access to VS folder ..");
@@ -903,6 +917,11 @@ namespace CommonToolsRegistryComponent
             catch (UnauthorizedAccessException)
             {
                 writeLineLog("\n No Write access to the folder.Please provider write access to the folder: " + dstPath + " and try again...");
+                return;
+            }
+            catch (DirectoryNotFoundException)
+            {
+                writeLineLog("\n Folder not found: " + dstPath);
                 return;
             }
             writeLineLog("\n Exit UpdateThisInstanceWithVS2017Entries");
