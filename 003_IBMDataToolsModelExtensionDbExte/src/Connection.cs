@@ -40,10 +40,17 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				CreateDbDlg newDbDlg = new CreateDbDlg(); 
 				string newDbName = null;
 
-				if (newDbDlg.ShowDialog() != DialogResult.OK)
-					return;
+				try
+				{
+					if (newDbDlg.ShowDialog() != DialogResult.OK)
+						return;
 
-				newDbName = newDbDlg.DbName;
+					newDbName = newDbDlg.DbName;
+				}
+				finally
+				{
+					newDbDlg.Dispose();
+				}
 				if (newDbName == null || newDbName.Length == 0)
 					return;
 
@@ -70,10 +77,17 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				DropDbDlg newDbDlg = new DropDbDlg(); 
 				string newDbName = null;
 
-				if (newDbDlg.ShowDialog() != DialogResult.OK)
-					return;
+				try
+				{
+					if (newDbDlg.ShowDialog() != DialogResult.OK)
+						return;
 
-				newDbName = newDbDlg.DbName;
+					newDbName = newDbDlg.DbName;
+				}
+				finally
+				{
+					newDbDlg.Dispose();
+				}
 				if (newDbName == null || newDbName.Length == 0)
 					return;
 
