@@ -42,6 +42,8 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 			string dialogTitle = CNLS.loadString("TABLE_WIZ_TITLEBAR");
 			
 			IBMVSDB2CreateTableWizard theWiz = new IBMVSDB2CreateTableWizard(xml, false);
+			try
+			{
 			
 			theWiz.Launch();
 			
@@ -78,6 +80,11 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 					}
 				}
 			theWiz.Close();
+			}
+			finally
+			{
+				theWiz.Dispose();
+			}
 		}
 
 		/// <summary>
@@ -151,7 +158,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
 				if (code != 0)
 				{
-					string[] args3 = new string[]{"", ""};
+					string[] args3 = new string[]{errorMsg};
 					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DB2_GENERAL_ERROR", args3));
 				}
 			}
@@ -287,12 +294,11 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 							break;
 						}
 
-						// The loop advances from createInfoNode, not from n, so once the first
-						// child is not a known type n becomes the CREATEINFO element's own
-						// sibling; only the first child of CREATEINFO is really tested.
-						n = createInfoNode.NextSibling;
+						// The loop advances to the next sibling of n, so every child of
+						// CREATEINFO is tested until a known type is found.
+						n = n.NextSibling;
 					}
-					// A config whose first child names no known object type returns an empty
+					// A config whose children name no known object type returns an empty
 					// failure, which the wizard loops treat as success, so no SQL is run and the
 					// wizard closes.
 					if (type == ObjectType.NONE)
