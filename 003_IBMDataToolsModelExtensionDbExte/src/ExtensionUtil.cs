@@ -55,6 +55,8 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
             CNLS.loadString("TABLE_WIZ_TITLEBAR");
             tableWizardForm = new IBM.Data.Tools.db2vwiz.ctable.gui.c(xsltDirectory, false);
+            try
+            {
             tableWizardForm.showWizard();
 
             // Loop trace: the first dialog ends with OK, processWizard returns error text, the
@@ -96,6 +98,11 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             // Reached on every exit from the loop, whether the user cancelled or creation
             // succeeded.
             tableWizardForm.Close();
+            }
+            finally
+            {
+                tableWizardForm.Dispose();
+            }
         }
 
         /// <summary>
@@ -165,13 +172,13 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             {
                 int rc = -1;
                 string errmc = "";
-                // rc and errmc are filled by the call; only rc is examined, and a failure is
-                // reported to the output pane without stopping the description from being built.
+                // rc and errmc are filled by the call; a non-zero rc is reported with errmc to the
+                // output pane without stopping the description from being built.
                 db2vutlx.Core.ExecuteScript(sProcesserResult, sql, out rc, out errmc);
 
                 if (rc != 0) // something wrong! - just tell user
                 {
-                    string[] saMsg = {"",""};
+                    string[] saMsg = { errmc };
                     VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DB2_GENERAL_ERROR", saMsg));
                 }
             }
