@@ -182,10 +182,12 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 proc.ShowDialog();
                 if (proc.DialogResult == DialogResult.Cancel)
                 {
+                    proc.Dispose();
                     return;
                 }
                 object result = provider.Result;
                 VSCommand cmd = provider.vsCmd;
+                proc.Dispose();
 
                 // A run that returns no result still opens the designer, using an empty table.
                 if (result == null)
@@ -419,7 +421,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                     // an absent keyword never causes a skip, and only keywords that are present
                     // count.
                     if ((eInd < source.IndexOf("DEFINE ", StringComparison.CurrentCultureIgnoreCase)) ||
-                         (eInd < source.IndexOf("ON EXCEPTIO ", StringComparison.CurrentCultureIgnoreCase)) ||
+                         (eInd < source.IndexOf("ON EXCEPTION", StringComparison.CurrentCultureIgnoreCase)) ||
                         (eInd < source.IndexOf("EXECUTE ", StringComparison.CurrentCultureIgnoreCase)) || 
                         (eInd < source.IndexOf("BEGIN ", StringComparison.CurrentCultureIgnoreCase)))
                     {
@@ -1050,6 +1052,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
                 for (int loop = 0; loop < args.Length; loop++)
                 {
+                    args[loop] = args[loop].TrimStart();
                     refInd = args[loop].IndexOf ("references");
                     aliasSpaceInd = args[loop].IndexOf(" ");
                     // changed below if condition to fix Mantis defect 1005

@@ -177,11 +177,15 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
                 // Cancel ends the action without opening or refreshing any designer.
                 if (procRunOpd.DialogResult == DialogResult.Cancel)
+                {
+                    procRunOpd.Dispose();
                     return;
+                }
 
                 // Execute the function seamlesslly with the Launch Designer 
                 DataTable dummyDatatable = procParamView.Result;
                 cmd = procParamView.vsCmd;
+                procRunOpd.Dispose();
                 // A missing result becomes an empty table, so the designer always receives a
                 // DataTable in the first userData slot.
                 if ((dummyDatatable == null))
@@ -750,6 +754,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                     for (int i = 0; i < paramList.Length; i++)
                     {
                         int tmpIndex = 0;
+                        paramList[i] = paramList[i].TrimStart();
                         tmpIndex = paramList[i].IndexOf("references");
                         int paramTypeIndex = paramList[i].IndexOf(" ");
                         if (paramTypeIndex > -1)
