@@ -30,12 +30,11 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
         public override DataReader Enumerate(string typeNameFromHier, VSConnection vsConnection, string typeName, object[] restrictions, string sort)
         {
-            // restrictions must be schema then procedure name, both non-empty; index 1 is read
-            // without a length check, so a one-item array throws IndexOutOfRangeException, not
+            // restrictions must be schema then procedure name, both non-empty; otherwise
             // ArgumentException.
             if (vsConnection == null ||
                  restrictions == null ||
-                 restrictions.Length == 0 ||
+                 restrictions.Length < 2 ||
                  restrictions[0] == null ||
                  restrictions[0].ToString() == null ||
                  restrictions[0].ToString().Length == 0 ||
@@ -140,8 +139,10 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                     rsDlg.Initialize(temp, resultSetDefCmd, schemaName, sp.Name, spname, vsConnection, xmlInputArgs);
                     rsDlg.StartPosition = FormStartPosition.CenterScreen;
                     rsDlg.ShowDialog();
+                    DialogResult dlgResult = rsDlg.DialogResult;
+                    rsDlg.Dispose();
                     // With the definition saved (OK), the result set is derived again, from it.
-                    if (rsDlg.DialogResult != DialogResult.Cancel)
+                    if (dlgResult != DialogResult.Cancel)
                         dr = new AdoDotNetDataTableReader(vsConnection.ProceduresFolderProvider.DeriveResultSetsDS(schemaName, spname).Tables[0]);
                 }
                 catch (Exception inner)

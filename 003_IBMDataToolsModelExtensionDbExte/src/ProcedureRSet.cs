@@ -35,7 +35,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 			// restrictions[0] must hold the procedure name and restrictions[1] the schema, both
 			// non-empty, and a connection is required; otherwise an ArgumentException is thrown
 			// before any database work.
-			if (vsConnection == null || ((restrictions == null) || (restrictions.Length == 0) || ((restrictions[0] == null) || (restrictions[0].ToString() == null) || (restrictions[0].ToString().Length == 0)) || ((restrictions[1] == null) || (restrictions[1].ToString() == null) || (restrictions[1].ToString().Length == 0))))
+			if (vsConnection == null || ((restrictions == null) || (restrictions.Length < 2) || ((restrictions[0] == null) || (restrictions[0].ToString() == null) || (restrictions[0].ToString().Length == 0)) || ((restrictions[1] == null) || (restrictions[1].ToString() == null) || (restrictions[1].ToString().Length == 0))))
 			{
 				throw new ArgumentException("ProcedureRSet Enumerate");
 			}
@@ -103,11 +103,13 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				dlg.Initialize(dscopy, resultSetRS2, procname,p.Name,schemaname, vsConnection,xml);
 				dlg.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 				dlg.ShowDialog();
+				System.Windows.Forms.DialogResult dlgResult = dlg.DialogResult;
+				dlg.Dispose();
 
 				// Both branches break, so the body runs at most once. A Cancel leaves the empty
 				// reader; any other result re-derives the result sets and, when a DataSet comes
 				// back, returns a reader over its first table.
-				while (dlg.DialogResult != System.Windows.Forms.DialogResult.Cancel)	//UI returns ds table
+				while (dlgResult != System.Windows.Forms.DialogResult.Cancel)	//UI returns ds table
 				{
 					/* encountered an error extracting result set informaton. Probably the procedure need to be built
 					 * Since we've gotten this far from the UI. We know that the user pressed ok. In that case we can 

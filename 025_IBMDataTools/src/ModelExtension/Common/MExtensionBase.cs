@@ -231,7 +231,7 @@ namespace IBM.Data.Tools.ModelExtension.Common
             string ModuleImplementation4Now = "IGNOR_MODULE_IMPLEMENTATION_4NOW_LID014504";
 
             // Go to the handlers directly : assume constraints practice - later consider Module-based checks - if we ever need teh module concept in hier in extensions this is the place
-            if (restrictions == null || restrictions.Length == 0 || restrictions[0] == null || restrictions[0].ToString() == null || restrictions[0].ToString().Length == 0
+            if (restrictions == null || restrictions.Length < 2 || restrictions[0] == null || restrictions[0].ToString() == null || restrictions[0].ToString().Length == 0
                 || restrictions[1] == null || restrictions[1].ToString() == null || restrictions[1].ToString().Length == 0)
             {
                 // Both the first and the second restriction must be non-empty strings; this is the
