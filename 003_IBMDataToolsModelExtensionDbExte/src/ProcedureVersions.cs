@@ -63,7 +63,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
                 // Both the schema and the procedure name must be non-empty. Otherwise the copy is
                 // skipped and an empty table is returned.
-                if (vsConnection != null && restrictions != null && restrictions.Length > 0 && restrictions[0] != null && restrictions[0].ToString().Length > 0
+                if (vsConnection != null && restrictions != null && restrictions.Length > 1 && restrictions[0] != null && restrictions[0].ToString().Length > 0
                 && restrictions[1] != null && restrictions[1].ToString().Length > 0)
                 {
                     string schemaName = restrictions[0].ToString();
