@@ -35,7 +35,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 		public override DataReader Enumerate(string typeNameFromHier, VSConnection vsConnection, string typeName, object[] restrictions, string sort)
 		{
 			//check if restrictions contains what we expect it to
-			if (vsConnection == null || ((restrictions == null) || (restrictions.Length == 0) || ((restrictions[0] == null) || (restrictions[0].ToString() == null) || (restrictions[0].ToString().Length == 0)) || ((restrictions[1] == null) || (restrictions[1].ToString() == null) || (restrictions[1].ToString().Length == 0)) || ((restrictions[2] == null) || (restrictions[2].ToString() == null) || (restrictions[2].ToString().Length == 0))))
+			if (vsConnection == null || ((restrictions == null) || (restrictions.Length < 3) || ((restrictions[0] == null) || (restrictions[0].ToString() == null) || (restrictions[0].ToString().Length == 0)) || ((restrictions[1] == null) || (restrictions[1].ToString() == null) || (restrictions[1].ToString().Length == 0)) || ((restrictions[2] == null) || (restrictions[2].ToString() == null) || (restrictions[2].ToString().Length == 0))))
 			{
 				// Three non-empty restrictions are required here, one more than ProcedureRSet
 				// needs: procedure name, schema and specific name, in that order.
@@ -98,9 +98,11 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 					dlg.Initialize(dscopy, resultSetRS2, procname,nameOfSP,schemaname, vsConnection,vsConnection.GetXml());
 					dlg.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 					dlg.ShowDialog();
+					System.Windows.Forms.DialogResult dlgResult = dlg.DialogResult;
+					dlg.Dispose();
 
 					/* User can press the ok to get the recreated result set info, or cancel the operation */
-					if (dlg.DialogResult != System.Windows.Forms.DialogResult.Cancel)
+					if (dlgResult != System.Windows.Forms.DialogResult.Cancel)
 					{
 					/* encountered an error extracting result set informaton. Probably the procedure need to be built
 					 * Since we've gotten this far from the UI. We know that the user pressed ok. In that case we can 

@@ -52,7 +52,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				// Here restrictions[0] is the schema and restrictions[1] the routine. When the
 				// connection or either value is missing, the row is still added with only Name
 				// set, leaving Schema and Routine as DBNull.
-				if(vsConnection != null && restrictions != null && restrictions.Length >0 && restrictions[0] != null && restrictions[0].ToString() != null && restrictions[0].ToString().Length > 0 && restrictions[1] != null && restrictions[1].ToString() != null && restrictions[1].ToString().Length > 0)
+				if(vsConnection != null && restrictions != null && restrictions.Length >1 && restrictions[0] != null && restrictions[0].ToString() != null && restrictions[0].ToString().Length > 0 && restrictions[1] != null && restrictions[1].ToString() != null && restrictions[1].ToString().Length > 0)
 				{
 					dataR["Schema"] = restrictions[0].ToString();
 					dataR["Routine"] = restrictions[1].ToString();

@@ -28,10 +28,10 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
         public override DataReader Enumerate(string typeNameFromHier, VSConnection vsConnection, string typeName, object[] restrictions, string sort)
         {
-            // Needs schema, procedure and result set name, all non-empty; missing indices throw
-            // IndexOutOfRangeException before the ArgumentException.
+            // Needs schema, procedure and result set name, all non-empty; otherwise
+            // ArgumentException.
             if (vsConnection == null || restrictions == null ||
-                restrictions.Length == 0 ||
+                restrictions.Length < 3 ||
                 restrictions[0] == null ||
                 restrictions[0].ToString() == null ||
               restrictions[0].ToString().Length == 0 ||
@@ -101,16 +101,16 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
                         rsDlg.ShowDialog();
                         // Anything but Cancel is treated as saved, so definitions are derived
-                        // again; this returns the first result set, not the one named in
-                        // restrictions[2].
+                        // again and the result set named in restrictions[2] is reread.
                         if (rsDlg.DialogResult != DialogResult.Cancel)
                         {
                             temp = vsConnection.ProceduresFolderProvider.DeriveResultSetsDS(schemaName, spname);
                             if (temp != null)
                             {
-                                dr = new AdoDotNetDataTableReader(temp.Tables[0]);
+                                dr = vsConnection.ProceduresFolderProvider.GetDataReaderRSDetails(schemaName, spname, resultsetname);
                             }
                         }
+                        rsDlg.Dispose();
                     }
                 }
                 catch (Exception inner)
@@ -169,7 +169,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 // node always appears.
                 if (vsConnection != null &&
                 restrictions != null &&
-                restrictions.Length > 0 &&
+                restrictions.Length > 1 &&
                 restrictions[0] != null &&
                 restrictions[0].ToString() != null &&
                 restrictions[0].ToString().Length > 0 &&
