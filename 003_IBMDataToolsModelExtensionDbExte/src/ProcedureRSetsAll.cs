@@ -46,7 +46,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             // Both restrictions must be non-empty strings. Otherwise the fallback names held in
             // ProviderCommon are used, and if those are empty too the call fails with
             // ArgumentException.
-            if (vsConnection != null && restrictions != null && restrictions.Length > 0 && restrictions[0] != null && restrictions[0].ToString().Length > 0 
+            if (vsConnection != null && restrictions != null && restrictions.Length > 1 && restrictions[0] != null && restrictions[0].ToString().Length > 0 
                 && restrictions[1] != null && restrictions[1].ToString().Length > 0)
             {
                 schemaName = restrictions[0].ToString();
@@ -160,9 +160,11 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 rsDlg.Initialize(rs, cmd, schemaName, procObj.Name, procName, vsConnection, m_XmLConnection);
                 rsDlg.StartPosition = FormStartPosition.CenterScreen;
                 rsDlg.ShowDialog();
+                DialogResult dlgResult = rsDlg.DialogResult;
+                rsDlg.Dispose();
                 // Any dialog result other than Cancel runs DeriveResultSetsDS again and adds rows
                 // with the same naming as the discovery path. On Cancel the table stays empty.
-                if (rsDlg.DialogResult != DialogResult.Cancel)
+                if (dlgResult != DialogResult.Cancel)
                 {
                     rs = vsConnection.ProceduresFolderProvider.DeriveResultSetsDS(schemaName, procName);
                     if (rs != null)

@@ -34,7 +34,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
             if (vsConnection == null ||
                restrictions == null ||
-               restrictions.Length == 0 ||
+               restrictions.Length < 2 ||
                restrictions[0] == null ||
                restrictions[0].ToString() == null ||
                restrictions[0].ToString().Length == 0 ||
@@ -162,7 +162,9 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 rsDlg.StartPosition = FormStartPosition.CenterScreen;
 
                 rsDlg.ShowDialog();
-                if (rsDlg.DialogResult != DialogResult.Cancel)
+                DialogResult dlgResult = rsDlg.DialogResult;
+                rsDlg.Dispose();
+                if (dlgResult != DialogResult.Cancel)
                 {
                     temp = vsConnection.ProceduresFolderProvider.DeriveResultSetsDS(schemaName, spname);
                     if (temp != null)
@@ -179,7 +181,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                                 row["Name"] = "RESULTSET" + i.ToString();
                             // Rows built after the dialog take schema and routine from
                             // restrictions, not from the schema passed to the derivation.
-                            if (restrictions[0] != null && restrictions[1] != null) 
+                            if (restrictions != null && restrictions.Length > 1 && restrictions[0] != null && restrictions[1] != null) 
                             {
                                 row["Schema"] = restrictions[0].ToString();
                                 row["Routine"] = restrictions[1].ToString();
