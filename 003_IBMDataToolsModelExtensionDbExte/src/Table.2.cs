@@ -142,7 +142,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 							maxRowToRetrieve = 100;
 						}
 					}
-                    cmd = vsConn.CreateCommand("Select first " + maxRowToRetrieve.ToString() + " * from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID), CommandType.Text);
+                    cmd = vsConn.CreateCommand("Select " + (maxRowToRetrieve == -1 ? "" : "first " + maxRowToRetrieve.ToString() + " ") + "* from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID), CommandType.Text);
                 }
 
                 DataTable dtColumns = cmd.GetDataTable();
@@ -180,7 +180,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                     // Every failure in the identity and key pass is swallowed. The viewer still
                     // opens, just without seeds or uniqueness flags. dtIdentity may then be null
                     // when it is passed to the designer.
-                    dtIdentity = dtIdentity = tblProv.GetDataTableDbObjectDetails(SQLIdentifierFormatter.FormatModelIdentifier(schemaName), SQLIdentifierFormatter.FormatModelIdentifier(nodeID));
+                    dtIdentity = dtIdentity = tblProv.GetDataTableDbObjectDetails(schemaName, nodeID);
                     for (int i = 0; i < dtIdentity.Rows.Count; i++)
                     {
                         string identityValue = "Y";
@@ -200,9 +200,9 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                             long Seed = Int64.Parse(dtIdentity.Rows[i]["START"].ToString());
                             if (dtColumns.Rows.Count == 0)
                             {
-                                // For an empty table the seed is START minus INCREMENT. For
-                                // example, START 10 and INCREMENT 5 give seed 5.
-                                dtColumns.Columns[dtIdentity.Rows[i]["COLNAME"].ToString()].AutoIncrementSeed = Seed - increment;
+                                // For an empty table the seed is START itself. For
+                                // example, START 10 and INCREMENT 5 give seed 10.
+                                dtColumns.Columns[dtIdentity.Rows[i]["COLNAME"].ToString()].AutoIncrementSeed = Seed;
                             }
                             else
                             {
@@ -211,7 +211,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 									VSConnection tmpvsconn = vsConn;
 									// This queries the current maximum of the identity column, so
 									// new rows added in the viewer continue after existing data.
-									string[] e = { "Select MAX(", dtIdentity.Rows[i]["COLNAME"].ToString(), ") from ", SQLIdentifierFormatter.FormatModelIdentifier(schemaName), ".", SQLIdentifierFormatter.FormatModelIdentifier(nodeID) };
+									string[] e = { "Select MAX(", SQLIdentifierFormatter.FormatModelIdentifier(dtIdentity.Rows[i]["COLNAME"].ToString()), ") from ", SQLIdentifierFormatter.FormatModelIdentifier(schemaName), ".", SQLIdentifierFormatter.FormatModelIdentifier(nodeID) };
 									cmd = tmpvsconn.CreateCommand(string.Concat(e), System.Data.CommandType.Text);
 
                                     DataTable MaxDt = cmd.GetDataTable();
@@ -221,7 +221,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                                     // of 42 with increment 1 gives 43. If the query or parse
                                     // throws, for instance on a NULL maximum, the empty catch
                                     // leaves Seed at START.
-                                    Seed = Int32.Parse(maxValue);
+                                    Seed = Int64.Parse(maxValue);
                                     Seed += increment;
 
                                 }
@@ -388,10 +388,10 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 // cmd here is the last command built, which is the XSR query when that block ran.
                 object[] designParams = new object[] { dtColumns, "TABLE", schemaName, nodeID, cmd, vsConn.DataConn.Name, vsConn, ds, dtXSROData, dtIdentity };
                 string tabTitle = schemaName + "." + nodeID + "[" + CNLS.loadString("DATA_VIEW_TITLE") + "]";
-                // The key includes the connection string, database, node, schema and table.
+                // The key includes the connection name, database, node, schema and table.
                 // Opening the same table's data again on the same connection therefore maps to the
                 // same designer key.
-                string uniqueKey = "//" + vsConn.DataConn.ConnString + "/" + tblProv.DbConnection.Database + "/" + nodeName + "/" + schemaName + "/" + nodeID + ":" + CNLS.loadString("DATA_VIEW_TITLE");
+                string uniqueKey = "//" + vsConn.DataConn.ConnectionName + "/" + tblProv.DbConnection.Database + "/" + nodeName + "/" + schemaName + "/" + nodeID + ":" + CNLS.loadString("DATA_VIEW_TITLE");
                 IBMVSDesigner designer = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("68E2DA2F-D1D4-48f3-9DA5-A4660DBD9B9D", uniqueKey, null, "", designParams, tabTitle);
 
                 //Successful - End of IBM VSX DataViewer Log
@@ -622,7 +622,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
             // The output folder is fixed per table name. Generating for the same table twice
             // reuses the same folder.
-            String XamlDirSuffix = "C:\\db2XamlHelperSample" + nodeID;
+            String XamlDirSuffix = "C:\\db2XamlHelperSample" + Path.GetFileName(nodeID);
             try
             {
                 // Regenerating is refused while the sample solution for this table is open,
@@ -661,7 +661,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             // schema and index 2 is the table. Slots 0 and 3 stay null, meaning no restriction.
             String[] tableDetails = new string[4];
             tableDetails[1] = schemaName;
-            tableDetails[2] = SQLIdentifierFormatter.FormatModelIdentifier(nodeID);
+            tableDetails[2] = nodeID;
             
             RichTextBox rtf = new RichTextBox();
             rtf.LoadFile(XamlDirSuffix + "\\IBMwpfddatabinding\\SampleDataSet.xsd", RichTextBoxStreamType.PlainText);
@@ -755,6 +755,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             original = original.Replace("LBL1", dt.Rows[0]["COLUMN_NAME"].ToString());
             rtf.Text = original;
             rtf.SaveFile(XamlDirSuffix + "\\IBMwpfddatabinding\\Window1.xaml", RichTextBoxStreamType.PlainText);
+            rtf.Dispose();
             // A failure to open the solution is reported along with the folder, so the user can
             // open the generated files by hand.
             try

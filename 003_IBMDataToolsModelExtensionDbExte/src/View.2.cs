@@ -450,7 +450,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             // One sample folder per view name. An existing folder is deleted recursively and
             // recreated. If that fails, for example because files are in use, a message is shown
             // and nothing is generated.
-            string strWizDest = "C:\\db2XamlHelperSample" + nodeID;
+            string strWizDest = "C:\\db2XamlHelperSample" + System.IO.Path.GetFileName(nodeID);
             System.IO.DirectoryInfo dirInfo;
             try
             {
@@ -474,7 +474,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             VSTable tableProvider = vsConn.TablesFolderProvider;
             // Restrictions follow the provider's Columns schema order: catalog, schema, table,
             // column.
-            string[] restrictions = { null, schemaName, SQLIdentifierFormatter.FormatModelIdentifier(nodeID), null };
+            string[] restrictions = { null, schemaName, nodeID, null };
             RichTextBox rb = new RichTextBox();
             rb.LoadFile(strWizDest + "\\IBMwpfddatabinding\\SampleDataSet.xsd", RichTextBoxStreamType.PlainText);
             string strTemp = rb.Text;
