@@ -165,7 +165,10 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                     // With the feature supported the limit goes straight into the select, e.g. a
                     // limit of 50 gives "Select first 50 * from " followed by the formatted schema
                     // and table names.
-                    cmd = vsConn.CreateCommand("Select first " + presetRows.ToString() + " * from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID), System.Data.CommandType.Text);
+                    if (presetRows != -1)
+                        cmd = vsConn.CreateCommand("Select first " + presetRows.ToString() + " * from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID), System.Data.CommandType.Text);
+                    else
+                        cmd = vsConn.CreateCommand("Select * from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID), System.Data.CommandType.Text);
                 }
                 else
                 {
@@ -256,9 +259,9 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                             // from the catalog START, a non-empty one from the current maximum.
                             if (data.Rows.Count == 0)
                             {
-                                // Seed is one step below START, e.g. START 100 and INCREMENT 5
-                                // give a seed of 95.
-                                data.Columns[dr["COLNAME"].ToString()].AutoIncrementSeed = intValueSeed - intIncrementValue;
+                                // Seed is START itself, e.g. START 100 and INCREMENT 5
+                                // give a seed of 100.
+                                data.Columns[dr["COLNAME"].ToString()].AutoIncrementSeed = intValueSeed;
                             }
                             else
                             {
@@ -268,13 +271,13 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                                     // Queries the largest existing value of the identity column
                                     // across the whole table, not just the fetched rows, so a row
                                     // limit does not lower it.
-                                    cmd = coin.CreateCommand("Select MAX(" + SQLIdentifierFormatter.FormatModelIdentifier(dr["COLNAME"].ToString()) + ") from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID), System.Data.CommandType.Text);
-                                    DataTable dt = cmd.GetDataTable();
+                                    VSCommand maxCmd = coin.CreateCommand("Select MAX(" + SQLIdentifierFormatter.FormatModelIdentifier(dr["COLNAME"].ToString()) + ") from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID), System.Data.CommandType.Text);
+                                    DataTable dt = maxCmd.GetDataTable();
                                     intMax = dt.Rows[0][0].ToString();
                                     // E.g. MAX 40 with INCREMENT 5 gives a seed of 45, one step
                                     // past the largest value; if the column holds only nulls the
                                     // empty text fails to parse and the seed stays at START.
-                                    intValueSeed = (Int32.Parse(intMax));
+                                    intValueSeed = (Int64.Parse(intMax));
                                     intValueSeed = intValueSeed + intIncrementValue;
                                 }
                                 catch
@@ -399,9 +402,9 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 object[] ucInfo = new object[] { data, "TABLE", schemaName, nodeID, cmd, vsConn.DataConn.Name, vsConn, dSet, dtXSR, details };
                 String TableTitle = schemaName + "." + nodeID + "[" + CNLS.loadString("DATA_VIEW_TITLE") + "]";
                 String hierarchy = "";
-                // Combines connection string, database, node name, schema, table and the localized
+                // Combines connection name, database, node name, schema, table and the localized
                 // data view title into one path-like name for the designer document.
-                hierarchy = "//" + vsConn.DataConn.ConnString + "/" + provider.DbConnection.Database + "/" + nodeName + "/" + schemaName + "/" + nodeID + ":" + CNLS.loadString("DATA_VIEW_TITLE");
+                hierarchy = "//" + vsConn.DataConn.ConnectionName + "/" + provider.DbConnection.Database + "/" + nodeName + "/" + schemaName + "/" + nodeID + ":" + CNLS.loadString("DATA_VIEW_TITLE");
                 IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("68E2DA2F-D1D4-48f3-9DA5-A4660DBD9B9D", hierarchy, null, "", ucInfo, TableTitle);
                 strToWrite = CNLS.loadString("MSG_GETDATA_TABLE_SUCCESS");
                 strToWrite = strToWrite.Replace("%1", IBM.Data.Tools.db2vcmui.nongui.utilities.a.a(schemaName, nodeID, null));
