@@ -35,12 +35,12 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
         }
         /// <summary>
         /// Builds the view's source text by appending column 0 of every returned row, in the order
-        /// returned. The text starts as null, so the replacements below assume at least one row
+        /// returned. The text starts empty, so the replacements below also work when no row
         /// came back.
         /// </summary>
         private string getViewtText(VSConnection vsConn, string schemaname, string objectname)
         {
-            string viewtext = null;
+            string viewtext = "";
             VSCommand cmd = vsConn.ViewsFolderProvider.GetSourceSQL(schemaname, objectname);
             System.Data.DataTable dt = cmd.GetDataTable();
             if (dt != null && dt.Rows != null && dt.Rows.Count > 0)
@@ -355,15 +355,20 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 //format returned is different then string format, in DataGrid that is causing an exception
                 try
                 {
-                    // DataColumn.DataType cannot be changed once the table holds rows. When that
-                    // exception occurs it is swallowed and the columns stay DateTime.
-                    for (int iColCount = 0; iColCount < dt.Columns.Count; iColCount++)
+                    // DataColumn.DataType cannot be changed once the table holds data, so the types
+                    // change on an empty copy, into which the rows are then added.
+                    System.Data.DataTable dtString = dt.Clone();
+                    for (int iColCount = 0; iColCount < dtString.Columns.Count; iColCount++)
                     {
-                        if (dt.Columns[iColCount].DataType == typeof(DateTime))
+                        if (dtString.Columns[iColCount].DataType == typeof(DateTime))
                         {
-                            dt.Columns[iColCount].DataType = typeof(string);
+                            dtString.Columns[iColCount].DataType = typeof(string);
                         }
                     }
+                    foreach (System.Data.DataRow row in dt.Rows)
+                        dtString.Rows.Add(row.ItemArray);
+                    dtString.AcceptChanges();
+                    dt = dtString;
                 }
                 catch (Exception ex)
                 { }
@@ -375,9 +380,8 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
                 string viewKey = schemaName + "." + nodeID;
                 string welcomeTitle = "";
-                // This title embeds ConnString, while the other designers in this class use
-                // ConnectionName.
-                welcomeTitle = "//" + vsConn.DataConn.ConnString + "/" + viewProvider.DbConnection.Database + "/" + nodeName + "/" + schemaName + "/" + nodeID + ":" + CNLS.loadString("DATA_VIEW_TITLE");
+                // This title embeds ConnectionName, like the other designers in this class.
+                welcomeTitle = "//" + vsConn.DataConn.ConnectionName + "/" + viewProvider.DbConnection.Database + "/" + nodeName + "/" + schemaName + "/" + nodeID + ":" + CNLS.loadString("DATA_VIEW_TITLE");
                 IBM.Data.Tools.GUI.Designers.IBMVSDesigner uivu = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("68E2DA2F-D1D4-48f3-9DA5-A4660DBD9B9D", welcomeTitle, null, "", param, viewKey);
                 uivu.DataViewHierarchy = hier;
                 str = CNLS.loadString("MSG_GETDATA_VIEW_SUCCESS");
@@ -571,6 +575,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             strTemp = strTemp.Replace("LBL1", dtColumns.Rows[0]["COLUMN_NAME"].ToString());
             rb.Text = strTemp;
             rb.SaveFile(strWizDest + "\\IBMwpfddatabinding\\Window1.xaml", RichTextBoxStreamType.PlainText);
+            rb.Dispose();
 
             string strWPFProject = strWizDest + "\\IBMWPFSampleApp.sln";
             try
