@@ -80,7 +80,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             // The "x0." sequences must become line breaks before the bare "x0" sequences are
             // stripped. In the reverse order the dots would be left behind. Example: "A x0.B x0C"
             // becomes "A \r\nB C".
-            ret = ret.Replace("x0.", "\r\n");
+            ret = (ret ?? "").Replace("x0.", "\r\n");
             ret = ret.Replace("x0", "");
 
             return ret;
@@ -401,10 +401,10 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 								"       SYSIBM.XSROBJECTCOMPONENTS.XSRCOMPONENTID = SYSIBM.XSROBJECTHIERARCHIES.XSRCOMPONENTID AND                          SYSIBM.XSROBJECTHIERARCHIES.XSROBJECTID = SYSIBM.XSROBJECTS.XSROBJECTID AND                          (SYSIBM.XSROBJECTHIERARCHIES.HTYPE = 'P') AND (SYSIBM.XSROBJECTS.STATUS = 'C')";
 						}
 
-						// selCommand is reassigned here. Whenever this block runs, activateParams
-						// carries the catalog query rather than the data SELECT.
-						selCommand = vsConn.CreateCommand(sourceXml, CommandType.Text);
-						xsrObjects = selCommand.GetDataTable();
+						// The catalog query runs on its own command, so activateParams keeps
+						// carrying the data SELECT.
+						VSCommand xsrCommand = vsConn.CreateCommand(sourceXml, CommandType.Text);
+						xsrObjects = xsrCommand.GetDataTable();
 						if (xsrObjects != null)
 						{
 							// Adds two bool columns and one string column under localized names,
@@ -442,10 +442,9 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 										  };
 				XmlObjectUtil.CreateXmlDocument(vsConn.DataConn);
 				String oid = schemaName + "." + nodeID;
-				// Unlike the other captions, this one starts with the connection string rather
-				// than the connection name, and it ends with ":" plus the localized data-view
-				// title.
-				string designerCaption2 = "//" +vsConn.DataConn.ConnString+ "/" + viewProvider.DbConnection.Database + "/" + nodeName+"/"+schemaName+"/"+nodeID + ":" + CNLS.loadString("DATA_VIEW_TITLE");
+				// Like the other captions, this one starts with the connection name, and it ends
+				// with ":" plus the localized data-view title.
+				string designerCaption2 = "//" +vsConn.DataConn.ConnectionName+ "/" + viewProvider.DbConnection.Database + "/" + nodeName+"/"+schemaName+"/"+nodeID + ":" + CNLS.loadString("DATA_VIEW_TITLE");
 				IBMVSDesigner tableEditDesigner = IBMVSDesignerManager.LaunchDesigner("68E2DA2F-D1D4-48f3-9DA5-A4660DBD9B9D", designerCaption2, null, "", activateParams, oid);
 				tableEditDesigner.DataViewHierarchy = hier;
 
