@@ -42,10 +42,9 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				int minor = 0;		
 				UIUtilities.getDBMajorMinorVersion(vsConn.DbConnectionInst.ServerVersion, out major, out minor);
 
-				// The check tests major and minor separately, so 10.1 fails it (minor 1 < 5) and
-				// goes on to the Id lookup instead. Only UW at 9.5 or a higher minor on major 9 or
-				// above takes this branch directly.
-				if ((string.Compare(vsConn.DataConn.DbPlatformName, "UW", true) == 0) && (major >= 9) && (minor >= 5))
+				// Only UW at 9.5 or any later version takes this branch directly. Other servers go
+				// on to the Id lookup instead.
+				if ((string.Compare(vsConn.DataConn.DbPlatformName, "UW", true) == 0) && ((major > 9) || ((major == 9) && (minor >= 5))))
 				{
 					Click_RunDWS(vsConn, nodeID, nodeName, uiHier, schemaName, hier, itemId);
 				}
@@ -138,7 +137,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				int minor = 0;		
 				UIUtilities.getDBMajorMinorVersion(vsConn.DbConnectionInst.ServerVersion, out major, out minor);
 						
-				if((string.Compare(vsConn.DataConn.DbPlatformName, "UW", true) == 0) && (major >= 9) && (minor >= 5))
+				if((string.Compare(vsConn.DataConn.DbPlatformName, "UW", true) == 0) && ((major > 9) || ((major == 9) && (minor >= 5))))
 				{
 					Click_DeleteDWS(vsConn, nodeID, nodeName, uiHier, schemaName, hier, itemId);
 				}
@@ -194,14 +193,19 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				VSCommand insertDWSDeleteCmd = vsConn.CreateCommand(insertDWSDelete, CommandType.Text);
 				try
 				{
-					// The node is dropped only if the statement does not throw. On failure it
-					// returns silently and the node remains.
-					insertDWSDeleteCmd.ExecuteReader();
+					// The node is dropped only if the statement does not throw. On failure the
+					// error is shown and the node remains.
+					insertDWSDeleteCmd.ExecuteReader().DbDataReaderInst.Close();
 					hier.DropObjectNode(itemId);
 				}
-				catch
+				catch (Exception ex)
 				{
+					MessageBox.Show(ex.Message, CNLS.loadString("Warning"));
 					return;
+				}
+				finally
+				{
+					insertDWSDeleteCmd.DbCommandInst.Dispose();
 				}
 			}
 		}
