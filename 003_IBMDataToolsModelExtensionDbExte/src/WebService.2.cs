@@ -50,10 +50,9 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				}
 				else
 				{
-					// An empty Id selects the WORF path. A null Id would throw here, because
-					// Equals is called on it.
+					// An empty or null Id selects the WORF path.
 					schemaName = (string)hier.GetObjectProperty(itemId, "Id"); 
-					if (schemaName.Equals(""))
+					if (String.IsNullOrEmpty(schemaName))
 					{
 						Click_RunWORFWS(vsConn, nodeID, nodeName, uiHier, schemaName, hier, itemId);
 					}
@@ -92,6 +91,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				//Center the run window
 				runDeployedWS.StartPosition = FormStartPosition.CenterParent;
 				runDeployedWS.ShowDialog();
+				runDeployedWS.Dispose();
 			}
 			catch
 			{
@@ -144,7 +144,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				else
 				{
 					schemaName = (string)hier.GetObjectProperty(itemId, "Id");
-					if (schemaName.Equals(""))
+					if (String.IsNullOrEmpty(schemaName))
 						Click_DeleteWORFWS(vsConn, nodeID, nodeName, uiHier, schemaName, hier, itemId);
 					else 
 						Click_DeleteDWS(vsConn, nodeID, nodeName, uiHier, schemaName, hier, itemId);

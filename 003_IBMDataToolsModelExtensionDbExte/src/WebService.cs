@@ -46,12 +46,12 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension {
 				string[] verCode = vers.Split('.');
 				if (verCode.Length > 0) { Int32.TryParse(verCode[0],out ver); }
 				if (verCode.Length > 1) { Int32.TryParse(verCode[1], out fp); }
-				// The platform match ignores case. The two numbers are tested separately, so 9.5
-				// takes the DWS path, while 10.1 (fp 1) falls through to the Id check below.
+				// The platform match ignores case. Version 9.5 or any later major version takes
+				// the DWS path, while older servers fall through to the Id check below.
 				if(String.Compare(vsConn.DataConn.DbPlatformName,
 								 "UW", true) == 0) {
 					if(ver >= 9) {
-						if(fp >= 5) {
+						if(ver > 9 || fp >= 5) {
 							Click_RunDWS(vsConn,nodeID,nodeName,uiHier,
 							 schemaName,hier,itemId);
 							return;
@@ -62,7 +62,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension {
 				// service, and an empty one means a WORF service.
 				schemaName = (string)hier.GetObjectProperty(itemId,
 					"Id");
-				if(!schemaName.Equals(""))
+				if(!String.IsNullOrEmpty(schemaName))
 					Click_RunDWS(vsConn,nodeID,nodeName,uiHier,
 					 schemaName,hier,itemId);
 				else
@@ -96,8 +96,8 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension {
 			// Shows the invocation dialog modally, centred on its parent and pointed at the node's
 			// WSDL location. Any exception while building or showing it ends the call without a
 			// message.
+			webServiceInvocationDlgWindow wsClient = null;
 			try {
-				webServiceInvocationDlgWindow wsClient = null;
 				wsClient = new webServiceInvocationDlgWindow();
 				wsClient.vsConn = vsConn;
 				schemaName = (string)hier.GetObjectProperty(itemId,"Id");
@@ -106,6 +106,9 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension {
 				wsClient.StartPosition = FormStartPosition.CenterParent;
 				wsClient.ShowDialog();
 			} catch(Exception ){}
+			finally {
+				if (wsClient != null) wsClient.Dispose();
+			}
 		}
 
 		public void Click_RedeployIBMWS(VSConnection vsConn, 
@@ -147,7 +150,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension {
 				if (verCode.Length > 1) { Int32.TryParse(verCode[1],out fp); }
 				if(String.Compare(vsConn.DataConn.DbPlatformName,
 							     "UW", true) == 0) {
-					if(ver >= 9 && fp >= 5) {
+					if(ver > 9 || (ver == 9 && fp >= 5)) {
 						Click_DeleteDWS(vsConn,nodeID,nodeName,uiHier,
 						 schemaName,hier,itemId);
 						return;
@@ -156,7 +159,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension {
 				}
 				schemaName = (string)hier.GetObjectProperty(itemId,
 									"Id");
-				if(!schemaName.Equals(""))
+				if(!String.IsNullOrEmpty(schemaName))
 					Click_DeleteDWS(vsConn,nodeID,nodeName,uiHier,
 					 schemaName,hier,itemId);
 				else 
@@ -212,10 +215,14 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension {
 				VSCommand cmd = vsConn.CreateCommand(sqltext,System.Data.CommandType.Text);
 				try {
 					// The node is dropped only if the command runs without an exception; on
-					// failure it stays in place and nothing is shown.
-					cmd.ExecuteReader();
+					// failure it stays in place and the error is shown.
+					cmd.ExecuteReader().DbDataReaderInst.Close();
 					hier.DropObjectNode(itemId);
-				} catch {}
+				} catch (Exception e) {
+					MessageBox.Show(e.Message, CNLS.loadString("Warning"));
+				} finally {
+					cmd.DbCommandInst.Dispose();
+				}
 			}
 		}
 
