@@ -87,18 +87,19 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             if (dt.Rows.Count > 0)
             {
                 dataObject = dt.Rows[0]["Svcinfo"] as byte[];
+                string binaryPath = System.IO.Path.GetTempFileName();
                 try
                 {
-                    // The binary is passed to ReadBinary through a fixed file, so any earlier copy
-                    // is removed first; CreateNew fails if the delete did not succeed.
-                    System.IO.File.Delete("C:\\testbinaryret.bin");
+                    // The binary is passed to ReadBinary through a unique temporary file, whose empty
+                    // placeholder is removed first; CreateNew fails if the delete did not succeed.
+                    System.IO.File.Delete(binaryPath);
                 }
                 catch
                 {
                 
                 }
                 System.IO.FileStream stream;
-                stream = new System.IO.FileStream("C:\\testbinaryret.bin", System.IO.FileMode.CreateNew);
+                stream = new System.IO.FileStream(binaryPath, System.IO.FileMode.CreateNew);
 
                 System.IO.BinaryWriter writer = new System.IO.BinaryWriter(stream);
 
@@ -110,7 +111,14 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
                 DataSet ds = new DataSet(); ;
 
-                ds = IBM.Data.Tools.db2vcmui.gui.DWSUtility.ReadBinary("C:\\testbinaryret.bin");
+                try
+                {
+                    ds = IBM.Data.Tools.db2vcmui.gui.DWSUtility.ReadBinary(binaryPath);
+                }
+                finally
+                {
+                    System.IO.File.Delete(binaryPath);
+                }
                 try
                 {
                     if (dt != null && dt.Rows.Count > 0)
@@ -144,6 +152,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                     {
                         // This loop runs over all rows in dt, which now number as many as the
                         // decoded rows, and takes Operation from column 1 of each decoded row.
+                        if (ds.Tables[0].Rows.Count == 0) dt.Rows.Clear();
                         for (int i = 0; i < dt.Rows.Count; i++)
                         {
                             string previousOperation = dt.Rows[i]["Operation"].ToString();

@@ -59,18 +59,20 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 			if (_tableIn.Rows.Count > 0)
 			{
 				svcClass = _tableIn.Rows[0]["Svcinfo"] as byte[];
+				string binFile = Path.GetTempFileName();
 				try
 				{
-					File.Delete("C:\\testbinaryret.bin");
+					File.Delete(binFile);
 				}
 				catch{}
-				FileStream o = new FileStream("C:\\testbinaryret.bin", FileMode.CreateNew);
+				FileStream o = new FileStream(binFile, FileMode.CreateNew);
 				BinaryWriter wr = new BinaryWriter(o);
 				wr.Write(svcClass);
 				wr.Close();
 				o.Close();
 				DataSet dt = new DataSet();
-				dt=IBM.Data.Tools.db2vcmui.gui.DWSUtility.ReadBinary("C:\\testbinaryret.bin");
+				dt=IBM.Data.Tools.db2vcmui.gui.DWSUtility.ReadBinary(binFile);
+				File.Delete(binFile);
 
 				try
 				{

@@ -1474,22 +1474,24 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
 					// Throws if no row matches the name and id. The outer catch then traces the
 					// error and the view stays unpopulated.
 					Blob = dTable.Rows[0]["Svcinfo"] as byte[];
+					string binFile = System.IO.Path.GetTempFileName();
 
 					try
 					{
-						System.IO.File.Delete("C:\\testbinaryret.bin");
+						System.IO.File.Delete(binFile);
 					}
 					catch
 					{ }
 					
-					System.IO.FileStream fs = new System.IO.FileStream("C:\\testbinaryret.bin", System.IO.FileMode.CreateNew);
+					System.IO.FileStream fs = new System.IO.FileStream(binFile, System.IO.FileMode.CreateNew);
 					System.IO.BinaryWriter bw = new System.IO.BinaryWriter(fs);
 					bw.Write(Blob);
 					bw.Close();
 					fs.Close();
 
 					DataSet ds = new DataSet();
-					ds=IBM.Data.Tools.db2vcmui.gui.DWSUtility.ReadBinary("C:\\testbinaryret.bin");
+					ds=IBM.Data.Tools.db2vcmui.gui.DWSUtility.ReadBinary(binFile);
+					System.IO.File.Delete(binFile);
 				
 					try
 					{
