@@ -98,6 +98,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 					_tableIn.Columns[4].MaxLength= 32000;
 					if (_tableIn != null)
 					{
+						if (dt.Tables[0].Rows.Count == 0) _tableIn.Rows.Clear();
 						for ( int i = 0; i < _tableIn.Rows.Count; i++ )
 						{
 							_tableIn.Rows[i]["Operation"]=_tableIn.Rows[i]["Operation"].ToString();
