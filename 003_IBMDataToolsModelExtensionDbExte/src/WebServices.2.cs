@@ -135,6 +135,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             try
             {
                 VSCache.Model.setToolsSetting("WSEnabledConn", connStr);
+                bRet = true;
             }
             catch
             {
@@ -286,39 +287,62 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 sqlReader = sqlCommand.ExecuteReader();
                 dt.Load(sqlReader.DbDataReaderInst);
             }
-            catch
+            catch (Exception ex)
             {
+                VSServiceProvider.OutputManagerInst.AddMessage(ex.Message);
+                dt = new System.Data.DataTable();
+                foreach (string column in new string[] { "Id", "Name", "Deployed", "Wsdllocation", "Endpoint", "depsrvr", "SVCINFO" })
+                {
+                    dt.Columns.Add(column);
+                }
  
             }
             
             byte[] dataObject = null;
-            // Each row's blob goes through the same fixed file in turn, so rows are decoded one
+            // Each row's blob goes through its own temporary file in turn, so rows are decoded one
             // after another.
             if (dt != null && dt.Rows.Count > 0)
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     dataObject = dt.Rows[i]["Svcinfo"] as byte[];
+                    if (dataObject == null)
+                    {
+                        continue;
+                    }
+                    string tempFile = System.IO.Path.GetTempFileName();
                     try
                     {
-                        System.IO.File.Delete("C:\\testbinaryret.bin");
+                        System.IO.File.Delete(tempFile);
                     }
                     catch
                     {
 
                     }
                     System.IO.FileStream stream;
-                    stream = new System.IO.FileStream("C:\\testbinaryret.bin", System.IO.FileMode.CreateNew);
+                    stream = new System.IO.FileStream(tempFile, System.IO.FileMode.CreateNew);
 
                     System.IO.BinaryWriter writer = new System.IO.BinaryWriter(stream);
-
-                    writer.Write(dataObject);
-
-                    writer.Close();
-                    stream.Close();
+                    try
+                    {
+                        writer.Write(dataObject);
+                    }
+                    finally
+                    {
+                        writer.Close();
+                        stream.Close();
+                    }
                     DataSet ds = new DataSet(); ;
 
-                    ds = IBM.Data.Tools.db2vcmui.gui.DWSUtility.ReadBinary("C:\\testbinaryret.bin");
+                    ds = IBM.Data.Tools.db2vcmui.gui.DWSUtility.ReadBinary(tempFile);
+                    try
+                    {
+                        System.IO.File.Delete(tempFile);
+                    }
+                    catch
+                    {
+
+                    }
                     
                     try
                     {
