@@ -244,8 +244,12 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				VSDataReader dataReader = command.ExecuteReader();
 				_tableIn.Load(dataReader.DbDataReaderInst);
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				VSServiceProvider.OutputManagerInst.AddMessage(ex.Message);
+				_tableIn = new DataTable();
+				foreach (string column in new string[] { "Id", "Name", "Deployed", "Wsdllocation", "Endpoint", "depsrvr", "SVCINFO" })
+					_tableIn.Columns.Add(column);
 			}
 
 			svcClass = null;
@@ -254,18 +258,21 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 				for (int count = 0; count < _tableIn.Rows.Count; count++)
 				{
 					svcClass = _tableIn.Rows[count]["Svcinfo"] as byte[];
+					string binFile = Path.GetTempFileName();
+					using (FileStream o = new FileStream(binFile, FileMode.Create))
+					using (BinaryWriter wr = new BinaryWriter(o))
+					{
+						wr.Write(svcClass);
+						wr.Close();
+						o.Close();
+					}
+					DataSet dt = new DataSet();
+					dt=IBM.Data.Tools.db2vcmui.gui.DWSUtility.ReadBinary(binFile);
 					try
 					{
-						File.Delete("C:\\testbinaryret.bin");
+						File.Delete(binFile);
 					}
 					catch{}
-					FileStream o = new FileStream("C:\\testbinaryret.bin", FileMode.CreateNew);
-					BinaryWriter wr = new BinaryWriter(o);
-					wr.Write(svcClass);
-					wr.Close();
-					o.Close();
-					DataSet dt = new DataSet();
-					dt=IBM.Data.Tools.db2vcmui.gui.DWSUtility.ReadBinary("C:\\testbinaryret.bin");
 
 					try	
 					{
