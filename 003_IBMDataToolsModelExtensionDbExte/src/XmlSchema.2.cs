@@ -93,10 +93,11 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             try
             {
                 string platform = vsConn.DataConn.DbPlatformName;
-                if ((platform.ToUpperInvariant() == "OS390") && (platform.ToUpperInvariant() == "AS400"))
+                if ((platform.ToUpperInvariant() == "OS390") || (platform.ToUpperInvariant() == "AS400"))
                 {
                     dt = vsConn.CreateCommand("Select Remarks,schemalocation,DECOMPOSITION from QSYS2.XSROBJECTS where objectid =" + objId).GetDataTable();
                 }
+                else
                 dt = vsConn.CreateCommand("Select Remarks,schemalocation,DECOMPOSITION from SYSCAT.XSROBJECTS where objectid =" + objId).GetDataTable();
 
             }
@@ -270,9 +271,9 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             string xmlstatus = (string)hier.GetObjectProperty(itemId, "Status");
 
 
-            // Unlike the check above, this one treats a null status as an error: ToUpperInvariant
-            // on null throws.
-            if (xmlstatus.ToUpperInvariant().Equals("COMPLETE") == false)
+            // Unlike the check above, this one treats a null status as an error and shows the
+            // message.
+            if (xmlstatus == null || xmlstatus.ToUpperInvariant().Equals("COMPLETE") == false)
             {
                 MessageBox.Show(CNLS.loadString("XSRGenXMLInCompleteSchemas"));
                 return;
@@ -544,6 +545,10 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
             str = a.GetString(byteData);
             XmlDocument doc = new XmlDocument();
+            if (str.IndexOf("???") == 0)
+            {
+                str = str.Substring(3, str.Length - 3);
+            }
 
             doc.LoadXml(str);
 
@@ -766,7 +771,15 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 // The saved file is read back as a schema only to count include directives.
                 // Dependent files are written only when at least one exists, and they go to the
                 // same directory so relative includes resolve.
-                dxsd = System.Xml.Schema.XmlSchema.Read(new XmlTextReader(result), null);
+                XmlTextReader xsdReader = new XmlTextReader(result);
+                try
+                {
+                    dxsd = System.Xml.Schema.XmlSchema.Read(xsdReader, null);
+                }
+                finally
+                {
+                    xsdReader.Close();
+                }
                 if (dxsd.Includes.Count > 0)
                 {
                     generateDependentXsdFiles(id, vsConn);
@@ -831,10 +844,13 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                         byteData = new byte[0];
                         byteData = dt1.Rows[0][0] as System.Byte[];
                         XmlDocument doc = getVisualizer(out dependentxmlnsfilename, byteData, schemalocation);
+                        if (dependentxmlnsfilename.Length > 0)
+                        {
                         FileInfo fi = new FileInfo(dependentxmlnsfilename);
                         // Dependent files are left read-only. getVisualizer clears the flag and
                         // deletes the file before writing again, so a later open can overwrite it.
                         fi.IsReadOnly = true;
+                        }
                         schemalocation = "";
                         docID = "";
                     }
