@@ -152,7 +152,10 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("B555C92E-3889-4182-AFA3-C41821E8E356", options, (IBM.Data.Tools.BravoZa.Core)xmlSchema, text, options_args, null, IBMVSCodeGenerator.CodeGeneratorMode.ALTER);
                 designer.DataViewHierarchy = hier;
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.InnerException != null ? ex.InnerException.Message : ex.Message, CNLS.loadString("DATA_VIEW_ERROR"));
+            }
             return;
 
         }
@@ -370,10 +373,10 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             }
 
             string str;
-            // ASCII decoding maps every byte above 0x7F to '?'. Non-ASCII characters in the stored
-            // schema therefore appear as '?' in the saved copy.
-            System.Text.ASCIIEncoding a = new System.Text.ASCIIEncoding();
-            str = a.GetString(byteData);
+            // The stored schema is decoded as UTF-8 and a leading byte-order mark is dropped, so
+            // non-ASCII characters are kept in the saved copy.
+            System.Text.UTF8Encoding a = new System.Text.UTF8Encoding();
+            str = a.GetString(byteData).TrimStart('\uFEFF');
             // Defect 34243
             XmlDocument doc = new XmlDocument();
             // A leading "???" is dropped before parsing, because LoadXml rejects text that does
@@ -541,9 +544,9 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             }
 
             string str;
-            System.Text.ASCIIEncoding a = new System.Text.ASCIIEncoding();
+            System.Text.UTF8Encoding a = new System.Text.UTF8Encoding();
 
-            str = a.GetString(byteData);
+            str = a.GetString(byteData).TrimStart('\uFEFF');
             XmlDocument doc = new XmlDocument();
             if (str.IndexOf("???") == 0)
             {
@@ -717,8 +720,8 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 }
 
                 string str;
-                System.Text.ASCIIEncoding a = new System.Text.ASCIIEncoding();
-                str = a.GetString(byteData);
+                System.Text.UTF8Encoding a = new System.Text.UTF8Encoding();
+                str = a.GetString(byteData).TrimStart('\uFEFF');
                 XmlDocument doc = new XmlDocument();
                 // Defect 34243
                 if (str.IndexOf("???") == 0)
@@ -875,10 +878,10 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
                 string xmldesc = "<?xml version=\"1.0\" encoding=\"utf-8\" ?>";
                 string tempsrc;
-                System.Text.ASCIIEncoding a = new System.Text.ASCIIEncoding();
+                System.Text.UTF8Encoding a = new System.Text.UTF8Encoding();
 
                 // Defect 34203
-                tempsrc = a.GetString(byteData);
+                tempsrc = a.GetString(byteData).TrimStart('\uFEFF');
                 // Dependent documents get the same prefix strip before they are parsed.
                 if (tempsrc.Substring(0, 3) == "???")
                 {

@@ -54,6 +54,8 @@ using RenbeVio;
             string sqlIdentifierStr = (String)hier.GetObjectProperty(itemId, "RelationalSchemaName");
             string obId = (String)hier.GetObjectProperty(itemId, "SqlIdentifier");
             string genScript = this._xmlFileLocation(nodeID, nodeName, sqlIdentifierStr, vsConn, out obId);
+            if (genScript == null)
+                      return;
             System.Data.DataTable dt = null;
             try {
                       VSCommand checkInvalidXSRCmd = (VSCommand)vsConn.CreateCommand("Select Remarks,schemalocation,DECOMPOSITION from SYSCAT.XSROBJECTS where objectid =" + obId);
@@ -93,7 +95,9 @@ using RenbeVio;
                       xsdDoc, paramList1, null, IBMVSCodeGenerator.CodeGeneratorMode.NONINTERACTIVE);
                       iBMVSDesigner1.DataViewHierarchy = hier;
             }
-            catch { }
+            catch (Exception error) {
+                      MessageBox.Show(error.InnerException != null ? error.InnerException.Message : error.Message, CNLS.loadString("DATA_VIEW_ERROR"));
+            }
         }
 
         /// <summary>
@@ -153,6 +157,8 @@ using RenbeVio;
             String sqlIdentifier = (String)hier.GetObjectProperty(itemId, "RelationalSchemaName");
             String obId = (String)hier.GetObjectProperty(itemId, "SqlIdentifier");
             String componentTextStr = this._xmlFileLocation(nodeID, nodeName, sqlIdentifier, vsConn, out obId);
+            if (componentTextStr == null)
+                      return;
             String objIdStr = (String)hier.GetObjectProperty(itemId, "RelationalSchemaName");
             String xsdFileName = DB2XSRControl.GenerateSampleXml(componentTextStr);
             try {
@@ -189,8 +195,8 @@ using RenbeVio;
                       }
                       catch (Exception) {}
                       string tempfile = "C:\\temp\\" + nodeID + ".xsd";
-                      ASCIIEncoding enc = new System.Text.ASCIIEncoding();
-                      String stringResult = enc.GetString(byteResult);
+                      UTF8Encoding enc = new System.Text.UTF8Encoding();
+                      String stringResult = enc.GetString(byteResult).TrimStart('\uFEFF');
                       XmlDocument xmlDoc = new System.Xml.XmlDocument();
                       xmlDoc.XmlResolver = null;
                       //Check if Byte Array has "???"
@@ -258,6 +264,8 @@ using RenbeVio;
                                 String objSchema = (String)hier.GetObjectProperty(itemId, "RelationalSchemaName");
                                 String obId = "";
                                 String componentTextStr = this._xmlFileLocation(nodeID, nodeName, objSchema, vsConn, out obId);
+                                if (componentTextStr == null)
+                                          return;
                                 objSchema = objSchema + "^" + obId;
                                 ((VSProviderObjectBase<IProcedure>)vsConn.ProceduresFolderProvider).DeployXSRWebService("SYSPROC", "XDBDECOMPXML", objSchema, nodeID);
                                 return;
@@ -282,10 +290,14 @@ using RenbeVio;
             System.Data.DataTable resultSet = this._getXsrTable(nameStr, nodeID, vsConn, out xsrObjectId);
             byteResult = (Byte[])resultSet.Rows[0][0];
             int intUBound = byteResult.GetUpperBound(0);
+            try {
+                      if (!Directory.Exists("C:\\temp")) Directory.CreateDirectory("C:\\temp");
+            }
+            catch (Exception) {}
             string tempXsrToClone = "C:\\temp\\" + nodeID + ".xsd";
             string xml;
-            ASCIIEncoding enc = new System.Text.ASCIIEncoding();
-            xml = enc.GetString(byteResult);
+            UTF8Encoding enc = new System.Text.UTF8Encoding();
+            xml = enc.GetString(byteResult).TrimStart('\uFEFF');
             XmlDocument xmlResult = new XmlDocument();
             xmlResult.XmlResolver = null;
             xmlResult.LoadXml(xml);
@@ -365,8 +377,8 @@ using RenbeVio;
             try {
                       string XMlHeader = "<?xml version=\"1.0\" encoding=\"utf-8\" ?>";
                       String stringResult;
-                      ASCIIEncoding enc = new System.Text.ASCIIEncoding();
-                      stringResult = enc.GetString(byteResult);
+                      UTF8Encoding enc = new System.Text.UTF8Encoding();
+                      stringResult = enc.GetString(byteResult).TrimStart('\uFEFF');
                       //Check if Byte Array has "???"
                       if (stringResult.Substring(0, 3) == "???") {
                                 stringResult = stringResult.Substring(3, stringResult.Length - 3);
@@ -391,6 +403,7 @@ using RenbeVio;
                       tempfile = fileName;
             }
             catch (Exception e) {
+                      MessageBox.Show(e.InnerException != null ? e.InnerException.Message : e.Message, CNLS.loadString("DATA_VIEW_ERROR"));
                       return xmlDoc;
             }
             return xmlDoc;
@@ -409,6 +422,8 @@ using RenbeVio;
             String sqlIdentifier = (String)hier.GetObjectProperty(itemId, "RelationalSchemaName");
             String obId = (String)hier.GetObjectProperty(itemId, "SqlIdentifier");
             String filenameStr = this._xmlFileLocation(nodeID, nodeName, sqlIdentifier, vsConn, out obId);
+            if (filenameStr == null)
+                      return;
             try {
                       System.IO.FileInfo fi = new System.IO.FileInfo(filenameStr);
                       if (System.IO.File.Exists(filenameStr))
@@ -425,6 +440,8 @@ using RenbeVio;
         string _xmlFileLocation(String obId, String nameStr, String schemaName, VSConnection vsConn, out String sriptLocation) {
             Byte[] byteResult = new Byte[0];
             System.Data.DataTable resultSet = this._getXsrTable(schemaName, obId, vsConn, out sriptLocation);
+            if (resultSet == null)
+                      return null;
             byteResult = (Byte[])resultSet.Rows[0][0];
             int intUBound = byteResult.GetUpperBound(0);
             try {
@@ -436,8 +453,8 @@ using RenbeVio;
             if (File.Exists(tempfile))
                       temp.IsReadOnly = false;
             String stringResult;
-            ASCIIEncoding enc = new System.Text.ASCIIEncoding();
-            stringResult = enc.GetString(byteResult);
+            UTF8Encoding enc = new System.Text.UTF8Encoding();
+            stringResult = enc.GetString(byteResult).TrimStart('\uFEFF');
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.XmlResolver = null;
             //Check if Byte Array has "???"
@@ -517,13 +534,15 @@ using RenbeVio;
                                 String processingInstuctionNodeId = xmlDoc.SelectNodes("//schemaLocation")[i].ParentNode.SelectSingleNode("@docID").InnerText;
                                 if (name.Length > 0) {
                                           // query DB for InnerText
-                                          VSCommand checkInvalidXSRCmd2 = (VSCommand)vsConn.CreateCommand("SELECT  COMPONENT FROM  SYSIBM.SYSXSROBJECTCOMPONENTS  WHERE  (XSRCOMPONENTID = " + processingInstuctionNodeId + ")");
+                                          VSCommand checkInvalidXSRCmd2 = (VSCommand)vsConn.CreateCommand("SELECT  COMPONENT FROM  " + (dbversion.ToUpper() == "OS390" ? "SYSIBM.XSROBJECTCOMPONENTS" : "SYSIBM.SYSXSROBJECTCOMPONENTS") + "  WHERE  (XSRCOMPONENTID = " + processingInstuctionNodeId + ")");
                                           System.Data.DataTable dt2 = (System.Data.DataTable)checkInvalidXSRCmd2.GetDataTable();
                                           Byte[] byteResult2 = new Byte[0];
                                           byteResult2 = dt2.Rows[0][0] as Byte[];
                                           _selectComponentsText(out localRelativeLocation, byteResult2, name);
-                                          FileInfo temp = new FileInfo(localRelativeLocation);
-                                          temp.IsReadOnly = true;
+                                          if (localRelativeLocation.Length > 0) {
+                                                    FileInfo temp = new FileInfo(localRelativeLocation);
+                                                    temp.IsReadOnly = true;
+                                          }
                                           name = "";
                                           processingInstuctionNodeId = "";
                                 }

@@ -421,9 +421,9 @@ namespace IBM.Data.Tools.db2vcmui.gui
 				string strdocDBID = "<?xml version=\"1.0\" encoding=\"UTF-8\" ?>";	
 
 				string strxsd;
-				System.Text.ASCIIEncoding txt = new System.Text.ASCIIEncoding();
-				// Decoded as ASCII, so any non-ASCII bytes in the schema become '?'.
-				strxsd = txt.GetString(b);
+				System.Text.UTF8Encoding txt = new System.Text.UTF8Encoding();
+				// Decoded as UTF-8, without a leading byte order mark.
+				strxsd = txt.GetString(b).TrimStart('\uFEFF');
 				
 				if (strxsd.Trim().Length==0)
 				{
@@ -524,12 +524,11 @@ namespace IBM.Data.Tools.db2vcmui.gui
 				string strdocDBID = "<?xml version=\"1.0\" encoding=\"utf-8\" ?>";	
 
 						string str;
-						System.Text.ASCIIEncoding txt = new System.Text.ASCIIEncoding();
-						str = txt.GetString(byteData);
-						// ASCIIEncoding turns every byte above 0x7F into '?', so a three-byte
-						// UTF-8 byte order mark arrives as "???" and is cut off before LoadXml. A
-						// string shorter than three characters throws here and ends in the catch
-						// with srcfilename left empty.
+						System.Text.UTF8Encoding txt = new System.Text.UTF8Encoding();
+						str = txt.GetString(byteData).TrimStart('\uFEFF');
+						// Decoded as UTF-8, without a leading byte order mark. A string shorter
+						// than three characters throws here and ends in the catch with
+						// srcfilename left empty.
 						if(str.Substring(0,3)=="???")
 						{
 							str = str.Substring(3,str.Length-3);

@@ -3312,12 +3312,10 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
               string chk = "<?xml version=\"1.0\" encoding=\"utf-8\" ?>";
 
               string xdata;
-              ASCIIEncoding ae = new ASCIIEncoding();
+              UTF8Encoding ae = new UTF8Encoding();
 
-              // ASCII decoding turns every byte above 0x7F into '?'. A UTF-8 byte order mark
-              // therefore arrives as "???" and is cut off, and other non-ASCII characters also
-              // become '?'.
-              xdata = ae.GetString(byteData);
+              // Decoded as UTF-8, without a leading byte order mark.
+              xdata = ae.GetString(byteData).TrimStart('\uFEFF');
               if (xdata.Substring(0, 3) == "???")
               {
                   xdata = xdata.Substring(3, xdata.Length - 3);
@@ -3455,9 +3453,9 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
 
 
               string xdata;
-              ASCIIEncoding ae = new ASCIIEncoding();
+              UTF8Encoding ae = new UTF8Encoding();
 
-              xdata = ae.GetString(byteData);
+              xdata = ae.GetString(byteData).TrimStart('\uFEFF');
               if (xdata.Trim().Length == 0)
               {
                   return "";

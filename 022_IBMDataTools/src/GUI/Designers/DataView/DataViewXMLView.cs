@@ -620,11 +620,10 @@ namespace IBM.Data.Tools.GUI.Designers.DataView {
                 // written.
                 byteData.GetUpperBound(0);
                 string xmlwithxmlversion = "<?xml version=\"1.0\" encoding=\"utf-8\" ?>";
-                System.Text.ASCIIEncoding bte = new System.Text.ASCIIEncoding();
-                // ASCII decoding maps every byte above 127 to '?'. A leading three-byte non-ASCII
-                // signature therefore shows up as "???" and is cut off below. Input shorter than
-                // three characters throws in Substring and is caught.
-                string stringData = bte.GetString(byteData);
+                System.Text.UTF8Encoding bte = new System.Text.UTF8Encoding();
+                // Decoded as UTF-8, without a leading byte order mark. Input shorter than three
+                // characters throws in Substring and is caught.
+                string stringData = bte.GetString(byteData).TrimStart('\uFEFF');
                 //need to remove edbcdic signature
                 if (stringData.Substring(0, 3) == "???")
                 {
@@ -633,8 +632,8 @@ namespace IBM.Data.Tools.GUI.Designers.DataView {
                 // need to add xml version info
                 if (stringData.IndexOf("<?xml version=") < 0)
                 {
-                    // A declaration is added only when none is present. It states utf-8, although
-                    // the text was decoded as ASCII.
+                    // A declaration is added only when none is present. It states utf-8, as the
+                    // text was decoded.
                     stringData = xmlwithxmlversion + stringData;
                 }
                 rData.PreserveWhitespace = true;
@@ -688,8 +687,8 @@ namespace IBM.Data.Tools.GUI.Designers.DataView {
                 byteData.GetUpperBound(0);
                 string xmlwithxmlversion = "<?xml version=\"1.0\" encoding=\"utf-8\" ?>";
                 string stringData;
-                System.Text.ASCIIEncoding bte = new System.Text.ASCIIEncoding();
-                stringData = bte.GetString(byteData);
+                System.Text.UTF8Encoding bte = new System.Text.UTF8Encoding();
+                stringData = bte.GetString(byteData).TrimStart('\uFEFF');
                 //need to remove edbcdic signature
                 if (stringData.Substring(0, 3) == "???")
                 {
@@ -749,8 +748,8 @@ private System.Xml.XmlDocument getVisualizer(out string srcfilename)
                 byteData.GetUpperBound(0);
                 string xmlwithxmlversion = "<?xml version=\"1.0\" encoding=\"utf-8\" ?>";
                 string stringData;
-                System.Text.ASCIIEncoding bte = new System.Text.ASCIIEncoding();
-                stringData = bte.GetString(byteData);
+                System.Text.UTF8Encoding bte = new System.Text.UTF8Encoding();
+                stringData = bte.GetString(byteData).TrimStart('\uFEFF');
                 //need to remove edbcdic signature
                 if (stringData.Substring(0, 3) == "???")
                 {
