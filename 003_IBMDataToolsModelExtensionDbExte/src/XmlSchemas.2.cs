@@ -187,16 +187,17 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             {
                 dirInfo = new System.IO.DirectoryInfo(destDir);
                 // An existing sample folder is deleted and recreated so files from an earlier copy
-                // do not remain. Any failure here, such as a locked file, silently abandons
-                // generation.
+                // do not remain. Any failure here, such as a locked file, is shown to the user
+                // and abandons generation.
                 if (dirInfo.Exists)
                 {
                     dirInfo.Delete(true);
                     dirInfo.Create();
                 }
             }
-            catch 
+            catch (Exception e)
             { 
+                MessageBox.Show(e.Message, "Code Generation Information");
                 return;             
             }
 
