@@ -189,16 +189,17 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             {
                 DirectoryInfo dirInfo = new DirectoryInfo(@"C:\db2XmlHelperSample");
                 // Only an existing folder is deleted and recreated; when the folder is absent
-                // nothing is created here. Any failure here, such as a locked file, ends the
-                // method silently before anything is extracted.
+                // nothing is created here. Any failure here, such as a locked file, is shown in a
+                // message box and ends the method before anything is extracted.
                 if (dirInfo.Exists)
                 {
                     dirInfo.Delete(true);
                     dirInfo.Create();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "Code Generation Information");
                 return;
             }
             string installPath = VSHelperFncs.GetToolsInstallPath();
