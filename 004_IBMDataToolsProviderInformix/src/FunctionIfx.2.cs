@@ -63,7 +63,7 @@ namespace IBM.Data.Tools.Provider.Informix
         }
 
         /// <summary>
-        /// With no filter set, the details query gets an empty where clause.
+        /// With no filter set, the details query has no where clause.
         /// </summary>
         public override VSCommand  GetDbObjectDetails () 
 		{
@@ -111,7 +111,7 @@ namespace IBM.Data.Tools.Provider.Informix
 				"    0 as \"CODEPAGE\" " +
 				"FROM \n" + 
 				"        " + tempTableName + "\n" + 
-				"where " + filter;
+				(filter.Length > 0 ? "where " + filter : "");
 
 			return sql;
 		}

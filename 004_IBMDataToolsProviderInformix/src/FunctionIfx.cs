@@ -103,7 +103,8 @@ namespace IBM.Data.Tools.Provider.Informix
 				+ "    0 as CODEPAGE "
 
 				+ "FROM \n" +
-				"        " + detailsTableName + "\nwhere " + sNamePattern;
+				"        " + detailsTableName
+				+ (sNamePattern.Length > 0 ? "\nwhere " + sNamePattern : "");
 		}
 
 		/// <summary>

@@ -230,8 +230,8 @@ namespace IBM.Data.Tools.Provider.Informix
 							"    sysprocedures p " + "\n" +
 							"    , sysprocbody b " + "\n" +
 							"where " + "\n" +
-							filter +
-							"    and b.procid = p.procid" + "\n" +
+							(filter.Length > 0 ? filter + "    and " : "    ") +
+							"b.procid = p.procid" + "\n" +
 							"    and (b.datakey = 'T') " + "\n" +		// Source text key for SYSPROCBODY is T.
 							"    and p.mode != lower(p.mode) " + "\n" +							// Exclude built-in functions
 							"order by " + "\n" +

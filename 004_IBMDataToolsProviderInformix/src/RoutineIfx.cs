@@ -246,8 +246,8 @@ namespace IBM.Data.Tools.Provider.Informix
 						+ "\n    sysprocedures p "
 						+ "\n    , sysprocbody b "
 						+ "\nwhere \n" 
-						+ sTermPattern
-						+ "    and b.procid = p.procid"
+						+ (sTermPattern.Length > 0 ? sTermPattern + "    and " : "    ")
+						+ "b.procid = p.procid"
 						+ "\n    and (b.datakey = 'T') "
 						+ "\n    and p.mode != lower(p.mode) "
 						+ "\norder by "
