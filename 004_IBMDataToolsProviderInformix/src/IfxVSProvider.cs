@@ -251,8 +251,10 @@ namespace IBM.Data.Tools.Provider.Informix
 				throw new VSDataTypeException("Could not ConvertToIfxType", e);
 			}
 
-			// Return the parsed type as a DbType.
-			return (DbType)dt;
+			// Return the DbType the provider maps the parsed type to.
+			IfxParameter ifxParam = new IfxParameter();
+			ifxParam.IfxType = dt;
+			return ifxParam.DbType;
 		}
 
 		/// <summary>

@@ -683,8 +683,10 @@ namespace IBM.Data.Tools.Provider.DB2
 
             }
             VsaiDB2Trace.FncRetcode(18, 0);
-            // The DB2Type value is cast numerically to DbType rather than mapped by meaning.
-            return (DbType)toRetType;
+            // Return the DbType the provider maps the parsed type to.
+            DB2Parameter db2Param = new DB2Parameter();
+            db2Param.DB2Type = toRetType;
+            return db2Param.DbType;
         }
 
         //DataObject will call this

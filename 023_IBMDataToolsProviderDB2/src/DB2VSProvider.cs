@@ -747,8 +747,10 @@ namespace IBM.Data.Tools.Provider.DB2
         throw new VSDataTypeException("Could not ConvertToDb2Type", exc);
       }
 
-      // The conversion is a numeric cast of the DB2Type value to DbType, not a lookup by name.
-      return (DbType)odbtype;
+      // Return the DbType the provider maps the parsed type to.
+      DB2Parameter db2Param = new DB2Parameter();
+      db2Param.DB2Type = odbtype;
+      return db2Param.DbType;
     }
 
 		/// <summary>
