@@ -60,10 +60,9 @@ namespace IBM.Data.Tools.Provider.Informix
         internal static string CharType = "CHAR|CHARACTER" + WhiteSpace + "VARYING|CHAR|LVARCHAR|NCHAR|NVARCHAR|VARCHAR";
 
         /// <summary>
-        /// INT8 comes before INT so it is not cut short; SERIAL8 comes after SERIAL, so SERIAL8 can
-        /// match as SERIAL.
+        /// INT8 comes before INT and SERIAL8 before SERIAL, so neither is cut short.
         /// </summary>
-        internal static string NumericType = "DECIMAL|DEC|NUMERIC|MONEY|SMALLINT|INTEGER|INT8|INT|SERIAL|SERIAL8|FLOAT|DOUBLE" + WhiteSpace + "PRECISION|SMALLFLOAT|REAL";
+        internal static string NumericType = "DECIMAL|DEC|NUMERIC|MONEY|SMALLINT|INTEGER|INT8|INT|SERIAL8|SERIAL|FLOAT|DOUBLE" + WhiteSpace + "PRECISION|SMALLFLOAT|REAL";
         internal static string SimpleLargeObjectType = @"(?i)REFERENCES" + WhiteSpace + "BYTE|REFERENCES" + WhiteSpace + "TEXT"; 
         internal static string SmartLargeObjectType = @"BLOB|CLOB";
         internal static string LargeObjectType = SmartLargeObjectType + "|" + SimpleLargeObjectType;
@@ -79,7 +78,7 @@ namespace IBM.Data.Tools.Provider.Informix
         internal static string OptionalPrecisionOrPrecisionScale = @"(?:" + OptionalWhiteSpace + PrecisionField + "|" + PrecisionScaleField + "){0,1}";
 
         // DateTime and Interval Units
-        internal static string TimeUnit = "(?:YEAR|MONTH|DAY|HOUR|MINUTE|FRACTION)";
+        internal static string TimeUnit = "(?:YEAR|MONTH|DAY|HOUR|MINUTE|SECOND|FRACTION)";
         internal static string DateTimeType = @"(?i)(datetime" + WhiteSpace + TimeUnit + WhiteSpace + "TO" + WhiteSpace + TimeUnit + OptionalWhiteSpace + OptionalScaleField + ")";
         internal static string IntervalType = @"(?i)(interval" + WhiteSpace + TimeUnit + OptionalWhiteSpace + OptionalPrecisionField + OptionalWhiteSpace + "TO" + WhiteSpace + TimeUnit + OptionalWhiteSpace + OptionalScaleField + ")";
         internal static string DateTimeIntervalType = @"(?:" + DateTimeType + "|" + IntervalType + @")";

@@ -63,7 +63,7 @@ namespace IBM.Data.Tools.Provider.Informix
 		/// the rest cannot match gives way to a longer one, e.g. "SERIAL8" ends up as SERIAL8
 		/// rather than SERIAL followed by 8.
 		/// </summary>
-		internal static String NumericTypePattern = "DECIMAL|DEC|NUMERIC|MONEY|SMALLINT|INTEGER|INT8|INT|SERIAL|SERIAL8|FLOAT|DOUBLE"+RequiredWhitespace+"PRECISION|SMALLFLOAT|REAL";
+		internal static String NumericTypePattern = "DECIMAL|DEC|NUMERIC|MONEY|SMALLINT|INTEGER|INT8|INT|SERIAL8|SERIAL|FLOAT|DOUBLE"+RequiredWhitespace+"PRECISION|SMALLFLOAT|REAL";
 		internal static String ByteTextTypePattern = "(?i)REFERENCES"+RequiredWhitespace+"BYTE|REFERENCES"+RequiredWhitespace+"TEXT";
 		internal static String BlobClobPattern = "BLOB|CLOB";
 
@@ -84,7 +84,7 @@ namespace IBM.Data.Tools.Provider.Informix
 		internal static String OptionalLengthSpecPattern = "(?:"+OptionalWhitespace+PrecisionSpecPattern+"|"+PrecisionScaleSpecPattern+"){0,1}";
 
 
-		internal static String DateTimeFieldPattern = "(?:YEAR|MONTH|DAY|HOUR|MINUTE|FRACTION)";
+		internal static String DateTimeFieldPattern = "(?:YEAR|MONTH|DAY|HOUR|MINUTE|SECOND|FRACTION)";
 		/// <summary>
 		/// "DATETIME YEAR TO FRACTION(3)" matches with Scale 3; the scale is optional.
 		/// </summary>
