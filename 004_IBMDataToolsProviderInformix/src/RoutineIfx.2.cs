@@ -481,10 +481,9 @@ namespace IBM.Data.Tools.Provider.Informix
                     strParam3.Value = "R";   // R comes since these are the Return values.
 
 
-                    // Both parts of the field pattern are optional, so it can match an empty
-                    // string at position 0 and report no precision even when the column text has
-                    // one.
-                    Regex colReg = new Regex(DbRegularExpression.OptionalPrecisionOrPrecisionScale);
+                    // The single return column text is matched again on its own, as a parameter's
+                    // is, so precision and scale come from this column and not from a bare match.
+                    Regex colReg = new Regex(DbRegularExpression.ReturnColumn);
                     Match colMatch = colReg.Match(groups["ReturnColumn"].Captures[index].Value);
                     GroupCollection colGrp = colMatch.Groups;
 

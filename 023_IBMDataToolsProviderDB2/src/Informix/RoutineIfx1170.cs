@@ -644,7 +644,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 
                     // we separated out precision and scale from this set simply because the optional scale
                     // was being added from the entire string of parameters.
-                    Regex regexScale = new Regex(DbRegularExpression.OptionalPrecisionOrPrecisionScale);
+                    Regex regexScale = new Regex(DbRegularExpression.ReturnColumn);
                     Match precScale = regexScale.Match(routineGroups["ReturnColumn"].Captures[i].Value);
                     GroupCollection precGroups = precScale.Groups;
 
