@@ -124,6 +124,8 @@ namespace IBM.Data.Tools.Provider.Informix
                 DbDataReader reader = cmd.ExecuteReader();
 
                 int rnt = 0;
+                try
+                {
                 while (reader.Read())
                 {
                     rnt++;
@@ -140,8 +142,11 @@ namespace IBM.Data.Tools.Provider.Informix
                         updateCmd.ExecuteNonQuery();
                     }
                 }
-
-                reader.Close();
+                }
+                finally
+                {
+                    reader.Close();
+                }
             }
             catch (Exception ex)
             {

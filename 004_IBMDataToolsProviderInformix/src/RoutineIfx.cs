@@ -137,6 +137,8 @@ namespace IBM.Data.Tools.Provider.Informix
 						"select procid, ret_types from " + routineTableName;
 					DbDataReader colsreader = catcmd.ExecuteReader();
 					int count = 0;
+					try
+					{
 					while (colsreader.Read())
 					{
 						count++;
@@ -153,7 +155,11 @@ namespace IBM.Data.Tools.Provider.Informix
 						retColP.Value = types.Length;
 						updateCmd.ExecuteNonQuery();
 					}
-					colsreader.Close();
+					}
+					finally
+					{
+						colsreader.Close();
+					}
 				}
 				catch (Exception e)
 				{
@@ -454,16 +460,18 @@ namespace IBM.Data.Tools.Provider.Informix
 							as_locator_P.Value = "N";
 						}
 
-						// When the return clause captured any AS aliases, the name is taken by the
-						// column's position; otherwise it is "<expression>".
-						if (groups["ColumnName"].Captures.Count > 0)
+						// A column takes the AS alias captured within its own text; otherwise it
+						// is "<expression>".
+						parmName_P.Value = "<expression>";
+						Capture colCapture = groups["ReturnColumn"].Captures[i];
+						foreach (Capture nameCapture in groups["ColumnName"].Captures)
 						{
-							parmName_P.Value =
-								groups["ColumnName"].Captures[i].Value;
-						}
-						else
-						{
-							parmName_P.Value = "<expression>";
+							if (nameCapture.Index >= colCapture.Index
+								&& nameCapture.Index + nameCapture.Length <= colCapture.Index + colCapture.Length)
+							{
+								parmName_P.Value = nameCapture.Value;
+								break;
+							}
 						}
 
 						direction_P.Value = "R";

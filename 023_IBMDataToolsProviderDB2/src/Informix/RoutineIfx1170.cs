@@ -139,6 +139,8 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                 DbDataReader rd = cmd.ExecuteReader();
                 int i = 0;
 
+                try
+                {
                 while (rd.Read())
                 {
                     string ret_types = "";
@@ -159,8 +161,11 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                         cmdUpdate.ExecuteNonQuery();
                     }
                 }
-
-                rd.Close();
+                }
+                finally
+                {
+                    rd.Close();
+                }
             }
             catch (Exception e)
             {
@@ -630,15 +635,14 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                         parmLocator.Value = "N";
                     }
 
-                    // When the routine names no return column at all, each one is recorded as
-                    // "<expression>".
-                    if (routineGroups["ColumnName"].Captures.Count > 0)
+                    // A column takes the AS alias captured within its own text; otherwise it is
+                    // recorded as "<expression>".
+                    parmParamName.Value = "<expression>";
+                    Capture returnColumn = routineGroups["ReturnColumn"].Captures[i];
+                    foreach (Capture nameCapture in routineGroups["ColumnName"].Captures)
                     {
-                        parmParamName.Value = routineGroups["ColumnName"].Captures[i].Value;
-                    }
-                    else
-                    {
-                        parmParamName.Value = "<expression>";
+                        if (nameCapture.Index >= returnColumn.Index && nameCapture.Index < returnColumn.Index + returnColumn.Length)
+                            parmParamName.Value = nameCapture.Value;
                     }
                     parmDirection.Value = "R";
 
