@@ -5190,6 +5190,7 @@ namespace IBM.Data.Informix
             // The base dictionary is emptied first. The loop then puts every typed field back to
             // its default so that field reads agree with the empty string.
             base.Clear();
+            this.bManSet_Authentication = false;
             if (this._bDoneConstructor)
             {
                 for (int i = 0; i < _validKeywords.Length; ++i)

@@ -3627,6 +3627,7 @@ namespace IBM.Data.DB2
 			if ( bTrace ) DB2Trace.PDEntry(446891559u);			
 
             base.Clear();
+            bManSet_Authentication = false;
 
             // Skipped during construction (see _bDoneConstructor). After construction, every field
             // goes back to its default so the typed properties agree with the now-empty base
