@@ -34,6 +34,7 @@ namespace IBM.Data.Tools.GUI.Designers
         private CompositeControl control;
         private IVsTextView activeTextView;
         private int m_row;
+        private Font m_font;
 
         public string SourceDocument
         {
@@ -68,8 +69,11 @@ namespace IBM.Data.Tools.GUI.Designers
             }
             catch { }
             control.textBox1.Text = schemaName + "." + tableName + "." + xmlcolName;
-            // These handlers are added on every call and never removed, so calling Init twice on
-            // one window attaches each handler twice.
+            // These handlers are removed before being added, so calling Init twice on one window
+            // leaves each handler attached once.
+            control.dB2XSRControl1.btnOK.Click -= new System.EventHandler(control.button2_Click);
+            control.dB2XSRControl1.btnCancel.Click -= new EventHandler(control.btnCancel_Click);
+            control.dB2XSRControl1.btnhelp.Click -= new EventHandler(control.btnhelp_Click);
             control.dB2XSRControl1.btnOK.Click += new System.EventHandler(control.button2_Click);
             control.dB2XSRControl1.btnCancel.Click += new EventHandler(control.btnCancel_Click);
             control.dB2XSRControl1.btnhelp.Click += new EventHandler(control.btnhelp_Click);
@@ -102,6 +106,11 @@ namespace IBM.Data.Tools.GUI.Designers
             {
                 control.dB2XSRControl1.Controls[i].Font = f;
             }
+            if (m_font != null && m_font != f)
+            {
+                m_font.Dispose();
+            }
+            m_font = f;
             control.dB2XSRControl1.c1FlexGrid1.ShowCursor = true;
             // With one column or fewer the schema list has not been bound to real columns, so two
             // caption columns are added; otherwise the bound columns are tidied up below.
