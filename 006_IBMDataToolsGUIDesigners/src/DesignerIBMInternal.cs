@@ -164,6 +164,8 @@ namespace IBM.Data.Tools.GUI.Designers
                 if (value == null)
                 {
                     value = DefaultView;
+                    if (value == null)
+                        return;
                 }
                 // if there is mismatch between the view to be activated and the design we switch the tabs
                 if (IBMVSDesignerManager.CurrentActiveDesigner == value.ParentDesigner)
@@ -250,6 +252,8 @@ namespace IBM.Data.Tools.GUI.Designers
             arl = GetDesignerToolBarItems();
             if (arl != null)
             {
+                if (m_listOfToolBarItems == null)
+                    m_listOfToolBarItems = new ArrayList();
                 foreach (IBMVSDesignerToolBarItem toolBarItem in arl)
                 {
                     m_listOfToolBarItems.Add(toolBarItem);
