@@ -1910,7 +1910,7 @@ namespace IBM.Data.Tools.GUI.Designers
 										// Only connectionStrings entries whose providerName is
 										// IBM.Data.DB2 are matched. The appSettings key has to
 										// equal the connection-string name, ignoring case.
-										if(xn.Attributes["key"] != null && xn.Attributes["key"].Value.ToString().ToUpperInvariant().Equals(connStringNameArr[j].ToUpperInvariant()) && providerNameArr[j].ToUpperInvariant().Equals("IBM.Data.DB2".ToUpperInvariant()))
+										if(xn.Attributes != null && xn.Attributes["key"] != null && xn.Attributes["key"].Value.ToString().ToUpperInvariant().Equals(connStringNameArr[j].ToUpperInvariant()) && providerNameArr[j] != null && providerNameArr[j].ToUpperInvariant().Equals("IBM.Data.DB2".ToUpperInvariant()))
 										{
 											#region set dlg value
 											DataRow r = retTabConns.NewRow();
@@ -1998,9 +1998,8 @@ namespace IBM.Data.Tools.GUI.Designers
 											else
 											{
 												// The default collection is the connection name up
-												// to '@'. A name without '@' makes IndexOf return
-												// -1, and Substring then throws.
-												r[CNLS.loadString("PROFILER8")] = conStrName.Substring(0, conStrName.IndexOf("@"));
+												// to '@'. A name without '@' is used whole.
+												r[CNLS.loadString("PROFILER8")] = conStrName.IndexOf("@") > -1 ? conStrName.Substring(0, conStrName.IndexOf("@")) : conStrName;
 											}
 
 											retTabConns.Rows.Add(r);
@@ -2085,10 +2084,12 @@ namespace IBM.Data.Tools.GUI.Designers
 				tmpstrall += "<Setting Name=\"" + cName + "\" Type=\"(Connection string)\" Scope=\"Application\">\n";
 				tmpstrall += "<DesignTimeValue Profile=\"(Default)\">";
 				// The DesignTimeValue content is itself XML, so it is written with &lt; and &gt;
-				// escaping. connStr is inserted as it is, without escaping.
+				// escaping. connStr is escaped once for Value and twice inside DesignTimeValue.
+				string xmlConnStr = System.Security.SecurityElement.Escape(connStr);
+				string dtConnStr = System.Security.SecurityElement.Escape(xmlConnStr);
 				tmpstrall += "&lt;?xml version=\"1.0\" encoding=\"utf-16\"?&gt;\n&lt;SerializableConnectionString xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"&gt;\n";
-				tmpstrall += "&lt;ConnectionString&gt;" + connStr + "&lt;/ConnectionString&gt;\n&lt;ProviderName&gt;IBM.Data.DB2&lt;/ProviderName&gt;\n&lt;/SerializableConnectionString&gt;</DesignTimeValue>\n";
-				tmpstrall += "<Value Profile=\"(Default)\">" + connStr + "</Value>\n";
+				tmpstrall += "&lt;ConnectionString&gt;" + dtConnStr + "&lt;/ConnectionString&gt;\n&lt;ProviderName&gt;IBM.Data.DB2&lt;/ProviderName&gt;\n&lt;/SerializableConnectionString&gt;</DesignTimeValue>\n";
+				tmpstrall += "<Value Profile=\"(Default)\">" + xmlConnStr + "</Value>\n";
 				tmpstrall += "</Setting>\n";
 				tmpstrall += "</Settings>";
 				// There are three layouts. An empty "<Settings />" or "<Settings/>" element is
@@ -2104,16 +2105,15 @@ namespace IBM.Data.Tools.GUI.Designers
 						tmpstrall = "<Setting Name=\"" + cName + "\" Type=\"(Connection string)\" Scope=\"Application\">\n";
 						tmpstrall += "<DesignTimeValue Profile=\"(Default)\">";
 						tmpstrall += "&lt;?xml version=\"1.0\" encoding=\"utf-16\"?&gt;\n&lt;SerializableConnectionString xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"&gt;\n";
-						tmpstrall += "&lt;ConnectionString&gt;" + connStr + "&lt;/ConnectionString&gt;\n&lt;ProviderName&gt;IBM.Data.DB2&lt;/ProviderName&gt;\n&lt;/SerializableConnectionString&gt;</DesignTimeValue>\n";
-						tmpstrall += "<Value Profile=\"(Default)\">" + connStr + "</Value>\n";
+						tmpstrall += "&lt;ConnectionString&gt;" + dtConnStr + "&lt;/ConnectionString&gt;\n&lt;ProviderName&gt;IBM.Data.DB2&lt;/ProviderName&gt;\n&lt;/SerializableConnectionString&gt;</DesignTimeValue>\n";
+						tmpstrall += "<Value Profile=\"(Default)\">" + xmlConnStr + "</Value>\n";
 						tmpstrall += "</Setting>\n";
 						sl = sl.Insert(idx,tmpstrall);
 					}
 					else
 					{
-						// This branch handles "<Settings/>", but it replaces "</Settings>", which
-						// such a file does not contain.
-						sl = sl.Replace(@"</Settings>",tmpstrall);
+						// This branch handles "<Settings/>" and replaces it with a full element.
+						sl = sl.Replace(@"<Settings/>",tmpstrall);
 					}
 				}
 				else
@@ -2327,15 +2327,15 @@ namespace IBM.Data.Tools.GUI.Designers
 						int i = 0;
 						foreach (XmlNode xn in n)
 						{
-							if(xn.Attributes["name"] != null)
+							if(xn.Attributes != null && xn.Attributes["name"] != null)
 							{
 								connStringNameArr[i] = xn.Attributes["name"].Value;
 							}
-							if(xn.Attributes["connectionString"] != null)
+							if(xn.Attributes != null && xn.Attributes["connectionString"] != null)
 							{
 								connStringArr[i] = xn.Attributes["connectionString"].Value;
 							}
-							if(xn.Attributes["providerName"] != null)
+							if(xn.Attributes != null && xn.Attributes["providerName"] != null)
 							{
 								providerNameArr[i] = xn.Attributes["providerName"].Value;
 							}
@@ -2406,10 +2406,10 @@ namespace IBM.Data.Tools.GUI.Designers
 				if(arrVartRootPkgName.ToUpperInvariant().Equals(execModeStatic.ToUpperInvariant()))
 				{
 					n.Attributes.GetNamedItem("value").InnerText = n.Attributes.GetNamedItem("value").InnerText.Remove(stIndex,endIndex-stIndex);
+					return;
 				}
-				// 12 is the length of "rootPkgName=". The bounds from before the optional removal
-				// on the line above are reused, so after that removal they no longer point at the
-				// value.
+				// 12 is the length of "rootPkgName=". The method returns after the optional
+				// removal above, so the bounds here still point at the value.
 				stIndex+=12;
 				if(endIndex == -1)
 				{
@@ -2444,9 +2444,10 @@ namespace IBM.Data.Tools.GUI.Designers
 				if(arrVarcollection.ToUpperInvariant().Equals(execModeStatic.ToUpperInvariant()))
 				{
 					n.Attributes.GetNamedItem("value").InnerText = n.Attributes.GetNamedItem("value").InnerText.Remove(stIndex,endIndex-stIndex);
+					return;
 				}
-				// 11 is the length of "collection=". As in updateRootPkgName, the bounds are not
-				// recomputed after the optional removal.
+				// 11 is the length of "collection=". As in updateRootPkgName, the method returns
+				// after the optional removal.
 				stIndex+=11;
 				if(!n.Attributes.GetNamedItem("value").InnerText.Substring(stIndex,endIndex-stIndex).ToUpperInvariant().Equals(arrVarcollection.ToUpperInvariant()))
 				{
@@ -2629,15 +2630,38 @@ namespace IBM.Data.Tools.GUI.Designers
 		}
 		private void removeAttributesForExecModeStaticOff(XmlNode n, int stIndex, int endIndex)
 		{
-			// endIndex+1 also removes the trailing ';'. The collection and rootPkgName removals
-			// that follow both assume their key is present, and the collection removal also
-			// assumes a ';' comes after it.
-			n.Attributes.GetNamedItem("value").InnerText = n.Attributes.GetNamedItem("value").InnerText.Remove(stIndex,endIndex+1-stIndex);
+			// A pair is removed with one separator: the ';' after it, or the one before it when
+			// the pair ends the string. The rootPkgName removal that follows assumes its key is
+			// present.
+			if(endIndex < n.Attributes.GetNamedItem("value").InnerText.Length)
+			{
+				endIndex=endIndex+1;
+			}
+			else if(stIndex > 0)
+			{
+				stIndex--;
+			}
+			n.Attributes.GetNamedItem("value").InnerText = n.Attributes.GetNamedItem("value").InnerText.Remove(stIndex,endIndex-stIndex);
 			stIndex = 0;
 			stIndex = n.Attributes.GetNamedItem("value").InnerText.IndexOf("collection=");
-			endIndex = 0;
-			endIndex = n.Attributes.GetNamedItem("value").InnerText.IndexOf(";",stIndex);
-			n.Attributes.GetNamedItem("value").InnerText = n.Attributes.GetNamedItem("value").InnerText.Remove(stIndex,endIndex+1-stIndex);
+			if(stIndex != -1)
+			{
+				endIndex = 0;
+				endIndex = n.Attributes.GetNamedItem("value").InnerText.IndexOf(";",stIndex);
+				if(endIndex == -1)
+				{
+					endIndex = n.Attributes.GetNamedItem("value").InnerText.Length;
+					if(stIndex > 0)
+					{
+						stIndex--;
+					}
+				}
+				else
+				{
+					endIndex=endIndex+1;
+				}
+				n.Attributes.GetNamedItem("value").InnerText = n.Attributes.GetNamedItem("value").InnerText.Remove(stIndex,endIndex-stIndex);
+			}
 			stIndex = 0;
 			stIndex = n.Attributes.GetNamedItem("value").InnerText.IndexOf("rootPkgName=");
 			endIndex = 0;
