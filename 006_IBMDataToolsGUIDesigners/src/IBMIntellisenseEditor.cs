@@ -395,6 +395,8 @@ namespace IBM.Data.Tools.GUI.Designers
             }
             set
             {
+                if (m_sqlValidateButton != null)
+                    m_sqlValidateButton.Click -= new System.EventHandler(this.sqlValidateButton_Click);
                 m_sqlValidateButton = value;
                 if (value == null)
                     return;
@@ -408,8 +410,7 @@ namespace IBM.Data.Tools.GUI.Designers
 
 
                 // The button is enabled only when there is non-blank text to check. Its Click
-                // handler is added each time this is set, so assigning the same button twice runs
-                // the check twice.
+                // handler is taken off any earlier button before it is added to this one.
                 if (this.Text == null || this.Text.Trim().Length == 0)
                 {
                     m_sqlValidateButton.Enabled = false;
@@ -543,9 +544,8 @@ namespace IBM.Data.Tools.GUI.Designers
             this.saveToFileMenuItem.Click += new System.EventHandler(saveToFileClick);
 
 
-            // The separator item is one instance placed several times in the list. A Windows Forms
-            // MenuItem can have only one parent, so the separator shows at only one of those
-            // places.
+            // Each separator in the list is its own item, since a Windows Forms MenuItem can have
+            // only one parent.
             if (this.ShowQueryBuilder == true)
             {
                 contextQueryBuilderMenuItem = new MenuItem();
@@ -564,12 +564,12 @@ namespace IBM.Data.Tools.GUI.Designers
                             this.contextCutMenuItem,
                             this.contextCopyMenuItem,
                             this.contextPasteMenuItem,
-                            this.contextBarMenuItem,
+                            new System.Windows.Forms.MenuItem("-"),
                             this.loadFromFileMenuItem,
                             this.saveToFileMenuItem,
-                            this.contextBarMenuItem,
+                            new System.Windows.Forms.MenuItem("-"),
                             this.contextValidateSQLMenuItem,
-                            this.contextBarMenuItem,
+                            new System.Windows.Forms.MenuItem("-"),
                             this.contextQueryBuilderMenuItem});
             }
             else
@@ -581,7 +581,7 @@ namespace IBM.Data.Tools.GUI.Designers
                             this.contextCutMenuItem,
                             this.contextCopyMenuItem,
                             this.contextPasteMenuItem,
-                            this.contextBarMenuItem,
+                            new System.Windows.Forms.MenuItem("-"),
                             this.loadFromFileMenuItem,
                             this.saveToFileMenuItem});
 
@@ -776,14 +776,13 @@ namespace IBM.Data.Tools.GUI.Designers
             // block typing; every change to the editor's prompt goes back to the UI thread through
             // Invoke.
             if (e.Trigger.Key.Equals("MemberListTrigger"))
-                new Thread(new ThreadStart(ShowMemberList)).Start();
+                new Thread(new ThreadStart(ShowMemberListSafe)).Start();
         }
 
 
         private void ShowMemberList()
         {
-            int offset;
-            string identifier = this.GetTheSQLIdentifier(out offset);
+            string identifier = (string)this.Invoke(new StringOperation(GetMemberListIdentifier));
 
             if (identifier == null)
                 return;
@@ -957,6 +956,24 @@ namespace IBM.Data.Tools.GUI.Designers
             }
         }
 
+        private string GetMemberListIdentifier()
+        {
+            int offset;
+            return this.GetTheSQLIdentifier(out offset);
+        }
+
+        private void ShowMemberListSafe()
+        {
+            try
+            {
+                ShowMemberList();
+            }
+            catch (System.Exception e)
+            {
+                VSTrace.WriteLine(e.ToString());
+            }
+        }
+
         private void ClearMemberList()
         {
             IntelliPromptMemberList memberList = null;
@@ -1001,8 +1018,10 @@ namespace IBM.Data.Tools.GUI.Designers
                 this.m_ignoreEvent = false;
 
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                this.m_ignoreEvent = false;
+                VSTrace.WriteLine(ex.ToString());
             }            
 
         }
@@ -1055,7 +1074,8 @@ namespace IBM.Data.Tools.GUI.Designers
             this.Invoke(new VoidOperation(ClearInfoTip));
             // The tip is requested when '(' is pressed, so the identifier scan starts one
             // character further right to make up for it.
-            string identifier = this.GetTheSQLIdentifier(out m_offset, 1);
+            int offset;
+            string identifier = this.GetTheSQLIdentifier(out offset, 1);
 
             if (identifier == null)
                 return;
@@ -1073,9 +1093,8 @@ namespace IBM.Data.Tools.GUI.Designers
 
             lock (this)
             {
-                // Moves the saved offset back by the length of the name, toward where the name
-                // starts, as the anchor for the tip.
-                this.m_offset -= identifier.Length;
+                // The scan already returns where the name starts, which is the anchor for the tip.
+                this.m_offset = offset;
             }
 
             ArrayList functions = this.IBMSQLAnalyzer.FunctionFinder(identifier);
@@ -1092,7 +1111,6 @@ namespace IBM.Data.Tools.GUI.Designers
 
             IBMSPObject function;
             string paramDecl = "";
-            int calcOffset = 0;
 
             for (int i = 0; i < functions.Count; i++)
             {
@@ -1107,14 +1125,11 @@ namespace IBM.Data.Tools.GUI.Designers
                 }
 
                 this.Invoke(new OneParamOperation<string>(AddInfoTipString), new object[] { paramDecl });
-                if (paramDecl.Length > calcOffset)
-                    calcOffset = paramDecl.Length;
             }
             lock (this)
             {
-                // The anchor is moved back again by the length of the longest tip string, markup
-                // included; for example, a 40-character tip moves it back 40 characters.
-                this.m_offset -= calcOffset;
+                // The anchor is set again to the name start just before the tip is shown.
+                this.m_offset = offset;
             }
             this.Invoke(new VoidOperation(ShowInfoTip));
         }
@@ -1177,6 +1192,7 @@ namespace IBM.Data.Tools.GUI.Designers
 
         private delegate void VoidOperation();
         private delegate void OneParamOperation<T>(T foo);
+        private delegate string StringOperation();
 
         private void db2IntellisenseEditorWidget_IntelliPromptMemberListSelectedItemChanged(object sender, EventArgs e)
         {
