@@ -203,9 +203,9 @@ namespace IBM.Data.Tools.GUI.Designers
                                 }
                             }
                             // Starts at index 1 because Office command bar control collections are
-                            // 1-based, but the upper bound is exclusive, so the last control is
-                            // never checked.
-                            for (int i = 1; i < cmdBars["Standard"].Controls.Count; i++)
+                            // 1-based, and the upper bound is inclusive, so the last control is
+                            // checked too.
+                            for (int i = 1; i <= cmdBars["Standard"].Controls.Count; i++)
                             {
                                 if (cmdBars["Standard"].Controls[i].Caption.Equals(IBM.Data.Tools.Utilities.Common.CNLS.loadString("IDE_SAVE_BAR")))
                                 {
