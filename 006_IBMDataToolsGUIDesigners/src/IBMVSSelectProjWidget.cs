@@ -617,6 +617,7 @@ namespace IBM.Data.Tools.GUI.Designers
             // writes the path into whichever box belongs to the checked radio button and ignores
             // it under NO_PROJECT.
             SetDB2ProjectName(IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(projectSelectionNode, "USERSELECTION_FILE"));
+            IBMVSSelectProjWidget.UserSelection savedSelection = this.UserProjectSelection;
             string sTemp = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(projectSelectionNode, "EXECUTE_SCRIPT_CHECKBOX");
             // A missing EXECUTE_SCRIPT_CHECKBOX node reads as checked, so only a value other than
             // "true" in any letter case turns the option off.
@@ -628,6 +629,8 @@ namespace IBM.Data.Tools.GUI.Designers
             {
                 this.executeScriptCheckBox.Checked = false;
             }
+            // The check box handler may change the radio buttons, so the saved choice is applied again.
+            this.UserProjectSelection = savedSelection;
         }
         public override void ToXML() 
         {
@@ -870,12 +873,14 @@ namespace IBM.Data.Tools.GUI.Designers
         }
         public string SaveAFileDlg(string filter, string title,IWin32Window ctrl)
         {
-            SaveFileDialog saveFileDialog = new SaveFileDialog();
-            saveFileDialog.Filter = filter;
-            saveFileDialog.Title = title;
-            saveFileDialog.OverwritePrompt = false;
-            saveFileDialog.ShowDialog(ctrl);
-            return saveFileDialog.FileName;
+            using (SaveFileDialog saveFileDialog = new SaveFileDialog())
+            {
+                saveFileDialog.Filter = filter;
+                saveFileDialog.Title = title;
+                saveFileDialog.OverwritePrompt = false;
+                saveFileDialog.ShowDialog(ctrl);
+                return saveFileDialog.FileName;
+            }
         }
         #endregion
         
