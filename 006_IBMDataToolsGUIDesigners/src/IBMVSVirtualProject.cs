@@ -34,6 +34,8 @@ namespace IBM.Data.Tools.GUI.Designers
         /// </summary>
         Dictionary<uint, IBMVSDesigner>.Enumerator
 											m_designers_position;
+        uint                                m_designers_version;
+        uint                                m_designers_position_version;
 
         public IBMVSVirtualProject()
         { }
@@ -65,6 +67,7 @@ namespace IBM.Data.Tools.GUI.Designers
 				{
 					itemid = m_nextItemID++;
 					m_designers.Add(itemid, designer);
+					m_designers_version++;
                     // Removal is tied to the designer's close event, so the hierarchy lists only
                     // open designers without callers having to remove them.
                     designer.OnCloseHandler += designer_OnCloseHandler;
@@ -94,6 +97,7 @@ namespace IBM.Data.Tools.GUI.Designers
 					if (entry.Value == designer)
 					{
 						m_designers.Remove(entry.Key);
+						m_designers_version++;
 						rc = VSConstants.S_OK;
 						break;
 					}
@@ -331,6 +335,7 @@ namespace IBM.Data.Tools.GUI.Designers
 					if (itemId == VSConstants.VSITEMID_ROOT)
 					{
 						m_designers_position = m_designers.GetEnumerator();
+						m_designers_position_version = m_designers_version;
 						if (m_designers_position.MoveNext())
 						{
 							propVal = m_designers_position.Current.Key;
@@ -542,7 +547,7 @@ namespace IBM.Data.Tools.GUI.Designers
 
 		#region IVsPersistHierarchyItem Members
 		/// <summary>
-		/// Takes ownership of the punkDocData reference and releases it after the dirty check. The
+		/// Does not take ownership of the punkDocData reference; the caller keeps it. The
 		/// pointer must not be null.
 		/// </summary>
 		public int IsItemDirty(uint itemid, IntPtr punkDocData, out int pfDirty)
@@ -554,12 +559,11 @@ namespace IBM.Data.Tools.GUI.Designers
 
 			persistDocData = (IVsPersistDocData)Marshal.GetObjectForIUnknown(punkDocData);
 			rc = persistDocData.IsDocDataDirty(out pfDirty);
-			Marshal.Release(punkDocData);
 			return rc;
 		}
 
 		/// <summary>
-		/// Like IsItemDirty, this consumes one reference on punkDocData. Any new moniker produced
+		/// Like IsItemDirty, this leaves the caller's reference on punkDocData. Any new moniker produced
 		/// by a Save As is discarded, so the designer's moniker does not change here.
 		/// </summary>
 		public int SaveItem(VSSAVEFLAGS dwSave, 
@@ -576,14 +580,14 @@ namespace IBM.Data.Tools.GUI.Designers
 			persistDocData = (IVsPersistDocData)Marshal.GetObjectForIUnknown(punkDocData);
 			pbstrMkDocumentNew = null;
 			rc = persistDocData.SaveDocData(dwSave, out pbstrMkDocumentNew, out pfCanceled);
-			Marshal.Release(punkDocData);
 			return rc;
 		}
 		#endregion
 
 		/// <summary>
 		/// Moves m_designers_position onto itemid and returns whether it got there. The fast path
-		/// keeps the cursor when it already sits on itemid. Otherwise the cursor restarts from the
+		/// keeps the cursor when it already sits on itemid and the dictionary has not changed since
+		/// the cursor was created. Otherwise the cursor restarts from the
 		/// beginning and scans, and if the item is not found it is left past the end.
 		/// </summary>
 		private bool SeekToItem(uint itemid)
@@ -594,9 +598,10 @@ namespace IBM.Data.Tools.GUI.Designers
 			{
 				bool	keepgoing = true;
 
-				if (m_designers_position.Current.Key != itemid)
+				if (m_designers_position.Current.Key != itemid || m_designers_position_version != m_designers_version)
 				{
 					m_designers_position = m_designers.GetEnumerator();
+					m_designers_position_version = m_designers_version;
 					keepgoing = m_designers_position.MoveNext();
 					while(keepgoing)
 					{
