@@ -100,14 +100,15 @@ namespace IBM.Data.Tools.GUI.Designers
         public void AssignTheHotKey(String NLSMessageID, System.Windows.Forms.Control ctl, String NLSToolTip)
         {
             int index = NLSMessageID.IndexOf("&");
-            if (index == -1)
-                return;
-            String hotKeySrc = NLSMessageID.Substring(index + 1, 1);
-            String hotKey = hotKeySrc.ToUpperInvariant().Trim();
-            if (!this.HotKeyList.Contains(hotKey))
+            if (index != -1)
             {
-                this.HotKeyList.Add(hotKey, ctl);
-            } //end if not exists
+                String hotKeySrc = NLSMessageID.Substring(index + 1, 1);
+                String hotKey = hotKeySrc.ToUpperInvariant().Trim();
+                if (!this.HotKeyList.Contains(hotKey))
+                {
+                    this.HotKeyList.Add(hotKey, ctl);
+                } //end if not exists
+            }
 
             // The tooltip is set even when the text has no hotkey. Passing null for NLSToolTip
             // throws.
@@ -119,7 +120,7 @@ namespace IBM.Data.Tools.GUI.Designers
         public virtual void Initialize(String topLevelRootXmlTagName, String dataConnectionXML, String managerID)
         {
             _initialize(topLevelRootXmlTagName, dataConnectionXML, managerID);
-            PostInitialize();
+            __postInitialize(this);
         }
 
         private void _initialize(String topLevelRootXmlTagName, String dataConnectionXML, String managerID)
