@@ -319,7 +319,13 @@ namespace RenbeVio.XML
                         FileInfo finfo = new FileInfo(this.generatedClass);
                         // The test code is appended to the class file before it is copied, so the
                         // project receives the class together with the test.
-                        this.addTestClass();
+                        try
+                        {
+                            this.addTestClass();
+                        }
+                        catch
+                        {
+                        }
 
                         try
                         {
@@ -420,8 +426,8 @@ namespace RenbeVio.XML
             compilerParams.ReferencedAssemblies.Add("System.Xml.dll");
 
             // CompiledAssembly is read without checking results.Errors. If the generated file does
-            // not compile, an exception surfaces from this method, which addToProject's second
-            // branch catches but its first branch does not.
+            // not compile, an exception surfaces from this method, which both branches of
+            // addToProject catch.
             System.CodeDom.Compiler.CompilerResults results =
                 pro.CompileAssemblyFromFile(compilerParams, new string[] { generatedClass });
 
@@ -449,7 +455,7 @@ namespace RenbeVio.XML
                 string mfr = mf.ReturnType.ToString();
                 // Type names of array return types end in "[]". Removing it gives the element type
                 // name that is passed to GetType. For example, "Ns.Item[]" becomes "Ns.Item".
-                if (mfr.IndexOf("[]") > -1)
+                if (mfr.IndexOf("[]") > -1 && ab.GetType(mfr.Replace("[]", "")) != null)
                 {
                     tname = mfr.Replace("[]", "");
                     p1 = mf.Name.Replace("Field","");
@@ -1288,6 +1294,10 @@ namespace RenbeVio.XML
                 this.UserSelection.userXmlSchemaSchema = this.cmbXSROwner.Tag.ToString();
                 this.UserSelection.userXmlSchemaName = this.cmbXSRName.Text;
                 getXMLFromXSR(this.cmbXSROwner.Text, this.cmbXSRName.Text);
+                if (this.selectedXmlSchemaFile.Length == 0)
+                {
+                    return;
+                }
 
             }
             if (this.rbtnUseDocInCol.Checked)
@@ -1303,6 +1313,11 @@ namespace RenbeVio.XML
                     this.btnFileSelect_Click(this, new System.EventArgs());
                 }
                 UserSelection.fileName = this.txtFileName.Text;
+                if (UserSelection.fileName != selectedXmlFile && UserSelection.fileName != selectedXmlSchemaFile)
+                {
+                    selectedXmlSchemaFile = "";
+                    TestFile(UserSelection.fileName.EndsWith(".xsd", StringComparison.OrdinalIgnoreCase) ? 2 : 1, UserSelection.fileName);
+                }
             }
             this.runXsdTool();
             this.Close();
@@ -1475,8 +1490,8 @@ namespace RenbeVio.XML
 
         }
          /// <summary>
-         /// Used after adding a connection. It lists DB2 connections only and selects the first,
-         /// with the catch covering an empty list.
+         /// Used after adding a connection. It lists DB2 and Informix connections and selects and
+         /// opens the first, with the catch covering an empty list.
          /// </summary>
          private void RefreshConnectionList()
         {
@@ -1484,7 +1499,7 @@ namespace RenbeVio.XML
             cmbConn.Items.Clear();
             DataExplorerConnectionManager connMgr = IBMDesFMPkg.Instance.GetService<DataExplorerConnectionManager>();
             DataProviderManager localManager = IBMDesFMPkg.Instance.GetService<DataProviderManager>();
-            string providerSQLId = "IBM.Data.DB2";
+            string[] providerSQLId = new string[] { "IBM.Data.DB2", "IBM.Data.Informix" };
             List<string> listOfConnNames = null;
             if (MVSDataHelpers.GetAllConnectionNames(connMgr, localManager, providerSQLId, out listOfConnNames))
             {
@@ -1498,6 +1513,7 @@ namespace RenbeVio.XML
             try
             {
                 cmbConn.SelectedIndex =0;
+                comboBox1_SelectionChangeCommitted(cmbConn, EventArgs.Empty);
             }
             catch
             { }
@@ -1536,15 +1552,17 @@ namespace RenbeVio.XML
                     {
                         MVSDataHelpers.ConnectionStringFromConnectionName(dataconnFactory, connMgr, this.cmbConn.SelectedItem.ToString(), out csStr);
                     }
-                    catch { }
+                    catch { throw; }
                      
                 }
                 VSProviderFactory provFactory = new VSProviderFactory();
                  vsConn = provFactory.CreateConnection(csStr, DB2ConnectionConstants.DB2_PROVIDER_CLASS); 
                 
             }
-            catch
+            catch (Exception ex)
             {
+                vsConn = null;
+                MessageBox.Show(ex.Message, "Error");
             }
             if (vsConn == null)
             {
@@ -1771,12 +1789,14 @@ namespace RenbeVio.XML
         /// <summary>
         /// Loads the first component of the registered schema, saves it as &lt;name&gt;.xsd in the
         /// temp folder, and then generates a sample XML document from it. Any failure, including no
-        /// rows or a null cell, leaves both selected files unchanged.
+        /// rows or a null cell, leaves both selected files empty.
         /// </summary>
         private void getXMLFromXSR(string objectschema, string objectname)
         {
             try
             {
+                this.selectedXmlSchemaFile = "";
+                this.selectedXmlFile = "";
                 Byte[] info = new byte[0];
                 DataTable ds = this.getXSRDataTable(objectschema, objectname);
 
@@ -1785,8 +1805,8 @@ namespace RenbeVio.XML
                 string newSchemaFile = XSDDIR2 + this.cmbXSRName.Text + ".xsd";
 
                 string xmlheader = "<?xml version=\"1.0\" encoding=\"UTF-8\" ?>";
-                System.Text.ASCIIEncoding ascii = new System.Text.ASCIIEncoding();
-                // The component bytes are decoded as ASCII, so bytes above 127 are replaced. Text
+                System.Text.Encoding ascii = new System.Text.UTF8Encoding();
+                // The component bytes are decoded as UTF-8. Text
                 // before the first "<?" is cut off, so that LoadXml starts at the declaration.
                 string s = ascii.GetString(info);
                 if (s.Trim().Length == 0)
@@ -1816,8 +1836,9 @@ namespace RenbeVio.XML
 
 
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, CNLS.loadString("DATA_VIEW_ERROR"));
             }
         }
         static void ValidationCallBack(object sender, ValidationEventArgs args)
@@ -1836,9 +1857,12 @@ namespace RenbeVio.XML
             try
             {
                 ArrayList rootElements = new ArrayList();
-                XmlTextReader reader = new XmlTextReader(xsdFile);
-                reader.XmlResolver = null;
-                XmlSchema schema = XmlSchema.Read(reader, new ValidationEventHandler(ValidationCallBack));
+                XmlSchema schema;
+                using (XmlTextReader reader = new XmlTextReader(xsdFile))
+                {
+                    reader.XmlResolver = null;
+                    schema = XmlSchema.Read(reader, new ValidationEventHandler(ValidationCallBack));
+                }
                 XmlQualifiedName rootElem = null;
                 System.Xml.Serialization.XmlSchemaImporter improter = new System.Xml.Serialization.XmlSchemaImporter(
                     new System.Xml.Serialization.XmlSchemas()
@@ -1912,9 +1936,12 @@ namespace RenbeVio.XML
             {
 
                 ArrayList rootElements = new ArrayList();
-                XmlTextReader reader = new XmlTextReader(_xmlSchemaFileName);
-                reader.XmlResolver = null;
-                XmlSchema schema = XmlSchema.Read(reader, new ValidationEventHandler(ValidationCallBack));
+                XmlSchema schema;
+                using (XmlTextReader reader = new XmlTextReader(_xmlSchemaFileName))
+                {
+                    reader.XmlResolver = null;
+                    schema = XmlSchema.Read(reader, new ValidationEventHandler(ValidationCallBack));
+                }
                 XmlQualifiedName rootElem = null;
               
                 System.Xml.Serialization.XmlSchemaImporter improter = new System.Xml.Serialization.XmlSchemaImporter(
