@@ -203,7 +203,7 @@ namespace IBM.Data.Tools.GUI.Designers
 
         Rectangle newRect = e.Bounds;
         Rectangle rect = new Rectangle(newRect.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height);
-        e.Graphics.FillRectangle(new SolidBrush(Color.White), rect);
+        e.Graphics.FillRectangle(Brushes.White, rect);
         MenuItem m = (MenuItem)sender;
         m.ShowShortcut = true;
         StringFormat sf = new StringFormat();
@@ -212,18 +212,21 @@ namespace IBM.Data.Tools.GUI.Designers
         Rectangle r = rect;
         // The 5-pixel inset keeps right-aligned text off the border drawn around the item.
         r.Width -= 5;
-        e.Graphics.DrawString((s1), new Font("Microsoft Sans Serif", (float)8), new SolidBrush(Color.Black), r, sf);
+        using (Font font = new Font("Microsoft Sans Serif", (float)8))
+            e.Graphics.DrawString((s1), font, Brushes.Black, r, sf);
 
-        e.Graphics.DrawRectangle(new Pen(new SolidBrush(Color.Black)), rect);
+        e.Graphics.DrawRectangle(Pens.Black, rect);
         // The highlight is drawn only when the state is exactly Selected plus NoAccelerator. A
         // selected item that carries any other state flag keeps the white background.
         if (e.State == (DrawItemState.Selected | DrawItemState.NoAccelerator))
         {
-            e.Graphics.FillRectangle(new SolidBrush(Color.LightGray), rect);
-            e.Graphics.DrawString((s1), new Font("Veranda", (float)8, FontStyle.Regular), new SolidBrush(Color.Black), r, sf);
-            e.Graphics.DrawRectangle(new Pen(new SolidBrush(Color.Black)), rect);
+            e.Graphics.FillRectangle(Brushes.LightGray, rect);
+            using (Font selFont = new Font("Veranda", (float)8, FontStyle.Regular))
+                e.Graphics.DrawString((s1), selFont, Brushes.Black, r, sf);
+            e.Graphics.DrawRectangle(Pens.Black, rect);
             e.DrawFocusRectangle();
         }
+        sf.Dispose();
         SizeF fSize = useImage.PhysicalDimension;
         // The image is centred vertically: for bounds from 100 to 125 and a 16-pixel image, it is
         // drawn at y = 112.5 - 8 = 104.5.
@@ -352,7 +355,9 @@ namespace IBM.Data.Tools.GUI.Designers
     {
         IBMVSScriptDesigner designer = ParentDesigner as IBMVSScriptDesigner;
         // The edited header text is stored before regeneration so that the new script includes it.
-        // The designer is assumed to be a script designer here, with no null check.
+        // For any other parent designer the edit does nothing.
+        if (designer == null)
+            return;
         designer.ScriptHeaderText = text;
         string sqlText = "";
         try
@@ -389,6 +394,8 @@ namespace IBM.Data.Tools.GUI.Designers
     {
         IBMVSScriptDesigner designer = ParentDesigner as IBMVSScriptDesigner;
         // This mirrors the header handler, but stores the trailer text before regenerating.
+        if (designer == null)
+            return;
         designer.ScriptTrailerText = text;
         string sqlText = "";
         try
