@@ -62,12 +62,14 @@ namespace IBM.Data.Tools.Provider.DB2
         public override string ConvertToString(DbParameter dbParam)
         {
             DB2Parameter DB2Param = dbParam as DB2Parameter;
-            // Null and DBNull values both map to null. Any other value is cast to byte[] and
-            // decoded as UTF-8, so a value that is not a byte array makes the cast throw.
+            // Null and DBNull values both map to null, and a string is returned as is. Any other
+            // value is cast to byte[] and decoded as UTF-8, so it must be a byte array.
             if (DB2Param.Value == null)
                 return null;
             if (DB2Param.Value.Equals(DBNull.Value))
                 return null;
+            else if (DB2Param.Value is string)
+                return (string)DB2Param.Value;
             else
                 return Encoding.UTF8.GetString((byte[])DB2Param.Value);
         }

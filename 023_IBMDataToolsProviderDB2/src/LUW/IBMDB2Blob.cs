@@ -49,12 +49,16 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 
 			public override string ConvertToString(System.Data.Common.DbParameter dbParam)
 			{
-				// Null or DBNull values give null; otherwise the value is assumed to be the byte
-				// array made by ConvertValue.
+				// Null or DBNull values give null, and a string is returned as is; otherwise the
+				// value is assumed to be the byte array made by ConvertValue.
 				DB2Parameter param = dbParam as DB2Parameter;
 				if(param.Value == null || param.Value.Equals(DBNull.Value))
 				{
 					return null;
+				}
+				if(param.Value is string)
+				{
+					return (string)param.Value;
 				}
 
 				return Encoding.UTF8.GetString((byte[])param.Value);

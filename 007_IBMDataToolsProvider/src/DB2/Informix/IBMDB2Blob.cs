@@ -60,10 +60,12 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
         public override string ConvertToString(DbParameter dbParam)
         {
             IfxParameter param = dbParam as IfxParameter;
-            // Null and DBNull both give a null string; any other value must be a byte array or the
-            // cast throws.
+            // Null and DBNull both give a null string; a string value is returned as is; any other
+            // value must be a byte array or the cast throws.
             if (param.Value == null || param.Value.Equals(DBNull.Value))
                 return null;
+            else if (param.Value is string)
+                return (string)param.Value;
             else
                 return Encoding.UTF8.GetString((byte[])param.Value);
         }

@@ -56,6 +56,10 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             {
                 return null;
             }
+            else if (db2Param.Value is string)
+            {
+                return (string)db2Param.Value;
+            }
             else
             {
                 // The cast assumes the parameter holds a byte array; any other value type throws
