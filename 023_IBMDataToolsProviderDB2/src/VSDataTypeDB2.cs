@@ -405,7 +405,7 @@ namespace IBM.Data.Tools.Provider.DB2
         // keep as is in the xml file., and append System. at the beginning and capitalise first letter
         if (!type.StartsWith("System."))
         {
-          type.Trim().ToLower();
+          type = type.Trim();
           // Short names are turned into System-qualified ones by capitalising the first character:
           // "int32" becomes "System.Int32" and "string" becomes "System.String". A keyword such as
           // "int" becomes "System.Int", which Type.GetType does not resolve.
@@ -477,7 +477,7 @@ namespace IBM.Data.Tools.Provider.DB2
           {
             return VSDataType.getAllInstancesOfTheDataTypesAsArray();
           }
-          type.Trim().ToLower();
+          type = type.Trim();
           type = "System." + type[0].ToString().ToUpper() + type.Substring(1);
         }
         Type t = System.Type.GetType(type);
@@ -853,15 +853,14 @@ namespace IBM.Data.Tools.Provider.DB2
       // bit data types
       if (type.IndexOf("BIT") != -1)
       {
-        // The character forms are tested before the varying forms. A name that begins with one of
-        // the VARCHAR spellings does not begin with the CHAR spellings, so it reaches the second
-        // test.
-        if (type.StartsWith(SQL_TYPE_CHAR) || type.StartsWith(SQL_TYPE_CHARACTER))
-          return DB2Type.Binary;
-
+        // The varying forms are tested before the character forms, as CHARACTER VARYING and
+        // CHAR VARYING begin with the CHAR spellings too.
         if (type.StartsWith(SQL_TYPE_VARCHAR) || type.StartsWith(SQL_TYPE_CHAR_VARYING) ||
             type.StartsWith(SQL_TYPE_CHAR2_VARYING))
           return DB2Type.VarBinary;
+
+        if (type.StartsWith(SQL_TYPE_CHAR) || type.StartsWith(SQL_TYPE_CHARACTER))
+          return DB2Type.Binary;
       }
 
       // Any unmatched name comes back as the fixed-length character code.
@@ -1039,28 +1038,28 @@ namespace IBM.Data.Tools.Provider.DB2
         {
           if (type.IndexOf(SQL_TYPE_VARCHAR) != -1 || type.IndexOf(SQL_TYPE_CHAR_VARYING) != -1 ||
               type.IndexOf(SQL_TYPE_CHAR2_VARYING) != -1)
-            return "LongVarBinary";
+            return "IBM.Data.DB2.DB2Type.LongVarBinary";
         }
         else
         {
           if (type.IndexOf(SQL_TYPE_VARCHAR) != -1 || type.IndexOf(SQL_TYPE_CHAR_VARYING) != -1 ||
               type.IndexOf(SQL_TYPE_CHAR2_VARYING) != -1)
-            return "LongVarChar";
+            return "IBM.Data.DB2.DB2Type.LongVarChar";
 
           if (type.IndexOf(SQL_TYPE_VARGRAPHIC) != -1)
-            return "LongVarGraphic";
+            return "IBM.Data.DB2.DB2Type.LongVarGraphic";
         }
       }
 
       // bit data types
       if (type.IndexOf("BIT") != -1)
       {
-        if (type.StartsWith(SQL_TYPE_CHAR) || type.StartsWith(SQL_TYPE_CHARACTER))
-          return "Binary";
-
         if (type.StartsWith(SQL_TYPE_VARCHAR) || type.StartsWith(SQL_TYPE_CHAR_VARYING) ||
             type.StartsWith(SQL_TYPE_CHAR2_VARYING))
-          return "VarBinary";
+          return "IBM.Data.DB2.DB2Type.VarBinary";
+
+        if (type.StartsWith(SQL_TYPE_CHAR) || type.StartsWith(SQL_TYPE_CHARACTER))
+          return "IBM.Data.DB2.DB2Type.Binary";
       }
 
       // Null tells the caller there is no DB2Type text for this name, so no declaration text is

@@ -323,7 +323,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 		   }
 		   else
 		   {
-		   	type.Trim().ToLower();
+		   	type = type.Trim();
 		   	type = "System." + type[0].ToString().ToUpper() + type.Substring(1);
 		   }
 		   // Type.GetType returns null for names it cannot resolve; for example "System.Int" has
@@ -751,20 +751,20 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 					return IfxType.LongVarGraphic;
 			}
 		}
-		// Short character names that contain BIT become Binary or VarBinary. The order matters: a
-		// CHARACTER name already matches the CHAR prefix test above it.
+		// Short character names that contain BIT become Binary or VarBinary. The order matters: the
+		// varying names CHARACTER VARYING and CHAR VARYING also match the CHAR prefix test below.
 		if (type.IndexOf("BIT") != -1)
 		{
-			if (type.StartsWith(VSDataType.SQL_TYPE_CHAR))
-				return IfxType.Binary;
-			if (type.StartsWith(VSDataType.SQL_TYPE_CHARACTER))
-				return IfxType.Binary;
 			if (type.StartsWith(VSDataType.SQL_TYPE_VARCHAR))
 				return IfxType.VarBinary;
 			if (type.StartsWith(VSDataType.SQL_TYPE_CHAR_VARYING))
 				return IfxType.VarBinary;
 			if (type.StartsWith(VSDataType.SQL_TYPE_CHAR2_VARYING))
 				return IfxType.VarBinary;
+			if (type.StartsWith(VSDataType.SQL_TYPE_CHAR))
+				return IfxType.Binary;
+			if (type.StartsWith(VSDataType.SQL_TYPE_CHARACTER))
+				return IfxType.Binary;
 		}
          return IfxType.Char;
      }
@@ -924,36 +924,36 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			if (type.IndexOf("BIT") != -1)
 			{
 				if (type.IndexOf(VSDataType.SQL_TYPE_VARCHAR) != -1)
-				   	return "LongVarBinary";
+				   	return "IBM.Data.Informix.IfxType.LongVarBinary";
 				if (type.IndexOf(VSDataType.SQL_TYPE_CHAR_VARYING) != -1)
-				   	return "LongVarBinary";
+				   	return "IBM.Data.Informix.IfxType.LongVarBinary";
 				if (type.IndexOf(VSDataType.SQL_TYPE_CHAR2_VARYING) != -1)
-				   	return "LongVarBinary";
+				   	return "IBM.Data.Informix.IfxType.LongVarBinary";
 			}
 			else
 			{
 				if (type.IndexOf(VSDataType.SQL_TYPE_VARCHAR) != -1)
-				   	return "LongVarChar";
+				   	return "IBM.Data.Informix.IfxType.LongVarChar";
 				if (type.IndexOf(VSDataType.SQL_TYPE_CHAR_VARYING) != -1)
-				   	return "LongVarChar";
+				   	return "IBM.Data.Informix.IfxType.LongVarChar";
 				if (type.IndexOf(VSDataType.SQL_TYPE_CHAR2_VARYING) != -1)
-				   	return "LongVarChar";
+				   	return "IBM.Data.Informix.IfxType.LongVarChar";
 				if (type.IndexOf(VSDataType.SQL_TYPE_VARGRAPHIC) != -1)
-				   	return "LongVarGraphic";
+				   	return "IBM.Data.Informix.IfxType.LongVarGraphic";
 			}
 		}
 		if (type.IndexOf("BIT") != -1)
 		{
-			if (type.StartsWith(VSDataType.SQL_TYPE_CHAR))
-			   	return "Binary";
-			if (type.StartsWith(VSDataType.SQL_TYPE_CHARACTER))
-			   	return "Binary";
 			if (type.StartsWith(VSDataType.SQL_TYPE_VARCHAR))
-			   	return "VarBinary";
+			   	return "IBM.Data.Informix.IfxType.VarBinary";
 			if (type.StartsWith(VSDataType.SQL_TYPE_CHAR_VARYING))
-			   	return "VarBinary";
+			   	return "IBM.Data.Informix.IfxType.VarBinary";
 			if (type.StartsWith(VSDataType.SQL_TYPE_CHAR2_VARYING))
-			   	return "VarBinary";
+			   	return "IBM.Data.Informix.IfxType.VarBinary";
+			if (type.StartsWith(VSDataType.SQL_TYPE_CHAR))
+			   	return "IBM.Data.Informix.IfxType.Binary";
+			if (type.StartsWith(VSDataType.SQL_TYPE_CHARACTER))
+			   	return "IBM.Data.Informix.IfxType.Binary";
 		}
 	         return null;
 

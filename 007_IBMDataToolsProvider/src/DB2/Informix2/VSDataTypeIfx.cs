@@ -482,7 +482,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix2
                 // Names that already start with "System." are passed to Type.GetType unchanged.
                 if ((!type.StartsWith("System."))&&(!type.Equals("float")))
                 {
-                    type.Trim().ToLowerInvariant();
+                    type = type.Trim();
 
                     // type[0] throws on an empty string. The catch below turns that into the full
                     // list.
@@ -1043,18 +1043,18 @@ namespace IBM.Data.Tools.Provider.DB2.Informix2
 				}
 			}
 			// Other names that mention BIT are sorted by prefix. A CHAR or CHARACTER prefix gives
-			// Binary. A VARCHAR-style prefix gives VarBinary. The CHAR test runs first, so any
-			// name that starts with CHAR takes the Binary branch.
+			// Binary. A VARCHAR-style prefix gives VarBinary. The VARCHAR-style test runs first, so
+			// a varying name that starts with CHAR still takes the VarBinary branch.
 			if(type.IndexOf("BIT") != -1)
 			{
-				if(type.StartsWith(VSDataType.SQL_TYPE_CHAR)||type.StartsWith(VSDataType.SQL_TYPE_CHARACTER))
+				if(type.StartsWith(VSDataType.SQL_TYPE_VARCHAR)||type.StartsWith(VSDataType.SQL_TYPE_CHAR_VARYING)||type.StartsWith(VSDataType.SQL_TYPE_CHAR2_VARYING))
 				{
-					return IBM.Data.Informix.IfxType.Binary;
+					return IBM.Data.Informix.IfxType.VarBinary;
 				}else
 				{
-					if(type.StartsWith(VSDataType.SQL_TYPE_VARCHAR)||type.StartsWith(VSDataType.SQL_TYPE_CHAR_VARYING)||type.StartsWith(VSDataType.SQL_TYPE_CHAR2_VARYING))
+					if(type.StartsWith(VSDataType.SQL_TYPE_CHAR)||type.StartsWith(VSDataType.SQL_TYPE_CHARACTER))
 					{
-						return IBM.Data.Informix.IfxType.VarBinary;
+						return IBM.Data.Informix.IfxType.Binary;
 					}
 				}
 			}
@@ -1222,7 +1222,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix2
 		/// Returns the fully qualified IfxType member name as text, for example
 		/// "IBM.Data.Informix.IfxType.Char". Unlike the enum lookup, this method does not trim or
 		/// upper-case its input, so the caller must pass the exact upper-case constant. The
-		/// compound LONG and BIT branches return the bare member name without the namespace prefix.
+		/// compound LONG and BIT branches return the same fully qualified form.
 		/// An unrecognised name returns null, not Char.
 		/// </summary>
 		public override string _GetIBMDataDB2EquivalentDtype(string type)
@@ -1399,32 +1399,32 @@ namespace IBM.Data.Tools.Provider.DB2.Informix2
 				{
 					if (type.IndexOf(VSDataType.SQL_TYPE_VARCHAR) != -1||type.IndexOf(VSDataType.SQL_TYPE_CHAR_VARYING) != -1 || type.IndexOf(VSDataType.SQL_TYPE_CHAR2_VARYING) != -1)
 					{
-						return "LongVarChar";
+						return "IBM.Data.Informix.IfxType.LongVarChar";
 					}else
 					{
 						if (type.IndexOf(VSDataType.SQL_TYPE_VARGRAPHIC) != -1)
 						{
-							return "LongVarGraphic";
+							return "IBM.Data.Informix.IfxType.LongVarGraphic";
 						}
 					}
 				}else
 				{
 					if (type.IndexOf(VSDataType.SQL_TYPE_VARCHAR) != -1||type.IndexOf(VSDataType.SQL_TYPE_CHAR_VARYING) != -1 || type.IndexOf(VSDataType.SQL_TYPE_CHAR2_VARYING) != -1)
 					{
-						return "LongVarBinary";
+						return "IBM.Data.Informix.IfxType.LongVarBinary";
 					}
 				}
 			}
 			if(type.IndexOf("BIT") != -1)
 			{
-				if(type.StartsWith(VSDataType.SQL_TYPE_CHAR)||type.StartsWith(VSDataType.SQL_TYPE_CHARACTER))
+				if(type.StartsWith(VSDataType.SQL_TYPE_VARCHAR)||type.StartsWith(VSDataType.SQL_TYPE_CHAR_VARYING)||type.StartsWith(VSDataType.SQL_TYPE_CHAR2_VARYING))
 				{
-					return "Binary";
+					return "IBM.Data.Informix.IfxType.VarBinary";
 				}else
 				{
-					if(type.StartsWith(VSDataType.SQL_TYPE_VARCHAR)||type.StartsWith(VSDataType.SQL_TYPE_CHAR_VARYING)||type.StartsWith(VSDataType.SQL_TYPE_CHAR2_VARYING))
+					if(type.StartsWith(VSDataType.SQL_TYPE_CHAR)||type.StartsWith(VSDataType.SQL_TYPE_CHARACTER))
 					{
-						return "VarBinary";
+						return "IBM.Data.Informix.IfxType.Binary";
 					}
 				}
 			}

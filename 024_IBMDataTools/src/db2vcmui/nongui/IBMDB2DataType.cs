@@ -654,17 +654,17 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 			}
 
 			// A non-LONG name containing BIT is matched by prefix. Example: "CHAR FOR BIT DATA"
-			// gives Binary. The CHAR prefix is tested first, so "CHARACTER VARYING ... BIT" also
-			// matches it before the varying forms are tried.
+			// gives Binary. The varying forms are tested first, so "CHARACTER VARYING ... BIT"
+			// gives VarBinary.
 			if(type.IndexOf("BIT")!=-1)
 			{
-				if(type.StartsWith(SQL_TYPE_CHAR)||
-					type.StartsWith(SQL_TYPE_CHARACTER))
-					return DB2Type.Binary;
-				else if(type.StartsWith(SQL_TYPE_VARCHAR)||
+				if(type.StartsWith(SQL_TYPE_VARCHAR)||
 					type.StartsWith(SQL_TYPE_CHAR_VARYING)||
 					type.StartsWith(SQL_TYPE_CHAR2_VARYING))
 					return DB2Type.VarBinary;
+				else if(type.StartsWith(SQL_TYPE_CHAR)||
+					type.StartsWith(SQL_TYPE_CHARACTER))
+					return DB2Type.Binary;
 			}
 
 			// Any name not recognised above falls back to Char.
@@ -797,28 +797,28 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 					if(type.IndexOf(SQL_TYPE_VARCHAR)!=-1||
 						type.IndexOf(SQL_TYPE_CHAR_VARYING)!=-1||
 						type.IndexOf(SQL_TYPE_CHAR2_VARYING)!=-1)
-						return "LongVarChar";
+						return "IBM.Data.DB2.DB2Type.LongVarChar";
 					else if(type.IndexOf(SQL_TYPE_VARGRAPHIC)!=-1)
-						return "LongVarGraphic";
+						return "IBM.Data.DB2.DB2Type.LongVarGraphic";
 				}
 				else
 				{
 					if(type.IndexOf(SQL_TYPE_VARCHAR)!=-1||
 						type.IndexOf(SQL_TYPE_CHAR_VARYING)!=-1||
 						type.IndexOf(SQL_TYPE_CHAR2_VARYING)!=-1)
-						return "LongVarBinary";
+						return "IBM.Data.DB2.DB2Type.LongVarBinary";
 				}
 			}
 
 			if(type.IndexOf("BIT")!=-1)
 			{
-				if(type.StartsWith(SQL_TYPE_CHAR)||
-					type.StartsWith(SQL_TYPE_CHARACTER))
-					return "Binary";
-				else if(type.StartsWith(SQL_TYPE_VARCHAR)||
+				if(type.StartsWith(SQL_TYPE_VARCHAR)||
 					type.StartsWith(SQL_TYPE_CHAR_VARYING)||
 					type.StartsWith(SQL_TYPE_CHAR2_VARYING))
-					return "VarBinary";
+					return "IBM.Data.DB2.DB2Type.VarBinary";
+				else if(type.StartsWith(SQL_TYPE_CHAR)||
+					type.StartsWith(SQL_TYPE_CHARACTER))
+					return "IBM.Data.DB2.DB2Type.Binary";
 			}
 
 			
