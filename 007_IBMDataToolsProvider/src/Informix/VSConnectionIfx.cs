@@ -555,7 +555,7 @@ namespace IBM.Data.Tools.Provider.Informix
                     outObj = typeof(System.Double);
                     break;
                 case "FLOAT":
-                    outObj = DbType.Double;
+                    outObj = typeof(System.Double);
                     break;
                 case "REAL":
                 case "SINGLE":
