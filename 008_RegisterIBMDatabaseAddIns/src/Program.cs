@@ -190,9 +190,11 @@ namespace RegisterIBMDatabaseAddIns
             if (error == true)
             {
                 Logger.writeLineLog("Error");
-                getErrorMsg(isVS2008NotInstalled, isVS2010NotInstalled, isVS2012NotInstalled, isVS2013NotInstalled, isVS2015NotInstalled);
+                getErrorMsg(isVS2008NotInstalled || VSAI2008InstalledSuccessfully, isVS2010NotInstalled || VSAI2010InstalledSuccessfully, isVS2012NotInstalled || VSAI2012InstalledSuccessfully, isVS2013NotInstalled || VSAI2013InstalledSuccessfully, isVS2015NotInstalled || VSAI2015InstalledSuccessfully);
             }
-            else
+            // When every version found registered, the error came from a later check, and the
+            // summary lists the versions registered.
+            if (!error || displayStrs[0].Length == 0)
             {
                 // Rebuilds the list from what actually registered, not from what was detected. For
                 // example, 2008 failed while 2010 and 2015 succeeded gives ",2010,2015", then
@@ -342,8 +344,8 @@ namespace RegisterIBMDatabaseAddIns
         private static void getErrorMsg(bool isVS2008NotInstalled, bool isVS2010NotInstalled, bool isVS2012NotInstalled, bool isVS2013NotInstalled, bool isVS2015NotInstalled)
         {
 
-            // The parameters share names with the static flags and are passed those flags' values,
-            // so the message lists the detected versions.
+            // The parameters share names with the static flags; a false value marks a version that
+            // the message lists as failed.
             displayStrs = getDisplayStr(isVS2008NotInstalled, isVS2010NotInstalled, isVS2012NotInstalled, isVS2013NotInstalled, isVS2015NotInstalled);
             if (displayStrs.Length > 1)
             {
@@ -613,16 +615,18 @@ namespace RegisterIBMDatabaseAddIns
             try
             {
                 System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo(path, argument);
-                System.Diagnostics.Process process = new System.Diagnostics.Process();
-                startInfo.CreateNoWindow = true;
-                startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
-                process.StartInfo = startInfo;
-                process.Start();
-                // Waits with no timeout, because each step reads the tool's exit code before the
-                // next tool starts.
-                process.WaitForExit();
-                exitCode = process.ExitCode;
-                Logger.writeLineLog("\nexitCode for path " + path + " is " + exitCode);
+                using (System.Diagnostics.Process process = new System.Diagnostics.Process())
+                {
+                    startInfo.CreateNoWindow = true;
+                    startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
+                    process.StartInfo = startInfo;
+                    process.Start();
+                    // Waits with no timeout, because each step reads the tool's exit code before the
+                    // next tool starts.
+                    process.WaitForExit();
+                    exitCode = process.ExitCode;
+                    Logger.writeLineLog("\nexitCode for path " + path + " is " + exitCode);
+                }
             }
             catch (Exception e)
             {
