@@ -86,12 +86,8 @@ namespace IBM.Data.Tools.Db2Vdbax
 		    predicate += " (";
 		    foreach (string item in condition.GetValues())
 		    {
-			if (joined)
-			    predicate += ",";
-			else
-			    joined = true;
 			string value = item;
-			if (value[0] == '"' && value[value.Length - 1] == '"')
+			if (value.Length != 0 && value[0] == '"' && value[value.Length - 1] == '"')
 			{
 			    value = value.Substring(1);
 			    if (value.Length != 0)
@@ -104,22 +100,22 @@ namespace IBM.Data.Tools.Db2Vdbax
 			SqlTextHelper.EscapeLiteral(ref value);
 			if (value.Length == 0)
 			    continue;
+			if (joined)
+			    predicate += ",";
+			else
+			    joined = true;
 			predicate = predicate + "'" + value + "'";
 		    }
+		    if (!joined)
+			predicate += "''";
 		    predicate += ")";
 		    break;
 		case "contains": 
 		    predicate += " (";
 		    foreach (string item in condition.GetValues())
 		    {
-			if (joined)
-			    predicate = predicate + " " + condition.GetConjunction().ToString() + " ";
-			else
-			    joined = true;
-			predicate = predicate + " " + column + " ";
-			predicate += "like ";
 			string value = item;
-			if (value[0] == '"' && value[value.Length - 1] == '"')
+			if (value.Length != 0 && value[0] == '"' && value[value.Length - 1] == '"')
 			{
 			    value = value.Substring(1);
 			    if (value.Length != 0)
@@ -132,22 +128,24 @@ namespace IBM.Data.Tools.Db2Vdbax
 			SqlTextHelper.EscapeLiteral(ref value);
 			if (value.Length == 0)
 			    continue;
+			if (joined)
+			    predicate = predicate + " " + condition.GetConjunction().ToString() + " ";
+			else
+			    joined = true;
+			predicate = predicate + " " + column + " ";
+			predicate += "like ";
 			predicate = predicate + "'%" + value + "%'";
 		    }
+		    if (!joined)
+			predicate = predicate + " " + column + " like '%'";
 		    predicate += ")";
 		    break;
 		case "endswith": 
 		    predicate += " (";
 		    foreach (string item in condition.GetValues())
 		    {
-			if (joined)
-			    predicate = predicate + " " + condition.GetConjunction().ToString() + " ";
-			else
-			    joined = true;
-			predicate = predicate + " " + column + " ";
-			predicate += "like ";
 			string value = item;
-			if (value[0] == '"' && value[value.Length - 1] == '"')
+			if (value.Length != 0 && value[0] == '"' && value[value.Length - 1] == '"')
 			{
 			    value = value.Substring(1);
 			    if (value.Length != 0)
@@ -160,22 +158,24 @@ namespace IBM.Data.Tools.Db2Vdbax
 			SqlTextHelper.EscapeLiteral(ref value);
 			if (value.Length == 0)
 			    continue;
+			if (joined)
+			    predicate = predicate + " " + condition.GetConjunction().ToString() + " ";
+			else
+			    joined = true;
+			predicate = predicate + " " + column + " ";
+			predicate += "like ";
 			predicate = predicate + "'%" + value + "'";
 		    }
+		    if (!joined)
+			predicate = predicate + " " + column + " like '%'";
 		    predicate += ")";
 		    break;
 		case "startswith": 
 		    predicate += " (";
 		    foreach (string item in condition.GetValues())
 		    {
-			if (joined)
-			    predicate = predicate + " " + condition.GetConjunction().ToString() + " ";
-			else
-			    joined = true;
-			predicate = predicate + " " + column + " ";
-			predicate += "like ";
 			string value = item;
-			if (value[0] == '"' && value[value.Length - 1] == '"')
+			if (value.Length != 0 && value[0] == '"' && value[value.Length - 1] == '"')
 			{
 			    value = value.Substring(1);
 			    if (value.Length != 0)
@@ -188,8 +188,16 @@ namespace IBM.Data.Tools.Db2Vdbax
 			SqlTextHelper.EscapeLiteral(ref value);
 			if (value.Length == 0)
 			    continue;
+			if (joined)
+			    predicate = predicate + " " + condition.GetConjunction().ToString() + " ";
+			else
+			    joined = true;
+			predicate = predicate + " " + column + " ";
+			predicate += "like ";
 			predicate = predicate + "'" + value + "%'";
 		    }
+		    if (!joined)
+			predicate = predicate + " " + column + " like '%'";
 		    predicate += ")";
 		    break;
 		}
@@ -199,7 +207,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 		return predicate;
 
 	    if (filters.GetConditions().Count != 0)
-		predicate = predicate + " " + filters.GetConjunction().ToString() + " ";
+		predicate = "where (" + predicate.Substring("where".Length) + ") AND ";
 	    else
 		predicate = "where";
 	    predicate = predicate + " (";
@@ -207,13 +215,13 @@ namespace IBM.Data.Tools.Db2Vdbax
 	    predicate = predicate + "not like ";
 	    predicate = predicate + "'SYS%'";
 	    predicate = predicate + ")";
-	    predicate = predicate + " " + filters.GetConjunction().ToString() + " ";
+	    predicate = predicate + " AND ";
 	    predicate = predicate + " (";
 	    predicate = predicate + " " + schemaColumn + " ";
 	    predicate = predicate + "NOT IN ";
 	    predicate = predicate + "'SQLJ'";
 	    predicate = predicate + ")";
-	    predicate = predicate + " " + filters.GetConjunction().ToString() + " ";
+	    predicate = predicate + " AND ";
 	    predicate = predicate + " (";
 	    predicate = predicate + " " + schemaColumn + " ";
 	    predicate = predicate + "NOT IN ";
@@ -304,12 +312,8 @@ namespace IBM.Data.Tools.Db2Vdbax
 		    predicate += " (";
 		    foreach (string item in condition.GetValues())
 		    {
-			if (joined)
-			    predicate += ",";
-			else
-			    joined = true;
 			string value = item;
-			if (value[0] == '"' && value[value.Length - 1] == '"')
+			if (value.Length != 0 && value[0] == '"' && value[value.Length - 1] == '"')
 			{
 			    value = value.Substring(1);
 			    if (value.Length != 0)
@@ -322,22 +326,22 @@ namespace IBM.Data.Tools.Db2Vdbax
 			SqlTextHelper.EscapeLiteral(ref value);
 			if (value.Length == 0)
 			    continue;
+			if (joined)
+			    predicate += ",";
+			else
+			    joined = true;
 			predicate = predicate + "'" + value + "'";
 		    }
+		    if (!joined)
+			predicate += "''";
 		    predicate += ")";
 		    break;
 		case "contains": 
 		    predicate += " (";
 		    foreach (string item in condition.GetValues())
 		    {
-			if (joined)
-			    predicate = predicate + " " + condition.GetConjunction().ToString() + " ";
-			else
-			    joined = true;
-			predicate = predicate + " " + column + " ";
-			predicate += "like ";
 			string value = item;
-			if (value[0] == '"' && value[value.Length - 1] == '"')
+			if (value.Length != 0 && value[0] == '"' && value[value.Length - 1] == '"')
 			{
 			    value = value.Substring(1);
 			    if (value.Length != 0)
@@ -350,22 +354,24 @@ namespace IBM.Data.Tools.Db2Vdbax
 			SqlTextHelper.EscapeLiteral(ref value);
 			if (value.Length == 0)
 			    continue;
+			if (joined)
+			    predicate = predicate + " " + condition.GetConjunction().ToString() + " ";
+			else
+			    joined = true;
+			predicate = predicate + " " + column + " ";
+			predicate += "like ";
 			predicate = predicate + "'%" + value + "%'";
 		    }
+		    if (!joined)
+			predicate = predicate + " " + column + " like '%'";
 		    predicate += ")";
 		    break;
 		case "endswith": 
 		    predicate += " (";
 		    foreach (string item in condition.GetValues())
 		    {
-			if (joined)
-			    predicate = predicate + " " + condition.GetConjunction().ToString() + " ";
-			else
-			    joined = true;
-			predicate = predicate + " " + column + " ";
-			predicate += "like ";
 			string value = item;
-			if (value[0] == '"' && value[value.Length - 1] == '"')
+			if (value.Length != 0 && value[0] == '"' && value[value.Length - 1] == '"')
 			{
 			    value = value.Substring(1);
 			    if (value.Length != 0)
@@ -378,22 +384,24 @@ namespace IBM.Data.Tools.Db2Vdbax
 			SqlTextHelper.EscapeLiteral(ref value);
 			if (value.Length == 0)
 			    continue;
+			if (joined)
+			    predicate = predicate + " " + condition.GetConjunction().ToString() + " ";
+			else
+			    joined = true;
+			predicate = predicate + " " + column + " ";
+			predicate += "like ";
 			predicate = predicate + "'%" + value + "'";
 		    }
+		    if (!joined)
+			predicate = predicate + " " + column + " like '%'";
 		    predicate += ")";
 		    break;
 		case "startswith": 
 		    predicate += " (";
 		    foreach (string item in condition.GetValues())
 		    {
-			if (joined)
-			    predicate = predicate + " " + condition.GetConjunction().ToString() + " ";
-			else
-			    joined = true;
-			predicate = predicate + " " + column + " ";
-			predicate += "like ";
 			string value = item;
-			if (value[0] == '"' && value[value.Length - 1] == '"')
+			if (value.Length != 0 && value[0] == '"' && value[value.Length - 1] == '"')
 			{
 			    value = value.Substring(1);
 			    if (value.Length != 0)
@@ -406,8 +414,16 @@ namespace IBM.Data.Tools.Db2Vdbax
 			SqlTextHelper.EscapeLiteral(ref value);
 			if (value.Length == 0)
 			    continue;
+			if (joined)
+			    predicate = predicate + " " + condition.GetConjunction().ToString() + " ";
+			else
+			    joined = true;
+			predicate = predicate + " " + column + " ";
+			predicate += "like ";
 			predicate = predicate + "'" + value + "%'";
 		    }
+		    if (!joined)
+			predicate = predicate + " " + column + " like '%'";
 		    predicate += ")";
 		    break;
 		}
@@ -416,8 +432,8 @@ namespace IBM.Data.Tools.Db2Vdbax
 	    if (!filters.ExcludesSystemObjects())
 		return predicate;
 
-	    if (filters.GetConditions().Count != 0)
-		predicate = predicate + " " + filters.GetConjunction().ToString() + " ";
+	    if (predicate != null)
+		predicate = "where (" + predicate.Substring("where".Length) + ") AND ";
 	    else
 		predicate = "where";
 	    predicate = predicate + " (";
@@ -425,13 +441,13 @@ namespace IBM.Data.Tools.Db2Vdbax
 	    predicate = predicate + "not like ";
 	    predicate = predicate + "'SYS%'";
 	    predicate = predicate + ")";
-	    predicate = predicate + " " + filters.GetConjunction().ToString() + " ";
+	    predicate = predicate + " AND ";
 	    predicate = predicate + " (";
 	    predicate = predicate + " " + schemaColumn + " ";
 	    predicate = predicate + "NOT IN ";
 	    predicate = predicate + "'SQLJ'";
 	    predicate = predicate + ")";
-	    predicate = predicate + " " + filters.GetConjunction().ToString() + " ";
+	    predicate = predicate + " AND ";
 	    predicate = predicate + " (";
 	    predicate = predicate + " " + schemaColumn + " ";
 	    predicate = predicate + "NOT IN ";
@@ -470,7 +486,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 		}
 		else
 		{
-		    condition = predicate + " AND TABLE_TYPE IN ('TABLE','SYSTEM TABLE') ";
+		    condition = "where (" + predicate.Substring("where".Length) + ") AND TABLE_TYPE IN ('TABLE','SYSTEM TABLE') ";
 		}
 	    }
 	    else if (type == ObjectType.Views)
@@ -481,7 +497,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 		}
 		else
 		{
-		    condition = predicate + " AND TYPE IN ('V') ";
+		    condition = "where (" + predicate.Substring("where".Length) + ") AND TYPE IN ('V') ";
 		}
 	    }
 
@@ -584,7 +600,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 	    string sql = null;
 	    if (type == ObjectType.Tables)
 	    {
-		sql = "SELECT distinct TABSCHEMA, TABNAME, COLNAME, TYPENAME, LENGTH, UDSCHEMA, UDTYPE, SOURCETYPE, " + " SCALE, NULLS, REMARKS ORDINAL_POSITION " + "FROM  (SELECT C.TABLE_OWNER AS TABSCHEMA, C.TABLE_NAME AS TABNAME, " + "C.COLUMN_NAME AS COLNAME,  C.DATA_TYPE AS TYPENAME, C.LENGTH AS LENGTH,  " + "C.USER_DEFINED_TYPE_SCHEMA AS UDSCHEMA, C.USER_DEFINED_TYPE_NAME AS UDTYPE, " + "TYPES.SOURCE_TYPE AS SOURCETYPE, C.NUMERIC_SCALE AS SCALE, C.IS_NULLABLE AS NULLS, " + "C.LONG_COMMENT AS REMARKS, ORDINAL_POSITION  " + "FROM QSYS2.SYSCOLUMNS C JOIN QSYS2.SYSTABLES T " + "ON  (C.TABLE_OWNER = T.TABLE_OWNER AND   C.TABLE_NAME = T.TABLE_NAME AND   T.TYPE = 'T') " + "LEFT OUTER JOIN QSYS2.SYSTYPES TYPES " + "ON ( C.USER_DEFINED_TYPE_SCHEMA = TYPES.USER_DEFINED_TYPE_SCHEMA " + "AND C.USER_DEFINED_TYPE_NAME = TYPES.USER_DEFINED_TYPE_NAME)) AS TEMP " + predicate + " ORDER BY TABSCHEMA, TABNAME, ORDINAL_POSITION ";
+		sql = "SELECT distinct TABSCHEMA, TABNAME, COLNAME, TYPENAME, LENGTH, UDSCHEMA, UDTYPE, SOURCETYPE, " + " SCALE, NULLS, REMARKS, ORDINAL_POSITION " + "FROM  (SELECT C.TABLE_OWNER AS TABSCHEMA, C.TABLE_NAME AS TABNAME, " + "C.COLUMN_NAME AS COLNAME,  C.DATA_TYPE AS TYPENAME, C.LENGTH AS LENGTH,  " + "C.USER_DEFINED_TYPE_SCHEMA AS UDSCHEMA, C.USER_DEFINED_TYPE_NAME AS UDTYPE, " + "TYPES.SOURCE_TYPE AS SOURCETYPE, C.NUMERIC_SCALE AS SCALE, C.IS_NULLABLE AS NULLS, " + "C.LONG_COMMENT AS REMARKS, ORDINAL_POSITION  " + "FROM QSYS2.SYSCOLUMNS C JOIN QSYS2.SYSTABLES T " + "ON  (C.TABLE_OWNER = T.TABLE_OWNER AND   C.TABLE_NAME = T.TABLE_NAME AND   T.TYPE = 'T') " + "LEFT OUTER JOIN QSYS2.SYSTYPES TYPES " + "ON ( C.USER_DEFINED_TYPE_SCHEMA = TYPES.USER_DEFINED_TYPE_SCHEMA " + "AND C.USER_DEFINED_TYPE_NAME = TYPES.USER_DEFINED_TYPE_NAME)) AS TEMP " + predicate + " ORDER BY TABSCHEMA, TABNAME, ORDINAL_POSITION ";
 	    }
 	    else if (type == ObjectType.Procedure)
 	    {
