@@ -127,9 +127,9 @@ namespace IBM.Data.Tools.Db2Vdbax
             }
          }
 
-         if (lcp.h != null)
-            if (lcp.h.Length != 0)
-               defaultSchema = lcp.h;
+         if (lcp.DefaultBuildOwner != null)
+            if (lcp.DefaultBuildOwner.Length != 0)
+               defaultSchema = lcp.DefaultBuildOwner;
 
          // An empty assembled string is stored as null rather than "", so the connection has no
          // connection string until a caller sets one through the Connection property.
@@ -186,17 +186,27 @@ namespace IBM.Data.Tools.Db2Vdbax
       public void Commit2()
       {
          // Does nothing, without error, when there is no transaction or the connection is not
-         // open; the field still holds the finished transaction afterwards, so a new one must be
-         // begun for the next unit of work.
+         // open; the finished transaction is cleared afterwards, so a new one must be begun for
+         // the next unit of work.
          if (ActiveTransaction != null && AdoConnection != null && AdoConnection.State == System.Data.ConnectionState.Open)
+         {
             ActiveTransaction.Commit();
+            ActiveTransaction = null;
+            if (Command != null)
+               Command.Transaction = null;
+         }
       }
 
       public void Rollback2()
       {
          // Follows the same silent no-op conditions as Commit2.
          if (ActiveTransaction != null && AdoConnection != null && AdoConnection.State == System.Data.ConnectionState.Open)
+         {
             ActiveTransaction.Rollback();
+            ActiveTransaction = null;
+            if (Command != null)
+               Command.Transaction = null;
+         }
       }
 
 
@@ -286,6 +296,8 @@ namespace IBM.Data.Tools.Db2Vdbax
                     sText = sql;
 
                 Command.CommandText = sText;
+                Command.CommandType = System.Data.CommandType.Text;
+                Command.Parameters.Clear();
                 traceLog.b(15, sText);
 				Command.Connection = AdoConnection;
 				// 30 is the starting timeout, passed by reference to ArgumentHelper.f before it is
@@ -475,12 +487,13 @@ namespace IBM.Data.Tools.Db2Vdbax
 			String[] apartApartment;
 			String[] apartLength;
 			String[] apartNoLength;
+			System.IO.FileStream filestream = null;
 
 			try
 			{
 				if (System.IO.File.Exists(sAssemblyFile))
 				{
-					System.IO.FileStream filestream = new System.IO.FileStream(sAssemblyFile,System.IO.FileMode.Open,System.IO.FileAccess.Read);
+					filestream = new System.IO.FileStream(sAssemblyFile,System.IO.FileMode.Open,System.IO.FileAccess.Read);
 					if (filestream != null)
 					{
 						// The long file length is cast to int, and that int sizes the buffer
@@ -508,6 +521,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 
 								Command.CommandType = System.Data.CommandType.StoredProcedure;
 								Command.Connection = AdoConnection;
+								Command.Parameters.Clear();
 
 								// Parameters are bound by name: three VARCHAR inputs of size 1024,
 								// the file bytes as a BLOB declared with size 4194304, two VARCHAR
@@ -622,6 +636,11 @@ namespace IBM.Data.Tools.Db2Vdbax
 				iResultCode = -1;
 				sResultToken = e.Message;
 			}
+			finally
+			{
+				if (filestream != null)
+					filestream.Close();
+			}
 		}
 
 
@@ -650,6 +669,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 					sText = mSqlStmt;
 
 				Command.CommandText = sText;
+				Command.CommandType = System.Data.CommandType.Text;
 				traceLog.b(35, sText);
 				Command.Connection = AdoConnection;
 				int timeout = 30;
@@ -738,19 +758,19 @@ namespace IBM.Data.Tools.Db2Vdbax
         }
 
         /// <summary>
-        /// Dispatches on the first space-separated word: DELETE, INSERT or UPDATE in any letter
-        /// case returns a rows-affected count, and anything else is run as a query with
-        /// myParamList.
+        /// Dispatches on the first word: DELETE, INSERT or UPDATE in any letter
+        /// case returns a rows-affected count, and anything else is run as a query; both paths
+        /// bind myParamList.
         /// </summary>
         public DataSet ExecuteStatement(string mSqlStmt, ArrayList myParamList)
         {
             DataSet myResult = null;
-            char[] delimiters = { ' ' }; 
+            char[] delimiters = { ' ', '\t', '\r', '\n' }; 
 
-            // Only spaces split the text, so "UPDATE\tT SET ..." or text with leading spaces
-            // produces a first word that matches none of the three and takes the query path; a
-            // null statement throws NullReferenceException here.
-            string[] sqlNoun = mSqlStmt.Split(delimiters);
+            // The trimmed text is split at whitespace, so "UPDATE\tT SET ..." or text with leading
+            // spaces still takes the rows-affected path; a null statement throws
+            // NullReferenceException here.
+            string[] sqlNoun = mSqlStmt.Trim().Split(delimiters);
 
             if (sqlNoun.Length != 0)
             {
@@ -758,6 +778,10 @@ namespace IBM.Data.Tools.Db2Vdbax
                    String.Compare(sqlNoun[0], SqlStatement.INSERT.ToString(), true) == 0 ||
                    String.Compare(sqlNoun[0], SqlStatement.UPDATE.ToString(), true) == 0 )
                 {
+                    Command.Parameters.Clear();
+                    if (myParamList != null)
+                        foreach (DB2Parameter mParameter in myParamList)
+                            Command.Parameters.Add(mParameter);
                     myResult = ProcessSqlRowsAffected(RoutineConstant.RESULTSET.ToString(), mSqlStmt);
                 }
                 else
@@ -880,6 +904,8 @@ namespace IBM.Data.Tools.Db2Vdbax
             myParam.Direction = ParameterDirection.Input;
             // BIND, COMPILE, PRECOMPILE, PRELINK and LINK options follow in turn, each sent as an
             // empty string when no value is found.
+            string sUtility = sValue;
+            sValue = null;
             if (doc != null)
                 sValue = XmlOptionReader.a(doc, sPathOptions + Options390.BIND.ToString());
             if (sValue != null && sValue.Length != 0)
@@ -975,6 +1001,8 @@ namespace IBM.Data.Tools.Db2Vdbax
             // SYSPROC.DSNTPSMP.
             if (doc != null)
                 sValue = XmlOptionReader.a(doc, sPathOptions + Options390.BUILDUTILITY.ToString());
+            else
+                sValue = sUtility;
             if (sValue != null && sValue.Length != 0)
                 myParam.Value = sValue;
             else
