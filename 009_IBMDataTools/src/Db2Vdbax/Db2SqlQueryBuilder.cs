@@ -111,15 +111,11 @@ namespace IBM.Data.Tools.Db2Vdbax
             bool inStarted = false;
             foreach (string item in condition.GetValues())
             {
-              if (inStarted)
-                clause += ",";
-              else
-                inStarted = true;
               string value = item;
               // A value wrapped in double quotes keeps its exact case with the quotes stripped, so
               // "Xy" stays Xy; any other value is upper-cased like an unquoted SQL identifier, so
               // xy becomes XY.
-              if (value[0].Equals('"') && value[value.Length - 1].Equals('"'))
+              if (value.Length != 0 && value[0].Equals('"') && value[value.Length - 1].Equals('"'))
               {
                 value = value.Substring(1);
                 if (value.Length != 0)
@@ -127,12 +123,18 @@ namespace IBM.Data.Tools.Db2Vdbax
               }
               else
                 value = value.ToUpper();
-              if (value.Length == 0 || value.Equals(' '))
+              if (value.Length == 0 || value.Equals(" "))
                 continue;
+              if (inStarted)
+                clause += ",";
+              else
+                inStarted = true;
               // Single quotes are doubled so the value stays inside one SQL string literal: O'Neil
               // becomes 'O''NEIL'.
               clause = clause + "'" + value.Replace("'", "''") + "'";
             }
+            if (!inStarted)
+              clause += "''";
             clause += ")";
             break;
           // Each value becomes its own LIKE test joined by the condition's own conjunction, not
@@ -143,14 +145,8 @@ namespace IBM.Data.Tools.Db2Vdbax
             bool containsStarted = false;
             foreach (string item in condition.GetValues())
             {
-              if (containsStarted)
-                clause = clause + " " + condition.GetConjunction().ToString() + " ";
-              else
-                containsStarted = true;
-              clause = clause + " " + column + " ";
-              clause += "like ";
               string value = item;
-              if (value[0].Equals('"') && value[value.Length - 1].Equals('"'))
+              if (value.Length != 0 && value[0].Equals('"') && value[value.Length - 1].Equals('"'))
               {
                 value = value.Substring(1);
                 if (value.Length != 0)
@@ -158,10 +154,18 @@ namespace IBM.Data.Tools.Db2Vdbax
               }
               else
                 value = value.ToUpper();
-              if (value.Length == 0 || value.Equals(' '))
+              if (value.Length == 0 || value.Equals(" "))
                 continue;
+              if (containsStarted)
+                clause = clause + " " + condition.GetConjunction().ToString() + " ";
+              else
+                containsStarted = true;
+              clause = clause + " " + column + " ";
+              clause += "like ";
               clause = clause + "'%" + value.Replace("'", "''") + "%'";
             }
+            if (!containsStarted)
+              clause = clause + " " + column + " like '%'";
             clause += ")";
             break;
           // Ends-with puts the wildcard only in front, so abc becomes LIKE '%ABC'.
@@ -170,14 +174,8 @@ namespace IBM.Data.Tools.Db2Vdbax
             bool endsWithStarted = false;
             foreach (string item in condition.GetValues())
             {
-              if (endsWithStarted)
-                clause = clause + " " + condition.GetConjunction().ToString() + " ";
-              else
-                endsWithStarted = true;
-              clause = clause + " " + column + " ";
-              clause += "like ";
               string value = item;
-              if (value[0].Equals('"') && value[value.Length - 1].Equals('"'))
+              if (value.Length != 0 && value[0].Equals('"') && value[value.Length - 1].Equals('"'))
               {
                 value = value.Substring(1);
                 if (value.Length != 0)
@@ -185,10 +183,18 @@ namespace IBM.Data.Tools.Db2Vdbax
               }
               else
                 value = value.ToUpper();
-              if (value.Length == 0 || value.Equals(' '))
+              if (value.Length == 0 || value.Equals(" "))
                 continue;
+              if (endsWithStarted)
+                clause = clause + " " + condition.GetConjunction().ToString() + " ";
+              else
+                endsWithStarted = true;
+              clause = clause + " " + column + " ";
+              clause += "like ";
               clause = clause + "'%" + value.Replace("'", "''") + "'";
             }
+            if (!endsWithStarted)
+              clause = clause + " " + column + " like '%'";
             clause += ")";
             break;
           // Starts-with puts the wildcard only at the end, so abc becomes LIKE 'ABC%'.
@@ -197,14 +203,8 @@ namespace IBM.Data.Tools.Db2Vdbax
             bool startsWithStarted = false;
             foreach (string item in condition.GetValues())
             {
-              if (startsWithStarted)
-                clause = clause + " " + condition.GetConjunction().ToString() + " ";
-              else
-                startsWithStarted = true;
-              clause = clause + " " + column + " ";
-              clause += "like ";
               string value = item;
-              if (value[0].Equals('"') && value[value.Length - 1].Equals('"'))
+              if (value.Length != 0 && value[0].Equals('"') && value[value.Length - 1].Equals('"'))
               {
                 value = value.Substring(1);
                 if (value.Length != 0)
@@ -212,10 +212,18 @@ namespace IBM.Data.Tools.Db2Vdbax
               }
               else
                 value = value.ToUpper();
-              if (value.Length == 0 || value.Equals(' '))
+              if (value.Length == 0 || value.Equals(" "))
                 continue;
+              if (startsWithStarted)
+                clause = clause + " " + condition.GetConjunction().ToString() + " ";
+              else
+                startsWithStarted = true;
+              clause = clause + " " + column + " ";
+              clause += "like ";
               clause = clause + "'" + value.Replace("'", "''") + "%'";
             }
+            if (!startsWithStarted)
+              clause = clause + " " + column + " like '%'";
             clause += ")";
             break;
           default:
@@ -223,12 +231,12 @@ namespace IBM.Data.Tools.Db2Vdbax
         }
       }
       // With system schemas hidden, one more predicate, "( <schemaColumn> not like 'SYS%')", is
-      // added. It opens the clause itself when there were no conditions; otherwise it follows the
-      // collection's conjunction.
+      // added. It opens the clause itself when there were no conditions; otherwise the earlier
+      // predicates are grouped in parentheses and it follows them with AND.
       if (!filters.ExcludesSystemSchemas())
         return clause;
       if (filters.GetConditions().Count != 0)
-        clause = clause + " " + filters.GetConjunction().ToString() + " ";
+        clause = "where (" + clause.Substring(5) + " ) AND ";
       else
         clause = "where";
       clause += " (";
@@ -323,12 +331,8 @@ namespace IBM.Data.Tools.Db2Vdbax
             bool inStarted = false;
             foreach (string item in condition.GetValues())
             {
-              if (inStarted)
-                clause += ",";
-              else
-                inStarted = true;
               string value = item;
-              if (value[0].Equals('"') && value[value.Length - 1].Equals('"'))
+              if (value.Length != 0 && value[0].Equals('"') && value[value.Length - 1].Equals('"'))
               {
                 value = value.Substring(1);
                 if (value.Length != 0)
@@ -336,10 +340,16 @@ namespace IBM.Data.Tools.Db2Vdbax
               }
               else
                 value = value.ToUpper();
-              if (value.Length == 0 || value.Equals(' '))
+              if (value.Length == 0 || value.Equals(" "))
                 continue;
+              if (inStarted)
+                clause += ",";
+              else
+                inStarted = true;
               clause = clause + "'" + value.Replace("'", "''") + "'";
             }
+            if (!inStarted)
+              clause += "''";
             clause += ")";
             break;
           case "contains":
@@ -347,14 +357,8 @@ namespace IBM.Data.Tools.Db2Vdbax
             bool containsStarted = false;
             foreach (string item in condition.GetValues())
             {
-              if (containsStarted)
-                clause = clause + " " + condition.GetConjunction().ToString() + " ";
-              else
-                containsStarted = true;
-              clause = clause + " " + column + " ";
-              clause += "like ";
               string value = item;
-              if (value[0].Equals('"') && value[value.Length - 1].Equals('"'))
+              if (value.Length != 0 && value[0].Equals('"') && value[value.Length - 1].Equals('"'))
               {
                 value = value.Substring(1);
                 if (value.Length != 0)
@@ -362,10 +366,18 @@ namespace IBM.Data.Tools.Db2Vdbax
               }
               else
                 value = value.ToUpper();
-              if (value.Length == 0 || value.Equals(' '))
+              if (value.Length == 0 || value.Equals(" "))
                 continue;
+              if (containsStarted)
+                clause = clause + " " + condition.GetConjunction().ToString() + " ";
+              else
+                containsStarted = true;
+              clause = clause + " " + column + " ";
+              clause += "like ";
               clause = clause + "'%" + value.Replace("'", "''") + "%'";
             }
+            if (!containsStarted)
+              clause = clause + " " + column + " like '%'";
             clause += ")";
             break;
           case "endswith":
@@ -373,14 +385,8 @@ namespace IBM.Data.Tools.Db2Vdbax
             bool endsWithStarted = false;
             foreach (string item in condition.GetValues())
             {
-              if (endsWithStarted)
-                clause = clause + " " + condition.GetConjunction().ToString() + " ";
-              else
-                endsWithStarted = true;
-              clause = clause + " " + column + " ";
-              clause += "like ";
               string value = item;
-              if (value[0].Equals('"') && value[value.Length - 1].Equals('"'))
+              if (value.Length != 0 && value[0].Equals('"') && value[value.Length - 1].Equals('"'))
               {
                 value = value.Substring(1);
                 if (value.Length != 0)
@@ -388,10 +394,18 @@ namespace IBM.Data.Tools.Db2Vdbax
               }
               else
                 value = value.ToUpper();
-              if (value.Length == 0 || value.Equals(' '))
+              if (value.Length == 0 || value.Equals(" "))
                 continue;
+              if (endsWithStarted)
+                clause = clause + " " + condition.GetConjunction().ToString() + " ";
+              else
+                endsWithStarted = true;
+              clause = clause + " " + column + " ";
+              clause += "like ";
               clause = clause + "'%" + value.Replace("'", "''") + "'";
             }
+            if (!endsWithStarted)
+              clause = clause + " " + column + " like '%'";
             clause += ")";
             break;
           case "startswith":
@@ -399,14 +413,8 @@ namespace IBM.Data.Tools.Db2Vdbax
             bool startsWithStarted = false;
             foreach (string item in condition.GetValues())
             {
-              if (startsWithStarted)
-                clause = clause + " " + condition.GetConjunction().ToString() + " ";
-              else
-                startsWithStarted = true;
-              clause = clause + " " + column + " ";
-              clause += "like ";
               string value = item;
-              if (value[0].Equals('"') && value[value.Length - 1].Equals('"'))
+              if (value.Length != 0 && value[0].Equals('"') && value[value.Length - 1].Equals('"'))
               {
                 value = value.Substring(1);
                 if (value.Length != 0)
@@ -414,10 +422,18 @@ namespace IBM.Data.Tools.Db2Vdbax
               }
               else
                 value = value.ToUpper();
-              if (value.Length == 0 || value.Equals(' '))
+              if (value.Length == 0 || value.Equals(" "))
                 continue;
+              if (startsWithStarted)
+                clause = clause + " " + condition.GetConjunction().ToString() + " ";
+              else
+                startsWithStarted = true;
+              clause = clause + " " + column + " ";
+              clause += "like ";
               clause = clause + "'" + value.Replace("'", "''") + "%'";
             }
+            if (!startsWithStarted)
+              clause = clause + " " + column + " like '%'";
             clause += ")";
             break;
           default:
@@ -426,14 +442,14 @@ namespace IBM.Data.Tools.Db2Vdbax
       }
       if (!filters.ExcludesSystemSchemas())
         return clause;
-      // When the only condition was a language one, nothing was written, so the system-schema
+      // When every condition was a language one, nothing was written, so the system-schema
       // predicate has to open the clause with "where" instead of following a conjunction.
-      if (filters.GetConditions().Count == 0)
+      if (clause == null)
         clause = "where";
       else if (filters.GetConditions().Count == 1 && ((FilterCondition) filters.GetConditions()[0]).GetFilterType() == FilterType.Language)
         clause = "where";
       else
-        clause = clause + " " + filters.GetConjunction().ToString() + " ";
+        clause = "where (" + clause.Substring(5) + " ) AND ";
       clause += " (";
       clause = clause + " " + schemaColumn + " ";
       clause += "not like ";
@@ -484,7 +500,7 @@ namespace IBM.Data.Tools.Db2Vdbax
         // "where", so the type test is added with AND; otherwise it supplies its own WHERE.
         case ObjectType.UserTable:
           if (filter.Length != 0)
-            whereClause = filter + " AND TYPE IN ('T', 'G', 'X', 'N') ";
+            whereClause = "where (" + filter.Substring(5) + " ) AND TYPE IN ('T', 'G', 'X', 'N') ";
           else
             whereClause = " WHERE TYPE IN ('T', 'G', 'X', 'N') ";
           // Results are sorted by name first and then by schema, so tables with the same name in
@@ -495,7 +511,7 @@ namespace IBM.Data.Tools.Db2Vdbax
           break;
         case ObjectType.View:
           if (filter.Length != 0)
-            whereClause = filter + " AND TYPE IN ('V') ";
+            whereClause = "where (" + filter.Substring(5) + " ) AND TYPE IN ('V') ";
           else
             whereClause = " WHERE TYPE IN ('V') ";
           query = "SELECT TABSCHEMA, TABNAME, TYPE, TBSPACE, REMARKS FROM (SELECT CREATOR AS TABSCHEMA, NAME AS TABNAME, TYPE, TSNAME AS TBSPACE, REMARKS FROM SYSIBM.SYSTABLES) AS TEMP ";
@@ -515,12 +531,13 @@ namespace IBM.Data.Tools.Db2Vdbax
           query = "SELECT A.CREATOR, A.NAME, A.TBCREATOR, A.TBNAME, A.UNIQUERULE, A.INDEXTYPE, A.INDEXSPACE, A.CLUSTERING,A.ERASERULE, A.CLOSERULE, A.COLCOUNT, A.DBID, A.DBNAME, A.BPOOL, A.PGSIZE, A.DSETPASS, A.PIECESIZE, A.COPY,COUNT(DISTINCT B.PARTITION) FROM SYSIBM.SYSINDEXES A, SYSIBM.SYSINDEXPART B WHERE B.PARTITION>0 AND (A.NAME=B.IXNAME AND A.CREATOR=B.IXCREATOR) GROUP BY A.CREATOR, A.NAME, A.TBCREATOR, A.TBNAME, A.UNIQUERULE,A.INDEXTYPE, A.INDEXSPACE, A.CLUSTERING, A.ERASERULE, A.CLOSERULE, A.COLCOUNT, A.DBID, A.DBNAME, A.BPOOL, A.PGSIZE, A.DSETPASS, A.PIECESIZE, A.COPY UNION ALL SELECT A.CREATOR, A.NAME, A.TBCREATOR, A.TBNAME, A.UNIQUERULE, A.INDEXTYPE, A.INDEXSPACE, A.CLUSTERING, A.ERASERULE, A.CLOSERULE, A.COLCOUNT, A.DBID, A.DBNAME, A.BPOOL, A.PGSIZE, A.DSETPASS, A.PIECESIZE, A.COPY, B.PARTITION FROM SYSIBM.SYSINDEXES A, SYSIBM.SYSINDEXPART B WHERE B.PARTITION=0 AND (A.NAME=B.IXNAME AND A.CREATOR=B.IXCREATOR) ";
           string condition = filter;
           // The select already ends in a WHERE, so a leading "where" in the filter is swapped for
-          // "and". For example, "where TBNAME IN ('X')" becomes "and TBNAME IN ('X')" and joins
-          // the WHERE of the last SELECT in the union.
+          // "and". For example, "where TBNAME IN ('X')" becomes "and ( TBNAME IN ('X') )" and joins
+          // the WHERE of each SELECT in the union.
           if (condition.StartsWith("where") || condition.StartsWith("WHERE"))
           {
             condition = condition.Remove(0, 5);
-            string andCondition = "and" + condition;
+            string andCondition = " and (" + condition + " )";
+            query = query.Insert(query.IndexOf(" GROUP BY"), andCondition);
             query += andCondition;
             break;
           }
