@@ -131,7 +131,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 							// A value wrapped in double quotes is used literally, with the quotes
 							// removed and its case kept; any other value is upper-cased. So
 							// "MyTab" stays MyTab, while mytab becomes MYTAB.
-							if (tempString[0].Equals('\"') && tempString[tempString.Length-1].Equals('\"'))
+							if (tempString.Length != 0 && tempString[0].Equals('\"') && tempString[tempString.Length-1].Equals('\"'))
 							{								
 								tempString = tempString.Substring(1);
 								if (tempString != null && tempString.Length > 0)
@@ -149,6 +149,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 							}
 							if(tempString.Length == 0)
 							{
+								cmdString += "'%'";
 								continue;
 							}
 							// Single quotes are doubled so the value stays inside the SQL literal;
@@ -187,7 +188,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 							}
 							cmdString += "like ";
 							tempString = param;
-							if (tempString[0].Equals('\"') && tempString[tempString.Length-1].Equals('\"'))
+							if (tempString.Length != 0 && tempString[0].Equals('\"') && tempString[tempString.Length-1].Equals('\"'))
 							{
 								tempString = tempString.Substring(1);
 								if (tempString != null && tempString.Length > 0)
@@ -205,6 +206,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 							}
 							if(tempString.Length == 0)
 							{
+								cmdString += "'%'";
 								continue;
 							}
 							cmdString += "'%"+tempString.Replace("'", "''")+"'";
@@ -237,7 +239,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 							 * Get rid of the double quotes
 							 * Double quotes are not valid SQL so we have take them out
 							 */
-							if (tempString[0].Equals('\"') && tempString[tempString.Length-1].Equals('\"'))
+							if (tempString.Length != 0 && tempString[0].Equals('\"') && tempString[tempString.Length-1].Equals('\"'))
 							{
 								tempString = tempString.Substring(1);
 								if (tempString != null && tempString.Length > 0)
@@ -255,6 +257,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 							}
 							if(tempString.Length == 0)
 							{
+								cmdString += "''";
 								continue;
 							}
 							cmdString += "'"+tempString.Replace("'", "''")+ "'";
@@ -281,7 +284,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 							cmdString += " " + columnname + " ";
 							cmdString += "like ";
 							string tempString = param;
-							if (tempString[0].Equals('\"') && tempString[tempString.Length-1].Equals('\"'))
+							if (tempString.Length != 0 && tempString[0].Equals('\"') && tempString[tempString.Length-1].Equals('\"'))
 							{
 								tempString = tempString.Substring(1);
 								if (tempString != null && tempString.Length > 0)
@@ -299,6 +302,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 							}
 							if(tempString.Length == 0)
 							{
+								cmdString += "'%'";
 								continue;
 							}
 							cmdString += "'%"+tempString.Replace("'", "''")+"%'";
@@ -307,14 +311,14 @@ namespace IBM.Data.Tools.Db2Vdbax
 						continue;
 					}
 				}
-				// This block joins earlier clauses with the collection's conjunction, or starts a
-				// fresh "where" when the collection has no conditions. The three exclusion clauses
-				// are joined by that same conjunction, so under AND a schema must pass all three.
+				// This block groups earlier clauses in parentheses and joins them with AND, or starts
+				// a fresh "where" when the collection has no conditions. The three exclusion clauses
+				// are joined by AND, so a schema must pass all three.
 				if(filters.IsSystemSchemaExcluded())
 				{
 					if(filters.GetConditions().Count > 0)
 					{
-						cmdString += " " + filters.GetConjunction().ToString() + " ";
+						cmdString = GroupCondition(cmdString) + " AND ";
 					}
 					else
 					{
@@ -326,14 +330,14 @@ namespace IBM.Data.Tools.Db2Vdbax
 					cmdString += "not like ";
 					cmdString += "\'SYS%\'";
 					cmdString += ")";
-					cmdString += " "+ filters.GetConjunction().ToString() + " ";
+					cmdString += " AND ";
 
 					cmdString += " (";
 					cmdString += " "+schemaColumn+" ";
 					cmdString += "NOT IN ";
 					cmdString += "\'SQLJ\'";
 					cmdString += ")";
-					cmdString += " "+ filters.GetConjunction().ToString() + " ";
+					cmdString += " AND ";
 
 					cmdString += " (";
 					cmdString += " "+schemaColumn+" ";
@@ -439,7 +443,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 							cmdString += " " + columnname + " ";
 							cmdString += "like ";
 							tempString = param;
-							if (tempString[0].Equals('\"') && tempString[tempString.Length-1].Equals('\"'))
+							if (tempString.Length != 0 && tempString[0].Equals('\"') && tempString[tempString.Length-1].Equals('\"'))
 							{								
 								tempString = tempString.Substring(1);
 								if (tempString != null && tempString.Length > 0)
@@ -457,6 +461,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 							}
 							if(tempString.Length == 0)
 							{
+								cmdString += "'%'";
 								continue;
 							}
 							cmdString += "'" + tempString.Replace("'", "''") +"%'";
@@ -489,7 +494,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 							}
 							cmdString += "like ";
 							tempString = param;
-							if (tempString[0].Equals('\"') && tempString[tempString.Length-1].Equals('\"'))
+							if (tempString.Length != 0 && tempString[0].Equals('\"') && tempString[tempString.Length-1].Equals('\"'))
 							{
 								tempString = tempString.Substring(1);
 								if (tempString != null && tempString.Length > 0)
@@ -507,6 +512,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 							}
 							if (tempString.Length == 0)
 							{
+								cmdString += "''";
 								continue;
 							}
 							cmdString += "'%" + tempString.Replace("'", "''") + "'";
@@ -536,7 +542,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 							 * Get rid of the double quotes
 							 * Double quotes are not valid SQL so we have take them out
 							 */
-							if (tempString[0].Equals('\"') && tempString[tempString.Length-1].Equals('\"'))
+							if (tempString.Length != 0 && tempString[0].Equals('\"') && tempString[tempString.Length-1].Equals('\"'))
 							{
 								tempString = tempString.Substring(1);
 								if (tempString != null && tempString.Length > 0)
@@ -554,6 +560,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 							}
 							if (tempString.Length == 0)
 							{
+								cmdString += "'%'";
 								continue;
 							}
 							cmdString += "'" + tempString.Replace("'", "''") + "'";
@@ -578,7 +585,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 							cmdString += " " + columnname + " ";
 							cmdString += "like ";
 							string tempString = param;
-							if (tempString[0].Equals('\"') && tempString[tempString.Length-1].Equals('\"'))
+							if (tempString.Length != 0 && tempString[0].Equals('\"') && tempString[tempString.Length-1].Equals('\"'))
 							{
 								tempString = tempString.Substring(1);
 								if (tempString != null && tempString.Length > 0)
@@ -596,6 +603,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 							}
 							if (tempString.Length == 0)
 							{
+								cmdString += "'%'";
 								continue;
 							}
 							cmdString += "'%" + tempString.Replace("'", "''") + "%'";
@@ -608,9 +616,9 @@ namespace IBM.Data.Tools.Db2Vdbax
 				// FF.FUNCSCHEMA as mapped above.
 				if (filters.IsSystemSchemaExcluded())
 				{
-					if (filters.GetConditions().Count > 0)
+					if (hasCondition)
 					{
-						cmdString += " " + filters.GetConjunction().ToString() + " ";
+						cmdString = GroupCondition(cmdString) + " AND ";
 					}
 					else
 					{
@@ -622,14 +630,14 @@ namespace IBM.Data.Tools.Db2Vdbax
 					cmdString += "not like ";
 					cmdString += "\'SYS%\'";
 					cmdString += ")";
-					cmdString += " " + filters.GetConjunction().ToString() + " ";
+					cmdString += " AND ";
 
 					cmdString += " (";
 					cmdString += " " + schemaColumn + " ";
 					cmdString += "NOT IN ";
 					cmdString += "\'SQLJ\'";
 					cmdString += ")";
-					cmdString += " " + filters.GetConjunction().ToString() + " ";
+					cmdString += " AND ";
 
 					cmdString += " (";
 					cmdString += " " + schemaColumn + " ";
@@ -694,7 +702,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 					break;
 				case ObjectType.TABLE:
 					// TABLE keeps only the type codes T, H, S, U and N. For example, "where (
-					// TABNAME like 'EMP%')" becomes "where ( TABNAME like 'EMP%') AND TYPE IN
+					// TABNAME like 'EMP%')" becomes "where ( ( TABNAME like 'EMP%')) AND TYPE IN
 					// (...)".
 					if (condition == null || condition == "")
 					{
@@ -702,7 +710,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 					}
 					else
 					{
-						typeCondition = condition + " AND TYPE IN ('T', 'H', 'S', 'U', 'N') ";
+						typeCondition = GroupCondition(condition) + " AND TYPE IN ('T', 'H', 'S', 'U', 'N') ";
 					}
 					query = "SELECT TABSCHEMA, TABNAME, TYPE, TBSPACE, COLCOUNT, REMARKS FROM SYSCAT.TABLES " + typeCondition + " ORDER BY TABNAME, TABSCHEMA";
 					break;
@@ -717,7 +725,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 					}
 					else
 					{
-						query += condition +
+						query += GroupCondition(condition) +
 							" AND VIEWSCHEMA = TABSCHEMA AND " +
 							"VIEWNAME = TABNAME AND TYPE = 'V' ";
 					}
@@ -753,7 +761,7 @@ namespace IBM.Data.Tools.Db2Vdbax
 					}
 					else
 					{
-						condition = condition + " AND " + methodCondition;
+						condition = GroupCondition(condition) + " AND " + methodCondition;
 					}
 					query = "WITH PARAM (PCOUNT, SP) AS (SELECT COUNT(*), FF.SPECIFICNAME FROM SYSCAT.FUNCPARMS PP, SYSCAT.FUNCTIONS FF WHERE PP.SPECIFICNAME = FF.SPECIFICNAME GROUP BY FF.SPECIFICNAME) SELECT FF.FUNCSCHEMA, FF.FUNCNAME, FF.SPECIFICNAME, DEFINER, ORIGIN, TYPE, PCOUNT AS PARM_COUNT, FENCED, NULLCALL, CONTAINS_SQL, LANGUAGE, CLASS, JAR_ID, REMARKS, PARM_STYLE, RESULT_COLS FROM SYSCAT.FUNCTIONS FF LEFT OUTER JOIN PARAM ON (FF.SPECIFICNAME = SP) " + condition + " ORDER BY FF.FUNCNAME, FF.FUNCSCHEMA";
 					break;
@@ -981,6 +989,15 @@ namespace IBM.Data.Tools.Db2Vdbax
 				value = value.ToUpper();
 			}
 			return "\"" + value.Replace("\"", "\"\"") + "\"";
+		}
+
+		/// <summary>
+		/// Wraps everything after the leading "where" of a fragment in parentheses, so a clause
+		/// appended with AND applies to the whole fragment.
+		/// </summary>
+		private static string GroupCondition(string condition)
+		{
+			return "where (" + condition.Substring("where".Length) + ")";
 		}
 		
 		/// <summary>
