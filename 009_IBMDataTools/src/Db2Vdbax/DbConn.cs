@@ -145,11 +145,16 @@ namespace IBM.Data.Tools.db2vdbax
     public void commit()
     {
       // Commit and rollback silently do nothing without a transaction or open connection. adoTrans
-      // is never cleared afterwards.
+      // is cleared afterwards.
       if ((adoTrans != null) &&
           (adoConn != null) &&
           (adoConn.State == ConnectionState.Open))
+      {
           adoTrans.Commit();
+          adoTrans = null;
+          if (command != null)
+            command.Transaction = null;
+      }
     } // end of commit
 
     public void rollback()
@@ -157,7 +162,12 @@ namespace IBM.Data.Tools.db2vdbax
       if ((adoTrans != null) &&
           (adoConn != null) &&
           (adoConn.State == ConnectionState.Open))
+      {
           adoTrans.Rollback();
+          adoTrans = null;
+          if (command != null)
+            command.Transaction = null;
+      }
     } // end of rollback
 
     public void beginTransaction()
@@ -223,9 +233,8 @@ namespace IBM.Data.Tools.db2vdbax
 
     
     /// <summary>
-    /// Runs catalog queries with no parameters. Returns null for invalid SQL. The shared command
-    /// keeps whatever CommandType and Parameters the previous call left on it, since neither is
-    /// reset here.
+    /// Runs catalog queries with no parameters. Returns null for invalid SQL. The CommandType and
+    /// Parameters of the shared command are both reset here.
     /// </summary>
     private DataSet processSql(string dataSetName, string sql)
     {
@@ -249,6 +258,8 @@ namespace IBM.Data.Tools.db2vdbax
        
        command.CommandText = sqlToBeProccessed ;
        traceDBConn.sql(15, sqlToBeProccessed);
+       command.CommandType = CommandType.Text ;
+       command.Parameters.Clear();
          
        //
        // Set connection
@@ -489,6 +500,7 @@ namespace IBM.Data.Tools.db2vdbax
       assemblyExternalName = "" ;
       resultToken          = "";
       resultCode           = 0 ;
+      System.IO.FileStream fileAssemblyBin = null ;
 
       try
       {
@@ -499,9 +511,8 @@ namespace IBM.Data.Tools.db2vdbax
           resultToken = CNLS.loadString("AssemblyNotFound", args);
           return;
         }
-        System.IO.FileStream fileAssemblyBin ;
-        // On the early returns below and on exceptions this stream is not closed, so the file
-        // handle stays open until finalization.
+        // The stream is closed in the finally block, also on the early returns below and on
+        // exceptions.
         fileAssemblyBin = new System.IO.FileStream(sourceFile,
                                                    System.IO.FileMode.Open,
                                                    System.IO.FileAccess.Read);
@@ -555,10 +566,10 @@ namespace IBM.Data.Tools.db2vdbax
         command.CommandText = "SYSPROC.DNET_INSTALLASSEMBLY";
 	}
 
-        // No transaction is set on the command here, and Parameters is not cleared, so parameters
-        // left by an earlier call stay ahead of these. A repeat call would add the same names
-        // again.
+        // No transaction is set on the command here; Parameters is cleared so only the parameters
+        // below are sent.
         command.CommandType = CommandType.StoredProcedure ;
+        command.Parameters.Clear();
 
         //
         // Set connection
@@ -714,6 +725,11 @@ namespace IBM.Data.Tools.db2vdbax
         resultCode = -1;
         resultToken = exception.Message ;
       }
+      finally
+      {
+        if (fileAssemblyBin != null)
+          fileAssemblyBin.Close();
+      }
     } // end of function
 
     /// <summary>
@@ -743,6 +759,7 @@ namespace IBM.Data.Tools.db2vdbax
        
      command.CommandText = sqlToBeProccessed ;
      traceDBConn.sql(35, sqlToBeProccessed);
+     command.CommandType = CommandType.Text ;
          
      //
      // Set connection
@@ -883,10 +900,9 @@ namespace IBM.Data.Tools.db2vdbax
     //
     // Handle INSERT, DELETE
     //
-    string[] strarr = sql.Split(' ');
+    string[] strarr = sql.Trim().Split(new char[] {' ', '\t', '\r', '\n'});
     // Split always returns at least one element, so this test is always true and the else branch
-    // never runs. Only the first space-separated token is checked, so leading spaces or a newline
-    // right after the keyword send INSERT, UPDATE or DELETE down the query path.
+    // never runs. Only the first whitespace-separated token of the trimmed statement is checked.
     if (strarr.Length >= 1)
     {
       if ((String.Compare (strarr[0], SqlStatement.INSERT.ToString(), true) == 0) ||
@@ -894,7 +910,11 @@ namespace IBM.Data.Tools.db2vdbax
           (String.Compare (strarr[0],SqlStatement.DELETE.ToString(), true) == 0)) 
       {
         // Data-changing statements go through ExecuteNonQuery so the caller gets the affected-row
-        // count; routineParams are not used on this path.
+        // count; routineParams are bound on this path too.
+        command.Parameters.Clear();
+        if (routineParams != null)
+          foreach (DB2Parameter param in routineParams)
+            command.Parameters.Add (param);
         ds = processSqlRowsAffected (RoutineConstant.RESULTSET.ToString(), sql);
       }
       else
@@ -1082,9 +1102,10 @@ namespace IBM.Data.Tools.db2vdbax
     param.DB2Type = DB2Type.VarChar ;
     param.Size = 1024 ;
     param.Direction = ParameterDirection.Input;
-    // build390Utility is reused as scratch for each option tag. When doc is null it is not reset,
-    // so the utility name picked above (for example SYSPROC.DSNTPSMP) is passed as this value, and
-    // each later tag parameter repeats whatever the previous one held.
+    // build390Utility is reused as scratch for each option tag. The utility name picked above is
+    // kept aside and build390Utility is reset, so with no document the option values are empty.
+    string build390UtilityName = build390Utility ;
+    build390Utility = null ;
     if (doc != null)
       build390Utility =  XmlUtil.getXmlForTag(doc,
                optionValue + Options390.SYSPROC.ToString()) ;
@@ -1221,13 +1242,14 @@ namespace IBM.Data.Tools.db2vdbax
     param.DB2Type = DB2Type.VarChar ;
     param.Size = 18 ;
     param.Direction = ParameterDirection.Input;
-    // This reads the same BUILD_UTILITY tag used for the CALL target, but by now build390Utility
-    // holds the COMPILEOPTOPTS value from parameter 8, so with no document that value is passed
-    // here instead of the utility name.
+    // This reads the same BUILD_UTILITY tag used for the CALL target; with no document the
+    // utility name kept aside above is passed.
     if (doc != null)
       build390Utility =  XmlUtil.getXmlForTag(doc,
         CacheElem.OPTIONS_390.ToString() + "/" + Options390.OPTION_SET.ToString()
                           + "/" + Options390.BUILD_UTILITY.ToString()) ;
+    else
+      build390Utility = build390UtilityName ;
     if (build390Utility != null && build390Utility.Length > 0)
       param.Value = build390Utility ;
     else
