@@ -122,7 +122,7 @@ namespace IBM.Data.Tools.db2vdbax
                             // quotes removed. Any other value is upper-cased to match how the
                             // catalog stores ordinary identifiers. For example, "Abc" in quotes
                             // gives Abc, while abc gives ABC.
-                            if (name[0].Equals('"') && name[name.Length - 1].Equals('"'))
+                            if (name.Length != 0 && name[0].Equals('"') && name[name.Length - 1].Equals('"'))
                             {
                                 name = name.Substring(1);
                                 // A value that is a single double-quote character becomes empty
@@ -135,8 +135,7 @@ namespace IBM.Data.Tools.db2vdbax
                                 name = name.ToUpperInvariant();
                             // Single quotes are doubled so the value stays one SQL string literal.
                             // For example, O'Neil becomes 'O''NEIL'.
-                            if (name.Length != 0 && !name.Equals(' '))
-                                whereClause = whereClause + "'" + name.Replace("'", "''") + "'";
+                            whereClause = whereClause + "'" + name.Replace("'", "''") + "'";
                         }
                         whereClause += ")";
                         break;
@@ -155,7 +154,7 @@ namespace IBM.Data.Tools.db2vdbax
                             whereClause = whereClause + " " + feColumn + " ";
                             whereClause += "like ";
                             name = filterValue;
-                            if (name[0].Equals('"') && name[name.Length - 1].Equals('"'))
+                            if (name.Length != 0 && name[0].Equals('"') && name[name.Length - 1].Equals('"'))
                             {
                                 name = name.Substring(1);
                                 if (name == null || name.Length == 0)
@@ -164,8 +163,7 @@ namespace IBM.Data.Tools.db2vdbax
                             }
                             else
                                 name = name.ToUpperInvariant();
-                            if (name.Length != 0 && !name.Equals(' '))
-                                whereClause = whereClause + "'%" + name.Replace("'", "''") + "%'";
+                            whereClause = whereClause + "'%" + name.Replace("'", "''") + "%'";
                         }
                         whereClause += ")";
                         break;
@@ -183,7 +181,7 @@ namespace IBM.Data.Tools.db2vdbax
                             whereClause = whereClause + " " + feColumn + " ";
                             whereClause += "like ";
                             name = filterValue;
-                            if (name[0].Equals('"') && name[name.Length - 1].Equals('"'))
+                            if (name.Length != 0 && name[0].Equals('"') && name[name.Length - 1].Equals('"'))
                             {
                                 name = name.Substring(1);
                                 if (name == null || name.Length == 0)
@@ -192,8 +190,7 @@ namespace IBM.Data.Tools.db2vdbax
                             }
                             else
                                 name = name.ToUpperInvariant();
-                            if (name.Length != 0 && !name.Equals(' '))
-                                whereClause = whereClause + "'%" + name.Replace("'", "''") + "'";
+                            whereClause = whereClause + "'%" + name.Replace("'", "''") + "'";
                         }
                         whereClause += ")";
                         break;
@@ -211,7 +208,7 @@ namespace IBM.Data.Tools.db2vdbax
                             whereClause = whereClause + " " + feColumn + " ";
                             whereClause += "like ";
                             name = filterValue;
-                            if (name[0].Equals('"') && name[name.Length - 1].Equals('"'))
+                            if (name.Length != 0 && name[0].Equals('"') && name[name.Length - 1].Equals('"'))
                             {
                                 name = name.Substring(1);
                                 if (name == null || name.Length == 0)
@@ -220,34 +217,34 @@ namespace IBM.Data.Tools.db2vdbax
                             }
                             else
                                 name = name.ToUpperInvariant();
-                            if (name.Length != 0 && !name.Equals(' '))
-                                whereClause = whereClause + "'" + name.Replace("'", "''") + "%'";
+                            whereClause = whereClause + "'" + name.Replace("'", "''") + "%'";
                         }
                         whereClause += ")";
                         break;
                 }
             }
             // System schemas are removed with three conditions on the schema column: not like
-            // 'SYS%', NOT IN 'SQLJ' and NOT IN 'XUDF'. They are joined with the filter's Mode.
-            // With no filter elements, the clause starts fresh with "where".
+            // 'SYS%', NOT IN 'SQLJ' and NOT IN 'XUDF'. They are joined with AND, after the
+            // filter's own conditions grouped in parentheses. With no filter elements, the clause
+            // starts fresh with "where".
             if (filterObj.ExcludeSystemSchemas)
             {
                 if (filterObj.FilterElements.Count == 0)
                     whereClause = "where";
                 else
-                    whereClause = whereClause + " " + filterObj.Mode.ToString() + " ";
+                    whereClause = "where (" + whereClause.Substring(5) + ") AND ";
                 whereClause += " (";
                 whereClause = whereClause + " " + schemaColumn + " ";
                 whereClause += "not like ";
                 whereClause += "'SYS%'";
                 whereClause += ")";
-                whereClause = whereClause + " " + filterObj.Mode.ToString() + " ";
+                whereClause = whereClause + " AND ";
                 whereClause += " (";
                 whereClause = whereClause + " " + schemaColumn + " ";
                 whereClause += "NOT IN ";
                 whereClause += "'SQLJ'";
                 whereClause += ")";
-                whereClause = whereClause + " " + filterObj.Mode.ToString() + " ";
+                whereClause = whereClause + " AND ";
                 whereClause += " (";
                 whereClause = whereClause + " " + schemaColumn + " ";
                 whereClause += "NOT IN ";
@@ -343,7 +340,7 @@ namespace IBM.Data.Tools.db2vdbax
                                 	whereClause += ",";
 
                             	name = filterValue;
-                            	if (name[0].Equals('"') && name[name.Length - 1].Equals('"'))
+                            	if (name.Length != 0 && name[0].Equals('"') && name[name.Length - 1].Equals('"'))
                             	{
                                 	name = name.Substring(1);
                                 	if (name == null || name.Length == 0)
@@ -352,8 +349,7 @@ namespace IBM.Data.Tools.db2vdbax
                             	}
                             	else
                                 	name = name.ToUpperInvariant();
-                            	if (name.Length != 0 && !name.Equals(' '))
-                                	whereClause = whereClause + "'" + name.Replace("'", "''") + "'";
+                            	whereClause = whereClause + "'" + name.Replace("'", "''") + "'";
                         	}
                         	whereClause += ")";
                         	break;
@@ -369,7 +365,7 @@ namespace IBM.Data.Tools.db2vdbax
                             	whereClause = whereClause + " " + feColumn + " ";
                             	whereClause += "like ";
                             	name = filterValue;
-                            	if (name[0].Equals('"') && name[name.Length - 1].Equals('"'))
+                            	if (name.Length != 0 && name[0].Equals('"') && name[name.Length - 1].Equals('"'))
                             	{
                                 	name = name.Substring(1);
                                 	if (name == null || name.Length == 0)
@@ -378,8 +374,7 @@ namespace IBM.Data.Tools.db2vdbax
                             	}
                             	else
                                 	name = name.ToUpperInvariant();
-                            	if (name.Length != 0 && !name.Equals(' '))
-                                	whereClause = whereClause + "'%" + name.Replace("'", "''") + "%'";
+                            	whereClause = whereClause + "'%" + name.Replace("'", "''") + "%'";
                         	}
                         	whereClause += ")";
                         	break;
@@ -395,7 +390,7 @@ namespace IBM.Data.Tools.db2vdbax
                             	whereClause = whereClause + " " + feColumn + " ";
                             	whereClause += "like ";
                             	name = filterValue;
-                            	if (name[0].Equals('"') && name[name.Length - 1].Equals('"'))
+                            	if (name.Length != 0 && name[0].Equals('"') && name[name.Length - 1].Equals('"'))
                             	{
                                 	name = name.Substring(1);
                                 	if (name == null || name.Length == 0)
@@ -404,8 +399,7 @@ namespace IBM.Data.Tools.db2vdbax
                             	}
                             	else
                                 	name = name.ToUpperInvariant();
-                            	if (name.Length != 0 && !name.Equals(' '))
-                                	whereClause = whereClause + "'%" + name.Replace("'", "''") + "'";
+                            	whereClause = whereClause + "'%" + name.Replace("'", "''") + "'";
                         	}
                         	whereClause += ")";
                         	break;
@@ -421,7 +415,7 @@ namespace IBM.Data.Tools.db2vdbax
                             	whereClause = whereClause + " " + feColumn + " ";
                             	whereClause += "like ";
                             	name = filterValue;
-                            	if (name[0].Equals('"') && name[name.Length - 1].Equals('"'))
+                            	if (name.Length != 0 && name[0].Equals('"') && name[name.Length - 1].Equals('"'))
                             	{
                                 	name = name.Substring(1);
                                 	if (name == null || name.Length == 0)
@@ -430,8 +424,7 @@ namespace IBM.Data.Tools.db2vdbax
                             	}
                             	else
                                 	name = name.ToUpperInvariant();
-                            	if (name.Length != 0 && !name.Equals(' '))
-                                	whereClause = whereClause + "'" + name.Replace("'", "''") + "%'";
+                            	whereClause = whereClause + "'" + name.Replace("'", "''") + "%'";
                         	}
                         	whereClause += ")";
                         	break;
@@ -445,19 +438,19 @@ namespace IBM.Data.Tools.db2vdbax
                 if (!hasFilter)
                     whereClause = "where";
                 else
-                    whereClause = whereClause + " " + filterObj.Mode.ToString() + " ";
+                    whereClause = "where (" + whereClause.Substring(5) + ") AND ";
                 whereClause += " (";
                 whereClause = whereClause + " " + schemaColumn + " ";
                 whereClause += "not like ";
                 whereClause += "'SYS%'";
                 whereClause += ")";
-                whereClause = whereClause + " " + filterObj.Mode.ToString() + " ";
+                whereClause = whereClause + " AND ";
                 whereClause += " (";
                 whereClause = whereClause + " " + schemaColumn + " ";
                 whereClause += "NOT IN ";
                 whereClause += "'SQLJ'";
                 whereClause += ")";
-                whereClause = whereClause + " " + filterObj.Mode.ToString() + " ";
+                whereClause = whereClause + " AND ";
                 whereClause += " (";
                 whereClause = whereClause + " " + schemaColumn + " ";
                 whereClause += "NOT IN ";
@@ -522,7 +515,7 @@ namespace IBM.Data.Tools.db2vdbax
                     if (aFilter == null || aFilter.Length == 0)
                         whereClause = " WHERE TABLE_TYPE IN ('TABLE','SYSTEM TABLE') ";
                     else
-                        whereClause = aFilter + " AND TABLE_TYPE IN ('TABLE','SYSTEM TABLE') ";
+                        whereClause = "where (" + aFilter.Substring(5) + ") AND TABLE_TYPE IN ('TABLE','SYSTEM TABLE') ";
                     query =
                     "SELECT TABLE_CAT, TABLE_SCHEM as TABSCHEMA, TABLE_NAME as TABNAME, CASE TABLE_TYPE WHEN 'NICKNAME' THEN 'SYNONYM' ELSE TABLE_TYPE END as TYPE, REMARKS " +
                     " FROM SYSIBM.SQLTABLES ";
@@ -545,7 +538,7 @@ namespace IBM.Data.Tools.db2vdbax
                     }
                     else
                     {
-                        whereClause = aFilter + " AND TYPE IN ('V') ";
+                        whereClause = "where (" + aFilter.Substring(5) + ") AND TYPE IN ('V') ";
                     }
 
                     query =
@@ -734,7 +727,7 @@ namespace IBM.Data.Tools.db2vdbax
                         "SELECT distinct TABSCHEMA, " +
                         "TABNAME, COLNAME, TYPENAME, " +
                         "LENGTH, UDSCHEMA, UDTYPE, SOURCETYPE, " +
-                        " SCALE, NULLS, REMARKS " +
+                        " SCALE, NULLS, REMARKS, " +
                         "ORDINAL_POSITION FROM " +
                         " (SELECT C.TABLE_OWNER AS TABSCHEMA, C.TABLE_NAME AS TABNAME, C.COLUMN_NAME AS COLNAME, " +
                         " C.DATA_TYPE AS TYPENAME, C.LENGTH AS LENGTH, " +
