@@ -124,7 +124,7 @@ namespace IBM.Data.Tools.db2vdbax
 						aVal = aValue;
 						
 						//trim leading and ending double quotes if any (it indicates case sensitive search)
-						if (aVal[0].Equals('"') && aVal[aVal.Length-1].Equals('"'))
+						if (aVal.Length > 0 && aVal[0].Equals('"') && aVal[aVal.Length-1].Equals('"'))
 						{
 							aVal = aVal.Substring(1);
 							if (aVal != null && aVal.Length > 0)
@@ -137,15 +137,11 @@ namespace IBM.Data.Tools.db2vdbax
 							aVal = aVal.ToUpperInvariant();
 						}
 						
-						// aVal.Equals(' ') compares a string with a char, so it is always false;
-						// only emptiness is really tested. An empty value still gets its
-						// separator, which yields "(,'X')" or "like  OR".
-						if ((aVal.Length > 0) &&  !(aVal.Equals(' ')))
-						{
-							// Doubling single quotes keeps the value inside its SQL string
-							// literal. For example, O'BRIEN becomes 'O''BRIEN'.
-							aWhereClause = aWhereClause +  "'" +aVal.Replace("'", "''") +"'";
-						}
+						// An empty value gives '' here and a bare wildcard pattern in the like
+						// branches, so its separator never dangles.
+						// Doubling single quotes keeps the value inside its SQL string
+						// literal. For example, O'BRIEN becomes 'O''BRIEN'.
+						aWhereClause = aWhereClause +  "'" +aVal.Replace("'", "''") +"'";
 					}
 					aWhereClause+= ")";
 				}
@@ -169,7 +165,7 @@ namespace IBM.Data.Tools.db2vdbax
 						aVal = aValue;
 						
 						//trim leading and ending double quotes if any (it indicates case sensitive search)
-						if (aVal[0].Equals('"') && aVal[aVal.Length-1].Equals('"'))
+						if (aVal.Length > 0 && aVal[0].Equals('"') && aVal[aVal.Length-1].Equals('"'))
 						{
 							aVal = aVal.Substring(1);
 							if (aVal != null && aVal.Length > 0)
@@ -182,10 +178,7 @@ namespace IBM.Data.Tools.db2vdbax
 							aVal = aVal.ToUpperInvariant();
 						}
 						
-						if ((aVal.Length > 0) && !(aVal.Equals(' ')))
-						{
-							aWhereClause = aWhereClause +"'%" +aVal.Replace("'", "''") +"%'";
-						}
+						aWhereClause = aWhereClause +"'%" +aVal.Replace("'", "''") +"%'";
 					}
 					aWhereClause+= ")";
 				}
@@ -215,7 +208,7 @@ namespace IBM.Data.Tools.db2vdbax
 						aVal = aValue;
 						
 						//trim leading and ending double quotes if any (it indicates case sensitive search)
-						if (aVal[0].Equals('"') && aVal[aVal.Length-1].Equals('"'))
+						if (aVal.Length > 0 && aVal[0].Equals('"') && aVal[aVal.Length-1].Equals('"'))
 						{
 							aVal = aVal.Substring(1);
 							if (aVal != null && aVal.Length > 0)
@@ -228,10 +221,7 @@ namespace IBM.Data.Tools.db2vdbax
 							aVal = aVal.ToUpperInvariant();
 						}
 						
-						if ((aVal.Length > 0) &&  !(aVal.Equals(' ')))
-						{
-							aWhereClause = aWhereClause +"'%" +aVal.Replace("'", "''") +"'";
-						}
+						aWhereClause = aWhereClause +"'%" +aVal.Replace("'", "''") +"'";
 					}
 					aWhereClause+= ")";
 				}
@@ -255,7 +245,7 @@ namespace IBM.Data.Tools.db2vdbax
 						aVal = aValue;
 						
 						//trim leading and ending double quotes if any (it indicates case sensitive search)
-						if (aVal[0].Equals('"') && aVal[aVal.Length-1].Equals('"'))
+						if (aVal.Length > 0 && aVal[0].Equals('"') && aVal[aVal.Length-1].Equals('"'))
 						{
 							aVal = aVal.Substring(1);
 							if (aVal != null && aVal.Length > 0)
@@ -268,10 +258,7 @@ namespace IBM.Data.Tools.db2vdbax
 							aVal = aVal.ToUpperInvariant();
 						}
 						
-						if ((aVal.Length > 0) &&  !(aVal.Equals(' ')))
-						{
-							aWhereClause = aWhereClause +"'" +aVal.Replace("'", "''") +"%'";
-						}
+						aWhereClause = aWhereClause +"'" +aVal.Replace("'", "''") +"%'";
 					}
 					aWhereClause+= ")";
 				}
@@ -288,7 +275,7 @@ namespace IBM.Data.Tools.db2vdbax
 				}
 				else
 				{
-					aWhereClause = aWhereClause +" " +filterObj.Mode.ToString() +" ";
+					aWhereClause = groupWhere(aWhereClause) +" AND ";
 				}
 				
 				aWhereClause+= " (";
@@ -298,7 +285,7 @@ namespace IBM.Data.Tools.db2vdbax
 				aWhereClause+= "'SYS%'";
 				aWhereClause+= ")";
 				
-				aWhereClause = aWhereClause +" " +filterObj.Mode.ToString() +" ";
+				aWhereClause = aWhereClause +" AND ";
 				aWhereClause+= " (";
 				aWhereClause = aWhereClause +" " +aSchema +" ";
 				// NOT IN with a single literal and no parentheses around the list relies on the
@@ -307,7 +294,7 @@ namespace IBM.Data.Tools.db2vdbax
 				aWhereClause+= "'SQLJ'";
 				aWhereClause+= ")";
 				
-				aWhereClause = aWhereClause +" " +filterObj.Mode.ToString() +" ";
+				aWhereClause = aWhereClause +" AND ";
 				aWhereClause+= " (";
 				aWhereClause = aWhereClause +" " +aSchema +" ";
 				aWhereClause+= "NOT IN ";
@@ -420,7 +407,7 @@ namespace IBM.Data.Tools.db2vdbax
 							aVal = aValue;
 
 							//trim leading and ending double quotes if any (it indicates case sensitive search)
-							if (aVal[0].Equals('"') && aVal[aVal.Length-1].Equals('"'))
+							if (aVal.Length > 0 && aVal[0].Equals('"') && aVal[aVal.Length-1].Equals('"'))
 							{
 								aVal = aVal.Substring(1);
 								if (aVal != null && aVal.Length > 0)
@@ -433,10 +420,7 @@ namespace IBM.Data.Tools.db2vdbax
 								aVal = aVal.ToUpperInvariant();
 							}
 							
-							if ((aVal.Length > 0) &&  !(aVal.Equals(' ')))
-							{
-								aWhereClause = aWhereClause +  "'" +aVal.Replace("'", "''") +"'";
-							}
+							aWhereClause = aWhereClause +  "'" +aVal.Replace("'", "''") +"'";
 						}
 						aWhereClause+= ")";
 					}
@@ -462,7 +446,7 @@ namespace IBM.Data.Tools.db2vdbax
 							aVal = aValue;
 					
 							//trim leading and ending double quotes if any (it indicates case sensitive search)
-							if (aVal[0].Equals('"') && aVal[aVal.Length-1].Equals('"'))
+							if (aVal.Length > 0 && aVal[0].Equals('"') && aVal[aVal.Length-1].Equals('"'))
 							{
 								aVal = aVal.Substring(1);
 								if (aVal != null && aVal.Length > 0)
@@ -475,10 +459,7 @@ namespace IBM.Data.Tools.db2vdbax
 								aVal = aVal.ToUpperInvariant();
 							}
 							
-							if ((aVal.Length > 0) && !(aVal.Equals(' ')))
-							{
-								aWhereClause = aWhereClause +"'%" +aVal.Replace("'", "''") +"%'";
-							}
+							aWhereClause = aWhereClause +"'%" +aVal.Replace("'", "''") +"%'";
 						}
 						aWhereClause+= ")";
 					}
@@ -508,7 +489,7 @@ namespace IBM.Data.Tools.db2vdbax
 							aVal = aValue;
 					
 							//trim leading and ending double quotes if any (it indicates case sensitive search)
-							if (aVal[0].Equals('"') && aVal[aVal.Length-1].Equals('"'))
+							if (aVal.Length > 0 && aVal[0].Equals('"') && aVal[aVal.Length-1].Equals('"'))
 							{
 								aVal = aVal.Substring(1);
 								if (aVal != null && aVal.Length > 0)
@@ -521,10 +502,7 @@ namespace IBM.Data.Tools.db2vdbax
 								aVal = aVal.ToUpperInvariant();
 							}
 							
-							if ((aVal.Length > 0) && !(aVal.Equals(' ')))
-							{
-								aWhereClause = aWhereClause +"'%" +aVal.Replace("'", "''") +"'";
-							}
+							aWhereClause = aWhereClause +"'%" +aVal.Replace("'", "''") +"'";
 						}
 						aWhereClause+= ")";
 					}
@@ -548,7 +526,7 @@ namespace IBM.Data.Tools.db2vdbax
 							aVal = aValue;
 					
 							//trim leading and ending double quotes if any (it indicates case sensitive search)
-							if (aVal[0].Equals('"') && aVal[aVal.Length-1].Equals('"'))
+							if (aVal.Length > 0 && aVal[0].Equals('"') && aVal[aVal.Length-1].Equals('"'))
 							{
 								aVal = aVal.Substring(1);
 								if (aVal != null && aVal.Length > 0)
@@ -561,10 +539,7 @@ namespace IBM.Data.Tools.db2vdbax
 								aVal = aVal.ToUpperInvariant();
 							}
 							
-							if ((aVal.Length > 0) &&  !(aVal.Equals(' ')))
-							{
-								aWhereClause = aWhereClause +"'" +aVal.Replace("'", "''") +"%'";
-							}
+							aWhereClause = aWhereClause +"'" +aVal.Replace("'", "''") +"%'";
 						}
 						aWhereClause+= ")";
 					}
@@ -582,7 +557,7 @@ namespace IBM.Data.Tools.db2vdbax
 				}
 				else
 				{
-					aWhereClause = aWhereClause +" " +filterObj.Mode.ToString() +" ";
+					aWhereClause = groupWhere(aWhereClause) +" AND ";
 				}
 				
 				aWhereClause+= " (";
@@ -591,14 +566,14 @@ namespace IBM.Data.Tools.db2vdbax
 				aWhereClause+= "'SYS%'";
 				aWhereClause+= ")";
 				
-				aWhereClause = aWhereClause +" " +filterObj.Mode.ToString() +" ";
+				aWhereClause = aWhereClause +" AND ";
 				aWhereClause+= " (";
 				aWhereClause = aWhereClause +" " +aSchema +" ";
 				aWhereClause+= "NOT IN ";
 				aWhereClause+= "'SQLJ'";
 				aWhereClause+= ")";
 				
-				aWhereClause = aWhereClause +" " +filterObj.Mode.ToString() +" ";
+				aWhereClause = aWhereClause +" AND ";
 				aWhereClause+= " (";
 				aWhereClause = aWhereClause +" " +aSchema +" ";
 				aWhereClause+= "NOT IN ";
@@ -664,7 +639,7 @@ namespace IBM.Data.Tools.db2vdbax
 					}
 					else
 					{
-						aWhere = aFilter +" AND TYPE IN ('T', 'H', 'S', 'U', 'N') ";
+						aWhere = groupWhere(aFilter) +" AND TYPE IN ('T', 'H', 'S', 'U', 'N') ";
 					}
 					
 					aSQL = "SELECT TABSCHEMA, TABNAME, TYPE, TBSPACE, COLCOUNT, REMARKS FROM SYSCAT.TABLES " +aWhere +" ORDER BY TABNAME, TABSCHEMA";
@@ -684,7 +659,7 @@ namespace IBM.Data.Tools.db2vdbax
 						// TABSCHEMA and TABNAME are unqualified, and both catalog views have them,
 						// so the filter columns rely on DB2 resolving the names across the two
 						// views.
-						aSQL = aSQL +aFilter +" AND VIEWSCHEMA = TABSCHEMA AND VIEWNAME = TABNAME AND TYPE = 'V' ";
+						aSQL = aSQL +groupWhere(aFilter) +" AND VIEWSCHEMA = TABSCHEMA AND VIEWNAME = TABNAME AND TYPE = 'V' ";
 					}
 
 					aSQL+= " ORDER BY TABNAME, TABSCHEMA";
@@ -711,7 +686,7 @@ namespace IBM.Data.Tools.db2vdbax
 					if (aFilter == null || aFilter.Length == 0)
 						aFilter = " WHERE " + aExtraWhere;
 					else
-						aFilter = aFilter + " AND " + aExtraWhere;
+						aFilter = groupWhere(aFilter) + " AND " + aExtraWhere;
 					
 					// PARAM counts parameters per specific name. The LEFT JOIN keeps functions
 					// with no parameters, which get a null PARM_COUNT.
@@ -752,9 +727,18 @@ namespace IBM.Data.Tools.db2vdbax
 		}
 		
 		/// <summary>
+		/// Wraps the conditions of a "where ..." clause in parentheses so further terms can be ANDed.
+		/// </summary>
+		private static string groupWhere(string aFilter)
+		{
+			int aPos = aFilter.IndexOf("where") + "where".Length;
+			return "where (" +aFilter.Substring(aPos) +")";
+		}
+		
+		/// <summary>
 		/// Builds "where &lt;schemacol&gt;='&lt;schema&gt;' AND &lt;uniquecol&gt;='&lt;name&gt;'"
 		/// for an exact lookup. The callers must already have escaped quotes in both names. For
-		/// Schema, aUniqueCol is null, which yields " AND ='name'".
+		/// Schema, aUniqueCol is null, so only the schema condition is emitted.
 		/// </summary>
 		private string getFilterString(ObjectType objectType, string schemaName, string uniqueName)
 		{
@@ -796,7 +780,8 @@ namespace IBM.Data.Tools.db2vdbax
 			}
 			
 			aWhere = aWhere +" " +aSchemaCol +"='" +schemaName +"'";
-			aWhere = aWhere +" AND " +aUniqueCol +"='" +uniqueName +"'";
+			if (aUniqueCol != null)
+				aWhere = aWhere +" AND " +aUniqueCol +"='" +uniqueName +"'";
 			
 			return aWhere;
 		}
