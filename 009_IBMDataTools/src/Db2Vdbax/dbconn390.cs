@@ -134,7 +134,7 @@ namespace IBM.Data.Tools.db2vdbax
                             val = strVal;
                             // does the name start and end with a quote? if so,
                             // remove the quote as we don't need it for 390
-                            if (val[0].Equals('"'))
+                            if (val.Length != 0 && val[0].Equals('"'))
                             {
                                 if (val[val.Length - 1].Equals('"'))
                                 {
@@ -157,12 +157,9 @@ namespace IBM.Data.Tools.db2vdbax
                             }
 
                             // single quotes?
-                            if (val.Length != 0)
-                            {
-                                // An empty value, such as "\"\"" after stripping, adds nothing.
-                                // Embedded single quotes are doubled, so O'Neil becomes 'O''NEIL'.
-                                aFilter += "'" + val.Replace("'", "''") + "'";
-                            }
+                            // An empty value, such as "\"\"" after stripping, gives ''.
+                            // Embedded single quotes are doubled, so O'Neil becomes 'O''NEIL'.
+                            aFilter += "'" + val.Replace("'", "''") + "'";
                         } // for each element in the list of values
                         aFilter += ")";
 
@@ -189,7 +186,7 @@ namespace IBM.Data.Tools.db2vdbax
                             val = strVal;
                             // does the name start and end with a quote? if so,
                             // remove the quote as we don't need it for 390
-                            if (val[0].Equals('"'))
+                            if (val.Length != 0 && val[0].Equals('"'))
                             {
                                 if (val[val.Length - 1].Equals('"'))
                                 {
@@ -212,11 +209,8 @@ namespace IBM.Data.Tools.db2vdbax
                             }
 
                             // single quotes?
-                            if (val.Length != 0)
-                            {
-                                // For contains, the value ab produces " ( TABNAME like '%AB%')".
-                                aFilter += "'%" + val.Replace("'", "''") + "%'";
-                            }
+                            // For contains, the value ab produces " ( TABNAME like '%AB%')".
+                            aFilter += "'%" + val.Replace("'", "''") + "%'";
                         } // for each element in the list of values
                         aFilter += ")";
                         break;
@@ -240,7 +234,7 @@ namespace IBM.Data.Tools.db2vdbax
                             val = strVal;
                             // does the name start and end with a quote? if so,
                             // remove the quote as we don't need it for 390
-                            if (val[0].Equals('"'))
+                            if (val.Length != 0 && val[0].Equals('"'))
                             {
                                 if (val[val.Length - 1].Equals('"'))
                                 {
@@ -263,12 +257,9 @@ namespace IBM.Data.Tools.db2vdbax
                             }
 
                             // single quotes?
-                            if (val.Length != 0)
-                            {
-                                // For endswith, only a leading wildcard is added, so ab matches
-                                // names ending in AB.
-                                aFilter += "'%" + val.Replace("'", "''") + "'";
-                            }
+                            // For endswith, only a leading wildcard is added, so ab matches
+                            // names ending in AB.
+                            aFilter += "'%" + val.Replace("'", "''") + "'";
                         } // for each element in the list of values
                         aFilter += ")";
                         break;
@@ -292,7 +283,7 @@ namespace IBM.Data.Tools.db2vdbax
                             val = strVal;
                             // does the name start and end with a quote? if so,
                             // remove the quote as we don't need it for 390
-                            if (val[0].Equals('"'))
+                            if (val.Length != 0 && val[0].Equals('"'))
                             {
                                 if (val[val.Length - 1].Equals('"'))
                                 {
@@ -315,12 +306,9 @@ namespace IBM.Data.Tools.db2vdbax
                             }
 
                             // single quotes?
-                            if (val.Length != 0)
-                            {
-                                // For startswith, only a trailing wildcard is added, so ab matches
-                                // names beginning with AB.
-                                aFilter += "'" + val.Replace("'", "''") + "%'";
-                            }
+                            // For startswith, only a trailing wildcard is added, so ab matches
+                            // names beginning with AB.
+                            aFilter += "'" + val.Replace("'", "''") + "%'";
                         } // for each element in the list of values
                         aFilter += ")";
                         break;
@@ -338,7 +326,7 @@ namespace IBM.Data.Tools.db2vdbax
                 }
                 else
                 {
-                    aFilter += " " + filterObj.Mode.ToString() + " ";
+                    aFilter = "where (" + aFilter.Substring(5) + ") AND ";
                 }
                 // isolate the and/or by a set of parenthesis
                 aFilter += " (";
@@ -454,7 +442,7 @@ namespace IBM.Data.Tools.db2vdbax
                                 val = strVal;
                                 // does the name start and end with a quote? if so,
                                 // remove the quote as we don't need it for 390
-                                if (val[0].Equals('"'))
+                                if (val.Length != 0 && val[0].Equals('"'))
                                 {
                                     if (val[val.Length - 1].Equals('"'))
                                     {
@@ -477,10 +465,7 @@ namespace IBM.Data.Tools.db2vdbax
                                 }
 
                                 // single quotes?
-                                if (val.Length != 0)
-                                {
-                                    aFilter += "'" + val.Replace("'", "''") + "'";
-                                }
+                                aFilter += "'" + val.Replace("'", "''") + "'";
                             } // for each element in the list of values
                             aFilter += ")";
 
@@ -505,7 +490,7 @@ namespace IBM.Data.Tools.db2vdbax
                                 val = strVal;
                                 // does the name start and end with a quote? if so,
                                 // remove the quote as we don't need it for 390
-                                if (val[0].Equals('"'))
+                                if (val.Length != 0 && val[0].Equals('"'))
                                 {
                                     if (val[val.Length - 1].Equals('"'))
                                     {
@@ -528,10 +513,7 @@ namespace IBM.Data.Tools.db2vdbax
                                 }
 
                                 // single quotes?
-                                if (val.Length != 0)
-                                {
-                                    aFilter += "'%" + val.Replace("'", "''") + "%'";
-                                }
+                                aFilter += "'%" + val.Replace("'", "''") + "%'";
                             } // for each element in the list of values
                             aFilter += ")";
                             break;
@@ -555,7 +537,7 @@ namespace IBM.Data.Tools.db2vdbax
                                 val = strVal;
                                 // does the name start and end with a quote? if so,
                                 // remove the quote as we don't need it for 390
-                                if (val[0].Equals('"'))
+                                if (val.Length != 0 && val[0].Equals('"'))
                                 {
                                     if (val[val.Length - 1].Equals('"'))
                                     {
@@ -578,10 +560,7 @@ namespace IBM.Data.Tools.db2vdbax
                                 }
 
                                 // single quotes?
-                                if (val.Length != 0)
-                                {
-                                    aFilter += "'%" + val.Replace("'", "''") + "'";
-                                }
+                                aFilter += "'%" + val.Replace("'", "''") + "'";
                             } // for each element in the list of values
                             aFilter += ")";
                             break;
@@ -605,7 +584,7 @@ namespace IBM.Data.Tools.db2vdbax
                                 val = strVal;
                                 // does the name start and end with a quote? if so,
                                 // remove the quote as we don't need it for 390
-                                if (val[0].Equals('"'))
+                                if (val.Length != 0 && val[0].Equals('"'))
                                 {
                                     if (val[val.Length - 1].Equals('"'))
                                     {
@@ -628,10 +607,7 @@ namespace IBM.Data.Tools.db2vdbax
                                 }
 
                                 // single quotes?
-                                if (val.Length != 0)
-                                {
-                                    aFilter += "'" + val.Replace("'", "''") + "%'";
-                                }
+                                aFilter += "'" + val.Replace("'", "''") + "%'";
                             } // for each element in the list of values
                             aFilter += ")";
                             break;
@@ -644,9 +620,9 @@ namespace IBM.Data.Tools.db2vdbax
             {
                 // Language elements are skipped in the loop above. So when the only element is a
                 // Language one, nothing has been written yet and the clause must open with "where"
-                // instead of a connective. With two or more elements of which all are Language,
-                // the connective branch runs on an empty filter.
-                if ((filterObj.FilterElements.Count == 0) ||
+                // instead of a connective. The same holds when two or more elements are all
+                // Language ones.
+                if ((filterObj.FilterElements.Count == 0) || !first ||
                     ((filterObj.FilterElements.Count == 1) && 
                      ((FilterElement)filterObj.FilterElements[0]).FilterType == FilterType.LANGUAGE))
                 {
@@ -654,7 +630,7 @@ namespace IBM.Data.Tools.db2vdbax
                 }
                 else
                 {
-                    aFilter += " " + filterObj.Mode.ToString() + " ";
+                    aFilter = "where (" + aFilter.Substring(5) + ") AND ";
                 }
                 // isolate the and/or by a set of parenthesis
                 aFilter += " (";
@@ -723,10 +699,11 @@ namespace IBM.Data.Tools.db2vdbax
                     }
                     else
                     {
-                        // A non-empty filter already opens with "where", so the type restriction
-                        // is joined with AND. For example, "where ( TABNAME like '%A%')" becomes
-                        // "where ( TABNAME like '%A%') AND TYPE IN (...)".
-                        aFilter2 = aFilter + " AND TYPE IN ('T', 'G', 'X', 'N') ";
+                        // A non-empty filter already opens with "where", so its conditions are
+                        // grouped and the type restriction is joined with AND. For example,
+                        // "where ( TABNAME like '%A%')" becomes
+                        // "where ( ( TABNAME like '%A%')) AND TYPE IN (...)".
+                        aFilter2 = "where (" + aFilter.Substring(5) + ") AND TYPE IN ('T', 'G', 'X', 'N') ";
                     }
 
                     // The derived table renames CREATOR, NAME and TSNAME to TABSCHEMA, TABNAME and
@@ -746,7 +723,7 @@ namespace IBM.Data.Tools.db2vdbax
                     }
                     else
                     {
-                        aFilter2 = aFilter + " AND TYPE IN ('V') ";
+                        aFilter2 = "where (" + aFilter.Substring(5) + ") AND TYPE IN ('V') ";
                     }
 
                     sql = "SELECT TABSCHEMA, TABNAME, TYPE, TBSPACE, REMARKS " +
@@ -790,15 +767,16 @@ namespace IBM.Data.Tools.db2vdbax
                     tmpfilter = aFilter;
                     tmpfilter2 = null;
                     // The index query already has its own WHERE, so a user filter that opens with
-                    // "where" cannot be appended as is. The five letters are cut off and "and" is
-                    // put in their place, e.g. "where TBNAME IN ('A')" becomes "and TBNAME IN
-                    // ('A')". The filter is appended after the second SELECT of the UNION ALL, so
-                    // it applies to that branch.
+                    // "where" cannot be appended as is. The five letters are cut off and the rest is
+                    // grouped after "and", e.g. "where TBNAME IN ('A')" becomes "and ( TBNAME IN
+                    // ('A'))". The filter is placed before the GROUP BY of the first branch and
+                    // appended after the second SELECT of the UNION ALL, so it applies to both.
                     if (tmpfilter.StartsWith("where") || tmpfilter.StartsWith("WHERE"))
                     {
                         tmpfilter = tmpfilter.Remove(0, 5);
                         // rebuild the filter string using an 'and' keyword
-                        tmpfilter2 = "and" + tmpfilter;
+                        tmpfilter2 = "and (" + tmpfilter + ")";
+                        sql = sql.Replace("GROUP BY", tmpfilter2 + " GROUP BY");
                         sql += tmpfilter2;
                     }
                     else
