@@ -276,6 +276,15 @@ namespace IBM.Data.Tools.DebugTasks
         private void OnAsyncCompleted(IAsyncResult result)
         {
             DebugSession session = (DebugSession)result.AsyncState;
+            try
+            {
+                worker.EndInvoke(result);
+            }
+            catch (Exception ex)
+            {
+                state = 2; // error
+                AddCommandText(ex.Message);
+            }
             // Reports state as the code. A subclass that leaves state at 0 makes int handlers
             // receive Value 0, after which the session is removed from the broker. This runs on
             // the pool thread, not on the caller's thread.
