@@ -201,6 +201,8 @@ namespace IBM.Data.Tools.DebugTasks
             // assume success at this time
             bool result = true;
 
+            sessions.Remove(session);
+
             SessionEventArgs args = new SessionEventArgs(session);
 
             this.OnSessionRemoved(args);
