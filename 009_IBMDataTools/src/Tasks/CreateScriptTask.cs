@@ -290,12 +290,14 @@ namespace IBM.Data.Tools.Tasks
                     psI.ErrorDialog = false;
                     psI.RedirectStandardOutput = true;
                     psI.CreateNoWindow = true;
-                    Process addProcess = Process.Start(psI);
-                    // Reading to the end before WaitForExit drains the pipe first, so a utility
-                    // that fills the output buffer cannot block while this thread waits for it to
-                    // exit.
-                    sOut = addProcess.StandardOutput.ReadToEnd();
-                    addProcess.WaitForExit();
+                    using (Process addProcess = Process.Start(psI))
+                    {
+                        // Reading to the end before WaitForExit drains the pipe first, so a utility
+                        // that fills the output buffer cannot block while this thread waits for it to
+                        // exit.
+                        sOut = addProcess.StandardOutput.ReadToEnd();
+                        addProcess.WaitForExit();
+                    }
 
                     if (StringHelper.HasText(this.Close3()))
                     {
