@@ -66,8 +66,7 @@ namespace IBM.Data.Tools.Tasks
 			//rc and errmsg from USTP
 			DB2Parameter parameter= new DB2Parameter("url",DB2Type.VarChar,512);
 			// The outputs are appended in the order url, outmsg, outrc. After the seven inputs
-			// added when a host and port are set, they sit at indexes 7, 8 and 9, where
-			// TakeMessages looks for them.
+			// they sit at indexes 7, 8 and 9, the last three, where TakeMessages looks for them.
 			parameter.Direction=ParameterDirection.Output;
 
 
@@ -101,13 +100,13 @@ namespace IBM.Data.Tools.Tasks
 				parameter= new DB2Parameter("wuid",DB2Type.VarChar,50);
 				parameter.Direction=ParameterDirection.Input;
 
-				parameter.Value=connection.h();
+				parameter.Value=webUser;
 				command.Parameters().Add(parameter as IDataParameter);
 
 				parameter= new DB2Parameter("wpwd",DB2Type.VarChar,50);
 				parameter.Direction=ParameterDirection.Input;
 
-				parameter.Value=connection.a();
+				parameter.Value=webPassword;
 				command.Parameters().Add(parameter as IDataParameter);
 			}
 			//rc and errmsg from USTP
@@ -170,11 +169,12 @@ namespace IBM.Data.Tools.Tasks
 			command.Parameters().Add(parameter as IDataParameter);
 
 			//f_host varchar(50)
-			// Server name does not contain a port number in it
-			if(connection.f().IndexOf(":")<0)
+			// Server name does not contain a port number in it, or does not split into a server and a port
+			string[] arr = connection.f().Split(':');
+			if(arr.Length!=2 || !StringHelper.b(arr[0]) || !StringHelper.b(arr[1]))
 			{
-				// With no colon the whole value is the server and the port defaults to 50000, so
-				// "dbhost" gives server dbhost and port 50000.
+				// The whole value is the server and the port defaults to 50000, so "dbhost" gives
+				// server dbhost and port 50000, and "a:b:c" server a:b:c and port 50000.
 				parameter= new DB2Parameter("server",DB2Type.VarChar,50);
 				parameter.Direction=ParameterDirection.Input;
 				parameter.Value=connection.f();			
@@ -187,10 +187,8 @@ namespace IBM.Data.Tools.Tasks
 			// Server name contains port number
 			else
 			{
-				// A value with a colon is split on every colon, and only exactly two parts add
-				// server and port. For example, "dbhost:50001" gives dbhost and "50001", while
-				// "a:b:c" has three parts and adds neither.
-				string[] arr = connection.f().Split(':');
+				// A value that splits into two parts adds them as server and port. For example,
+				// "dbhost:50001" gives dbhost and "50001".
 				// Split is unsuccesful
 				if(arr == null)
 					return;
@@ -205,9 +203,7 @@ namespace IBM.Data.Tools.Tasks
 						return;
 						else
 						{
-							// This is reached only when StringHelper.b holds for both parts;
-							// otherwise the method returns without server and port, leaving five
-							// inputs.
+							// This is reached only when StringHelper.b holds for both parts.
 							parameter= new DB2Parameter("server",DB2Type.VarChar,50);
 							parameter.Direction=ParameterDirection.Input;
 							parameter.Value=arr[0];			
@@ -302,14 +298,15 @@ namespace IBM.Data.Tools.Tasks
 
 				if (!StringHelper.b(messages))
 				{
-					// Positions 9, 8 and 7 hold outrc, outmsg and url in the order the constructor
-					// appended them. A cast that yields null leaves the previous field value in
-					// place.
-					DB2Parameter parameter = (command.Parameters())[9] as DB2Parameter;
+					// The last three positions hold url, outmsg and outrc in the order the
+					// constructor appended them. A cast that yields null leaves the previous field
+					// value in place.
+					int outBase = command.Parameters().Count - 3;
+					DB2Parameter parameter = (command.Parameters())[outBase + 2] as DB2Parameter;
 					if (parameter != null)
 						returnCode = (int)parameter.Value;
 					
-					parameter = (command.Parameters())[8] as DB2Parameter;
+					parameter = (command.Parameters())[outBase + 1] as DB2Parameter;
 					if (parameter!=null)
 						outMessage = (string) parameter.Value;
 					
@@ -324,7 +321,7 @@ namespace IBM.Data.Tools.Tasks
 					}
 					else
 					{
-						parameter = (command.Parameters())[7] as DB2Parameter;
+						parameter = (command.Parameters())[outBase] as DB2Parameter;
 						if (parameter != null)
 							ServiceUrl = (string)parameter.Value;
 						
@@ -347,6 +344,7 @@ namespace IBM.Data.Tools.Tasks
 					messages += j +": "+CNLS.loadString("GeneralError")+": "+ex.Errors[j].Message+": "+
 						ex.Errors[j].NativeError + ": " + ex.Errors[j].Source + ": " + ex.Errors[j].SQLState ;
 				}
+				EndTransaction(DbCommitRollback.Rollback);//rollback
 				state = TaskFailed;
 				this.ReportCode(state);
 				this.AddCommandText(CNLS.loadString("DeployError") + ":" + messages);
@@ -354,8 +352,6 @@ namespace IBM.Data.Tools.Tasks
 			catch (Exception ex)
 			{
 				messages = ex.Message;
-				// Only this non-DB2 path calls EndTransaction with Rollback before reporting
-				// failure.
 				EndTransaction(DbCommitRollback.Rollback);//rollback
 				state = TaskFailed;
 				this.ReportCode(state);
@@ -514,11 +510,13 @@ namespace IBM.Data.Tools.Tasks
 					startInfo.ErrorDialog = false;
 					startInfo.RedirectStandardOutput = true;
 					startInfo.CreateNoWindow = true;
-					System.Diagnostics.Process prog = System.Diagnostics.Process.Start(startInfo);
+					using (System.Diagnostics.Process prog = System.Diagnostics.Process.Start(startInfo))
+					{
 					// Reading the output to its end before WaitForExit keeps the child from
 					// blocking on a full output pipe; the text itself is discarded.
 					prog.StandardOutput.ReadToEnd();
 					prog.WaitForExit();
+					}
 				}
 			}
 			catch (Exception ex)
