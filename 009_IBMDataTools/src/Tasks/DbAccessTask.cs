@@ -405,7 +405,7 @@ namespace IBM.Data.Tools.Tasks
                     {
                         str = str.Substring(2);
                         int idx = str.IndexOf("\n");
-                        if (idx == 1)
+                        if ((idx >= 0) && (str.Substring(0, idx).Trim().Length == 0))
                         {
                             str = str.Trim();
                             continue;
@@ -484,7 +484,7 @@ namespace IBM.Data.Tools.Tasks
                             // against the schema. A result that fails IsBuildSuccessful is thrown
                             // with the DataSet's XML as its message, so it is handled like any
                             // other statement failure.
-                            if (queryLevelPending)
+                            if (queryLevelPending && (schemaXml != null) && (schemaXml.Length != 0))
                             {
                                 XmlDocument schemaDoc = new XmlDocument();
                                 schemaDoc.XmlResolver = null;
@@ -574,6 +574,8 @@ namespace IBM.Data.Tools.Tasks
                     {
                         isQuery = true;
                     }
+                    try
+                    {
                     result = this.session.ExecuteStatementDataSet(str);
                     if (isQuery)
                     {
@@ -599,9 +601,12 @@ namespace IBM.Data.Tools.Tasks
                         resultSetList.Add(result);
                         scriptTrace.a(40, result.GetXml());
                     }
-
-                    // Turns compile mode back off after the statement. Errors here are only
-                    // logged, so they never stop the script even when continueOnError is false.
+                    }
+                    finally
+                    {
+                    // Turns compile mode back off after the statement, also when it fails. Errors
+                    // here are only logged, so they never stop the script even when
+                    // continueOnError is false.
                     if (isLuwCreateProcedure && !compileModeFailed
                         && ((this.session.Platform == DbPlatformName.DBLUWV9) || (this.session.Platform == DbPlatformName.DBLUW)))
                     {
@@ -631,6 +636,7 @@ namespace IBM.Data.Tools.Tasks
                         {
                             this.AddCommandText(CNLS.loadString("GeneralErrorWindow", new string[] { exc.Message }));
                         }
+                    }
                     }
                 }
                 catch (DB2Exception exc)
@@ -696,12 +702,12 @@ namespace IBM.Data.Tools.Tasks
                                 {
                                     // An OutputStatement grandchild whose text fails
                                     // StringHelper.b clears the record built so far for that
-                                    // child; grandchildren after it start a record without the
-                                    // name prefix.
+                                    // child and leaves the rest of it out.
                                     if ((string.Compare(CacheElem.OutputStatement.ToString(), node.Name) == 0)
                                         && !StringHelper.b(node.InnerText))
                                     {
                                         errorRecord = "";
+                                        break;
                                     }
                                     else
                                     {
@@ -803,7 +809,7 @@ namespace IBM.Data.Tools.Tasks
                 throw new Exception(CNLS.loadString("GeneralError"));
             }
             DataRow dr = result.Tables[RoutineConstant.OUTPUT.ToString()].Rows[0];
-            if (dr[RoutineConstant.OUTPUT.ToString()] == null)
+            if ((dr[RoutineConstant.OUTPUT.ToString()] == null) || dr.IsNull(RoutineConstant.OUTPUT.ToString()))
             {
                 return blnResult;
             }
@@ -822,7 +828,7 @@ namespace IBM.Data.Tools.Tasks
                 blnResult = true;
                 return blnResult;
             }
-            decimal num = Convert.ToDecimal(str3);
+            decimal num = Convert.ToDecimal(str3, System.Globalization.CultureInfo.InvariantCulture);
             decimal num2 = new decimal(1.15d);
             decimal num3 = new decimal(1.2d);
             if ((num.CompareTo(num2) >= 0) && (num.CompareTo(num3) <= 0))

@@ -541,10 +541,10 @@ namespace IBM.Data.Tools.Task.Common
 					{
 						execSql = execSql.Substring(2);
 						int firstIndex = execSql.IndexOf("\n");
-						// IndexOf returns 1 when the newline comes right after the "--". For
-						// "--\r\n" this is the case of an empty comment, so the text is only
-						// trimmed before the loop looks for the next "--".
-						if (firstIndex == 1)
+						// A comment holding nothing but blanks before its newline, as "--\r\n"
+						// or "--\n", is empty, so the text is only trimmed before the loop looks
+						// for the next "--".
+						if ((firstIndex >= 0) && (execSql.Substring(0, firstIndex).Trim().Length == 0))
 						{
 							execSql = execSql.Trim();
 						}
