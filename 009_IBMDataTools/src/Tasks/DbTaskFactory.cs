@@ -120,7 +120,7 @@ namespace IBM.Data.Tools.Tasks
         {
             TaskExecuteRoutine remoteUtility = null; // Assume failure
 
-            if (debuggingAxsMethod != null)
+            if (debuggingAxsMethod != null && debuggingSettings != null)
             {
                 // Get connection xml
                 System.Xml.XmlNode connectionXmlData = debuggingSettings.getConnectionXml();
