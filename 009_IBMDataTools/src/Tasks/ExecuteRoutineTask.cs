@@ -289,6 +289,7 @@ namespace IBM.Data.Tools.Tasks {
                                     + dbe.Errors[ikd].Message + ": " + dbe.Errors[ikd].NativeError + ": "
                                     + dbe.Errors[ikd].Source + ": " + dbe.Errors[ikd].SQLState;
             }//for
+            this.EndTransaction(DbCommitRollback.Rollback);
             this.state = 2;
             this.ReportCode(2);
          }//catch
