@@ -85,12 +85,12 @@ namespace IBM.Data.Tools.Tasks
             {
                 parameter = new DB2Parameter("wuid", DB2Type.VarChar, 50);
                 parameter.Direction = ParameterDirection.Input;
-                parameter.Value = connectionInfo.UserId();
+                parameter.Value = userId;
                 this.taskContext.Parameters().Add(parameter);
 
                 parameter = new DB2Parameter("wpwd", DB2Type.VarChar, 50);
                 parameter.Direction = ParameterDirection.Input;
-                parameter.Value = connectionInfo.Password();
+                parameter.Value = userPassword;
                 this.taskContext.Parameters().Add(parameter);
             }
 
@@ -227,15 +227,15 @@ namespace IBM.Data.Tools.Tasks
 				}
                 if (!IBM.Data.Tools.db2vcxml.StringHelper.IsNotEmpty(message))
                 {
-                    // Indexes 3 and 2 hold outrc and outmsg in the first constructor's order. The
+                    // The last two entries hold outmsg and outrc in either constructor's order. The
                     // int cast throws unless the value is a boxed int, which sends control to the
                     // general catch and its rollback.
-                    DB2Parameter outParam = (DB2Parameter)taskContext.Parameters()[3];
+                    DB2Parameter outParam = (DB2Parameter)taskContext.Parameters()[taskContext.Parameters().Count - 1];
                     if (null != outParam)
                     {
                         outputReturnCode = (int)outParam.Value;
                     }
-                    outParam = (DB2Parameter)taskContext.Parameters()[2];
+                    outParam = (DB2Parameter)taskContext.Parameters()[taskContext.Parameters().Count - 2];
                     if (null != outParam)
                     {
                         outputMessage = (string)outParam.Value;
@@ -273,6 +273,7 @@ namespace IBM.Data.Tools.Tasks
 					message = message + i + ": " + IBM.Data.Tools.Utilities.Common.CNLS.loadString("GeneralError") + ": " + ex.Errors[i].Message + ": " + ex.Errors[i].NativeError + ": " + ex.Errors[i].Source + ": " + ex.Errors[i].SQLState;
 				}
 
+				EndTransaction (IBM.Data.Tools.Db2Vdbax.DbCommitRollback.Rollback);
 				this.state = 2;
 				ReportCode(2);			
                 AddCommandText(IBM.Data.Tools.Utilities.Common.CNLS.loadString("UpdatePasswordError") + ":" + message);
@@ -282,7 +283,6 @@ namespace IBM.Data.Tools.Tasks
 			catch (Exception ex)
 			{
 				message = ex.Message;
-				// Unlike the DB2Exception branch, this one rolls back before reporting state 2.
 				EndTransaction (IBM.Data.Tools.Db2Vdbax.DbCommitRollback.Rollback);
 				this.state = 2;
 				ReportCode(2);			
