@@ -82,11 +82,11 @@ namespace IBM.Data.Tools.Tasks {
 
                 // commit
                 try {
-                    // A failing commit is swallowed, so the task still ends with state 1.
+                    // A failing commit is passed on to the handlers below, so the task ends with state 2.
                     EndTransaction(DbCommitRollback.Commit);
                 }
 
-                catch (Exception) {}
+                catch (Exception) { throw; }
           
                 state = 1;
                 ReportCode(1);
