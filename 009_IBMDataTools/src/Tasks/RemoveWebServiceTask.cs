@@ -66,11 +66,12 @@ namespace IBM.Data.Tools.Tasks
           if (!StringHelper.HasValue(message))
           {
             // Indexes 3 and 2 are outrc and outmsg in the list built by the credentials
-            // constructor, where wuid and wpwd take indexes 0 and 1.
-            DB2Parameter returnCodeParameter = (DB2Parameter) this.Command.Parameters[3];
+            // constructor, where wuid and wpwd take indexes 0 and 1; otherwise they are 1 and 0.
+            int outputIndex = ((DB2Parameter) this.Command.Parameters[0]).ParameterName == "outmsg" ? 0 : 2;
+            DB2Parameter returnCodeParameter = (DB2Parameter) this.Command.Parameters[outputIndex + 1];
             if (returnCodeParameter != null)
               this.ReturnCode = (int) returnCodeParameter.Value;
-            DB2Parameter messageParameter = (DB2Parameter) this.Command.Parameters[2];
+            DB2Parameter messageParameter = (DB2Parameter) this.Command.Parameters[outputIndex];
             if (messageParameter != null)
               this.OutMessage = (string) messageParameter.Value;
             if (this.ReturnCode != 0)
@@ -95,6 +96,7 @@ namespace IBM.Data.Tools.Tasks
           // begins with the first segment; segments are appended without separators.
           for (int index = 0; index < ex.Errors.Count; ++index)
             message = message + index.ToString () + ": " + CNLS.loadString ("GeneralError") + ": " + ex.Errors[index].Message + ": " + ex.Errors[index].NativeError.ToString () + ": " + ex.Errors[index].Source + ": " + ex.Errors[index].SQLState;
+          this.EndTransaction (DbCommitRollback.Rollback);
           this.state = 2;
           this.ReportCode (2);
           this.AddCommandText (CNLS.loadString ("DeleteError") + ":" + message);
@@ -102,7 +104,6 @@ namespace IBM.Data.Tools.Tasks
         catch (Exception ex)
         {
           message = ex.Message;
-          // Non-DB2 exceptions roll the transaction back before the failure is reported.
           this.EndTransaction (DbCommitRollback.Rollback);
           this.state = 2;
           this.ReportCode (2);
@@ -149,16 +150,16 @@ namespace IBM.Data.Tools.Tasks
         this.Command = command;
         this.Command.SetParameters(new ArrayList());
         // Credential inputs are added only when both userId and password are non-empty. Their
-        // values are read from connection, not from those two arguments.
+        // values are taken from those two arguments.
         if (StringHelper.HasValue(userId) && StringHelper.HasValue(password))
         {
           DB2Parameter userParameter = new DB2Parameter("wuid", DB2Type.VarChar, 50);
           userParameter.Direction = ParameterDirection.Input;
-          userParameter.Value = (object) connection.GetUserId();
+          userParameter.Value = (object) userId;
           this.Command.Parameters.Add((object) userParameter);
           DB2Parameter passwordParameter = new DB2Parameter("wpwd", DB2Type.VarChar, 50);
           passwordParameter.Direction = ParameterDirection.Input;
-          passwordParameter.Value = (object) connection.GetPassword();
+          passwordParameter.Value = (object) password;
           this.Command.Parameters.Add((object) passwordParameter);
         }
         DB2Parameter db2Parameter1 = new DB2Parameter("outmsg", DB2Type.VarChar, 250);
