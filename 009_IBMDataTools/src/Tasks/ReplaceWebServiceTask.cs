@@ -68,19 +68,20 @@ namespace IBM.Data.Tools.Tasks
             this.EndTransaction(this.Command.CommitMode);
           if (!StringHelper.HasValue(message))
           {
-            // Without credentials the list is group 0, filename 1, content 2, url 3, outmsg 4,
-            // outrc 5, so index 5 is outrc and index 4 is outmsg.
-            DB2Parameter parameter = (DB2Parameter) this.Command.Parameters[5];
+            // The outputs url, outmsg and outrc are always the last three parameters, whether or
+            // not wuid and wpwd were added, so the last index is outrc and the one before is outmsg.
+            int last = this.Command.Parameters.Count - 1;
+            DB2Parameter parameter = (DB2Parameter) this.Command.Parameters[last];
             if (parameter != null)
               this.ReturnCode = (int) parameter.Value;
-            parameter = (DB2Parameter) this.Command.Parameters[4];
+            parameter = (DB2Parameter) this.Command.Parameters[last - 1];
             if (parameter != null)
               this.ReturnMessage = (string) parameter.Value;
             // The url output is read only when the routine returned 0, so a failed redeploy leaves
             // Url unchanged.
             if (this.ReturnCode == 0)
             {
-              parameter = (DB2Parameter) this.Command.Parameters[3];
+              parameter = (DB2Parameter) this.Command.Parameters[last - 2];
               if (parameter != null)
                 this.Url = (string) parameter.Value;
               this.state = 1;
@@ -104,6 +105,7 @@ namespace IBM.Data.Tools.Tasks
           // segment is appended with no separator.
           for (int index = 0; index < ex.Errors.Count; ++index)
             message = message + index.ToString () + ": " + CNLS.loadString ("GeneralError") + ": " + ex.Errors[index].Message + ": " + ex.Errors[index].NativeError.ToString () + ": " + ex.Errors[index].Source + ": " + ex.Errors[index].SQLState;
+          this.EndTransaction (DbCommitRollback.Rollback);
           this.state = 2;
           this.ReportCode (2);
           this.AddCommandText (CNLS.loadString ("RedeployError") + ":" + message);
@@ -111,7 +113,6 @@ namespace IBM.Data.Tools.Tasks
         catch (Exception ex)
         {
           message = ex.Message;
-          // Non-DB2 exceptions roll the transaction back before the failure is reported.
           this.EndTransaction (DbCommitRollback.Rollback);
           this.state = 2;
           this.ReportCode (2);
@@ -183,17 +184,17 @@ namespace IBM.Data.Tools.Tasks
         this.Command.SetParameters(new ArrayList());
         this.AddFileParameters(fileName, content, groupName);
         // wuid and wpwd are inserted only when both userId and password are non-empty, and they
-        // take their values from connection. When they are present they sit at indexes 3 and 4,
-        // ahead of the outputs.
+        // take their values from those two arguments. When they are present they sit at indexes
+        // 3 and 4, ahead of the outputs.
         if (StringHelper.HasValue(userId) && StringHelper.HasValue(password))
         {
           DB2Parameter userParameter = new DB2Parameter("wuid", DB2Type.VarChar, 50);
           userParameter.Direction = ParameterDirection.Input;
-          userParameter.Value = (object) connection.GetUserId();
+          userParameter.Value = (object) userId;
           this.Command.Parameters.Add((object) userParameter);
           DB2Parameter passwordParameter = new DB2Parameter("wpwd", DB2Type.VarChar, 50);
           passwordParameter.Direction = ParameterDirection.Input;
-          passwordParameter.Value = (object) connection.GetPassword();
+          passwordParameter.Value = (object) password;
           this.Command.Parameters.Add((object) passwordParameter);
         }
         DB2Parameter db2Parameter1 = new DB2Parameter("url", DB2Type.VarChar, 512);
