@@ -363,10 +363,9 @@ namespace IBM.Data.Tools.db2vdbtk {
                         while (statement.StartsWith("--")) {
                             statement = statement.Substring(2);
                             int indexClrParm = statement.IndexOf("\n");
-                            // A newline right after "--", once the first character has been
-                            // consumed, marks an empty comment line. The loop trims it and looks
-                            // at the next line.
-                            if (indexClrParm == 1) {
+                            // A comment line holding nothing but blanks before its newline is
+                            // empty. The loop trims it and looks at the next line.
+                            if ((indexClrParm >= 0) && (statement.Substring(0, indexClrParm).Trim().Length == 0)) {
                                 statement = statement.Trim();
                                 continue;
                             }
@@ -440,13 +439,12 @@ namespace IBM.Data.Tools.db2vdbtk {
                                     SPBuildOptions buildOptions = SPBuildOptions.NONE;
                                     if (getActionType(ref scriptContentCopy, ref buildOptions)) {
                                         //only for 390 phase
-                                        if (bCheckPlatform) {
+                                        if (bCheckPlatform && (config != null) && (config.Length != 0)) {
                                             XmlDocument doc = null;
                                             doc = new XmlDocument();
-                                            // config must hold XML on this path.
-                                            // executeScript(string) passes null, and LoadXml
-                                            // throws on that, so the statement is reported as an
-                                            // error.
+                                            // The level check runs only when config holds text.
+                                            // executeScript(string) passes null, so the statement
+                                            // goes to executeSQL below.
                                             doc.LoadXml(config);
                                             returnSet = dbConnection.executeSQL390(null, null, doc, SPBuildOptions.QUERYLEVEL);
                                             bSpHandlingRes = getExecStatus(returnSet);
@@ -545,6 +543,7 @@ namespace IBM.Data.Tools.db2vdbtk {
                                         bSelect = true;
                                     }
                                     
+                                    try {
                                     returnSet = dbConnection.executeSQL(statement);
 
                                     if (bSelect == true) {
@@ -568,9 +567,9 @@ namespace IBM.Data.Tools.db2vdbtk {
 
                                     }
 
+                                    } finally {
                                     // Compile mode is reset to 0 only if setting it to 1
-                                    // succeeded. If executeSQL throws first, this reset is skipped
-                                    // and compile mode stays on for the session.
+                                    // succeeded. The reset also runs if executeSQL throws.
                                     if (bEnableCompileMode && !bCompileModeFailed) {
                                         if (dbConnection.PlatformName == DbPlatformName.LUW ||
                                             dbConnection.PlatformName == DbPlatformName.UW) {
@@ -598,6 +597,7 @@ namespace IBM.Data.Tools.db2vdbtk {
                                             }
                                         }
 
+                                    }
                                     }
                                 }
                             }
@@ -660,7 +660,7 @@ namespace IBM.Data.Tools.db2vdbtk {
                                         if (String.Compare(CacheElem.RETURN_CODE.ToString(), nn.Name) == 0 &&
                                             !StringUtil.bIsStringValid(nn.InnerText)) {
                                             str = "";
-                                            continue;
+                                            break;
                                         }
                                         //if routine executed normal just bypassing details
                                         if ((String.Compare(CacheElem.SQLCODE.ToString(), nn.Name) == 0) &&
@@ -753,8 +753,7 @@ namespace IBM.Data.Tools.db2vdbtk {
 
         /// <summary>
         /// Reads the OUTPUT column from the first row of the OUTPUT table. A missing table or empty
-        /// rows throw, rather than returning false. A DBNull value fails the string cast and also
-        /// throws.
+        /// rows throw, rather than returning false. A DBNull value returns false.
         /// </summary>
         private bool getExecStatus(DataSet ds) {
             bool bStatus = false;
@@ -766,7 +765,7 @@ namespace IBM.Data.Tools.db2vdbtk {
                 ) {
                 DataRow row = ds.Tables[RoutineConstant.OUTPUT.ToString()].Rows[0];
 
-                if (row[RoutineConstant.OUTPUT.ToString()] != null) {
+                if ((row[RoutineConstant.OUTPUT.ToString()] != null) && !row.IsNull(RoutineConstant.OUTPUT.ToString())) {
                     string values = (string)row[RoutineConstant.OUTPUT.ToString()];
                     if ((values != null) && (values.Length != 0)) {
                         // Accepted values are "1.15", "0", "4", or any number from 1.15 through
@@ -783,7 +782,7 @@ namespace IBM.Data.Tools.db2vdbtk {
                         }
                         else {
                             //handles different number of append Fix numbers e.g., V1R1SP1VUP1, V1R1SP1VUP2, ...
-                            decimal num = Convert.ToDecimal(values);
+                            decimal num = Convert.ToDecimal(values, System.Globalization.CultureInfo.InvariantCulture);
                             decimal numLow = new decimal(1.15);
                             decimal numHigh = new decimal(1.2);
 
@@ -986,8 +985,8 @@ namespace IBM.Data.Tools.db2vdbtk {
         }
 
         /// <summary>
-        /// The config passed here is null, so the z/OS CREATE/DROP PROCEDURE path fails on LoadXml
-        /// and debug compile mode is never enabled.
+        /// The config passed here is null, so z/OS CREATE/DROP PROCEDURE statements run through
+        /// executeSQL and debug compile mode is never enabled.
         /// </summary>
         public void executeScript(string script) {
             executeScript(script, null);

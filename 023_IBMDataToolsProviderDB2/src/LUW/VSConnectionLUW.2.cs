@@ -85,10 +85,14 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 			vsCmd.DbCommandInst.CommandText = saveCmdText;
 			vsCmd.DbCommandInst.CommandType = CommandType.Text;
 			// execute actual query
-			retVal = base.ExecuteCommand(vsCmd);
-
-			// Compile mode is reset only when it was set successfully. Errors here are written to
-			// output and not thrown, so retVal is still returned.
+			try
+			{
+				retVal = base.ExecuteCommand(vsCmd);
+			}
+			finally
+			{
+			// Compile mode is reset only when it was set successfully, also when the statement
+			// fails. Errors here are written to output and not thrown, so retVal is still returned.
 			if (isCreateSp && !isErrorInSetCompile)
 			{
 				// unset compilemode
@@ -119,6 +123,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("GeneralErrorWindow", new string[] { e.Message }));
 					isErrorInSetCompile = true;
 				}
+			}
 			}
 
 			return retVal;					

@@ -83,10 +83,14 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 			// succeeded.
 			vsCmd.DbCommandInst.CommandText = origSQL;
 			vsCmd.DbCommandInst.CommandType = CommandType.Text;
-			returnCode = base.ExecuteCommand(vsCmd);                        
-
-			// The switch-off call runs only when the switch-on call was made and did not throw.
-			// Its own errors are reported but do not change returnCode.
+			try
+			{
+				returnCode = base.ExecuteCommand(vsCmd);
+			}
+			finally
+			{
+			// The switch-off call runs only when the switch-on call was made and did not throw,
+			// also when the statement fails. Its own errors are reported but do not change returnCode.
 			if (psmMode && !flag)
 			{
 				try
@@ -115,6 +119,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("GeneralErrorWindow", arg));
 					flag = true;
 				}
+			}
 			}
 
             return returnCode;
