@@ -141,7 +141,7 @@ namespace IBM.Data.Tools.db2vdbtk
 			{
 				string[] values = modelConn.ServerName.Split(':');	
 				// If the split gives more than two parts or an empty side, as in "a:b:c" or
-				// "host:", no server or port parameter is added at all.
+				// "host:", the whole server name and port 50000 are passed instead.
 				if ((values != null) && (values.Length == 2)
 					&& StringUtil.bIsStringValid(values[0]) && StringUtil.bIsStringValid(values[1]))
 				{
@@ -155,6 +155,18 @@ namespace IBM.Data.Tools.db2vdbtk
 					// The port is passed as a string to an Integer parameter, so a non-numeric
 					// port fails only when the procedure is run.
 					parm.Value = values[1];
+					RuntimeSettings.Parms.Add(parm);
+				}
+				else
+				{
+					parm = new DB2Parameter("server", DB2Type.VarChar, 50);
+					parm.Direction = System.Data.ParameterDirection.Input;
+					parm.Value = modelConn.ServerName;
+					RuntimeSettings.Parms.Add(parm);
+
+					parm = new DB2Parameter("port", DB2Type.Integer);
+					parm.Direction = System.Data.ParameterDirection.Input;
+					parm.Value = 50000;
 					RuntimeSettings.Parms.Add(parm);
 				}
 			}
@@ -312,6 +324,8 @@ namespace IBM.Data.Tools.db2vdbtk
 			}
 			catch (DB2Exception e)
 			{
+				// --Rollback Transaction
+				commitRollback(DbCommitRollback.Rollback);
 				// Each server error is appended with its index, giving "0: ...1: ..." with no
 				// separator between entries.
 				for (int i = 0; i < e.Errors.Count; i++)
@@ -331,8 +345,6 @@ namespace IBM.Data.Tools.db2vdbtk
 			catch (Exception e)
 			{
 				errorMessage = e.Message;
-				// Only the general handler rolls back; a DB2Exception leaves any open transaction
-				// to the connection close.
 				commitRollback(DbCommitRollback.Rollback);
 				completionCode = (int)TaskCompletionCode.FAIL;
 				NotifyCompleted(completionCode);
