@@ -273,7 +273,8 @@ namespace  IBM.Data.Tools.db2vdbtk
 			}
 			catch(DB2Exception db2exc)
 			{
-				// This catch does not roll back, unlike the general catch below.
+				// --Rollback Transaction
+				commitRollback(DbCommitRollback.Rollback);
 				errorMessage="";
 				for(int i = 0; i < db2exc.Errors.Count; i++)
 				{
