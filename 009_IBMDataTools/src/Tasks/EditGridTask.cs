@@ -384,8 +384,8 @@ namespace IBM.Data.Tools.Tasks
 
 		/// <summary>
 		/// Does the same work as CollectResults, but also returns the error text through A_0, which
-		/// stays null on success, and ends with ReportCode(state). The returned list is always
-		/// empty.
+		/// stays null on success, and ends with ReportCode(state). The returned list holds the data
+		/// set read on the retrieve channel.
 		/// </summary>
 		public override ArrayList TakeMessages(out string A_0)
 		{
@@ -427,6 +427,7 @@ namespace IBM.Data.Tools.Tasks
 						fu.Fill(dataSet, "NewDataSet");
 					}
 					AddDataSet(dataSet);
+					arrayList.Add(dataSet);
 					XmlDocument xmlDocument = new XmlDocument();
 					if (dataSet != null && IBM.Data.Tools.db2vcxml.XmlOptionReader.a(dataSet.GetXml(), out xmlDocument) && xmlDocument.DocumentElement.ChildNodes.Count != 0)
 					{

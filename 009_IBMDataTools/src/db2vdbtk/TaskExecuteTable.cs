@@ -367,6 +367,7 @@ namespace IBM.Data.Tools.db2vdbtk
                     }
                 }
                 AddResultSet(dataset);
+                resultSet.Add(dataset);
 
                 if (Type == (int)TaskType.EXECUTE_TABLE)
                 {
