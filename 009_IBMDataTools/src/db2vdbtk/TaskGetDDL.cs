@@ -266,13 +266,16 @@ namespace IBM.Data.Tools.db2vdbtk
                     startInfo.ErrorDialog = false;
                     startInfo.RedirectStandardOutput = true;                    
                     startInfo.CreateNoWindow = true;                                                            
-                    Process proc = Process.Start(startInfo);
-                    // Output is read fully before WaitForExit so a full output pipe cannot block
-                    // the child while we wait on it.
-                    String output = proc.StandardOutput.ReadToEnd();
-                    // The exit code is not checked; success depends only on whether any output was
-                    // produced.
-                    proc.WaitForExit();                                        
+                    String output;
+                    using (Process proc = Process.Start(startInfo))
+                    {
+                        // Output is read fully before WaitForExit so a full output pipe cannot block
+                        // the child while we wait on it.
+                        output = proc.StandardOutput.ReadToEnd();
+                        // The exit code is not checked; success depends only on whether any output was
+                        // produced.
+                        proc.WaitForExit();
+                    }
                     if (StringUtil.bIsStringValid(DatasetName))
                     {
                         if (StringUtil.bIsStringValid(output))
