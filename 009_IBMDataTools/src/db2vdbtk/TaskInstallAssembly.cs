@@ -92,10 +92,10 @@ namespace IBM.Data.Tools.db2vdbtk
                         this.m_assemblyName, this.m_assemblyGuid,
                         out this.m_assemblyExternalName, out this.m_resultToken, out this.m_resultCode);
 
-                    // A failing commit is swallowed, so the task still reports Success after a
-                    // successful install call.
+                    // A failing commit is passed on to the handlers below, so the task reports
+                    // Error when the install is not committed.
                     try { this.commitRollback(DbCommitRollback.Commit); }
-                    catch (System.Exception) { };
+                    catch (System.Exception) { throw; };
 
                     this.completionCode = (int)TaskCompletionCode.SUCCESS;
                     this.NotifyCompleted((int)TaskCompletionCode.SUCCESS);
