@@ -78,17 +78,17 @@ namespace IBM.Data.Tools.db2vdbtk
             setParams(dadxFileName, dadxContent, group);
             DB2Parameter parm = null;
             // The two credential parameters are added only when both arguments pass
-            // bIsStringValid. Their values are taken from modelConn, not from these arguments.
+            // bIsStringValid. Their values are taken from these arguments.
             if (StringUtil.bIsStringValid(wuid) && StringUtil.bIsStringValid(wpwd))
             {
                 parm = new DB2Parameter("wuid", DB2Type.VarChar, 50);
                 parm.Direction = ParameterDirection.Input;
-                parm.Value = modelConn.UserName;
+                parm.Value = wuid;
                 RuntimeSettings.Parms.Add(parm);
 
                 parm = new DB2Parameter("wpwd", DB2Type.VarChar, 50);
                 parm.Direction = ParameterDirection.Input;
-                parm.Value = modelConn.Password;
+                parm.Value = wpwd;
                 RuntimeSettings.Parms.Add(parm);
             }
 
@@ -295,6 +295,8 @@ namespace IBM.Data.Tools.db2vdbtk
             }
             catch (DB2Exception DBexc)
             {
+                // --Rollback Transaction
+                this.commitRollback(DbCommitRollback.Rollback);
                 for (int i = 0; i < DBexc.Errors.Count; i++)
                 {
                     // errorMessage is still null on entry. C# concatenation treats null as empty,
@@ -313,8 +315,7 @@ namespace IBM.Data.Tools.db2vdbtk
             catch (Exception exc)
             {
                 errorMessage = exc.Message;
-                // Rolls back on any non-DB2 exception, whatever mode is configured. The DB2
-                // exception path does not roll back.
+                // Rolls back on any exception, whatever mode is configured.
                 this.commitRollback(DbCommitRollback.Rollback);
                 this.completionCode = 2;
                 NotifyCompleted(2);
