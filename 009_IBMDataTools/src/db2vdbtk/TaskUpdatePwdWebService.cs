@@ -105,12 +105,12 @@ namespace IBM.Data.Tools.db2vdbtk
                 // When present, these two parameters take positions 2 and 3, ahead of the outputs.
                 parm = new DB2Parameter("wuid", DB2Type.VarChar, 50);
                 parm.Direction = ParameterDirection.Input;
-                parm.Value = modelConn.UserName;
+                parm.Value = wuid;
                 RuntimeSettings.Parms.Add(parm);
 
                 parm = new DB2Parameter("wpwd", DB2Type.VarChar, 50);
                 parm.Direction = ParameterDirection.Input;
-                parm.Value = modelConn.Password;
+                parm.Value = wpwd;
                 RuntimeSettings.Parms.Add(parm);
             }
 
@@ -264,15 +264,15 @@ namespace IBM.Data.Tools.db2vdbtk
                 // non-exception path.
                 if (!StringUtil.bIsStringValid(errorMessage))
                 {
-                    // Reads the return code from position 3. A null entry leaves outRc at its
+                    // Reads the return code from the last position. A null entry leaves outRc at its
                     // previous value, which is zero on a new instance.
-                    parm = (IBM.Data.DB2.DB2Parameter)this.RuntimeSettings.Parms[3];  //outrc
+                    parm = (IBM.Data.DB2.DB2Parameter)this.RuntimeSettings.Parms[this.RuntimeSettings.Parms.Count - 1];  //outrc
                     if (parm != null)
                     {
                         outRc = (int)parm.Value;
                     }
 
-                    IBM.Data.DB2.DB2Parameter parm1 = (IBM.Data.DB2.DB2Parameter)this.RuntimeSettings.Parms[2];//outmsg
+                    IBM.Data.DB2.DB2Parameter parm1 = (IBM.Data.DB2.DB2Parameter)this.RuntimeSettings.Parms[this.RuntimeSettings.Parms.Count - 2];//outmsg
                     if (parm1 != null)
                     {
                         outMsg = (String)parm1.Value;
@@ -299,6 +299,8 @@ namespace IBM.Data.Tools.db2vdbtk
             }
             catch (DB2Exception e)
             {
+                // --Rollback Transaction
+                this.commitRollback(DbCommitRollback.Rollback);
                 // Every provider error is appended without a separator between entries. Each entry
                 // carries its index, message, native code, source and SQLSTATE.
                 for (int ndx = 0; ndx < e.Errors.Count; ndx++)
