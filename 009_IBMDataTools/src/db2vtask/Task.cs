@@ -173,6 +173,12 @@ namespace IBM.Data.Tools.db2vtask {
 
         private void TaskAsyncCallback(IAsyncResult ar) {
             Task task = (Task)ar.AsyncState;
+            try {
+                RunTask.EndInvoke(ar);
+            } catch (Exception ex) {
+                completionCode = (int)db2vdbtk.TaskCompletionCode.FAIL;
+                AddMessage(ex.Message);
+            }
             // Reports the completionCode field, not an argument; a subclass should set it inside
             // Run before returning.
             NotifyCompleted(CompletionCode);

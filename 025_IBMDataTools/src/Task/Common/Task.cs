@@ -400,6 +400,15 @@ namespace IBM.Data.Tools.Task.Common
         private void TaskAsyncCallback(IAsyncResult ar)
         {
             Task task = (Task)ar.AsyncState;
+            try
+            {
+                RunTask.EndInvoke(ar);
+            }
+            catch (Exception ex)
+            {
+                completionCode = (int)TaskCompletionCode.FAIL;
+                AddMessage(ex.Message);
+            }
             // This uses this task's own code; the async state is the same object.
             NotifyCompleted(CompletionCode);
         }
