@@ -146,15 +146,18 @@ namespace IBM.Data.Tools.db2vtask
                     // appears for a failed start.
                     info.UseShellExecute = false;
                     info.ErrorDialog = false;
-                    // Standard output is redirected but never read, so a command that writes a lot
-                    // can block while WaitForExit waits for it.
+                    // Standard output is redirected and drained before waiting, so a command that
+                    // writes a lot cannot block on a full pipe.
                     info.RedirectStandardOutput = true;
                     info.CreateNoWindow = true;
 
-                    Process p = Process.Start(info);
-                    // Waits with no timeout, and the exit code is not checked, so a command that
-                    // fails but exits still counts as a success.
-                    p.WaitForExit();
+                    using (Process p = Process.Start(info))
+                    {
+                        p.StandardOutput.ReadToEnd();
+                        // Waits with no timeout, and the exit code is not checked, so a command that
+                        // fails but exits still counts as a success.
+                        p.WaitForExit();
+                    }
                 }
 			}
 			catch (Exception e)

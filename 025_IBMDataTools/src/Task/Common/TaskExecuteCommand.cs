@@ -126,9 +126,11 @@ namespace IBM.Data.Tools.Task.Common
 					// never return.
 					pInfo.RedirectStandardOutput = true;
 	   				pInfo.CreateNoWindow = true;
-	   				Process pAttached = System.Diagnostics.Process.Start(pInfo);
-	   				pAttached.StandardOutput.ReadToEnd();
-	   				pAttached.WaitForExit();
+	   				using (Process pAttached = System.Diagnostics.Process.Start(pInfo))
+	   				{
+	   					pAttached.StandardOutput.ReadToEnd();
+	   					pAttached.WaitForExit();
+	   				}
 				}
 	   		}catch(Exception e)
 	   		{
