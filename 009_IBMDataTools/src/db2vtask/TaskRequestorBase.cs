@@ -196,9 +196,14 @@ namespace IBM.Data.Tools.db2vtask
         /// </summary>
         public void RemoveListener(TaskListener oldListener)
         {
-            // Removes the listener from myListeners only. This does not touch the add and remove
-            // event subscriptions.
+            // Removes the listener from myListeners and unsubscribes it from the add and remove
+            // events.
             myListeners.Remove(oldListener);
+            if (oldListener != null)
+            {
+                this.AddTaskEvent -= new AddTaskHandler(oldListener.TaskAdded);
+                this.RemoveTaskEvent -= new RemoveTaskHandler(oldListener.TaskRemoved);
+            }
         }
 
         /// <summary>
@@ -270,10 +275,11 @@ namespace IBM.Data.Tools.db2vtask
         /// 
         public bool RemoveTask(Task oldTask)
         {
-            // Always returns true, whatever the handlers return, and leaves myTasks unchanged.
+            // Always returns true, whatever the handlers return, and removes the task from myTasks.
             bool permitted = true;
             AddRemoveTaskEventArgs args = new AddRemoveTaskEventArgs(oldTask);
             OnRemoveTask(args);
+            this.myTasks.Remove(oldTask);
             return permitted;
         }
         /// <summary>

@@ -119,8 +119,13 @@ namespace IBM.Data.Tools.Task.Common
         public void RemoveListener(TaskListener oldListener)
         {
             // Listeners are subscribed through events in AddListener and never added to
-            // myListeners, so this removal does not unsubscribe their handlers.
+            // myListeners, so their handlers are unsubscribed here too.
             this.myListeners.Remove(oldListener);
+            if (oldListener != null)
+            {
+                this.AddTaskEvent -= new AddTaskHandler(oldListener.TaskAdded);
+                this.RemoveTaskEvent -= new RemoveTaskHandler(oldListener.TaskRemoved);
+            }
         }
 
         
@@ -168,7 +173,7 @@ namespace IBM.Data.Tools.Task.Common
 
         
         /// <summary>
-        /// Only notifies listeners; the task stays in myTasks and the result is always true.
+        /// Notifies listeners, then removes the task from myTasks; the result is always true.
         /// </summary>
         public bool RemoveTask(Task oldTask)
         {
@@ -176,6 +181,7 @@ namespace IBM.Data.Tools.Task.Common
 
             AddRemoveTaskEventArgs eventData = new AddRemoveTaskEventArgs(oldTask);
             OnRemoveTask(eventData);
+            this.myTasks.Remove(oldTask);
 
             return retval;
         }
