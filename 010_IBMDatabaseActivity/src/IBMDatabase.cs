@@ -153,8 +153,7 @@ namespace IBMDatabaseActivity
                      if (parameter.Direction == ParameterDirection.InputOutput ||
                         parameter.Direction == ParameterDirection.Output)
                      {
-                        // Output values are only copied back in dataset mode. After
-                        // ExecuteNonQuery the bindings keep their old values.
+                        // Output values are copied back to the workflow parameter bindings.
                         this.ParameterBindings[parameter.ParameterName].Value = parameter.Value;
                      }
                   }
@@ -165,6 +164,15 @@ namespace IBMDatabaseActivity
                   // With ExecuteDataset off, RowsAffected comes from ExecuteNonQuery instead of
                   // from the number of rows filled.
                   RowsAffected = command.ExecuteNonQuery();
+
+                  foreach (DB2Parameter parameter in command.Parameters)
+                  {
+                     if (parameter.Direction == ParameterDirection.InputOutput ||
+                        parameter.Direction == ParameterDirection.Output)
+                     {
+                        this.ParameterBindings[parameter.ParameterName].Value = parameter.Value;
+                     }
+                  }
                }
 
             }
@@ -342,7 +350,7 @@ namespace IBMDatabaseActivity
       [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
       [Category("Filter")]
 
-      [DefaultValue(true)]
+      [DefaultValue(false)]
       [ValidationOption(ValidationOption.Optional)]
       [Browsable(true)]
       [Description("Specifies whether the activity executes command which include system objects.")]
@@ -361,7 +369,7 @@ namespace IBMDatabaseActivity
       [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
       [ValidationOption(ValidationOption.Optional)]
       [Browsable(true)]
-      [DefaultValue(true)]
+      [DefaultValue(false)]
       [Category("Filter")]
       [Description("Specifies whether the activity executes command which include view objects.")]
       public bool IncludeViews
