@@ -109,6 +109,10 @@ namespace IBMDatabaseActivity
             {
                //if the query is not valid issues invalid operation exception.
             }
+            catch (DB2Exception)
+            {
+               //if the server cannot be reached or the connection fails, no parameters are listed.
+            }
          }
       }
 
