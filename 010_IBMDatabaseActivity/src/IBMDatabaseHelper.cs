@@ -134,7 +134,6 @@ namespace IBMDatabaseActivity
             case DB2Type.VarBinary:
             case DB2Type.LongVarBinary:
             case DB2Type.Blob:
-            case DB2Type.DbClob:
             case DB2Type.RowId:
                return typeof(byte[]);
             case DB2Type.SmallInt:
@@ -147,6 +146,7 @@ namespace IBMDatabaseActivity
             case DB2Type.Char:
             case DB2Type.VarChar:
             case DB2Type.LongVarChar:
+            case DB2Type.DbClob:
             case DB2Type.Xml:
                return typeof(string);
             case DB2Type.Decimal:
