@@ -237,8 +237,8 @@ namespace IBM.Data.Tools.db2vutlx
 		/// 
 		public void data(int fileMark, string text, Byte[] data)
 		{
-			// If data is null, this throws before the null check in the other overload is reached.
-			this.data(fileMark, text, data, data.Length);
+			// A null data array is passed through so the other overload's null check ignores it.
+			this.data(fileMark, text, data, (data == null) ? 0 : data.Length);
 		}
 
 		private static bool traceOn;
