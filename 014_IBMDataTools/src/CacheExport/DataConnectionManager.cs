@@ -745,9 +745,10 @@ namespace IBM.Data.Tools.CacheExport
 		public string ResolveAndSave( ObjectType _dbo, string _objSchema, string _objName, string _alasName, string connName, out string _strErr )
 		{
 			_strErr = null;
-			// Cache lookup and platform come from the connection parsed from connName, but the
-			// query task runs on CurrentConnection, which this method does not change.
-			ConnectionSettings _conn = this.ParseConnection( connName );
+			// Cache lookup and platform come from the connection parsed from connName, or from the
+			// current name when it is empty, but the query task runs on CurrentConnection, which
+			// this method does not change.
+			ConnectionSettings _conn = this.ParseConnection( ( connName == null || connName.Length == 0 ) ? this.CurrentConnectionName : connName );
 			string _retStr = this._xmlHandle.GetObjectXmlByName( _dbo, _objSchema, _objName, _conn );
 			if ( _retStr == null || _retStr.Length == 0 ) {
 				DbTask _task = this.DdlBuilder.CreateQueryTask( _dbo, _objSchema, _objName, this, this.TaskRunner, this.CurrentConnection );
@@ -1204,7 +1205,7 @@ namespace IBM.Data.Tools.CacheExport
 		public void RunCommandOutputOnly( string _cmds, string _dbname, TaskHandler sessionTask, out string _strErr ) 
 		{
 			// Starts as empty so callers get no error text when the task is missing; an exception
-			// is swallowed and leaves the current value.
+			// puts its message here.
 			_strErr = "";
 			try {
 				DbTask _task;
@@ -1213,7 +1214,8 @@ namespace IBM.Data.Tools.CacheExport
 					_task.doWork( out _strErr );
 				}
 			}
-			catch ( Exception ) {
+			catch ( Exception e ) {
+				_strErr = e.Message;
 			}
 		}	//	RunCommandOutputOnly
 

@@ -909,8 +909,8 @@ namespace IBM.Data.Tools.db2vmdlx
 		public string getRoutineSourceSync(ObjectType objectType, string owner, string uniqueName, string friendlyName, string connName, out string errorMessage)
 		{
 			errorMessage = null;
-			// First, Get the ModelConn for the given connection
-			ModelConn modelConn = getConnectionInfo(connName);
+			// First, Get the ModelConn for the given connection, or the default one when none is given
+			ModelConn modelConn = getConnectionInfo((null == connName || connName.Length == 0) ? this.defaultConnectionName : connName);
 			// check in cache
 			string filename = cacheUtil.getRoutineSource(objectType, owner, uniqueName, modelConn);
 			if (null == filename || false == (filename.Length > 0))
@@ -1390,6 +1390,7 @@ namespace IBM.Data.Tools.db2vmdlx
 			}
 			catch (Exception e)
 			{
+				errorStr = e.Message;
 			}
 		}
 
