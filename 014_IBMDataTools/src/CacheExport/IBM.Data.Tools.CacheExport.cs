@@ -302,7 +302,9 @@ namespace IBM.Data.Tools.CacheExport {
                     match = null;
                     if (StringHelper.b(schema)) {
                         FindChildNodeMatching(node, schemaColumn, schema, ref match);
-                        FindChildNodeMatching(node, nameColumn, name, ref match);
+                        if (StringHelper.b(name) && !FindChildNodeMatching(node, nameColumn, name, ref match)) {
+                            match = null;
+                        }
                     } else {
                         FindChildNodeMatching(node, nameColumn, name, ref match);
                     }
@@ -414,7 +416,9 @@ namespace IBM.Data.Tools.CacheExport {
                     match = null;
                     if (StringHelper.b(name)) {
                         FindChildNodeMatching(node, schemaColumn, schema, ref match);
-                        FindChildNodeMatching(node, nameColumn, name, ref match);
+                        if (!FindChildNodeMatching(node, nameColumn, name, ref match)) {
+                            match = null;
+                        }
                     } else {
                         FindChildNodeMatching(node, nameColumn, schema, ref match);
                     }
@@ -721,7 +725,9 @@ namespace IBM.Data.Tools.CacheExport {
                     XmlNode match = null;
                     if (StringHelper.b(schema)) {
                         FindChildNodeMatching(node, schemaColumn, schema, ref match);
-                        FindChildNodeMatching(node, nameColumn, name, ref match);
+                        if (StringHelper.b(name) && !FindChildNodeMatching(node, nameColumn, name, ref match)) {
+                            match = null;
+                        }
                     } else {
                         FindChildNodeMatching(node, nameColumn, name, ref match);
                     }
@@ -790,13 +796,13 @@ namespace IBM.Data.Tools.CacheExport {
                 if (StringHelper.b(schema)) {
                     if (StringHelper.b(tableName)) {
                         if (StringHelper.b(columnName)) {
-                            path = path + "/" + objectType.ToString() + "S/" + objectType.ToString() + "[" + nameColumn + "=" + tableDelimiter + tableName + tableDelimiter + " and " + schemaColumn + "=" + schemaDelimiter + schema + schemaDelimiter + "]/" + CacheElem.ANY_ANY_COLSET.ToString() + "/" + CacheElem.INDEXED_COLUMN.ToString() + "[" + columnNameElement + "=\"" + columnName + "\"]";
+                            path = path + "/" + objectType.ToString() + "S/" + objectType.ToString() + "[" + nameColumn + "=" + tableDelimiter + tableName + tableDelimiter + " and " + schemaColumn + "=" + schemaDelimiter + schema + schemaDelimiter + "]/" + CacheElem.ANY_ANY_COLSET.ToString() + "/" + CacheElem.INDEXED_COLUMN.ToString() + "[" + columnNameElement + "=" + columnDelimiter + columnName + columnDelimiter + "]";
                         } else {
                             path = path + "/" + objectType.ToString() + "S/" + objectType.ToString() + "[" + nameColumn + "=" + tableDelimiter + tableName + tableDelimiter + " and " + schemaColumn + "=" + schemaDelimiter + schema + schemaDelimiter + "]/" + CacheElem.ANY_ANY_COLSET.ToString() + "/" + CacheElem.INDEXED_COLUMN.ToString();
                         }
                     } else {
                         if (StringHelper.b(columnName)) {
-                            path = path + "/" + objectType.ToString() + "S/" + objectType.ToString() + "[" + schemaColumn + "=" + schemaDelimiter + schema + schemaDelimiter + "]/" + CacheElem.ANY_ANY_COLSET.ToString() + "/" + CacheElem.INDEXED_COLUMN.ToString() + "[" + columnNameElement + "=\"" + columnName + "\"]";
+                            path = path + "/" + objectType.ToString() + "S/" + objectType.ToString() + "[" + schemaColumn + "=" + schemaDelimiter + schema + schemaDelimiter + "]/" + CacheElem.ANY_ANY_COLSET.ToString() + "/" + CacheElem.INDEXED_COLUMN.ToString() + "[" + columnNameElement + "=" + columnDelimiter + columnName + columnDelimiter + "]";
                         } else {
                             path = path + "/" + objectType.ToString() + "S/" + objectType.ToString() + "[" + schemaColumn + "=" + schemaDelimiter + schema + schemaDelimiter + "]/" + CacheElem.ANY_ANY_COLSET.ToString() + "/" + CacheElem.INDEXED_COLUMN.ToString();
                         }
