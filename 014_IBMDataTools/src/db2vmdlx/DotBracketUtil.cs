@@ -322,12 +322,14 @@ namespace IBM.Data.Tools.db2vmdlx
 
                         XmlNode myFixedNode = null;
 
-                        // fixedNode is only assigned on a match and is never reset. With two
-                        // checks, a node is kept if either comparison succeeds.
+                        // fixedNode is only assigned on a match. With two checks, it is reset
+                        // unless both comparisons succeed.
                         if (StringUtil.bIsStringValid(schemaName))
                         {
-                            performEqualityCheck(myNode, xPathColumnSchema, schemaName, ref myFixedNode);
-                            performEqualityCheck(myNode, xPathValueName, objectName, ref myFixedNode);
+                            if (!performEqualityCheck(myNode, xPathColumnSchema, schemaName, ref myFixedNode) || !performEqualityCheck(myNode, xPathValueName, objectName, ref myFixedNode))
+                            {
+                                myFixedNode = null;
+                            }
                         }
                         else
                         {
@@ -447,8 +449,10 @@ namespace IBM.Data.Tools.db2vmdlx
                         // field and ID1 to the object name.
                         if (StringUtil.bIsStringValid(ID1))
                         {
-                            performEqualityCheck(myNode, xPathColumnSchema, ID, ref myFixedNode);
-                            performEqualityCheck(myNode, xPathValueName, ID1, ref myFixedNode);
+                            if (!performEqualityCheck(myNode, xPathColumnSchema, ID, ref myFixedNode) || !performEqualityCheck(myNode, xPathValueName, ID1, ref myFixedNode))
+                            {
+                                myFixedNode = null;
+                            }
                         }
                         else
                         {
@@ -757,8 +761,10 @@ namespace IBM.Data.Tools.db2vmdlx
 
                         if (StringUtil.bIsStringValid(schemaName))
                         {
-                            performEqualityCheck(myNode, xPathColumnSchema, schemaName, ref myFixedNode);
-                            performEqualityCheck(myNode, xPathValueName, objectName, ref myFixedNode);
+                            if (!performEqualityCheck(myNode, xPathColumnSchema, schemaName, ref myFixedNode) || !performEqualityCheck(myNode, xPathValueName, objectName, ref myFixedNode))
+                            {
+                                myFixedNode = null;
+                            }
                         }
                         else
                         {
@@ -818,10 +824,10 @@ namespace IBM.Data.Tools.db2vmdlx
                 // stays at the bare connection path.
                 if (StringUtil.bIsStringValid(schemaName) && StringUtil.bIsStringValid(objectName) && StringUtil.bIsStringValid(columnName))
                 {
-                    // In this branch the column literal is always wrapped in double quotes, and
-                    // columnNameEmbedChar is not used.
+                    // In this branch the column literal is wrapped in columnNameEmbedChar, like
+                    // the other names.
                     xPath =
-                        xPath + "/" + objectType + "S/" + objectType + "[" + xPathValueName + "=" + objectNameEmbedChar + objectName + objectNameEmbedChar + " and " + xPathColumnSchema + "=" + schemaNameEmbedChar + schemaName + schemaNameEmbedChar + "]/" + CacheElem.COLUMNS + "/" + CacheElem.COLUMN + "[" + xPathColumnName + "=\"" + columnName + "\"]";
+                        xPath + "/" + objectType + "S/" + objectType + "[" + xPathValueName + "=" + objectNameEmbedChar + objectName + objectNameEmbedChar + " and " + xPathColumnSchema + "=" + schemaNameEmbedChar + schemaName + schemaNameEmbedChar + "]/" + CacheElem.COLUMNS + "/" + CacheElem.COLUMN + "[" + xPathColumnName + "=" + columnNameEmbedChar + columnName + columnNameEmbedChar + "]";
                 }
                 else if (!StringUtil.bIsStringValid(schemaName) && StringUtil.bIsStringValid(objectName) && StringUtil.bIsStringValid(columnName))
                 {
