@@ -354,9 +354,15 @@ namespace IBM.Data.Tools.GUI.Designers
                     // The name is read before closing so the full path can be returned. Closing
                     // the writer also flushes the buffered text to the file.
                     fullFileNameOut = newSQLFile.Name;
-                    sqlWriteFile.Write(fileContents);
-                    sqlWriteFile.Close();
-                    newSQLFile.Close();
+                    try
+                    {
+                        sqlWriteFile.Write(fileContents);
+                    }
+                    finally
+                    {
+                        sqlWriteFile.Close();
+                        newSQLFile.Close();
+                    }
                 }
             }
             catch (Exception ex)

@@ -86,12 +86,28 @@ namespace IBM.Data.Tools.db2vcxml
 					{
 						return null;
 					}
-					streamWriter = new StreamWriter(fileStream);
-					// The stream's Name is the path that the method returns.
-					str = fileStream.Name;
-					streamWriter.Write(content);
-					streamWriter.Close();
-					fileStream.Close();
+					streamWriter = null;
+					try
+					{
+						streamWriter = new StreamWriter(fileStream);
+						// The stream's Name is the path that the method returns.
+						str = fileStream.Name;
+						streamWriter.Write(content);
+					}
+					finally
+					{
+						try
+						{
+							if (streamWriter != null)
+							{
+								streamWriter.Close();
+							}
+						}
+						finally
+						{
+							fileStream.Close();
+						}
+					}
 				}
 			}
 			catch (Exception exception1)

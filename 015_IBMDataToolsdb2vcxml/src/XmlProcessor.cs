@@ -88,9 +88,15 @@ namespace IBM.Data.Tools.db2vcxml
                         // The path is taken before writing, so a write failure still leaves path
                         // set when the exception is caught and shown.
                         path = fs.Name;
-                        sw.Write(fileContents);
-                        sw.Close();
-                        fs.Close();
+                        try
+                        {
+                            sw.Write(fileContents);
+                        }
+                        finally
+                        {
+                            sw.Close();
+                            fs.Close();
+                        }
                     }
                 }
             }
