@@ -277,7 +277,7 @@ namespace IBM.Data.Tools.db2vcxml
 						
 				MethodInfo mi = null;
 
-				Type[] paramTypes = new Type[parms.Length];
+				Type[] paramTypes = new Type[parms == null ? 0 : parms.Length];
 				
 				if (parms != null && parms.Length > 0)
 				{

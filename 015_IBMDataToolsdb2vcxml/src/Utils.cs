@@ -239,7 +239,7 @@ namespace IBM.Data.Tools.db2vcxml
                     MethodInfo targetmeth = null;
                     // The runtime type of each argument becomes the lookup signature; a null
                     // element throws in GetType, and the catch returns false.
-                    Type[] parmtypes = new Type[args.Length];
+                    Type[] parmtypes = new Type[args == null ? 0 : args.Length];
                     if (args != null && args.Length > 0)
                     {
                         int copy = 0;
