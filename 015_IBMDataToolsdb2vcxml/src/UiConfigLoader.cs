@@ -92,6 +92,7 @@ namespace IBM.Data.Tools.db2vcxml
               {
                 {
                   TryLoadToolbarItem( eachNode, out folderobj );
+                  if( folderobj == null ) continue;
                   // Sub-items get a null list, so nesting stops at two levels however deep the XML
                   // goes.
                   folderobj.SetSubItems( null );	// no child nodes (we're in enum)
@@ -261,8 +262,8 @@ namespace IBM.Data.Tools.db2vcxml
         {
           wrapper = null;
           TryLoadTreeMenuItem( itor, out wrapper);
-          // Null items, from folders without an ID, are added too.
-          RootMenuItems.Add(wrapper);
+          // Null items, from folders without an ID, are skipped.
+          if( wrapper != null ) RootMenuItems.Add(wrapper);
         }
         // (2) Init the second level folders
         strXPath= "/" + UserUIElem.UserUI.ToString() + "/" + UserUIElem.DataConnections.ToString() + 
@@ -272,7 +273,7 @@ namespace IBM.Data.Tools.db2vcxml
         {
           folderobj = null;
           TryLoadTreeMenuItem( itor, out folderobj );
-          RootMenuItems.Add(folderobj);
+          if( folderobj != null ) RootMenuItems.Add(folderobj);
         }
         
         // (3) Init the folders below the connection folders
@@ -293,12 +294,12 @@ namespace IBM.Data.Tools.db2vcxml
             foreach( XmlNode eachNode1 in subMenus )
             {
                 TryLoadTreeMenuItem( eachNode1, out folderobj1 );
-                folderobj1.SetParent( null );
+                if( folderobj1 != null ) folderobj1.SetParent( null );
             }
             TryLoadTreeMenuItem(eachNode, out folderobj4);
             // Example: a child folder with sub-folders A then B gets B as its parent, and null if
             // it has none.
-            folderobj4.SetParent( folderobj1 );
+            if( folderobj4 != null ) folderobj4.SetParent( folderobj1 );
           }
           TryLoadTreeMenuItem(itor, out folderobj2);
           // The connection folder's parent becomes the last child folder processed, so
@@ -451,6 +452,7 @@ namespace IBM.Data.Tools.db2vcxml
 
           // The assembly is loaded before the ID check, so an element without an ID still loads
           // its assembly but registers nothing.
+          if( null == strPath ) continue;
           assm = Assembly.LoadFrom(strPath);
           if( null == assm ) continue;
 
@@ -508,9 +510,16 @@ namespace IBM.Data.Tools.db2vcxml
       if( null == currentAssm ) return returnValue;
       {
         PluginHandler curId = new PluginHandler( currentAssm, null, null );
-        // No try block here: a second call throws on the existing key, because HandlersById is
-        // static.
-        HandlersById.Add( UserUIElem.current.ToString(), curId );
+        // A second call finds the existing key, because HandlersById is static, and returns
+        // false.
+        try
+        {
+          HandlersById.Add( UserUIElem.current.ToString(), curId );
+        }
+        catch( ArgumentException )
+        {
+          return returnValue;
+        }
       }
 
       if( ! TryLoadAssemblies(doc) ) return returnValue;

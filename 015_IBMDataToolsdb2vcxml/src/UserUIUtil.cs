@@ -84,9 +84,10 @@ namespace IBM.Data.Tools.db2vcxml
 
                         foreach (XmlNode node2 in nodeList)
                         {   
-                            // A child without an ID leaves menu null, and the next line then
-                            // throws; the catch turns that into a false return for the whole list.
+                            // A child without an ID, or with a non-numeric weight, leaves menu
+                            // null and is skipped.
                             setMenuInfo(node2, out menu);
+                            if (menu == null) continue;
                             menu.SubMenu = null;
                             tMenu.SubMenu.Add(menu);
                         }
@@ -303,8 +304,8 @@ namespace IBM.Data.Tools.db2vcxml
                     ObjectFolder region = null;
                     setFolderInfo(potentialFolderNode, out region);
                     // setFolderInfo leaves region null when the node has no ID, and that null is
-                    // still added.
-                    folderList.Add(region);
+                    // skipped.
+                    if (region != null) folderList.Add(region);
                 }
 
                 /* Initialize all level 2 folders */
@@ -317,7 +318,7 @@ namespace IBM.Data.Tools.db2vcxml
                 {
                     ObjectFolder region = null;
                     setFolderInfo(potentialFolderNode, out region);
-                    folderList.Add(region);                    
+                    if (region != null) folderList.Add(region);                    
                 }
 
                 /* Initialize all level 3 folders */
@@ -340,13 +341,12 @@ namespace IBM.Data.Tools.db2vcxml
                         foreach(XmlNode node in folderList2)
                         {
                             setFolderInfo(node, out tmpFolderObj);
-                            // A grandchild without an ID leaves tmpFolderObj null and this throws,
-                            // aborting the remaining passes.
-                            tmpFolderObj.SubFolder = null;
+                            // A grandchild without an ID leaves tmpFolderObj null.
+                            if (tmpFolderObj != null) tmpFolderObj.SubFolder = null;
                         }
 
                         setFolderInfo(tFolder, out tFolderObj);
-                        tFolderObj.SubFolder = tmpFolderObj;
+                        if (tFolderObj != null) tFolderObj.SubFolder = tmpFolderObj;
                     }
 
                     setFolderInfo(potentialFolderNode, out folderObj);
@@ -356,8 +356,7 @@ namespace IBM.Data.Tools.db2vcxml
 
                 if ((folderList != null) && (folderList.Count != 0))
                 {
-                    // Sorted heaviest first; a null entry from an ID-less folder makes the
-                    // comparer throw, and the method returns false.
+                    // Sorted heaviest first.
                     folderList.Sort(new ReversingComparer(new ObjectBaseWeightComparer()));
                 } 
 
@@ -528,8 +527,8 @@ namespace IBM.Data.Tools.db2vcxml
                             assemblyFullPath = assemblyParse[0] + assemblyParse[1];
                         }
 
-                        // With no '!' or more than one, the path stays null and LoadFrom throws,
-                        // aborting the loop.
+                        // With no '!' or more than one, the path stays null and the name is skipped.
+                        if (assemblyFullPath == null) continue;
                         ass = Assembly.LoadFrom(assemblyFullPath);
 
                         if (ass != null)
@@ -602,7 +601,12 @@ namespace IBM.Data.Tools.db2vcxml
             /* insert the default calling assembly */
             AssemblyMethodsObject def = new AssemblyMethodsObject(current, null, null);
             // Registered before the configured assemblies, so a configured ID equal to this key
-            // makes initAssemblies fail on the duplicate.
+            // makes initAssemblies fail on the duplicate. A second call finds the key and returns
+            // false.
+            if (assemblyList.ContainsKey(UserUIElem.current.ToString()))
+            {
+                return retval;
+            }
             assemblyList.Add(UserUIElem.current.ToString(), def);
 
             if (initAssemblies(dom) == false)
