@@ -1,9 +1,10 @@
 // Part 023: Server Explorer's folders of each platform's connection class, listed as the provider's
 // enumerator lists them (J29, J32; the enumerator itself asks the shell's DTE: examples/VsHost's
-// provider-objects and informix-objects jobs run it), the rules the listings rest on, the grant
-// and revoke script of a table's privileges the designers save, the comment of a function a save
-// makes again, a web service function's SOAP call, the web method that decomposes a document by an
-// annotated XML schema, and a table's IBM web service description (DADX), deployed and redeployed.
+// provider-objects and informix-objects jobs run it), the rules the listings rest on, an Informix
+// function's details read from its text, the grant and revoke script of a table's privileges the
+// designers save, the comment of a function a save makes again, a web service function's SOAP call,
+// the web method that decomposes a document by an annotated XML schema, and a table's IBM web
+// service description (DADX), deployed and redeployed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -118,6 +119,25 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.Equal("IBM.Data.Tools.Provider.Informix.IfxVSProvider", provider.GetType().FullName);
 			Assert.Single(Listed(connection.ProceduresFolderProvider), r => r.Contains("p023") && r.Contains("raise"));
+		}
+
+		// An Informix function's details, read from its text: a parameter of a datetime type to the
+		// second is one of them.
+		[Fact]
+		public void InformixReadsAFunctionsParameterOfADatetimeTypeToTheSecond()
+		{
+			IfxConnection conn = new IfxConnection(Environment.GetEnvironmentVariable("IFX_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=stores;UID=db2inst1;PWD=db2inst1");
+			conn.Open();
+			MakeObjects(conn);
+			System.Data.Common.DbCommand cmd = conn.CreateCommand();
+			cmd.CommandText = "CREATE OR REPLACE FUNCTION p023.at_second(t time) RETURNS integer LANGUAGE sql AS 'SELECT 1'";
+			cmd.ExecuteNonQuery();
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.Informix").CreateConnection(conn);
+
+			DataTable details = connection.FuncFolderProvider.GetDbObjectDetails("p023", "at_second").GetDataTable();
+
+			Assert.Contains(details.Rows.Cast<DataRow>(), r => "t".Equals(r["PARMNAME"]) && "datetime hour to second".Equals(r["TYPENAME"]));
 		}
 
 		// The function designer's save of an opened function whose body changed: GetAlterDDL drops

@@ -45,6 +45,19 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
+		public void AnAuthenticationSetBeforeANewConnectionStringNoLongerOutlivesAnAlgorithmsRemoval()
+		{
+			IfxConnectionStringBuilder b = (IfxConnectionStringBuilder)NewBuilder();
+			b.Authentication = "SERVER_ENCRYPT";
+			b.ConnectionString = "Database=stores";
+			b.ClientEncAlg = "AES";
+
+			b.Remove("ClientEncAlg");
+
+			Assert.Equal("", b.Authentication);
+		}
+
+		[Fact]
 		public void AnAlgorithmGivenByKeywordLeavesItsAuthenticationWhichTakesTheAlgorithmAlongWhenRemoved()
 		{
 			DbConnectionStringBuilder b = NewBuilder();
