@@ -1,10 +1,12 @@
 // Part 006: the designers' package's create and drop database commands (J14, J15) through the
 // tasks they start, on the DB2 server; the designer framework's model (values written by paths
-// under a manager's node, a nested section joining its manager's document) and its code generation
-// (J70: the separator option line, drop, body and grant in order); the create database dialog; the
-// XML column editor's check against the registered XML schemas ticked (J21); a code editor's section
-// expands once the code window is in its place, a section's mnemonic presses its button; the XLinq
-// helper's test class runs on its file.
+// under a manager's node, a nested section joining its manager's document, post-initialized once
+// when it joins during the manager's setup) and its code generation (J70: the separator option line,
+// drop, body and grant in order); the project choice read back from a saved model; the SQL editor
+// taking text after a subscriber failed; the create database dialog; the XML column editor's check
+// against the registered XML schemas ticked (J21); a code editor's section expands once the code
+// window is in its place, a section's mnemonic presses its button; the XLinq helper's test class
+// runs on its file (also for a root of repeated text elements).
 using System;
 using System.Data;
 using System.IO;
@@ -73,6 +75,82 @@ namespace IBM.Data.Tools.Tests
 			Assert.Same(manager.MasterModelDOM, columns.MasterModelDOM);
 			Assert.Same(manager, columns.UIManager);
 			Assert.Equal("ID", manager.MasterModelDOM.SelectSingleNode("/TABLE/COLUMNS/COLUMN/NAME").InnerText);
+		}
+
+		private sealed class Section : IBMVSWidgetManager
+		{
+			public int PostInitialized;
+
+			protected override void PostInitialize()
+			{
+				PostInitialized++;
+			}
+		}
+
+		private sealed class SectionedManager : IBMVSWidgetManager
+		{
+			public readonly Section Columns = new Section();
+
+			protected override void InitializeTheChildren(IBMVSWidgetManager manager, string xPath)
+			{
+				Columns.Initialize("COLUMNS", this, null);
+			}
+		}
+
+		/// <summary>
+		/// A section that joins its manager while the manager sets up has its post-initialization put
+		/// off; the manager's Initialize then runs it, once.
+		/// </summary>
+		[Fact]
+		public void ASectionJoinedDuringItsManagersSetupIsPostInitializedOnce()
+		{
+			SectionedManager manager = new SectionedManager();
+
+			manager.Initialize("TABLE", null, "TABLE_DESIGNER");
+
+			Assert.Equal(1, manager.Columns.PostInitialized);
+		}
+
+		/// <summary>
+		/// The project choice read back from a saved model stays as saved, whatever the execute
+		/// option read after it does to the choices (with it off, no project is not offered).
+		/// </summary>
+		[Fact]
+		public void TheSavedProjectChoiceIsReadBackWithTheExecuteOptionOff()
+		{
+			IBMVSSelectProjWidget widget = new IBMVSSelectProjWidget();
+			XmlDocument saved = new XmlDocument();
+			saved.LoadXml("<SCRIPT><PROJECT_SELECTION_OPTIONS><USERSELECTION>NEW_PROJECT</USERSELECTION>"
+				+ "<USERSELECTION_FILE></USERSELECTION_FILE><EXECUTE_SCRIPT_CHECKBOX>False</EXECUTE_SCRIPT_CHECKBOX></PROJECT_SELECTION_OPTIONS></SCRIPT>");
+
+			widget.ReadXML(saved.DocumentElement);
+
+			Assert.Equal(IBMVSSelectProjWidget.UserSelection.NEW_PROJECT, widget.UserProjectSelection);
+			Assert.False(widget.CheckBoxChecked);
+		}
+
+		/// <summary>
+		/// A text-changed subscriber that fails once does not stop the editor taking later text.
+		/// </summary>
+		[Fact]
+		public void TheSqlEditorTakesTextAfterASubscriberFailed()
+		{
+			IBMIntellisenseEditor editor = new IBMIntellisenseEditor();
+			bool failed = false;
+			editor.OnDB2EditorTextChanged += (sender, text) =>
+			{
+				if (!failed)
+				{
+					failed = true;
+					throw new InvalidOperationException();
+				}
+			};
+
+			editor.Text = "SELECT 1 FROM SYSIBM.SYSDUMMY1";
+			editor.Text = "SELECT 2 FROM SYSIBM.SYSDUMMY1";
+
+			Assert.True(failed);
+			Assert.Equal("SELECT 2 FROM SYSIBM.SYSDUMMY1", editor.Text);
 		}
 
 		[Fact]
@@ -279,8 +357,9 @@ namespace IBM.Data.Tools.Tests
 
 		/// <summary>
 		/// The XLinq helper's test class, appended to the classes of a schema with a repeating
-		/// element (read one by one with its class, their member printed) and of one without, builds
-		/// and its Query() runs on the chosen file.
+		/// element (read one by one with its class, their member printed) and of one without (a
+		/// single text element, or a repeated one, a string array), builds and its Query() runs on the
+		/// chosen file.
 		/// </summary>
 		[Fact]
 		public void TheXLinqTestClassRunsOnItsFile()
@@ -292,7 +371,8 @@ namespace IBM.Data.Tools.Tests
 				new[] { "t006catalog", header + "public partial class t006catalog { [XmlElement(\"book\")] public t006catalogBook[] book { get; set; } }\n"
 					+ "[XmlType(AnonymousType = true)]\npublic partial class t006catalogBook { public string title { get; set; } [XmlAttribute] public int id { get; set; } }\n",
 					"<t006catalog><book id=\"1\"><title>Dune</title></book><book id=\"2\"><title>Emma</title></book></t006catalog>", "Dune\nEmma\n" },
-				new[] { "t006note", header + "public partial class t006note { public string to { get; set; } }\n", "<t006note><to>Tove</to></t006note>", "" } };
+				new[] { "t006note", header + "public partial class t006note { public string to { get; set; } }\n", "<t006note><to>Tove</to></t006note>", "" },
+				new[] { "t006memo", header + "public partial class t006memo { [XmlElement(\"line\")] public string[] line { get; set; } }\n", "<t006memo><line>Tove</line><line>Jani</line></t006memo>", "" } };
 			TextWriter console = Console.Out;
 			string directory = Environment.CurrentDirectory;
 			try
