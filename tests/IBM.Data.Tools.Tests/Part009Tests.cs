@@ -1,7 +1,8 @@
 // Part 009: the background database tasks (J106-J117) as the program starts them: made by the
 // data-access task server, registered with the task manager, run on the DB2 stand-in server, with
 // their result sets, messages and completion reported to the requestor; then the script rules the
-// tasks rest on (the script options, a failure rolling the script back).
+// tasks rest on (the script options, a failure rolling the script back, a procedure created for
+// debugging) and the catalog's object filters (elements joined by OR, the system schemas left out).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -155,6 +156,29 @@ namespace IBM.Data.Tools.Tests
 				requestor = Script("--<ScriptOptions errors=\"off\"/>\nDROP TABLE NO_SUCH_TABLE_P009@--<ScriptOptions errors=\"on\"/>\nINSERT INTO " + t + " VALUES (4)", out error, out returned);
 				Assert.Equal((int)TaskCompletionCode.SUCCESS, requestor.Code);
 				Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM " + t)));
+			}
+			finally
+			{
+				Sql("DROP TABLE " + t);
+			}
+		}
+
+		[Fact]
+		public void AProcedureCreatedForDebuggingLeavesTheScriptsNextStatementToRun()
+		{
+			// With debug mode on, the procedure is created in the server's debug compile mode, which
+			// the script sets and resets through the server's procedure around it.
+			string t = Table("D"), p = Table("P"), error;
+			Sql("CREATE TABLE " + t + " (ID INTEGER)");
+			try
+			{
+				Requestor requestor = new Requestor();
+				Server.createTaskExecuteScript("CREATE PROCEDURE " + p + " () LANGUAGE SQL BEGIN END@INSERT INTO " + t + " VALUES (1)",
+					"<CLROPTIONS><ENABLE_DEBUGMODE>true</ENABLE_DEBUGMODE></CLROPTIONS>", requestor, Manager, Conn()).RunSync(out error);
+				Assert.Null(error);
+				Assert.Equal((int)TaskCompletionCode.SUCCESS, requestor.Code);
+				Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM " + t)));
+				Sql("DROP PROCEDURE " + p);
 			}
 			finally
 			{
@@ -394,6 +418,32 @@ namespace IBM.Data.Tools.Tests
 			}
 			finally
 			{
+				Sql("DROP TABLE DB2INST1." + t);
+			}
+		}
+
+		[Fact]
+		public void AFilterWhoseElementsAreJoinedByOrListsOnlyTheTablesItMatches()
+		{
+			string t = Table("F"), v = Table("V");
+			Sql("CREATE TABLE DB2INST1." + t + " (ID INTEGER)");
+			Sql("CREATE VIEW DB2INST1." + v + " AS SELECT ID FROM DB2INST1." + t);
+			try
+			{
+				Filter filter = new Filter();
+				filter.Mode = FilterMode.OR;
+				filter.FilterElements = new ArrayList { new FilterElement(FilterType.NAME, "IN", new ArrayList { v }),
+					new FilterElement(FilterType.NAME, "startswith", new ArrayList { t }) };
+				DbConnUW conn = new DbConnUW(Conn());
+				Assert.Equal(new[] { t }, conn.getServerObjects(ObjectType.TABLE, filter).Tables[0].Rows.Cast<DataRow>().Select(r => r["TABNAME"]));
+
+				// The system schemas left out, as Server Explorer's filter does by default.
+				filter.ExcludeSystemSchemas = true;
+				Assert.Equal(new[] { t }, conn.getServerObjects(ObjectType.TABLE, filter).Tables[0].Rows.Cast<DataRow>().Select(r => r["TABNAME"]));
+			}
+			finally
+			{
+				Sql("DROP VIEW DB2INST1." + v);
 				Sql("DROP TABLE DB2INST1." + t);
 			}
 		}
