@@ -1,8 +1,9 @@
 // Part 009: the background database tasks (J106-J117) as the program starts them: made by the
 // data-access task server, registered with the task manager, run on the DB2 stand-in server, with
 // their result sets, messages and completion reported to the requestor; then the script rules the
-// tasks rest on (the script options, a failure rolling the script back, a procedure created for
-// debugging) and the catalog's object filters (elements joined by OR, the system schemas left out).
+// tasks rest on (the script options, comment lines before a statement, a failure rolling the script
+// back, a procedure created for debugging) and the catalog's object filters (elements joined by OR,
+// the system schemas left out).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -183,6 +184,26 @@ namespace IBM.Data.Tools.Tests
 			finally
 			{
 				Sql("DROP TABLE " + t);
+			}
+		}
+
+		[Fact]
+		public void AStatementAfterACommentLineRunsWhole()
+		{
+			string t = Table("K");
+			Sql("CREATE TABLE DB2INST1." + t + " (ID INTEGER)");
+			try
+			{
+				string error;
+				ArrayList returned;
+				// An empty comment line, and a comment of one character, each before its statement.
+				Script("--\nINSERT INTO " + t + " VALUES (1)@--x\nINSERT INTO " + t + " VALUES (2)", out error, out returned);
+				Assert.Null(error);
+				Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM " + t)));
+			}
+			finally
+			{
+				Sql("DROP TABLE DB2INST1." + t);
 			}
 		}
 
