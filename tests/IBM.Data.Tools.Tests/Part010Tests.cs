@@ -1,9 +1,11 @@
 // Part 010: the IBMDatabase workflow activity run as the root of a workflow against the DB2
 // stand-in server: a query fills the DataSet (also in a workflow that subclasses the activity), a
-// statement without rows reports the rows it changed, a failing statement terminates the workflow,
-// and no connection string skips the command; at design time the source-table list offers the database's
-// tables, with or without views, the designer shows the text's parameters and hides the DataSet when
-// none is filled, and the validator wants a connection string of an activity in a tree.
+// statement without rows reports the rows it changed, a procedure run so gives back its output value,
+// a failing statement terminates the workflow, and no connection string skips the command; at design
+// time the source-table list offers the database's tables, with or without views, the designer shows
+// the text's parameters and hides the DataSet when none is filled, and lists no parameters of a
+// procedure whose server it can't reach, and the validator wants a connection string of an activity in
+// a tree.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -102,6 +104,41 @@ namespace IBM.Data.Tools.Tests
 			}
 		}
 
+		/// <summary>
+		/// A workflow of its user's that binds a procedure's output parameter TOTAL.
+		/// </summary>
+		public class UserProcedure : IBMDatabase
+		{
+			public UserProcedure()
+			{
+				ParameterBindings.Add(new WorkflowParameterBinding("TOTAL"));
+			}
+		}
+
+		[Fact]
+		public void AProcedureRunWithoutADataSetGivesBackItsOutputValue()
+		{
+			string name = "P010_" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+			Exception terminated;
+			Run(TextCommand("CREATE PROCEDURE " + name + " (OUT TOTAL INTEGER) LANGUAGE SQL BEGIN SET TOTAL = 3; END", false), out terminated);
+			Assert.Null(terminated);
+			try
+			{
+				Dictionary<string, object> arguments = new Dictionary<string, object>();
+				arguments["ConnectionString"] = ConnectionString;
+				arguments["CommandText"] = name;
+				arguments["ExecuteDataset"] = false;
+				Dictionary<string, object> outputs = Run(arguments, out terminated, typeof(UserProcedure));
+
+				Assert.Null(terminated);
+				Assert.Equal(3, ((WorkflowParameterBindingCollection)outputs["ParameterBindings"])["TOTAL"].Value);
+			}
+			finally
+			{
+				Run(TextCommand("DROP PROCEDURE " + name, false), out terminated);
+			}
+		}
+
 		[Fact]
 		public void AFailingStatementTerminatesTheWorkflowAndNoConnectionStringSkipsIt()
 		{
@@ -166,6 +203,24 @@ namespace IBM.Data.Tools.Tests
 				Run(TextCommand("DROP VIEW " + name + "V", false), out terminated);
 				Run(TextCommand("DROP TABLE " + name, false), out terminated);
 			}
+		}
+
+		[Fact]
+		public void TheDesignerListsNoParametersOfAProcedureWhoseServerItCannotReach()
+		{
+			IBMDatabase activity = new IBMDatabase();
+			activity.ConnectionString = "Server=127.0.0.1:1;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+			activity.CommandText = "P010_PROCEDURE";
+			IDesigner designer = TypeDescriptor.CreateDesigner(activity, typeof(IDesigner));
+			designer.Initialize(activity);
+			Hashtable properties = new Hashtable();
+			foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(activity))
+				properties[property.Name] = property;
+			int count = properties.Count;
+
+			((IDesignerFilter)designer).PreFilterProperties(properties);
+
+			Assert.Equal(count, properties.Count);
 		}
 
 		[Fact]

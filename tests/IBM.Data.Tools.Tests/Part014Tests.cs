@@ -1,7 +1,8 @@
 // Part 014: the server object model (J101): a connection Server Explorer has shown reaches the model
 // with its schemas and gives a procedure's source (the provider's cache file, which the model loads); a connection added to the model, the objects of a type
 // listed from the DB2 server through the model's task when the cache holds none, and answered from
-// the cache afterwards, or in the background to the model's listeners; an object dropped through the model leaves the server and the cache, and a
+// the cache afterwards, or in the background to the model's listeners; a table matched by schema and name is that table alone,
+// not one whose name starts with it; an object dropped through the model leaves the server and the cache, and a
 // failed drop says so. The modelTest program (J103) lists the tables of DB2_CONNECTION_STRING's database to its
 // client and its task client prints a query's result.
 using System;
@@ -95,6 +96,34 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.Contains("PART014_T", fromServer);
 			Assert.Contains("PART014_T", fromCache);
+		}
+
+		[Fact]
+		public void ATableMatchedBySchemaAndNameIsThatTableAloneNotOneWhoseNameStartsWithIt()
+		{
+			DB2ConnectionStringBuilder cs = new DB2ConnectionStringBuilder(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			string name = "P014M" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+			Run(cs.ConnectionString, "CREATE TABLE DB2INST1." + name + " (C1 INTEGER)");
+			Run(cs.ConnectionString, "CREATE TABLE DB2INST1." + name + "X (C1 INTEGER)");
+			try
+			{
+				Model model = Model.createMaster(null);
+				ModelConn mc = new ModelConn("PART014M", cs.Database, cs.UserID, cs.Password, "DB2INST1");
+				mc.ServerName = cs.Server;
+				mc.PlatformName = DbPlatformName.UW;
+				model.addConnection(mc, new Filter());
+				Assert.Contains(name + "X", model.getServerObjects(ObjectType.TABLE, new Filter(), "PART014M", false, true));
+
+				System.Collections.ArrayList matches;
+				Assert.True(model.getMatchList("DB2INST1", name, "PART014M", new DbObjectType[] { DbObjectType.TABLE }, out matches));
+				Assert.Equal(name, ((DbObject)Assert.Single(matches)).Name);
+			}
+			finally
+			{
+				Run(cs.ConnectionString, "DROP TABLE DB2INST1." + name + "X");
+				Run(cs.ConnectionString, "DROP TABLE DB2INST1." + name);
+			}
 		}
 
 		[Fact]
