@@ -6,8 +6,8 @@
 // compile refused), IBM i procedures' changed body, result sets and parameters saved, and one saved
 // opened again with the body saved; a function's clone, a z/OS function's changed body saved; a
 // result set's definition;
-// the rules the commands rest on: the XML schema's file (View) and its sample document (Generate
-// Sample).
+// the rules the commands rest on: the XML schema's file (View), with its non-ASCII characters, and
+// its sample document (Generate Sample).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -348,7 +348,7 @@ namespace IBM.Data.Tools.Tests
 			DB2Connection server = (DB2Connection)connection.DbConnectionInst;
 			new DB2Command("CALL SYSPROC.XSR_REMOVE('DB2INST1', 'P003X')", server).ExecuteNonQuery();
 			DB2Command register = new DB2Command("CALL SYSPROC.XSR_REGISTER('DB2INST1', 'P003X', 'http://p003/x.xsd', ?, NULL)", server);
-			register.Parameters.Add("content", DB2Type.Blob).Value = System.Text.Encoding.UTF8.GetBytes("<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'><xs:element name='x'/></xs:schema>");
+			register.Parameters.Add("content", DB2Type.Blob).Value = System.Text.Encoding.UTF8.GetBytes("<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'><xs:element name='x'/><xs:element name='caf\u00e9'/></xs:schema>");
 			register.ExecuteNonQuery();
 			new DB2Command("CALL SYSPROC.XSR_COMPLETE('DB2INST1', 'P003X', NULL, 0)", server).ExecuteNonQuery();
 			// The schema's node in Server Explorer, with its object's properties.
@@ -363,7 +363,8 @@ namespace IBM.Data.Tools.Tests
 			new ModelExtension.DbExtension.XmlSchema().Click_ViewXMLSchema(connection, "P003X", "P003X", null, "DB2INST1", hier,
 				hier.GetItemIdFromNodePath("/Connection/XmlSchemas/XmlSchema[@RelationalSchemaName='DB2INST1' and @Status='Complete']"));
 
-			Assert.Equal("x", XDocument.Load(written).Root.Element(XName.Get("element", "http://www.w3.org/2001/XMLSchema")).Attribute("name").Value);
+			// A name outside ASCII is written as it was registered.
+			Assert.Equal(new[] { "x", "caf\u00e9" }, XDocument.Load(written).Root.Elements(XName.Get("element", "http://www.w3.org/2001/XMLSchema")).Select(e => e.Attribute("name").Value));
 		}
 
 		[Fact]
