@@ -380,8 +380,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             // Defect 34243
             XmlDocument doc = new XmlDocument();
             // A leading "???" is dropped before parsing, because LoadXml rejects text that does
-            // not start with markup. ASCII decoding turns each non-ASCII byte into '?', so a
-            // three-byte prefix shows up this way.
+            // not start with markup.
             if (str.IndexOf("???") == 0)
             {
                 str = str.Substring(3, str.Length - 3);

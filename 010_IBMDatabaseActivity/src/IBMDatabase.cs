@@ -145,33 +145,24 @@ namespace IBMDatabaseActivity
                      RowsAffected = dbsda.Fill(DataSet);
                   }
 
-                  // after execution bind the returned values
-                  // to the workflow parameters
-                  foreach (DB2Parameter parameter in command.Parameters)
-                  {
-
-                     if (parameter.Direction == ParameterDirection.InputOutput ||
-                        parameter.Direction == ParameterDirection.Output)
-                     {
-                        // Output values are copied back to the workflow parameter bindings.
-                        this.ParameterBindings[parameter.ParameterName].Value = parameter.Value;
-                     }
-                  }
-
                }
                else
                {
                   // With ExecuteDataset off, RowsAffected comes from ExecuteNonQuery instead of
                   // from the number of rows filled.
                   RowsAffected = command.ExecuteNonQuery();
+               }
 
-                  foreach (DB2Parameter parameter in command.Parameters)
+               // after execution bind the returned values
+               // to the workflow parameters
+               foreach (DB2Parameter parameter in command.Parameters)
+               {
+
+                  if (parameter.Direction == ParameterDirection.InputOutput ||
+                     parameter.Direction == ParameterDirection.Output)
                   {
-                     if (parameter.Direction == ParameterDirection.InputOutput ||
-                        parameter.Direction == ParameterDirection.Output)
-                     {
-                        this.ParameterBindings[parameter.ParameterName].Value = parameter.Value;
-                     }
+                     // Output values are copied back to the workflow parameter bindings.
+                     this.ParameterBindings[parameter.ParameterName].Value = parameter.Value;
                   }
                }
 
