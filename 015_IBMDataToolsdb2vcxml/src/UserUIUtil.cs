@@ -350,8 +350,12 @@ namespace IBM.Data.Tools.db2vcxml
                     }
 
                     setFolderInfo(potentialFolderNode, out folderObj);
-                    folderObj.SubFolder = tFolderObj;
-                    folderList.Add(folderObj);
+                    // A connection-level folder without an ID leaves folderObj null and is skipped.
+                    if (folderObj != null)
+                    {
+                        folderObj.SubFolder = tFolderObj;
+                        folderList.Add(folderObj);
+                    }
                 }
 
                 if ((folderList != null) && (folderList.Count != 0))

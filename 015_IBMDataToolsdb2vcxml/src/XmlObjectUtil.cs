@@ -132,13 +132,15 @@ namespace IBM.Data.Tools.db2vcxml
                 {
                   usrNode.Value = "";
                   string connString = connStrNode.Value;
-                  // Only the lowercase ";user" key is searched, and everything after it is cut
-                  // off, including any keys that follow the user entry. Example:
-                  // "Database=D;user=u;Timeout=5" becomes "Database=D".
+                  // Only the lowercase ";user" key is searched, and only the user entry is
+                  // removed; keys that follow it stay. Example:
+                  // "Database=D;user=u;Timeout=5" becomes "Database=D;Timeout=5".
                   int nIndex = connString.IndexOf(";user");
                   if (nIndex > 0)
                   {
-                    connString = connString.Substring(0, nIndex);
+                    int nNextSemiColon = connString.IndexOf(";", nIndex + 1);
+                    connString = connString.Substring(0, nIndex) +
+                        (nNextSemiColon > 0 ? connString.Substring(nNextSemiColon) : "");
                     connStrNode.Value = connString;
                   }
                 }
@@ -505,11 +507,10 @@ namespace IBM.Data.Tools.db2vcxml
       Filter filter = new Filter();
       if (filterNode != null)
       {
-        // Indexing a missing MODE attribute gives null, and reading .Value on that throws, so the
-        // else branch only runs if the attribute exists with a null value. The same applies to the
-        // ExcludeSystemSchemas attribute below.
+        // A missing MODE attribute gives a null mode, so the else branch falls back to OR. The
+        // same applies to the ExcludeSystemSchemas attribute below.
         string filterMode =
-            filterNode.Attributes[CacheElem.MODE.ToString()].Value;
+            filterNode.Attributes[CacheElem.MODE.ToString()] != null ? filterNode.Attributes[CacheElem.MODE.ToString()].Value : null;
         if (filterMode != null)
         {
           filter.Mode = getFilterModeFromString(filterMode);
@@ -520,7 +521,7 @@ namespace IBM.Data.Tools.db2vcxml
         }
 
         string ExcludeSystemSchemas =
-            filterNode.Attributes[CacheElem.ExcludeSystemSchemas.ToString()].Value;
+            filterNode.Attributes[CacheElem.ExcludeSystemSchemas.ToString()] != null ? filterNode.Attributes[CacheElem.ExcludeSystemSchemas.ToString()].Value : null;
 
         // When the attribute is absent, ExcludeSystemSchemas keeps whatever value the new Filter
         // was created with.
@@ -545,9 +546,10 @@ namespace IBM.Data.Tools.db2vcxml
       }
 
       ArrayList filterElements = new ArrayList();
-      // This loop runs after the null check above, so a null filterNode throws here. Every child
+      // This loop is skipped when filterNode is null, leaving the element list empty. Every child
       // is expected to carry FILTERTYPE and CRITERIA attributes; its own children's inner text
       // becomes the value list, in document order.
+      if (filterNode != null)
       foreach (XmlNode filterElementNode in filterNode.ChildNodes)
       {
         string filterTypeString =
