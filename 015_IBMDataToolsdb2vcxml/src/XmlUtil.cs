@@ -498,28 +498,40 @@ namespace IBM.Data.Tools.db2vcxml
                         if ((val != null) && (val.Value != null))
                         {
                             // The path is built from e.g. Group/Item[@description="d" and
-                            // @name="n" and @type="t"]. A missing attribute or a double quote
-                            // inside a value throws or breaks the XPath, and the catch then
-                            // returns false partway through, with earlier copies kept.
+                            // @name="n" and @type="t"], each value quoted by getXPathFixChar.
+                            // A setting lacking one of these attributes, or with a value holding
+                            // both quote kinds, is skipped.
+                            XmlAttribute sDesc = child.Attributes[UserSettings.description.ToString()];
+                            XmlAttribute sName = child.Attributes[UserSettings.name.ToString()];
+                            XmlAttribute sType = child.Attributes[UserSettings.type.ToString()];
+                            if (sDesc == null || sName == null || sType == null ||
+                                hasBothQuotes(sDesc.Value) || hasBothQuotes(sName.Value) || hasBothQuotes(sType.Value))
+                            {
+                                continue;
+                            }
+                            string dq, nq, tq;
+                            getXPathFixChar(sDesc.Value, out dq);
+                            getXPathFixChar(sName.Value, out nq);
+                            getXPathFixChar(sType.Value, out tq);
                             tPath =
                                 cNode.Name
                                 + "/"
                                 + child.Name
                                 + "["
                                 + "@" + UserSettings.description.ToString()
-                                + "=\""
-                                + child.Attributes[UserSettings.description.ToString()].Value
-                                + "\""
+                                + "=" + dq
+                                + sDesc.Value
+                                + dq
                                 + " " + "and" + " "
                                 + "@" + UserSettings.name.ToString()
-                                + "=\""
-                                + child.Attributes[UserSettings.name.ToString()].Value
-                                + "\""
+                                + "=" + nq
+                                + sName.Value
+                                + nq
                                 + " " + "and" + " "
                                 + "@" + UserSettings.type.ToString()
-                                + "=\""
-                                + child.Attributes[UserSettings.type.ToString()].Value
-                                + "\""
+                                + "=" + tq
+                                + sType.Value
+                                + tq
                                 + "]"
                                 ;
                             tNode = target.DocumentElement.SelectSingleNode(tPath);
@@ -542,6 +554,11 @@ namespace IBM.Data.Tools.db2vcxml
                 bRC = false;
             }
             return bRC;
+        }
+
+        private static bool hasBothQuotes(string s)
+        {
+            return s != null && s.IndexOf('"') >= 0 && s.IndexOf('\'') >= 0;
         }
 
         public static bool getToolsSetting(string settingTag, XmlDocument dom, out string settingVal)
