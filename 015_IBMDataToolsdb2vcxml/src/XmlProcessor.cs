@@ -85,9 +85,6 @@ namespace IBM.Data.Tools.db2vcxml
                     {
                         // Open file for writing 
                         StreamWriter sw = new StreamWriter(fs);
-                        // The path is taken before writing, so a write failure still leaves path
-                        // set when the exception is caught and shown.
-                        path = fs.Name;
                         try
                         {
                             sw.Write(fileContents);
@@ -97,6 +94,9 @@ namespace IBM.Data.Tools.db2vcxml
                             sw.Close();
                             fs.Close();
                         }
+                        // The path is taken only once the contents are written and closed, so a
+                        // write failure leaves path null when the exception is caught and shown.
+                        path = fs.Name;
                     }
                 }
             }

@@ -38,7 +38,7 @@ namespace IBM.Data.Tools.db2vcxml
       {
         dt.Columns.Add(CacheElem.HOSTNAME.ToString());
 
-        if (configArray != null && configArray.Count != 0)
+        if (configArray != null)
         {
           foreach (DB2EnumInstance enumInst in configArray)
           {
@@ -173,6 +173,7 @@ namespace IBM.Data.Tools.db2vcxml
           {
             foreach (XmlNode xNode in xRoot.DocumentElement.ChildNodes)
             {
+              servNm = null;
 
               foreach (XmlNode xNodeChild in xNode.ChildNodes)
               {
@@ -219,6 +220,7 @@ namespace IBM.Data.Tools.db2vcxml
           {
             foreach (XmlNode xNode in xRoot.DocumentElement.ChildNodes)
             {
+              dbNm = null;
               foreach (XmlNode xNodeChild in xNode.ChildNodes)
               {
 
@@ -378,7 +380,8 @@ namespace IBM.Data.Tools.db2vcxml
           {
 
             // 1. Create the file in the specified URL.
-            FileStream fstream = new FileStream(url, FileMode.Create, FileAccess.Write);
+            using (FileStream fstream = new FileStream(url, FileMode.Create, FileAccess.Write))
+            {
 
             // 2. Converts the String to be encrypted in a byte array.
             byte[] buffer = GetUnicodeBytes(strText);
@@ -393,6 +396,7 @@ namespace IBM.Data.Tools.db2vcxml
 
             // 5. Close the stream.
             cs.Close();
+            }
 
             ret = true;
 
@@ -519,9 +523,7 @@ namespace IBM.Data.Tools.db2vcxml
       ICryptoTransform decrypt = algo.CreateDecryptor(key, iv);
 
 
-      ret_byteArr = new byte[byteArr.Length];
-
-      decrypt.TransformBlock(byteArr, 0, byteArr.Length, ret_byteArr, 0);
+      ret_byteArr = decrypt.TransformFinalBlock(byteArr, 0, byteArr.Length);
 
 
     }
