@@ -567,8 +567,7 @@ namespace IBM.Data.Tools.db2vcxml
                         if (null != nodeAsXmlString && 0 != nodeAsXmlString.Length)
                         {
                             // The cache is written before the conversion below. A value that fails
-                            // to convert stays cached, and later calls reach the conversion above
-                            // without a try around it.
+                            // to convert is cleared from the cache again in the catch.
                             userConnectTimeoutSetting =
                                 XmlUtil.getXmlAttribute(nodeAsXmlString, UserSettings.val.ToString());
 
@@ -583,6 +582,7 @@ namespace IBM.Data.Tools.db2vcxml
                 catch
                 {
                     found = false;
+                    userConnectTimeoutSetting = null;
                 }
             }
 
@@ -2027,6 +2027,7 @@ namespace IBM.Data.Tools.db2vcxml
                         Font myFont = new Font(fontName, fontSize + 6);
                         SizeF sz = new SizeF();
                         sz = e.Graphics.MeasureString(text, myFont);
+                        myFont.Dispose();
                         // The measured height is truncated toward zero, so 18.7 becomes 18.
                         ctl.Height = (int)sz.Height;
                         retValue = true;
@@ -2071,6 +2072,7 @@ namespace IBM.Data.Tools.db2vcxml
                         Font myFont = new Font(fontName, fontSize + 6);
                         SizeF sz = new SizeF();
                         sz = e.Graphics.MeasureString(text, myFont);
+                        myFont.Dispose();
                         // Both dimensions are truncated. The control is resized to fit the text
                         // exactly at the enlarged size.
                         ctl.Width = (int)sz.Width;
