@@ -145,7 +145,7 @@ namespace IBM.Data.Tools.Debugger
             Trace trace = new Trace(@"ConnectionMap.AddConnection(string, string, string)",
                 CTrace.traceComponents.Debugger, 2, fileName);
 
-            trace.text(0, @"Adding connection ID " + connectionID + @", connection string " + connectionString +
+            trace.text(0, @"Adding connection ID " + connectionID +
                 @", thread ID " + threadID);
 
             Connection newConnection = null;
