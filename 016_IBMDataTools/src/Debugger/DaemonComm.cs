@@ -23,10 +23,10 @@ namespace IBM.Data.Tools.Debugger
         /// <param name="rc">Reason code.</param>
         /// <param name="messageCode">Messge code, without token (if applicable).</param>
         public DebuggerProtocolException(int rc, string messageCode) :
-            base(GetMessageForException(rc, messageCode == null ? "" : messageCode, ""))
+            base(GetMessageForException(rc, messageCode == null ? "" : messageCode, null))
         {
-            // The same null-to-empty rule used for the message is applied here, so the stored
-            // fields match what went into the message text.
+            // The same null-to-empty rule used for the message code is applied here; the token
+            // is passed as null to the message so the no-token text is used.
             this.m_rc = rc;
             this.m_messageCode = messageCode == null ? "" : messageCode;
             this.m_messageToken = "";
@@ -39,10 +39,10 @@ namespace IBM.Data.Tools.Debugger
         /// <param name="messageCode">Messge code, without token (if applicable).</param>
         /// <param name="messageToken">Message token (optional)</param>
         public DebuggerProtocolException(int rc, string messageCode, string messageToken) :
-            base(GetMessageForException(rc, messageCode == null ? "" : messageCode, messageToken == null ? "" : messageToken))
+            base(GetMessageForException(rc, messageCode == null ? "" : messageCode, messageToken))
         {
-            // The null-to-empty normalization is applied both in the base call and here, because
-            // the base call runs before this body and cannot share its locals.
+            // The null-to-empty normalization of the message code is applied both in the base call
+            // and here, because the base call runs before this body and cannot share its locals.
             this.m_rc = rc;
             this.m_messageCode = messageCode == null ? "" : messageCode;
             this.m_messageToken = messageToken == null ? "" : messageToken;
@@ -108,14 +108,14 @@ namespace IBM.Data.Tools.Debugger
 
                 if (messageToken == null)
                 {
-                    // The constructors pass an empty string instead of null, so this call is
-                    // reached only by a direct caller that passes a null token.
+                    // The constructors pass a null token when none was given, so this call is
+                    // reached whenever there is no token.
                     m = ResourceIDs.DebuggerProtocolErrorNoToken.FormatString(new string[] { rc.ToString(), (messageCode == null ? "" : messageCode) });
                 }
                 else
                 {
                     // The placeholders are filled in order: reason code, message code, token. For
-                    // rc 17 and code "X" with no token, the arguments are "17", "X" and "".
+                    // rc 17, code "X" and token "T", the arguments are "17", "X" and "T".
                     m = ResourceIDs.DebuggerProtocolError.FormatString(new string[] { rc.ToString(), (messageCode == null ? "" : messageCode), (messageToken == null ? "" : messageToken) });
                 }
             }
