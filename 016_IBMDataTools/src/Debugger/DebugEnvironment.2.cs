@@ -154,9 +154,9 @@ namespace IBM.Data.Tools.Debugger
               }
               // The state is set, the animation updated and every listener called while the lock
               // is held, so Advise and Unadvise from other threads wait until notification ends. A
-              // listener that advises or unadvises from inside DebugModeChanged changes the list
-              // during the foreach, and the enumerator throws.
-              foreach (Tools.Utilities.Common.IDebugEnvironmentEvents evt in m_listeners)
+              // listener that advises or unadvises from inside DebugModeChanged changes the list,
+              // not the copy that the foreach enumerates.
+              foreach (Tools.Utilities.Common.IDebugEnvironmentEvents evt in m_listeners.ToArray())
               {
                   // Each callback is isolated so that one failing listener does not stop the rest
                   // from being told or abort the state change; the failure is only traced with its
