@@ -152,6 +152,7 @@ namespace IBM.Data.Tools.Debugger
 							}
 						}
 					}
+					procOpt.Dispose();
 				} 
 				else
 				{
@@ -285,6 +286,7 @@ namespace IBM.Data.Tools.Debugger
 				procedureOptions.prescript = widget.PreRunScriptSQL;
 				procedureOptions.postscript = widget.PostRunScriptSQL;
 				procedureOptions.commitAfterExecute = widget.CommitAfterExecution;
+				procedureRunOptionsDlg.Dispose();
 			} // try
 			finally
 			{
@@ -424,6 +426,7 @@ namespace IBM.Data.Tools.Debugger
 			}
 
 			int exitCode = dbgm.ExitCode;
+			dbgm.Dispose();
 		} // startDaemonManager
 
 		/// <summary>
