@@ -106,6 +106,7 @@ namespace IBM.Data.Tools.Debugger
                   // unadvising stops further mode callbacks so complete() runs at most once per
                   // advise.
                   vsDebugger.UnadviseDebuggerEvents(m_cookie);
+                  m_cookie = 0;
                }
             }
             catch (Exception )
@@ -127,6 +128,20 @@ namespace IBM.Data.Tools.Debugger
       //-------------------------------------------------------------------------------
       public void complete()
       {
+         if (0 != m_cookie)
+         {
+            try
+            {
+               IVsDebugger vsDebugger = DebuggerPackage.s_Instance.TryGetService<IVsDebugger>();
+               if (null != vsDebugger)
+               {
+                  vsDebugger.UnadviseDebuggerEvents(m_cookie);
+               }
+            }
+            catch (Exception )
+            { }
+            m_cookie = 0;
+         }
          // Status is set before the event is raised, so handlers of OnCompleted already see the
          // task as completed.
          m_status = TaskStatus.Completed;
@@ -137,7 +152,7 @@ namespace IBM.Data.Tools.Debugger
       #region Member Variables
       private DBGMODE m_expectedMode;
       /// <summary>
-      /// Zero until AdviseDebuggerEvents succeeds.
+      /// Zero until AdviseDebuggerEvents succeeds, and zero again once unadvised.
       /// </summary>
       private uint m_cookie;
       #endregion
