@@ -151,6 +151,7 @@ namespace IBM.Data.Tools.Debugger
                         {
                             // Returning here skips the moniker trace but still runs the finally
                             // block, so the exit trace records S_OK.
+                            pbstrMkDocument = null;
                             return VSCONST.S_OK; // need to have been launched so that process name/schema have the right values, no sp being debugged
                         }
                     }
@@ -198,6 +199,7 @@ namespace IBM.Data.Tools.Debugger
                         // reused, even after the documents are gone.
                         pitemid = m_nextItemID++;
                         m_documents[pitemid] = pszMkDocument;
+                        m_documents_position = default(Dictionary<uint, String>.Enumerator);
                         pfFound = 1;
                         IsDocumentInProjectTrace.text(0, String.Format("Document can be added to project, assigned itemid {0}", pitemid));
                     }
@@ -746,7 +748,7 @@ namespace IBM.Data.Tools.Debugger
         private Dictionary<uint, string> m_documents = new Dictionary<uint, string>();
         /// <summary>
         /// Shared by FirstChild, NextSibling and SeekToItem; any change to m_documents invalidates
-        /// it, and the next MoveNext then throws.
+        /// it, so IsDocumentInProject resets it after adding a document.
         /// </summary>
         private Dictionary<uint, String>.Enumerator m_documents_position;
         private ResourceID m_caption = ResourceIDs.DebugProjectCaption;
