@@ -666,11 +666,11 @@ namespace IBM.Data.Tools.Debugger
     private bool FlavorEnabled()
     {
         bool retVal = false;
-        // GetProject can return null, and this line would then throw a NullReferenceException.
+        // GetProject can return null, and the flavor then counts as off.
         EnvDTE.Project project = GetProject();
         // This reads the project global named like the settings element, not the persisted enable
         // flag; a missing global means the flavor is off.
-        if (project.Globals.get_VariableExists("IBMUnifiedDebugger"))
+        if (project != null && project.Globals.get_VariableExists("IBMUnifiedDebugger"))
         {
             string switchvalue = (string) project.Globals["IBMUnifiedDebugger"];
             // Only the exact lowercase "false" turns the flavor off; any other value, even
@@ -758,9 +758,9 @@ namespace IBM.Data.Tools.Debugger
         }
       }
 
-      // When the inner configuration supports fragments, its Save overwrites pbstrXMLFragment,
-      // including the fragment built above for our own flavor.
-      if ((null != innerCfg) && (innerCfg is IPersistXMLFragment))
+      // When the inner configuration supports fragments, it saves the fragments of other flavors;
+      // the fragment built above for our own flavor is returned as it is.
+      if (!IsMyFlavorGuid(ref guidFlavor) && (null != innerCfg) && (innerCfg is IPersistXMLFragment))
         return ((IPersistXMLFragment)innerCfg).Save(ref guidFlavor, storage, out pbstrXMLFragment, fClearDirty);
 
       return 0;
