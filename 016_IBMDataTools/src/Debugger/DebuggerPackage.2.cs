@@ -659,8 +659,8 @@ namespace IBM.Data.Tools.Debugger
             IVsDebuggableProtocol vsDebuggableProtocol = this.TryGetService<IVsDebuggableProtocol>();
             if (null != vsDebuggableProtocol)
             {
-                // This passes the prefix without the colon that RegisterDebugProtocol added.
-                vsDebuggableProtocol.RemoveDebuggableProtocol(s_debugProtocolPrefix);
+                // This passes the prefix with the same colon that RegisterDebugProtocol added.
+                vsDebuggableProtocol.RemoveDebuggableProtocol(s_debugProtocolPrefix + ":");
             }
             trace.exit(0, 0);
         }
