@@ -96,7 +96,7 @@ namespace IBM.Data.Tools.Debugger
 			{
 				lock (((System.Collections.ICollection)m_tasks).SyncRoot)
 				{
-					if (m_tasks.Count > 0)
+					if (m_tasks.Count > 0 && !isBusy())
 					{
 						if (m_currentTask != null && m_currentTask is ILabelTask)
 						{
@@ -159,9 +159,9 @@ namespace IBM.Data.Tools.Debugger
 					// For example, a task "Run" with status "Running" shows "Run: Running".
 					m_control.TaskDescription = m_currentTask.description + ": " + m_currentTask.status.description;
                     m_control.CanCancel = m_currentTask.canCancel();
-					// A handler is added on every update while a task is current, so one click can
-					// raise several cancels. Only the first can succeed, and the rest find nothing
-					// to cancel.
+					// The handler is removed before it is added again, so one click raises a
+					// single cancel.
+					m_control.Cancelled -= new EventHandler(m_control_Cancelled);
 					m_control.Cancelled += new EventHandler(m_control_Cancelled);
 				}
 			}
