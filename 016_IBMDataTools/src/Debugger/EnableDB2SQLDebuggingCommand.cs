@@ -273,7 +273,7 @@ namespace IBM.Data.Tools.Debugger
         endFlavored = true;
 
         // Check whether we have a WAP project subtype
-        string webApplicationProjectVsGuid = "fe3bbbb6-72d5-11d2-9ace-00c04f79a2a4";
+        string webApplicationProjectVsGuid = new Guid("fe3bbbb6-72d5-11d2-9ace-00c04f79a2a4").ToString("B").ToUpper(CultureInfo.InvariantCulture);
         int webAppVsFlavorIndex = aggregateProjectTypes.IndexOf(webApplicationProjectVsGuid);
         if (-1 == webAppVsFlavorIndex)
         {
