@@ -199,36 +199,42 @@ namespace IBM.Data.Tools.Debugger.IDE
 			// against the names in the procedures list.
 			const string command_text_procedure_exists = "SELECT 'X' FROM SYSCAT.PROCEDURES WHERE RTRIM(PROCNAME)=? AND RTRIM(PROCSCHEMA)=?";
 			DbCommand command = connection.CreateCommand(command_text_procedure_exists).DbCommandInst;
-			DbParameter param_name = command.CreateParameter();
-			DbParameter param_schema = command.CreateParameter();
-			command.Parameters.Add(param_name);
-			command.Parameters.Add(param_schema);
-			// The test is on the Open bit, so a connection whose state has Open set is left as it
-			// is and any other state is opened.
-			if ((connection.DbConnectionInst.State & System.Data.ConnectionState.Open) == 0)
+			try
 			{
-				connection.DbConnectionInst.Open();
-			}
-			// One prepared statement is reused for every procedure; only the two parameter values
-			// change between runs.
-			command.Prepare();
-			// The list is cleared first, so after the call it holds exactly the procedures missing
-			// right now, in the order of the procedures array.
-			missingStoredProcedures.Clear();
-			foreach (StoredProcedure sp in procedures)
-			{
-				param_name.Value = sp.CatalogName;
-				param_schema.Value = sp.CatalogSchema;
-				object o = command.ExecuteScalar();
-				// ExecuteScalar gives null when no row matches, and that is the mark of a missing
-				// procedure.
-				if (o == null)
+				DbParameter param_name = command.CreateParameter();
+				DbParameter param_schema = command.CreateParameter();
+				command.Parameters.Add(param_name);
+				command.Parameters.Add(param_schema);
+				// The test is on the Open bit, so a connection whose state has Open set is left as it
+				// is and any other state is opened.
+				if ((connection.DbConnectionInst.State & System.Data.ConnectionState.Open) == 0)
 				{
-					// empty collection results with NULL returned
-					missingStoredProcedures.Add(sp);
+					connection.DbConnectionInst.Open();
+				}
+				// One prepared statement is reused for every procedure; only the two parameter values
+				// change between runs.
+				command.Prepare();
+				// The list is cleared first, so after the call it holds exactly the procedures missing
+				// right now, in the order of the procedures array.
+				missingStoredProcedures.Clear();
+				foreach (StoredProcedure sp in procedures)
+				{
+					param_name.Value = sp.CatalogName;
+					param_schema.Value = sp.CatalogSchema;
+					object o = command.ExecuteScalar();
+					// ExecuteScalar gives null when no row matches, and that is the mark of a missing
+					// procedure.
+					if (o == null)
+					{
+						// empty collection results with NULL returned
+						missingStoredProcedures.Add(sp);
+					}
 				}
 			}
-			command.Dispose();
+			finally
+			{
+				command.Dispose();
+			}
 		}
 		/// <summary>
 		/// common method for informing the user if his platform minor version is FP13+ and therefore should work..well.
