@@ -100,6 +100,15 @@ namespace IBM.Data.Tools.Debugger
           }
         }
 
+        // whichever side finishes with the event last releases it
+        lock (conf)
+        {
+          if (conf.connectionOpenEvent.WaitOne(0, false))
+            conf.connectionOpenEvent.Close();
+          else
+            conf.abandoned = true;
+        }
+
         // After a cancel the background Open() may still be running, so the state is read here
         // without waiting for it to finish.
         if (conn.State == ConnectionState.Open)
@@ -114,6 +123,12 @@ namespace IBM.Data.Tools.Debugger
           if (cancelled)
           {
             tr.text(0, "New connection task was cancelled");
+            lock (conf)
+            {
+              conf.discard = true;
+              if (conn.State == ConnectionState.Open)
+                conn.Dispose();
+            }
             throw new OperationCanceledException();
           }
 
@@ -149,6 +164,8 @@ namespace IBM.Data.Tools.Debugger
       public System.Data.Common.DbConnection connection;
       public System.Threading.EventWaitHandle connectionOpenEvent;
       public Exception e;
+      public bool abandoned;
+      public bool discard;
     }
 
     /// <summary>
@@ -185,7 +202,14 @@ namespace IBM.Data.Tools.Debugger
         {
           if (conf.connectionOpenEvent != null)
           {
-            conf.connectionOpenEvent.Set();
+            lock (conf)
+            {
+              conf.connectionOpenEvent.Set();
+              if (conf.discard)
+                conf.connection.Dispose();
+              if (conf.abandoned)
+                conf.connectionOpenEvent.Close();
+            }
           }
         }
       }
