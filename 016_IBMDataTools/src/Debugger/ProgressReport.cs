@@ -258,6 +258,7 @@ namespace IBM.Data.Tools.Debugger
             m_status = TaskStatus.Cancelled;
             if (m_listener != null)
                 m_listener.abandon();
+            OnCancelled(this, new EventArgs());
             return true;
         }
 
