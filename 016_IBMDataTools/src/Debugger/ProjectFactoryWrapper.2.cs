@@ -91,14 +91,15 @@ namespace IBM.Data.Tools.Debugger
     #region IDisposable Members
 
     /// <summary>
-    /// Both fields refer to the same COM object through different interfaces; each is released
-    /// here, and nulling them makes a second Dispose call do nothing.
+    /// Both fields refer to the same COM object through different interfaces; that object is released
+    /// once here, and nulling them makes a second Dispose call do nothing.
     /// </summary>
     public void Dispose()
     {
       if (internalFactory != null)
       {
         Marshal.ReleaseComObject(internalFactory);
+        if (ReferenceEquals(internalAggregatableFactory, internalFactory)) internalAggregatableFactory = null;
         internalFactory = null;
       }
       if (internalAggregatableFactory != null)
