@@ -290,6 +290,13 @@ namespace IBM.Data.Tools.Debugger.Unified
 					//work around: if there is a syntax error in the stored procedure, client hangs on debugger.GetMessage().
 					//Instead of letting the debugger through Release(): m_dwDebuggerEventsCookie should be 0.
 					m_debugger.Release();
+					if (m_dwDebuggerEventsCookie != 0)
+					{
+						Microsoft.VisualStudio.Shell.Interop.IVsDebugger vsDebugger = DebuggerPackage.s_Instance.GetService<Microsoft.VisualStudio.Shell.Interop.IVsDebugger>();
+						if (vsDebugger != null)
+							vsDebugger.UnadviseDebuggerEvents(m_dwDebuggerEventsCookie);
+						m_dwDebuggerEventsCookie = 0;
+					}
 					//java change b202099: Don't end session here.  This does not need to be duplicated
 					//                     without an error and in fact the ending session code does
 					//                     not include end debug engine monitor.  This leads to a
@@ -753,10 +760,9 @@ namespace IBM.Data.Tools.Debugger.Unified
             // End the session.
             lock (m_lock)
             {
-              // EndSession runs twice: once under m_lock and once outside it.
+              // EndSession runs once, under m_lock.
               DebuggerPackage.s_Instance.session.EndSession();
             }
-            DebuggerPackage.s_Instance.session.EndSession();
           }
         }
       }
