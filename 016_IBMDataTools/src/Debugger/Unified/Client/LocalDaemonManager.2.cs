@@ -140,10 +140,15 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
                             break;
                         case 1:
                             errorEvent.Reset();
-                            // Only the first queued error line is used. It is read without taking
-                            // outputLock, even though the error handler enqueues under that lock.
-                            string lastError = errorLines.Count > 0 ? errorLines.Dequeue() : "";
+                            // Only the first queued error line is used. It is read under
+                            // outputLock, the same lock the error handler enqueues under.
+                            string lastError;
+                            lock (outputLock)
+                            {
+                                lastError = errorLines.Count > 0 ? errorLines.Dequeue() : "";
+                            }
                             StartTrace.error(0, "Error message from daemon process:\r\n" + lastError, 0);
+                            KillStartedProcess(process);
                             // The redirected stream reports its end with a null Data, which the
                             // handler also enqueues. That case throws the exception with no
                             // message.
@@ -163,6 +168,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
                             throw new DaemonStartException("Debug Session Manager process failed to start");
                         case WaitHandle.WaitTimeout:
                             StartTrace.error(0, "Wait Timeout occurred.", 0);
+                            KillStartedProcess(process);
                             throw new DaemonStartException("Daemon process may not have started properly.");
                     }
                 }
@@ -214,7 +220,10 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
                         //finally, cleanup process
                         mDaemonProcess.Close();
                     }
-                    catch (InvalidOperationException) { }
+                    catch (InvalidOperationException)
+                    {
+                        mDaemonProcess.Close();
+                    }
 
                     mDaemonProcess = null;
                 }
@@ -228,6 +237,22 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             finally
             {
                 c.exit(0, 0);
+            }
+        }
+
+        /// <summary>
+        /// Ends a daemon process that failed to start and releases its handle.
+        /// </summary>
+        private static void KillStartedProcess(Process process)
+        {
+            try
+            {
+                process.Kill();
+            }
+            catch (InvalidOperationException) { }
+            finally
+            {
+                process.Close();
             }
         }
 
