@@ -614,7 +614,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
 
             try
             {
-                IBM.Data.Tools.db2psmd.RoutineType type = getEnumNodeValue<IBM.Data.Tools.db2psmd.RoutineType>(n, "./type");
+                IBM.Data.Tools.db2psmd.RoutineType type = getEnumNodeValue<IBM.Data.Tools.db2psmd.RoutineType>(n, "./@type");
                 String rid = getStringNodeValue(n, "./@rid");
                 String name = getStringNodeValue(n, "./@name");
                 String schema = getStringNodeValue(n, "./@schema");
