@@ -461,6 +461,18 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
       if (mThreadEndEvent != null)
       {
         mThreadEndEvent.Set();
+        mThreadEndEvent.Close();
+        mThreadEndEvent = null;
+      }
+      if (mStartEvent != null)
+      {
+        mStartEvent.Close();
+        mStartEvent = null;
+      }
+      if (mStopEvent != null)
+      {
+        mStopEvent.Close();
+        mStopEvent = null;
       }
       RunTrace.exit(FileMarks.RunExit, 0);
     }
@@ -638,6 +650,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
         if (t.IsAlive)
         {
           MonitorTrace.text(FileMarks.MonitorMessage0, "router thread is alive and is being aborted");
+          t.Abort();
         }
         else
         {
