@@ -97,6 +97,7 @@ namespace IBM.Data.Tools.Debugger.Unified
         // task opens the connection elsewhere.
         System.Windows.Forms.Application.DoEvents();
       }
+      waitEvent.Close();
 
       // Only a Completed task yields a connection; any other status returns null, so callers must
       // check for null.
@@ -163,9 +164,13 @@ namespace IBM.Data.Tools.Debugger.Unified
         else
         {
           trc.text(0, "Connection cannot be closed because it is in state " + connection.State);
-          // A connection that is not Open is not closed now; ReturnConnection runs again on its
-          // next state change.
-          connection.StateChange += new StateChangeEventHandler(connection_StateChange);
+          // A connection that is not Open is not closed now; unless it is already Closed,
+          // ReturnConnection runs again on its next state change.
+          connection.StateChange -= new StateChangeEventHandler(connection_StateChange);
+          if (connection.State != ConnectionState.Closed)
+          {
+            connection.StateChange += new StateChangeEventHandler(connection_StateChange);
+          }
         }
       }
 
@@ -180,6 +185,7 @@ namespace IBM.Data.Tools.Debugger.Unified
       System.Data.Common.DbConnection connection = sender as System.Data.Common.DbConnection;
       if (connection != null)
       {
+        connection.StateChange -= new StateChangeEventHandler(connection_StateChange);
         ReturnConnection(connection);
       }
 
