@@ -322,6 +322,23 @@ namespace IBM.Data.Tools.Debugger.Visualizers
             }
             catch
             {
+                try
+                {
+                    if (sr != null)
+                    {
+                        sr.Close();
+                        sr = null;
+                    }
+                    if (fsParamName != null)
+                    {
+                        fsParamName.Close();
+                        fsParamName.Dispose();
+                        fsParamName = null;
+                    }
+                }
+                catch
+                {
+                }
             }
         }
 
