@@ -428,9 +428,14 @@ namespace IBM.Data.Tools.Debugger.Visualizers
         // from disk, and the relative embed resolves next to it.
         this.webBrowser.Navigate(new Uri(url));
       }
+      catch (UriFormatException)
+      {
+        throw;
+      }
       catch (Exception ex)
       {
         string curmen = ex.Message;
+        MessageBox.Show(curmen, ex.GetType().Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
       }
     }
 
