@@ -151,12 +151,12 @@ namespace IBM.Data.Tools.Debugger.Visualizers
 
         private void vScrollBar1_Scroll(object sender, ScrollEventArgs e)
         {
-            pictureBox.Top = vScrollBar1.Value;
+            pictureBox.Top = -vScrollBar1.Value;
         }
 
         private void hScrollBar1_Scroll(object sender, ScrollEventArgs e)
         {
-            pictureBox.Left = hScrollBar1.Value;
+            pictureBox.Left = -hScrollBar1.Value;
         }
 
         public HScrollBar getHScrollBar ()
