@@ -266,8 +266,8 @@ namespace IBM.Data.Tools.Debugger.Visualizers
                             // Vertical and horizontal image extents are both applied to their
                             // scrollbar Maximum values here and in Resize, so both places must
                             // change together.
-                            scrollableImagePanel.getHScrollBar().Maximum = scrollableImagePanel.getPictureBox().Image.Height - scrollableImagePanel.getPanel().Height;
-                            scrollableImagePanel.getVScrollBar().Maximum = scrollableImagePanel.getPictureBox().Image.Width - scrollableImagePanel.getPanel().Width;
+                            scrollableImagePanel.getHScrollBar().Maximum = scrollableImagePanel.getPictureBox().Image.Width - scrollableImagePanel.getPanel().Width;
+                            scrollableImagePanel.getVScrollBar().Maximum = scrollableImagePanel.getPictureBox().Image.Height - scrollableImagePanel.getPanel().Height;
                         }
                         scrollableAudioVideoPanel.lblTop_Click(null, null);
                     }
@@ -414,8 +414,8 @@ namespace IBM.Data.Tools.Debugger.Visualizers
                 scrollableImagePanel.setFixedHeight(dataPanel.Height - 122);
                 if (scrollableImagePanel.getPictureBox().Image != null)
                 {
-                    scrollableImagePanel.getHScrollBar().Maximum = scrollableImagePanel.getPictureBox().Image.Height - scrollableImagePanel.getPanel().Height;
-                    scrollableImagePanel.getVScrollBar().Maximum = scrollableImagePanel.getPictureBox().Image.Width - scrollableImagePanel.getPanel().Width;
+                    scrollableImagePanel.getHScrollBar().Maximum = scrollableImagePanel.getPictureBox().Image.Width - scrollableImagePanel.getPanel().Width;
+                    scrollableImagePanel.getVScrollBar().Maximum = scrollableImagePanel.getPictureBox().Image.Height - scrollableImagePanel.getPanel().Height;
                 }
                 scrollableImagePanel.Update();
                 scrollableImagePanel.Refresh();
@@ -442,9 +442,14 @@ namespace IBM.Data.Tools.Debugger.Visualizers
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            // The sub-panels are not members of components; btnClose_Click disposes them.
+            // The sub-panels are not members of components; btnClose_Click disposes them, and the
+            // image panel is disposed here because it may have been removed from dataPanel.
             if (disposing)
             {
+                if (scrollableImagePanel != null)
+                {
+                    scrollableImagePanel.Dispose();
+                }
                 if (components != null) 
                 {
                     components.Dispose();
