@@ -125,12 +125,12 @@ namespace IBM.Data.Tools.Debugger.Visualizers
 
         private void vScrollBar1_Scroll(object sender, ScrollEventArgs e)
         {
-            pictureBox.Top = vScrollBar1.Value;
+            pictureBox.Top = -vScrollBar1.Value;
         }
 
         private void hScrollBar1_Scroll(object sender, ScrollEventArgs e)
         {
-            pictureBox.Left = hScrollBar1.Value;
+            pictureBox.Left = -hScrollBar1.Value;
         }
 
         /// <summary>
