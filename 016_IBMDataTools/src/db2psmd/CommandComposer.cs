@@ -422,7 +422,11 @@ namespace IBM.Data.Tools.db2psmd
 
             try
             {
-                StreamReader reader = File.OpenText(commandsTemplateFile);
+                string xmlCommands;
+                using (StreamReader reader = File.OpenText(commandsTemplateFile))
+                {
+                    xmlCommands = reader.ReadToEnd();
+                }
 
                 result = new XmlDocument();
                 // Whitespace is kept so that cloned command fragments keep the template's exact
@@ -432,7 +436,6 @@ namespace IBM.Data.Tools.db2psmd
                 // loads.
                 result.XmlResolver = null;
 
-                string xmlCommands = reader.ReadToEnd();
                 ReadCommandXmlTemplate1Trace.xml((int)FileMarks.ReadCommandXmlTemplateXml, xmlCommands);
                 // LoadXml parses the text that was already read, so the traced XML is exactly what
                 // was parsed.
