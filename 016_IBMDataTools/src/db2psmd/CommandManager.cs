@@ -429,35 +429,40 @@ namespace IBM.Data.Tools.db2psmd
         // builder's build call.
         _killSessionCommand.Connection = mConnection;
         _killSessionCommand.Transaction = xaction;
-        KillSessionTrace.text(0, "calling killSessionCommand.ExecuteNonQuery");
-        _killSessionCommand.ExecuteNonQuery();
-        KillSessionTrace.text(0, "returned from killSessionCommand.ExecuteNonQuery");
-
-        int result = (int)_killSessionCommand.Parameters["RESULT"].Value;
-        ResultCodes _result = (ResultCodes)Enum.Parse(typeof(ResultCodes), result.ToString());
-        switch (_result)
+        try
         {
-          case ResultCodes.OK:
-            KillSessionTrace.text(79, "kill session succeeded");
-            break;
+          KillSessionTrace.text(0, "calling killSessionCommand.ExecuteNonQuery");
+          _killSessionCommand.ExecuteNonQuery();
+          KillSessionTrace.text(0, "returned from killSessionCommand.ExecuteNonQuery");
 
-          // OK, REJECT, COMPLETE, CONNECT_FAILED, BIND_FAILED are not failures
-          // just done or not accepted for processing
-          case ResultCodes.DUPLICATE:
-          case ResultCodes.NOMEMORY:
-          case ResultCodes.NOTFOUND:
-          case ResultCodes.INVALID:
-          case ResultCodes.FAILED:
-          case ResultCodes.TIMEOUT:
-            KillSessionTrace.error(44, "kill session failed", (int)_result);
-            // A failure throws before close, so the transaction stays open and the session is
-            // already marked inactive; only the finalizer will roll it back and close the
-            // connection.
-            throw new Debugger.ProtocolException();
+          int result = (int)_killSessionCommand.Parameters["RESULT"].Value;
+          ResultCodes _result = (ResultCodes)Enum.Parse(typeof(ResultCodes), result.ToString());
+          switch (_result)
+          {
+            case ResultCodes.OK:
+              KillSessionTrace.text(79, "kill session succeeded");
+              break;
+
+            // OK, REJECT, COMPLETE, CONNECT_FAILED, BIND_FAILED are not failures
+            // just done or not accepted for processing
+            case ResultCodes.DUPLICATE:
+            case ResultCodes.NOMEMORY:
+            case ResultCodes.NOTFOUND:
+            case ResultCodes.INVALID:
+            case ResultCodes.FAILED:
+            case ResultCodes.TIMEOUT:
+              KillSessionTrace.error(44, "kill session failed", (int)_result);
+              // A failure throws, and the session is already marked inactive; close still runs
+              // from the finally block below.
+              throw new Debugger.ProtocolException();
+          }
         }
-        // Reached only when the kill routine returned a code that is not a failure; the commit
-        // then makes the session's work permanent.
-        close();
+        finally
+        {
+          // Runs whether the kill routine succeeded, failed or threw; the commit then makes the
+          // session's work permanent and the connection is closed.
+          close();
+        }
       }
     }
 
