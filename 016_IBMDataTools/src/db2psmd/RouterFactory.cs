@@ -26,10 +26,9 @@ namespace IBM.Data.Tools.db2psmd
 		private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
 		private const string fileName = "RouterFactory.cs";
 		/// <summary>
-		/// Static, so every instance shares the template path. Each constructor overwrites it for
-		/// all instances.
+		/// Each instance keeps its own template path, set by its constructor.
 		/// </summary>
-		private static string m_templateFile;
+		private string m_templateFile;
 
 		[ComVisibleAttribute(false)]
 		private struct FileMarks
