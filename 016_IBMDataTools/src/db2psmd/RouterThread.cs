@@ -405,6 +405,20 @@ namespace IBM.Data.Tools.db2psmd
       if (mThreadEndEvent != null)
       {
         mThreadEndEvent.Set();
+        mThreadEndEvent.Close();
+        mThreadEndEvent = null;
+      }
+
+      if (mStartEvent != null)
+      {
+        mStartEvent.Close();
+        mStartEvent = null;
+      }
+
+      if (mStopEvent != null)
+      {
+        mStopEvent.Close();
+        mStopEvent = null;
       }
 
       RunTrace.exit(FileMarks.RunExit, 0);
