@@ -145,11 +145,13 @@ namespace IBM.Data.Tools.db2psmd
                         else
                         {
                             StartTrace.error(0, firstLine, 0);
+                            KillAndDispose(daemonProcess);
                             throw new DaemonStartException(firstLine);
                         }
                         break;
                     case 1:
                         StartTrace.error(0, "Error message from daemon process:\r\n" + errorLine, 0);
+                        KillAndDispose(daemonProcess);
                         throw new DaemonStartException(errorLine);
                     case 2:
                         StartTrace.error(0, "Daemon process failed to start", 0);
@@ -211,8 +213,10 @@ namespace IBM.Data.Tools.db2psmd
                 if (!daemonStopperProcess.WaitForExit(MaxWaitTime))
                 {
                     StopTrace.error(0, "Stopper process failed to start", 0);
+                    KillAndDispose(daemonStopperProcess);
                     throw new DaemonStopException("Stopper process failed to start");
                 }
+                daemonStopperProcess.Dispose();
 
                 if (mDaemonProcess != null)
                 {
@@ -235,6 +239,18 @@ namespace IBM.Data.Tools.db2psmd
             {
                 StopTrace.exit(0, 0);
             }
+        }
+
+        private static void KillAndDispose(Process process)
+        {
+            try
+            {
+                if (!process.HasExited)
+                    process.Kill();
+            }
+            catch (InvalidOperationException) { }
+            catch (System.ComponentModel.Win32Exception) { }
+            process.Dispose();
         }
 
         private ProcessStartInfo SetupProcessInfo()
