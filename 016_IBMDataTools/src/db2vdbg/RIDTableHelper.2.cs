@@ -200,6 +200,7 @@ namespace IBM.Data.Tools.db2vdbg
             FileName = "";            
             StartLine = 0;
             EndLine   = 0;
+            DbConnection freshConn = null;
 
             try
             {
@@ -219,7 +220,11 @@ namespace IBM.Data.Tools.db2vdbg
                     DbConnection cachedConn = provider.CreateDbConnection();
                     cachedConn.ConnectionString = ConnectionString;
                     cachedConn.Open();                                                               
-                    // Replaces any earlier cached connection without closing it.
+                    // Closes any earlier cached connection before replacing it.
+                    if (m_cachedConnection != null)
+                    {
+                        m_cachedConnection.Close();
+                    }
                     m_cachedConnection = cachedConn;
                     m_connectionString = ConnectionString;
                     m_providerName = ProviderName;
@@ -241,6 +246,7 @@ namespace IBM.Data.Tools.db2vdbg
                         DbConnection dbConn = provider.CreateDbConnection();
                         dbConn.ConnectionString = ConnectionString;
                         dbConn.Open();
+                        freshConn = dbConn;
                         // This fresh connection is not stored in the cache, so the next call with
                         // the same strings opens another one.
                         vsConn = provider.CreateConnection(dbConn);                       
@@ -298,6 +304,10 @@ namespace IBM.Data.Tools.db2vdbg
             }
             finally
             {
+                if (freshConn != null)
+                {
+                    freshConn.Close();
+                }
                 GetFileNameAndLineRangeByRoutine0Trace.exit(0, (int) ret);
             }
 
