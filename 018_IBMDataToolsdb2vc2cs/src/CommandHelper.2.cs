@@ -58,9 +58,11 @@ namespace IBM.Data.Tools.db2vc2cs
                 processInfo.CreateNoWindow = true;
                 processInfo.WorkingDirectory = db2BinDirPath;
                 processInfo.WindowStyle = ProcessWindowStyle.Hidden; //Prevent wnd 
-                Process process = Process.Start(processInfo);
-                RunDB2ProcessTrace.text(0, "Waiting for exit");
-                process.WaitForExit();
+                using (Process process = Process.Start(processInfo))
+                {
+                    RunDB2ProcessTrace.text(0, "Waiting for exit");
+                    process.WaitForExit();
+                }
             }
             catch (Exception e)
             {
@@ -104,11 +106,9 @@ namespace IBM.Data.Tools.db2vc2cs
             }
             finally
             {
-                // Exit is traced twice, first with code 20 in the finally block and then with 30
-                // after it; the second exit is skipped when RunDB2Process throws.
-                ShowControlCenterTrace.exit(20, 0);
+                // Exit is traced once, with code 30, in the finally block.
+                ShowControlCenterTrace.exit(30, 0);
             }
-            ShowControlCenterTrace.exit(30, 0);
         }// end method ShowControlCenter()
             
 
@@ -539,25 +539,28 @@ namespace IBM.Data.Tools.db2vc2cs
             fontNameOut = "";
             fontSizeOut = 0;
 
-            FontDialog fontDialog1 = new FontDialog();
-
-            fontDialog1.ShowColor = false;
-            fontDialog1.ShowApply = false;
-            fontDialog1.ShowEffects = false;
-            fontDialog1.ShowHelp = false;
-            fontDialog1.AllowScriptChange = false;
-
-            // The initial font is built in points from the caller's values, and its size is
-            // returned in points, so the caller works in one unit. When the dialog is cancelled,
-            // the outputs stay an empty name and size 0.
-            fontDialog1.Font = new Font(fontNameIn, fontSizeIn, System.Drawing.GraphicsUnit.Point);
-
-
-            if (fontDialog1.ShowDialog() != DialogResult.Cancel)
+            using (FontDialog fontDialog1 = new FontDialog())
             {
-                fontNameOut = fontDialog1.Font.Name;
-                fontSizeOut = fontDialog1.Font.SizeInPoints;
+                fontDialog1.ShowColor = false;
+                fontDialog1.ShowApply = false;
+                fontDialog1.ShowEffects = false;
+                fontDialog1.ShowHelp = false;
+                fontDialog1.AllowScriptChange = false;
 
+                // The initial font is built in points from the caller's values, and its size is
+                // returned in points, so the caller works in one unit. When the dialog is cancelled,
+                // the outputs stay an empty name and size 0.
+                using (Font initialFont = new Font(fontNameIn, fontSizeIn, System.Drawing.GraphicsUnit.Point))
+                {
+                    fontDialog1.Font = initialFont;
+
+                    if (fontDialog1.ShowDialog() != DialogResult.Cancel)
+                    {
+                        fontNameOut = fontDialog1.Font.Name;
+                        fontSizeOut = fontDialog1.Font.SizeInPoints;
+
+                    }
+                }
             }
             MyChooseFontTrace.exit(170, 0);
         }
@@ -677,8 +680,11 @@ namespace IBM.Data.Tools.db2vc2cs
                 return;
             }
 
-            ParamValueInputDialog dialog = new ParamValueInputDialog(inParams);
-            DialogResult dr = dialog.ShowDialog();
+            DialogResult dr;
+            using (ParamValueInputDialog dialog = new ParamValueInputDialog(inParams))
+            {
+                dr = dialog.ShowDialog();
+            }
             if (DialogResult.Cancel == dr)
             {
                 iOutRC = 1;
@@ -836,15 +842,15 @@ namespace IBM.Data.Tools.db2vc2cs
 
             try
             {
-                FileStream fileReader = new FileStream(filename, FileMode.Open, FileAccess.Read);
-
-                StreamReader stmReader =
-                         new StreamReader(fileReader);
-
-                string line;
-                while ((line = stmReader.ReadLine()) != null)
+                using (FileStream fileReader = new FileStream(filename, FileMode.Open, FileAccess.Read))
+                using (StreamReader stmReader =
+                         new StreamReader(fileReader))
                 {
-                    sWriter.WriteLine(line);
+                    string line;
+                    while ((line = stmReader.ReadLine()) != null)
+                    {
+                        sWriter.WriteLine(line);
+                    }
                 }
                 // Each line is rewritten with WriteLine, so line endings become the platform
                 // newline and the result always ends with one, even if the file did not.
@@ -867,8 +873,8 @@ namespace IBM.Data.Tools.db2vc2cs
         //same as the above but readInto a SW
         public static bool ReadFileIntoWriter(string filename, StringWriter sWriter)
         {
-            // retVal is never set to false after a read, so true is returned even when opening or
-            // reading the file failed; false means only a null or blank file name.
+            // retVal is set to false when opening or reading the file fails; a null or blank file
+            // name also returns false.
             bool retVal = true;
             ReadFileIntoWriterTrace.enter("CommandHelper.ReadFileIntoWriter", m_traceComp, 1, m_thisFile, 0);
             if (filename == null || filename.Trim() == "")
@@ -879,21 +885,22 @@ namespace IBM.Data.Tools.db2vc2cs
 
             try
             {
-                FileStream fileReader = new FileStream(filename, FileMode.Open, FileAccess.Read);
-
-                StreamReader stmReader =
-                         new StreamReader(fileReader);
-
-                string line;
-                while ((line = stmReader.ReadLine()) != null)
+                using (FileStream fileReader = new FileStream(filename, FileMode.Open, FileAccess.Read))
+                using (StreamReader stmReader =
+                         new StreamReader(fileReader))
                 {
-                    // Lines read before an error stay in sWriter, so a failure can leave partial
-                    // content.
-                    sWriter.WriteLine(line);
+                    string line;
+                    while ((line = stmReader.ReadLine()) != null)
+                    {
+                        // Lines read before an error stay in sWriter, so a failure can leave partial
+                        // content.
+                        sWriter.WriteLine(line);
+                    }
                 }
             }
             catch (Exception e)
             {
+                retVal = false;
                 System.Console.WriteLine(e.Message);
                 System.Console.WriteLine(e.StackTrace);
             }
