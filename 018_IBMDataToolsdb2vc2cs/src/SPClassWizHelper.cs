@@ -149,6 +149,8 @@ namespace IBM.Data.Tools.db2vc2cs
 				outRC = 0;												
 			}
 
+			wizHost.Dispose();
+
 			l_trace.exit(40, 0);			
 		} // end of RunProcedureScriptWizard	
      
@@ -214,6 +216,8 @@ namespace IBM.Data.Tools.db2vc2cs
                 newXML = wizHost.GetXML();                
 				outRC = 0;												
 			}
+
+			wizHost.Dispose();
 
 			l_trace.exit(60, 0);
 		} // end of ModifyProcedureScriptWizard	
