@@ -30,6 +30,7 @@ namespace IBM.Data.Tools.db2vc2cs
         /// Lazily created single instance shared by every accessor.
         /// </summary>
         private static ServerCatalogHelper instance;
+        private static readonly object instanceLock = new object();
         private Model model;
         private System.Collections.ArrayList listeners = new System.Collections.ArrayList();
         private ServerCatalogHelper(){
@@ -42,16 +43,19 @@ namespace IBM.Data.Tools.db2vc2cs
         }
 
         /// <summary>
-        /// The null check and creation are not guarded, so concurrent first calls can create two
-        /// instances.
+        /// The null check and creation are guarded by a lock, so concurrent first calls share one
+        /// instance.
         /// </summary>
         public static ServerCatalogHelper getInstance()
         {
-            if ( instance == null )
+            lock ( instanceLock )
             {
-                instance = new ServerCatalogHelper();
+                if ( instance == null )
+                {
+                    instance = new ServerCatalogHelper();
+                }
+                return instance;
             }
-            return instance;
         }
 
 
