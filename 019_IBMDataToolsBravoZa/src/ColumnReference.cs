@@ -79,9 +79,10 @@ namespace IBM.Data.Tools.BravoZa
                 retColumn = new ColumnReference(base.GetColumnName(), tabCore);
 
             ((IHasDataType)retColumn).DataType = ((IHasDataType)this).DataType.clone();
-            // IsDerived is copied after construction, so the new column keeps the source's value
-            // even where the new owner's flag would give another result.
-            retColumn.IsDerived = this.IsDerived;
+            // IsDerived is copied only for columns built from a name; columns built from XML keep
+            // the value the constructor worked out against the new owner.
+            if (this.mobj_xmlColumnNode == null)
+                retColumn.IsDerived = this.IsDerived;
             return retColumn;
         }
         
