@@ -210,12 +210,13 @@ namespace IBM.Data.Tools.BravoZa
 						}
 
 						//Column Names
-						nodes = document.SelectNodes("//INDEX[INDNAME='" + iobj.Name + "']");
+						XmlNode indNameNode = node.SelectSingleNode("INDNAME");
+						nodes = indNameNode == null ? null : document.SelectNodes("//INDEX[INDNAME=" + XPathLiteral(indNameNode.InnerText) + "]");
 						// Reuses the outer nodes variable, but the outer loop keeps the enumerator
-						// it already took. A name with no match returns early, so indexes after it
-						// are not loaded.
+						// it already took. A name with no match skips this row and moves on to the
+						// next one.
 						if (nodes == null || nodes.Count == 0) {
-							return;
+							continue;
 						}
 						IEnumerator enm = nodes.GetEnumerator();
 						// One row per catalog INDEX row with this name, in document order, giving
@@ -276,6 +277,13 @@ namespace IBM.Data.Tools.BravoZa
 			   MessageBox.Show(ex.Message);
 			}
 			return;
+		}
+
+		private static string XPathLiteral(string value)
+		{
+			if (value.IndexOf('\'') < 0) return "'" + value + "'";
+			if (value.IndexOf('"') < 0) return "\"" + value + "\"";
+			return "concat('" + value.Replace("'", "', \"'\", '") + "')";
 		}
 
 		/// <summary>
