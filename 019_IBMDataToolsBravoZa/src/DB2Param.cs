@@ -84,12 +84,13 @@ namespace IBM.Data.Tools.BravoZa
 					// The value stored for each name counts how often it has been repeated. Three
 					// parameters named P become P, P1 and P2.
 					int atPos = (int)vars[db2param.paramName];
-					atPos++;
-					vars.Remove (db2param.paramName);
-					vars.Add (db2param.paramName, atPos);
-					// The stored key stays the original name, so a suffixed name can still clash
-					// with a real parameter named, for example, P1.
-					db2param.paramName = db2param.paramName + atPos.ToString();
+					string baseName = db2param.paramName;
+					do { atPos++; } while (vars.Contains (baseName + atPos.ToString()));
+					vars.Remove (baseName);
+					vars.Add (baseName, atPos);
+					// The suffixed name is stored too, so a later parameter with that name is renamed.
+					db2param.paramName = baseName + atPos.ToString();
+					vars.Add (db2param.paramName, 0);
 				}
 				else
 				{						

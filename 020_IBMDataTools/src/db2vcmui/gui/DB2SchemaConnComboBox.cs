@@ -182,12 +182,15 @@ namespace IBM.Data.Tools.db2vcmui.gui
                     // named P, P, P become P, P1, P2. The stored counter is the last suffix used
                     // for that base name.
                     int counter = (int) paramNames[tDB2Param.paramName];
-                    counter++;
+                    string baseName = tDB2Param.paramName;
+                    do { counter++; } while (paramNames.Contains(baseName + counter.ToString()));
                     // SortedList has no in-place update through Add, so the old count is removed
                     // before the new one is added.
-                    paramNames.Remove(tDB2Param.paramName);
-                    paramNames.Add(tDB2Param.paramName,counter);
-                    tDB2Param.paramName = tDB2Param.paramName + counter.ToString();
+                    paramNames.Remove(baseName);
+                    paramNames.Add(baseName,counter);
+                    // The suffixed name is stored too, so a later parameter with that name is renamed.
+                    tDB2Param.paramName = baseName + counter.ToString();
+                    paramNames.Add(tDB2Param.paramName,0);
                 }
                 else
                 {
