@@ -65,7 +65,7 @@ namespace IBM.Data.Tools.BravoZa
 
         public void SetNotNull(bool value)
         {
-            m_bIsNullable = value;
+            m_bIsNullable = !value;
         }
         /// <summary>
         /// Column DataTypeSchema
