@@ -78,7 +78,7 @@ namespace IBM.Data.Tools.BravoZa
 			// remarks step.
 			try
 			{
-				XmlNode privilegesNode = document.SelectSingleNode("XMLSCHEMA/PRIVILEGEVIEWS");
+				XmlNode privilegesNode = document.SelectSingleNode("XmlSchema/PRIVILEGEVIEWS");
 				String privilegesXml = "";
 
 				if( privilegesNode !=  null)
@@ -94,7 +94,7 @@ namespace IBM.Data.Tools.BravoZa
 			}
 			try
 			{
-                if (document.SelectSingleNode("VIEW/REMARKS") != null) this.Comment = document.SelectSingleNode("XMLSCHEMA/REMARKS").InnerXml;
+                if (document.SelectSingleNode("XmlSchema/REMARKS") != null) this.Comment = document.SelectSingleNode("XmlSchema/REMARKS").InnerXml;
 			}
 			catch(Exception error)
 			{
