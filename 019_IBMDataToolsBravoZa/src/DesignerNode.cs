@@ -570,7 +570,10 @@ namespace IBM.Data.Tools.BravoZa
                 {
                     strFinalSQL = this.GetSQLBody();
                 }
-                strFinalSQL = "RETURN " + strFinalSQL;
+                else
+                {
+                    strFinalSQL = "RETURN " + strFinalSQL;
+                }
             }
             else
             {
@@ -861,8 +864,8 @@ namespace IBM.Data.Tools.BravoZa
 
                 try
                 {
-                    // _node here is the specificname node, so TYPE is looked up through it.
-                    if (SqlPatternBuilder.GetNodeValue(_node, "TYPE").Equals("S") == true)
+                    // _node here is the specificname node, so TYPE is looked up beside it.
+                    if (SqlPatternBuilder.GetNodeValue(_node.ParentNode, "TYPE").Equals("S") == true)
                     {
                         this.RoutineKind = "Scalar";
                     }
@@ -878,7 +881,7 @@ namespace IBM.Data.Tools.BravoZa
 
                 // An XPath starting with "//" searches the whole document, so COLUMN elements are
                 // collected from anywhere in it, not only beneath the specificname node.
-                XmlNodeList _lstParameter = _node.SelectNodes("//COLUMN");
+                XmlNodeList _lstParameter = doc.SelectNodes("//COLUMN");
                 SortedList parameters = new SortedList();
                 SortedList outputs = new SortedList();
 
@@ -1036,7 +1039,7 @@ namespace IBM.Data.Tools.BravoZa
 
                 try
                 {
-                    if (SqlPatternBuilder.GetNodeValue(_node, "TYPE").Equals("S") == true)
+                    if (SqlPatternBuilder.GetNodeValue(_node.ParentNode, "TYPE").Equals("S") == true)
                     {
                         this.RoutineKind = "Scalar";
                     }
@@ -1050,12 +1053,12 @@ namespace IBM.Data.Tools.BravoZa
                     this.RoutineKind = "Scalar";
                 }
 
-                // When a SPECIFICNAME node exists, only COLUMN elements under its COLUMNS child
+                // When a SPECIFICNAME node exists, only COLUMN elements within its parent element
                 // are read. Otherwise every COLUMN in the document is used.
                 XmlNodeList _lstParameter = null;
                 if (_node != null)
                 {
-                    _lstParameter = _node.SelectNodes("COLUMNS/COLUMN");
+                    _lstParameter = _node.ParentNode.SelectNodes(".//COLUMN");
                 }
                 else
                 {
@@ -1155,7 +1158,11 @@ namespace IBM.Data.Tools.BravoZa
                             // Puts a line break before SPECIFIC so the RETURNS search below stops
                             // there. For example, "RETURNS INTEGER SPECIFIC F1" gives the clause
                             // "RETURNS INTEGER".
-                            strBody = strBody.Insert(strBody.IndexOf("SPECIFIC"), "\r\n");
+                            int iSpecific = strBody.IndexOf("SPECIFIC");
+                            if (iSpecific >= 0)
+                            {
+                                strBody = strBody.Insert(iSpecific, "\r\n");
+                            }
                         }
 
                         this.SetLanguage(strBody);
@@ -1169,14 +1176,20 @@ namespace IBM.Data.Tools.BravoZa
                         }
                         else
                         {
-                            // The clause runs from the first "RETURNS" to the next CRLF. Example:
+                            // The clause runs from the first "RETURNS" to the next line break or
+                            // the end of the text. Example:
                             // in "CREATE FUNCTION F1(X INT)\r\nRETURNS INTEGER\r\nLANGUAGE SQL" it
-                            // is "RETURNS INTEGER". If either marker is missing, the index
-                            // arguments become invalid and the exception reaches the outer
-                            // handler, not the IOException catch below.
+                            // is "RETURNS INTEGER". Without "RETURNS" the clause is left as it is.
                             int iStart = strBody.IndexOf("RETURNS");
-                            int iEnd = strBody.IndexOf("\r\n", iStart);
-                            this.ReturnsClause = strBody.Substring(iStart, iEnd - iStart).Trim();
+                            if (iStart >= 0)
+                            {
+                                int iEnd = strBody.IndexOf("\n", iStart);
+                                if (iEnd < 0)
+                                {
+                                    iEnd = strBody.Length;
+                                }
+                                this.ReturnsClause = strBody.Substring(iStart, iEnd - iStart).Trim();
+                            }
                         }
                     }
                 }
@@ -1235,9 +1248,12 @@ namespace IBM.Data.Tools.BravoZa
             int iTemp = DesignerNode.NameSuffixCounter++;
             // Quotes are stripped before appending so the suffix lands inside the identifier. For
             // example, a name of FUNCTION with counter 3 becomes FUNCTION3 before formatting. The
-            // specific name in schemaName gets the same suffix.
+            // specific name in schemaName, when present, gets the same suffix.
             this.Name = this.Name.Replace("\"", "") + iTemp;
-            this.SetSchemaName(this.IsPlatform2().Replace("\"", "") + iTemp);
+            if (this.IsPlatform2() != null)
+            {
+                this.SetSchemaName(this.IsPlatform2().Replace("\"", "") + iTemp);
+            }
             this.Name = SQLIdentifierFormatter.FormatModelIdentifier(this.Name);
             this.SetSchemaName(SQLIdentifierFormatter.FormatModelIdentifier(this.IsPlatform2()));
         }

@@ -1285,15 +1285,18 @@ namespace IBM.Data.Tools.BravoZa
                                         else
                                         {
                                             // The RETURNS clause is cut from the routine text up
-                                            // to the next CRLF. If "RETURNS" is absent, retpos is
-                                            // -1 and IndexOf throws; if no CRLF follows it, endpos
-                                            // is -1 and Substring throws. Either way the
-                                            // IOException handler below does not match, so the
-                                            // outer catch logs it and the privileges after this
-                                            // block are not loaded.
+                                            // to the next line break or the end of the text.
+                                            // Without "RETURNS" the clause is left as it is.
                                             int retpos = strData.IndexOf("RETURNS");
-                                            int endpos = strData.IndexOf("\r\n", retpos);
-                                            m_returnsClause = strData.Substring(retpos, endpos - retpos).Trim();
+                                            if (retpos >= 0)
+                                            {
+                                                int endpos = strData.IndexOf("\n", retpos);
+                                                if (endpos < 0)
+                                                {
+                                                    endpos = strData.Length;
+                                                }
+                                                m_returnsClause = strData.Substring(retpos, endpos - retpos).Trim();
+                                            }
                                         }
                                     }
                                 }
