@@ -19,7 +19,7 @@ namespace IBM.Data.Tools.BravoZa
         {
             base.Initialize();
             this.isRowTyped = true;
-            this.Kind = DbObject.ObjectKind.Trigger;
+            this.Kind = DbObject.ObjectKind.Function;
         }
 
         protected override void ParseDefinition()
