@@ -205,7 +205,7 @@ namespace IBM.Data.Tools.BravoZa
         DB2SQLParserColumnObjectClass pmc = new DB2SQLParserColumnObjectClass(colNode, null);
         colNum++;
         pmc.ParentTable=this;
-        string v = Utilities.GetChildNodeToString(ModelXMLNode, "COLNO");
+        string v = Utilities.GetChildNodeToString(colNode, "COLNO");
         if (v==null || v.Trim().Length==0) 
         {
           pmc.ColNO = colNum;
