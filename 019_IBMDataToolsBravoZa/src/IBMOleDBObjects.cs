@@ -300,9 +300,10 @@ namespace IBM.Data.Tools.BravoZa
                 }
 
                 // Drops the trailing ", " and closes the list. The opening parenthesis is not
-                // added here. When no COLUMN elements exist, Length is 0, Remove throws and the
-                // outer catch logs it, leaving the returns clause unchanged.
-                localvars = localvars.Remove(localvars.Length - 2, 2);
+                // added here. When no COLUMN elements exist, nothing is removed and the list
+                // holds only the closing parenthesis.
+                if (localvars.Length >= 2)
+                    localvars = localvars.Remove(localvars.Length - 2, 2);
                 localvars.Append(")");
 
                 this.m_returnsClause = localvars.ToString();
