@@ -40,7 +40,14 @@ namespace IBM.Data.Tools.BravoZa
 
 		public IBMSPParamObject(XmlNode node) : base (node)
 		{
+			string loadedMode = paramMode;
+			int loadedLength = this.paramLength;
 			internalInitialization();
+			// A mode or length the node gives is kept; a node without one takes the default.
+			if (node != null && node.SelectSingleNode("PARM_MODE") != null)
+				paramMode = loadedMode;
+			if (node != null && node.SelectSingleNode("LENGTH") != null)
+				this.paramLength = loadedLength;
 		}
 
         public override string GetAParamName()
@@ -59,8 +66,8 @@ namespace IBM.Data.Tools.BravoZa
 		private void internalInitialization()
 		{
             IsDtypePromotableToAll = false;
-			// The mode is always reset to IN and the length to 254, even for parameters read from
-			// XML.
+			// The mode is reset to IN and the length to 254; parameters read from XML keep
+			// the values the XML gives.
 			paramMode = CNLS.loadString("PARAM_TYPE_IN");
 			this.paramLength = 254;
 		}
