@@ -539,7 +539,7 @@ namespace IBM.Data.Tools.BravoZa
 			}
 			set
 			{
-				this.m_VSAM_Catalog_Name = "";
+				this.m_VSAM_Catalog_Name = value;
 			}
 		}
 
@@ -552,7 +552,7 @@ namespace IBM.Data.Tools.BravoZa
 			}
 			set
 			{
-				this.m_Storage_Group_Name = "";
+				this.m_Storage_Group_Name = value;
 			}
 		}
 		protected string m_PRIQTY = "";
@@ -564,7 +564,7 @@ namespace IBM.Data.Tools.BravoZa
 			}
 			set
 			{
-				this.m_PRIQTY = "";
+				this.m_PRIQTY = value;
 			}
 		}
 
@@ -577,7 +577,7 @@ namespace IBM.Data.Tools.BravoZa
 			}
 			set
 			{
-				this.m_SECQTY = "";
+				this.m_SECQTY = value;
 			}
 		}
 
@@ -706,7 +706,7 @@ namespace IBM.Data.Tools.BravoZa
 		{
 			// instance of the DbParamProperties
 			((DataConn)this.Parent).VsConnInst.IndexObjectProvider.CreateUIParamPropertyInst();
-			return ((DataConn)this.Parent).VsConnInst.ViewsFolderProvider.UIParamPropertiesInst;
+			return ((DataConn)this.Parent).VsConnInst.IndexObjectProvider.UIParamPropertiesInst;
 		}
 	}
 }
