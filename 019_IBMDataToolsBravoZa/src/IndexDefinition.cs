@@ -531,7 +531,7 @@ namespace IBM.Data.Tools.BravoZa
         public virtual UIPropertyClass CreateUIParamPropertyInst()
 		{
             ((DataConn)Parent).VsConnInst.IndexObjectProvider.CreateUIParamPropertyInst();
-            return ((DataConn)Parent).VsConnInst.ViewsFolderProvider.UIParamPropertiesInst;
+            return ((DataConn)Parent).VsConnInst.IndexObjectProvider.UIParamPropertiesInst;
 		}
 
 	}
