@@ -60,7 +60,7 @@ namespace IBM.Data.Tools.BravoZa
                         return null;
         }
         /// <summary>
-        /// Returns the token after the marker at index, which ends at a space, comma or
+        /// Returns the token after the marker at index, which ends at white space, a comma or a
         /// parenthesis, or null when it is empty. For "a=:p1 and" with index 2, the result is "p1".
         /// </summary>
         public static string GetTheParamName(string str, int index)
@@ -70,7 +70,7 @@ namespace IBM.Data.Tools.BravoZa
 
             char c = str[index++];
 
-            while ((c != ' ')
+            while ((!Char.IsWhiteSpace(c))
                 && (c != ',')
                 && (c != ')')
                 && (c != '(')
@@ -167,7 +167,7 @@ namespace IBM.Data.Tools.BravoZa
 
                     foreach (char c in subsql)
                     {
-                        if ((c == ' ') || (c == ',') || (c == ')'))
+                        if (Char.IsWhiteSpace(c) || (c == ',') || (c == ')'))
                         {
                             break;
                         }
