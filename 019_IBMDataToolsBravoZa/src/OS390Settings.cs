@@ -432,7 +432,12 @@ namespace IBM.Data.Tools.BravoZa
             ProcedureType = db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(node, "PROCEDURE_TYPE");
             // Convert.ToInt32 returns 0 for null, but a non-numeric value throws and stops the
             // load with later fields unset.
-            AsuTimeLimit = Convert.ToInt32(db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(node, "ASU_TIME_LIMIT"));
+            String asuTimeLimit = db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(node, "ASU_TIME_LIMIT");
+            if (asuTimeLimit == null || asuTimeLimit.Trim().Length == 0)
+            {
+                asuTimeLimit = db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(node, "ASUTIME");
+            }
+            AsuTimeLimit = Convert.ToInt32(asuTimeLimit);
             SQLDataAccess = db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(node, "SQL_DATA_ACCESS");
 
             String buildUtility = db2vcmui.nongui.utilities.Utilities.GetChildNodeToString(node, "SELECTED_BUILT_UTILITY");
