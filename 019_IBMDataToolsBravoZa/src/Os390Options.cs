@@ -404,7 +404,7 @@ namespace IBM.Data.Tools.BravoZa
 			Deployment = SqlPatternBuilder.a(root, "PROCEDURE_TYPE");
 			// Convert.ToInt32 turns a null string into 0 but throws FormatException for
 			// non-numeric text, and that exception is not caught here.
-			this.AsuTimeLimit = Convert.ToInt32(SqlPatternBuilder.a(root, "ASU_TIME_LIMIT"));
+			this.AsuTimeLimit = Convert.ToInt32(SqlPatternBuilder.a(root, "ASUTIME"));
 			this.SqlDataAccess = SqlPatternBuilder.a(root, "SQL_DATA_ACCESS");
 			string utility = SqlPatternBuilder.a(root, "SELECTED_BUILT_UTILITY");
 			// The utility list is rebuilt to hold at most the one selected utility, and only when
@@ -483,8 +483,8 @@ namespace IBM.Data.Tools.BravoZa
 			if (!AreEqual(parentAttributes.AsuTimeLimit.ToString(), this.AsuTimeLimit.ToString()))
 				return false;
 			if (parentAttributes.IsActive != this.IsActive)
-				return true;
-			return false;
+				return false;
+			return true;
 		}
 
 		/// <summary>
