@@ -602,7 +602,7 @@ namespace IBM.Data.Tools.BravoZa
 
                     if (node == null)
                     {
-                        node = pNode.SelectSingleNode("DATATYPE_LENGTH");
+                        node = pNode.SelectSingleNode("datatype_length");
                     }
 
                     if (node != null)
@@ -615,7 +615,7 @@ namespace IBM.Data.Tools.BravoZa
 
                     if (node == null)
                     {
-                        node = pNode.SelectSingleNode("DATATYPE_SCALE");
+                        node = pNode.SelectSingleNode("datatype_scale");
                     }
 
                     if (node != null)
