@@ -83,18 +83,18 @@ namespace IBM.Data.Tools.BravoZa
                 return;
             }
 
-            // This tests the existing raw name, not the NAME just read. A null, blank or "?" raw
-            // name takes the shared counter before it increments, so two such calls give e.g.
+            // This tests the NAME just read. A null, blank or "?" NAME
+            // takes the shared counter before it increments, so two such calls give e.g.
             // PARAM_3 and then PARAM_4.
-            if (this.GetRawName() == null
-                || this.GetRawName().Trim().Length == 0
-                || this.GetRawName().Trim().Equals("?"))
+            if (name == null
+                || name.Trim().Length == 0
+                || name.Trim().Equals("?"))
             {
                 this.SetRawName("PARAM_" + DbObject.nameCounter++);
                 return;
             }
 
-            this.SetRawName(SqlPatternBuilder.formatIdentifier(SqlPatternBuilder.normalizeIdentifier(this.GetRawName())));
+            this.SetRawName(SqlPatternBuilder.formatIdentifier(SqlPatternBuilder.normalizeIdentifier(name)));
         }
     }
 }
