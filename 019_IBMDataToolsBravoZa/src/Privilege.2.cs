@@ -34,11 +34,12 @@ namespace IBM.Data.Tools.BravoZa
 			PrivilegeRoles=new ArrayList();
 		}
 		/// <summary>
-		/// This constructor leaves PrivilegesValues and PrivilegeRoles null; Clone then throws on
-		/// the null list, and the catch swallows it.
+		/// This constructor also keeps the data connection string.
 		/// </summary>
 		public Privilege(string m_dataConn)
 		{
+			PrivilegesValues=new SortedList();
+			PrivilegeRoles=new ArrayList();
 			dataConn = m_dataConn;
 		}	
 		#endregion Class constructors
