@@ -51,6 +51,8 @@ namespace IBM.Data.Tools.BravoZa
 			: base()
 		{
 			this.privilegeName = name;
+			this.ValueList = new SortedList();
+			this.ItemList = new ArrayList();
 		}
 		#endregion
 
