@@ -308,11 +308,12 @@ namespace IBM.Data.Tools.BravoZa
         public void BuildParameters(VSConnection conn, out string messages)
         {
             messages = "";
-            // With no parameters only the signature is cleared; the type list and the debug flag
-            // keep their earlier values.
+            // With no parameters the signature, the type list and the debug flag are all cleared.
             if (parameters == null || parameters.Count == 0)
             {
                 this.SetParameterSignature(null);
+                this.SetParameterTypes(null);
+                this.SetDebugEnabled(false);
                 return;
             }
 
@@ -350,7 +351,9 @@ namespace IBM.Data.Tools.BravoZa
                     {
                         this.SetDebugEnabled(true);
                     }
-                    this.SetParameterTypes(this.ParameterTypes() + parameter.BuildReferencesClause(false, conn, out messages) + ", ");
+                    string referenceMessage;
+                    this.SetParameterTypes(this.ParameterTypes() + parameter.BuildReferencesClause(false, conn, out referenceMessage) + ", ");
+                    message = message + referenceMessage;
                 }
 
                 // Each parameter's own message is appended, so warnings from all parameters are
@@ -430,7 +433,9 @@ namespace IBM.Data.Tools.BravoZa
             foreach (object key in parameters.Keys)
             {
                 Parameter parameter = (Parameter)parameters[key];
-                this.SetInvocationList(this.InvocationList() + parameter.BuildReferencesClause(false, conn, out messages) + ",");
+                string message;
+                this.SetInvocationList(this.InvocationList() + parameter.BuildReferencesClause(false, conn, out message) + ",");
+                messages = messages + message;
             }
             // Drops the single trailing comma.
             this.SetInvocationList(this.InvocationList().Substring(0, this.InvocationList().Length - 1));
@@ -465,6 +470,17 @@ namespace IBM.Data.Tools.BravoZa
                         Privilege tmp = base.PrivilegeList[i] as Privilege;
                         Privilege tmpClonePrivilege = (Privilege)tmp.Clone();
                         tempCore.PrivilegeList.Add(tmpClonePrivilege);
+                    }
+                }
+
+                if (this.outputs != null)
+                {
+                    tempCore.outputs = new SortedList();
+                    foreach (DictionaryEntry outputEntry in this.outputs)
+                    {
+                        Parameter output = outputEntry.Value as Parameter;
+                        Parameter tmpOutput = output.Clone() as Parameter;
+                        tempCore.outputs.Add(outputEntry.Key, tmpOutput);
                     }
                 }
 
