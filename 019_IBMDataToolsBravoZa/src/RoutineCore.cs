@@ -408,9 +408,9 @@ namespace IBM.Data.Tools.BravoZa
                     {
                         ParamContainsLike = true;
                     }
-                    // This call overwrites validationErrStr and does not append, so errors from
-                    // earlier parameters can be lost on this path.
-                    ParamDeclForPriv = ParamDeclForPriv + param.GetParamDeclForIDS(false, vsConn, out validationErrStr) + ", ";
+                    // Errors from this call are appended to validationErrStr.
+                    ParamDeclForPriv = ParamDeclForPriv + param.GetParamDeclForIDS(false, vsConn, out temp) + ", ";
+                    validationErrStr = validationErrStr + temp;
                 }
                 else
                 {
@@ -493,7 +493,7 @@ namespace IBM.Data.Tools.BravoZa
                 Parameter param = (Parameter)m_paramList[enumerator.Current];
                 // The separator is a single comma, so exactly one character is trimmed after the
                 // loop.
-                ParamDeclForIDS = ParamDeclForIDS + param.GetParamDeclForIDS(false, vsConn, out validationErrStr) + ",";
+                ParamDeclForIDS = ParamDeclForIDS + param.GetParamDeclForIDS(false, vsConn, out tempErr) + ",";
                 if (tempErr != null && tempErr.Length != 0)
                 {
                     validationErrStr = validationErrStr + tempErr;
