@@ -238,7 +238,8 @@ namespace IBM.Data.Tools.BravoZa
 				// This drops the final comma and space before closing. For columns A INTEGER and B
 				// VARCHAR(10), the builder holds "A" INTEGER, "B" VARCHAR(10), and ends as "A"
 				// INTEGER, "B" VARCHAR(10)).
-				returnTypeBuilder = returnTypeBuilder.Remove(returnTypeBuilder.Length-2,2);
+				if (returnTypeBuilder.Length >= 2)
+					returnTypeBuilder = returnTypeBuilder.Remove(returnTypeBuilder.Length-2,2);
 				returnTypeBuilder.Append(")");
 
 				ReturnsClause = returnTypeBuilder.ToString();
