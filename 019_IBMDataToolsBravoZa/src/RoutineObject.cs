@@ -230,8 +230,9 @@ namespace IBM.Data.Tools.BravoZa
     /// </summary>
     public new void GetDisplayName()
     {
-      // Only parameters is cleared; resultParameters keeps what earlier calls added.
+      // Both parameters and resultParameters are cleared before reloading.
       this.parameters.Clear();
+      this.resultParameters.Clear();
       System.Xml.XmlNode columnsNode = this.definitionNode.SelectSingleNode("COLUMNS");
       if (columnsNode == null)
       {
