@@ -28,21 +28,21 @@ namespace IBM.Data.Tools.BravoZa
         public static string GetTheTypeOfSQLStatement(string sql)
         {
             // Returns null for null or blank input and for any statement kind not listed. The
-            // match is on a lowercased prefix, so "select" needs a trailing space while "values",
-            // "delete" and "insert" need none.
+            // match is on a lowercased prefix, so "select" and "update" need a trailing space, tab
+            // or newline while "values", "delete" and "insert" need none.
             if ((sql == null) || (sql.Trim().Length == 0))
             {
                 return null;
             }
             sql = sql.Trim().ToLowerInvariant();
 
-            if (sql.StartsWith("select ") ||
+            if ((sql.StartsWith("select") && sql.Length > 6 && char.IsWhiteSpace(sql[6])) ||
                 sql.StartsWith("values"))
             {
                 return "SELECT";
             }
 
-            if (sql.StartsWith("update "))
+            if (sql.StartsWith("update") && sql.Length > 6 && char.IsWhiteSpace(sql[6]))
             {
                 return "UPDATE";
             }

@@ -31,12 +31,12 @@ namespace IBM.Data.Tools.BravoZa
 				return null;
 
 			// Lower-casing makes the match case-insensitive. select and update need a trailing
-			// space, so select followed by a newline gives null, while values, delete and insert
-			// match any text that starts with them.
+			// space, tab or newline, while values, delete and insert match any text that starts
+			// with them.
 			sql = sql.Trim().ToLower();
-			if (sql.StartsWith("select ") || sql.StartsWith("values"))
+			if ((sql.StartsWith("select") && sql.Length > 6 && char.IsWhiteSpace(sql[6])) || sql.StartsWith("values"))
 				return "SELECT";
-			if (sql.StartsWith("update "))
+			if (sql.StartsWith("update") && sql.Length > 6 && char.IsWhiteSpace(sql[6]))
 				return "UPDATE";
 			if (sql.StartsWith("delete"))
 				return "DELETE";

@@ -565,12 +565,12 @@ namespace IBM.Data.Tools.Tasks
                         }
                     }
 
-                    // Only text that starts with "SELECT " counts as a query, and SELECT INTO is
-                    // excluded. For example, "select a from t" is a query, while "SELECT\nA FROM
-                    // T" is not, because no space follows SELECT.
+                    // Only text that starts with SELECT and a space, tab or newline counts as a
+                    // query, and SELECT INTO is excluded. For example, "select a from t" and
+                    // "SELECT\nA FROM T" are queries.
                     bool isQuery = false;
                     string upperStr = str.ToUpper();
-                    if (upperStr.StartsWith("SELECT ") && !upperStr.StartsWith("SELECT INTO "))
+                    if (upperStr.StartsWith("SELECT") && upperStr.Length > 6 && char.IsWhiteSpace(upperStr[6]) && !upperStr.StartsWith("SELECT INTO "))
                     {
                         isQuery = true;
                     }

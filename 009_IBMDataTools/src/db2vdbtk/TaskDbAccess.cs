@@ -537,9 +537,9 @@ namespace IBM.Data.Tools.db2vdbtk {
                                     bool bSelect = false;
                                     string currentStatementUpper = statement.ToUpperInvariant();
                                     // "SELECT INTO" returns no rows, so it does not trigger the
-                                    // no-data message. A SELECT preceded by a newline or a tab
-                                    // instead of a space is not detected either.
-                                    if (currentStatementUpper.StartsWith("SELECT ") && !currentStatementUpper.StartsWith("SELECT INTO ")) {
+                                    // no-data message. SELECT may be followed by a space, a tab or
+                                    // a newline.
+                                    if (currentStatementUpper.StartsWith("SELECT") && currentStatementUpper.Length > 6 && char.IsWhiteSpace(currentStatementUpper[6]) && !currentStatementUpper.StartsWith("SELECT INTO ")) {
                                         bSelect = true;
                                     }
                                     
