@@ -418,9 +418,8 @@ namespace IBM.Data.Tools.BravoZa
                 }
 
                 newSql += (sql.Substring(curentInx, (inx - curentInx)));
-                // A colon marker keeps its own host-variable name, taken from the SQL text. The
-                // skip past the name uses up an extra paramList slot, so the parameter names given
-                // to later "?" markers shift.
+                // A colon marker keeps its own host-variable name, taken from the SQL text, and
+                // uses up its one paramList slot like a "?" marker.
                 if (!key.Equals("Q"))
                 {
                     string sqlSubStr = sql.Substring(inx);
@@ -429,7 +428,6 @@ namespace IBM.Data.Tools.BravoZa
                         sqlSubStr, 
                         0);
                     inx = inx + paramName.Length;
-                    paramMax++;
                 }
 
                 newSql += paramName;
@@ -597,14 +595,13 @@ namespace IBM.Data.Tools.BravoZa
 
             if (retStmnt.ToUpperInvariant().StartsWith("SELECT"))
             {
-                // SQLRtrnType is null until SQLReturnType has been set, and this call then throws.
-                // Any value other than NONE or CALLER is treated as CLIENT.
-                if (this.SQLRtrnType.Equals(SQL_NON_RTRN_TYPE))
+                // Any value other than NONE or CALLER, null included, is treated as CLIENT.
+                if (SQL_NON_RTRN_TYPE.Equals(this.SQLRtrnType))
                 {
                     this.declareNonRtrnTypeCursors();
 
                 }
-                else if (this.SQLRtrnType.Equals(SQL_CALLER_RTRN_TYPE))
+                else if (SQL_CALLER_RTRN_TYPE.Equals(this.SQLRtrnType))
                 {
                     this.declareCallerRtrnTypeCursors();
                 }
@@ -655,13 +652,10 @@ namespace IBM.Data.Tools.BravoZa
                 sql = sql.Trim();
             }
 
-            // With scalar set, an empty statement continues and fails on the null check below.
-            if (sql == null || sql == "")
+            // With scalar set, an empty statement continues; a null one returns null.
+            if (sql == null || (sql == "" && !scalar))
             {
-                if (!scalar)
-                {
-                    return null;
-                }
+                return null;
             }
 
             if (!sql.ToUpperInvariant().StartsWith("VALUES") &&

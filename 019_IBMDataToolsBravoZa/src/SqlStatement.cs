@@ -416,7 +416,7 @@ namespace IBM.Data.Tools.BravoZa
 
 		public void BindParameters(SortedList inSortList,string finalSelect)
 		{
-			string newResult=Sql.Trim();
+			string newResult=Sql;
 			SortedList newList=new SortedList();
 
 			// Offsets are SortedList keys, so the '?' and ':' markers, gathered in two passes, are
@@ -466,7 +466,6 @@ namespace IBM.Data.Tools.BravoZa
 					// text at the colon, and markerIndex moves past it.
 					literalString=SqlBase.ExtractArgument(Sql.Substring(markerIndex),0);
 					markerIndex+=literalString.Length;
-					parameterIndex++;
 				}
 
 				boundSql+=literalString;
@@ -604,13 +603,13 @@ namespace IBM.Data.Tools.BravoZa
 				//no cursor for non-select statements, just execute
 				this.Query="\r\n"+this.Query.Replace(":"," ")+";";
 			}
-			else if(this.ReturnMode.Equals(NoneReturnValue))
+			else if(NoneReturnValue.Equals(this.ReturnMode))
 			{
 				// NONE and CALLER have their own code; any other mode, CLIENT included, gets
 				// client code.
 				SetReturnNoneCode();
 			}
-			else if(this.ReturnMode.Equals(CallerReturnValue))
+			else if(CallerReturnValue.Equals(this.ReturnMode))
 			{
 				SetReturnCallerCode();
 			}
@@ -639,7 +638,7 @@ namespace IBM.Data.Tools.BravoZa
 				sql=sql.Trim();
 			}
 
-			if((sql==null || sql=="") && !singleColumn)
+			if(sql==null || (sql=="" && !singleColumn))
 			{
 				return null;
 			}
