@@ -156,8 +156,8 @@ namespace IBM.Data.Tools.BravoZa
             // re-pointed at this one and reopened, so the source comes from the right database.
             if (!conn.ConnString.Equals(conn.VsConnInst.DataConn.ConnString))
             {
-                // Reconnect failures are swallowed. The source is then fetched on whatever state
-                // the connection was left in.
+                // Reconnect failures are traced and no source is returned, so nothing is fetched
+                // from a connection left in an unknown state.
                 try
                 {
                     conn.VsConnInst.DbConnectionInst.Close();
@@ -166,8 +166,10 @@ namespace IBM.Data.Tools.BravoZa
                     conn.VsConnInst.DbConnectionInst.ConnectionString = conn.VsConnInst.DataConn.ConnString;
                     conn.VsConnInst.DbConnectionInst.Open();
                 }
-                catch
+                catch (Exception e)
                 {
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.MODEL_UI_MVW).TraceError, e.Message);
+                    return body;
                 }
             }
             VSProc provider = conn.VsConnInst.ProceduresFolderProvider;
@@ -179,11 +181,11 @@ namespace IBM.Data.Tools.BravoZa
             {
                 path = provider.GetRoutineSource(this.SchemaName, this.Name);
                 // Drops everything before the first ")" at a position greater than zero, which
-                // removes the parameter list. The kept text still starts with the ")" itself.
+                // removes the parameter list. The ")" itself is removed as well.
                 int index = path.IndexOf(")");
                 if (index > 0)
                 {
-                    path = path.Substring(index, (path.Length - index));
+                    path = path.Substring(index + 1);
 
                 }
                 index = 0;
@@ -543,7 +545,7 @@ namespace IBM.Data.Tools.BravoZa
                     // discarded.
                     if (procSource.Trim().IndexOf("END PROCEDURE") > -1)
                     {
-                        int endProc = procSource.Trim().IndexOf("END PROCEDURE");
+                        int endProc = procSource.IndexOf("END PROCEDURE");
                         procSource = procSource.Substring(0, endProc).Trim();
                     }
 
@@ -912,17 +914,20 @@ namespace IBM.Data.Tools.BravoZa
 
         /// <summary>
         /// Appends the shared clone counter to the unquoted names and then reformats them. For
-        /// example, name P with counter 3 becomes P3, and the counter moves to 4. SpecificName must
-        /// be non-null here.
+        /// example, name P with counter 3 becomes P3, and the counter moves to 4. A null
+        /// SpecificName is left null.
         /// </summary>
         public void RenameObjectsForClone()
         {
             int cloneNum = m_CloneNum++;
 
             Name = Name.Replace("\"", "") + cloneNum;
-            SpecificName = SpecificName.Replace("\"", "") + cloneNum;
             Name = SQLIdentifierFormatter.FormatModelIdentifier(Name);
-            SpecificName = SQLIdentifierFormatter.FormatModelIdentifier(SpecificName);
+            if (SpecificName != null)
+            {
+                SpecificName = SpecificName.Replace("\"", "") + cloneNum;
+                SpecificName = SQLIdentifierFormatter.FormatModelIdentifier(SpecificName);
+            }
             if ((OS290SetupObject != null) && (OS290SetupObject.OS390ExternalName != null))
             {
                 // The external name is blanked so the clone does not point at the original's load
