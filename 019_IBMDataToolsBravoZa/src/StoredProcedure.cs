@@ -126,8 +126,8 @@ namespace IBM.Data.Tools.BravoZa
 				return;
 			}
 				
-			// Removes two characters, so "A , B , " becomes "A , B " with one trailing space.
-			SetParameterSignature(ParameterSignature.Substring(0,ParameterSignature.Length -2));
+			// Removes the trailing separator, so "A , B , " becomes "A , B".
+			SetParameterSignature(ParameterSignature.Substring(0,ParameterSignature.Length -3));
 		}
 
 		#region Properties
