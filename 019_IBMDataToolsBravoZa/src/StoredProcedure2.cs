@@ -205,6 +205,8 @@ public string ReadBody()
     if (m_bDebugMode)
     {
         strBody = routinesProvider.GetRoutineSource(this.GetSchema(), Name);
+        if (strBody == null)
+            return sbody;
 
         // Keeps the text from the first closing parenthesis on, the parenthesis included; a match
         // at index 0 leaves the text whole.
@@ -582,15 +584,15 @@ private void SetParamInfo(XmlNode nodeRoot)
     if (strValue != null)
         ExtraOptions.ExternalProgram = strValue;
 
-    // The pairings run crosswise: BIND_OPTS fills BuildOwner, BUILDOWNER fills PrecompileOptions
-    // (trimmed), COMPILE_OPTS fills LinkOptions, and LINK_OPTS fills BindOptions.
+    // BIND_OPTS fills BindOptions, BUILDOWNER fills BuildOwner (trimmed), COMPILE_OPTS fills
+    // CompileOptions, and LINK_OPTS fills LinkOptions.
     strValue = SqlPatternBuilder.GetNodeText(nodeRoot, "BIND_OPTS");
     if (strValue != null)
-        ExtraOptions.BuildOwner = strValue;
+        ExtraOptions.BindOptions = strValue;
 
     strValue = SqlPatternBuilder.GetNodeText(nodeRoot, "BUILDOWNER");
     if (strValue != null)
-        ExtraOptions.PrecompileOptions = strValue.Trim();
+        ExtraOptions.BuildOwner = strValue.Trim();
 
     strValue = SqlPatternBuilder.GetNodeText(nodeRoot, "BUILDNAME");
     if (strValue != null)
@@ -598,11 +600,11 @@ private void SetParamInfo(XmlNode nodeRoot)
 
     strValue = SqlPatternBuilder.GetNodeText(nodeRoot, "COMPILE_OPTS");
     if (strValue != null)
-        ExtraOptions.LinkOptions = strValue;
+        ExtraOptions.CompileOptions = strValue;
 
     strValue = SqlPatternBuilder.GetNodeText(nodeRoot, "LINK_OPTS");
     if (strValue != null)
-        ExtraOptions.BindOptions = strValue;
+        ExtraOptions.LinkOptions = strValue;
 
     strValue = SqlPatternBuilder.GetNodeText(nodeRoot, "PRECOMPILE_OPTS");
     // PRECOMPILE_OPTS goes through SetPrecompileOptions rather than a property.
@@ -918,8 +920,8 @@ public string GetTemplate()
 
 /// <summary>
 /// Null gives an empty string and text without "(" comes back unchanged. Example: "P(IN A INT, OUT
-/// B CHAR(10))" keeps "P(", splits into "IN A INT" and " OUT B CHAR(10))", cuts each through its
-/// first space, and returns "P(A INT,OUT B CHAR(10))".
+/// B CHAR(10))" keeps "P(", splits into "IN A INT" and " OUT B CHAR(10))", trims leading blanks,
+/// cuts each through its first space, and returns "P(A INT,B CHAR(10))".
 /// </summary>
 public string FormatSignature(string strSignature)
 {
@@ -946,6 +948,7 @@ public string FormatSignature(string strSignature)
     int i = 0;
     while (i < strParameters.Length)
     {
+        strParameters[i] = strParameters[i].TrimStart();
         int nPosition = strParameters[i].IndexOf(" ");
         if (nPosition > -1)
             strParameters[i] = strParameters[i].Substring(nPosition + 1);
