@@ -804,7 +804,8 @@ namespace IBM.Data.Tools.BravoZa
                     {
                         if (index.IndexType.ToUpperInvariant() == "XML INDEX")
                         {
-                            index.Column = indexNodes[0].SelectSingleNode("COLNAME").InnerXml;
+                            if (indexNodes.Count > 0 && indexNodes[0].SelectSingleNode("COLNAME") != null)
+                                index.Column = indexNodes[0].SelectSingleNode("COLNAME").InnerXml;
                         }
                         else {
                             IEnumerator idxienum = indexNodes.GetEnumerator();
@@ -1685,7 +1686,7 @@ namespace IBM.Data.Tools.BravoZa
         {
             try
             {
-                // i is never incremented, so every column of an Informix key gets sequence 1.
+                // For Informix the column sequence is taken from this running counter.
                 int i = 1;
                 if (xml == null || xml.Trim().Length == 0)
                     return;
@@ -1710,6 +1711,7 @@ namespace IBM.Data.Tools.BravoZa
                 }
                 XmlNode tempNode = null;
                 string constName = "";
+                string pkSourceName = null;
                 bool isAdd = false;
                 while (ienum.MoveNext())
                 {
@@ -1730,7 +1732,7 @@ namespace IBM.Data.Tools.BravoZa
                             // the unquoted text. A name with no quote makes the index throw, which
                             // is caught below.
                             string[] pkName = Primary_Key.Name.Split('"');
-                            if (pkName.Length != 0 && string.Compare(constName, pkName[1], true) == 0)
+                            if (string.Compare(constName, pkSourceName, true) == 0 || (pkName.Length != 0 && string.Compare(constName, pkName[1], true) == 0))
                                 isAdd = false;
                             else
                                 isAdd = true;
@@ -1757,7 +1759,7 @@ namespace IBM.Data.Tools.BravoZa
                             tempNode = null;
                         }
                         else
-                            seqNum = i;
+                            seqNum = i++;
                         string strDataType = "";
                         tempNode = colNode.SelectSingleNode("TYPENAME");
                         if (tempNode != null)
@@ -1786,6 +1788,7 @@ namespace IBM.Data.Tools.BravoZa
                         if (isAdd)
                         {
                             pk = new PrimaryKey();
+                            pkSourceName = constName;
                             if (mode == DesignerOpenMode.Open)
                                 pk.ActionFlag = ServerCore.ACTION_FLAG.NONE.ToString();
                             if (mode == DesignerOpenMode.Clone)
@@ -2038,7 +2041,7 @@ namespace IBM.Data.Tools.BravoZa
                             tempNode = null;
                         }
                         else
-                            seqNum = i;
+                            seqNum = i++;
 
                         TableColumn column = new TableColumn(dNode.VsConnInst);
                         column.Name = strColName;
@@ -2091,9 +2094,9 @@ namespace IBM.Data.Tools.BravoZa
                         }
                         else
                         {
-                            // Unique keys are matched by name without regard to case, because the
-                            // list is keyed by number.
-                            uk = findIBMObjectInList(this.UniqueKeyList, constName) as UniqueKey;
+                            // Unique keys are found by the position of their source name in
+                            // arrList, because the list is keyed by number in the same order.
+                            uk = this.UniqueKeyList[arrList.IndexOf(constName) + 1] as UniqueKey;
                             if (uk != null)
                                 uk.ListOfColumns.Add(seqNum, column);
                         }
@@ -2414,7 +2417,7 @@ namespace IBM.Data.Tools.BravoZa
                         }
                         else
                         {
-                            fk = findIBMObjectInList(this.ForeignKeyList, constName) as ForeignKey;
+                            fk = this.ForeignKeyList[arrList.IndexOf(constName) + 1] as ForeignKey;
                             if (fk != null)
                             {
                                 if (!fk.ListOfColumns.ContainsKey(childColSeqNum))
