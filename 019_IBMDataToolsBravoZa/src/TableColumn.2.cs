@@ -45,18 +45,17 @@ namespace IBM.Data.Tools.BravoZa
     protected bool m_isPersisted = DEF_IS_PERSISTED ;
     protected bool m_isIdentity = DEF_IS_IDENTITY ;
     /// <summary>
-    /// Unlike IsPersisted and IsIdentity, this and the identity seed and increment start at 0, not
-    /// at their DEF_ constants, so a new identity column emits "INCREMENT BY 0" and "CACHE 0" until
-    /// they are set.
+    /// Like IsPersisted and IsIdentity, this and the identity seed and increment start at their
+    /// DEF_ constants.
     /// </summary>
-    protected int m_numRowsToPersist ;
-    protected int m_identityIncrement ;
-    protected int m_identitySeed ;
+    protected int m_numRowsToPersist = DEF_NUM_TO_PERSIST ;
+    protected int m_identityIncrement = DEF_IDENTITY_INCREMENT ;
+    protected int m_identitySeed = DEF_IDENTITY_SEED ;
     protected bool m_genValues ;
     protected string m_order ;
     protected bool m_IdsProp1 ;
     /// <summary>
-    /// Set only by GetString when a connection is passed; GetDefValueCode reads the value left by
+    /// Set by GetString; GetDefValueCode reads the value left by
     /// the last GetString call, so calling it first uses the DB2 syntax.
     /// </summary>
     protected bool m_idsSuppored ;
@@ -301,14 +300,18 @@ namespace IBM.Data.Tools.BravoZa
       if (!StringUtil.bIsStringValid(this.DataType))
       {
         colErrStr = colErrStr + CNLS.loadString("USER_ERROR_COLUMN_DATATYPE") + "\r\n" ;
-        this.DataType = "";
+        if (this.Dtype != null)
+          this.DataType = "";
       }
 			
-      // With a null connection m_idsSuppored keeps its previous value, so DB2 output is only
-      // certain on an object never used with an IDS connection.
+      // With a null connection m_idsSuppored is cleared, so DB2 output is produced.
       if(vsConn != null)
       {
         m_idsSuppored = vsConn.ListOfFeatures.IsFeatureSupported(ProviderFeature.OBJECTS_IDS_LOCALTIMEZONESELECTOR);
+      }
+      else
+      {
+        m_idsSuppored = false;
       }
 			
       if(m_idsSuppored)
