@@ -176,7 +176,7 @@ namespace IBM.Data.Tools.BravoZa
         ColumnObject column = new ColumnObject(columnNode, null);
         ++index;
         column.SetOwnerTable(this);
-        string columnNumber = SqlPatternBuilder.a(this.definitionNode, "COLNO");
+        string columnNumber = SqlPatternBuilder.a(columnNode, "COLNO");
         // When the COLNO lookup is blank, the column takes its zero-based place in the node list
         // as its position.
         if (columnNumber == null || columnNumber.Trim().Length == 0)
