@@ -108,7 +108,7 @@ namespace IBM.Data.Tools.BravoZa
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VIEW).TraceError, "Error in isDirtyMethod:"+exc.Message);
                 VsaiDB2Trace.FncData(432, 2, exc.StackTrace);
-                return false;
+                return true;
             }
         }
 
@@ -162,7 +162,7 @@ namespace IBM.Data.Tools.BravoZa
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VIEW).TraceError, "Error in isDirtyMethod:"+exc.Message);
                 VsaiDB2Trace.FncData(431, 2, exc.StackTrace);
-                return false;
+                return true;
             }
         }
         
@@ -199,20 +199,18 @@ namespace IBM.Data.Tools.BravoZa
 				if (sql.ToUpperInvariant().IndexOf("CREATE VIEW") == -1)
 					return sqlText;
 
-				// The combined name and this.Name are used as regular expression patterns, so
-				// characters such as '.' match any character.
+				// The combined name and this.Name are matched as literal text.
 				string full = db2vcmui.nongui.utilities.Utilities.CombineTheNames(this.SchemaName,this.Name,null);
 
-                if (Regex.Match(sqlText, full).Length > 0)
+                if (Regex.Match(sqlText, Regex.Escape(full)).Length > 0)
                 {
                     // The first test is case-sensitive but the replacement ignores case; when the
-                    // qualified name is absent, every occurrence of the bare name is removed,
-                    // including any inside the query.
-                    sqlText = Regex.Replace(sqlText, full, "", RegexOptions.IgnoreCase);
+                    // qualified name is absent, the first occurrence of the bare name is removed.
+                    sqlText = new Regex(Regex.Escape(full), RegexOptions.IgnoreCase).Replace(sqlText, "", 1);
                 }
                 else
                 {
-                    sqlText = Regex.Replace(sqlText, this.Name, "", RegexOptions.IgnoreCase);
+                    sqlText = new Regex(Regex.Escape(this.Name), RegexOptions.IgnoreCase).Replace(sqlText, "", 1);
                 }
 				sqlText = Regex.Replace(sqlText, "create view", "",RegexOptions.IgnoreCase);
 				// The CASCADED and LOCAL forms are removed before the plain form; removing the
