@@ -85,7 +85,7 @@ namespace IBM.Data.Tools.BravoZa
 				string strPattern = SqlPatternBuilder.BuildNamePattern( GetSchema(), Name, null );
 				if ( System.Text.RegularExpressions.Regex.Match( strTmp, strPattern ).Length <= 0 )
 				{
-					strTmp = System.Text.RegularExpressions.Regex.Replace( strTmp, Name, "", System.Text.RegularExpressions.RegexOptions.IgnoreCase );
+					strTmp = new System.Text.RegularExpressions.Regex( System.Text.RegularExpressions.Regex.Escape( Name ), System.Text.RegularExpressions.RegexOptions.IgnoreCase ).Replace( strTmp, "", 1 );
 				}
 				else
 				{

@@ -72,8 +72,7 @@ namespace IBM.Data.Tools.BravoZa
         /// <summary>
         /// The checks run from cheapest to most expensive, and the first difference found returns
         /// true: base state, view type, definition body, triggers, then privileges. A DDL
-        /// generation failure reports the view as changed, while any other exception reports it as
-        /// unchanged.
+        /// generation failure, like any other exception, reports the view as changed.
         /// </summary>
         public override bool IsDirty(Core A_0)
         {
@@ -140,7 +139,7 @@ namespace IBM.Data.Tools.BravoZa
             catch (Exception FQ)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMOBJECT).TraceError, "Error in isDirtyMethod:"+FQ.Message);
-                return false;
+                return true;
             }
         }
 
@@ -199,7 +198,7 @@ namespace IBM.Data.Tools.BravoZa
 					}
 					else
 					{
-						retString=(Regex.Replace(retString, Name, "", RegexOptions.IgnoreCase));
+						retString=(new Regex(Regex.Escape(Name), RegexOptions.IgnoreCase).Replace(retString, "", 1));
 					}
 					retString = (Regex.Replace(retString, "create view", "", RegexOptions.IgnoreCase));
 					retString = (Regex.Replace(retString, "WITH CASCADED CHECK OPTION", "", RegexOptions.IgnoreCase));
