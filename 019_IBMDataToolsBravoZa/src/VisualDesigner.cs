@@ -129,6 +129,23 @@ namespace IBM.Data.Tools.BravoZa
             return false;
         }
 
+        private static string ToXPathLiteral(string value)
+        {
+            if (value == null)
+            {
+                value = "";
+            }
+            if (value.IndexOf('\'') < 0)
+            {
+                return "'" + value + "'";
+            }
+            if (value.IndexOf('"') < 0)
+            {
+                return "\"" + value + "\"";
+            }
+            return "concat('" + value.Replace("'", "',\"'\",'") + "')";
+        }
+
         public void LoadIndexes(string strIndex)
         {
             try
@@ -323,7 +340,7 @@ namespace IBM.Data.Tools.BravoZa
                                 // current one, to build the column grid. For three elements named
                                 // IX1 with columns A, B and C, each visit builds a three-row
                                 // table, but the duplicate check below keeps only the first.
-                                XmlNodeList allColumns = xmlDoc.SelectNodes("//INDEX[INDNAME='" + u.Name + "']");
+                                XmlNodeList allColumns = xmlDoc.SelectNodes("//INDEX[INDNAME=" + ToXPathLiteral(u.Name) + "]");
                                 if (allColumns == null || allColumns.Count == 0)
                                 {
                                     // An empty result ends the whole method, so later INDEX
