@@ -111,18 +111,18 @@ namespace IBM.Data.Tools.BravoZa
                 }
                 // The deploy list is replaced on every load and holds exactly one entry, at key 0,
                 // which GetXML reads back by index.
-                this.m_deployServerList = new System.Collections.SortedList();
+                System.Collections.SortedList deployServerList = new System.Collections.SortedList();
                 //import the XML into an xmldocument
                 System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
                 doc.LoadXml(xml);
                 // SelectSingleNode returns null when WEB_SERVICE is missing, so every read below
-                // depends on that element existing. Any exception is caught and only traced, which
-                // leaves the object partly loaded.
+                // depends on that element existing. Any exception is caught and only traced, and
+                // the object keeps what it held before.
                 System.Xml.XmlNode WSNode = doc.SelectSingleNode("NewDataSet/WEB_SERVICE");
-                m_Id = Utilities.GetChildNodeToString(WSNode, "ID");
-                Name = Utilities.GetChildNodeToString(WSNode, "SVCNAME");
-                m_namespaceURI = Utilities.GetChildNodeToString(WSNode, "NAMESPACEURI");
-                this.m_deployServerList.Add(0, Utilities.GetChildNodeToString(WSNode, "DEPLOYEDSRVR"));
+                string id = Utilities.GetChildNodeToString(WSNode, "ID");
+                string name = Utilities.GetChildNodeToString(WSNode, "SVCNAME");
+                string namespaceURI = Utilities.GetChildNodeToString(WSNode, "NAMESPACEURI");
+                deployServerList.Add(0, Utilities.GetChildNodeToString(WSNode, "DEPLOYEDSRVR"));
 
                 // OPErATIONS
                 XmlNodeList listOfNodes = doc.SelectNodes("NewDataSet/WEB_SERVICE/OPERNAME");
@@ -139,7 +139,7 @@ namespace IBM.Data.Tools.BravoZa
                     {
                         // Each OPERNAME element is paired with its next sibling, taken as the
                         // operation text. A missing sibling or an empty element throws and ends
-                        // the load with only the earlier operations kept.
+                        // the load with nothing taken from the XML.
                         opText[0] = node.FirstChild.Value;
                         opText[1] = node.NextSibling.FirstChild.Value;
                         // The keys are zero-based and follow document order, so the third OPERNAME
@@ -150,6 +150,10 @@ namespace IBM.Data.Tools.BravoZa
                     // have gaps.
                     counter = counter + 1;
                 }
+                m_Id = id;
+                Name = name;
+                m_namespaceURI = namespaceURI;
+                this.m_deployServerList = deployServerList;
                 this.ListOfOperations = operList;
             }
             catch (Exception ex)

@@ -143,9 +143,9 @@ namespace IBM.Data.Tools.BravoZa
 			try
 			{
 				int j_index;
-				// Replacing DeployServers here drops any servers held before, so only the one read
-				// below remains.
-				DeployServers = new SortedList();
+				// Replacing DeployServers after parsing drops any servers held before, so only the one
+				// read below remains.
+				SortedList sl_servers = new SortedList();
 				SortedList sl_opers;
 				// load up the document with the XML
 				XmlDocument doc = new XmlDocument();
@@ -155,12 +155,12 @@ namespace IBM.Data.Tools.BravoZa
 				// pick up the "WEB_SERVICE" element
 				XmlNode x_Element = doc.SelectSingleNode("NewDataSet/WEB_SERVICE");  			
 				// grab the ID
-				_wsId = SqlPatternBuilder.GetElementValue(x_Element, "ID");		
-				this.Name = SqlPatternBuilder.GetElementValue(x_Element, "SVCNAME");
-				_namespace_uri = SqlPatternBuilder.GetElementValue (x_Element, "NAMESPACEURI");
+				string s_id = SqlPatternBuilder.GetElementValue(x_Element, "ID");		
+				string s_name = SqlPatternBuilder.GetElementValue(x_Element, "SVCNAME");
+				string s_uri = SqlPatternBuilder.GetElementValue (x_Element, "NAMESPACEURI");
 				// Only one deploy server is stored, always under key 0, which is the key
 				// ProcessTriggerActions reads.
-				DeployServers.Add(0, SqlPatternBuilder.GetElementValue(x_Element, "DEPLOYEDSRVR"));
+				sl_servers.Add(0, SqlPatternBuilder.GetElementValue(x_Element, "DEPLOYEDSRVR"));
 
 				// Each OPERNAME element must be followed by a sibling element holding the
 				// operation text; for example OPERNAME "add" followed by text "sum" gives entry 0
@@ -180,8 +180,7 @@ namespace IBM.Data.Tools.BravoZa
 					if (oper_node != null)
 					{
 						// An OPERNAME element with no child text throws here, and the catch below
-						// only traces it; the fields set earlier in this method keep their new
-						// values.
+						// only traces it; the fields keep their previous values.
 						op_specs [0] = oper_node.FirstChild.Value;
 						op_specs [1] = oper_node.NextSibling.FirstChild.Value;
 						sl_opers.Add (j_index - 1, op_specs);
@@ -190,6 +189,10 @@ namespace IBM.Data.Tools.BravoZa
 				}
 				// The collected pairs go to SetupOperList only after the whole list has been read,
 				// so a parse failure skips this call.
+				_wsId = s_id;
+				this.Name = s_name;
+				_namespace_uri = s_uri;
+				DeployServers = sl_servers;
 				SetupOperList (sl_opers);
 
 			}
