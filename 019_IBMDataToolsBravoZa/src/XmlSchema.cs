@@ -112,8 +112,8 @@ namespace IBM.Data.Tools.BravoZa
             //In case no such node or if tag value doesn't exist, ignore the exception and proceed
             try
             {
-                if(xmlDoc.SelectSingleNode("VIEW/REMARKS") != null)
-                    Comment = xmlDoc.SelectSingleNode("XMLSCHEMA/REMARKS").InnerXml;
+                if(xmlDoc.SelectSingleNode("XmlSchema/REMARKS") != null)
+                    Comment = xmlDoc.SelectSingleNode("XmlSchema/REMARKS").InnerXml;
             }
             catch (Exception e)
             {
@@ -124,7 +124,7 @@ namespace IBM.Data.Tools.BravoZa
             // A privilege failure is only logged; the name and source already set are kept.
             try
             {
-                XmlNode nodePrivilegeViews = xmlDoc.SelectSingleNode("XMLSCHEMA/PRIVILEGEVIEWS");
+                XmlNode nodePrivilegeViews = xmlDoc.SelectSingleNode("XmlSchema/PRIVILEGEVIEWS");
                 string nodePrivilegeViewsXML = "";
                 if (nodePrivilegeViews != null)
                 {
