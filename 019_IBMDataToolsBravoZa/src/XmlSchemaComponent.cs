@@ -94,9 +94,9 @@ namespace IBM.Data.Tools.BravoZa
                     return sqlText;
                 }
 
-                // The combined name is used as a regex pattern, so characters in the names that
-                // are special in regex act as pattern syntax.
-                string regexToReplace = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.CombineTheNames(SchemaName, Name, null);
+                // The combined name is escaped before use as a regex pattern, so characters in the
+                // names that are special in regex match literally.
+                string regexToReplace = Regex.Escape(IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.CombineTheNames(SchemaName, Name, null));
                 // This match is case sensitive while the replace ignores case. When the qualified
                 // name is not matched as written, only the bare Name is removed.
                 if (Regex.Match(sqlText, regexToReplace).Length > 0)
@@ -105,7 +105,7 @@ namespace IBM.Data.Tools.BravoZa
                 }
                 else
                 {
-                    sqlText = Regex.Replace(sqlText, Name, "", RegexOptions.IgnoreCase);
+                    sqlText = Regex.Replace(sqlText, Regex.Escape(Name), "", RegexOptions.IgnoreCase);
                 }
                 // The name is removed before the keywords, so the pattern is still matched against
                 // the full statement.
