@@ -106,9 +106,11 @@ namespace IBM.Data.Tools.BravoZa
 				if(nameCounts.Contains(param.f()))
 				{
 					int occurrence = (int)nameCounts[param.f()];occurrence++;
+					while(nameCounts.Contains(param.f() + occurrence.ToString())) occurrence++;
 					nameCounts.Remove(param.f());
 					nameCounts.Add(param.f(),occurrence);
 					param.c(param.f() + occurrence.ToString() );
+					nameCounts.Add(param.f(),0);
 				}
 				else nameCounts.Add(param.f(),0);
 				param.a(index + 1);
