@@ -2956,7 +2956,7 @@ namespace IBM.Data.Tools.BravoZa
                             // privilege letter, where lowercase means the plain privilege and
                             // uppercase means with grant.
                             tempNode = colNode.SelectSingleNode("Select".ToUpperInvariant());
-                            translateToIDSPrivilegeValue(tempNode.InnerXml, ref sl);
+                            translateToIDSPrivilegeValue((tempNode != null) ? tempNode.InnerXml : null, ref sl);
                         }
                         else
                         {

@@ -418,10 +418,8 @@ namespace IBM.Data.Tools.BravoZa
                         if (informixSupported == true)
                         {
                             node = privilgesViewNode.SelectSingleNode("Select".ToUpperInvariant());
-                            // A missing SELECT element gives a null node here; the resulting
-                            // exception is caught below and stops the rest of the list from
-                            // loading.
-                            translateToIDSPrivilegeValue(node.InnerXml, ref sl);
+                            // A missing SELECT element gives no privilege values.
+                            translateToIDSPrivilegeValue((node != null) ? node.InnerXml : null, ref sl);
                         }
                         else
                         {

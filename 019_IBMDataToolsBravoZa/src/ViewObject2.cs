@@ -438,7 +438,7 @@ namespace IBM.Data.Tools.BravoZa
 					if (isUpdateable)
 					{
 						priv =pri.SelectSingleNode("Select".ToUpper());
-						DecodePrivilege(priv.InnerXml,ref sl);
+						DecodePrivilege((priv != null) ? priv.InnerXml : null,ref sl);
 					}
 					else
 					{

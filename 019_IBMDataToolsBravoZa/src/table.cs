@@ -1341,7 +1341,7 @@ namespace IBM.Data.Tools.BravoZa
                     }
                     else
                     {
-                        uniquekeyTable = FindObjectThatWasSeen(UniqueKeys, constnamevalue) as UniqueKey;
+                        uniquekeyTable = UniqueKeys[existingKeys.IndexOf(constnamevalue) + 1] as UniqueKey;
                         if ((uniquekeyTable == null))
                             continue;
 
@@ -1537,7 +1537,7 @@ namespace IBM.Data.Tools.BravoZa
                     }
                     else
                     {
-                        fkeyProp = FindObjectThatWasSeen(ForeignKeys, constName) as ForeignKey;
+                        fkeyProp = ForeignKeys[existingKeys.IndexOf(constName) + 1] as ForeignKey;
                         if ((fkeyProp == null))
                             continue;
 
@@ -2328,7 +2328,7 @@ namespace IBM.Data.Tools.BravoZa
                     if (specialFeatureSupported)
                     {
                         objChildNode = objPrivilegeNode.SelectSingleNode("Select".ToUpper());
-                        GetMetaPrivileges(objChildNode.InnerXml, ref metaPrivilegeList);
+                        GetMetaPrivileges((objChildNode != null) ? objChildNode.InnerXml : null, ref metaPrivilegeList);
                     }
                     else
                     {
