@@ -243,15 +243,17 @@ namespace IBM.Data.Tools.GUI.Designers.Function
 
 				if (dc == null) 
 					return;
-				IBMVSTblMappingImport IC_Dialog = new IBMVSTblMappingImport();
-				IC_Dialog.VsConnInst = dc.VsConnInst;
-				IC_Dialog.SetSQLAnalyzer(gridWidget.m_db2ParserAnalyzer);
-				IC_Dialog.Init(gridWidget.DataConnectionXML,  CNLS.loadString("IMPORT"), udf.SchemaName);
-				IC_Dialog.ShowDialog();
-				if(IC_Dialog.DialogResult == DialogResult.Cancel)
-					return;
-				ArrayList al = IC_Dialog.ListOfImportedTables;
-				this.returnTypeGridWidget1.PopulateTheSPParamListWithImportedCols(al);
+				using (IBMVSTblMappingImport IC_Dialog = new IBMVSTblMappingImport())
+				{
+					IC_Dialog.VsConnInst = dc.VsConnInst;
+					IC_Dialog.SetSQLAnalyzer(gridWidget.m_db2ParserAnalyzer);
+					IC_Dialog.Init(gridWidget.DataConnectionXML,  CNLS.loadString("IMPORT"), udf.SchemaName);
+					IC_Dialog.ShowDialog();
+					if(IC_Dialog.DialogResult == DialogResult.Cancel)
+						return;
+					ArrayList al = IC_Dialog.ListOfImportedTables;
+					this.returnTypeGridWidget1.PopulateTheSPParamListWithImportedCols(al);
+				}
 			}
 			catch(Exception _) 
 			{
