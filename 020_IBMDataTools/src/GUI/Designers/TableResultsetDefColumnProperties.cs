@@ -80,7 +80,7 @@ namespace IBM.Data.Tools.GUI.Designers
          }
       }
 
-      [System.ComponentModel.DisplayName("RESULTSET_DEF_COLNAME"), System.ComponentModel.Description("(RESULTSET_DEF_COLNAME_DESC)")]
+      [System.ComponentModel.DisplayName("RESULTSET_DEF_COLNAME"), System.ComponentModel.Description("RESULTSET_DEF_COLNAME_DESC")]
       public string Name
       {
          get
