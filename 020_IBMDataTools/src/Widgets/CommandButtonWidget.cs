@@ -210,11 +210,11 @@ namespace IBM.Data.Tools.Widgets
             // cmdUpdate
             // 
             this.cmdUpdate.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
-            this.cmdUpdate.Location = new Point(292, 56);
+            this.cmdUpdate.Location = new Point(292, 3);
             this.cmdUpdate.Margin = new Padding(1, 3, 1, 3);
             this.cmdUpdate.Name = "cmdUpdate";
             this.cmdUpdate.RightToLeft = RightToLeft.Yes;
-            this.cmdUpdate.Size = new Size(75, 0);
+            this.cmdUpdate.Size = new Size(75, 27);
             this.cmdUpdate.TabIndex = 1;
             this.cmdUpdate.Text = "Save";
             this.cmdUpdate.Click += new System.EventHandler(this.cmdUpdate_Click);
@@ -253,7 +253,7 @@ namespace IBM.Data.Tools.Widgets
             // 
             this.Controls.Add(this.tableLayoutPanel1);
             this.Controls.Add(this.cmdDelete);
-            this.Controls.Add(this.cmdUpdate);
+            this.tableLayoutPanel1.Controls.Add(this.cmdUpdate, 1, 0);
             this.Name = "CommandButtonWidget";
             this.Size = new Size(577, 32);
             this.tableLayoutPanel1.ResumeLayout(false);
