@@ -232,7 +232,7 @@ namespace IBM.Data.Tools.Widgets
       for (int i = 0; i < textColItems.Count; ++i)
       {
         string textVal = (string)textColItems.GetKey(i);
-        string srcStringToDelete = this.TextFieldColumnHeaderLabel + "='" + textVal.Replace("'", "''") + "'";
+        string srcStringToDelete = "[" + this.TextFieldColumnHeaderLabel.Replace("\\", "\\\\").Replace("]", "\\]") + "]='" + textVal.Replace("'", "''") + "'";
         System.Data.DataRow[] foundRows = m_dataTable.Select(srcStringToDelete);
         foreach (System.Data.DataRow row in foundRows)
         {
@@ -328,8 +328,9 @@ namespace IBM.Data.Tools.Widgets
         }
         else
         {
+          object existingEntry = m_textColEntries[textValue];
           m_textColEntries.Remove (textValue);
-          m_textColEntries.Add (textValue, m_textColEntries[textValue]);
+          m_textColEntries.Add (textValue, existingEntry);
         }
       }
       this.DB2GridControl.Refresh();
