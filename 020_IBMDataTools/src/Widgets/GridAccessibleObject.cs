@@ -26,9 +26,10 @@ namespace IBM.Data.Tools.Widgets
 	
 				gridName = ((GridControlWidget)this.Owner).GridCaption;
 
-				nameStr = ((GridControlWidget)this.Owner).Grid[0,((GridControlWidget)this.Owner).Grid.Col].ToString();
-				// ToString on an empty cell throws, which sends control to the catch block below.
-				valueStr = ((GridControlWidget)this.Owner).Grid[((GridControlWidget)this.Owner).Grid.Row, ((GridControlWidget)this.Owner).Grid.Col].ToString();
+				object header = ((GridControlWidget)this.Owner).Grid[0,((GridControlWidget)this.Owner).Grid.Col];
+				nameStr = header == null ? null : header.ToString();
+				// An empty cell is read as empty text.
+				valueStr = Convert.ToString(((GridControlWidget)this.Owner).Grid[((GridControlWidget)this.Owner).Grid.Row, ((GridControlWidget)this.Owner).Grid.Col]);
 
 				if (valueStr == null)
 					valueStr = "";
@@ -37,10 +38,11 @@ namespace IBM.Data.Tools.Widgets
 					nameStr = "No Header";
 
 				// Boolean columns are read out as "Checked" or "Unchecked" rather than True or
-				// False.
-				if (((GridControlWidget)this.Owner).Grid.Cols[((GridControlWidget)this.Owner).Grid.Col].DataType == typeof(System.Boolean))
+				// False; an empty cell keeps its empty text.
+				object check = ((GridControlWidget)this.Owner).Grid[((GridControlWidget)this.Owner).Grid.Row, ((GridControlWidget)this.Owner).Grid.Col];
+				if (((GridControlWidget)this.Owner).Grid.Cols[((GridControlWidget)this.Owner).Grid.Col].DataType == typeof(System.Boolean) && check is bool)
 				{
-					bool isCheck = (bool)((GridControlWidget)this.Owner).Grid[((GridControlWidget)this.Owner).Grid.Row, ((GridControlWidget)this.Owner).Grid.Col];
+					bool isCheck = (bool)check;
 					if (isCheck)
 							valueStr = "Checked";
 					else
@@ -78,8 +80,8 @@ namespace IBM.Data.Tools.Widgets
 		{
 			get
 			{
-				// Unlike the Name, this throws when the current cell is empty.
-				return ((GridControlWidget)this.Owner).Grid[((GridControlWidget)this.Owner).Grid.Row, ((GridControlWidget)this.Owner).Grid.Col].ToString();
+				// An empty current cell is returned as empty text.
+				return Convert.ToString(((GridControlWidget)this.Owner).Grid[((GridControlWidget)this.Owner).Grid.Row, ((GridControlWidget)this.Owner).Grid.Col]);
 			}
 			set
 			{
@@ -121,7 +123,7 @@ namespace IBM.Data.Tools.Widgets
 
 				((GridControlWidget)this.Owner).Grid.AccessibleName = getAccessibleName();
 				((GridControlWidget)this.Owner).Grid.AccessibleRole = AccessibleRole.Cell;
-				this.Value = ((GridControlWidget)this.Owner).Grid[((GridControlWidget)this.Owner).Grid.Row, ((GridControlWidget)this.Owner).Grid.Col].ToString();
+				this.Value = Convert.ToString(((GridControlWidget)this.Owner).Grid[((GridControlWidget)this.Owner).Grid.Row, ((GridControlWidget)this.Owner).Grid.Col]);
 				
 				return AccessibleRole.Cell;
 			}
