@@ -241,11 +241,11 @@ namespace IBM.Data.Tools.Widgets
             _grd1.ExtendLastCol = true;
             // The section position comes from the number of controls already hosted, so sections
             // are laid out in the order they are added.
-            int row = _al.Count;
+            int row = _al.Count * 2;
             
-            // The node row sits one below the section index and its hosted grid two below. Adding
-            // the third section (_al.Count == 2) makes row 3 the node and places the grid in row
-            // 4.
+            // Each section takes two rows: the node row sits one below twice the section index and
+            // its hosted grid two below. Adding the third section (_al.Count == 2) makes row 5 the
+            // node and places the grid in row 6.
             m_Flex1.Rows[row + 1].IsNode = true;
             m_Flex1.Rows[row + 2].Height = 200;
             
@@ -370,8 +370,8 @@ namespace IBM.Data.Tools.Widgets
         }
 
         /// <summary>
-        /// Binds the tables of one DataSet. The tables are copied into m_ds, which keeps tables
-        /// from earlier calls until it is cleared.
+        /// Binds the tables of one DataSet. The tables are copied into a new m_ds, which replaces
+        /// the tables from earlier calls.
         /// </summary>
         public void SetDataBinding(DataSet ds)
         {
@@ -391,6 +391,7 @@ namespace IBM.Data.Tools.Widgets
                 int i;
 
                 System.Data.DataTable dt;
+                m_ds = new System.Data.DataSet();
                 for (i = 0; i < ds.Tables.Count; i++)
                 {
                     // Copying keeps the caller's DataSet out of the grid. Adding the same
@@ -500,9 +501,8 @@ namespace IBM.Data.Tools.Widgets
                 {
                     m_Flex1.Rows[row][0] = dt.Columns[0].ColumnName;
                     // For an output parameter the first cell's value is written next to its name,
-                    // in the same row, and no grid is hosted. The cast requires that value to be a
-                    // string.
-                    m_Flex1.Rows[row][1] = (string) dt.Rows[0][0];
+                    // in the same row, and no grid is hosted. The value is shown as text.
+                    m_Flex1.Rows[row][1] = dt.Rows[0][0].ToString();
                     m_Flex1.AutoSizeCol(0);
                     m_Flex1.Cols[1].Width = 22;
                     m_Flex1.AutoSizeCol(0);
@@ -594,6 +594,7 @@ namespace IBM.Data.Tools.Widgets
         {
             m_Flex1.Clear();
             m_Flex1.Controls.Clear();
+            _al.Clear();
 
             // Owner-draw makes OwnerDrawCell fire, which raises GridDrawColumnImage to
             // subscribers.
@@ -605,6 +606,8 @@ namespace IBM.Data.Tools.Widgets
             m_Flex1.Tree.LineStyle = System.Drawing.Drawing2D.DashStyle.Custom;
             // Hosted grids are moved on each paint of the outer grid so they follow scrolling and
             // node collapse.
+            m_Flex1.Paint -=
+                new System.Windows.Forms.PaintEventHandler(this.m_Flex1_Paint);
             m_Flex1.Paint +=
                 new System.Windows.Forms.PaintEventHandler(this.m_Flex1_Paint);
             m_Flex1.AllowResizing = AllowResizingEnum.Both;
@@ -833,10 +836,9 @@ namespace IBM.Data.Tools.Widgets
         /// </summary>
         public bool ReadOnly
         {
-            // The getter returns AllowEditing itself, so it reports true when the grid is
-            // editable, the opposite of what the setter takes.
+            // The getter returns the inverse of AllowEditing, matching what the setter takes.
             set { m_Flex1.AllowEditing = !value; }
-            get { return m_Flex1.AllowEditing; }
+            get { return !m_Flex1.AllowEditing; }
         }
 
 
@@ -908,7 +910,7 @@ namespace IBM.Data.Tools.Widgets
         {
             // Also drops any user data and resets the styles through init. Hosted controls stay
             // until ClearDataBindings clears them.
-            m_dt = new DataTable();
+            m_dt = new DataTable("TABLE1");
             m_ds = new DataSet();
             m_Flex1.DataSource = null;
             m_Flex1.Clear();
@@ -1416,7 +1418,10 @@ namespace IBM.Data.Tools.Widgets
                 // currently shows.
                 m_dt = m_Flex1.DataSource as DataTable;
                 m_dt.Rows[row - 1].Delete();
-                m_UserData.RemoveAt(row - 1);
+                if (row - 1 < m_UserData.Count)
+                {
+                    m_UserData.RemoveAt(row - 1);
+                }
             }
             catch (Exception)
             {
@@ -1988,9 +1993,12 @@ namespace IBM.Data.Tools.Widgets
                 // set the value in grid cell
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    // Every row's value is joined, ticked or not. Rows "A" and "B" give ";A;B",
-                    // and dropping the first character leaves "A;B".
-                    joinedChoiceString += ";" + dt.Rows[i][1];
+                    // Only ticked rows are joined. Ticked rows "A" and "B" give ";A;B", and
+                    // dropping the first character leaves "A;B".
+                    if ((bool) dt.Rows[i][0])
+                    {
+                        joinedChoiceString += ";" + dt.Rows[i][1];
+                    }
                 }
                 if (joinedChoiceString.Length > 0)
                 {
@@ -2123,11 +2131,12 @@ namespace IBM.Data.Tools.Widgets
                 return ("|");
             }
             object obj = y[0];
-            // This only matches when the first element is a SortedList; that element is then cast
-            // to ArrayList.
+            // When the first element is a SortedList, each data row has its own list, and row r
+            // uses entry r-1.
             if (obj.GetType().Name.Equals("SortedList"))
             {
-                sl = (System.Collections.ArrayList) y[m_Flex1.Row - 1];
+                System.Collections.SortedList rowList = y[m_Flex1.Row - 1] as System.Collections.SortedList;
+                return rowList == null ? "|" : convertToComboList(rowList);
             }
             else
             {
@@ -2745,12 +2754,12 @@ namespace IBM.Data.Tools.Widgets
                 myVal = m_Flex1.Editor.Text;
 
                 //For datetime field, so that when there is invalid datetime entered then it will leave the code and does not allow users to change datatime field
-                if (m_Flex1.Cols[e.Col].DataType == typeof (DateTime))
+                if (m_Flex1.Cols[e.Col].DataType == typeof (DateTime) && myVal.Trim().Length > 0 &&
+                    !myVal.ToUpperInvariant().Equals("NULL"))
                 {
                     sMsg = sMsg.Replace("%1", "DateTime");
                     // Parsing throws on bad input; the catch below shows the message and cancels
-                    // the edit. The DateTime check runs before the NULL check, so "NULL" typed in
-                    // a DateTime cell is rejected.
+                    // the edit. Blank input and "NULL" are not parsed here.
                     DateTime.Parse(myVal);
                     m_Flex1.Clip = myVal;
                 }
