@@ -489,7 +489,7 @@ namespace IBM.Data.Tools.Widgets {
         nameNode.InnerText = Utilities.ParseUserIdentifier(fKeyObj.SchemaName);
 
         nameNode = this.CreateAndAppendNode("FOREIGN_KEY_TABLE_NAME", foreignKeysRelationMappings);
-        nameNode.InnerText = fKeyObj.TableName;
+        nameNode.InnerText = Utilities.ParseUserIdentifier(fKeyObj.TableName);
 
         for (int innerLoopVar =0; innerLoopVar < fKeyObj.ExternalPrimaryKeys.Count; innerLoopVar++) {
 
@@ -499,10 +499,10 @@ namespace IBM.Data.Tools.Widgets {
           string mappedColumnName = Utilities.ParseUserIdentifier((string)fKeyObj.MappedTableColumns.GetByIndex(innerLoopVar));
 
           externalTableTableName = this.CreateAndAppendNode("EXTERNAL_TABLE_PRIMARY_KEY", fKeyChildNode);
-          externalTableTableName.InnerText = Utilities.ParseUserIdentifier(parentTableColumnName);
+          externalTableTableName.InnerText = parentTableColumnName;
 
           nameNode = this.CreateAndAppendNode("COLUMN", fKeyChildNode);
-          nameNode.InnerText = Utilities.ParseUserIdentifier(mappedColumnName);
+          nameNode.InnerText = mappedColumnName;
         }
       }
     }
@@ -547,6 +547,7 @@ namespace IBM.Data.Tools.Widgets {
         return;
       
       m_fKeys.Clear();     
+      foreignKeysComboBox.Items.Clear();
       
       XmlNode foreignKeyRootNode = this.GetXmlNodeRelative("LIST_OF_FOREIGN_KEYS");
       if (foreignKeyRootNode == null)
@@ -567,9 +568,8 @@ namespace IBM.Data.Tools.Widgets {
         // loaded
         m_currentForeignKey = fkClass;
 
-        fkClass.ForeignKeyName = Utilities.FormatModelIdentifier (
-                                                                   Utilities.GetChildNodeToString(foreignKeyMappingNode, "NAME")
-                                                                 );
+        // The setter quotes the name itself, so it takes the name as saved.
+        fkClass.ForeignKeyName = Utilities.GetChildNodeToString(foreignKeyMappingNode, "NAME");
 
         fkClass.SchemaName     = Utilities.FormatModelIdentifier (
                                                                    Utilities.GetChildNodeToString(foreignKeyMappingNode, "FOREIGN_KEY_SCHEMA_NAME")
@@ -1111,7 +1111,7 @@ namespace IBM.Data.Tools.Widgets {
       if (m_fKeys.Contains(nextFormat)) {
         fk = (ForeignKeyClass)m_fKeys[nextFormat];
         this.m_currentForeignKey = fk;
-        _loadUpTheCurrentForeignKeyObject();
+        this.fillInTheFkWidgets(fk);
 
         return;
       }
