@@ -381,10 +381,10 @@ namespace IBM.Data.Tools.Widgets
 		{
 			try
 			{
-				// Zero is rejected with a message. Text that is not a number throws and lands in
-				// the catch below, which shows the same message.
+				// Zero or a negative number is rejected with a message. Text that is not a number
+				// throws and lands in the catch below, which shows the same message.
 				int maxRowsInt = Convert.ToInt32(this.textMaxRows.Text.Trim());   
-				if(maxRowsInt == 0)
+				if(maxRowsInt <= 0)
 				{
 					MessageBox.Show(this, CNLS.loadString("OLEDB_FN_INVALID_MAX_ROWS"),CNLS.loadString("DB2_GENERAL_ERROR"));
 					return;
@@ -455,13 +455,11 @@ namespace IBM.Data.Tools.Widgets
 						 populateSampleDataQueryResults(exts);
 					}					
 			}
-			catch(VSCommandException)
+			catch(Exception ex)
 			{
-				return;  //We should do nothing here.
-			}
-			catch   //General exception
-			{
-				return;  
+				// As for a script error, the failure is reported and the stale rows are cleared.
+				IBMVSDesigner.WriteOutput(CNLS.loadString("MSG_PASS_SYNTAX2") + "\r\n" + ex.Message);
+				clearTheWidget();
 			}
 		}
 
