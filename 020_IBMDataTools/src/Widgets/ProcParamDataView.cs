@@ -695,13 +695,11 @@ namespace IBM.Data.Tools.Widgets
                                 rowData[j-1] = "Boolean";
                                 p.SourceColumn = "";                            
                             }
-                            // iTemp is where a generated default value goes. Without array support
-                            // it is the last slot, the Value column.
-                            int iTemp = 4;
+                            // iTemp is where a generated default value goes: the last slot, the
+                            // Value column.
+                            int iTemp = rowData.Length - 1;
                             if (dtSupported)
                                 rowData[j++] = p.ArrayLength;
-                            else
-                                iTemp = rowData.Length - 1;
                             rowData[j++] = p.Direction;
 
                             // Cursor input parameters cannot be entered in the grid. The exception
@@ -1158,7 +1156,7 @@ namespace IBM.Data.Tools.Widgets
             }
 
             RichTextBox richTextBox1 = new RichTextBox();
-            String fileName = src.Replace(filePattern, "");
+            String fileName = src.Remove(src.ToUpperInvariant().IndexOf(filePattern.ToUpperInvariant()), filePattern.Length);
 
             richTextBox1.LoadFile(fileName, RichTextBoxStreamType.PlainText);
             return richTextBox1.Text;
@@ -1175,7 +1173,7 @@ namespace IBM.Data.Tools.Widgets
                 return result;
             }
 
-            String fileName = src.Replace(filePattern, "");
+            String fileName = src.Remove(src.ToUpperInvariant().IndexOf(filePattern.ToUpperInvariant()), filePattern.Length);
 
             // The whole file is read with one Read call into an array sized to the file length.
             FileStream fs = new FileStream(fileName,FileMode.Open,FileAccess.Read);
@@ -1241,7 +1239,7 @@ namespace IBM.Data.Tools.Widgets
 
             // The output wraps PARAMS inside PROCNAME. A non-blank pre-run script is put in front
             // and a non-blank post-run script is added at the end.
-            realxml = "<PROCNAME>" + obj[2].ToString() + "." + obj[3].ToString() + "\n\r";
+            realxml = "<PROCNAME>" + schemaName + "." + procSpecificName + "\n\r";
 
             realxml = realxml + "<PARAMS>\n\r";
             realxml = realxml + rawxml;
@@ -1317,7 +1315,7 @@ namespace IBM.Data.Tools.Widgets
                 }
                 //NULL
 
-                if ((bool)ParamDataGrid.DataSource.Rows[index][2] == true)
+                if ((bool)ParamDataGrid.DataSource.Rows[index][ParamDataGrid.DataSource.Columns[CNLS.loadString("NULL")]] == true)
                 {
                     result += "<VALUE>null</VALUE>\n\r";
                     // Building this text also assigns values onto the parameters as a side effect.
@@ -1550,7 +1548,7 @@ namespace IBM.Data.Tools.Widgets
                                 {
                                     if (p.ArrayLength == 0)
                                     {
-                                        string realValue = (string)ParamDataGrid.DataSource.Rows[row][ParamDataGrid.DataSource.Columns[CNLS.loadString("Value")]];
+                                        string realValue = ParamDataGrid.DataSource.Rows[row][ParamDataGrid.DataSource.Columns[CNLS.loadString("Value")]].ToString();
                                         byte[] src = this.getByteArray(realValue);
                                         p.Value = src;
                                         p.Size = src.Length;
@@ -1564,7 +1562,7 @@ namespace IBM.Data.Tools.Widgets
                                 {
                                     if (p.ArrayLength == 0)
                                     {
-                                        string src = (string)ParamDataGrid.DataSource.Rows[row][ParamDataGrid.DataSource.Columns[CNLS.loadString("Value")]];
+                                        string src = ParamDataGrid.DataSource.Rows[row][ParamDataGrid.DataSource.Columns[CNLS.loadString("Value")]].ToString();
                                         string realValue = this.getClobValue(src);
                                         p.Value = realValue;
                                         p.Size = realValue.Length;
@@ -1628,14 +1626,14 @@ namespace IBM.Data.Tools.Widgets
                                     xdoc.XmlResolver = null;
                                     try
                                     {
-                                        string xml = (string)ParamDataGrid.DataSource.Rows[row][ParamDataGrid.DataSource.Columns[CNLS.loadString("Value")]];
+                                        string xml = ParamDataGrid.DataSource.Rows[row][ParamDataGrid.DataSource.Columns[CNLS.loadString("Value")]].ToString();
                                         // A value starting with the file pattern, in any letter
                                         // case, is loaded as an XML file. Any other non-empty text
                                         // is parsed as inline XML. An empty cell binds the empty
                                         // string.
                                         if (xml.ToUpperInvariant().IndexOf(filePattern.ToUpperInvariant()) == 0)
                                         {
-                                            xml = xml.Replace(filePattern, "");
+                                            xml = xml.Substring(filePattern.Length);
                                             xdoc.Load(xml);
                                             if (xdoc.InnerXml.Length == 0)
                                                 xdoc.LoadXml((string)ParamDataGrid.DataSource.Rows[row][ParamDataGrid.DataSource.Columns[CNLS.loadString("Value")]]);
@@ -1646,7 +1644,7 @@ namespace IBM.Data.Tools.Widgets
                                         else
                                         {
                                           
-                                                string xmlFileContent = (string)ParamDataGrid.DataSource.Rows[row][ParamDataGrid.DataSource.Columns[CNLS.loadString("Value")]];
+                                                string xmlFileContent = ParamDataGrid.DataSource.Rows[row][ParamDataGrid.DataSource.Columns[CNLS.loadString("Value")]].ToString();
                                                 if (xmlFileContent.Length > 0)//pass if the value is not empty String
                                                     xdoc.LoadXml(xmlFileContent);
                                                 if (xdoc.InnerXml.Length > 0)
@@ -1658,6 +1656,7 @@ namespace IBM.Data.Tools.Widgets
                                     }
                                     catch 
                                     {
+                                        throw;
                                     }
                                 }
                                 else
@@ -1669,7 +1668,7 @@ namespace IBM.Data.Tools.Widgets
                                         // A blank Value cell for a numeric type is replaced by a
                                         // plain object rather than passed on as an empty string.
                                         // Non-numeric types keep the empty string.
-                                        if (((string)param).Trim().Length == 0)
+                                        if (param.ToString().Trim().Length == 0)
                                             {
                                                 if (p.DB2Type == DB2Type.Integer)
                                                 {
@@ -1789,7 +1788,7 @@ namespace IBM.Data.Tools.Widgets
                                 ((int)p.IfxType == 217) ||
                                 (p.IfxType == IfxType.LVarChar)))
                                 {
-                                    string realValue = (string)ParamDataGrid.DataSource.Rows[row][ParamDataGrid.DataSource.Columns[CNLS.loadString("Value")]];
+                                    string realValue = ParamDataGrid.DataSource.Rows[row][ParamDataGrid.DataSource.Columns[CNLS.loadString("Value")]].ToString();
                                     byte[] src = this.getByteArray(realValue);
                                     p.Value = src;
                                     p.Size = src.Length;
@@ -1806,10 +1805,10 @@ namespace IBM.Data.Tools.Widgets
                                         xdoc.XmlResolver = null;
                                         try
                                         {
-                                            string xml = (string)ParamDataGrid.DataSource.Rows[row][ParamDataGrid.DataSource.Columns[CNLS.loadString("Value")]];
+                                            string xml = ParamDataGrid.DataSource.Rows[row][ParamDataGrid.DataSource.Columns[CNLS.loadString("Value")]].ToString();
                                             if (xml.ToUpperInvariant().IndexOf(filePattern.ToUpperInvariant()) == 0)
                                             {
-                                                xml = xml.Replace(filePattern, "");
+                                                xml = xml.Substring(filePattern.Length);
                                                 xdoc.Load(xml);
                                                 if (xdoc.InnerXml.Length == 0)
                                                     xdoc.LoadXml((string)ParamDataGrid.DataSource.Rows[row][ParamDataGrid.DataSource.Columns[CNLS.loadString("Value")]]);
@@ -1820,7 +1819,7 @@ namespace IBM.Data.Tools.Widgets
                                             else
                                             {
 
-                                                string xmlFileContent = (string)ParamDataGrid.DataSource.Rows[row][ParamDataGrid.DataSource.Columns[CNLS.loadString("Value")]];
+                                                string xmlFileContent = ParamDataGrid.DataSource.Rows[row][ParamDataGrid.DataSource.Columns[CNLS.loadString("Value")]].ToString();
                                                 if (xmlFileContent.Length > 0)//pass if the value is not empty String
                                                     xdoc.LoadXml(xmlFileContent);
                                                 if (xdoc.InnerXml.Length > 0)
@@ -1831,6 +1830,7 @@ namespace IBM.Data.Tools.Widgets
                                         }
                                         catch
                                         {
+                                            throw;
                                         }
                                     }
                                     else
@@ -2151,7 +2151,7 @@ namespace IBM.Data.Tools.Widgets
                                     if (xml.ToUpperInvariant().IndexOf(filePattern.ToUpperInvariant()) == 0)
                                     {
 
-                                        xml = xml.Replace(filePattern, "");
+                                        xml = xml.Substring(filePattern.Length);
                                         xdoc.Load(xml);
                                         if (xdoc.InnerXml.Length == 0)
                                             xdoc.LoadXml((string)row[ParamDataGrid.DataSource.Columns[CNLS.loadString("Value")]]);
