@@ -178,6 +178,9 @@ namespace IBM.Data.Tools.Widgets
 				// match NAME_COLNUM, DATATYPE_COLNUM and SIZE_COLNUM.
 				if (outputType.Equals("Table"))
 				{
+					SIZE_COLNUM = 3;
+					DATATYPE_COLNUM = 2;
+					NAME_COLNUM = 1;
 					dt.Columns.Add(colNameStr, typeof(string));
 				}
 				dt.Columns.Add(dataTypeStr, typeof(string));
@@ -688,7 +691,10 @@ namespace IBM.Data.Tools.Widgets
 
 						// Set the individual properties also so that the grid cell editors
 						// will stay synchronized with the central property class.
-						udfRtnType.Name = oldArrayItem[NAME_COLNUM-1].ToString();
+						if (!outputType.Equals("Scalar"))
+						{
+							udfRtnType.Name = oldArrayItem[NAME_COLNUM-1].ToString();
+						}
 
 						// If the datatype has changed, set it and show the
 						// resulting length in the grid.
