@@ -709,7 +709,7 @@ namespace IBM.Data.Tools.Widgets
                             // "NONE".
                             if (sp.DataType.Equals(VSDataType.SQL_TYPE_CURSOR) || IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.getObjectNameWithoutQuotes(sp.DataType).Equals(VSDataType.SQL_TYPE_CURSOR))
                             {
-                                if (dr_prev[0].Equals(sp.Name) && dr_prev[1].ToString().Equals(sp.Mode.ToString()))
+                                if (dr_prev == null || (dr_prev[0].Equals(sp.Name) && dr_prev[1].ToString().Equals(sp.Mode.ToString())))
                                 {
                                     if ((sp.Mode == Parameter.ParamMode.IN.ToString()) || (sp.Mode == Parameter.ParamMode.INOUT.ToString()))
                                     {
@@ -1334,7 +1334,7 @@ namespace IBM.Data.Tools.Widgets
                 }
                 else if ((string.Compare(this.dc.VsConnInst.DataConn.DbPlatformName, "AS400", true) == 0))
                 {
-                    if (((major) >= 7) && ((minor) >= 2))
+                    if ((major > 7) || ((major == 7) && (minor >= 2)))
                     {
                         return true;
                     }
@@ -1375,7 +1375,7 @@ namespace IBM.Data.Tools.Widgets
 
                 if ((string.Compare(dbPlatformName, "OS390", true) == 0))
                 {
-                    if (VSProviderFactory.isZOSFeatureSupported((DB2Connection)dc.VsConnInst.DbConnectionInst, ProviderFeature.TMS.ToString().ToUpperInvariant()))
+                    if (this.dc != null && this.dc.VsConnInst != null && VSProviderFactory.isZOSFeatureSupported((DB2Connection)dc.VsConnInst.DbConnectionInst, ProviderFeature.TMS.ToString().ToUpperInvariant()))
                     {
                         return true;
                     }
@@ -1446,7 +1446,7 @@ namespace IBM.Data.Tools.Widgets
                 }
                 if ((string.Compare(dbPlatformName, "OS390", true) == 0))
                 {
-                    if (VSProviderFactory.isZOSFeatureSupported((DB2Connection)dc.VsConnInst.DbConnectionInst, ProviderFeature.TMS.ToString().ToUpperInvariant()))
+                    if (this.dc != null && this.dc.VsConnInst != null && VSProviderFactory.isZOSFeatureSupported((DB2Connection)dc.VsConnInst.DbConnectionInst, ProviderFeature.TMS.ToString().ToUpperInvariant()))
                     {
                         return true;
                     }
