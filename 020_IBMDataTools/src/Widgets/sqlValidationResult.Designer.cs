@@ -83,13 +83,21 @@ namespace IBM.Data.Tools.Widgets
 				{
 
 				posStart = valid_result.IndexOf("SQL Validation:");
-				posEnd = valid_result.IndexOf(delimit);
+				if (posStart == -1)
+				{
+					break;
+				}
+				posEnd = valid_result.IndexOf(delimit, posStart);
+				if (posEnd == -1)
+				{
+					posEnd = valid_result.Length;
+				}
 												
 				// Get the string starting with "SQL Validation:"					
 					string partOfString = valid_result.Substring(posStart, posEnd - posStart);
 
 				// Cut out that partial string from the main string (will contain remainder after finished with partial)
-					valid_result = valid_result.Substring(posEnd + delimit.Length);
+					valid_result = posEnd < valid_result.Length ? valid_result.Substring(posEnd + delimit.Length) : "";
 
 					if (partOfString.IndexOf("SQL statement validation passed successfully")== -1)
 					{
@@ -128,6 +136,7 @@ namespace IBM.Data.Tools.Widgets
 		{
 			if( disposing )
 			{
+				closeButtonTextTip.Dispose();
 				if(components != null)
 				{
 					components.Dispose();
