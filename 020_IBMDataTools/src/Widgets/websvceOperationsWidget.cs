@@ -298,6 +298,7 @@ namespace IBM.Data.Tools.Widgets
             // ends. The result is written back without checking the dialog result, so closing the
             // dialog also stores whatever text the editor holds.
             gridColumns.DataRow[1] = o.ibmvssqlEditor1.Text;
+            o.Dispose();
         }
     }
     //=============================================================================
