@@ -726,7 +726,7 @@ namespace IBM.Data.Tools.db2vcmui.gui.ArraySupport
                         // Replaces all current rows with the file's lines.
                         this.populateDelimtedFile(openFileDialog1.FileName.Trim(), delimiter, inputValueGrid.DataSource );
 
-						success = false;
+						success = true;
 					}
 					//ASC
 					if( openFileDialog1.FilterIndex == 3)
@@ -735,7 +735,7 @@ namespace IBM.Data.Tools.db2vcmui.gui.ArraySupport
 
                         this.populateDelimtedFile(openFileDialog1.FileName.Trim(), delimiter, inputValueGrid.DataSource);
 
-						success = false;
+						success = true;
 					}
 					//XML
 					if( openFileDialog1.FilterIndex == 1 ) 
