@@ -624,6 +624,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
                SpProcComboBox.Text = null;
                ClearOutAllTheWidgets();
                CurrentSPObject = null;
+               CurrentSchema = null;
                m_ignoreEvent = false;
                return;
            }
