@@ -319,14 +319,15 @@ namespace IBM.Data.Tools.db2vcmui.gui
 					{
 						break;
 					}
-					// The trimmed slice is compared again before replacing. Replace then swaps
-					// every occurrence of that exact-case slice at once, not only the one at
-					// index.
-					if(scriptWord.Trim().ToUpperInvariant().Equals(paramNameWithColon.ToUpperInvariant())) 
-						script = script.Replace(scriptWord,"?");
-					// The next search runs on the text from index onward, so the value it returns
-					// is relative to index, not to the start of the script.
-					index = script.ToUpperInvariant().Substring(index).IndexOf(paramNameWithColon.ToUpperInvariant());
+					// The trimmed slice is compared again before replacing. Only the occurrence at
+					// index is replaced, and only when no name character follows it.
+					int end = index + scriptWord.Length;
+					if(scriptWord.Trim().ToUpperInvariant().Equals(paramNameWithColon.ToUpperInvariant()) &&
+						(end >= script.Length || !(char.IsLetterOrDigit(script[end]) || script[end] == '_')))
+						script = script.Substring(0, index) + "?" + script.Substring(end);
+					// The next search starts just after index and returns a position from the
+					// start of the script.
+					index = script.ToUpperInvariant().IndexOf(paramNameWithColon.ToUpperInvariant(), index + 1);
 				}
 				
 			}
@@ -514,7 +515,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			{
 				ibmvssqlEditor1.Text = string.Empty;
 				// Clears the text, the command's parameters and the manager's list, then
-				// refreshes. Any exception is swallowed, so a partial clear gives no message.
+				// refreshes. Any exception is reported in a message box.
 				Manager.DB2Command.CommandText = null;
 				Manager.DB2Command.Parameters.Clear();
 				Manager.ListOfParameters.Clear();
@@ -524,9 +525,9 @@ namespace IBM.Data.Tools.db2vcmui.gui
 					OnDB2CommandTextChanged(ibmvssqlEditor1, null, Manager.CMDType);
 			}
 
-			catch
+			catch(Exception ex)
 			{		
-				
+				MessageBox.Show(ex.Message, "Error");
 			}
 		}
 

@@ -378,9 +378,11 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			// The event data must be a string, or the cast throws. A null passes the cast, and
 			// Replace then deletes the matched text.
 			string replacewith = (string) arg.EventDataObject;
-			// String.Replace substitutes every occurrence, not just the first. For example,
-			// replacing ":x" with ":id" in "A = :x OR B = :x" gives "A = :id OR B = :id".
-			m_cmd.CommandText = m_cmd.CommandText.Replace(arg.StringData, replacewith);
+			// Every occurrence is substituted, not just the first, but only where no name character
+			// follows it. For example, replacing ":x" with ":id" in "A = :x OR B = :xy" gives
+			// "A = :id OR B = :xy".
+			m_cmd.CommandText = System.Text.RegularExpressions.Regex.Replace(m_cmd.CommandText,
+				System.Text.RegularExpressions.Regex.Escape(arg.StringData) + @"(?!\w)", delegate { return replacewith; });
 		}//eo m_DB2ParameterWidget_CommandTextReplaceParamEvent
 
 		/// <summary>
