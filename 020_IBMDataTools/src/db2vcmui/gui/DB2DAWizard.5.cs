@@ -27,7 +27,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
                 if (!genTableMapping)
                 {
                     // Table Mapping was not gnerated at this point
-                    if (DB2SelectCommand.CommandText.Equals(CommandType.Text))
+                    if (DB2SelectCommand.CommandType.Equals(CommandType.StoredProcedure))
                     {
                         genTableMapping = true; // No point in confusing developer at this point because the
                                                 // SP does not return standard Result Sets
