@@ -371,6 +371,10 @@ namespace IBM.Data.Tools.db2vcmui.gui
         private bool launchTheParameterWidget(DB2Command cmd, CommandTextWIdget cWidget, ref bool dirtyFlag)
         {
             // create the param dialog box and open it
+            if (m_pdlg != null)
+            {
+                m_pdlg.Dispose();
+            }
             m_pdlg = new DB2ParameterDlgWindow();
 
             // center this dlg window on its parent
@@ -495,6 +499,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             {
                 m_selectMappingDirty = orgSelectDirty;
             }
+            iBMVSDataTblMappingDlg.Dispose();
         }
 
         internal SortedList GetTheSourceColumnsFromTableMapping()
@@ -609,7 +614,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
                         // default source name "Table" is added by hand so the adapter still gets a
                         // mapping. Text of six characters or fewer is never treated this way.
                         if (value != null
-                            && value.Length > "VALUES".Length)
+                            && value.Trim().Length > "VALUES".Length)
                         {
                             value = value.Trim();
                             value = value.ToUpperInvariant().Substring(0, "VALUES".Length);
