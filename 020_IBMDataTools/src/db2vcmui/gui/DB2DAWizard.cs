@@ -138,8 +138,11 @@ namespace IBM.Data.Tools.db2vcmui.gui
     {
       // Builds the wizard without showing it, with dontPersistAsObject set to true, only to
       // produce the configuration XML for the adapter.
-      DB2DAWizard db2DAWizard = new DB2DAWizard(da, true, connName);
-      string xml = db2DAWizard.GetXML();
+      string xml;
+      using (DB2DAWizard db2DAWizard = new DB2DAWizard(da, true, connName))
+      {
+        xml = db2DAWizard.GetXML();
+      }
       return xml;
     }
 
