@@ -386,13 +386,14 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		}//eo m_DB2ParameterWidget_CommandTextReplaceParamEvent
 
 		/// <summary>
-		/// EventHandler for the help button, launch the main help in idehelp
+		/// EventHandler for the help button, launch the main help in idehelp: the topic that F1
+		/// shows for this dialog
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void HelpBtn_Click(object sender, EventArgs e)
 		{
-			Help.ShowHelp(this, helpProvider1.HelpNamespace, helpProvider1.GetHelpKeyword(this));
+			db2vcmui.nongui.utilities.Utilities.HelpDisplayHelpFromKeyword("vs.ibmdb.parameterspecification");
 		}//eo HelpBtn_Click
 
 		private void m_DB2ParameterWidget_OnGenButtonVisible(object sender, bool visible, System.Windows.Forms.Button genButton)

@@ -472,7 +472,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
         public string LastOptions;
         private void HelpBtn_Click(object sender, System.EventArgs e)
         {
-            Help.ShowHelp(this, this.helpProvider1.HelpNamespace, this.helpProvider1.GetHelpKeyword(this));
+            db2vcmui.nongui.utilities.Utilities.HelpDisplayHelpFromKeyword("vs.ibmdb.spcreate.zosoptions");
         }
 
         public OS390Options OptionsTabControl

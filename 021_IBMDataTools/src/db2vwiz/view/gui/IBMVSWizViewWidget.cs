@@ -820,7 +820,7 @@ namespace IBM.Data.Tools.db2vwiz.view.gui
 
 		private void helpButton_Click(object sender, System.EventArgs e)
 		{
-			Help.ShowHelp(this, helpProvider0.HelpNamespace,helpProvider0.GetHelpKeyword(this));
+			IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.HelpDisplayHelpFromKeyword("vs.ibmdb.view");
 		}
 	}
 }
