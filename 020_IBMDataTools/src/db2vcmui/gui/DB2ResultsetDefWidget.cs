@@ -104,9 +104,9 @@ namespace IBM.Data.Tools.db2vcmui.gui
             }
         }
         /// <summary>
-        /// Builds one DataTable per result set from m_TemplateDataTable, which must already exist
-        /// (from discovery or createTemplateTable). Otherwise Clone throws and the catch returns
-        /// null. Tables are named "RESULTSET" when there is one, and "RESULTSET0", "RESULTSET1" and
+        /// Builds one DataTable per result set from m_TemplateDataTable, which comes from
+        /// discovery or, when none exists yet, from createTemplateTable.
+        /// Tables are named "RESULTSET" when there is one, and "RESULTSET0", "RESULTSET1" and
         /// so on when there are several. Any column whose Scale or Percision is not an integer
         /// string also makes the whole method return null.
         /// </summary>
@@ -115,6 +115,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
             m_resultsetdefs = new DataSet();
             try
             {
+                if (m_TemplateDataTable == null)
+                    createTemplateTable();
                 int i = 0;
                 foreach (DataMapTableObject o in m_listOfTables)
                 {
@@ -1121,7 +1123,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
         /// Adds discovered columns to the tree. When the selected node has no table mapping object,
         /// or wipeOut is set, each column goes under the table whose FullName matches its
         /// ParentTable, and a missing table is cloned and added under the root first. Otherwise the
-        /// columns go under the selected node's table and only get a clone, with no properties Tag.
+        /// columns go under the selected node's table as clones, each with a properties Tag.
         /// Columns already in the target node are skipped. The tree's selection handler is muted
         /// while nodes are added.
         /// </summary>
@@ -1139,8 +1141,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
                 // Adding nodes can change the selection. While this flag is set,
                 // DataTblTree_AfterSelect returns early, so the property grid is not rebound to
-                // half-built nodes. It is cleared on both normal return paths, but an exception
-                // leaves it set.
+                // half-built nodes. It is cleared on both normal return paths and when an
+                // exception is caught.
                 m_ignoreSelectedIndexChange = true;
                 DataTblTreeNode root = node;
                 DataMapTableObject TableMapObject = root.GetTheTableMappingObject();
@@ -1235,6 +1237,14 @@ namespace IBM.Data.Tools.db2vcmui.gui
                             // before add the ui object will need to clone the ui object
                             dObject = (DataMapColumnObject)dObject.Clone(TableMapObject);
                             DataTblTreeNode l = root.AddTheNode(dObject);
+                            TableResultsetDefColumnProperties props = new TableResultsetDefColumnProperties();
+                            props.Name = l.Text;
+                            props.DataType = dObject.DataType;
+                            props.Scale = dObject.Scale;
+                            props.Percision = dObject.Percision;
+                            props.Length = dObject.MaxLength;
+                            props.IsNullable = dObject.Nullable;
+                            l.Tag = props;
 
                         }
                     }
@@ -1253,6 +1263,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             }
             catch (Exception ex)
             {
+                m_ignoreSelectedIndexChange = false;
                 if (VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError)
                     VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.SpResultsetDefWidget).TraceError, ex.Message);
 
@@ -1375,10 +1386,13 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
             try
             {
-                ProcedureRunOptionsDlg dlg = new ProcedureRunOptionsDlg(ProcParamDataView.MODE.Discovery, vsConn, SchemaName, UniqueProcedureName);
-                ProcParamDataView paramWidget = dlg.ProcedureRuntOptionWidget;
-                dlg.ShowDialog();
-                object result = paramWidget.Result;
+                object result;
+                using (ProcedureRunOptionsDlg dlg = new ProcedureRunOptionsDlg(ProcParamDataView.MODE.Discovery, vsConn, SchemaName, UniqueProcedureName))
+                {
+                    ProcParamDataView paramWidget = dlg.ProcedureRuntOptionWidget;
+                    dlg.ShowDialog();
+                    result = paramWidget.Result;
+                }
 
                 if (result == null)
                     return;
