@@ -723,6 +723,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
                 ListOfSchemaObjects.Clear();
                 basicInternalInitialization();
+                m_currentConnXML = null;
+                SchemaBoxComboBox.Items.Clear();
                 return;
             }
             // Repopulating with the same XML keeps the current lists and cache flags.
