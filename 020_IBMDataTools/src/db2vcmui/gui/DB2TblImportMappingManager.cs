@@ -308,9 +308,14 @@ namespace IBM.Data.Tools.db2vcmui.gui
     private System.Data.DataTable dataTable1;
     private System.Data.DataTable dataTable2;
     /// <summary>
-    /// -1 matches no node index, so the first hover always shows a tip.
+    /// The index within its parent of the node the tooltip was last built for, which the tooltip
+    /// text is formatted with.
     /// </summary>
     private int m_oldNodeIndex = -1;
+    /// <summary>
+    /// The node the tooltip was last built for; null until the first hover.
+    /// </summary>
+    private TreeNode m_oldNode = null;
     public System.Windows.Forms.Button ExpandAllBtn;
     public System.Windows.Forms.Button CollapseAllBtn;
     private HelpProvider helpProvider1 ;
@@ -850,6 +855,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             dataMapImportNode.NodeFont = new System.Drawing.Font(this.AvailTblTree.Font, System.Drawing.FontStyle.Regular);
             DataMapTableObject parentTable = obj.ParentTable ;
             parentTable.NumSelectedColumns-- ;
+            parentTable.Selected = false ;
             this.AvailTblTree.DeselectNode(dataMapImportNode, false);
             this.ListOfImportedTables.Remove(obj);
 
@@ -897,11 +903,10 @@ namespace IBM.Data.Tools.db2vcmui.gui
       if ( dbNode == null )
         return ;
       int index =  dbNode.Index;
-      // The tooltip is rebuilt only when the hovered node's Index changes. Index is the position
-      // within the parent, so two nodes at the same position in different tables share a value and
-      // the tooltip is not refreshed between them.
-      if (index != this.m_oldNodeIndex)
+      // The tooltip is rebuilt only when the hovered node changes.
+      if (dbNode != this.m_oldNode)
       {
+        this.m_oldNode = dbNode;
         this.m_oldNodeIndex = index;
 
         // Deactivating first hides the old tip before the new text is set; table nodes get no new
