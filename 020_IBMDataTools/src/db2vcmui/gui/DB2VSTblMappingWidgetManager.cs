@@ -691,9 +691,10 @@ namespace IBM.Data.Tools.db2vcmui.gui
         import.SetSQLAnalyzer(SQLAnalyzer);
 		import.Init(DataConnectionXML);		
 		import.ShowDialog(this);
-		if(import.DialogResult == DialogResult.Cancel) {return;}
+		if(import.DialogResult == DialogResult.Cancel) {import.Dispose(); return;}
 
 		ArrayList list = import.ListOfImportedTables;
+		import.Dispose();
 		PopulateTheTreeWithDiscoveredColumns(list);			
 
 		}
@@ -831,7 +832,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			// Writing the name back changes the node text; the flag keeps that from re-entering
 			// the handlers.
 			m_ignoreSelectedIndexChange = true;
-			m_prevFocusedNode.UpdateTheTableName(TblNameTextField.Text);
+			if(m_prevFocusedNode != null)
+				m_prevFocusedNode.UpdateTheTableName(TblNameTextField.Text);
 			m_ignoreSelectedIndexChange = false;
 
 		}
@@ -851,7 +853,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		private void SrcColTextField_LostFocus(object sender, System.EventArgs e)
 		{
 			m_ignoreSelectedIndexChange = true;
-			m_prevFocusedNode.UpdateTheSourceColumn(SrcColTextField.Text);
+			if(m_prevFocusedNode != null)
+				m_prevFocusedNode.UpdateTheSourceColumn(SrcColTextField.Text);
 			m_ignoreSelectedIndexChange = false;
 		}
 
@@ -1079,7 +1082,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			Cursor.Current = Cursors.WaitCursor;
 			string error;
 			ArrayList results = ExecuteSP(commandText, paramList, out error, sqlAnalyzer);
-			if(results == null || error != null){
+			if(results == null || (error != null && error.Trim().Length != 0)){
 				Cursor.Current = oldCursor;
 				MessageBox.Show(error, CNLS.loadString("DB2_GENERAL_ERROR"));
 				return null;

@@ -2570,7 +2570,9 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			try
 			{
 				_treeResult.ContextMenu = ctxAttr;
-				if (e.Node.Tag.ToString().Equals("root"))
+				if (e.Node.Tag == null)
+					e.Node.SelectedImageIndex = e.Node.ImageIndex;
+				else if (e.Node.Tag.ToString().Equals("root"))
 					e.Node.SelectedImageIndex = 0;
 				else if (e.Node.Tag.ToString().Equals("elements"))
 					e.Node.SelectedImageIndex = 1;
@@ -2593,10 +2595,6 @@ namespace IBM.Data.Tools.db2vcmui.gui
 					_treeResult.ContextMenu = null;
 					e.Node.SelectedImageIndex = 5;
 				}
-                else if (e.Node.Tag == null)
-                {
-                    e.Node.SelectedImageIndex = e.Node.ImageIndex;
-                }
             }
 			catch
 			{
