@@ -32,7 +32,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             fs.Read(content, 0, content.Length);
             fs.Close();
 		
-            string sql = "Delete from " + tableName + " where is = ?";
+            string sql = "Delete from " + tableName + " where id = ?";
             DB2Command dcd_del = new DB2Command();
 
             dcd_del.Connection = (DB2Connection)vsConn.DbConnectionInst;
@@ -67,7 +67,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             {
                 dcd.ExecuteNonQuery();
             }
-            catch{ }
+            catch{ throw; }
         }	
 
         static public void SaveBinaryToColumn(string filename, string guids, VSConnection vsConn, string tableName, 
@@ -81,7 +81,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             fs.Read(content, 0, content.Length);
             fs.Close();
 		
-            string sql = "Delete from " + tableName + " where is = ?";
+            string sql = "Delete from " + tableName + " where id = ?";
             DB2Command dcd_del = new DB2Command();
 
             dcd_del.Connection = (DB2Connection)vsConn.DbConnectionInst;
@@ -123,7 +123,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             {
                 dcd.ExecuteNonQuery();
             }
-            catch{ }
+            catch{ throw; }
         }
 
         static public void SaveBinaryToColumnUpdate(string filename, string guid, string svcName, 
@@ -159,7 +159,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             {
                 dcd.ExecuteNonQuery();
             }
-            catch{ }
+            catch{ throw; }
         }
 
         static public void SaveBinaryToColumnUpdate(string filename, VSConnection vsConn, string tableName, string paramName, bool isDefault,
@@ -199,7 +199,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             {
                 dcd.ExecuteNonQuery();
             }
-            catch{ }
+            catch{ throw; }
         }
 
         static private void AddStringParameter(DB2Command cmd, string paramName, string value)
@@ -219,9 +219,14 @@ namespace IBM.Data.Tools.db2vcmui.gui
             IFormatter fmter = new BinaryFormatter();
             Stream fstr = (Stream)new FileStream(FileName, FileMode.Create);
 
-            fmter.Serialize(fstr,ds);
-
-            fstr.Close();
+            try
+            {
+                fmter.Serialize(fstr,ds);
+            }
+            finally
+            {
+                fstr.Close();
+            }
         }
 
         static public DataSet ReadBinary(String FileName)
@@ -232,9 +237,14 @@ namespace IBM.Data.Tools.db2vcmui.gui
             IFormatter fmter = new BinaryFormatter();
             Stream fstr = (Stream)new FileStream(FileName, FileMode.Open);
 
-            ds = (DataSet)fmter.Deserialize(fstr);
-
-            fstr.Close();
+            try
+            {
+                ds = (DataSet)fmter.Deserialize(fstr);
+            }
+            finally
+            {
+                fstr.Close();
+            }
             return ds;
         }
     }

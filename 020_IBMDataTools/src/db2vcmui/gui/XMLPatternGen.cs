@@ -403,7 +403,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		/// <summary>
 		/// Loads a registered schema. It takes the first component row, writes it to Sample.xsd in
 		/// the temp directory, writes any included components beside it, then builds the tree from
-		/// a sample generated from the schema. Any failure, including no rows, ends silently and
+		/// a sample generated from the schema. Any failure, including no rows, shows the error and
 		/// leaves the tree unchanged.
 		/// </summary>
 		private void getXMLFromXSR(string objectschema,string objectname)
@@ -413,6 +413,10 @@ namespace IBM.Data.Tools.db2vcmui.gui
 				byte[] b = new byte[0];
 				string xsroid="";
 				DataTable dt = getXSRDataTable(objectschema,objectname, vsConn, out xsroid);
+				if (dt == null)
+				{
+					return;
+				}
 				b = dt.Rows[0][0] as Byte[];
 				
 				int intDataSize = b.GetUpperBound(0);
@@ -440,7 +444,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
 				doc.LoadXml(strxsd);
 				doc.Save(tmpFile);
-				XmlSchema xsdSchema = XmlSchema.Read(CreateSafeReader(tmpFile), null);
+				XmlSchema xsdSchema = ReadSchema(tmpFile, null);
 				// Includes covers include, import and redefine entries. Components are fetched
 				// only when there is at least one.
 				if (xsdSchema.Includes.Count > 0)
@@ -449,8 +453,9 @@ namespace IBM.Data.Tools.db2vcmui.gui
 				}
 				this.LoadXmlSchema(tmpFile);
 			}
-			catch
+			catch (Exception ex)
 			{
+				MessageBox.Show(ex.Message,"XML Pattern");
 			}
 		}
 		/// <summary>
@@ -1800,6 +1805,16 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			reader.XmlResolver = null;
 			return reader;
 		}
+		/// <summary>
+		/// Reads the schema through a safe reader and closes it, so the file is not left open.
+		/// </summary>
+		private static XmlSchema ReadSchema(string url, ValidationEventHandler validationEventHandler)
+		{
+			using (XmlTextReader reader = CreateSafeReader(url))
+			{
+				return XmlSchema.Read(reader, validationEventHandler);
+			}
+		}
 		private static void ValidationCallBack(object sender, ValidationEventArgs args)
 		{
 			MessageBox.Show("Error in Schema - " + args.Message, "XML Schema Error"); 
@@ -1812,7 +1827,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			XmlSchema schema;
 			try 
 			{
-				schema = XmlSchema.Read(CreateSafeReader(xsdFile), 
+				schema = ReadSchema(xsdFile, 
 					new ValidationEventHandler(ValidationCallBack));
 				XmlSchemas schemas = new XmlSchemas();
 				schemas.Add(schema);
@@ -1832,7 +1847,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
 			try 
 			{
-				schema = XmlSchema.Read(CreateSafeReader(xsdFile), 
+				schema = ReadSchema(xsdFile, 
 					new ValidationEventHandler(ValidationCallBack));
 				XmlSchemas schemas = new XmlSchemas();
 				schemas.Add(schema);
@@ -1971,7 +1986,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
 						if (!includedFileName.Contains(extObj.SchemaLocation))
 						{
-							childschema = XmlSchema.Read(CreateSafeReader(extObj.SchemaLocation), 
+							childschema = ReadSchema(extObj.SchemaLocation, 
 								new ValidationEventHandler(ValidationCallBack));
 							dt.Rows.Add(foundData);
 							includedFileName.Add(extObj.SchemaLocation);
@@ -2014,7 +2029,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			try 
 			{
 				alRoots = new ArrayList();
-				schema = XmlSchema.Read(CreateSafeReader(xsdFile), 
+				schema = ReadSchema(xsdFile, 
 					new ValidationEventHandler(ValidationCallBack));
 				XmlSchemas schemas = new XmlSchemas();
 				schemas.Add(schema);
@@ -2078,7 +2093,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
 			
 				alRoots = new ArrayList();
-				schema = XmlSchema.Read(CreateSafeReader(_xmlSchemaFileName), 
+				schema = ReadSchema(_xmlSchemaFileName, 
 					new ValidationEventHandler(ValidationCallBack));
 				XmlQualifiedName firstRoot = null;
 				XmlSchemas schemas = new XmlSchemas();
