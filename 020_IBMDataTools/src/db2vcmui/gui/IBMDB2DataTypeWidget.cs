@@ -310,7 +310,7 @@ namespace IBM.Data.Tools.db2vcmui.gui {
 				}
 				else
 				{
-					ParamSQLTypeComboBox.SelectedValue=value.Trim();
+					ParamSQLTypeComboBox.Text=value.Trim();
 				}
 					
 			}
@@ -1579,7 +1579,7 @@ namespace IBM.Data.Tools.db2vcmui.gui {
 			//notify the user control
 			if(this.OnPrecisionChanged!=null)
 			{
-				this.OnPrecisionChanged(this, ParamScaleNumericUpDown.Value);
+				this.OnPrecisionChanged(this, ParamPrecisionNumbericUpDown.Value);
 			}
 			if(this.OnDataTypeAttributesChanged!=null)
 			{
