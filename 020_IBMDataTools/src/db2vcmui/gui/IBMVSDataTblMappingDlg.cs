@@ -176,16 +176,15 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
         private void dB2VSTblMappingWidgetManager1_OnOkClickEvent(object sender)
         {
-            // The dialog always closes on OK. A failed IsOkToExit reports Cancel, so callers
-            // checking DialogResult discard the edits.
+            // The dialog closes on OK only when IsOkToExit succeeds; otherwise it stays open
+            // so the mapping can be corrected.
             if (dB2VSTblMappingWidgetManager1.IsOkToExit())
             {
                 this.DialogResult = DialogResult.OK;
                 this.Close();
                 return;
             }
-            this.DialogResult = DialogResult.Cancel;
-            this.Close();
+            this.DialogResult = DialogResult.None;
         }
         public String GetXML()
         {
