@@ -24,9 +24,9 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		{
 			InitializeComponent();
 			AddButtonIcon.AccessibleDescription=CNLS.loadString("CTL_ADD_BTN_LBL_TEXT");
-			AddButtonIcon.AccessibleName=this.ItemMoveDownButton.AccessibleDescription;
+			AddButtonIcon.AccessibleName=AddButtonIcon.AccessibleDescription;
 			RemoveButtonIcon.AccessibleDescription=CNLS.loadString("CTL_REMOVE_BTN_LBL_TEXT");
-			RemoveButtonIcon.AccessibleName=this.ItemMoveUpButton.AccessibleDescription;
+			RemoveButtonIcon.AccessibleName=RemoveButtonIcon.AccessibleDescription;
 		}
 		protected override void Dispose( bool disposing )
 		{
