@@ -618,7 +618,7 @@ public class IBMVSNetListBox : System.Windows.Forms.UserControl
 		// later lookups by the new text return null.
 		if(!displayOnly && newValue != null && !newValue.Equals(oldValue))
 		{
-			if(!checkForDuplicate(newValue, false))
+			if(!checkForDuplicate(newValue, false) && !m_listBoxObjects.Contains(newValue))
 			{
 				IBMVSNetEventArgs ibmVSNetEventArgs;
 				object o = this.GetTheObject(oldValue);
