@@ -254,6 +254,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 				sPrjName = prj.Name;
 				existingProjSelection.Items.Add(sPrjName);
 			}			
+			this.SetDB2ProjectName(XMLNamesOfReferenceAssemblies);
 		}
 		/// <summary>
 		/// Matches the combo text against project names (case-sensitive), and the first match wins
