@@ -108,7 +108,9 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		#endregion Creation and intialization
 		public override void NLSize()
 		{
-			ShowGenCodeButton.Text = "junky";
+			System.Resources.ResourceManager resources = 
+				new System.Resources.ResourceManager(typeof(IBMVSShowGenCodeButton));
+			ShowGenCodeButton.Text = resources.GetString("ShowGenCodeButton.Text");
 			ShowGenCodeButton.AccessibleDescription = ShowGenCodeButton.Text;
 			ShowGenCodeButton.AccessibleName = ShowGenCodeButton.Text;
 		}
@@ -131,7 +133,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			// The wait cursor must be restored before ShowDialog, or it stays visible over the
 			// dialog.
 			Cursor.Current = Cursors.WaitCursor;						// Need to pop this over before we return.
-			string dialogBoxCaption = CNLS.loadString("GENERATED_CODE");
+			string dialogBoxCaption = DisplayMsgBoxTitle;
 			string initialReplacementWord = null;
 			string ShowGenCodeButtonTitle;
 			// A subscriber takes the UI manager's place. Either one returns the code text and may
@@ -172,6 +174,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			msgbox.FormBorderStyle = FormBorderStyle.FixedDialog;
 			// Modal, owned by this control and centred on its parent.
 			msgbox.ShowDialog(this);
+			msgbox.Dispose();
 		}
 	}
 }
