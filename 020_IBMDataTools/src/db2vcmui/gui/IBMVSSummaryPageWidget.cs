@@ -229,6 +229,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			dlg.FormBorderStyle = FormBorderStyle.FixedDialog;
 
 			dlg.ShowDialog(this);
+			dlg.Dispose();
 		}
 		//============================================================
 		public void BeginUpdate()
