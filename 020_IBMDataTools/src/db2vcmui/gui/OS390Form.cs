@@ -424,7 +424,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			if (this.OnClickOKButton != null) 
 			{
 				//fire eventArgs with the IBMVSNetEventArgs object
-				OnClickOKButton(this, new IBMVSNetEventArgs (this.m_backupOS390Setting));
+				OnClickOKButton(this, new IBMVSNetEventArgs (this.oS390OptionsTabControl.OS390SetupObject));
 			}
 
             //Provide feedback to tell owner, that the dialog box has been closed (closing) 
@@ -467,6 +467,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             // cancelled.
             LastSchema = IBMOS390LookUpOptionsForm.m_tableSchema;
             LastName = IBMOS390LookUpOptionsForm.m_tableName;
+            ibmOS390LookupDialogBox.Dispose();
         }
         public string LastOptionsXML;
         public string LastOptions;
