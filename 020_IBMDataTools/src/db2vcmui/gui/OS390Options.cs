@@ -1029,7 +1029,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		private void BuildUtilityComboBox_Leave(object sender, System.EventArgs e)
 		{
 			// Only add an entry if the object is not null
-			if (m_os390Setting.OS390BuildUtility == null || m_os390Setting.OS390BuildUtility =="")
+			if (m_os390Setting == null)
 			{
 				return;
 			}
