@@ -559,8 +559,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
             {
                 if (txtFileName.Text.Trim().Length > 0)
                 {
-                    // The previous path is reused as the starting location of the picker.
-                    openXmlFile.InitialDirectory = txtFileName.Text;
+                    // The folder of the previous path is reused as the starting location of the picker.
+                    openXmlFile.InitialDirectory = System.IO.Path.GetDirectoryName(txtFileName.Text.Trim());
                 }
                 // Ampersands are removed so a mnemonic marker in the loaded string does not show
                 // in the title.

@@ -1986,7 +1986,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
 						if (!includedFileName.Contains(extObj.SchemaLocation))
 						{
-							childschema = ReadSchema(extObj.SchemaLocation, 
+							childschema = ReadSchema((string)foundData[1], 
 								new ValidationEventHandler(ValidationCallBack));
 							dt.Rows.Add(foundData);
 							includedFileName.Add(extObj.SchemaLocation);
@@ -2267,7 +2267,9 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			backupFileName = txtXmlFileName.Text;
 			if(openDialog)
 			{
-				this.openXmlFile.InitialDirectory = this.txtXmlFileName.Text;
+				// The folder of the previous path is reused as the starting location of the picker.
+				if (this.txtXmlFileName.Text.Trim().Length > 0)
+					this.openXmlFile.InitialDirectory = Path.GetDirectoryName(this.txtXmlFileName.Text.Trim());
 				DialogResult dr = openXmlFile.ShowDialog();
 				if (dr == DialogResult.OK)
 				{
@@ -2513,7 +2515,9 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			openDialog = true;
 			if(openDialog)
 			{
-				this.openXmlFile.InitialDirectory = this.txtXmlFileName.Text;
+				// The folder of the previous path is reused as the starting location of the picker.
+				if (this.txtXmlFileName.Text.Trim().Length > 0)
+					this.openXmlFile.InitialDirectory = Path.GetDirectoryName(this.txtXmlFileName.Text.Trim());
 				DialogResult dr = openXmlFile.ShowDialog();
 				if (dr == DialogResult.OK)
 				{
