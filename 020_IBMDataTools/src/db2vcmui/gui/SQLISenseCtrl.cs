@@ -317,6 +317,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
             if (indOfEOL == -1)
             {
               indOfEOL = this.Text.IndexOf("\r", indOfComment);
+              if (indOfEOL == -1)
+                indOfEOL = this.Text.Length;
             }
 
             if (indOfEOL != -1)
