@@ -2157,8 +2157,17 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			if (e.Data.GetDataPresent(DataFormats.FileDrop)) 
 			{
 				string[] files = (string[]) e.Data.GetData(DataFormats.FileDrop);
+				string backupFileName = txtXmlFileName.Text;
 				this._xmlFileName = this.txtXmlFileName.Text = files[0];
-				LoadXmlFile();
+				try
+				{
+					LoadXmlFile();
+				}
+				catch (XmlException ex)
+				{
+					txtXmlFileName.Text = _xmlFileName = backupFileName;
+					MessageBox.Show("Error loading Xml File\n" + ex.Message);
+				}
 			}
 		}
 		private void MainForm_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)

@@ -30,6 +30,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 	public class frmPackageVar : System.Windows.Forms.Form
 	{
 		private VSConnection m_vsConn = null;
+		private bool ownsVsConn = false;
 		private String ProcSchemaName = "";
 		private String packageName = "";
 		private String procName = "";
@@ -127,6 +128,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			{
 				connString = Model.createMaster().GetVSConnStrFromConnName(connectionName);
 				m_vsConn = new VSProviderFactory().CreateConnection(connString, "IBM.Data.DB2");
+				ownsVsConn = true;
 				if (m_vsConn.DbConnectionInst.State == ConnectionState.Closed || m_vsConn.DbConnectionInst.State == ConnectionState.Broken)
 				{
 					m_vsConn.DbConnectionInst.Open();
@@ -153,8 +155,17 @@ namespace IBM.Data.Tools.db2vcmui.gui
 					" AND VERSION='"+escapeSqlLiteral(versionID)+"'";
 
 			}
-			VSCommand cmd = this.m_vsConn.CreateCommand(sqlStmt);
-			DataTable dt = cmd.GetDataTable();
+			DataTable dt;
+			try
+			{
+				VSCommand cmd = this.m_vsConn.CreateCommand(sqlStmt);
+				dt = cmd.GetDataTable();
+			}
+			catch (Exception e)
+			{
+				MessageBox.Show(e.Message,"Error");
+				return;
+			}
 			string ver = "";
 			if(versionID != null && versionID.Length > 0)
 			{
@@ -514,8 +525,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		{
 			InitializeComponent();
 			packagelist.OnAfterRemoveGridRowHandler += new KeysListWidget.AfterRemoveGridRowEventHandler(AfterRemoveGridRowMethod);
-			// A blank version switches to non-native mode and stores the version as empty. Line
-			// 532 later overwrites it with the raw argument, which may be null.
+			// A blank version switches to non-native mode and stores the version as empty, and it
+			// stays empty when the arguments are copied below.
 			if(versionid == null || versionid.Trim().Length == 0)
 			{
 				isNative = false;
@@ -556,7 +567,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			this.procedureExternalName = procExternalName;
 			this.packageName = procname;
 			this.procSpecificName = procspecfic;
-			this.versionID = versionid;
+			this.versionID = isNative ? versionid : "";
 			this.connectionName = conName;
 			this.collectionid = collid;
 			// A procedure external name, when given, takes the place of the procedure name as the
@@ -634,7 +645,13 @@ namespace IBM.Data.Tools.db2vcmui.gui
 				else
 				{
 					string connString = Model.createMaster().GetVSConnStrFromConnName(this.cmbConnections.Items[(this.cmbConnections.SelectedIndex)].ToString());
+					VSConnection previousConn = ownsVsConn ? m_vsConn : null;
 					m_vsConn = new VSProviderFactory().CreateConnection(connString, "IBM.Data.DB2");
+					ownsVsConn = true;
+					if (previousConn != null && previousConn != m_vsConn)
+					{
+						previousConn.DbConnectionInst.Close();
+					}
 				}
 				try
 				{
@@ -867,8 +884,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		}
 
 		/// <summary>
-		/// Appends the distinct collections from SYSPACKAGE to cmbCollection without clearing it
-		/// first, so repeated calls add the same entries again.
+		/// Replaces the contents of cmbCollection with the distinct collections from SYSPACKAGE,
+		/// so repeated calls do not add the same entries again.
 		/// </summary>
 		private void popCollectionID()
 		{
@@ -883,6 +900,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
 				DataTable dt = dbCommand.GetDataTable();
 
+				this.cmbCollection.Items.Clear();
 				for (int i = 0; i < dt.Rows.Count; i++) 
 				{
 					this.cmbCollection.Items.Add(dt.Rows[i][0]);
@@ -974,6 +992,10 @@ namespace IBM.Data.Tools.db2vcmui.gui
 						}
 					}
 				}
+			}
+			if (m_vsConn1 != null)
+			{
+				m_vsConn1.DbConnectionInst.Close();
 			}
 		}
 		/// <summary>
