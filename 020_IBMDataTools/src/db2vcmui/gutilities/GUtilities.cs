@@ -177,6 +177,7 @@ namespace IBM.Data.Tools.db2vcmui.gutilities
 			{
 				tblTypeFilterOut = f.getFilterString();
 			}
+			f.Dispose();
         }
 
     }
