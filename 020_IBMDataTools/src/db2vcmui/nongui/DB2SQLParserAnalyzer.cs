@@ -125,6 +125,10 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                 }
             }
             ArrayList returnValues = new ArrayList();
+            if (myMatches == null)
+            {
+                return null;
+            }
             foreach (DbObject obj in myMatches)
             {
                 // Each match becomes a UDFObject when its node is named UDF and a StoredProcObject
@@ -398,10 +402,11 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             VSProviderFactory ivsFactory = new VSProviderFactory();
             string vsConnStr = m.GetVSConnStrFromConnName(connName);
             VSConnection vsConn = ivsFactory.CreateConnection(vsConnStr, "IBM.Data.DB2");
-            // The VS cache dot match is tried first, with schemaName as the context string. The
+            // The VS cache dot match is tried first, with the combined schema and table name as the
+            // context string. The
             // Model lookups run only when that fails, using a three-part match when both names are
             // given and a dot match otherwise.
-            if (m.GetVSDotMatchList(schemaName, vsConn, dbObjTypes, out rsArray))
+            if (m.GetVSDotMatchList(utilities.Utilities.CombineTheNames(schemaName, tblName, null), vsConn, dbObjTypes, out rsArray))
             {
                 retVal = true;
             }
@@ -835,12 +840,15 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                     }
                     else
                     {
-                        // This message is shown even when displayTheError is false, and error
-                        // stays null in that case.
-                        MessageBox.Show(CNLS.loadString(
-                            "DB2VCMUI_CONNECTION_NOT_OPEN"),
-                            CNLS.loadString("DB2_GENERAL_ERROR"),
-                            MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        // This message is shown only when displayTheError is true, and error
+                        // always carries the message text.
+                        error = CNLS.loadString("DB2VCMUI_CONNECTION_NOT_OPEN");
+                        if (displayTheError)
+                        {
+                            MessageBox.Show(error,
+                                CNLS.loadString("DB2_GENERAL_ERROR"),
+                                MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        }
                     }
                 }
             }
