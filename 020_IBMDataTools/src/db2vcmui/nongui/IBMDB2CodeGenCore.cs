@@ -475,8 +475,8 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             pNodes[5] = vsCodeBridge.CreateASimpleParameterNode(precision, IBMVSCodeBridge.EXP_INT_CODE_TYPE, "System.Byte");
             pNodes[6] = vsCodeBridge.CreateASimpleParameterNode(scale, IBMVSCodeBridge.EXP_INT_CODE_TYPE, "System.Byte");
             pNodes[7] = vsCodeBridge.CreateASimpleParameterNode(colName, IBMVSCodeBridge.EXP_STR_CODE_TYPE, null);
-            // Generated code always uses the current row version, even for "Original_" columns.
-            pNodes[8] = vsCodeBridge.CreateASimpleParameterNode("DataRowVersion.Current", IBMVSCodeBridge.EXP_VAR_REF_CODE_TYPE, null);
+            // Generated code binds "Original_" columns to the original row version, as the live path does.
+            pNodes[8] = vsCodeBridge.CreateASimpleParameterNode((colPref1 != null && colPref1.Equals("Original_")) ? "DataRowVersion.Original" : "DataRowVersion.Current", IBMVSCodeBridge.EXP_VAR_REF_CODE_TYPE, null);
             pNodes[9] = vsCodeBridge.CreateASimpleParameterNode(vsCodeBridge.GetNullLiteral(), IBMVSCodeBridge.EXP_USER_CODE, null);
             // Create a new parameter for the temporary command variable. 
             XmlNode[] params_arr = new XmlNode[1];
@@ -886,9 +886,9 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 
             // Without a port, a match needs host, database and user name to agree; the user name
             // is compared ignoring case and surrounding spaces.
-            if ((port1 == null && port2 == null) || (port1.Trim().Length == 0 && port2.Trim().Length == 0))
+            if ((port1 == null || port1.Trim().Length == 0) && (port2 == null || port2.Trim().Length == 0))
             {
-                if (!(host1.Equals(host2) && database1.Equals(database2)
+                if (!(String.Equals(host1, host2) && String.Equals(database1, database2)
                         && username1.ToUpperInvariant().Trim().Equals(username2.ToUpperInvariant().Trim())))
                     return false;
             }
@@ -896,7 +896,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             {
                 // With a port, a match needs host, port and user name to agree, and the database
                 // name is not compared. The user name is compared ignoring case but not trimmed.
-                if (host1.Equals(host2) && port1.Equals(port2)
+                if (String.Equals(host1, host2) && String.Equals(port1, port2)
                         && username1.ToUpperInvariant().Equals(username2.ToUpperInvariant()))
                     return true;
 
