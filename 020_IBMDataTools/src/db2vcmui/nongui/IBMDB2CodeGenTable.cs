@@ -936,14 +936,15 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 
                 if (pKeys != null &&pKeys.Count != 0)
                 {
-                    // Keys are the KEYSEQ strings, so the sorted order is ordinal string order:
-                    // "10" comes before "2" when a key has ten or more columns, while
-                    // PrimaryKeyWhereClause looks keys up as "1", "2", ... in numeric order.
+                    // Keys are the KEYSEQ strings, so the sorted order is ordinal string order;
+                    // they are looked up as "1", "2", ... in numeric order, as
+                    // PrimaryKeyWhereClause does.
                     IEnumerator myEnum = pKeys.Keys.GetEnumerator();
+                    int keyNum = 0;
                     
                     while( myEnum.MoveNext() == true )
                     {
-                        string colName = (string)myEnum.Current;
+                        string colName = (++keyNum).ToString();
                         System.Xml.XmlNode nd = (System.Xml.XmlNode)pKeys[colName];
                         colName = Utilities.FormatModelIdentifier(nd.SelectSingleNode("COLNAME").InnerText);
                         // Key parameters are added to update and delete alike because both use the
@@ -1101,11 +1102,11 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 
             string name11 = Utilities.FormatModelIdentifier(Utilities.GetChildNodeToString(m_currentTopLevelNode, "TABNAME").Trim());
 
-            // The generated table mapping maps source "Table" to data-set table "Table", unlike
-            // live mode, which uses the real table name.
+            // The generated table mapping maps source "Table" to the real table name, as live
+            // mode does.
             System.Xml.XmlNode[] nodeArr100 = new System.Xml.XmlNode[3] {
                 vsCodeBridge.CreateASimpleParameterNode("Table", IBMVSCodeBridge.EXP_STR_CODE_TYPE, null),
-                vsCodeBridge.CreateASimpleParameterNode("Table", IBMVSCodeBridge.EXP_STR_CODE_TYPE, null),
+                vsCodeBridge.CreateASimpleParameterNode(name11, IBMVSCodeBridge.EXP_STR_CODE_TYPE, null),
                 INITIALIZER_COLMAP
             };
 
