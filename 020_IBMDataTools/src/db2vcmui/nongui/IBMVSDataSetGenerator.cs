@@ -314,7 +314,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 
         /// <summary>
         /// Merges the adapter schemas into the existing dataset, which is changed in place, or into
-        /// a new one. It then rebuilds the earlier relations and returns null if one cannot be
+        /// a new one. It then rebuilds the earlier relations and skips any that cannot be
         /// added.
         /// </summary>
         public DataSet GetTheDASchema(DataSet[] adapterSchemas)
@@ -380,8 +380,8 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             {
                 DataRelation    relation        = destClone.Relations[i];
                 DataColumnCollection dsPC = null, dsCC = null;
-                string          parentTblName   = GetTableName(relation.ParentTable.TableName);
-                string          childTblName    = GetTableName(relation.ChildTable.TableName);
+                string          parentTblName   = relation.ParentTable.TableName;
+                string          childTblName    = relation.ChildTable.TableName;
                 // A missing table makes the indexer return null and the Columns access throw. The
                 // catch skips that relation.
                 try
@@ -413,7 +413,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                     {
                         string msg = ex.Message;
 
-                        return null;
+                        continue;
                     }
                 }
             }
