@@ -549,8 +549,8 @@ namespace IBM.Data.Tools.Db2ClrSpWizard.Gui
 			{
 				return;
 			}
-			// The typed text is stored before the validator runs, so the payload holds the
-			// unvalidated text even when the validator replaces what the box shows.
+			// The typed text is stored before the validator runs and again after it, so the
+			// payload holds the same text the box shows.
 			ClassInfo info = (ClassInfo)this.Payload;
 			info.a(this.db2NameBox.Text);
 			if (this.nameValidating != null)
@@ -559,6 +559,7 @@ namespace IBM.Data.Tools.Db2ClrSpWizard.Gui
 				// assignment from firing this handler again.
 				string text = this.nameValidating(this, this.db2NameBox.Text);
 				this.SetTextSilently(this.db2NameBox, text);
+				info.a(this.db2NameBox.Text);
 			}
 			this.RaiseValidityChanged();
 		}
