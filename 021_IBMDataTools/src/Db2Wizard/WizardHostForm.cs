@@ -99,6 +99,10 @@ namespace IBM.Data.Tools.Db2Wizard
         public DialogResult ShowModal()
         {
             InitializeManager();
+            if (UiManager == null)
+            {
+                return DialogResult.Cancel;
+            }
             UiManager.ToXML();
             return ShowDialog();
         }
@@ -111,6 +115,10 @@ namespace IBM.Data.Tools.Db2Wizard
         public DialogResult RunWizard(string xml, bool showDialog)
         {
             InitializeManager();
+            if (UiManager == null)
+            {
+                return DialogResult.Cancel;
+            }
             UiManager.ToXML();
             SetXml(xml);
             if (showDialog)
@@ -217,8 +225,8 @@ namespace IBM.Data.Tools.Db2Wizard
         }
 
         /// <summary>
-        /// Returns true only after a Finish or Cancel that closes the form; every other path falls
-        /// through to the resync at the end and returns false.
+        /// Returns true only after a Finish or Cancel that closes the form; every other path returns
+        /// false.
         /// </summary>
         protected bool HandleNavigation(object sender, WizardPage page, WizardUIManager.WizardButton button)
         {
@@ -269,6 +277,7 @@ namespace IBM.Data.Tools.Db2Wizard
                 else
                 {
                     this.Text = string.Concat(Title, " - ", CNLS.loadString("WIZ_PAGE5_TITLE_BAR"));
+                    return false;
                 }
             }
             else if (button == WizardUIManager.WizardButton.Back)
@@ -294,8 +303,8 @@ namespace IBM.Data.Tools.Db2Wizard
                 }
             }
 
-            // Reached by a refused Finish or Cancel and by every Next and Back, so the title
-            // always ends up drawn from Flags.
+            // Reached by a refused Finish or Cancel, by every Back and by every Next but the one on
+            // the last page, so the title ends up drawn from Flags.
             currentStep = uiManager.Flags;
             UpdateTitle();
             return false;
