@@ -384,8 +384,11 @@ namespace IBM.Data.Tools.Db2Wizard
       {
         // Clears the drop-statement option and writes the widget state back with ToXML before the
         // project-page check, so this happens even when no project page exists.
-        this.UserScriptOptionsWidget.GenDropStmnt.Checked = false;
-        this.UserScriptOptionsWidget.ToXML();
+        if ((this.UserScriptOptionsWidget != null)) 
+        {
+          this.UserScriptOptionsWidget.GenDropStmnt.Checked = false;
+          this.UserScriptOptionsWidget.ToXML();
+        }
         if (this.DB2ProjectPage == null) return;
 
         // The accessible name and description mirror the localized caption and description.
