@@ -1572,7 +1572,7 @@ namespace IBM.Data.Tools.Db2Wizard.cindx.gui
         string sKeyType = NameUtilities.GetXmlNodeValue(col, "ORDER");
         String sSeq = NameUtilities.GetXmlNodeText(col, "SEQ");
 
-        // Each column adds its name, order and parsed sequence number to keyColumnPairs.
+        // Each column adds its name and order to keyColumnPairs; the sequence number is only parsed.
         keyColumnPairs.Add(sKeyName);
 
         //a key column is no longer available
@@ -1585,7 +1585,7 @@ namespace IBM.Data.Tools.Db2Wizard.cindx.gui
 
         keyColumnPairs.Add(sKeyType);
         // int.Parse throws if SEQ is missing or not a whole number.
-        keyColumnPairs.Add(int.Parse(sSeq));
+        int.Parse(sSeq);
         keyColList.Add(idx, sKeyName);
 
         // Only "DESC", in any case, maps to the localized Descending; every other value, blank
@@ -2135,13 +2135,17 @@ namespace IBM.Data.Tools.Db2Wizard.cindx.gui
       optionsDlg.ShowDialog(this);
 
       if (!optionsDlg.IsAccepted())
+      {
+        optionsDlg.Dispose();
         return;
+      }
 
       clusterIndex = optionsDlg.cbCluster.Checked;
       reverseScans = optionsDlg.cbAllowReverseScans.Checked;
       // The percentages are kept as the dialog's text, not as numbers.
       freeSpace = optionsDlg.upqPctFree.Text;
       usedSpace = optionsDlg.upqPctMinUsed.Text;
+      optionsDlg.Dispose();
     }
 
     /// <summary>Supplies the resource keys of the wizard description and the object kind.
