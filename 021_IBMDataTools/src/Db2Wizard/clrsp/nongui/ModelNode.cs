@@ -95,11 +95,12 @@ namespace IBM.Data.Tools.Db2Wizard.clrsp.nongui
 
 			// the user defined parameters come in pairs:
 			// a value followed by its Int16 null indicator
+			if (firstOfLast4 % 2 != 0) return false;
 			for (int i=1;i<firstOfLast4;i+=2) 
 			{
-				// With an odd number of leading parameters the last one is never examined: five
-				// parameters give firstOfLast4 of 1, so the loop does not run and index 0 goes
-				// unchecked.
+				// An odd number of leading parameters is rejected above, since the loop would never
+				// examine the last one: five parameters give firstOfLast4 of 1, so the loop would
+				// not run and index 0 would go unchecked.
 				ClassInfo indicator = (ClassInfo) paraList.GetByIndex(i);
 
 				// The indicator's type name is accepted as exactly System.Int16, or as int16 in
@@ -340,6 +341,8 @@ namespace IBM.Data.Tools.Db2Wizard.clrsp.nongui
 				if (fcmm == null) continue;
 	    
 				FileNode ga = new FileNode(this,fcmm,pmm);
+				ga.SetDirty(true);
+				ga.Refresh(true);
 				// Only file nodes that report loaded are kept; the constructor leaves loaded false
 				// unless LoadChildren ran for that node.
 				if (!ga.IsLoaded()) continue;
@@ -402,6 +405,8 @@ namespace IBM.Data.Tools.Db2Wizard.clrsp.nongui
 				// get the class source from the display name
 				ClassSource gv1=  (ClassSource)assocList[qlp];
 				ClassNode classNode = new ClassNode(this,pp.FileCodeModel,gv1);
+				classNode.SetDirty(true);
+				classNode.Refresh(true);
 
 				// Same rules as at the project level: only loaded class nodes are kept, and a
 				// class matching a previous node's display name keeps that node's members.
