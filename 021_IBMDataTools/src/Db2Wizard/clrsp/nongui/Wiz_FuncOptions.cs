@@ -231,8 +231,11 @@ namespace IBM.Data.Tools.Db2Wizard.clrsp.nongui
         {
             routineServerVersion = inVersion;
             // Null, blank or "LUW" select LUW, "OS390" selects OS390, and any other text is
-            // treated as AS400. Only the chosen flag is set here; the other flags keep whatever
-            // values they already had.
+            // treated as AS400. The chosen flag is set here and the other platform flags are
+            // cleared.
+            IsLuw = false;
+            IsOs390 = false;
+            IsAs400 = false;
             if ((inConnectionOS == null) || (inConnectionOS.Trim().Length == 0) || inConnectionOS.Equals("LUW"))
             {
                 IsLuw = true;

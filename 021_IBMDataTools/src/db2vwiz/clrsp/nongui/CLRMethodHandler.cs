@@ -178,8 +178,10 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.nongui
 			m_dbPlatformVersion = db;
 
 			// A null, blank or unknown "LUW" string selects LUW. Any other value that is not
-			// "OS390" falls through to AS400. The flags are only ever set here, never cleared, so
-			// a second call can leave two flags true. OSPlatformID then prefers OS390 over AS400.
+			// "OS390" falls through to AS400. The other platform flags are cleared first.
+			m_LUW=false;
+			m_OS390=false;
+			m_AS400=false;
 			if ((platForm == null) || (platForm.Trim().Length == 0) || platForm.Equals("LUW"))
 				m_LUW=true;
 			else if (platForm.Equals("OS390"))
