@@ -435,6 +435,7 @@ namespace IBM.Data.Tools.Db2Wizard.ctable.gui
 	    // foreignKeyDialog field, and its result is not read.
 	    ForeignKeyActionsDialog viewStyle = new ForeignKeyActionsDialog();
 	    viewStyle.ShowDialog();
+	    viewStyle.Dispose();
 	}
 
 
