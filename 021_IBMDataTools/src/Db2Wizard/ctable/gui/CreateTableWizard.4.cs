@@ -459,11 +459,12 @@ namespace IBM.Data.Tools.Db2Wizard.ctable.gui
 				return;
 			}
 			// The dialog starts from the key's current clauses, and its combo texts are copied
-			// back to the key after it closes.
+			// back to the key only when it closes with OK.
 			foreignKeyDialog.OnDeleteComboBox.Text = fk.OnDelete;
 			foreignKeyDialog.OnUpdateComboBox.Text = fk.OnUpdate;
 			foreignKeyDialog.ShowDialog();
-			foreignKeyDialog.DialogResult = DialogResult.OK;
+			if (foreignKeyDialog.DialogResult != DialogResult.OK)
+				return;
 			fk.OnUpdate = foreignKeyDialog.OnUpdateComboBox.Text;
 			fk.OnDelete = foreignKeyDialog.OnDeleteComboBox.Text;
 		}

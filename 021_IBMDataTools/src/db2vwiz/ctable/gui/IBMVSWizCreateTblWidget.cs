@@ -2647,11 +2647,12 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 				return;
 			}
 			// The dialog is seeded with this key's current rules. Its choices are copied back
-			// afterwards, whatever button closed it.
+			// only when it closes with OK.
 			m_AdvDlg.onDeleteComboBox.Text = currentForeignKey.OnDelete;
 			m_AdvDlg.onUpdateComboBox.Text = currentForeignKey.OnUpdate;
 			m_AdvDlg.ShowDialog();
-			m_AdvDlg.DialogResult = DialogResult.OK;
+			if (m_AdvDlg.DialogResult != DialogResult.OK)
+				return;
 			currentForeignKey.OnUpdate = m_AdvDlg.onUpdateComboBox.Text;
 			currentForeignKey.OnDelete = m_AdvDlg.onDeleteComboBox.Text;
 		}
