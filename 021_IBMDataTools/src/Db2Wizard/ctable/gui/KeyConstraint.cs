@@ -62,15 +62,21 @@ namespace IBM.Data.Tools.Db2Wizard.ctable.gui
             {
                 int num = 0;
                 SortedList sortedList = new SortedList();
+                SortedList orderList = new SortedList();
                 foreach (object key in this.columnNames.Keys)
                 {
                     string str = this.columnNames[key] as string;
                     if (!str.Equals(columnName))
                     {
+                        if (this.columnOrders.Contains(key))
+                        {
+                            orderList.Add(num, this.columnOrders[key]);
+                        }
                         sortedList.Add(num++, str);
                     }
                 }
                 this.ColumnNames = sortedList;
+                this.ColumnOrders = orderList;
             }
         }
 
@@ -265,7 +271,7 @@ namespace IBM.Data.Tools.Db2Wizard.ctable.gui
                 string sText = (string) this.columnNames[key];
                 writer.WriteStartElement("COLUMN");
                 writer.WriteElementString("NAME", NameUtilities.a(sText));
-                writer.WriteElementString("ORDER", this.columnOrders[key].ToString());
+                writer.WriteElementString("ORDER", Convert.ToString(this.columnOrders[key]));
                 writer.WriteElementString("KEYSEQ", key.ToString());
                 writer.WriteEndElement();
             }

@@ -86,6 +86,7 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 
 			int i = 0;
 			SortedList newList = new SortedList();
+			SortedList newOrders = new SortedList();
 			IEnumerator enumer = Columns.Keys.GetEnumerator();
 			string str = null;
 			while(enumer.MoveNext())
@@ -96,11 +97,14 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 				if(!str.Equals(colName))
 				{
 					// Survivors are renumbered from 0 in their old key order, so positions stay
-					// contiguous; ColumnOrders is not renumbered and may no longer line up.
+					// contiguous; their orders are renumbered with them.
+					if(ColumnOrders.Contains(enumer.Current))
+						newOrders.Add(i,ColumnOrders[enumer.Current]);
 					newList.Add(i++,str);
 				}
 			}
 			Columns = newList;
+			ColumnOrders = newOrders;
 		}
 
 		/// <summary>
