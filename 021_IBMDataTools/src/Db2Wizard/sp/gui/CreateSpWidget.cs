@@ -1954,9 +1954,12 @@ namespace IBM.Data.Tools.Db2Wizard.sp.gui
 			this.ParamCommentField.AccessibleDescription = CNLS.loadString("WIZ_PARAM_COMMENT");
 			this.ParamCommentField.AccessibleName = CNLS.loadString("WIZ_PARAM_COMMENT");
 
-			this.ParamModeComboBox.Items.Add(CNLS.loadString("PARAM_TYPE_IN"));
-			this.ParamModeComboBox.Items.Add(CNLS.loadString("PARAM_TYPE_OUT"));
-			this.ParamModeComboBox.Items.Add(CNLS.loadString("PARAM_TYPE_IN_OUT"));
+			if (this.ParamModeComboBox.Items.Count == 0)
+			{
+				this.ParamModeComboBox.Items.Add(CNLS.loadString("PARAM_TYPE_IN"));
+				this.ParamModeComboBox.Items.Add(CNLS.loadString("PARAM_TYPE_OUT"));
+				this.ParamModeComboBox.Items.Add(CNLS.loadString("PARAM_TYPE_IN_OUT"));
+			}
 
 			this.ImportButton.Text = CNLS.loadString("TABLE_IMPORTING");
 			this.ImportButton.AccessibleDescription = CNLS.loadString("TABLE_IMPORTING");
@@ -3277,10 +3280,12 @@ namespace IBM.Data.Tools.Db2Wizard.sp.gui
 			tablemapformobj.ShowDialog();
 			if (tablemapformobj.DialogResult == System.Windows.Forms.DialogResult.Cancel)
 			{
+				tablemapformobj.Dispose();
 				return;
 			}		
 			System.Collections.ArrayList lArrayListofTables = tablemapformobj.ListOfImportedTables;
 			ProcessofImportingParam(lArrayListofTables);
+			tablemapformobj.Dispose();
 		}
 
 		/// <summary>
@@ -3339,6 +3344,7 @@ namespace IBM.Data.Tools.Db2Wizard.sp.gui
 
 			//The dialog will be centered in parent Widget's form
 			System.Windows.Forms.DialogResult result = codeFragForm.ShowDialog(this);		
+			codeFragForm.Dispose();
 			
 			//Flush the spwizard XML node if the changes are saved
 			if (result.Equals(System.Windows.Forms.DialogResult.OK))

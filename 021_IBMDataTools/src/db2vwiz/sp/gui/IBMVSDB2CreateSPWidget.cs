@@ -2895,9 +2895,13 @@ namespace IBM.Data.Tools.db2vwiz.sp.gui
          form.Init(DataConnectionXML, CNLS.loadString("IMPORT"), m_spManager.SchemaName);
          form.ShowDialog();
          if (form.DialogResult == DialogResult.Cancel)
+         {
+            form.Dispose();
             return;
+         }
          ArrayList list = form.ListOfImportedTables;
          PopulateTheParamListWithImportedCols(list);
+         form.Dispose();
       }
 
       private void PopulateTheParamListWithImportedCols(ArrayList list)
@@ -2945,6 +2949,7 @@ namespace IBM.Data.Tools.db2vwiz.sp.gui
          form.Text = this.WizOptionPageTitle;
          form.DescriptionLabel.Text = WizOptionPageDesc;
          DialogResult status = form.ShowDialog(this);
+         form.Dispose();
          if (status.Equals(DialogResult.OK))
          {
             // On OK the fragment file names are read back from the model node the dialog wrote,
