@@ -1219,8 +1219,12 @@ namespace IBM.Data.Tools.Db2Wizard.udf.gui
             importDialog.Init(DataConnectionXML, CNLS.loadString("IMPORT"), m_UDFFunctionObject.GetSchema());
             ((Form)importDialog).ShowDialog();
             if (((Form)importDialog).DialogResult == DialogResult.Cancel)
+            {
+                ((Form)importDialog).Dispose();
                 return;
+            }
             ArrayList importedColumns = importDialog.ListOfImportedTables;
+            ((Form)importDialog).Dispose();
             LoadImportedColumns(importedColumns);
         }
 

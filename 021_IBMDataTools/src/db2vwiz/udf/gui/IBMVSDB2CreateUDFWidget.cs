@@ -927,9 +927,13 @@ namespace IBM.Data.Tools.db2vwiz.udf.gui
             dlg.Init(DataConnectionXML, CNLS.loadString("IMPORT"), m_spManager.SchemaName);
             dlg.ShowDialog();
             if (dlg.DialogResult == DialogResult.Cancel)
+            {
+                dlg.Dispose();
                 return;
+            }
             ArrayList colList = dlg.ListOfImportedTables;
             PopulateTheUDFRtrnListWithImportedCols(colList);
+            dlg.Dispose();
         }
         /// <summary>
         /// Duplicate messages are suppressed while importing, so a name clash skips that column
