@@ -757,7 +757,7 @@ namespace IBM.Data.Tools.Db2Wizard.view.gui
             dB2SchemaConnComboBox.SchemaBoxComboBox.AccessibleDescription = schemaLabel.Text;
             viewNameTextBox.AccessibleName = viewNameLabel.Text;
             commentTextBox.AccessibleName = commentLabel.Text;
-            checkOptionsLabel.AccessibleName = checkOptionsLabel.Text;
+            checkOptionscomboBox.AccessibleName = checkOptionsLabel.Text;
 
             // Content page
             LocalizePage(contentPage, "VIEW_WIZ_CONTENT_CAPTION", "VIEW_WIZ_CONTENT_DESC");

@@ -619,7 +619,7 @@ namespace IBM.Data.Tools.db2vwiz.view.gui
 			dB2SchemaConnComboBox.SchemaBoxComboBox.AccessibleDescription=schemaLabel.Text;
 			viewNameTextBox.AccessibleName = viewNameLabel.Text;
 			commentTextBox.AccessibleName = commentLabel.Text;
-			checkOptionsLabel.AccessibleName = checkOptionsLabel.Text;
+			checkOptionscomboBox.AccessibleName = checkOptionsLabel.Text;
 
 			contentPage.PageCaption = IBM.Data.Tools.Utilities.Common.CNLS.loadString("VIEW_WIZ_CONTENT_CAPTION"); 
 			contentPage.PageDescription = IBM.Data.Tools.Utilities.Common.CNLS.loadString("VIEW_WIZ_CONTENT_DESC"); 
