@@ -77,6 +77,8 @@ namespace IBM.Data.Tools.db2vwiz
             // This must run first because it finds and assigns WizardWidget, and ToXML is then
             // called on that widget.
             this.internalInitialization();
+            if (this.WizardWidget == null)
+                return DialogResult.Cancel;
             this.WizardWidget.ToXML();
             DialogResult status = this.ShowDialog();
             return status;
@@ -88,6 +90,8 @@ namespace IBM.Data.Tools.db2vwiz
         public DialogResult Launch(string initalXML, bool display)
         {
             this.internalInitialization();
+            if (this.WizardWidget == null)
+                return DialogResult.Cancel;
             this.WizardWidget.ToXML();
             // SetXML runs after ToXML, so the supplied XML is the last thing written to the
             // widget.
@@ -330,7 +334,9 @@ namespace IBM.Data.Tools.db2vwiz
                     // Change the titlebar to reflect the last wizard page message - derived classes could
                     // do wizard page 4 of the wizard widget hoster or something specific, so let them update
                     // the wizardpage bar with whatever they need.
+                    this.m_step = m_wizardWidget.WizardStepNumber;
                     this.Text = this.WindowTitleText + " - " + CNLS.loadString("WIZ_PAGE5_TITLE_BAR");
+                    return false;
                 }
                 else
                 {
