@@ -852,7 +852,6 @@ namespace IBM.Data.Tools.db2vwiz.cindx.gui
         if (availListViewColumns.Items.Contains(lvItem))
           availListViewColumns.Items.Remove(lvItem);
         m_selectedColumns.Add(order);
-        m_selectedColumns.Add(int.Parse(seqNum));
 
         values4GridTextBox.Add(sequenceNumber, colName);  // sequence is the row number in the grid, column name is the value
       
@@ -1213,6 +1212,7 @@ namespace IBM.Data.Tools.db2vwiz.cindx.gui
         m_freeSpace = frm.freeSpaceNumericUpDown.Text;
         m_usedSpace = frm.usedSpaceNumericUpDown.Text;
       }
+      frm.Dispose();
     }
 
     protected override void DesignerSetUp(out string topLevelRootXmlTagName, out string id)
