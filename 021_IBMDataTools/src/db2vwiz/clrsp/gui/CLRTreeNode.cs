@@ -185,10 +185,14 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.gui
         public virtual void SetTheNodeFont(Boolean original)
         {
 
-            // A node without a font of its own takes the tree view's font. In that case nothing
-            // changes, so this method cannot make such a node bold.
+            // A node without a font of its own takes the tree view's font. In that case the tree
+            // view's font is used as the starting point.
             if (this.NodeFont == null)
-                return;
+            {
+                if (this.TreeView == null)
+                    return;
+                this.NodeFont = this.TreeView.Font;
+            }
 
             Font newFont;
             if (!original)
