@@ -1,6 +1,7 @@
 // Part 015: the user options (J104) as the tools read them from the user's saved options file, the
 // options' connection test of a new user, the connection description and filter as the caches write
-// and read them, and the routine monikers the debugger passes about.
+// and read them (a connection saved without the user's info, a filter an earlier version wrote), and
+// the routine monikers the debugger passes about.
 using System;
 using System.Collections;
 using System.IO;
@@ -157,6 +158,23 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
+		public void AConnectionSavedWithoutTheUsersInfoLosesOnlyItsUserAndPassword()
+		{
+			SavedOptions("<DBAccess><SaveUserInfo val=\"False\"/></DBAccess>");
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml("<DATACONNECTIONS><DATACONNECTION DBCONNNAME=\"P015USER\" DBUSER=\"db2inst1\" DBPASSWORD=\"secret\""
+				+ " DBCONNSTRING=\"Database=SAMPLE;user Id=db2inst1;password=secret;Connect Timeout=15\"/></DATACONNECTIONS>");
+			string passwords;
+
+			// As the caches take the passwords out before they save.
+			Assert.True(XmlObjectUtil.removePasswords(ref doc, out passwords));
+			XmlElement conn = (XmlElement)doc.DocumentElement.FirstChild;
+			Assert.Equal("", conn.GetAttribute("DBUSER"));
+			Assert.Equal("Database=SAMPLE;Connect Timeout=15", conn.GetAttribute("DBCONNSTRING"));
+			Assert.DoesNotContain("secret", passwords);
+		}
+
+		[Fact]
 		public void TheOptionsConnectionTestOfANewUserGivesTheServersPlatformOrTheServersMessage()
 		{
 			File.Delete(optionsFile);
@@ -217,6 +235,22 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(FilterType.NAME, second.FilterType);
 			Assert.Equal("NOT LIKE", second.Criteria);
 			Assert.Equal(new ArrayList { "DB2%", "APP" }, ((FilterElement)readFilter.FilterElements[0]).Values);
+		}
+
+		[Fact]
+		public void AFilterAnEarlierVersionWroteWithoutItsModeReadsBackAsOr()
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml("<FILTER UseFilter=\"True\"><FILTERELEMENT FILTERTYPE=\"SCHEMA\" CRITERIA=\"LIKE\"><VALUE>DB2%</VALUE></FILTERELEMENT></FILTER>");
+
+			Filter read = XmlObjectUtil.setFilterFromNode(doc.DocumentElement);
+			Filter none = XmlObjectUtil.setFilterFromNode(null);
+
+			Assert.Equal(FilterMode.OR, read.Mode);
+			Assert.Equal(new Filter().ExcludeSystemSchemas, read.ExcludeSystemSchemas);
+			Assert.True(read.UseFilter);
+			Assert.Equal(new ArrayList { "DB2%" }, ((FilterElement)Assert.Single(read.FilterElements)).Values);
+			Assert.Empty(none.FilterElements);
 		}
 
 		[Fact]
