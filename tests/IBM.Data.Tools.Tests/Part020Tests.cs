@@ -3,7 +3,9 @@
 // on: a statement the server rejects keeps the wizard on its page. A value typed into a grid widget
 // as the run dialog's parameter grid has it stays in its cell, its first letter the cell's, not the
 // Run button's mnemonic. A z/OS procedure's Define Packages binds a copy into the collection given
-// (none refused), which the dialog lists and offers when opened again.
+// (none refused), which the dialog lists and offers when opened again. A DataSet generated again
+// keeps its tables and the relations that still hold when one no longer does. The documents an XML
+// schema includes are read from its folder, with those they include.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -293,6 +295,61 @@ namespace IBM.Data.Tools.Tests
 			}
 
 			Assert.False(run);
+		}
+
+		/// <summary>
+		/// Generate DataSet again on a DataSet made earlier (J69), for a table whose column has
+		/// changed its type on the server since: the tables stay, with the relations that still
+		/// hold (one between tables whose names have a dot), and the one that no longer does goes.
+		/// </summary>
+		[Fact]
+		public void ADataSetGeneratedAgainKeepsItsTablesAndTheRelationsThatStillHold()
+		{
+			DataSet existing = new DataSet("dataSet1");
+			DataTable orders = existing.Tables.Add("DB2INST1.ORDERS");
+			orders.Columns.Add("ID", typeof(int));
+			DataTable lines = existing.Tables.Add("DB2INST1.LINES");
+			lines.Columns.Add("ORDERID", typeof(int));
+			existing.Relations.Add("ORDERLINES", orders.Columns["ID"], lines.Columns["ORDERID"]);
+			DataTable parts = existing.Tables.Add("PARTS");
+			parts.Columns.Add("CODE", typeof(int));
+			DataTable stock = existing.Tables.Add("STOCK");
+			stock.Columns.Add("CODE", typeof(int));
+			existing.Relations.Add("PARTSTOCK", parts.Columns["CODE"], stock.Columns["CODE"]);
+			// STOCK's CODE is a string now.
+			DB2DataAdapter da = new DB2DataAdapter("SELECT CAST('A1' AS VARCHAR(10)) AS CODE FROM SYSIBM.SYSDUMMY1", new DB2Connection(ConnectionString));
+			da.TableMappings.Add("Table", "STOCK");
+			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Part020Tests");
+			System.IO.Directory.CreateDirectory(folder);
+
+			string file;
+			DataSet ds = new IBMVSDataSetGenerator("dataSet1", existing, new SortedList { { "STOCK", da } }).Generate(out file, folder);
+
+			Assert.Equal(new[] { "DB2INST1.ORDERS", "DB2INST1.LINES", "PARTS", "STOCK" }, ds.Tables.Cast<DataTable>().Select(t => t.TableName));
+			Assert.Equal(typeof(string), ds.Tables["STOCK"].Columns["CODE"].DataType);
+			Assert.Equal(new[] { "ORDERLINES" }, ds.Relations.Cast<DataRelation>().Select(r => r.RelationName));
+			Assert.Contains("DB2INST1.LINES", System.IO.File.ReadAllText(file));
+		}
+
+		/// <summary>
+		/// The documents an XML schema includes, as Register XML Schema lists them for the schema
+		/// chosen (XSRObjectNameWidget): the schema in a folder other than the working one, beside
+		/// the documents it includes, one of which includes another.
+		/// </summary>
+		[Fact]
+		public void TheDocumentsASchemaIncludesAreReadFromItsFolderWithThoseTheyInclude()
+		{
+			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Part020Tests", "schemas");
+			System.IO.Directory.CreateDirectory(folder);
+			const string schema = "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\">{0}<xs:element name=\"{1}\" type=\"xs:string\"/></xs:schema>";
+			System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "order.xsd"), string.Format(schema, "<xs:include schemaLocation=\"line.xsd\"/>", "order"));
+			System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "line.xsd"), string.Format(schema, "<xs:include schemaLocation=\"part.xsd\"/>", "line"));
+			System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "part.xsd"), string.Format(schema, "", "part"));
+			XMLPatternGen.CurrentDirectoryPath = folder + System.IO.Path.DirectorySeparatorChar;
+
+			DataTable included = XMLPatternGen.DependentDocument(System.IO.Path.Combine(folder, "order.xsd"));
+
+			Assert.Equal(new[] { "line.xsd", "part.xsd" }, included.Rows.Cast<DataRow>().Select(r => (string)r[0]));
 		}
 	}
 }
