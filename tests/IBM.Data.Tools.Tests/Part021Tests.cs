@@ -4,7 +4,8 @@
 // errors off) and grant choices, quotes doubled in a comment, the index's comment after its own
 // separator, the step in the title, the tables of the schema picked (with their columns) through the
 // connection, the trigger's condition (or the WHEN clause typed whole) as its WHEN clause, the index
-// name box keeping the focus, the script options page without the designer's generated-code button.
+// name box keeping the focus, the script options page without the designer's generated-code button,
+// an index definition given to the wizard saved again with its key columns, the summary's title.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -120,6 +121,21 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
+		public void TheIndexWizardSavesTheIndexItWasGiven()
+		{
+			// An index on ID, as the wizard saves it.
+			const string key = "<COLUMN><NAME>ID</NAME><ORDER>ASC</ORDER><SEQ>1</SEQ></COLUMN>";
+			string saved = Wizard(new db2vwiz.cindx.gui.IBMVSDB2CreateIndexWizard(ConnectionXml())).GetXML()
+				.Replace("<COLUMNS />", "<COLUMNS>" + key + "</COLUMNS>");
+			var wizard = new db2vwiz.cindx.gui.IBMVSDB2CreateIndexWizard(ConnectionXml());
+			wizard.Launch(saved, false);
+
+			string xml = wizard.GetXML();
+
+			Assert.Contains("<COLUMNS>" + key + "</COLUMNS>", xml);
+		}
+
+		[Fact]
 		public void TheIndexNameTheUserClicksKeepsTheFocus()
 		{
 			var wizard = Wizard(new db2vwiz.cindx.gui.IBMVSDB2CreateIndexWizard(ConnectionXml()));
@@ -215,6 +231,20 @@ namespace IBM.Data.Tools.Tests
 
 			// Only the designer shows it: its click finds no wizard behind the page.
 			Assert.False(shown);
+		}
+
+		[Fact]
+		public void TheFunctionWizardTitlesItsSummary()
+		{
+			// With the project selection page: the page the summary follows.
+			var wizard = Wizard(new db2vwiz.udf.gui.IBMVSDB2CreateUDFWizard(ConnectionXml(), false));
+			wizard.Show();
+			Button next = Descendants(wizard).OfType<Button>().First(b => b.Text.Replace("&", "") == "Next >");
+			while (next.Enabled)
+				next.PerformClick();
+
+			Assert.Equal("Create User-Defined Function Wizard - Summary", wizard.Text);
+			wizard.Close();
 		}
 
 		[Fact]
