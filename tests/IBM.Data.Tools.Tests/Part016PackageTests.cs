@@ -1,8 +1,10 @@
 // Part 016: the debugger package as the shell sites it (J22) and its two menu commands: with no
 // project selected, the command that enables DB2 SQL debugging is hidden (J24); the task status
-// command opens the task status window, which tells that no task is running (J23); the debug
-// launches (unified and DB2 v8) hand Visual Studio's debugger a VsDebugTargetInfo laid out for the
-// process's pointers; a package closed takes no more debug output.
+// command opens the task status window, which tells that no task is running (J23), and its Cancel
+// cancels the running task and not the one queued behind it; the debug launches (unified and DB2 v8)
+// hand Visual Studio's debugger a VsDebugTargetInfo laid out for the process's pointers; a package
+// closed takes no more debug output; the debugger's virtual project walks its documents on after
+// one is added.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -146,6 +148,64 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(VSConstants.S_OK, ((IOleCommandTarget)Package).Exec(ref set, 354, 0, IntPtr.Zero, IntPtr.Zero));
 			DebuggerTaskStatusWindowPane pane = (DebuggerTaskStatusWindowPane)Package.FindToolWindow(typeof(DebuggerTaskStatusWindowPane), 0, false);
 			Assert.Equal("No task is running.", ((DebuggerTaskStatusWindowControl)pane.Window).TaskDescription);
+		}
+
+		/// <summary>
+		/// A task that runs until it is ended, and counts the cancels it is asked for.
+		/// </summary>
+		private class Waiting : IBM.Data.Tools.Debugger.Task
+		{
+			public int Cancels;
+
+			public Waiting() : base("Waiting") { }
+			public override bool canCancel() { return status == TaskStatus.Running; }
+			public override bool cancel() { Cancels++; m_status = TaskStatus.Cancelled; OnCancelled(this, EventArgs.Empty); return true; }
+			protected override void run() { }
+			public void End() { m_status = TaskStatus.Completed; OnCompleted(this, EventArgs.Empty); }
+		}
+
+		[Fact]
+		public void TaskStatusCancelCancelsTheRunningTaskAndNotTheNext()
+		{
+			Guid set = CommandSet;
+			Assert.Equal(VSConstants.S_OK, ((IOleCommandTarget)Package).Exec(ref set, 354, 0, IntPtr.Zero, IntPtr.Zero));
+			DebuggerTaskStatusWindowPane pane = (DebuggerTaskStatusWindowPane)Package.FindToolWindow(typeof(DebuggerTaskStatusWindowPane), 0, false);
+			Waiting running = new Waiting(), next = new Waiting();
+			pane.AddTask(running);
+			pane.AddTask(next);
+			try
+			{
+				// The user presses Cancel once: the running task ends and the next one starts.
+				typeof(DebuggerTaskStatusWindowControl).GetMethod("cancelButton_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+					.Invoke(pane.Window, new object[] { null, EventArgs.Empty });
+
+				Assert.Equal(new object[] { 1, TaskStatus.Cancelled, 0, TaskStatus.Running }, new object[] { running.Cancels, running.status, next.Cancels, next.status });
+			}
+			finally
+			{
+				next.End();
+			}
+		}
+
+		[Fact]
+		public void TheVirtualProjectWalksItsDocumentsOnAfterOneIsAdded()
+		{
+			object project = Activator.CreateInstance(typeof(DebuggerPackage).Assembly.GetType("IBM.Data.Tools.Debugger.DebugProject"), true);
+			Func<string, uint> add = moniker =>
+			{
+				int found;
+				uint item;
+				ErrorHandler.ThrowOnFailure(((IVsProject)project).IsDocumentInProject(moniker, out found, new VSDOCUMENTPRIORITY[1], out item));
+				return item;
+			};
+			uint first = add("db2sql:P1"), second = add("db2sql:P2");
+			object child;
+			ErrorHandler.ThrowOnFailure(((IVsHierarchy)project).GetProperty(VSConstants.VSITEMID_ROOT, (int)__VSHPROPID.VSHPROPID_FirstChild, out child));
+			// The debugger opens another routine while the shell walks the project's documents.
+			add("db2sql:P3");
+			ErrorHandler.ThrowOnFailure(((IVsHierarchy)project).GetProperty(first, (int)__VSHPROPID.VSHPROPID_NextSibling, out child));
+
+			Assert.Equal(second, child);
 		}
 
 		[Fact]

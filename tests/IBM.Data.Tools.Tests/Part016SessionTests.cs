@@ -7,7 +7,8 @@
 // PSMD router: the session the router opens on the server (SYSPROC.PSMD_*) is joined by the
 // runner's connection, as the v8 launch's runner does; stepped over, it stops on each pass of a
 // loop, once on an OPEN and on a FETCH each time it runs, its variables of the types the routine
-// declares.
+// declares. A routine a unified session's report adds reaches the engine with the type the session
+// manager gives it.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -42,11 +43,12 @@ namespace IBM.Data.Tools.Tests
 		{
 			public readonly List<string> Calls = new List<string>();
 			public string Rid, Connection;
+			public RoutineType Type;
 
 			private void Add(string call) { lock (Calls) Calls.Add(call); }
 			public void atSessionStart() { Add("start"); }
 			public void atSessionEnd() { Add(Calls.Contains("end") ? "end end" : "end"); }
-			public void addRoutine(string rid, string schema, string name, string specificSchema, string specificName, RoutineType type, string version) { Rid = rid; Add("routine " + schema + "." + name); }
+			public void addRoutine(string rid, string schema, string name, string specificSchema, string specificName, RoutineType type, string version) { Rid = rid; Type = type; Add("routine " + schema + "." + name); }
 			public void failure(string reasonCode, string schema, string name, string specificSchema, string specificName, RoutineType type, string language) { Add("failure " + reasonCode); }
 			public void clearCallStack(string connectionId, string threadId) { Connection = connectionId; }
 			public void addCallStackFrame(string connectionId, string threadId, int stackFrame, string rid, int line) { }
@@ -222,6 +224,16 @@ namespace IBM.Data.Tools.Tests
 				"CALL P016OUT(NULL)", engine, () => engine.WaitFor("end"));
 
 			Assert.Contains("line 5 n 5", engine.Calls);
+		}
+
+		[Fact]
+		public void AReportedRoutineReachesTheEngineWithItsType()
+		{
+			Engine engine = new Engine();
+			// As the session manager reports a procedure on the call stack.
+			new ReportHandler(engine).invoke("<PSMDReport><AddRoutine rid=\"16384\" name=\"P016\" schema=\"DB2INST1\" specificName=\"P016\" specificSchema=\"DB2INST1\" type=\"SP\" version=\"\"/></PSMDReport>", new byte[0], null);
+
+			Assert.Equal(RoutineType.SP, engine.Type);
 		}
 
 		/// <summary>
