@@ -1,4 +1,6 @@
-// Part 020: the data adapter wizard (J68) gives a DB2 data adapter the connection and the commands
+// Part 020: a table's data view shows its Save button in its row of buttons; a command's named
+// markers become a "?" marker each as the data adapter wizard finishes, though one name starts
+// another; the data adapter wizard (J68) gives a DB2 data adapter the connection and the commands
 // typed on its pages, and the typed DataSet is generated from the adapter (J69); the rule it rests
 // on: a statement the server rejects keeps the wizard on its page. A value typed into a grid widget
 // as the run dialog's parameter grid has it stays in its cell, its first letter the cell's, not the
@@ -26,6 +28,41 @@ namespace IBM.Data.Tools.Tests
 	{
 		private static readonly string ConnectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
 			?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+
+		[Fact]
+		public void ATablesDataViewShowsItsSaveButtonInItsRowOfButtons()
+		{
+			using (Form form = new Form())
+			{
+				VSDataView view = new VSDataView { Dock = DockStyle.Fill };
+				form.Controls.Add(view);
+				form.Show();
+				Application.DoEvents();
+				CommandButtonWidget buttons = view.CommandButtons;
+				Button save = buttons.UpdateButton;
+
+				Assert.True(save.Visible && save.Height > 0);
+				Assert.True(buttons.ClientRectangle.Contains(buttons.RectangleToClient(save.RectangleToScreen(save.ClientRectangle))));
+			}
+		}
+
+		/// <summary>
+		/// As the data adapter wizard's Finish leaves a command (J68): its parameters ":ID" and
+		/// ":IDX" named in its text.
+		/// </summary>
+		[Fact]
+		public void NamedMarkersOneOfWhichStartsTheOtherBecomeAQuestionMarkEach()
+		{
+			DB2Command command = new DB2Command("SELECT VERSIONNUMBER FROM SYSIBM.SYSVERSIONS WHERE VERSIONNUMBER = :ID OR VERSIONNUMBER = :IDX");
+			command.Parameters.Add("ID", DB2Type.Integer);
+			command.Parameters.Add("IDX", DB2Type.Integer);
+			CommandTextWIdget text = new CommandTextWIdget();
+			text.Init(command, null, null);
+
+			text.ReplaceTheColonParamsWithQMark();
+
+			Assert.Equal("SELECT VERSIONNUMBER FROM SYSIBM.SYSVERSIONS WHERE VERSIONNUMBER = ? OR VERSIONNUMBER = ?", command.CommandText);
+		}
 
 		/// <summary>As in the program, where the provider's package has set up its tracing.</summary>
 		public Part020Tests()
