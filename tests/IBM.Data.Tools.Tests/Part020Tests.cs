@@ -1,6 +1,7 @@
 // Part 020: a table's data view shows its Save button in its row of buttons; a command's named
 // markers become a "?" marker each as the data adapter wizard finishes, though one name starts
-// another; the data adapter wizard (J68) gives a DB2 data adapter the connection and the commands
+// another; a foreign key the table wizard loads and saves again keeps its names as saved; the
+// data adapter wizard (J68) gives a DB2 data adapter the connection and the commands
 // typed on its pages, and the typed DataSet is generated from the adapter (J69); the rule it rests
 // on: a statement the server rejects keeps the wizard on its page. A value typed into a grid widget
 // as the run dialog's parameter grid has it stays in its cell, its first letter the cell's, not the
@@ -62,6 +63,31 @@ namespace IBM.Data.Tools.Tests
 			text.ReplaceTheColonParamsWithQMark();
 
 			Assert.Equal("SELECT VERSIONNUMBER FROM SYSIBM.SYSVERSIONS WHERE VERSIONNUMBER = ? OR VERSIONNUMBER = ?", command.CommandText);
+		}
+
+		/// <summary>
+		/// As the table wizard's foreign keys page keeps a key in its model: read (FromXML) and
+		/// written back (ToXML), with a connection to read the referenced table from.
+		/// </summary>
+		[Fact]
+		public void AForeignKeyLoadedAndSavedAgainKeepsItsNamesAsSaved()
+		{
+			DB2Connection db = new DB2Connection(ConnectionString);
+			db.Open();
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db);
+			connection.AddConnection(new FilterInfo { PasswordHack = "db2inst1" });
+			IBM.Data.Tools.GUI.Designers.IBMVSWidgetManager page = new IBM.Data.Tools.GUI.Designers.IBMVSWidgetManager();
+			page.Initialize("KEYS_VIEW_ROOT", VSCache.Model.createMaster().GetConnectionInfoString(connection.DataConn.ConnectionName), null);
+			IBMVSDb2ForeignKeyWidget foreignKeys = new IBMVSDb2ForeignKeyWidget();
+			foreignKeys.BecomeAChildOfManager(page, null, null);
+			string key = "<FOREIGN_KEY><NAME>FK1</NAME><FOREIGN_KEY_SCHEMA_NAME>DB2INST1</FOREIGN_KEY_SCHEMA_NAME><FOREIGN_KEY_TABLE_NAME>T1</FOREIGN_KEY_TABLE_NAME>"
+				+ "<FKEY_MAPPING><EXTERNAL_TABLE_PRIMARY_KEY>Id</EXTERNAL_TABLE_PRIMARY_KEY><COLUMN>Ref</COLUMN></FKEY_MAPPING></FOREIGN_KEY>";
+			foreignKeys.GetXmlNodeRelative("LIST_OF_FOREIGN_KEYS").InnerXml = key;
+
+			foreignKeys.FromXML();
+			foreignKeys.ToXML();
+
+			Assert.Equal(key, foreignKeys.GetXmlNodeRelative("LIST_OF_FOREIGN_KEYS").InnerXml);
 		}
 
 		/// <summary>As in the program, where the provider's package has set up its tracing.</summary>
