@@ -1,7 +1,9 @@
 // Part 019: the object model the designers fill. A table designer's table, its columns and unique
 // keys marked by their action flags, handed to the DB2 LUW table provider, which writes the ALTER
 // script from the flags (a changed key is found among the old ones by its original name); a new
-// function's default body.
+// function's default body; a table's unique key on two columns as its designer reads it; a new
+// identity column's increment and cache; a procedure statement's markers, a host variable before
+// a parameter marker, each given its own parameter.
 using System;
 using System.Collections;
 using IBM.Data.DB2;
@@ -114,6 +116,59 @@ namespace IBM.Data.Tools.Tests
 			Assert.DoesNotContain("UK_B", ddl);
 			Assert.Contains("DROP UNIQUE UK_C\r\n ADD \r\n\tCONSTRAINT UK_C UNIQUE (D)", ddl);
 			Assert.Contains("CONSTRAINT UK_E UNIQUE (E)", ddl);
+		}
+
+		// A table with a unique key on two columns, read as its designer's Open Definition reads
+		// it: the key has both its columns, in the key's order.
+		[Fact]
+		public void AnOpenedTablesTwoColumnUniqueKeyHasBothColumns()
+		{
+			VSConnection vsConn = ToolsConnection();
+			DB2Connection conn = (DB2Connection)vsConn.DbConnectionInst;
+			new DB2Command("DROP TABLE IF EXISTS DB2INST1.P019U", conn).ExecuteNonQuery();
+			new DB2Command("CREATE TABLE DB2INST1.P019U (A INTEGER NOT NULL, B INTEGER NOT NULL, CONSTRAINT P019UK UNIQUE (B, A))", conn).ExecuteNonQuery();
+			Table t = new Table();
+			t.Parent = vsConn.DataConn;
+
+			t.SetTableXML(vsConn.TablesFolderProvider.GetXmlDbObjectDetailsDeep("DB2INST1", "P019U"), Core.DesignerOpenMode.Open);
+
+			Assert.Equal(1, t.UniqueKeyList.Count);
+			UniqueKey key = (UniqueKey)t.UniqueKeyList[1];
+			Assert.Equal(2, key.ListOfColumns.Count);
+			Assert.Equal("\"B\"", ((TableColumn)key.ListOfColumns.GetByIndex(0)).Name);
+			Assert.Equal("\"A\"", ((TableColumn)key.ListOfColumns.GetByIndex(1)).Name);
+		}
+
+		// A new column made an identity column, its increment and cache left as they come: it
+		// counts up by 1 and caches 20 values.
+		[Fact]
+		public void ANewIdentityColumnCountsUpByOneAndCachesTwenty()
+		{
+			VSConnection vsConn = ToolsConnection();
+			TableColumn id = Column(vsConn, "ID", "INTEGER", 4, ServerCore.ACTION_FLAG.CREATE);
+			id.AllowNulls = false;
+			id.IsIdentity = true;
+
+			string ddl = new TableLUW(vsConn).GetAlterDDL(Table("P019I", Column(vsConn, "A", "INTEGER", 4, ServerCore.ACTION_FLAG.NONE)),
+				Table("P019I", Column(vsConn, "A", "INTEGER", 4, ServerCore.ACTION_FLAG.NONE), id));
+
+			Assert.Contains("ADD COLUMN ID INTEGER NOT NULL GENERATED ALWAYS AS IDENTITY (START WITH 0, INCREMENT BY 1, CACHE 20)", ddl);
+		}
+
+		// A procedure's statement with a host variable before a parameter marker, as the procedure
+		// wizard generates its code: each marker takes its own parameter, in order.
+		[Fact]
+		public void AProceduresStatementsMarkerAfterAHostVariableTakesTheNextParameter()
+		{
+			IBMSPSQLStmntObject statement = new IBMSPSQLStmntObject();
+			statement.SQLStatement = "SELECT * FROM STAFF WHERE DEPT = :DEPT AND JOB = ?";
+			SortedList parameters = new SortedList();
+			parameters.Add(0, new IBMSPParamObject("DEPT"));
+			parameters.Add(1, new IBMSPParamObject("JOB_P2"));
+
+			statement.ReplaceTheQuestionMarks(parameters, "P019");
+
+			Assert.Equal("SELECT * FROM STAFF WHERE DEPT = DEPT AND JOB =  JOB_P2", statement.SQLStmntBody);
 		}
 	}
 }
