@@ -1,4 +1,6 @@
-// Part 019: the object model the designers fill. A table designer's table, its columns and unique
+// Part 019: the object model the designers fill. A function written on one line, opened, with
+// its privileges; a procedure's OUT parameter and z/OS options read back from the XML they are
+// saved as; named parameter markers at a line's end. A table designer's table, its columns and unique
 // keys marked by their action flags, handed to the DB2 LUW table provider, which writes the ALTER
 // script from the flags (a changed key is found among the old ones by its original name); a new
 // function's default body; a table's unique key on two columns as its designer reads it; a new
@@ -6,11 +8,15 @@
 // a parameter marker, each given its own parameter.
 using System;
 using System.Collections;
+using System.IO;
+using System.Xml;
 using IBM.Data.DB2;
 using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.GUI.Designers.SP;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2.LUW;
 using IBM.Data.Tools.Provider.Package.Common;
+using IBM.Data.Tools.Utilities.Common;
 using Xunit;
 
 namespace IBM.Data.Tools.Tests
@@ -19,6 +25,63 @@ namespace IBM.Data.Tools.Tests
 	{
 		private static readonly string ConnectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
 			?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+
+		// A function written on one line (no line break after its RETURNS), opened in its
+		// designer: its privileges are read with it.
+		[Fact]
+		public void AFunctionWrittenOnOneLineOpensWithItsPrivileges()
+		{
+			VSConnection vsConn = ToolsConnection();
+			DB2Connection conn = (DB2Connection)vsConn.DbConnectionInst;
+			// A name of its own each run: the provider keeps what it read in its cache.
+			string name = "F019" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+			new DB2Command("CREATE FUNCTION DB2INST1." + name + " (P INTEGER) RETURNS INTEGER SPECIFIC " + name + " RETURN P * 2", conn).ExecuteNonQuery();
+			new DB2Command("GRANT EXECUTE ON SPECIFIC FUNCTION DB2INST1." + name + " TO PUBLIC", conn).ExecuteNonQuery();
+			vsConn.AddConnection(new FilterInfo());
+			Function f = new Function();
+			f.Parent = vsConn.DataConn;
+
+			f.SetXML(vsConn.FuncFolderProvider.GetXmlDbObjectDetailsDeep("DB2INST1", name));
+			new DB2Command("DROP SPECIFIC FUNCTION DB2INST1." + name, conn).ExecuteNonQuery();
+
+			Assert.Equal("PUBLIC", ((Privilege)Assert.Single(f.ListOfPrivileges)).AuthName);
+		}
+
+		// The procedure designer's XML read back: an OUT VARCHAR(20) parameter stays so, and the
+		// z/OS options keep their ASU time limit.
+		[Fact]
+		public void AProceduresParameterAndZOSOptionsReadBackAsSaved()
+		{
+			IBMSPParamObject param = new IBMSPParamObject("B");
+			param.paramMode = CNLS.loadString("PARAM_TYPE_OUT");
+			param.paramLength = 20;
+			StringWriter text = new StringWriter();
+			param.ToXML(new XmlTextWriter(text));
+			XmlDocument saved = new XmlDocument();
+			saved.LoadXml(text.ToString());
+			OS390Settings options = new OS390Settings();
+			options.AsuTimeLimit = 500;
+			OS390Settings readOptions = new OS390Settings();
+
+			IBMSPParamObject read = new VSSPManager().CreateAParameter(saved.DocumentElement);
+			readOptions.SetXML(options.ToXML(false));
+
+			Assert.Equal("OUT \"B\" VARCHAR ( 20 )", read.GetDB2ParamDecl(true, false, true).Trim());
+			Assert.Equal(500, readOptions.AsuTimeLimit);
+		}
+
+		// A named marker at the end of a line (or before a tab) ends there: it becomes a marker and
+		// the next line's words stay.
+		[Fact]
+		public void ANamedMarkerEndingALineIsReplacedAndTheNextLineKept()
+		{
+			SortedList names;
+
+			string sql = LandaNexQLAnalyzer.NormalizeSQLBforeParamProcessing("SELECT * FROM T WHERE A = :a\r\nAND B = :b\tORDER BY A", out names);
+
+			Assert.Equal("SELECT * FROM T WHERE A =  ? \r\nAND B =  ? \tORDER BY A", sql);
+			Assert.Equal(new object[] { "a", "b" }, new ArrayList(names.Values).ToArray());
+		}
 
 		static Part019Tests()
 		{
