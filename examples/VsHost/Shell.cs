@@ -162,9 +162,14 @@ namespace VsHost
                 }),
                 // Its debugger is in design mode (no debug session runs).
                 ("get_Debugger", a => StandIn.Of<EnvDTE.Debugger>(("get_CurrentMode", b => EnvDTE.dbgDebugMode.dbgDesignMode))),
-                // An automation object is asked of the packages loaded, as the shell does of the package registered for it;
-                // its own Help2 shows the topic of an F1 keyword (here: tells it).
-                ("GetObject", a => { object o = null; if ((string)a[0] == "Help2") return StandIn.Of<Microsoft.VisualStudio.VSHelp80.Help2>(("DisplayTopicFromF1Keyword", b => { Console.WriteLine("help: topic {0}", b[0]); return null; })); return this.packages.Values.Any(p => ErrorHandler.Succeeded(p.GetAutomationObject((string)a[0], out o))) ? o : null; }),
+                // An automation object is asked of the packages loaded, as the shell does of the package registered for it.
+                ("GetObject", a =>
+                {
+                    // Its own Help2 shows the topic of an F1 keyword (here: tells it).
+                    if ((string)a[0] == "Help2") return StandIn.Of<Microsoft.VisualStudio.VSHelp80.Help2>(("DisplayTopicFromF1Keyword", b => { Console.WriteLine("help: topic {0}", b[0]); return null; }));
+                    object o = null;
+                    return this.packages.Values.Any(p => ErrorHandler.Succeeded(p.GetAutomationObject((string)a[0], out o))) ? o : null;
+                }),
                 ("QueryService", a => { Guid sid = (Guid)a[0], iid = (Guid)a[1]; IntPtr p; int hr = QueryService(ref sid, ref iid, out p); a[2] = p; return hr; })), typeof(EnvDTE.DTE));
             // A class is made as COM makes one registered by the add-in's assemblies, or Visual Studio's
             // text editor (Editor.cs); any other is not registered (as the native debug engine's classes are not here).

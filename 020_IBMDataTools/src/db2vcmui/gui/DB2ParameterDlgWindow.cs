@@ -386,8 +386,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		}//eo m_DB2ParameterWidget_CommandTextReplaceParamEvent
 
 		/// <summary>
-		/// EventHandler for the help button, launch the main help in idehelp: the topic that F1
-		/// shows for this dialog
+		/// EventHandler for the help button, launch the help in idehelp: the topic F1 shows for this dialog
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
