@@ -207,8 +207,11 @@ namespace IBM.Data.Tools.Tests
 			var wizard = Wizard(new db2vwiz.sp.gui.IBMVSDB2CreateSPWizard(ConnectionXml(), null, null, true));
 
 			string code = wizard.GetCode();
+			// PROCEDURE and the count of the procedures the process has named so far (other tests' among them).
+			string name = Find<Control>(wizard, "NameTextField").Text;
 
-			Assert.Contains("CREATE PROCEDURE PROCEDURE1()\r\n\tSPECIFIC PROCEDURE1\r\n\tDYNAMIC RESULT SETS 1", code);
+			Assert.StartsWith("PROCEDURE", name);
+			Assert.Contains("CREATE PROCEDURE " + name + "()\r\n\tSPECIFIC " + name + "\r\n\tDYNAMIC RESULT SETS 1", code);
 			// A DB2 for Linux, Unix and Windows connection: that platform's default statements.
 			Assert.Contains("DECLARE DB2_SP_SQL1 CURSOR WITH RETURN FOR \r\n\tSelect ROUTINENAME, ROUTINESCHEMA from SYSIBM.SYSROUTINES;", code);
 			Assert.Contains("OPEN DB2_SP_SQL1;", code);
