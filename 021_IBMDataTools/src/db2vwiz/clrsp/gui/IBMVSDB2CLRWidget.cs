@@ -151,6 +151,11 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.gui
 		private SortedList m_listOfMethods;
 
 		/// <summary>
+		/// Fonts created for the procedure tree and its nodes, released when the tree is rebuilt.
+		/// </summary>
+		private ArrayList m_treeFonts = new ArrayList();
+
+		/// <summary>
 		/// This member is used to specify the extention to use to create/save the script.
 		/// If this extention is not suppilied, then CLR default script file will be used or 
 		/// the user must specify the file extension to use.
@@ -1808,9 +1813,8 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.gui
 					}
 				}
 			}
-			// If nothing matches, this returns the last CLR project examined, or null when there
-			// is none. Callers treat null as "project not found".
-			return project;
+			// If nothing matches, this returns null. Callers treat null as "project not found".
+			return null;
 		}
 
 		/// <summary>
@@ -2036,6 +2040,10 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.gui
 			// The tree font is bold italic. Each node gets a regular font unless its constructor
 			// already set one, so text that looks different stands out.
 			this.SPIDTree.Font = boldItalicFont;
+			foreach (Font oldFont in m_treeFonts)
+				oldFont.Dispose();
+			m_treeFonts.Clear();
+			m_treeFonts.Add(boldItalicFont);
 
 			SPIDTree.ImageList = ImgList;
 			
@@ -2050,7 +2058,10 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.gui
 				
 				CLRMethodTreeNode methodTreeNode = new CLRMethodTreeNode(methodHandle,methodAnalyzer.Name,clrspIdentificationControl1,clrdbTypeWidget1);
 				if (methodTreeNode.NodeFont == null)
+				{
 					methodTreeNode.NodeFont = new Font(SPIDTree.Font,FontStyle.Regular);
+					m_treeFonts.Add(methodTreeNode.NodeFont);
+				}
 				methodTreeNode.ImagePanel = this.ImagePanel;
 				int parentIndex = SPIDTree.Nodes.Add(methodTreeNode);
 
@@ -2062,8 +2073,10 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.gui
 					CLRParameterTreeNode paramTreeNode = new CLRParameterTreeNode(paramObject,paramObject.VSParameter.Name,clrdbTypeWidget1,clrspIdentificationControl1);
 					paramTreeNode.ImagePanel = this.ImagePanel;
 					if (paramTreeNode.NodeFont == null)
-
+					{
 						paramTreeNode.NodeFont = new Font(SPIDTree.Font,FontStyle.Regular);
+						m_treeFonts.Add(paramTreeNode.NodeFont);
+					}
 					SPIDTree.Nodes[parentIndex].Nodes.Add(paramTreeNode);
 					
 					//Since, this node has contains child nodes and it has already been 
