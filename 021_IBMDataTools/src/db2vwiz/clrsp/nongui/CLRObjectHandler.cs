@@ -323,12 +323,12 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.nongui
 					Children.Add(module.ID, module);
 				}
 			}
-			// Unlike module and class nodes, the project node is marked IsCLR only when no module
+			// As with module and class nodes, the project node is marked IsCLR only when some module
 			// qualified.
 			if (Children.Count == 0)
-				IsCLR = true;
-			else 
 				IsCLR = false;
+			else 
+				IsCLR = true;
 
 			return Children;
 		}
