@@ -410,8 +410,6 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.nongui
 
             if (CurrentProject == null)
             {
-                writer.WriteEndElement();
-
                 String xmlDesc = sb.ToString();
                 writer.Close();
                 return xmlDesc;
