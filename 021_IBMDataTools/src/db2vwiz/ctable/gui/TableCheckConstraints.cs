@@ -497,6 +497,7 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
     public System.Collections.SortedList ListOfConstraints { get { return m_checkConstraints; } }
     public SortedList m_checkConstraints;
     private SortedList m_saveListOfConstraints;
+    private SortedList m_saveValuesOfConstraints;
     private CheckConstraints m_currentConstraint;
     public bool m_somethingHasGoneWrong;
     private DB2SQLParserAnalyzer m_analyzer;
@@ -514,6 +515,10 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
       while (it.MoveNext())
       {
         CheckConstraints check = (CheckConstraints)m_saveListOfConstraints[it.Current];
+        string[] values = (string[])m_saveValuesOfConstraints[it.Current];
+        check.ConstraintName = values[0];
+        check.CheckCondition = values[1];
+        check.ConstraintComment = values[2];
         m_currentConstraint = check;
         addToTheCkListBox();
       }
@@ -570,6 +575,7 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
       // Hide rather than Close keeps the form and its list alive for the caller to read
       // ListOfConstraints after ShowDialog returns.
       DialogResult = DialogResult.OK;
+      m_saveListOfConstraints = null;
       this.Hide();
     }
 
@@ -580,6 +586,7 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
     {
       DialogResult = DialogResult.Cancel;
       restoreTheChecks();
+      m_saveListOfConstraints = null;
     }
 
     private void enableTheWidgets(bool enable)
@@ -620,6 +627,7 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
       addCheckConsConstraintNameTextBox.Text = m_currentConstraint.ConstraintName;
       checkConditionTextBox.Text = m_currentConstraint.CheckCondition;
       addCheckConsCommentCommentTextBox.Text = m_currentConstraint.ConstraintComment;
+      enableTheWidgets(true);
     }
 
     private void ibmvsNetListBox1_Load(object sender, System.EventArgs e)
@@ -790,15 +798,21 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
         m_somethingHasGoneWrong = false;
         return;
       }
-      // Snapshot taken on each activation so Cancel can rebuild the list. Keyed by Position, so
+      if (m_saveListOfConstraints != null)
+      {
+        return;
+      }
+      // Snapshot taken on the first activation of each showing so Cancel can rebuild the list. Keyed by Position, so
       // two constraints sharing a Position would make SortedList.Add throw; positions must stay
       // unique across moves and removals.
       m_saveListOfConstraints = new SortedList();
+      m_saveValuesOfConstraints = new SortedList();
       IEnumerator it = ListOfConstraints.Keys.GetEnumerator();
       while (it.MoveNext())
       {
         CheckConstraints check = (CheckConstraints)ListOfConstraints[it.Current];
         m_saveListOfConstraints.Add(check.Position, check);
+        m_saveValuesOfConstraints.Add(check.Position, new string[] {check.ConstraintName, check.CheckCondition, check.ConstraintComment});
       }
     }
     public bool DlgResult
