@@ -145,6 +145,10 @@ namespace IBM.Data.Tools.db2vwiz.cutomdialogues
 			m_metaDataparser = new IBM.Data.Tools.GUI.Designers.SP.VSSPMetaDataParser(connXML, conn);
 			m_modelConn = m_metaDataparser.ModelConnInstance;
 			m_connXML = connXML;
+			if(m_modelConn != null)
+			{
+				SaveForLaterResetting();
+			}
 		}
 
 		private void putUpAllTheLabels()
