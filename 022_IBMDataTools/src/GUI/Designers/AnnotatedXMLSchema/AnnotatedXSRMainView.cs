@@ -237,6 +237,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
             frmRA.ShowDialog();
             mappingXSD1.SavedXSRName = frmRA.XSRName;
             mappingXSD1.CurrentXSRSchema = frmRA.XSRSchemaName;
+            frmRA.Dispose();
             mappingXSD1.XSRSaved = true;
             if (ParentDesigner.GetTheDTEObject() != null)
             {
