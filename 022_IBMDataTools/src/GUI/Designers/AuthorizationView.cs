@@ -108,7 +108,7 @@ namespace IBM.Data.Tools.GUI.Designers
             }
             // A procedure or function that belongs to a module gets a read-only privileges
             // section.
-            if (dc.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.X_ROUTINE_MODULE_NAME))
+            if (dc != null && dc.VsConnInst != null && dc.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.X_ROUTINE_MODULE_NAME))
             {
                 StoredProcedure sp = ParentDesigner.InputObject as StoredProcedure;
                 if (sp != null && sp.ModuleName != null && sp.ModuleName.Trim().Length > 0)
@@ -813,7 +813,13 @@ namespace IBM.Data.Tools.GUI.Designers
                     }
 
                 }
-                privileges = sobj.GetPrivileges();
+                // Only privileges with allowed values get a grid row, so only those are kept,
+                // keeping table row i in step with privileges[i].
+                ArrayList allPrivileges = sobj.GetPrivileges();
+                privileges = allPrivileges == null ? null : new ArrayList();
+                for (int i = 0; allPrivileges != null && i < allPrivileges.Count; i++)
+                    if ((allPrivileges[i] as VSDBPrivilege).PrivilegeValues != null && (allPrivileges[i] as VSDBPrivilege).PrivilegeValues.Count != 0)
+                        privileges.Add(allPrivileges[i]);
                 IdentifierDT = DefineIdentifierGridcolumns();
                 // The copy keeps the definition table apart from the table that receives rows.
                 // Every new identifier row later copies PrivilegesDT again.
