@@ -91,6 +91,9 @@ namespace IBM.Data.Tools.GUI.Designers.CmdConsoleDesign
             // Starts at 1 and adds one per '\n', giving the 1-based number of the last line. For
             // example, "=>a\n=>b" gives 2.
             int oldCaretPos=1;
+            // The column on that line where the next output goes: 0, or the end of the prompt the
+            // previous table's output ended with.
+            int outputColumn=0;
             try {
                 Cursor.Current = Cursors.WaitCursor;
                 BravoZa.DataConn dataConn = getDataConnectionFromHierarchy();
@@ -226,10 +229,14 @@ namespace IBM.Data.Tools.GUI.Designers.CmdConsoleDesign
                                             queryResult=queryResult + CNLS.loadString("MSG_COMMAND_SELECT",new string[1]{resultDataSetArray[count].Tables[i].Rows.Count.ToString()})+"\n=>";
                                         }
 
-                                        // The output is inserted once per table, at the line
-                                        // opened earlier.
+                                        // The output is inserted once per table: the first at
+                                        // the line opened earlier, each next one after the
+                                        // prompt the one before ended with.
                                         UnsafeNativeMethods.CmdConsoleSetDefaultColor(1);
-                                        cmdconsole.codeView.InsertText(queryResult,oldCaretPos,0);
+                                        cmdconsole.codeView.InsertText(queryResult,oldCaretPos,outputColumn);
+                                        oldCaretPos+=queryResult.Split('\n').Length-1;
+                                        outputColumn=queryResult.Length-queryResult.LastIndexOf('\n')-1;
+                                        queryResult="";
                                         SendKeys.Send("^{END}");
                                         UnsafeNativeMethods.CmdConsoleSetDefaultColor(0);
                                     }
@@ -248,7 +255,7 @@ namespace IBM.Data.Tools.GUI.Designers.CmdConsoleDesign
                 // came before the newline count, oldCaretPos is still 1.
                 queryResult=queryResult +CNLS.loadString("CmdConsoleDesignerExecError")+"\n=>";
                 UnsafeNativeMethods.CmdConsoleSetDefaultColor(1);
-                ((CmdConsole)ListOfDesignerViews[0]).codeView.InsertText(queryResult,oldCaretPos,0);
+                ((CmdConsole)ListOfDesignerViews[0]).codeView.InsertText(queryResult,oldCaretPos,outputColumn);
                 UnsafeNativeMethods.CmdConsoleSetDefaultColor(0);
                     SendKeys.Send("^{END}");
             }
