@@ -355,9 +355,8 @@ namespace IBM.Data.Tools.GUI.Designers
         /// <returns>an Image Object</returns>
         public static Image GetFunctionViewImage()
         {
-            // This returns index 17, the same slot as GetStoredProcedureViewImage; index 23
-            // ("func_view.gif") is not read by any getter here.
-            return m_designerGraphicSingleton.graphicsImageList.Images[17];
+            // This returns index 23 ("func_view.gif").
+            return m_designerGraphicSingleton.graphicsImageList.Images[23];
         }
 
         /// <summary>
@@ -366,9 +365,8 @@ namespace IBM.Data.Tools.GUI.Designers
         /// <returns>an Image Object</returns>
         public static Image GetWebSvceInfoViewImage()
         {
-            // This returns index 22, the same slot as GetWebServiceFunctionViewImage; index 24
-            // ("websrvc_infoview.gif") is not read by any getter here.
-            return m_designerGraphicSingleton.graphicsImageList.Images[22];
+            // This returns index 24 ("websrvc_infoview.gif").
+            return m_designerGraphicSingleton.graphicsImageList.Images[24];
         }
 
         #endregion 
