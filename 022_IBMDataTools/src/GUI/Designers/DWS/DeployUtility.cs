@@ -28,19 +28,21 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
 
 		/// <summary>
 		/// Waits at most delay milliseconds, then returns whether or not the process has exited; it
-		/// is never killed or disposed here.
+		/// is never killed here, and the Process object is disposed on return.
 		/// </summary>
 		public static void RunProcess(string FileName, string command, int delay)
 		{
-			System.Diagnostics.Process p = new System.Diagnostics.Process();
-			System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
-			startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
-			startInfo.UseShellExecute = true;
-			startInfo.FileName = FileName;
-			startInfo.Arguments = command;
-			p.StartInfo=startInfo;
-			p.Start();
-			p.WaitForExit(delay);
+			using (System.Diagnostics.Process p = new System.Diagnostics.Process())
+			{
+				System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
+				startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
+				startInfo.UseShellExecute = true;
+				startInfo.FileName = FileName;
+				startInfo.Arguments = command;
+				p.StartInfo=startInfo;
+				p.Start();
+				p.WaitForExit(delay);
+			}
 		}
 
 		/// <summary>
@@ -95,9 +97,9 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
 			//deploy webservice
 			cmd=ds.Tables[0].Rows[0].ItemArray[2].ToString();
 			cmd=cmd+"\\bin\\deploy.bat";
-			// Credentials go on the command line as plain arguments; the path in warfile is not
-			// quoted, so a space in it splits the argument.
-			parms=" --user "+ds.Tables[2].Rows[0].ItemArray[0].ToString()+ " --password "+ds.Tables[2].Rows[0].ItemArray[1].ToString()+" deploy "+warfile;
+			// Credentials go on the command line as plain arguments; the path in warfile is
+			// quoted so that a space in it stays within one argument.
+			parms=" --user "+ds.Tables[2].Rows[0].ItemArray[0].ToString()+ " --password "+ds.Tables[2].Rows[0].ItemArray[1].ToString()+" deploy \""+warfile+"\"";
 			RunProcess(cmd,parms, 40000);
 
 		}
