@@ -7,6 +7,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
     using System.Data;
     using System.Drawing;
     using System.Text;
+    using System.Text.RegularExpressions;
     using System.Windows.Forms;
     using System.Diagnostics;
 	using System.Net.Sockets;
@@ -413,7 +414,8 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
         /// Full deployment: fills in the template project, writes the WSDL and config files, builds
         /// the .war, copies or deploys it to the chosen server and checks that the WSDL can be read
         /// back. Returns true on success and also when the user cancels the Tomcat prompt. Returns
-        /// false only when the operations cannot be read from the deployed WSDL.
+        /// false when no server settings are available or the operations cannot be read from the
+        /// deployed WSDL.
         /// </summary>
         public bool Deploy()
         {
@@ -460,6 +462,11 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
 
             // Generate the artifacts
             generateWSDL(targetDir);
+            if (ds == null)
+            {
+                IBMVSDesigner.WriteOutput(CNLS.loadString("USER_ERROR_WEBSERVICE_MISSING_DEPLOYSERVER_FORWSDL"));
+                return false;
+            }
             IBMVSDesigner.WriteOutput(IBM.Data.Tools.Utilities.Common.CNLS.loadString("WEBSERVICE_CREATE_SUCCESS") + " " + svcName);
             
             System.Windows.Forms.Application.DoEvents(); // let windows send wm_paint msg 
@@ -692,6 +699,8 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
             XmlDocument xdoc = null;
             generateArtifacts(out xdoc);
             bool returnCode = generateTrailer(xdoc);
+            if (!returnCode)
+                return;
 
             xdoc.Save(path + "\\generatorConfig.xml");
 
@@ -1000,7 +1009,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
         /// <summary>
         /// Loads the generator template and appends one operation per grid row, cloned from the
         /// template's first call or query node. Column 0 is the operation name and column 1 is the
-        /// SQL. A row whose SQL contains none of select, delete, update, insert or values anywhere
+        /// SQL. A row whose SQL contains none of select, delete, update, insert or values as a word
         /// is treated as a procedure name. xdoc2 is set before any work is done, so the caller gets
         /// the document even if a later step throws.
         /// </summary>
@@ -1039,11 +1048,11 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
                 string operName = dt.Rows[i][0].ToString();
                 string operSQL = dt.Rows[i][1].ToString();
                 //generate a call operation
-                if ((operSQL.Trim().ToLowerInvariant().IndexOf("select") < 0) &&
-                    (operSQL.Trim().ToLowerInvariant().IndexOf("delete") < 0) &&
-                    (operSQL.Trim().ToLowerInvariant().IndexOf("update") < 0) &&
-                    (operSQL.Trim().ToLowerInvariant().IndexOf("insert") < 0) &&
-                    (operSQL.Trim().ToLowerInvariant().IndexOf("values") < 0)
+                if ((!Regex.IsMatch(operSQL.Trim().ToLowerInvariant(), @"\bselect\b")) &&
+                    (!Regex.IsMatch(operSQL.Trim().ToLowerInvariant(), @"\bdelete\b")) &&
+                    (!Regex.IsMatch(operSQL.Trim().ToLowerInvariant(), @"\bupdate\b")) &&
+                    (!Regex.IsMatch(operSQL.Trim().ToLowerInvariant(), @"\binsert\b")) &&
+                    (!Regex.IsMatch(operSQL.Trim().ToLowerInvariant(), @"\bvalues\b"))
                     )
                 {
                     ArrayList p = Utilities.ParseUserIdentifiers(operSQL);
@@ -1073,10 +1082,10 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
                     {
                         if (param.Direction != ParameterDirection.ReturnValue)
                         {
-                            // Each name is prepended, so the list comes out in reverse order.
-                            // Example: parameters A and B give ":B,:A," and, after the trailing
-                            // comma is trimmed, "CALL P (:B,:A)".
-                            sparmlist = ":" + param.ParameterName + "," + sparmlist;
+                            // Each name is appended, so the list keeps the procedure's order.
+                            // Example: parameters A and B give ":A,:B," and, after the trailing
+                            // comma is trimmed, "CALL P (:A,:B)".
+                            sparmlist = sparmlist + ":" + param.ParameterName + ",";
                         }
                     }
                     if (sparmlist.Length > 0)
@@ -1155,8 +1164,8 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
                     DataTable dTable = new DataTable();
                     DataTable schemaTable = null;
                     
-                        // Any failure in a query row, such as bad SQL, silently drops that
-                        // operation from the generated service.
+                        // Any failure in a query row, such as bad SQL, drops that operation
+                        // from the generated service and writes the error to the output window.
                         try
                         {
                             DB2CommandBuilder.DeriveParameters(cmd);
@@ -1168,10 +1177,10 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
                             newnode.SelectSingleNode("dsc:statement", nsMgr).FirstChild.Value = operSQL.Trim();
                             XmlNode parmlist = newnode.SelectSingleNode("dsc:parameterList", nsMgr);
                             int cnt = 1;
+                            XmlNode oldnode = parmlist.SelectSingleNode("dsc:parameter", nsMgr);
                             foreach (DB2Parameter param in cmd.Parameters)
                             {
                                 param.Value = System.DBNull.Value;
-                                XmlNode oldnode = parmlist.SelectSingleNode("dsc:parameter", nsMgr);
                                 XmlNode newnode2 = oldnode.CloneNode(true);
                                 newnode2.Attributes["isNullable"].Value = param.IsNullable.ToString().ToLowerInvariant();
                                 newnode2.Attributes["mode"].Value = "in";
@@ -1180,9 +1189,10 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
                                 
                                 cnt = cnt + 1;
                                 parmlist.AppendChild(newnode2);
-                                // The template parameter is removed after each clone, so later
-                                // passes find the clone just added and use it as the prototype.
-                                parmlist.RemoveChild(oldnode);
+                                // The template parameter is removed after the first clone; every
+                                // later pass clones the same template.
+                                if (oldnode.ParentNode == parmlist)
+                                    parmlist.RemoveChild(oldnode);
                                 
                             
                             }
@@ -1217,7 +1227,10 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
                             siblingNode.AppendChild(newnode);
 
                         }
-                        catch { }
+                        catch (Exception ex)
+                        {
+                            IBMVSDesigner.WriteOutput(operName + ": " + ex.Message);
+                        }
                     
                 }
             }
@@ -1782,6 +1795,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
             try
             {
                 VSDataReader drVS = cmdVS19.ExecuteReader();
+                drVS.DbDataReaderInst.Close();
             }
             catch
             {
@@ -1789,6 +1803,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
                 string queryTable = "Create Table SYSWS.DTWSPRJ95(id  varchar(100) not null primary Key, svcName Varchar(250) not null, isDeployed character(1),svcInfo Blob,warfile blob)";
                 VSCommand cmd1 = dc.VsConnInst.CreateCommand(queryTable, System.Data.CommandType.Text);
                 VSDataReader drVS9 = cmd1.ExecuteReader();
+                drVS9.DbDataReaderInst.Close();
             }
             System.Data.DataSet ds = new DataSet();
             System.Data.DataTable dtOper = new DataTable("SERVERS");
@@ -1836,14 +1851,17 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
         {
             string sqlStmt = "Select id from SYSWS.DTWSPRJ95 where SVCNAME = '" + escapeSqlLiteral(this.webSvceNameWidget1.txtWebSvceName.Text) + "'";
             VSCommand cmdVS19 = dc.VsConnInst.CreateCommand(sqlStmt, System.Data.CommandType.Text);
+            VSDataReader drVS = null;
             try
             {
-                VSDataReader drVS = cmdVS19.ExecuteReader();
+                drVS = cmdVS19.ExecuteReader();
                 drVS.DbDataReaderInst.Read();
                 drVS.DbDataReaderInst.GetString(0);
             }
             catch
             { }
+            if (drVS != null)
+                drVS.DbDataReaderInst.Close();
 
             System.Data.DataSet ds = new DataSet();
             System.Data.DataTable dtOper = new DataTable("SERVERS");
@@ -1902,7 +1920,9 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
             { }
             if (drVS != null)
             {
-                if (drVS.DbDataReaderInst.HasRows)
+                bool hasRows = drVS.DbDataReaderInst.HasRows;
+                drVS.DbDataReaderInst.Close();
+                if (hasRows)
                 {
                     return true;
                 }
