@@ -73,11 +73,10 @@ namespace IBM.Data.Tools.GUI.Designers.DataView
 		{
 			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DATAVIEWER).TraceInfo);
 			VsaiDB2Trace.FncEntry(100);
-			// The first view is cast twice: "as" yields null when the type does not match, which
-			// the check below turns into an exception, while the direct cast on the next line
-			// would already throw InvalidCastException first.
+			// The first view is the data view, or the resultset definition view (no mainView) when
+			// the designer was opened with the resultset definition marker.
 			this.DefaultView = ListOfDesignerViews[0] as IBMVSDesignerView;
-			DataViewMainView mainView = (DataViewMainView)ListOfDesignerViews[0];
+			DataViewMainView mainView = ListOfDesignerViews[0] as DataViewMainView;
 			if (this.DefaultView == null)
 			{
 				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATAVIEWER).TraceError, "PostInitialize");
@@ -91,7 +90,8 @@ namespace IBM.Data.Tools.GUI.Designers.DataView
 			// Subscribing here makes sure every save finishes the pending grid edit and commits it
 			// before the save runs.
 			this.OnBeforeSaveHandler += new BeforeSaveDesignerEventHandler(DataViewDesigner_OnBeforeSaveHandler);
-			mainView.scrollUp();
+			if (mainView != null)
+				mainView.scrollUp();
 
 			//Disable the built-in toolbar items
 			IBMVSDesignerToolBarImp.DisableAllBuiltInToolBarItems();
@@ -128,7 +128,7 @@ namespace IBM.Data.Tools.GUI.Designers.DataView
 				return isDesDirty;
 			}
 
-			mapControl = (DataViewMainView)ListOfDesignerViews[0];
+			mapControl = ListOfDesignerViews[0] as DataViewMainView;
 
 			if (mapControl != null)
 			{
@@ -223,7 +223,7 @@ namespace IBM.Data.Tools.GUI.Designers.DataView
 		private void DataViewDesigner_OnBeforeSaveHandler(object sender, IBMVSDesignerCloseEventArgs args)
 		{
 			DataViewMainView mapControl = null;
-			mapControl = (DataViewMainView)ListOfDesignerViews[0];
+			mapControl = ListOfDesignerViews[0] as DataViewMainView;
 
 			// When the XML view is the active one, its editor text is copied back into the column
 			// first, so the commit below includes those edits.
@@ -309,11 +309,20 @@ namespace IBM.Data.Tools.GUI.Designers.DataView
 			}
 
 			object userData = UserData;
+			object[] userParms = userData as object[];
 
 			// The base class expects entries in pairs: an assembly path followed by the full type
 			// name of the view to load from it.
-			retArr.Add(path);
-			retArr.Add("IBM.Data.Tools.GUI.Designers.DataView.DataViewMainView");
+			if (userParms != null && userParms.Length > 0 && "RESULTSETDEF".Equals(userParms[0]))
+			{
+				retArr.Add(path);
+				retArr.Add("IBM.Data.Tools.GUI.Designers.DataView.DB2ProcResultsetDefView");
+			}
+			else
+			{
+				retArr.Add(path);
+				retArr.Add("IBM.Data.Tools.GUI.Designers.DataView.DataViewMainView");
+			}
 
 			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DATAVIEWER).TraceInfo);
 			VsaiDB2Trace.FncRetcode(101, 0);
