@@ -645,11 +645,11 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                             if (fn.m_outputType.Equals("Scalar"))
                             {
                                 // A TIMESTAMP WITH TIME ZONE type contains spaces itself, so that
-                                // branch removes the type's length plus one character from the
-                                // start instead of cutting at the first space.
+                                // branch removes everything before the type name instead of
+                                // cutting at the first space.
                                 if (rType.IndexOf(IBM.Data.Tools.DataType.Common.VSDataType.SQL_TYPE_TIMESTAMP_WITH_TIMEZONE) > -1)
                                 {
-                                    rType = rType.Remove(0, IBM.Data.Tools.DataType.Common.VSDataType.SQL_TYPE_TIMESTAMP_WITH_TIMEZONE.Length + 1);
+                                    rType = rType.Remove(0, rType.IndexOf(IBM.Data.Tools.DataType.Common.VSDataType.SQL_TYPE_TIMESTAMP_WITH_TIMEZONE));
                                 }
                                 else
                                 {
