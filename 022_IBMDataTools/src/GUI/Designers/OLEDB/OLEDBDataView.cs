@@ -902,11 +902,15 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
           temp = this.OLEDBSourceDataWidget1.ibmvssqlEditor1.Text;
         }
 
-        // Every temp function created for sample data is recorded. tempFnNames has a fixed 50
-        // slots, and the recorded names are dropped on close and after script execution.
+        // Every temp function created for sample data is recorded. tempFnNames grows as needed,
+        // and the recorded names are dropped on close and after script execution.
         if (OLEDBShowSampleDataWidget1.GetSampleData(temp1,returnType,false,this.connString,temp))
         {
           this.tempFnCreated = true;
+          if (tempFnCt >= this.tempFnNames.Length)
+          {
+            Array.Resize(ref this.tempFnNames, this.tempFnNames.Length * 2);
+          }
           this.tempFnNames[tempFnCt] = OLEDBShowSampleDataWidget1.fnName;
           tempFnCt++;
         }
@@ -972,7 +976,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
               typeList.Add(ds.Tables[0].Rows[i][1].ToString().Trim());
               // The short DEC( form is rewritten to DECIMAL(, for example DEC(10,2) becomes
               // DECIMAL(10,2). Other types are kept as trimmed.
-              if (ds.Tables[0].Rows[i][2].ToString().Trim().Substring(0, 4).Equals("DEC("))
+              if (ds.Tables[0].Rows[i][2].ToString().Trim().StartsWith("DEC("))
               {
                 sanitizedDB2Type = ds.Tables[0].Rows[i][2].ToString().Replace("DEC", "DECIMAL");
                 columnTypeList.Add(sanitizedDB2Type.Trim());
