@@ -219,11 +219,14 @@ namespace IBM.Data.Tools.GUI.Designers.ProcedureParamWidget
 	        try
 	        {
 		        // With no subscriber, a click does nothing. Any exception thrown by a subscriber
-		        // is swallowed, so execution failures never reach this control.
+		        // is shown to the user in a message box.
 		        if(this.ButtonClicked != null)
 			        this.ButtonClicked(sender, e); 
 	        }
-	        catch(Exception){}
+	        catch(Exception ex)
+	        {
+		        MessageBox.Show(this, IBM.Data.Tools.Utilities.Common.CNLS.loadString("MSG_EX_PROC") + "\r\n" + ex.Message, IBM.Data.Tools.Utilities.Common.CNLS.loadString("MSG_EX_PROC"));
+	        }
         }
 
     }
