@@ -702,7 +702,7 @@ namespace IBM.Data.Tools.GUI.Designers.QBuilderHandle
             int flags = this.GetWindowLong(GWL_EXSTYLE);
 
             // Set the style, using the updated value.
-            this.SetWindowLong(GWL_EXSTYLE, flags | WS_EX_TOOLWINDOW);
+            this.SetWindowLong(GWL_EXSTYLE, (flags & ~WS_EX_APPWINDOW) | WS_EX_TOOLWINDOW);
         }
 
     }
