@@ -694,18 +694,25 @@ namespace IBM.Data.Tools.GUI.Designers.SP
         {
             // load the author version of the importing dialog
             IBMVSTblMappingImport importer = new IBMVSTblMappingImport();
-            importer.SetSQLAnalyzer(m_spManager.SQLParserAnalyzer);
-            importer.Init(DataConnectionXML, CNLS.loadString("IMPORT"),
-                m_spManager.SchemaName);
-            importer.ShowDialog();
-            if (importer.DialogResult == DialogResult.Cancel)
+            try
             {
-                return;
-            }
-            // get the selected tables and pass them to a worker routine
-            ArrayList importList = importer.ListOfImportedTables;
+                importer.SetSQLAnalyzer(m_spManager.SQLParserAnalyzer);
+                importer.Init(DataConnectionXML, CNLS.loadString("IMPORT"),
+                    m_spManager.SchemaName);
+                importer.ShowDialog();
+                if (importer.DialogResult == DialogResult.Cancel)
+                {
+                    return;
+                }
+                // get the selected tables and pass them to a worker routine
+                ArrayList importList = importer.ListOfImportedTables;
 
-            PopulateTheParamListWithImportedCols(importList);
+                PopulateTheParamListWithImportedCols(importList);
+            }
+            finally
+            {
+                importer.Dispose();
+            }
         }
 
         // After allowing the user to import the columns and tables, this is called.
