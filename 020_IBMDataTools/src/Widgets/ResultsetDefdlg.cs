@@ -79,14 +79,16 @@ namespace IBM.Data.Tools.Widgets
         {
             try
             {
-                IBMVSTblMappingImport frmImport = new IBMVSTblMappingImport();
-                frmImport.SetSQLAnalyzer(resultDef.SQLAnalyzer);
-                frmImport.Init(m_connXml, CNLS.loadString("IMPORT"), resultDef.SchemaName);
-                frmImport.ShowDialog();
-                if (frmImport.DialogResult == DialogResult.Cancel)
-                    return;
-                ArrayList listOfImportedTables = frmImport.ListOfImportedTables;
-                resultDef.AddImportedResultCol(listOfImportedTables);
+                using (IBMVSTblMappingImport frmImport = new IBMVSTblMappingImport())
+                {
+                    frmImport.SetSQLAnalyzer(resultDef.SQLAnalyzer);
+                    frmImport.Init(m_connXml, CNLS.loadString("IMPORT"), resultDef.SchemaName);
+                    frmImport.ShowDialog();
+                    if (frmImport.DialogResult == DialogResult.Cancel)
+                        return;
+                    ArrayList listOfImportedTables = frmImport.ListOfImportedTables;
+                    resultDef.AddImportedResultCol(listOfImportedTables);
+                }
             }
             catch (Exception ex)
             {

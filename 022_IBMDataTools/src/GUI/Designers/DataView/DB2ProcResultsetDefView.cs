@@ -345,21 +345,22 @@ namespace IBM.Data.Tools.GUI.Designers.DataView
                 obj = this.ParentDesigner.UserData;
                 VSTrace.EnterIf(VSTrace.GetTraceSwitch (VSComponent.MAIN).TraceInfo); 
 
-                IBMVSTblMappingImport frmImport = new IBMVSTblMappingImport();
+                using (IBMVSTblMappingImport frmImport = new IBMVSTblMappingImport())
+                {
+                    frmImport.SetSQLAnalyzer(resultDef.SQLAnalyzer);
+                    // Slot 2 of UserData supplies the schema passed to the import dialog. The
+                    // connection XML comes from the designer, as set in PostInitialize.
+                    frmImport.Init(this.ParentDesigner.DataConnectionXML, CNLS.loadString("IMPORT"), obj[2].ToString());
+                    frmImport.ShowDialog();
 
-                frmImport.SetSQLAnalyzer(resultDef.SQLAnalyzer);
-                // Slot 2 of UserData supplies the schema passed to the import dialog. The
-                // connection XML comes from the designer, as set in PostInitialize.
-                frmImport.Init(this.ParentDesigner.DataConnectionXML, CNLS.loadString("IMPORT"), obj[2].ToString());
-                frmImport.ShowDialog();
+                    // Only Cancel is checked. Any other dialog result adds the imported tables'
+                    // columns.
+                    if(frmImport.DialogResult == DialogResult.Cancel)
+                        return;
 
-                // Only Cancel is checked. Any other dialog result adds the imported tables'
-                // columns.
-                if(frmImport.DialogResult == DialogResult.Cancel)
-                    return;
-
-                ArrayList listOfImportedTables = frmImport.ListOfImportedTables;
-                resultDef.AddImportedResultCol(listOfImportedTables);
+                    ArrayList listOfImportedTables = frmImport.ListOfImportedTables;
+                    resultDef.AddImportedResultCol(listOfImportedTables);
+                }
                 
             }
             catch(Exception ex)

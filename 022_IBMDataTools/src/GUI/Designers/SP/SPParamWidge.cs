@@ -381,19 +381,21 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 					if (function == null) return;
 				}
 				if (this.dc == null) return;
-				IBMVSTblMappingImport importTableMapping = new IBMVSTblMappingImport();
-				importTableMapping.VsConnInst = this.dc.VsConnInst;
-				importTableMapping.SetSQLAnalyzer(parentCol.m_db2ParserAnalyzer);
-				// For a function input, sp is still the new empty instance, so its SchemaName is
-				// the one passed to the dialog.
-				importTableMapping.Init(parentCol.DataConnectionXML, CNLS.loadString("IMPORT"), sp.SchemaName);
-				importTableMapping.ShowDialog();
+				using (IBMVSTblMappingImport importTableMapping = new IBMVSTblMappingImport())
+				{
+					importTableMapping.VsConnInst = this.dc.VsConnInst;
+					importTableMapping.SetSQLAnalyzer(parentCol.m_db2ParserAnalyzer);
+					// For a function input, the function's SchemaName is the one passed to the
+					// dialog.
+					importTableMapping.Init(parentCol.DataConnectionXML, CNLS.loadString("IMPORT"), (ibmVsDesignerView.ParentDesigner.InputObject is IBM.Data.Tools.BravoZa.Function) ? function.SchemaName : sp.SchemaName);
+					importTableMapping.ShowDialog();
 
-				if (importTableMapping.DialogResult == DialogResult.Cancel)
-					return;
+					if (importTableMapping.DialogResult == DialogResult.Cancel)
+						return;
 
-				System.Collections.ArrayList arrayList = importTableMapping.ListOfImportedTables;
-				spParamGridWidget1.PopulateTheSPParamListWithImportedCols(arrayList);
+					System.Collections.ArrayList arrayList = importTableMapping.ListOfImportedTables;
+					spParamGridWidget1.PopulateTheSPParamListWithImportedCols(arrayList);
+				}
 			}
 			catch (Exception exc)
 			{
