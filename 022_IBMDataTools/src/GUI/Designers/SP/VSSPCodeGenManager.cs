@@ -384,7 +384,7 @@ public class VSSPCodeGenManager
                retValue = retValue +  writeCode("COMMENT ON " + SpecificToken+ CodeGenCreateTokenID +" " + 
                                          SchemaTokenName +
                                          Utilities.SpecialUppercaseHandling(m_specificName) +
-                                         " IS '" + m_procComment + "'");
+                                         " IS '" + m_procComment.Replace("'", "''") + "'");
             }
             else
             {
@@ -392,7 +392,7 @@ public class VSSPCodeGenManager
                                          CodeGenCreateTokenID +" " + 
                                          SchemaTokenName +
                                          Utilities.SpecialUppercaseHandling(m_spName) +
-                                         " IS '" + m_procComment + "'");
+                                         " IS '" + m_procComment.Replace("'", "''") + "'");
             }
          }
          else
@@ -400,7 +400,7 @@ public class VSSPCodeGenManager
                                   CodeGenCreateTokenID + " " +
                                   SchemaTokenName +
                                   Utilities.FormatUserIdentifier(m_spName) +
-                                  " IS '" + m_procComment + "'");
+                                  " IS '" + m_procComment.Replace("'", "''") + "'");
          return retValue;
       }
       
@@ -678,7 +678,7 @@ public class VSSPCodeGenManager
          }
          
          fragmentHardCodedToReturnTemporaries = fragmentHardCodedToReturnTemporaries + frag + m_SQLErrorVarDeclStmnt;
-         if(fragmentHardCodedToReturnTemporaries != null)         
+         if(!String.IsNullOrEmpty(fragmentHardCodedToReturnTemporaries))         
          {
             retValue += writeCode("-- " + CNLS.loadString("CODE_GEN_VARIABLE_DECLARATIONS"));
             retValue += writeCode(fragmentHardCodedToReturnTemporaries);            
