@@ -251,9 +251,8 @@ namespace IBM.Data.Tools.GUI.Designers.SP {
 						if ((null != m_os390) || m_as400)
 						{
 							separator = null;
-							// Only the stored body is trimmed. The text already captured in body
-							// is written untrimmed.
-							stmnt.SQLStmntBody = stmnt.SQLStmntBody.Trim();
+							// The body is trimmed before it is written.
+							body = stmnt.SQLStmntBody.Trim();
 						}
 
 					}
