@@ -361,13 +361,18 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 			{
 				try
 				{
-					string sql = GenerateAlterStatement() + ";";
+					string sql = GenerateAlterStatement();
+					if (sql != null && sql.Trim().Length != 0)
+						sql = sql + ";";
+					// A changed comment alone is saved too.
+					sql = sql + GenerateGrantStatement();
       				if (sql.Trim().Length == 0)
 					{
+                    addNewLine = true;
                     return;
                }
 				
-				   sql = sql + GenerateGrantStatement()+";";
+				   sql = sql + ";";
   
         			object[] userData = this.UserData;
 					IBM.Data.Tools.Provider.Common.VSConnection vsConn = userData[1] as IBM.Data.Tools.Provider.Common.VSConnection;
@@ -445,8 +450,8 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 
 			IBM.Data.Tools.BravoZa.View viewObjOrig = this.OriginalInputObject as IBM.Data.Tools.BravoZa.View;
 
-			// Returns null when either object is not a View; Save then adds ";", so its
-			// empty-string test does not catch this case.
+			// Returns null when either object is not a View; Save then sends no alter
+			// statement.
 			if ( (viewObj == null) || (viewObjOrig == null))
 			{
 				return null;
@@ -604,12 +609,12 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 			try
 			{
 				// View 0 gets the result set; only the first table is loaded, and a DataSet with
-				// no tables raises an exception that is traced and swallowed below.
+				// no tables clears the grid.
 				SQLViewMainView viewResults = ((IBMVSDesigner)this.desgnr).GetView(0) as SQLViewMainView;
 				if (viewResults != null)
 				{
 					DataSet result = eventData.Result;
-					if(result != null)
+					if(result != null && result.Tables.Count > 0)
 					{
 						viewResults.LoadData(result.Tables[0]);
 					}
