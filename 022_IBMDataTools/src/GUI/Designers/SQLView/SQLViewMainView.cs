@@ -536,10 +536,9 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 
 				string sql ="" ;
 				DataConn pDataConn = inputView.Parent as IBM.Data.Tools.BravoZa.DataConn;
-				// This also throws when the parent or its connection is null. The catch below then
-				// leaves the remaining fields at their defaults, and the Informix block after the
-				// catch still runs with the flag unchanged.
-				informixSupported = pDataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.INFORMIX_FUNCTIONS);
+				// When the parent or its connection is null the flag is left false and the default
+				// query below does not depend on the platform.
+				informixSupported = pDataConn != null && pDataConn.VsConnInst != null && pDataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.INFORMIX_FUNCTIONS);
 				if(inputView.SQL !=null && inputView.SQL.Trim().Length>0)
 				{
 					sql = inputView.SQL;
@@ -548,11 +547,11 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 				{
 					sql ="Select * From SYSTABLES";
 				}
-				else if(isDbPlatformZ(pDataConn))
+				else if(pDataConn != null && isDbPlatformZ(pDataConn))
 				{
 					sql ="Select NAME, SCHEMA, SPECIFICNAME from SYSIBM.SYSROUTINES";
 				}
-				else if(isDbPlatformAS(pDataConn))
+				else if(pDataConn != null && isDbPlatformAS(pDataConn))
 				{
 					sql ="Select * from QSYS2.SYSTABLES";
 				}
@@ -564,11 +563,11 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 				
 				// Check option matching ignores case. Any value other than CASCADED or LOCAL maps
 				// to index 0 (None), and ToObject writes that back as "None".
-				if(inputView.Checkoption.ToUpperInvariant().Equals( "CASCADED" ))
+				if(inputView.Checkoption != null && inputView.Checkoption.ToUpperInvariant().Equals( "CASCADED" ))
 				{
 					this.dB2ViewCheckOptions1.ComboIndex = 1;
 				}
-				else if(inputView.Checkoption.ToUpperInvariant().Equals( "LOCAL" ))
+				else if(inputView.Checkoption != null && inputView.Checkoption.ToUpperInvariant().Equals( "LOCAL" ))
 				{
 					this.dB2ViewCheckOptions1.ComboIndex = 2;
 				}
