@@ -278,8 +278,8 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 
         /// <summary>
         /// Prepares the editor text against the server to check its syntax without running it.
-        /// Blank or whitespace-only text returns false with no message. The result is always false,
-        /// even when preparation succeeds, so callers cannot rely on it.
+        /// Blank or whitespace-only text returns false with no message. The result is true only
+        /// when preparation succeeds.
         /// </summary>
         public bool CheckSyntax()
         {
@@ -299,6 +299,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
                 // Prepare sends the statement to the server. A syntax error surfaces here as an
                 // exception, which is caught below.
                 vsCommand.DbCommandInst.Prepare();
+                bRet = true;
                 MessageBox.Show(this,CNLS.loadString("SQL_VALIDATION_SUCCESS"),CNLS.loadString("SQL_VALIDATION_SUCCESS_TITLE"),MessageBoxButtons.OK,MessageBoxIcon.Information );
             }
             catch(VSCommandException ex) {
