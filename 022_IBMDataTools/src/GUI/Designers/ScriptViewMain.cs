@@ -432,13 +432,13 @@ namespace IBM.Data.Tools.GUI.Designers
               string key = this.getKey(keyData);
               key = "&" + key;
               System.Diagnostics.Trace.WriteLine(key);
-              // The key is matched against the caption's "&" mnemonic. The > 0 test skips a
-              // mnemonic sitting at index 0 of the caption.
-              if ((CNLS.loadString("COMMAND_SQL_CAPTION").ToUpperInvariant().IndexOf(key.ToUpperInvariant())) > 0)
+              // The key is matched against the caption's "&" mnemonic. The >= 0 test also accepts
+              // a mnemonic sitting at index 0 of the caption.
+              if ((CNLS.loadString("COMMAND_SQL_CAPTION").ToUpperInvariant().IndexOf(key.ToUpperInvariant())) >= 0)
               {
                   ibmvsideCodeEditor1.CollapseExpandButton.Focus();
               }
-              if (CNLS.loadString("DATA_VIEW_RESULT_SECTION_LABEL").ToUpperInvariant().IndexOf(key.ToUpperInvariant()) > 0)
+              if (CNLS.loadString("DATA_VIEW_RESULT_SECTION_LABEL").ToUpperInvariant().IndexOf(key.ToUpperInvariant()) >= 0)
               {
                   gridControlWidget1.CollapseExpandButton.Focus();
               }
