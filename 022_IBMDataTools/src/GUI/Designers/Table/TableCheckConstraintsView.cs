@@ -364,8 +364,9 @@ namespace IBM.Data.Tools.GUI.Designers.Table
          DataTable dt = keysListWidget1.gridKeys.DataSource;
          dt.Rows[curIndex - 1].ItemArray = getDataForGridRow(cc);
        }
-       catch (Exception)
+       catch (Exception ex)
        {
+         VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UI_TABLE_VIEW).TraceError, ex.Message);
           
        }
 
@@ -610,9 +611,10 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 
       tmpList = tbl.CheckConstraintList;
       if (tmpList != null) tmpList.Clear();
+      else tmpList = new SortedList();
       int keyID = 1;
 
-      if (existingTable != null)
+      if (existingTable != null && existingTable.CheckConstraintList != null)
       {
         foreach (object i in existingTable.CheckConstraintList.Keys)
         {
@@ -797,13 +799,13 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 
 
         // Check for constraint section
-        if (CNLS.loadString("CHK_CONST_LIST_SEC_TITLE").ToUpperInvariant().IndexOf(widgetKey.ToUpperInvariant()) > 0)
+        if (CNLS.loadString("CHK_CONST_LIST_SEC_TITLE").ToUpperInvariant().IndexOf(widgetKey.ToUpperInvariant()) >= 0)
         {
           this.keysListWidget1.CollapseExpandButton.Focus();
         }
 
         // Check for expression section
-        else if (CNLS.loadString("CHK_CONST_EXPRESSION_SEC_TITLE").ToUpperInvariant().IndexOf(widgetKey.ToUpperInvariant()) > 0)
+        else if (CNLS.loadString("CHK_CONST_EXPRESSION_SEC_TITLE").ToUpperInvariant().IndexOf(widgetKey.ToUpperInvariant()) >= 0)
         {
           ibmvssqlEditor1.CollapseExpandButton.Focus();
         }
