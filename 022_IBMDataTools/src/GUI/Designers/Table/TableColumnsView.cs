@@ -480,7 +480,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
                 if (tableColProps != null && tableCol != null)
                 {
                     tableColProps.ContainedObject = tableCol;
-                    this.columnsGridWidget1.setPKIcon(columnsGridWidget1.gridColumns.Row);
+                    this.columnsGridWidget1.setPKIcon(row - 1);
                 }
             } // while (keyEnum.MoveNext())
 
@@ -629,10 +629,14 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 
                 // If the import dialog is cancelled, the grid is left as it was.
                 if (tblMapImport2.DialogResult == System.Windows.Forms.DialogResult.Cancel)
+                {
+                    tblMapImport2.Dispose();
                     return;
+                }
 
                 // Get the new columns and populate the grid
                 System.Collections.ArrayList newcollsArrayList = tblMapImport2.ListOfImportedTables;
+                tblMapImport2.Dispose();
 
                 columnsGridWidget1.PopulateTheTableColumnListWithImportedCols(newcollsArrayList);
             }
@@ -673,7 +677,10 @@ namespace IBM.Data.Tools.GUI.Designers.Table
             DownItem.Click += new System.EventHandler(this.down);
             ImportItem.Click += new System.EventHandler(this.import);
 
+            ContextMenu oldContextMenu = this.columnsGridWidget1.ContextMenu;
             this.columnsGridWidget1.ContextMenu = contextMenu2;
+            if (oldContextMenu != null)
+                oldContextMenu.Dispose();
         }
         public void add(object sender, System.EventArgs e)
         {
@@ -868,13 +875,13 @@ namespace IBM.Data.Tools.GUI.Designers.Table
                 System.Diagnostics.Trace.WriteLine(keyInString);
                 //if the character was found in the string
                 if (CNLS.loadString("TABLE_COLUMNS_VIEW_COLS_SEC").ToUpperInvariant().IndexOf(
-                    keyInString.ToUpperInvariant()) > 0)
+                    keyInString.ToUpperInvariant()) >= 0)
                 {
                     //we have a match for the columns widget
                     this.columnsGridWidget1.CollapseExpandButton.Focus();
                 }
                 else  if (CNLS.loadString("TABLE_COLUMNS_VIEW_COL_PROP_SEC").ToUpperInvariant().IndexOf(
-                    keyInString.ToUpperInvariant()) > 0)
+                    keyInString.ToUpperInvariant()) >= 0)
                 {
                     //we have a match for the column properties widget
                     this.columnPropertiesWidget1.CollapseExpandButton.Focus();
@@ -917,7 +924,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
             // Once it is set, the keys view is activated so that it sees the same columns.
             if (!((TableDesigner)this.ParentDesigner).viewActivated[0])
             {    
-                 this.setColumnsFromObject((IBM.Data.Tools.BravoZa.Table)this.ParentDesigner.OriginalInputObject);
+                 this.setColumnsFromObject((IBM.Data.Tools.BravoZa.Table)this.ParentDesigner.OriginalInputObject.Clone());
                  ((TableDesigner)this.ParentDesigner).viewActivated[0] = true;
                  ((TableKeysView)this.ParentDesigner.GetView(1)).activateKeysView(sender);
             }
