@@ -256,11 +256,12 @@ namespace IBM.Data.Tools.GUI.Designers.Table
       catch (Exception e)
       {
         #region Catch : Exception
-        // Any other failure is logged and swallowed, so the caller gets null, or whatever was
-        // built before the failure, rather than an exception.
+        // Any other failure is logged and reported to the caller as a script generation error,
+        // carrying whatever was built before the failure.
         VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceError, "Error in Code generation for create");
         VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceError, e.Message);
         VsaiDB2Trace.FncData(162, 2, e.Message);
+        throw new VSCreateDDLException(e.Message, createDDL);
         #endregion
       }
 
@@ -404,6 +405,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
         VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceError, "Error in code generation for alter");
         VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNERS).TraceError, e.Message);
         VsaiDB2Trace.FncData(163, 2, e.Message);
+        throw new VSCreateDDLException(e.Message, alterDDL);
         #endregion
       }
       //9521 : start #9466 fix
