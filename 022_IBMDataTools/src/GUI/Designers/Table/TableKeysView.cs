@@ -384,7 +384,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
             if (!((TableDesigner)ParentDesigner).viewActivated[0]) 
 			{
 				// Bug#17125
-				((TableColumnsView)ParentDesigner.GetView(0)).setColumnsFromObject((IBM.Data.Tools.BravoZa.Table)ParentDesigner.OriginalInputObject);
+				((TableColumnsView)ParentDesigner.GetView(0)).setColumnsFromObject((IBM.Data.Tools.BravoZa.Table)ParentDesigner.OriginalInputObject.Clone());
 
 				// BUG#: 15998
 				((TableColumnsView)ParentDesigner.GetView(0)).populateTableColumns( ( IBM.Data.Tools.BravoZa.Table )ParentDesigner.InputObject);
@@ -1156,15 +1156,15 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 					string fkeyColumnName = (string)gridKeysRow[0];
 					derivedForeignKeyWidget1.setUpTheFKWidgets(IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(fkeyColumnName));
 					IBM.Data.Tools.Property.ForeignKeyProperties fKeyProp = keysListWidget1.gridKeys.UserData(im_1_KeysGridCurRow) as IBM.Data.Tools.Property.ForeignKeyProperties;
-					derivedForeignKeyWidget1.ParentTableName = fKeyProp.ForeignKeyTableName;
-
-					// Bug# 18533
-					derivedForeignKeyWidget1.m_ignoreTableNameChangeEvent = true;
-					derivedForeignKeyWidget1.foreignKeysTableNameComboBox.Text = derivedForeignKeyWidget1.ParentTableName;
-					derivedForeignKeyWidget1.m_ignoreTableNameChangeEvent = false;
-
 					if (fKeyProp!=null)
 					{
+						derivedForeignKeyWidget1.ParentTableName = fKeyProp.ForeignKeyTableName;
+
+						// Bug# 18533
+						derivedForeignKeyWidget1.m_ignoreTableNameChangeEvent = true;
+						derivedForeignKeyWidget1.foreignKeysTableNameComboBox.Text = derivedForeignKeyWidget1.ParentTableName;
+						derivedForeignKeyWidget1.m_ignoreTableNameChangeEvent = false;
+
 						derivedForeignKeyWidget1.fillInUpdateAndDeleteAction(fKeyProp);
 					}
 				}
@@ -1982,33 +1982,32 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
 			// keyData text reads like "K, Alt". The part before the comma, prefixed by "&", is
-			// searched as a mnemonic in each caption. A match at position 0 does not count,
-			// because the test is greater than 0.
+			// searched as a mnemonic in each caption, wherever it stands.
 			if(keyData.ToString().ToUpperInvariant().IndexOf("ALT")>0)
 			{
 				string tempKey = getKey(keyData); 
 				tempKey = "&"+tempKey;
-				System.Diagnostics.EventLog.WriteEntry("TableKey",tempKey);
+				VSTrace.WriteLineIf( VSTrace.GetTraceSwitch( VSComponent.TABLE ).TraceInfo, tempKey);
 				// Check here and decide whether to expand to or collapse the section.
-				if(CNLS.loadString("TABLE_KEYS_VIEW_KEYS_LIST_SEC").ToUpperInvariant().IndexOf(tempKey.ToUpperInvariant())>0)
+				if(CNLS.loadString("TABLE_KEYS_VIEW_KEYS_LIST_SEC").ToUpperInvariant().IndexOf(tempKey.ToUpperInvariant())>=0)
 					keysListWidget1.CollapseExpandButton.Focus();
-				else if(CNLS.loadString("TABLE_KEYS_VIEW_PKUK_DEFN_SEC").ToUpperInvariant().IndexOf(tempKey.ToUpperInvariant())>0)
+				else if(CNLS.loadString("TABLE_KEYS_VIEW_PKUK_DEFN_SEC").ToUpperInvariant().IndexOf(tempKey.ToUpperInvariant())>=0)
 					columnsSelectorWidget1.CollapseExpandButton.Focus();
-				else if(CNLS.loadString("TABLE_KEYS_VIEW_FK_DEFN_SEC").ToUpperInvariant().IndexOf(tempKey.ToUpperInvariant())>0)
+				else if(CNLS.loadString("TABLE_KEYS_VIEW_FK_DEFN_SEC").ToUpperInvariant().IndexOf(tempKey.ToUpperInvariant())>=0)
 					derivedForeignKeyWidget1.CollapseExpandButton.Focus();
-				else if(columnsSelectorWidget1.lblAvailableColumns.Text.ToUpperInvariant().IndexOf(tempKey.ToUpperInvariant())>0)
+				else if(columnsSelectorWidget1.lblAvailableColumns.Text.ToUpperInvariant().IndexOf(tempKey.ToUpperInvariant())>=0)
 				{
 					columnsSelectorWidget1.gridAvailableColumns.SetFocus();
 					columnsSelectorWidget1.gridAvailableColumns.Grid.Col = 1;
 					columnsSelectorWidget1.gridAvailableColumns.Grid.Row = 1;
 				}
-				else if(columnsSelectorWidget1.lblSelectedColumns.Text.ToUpperInvariant().IndexOf(tempKey.ToUpperInvariant())>0)
+				else if(columnsSelectorWidget1.lblSelectedColumns.Text.ToUpperInvariant().IndexOf(tempKey.ToUpperInvariant())>=0)
 				{
 					columnsSelectorWidget1.gridSelectedColumns.SetFocus();
 					columnsSelectorWidget1.gridSelectedColumns.Grid.Col = 1;
 					columnsSelectorWidget1.gridSelectedColumns.Grid.Row = 1;
 				}
-				else if(keysListWidget1.PropertiesDescription.ToUpperInvariant().IndexOf(tempKey.ToUpperInvariant())>0)
+				else if(keysListWidget1.PropertiesDescription.ToUpperInvariant().IndexOf(tempKey.ToUpperInvariant())>=0)
 					keysListWidget1.propertyKeys.PropertyGrid.Focus();
 			}
 			return base.ProcessCmdKey (ref msg, keyData);
