@@ -321,13 +321,13 @@ namespace IBM.Data.Tools.GUI.Designers.Triggers {
                 // NOT_MODIFIED are pointed again at the matching trigger in the new clone, so they
                 // match the state after the script has run.
                 foreach (Trigger item in listOfExistingTriggers) {
-                    tp = (TriggerProperties) keysListWidget1.gridKeys.UserData(skip);
+                    tp = (TriggerProperties) keysListWidget1.gridKeys.UserData(skip+2);
                     if ( tp != null ) {
                         tp.TriggerSeq = ++skip;
                         if ( ! ((Trigger) tp.ContainedObject).ActionFlag.Equals(ServerCore.ACTION_FLAG.NONE.ToString()) ) {
                             tp.ContainedObject = item;
                             tp.EnableDisableProperties_Initialize();
-                            keysListWidget1.gridKeys.UserData (skip, tp);
+                            keysListWidget1.gridKeys.UserData (skip+1, tp);
                         }
                     }
                 }
@@ -764,9 +764,9 @@ namespace IBM.Data.Tools.GUI.Designers.Triggers {
 
             try {
                 DataTable dtable = keysListWidget1.gridKeys.DataSource;
-                // The last DataTable row is never checked. For every other row with an empty name,
+                // Every DataTable row is checked. For every row with an empty name,
                 // a message box appears. The result is false when any row fails.
-                for(int ctr1=0; ctr1<dtable.Rows.Count-1; ctr1++) {
+                for(int ctr1=0; ctr1<dtable.Rows.Count; ctr1++) {
                     object[] item = dtable.Rows[ctr1].ItemArray;
 
                     if ( item != null ) { 
@@ -868,15 +868,14 @@ namespace IBM.Data.Tools.GUI.Designers.Triggers {
                     key = "&" + key;
 
                     Trace.WriteLine (key);
-                    // IndexOf must be greater than 0, so a mnemonic at the very start of a title
-                    // never matches.
-                    if ( CNLS.loadString("TRIG_VIEW_TRIGGER_DEFINITION").ToUpperInvariant().IndexOf (key.ToUpperInvariant()) > 0 ) {
+                    // A mnemonic at the very start of a title matches too.
+                    if ( CNLS.loadString("TRIG_VIEW_TRIGGER_DEFINITION").ToUpperInvariant().IndexOf (key.ToUpperInvariant()) >= 0 ) {
                         keysListWidget1.CollapseExpandButton.Focus();
                     }
-                    else if ( CNLS.loadString("TRIG_VIEW_TRIGGER_COL_SECTION_TITLE").ToUpperInvariant().IndexOf (key.ToUpperInvariant()) > 0 ) {
+                    else if ( CNLS.loadString("TRIG_VIEW_TRIGGER_COL_SECTION_TITLE").ToUpperInvariant().IndexOf (key.ToUpperInvariant()) >= 0 ) {
                         columnsSelectorWidget1.CollapseExpandButton.Focus();
                     }
-                    else if ( CNLS.loadString("TRIG_VIEW_TRIGGER_TEXT_TITLE").ToUpperInvariant().IndexOf (key.ToUpperInvariant()) > 0 ) {
+                    else if ( CNLS.loadString("TRIG_VIEW_TRIGGER_TEXT_TITLE").ToUpperInvariant().IndexOf (key.ToUpperInvariant()) >= 0 ) {
                         ibmvssqlEditor1.CollapseExpandButton.Focus();
                     }
 
