@@ -43,7 +43,7 @@ namespace IBM.Data.Tools.GUI.Designers.WebService
             UserSettingsUtil.getStatementSeparator(out this.StatementSeparator);
             // These subscriptions forward script events to every hosted view; they are added
             // during initialization, so views must exist before any script runs.
-            base.OnExecuteAfterScriptHandler += new IBMVSScriptDesigner.ScriptEventHandler(this.OnExecuteAfterScriptHandler_Method);
+            base.OnExecuteAfterScriptHandler += new IBMVSScriptDesigner.ScriptEventHandler(this.Designer_AfterExecuteScriptMethod);
             base.OnExecuteBeforeScriptHandler += new IBMVSScriptDesigner.ScriptEventHandler(this.OnExecuteBeforeScriptHandler_Method);
             base.OnSuccessfulScriptExecutionHandler += new IBMVSScriptDesigner.ScriptEventHandler(this.OnSuccessfulScriptExecutionHandler_Method);
             base.OnShowScriptHandler += new IBMVSScriptDesigner.ScriptEventHandler(this.OnShowScriptHandler_Method);
