@@ -513,6 +513,10 @@ namespace IBM.Data.Tools.GUI.Designers.XMLSchema
                     {
                         param1.Value = viewObjectHeaderName1.ObjectSchemaControl.Text;
                     }
+                    if (viewObjectHeaderName1.txtObjectID.Text.Trim().Length == 0 && cmd.Parameters[1].Value != null && cmd.Parameters[1].Value != System.DBNull.Value)
+                    {
+                        viewObjectHeaderName1.txtObjectID.Text = cmd.Parameters[1].Value.ToString();
+                    }
                     param2.Value = this.viewObjectHeaderName1.txtObjectID.Text;
 
 
