@@ -970,12 +970,15 @@ namespace LandaNex
 					return false;
 				}
 
-				if(currentList.Count == 0 && listOfCols.Count == 0)
+				int currentCount = (currentList == null) ? 0 : currentList.Count;
+				int newCount = (listOfCols == null) ? 0 : listOfCols.Count;
+
+				if(currentCount == 0 && newCount == 0)
 				{
 					return false;
 				}
 
-				if(currentList.Count != listOfCols.Count)
+				if(currentCount != newCount)
 				{
 					return true;
 				}
