@@ -554,7 +554,7 @@ namespace LandaNex
 				newRow[CNLS.loadString("WEBSERVICE_QUERY")] = returnStatement;
 				// For a single statement, returnStatement holds the statement label, so the data
 				// adapter name supplies the operation prefix instead.
-				operationName = daName + "_" + ext[0].ToString();
+				operationName = daName + "_" + (ext.Count > 0 ? ext[0].ToString() : "");
 				newRow[CNLS.loadString("WEBSERVICE_OPERATION")] = operationName;
 				newRow[CNLS.loadString("WEBSERVICE_DESCRIPTION")] ="";
 				returnTab.Rows.Add(newRow);    
@@ -562,7 +562,7 @@ namespace LandaNex
 
 			// Only the single-statement branch of setDefaultFileNames uses this extension. For a
 			// data adapter it is passed but ignored.
-			string OperationExt = ext[0].ToString();
+			string OperationExt = ext.Count > 0 ? ext[0].ToString() : "";
 			setDefaultFileNames(isDANode, daName,returnStatement,OperationExt);
 		}
 		internal void bindDataSet(DataTable returnTab)
@@ -767,14 +767,16 @@ namespace LandaNex
 		public static string SaveAFileDlgWithFileName(String filter, String title, 
 			String fileName, IWin32Window ctrl)
 		{
-			SaveFileDialog saveFileDlg = new SaveFileDialog( );
-			saveFileDlg.Filter = filter;
-			saveFileDlg.Title = title;
-			saveFileDlg.FileName = fileName;
-			// The dialog result is not checked. After Cancel, FileName still holds the name passed
-			// in, so the text box keeps its value.
-			saveFileDlg.ShowDialog(ctrl);
-			return saveFileDlg.FileName;
+			using (SaveFileDialog saveFileDlg = new SaveFileDialog( ))
+			{
+				saveFileDlg.Filter = filter;
+				saveFileDlg.Title = title;
+				saveFileDlg.FileName = fileName;
+				// The dialog result is not checked. After Cancel, FileName still holds the name passed
+				// in, so the text box keeps its value.
+				saveFileDlg.ShowDialog(ctrl);
+				return saveFileDlg.FileName;
+			}
 		}
 		private void button1_Click(object sender, System.EventArgs e)
 		{
