@@ -18,9 +18,9 @@ namespace LandaNex
         public const string xml_short = "xsd:short";
         public const string xml_time = "xsd:time";
         /// <summary>
-        /// The value is spelled in lower case, and readers compare it exactly as written.
+        /// The value uses the casing of the XML Schema type name, and readers compare it exactly as written.
         /// </summary>
-        public const string xml_dateTime = "xsd:datetime";
+        public const string xml_dateTime = "xsd:dateTime";
         public const string xml_byte = "xsd:byte";
     }	
 	
