@@ -64,8 +64,8 @@ namespace IBM.Data.Tools.Provider.DB2
     {
 
       // The helper sets CommandText and adds the inputs; the url, outmsg and outrc outputs are
-      // appended after them, so the helper must run first. If the helper returns early while
-      // parsing the server name, these outputs are still added.
+      // appended after them, so the helper must run first. If the helper cannot parse the server
+      // name it throws, and no outputs are added.
       this.SetupParams_IBMWSDeployInputs(dadxFileName, dadxContent, vsConn, ref vsCmd); 
       // @url      varchar(512) 	Output 	URL of the web service 
       DB2Parameter url = new DB2Parameter("url", DB2Type.VarChar, 512);
@@ -131,16 +131,16 @@ namespace IBM.Data.Tools.Provider.DB2
         // "dbhost" and port "50001".
         string[] tmp = vsConn.DataConn.ServerName.Split(new char[] { ':' });
         // If the split does not yield exactly two parts, or either part fails
-        // DB2StringHelper.IsValidToken, the method returns at that point, leaving neither server
-        // nor port on the command; "a:b:c" has three parts and takes this exit.
+        // DB2StringHelper.IsValidToken, the method throws ArgumentException;
+        // "a:b:c" has three parts and takes this exit.
         if (tmp == null) 
-          return;       
+          throw new ArgumentException("SetupParams_IBMWSDeploy");
         if (tmp.Length != 2) 
-          return;        
+          throw new ArgumentException("SetupParams_IBMWSDeploy");
         if (!DB2StringHelper.IsValidToken(tmp[0])) 
-          return;        
+          throw new ArgumentException("SetupParams_IBMWSDeploy");
         if (!DB2StringHelper.IsValidToken(tmp[1])) 
-          return;       
+          throw new ArgumentException("SetupParams_IBMWSDeploy");
         DB2Parameter server = new DB2Parameter("server", DB2Type.VarChar, 50);
         server.Direction = ParameterDirection.Input;
         server.Value = tmp[0];
@@ -1049,7 +1049,7 @@ namespace IBM.Data.Tools.Provider.DB2
       try
       {
         // Each _Click handler follows the same pattern: start a DB2 batch tool with no shell and
-        // no window, then wait for it to exit.
+        // no window, then release the process object without waiting for it to exit.
         System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
         psi.UseShellExecute = false;
         psi.ErrorDialog = false;
@@ -1059,9 +1059,9 @@ namespace IBM.Data.Tools.Provider.DB2
         psi.Arguments = "dc";
         psi.CreateNoWindow = true;
         System.Diagnostics.Process proc = System.Diagnostics.Process.Start(psi);
-        // WaitForExit blocks the calling thread until the started script ends. The handler leaves
+        // The handler returns while the started script keeps running. The handler leaves
         // the ref flag unchanged.
-        proc.WaitForExit();
+        proc.Dispose();
       }
       catch
       {
@@ -1077,12 +1077,12 @@ namespace IBM.Data.Tools.Provider.DB2
         System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
         psi.UseShellExecute = false;
         psi.ErrorDialog = false;
-        // Starts db2cc.bat with no arguments, blocking until it exits.
+        // Starts db2cc.bat with no arguments, without waiting for it to exit.
         psi.FileName = "db2cc.bat";
         psi.Arguments = "";
         psi.CreateNoWindow = true;
         System.Diagnostics.Process proc = System.Diagnostics.Process.Start(psi);
-        proc.WaitForExit();
+        proc.Dispose();
       }
       catch 
       {
@@ -1096,12 +1096,12 @@ namespace IBM.Data.Tools.Provider.DB2
         System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
         psi.UseShellExecute = false;
         psi.ErrorDialog = false;
-        // Starts db2rc.bat with no arguments, blocking until it exits.
+        // Starts db2rc.bat with no arguments, without waiting for it to exit.
         psi.FileName = "db2rc.bat";
         psi.Arguments = "";
         psi.CreateNoWindow = true;
         System.Diagnostics.Process proc = System.Diagnostics.Process.Start(psi);
-        proc.WaitForExit();
+        proc.Dispose();
       }
       catch
       {
@@ -1115,12 +1115,12 @@ namespace IBM.Data.Tools.Provider.DB2
         System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
         psi.UseShellExecute = false;
         psi.ErrorDialog = false;
-        // Starts db2ce.bat with no arguments, blocking until it exits.
+        // Starts db2ce.bat with no arguments, without waiting for it to exit.
         psi.FileName = "db2ce.bat";
         psi.Arguments = "";
         psi.CreateNoWindow = true;
         System.Diagnostics.Process proc = System.Diagnostics.Process.Start(psi);
-        proc.WaitForExit();
+        proc.Dispose();
       }
       catch
       {
@@ -1134,12 +1134,12 @@ namespace IBM.Data.Tools.Provider.DB2
         System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
         psi.UseShellExecute = false;
         psi.ErrorDialog = false;
-        // Starts db2tc.bat with no arguments, blocking until it exits.
+        // Starts db2tc.bat with no arguments, without waiting for it to exit.
         psi.FileName = "db2tc.bat";
         psi.Arguments = "";
         psi.CreateNoWindow = true;
         System.Diagnostics.Process proc = System.Diagnostics.Process.Start(psi);
-        proc.WaitForExit();
+        proc.Dispose();
       }
       catch 
       {
@@ -1153,12 +1153,12 @@ namespace IBM.Data.Tools.Provider.DB2
         System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
         psi.UseShellExecute = false;
         psi.ErrorDialog = false;
-        // Starts db2hc.bat with no arguments, blocking until it exits.
+        // Starts db2hc.bat with no arguments, without waiting for it to exit.
         psi.FileName = "db2hc.bat";
         psi.Arguments = "";
         psi.CreateNoWindow = true;
         System.Diagnostics.Process proc = System.Diagnostics.Process.Start(psi);
-        proc.WaitForExit();
+        proc.Dispose();
       }
       catch
       {
@@ -1172,12 +1172,12 @@ namespace IBM.Data.Tools.Provider.DB2
         System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
         psi.UseShellExecute = false;
         psi.ErrorDialog = false;
-        // Starts db2journal.bat with no arguments, blocking until it exits.
+        // Starts db2journal.bat with no arguments, without waiting for it to exit.
         psi.FileName = "db2journal.bat";
         psi.Arguments = "";
         psi.CreateNoWindow = true;
         System.Diagnostics.Process proc = System.Diagnostics.Process.Start(psi);
-        proc.WaitForExit();
+        proc.Dispose();
       }
       catch
       {
@@ -1191,17 +1191,17 @@ namespace IBM.Data.Tools.Provider.DB2
         System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
         psi.UseShellExecute = false;
         psi.ErrorDialog = false;
-        // Starts db2ic.bat with no arguments, blocking until it exits.
+        // Starts db2ic.bat with no arguments, without waiting for it to exit.
         psi.FileName = "db2ic.bat";
         psi.Arguments = "";
         psi.CreateNoWindow = true;
         System.Diagnostics.Process proc = System.Diagnostics.Process.Start(psi);
 
-        proc.WaitForExit();
+        proc.Dispose();
       }
       catch
       {
-        // Start and wait failures both end here and show the same generic error message as the
+        // Start failures end here and show the same generic error message as the
         // other handlers.
         MessageBox.Show(CNLS.loadString("GeneralError"), CNLS.loadString("DB2_GENERAL_ERROR"));
       }
