@@ -32,7 +32,7 @@ namespace DbProvidersEnum.Name
              char[] ch = new char[] { ',' };
              
              // Rows.Find looks up by the table's primary key and returns null when no row matches.
-             DataRow row = dt.Rows.Find("IBM.Data.DB2");
+             DataRow row = dt.Rows.Find(InvariantName);
              if (row != null)
              {
                  object AssemblyQualifiedName = row["AssemblyQualifiedName"];
@@ -72,7 +72,7 @@ namespace DbProvidersEnum.Name
              string fileversion = null;       
              string sAssemblyVersion = null;
           
-             DataRow row = dt.Rows.Find("IBM.Data.DB2");
+             DataRow row = dt.Rows.Find(InvariantName);
              if (row != null)
              {
                  object AssemblyQualifiedName = row["AssemblyQualifiedName"];
