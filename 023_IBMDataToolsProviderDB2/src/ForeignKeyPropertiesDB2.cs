@@ -32,12 +32,14 @@ namespace IBM.Data.Tools.Provider.DB2
         }
 
         /// <summary>
-        /// Wrapping an existing key sets its Name to an empty string instead of generating a name.
+        /// Wrapping an existing key keeps its Name, setting it to an empty string only when it has
+        /// none, instead of generating a name.
         /// </summary>
         public ForeignKeyPropertiesDB2(q key)
         {
             this.keyInstance = key;
-            this.keyInstance.Name = "";
+            if (this.keyInstance.Name == null)
+                this.keyInstance.Name = "";
         }
 
         public virtual string GetANewName()

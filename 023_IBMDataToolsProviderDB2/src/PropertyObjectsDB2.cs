@@ -419,8 +419,9 @@ namespace IBM.Data.Tools.Provider.DB2
     public ForeignKeyPropertiesDB2(ForeignKey key)
     {
       m_key = key;
-      // Wrapping an existing key clears its name to an empty string.
-      m_key.Name = "";
+      // Wrapping an existing key keeps its name; a key without one gets an empty string.
+      if (m_key.Name == null)
+        m_key.Name = "";
     }
 
 

@@ -40,9 +40,9 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             // The passed key is held by reference, not copied, so edits made through this wrapper
             // change the caller's object.
             m_key = key;
-            // This clears the name on the caller's key as well. The grid then starts with an empty
-            // name, not the one the key carried.
-            m_key.Name = "";
+            // The key keeps the name it carried; a key without one gets an empty string.
+            if (m_key.Name == null)
+                m_key.Name = "";
         }
 
         /// <summary>
