@@ -513,6 +513,8 @@ namespace IBM.Data.Tools.Provider.Common
 						//parameter
 						if (pos < 0)
 						{
+							if (cmd.CommandType == CommandType.StoredProcedure && cmdSB.Length > 0 && cmdSB[cmdSB.Length - 1] != '(')
+								cmdSB.Append(",");
 							cmdSB.Append(":" + (string) al_parmList[i]);
 						}//if (pos<0)
 
@@ -718,6 +720,7 @@ namespace IBM.Data.Tools.Provider.Common
 					}
 				}//end of for
 
+				bRet = true;
 			}
 			catch
 			{
