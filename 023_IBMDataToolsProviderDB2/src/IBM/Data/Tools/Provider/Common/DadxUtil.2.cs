@@ -104,32 +104,33 @@ namespace IBM.Data.Tools.Provider.Common
 		internal static bool generateAdapterDadx(DB2DataAdapter da, IBMWebServiceDlg wsUI, ref XmlDocument dadxTemplateDoc)
 		{
 			bool bRet = false;
+			bool bAll = true;
 			try
 			{
-				// The result of each step is overwritten by the next, and the method reports true
-				// whenever nothing throws.
+				// The method reports true only when nothing throws and every included step
+				// succeeded.
 				if (wsUI.WsCtl.IncudeSelect && StringUtil.bIsStringValid(wsUI.WsCtl.SelectStmt))
 				{
 					//SELECT. This will append queries to the template.
-					bRet = generateSelectDadx(da.SelectCommand, wsUI, ref dadxTemplateDoc);
+					bAll &= generateSelectDadx(da.SelectCommand, wsUI, ref dadxTemplateDoc);
 				}
 
 				if (wsUI.WsCtl.IncludeInsert && StringUtil.bIsStringValid(wsUI.WsCtl.InsertStmt))
 				{
 					//INSERT. will append update statement
-					bRet = generateCommandDadx(da.InsertCommand, wsUI, DACommandTypes.INSERT, ref dadxTemplateDoc);
+					bAll &= generateCommandDadx(da.InsertCommand, wsUI, DACommandTypes.INSERT, ref dadxTemplateDoc);
 				}
 
 				if (wsUI.WsCtl.IncludeUpdate && StringUtil.bIsStringValid(wsUI.WsCtl.UpdateStmt))
 				{
 					//UPDATE. Will append update statement
-					bRet = generateCommandDadx(da.UpdateCommand, wsUI, DACommandTypes.UPDATE, ref dadxTemplateDoc);
+					bAll &= generateCommandDadx(da.UpdateCommand, wsUI, DACommandTypes.UPDATE, ref dadxTemplateDoc);
 				}
 
 				if (wsUI.WsCtl.IncludeDelete && StringUtil.bIsStringValid(wsUI.WsCtl.DeleteStmt))
 				{
 					//DELETE. Will append update statement
-					bRet = generateCommandDadx(da.DeleteCommand, wsUI, DACommandTypes.DELETE, ref dadxTemplateDoc);
+					bAll &= generateCommandDadx(da.DeleteCommand, wsUI, DACommandTypes.DELETE, ref dadxTemplateDoc);
 				}
 
 
@@ -146,7 +147,7 @@ namespace IBM.Data.Tools.Provider.Common
 					node = node.NextSibling;
 				}
 
-				bRet = true;
+				bRet = bAll;
 			}
 			catch
 			{

@@ -135,6 +135,7 @@ namespace IBM.Data.Tools.Provider.Common
         internal static bool makeDadx(DB2DataAdapter dataAdapter, IBMWebServiceDlg wsUI, ref XmlDocument dadxTemplateDoc)
         {
             bool retVal = false;
+            bool allApplied = true;
             try
             {
                 // Each operation is added only when its dialog flag is set and db2vcxml.f.b
@@ -142,19 +143,19 @@ namespace IBM.Data.Tools.Provider.Common
                 // delete order, which is the order their elements end up under the root.
                 if (wsUI.WsCtl.IncudeSelect)
                     if (db2vcxml.f.b(wsUI.WsCtl.SelectStmt))
-                        retVal = applyParamDescrInTemplateDoc(dataAdapter.SelectCommand, wsUI, ref dadxTemplateDoc);
+                        allApplied &= applyParamDescrInTemplateDoc(dataAdapter.SelectCommand, wsUI, ref dadxTemplateDoc);
 
                 if (wsUI.WsCtl.IncludeInsert)
                     if (db2vcxml.f.b(wsUI.WsCtl.InsertStmt))
-                        retVal = applyParamDescrInTemplateDoc(dataAdapter.InsertCommand, wsUI, IBM.Data.Tools.WebService.Common.DACommandTypes.INSERT, ref dadxTemplateDoc);
+                        allApplied &= applyParamDescrInTemplateDoc(dataAdapter.InsertCommand, wsUI, IBM.Data.Tools.WebService.Common.DACommandTypes.INSERT, ref dadxTemplateDoc);
 
                 if (wsUI.WsCtl.IncludeUpdate)
                     if (db2vcxml.f.b(wsUI.WsCtl.UpdateStmt))
-                        retVal = applyParamDescrInTemplateDoc(dataAdapter.UpdateCommand, wsUI, IBM.Data.Tools.WebService.Common.DACommandTypes.UPDATE, ref dadxTemplateDoc);
+                        allApplied &= applyParamDescrInTemplateDoc(dataAdapter.UpdateCommand, wsUI, IBM.Data.Tools.WebService.Common.DACommandTypes.UPDATE, ref dadxTemplateDoc);
 
                 if (wsUI.WsCtl.IncludeDelete)
                     if (db2vcxml.f.b(wsUI.WsCtl.DeleteStmt))
-                        retVal = applyParamDescrInTemplateDoc(dataAdapter.DeleteCommand, wsUI, IBM.Data.Tools.WebService.Common.DACommandTypes.DELETE, ref dadxTemplateDoc);
+                        allApplied &= applyParamDescrInTemplateDoc(dataAdapter.DeleteCommand, wsUI, IBM.Data.Tools.WebService.Common.DACommandTypes.DELETE, ref dadxTemplateDoc);
 
                 // check and set the description 
                 XmlNode rootElem = dadxTemplateDoc.DocumentElement.FirstChild;
@@ -169,9 +170,9 @@ namespace IBM.Data.Tools.Provider.Common
                     }
                     rootElem = rootElem.NextSibling;
                 }
-                // The result is true whenever no exception occurred, whatever the individual apply
-                // calls returned.
-                retVal = true;
+                // The result is true only when no exception occurred and every requested apply
+                // call succeeded.
+                retVal = allApplied;
             }
             catch {retVal = false;}
             return retVal;
@@ -575,7 +576,11 @@ namespace IBM.Data.Tools.Provider.Common
                                 stmtBuilder.Replace("?", ":" + (String)pramNameArray[idx], pos, 1);
                         }
                         else
+                        {
+                            if (command.CommandType == CommandType.StoredProcedure && !stmt.EndsWith("("))
+                                stmtBuilder.Append(", ");
                             stmtBuilder.Append(":" + (String)pramNameArray[idx]);
+                        }
 
                         // Importing copies the template element into tgtDoc so it can be appended
                         // to newCommandNode, which belongs to that document.
