@@ -9,10 +9,6 @@ namespace IBM.Data.Tools.Provider.Common
 {
   public class VSParameterDB2 : VSParameter
   {
-    private bool isNullable;
-    private byte precision;
-    private byte scale;
-
     public VSParameterDB2(string szName, DbType vsType, int size, ParameterDirection pdir, bool nullable, byte precision,
                                            byte scale, string colName, DataRowVersion dRowVersion, object val)
     {
@@ -24,25 +20,24 @@ namespace IBM.Data.Tools.Provider.Common
     }
 
     /// <summary>
-    /// These properties hold their own fields and are not read from the provider parameter built
-    /// above.
+    /// These properties read and write the provider parameter built above.
     /// </summary>
     public bool IsNullable
     {
-      get { return isNullable;  }
-      set { isNullable = value; }
+      get { return ((DB2Parameter)dbParameter).IsNullable; }
+      set { ((DB2Parameter)dbParameter).IsNullable = value; }
     }
 
     public byte Precision
     {
-      get { return precision; }
-      set { precision = value;}
+      get { return ((DB2Parameter)dbParameter).Precision; }
+      set { ((DB2Parameter)dbParameter).Precision = value; }
     }
 
     public byte Scale
     {
-      get { return scale;}
-      set { scale = value;}
+      get { return ((DB2Parameter)dbParameter).Scale; }
+      set { ((DB2Parameter)dbParameter).Scale = value; }
     }
 
   }

@@ -11,9 +11,8 @@ namespace IBM.Data.Tools.Provider.Common
 	public class VSParameterDB2 : VSParameter
 	{
 		/// <summary>
-		/// IsNullable, Precision and Scale read and write only these fields, which start at false
-		/// and zero. The constructor's nullable, precision and scale arguments go only to the
-		/// DB2Parameter.
+		/// IsNullable, Precision and Scale read and write the wrapped DB2Parameter, which the
+		/// constructor builds from its nullable, precision and scale arguments.
 		/// </summary>
 		bool includeNullable=false;
 		byte parmPrecision=0;
@@ -29,20 +28,20 @@ namespace IBM.Data.Tools.Provider.Common
 		
 		public bool IsNullable
 		{
-			get{return includeNullable;}
-			set{includeNullable = value;}
+			get{return ((DB2Parameter)dbParameter).IsNullable;}
+			set{((DB2Parameter)dbParameter).IsNullable = value;}
 		}
 
 		public byte Precision
 		{
-			get{return parmPrecision;}
-			set{parmPrecision = value;}
+			get{return ((DB2Parameter)dbParameter).Precision;}
+			set{((DB2Parameter)dbParameter).Precision = value;}
 		}
 
 		public byte Scale
 		{
-			get{return parmScale;}
-			set{parmScale = value;}
+			get{return ((DB2Parameter)dbParameter).Scale;}
+			set{((DB2Parameter)dbParameter).Scale = value;}
 		}
 
 	}
