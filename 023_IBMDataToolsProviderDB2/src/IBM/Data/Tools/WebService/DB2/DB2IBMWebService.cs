@@ -177,11 +177,10 @@ namespace IBM.Data.Tools.WebService.DB2
                     }
                     else
                     {
-                        // When insert is excluded, the command text is set to the dialog's insert
-                        // statement rather than cleared, unlike select, delete and update. If no
-                        // insert command exists, the null reference is swallowed by the catch
-                        // below.
-                        da.InsertCommand.CommandText = iwd.WsCtl.InsertStmt;
+                        // When insert is excluded, the command text is cleared, as for select,
+                        // delete and update. If no insert command exists, the null reference is
+                        // swallowed by the catch below.
+                        da.InsertCommand.CommandText = "";
                     }
                 }
                 catch
@@ -544,7 +543,7 @@ namespace IBM.Data.Tools.WebService.DB2
                             }
                             else
                             {
-                                da.InsertCommand.CommandText = iwd.WsCtl.InsertStmt;
+                                da.InsertCommand.CommandText = "";
                             }
                         }
                         catch {}

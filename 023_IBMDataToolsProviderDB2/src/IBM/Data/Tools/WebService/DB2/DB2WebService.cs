@@ -150,7 +150,7 @@ namespace IBM.Data.Tools.WebService.DB2 {
                             DB2CommandBuilder.DeriveParameters(adapter.InsertCommand);
                         }
                     } else {
-                        adapter.InsertCommand.CommandText = dlg.WsCtl.InsertStmt;
+                        adapter.InsertCommand.CommandText = "";
                     }
                 } catch {
                 }
@@ -410,7 +410,7 @@ namespace IBM.Data.Tools.WebService.DB2 {
                                     DB2CommandBuilder.DeriveParameters(adapter.InsertCommand);
                                 }
                             } else {
-                                adapter.InsertCommand.CommandText = dlg.WsCtl.InsertStmt;
+                                adapter.InsertCommand.CommandText = "";
                             }
                         } catch {
                         }
