@@ -707,6 +707,7 @@ namespace IBM.Data.Tools.WebService.DB2
 						sampleNames.Imports.Add(new CodeNamespaceImport("System.Web.Services"));
 						sampleNames.Imports.Add(new CodeNamespaceImport("System.Web.Services.Protocols"));
 						sampleNames.Imports.Add(new CodeNamespaceImport("System.Web"));
+						sampleNames.Imports.Add(new CodeNamespaceImport("System.Web.Script.Services"));
 					}
 					sampleNames.Imports.Add(new CodeNamespaceImport("IBM.Data.DB2"));
 					sampleNames.Imports.Add(new CodeNamespaceImport("System.Data.Common"));
@@ -944,6 +945,8 @@ namespace IBM.Data.Tools.WebService.DB2
 
 				StreamWriter namespacefs = File.CreateText(fileStringToWriteNameSpace); 
 
+				try
+				{
 				// write web service file //
 				if (string.Compare(_language, "CSharp", true) == 0)
 				{
@@ -1003,6 +1006,11 @@ namespace IBM.Data.Tools.WebService.DB2
 		
 				namespacefs.Close(); 
 
+				}
+				finally
+				{
+					namespacefs.Close();
+				}
 				project.ProjectItems.AddFromFile(fileStringToWriteNameSpace);
 
 				if (IBM.Data.Tools.db2vcxml.StringUtil.isNotEmpty(filename))
@@ -1349,10 +1357,16 @@ namespace IBM.Data.Tools.WebService.DB2
                 if (da.SelectCommand.CommandType == CommandType.StoredProcedure)
                 {
                     // The RETURN parameter is dropped from the design-time command so it is not
-                    // turned into a method argument. A failure here is not caught locally, so it
-                    // ends the whole method with false and no Shred member.
-                    DB2Parameter returnPara = da.SelectCommand.Parameters["RETURN"];
-                    da.SelectCommand.Parameters.Remove(returnPara);
+                    // turned into a method argument. A procedure without that parameter still
+                    // gets a Shred method.
+                    try
+                    {
+                        DB2Parameter returnPara = da.SelectCommand.Parameters["RETURN"];
+                        da.SelectCommand.Parameters.Remove(returnPara);
+                    }
+                    catch
+                    {
+                    }
                 }
 
                 methodName = "Shred";
