@@ -226,6 +226,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                     ex.Message);
                 VsaiDB2Trace.FncData(444, 1,
                     ex.Message);
+                throw;
             }
             VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMPONENT_ALTERDIALOG_PROVIDER).TraceInfo);
             return alterFKeyDDL;
