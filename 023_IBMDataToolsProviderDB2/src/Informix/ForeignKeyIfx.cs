@@ -282,10 +282,15 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
      alter += "\r\n";
     }
    }
+   catch(VSCreateDDLException e)
+   {
+    // A model error from the add path is traced and passed on to the caller.
+    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.OMODELS).TraceError, e.Message);
+    throw;
+   }
    catch(System.Exception e)
    {
-    // Any failure, including VSCreateDDLException from the add path, is traced and swallowed, and
-    // the text built so far is returned.
+    // Any other failure is traced and swallowed, and the text built so far is returned.
     VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.OMODELS).TraceError, e.Message);
    }
 
