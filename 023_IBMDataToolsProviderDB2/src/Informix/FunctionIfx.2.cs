@@ -159,7 +159,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			//comment
 			if(oledbFn.Comment != null && oledbFn.Comment.Length != 0)
 			{
-				szReturned = szReturned + "DOCUMENT '" + oledbFn.Comment + "'" + Environment.NewLine;
+				szReturned = szReturned + "DOCUMENT '" + escapeLiteral(oledbFn.Comment) + "'" + Environment.NewLine;
 			}
 			
 			//listing clause
@@ -220,6 +220,8 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			}
 			catch (Exception ex)
 			{
+				validationErrors = validationErrors + CNLS.loadString("USER_ERROR_PRIVILEGE_DEF") + Environment.NewLine;
+				validationErrors = validationErrors + ex.Message + Environment.NewLine;
 				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_TABLE).TraceError, ex.StackTrace);
                 VsaiDB2Trace.FncData((int)FunctionCode.VSPROVIDER_CREATE_DDL, 2, ex.StackTrace);
 			}
@@ -475,7 +477,11 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			}
 			szReturn = szReturn + "FUNCTION ";
 
-			if (fn.SchemaName != null && fn.SchemaName.Length != 0)
+			if (strSchemaName != null && strSchemaName.Trim().Length != 0)
+			{
+				szReturn = szReturn + strSchemaName;
+			}
+			else if (fn.SchemaName != null && fn.SchemaName.Length != 0)
 			{
 				szReturn = szReturn + fn.SchemaName + ".";
 			}
@@ -599,8 +605,8 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			}
 
 			string sysrtn;
-			// Filter is used here even when it was null above.
-			RoutineIfx.RefreshRoutines(DbConnection, 'f', out sysrtn, filter, Filter.ExcludeSystemSchemas);
+			// System schemas are excluded only when a filter is set and asks for it.
+			RoutineIfx.RefreshRoutines(DbConnection, 'f', out sysrtn, filter, Filter != null && Filter.ExcludeSystemSchemas);
 
 			VSCommand vsCmd = GetSQLCommand
 				("select " + VSCommand.LF 
@@ -845,12 +851,12 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			else
 			{
 				signature = signature.Replace("\"", "");
+				iOpenBraceIndex = signature.IndexOf("(");
 				//construct function name
-				tableName = "\"" + signature.Substring(0, iOpenBraceIndex - 1) + "\"("; 
+				tableName = "\"" + signature.Substring(0, iOpenBraceIndex).TrimEnd() + "\"("; 
 				newSignature = newSignature + tableName;
-				// tableName ends in "\"(", so Length - 2 points at the original "(" position plus
-				// the quote offset, leaving the parameter text; every ")" is then stripped.
-				signature = signature.Substring(tableName.Length -2).Replace(")", "");
+				// The parameter text follows the "("; every ")" is then stripped.
+				signature = signature.Substring(iOpenBraceIndex + 1).Replace(")", "");
 				//make list of parameter types
 				string[] paramTypes = signature.Split(new Char[] {','});
 				for(int iCount = 0; iCount < paramTypes.Length; iCount ++)
