@@ -22,10 +22,10 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                if (String.Compare(typeName, "Procedure") == 0)
                {
 
-                    // For display only the second part is returned, so a display call with fewer
-                    // than two parts throws.
+                    // For display only the second part is returned, or the first part when
+                    // there is only one.
                     if (forDisplay)
-                        returnValue = identifierParts[1];
+                        returnValue = identifierParts.Length > 1 ? identifierParts[1] : identifierParts[0];
                         
                     else if (identifierParts.Length == 3)
                     {                    
@@ -75,16 +75,15 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                    // A null or empty parts array returns null.
                    if ((identifierParts != null) && (identifierParts.Length > 0))
                    {
-                    // The first part is quoted, but any second part overwrites it, so with more
-                    // than one part the result is either the base display string or the last part
-                    // unquoted.
+                    // Each part is quoted and joined with dots; for display with more than one
+                    // part the base display string is returned instead.
                     returnValue = "\"" + identifierParts[0] + "\"";
                     for (int i = 1; i < identifierParts.Length; i++)
                     {
                         if (forDisplay)
                             returnValue = returnValue = base.BuildString(typeName, identifierParts, forDisplay);
                         else
-                            returnValue = identifierParts[i];
+                            returnValue = returnValue + ".\"" + identifierParts[i] + "\"";
                     }
 
 
