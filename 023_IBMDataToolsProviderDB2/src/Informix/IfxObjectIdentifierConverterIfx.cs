@@ -86,7 +86,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                 str = "\"" + identifierParts[0] + "\"";
                 for (i = 1; i < identifierParts.Length; ++i)
                 {
-                    str = forDisplay ? base.BuildString(typeName, identifierParts, forDisplay) : identifierParts[i];
+                    str = forDisplay ? base.BuildString(typeName, identifierParts, forDisplay) : str + ".\"" + identifierParts[i] + "\"";
                 }
             }
             // Null for a non-procedure type whose parts are null or empty.
