@@ -55,8 +55,9 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
         protected override void InitializeFeatureList()
         {
             // The type is loaded by its full assembly name; if that exact assembly cannot be
-            // found, Type.GetType returns null and Enum.GetNames throws.
-            String[] types = Enum.GetNames(Type.GetType("IBM.Data.Informix.IfxType, IBM.Data.Informix, Version=3.50.0.2, Culture=neutral, PublicKeyToken=7c307b91aa13d208"));
+            // found, Type.GetType returns null and no names are added.
+            Type ifxType = Type.GetType("IBM.Data.Informix.IfxType, IBM.Data.Informix, Version=3.50.0.2, Culture=neutral, PublicKeyToken=7c307b91aa13d208");
+            String[] types = ifxType != null ? Enum.GetNames(ifxType) : null;
             if (types != null)
             {
                 foreach (String type in types)
