@@ -93,17 +93,17 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
     
         internal static string LikeDatabaseName = @"(?<DBOName>[\S]+)";
 
-        internal static string LikeTableName = @"(?<DBOName>[\S]+)";
+        internal static string LikeTableName = @"(?<DBOName>[^\s.]+)";
 
-        internal static string LikeColumnName = @"(?<DBOName>[\S]+)";
+        internal static string LikeColumnName = @"(?<DBOName>[^\s.]+)";
 
         /// <summary>
         /// A LIKE type names a table and a column, as in "like orders.amount", or a database, a
         /// table and a column.
         /// </summary>
-        internal static string LikeTableColumn = @"(?i)LIKE" + RequiredWhitespace + LikeTableName + "." + LikeColumnName;
+        internal static string LikeTableColumn = @"(?i)LIKE" + RequiredWhitespace + LikeTableName + @"\." + LikeColumnName;
 
-        internal static string LikeDatabaseTableColumn = @"(?i)LIKE" + RequiredWhitespace + LikeDatabaseName + "." + LikeTableName + "." + LikeColumnName;
+        internal static string LikeDatabaseTableColumn = @"(?i)LIKE" + RequiredWhitespace + LikeDatabaseName + @"\." + LikeTableName + @"\." + LikeColumnName;
 
         internal static string Precision = @"(?<Precision>\d+)";
 
