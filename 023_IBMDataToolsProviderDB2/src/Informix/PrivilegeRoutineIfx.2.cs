@@ -59,12 +59,12 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 	    // anything else.
 	    if (VSCacheElementStr.Equals("UDF"))
 	    {
-	    	sQuery += "select grantee as \"GRANTEE\", case when grantee in (select username from informix.sysusers) then 'G'  else 'U' end as  \"GRANTEETYPE\" , procauth as \"EXECUTE\" from informix.sysprocauth a, informix.sysprocedures b " +
+	    	sQuery += "select grantee as \"GRANTEE\", case when grantee in (select username from informix.sysusers where usertype = 'G') then 'G'  else 'U' end as  \"GRANTEETYPE\" , procauth as \"EXECUTE\" from informix.sysprocauth a, informix.sysprocedures b " +
 	    	          " where a.procid = b.procid and ISPROC='f'";
 	    }
 	    else 
 	    {
-	    	sQuery += "select grantee as \"GRANTEE\", case when grantee in (select username from informix.sysusers) then 'G'  else 'U' end as  \"GRANTEETYPE\" , procauth as \"EXECUTE\" from informix.sysprocauth a, informix.sysprocedures b " +
+	    	sQuery += "select grantee as \"GRANTEE\", case when grantee in (select username from informix.sysusers where usertype = 'G') then 'G'  else 'U' end as  \"GRANTEETYPE\" , procauth as \"EXECUTE\" from informix.sysprocauth a, informix.sysprocedures b " +
 	    	          " where a.procid = b.procid and ISPROC='t'";
 	    }
 	    // Ordering on GRANTEETYPE descending lists 'U' grantees before 'G' ones.
