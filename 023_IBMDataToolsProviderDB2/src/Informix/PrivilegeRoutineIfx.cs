@@ -54,10 +54,10 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 					string sqlCommand = "";
 
 
-					// A grantee is tagged 'G' if it appears in sysusers and 'U' otherwise, and the
-					// descending sort puts 'U' rows first. Only sysprocedures rows with ISPROC =
-					// 't' are joined.
-					sqlCommand += "select grantee as \"GRANTEE\", case when grantee in (select username from sysusers) then 'G'  else 'U' end as  \"GRANTEETYPE\" , procauth as \"EXECUTE\" from sysprocauth a, sysprocedures b " +
+					// A grantee is tagged 'G' if sysusers lists it with usertype 'G' and 'U'
+					// otherwise, and the descending sort puts 'U' rows first. Only sysprocedures
+					// rows with ISPROC = 't' are joined.
+					sqlCommand += "select grantee as \"GRANTEE\", case when grantee in (select username from sysusers where usertype = 'G') then 'G'  else 'U' end as  \"GRANTEETYPE\" , procauth as \"EXECUTE\" from sysprocauth a, sysprocedures b " +
 					              " where a.procid = b.procid and ISPROC='t'" + whereClause + " ORDER BY \"GRANTEETYPE\" DESC";
 
 					VSTrace.WriteLineIf( VSTrace.GetTraceSwitch( VSComponent.PRIVS_MGR ).TraceError, sqlCommand );
@@ -187,9 +187,9 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 					name = "PROCEDURE";
 					string simpName = "";
 
-					// The plain name is used if the routine has parameters and no source routine,
-					// or if its name is unique; otherwise the signature is used.
-					if ( info.GetParameters().Count > 0 && info.GetSourceRoutine() == null )
+					// The plain name is used only if its name is unique; otherwise the signature
+					// is used.
+					if ( info.GetParameters().Count > 0 && info.GetSourceRoutine() == null && info.IsNameUnique() )
 						simpName = info.Name;
 					else if ( info.IsNameUnique() )
 						simpName = info.Name;
@@ -221,7 +221,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 					name = "FUNCTION";
 					string simpName = "";
 
-					if ( info.GetParameters().Count > 0 && info.GetSourceRoutine() == null )
+					if ( info.GetParameters().Count > 0 && info.GetSourceRoutine() == null && info.IsNameUnique() )
 						simpName = info.Name;
 					else if ( info.IsNameUnique() )
 						simpName = info.Name;
