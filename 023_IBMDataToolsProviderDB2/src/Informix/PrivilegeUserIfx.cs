@@ -18,7 +18,8 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			// The query unions distinct grantees from the table, procedure, fragment, language,
 			// role and extended-type authorization catalogs with all sysusers entries. Rows that
 			// come from sysusers with usertype 'G' keep 'G', and all other rows get 'U'. The outer
-			// filter keeps only 'U' rows, and UNION removes duplicate name/type pairs.
+			// filter keeps only 'U' rows whose name is neither public nor a sysusers 'G' entry, and
+			// UNION removes duplicate name/type pairs.
 			VSTrace.EnterIf( VSTrace.GetTraceSwitch( VSComponent.PRIVS_MGR ).TraceInfo );
 
 			// query the data base objects
@@ -38,7 +39,9 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 				" select distinct username, case when usertype ='G' then 'G' else 'U'  end" +
 				" from sysusers" +
 				")" +
-				" where usertype = 'U'";
+				" where usertype = 'U'" +
+				" and username <> 'public'" +
+				" and username not in (select username from sysusers where usertype = 'G')";
 
 			VSTrace.WriteLineIf( VSTrace.GetTraceSwitch( VSComponent.PRIVS_MGR ).TraceError, sqlCommand );
 			return base.GetSQLCommand( sqlCommand );
