@@ -291,11 +291,12 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 		}
 	 	// Existing double quotes are removed first so quoting is not doubled.
 	 	signature = signature.Replace("\"","");
-	 	firstPartStr = "\"" + signature.Substring(0, index-1) +"\"(";
+	 	index = signature.IndexOf("(");
+	 	firstPartStr = "\"" + signature.Substring(0, index).TrimEnd() +"\"(";
 	 	afterConvertStr = afterConvertStr + firstPartStr;
-	 	// The -2 offset restarts one character before the "(" position, and closing parentheses
-	 	// are stripped before splitting on commas.
-	 	signature = signature.Substring(firstPartStr.Length-2).Replace(")",""); //-2 for dealing with mode
+	 	// The parameter text follows the "(", and closing parentheses are stripped before
+	 	// splitting on commas.
+	 	signature = signature.Substring(index + 1).Replace(")","");
 	 	string[] params_split = signature.Split(new char[] {','});
 	 	for(int i=0; i<params_split.Length;i++)
 	 	{

@@ -131,9 +131,8 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             }
 
             string tmpTable;
-            // Filter is dereferenced here even when the check above found it null, so this method
-            // requires a non-null Filter.
-            RoutineIfx.RefreshRoutines(DbConnection, 't', out tmpTable, sFilter, Filter.ExcludeSystemSchemas);
+            // Without a Filter, system schemas are not excluded.
+            RoutineIfx.RefreshRoutines(DbConnection, 't', out tmpTable, sFilter, Filter != null && Filter.ExcludeSystemSchemas);
 
             // The result columns must keep these aliases, because other code reads rows by these
             // names. Columns Informix lacks are filled with constants so the shape matches other
@@ -441,9 +440,8 @@ order by 2, 1";
 
             if (_sp.SpecificName != null && _sp.SpecificName.Length != 0)
             {
-                // This overload writes the schema passed in, not the procedure's own, and omits
-                // the SPECIFIC keyword used by the other overload.
-                DropDDL += "PROCEDURE " + schemaName + _sp.SpecificName + "\r\n";
+                // This overload writes the schema passed in, not the procedure's own.
+                DropDDL += "SPECIFIC PROCEDURE " + schemaName + _sp.SpecificName + "\r\n";
             }
             else
             {
@@ -528,9 +526,9 @@ order by 2, 1";
             sCreateDDL += "END PROCEDURE \r\n";
             if (_sp.Comment != null && _sp.Comment.Length != 0)
             {
-                // The comment text is written between single quotes without doubling embedded
-                // quotes.
-                sCreateDDL += "DOCUMENT '" + _sp.Comment + "'\r\n";
+                // The comment text is written between single quotes with embedded quotes
+                // doubled.
+                sCreateDDL += "DOCUMENT '" + escapeSqlLiteral(_sp.Comment) + "'\r\n";
             }
             if (_sp.ListingFileName != null && _sp.ListingFileName.Length != 0)
             {
@@ -1214,16 +1212,15 @@ order by 2, 1";
 
 
             signature = signature.Replace("\"", "");
+            startIndex = signature.IndexOf("(");
 
-            // Assumes the name ends just before "(" with one character dropped (startIndex - 1),
-            // so "p1 (int)" yields "p1" and "p1(int)" yields "p". Quotes are stripped first, so a
-            // quoted name shifts this cut.
-            partSig = "\"" + signature.Substring(0, startIndex - 1) + "\"(";
+            // The name is the text before "(" with trailing blanks removed, so "p1 (int)" and
+            // "p1(int)" both yield "p1".
+            partSig = "\"" + signature.Substring(0, startIndex).TrimEnd() + "\"(";
             result += partSig;
-            // partSig.Length - 2 is the index just past "(", because partSig adds a leading quote
-            // and the closing quote before "(" (two extra characters, one dropped). Every ")" is
-            // then removed, so nested parentheses in a type are flattened.
-            signature = signature.Substring(partSig.Length - 2).Replace(")", "");
+            // startIndex + 1 is the index just past "(". Every ")" is then removed, so nested
+            // parentheses in a type are flattened.
+            signature = signature.Substring(startIndex + 1).Replace(")", "");
             string[] parms = signature.Split(',');
 
             for (int i = 0; i < parms.Length; i++)
