@@ -382,8 +382,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
         }
         /// <summary>
         /// Same as GetDropDDL(dbObject), except that the caller's schemaName prefixes the specific
-        /// name and that branch writes DROP PROCEDURE without SPECIFIC; the name-based branch still
-        /// uses routine.SchemaName.
+        /// name; the name-based branch still uses routine.SchemaName.
         /// </summary>
         public override string GetDropDDL(IProcedure dbObject,string schemaName)
         {
@@ -403,7 +402,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 
             if (routine.SpecificName != null && routine.SpecificName.Trim().Length > 0)
             {
-                dropDDL += "PROCEDURE " + schemaPrefix + routine.SpecificName + "\r\n";
+                dropDDL += "SPECIFIC PROCEDURE " + schemaPrefix + routine.SpecificName + "\r\n";
             }
             else
             {
@@ -499,7 +498,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             if (routine.Comment != null)
             {
                 if (routine.Comment.Length > 0)
-                    retVal = retVal + "DOCUMENT '" + routine.Comment + "'\r\n";
+                    retVal = retVal + "DOCUMENT '" + escapeSqlLiteral(routine.Comment) + "'\r\n";
             }
 
             if (routine.f() != null)
@@ -629,7 +628,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                         }
                         else
                         {
-                            if (cur_SP.Body.Length == 0)
+                            if (string.IsNullOrEmpty(cur_SP.Body))
                                 return false;
                             else
                                 return true;
