@@ -94,7 +94,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             String tempRoutineTable;
 
             // Refresh routines table associated with this database connection.
-            RoutineIfx1170.RefreshRoutines(DbConnection, 't', out tempRoutineTable, strSchemaName, Filter.ExcludeSystemSchemas);
+            RoutineIfx1170.RefreshRoutines(DbConnection, 't', out tempRoutineTable, strSchemaName, (this.Filter != null) && this.Filter.ExcludeSystemSchemas);
 
             // The statement reads the temporary routine table filled by RefreshRoutines, so that
             // refresh must run first. The ORDER BY 2, 1 sorts by procedure name, then owner.
@@ -350,7 +350,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 
             if ((iSP.Comment != null) && (iSP.Comment.Length != 0))
             {
-                DDL += "DOCUMENT '" + iSP.Comment + "'\r\n";
+                DDL += "DOCUMENT '" + EscapeLiteral(iSP.Comment) + "'\r\n";
             }
 
             if ((iSP.ListingFileName != null) && (iSP.ListingFileName.Length != 0))
@@ -766,7 +766,8 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             // sysprocbody, and a procedure may span several rows.
             return GetSQLCommand("select CAST(a.data AS LVARCHAR) as \"TEXT\" "
                                  + "from informix.sysprocbody a, informix.sysprocedures b "
-                                 + "where a.datakey = 'T' and a.procid = b.procid and a.procid = '" + EscapeLiteral(version) + "'");
+                                 + "where a.datakey = 'T' and a.procid = b.procid and a.procid = '" + EscapeLiteral(version) + "' "
+                                 + "order by a.seqno");
         }
 
     } // ProcedureIfx1170
