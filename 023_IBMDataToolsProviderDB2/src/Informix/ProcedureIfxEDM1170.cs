@@ -47,10 +47,9 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             }
 
             string tempTableName;
-            // This uses the same temp-table steps as ProcedureIfxEDM. Filter must be non-null,
-            // because its ExcludeSystemSchemas property is read even when the null branch was
-            // skipped.
-            ProcedureIfxEDM.RefreshRoutines(DbConnection, out tempTableName, filter, Filter.ExcludeSystemSchemas);
+            // This uses the same temp-table steps as ProcedureIfxEDM. When no Filter is set,
+            // system schemas are not excluded.
+            ProcedureIfxEDM.RefreshRoutines(DbConnection, out tempTableName, filter, Filter != null && Filter.ExcludeSystemSchemas);
 
             // Compared with ProcedureIfxEDM, this query adds PROCID, SPECIFICSCHEMA and
             // DEBUG_MODE, with procflags used as the debug mode. The other columns match the base
