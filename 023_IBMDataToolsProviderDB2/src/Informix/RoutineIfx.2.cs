@@ -436,8 +436,12 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 
                     while (retprocs.Read())
                     {
-                        paramtypes = retprocs.GetString(0);
+                        if (!retprocs.IsDBNull(0))
+                        {
+                            paramtypes = retprocs.GetString(0);
+                        }
                     }
+                    retprocs.Close();
                 }
                 catch (Exception e)
                 {
@@ -577,10 +581,12 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                             typenameType.Value.ToString().ToUpperInvariant() == "NUMERIC" ||
                             typenameType.Value.ToString().ToUpperInvariant() == "MONEY")
                         {
-                            string quickstring = text.Substring(0, text.IndexOf((string)parmnameType.Value,
-                                StringComparison.InvariantCultureIgnoreCase));
-                            int temp = quickstring.LastIndexOf('(') + 1;
-                            quickstring = quickstring.Substring(temp, quickstring.LastIndexOf(')') - temp);
+                            int nameAt = text.IndexOf((string)parmnameType.Value,
+                                StringComparison.InvariantCultureIgnoreCase);
+                            string quickstring = nameAt < 0 ? "" : text.Substring(nameAt + ((string)parmnameType.Value).Length);
+                            int temp = quickstring.IndexOf('(') + 1;
+                            int close = temp > 0 ? quickstring.IndexOf(')', temp) : -1;
+                            quickstring = close < 0 ? "" : quickstring.Substring(temp, close - temp);
                             string[] quickstringsplit = quickstring.Split(',');
 
                             if (quickstringsplit != null && quickstringsplit.Length > 1)
@@ -604,6 +610,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                         routineDetailsCommand.ExecuteNonQuery();
 
                     }
+                    retresults.Close();
                 }
                 catch (Exception e)
                 {
