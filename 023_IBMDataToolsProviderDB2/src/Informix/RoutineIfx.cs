@@ -493,6 +493,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                                         // the one kept.
                                         while(dr2.Read())
                                             strSigs = dr2.GetString(0);
+                                        dr2.Close();
                                         break;
                                     }
                                     catch(Exception ex2)
