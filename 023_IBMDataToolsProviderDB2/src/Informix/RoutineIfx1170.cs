@@ -119,6 +119,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             }
 
             // update the numRetCols
+            DbDataReader rd = null;
             try
             {
                 // The update command is bound once and its two parameters are reset for each row
@@ -136,7 +137,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                 // for each.
                 cmd.CommandText = "select procid, ret_types from " + tempTableName;
 
-                DbDataReader rd = cmd.ExecuteReader();
+                rd = cmd.ExecuteReader();
                 int i = 0;
 
                 try
@@ -178,6 +179,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             }
 
             // update the signature with the parameter types
+            rd = null;
             try
             {
                 DbCommand cmdUpdate = conn.CreateCommand();
@@ -187,7 +189,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 
                 // read procedure names from the temp table
                 cmd.CommandText = "select procid, procname, param_types from " + tempTableName;
-                DbDataReader rd = cmd.ExecuteReader();
+                rd = cmd.ExecuteReader();
 
                 // get the bind parameters
                 DbParameter p1 = cmdUpdate.CreateParameter();
@@ -226,6 +228,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             catch (Exception e)
             {
                 VsaiDB2Trace.FncData(452, 4, e.StackTrace);
+                if (rd != null && !rd.IsClosed) rd.Close();
                 // Table not found exceptions are ok, throw back all others
                 if (!e.Message.Contains("42S02") && !e.Message.Contains("42000"))
                 {
@@ -517,11 +520,12 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                                 throw e;
                             }
 
+                            DbDataReader rdt = null;
                             try
                             {
                                 cmdTmp.CommandText = "select paramtypes from " + tmpTableName2;
 
-                                DbDataReader rdt = cmdTmp.ExecuteReader();
+                                rdt = cmdTmp.ExecuteReader();
                                 // If several routines match, the last row read wins.
                                 while (rdt.Read())
                                 {
@@ -532,6 +536,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                             }
                             catch (Exception e)
                             {
+                                if (rdt != null && !rdt.IsClosed) rdt.Close();
                                 throw e;
                             }
                         }
