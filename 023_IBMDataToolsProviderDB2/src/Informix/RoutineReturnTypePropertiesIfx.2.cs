@@ -324,7 +324,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
       }
       else if (whichProp.Equals(CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE")))
       {
-        string[] ss = new string[3];
+        string[] ss = new string[2];
         ss[0] = CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_SQL");
         ss[1] = CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_REF");
         return ss;
