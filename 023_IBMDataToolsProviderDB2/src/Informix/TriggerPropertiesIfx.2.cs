@@ -517,7 +517,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 					return this.triggerEventList;
 
 				}
-				else if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_SCHEMA_NAME")))
+				else if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_OWNER_NAME")))
 				{
 					return this.m_schemaList;
 				}
