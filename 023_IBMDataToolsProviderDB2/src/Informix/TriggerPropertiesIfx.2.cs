@@ -603,14 +603,14 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 
 				if ( TriggerEvent != null )
 				{
-					// INSERT and SELECT unlock only the new row, DELETE only the old row, UPDATE
+					// INSERT unlocks only the new row, DELETE and SELECT only the old row, UPDATE
 					// both. Table references stay locked in every case.
-					if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()) 
-						|| TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT").Trim()))
+					if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()))
 					{
 						PropertyCommands["NewRowRef"].ReadOnly = false;
 					}
-					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim()))
+					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim())
+						|| TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT").Trim()))
 					{
 						PropertyCommands["OldRowRef"].ReadOnly = false;
 					}
@@ -709,7 +709,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 		}
 
 		/// <summary>
-		/// Same unlock rules as EnableDisableProperties: INSERT or SELECT give the new row, DELETE
+		/// Same unlock rules as EnableDisableProperties: INSERT gives the new row, DELETE or SELECT
 		/// the old row, UPDATE both. Only unlocks.
 		/// </summary>
 		private void enableDisableProperties_After_EachSt_Trigger()
@@ -718,12 +718,12 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			{
 				if ( TriggerEvent != null )
 				{
-					if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()) 
-						|| TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT").Trim()) )
+					if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()))
 					{
 						PropertyCommands["NewRowRef"].ReadOnly = false;
 					}
-					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim()))
+					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim())
+						|| TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT").Trim()) )
 					{
 						PropertyCommands["OldRowRef"].ReadOnly = false;
 					}

@@ -517,7 +517,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 		{
 			try 
 			{
-				if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_SCHEMA_NAME")))
+				if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_OWNER_NAME")))
 					return this.SchemaList;
 
 				if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_MODE")))
@@ -594,7 +594,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 					}
 					else if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT").Trim()))
 					{
-						this.PropertyCommands["NewRowRef"].ReadOnly=false;
+						this.PropertyCommands["OldRowRef"].ReadOnly=false;
 					}
 					else if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim()))
 					{
