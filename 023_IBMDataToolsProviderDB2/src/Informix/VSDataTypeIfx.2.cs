@@ -581,7 +581,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 				if (!type.StartsWith("System.") && !type.Equals("float"))
 				{
 					// lowercase and the first letter of the remainding string to uppercase
-					type.Trim().ToLowerInvariant();
+					type = type.Trim().ToLowerInvariant();
 					type = "System." + type[0].ToString().ToUpperInvariant() + type.Substring(1);
 				}
 
@@ -612,10 +612,10 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 				else if (_ObjClass.Equals(typeof(System.String)))
 				{
 					returnSL.Add(VSDataType.SQL_TYPE_CHARACTER, VSDataType.ClassFactory(VSDataType.SQL_TYPE_CHARACTER));
-					// The string case casts the factory result to VSDataTypeIfx and uses it
+					// The string case casts the factory result to VSDataTypeDB2 and uses it
 					// directly. The VARCHAR that VSDataType.ClassFactory produces must therefore
-					// be an Informix type.
-					VSDataTypeIfx vchar = VSDataType.ClassFactory(VSDataType.SQL_TYPE_VARCHAR) as VSDataTypeIfx;
+					// be a DB2 type.
+					VSDataTypeDB2 vchar = VSDataType.ClassFactory(VSDataType.SQL_TYPE_VARCHAR) as VSDataTypeDB2;
 					// The VARCHAR suggested for strings is pre-sized to 254.
 					vchar.Length = 254;
 					returnSL.Add(VSDataType.SQL_TYPE_VARCHAR, vchar);
@@ -635,15 +635,15 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 				else if (_ObjClass.Equals(typeof(byte[])))
 				{
 					returnSL.Add(VSDataType.SQL_TYPE_BLOB, VSDataType.ClassFactory(VSDataType.SQL_TYPE_BLOB));
-					VSDataTypeIfx vchar = VSDataType.ClassFactory(VSDataType.SQL_TYPE_VARCHAR) as VSDataTypeIfx;
+					VSDataTypeDB2 vchar = VSDataType.ClassFactory(VSDataType.SQL_TYPE_VARCHAR) as VSDataTypeDB2;
 					// Binary data is offered as the character types flagged FOR BIT DATA,
 					// alongside BLOB and BYTE.
 					vchar.ForBitData = true;
 					returnSL.Add(VSDataType.SQL_TYPE_VARCHAR, vchar);
-					VSDataTypeIfx chr = VSDataType.ClassFactory(VSDataType.SQL_TYPE_CHARACTER) as VSDataTypeIfx;
+					VSDataTypeDB2 chr = VSDataType.ClassFactory(VSDataType.SQL_TYPE_CHARACTER) as VSDataTypeDB2;
 					chr.ForBitData = true;
 					returnSL.Add(VSDataType.SQL_TYPE_CHARACTER, chr);
-					VSDataTypeIfx lvchr = VSDataType.ClassFactory(VSDataType.SQL_TYPE_LONGVARCHAR) as VSDataTypeIfx;
+					VSDataTypeDB2 lvchr = VSDataType.ClassFactory(VSDataType.SQL_TYPE_LONGVARCHAR) as VSDataTypeDB2;
 					lvchr.ForBitData = true;
 					returnSL.Add(VSDataType.SQL_TYPE_LONGVARCHAR, lvchr);
 					returnSL.Add(VSDataType.SQL_TYPE_BYTE, VSDataType.ClassFactory(VSDataType.SQL_TYPE_BYTE));
@@ -656,7 +656,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 				}
 				else if (_ObjClass.Equals(typeof(decimal)))
 				{
-					VSDataTypeIfx n = VSDataType.ClassFactory(VSDataType.SQL_TYPE_DECIMAL) as VSDataTypeIfx;
+					VSDataTypeDB2 n = VSDataType.ClassFactory(VSDataType.SQL_TYPE_DECIMAL) as VSDataTypeDB2;
 					// DECIMAL is offered with precision 31 for .NET decimal.
 					n.Precision = 31;
 					returnSL.Add(VSDataType.SQL_TYPE_DECIMAL, n);
@@ -961,10 +961,11 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 		{
 			// Names are normalised the same way as in the factory, so that lower-case or padded
 			// names match the constants.
-			if (type != null)
+			if (type == null)
 			{
-				type = type.Trim().ToUpperInvariant();
+				type = VSDataType.SQL_DEFAULT_TYPE;
 			}
+			type = type.Trim().ToUpperInvariant();
 			
 			// BigInt
 			if (type.Equals(VSDataType.SQL_TYPE_BIGINT))
@@ -1117,13 +1118,13 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			{
 				// Short FOR BIT DATA names map on their prefix: CHAR to Binary, and the VARCHAR
 				// spellings to VarBinary.
-				if (type.StartsWith(VSDataType.SQL_TYPE_CHAR) || type.StartsWith(VSDataType.SQL_TYPE_CHARACTER))
-				{
-					return DB2Type.Binary;
-				}
-				else if (type.StartsWith(VSDataType.SQL_TYPE_VARCHAR) || type.StartsWith(VSDataType.SQL_TYPE_CHAR_VARYING) || type.StartsWith(VSDataType.SQL_TYPE_CHAR2_VARYING))
+				if (type.StartsWith(VSDataType.SQL_TYPE_VARCHAR) || type.StartsWith(VSDataType.SQL_TYPE_CHAR_VARYING) || type.StartsWith(VSDataType.SQL_TYPE_CHAR2_VARYING))
 				{
 					return DB2Type.VarBinary;
+				}
+				else if (type.StartsWith(VSDataType.SQL_TYPE_CHAR) || type.StartsWith(VSDataType.SQL_TYPE_CHARACTER))
+				{
+					return DB2Type.Binary;
 				}
 			}
 
