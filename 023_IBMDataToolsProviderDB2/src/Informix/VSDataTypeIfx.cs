@@ -503,6 +503,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             list.Add(SQL_TYPE_GRAPHIC, VSDataType.ClassFactory(SQL_TYPE_GRAPHIC));
             list.Add(SQL_TYPE_DBCLOB, VSDataType.ClassFactory(SQL_TYPE_DBCLOB));
             list.Add(SQL_TYPE_CLOB, VSDataType.ClassFactory(SQL_TYPE_CLOB));
+            list.Add(SQL_TYPE_BLOB, VSDataType.ClassFactory(SQL_TYPE_BLOB));
             list.Add(SQL_TYPE_BIGINT, VSDataType.ClassFactory(SQL_TYPE_BIGINT));
             list.Add(SQL_TYPE_INTEGER, VSDataType.ClassFactory(SQL_TYPE_INTEGER));
             list.Add(SQL_TYPE_SMALLINIT, VSDataType.ClassFactory(SQL_TYPE_SMALLINIT));
@@ -650,8 +651,8 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             else if (type.StartsWith("LONG") && (type.IndexOf("BIT") != -1) && (type.IndexOf(SQL_TYPE_VARCHAR) != -1 || type.IndexOf(SQL_TYPE_CHAR_VARYING) != -1 || type.IndexOf(SQL_TYPE_CHAR2_VARYING) != -1)) return DB2Type.LongVarBinary;
             else if (type.StartsWith("LONG") && (type.IndexOf("BIT") == -1) && (type.IndexOf(SQL_TYPE_VARCHAR) != -1 || type.IndexOf(SQL_TYPE_CHAR_VARYING) != -1 || type.IndexOf(SQL_TYPE_CHAR2_VARYING) != -1)) return DB2Type.LongVarChar;
             else if (type.StartsWith("LONG") && (type.IndexOf("BIT") == -1) && (type.IndexOf(SQL_TYPE_VARGRAPHIC) != -1)) return DB2Type.LongVarGraphic;
-            else if ((type.IndexOf("BIT") != -1) && (type.StartsWith(SQL_TYPE_CHAR) || type.StartsWith(SQL_TYPE_CHARACTER))) return DB2Type.Binary;
             else if ((type.IndexOf("BIT") != -1) && (type.StartsWith(SQL_TYPE_VARCHAR) || type.StartsWith(SQL_TYPE_CHAR_VARYING) || type.StartsWith(SQL_TYPE_CHAR2_VARYING))) return DB2Type.VarBinary;
+            else if ((type.IndexOf("BIT") != -1) && (type.StartsWith(SQL_TYPE_CHAR) || type.StartsWith(SQL_TYPE_CHARACTER))) return DB2Type.Binary;
             else return DB2Type.Char;
         }
         #endregion Override _GetIBMDataDB2EquivalentDtypeEnum
@@ -677,8 +678,8 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             else if (type.Equals(DB2Type.Graphic)) return SQL_TYPE_GRAPHIC;
             else if (type.Equals(DB2Type.VarGraphic)) return SQL_TYPE_VARGRAPHIC;
             else if (type.Equals(DB2Type.LongVarGraphic)) return SQL_TYPE_LONGVARGRAPHIC;
-            else if (type.Equals(DB2Type.VarBinary)) return SQL_TYPE_LONGVARCHAR;
-            else if (type.Equals(DB2Type.LongVarBinary)) return SQL_TYPE_LONGVARGRAPHIC;
+            else if (type.Equals(DB2Type.VarBinary)) return SQL_TYPE_VARBINARY;
+            else if (type.Equals(DB2Type.LongVarBinary)) return SQL_TYPE_LONGVARBINARY;
             else if (type.Equals(DB2Type.Decimal)) return SQL_TYPE_DECIMAL;
             else if (type.Equals(DB2Type.Numeric)) return SQL_TYPE_DEC;
             else if (type.Equals(DB2Type.Float)) return SQL_TYPE_FLOAT;
