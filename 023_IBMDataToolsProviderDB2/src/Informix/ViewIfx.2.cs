@@ -138,7 +138,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             }
 
 			// A missing filter becomes an empty string, so the details query then lists columns
-			// from the syscolumns/systables cross join with no condition.
+			// from syscolumns joined to systables on tabid with no other condition.
 			if (whereClause == null)
 				whereClause = "";
 			return GetSQLCommand(getSQLDetails(whereClause));
@@ -156,7 +156,8 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 				throw new ArgumentException("GetDbObjectDetails");
 			}
 			
-			String whereClause = " where tabname = " + "'" + quoteLiteral(uniqueName) + "'";
+			String whereClause = " where tabname = " + "'" + quoteLiteral(uniqueName) + "'"
+				+ " and owner = " + "'" + quoteLiteral(schemaName) + "'";
 		// coltype values above 255 are the base type plus 256, which also marks NOT NULL; this is
 		// why the type is decoded from coltype-256 and NULLS is 'N' for those values. For DECIMAL
 		// and MONEY (5, 8, and 261, 264 with the flag), collength packs precision*256+scale, so
@@ -164,7 +165,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 		return GetSQLCommand("select '"+ quoteLiteral(schemaName) + "' as \"TABSCHEMA\" , '"
 				+ quoteLiteral(uniqueName.ToLowerInvariant()) + "' as \"TABNAME\", TRIM(colname) as \"COLNAME\", colno as \"COLNO\", coltype as \"TYPESCHEMA\", " 
                 + " (CASE WHEN ( extended_id > 0 AND coltype IN (40, 296, 41, 297) ) THEN (SELECT UPPER(x.name) FROM informix.sysxtdtypes x "
-                +" WHERE extended_id=x.extended_id "
+                +" WHERE c.extended_id=x.extended_id "
                 +" ) ELSE "
                 + " DECODE((CASE WHEN coltype > 255 THEN coltype-256 else coltype end), " +
                 "        0,'CHAR', " +
@@ -274,7 +275,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                     "TRIM(colname) as \"COLNAME\", colno as \"COLNO\", coltype as \"TYPESCHEMA\", "+
                     "' ' as \"REMARKS\" " +
 				" from informix.syscolumns c, informix.systables d " +
-				aFilter;
+				(aFilter.Trim().Length == 0 ? " where c.tabid = d.tabid" : aFilter + " and c.tabid = d.tabid");
         }
 
 		// generate view's alter DDL	
