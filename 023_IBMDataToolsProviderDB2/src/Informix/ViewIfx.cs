@@ -261,7 +261,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             // types with codes 40 and 41, and their +256 forms, TYPENAME comes from sysxtdtypes.
             string stmt = "select '" + schemaName.Replace("'", "''") + "' as TABSCHEMA , '" + uniqueName +
                 "' as TABNAME, TRIM(colname) as COLNAME, colno as COLNO, coltype as TYPESCHEMA,  " +
-                "(CASE WHEN ( extended_id > 0 AND coltype IN (40, 296, 41, 297) ) THEN (SELECT UPPER(x.name) FROM sysxtdtypes x     WHERE extended_id=x.extended_id ) ELSE     " +
+                "(CASE WHEN ( c.extended_id > 0 AND c.coltype IN (40, 296, 41, 297) ) THEN (SELECT UPPER(x.name) FROM sysxtdtypes x     WHERE c.extended_id=x.extended_id ) ELSE     " +
                 ColTypeNameDecode + " END ) AS TYPENAME,  " +
                 "(CASE WHEN coltype = 5 OR coltype = 261 OR coltype = 8 OR coltype = 264 THEN CAST(collength/256 as INT) ELSE collength end) as LENGTH, '" +
                 schemaName.Trim().Replace("'", "''") + "' as UDSCHEMA, " +
