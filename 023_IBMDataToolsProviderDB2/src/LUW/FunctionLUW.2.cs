@@ -72,19 +72,19 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 			else
 				aFilter +=  " AND "+extraFilter;
 
-			// The PARAM subquery counts parameter rows per specific name; the outer join keeps
+			// The PARAM subquery counts parameter rows per schema and specific name; the outer join keeps
 			// functions with no parameter rows, whose PARM_COUNT is then null rather than zero.
 			return GetSQLCommand(
-				"WITH PARAM (PCOUNT, SP) AS " +
-				"(SELECT COUNT(*), FF.SPECIFICNAME " +
+				"WITH PARAM (PCOUNT, SS, SP) AS " +
+				"(SELECT COUNT(*), FF.FUNCSCHEMA, FF.SPECIFICNAME " +
 				"FROM SYSCAT.FUNCPARMS PP, SYSCAT.FUNCTIONS FF " +
-				"WHERE PP.SPECIFICNAME = FF.SPECIFICNAME " +
-				"GROUP BY FF.SPECIFICNAME) " +
+				"WHERE PP.SPECIFICNAME = FF.SPECIFICNAME AND PP.FUNCSCHEMA = FF.FUNCSCHEMA " +
+				"GROUP BY FF.FUNCSCHEMA, FF.SPECIFICNAME) " +
 				"SELECT FF.FUNCSCHEMA, FF.FUNCNAME, FF.SPECIFICNAME, " +
 				"DEFINER, ORIGIN, TYPE, PCOUNT AS PARM_COUNT, " +
 				"FENCED, FF.IMPLEMENTATION, NULLCALL, CONTAINS_SQL, " +
 				"LANGUAGE, CLASS, JAR_ID, REMARKS, PARM_STYLE, RESULT_COLS " + 
-				"FROM SYSCAT.FUNCTIONS FF LEFT OUTER JOIN PARAM ON (FF.SPECIFICNAME = SP) " +
+				"FROM SYSCAT.FUNCTIONS FF LEFT OUTER JOIN PARAM ON (FF.FUNCSCHEMA = SS AND FF.SPECIFICNAME = SP) " +
 				aFilter + " ORDER BY FF.FUNCNAME, FF.FUNCSCHEMA" ); 
 		}
 		/// <summary>
