@@ -27,7 +27,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             DefaultSchema = true;
             m_defaultValue = VSDataType.SQL_DEFAULT_VALUE_CHARACTER;
             // Marks CCSID length as unused until CCSID is turned on.
-            CCSIDLength = VSDataType.SQL_NOT_APPLICABLE;
+            m_CCSIDLength = VSDataType.SQL_NOT_APPLICABLE;
         }
 
         #region Base Class Implementation
