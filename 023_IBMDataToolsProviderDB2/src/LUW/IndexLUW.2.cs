@@ -183,7 +183,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 			 + " left outer join  SYSIBM.SYSINDEXXMLPATTERNS  t4 "
 			 + " on t1.INDSCHEMA =t4.INDSCHEMA "
 			 + " and  t1.INDNAME=t4.INDNAME "
-			 + " where " + sFilter);
+			 + (string.IsNullOrEmpty(sFilter) ? "" : " where " + sFilter));
          }
          else
          {
