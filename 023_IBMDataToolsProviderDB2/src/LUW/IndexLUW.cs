@@ -119,7 +119,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
                               "inner join  SYSCAT.COLUMNS t3 on  t1.TABSCHEMA= t3.TABSCHEMA and t1.TABNAME=T3.TABNAME and t2.colName=t3.ColName "+
                               "left outer join  SYSIBM.SYSINDEXXMLPATTERNS  t4  on t1.INDSCHEMA =t4.INDSCHEMA "+
                               " and  t1.INDNAME=t4.INDNAME " +
-                              " where " + strFilter);
+                              (string.IsNullOrEmpty(strFilter) ? "" : " where " + strFilter));
             }
             else 
             {
