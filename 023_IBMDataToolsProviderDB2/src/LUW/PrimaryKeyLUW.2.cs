@@ -44,7 +44,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 				" AND "+
 				" a.CONSTNAME = b.CONSTNAME"+
 				" AND a.TYPE IN ('P') "+
-				"AND b.TABNAME = c.TABNAME AND b.COLNAME = c.COLNAME ";
+				"AND b.TABSCHEMA = c.TABSCHEMA AND b.TABNAME = c.TABNAME AND b.COLNAME = c.COLNAME ";
 			// Rows are grouped by constraint and ordered by column sequence so the key columns
 			// load in key order.
 			string sqlstr2=" ORDER BY a.CONSTNAME, COLSEQ";
