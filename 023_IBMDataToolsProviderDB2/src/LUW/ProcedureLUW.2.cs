@@ -193,7 +193,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             {
                 filter = Filter.GetFilterString("PROCSCHEMA", "PROCNAME");
             }
-            if (Filter.ExcludeSystemSchemas)
+            if (Filter != null && Filter.ExcludeSystemSchemas)
             {
                 if (filter != null && filter.Length > 0)
                 {
@@ -223,7 +223,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
                 "PP.CODEPAGE, PP.CODEPAGE AS ISBINARYDATA, DBCS_CODEPAGE " +
                 "FROM SYSCAT.PROCPARMS PP LEFT OUTER JOIN" +
                 " SYSCAT.DATATYPES DD ON (DD.TYPESCHEMA =  PP.TYPESCHEMA AND DD.TYPENAME = PP.TYPENAME) " + aFilter +
-                " ORDER BY PROCSCHEMA, PROCSCHEMA, ORDINAL"
+                " ORDER BY PROCSCHEMA, SPECIFICNAME, ORDINAL"
                 ;
         }
         #endregion
