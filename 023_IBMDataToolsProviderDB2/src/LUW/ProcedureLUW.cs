@@ -244,7 +244,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             }            
             // Applies the same SQLJ exclusion as the procedure listing, so the parameter rows
             // match the procedures shown.
-            if (Filter.ExcludeSystemSchemas)
+            if (Filter != null && Filter.ExcludeSystemSchemas)
             {
                 if (filter == null || filter.Length == 0)
                 {
@@ -297,7 +297,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
                          "FROM SYSCAT.PROCPARMS PP "+
                     	 "LEFT OUTER JOIN SYSCAT.DATATYPES DD " +
                          "ON (DD.TYPESCHEMA =  PP.TYPESCHEMA AND DD.TYPENAME = PP.TYPENAME) "+filter+" ORDER BY "+
-                         "PROCSCHEMA, PROCSCHEMA, ORDINAL";    	 
+                         "PROCSCHEMA, PROCNAME, ORDINAL";    	 
 		}
 
 		/// <summary>
