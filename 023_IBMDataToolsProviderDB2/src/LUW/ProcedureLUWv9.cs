@@ -429,10 +429,10 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             DataConn dc = newsp.Parent as DataConn;
             try
             {
-                // The privilege section is built only when both lists exist and the new list has
-                // at least one entry. Otherwise an empty string is returned and no grant section
+                // The privilege section is built only when both lists exist and at least one of
+                // them has an entry. Otherwise an empty string is returned and no grant section
                 // is appended.
-                if(oldsp.ListOfPrivileges != null && newsp.ListOfPrivileges != null && newsp.ListOfPrivileges.Count > 0)
+                if(oldsp.ListOfPrivileges != null && newsp.ListOfPrivileges != null && (newsp.ListOfPrivileges.Count > 0 || oldsp.ListOfPrivileges.Count > 0))
                 {
                     VSPrivilege vsPrivProvider = dc.VsConnInst.PrivilegeRoutineObjectProvider;
                     if (vsPrivProvider != null)
