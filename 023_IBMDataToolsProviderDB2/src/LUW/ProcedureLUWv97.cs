@@ -95,7 +95,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 			}
 			// aFilter must be empty or begin with " where". The left outer join keeps parameters
 			// whose type has no SYSCAT.DATATYPES row, and the DD columns are then null.
-			string sql = "SELECT RTRIM(ROUTINESCHEMA) as PROCSCHEMA, RTRIM(ROUTINENAME) as PROCNAME, RTRIM(PP.PARMNAME) as PARMNAME, PP.SPECIFICNAME, PP.ORDINAL, PP.TYPENAME, PP.TYPESCHEMA AS UDSCHEMA, DEFAULT, DD.SOURCENAME  AS SOURCETYPE,cast(PP.LENGTH as int) AS LENGTH, cast(PP.SCALE as int) AS SCALE, ROWTYPE AS PARM_MODE, LOCATOR, PP.CODEPAGE, PP.CODEPAGE AS ISBINARYDATA, DD.LENGTH AS DATATYPE_LENGTH, DD.SCALE AS DATATYPE_SCALE, DD.OWNERTYPE, DD.ARRAY_LENGTH FROM SYSIBM.SYSROUTINEPARMS PP LEFT OUTER JOIN SYSCAT.DATATYPES DD ON (DD.TYPESCHEMA =  PP.TYPESCHEMA AND DD.TYPENAME = PP.TYPENAME) " + aFilter + " ORDER BY PROCSCHEMA, ORDINAL";
+			string sql = "SELECT RTRIM(ROUTINESCHEMA) as PROCSCHEMA, RTRIM(ROUTINENAME) as PROCNAME, RTRIM(PP.PARMNAME) as PARMNAME, PP.SPECIFICNAME, PP.ORDINAL, PP.TYPENAME, PP.TYPESCHEMA AS UDSCHEMA, DEFAULT, DD.SOURCENAME  AS SOURCETYPE,cast(PP.LENGTH as int) AS LENGTH, cast(PP.SCALE as int) AS SCALE, ROWTYPE AS PARM_MODE, LOCATOR, PP.CODEPAGE, PP.CODEPAGE AS ISBINARYDATA, DD.LENGTH AS DATATYPE_LENGTH, DD.SCALE AS DATATYPE_SCALE, DD.OWNERTYPE, DD.ARRAY_LENGTH FROM SYSIBM.SYSROUTINEPARMS PP LEFT OUTER JOIN SYSCAT.DATATYPES DD ON (DD.TYPESCHEMA =  PP.TYPESCHEMA AND DD.TYPENAME = PP.TYPENAME) " + aFilter + " ORDER BY PROCSCHEMA, SPECIFICNAME, ORDINAL";
 			return sql;			
 		}
 
@@ -107,8 +107,8 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 			{
 				aFilter = Filter.GetFilterString("ROUTINESCHEMA", "ROUTINENAME");
 			}
-			// Filter is dereferenced here even when the null check above skipped it.
-			if (Filter.ExcludeSystemSchemas)
+			// System schemas are excluded only when a filter is set and asks for it.
+			if (Filter != null && Filter.ExcludeSystemSchemas)
 			{
 				if (aFilter != null && aFilter.Length != 0)
 				{
@@ -241,9 +241,8 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 			{
 				qualifiedName = qualifiedName + storedProcedure.ModuleName;
 				ddl = "ALTER MODULE " + qualifiedName + "\r\n";
-				// The DROP line inside a module is written as a comment, so running the script
-				// only executes "ALTER MODULE" with no action.
-				ddl = ddl + "--   DROP PROCEDURE " + storedProcedure.Name + "\r\n";
+				// The DROP clause follows the module name, so the procedure is dropped from the module.
+				ddl = ddl + "   DROP PROCEDURE " + storedProcedure.Name + "\r\n";
 				ddl = ddl + statementSeparator +"\r\n";
 				return ddl;
 			}
