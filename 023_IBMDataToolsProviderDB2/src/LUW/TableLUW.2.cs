@@ -871,7 +871,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             // 'H' is not a remote object type, it was added to handle system temporary table
             // so that it can be expanded under tree node
 
-            strType = Filter.TableTypesFilter;
+            strType = Filter != null ? Filter.TableTypesFilter : null;
             if (strType != null)
             {
                 int i = strType.IndexOf("(LUW)");
@@ -905,7 +905,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
                     else
                     {
                         strTableTypesFilter += "'" + strType.Substring(ind) + "'";
-                        ind++;
+                        ind = strType.Length;
                     }
                 }
                 return strTableTypesFilter;
