@@ -42,7 +42,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 				" AND "+
 				" a.CONSTNAME = b.CONSTNAME"+
 				" AND a.TYPE IN ('U') "+
-				"AND b.TABNAME = c.TABNAME AND b.COLNAME = c.COLNAME " ;
+				"AND b.TABSCHEMA = c.TABSCHEMA AND b.TABNAME = c.TABNAME AND b.COLNAME = c.COLNAME " ;
 			string sqlstr2="  ORDER BY a.CONSTNAME, COLSEQ";
 			return sqlstr1+aFilter + sqlstr2;
 		}
