@@ -50,6 +50,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 				" AND " +
 				" a.CONSTNAME = b.CONSTNAME" +
 				" AND a.TYPE IN ('U') AND" +
+				" b.TABSCHEMA = c.TABSCHEMA AND" +
 				" b.TABNAME = c.TABNAME" +
 				" AND b.COLNAME = c.COLNAME ";
 			string orderBy = "  ORDER BY a.CONSTNAME, COLSEQ";
