@@ -321,7 +321,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 			catch (Exception ex)
 			{
 				// Any other failure is only traced, and an empty string is returned.
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_TABLESPACE).TraceError, ex.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError, ex.StackTrace);
 			}
 
 			return ddl;
