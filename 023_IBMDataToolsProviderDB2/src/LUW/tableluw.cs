@@ -172,9 +172,8 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
                ", 'U'" +
                ", 'N'";
             string filter = "";
-            // this.Filter is read without a null check here, so callers need a non-null Filter
-            // even though GetDbObject guards its own use of it.
-            filter = this.Filter.TableTypesFilter;
+            // With no Filter the type filter is treated as unset, so the default list is used.
+            filter = this.Filter != null ? this.Filter.TableTypesFilter : null;
 
             if (filter == null)
             {
@@ -216,10 +215,10 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
                     }
                     else
                     {
-                        // The last piece gets no trailing separator. Advancing filterStart by one
-                        // ends the loop when that last code is a single character.
+                        // The last piece gets no trailing separator. Moving filterStart to the
+                        // end of the text ends the loop.
                         tablesBuffer.Append("'" + filter.Substring(filterStart).Replace("'", "''") + "'");
-                        filterStart++;
+                        filterStart = filter.Length;
                     }
                 }
             }
