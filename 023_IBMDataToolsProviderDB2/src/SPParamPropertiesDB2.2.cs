@@ -375,26 +375,31 @@ namespace IBM.Data.Tools.Provider.DB2
                 }
 
                 // The condition here is the opposite of the checks above: these types are removed
-                // when the server does support streams. Only the first type found in this chain is
-                // removed, so a list holding several of them still keeps the rest after one call.
+                // when the server does support streams. Every type of this group found in the list
+                // is removed.
                 if (this.VsConnInst.IsFeatureSupported(ProviderFeature.SUPPORT_STREAM))
                 {
                     if(supportedDataTypes.Contains(VSDataType.SQL_TYPE_SERIAL))
                     {
                         supportedDataTypes.Remove(VSDataType.SQL_TYPE_SERIAL);
-                    } else if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_SERIAL8))
+                    }
+                    if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_SERIAL8))
                     {
                         supportedDataTypes.Remove(VSDataType.SQL_TYPE_SERIAL8);
-                    } else if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_TEXT))
+                    }
+                    if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_TEXT))
                     {
                         supportedDataTypes.Remove(VSDataType.SQL_TYPE_TEXT);
-                    } else if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_BYTE))
+                    }
+                    if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_BYTE))
                     {
                         supportedDataTypes.Remove(VSDataType.SQL_TYPE_BYTE);
-                    } else if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_CLOB))
+                    }
+                    if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_CLOB))
                     {
                         supportedDataTypes.Remove(VSDataType.SQL_TYPE_CLOB);
-                    } else if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_BLOB))
+                    }
+                    if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_BLOB))
                     {
                         supportedDataTypes.Remove(VSDataType.SQL_TYPE_BLOB);
                     }
