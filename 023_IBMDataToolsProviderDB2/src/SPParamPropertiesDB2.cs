@@ -348,20 +348,19 @@ namespace IBM.Data.Tools.Provider.DB2
                 return;
             }
 
-            // Because this is an else-if chain, each call removes at most one type: the first
-            // present in the order SERIAL, SERIAL8, TEXT, BYTE, CLOB, BLOB. For example, a list
-            // holding both CLOB and BLOB loses only CLOB.
+            // Each of SERIAL, SERIAL8, TEXT, BYTE, CLOB and BLOB that is present is removed. For
+            // example, a list holding both CLOB and BLOB loses both.
             if (donttouch.Contains(VSDataType.SQL_TYPE_SERIAL))
                 donttouch.Remove(VSDataType.SQL_TYPE_SERIAL);
-            else if (donttouch.Contains(VSDataType.SQL_TYPE_SERIAL8))
+            if (donttouch.Contains(VSDataType.SQL_TYPE_SERIAL8))
                 donttouch.Remove(VSDataType.SQL_TYPE_SERIAL8);
-            else if (donttouch.Contains(VSDataType.SQL_TYPE_TEXT))
+            if (donttouch.Contains(VSDataType.SQL_TYPE_TEXT))
                 donttouch.Remove(VSDataType.SQL_TYPE_TEXT);
-            else if (donttouch.Contains(VSDataType.SQL_TYPE_BYTE))
+            if (donttouch.Contains(VSDataType.SQL_TYPE_BYTE))
                 donttouch.Remove(VSDataType.SQL_TYPE_BYTE);
-            else if (donttouch.Contains(VSDataType.SQL_TYPE_CLOB))
+            if (donttouch.Contains(VSDataType.SQL_TYPE_CLOB))
                 donttouch.Remove(VSDataType.SQL_TYPE_CLOB);
-            else if (donttouch.Contains(VSDataType.SQL_TYPE_BLOB))
+            if (donttouch.Contains(VSDataType.SQL_TYPE_BLOB))
                 donttouch.Remove(VSDataType.SQL_TYPE_BLOB);
         }
 
