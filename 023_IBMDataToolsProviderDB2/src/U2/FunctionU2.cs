@@ -110,9 +110,9 @@ namespace IBM.Data.Tools.Provider.DB2.U2
     public override VSCommand GetDbObjectDetails(string catalogName, string owner, string uniqueName)
     {
       VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2PROVIDER).TraceInfo, "FunctionU2::GetDbObjectDetails(string catalogName, string owner, string uniqueName)");
-      // All three must be non-empty, so a null catalogName is rejected here too.
+      // Owner and name must be non-empty; catalogName may be null but not empty.
       if (owner == null || owner.Length == 0 ||
-        catalogName == null || catalogName.Length == 0 ||
+        (catalogName != null && catalogName.Length == 0) ||
         uniqueName == null || uniqueName.Length == 0)
       {
         VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2PROVIDER).TraceError, "ArgumentException: FunctionU2::GetDbObjectDetails(string catalogName, string owner, string uniqueName)");
