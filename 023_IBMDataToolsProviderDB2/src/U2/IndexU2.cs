@@ -396,22 +396,27 @@ namespace IBM.Data.Tools.Provider.DB2.U2
         {
             bool result = false;
             DataTable vlResults = new DataTable();
+            VSCommand vldcmd = null;
 
             try
             {
                 VSConnectionU2 vsConnU2 = (VSConnectionU2)this.vsConn;
                 string sqlCmd = string.Empty;
                 sqlCmd = string.Format("call *HS.OLEDBINFO('ACCTS', '', '', '', '', '1', '', 0, 1)");
-                VSCommand vldcmd = base.VsConnectionInst.CreateCommand(sqlCmd);
+                vldcmd = base.VsConnectionInst.CreateCommand(sqlCmd);
                 vlResults = vldcmd.GetDataTable();
                 if (vlResults.Rows.Count == 0)
                     result = true;
-                vldcmd.DbCommandInst.Dispose();
             }
             catch (Exception ex)
             {
                 string strError = ex.Message;
                 result = false;
+            }
+            finally
+            {
+                if (vldcmd != null && vldcmd.DbCommandInst != null)
+                    vldcmd.DbCommandInst.Dispose();
             }
             return result;
         }
