@@ -312,7 +312,8 @@ namespace IBM.Data.Tools.Provider.DB2.U2
             // This stores the definition again, even when the dataset came straight from storage.
             DataSet ds = DeriveResultSetsDS(schemaName, uniqueName);
             string rsDefStr = ds.GetXml();
-            SetRoutineResultSets(schemaName, uniqueName, rsDefStr);
+            if (ds.Tables.Count > 0)
+                SetRoutineResultSets(schemaName, uniqueName, rsDefStr);
             return rsDefStr;
         }
 
@@ -605,11 +606,11 @@ namespace IBM.Data.Tools.Provider.DB2.U2
                     if (!string.IsNullOrEmpty(Filter.Filter)) strFilter = Filter.Filter;
                     // The schema filter matches as a prefix, for example "AB" matches "AB%". The
                     // name filter is used as the LIKE pattern exactly as entered.
-                    if (scFilter != string.Empty) dtView.RowFilter = "PROCSCHEMA Like  '" + scFilter + "%'";
+                    if (scFilter != string.Empty) dtView.RowFilter = "PROCSCHEMA Like  '" + scFilter.Replace("'", "''") + "%'";
                     if (strFilter != string.Empty)
                     {
-                        if (scFilter != string.Empty) dtView.RowFilter = dtView.RowFilter + " AND PROCNAME Like  '" + strFilter + "'";
-                        else dtView.RowFilter = "PROCNAME Like  '" + strFilter + "'";
+                        if (scFilter != string.Empty) dtView.RowFilter = dtView.RowFilter + " AND PROCNAME Like  '" + strFilter.Replace("'", "''") + "'";
+                        else dtView.RowFilter = "PROCNAME Like  '" + strFilter.Replace("'", "''") + "'";
                     }
                     // Sort and filter take effect only through the view. The table is rebuilt from
                     // it so callers see the reduced, ordered rows.
@@ -826,7 +827,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
                     DataView dtView = dt.DefaultView;
                     dtView.Sort = "PROCSCHEMA,SPECIFICNAME ASC";
                     string scFilter = vsConnection.ConnFilterInfo.SchemaFilter;
-                    if (scFilter != string.Empty) dtView.RowFilter = "PROCSCHEMA Like  '" + scFilter + "%'";
+                    if (scFilter != string.Empty) dtView.RowFilter = "PROCSCHEMA Like  '" + scFilter.Replace("'", "''") + "%'";
                     DataTable table = dtView.ToTable();
                     dt.Reset();
                     dt.Merge(table);
@@ -955,8 +956,8 @@ namespace IBM.Data.Tools.Provider.DB2.U2
                     dbparm1 = vsparm1.DbParameterInst;
                     dbparm1.Direction = ParameterDirection.Input;
                     // This uses the names stored by GetDbObjectDetails(schemaName, uniqueName).
-                    // They are concatenated without quoting.
-                    dbparm1.Value = "SORT _MAP_ ALL WITH WHO=" + this.schema2 + " AND @ID=" + this.procname;
+                    // Each value is enclosed in double quotes.
+                    dbparm1.Value = "SORT _MAP_ ALL WITH WHO=\"" + this.schema2 + "\" AND @ID=\"" + this.procname + "\"";
                     vscmd2.DbCommandInst.Parameters.Add(dbparm1);
 
                     vsparm1 = VsConnectionInst.VsProviderInst.CreateParameter();
