@@ -740,11 +740,11 @@ namespace IBM.Data.Tools.Provider.DB2.U2
         private DataTable GetPrimaryKeyTable(string schemaName, string tableName)
         {
             DataTable dt = null;
+            VSCommand vsCmd = null;
 
             try
             {
                 string sqlSelectKeys = string.Empty;
-                VSCommand vsCmd = null;
 
                 if (this.em.DataConn.ServerPlatform.Equals("UNIVERSE"))
                 {
@@ -794,6 +794,10 @@ namespace IBM.Data.Tools.Provider.DB2.U2
             }
             catch (Exception)
             {
+                if (vsCmd != null)
+                {
+                    vsCmd.DbCommandInst.Dispose();
+                }
             }
 
             return dt;
@@ -1022,6 +1026,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
                 vsDataTable.Columns.Clear();
 
                 vsDataTable.Merge(TableColumn);
+                dt = vsDataTable;
 
             }
             catch (Exception e)
@@ -1039,6 +1044,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
         {
             DataTable outTable = null;
             DataTable dtFILEINFO = new DataTable();
+            VSCommand vsCmd = null;
 
             try
             {
@@ -1046,7 +1052,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 
                 string sqlStatement = "CALL *HS.FILEINFO('','SQLTAB','1')";
 
-                VSCommand vsCmd = base.VsConnectionInst.CreateCommand(sqlStatement);
+                vsCmd = base.VsConnectionInst.CreateCommand(sqlStatement);
                 outTable = vsCmd.GetDataTable();
 
                 DataTableReader sqldr = outTable.CreateDataReader();
@@ -1096,14 +1102,18 @@ namespace IBM.Data.Tools.Provider.DB2.U2
                     dtFILEINFO.AcceptChanges();
                 }
 
-                // The command is disposed only on success. On failure, the rows read so far are
-                // still returned.
+                // The command is disposed here on success and in the catch on failure, where the
+                // rows read so far are still returned.
                 vsCmd.DbCommandInst.Dispose();
 
                 return dtFILEINFO;
             }
             catch (Exception e)
             {
+                if (vsCmd != null)
+                {
+                    vsCmd.DbCommandInst.Dispose();
+                }
                 string s = e.Message;
                 return dtFILEINFO;
             }
@@ -1120,6 +1130,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
         {
             DataTable outTable = null;
             VSDataReader vsReader = null;
+            VSCommand vsCmd = null;
 
             try
             {
@@ -1128,7 +1139,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
                 // The table name is appended to the statement without quoting or escaping.
                 string sqlStatement = "CALL LIST DICT " + tableName + "  WITH TYPE EQ I TOXML ELEMENTS";
 
-                VSCommand vsCmd = base.VsConnectionInst.CreateCommand(sqlStatement);
+                vsCmd = base.VsConnectionInst.CreateCommand(sqlStatement);
 
                 vsReader = vsCmd.ExecuteReader();
 
@@ -1178,6 +1189,10 @@ namespace IBM.Data.Tools.Provider.DB2.U2
                 if (vsReader != null)
                 {
                     vsReader.DbDataReaderInst.Dispose();
+                }
+                if (vsCmd != null)
+                {
+                    vsCmd.DbCommandInst.Dispose();
                 }
                 string s = e.Message;
                 return outTable;

@@ -579,6 +579,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 		private DataTable GetPrimaryKeyTable(string tableOwner, string tableName)
 		{
 			DataTable keyTable = null;
+			VSCommand cmd = null;
 			try
 			{
 				string cmdString = string.Empty;
@@ -612,7 +613,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 					keyCmd += " ORDER BY TABLE_NAME, KEY_SEQ;";
 					cmdString = keyCmd;
 				}
-				VSCommand cmd = this.VsConnectionInst.CreateCommand(cmdString);
+				cmd = this.VsConnectionInst.CreateCommand(cmdString);
 				keyTable = cmd.GetDataTable();
 				cmd.DbCommandInst.Dispose();
 
@@ -625,6 +626,10 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 			}
 			catch(System.Exception)
 			{
+				if(cmd != null)
+				{
+					cmd.DbCommandInst.Dispose();
+				}
 			}
 			return keyTable;
 		}
@@ -823,6 +828,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 				columnDataTable.Rows.Clear();
 				columnDataTable.Columns.Clear();
 				columnDataTable.Merge(dt);
+				inTable = columnDataTable;
 			}
 			catch(System.Exception schemaException)
 			{
@@ -836,11 +842,12 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 		{
 			DataTable vsTempTable = null;
 			DataTable vsTempDataTable = new DataTable();
+			VSCommand cmd = null;
 			try
 			{
 				string cmdString = string.Empty;
 				cmdString = "CALL *HS.FILEINFO('','SQLTAB','1')";
-				VSCommand cmd = this.VsConnectionInst.CreateCommand(cmdString);
+				cmd = this.VsConnectionInst.CreateCommand(cmdString);
 				vsTempTable = cmd.GetDataTable();
 				
 				DataTableReader temptableDataReader = vsTempTable.CreateDataReader();
@@ -887,6 +894,10 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 			}
 			catch(System.Exception em)
 			{
+				if(cmd != null)
+				{
+					cmd.DbCommandInst.Dispose();
+				}
 				string quickWatch = em.Message;
 				return vsTempDataTable;
 			}
@@ -895,12 +906,13 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 		private DataTable GetDictionaryTable(string keyTable)
 		{
 			DataTable vsTempTable = null;
+			VSCommand cmd = null;
 			try
 			{
 				string cmdString = string.Empty;
 				cmdString = "CALL LIST DICT " + keyTable + "  " +
 					"WITH TYPE EQ I TOXML ELEMENTS";
-				VSCommand cmd = this.VsConnectionInst.CreateCommand(cmdString);
+				cmd = this.VsConnectionInst.CreateCommand(cmdString);
 				VSDataReader vsTempReader = cmd.ExecuteReader();
 				System.Text.StringBuilder stBldBuffer = new System.Text.StringBuilder();
 				int counter = 0;
@@ -922,6 +934,10 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 			}
 			catch(System.Exception em)
 			{
+				if(cmd != null)
+				{
+					cmd.DbCommandInst.Dispose();
+				}
 				string quickWatch = em.Message;
 				return vsTempTable;
 			}
