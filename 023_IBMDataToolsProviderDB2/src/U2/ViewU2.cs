@@ -66,6 +66,10 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 				sb.Append( "SELECT TABLE_OWNER, TABLE_NAME, " );
 				sb.Append( " REMARKS FROM SQLTables " );
 				sb.Append( "WHERE 1 = 1 AND TABLE_TYPE='VIEW'" );
+				if( !string.IsNullOrEmpty( viewName ) )
+				{
+					sb.Append( " AND TABLE_NAME LIKE '" + escapeSqlLiteral( viewName ) + "'" );
+				}
 				cmdStr		=	sb.ToString();
 			}
 			VSTrace.ExitIf( VSTrace.GetTraceSwitch(VSComponent.Providers).TraceInfo, "ViewU2::GetDbObject()");
@@ -86,7 +90,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 			}
 			if( conn.DataConn.ServerPlatform.Equals("UNIVERSE"))
 			{
-				cmdStr	=	string.Format( "call *HS.OLEDBINFO('TABS', '{0}', '', '', 'VIEW', '1', '', 0, 1)", escapeSqlLiteral( databaseName ) );				
+				cmdStr	=	string.Format( "call *HS.OLEDBINFO('TABS', '{0}', '{1}', '', 'VIEW', '1', '', 0, 1)", escapeSqlLiteral( schemaName ), escapeSqlLiteral( uniqueName ) );				
 			}
 			else
 			{
@@ -94,6 +98,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 				sb.Append( "SELECT '' TABLE_CAT, TABLE_OWNER, TABLE_NAME, " );
 				sb.Append( "TABLE_TYPE, REMARKS FROM SQLTables " );
 				sb.Append( "WHERE 1 = 1 AND TABLE_TYPE='VIEW'" );
+				sb.Append( " AND TABLE_OWNER = '" + escapeSqlLiteral( schemaName ) + "' AND TABLE_NAME = '" + escapeSqlLiteral( uniqueName ) + "' " );
 				sb.Append("ORDER BY 4, 1, 2, 3;");
 				cmdStr				=	sb.ToString();
 			}
@@ -153,11 +158,11 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 				sb.Append( " WHERE 1 = 1 " );
 				if( schemaName != null )
 				{
-					sb.Append( " AND TABLE_OWNER LIKE '" + escapeSqlLiteral( schemaName ) + "' " );
+					sb.Append( " AND TABLE_OWNER = '" + escapeSqlLiteral( schemaName ) + "' " );
 				}
 				if( uniqueName != null )
 				{
-					sb.Append( " AND TABLE_NAME LIKE '" + escapeSqlLiteral( uniqueName ) + "' " );
+					sb.Append( " AND TABLE_NAME = '" + escapeSqlLiteral( uniqueName ) + "' " );
 				}
 				// Sorts by table name, then by the 14th select item, COLUMN_POSITION, so columns
 				// come back in their defined order.
@@ -336,6 +341,8 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 					}
 				}
 					
+				schemaName	=	col["TABSCHEMA"].ToString();
+				cTableName	=	col["TABNAME"].ToString();
 				// Any IS_NULLABLE value other than "YES" or "NO" leaves NULLS at the "" that
 				// addColumn set.
 				if("YES" == (string)col["IS_NULLABLE"])
@@ -385,11 +392,11 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 
 				if( schemaName != null )
 				{
-					sb.Append( " AND TABLE_OWNER LIKE '" + escapeSqlLiteral( schemaName ) + "' " );
+					sb.Append( " AND TABLE_OWNER = '" + escapeSqlLiteral( schemaName ) + "' " );
 				}
 				if( cTableName != null )
 				{
-					sb.Append( " AND TABLE_NAME LIKE '" + escapeSqlLiteral( cTableName ) + "' " );
+					sb.Append( " AND TABLE_NAME = '" + escapeSqlLiteral( cTableName ) + "' " );
 				}
 				sb.Append( " ORDER BY TABLE_NAME, KEY_SEQ;" );
 				cmdStr		=	sb.ToString();
