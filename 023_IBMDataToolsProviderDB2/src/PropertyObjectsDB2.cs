@@ -298,8 +298,9 @@ namespace IBM.Data.Tools.Provider.DB2
     public UniqueKeyPropertiesDB2(UniqueKey key)
     {
       m_key = key;
-      // Wrapping an existing key clears its name to an empty string.
-      m_key.Name = "";
+      // Wrapping an existing key keeps its name; a key without one gets an empty string.
+      if (m_key.Name == null)
+        m_key.Name = "";
     }
 
     /// <summary>

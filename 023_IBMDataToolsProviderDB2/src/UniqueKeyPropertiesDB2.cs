@@ -45,9 +45,10 @@ namespace IBM.Data.Tools.Provider.DB2
         public UniqueKeyPropertiesDB2(UniqueKey key)
         {
             this.key = key;
-            // Overwrites the name on the caller's key object, since the field holds that same
-            // reference, so an adopted key starts with an empty name rather than a generated one.
-            this.key.Name = "";
+            // The field holds the caller's key object itself, so an existing name is kept and only
+            // an adopted key without a name starts with an empty name rather than a generated one.
+            if (this.key.Name == null)
+                this.key.Name = "";
         }
 
         #endregion constructors
