@@ -240,10 +240,11 @@ namespace IBM.Data.Tools.Provider.DB2
         {
             get
             {
+                VSDataReader reader = null;
                 try
                 {
                     VSCommand cmd = new VSCommand(GetCurrentSchemaSQL, CommandType.Text, this);
-                    VSDataReader reader = cmd.ExecuteReader() as VSDataReader;
+                    reader = cmd.ExecuteReader() as VSDataReader;
                     // Only the first column of the first row is read. If no row exists, the
                     // exception path applies and the schema falls back to the user name.
                     reader.DbDataReaderInst.Read();
@@ -253,6 +254,13 @@ namespace IBM.Data.Tools.Provider.DB2
                 {
                     //Exceptions are ignored
                     base.CurrentSchema = DataConn.UserName;
+                }
+                finally
+                {
+                    if (reader != null && reader.DbDataReaderInst != null)
+                    {
+                        reader.DbDataReaderInst.Close();
+                    }
                 }
                 return base.CurrentSchema;
             }
