@@ -514,6 +514,7 @@ namespace IBM.Data.Tools.Provider.DB2
                         case DB2Type.Numeric:
                         case DB2Type.Date:
                         case DB2Type.Time:
+                        case DB2Type.Real:
                         case DB2Type.Xml:
                             break;
                         case DB2Type.Timestamp:

@@ -155,8 +155,15 @@ namespace IBM.Data.Tools.Provider.DB2
                     // schema name.
                     VSCommand vsCmd = new VSCommand(GetCurrentSchemaSQL, CommandType.Text, this);
                     VSDataReader dr = vsCmd.ExecuteReader();
-                    dr.DbDataReaderInst.Read();
-                    base.CurrentSchema = dr.DbDataReaderInst[0].ToString();
+                    try
+                    {
+                        dr.DbDataReaderInst.Read();
+                        base.CurrentSchema = dr.DbDataReaderInst[0].ToString();
+                    }
+                    finally
+                    {
+                        dr.DbDataReaderInst.Close();
+                    }
                 }
                 catch
                 {
@@ -277,7 +284,10 @@ namespace IBM.Data.Tools.Provider.DB2
 				throw new ArgumentException("GetDbTypeFromDatabaseType");
 			}
 			object DB2Type = 0;
-			VsProviderInst.ListOfDatabaseTypeToDbTypeAsObjectInst.TryGetValue(databaseTypeStr.ToUpper(), out DB2Type);
+			if(!VsProviderInst.ListOfDatabaseTypeToDbTypeAsObjectInst.TryGetValue(databaseTypeStr.ToUpper(), out DB2Type) || DB2Type == null)
+			{
+				DB2Type = 0;
+			}
 			return DB2Type;
 		}
 		
@@ -339,6 +349,8 @@ namespace IBM.Data.Tools.Provider.DB2
 						case DB2Type.Decimal:
 						case DB2Type.Numeric:
 						case DB2Type.Date:
+						case DB2Type.Time:
+						case DB2Type.Real:
 						{
 							break;
 						}
