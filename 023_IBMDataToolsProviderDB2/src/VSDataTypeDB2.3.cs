@@ -70,6 +70,10 @@ protected SortedList m_PromotionalDataTypes;
 /// The typestringunits
 /// </summary>
 protected string m_typestringunits;
+/// <summary>
+/// Set while the shared helper instance is being created
+/// </summary>
+private static bool s_creatingUtility;
   #endregion fields
 
   #region constructors
@@ -1036,7 +1040,7 @@ protected string m_typestringunits;
     // here never changes the result.
     if (type.IndexOf("BIT")!=-1)
     {       
-      if (type.StartsWith(SQL_TYPE_CHAR) || type.StartsWith(SQL_TYPE_CHARACTER))
+      if ((type.StartsWith(SQL_TYPE_CHAR) || type.StartsWith(SQL_TYPE_CHARACTER)) && !type.StartsWith(SQL_TYPE_CHAR_VARYING) && !type.StartsWith(SQL_TYPE_CHAR2_VARYING))
       {
         return IBM.Data.DB2.DB2Type.Binary;                  
       }
@@ -1831,10 +1835,18 @@ protected string m_typestringunits;
   private void internalInitialization(string type)
   {    
     // The shared helper instance is created on first construction. Creating it runs this method
-    // again, but by then m_utility is no longer null, which stops the recursion.
-    if (m_utility==null)
+    // again, and the creation flag stops the recursion.
+    if (m_utility==null && !s_creatingUtility)
     {
-      m_utility=new VSDataTypeDB2();      
+      s_creatingUtility=true;
+      try
+      {
+        m_utility=new VSDataTypeDB2();      
+      }
+      finally
+      {
+        s_creatingUtility=false;
+      }
     }
     if (type==null)
     {
@@ -2280,7 +2292,7 @@ protected string m_typestringunits;
     {
       if (value)
       {        
-        m_forMixedData=false;
+        m_forSBCSData=false;
         m_forMixedData=false;
         m_forBitData=false;
         m_CCSID=false;
