@@ -126,6 +126,7 @@ namespace IBM.Data.Tools.Provider.DB2
     /// </summary>
     protected SortedList m_compatibleDataTypes;
     protected SortedList m_PromotionalDataTypes;
+    private static bool s_creatingUtility;
 
     #endregion
 
@@ -910,10 +911,10 @@ namespace IBM.Data.Tools.Provider.DB2
         return SQL_TYPE_LONGVARGRAPHIC;
 
       if (type.Equals(DB2Type.VarBinary))
-        return SQL_TYPE_LONGVARCHAR;
+        return SQL_TYPE_VARBINARY;
 
       if (type.Equals(DB2Type.LongVarBinary))
-        return SQL_TYPE_LONGVARGRAPHIC;
+        return SQL_TYPE_LONGVARBINARY;
 
       if (type.Equals(DB2Type.Decimal))
         return SQL_TYPE_DECIMAL;
@@ -1537,11 +1538,13 @@ namespace IBM.Data.Tools.Provider.DB2
     private void commonInitializations(String type)
     {
       //initializing the statics from the base class
-      if (VSDataType.m_utility == null)
+      if (VSDataType.m_utility == null && !s_creatingUtility)
       {
         // Fills the shared static utility slot in the base class with an instance of this class
         // when it is still empty.
+        s_creatingUtility = true;
         VSDataType.m_utility = new VSDataTypeDB2();
+        s_creatingUtility = false;
       }
 
       if (type == null)
@@ -1860,7 +1863,7 @@ namespace IBM.Data.Tools.Provider.DB2
         if (value)
         {
           m_forMixedData = false;
-          m_forMixedData = false;
+          m_forSBCSData = false;
           m_forBitData = false;
           m_CCSID = false;//Bidi_II
         }
