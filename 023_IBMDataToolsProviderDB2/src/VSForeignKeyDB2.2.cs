@@ -236,6 +236,7 @@ namespace IBM.Data.Tools.Provider.DB2
 			{						
 				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceError, sourceException.Message);
 				VsaiDB2Trace.FncData(42, 1, sourceException.Message);
+				throw;
 			}
 			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceInfo);
 			VsaiDB2Trace.FncRetcode(42, 0);
