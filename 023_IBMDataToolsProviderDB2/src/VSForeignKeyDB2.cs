@@ -236,7 +236,9 @@ namespace IBM.Data.Tools.Provider.DB2
         /// Dispatches on the new key's ActionFlag, compared as a string with the enum names. retStr
         /// starts null and grows by concatenation, which treats null as empty, so a DROP gives
         /// "DROP FOREIGN KEY FK1" plus a line break. Any other flag, or DROP_CREATE with no
-        /// detected change, returns null; errors are traced and the text built so far is returned.
+        /// detected change, returns null. Errors are traced; a VSCreateDDLException, which carries
+        /// the validation messages, is thrown on, and after any other the text built so far is
+        /// returned.
         /// </summary>
         private String GetFKAlterStatement(ForeignKey oldFK, ForeignKey newFK)
         {
@@ -273,6 +275,7 @@ namespace IBM.Data.Tools.Provider.DB2
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.BRNG).TraceError, e.Message);
+                if (e is VSCreateDDLException) throw;
             }
 
             VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.BRNG).TraceInfo);
