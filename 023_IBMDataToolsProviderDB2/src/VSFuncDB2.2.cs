@@ -135,7 +135,7 @@ namespace IBM.Data.Tools.Provider.DB2
             // On OS390 and AS400 the stored body is trimmed to start at RETURN or at an earlier
             // comment, and orig_FN itself is changed. This runs before the null checks below, so
             // orig_FN and its Parent must already be non-null.
-            if((dbc.DbPlatformName.ToUpperInvariant() == "OS390") || (dbc.DbPlatformName.ToUpperInvariant() == "AS400"))
+            if((orig_FN.SQLBody != null) && ((dbc.DbPlatformName.ToUpperInvariant() == "OS390") || (dbc.DbPlatformName.ToUpperInvariant() == "AS400")))
                 orig_FN.SQLBody = getSqlBody(orig_FN.SQLBody);
             
             if (cur_FN == null || orig_FN == null)
@@ -143,7 +143,7 @@ namespace IBM.Data.Tools.Provider.DB2
 
             // Two null bodies, or two empty ones, count as unchanged.
             if (((orig_FN.SQLBody == null) && (cur_FN.SQLBody == null)) ||
-                ((orig_FN.SQLBody.Length == 0) && (cur_FN.SQLBody.Length == 0)))
+                ((orig_FN.SQLBody != null) && (cur_FN.SQLBody != null) && (orig_FN.SQLBody.Length == 0) && (cur_FN.SQLBody.Length == 0)))
                 return isBodyDirty;
             
             string tmpOriginalBody = "";
@@ -178,8 +178,10 @@ namespace IBM.Data.Tools.Provider.DB2
             int rIndex = upperBody.IndexOf("--");
             if (rIndex != -1 && retIndex > rIndex)
                 return body.Substring(rIndex);
-            else
+            else if (retIndex != -1)
                 return body.Substring(retIndex);
+            else
+                return body;
         }
 
         /**
@@ -285,7 +287,7 @@ namespace IBM.Data.Tools.Provider.DB2
 
                 if ((((Core)oledbFn).Comment != null) && (((Core)oledbFn).Comment.Length != 0))
                 {
-                    DDL += "COMMENT ON FUNCTION " + ((Core)oledbFn).Name + " IS '" + ((Core)oledbFn).Comment + "'\r\n";
+                    DDL += "COMMENT ON FUNCTION " + ((Core)oledbFn).Name + " IS '" + SQLIdentifierFormatter.FormatUserComment(((Core)oledbFn).Comment) + "'\r\n";
                 }
                 DDL += "\r\n" + Core.StatementSeparator + "\r\n";
 
@@ -505,7 +507,7 @@ namespace IBM.Data.Tools.Provider.DB2
 
                 if ((((Core)webServiceFn).Comment != null) && (((Core)webServiceFn).Comment.Length != 0))
                 {
-                    DDL += "COMMENT ON FUNCTION " + ((Core)webServiceFn).Name + " IS '" + ((Core)webServiceFn).Comment + "'\r\n";
+                    DDL += "COMMENT ON FUNCTION " + ((Core)webServiceFn).Name + " IS '" + SQLIdentifierFormatter.FormatUserComment(((Core)webServiceFn).Comment) + "'\r\n";
                 }
 
                 DDL += "\r\n" + Core.StatementSeparator + "\r\n";
@@ -568,12 +570,12 @@ namespace IBM.Data.Tools.Provider.DB2
                 else if (Fn.m_outputType.Equals("Scalar"))
                 {
                     // The scalar return text starts with a leading token followed by the type.
-                    // When the timestamp-with-time-zone type name appears in the text, that name's
-                    // length plus one is removed from the start. In every other case the cut is
-                    // made at the first space.
+                    // When the timestamp-with-time-zone type name appears in the text, everything
+                    // before that name is removed. In every other case the cut is made at the
+                    // first space.
                     if (tempReturnType2.IndexOf(VSDataType.SQL_TYPE_TIMESTAMP_WITH_TIMEZONE) > -1)
                     {
-                        tempReturnType2 = tempReturnType2.Remove(0, VSDataType.SQL_TYPE_TIMESTAMP_WITH_TIMEZONE.Length + 1);
+                        tempReturnType2 = tempReturnType2.Remove(0, tempReturnType2.IndexOf(VSDataType.SQL_TYPE_TIMESTAMP_WITH_TIMEZONE));
                     }
                     else
                         tempReturnType2 = tempReturnType2.Remove(0, tempReturnType2.IndexOf(" ") + 1);
