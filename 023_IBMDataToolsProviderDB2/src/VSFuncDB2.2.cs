@@ -682,10 +682,11 @@ namespace IBM.Data.Tools.Provider.DB2
             }
             catch (Exception ex)
             {
-                // Any other exception is only traced. The method then returns whatever DDL was
-                // built, which may be null.
+                // Any other exception is traced and its message recorded in validationErrors, so
+                // the DDL built so far, which may drop the function, is thrown below, not returned.
                 IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(IBM.Data.Tools.Utilities.Common.VSComponent.V_SCRIPTING).TraceError, ex.StackTrace);
                 VsaiDB2Trace.FncData(45, 2, ex.StackTrace);
+                validationErrors += ex.Message + "\r\n";
             }
 
             // validationErrors is shared with GetCreateDDL, which resets it and then refills it

@@ -266,7 +266,7 @@ namespace IBM.Data.Tools.Provider.DB2{
 					retVal +="\r\n"+Core.StatementSeparator+"\r\n";
 					if(swfObject.Comment!=null&&swfObject.Comment.Length>0)
 					{
-						retVal +="COMMENT ON FUNCTION "+swfObject.Name+" IS '"+swfObject.Comment+"'\r\n";
+						retVal +="COMMENT ON FUNCTION "+swfObject.Name+" IS '"+SQLIdentifierFormatter.FormatUserComment(swfObject.Comment)+"'\r\n";
 					}
 					retVal +="\r\n"+Core.StatementSeparator+"\r\n";
 				}
@@ -298,7 +298,7 @@ namespace IBM.Data.Tools.Provider.DB2{
 					retVal +="\r\n"+Core.StatementSeparator+"\r\n";
 					if(twfObject.Comment!=null&&twfObject.Comment.Length>0)
 					{
-						retVal +="COMMENT ON FUNCTION "+twfObject.Name+" IS '"+twfObject.Comment+"'\r\n";
+						retVal +="COMMENT ON FUNCTION "+twfObject.Name+" IS '"+SQLIdentifierFormatter.FormatUserComment(twfObject.Comment)+"'\r\n";
 					}
 					retVal +="\r\n"+Core.StatementSeparator+"\r\n";
 				}
@@ -332,7 +332,7 @@ namespace IBM.Data.Tools.Provider.DB2{
 				if(pfObject.Comment!=null && pfObject.Comment.Length>0)
 				{
 					retVal +="\r\n"+Core.StatementSeparator+"\r\n";
-					retVal +="COMMENT ON FUNCTION "+pfObject.Name+" IS '"+pfObject.Comment+"'\r\n";
+					retVal +="COMMENT ON FUNCTION "+pfObject.Name+" IS '"+SQLIdentifierFormatter.FormatUserComment(pfObject.Comment)+"'\r\n";
 				}
 			}
 			else
@@ -396,6 +396,9 @@ namespace IBM.Data.Tools.Provider.DB2{
 					// after the catch below the di check rethrows them together with the combined
 					// script.
 					sql +=this.GetCreateDDL(pfnew);
+					string grantddl = constructAlterPrivilegesSql(pfnew.Parent as DataConn, pfnew);
+					if( grantddl!=null && grantddl.Trim().Length>0)
+						sql += "\r\n" + Core.StatementSeparator + "\r\n" + grantddl;
 				}
 				else
 				{
@@ -412,9 +415,10 @@ namespace IBM.Data.Tools.Provider.DB2{
 			}
 			catch (Exception exc)
 			{
-				// Other exceptions are only traced, and sql keeps whatever was built before the
-				// failure.
+				// Other exceptions are traced and their message recorded in di, so sql, holding
+				// whatever was built before the failure, is thrown below.
 				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ProvDB2Func).TraceError, exc.StackTrace);
+				di += exc.Message + "\r\n";
 			}
 
 			if (di != null && di.Length > 0)
@@ -736,7 +740,7 @@ namespace IBM.Data.Tools.Provider.DB2{
 						{
 							Parameter prm = (Parameter)pf.Parameters[i];
 							if(!VSConnectionUtil.IsNullOrEmpty(prm.Comment))
-								sql+= "COMMENT ON PARAMETER " + pf.Server.Name + ".\"" + pf.Name + "\".\"" + prm.Name + "\" IS '"+ prm.Comment + "' \r\n";
+								sql+= "COMMENT ON PARAMETER " + pf.Server.Name + ".\"" + pf.Name + "\".\"" + prm.Name + "\" IS '"+ SQLIdentifierFormatter.FormatUserComment(prm.Comment) + "' \r\n";
 						}
 					}
 
