@@ -99,8 +99,8 @@ namespace IBM.Data.Tools.Provider.DB2
 
         /// <summary>
         /// Maps the index action flag to DDL. DROP gives a drop followed by a separator, ADD gives
-        /// a create, and NONE gives a drop, a separator and then a create. REFRESH gives a drop and
-        /// a create joined with no separator between them. Any other flag yields an empty string.
+        /// a create, and NONE or ALTER gives a drop, a separator and then a create. Any other flag
+        /// yields an empty string.
         /// </summary>
         override public string GetAlterDDL(IIndex idxObj)
         {
@@ -135,6 +135,7 @@ namespace IBM.Data.Tools.Provider.DB2
             else if (idx.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString())
             {
                 ddl += this.GetDropDDL(idx);
+                ddl += ("\r\n" + statementSeparator + "\r\n");
                 ddl += this.GetCreateDDL(idx);
             }
 
@@ -234,7 +235,7 @@ namespace IBM.Data.Tools.Provider.DB2
         }
 
         /// <summary>
-        /// Concatenates drop statements with no separator between them. Any failure is wrapped in a
+        /// Concatenates drop statements, each followed by a separator. Any failure is wrapped in a
         /// VSProviderException.
         /// </summary>
         override public string GenerateDropStatement(List<IIndex> listOfDbObjects)
@@ -253,7 +254,9 @@ namespace IBM.Data.Tools.Provider.DB2
                 {
                     foreach (IIndex dbObj in listOfDbObjects)
                     {
-                        dropDDL += this.GetDropDDL(dbObj);
+                        string drop = this.GetDropDDL(dbObj);
+                        if (drop.Length > 0)
+                            dropDDL += drop + ("\r\n" + statementSeparator + "\r\n");
                     }
                 }
             }

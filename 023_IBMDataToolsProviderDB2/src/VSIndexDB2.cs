@@ -179,8 +179,8 @@ namespace IBM.Data.Tools.Provider.DB2
             {
                 //drop the target index and create it
                 sReturn += GetDropDDL(ibmidx);
-                // Here the create text is appended straight after the drop text, with nothing
-                // added in between.
+                // The terminator is placed between the drop text and the create text.
+                sReturn += "\r\n" + m_strtemrminatorNew + "\r\n";
                 sReturn += GetCreateDDL(ibmidx);
             }
 
@@ -228,7 +228,7 @@ namespace IBM.Data.Tools.Provider.DB2
                     }
 
                     // an index that is dropped needs no complete definition
-                    if (ibmindex.GetActionFlag().ToUpper() != "DROP")
+                    if (ibmindex.GetActionFlag() != IBMTableBase.ACTION_FLAG.ACTION_FLAG_DROP.ToString())
                     {
                         // An ordinary index needs a column list; an XML index is checked on
                         // pattern, SQL type and XML column instead.
@@ -323,10 +323,13 @@ namespace IBM.Data.Tools.Provider.DB2
                 {
                     foreach (IIndex obj in listOfDbObjects)
                     {
-                        // Drop statements are concatenated directly; GetDropDDL adds no
-                        // terminator, and non-IBMIndex or system-defined entries contribute an
-                        // empty string.
-                        strdelimiter += GetDropDDL(obj);
+                        // GetDropDDL adds no terminator, so one is appended after each drop;
+                        // non-IBMIndex or system-defined entries contribute an empty string.
+                        string strDrop = GetDropDDL(obj);
+                        if (strDrop.Length > 0)
+                        {
+                            strdelimiter += strDrop + "\r\n" + m_strtemrminatorNew + "\r\n";
+                        }
                     }            
                 }
             }
