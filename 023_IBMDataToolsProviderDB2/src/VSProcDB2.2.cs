@@ -263,10 +263,12 @@ namespace IBM.Data.Tools.Provider.DB2
             }
             catch (Exception e)
             {
-                // Other exceptions are only traced, and whatever sSql holds at that point is
-                // returned.
+                // Other exceptions are traced and their message recorded in validationErrors, so
+                // a script that drops the procedure without creating it again is not returned as
+                // valid.
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ProcDB2).TraceError, e.StackTrace); // as full exception could show up to user
                 VsaiDB2Trace.FncData(64, 2, e.StackTrace);
+                validationErrors += e.Message + "\r\n";
             }
             // validationErrors is reset on entry and filled by constructAlterPrivilegesSql. Any
             // text in it turns the result into a VSCreateDDLException that carries the script
@@ -910,6 +912,7 @@ namespace IBM.Data.Tools.Provider.DB2
                     resultDlg = new IBM.Data.Tools.Widgets.ResultsetDefdlg();
                     resultDlg.Initialize(ds, vsCmdTemp, schemaName, connName, specificName, this.VsConnectionInst, xmlDBStrings);
                     resultDlg.StartPosition = FormStartPosition.CenterScreen;
+                    resultDlg.Dispose();
                 }
                 catch(Exception e1)
                 {
