@@ -150,12 +150,13 @@ namespace IBM.Data.Tools.Provider.DB2
 			{
 				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_DB2).TraceError, e.StackTrace);
 				// Keeps whatever DDL the exception carries, so the caller still gets a partial
-				// script; other exceptions below are only traced.
+				// script; other exceptions below are traced and their message recorded.
 				strSQL += e.DDL;
 			}
 			catch (Exception ex)
 			{
 				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_DB2).TraceError, ex.StackTrace);
+				validationErrors = validationErrors + ex.Message + "\r\n";
 			}
 			if (validationErrors != null && validationErrors.Length > 0)
 			{
