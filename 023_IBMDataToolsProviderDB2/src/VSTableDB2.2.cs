@@ -137,11 +137,12 @@ namespace IBM.Data.Tools.Provider.DB2{
 									{
 										TestValue = privilegeTypeNode.InnerText;
 										processPrivilegeValues(CurrentValue, TestValue, out cmdcontrol);
-										// A right present only on the duplicate still passes a
-										// null CurrentValue, so processPrivilegeValues throws. The
-										// right present only on the current entry is left as it
-										// is, because the duplicate adds nothing to it.
-										privilegeTableNodeCurrent.SelectSingleNode("Control".ToUpperInvariant()).InnerText =cmdcontrol;
+										// A right present only on the duplicate passes a null
+										// CurrentValue, which counts as empty, and its element is
+										// added to the current entry. The right present only on
+										// the current entry is left as it is, because the
+										// duplicate adds nothing to it.
+										setPrivilegeValue(privilegeTableNodeCurrent, "Control".ToUpperInvariant(), cmdcontrol);
 									}
 
 
@@ -158,7 +159,7 @@ namespace IBM.Data.Tools.Provider.DB2{
 									{
 										TestValue = privilegeTypeNode.InnerText;
 										processPrivilegeValues(CurrentValue, TestValue, out cmdalter );
-										privilegeTableNodeCurrent.SelectSingleNode("Alter".ToUpperInvariant()).InnerText = cmdalter;
+										setPrivilegeValue(privilegeTableNodeCurrent, "Alter".ToUpperInvariant(), cmdalter);
 									}
 									
 									CurrentValue = null; TestValue = null;
@@ -174,7 +175,7 @@ namespace IBM.Data.Tools.Provider.DB2{
 									{
 										TestValue = privilegeTypeNode.InnerText;
 										processPrivilegeValues(CurrentValue, TestValue, out cmddelete );
-										privilegeTableNodeCurrent.SelectSingleNode("Delete".ToUpperInvariant()).InnerText = cmddelete;
+										setPrivilegeValue(privilegeTableNodeCurrent, "Delete".ToUpperInvariant(), cmddelete);
 									}
 
 									CurrentValue = null; TestValue = null;
@@ -190,7 +191,7 @@ namespace IBM.Data.Tools.Provider.DB2{
 									{
 										TestValue = privilegeTypeNode.InnerText;
 										processPrivilegeValues(CurrentValue, TestValue, out cmdinsert );
-										privilegeTableNodeCurrent.SelectSingleNode("Insert".ToUpperInvariant()).InnerText = cmdinsert;
+										setPrivilegeValue(privilegeTableNodeCurrent, "Insert".ToUpperInvariant(), cmdinsert);
 									}
 
 
@@ -207,16 +208,14 @@ namespace IBM.Data.Tools.Provider.DB2{
 									{
 										TestValue = privilegeTypeNode.InnerText;
 										processPrivilegeValues(CurrentValue, TestValue, out cmdindex);
-										privilegeTableNodeCurrent.SelectSingleNode("Index".ToUpperInvariant()).InnerText= cmdindex;
+										setPrivilegeValue(privilegeTableNodeCurrent, "Index".ToUpperInvariant(), cmdindex);
 									}
 
 									CurrentValue = null; TestValue = null;
 									privilegeTypeNode = null;
 									privilegeTypeNode = privilegeTableNodeCurrent.SelectSingleNode("Select".ToUpperInvariant());
-									// Unlike the other rights, SELECT is read with no null check.
-									// A duplicate entry without a SELECT element throws here, and
-									// the rest of the merge is dropped through the catch.
-									CurrentValue = privilegeTypeNode.InnerText;
+									if (privilegeTypeNode != null)
+										CurrentValue = privilegeTypeNode.InnerText;
 						
 									privilegeTypeNode = null;
 									privilegeTypeNode = privilegeTableNodeTest.SelectSingleNode("Select".ToUpperInvariant());
@@ -225,7 +224,7 @@ namespace IBM.Data.Tools.Provider.DB2{
 									{
 										TestValue = privilegeTypeNode.InnerText;
 										processPrivilegeValues(CurrentValue, TestValue, out cmdselect );
-										privilegeTableNodeCurrent.SelectSingleNode("Select".ToUpperInvariant()).InnerText =cmdselect;
+										setPrivilegeValue(privilegeTableNodeCurrent, "Select".ToUpperInvariant(), cmdselect);
 									}
 
 									CurrentValue = null; TestValue = null;
@@ -241,7 +240,7 @@ namespace IBM.Data.Tools.Provider.DB2{
 									{
 										TestValue = privilegeTypeNode.InnerText;
 										processPrivilegeValues(CurrentValue, TestValue, out cmdreference);
-										privilegeTableNodeCurrent.SelectSingleNode("References".ToUpperInvariant()).InnerText=cmdreference;
+										setPrivilegeValue(privilegeTableNodeCurrent, "References".ToUpperInvariant(), cmdreference);
 									}
 
 									CurrentValue = null; TestValue = null;
@@ -257,7 +256,7 @@ namespace IBM.Data.Tools.Provider.DB2{
 									{
 										TestValue = privilegeTypeNode.InnerText;
 										processPrivilegeValues(CurrentValue, TestValue, out cmdupdate);
-										privilegeTableNodeCurrent.SelectSingleNode("Update".ToUpperInvariant()).InnerText=cmdupdate;
+										setPrivilegeValue(privilegeTableNodeCurrent, "Update".ToUpperInvariant(), cmdupdate);
 									}
 
 									CurrentValue = null; TestValue = null;
@@ -273,7 +272,7 @@ namespace IBM.Data.Tools.Provider.DB2{
 									{
 										TestValue = privilegeTypeNode.InnerText;
 										processPrivilegeValues(CurrentValue, TestValue, out cmdTrigger);
-										privilegeTableNodeCurrent.SelectSingleNode("Trigger".ToUpperInvariant()).InnerText=cmdTrigger;
+										setPrivilegeValue(privilegeTableNodeCurrent, "Trigger".ToUpperInvariant(), cmdTrigger);
 									}
 
 									// The removed duplicate stays in privilegeTableNodeList,
@@ -317,11 +316,13 @@ namespace IBM.Data.Tools.Provider.DB2{
 		/// Merges two privilege flags into the stronger one: "G" beats "Y", and "Y" beats anything
 		/// else. Equal values (compared ignoring case) keep origValue's casing. When origValue is
 		/// neither "G" nor "Y", availValue is returned unchanged. For example ("Y","G") gives "G",
-		/// ("N","Y") gives "Y", ("G","N") gives "G". Both arguments must be non-null, because
-		/// ToUpperInvariant is called on them.
+		/// ("N","Y") gives "Y", ("G","N") gives "G". A null origValue counts as empty; availValue
+		/// must be non-null, because ToUpperInvariant is called on it.
 		/// </summary>
 		public void processPrivilegeValues(string origValue, string availValue, out string value)
 		{
+			if (origValue == null)
+				origValue = "";
 			if (origValue.ToUpperInvariant().Equals(availValue.ToUpperInvariant()))
 			{
 				value = origValue;
@@ -350,6 +351,17 @@ namespace IBM.Data.Tools.Provider.DB2{
 				value = availValue ;
 				return;
 			}
+		}
+
+		/// <summary>
+		/// Sets the right's element of a privilege entry, adding it when the entry has none.
+		/// </summary>
+		private void setPrivilegeValue(XmlNode privilegeTableNode, string name, string value)
+		{
+			XmlNode node = privilegeTableNode.SelectSingleNode(name);
+			if (node == null)
+				node = privilegeTableNode.AppendChild(privilegeTableNode.OwnerDocument.CreateElement(name));
+			node.InnerText = value;
 		}
 		#endregion helpers
     }

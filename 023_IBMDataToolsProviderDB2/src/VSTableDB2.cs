@@ -146,7 +146,7 @@ namespace IBM.Data.Tools.Provider.DB2
 									{
 										availableValue = xmlNode4.InnerText;
 										this.processPrivilegeValues(originalValue, availableValue, out outputValue);
-										xmlNode2.SelectSingleNode("Control".ToUpper()).InnerText = outputValue;
+										this.setPrivilegeValue(xmlNode2, "Control".ToUpper(), outputValue);
 									}
 									originalValue = null;
 									availableValue = null;
@@ -160,7 +160,7 @@ namespace IBM.Data.Tools.Provider.DB2
 									{
 										availableValue = xmlNode4.InnerText;
 										this.processPrivilegeValues(originalValue, availableValue, out outputValue2);
-										xmlNode2.SelectSingleNode("Alter".ToUpper()).InnerText = outputValue2;
+										this.setPrivilegeValue(xmlNode2, "Alter".ToUpper(), outputValue2);
 									}
 									originalValue = null;
 									availableValue = null;
@@ -174,7 +174,7 @@ namespace IBM.Data.Tools.Provider.DB2
 									{
 										availableValue = xmlNode4.InnerText;
 										this.processPrivilegeValues(originalValue, availableValue, out outputValue5);
-										xmlNode2.SelectSingleNode("Delete".ToUpper()).InnerText = outputValue5;
+										this.setPrivilegeValue(xmlNode2, "Delete".ToUpper(), outputValue5);
 									}
 									originalValue = null;
 									availableValue = null;
@@ -188,7 +188,7 @@ namespace IBM.Data.Tools.Provider.DB2
 									{
 										availableValue = xmlNode4.InnerText;
 										this.processPrivilegeValues(originalValue, availableValue, out outputValue9);
-										xmlNode2.SelectSingleNode("Insert".ToUpper()).InnerText = outputValue9;
+										this.setPrivilegeValue(xmlNode2, "Insert".ToUpper(), outputValue9);
 									}
 									originalValue = null;
 									availableValue = null;
@@ -202,18 +202,21 @@ namespace IBM.Data.Tools.Provider.DB2
 									{
 										availableValue = xmlNode4.InnerText;
 										this.processPrivilegeValues(originalValue, availableValue, out outputValue4);
-										xmlNode2.SelectSingleNode("Index".ToUpper()).InnerText = outputValue4;
+										this.setPrivilegeValue(xmlNode2, "Index".ToUpper(), outputValue4);
 									}
 									originalValue = null;
 									availableValue = null;
 									xmlNode4 = xmlNode2.SelectSingleNode("Select".ToUpper());
-									originalValue = xmlNode4.InnerText;
+									if (xmlNode4 != null)
+									{
+										originalValue = xmlNode4.InnerText;
+									}
 									xmlNode4 = xmlNode3.SelectSingleNode("Select".ToUpper());
 									if (xmlNode4 != null)
 									{
 										availableValue = xmlNode4.InnerText;
 										this.processPrivilegeValues(originalValue, availableValue, out outputValue6);
-										xmlNode2.SelectSingleNode("Select".ToUpper()).InnerText = outputValue6;
+										this.setPrivilegeValue(xmlNode2, "Select".ToUpper(), outputValue6);
 									}
 									originalValue = null;
 									availableValue = null;
@@ -227,7 +230,7 @@ namespace IBM.Data.Tools.Provider.DB2
 									{
 										availableValue = xmlNode4.InnerText;
 										this.processPrivilegeValues(originalValue, availableValue, out outputValue3);
-										xmlNode2.SelectSingleNode("References".ToUpper()).InnerText = outputValue3;
+										this.setPrivilegeValue(xmlNode2, "References".ToUpper(), outputValue3);
 									}
 									originalValue = null;
 									availableValue = null;
@@ -241,7 +244,7 @@ namespace IBM.Data.Tools.Provider.DB2
 									{
 										availableValue = xmlNode4.InnerText;
 										this.processPrivilegeValues(originalValue, availableValue, out outputValue8);
-										xmlNode2.SelectSingleNode("Update".ToUpper()).InnerText = outputValue8;
+										this.setPrivilegeValue(xmlNode2, "Update".ToUpper(), outputValue8);
 									}
 									originalValue = null;
 									availableValue = null;
@@ -255,7 +258,7 @@ namespace IBM.Data.Tools.Provider.DB2
 									{
 										availableValue = xmlNode4.InnerText;
 										this.processPrivilegeValues(originalValue, availableValue, out outputValue7);
-										xmlNode2.SelectSingleNode("Trigger".ToUpper()).InnerText = outputValue7;
+										this.setPrivilegeValue(xmlNode2, "Trigger".ToUpper(), outputValue7);
 									}
 									// Once all nine columns (CONTROL, ALTER, DELETE, INSERT,
 									// INDEX, SELECT, REFERENCES, UPDATE, TRIGGER) are folded in,
@@ -295,6 +298,10 @@ namespace IBM.Data.Tools.Provider.DB2
 		/// </summary>
 		public void processPrivilegeValues(string origValue, string availValue, out string value)
 		{
+			if (origValue == null)
+			{
+				origValue = string.Empty;
+			}
 			if (!origValue.ToUpper().Equals(availValue.ToUpper()))
 			{
 				if (origValue.ToUpper().Equals("G"))
@@ -322,6 +329,16 @@ namespace IBM.Data.Tools.Provider.DB2
 				// Returning origValue keeps its own case, so g and G give g.
 				value = origValue;
 			}
+		}
+
+		private void setPrivilegeValue(XmlNode row, string name, string value)
+		{
+			XmlNode node = row.SelectSingleNode(name);
+			if (node == null)
+			{
+				node = row.AppendChild(row.OwnerDocument.CreateElement(name));
+			}
+			node.InnerText = value;
 		}
 
 		private string statementSeparator;
