@@ -472,7 +472,7 @@ namespace IBM.Data.Tools.Provider.DB2
                         }
 
                         //for other cases
-                        createPartStmt = GetCreateDDL(trigger);
+                        createPartStmt += GetCreateDDL(trigger);
                     }
 
                     if (createPartStmt != null)
