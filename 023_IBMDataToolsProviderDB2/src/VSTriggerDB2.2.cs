@@ -232,10 +232,8 @@ namespace IBM.Data.Tools.Provider.DB2
                     {
                         str += Trigger.TRIGGER_EVENTLIST.UPDATE.ToString();
                         // INSTEAD OF UPDATE triggers take no column list, so OF columns is emitted
-                        // only for BEFORE and AFTER. TriggerTime is read without a null check
-                        // here; if it is null, the exception is caught and the partial text is
-                        // returned.
-                        if (!trigger.TriggerTime.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_INSTEADOF").Trim()))
+                        // only for BEFORE and AFTER, or when no time is set.
+                        if (trigger.TriggerTime == null || !trigger.TriggerTime.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_INSTEADOF").Trim()))
                         {
                             //if TriggerTime == CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_INSTEADOF"), we don't need the column
                             SortedList columns = trigger.TriggerColumns;

@@ -259,7 +259,7 @@ namespace IBM.Data.Tools.Provider.DB2
 
                             // A column list is added only to UPDATE triggers that are not INSTEAD
                             // OF.
-                            if (!trigObj.Time.Trim().Equals(CNLS.TRIG_VIEW_TRIGGER_TIME_INSTEADOF.Trim()))
+                            if (trigObj.Time == null || !trigObj.Time.Trim().Equals(CNLS.TRIG_VIEW_TRIGGER_TIME_INSTEADOF.Trim()))
                             {
                                 // Columns is a SortedList, so the column names appear in sorted
                                 // key order rather than in the table's column order.
@@ -341,6 +341,14 @@ namespace IBM.Data.Tools.Provider.DB2
                     }
                     // The transition table aliases NEW_TABLE AS and OLD_TABLE AS are appended
                     // after any row aliases, each only when non-blank.
+                    bool hasRowAlias = (trigObj.COldName != null && trigObj.COldName.Trim() != "")
+                        || (trigObj.CNewName != null && trigObj.CNewName.Trim() != "");
+                    bool hasTableAlias = (trigObj.CNewTable != null && trigObj.CNewTable.Trim() != "")
+                        || (trigObj.COldTable != null && trigObj.COldTable.Trim() != "");
+                    if (!hasRowAlias && hasTableAlias)
+                    {
+                        fullSQL += "\r\nREFERENCING ";
+                    }
                     if (trigObj.CNewTable != null)
                     {
                         if (trigObj.CNewTable.Trim() != "")
