@@ -227,8 +227,10 @@ namespace IBM.Data.Tools.Provider.DB2
 					newCore = newUKeyCol.ListOfColumns[enumUK.Current] as IBM.Data.Tools.BravoZa.Core;
 						
 
-					// A column key found only in the new list gives a null old entry and is not
-					// counted as a change.
+					// A column key found only in the new list gives a null old entry and counts as
+					// a change.
+					if (newCore != null && oldCore == null)
+						return true;
 					if (newCore != null && oldCore != null && (string.Compare(oldCore.Name, newCore.Name) != 0))
 						
 					{
@@ -241,6 +243,7 @@ namespace IBM.Data.Tools.Provider.DB2
 			{
 				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2).TraceError, ex.Message);
 				VsaiDB2Trace.FncData(80, (int)TraceType.trcTYPE_STR, ex.Message); 
+				ret = true;
 			}
 			
 			return ret;	

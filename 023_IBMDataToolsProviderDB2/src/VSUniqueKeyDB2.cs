@@ -54,9 +54,9 @@ namespace IBM.Data.Tools.Provider.DB2
 
         public override string GetDropSource(IUniqueKey dbObject)
         {
-            // Falls back to "@" when no end-of-line text is loaded. The drop clause itself is
+            // Falls back to "@" when no statement separator is loaded. The drop clause itself is
             // written as an SQL comment line.
-            string endl = CNLS.EndOfLine;
+            string endl = this.stmtSeparator;
 
             if (null == endl)
                 endl = "@";
@@ -233,9 +233,9 @@ namespace IBM.Data.Tools.Provider.DB2
                     if (pOriginalUK.ListOfColumns.Count != pNewUK.ListOfColumns.Count)
                         return true;
 
-                    // Each key of the new column list is looked up in both lists. Keys missing on
-                    // either side are skipped, so only columns present in both are compared by
-                    // name.
+                    // Each key of the new column list is looked up in both lists. A key missing
+                    // from the original list counts as a change; otherwise columns present in both
+                    // are compared by name.
                     colListEnum =
                         pNewUK.ListOfColumns.Keys.GetEnumerator();
                     while (colListEnum.MoveNext())
@@ -245,6 +245,8 @@ namespace IBM.Data.Tools.Provider.DB2
                         Core newCol =
                             pNewUK.ListOfColumns[colListEnum.Current] as Core;
 
+                        if ((origCol == null) && (newCol != null))
+                            return true;
                         if ((origCol == null) || (newCol == null))
                             continue;
 
@@ -266,10 +268,11 @@ namespace IBM.Data.Tools.Provider.DB2
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_DB2).TraceError, e.Message);
+                changed = true;
             }
 
-            // Reached when no difference was found, when both inputs were null, or after a traced
-            // exception; each of these gives false.
+            // Reached when no difference was found or when both inputs were null, giving false, or
+            // after a traced exception, giving true.
             return changed;
         }
 
