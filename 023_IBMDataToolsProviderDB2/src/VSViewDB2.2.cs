@@ -20,15 +20,15 @@ namespace IBM.Data.Tools.Provider.DB2
 
         public override bool DeployMSWebService(string schemaName, string objectName)
         {
-            // The schema and name are concatenated without quoting or escaping. Names that need
-            // delimiters will not resolve.
+            // The schema and name come delimited from the view node's command (Click_ViewMSWS).
             VSCommand createSql = base.VsConnectionInst.CreateCommand("select * from " + schemaName + "." + objectName);
             return base.VsConnectionInst.MSWebServiceProvider.DeployMSWebService(schemaName, objectName, createSql.DbCommandInst);
         }
 
         public override bool DeployIBMWebService(string schemaName, string objectName)
         {
-            VSCommand createSql = base.VsConnectionInst.CreateCommand("select * from " + schemaName + "." + objectName);
+            // The node's command passes the names as the catalog has them, so they are delimited here.
+            VSCommand createSql = base.VsConnectionInst.CreateCommand("select * from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(objectName));
             return base.VsConnectionInst.IBMWebServiceProvider.DeployIBMWebService(schemaName, objectName, createSql.DbCommandInst);
         }
 
@@ -98,7 +98,7 @@ namespace IBM.Data.Tools.Provider.DB2
 
                 string privilegeAlterStatement = constructAlterPrivilegesSql(oldView, newView);
                 if (privilegeAlterStatement != null && privilegeAlterStatement.Trim().Length > 0)
-                    combined += "\n\r" + privilegeAlterStatement;
+                    combined += "\r\n" + privilegeAlterStatement;
             }
             return combined;
         }

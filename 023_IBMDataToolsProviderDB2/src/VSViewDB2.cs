@@ -46,8 +46,9 @@ namespace IBM.Data.Tools.Provider.DB2
         public override bool DeployIBMWebService(string schemaName, string objectName)
         {
             // Same select-all command as DeployMSWebService, handed to the connection's
-            // IBMWebServiceProvider instead.
-            VSCommand cmd = this.VsConnectionInst.CreateCommand("select * from " + schemaName + "." + objectName + "");
+            // IBMWebServiceProvider instead; the names come as the catalog has them, so they are
+            // delimited here.
+            VSCommand cmd = this.VsConnectionInst.CreateCommand("select * from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(objectName));
             return this.VsConnectionInst.IBMWebServiceProvider.DeployIBMWebService(schemaName, objectName, cmd.DbCommandInst);
         }
 
@@ -151,9 +152,9 @@ namespace IBM.Data.Tools.Provider.DB2
 
                 if (strGrantRevokeSQL != null && strGrantRevokeSQL.Trim().Length > 0)
                 {
-                    // The grant/revoke script is joined after a \n\r pair even when no trigger
-                    // script came before, so the result can begin with that pair.
-                    alterSQL = alterSQL + "\n\r" + strGrantRevokeSQL;
+                    // The grant/revoke script is joined after a line break even when no trigger
+                    // script came before, so the result can begin with it.
+                    alterSQL = alterSQL + "\r\n" + strGrantRevokeSQL;
                 }
             }
 			return alterSQL;
