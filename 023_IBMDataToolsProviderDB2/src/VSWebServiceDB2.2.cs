@@ -84,7 +84,7 @@ namespace IBM.Data.Tools.Provider.DB2
             // This runs before the null checks below and modifies orig_FN.SQLBody in place, so the
             // passed-in function is changed as a side effect.
             DataConn dataConnInst = (orig_FN != null) ? orig_FN.Parent as DataConn : null;
-            if (dataConnInst != null && ((dataConnInst.DbPlatformName.ToUpperInvariant() == "OS390") || (dataConnInst.DbPlatformName.ToUpperInvariant() == "AS400")))
+            if (dataConnInst != null && orig_FN.SQLBody != null && ((dataConnInst.DbPlatformName.ToUpperInvariant() == "OS390") || (dataConnInst.DbPlatformName.ToUpperInvariant() == "AS400")))
             {
                 // On these platforms the stored body is trimmed to start at the RETURN keyword or
                 // the first comment before it is compared.
@@ -131,16 +131,17 @@ namespace IBM.Data.Tools.Provider.DB2
             // so the original casing is kept.
             int indexRet = ubody.IndexOf("RETURN ");
             int indexComment = ubody.IndexOf("--"); // ubody always includes comments on os390
-            // When no "--" is present, indexComment is -1, so any RETURN found wins this
-            // comparison and Substring(-1) throws.
-            if (indexRet > indexComment)
+            // When no "--" is present, indexComment is -1, so the cut is made at RETURN, and
+            // when neither is found the body is kept whole.
+            if (indexComment >= 0 && indexRet > indexComment)
             { //there are no comment or CREATE OR REPLCAE in the body
                 return body.Substring(indexComment);
             }
-            else
+            else if (indexRet >= 0)
             { // "create or replace" is there
                 return body.Substring(indexRet);
             }
+            return body;
         }
 
         public override string GetXmlDbObjectDetailsDeep(string schemaName, string uniqueName)
