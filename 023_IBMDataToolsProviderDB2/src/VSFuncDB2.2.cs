@@ -131,11 +131,10 @@ namespace IBM.Data.Tools.Provider.DB2
         {
             bool isBodyDirty = false;
 
-            DataConn dbc = orig_FN.Parent as DataConn;
+            DataConn dbc = (orig_FN != null) ? orig_FN.Parent as DataConn : null;
             // On OS390 and AS400 the stored body is trimmed to start at RETURN or at an earlier
-            // comment, and orig_FN itself is changed. This runs before the null checks below, so
-            // orig_FN and its Parent must already be non-null.
-            if((orig_FN.SQLBody != null) && ((dbc.DbPlatformName.ToUpperInvariant() == "OS390") || (dbc.DbPlatformName.ToUpperInvariant() == "AS400")))
+            // comment, and orig_FN itself is changed. This runs before the null checks below.
+            if((dbc != null) && (orig_FN.SQLBody != null) && ((dbc.DbPlatformName.ToUpperInvariant() == "OS390") || (dbc.DbPlatformName.ToUpperInvariant() == "AS400")))
                 orig_FN.SQLBody = getSqlBody(orig_FN.SQLBody);
             
             if (cur_FN == null || orig_FN == null)

@@ -73,9 +73,9 @@ namespace IBM.Data.Tools.Provider.DB2
         /// </summary>
         public bool isSQLBodyDirty(Function orig_FN, Function cur_FN)
         {
-            DataConn ParentDB2 = orig_FN.Parent as DataConn;
-            if (ParentDB2.DbPlatformName.ToUpper() == "AS400"
-                || ParentDB2.DbPlatformName.ToUpper() == "OS390")
+            DataConn ParentDB2 = orig_FN == null ? null : orig_FN.Parent as DataConn;
+            if (ParentDB2 != null && orig_FN.SqlBody != null && (ParentDB2.DbPlatformName.ToUpper() == "AS400"
+                || ParentDB2.DbPlatformName.ToUpper() == "OS390"))
             {
                 // On AS400 and OS390 connections the trimmed body is written back into orig_FN, so
                 // the caller's object is changed as well.
@@ -83,7 +83,7 @@ namespace IBM.Data.Tools.Provider.DB2
             }
             if (orig_FN == null || cur_FN == null)
                 return (false);
-            if ((orig_FN.SqlBody == null && cur_FN.SqlBody == null) || (orig_FN.SqlBody.Length == 0 && cur_FN.SqlBody.Length == 0))
+            if ((orig_FN.SqlBody == null && cur_FN.SqlBody == null) || (orig_FN.SqlBody != null && cur_FN.SqlBody != null && orig_FN.SqlBody.Length == 0 && cur_FN.SqlBody.Length == 0))
                 return (false);
             if (orig_FN.SqlBody == null || cur_FN.SqlBody == null)
                 return true;
@@ -304,6 +304,8 @@ namespace IBM.Data.Tools.Provider.DB2
 
             if (p_AFun == null && stmts == null)
                 return SqlComment;
+            if (p_AFun == null)
+                return stmts + "\r\n";
 
             // A specific name takes precedence. For schema S and specific name F1 the result
             // begins "COMMENT ON SPECIFIC FUNCTION" with the name pair joined by CombineTheNames.
