@@ -217,12 +217,13 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			{
 				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceError, sourceException.Message);
 				VsaiDB2Trace.FncData(504, 1, sourceException.Message);
+				strError += sourceException.Message + "\r\n";
 			}
 
 			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceError, strFKCodeGen);
 			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceInfo);
 			
-			// The trace here records the errors and the text only when validation failed.
+			// The trace here records the errors and the text only when validation or building failed.
 			if(strError != null && strError.Length != 0)
 			{
 				VsaiDB2Trace.FncData(504, 2, strError);

@@ -197,7 +197,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 				else 
 				{
 					// This cast requires the key's Parent to be an IBMTable. Otherwise the catch
-					// below logs the exception and the text built so far is returned.
+					// below logs the exception and reports it with the text built so far.
 					retVal = "\r\n\tCONSTRAINT "
 						+ Utils.getUnqualifiedName(((IBMTable)fk.Parent).Schema, fk.Name, null)
 						+ " FOREIGN KEY " + baseColName;
@@ -229,6 +229,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			catch(Exception e)
 			{
 				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TRACE_PROVIDERS_DB2).TraceError,  e.Message);
+				strErr += e.Message + "\r\n";
 			}
 			finally
 			{
