@@ -136,8 +136,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 		}
 		
 		/// <summary>
-		/// Builds the same command as the three-argument overload; the two differ only in the
-		/// closing text appended after fixRunRtnCmd.
+		/// Builds the same command as the three-argument overload.
 		/// </summary>
 		public override VSCommand GetRunRoutineCmdScalarUDF(string schemaName, string specificName)
 		{
@@ -155,7 +154,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 				cmd = VsConnectionInst.CreateCommand(
 				"Select " + schemaName + "." + specificName + "(", CommandType.Text);
 				fixRunRtnCmd(ref cmd, schemaName, specificName);
-				cmd.DbCommandInst.CommandText += ") ) from SYSIBM.SYSDUMMY1";
+				cmd.DbCommandInst.CommandText += ") from SYSIBM.SYSDUMMY1";
 			}
 			catch (Exception e)
 			{
@@ -258,51 +257,50 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			if (null == dt)
 				throw new ArgumentException("customizeVSDataTable");
 			base.customizeVSDataTableDetails(ref dt);
-			// Unlike customizeVSDataTable, each fill loop here runs whether or not the column
-			// already existed. Afterwards every row holds "" in SOURCETYPE, AS_LOCATOR and
-			// UDSCHEMA and 0 in CODEPAGE and LENGTH, replacing whatever the parameter query
-			// returned.
+			// As in customizeVSDataTable, each fill loop runs only when its column was missing.
+			// A new column gets "" in SOURCETYPE, AS_LOCATOR and UDSCHEMA and 0 in CODEPAGE and
+			// LENGTH; an existing column keeps what the parameter query returned.
 			if (dt.Columns["SOURCETYPE"] == null)
 			{
 				dt.Columns.Add("SOURCETYPE");
-			}
-			foreach (DataRow row in dt.Rows)
-			{
-				row["SOURCETYPE"] = "";
+				foreach (DataRow row in dt.Rows)
+				{
+					row["SOURCETYPE"] = "";
+				}
 			}
 			if (dt.Columns["CODEPAGE"] == null)
 			{
 				dt.Columns.Add("CODEPAGE");
-			}
-			foreach (DataRow row in dt.Rows)
-			{
-				row["CODEPAGE"] = 0;
+				foreach (DataRow row in dt.Rows)
+				{
+					row["CODEPAGE"] = 0;
+				}
 			}
 			if (dt.Columns["AS_LOCATOR"] == null)
 			{
 				dt.Columns.Add("AS_LOCATOR");
-			}
-			foreach (DataRow row in dt.Rows)
-			{
-				row["AS_LOCATOR"] = "";
+				foreach (DataRow row in dt.Rows)
+				{
+					row["AS_LOCATOR"] = "";
+				}
 			}
 
 			if (dt.Columns["UDSCHEMA"] == null)
 			{
 				dt.Columns.Add("UDSCHEMA");
-			}
-			foreach (DataRow row in dt.Rows)
-			{
-				row["UDSCHEMA"] = "";
+				foreach (DataRow row in dt.Rows)
+				{
+					row["UDSCHEMA"] = "";
+				}
 			}
 			
 			if (dt.Columns["LENGTH"] == null)
 			{
 				dt.Columns.Add("LENGTH");
-			}
-			foreach (DataRow row in dt.Rows)
-			{
-				row["LENGTH"] = 0;
+				foreach (DataRow row in dt.Rows)
+				{
+					row["LENGTH"] = 0;
+				}
 			}
 			
 		} //customizeVSDataTableDetails

@@ -186,7 +186,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 				command =  VsConnectionInst.CreateCommand("Select " + schemaName + "." + specificName + "(" , System.Data.CommandType.Text);
 			
 				fixRunRtnCmd(ref command, schemaName, specificName);
-				command.DbCommandInst.CommandText += ") ) from SYSIBM.SYSDUMMY1";
+				command.DbCommandInst.CommandText += ") from SYSIBM.SYSDUMMY1";
 
 			}
 			catch(Exception exc)
@@ -280,48 +280,43 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			
 			base.customizeVSDataTableDetails(ref dt);  
 
+			// As in the listing table, each fill runs only when the column was missing, so a value
+			// the query returned is kept. The same applies to CODEPAGE, AS_LOCATOR, UDSCHEMA and
+			// LENGTH below.
 			if(dt.Columns["SOURCETYPE"] == null)
 			{
 				dt.Columns.Add("SOURCETYPE");
-			}		
-			// Unlike the listing table, this fill runs whether or not the column already existed,
-			// so every row gets the empty string. The same applies to CODEPAGE, AS_LOCATOR,
-			// UDSCHEMA and LENGTH below.
-			if (dt.Columns["SOURCETYPE"] != null)
 				foreach (DataRow dbRow in dt.Rows)
 					dbRow["SOURCETYPE"] = "";
+			}
 
 			if(dt.Columns["CODEPAGE"] == null)
 			{
 				dt.Columns.Add("CODEPAGE");
-			}		
-			if (dt.Columns["CODEPAGE"] != null)
 				foreach (DataRow dbRow in dt.Rows)
 					dbRow["CODEPAGE"] = 0;
-			
+			}
+
 			if(dt.Columns["AS_LOCATOR"] == null)
 			{
-				dt.Columns.Add("AS_LOCATOR");				
-			}
-			if (dt.Columns["AS_LOCATOR"] != null)
+				dt.Columns.Add("AS_LOCATOR");
 				foreach (DataRow dbRow in dt.Rows)
 					dbRow["AS_LOCATOR"] = "";
-			
+			}
+
 			if(dt.Columns["UDSCHEMA"] == null)
 			{
 				dt.Columns.Add("UDSCHEMA");
-			}
-			if (dt.Columns["UDSCHEMA"] != null)
 				foreach (DataRow dbRow in dt.Rows)
 					dbRow["UDSCHEMA"] = "";
+			}
 
 			if(dt.Columns["LENGTH"] == null)
 			{
 				dt.Columns.Add("LENGTH");
-			}
-			if (dt.Columns["LENGTH"] != null)
 				foreach (DataRow dbRow in dt.Rows)
 					dbRow["LENGTH"] = 0;
+			}
 
 			
 		}
