@@ -170,6 +170,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			{
 				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPrimaryKey).TraceError,e.Message);
 				VsaiDB2Trace.FncData(512, 1, e.Message);
+				errorStr = errorStr + e.Message + "\r\n";
 			}
 
 			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPrimaryKey).TraceError,retVal);
