@@ -840,6 +840,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             catch (Exception e)
             {
                 VSServiceProvider.OutputManagerInst.AddMessage(e.Message);
+                alterStmt = "";
             }
 
             return alterStmt;

@@ -400,6 +400,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             catch (Exception e)
             {
                 VSServiceProvider.OutputManagerInst.AddMessage(e.Message);
+                alterDDL = "";
             }
             return alterDDL;
         }
