@@ -217,7 +217,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			string filter = null;
 			if (Filter != null)
 			{
-				filter = Filter.GetFilterString("RTNSCHEMA", "SPECNAME");
+				filter = Filter.GetFilterString("RTNSCHEMA", "RTNNAME");
 			}
 			// The base query already has a WHERE clause, so a leading "where" is swapped for
 			// "and"; " where X" becomes "and X".

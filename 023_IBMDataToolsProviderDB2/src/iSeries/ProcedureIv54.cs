@@ -253,7 +253,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			string expression = null;
 			if (this.Filter != null)
 			{
-				expression = this.Filter.GetFilterString("RTNSCHEMA","SPECNAME");
+				expression = this.Filter.GetFilterString("RTNSCHEMA","RTNNAME");
 			}
 			//- Expression starts with the "where", remove it as we shouldn't display it on the generated sql
 			if (expression != null)
@@ -306,8 +306,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			string expression = null;
 			if (this.Filter != null)
 			{
-				// Unlike GetDbObject, the filter here is rendered against RTNNAME rather than
-				// SPECNAME.
+				// As in GetDbObject, the filter here is rendered against RTNNAME.
 				expression = this.Filter.GetFilterString("RTNSCHEMA", "RTNNAME");
 
 			}

@@ -229,9 +229,9 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             string filterStr = null;
             if (Filter != null)
             {
-                // The filter is built on RTNSCHEMA and SPECNAME, the same columns used by the
-                // single-object overload.
-                filterStr = Filter.GetFilterString("RTNSCHEMA", "SPECNAME");
+                // The filter is built on RTNSCHEMA and RTNNAME, the same columns used by the
+                // details list.
+                filterStr = Filter.GetFilterString("RTNSCHEMA", "RTNNAME");
             }
             if (filterStr != null)
             {
