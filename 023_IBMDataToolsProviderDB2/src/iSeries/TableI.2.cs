@@ -596,12 +596,15 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 									if (getAlterIdentityStr != null &&
 										getAlterIdentityStr.Length > 0)
 									{
-										// When identity attributes differ, this clause replaces
-										// any SET DATA TYPE clause built above for the same
-										// column.
-										getAlterString 	= 	" ALTER COLUMN ";
-										getAlterString 	= 	getAlterString + 
-																curCol.Name ;
+										// When identity attributes differ, they follow any SET
+										// DATA TYPE built above in the same ALTER COLUMN clause,
+										// as a column is named in one clause only.
+										if (getAlterString.Length == 0)
+										{
+											getAlterString 	= 	" ALTER COLUMN ";
+											getAlterString 	= 	getAlterString + 
+																	curCol.Name ;
+										}
 
 										getAlterString	=	getAlterString +
 																getAlterIdentityStr;

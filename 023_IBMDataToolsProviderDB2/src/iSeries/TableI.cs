@@ -785,16 +785,19 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
                                 alterStmt += newCol.GetSizeStatement(conn, portedDB2Supported);
                             }
 
-                            // When identity clauses are present they replace any SET DATA TYPE
-                            // text built above for this column, so only the identity clause is
-                            // written for it.
+                            // When identity clauses are present they follow any SET DATA TYPE
+                            // text built above in the same ALTER COLUMN clause, as a column is
+                            // named in one clause only.
                             if (conn.IsFeatureSupported(ProviderFeature.COLUMNSSET))
                             {
                                 string identityStmt = GetAlterIdentityString(prevCol, newCol);
                                 if (identityStmt != null && identityStmt.Length > 0)
                                 {
-                                    alterStmt = " ALTER COLUMN ";
-                                    alterStmt += newCol.Name;
+                                    if (alterStmt.Length == 0)
+                                    {
+                                        alterStmt = " ALTER COLUMN ";
+                                        alterStmt += newCol.Name;
+                                    }
                                     alterStmt += identityStmt;
                                 }
                             }
