@@ -136,8 +136,8 @@ namespace IBM.Data.Tools.Provider.DB2
             {
                 string[] arr = vsConn.DataConn.ServerName.Split(':');
                 // The name must split into exactly two non-empty pieces. Anything else, such as
-                // "host:" or an IPv6 address with several colons, adds neither a server nor a port
-                // parameter, so the procedure call then carries fewer parameters.
+                // "host:" or an IPv6 address with several colons, throws ArgumentException, so no
+                // call with fewer parameters is made.
                 if (arr != null
                     && arr.Length == 2
                     && IBM.Data.Tools.db2vcxml.StringUtil.bIsStringValid(arr[0])
@@ -156,6 +156,8 @@ namespace IBM.Data.Tools.Provider.DB2
                     parm.Value = arr[1];
                     vsCmd.DbCommandInst.Parameters.Add(parm);
                 }
+                else
+                    throw new ArgumentException("SetupParams_IBMWSDeploy");
             }
             else
             {
@@ -402,13 +404,11 @@ namespace IBM.Data.Tools.Provider.DB2
         /// </summary>
         public override bool DbEnumerationSupport()
         {
-            // These trace lines call GetProvFunc outside the try block, so an exception from it
-            // here is not swallowed the way the one inside the try is.
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
-            VsaiDB2Trace.FncData(13, 1, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
             // Any failure while reading the flags is treated as "not supported".
             try
             {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
+                VsaiDB2Trace.FncData(13, 1, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
                 if (((int)DB2ConnPool.GetProvFunc() & 1) == 1)
                 {
                     return true;
@@ -425,11 +425,11 @@ namespace IBM.Data.Tools.Provider.DB2
 
         public override bool DbDirectConnectSupport()
         {
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
-            VsaiDB2Trace.FncData(14, 1, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
             bool isDirectConnect = false;
             try
             {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
+                VsaiDB2Trace.FncData(14, 1, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
                 if (((int)DB2ConnPool.GetProvFunc() & 8) == 8)
                     isDirectConnect = true;
                 else isDirectConnect = false;
@@ -441,11 +441,11 @@ namespace IBM.Data.Tools.Provider.DB2
 
         public override bool DbDiscoverySupport()
         {
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
-            VsaiDB2Trace.FncData(15, 1, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
             bool isDiscover = false;
             try
             {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
+                VsaiDB2Trace.FncData(15, 1, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
                 if (((int)DB2ConnPool.GetProvFunc() & 2) == 2)
                     isDiscover = true;
                 else isDiscover = false;
@@ -457,11 +457,11 @@ namespace IBM.Data.Tools.Provider.DB2
 
         public override bool DbCreateDropDbSupport()
         {
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
-            VsaiDB2Trace.FncData(16, 1, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
             bool isCreateDrop = false;
             try
             {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
+                VsaiDB2Trace.FncData(16, 1, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
                 if (((int)DB2ConnPool.GetProvFunc() & 4) == 4)
                     isCreateDrop = true;
                 else isCreateDrop = false;
@@ -938,9 +938,8 @@ namespace IBM.Data.Tools.Provider.DB2
         #region Button Click Handlers
 
         /// <summary>
-        /// Runs the batch file synchronously: WaitForExit blocks the calling thread until the batch
-        /// ends. Any failure, including a batch file that cannot be found, shows only a generic
-        /// message box.
+        /// Starts the batch file without waiting for it to exit. Any failure, including a batch file
+        /// that cannot be found, shows only a generic message box.
         /// </summary>
         public void devctr_Click(CommandBarButton barButton, ref bool someBool)
         {
@@ -957,7 +956,7 @@ namespace IBM.Data.Tools.Provider.DB2
                 procInfo.CreateNoWindow = true;
 
                 System.Diagnostics.Process fcrProcess = System.Diagnostics.Process.Start(procInfo);
-                fcrProcess.WaitForExit();
+                fcrProcess.Dispose();
             }
             catch
             {
@@ -979,7 +978,7 @@ namespace IBM.Data.Tools.Provider.DB2
                 procInfo.CreateNoWindow = true;
 
                 System.Diagnostics.Process fcrProcess = System.Diagnostics.Process.Start(procInfo);
-                fcrProcess.WaitForExit();
+                fcrProcess.Dispose();
             }
             catch
             {
@@ -1001,7 +1000,7 @@ namespace IBM.Data.Tools.Provider.DB2
                 procInfo.CreateNoWindow = true;
 
                 System.Diagnostics.Process fcrProcess = System.Diagnostics.Process.Start(procInfo);
-                fcrProcess.WaitForExit();
+                fcrProcess.Dispose();
             }
             catch
             {
@@ -1021,7 +1020,7 @@ namespace IBM.Data.Tools.Provider.DB2
                 procInfo.Arguments = "";
                 procInfo.CreateNoWindow = true;
                 System.Diagnostics.Process fcrProcess = System.Diagnostics.Process.Start(procInfo);
-                fcrProcess.WaitForExit();
+                fcrProcess.Dispose();
             }
             catch
             {
@@ -1043,7 +1042,7 @@ namespace IBM.Data.Tools.Provider.DB2
                 procInfo.CreateNoWindow = true;
 
                 System.Diagnostics.Process fcrProcess = System.Diagnostics.Process.Start(procInfo);
-                fcrProcess.WaitForExit();
+                fcrProcess.Dispose();
             }
             catch
             {
@@ -1065,7 +1064,7 @@ namespace IBM.Data.Tools.Provider.DB2
                 procInfo.CreateNoWindow = true;
 
                 System.Diagnostics.Process fcrProcess = System.Diagnostics.Process.Start(procInfo);
-                fcrProcess.WaitForExit();
+                fcrProcess.Dispose();
 
             }
             catch
@@ -1087,7 +1086,7 @@ namespace IBM.Data.Tools.Provider.DB2
                 procInfo.CreateNoWindow = true;
 
                 System.Diagnostics.Process fcrProcess = System.Diagnostics.Process.Start(procInfo);
-                fcrProcess.WaitForExit();
+                fcrProcess.Dispose();
             }
             catch
             {
@@ -1109,7 +1108,7 @@ namespace IBM.Data.Tools.Provider.DB2
                 procInfo.CreateNoWindow = true;
 
                 System.Diagnostics.Process fcrProcess = System.Diagnostics.Process.Start(procInfo);
-                fcrProcess.WaitForExit();
+                fcrProcess.Dispose();
             }
             catch
             {
@@ -1157,7 +1156,7 @@ namespace IBM.Data.Tools.Provider.DB2
         }
 
         /// <summary>
-        /// Unlike the batch launchers above, this does not wait for the process to exit. The
+        /// Like the batch launchers above, this does not wait for the process to exit. The
         /// argument begins with a space, and that space is passed on as part of the argument text.
         /// </summary>
         public void RunOptimTool(string execPath, string argument)

@@ -408,12 +408,11 @@ namespace IBM.Data.Tools.Provider.DB2
     /// <returns>true if the Provider supports enumeration of DBMS objects</returns>
     public override bool DbEnumerationSupport()
     {
-      // The flags are fetched once for this trace line and again for the test.
-      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
-        "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
-
+      // The flags are fetched once for the trace line below and again for the test.
       try
       {
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
+          "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
         // Masks the flags with PROV_IS_DBMAN; e.g. flags holding PROV_IS_DBMAN and PROV_IS_FAST
         // make this return true, and so does DbDirectConnectSupport.
         if ((DB2ConnPool.GetProvFunc() & ProvFunc.PROV_IS_DBMAN) == ProvFunc.PROV_IS_DBMAN) {
@@ -435,12 +434,11 @@ namespace IBM.Data.Tools.Provider.DB2
     /// <returns>true if the Provider supports direct connections to DBMS objects</returns>
     public override bool DbDirectConnectSupport()
     {
-      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
-        "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
-
       bool ret = false;
       try
       {
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
+          "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
         // Only the PROV_IS_FAST bit decides the result; an exception inside the try leaves ret at
         // its initial false.
         if ((DB2ConnPool.GetProvFunc() & ProvFunc.PROV_IS_FAST) == ProvFunc.PROV_IS_FAST)
@@ -461,12 +459,11 @@ namespace IBM.Data.Tools.Provider.DB2
     /// <returns><b>true</b> if the Provider supports enumerating the connections.</returns>
     public override bool DbDiscoverySupport()
     {
-      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
-        "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
-
       bool ret = false;
       try
       {
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
+          "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
         // Tests PROV_IS_DBDISCOVERY, the same bit SignUpFeatureList relies on for
         // EnumerateDatabases.
         if ((DB2ConnPool.GetProvFunc() & ProvFunc.PROV_IS_DBDISCOVERY) == ProvFunc.PROV_IS_DBDISCOVERY)
@@ -486,12 +483,11 @@ namespace IBM.Data.Tools.Provider.DB2
     /// <returns><b>true</b> if the Provider supports create and drop database.</returns>
     public override bool DbCreateDropDbSupport()
     {
-      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
-        "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
-
       bool ret = false;
       try
       {
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
+          "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
         // Tests PROV_IS_CATALOG; a failure inside the try leaves the result false.
         if ((DB2ConnPool.GetProvFunc() & ProvFunc.PROV_IS_CATALOG) == ProvFunc.PROV_IS_CATALOG)
           ret = true;
