@@ -2,10 +2,11 @@
 // its privileges; a procedure's OUT parameter and z/OS options read back from the XML they are
 // saved as; named parameter markers at a line's end. A table designer's table, its columns and unique
 // keys marked by their action flags, handed to the DB2 LUW table provider, which writes the ALTER
-// script from the flags (a changed key is found among the old ones by its original name); a new
-// function's default body; a table's unique key on two columns as its designer reads it; a new
-// identity column's increment and cache; a procedure statement's markers, a host variable before
-// a parameter marker, each given its own parameter.
+// script from the flags (a changed key is found among the old ones by its original name; a changed
+// foreign key that no longer validates refuses the script); a new function's default body; a
+// table's unique key on two columns as its designer reads it; a new identity column's increment
+// and cache; a procedure statement's markers, a host variable before a parameter marker, each
+// given its own parameter.
 using System;
 using System.Collections;
 using System.IO;
@@ -179,6 +180,33 @@ namespace IBM.Data.Tools.Tests
 			Assert.DoesNotContain("UK_B", ddl);
 			Assert.Contains("DROP UNIQUE UK_C\r\n ADD \r\n\tCONSTRAINT UK_C UNIQUE (D)", ddl);
 			Assert.Contains("CONSTRAINT UK_E UNIQUE (E)", ddl);
+		}
+
+		private static ForeignKey ForeignKey(string name, ServerCore.ACTION_FLAG flag)
+		{
+			ForeignKey k = new ForeignKey();
+			k.Name = name;
+			k.OriginalName = "FK_A";
+			k.ListOfColumns.Add(1, "A");
+			k.ForeignKeyTableSchema = "DB2INST1";
+			k.ForeignKeyTableName = "P019P";
+			k.ExternalPrimaryKeys.Add(1, "ID");
+			k.ActionFlag = flag.ToString();
+			return k;
+		}
+
+		// A foreign key changed so that it no longer validates (its name cleared): the save is
+		// refused with the key's error, rather than its script dropping the key without adding it.
+		[Fact]
+		public void AChangedForeignKeyThatNoLongerValidatesRefusesTheScript()
+		{
+			VSConnection vsConn = ToolsConnection();
+			Table old = Table("P019F", Column(vsConn, "A", "INTEGER", 4, ServerCore.ACTION_FLAG.NONE));
+			Table changed = Table("P019F", Column(vsConn, "A", "INTEGER", 4, ServerCore.ACTION_FLAG.NONE));
+			old.ForeignKeyList.Add(1, ForeignKey("FK_A", ServerCore.ACTION_FLAG.NONE));
+			changed.ForeignKeyList.Add(1, ForeignKey("", ServerCore.ACTION_FLAG.ALTER));
+
+			Assert.Throws<VSCreateDDLException>(() => new TableLUW(vsConn).GetAlterDDL(old, changed));
 		}
 
 		// A table with a unique key on two columns, read as its designer's Open Definition reads
