@@ -2,9 +2,9 @@
 // enumerator lists them (J29, J32; the enumerator itself asks the shell's DTE: examples/VsHost's
 // provider-objects and informix-objects jobs run it), the rules the listings rest on, an Informix
 // function's details read from its text, the grant and revoke script of a table's privileges the
-// designers save, the comment of a function a save makes again, a web service function's SOAP call,
-// the web method that decomposes a document by an annotated XML schema, and a table's IBM web
-// service description (DADX), deployed and redeployed.
+// designers save, the comment of a function a save makes again, a function taking a REAL run, a web
+// service function's SOAP call, the web method that decomposes a document by an annotated XML
+// schema, and a table's IBM web service description (DADX), deployed and redeployed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -152,6 +152,25 @@ namespace IBM.Data.Tools.Tests
 			string comments = connection.FuncFolderProvider.GetComments(function("RETURN 1"), function("RETURN 2"));
 
 			Assert.Contains("COMMENT ON SPECIFIC FUNCTION DB2INST1.XL_FS IS 'xg count all'", comments);
+		}
+
+		// A function taking a REAL, run as Server Explorer runs it: its argument is cast to plain
+		// REAL, as DB2 refuses a REAL with a size.
+		[Fact]
+		public void AFunctionTakingARealRuns()
+		{
+			VSConnection connection = ToolsConnection(ConnectionString);
+			MakeObjects(connection.DbConnectionInst);
+			System.Data.Common.DbCommand make = connection.DbConnectionInst.CreateCommand();
+			make.CommandText = "CREATE OR REPLACE FUNCTION p023.halve(x real) RETURNS real LANGUAGE sql AS 'SELECT x / 2'";
+			make.ExecuteNonQuery();
+			make.CommandText = "SELECT SPECIFICNAME FROM SYSCAT.ROUTINES WHERE ROUTINESCHEMA = 'P023' AND ROUTINENAME = 'HALVE'";
+			string specificName = make.ExecuteScalar().ToString().Trim();
+
+			VSCommand run = connection.FuncFolderProvider.GetRunRoutineCmdScalarUDF("P023", specificName, "HALVE");
+			run.DbCommandInst.Parameters[0].Value = 3f;
+
+			Assert.Equal(1.5, Convert.ToDouble(run.DbCommandInst.ExecuteScalar()));
 		}
 
 		[Fact]
