@@ -10,7 +10,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
         internal static string WhiteSpace = "[\\s]+";
         internal static string ParenOpen = OptionalWhiteSpace + "\\(";
         internal static string ParenClose = OptionalWhiteSpace + "\\)";
-        internal static string Gobble = "(?<Gobble>)[.\\n]*";
+        internal static string Gobble = "(?<Gobble>)[\\s\\S]*";
 
         internal static string CREATE = "(?i)create" + WhiteSpace;
         /// <summary>
@@ -46,7 +46,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
         // Data Types
         internal static string DateType = "DATE";
         internal static string CharType = "CHAR|CHARACTER(" + WhiteSpace + "VARYING)?|LVARCHAR|NCHAR|NVARCHAR|VARCHAR";
-        internal static string NumericType = "DECIMAL|DEC|NUMERIC|MONEY|SMALLINT|INTEGER|INT8|INT8|BIGINT|SERIAL8|SERIAL|BIGSERIAL|BFLOAT|DOUBLE" + WhiteSpace + "PRECISION|SMALLFLOAT|REAL";
+        internal static string NumericType = "DECIMAL|DEC|NUMERIC|MONEY|SMALLINT|INTEGER|INT8|INT|BIGINT|SERIAL8|SERIAL|BIGSERIAL|FLOAT|DOUBLE" + WhiteSpace + "PRECISION|SMALLFLOAT|REAL";
         internal static string SimpleLargeObjectType = "(?i)REFERENCES" + WhiteSpace + "BYTE|REFERENCES" + WhiteSpace + Data.Tools.DataType.Common.VSDataType.SQL_TYPE_TEXT;
         internal static string SmartLargeObjectType = "BLOB|CLOB";
         internal static string LargeObjectType = SmartLargeObjectType + "|" + SimpleLargeObjectType;

@@ -22,7 +22,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 
         internal static string CloseParen = OptionalWhitespace + @"\)";
 
-        internal static string Gobble = @"(?<Gobble>)[.\n]*";   // Allows us to say we will skip over characters
+        internal static string Gobble = @"(?<Gobble>)[\s\S]*";   // Allows us to say we will skip over characters
 
         /// <summary>
         /// The inline (?i) makes matching case-insensitive from here to the end of the enclosing
