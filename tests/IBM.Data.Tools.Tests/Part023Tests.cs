@@ -140,6 +140,43 @@ namespace IBM.Data.Tools.Tests
 			Assert.Contains(details.Rows.Cast<DataRow>(), r => "t".Equals(r["PARMNAME"]) && "datetime hour to second".Equals(r["TYPENAME"]));
 		}
 
+		// An Informix view's columns, asked for by its owner and name while another owner has a
+		// view of that name too.
+		[Fact]
+		public void InformixListsTheColumnsOfTheViewOfTheOwnerAsked()
+		{
+			IfxConnection conn = new IfxConnection(Environment.GetEnvironmentVariable("IFX_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=stores;UID=db2inst1;PWD=db2inst1");
+			conn.Open();
+			MakeObjects(conn);
+			foreach (string sql in new[] { "CREATE SCHEMA IF NOT EXISTS p023b",
+				"CREATE OR REPLACE VIEW p023.v023 AS SELECT id FROM p023.staff", "CREATE OR REPLACE VIEW p023b.v023 AS SELECT name FROM p023.staff" })
+			{
+				System.Data.Common.DbCommand cmd = conn.CreateCommand();
+				cmd.CommandText = sql;
+				cmd.ExecuteNonQuery();
+			}
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.Informix").CreateConnection(conn);
+
+			DataTable columns = connection.ViewsFolderProvider.GetDbObjectDetails("p023", "v023").GetDataTable();
+
+			Assert.Equal(new object[] { "id" }, columns.Rows.Cast<DataRow>().Select(r => r["COLNAME"]));
+		}
+
+		// The drop an Informix procedure's save writes, for a procedure named by its signature.
+		[Fact]
+		public void InformixDropsAProcedureNamedByItsSignature()
+		{
+			IfxConnection conn = new IfxConnection(Environment.GetEnvironmentVariable("IFX_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=stores;UID=db2inst1;PWD=db2inst1");
+			conn.Open();
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.Informix").CreateConnection(conn);
+
+			string drop = connection.ProceduresFolderProvider.GetDropDDL(new IBM.Data.Tools.BravoZa.StoredProcedure { SchemaName = "p023", Name = "raise(integer)" });
+
+			Assert.StartsWith("DROP PROCEDURE p023.\"raise\"(\"integer\")", drop);
+		}
+
 		// The function designer's save of an opened function whose body changed: GetAlterDDL drops
 		// and makes it again, so its comment, unchanged, is written again.
 		[Fact]
