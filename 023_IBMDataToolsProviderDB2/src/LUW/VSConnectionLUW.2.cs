@@ -41,7 +41,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 			bool isErrorInSetCompile = false;
 
 			// This is true only in debug configuration and only for a statement that begins CREATE
-			// and has OR, REPLACE or PROCEDURE as one of its next words.
+			// and has PROCEDURE next, after an optional OR and REPLACE.
 			bool isCreateSp = isCreateSpForDebug(vsCmd.DbCommandInst.CommandText, config);
 
 			if (isCreateSp)
@@ -179,7 +179,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 				}
 				
 				// The OR, REPLACE and PROCEDURE checks each run on the remainder that the previous
-				// step left. Any one of them alone sets the result, and each check only removes
+				// step left. Only the PROCEDURE check sets the result, and each check only removes
 				// its own keyword when it matches.
 				if (isCreateSpStmt && parseStmt != null && parseStmt.Length != 0)
 				{
@@ -195,7 +195,6 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 								if (string.Compare(nLines[0], "OR", true) == 0)
 								{
 									parseStmt = parseStmt.Substring("OR".Length);
-									isObfSp = true;
 								}
 							}
 						}
@@ -216,7 +215,6 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 								if (string.Compare(nLines[0], "REPLACE", true) == 0)
 								{
 									parseStmt = parseStmt.Substring("REPLACE".Length);
-									isObfSp = true;
 								}
 							}
 						}
