@@ -106,6 +106,28 @@ namespace IBM.Data.Tools.Tests
 			Assert.DoesNotContain(procedures, r => r.Contains("TWICE"));
 		}
 
+		// Overloads sharing a name and a parameter's name: an overload's details list that parameter once.
+		[Theory]
+		[InlineData("FUNCTION", "F", "RETURNS integer LANGUAGE sql AS 'SELECT 1'")]
+		[InlineData("PROCEDURE", "P", "LANGUAGE sql AS 'SELECT 1'")]
+		public void AnOverloadsDetailsListItsParameterOnce(string kind, string type, string rest)
+		{
+			VSConnection connection = ToolsConnection(ConnectionString);
+			MakeObjects(connection.DbConnectionInst);
+			System.Data.Common.DbCommand cmd = connection.DbConnectionInst.CreateCommand();
+			foreach (string parm in new[] { "x integer", "x varchar(10)" })
+			{
+				cmd.CommandText = "CREATE OR REPLACE " + kind + " p023.ov_" + type + "(" + parm + ") " + rest;
+				cmd.ExecuteNonQuery();
+			}
+			cmd.CommandText = "SELECT MIN(SPECIFICNAME) FROM SYSCAT.ROUTINES WHERE ROUTINESCHEMA = 'P023' AND ROUTINENAME = 'OV_" + type + "'";
+			VSDbProviderObjectBase folder = type == "F" ? (VSDbProviderObjectBase)connection.FuncFolderProvider : connection.ProceduresFolderProvider;
+
+			DataTable details = folder.GetDbObjectDetails("P023", (string)cmd.ExecuteScalar()).GetDataTable();
+
+			Assert.Single(details.Rows.Cast<DataRow>(), r => "X".Equals(r["PARMNAME"]));
+		}
+
 		[Fact]
 		public void InformixListsEachRoutineOnceThroughTheProviderOfItsADONetProvidersVersion()
 		{
