@@ -128,6 +128,22 @@ namespace IBM.Data.Tools.Tests
 			Assert.Single(details.Rows.Cast<DataRow>(), r => "X".Equals(r["PARMNAME"]));
 		}
 
+		// A unique key of a table whose name and column another schema's table has too: its details
+		// list the key's column once.
+		[Fact]
+		public void AUniqueKeysDetailsListItsColumnOnceThoughAnotherSchemaHasTheSameTable()
+		{
+			VSConnection connection = ToolsConnection(ConnectionString);
+			MakeObjects(connection.DbConnectionInst);
+			System.Data.Common.DbCommand cmd = connection.DbConnectionInst.CreateCommand();
+			cmd.CommandText = "CREATE SCHEMA IF NOT EXISTS p023b; CREATE TABLE IF NOT EXISTS p023.uk (code integer UNIQUE); CREATE TABLE IF NOT EXISTS p023b.uk (code integer)";
+			cmd.ExecuteNonQuery();
+
+			DataTable details = connection.UniqueKeysObjectProvider.GetDbObjectDetails("P023", "UK").GetDataTable();
+
+			Assert.Single(details.Rows.Cast<DataRow>(), r => "CODE".Equals(r["COLNAME"]));
+		}
+
 		[Fact]
 		public void InformixListsEachRoutineOnceThroughTheProviderOfItsADONetProvidersVersion()
 		{
