@@ -215,6 +215,21 @@ namespace IBM.Data.Tools.Tests
 			Assert.StartsWith("DROP PROCEDURE p023.\"raise\"(\"integer\")", drop);
 		}
 
+		// An IBM i function's parameters as Server Explorer shows them keep the length the catalog
+		// gives.
+		[Fact]
+		public void IBMiReadsAFunctionsParameterWithItsLength()
+		{
+			VSConnection connection = ToolsConnection(ConnectionString + ";ServerType=AS");
+			System.Data.Common.DbCommand cmd = connection.DbConnectionInst.CreateCommand();
+			cmd.CommandText = "CREATE OR REPLACE FUNCTION DB2INST1.F023L (S VARCHAR(20)) RETURNS INTEGER LANGUAGE SQL RETURN LENGTH(S)";
+			cmd.ExecuteNonQuery();
+
+			DataTable details = ((AdoDotNetDataTableReader)connection.FuncFolderProvider.GetDataReaderDbObjectDetailsWB("DB2INST1", "F023L")).InnerDataTable;
+
+			Assert.Contains(details.Rows.Cast<DataRow>(), r => "S".Equals(r["PARMNAME"]) && "20".Equals(r["LENGTH"].ToString()));
+		}
+
 		// The function designer's save of an opened function whose body changed: GetAlterDDL drops
 		// and makes it again, so its comment, unchanged, is written again.
 		[Fact]
