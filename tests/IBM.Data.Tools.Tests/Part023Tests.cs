@@ -336,6 +336,27 @@ namespace IBM.Data.Tools.Tests
 			Assert.Contains("VALUES (:ID, :NAME)</dadx:SQL_update>", dadx);
 		}
 
+		// IBM web service for a procedure: the DADX calls it with its parameters, one :NAME each (its
+		// result sets are looked up by the name, here its specific name too).
+		[Fact]
+		public void AProceduresIBMWebServiceCallsItWithEachParameter()
+		{
+			DB2Connection conn = new DB2Connection(ConnectionString);
+			conn.Open();
+			new DB2Command("CREATE OR REPLACE PROCEDURE DB2INST1.P023V (IN A INTEGER, IN B INTEGER) SPECIFIC P023V LANGUAGE SQL BEGIN END", conn).ExecuteNonQuery();
+			// As the procedure node's Deploy has it: the procedure's command and its parameters.
+			DB2DataAdapter adapter = new DB2DataAdapter(new DB2Command("DB2INST1.P023V", conn) { CommandType = CommandType.StoredProcedure });
+			DB2CommandBuilder.DeriveParameters(adapter.SelectCommand);
+			IBMWebServiceDlg dialog = new IBMWebServiceDlg(ToolsConnection(ConnectionString));
+			dialog.WsCtl.SelectStmt = adapter.SelectCommand.CommandText;
+			dialog.WsCtl.IncudeSelect = true;
+			string dadx;
+
+			DadxUtil.generateDadx(adapter, dialog, out dadx);
+
+			Assert.Contains("call DB2INST1.P023V(:A,:B)</dadx:SQL_call>", dadx);
+		}
+
 		// A table's IBM web service redeployed (J56) keeps the INSERT, UPDATE and DELETE the command
 		// builder gave at deploy, their parameters named and typed after the columns.
 		[Fact]
