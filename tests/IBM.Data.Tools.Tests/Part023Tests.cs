@@ -263,6 +263,25 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(1.5, Convert.ToDouble(run.DbCommandInst.ExecuteScalar()));
 		}
 
+		// A z/OS function whose body has RETURN at a line's end, opened, its body changed and saved:
+		// it runs the new body.
+		[Fact]
+		public void AZOSFunctionWhoseReturnEndsALineSavedWithItsBodyChangedRunsTheNewBody()
+		{
+			VSConnection zos = ToolsConnection(ConnectionString + ";ServerType=DB2");
+			new DB2Command("CREATE OR REPLACE FUNCTION DB2INST1.F023R (P INTEGER) RETURNS INTEGER SPECIFIC F023R RETURN\r\nP * 2", (DB2Connection)zos.DbConnectionInst).ExecuteNonQuery();
+			zos.AddConnection(new FilterInfo());
+			IBM.Data.Tools.BravoZa.Function original = new IBM.Data.Tools.BravoZa.Function { Parent = zos.DataConn };
+			original.SetXML(zos.FuncFolderProvider.GetXmlDbObjectDetailsDeep("DB2INST1", "F023R"));
+			IBM.Data.Tools.BravoZa.Function function = new IBM.Data.Tools.BravoZa.Function { Parent = zos.DataConn };
+			function.SetXML(zos.FuncFolderProvider.GetXmlDbObjectDetailsDeep("DB2INST1", "F023R"));
+			function.SQLBody = "RETURN P * 3";
+
+			function.ExecuteAlterObject(function, zos.FuncFolderProvider.GetAlterDDL(original, function));
+
+			Assert.Equal(12, Convert.ToInt32(new DB2Command("VALUES DB2INST1.F023R(4)", (DB2Connection)zos.DbConnectionInst).ExecuteScalar()));
+		}
+
 		[Fact]
 		public void AWebServiceFunctionCallsItsOperationInTheNamespaceOfItsWsdl()
 		{
