@@ -282,6 +282,24 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(12, Convert.ToInt32(new DB2Command("VALUES DB2INST1.F023R(4)", (DB2Connection)zos.DbConnectionInst).ExecuteScalar()));
 		}
 
+		// A table's triggers made in one script: after one whose source the user changed, made under
+		// its qualifier, the next is made under the user's schema again.
+		[Fact]
+		public void ATriggerMadeAfterOneWithChangedSourceIsMadeUnderTheUsersSchema()
+		{
+			VSConnection connection = ToolsConnection(ConnectionString);
+			IBM.Data.Tools.BravoZa.Trigger changed = new IBM.Data.Tools.BravoZa.Trigger { Name = "T023A", Qualifier = "P023",
+				TriggerText = "CREATE TRIGGER T023A AFTER INSERT ON STAFF FOR EACH ROW BEGIN ATOMIC END" };
+			changed.ActionFlag = ServerCore.ACTION_FLAG.ALTER.ToString();
+			IBM.Data.Tools.BravoZa.Trigger made = new IBM.Data.Tools.BravoZa.Trigger { Name = "T023B", SchemaName = "DB2INST1",
+				ParentSchemaName = "DB2INST1", ParentName = "STAFF", TriggerText = "BEGIN ATOMIC END" };
+			made.ActionFlag = ServerCore.ACTION_FLAG.CREATE.ToString();
+
+			string script = connection.TriggerObjectProvider.GenerateCreateStatement(new List<IBM.Data.Tools.BravoZa.ITrigger> { changed, made });
+
+			Assert.Contains(connection.SetCurrentSchemaSQL + " USER", script.Substring(script.IndexOf("T023A"), script.IndexOf("CREATE TRIGGER DB2INST1.T023B") - script.IndexOf("T023A")));
+		}
+
 		[Fact]
 		public void AWebServiceFunctionCallsItsOperationInTheNamespaceOfItsWsdl()
 		{
