@@ -287,7 +287,6 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
             tvw1.BeforeLabelEdit += new NodeLabelEditEventHandler(this.PreEventLabelChanged);
             tvw1.AfterLabelEdit += new NodeLabelEditEventHandler(this.EventLabelChanged);
             tvw1.MouseDown += new MouseEventHandler(this.EventMouseDown);
-            tvw1.AfterSelect += new TreeViewEventHandler(this.tvw1_AfterSelect);
             tvw1.AfterExpand += new TreeViewEventHandler(tvw1_AfterExpand);
             tvw1.AfterCollapse += new TreeViewEventHandler(tvw1_AfterCollapse);
             tvw1.OnScroll += new SearchableTreeView.ScrollEventHandler(tvw1_OnScroll);
@@ -767,7 +766,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                 object o = e.Node.HyperLink;
                 TableNode t = (TableNode)e.Node;
                 RectangleF r = e.Node.Bounds;
-                if (r.Y < t.CaptionHeight)
+                if (e.MousePosition.Y - r.Y < t.CaptionHeight)
                 {
                     bool doit = false;
                     if (o == null || o.ToString().Trim().Length == 0)
@@ -957,7 +956,8 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                 XmlNamespaceManager nsmgr = new XmlNamespaceManager(xdoc.NameTable);
                 nsmgr.AddNamespace("sql", "http://www.ibm.com/xmlns/prod/db2/xdb1");
 
-                for (int i = 0; i < xdoc.SelectNodes("//*[@sql:column]", nsmgr).Count; i++)
+                int count = xdoc.SelectNodes("//*[@sql:column]", nsmgr).Count;
+                for (int i = 0; i < count; i++)
                 {
                     // Each pass re-queries and takes the first match, since an element without
                     // sql:column drops out of the result.
@@ -1301,6 +1301,11 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
 				        xdoc2.LoadXml(edSchema);
                         tryremoveIDsFromGenCode(xdoc2);
                         
+                        // generateDependentXsdFiles marked the fetched include read-only.
+                        if (File.Exists(loc))
+                        {
+                            new FileInfo(loc).IsReadOnly = false;
+                        }
                         xdoc2.Save(loc);
                     }
                 }
@@ -2006,9 +2011,10 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
         /// </summary>
         private void OpenXSD(string fileName)
         {
+            StreamReader sr = null;
             try
             {
-            StreamReader sr = new StreamReader(fileName);
+            sr = new StreamReader(fileName);
 				schema = XmlSchema.Read(sr, new ValidationEventHandler(this.SchemaValidationHandler));
                 // Declaring the sql prefix on the schema makes the annotations added later
                 // serialize with that prefix.
@@ -2058,6 +2064,13 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                 // may be left partly built.
                 edSchemaErrors.Text = exc.ToString();
                 IBMVSDesigner.WriteOutput(edSchemaErrors.Text);
+            }
+            finally
+            {
+                if (sr != null)
+                {
+                    sr.Close();
+                }
             }
         }
         private void mnuSave_Click(object sender, System.EventArgs e)
@@ -3474,7 +3487,11 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
               tempXDoc.LoadXml(xdata);
               tempXDoc.Save(srcfile);
 
-              XmlSchema xsd = XmlSchema.Read(new System.Xml.XmlTextReader(srcfile), null);
+              XmlSchema xsd;
+              using (System.Xml.XmlTextReader xr = new System.Xml.XmlTextReader(srcfile))
+              {
+                  xsd = XmlSchema.Read(xr, null);
+              }
               // Dependent documents are fetched only when the schema has includes.
               if (xsd.Includes.Count > 0)
               {
@@ -3527,10 +3544,10 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                           for (int ii = 0; ii < listOfAddTables.Count; ii++)
                           {
                               AddedTables ta1 = listOfAddTables[ii] as AddedTables;
-                              if (ta1.TableName == dt.Rows[i][0].ToString() && ta1.SchemaName == dt.Rows[i][1].ToString())
+                              if (ta1.TableName == dt.Rows[i][1].ToString() && ta1.SchemaName == dt.Rows[i][0].ToString())
                               {
                                   add = false;
-                                  return;
+                                  break;
                               }
                           }
                       }
@@ -3704,8 +3721,8 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
       /// </summary>
       public string GenerateCode(string extension)
       {
-          // These combo boxes serve only as ordered lists of distinct rowsets, table names and
-          // schemas.
+          // These combo boxes serve only as ordered lists of distinct rowsets and the table name
+          // and schema of each.
           ComboBox tcb = new ComboBox();
           ComboBox tname = new ComboBox();
           ComboBox tschema = new ComboBox();
@@ -3733,11 +3750,8 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                           if (tcb.Items.Contains(rowset) == false)
                           {
                               tcb.Items.Add(rowset);
-                              if (tname.Items.Contains(attd.tableName) == false)
-                              {
-                                  tname.Items.Add(attd.tableName);
-                                  tschema.Items.Add(attd.schema);
-                              }
+                              tname.Items.Add(attd.tableName);
+                              tschema.Items.Add(attd.schema);
                           }
                           generateAnnotation(attd, ath, rowset);
                   }
@@ -4074,8 +4088,8 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                                             node.Attributes.Remove(n1);
                                             node.Attributes.Remove(n);
                                             // Removing sql:column drops the element out of the
-                                            // re-queried list, so the index is reset.
-                                            q = 0;
+                                            // re-queried list, so the scan starts again at 0.
+                                            q = -1;
                                         }
                                     }
                                 }
