@@ -217,6 +217,18 @@ namespace IBM.Data.Tools.Tests
 			Assert.Contains("OPEN DB2_SP_SQL1;", code);
 		}
 
+		// A quote in the procedure's comment is doubled in its COMMENT ON statement.
+		[Fact]
+		public void TheProcedureWizardDoublesTheQuotesInItsComment()
+		{
+			var wizard = Wizard(new db2vwiz.sp.gui.IBMVSDB2CreateSPWizard(ConnectionXml(), null, null, true));
+			Find<TextBox>(wizard, "CommentTextField").Text = "it's";
+
+			string code = wizard.GetCode();
+
+			Assert.Contains(" IS 'it''s'", code);
+		}
+
 		[Fact]
 		public void TheScriptOptionsPageShowsNoGeneratedCodeButtonOutsideTheDesigner()
 		{
