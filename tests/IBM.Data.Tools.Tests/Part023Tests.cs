@@ -1,10 +1,11 @@
 // Part 023: Server Explorer's folders of each platform's connection class, listed as the provider's
 // enumerator lists them (J29, J32; the enumerator itself asks the shell's DTE: examples/VsHost's
 // provider-objects and informix-objects jobs run it), the rules the listings rest on, an Informix
-// function's details read from its text, the grant and revoke script of a table's privileges the
-// designers save, the comment of a function a save makes again, a function taking a REAL run, a web
-// service function's SOAP call, the web method that decomposes a document by an annotated XML
-// schema, and a table's IBM web service description (DADX), deployed and redeployed.
+// function's details read from its text, an Informix view's columns and procedure's drop, the grant
+// and revoke script of a table's privileges the designers save, the comment of a function a save
+// makes again, a function taking a REAL run, a z/OS function's changed body saved, the triggers a
+// script makes, a web service function's SOAP call, the web method that decomposes a document by an
+// annotated XML schema, and a table's IBM web service description (DADX), deployed and redeployed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
