@@ -830,6 +830,7 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 
 			this.wizard1.NextButtonEnabled = true;
 			this.wizard1.FinishButtonEnabled = true;
+			m_userHasMadeChangesToAnyOfTheColumns = true;
 			createAColumn();
 		}
 
@@ -872,6 +873,7 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 
 			// When the last column is removed, the TableColumn id counter restarts at 0. The
 			// detail widgets are blanked, and the wizard cannot move on until a column exists.
+			m_userHasMadeChangesToAnyOfTheColumns = true;
 			if (m_cList.Count == 0)
 			{
 				TableColumn.m_id = 0;  // Reset the ID factory
@@ -1133,6 +1135,20 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 				// First clear all the widgets that a user might have made changes to the columns
 				pkAvailableColumnsListView.Items.Clear();
 				ukAvailableColumnsListView.Items.Clear();
+				// Removed columns are dropped from the selected primary and unique key lists.
+				for (int k = selectedPKColsListBox.Items.Count - 1; k >= 0; k--)
+					if (!m_cList.Contains(selectedPKColsListBox.Items[k]))
+						selectedPKColsListBox.Items.RemoveAt(k);
+				for (int k = selectedUKColumns.Items.Count - 1; k >= 0; k--)
+					if (!m_cList.Contains(selectedUKColumns.Items[k]))
+						selectedUKColumns.Items.RemoveAt(k);
+				for (int k = 0; k < m_ukList.Count; k++)
+				{
+					KeyColumns ukey = (KeyColumns)m_ukList.GetByIndex(k);
+					for (int j = ukey.Columns.Count - 1; j >= 0; j--)
+						if (!m_cList.Contains(ukey.Columns.GetByIndex(j)))
+							ukey.RemoveColumn((string)ukey.Columns.GetByIndex(j));
+				}
 
 
 				enumerator = m_cList.Keys.GetEnumerator();
@@ -2167,7 +2183,7 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 			m_ignoreEvent = true;
 			// Combo entries whose name is no longer a key in m_ukList are dropped before leaving
 			// the page. m_ignoreEvent suppresses the selection events this causes.
-			for (int i = 0; i < uniqueKeysComboBox.Items.Count; i++)
+			for (int i = uniqueKeysComboBox.Items.Count - 1; i >= 0; i--)
 			{
 				string keyName = (string)uniqueKeysComboBox.Items[i];
 				if (!(m_ukList.Contains(keyName)))
@@ -2333,9 +2349,9 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 
 			m_primaryKeys = null;
 			XmlNode pkeyNode = GetXmlNodeRelative("PRIMARY_KEY");
-			// A PRIMARY_KEY node turns the include option on. ToXML always writes this node, even
-			// when it is empty.
-			if (pkeyNode != null)
+			// A non-empty PRIMARY_KEY node turns the include option on. ToXML always writes this
+			// node, even when it is empty.
+			if (pkeyNode != null && pkeyNode.HasChildNodes)
 			{
 				includePrimaryKeyRadioButton.Checked = true;
 				m_primaryKeys = new KeyColumns(this.MaxCharsAllowed);
@@ -2677,8 +2693,12 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 			importDlg.Init(base.DataConnectionXML, CNLS.loadString("IMPORT"), this.idSchemaNameComboBox.DB2SchemaName);
 			importDlg.ShowDialog();
 			if (importDlg.DialogResult == DialogResult.Cancel)
+			{
+				importDlg.Dispose();
 				return;
+			}
 			ArrayList al = importDlg.ListOfImportedTables;
+			importDlg.Dispose();
 			PopulateTheColumnListWithImportedCols(al);
 			m_userHasMadeChangesToAnyOfTheColumns = true;
 		}
