@@ -956,7 +956,8 @@ namespace IBM.Data.Tools.db2vwiz.udf.gui
             }
             IgnoreDuplicateListBoxEntry = false;
             TableUDFReturnColumnsListBox.m_IBMVSListBox.SelectedItem = m_currentColumn;
-            fillInTheGuiControls();
+            if (m_currentColumn != null)
+                fillInTheGuiControls();
         }
         /// <summary>
         /// Positions are 1-based, so the new item's position equals the list count after it has
