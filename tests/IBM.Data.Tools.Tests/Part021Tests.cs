@@ -107,6 +107,42 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
+		public void TheTableWizardsPrimaryKeyLosesTheColumnTheUserRemoves()
+		{
+			var wizard = Wizard(new db2vwiz.ctable.gui.IBMVSDB2CreateTableWizard(ConnectionXml()));
+			Find<TextBox>(wizard, "idTableNameTextBox").Text = "T021K";
+			wizard.Show();
+			Button next = Descendants(wizard).OfType<Button>().First(b => b.Text.Replace("&", "") == "Next >");
+			Button back = Descendants(wizard).OfType<Button>().First(b => b.Text.Replace("&", "") == "< Back");
+			next.PerformClick();
+			next.PerformClick();
+			// Two NOT NULL columns, both in the primary key.
+			var columns = Find<db2vcmui.gui.IBMVSNetListBox>(wizard, "columnListBox");
+			for (int i = 0; i < 2; i++)
+			{
+				columns.ListBoxItemAdderButton.PerformClick();
+				Find<CheckBox>(wizard, "allowNullCheckBox").Checked = false;
+			}
+			string removed = (string)columns.m_IBMVSListBox.Items[0];
+			next.PerformClick();
+			Find<RadioButton>(wizard, "includePrimaryKeyRadioButton").Checked = true;
+			ListBox available = Find<ListBox>(wizard, "pkAvailableColumnsListView");
+			available.SelectedItems.Add(available.Items[0]);
+			available.SelectedItems.Add(available.Items[1]);
+			Find<Button>(wizard, "pkMoveRightButton").PerformClick();
+			back.PerformClick();
+			columns.m_IBMVSListBox.SelectedIndex = 0;
+			columns.ListBoxItemRemoverButton.PerformClick();
+			next.PerformClick();
+
+			string code = wizard.GetCode();
+			wizard.Close();
+
+			Assert.Contains("PRIMARY KEY (", code);
+			Assert.DoesNotContain(removed, code);
+		}
+
+		[Fact]
 		public void TheIndexWizardWritesItsCommentAfterTheIndexEachAfterASeparator()
 		{
 			var wizard = Wizard(new db2vwiz.cindx.gui.IBMVSDB2CreateIndexWizard(ConnectionXml()));
