@@ -54,9 +54,11 @@ if [ "$(id -u)" = 0 ]; then chown postgres: "$dir"; fi
 if [ ! -f "$dir/data/PG_VERSION" ]; then
 	as_pg "$bin/initdb" -D "$dir/data" -U postgres -A trust --auth-host=scram-sha-256 -E UTF8 --locale=C.UTF-8 >/dev/null
 fi
+# DB2 takes the connections its clients open (the tests leave theirs open to the collector), where
+# PostgreSQL stops at 100 by default.
 if ! as_pg "$bin/pg_ctl" -D "$dir/data" status >/dev/null 2>&1; then
 	as_pg "$bin/pg_ctl" -D "$dir/data" -l "$dir/server.log" -w \
-		-o "-p $port -k $dir -c listen_addresses=127.0.0.1 -c shared_preload_libraries=plugin_debugger" start >/dev/null
+		-o "-p $port -k $dir -c listen_addresses=127.0.0.1 -c max_connections=200 -c shared_preload_libraries=plugin_debugger" start >/dev/null
 fi
 
 # The user, its schema (DB2's default schema is the user's name) and database SAMPLE, owned by it.
