@@ -9,6 +9,10 @@ namespace IBM.Data.Tools.Provider.Common
 {
   public class VSParameterDB2 : VSParameter
   {
+    private bool isNullable;
+    private byte precision;
+    private byte scale;
+
     public VSParameterDB2(string szName, DbType vsType, int size, ParameterDirection pdir, bool nullable, byte precision,
                                            byte scale, string colName, DataRowVersion dRowVersion, object val)
     {
@@ -20,24 +24,25 @@ namespace IBM.Data.Tools.Provider.Common
     }
 
     /// <summary>
-    /// These properties read and write the provider parameter built above.
+    /// These properties hold their own fields and are not read from the provider parameter built
+    /// above.
     /// </summary>
     public bool IsNullable
     {
-      get { return ((DB2Parameter)dbParameter).IsNullable; }
-      set { ((DB2Parameter)dbParameter).IsNullable = value; }
+      get { return isNullable;  }
+      set { isNullable = value; }
     }
 
     public byte Precision
     {
-      get { return ((DB2Parameter)dbParameter).Precision; }
-      set { ((DB2Parameter)dbParameter).Precision = value; }
+      get { return precision; }
+      set { precision = value;}
     }
 
     public byte Scale
     {
-      get { return ((DB2Parameter)dbParameter).Scale; }
-      set { ((DB2Parameter)dbParameter).Scale = value; }
+      get { return scale;}
+      set { scale = value;}
     }
 
   }
