@@ -1421,7 +1421,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 					else
 					{
 						types2 = types2 + "'" + str2.Substring(curPos) + "'";
-						curPos++;
+						curPos = str2.Length;
 					}
 				}
 

@@ -1005,7 +1005,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
                     else
                     {
                         typeList = typeList + "'" + tableTypes.Substring(counter) + "'";
-                        counter++;
+                        counter = tableTypes.Length;
                     }
                 }
                 return typeList;
