@@ -504,6 +504,7 @@ namespace IBM.Data.Tools.Provider.DB2
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
                 VsaiDB2Trace.FncData(76, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
+                throw;
             }
 
 

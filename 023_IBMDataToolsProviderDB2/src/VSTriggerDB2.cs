@@ -583,6 +583,7 @@ namespace IBM.Data.Tools.Provider.DB2
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceError, e.StackTrace);
+                throw;
             }
             VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceError, "TriggersAlterStatement");
             VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceError, sb);

@@ -355,6 +355,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceError, e.StackTrace);
                 VsaiDB2Trace.FncData(474, 1, e.StackTrace);
+                throw;
             }
 
             VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceError, "TriggersAlterStatement");

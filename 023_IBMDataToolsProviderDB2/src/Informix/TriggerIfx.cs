@@ -322,6 +322,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceError, e.StackTrace);
+                throw;
             }
 
             VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceError, "TriggersAlterStatement");

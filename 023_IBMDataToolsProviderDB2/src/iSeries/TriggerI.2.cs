@@ -82,6 +82,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			{
 				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB).TraceError, ex.StackTrace);
 				VsaiDB2Trace.FncData(535, 1, ex.StackTrace);	
+				throw;
 			}
 			
 			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB).TraceError, "TriggersAlterStatement");
@@ -175,8 +176,8 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			}
 			// Both values are embedded as quoted literals, so any single quotes inside them are
 			// doubled first.
-			string aFilter =" where tabschema='"+ escapeLiteral(schemaName) 
-				+"'and tabname = '"+escapeLiteral(uniqueName)+"'";
+			string aFilter =" where EVENT_OBJECT_SCHEMA='"+ escapeLiteral(schemaName) 
+				+"' and EVENT_OBJECT_TABLE = '"+escapeLiteral(uniqueName)+"'";
 			return GetSQLCommand(getSQLDetails(aFilter));
 		}
 		

@@ -103,9 +103,8 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
       }
       catch (Exception ex)
       {
-        // Any exception is only traced, and whatever script was built before it is still returned
-        // or carried by the exception below.
         VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.db2Designer).TraceError, ex.StackTrace);
+        throw;
       }
       VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.db2Designer).TraceError, "TriggersAlterStatement");
       VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.db2Designer).TraceError, ddlscript);
@@ -178,8 +177,8 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
       string searchText;
       // Single quotes are doubled first, so a schema such as O'NEIL becomes 'O''NEIL' inside the
       // literal.
-      searchText = " where tabschema='" + EscapeSqlLiteral(schemaName) + "'"
-      + "and tabname = '" + EscapeSqlLiteral(uniqueName) + "'";
+      searchText = " where EVENT_OBJECT_SCHEMA='" + EscapeSqlLiteral(schemaName) + "'"
+      + "and EVENT_OBJECT_TABLE = '" + EscapeSqlLiteral(uniqueName) + "'";
 
       return GetSQLCommand(GetProviderSql(searchText));
     }
