@@ -119,6 +119,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			{
 				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2).TraceError, ex.Message);
 				VsaiDB2Trace.FncData((int)DB2iProviderFunc.UNIQUE_KEY_PROVIDER_PRODUCE_CREATE_DDL, (int)TraceType.trcTYPE_STR, ex.Message);
+				errList=errList + ex.Message + "\r\n";
 			}
 			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2).TraceError, vsTraceStr);
 			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2).TraceInfo);

@@ -135,6 +135,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             catch (Exception spEx)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UnKeys).TraceError, spEx.Message);
+                customErr += spEx.Message + "\r\n";
             }
             VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UnKeys).TraceError, theRest);
             VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.UnKeys).TraceInfo);
