@@ -55,7 +55,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 		{
 			string aFilter=null;
 			if (Filter!=null)
-				aFilter= Filter.GetFilterString ("QSYS2.SYSVIEWS.TABLE_SCHEMA", "QSYS2.SYSVIEWS.NAME");
+				aFilter= Filter.GetFilterString ("QSYS2.SYSVIEWS.TABLE_SCHEMA", "QSYS2.SYSVIEWS.TABLE_NAME");
 			// The two catalogs are listed in FROM and joined here on schema and name. The user
 			// filter is combined with the join by AND.
 			if (aFilter == null || aFilter.Length==0)
@@ -314,10 +314,10 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             DataConn dataConn = newView.Parent as DataConn;
 			try
 			{
-                // Grant and revoke statements are built only when both the old and new lists are
-                // non-empty. An empty list on either side gives an empty string.
-                if (oldView.ListOfPrivileges != null && oldView.ListOfPrivileges.Count > 0 &&
-                    newView.ListOfPrivileges != null && newView.ListOfPrivileges.Count > 0  )
+                // Grant and revoke statements are built when either the old or the new list is
+                // non-empty. When both are empty the result is an empty string.
+                if ((oldView.ListOfPrivileges != null && oldView.ListOfPrivileges.Count > 0) ||
+                    (newView.ListOfPrivileges != null && newView.ListOfPrivileges.Count > 0)  )
                 {
                     // A null Parent makes this throw. The exception is shown in a message box and
                     // an empty string is returned.

@@ -269,10 +269,10 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             		
 			try
 			{
-				// Both old and new privilege lists must be non-empty before grant/revoke
-				// statements are generated.
+				// Grant/revoke statements are generated when the old or the new privilege list
+				// is non-empty.
 				if ((iView_O.Privilege != null && iView_O.Privilege.Count > 0) 
-					&& (iView_N.Privilege!= null && iView_N.Privilege.Count > 0) ) 
+					|| (iView_N.Privilege!= null && iView_N.Privilege.Count > 0) ) 
 				{
 				   VSPrivilege privilegeViewObjectProvider = dc.VsConnInst.PrivilegeViewObjectProvider;
 				   if (privilegeViewObjectProvider != null) 
