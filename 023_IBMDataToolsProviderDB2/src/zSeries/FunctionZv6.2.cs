@@ -37,7 +37,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             return base.GetSQLCommand("SELECT FUNCSCHEMA, FUNCNAME, " +
                 "SPECIFICNAME, DEFINER, ORIGIN, TYPE, PARM_COUNT, FENCED, CONTAINS_SQL, " +
                 "LANGUAGE, NULLCALL, CASE PARM_STYLE WHEN 'D' THEN 'DB2SQL' " +
-                "WHEN 'G' THEN 'DB2GENRL' WHEN 'N' THEN 'DB2GENRL' END, " +
+                "WHEN 'G' THEN 'DB2GENRL' WHEN 'N' THEN 'DB2GENRL' END AS PARM_STYLE, " +
                 "RESULT_COLS, REMARKS, WLM_ENVIRONMENT, COLLID FROM " +
                 "(SELECT SCHEMA AS FUNCSCHEMA, NAME AS FUNCNAME, " +
                 "SPECIFICNAME, CREATEDBY AS DEFINER, " +
