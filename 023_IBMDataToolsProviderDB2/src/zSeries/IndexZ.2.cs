@@ -101,7 +101,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 {
                     // A missing value is marked -1 so the row is treated as an expression key
                     // rather than a column.
-                    if( dr["COLSEQ"] == null ) 
+                    if( dr["COLSEQ"] == null || dr.IsNull("COLSEQ") ) 
                     {
                         dr["COLSEQ"] = -1; // will be an expression         
                     } 
@@ -122,9 +122,9 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                         } 
                         catch( System.Exception e )
                         {
-                            // can be DBNull data exception
+                            // can be a data conversion exception
                             VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Index).TraceError, "Decrementing 390 colseq failed: " + e.Message);
-                            // A DBNull value fails the conversion; the row is logged and keeps its
+                            // A value that fails the conversion is logged and the row keeps its
                             // value instead of stopping the loop.
                             VsaiDB2Trace.FncData(617, 1, "Decrementing 390 colseq failed: " + e.Message);
                         }
