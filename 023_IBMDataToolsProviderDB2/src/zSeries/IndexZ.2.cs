@@ -140,10 +140,10 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
             if (dt.Columns["UNIQUERULE"] != null)
             {
-                // Every row is set to "P" regardless of the UNIQUERULE value returned by the
-                // query.
+                // A row without a value gets "P"; values from the query are kept.
                 foreach(DataRow dr in dt.Rows)
-                    dr["UNIQUERULE"] = "P";
+                    if (dr.IsNull("UNIQUERULE"))
+                        dr["UNIQUERULE"] = "P";
             }
 
 			//Remove Index type(Regular,XML) in IndexPage(Wizard) of DB2 390 server.

@@ -3,7 +3,7 @@
  * query joins SYSINDEXES to its key columns, the column types and the index partitions. Both query
  * methods reject a null or empty schema or table name and escape the two names into the WHERE
  * clause. customizeVSDataTableDetails runs after the base class has adjusted the table. It makes
- * COLSEQ zero based, sets UNIQUERULE on every row and adds an empty INDEXTYPE column when that
+ * COLSEQ zero based, sets UNIQUERULE on rows lacking it and adds an empty INDEXTYPE column when that
  * column is missing.
  */
 using System;
@@ -85,7 +85,7 @@ namespace  IBM.Data.Tools.Provider.DB2.zSeries
 				{
 					foreach (DataRow colRow in dt.Rows)
 					{
-						if (colRow["COLSEQ"] == null)
+						if (colRow.IsNull("COLSEQ"))
 						{
 							colRow["COLSEQ"] = -1;
 						}
@@ -120,8 +120,9 @@ namespace  IBM.Data.Tools.Provider.DB2.zSeries
 				{
 					foreach (DataRow drw in dt.Rows)
 					{
-						// Every row gets P, replacing whatever value the catalog returned.
-						drw["UNIQUERULE"] = "P";
+						// A row without a value gets P; values from the catalog are kept.
+						if (drw.IsNull("UNIQUERULE"))
+							drw["UNIQUERULE"] = "P";
 					}
 				}
 
