@@ -31,7 +31,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 throw new ArgumentException("GetDbObjectDetails");
             }
             // The filter is appended after the join conditions, so it must begin with " and". The
-            // column join to SYSCOLUMNS does not match on creator.
+            // column join to SYSCOLUMNS matches on creator.
             string aFilter = " and a.TBCREATOR='" + schemaName.Replace("'", "''") +
                              "'and a.TBNAME = '" + uniqueName.Replace("'", "''") + "'";
             return (base.GetSQLCommand(getSQLDetails(aFilter)));
@@ -48,7 +48,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                       " a.TBNAME = b.TBNAME " +
                       " AND " +
                       " a.CONSTNAME = b.CONSTNAME AND a.TYPE IN ('P') " +
-                      " AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME ";
+                      " AND b.TBCREATOR = c.TBCREATOR AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME ";
             // Sorting by COLSEQ gives the key columns in the order they are declared in the key.
             string orderBy = " ORDER BY a.CONSTNAME, COLSEQ";
             return (sql + aFilter + orderBy);

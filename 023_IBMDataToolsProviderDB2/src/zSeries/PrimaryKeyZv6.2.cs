@@ -90,7 +90,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                       " a.TBNAME = b.TBNAME " +
                       " AND " +
                       " a.CONSTNAME = b.CONSTNAME AND a.TYPE IN ('P') " +
-                      " AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME ";
+                      " AND b.TBCREATOR = c.TBCREATOR AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME ";
             string orderBy = " ORDER BY a.CONSTNAME, COLSEQ";
 
             return (sql + aFilter + orderBy);
