@@ -44,7 +44,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
               " FROM SYSIBM.SYSTABCONST a, SYSIBM.SYSKEYCOLUSE b , SYSIBM.SYSCOLUMNS c " +
               " WHERE a.TBCREATOR = b.TBCREATOR AND  a.TBNAME = b.TBNAME " +        
               " AND  a.CONSTNAME = b.CONSTNAME AND a.TYPE IN ('P') " +        
-              " AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME ";
+              " AND b.TBCREATOR = c.TBCREATOR AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME ";
         
           string sql_order = " ORDER BY a.CONSTNAME, COLSEQ" ;
 
