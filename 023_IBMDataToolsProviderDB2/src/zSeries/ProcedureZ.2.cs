@@ -150,17 +150,14 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
 			string schemaPart = schemaName;
 			if (schemaPart != null && schemaPart.Trim().Length > 0)
-				schemaPart = schemaPart + ".";
+				schemaPart = SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + ".";
 
 			// Without a schema the name stays unqualified. Passing an empty versionID gives an
 			// incomplete DROP VERSION clause.
-			sql = " ALTER PROCEDURE " + schemaPart + uniqueName
+			sql = " ALTER PROCEDURE " + schemaPart + SQLIdentifierFormatter.FormatModelIdentifier(uniqueName)
 				+ " DROP VERSION " + versionID
 				+ "\r\n";
 
-			SQLIdentifierFormatter.FormatModelIdentifier(schemaName);
-			SQLIdentifierFormatter.FormatModelIdentifier(uniqueName);
-			
 			return GetSQLCommand(sql);
 		}
 
@@ -828,9 +825,11 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 					}
 
 					// Grant and revoke differences are appended after the alter statements on
-					// every path except drop and recreate, where GetCreateDDL already adds the
-					// privileges.
-					string compare = constructAlterPrivilegesSql(sp_old, sp_new);
+					// every path except drop and recreate and a changed SQL version, where
+					// GetCreateDDL or Get_AddVersionDDL already adds the privileges.
+					string compare = null;
+					if (String.Compare(sp_old.OS290SetupObject.ProcedureType, OS390Settings.EXTERNAL, true) == 0 || String.Compare(sp_old.Version, sp_new.Version, true) == 0)
+						compare = constructAlterPrivilegesSql(sp_old, sp_new);
 				
 					if (compare != null && compare.Trim().Length > 0)
 					{
