@@ -402,7 +402,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             string ddl = "CREATE PROCEDURE " + signature + "\r\n";
 
             // Clause order in the statement is: RESULT SETS, EXTERNAL NAME, LANGUAGE SQL, COLLID
-            // or NO SECURITY, WLM, ASUTIME, SQL data access, RUN OPTIONS, STAY RESIDENT, SECURITY,
+            // or NO COLLID, WLM, ASUTIME, SQL data access, RUN OPTIONS, STAY RESIDENT, SECURITY,
             // then the body.
             ddl += getCodeForResultSets(sp);
 
@@ -410,7 +410,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
             ddl += " LANGUAGE SQL\r\n";
 
-            // The branch emits exactly one of COLLID or NO SECURITY, and emits NO SECURITY
+            // The branch emits exactly one of COLLID or NO COLLID, and emits NO COLLID
             // whenever no collection id is set.
             if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390ColID != null && sp.OS290SetupObject.OS390ColID.Trim().Length != 0)
             {
@@ -418,7 +418,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             }
             else
             {
-                ddl += " NO SECURITY \r\n";
+                ddl += " NO COLLID \r\n";
             }
 
             if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390WLMEnv != null && sp.OS290SetupObject.OS390WLMEnv.Trim().Length != 0)
@@ -1427,8 +1427,9 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             if (this.m_debuggerSupport.known)
             {
                 // Platform, version, level and build are only handed back when the cached rc is 0.
-                // A cached failure returns rc 0 with empty strings, because the out values are
-                // cleared above and rc is not reloaded from the cache.
+                // A cached failure returns the cached rc with empty strings, because the out
+                // values are cleared above.
+                rc = this.m_debuggerSupport.rc;
                 support = (this.m_debuggerSupport.rc == 0);
                 if (support)
                 {
@@ -1464,6 +1465,14 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 {
                     support = false;
                 }
+                catch (System.Xml.XmlException)
+                {
+                    support = false;
+                }
+                catch (System.ArgumentException)
+                {
+                    support = false;
+                }
             }
 
             return support;
@@ -1494,16 +1503,20 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             document.XmlResolver = null;
             document.LoadXml(reply);
 
-            // A missing rc attribute leaves successful false and rc 0, the same outcome as an
+            // A missing rc attribute leaves successful false, the same outcome as an
             // unparsable value.
             XmlNode replyRcNode = document.SelectSingleNode("/PSMDReply/Reply/@rc");
             if (replyRcNode != null)
             {
                 string replyRc = replyRcNode.Value;
-                // If rc cannot be parsed, TryParse sets rc to 0 but successful is false. The
-                // caller still sees rc 0 and treats the debugger as supported, while the server
-                // info strings stay empty.
+                // If rc cannot be parsed, TryParse sets rc to 0 but successful is false, and
+                // the reply is rejected below as malformed.
                 successful = int.TryParse(replyRc, out rc);
+            }
+
+            if (!successful)
+            {
+                throw new XmlException("The reply holds no numeric rc attribute.");
             }
 
             // Server info is read only on a parsed rc of 0. For any other rc the method returns
