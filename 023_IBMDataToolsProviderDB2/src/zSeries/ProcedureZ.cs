@@ -773,7 +773,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
       {
 		  string ddl = "";
 		  // Zero result sets writes nothing; 2 writes RESULT SETS 2 with a leading space.
-		  if (sp.PROCEDURE.ResultSets != 0)
+		  if (sp.PROCEDURE != null && sp.PROCEDURE.ResultSets != 0)
             ddl += " RESULT SETS " + sp.PROCEDURE.ResultSets.ToString() + "\r\n";
 		  return ddl;
       }
