@@ -54,7 +54,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 "FROM SYSIBM.SYSROUTINES PP LEFT OUTER JOIN " +
                 "SYSIBM.SYSPSMOPTS OPTS " +
                 "ON ( PP.SCHEMA = OPTS.SCHEMA AND PP.NAME = OPTS.PROCEDURENAME) " + 
-                " and ROUTINETYPE = 'P') " +
+                " WHERE PP.ROUTINETYPE = 'P') " +
                 "AS TEMP " + filter + 
                 " ORDER BY PROCNAME, PROCSCHEMA");
         }
