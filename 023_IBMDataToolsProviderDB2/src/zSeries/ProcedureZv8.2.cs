@@ -149,9 +149,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             }
             if (this.VsConnectionInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.StoredProcUnifiedDebug))
             {
-                // The procedure name is passed in the specific-name position; the cleaned
-                // specificName is not used here.
-                DebugLaunch.LaunchUnifiedDebugger(this, procedureName, procedureSchema, procedureName);
+                DebugLaunch.LaunchUnifiedDebugger(this, procedureName, procedureSchema, specificName);
             }
             else
             {

@@ -92,7 +92,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             {
                 // As in QueryStatusDebug, the unified helper takes the procedure object and the
                 // older helper takes the connection.
-                DebugLaunch.LaunchUnifiedDebugger(this, procedureName, procedureSchema, procedureName);
+                DebugLaunch.LaunchUnifiedDebugger(this, procedureName, procedureSchema, specificName);
             }
             else
             {
