@@ -416,7 +416,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 specificName = specificName.Replace("\"", " ").Trim();
             }
 
-            DebugLaunch.LaunchUnifiedDebugger(this, procedureName, procedureSchema, procedureName);
+            DebugLaunch.LaunchUnifiedDebugger(this, procedureName, procedureSchema, specificName);
         }
 
         /// <summary>
