@@ -1046,10 +1046,11 @@ return (retVal);
                 IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(IBM.Data.Tools.Utilities.Common.VSComponent.zSeriesComponent).TraceError, ex.StackTrace);
 
                 IBM.Data.Tools.Utilities.Common.VsaiDB2Trace.FncData(630, 2, ex.StackTrace);
+                validationErrors = validationErrors + ex.Message + "\r\n";
             }
 
-            // Name and signature errors are thrown after the script is built, and the exception
-            // carries that script.
+            // Name and signature errors, and any other error caught above, are thrown after the
+            // script is built, and the exception carries that script.
             if (validationErrors != null && validationErrors.Length > 0)
             {
                 IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(IBM.Data.Tools.Utilities.Common.VSTrace.GetTraceSwitch(IBM.Data.Tools.Utilities.Common.VSComponent.zSeriesComponent).TraceError, validationErrors);

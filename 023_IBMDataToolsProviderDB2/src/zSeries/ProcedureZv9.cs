@@ -319,7 +319,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 		
 		public override void LaunchDebugger(string procedureName,string procedureSchema,string specificName)
 		{	
-				DebugLaunch.LaunchUnifiedDebugger(this,procedureName,procedureSchema,procedureName);	
+				DebugLaunch.LaunchUnifiedDebugger(this,procedureName,procedureSchema,specificName);	
 		}
 
 				/// <summary>
@@ -583,7 +583,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 		{
 			string retval = "";
 			bool isJava = false;
-			if( string.Compare( sp.Access.Language, SQLACCESS.JAVA, true ) == 0 )
+			if( sp.Access != null && string.Compare( sp.Access.Language, SQLACCESS.JAVA, true ) == 0 )
 				isJava = true;
 			if( isJava )
 			{
@@ -624,8 +624,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 		/// Chooses the alter form. A new-version request returns ADD VERSION at once. A change that
 		/// needs drop and recreate uses getDropAndRecreateDDL. Java gets an ALTER of the changed
 		/// clauses followed by ";" and the full create DDL. SQL procedures get REPLACE or ALTER on
-		/// a version. A VSCreateDDLException adds its partial DDL; other exceptions are only
-		/// traced. Recorded validation errors are then thrown with the script.
+		/// a version. A VSCreateDDLException adds its partial DDL; other exceptions are traced
+		/// and recorded as validation errors. Recorded validation errors are then thrown with the script.
 		/// </summary>
 		public override string GetAlterDDL( IProcedure oldDbObject, IProcedure newDbObject )
 		{
@@ -758,6 +758,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 			catch( Exception e )
 			{
 				VSTrace.WriteLineIf( VSTrace.GetTraceSwitch( VSComponent.ProviderProcedure ).TraceError, e.StackTrace );
+				validationErrors = validationErrors + e.Message + "\r\n";
 			}
 			if( validationErrors != null && validationErrors.Length > 0 )
 			{
