@@ -82,9 +82,9 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 VSCommand myvscmd = procZ11.GetDbArrayObjectDetails();
 
                 DataTable dtArrayTypes = myvscmd.GetDataTable();
-                // TableName is set before the null check, so a null table throws here instead of
-                // showing the warning.
-                dtArrayTypes.TableName = "ArrayType";
+                // TableName is set only when a table was returned, so a null table reaches the
+                // warning below.
+                if (dtArrayTypes != null) dtArrayTypes.TableName = "ArrayType";
 
                 // With no array types in the catalog there is nothing to pick; the user is warned
                 // and no dialog is returned.
