@@ -76,9 +76,9 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 				}
 
 				string[] equiv = this.VsConnInst.GetEquivalentTypes(DataType);
-                // A null result means no equivalence information, so every supported type is
+                // A null or empty result means no equivalence information, so every supported type is
                 // offered, sorted.
-                if (equiv == null)
+                if (equiv == null || equiv.Length == 0)
 				{
 					System.Collections.Generic.List<string> types_V82 = this.vsConnInst.GetSupportedDataTypes();
 					types_V82.Sort();
@@ -87,8 +87,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 				}
 
 
-                // An empty, non-null array skips both branches and falls through to
-                // base.CheckWithTheSubClass below.
+                // A non-empty array offers exactly the equivalent types.
                 if (equiv != null && equiv.Length > 0)
                 {
                     lb.Items.AddRange(equiv);
