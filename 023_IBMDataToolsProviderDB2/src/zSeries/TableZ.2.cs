@@ -1224,7 +1224,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                         else
                         {
                             new_filter += "'" + escapeLiteral(filter.Substring(oldPos)) + "'";  // no ending , 
-                            oldPos++;
+                            oldPos = filter.Length;
                         }
                     }
                     return new_filter;
