@@ -509,14 +509,14 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                                         }
                                     }
                                 }
-                                // An identity change assigns a new clause, replacing any SET DATA
-                                // TYPE clause built above for the same column.
+                                // An identity change adds its clause after any SET DATA TYPE
+                                // clause built above for the same column.
                                 if (vsConn.IsFeatureSupported(ProviderFeature.AlterIdentity))
                                 {
                                     string identStr = GetAlterIdentityString(origColumn, targetColumn);
                                     if (identStr!=null && identStr.Length >0)
                                     {
-                                        retVal = " ALTER COLUMN ";
+                                        retVal += " ALTER COLUMN ";
                                         retVal = retVal + targetColumn.Name + " SET GENERATED ALWAYS ";
                                         retVal += identStr;
                                     }

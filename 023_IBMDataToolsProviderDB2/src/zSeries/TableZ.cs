@@ -524,7 +524,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 string alterDDl = GetAlterIdentityString(vsColumn2, vsColumn1);
                 if (alterDDl != null && alterDDl.Length != 0)
                 {
-                  str2 = " ALTER COLUMN ";
+                  str2 += (str2.Length != 0 ? " \r\n" : "") + " ALTER COLUMN ";
                   str2 = str2 + vsColumn1.Name + " SET GENERATED ALWAYS ";
                   str2 += alterDDl;
                 }
@@ -1028,7 +1028,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
           else
           {
             tableTypeFilter = tableTypeFilter + "'" + dbfilter.Substring(beginChar) + "'";
-            beginChar++;
+            beginChar = dbfilter.Length;
           }
         }
       }
