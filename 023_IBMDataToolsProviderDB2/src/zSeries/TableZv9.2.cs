@@ -34,9 +34,12 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
       {
         filter = Filter.GetFilterString( "tabschema", "tabname" );
       }
-      // This appends to whatever the filter string holds, so the HIDDEN condition begins with
-      // "and" and relies on the filter string already carrying a WHERE clause.
-      filter = filter + " and HIDDEN <> 'P' ";
+      // This appends to whatever the filter string holds; the HIDDEN condition begins with
+      // "and" when the filter string already carries a WHERE clause, and with "where" otherwise.
+      if ( filter==null || filter.IndexOf( "where", StringComparison.OrdinalIgnoreCase ) < 0 )
+        filter = filter + " where HIDDEN <> 'P' ";
+      else
+        filter = filter + " and HIDDEN <> 'P' ";
       VsaiDB2Trace.FncData( 646, 3, getSQLDetails( filter ) );
       return GetSQLCommand( getSQLDetails( filter ) );
     }
