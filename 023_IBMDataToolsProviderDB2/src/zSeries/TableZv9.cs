@@ -28,7 +28,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 			}
 			// Added after the filter text, so columns with HIDDEN equal to P are left out of the
 			// list.
-			filterCondition += " and HIDDEN <> 'P' ";
+			filterCondition = (filterCondition == null || filterCondition.Trim().Length == 0) ? " where HIDDEN <> 'P' " : filterCondition + " and HIDDEN <> 'P' ";
 			return base.GetSQLCommand(this.QueryOnFilters(filterCondition));
 		}
 
