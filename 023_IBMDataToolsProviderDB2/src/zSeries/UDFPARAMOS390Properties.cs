@@ -51,7 +51,11 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 			set
 			{
 				// Null and any unrecognized text, such as "XYZ", both select no subtype; this
-				// setter sets only the matched flag to true and clears none.
+				// setter clears all subtype flags, then sets only the matched flag to true.
+				m_sp.a.a.NoCharSubType = false;
+				m_sp.a.a.ForMixedData = false;
+				m_sp.a.a.ForSBCSData = false;
+				m_sp.a.a.ForBitData = false;
 				if (value == null) 
 					value=VSDataType.CHAR_NO_SUBTYPE;                    
 				
@@ -117,6 +121,9 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 			{
 				// Null and unrecognized values both select the default encoding, and only the
 				// matched flag is set.
+				m_sp.a.a.DefaultSchema = false;
+				m_sp.a.a.EBCDICSchema = false;
+				m_sp.a.a.ASCIISchema = false;
 				if (value == null) 
 					value=VSDataType.ENCODING_DEFAULT.ToString();                    
 				
