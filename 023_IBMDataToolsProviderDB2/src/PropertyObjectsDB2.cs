@@ -309,7 +309,7 @@ namespace IBM.Data.Tools.Provider.DB2
     /// <returns></returns>
     public virtual string GetANewName()
     {
-      return UIUtilities.GetANewName(CNLS.loadString("DEFAULT_FKEY_NAME"));
+      return UIUtilities.GetANewName(CNLS.loadString("DEFAULT_UKEY_NAME"));
     }
 
     /// <summary>

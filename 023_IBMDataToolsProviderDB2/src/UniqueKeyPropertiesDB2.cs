@@ -56,7 +56,7 @@ namespace IBM.Data.Tools.Provider.DB2
         #region methods
         virtual public string GetANewName()
         {
-            return IBM.Data.Tools.Utilities.Common.UIUtilities.GetANewName(IBM.Data.Tools.Utilities.Common.CNLS.loadString("DEFAULT_FKEY_NAME"));
+            return IBM.Data.Tools.Utilities.Common.UIUtilities.GetANewName(IBM.Data.Tools.Utilities.Common.CNLS.loadString("DEFAULT_UKEY_NAME"));
         }
         #endregion methods
         #region properties

@@ -35,7 +35,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 		{
 			// Builds the proposed name from a localized resource string through the short-form
 			// helper.
-			return UIUtilities.GetANewName_ShortVersion(CNLS.loadString("DEFAULT_FKEY_NAME"));
+			return UIUtilities.GetANewName_ShortVersion(CNLS.loadString("DEFAULT_UKEY_NAME"));
 		}
 	}
 }

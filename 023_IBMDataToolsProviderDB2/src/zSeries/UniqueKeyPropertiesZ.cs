@@ -27,7 +27,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         /// </summary>
         override public string GetANewName()
         {
-            return Utilities.Common.UIUtilities.GetANewName_ShortVersion(Utilities.Common.CNLS.loadString("DEFAULT_FKEY_NAME"));
+            return Utilities.Common.UIUtilities.GetANewName_ShortVersion(Utilities.Common.CNLS.loadString("DEFAULT_UKEY_NAME"));
         }
     }
 }
