@@ -58,7 +58,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 		private string getSQLDetails(string aFilter)
 		{
 			// Also the wherefilter for the select will be appended to this statement before setting the command object.
-			string whereSELECT = "SELECT a.CONSTNAME, a.TBCREATOR AS TABSCHEMA, a.TBNAME AS TABNAME, a.CREATOR AS DEFINER, a.TYPE, c.TYPENAME, b.COLNAME, b.COLSEQ  FROM SYSIBM.SYSTABCONST a, SYSIBM.SYSKEYCOLUSE b , SYSIBM.SYSCOLUMNS c WHERE a.TBCREATOR = b.TBCREATOR AND  a.TBNAME = b.TBNAME  AND  a.CONSTNAME = b.CONSTNAME AND a.TYPE IN ('U')  AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME ";
+			string whereSELECT = "SELECT a.CONSTNAME, a.TBCREATOR AS TABSCHEMA, a.TBNAME AS TABNAME, a.CREATOR AS DEFINER, a.TYPE, c.TYPENAME, b.COLNAME, b.COLSEQ  FROM SYSIBM.SYSTABCONST a, SYSIBM.SYSKEYCOLUSE b , SYSIBM.SYSCOLUMNS c WHERE a.TBCREATOR = b.TBCREATOR AND  a.TBNAME = b.TBNAME  AND  a.CONSTNAME = b.CONSTNAME AND a.TYPE IN ('U')  AND b.TBCREATOR = c.TBCREATOR AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME ";
             // Sorting by constraint name, then column sequence, keeps each key's columns together
             // and in key order.
             string whereOrderBy = " ORDER BY a.CONSTNAME, COLSEQ";

@@ -53,8 +53,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
         private string GetSQLStatementDB2(string filterClause)
         {
-            // a.TYPE IN ('U') keeps only unique constraints. Joining SYSCOLUMNS on table and
-            // column name adds each key column's TYPENAME.
+            // a.TYPE IN ('U') keeps only unique constraints. Joining SYSCOLUMNS on creator, table
+            // and column name adds each key column's TYPENAME.
             return
                 "SELECT a.CONSTNAME, a.TBCREATOR AS TABSCHEMA, " +
                 "a.TBNAME AS TABNAME, a.CREATOR AS DEFINER, " +
@@ -66,7 +66,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 " a.TBNAME = b.TBNAME " +
                 " AND " +
                 " a.CONSTNAME = b.CONSTNAME AND a.TYPE IN ('U') " +
-                " AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME "
+                " AND b.TBCREATOR = c.TBCREATOR AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME "
                          + filterClause + " ORDER BY a.CONSTNAME, COLSEQ";
         }
 

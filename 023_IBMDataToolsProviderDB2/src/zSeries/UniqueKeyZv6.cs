@@ -102,7 +102,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 " a.TBNAME = b.TBNAME " +
                 " AND " +
                 " a.CONSTNAME = b.CONSTNAME AND a.TYPE IN ('U') " +
-                " AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME "
+                " AND b.TBCREATOR = c.TBCREATOR AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME "
                          + filterClause + " ORDER BY a.CONSTNAME, COLSEQ";
         }
 
