@@ -318,7 +318,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                     }
               }
             }
-            return null;
+            return base.ExecuteScript(script);
         }       
 
         /// <summary>
@@ -596,7 +596,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             if(res != null && res.Tables.Count != 0 && res.Tables["OUTPUT"] != null && res.Tables["OUTPUT"].Rows.Count != 0)
             {
                 DataRow rowInst = res.Tables["OUTPUT"].Rows[0];
-                if(rowInst["OUTPUT"] != null)
+                if(rowInst["OUTPUT"] != null && !rowInst.IsNull("OUTPUT"))
                 {
                     errMessage = errMessage + " " + (string)rowInst["OUTPUT"];
                 }
@@ -1287,8 +1287,11 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             }
 
             Object dbTypeAsObject = 0;
-            VsProviderInst.ListOfDatabaseTypeToDbTypeAsObjectInst.TryGetValue(
-                databaseTypeStr.ToUpperInvariant(), out dbTypeAsObject);
+            if (!VsProviderInst.ListOfDatabaseTypeToDbTypeAsObjectInst.TryGetValue(
+                databaseTypeStr.ToUpperInvariant(), out dbTypeAsObject))
+            {
+                dbTypeAsObject = -1;
+            }
 
             return dbTypeAsObject;
         }
