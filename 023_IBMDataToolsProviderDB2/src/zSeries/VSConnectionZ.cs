@@ -603,7 +603,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 if (resultDataSet.Tables["OUTPUT"] != null && resultDataSet.Tables["OUTPUT"].Rows.Count > 0)
                 {
                     DataRow row = resultDataSet.Tables["OUTPUT"].Rows[0];
-                    if (row["OUTPUT"] != null)
+                    if (row["OUTPUT"] != null && row["OUTPUT"] != DBNull.Value)
                     {
                         errMessage = errMessage + " " + (string)row["OUTPUT"];
                     }
@@ -922,7 +922,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             {
                 p.Value = dataConnZ.Options.BuildOwner;
             }
-            else if (doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild != null)
+            else if (doc != null && doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER") != null
+                && doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild != null)
             {
                 p.Value = doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild.Value;
             }
@@ -1033,11 +1034,11 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                     // Thresholds are checked separately: at least 8.2 enables the procedure
                     // debugger, and at least 9.1 also enables the nested debugger. For example, a
                     // parsed 8.5 enables only the first.
-                    if (version >= 8.2)
+                    if (version >= 8.2f)
                     {
                         base.ListOfFeatures.SetFeature(ProviderFeature.ProcedureDebugger, SupportEnum.Supported);
                     }
-                    if (version >= 9.1)
+                    if (version >= 9.1f)
                     {
                         base.ListOfFeatures.SetFeature(ProviderFeature.NestedProcedureDebugger, SupportEnum.Supported);
                     }
