@@ -176,7 +176,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                     {
                         String sKeyList;
                         // A readable summary of the result is thrown when one can be built.
-                        // Otherwise the failure is only traced and the method still returns 0.
+                        // Otherwise the failure is traced and the result set, as XML, is thrown.
                         sKeyList = displayMeaningfulRes(returnCode);
                         if (StringUtil.bIsStringValid(sKeyList))
                         {                           
@@ -184,6 +184,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                         }
                         VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, returnCode.GetXml());
                         VsaiDB2Trace.FncData(671, 2, returnCode.GetXml());
+                        throw new Exception(returnCode.GetXml());
                     }
                 
                 }
@@ -573,12 +574,12 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 		{
 			errMessage = "";
 
+            // This captures the type before it is set to StoredProcedure, so the restore
+            // at the end puts the original type back on the command.
+            CommandType origCommandType = vsCmd.DbCommandInst.CommandType;
+
             vsCmd.DbCommandInst.CommandText = "SYSPROC.WLM_REFRESH";
             vsCmd.DbCommandInst.CommandType = System.Data.CommandType.StoredProcedure;
-
-            // This captures the type only after it has been set to StoredProcedure, so the restore
-            // at the end keeps StoredProcedure on the command.
-            CommandType origCommandType = vsCmd.DbCommandInst.CommandType;
 
             vsCmd.DbCommandInst.Parameters.Clear();
 
@@ -631,7 +632,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             if (returnCode != null && returnCode != null && returnCode.Tables.Count != 0 && returnCode.Tables["OUTPUT"] != null && returnCode.Tables["OUTPUT"].Rows.Count != 0)
             {
                 DataRow dataRow = returnCode.Tables["OUTPUT"].Rows[0];
-                if (dataRow["OUTPUT"] != null)
+                if (dataRow["OUTPUT"] != null && dataRow["OUTPUT"] != DBNull.Value)
                 {
                     errMessage = errMessage + " " + (string)dataRow["OUTPUT"];
                 }
