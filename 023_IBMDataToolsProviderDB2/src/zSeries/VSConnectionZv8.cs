@@ -468,7 +468,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                     {
                         // The output parameter is a VarChar, so it goes through Convert.ToDecimal;
                         // decimal comparison keeps bounds such as 1.15 exact.
-                        decimal RetCode = System.Convert.ToDecimal(vsCmd.DbCommandInst.Parameters[12].Value);
+                        decimal RetCode = System.Convert.ToDecimal(vsCmd.DbCommandInst.Parameters[12].Value, System.Globalization.CultureInfo.InvariantCulture);
                         if (RetCode == 4)
                             return true;
                         if (RetCode == 0)
@@ -507,8 +507,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
             //Refresh WLM
             vsCmd.DbCommandInst.CommandText = "SYSPROC.WLM_REFRESH";
-            vsCmd.DbCommandInst.CommandType = CommandType.StoredProcedure;
             CommandType cmdType = vsCmd.DbCommandInst.CommandType;
+            vsCmd.DbCommandInst.CommandType = CommandType.StoredProcedure;
             // Parameters are rebuilt from scratch in positional order: environment name, a
             // four-space value, then a message output and an integer output.
             vsCmd.DbCommandInst.Parameters.Clear();
@@ -870,7 +870,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             // element, then to the user name, then to an empty string.
             if (!String.IsNullOrEmpty(con.Options.BuildOwner))
                 param.Value = con.Options.BuildOwner;
-            else if (doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild != null)
+            else if (doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER") != null &&
+                     doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild != null)
                 param.Value = doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild.Value;
             else if (!String.IsNullOrEmpty(con.UserName))
                 param.Value = con.UserName;
