@@ -23,9 +23,9 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
             /// <summary>
             /// Runs the script with only the OS390OPTIONS element of the connection XML, wrapped in
-            /// a fresh configuration root. It returns an empty list when the connection has no XML
-            /// or no OS390OPTIONS element. Any failure is reported through errorMessage rather than
-            /// thrown.
+            /// a fresh configuration root. When the connection has no XML or no OS390OPTIONS
+            /// element the script runs through the base execution. Any failure is reported through
+            /// errorMessage rather than thrown.
             /// </summary>
             public override ArrayList ExecuteScript(string script, VSTransactionOption transactionOption, out string errorMessage)
             {
@@ -70,12 +70,19 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                             }
                             else
                             {
-                                 // Falls back to the base behaviour only when the XML declaration
-                                 // could not be created. When OS390OPTIONS is absent nothing runs
-                                 // and the empty list is returned.
+                                 // Falls back to the base behaviour when the XML declaration
+                                 // could not be created, as when OS390OPTIONS is absent.
                                  temp = base.ExecuteScript(script, transactionOption, out errorMessage);
                             }
                       }
+                      else
+                      {
+                            temp = base.ExecuteScript(script, transactionOption, out errorMessage);
+                      }
+                   }
+                   else
+                   {
+                        temp = base.ExecuteScript(script, transactionOption, out errorMessage);
                    }
                 }
                 catch (Exception e)
@@ -972,7 +979,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 //Map the build owner to defined SP create - default is "" if it is ""
                 paramInst.Value = dataConnInst.Options.BuildOwner;
             }
-            else if (doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild != null)
+            else if (doc != null && doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER") != null
+                && doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild != null)
             {
                 paramInst.Value = doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild.Value;
             }

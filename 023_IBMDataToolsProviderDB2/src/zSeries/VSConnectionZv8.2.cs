@@ -27,9 +27,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 	{
         /// <summary>
         /// Runs a script with the OS390OPTIONS section of this connection's settings attached.
-        /// Nothing runs and an empty list is returned when the settings are empty or have no
-        /// OS390OPTIONS node. Any exception is reported through errorMessage instead of being
-        /// thrown.
+        /// When the settings are empty or have no OS390OPTIONS node the script runs through the
+        /// base class. Any exception is reported through errorMessage instead of being thrown.
         /// </summary>
         public override ArrayList ExecuteScript(String script, VSTransactionOption transactionOption, out String errorMessage)
         {
@@ -43,7 +42,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 //First check if there are any options that need to be replaced in config.
                 String sConfigXml = GetXml();
                 // An empty or null settings string means there are no mainframe options to attach,
-                // so the script is not run.
+                // so the script runs through the base class.
                 if ((null != sConfigXml) && (sConfigXml.Length != 0))
                 {
                     XmlDocument xmlConfigDocument = new XmlDocument();
@@ -96,7 +95,14 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                             paramArray = base.ExecuteScript(script, transactionOption, out errorMessage);
                         }
                     }
-
+                    else
+                    {
+                        paramArray = base.ExecuteScript(script, transactionOption, out errorMessage);
+                    }
+                }
+                else
+                {
+                    paramArray = base.ExecuteScript(script, transactionOption, out errorMessage);
                 }
 
 
@@ -297,7 +303,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 		}
 
 		/// <summary>
-		/// Returns null without running anything when the settings are empty or lack OS390OPTIONS.
+		/// Runs the script through the base class when the settings are empty or lack OS390OPTIONS.
 		/// </summary>
 		public override String ExecuteScript(string script)
 		{
@@ -339,7 +345,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 					}
 				}
 			}
-			return null;
+			return base.ExecuteScript(script);
 		}
 
 		/// <summary>

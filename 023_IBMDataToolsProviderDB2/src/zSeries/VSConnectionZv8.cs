@@ -564,7 +564,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                     {
                         DataRow dr = ds.Tables["OUTPUT"].Rows[0];
 
-                        if (dr["OUTPUT"] != null)
+                        if (dr["OUTPUT"] != null && dr["OUTPUT"] != DBNull.Value)
                         {
                             errMessage = errMessage + " " + (String)dr["OUTPUT"];
                         }

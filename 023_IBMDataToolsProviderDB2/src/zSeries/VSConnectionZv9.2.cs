@@ -31,8 +31,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         /// <returns></returns>
         public override ArrayList ExecuteScript(string script, VSTransactionOption transactionOption, out string errorMessage)
         {
-            // Without project settings or an OS390OPTIONS node, this method returns the empty list
-            // and the script is not executed.
+            // Without project settings or an OS390OPTIONS node, the script is run by the base
+            // execution.
             errorMessage = null;
             ArrayList retList = new ArrayList();
             try
@@ -98,6 +98,14 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                             retList = base.ExecuteScript(script, transactionOption, out errorMessage);
                         }
                     }
+                    else
+                    {
+                        retList = base.ExecuteScript(script, transactionOption, out errorMessage);
+                    }
+                }
+                else
+                {
+                    retList = base.ExecuteScript(script, transactionOption, out errorMessage);
                 }
             }
             catch (Exception e)
@@ -594,8 +602,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             // The shared command is repurposed to call WLM_REFRESH. Its previous parameters are
             // cleared, so it cannot be reused for the earlier statement without being rebuilt.
             vsCmd.DbCommandInst.CommandText = "SYSPROC.WLM_REFRESH";
-            vsCmd.DbCommandInst.CommandType = CommandType.StoredProcedure;
             CommandType cmdType = vsCmd.DbCommandInst.CommandType;
+            vsCmd.DbCommandInst.CommandType = CommandType.StoredProcedure;
             vsCmd.DbCommandInst.Parameters.Clear();
 
             // WLM Env Name
@@ -649,7 +657,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 if (null != outResult.Tables["OUTPUT"] && 0 != outResult.Tables["OUTPUT"].Rows.Count)
                 {
                     DataRow row = outResult.Tables["OUTPUT"].Rows[0];
-                    if (null != row["OUTPUT"])
+                    if (null != row["OUTPUT"] && !row.IsNull("OUTPUT"))
                     {
                         errMessage = errMessage + " " + (string)row["OUTPUT"];
                     }
@@ -862,10 +870,10 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             }
             else if (buildOptions == SPBuildOptions.ALTER_REBUILD_DEBUG)
             {
-                // "ALTER REBUILD DEBUG" is 19 characters. For example, "ALTER REBUILD DEBUG
-                // PROCEDURE S.P1" becomes "CREATE PROCEDURE S.P1". This must stay in step with the
-                // Substring(19) in getActionType.
-                sql = "CREATE" + sql.Substring(19);
+                // Everything before the PROCEDURE keyword is replaced by CREATE. For example,
+                // "ALTER REBUILD DEBUG PROCEDURE S.P1" or "ALTER REBUILD PROCEDURE S.P1" in debug
+                // mode becomes "CREATE PROCEDURE S.P1".
+                sql = "CREATE " + sql.Substring(sql.IndexOf("PROCEDURE", StringComparison.OrdinalIgnoreCase));
                 parameter.Value = sql;
             }
             else
