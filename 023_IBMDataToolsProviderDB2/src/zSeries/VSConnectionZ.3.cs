@@ -97,8 +97,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             /// Sends statements through the server's build utility when the config holds
             /// OS390OPTIONS. Otherwise the command runs directly. On the build path it returns -1
             /// when the statement is not a CREATE or DROP PROCEDURE form, and 0 after the utility
-            /// call. It also returns 0 when the utility reports failure but no readable error text
-            /// can be built from its result.
+            /// call. When the utility reports failure with a result but no readable error text can
+            /// be built from it, the result's XML is thrown.
             /// </summary>
             protected internal override int ExecuteCommand(VSCommand vsCmd, 
                                                 string config)
@@ -165,8 +165,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                                                           out returnResults,
                                                           ref bHandled);
 
-                    // An error is thrown only when the utility returned data that formats into
-                    // text. A failure with a null result falls through and returns 0.
+                    // An error is thrown when the utility returned data: its text, else its XML.
+                    // A failure with a null result falls through and returns 0.
                     if(!bActionStatus && returnResults != null)
                     {
                         string errorStr = displayMeaningfulRes(returnResults);
@@ -180,6 +180,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                             VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, 
                                 returnResults.GetXml());
                             VsaiDB2Trace.FncData(665, 2, returnResults.GetXml());
+                            throw new Exception(returnResults.GetXml());
                         }
                     }
                 }                            
@@ -523,7 +524,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 if(vsCmd.DbCommandInst.Parameters.Count == 13)
                 {
                     decimal
-                        returnCode = Convert.ToDecimal(vsCmd.DbCommandInst.Parameters[12].Value);
+                        returnCode = Convert.ToDecimal(vsCmd.DbCommandInst.Parameters[12].Value, System.Globalization.CultureInfo.InvariantCulture);
                     if(returnCode == 4 || returnCode == 0 ||
                        ( returnCode >= Convert.ToDecimal(1.15) && returnCode <= Convert.ToDecimal(1.21)))
                     {
@@ -1104,7 +1105,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 bool isOk = procInst.CheckDebugLevel(out version, out vmodDesc, out format, out eformat, out tformat);
                 // The level comes from the format string returned by CheckDebugLevel. If it does
                 // not parse as a float, both features are left unchanged.
-                if (isOk && float.TryParse(format, out level))
+                if (isOk && float.TryParse(format, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out level))
                 {
                     if (level >= 8.2f)
 						ListOfFeatures.SetFeature(ProviderFeature.DebugRoutine, SupportEnum.Supported);							

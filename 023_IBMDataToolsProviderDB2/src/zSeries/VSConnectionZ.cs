@@ -188,8 +188,9 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             errorDataSet = null;
             // BuildProcedure sets bRunOLD to true only when the build succeeded.
             bResult = BuildProcedure(vsCmd, sql, config, out errorDataSet, ref bRunOLD);
-            // If the build fails without an error DataSet, or the formatted message fails the
-            // Xml.f.b test, nothing is thrown and 0 is still returned; the DataSet is only traced.
+            // If the build fails without an error DataSet, nothing is thrown and 0 is still
+            // returned; when the formatted message fails the Xml.f.b test, the DataSet's XML is
+            // traced and thrown.
             if (!bResult && errorDataSet != null)
             {
                 string errorMessage = GetStringFromSQL390DataSet(errorDataSet);
@@ -198,6 +199,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                     throw new Exception(errorMessage);
                 }
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, errorDataSet.GetXml());
+                throw new Exception(errorDataSet.GetXml());
             }
             return 0;
         }
@@ -505,7 +507,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
                 if (vsCmd.DbCommandInst.Parameters.Count == 13)
                 {
-                    decimal dDB2BuildEngine = System.Convert.ToDecimal(vsCmd.DbCommandInst.Parameters[12].Value);
+                    decimal dDB2BuildEngine = System.Convert.ToDecimal(vsCmd.DbCommandInst.Parameters[12].Value, System.Globalization.CultureInfo.InvariantCulture);
 
                     // Accepted values are 0, 4 and anything from 1.15 to 1.21 inclusive. For
                     // example, 1.18 passes, while 1.22 and 1.1 fail.
@@ -1029,7 +1031,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             if (procedureProvider.CheckDebugLevel(out debugLevel, out debugInfo, out serverVersion, out debugMode, out debugOptions))
             {
                 float version;
-                if (float.TryParse(serverVersion, out version))
+                if (float.TryParse(serverVersion, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out version))
                 {
                     // Thresholds are checked separately: at least 8.2 enables the procedure
                     // debugger, and at least 9.1 also enables the nested debugger. For example, a

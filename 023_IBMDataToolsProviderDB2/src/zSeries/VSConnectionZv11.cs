@@ -75,7 +75,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                             //Indicator to the caller that something went wrong
                             string errString = displayMeaningfulRes(resSet);
                             // A readable error is thrown to the caller, and a result without a
-                            // readable message is only traced.
+                            // readable message is traced and thrown with its raw content.
                             if (IBM.Data.Tools.db2vcxml.StringUtil.bIsStringValid(errString))
                             {
                                 VsaiDB2Trace.FncData(667, 1, errString);
@@ -85,6 +85,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                             {
                                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSWRAPPER_0Lvl).TraceError, resSet.GetXml());
                                 VsaiDB2Trace.FncData(667, 2, resSet.GetXml());
+                                throw new Exception(resSet.GetXml());
                             }
                         }
                     }

@@ -551,7 +551,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 if (vsCmd.DbCommandInst.Parameters.Count == 13)
                 {
                     // Check the return code of the build utility
-                    decimal sp_ReturnCode = Convert.ToDecimal(vsCmd.DbCommandInst.Parameters[12].Value);
+                    decimal sp_ReturnCode = Convert.ToDecimal(vsCmd.DbCommandInst.Parameters[12].Value, System.Globalization.CultureInfo.InvariantCulture);
 
                     // Return codes 0 and 4 count as success, as does any value from 1.15 to 1.21
                     // inclusive. The value is converted to decimal, so a non-numeric result

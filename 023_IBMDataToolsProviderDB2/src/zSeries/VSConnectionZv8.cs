@@ -162,9 +162,9 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             // and calls the build utility; counts receives the utility's result set.
             bExternalCall = handleExternalCall(vsCmd, strCall, config, out counts, ref bSession);
 
-            // Only a rejected return code that comes with a result set raises here, and
-            // validateBUdata builds the message from the rows; when counts is null the method
-            // falls through and still returns 0.
+            // Only a rejected return code that comes with a result set raises here, with the
+            // message validateBUdata builds from the rows, else the set's XML; when counts is null
+            // the method falls through and still returns 0.
             if (!bExternalCall && counts != null)
             {
                 String errMessage;
@@ -174,6 +174,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                     throw new Exception(errMessage);
 
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, counts.GetXml());
+                throw new Exception(counts.GetXml());
             }
 
             // 0 comes back both for accepted calls and for calls that were rejected without a

@@ -188,8 +188,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                     if (!bExecStatus && ds != null)
                     {
                         string msg = displayMeaningfulRes(ds);
-                        // When no readable summary can be built, the raw XML is only traced and
-                        // the command still reports 0.
+                        // When no readable summary can be built, the raw XML is traced and thrown.
                         if (StringUtil.bIsStringValid(msg))
                         {
                             throw new Exception(msg);
@@ -198,6 +197,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                         {
                             VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, ds.GetXml());
                             VsaiDB2Trace.FncData(676, 2, ds.GetXml());
+                            throw new Exception(ds.GetXml());
                         }
                     }
                     res = 0;
@@ -563,7 +563,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                     // Parameter 12 is the thirteenth, the output bound as PARM13. Its value is
                     // converted to decimal. The conversion throws if the text is not numeric, and
                     // that exception propagates to the caller.
-                    decimal ctrlCd = Convert.ToDecimal(vsCmd.DbCommandInst.Parameters[12].Value);
+                    decimal ctrlCd = Convert.ToDecimal(vsCmd.DbCommandInst.Parameters[12].Value, System.Globalization.CultureInfo.InvariantCulture);
                     // The accepted values are exactly 0, 4, and the closed range 1.15 to 1.21. For
                     // example, 1.2 passes and 1.22 fails. Every other value, including 8, counts
                     // as a failed build or drop.

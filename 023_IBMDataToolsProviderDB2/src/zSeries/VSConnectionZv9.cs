@@ -52,7 +52,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
     /// Runs a script with the session's stored OS390OPTIONS. It reads the stored configuration XML,
     /// copies that node under a new CONFIG root and passes the serialized result to the
     /// three-argument ExecuteScript overload. When there is no stored configuration or it has no
-    /// OS390OPTIONS node, nothing runs and the returned list is empty. Any exception ends up as its
+    /// OS390OPTIONS node, the script runs through base.ExecuteScript. Any exception ends up as its
     /// message in errorMessage instead of propagating.
     /// </summary>
     public override ArrayList ExecuteScript(string script, VSTransactionOption transactionOption, out string errorMessage)
@@ -110,11 +110,15 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 }
               }
             }
-            else
-            {
-              Error = base.ExecuteScript(script, transactionOption, out errorMessage);
-            }
           }
+          else
+          {
+            Error = base.ExecuteScript(script, transactionOption, out errorMessage);
+          }
+        }
+        else
+        {
+          Error = base.ExecuteScript(script, transactionOption, out errorMessage);
         }
       }
       catch (Exception e)
@@ -189,13 +193,13 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             if (StringHelper.HasValue(sArgs))
               throw new System.Exception(sArgs);
 
-            // We need to display some warnings
-            // even if we did not get an exception.
+            // Without error text the result's XML is traced and thrown.
             VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, ds.GetXml());
+            throw new System.Exception(ds.GetXml());
           }
         }
 
-        // 0 is also returned when the code was rejected but no error text was produced.
+        // 0 is also returned when the code was rejected without a result.
         return 0;
       }
       else // Original call has entered the parameters on their own.
@@ -547,7 +551,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         // Index 12 is the output parameter added last by executeSQL390. Convert.ToDecimal turns a
         // null value into 0, which is accepted, and throws on DBNull or on text that is not a
         // number.
-        Decimal result = Convert.ToDecimal(vsCmd.DbCommandInst.Parameters[12].Value);
+        Decimal result = Convert.ToDecimal(vsCmd.DbCommandInst.Parameters[12].Value, System.Globalization.CultureInfo.InvariantCulture);
 
         if (result == 4m || result == 0m)
           irt = true;
@@ -633,7 +637,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             if (ds.Tables["OUTPUT"].Rows.Count > 0)
             {
               DataRow r = ds.Tables["OUTPUT"].Rows[0];
-              if (r["OUTPUT"] != null)
+              if (!r.IsNull("OUTPUT"))
               {
                 errMessage = errMessage + " " + (string)r["OUTPUT"];
               }
@@ -973,11 +977,11 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
       p11.Direction = ParameterDirection.Input;
 
       // Owner precedence: the connection's BuildOwner, then the BUILD_OWNER text from the
-      // configuration, then the user name, then empty. The configuration lookup requires a
-      // BUILD_OWNER node to be present in doc.
+      // configuration, then the user name, then empty. The configuration value is used only when
+      // doc holds a BUILD_OWNER node with content.
       if (!String.IsNullOrEmpty(conn.Options.BuildOwner))
         p11.Value = conn.Options.BuildOwner;
-      else if (doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild != null)
+      else if (doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER") != null && doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild != null)
         p11.Value = doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild.Value;
       else if (!String.IsNullOrEmpty(conn.UserName))
         p11.Value = conn.UserName;
