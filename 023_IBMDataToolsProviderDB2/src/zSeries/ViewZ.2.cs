@@ -341,6 +341,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 VSTrace.GetTraceSwitch(VSComponent.ProviderView).TraceError,
                 e.StackTrace);
             VsaiDB2Trace.FncData(659, 2, e.StackTrace);
+            validationErrors += CNLS.loadString("USER_ERROR_PRIVILEGE_DEF") + "\r\n";
+            validationErrors += e.Message;
         }
         VsaiDB2Trace.FncData(659, 3, ddl);
         return ddl;

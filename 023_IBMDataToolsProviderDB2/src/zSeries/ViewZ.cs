@@ -302,9 +302,11 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             }
             catch (Exception e)
             {
-                // Any other exception is traced, and whatever grant text was built so far,
-                // normally empty, is returned.
+                // Any other exception is traced and recorded in generatedStatements, and whatever
+                // grant text was built so far, normally empty, is returned.
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_DB2_ZVIEW).TraceError, e.StackTrace);
+                generatedStatements += CNLS.loadString("USER_ERROR_PRIVILEGE_DEF") + "\r\n";
+                generatedStatements += e.Message;
             }
             return tableGrantsDDL;
         }
