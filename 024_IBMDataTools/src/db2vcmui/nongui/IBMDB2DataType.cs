@@ -137,9 +137,9 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 		/// time reflect that moment rather than when a column is created.
 		/// </summary>
 		public static string SQL_DEFAULT_VALUE_DATE="'"+ DateTime.Today.ToString("yyyy-MM-dd", DateTimeFormatInfo.CurrentInfo)+"'";
-		public static string SQL_DEFAULT_VALUE_TIME="'"+DateTime.Now.ToString("hh:mm:ss", DateTimeFormatInfo.CurrentInfo)+"'";
-		public static string SQL_DEFAULT_VALUE_TIMESTAMP="'"+DateTime.Now.ToString("yyy-MM-dd-hh.mm.ss.ffffff", DateTimeFormatInfo.CurrentInfo)+"'";
-		public static string SQL_DEFAULT_VALUE_TIMESTMP="'"+DateTime.Now.ToString("yyy-MM-dd-hh.mm.ss.ffffff", DateTimeFormatInfo.CurrentInfo)+"'";
+		public static string SQL_DEFAULT_VALUE_TIME="'"+DateTime.Now.ToString("HH:mm:ss", DateTimeFormatInfo.CurrentInfo)+"'";
+		public static string SQL_DEFAULT_VALUE_TIMESTAMP="'"+DateTime.Now.ToString("yyy-MM-dd-HH.mm.ss.ffffff", DateTimeFormatInfo.CurrentInfo)+"'";
+		public static string SQL_DEFAULT_VALUE_TIMESTMP="'"+DateTime.Now.ToString("yyy-MM-dd-HH.mm.ss.ffffff", DateTimeFormatInfo.CurrentInfo)+"'";
 
 		//specific instance variables
 		public static bool SQL_DEFAULT_FORBITDATA_VARCHAR = false;
@@ -573,6 +573,8 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 			// blanks.
 			if(type!=null)
 				type = type.Trim().ToUpperInvariant();
+			else
+				type = SQL_DEFAULT_TYPE;
 			
 			if(type.Equals(SQL_TYPE_BIGINT))
 				return DB2Type.BigInt;
@@ -698,9 +700,9 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 			else if(type.Equals(IBM.Data.DB2.DB2Type.LongVarGraphic))
 				return SQL_TYPE_LONGVARGRAPHIC;
 			else if(type.Equals(IBM.Data.DB2.DB2Type.VarBinary))
-				return SQL_TYPE_LONGVARCHAR;
+				return SQL_TYPE_VARBINARY;
 			else if(type.Equals(IBM.Data.DB2.DB2Type.LongVarBinary))
-				return SQL_TYPE_LONGVARGRAPHIC;
+				return SQL_TYPE_LONGVARBINARY;
 			else if(type.Equals(IBM.Data.DB2.DB2Type.Decimal))
 				return SQL_TYPE_DECIMAL;
 			else if(type.Equals(IBM.Data.DB2.DB2Type.Numeric))
@@ -872,7 +874,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 			else if(type.Equals(vsCMTypeRef.vsCMTypeRefDouble))
 				typeName = "Double";
 			else if(type.Equals(vsCMTypeRef.vsCMTypeRefFloat))
-				typeName = "float";
+				typeName = "System.Single";
 			else if(type.Equals(vsCMTypeRef.vsCMTypeRefInt))
 				typeName = "System.Int32";
 			else if(type.Equals(vsCMTypeRef.vsCMTypeRefLong))
