@@ -570,13 +570,13 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 				// the previous ParamXMLMode.
 				if(m_mode.Equals(CNLS.loadString("PARAM_TYPE_IN"))
 				   || m_mode.Equals(CNLS.loadString("NMP_PARAM_TYPE_IN")))
-					ParamXMLMode = PARAM_MODE_IN;
+					ParamXMLMode = PARAM_IN_MODE;
 				else if(m_mode.Equals(CNLS.loadString("PARAM_TYPE_IN_OUT")) 
 					    || m_mode.Equals(CNLS.loadString("NMP_PARAM_TYPE_IN_OUT")))
-					ParamXMLMode = PARAM_MODE_IN_OUT;
+					ParamXMLMode = PARAM_INOUT_MODE;
 				else if(m_mode.Equals(CNLS.loadString("PARAM_TYPE_OUT"))
 					    || m_mode.Equals(CNLS.loadString("NMP_PARAM_TYPE_OUT")))
-					ParamXMLMode = PARAM_MODE_OUT;
+					ParamXMLMode = PARAM_OUT_MODE;
 				else if(m_mode.Equals(CNLS.loadString("NMP_PARAM_TYPE_RETURN_VALUE")))
 					ParamXMLMode = PARAM_MODE_RETURN_VALUE;
 			}
@@ -668,10 +668,9 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 		{
 			if (node != null)
 			{
-				// paramName never yields null here because its setter replaces null with a
-				// generated name, so the COLNAME fallback below does not run and a missing
-				// PARMNAME consumes a generated name.
-				paramName = SQLIdentifierFormatter.FormatModelIdentifier(utilities.Utilities.GetChildNodeToString(node, "PARMNAME"));
+				// COLNAME is used when PARMNAME is missing; paramName never yields null here
+				// because its setter replaces null with a generated name.
+				paramName = SQLIdentifierFormatter.FormatModelIdentifier(utilities.Utilities.GetChildNodeToString(node, "PARMNAME") ?? utilities.Utilities.GetChildNodeToString(node, "COLNAME"));
 				if (paramName == null)
                     paramName = SQLIdentifierFormatter.FormatModelIdentifier(utilities.Utilities.GetChildNodeToString(node, "COLNAME"));
                 // Type is assigned before length, scale and the rest because assigning it replaces
@@ -811,9 +810,8 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 		{
 			writer.WriteElementString("PARMNAME", SQLIdentifierFormatter.ParseUserIdentifier(paramName));
 			writer.WriteElementString("TYPENAME", Type);
-			// NULLS is always written as Y, so Nullable false is not preserved through a save and
-			// load.
-			writer.WriteElementString("NULLS", "Y");
+			// NULLS is written as Y or N from Nullable.
+			writer.WriteElementString("NULLS", Nullable ? "Y" : "N");
 			writer.WriteElementString("LENGTH", XmlConvert.ToString(paramLength));
 			writer.WriteElementString("SCALE", XmlConvert.ToString(paramScale));
 			writer.WriteElementString("UNIT", paramUnit);
@@ -882,7 +880,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 				// With forceDB2ModeFormat the localized label is replaced by IN, INOUT or OUT, as
 				// in DB2 SQL text.
 				rc = paramMode;
-				if(forceDB2ModeFormat)
+				if(forceDB2ModeFormat && paramMode != null)
 					rc = ConvertToSpModeFormat(paramMode);
 
                 if (tabSeparated)
