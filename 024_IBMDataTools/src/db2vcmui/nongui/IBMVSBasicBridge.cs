@@ -140,9 +140,9 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             fndp.StartOfDocument();
 
             tr = null;
-            // FindPattern is called on results, but fndp is the ref argument that receives the
+            // FindPattern is called on fndp, which is also the ref argument that receives the
             // match position. The wildcard pattern tolerates any spacing between the keywords.
-            results.FindPattern("Private*components*As*System.ComponentModel.IContainer", findOpts, ref fndp, ref tr);
+            fndp.FindPattern("Private*components*As*System.ComponentModel.IContainer", findOpts, ref fndp, ref tr);
             fndp.Insert("\r\n\r\n" + methodDecl + InsertionFunctionDefinition + "\r\n");
 
             EditPoint fndp1 = m_classContext.GetEndPoint(vsCMPart.vsCMPartBody).CreateEditPoint();
