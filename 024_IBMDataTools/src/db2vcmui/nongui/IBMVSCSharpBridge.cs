@@ -65,10 +65,17 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                             {
                                 try
                                 {
-                                    // If the constructor lookup throws, neither function is
-                                    // assigned here and both stay null; a missing insertion
-                                    // routine alone still leaves the constructor set.
+                                    // If the constructor lookup throws, classConstructor stays
+                                    // null; a missing insertion routine alone still leaves the
+                                    // constructor set.
                                     classConstructor = (CodeFunction)c.Members.Item(ClassContextName);
+                                }
+                                catch (Exception)
+                                {
+                                    classConstructor = null;
+                                }
+                                try
+                                {
                                     funcContext = (CodeFunction)c.Members.Item(InsertionRoutineName);
                                 }
                                 catch (Exception)
