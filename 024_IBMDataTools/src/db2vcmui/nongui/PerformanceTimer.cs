@@ -57,7 +57,8 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 		{
 			// The counter is read before the state checks, so the checks are not counted in the
 			// interval.
-			QueryPerformanceCounter(out _stopTicks);
+			ulong stopTicks;
+			QueryPerformanceCounter(out stopTicks);
 	  
 			if (!_started) 
 				throw new InvalidOperationException("The counter was not started");
@@ -65,6 +66,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 			if (_stopped) 
 				throw new InvalidOperationException("The counter was already stopped");
 	   
+			_stopTicks = stopTicks;
 			_stopped = true;
 		}
 	 
