@@ -684,8 +684,8 @@ namespace IBM.Data.Tools.db2vcmui.nongui.utilities
                     // A null or blank entry in str is dropped when the filter holds a matching
                     // null or blank entry; other entries must match exactly, including case.
                     if ( ((s == null) && (s1 == null)) || 
-                         ((s.Trim().Length == 0) && (s1.Trim().Length == 0)) || 
-                         (s.Equals(s1))
+                         ((s != null) && (s1 != null) && (s.Trim().Length == 0) && (s1.Trim().Length == 0)) || 
+                         ((s != null) && s.Equals(s1))
                        )
                     {
                         bFound = true;
@@ -992,22 +992,22 @@ namespace IBM.Data.Tools.db2vcmui.nongui.utilities
                 {
                     return sl; //--> No more table names
                 }
-                // A repeated table name is not added again, and j is not moved to the next comma;
-                // the next call starts right after the repeated name.
+                // A repeated table name is not added again; in either case j is moved past the
+                // next comma, so the next call starts at the next table entry.
                 if (!sl.Contains( tableName ) )
                 {
                     sl.Add( tableName );
+                }
 
-                    if (j < sqlStatement.Length)
-                    {                     
-                        //--> Look for the first comma
-                        int commaind = sqlStatement.IndexOf( ",", j);
-                        if (commaind == -1)
-                        {
-                            return sl;
-                        }
-                        j = commaind + 1;
+                if (j < sqlStatement.Length)
+                {                     
+                    //--> Look for the first comma
+                    int commaind = sqlStatement.IndexOf( ",", j);
+                    if (commaind == -1)
+                    {
+                        return sl;
                     }
+                    j = commaind + 1;
                 }
             }
             return sl;   
@@ -1699,11 +1699,10 @@ namespace IBM.Data.Tools.db2vcmui.nongui.utilities
             userString = userString.Trim();
             int length = userString.Length;
 
-            // A string made only of blanks is accepted, but it comes back in a quoted form rather
-            // than as an empty name.
+            // A string made only of blanks is accepted and comes back as a quoted blank.
             if (length == 0)
             { // We do not allow a logical name to be just a blank string (but we do allow quoted blank '" "')
-                fixedString = "\"\" \"\"";
+                fixedString = "\" \"";
                 return true;
             }
 
@@ -2327,6 +2326,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui.utilities
             if ((name == null) || (name.Trim().Length == 0))
             {
                 name = postFix;
+                originalStr = name;
                 if ((name == null) || (name.Trim().Length == 0))
                 {
                     return null;
@@ -2350,7 +2350,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui.utilities
                 
                 //--> Whatever be the input parameter length is, we need to have some space 
                 //--> for the post fix
-                originalStr = originalStr.Substring(0, MaxCharsAllowed - postFixlen) + postFix;
+                originalStr = originalStr.Substring(0, Math.Max(0, MaxCharsAllowed - postFixlen)) + postFix;
                 // A leading quote from a cut quoted name is removed; the closing quote was already
                 // lost in the cut.
                 if (originalStr.StartsWith("\""))
