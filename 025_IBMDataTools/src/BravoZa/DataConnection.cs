@@ -136,8 +136,8 @@ namespace IBM.Data.Tools.BravoZa
             }
             this.serverPlatform = dbPlatformName;
             this.serverVersion = dbPlatformVersion;
-            this.dbPlatformName = this.DbPlatformName;
-            this.dbPlatformVersion = this.DbPlatformVersion;
+            this.dbPlatformName = dbPlatformName;
+            this.dbPlatformVersion = dbPlatformVersion;
             this.invariantName = invariantName;
             this.ConnString = connStr;
             this.connectionName = connName;
