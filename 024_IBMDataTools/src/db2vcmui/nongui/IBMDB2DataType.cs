@@ -90,9 +90,9 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 		/// treat it as "no limit".
 		/// </summary>
 		public static int SQL_NOT_APPLICABLE = -1;
-		public static int MAX_BLOB_LENGTH = 2147483467;
+		public static int MAX_BLOB_LENGTH = 2147483647;
 		public static int MAX_DBCLOB_LENGTH = 1073741823;
-		public static int MAX_CLOB_LENGTH = 2147483467;
+		public static int MAX_CLOB_LENGTH = 2147483647;
 		public static int MAX_LONGVARCHAR_LENGTH = 32700;
 		public static int MAX_LONGVARGRAPHIC_LENGTH = 32672;
 

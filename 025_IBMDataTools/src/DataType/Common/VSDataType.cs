@@ -173,9 +173,9 @@ namespace IBM.Data.Tools.DataType.Common
             }
         }
 		//max sizes
-		public static int MAX_BLOB_LENGTH = 2147483467;
+		public static int MAX_BLOB_LENGTH = 2147483647;
 		public static int MAX_DBCLOB_LENGTH = 1073741823;
-		public static int MAX_CLOB_LENGTH = 2147483467;
+		public static int MAX_CLOB_LENGTH = 2147483647;
 		public static int MAX_LONGVARCHAR_LENGTH = 32700;
 		public static int MAX_LONGVARGRAPHIC_LENGTH = 32672;		
 	
@@ -236,21 +236,21 @@ namespace IBM.Data.Tools.DataType.Common
 		/// </summary>
 		public static string SQL_DEFAULT_VALUE_DATE			  ="'" + System.DateTime.Today.ToString ("yyyy-MM-dd",DateTimeFormatInfo.CurrentInfo) +"'";
 		/// <summary>
-		/// "hh" is the 12-hour field with no AM/PM designator, so 14:05:09 is written as
-		/// '02:05:09'.
+		/// "HH" is the 24-hour field, so 14:05:09 is written as
+		/// '14:05:09'.
 		/// </summary>
-		public static string SQL_DEFAULT_VALUE_TIME			  ="'" + System.DateTime.Now.ToString ("hh:mm:ss",DateTimeFormatInfo.CurrentInfo) +"'";
+		public static string SQL_DEFAULT_VALUE_TIME			  ="'" + System.DateTime.Now.ToString ("HH:mm:ss",DateTimeFormatInfo.CurrentInfo) +"'";
 		/// <summary>
 		/// "yyy" gives at least three year digits, so 2024 still prints as 2024. The ffffff part
 		/// keeps microseconds, for example '2024-03-05-02.05.09.123456'.
 		/// </summary>
-		public static string SQL_DEFAULT_VALUE_TIMESTAMP	  ="'" + System.DateTime.Now.ToString ("yyy-MM-dd-hh.mm.ss.ffffff",DateTimeFormatInfo.CurrentInfo) +"'";
-		public static string SQL_DEFAULT_VALUE_TIMESTMP	  ="'" + System.DateTime.Now.ToString ("yyy-MM-dd-hh.mm.ss.ffffff",DateTimeFormatInfo.CurrentInfo) +"'";
+		public static string SQL_DEFAULT_VALUE_TIMESTAMP	  ="'" + System.DateTime.Now.ToString ("yyy-MM-dd-HH.mm.ss.ffffff",DateTimeFormatInfo.CurrentInfo) +"'";
+		public static string SQL_DEFAULT_VALUE_TIMESTMP	  ="'" + System.DateTime.Now.ToString ("yyy-MM-dd-HH.mm.ss.ffffff",DateTimeFormatInfo.CurrentInfo) +"'";
 		/// <summary>
-		/// '±' and 't' are literal or AM/PM characters in .NET format strings, not offset
-		/// specifiers. The text after the seconds therefore does not carry the machine's time zone.
+		/// "zzz" is the offset specifier in .NET format strings. The text after the seconds
+		/// therefore carries the machine's time zone offset.
 		/// </summary>
-		public static string SQL_DEFAULT_VALUE_TIMESTAMP_WITH_TIMEZONE =  "'" + System.DateTime.Now.ToString("yyyy-MM-dd-hh.mm.ss.ffffff±th", DateTimeFormatInfo.CurrentInfo) + "'";   //used for V95
+		public static string SQL_DEFAULT_VALUE_TIMESTAMP_WITH_TIMEZONE =  "'" + System.DateTime.Now.ToString("yyyy-MM-dd-HH.mm.ss.ffffffzzz", DateTimeFormatInfo.CurrentInfo) + "'";   //used for V95
 
 		//Variable default for some
 		public static bool SQL_DEFAULT_FORBITDATA_VARCHAR	  = false;
@@ -291,7 +291,7 @@ namespace IBM.Data.Tools.DataType.Common
 		public static int RESERVE_IDS_NVARCHAR_DEFAULT		  = 0;
 
 		//IDS specific defaults.
-		public static string SQL_DEFAULT_IDS_VALUE_DATETIME	  =  "'" + System.DateTime.Today.ToString ("yyy-MM-dd-hh.mm.ss.ffffff",DateTimeFormatInfo.CurrentInfo) +"'";
+		public static string SQL_DEFAULT_IDS_VALUE_DATETIME	  =  "'" + System.DateTime.Today.ToString ("yyy-MM-dd-HH.mm.ss.ffffff",DateTimeFormatInfo.CurrentInfo) +"'";
 		public static int SQL_DEFAULT_IDS_VALUE_LVARCHAR	  = 0;
 		public static int MAX_IDS_CHARACTER_LENGTH			  = 32672;
 		/// <summary>
