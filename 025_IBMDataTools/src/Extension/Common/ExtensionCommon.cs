@@ -405,7 +405,7 @@ namespace IBM.Data.Tools.Extension.Common
 	    }
         public static bool Validate(string key)
         {
-            if (key == null  && key.Length==0)
+            if (key == null  || key.Length==0)
             {
                 throw new ArgumentException("Validate extension error", key);
             }
@@ -672,9 +672,9 @@ namespace IBM.Data.Tools.Extension.Common
                                 // A name already present with an empty list is not re-added here,
                                 // because Add would throw on a duplicate key; only a missing or
                                 // null entry gets a fresh list.
-                                if (!extensionList.TryGetValue(extensionName, out extensionInstances) || extensionInstances == null ||extensionInstances .Count ==0)
+                                if (!extensionList.TryGetValue(extensionName, out extensionInstances) || extensionInstances == null)
                                 {
-                                    extensionList.Add(extensionName, new List<T>());
+                                    extensionList[extensionName] = new List<T>();
                                     extensionInstances = extensionList[extensionName];
                                 }
                                 extensionInstances.Add(extensionInstance);
