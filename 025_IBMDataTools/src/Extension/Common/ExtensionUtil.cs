@@ -276,6 +276,11 @@ namespace IBM.Data.Tools.Extension.Common
 					"GetIBMVSToolsInstallLocation failed" + ex);
                 VsaiDB2Trace.FncData((int)VsaiDB2Tracef.GetIBMVSToolsInstallLocation, 1, ex.StackTrace);
             }
+			finally
+			{
+				if (rkPackages != null)
+					rkPackages.Close();
+			}
 
 			// Both a missing package key and any exception end here, so this method either returns
 			// a path or throws.
@@ -390,6 +395,11 @@ namespace IBM.Data.Tools.Extension.Common
 			}
 			catch 
 			{
+			}
+			finally
+			{
+				if (rkPackages != null)
+					rkPackages.Close();
 			}
 			
 
