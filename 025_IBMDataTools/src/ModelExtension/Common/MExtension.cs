@@ -214,8 +214,8 @@ namespace IBM.Data.Tools.ModelExtension.Common
                 try
                 {
                     // The user filter is read from the VS cache, and the base schema list from the
-                    // DB2 connection settings is appended to it; with an empty cached filter no
-                    // schema filtering happens.
+                    // DB2 connection settings is appended to it; with an empty cached filter the
+                    // base schema list alone is used.
                     tmpFilterInfo = vsConnection.SetFilterInfoFromVSCache(vsConnection.DbConnectionInst.ConnectionString);
                     
                     if (tmpFilterInfo != null)
@@ -238,7 +238,7 @@ namespace IBM.Data.Tools.ModelExtension.Common
                     //then tmpUserDefinedFilter will be appended with 
                     //base schema list and hence all the associated valid schemas will be maintained 
 
-                    if (tmpUserDefinedFilter != null)
+                    if (tmpUserDefinedFilter != null || (((DB2Connection)vsConnection.DbConnectionInst)._connSettings._kwSchemaList != null && ((DB2Connection)vsConnection.DbConnectionInst)._connSettings._kwSchemaList.Trim('"').Trim().Length != 0))
                     {
                         if (((DB2Connection)vsConnection.DbConnectionInst)._connSettings._kwSchemaList != null)
                         {
@@ -302,7 +302,7 @@ namespace IBM.Data.Tools.ModelExtension.Common
                                 bool systemSchemaSel = false;
                                 if (typeName.StartsWith("Schemas", true, null) &&
                                     dr[0].ToString().Trim().StartsWith("SYS", true, null)
-                                    && tmpFilterInfo.ExcludeSystemSchemas)
+                                    && tmpFilterInfo != null && tmpFilterInfo.ExcludeSystemSchemas)
                                 {
                                     systemSchemaSel = true;
                                 }
