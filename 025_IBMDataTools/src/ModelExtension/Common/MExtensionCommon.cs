@@ -76,8 +76,8 @@ namespace IBM.Data.Tools.ModelExtension.Common
 		public static string CommandIDToString(int cmdID, Type enumType)
 		{
 			string cmd = Enum.GetName(enumType, cmdID);
-			// Enum.GetName returns null for an undefined value, which makes this line throw.
-			if (cmd.StartsWith(CmdIBM))
+			// Enum.GetName returns null for an undefined value, which is returned as is.
+			if (cmd != null && cmd.StartsWith(CmdIBM))
 			{
 				//remove the cmdID but retain the unique id at the end.
 				cmd = cmd.Substring(6, cmd.Length - 6);
