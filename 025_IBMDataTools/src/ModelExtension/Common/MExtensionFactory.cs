@@ -637,13 +637,13 @@ namespace IBM.Data.Tools.ModelExtension.Common
                         {
                             MenuCallbacks.TryGetValue(cmdStr, out method);
                         }
-                        if (method == null)
+                        if (!matchesTarget(method, ext, args))
                         {
                             // Public instance lookup by exact name; a matching overload set makes
                             // GetMethod throw AmbiguousMatchException.
                             method = ext.GetType().GetMethod("Click_" + cmdStr);                            
                             if (method != null)
-                                MenuCallbacks.Add(cmdStr, method);
+                                MenuCallbacks[cmdStr] = method;
 
                         }
 
@@ -691,13 +691,13 @@ namespace IBM.Data.Tools.ModelExtension.Common
                         bool returnvalue = false;
                         MethodInfo method = null;
                         //first try the enabled.
-                        if (!MenuEnableCallbacks.TryGetValue(cmdStr, out method) || method == null)
+                        if (!MenuEnableCallbacks.TryGetValue(cmdStr, out method) || !matchesTarget(method, ext, args))
                         {	
                             method = ext.GetType().GetMethod("Enable_" + cmdStr);
                             if (method != null)
                             {
                                 returnvalue = (bool)method.Invoke(ext, args);
-                                MenuEnableCallbacks.Add(cmdStr, method);
+                                MenuEnableCallbacks[cmdStr] = method;
                             }
                             else
                             {
@@ -716,14 +716,14 @@ namespace IBM.Data.Tools.ModelExtension.Common
                         // leaves the command hidden.
                         status.Visible = false;
                         method = null;
-                        if (!MenuVisibleCallbacks.TryGetValue(cmdStr, out method) || method == null)
+                        if (!MenuVisibleCallbacks.TryGetValue(cmdStr, out method) || !matchesTarget(method, ext, args))
                         {
                             method = ext.GetType().GetMethod("Visible_" + cmdStr);
                             
                             if (method != null)
                             {
                                 returnvalue = (bool)method.Invoke(ext, args);
-                                MenuVisibleCallbacks.Add(cmdStr, method);
+                                MenuVisibleCallbacks[cmdStr] = method;
                                 
                             }
                             else
@@ -758,6 +758,12 @@ namespace IBM.Data.Tools.ModelExtension.Common
         }
 
         #endregion
+
+        private static bool matchesTarget(MethodInfo method, object target, object[] args)
+        {
+            return method != null && method.ReflectedType == target.GetType()
+                && method.GetParameters().Length == (args == null ? 0 : args.Length);
+        }
 
         /// <summary>
         /// True only when the named entry exists and holds at least one extension.
