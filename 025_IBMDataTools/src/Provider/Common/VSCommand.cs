@@ -382,6 +382,7 @@ namespace IBM.Data.Tools.Provider.Common
                 {
                     dr.Close();
                 }
+                this.dbCommand.Transaction = null;
                 if (wasClosed)
                 {
                     this.dbCommand.Connection.Close();
@@ -525,9 +526,12 @@ namespace IBM.Data.Tools.Provider.Common
                     DataTable schemaTbl = new DataTable("SchemaTable" + j); //stores schema info for 1 resultset
 
                     DataTable dt = dr.GetSchemaTable();
-                    foreach (DataRow dtRow in dt.Rows)
+                    if (dt != null)
                     {
-                        schemaTbl.Columns.Add(dtRow[0].ToString(), Type.GetType(dtRow[5].ToString()));
+                        foreach (DataRow dtRow in dt.Rows)
+                        {
+                            schemaTbl.Columns.Add(dtRow[0].ToString(), Type.GetType(dtRow[5].ToString()));
+                        }
                     }
                     ds.Tables.Add(schemaTbl);
                     j++;
@@ -588,6 +592,7 @@ namespace IBM.Data.Tools.Provider.Common
             bool wasClosed = false;
             DataSet ds = null;
             DbDataReader dr = null;
+            DbTransaction transaction = null;
             try
             {
                 if (this.dbCommand.Connection.State != ConnectionState.Open)
@@ -595,7 +600,6 @@ namespace IBM.Data.Tools.Provider.Common
                     this.dbCommand.Connection.Open();
                     wasClosed = true;
                 }
-                DbTransaction transaction = null;
                 if (VSTransactionOption.NoCommit != transactionOption)
                 {
                     transaction = this.dbCommand.Connection.BeginTransaction();
@@ -607,6 +611,7 @@ namespace IBM.Data.Tools.Provider.Common
                 // ends this loop.
                 do
                 {
+                    dt = new DataTable();
                     int iTimeout = 0;
                     if (UserSettingsUtil.getTimeout(out iTimeout))
                     {
@@ -617,7 +622,10 @@ namespace IBM.Data.Tools.Provider.Common
                     }
 
                     dbCommand.Transaction = transaction;
-                    dr = this.dbCommand.ExecuteReader(behavior);
+                    if (dr == null)
+                    {
+                        dr = this.dbCommand.ExecuteReader(behavior);
+                    }
                     if (dr == null)
                     {
                         throw new VSCommandException("GetDataSet: Returned null DBReader");
@@ -650,6 +658,17 @@ namespace IBM.Data.Tools.Provider.Common
                 if (dr != null)
                 {
                     dr.Close();
+                }
+                if (transaction != null)
+                {
+                    try
+                    {
+                        transaction.Rollback();
+                    }
+                    catch
+                    {
+                    }
+                    transaction.Dispose();
                 }
                 if (wasClosed)
                 {
@@ -718,15 +737,20 @@ namespace IBM.Data.Tools.Provider.Common
                     dbCommand.Parameters[i].ParameterName = str;
                 }
 
-                dr = this.dbCommand.ExecuteReader();
-
-                // Only names that now start with "@" are trimmed. A name the caller had already
-                // prefixed therefore loses only the added character.
-                for (int i = 0; i < dbCommand.Parameters.Count; i++)
+                try
                 {
-                    if (dbCommand.Parameters[i].ParameterName.StartsWith("@"))
+                    dr = this.dbCommand.ExecuteReader();
+                }
+                finally
+                {
+                    // Only names that now start with "@" are trimmed. A name the caller had already
+                    // prefixed therefore loses only the added character.
+                    for (int i = 0; i < dbCommand.Parameters.Count; i++)
                     {
-                        dbCommand.Parameters[i].ParameterName = dbCommand.Parameters[i].ParameterName.Remove(0, 1);
+                        if (dbCommand.Parameters[i].ParameterName.StartsWith("@"))
+                        {
+                            dbCommand.Parameters[i].ParameterName = dbCommand.Parameters[i].ParameterName.Remove(0, 1);
+                        }
                     }
                 }
                 // For a CALL, every field of every row becomes its own row in a single-column
@@ -778,13 +802,16 @@ namespace IBM.Data.Tools.Provider.Common
                                 String colName = "";
                                 colName = param.ParameterName;
                                 // A return-value parameter may have a blank name. In that case the
-                                // localized return-value label names both the table and its
-                                // column.
+                                // localized return-value label names its column, and also the
+                                // table unless a table of that name already exists.
                                 if (colName.Trim().Length == 0) // if it is return value script then parameter name does not exist
                                 {
                                     colName = CNLS.loadString("DATA_VIEW_RET_VAL");
                                 }
-                                dtSpace.TableName = colName;
+                                if (!ds.Tables.Contains(colName))
+                                {
+                                    dtSpace.TableName = colName;
+                                }
                                 DataColumn col = dtSpace.Columns.Add(colName);
                                 // The raw value is also kept on the column's ExtendedProperties
                                 // under "OutParam", so readers can get it without parsing the row.
@@ -833,9 +860,13 @@ namespace IBM.Data.Tools.Provider.Common
                     dt.TableName = CNLS.loadString("DATA_VIEW_RESULT") + resultsCounter;
                     if (this.doesContainXml(dr))
                     {
-                        // dr is typed IDataReader here, so the IDataReader overload is chosen.
-                        // That overload closes the reader, which also ends this loop.
-                        dt = this.createXmlDataTable(dr);
+                        // The DbDataReader overload leaves the reader open, so the next result is
+                        // selected here and the reader is closed after the last one, ending this loop.
+                        dt = this.createXmlDataTable((DbDataReader)dr);
+                        if (!dr.NextResult())
+                        {
+                            dr.Close();
+                        }
                     }
                     else
                     {
@@ -849,7 +880,7 @@ namespace IBM.Data.Tools.Provider.Common
                 // cursor parameter name each.
                 for (int i = 0; i < parameterNum; i++)
                 {
-                    if (ds.Tables[parameterCounter] != null)
+                    if (parameterCounter < ds.Tables.Count && ds.Tables[parameterCounter] != null)
                     {
                         ds.Tables[parameterCounter].TableName = tableNames[i];
                     }
