@@ -53,6 +53,7 @@ namespace IBM.Data.Tools.Provider.Common
 
         protected VSTable tablesFolderProvider;
         protected VSView viewsFolderProvider;
+        protected VSXmlSchema xmlSchemaFolderProvider;
         protected VSProc procFolderProvider;
         protected VSFunc funcFolderProvider;
         protected VSIndex indexObjectProvider;
@@ -435,7 +436,7 @@ namespace IBM.Data.Tools.Provider.Common
             catch { }
             try
             {
-                vsProviderInst.ListOfDatabaseTypeToDbTypeInst.Add("INT8", DbType.Int32);
+                vsProviderInst.ListOfDatabaseTypeToDbTypeInst.Add("INT8", DbType.Int64);
             }
             catch { }
             // This relies on vsProviderInst having been set by InitializeConnection; before that
@@ -723,13 +724,15 @@ namespace IBM.Data.Tools.Provider.Common
         }
 
         /// <summary>
-        /// Removes the cache entry keyed by the same GUID-or-string rule that GetConnGuid applies,
+        /// Removes the cache entry keyed by the same GUID-or-string rule that AddConnection applies,
         /// so AddConnection and RemoveConnection stay in step.
         /// </summary>
         public virtual void RemoveConnection()
         {
             string connectionStr = DbConnectionInst.ConnectionString;
-            string connGuid = GetConnGuid();
+            string connGuid = VSProviderUtil.GetConnGuidFromConnStr(this.DataConn.ConnString);
+            if ((connGuid == null) || (connGuid.Length == 0))
+                connGuid = this.DataConn.ConnString;
             VSCache.Model vsModelInst = VSCache.Model.createMaster();
             vsModelInst.RemoveVSConnection(connGuid);
         }
@@ -800,9 +803,9 @@ namespace IBM.Data.Tools.Provider.Common
             VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderCommon).TraceError, "Inside InitializeConnection -> STEP1 ");
             try
             {
-                // Only these providers are created here. The tables, views, procedure, function,
-                // index, trigger, EDM procedure and web service folder providers stay null unless
-                // a derived class assigns them.
+                // Only these providers are created here. The tables, views, XML schema, procedure,
+                // function, index, trigger, EDM procedure and web service folder providers stay null
+                // unless a derived class assigns them.
                 schemaObjectProvider = new VSSchema(this);
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderCommon).TraceError, "Inside InitializeConnection -> STEP2 ");
 
@@ -980,6 +983,7 @@ namespace IBM.Data.Tools.Provider.Common
             ArrayList dsResults = null;
             errorMessage = null;
             DbTransaction DbTrans = null;
+            TaskExecuteScript taskExecScriptInst = null;
             try
             {
                 // With any option other than NoTransaction, a transaction is started on this
@@ -992,14 +996,25 @@ namespace IBM.Data.Tools.Provider.Common
                     DbTrans = DbConnectionInst.BeginTransaction();
                 }
                 TaskServerDataAccess tskServerDatAccInst = new TaskServerDataAccess();
-                TaskExecuteScript taskExecScriptInst = tskServerDatAccInst.createTaskExecuteScript(script, null, DbTrans, transactionOption, Provider.Package.Common.VSServiceProvider.TaskManagerInst, this);
+                taskExecScriptInst = tskServerDatAccInst.createTaskExecuteScript(script, null, DbTrans, transactionOption, Provider.Package.Common.VSServiceProvider.TaskManagerInst, this);
                 if (taskExecScriptInst != null)
                 {
                     dsResults = taskExecScriptInst.RunSync(out errorMessage);
                 }
+                else if (DbTrans != null)
+                {
+                    DbTrans.Rollback();
+                    DbTrans.Dispose();
+                }
             }
             catch (Exception e)
             {
+                if ((DbTrans != null) && (taskExecScriptInst == null))
+                {
+                    try { DbTrans.Rollback(); }
+                    catch { }
+                    DbTrans.Dispose();
+                }
                 throw e;
             }
             return dsResults;
@@ -1014,6 +1029,7 @@ namespace IBM.Data.Tools.Provider.Common
             ArrayList dsResults = null;
             errorMessage = null;
             DbTransaction DbTrans = null;
+            TaskExecuteScript taskExecScriptInst = null;
             try
             {
                 if (transactionOption != VSTransactionOption.NoTransaction)
@@ -1023,14 +1039,25 @@ namespace IBM.Data.Tools.Provider.Common
                     DbTrans = DbConnectionInst.BeginTransaction();
                 }
                 TaskServerDataAccess tskServerDatAccInst = new TaskServerDataAccess();
-                TaskExecuteScript taskExecScriptInst = tskServerDatAccInst.createTaskExecuteScript(script, null, DbTrans, transactionOption, requestor, Provider.Package.Common.VSServiceProvider.TaskManagerInst, this);
+                taskExecScriptInst = tskServerDatAccInst.createTaskExecuteScript(script, null, DbTrans, transactionOption, requestor, Provider.Package.Common.VSServiceProvider.TaskManagerInst, this);
                 if (taskExecScriptInst != null)
                 {
                     dsResults = taskExecScriptInst.RunSync(out errorMessage);
                 }
+                else if (DbTrans != null)
+                {
+                    DbTrans.Rollback();
+                    DbTrans.Dispose();
+                }
             }
             catch (Exception e)
             {
+                if ((DbTrans != null) && (taskExecScriptInst == null))
+                {
+                    try { DbTrans.Rollback(); }
+                    catch { }
+                    DbTrans.Dispose();
+                }
                 throw e;
             }
             return dsResults;
@@ -1050,6 +1077,7 @@ namespace IBM.Data.Tools.Provider.Common
             }
 
             DbTransaction DbTrans = null;
+            TaskExecuteScript taskExecScriptInst = null;
             try
             {
                 if (transactionOption != VSTransactionOption.NoTransaction)
@@ -1059,14 +1087,25 @@ namespace IBM.Data.Tools.Provider.Common
                     DbTrans = DbConnectionInst.BeginTransaction();
                 }
                 TaskServerDataAccess tskServerDatAccInst = new TaskServerDataAccess();
-                TaskExecuteScript taskExecScriptInst = tskServerDatAccInst.createTaskExecuteScript(script, null, DbTrans, transactionOption, requestor, Provider.Package.Common.VSServiceProvider.TaskManagerInst, this);
+                taskExecScriptInst = tskServerDatAccInst.createTaskExecuteScript(script, null, DbTrans, transactionOption, requestor, Provider.Package.Common.VSServiceProvider.TaskManagerInst, this);
                 if (taskExecScriptInst != null)
                 {
                     taskExecScriptInst.RunAsync();
                 }
+                else if (DbTrans != null)
+                {
+                    DbTrans.Rollback();
+                    DbTrans.Dispose();
+                }
             }
             catch (Exception e)
             {
+                if ((DbTrans != null) && (taskExecScriptInst == null))
+                {
+                    try { DbTrans.Rollback(); }
+                    catch { }
+                    DbTrans.Dispose();
+                }
                 throw e;
             }
         }
@@ -1516,7 +1555,7 @@ namespace IBM.Data.Tools.Provider.Common
 
         public VSXmlSchema XmlSchemaFolderProvider
         {
-            get { return this.XmlSchemaFolderProvider; }
+            get { return this.xmlSchemaFolderProvider; }
         }
 
         public VSProc ProceduresFolderProvider
