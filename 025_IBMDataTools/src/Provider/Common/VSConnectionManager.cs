@@ -116,8 +116,7 @@ namespace IBM.Data.Tools.Provider.Common
 				serverSignatureStr = serverPlatformStructure + "_" + serverVersionStr;
 
                 // Maps z/OS fix pack levels onto the extension versions that exist, e.g. major 10
-                // with fix pack 2 uses the 09.00 extension. The fix pack 3 and 4 test does not
-                // check the major version.
+                // with fix pack 2, 3 or 4 uses the 09.00 extension.
                 if (serverSignatureStr.ToUpperInvariant().StartsWith("DB2/ZOS"))
 				{
 					if (majorVersion == 9 && fixPack < 0x005)
@@ -125,7 +124,7 @@ namespace IBM.Data.Tools.Provider.Common
 						serverSignatureStr = serverPlatformStructure + "_08.00";
 					}
                     //For DB2 10.2 (10.1 FP2), specify fixpack 3 and 4 as well
-                    if ((majorVersion == 10 && fixPack == 0x002) || fixPack == 0x003 || fixPack == 0x004)
+                    if (majorVersion == 10 && (fixPack == 0x002 || fixPack == 0x003 || fixPack == 0x004))
 					{
 						serverSignatureStr = serverPlatformStructure + "_09.00";
 					}
