@@ -79,12 +79,15 @@ namespace IBM.Data.Tools.Provider.Common
                 }
             }
 
-            // The reader is closed here so the loop in GetDataSet sees IsClosed and stops.
-            try
+            // Moves to the next result set; after the last one the reader is closed so the loop in GetDataSet sees IsClosed and stops.
+            if (!dr.NextResult())
             {
-                dr.Close();
+                try
+                {
+                    dr.Close();
+                }
+                catch { }
             }
-            catch { }
             return dt;
         }
 
