@@ -33,12 +33,10 @@ namespace IBM.Data.Tools.Provider.Common
 		protected override void OnSiteChanged(EventArgs e)
 		{
 			// The cleanup below runs only when the site is cleared, which means the handler is
-			// being detached. When a site is assigned, nothing happens here, and the base handler
-			// is not called either.
+			// being detached. When a site is assigned, only the base handler runs here.
+			base.OnSiteChanged(e);
 			if (Site == null)
 			{
-				base.OnSiteChanged(e);
-
 				DataViewHierarchyAccessor hier = DataViewHierarchyAccessor;
 				if(hier == null)
 				{
@@ -1395,7 +1393,7 @@ namespace IBM.Data.Tools.Provider.Common
 
 		public bool nativez9Supported(DataViewHierarchyAccessor hier, int itemId)
 		{
-			bool fSupported = true;
+			bool fSupported = false;
 
 			object pOrigin = hier.GetObjectProperty(itemId, "ORIGIN");
 
