@@ -243,10 +243,8 @@ namespace IBM.Data.Tools.Provider.Common
 
           DataTable dt = vsCmd.GetDataTable();
           dt.TableName = VSCacheElementColumnStr;
-          // The table is cached before it is serialized here. A table that already belongs to a
-          // DataSet gets that DataSet renamed, and the cached copy was serialized under its old
-          // name.
-          this.SetDataTableDetailsToVSCache(schemaName, uniqueName, dt);
+          // The table is cached after its DataSet is named, so the cached copy and the returned
+          // XML share the same root name.
           if (dt.DataSet == null)
           {
             DataSet ds = new DataSet((VSCacheElementColumnStr + "S"));
@@ -260,6 +258,7 @@ namespace IBM.Data.Tools.Provider.Common
             dt.DataSet.DataSetName = (VSCacheElementColumnStr + "S");
             xmlString = dt.DataSet.GetXml();
           }
+          this.SetDataTableDetailsToVSCache(schemaName, uniqueName, dt);
         }
       }
       catch (Exception ex)
@@ -1531,9 +1530,9 @@ namespace IBM.Data.Tools.Provider.Common
                 try
                 {
                   dt.Columns["TABNAME"].MaxLength = 255;
-                  // Unlike the other WB paths, this joins TABSCHEMA and TABNAME without
+                  // Like the other WB paths, this joins TABSCHEMA and TABNAME with
                   // FormatModelIdentifier.
-                  dr1["TABNAME"] = dr1["TABSCHEMA"] + "." + dr1["TABNAME"];
+                  dr1["TABNAME"] = SQLIdentifierFormatter.FormatModelIdentifier(dr1["TABSCHEMA"].ToString()) + "." + SQLIdentifierFormatter.FormatModelIdentifier(dr1["TABNAME"].ToString());
                 }
                 catch { }
                 try

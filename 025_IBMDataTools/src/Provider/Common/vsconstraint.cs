@@ -64,10 +64,6 @@ namespace IBM.Data.Tools.Provider.Common
                     try { VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("TaskRetrievedFromDatabase", param)); }
                     catch { }
 
-                    // Caching happens before XML generation, so the cache is filled even if
-                    // serialisation throws.
-                    SetDataTableDetailsToVSCache(schemaName, uniqueName, MyTable);
-
                     // A table can belong to only one DataSet. An existing owner is renamed and
                     // reused; otherwise a new set named after the element plus "S" wraps it.
                     if (MyTable.DataSet == null)
@@ -81,6 +77,8 @@ namespace IBM.Data.Tools.Provider.Common
                         MyTable.DataSet.DataSetName = this.VSCacheElementColumnStr + "S";
                         xmlstring = MyTable.DataSet.GetXml();
                     }
+                    // Cached once its DataSet is named, so a later cache hit gives the same XML.
+                    SetDataTableDetailsToVSCache(schemaName, uniqueName, MyTable);
                 }
 
             }

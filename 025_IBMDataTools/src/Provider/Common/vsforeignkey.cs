@@ -77,9 +77,6 @@ namespace IBM.Data.Tools.Provider.Common
                     string[] param = { FolderName };
                     try { VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("TaskRetrievedFromDatabase", param)); }
                     catch { }
-                    // Caching happens before XML generation, so the cache is filled even if
-                    // serialisation throws.
-                    SetDataTableDetailsToVSCache(schemaName, uniqueName, MyTable);
                     // A table that already has a DataSet cannot join a new one, so the owning set
                     // is renamed and serialised instead.
                     if (MyTable.DataSet == null)
@@ -93,6 +90,8 @@ namespace IBM.Data.Tools.Provider.Common
                         MyTable.DataSet.DataSetName = this.VSCacheElementColumnStr + "S";
                         xmlstring = MyTable.DataSet.GetXml();
                     }
+                    // Cached once its DataSet is named, so a later cache hit gives the same XML.
+                    SetDataTableDetailsToVSCache(schemaName, uniqueName, MyTable);
                 }
 
             }

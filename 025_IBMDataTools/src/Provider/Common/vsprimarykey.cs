@@ -62,10 +62,6 @@ namespace IBM.Data.Tools.Provider.Common
                     string[] param = { FolderName };
                     try { VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("TaskRetrievedFromDatabase", param)); }
                     catch { }
-                    // The table is cached before it is serialised, so a serialisation failure
-                    // leaves the cache filled.
-                    SetDataTableDetailsToVSCache(schemaName, uniqueName, MyTable);
-
                     // A table can belong to only one DataSet, so an existing owner is renamed and
                     // reused instead of wrapping the table in a new set.
                     if (MyTable.DataSet == null)
@@ -79,6 +75,8 @@ namespace IBM.Data.Tools.Provider.Common
                         MyTable.DataSet.DataSetName = this.VSCacheElementColumnStr + "S";
                         xmlstring = MyTable.DataSet.GetXml();
                     }
+                    // Cached once its DataSet is named, so a later cache hit gives the same XML.
+                    SetDataTableDetailsToVSCache(schemaName, uniqueName, MyTable);
                 }
 
             }

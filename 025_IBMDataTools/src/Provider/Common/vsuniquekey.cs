@@ -67,10 +67,6 @@ namespace IBM.Data.Tools.Provider.Common
                     try { VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("TaskRetrievedFromDatabase", param)); }
                     catch { }
 
-                    // Caches before serialising, so a later failure in GetXml still leaves the
-                    // table cached.
-                    SetDataTableDetailsToVSCache(schemaName, uniqueName, MyTable);
-
                     // GetXml is only available on a DataSet. A table already owned by a set must
                     // be serialised through that set, since it cannot be added to another one.
                     if (MyTable.DataSet == null)
@@ -84,6 +80,8 @@ namespace IBM.Data.Tools.Provider.Common
                         MyTable.DataSet.DataSetName = this.VSCacheElementColumnStr + "S";
                         xmlstring = MyTable.DataSet.GetXml();
                     }
+                    // Cached once its DataSet is named, so a later cache hit gives the same XML.
+                    SetDataTableDetailsToVSCache(schemaName, uniqueName, MyTable);
                 }
 
             }
