@@ -344,9 +344,12 @@ namespace IBM.Data.Tools.Provider.Common
             lstDatabaseDataSources = new List<string>();
             foreach (System.Data.DataRow dbRow in DbDataSourcesTable.Rows)
             {
-               // The column is read as "serverName"; DataRow column lookup ignores case when no
-               // exact match exists, so this resolves to ServerName.
-               lstDatabaseDataSources.Add(dbRow["serverName"].ToString());
+               // Only rows whose ServerName matches serverName (case insensitive) contribute their
+               // DatabaseName.
+               if (string.Compare(dbRow["ServerName"].ToString(), serverName, true) == 0)
+               {
+                  lstDatabaseDataSources.Add(dbRow["DatabaseName"].ToString());
+               }
             }
 
          }
@@ -389,11 +392,14 @@ namespace IBM.Data.Tools.Provider.Common
          // Encapsulate table in the dataset to facilitate refreshes. 
          // otherwise we won't be ready to accept any changes
          DbDataSourcesTable.TableName = "DISCOVERY";
-         // If the table already belongs to a DataSet it is not added, so ds stays empty and the
-         // cached XML and result hold no DISCOVERY rows.
+         // If the table already belongs to a DataSet it is not added; that DataSet is used instead.
          if (DbDataSourcesTable.DataSet == null)
          {
             ds.Tables.Add(DbDataSourcesTable);
+         }
+         else
+         {
+            ds = DbDataSourcesTable.DataSet;
          }
 
          // cache in the best case state
