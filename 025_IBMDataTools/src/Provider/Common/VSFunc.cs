@@ -376,6 +376,7 @@ namespace IBM.Data.Tools.Provider.Common
 		public override string GetXmlDbObjectDetails(string schemaName, string uniqueName)
 		{
 			string outerXml = null;
+			VSFilter restoreFilter = null;
 			if (null == schemaName || 0 == schemaName.Length ||
 					null == uniqueName || 0 == uniqueName.Length)
 			{
@@ -396,6 +397,7 @@ namespace IBM.Data.Tools.Provider.Common
 				backupFilter.SchemaFilter = Filter.SchemaFilter;
 				backupFilter.Filter = Filter.Filter;
 				backupFilter.DbObjectBase = Filter.DbObjectBase;
+				restoreFilter = backupFilter;
 
 				// Schema and specific name become the filter, so the lookup returns only the
 				// requested function.
@@ -433,8 +435,8 @@ namespace IBM.Data.Tools.Provider.Common
 					language = UIUtilities.GetChildNodeToString(funcNode, "LANGUAGE");
 				}
 
-				// The filter is restored only on this path; an exception thrown above skips this
-				// line and leaves the narrowed filter in place.
+				// The filter is restored here; if an exception is thrown, the catch below
+				// restores it instead.
 				Filter = backupFilter;
 
                 string[] MSGInfo = { FolderName, schemaName + "." + uniqueName ,VsConnectionInst.DataConn.ConnectionName};
@@ -499,6 +501,8 @@ namespace IBM.Data.Tools.Provider.Common
 			}
 			catch (System.Exception e)
 			{
+				if (null != restoreFilter)
+					Filter = restoreFilter;
 				throw new VSGetObjectDetailsException("Could not GetXmlDbObject", e);
 			}
 			return outerXml;
