@@ -916,10 +916,10 @@ namespace IBM.Data.Tools.Provider.Common
 
             rsAsXml = rsResultsDoc.OuterXml;
 
-            VSRoutineRS routineRs = new VSRoutineRS(VsConnectionInst);
-            routineRs.NameColumnName = NameColumnName;
-            routineRs.SchemaColumnName = SchemaColumnName;
-            setEmbeddedObjectsVSCacheStr(routineRs, schemaName, uniqueName, rsAsXml);
+            VSVersion version = new VSVersion(VsConnectionInst);
+            version.NameColumnName = NameColumnName;
+            version.SchemaColumnName = SchemaColumnName;
+            setEmbeddedObjectsVSCacheStr(version, schemaName, uniqueName, rsAsXml);
         }
         #endregion
 
@@ -980,8 +980,9 @@ namespace IBM.Data.Tools.Provider.Common
         {
             ArrayList routineIdentifiers = SQLIdentifierFormatter.ParseUserIdentifiers(vsCmd.DbCommandInst.CommandText);
             string schemaName = routineIdentifiers[0].ToString();
-            string specificName = routineIdentifiers[1].ToString();
-            vsCmd = GetDeriveResultSetRoutineCmd(schemaName, specificName);    
+            string routineName = routineIdentifiers[1].ToString();
+            string specificName = GetSpecificName(schemaName, routineName) ?? routineName;
+            vsCmd = GetDeriveResultSetRoutineCmd(schemaName, routineName, specificName);    
         }
 
         /// <summary>
