@@ -44,9 +44,9 @@ namespace IBM.Data.Tools.Provider.Common
         {
             get
             {
-                // The getter looks the factory up by ExtensionName on every read, so a value given
-                // to the setter is stored but never returned here.
-                return DbProviderFactories.GetFactory(ExtensionName);
+                // The getter returns the factory given to the setter, or looks it up by
+                // ExtensionName when none was given.
+                return this.dbFactory ?? DbProviderFactories.GetFactory(ExtensionName);
             }
             set { this.dbFactory = value; }
         }
@@ -601,8 +601,8 @@ namespace IBM.Data.Tools.Provider.Common
             this.ListOfDatabaseTypeToFWTypeInst.Add("DOUBLE", "System.Double");
             this.ListOfDatabaseTypeToFWTypeInst.Add("REAL", "System.Single");
             this.ListOfDatabaseTypeToFWTypeInst.Add("SINGLE", "System.Single");
-            // BLOB is mapped to System.Byte, not to a byte array.
-            this.ListOfDatabaseTypeToFWTypeInst.Add("BLOB", "System.Byte");
+            // BLOB is mapped to a byte array.
+            this.ListOfDatabaseTypeToFWTypeInst.Add("BLOB", "System.Byte[]");
         }
         public bool IsFeatureSupported(ProviderFeature feature)
         {
