@@ -331,9 +331,9 @@ namespace IBM.Data.Tools.Provider.Common
 
 			try
 			{
-				// The XPathDocument string constructor treats its argument as a URI, not as XML
-				// text.
-				XPathDocument xmlDoc = new XPathDocument(xml);
+				// The XML text is read through a StringReader, as the XPathDocument string
+				// constructor takes a URI.
+				XPathDocument xmlDoc = new XPathDocument(new System.IO.StringReader(xml));
 				XPathNavigator xmlNav = xmlDoc.CreateNavigator();
 				XPathNavigator dataSetNode = xmlNav.SelectSingleNode("NewDataSet");
 
@@ -395,6 +395,7 @@ namespace IBM.Data.Tools.Provider.Common
                     e.StackTrace);
                 VSServiceProvider.OutputManagerInst.AddMessage(e.Message);
                 VsaiDB2Trace.FncData(849, 2, e.Message);
+                ddl = null;
             }
 
             VsaiDB2Trace.FncData(849, 3, ddl);
@@ -432,6 +433,7 @@ namespace IBM.Data.Tools.Provider.Common
                     e.StackTrace);
                 VSServiceProvider.OutputManagerInst.AddMessage(e.Message);
                 VsaiDB2Trace.FncData(849, 5, e.Message);
+                ddl = null;
             }
 
             VsaiDB2Trace.FncData(849, 6, ddl);
@@ -482,6 +484,7 @@ namespace IBM.Data.Tools.Provider.Common
                     e.StackTrace);
                 VSServiceProvider.OutputManagerInst.AddMessage(e.Message);
                 VsaiDB2Trace.FncData(849, 8, e.Message);
+                ddl = null;
             }
 
             VsaiDB2Trace.FncData(849, 9, ddl);
@@ -674,7 +677,10 @@ namespace IBM.Data.Tools.Provider.Common
 
 				// get the inner text from source code node: <SOURCE_CODE> from this part of the ds
 				//<NewDataSet><Table><SOURCE_CODE>...</SOURCE_CODE>...</Table>...
-				retval = xmlDoc.DocumentElement.FirstChild.FirstChild.InnerText;
+				if (xmlDoc.DocumentElement != null && xmlDoc.DocumentElement.FirstChild != null && xmlDoc.DocumentElement.FirstChild.FirstChild != null)
+				{
+					retval = xmlDoc.DocumentElement.FirstChild.FirstChild.InnerText;
+				}
 			}
 			catch (Exception e)
 			{
