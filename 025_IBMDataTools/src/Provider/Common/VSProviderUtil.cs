@@ -185,8 +185,11 @@ namespace IBM.Data.Tools.Provider.Common
             }
             catch(Exception ex)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderCommon).TraceError,
-                    "Could not convert from filterStr to FilterInfo");
+                if (VSTrace.GetTraceSwitch(VSComponent.VSProviderCommon) != null)
+                {
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderCommon).TraceError,
+                        "Could not convert from filterStr to FilterInfo");
+                }
 
                 //FNC00852
                 VsaiDB2Trace.FncData(852, 1, ex.StackTrace);
@@ -218,7 +221,7 @@ namespace IBM.Data.Tools.Provider.Common
             }
             catch (Exception ex)
             {
-                throw new VSProviderException("GetDataReader failed:" + ex);
+                throw new VSProviderException("GetDataReader failed:" + ex, ex);
             }
             return reader;
         }
@@ -327,11 +330,14 @@ namespace IBM.Data.Tools.Provider.Common
                                 passwordAttrib.Value = "";
 
                                 //connStrAttrib, connection string
-                                string connStr = connStrAttrib.Value;
-                                // The connection string attribute is also rewritten through the
-                                // connection, so a password embedded in it is removed too.
-                                vsConn.RemovePasswords(ref connStr);
-                                connStrAttrib.Value = connStr;
+                                if (connStrAttrib != null)
+                                {
+                                    string connStr = connStrAttrib.Value;
+                                    // The connection string attribute is also rewritten through the
+                                    // connection, so a password embedded in it is removed too.
+                                    vsConn.RemovePasswords(ref connStr);
+                                    connStrAttrib.Value = connStr;
+                                }
                             }
                             if (bSaveUserInfo == false)
                             {
@@ -426,10 +432,13 @@ namespace IBM.Data.Tools.Provider.Common
                 {
                     // Only the schema classes "User" and "Group" are kept, compared
                     // case-sensitively. Other entries, such as services, are skipped.
-                    if (entry.SchemaClassName.Equals("User"))
-                        lstUserNames.Add(entry.Name);
-                    else if (entry.SchemaClassName.Equals("Group"))
-                        lstGroupNames.Add(entry.Name);
+                    using (entry)
+                    {
+                        if (entry.SchemaClassName.Equals("User"))
+                            lstUserNames.Add(entry.Name);
+                        else if (entry.SchemaClassName.Equals("Group"))
+                            lstGroupNames.Add(entry.Name);
+                    }
                 }
 
                 //Write out the data to the xml
@@ -459,6 +468,10 @@ namespace IBM.Data.Tools.Provider.Common
                 VsaiDB2Trace.FncData(851, 1, e.StackTrace);
                 // Any directory failure returns null, never partial XML.
                 return null;
+            }
+            finally
+            {
+                localMachine.Dispose();
             }
         }
         /// <summary>
