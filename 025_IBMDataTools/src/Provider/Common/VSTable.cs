@@ -266,7 +266,8 @@ namespace IBM.Data.Tools.Provider.Common
         /// <exception cref="VSProviderException"/>
         public virtual void UpdateTable(string schemaName, string uniqueName, DataSet dsToUpdate)
         {
-            // Both names and the data set are required. The task's error message is not checked.
+            // Both names and the data set are required. An error message from the task is reported
+            // as a failure.
             if (schemaName == null || schemaName.Length == 0 ||
                 uniqueName == null || uniqueName.Length == 0 ||
                 dsToUpdate == null)
@@ -283,6 +284,10 @@ namespace IBM.Data.Tools.Provider.Common
                 {
                     string errorMsg = null;
                     eut.RunSync(out errorMsg);
+                    if (errorMsg != null && errorMsg.Length != 0)
+                    {
+                        throw new Exception(errorMsg);
+                    }
                 }
             }
             catch (Exception e)
@@ -542,6 +547,7 @@ namespace IBM.Data.Tools.Provider.Common
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TableDesigner).TraceError, e.Message);
                 VsaiDB2Trace.FncData(828, 1, e.Message);
+                validationErrors = validationErrors + e.Message + "\r\n";
             }
 
             if (validationErrors != null && validationErrors.Length != 0)
@@ -989,7 +995,8 @@ namespace IBM.Data.Tools.Provider.Common
                     }
                 }
 
-                // The names are joined as they are, without identifier formatting.
+                // The names are joined as typed, so the server folds them as it does the CREATE
+                // TABLE's, whose names are formatted as user identifiers.
                 str = str + "DROP TABLE " + aTable.SchemaName + "." + aTable.Name;
             }
             return str;
@@ -1352,6 +1359,10 @@ namespace IBM.Data.Tools.Provider.Common
             for (int i = 0; i < nodesConstraints.Count; i++)
             {
                 node1 = nodesConstraints.Item(i);
+                if (node1.ParentNode == null)
+                {
+                    continue;
+                }
                 for (int j = i + 1; j < nodesConstraints.Count; j++)
                 {
                     node2 = nodesConstraints.Item(j);
