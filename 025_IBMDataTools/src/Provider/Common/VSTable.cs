@@ -858,6 +858,7 @@ namespace IBM.Data.Tools.Provider.Common
             catch (Exception e)
             {
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TriggersView).TraceError, e.StackTrace);
+                validationErrors = validationErrors + e.Message + "\r\n";
                 VsaiDB2Trace.FncData((int)TraceId.ProviderCommon_VSTable_generateCreateStatement_ForTrigger, 2, e.StackTrace);
             }
 

@@ -596,6 +596,7 @@ namespace IBM.Data.Tools.Provider.Common
 			catch (System.Exception e)
 			{
 				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TriggersView).TraceError, e.StackTrace);
+				validationErrors += e.Message + "\r\n";
     			VsaiDB2Trace.FncData(805, 2, e.StackTrace);
 			}
     		VsaiDB2Trace.FncData(805, 3, sTriggerDDL);
