@@ -103,10 +103,15 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
                 System.IO.BinaryWriter writer = new System.IO.BinaryWriter(stream);
 
-                writer.Write(dataObject);
-
-                writer.Close();
-                stream.Close();
+                try
+                {
+                    writer.Write(dataObject);
+                }
+                finally
+                {
+                    writer.Close();
+                    stream.Close();
+                }
 
 
                 DataSet ds = new DataSet(); ;

@@ -195,10 +195,11 @@ namespace IBM.Data.Tools.Provider.Common
                System.Data.DataTable t = command.GetDataTable();
                t.TableName = VSCacheElementStr;
                byte[] binarydatain = null;
-               if (t != null && (t.Rows.Count > 0))
+               // A service without its serialized info keeps the catalog's values.
+               if (t != null && (t.Rows.Count > 0) && t.Rows[0]["Svcinfo"] is byte[])
                {
                    binarydatain = t.Rows[0]["Svcinfo"] as byte[];
-                   string tempFileName = Path.Combine(Path.GetTempPath(), "testbinaryret.bin");
+                   string tempFileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".bin");
                    try
                    {
                        System.IO.File.Delete(tempFileName);
@@ -208,13 +209,25 @@ namespace IBM.Data.Tools.Provider.Common
                    }
                    FileStream fs = new FileStream(tempFileName, FileMode.CreateNew);
                    BinaryWriter w = new BinaryWriter(fs);
-                   w.Write(binarydatain);
-
-                   w.Close();
-                   fs.Close();
+                   try
+                   {
+                       w.Write(binarydatain);
+                   }
+                   finally
+                   {
+                       w.Close();
+                       fs.Close();
+                   }
 
                    System.Data.DataSet ds1 = new System.Data.DataSet();
-                   ds1 = VSWebService.ReadBinary(tempFileName);
+                   try
+                   {
+                       ds1 = VSWebService.ReadBinary(tempFileName);
+                   }
+                   finally
+                   {
+                       System.IO.File.Delete(tempFileName);
+                   }
                    try
                    {
                        if (t != null)
@@ -288,8 +301,14 @@ namespace IBM.Data.Tools.Provider.Common
 
             Stream stream = new FileStream(FileName,
             FileMode.Open);
-            ds = (DataSet) formatter.Deserialize(stream);
-            stream.Close();
+            try
+            {
+                ds = (DataSet) formatter.Deserialize(stream);
+            }
+            finally
+            {
+                stream.Close();
+            }
             return ds;
         }
 

@@ -1498,9 +1498,15 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
 					
 					System.IO.FileStream fs = new System.IO.FileStream(binFile, System.IO.FileMode.CreateNew);
 					System.IO.BinaryWriter bw = new System.IO.BinaryWriter(fs);
-					bw.Write(Blob);
-					bw.Close();
-					fs.Close();
+					try
+					{
+						bw.Write(Blob);
+					}
+					finally
+					{
+						bw.Close();
+						fs.Close();
+					}
 
 					DataSet ds = new DataSet();
 					ds=IBM.Data.Tools.db2vcmui.gui.DWSUtility.ReadBinary(binFile);
