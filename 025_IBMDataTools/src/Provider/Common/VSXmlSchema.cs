@@ -226,8 +226,16 @@ namespace IBM.Data.Tools.Provider.Common
             // this type first so the lookup uses the XML schema entry.
             VSTrigger trigObjProvider = VsConnectionInst.TriggerObjectProvider;
 
+            String prevCacheElementStr = trigObjProvider.VSCacheElementStr;
             trigObjProvider.VSCacheElementStr = VSCacheElementStr;
-            return trigObjProvider.GetXmlDbObjectDetails(schemaName, uniqueName);
+            try
+            {
+                return trigObjProvider.GetXmlDbObjectDetails(schemaName, uniqueName);
+            }
+            finally
+            {
+                trigObjProvider.VSCacheElementStr = prevCacheElementStr;
+            }
         }
 
         #endregion
