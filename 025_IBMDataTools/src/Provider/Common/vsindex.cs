@@ -70,8 +70,8 @@ namespace IBM.Data.Tools.Provider.Common
                     /////////////////////////////////////////////////////
                     DataTable MyTable = null;
                     DataTable bts = null;
-                    // A failure here leaves bts null. The later loop then throws inside its own
-                    // silent catch, so the index rows are still cached without the bts rows.
+                    // A failure here leaves bts null. The later loop is then skipped, so the index
+                    // rows are still cached without the bts rows.
                     try
                     {
                         bts = this.GetDbObjectbtsIndex(schemaName, uniqueName);
@@ -96,6 +96,7 @@ namespace IBM.Data.Tools.Provider.Common
                         // Each bts row becomes one row per column. The owning table comes from the
                         // arguments, and fixed values mark it as a bts index. Example: a bts index
                         // on two columns adds two rows with the same indname and colseq 1 and 2.
+                        if (bts != null)
                         foreach (DataRow myrow in bts.Rows)
                         {
                             DataRow newRow = MyTable.NewRow();
@@ -125,6 +126,7 @@ namespace IBM.Data.Tools.Provider.Common
                     }
                     catch
                     {
+                        throw;
                     }
 
                     string[] param = { FolderName };
@@ -143,8 +145,6 @@ namespace IBM.Data.Tools.Provider.Common
 
                     try
                     {
-                        this.SetDataTableDetailsToVSCache(schemaName, uniqueName, MyTable);
-
                         // GetXml needs a DataSet. A table that already belongs to one is
                         // serialised through that set after it is renamed, because a table cannot
                         // be added to a second set.
@@ -159,9 +159,12 @@ namespace IBM.Data.Tools.Provider.Common
                             MyTable.DataSet.DataSetName = this.VSCacheElementColumnStr + "S";
                             xmlstring = MyTable.DataSet.GetXml();
                         }
+                        // Cached once its DataSet is named, so a later cache hit gives the same XML.
+                        this.SetDataTableDetailsToVSCache(schemaName, uniqueName, MyTable);
                     }
                     catch
                     {
+                        throw;
                     }
                 }
             }
