@@ -455,12 +455,11 @@ namespace IBM.Data.Tools.Provider.Package.Common
 
             if (serviceType == typeof(IDesignerManagerLoader))
             {
-                obj = base.GetService(typeof(IDesignerManagerLoader));
+                obj = base.GetServiceImpl(serviceType);
             }
-            // DataViewSupport is not part of the else-if chain below, so a request for
-            // IDesignerManagerLoader also falls through to the final else and is replaced by the
-            // base result.
-            if (serviceType == typeof(DataViewSupport))
+            // DataViewSupport is part of the else-if chain below, so a request for
+            // IDesignerManagerLoader keeps the base result above.
+            else if (serviceType == typeof(DataViewSupport))
             {
                 {
                     string XMLPath = VSHelperFncs.GetXMLPath();
@@ -705,11 +704,12 @@ namespace IBM.Data.Tools.Provider.Package.Common
                         //Get the Substring Before the NewPWD in the Connection String
                         string connectionStringCls = null;
                         // The new password is taken as everything after the first '=' following
-                        // ";NewPWD" up to the end of the string, so it must be the last key. For
+                        // ";NewPWD" up to the next ';' or the end of the string. For
                         // "Database=D;Password=a;NewPWD=b" this gives newPWD "b".
                         int start = DBConnectionString.IndexOf(";NewPWD");
                         int OperatorIndex = DBConnectionString.IndexOf('=', start);
-                        string newPWD = DBConnectionString.Substring(OperatorIndex + 1);
+                        int endNewPWD = DBConnectionString.IndexOf(";", OperatorIndex + 1);
+                        string newPWD = endNewPWD > 0 ? DBConnectionString.Substring(OperatorIndex + 1, endNewPWD - OperatorIndex - 1) : DBConnectionString.Substring(OperatorIndex + 1);
                         // The search starts one past ";NewPWD" so the leading ';' of the key
                         // itself is not found. When another key follows, only the ";NewPWD=..."
                         // span is removed; otherwise everything from ";NewPWD" on is cut off.
@@ -724,17 +724,25 @@ namespace IBM.Data.Tools.Provider.Package.Common
                         }
                         connectionStringCls.Trim();
                         //get the direction strings from the ConnectionString
-                        int startPassword = connectionStringCls.IndexOf(";Password");
-                        // The string is assumed to contain ";Password" at this point; the appended
-                        // preserved password or a stored one is what places it there.
+                        int startPassword = connectionStringCls.IndexOf(";Password", StringComparison.OrdinalIgnoreCase);
+                        if (startPassword < 0)
+                        {
+                            startPassword = connectionStringCls.IndexOf(";PWD", StringComparison.OrdinalIgnoreCase);
+                        }
+                        // A string with no password key at all, not even as its first key, gets an
+                        // empty ";Password=" key to hold the new value.
+                        if (startPassword < 0 && !connectionStringCls.StartsWith("Password", StringComparison.OrdinalIgnoreCase) && !connectionStringCls.StartsWith("PWD", StringComparison.OrdinalIgnoreCase))
+                        {
+                            startPassword = connectionStringCls.Length;
+                            connectionStringCls = connectionStringCls + ";Password=";
+                        }
                         int OperatorIndex1 = connectionStringCls.IndexOf('=', startPassword + 1);
 
                         string startPwdToOp = connectionStringCls.Substring(0, OperatorIndex1 + 1);
-                        // When the old password is the last key, EndIndex is -1 and the substring
-                        // from 0 takes the whole string again, so the tail repeats the text before
-                        // the password as well.
+                        // When the old password is the last key, EndIndex is -1 and the tail is
+                        // empty.
                         int EndIndex = connectionStringCls.IndexOf(';', OperatorIndex1 + 1);
-                        string FromEndStr = connectionStringCls.Substring(EndIndex + 1);
+                        string FromEndStr = EndIndex >= 0 ? connectionStringCls.Substring(EndIndex + 1) : string.Empty;
                         string test5 = startPwdToOp + newPWD + ";" + FromEndStr;
 
                         //test for the Connection.
@@ -780,7 +788,7 @@ namespace IBM.Data.Tools.Provider.Package.Common
                     VSProvider toolsProvider = new VSProviderFactory().CreateProvider(this.invariantName);
                     // A password error turns into a false return so the caller can prompt again;
                     // any other failure is rethrown.
-                    if (toolsProvider.IsPasswordError(ex))
+                    if (toolsProvider != null && toolsProvider.IsPasswordError(ex))
                     {
                         return false;
                     }
@@ -809,16 +817,18 @@ namespace IBM.Data.Tools.Provider.Package.Common
 
         /// <summary>
         /// Opens a throwaway DB2Connection only to see whether the string is accepted. The
-        /// connection is not closed or disposed here, and every failure, not just a bad password,
+        /// connection is closed and disposed here, and every failure, not just a bad password,
         /// reports false.
         /// </summary>
         private bool testConnectionForNewPWD(string connectionString)
         {
             try
             {
-                DB2Connection con = new DB2Connection(connectionString.ToString());
-                con.Open();
-                return true;
+                using (DB2Connection con = new DB2Connection(connectionString.ToString()))
+                {
+                    con.Open();
+                    return true;
+                }
             }
             catch (Exception)
             {
