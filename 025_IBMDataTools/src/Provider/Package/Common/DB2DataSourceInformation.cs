@@ -166,9 +166,9 @@ namespace IBM.Data.Tools.Provider.Package.Common
                 }
                 else
                 {
-                    // When no connection is available, false is returned here instead of a string,
-                    // unlike the "" returned when DefaultCatalog is not supported.
-                    retValue = false;
+                    // When no connection is available, "" is returned here, as when
+                    // DefaultCatalog is not supported.
+                    retValue = "";
                 }
             }
             else
