@@ -63,7 +63,7 @@ namespace IBM.Data.Tools.Provider.Package.Common
             string finalString = null;
             if (String.Compare(typeName, "Procedure") == 0)
             {
-                if (forDisplay)
+                if (forDisplay && identifierParts.Length >= 2)
                 {
                     // The display form is only the name part, and it needs at least two parts.
                     finalString = identifierParts[1];
