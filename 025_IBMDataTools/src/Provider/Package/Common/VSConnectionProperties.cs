@@ -302,11 +302,10 @@ namespace IBM.Data.Tools.Provider.Package.Common
                     string tempStr = connectionString.Trim().ToString();
                     int startPWD = tempStr.IndexOf(";NewPWD");
                     int equalPWD =  tempStr.IndexOf('=',startPWD);
-                    // temp runs from the '=' to the end of the string, so if NewPWD is not the
-                    // last entry, the entries after it are taken into the new password too.
-                    string  temp= tempStr.Substring(equalPWD+1);
-
                     int endPWD = tempStr.IndexOf(";",startPWD+1);
+                    // temp runs from the '=' to the next ';' or the end of the string.
+                    string  temp= endPWD > 0 ? tempStr.Substring(equalPWD+1, endPWD-equalPWD-1) : tempStr.Substring(equalPWD+1);
+
                     if (endPWD > 0)
                     {
                         tempCSWithoutPwd = connectionString.Remove(startPWD, endPWD - startPWD).ToString();
@@ -319,10 +318,12 @@ namespace IBM.Data.Tools.Provider.Package.Common
 
                     tempCSWithoutPwd = tempCSWithoutPwd.Trim();
                     int startPw = tempCSWithoutPwd.IndexOf(";Password");
+                    if (startPw < 0)
+                        startPw = tempCSWithoutPwd.IndexOf(";PWD", StringComparison.OrdinalIgnoreCase);
                     int equalPw = tempCSWithoutPwd.IndexOf('=',startPw+1);
                     string temp1 = tempCSWithoutPwd.Substring(0, equalPw+1);
                     int index = tempCSWithoutPwd.IndexOf(';',equalPw+1);
-                    string temp2 = tempCSWithoutPwd.Substring(index+1);
+                    string temp2 = index >= 0 ? tempCSWithoutPwd.Substring(index+1) : "";
                     string writeee = temp1 + temp + ";"+temp2;
 
                     // A real open is attempted, so Parse can block on the network for each NewPWD
@@ -345,31 +346,33 @@ namespace IBM.Data.Tools.Provider.Package.Common
                     {
                         tempCSWithoutPwd = null;
 
-                        // These indexes come from the incoming connectionString, not from
-                        // connectionStr, so the saved string is rebuilt from the input.
-                        string tempStr = connectionString.Trim().ToString();
+                        // These indexes come from the saved connectionStr, so the saved string is
+                        // rebuilt from itself.
+                        string tempStr = connectionStr.Trim().ToString();
                         int startPWD = tempStr.IndexOf(";NewPWD");
                         int equalPWD = tempStr.IndexOf('=', startPWD);
-                        string temp = tempStr.Substring(equalPWD + 1);
-
                         int endPWD = tempStr.IndexOf(";", startPWD + 1);
+                        string temp = endPWD > 0 ? tempStr.Substring(equalPWD + 1, endPWD - equalPWD - 1) : tempStr.Substring(equalPWD + 1);
+
                         if (endPWD > 0)
                         {
-                            tempCSWithoutPwd = connectionString.Remove(startPWD, endPWD - startPWD).ToString();
+                            tempCSWithoutPwd = connectionStr.Remove(startPWD, endPWD - startPWD).ToString();
 
                         }
                         else
                         {
-                            tempCSWithoutPwd = connectionString.Substring(0, startPWD);
+                            tempCSWithoutPwd = connectionStr.Substring(0, startPWD);
                         }
 
                         // Trim's result is discarded here, unlike the trimmed copy above.
                         tempCSWithoutPwd.Trim();
                         int startPw = tempCSWithoutPwd.IndexOf(";Password");
+                        if (startPw < 0)
+                            startPw = tempCSWithoutPwd.IndexOf(";PWD", StringComparison.OrdinalIgnoreCase);
                         int equalPw = tempCSWithoutPwd.IndexOf('=', startPw + 1);
                         string temp1 = tempCSWithoutPwd.Substring(0, equalPw + 1);
                         int index = tempCSWithoutPwd.IndexOf(';', equalPw + 1);
-                        string temp2 = tempCSWithoutPwd.Substring(index + 1);
+                        string temp2 = index >= 0 ? tempCSWithoutPwd.Substring(index + 1) : "";
                         string writeee = temp1 + temp + ";" + temp2;
 
                         if (testConnectionForNewPWD(writeee))
@@ -396,7 +399,7 @@ namespace IBM.Data.Tools.Provider.Package.Common
 
                     if (pwdStartIndexVS < 0)
                     {
-                        pwdStartIndexVS = storedVSConnectionString.IndexOf(";password");
+                        pwdStartIndexVS = storedVSConnectionString.IndexOf(";password", StringComparison.OrdinalIgnoreCase);
                     }
 
                     // A match at index 0 is ignored, so the password is stripped only when it
@@ -427,11 +430,11 @@ namespace IBM.Data.Tools.Provider.Package.Common
                         pwdStartIndexVS = tempString.IndexOf(";password");
                     }
 
-                    // This repeats the lowercase search above; mixed casing such as ";PASSWORD" is
-                    // not found.
+                    // This repeats the search above ignoring case, so mixed casing such as
+                    // ";PASSWORD" is found.
                     if (pwdStartIndexVS < 0)
                     {
-                        pwdStartIndexVS = tempString.IndexOf(";password");
+                        pwdStartIndexVS = tempString.IndexOf(";password", StringComparison.OrdinalIgnoreCase);
                     }
 
                     if (pwdStartIndexVS > 0)
