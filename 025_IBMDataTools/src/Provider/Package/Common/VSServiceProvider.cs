@@ -314,6 +314,9 @@ namespace IBM.Data.Tools.Provider.Package.Common
                     IntPtr unkILocalRegistry;
                     serviceProvider.QueryService(ref gSLocalRegistry, ref gILocalRegistry, out unkILocalRegistry);
                     ILocalRegistry2 iLocalRegistry = (ILocalRegistry2)Marshal.GetObjectForIUnknown(unkILocalRegistry);
+                    // GetObjectForIUnknown takes its own reference on the wrapper, so the reference
+                    // QueryService handed out is released straight after.
+                    Marshal.Release(unkILocalRegistry);
 
                     iLocalRegistry.GetLocalRegistryRoot(out registryRoot);
                     // An empty root counts as failure, so RegistryRootProductInstall is never set
@@ -324,8 +327,6 @@ namespace IBM.Data.Tools.Provider.Package.Common
                         throw new IBM.Data.Tools.Extension.Common.ExtensionException("Could not get registry root for product install");
                     }
                     RegistryRootProductInstall = registryRoot;
-                    // Released only on the success path, after the root has been stored.
-                    Marshal.Release(unkILocalRegistry);
 
                 }
             }
@@ -518,17 +519,19 @@ namespace IBM.Data.Tools.Provider.Package.Common
                         }
 
                     }
-                    System.Diagnostics.Process VSIXInstaller = new System.Diagnostics.Process();
-                    System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo();
-                    info.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
-                    info.UseShellExecute = true;
-                    info.FileName = @"VSIXInstaller.exe";
-                    info.Arguments = @"/quiet " + DB2MEFExtionVsix;
-                    VSIXInstaller.StartInfo = info;
-                    VSIXInstaller.Start();
-                    // Waits only 10 milliseconds, so installation carries on after this returns.
-                    // Every exception in this method is swallowed.
-                    VSIXInstaller.WaitForExit(10);
+                    using (System.Diagnostics.Process VSIXInstaller = new System.Diagnostics.Process())
+                    {
+                        System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo();
+                        info.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
+                        info.UseShellExecute = true;
+                        info.FileName = @"VSIXInstaller.exe";
+                        info.Arguments = @"/quiet " + DB2MEFExtionVsix;
+                        VSIXInstaller.StartInfo = info;
+                        VSIXInstaller.Start();
+                        // Waits only 10 milliseconds, so installation carries on after this returns.
+                        // Every exception in this method is swallowed.
+                        VSIXInstaller.WaitForExit(10);
+                    }
                 }
             }
             catch (Exception)
