@@ -44,10 +44,9 @@ namespace IBM.Data.Tools.Provider.Package.Common
         {
             get
             {
-                // An empty string means "not loaded yet". If the registry root is still null, the
-                // field becomes null, which no longer equals Empty, so it stays null until the
-                // setter is used.
-                if (_sqllibBin == string.Empty)
+                // An empty or null string means "not loaded yet", so a read before the registry
+                // root is stored is tried again on the next read.
+                if (string.IsNullOrEmpty(_sqllibBin))
                 {
                     _sqllibBin = RegistryRootProductInstall;
                 }

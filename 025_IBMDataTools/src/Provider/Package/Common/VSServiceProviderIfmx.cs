@@ -54,7 +54,7 @@ namespace IBM.Data.Tools.Provider.Package.Common {
         ///-------------------------------------------------------------
         // If the directory is not set, get it from registry.
         ///-------------------------------------------------------------
-        if (_sqllibBin == String.Empty) {
+        if (String.IsNullOrEmpty(_sqllibBin)) {
           _sqllibBin = RegistryRootProductInstall;
         }
         return _sqllibBin;
@@ -263,16 +263,19 @@ namespace IBM.Data.Tools.Provider.Package.Common {
           Guid gILocalRegistry = typeof(Microsoft.VisualStudio.Shell.Interop.ILocalRegistry2).GUID;
           IntPtr unkILocalRegistry;
           serviceProvider.QueryService(ref gSLocalRegistry, ref gILocalRegistry, out unkILocalRegistry);
-
-          Microsoft.VisualStudio.Shell.Interop.ILocalRegistry2 ilr = (Microsoft.VisualStudio.Shell.Interop.ILocalRegistry2)System.Runtime.InteropServices.Marshal.GetObjectForIUnknown(unkILocalRegistry);
-          ilr.GetLocalRegistryRoot(out registryRoot);
-          if (registryRoot == null || registryRoot.Length == 0) {
-            throw (new ExtensionException("Could not get registry root for product install"));
+          try {
+            Microsoft.VisualStudio.Shell.Interop.ILocalRegistry2 ilr = (Microsoft.VisualStudio.Shell.Interop.ILocalRegistry2)System.Runtime.InteropServices.Marshal.GetObjectForIUnknown(unkILocalRegistry);
+            ilr.GetLocalRegistryRoot(out registryRoot);
+            if (registryRoot == null || registryRoot.Length == 0) {
+              throw (new ExtensionException("Could not get registry root for product install"));
+            }
+            RegistryRootProductInstall = registryRoot;  // set it in cache
+          } finally {
+            // Released whether or not the read succeeded.
+            if (unkILocalRegistry != IntPtr.Zero) {
+              System.Runtime.InteropServices.Marshal.Release(unkILocalRegistry);
+            }
           }
-          RegistryRootProductInstall = registryRoot;  // set it in cache
-          // Released only after a successful read; if GetLocalRegistryRoot throws or returns
-          // empty, this reference is not released.
-          System.Runtime.InteropServices.Marshal.Release(unkILocalRegistry);
         }
       } catch (System.Exception e) {
         VsaiDB2Trace.FncData(752, 1, e.StackTrace);
