@@ -189,9 +189,10 @@ namespace IBM.Data.Tools.Task.Common
                   port = splits[1];
             }
             DB2ConnPool.InternalOperation18(dbName, hostName, port, userName, password);
-            // Success sets code 1 without calling NotifyCompleted; only the failure paths notify.
+            // Success sets code 1 and notifies listeners of completion.
             completionCode = 1;
             AddMessage(CNLS.loadString("DatabaseDroppedSuccessfully", new string[] { dbName }));
+            NotifyCompleted(1);  // completed successfully
          }
          catch (DbException de)  // provider exceptions are wrapped into a DbException
          {
