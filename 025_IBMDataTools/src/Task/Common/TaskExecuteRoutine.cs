@@ -171,10 +171,11 @@ namespace IBM.Data.Tools.Task.Common
                }
                else
                {
-                  // errorMessage is overwritten here, and a script error does not stop the routine
-                  // from running next.
+                  // A script error reported in errorMessage stops the routine from running next.
                   ExecuteScript(RuntimeSettings.PreExecScript, null, tran, out errorMessage);
                }
+               if (!String.IsNullOrEmpty(errorMessage))
+                  throw new Exception(errorMessage);
                
                AddMessage("Pre Exec Script completed");
             }
@@ -199,6 +200,8 @@ namespace IBM.Data.Tools.Task.Common
                {
                   ExecuteScript(RuntimeSettings.PostExecScript, null, tran, out errorMessage);
                }
+               if (!String.IsNullOrEmpty(errorMessage))
+                  throw new Exception(errorMessage);
                
                AddMessage("Post Exec Script completed");
             }
