@@ -424,7 +424,11 @@ namespace IBM.Data.Tools.Task.Common
                 DbDataAdapter da = VsConnInst.VsProviderInst.CreateDASetAllCommands(cmd).DbDataAdapterInst;
                 DataTable dt = dsToUpdate.Tables[0];
                 // Make sure we use GetChanges() to get a proper update for only changed and inserted rows.
-                da.Update(dt.GetChanges());
+                DataTable changes = dt.GetChanges();
+                if (changes != null)
+                {
+                    da.Update(changes);
+                }
                 returnDS = dsToUpdate;
                 // AcceptChanges runs only after Update succeeds, so on failure the rows keep their
                 // pending state and can be saved again.
