@@ -120,7 +120,7 @@ namespace IBM.Data.Tools.Task.Common
             // Removal reads NewTask from the event arguments, as the add does.
             Task task = eventData.NewTask;
             task.RemoveListener(this);
-            return false;
+            return true;
         }
 
 		/// Writes the messages of the tasks to the output pane.
