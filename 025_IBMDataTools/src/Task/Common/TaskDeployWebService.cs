@@ -121,11 +121,11 @@ namespace IBM.Data.Tools.Task.Common
             
             // An empty or invalid url counts as failure. The return code and message are reported
             // to the output window and through errorMessage.
-            url = vsCmdInst.DbCommandInst.Parameters["url"].Value.ToString();
+            url = Convert.ToString(vsCmdInst.DbCommandInst.Parameters["url"].Value);
             if (!StringUtil.bIsStringValid(url))
             {
                 outRc = Convert.ToInt32(vsCmdInst.DbCommandInst.Parameters["outrc"].Value);
-                errorMessage = vsCmdInst.DbCommandInst.Parameters["outmsg"].Value.ToString();
+                errorMessage = Convert.ToString(vsCmdInst.DbCommandInst.Parameters["outmsg"].Value);
                 errorMessage += "outRc:" + outRc.ToString();
                 Provider.Package.Common.VSServiceProvider.OutputManagerInst.AddMessage(errorMessage);
             }

@@ -63,8 +63,8 @@ namespace IBM.Data.Tools.Task.Common
         {
             VSConnection tmpVsConn=null;
             errorMessage = null;
-            // If no connection is returned, the command never runs and url is read from the
-            // parameters as set up.
+            // If no connection is returned, the command never runs, its url stays empty and the task
+            // completes as failed.
             try
             {
                 if (IBMWSUtils.getEnableInfo(out tmpVsConn))
@@ -86,11 +86,11 @@ namespace IBM.Data.Tools.Task.Common
                 return null;
             }
             // A non-empty url is taken as success; outrc is read only when url is empty.
-            url = vsCmdInst.DbCommandInst.Parameters["url"].Value.ToString();
+            url = Convert.ToString(vsCmdInst.DbCommandInst.Parameters["url"].Value);
             if (!StringUtil.bIsStringValid(url))
             {
                 outRc = Convert.ToInt32(vsCmdInst.DbCommandInst.Parameters["outrc"].Value);
-                errorMessage = vsCmdInst.DbCommandInst.Parameters["outmsg"].Value.ToString();
+                errorMessage = Convert.ToString(vsCmdInst.DbCommandInst.Parameters["outmsg"].Value);
                 errorMessage = errorMessage + "outRc:" + outRc.ToString();
                 VSServiceProvider.OutputManagerInst.AddMessage(errorMessage);
             }
