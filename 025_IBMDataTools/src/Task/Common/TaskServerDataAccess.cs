@@ -800,8 +800,7 @@ namespace IBM.Data.Tools.Task.Common
     }
 
     /// <summary>
-    /// The requestor argument is accepted but is not forwarded; this builds the same task as the
-    /// overload below.
+    /// Same table list as the overload below, plus a requestor that the task reports to.
     /// </summary>
     public TaskGetObjects createTaskGetTables(TaskRequestorBase taskRequestorBase,
                                               TaskManager taskManager, VSConnection vsConn)
@@ -810,7 +809,7 @@ namespace IBM.Data.Tools.Task.Common
         // NullReferenceException here, not ArgumentException. The same holds for every list and
         // detail wrapper that reads a provider from vsConn.
         return createTaskGetObjects((VSDbProviderObjectBase)vsConn.TablesFolderProvider,
-                                    taskManager, vsConn);
+                                    taskRequestorBase, taskManager, vsConn);
     }
 
     public TaskGetObjects createTaskGetTables(TaskManager taskManager, VSConnection vsConn)
