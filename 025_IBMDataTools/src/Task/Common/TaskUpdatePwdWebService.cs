@@ -92,11 +92,11 @@ namespace IBM.Data.Tools.Task.Common
             
             // The url output parameter decides success; a missing or invalid url is treated as
             // failure and the return code and message are collected instead.
-            url = vsCmdInst.DbCommandInst.Parameters["url"].Value.ToString();
+            url = Convert.ToString(vsCmdInst.DbCommandInst.Parameters["url"].Value);
             if (!StringUtil.bIsStringValid(url))                
             {
                 outRc = Convert.ToInt32(vsCmdInst.DbCommandInst.Parameters["outrc"].Value);
-                errorMessage = vsCmdInst.DbCommandInst.Parameters["outmsg"].Value.ToString();               
+                errorMessage = Convert.ToString(vsCmdInst.DbCommandInst.Parameters["outmsg"].Value);               
                 // The return code is appended directly after the message with no separator, for
                 // example "failed" and 5 give "failedoutRc:5".
                 errorMessage=errorMessage+"outRc:" + outRc.ToString();
