@@ -90,8 +90,14 @@ namespace IBM.Data.Tools.Utilities.Common
 			XmlDocument doc = new XmlDocument();
 			// Without a resolver, DTDs and external entities named in the file are not fetched.
 			doc.XmlResolver = null;
-			doc.Load(fs);
-			fs.Close();
+			try
+			{
+				doc.Load(fs);
+			}
+			finally
+			{
+				fs.Close();
+			}
 
 			// get to /NLS_STRINGS
 			String strXPath = "/NLS_STRINGS";
