@@ -126,7 +126,7 @@ namespace IBM.Data.Tools.Utilities.Common
 			System.Diagnostics.StackTrace theStack = new System.Diagnostics.StackTrace();
 
 			// Frame 0 is this method, so the walk starts at 1. It skips frames whose type name
-			// starts with System or ends with VSTraceListener or VSTrace.
+			// starts with System or ends with VSTraceListener, VSTrace or CustomXmlTraceListener.
 			int i = 0;
 			System.Diagnostics.StackFrame theFrame;
 			System.Reflection.MethodBase theMethod;
@@ -137,7 +137,7 @@ namespace IBM.Data.Tools.Utilities.Common
 				theFrame = theStack.GetFrame(i);
 				theMethod = theFrame.GetMethod();
 				typeName = theMethod.ReflectedType.FullName;
-			} while (typeName.StartsWith("System") || typeName.EndsWith("VSTraceListener") || typeName.EndsWith("VSTrace"));
+			} while (typeName.StartsWith("System") || typeName.EndsWith("VSTraceListener") || typeName.EndsWith("VSTrace") || typeName.EndsWith("CustomXmlTraceListener"));
 
 			sb.Append( DateTime.Now.ToString());
 			sb.Append(": ");
@@ -186,7 +186,7 @@ namespace IBM.Data.Tools.Utilities.Common
 				lineNo = theFrame.GetFileLineNumber();
 				fileName = theFrame.GetFileName();
 				typeName = theMethod.ReflectedType.FullName;
-			} while (typeName.StartsWith("System") || typeName.EndsWith("VSTraceListener"));
+			} while (typeName.StartsWith("System") || typeName.EndsWith("VSTraceListener") || typeName.EndsWith("CustomXmlTraceListener"));
 
 
 			// Format: "file : Line #:n: ".
