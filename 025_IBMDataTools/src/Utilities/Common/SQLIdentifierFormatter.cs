@@ -39,10 +39,10 @@ namespace IBM.Data.Tools.Utilities.Common
             token3 = FormatUserIdentifier(token3);
 
             // A token gets a period only when a non-blank token follows it. A null token
-            // concatenates as nothing, so ("abc", null, "t") gives "ABCT", with no period between
-            // the two.
+            // concatenates as nothing, so ("abc", null, "t") gives "ABC.T".
             if (((token1 != null) && (token1.Trim().Length != 0)) &&
-                ((token2 != null) && (token2.Trim().Length != 0)))
+                (((token2 != null) && (token2.Trim().Length != 0)) ||
+                 ((token3 != null) && (token3.Trim().Length != 0))))
             {
                 // The period is appended to the formatted token, and the result must not be
                 // trimmed afterwards.
@@ -287,7 +287,7 @@ namespace IBM.Data.Tools.Utilities.Common
             if (length == 0)
             {
                 // All-blank input gives this fixed literal and is reported as valid.
-                fixedString = "\"\" \"\"";
+                fixedString = "\" \"";
                 return true;
             }
 
