@@ -71,7 +71,7 @@ namespace IBM.Data.Tools.Utilities.Common
             try
             {
                 if (arrVersion.Length > 0)
-                    Int32.TryParse(arrVersion[0], out serverVersionNumber);
+                    serverVersionNumber = Int32.Parse(arrVersion[0]);
                 if (arrVersion.Length > 1)
                     Int32.TryParse(arrVersion[1], out serverMinorVersionNumber);
             }
@@ -116,7 +116,7 @@ namespace IBM.Data.Tools.Utilities.Common
             try
             {
                 if (arrVersion.Length > 0)
-                    Int32.TryParse(arrVersion[0], out serverVersionNumber);
+                    serverVersionNumber = Int32.Parse(arrVersion[0]);
                 if (arrVersion.Length > 1)
                     Int32.TryParse(arrVersion[1], out serverMinorVersionNumber);
                 if (arrVersion.Length > 2)
@@ -532,9 +532,8 @@ namespace IBM.Data.Tools.Utilities.Common
                 searchName = searchName.ToUpperInvariant();
                 if (existName.StartsWith(searchName))
                 {
-                    // SortedList rejects duplicate keys, so two names that are equal after
-                    // upper-casing throw ArgumentException here.
-                    list.Add(existName, existName);
+                    // Two names that are equal after upper-casing share one key.
+                    list[existName] = existName;
                     string afterPart = existName.Substring(searchName.Length);
                     int num;
                     try
@@ -597,9 +596,9 @@ namespace IBM.Data.Tools.Utilities.Common
                     if (conn.DbPlatformName.Equals("AS400")) // DB2 for i V7 support
                 {
                     String[] arrPlatFormInfo = conn.ServerVersion.Split('.');
-                    // On AS400, both the major part must be at least 7 and the minor part at least
-                    // 1. A version string with no period throws.
-                    if (Convert.ToInt32(arrPlatFormInfo[0]) >= 7 && Convert.ToInt32(arrPlatFormInfo[1]) >= 1)
+                    // On AS400, ARRAY needs version 7.1 or higher. A version string with no period
+                    // throws unless the major part is above 7.
+                    if (Convert.ToInt32(arrPlatFormInfo[0]) > 7 || (Convert.ToInt32(arrPlatFormInfo[0]) == 7 && Convert.ToInt32(arrPlatFormInfo[1]) >= 1))
                         return true;
                 }
 
