@@ -386,9 +386,9 @@ namespace IBM.Data.Tools.Utilities.Common
 
         public static void FncData(int uiTraceFunction, int uiProbe, int uiData)
         {
-                // The same rule applies to the data value: a negative uiData throws
-                // OverflowException before the trace check.
-                pdFncData1(Convert.ToUInt32(uiTraceFunction), Convert.ToUInt32(uiProbe), VsaiDB2Trace.PD_TYPE_UINT, 0, Convert.ToUInt32(uiData));
+                // The data value is reinterpreted bit for bit, so a negative uiData is traced
+                // without throwing.
+                pdFncData1(Convert.ToUInt32(uiTraceFunction), Convert.ToUInt32(uiProbe), VsaiDB2Trace.PD_TYPE_UINT, 0, unchecked((uint)uiData));
         }
 
         public static void FncData(int uiTraceFunction, int uiProbe, bool bData)
