@@ -813,7 +813,7 @@ namespace IBM.Data.Tools.VSCache
                 throw new System.ArgumentException("SetVSFilterInfo");
             }
 
-            return cacheUtil.getVSFilterInfo(connGuid);
+            return cacheUtil.getVSConnectionInfoString(connGuid);
         }
 
         public string GetVSConnStr(string connGuid)
