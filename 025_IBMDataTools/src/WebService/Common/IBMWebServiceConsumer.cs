@@ -148,8 +148,7 @@ namespace IBM.Data.Tools.WebService.Common
 
         /// <summary>
         /// Reads the description from the given path or URL and builds the parser. DTD processing
-        /// is prohibited. Any failure is swallowed, which leaves wsdlParserInst null or holding the
-        /// previous description.
+        /// is prohibited. Any failure is swallowed, which leaves wsdlParserInst null.
         /// </summary>
         public void Initialize(string wsdl)
         {
@@ -157,7 +156,8 @@ namespace IBM.Data.Tools.WebService.Common
             //Getting the initial required Lists.
             try
             {
-                    XmlTextReader tr = new XmlTextReader(wsdl);
+                    using (XmlTextReader tr = new XmlTextReader(wsdl))
+                    {
                     tr.DtdProcessing = DtdProcessing.Prohibit;
                     // Read the XML document into our XmlReader
                     
@@ -165,11 +165,13 @@ namespace IBM.Data.Tools.WebService.Common
                     
                     wsdlParserInst = new WSDLParser(service);
                     wsdlParserInst.Parse();
+                    }
 
             }
             catch 
             {
-                
+                wsdlParserInst = null;
+                operations = null;
             }
         }
 
@@ -183,7 +185,8 @@ namespace IBM.Data.Tools.WebService.Common
             try
             {
               
-                    XmlTextReader tr = new XmlTextReader(wsdl);
+                    using (XmlTextReader tr = new XmlTextReader(wsdl))
+                    {
                     tr.DtdProcessing = DtdProcessing.Prohibit;
                     // Read the XML document into our XmlReader
 
@@ -191,12 +194,14 @@ namespace IBM.Data.Tools.WebService.Common
 
                     wsdlParserInst = new WSDLParser(service);
                     wsdlParserInst.Parse();
+                    }
 
                 
             }
             catch
             {
-
+                wsdlParserInst = null;
+                operations = null;
             }
         }
 
