@@ -42,9 +42,9 @@ namespace IBM.Data.Tools.WebService.Common
         {
             _services.Add(service);
             _schemas = service.Types.Schemas;
-            if (service.Name == String.Empty)
+            if (String.IsNullOrEmpty(service.Name))
                 service.Name = service.RetrievalUrl;
-            if (service.Name == String.Empty)
+            if (String.IsNullOrEmpty(service.Name))
                 service.Name = service.TargetNamespace;
         }
 
@@ -76,9 +76,8 @@ namespace IBM.Data.Tools.WebService.Common
         }
 
         /// <summary>
-        /// Every operation of the port type is added once for each operation binding. For example,
-        /// a binding with 3 operations yields each name 3 times, and each port repeats the list
-        /// again.
+        /// Every operation of the port type is added once, even when several operation bindings
+        /// or ports refer to it.
         /// </summary>
         public List<String> ListWebMethods()
         {
@@ -94,7 +93,8 @@ namespace IBM.Data.Tools.WebService.Common
                     {
                         foreach (Operation op in portType.Operations)
                         {
-                            methods.Add(op.Name);
+                            if (!methods.Contains(op.Name))
+                                methods.Add(op.Name);
                         }
                     }
                 }
@@ -103,9 +103,9 @@ namespace IBM.Data.Tools.WebService.Common
         }
 
         /// <summary>
-        /// Only the first operation that matches the name is used, and the search then returns even
-        /// when the binding is not SOAP. In that case the outputs stay empty, and
-        /// protocolDescription holds the endpoint from the last port that Parse saw.
+        /// Only the first SOAP operation binding that matches the name is used. When none matches,
+        /// the outputs stay empty. protocolDescription holds the endpoint from the last port that
+        /// Parse saw.
         /// </summary>
         public void InitializeParameterInfo(string operationName, out List<string> parmNames, out Dictionary<string, string> parmWsdl, out Dictionary<string, string> parmMode, out string inpNamspace, out string outNamspace, out string protocolDescription)
         {
@@ -127,15 +127,14 @@ namespace IBM.Data.Tools.WebService.Common
                     {
                         foreach (Operation op in portType.Operations)
                         {
-                            if (op.Name == operationName)
+                            if (op.Name == operationName && obin.Name == op.Name)
                             {
                                 if (GetProtocol(b) == "Soap")
                                 {
                                     TranslateOperation(port, obin, op, protocol, out parmNames, out parmWsdl, out parmMode,
                                         out inpNamspace, out outNamspace);                                    
+                                    return;
                                 }
-                                
-                                return;
                             }
                         }
                     }
@@ -143,6 +142,19 @@ namespace IBM.Data.Tools.WebService.Common
             }
         }
 
+
+        /// <summary>
+        /// Returns "xsd:" plus the name for XSD or unqualified types, otherwise the name with the
+        /// prefix bound to its namespace.
+        /// </summary>
+        private string GetTypeName(XmlQualifiedName typeName)
+        {
+            if (typeName.Namespace == XmlSchema.Namespace || typeName.Namespace == string.Empty)
+                return "xsd:" + typeName.Name;
+            string prefix = _services[0].Namespaces == null ? string.Empty :
+                NamespaceHandler.LoopupPrefix(_services[0].Namespaces, typeName.Namespace);
+            return prefix == string.Empty ? typeName.Name : prefix + ":" + typeName.Name;
+        }
 
         /// <summary>
         /// The message name outputs are always left empty. Style and use come from the overload
@@ -302,9 +314,9 @@ namespace IBM.Data.Tools.WebService.Common
                                         XmlSchemaElement element =
                                           schemaAll.Items[parmCounter] as XmlSchemaElement;
                                         string parmName = element.Name;
-                                        // A child typed as "tns:Foo" also becomes "xsd:Foo",
-                                        // because the namespace is read but not used.
-                                        string parmType = "xsd:" + element.SchemaTypeName.Name;
+                                        // A child typed outside the XSD namespace takes the
+                                        // prefix bound to its namespace.
+                                        string parmType = GetTypeName(element.SchemaTypeName);
                                         string parmNamespace = element.SchemaTypeName.Namespace;
                                         parmWsdl.Add(parmName, parmType);
                                         parmMode.Add(parmName, "in");
@@ -322,7 +334,7 @@ namespace IBM.Data.Tools.WebService.Common
                                         XmlSchemaElement element =
                                           seqtype.Items[parmCounter] as XmlSchemaElement;
                                         string parmName = element.Name;
-                                        string parmType = "xsd:" + element.SchemaTypeName.Name;
+                                        string parmType = GetTypeName(element.SchemaTypeName);
                                         string parmNamespace = element.SchemaTypeName.Namespace;
                                         parmWsdl.Add(parmName, parmType);
                                         parmMode.Add(parmName, "in");
@@ -339,7 +351,7 @@ namespace IBM.Data.Tools.WebService.Common
                                         XmlSchemaElement element =
                                           chotype.Items[parmCounter] as XmlSchemaElement;
                                         string parmName = element.Name;
-                                        string parmType = "xsd:" + element.SchemaTypeName.Name;
+                                        string parmType = GetTypeName(element.SchemaTypeName);
                                         string parmNamespace = element.SchemaTypeName.Namespace;
                                         parmWsdl.Add(parmName, parmType);
                                         parmMode.Add(parmName, "in");
@@ -380,16 +392,15 @@ namespace IBM.Data.Tools.WebService.Common
         List<string> bingdingLocationList;
         /// <summary>
         /// Rebuilds the operation list and endpoint list. Only SOAP ports contribute operations,
-        /// and each SOAP port restarts the list, so only the last SOAP port's operations remain.
+        /// and each operation name is listed once.
         /// </summary>
         public void Parse()
         {
             operationsList = new List<string>();
+            // Endpoint locations of every service are kept.
+            bingdingLocationList = new List<string>();
             foreach (Service service in _services[0].Services)
             {
-                // This is recreated for each service, so only the last service's endpoint
-                // locations are kept.
-                bingdingLocationList = new List<string>();
                     foreach (Port port in service.Ports)
                     {
                         XmlQualifiedName binding = port.Binding;
@@ -423,13 +434,9 @@ namespace IBM.Data.Tools.WebService.Common
                                 break;
                         }
 
-                        if (protocol == "Soap")
-                        { operationsList = new List<string>(); }
-
-
                         foreach (Operation op in portType.Operations)
                         {
-                            if (protocol == "Soap")
+                            if (protocol == "Soap" && !operationsList.Contains(op.Name))
                                 operationsList.Add(op.Name);
                         }
                     }
