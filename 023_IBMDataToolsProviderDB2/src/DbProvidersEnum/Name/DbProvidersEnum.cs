@@ -156,7 +156,10 @@ namespace DbProvidersEnum.Name
                  if (sName == "AssemblyQualifiedName")
                  {
                      string sAssemblyVersion = TheRow[column].ToString();
-                     if (sAssemblyVersion.Contains("Version=" + Version))
+                     string versionText = "Version=" + Version;
+                     int versionIndex = sAssemblyVersion.IndexOf(versionText, StringComparison.Ordinal);
+                     int versionEnd = versionIndex + versionText.Length;
+                     if (versionIndex >= 0 && (versionEnd == sAssemblyVersion.Length || !Char.IsDigit(sAssemblyVersion[versionEnd])))
                      {
                          return true;
                      }

@@ -84,7 +84,10 @@ namespace DbProvidersEnum.Name
                 if (columnName == "AssemblyQualifiedName")
                 {
                     string columnValue = TheRow[column].ToString();
-                    if (columnValue.Contains("Version="+Version))
+                    string versionText = "Version=" + Version;
+                    int versionIndex = columnValue.IndexOf(versionText, StringComparison.Ordinal);
+                    int versionEnd = versionIndex + versionText.Length;
+                    if (versionIndex >= 0 && (versionEnd == columnValue.Length || !Char.IsDigit(columnValue[versionEnd])))
                     {
                         return true;
                     }
