@@ -271,7 +271,7 @@ namespace GimInstaller
 								break;
 							default:
 								// parameter
-								values = line.Split(new char[] {'='});
+								values = line.Split(new char[] {'='}, 2);
 								// Parameters that appear before any group header have nowhere to
 								// go and are reported as missing a group name.
 								if (groupName != null)
