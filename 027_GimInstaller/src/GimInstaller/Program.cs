@@ -44,13 +44,13 @@ namespace GimInstaller
 				// The biggest part of the delay is loading the 6 DLLs from the disk. This is not much we can do about that the first time, but subsequent
 				// installs the DLLs will already be cached.
 				assembly = Assembly.GetExecutingAssembly(); JitAssembly(assembly);
-				// LoadFrom resolves these relative paths against the current working directory, so
-				// the installer must be started from the folder holding the DLLs.
-				assembly = Assembly.LoadFrom("IBM.Selnetec.BaseForms.dll"); JitAssembly(assembly);
-				assembly = Assembly.LoadFrom("IBM.Selnetec.Diagnostics.dll"); JitAssembly(assembly);
-				assembly = Assembly.LoadFrom("IBM.Selnetec.Installer.dll"); JitAssembly(assembly);
-				assembly = Assembly.LoadFrom("IBM.Selnetec.Interop.dll"); JitAssembly(assembly);
-				assembly = Assembly.LoadFrom("IBM.Selnetec.IO.dll"); JitAssembly(assembly);
+				// The DLLs are loaded from the installer's own folder, whatever the current working directory is.
+				string baseDir = AppDomain.CurrentDomain.BaseDirectory;
+				assembly = Assembly.LoadFrom(System.IO.Path.Combine(baseDir, "IBM.Selnetec.BaseForms.dll")); JitAssembly(assembly);
+				assembly = Assembly.LoadFrom(System.IO.Path.Combine(baseDir, "IBM.Selnetec.Diagnostics.dll")); JitAssembly(assembly);
+				assembly = Assembly.LoadFrom(System.IO.Path.Combine(baseDir, "IBM.Selnetec.Installer.dll")); JitAssembly(assembly);
+				assembly = Assembly.LoadFrom(System.IO.Path.Combine(baseDir, "IBM.Selnetec.Interop.dll")); JitAssembly(assembly);
+				assembly = Assembly.LoadFrom(System.IO.Path.Combine(baseDir, "IBM.Selnetec.IO.dll")); JitAssembly(assembly);
 				// Now that the installer is finally JIT compiled, display the splash screen as soon as possible.
 				try
 				{
