@@ -630,7 +630,7 @@ namespace IBM.Data.DB2
 				SetValue("User ID", value);
 				_UserID = (String)value;
 				
-				if ( bTrace ) DB2Trace.PDExit(446890446u, 0, retcode);
+				if ( bTrace ) DB2Trace.PDExit(446890447u, 0, retcode);
 			}
 		}
 			#endregion
