@@ -190,10 +190,12 @@ namespace IBM.Data.DB2
                 {
                     //try to resolve the uri relative to the currentComponent.
                     String currentDoc = _currentComponent._schemaLocation;
-                    Uri currentDocUri = new Uri(currentDoc.Substring(0, currentDoc.LastIndexOf("/")));
-                    Uri resolvedUri = base.ResolveUri(currentDocUri, _currentRelativeUriString);
+                    int lastSlash = currentDoc.LastIndexOf("/");
+                    Uri currentDocUri;
+                    Uri resolvedUri = (lastSlash >= 0 && Uri.TryCreate(currentDoc.Substring(0, lastSlash + 1), UriKind.Absolute, out currentDocUri))
+                                      ? base.ResolveUri(currentDocUri, _currentRelativeUriString) : null;
                     // Unlike the first two checks, this comparison ignores case.
-                    if (String.Compare(currentXsr._schemaLocation, resolvedUri.AbsoluteUri, true) == 0)
+                    if (resolvedUri != null && String.Compare(currentXsr._schemaLocation, resolvedUri.AbsoluteUri, true) == 0)
                     {
                     	if (bTrace)
                     	{
