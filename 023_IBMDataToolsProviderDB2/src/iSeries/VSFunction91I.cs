@@ -551,8 +551,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 		public override VSCommand GetAsConstrainIndexDataTable(string schemaName, string uniqueName)
 		{
 			string strSql = null;
-			// This matches the query above but adds INDEXTYPE 'REG'. The SYSCOLUMNS join here uses
-			// table_owner instead of table_schema.
+			// This matches the query above but adds INDEXTYPE 'REG'.
 			strSql = "select " +
 				"a.CONSTRAINT_SCHEMA AS INDSCHEMA, " +
 				"a.CONSTRAINT_NAME AS INDNAME, " +
@@ -571,7 +570,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 				"and a.constraint_name =  b.constraint_name " +
 				"and b.constraint_type = 'PRIMARY KEY' " +
 				"and c.table_name = a.table_name " +
-				"and c.table_owner = a.table_schema " +
+				"and c.table_schema = a.table_schema " +
 				"and c.column_name = a.column_name " +			
 				"and a.TABLE_SCHEMA='" + EscapeLiteral(schemaName) + "' " + 
 				"and a.table_name='" + EscapeLiteral(uniqueName) + "'";
