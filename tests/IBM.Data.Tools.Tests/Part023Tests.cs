@@ -145,6 +145,24 @@ namespace IBM.Data.Tools.Tests
 			Assert.Single(details.Rows.Cast<DataRow>(), r => "CODE".Equals(r["COLNAME"]));
 		}
 
+		// A z/OS table whose name and key column another schema's table has too: its primary key
+		// lists the column once, and its other index keeps the catalog's rule (not primary).
+		[Fact]
+		public void AZOSTablesPrimaryKeyListsItsColumnOnceAndItsOtherIndexIsNotPrimary()
+		{
+			VSConnection connection = ToolsConnection(ConnectionString + ";ServerType=DB2");
+			System.Data.Common.DbCommand cmd = connection.DbConnectionInst.CreateCommand();
+			cmd.CommandText = "CREATE SCHEMA IF NOT EXISTS p023; CREATE SCHEMA IF NOT EXISTS p023b; CREATE TABLE IF NOT EXISTS p023.pk (code integer PRIMARY KEY, name varchar(20));"
+				+ " CREATE TABLE IF NOT EXISTS p023b.pk (code integer); CREATE INDEX IF NOT EXISTS pk_name ON p023.pk (name)";
+			cmd.ExecuteNonQuery();
+
+			DataTable key = connection.PrimaryKeysObjectProvider.GetDbObjectDetails("P023", "PK").GetDataTable();
+			string indexes = connection.IndexObjectProvider.GetXmlDbObjectDetails("P023", "PK");
+
+			Assert.Single(key.Rows.Cast<DataRow>(), r => "CODE".Equals(r["COLNAME"]));
+			Assert.Matches("<INDNAME>PK_NAME</INDNAME>(?:(?!<INDNAME>).)*<UNIQUERULE>D</UNIQUERULE>", indexes.Replace("\r", "").Replace("\n", ""));
+		}
+
 		[Fact]
 		public void InformixListsEachRoutineOnceThroughTheProviderOfItsADONetProvidersVersion()
 		{
@@ -229,6 +247,22 @@ namespace IBM.Data.Tools.Tests
 			DataTable details = ((AdoDotNetDataTableReader)connection.FuncFolderProvider.GetDataReaderDbObjectDetailsWB("DB2INST1", "F023L")).InnerDataTable;
 
 			Assert.Contains(details.Rows.Cast<DataRow>(), r => "S".Equals(r["PARMNAME"]) && "20".Equals(r["LENGTH"].ToString()));
+		}
+
+		// An IBM i table's triggers, as its designer reads them: the table's trigger is listed.
+		[Fact]
+		public void IBMiListsATablesTriggers()
+		{
+			VSConnection connection = ToolsConnection(ConnectionString + ";ServerType=AS");
+			System.Data.Common.DbCommand cmd = connection.DbConnectionInst.CreateCommand();
+			cmd.CommandText = "DROP TABLE IF EXISTS DB2INST1.T023TG; CREATE TABLE DB2INST1.T023TG (ID INTEGER)";
+			cmd.ExecuteNonQuery();
+			cmd.CommandText = "CREATE TRIGGER DB2INST1.G023TG AFTER INSERT ON DB2INST1.T023TG FOR EACH ROW MODE DB2SQL BEGIN ATOMIC END";
+			cmd.ExecuteNonQuery();
+
+			DataTable triggers = connection.TriggerObjectProvider.GetDbObjectDetails("DB2INST1", "T023TG").GetDataTable();
+
+			Assert.Contains(triggers.Rows.Cast<DataRow>(), r => "G023TG".Equals(r["TRIGNAME"].ToString().Trim()));
 		}
 
 		// The function designer's save of an opened function whose body changed: GetAlterDDL drops
