@@ -130,11 +130,13 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		// A unique key of a table whose name and column another schema's table has too: its details
-		// list the key's column once.
-		[Fact]
-		public void AUniqueKeysDetailsListItsColumnOnceThoughAnotherSchemaHasTheSameTable()
+		// list the key's column once (on DB2 for z/OS as well).
+		[Theory]
+		[InlineData("")]
+		[InlineData(";ServerType=DB2")]
+		public void AUniqueKeysDetailsListItsColumnOnceThoughAnotherSchemaHasTheSameTable(string serverType)
 		{
-			VSConnection connection = ToolsConnection(ConnectionString);
+			VSConnection connection = ToolsConnection(ConnectionString + serverType);
 			MakeObjects(connection.DbConnectionInst);
 			System.Data.Common.DbCommand cmd = connection.DbConnectionInst.CreateCommand();
 			cmd.CommandText = "CREATE SCHEMA IF NOT EXISTS p023b; CREATE TABLE IF NOT EXISTS p023.uk (code integer UNIQUE); CREATE TABLE IF NOT EXISTS p023b.uk (code integer)";
