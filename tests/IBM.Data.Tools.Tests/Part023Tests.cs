@@ -92,6 +92,20 @@ namespace IBM.Data.Tools.Tests
 			Assert.Contains(Listed(connection.ProceduresFolderProvider), r => r.Contains("RAISE"));
 		}
 
+		// The z/OS tables folder's details with no filter at all (system schemas shown): its tables'
+		// columns.
+		[Fact]
+		public void AZOSTablesFolderWithNoFilterListsItsTablesColumns()
+		{
+			VSConnection connection = ToolsConnection(ConnectionString + ";ServerType=DB2");
+			MakeObjects(connection.DbConnectionInst);
+			connection.TablesFolderProvider.Filter.ExcludeSystemSchemas = false;
+
+			DataTable details = connection.TablesFolderProvider.GetDbObjectDetails().GetDataTable();
+
+			Assert.Contains(details.Rows.Cast<DataRow>(), r => "STAFF".Equals(r["TABNAME"]) && "NAME".Equals(r["COLNAME"]));
+		}
+
 		[Fact]
 		public void TheFunctionsFolderListsFunctionsAndTheProceduresFolderProcedures()
 		{
