@@ -250,6 +250,15 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.Equal(new object[] { 2, "Lutz", "<n>Lutz</n>" }, connection.CreateCommand("SELECT ID, NAME, CAST(DOC AS VARCHAR(20)) FROM DB2INST1.P022DATA WHERE ID = 2", CommandType.Text).GetDataTable().Rows[0].ItemArray);
 			Assert.Equal(new object[] { "Abel", "Lutz" }, view.DataGrid.DataSource.Rows.Cast<DataRow>().OrderBy(r => r["ID"]).Select(r => r["NAME"]).ToArray());
+
+			// A change the server refuses (a second row with ID 1) is reported, not taken as saved.
+			DataSet refused = new DataSet();
+			DataTable duplicate = refused.Tables.Add();
+			duplicate.Columns.Add("ID", typeof(int));
+			duplicate.Columns.Add("NAME");
+			duplicate.Columns.Add("DOC");
+			duplicate.Rows.Add(1, "Cole", null);
+			Assert.Throws<VSProviderException>(() => connection.TablesFolderProvider.UpdateTable("DB2INST1", "P022DATA", refused));
 		}
 
 		// The function designer's parameter grid shows the message file's text for the category,

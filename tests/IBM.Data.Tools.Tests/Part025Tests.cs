@@ -66,6 +66,23 @@ namespace IBM.Data.Tools.Tests
 			Assert.Null(information["IndexSupported"]);
 		}
 
+		// A password change asked for in the string (NewPWD, followed by another key, with the
+		// password given as PWD) opens with the new password in place of the old one.
+		[Fact]
+		public void AConnectionAskingForANewPasswordOpensWithItInPlaceOfTheOld()
+		{
+			IBM.Data.DB2.DB2ConnectionStringBuilder given = new IBM.Data.DB2.DB2ConnectionStringBuilder(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			DataConnection connection = new DataConnectionManager(new DataConnectionFactory(new DataProviderManager(Factory().DataProvider), null))
+				.GetDataConnection(DB2Provider, "Server=" + given.Server + ";UID=" + given.UserID + ";PWD=" + given.Password + ";NewPWD=" + given.Password + ";Database=" + given.Database, false);
+
+			connection.Open();
+
+			Assert.Equal(DataConnectionState.Open, connection.State);
+			// The open connection's string, which leaves the password out.
+			Assert.Equal("Server=" + given.Server + ";UID=" + given.UserID + ";Database=" + given.Database, ((VSConnectionSupport)connection.ConnectionSupport).ConnectionString);
+		}
+
 		[Fact]
 		public void AddConnectionDiscoversTheServerWithItsPortAndTheServersDatabases()
 		{
