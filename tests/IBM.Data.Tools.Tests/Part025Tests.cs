@@ -213,6 +213,27 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(Enumerable.Repeat(Task.Common.TaskCompletionCode.FAIL, 3), completions);
 		}
 
+		// A data web service's project kept without its serialized operations (SVCINFO null) gives
+		// its details as the catalog holds them.
+		[Fact]
+		public void ADataWebServiceWithoutItsSerializedOperationsGivesTheCatalogsDetails()
+		{
+			IBM.Data.DB2.DB2Connection db2 = new IBM.Data.DB2.DB2Connection(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			db2.Open();
+			foreach (string sql in new[] { "DELETE FROM SYSWS.DTWSPRJ95 WHERE ID = 'P025NOINFO'", "INSERT INTO SYSWS.DTWSPRJ95 (ID, SVCNAME) VALUES ('P025NOINFO', 'S025NOINFO')" })
+				new IBM.Data.DB2.DB2Command(sql, db2).ExecuteNonQuery();
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db2);
+			try
+			{
+				Assert.Contains("<SVCNAME>S025NOINFO</SVCNAME>", connection.WebServiceFolderProvider.GetXmlDbObjectDetails("P025NOINFO", "S025NOINFO"));
+			}
+			finally
+			{
+				new IBM.Data.DB2.DB2Command("DELETE FROM SYSWS.DTWSPRJ95 WHERE ID = 'P025NOINFO'", db2).ExecuteNonQuery();
+			}
+		}
+
 		// The password prompt before an ASP.NET web service's code is generated (J40): a password the
 		// server refuses is thrown to the caller, which reports it.
 		[Fact]
