@@ -388,7 +388,7 @@ namespace IBM.Data.Tools.Task.Common
             if (callback != null)
             {
                 // Run executes on a thread-pool thread. The callback then signals completion with
-                // whatever code Run has left in completionCode.
+                // whatever code Run has left in completionCode, or FAIL when Run throws.
                 RunTask.BeginInvoke(callback, this);
             }
 		}
