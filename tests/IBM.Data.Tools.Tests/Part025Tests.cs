@@ -234,6 +234,43 @@ namespace IBM.Data.Tools.Tests
 			}
 		}
 
+		// With web services enabled on no database, a deploy or redeploy never runs its call and
+		// completes as failed, with an error its caller shows.
+		[Fact]
+		public void AWebServiceDeployedOrRedeployedWithWebServicesEnabledNowhereCompletesAsFailed()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+			IBM.Data.DB2.DB2Connection db2 = new IBM.Data.DB2.DB2Connection(connectionString);
+			db2.Open();
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db2);
+			connection.DataConn.Password = new IBM.Data.DB2.DB2ConnectionStringBuilder(connectionString).Password;
+			VSCache.Model.createMaster();
+			Assert.True(IBMWSUtils.setEnableInfo(""));
+			Task.Common.TaskServerDataAccess server = new Task.Common.TaskServerDataAccess();
+			Task.Common.TaskManager manager = Task.Common.TaskManager.createTaskManager();
+			List<Task.Common.TaskCompletionCode> completions = new List<Task.Common.TaskCompletionCode>();
+			VSServiceProvider.OutputManagerInst = (Task.Common.OutputManager)
+				System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Task.Common.OutputManager));
+			try
+			{
+				foreach (Task.Common.Task task in new Task.Common.Task[] {
+					server.createTaskDeployWS("P025_NOWHERE", "<DADX/>", connection, server, manager),
+					server.createTaskReplaceWS("P025_NOWHERE.dadx", "<DADX/>", "SAMPLE", connection, server, manager) })
+				{
+					task.TaskCompletedEvent += (sender, e) => { completions.Add(e.CompletionCode); return true; };
+					string error;
+					task.RunSync(out error);
+					Assert.NotEmpty(error);
+				}
+			}
+			finally
+			{
+				VSServiceProvider.OutputManagerInst = null;
+			}
+			Assert.Equal(Enumerable.Repeat(Task.Common.TaskCompletionCode.FAIL, 2), completions);
+		}
+
 		// The password prompt before an ASP.NET web service's code is generated (J40): a password the
 		// server refuses is thrown to the caller, which reports it.
 		[Fact]
@@ -266,6 +303,27 @@ namespace IBM.Data.Tools.Tests
 			DataRow row = Assert.Single(run.GetDataTable().Rows.Cast<DataRow>());
 
 			Assert.Equal(new object[] { "A01", 7 }, row.ItemArray);
+		}
+
+		// Show Data on a procedure, committed, with a script to run before or after it that fails
+		// (a table the server lacks): the procedure's work is not committed.
+		[Fact]
+		public void AProceduresRunWhoseScriptBeforeOrAfterFailsCommitsNothing()
+		{
+			IBM.Data.DB2.DB2Connection db2 = new IBM.Data.DB2.DB2Connection(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			db2.Open();
+			new IBM.Data.DB2.DB2Command("CREATE TABLE IF NOT EXISTS DB2INST1.P025RUNS (N INTEGER)", db2).ExecuteNonQuery();
+			new IBM.Data.DB2.DB2Command("DELETE FROM DB2INST1.P025RUNS", db2).ExecuteNonQuery();
+			new IBM.Data.DB2.DB2Command("CREATE OR REPLACE PROCEDURE DB2INST1.P025RUN () SPECIFIC P025RUN_S"
+				+ " P1: BEGIN INSERT INTO DB2INST1.P025RUNS VALUES (1); END P1", db2).ExecuteNonQuery();
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db2);
+
+			foreach (string[] scripts in new[] { new[] { "DELETE FROM DB2INST1.P025NONE", null }, new[] { null, "DELETE FROM DB2INST1.P025NONE" } })
+				connection.ProceduresFolderProvider.ExecuteRoutine(scripts[0], "DB2INST1", "P025RUN_S", scripts[1],
+					VSTransactionOption.Commit, connection.CreateCommand("call DB2INST1.P025RUN()"));
+
+			Assert.Equal(0, Convert.ToInt32(new IBM.Data.DB2.DB2Command("SELECT COUNT(*) FROM DB2INST1.P025RUNS", db2).ExecuteScalar()));
 		}
 
 		[Fact]
