@@ -385,6 +385,43 @@ namespace IBM.Data.Tools.Tests
 			Assert.DoesNotContain("tempuri", ddl);
 		}
 
+		// A WSDL read in the web service function designer: each SOAP port's operations listed, an
+		// operation's parameters and namespace from its own SOAP operation binding (past an HTTP port
+		// listed first), and a WSDL that doesn't read leaves nothing of the one read before.
+		[Fact]
+		public void AWsdlsOperationsComeFromAllItsSoapPortsEachWithItsOwnBinding()
+		{
+			string wsdl = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Part023Ports.wsdl");
+			string body = "<input><soap:body use='literal' namespace='urn:{0}'/></input><output><soap:body use='literal' namespace='urn:{0}'/></output>";
+			System.IO.File.WriteAllText(wsdl,
+				"<definitions xmlns='http://schemas.xmlsoap.org/wsdl/' xmlns:soap='http://schemas.xmlsoap.org/wsdl/soap/' xmlns:http='http://schemas.xmlsoap.org/wsdl/http/' xmlns:s='http://www.w3.org/2001/XMLSchema' xmlns:tns='http://vf/calc' targetNamespace='http://vf/calc'>" +
+				"<message name='TwoInts'><part name='a' type='s:int'/><part name='b' type='s:int'/></message><message name='OneInt'><part name='r' type='s:int'/></message>" +
+				"<portType name='CalcPort'><operation name='VfAdd'><input message='tns:TwoInts'/><output message='tns:OneInt'/></operation><operation name='VfSub'><input message='tns:TwoInts'/><output message='tns:OneInt'/></operation></portType>" +
+				"<portType name='MorePort'><operation name='VfMul'><input message='tns:TwoInts'/><output message='tns:OneInt'/></operation></portType>" +
+				"<binding name='CalcGet' type='tns:CalcPort'><http:binding verb='GET'/><operation name='VfAdd'><http:operation location='/VfAdd'/><input><http:urlEncoded/></input><output/></operation>" +
+				"<operation name='VfSub'><http:operation location='/VfSub'/><input><http:urlEncoded/></input><output/></operation></binding>" +
+				"<binding name='CalcSoap' type='tns:CalcPort'><soap:binding transport='http://schemas.xmlsoap.org/soap/http' style='rpc'/>" +
+				"<operation name='VfAdd'><soap:operation soapAction='urn:add/VfAdd'/>" + string.Format(body, "add") + "</operation>" +
+				"<operation name='VfSub'><soap:operation soapAction='urn:sub/VfSub'/>" + string.Format(body, "sub") + "</operation></binding>" +
+				"<binding name='MoreSoap' type='tns:MorePort'><soap:binding transport='http://schemas.xmlsoap.org/soap/http' style='rpc'/>" +
+				"<operation name='VfMul'><soap:operation soapAction='urn:mul/VfMul'/>" + string.Format(body, "mul") + "</operation></binding>" +
+				"<service name='Calc'><port name='CalcGet' binding='tns:CalcGet'><http:address location='http://127.0.0.1/calc'/></port>" +
+				"<port name='CalcSoap' binding='tns:CalcSoap'><soap:address location='http://127.0.0.1/calc'/></port>" +
+				"<port name='MoreSoap' binding='tns:MoreSoap'><soap:address location='http://127.0.0.1/more'/></port></service></definitions>");
+			IBM.Data.Tools.WebService.Common.IBMWebServiceConsumer consumer = ToolsConnection(ConnectionString).IBMWebServiceConsumer;
+
+			consumer.Initialize(wsdl);
+			consumer.InitializeParamInfo("VfSub");
+
+			Assert.Equal(new[] { "VfAdd", "VfSub", "VfMul" }, consumer.Operations);
+			Assert.Equal(new[] { "a", "b" }, consumer.ParamNames);
+			Assert.Equal("urn:sub", consumer.InpNamspace);
+
+			consumer.Initialize(wsdl + ".missing");
+
+			Assert.Null(consumer.WsdlParserInst);
+		}
+
 		// Generate Web Method on an annotated XML schema (J55): the decomposition procedure's web
 		// method, Shred, takes the procedure's parameters (the document among them).
 		[Fact]

@@ -27,5 +27,21 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(DialogResult.Yes, page.ShowDialog());
 			Assert.Equal(0, closingsWhenEmpty);
 		}
+
+		// The settings an earlier install saved, read again by the next: a value with an equals sign
+		// (a base64 shared secret) is kept whole.
+		[Fact]
+		public void AnEarlierInstallsSettingWithAnEqualsSignIsReadWhole()
+		{
+			string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Part027.ini");
+			System.IO.File.WriteAllText(path, "[GIM]\nSHARED_SECRET=c2VjcmV0=\n");
+			System.Type iniFile = typeof(FormMode).Assembly.GetType("GimInstaller.IniFile");
+			object ini = System.Activator.CreateInstance(iniFile, true);
+			System.Reflection.BindingFlags internals = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+
+			iniFile.GetMethod("Load", internals).Invoke(ini, new object[] { path });
+
+			Assert.Equal("c2VjcmV0=", iniFile.GetMethod("GetParameter", internals).Invoke(ini, new object[] { "GIM", "SHARED_SECRET" }));
+		}
 	}
 }
