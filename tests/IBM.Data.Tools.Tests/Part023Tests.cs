@@ -333,6 +333,20 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(12, Convert.ToInt32(new DB2Command("VALUES DB2INST1.F023R(4)", (DB2Connection)zos.DbConnectionInst).ExecuteScalar()));
 		}
 
+		// A z/OS script that refreshes a WLM environment before a statement: the statement runs as the
+		// one before the refresh did.
+		[Fact]
+		public void AZOSScriptsStatementAfterAWLMRefreshRuns()
+		{
+			VSConnection zos = ToolsConnection(ConnectionString + ";ServerType=DB2");
+			zos.AddConnection(new FilterInfo());
+			new DB2Command("DROP TABLE IF EXISTS DB2INST1.W023", (DB2Connection)zos.DbConnectionInst).ExecuteNonQuery();
+
+			zos.ExecuteScript("CREATE TABLE DB2INST1.W023 (ID INTEGER)@--<ScriptOptions WLMRefresh=\"WLMENV1\"/>\r\nINSERT INTO DB2INST1.W023 VALUES (1)@", "<CONFIG></CONFIG>");
+
+			Assert.Equal(1, Convert.ToInt32(new DB2Command("SELECT COUNT(*) FROM DB2INST1.W023", (DB2Connection)zos.DbConnectionInst).ExecuteScalar()));
+		}
+
 		// A table's triggers made in one script: after one whose source the user changed, made under
 		// its qualifier, the next is made under the user's schema again.
 		[Fact]
