@@ -646,13 +646,13 @@ namespace IBM.Data.Tools.ModelExtension.Common
             get 
             {
                 // Loaded once on first access from MEHierarchyTemplate.xml in
-                // ExtensionUtil.ToolsLocation. If Load throws, the field has already been assigned
-                // a new, unloaded document, so later accesses return that document without
-                // retrying the load.
+                // ExtensionUtil.ToolsLocation. If Load throws, the field stays null, so a later
+                // access retries the load.
                 if (meHierTemplate == null)
                 {
-                    meHierTemplate = new System.Xml.XmlDocument();
-                    meHierTemplate.Load(IBM.Data.Tools.Extension.Common.ExtensionUtil.ToolsLocation + "\\MEHierarchyTemplate.xml");
+                    System.Xml.XmlDocument template = new System.Xml.XmlDocument();
+                    template.Load(IBM.Data.Tools.Extension.Common.ExtensionUtil.ToolsLocation + "\\MEHierarchyTemplate.xml");
+                    meHierTemplate = template;
                 }
                 return meHierTemplate; 
             }
@@ -684,9 +684,9 @@ namespace IBM.Data.Tools.ModelExtension.Common
                 {
                     listOfFeatures.Add(name, SupportEnum.NA);
                     // Maps each command's numeric ID, as a string, to its enum name.
-                    // Dictionary.Add throws on a repeated key, so running this twice over the same
-                    // MenuIDList fails on the second pass.
-                    MenuStringIDList.Add(MExtensionCommon.StringToCommandIDInt(name, Type.GetType(menuId)).ToString(), name);
+                    // A repeated key overwrites the existing entry, so running this again over the
+                    // same MenuIDList succeeds.
+                    MenuStringIDList[MExtensionCommon.StringToCommandIDInt(name, Type.GetType(menuId)).ToString()] = name;
                 }
             }
         }
