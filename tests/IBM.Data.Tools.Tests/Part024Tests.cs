@@ -1,6 +1,7 @@
 // Part 024: the data adapter manager the Data Adapter wizard hands its adapters to; the commands
-// bound to an adapter are disposed with it. The C# code bridge the wizard's code generation writes
-// through: a connection's declaration, creation and connection string as C#.
+// bound to an adapter are disposed with it. A routine's parameter as the run dialog writes it back.
+// The C# code bridge the wizard's code generation writes through: a connection's declaration,
+// creation and connection string as C#.
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcmui.nongui;
 using System.Xml;
@@ -46,6 +47,19 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.False(firstDisposed);
 			Assert.True(secondDisposed);
+		}
+
+		[Fact]
+		public void AParameterTheValueDialogWritesBackKeepsItsModeAndNulls()
+		{
+			// As the run dialog reads a routine's parameter from the catalog and writes it back.
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml("<COLUMN><PARMNAME>P1</PARMNAME><TYPENAME>INTEGER</TYPENAME><NULLS>N</NULLS><PARM_MODE>INOUT</PARM_MODE></COLUMN>");
+
+			string xml = new IBMDB2Param(doc.DocumentElement).ToXML();
+
+			Assert.Contains("<NULLS>N</NULLS>", xml);
+			Assert.Contains("<PARM_MODE>INOUT</PARM_MODE>", xml);
 		}
 
 		[Fact]
