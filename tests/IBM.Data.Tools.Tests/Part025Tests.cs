@@ -132,6 +132,27 @@ namespace IBM.Data.Tools.Tests
 			Assert.Contains("Password=db2inst1", connection.DataConn.ConnString);
 		}
 
+		// A table's keys, indexes and triggers read again (the table designer opened again) come from the
+		// cache as they came from the server, under the same root its details are merged by.
+		[Fact]
+		public void ATablesKeysIndexesAndTriggersReadAgainFromTheCacheKeepTheirRoot()
+		{
+			IBM.Data.DB2.DB2Connection db = new IBM.Data.DB2.DB2Connection("Database=SAMPLE;User ID=db2inst1;Password=db2inst1;Server=127.0.0.1:50000");
+			db.Open();
+			foreach (string sql in new[] { "DROP TABLE IF EXISTS DB2INST1.P025KEYS", "CREATE TABLE DB2INST1.P025KEYS (ID INTEGER NOT NULL PRIMARY KEY)" })
+				new IBM.Data.DB2.DB2Command(sql, db).ExecuteNonQuery();
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db);
+			connection.AddConnection(new FilterInfo());
+			VSTable tables = connection.TablesFolderProvider;
+
+			foreach (Func<string> details in new Func<string>[] { () => tables.GetPrimaryKeys("DB2INST1", "P025KEYS"), () => tables.GetIndexes("DB2INST1", "P025KEYS"), () => tables.GetTriggers("DB2INST1", "P025KEYS") })
+			{
+				string read = details();
+				Assert.Equal(read, details());
+			}
+			Assert.StartsWith("<PRIMARYKEYS>", tables.GetPrimaryKeys("DB2INST1", "P025KEYS"));
+		}
+
 		[Fact]
 		public void AWebServiceDeployedOnTheEnabledDatabaseIsRedeployedAndRemovedByTheGroupAndFileOfItsUrlEachTaskCompleting()
 		{
@@ -305,6 +326,29 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(new object[] { "A01", 7 }, row.ItemArray);
 		}
 
+		// A procedure's call, as Run executes it (TaskExecuteRoutine), gives each of its result sets,
+		// those after one with an XML column too.
+		[Fact]
+		public void AProceduresCallGivesEachResultSetAfterOneWithAnXmlColumn()
+		{
+			IBM.Data.DB2.DB2Connection db2 = new IBM.Data.DB2.DB2Connection(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			db2.Open();
+			foreach (string sql in new[] { "DROP TABLE IF EXISTS DB2INST1.P025XDOC", "CREATE TABLE DB2INST1.P025XDOC (ID INTEGER, DOC XML)",
+				"INSERT INTO DB2INST1.P025XDOC VALUES (1, '<a/>')",
+				"CREATE OR REPLACE PROCEDURE DB2INST1.P025XRS () SPECIFIC P025XRS DYNAMIC RESULT SETS 2 LANGUAGE SQL BEGIN"
+				+ " DECLARE C1 CURSOR WITH RETURN FOR SELECT ID, DOC FROM DB2INST1.P025XDOC; DECLARE C2 CURSOR WITH RETURN FOR SELECT 7 AS N FROM SYSIBM.SYSDUMMY1;"
+				+ " OPEN C1; OPEN C2; END" })
+				new IBM.Data.DB2.DB2Command(sql, db2).ExecuteNonQuery();
+			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db2);
+
+			DataSet results = connection.CreateCommand("DB2INST1.P025XRS", CommandType.StoredProcedure).GetDataSet();
+
+			Assert.Equal(2, results.Tables.Count);
+			Assert.Equal("<a/>", results.Tables[0].Rows[0]["DOC"]);
+			Assert.Equal(7, Convert.ToInt32(results.Tables[1].Rows[0]["N"]));
+		}
+
 		// Show Data on a procedure, committed, with a script to run before or after it that fails
 		// (a table the server lacks): the procedure's work is not committed.
 		[Fact]
@@ -429,6 +473,24 @@ namespace IBM.Data.Tools.Tests
 				VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db2);
 				Assert.Equal(connectionClass, connection.GetType().Name);
 				Assert.Equal(webServices, connection.IsWSSupported());
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("DB2_SERVER_VERSION", null);
+			}
+		}
+
+		// A DB2 for z/OS server at fix pack 3 or 4 takes the 09.00 extension only at version 10
+		// (10.1 fix pack 2 and later); version 11.1 keeps its own.
+		[Fact]
+		public void AZosServersFixPackKeepsTheConnectionClassOfItsVersion()
+		{
+			Environment.SetEnvironmentVariable("DB2_SERVER_VERSION", "11.1.3");
+			try
+			{
+				IBM.Data.DB2.DB2Connection db2 = new IBM.Data.DB2.DB2Connection((Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+					?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1") + ";ServerType=DB2");
+				Assert.Equal("VSConnectionZv11", new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db2).GetType().Name);
 			}
 			finally
 			{
