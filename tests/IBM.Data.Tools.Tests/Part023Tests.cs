@@ -5,7 +5,9 @@
 // and revoke script of a table's privileges the designers save, the comment of a function a save
 // makes again, a function taking a REAL run, a z/OS function's changed body saved, the triggers a
 // script makes, a web service function's SOAP call, the web method that decomposes a document by an
-// annotated XML schema, and a table's IBM web service description (DADX), deployed and redeployed.
+// annotated XML schema, a table's IBM web service description (DADX), deployed and redeployed, the
+// operations a WSDL lists, an IBM i table's triggers, a z/OS table's keys and indexes, and a z/OS
+// script that refreshes a WLM environment.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,8 +1,10 @@
 // Part 025: the provider's start (its object factory, a data connection to the DB2 server through
 // it, its identifier services and data source information, Informix's too), the state of Server
 // Explorer's node commands in its command handler, the web service tasks, the password prompt before
-// code is generated, a table function's run command, and the rules they rest on (the server
-// platform that picks the connection class, the message strings with their inserts).
+// code is generated, a table function's run command, a procedure's run with its scripts and result
+// sets, a table's details read again from the cache, a new password asked for in the connection
+// string, and the rules they rest on (the server platform that picks the connection class, the
+// message strings with their inserts).
 using System;
 using System.Collections.Generic;
 using System.Data;

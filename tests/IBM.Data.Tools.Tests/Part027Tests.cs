@@ -1,6 +1,6 @@
 // Part 027: the GIM installer's setup-type page, shown modal as the installer shows it: Install with
 // an empty field keeps the page open (its check marks the field), and with both addresses it closes
-// the page to go on.
+// the page to go on. The settings an earlier install saved, read again by the next.
 using System.Windows.Forms;
 using GimInstaller;
 using Xunit;
