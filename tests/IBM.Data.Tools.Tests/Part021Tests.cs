@@ -203,7 +203,9 @@ namespace IBM.Data.Tools.Tests
 			}
 			new DB2Command("CREATE TABLE T021S.T021I (ID INTEGER, NAME VARCHAR(20))", db).ExecuteNonQuery();
 			VSConnection connection = new VSProviderFactory().CreateProvider("IBM.Data.DB2").CreateConnection(db);
-			// Shown the first time: the provider's cache holds no list another test read before.
+			// Shown the first time: the provider's cache holds no list another test read before (its
+			// key is the one the connection's string has once added, as the provider writes it).
+			connection.AddConnection(new FilterInfo());
 			VSCache.Model.createMaster().RemoveVSConnection(connection.GetConnGuid());
 			connection.AddConnection(new FilterInfo());
 			// The index and trigger wizards' table schema box, on the connection Server Explorer has
