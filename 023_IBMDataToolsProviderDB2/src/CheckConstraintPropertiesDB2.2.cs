@@ -46,7 +46,7 @@ namespace IBM.Data.Tools.Provider.DB2
 		{
 			get
 			{
-				return (IConstraint)m_chkConst;
+				return m_chkConst;
 			}
 			set
 			{ 

@@ -68,9 +68,9 @@ namespace IBM.Data.Tools.Provider.DB2
         {
             Name = lst[0].ToString();
             DataType = lst[1].ToString();
-            Length = (int)System.Convert.ToInt32(lst[2].ToString());
-            Precision = (int)System.Convert.ToInt32(lst[3].ToString());
-            Scale = (int)System.Convert.ToInt32(lst[4].ToString());
+            Length = System.Convert.ToInt32(lst[2].ToString());
+            Precision = System.Convert.ToInt32(lst[3].ToString());
+            Scale = System.Convert.ToInt32(lst[4].ToString());
             Units = lst[5].ToString();
         }
 

@@ -244,7 +244,7 @@ namespace IBM.Data.Tools.Provider.DB2
                 try
                 {
                     VSCommand cmd = new VSCommand(GetCurrentSchemaSQL, CommandType.Text, this);
-                    reader = cmd.ExecuteReader() as VSDataReader;
+                    reader = cmd.ExecuteReader();
                     // Only the first column of the first row is read. If no row exists, the
                     // exception path applies and the schema falls back to the user name.
                     reader.DbDataReaderInst.Read();

@@ -201,7 +201,7 @@ namespace IBM.Data.Tools.Provider.DB2
 
 			// Only DROP, CREATE and ALTER produce output; any other action flag returns
 			// null.
-			if(newCC.ActionFlag == ((ServerCore.ACTION_FLAG)ServerCore.ACTION_FLAG.DROP).ToString())
+			if(newCC.ActionFlag == ServerCore.ACTION_FLAG.DROP.ToString())
 			{
 				// sql starts as null; appending to null yields just the appended text.
 				sql += (GetDropDDL(newCC));
@@ -212,7 +212,7 @@ namespace IBM.Data.Tools.Provider.DB2
 						sql += "\r\n";
 				}
 			}
-			else if (newCC.ActionFlag == ((ServerCore.ACTION_FLAG)ServerCore.ACTION_FLAG.CREATE).ToString())
+			else if (newCC.ActionFlag == ServerCore.ACTION_FLAG.CREATE.ToString())
 			{
 				sql += (@" ADD " + GetCreateDDL(newCC));
 
@@ -222,7 +222,7 @@ namespace IBM.Data.Tools.Provider.DB2
 						sql += "\r\n";
 				}
 			}
-			else if(newCC.ActionFlag == ((ServerCore.ACTION_FLAG)ServerCore.ACTION_FLAG.ALTER).ToString())
+			else if(newCC.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString())
 			{
 				// For ALTER the constraint is rebuilt as a drop followed by an add, and
 				// only when the name or expression differs.

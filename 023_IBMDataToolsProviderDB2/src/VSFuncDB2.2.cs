@@ -198,19 +198,19 @@ namespace IBM.Data.Tools.Provider.DB2
             if (oledbFn != null)
             {
                 DataConn dc = oledbFn.Parent as DataConn;
-                String schemaName = ((ServerCore)oledbFn).SchemaName;
+                String schemaName = oledbFn.SchemaName;
 
                 // The schema qualifier, with its trailing dot, is used only in the SPECIFIC
                 // clause. CREATE and COMMENT use the bare name.
                 if ((schemaName != null) && (schemaName.Trim().Length != 0))
                     schemaName = schemaName + ".";
 
-                if (!(StringUtil.bIsStringValid(((Core)oledbFn).Name)))
+                if (!(StringUtil.bIsStringValid(oledbFn.Name)))
                 {
                     validationErrors += CNLS.loadString("OLEDB_FN_VALID_MISSING_NAME") + "\r\n";
                 }
 
-                DDL = "CREATE FUNCTION " + ((Core)oledbFn).Name + " ()\r\n";
+                DDL = "CREATE FUNCTION " + oledbFn.Name + " ()\r\n";
                 // An external name that is empty or ends in '!' is reported as having no provider.
                 if ((oledbFn.m_externalName == null) || (oledbFn.m_externalName.Length == 0) || (oledbFn.m_externalName.EndsWith("!")))
                 {
@@ -284,56 +284,56 @@ namespace IBM.Data.Tools.Provider.DB2
                 // always has the same number of statement slots.
                 DDL += "\r\n" + Core.StatementSeparator + "\r\n";
 
-                if ((((Core)oledbFn).Comment != null) && (((Core)oledbFn).Comment.Length != 0))
+                if ((oledbFn.Comment != null) && (oledbFn.Comment.Length != 0))
                 {
-                    DDL += "COMMENT ON FUNCTION " + ((Core)oledbFn).Name + " IS '" + SQLIdentifierFormatter.FormatUserComment(((Core)oledbFn).Comment) + "'\r\n";
+                    DDL += "COMMENT ON FUNCTION " + oledbFn.Name + " IS '" + SQLIdentifierFormatter.FormatUserComment(oledbFn.Comment) + "'\r\n";
                 }
                 DDL += "\r\n" + Core.StatementSeparator + "\r\n";
 
-                if ((((Function)oledbFn).m_oleFnViewSQL != null) && (((Function)oledbFn).m_oleFnViewSQL.Length != 0))
+                if ((oledbFn.m_oleFnViewSQL != null) && (oledbFn.m_oleFnViewSQL.Length != 0))
                 {
                     // A carriage return at index 12 means nothing follows the fixed 12-character
                     // lead-in, so the view name is missing. The string must be at least 13
                     // characters long for this check.
-                    string viewnull = ((Function)oledbFn).m_oleFnViewSQL.Substring(12, 1);
+                    string viewnull = oledbFn.m_oleFnViewSQL.Substring(12, 1);
                     if (viewnull.Equals("\r"))
                     {
                         validationErrors += CNLS.loadString("OLEDB_FN_MISSING_VIEW_NAME") + "\r\n";
                     }
-                    DDL += ((Function)oledbFn).m_oleFnViewSQL + "\r\n";
+                    DDL += oledbFn.m_oleFnViewSQL + "\r\n";
                 }
 
                 DDL += Core.StatementSeparator + "\r\n";
 
-                if ((((Function)oledbFn).m_oleFnViewComment != null) && (((Function)oledbFn).m_oleFnViewComment.Length != 0))
+                if ((oledbFn.m_oleFnViewComment != null) && (oledbFn.m_oleFnViewComment.Length != 0))
                 {
-                    DDL += ((Function)oledbFn).m_oleFnViewComment + "\r\n";
+                    DDL += oledbFn.m_oleFnViewComment + "\r\n";
                 }
 
                 DDL += Core.StatementSeparator + "\r\n";
 
-                if ((((Function)oledbFn).m_oleFnTblSQL != null) && (((Function)oledbFn).m_oleFnTblSQL.Length != 0))
+                if ((oledbFn.m_oleFnTblSQL != null) && (oledbFn.m_oleFnTblSQL.Length != 0))
                 {
                     // The same check as for the view, but the lead-in is 13 characters long, so
                     // index 13 is tested.
-                    string tablenull = ((Function)oledbFn).m_oleFnTblSQL.Substring(13, 1);
+                    string tablenull = oledbFn.m_oleFnTblSQL.Substring(13, 1);
                     if (tablenull.Equals("\r"))
                     {
                         validationErrors += CNLS.loadString("OLEDB_FN_MISSING_TABLE_NAME") + "\r\n";
                     }
-                    DDL += ((Function)oledbFn).m_oleFnTblSQL + "\r\n";
+                    DDL += oledbFn.m_oleFnTblSQL + "\r\n";
                 }
 
                 DDL += Core.StatementSeparator + "\r\n";
 
-                if ((((Function)oledbFn).m_oleFnTblComment != null) && (((Function)oledbFn).m_oleFnTblComment.Length != 0))
+                if ((oledbFn.m_oleFnTblComment != null) && (oledbFn.m_oleFnTblComment.Length != 0))
                 {
-                    DDL += ((Function)oledbFn).m_oleFnTblComment;
+                    DDL += oledbFn.m_oleFnTblComment;
                 }
 
                 // Grant and revoke statements come last so they apply to the function created
                 // above.
-                string DB2GrantRevokeStm2 = generateGrantRevokeStatement_ForPrivileges(dc, oledbFn as Function);
+                string DB2GrantRevokeStm2 = generateGrantRevokeStatement_ForPrivileges(dc, oledbFn);
                 if (StringUtil.bIsStringValid(DB2GrantRevokeStm2))
                 {
                     DDL += DB2GrantRevokeStm2;
@@ -351,17 +351,17 @@ namespace IBM.Data.Tools.Provider.DB2
             else if (webServiceFn != null)
             {
                 DataConn dc = webServiceFn.Parent as DataConn;
-                String schemaName = ((ServerCore)webServiceFn).SchemaName;
+                String schemaName = webServiceFn.SchemaName;
 
                 if ((schemaName != null) && (schemaName.Trim().Length != 0))
                     schemaName = schemaName + ".";
 
-                if (!(StringUtil.bIsStringValid(((Core)webServiceFn).Name)))
+                if (!(StringUtil.bIsStringValid(webServiceFn.Name)))
                 {
                     validationErrors += CNLS.loadString("OLEDB_FN_VALID_MISSING_NAME") + "\r\n";
                 }
 
-                DDL = "CREATE FUNCTION " + ((Core)webServiceFn).Name + " (\r\n";
+                DDL = "CREATE FUNCTION " + webServiceFn.Name + " (\r\n";
 
                 string gty = null;
                 if (webServiceFn.ParamNames.Count != 0)
@@ -401,15 +401,15 @@ namespace IBM.Data.Tools.Provider.DB2
                 // Without a specific name, the function name is used, without a schema qualifier.
                 if ((webServiceFn.m_specificName != null) && (webServiceFn.m_specificName.Length != 0))
                 {
-                    DDL += "SPECIFIC " + schemaName + ((Function)webServiceFn).m_specificName + "\r\n";
+                    DDL += "SPECIFIC " + schemaName + webServiceFn.m_specificName + "\r\n";
                 }
 
                 else
-                    DDL += "SPECIFIC " + ((Core)webServiceFn).Name + "\r\n";
+                    DDL += "SPECIFIC " + webServiceFn.Name + "\r\n";
 
-                if ((((Function)webServiceFn).m_externalName != null) && (((Function)webServiceFn).m_externalName.Length != 0))
+                if ((webServiceFn.m_externalName != null) && (webServiceFn.m_externalName.Length != 0))
                 {
-                    DDL += "EXTERNAL NAME " + ((Function)webServiceFn).m_externalName + "\r\n";
+                    DDL += "EXTERNAL NAME " + webServiceFn.m_externalName + "\r\n";
                 }
 
                 // The body calls db2xml.SOAPHTTPC. The arguments are the consumer's protocol
@@ -504,15 +504,15 @@ namespace IBM.Data.Tools.Provider.DB2
 
                 DDL += "\r\n" + Core.StatementSeparator + "\r\n";
 
-                if ((((Core)webServiceFn).Comment != null) && (((Core)webServiceFn).Comment.Length != 0))
+                if ((webServiceFn.Comment != null) && (webServiceFn.Comment.Length != 0))
                 {
-                    DDL += "COMMENT ON FUNCTION " + ((Core)webServiceFn).Name + " IS '" + SQLIdentifierFormatter.FormatUserComment(((Core)webServiceFn).Comment) + "'\r\n";
+                    DDL += "COMMENT ON FUNCTION " + webServiceFn.Name + " IS '" + SQLIdentifierFormatter.FormatUserComment(webServiceFn.Comment) + "'\r\n";
                 }
 
                 DDL += "\r\n" + Core.StatementSeparator + "\r\n";
 
 
-                string DB2GrantRevokeStm2 = generateGrantRevokeStatement_ForPrivileges(dc, webServiceFn as Function);
+                string DB2GrantRevokeStm2 = generateGrantRevokeStatement_ForPrivileges(dc, webServiceFn);
                 if (StringUtil.bIsStringValid(DB2GrantRevokeStm2))
                 {
                     DDL += DB2GrantRevokeStm2;
@@ -528,7 +528,7 @@ namespace IBM.Data.Tools.Provider.DB2
             else
             {
                 DataConn dc = Fn.Parent as DataConn;
-                if (!(StringUtil.bIsStringValid(((Core)Fn).Name)))
+                if (!(StringUtil.bIsStringValid(Fn.Name)))
                 {
                     validationErrors += CNLS.loadString("OLEDB_FN_VALID_MISSING_NAME") + "\r\n";
                 }
@@ -536,11 +536,11 @@ namespace IBM.Data.Tools.Provider.DB2
                 string tempSignature = "";
                 // GetSignature returns the signature text and reports problems through the ref
                 // argument. Those problems are appended to the errors.
-                string tempSignature1 = ((RoutineCore)Fn).GetSignature(dc.VsConnInst, out tempSignature);
+                string tempSignature1 = Fn.GetSignature(dc.VsConnInst, out tempSignature);
                 if ((tempSignature != null) && (tempSignature.Length != 0))
                     validationErrors += tempSignature;
 
-                string schemaName = ((ServerCore)Fn).SchemaName;
+                string schemaName = Fn.SchemaName;
 
                 if ((schemaName != null) && (schemaName.Trim().Length != 0))
                     schemaName = schemaName + ".";
@@ -548,7 +548,7 @@ namespace IBM.Data.Tools.Provider.DB2
                 DDL = "CREATE FUNCTION " + tempSignature1 + "\r\n";
 
                 string tempReturnType = "";
-                string tempReturnType2 = ((RoutineCore)Fn).GetReturnType(dc.VsConnInst, out tempReturnType);
+                string tempReturnType2 = Fn.GetReturnType(dc.VsConnInst, out tempReturnType);
                 string ReturnsMsgParmName = CNLS.loadString("USER_ERROR_PARAM_NAME") + "\r\n";
 
                 // The missing-parameter-name message is dropped for scalar functions. For table
@@ -609,7 +609,7 @@ namespace IBM.Data.Tools.Provider.DB2
                 // platforms has already changed it.
                 DDL += Fn.SQLBody + "\r\n";
 
-                string DB2GrantRevokeStm2 = generateGrantRevokeStatement_ForPrivileges(dc, Fn as Function);
+                string DB2GrantRevokeStm2 = generateGrantRevokeStatement_ForPrivileges(dc, Fn);
                 if (StringUtil.bIsStringValid(DB2GrantRevokeStm2))
                 {
                     DDL += DB2GrantRevokeStm2;
@@ -705,7 +705,7 @@ namespace IBM.Data.Tools.Provider.DB2
         {
             string privilegesSql = "";
             // The connection comes from the new object's parent.
-            DataConn dc = (newFn as Core).Parent as DataConn;
+            DataConn dc = newFn.Parent as DataConn;
             try
             {
                 // Privilege statements are produced only when both lists exist and the new list
@@ -753,7 +753,7 @@ namespace IBM.Data.Tools.Provider.DB2
                     IBM.Data.Tools.Provider.Common.VSPrivilege privilegeObj = dc.VsConnInst.PrivilegeRoutineObjectProvider;
                     if (privilegeObj != null)
                     {
-                        DB2GrantRevokeStm += privilegeObj.GetGrantRevokeStatement(((ServerCore)oledbFn).ListOfPrivileges, oledbFn);
+                        DB2GrantRevokeStm += privilegeObj.GetGrantRevokeStatement(oledbFn.ListOfPrivileges, oledbFn);
                     }
                 }
             }
@@ -1045,24 +1045,24 @@ namespace IBM.Data.Tools.Provider.DB2
             // A specific name is preferred, because COMMENT ON SPECIFIC FUNCTION identifies the
             // routine even when the name is overloaded. Otherwise the schema-qualified signature
             // is used.
-            if (((Function)fun).m_specificName != null && ((Function)fun).m_specificName.Length != 0)
+            if (fun.m_specificName != null && fun.m_specificName.Length != 0)
             {
                 // The comment text passes through FormatUserComment before it goes inside the
                 // quotes.
-                comments += "COMMENT ON SPECIFIC FUNCTION " + SQLIdentifierFormatter.CombineTheNames(((ServerCore)fun).SchemaName, ((Function)fun).m_specificName, null) + " IS '" 
-                                + SQLIdentifierFormatter.FormatUserComment(((Core)fun).Comment) + "'\r\n" + separator + "\r\n";
+                comments += "COMMENT ON SPECIFIC FUNCTION " + SQLIdentifierFormatter.CombineTheNames(fun.SchemaName, fun.m_specificName, null) + " IS '" 
+                                + SQLIdentifierFormatter.FormatUserComment(fun.Comment) + "'\r\n" + separator + "\r\n";
             }
             else
             {
-                RoutineCore rt = (fun as RoutineCore);
+                RoutineCore rt = fun;
                 if(rt != null)
                 {
                     comments += "COMMENT ON FUNCTION ";
-                    if ((((ServerCore)rt).SchemaName != null) && (((ServerCore)rt).SchemaName.Length != 0))
+                    if ((rt.SchemaName != null) && (rt.SchemaName.Length != 0))
                     {
-                        comments += ((ServerCore)rt).SchemaName + ".";
+                        comments += rt.SchemaName + ".";
                     }
-                      comments = comments + rt.SignatureForPrivilges + " IS '" + SQLIdentifierFormatter.FormatUserComment(((Core)fun).Comment) + "'\r\n" + separator +  "\r\n";
+                      comments = comments + rt.SignatureForPrivilges + " IS '" + SQLIdentifierFormatter.FormatUserComment(fun.Comment) + "'\r\n" + separator +  "\r\n";
                 }
             }
             return comments;

@@ -118,7 +118,7 @@ namespace IBM.Data.Tools.Provider.DB2
 			}
 			catch (Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((IBM.Data.Tools.Utilities.Common.VSComponent)VSComponent.Privileges).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Privileges).TraceError, e.StackTrace);
 				throw new IBM.Data.Tools.Provider.Common.VSProviderException("GetGrantRevokeStatement(ListOfDbObjects) failed:", e);
 			}
 
@@ -230,8 +230,8 @@ namespace IBM.Data.Tools.Provider.DB2
 			{
 				// Any failure is logged and null is returned, so this grantee adds nothing to the
 				// caller's script.
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((IBM.Data.Tools.Utilities.Common.VSComponent)VSComponent.Privileges).TraceError, "Error in the CreateGrantRevokeStatement(Privilege priv) method in VSPrivilegeDB2");
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((IBM.Data.Tools.Utilities.Common.VSComponent)VSComponent.Privileges).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Privileges).TraceError, "Error in the CreateGrantRevokeStatement(Privilege priv) method in VSPrivilegeDB2");
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Privileges).TraceError, e.StackTrace);
 			}
 
 			return sqlString;
@@ -341,8 +341,8 @@ namespace IBM.Data.Tools.Provider.DB2
 			}
 			catch(Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((IBM.Data.Tools.Utilities.Common.VSComponent)VSComponent.Privileges).TraceError, "Error in the CreateGrantRevokeStatement(Privilege newPriv, Privilege oldPriv)");
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((IBM.Data.Tools.Utilities.Common.VSComponent)VSComponent.Privileges).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Privileges).TraceError, "Error in the CreateGrantRevokeStatement(Privilege newPriv, Privilege oldPriv)");
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Privileges).TraceError, e.StackTrace);
 			}
 			return sqlString;
 		}
@@ -445,7 +445,7 @@ namespace IBM.Data.Tools.Provider.DB2
 			{
 				// Failures are only traced; the method then returns false, or true if a duplicate
 				// had already been found.
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((IBM.Data.Tools.Utilities.Common.VSComponent)VSComponent.Privileges).TraceError, e.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Privileges).TraceError, e.StackTrace);
 			}
 
 			return isDuplicate;

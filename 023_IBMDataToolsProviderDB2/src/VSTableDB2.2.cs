@@ -294,7 +294,7 @@ namespace IBM.Data.Tools.Provider.DB2{
 				// TABLE ends up with exactly one such node. ImportNode is required because the
 				// copy belongs to a different XmlDocument.
 				privilegeTablesNode.ParentNode.RemoveChild(privilegeTablesNode);
-				XmlNode tmpPrivilegesTablesNode = xmldocTable.ImportNode((XmlNode)xmldocPrivilegeTablesXml.DocumentElement, true);
+				XmlNode tmpPrivilegesTablesNode = xmldocTable.ImportNode(xmldocPrivilegeTablesXml.DocumentElement, true);
 				XmlNode tableNode = xmldocTable.DocumentElement.SelectSingleNode("TABLE");
 				// If there is no TABLE element, the old node has already been removed and nothing
 				// is appended. The privileges are then missing from the returned XML.

@@ -295,7 +295,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             StoredProcedure iSP = dbObject as StoredProcedure;
             DataConn dataConn = iSP.Parent as DataConn;
 
-            string sSchemaName = ((ServerCore)iSP).SchemaName;
+            string sSchemaName = iSP.SchemaName;
             // The trailing dot is added only for a non-blank schema. An empty schema leaves
             // SPECIFIC unqualified.
             if ((sSchemaName != null) && (sSchemaName.Trim().Length != 0))
@@ -308,7 +308,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             }
 
             String signatureErrors = "";
-            String procSignature = ((RoutineCore)iSP).GetSignature(dataConn.VsConnInst, out signatureErrors);
+            String procSignature = iSP.GetSignature(dataConn.VsConnInst, out signatureErrors);
             if ((signatureErrors != null) && (signatureErrors.Length != 0))
             {
                 validationErrors += signatureErrors;
@@ -494,17 +494,17 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             string DDL = "";
             try
             {
-                string sSchemaName = ((ServerCore)newSP).SchemaName;
+                string sSchemaName = newSP.SchemaName;
                 if (((sSchemaName != null) && (!sSchemaName.Trim().Equals(""))))
                 {
                     sSchemaName = sSchemaName + ".";
                 }
-                if (!(StringUtil.bIsStringValid(((Core)newSP).Name)))
+                if (!(StringUtil.bIsStringValid(newSP.Name)))
                 {
                     validationErrors = validationErrors + CNLS.loadString("USER_ERROR_PROC_NAME") + "\r\n";
                 }
                 // ALTER PROCEDURE uses the plain name, not the signature.
-                DDL = "ALTER PROCEDURE " + sSchemaName + ((Core)newSP).Name + "\r\n";
+                DDL = "ALTER PROCEDURE " + sSchemaName + newSP.Name + "\r\n";
 
                 // See if routine modifier not null and not equal to old sp routine modifier
                 string newRoutineModifier = newSP.RoutineModifier;

@@ -593,17 +593,17 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                             {
                                 paramLen = int.Parse(quickstringsplit[0].ToString());
                                 paramAttr = int.Parse(quickstringsplit[1].ToString());
-                                lengthType.Value = (int)paramLen;
-                                scaleType.Value = (int)paramAttr;
+                                lengthType.Value = paramLen;
+                                scaleType.Value = paramAttr;
                             }
                             else
                             {
-                                scaleType.Value = (int)0;
+                                scaleType.Value = 0;
                             }
                         }
                         else
                         {
-                            scaleType.Value = (int)0;
+                            scaleType.Value = 0;
                         }
 
                         // Execute the query to store the routine details into the temp table

@@ -296,7 +296,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
                     newTable.ListOfPrivileges.Count > 0)
                 {
                     // User privileges statements
-                    VSPrivilege prv = vsConn.PrivilegeTableObjectProvider as VSPrivilege;
+                    VSPrivilege prv = vsConn.PrivilegeTableObjectProvider;
                     if (prv != null)
                     {
                         ddl += prv.GetGrantRevokeStatement(oldTable.ListOfPrivileges, newTable.ListOfPrivileges, newTable);
@@ -450,7 +450,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
                 if (newTable.ListOfIndexes != null && newTable.ListOfIndexes.Count > 0)
                 {
                     // Index statements
-                    VSIndex idx = vsConn.IndexObjectProvider as VSIndex;
+                    VSIndex idx = vsConn.IndexObjectProvider;
                     if (idx != null)
                     {
                         ddl += idx.GenerateAlterStatement(newTable.ListOfIndexes);
@@ -483,7 +483,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             try
             {
                 // Trigger statements
-                VSTrigger trg = vsConn.TriggerObjectProvider as VSTrigger;
+                VSTrigger trg = vsConn.TriggerObjectProvider;
                 if (trg != null)
                 {
                     // Triggers are passed as an old and new pair, even when either list is empty,
@@ -517,7 +517,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             try
             {
                 // Primary key statements
-                VSPrimaryKey pk = vsConn.PrimaryKeysObjectProvider as VSPrimaryKey;
+                VSPrimaryKey pk = vsConn.PrimaryKeysObjectProvider;
                 // The primary key provider is called only when isKeyAltered detects a difference,
                 // so an unchanged key produces no clause.
                 if (pk != null && isKeyAltered(oldTable.Primary_Key, newTable.Primary_Key))
@@ -623,7 +623,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             {
                 if (newTable.UniqueKeyList != null && newTable.UniqueKeyList.Count > 0)
                 {
-                    VSUniqueKey uky = vsConn.UniqueKeysObjectProvider as VSUniqueKey;
+                    VSUniqueKey uky = vsConn.UniqueKeysObjectProvider;
 
                     IEnumerator i = newTable.UniqueKeyList.Keys.GetEnumerator();
 
@@ -697,7 +697,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             {
                 if (newTable.CheckConstraintList != null && newTable.CheckConstraintList.Count > 0)
                 {
-                    VSConstraint cc = vsConn.ConstraintsObjectProvider as VSConstraint;
+                    VSConstraint cc = vsConn.ConstraintsObjectProvider;
 
                     IEnumerator i = newTable.CheckConstraintList.Keys.GetEnumerator();
 
@@ -780,7 +780,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
             {
                 if (newTable.ForeignKeyList != null && newTable.ForeignKeyList.Count > 0)
                 {
-                    VSForeignKey fk = vsConn.ForeignKeysObjectProvider as VSForeignKey;
+                    VSForeignKey fk = vsConn.ForeignKeysObjectProvider;
 
                     IEnumerator i = newTable.ForeignKeyList.Keys.GetEnumerator();
 

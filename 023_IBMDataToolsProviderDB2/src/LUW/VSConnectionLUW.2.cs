@@ -325,9 +325,9 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 
 				name = base.AddConnection(filterInfo);
 				
-				((VSDbProviderObjectBase)SchemaObjectProvider).GetDataReaderDbObject();	//checking the connection for errors
-				((VSDbProviderObjectBase)TablespaceObjectProvider).GetDataReaderDbObject();	//cheking the connection for errors
-				((VSDbProviderObjectBase)PrivilegeGroupObjectProvider).GetDataReaderDbObject();	//checking the connection for errors
+				SchemaObjectProvider.GetDataReaderDbObject();	//checking the connection for errors
+				TablespaceObjectProvider.GetDataReaderDbObject();	//cheking the connection for errors
+				PrivilegeGroupObjectProvider.GetDataReaderDbObject();	//checking the connection for errors
 			}
 			catch (Exception e)
 			{

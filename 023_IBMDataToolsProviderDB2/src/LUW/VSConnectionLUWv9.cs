@@ -83,7 +83,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 
     public override DebuggerCommandBuilder GetDebuggerCommandBuilder()
     {
-      return (DebuggerCommandBuilder) new DB2UnifiedDebuggerCommandBuilder(this);
+      return new DB2UnifiedDebuggerCommandBuilder(this);
     }
 
     /// <summary>

@@ -270,7 +270,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 		
 		protected internal override void customizeVSDataTable(ref DataTable dt)
 		{
-			if(dt == (DataTable) null)
+			if(dt == null)
 			{
 				throw new System.ArgumentException("customizeVSDataTable");
 			}
@@ -336,7 +336,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 		
 		protected internal override void customizeVSDataTableDetails(ref DataTable dt)
 		{
-			if(dt == (DataTable) null)
+			if(dt == null)
 			{
 				throw new System.ArgumentException("customizeVSDataTableDetails");
 			}
@@ -412,9 +412,9 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 			string TABLE_NAME = string.Empty;
 			bool tableInfoLookedUp = false;
 			bool keyLookedUp = false;
-			DataTable keyTab = (DataTable) null;
-			DataTable fileInfoTab = (DataTable) null;
-			DataTable dictTab = (DataTable) null;
+			DataTable keyTab = null;
+			DataTable fileInfoTab = null;
+			DataTable dictTab = null;
 
 			foreach(DataRow dr in dt.Rows)
 			{
@@ -470,8 +470,8 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 				}
 
 				string keyColumn = (string)dr["COLNAME"];
-				DataRow[] colRow = (DataRow[]) null;
-				if(keyTab != (DataTable) null)
+				DataRow[] colRow = null;
+				if(keyTab != null)
 				{
 					string colExpression = "COLUMN_NAME = '" + EscapeLiteral(keyColumn) + "'";
 					colRow = keyTab.Select(colExpression);
@@ -491,7 +491,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 						dictTab = this.GetDictionaryTable(keyFragment);
 						keyLookedUp = true;
 					}
-					if(dictTab != (DataTable) null)
+					if(dictTab != null)
 					{
 						string keySeqExpression = "FIELD = '" + EscapeLiteral(keyColumn) + "'";
 						colRow = dictTab.Select(keySeqExpression);
@@ -526,10 +526,10 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 		/// </summary>
 		private void SetColumnValueAsZero(ref DataTable dt, string colName)
 		{
-			if(dt.Columns[colName] == (DataColumn)null)
+			if(dt.Columns[colName] == null)
 			{
 				dt.Columns.Add(colName);
-				if(dt.Columns[colName] != (DataColumn)null)
+				if(dt.Columns[colName] != null)
 				{
 					foreach(DataRow dr in dt.Rows)
 					{
@@ -545,10 +545,10 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 		/// </summary>
 		private void SetColumnValueAsEmpty(ref DataTable dt, string colName)
 		{
-			if(dt.Columns[colName] == (DataColumn)null)
+			if(dt.Columns[colName] == null)
 			{
 				dt.Columns.Add(colName);
-				if(dt.Columns[colName] != (DataColumn)null)
+				if(dt.Columns[colName] != null)
 				{
 					foreach(DataRow dr in dt.Rows)
 					{
@@ -563,10 +563,10 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 		/// </summary>
 		private void SetColumnValueAsNull(ref DataTable dt, string colName)
 		{
-			if(dt.Columns[colName] == (DataColumn)null)
+			if(dt.Columns[colName] == null)
 			{
 				dt.Columns.Add(colName);
-				if(dt.Columns[colName] != (DataColumn)null)
+				if(dt.Columns[colName] != null)
 				{
 					foreach(DataRow dr in dt.Rows)
 					{
@@ -949,7 +949,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 			{
 				if(!(string.IsNullOrEmpty(inString)))
 				{
-					if(inTempTable != (DataTable) null)
+					if(inTempTable != null)
 					{
 						if(inTempTable.Rows.Count != 0)
 						{

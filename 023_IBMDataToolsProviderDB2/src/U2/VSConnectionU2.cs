@@ -192,7 +192,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
         try
         {
           connString = base.AddConnection(filterInfo);
-          ((VSDbProviderObjectBase)SchemaObjectProvider).GetDataReaderDbObject();
+          SchemaObjectProvider.GetDataReaderDbObject();
         }
         catch (Exception e)
         {

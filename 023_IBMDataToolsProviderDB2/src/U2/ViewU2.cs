@@ -360,7 +360,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 				// Removes every "SQL_" occurrence. For example, "SQL_VARCHAR" becomes "VARCHAR".
 				if(typeName.Contains("SQL_"))
 				{
-					col["TYPENAME"]	=	(string)typeName.Replace("SQL_",string.Empty);
+					col["TYPENAME"]	=	typeName.Replace("SQL_",string.Empty);
 				}
 				col["IDENTITY"]	=  "N";
 				// A missing scale is reported as 0, not null.
@@ -419,7 +419,7 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 					if(colName.Equals(keyColName))
 					{
 						int keySequence   =(int)  key["KEY_SEQ"];
-						col["KEYSEQ"]     =(int)  keySequence;
+						col["KEYSEQ"]     =  keySequence;
 						col["NULLS"]      =     "N";
 					}
 				}

@@ -175,7 +175,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 
 				if (StringUtil.bIsStringValid(fk.Name) == false)
 				{
-					strError += (string)IBM.Data.Tools.Utilities.Common.CNLS.loadString("USER_ERROR_FKEY_NO_NAME") + "\r\n";		
+					strError += IBM.Data.Tools.Utilities.Common.CNLS.loadString("USER_ERROR_FKEY_NO_NAME") + "\r\n";		
 					fk.Name = "";
 				}
 

@@ -113,7 +113,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 						ret = ret + tmpSch + "\n\r" + ret2;
 					}
 				}
-				ret = ret + " ADD " + this.GetCreateDDL((IBM.Data.Tools.BravoZa.PrimaryKey) newPK);
+				ret = ret + " ADD " + this.GetCreateDDL(newPK);
 				ret += "\r\n";
 			}
 			return ret;

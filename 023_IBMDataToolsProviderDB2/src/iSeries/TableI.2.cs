@@ -711,7 +711,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			{
 
 				VSPrimaryKey pkObjectProvider;
-				pkObjectProvider = vsConn.PrimaryKeysObjectProvider	as VSPrimaryKey;
+				pkObjectProvider = vsConn.PrimaryKeysObjectProvider;
 
 				if (pkObjectProvider != null &&
 					isKeyAltered(oldTable.Primary_Key, newTable.Primary_Key))
@@ -723,8 +723,8 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
                     {
                         newTable.Primary_Key.Parent = newTable;
                     }
-					strBuffer = strBuffer + pkObjectProvider.GetAlterDDL(oldTable.Primary_Key as IPrimaryKey,
-						newTable.Primary_Key as IPrimaryKey);
+					strBuffer = strBuffer + pkObjectProvider.GetAlterDDL(oldTable.Primary_Key,
+						newTable.Primary_Key);
 
 				}
 			}
@@ -843,7 +843,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 					newTable.UniqueKeyList.Count != 0)
 				{
 					VSUniqueKey ukObjectProvider;
-					ukObjectProvider = vsConn.UniqueKeysObjectProvider	as VSUniqueKey;
+					ukObjectProvider = vsConn.UniqueKeysObjectProvider;
 
 					foreach (DictionaryEntry entNUKList in newTable.UniqueKeyList)
 					
@@ -944,7 +944,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 					newTable.ForeignKeyList.Count != 0)
 				{
 					VSForeignKey fkObjectProvider;
-					fkObjectProvider = vsConn.ForeignKeysObjectProvider	as VSForeignKey;
+					fkObjectProvider = vsConn.ForeignKeysObjectProvider;
 
 					foreach (DictionaryEntry entNFKList in newTable.ForeignKeyList)
 					
@@ -1032,7 +1032,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 					newTable.CheckConstraintList.Count != 0)
 				{
 					VSConstraint chkConstObjectProvider;
-					chkConstObjectProvider = vsConn.ConstraintsObjectProvider	as VSConstraint;
+					chkConstObjectProvider = vsConn.ConstraintsObjectProvider;
 					foreach (DictionaryEntry entNCCList in newTable.CheckConstraintList)
 					{
 						try
@@ -1129,7 +1129,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 					&& newTable.ListOfIndexes.Count > 0)
 				{
 					VSIndex idxObjectProvider;
-					idxObjectProvider = vsConn.IndexObjectProvider as VSIndex;
+					idxObjectProvider = vsConn.IndexObjectProvider;
 
 					if (idxObjectProvider != null)
 					{
@@ -1175,7 +1175,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 					&& newTable.ListOfTriggers.Count > 0)
 				{
 					VSTrigger triggerObjectProvider;
-					triggerObjectProvider = vsConn.TriggerObjectProvider as VSTrigger;
+					triggerObjectProvider = vsConn.TriggerObjectProvider;
 
 					if (triggerObjectProvider != null)
 					{
@@ -1223,7 +1223,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 					&& newTable.ListOfPrivileges.Count > 0 )
 				{
 					VSPrivilege priObjectProvider;
-					priObjectProvider = vsConn.PrivilegeTableObjectProvider as VSPrivilege;
+					priObjectProvider = vsConn.PrivilegeTableObjectProvider;
 
 					if (priObjectProvider != null)
 					{
@@ -1297,7 +1297,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 				if (dbConn.VsConnInst.IsFeatureSupported(ProviderFeature.Index))
 				{
 					VSIndex idxObjectProvider;
-					idxObjectProvider = dbConn.VsConnInst.IndexObjectProvider as VSIndex;
+					idxObjectProvider = dbConn.VsConnInst.IndexObjectProvider;
 
 					if (idxObjectProvider != null
 						&& t.ListOfIndexes != null
@@ -1319,7 +1319,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 				if (dbConn.VsConnInst.IsFeatureSupported(ProviderFeature.Trigger))
 				{
 					VSTrigger triggerObjectProvider;
-					triggerObjectProvider = dbConn.VsConnInst.TriggerObjectProvider as VSTrigger;
+					triggerObjectProvider = dbConn.VsConnInst.TriggerObjectProvider;
 
 					if (triggerObjectProvider != null
 						&& t.ListOfTriggers != null

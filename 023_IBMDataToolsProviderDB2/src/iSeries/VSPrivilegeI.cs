@@ -58,11 +58,11 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             try
             {
                 // get the yes no privilege list
-                ArrayList alYesNoPrivilegesList = (ArrayList)VSProviderUtil.GetYesNoPrivilegeList();
+                ArrayList alYesNoPrivilegesList = VSProviderUtil.GetYesNoPrivilegeList();
 
                 // get the yes no grant privilege list
                 ArrayList alGrantYesNoPrivilegesList =
-                    (ArrayList)VSProviderUtil.GetYesNoGrantPrivilegeList();
+                    VSProviderUtil.GetYesNoGrantPrivilegeList();
 
                 // Each privilege gets the grant yes/no list as its choices and that list's second
                 // entry as its initial value. If the list has fewer than two entries, the index
@@ -228,11 +228,11 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             try
             {
                 // get the yes no privilege list
-                ArrayList alYesNoPrivilegesList = (ArrayList)VSProviderUtil.GetYesNoPrivilegeList();
+                ArrayList alYesNoPrivilegesList = VSProviderUtil.GetYesNoPrivilegeList();
 
                 // get the yes no grant privilege list
                 ArrayList alGrantYesNoPrivilegesList =
-                    (ArrayList)VSProviderUtil.GetYesNoGrantPrivilegeList();
+                    VSProviderUtil.GetYesNoGrantPrivilegeList();
 
                 // The view class offers only Select, Insert, Update and Delete. Each has the same
                 // choices and second-entry default as in the table class, and a failure leaves the

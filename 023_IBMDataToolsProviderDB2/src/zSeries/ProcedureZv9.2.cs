@@ -326,7 +326,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             {
                 if (dc != null && dc.VsConnInst != null)
                 {
-                    VSPrivilege objPriv = (VSPrivilege)dc.VsConnInst.PrivilegeRoutineObjectProvider;
+                    VSPrivilege objPriv = dc.VsConnInst.PrivilegeRoutineObjectProvider;
 
                     if (objPriv != null)
                     {
@@ -842,7 +842,7 @@ return (retVal);
                 {
                     return null;
                 }
-                DataConn dc = ((Core)newProc).Parent as DataConn;
+                DataConn dc = newProc.Parent as DataConn;
 
 
                 if (!(StringUtil.bIsStringValid(newProc.Name)))

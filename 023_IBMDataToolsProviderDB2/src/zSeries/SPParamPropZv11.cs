@@ -61,8 +61,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         [DisplayName("SP_IDS_DEFAULT_VALUE"), Description("SP_IDS_DEFAULT_VALUE_DESC"), Category("SPPARAM_WGT_GENERAL"), Editor(typeof(string), typeof(string)), Browsable(true)]
         public override string DefaultValue
         {
-            get => ((Column)m_sp).DefaultValue;
-            set => ((Column)m_sp).DefaultValue = value;
+            get => m_sp.DefaultValue;
+            set => m_sp.DefaultValue = value;
         }
 
         protected override void AddSubClassPropertyCommands()

@@ -113,7 +113,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 {
                     foreach (System.Data.DataRow currRow in dt.Rows)
                     {
-                        currRow["COLCOUNT"] = (int)0;
+                        currRow["COLCOUNT"] = 0;
                     }
                 }
             }
@@ -241,7 +241,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                     // The rename is emitted first. Every later statement addresses the table by
                     // its new name.
                     renTableSql = "RENAME TABLE " + IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.CombineTheNames(oldTable.SchemaName, oldTable.Name, null) 
-                        + " TO " + (string)newTable.Name + "\n\r" + StatementSeparator + "\n\r";
+                        + " TO " + newTable.Name + "\n\r" + StatementSeparator + "\n\r";
                 }
                
                 // Built from the new name, since by then the rename will have run.
@@ -1077,7 +1077,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 throw new System.ArgumentException("GetDropSource");
             }
 
-            ITable tbl = obj as ITable;
+            ITable tbl = obj;
             string sqlDrop = "";
 
             if (tbl == null)

@@ -82,7 +82,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                                     }
                                     else
                                     {
-                                        retList = this.ExecuteScript(script, (string)null, out errorMessage);
+                                        retList = this.ExecuteScript(script, null, out errorMessage);
                                     }
                                 }
                                 catch (Exception exce)
@@ -335,7 +335,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
         public override String ExecuteScript(string script)
         {
-            return ExecuteScript(script, (string)null);
+            return ExecuteScript(script, null);
         }
 
         /// <summary>

@@ -49,7 +49,7 @@ namespace DbProvidersEnum.Name
                          // file version read below is the installed one. Assembly.Load throws if
                          // that assembly cannot be found.
                          Assembly assemblyObject = Assembly.Load(sAssemblyVersion);
-                         object[] myAttributes = (object[])assemblyObject.GetCustomAttributes(typeof(AssemblyFileVersionAttribute), false);
+                         object[] myAttributes = assemblyObject.GetCustomAttributes(typeof(AssemblyFileVersionAttribute), false);
                          // The result stays null when the assembly has no
                          // AssemblyFileVersionAttribute.
                          if (myAttributes != null && myAttributes.Length > 0)
