@@ -858,8 +858,7 @@ namespace IBM.Data.Tools.Provider.DB2
         /// </summary>
         public override System.Collections.Generic.Dictionary<string, string> GetListOfLocalDbs()
         {
-            System.Collections.Generic.Dictionary<string, string> nameList = new System.Collections.Generic.Dictionary<string, string>();
-            return nameList;
+            return new System.Collections.Generic.Dictionary<string, string>();
         }
 
         /// <summary>

@@ -630,8 +630,7 @@ namespace IBM.Data.Tools.Provider.DB2
     public override Form QueryDialog(string whichProp)
     {
       // Always returns null, so no dialog is offered for any property.
-      Form frm = null;
-      return frm;
+      return null;
     }
     /// <summary>
     /// Queries the list box

@@ -287,8 +287,7 @@ namespace IBM.Data.Tools.Provider.DB2
         {
             // Increments before building the name, so the first generated suffix is 1.
             m_Num++;
-            string s =  CNLS.loadString("SP_DEFAULT_PARAM_NAME") + m_Num;
-            return s;
+            return CNLS.loadString("SP_DEFAULT_PARAM_NAME") + m_Num;
         }        
 
         #endregion

@@ -68,8 +68,7 @@ namespace IBM.Data.Tools.Provider.DB2
             // The counter is incremented before it is used, so the first generated name ends in 1.
             // This is a plain static increment with no locking.
             m_Num++;
-            string strNewName = CNLS.loadString("DEFAULT_COL_NAME") + m_Num.ToString();
-            return strNewName;
+            return CNLS.loadString("DEFAULT_COL_NAME") + m_Num.ToString();
         }
 
         [Browsable(false)]

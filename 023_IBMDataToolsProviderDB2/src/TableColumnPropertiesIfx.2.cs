@@ -67,8 +67,7 @@ namespace IBM.Data.Tools.Provider.DB2
 			// loaded string were "Column", successive calls would give "Column1", "Column2" and so
 			// on.
 			m_Num++;
-			string defName = CNLS.loadString("DEFAULT_COL_NAME") + m_Num;
-			return defName;
+			return CNLS.loadString("DEFAULT_COL_NAME") + m_Num;
 		}
 
 		

@@ -265,8 +265,7 @@ namespace IBM.Data.Tools.Provider.DB2
             m_Num ++;
             string default_rtntype_name = CNLS.loadString("UDF_DEFAULT_RTNTYPE_NAME");
 
-            string newname = default_rtntype_name + m_Num;
-            return newname;
+            return default_rtntype_name + m_Num;
         }
 
         /// <summary>

@@ -211,8 +211,7 @@ namespace IBM.Data.Tools.Provider.DB2
       // Increments before use, so the first generated name ends in 1, for example the loaded
       // prefix followed by "1", then "2".
       m_Num++;
-      String result = CNLS.loadString("SP_DEFAULT_PARAM_NAME") + m_Num;
-      return result;
+      return CNLS.loadString("SP_DEFAULT_PARAM_NAME") + m_Num;
     }
 
 

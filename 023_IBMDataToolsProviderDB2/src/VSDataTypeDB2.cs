@@ -241,8 +241,7 @@ namespace IBM.Data.Tools.Provider.DB2
 
       if (type.Equals(SQL_TYPE_VARBINARY))
       {
-        IBMDB2Varbinary db = new IBMDB2Varbinary();
-        return db;
+        return new IBMDB2Varbinary();
       }
 
 

@@ -151,8 +151,7 @@ namespace IBM.Data.Tools.Provider.DB2
 		{
 			// The base version always yields null, so only subclasses that override this produce
 			// any statement text.
-			string sqlString = null;
-			return sqlString;
+			return null;
 		}
 		/// <summary>
 		/// This method creates grant/revoke statement.

@@ -241,8 +241,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
         {
             // No property of this key opens a dialog, so callers always get null and must handle
             // it.
-            Form newDialog = null;
-            return newDialog;
+            return null;
         }
 
         /// <summary>

@@ -116,8 +116,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 
         protected override string[] SplitIntoParts(string typeName, string identifier)
         {
-            string[] formattedPart = base.SplitIntoParts(typeName, identifier);
-            return formattedPart;
+            return base.SplitIntoParts(typeName, identifier);
         }
 
         public string ConvertToString(string typeName, object[] identifier, DataObjectIdentifierFormat format)

@@ -259,8 +259,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             // Each call advances the shared counter first, so the first name ends in 1 and the
             // next in 2.
             m_Num += 1;
-            string name = CNLS.loadString("SP_DEFAULT_PARAM_NAME") + m_Num;
-            return name;
+            return CNLS.loadString("SP_DEFAULT_PARAM_NAME") + m_Num;
         }
         /// <summary>
         /// Type property.

@@ -228,8 +228,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 
         public override string GetComments(IConstraint dbObject)
         {
-            string strSQL = null;
-            return strSQL;
+            return null;
         }
 
         public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)

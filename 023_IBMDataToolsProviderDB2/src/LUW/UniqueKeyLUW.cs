@@ -55,8 +55,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 				" AND b.COLNAME = c.COLNAME ";
 			string orderBy = "  ORDER BY a.CONSTNAME, COLSEQ";
 
-			string SQL = selectFrom + whereClause + orderBy;
-			return SQL;
+			return selectFrom + whereClause + orderBy;
 		}
 
 

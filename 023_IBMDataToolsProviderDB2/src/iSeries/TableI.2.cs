@@ -128,8 +128,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 				quoteLiteral(uniqueName) +
 				"'";
 
-			VSCommand vsComm = GetSQLCommand(getSQLDetails(filter));
-			return vsComm;
+			return GetSQLCommand(getSQLDetails(filter));
 		}
 
 		public override VSCommand GetDbObjectDetails()
@@ -141,8 +140,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 				whereClause = Filter.GetFilterString("tabschema", "tabname");
 			}
 
-			VSCommand vsComm = GetSQLCommand(getSQLDetails(whereClause));
-			return vsComm;
+			return GetSQLCommand(getSQLDetails(whereClause));
 		}
 
 		private string getSQLDetails(string aFilter)

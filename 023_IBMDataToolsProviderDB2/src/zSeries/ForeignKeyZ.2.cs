@@ -110,8 +110,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         /// </summary>
         public override string ConvertOnUpdateRuleToString(string catalogStr)
         {
-            string convertedStr = "";
-            return convertedStr;
+            return "";
         }
     }
 }
