@@ -631,9 +631,9 @@ namespace IBM.Data.Tools.Provider.DB2
             {
                 // Create the mappings for the datatype to your database enum type e.g. IBM.Data.DB2.DB2Type. For example a database type
                 // of INT will map to an internal/your database enum type, i.e. DB2Type.Int. This would be useful for things like setting parameters in a command building scenario
-                foreach (Object i1 in data)
+                foreach (Object enumValue in data)
                 {
-                    ListOfDatabaseTypeToDbTypeAsObjectInst.Add(Enum.GetNames(System.Type.GetType("IBM.Data.DB2.DB2Type, IBM.Data.DB2, Version=9.0.0.2, Culture=neutral, PublicKeyToken=7c307b91aa13d208"))[i].ToUpperInvariant(), i1);
+                    ListOfDatabaseTypeToDbTypeAsObjectInst.Add(Enum.GetNames(System.Type.GetType("IBM.Data.DB2.DB2Type, IBM.Data.DB2, Version=9.0.0.2, Culture=neutral, PublicKeyToken=7c307b91aa13d208"))[i].ToUpperInvariant(), enumValue);
                     i++;
                 }
 

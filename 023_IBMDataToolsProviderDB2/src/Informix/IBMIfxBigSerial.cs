@@ -54,19 +54,19 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
         /// <returns></returns>
         public override string GetFormalDecl(bool excludeExtra, bool includeDefValue)
         {
-            string s1 = null;
+            string decl = null;
             // Zero or a negative start value gives the bare type name; 1000 gives "BIGSERIAL (
             // 1000 )".
             if (StartIndexForSerial > 0)
             {
-                s1 = Type + " ( " + StartIndexForSerial.ToString() + " )";
+                decl = Type + " ( " + StartIndexForSerial.ToString() + " )";
             }
             else
             {
-                s1 = Type;
+                decl = Type;
             }
             // No DEFAULT is written for BIGSERIAL whatever includeDefValue says.
-            return s1;
+            return decl;
         }
 
 		#endregion Methods public

@@ -61,9 +61,9 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
             String[] datatypeList = null;
             // Type.GetType with this overload returns null instead of throwing when the assembly
             // cannot be loaded, and then no enum-based types are registered.
-            Type t3 = System.Type.GetType("IBM.Data.Informix.IfxType, IBM.Data.Informix, Version=3.50.0.2, Culture=neutral, PublicKeyToken=7c307b91aa13d208");
-            if (t3 != null)
-                datatypeList = Enum.GetNames(t3);
+            Type ifxTypeEnum = System.Type.GetType("IBM.Data.Informix.IfxType, IBM.Data.Informix, Version=3.50.0.2, Culture=neutral, PublicKeyToken=7c307b91aa13d208");
+            if (ifxTypeEnum != null)
+                datatypeList = Enum.GetNames(ifxTypeEnum);
 
             if (datatypeList != null)
             {

@@ -89,13 +89,13 @@ namespace DbProvidersEnum.Name
                          Assembly assemblyObject = Assembly.Load(sAssemblyVersion);
                          String fullName = assemblyObject.FullName;
                          string fullNameArr = fullName.ToString();
-                         char[] ch1 = new char[] { ',' };
-                         string[] sa1 =new string[2];
+                         char[] fullNameSeparators = new char[] { ',' };
+                         string[] fullNameParts =new string[2];
                          // FullName has the form "Name, Version=x, Culture=y, PublicKeyToken=z",
                          // so element 1 is " Version=x", including the leading space and the
                          // "Version=" prefix.
-                         sa1 =fullNameArr.Split(ch1);
-                         fileversion = sa1[1];
+                         fullNameParts =fullNameArr.Split(fullNameSeparators);
+                         fileversion = fullNameParts[1];
                      }
                  }
              }
