@@ -158,21 +158,21 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
         /// </summary>
         private string constructAlterCheckConstraintSql(CheckConstraint oldCC, CheckConstraint newCC)
         {
-            string s2 = null;
+            string alterSql = null;
             // The action flag of the new constraint decides the clause; the old one is read only
             // for the altered comparison.
             if (newCC.ActionFlag == ServerCore.ACTION_FLAG.DROP.ToString())
             {
-                // s2 starts null; appending to null gives the plain text.
-                s2 += GetDropDDL(newCC);
-                if ((s2 != null) && (s2.Length > 0))
-                    s2 += StatementSeparatorChar.NewLine;
+                // alterSql starts null; appending to null gives the plain text.
+                alterSql += GetDropDDL(newCC);
+                if ((alterSql != null) && (alterSql.Length > 0))
+                    alterSql += StatementSeparatorChar.NewLine;
             }
             else if (newCC.ActionFlag == ServerCore.ACTION_FLAG.CREATE.ToString())
             {
-                s2 += " ADD " + GetCreateDDL(newCC);
-                if ((s2 != null) && (s2.Length > 0))
-                    s2 += StatementSeparatorChar.NewLine;
+                alterSql += " ADD " + GetCreateDDL(newCC);
+                if ((alterSql != null) && (alterSql.Length > 0))
+                    alterSql += StatementSeparatorChar.NewLine;
             }
             else if (newCC.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString() && isCheckConstraintAltered(oldCC, newCC))
             {
@@ -180,22 +180,22 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                 useOriginalNameForDrop = true;
                 // The flag is reset right after the call so other drops keep using the current
                 // name.
-                s2 += GetDropDDL(newCC);
+                alterSql += GetDropDDL(newCC);
                 useOriginalNameForDrop = false;
 
-                if ((s2 != null) && (s2.Length > 0))
-                    s2 += StatementSeparatorChar.NewLine;
+                if ((alterSql != null) && (alterSql.Length > 0))
+                    alterSql += StatementSeparatorChar.NewLine;
 
                 // An altered constraint is rebuilt as a drop of the old name plus an add of the
                 // new definition.
-                s2 += " ADD " + GetCreateDDL(newCC);
+                alterSql += " ADD " + GetCreateDDL(newCC);
 
-                if ((s2 != null) && (s2.Length > 0))
-                    s2 += StatementSeparatorChar.NewLine;
+                if ((alterSql != null) && (alterSql.Length > 0))
+                    alterSql += StatementSeparatorChar.NewLine;
             }
 
             // Null when no branch applies, such as an unchanged altered constraint.
-            return s2;
+            return alterSql;
         }
 
         private bool isCheckConstraintAltered(CheckConstraint oldCC, CheckConstraint newCC)

@@ -71,9 +71,9 @@ namespace IBM.Data.Tools.Provider.DB2.U2
 			if (dt.Columns["definer"] == null)
 			{
 				dt.Columns.Add("definer");
-				foreach (DataRow row1 in dt.Rows)
+				foreach (DataRow row in dt.Rows)
 				{
-					row1["definer"] = "";
+					row["definer"] = "";
 				}
 			}
 			if (dt.Columns["remarks"] == null)

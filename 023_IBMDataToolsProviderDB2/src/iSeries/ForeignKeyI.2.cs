@@ -42,7 +42,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 
 		private string getSQLDetails(string aFilter)
 		{
-			string s1 = "SELECT FK_NAME AS CONSTNAME, "
+			string selectFrom = "SELECT FK_NAME AS CONSTNAME, "
 				+ "FKTABLE_SCHEM AS TABSCHEMA, "
 				+ "FKTABLE_NAME AS TABNAME, "
 				+ " PKTABLE_SCHEM AS REFTABSCHEMA, "
@@ -54,9 +54,9 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 
 			// Sorting by KEY_SEQ keeps the columns of each constraint in key order. KEY_SEQ is
 			// selected twice because the foreign-key and referenced-key positions are the same.
-			string s2 = " ORDER BY FKTABLE_SCHEM, FKTABLE_NAME, FK_NAME, KEY_SEQ";
+			string orderBy = " ORDER BY FKTABLE_SCHEM, FKTABLE_NAME, FK_NAME, KEY_SEQ";
 
-			return s1 + aFilter + s2;
+			return selectFrom + aFilter + orderBy;
 		}
 
 		/// <summary>

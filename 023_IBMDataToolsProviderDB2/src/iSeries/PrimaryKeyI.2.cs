@@ -87,7 +87,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 		private string constructAlterPKeySql(IBM.Data.Tools.BravoZa.PrimaryKey oldPK, IBM.Data.Tools.BravoZa.PrimaryKey newPK)
 		{
 			string ret = null;
-			string ret2 = null;
+			string dropDdl = null;
 			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSPrimaryKey).TraceInfo);
 			// ret starts as null, and C# concatenates null as empty, so ret becomes the drop text
 			// plus a line break.
@@ -95,13 +95,13 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 			{
 				ret += GetDropDDL(oldPK);	// Drop
                 ret += "\r\n";
-				ret2 = ret;
+				dropDdl = ret;
             }
 			if(newPK !=null)		// Create new PK
 			{
 				// When a drop was emitted, ret is rebuilt as a separator, an ALTER TABLE header
 				// for the parent table, then the drop text, before ADD is appended.
-				if(ret2 != null && ret2.Length > 0)
+				if(dropDdl != null && dropDdl.Length > 0)
 				{
 					Table t = newPK.Parent as Table;
 					// If the parent is not a Table, ADD is appended straight after the drop text
@@ -110,7 +110,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 					{
 						string tmpSch = "ALTER TABLE " + IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.CombineTheNames(t.SchemaName, t.Name,null);
 						ret = "\r\n" + StatementSeparator + "\r\n";
-						ret = ret + tmpSch + "\n\r" + ret2;
+						ret = ret + tmpSch + "\n\r" + dropDdl;
 					}
 				}
 				ret = ret + " ADD " + this.GetCreateDDL(newPK);

@@ -1367,11 +1367,11 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 		{
 			string types = "'T'"; //Default value, override if other selections were made
 
-			string str2 = "";
-			str2 = Filter != null ? Filter.TableTypesFilter : null;
-			if (str2 != null)
+			string filter = "";
+			filter = Filter != null ? Filter.TableTypesFilter : null;
+			if (filter != null)
 			{
-				int pos = str2.IndexOf("(iSeries)");
+				int pos = filter.IndexOf("(iSeries)");
 				if (pos == -1)
 					return types;
 					
@@ -1379,17 +1379,17 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 				int startPos = 0;
 				// Walks the ')' characters that come before the marker. The last one found ends
 				// the previous segment, so this segment starts after it.
-				int pos2 = str2.IndexOf(")", 0);
+				int closePos = filter.IndexOf(")", 0);
 				bool done = false;
-				if(pos2 > -1)
+				if(closePos > -1)
 				{
 					done = false;
 					while(done == false)
 					{
-						if (pos2 < pos)
+						if (closePos < pos)
 						{
-							startPos = pos2;
-							pos2 = str2.IndexOf(")", pos2 + 1);
+							startPos = closePos;
+							closePos = filter.IndexOf(")", closePos + 1);
 						}
 						else
 							done = true; 
@@ -1401,29 +1401,29 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 				}
 				
 				// This keeps only the comma list just before "(iSeries)", for example "T,V".
-				str2 = str2.Substring(startPos, pos - startPos);
+				filter = filter.Substring(startPos, pos - startPos);
 
-				string types2 = "";
+				string quotedTypes = "";
 				int lastPos = 0;
 				int curPos = 0;
 				// Each comma-separated item is wrapped in single quotes and joined with "', ".
 				// Items are not trimmed, so any spaces in the filter end up inside the quotes.
-				while (curPos < str2.Length)
+				while (curPos < filter.Length)
 				{
-					lastPos = str2.IndexOf(',', curPos);
+					lastPos = filter.IndexOf(',', curPos);
 					if (lastPos > -1)
 					{
-						types2 = types2 + "'" + str2.Substring(curPos, lastPos - curPos) + "', ";
+						quotedTypes = quotedTypes + "'" + filter.Substring(curPos, lastPos - curPos) + "', ";
 						curPos = lastPos + 1;
 					}
 					else
 					{
-						types2 = types2 + "'" + str2.Substring(curPos) + "'";
-						curPos = str2.Length;
+						quotedTypes = quotedTypes + "'" + filter.Substring(curPos) + "'";
+						curPos = filter.Length;
 					}
 				}
 
-				return types2;
+				return quotedTypes;
 			}
 			else
 				return types;

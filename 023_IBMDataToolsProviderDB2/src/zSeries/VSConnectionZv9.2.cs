@@ -361,7 +361,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                         {
                             if (null != row)
                             {
-                                String v1 = row.Name + " : ";
+                                String rowText = row.Name + " : ";
                                 foreach (XmlNode cell in row)
                                 {
                                     if (null != cell)
@@ -371,16 +371,16 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                                         // are still appended, without that prefix.
                                         if (0 == String.Compare(CacheElem.RETCODE.ToString(), cell.Name) && false == StringUtil.bIsStringValid(cell.InnerText))
                                         {
-                                            v1 = "";
+                                            rowText = "";
                                             continue;
                                         }
-                                        v1 += cell.InnerText + "\r\n";
+                                        rowText += cell.InnerText + "\r\n";
                                     }
                                 }
                                 // A row reduced to an empty string adds nothing to the message.
-                                if (StringUtil.bIsStringValid(v1))
+                                if (StringUtil.bIsStringValid(rowText))
                                 {
-                                    msg += v1;
+                                    msg += rowText;
                                 }
                             }
                         }
