@@ -37,7 +37,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 		private string getSQLDetails(string aFilter){
 			// Keys are read from the QSYS2 catalog; the outer join to SYSCOLUMNS keeps key columns
 			// even when no column row matches, leaving type and identity null.
-			string sqlstr1="SELECT CONSTNAME, TABSCHEMA, TABNAME, COLNAME, COLSEQ, IDENTITY_GENERATION, TYPENAME "+
+			string selectFrom="SELECT CONSTNAME, TABSCHEMA, TABNAME, COLNAME, COLSEQ, IDENTITY_GENERATION, TYPENAME "+
 				"FROM (SELECT a.CONSTRAINT_NAME AS CONSTNAME, "+ 
 				" a.CONSTRAINT_SCHEMA AS TABSCHEMA, a.TABLE_NAME AS TABNAME, "+ 
 				" a.COLUMN_NAME AS COLNAME, a.ORDINAL_POSITION AS COLSEQ "+  
@@ -61,9 +61,9 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             
 			// Ordering by constraint then column sequence keeps each key's columns together and in
 			// key order.
-			string sqlstr2=" ORDER BY CONSTNAME , COLSEQ";
+			string orderBy=" ORDER BY CONSTNAME , COLSEQ";
             
-			return sqlstr1+ aFilter +sqlstr2;
+			return selectFrom+ aFilter +orderBy;
 		}
 		
 		/// <summary>
