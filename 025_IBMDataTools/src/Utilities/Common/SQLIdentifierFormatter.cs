@@ -717,7 +717,7 @@ namespace IBM.Data.Tools.Utilities.Common
             bool expectWhiteOrPeriod = false;
             bool useQuote = false;
 
-            ArrayList array2 = new ArrayList();
+            ArrayList identifiers = new ArrayList();
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
             for (i = 0; i < length; i++)
             {
@@ -736,7 +736,7 @@ namespace IBM.Data.Tools.Utilities.Common
                     {
                         // In DB2 schema is optional. 
                         // DB2 treats ".table1" as equivalent to "CURRENTSCHEMA.table1".
-                        array2.Add((object)" ");
+                        identifiers.Add((object)" ");
                     }
                     else if (!char.IsWhiteSpace(userStrings, i))
                     {
@@ -762,7 +762,7 @@ namespace IBM.Data.Tools.Utilities.Common
                             }
                             else
                             { // should be end
-                                array2.Add((object)stringBuilder.ToString());
+                                identifiers.Add((object)stringBuilder.ToString());
                                 stringBuilder.Length = 0;
                                 useQuote = false;
                                 expectPeriod = false;
@@ -788,11 +788,11 @@ namespace IBM.Data.Tools.Utilities.Common
                         {
                             if ((flags & FormatFlags.DefaultLowerCase) == FormatFlags.DefaultLowerCase)
                             {
-                                array2.Add((object)stringBuilder.ToString().ToLowerInvariant());
+                                identifiers.Add((object)stringBuilder.ToString().ToLowerInvariant());
                             }
                             else
                             {
-                                array2.Add((object)stringBuilder.ToString().ToUpperInvariant());
+                                identifiers.Add((object)stringBuilder.ToString().ToUpperInvariant());
                             }
                             stringBuilder.Length = 0;
                             expectPeriod = false;
@@ -811,11 +811,11 @@ namespace IBM.Data.Tools.Utilities.Common
                         {
                             if ((flags & FormatFlags.DefaultLowerCase) == FormatFlags.DefaultLowerCase)
                             {
-                                array2.Add((object)stringBuilder.ToString().ToLowerInvariant());
+                                identifiers.Add((object)stringBuilder.ToString().ToLowerInvariant());
                             }
                             else
                             {
-                                array2.Add((object)stringBuilder.ToString().ToUpperInvariant());
+                                identifiers.Add((object)stringBuilder.ToString().ToUpperInvariant());
                             }
                             stringBuilder.Length = 0;
                             expectPeriod = false;
@@ -853,19 +853,19 @@ namespace IBM.Data.Tools.Utilities.Common
             {
                 if ((flags & FormatFlags.DefaultLowerCase) != 0)
                 {
-                    array2.Add((object)stringBuilder.ToString().ToLowerInvariant());
+                    identifiers.Add((object)stringBuilder.ToString().ToLowerInvariant());
                 }
                 else
                 {
-                    array2.Add((object)stringBuilder.ToString().ToUpperInvariant());
+                    identifiers.Add((object)stringBuilder.ToString().ToUpperInvariant());
                 }
             }
 
             // Example: 'myschema."My Tab"' gives ["MYSCHEMA", "My Tab"]. A trailing period adds
             // nothing, so "a." gives ["A"].
-            if (goodFormat && (array2.Count > 0))
+            if (goodFormat && (identifiers.Count > 0))
             {
-                return array2;
+                return identifiers;
             }
 
             return null;
@@ -901,7 +901,7 @@ namespace IBM.Data.Tools.Utilities.Common
             bool expectWhiteOrPeriod = false;
             bool useQuote = false;
 
-            ArrayList array2 = new ArrayList();
+            ArrayList identifiers = new ArrayList();
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
             for (i = 0; i < length; i++)
             {
@@ -920,7 +920,7 @@ namespace IBM.Data.Tools.Utilities.Common
                     {
                         // In DB2 schema is optional. 
                         // DB2 treats ".table1" as equivalent to "CURRENTSCHEMA.table1".
-                        array2.Add((object)" ");
+                        identifiers.Add((object)" ");
                     }
                     else if (!char.IsWhiteSpace(userStrings, i))
                     {
@@ -944,7 +944,7 @@ namespace IBM.Data.Tools.Utilities.Common
                             }
                             else
                             { // should be end
-                                array2.Add((object)stringBuilder.ToString());
+                                identifiers.Add((object)stringBuilder.ToString());
                                 stringBuilder.Length = 0;
                                 useQuote = false;
                                 expectPeriod = false;
@@ -967,7 +967,7 @@ namespace IBM.Data.Tools.Utilities.Common
                         {
                             // The unquoted name ends at a blank and is stored with its case
                             // unchanged.
-                            array2.Add((object)stringBuilder.ToString());
+                            identifiers.Add((object)stringBuilder.ToString());
                             stringBuilder.Length = 0;
                             expectPeriod = false;
                             expectWhiteOrPeriod = true;
@@ -981,7 +981,7 @@ namespace IBM.Data.Tools.Utilities.Common
                         }
                         else
                         {
-                            array2.Add((object)stringBuilder.ToString());
+                            identifiers.Add((object)stringBuilder.ToString());
                             stringBuilder.Length = 0;
                             expectPeriod = false;
                             white = true;
@@ -1015,12 +1015,12 @@ namespace IBM.Data.Tools.Utilities.Common
             if (expectPeriod)
             {
                 // A name still open at the end of input is added as it stands.
-                array2.Add((object)stringBuilder.ToString());
+                identifiers.Add((object)stringBuilder.ToString());
             }
 
-            if (goodFormat && (array2.Count > 0))
+            if (goodFormat && (identifiers.Count > 0))
             {
-                return array2;
+                return identifiers;
             }
 
             return null;
