@@ -736,7 +736,7 @@ namespace IBM.Data.Tools.Utilities.Common
                     {
                         // In DB2 schema is optional. 
                         // DB2 treats ".table1" as equivalent to "CURRENTSCHEMA.table1".
-                        identifiers.Add((object)" ");
+                        identifiers.Add(" ");
                     }
                     else if (!char.IsWhiteSpace(userStrings, i))
                     {
@@ -762,7 +762,7 @@ namespace IBM.Data.Tools.Utilities.Common
                             }
                             else
                             { // should be end
-                                identifiers.Add((object)stringBuilder.ToString());
+                                identifiers.Add(stringBuilder.ToString());
                                 stringBuilder.Length = 0;
                                 useQuote = false;
                                 expectPeriod = false;
@@ -788,11 +788,11 @@ namespace IBM.Data.Tools.Utilities.Common
                         {
                             if ((flags & FormatFlags.DefaultLowerCase) == FormatFlags.DefaultLowerCase)
                             {
-                                identifiers.Add((object)stringBuilder.ToString().ToLowerInvariant());
+                                identifiers.Add(stringBuilder.ToString().ToLowerInvariant());
                             }
                             else
                             {
-                                identifiers.Add((object)stringBuilder.ToString().ToUpperInvariant());
+                                identifiers.Add(stringBuilder.ToString().ToUpperInvariant());
                             }
                             stringBuilder.Length = 0;
                             expectPeriod = false;
@@ -811,11 +811,11 @@ namespace IBM.Data.Tools.Utilities.Common
                         {
                             if ((flags & FormatFlags.DefaultLowerCase) == FormatFlags.DefaultLowerCase)
                             {
-                                identifiers.Add((object)stringBuilder.ToString().ToLowerInvariant());
+                                identifiers.Add(stringBuilder.ToString().ToLowerInvariant());
                             }
                             else
                             {
-                                identifiers.Add((object)stringBuilder.ToString().ToUpperInvariant());
+                                identifiers.Add(stringBuilder.ToString().ToUpperInvariant());
                             }
                             stringBuilder.Length = 0;
                             expectPeriod = false;
@@ -853,11 +853,11 @@ namespace IBM.Data.Tools.Utilities.Common
             {
                 if ((flags & FormatFlags.DefaultLowerCase) != 0)
                 {
-                    identifiers.Add((object)stringBuilder.ToString().ToLowerInvariant());
+                    identifiers.Add(stringBuilder.ToString().ToLowerInvariant());
                 }
                 else
                 {
-                    identifiers.Add((object)stringBuilder.ToString().ToUpperInvariant());
+                    identifiers.Add(stringBuilder.ToString().ToUpperInvariant());
                 }
             }
 
@@ -920,7 +920,7 @@ namespace IBM.Data.Tools.Utilities.Common
                     {
                         // In DB2 schema is optional. 
                         // DB2 treats ".table1" as equivalent to "CURRENTSCHEMA.table1".
-                        identifiers.Add((object)" ");
+                        identifiers.Add(" ");
                     }
                     else if (!char.IsWhiteSpace(userStrings, i))
                     {
@@ -944,7 +944,7 @@ namespace IBM.Data.Tools.Utilities.Common
                             }
                             else
                             { // should be end
-                                identifiers.Add((object)stringBuilder.ToString());
+                                identifiers.Add(stringBuilder.ToString());
                                 stringBuilder.Length = 0;
                                 useQuote = false;
                                 expectPeriod = false;
@@ -967,7 +967,7 @@ namespace IBM.Data.Tools.Utilities.Common
                         {
                             // The unquoted name ends at a blank and is stored with its case
                             // unchanged.
-                            identifiers.Add((object)stringBuilder.ToString());
+                            identifiers.Add(stringBuilder.ToString());
                             stringBuilder.Length = 0;
                             expectPeriod = false;
                             expectWhiteOrPeriod = true;
@@ -981,7 +981,7 @@ namespace IBM.Data.Tools.Utilities.Common
                         }
                         else
                         {
-                            identifiers.Add((object)stringBuilder.ToString());
+                            identifiers.Add(stringBuilder.ToString());
                             stringBuilder.Length = 0;
                             expectPeriod = false;
                             white = true;
@@ -1015,7 +1015,7 @@ namespace IBM.Data.Tools.Utilities.Common
             if (expectPeriod)
             {
                 // A name still open at the end of input is added as it stands.
-                identifiers.Add((object)stringBuilder.ToString());
+                identifiers.Add(stringBuilder.ToString());
             }
 
             if (goodFormat && (identifiers.Count > 0))

@@ -324,7 +324,7 @@ namespace IBM.Data.Tools.Utilities.Common
             {
                 // Records that the probe point was reached, using a fixed marker string as its
                 // only data.
-                DB2Trace.PDData1(VSAI_FNC_ID(fnc), probe, PD_TYPE_STRING, 0, (object)"PROBE ONLY");
+                DB2Trace.PDData1(VSAI_FNC_ID(fnc), probe, PD_TYPE_STRING, 0, "PROBE ONLY");
             }
         }
 
