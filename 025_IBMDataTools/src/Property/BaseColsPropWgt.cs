@@ -372,8 +372,7 @@ namespace IBM.Data.Tools.Property
         {
             // Null means "no dialog for this property"; PropertyButton then returns an empty
             // string as the edited value.
-            Form form = null;
-            return form;
+            return null;
         }
 	}
 
@@ -936,8 +935,7 @@ namespace IBM.Data.Tools.Property
         public virtual Form QueryDialog(string whichProp)
         {
             // Null means no dialog; PropertyButton then sets the property to an empty string.
-            Form form = null;
-            return form;
+            return null;
         }
     }    
 }

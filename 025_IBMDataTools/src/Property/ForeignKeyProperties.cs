@@ -206,8 +206,7 @@ namespace IBM.Data.Tools.Property
     public virtual Form QueryDialog(string whichProp)
     {
       // Null means no dialog opens for this property.
-      Form f = null;
-      return f;
+      return null;
     }
 
     /// <summary>

@@ -112,8 +112,7 @@ namespace IBM.Data.Tools.Extension.Common
 			string xml = _rm.GetString(resourceName.Substring(resourceName.LastIndexOf('.')+1, resourceName.Length - (resourceName.LastIndexOf('.')+1)));
 			// XPathDocument(string) treats the text as a URI or file path, not as inline XML, so
 			// the resource value must name a location.
-			XPathDocument _doc = new XPathDocument(xml);
-			return _doc;
+			return new XPathDocument(xml);
 		}
 
 		/// <summary>

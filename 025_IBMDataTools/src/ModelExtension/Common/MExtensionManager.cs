@@ -54,8 +54,7 @@ namespace IBM.Data.Tools.ModelExtension.Common
         /// </summary>
         public List<MExtension> GetMExtensions(string mExtensionName)
         {
-            List<MExtension> dexts = this.GetExtensions(mExtensionName);
-            return dexts;
+            return this.GetExtensions(mExtensionName);
         }
 
         /// <summary>

@@ -745,8 +745,7 @@ namespace IBM.Data.Tools.Provider.Common
             string connectionStr = DbConnectionInst.ConnectionString;
 
             VSCache.Model vsModelInst = VSCache.Model.createMaster();
-            string connXml = vsModelInst.GetVSConnXmlStr(connectionStr);
-            return connXml;
+            return vsModelInst.GetVSConnXmlStr(connectionStr);
         }
 
         /// <summary>
@@ -1263,8 +1262,7 @@ namespace IBM.Data.Tools.Provider.Common
             {
                 throw new ArgumentException("CreateCommand");
             }
-            VSCommand vsCmd = new VSCommand(commandText, CommandType.Text, this);
-            return vsCmd;
+            return new VSCommand(commandText, CommandType.Text, this);
         }
 
         public VSCommand CreateCommand(string commandText, CommandType commandType)

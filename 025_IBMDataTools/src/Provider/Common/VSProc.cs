@@ -1925,8 +1925,7 @@ namespace IBM.Data.Tools.Provider.Common
 			string version)
         {
             Moniker m = new Moniker(Moniker.SPType, name, schema, specificName, connectionGuid, providerName, specificSchema, version);
-            string retStr = m.ToString();
-            return retStr;
+            return m.ToString();
         }
         #endregion
 

@@ -401,8 +401,7 @@ namespace IBM.Data.Tools.Provider.Common
         {
             DbDataAdapter dbDataAdapter = DbFactory.CreateDataAdapter();
             dbDataAdapter.SelectCommand = vsSelectCommand.DbCommandInst;
-            VSDataAdapter vsDataAdapter = new VSDataAdapter(dbDataAdapter, this);
-            return vsDataAdapter;
+            return new VSDataAdapter(dbDataAdapter, this);
         } // method CreateDataAdapter
 
         /// <summary>

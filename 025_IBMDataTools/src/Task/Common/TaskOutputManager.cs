@@ -62,8 +62,7 @@ namespace IBM.Data.Tools.Task.Common
 
 		internal OutputWindowPane getPane()
 		{	
-			OutputWindowPane outPane = OWp;
-			return outPane;
+			return OWp;
 		}
 
 		public void Activate()

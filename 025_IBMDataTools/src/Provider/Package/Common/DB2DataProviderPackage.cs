@@ -436,8 +436,7 @@ namespace IBM.Data.Tools.Provider.Package.Common
 
         protected override DataObjectItemComparer CreateObjectItemComparer()
         {
-            DataObjectItemComparer doic = new DB2ObjectItemComparer(Site as DataConnection) ;
-            return doic;
+            return new DB2ObjectItemComparer(Site as DataConnection);
         }
 
         /// <summary>

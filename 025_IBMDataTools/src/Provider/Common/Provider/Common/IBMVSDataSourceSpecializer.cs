@@ -12,20 +12,17 @@ namespace IBM.Data.Tools.Provider.Common
 	{
 		public override object CreateObject(Guid dataSource, Type objType)
 		{
-			object retVal = base.CreateObject(dataSource, objType);
-			return retVal;
+			return base.CreateObject(dataSource, objType);
 		}
 
 		public override Guid DeriveDataSource(string connectionString)
 		{
-			Guid retVal = base.DeriveDataSource(connectionString);
-			return retVal;
+			return base.DeriveDataSource(connectionString);
 		}
 
 		public override Assembly GetAssembly(Guid dataSource, string assemblyString)
 		{
-			Assembly retVal = base.GetAssembly(dataSource, assemblyString);
-			return retVal;
+			return base.GetAssembly(dataSource, assemblyString);
 		}
 	}
 }
