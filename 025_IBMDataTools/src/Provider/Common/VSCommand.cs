@@ -543,7 +543,7 @@ namespace IBM.Data.Tools.Provider.Common
                     foreach (DataColumn myCol in ds.Tables[0].Columns)
                     {
                         VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderCommon).TraceError,
-                                ((Object)dsRow[myCol]).ToString());
+                                dsRow[myCol].ToString());
                     }
                 }
                 VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderCommon).TraceError,

@@ -383,7 +383,7 @@ namespace IBM.Data.Tools.Provider.Common
             {
                 throw new ArgumentException("DeriveVersions");
             }
-            DataSet ds = (DataSet)vsCmd.DeriveResultSets();
+            DataSet ds = vsCmd.DeriveResultSets();
             // A procedure with no result sets is an error here, not an empty set.
             if (ds == null || ds.Tables == null || ds.Tables.Count == 0)
             {
@@ -429,7 +429,7 @@ namespace IBM.Data.Tools.Provider.Common
             // null as "no version data" and skip caching.
             try
             {
-		        ds = (DataSet)vsCmd.DeriveVersions();		
+		        ds = vsCmd.DeriveVersions();		
 	        }
 	        catch
 	        {
