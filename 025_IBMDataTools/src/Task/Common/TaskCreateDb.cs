@@ -215,7 +215,7 @@ namespace IBM.Data.Tools.Task.Common
             DB2ConnPool.InternalOperation17(dbName, hostName, port, userName, password, loggingMode);            
             // Completion code 1 means success. This path sets the code but never calls
             // NotifyCompleted, unlike the failure paths.
-            completionCode = 1;
+            completionCode = (int)TaskCompletionCode.SUCCESS;
             AddMessage(CNLS.loadString("DatabaseCreatedSuccessfully", new string[] { dbName }));
          }
          catch (DbException de)  // provider exceptions are wrapped into a DbException
@@ -226,8 +226,8 @@ namespace IBM.Data.Tools.Task.Common
              errMsg += CNLS.loadString("GeneralError") + ": " + de.Message + ": " + de.ErrorCode.ToString()+ ": "+de.Source;
              AddMessage(CNLS.loadString("DatabaseCreateFailed", new string[] { dbName }));
              AddMessage(errMsg);
-             completionCode = 2;
-             NotifyCompleted(2);  // completed with errors
+             completionCode = (int)TaskCompletionCode.FAIL;
+             NotifyCompleted((int)TaskCompletionCode.FAIL);  // completed with errors
          }
          catch (VSCommandException vce)
          {
@@ -253,8 +253,8 @@ namespace IBM.Data.Tools.Task.Common
             }
             AddMessage(CNLS.loadString("DatabaseCreateFailed", new string[] { dbName }));
             AddMessage(errMsg);
-            completionCode = 2;
-            NotifyCompleted(2);  // completed with errors
+            completionCode = (int)TaskCompletionCode.FAIL;
+            NotifyCompleted((int)TaskCompletionCode.FAIL);  // completed with errors
          }   
          catch(Exception e)  // any other provider exceptions are thrown here
          {
@@ -263,8 +263,8 @@ namespace IBM.Data.Tools.Task.Common
             AddMessage(CNLS.loadString("GeneralErrorWindow", new string[] { errMsg }));
             // Code 2 means completed with errors; every failure path sets it and notifies
             // listeners with the same value.
-            completionCode = 2;
-            NotifyCompleted(2);  // completed with errors
+            completionCode = (int)TaskCompletionCode.FAIL;
+            NotifyCompleted((int)TaskCompletionCode.FAIL);  // completed with errors
          }  // catch
       }    // Run
    }

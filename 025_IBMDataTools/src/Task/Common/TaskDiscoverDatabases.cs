@@ -153,14 +153,14 @@ namespace IBM.Data.Tools.Task.Common
 					AddMessage(CNLS.loadString("TaskRetrievedDatabases", args3));
                     // completionCode is set before NotifyCompleted so listeners reading it see the
                     // final value.
-                    completionCode = 1;
-					NotifyCompleted(1);
+                    completionCode = (int)TaskCompletionCode.SUCCESS;
+					NotifyCompleted((int)TaskCompletionCode.SUCCESS);
 				}else
 				{
 					string[] args1 = {serverName };
 					AddMessage(CNLS.loadString("TaskDiscoveryNoDbsDiscovered", args1));
-                    completionCode = 2;
-					NotifyCompleted(2);
+                    completionCode = (int)TaskCompletionCode.FAIL;
+					NotifyCompleted((int)TaskCompletionCode.FAIL);
 				}
 			}
 			catch (Exception exc)
@@ -170,8 +170,8 @@ namespace IBM.Data.Tools.Task.Common
 				string sMessage = exc.Message;
 				string[] args2 = {serverName };
 				AddMessage(CNLS.loadString("TaskErrorRetrievingDbs", args2));
-                completionCode = 2;
-				NotifyCompleted(2);
+                completionCode = (int)TaskCompletionCode.FAIL;
+				NotifyCompleted((int)TaskCompletionCode.FAIL);
 			}			
         }       
     }

@@ -190,9 +190,9 @@ namespace IBM.Data.Tools.Task.Common
             }
             DB2ConnPool.InternalOperation18(dbName, hostName, port, userName, password);
             // Success sets code 1 and notifies listeners of completion.
-            completionCode = 1;
+            completionCode = (int)TaskCompletionCode.SUCCESS;
             AddMessage(CNLS.loadString("DatabaseDroppedSuccessfully", new string[] { dbName }));
-            NotifyCompleted(1);  // completed successfully
+            NotifyCompleted((int)TaskCompletionCode.SUCCESS);  // completed successfully
          }
          catch (DbException de)  // provider exceptions are wrapped into a DbException
          {
@@ -200,8 +200,8 @@ namespace IBM.Data.Tools.Task.Common
              errMsg += CNLS.loadString("GeneralError") + ": " + de.Message + ": " + de.ErrorCode.ToString() + ": " + de.Source;
              AddMessage(CNLS.loadString("DatabaseDropFailed", new string[] { dbName }));
              AddMessage(errMsg);
-             completionCode = 2;
-             NotifyCompleted(2);  // completed with errors
+             completionCode = (int)TaskCompletionCode.FAIL;
+             NotifyCompleted((int)TaskCompletionCode.FAIL);  // completed with errors
          }
          catch (VSCommandException vce)
          {
@@ -226,8 +226,8 @@ namespace IBM.Data.Tools.Task.Common
             }
             AddMessage(CNLS.loadString("DatabaseDropFailed", new string[] { dbName }));
             AddMessage(errMsg);
-            completionCode = 2;
-            NotifyCompleted(2);  // completed with errors
+            completionCode = (int)TaskCompletionCode.FAIL;
+            NotifyCompleted((int)TaskCompletionCode.FAIL);  // completed with errors
          }   
          catch(Exception e)  // any other provider exceptions are thrown here
          {
@@ -235,8 +235,8 @@ namespace IBM.Data.Tools.Task.Common
             AddMessage(CNLS.loadString("DatabaseDropFailed", new string[] { dbName }));
             AddMessage(CNLS.loadString("GeneralErrorWindow", new string[] { errMsg }));
             // Code 2 marks completion with errors and is sent to listeners on every failure path.
-            completionCode = 2;
-            NotifyCompleted(2);  // completed with errors
+            completionCode = (int)TaskCompletionCode.FAIL;
+            NotifyCompleted((int)TaskCompletionCode.FAIL);  // completed with errors
          }  // catch
       }    // Run
    }

@@ -56,21 +56,21 @@ namespace IBM.Data.Tools.Task.Common
 				// first.
 				if(StringUtil.bIsStringValid(errorMessage))
 				{
-					completionCode = 2;
-					NotifyCompleted(2);
+					completionCode = (int)TaskCompletionCode.FAIL;
+					NotifyCompleted((int)TaskCompletionCode.FAIL);
 					AddMessage(errorMessage);
 				}else
 				{
-					completionCode = 1;
-					NotifyCompleted(1);
+					completionCode = (int)TaskCompletionCode.SUCCESS;
+					NotifyCompleted((int)TaskCompletionCode.SUCCESS);
 				}
             }
             catch (Exception exc)
             {
 				string[] args = {exc.Message};
 				AddMessage(CNLS.loadString("GeneralErrorWindow", args));
-				completionCode = 2;
-				NotifyCompleted(2);
+				completionCode = (int)TaskCompletionCode.FAIL;
+				NotifyCompleted((int)TaskCompletionCode.FAIL);
             }
         }
 
@@ -86,13 +86,13 @@ namespace IBM.Data.Tools.Task.Common
 				executeCommand(out errorMessage);
 				if(StringUtil.bIsStringValid(errorMessage))
 				{
-					completionCode = 2;
-					NotifyCompleted(2);
+					completionCode = (int)TaskCompletionCode.FAIL;
+					NotifyCompleted((int)TaskCompletionCode.FAIL);
 					AddMessage(errorMessage);
 				}else
 				{
-					completionCode = 1;
-					NotifyCompleted(1);
+					completionCode = (int)TaskCompletionCode.SUCCESS;
+					NotifyCompleted((int)TaskCompletionCode.SUCCESS);
 				}
             }
             catch (Exception exc)
@@ -100,8 +100,8 @@ namespace IBM.Data.Tools.Task.Common
 				errorMessage = exc.Message;
 				string[] args = {exc.Message};
 				AddMessage(CNLS.loadString("GeneralErrorWindow", args));
-				completionCode = 2;
-				NotifyCompleted(2);
+				completionCode = (int)TaskCompletionCode.FAIL;
+				NotifyCompleted((int)TaskCompletionCode.FAIL);
             }
 			return null;
 		}

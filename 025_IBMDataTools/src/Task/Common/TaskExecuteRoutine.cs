@@ -212,10 +212,10 @@ namespace IBM.Data.Tools.Task.Common
                tran.Commit();
 
             // Notify the completion and result set - for now result should be last/only
-            completionCode = 1;
+            completionCode = (int)TaskCompletionCode.SUCCESS;
             // Completion is notified before the success message, so listeners that react to
             // completion may not see this last message.
-            NotifyCompleted( 1 );
+            NotifyCompleted( (int)TaskCompletionCode.SUCCESS );
 
             AddMessage( CNLS.loadString("executedSuccessfully"));
          }
@@ -232,9 +232,9 @@ namespace IBM.Data.Tools.Task.Common
                tran.Rollback();
 
             // Notify the completion
-            completionCode = 2;
+            completionCode = (int)TaskCompletionCode.FAIL;
 
-            NotifyCompleted( 2 );  // completed with errors
+            NotifyCompleted( (int)TaskCompletionCode.FAIL );  // completed with errors
          }
          catch (VSCommandException ve)
          {
@@ -264,9 +264,9 @@ namespace IBM.Data.Tools.Task.Common
             AddMessage( errorMessage );
             
             // Notify the completion
-            completionCode = 2;
+            completionCode = (int)TaskCompletionCode.FAIL;
 
-            NotifyCompleted( 2 );  // completed with errors
+            NotifyCompleted( (int)TaskCompletionCode.FAIL );  // completed with errors
          }
          catch(Exception e)
          {
@@ -276,9 +276,9 @@ namespace IBM.Data.Tools.Task.Common
             if( tran != null ) 
                tran.Rollback();
 
-            completionCode = 2;
+            completionCode = (int)TaskCompletionCode.FAIL;
 
-            NotifyCompleted( 2 );  // completed with errors
+            NotifyCompleted( (int)TaskCompletionCode.FAIL );  // completed with errors
 
          }
          finally

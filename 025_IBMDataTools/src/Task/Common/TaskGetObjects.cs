@@ -176,8 +176,8 @@ namespace IBM.Data.Tools.Task.Common
                 ret.GetXml();
 				// Completion code 1 is success and 2 is failure throughout these tasks; the field
 				// is set before NotifyCompleted so listeners that read it see the final value.
-				completionCode = 1;
-				NotifyCompleted(1);
+				completionCode = (int)TaskCompletionCode.SUCCESS;
+				NotifyCompleted((int)TaskCompletionCode.SUCCESS);
 				// Message in Message window
 
 				String[] param2 = { VsDbObjectInst.FolderName };
@@ -194,8 +194,8 @@ namespace IBM.Data.Tools.Task.Common
 				errorMessage = errorMessage + CNLS.loadString("GeneralError") + ": " + dbex.Message 
 					+ ": " + dbex.ErrorCode + ": " + dbex.Source;
 					AddMessage(errorMessage);
-				completionCode = 2;
-				NotifyCompleted(2);				
+				completionCode = (int)TaskCompletionCode.FAIL;
+				NotifyCompleted((int)TaskCompletionCode.FAIL);				
 			}
 
 			catch (VSCommandException e)
@@ -224,8 +224,8 @@ namespace IBM.Data.Tools.Task.Common
 				}
 
 				AddMessage(errorMessage);				
-				completionCode = 2;
-				NotifyCompleted(2);				
+				completionCode = (int)TaskCompletionCode.FAIL;
+				NotifyCompleted((int)TaskCompletionCode.FAIL);				
 			}
 			catch (Exception e)
 			{
@@ -234,8 +234,8 @@ namespace IBM.Data.Tools.Task.Common
 				errorMessage = e.Message;
       		    String[] param = { errorMessage }; 
 				AddMessage(CNLS.loadString("GeneralErrorWindow", param));
-				completionCode = 2;
-				NotifyCompleted(2);
+				completionCode = (int)TaskCompletionCode.FAIL;
+				NotifyCompleted((int)TaskCompletionCode.FAIL);
 			}
 			return ret;
 		}
@@ -394,8 +394,8 @@ namespace IBM.Data.Tools.Task.Common
 					VsDbObjectInst.SetDataTableDetailsToVSCache(SchemaName, UniqueName, dt);
 				}
     	        ret.GetXml();
-				completionCode = 1;
-				NotifyCompleted(1);
+				completionCode = (int)TaskCompletionCode.SUCCESS;
+				NotifyCompleted((int)TaskCompletionCode.SUCCESS);
 
 				// Message in Message window
 
@@ -432,8 +432,8 @@ namespace IBM.Data.Tools.Task.Common
 				errorMessage = errorMessage + CNLS.loadString("GeneralError") + ": " + dbex.Message 
 					+ ": " + dbex.ErrorCode + ": " + dbex.Source;
 					AddMessage(errorMessage);
-				completionCode = 2;
-				NotifyCompleted(2);				
+				completionCode = (int)TaskCompletionCode.FAIL;
+				NotifyCompleted((int)TaskCompletionCode.FAIL);				
 			}
 
 			catch (VSCommandException e)
@@ -459,16 +459,16 @@ namespace IBM.Data.Tools.Task.Common
 				}
 
 				AddMessage(errorMessage);				
-				completionCode = 2;
-				NotifyCompleted(2);				
+				completionCode = (int)TaskCompletionCode.FAIL;
+				NotifyCompleted((int)TaskCompletionCode.FAIL);				
 			}
 			catch (Exception e)
 			{
 				errorMessage = e.Message;
       		    String[] param = { errorMessage }; 
 				AddMessage(CNLS.loadString("GeneralErrorWindow", param));
-				completionCode = 2;
-				NotifyCompleted(2);
+				completionCode = (int)TaskCompletionCode.FAIL;
+				NotifyCompleted((int)TaskCompletionCode.FAIL);
 			}
 			return ret;
 		}
@@ -574,8 +574,8 @@ namespace IBM.Data.Tools.Task.Common
 				  VsDbObjectInst.SetDataTableDetailsToVSCache(dt);
 				}
 				// Unlike the single-object task, no XML is produced before completion is reported.
-				completionCode = 1;
-				NotifyCompleted(1);
+				completionCode = (int)TaskCompletionCode.SUCCESS;
+				NotifyCompleted((int)TaskCompletionCode.SUCCESS);
 				// Message in Message window
 				String name = VsDbObjectInst.FolderName;
 				String[] param = { name };
@@ -588,8 +588,8 @@ namespace IBM.Data.Tools.Task.Common
 				errorMessage = errorMessage + CNLS.loadString("GeneralError") + ": " + dbex.Message 
 					+ ": " + dbex.ErrorCode + ": " + dbex.Source;
 					AddMessage(errorMessage);
-				completionCode = 2;
-				NotifyCompleted(2);				
+				completionCode = (int)TaskCompletionCode.FAIL;
+				NotifyCompleted((int)TaskCompletionCode.FAIL);				
 			}
 
 			catch (VSCommandException e)
@@ -614,8 +614,8 @@ namespace IBM.Data.Tools.Task.Common
 					errorMessage = (CNLS.loadString("GeneralErrorWindow", param));
 				}
 				AddMessage(errorMessage);				
-				completionCode = 2;
-				NotifyCompleted(2);				
+				completionCode = (int)TaskCompletionCode.FAIL;
+				NotifyCompleted((int)TaskCompletionCode.FAIL);				
 			}
 			catch (Exception e)
 			{
@@ -628,8 +628,8 @@ namespace IBM.Data.Tools.Task.Common
 					errorMessage = e.Message;
 		  	  	    String[] param = { errorMessage }; 
 					AddMessage(CNLS.loadString("GeneralErrorWindow", param));
-					completionCode = 2;
-					NotifyCompleted(2);
+					completionCode = (int)TaskCompletionCode.FAIL;
+					NotifyCompleted((int)TaskCompletionCode.FAIL);
 				}
 			}
 			return ret;

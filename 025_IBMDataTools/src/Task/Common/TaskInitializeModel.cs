@@ -49,19 +49,19 @@ namespace IBM.Data.Tools.Task.Common
 				// Both results of InitializeModel give completion 1; only an exception gives 2.
 				if (bCheckSum)
 				{	
-					completionCode = 1;
-					NotifyCompleted(1);				
+					completionCode = (int)TaskCompletionCode.SUCCESS;
+					NotifyCompleted((int)TaskCompletionCode.SUCCESS);				
 				}
 				else
 				{	
-					completionCode = 1;
-					NotifyCompleted(1);
+					completionCode = (int)TaskCompletionCode.SUCCESS;
+					NotifyCompleted((int)TaskCompletionCode.SUCCESS);
 				}
 			}
 			catch  
 			{	
-				completionCode = 2;
-				NotifyCompleted(2);
+				completionCode = (int)TaskCompletionCode.FAIL;
+				NotifyCompleted((int)TaskCompletionCode.FAIL);
 			}			
 		}		
     }

@@ -85,14 +85,14 @@ namespace IBM.Data.Tools.Task.Common
 				// XmlDocument.Save replaces an existing file. A null document or path ends up in
 				// the catch, as code 2.
 				domToSave.Save(FileName);
-                completionCode = 1;
-				NotifyCompleted(1);
+                completionCode = (int)TaskCompletionCode.SUCCESS;
+				NotifyCompleted((int)TaskCompletionCode.SUCCESS);
             }
 			catch (Exception e)
             {
 				string str = e.Message; 
-                completionCode = 2;
-				NotifyCompleted(2);
+                completionCode = (int)TaskCompletionCode.FAIL;
+				NotifyCompleted((int)TaskCompletionCode.FAIL);
 			}
         }
 
@@ -103,14 +103,14 @@ namespace IBM.Data.Tools.Task.Common
 			try
             {
 				domToSave.Save(FileName);
-                completionCode = 1;
-				NotifyCompleted(1);
+                completionCode = (int)TaskCompletionCode.SUCCESS;
+				NotifyCompleted((int)TaskCompletionCode.SUCCESS);
             }
 			catch (Exception e)
             {
 				errorMessage = e.Message; 
-                completionCode = 2;
-				NotifyCompleted(2);
+                completionCode = (int)TaskCompletionCode.FAIL;
+				NotifyCompleted((int)TaskCompletionCode.FAIL);
 			}
 			return null;
 		}
