@@ -903,7 +903,7 @@ namespace IBM.Data.Tools.Provider.Common
             VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSProviderCommon).TraceInfo);
             VsaiDB2Trace.FncEntry(863);
 
-            DB2.InternalStruct6 struct6 = DB2.InternalStruct6.GetNew();
+            DB2.InternalStruct6 filterSettings = DB2.InternalStruct6.GetNew();
             try
             {
                 VSCache.Model model = VSCache.Model.createMaster();
@@ -919,57 +919,57 @@ namespace IBM.Data.Tools.Provider.Common
                         // string with the schemas in the stored filter.
                         string schemafilter = getSchemaFilter(ConnectionString, finfo);
 
-                        struct6.SchemaFilter = schemafilter;
-                        struct6.DbNameFilter = getQuotedString(finfo.DbNameFilter);
-                        struct6.ExcludeSystemSchemas = finfo.ExcludeSystemSchemas;
-                        struct6.TableTypesFilter = finfo.TableTypesFilter;
+                        filterSettings.SchemaFilter = schemafilter;
+                        filterSettings.DbNameFilter = getQuotedString(finfo.DbNameFilter);
+                        filterSettings.ExcludeSystemSchemas = finfo.ExcludeSystemSchemas;
+                        filterSettings.TableTypesFilter = finfo.TableTypesFilter;
 
-                        if (struct6.TableTypesFilter == null || struct6.TableTypesFilter.ToString().Trim().Length == 0)
+                        if (filterSettings.TableTypesFilter == null || filterSettings.TableTypesFilter.ToString().Trim().Length == 0)
                         {
                             // An empty table-types filter is replaced with this fixed default list
                             // rather than left empty.
-                            struct6.TableTypesFilter = "T,H,S,U,N(LUW),T(iSeries),T,G,X,N(zOS)";
+                            filterSettings.TableTypesFilter = "T,H,S,U,N(LUW),T(iSeries),T,G,X,N(zOS)";
                         }
 
                         // Object filters become quoted LIKE patterns with a trailing wildcard. For
                         // example, EMP becomes EMP% and then 'EMP%', and A%B stays A%B and becomes
                         // 'A%B'.
-                        struct6.TablesFilter = getQuotedString(formatObjectFilter(finfo.TablesFilter));
-                        struct6.ViewsFilter = getQuotedString(formatObjectFilter(finfo.ViewsFilter));
-                        struct6.ProceduresFilter = getQuotedString(formatObjectFilter(finfo.ProceduresFilter));
-                        struct6.FunctionsFilter = getQuotedString(formatObjectFilter(finfo.FunctionsFilter));
+                        filterSettings.TablesFilter = getQuotedString(formatObjectFilter(finfo.TablesFilter));
+                        filterSettings.ViewsFilter = getQuotedString(formatObjectFilter(finfo.ViewsFilter));
+                        filterSettings.ProceduresFilter = getQuotedString(formatObjectFilter(finfo.ProceduresFilter));
+                        filterSettings.FunctionsFilter = getQuotedString(formatObjectFilter(finfo.FunctionsFilter));
 
                         // These two fields are set only after every filter above has been filled,
                         // so Initialized true means the whole struct is populated.
-                        struct6.Initialized = true;
-                        struct6.Version = "1.1";
+                        filterSettings.Initialized = true;
+                        filterSettings.Version = "1.1";
 
                         VsaiDB2Trace.pdFncData5(Convert.ToUInt32(863),
                                Convert.ToUInt32(1),
                                 VsaiDB2Trace.PD_TYPE_STRING,
                                 0,
-                                Convert.ToString("Schema filter " + struct6.SchemaFilter),
+                                Convert.ToString("Schema filter " + filterSettings.SchemaFilter),
                                 VsaiDB2Trace.PD_TYPE_STRING,
                                 0,
-                                "Exclude system schemas " + Convert.ToString(struct6.ExcludeSystemSchemas.ToString()),
+                                "Exclude system schemas " + Convert.ToString(filterSettings.ExcludeSystemSchemas.ToString()),
                                 VsaiDB2Trace.PD_TYPE_STRING,
                                 0,
-                                Convert.ToString("Table types filter " + struct6.TableTypesFilter),
+                                Convert.ToString("Table types filter " + filterSettings.TableTypesFilter),
                                 VsaiDB2Trace.PD_TYPE_STRING,
                                 0,
-                                Convert.ToString("Tables filter " + struct6.TablesFilter),
+                                Convert.ToString("Tables filter " + filterSettings.TablesFilter),
                                 VsaiDB2Trace.PD_TYPE_STRING,
                                 0,
-                                Convert.ToString("Views filter " + struct6.ViewsFilter));
+                                Convert.ToString("Views filter " + filterSettings.ViewsFilter));
 
                         VsaiDB2Trace.pdFncData2(Convert.ToUInt32(863),
                                Convert.ToUInt32(1),
                                 VsaiDB2Trace.PD_TYPE_STRING,
                                 0,
-                                Convert.ToString("Procedures filter " + struct6.ProceduresFilter),
+                                Convert.ToString("Procedures filter " + filterSettings.ProceduresFilter),
                                 VsaiDB2Trace.PD_TYPE_STRING,
                                 0,
-                                Convert.ToString("Functions filter " + struct6.FunctionsFilter));
+                                Convert.ToString("Functions filter " + filterSettings.FunctionsFilter));
                     }
                 }
             }
@@ -978,7 +978,7 @@ namespace IBM.Data.Tools.Provider.Common
 
             }
 
-            return struct6;
+            return filterSettings;
         }
 
         /// <summary>
