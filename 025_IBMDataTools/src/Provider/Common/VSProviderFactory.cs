@@ -276,19 +276,19 @@ namespace IBM.Data.Tools.Provider.Common
                 {
                     string[] mSPV = minSupportedProviderVersion.Split(new char[] { '.' });
                     VSTrace.WriteLine("Minimum supported provider version in IBM.Data.Tools.Extension.Common.dll.config is: " + minSupportedProviderVersion);
-                    string[] temp1 = installedProviderVersion.Split(new char[] { '.' });
+                    string[] installedVersionParts = installedProviderVersion.Split(new char[] { '.' });
                     
 
                     // Either version with fewer than three dot-separated parts falls back to
                     // comparing against this assembly's own file version. Non-numeric parts make
                     // Convert.ToInt32 throw a FormatException. IsVersionCompatible catches only
                     // assembly-load exceptions, so that exception leaves it.
-                    if(mSPV!=null && mSPV.Length>=3 && temp1!=null && temp1.Length>=3)
+                    if(mSPV!=null && mSPV.Length>=3 && installedVersionParts!=null && installedVersionParts.Length>=3)
                     {
                         //installedAssemblyVersion
-                        int iv = Convert.ToInt32(temp1[0]);
-                        int fp = Convert.ToInt32(temp1[1]);
-                        int del = Convert.ToInt32(temp1[2]);
+                        int iv = Convert.ToInt32(installedVersionParts[0]);
+                        int fp = Convert.ToInt32(installedVersionParts[1]);
+                        int del = Convert.ToInt32(installedVersionParts[2]);
 
                         //versionInConfigFile
                         int ivVSATest = Convert.ToInt32(mSPV[0]);

@@ -742,16 +742,16 @@ namespace IBM.Data.Tools.Provider.Package.Common
                         // empty.
                         int EndIndex = connectionStringCls.IndexOf(';', OperatorIndex1 + 1);
                         string FromEndStr = EndIndex >= 0 ? connectionStringCls.Substring(EndIndex + 1) : string.Empty;
-                        string test5 = startPwdToOp + newPWD + ";" + FromEndStr;
+                        string newConnectionString = startPwdToOp + newPWD + ";" + FromEndStr;
 
                         //test for the Connection.
-                        if (testConnectionForNewPWD(test5))
+                        if (testConnectionForNewPWD(newConnectionString))
                         {
                             // ConnectionState.Open.ToString() is the enum name, so this test is
                             // always true and Close runs unconditionally in both branches.
                             if (ConnectionState.Open.ToString() == "Open")
                                 Close();
-                            this.ConnectionString = test5.ToString();
+                            this.ConnectionString = newConnectionString.ToString();
                         }
                         else
                         {
@@ -760,7 +760,7 @@ namespace IBM.Data.Tools.Provider.Package.Common
                             base.Open(doPromptCheck);
                             if (ConnectionState.Open.ToString() == "Open")
                                 Close();
-                            this.ConnectionString = test5.ToString();
+                            this.ConnectionString = newConnectionString.ToString();
 
                         }
                     }
