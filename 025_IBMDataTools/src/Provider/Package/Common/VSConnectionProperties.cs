@@ -303,8 +303,8 @@ namespace IBM.Data.Tools.Provider.Package.Common
                     int startPWD = tempStr.IndexOf(";NewPWD");
                     int equalPWD =  tempStr.IndexOf('=',startPWD);
                     int endPWD = tempStr.IndexOf(";",startPWD+1);
-                    // temp runs from the '=' to the next ';' or the end of the string.
-                    string  temp= endPWD > 0 ? tempStr.Substring(equalPWD+1, endPWD-equalPWD-1) : tempStr.Substring(equalPWD+1);
+                    // newPassword runs from the '=' to the next ';' or the end of the string.
+                    string  newPassword= endPWD > 0 ? tempStr.Substring(equalPWD+1, endPWD-equalPWD-1) : tempStr.Substring(equalPWD+1);
 
                     if (endPWD > 0)
                     {
@@ -321,16 +321,16 @@ namespace IBM.Data.Tools.Provider.Package.Common
                     if (startPw < 0)
                         startPw = tempCSWithoutPwd.IndexOf(";PWD", StringComparison.OrdinalIgnoreCase);
                     int equalPw = tempCSWithoutPwd.IndexOf('=',startPw+1);
-                    string temp1 = tempCSWithoutPwd.Substring(0, equalPw+1);
+                    string beforeOldPassword = tempCSWithoutPwd.Substring(0, equalPw+1);
                     int index = tempCSWithoutPwd.IndexOf(';',equalPw+1);
-                    string temp2 = index >= 0 ? tempCSWithoutPwd.Substring(index+1) : "";
-                    string writeee = temp1 + temp + ";"+temp2;
+                    string afterOldPassword = index >= 0 ? tempCSWithoutPwd.Substring(index+1) : "";
+                    string withNewPassword = beforeOldPassword + newPassword + ";"+afterOldPassword;
 
                     // A real open is attempted, so Parse can block on the network for each NewPWD
                     // string.
-                    if (testConnectionForNewPWD(writeee))
+                    if (testConnectionForNewPWD(withNewPassword))
                     {
-                        connectionString = writeee;
+                        connectionString = withNewPassword;
                     }
                     // This is set even when the new password failed, and it changes which side
                     // wins in the match below.
@@ -352,7 +352,7 @@ namespace IBM.Data.Tools.Provider.Package.Common
                         int startPWD = tempStr.IndexOf(";NewPWD");
                         int equalPWD = tempStr.IndexOf('=', startPWD);
                         int endPWD = tempStr.IndexOf(";", startPWD + 1);
-                        string temp = endPWD > 0 ? tempStr.Substring(equalPWD + 1, endPWD - equalPWD - 1) : tempStr.Substring(equalPWD + 1);
+                        string newPassword = endPWD > 0 ? tempStr.Substring(equalPWD + 1, endPWD - equalPWD - 1) : tempStr.Substring(equalPWD + 1);
 
                         if (endPWD > 0)
                         {
@@ -370,14 +370,14 @@ namespace IBM.Data.Tools.Provider.Package.Common
                         if (startPw < 0)
                             startPw = tempCSWithoutPwd.IndexOf(";PWD", StringComparison.OrdinalIgnoreCase);
                         int equalPw = tempCSWithoutPwd.IndexOf('=', startPw + 1);
-                        string temp1 = tempCSWithoutPwd.Substring(0, equalPw + 1);
+                        string beforeOldPassword = tempCSWithoutPwd.Substring(0, equalPw + 1);
                         int index = tempCSWithoutPwd.IndexOf(';', equalPw + 1);
-                        string temp2 = index >= 0 ? tempCSWithoutPwd.Substring(index + 1) : "";
-                        string writeee = temp1 + temp + ";" + temp2;
+                        string afterOldPassword = index >= 0 ? tempCSWithoutPwd.Substring(index + 1) : "";
+                        string withNewPassword = beforeOldPassword + newPassword + ";" + afterOldPassword;
 
-                        if (testConnectionForNewPWD(writeee))
+                        if (testConnectionForNewPWD(withNewPassword))
                         {
-                            inputVSConnectionString = writeee;
+                            inputVSConnectionString = withNewPassword;
 
                         }
                         
