@@ -63,7 +63,7 @@ namespace IBM.Data.Tools.Task.Common
                         throw new TaskException("VSConnection is null");
                 }
                 task = new TaskExecuteScript(script, config,
-                (TaskServer)this, taskManager, vsConn, (int)TaskType.ExecuteScript);
+                this, taskManager, vsConn, (int)TaskType.ExecuteScript);
             }
             catch (Exception e)
             {
@@ -97,7 +97,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskExecuteScript(script, config,
-            (TaskServer)this,
+            this,
             taskManager, vsConn,
             (int)TaskType.ExecuteScript);
         }
@@ -129,7 +129,7 @@ namespace IBM.Data.Tools.Task.Common
 
             // null is passed in the fourth argument slot. Constructor exceptions are not wrapped
             // here and reach the caller as they are.
-            task = new TaskExecuteCommand(cmdName, cmdArgs, (TaskServer)this, null,
+            task = new TaskExecuteCommand(cmdName, cmdArgs, this, null,
                                                    taskManager, (int)TaskType.ExecuteCommand);
 
         }
@@ -155,7 +155,7 @@ namespace IBM.Data.Tools.Task.Common
         {
             task = new TaskExecuteScript(script, config,
             dbTrans, transOption,
-            (TaskServer)this,
+            this,
             taskManager, vsConn,
             (int)TaskType.ExecuteScript);
         }
@@ -192,7 +192,7 @@ namespace IBM.Data.Tools.Task.Common
         {
             task = new TaskExecuteScript(script, config,
             dbTrans, transOption,
-            (TaskServer)this,
+            this,
             taskRequestorBase,
             taskManager, vsConn,
             (int)TaskType.ExecuteScript);
@@ -224,7 +224,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskExecuteScript(script, config,
-            (TaskServer)this,
+            this,
             taskRequestorBase,
             taskManager, vsConn,
             (int)TaskType.ExecuteScript);
@@ -273,7 +273,7 @@ namespace IBM.Data.Tools.Task.Common
             VSConnection vsConn = vsconnFactory.CreateConnection(connXml);
             if (vsConn != null)
                 task = new TaskExecuteScript(script, config,
-                (TaskServer)this, taskRequestorBase,
+                this, taskRequestorBase,
                 taskManager, vsConn,
                 (int)TaskType.ExecuteScript);
         }
@@ -303,7 +303,7 @@ namespace IBM.Data.Tools.Task.Common
 
             if (vsConn != null)
                 task = new TaskExecuteScript(script, config,
-                (TaskServer)this,
+                this,
                 taskManager, vsConn,
                 (int)TaskType.ExecuteScript);
         }
@@ -326,7 +326,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskExecuteRoutine(ObjectType.SP, settings,
-            (TaskServer)this,
+            this,
             taskRequestorBase,
             taskManager, vsConn,
             (int)TaskType.ExecuteRoutine);
@@ -362,7 +362,7 @@ namespace IBM.Data.Tools.Task.Common
 
         try
         {
-            task = new TaskExecuteRoutine(ObjectType.SP, settings, (TaskServer)this,
+            task = new TaskExecuteRoutine(ObjectType.SP, settings, this,
                                                   taskManager, vsConn, (int)TaskType.ExecuteRoutine, bIgnoreTimeout);
         }
         catch (Exception e)
@@ -391,7 +391,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskExecuteRoutine(ObjectType.SCALARUDF, settings,
-                                                  (TaskServer)this,
+                                                  this,
                                                   taskManager, vsConn, (int)TaskType.ExecuteRoutine);
         }
         catch (Exception e)
@@ -419,7 +419,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskExecuteRoutine(ObjectType.TABLEUDF, settings,
-                                                  (TaskServer)this,
+                                                  this,
                                                   taskManager, vsConn, (int)TaskType.ExecuteRoutine);
         }
         catch (Exception e)
@@ -465,7 +465,7 @@ namespace IBM.Data.Tools.Task.Common
             // creation failed".
             fixIdentifiers(ref schemaName, ref uniqueName);
             task = new TaskGetProcedureSource(schemaName, uniqueName,
-                                                      (TaskServer)this,
+                                                      this,
                                                       taskManager, vsConn, (int)TaskType.GetProcedureSource);
         }
         catch (Exception e)
@@ -497,7 +497,7 @@ namespace IBM.Data.Tools.Task.Common
         {
             fixIdentifiers(ref schemaName, ref uniqueName);
             task = new TaskGetProcedureSource(schemaName, uniqueName, version, true,
-                                                      (TaskServer)this,
+                                                      this,
                                                       taskManager, vsConn, (int)TaskType.GetProcedureSource);
         }
         catch (Exception e)
@@ -528,7 +528,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskGetFuncSource(schemaName, uniqueName,
-                                                 (TaskServer)this,
+                                                 this,
                                                  taskManager, vsConn, 16);
         }
         catch (Exception e)
@@ -563,7 +563,7 @@ namespace IBM.Data.Tools.Task.Common
             // Code that switches on the task type sees it as a routine run.
             task =
             new TaskGetProcedureSource(schemaName, uniqueName,
-                                               (TaskServer)this,
+                                               this,
                                                taskRequestorBase,
                                                taskManager, vsConn, (int)TaskType.ExecuteRoutine);
         }
@@ -598,7 +598,7 @@ namespace IBM.Data.Tools.Task.Common
             fixIdentifiers(ref schemaName, ref uniqueName);
             task =
             new TaskGetProcedureSource(schemaName, uniqueName, version,
-                                               (TaskServer)this,
+                                               this,
                                                taskRequestorBase,
                                                taskManager, vsConn, (int)TaskType.ExecuteRoutine);
         }
@@ -632,7 +632,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskGetFuncSource(schemaName, uniqueName,
-                                                 (TaskServer)this,
+                                                 this,
                                                  taskRequestorBase,
                                                  taskManager, vsConn, (int)TaskType.ExecuteRoutine);
         }
@@ -661,7 +661,7 @@ namespace IBM.Data.Tools.Task.Common
 
         try
         {
-            task = new TaskGetObjects(vsDbObject, (TaskServer)this,
+            task = new TaskGetObjects(vsDbObject, this,
                                               taskRequestorBase,
                                               taskManager, vsConn, (int)TaskType.GetObjects);
         }
@@ -688,7 +688,7 @@ namespace IBM.Data.Tools.Task.Common
 
         try
         {
-            task = new TaskGetObjects(vsDbObject, (TaskServer)this,
+            task = new TaskGetObjects(vsDbObject, this,
                                               taskManager, vsConn, (int)TaskType.GetObjects);
         }
         catch (Exception e)
@@ -722,7 +722,7 @@ namespace IBM.Data.Tools.Task.Common
         {
             task =
             new TaskGetObjectDetails(schemaName, uniqueName, vsDbObject,
-                                             (TaskServer)this,
+                                             this,
                                              taskRequestorBase,
                                              taskManager, vsConn, (int)TaskType.GetObjectDetails);
         }
@@ -756,7 +756,7 @@ namespace IBM.Data.Tools.Task.Common
         {
             task =
             new TaskGetObjectDetails(schemaName, uniqueName, vsDbObject,
-                                             (TaskServer)this,
+                                             this,
                                              taskManager, vsConn, (int)TaskType.GetObjectDetails);
         }
         catch (Exception e)
@@ -784,7 +784,7 @@ namespace IBM.Data.Tools.Task.Common
 
         try
         {
-            task = new TaskGetObjectsDetails(vsDbObject, (TaskServer)this,
+            task = new TaskGetObjectsDetails(vsDbObject, this,
                                                      taskManager, vsConn,
                                                      (int)TaskType.GetObjectDetails);
         }
@@ -808,44 +808,44 @@ namespace IBM.Data.Tools.Task.Common
         // vsConn is dereferenced before createTaskGetObjects checks it. A null connection throws
         // NullReferenceException here, not ArgumentException. The same holds for every list and
         // detail wrapper that reads a provider from vsConn.
-        return createTaskGetObjects((VSDbProviderObjectBase)vsConn.TablesFolderProvider,
+        return createTaskGetObjects(vsConn.TablesFolderProvider,
                                     taskRequestorBase, taskManager, vsConn);
     }
 
     public TaskGetObjects createTaskGetTables(TaskManager taskManager, VSConnection vsConn)
     {
-        return createTaskGetObjects((VSDbProviderObjectBase)vsConn.TablesFolderProvider,
+        return createTaskGetObjects(vsConn.TablesFolderProvider,
                                     taskManager, vsConn);
     }
 
     public TaskGetObjects createTaskGetSchemas(TaskManager taskManager, VSConnection vsConn)
     {
-        return createTaskGetObjects((VSDbProviderObjectBase)vsConn.SchemaObjectProvider,
+        return createTaskGetObjects(vsConn.SchemaObjectProvider,
                                     taskManager, vsConn);
     }
 
     public TaskGetObjects createTaskGetTablespaces(TaskManager taskManager, VSConnection vsConn)
     {
 
-        return createTaskGetObjects((VSDbProviderObjectBase)vsConn.TablespaceObjectProvider,
+        return createTaskGetObjects(vsConn.TablespaceObjectProvider,
                                     taskManager, vsConn);
     }
 
     public TaskGetObjects createTaskGetPrivUsers(TaskManager taskManager, VSConnection vsConn)
     {
-        return createTaskGetObjects((VSDbProviderObjectBase)vsConn.PrivilegeUserObjectProvider,
+        return createTaskGetObjects(vsConn.PrivilegeUserObjectProvider,
                                     taskManager, vsConn);
     }
 
     public TaskGetObjects createTaskGetPrivGroups(TaskManager taskManager, VSConnection vsConn)
     {
-        return createTaskGetObjects((VSDbProviderObjectBase)vsConn.PrivilegeGroupObjectProvider,
+        return createTaskGetObjects(vsConn.PrivilegeGroupObjectProvider,
                                     taskManager, vsConn);
     }
 
     public TaskGetObjects createTaskGetViews(TaskManager taskManager, VSConnection vsConn)
     {
-        return createTaskGetObjects((VSDbProviderObjectBase)vsConn.ViewsFolderProvider,
+        return createTaskGetObjects(vsConn.ViewsFolderProvider,
                                     taskManager, vsConn);
     }
 
@@ -857,16 +857,16 @@ namespace IBM.Data.Tools.Task.Common
     {
         if (vsConn.EDMProcedureFolderProvider != null &&
             vsConn.EDMProcedureFolderProvider.ISEDM)
-            return createTaskGetObjects((VSDbProviderObjectBase)vsConn.EDMProcedureFolderProvider,
+            return createTaskGetObjects(vsConn.EDMProcedureFolderProvider,
                                         taskManager, vsConn);
         else
-            return createTaskGetObjects((VSDbProviderObjectBase)vsConn.ProceduresFolderProvider,
+            return createTaskGetObjects(vsConn.ProceduresFolderProvider,
                                         taskManager, vsConn);
     }
 
     public TaskGetObjects createTaskGetFuncs(TaskManager taskManager, VSConnection vsConn)
     {
-        return createTaskGetObjects((VSDbProviderObjectBase)vsConn.FuncFolderProvider,
+        return createTaskGetObjects(vsConn.FuncFolderProvider,
                                     taskManager, vsConn);
     }
 
@@ -879,7 +879,7 @@ namespace IBM.Data.Tools.Task.Common
     {
         fixIdentifiers(ref schemaName, ref uniqueName);
         return createTaskGetObjectDetails(schemaName, uniqueName,
-                                          (VSDbProviderObjectBase)vsConn.TablesFolderProvider,
+                                          vsConn.TablesFolderProvider,
                                           taskManager, vsConn);
     }
     public TaskGetObjectDetails createTaskGetViewDetails(string schemaName, string uniqueName,
@@ -887,7 +887,7 @@ namespace IBM.Data.Tools.Task.Common
     {
         fixIdentifiers(ref schemaName, ref uniqueName);
         return createTaskGetObjectDetails(schemaName, uniqueName,
-                                          (VSDbProviderObjectBase)vsConn.ViewsFolderProvider,
+                                          vsConn.ViewsFolderProvider,
                                           taskManager, vsConn);
     }
 
@@ -896,7 +896,7 @@ namespace IBM.Data.Tools.Task.Common
     {
         fixIdentifiers(ref schemaName, ref uniqueName);
         return createTaskGetObjectDetails(schemaName, uniqueName,
-                                          (VSDbProviderObjectBase)vsConn.ProceduresFolderProvider,
+                                          vsConn.ProceduresFolderProvider,
                                           taskManager, vsConn);
     }
 
@@ -905,7 +905,7 @@ namespace IBM.Data.Tools.Task.Common
     {
         fixIdentifiers(ref schemaName, ref uniqueName);
         return createTaskGetObjectDetails(schemaName, uniqueName,
-                                          (VSDbProviderObjectBase)vsConn.FuncFolderProvider,
+                                          vsConn.FuncFolderProvider,
                                           taskManager, vsConn);
     }
 
@@ -925,7 +925,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskBatchExec(tasks,
-                                             (TaskServer)this,
+                                             this,
                                              taskManager, vsConn, (int)TaskType.BatchExec);
         }
         catch (Exception e)
@@ -943,7 +943,7 @@ namespace IBM.Data.Tools.Task.Common
     {
         fixIdentifiers(ref schemaName, ref uniqueName);
         return createTaskGetObjectDetails(schemaName, uniqueName,
-                                          (VSDbProviderObjectBase)vsConn.TriggerObjectProvider,
+                                          vsConn.TriggerObjectProvider,
                                           taskManager, vsConn);
     }
 
@@ -952,7 +952,7 @@ namespace IBM.Data.Tools.Task.Common
     {
         fixIdentifiers(ref schemaName, ref uniqueName);
         return createTaskGetObjectDetails(schemaName, uniqueName,
-                                          (VSDbProviderObjectBase)vsConn.IndexObjectProvider,
+                                          vsConn.IndexObjectProvider,
                                           taskManager, vsConn);
     }
 
@@ -964,7 +964,7 @@ namespace IBM.Data.Tools.Task.Common
                                                          TaskManager taskManager, VSConnection vsConn)
     {
         return createTaskGetObjectDetails(schemaName, uniqueName,
-                                          (VSDbProviderObjectBase)vsConn.PrimaryKeysObjectProvider,
+                                          vsConn.PrimaryKeysObjectProvider,
                                           taskManager, vsConn);
     }
 
@@ -973,7 +973,7 @@ namespace IBM.Data.Tools.Task.Common
     {
         fixIdentifiers(ref schemaName, ref uniqueName);
         return createTaskGetObjectDetails(schemaName, uniqueName,
-                                          (VSDbProviderObjectBase)vsConn.ForeignKeysObjectProvider,
+                                          vsConn.ForeignKeysObjectProvider,
                                           taskManager, vsConn);
     }
 
@@ -982,7 +982,7 @@ namespace IBM.Data.Tools.Task.Common
     {
         fixIdentifiers(ref schemaName, ref uniqueName);
         return createTaskGetObjectDetails(schemaName, uniqueName,
-                                          (VSDbProviderObjectBase)vsConn.ConstraintsObjectProvider,
+                                          vsConn.ConstraintsObjectProvider,
                                           taskManager, vsConn);
     }
 
@@ -991,7 +991,7 @@ namespace IBM.Data.Tools.Task.Common
     {
         fixIdentifiers(ref schemaName, ref uniqueName);
         return createTaskGetObjectDetails(schemaName, uniqueName,
-                                          (VSDbProviderObjectBase)vsConn.UniqueKeysObjectProvider,
+                                          vsConn.UniqueKeysObjectProvider,
                                           taskManager, vsConn);
     }
 
@@ -1011,7 +1011,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskExecuteTable(schemaName, uniqueName,
-                                                (TaskServer)this,
+                                                this,
                                                 taskManager, vsConn, 2);
         }
         catch (Exception e)
@@ -1037,7 +1037,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskExecuteTable(schemaName, uniqueName, sql,
-                                                (TaskServer)this,
+                                                this,
                                                 taskManager, vsConn, 2);
         }
         catch (Exception e)
@@ -1064,7 +1064,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskExecuteTable(schemaName, uniqueName,
-                                                (TaskServer)this,
+                                                this,
                                                 taskRequestorBase,
                                                 taskManager, vsConn,
                                                 2);
@@ -1093,7 +1093,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskExecuteView(schemaName, uniqueName,
-                                               (TaskServer)this,
+                                               this,
                                                taskManager, vsConn, 2);
         }
         catch (Exception e)
@@ -1116,7 +1116,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskExecuteView(schemaName, uniqueName, sql,
-                                               (TaskServer)this,
+                                               this,
                                                taskManager, vsConn, 2);
         }
         catch (Exception e)
@@ -1139,7 +1139,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskExecuteView(schemaName, uniqueName,
-                                               (TaskServer)this,
+                                               this,
                                                taskRequestorBase,
                                                taskManager, vsConn,
                                                2);
@@ -1168,7 +1168,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskUpdateTable(schemaName, uniqueName, dsToUpdate,
-                                               (TaskServer)this,
+                                               this,
                                                taskManager, vsConn, 2);
         }
         catch (Exception e)
@@ -1194,7 +1194,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskUpdateTable(schemaName, uniqueName, dsToUpdate, sql,
-                                               (TaskServer)this,
+                                               this,
                                                taskManager, vsConn, 2);
         }
         catch (Exception e)
@@ -1217,7 +1217,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskUpdateTable(schemaName, uniqueName, dsToUpdate,
-                                               (TaskServer)this,
+                                               this,
                                                taskRequestorBase,
                                                taskManager, vsConn,
                                                2);
@@ -1245,7 +1245,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskUpdateView(schemaName, uniqueName, dsToUpdate,
-                                              (TaskServer)this,
+                                              this,
                                               taskManager, vsConn, 2);
         }
         catch (Exception e)
@@ -1268,7 +1268,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskUpdateView(schemaName, uniqueName, dsToUpdate, sql,
-                                              (TaskServer)this,
+                                              this,
                                               taskManager, vsConn, 2);
         }
         catch (Exception e)
@@ -1295,7 +1295,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskUpdateView(schemaName, uniqueName, dsToUpdate,
-                                              (TaskServer)this,
+                                              this,
                                               taskRequestorBase,
                                               taskManager, vsConn,
                                               2);
@@ -1322,7 +1322,7 @@ namespace IBM.Data.Tools.Task.Common
 
         try
         {
-            task = new TaskCreateDb(dbName, vsProvider, (TaskServer)this,
+            task = new TaskCreateDb(dbName, vsProvider, this,
                                             taskManager, (int)TaskType.CreateDb);
         }
         catch (Exception e)
@@ -1343,7 +1343,7 @@ namespace IBM.Data.Tools.Task.Common
 
         try
         {
-            task = new TaskDropDb(dbName, vsProvider, (TaskServer)this,
+            task = new TaskDropDb(dbName, vsProvider, this,
                                           taskManager, (int)TaskType.DropDb);
         }
         catch (Exception e)
@@ -1370,7 +1370,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskCreateDb(dbName, serverName, userName, password, loggingoption,
-                                            vsProvider, (TaskServer)this,
+                                            vsProvider, this,
                                             taskManager, (int)TaskType.CreateDb);
         }
         catch (Exception e)
@@ -1393,7 +1393,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskDropDb(dbName, serverName, userName, password,
-                                          vsProvider, (TaskServer)this,
+                                          vsProvider, this,
                                           taskManager, (int)TaskType.DropDb);
         }
         catch (Exception e)
@@ -1419,7 +1419,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskSaveToFile(domToSave, fileName,
-                                              (TaskServer)this,
+                                              this,
                                               taskManager, (int)TaskType.SaveToFile);
         }
         catch (Exception e)
@@ -1443,7 +1443,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskDiscoverServers(vsDiscovery,
-                                                   (TaskServer)this,
+                                                   this,
                                                    taskRequestorBase, taskManager,
                                                    (int)TaskType.DiscoverServer);
         }
@@ -1467,7 +1467,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskDiscoverDatabases(vsDiscovery, serverName,
-                                                     (TaskServer)this,
+                                                     this,
                                                      taskRequestorBase, taskManager,
                                                      (int)TaskType.DiscoverDataBase);
         }
@@ -1498,7 +1498,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskDiscoverDatabases(vsDiscovery, serverName, port, username, password,
-                                                     (TaskServer)this,
+                                                     this,
                                                      taskRequestorBase, taskManager,
                                                      (int)TaskType.DiscoverDataBase);
         }
@@ -1529,7 +1529,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskDeployWebService(dadxFileName, dadxContent, vsConn,
-                                                    (TaskServer)this,
+                                                    this,
                                                     taskManager,
                                                     (int)TaskType.DeploytWS);
         }
@@ -1554,7 +1554,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskRemoveWebService(dadxFileName, group, vsConn,
-                                                    (TaskServer)this,
+                                                    this,
                                                     taskManager,
                                                     (int)TaskType.RemoveWS);
         }
@@ -1580,7 +1580,7 @@ namespace IBM.Data.Tools.Task.Common
         {
             task = new TaskReplaceWebService(dadxFileName, dadxContent,
                                                      group, vsConn,
-                                                     (TaskServer)this,
+                                                     this,
                                                      taskManager,
                                                      (int)TaskType.ReplaceWS);
         }
@@ -1606,7 +1606,7 @@ namespace IBM.Data.Tools.Task.Common
         try
         {
             task = new TaskUpdatePwdWebService(group, password, vsConn,
-                                                       (TaskServer)this,
+                                                       this,
                                                        taskManager,
                                                        (int)TaskType.UpdatePasswordWS);
         }
