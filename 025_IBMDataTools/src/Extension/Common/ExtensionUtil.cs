@@ -350,7 +350,7 @@ namespace IBM.Data.Tools.Extension.Common
 						object obj = null;
 						IBM.Data.Tools.db2vstrt.VSIPHelperAccessor vsipHelperAccessor = new IBM.Data.Tools.db2vstrt.VSIPHelperAccessorClass();
 						IBM.Data.Tools.db2vstrt.VSIPHelper vsiphelper = 
-							(IBM.Data.Tools.db2vstrt.VSIPHelper)vsipHelperAccessor.GetGlobalVSIPHelper();
+							vsipHelperAccessor.GetGlobalVSIPHelper();
 						obj = vsiphelper.GetDTEInstance();
 						
 						if(obj != null)

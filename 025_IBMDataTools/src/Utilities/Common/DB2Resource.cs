@@ -225,7 +225,7 @@ namespace IBM.Data.Tools.Utilities.Common
 				{
 					throw new InvalidOperationException();
 				}
-				return (String)(m_currNode.Name + ": " + m_currNode.InnerText.Trim());
+				return m_currNode.Name + ": " + m_currNode.InnerText.Trim();
 			}
 		}
 

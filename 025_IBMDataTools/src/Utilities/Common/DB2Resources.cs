@@ -172,7 +172,7 @@ namespace IBM.Data.Tools.Utilities.Common
 		/// </summary>
 		public IEnumerator GetEnumerator()
 		{
-			return (IEnumerator)this;
+			return this;
 		}
 		#endregion
 	}

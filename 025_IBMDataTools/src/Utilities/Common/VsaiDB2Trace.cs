@@ -67,7 +67,7 @@ namespace IBM.Data.Tools.Utilities.Common
         {
             // Fields are not masked, so func above 0xFFFF or comp above 255 spill into the next
             // field.
-            return (uint)(func | (cat << 16) | (comp << 19) | (prod << 27));
+            return func | (cat << 16) | (comp << 19) | (prod << 27);
         }
         // Useful macros to help the convienence and conversion from C/C++ interface
         internal static uint VSAI_API_ID(uint fnc)
@@ -144,7 +144,7 @@ namespace IBM.Data.Tools.Utilities.Common
             if (IsVsaiDb2TraceOn)
             {
                 // No elapsed time is measured, so every exit reports a time of zero.
-                ulong ulTime = (ulong)0;
+                ulong ulTime = 0;
                 DB2Trace.PDExit(VSAI_API_ID(fnc), 0, ulTime);
             }
         }
@@ -153,7 +153,7 @@ namespace IBM.Data.Tools.Utilities.Common
         {
             if (IsVsaiDb2TraceOn)
             {
-                ulong ulTime = (ulong)0;
+                ulong ulTime = 0;
                 DB2Trace.PDExit(VSAI_API_ID(fnc), rc, ulTime);
             }
         }
@@ -162,7 +162,7 @@ namespace IBM.Data.Tools.Utilities.Common
         {
             if (IsVsaiDb2TraceOn)
             {
-                ulong ulTime = (ulong)0;
+                ulong ulTime = 0;
                 DB2Trace.PDExit1(VSAI_API_ID(fnc), rc, ulTime, t1, s1, d1);
             }
         }
@@ -171,7 +171,7 @@ namespace IBM.Data.Tools.Utilities.Common
         {
             if (IsVsaiDb2TraceOn)
             {
-                ulong ulTime = (ulong)0;
+                ulong ulTime = 0;
                 DB2Trace.PDExit2(VSAI_API_ID(fnc), rc, ulTime, t1, s1, d1, t2, s2, d2);
             }
         }
@@ -181,7 +181,7 @@ namespace IBM.Data.Tools.Utilities.Common
 
             if (IsVsaiDb2TraceOn)
             {
-                ulong ulTime = (ulong)0;
+                ulong ulTime = 0;
                 DB2Trace.PDExit3(VSAI_API_ID(fnc), rc, ulTime, t1, s1, d1, t2, s2, d2, t3, s3, d3);
             }
 
@@ -282,7 +282,7 @@ namespace IBM.Data.Tools.Utilities.Common
         {
             if (IsVsaiDb2TraceOn)
             {
-                ulong ulTime = (ulong)0;
+                ulong ulTime = 0;
                 DB2Trace.PDExit(VSAI_FNC_ID(fnc), 0, ulTime);
             }
         }
@@ -291,7 +291,7 @@ namespace IBM.Data.Tools.Utilities.Common
         {
             if (IsVsaiDb2TraceOn)
             {
-                ulong ulTime = (ulong)0;
+                ulong ulTime = 0;
                 DB2Trace.PDExit(VSAI_FNC_ID(fnc), rc, ulTime);
             }
         }
@@ -300,7 +300,7 @@ namespace IBM.Data.Tools.Utilities.Common
         {
             if (IsVsaiDb2TraceOn)
             {
-                ulong ulTime = (ulong)0;
+                ulong ulTime = 0;
                 DB2Trace.PDExit1(VSAI_FNC_ID(fnc), rc, ulTime, t1, s1, d1);
             }
         }
@@ -309,7 +309,7 @@ namespace IBM.Data.Tools.Utilities.Common
         {
             if (IsVsaiDb2TraceOn)
             {
-                ulong ulTime = (ulong)0;
+                ulong ulTime = 0;
                 DB2Trace.PDExit2(VSAI_FNC_ID(fnc), rc, ulTime, t1, s1, d1, t2, s2, d2);
             }
         }
