@@ -828,11 +828,11 @@ namespace IBM.Data.Tools.Provider.Common
                             // put to table
                             if (param is IBM.Data.DB2.DB2Parameter)
                             {
-                                tableNames[parameterNum] = ((DbParameter)((IBM.Data.DB2.DB2Parameter)param)).ParameterName;
+                                tableNames[parameterNum] = ((IBM.Data.DB2.DB2Parameter)param).ParameterName;
                             }
                             else if (param is IBM.Data.Informix.IfxParameter)
                             {
-                                tableNames[parameterNum] = ((DbParameter)((IBM.Data.Informix.IfxParameter)param)).ParameterName;
+                                tableNames[parameterNum] = ((IBM.Data.Informix.IfxParameter)param).ParameterName;
                             }
                             parameterNum++;
 

@@ -819,7 +819,7 @@ namespace IBM.Data.Tools.Provider.Common
 									{
 										// SCALE is read as a short and widened to int; if it
 										// cannot be read, the LENGTH-based size stays.
-										vsParameter.DbParameterInst.Size = (int)(short)parameterRow["SCALE"];
+										vsParameter.DbParameterInst.Size = (short)parameterRow["SCALE"];
 									} 
 									catch {}
 								}

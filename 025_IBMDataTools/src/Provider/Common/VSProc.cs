@@ -1116,7 +1116,7 @@ namespace IBM.Data.Tools.Provider.Common
                                     // scale is forced to 0.
                                     object[] arrSrc = drParams.ItemArray;
                                     ((DB2Parameter)vsParam.DbParameterInst).Precision = (byte) Convert.ToInt32(arrSrc[17].ToString());
-                                    ((DB2Parameter)vsParam.DbParameterInst).Scale = (byte)0;
+                                    ((DB2Parameter)vsParam.DbParameterInst).Scale = 0;
                                 }
                             }
                         }
@@ -1613,7 +1613,7 @@ namespace IBM.Data.Tools.Provider.Common
                         tmpNode.RemoveChild(privTNode);
                     }
 
-                    System.Xml.XmlNode impNode = xmlDoc.ImportNode((System.Xml.XmlNode)privXmlDoc.DocumentElement, true);
+                    System.Xml.XmlNode impNode = xmlDoc.ImportNode(privXmlDoc.DocumentElement, true);
                     tmpNode.AppendChild(impNode);
                 }
             }
@@ -1680,7 +1680,7 @@ namespace IBM.Data.Tools.Provider.Common
                         tmpNode.RemoveChild(privTNode);
                     }
 
-                    System.Xml.XmlNode impNode = xmlDoc.ImportNode((System.Xml.XmlNode)privXmlDoc.DocumentElement, true);
+                    System.Xml.XmlNode impNode = xmlDoc.ImportNode(privXmlDoc.DocumentElement, true);
                     tmpNode.AppendChild(impNode);
                 }
             }
@@ -1946,7 +1946,7 @@ namespace IBM.Data.Tools.Provider.Common
                     {
                         res += priv.GetGrantRevokeStatement(
                             sp.ListOfPrivileges,
-                            (IServerCore)sp);
+                            sp);
                     }
                 }
             }

@@ -521,7 +521,7 @@ namespace IBM.Data.Tools.Provider.Common
                     // If no provider is registered for the name, ds stays null. The ds.Tables
                     // access at line 469 then throws, and the catch at line 559 wraps it as
                     // "DeriveResultSets failed:".
-                    ds = (vsProvider as VSProvider).DeriveResultSets(dbCommand);
+                    ds = vsProvider.DeriveResultSets(dbCommand);
                 }
 
                 System.Data.DataTable dt = new System.Data.DataTable("");

@@ -1881,7 +1881,7 @@ namespace IBM.Data.Tools.Provider.Common
                 // The index provider shares the cache element of this object, so the two stay in
                 // step. This changes the shared provider for later callers.
                 tmp_IndexObjectProvider.VSCacheElementStr = VSCacheElementStr;
-                Document aDoc = (Document)VSServiceProvider.DteInst.ActiveDocument;
+                Document aDoc = VSServiceProvider.DteInst.ActiveDocument;
                 if (aDoc != null && aDoc.Name != null && aDoc.Name.Length != 0 && aDoc.Name.Contains(".aspx"))
                 {
                     // For documents whose name contains ".aspx", the second part of a qualified

@@ -124,7 +124,7 @@ namespace IBM.Data.Tools.Provider.Common
 			// A new filter is built when there is no connection filter info to refresh; otherwise
 			// the existing filter reloads its settings.
 			if(Filter == null || Filter.DbObjectBase.VsConnectionInst == null || Filter.DbObjectBase.VsConnectionInst.ConnFilterInfo == null)
-				Filter = new VSFilter((VSDbProviderObjectBase)this); 
+				Filter = new VSFilter(this); 
 			else 
 				Filter.SetFilterInfo();
 			return TaskServer.createTaskGetViews(VSServiceProvider.TaskManagerInst, VsConnectionInst);			
@@ -636,7 +636,7 @@ namespace IBM.Data.Tools.Provider.Common
 		
 		public override string GetDropDDL(IView obj) 
 		{
-			IView view = ( IView ) obj;
+			IView view = obj;
 			string dropDDL = "";
 			// if trigger supported..
             if (VsConnectionInst.IsFeatureSupported(IBM.Data.Tools.Provider.Common.ProviderFeature.Trigger))
@@ -662,7 +662,7 @@ namespace IBM.Data.Tools.Provider.Common
 			{
 				throw new System.ArgumentException("GetDropSource");
 			}
-			IView vw = ( IView ) obj;
+			IView vw = obj;
 			string sDrop = "";
 			// obj is already known to be non-null here, so this branch does not run for the
 			// argument passed in.

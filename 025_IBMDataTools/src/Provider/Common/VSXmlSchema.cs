@@ -175,7 +175,7 @@ namespace IBM.Data.Tools.Provider.Common
                 {
                     foreach (DataRow r in dt.Rows)
                     {
-                        r["REMARKS"] = (Object)(" ");
+                        r["REMARKS"] = " ";
                     }
                 }
 
@@ -197,7 +197,7 @@ namespace IBM.Data.Tools.Provider.Common
                 {
                     foreach (DataRow r in dt.Rows)
                     {
-                        r["KEYSEQ"] = (Object)(-1);
+                        r["KEYSEQ"] = -1;
                     }
                 }
             }
@@ -209,7 +209,7 @@ namespace IBM.Data.Tools.Provider.Common
                 {
                     foreach (DataRow r in dt.Rows)
                     {
-                        r["REMARKS"] = (Object)("");
+                        r["REMARKS"] = "";
                     }
                 }
             }
