@@ -940,17 +940,17 @@ namespace IBM.Data.Tools.Provider.Package.Common
                             }
                         }
                     }
-                    var hiXML1 = string.Empty ;
+                    var hierarchyXml = string.Empty ;
                     // The default hierarchy text is loaded from assembly metadata once and cached;
                     // an empty cached value counts as not loaded.
                     if (ExtensionManagerBase.DefaultHierarchyXml == null || ExtensionManagerBase.DefaultHierarchyXml.Length == 0)
                     {
-                        hiXML1 = ExtensionUtil.GetMetaDataAsStr(System.Reflection.Assembly.GetExecutingAssembly(), "IBM.Data.Tools.Provider.Common.Extension", "DefaultHierarchy");
-                        ExtensionManagerBase.DefaultHierarchyXml = hiXML1;
+                        hierarchyXml = ExtensionUtil.GetMetaDataAsStr(System.Reflection.Assembly.GetExecutingAssembly(), "IBM.Data.Tools.Provider.Common.Extension", "DefaultHierarchy");
+                        ExtensionManagerBase.DefaultHierarchyXml = hierarchyXml;
                     }
                     else
                     {
-                        hiXML1 = ExtensionManagerBase.DefaultHierarchyXml;
+                        hierarchyXml = ExtensionManagerBase.DefaultHierarchyXml;
                     }
                     if(fi != null && fi.FolderOptions != null)
                     {
@@ -979,14 +979,14 @@ namespace IBM.Data.Tools.Provider.Package.Common
                                 // hideWhen="false" for hiding to work.
                                 string toRepl = "StaticNode nid=\"" + realName + "\" hideWhen=\"false\"";
                                 string toRepTo = "StaticNode nid=\"" + realName + "\" hideWhen=\"true\"";
-                                hiXML1 = hiXML1.Replace(toRepl, toRepTo);
+                                hierarchyXml = hierarchyXml.Replace(toRepl, toRepTo);
                             }
                         }
                     }
                     //disable the xml node
                     if (!conn.IsXMLFeatureSupported())
                     {
-                        hiXML1 = hiXML1.Replace("StaticNode nid=\"XmlSchemas\" hideWhen=\"false\"", "StaticNode nid=\"XmlSchemas\" hideWhen=\"true\"");
+                        hierarchyXml = hierarchyXml.Replace("StaticNode nid=\"XmlSchemas\" hideWhen=\"false\"", "StaticNode nid=\"XmlSchemas\" hideWhen=\"true\"");
                     }
 
                     // Display names are swapped as literal resource values; localized strings are
@@ -994,40 +994,40 @@ namespace IBM.Data.Tools.Provider.Package.Common
                     // quote or '<'.
                     string toReplace1 = "DisplayName resource=\"Tables\"";
                     string toReplaceTo1 = "DisplayName resource=\"" + CNLS.loadString("TABLES") + "\"";
-                    hiXML1 = hiXML1.Replace(toReplace1, toReplaceTo1);
+                    hierarchyXml = hierarchyXml.Replace(toReplace1, toReplaceTo1);
                     toReplace1 = "DisplayName resource=\"Views\"";
                     toReplaceTo1 = "DisplayName resource=\"" + CNLS.loadString("VIEWS") + "\"";
-                    hiXML1 = hiXML1.Replace(toReplace1, toReplaceTo1);
+                    hierarchyXml = hierarchyXml.Replace(toReplace1, toReplaceTo1);
                     toReplace1 = "DisplayName resource=\"Procedures\"";
                     toReplaceTo1 = "DisplayName resource=\"" + CNLS.loadString("PROCEDURES") + "\"";
-                    hiXML1 = hiXML1.Replace(toReplace1, toReplaceTo1);
+                    hierarchyXml = hierarchyXml.Replace(toReplace1, toReplaceTo1);
                     toReplace1 = "DisplayName resource=\"Functions\"";
                     toReplaceTo1 = "DisplayName resource=\"" + CNLS.loadString("FUNCTIONS") + "\"";
-                    hiXML1 = hiXML1.Replace(toReplace1, toReplaceTo1);
+                    hierarchyXml = hierarchyXml.Replace(toReplace1, toReplaceTo1);
                     toReplace1 = "DisplayName resource=\"WebServices\"";
                     toReplaceTo1 = "DisplayName resource=\"" + CNLS.loadString("WEBSERVICES") + "\"";
-                    hiXML1 = hiXML1.Replace(toReplace1, toReplaceTo1);
+                    hierarchyXml = hierarchyXml.Replace(toReplace1, toReplaceTo1);
                     if (!conn.IsWSSupported())
                     {
-                        hiXML1 = hiXML1.Replace("StaticNode nid=\"WebServices\" hideWhen=\"false\"", "StaticNode nid=\"WebServices\" hideWhen=\"true\"");
+                        hierarchyXml = hierarchyXml.Replace("StaticNode nid=\"WebServices\" hideWhen=\"false\"", "StaticNode nid=\"WebServices\" hideWhen=\"true\"");
                     }
                     toReplace1 = "DisplayName resource=\"XmlSchemas\"";
                     toReplaceTo1 = "DisplayName resource=\"" + CNLS.loadString("XMLSCHEMAS") + "\"";
-                    hiXML1 = hiXML1.Replace(toReplace1, toReplaceTo1);
+                    hierarchyXml = hierarchyXml.Replace(toReplace1, toReplaceTo1);
 
                     toReplace1 = "DisplayName resource=\"Result Sets\"";
                     toReplaceTo1 = "DisplayName resource=\"" + CNLS.loadString("ResultsetsStr") + "\"";
-                    hiXML1 = hiXML1.Replace(toReplace1, toReplaceTo1);
+                    hierarchyXml = hierarchyXml.Replace(toReplace1, toReplaceTo1);
 
                     toReplace1 = "DisplayName resource=\"Versions\"";
                     toReplaceTo1 = "DisplayName resource=\"" + CNLS.loadString("Versions") + "\"";
-                    hiXML1 = hiXML1.Replace(toReplace1, toReplaceTo1);
+                    hierarchyXml = hierarchyXml.Replace(toReplace1, toReplaceTo1);
 
                     // Parsing here checks that the edited text is still well-formed before it is
                     // handed out as a stream positioned at the start.
                     XmlDocument xdoc = new XmlDocument();
 
-                    xdoc.LoadXml(hiXML1);
+                    xdoc.LoadXml(hierarchyXml);
                     
                     MemoryStream memStream = new MemoryStream();
                     xdoc.Save(memStream);
