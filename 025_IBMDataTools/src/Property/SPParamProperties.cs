@@ -345,9 +345,7 @@ namespace IBM.Data.Tools.Property
         /// </summary>
         virtual public Form QueryDialog(String whichProp)
         {
-            Form f = null;
-
-            return f;
+            return null;
         }
         #endregion
 

@@ -80,9 +80,7 @@ namespace IBM.Data.Tools.ModelExtension.Common
             // the menu-enum overloads fill, so anything base initialization triggers sees every
             // registered command enum.
             InitializeDesignMetaData();
-            bool bMEInit = base.Initialize(extensionName, assemblyName);
-
-            return bMEInit;
+            return base.Initialize(extensionName, assemblyName);
         }
 
         public virtual void InitializeDesignMetaData()
@@ -577,9 +575,7 @@ namespace IBM.Data.Tools.ModelExtension.Common
 
         public List<MExtensionBase> GetMExtensionBases(string mExtensionName)
         {
-            List<MExtensionBase> mExtens = GetExtensions(mExtensionName);
-
-            return mExtens;
+            return GetExtensions(mExtensionName);
         }
 
 

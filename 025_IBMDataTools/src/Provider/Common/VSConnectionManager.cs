@@ -292,9 +292,7 @@ namespace IBM.Data.Tools.Provider.Common
 		/// </summary>
 		internal FeatureList<ProviderFeature> GetAvailableFeatureList()
 		{
-			FeatureList<ProviderFeature> providerFeatures = GetAvailableFeatureList<ProviderFeature>();
-			
-			return providerFeatures;
+			return GetAvailableFeatureList<ProviderFeature>();
 		}
 
 		protected virtual FeatureList<System.Data.DbType> GetAvailableDbTypeFeatureList()
