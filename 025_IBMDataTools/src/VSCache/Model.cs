@@ -767,8 +767,6 @@ namespace IBM.Data.Tools.VSCache
                 throw new System.ArgumentException("AddConnection");
             }
 
-            string modelConnXmlStr = null;
-
             if (dataConn == null)
             {
                 throw new System.ArgumentException("addConnection");
@@ -777,8 +775,7 @@ namespace IBM.Data.Tools.VSCache
             ModelConn modelConn = new ModelConn();
             dataConn.InitializeModelConnection(ref modelConn);
 
-            modelConnXmlStr = cacheUtil.vsAddConnection(connGuid, modelConn, filterInfo);
-            return modelConnXmlStr;
+            return cacheUtil.vsAddConnection(connGuid, modelConn, filterInfo);
         }
         #endregion
 

@@ -1418,10 +1418,8 @@ namespace IBM.Data.Tools.Provider.Common
 		/// </summary>
 		private string enableDiableDebuggingForNativez9(DataViewHierarchyAccessor hier, int itemId, string itemName)
 		{
-			string retVal = null;
 			object pOrigin = hier.GetObjectProperty(itemId, itemName);
-			retVal = (string)pOrigin;
-			return retVal;
+			return (string)pOrigin;
 		}
 
 		private string GetInvariantName()

@@ -367,10 +367,7 @@ namespace IBM.Data.Tools.Provider.Common
 
         public override string GetCreateDDL(ITable dbObject)
         {
-            string sql = "";
-
-            sql = constructCreateSQL(dbObject);
-            return sql;
+            return constructCreateSQL(dbObject);
         }
 
         /// <summary>

@@ -79,9 +79,7 @@ namespace IBM.Data.Tools.Provider.Common
 
         public override string GetCreateDDL(IWebSerivice dbObject)
         {
-            string createSQLStr = "";
-            createSQLStr = constructCreateSQL(dbObject);
-            return createSQLStr;
+            return constructCreateSQL(dbObject);
         }
         
         

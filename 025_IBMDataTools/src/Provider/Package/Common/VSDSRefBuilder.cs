@@ -46,9 +46,7 @@ namespace IBM.Data.Tools.Provider.Package.Common
         /// <returns>A data reference object.</returns>
         public object BuildDSRef(string typeName, object[] identifier, object[] parameters)
         {
-            object ret = null;
-            ret = base.BuildDSRef(typeName, identifier, parameters);
-            return ret;
+            return base.BuildDSRef(typeName, identifier, parameters);
         }
     }
 }
