@@ -252,7 +252,7 @@ namespace IBM.Data.Tools.Widgets
         protected override void PostInitialize()
         {
             if (UIManager != null)
-                SetUpForDtypes(((IBMVSWidgetCore)UIManager).UIManager as IBMVSDesignerView);
+                SetUpForDtypes(UIManager.UIManager as IBMVSDesignerView);
         }
 
         /// <summary>
@@ -414,7 +414,7 @@ namespace IBM.Data.Tools.Widgets
         {
             get
             {
-                IBMVSDesignerView view = (UIManager == null) ? null : ((IBMVSWidgetCore)UIManager).UIManager as IBMVSDesignerView;
+                IBMVSDesignerView view = (UIManager == null) ? null : UIManager.UIManager as IBMVSDesignerView;
                 if (view == null)
                     view = UIManager as IBMVSDesignerView;
                 if (view == null || view.ParentDesigner == null)

@@ -503,7 +503,7 @@ namespace IBM.Data.Tools.Widgets
             {
                 // The data type list needs the designer view. Without a UIManager, no type setup
                 // happens.
-                designer = ((IBM.Data.Tools.GUI.Designers.IBMVSWidgetCore)(this.UIManager)).UIManager as IBM.Data.Tools.GUI.Designers.IBMVSDesignerView;
+                designer = this.UIManager.UIManager as IBM.Data.Tools.GUI.Designers.IBMVSDesignerView;
                 this.SetUpForDtypes(designer);
             }
 
@@ -524,7 +524,7 @@ namespace IBM.Data.Tools.Widgets
                 VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.OLEDBTblFunctionDesigner).TraceInfo);
                 VsaiDB2Trace.FncEntry(309);
 
-                IBMVSDesignerView designer = ((IBMVSWidgetCore)(this.UIManager)).UIManager as IBMVSDesignerView;
+                IBMVSDesignerView designer = this.UIManager.UIManager as IBMVSDesignerView;
                 OLEDBTblFnColumnProperties propColDataCore;
                 // The function is needed only to create default column properties when the caller
                 // passes none.

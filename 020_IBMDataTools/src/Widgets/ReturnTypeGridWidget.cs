@@ -148,8 +148,8 @@ namespace IBM.Data.Tools.Widgets
 		public override DataTable DefineGridColumns()
 		{
 			
-			IBMVSDesignerView       view=((IBMVSWidgetCore)UIManager).UIManager as IBMVSDesignerView;
-			IBM.Data.Tools.BravoZa.Function func=((IBMVSDesignerCore)view).ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.Function;
+			IBMVSDesignerView       view=UIManager.UIManager as IBMVSDesignerView;
+			IBM.Data.Tools.BravoZa.Function func=view.ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.Function;
 			// Stored procedures always return a table here, and functions start out scalar. When
 			// this runs dt is still null, so setOutputType only records the type and rebuilds
 			// nothing.
@@ -439,15 +439,15 @@ namespace IBM.Data.Tools.Widgets
 				Tools.Utilities.Common.VsaiDB2Trace.FncEntry(339);
 
 
-				IBMVSDesignerView       view=((IBMVSWidgetCore)UIManager).UIManager as IBMVSDesignerView;
-				IBM.Data.Tools.BravoZa.Function func=((IBMVSDesignerCore)view).ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.Function;
+				IBMVSDesignerView       view=UIManager.UIManager as IBMVSDesignerView;
+				IBM.Data.Tools.BravoZa.Function func=view.ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.Function;
 
 				if (objType.Equals("SP"))
 				{
 					IBM.Data.Tools.Property.SPParamProperties spRtnType;
 					
 
-					IBM.Data.Tools.BravoZa.StoredProcedure sp=((IBMVSDesignerCore)view).ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.StoredProcedure;
+					IBM.Data.Tools.BravoZa.StoredProcedure sp=view.ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.StoredProcedure;
 					
 					// Get parameter objects
 					if (propObject == null)
@@ -1266,8 +1266,8 @@ namespace IBM.Data.Tools.Widgets
 				Tools.Utilities.Common.VSTrace.EnterIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.FunctionDesigner).TraceInfo);
 				Tools.Utilities.Common.VsaiDB2Trace.FncEntry(334);
 
-				IBMVSDesignerView designerView = ((IBMVSWidgetCore)UIManager).UIManager as IBMVSDesignerView;
-				IBM.Data.Tools.BravoZa.Function func = ((IBMVSDesignerCore)designerView).ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.Function;
+				IBMVSDesignerView designerView = UIManager.UIManager as IBMVSDesignerView;
+				IBM.Data.Tools.BravoZa.Function func = designerView.ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.Function;
 				
 				IBM.Data.Tools.Property.UDFReturnTypeProperties objSpRtnType;
 				IBMVSDesignerView view;
@@ -1279,8 +1279,8 @@ namespace IBM.Data.Tools.Widgets
 					
 					foreach (IBM.Data.Tools.db2vcmui.gui.DataMapColumnObject dmco in list)
 					{
-						view=((IBMVSWidgetCore)UIManager).UIManager as IBMVSDesignerView;
-						sp=((IBMVSDesignerCore)view).ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.StoredProcedure;
+						view=UIManager.UIManager as IBMVSDesignerView;
+						sp=view.ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.StoredProcedure;
 						objSpRtnType = sp.CreateUIRtnTypePropertyInst() as IBM.Data.Tools.Property.UDFReturnTypeProperties;
 
 						// Set the user data in the parameter with the rtn type object.
@@ -1565,7 +1565,7 @@ namespace IBM.Data.Tools.Widgets
 			// the server, because updateListOfParameterDataTypes needs the list to be filled.
 			if (UIManager != null)
 			{
-				IBMVSDesignerView       view=((IBMVSWidgetCore)UIManager).UIManager as IBMVSDesignerView;
+				IBMVSDesignerView       view=UIManager.UIManager as IBMVSDesignerView;
 				SetUpForDtypes(view);
 				// Get the list of Data Types and set them up
 				// as needed for the specific DB2 platform.

@@ -104,7 +104,7 @@ namespace IBM.Data.Tools.Widgets
                 // then stays as pruned up to that point.
                 try
                 {
-                    IBMVSDesignerView designerView = (((IBMVSWidgetCore)this.UIManager).UIManager as IBMVSDesignerView);
+                    IBMVSDesignerView designerView = (this.UIManager.UIManager as IBMVSDesignerView);
                     if ((designerView != null) && objType.Equals("SP"))
                     {
                         StoredProcedure sp = (designerView.ParentDesigner.InputObject as StoredProcedure);
@@ -183,7 +183,7 @@ namespace IBM.Data.Tools.Widgets
         /// </summary>
         public override System.Data.DataTable DefineGridColumns()
         {
-            IBMVSDesignerView designerView = (((IBMVSWidgetCore)this.UIManager).UIManager as IBMVSDesignerView);
+            IBMVSDesignerView designerView = (this.UIManager.UIManager as IBMVSDesignerView);
             Function f = (designerView.ParentDesigner.InputObject as Function);
             if (f == null)
             {
@@ -507,7 +507,7 @@ namespace IBM.Data.Tools.Widgets
             {
                 VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceInfo);
                 VsaiDB2Trace.FncEntry(351);
-                IBMVSDesignerView designerView = (((IBMVSWidgetCore)this.UIManager).UIManager as IBMVSDesignerView);
+                IBMVSDesignerView designerView = (this.UIManager.UIManager as IBMVSDesignerView);
                 if (objType.Equals("SP"))
                 {
                     SPParamProperties prop;
@@ -1790,7 +1790,7 @@ namespace IBM.Data.Tools.Widgets
             {
                 VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.SPDesigner).TraceInfo);
                 VsaiDB2Trace.FncEntry(346);
-                IBMVSDesignerView designerView = (((IBMVSWidgetCore)this.UIManager).UIManager as IBMVSDesignerView);
+                IBMVSDesignerView designerView = (this.UIManager.UIManager as IBMVSDesignerView);
                 Function f = (designerView.ParentDesigner.InputObject as Function);
                 if (objType.Equals("SP"))
                 {
@@ -1800,7 +1800,7 @@ namespace IBM.Data.Tools.Widgets
                     {
                         // The designer and stored procedure are read again on each pass, so every
                         // parameter comes from the current input object.
-                        designerView = (((IBMVSWidgetCore)this.UIManager).UIManager as IBMVSDesignerView);
+                        designerView = (this.UIManager.UIManager as IBMVSDesignerView);
                         StoredProcedure sp = (designerView.ParentDesigner.InputObject as StoredProcedure);
                         prop = sp.CreateUIParamPropertyInst() as SPParamProperties;
                         prop.Name = this.checkForDuplicateAndGetColumnName(sroc.SourceName);
@@ -1991,7 +1991,7 @@ namespace IBM.Data.Tools.Widgets
             IBMVSDesignerView view = null;
             if (this.UIManager != null)
             {
-                view = (((IBMVSWidgetCore)this.UIManager).UIManager as IBMVSDesignerView);
+                view = (this.UIManager.UIManager as IBMVSDesignerView);
                 this.SetUpForDtypes(view);
 
 

@@ -96,7 +96,7 @@ namespace IBM.Data.Tools.Widgets
 		public override System.Data.DataTable DefineGridColumns()
 		// Region Code: Define grid columns here
 		{
-            object uiManager = ((IBMVSWidgetCore)UIManager).UIManager;
+            object uiManager = UIManager.UIManager;
             string sColumnName = "";
             string sData = "";
 			System.Data.DataTable dbTblColumns = new System.Data.DataTable();
@@ -156,7 +156,7 @@ namespace IBM.Data.Tools.Widgets
 			try
 			{
 				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DataWebSvceDesigner).TraceInfo);
-                object uiManager = ((IBMVSWidgetCore)UIManager).UIManager;
+                object uiManager = UIManager.UIManager;
                 this.gridColumns.AddRow(GetDataForGridRow());
 			}
 			catch(System.Exception e)
@@ -265,7 +265,7 @@ namespace IBM.Data.Tools.Widgets
 			{
 				// The as cast yields null when the manager is not a designer view, and that null
 				// is passed on to SetUpForDtypes.
-				uiManager = ((IBMVSWidgetCore)this.UIManager).UIManager as IBMVSDesignerView;				
+				uiManager = this.UIManager.UIManager as IBMVSDesignerView;				
 				SetUpForDtypes(uiManager);
 			}
 		}

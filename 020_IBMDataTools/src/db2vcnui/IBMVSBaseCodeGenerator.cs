@@ -31,8 +31,8 @@ namespace IBM.Data.Tools.db2vcnui
         /// <param name="mngr">Application reference.</param>
         public override void Initialize(IBMVSWidgetManager mngr)
         {
-            m_masterDOM = ((IBMVSWidgetCore)mngr).MasterModelDOM;
-            m_topLevelNodeTagName = ((IBMVSWidgetCore)mngr).ModelDOMXpath;
+            m_masterDOM = mngr.MasterModelDOM;
+            m_topLevelNodeTagName = mngr.ModelDOMXpath;
             Manager = mngr;
             this.Code = null;
             
@@ -41,7 +41,7 @@ namespace IBM.Data.Tools.db2vcnui
             IBMVSBaseUIManager baseMngr = mngr as IBMVSBaseUIManager;
             if(baseMngr.UserScriptOptionsWidget != null)
             {
-                m_xPathToScriptOptionsNode = ((IBMVSWidgetCore)baseMngr.UserScriptOptionsWidget).ModelDOMXpath;
+                m_xPathToScriptOptionsNode = baseMngr.UserScriptOptionsWidget.ModelDOMXpath;
             }
             else
             {

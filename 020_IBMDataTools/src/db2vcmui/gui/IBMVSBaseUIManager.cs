@@ -191,10 +191,10 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		private void _initializeTheBuiltInWidgets()
 		{
 			if (null != UserScriptOptionsWidget)
-				((IBMVSWidgetCore)UserScriptOptionsWidget).Initialize(XMLManagerRootTagName, this, UserData);
+				UserScriptOptionsWidget.Initialize(XMLManagerRootTagName, this, UserData);
 
 			if (null != DB2ProjSelWidget)
-				((IBMVSWidgetCore)DB2ProjSelWidget).Initialize(XMLManagerRootTagName, this, UserData);
+				DB2ProjSelWidget.Initialize(XMLManagerRootTagName, this, UserData);
 
 			if (null != SummaryWidget)
 			{
@@ -239,11 +239,11 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			UpdateSummary(SummaryWidget);
 			if (null != UserScriptOptionsWidget && null != SummaryWidget)
 			{
-				((IBMVSWidgetCore)UserScriptOptionsWidget).UpdateSummary(SummaryWidget);
+				UserScriptOptionsWidget.UpdateSummary(SummaryWidget);
 			}
 
 			if(null!=DB2ProjSelWidget)
-				((IBMVSWidgetCore)DB2ProjSelWidget).UpdateSummary(SummaryWidget);
+				DB2ProjSelWidget.UpdateSummary(SummaryWidget);
 		}
 
 		/// <summary>

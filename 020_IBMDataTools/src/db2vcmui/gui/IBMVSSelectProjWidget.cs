@@ -363,7 +363,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		public override void ToXML()
 		{
 			if (this.UIManager == null) return;
-			XmlDocument masterDOM = ((IBMVSWidgetCore)this.UIManager).MasterModelDOM;
+			XmlDocument masterDOM = this.UIManager.MasterModelDOM;
 			if (masterDOM == null) return;
 
 			SetXmlNodeValueRelative("USERSELECTION_FILE", GetDB2ProjectName());
