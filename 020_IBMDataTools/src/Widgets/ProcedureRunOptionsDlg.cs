@@ -26,7 +26,7 @@ namespace IBM.Data.Tools.Widgets
         /// A procedure whose specific name is its name.
         /// </summary>
         public ProcedureRunOptionsDlg(ProcParamDataView.MODE mode, VSConnection vsConn, string schemaName, string name)
-            : this(mode, vsConn, schemaName, name, name, (string)null)
+            : this(mode, vsConn, schemaName, name, name, null)
         {
         }
 
@@ -34,7 +34,7 @@ namespace IBM.Data.Tools.Widgets
         /// A procedure by specific name and routine name.
         /// </summary>
         public ProcedureRunOptionsDlg(ProcParamDataView.MODE mode, VSConnection vsConn, string schemaName, string specificName, string routineName)
-            : this(mode, vsConn, schemaName, specificName, routineName, (string)null)
+            : this(mode, vsConn, schemaName, specificName, routineName, null)
         {
         }
 

@@ -163,7 +163,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		/// </summary>
 		public void GenerateTheParameters(bool reCompute)
 		{
-			GenerateTheParameters(reCompute, (DB2Command)null);
+			GenerateTheParameters(reCompute, null);
 		}
 
 		/// <summary>

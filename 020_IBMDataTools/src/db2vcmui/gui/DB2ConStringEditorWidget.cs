@@ -758,7 +758,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			ModelConn fconn = null;
 			try
 			{
-				IBM.Data.Tools.db2vmdlx.Model model = IBM.Data.Tools.db2vmdlx.Model.createMaster((ModelListenerBase)null);
+				IBM.Data.Tools.db2vmdlx.Model model = IBM.Data.Tools.db2vmdlx.Model.createMaster(null);
 				 fconn = model.getConnectionInfo(this.ConnectionName);
 			}
 			catch (Exception)
@@ -1083,7 +1083,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			this.ConnectionString = this.ComposeTheConnectionString();
 			try
 			{
-				IBM.Data.Tools.db2vmdlx.Model model = IBM.Data.Tools.db2vmdlx.Model.createMaster((ModelListenerBase)null);
+				IBM.Data.Tools.db2vmdlx.Model model = IBM.Data.Tools.db2vmdlx.Model.createMaster(null);
 
 				ModelConn fconn = model.getConnectionInfo(this.ConnectionName);
 				DbPlatformVersion ver = fconn.PlatformVersion;

@@ -735,7 +735,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
 		public virtual DataTblTreeNode AddTheNode()
 		{
-			return AddTheNode((UIDataMappingObject)null);
+			return AddTheNode(null);
 		}
 
 		public virtual DataTblTreeNode AddTheNode(UIDataMappingObject obj)

@@ -119,7 +119,7 @@ namespace IBM.Data.Tools.db2vcmui.gutilities
             m_defaultSchemaName = null;
             try
             {
-                IBM.Data.Tools.db2vmdlx.Model model = IBM.Data.Tools.db2vmdlx.Model.createMaster((ModelListenerBase)null); // model
+                IBM.Data.Tools.db2vmdlx.Model model = IBM.Data.Tools.db2vmdlx.Model.createMaster(null); // model
                 ModelConn mc = IBM.Data.Tools.db2vcxml.XmlObjectUtil.setModelConnFromNode(dataConn);
         
                 //////////////////////////////////////////////////////

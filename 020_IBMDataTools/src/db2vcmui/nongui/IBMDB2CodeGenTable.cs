@@ -792,16 +792,16 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             WriteTheXMLElementHeader();
             string comment = GetAComment("CODEGEN_SETUP_VARIABLES", TableName, DBConnectionName);
             vsCodeBridge.AddVariableDeclStmnt(SelectCommandVarName, "IBM.Data.DB2.DB2Command",comment,EnvDTE.vsCMAccess.vsCMAccessPrivate.ToString());
-            vsCodeBridge.AddVariableDeclStmnt(InsertCommandVarName, "IBM.Data.DB2.DB2Command",(string)null,EnvDTE.vsCMAccess.vsCMAccessPrivate.ToString());
-            vsCodeBridge.AddVariableDeclStmnt(UpdateCommandVarName, "IBM.Data.DB2.DB2Command",(string)null,EnvDTE.vsCMAccess.vsCMAccessPrivate.ToString());
-            vsCodeBridge.AddVariableDeclStmnt(DeleteCommandVarName, "IBM.Data.DB2.DB2Command",(string)null,EnvDTE.vsCMAccess.vsCMAccessPrivate.ToString());
+            vsCodeBridge.AddVariableDeclStmnt(InsertCommandVarName, "IBM.Data.DB2.DB2Command",null,EnvDTE.vsCMAccess.vsCMAccessPrivate.ToString());
+            vsCodeBridge.AddVariableDeclStmnt(UpdateCommandVarName, "IBM.Data.DB2.DB2Command",null,EnvDTE.vsCMAccess.vsCMAccessPrivate.ToString());
+            vsCodeBridge.AddVariableDeclStmnt(DeleteCommandVarName, "IBM.Data.DB2.DB2Command",null,EnvDTE.vsCMAccess.vsCMAccessPrivate.ToString());
 
             comment = GetAComment("CODEGEN_DATA_ADATPER_CMND", TableName, DBConnectionName);
             vsCodeBridge.AddVariableDeclStmnt(DataAdapterVarName, "IBM.Data.DB2.DB2DataAdapter",comment,EnvDTE.vsCMAccess.vsCMAccessPrivate.ToString());
 
             comment = GetAComment("CODEGEN_INITIALIZERS", TableName, DBConnectionName);
 
-            vsCodeBridge.AddInitializerStatement(vsCodeBridge.LocalVarPrefix + SelectCommandVarName,"IBM.Data.DB2.DB2Command",comment,(System.Xml.XmlNode[])null);
+            vsCodeBridge.AddInitializerStatement(vsCodeBridge.LocalVarPrefix + SelectCommandVarName,"IBM.Data.DB2.DB2Command",comment,null);
             vsCodeBridge.AddInitializerStatement(vsCodeBridge.LocalVarPrefix + InsertCommandVarName,"IBM.Data.DB2.DB2Command",(string)null,(System.Xml.XmlNode[])null);
             vsCodeBridge.AddInitializerStatement(vsCodeBridge.LocalVarPrefix + UpdateCommandVarName,"IBM.Data.DB2.DB2Command",(string)null,(System.Xml.XmlNode[])null);
             vsCodeBridge.AddInitializerStatement(vsCodeBridge.LocalVarPrefix + DeleteCommandVarName,"IBM.Data.DB2.DB2Command",(string)null,(System.Xml.XmlNode[])null);
@@ -813,14 +813,14 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             string[] args = new string[2]{SQLSelectStatement, IBMVSCodeBridge.IBMVSAssignType.SIMPLE.ToString()};
             string[] arg2 = new string[2]{vsCodeBridge.LocalVarPrefix + CodeGenConnectionObj.Name, IBMVSCodeBridge.IBMVSAssignType.COMPLEX.ToString()};
             vsCodeBridge.AddSetterStatement(vsCodeBridge.LocalVarPrefix + SelectCommandVarName,"CommandText",comment,args,IBMVSCodeBridge.IBMVSAssignType.SIMPLE.ToString());
-            vsCodeBridge.AddSetterStatement(vsCodeBridge.LocalVarPrefix + SelectCommandVarName,"Connection",(string)null,arg2,IBMVSCodeBridge.IBMVSAssignType.COMPLEX.ToString());
+            vsCodeBridge.AddSetterStatement(vsCodeBridge.LocalVarPrefix + SelectCommandVarName,"Connection",null,arg2,IBMVSCodeBridge.IBMVSAssignType.COMPLEX.ToString());
 
             comment = "\r\n" + GetAComment("GENCODE_SETTING_UP_INSERT", TableName, DBConnectionName);
 
             string[] args1 = new string[2]{SQLInsertStatement, IBMVSCodeBridge.IBMVSAssignType.SIMPLE.ToString()};
             string[] lastRefVar1 = new string[2]{vsCodeBridge.LocalVarPrefix + CodeGenConnectionObj.Name, IBMVSCodeBridge.IBMVSAssignType.COMPLEX.ToString()};
             vsCodeBridge.AddSetterStatement(vsCodeBridge.LocalVarPrefix + InsertCommandVarName,"CommandText",comment,args1,IBMVSCodeBridge.IBMVSAssignType.SIMPLE.ToString());
-            vsCodeBridge.AddSetterStatement(vsCodeBridge.LocalVarPrefix + InsertCommandVarName,"Connection",(string)null,lastRefVar1,IBMVSCodeBridge.IBMVSAssignType.COMPLEX.ToString());
+            vsCodeBridge.AddSetterStatement(vsCodeBridge.LocalVarPrefix + InsertCommandVarName,"Connection",null,lastRefVar1,IBMVSCodeBridge.IBMVSAssignType.COMPLEX.ToString());
 
             comment = "\r\n" + GetAComment("GENCODE_SETTING_UP_UPDATE", TableName, DBConnectionName);
 
@@ -828,7 +828,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 
             string[] arg3 = new string[2]{vsCodeBridge.LocalVarPrefix + CodeGenConnectionObj.Name, IBMVSCodeBridge.IBMVSAssignType.COMPLEX.ToString()};
             vsCodeBridge.AddSetterStatement(vsCodeBridge.LocalVarPrefix + UpdateCommandVarName,"CommandText",comment,args2,IBMVSCodeBridge.IBMVSAssignType.SIMPLE.ToString());
-            vsCodeBridge.AddSetterStatement(vsCodeBridge.LocalVarPrefix + UpdateCommandVarName,"Connection",(string)null,arg3,IBMVSCodeBridge.IBMVSAssignType.COMPLEX.ToString());
+            vsCodeBridge.AddSetterStatement(vsCodeBridge.LocalVarPrefix + UpdateCommandVarName,"Connection",null,arg3,IBMVSCodeBridge.IBMVSAssignType.COMPLEX.ToString());
 
             comment = "\r\n" + GetAComment("GENCODE_SETTING_UP_DELETE", TableName, DBConnectionName);
 
@@ -836,7 +836,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 
             string[] arg4 = new string[2]{vsCodeBridge.LocalVarPrefix + CodeGenConnectionObj.Name, IBMVSCodeBridge.IBMVSAssignType.COMPLEX.ToString()};
             vsCodeBridge.AddSetterStatement(vsCodeBridge.LocalVarPrefix + DeleteCommandVarName,"CommandText",comment,args3,IBMVSCodeBridge.IBMVSAssignType.SIMPLE.ToString());
-            vsCodeBridge.AddSetterStatement(vsCodeBridge.LocalVarPrefix + DeleteCommandVarName,"Connection",(string)null,arg4,IBMVSCodeBridge.IBMVSAssignType.COMPLEX.ToString());
+            vsCodeBridge.AddSetterStatement(vsCodeBridge.LocalVarPrefix + DeleteCommandVarName,"Connection",null,arg4,IBMVSCodeBridge.IBMVSAssignType.COMPLEX.ToString());
         }
 
         /// <include file='IBMDB2CodeGenTable.xmldoc' path='doc/contents/members[@name="UserOptionForUsingPrimaryKeys"]/*'/>
@@ -949,8 +949,8 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                         colName = Utilities.FormatModelIdentifier(nd.SelectSingleNode("COLNAME").InnerText);
                         // Key parameters are added to update and delete alike because both use the
                         // same key where clause.
-                        GenAddParamCode(vsCodeBridge, nd, colName, UpdateCommandVarName,"Original_",(string)null, pNode,DB2UpdateCmnd);
-                        GenAddParamCode(vsCodeBridge, nd, colName, DeleteCommandVarName,"Original_",(string)null, pNode,DB2DeleteCmnd);
+                        GenAddParamCode(vsCodeBridge, nd, colName, UpdateCommandVarName,"Original_",null, pNode,DB2UpdateCmnd);
+                        GenAddParamCode(vsCodeBridge, nd, colName, DeleteCommandVarName,"Original_",null, pNode,DB2DeleteCmnd);
                         pNode = null;
                     }
                 }
@@ -966,8 +966,8 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                             columnNodesArrayList.Add(wd);
                             string colName = Utilities.FormatModelIdentifier(wd.SelectSingleNode("COLNAME").InnerText);
 
-                            GenAddParamCode(vsCodeBridge, wd, colName, UpdateCommandVarName,"Original_",(string)null, pNode,DB2UpdateCmnd);
-                            GenAddParamCode(vsCodeBridge, wd, colName, DeleteCommandVarName,"Original_",(string)null, pNode,DB2DeleteCmnd);
+                            GenAddParamCode(vsCodeBridge, wd, colName, UpdateCommandVarName,"Original_",null, pNode,DB2UpdateCmnd);
+                            GenAddParamCode(vsCodeBridge, wd, colName, DeleteCommandVarName,"Original_",null, pNode,DB2DeleteCmnd);
 
                             string temp1 = Utilities.GetChildNodeToString(wd, "NULLS");
 
@@ -1098,7 +1098,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                 exprNode[count5++] = vsCodeBridge.CreateAnInitilizerParamNode("System.Data.Common.DataColumnMapping", null, dataColNodes, null);
             }
 
-            System.Xml.XmlNode INITIALIZER_COLMAP = vsCodeBridge.CreateAnInitilizerParamNode("System.Data.Common.DataColumnMapping", null, exprNode, (string)null, true);
+            System.Xml.XmlNode INITIALIZER_COLMAP = vsCodeBridge.CreateAnInitilizerParamNode("System.Data.Common.DataColumnMapping", null, exprNode, null, true);
 
             string name11 = Utilities.FormatModelIdentifier(Utilities.GetChildNodeToString(m_currentTopLevelNode, "TABNAME").Trim());
 
