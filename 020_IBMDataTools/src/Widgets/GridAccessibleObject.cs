@@ -7,7 +7,7 @@ namespace IBM.Data.Tools.Widgets
 
 	internal class GridAccessibleObject : System.Windows.Forms.Control.ControlAccessibleObject
 	{
-		public GridAccessibleObject(GridControlWidget owner): base((Control)owner)
+		public GridAccessibleObject(GridControlWidget owner): base(owner)
 		{
 			
 		}

@@ -158,7 +158,7 @@ namespace IBM.Data.Tools.Widgets.Xml
             if (_value == null)
               _value = ((XmlProcessingInstruction) _matchNode).Data;
 
-            XmlNode xni = (XmlNode) parent.OwnerDocument.CreateProcessingInstruction(_name, _value);
+            XmlNode xni = parent.OwnerDocument.CreateProcessingInstruction(_name, _value);
             parent.ReplaceChild(xni, _matchNode);
             currentPosition = xni;
           }

@@ -408,7 +408,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             string retVal = null;
             foreach (DB2Param param in DB2SchemaConnComboBox.CovertDB2CMDParamsToDB2SPParamsArray(cmd))
             {
-                retVal += ((IBMDB2Param)param).GetDB2ParamDecl(true, false, true) + " , " ;
+                retVal += param.GetDB2ParamDecl(true, false, true) + " , " ;
             }
             // Drops the trailing " ," and leaves one trailing space, so two declarations give "a ,
             // b " and no parameters gives null, yielding an empty pair of parentheses in the

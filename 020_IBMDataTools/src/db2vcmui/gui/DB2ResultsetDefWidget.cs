@@ -1072,7 +1072,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
         /// </summary>
         TreeNode clearTheTopRoot(DataTblTreeNode node)
         {
-            TreeNode currentNode = (TreeNode)node;
+            TreeNode currentNode = node;
             while (currentNode.Parent != null)
             {
                 currentNode.Nodes.Clear();

@@ -1070,10 +1070,10 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			if (obj != null) 
 			{
 				if (IsColAlreadyInTheList(col) == false)
-					((DataMapTableObject)col.ParentTable).ListOfColumns.Insert(index, col);
+					col.ParentTable.ListOfColumns.Insert(index, col);
 			} 
 			else 
-				((DataMapTableObject)col.ParentTable).ListOfColumns.Insert(index, col);
+				col.ParentTable.ListOfColumns.Insert(index, col);
 			
 			col.UINode = colNode;
 			colNode.AssignedObject = col;

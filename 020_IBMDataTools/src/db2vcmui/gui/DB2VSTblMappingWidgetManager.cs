@@ -649,7 +649,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			}
 			// The help event is raised before any help file is opened.
 			if(helpProvider1 != null){
-				Help.ShowHelp(this,helpProvider1.HelpNamespace,this.helpProvider1.GetHelpKeyword((Control) this));
+				Help.ShowHelp(this,helpProvider1.HelpNamespace,this.helpProvider1.GetHelpKeyword(this));
 			}
 		}
 	
@@ -731,7 +731,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             // Suppresses the selection and text handlers while nodes are added, so intermediate
             // selections do not write into mapping objects.
             m_ignoreSelectedIndexChange = true;
-            DataTblTreeNode SelNode = (DataTblTreeNode)selNode;
+            DataTblTreeNode SelNode = selNode;
             DataMapTableObject selTable = SelNode.GetTheTableMappingObject();
             if (wipeOut == true)
             {
@@ -756,7 +756,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
                         treeTbl = (DataTblTreeNode)tbl.UINode;
                         if (treeTbl.IsColAlreadyInTheList(col) == false)
                         {
-                            treeTbl.AddTheNode((UIDataMappingObject)col.Clone(tbl));
+                            treeTbl.AddTheNode(col.Clone(tbl));
                         }
                     }
                     else
@@ -767,7 +767,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
                         tbl = (DataMapTableObject)tbl.Clone(null);
                         treeTbl = SelNode.AddTheNode(tbl);
                         treeTbl.Text = tbl.TableName;
-                        treeTbl.AddTheNode((UIDataMappingObject)col.Clone(treeTbl.Object));
+                        treeTbl.AddTheNode(col.Clone(treeTbl.Object));
                     }
                 }
 

@@ -217,7 +217,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
         {
             ds.RemotingFormat = SerializationFormat.Binary;
             IFormatter fmter = new BinaryFormatter();
-            Stream fstr = (Stream)new FileStream(FileName, FileMode.Create);
+            Stream fstr = new FileStream(FileName, FileMode.Create);
 
             try
             {
@@ -235,7 +235,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
             ds.RemotingFormat = SerializationFormat.Binary;
             IFormatter fmter = new BinaryFormatter();
-            Stream fstr = (Stream)new FileStream(FileName, FileMode.Open);
+            Stream fstr = new FileStream(FileName, FileMode.Open);
 
             try
             {

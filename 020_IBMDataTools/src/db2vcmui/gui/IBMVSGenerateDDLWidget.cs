@@ -124,8 +124,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
         protected override void InitializeTheChildren(IBM.Data.Tools.GUI.Designers.IBMVSWidgetManager manager, string xPath)
         {
-            this.ibmvsdB2SelectProjWidget1.Initialize(XMLManagerRootTagName, (IBM.Data.Tools.GUI.Designers.IBMVSWidgetManager)this, UserData);
-            this.wizScriptOptionsPage1.Initialize(XMLManagerRootTagName, (IBM.Data.Tools.GUI.Designers.IBMVSWidgetManager)this, UserData);
+            this.ibmvsdB2SelectProjWidget1.Initialize(XMLManagerRootTagName, this, UserData);
+            this.wizScriptOptionsPage1.Initialize(XMLManagerRootTagName, this, UserData);
             // This is current limitation in script area.
             this.wizScriptOptionsPage1.GenDropStmnt.Visible = false;
             this.wizScriptOptionsPage1.GrantPermStmnt.Visible = false;

@@ -148,7 +148,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		private void executeTheOnBeforeSelect(TreeNode selectedNode) 
         {            
 			IBMVSMSelTreeCancelEventArgs ibmvMSelTreeCancelEventArgs = new IBMVSMSelTreeCancelEventArgs();
-			ibmvMSelTreeCancelEventArgs.Proposed = (TreeNode) selectedNode;
+			ibmvMSelTreeCancelEventArgs.Proposed = selectedNode;
 			if(ew!=null)
 				ew(this, ibmvMSelTreeCancelEventArgs);				
 		}

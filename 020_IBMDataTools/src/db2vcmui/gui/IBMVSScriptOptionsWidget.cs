@@ -451,7 +451,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
     {
       // The button shares the page's XPath, manager and user data, so it works from the same model
       // this page edits.
-      ibmvsShowGenCodeButton1.Initialize(xPath, manager, (object[])this.UserData);
+      ibmvsShowGenCodeButton1.Initialize(xPath, manager, this.UserData);
       // Every initialization shows both checkboxes again, so a caller that wants one hidden must
       // set the property after this runs.
       this.HideGrantPermStmntCheckBox = false;

@@ -227,7 +227,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			// lists in the open projects, only when it is 
 			// either of the given projects (CLR or Web services).
 			string errorMsg = null;			
-			string XMLNamesOfReferenceAssemblies = (string)this.existingProjSelection.Text;
+			string XMLNamesOfReferenceAssemblies = this.existingProjSelection.Text;
 			if (projType.Equals(TypeOfProject.CLRProject))
 			{
 				// We need the list of CLR projects
@@ -391,7 +391,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		#region Involving the Validation Stuff
 		public override bool Validation()
 		{
-			return validateTheProjectName((string)this.existingProjSelection.Text);
+			return validateTheProjectName(this.existingProjSelection.Text);
 		}
 		private bool validateTheProjectName(string text)
 		{

@@ -697,7 +697,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			btnSelXPath.Enabled = false;
 			tvwResult.BeginUpdate();
 			tvwResult.Nodes.Clear();
-			XmlNode node = (XmlNode)_xmlDoc.DocumentElement;
+			XmlNode node = _xmlDoc.DocumentElement;
 			TreeNode tNode = new TreeNode(_xmlString);
 			tvwResult.Nodes.Add(tNode);
 			XmlNodeList nodelist = null;
@@ -966,7 +966,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			isContextNode = false;
 			_treeResult.BeginUpdate();
 			_treeResult.Nodes.Clear();
-			XmlNode node = (XmlNode)_xmlDoc.DocumentElement;
+			XmlNode node = _xmlDoc.DocumentElement;
 			_nsMgr = new XmlNamespaceManager(_xmlDoc.NameTable);
 			TreeNode tNode = new TreeNode(_xmlString);
 			_treeResult.Nodes.Add(tNode);
@@ -2433,14 +2433,14 @@ namespace IBM.Data.Tools.db2vcmui.gui
 					break;
 
 				case XmlNodeType.Attribute:
-					TreeNode newTreeNode4 = new TreeNode((String) xNode.Value);
+					TreeNode newTreeNode4 = new TreeNode(xNode.Value);
 					newTreeNode4.ImageIndex = 7;
 					newTreeNode4.Tag = "attribute";
 					tNode.Nodes.Add(newTreeNode4);
 					break;
 
 				case XmlNodeType.Text:
-					TreeNode newTreeNode1 = new TreeNode((String) xNode.Value);
+					TreeNode newTreeNode1 = new TreeNode(xNode.Value);
 					newTreeNode1.ForeColor = System.Drawing.Color.Red;
 					System.Drawing.Font newFont1 = new System.Drawing.Font("Tahoma",12);
 					newTreeNode1.Tag="text";
@@ -2449,7 +2449,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 					break;
 
 				case XmlNodeType.CDATA:
-					TreeNode newTreeNode6 = new TreeNode((String) xNode.Value);
+					TreeNode newTreeNode6 = new TreeNode(xNode.Value);
 					newTreeNode6.ForeColor = System.Drawing.Color.Blue;
 					System.Drawing.Font newFont6 = new System.Drawing.Font("Tahoma",12);
 					newTreeNode6.Tag="cdata";
@@ -2458,14 +2458,14 @@ namespace IBM.Data.Tools.db2vcmui.gui
 					break;
 
 				case XmlNodeType.ProcessingInstruction:
-					TreeNode newTreeNode3 = new TreeNode((String) xNode.Value);
+					TreeNode newTreeNode3 = new TreeNode(xNode.Value);
 					newTreeNode3.ForeColor = System.Drawing.Color.Brown;
 					System.Drawing.Font newFont3 = new System.Drawing.Font("Tahoma",12);
 					tNode.Nodes.Add(newTreeNode3);
 					break;
 
 				case XmlNodeType.Comment:
-					TreeNode newTreeNode5 = new TreeNode((String) xNode.Value);
+					TreeNode newTreeNode5 = new TreeNode(xNode.Value);
 					newTreeNode5.ForeColor = System.Drawing.Color.Green;
 					System.Drawing.Font newFont5 = new System.Drawing.Font("Tahoma",12);
 					tNode.Nodes.Add(newTreeNode5);

@@ -94,7 +94,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			
 			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.zSeriesComponent).TraceInfo);
 
-			return (object[])rowData;
+			return rowData;
 		}
 		/// <summary>
 		/// Doubles single quotes so the value can sit inside an SQL string literal, for example O'B
@@ -779,7 +779,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 				return;
 			}
 
-			Object[] obj = packagelist.gridKeys.SelectedRow as Object[];
+			Object[] obj = packagelist.gridKeys.SelectedRow;
 			if (obj == null)
 			{
 				return;

@@ -440,9 +440,9 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 			// Listeners read EventDataArguments as a three-slot array: [0] generated code, [1] the
 			// document or node it came from, [2] the bridge statement collections (or null).
 			arg.EventDataArguments = new System.Object[3];
-			((System.Object[])arg.EventDataArguments)[0]= code;
-			((System.Object[])arg.EventDataArguments)[1] = objDocNode;
-			((System.Object[])arg.EventDataArguments)[2] = genStmnts;
+			arg.EventDataArguments[0]= code;
+			arg.EventDataArguments[1] = objDocNode;
+			arg.EventDataArguments[2] = genStmnts;
 			CodeGenNotificationDoneEvent(this,arg);
 			return status;
 		}
@@ -456,7 +456,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 			// EventDataArguments to hold a message string; a null message is replaced by a
 			// localized general error that names the status.
 			System.Enum status = (System.Enum)e.EventDataObject;
-			String msg = (string)((System.Object[])e.EventDataArguments)[0];
+			String msg = (string)e.EventDataArguments[0];
 			if (msg == null) {
 				msg = IBM.Data.Tools.Utilities.Common.CNLS.loadString("CODEGEN_GENERAL_ERROR",new String[]{status.ToString()});
 			}

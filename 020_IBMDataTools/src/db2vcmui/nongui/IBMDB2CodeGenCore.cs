@@ -565,8 +565,8 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             IBMVSNetEventArgs args = new IBMVSNetEventArgs((object)status);
             //data arguments  (Enum msg)
             args.EventDataArguments = new Object[2];
-            ((Object[])(args.EventDataArguments))[0] = msg;
-            ((Object[])(args.EventDataArguments))[1] = objDocNode;
+            args.EventDataArguments[0] = msg;
+            args.EventDataArguments[1] = objDocNode;
 
             CodeGenStatusNotificationEvent(this, args);
 

@@ -1003,7 +1003,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 
                 // The cast assumes the wizard returns a DB2DataAdapter; anything else throws
                 // InvalidCastException.
-                DB2DataAdapter da = (DB2DataAdapter)(wiz.GetDb2DataAdapterInstance());
+                DB2DataAdapter da = wiz.GetDb2DataAdapterInstance();
                 if (null != da.SelectCommand)
                 {
                     foreach (DB2Parameter p in da.SelectCommand.Parameters)

@@ -1227,11 +1227,11 @@ namespace IBM.Data.Tools.db2vcmui.nongui.utilities
             
             if (scl1 != null)
             {
-                ic1 = (ICollection)scl1;
+                ic1 = scl1;
             }
             else
             {
-                ic1 = (ICollection)acl1;
+                ic1 = acl1;
                 
             }
 
@@ -1239,11 +1239,11 @@ namespace IBM.Data.Tools.db2vcmui.nongui.utilities
             
             if (scl2 != null)
             {
-                ic2 = (ICollection)scl2;
+                ic2 = scl2;
             }
             else
             {
-                ic2 = (ICollection)acl2;                
+                ic2 = acl2;                
             }
 
             // The comparison is element by element and in order, using Equals. A SortedList yields
