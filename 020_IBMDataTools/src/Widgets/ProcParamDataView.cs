@@ -1197,8 +1197,7 @@ namespace IBM.Data.Tools.Widgets
            // UnicodeEncoding is UTF-16 little-endian with no byte-order mark here, two bytes per
            // character: "AB" gives 4 bytes.
            System.Text.UnicodeEncoding enc = new System.Text.UnicodeEncoding();
-           byte[] dataArray=enc.GetBytes(src);
-           return dataArray;
+           return enc.GetBytes(src);
         }
         private void ParamDataGrid_GridEnterCell(object sender, System.EventArgs e)
         {

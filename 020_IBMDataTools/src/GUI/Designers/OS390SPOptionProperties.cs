@@ -23,14 +23,12 @@ namespace IBM.Data.Tools.GUI.Designers
         {
             get
             {
-                Int64 val = 0;
                 int debugSetting = 0;
                 bool result = IBM.Data.Tools.db2vcxml.UserSettingsUtil.getDebugMaxVariableLength(out debugSetting);
                 // When the stored length cannot be read, the shown value falls back to
                 // DebuggingSettings.DefaultMaxVariableLength rather than the zero the out
                 // parameter may hold.
-                val = (result) ? debugSetting :  IBM.Data.Tools.db2vcxml.DebuggingSettings.DefaultMaxVariableLength;
-                return val;
+                return (result) ? debugSetting :  IBM.Data.Tools.db2vcxml.DebuggingSettings.DefaultMaxVariableLength;
             }
             set
             {

@@ -678,8 +678,7 @@ public class IBMVSNetListBox : System.Windows.Forms.UserControl
         if (index == -1)
             return null;
 
-        object o = m_listBoxObjects.GetByIndex(index);
-        return o;
+        return m_listBoxObjects.GetByIndex(index);
     }
 
 	public SortedList ListOfObjects

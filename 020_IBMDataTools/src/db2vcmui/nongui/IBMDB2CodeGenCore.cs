@@ -734,9 +734,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
         protected virtual string GetAComment(string msgId, string arg1, string arg2, string arg3)
         {
             string[] triple = { arg1, arg2, arg3 };
-            string comment = IBM.Data.Tools.Utilities.Common.CNLS.loadString(msgId, triple);
-
-            return comment;
+            return IBM.Data.Tools.Utilities.Common.CNLS.loadString(msgId, triple);
         }
 
         protected virtual IBM.Data.DB2.DB2Command DB2SelectCmnd

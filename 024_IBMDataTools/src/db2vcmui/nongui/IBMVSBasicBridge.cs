@@ -62,8 +62,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             {
                 // A bare Sub skeleton with no parameters, placed into the class text by
                 // CreateAFunction.
-                string insertionFunctionDef = " Private Sub " + InsertionRoutineName + "()\r\n End Sub \r\n";
-                return insertionFunctionDef;
+                return " Private Sub " + InsertionRoutineName + "()\r\n End Sub \r\n";
             }
         }
 
@@ -153,9 +152,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             fndp.SmartFormat(fndp1);
 
             // Item throws if the Sub did not end up inside the class.
-            CodeFunction cf = (CodeFunction)m_classContext.Members.Item(InsertionRoutineName);
-
-            return cf;
+            return (CodeFunction)m_classContext.Members.Item(InsertionRoutineName);
         }
 
         /// <summary>

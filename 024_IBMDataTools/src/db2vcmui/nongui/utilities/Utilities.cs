@@ -85,10 +85,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui.utilities
             // The name is resolved through DNS, so an unknown host throws instead of returning an
             // empty list.
             IPHostEntry ipe = Dns.GetHostEntry(name);
-            IPAddress[] iAddresses;
-
-            iAddresses = ipe.AddressList;
-            return iAddresses;
+            return ipe.AddressList;
         }
 
         /// <summary>
@@ -1328,8 +1325,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui.utilities
             
             try
             {
-                DB2Connection temp = (DB2Connection)con.Clone();
-                return temp;                
+                return (DB2Connection)con.Clone();
             }
             catch (Exception e1)
             {
