@@ -191,7 +191,7 @@ namespace IBM.Data.Tools.Widgets
                         ProperlySetDtypeAttributes(colProperty, out cancel, dtype,
                                                    ref lengthSave, ref precSave,
                                                    ref scaleSave, ref unitsSave,
-                                                   SIZE_COLNUM, ((IColumn)colProperty.ContainedObject).ActionFlag);
+                                                   SIZE_COLNUM, colProperty.ContainedObject.ActionFlag);
                         colProperty.Scale = scaleSave;
                         colProperty.Length = lengthSave;
                         colProperty.Precision = precSave;
@@ -381,7 +381,7 @@ namespace IBM.Data.Tools.Widgets
 
                     ProperlySetDtypeAttributes(colProp, out cancelEdit, dtype,
                                                ref length, ref prec, ref scale, ref units,
-                                               SIZE_COLNUM, ((IColumn)colProp.ContainedObject).ActionFlag);
+                                               SIZE_COLNUM, colProp.ContainedObject.ActionFlag);
 
                     colProp.Scale = scale;
                     colProp.Length = length;
@@ -395,7 +395,7 @@ namespace IBM.Data.Tools.Widgets
                                        ProperlySetDtypeAttributes_DoNotSetDefaults(colProp,
                                                                   out cancelEdit, dtype, ref length,
                                                                   ref prec, ref scale, ref units,
-                                                                  SIZE_COLNUM, ((IColumn)colProp.ContainedObject).ActionFlag);
+                                                                  SIZE_COLNUM, colProp.ContainedObject.ActionFlag);
                    
                 }
 

@@ -269,7 +269,7 @@ namespace IBM.Data.Tools.Widgets
 							// The locals carry the current values in, and
 							// ProperlySetDtypeAttributes returns adjusted values that are then
 							// written back.
-							ProperlySetDtypeAttributes(spRtnType, out cancelLenEdit, dataType, ref len, ref prec, ref scale, ref units, SIZE_COLNUM, ((IBM.Data.Tools.BravoZa.IColumn)spRtnType.ContainedObject).ActionFlag);
+							ProperlySetDtypeAttributes(spRtnType, out cancelLenEdit, dataType, ref len, ref prec, ref scale, ref units, SIZE_COLNUM, spRtnType.ContainedObject.ActionFlag);
 
 							spRtnType.Scale = scale;
 							spRtnType.Length = len;
@@ -318,7 +318,7 @@ namespace IBM.Data.Tools.Widgets
 							string	units = udfRtnType.Units;
 							bool cancelLenEdit = false;
 							string dataType = udfRtnType.DataType;
-							ProperlySetDtypeAttributes(udfRtnType, out cancelLenEdit, dataType, ref len, ref prec, ref scale, ref units, SIZE_COLNUM, ((IBM.Data.Tools.BravoZa.IColumn)udfRtnType.ContainedObject).ActionFlag);
+							ProperlySetDtypeAttributes(udfRtnType, out cancelLenEdit, dataType, ref len, ref prec, ref scale, ref units, SIZE_COLNUM, udfRtnType.ContainedObject.ActionFlag);
 
 							udfRtnType.Scale = scale;
 							udfRtnType.Length = len;
@@ -983,7 +983,7 @@ namespace IBM.Data.Tools.Widgets
 				if (!AreDataTypesEqual(rtnType.DataType, dtype))
 				{
 					rtnType.DataType = dtype;
-					ProperlySetDtypeAttributes(rtnType, out cancelEdit, dtype, ref len, ref prec, ref scale, ref units, SIZE_COLNUM, ((IBM.Data.Tools.BravoZa.IColumn)rtnType.ContainedObject).ActionFlag);
+					ProperlySetDtypeAttributes(rtnType, out cancelEdit, dtype, ref len, ref prec, ref scale, ref units, SIZE_COLNUM, rtnType.ContainedObject.ActionFlag);
 
 					rtnType.Scale = scale;
 					rtnType.Length = len;
@@ -993,7 +993,7 @@ namespace IBM.Data.Tools.Widgets
 				else
 				{
 					// keep the existing attributes when the datatype is unchanged
-					ProperlySetDtypeAttributes_DoNotSetDefaults(rtnType, out cancelEdit, dtype, ref len, ref prec, ref scale, ref units, SIZE_COLNUM, ((IBM.Data.Tools.BravoZa.IColumn)rtnType.ContainedObject).ActionFlag);
+					ProperlySetDtypeAttributes_DoNotSetDefaults(rtnType, out cancelEdit, dtype, ref len, ref prec, ref scale, ref units, SIZE_COLNUM, rtnType.ContainedObject.ActionFlag);
 				}
 
 				// For precision-based types, Length is kept equal to Precision because the grid's
@@ -1171,7 +1171,7 @@ namespace IBM.Data.Tools.Widgets
 				if (!AreDataTypesEqual(rtnType.DataType, dtype))
 				{
 					rtnType.DataType = dtype;
-					ProperlySetDtypeAttributes(rtnType, out cancelEdit, dtype, ref len, ref prec, ref scale, ref units, SIZE_COLNUM, ((IBM.Data.Tools.BravoZa.IColumn)rtnType.ContainedObject).ActionFlag);
+					ProperlySetDtypeAttributes(rtnType, out cancelEdit, dtype, ref len, ref prec, ref scale, ref units, SIZE_COLNUM, rtnType.ContainedObject.ActionFlag);
 
 					rtnType.Scale = scale;
 					rtnType.Length = len;
@@ -1179,7 +1179,7 @@ namespace IBM.Data.Tools.Widgets
 					rtnType.Units = units;
 				}
 				// preserve the reference datatype
-				ProperlySetDtypeAttributes_DoNotSetDefaults(rtnType, out cancelEdit, dtype, ref len, ref prec, ref scale, ref units, SIZE_COLNUM, ((IBM.Data.Tools.BravoZa.IColumn)rtnType.ContainedObject).ActionFlag);
+				ProperlySetDtypeAttributes_DoNotSetDefaults(rtnType, out cancelEdit, dtype, ref len, ref prec, ref scale, ref units, SIZE_COLNUM, rtnType.ContainedObject.ActionFlag);
 
 				if (dtype.Equals(Tools.DataType.Common.VSDataType.SQL_TYPE_DECIMAL) || 
 					dtype.Equals(Tools.DataType.Common.VSDataType.SQL_TYPE_NUMERIC))
@@ -1286,7 +1286,7 @@ namespace IBM.Data.Tools.Widgets
 						// Set the user data in the parameter with the rtn type object.
 						//Populate this Column with the values...
 						objSpRtnType.Name = checkForDuplicateAndGetColumnName(dmco.SourceName);
-						CopyOldDataTypeAttributesToVSDataType(dmco.DType.Clone(), ((IBM.Data.Tools.BravoZa.Column)(IBM.Data.Tools.BravoZa.Parameter)objSpRtnType.ContainedObject).Dtype);
+						CopyOldDataTypeAttributesToVSDataType(dmco.DType.Clone(), ((IBM.Data.Tools.BravoZa.Parameter)objSpRtnType.ContainedObject).Dtype);
 
 						// AddGridRow applies the scalar single-row limit, so in scalar mode only
 						// the first imported column is kept when the grid is empty.
@@ -1314,7 +1314,7 @@ namespace IBM.Data.Tools.Widgets
 						// Set the user data in the parameter with the rtn type object.
 						//Populate this Column with the values...
 						objSpRtnType.Name = checkForDuplicateAndGetColumnName(dmco.SourceName);
-						CopyOldDataTypeAttributesToVSDataType(dmco.DType.Clone(), ((IBM.Data.Tools.BravoZa.Column)(IBM.Data.Tools.BravoZa.Parameter)objSpRtnType.ContainedObject).Dtype);
+						CopyOldDataTypeAttributesToVSDataType(dmco.DType.Clone(), ((IBM.Data.Tools.BravoZa.Parameter)objSpRtnType.ContainedObject).Dtype);
 
 						AddGridRow(objSpRtnType);
 					}
@@ -1418,7 +1418,7 @@ namespace IBM.Data.Tools.Widgets
 								// Action flags are stored as the enum's integer value in string
 								// form, so comparisons go through the int value converted to a
 								// string.
-								if (String.Compare(((Tools.BravoZa.Column)(Tools.BravoZa.Parameter)spRtnType.ContainedObject).ActionFlag, Tools.BravoZa.ServerCore.ACTION_FLAG.CREATE.ToString(), false) == 0)
+								if (String.Compare(((Tools.BravoZa.Parameter)spRtnType.ContainedObject).ActionFlag, Tools.BravoZa.ServerCore.ACTION_FLAG.CREATE.ToString(), false) == 0)
 								{
 									gridColumns.RemoveRow(index);
 									
@@ -1444,9 +1444,9 @@ namespace IBM.Data.Tools.Widgets
 									
 									ColProperties.ColumnProperty.RefreshProperty();
 								}
-								else if (((Tools.BravoZa.Column)(Tools.BravoZa.Parameter)spRtnType.ContainedObject).ActionFlag == Tools.BravoZa.ServerCore.ACTION_FLAG.ALTER.ToString())
+								else if (((Tools.BravoZa.Parameter)spRtnType.ContainedObject).ActionFlag == Tools.BravoZa.ServerCore.ACTION_FLAG.ALTER.ToString())
 								{
-									((Tools.BravoZa.Column)(Tools.BravoZa.Parameter)spRtnType.ContainedObject).ActionFlag = Tools.BravoZa.ServerCore.ACTION_FLAG.DROP.ToString();
+									((Tools.BravoZa.Parameter)spRtnType.ContainedObject).ActionFlag = Tools.BravoZa.ServerCore.ACTION_FLAG.DROP.ToString();
 								}				
 								
 							}
@@ -1457,7 +1457,7 @@ namespace IBM.Data.Tools.Widgets
 								if (udfRtnType == null)
 									return;
 
-								if (String.Compare(((Tools.BravoZa.Column)(Tools.BravoZa.Parameter)udfRtnType.ContainedObject).ActionFlag, Tools.BravoZa.ServerCore.ACTION_FLAG.CREATE.ToString(), false) == 0)
+								if (String.Compare(((Tools.BravoZa.Parameter)udfRtnType.ContainedObject).ActionFlag, Tools.BravoZa.ServerCore.ACTION_FLAG.CREATE.ToString(), false) == 0)
 								{
 									gridColumns.RemoveRow(index);
 									
@@ -1483,9 +1483,9 @@ namespace IBM.Data.Tools.Widgets
 									
 									ColProperties.ColumnProperty.RefreshProperty();
 								}
-								else if (((Tools.BravoZa.Column)(Tools.BravoZa.Parameter)udfRtnType.ContainedObject).ActionFlag == Tools.BravoZa.ServerCore.ACTION_FLAG.ALTER.ToString())
+								else if (((Tools.BravoZa.Parameter)udfRtnType.ContainedObject).ActionFlag == Tools.BravoZa.ServerCore.ACTION_FLAG.ALTER.ToString())
 								{
-									((Tools.BravoZa.Column)(Tools.BravoZa.Parameter)udfRtnType.ContainedObject).ActionFlag = Tools.BravoZa.ServerCore.ACTION_FLAG.DROP.ToString();
+									((Tools.BravoZa.Parameter)udfRtnType.ContainedObject).ActionFlag = Tools.BravoZa.ServerCore.ACTION_FLAG.DROP.ToString();
 								}
 							}
 
