@@ -840,8 +840,8 @@ namespace IBM.Data.Tools.Widgets
 
         /// <summary>
         /// Sets which property sheet fields and grid cells are editable for a stored procedure
-        /// parameter, and aligns size attributes with dtype. Each rN value is written to a ReadOnly
-        /// flag, so true means locked. cancelEdit comes from the attribute routines, and
+        /// parameter, and aligns size attributes with dtype. Each ...ReadOnly local is written to the
+        /// field's ReadOnly flag, so true means locked. cancelEdit comes from the attribute routines, and
         /// OnGridBeforeEdit uses it to block editing the size cell.
         /// </summary>
         public bool EnableDisableFields_Proc(string dtype, out bool cancelEdit)
@@ -850,19 +850,19 @@ namespace IBM.Data.Tools.Widgets
             cancelEdit = false;
             try
             {
-                bool r1 = false;//defaultval
-                bool r2 = true;//reserved
-                bool r4 = true;//timequalifier
-                bool r5 = true;//startindex
-                bool r3 = true;//storage
-                bool r6 = true;//datatype
-                bool r7 = true;//length
-                bool r10 = true;//Like_OwnerName
-                bool r11 = true;//Like_TableName
-                bool r12 = true;//Like_ColumnName
-                bool r13 = true;//References_Type
-                bool r14 = true;//References_DefaultNull
-                bool r15 = true;//DataTypeSchema
+                bool defaultValueReadOnly = false;//defaultval
+                bool reserveReadOnly = true;//reserved
+                bool timeQualifierReadOnly = true;//timequalifier
+                bool startIndexReadOnly = true;//startindex
+                bool storageReadOnly = true;//storage
+                bool dataTypeReadOnly = true;//datatype
+                bool lengthReadOnly = true;//length
+                bool likeOwnerNameReadOnly = true;//Like_OwnerName
+                bool likeTableNameReadOnly = true;//Like_TableName
+                bool likeColumnNameReadOnly = true;//Like_ColumnName
+                bool referencesTypeReadOnly = true;//References_Type
+                bool referencesDefaultNullReadOnly = true;//References_DefaultNull
+                bool dataTypeSchemaReadOnly = true;//DataTypeSchema
 
                 SPParamProperties prop = this.ColProperties.ColumnProperty.PropertyClass as SPParamProperties;
                 // Returns false when no stored procedure property is bound. Callers then treat the
@@ -875,36 +875,36 @@ namespace IBM.Data.Tools.Widgets
                 // type cell as editable.
                 if (string.Compare(prop.DataTypeStyle, CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_SQL"), true) == 0)
                 {
-                    r6 = false;//datatype
-                    r7 = false;//length
-                    r1 = false;//defaultval
-                    r2 = true;//reserved
-                    r3 = true;//storage
-                    r4 = true;//timequalifier
-                    r5 = true;//startindex
-                    r15 = false;
-                    r10 = true;//Like_OwnerName
-                    r11 = true;//Like_TableName
-                    r12 = true;//Like_ColumnName
-                    r13 = true;//References_Type
-                    r14 = true;//References_DefaultNull
+                    dataTypeReadOnly = false;//datatype
+                    lengthReadOnly = false;//length
+                    defaultValueReadOnly = false;//defaultval
+                    reserveReadOnly = true;//reserved
+                    storageReadOnly = true;//storage
+                    timeQualifierReadOnly = true;//timequalifier
+                    startIndexReadOnly = true;//startindex
+                    dataTypeSchemaReadOnly = false;
+                    likeOwnerNameReadOnly = true;//Like_OwnerName
+                    likeTableNameReadOnly = true;//Like_TableName
+                    likeColumnNameReadOnly = true;//Like_ColumnName
+                    referencesTypeReadOnly = true;//References_Type
+                    referencesDefaultNullReadOnly = true;//References_DefaultNull
                     this.gridColumns.Grid.SetCellStyle(this.gridCurIndex, DATATYPE_COLNUM, m_StyleWhite);
                 }
                 else if (string.Compare(prop.DataTypeStyle, CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_LIKE"), true) == 0)
                 {
-                    r10 = false;//Like_OwnerName
-                    r11 = false;//Like_TableName
-                    r12 = false;//Like_ColumnName
-                    r13 = true;//References_Type
-                    r14 = true;//References_DefaultNull
-                    r6 = true;//datatype
-                    r7 = true;//length
-                    r1 = true;//defaultval
-                    r2 = true;//reserved
-                    r3 = true;//storage
-                    r4 = true;//timequalifier
-                    r5 = true;//startindex
-                    r15 = true;
+                    likeOwnerNameReadOnly = false;//Like_OwnerName
+                    likeTableNameReadOnly = false;//Like_TableName
+                    likeColumnNameReadOnly = false;//Like_ColumnName
+                    referencesTypeReadOnly = true;//References_Type
+                    referencesDefaultNullReadOnly = true;//References_DefaultNull
+                    dataTypeReadOnly = true;//datatype
+                    lengthReadOnly = true;//length
+                    defaultValueReadOnly = true;//defaultval
+                    reserveReadOnly = true;//reserved
+                    storageReadOnly = true;//storage
+                    timeQualifierReadOnly = true;//timequalifier
+                    startIndexReadOnly = true;//startindex
+                    dataTypeSchemaReadOnly = true;
                     prop.DataType = CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_LIKE");
                     dtype = CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_LIKE");
                     gridColumns.DataSource.Rows[this.gridCurIndex - 1][DATATYPE_COLNUM - 1] = CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_LIKE");
@@ -914,19 +914,19 @@ namespace IBM.Data.Tools.Widgets
                 }
                 else if (string.Compare(prop.DataTypeStyle, CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_REF"), true) == 0)
                 {
-                    r13 = false;//References_Type
-                    r14 = false;//References_DefaultNull
-                    r10 = true;//Like_OwnerName
-                    r11 = true;//Like_TableName
-                    r12 = true;//Like_ColumnName
-                    r6 = true;//datatype
-                    r7 = true;//length
-                    r1 = true;//defaultval
-                    r2 = true;//reserved
-                    r3 = false;//storage
-                    r4 = true;//timequalifier
-                    r15 = true;
-                    r5 = true;//startindex
+                    referencesTypeReadOnly = false;//References_Type
+                    referencesDefaultNullReadOnly = false;//References_DefaultNull
+                    likeOwnerNameReadOnly = true;//Like_OwnerName
+                    likeTableNameReadOnly = true;//Like_TableName
+                    likeColumnNameReadOnly = true;//Like_ColumnName
+                    dataTypeReadOnly = true;//datatype
+                    lengthReadOnly = true;//length
+                    defaultValueReadOnly = true;//defaultval
+                    reserveReadOnly = true;//reserved
+                    storageReadOnly = false;//storage
+                    timeQualifierReadOnly = true;//timequalifier
+                    dataTypeSchemaReadOnly = true;
+                    startIndexReadOnly = true;//startindex
                     prop.DataType = prop.References_Type;
                     dtype = prop.References_Type;
                     gridColumns.DataSource.Rows[this.gridCurIndex - 1][DATATYPE_COLNUM - 1] = prop.References_Type;
@@ -936,8 +936,8 @@ namespace IBM.Data.Tools.Widgets
                 }
                 else
                 {
-                    r6 = false;//datatype
-                    r7 = false;//length
+                    dataTypeReadOnly = false;//datatype
+                    lengthReadOnly = false;//length
                 }
                 int scale = prop.Scale;
                 int precision = prop.Precision;
@@ -998,71 +998,71 @@ namespace IBM.Data.Tools.Widgets
                 }
                 if (string.Compare(dtype, VSDataType.SQL_TYPE_NVARCHAR, true) == 0)
                 {
-                    r2 = false;
+                    reserveReadOnly = false;
                 }
                 if (string.Compare(dtype, VSDataType.SQL_TYPE_DATETIME, true) == 0 || string.Compare(dtype, VSDataType.SQL_TYPE_INTERVAL, true) == 0)
                 {
-                    r4 = false;
+                    timeQualifierReadOnly = false;
                 }
                 // Serial types unlock the start index and lock the default value.
                 if (string.Compare(dtype, VSDataType.SQL_TYPE_SERIAL, true) == 0 || string.Compare(dtype, VSDataType.SQL_TYPE_SERIAL8, true) == 0 || string.Compare(dtype, VSDataType.SQL_TYPE_BIGSERIAL, true) == 0)
                 {
-                    r5 = false;
-                    r1 = true;
+                    startIndexReadOnly = false;
+                    defaultValueReadOnly = true;
                 }
                 // Each lock is set only when the property exposes that command, so properties
                 // without a field are skipped instead of throwing.
                 if (prop.PropertyCommands.Contains("StartIndex"))
                 {
-                    prop.PropertyCommands["StartIndex"].ReadOnly = r5;
+                    prop.PropertyCommands["StartIndex"].ReadOnly = startIndexReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("TimeQualifier"))
                 {
-                    prop.PropertyCommands["TimeQualifier"].ReadOnly = r4;
+                    prop.PropertyCommands["TimeQualifier"].ReadOnly = timeQualifierReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("Storage"))
                 {
-                    prop.PropertyCommands["Storage"].ReadOnly = r3;
+                    prop.PropertyCommands["Storage"].ReadOnly = storageReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("Reserve"))
                 {
-                    prop.PropertyCommands["Reserve"].ReadOnly = r2;
+                    prop.PropertyCommands["Reserve"].ReadOnly = reserveReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("DataType"))
                 {
-                    prop.PropertyCommands["DataType"].ReadOnly = r6;
+                    prop.PropertyCommands["DataType"].ReadOnly = dataTypeReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("Length"))
                 {
-                    prop.PropertyCommands["Length"].ReadOnly = r7;
+                    prop.PropertyCommands["Length"].ReadOnly = lengthReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("DefaultValue"))
                 {
-                    prop.PropertyCommands["DefaultValue"].ReadOnly = r1;
+                    prop.PropertyCommands["DefaultValue"].ReadOnly = defaultValueReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("Like_OwnerName"))
                 {
-                    prop.PropertyCommands["Like_OwnerName"].ReadOnly = r10;
+                    prop.PropertyCommands["Like_OwnerName"].ReadOnly = likeOwnerNameReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("Like_TableName"))
                 {
-                    prop.PropertyCommands["Like_TableName"].ReadOnly = r11;
+                    prop.PropertyCommands["Like_TableName"].ReadOnly = likeTableNameReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("Like_ColumnName"))
                 {
-                    prop.PropertyCommands["Like_ColumnName"].ReadOnly = r12;
+                    prop.PropertyCommands["Like_ColumnName"].ReadOnly = likeColumnNameReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("References_Type"))
                 {
-                    prop.PropertyCommands["References_Type"].ReadOnly = r13;
+                    prop.PropertyCommands["References_Type"].ReadOnly = referencesTypeReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("References_DefaultNull"))
                 {
-                    prop.PropertyCommands["References_DefaultNull"].ReadOnly = r14;
+                    prop.PropertyCommands["References_DefaultNull"].ReadOnly = referencesDefaultNullReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("DataTypeSchema"))
                 {
-                    prop.PropertyCommands["DataTypeSchema"].ReadOnly = r15;
+                    prop.PropertyCommands["DataTypeSchema"].ReadOnly = dataTypeSchemaReadOnly;
                 }
                 // Precision-related locks are applied only when a Precision command exists. Within
                 // that block, "Length" and "Scale" are assumed to exist too.
@@ -1470,19 +1470,19 @@ namespace IBM.Data.Tools.Widgets
             cancelEdit = false;
             try
             {
-                bool r1 = false;//defaultval
-                bool r2 = true;//reserved
-                bool r4 = true;//timequalifier
-                bool r5 = true;//startindex
-                bool r3 = true;//storage
-                bool r6 = true;//datatype
-                bool r7 = true;//length
-                bool r10 = true;//Like_OwnerName
-                bool r11 = true;//Like_TableName
-                bool r12 = true;//Like_ColumnName
-                bool r13 = true;//References_Type
-                bool r14 = true;//References_DefaultNull
-                bool r15 = true;//DataTypeSchema
+                bool defaultValueReadOnly = false;//defaultval
+                bool reserveReadOnly = true;//reserved
+                bool timeQualifierReadOnly = true;//timequalifier
+                bool startIndexReadOnly = true;//startindex
+                bool storageReadOnly = true;//storage
+                bool dataTypeReadOnly = true;//datatype
+                bool lengthReadOnly = true;//length
+                bool likeOwnerNameReadOnly = true;//Like_OwnerName
+                bool likeTableNameReadOnly = true;//Like_TableName
+                bool likeColumnNameReadOnly = true;//Like_ColumnName
+                bool referencesTypeReadOnly = true;//References_Type
+                bool referencesDefaultNullReadOnly = true;//References_DefaultNull
+                bool dataTypeSchemaReadOnly = true;//DataTypeSchema
 
                 UDFParamProperties prop = this.ColProperties.ColumnProperty.PropertyClass as UDFParamProperties;
                 if (prop == null)
@@ -1491,36 +1491,36 @@ namespace IBM.Data.Tools.Widgets
                 }
                 if (string.Compare(prop.DataTypeStyle, CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_SQL"), true) == 0)
                 {
-                    r6 = false;//datatype
-                    r7 = false;//length
-                    r1 = false;//defaultval
-                    r2 = true;//reserved
-                    r3 = true;//storage
-                    r4 = true;//timequalifier
-                    r5 = true;//startindex
-                    r15 = false;
-                    r10 = true;//Like_OwnerName
-                    r11 = true;//Like_TableName
-                    r12 = true;//Like_ColumnName
-                    r13 = true;//References_Type
-                    r14 = true;//References_DefaultNull
+                    dataTypeReadOnly = false;//datatype
+                    lengthReadOnly = false;//length
+                    defaultValueReadOnly = false;//defaultval
+                    reserveReadOnly = true;//reserved
+                    storageReadOnly = true;//storage
+                    timeQualifierReadOnly = true;//timequalifier
+                    startIndexReadOnly = true;//startindex
+                    dataTypeSchemaReadOnly = false;
+                    likeOwnerNameReadOnly = true;//Like_OwnerName
+                    likeTableNameReadOnly = true;//Like_TableName
+                    likeColumnNameReadOnly = true;//Like_ColumnName
+                    referencesTypeReadOnly = true;//References_Type
+                    referencesDefaultNullReadOnly = true;//References_DefaultNull
                     this.gridColumns.Grid.SetCellStyle(this.gridCurIndex, DATATYPE_COLNUM, m_StyleWhite);
                 }
                 else if (string.Compare(prop.DataTypeStyle, CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_LIKE"), true) == 0)
                 {
-                    r10 = false;//Like_OwnerName
-                    r11 = false;//Like_TableName
-                    r12 = false;//Like_ColumnName
-                    r13 = true;//References_Type
-                    r14 = true;//References_DefaultNull
-                    r6 = true;//datatype
-                    r7 = true;//length
-                    r1 = true;//defaultval
-                    r2 = true;//reserved
-                    r3 = true;//storage
-                    r4 = true;//timequalifier
-                    r5 = true;//startindex
-                    r15 = true;
+                    likeOwnerNameReadOnly = false;//Like_OwnerName
+                    likeTableNameReadOnly = false;//Like_TableName
+                    likeColumnNameReadOnly = false;//Like_ColumnName
+                    referencesTypeReadOnly = true;//References_Type
+                    referencesDefaultNullReadOnly = true;//References_DefaultNull
+                    dataTypeReadOnly = true;//datatype
+                    lengthReadOnly = true;//length
+                    defaultValueReadOnly = true;//defaultval
+                    reserveReadOnly = true;//reserved
+                    storageReadOnly = true;//storage
+                    timeQualifierReadOnly = true;//timequalifier
+                    startIndexReadOnly = true;//startindex
+                    dataTypeSchemaReadOnly = true;
                     prop.DataType = CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_LIKE");
                     dtype = CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_LIKE");
                     gridColumns.DataSource.Rows[this.gridCurIndex - 1][DATATYPE_COLNUM - 1] = CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_LIKE");
@@ -1530,19 +1530,19 @@ namespace IBM.Data.Tools.Widgets
                 }
                 else if (string.Compare(prop.DataTypeStyle, CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_REF"), true) == 0)
                 {
-                    r13 = false;//References_Type
-                    r14 = false;//References_DefaultNull
-                    r10 = true;//Like_OwnerName
-                    r11 = true;//Like_TableName
-                    r12 = true;//Like_ColumnName
-                    r6 = true;//datatype
-                    r7 = true;//length
-                    r1 = true;//defaultval
-                    r2 = true;//reserved
-                    r3 = false;//storage
-                    r4 = true;//timequalifier
-                    r15 = true;
-                    r5 = true;//startindex
+                    referencesTypeReadOnly = false;//References_Type
+                    referencesDefaultNullReadOnly = false;//References_DefaultNull
+                    likeOwnerNameReadOnly = true;//Like_OwnerName
+                    likeTableNameReadOnly = true;//Like_TableName
+                    likeColumnNameReadOnly = true;//Like_ColumnName
+                    dataTypeReadOnly = true;//datatype
+                    lengthReadOnly = true;//length
+                    defaultValueReadOnly = true;//defaultval
+                    reserveReadOnly = true;//reserved
+                    storageReadOnly = false;//storage
+                    timeQualifierReadOnly = true;//timequalifier
+                    dataTypeSchemaReadOnly = true;
+                    startIndexReadOnly = true;//startindex
                     prop.DataType = prop.References_Type;
                     dtype = prop.References_Type;
                     gridColumns.DataSource.Rows[this.gridCurIndex - 1][DATATYPE_COLNUM - 1] = prop.References_Type;
@@ -1552,8 +1552,8 @@ namespace IBM.Data.Tools.Widgets
                 }
                 else
                 {
-                    r6 = false;//datatype
-                    r7 = false;//length
+                    dataTypeReadOnly = false;//datatype
+                    lengthReadOnly = false;//length
                 }
                 int scale = prop.Scale;
                 int precision = prop.Precision;
@@ -1609,68 +1609,68 @@ namespace IBM.Data.Tools.Widgets
                 }
                 if (string.Compare(dtype, VSDataType.SQL_TYPE_NVARCHAR, true) == 0)
                 {
-                    r2 = false;
+                    reserveReadOnly = false;
                 }
                 if (string.Compare(dtype, VSDataType.SQL_TYPE_DATETIME, true) == 0 || string.Compare(dtype, VSDataType.SQL_TYPE_INTERVAL, true) == 0)
                 {
-                    r4 = false;
+                    timeQualifierReadOnly = false;
                 }
                 if (string.Compare(dtype, VSDataType.SQL_TYPE_SERIAL, true) == 0 || string.Compare(dtype, VSDataType.SQL_TYPE_SERIAL8, true) == 0 || string.Compare(dtype, VSDataType.SQL_TYPE_BIGSERIAL, true) == 0)
                 {
-                    r5 = false;
-                    r1 = true;
+                    startIndexReadOnly = false;
+                    defaultValueReadOnly = true;
                 }
                 if (prop.PropertyCommands.Contains("StartIndex"))
                 {
-                    prop.PropertyCommands["StartIndex"].ReadOnly = r5;
+                    prop.PropertyCommands["StartIndex"].ReadOnly = startIndexReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("TimeQualifier"))
                 {
-                    prop.PropertyCommands["TimeQualifier"].ReadOnly = r4;
+                    prop.PropertyCommands["TimeQualifier"].ReadOnly = timeQualifierReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("Storage"))
                 {
-                    prop.PropertyCommands["Storage"].ReadOnly = r3;
+                    prop.PropertyCommands["Storage"].ReadOnly = storageReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("Reserve"))
                 {
-                    prop.PropertyCommands["Reserve"].ReadOnly = r2;
+                    prop.PropertyCommands["Reserve"].ReadOnly = reserveReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("DataType"))
                 {
-                    prop.PropertyCommands["DataType"].ReadOnly = r6;
+                    prop.PropertyCommands["DataType"].ReadOnly = dataTypeReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("Length"))
                 {
-                    prop.PropertyCommands["Length"].ReadOnly = r7;
+                    prop.PropertyCommands["Length"].ReadOnly = lengthReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("DefaultValue"))
                 {
-                    prop.PropertyCommands["DefaultValue"].ReadOnly = r1;
+                    prop.PropertyCommands["DefaultValue"].ReadOnly = defaultValueReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("Like_OwnerName"))
                 {
-                    prop.PropertyCommands["Like_OwnerName"].ReadOnly = r10;
+                    prop.PropertyCommands["Like_OwnerName"].ReadOnly = likeOwnerNameReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("Like_TableName"))
                 {
-                    prop.PropertyCommands["Like_TableName"].ReadOnly = r11;
+                    prop.PropertyCommands["Like_TableName"].ReadOnly = likeTableNameReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("Like_ColumnName"))
                 {
-                    prop.PropertyCommands["Like_ColumnName"].ReadOnly = r12;
+                    prop.PropertyCommands["Like_ColumnName"].ReadOnly = likeColumnNameReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("References_Type"))
                 {
-                    prop.PropertyCommands["References_Type"].ReadOnly = r13;
+                    prop.PropertyCommands["References_Type"].ReadOnly = referencesTypeReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("References_DefaultNull"))
                 {
-                    prop.PropertyCommands["References_DefaultNull"].ReadOnly = r14;
+                    prop.PropertyCommands["References_DefaultNull"].ReadOnly = referencesDefaultNullReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("DataTypeSchema"))
                 {
-                    prop.PropertyCommands["DataTypeSchema"].ReadOnly = r15;
+                    prop.PropertyCommands["DataTypeSchema"].ReadOnly = dataTypeSchemaReadOnly;
                 }
                 if (prop.PropertyCommands.Contains("Precision"))
                 {
