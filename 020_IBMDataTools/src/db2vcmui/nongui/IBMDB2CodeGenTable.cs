@@ -901,25 +901,25 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 
                 // Insert parameters are added in ChosenInsertedColumns order, which matches the
                 // "?" order of the VALUES clause.
-                Int32 count10 = 0;
-                for (; count10 < ChosenInsertedColumns.Count; count10++)
+                Int32 columnIndex = 0;
+                for (; columnIndex < ChosenInsertedColumns.Count; columnIndex++)
                 {
-                    System.Xml.XmlNode wzd10 = (System.Xml.XmlNode)ChosenInsertedColumns[count10];
+                    System.Xml.XmlNode columnNode = (System.Xml.XmlNode)ChosenInsertedColumns[columnIndex];
                     string colname;
-                    colname = Utilities.FormatModelIdentifier(wzd10.SelectSingleNode("COLNAME").InnerText.Trim());
-                    this.GenAddParamCode(vsCodeBridge, wzd10, colname, InsertCommandVarName, (string)null, (string)null, pNode, DB2InsertCmnd);
+                    colname = Utilities.FormatModelIdentifier(columnNode.SelectSingleNode("COLNAME").InnerText.Trim());
+                    this.GenAddParamCode(vsCodeBridge, columnNode, colname, InsertCommandVarName, (string)null, (string)null, pNode, DB2InsertCmnd);
                     pNode = null;
                 }
 
                 // SET parameters go first on the update command, before the "Original_" where
                 // parameters added below, matching marker order in the statement.
-                count10 = 0;
-                for (; count10 < nList.Count; count10++ )
+                columnIndex = 0;
+                for (; columnIndex < nList.Count; columnIndex++ )
                 {
-                    System.Xml.XmlNode wzd10 = (System.Xml.XmlNode)nList[count10];
+                    System.Xml.XmlNode columnNode = (System.Xml.XmlNode)nList[columnIndex];
                     string colName;
-                    colName = Utilities.FormatModelIdentifier(wzd10.SelectSingleNode("COLNAME").InnerText.Trim());
-                    this.GenAddParamCode(vsCodeBridge,wzd10, colName, UpdateCommandVarName, (string)null,(string)null, pNode,DB2UpdateCmnd);
+                    colName = Utilities.FormatModelIdentifier(columnNode.SelectSingleNode("COLNAME").InnerText.Trim());
+                    this.GenAddParamCode(vsCodeBridge,columnNode, colName, UpdateCommandVarName, (string)null,(string)null, pNode,DB2UpdateCmnd);
                     pNode = null;
                 }
 
@@ -1083,7 +1083,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 
             System.Xml.XmlNode[] dataColNodes = new System.Xml.XmlNode[2];
 
-            int count5 = 0;
+            int mappingIndex = 0;
 
             foreach (System.Xml.XmlNode nd in columnNodes)
             {
@@ -1095,30 +1095,30 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                 // Each DataColumnMapping maps a column to a data-set column of the same name.
                 dataColNodes[0] = vsCodeBridge.CreateASimpleParameterNode(name, IBMVSCodeBridge.EXP_STR_CODE_TYPE, null);
                 dataColNodes[1] = vsCodeBridge.CreateASimpleParameterNode(name, IBMVSCodeBridge.EXP_STR_CODE_TYPE, null);
-                exprNode[count5++] = vsCodeBridge.CreateAnInitilizerParamNode("System.Data.Common.DataColumnMapping", null, dataColNodes, null);
+                exprNode[mappingIndex++] = vsCodeBridge.CreateAnInitilizerParamNode("System.Data.Common.DataColumnMapping", null, dataColNodes, null);
             }
 
             System.Xml.XmlNode INITIALIZER_COLMAP = vsCodeBridge.CreateAnInitilizerParamNode("System.Data.Common.DataColumnMapping", null, exprNode, null, true);
 
-            string name11 = Utilities.FormatModelIdentifier(Utilities.GetChildNodeToString(m_currentTopLevelNode, "TABNAME").Trim());
+            string mappedTableName = Utilities.FormatModelIdentifier(Utilities.GetChildNodeToString(m_currentTopLevelNode, "TABNAME").Trim());
 
             // The generated table mapping maps source "Table" to the real table name, as live
             // mode does.
-            System.Xml.XmlNode[] nodeArr100 = new System.Xml.XmlNode[3] {
+            System.Xml.XmlNode[] tableMappingArgs = new System.Xml.XmlNode[3] {
                 vsCodeBridge.CreateASimpleParameterNode("Table", IBMVSCodeBridge.EXP_STR_CODE_TYPE, null),
-                vsCodeBridge.CreateASimpleParameterNode(name11, IBMVSCodeBridge.EXP_STR_CODE_TYPE, null),
+                vsCodeBridge.CreateASimpleParameterNode(mappedTableName, IBMVSCodeBridge.EXP_STR_CODE_TYPE, null),
                 INITIALIZER_COLMAP
             };
 
-            System.Xml.XmlNode[] arrNode1000 = new System.Xml.XmlNode[1] {
-                vsCodeBridge.CreateAnInitilizerParamNode("System.Data.Common.DataTableMapping", null, nodeArr100, null, false)
+            System.Xml.XmlNode[] tableMappingNodes = new System.Xml.XmlNode[1] {
+                vsCodeBridge.CreateAnInitilizerParamNode("System.Data.Common.DataTableMapping", null, tableMappingArgs, null, false)
             };
 
-            System.Xml.XmlNode[] arrNode300 = new System.Xml.XmlNode[1] {
-                vsCodeBridge.CreateAnInitilizerParamNode("System.Data.Common.DataTableMapping", null, arrNode1000, null, true)
+            System.Xml.XmlNode[] tableMappingArray = new System.Xml.XmlNode[1] {
+                vsCodeBridge.CreateAnInitilizerParamNode("System.Data.Common.DataTableMapping", null, tableMappingNodes, null, true)
             };       
 
-            vsCodeBridge.AddFuncCallStmnt(vsCodeBridge.LocalVarPrefix + DataAdapterVarName, vsCodeBridge.GetterName("TableMappings") + ".AddRange", null, arrNode300);
+            vsCodeBridge.AddFuncCallStmnt(vsCodeBridge.LocalVarPrefix + DataAdapterVarName, vsCodeBridge.GetterName("TableMappings") + ".AddRange", null, tableMappingArray);
 
             SetUpTheDataAdapter(vsCodeBridge, SelectCommandVarName, "SelectCommand");
             SetUpTheDataAdapter(vsCodeBridge, InsertCommandVarName, "InsertCommand");
