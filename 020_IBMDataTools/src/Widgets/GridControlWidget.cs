@@ -456,9 +456,8 @@ namespace IBM.Data.Tools.Widgets
         protected override bool ProcessCmdKey(ref System.Windows.Forms.Message msg,
                                               System.Windows.Forms.Keys keyData)
         {
-            // 0x0100 and 0x0104 are the Win32 WM_KEYDOWN and WM_SYSKEYDOWN messages. Every key
-            // still goes to the base handler unchanged.
-            if (msg.Msg == 0x0100 || msg.Msg == 0x0104)
+            // Every key still goes to the base handler unchanged.
+            if (msg.Msg == (int)IBM.Data.Tools.GUI.Designers.Canvas.Msgs.WM_KEYDOWN || msg.Msg == (int)IBM.Data.Tools.GUI.Designers.Canvas.Msgs.WM_SYSKEYDOWN)
             {
                 Keys key = keyData;
             }
