@@ -71,12 +71,12 @@ namespace IBM.Data.Tools.db2vcmui.gui
                 if (conn == null)
                     conn = doc.DocumentElement;
                 dbms = conn.GetAttribute("DBPLATFORMNAME");
-                string s = readSetting(conn, DB2ZOS390LookUpOptionsXML.IBM_VS_ZOS_LOOKUP_SCHEMA_NAME);
-                string n = readSetting(conn, DB2ZOS390LookUpOptionsXML.IBM_VS_ZOS_LOOKUP_TABLE_NAME);
-                if (s != null && s.Length > 0)
-                    schema = s;
-                if (n != null && n.Length > 0)
-                    name = n;
+                string savedSchema = readSetting(conn, DB2ZOS390LookUpOptionsXML.IBM_VS_ZOS_LOOKUP_SCHEMA_NAME);
+                string savedName = readSetting(conn, DB2ZOS390LookUpOptionsXML.IBM_VS_ZOS_LOOKUP_TABLE_NAME);
+                if (savedSchema != null && savedSchema.Length > 0)
+                    schema = savedSchema;
+                if (savedName != null && savedName.Length > 0)
+                    name = savedName;
             }
             catch (XmlException)
             {
