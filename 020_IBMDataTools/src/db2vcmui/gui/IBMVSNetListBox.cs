@@ -509,7 +509,7 @@ public class IBMVSNetListBox : System.Windows.Forms.UserControl
             newValue = (string)m_IBMVSListBox.Items[itemToSwitch];
 
             // do the "before" event
-            m_IBMVSListBox.Items[currentItem] = (object)newValue;
+            m_IBMVSListBox.Items[currentItem] = newValue;
             if (OnMoveUpListItemBefore != null
 				|| OnMoveDownListItemBefore != null)
             {

@@ -204,7 +204,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             //ReportBackToTheClientTool the created component
             if (CodeGenCompTrayAddNotificationEvent != null)
             {
-                IBMVSNetEventArgs args = new IBMVSNetEventArgs((Object)o);
+                IBMVSNetEventArgs args = new IBMVSNetEventArgs(o);
                 args.StringData = name;
                 CodeGenCompTrayAddNotificationEvent(this, args);
             }
