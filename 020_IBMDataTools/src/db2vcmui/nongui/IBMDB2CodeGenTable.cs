@@ -802,10 +802,10 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             comment = GetAComment("CODEGEN_INITIALIZERS", TableName, DBConnectionName);
 
             vsCodeBridge.AddInitializerStatement(vsCodeBridge.LocalVarPrefix + SelectCommandVarName,"IBM.Data.DB2.DB2Command",comment,null);
-            vsCodeBridge.AddInitializerStatement(vsCodeBridge.LocalVarPrefix + InsertCommandVarName,"IBM.Data.DB2.DB2Command",(string)null,(System.Xml.XmlNode[])null);
-            vsCodeBridge.AddInitializerStatement(vsCodeBridge.LocalVarPrefix + UpdateCommandVarName,"IBM.Data.DB2.DB2Command",(string)null,(System.Xml.XmlNode[])null);
-            vsCodeBridge.AddInitializerStatement(vsCodeBridge.LocalVarPrefix + DeleteCommandVarName,"IBM.Data.DB2.DB2Command",(string)null,(System.Xml.XmlNode[])null);
-            vsCodeBridge.AddInitializerStatement(vsCodeBridge.LocalVarPrefix + DataAdapterVarName,"IBM.Data.DB2.DB2DataAdapter",(string)null,(System.Xml.XmlNode[])null);
+            vsCodeBridge.AddInitializerStatement(vsCodeBridge.LocalVarPrefix + InsertCommandVarName,"IBM.Data.DB2.DB2Command",null,null);
+            vsCodeBridge.AddInitializerStatement(vsCodeBridge.LocalVarPrefix + UpdateCommandVarName,"IBM.Data.DB2.DB2Command",null,null);
+            vsCodeBridge.AddInitializerStatement(vsCodeBridge.LocalVarPrefix + DeleteCommandVarName,"IBM.Data.DB2.DB2Command",null,null);
+            vsCodeBridge.AddInitializerStatement(vsCodeBridge.LocalVarPrefix + DataAdapterVarName,"IBM.Data.DB2.DB2DataAdapter",null,null);
 
             comment = "\r\n" + GetAComment("GENCODE_SETTING_UP_SELECT", TableName, DBConnectionName);
             // Reading SQLSelectStatement here returns the text built during InternalVarInitializer
@@ -907,7 +907,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                     System.Xml.XmlNode columnNode = (System.Xml.XmlNode)ChosenInsertedColumns[columnIndex];
                     string colname;
                     colname = Utilities.FormatModelIdentifier(columnNode.SelectSingleNode("COLNAME").InnerText.Trim());
-                    this.GenAddParamCode(vsCodeBridge, columnNode, colname, InsertCommandVarName, (string)null, (string)null, pNode, DB2InsertCmnd);
+                    this.GenAddParamCode(vsCodeBridge, columnNode, colname, InsertCommandVarName, null, null, pNode, DB2InsertCmnd);
                     pNode = null;
                 }
 
@@ -919,7 +919,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                     System.Xml.XmlNode columnNode = (System.Xml.XmlNode)nList[columnIndex];
                     string colName;
                     colName = Utilities.FormatModelIdentifier(columnNode.SelectSingleNode("COLNAME").InnerText.Trim());
-                    this.GenAddParamCode(vsCodeBridge,columnNode, colName, UpdateCommandVarName, (string)null,(string)null, pNode,DB2UpdateCmnd);
+                    this.GenAddParamCode(vsCodeBridge,columnNode, colName, UpdateCommandVarName, null,null, pNode,DB2UpdateCmnd);
                     pNode = null;
                 }
 
