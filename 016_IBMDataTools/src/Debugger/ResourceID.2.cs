@@ -37,20 +37,20 @@ namespace IBM.Data.Tools.Debugger
    /// Lets a ResourceID be used wherever a string is expected; a null ResourceID throws
    /// NullReferenceException.
    /// </summary>
-   public static implicit operator String(ResourceID conv_type_in)
+   public static implicit operator String(ResourceID resourceId)
     {
-      return conv_type_in.ToString();
+      return resourceId.ToString();
     } //  operator String()
 
     /// <summary>
     /// Formats the loaded string with the given arguments. String.Format throws if the string is
     /// null or refers to more arguments than are supplied.
     /// </summary>
-    internal System.String FormatString(object[] p_1)
+    internal System.String FormatString(object[] args)
     {
       System.String formatString = this.LoadString();
 
-      return System.String.Format(formatString, p_1);
+      return System.String.Format(formatString, args);
     } //  FormatString()
 
     private bool m_loaded;
