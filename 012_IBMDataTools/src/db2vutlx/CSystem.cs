@@ -15,7 +15,6 @@ namespace IBM.Data.Tools.db2vutlx
 		// Returns the db2path.
 		public static string getDB2Path()
 		{
-			string path;
 			// The buffer holds 1024 characters. Its capacity is passed to the native call as the
 			// size limit.
 			StringBuilder buffer = new StringBuilder(1024);
@@ -23,8 +22,7 @@ namespace IBM.Data.Tools.db2vutlx
 			try { vsnGetDB2Path(buffer, buffer.Capacity); }
 			catch (System.DllNotFoundException) { return null; }
 			// An empty buffer gives an empty string, not null.
-			path = buffer.ToString();
-			return path;
+			return buffer.ToString();
 		}
 
 		// Get the path from db2Util dll.

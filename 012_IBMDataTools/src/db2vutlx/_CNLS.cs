@@ -388,9 +388,7 @@ namespace IBM.Data.Tools.db2vutlx
 		public static string GetXMLProLogEncoding()
 		{
 
-			string myEncoding="<?xml version=\"1.0\" encoding=\"" + getXmlEncoding() + "\" ?>";
-
-			return myEncoding;
+			return "<?xml version=\"1.0\" encoding=\"" + getXmlEncoding() + "\" ?>";
 		}
 		
 		/// <summary>

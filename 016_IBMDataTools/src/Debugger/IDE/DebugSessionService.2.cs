@@ -122,8 +122,7 @@ namespace IBM.Data.Tools.Debugger.IDE
 
     private static int SetDebugInfoAndCommandTimeout(string debugInfo, int commandTimeout)
     {
-      int sqlCode = DB2ConnPool.InternalOperation11(debugInfo, commandTimeout);
-      return sqlCode;
+      return DB2ConnPool.InternalOperation11(debugInfo, commandTimeout);
     }
 
     public IConnectionListener ConnectionListener

@@ -236,8 +236,7 @@ namespace IBM.Data.Tools.Debugger.Visualizers
         {
             // UTF-16 little-endian, two bytes per char, e.g. "A" -> {0x41, 0x00}.
             UnicodeEncoding encoding = new UnicodeEncoding();
-            byte[] bytes = encoding.GetBytes(src);
-            return bytes;
+            return encoding.GetBytes(src);
         }
 
         //=========================
