@@ -236,7 +236,7 @@ namespace IBM.Data.Tools.Debugger
         {
             new Trace(s_ClassName, CTrace.traceComponents.Debugger, 4, s_ClassName);
             //Return our dirty state, otherwise the frame won't call Apply
-            return IsDirty ? (int)VSConstants.S_OK : (int)VSConstants.S_FALSE;
+            return IsDirty ? VSConstants.S_OK : VSConstants.S_FALSE;
         }
 
         /// <summary>

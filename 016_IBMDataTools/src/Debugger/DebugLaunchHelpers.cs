@@ -131,7 +131,7 @@ namespace IBM.Data.Tools.Debugger
 									// been refreshed and activated.
 									try
 									{
-										((Control)view).Focus();
+										view.Focus();
 									}
 									catch (Exception)
 									{ }
@@ -356,7 +356,7 @@ namespace IBM.Data.Tools.Debugger
 
 								try
 								{
-									(view as Control).Focus();
+									view.Focus();
 								}
 								catch (Exception)
 								{ }

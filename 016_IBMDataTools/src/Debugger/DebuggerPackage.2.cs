@@ -247,7 +247,7 @@ namespace IBM.Data.Tools.Debugger
                 RegisterDebugOutput();
                 RegisterDebuggerTaskStatusCommand();
                 RegisterEnableDB2SQLDebuggingCommand();
-                base.RegisterProjectFactory((IVsProjectFactory)new ProjectFactoryWrapper(this));
+                base.RegisterProjectFactory(new ProjectFactoryWrapper(this));
 
                 // The session and launcher are created last, so a failure in any earlier
                 // registration leaves both null.
@@ -1119,7 +1119,7 @@ namespace IBM.Data.Tools.Debugger
                 if (null != m_hierarchy)
                 {
                     IVsSolution Solution = this.GetService<IVsSolution>();
-                    hr = Solution.AddVirtualProject((IVsHierarchy)m_hierarchy, (uint)__VSADDVPFLAGS.ADDVP_ExcludeFromSCC);
+                    hr = Solution.AddVirtualProject(m_hierarchy, (uint)__VSADDVPFLAGS.ADDVP_ExcludeFromSCC);
                 }
             }
             catch (Exception ex)

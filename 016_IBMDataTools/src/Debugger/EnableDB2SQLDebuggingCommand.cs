@@ -346,7 +346,7 @@ namespace IBM.Data.Tools.Debugger
       uint itemId = (uint)(int)itemIDObject;
 
       // Save the project to disk.
-      solution.SaveSolutionElement(32u, hierarchy, (uint)0);
+      solution.SaveSolutionElement(32u, hierarchy, 0);
       if (persist != null)
       {
         // Reload the project.

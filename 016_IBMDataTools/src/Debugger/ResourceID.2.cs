@@ -22,7 +22,7 @@ namespace IBM.Data.Tools.Debugger
     {
       if (m_loaded == false)
       {
-        m_string = (System.String)CNLS.loadString(m_id);
+        m_string = CNLS.loadString(m_id);
         m_loaded = true;
       }
       return m_string;    

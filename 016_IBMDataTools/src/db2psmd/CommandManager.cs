@@ -120,7 +120,7 @@ namespace IBM.Data.Tools.db2psmd
       get
       {
         GetHasMoreReportsTrace.enter("CommandManager.hasMoreReports", traceDebugger, 4, fileName, 8);
-        GetHasMoreReportsTrace.exit(9, (int)(mHasMoreReports ? 1 : 0));
+        GetHasMoreReportsTrace.exit(9, mHasMoreReports ? 1 : 0);
         return mHasMoreReports;
       }
     }
@@ -141,7 +141,7 @@ namespace IBM.Data.Tools.db2psmd
         }
         GetActiveSessionTrace.text(13, "unlocked this");
 
-        GetActiveSessionTrace.exit(14, (int)(returnedValue ? 1 : 0));
+        GetActiveSessionTrace.exit(14, returnedValue ? 1 : 0);
         return  returnedValue;
       }
     }

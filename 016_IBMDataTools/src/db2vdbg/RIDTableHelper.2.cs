@@ -94,8 +94,8 @@ namespace IBM.Data.Tools.db2vdbg
         
         public RIDTableHelper()
         {              
-            RIDTableHelperCtorTrace.enter("RIDTableHelper.RIDTableHelper()", traceDebugger, 4, fileName, (int)FileMarks.RIDTableHelperCtorEnter);
-            RIDTableHelperCtorTrace.exit((int)FileMarks.RIDTableHelperCtorExit, 0);
+            RIDTableHelperCtorTrace.enter("RIDTableHelper.RIDTableHelper()", traceDebugger, 4, fileName, FileMarks.RIDTableHelperCtorEnter);
+            RIDTableHelperCtorTrace.exit(FileMarks.RIDTableHelperCtorExit, 0);
         }
 
         /// <summary>
@@ -121,9 +121,9 @@ namespace IBM.Data.Tools.db2vdbg
         [Obsolete("Use GetFileNameAndLineRangeByRoutine(string ConnectionName, string Schema, string Name, string Specific,\tout string FileName, out uint StartLine, out uint EndLine)")]
         public uint GetFileNameAndLineRangeByRoutine(string ConnectionName, string Schema, string Specific, out string FileName, out uint StartLine, out uint EndLine)
         {
-            GetFileNameAndLineRangeByRoutineTrace.enter("RIDTableHelper.GetFileNameAndLineRangeByRoutine(string, string, string, out string, out uint, out uint)", traceDebugger, 2, fileName, (int)FileMarks.GetFileNameAndLineRangeByRoutineEnter);
+            GetFileNameAndLineRangeByRoutineTrace.enter("RIDTableHelper.GetFileNameAndLineRangeByRoutine(string, string, string, out string, out uint, out uint)", traceDebugger, 2, fileName, FileMarks.GetFileNameAndLineRangeByRoutineEnter);
             // this should no longer be used. Asserting it will get us to fix the compatibility layer.
-            GetFileNameAndLineRangeByRoutineTrace.assert(false, (int)FileMarks.GetFileNameAndLineRangeByRoutineAssert0, "This method is obsolete and should not be used");                                               
+            GetFileNameAndLineRangeByRoutineTrace.assert(false, FileMarks.GetFileNameAndLineRangeByRoutineAssert0, "This method is obsolete and should not be used");                                               
             
             FileName = null;
             StartLine = 0;
@@ -131,7 +131,7 @@ namespace IBM.Data.Tools.db2vdbg
             // A failure HRESULT with the severity bit set, so callers testing the high bit treat
             // the call as failed.
             uint hr = 0x80000001;
-            GetFileNameAndLineRangeByRoutineTrace.exit((int)FileMarks.GetFileNameAndLineRangeByRoutineExit, (int)hr);           
+            GetFileNameAndLineRangeByRoutineTrace.exit(FileMarks.GetFileNameAndLineRangeByRoutineExit, (int)hr);           
             return hr;
         }
 
@@ -143,7 +143,7 @@ namespace IBM.Data.Tools.db2vdbg
                                                            out string FileName, out uint StartLine, out uint EndLine)
         {
             GetFileNameAndLineRangeByRoutine1Trace.enter("RIDTableHelper.GetFileNameAndLineRangeByRoutine(string, string, string, string, out string, out uint, out uint)", traceDebugger,
-                        2, fileName, (int)FileMarks.GetFileNameAndLineRangeByRoutine0Enter);
+                        2, fileName, FileMarks.GetFileNameAndLineRangeByRoutine0Enter);
             uint ret = 0;
             FileName = "";
             StartLine = 0;
@@ -195,7 +195,7 @@ namespace IBM.Data.Tools.db2vdbg
                                                           out string FileName, out uint StartLine, out uint EndLine)
         {
             GetFileNameAndLineRangeByRoutine0Trace.enter("RIDTableHelper.GetFileNameAndLineRangeByRoutine(string, string, string, string, out string, out uint, out uint)", traceDebugger, 
-                        2, fileName, (int)FileMarks.GetFileNameAndLineRangeByRoutine0Enter);
+                        2, fileName, FileMarks.GetFileNameAndLineRangeByRoutine0Enter);
             uint ret = 0;
             FileName = "";            
             StartLine = 0;
@@ -258,7 +258,7 @@ namespace IBM.Data.Tools.db2vdbg
                     GetFileNameAndLineRangeByRoutine0Trace.text(0, "Finished vsProc.GetRoutineSource");
                     if (FileName != null && FileName.Length > 0)
                     {                        
-                        GetFileNameAndLineRangeByRoutine0Trace.text((int)FileMarks.GetFileNameAndLineRangeByRoutine0Text0, string.Format("Routine source file is {0}", FileName));
+                        GetFileNameAndLineRangeByRoutine0Trace.text(FileMarks.GetFileNameAndLineRangeByRoutine0Text0, string.Format("Routine source file is {0}", FileName));
                         System.IO.StreamReader input = System.IO.File.OpenText(FileName);                        
                         
                         // stop starts at 1 and gains one per line read, so EndLine is the line
@@ -272,27 +272,27 @@ namespace IBM.Data.Tools.db2vdbg
                         input.Close();
                         StartLine = start;
                         EndLine = stop;
-                        GetFileNameAndLineRangeByRoutine0Trace.text((int)FileMarks.GetFileNameAndLineRangeByRoutine0Text1, string.Format("Routine source range is lines {0}-{1}", StartLine, EndLine));
+                        GetFileNameAndLineRangeByRoutine0Trace.text(FileMarks.GetFileNameAndLineRangeByRoutine0Text1, string.Format("Routine source range is lines {0}-{1}", StartLine, EndLine));
                     }
                     else
                     {
-                        GetFileNameAndLineRangeByRoutine0Trace.text((int)FileMarks.GetFileNameAndLineRangeByRoutine0Text2, string.Format("Empty or null filename for schema: {0}, specific: {1}, name: {2}", Schema, Specific, Name));
+                        GetFileNameAndLineRangeByRoutine0Trace.text(FileMarks.GetFileNameAndLineRangeByRoutine0Text2, string.Format("Empty or null filename for schema: {0}, specific: {1}, name: {2}", Schema, Specific, Name));
                         // This exit is traced here and again in the finally block.
-                        GetFileNameAndLineRangeByRoutine0Trace.exit((int)FileMarks.GetFileNameAndLineRangeByRoutine0Exit1, 1);
+                        GetFileNameAndLineRangeByRoutine0Trace.exit(FileMarks.GetFileNameAndLineRangeByRoutine0Exit1, 1);
                         ret = 1;                        
                     }
                 }
             }
             catch (FileNotFoundException fnfe)
             {
-                GetFileNameAndLineRangeByRoutine0Trace.text((int)FileMarks.GetFileNameAndLineRangeByRoutine0Text3, fnfe.ToString());
-                GetFileNameAndLineRangeByRoutine0Trace.exit((int)FileMarks.GetFileNameAndLineRangeByRoutine0Exit2, 1);
+                GetFileNameAndLineRangeByRoutine0Trace.text(FileMarks.GetFileNameAndLineRangeByRoutine0Text3, fnfe.ToString());
+                GetFileNameAndLineRangeByRoutine0Trace.exit(FileMarks.GetFileNameAndLineRangeByRoutine0Exit2, 1);
                 ret = 1;
             }
             catch (DirectoryNotFoundException dnfe)
             {
-                GetFileNameAndLineRangeByRoutine0Trace.text((int)FileMarks.GetFileNameAndLineRangeByRoutine0Text5, dnfe.ToString());
-                GetFileNameAndLineRangeByRoutine0Trace.exit((int)FileMarks.GetFileNameAndLineRangeByRoutine0Exit3, 1);
+                GetFileNameAndLineRangeByRoutine0Trace.text(FileMarks.GetFileNameAndLineRangeByRoutine0Text5, dnfe.ToString());
+                GetFileNameAndLineRangeByRoutine0Trace.exit(FileMarks.GetFileNameAndLineRangeByRoutine0Exit3, 1);
                 ret = 1;
             }
             catch (Exception e)
@@ -325,7 +325,7 @@ namespace IBM.Data.Tools.db2vdbg
         public uint LookupRoutineByFileName(string FileName, out IRoutine Routine)
         {
             LookupRoutineByFileNameTrace.enter("RIDTableHelper.LookupRoutineByFileName(string)", traceDebugger, 
-                        2, fileName, (int)FileMarks.LookupRoutineByFileNameEnter);
+                        2, fileName, FileMarks.LookupRoutineByFileNameEnter);
             string RID = null;
             string specific = null;
             string name = null;
@@ -339,8 +339,8 @@ namespace IBM.Data.Tools.db2vdbg
 
             if ( routineNode == null )
             {
-                LookupRoutineByFileNameTrace.text((int)FileMarks.LookupRoutineByFileNameText0, "routineNode == null");
-                LookupRoutineByFileNameTrace.exit((int)FileMarks.LookupRoutineByFileNameExit0, 1);
+                LookupRoutineByFileNameTrace.text(FileMarks.LookupRoutineByFileNameText0, "routineNode == null");
+                LookupRoutineByFileNameTrace.exit(FileMarks.LookupRoutineByFileNameExit0, 1);
                 ret = 1;
             }
             else
@@ -356,12 +356,12 @@ namespace IBM.Data.Tools.db2vdbg
                 // passes specific before name; the order in each call has to match what that
                 // caller means.
                 Routine = new Routine(RID, name, specific, schema, RoutineType.UNKNOWN, specificSchema, version);
-                LookupRoutineByFileNameTrace.text((int)FileMarks.LookupRoutineByFileNameText1, string.Format("RID={0}, name={1}, specific={2}, schema={3}", RID,name,specific,schema)); 
+                LookupRoutineByFileNameTrace.text(FileMarks.LookupRoutineByFileNameText1, string.Format("RID={0}, name={1}, specific={2}, schema={3}", RID,name,specific,schema)); 
             }
 
             // On the null-node path an exit trace was already written, so that path logs two
             // exits.
-            LookupRoutineByFileNameTrace.exit((int)FileMarks.LookupRoutineByFileNameExit1, (int)ret);
+            LookupRoutineByFileNameTrace.exit(FileMarks.LookupRoutineByFileNameExit1, (int)ret);
             return ret;
         }
 
@@ -434,7 +434,7 @@ namespace IBM.Data.Tools.db2vdbg
         private string GetInnerTextFromNode(XmlNode routineNode, string xpathQuery)
         {
             GetInnerTextFromNodeTrace.enter("RIDTableHelper.GetInnerTextFromNode(XmlNode, string)", traceDebugger, 
-                            3, fileName, (int)FileMarks.GetInnerTextFromNodeEnter);
+                            3, fileName, FileMarks.GetInnerTextFromNodeEnter);
             string ret = null;
             // The query is applied relative to routineNode, so element names such as "PROCNAME"
             // match direct children only.
@@ -442,20 +442,20 @@ namespace IBM.Data.Tools.db2vdbg
             if (innerNod != null)
             {
                 ret = innerNod.InnerText;
-                GetInnerTextFromNodeTrace.text((int)FileMarks.GetInnerTextFromNodeText0, "inner text value is " + ret);
+                GetInnerTextFromNodeTrace.text(FileMarks.GetInnerTextFromNodeText0, "inner text value is " + ret);
             }
             else
             {
-                GetInnerTextFromNodeTrace.text((int)FileMarks.GetInnerTextFromNodeText1, string.Format("No node found in query {0}", xpathQuery));
-                GetInnerTextFromNodeTrace.xml((int)FileMarks.GetInnerTextFromNodeXml0, routineNode.OuterXml);
-                GetInnerTextFromNodeTrace.exit((int)FileMarks.GetInnerTextFromNodeExit0, 1);
+                GetInnerTextFromNodeTrace.text(FileMarks.GetInnerTextFromNodeText1, string.Format("No node found in query {0}", xpathQuery));
+                GetInnerTextFromNodeTrace.xml(FileMarks.GetInnerTextFromNodeXml0, routineNode.OuterXml);
+                GetInnerTextFromNodeTrace.exit(FileMarks.GetInnerTextFromNodeExit0, 1);
                 // A missing element is signalled by a COMException carrying HRESULT 1, which is
                 // S_FALSE, so a COM caller sees a success code with no data.
                 COMException e = new COMException("S_FALSE", 1);
                 throw e;
             }
 
-            GetInnerTextFromNodeTrace.exit((int)FileMarks.GetInnerTextFromNodeExit1, 0);
+            GetInnerTextFromNodeTrace.exit(FileMarks.GetInnerTextFromNodeExit1, 0);
             return ret;
         }        
     }

@@ -53,12 +53,12 @@ namespace IBM.Data.Tools.Debugger.Client
 					// The Edit-and-Continue bits are masked off before comparing, so Run with ENC
 					// still counts as Run and the animation starts if debugging is already
 					// running.
-					if (ErrorHandler.Succeeded(debugger.GetMode(mode)) && (((DBGMODE)mode[0]) & ~DBGMODE.DBGMODE_EncMask) == DBGMODE.DBGMODE_Run)
+					if (ErrorHandler.Succeeded(debugger.GetMode(mode)) && (mode[0] & ~DBGMODE.DBGMODE_EncMask) == DBGMODE.DBGMODE_Run)
 					{
 						StartAnimation();
 					}
 					// Request notifications
-					debugger.AdviseDebuggerEvents((Microsoft.VisualStudio.Shell.Interop.IVsDebuggerEvents)this, out m_debuggerEventsCookie);
+					debugger.AdviseDebuggerEvents(this, out m_debuggerEventsCookie);
 				}
 			}
 		}

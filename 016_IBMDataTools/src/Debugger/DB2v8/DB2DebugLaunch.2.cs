@@ -678,7 +678,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                 if (script != null && script.Length > 0)
                 {
                     VSProc procFolder = connection.ProceduresFolderProvider;
-                    string errorMessage = ((VSDbProviderObjectBase)procFolder).ExecuteScript(script);
+                    string errorMessage = procFolder.ExecuteScript(script);
                     result = (errorMessage == null);
                 }
             }
@@ -820,7 +820,7 @@ namespace IBM.Data.Tools.Debugger.DB2v8
                     dataSet = m_dataSet;
                     schemaName = m_schemaName;
                     procedureName = m_procedureName;
-                    connectionName = ((Core)(m_connection.DataConn)).Name;
+                    connectionName = m_connection.DataConn.Name;
                     vsConn = m_connection;
                     uniqueName = m_specificName;
                 }

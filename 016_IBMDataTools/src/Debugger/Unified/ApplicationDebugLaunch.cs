@@ -598,7 +598,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 			} else {
 
 			// Ask the debugger to advise us of debugger mode changes
-			hr = debugger.AdviseDebuggerEvents((IVsDebuggerEvents)this, out m_dwDebuggerEventsCookie);
+			hr = debugger.AdviseDebuggerEvents(this, out m_dwDebuggerEventsCookie);
 			}
 			
 			// Signal end of trace.

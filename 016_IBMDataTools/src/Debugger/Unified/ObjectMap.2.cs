@@ -22,7 +22,7 @@ namespace IBM.Data.Tools.Debugger.Unified
     {
       Trace tr = new Trace("static ObjectMap.ObjectMap()", traceDebugger, 5, fileName);
       objects = new Dictionary<string, object>();
-      tr.exit((int)0, (int)0);
+      tr.exit(0, 0);
     }
 
     /// <summary>
@@ -32,14 +32,14 @@ namespace IBM.Data.Tools.Debugger.Unified
     {
       Trace tr = new Trace("ObjectMap.RegisterObject(string, object)", traceDebugger, 5, fileName);
 
-      tr.text((int)0, "Registering object name " + name);
+      tr.text(0, "Registering object name " + name);
       // add an object to the table
       lock (typeof(ObjectMap))
       {
         objects[name] = pool;
       }
 
-      tr.exit((int)0, (int)0);
+      tr.exit(0, 0);
     }
 
     /// <summary>
@@ -49,7 +49,7 @@ namespace IBM.Data.Tools.Debugger.Unified
     public static void UnregisterObject(string name)
     {
       Trace tr = new Trace("ObjectMap.UnregisterObject(string)", traceDebugger, 5, fileName);
-      tr.text((int)0, "Unregistering object name " + name);
+      tr.text(0, "Unregistering object name " + name);
 
       // remove an object from the table
       lock (typeof(ObjectMap))
@@ -58,7 +58,7 @@ namespace IBM.Data.Tools.Debugger.Unified
         objects.Remove(name);
       }
 
-      tr.exit((int)0, (int)0);
+      tr.exit(0, 0);
     }
 
     /// <summary>
@@ -69,7 +69,7 @@ namespace IBM.Data.Tools.Debugger.Unified
     public static object GetObject(string name)
     {
       Trace tr = new Trace("ObjectMap.GetObject(string)", traceDebugger, 5, fileName);
-      tr.text((int)0, "Getting object name " + name);
+      tr.text(0, "Getting object name " + name);
 
       object o = null;
 
@@ -85,7 +85,7 @@ namespace IBM.Data.Tools.Debugger.Unified
         }
       }
 
-      tr.exit((int)0, (o == null) ? 0 : 1);
+      tr.exit(0, (o == null) ? 0 : 1);
       return o;
     }
 

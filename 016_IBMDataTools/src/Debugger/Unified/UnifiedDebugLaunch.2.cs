@@ -841,7 +841,7 @@ namespace IBM.Data.Tools.Debugger.Unified {
         /// </param>
         public int OnModeChange(DBGMODE dbgmodeNew) {
             Trace trace = new Trace("UnifiedDebugLaunch.OnModeChange(DBGMODE)", traceDebugger, 3, fileName);
-            trace.text(0, "Debug mode changed to " + ((DBGMODE)(dbgmodeNew & ~DBGMODE.DBGMODE_Enc)).ToString());
+            trace.text(0, "Debug mode changed to " + (dbgmodeNew & ~DBGMODE.DBGMODE_Enc).ToString());
             int rc = VSConstants.S_OK;
             try {
                 // Cleanup runs only on the transition to design mode while subscribed. The cookie

@@ -737,10 +737,10 @@ namespace IBM.Data.Tools.Debugger.Unified
                         // from port. Any later colons stay in the port text, and TryParse then
                         // rejects it.
                         string[] endpoint = token.Substring(1).Split(new char[] { ':' }, 2);
-                        host = (string)endpoint[0];
+                        host = endpoint[0];
                         // On a failed parse, TryParse sets port to 0, and the fault is only
                         // traced. The same holds for the other numeric fields.
-                        if (!ushort.TryParse((string)endpoint[1], out port))
+                        if (!ushort.TryParse(endpoint[1], out port))
                         {
                            trace.text(0, "Unrecognized M: " + endpoint[1]);
                         }
@@ -756,7 +756,7 @@ namespace IBM.Data.Tools.Debugger.Unified
                      }
                   case 'I':
                      {
-                        clientID = (string)token.Substring(1);
+                        clientID = token.Substring(1);
                         break;
                      }
                   case 'P':

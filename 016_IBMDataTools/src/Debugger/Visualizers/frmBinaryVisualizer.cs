@@ -363,7 +363,7 @@ namespace IBM.Data.Tools.Debugger.Visualizers
             i = 0; j = 0;
             for (; i < l; i++)
             {
-                b = (byte)data[i];
+                b = data[i];
                 
                 k = b >> 4;
                 c[j++] = (char)(k > 9 ? k + 0x37 : k + 0x30);
