@@ -42,18 +42,18 @@ public class StoredParameter
         return this.dataType;
     }
 
-    public void SetParameterType(OleDbType A_0)
+    public void SetParameterType(OleDbType dataType)
     {
 
-        this.dataType = A_0;
+        this.dataType = dataType;
     }
     public string ParameterName()
     {
         return this.name;
     }
-    public void SetParameterName(string A_0)
+    public void SetParameterName(string name)
     {
-        this.name = A_0;
+        this.name = name;
     }
     public ParameterDirection Direction()
     {
@@ -61,9 +61,9 @@ public class StoredParameter
         return this.direction;
     }
 
-    public void SetDirection(ParameterDirection A_0)
+    public void SetDirection(ParameterDirection direction)
     {
-        this.direction = A_0;
+        this.direction = direction;
     }
     public int Size()
     {
@@ -71,35 +71,35 @@ public class StoredParameter
         return this.size;
     }
 
-    public void SetSize(int A_0)
+    public void SetSize(int size)
     {
-        this.size = A_0;
+        this.size = size;
     }
     public Byte Precision()
     {
         return this.precision;
     }
-    public void SetPrecision(Byte A_0)
+    public void SetPrecision(Byte precision)
     {
-        this.precision = A_0;
+        this.precision = precision;
     }
     public Byte Scale()
     {
         return this.scale;
     }
-    public void SetScale(Byte A_0)
+    public void SetScale(Byte scale)
     {
 
-        this.scale = A_0;
+        this.scale = scale;
     }
     public object Value()
     {
         return this.value;
     }
 
-    public void SetValue(object A_0)
+    public void SetValue(object value)
     {
 
-        this.value = A_0;
+        this.value = value;
     }
 }
