@@ -7,8 +7,8 @@ namespace IBM.Data.Tools.DebugTasks
     public interface ITaskRunner
     {
 
-        void Initialize(EventBroker A_0);
+        void Initialize(EventBroker broker);
 
-        void Run(EventBroker A_0, DebugSession A_1);
+        void Run(EventBroker broker, DebugSession session);
     }
 }
