@@ -32,8 +32,8 @@ namespace IBM.Data.Tools.db2vcxml
 		/// </summary>
 		public static string WriteToCacheFile(string objectTypeName, string content, string serverName)
 		{
-			string str = null;
-			string empty = null;
+			string filePath = null;
+			string serverFolder = null;
 			string prefix;
 			string path;
 			ObjectType objectType;
@@ -49,9 +49,9 @@ namespace IBM.Data.Tools.db2vcxml
 				if (StringUtils.HasText(path))
 				{
 					// Drops the last path segment, so a location such as A\B\C becomes A\B.
-					string str1 = path.Substring(0, path.LastIndexOf("\\"));
+					string parentLocation = path.Substring(0, path.LastIndexOf("\\"));
 					FileUtil.fixNameToFileFriendly(ref serverName);
-					empty = string.Concat(str1, "\\server_files\\", serverName);
+					serverFolder = string.Concat(parentLocation, "\\server_files\\", serverName);
 				}
 				if (!FileUtil.createCacheLocation(true, serverName))
 				{
@@ -70,18 +70,18 @@ namespace IBM.Data.Tools.db2vcxml
 				}
 				// If the default cache location had no text, the folder is left null and nothing
 				// is written, so the method returns null.
-				if (StringUtils.HasText(empty))
+				if (StringUtils.HasText(serverFolder))
 				{
-					string str2 = string.Concat(empty, "\\", objectTypeName);
+					string typeFolder = string.Concat(serverFolder, "\\", objectTypeName);
 					// The subfolder is the type name plus S, so TABLE becomes TABLES.
-					str2 = string.Concat(str2, "S");
-					if (!Directory.Exists(str2))
+					typeFolder = string.Concat(typeFolder, "S");
+					if (!Directory.Exists(typeFolder))
 					{
-						Directory.CreateDirectory(str2);
+						Directory.CreateDirectory(typeFolder);
 					}
 					objectType = DbConfigXml.ParseObjectType(objectTypeName);
 					fileStream = null;
-					FileUtil.createUniqueFile(str2, objectType, prefix, "_tmp", out fileStream);
+					FileUtil.createUniqueFile(typeFolder, objectType, prefix, "_tmp", out fileStream);
 					if (fileStream == null)
 					{
 						return null;
@@ -91,7 +91,7 @@ namespace IBM.Data.Tools.db2vcxml
 					{
 						streamWriter = new StreamWriter(fileStream);
 						// The stream's Name is the path that the method returns.
-						str = fileStream.Name;
+						filePath = fileStream.Name;
 						streamWriter.Write(content);
 					}
 					finally
@@ -110,11 +110,11 @@ namespace IBM.Data.Tools.db2vcxml
 					}
 				}
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				MessageBox.Show(exception1.Message);
+				MessageBox.Show(exception.Message);
 			}
-			return str;
+			return filePath;
 		}
 
 		/// <summary>
@@ -123,19 +123,19 @@ namespace IBM.Data.Tools.db2vcxml
 		/// </summary>
 		public static string GetCacheName(string fileName)
 		{
-			string empty = "";
+			string cacheName = "";
 			try
 			{
 				if (StringUtils.HasText(fileName))
 				{
-					empty = Path.GetFileNameWithoutExtension(fileName);
+					cacheName = Path.GetFileNameWithoutExtension(fileName);
 				}
 			}
 			catch (Exception exception1)
 			{
 				MessageBox.Show(exception1.Message);
 			}
-			return empty;
+			return cacheName;
 		}
 
 		/// <summary>
