@@ -284,26 +284,26 @@ namespace IBM.Data.Tools.db2vcxml
     /// </summary>
     public class PropertyComparer : System.Collections.IComparer
     {
-        private string qp;
+        private string methodName;
         private string order;
-        public PropertyComparer(string x, string y)
+        public PropertyComparer(string name, string sortOrder)
         {
-            qp = x;
-            order = y; 
+            methodName = name;
+            order = sortOrder; 
         }
         public int Compare(Object x, Object y)
         {
-            System.IComparable obj1 = (System.IComparable)(x.GetType().GetMethod(qp).Invoke(x, null));
-            System.IComparable obj2 = (System.IComparable)(y.GetType().GetMethod(qp).Invoke(y, null));
-            // With order DSC, in any case, the result is obj1.CompareTo(obj2); any other order,
+            System.IComparable xValue = (System.IComparable)(x.GetType().GetMethod(methodName).Invoke(x, null));
+            System.IComparable yValue = (System.IComparable)(y.GetType().GetMethod(methodName).Invoke(y, null));
+            // With order DSC, in any case, the result is xValue.CompareTo(yValue); any other order,
             // including null, swaps the operands. Example: values 1 and 2 give a negative result
             // with DSC and a positive one otherwise.
             if (order != null)
             {
                 if (order.ToUpper().Equals("DSC"))
-                    return obj1.CompareTo(obj2);
+                    return xValue.CompareTo(yValue);
             }
-            return obj2.CompareTo(obj1);
+            return yValue.CompareTo(xValue);
         }
     }
     public class DefaultComparer : System.Collections.IComparer
