@@ -162,25 +162,25 @@ namespace IBM.Data.Tools.db2vcxml
                     }
                     else
                     {
-                        MethodInfo val = null, val2 = null;
-                        string strVal2 = null;
+                        MethodInfo actionMethod = null, enableMenuMethod = null;
+                        string actionName = null;
 
                         if (XmlUtil.getAttribute(menuNode, UserUIElem.action.ToString(),
-                                                 out strVal2))
+                                                 out actionName))
                         {
-                            ReflectionUtil.GetMethodInfo(strVal2, out val);
+                            ReflectionUtil.GetMethodInfo(actionName, out actionMethod);
                         }
 
-                        string strVal3 = null;
+                        string enableMenuName = null;
                         if (XmlUtil.getAttribute(menuNode, UserUIElem.enableMenu.ToString(),
-                                                 out strVal3))
+                                                 out enableMenuName))
                         {
-                            ReflectionUtil.GetMethodInfo(strVal3, out val2);
+                            ReflectionUtil.GetMethodInfo(enableMenuName, out enableMenuMethod);
                         }
 
                         // A missing or unresolved action or enableMenu leaves the matching
                         // MethodInfo null.
-                        menu = new ObjectMenu(menuNode, id, weight, val, val2);
+                        menu = new ObjectMenu(menuNode, id, weight, actionMethod, enableMenuMethod);
                         retval = true;                       
                     }
                 }
@@ -420,7 +420,7 @@ namespace IBM.Data.Tools.db2vcxml
                     ReflectionUtil.GetClassInfo(strVal, out treeNodeObject);
                 }
 
-                string strVal2 = null;
+                string folderId = null;
   
                 int weight = 0;
                 if (XmlUtil.getAttribute(node, UserUIElem.weight.ToString(), out strVal))
@@ -432,30 +432,30 @@ namespace IBM.Data.Tools.db2vcxml
                     weight = 0;
                 }
 
-                string strVal3 = null;
+                string dragDropHandlerName = null;
                 MethodInfo dragDropHandler = null;
-                if (XmlUtil.getAttribute(node, UserUIElem.dragDropHandler.ToString(), out strVal3))
+                if (XmlUtil.getAttribute(node, UserUIElem.dragDropHandler.ToString(), out dragDropHandlerName))
                 {
-                    ReflectionUtil.GetMethodInfo(strVal3, out dragDropHandler);
+                    ReflectionUtil.GetMethodInfo(dragDropHandlerName, out dragDropHandler);
                 }
 
-                string strVal4 = null;
+                string labelEditHandlerName = null;
                 MethodInfo labelEditHandler = null;
-                if (XmlUtil.getAttribute(node, UserUIElem.labelEditHandler.ToString(), out strVal4))
+                if (XmlUtil.getAttribute(node, UserUIElem.labelEditHandler.ToString(), out labelEditHandlerName))
                 {
-                    ReflectionUtil.GetMethodInfo(strVal4, out labelEditHandler);
+                    ReflectionUtil.GetMethodInfo(labelEditHandlerName, out labelEditHandler);
                 }
 
-                string strVal5 = null;
+                string nodeClickHandlerName = null;
                 MethodInfo nodeClickHandler = null;
-                if (XmlUtil.getAttribute(node, UserUIElem.nodeClickHandler.ToString(), out strVal5))
+                if (XmlUtil.getAttribute(node, UserUIElem.nodeClickHandler.ToString(), out nodeClickHandlerName))
                 {
-                    ReflectionUtil.GetMethodInfo(strVal5, out nodeClickHandler);
+                    ReflectionUtil.GetMethodInfo(nodeClickHandlerName, out nodeClickHandler);
                 }
 
-                if (XmlUtil.getAttribute(node, UserUIElem.ID.ToString(), out strVal2))
+                if (XmlUtil.getAttribute(node, UserUIElem.ID.ToString(), out folderId))
                 {
-                    folder = new ObjectFolder(node, strVal2, weight, menuArray, treeNodeObject,
+                    folder = new ObjectFolder(node, folderId, weight, menuArray, treeNodeObject,
                                               loadMethod, dragDropHandler, labelEditHandler,
                                               nodeClickHandler);
                 }
@@ -540,13 +540,13 @@ namespace IBM.Data.Tools.db2vcxml
                             string strVal = null;
                             MethodInfo validate = null, initMethod = null;
 
-                            string strVal2 = null;               
-                            if (XmlUtil.getAttribute(node, UserUIElem.ID.ToString(), out strVal2))
+                            string assemblyId = null;               
+                            if (XmlUtil.getAttribute(node, UserUIElem.ID.ToString(), out assemblyId))
                             {
                                 // Stored before the handlers are resolved; the property setters
                                 // below fill the same object, so the list entry sees them.
                                 AssemblyMethodsObject methods = new AssemblyMethodsObject(ass, initMethod, validate);
-                                assemblyList.Add(strVal2, methods);
+                                assemblyList.Add(assemblyId, methods);
 
                                 if (XmlUtil.getAttribute(node, UserUIElem.initMethod.ToString(), out strVal))
                                 {
