@@ -131,9 +131,9 @@ namespace IBM.Data.Tools.db2vcxml
 					cacheName = Path.GetFileNameWithoutExtension(fileName);
 				}
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				MessageBox.Show(exception1.Message);
+				MessageBox.Show(exception.Message);
 			}
 			return cacheName;
 		}
