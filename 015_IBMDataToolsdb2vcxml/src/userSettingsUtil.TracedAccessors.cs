@@ -1436,12 +1436,12 @@ namespace IBM.Data.Tools.db2vcxml
         public static bool getDebugLogXML(out bool logXML)
         {
 
-            string str;
+            string optionPath;
             traceGetDebugLogXML.enter("userSettingsUtil.getDebugLogXML", CTrace.traceComponents.BETA_ALTERNATE, 4, "userSettingsUtil.cs", 0);
-            str = commonXpath + "/Debugger/EnableLogging";
+            optionPath = commonXpath + "/Debugger/EnableLogging";
             // Missing, unparsable and "false" all leave logXML false. Only a present "true", in
             // any case, turns logging on.
-            bool ret = getBoolOption(str, out logXML);
+            bool ret = getBoolOption(optionPath, out logXML);
             traceGetDebugLogXML.exit(0, ret ? 1 : 0);
             return ret;
         }
@@ -1459,12 +1459,12 @@ namespace IBM.Data.Tools.db2vcxml
         static CTrace traceGetDebugMaxVariableLength = new CTrace();
         public static bool getDebugMaxVariableLength(out int maxVariableLength)
         {
-            string str;
+            string optionPath;
 
             traceGetDebugMaxVariableLength.enter("userSettingsUtil.getDebugMaxVariableLength", CTrace.traceComponents.BETA_ALTERNATE, 4, "userSettingsUtil.cs", 0);
-            str = commonXpath + "/Debugger/MaxVariableLength";
+            optionPath = commonXpath + "/Debugger/MaxVariableLength";
             // The value must fit an int. "abc", "1.5" and "3000000000" all return false with 0.
-            bool ret = getIntOption<int>(str, out maxVariableLength);
+            bool ret = getIntOption<int>(optionPath, out maxVariableLength);
             traceGetDebugMaxVariableLength.exit(0, ret ? 1 : 0);
             return ret;
         }
@@ -1474,13 +1474,13 @@ namespace IBM.Data.Tools.db2vcxml
         /// </summary>
         public static bool setDebugMaxVariableLength(string maxVariableLength)
         {
-            string str;
+            string optionPath;
 
             traceGetDebugMaxVariableLength.enter("userSettingsUtil.getDebugMaxVariableLength", CTrace.traceComponents.BETA_ALTERNATE, 4, "userSettingsUtil.cs", 0);
-            str = commonXpath + "/Debugger/MaxVariableLength";
+            optionPath = commonXpath + "/Debugger/MaxVariableLength";
             // The text is stored as given, without numeric validation. A non-numeric value makes
             // the getter return false afterwards.
-            bool ret = setStringOption(str, maxVariableLength);
+            bool ret = setStringOption(optionPath, maxVariableLength);
             traceGetDebugMaxVariableLength.exit(0, ret ? 1 : 0);
             return ret;
         }
@@ -1498,20 +1498,20 @@ namespace IBM.Data.Tools.db2vcxml
         public static bool getDebugTraceLevel(out ushort traceLevel)
         {
             Trace t = new Trace("userSettingsUtil.getDebugTraceLevel", CTrace.traceComponents.BETA_ALTERNATE, 4, "userSettingsUtil.cs", 0);
-            string str = commonXpath + "/Debugger/TraceLevel";
+            string optionPath = commonXpath + "/Debugger/TraceLevel";
             // ushort range is 0 to 65535. "-1" or "70000" overflow and return false with
             // traceLevel 0.
-            bool ret = getIntOption<ushort>(str, out traceLevel);
+            bool ret = getIntOption<ushort>(optionPath, out traceLevel);
             t.exit(0, ret ? 1 : 0);
             return ret;
         }
         public static bool setDebugTraceLevel(string traceLevel)
         {
             Trace t = new Trace("userSettingsUtil.setDebugTraceLevel", CTrace.traceComponents.BETA_ALTERNATE, 4, "userSettingsUtil.cs", 0);
-            string str = commonXpath + "/Debugger/TraceLevel";
+            string optionPath = commonXpath + "/Debugger/TraceLevel";
             // The value is not validated as a number. Only an existing element and attribute are
             // updated.
-            bool ret = setStringOption(str, traceLevel);
+            bool ret = setStringOption(optionPath, traceLevel);
             t.exit(0, ret ? 1 : 0);
             return ret;
         }
@@ -1524,12 +1524,12 @@ namespace IBM.Data.Tools.db2vcxml
         static CTrace traceGetDebugSessionTimeout = new CTrace();
         public static bool setDebugSessionTimeout(string sessionTimeout)
         {
-            string str;
+            string optionPath;
             traceGetDebugSessionTimeout.enter("userSettingsUtil.getDebugSessionTimeout", CTrace.traceComponents.BETA_ALTERNATE, 4, "userSettingsUtil.cs", 0);
-            str = commonXpath + "/Debugger/SessionTimeout";
+            optionPath = commonXpath + "/Debugger/SessionTimeout";
             // Only an existing SessionTimeout attribute is updated. When it is absent, false is
             // returned and the document is unchanged.
-            bool ret = setStringOption(str, sessionTimeout);
+            bool ret = setStringOption(optionPath, sessionTimeout);
             traceGetDebugSessionTimeout.exit(0, ret ? 1 : 0);
             return ret;
         }
@@ -1547,12 +1547,12 @@ namespace IBM.Data.Tools.db2vcxml
         //*******************************************************************************
         public static bool getDebugSessionTimeout(out int sessionTimeout)
         {
-            string str;
+            string optionPath;
 
             traceGetDebugSessionTimeout.enter("userSettingsUtil.getDebugSessionTimeout", CTrace.traceComponents.BETA_ALTERNATE, 4, "userSettingsUtil.cs", 0);
-            str = commonXpath + "/Debugger/SessionTimeout";
+            optionPath = commonXpath + "/Debugger/SessionTimeout";
             // Must parse as an int. On failure, sessionTimeout is 0 and the result is false.
-            bool ret = getIntOption<int>(str, out sessionTimeout);
+            bool ret = getIntOption<int>(optionPath, out sessionTimeout);
             traceGetDebugSessionTimeout.exit(0, ret ? 1 : 0);
             return ret;
         }
@@ -1570,13 +1570,13 @@ namespace IBM.Data.Tools.db2vcxml
         static CTrace traceGetDebugDaemonHost = new CTrace();
         public static bool getDebugDaemonHost(out string daemonHost)
         {
-            string str;
+            string optionPath;
 
             traceGetDebugDaemonHost.enter("userSettingsUtil.getDebugDaemonHost", CTrace.traceComponents.BETA_ALTERNATE, 4, "userSettingsUtil.cs", 0);
-            str = commonXpath + "/Debugger/DaemonHost";
+            optionPath = commonXpath + "/Debugger/DaemonHost";
             // An attribute that is present but empty still returns true with "". Only a missing
             // element or attribute returns false.
-            bool ret = getStringOption(str, out daemonHost);
+            bool ret = getStringOption(optionPath, out daemonHost);
             traceGetDebugDaemonHost.exit(0, ret ? 1 : 0);
             return ret;
         }
@@ -1588,12 +1588,12 @@ namespace IBM.Data.Tools.db2vcxml
         //*******************************************************************************
         public static bool setDebugDaemonHost(string daemonHost)
         {
-            string str;
+            string optionPath;
 
             traceGetDebugDaemonHost.enter("userSettingsUtil.getDebugDaemonHost", CTrace.traceComponents.BETA_ALTERNATE, 4, "userSettingsUtil.cs", 0);
-            str = commonXpath + "/Debugger/DaemonHost";
+            optionPath = commonXpath + "/Debugger/DaemonHost";
             // Updates the attribute in memory only. DoSave persists it.
-            bool ret = setStringOption(str, daemonHost);
+            bool ret = setStringOption(optionPath, daemonHost);
             traceGetDebugDaemonHost.exit(0, ret ? 1 : 0);
             return ret;
         }
@@ -1611,15 +1611,15 @@ namespace IBM.Data.Tools.db2vcxml
         static CTrace traceGetDebugDaemonPort = new CTrace();
         public static bool getDebugDaemonPort(out ushort daemonPort)
         {
-            string str;
+            string optionPath;
 
             traceGetDebugDaemonPort.enter("userSettingsUtil.getDebugDaemonPort", CTrace.traceComponents.BETA_ALTERNATE, 4, "userSettingsUtil.cs", 0);
             daemonPort = 0;
-            str = commonXpath + "/Debugger/DaemonPort";
+            optionPath = commonXpath + "/Debugger/DaemonPort";
             int tmpPortNum = 0;
             // This reads an int, then narrows to a port. For example, "50000" becomes 50000, while
             // "65536" or "-1" is traced and returns false with daemonPort 0.
-            bool ret = getIntOption<int>(str, out tmpPortNum);
+            bool ret = getIntOption<int>(optionPath, out tmpPortNum);
             if (ret)
             {
                 try
@@ -1632,7 +1632,7 @@ namespace IBM.Data.Tools.db2vcxml
                 catch (OverflowException oe)
                 {
                     traceGetDebugDaemonPort.error(0, oe.Message, 0);
-                    traceGetDebugDaemonPort.text(0, string.Format("Value {0} for option {1} could not be converted to a UInt16", tmpPortNum, str));
+                    traceGetDebugDaemonPort.text(0, string.Format("Value {0} for option {1} could not be converted to a UInt16", tmpPortNum, optionPath));
                     ret = false;
                 }
             }
@@ -1650,11 +1650,11 @@ namespace IBM.Data.Tools.db2vcxml
         //*******************************************************************************
         public static bool setDebugDaemonPort(string daemonPort)
         {
-            string str;
+            string optionPath;
 
             traceGetDebugDaemonPort.enter("userSettingsUtil.getDebugDaemonPort", CTrace.traceComponents.BETA_ALTERNATE, 4, "userSettingsUtil.cs", 0);
-            str = commonXpath + "/Debugger/DaemonPort";
-            bool ret = setStringOption(str, daemonPort);
+            optionPath = commonXpath + "/Debugger/DaemonPort";
+            bool ret = setStringOption(optionPath, daemonPort);
             traceGetDebugDaemonPort.exit(0, ret ? 1 : 0);
             return ret;
         }
@@ -1670,12 +1670,12 @@ namespace IBM.Data.Tools.db2vcxml
 
         public static bool getUnifiedDebuggerSessionManagerConnection(out string connectionName)
         {
-            string str;
+            string optionPath;
 
 
-            str = commonXpath + "/Debugger/SessionManagerConnection";
+            optionPath = commonXpath + "/Debugger/SessionManagerConnection";
             // Same rules as getDebugDaemonHost: an empty but present value counts as found.
-            bool ret = getStringOption(str, out connectionName);
+            bool ret = getStringOption(optionPath, out connectionName);
 
             return ret;
         }
@@ -1688,11 +1688,11 @@ namespace IBM.Data.Tools.db2vcxml
 
         public static bool setUnifiedDebuggerSessionManagerConnection(string connectionName)
         {
-            string str;
+            string optionPath;
 
 
-            str = commonXpath + "/Debugger/SessionManagerConnection";
-            bool ret = setStringOption(str, connectionName);
+            optionPath = commonXpath + "/Debugger/SessionManagerConnection";
+            bool ret = setStringOption(optionPath, connectionName);
 
             return ret;
         }
@@ -1704,12 +1704,12 @@ namespace IBM.Data.Tools.db2vcxml
              ***********************************************/
         public static bool getUnifiedDebuggerSessionManagerPort(out ushort port)
         {
-            string str;
+            string optionPath;
 
-            str = commonXpath + "/Debugger/SessionManagerPort";
+            optionPath = commonXpath + "/Debugger/SessionManagerPort";
             // Read directly as ushort, so an out-of-range value fails to parse instead of being
             // narrowed afterwards the way getDebugDaemonPort does it.
-            bool ret = getIntOption<ushort>(str, out port);
+            bool ret = getIntOption<ushort>(optionPath, out port);
 
             return ret;
         }
@@ -1720,13 +1720,13 @@ namespace IBM.Data.Tools.db2vcxml
              ***********************************************/
         public static bool setUnifiedDebuggerSessionManagerPort(ushort port)
         {
-            string str;
+            string optionPath;
 
-            str = commonXpath + "/Debugger/SessionManagerPort";
+            optionPath = commonXpath + "/Debugger/SessionManagerPort";
 
             // port.ToString() uses the current culture. An unsigned integer has no group
             // separators in that format, so the getter can read it back.
-            bool ret = setStringOption(str, port.ToString());
+            bool ret = setStringOption(optionPath, port.ToString());
 
             return ret;
         }
