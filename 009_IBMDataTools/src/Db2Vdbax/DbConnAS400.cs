@@ -879,9 +879,7 @@ namespace IBM.Data.Tools.db2vdbax
         /// <returns>the schema name</returns>
         public override string getGetCurrentSchemaSQL()
         {
-            string query = "select current sqlid from sysibm.sysdummy1";
-
-            return query;
+            return "select current sqlid from sysibm.sysdummy1";
         }
     }
 }

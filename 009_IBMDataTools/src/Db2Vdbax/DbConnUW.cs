@@ -601,9 +601,7 @@ namespace IBM.Data.Tools.db2vdbax
 			if (aWhere == null)
 				return null;
 			
-			string aSQL = getSQL(objectType, aWhere);
-			
-			return aSQL;
+			return getSQL(objectType, aWhere);
 		}
 		
 		/// <summary>
@@ -612,8 +610,7 @@ namespace IBM.Data.Tools.db2vdbax
 		public override string getObjectsSQL(ObjectType objectType, Filter filterObj)
 		{
 			string aWhere = getFilterString(objectType, filterObj);
-			string aSQL = getSQL(objectType, aWhere);
-			return aSQL;
+			return getSQL(objectType, aWhere);
 		}
 
 		/// <summary>
@@ -803,8 +800,7 @@ namespace IBM.Data.Tools.db2vdbax
 				aFilter = getFilterString(objectType, filterObj);
 			}
 			
-			string aSQL = getSQLDetails(objectType, aFilter);
-			return aSQL;
+			return getSQLDetails(objectType, aFilter);
 		}
 		
 		public override string getObjectDetailsSQL(ObjectType objectType, string schemaName, string uniqueName)
@@ -818,9 +814,7 @@ namespace IBM.Data.Tools.db2vdbax
 			if (aWhere == null)
 				return null;
 			
-			string aSQL = getSQLDetails(objectType, aWhere);
-			
-			return aSQL;
+			return getSQLDetails(objectType, aWhere);
 		}
 		
 		/// <summary>
@@ -934,8 +928,7 @@ namespace IBM.Data.Tools.db2vdbax
 		
 		public override string getGetCurrentSchemaSQL()
 		{
-			string setCmd = "values current schema";
-			return setCmd;
+			return "values current schema";
 		}
 	}
 }

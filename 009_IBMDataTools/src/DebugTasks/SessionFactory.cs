@@ -26,8 +26,7 @@ namespace IBM.Data.Tools.DebugTasks
         {
             // sessionId becomes the session's channel, and the constructor adds the session to
             // broker unless broker is null.
-            DebugSession session = new DebugSession(this, listener, broker, sessionId);
-            return session;
+            return new DebugSession(this, listener, broker, sessionId);
         }
 
         public override void OnBrokerReady(EventBroker broker)
