@@ -583,8 +583,7 @@ namespace IBM.Data.Tools.db2vcxml
 		/// </summary>
 		public static string ReadPlatformName(XmlNode node)
 		{
-            string strPlatVersion = node.Attributes[CacheElem.DBPLATFORMNAME.ToString()].Value;
-			return strPlatVersion;
+            return node.Attributes[CacheElem.DBPLATFORMNAME.ToString()].Value;
 		}
 		/// <summary>
 		/// Always returns false with a null password, whatever name is passed.

@@ -479,9 +479,7 @@ namespace IBM.Data.Tools.db2vcxml
         /// <param name="menu">The xml menu structure for reference</param>
         public bool setIDToMethodInfo(XmlNode menu)
         {
-            bool retval = false; 
-
-            return retval;
+            return false; 
         }
 
  

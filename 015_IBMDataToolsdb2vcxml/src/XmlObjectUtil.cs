@@ -1072,8 +1072,7 @@ namespace IBM.Data.Tools.db2vcxml
     public static string getPlatformNameFromNode(XmlNode connNode)
     {
       // This throws if the node has no platform name attribute.
-      string strPlatfromName = connNode.Attributes[CacheElem.DBPLATFORMNAME.ToString()].Value;
-      return strPlatfromName;
+      return connNode.Attributes[CacheElem.DBPLATFORMNAME.ToString()].Value;
     }
 
     /// <summary>
@@ -1182,8 +1181,7 @@ namespace IBM.Data.Tools.db2vcxml
     public static bool getDefaultSchema(string xmlConn, out string defSchema)
     {
       defSchema = null;
-      bool bRet = false;
-      return bRet;
+      return false;
     }
 
     /// <summary>

@@ -86,8 +86,7 @@ namespace IBM.Data.Tools.db2vcxml
 
         public static XmlNodeList getXmlNodesForTags(XmlDocument doc, string xPath)
 		{
-		    XmlNodeList childNodes = doc.SelectNodes(xPath);
-		   	return childNodes;
+		    return doc.SelectNodes(xPath);
 		} // getXmlNodesForTag
     /// <summary>
     /// Returns the value of a root element attribute with an exact, case-sensitive name, or null

@@ -1675,9 +1675,7 @@ namespace IBM.Data.Tools.db2vcxml
 
             optionPath = commonXpath + "/Debugger/SessionManagerConnection";
             // Same rules as getDebugDaemonHost: an empty but present value counts as found.
-            bool ret = getStringOption(optionPath, out connectionName);
-
-            return ret;
+            return getStringOption(optionPath, out connectionName);
         }
 
         /************************************************
@@ -1692,9 +1690,7 @@ namespace IBM.Data.Tools.db2vcxml
 
 
             optionPath = commonXpath + "/Debugger/SessionManagerConnection";
-            bool ret = setStringOption(optionPath, connectionName);
-
-            return ret;
+            return setStringOption(optionPath, connectionName);
         }
 
         /************************************************
@@ -1709,9 +1705,7 @@ namespace IBM.Data.Tools.db2vcxml
             optionPath = commonXpath + "/Debugger/SessionManagerPort";
             // Read directly as ushort, so an out-of-range value fails to parse instead of being
             // narrowed afterwards the way getDebugDaemonPort does it.
-            bool ret = getIntOption<ushort>(optionPath, out port);
-
-            return ret;
+            return getIntOption<ushort>(optionPath, out port);
         }
         /************************************************
              *
@@ -1726,9 +1720,7 @@ namespace IBM.Data.Tools.db2vcxml
 
             // port.ToString() uses the current culture. An unsigned integer has no group
             // separators in that format, so the getter can read it back.
-            bool ret = setStringOption(optionPath, port.ToString());
-
-            return ret;
+            return setStringOption(optionPath, port.ToString());
         }
         /*****************************************************************************
         * 
