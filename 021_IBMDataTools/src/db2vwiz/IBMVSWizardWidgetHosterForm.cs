@@ -80,8 +80,7 @@ namespace IBM.Data.Tools.db2vwiz
             if (this.WizardWidget == null)
                 return DialogResult.Cancel;
             this.WizardWidget.ToXML();
-            DialogResult status = this.ShowDialog();
-            return status;
+            return this.ShowDialog();
         }
 
         //
@@ -101,8 +100,7 @@ namespace IBM.Data.Tools.db2vwiz
             // loaded with the given XML, so GetXML, GetCode or GetDom can still be called.
             if (display)
             {
-                DialogResult status = this.ShowDialog();
-                return status;
+                return this.ShowDialog();
             }
             else
                 return DialogResult.OK;

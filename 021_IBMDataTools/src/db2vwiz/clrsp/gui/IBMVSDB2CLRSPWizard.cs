@@ -382,8 +382,7 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.gui
         /// <returns></returns>
         public string GetXML()
         {
-            string xml = this.ibmvsdB2CLRWidget1.GetXML();
-            return xml;
+            return this.ibmvsdB2CLRWidget1.GetXML();
         }
 
         /// <summary>
@@ -392,8 +391,7 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.gui
         /// <returns></returns>
         public string GetCode()
         {
-            string code = this.ibmvsdB2CLRWidget1.GetCode();
-            return code;
+            return this.ibmvsdB2CLRWidget1.GetCode();
         }
 
         /// <summary>

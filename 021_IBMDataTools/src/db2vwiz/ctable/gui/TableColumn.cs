@@ -274,8 +274,7 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 		{
 			// This text is one column line of CREATE TABLE; when GetDefValueCode returns null the
 			// concatenation leaves a trailing space, not the word "null".
-			string ret = Name + " " + GetDatatypeCode() + " " + GetDefValueCode();
-			return ret;
+			return Name + " " + GetDatatypeCode() + " " + GetDefValueCode();
 		}
 		#endregion Overrides
 
