@@ -880,7 +880,7 @@ namespace IBM.Data.Tools.db2vc2cs
                     m_taskExecuteScript.SetTaskTitle(taskTitle);
 
                     // Get the task Guid
-                    taskGuidString = (string)m_taskExecuteScript.GetGuid();
+                    taskGuidString = m_taskExecuteScript.GetGuid();
                     m_taskGuidString = taskGuidString;
                     vsTaskHelperClient.SetGuidString(m_taskGuidString);
 

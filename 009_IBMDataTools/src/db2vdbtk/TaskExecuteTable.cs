@@ -53,7 +53,7 @@ namespace IBM.Data.Tools.db2vdbtk
          if (RuntimeSettings.MaxRows > 0)
          {
             DbCommand command = (DbCommand)this.dataAdapter.SelectCommand;
-            String cmdText = (String)command.CommandText;
+            String cmdText = command.CommandText;
             command.CommandText = cmdText + " fetch first " + RuntimeSettings.MaxRows + " rows only";
          }
          // The constructor registers the requestor as a listener, so the caller must not add it
