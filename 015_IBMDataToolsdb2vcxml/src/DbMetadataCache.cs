@@ -146,7 +146,7 @@ namespace IBM.Data.Tools.db2vcxml
 		public static DataSet ConvertXmlStringToDataSet(string elementName, string xmlString, out string timeStamp)
 		{
 			timeStamp = "";
-			XmlNodeList xmlNodeLists = null;
+			XmlNodeList childNodes = null;
 			XmlDocument xmlDocument = new XmlDocument();
 			DataSet dataSet = null;
 			try
@@ -159,41 +159,41 @@ namespace IBM.Data.Tools.db2vcxml
 				{
 					return dataSet;
 				}
-				string name1 = xmlDocument.DocumentElement.Name.ToString();
+				string rootName = xmlDocument.DocumentElement.Name.ToString();
 				if (elementName == null || elementName.Length == 0)
 				{
 					return null;
 				}
 				DataTable dataTable = new DataTable(elementName);
-				XmlNodeList iEnumerators = null;
+				XmlNodeList entries = null;
 				// The root name is matched without regard to case. Tables and views keep their
 				// entries under a COLUMNS child, and other roots keep them directly below the
 				// root.
-				bool isTableOrView = string.Compare(name1, "TABLE", true) == 0 || string.Compare(name1, "VIEW", true) == 0;
+				bool isTableOrView = string.Compare(rootName, "TABLE", true) == 0 || string.Compare(rootName, "VIEW", true) == 0;
 				if (isTableOrView)
 				{
-					XmlNode xmlNodes = xmlDocument.DocumentElement.SelectSingleNode("COLUMNS");
-					if (xmlNodes != null)
+					XmlNode columnsElement = xmlDocument.DocumentElement.SelectSingleNode("COLUMNS");
+					if (columnsElement != null)
 					{
 						// The time stamp is read from the COLUMNS element, not from the root.
-						timeStamp = XmlSettingsHelper.GetAttributeValueFromXml(xmlNodes.OuterXml, CacheElem.refreshTimeStamp.ToString());
-						iEnumerators = xmlNodes.ChildNodes;
+						timeStamp = XmlSettingsHelper.GetAttributeValueFromXml(columnsElement.OuterXml, CacheElem.refreshTimeStamp.ToString());
+						entries = columnsElement.ChildNodes;
 					}
 				}
 				else
 				{
 					timeStamp = XmlSettingsHelper.GetAttributeValueFromXml(xmlDocument.DocumentElement.OuterXml, CacheElem.refreshTimeStamp.ToString());
-					iEnumerators = xmlDocument.DocumentElement.ChildNodes;
+					entries = xmlDocument.DocumentElement.ChildNodes;
 				}
 
-				if (iEnumerators != null && iEnumerators.Count != 0)
+				if (entries != null && entries.Count != 0)
 				{
 					// Only the first element whose name matches decides the layout, and the break
 					// stops the scan there. If nothing matches, the table gets no columns and no
 					// rows.
-					foreach (XmlNode current in iEnumerators)
+					foreach (XmlNode entry in entries)
 					{
-						if (string.Compare(current.Name, elementName, false) != 0)
+						if (string.Compare(entry.Name, elementName, false) != 0)
 						{
 							continue;
 						}
@@ -247,74 +247,74 @@ namespace IBM.Data.Tools.db2vcxml
 					XmlNode columnsNode = xmlDocument.DocumentElement.SelectSingleNode("COLUMNS");
 					if (columnsNode != null)
 					{
-						iEnumerators = columnsNode.ChildNodes;
+						entries = columnsNode.ChildNodes;
 					}
 				}
 				else
 				{
-					iEnumerators = xmlDocument.DocumentElement.ChildNodes;
+					entries = xmlDocument.DocumentElement.ChildNodes;
 				}
-				if (iEnumerators == null || iEnumerators.Count == 0)
+				if (entries == null || entries.Count == 0)
 				{
 					return dataSet;
 				}
 
-				foreach (XmlNode current in iEnumerators)
+				foreach (XmlNode entry in entries)
 				{
-					if (string.Compare(current.Name, elementName, false) != 0)
+					if (string.Compare(entry.Name, elementName, false) != 0)
 					{
 						continue;
 					}
-					xmlNodeLists = current.ChildNodes;
+					childNodes = entry.ChildNodes;
 					// Each matching element becomes one row. Its child element names are mapped
 					// through CNLS.loadString to column names.
 					DataRow dataRow = dataTable.NewRow();
-					foreach (XmlNode current2 in xmlNodeLists)
+					foreach (XmlNode child in childNodes)
 					{
-						string innerText = current2.InnerText;
-						string name = current2.Name;
-						string name2 = CNLS.loadString(name);
+						string innerText = child.InnerText;
+						string childName = child.Name;
+						string columnName = CNLS.loadString(childName);
 						if (string.Compare("INDEX", elementName, false) == 0)
 						{
 							// Inside INDEX elements, CREATOR fills the schema column and NAME
 							// fills the index-name column.
-							if (string.Compare(name, "CREATOR", false) == 0)
+							if (string.Compare(childName, "CREATOR", false) == 0)
 							{
-								name2 = CNLS.loadString("INDSCHEMA");
+								columnName = CNLS.loadString("INDSCHEMA");
 							}
-							else if (string.Compare(name, "NAME", false) == 0)
+							else if (string.Compare(childName, "NAME", false) == 0)
 							{
-								name2 = CNLS.loadString("INDNAME");
+								columnName = CNLS.loadString("INDNAME");
 							}
 						}
 						// UDTYPE is stored under the type-name column for every element kind.
-						if (string.Compare(name, "UDTYPE", false) == 0)
+						if (string.Compare(childName, "UDTYPE", false) == 0)
 						{
-							name2 = CNLS.loadString("TYPENAME");
+							columnName = CNLS.loadString("TYPENAME");
 						}
 						// Children with no matching column are dropped, so extra XML elements
 						// never add columns.
-						if (!dataTable.Columns.Contains(name2) || innerText == null)
+						if (!dataTable.Columns.Contains(columnName) || innerText == null)
 						{
 							continue;
 						}
-						if (!StringUtils.HasText(name) || !StringUtils.HasText(name2))
+						if (!StringUtils.HasText(childName) || !StringUtils.HasText(columnName))
 						{
 							continue;
 						}
 						// TABNAME and TABSCHEMA values are always skipped, even when a column with
 						// the mapped name exists.
-						if (string.Compare(name, "TABNAME", false) == 0 || string.Compare(name, "TABSCHEMA", false) == 0)
+						if (string.Compare(childName, "TABNAME", false) == 0 || string.Compare(childName, "TABSCHEMA", false) == 0)
 						{
 							continue;
 						}
-						dataRow[name2] = innerText;
+						dataRow[columnName] = innerText;
 					}
 					dataTable.Rows.Add(dataRow);
 				}
 				// The DataSet takes the root element's name, and its single table takes
 				// elementName.
-				dataSet = new DataSet(name1);
+				dataSet = new DataSet(rootName);
 				dataSet.Tables.Add(dataTable);
 			}
 			catch (Exception exception)
