@@ -281,31 +281,31 @@ namespace IBM.Data.Tools.db2vcxml
         nodes = doc.SelectNodes( strXPath );
         foreach( XmlNode itor in nodes )
         {
-          // The folder variables carry over between iterations: folderobj1 keeps the last
-          // sub-folder loaded and folderobj4 the last child folder.
+          // The folder variables carry over between iterations: subFolder keeps the last
+          // sub-folder loaded and childFolder the last child folder.
           XmlNodeList childFolders = itor.SelectNodes( UserUIElem.Folder.ToString());
-          TreeMenuItem folderobj2 = null, folderobj4 = null;
+          TreeMenuItem connectionFolder = null, childFolder = null;
 
           foreach( XmlNode eachNode in childFolders )
           {
-            TreeMenuItem folderobj1 = null;
+            TreeMenuItem subFolder = null;
             
             XmlNodeList subMenus = eachNode.SelectNodes( UserUIElem.Folder.ToString() );
-            foreach( XmlNode eachNode1 in subMenus )
+            foreach( XmlNode subMenuNode in subMenus )
             {
-                TryLoadTreeMenuItem( eachNode1, out folderobj1 );
-                if( folderobj1 != null ) folderobj1.SetParent( null );
+                TryLoadTreeMenuItem( subMenuNode, out subFolder );
+                if( subFolder != null ) subFolder.SetParent( null );
             }
-            TryLoadTreeMenuItem(eachNode, out folderobj4);
+            TryLoadTreeMenuItem(eachNode, out childFolder);
             // Example: a child folder with sub-folders A then B gets B as its parent, and null if
             // it has none.
-            if( folderobj4 != null ) folderobj4.SetParent( folderobj1 );
+            if( childFolder != null ) childFolder.SetParent( subFolder );
           }
-          TryLoadTreeMenuItem(itor, out folderobj2);
+          TryLoadTreeMenuItem(itor, out connectionFolder);
           // The connection folder's parent becomes the last child folder processed, so
           // FindMenuItem can reach that child and its chosen sub-folder from here.
-          folderobj2.SetParent( folderobj4 );
-          RootMenuItems.Add( folderobj2 );
+          connectionFolder.SetParent( childFolder );
+          RootMenuItems.Add( connectionFolder );
           }
         if (RootMenuItems != null && RootMenuItems.Count > 0)
           RootMenuItems.Sort( new ReverseComparer(new OrderComparer()));
