@@ -52,16 +52,16 @@ namespace IBM.Data.Tools.db2vcxml
                 {
                     return path;
                 }
-                // Only TABLE and VIEW get a prefix; any other type leaves objType empty, and the
+                // Only TABLE and VIEW get a prefix; any other type leaves filePrefix empty, and the
                 // comparisons are case sensitive.
-                string objType = "";
+                string filePrefix = "";
                 if (string.Compare(objectTypeStr, ObjectType.TABLE.ToString(), false) == 0)
                 {
-                    objType = "ibmdbtbl";
+                    filePrefix = "ibmdbtbl";
                 }
                 else if (string.Compare(objectTypeStr, ObjectType.VIEW.ToString(), false) == 0)
                 {
-                    objType = "ibmdbvw";
+                    filePrefix = "ibmdbvw";
                 }
                 if (StringUtil.bIsStringValid(connCache))
                 {
@@ -74,9 +74,9 @@ namespace IBM.Data.Tools.db2vcxml
                     {
                         Directory.CreateDirectory(dirStr);
                     }
-                    ObjectType objType2 = XmlObjectUtil.getObjectTypeFromString(objectTypeStr);
+                    ObjectType objectType = XmlObjectUtil.getObjectTypeFromString(objectTypeStr);
                     FileStream fs = null;
-                    FileUtil.createUniqueFile(dirStr, objType2, objType, "_tmp", out fs);
+                    FileUtil.createUniqueFile(dirStr, objectType, filePrefix, "_tmp", out fs);
                     if (fs == null)
                     {
                         return path;
