@@ -240,22 +240,22 @@ namespace IBM.Data.Tools.db2vcxml
 		/// </summary>
 		public static bool invokeMethodBoolReturn(MethodInfo mi, Object instance, Object[] parms, out bool bResult )
 		{
-			bool bResult2 = false;
+			bool invoked = false;
 			bResult = false;
             try
 			{
 				if (mi != null)
 				{
 					bResult = (bool)mi.Invoke(instance, parms);
-					bResult2 = true;
+					invoked = true;
 				}
 			}
 			catch
 			{
-				bResult2 = false;
+				invoked = false;
 			}
 
-			return bResult2;
+			return invoked;
 					
 		}
 
