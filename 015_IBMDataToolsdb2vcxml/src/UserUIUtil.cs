@@ -82,11 +82,11 @@ namespace IBM.Data.Tools.db2vcxml
                         /* Initialize all sub menu if any exists. */
                         tMenu.SubMenu = new ArrayList();
 
-                        foreach (XmlNode node2 in nodeList)
+                        foreach (XmlNode subMenuNode in nodeList)
                         {   
                             // A child without an ID, or with a non-numeric weight, leaves menu
                             // null and is skipped.
-                            setMenuInfo(node2, out menu);
+                            setMenuInfo(subMenuNode, out menu);
                             if (menu == null) continue;
                             menu.SubMenu = null;
                             tMenu.SubMenu.Add(menu);
@@ -335,10 +335,10 @@ namespace IBM.Data.Tools.db2vcxml
                     foreach (XmlNode tFolder in subFolderList)
                     {
                         pathStr = UserUIElem.Folder.ToString();
-                        XmlNodeList folderList2 = tFolder.SelectNodes(pathStr);
+                        XmlNodeList grandchildFolders = tFolder.SelectNodes(pathStr);
                         ObjectFolder tmpFolderObj = null;
 
-                        foreach(XmlNode node in folderList2)
+                        foreach(XmlNode node in grandchildFolders)
                         {
                             setFolderInfo(node, out tmpFolderObj);
                             // A grandchild without an ID leaves tmpFolderObj null.
