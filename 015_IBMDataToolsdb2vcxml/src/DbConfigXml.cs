@@ -709,21 +709,21 @@ namespace IBM.Data.Tools.db2vcxml
                                 // a name and password; otherwise the Value read throws and the
                                 // method returns false.
                                 input = connstr.Value;
-                                int ci1 = input.IndexOf(";Password");
-                                if (ci1 < 0)
-                                    ci1 = input.IndexOf(";password");
+                                int passwordIndex = input.IndexOf(";Password");
+                                if (passwordIndex < 0)
+                                    passwordIndex = input.IndexOf(";password");
                                 // Removes the text from ";Password" up to, but not including, the
                                 // next semicolon. "Database=X;Password=abc;Timeout=5" becomes
                                 // "Database=X;Timeout=5". With no later semicolon, everything from
                                 // ";Password" onward is dropped. A match at index 0 is left alone.
-                                if (ci1 > 0)
+                                if (passwordIndex > 0)
                                 {
-                                    int ci2 = input.IndexOf(";", ci1 + 1);
-                                    string connstr1 = input.Substring(0, ci1);
-                                    string connstr2 = null;
-                                    if (ci2 > 0)//connectiontimeout is after
-                                        connstr2 = input.Substring(ci2, input.Length - ci2);
-                                    connstr.Value = connstr1 + connstr2;
+                                    int nextKeyIndex = input.IndexOf(";", passwordIndex + 1);
+                                    string beforePassword = input.Substring(0, passwordIndex);
+                                    string afterPassword = null;
+                                    if (nextKeyIndex > 0)//connectiontimeout is after
+                                        afterPassword = input.Substring(nextKeyIndex, input.Length - nextKeyIndex);
+                                    connstr.Value = beforePassword + afterPassword;
                                 }
                             }
                             // Runs after the password cut. The match is case-sensitive on ";user"
@@ -817,13 +817,13 @@ namespace IBM.Data.Tools.db2vcxml
                                 int i = names.IndexOf(name);
                                 oNodeAtt.Value = (string)pws[i];
                                 string input = connstr.Value;
-                                int ci1 = input.IndexOf(";Password");
-                                if (ci1 < 0)
-                                    ci1 = input.IndexOf(";password");
+                                int passwordIndex = input.IndexOf(";Password");
+                                if (passwordIndex < 0)
+                                    passwordIndex = input.IndexOf(";password");
                                 // An existing ";Password" or ";password" is not repeated. A blank
                                 // restored password still clears the attribute but adds nothing to
                                 // the connection string.
-                                if (ci1 > 0)
+                                if (passwordIndex > 0)
                                     continue;
                                 if ((pws[i] == null) || (pws[i].ToString().Trim().Length == 0))
                                     continue;

@@ -107,17 +107,17 @@ namespace IBM.Data.Tools.db2vcxml
                   // Searching from nIndex + 1 skips the semicolon that opens the password key and
                   // finds the one that ends its value.
                   int nNextSemiColon = connString.IndexOf(";", nIndex + 1);
-                  string connStr1 = connString.Substring(0, nIndex);
-                  string connStr2 = null;
-                  // When the password is the last key there is no following semicolon, connStr2
+                  string beforePassword = connString.Substring(0, nIndex);
+                  string afterPassword = null;
+                  // When the password is the last key there is no following semicolon, afterPassword
                   // stays null, and the concatenation treats null as empty, so everything from
                   // ";Password" onward is dropped. Example: "Database=D;Password=x;UID=u" becomes
                   // "Database=D;UID=u", and "Database=D;Password=x" becomes "Database=D".
                   if (nNextSemiColon > 0)
-                    connStr2 =
+                    afterPassword =
                         connString.Substring(nNextSemiColon,
                         connString.Length - nNextSemiColon);
-                  connStringNode.Value = connStr1 + connStr2;
+                  connStringNode.Value = beforePassword + afterPassword;
                 }
               }
               // This runs for every connection node, even ones that lacked a name or password
