@@ -1471,11 +1471,11 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 			// m_ukList is keyed by name, so a rename means removing the entry and re-adding the
 			// same KeyColumns under the new key. The combo entry is replaced the same way.
 			uniqueKeysComboBox.Items.Remove(m_currentUniqueKeyName);
-			KeyColumns k1 = (KeyColumns)m_ukList[m_currentUniqueKeyName];
+			KeyColumns uniqueKey = (KeyColumns)m_ukList[m_currentUniqueKeyName];
 			uniqueKeysComboBox.Items.Add(newUkName);
-			k1.Name = newUkName;
+			uniqueKey.Name = newUkName;
 			m_ukList.Remove(m_currentUniqueKeyName);
-			m_ukList.Add(newUkName, k1);
+			m_ukList.Add(newUkName, uniqueKey);
 			m_currentUniqueKeyName = newUkName;
 			uniqueKeysComboBox.SelectedItem = newUkName;
 			m_ignoreEvent = false;
@@ -2144,10 +2144,10 @@ namespace IBM.Data.Tools.db2vwiz.ctable.gui
 					while (enumerator.MoveNext())
 					{
 						KeyColumns key = m_ukList[enumerator.Current] as KeyColumns;
-						IEnumerator enumerator1 = key.Columns.Keys.GetEnumerator();
-						while (enumerator1.MoveNext())
+						IEnumerator columnEnumerator = key.Columns.Keys.GetEnumerator();
+						while (columnEnumerator.MoveNext())
 						{
-							string name = (string)key.Columns[enumerator1.Current];
+							string name = (string)key.Columns[columnEnumerator.Current];
 							if (name.Equals(oldName))
 								a.Add(key.Columns);
 						}
