@@ -222,31 +222,31 @@ namespace IBM.Data.Tools.db2vwiz.udf.gui
             get
             {
                 String st = m_spManager.OutPutType + ": ";
-                IBMSPParamObject a;
-                SortedList a1 = m_spManager.ReorganizeTheColumnListBasedOnParamOrder();
+                IBMSPParamObject column;
+                SortedList orderedColumns = m_spManager.ReorganizeTheColumnListBasedOnParamOrder();
 
                 if (m_spManager.OutPutTypeXML.Equals(VSSPManager.UDFOutPutType.SCALAR))
                 {
                     // Scalar mode expects the reordered list to hold an entry at key 0. If it
-                    // holds none, a is null and the next call throws.
-                    a = (IBMSPParamObject)a1[0];
-                    return st + a.GetDataTypeFormalDesc(true, false);
+                    // holds none, column is null and the next call throws.
+                    column = (IBMSPParamObject)orderedColumns[0];
+                    return st + column.GetDataTypeFormalDesc(true, false);
                 }
                 else
                 {
                     String str;
                     int i;
-                    if (a1.Count == 0)
+                    if (orderedColumns.Count == 0)
                         return st + CNLS.loadString("WIZ_UDF_RTRNS_NOTHING");
 
                     str = st + "(";
                     // j is the index of the last column; it is used so no separator follows the
                     // final entry.
-                    int j = a1.Count - 1;
-                    for (i = 0; i < a1.Count; i++)
+                    int j = orderedColumns.Count - 1;
+                    for (i = 0; i < orderedColumns.Count; i++)
                     {
-                        a = (IBMSPParamObject)a1[i];
-                        str = str + a.GetDataTypeFormalDesc(true, false);
+                        column = (IBMSPParamObject)orderedColumns[i];
+                        str = str + column.GetDataTypeFormalDesc(true, false);
                         if (i != j)
                         {
                             str += ", ";
