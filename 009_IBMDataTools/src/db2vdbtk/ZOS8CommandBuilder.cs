@@ -130,7 +130,7 @@ namespace IBM.Data.Tools.db2vdbtk
             mGetReportCommand = buildGetReport();
             mCleanupCommand = buildCleanupSession();
             mKillSessionCommand = buildKillSession();
-            BuildTrace.exit((int)FileMarks.BuildExit, 0);
+            BuildTrace.exit(FileMarks.BuildExit, 0);
         }
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace IBM.Data.Tools.db2vdbtk
             mSendCommand.Connection = connection;
             mInitSessionCommand.Connection = connection;
             mKillSessionCommand.Connection = connection;
-            Build0Trace.exit((int)FileMarks.Build0Exit, 0);
+            Build0Trace.exit(FileMarks.Build0Exit, 0);
         }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace IBM.Data.Tools.db2vdbtk
                 GetGetReportCommandTrace.enter("DBCommandBuilder.GetReportCommand", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.GetGetReportCommandEnter);
                 // The exit trace value is 1 when the command exists and 0 when build has not run
                 // yet.
-                GetGetReportCommandTrace.exit((int)FileMarks.GetGetReportCommandExit, (mGetReportCommand == null ? 0 : 1));
+                GetGetReportCommandTrace.exit(FileMarks.GetGetReportCommandExit, (mGetReportCommand == null ? 0 : 1));
                 return mGetReportCommand;
             }
         }
@@ -177,7 +177,7 @@ namespace IBM.Data.Tools.db2vdbtk
             get
             {
                 GetInitSessionCommandTrace.enter("DBCommandBuilder.InitSessionCommand", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.GetInitSessionCommandEnter);
-                GetInitSessionCommandTrace.exit((int)FileMarks.GetInitSessionCommandExit, (mInitSessionCommand == null ? 0 : 1));
+                GetInitSessionCommandTrace.exit(FileMarks.GetInitSessionCommandExit, (mInitSessionCommand == null ? 0 : 1));
                 return mInitSessionCommand;
             }
         }
@@ -190,7 +190,7 @@ namespace IBM.Data.Tools.db2vdbtk
             get
             {
                 GetSendCommandTrace.enter("DBCommandBuilder.SendCommand", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.GetSendCommandEnter);
-                GetSendCommandTrace.exit((int)FileMarks.GetSendCommandExit, (mSendCommand == null ? 0 : 1));
+                GetSendCommandTrace.exit(FileMarks.GetSendCommandExit, (mSendCommand == null ? 0 : 1));
                 return mSendCommand;
             }
         }
@@ -204,7 +204,7 @@ namespace IBM.Data.Tools.db2vdbtk
             {
                 GetSetSessionCommandTrace.enter("DBCommandBuilder.SetSessionCommand", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.GetSetSessionCommandEnter);
                 // Always returns null after build, since buildSetSession creates no command.
-                GetSetSessionCommandTrace.exit((int)FileMarks.GetSetSessionCommandExit, (mSetSessionCommand == null ? 0 : 1));
+                GetSetSessionCommandTrace.exit(FileMarks.GetSetSessionCommandExit, (mSetSessionCommand == null ? 0 : 1));
                 return mSetSessionCommand;
             }
         }
@@ -218,7 +218,7 @@ namespace IBM.Data.Tools.db2vdbtk
             {
                 GetCleanupCommandTrace.enter("DBCommandBuilder.CleanupCommand", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.GetCleanupCommandEnter);
                 // Always returns null after build, since buildCleanupSession creates no command.
-                GetCleanupCommandTrace.exit((int)FileMarks.GetCleanupCommandExit, (mCleanupCommand == null ? 0 : 1));
+                GetCleanupCommandTrace.exit(FileMarks.GetCleanupCommandExit, (mCleanupCommand == null ? 0 : 1));
                 return mCleanupCommand;
             }
         }
@@ -231,7 +231,7 @@ namespace IBM.Data.Tools.db2vdbtk
             get
             {
                 GetKillSessionCommandTrace.enter("DBCommandBuilder.KillSessionCommand", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.GetKillSessionCommandEnter);
-                GetKillSessionCommandTrace.exit((int)FileMarks.GetKillSessionCommandExit, (mKillSessionCommand == null ? 0 : 1));
+                GetKillSessionCommandTrace.exit(FileMarks.GetKillSessionCommandExit, (mKillSessionCommand == null ? 0 : 1));
                 return mKillSessionCommand;
             }
         }
@@ -259,7 +259,7 @@ namespace IBM.Data.Tools.db2vdbtk
             // RESULT is an output parameter; read it from Parameters after ExecuteNonQuery to see
             // the procedure's status.
             retCmd.Parameters.Add(new DB2Parameter("RESULT", DB2Type.Integer, 4, System.Data.ParameterDirection.Output, true, (byte)0, (byte)0, "RESULT", System.Data.DataRowVersion.Current, null));
-            BuildInitSessionTrace.exit((int)FileMarks.BuildInitSessionExit, (retCmd == null ? 0 : 1));
+            BuildInitSessionTrace.exit(FileMarks.BuildInitSessionExit, (retCmd == null ? 0 : 1));
             return retCmd;
         }
 
@@ -271,7 +271,7 @@ namespace IBM.Data.Tools.db2vdbtk
             // V8 has no set-session procedure, so this returns null and callers must check for
             // null before use.
             BuildSetSessionTrace.enter("DBCommandBuilder.buildSetSession()", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.BuildSetSessionEnter);
-            BuildSetSessionTrace.exit((int)FileMarks.BuildSetSessionExit, 0);
+            BuildSetSessionTrace.exit(FileMarks.BuildSetSessionExit, 0);
             return null;
         }
 
@@ -292,7 +292,7 @@ namespace IBM.Data.Tools.db2vdbtk
             retCmd.Parameters.Add(new DB2Parameter("XMLDATA", DB2Type.LongVarChar, 32767, System.Data.ParameterDirection.Input, true, (byte)0, (byte)0, "XMLDATA", System.Data.DataRowVersion.Current, null));
             retCmd.Parameters.Add(new DB2Parameter("BINDATA", DB2Type.LongVarBinary, 32767, System.Data.ParameterDirection.Input, true, (byte)0, (byte)0, "BINDATA", System.Data.DataRowVersion.Current, null));
             retCmd.Parameters.Add(new DB2Parameter("RESULT", DB2Type.Integer, 4, System.Data.ParameterDirection.Output, true, (byte)0, (byte)0, "RESULT", System.Data.DataRowVersion.Current, null));
-            BuildSendCommandTrace.exit((int)FileMarks.BuildSendCommandExit, (retCmd == null ? 0 : 1));
+            BuildSendCommandTrace.exit(FileMarks.BuildSendCommandExit, (retCmd == null ? 0 : 1));
             return retCmd;
         }
 
@@ -320,7 +320,7 @@ namespace IBM.Data.Tools.db2vdbtk
             // return further data.
             retCmd.Parameters.Add(new DB2Parameter("MOREDATA", DB2Type.Integer, 4, System.Data.ParameterDirection.Output, true, (byte)0, (byte)0, null, System.Data.DataRowVersion.Current, null));
             retCmd.Parameters.Add(new DB2Parameter("RESULT", DB2Type.Integer, 4, System.Data.ParameterDirection.Output, true, (byte)0, (byte)0, null, System.Data.DataRowVersion.Current, null));
-            BuildGetReportTrace.exit((int)FileMarks.BuildGetReportExit, (retCmd == null ? 0 : 1));
+            BuildGetReportTrace.exit(FileMarks.BuildGetReportExit, (retCmd == null ? 0 : 1));
             return retCmd;
         }
 
@@ -332,7 +332,7 @@ namespace IBM.Data.Tools.db2vdbtk
             // V8 has no cleanup procedure, so this returns null; ending a session is done only
             // through the kill-session command.
             BuildCleanupSessionTrace.enter("DBCommandBuilder.buildCleanupSession()", CTrace.traceComponents.Debugger, 4, fileName, FileMarks.BuildCleanupSessionEnter);
-            BuildCleanupSessionTrace.exit((int)FileMarks.BuildCleanupSessionExit, 0);
+            BuildCleanupSessionTrace.exit(FileMarks.BuildCleanupSessionExit, 0);
             return null;
         }
 
@@ -351,7 +351,7 @@ namespace IBM.Data.Tools.db2vdbtk
             retCmd.Parameters.Add(new DB2Parameter("HOST", DB2Type.VarChar, 128, System.Data.ParameterDirection.Input, false, (byte)0, (byte)0, "HOST", System.Data.DataRowVersion.Current, mDaemonHost));
             retCmd.Parameters.Add(new DB2Parameter("PORT", DB2Type.Integer, 4, System.Data.ParameterDirection.Input, false, (byte)0, (byte)0, "PORT", System.Data.DataRowVersion.Current, mDaemonPort));
             retCmd.Parameters.Add(new DB2Parameter("RESULT", DB2Type.Integer, 4, System.Data.ParameterDirection.Output, true, (byte)0, (byte)0, "RESULT", System.Data.DataRowVersion.Current, null));
-            BuildKillSessionTrace.exit((int)FileMarks.BuildKillSessionExit, (retCmd == null ? 0 : 1));
+            BuildKillSessionTrace.exit(FileMarks.BuildKillSessionExit, (retCmd == null ? 0 : 1));
             return retCmd;
         }
     }
