@@ -1093,7 +1093,7 @@ namespace IBM.Data.Tools.db2vcxml
       {
          // Passes false, so only the controls inside the form get the saved font and the form's
          // own Font property is left unchanged.
-         return TryApplyFontToControl((Control)form, false);
+         return TryApplyFontToControl(form, false);
       }
       #endregion Font Settings (for Windows Forms Apps)
       #region GetUserSchema

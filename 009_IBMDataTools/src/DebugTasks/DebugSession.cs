@@ -312,7 +312,7 @@ namespace IBM.Data.Tools.DebugTasks
                     // DynamicInvoke passes this session as sender; an exception from a handler
                     // arrives wrapped in TargetInvocationException and ends the loop, so later
                     // handlers are skipped.
-                    proceed = (bool)((MulticastDelegate)handlers[index]).DynamicInvoke(arguments);
+                    proceed = (bool)handlers[index].DynamicInvoke(arguments);
 
                     // Example: with handlers A, B and C, where B returns false, A and B run and C
                     // does not.
@@ -341,7 +341,7 @@ namespace IBM.Data.Tools.DebugTasks
                     arguments[0] = this;
                     arguments[1] = args;
 
-                    proceed = (bool)((MulticastDelegate)handlers[index]).DynamicInvoke(arguments);
+                    proceed = (bool)handlers[index].DynamicInvoke(arguments);
 
                     if (!proceed)
                     {
