@@ -670,18 +670,18 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             // replaced first, so the later DEPARTMENT replacement does not touch it.
             original = original.Replace("SELECT DEPTNO FROM DEPARTMENT", "SELECT * FROM " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID));
             original = original.Replace("DEPARTMENT", nodeID);
-            String str20 = "<Mapping SourceColumn=\"DEPTNO\" DataSetColumn=\"DEPTNO\" />";
-            String str10 = "<Mapping SourceColumn=\"DEPTNO\" DataSetColumn=\"DEPTNO\" />";
+            String templateMapping = "<Mapping SourceColumn=\"DEPTNO\" DataSetColumn=\"DEPTNO\" />";
+            String columnMapping = "<Mapping SourceColumn=\"DEPTNO\" DataSetColumn=\"DEPTNO\" />";
             DataTable dt = null;
             dt = vsConn.DbConnectionInst.GetSchema("Columns", tableDetails);
             String replaceString = "";
             foreach (DataRow tmpRow in dt.Rows)
             {
-                replaceString = replaceString + str10.Replace("DEPTNO", tmpRow["COLUMN_NAME"].ToString()) + "\r\n";
+                replaceString = replaceString + columnMapping.Replace("DEPTNO", tmpRow["COLUMN_NAME"].ToString()) + "\r\n";
             }
             // The template's single column mapping is replaced by one mapping line per column of
             // the table.
-            original = original.Replace(str20, replaceString);
+            original = original.Replace(templateMapping, replaceString);
             String str = "<xs:element name=\"DEPTNO\" msprop:Generator_UserColumnName=\"DEPTNO\" msprop:Generator_ColumnVarNameInTable=\"columnDEPTNO\" msprop:Generator_ColumnPropNameInRow=\"DEPTNO\" msprop:Generator_ColumnPropNameInTable=\"DEPTNOColumn\">";
             str = str + "<xs:simpleType>";
             str = str + "<xs:restriction base=\"xs:string\">";

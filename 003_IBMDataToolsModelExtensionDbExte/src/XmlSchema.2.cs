@@ -375,8 +375,8 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             string str;
             // The stored schema is decoded as UTF-8 and a leading byte-order mark is dropped, so
             // non-ASCII characters are kept in the saved copy.
-            System.Text.UTF8Encoding a = new System.Text.UTF8Encoding();
-            str = a.GetString(byteData).TrimStart('\uFEFF');
+            System.Text.UTF8Encoding utf8 = new System.Text.UTF8Encoding();
+            str = utf8.GetString(byteData).TrimStart('\uFEFF');
             // Defect 34243
             XmlDocument doc = new XmlDocument();
             // A leading "???" is dropped before parsing, because LoadXml rejects text that does
@@ -543,9 +543,9 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             }
 
             string str;
-            System.Text.UTF8Encoding a = new System.Text.UTF8Encoding();
+            System.Text.UTF8Encoding utf8 = new System.Text.UTF8Encoding();
 
-            str = a.GetString(byteData).TrimStart('\uFEFF');
+            str = utf8.GetString(byteData).TrimStart('\uFEFF');
             XmlDocument doc = new XmlDocument();
             if (str.IndexOf("???") == 0)
             {
@@ -719,8 +719,8 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 }
 
                 string str;
-                System.Text.UTF8Encoding a = new System.Text.UTF8Encoding();
-                str = a.GetString(byteData).TrimStart('\uFEFF');
+                System.Text.UTF8Encoding utf8 = new System.Text.UTF8Encoding();
+                str = utf8.GetString(byteData).TrimStart('\uFEFF');
                 XmlDocument doc = new XmlDocument();
                 // Defect 34243
                 if (str.IndexOf("???") == 0)
@@ -755,12 +755,12 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                         dxsd.Namespaces.Add("foo", "http://posample.org");
                         StringWriter myString = new StringWriter();
                         dxsd.Write(myString);
-                        string t = myString.ToString();
+                        string schemaText = myString.ToString();
                         XmlDocument doct = new XmlDocument();
                         // The utf-16 and utf-8 strings are complete encoding attributes with
                         // quotes included, so only the declaration is replaced, not other text.
-                        t = t.Replace(sutf16, sutf8);
-                        doct.LoadXml(t);
+                        schemaText = schemaText.Replace(sutf16, sutf8);
+                        doct.LoadXml(schemaText);
                         // Only the inner XML is copied back into doc. The outer document keeps its
                         // identity for the Save below.
                         doc.LoadXml(doct.InnerXml);
@@ -877,10 +877,10 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
                 string xmldesc = "<?xml version=\"1.0\" encoding=\"utf-8\" ?>";
                 string tempsrc;
-                System.Text.UTF8Encoding a = new System.Text.UTF8Encoding();
+                System.Text.UTF8Encoding utf8 = new System.Text.UTF8Encoding();
 
                 // Defect 34203
-                tempsrc = a.GetString(byteData).TrimStart('\uFEFF');
+                tempsrc = utf8.GetString(byteData).TrimStart('\uFEFF');
                 // Dependent documents get the same prefix strip before they are parsed.
                 if (tempsrc.Substring(0, 3) == "???")
                 {
