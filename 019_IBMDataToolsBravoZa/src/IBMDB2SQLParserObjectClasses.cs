@@ -205,8 +205,8 @@ namespace IBM.Data.Tools.BravoZa
         DB2SQLParserColumnObjectClass pmc = new DB2SQLParserColumnObjectClass(colNode, null);
         colNum++;
         pmc.ParentTable=this;
-        string v = Utilities.GetChildNodeToString(colNode, "COLNO");
-        if (v==null || v.Trim().Length==0) 
+        string colNo = Utilities.GetChildNodeToString(colNode, "COLNO");
+        if (colNo==null || colNo.Trim().Length==0) 
         {
           pmc.ColNO = colNum;
         }

@@ -376,16 +376,16 @@ namespace IBM.Data.Tools.BravoZa
 		/// Example: rows (A, x, ASC) and (B, x, DESC) give "A(ASC),B(DESC)". A null table or a
 		/// table with no rows gives "".
 		/// </summary>
-		public string FormatColumnforIndex(DataTable list1)
+		public string FormatColumnforIndex(DataTable columnList)
 		{
-			if (list1 == null)
+			if (columnList == null)
 			{
 				return "";
 			}
 			string formattedColumns = "";
-			for (int i = 0; i < list1.Rows.Count; i++)
+			for (int i = 0; i < columnList.Rows.Count; i++)
 			{
-				object[] obj = list1.Rows[i].ItemArray;
+				object[] obj = columnList.Rows[i].ItemArray;
 				string sName = obj[0].ToString();
 				string sOrder = obj[2].ToString();
 				formattedColumns += sName + "(" + sOrder + "),";
