@@ -5026,7 +5026,7 @@ namespace IBM.Data.Informix
             
             // Unlike the other members, this trims the keyword first, so " Database " is accepted
             // here while the indexer would reject it.
-            bool flag = false;
+            bool found = false;
             value = null;
             if (keyword != null)
             {
@@ -5039,7 +5039,7 @@ namespace IBM.Data.Informix
                 // A recognised keyword always yields a value, the default if it was never set, and
                 // the method returns true.
                 value = this.GetKeywordValue(index);
-                flag = true;
+                found = true;
             }
 
             if( !Environment.HasShutdownStarted &&  IfxTrace.IsTraceOn() ) 
@@ -5047,9 +5047,9 @@ namespace IBM.Data.Informix
                 IfxTrace.PDExit(
 			        IfxTraceId.ConnStrBuild_TryGetValue_EXIT,
 			        IfxTrace.TRACE_DATA_FORMAT_BOOLEAN, 
-			        flag);
+			        found);
             }
-            return flag;
+            return found;
         }
 
         public override bool IsFixedSize

@@ -3514,7 +3514,7 @@ namespace IBM.Data.DB2
 			ulong retcode = 0;
 			if ( bTrace ) DB2Trace.PDEntry2(446891558u, 6u, 0, keyword, 6u, 0, null);			
 
-			bool flag = false; 
+			bool found = false; 
 			value = null;
 			if (null != keyword) 
             {
@@ -3525,12 +3525,12 @@ namespace IBM.Data.DB2
             Keywords index;
 			if (_keywords.TryGetValue(keyword, out index)) {
 				value = GetKeywordValue(index);
-				flag = true;
+				found = true;
 			}
 
 
-			if ( bTrace ) DB2Trace.PDExit1(446891558u, 0, retcode, 34u, 0, flag);
-			return flag;
+			if ( bTrace ) DB2Trace.PDExit1(446891558u, 0, retcode, 34u, 0, found);
+			return found;
         }
 
         /// <summary>
