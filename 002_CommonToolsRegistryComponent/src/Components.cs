@@ -61,8 +61,7 @@ namespace CommonToolsRegistryComponent
             // Everything after the first backslash is the subkey path. Example:
             // "HKEY_LOCAL_MACHINE\SOFTWARE\X" gives "SOFTWARE\X". CreateSubKey opens the key if it
             // already exists.
-            RegistryKey rKey = baseKey.CreateSubKey(path.Substring(path.IndexOf('\\') + 1));
-            return rKey;
+            return baseKey.CreateSubKey(path.Substring(path.IndexOf('\\') + 1));
         }
 
 
@@ -71,9 +70,7 @@ namespace CommonToolsRegistryComponent
             RegistryKey baseKey = getBaseKey(path);
             // This opens the key writable. It returns null when the key does not exist, so callers
             // must check.
-            RegistryKey rKey = baseKey.OpenSubKey(path.Substring(path.IndexOf('\\') + 1), true);
-
-            return rKey;
+            return baseKey.OpenSubKey(path.Substring(path.IndexOf('\\') + 1), true);
         }
 
 

@@ -132,8 +132,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             
             cmd = vsConn.CreateCommand(sqlcmd, CommandType.Text); 
 
-            DataTable dt = cmd.GetDataTable();
-            return dt;
+            return cmd.GetDataTable();
         }
 
         public void Click_CompareXSRs(IBM.Data.Tools.Provider.Common.VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, Microsoft.VisualStudio.Data.DataViewHierarchyAccessor hier, int itemId)

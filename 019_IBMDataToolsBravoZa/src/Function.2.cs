@@ -67,20 +67,17 @@ namespace IBM.Data.Tools.BravoZa
             Function procedure = this as Function;
             // Create, alter and drop require Parent to be a DataConn with a live connection
             // instance; the provider does the actual work.
-            int rc = ((DataConn)Parent).VsConnInst.FuncFolderProvider.ExecuteCreateObject(procedure, sql);
-            return rc;
+            return ((DataConn)Parent).VsConnInst.FuncFolderProvider.ExecuteCreateObject(procedure, sql);
         }
 
         public override int ExecuteAlterObject(IServerCore newDbObject, string sql)
         {
             IFunction procedure = this as IFunction;
-            int rc = ((DataConn)Parent).VsConnInst.FuncFolderProvider.ExecuteAlterObject(procedure, (IFunction)newDbObject, sql);
-            return rc;
+            return ((DataConn)Parent).VsConnInst.FuncFolderProvider.ExecuteAlterObject(procedure, (IFunction)newDbObject, sql);
         }
         public override int ExecuteDropObject(string sql)
         {
-            int rc = ((DataConn)Parent).VsConnInst.FuncFolderProvider.ExecuteDropObject(this, sql);
-            return rc;
+            return ((DataConn)Parent).VsConnInst.FuncFolderProvider.ExecuteDropObject(this, sql);
         }
         public override UIPropertyClass GetUIColumnPropertyInst()
         {

@@ -420,22 +420,19 @@ namespace IBM.Data.Tools.BravoZa
         /// </summary>
         public override int ExecuteCreateObject(string sql)
         {
-            int result = 0;
-            return result;
+            return 0;
 
         }
 
         public override int ExecuteAlterObject(IServerCore newDbObject, string sql)
         {
 
-            int result = 0;
-            return result;
+            return 0;
         }
 
         public override int ExecuteDropObject(string sql)
         {
-            int result = 0;
-            return result;
+            return 0;
         }
 
         /// <summary>

@@ -141,8 +141,7 @@ namespace IBM.Data.Tools.Provider.Informix
 
         protected override string[] SplitIntoParts(string typeName, string identifier)
         {
-            string[] retVal =  base.SplitIntoParts(typeName, identifier);
-            return retVal;
+            return base.SplitIntoParts(typeName, identifier);
         }
 
         public string ConvertToString(string typeName, object[] identifier, DataObjectIdentifierFormat format)

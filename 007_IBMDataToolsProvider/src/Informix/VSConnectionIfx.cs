@@ -611,8 +611,7 @@ namespace IBM.Data.Tools.Provider.Informix
         {
             // A new converter is built for each call and is bound to the data connection passed
             // in.
-            AdoDotNetObjectIdentifierConverter ret = new IfxObjectIdentifierConverter(connection);
-            return ret;
+            return new IfxObjectIdentifierConverter(connection);
         }
 
 

@@ -1737,9 +1737,7 @@ namespace IBM.Data.Tools.db2vmdlx
         {
             String quote = "\"";
             XmlUtil.getXPathFixChar(connName, out  quote);
-            String xPath = commonXpath + "[@DBCONNNAME=" + quote + connName + quote + "]";
-
-            return xPath;
+            return commonXpath + "[@DBCONNNAME=" + quote + connName + quote + "]";
         }
 
         internal void setPlatformInfo(String xPath, DbPlatformName platformName, 

@@ -156,8 +156,7 @@ namespace IBM.Data.Tools.Provider.DB2.Informix2
             }
             if (type.Equals(VSDataType.SQL_TYPE_VARBINARY))
             {
-               VSDataTypeDB2 v = new IBMDB2Varbinary();
-				return v;
+               return new IBMDB2Varbinary();
             }
             if (type.Equals(VSDataType.SQL_TYPE_LONGVARBINARY))
             {
