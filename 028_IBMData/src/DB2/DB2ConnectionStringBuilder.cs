@@ -596,7 +596,7 @@ namespace IBM.Data.DB2
 				// SetValue comes before the field assignment in every setter. A null string makes
 				// SetValue throw, so the field never gets out of step with the base dictionary.
 				SetValue("Database", value);
-				_Database = (String)value;
+				_Database = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446890574u, 0, retcode);
 			}
@@ -628,7 +628,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446890447u, 6u, 0, value);			
 
 				SetValue("User ID", value);
-				_UserID = (String)value;
+				_UserID = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446890447u, 0, retcode);
 			}
@@ -665,7 +665,7 @@ namespace IBM.Data.DB2
 			  if ( bTrace ) DB2Trace.PDEntry1(446890572u, 6u, 0, "******");			
 			  
 				SetValue("Password", value);
-				_Password = (String)value;
+				_Password = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446890572u, 0, retcode);
 			}
@@ -697,7 +697,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446890576u, 6u, 0, value);			
 				
 				SetValue("Server", value);
-				_Server = (String)value;
+				_Server = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446890576u, 0, retcode);
 			}
@@ -730,7 +730,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446890578u, 6u, 0, value);			
 				
 				SetValue("Pooling", value);
-				_Pooling = (bool)value;
+				_Pooling = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446890578u, 0, retcode);
 			}
@@ -832,7 +832,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446890586u, 34u, 0, value);			
 				
 				SetValue("Connection Reset", value);
-				_ConnectionReset = (bool)value;
+				_ConnectionReset = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446890586u, 0, retcode);
 			}
@@ -901,7 +901,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446890590u, 34u, 0, value);			
 				
 				SetValue("Enlist", value);
-				_Enlist = (bool)value;
+				_Enlist = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446890590u, 0, retcode);
 			}
@@ -933,7 +933,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446890592u, 34u, 0, value);			
 				
 				SetValue("Persist Security Info", value);
-				_PersistSecurityInfo = (bool)value;
+				_PersistSecurityInfo = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446890592u, 0, retcode);
 			}
@@ -962,7 +962,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446890594u, 34u, 0, value);			
 				
 				SetValue("ConnStrPwdEncrypt", value);
-				_ConnStrPwdEncrypt = (bool)value;
+				_ConnStrPwdEncrypt = value;
 				 
 				if ( bTrace ) DB2Trace.PDExit(446890594u, 0, retcode);
 			}
@@ -993,7 +993,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446890596u, 34u, 0, value);			
 				
 				SetValue("EnsureDefaultDFRM", value);
-				_EnsureDefaultDFRM = (bool)value;
+				_EnsureDefaultDFRM = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446890596u, 0, retcode);
 			}
@@ -1100,7 +1100,7 @@ namespace IBM.Data.DB2
 				
 				SetValue("IsolationLevel", value);
 				
-				_IsolationLevel = (String)value;
+				_IsolationLevel = value;
 				
 
 				if ( bTrace ) DB2Trace.PDExit(446890598u, 0, retcode);
@@ -1133,7 +1133,7 @@ namespace IBM.Data.DB2
 				
 				SetValue("CurrentSchema", value);
 				
-				_CurrentSchema = (String)value;
+				_CurrentSchema = value;
 				
 
 				if ( bTrace ) DB2Trace.PDExit(446891106u, 0, retcode);
@@ -1166,7 +1166,7 @@ namespace IBM.Data.DB2
 				
 				SetValue("CLISchema", value);
 				
-				_CLISchema = (String)value;
+				_CLISchema = value;
 				
 
 				if ( bTrace ) DB2Trace.PDExit(446891108u, 0, retcode);
@@ -1200,7 +1200,7 @@ namespace IBM.Data.DB2
 				
 				SetValue("SysSchema", value);
 				
-				_SysSchema = (String)value;
+				_SysSchema = value;
 				
 
 				if ( bTrace ) DB2Trace.PDExit(446891110u, 0, retcode);
@@ -1234,7 +1234,7 @@ namespace IBM.Data.DB2
 				
 				SetValue("DBName", value);
 				
-				_DBName = (String)value;
+				_DBName = value;
 				
 
 				if ( bTrace ) DB2Trace.PDExit(446891112u, 0, retcode);
@@ -1269,7 +1269,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891114u, 6u, 0, value);			
 				
 				SetValue("TableType", value);
-				_TableType = (String)value;
+				_TableType = value;
 
 				if ( bTrace ) DB2Trace.PDExit(446891114u, 0, retcode);
 			}
@@ -1304,7 +1304,7 @@ namespace IBM.Data.DB2
 				
 				SetValue("SchemaList", value);
 				
-				_SchemaList = (String)value;
+				_SchemaList = value;
 				
 
 				if ( bTrace ) DB2Trace.PDExit(446891116u, 0, retcode);
@@ -1337,7 +1337,7 @@ namespace IBM.Data.DB2
 
 				SetValue("LibraryList", value);
 
-				_LibraryList = (String)value;
+				_LibraryList = value;
 
 
 				if (bTrace) DB2Trace.PDExit(446891822u, 0, retcode);
@@ -1579,7 +1579,7 @@ namespace IBM.Data.DB2
 				// regard to case through ToUpper.
 				if (_ClientEncAlg != null) 
 				{
-                    if (!(value as string).ToUpper().Equals("SERVER_ENCRYPT"))
+                    if (!value.ToUpper().Equals("SERVER_ENCRYPT"))
 				    {
 				        if (bTrace) DB2Trace.PDData2(446891102u, 10u, 6u, 0, "ClientEncAlg", 6u, 0, _ClientEncAlg);
 				        if (bTrace) DB2Trace.PDData2(446891102u, 11u, 6u, 0, "Authentication", 6u, 0, value);
@@ -1587,7 +1587,7 @@ namespace IBM.Data.DB2
 					}
 				}
 				SetValue("Authentication", value);
-				_Authentication = (String)value;
+				_Authentication = value;
 				// Records that Authentication was given explicitly. Remove uses this to decide
 				// whether removing ClientEncAlg should also drop the Authentication that
 				// ClientEncAlg forced.
@@ -1622,7 +1622,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891272u, 6u, 0, value);			
 				
 				SetValue("Instance", value);
-				_Instance = (String)value;
+				_Instance = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891272u, 0, retcode);
 			}
@@ -1686,7 +1686,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891328u, 6u, 0, value);			
 				
 				SetValue("ServerType", value);
-				_ServerType = (String)value;
+				_ServerType = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891328u, 0, retcode);
 			}
@@ -1716,7 +1716,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891393u, 34u, 0, value);			
 				
 				SetValue("HostVarParameters", value);
-				_HostVarParameters = (Boolean)value; 
+				_HostVarParameters = value; 
 				
 				if ( bTrace ) DB2Trace.PDExit(446891393u, 0, retcode);
 			}
@@ -1759,12 +1759,12 @@ namespace IBM.Data.DB2
 				}
 
 				SetValue("ClientEncAlg", value);
-				_ClientEncAlg = (String)value;
+				_ClientEncAlg = value;
 				// Setting ClientEncAlg forces Authentication to SERVER_ENCRYPT in both the base
 				// dictionary and the field. It does not set bManSet_Authentication, so a later
 				// Remove of ClientEncAlg also removes this implied Authentication.
 				SetValue("Authentication", "SERVER_ENCRYPT");
-				_Authentication = (String)"SERVER_ENCRYPT";
+				_Authentication = "SERVER_ENCRYPT";
 
 				if ( bTrace ) DB2Trace.PDExit(446891340u, 0, retcode);
 			}
@@ -1795,7 +1795,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891276u, 34u, 0, value);			
 				
 				SetValue("DelimIdent", value);
-				_DelimIdent = (Boolean)value;
+				_DelimIdent = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891276u, 0, retcode);
 			}
@@ -1828,7 +1828,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891369u, 6u, 0, value);			
 				
 				SetValue("executionMode", value);
-				_executionMode = (String)value;
+				_executionMode = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891369u, 0, retcode);
 			}
@@ -1860,7 +1860,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891371u, 6u, 0, value);			
 				
 				SetValue("captureMode", value);
-				_captureMode = (String)value;
+				_captureMode = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891371u, 0, retcode);
 			}
@@ -1892,7 +1892,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891373u, 6u, 0, value);			
 				
 				SetValue("pureQueryXML", value);
-				_pureQueryXML = (String)value;
+				_pureQueryXML = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891373u, 0, retcode);
 			}
@@ -1924,7 +1924,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891375u, 6u, 0, value);			
 				
 				SetValue("traceFile", value);
-				_traceFile = (String)value;
+				_traceFile = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891375u, 0, retcode);
 			}
@@ -1956,7 +1956,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891775u, 6u, 0, value);			
 				
 				SetValue("allowDynamicSQL", value);
-				_allowDynamicSQL = (Boolean)value;
+				_allowDynamicSQL = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891775u, 0, retcode);
 			}
@@ -1988,7 +1988,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891777u, 6u, 0, value);			
 				
 				SetValue("capturedOnly", value);
-				_capturedOnly = (Boolean)value;
+				_capturedOnly = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891777u, 0, retcode);
 			}
@@ -2019,7 +2019,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891779u, 6u, 0, value);			
 				
 				SetValue("enableDynamicSQLReplacement", value);
-				_enableDynamicSQLReplacement = (Boolean)value;
+				_enableDynamicSQLReplacement = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891779u, 0, retcode);
 			}
@@ -2051,7 +2051,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891781u, 6u, 0, value);			
 				
 				SetValue("maxNonParmSQL", value);
-				_maxNonParmSQL = (Int32)value;
+				_maxNonParmSQL = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891781u, 0, retcode);
 			}
@@ -2083,7 +2083,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891783u, 6u, 0, value);			
 				
 				SetValue("sqlLiteralSubstitution", value);
-				_sqlLiteralSubstitution = (String)value;
+				_sqlLiteralSubstitution = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891783u, 0, retcode);
 			}
@@ -2115,7 +2115,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891785u, 6u, 0, value);			
 				
 				SetValue("traceLevel", value);
-				_traceLevel = (String)value;
+				_traceLevel = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891785u, 0, retcode);
 			}
@@ -2147,7 +2147,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891787u, 6u, 0, value);			
 				
 				SetValue("propertiesGroupId", value);
-				_propertiesGroupId = (String)value;
+				_propertiesGroupId = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891787u, 0, retcode);
 			}
@@ -2179,7 +2179,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891789u, 6u, 0, value);			
 				
 				SetValue("pureQueryXmlRepository", value);
-				_pureQueryXmlRepository = (String)value;
+				_pureQueryXmlRepository = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891789u, 0, retcode);
 			}
@@ -2210,7 +2210,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891791u, 6u, 0, value);			
 				
 				SetValue("repositoryRequired", value);
-				_repositoryRequired = (String)value;
+				_repositoryRequired = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891791u, 0, retcode);
 			}
@@ -2245,7 +2245,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891377u, 13u, 0, value);			
 				
 				SetValue("CodePage", value);
-				_CodePage = (Int32)value;
+				_CodePage = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891377u, 0, retcode);
 			}
@@ -2276,7 +2276,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891379u, 6u, 0, value);			
 				
 				SetValue("WalletID", value);
-				_WalletID = (String)value;
+				_WalletID = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891379u, 0, retcode);
 			}
@@ -2310,7 +2310,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891381u, 6u, 0, "******");			
 				
 				SetValue("WalletPwd", value);
-				_WalletPwd = (String)value;
+				_WalletPwd = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891381u, 0, retcode);
 			}
@@ -2342,7 +2342,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891554u, 6u, 0, value);			
 				
 				SetValue("TrustedContextSystemUserID", value);
-				_TrustedContextSystemUserID = (String)value;
+				_TrustedContextSystemUserID = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891554u, 0, retcode);
 			}
@@ -2376,7 +2376,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891556u, 6u, 0, "******");			
 				
 				SetValue("TrustedContextSystemPassword", value);
-				_TrustedContextSystemPassword = (String)value;
+				_TrustedContextSystemPassword = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891556u, 0, retcode);
 			}
@@ -2409,7 +2409,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891824u, 6u, 0, value);			
 				
 				SetValue("TrustedContextUserRegistryName", value);
-				_TrustedContextUserRegistryName = (String)value;
+				_TrustedContextUserRegistryName = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891824u, 0, retcode);
 			}
@@ -2440,7 +2440,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891353u, 6u, 0, value);			
 				
 				SetValue("Security", value);
-				_Security = (String)value;
+				_Security = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891353u, 0, retcode);
 			}
@@ -2471,7 +2471,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891358u, 6u, 0, value);			
 				
 				SetValue("SSLClientKeystoredb", value);
-				_SSLClientKeystoredb = (String)value;
+				_SSLClientKeystoredb = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891358u, 0, retcode);
 			}
@@ -2501,7 +2501,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891360u, 6u, 0, value);			
 				
 				SetValue("SSLClientKeystash", value);
-				_SSLClientKeystash = (String)value;
+				_SSLClientKeystash = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891360u, 0, retcode);
 			}
@@ -2531,7 +2531,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891362u, 6u, 0, value);			
 				
 				SetValue("SSLClientLabel", value);
-				_SSLClientLabel = (String)value;
+				_SSLClientLabel = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891362u, 0, retcode);
 			}
@@ -2563,7 +2563,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891364u, 6u, 0, "******");			
 				
 				SetValue("SSLClientKeystoreDBPassword", value);
-				_SSLClientKeystoreDBPassword = (String)value;
+				_SSLClientKeystoreDBPassword = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891364u, 0, retcode);
 			}
@@ -2595,7 +2595,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891366u, 6u, 0, value);
 				
 				SetValue("ConcurrentAccessResolution", value);
-				_ConcurrentAccessResolution = (String)value;
+				_ConcurrentAccessResolution = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891366u, 0, retcode);
 			}
@@ -2628,15 +2628,15 @@ namespace IBM.Data.DB2
 				
 				// Accepts "off", "literals" (compared without regard to case) or "". null is
 				// rejected, and any other text throws without storing anything.
-				if (value == null || (!((String)value).Equals("off", StringComparison.CurrentCultureIgnoreCase) 
-					&& !((String)value).Equals("literals", StringComparison.CurrentCultureIgnoreCase) && ((String)value).Length > 0)) 
+				if (value == null || (!value.Equals("off", StringComparison.CurrentCultureIgnoreCase) 
+					&& !value.Equals("literals", StringComparison.CurrentCultureIgnoreCase) && value.Length > 0)) 
 				{
 					throw ADP.InvalidConnectionOption("StatementConcentrator");
 				}
 				else 
 				{
 					SetValue("StatementConcentrator", value);
-					_StatementConcentrator = (String)value;
+					_StatementConcentrator = value;
 				}
 				
 				if ( bTrace ) DB2Trace.PDExit(446891405u, 0, retcode);
@@ -2668,7 +2668,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891407u, 34u, 0, value);			
 				
 				SetValue("DisableCursorHold", value);
-				_DisableCursorHold = (Boolean)value;
+				_DisableCursorHold = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891407u, 0, retcode);
 			}
@@ -2699,7 +2699,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891415u, 34u, 0, value);			
 				
 				SetValue("RetrieveXmlInBinaryFormat", value);
-				_RetrieveXmlInBinaryFormat = (Boolean)value;
+				_RetrieveXmlInBinaryFormat = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891415u, 0, retcode);
 			}
@@ -2729,7 +2729,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891421u, 34u, 0, value);			
 				
 				SetValue("SkipSynonymProcessing", value);
-				_SkipSynonymProcessing = (Boolean)value;
+				_SkipSynonymProcessing = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891421u, 0, retcode);
 			}
@@ -2761,16 +2761,16 @@ namespace IBM.Data.DB2
 				
 				// Accepts "", or "off", "snapshot", "table" or "snapshotandtable" without regard
 				// to case. null and any other text throw.
-				if (value == null || (!((String)value).Equals("off",StringComparison.CurrentCultureIgnoreCase) && !((String)value).Equals("snapshot",StringComparison.CurrentCultureIgnoreCase)
-					&& !((String)value).Equals("table",StringComparison.CurrentCultureIgnoreCase) && !((String)value).Equals("snapshotandtable",StringComparison.CurrentCultureIgnoreCase) 
-					&& ((String)value).Length > 0)) 
+				if (value == null || (!value.Equals("off",StringComparison.CurrentCultureIgnoreCase) && !value.Equals("snapshot",StringComparison.CurrentCultureIgnoreCase)
+					&& !value.Equals("table",StringComparison.CurrentCultureIgnoreCase) && !value.Equals("snapshotandtable",StringComparison.CurrentCultureIgnoreCase) 
+					&& value.Length > 0)) 
 				{
 					throw ADP.InvalidConnectionOption("DB2Explain");
 				}
 				else 
 				{
 					SetValue("DB2Explain", value);
-					_DB2Explain = (String)value;
+					_DB2Explain = value;
 				}
 				
 				if ( bTrace ) DB2Trace.PDExit(446891432u, 0, retcode);
@@ -2802,7 +2802,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891437u, 6u, 0, value);			
 				
 				SetValue("ClientAccountingString", value);
-				_ClientAccountingString = (String)value;
+				_ClientAccountingString = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891437u, 0, retcode);
 			}
@@ -2832,7 +2832,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891439u, 6u, 0, value);			
 				
 				SetValue("ClientApplicationName", value);
-				_ClientApplicationName = (String)value;
+				_ClientApplicationName = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891439u, 0, retcode);
 			}
@@ -2862,7 +2862,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891441u, 6u, 0, value);			
 				
 				SetValue("ClientUserID", value);
-				_ClientUserID = (String)value;
+				_ClientUserID = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891441u, 0, retcode);
 			}
@@ -2892,7 +2892,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891443u, 6u, 0, value);			
 				
 				SetValue("ClientWorkstationName", value);
-				_ClientWorkstationName = (String)value;
+				_ClientWorkstationName = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891443u, 0, retcode);
 			}
@@ -2922,7 +2922,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891445u, 6u, 0, value);			
 				
 				SetValue("ProgramId", value);
-				_ProgramId = (String)value;
+				_ProgramId = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891445u, 0, retcode);
 			}
@@ -2952,7 +2952,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891447u, 6u, 0, value);			
 				
 				SetValue("ProgramName", value);
-				_ProgramName = (String)value;
+				_ProgramName = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891447u, 0, retcode);
 			}
@@ -2982,7 +2982,7 @@ namespace IBM.Data.DB2
 				}
 
 				SetValue("SessionTimeZone", value);
-				_SessionTimeZone = (String)value; 
+				_SessionTimeZone = value; 
 				
 				if ( bTrace ) DB2Trace.PDExit(446891449u, 0, retcode);
 			} //set method 
@@ -3008,7 +3008,7 @@ namespace IBM.Data.DB2
 			{
 				
 				SetValue("InternalProperty9", value);
-				_InternalProperty9 = (String)value;
+				_InternalProperty9 = value;
 			}
 		}
 			#endregion
@@ -3037,7 +3037,7 @@ namespace IBM.Data.DB2
 				
 				SetValue("CurrentSQLID", value);
 				
-				_CurrentSQLID = (String)value;
+				_CurrentSQLID = value;
 				
 
 				if ( bTrace ) DB2Trace.PDExit(446891434u, 0, retcode);
@@ -3073,7 +3073,7 @@ namespace IBM.Data.DB2
                 // The field holds the converted enum value, while the base dictionary keeps the
                 // string as given. Reading back returns the string form rebuilt from the enum,
                 // which may not match the input text.
-                _FitHighPrecisionType = nmpUtils.FitHighPrecisionType_SetStringKeyValue((string)value);
+                _FitHighPrecisionType = nmpUtils.FitHighPrecisionType_SetStringKeyValue(value);
 				
 				if (bTrace) DB2Trace.PDExit(446891461u, 0, retcode);
 			}
@@ -3098,7 +3098,7 @@ namespace IBM.Data.DB2
 
 				// Returns the field directly, which may be null after an assignment. The indexer
 				// path turns null into "".
-				return (string)_TargetPrincipal;
+				return _TargetPrincipal;
 			}
 
 			set
@@ -3108,7 +3108,7 @@ namespace IBM.Data.DB2
 				if (bTrace) DB2Trace.PDEntry1(446891469u, 6u, 0, value);
 
 				SetValue("TargetPrincipal", value);
-				_TargetPrincipal = (string)value;
+				_TargetPrincipal = value;
 
 				if (bTrace) DB2Trace.PDExit(446891469u, 0, retcode);
 			}
@@ -3141,7 +3141,7 @@ namespace IBM.Data.DB2
 				if (bTrace) DB2Trace.PDEntry1(446891495u, 34u, 0, value);
 
 				SetValue("RetryParameterBindingOnError", value);
-				_RetryParameterBindingOnError = (bool)value;
+				_RetryParameterBindingOnError = value;
 
 				if (bTrace) DB2Trace.PDExit(446891495u, 0, retcode);
 			}
@@ -3175,7 +3175,7 @@ namespace IBM.Data.DB2
 				if (bTrace) DB2Trace.PDEntry1(446891491u, 13u, 0, value);
 
 				SetValue("ConnectNodeNumber", value);
-				_ConnectNodeNumber = (int)value;
+				_ConnectNodeNumber = value;
 
 				if (bTrace) DB2Trace.PDExit(446891491u, 0, retcode);
 			}
@@ -3199,7 +3199,7 @@ namespace IBM.Data.DB2
 
 				if (bTrace) DB2Trace.PDExit1(446891492u, 0, retcode, 6u, 0, _CurrentPackageSet);
 
-				return (string)_CurrentPackageSet;
+				return _CurrentPackageSet;
 			}
 
 			set
@@ -3209,7 +3209,7 @@ namespace IBM.Data.DB2
 				if (bTrace) DB2Trace.PDEntry1(446891493u, 6u, 0, value);
 
 				SetValue("CurrentPackageSet", value);
-				_CurrentPackageSet = (string)value;
+				_CurrentPackageSet = value;
 
 				if (bTrace) DB2Trace.PDExit(446891493u, 0, retcode);
 			}
@@ -3245,7 +3245,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891746u, 6u, 0, "******");			
 				
 				SetValue("NewPWD", value);
-				_NewPWD = (String)value;
+				_NewPWD = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891746u, 0, retcode);
 			}
@@ -3267,7 +3267,7 @@ namespace IBM.Data.DB2
 				ulong retcode = 0;
 				if ( bTrace ) DB2Trace.PDEntry(446891805u);			
 
-				if ( bTrace ) DB2Trace.PDExit1(446891805u, 0, retcode, 34u, 0, (Boolean)_EnableEFCaseSensitivity);
+				if ( bTrace ) DB2Trace.PDExit1(446891805u, 0, retcode, 34u, 0, _EnableEFCaseSensitivity);
 				return _EnableEFCaseSensitivity;
 			}
 			set 
@@ -3277,7 +3277,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891806u, 34u, 0, value);			
 				
 				SetValue("EnableEFCaseSensitivity", value);
-				_EnableEFCaseSensitivity = (Boolean)value;
+				_EnableEFCaseSensitivity = value;
 				
 				if ( bTrace ) DB2Trace.PDExit(446891806u, 0, retcode);
 			}
@@ -3308,7 +3308,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891801u, 6u, 0, value);			
 				
 				SetValue("ClientCorrelationToken", value);
-				_ClientCorrelationToken = (String)value; 
+				_ClientCorrelationToken = value; 
 				
 				if ( bTrace ) DB2Trace.PDExit(446891801u, 0, retcode);
 			}
@@ -3338,7 +3338,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891808u, 6u, 0, value);			
 				
 				SetValue("CurrentFunctionPath", value);
-				_CurrentFunctionPath = (String)value; 
+				_CurrentFunctionPath = value; 
 				
 				if ( bTrace ) DB2Trace.PDExit(446891808u, 0, retcode);
 			}
@@ -3369,7 +3369,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891816u, 6u, 0, value);			
 				
 				SetValue("SSLServerCertificate", value);
-				_SSLServerCertificate = (String)value; 
+				_SSLServerCertificate = value; 
 				
 				if ( bTrace ) DB2Trace.PDExit(446891816u, 0, retcode);
 			}
@@ -3399,7 +3399,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891820u, 6u, 0, value);			
 				
 				SetValue("Db2dumpSQLCodes", value);
-				_Db2dumpSQLCodes = (String)value; 
+				_Db2dumpSQLCodes = value; 
 				
 				if ( bTrace ) DB2Trace.PDExit(446891820u, 0, retcode);
 			}
@@ -3429,7 +3429,7 @@ namespace IBM.Data.DB2
 				if ( bTrace ) DB2Trace.PDEntry1(446891828u, 6u, 0, value);			
 				
 				SetValue("Db2DumpSQLCodesInterval", value);
-				_Db2DumpSQLCodesInterval = (String)value; 
+				_Db2DumpSQLCodesInterval = value; 
 				
 				if ( bTrace ) DB2Trace.PDExit(446891828u, 0, retcode);
 			}
