@@ -290,7 +290,7 @@ namespace IBM.Data.Tools.db2vmdlx
 			// returned without going to the server.
 			if (null == retXml && false == bCacheOnly)
 			{
-				TaskGetServerObjects task = dataAccessServer.createTaskGetServerObjects(objectType, filter, (TaskRequestorBase)this, taskManager, modelConn);
+				TaskGetServerObjects task = dataAccessServer.createTaskGetServerObjects(objectType, filter, this, taskManager, modelConn);
 				if (true == bRunSync)
 				{
 					String outError = null;
@@ -331,7 +331,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				retValue = cacheUtil.getServerObjects(objectType, filter);
 				if (null == retValue)
 				{
-					TaskGetServerObjects task = dataAccessServer.createTaskGetServerObjects(objectType, filter, (TaskRequestorBase)this, taskManager, modelConn);
+					TaskGetServerObjects task = dataAccessServer.createTaskGetServerObjects(objectType, filter, this, taskManager, modelConn);
 					if (true == bRunSync)
 					{
 						String outError = null;
@@ -383,7 +383,7 @@ namespace IBM.Data.Tools.db2vmdlx
 			string retXml = cacheUtil.getServerObjects(objectType, filter);
 			if (null == retXml)
 			{
-				TaskGetServerObjects task = dataAccessServer.createTaskGetServerObjects(objectType, filter, (TaskRequestorBase)this, taskManager, modelConn);
+				TaskGetServerObjects task = dataAccessServer.createTaskGetServerObjects(objectType, filter, this, taskManager, modelConn);
 				task.RunAsync();
 			}
 			return retXml;
@@ -417,7 +417,7 @@ namespace IBM.Data.Tools.db2vmdlx
 		
 		public void refreshServerObjects(ObjectType objectType, Filter filter)
 		{			
-			TaskGetServerObjects task = dataAccessServer.createTaskGetServerObjects(objectType, filter, (TaskRequestorBase)this, taskManager, modelConn);
+			TaskGetServerObjects task = dataAccessServer.createTaskGetServerObjects(objectType, filter, this, taskManager, modelConn);
 			task.RunAsync();
 
 		}			
@@ -453,7 +453,7 @@ namespace IBM.Data.Tools.db2vmdlx
 			String outError = null;
 			try
 			{
-				TaskGetServerObjectDetails task = dataAccessServer.createTaskGetServerObjectDetails(objectType, owner, uniqueName, (TaskRequestorBase)this, taskManager, modelConn);
+				TaskGetServerObjectDetails task = dataAccessServer.createTaskGetServerObjectDetails(objectType, owner, uniqueName, this, taskManager, modelConn);
 				ArrayList retResults = task.RunSync(out outError);
 				// Every DataSet is processed into the cache, and the XML from the last non-empty
 				// one wins.
@@ -504,8 +504,8 @@ namespace IBM.Data.Tools.db2vmdlx
 		public void prefetch(ObjectType objectType, Filter filter)
 		{			
 			// Both tasks run in one batch so that the object list is fetched before the details.
-			TaskGetServerObjects task = dataAccessServer.createTaskGetServerObjects(objectType, filter, (TaskRequestorBase)this, taskManager, modelConn);
-			TaskGetServerObjectsDetails taskDetails = dataAccessServer.createTaskGetServerObjectsDetails(objectType, filter, (TaskRequestorBase)this, taskManager, modelConn);
+			TaskGetServerObjects task = dataAccessServer.createTaskGetServerObjects(objectType, filter, this, taskManager, modelConn);
+			TaskGetServerObjectsDetails taskDetails = dataAccessServer.createTaskGetServerObjectsDetails(objectType, filter, this, taskManager, modelConn);
 			ArrayList list = new ArrayList();
 			if (null != task)
 				list.Add(task);
@@ -513,7 +513,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				list.Add(taskDetails);
 			if (list.Count != 0)
 			{
-				TaskBatchExec batchTask = dataAccessServer.createTaskBatchExec(list, (TaskRequestorBase)this, taskManager);
+				TaskBatchExec batchTask = dataAccessServer.createTaskBatchExec(list, this, taskManager);
 				batchTask.RunAsync();
 			}
 		}
@@ -579,8 +579,8 @@ namespace IBM.Data.Tools.db2vmdlx
 		
 		public void refreshServerObjectDetails(string owner, string uniqueName, ObjectType objectType)
 		{			
-			TaskRefreshServerObject taskRefresh = dataAccessServer.createTaskRefreshServerObject(objectType, owner, uniqueName, (TaskRequestorBase)this, taskManager, modelConn);
-			TaskGetServerObjectDetails task = dataAccessServer.createTaskGetServerObjectDetails(objectType, owner, uniqueName, (TaskRequestorBase)this, taskManager, modelConn);
+			TaskRefreshServerObject taskRefresh = dataAccessServer.createTaskRefreshServerObject(objectType, owner, uniqueName, this, taskManager, modelConn);
+			TaskGetServerObjectDetails task = dataAccessServer.createTaskGetServerObjectDetails(objectType, owner, uniqueName, this, taskManager, modelConn);
 			
 			// Adding the tasks to the arraylisy and passing them to TaskBatchExec as 
 			// all the quries for fetching the object details have to executed in the given order
@@ -591,7 +591,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				list.Add(task);
 			if (list.Count != 0)
 			{
-				TaskBatchExec batchTask = dataAccessServer.createTaskBatchExec(list, (TaskRequestorBase)this, taskManager);
+				TaskBatchExec batchTask = dataAccessServer.createTaskBatchExec(list, this, taskManager);
 				batchTask.RunAsync();
 			}
 
@@ -616,7 +616,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				}		
 
 				// Adding the task to TaskRefreshServerObject with the config file parameter
-				TaskRefreshServerObject taskRefresh = dataAccessServer.createTaskRefreshServerObject(objectType, owner, uniqueName, config, (TaskRequestorBase)this, taskManager, modelConn);
+				TaskRefreshServerObject taskRefresh = dataAccessServer.createTaskRefreshServerObject(objectType, owner, uniqueName, config, this, taskManager, modelConn);
 				if (null == taskRefresh)
 					return;
 				taskRefresh.RunAsync();
@@ -784,7 +784,7 @@ namespace IBM.Data.Tools.db2vmdlx
 			string retXml = cacheUtil.getServerObjectDetails(objectType, owner, uniqueName, modelConn);
 			if (null == retXml && false == bCacheOnly)
 			{	
-				TaskGetServerObjectDetails task = dataAccessServer.createTaskGetServerObjectDetails(objectType, owner, uniqueName, (TaskRequestorBase)this, taskManager, modelConn);
+				TaskGetServerObjectDetails task = dataAccessServer.createTaskGetServerObjectDetails(objectType, owner, uniqueName, this, taskManager, modelConn);
 				if (true == bRunSync)
 				{
 					String outError = null;
@@ -845,7 +845,7 @@ namespace IBM.Data.Tools.db2vmdlx
 			// always returns null.
 			if (null == retXml && false == bCacheOnly)
 			{
-				TaskGetServerObjectsDetails task = dataAccessServer.createTaskGetServerObjectsDetails(objectType, filter, (TaskRequestorBase)this, taskManager, modelConn);
+				TaskGetServerObjectsDetails task = dataAccessServer.createTaskGetServerObjectsDetails(objectType, filter, this, taskManager, modelConn);
 				if (true == bRunSync)
 				{
 					String outError = null;
@@ -896,7 +896,7 @@ namespace IBM.Data.Tools.db2vmdlx
 			string retValue = cacheUtil.getRoutineSource(objectType, owner,uniqueName, modelConn);
 			if (null == retValue || false == (retValue.Length > 0))
 			{
-				TaskGetRoutineSource task = dataAccessServer.createTaskGetRoutineSource(objectType, owner,uniqueName, friendlyName, (TaskRequestorBase)this, taskManager, modelConn);
+				TaskGetRoutineSource task = dataAccessServer.createTaskGetRoutineSource(objectType, owner,uniqueName, friendlyName, this, taskManager, modelConn);
 				task.RunAsync();
 			}				
 			return retValue;
@@ -915,7 +915,7 @@ namespace IBM.Data.Tools.db2vmdlx
 			string filename = cacheUtil.getRoutineSource(objectType, owner, uniqueName, modelConn);
 			if (null == filename || false == (filename.Length > 0))
 			{
-				TaskGetRoutineSource task = dataAccessServer.createTaskGetRoutineSource(objectType, owner,uniqueName, (TaskRequestorBase)this, taskManager, this.modelConn);
+				TaskGetRoutineSource task = dataAccessServer.createTaskGetRoutineSource(objectType, owner,uniqueName, this, taskManager, this.modelConn);
 				ArrayList retResults = task.RunSync(out errorMessage);
 				// Get the routine source only from the first dataset of the results
 				if (StringUtil.bIsStringValid(errorMessage) == false && null != retResults && retResults.Count != 0)
@@ -1092,7 +1092,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				// The output should be written to a file named DDLOUTPUT
 				string outputFilename = "DDLOUTPUT";
 
-				TaskGetDDL task = dataAccessServer.createTaskGetDDL(objectType, owner, uniqueName, (TaskRequestorBase)this, taskManager, modelConn, command, options, outputFilename, xmlFromWizard);
+				TaskGetDDL task = dataAccessServer.createTaskGetDDL(objectType, owner, uniqueName, this, taskManager, modelConn, command, options, outputFilename, xmlFromWizard);
 				if (true == bRunSync)
 				{
 					String outError = null;
@@ -1133,7 +1133,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				}
 				else
 				{
-					TaskGetInstances task = dataAccessServer.createTaskGetInstances(retObjectType, serverName, (TaskRequestorBase)this, taskManager);
+					TaskGetInstances task = dataAccessServer.createTaskGetInstances(retObjectType, serverName, this, taskManager);
 					task.AddListener(tkListener);
 					task.RunAsync();
 					refreshStarted = true;
@@ -1149,7 +1149,7 @@ namespace IBM.Data.Tools.db2vmdlx
 						
 				if (null == xmlResult || false == (xmlResult.Length > 0))
 				{
-					TaskGetInstances task = dataAccessServer.createTaskGetInstances(retObjectType, serverName, (TaskRequestorBase)this, taskManager);
+					TaskGetInstances task = dataAccessServer.createTaskGetInstances(retObjectType, serverName, this, taskManager);
 					task.AddListener(tkListener);
 					task.RunAsync();
 					refreshStarted = true;
@@ -1370,7 +1370,7 @@ namespace IBM.Data.Tools.db2vmdlx
 			string retXml = "";
 			try
 			{
-				TaskExecuteScript task = dataAccessServer.createTaskExecuteScript(sql, config,(TaskRequestorBase)tkListener, taskManager, modelConn);  
+				TaskExecuteScript task = dataAccessServer.createTaskExecuteScript(sql, config,tkListener, taskManager, modelConn);  
 				task.RunAsync();
 			}
 			catch (Exception e)
@@ -1384,7 +1384,7 @@ namespace IBM.Data.Tools.db2vmdlx
             errorStr = "";
 			try
 			{
-				TaskExecuteScript task = dataAccessServer.createTaskExecuteScript(sql, config,(TaskRequestorBase)tkListener, taskManager, modelConn);  
+				TaskExecuteScript task = dataAccessServer.createTaskExecuteScript(sql, config,tkListener, taskManager, modelConn);  
                 if (null != task)
                     task.RunSync(out errorStr);
 			}
@@ -1493,7 +1493,7 @@ namespace IBM.Data.Tools.db2vmdlx
 			string retValue = null;
 			try
 			{
-				TaskGetServerObjects task = dataAccessServer.createTaskGetServerObjects(objectType, invocationObjType, invocationObjName, invocationObjSchema, filter, (TaskRequestorBase)this, taskManager, modelConn);
+				TaskGetServerObjects task = dataAccessServer.createTaskGetServerObjects(objectType, invocationObjType, invocationObjName, invocationObjSchema, filter, this, taskManager, modelConn);
 				if (null == task)
 					return retValue;
 				
