@@ -167,7 +167,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                     script, 
                     signature, 
                     args, 
-                    CNLS.loadString("ScriptDesignerTitle") + ((Int32)designerCount).ToString() + "-" + vsConn.DataConn.ConnectionName);
+                    CNLS.loadString("ScriptDesignerTitle") + designerCount.ToString() + "-" + vsConn.DataConn.ConnectionName);
 
                 // A null designer here would throw and land in the catch below.
                 des.DataViewHierarchy = hier;

@@ -79,7 +79,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 }
                 else
                 {
-                    DataConn dataConn = (DataConn) vsConn.DataConn.VsConnInst.DataConn;
+                    DataConn dataConn = vsConn.DataConn.VsConnInst.DataConn;
 
 
 
@@ -220,7 +220,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
                     try
                     {
-                        ((Control)designView).Focus();
+                        designView.Focus();
 
 
                     }

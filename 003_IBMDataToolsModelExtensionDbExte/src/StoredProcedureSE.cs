@@ -72,7 +72,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                     if (sortedList == null  || sortedList.Length == 0)
                     {
 
-                        VSCommand resultSetDefCmd = ((VSProviderObject<IProcedure>)vsConnection.ProceduresFolderProvider).GetDeriveResultSetRoutineCmd(schemaName, spname);
+                        VSCommand resultSetDefCmd = vsConnection.ProceduresFolderProvider.GetDeriveResultSetRoutineCmd(schemaName, spname);
 
                         DataSet temp = new DataSet();
                         try
@@ -84,7 +84,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
 
                         string spName = null;
                         // get the proc object and cast it to lower level object
-                        DataTable spData = ((VSProviderObject<IProcedure>)vsConnection.ProceduresFolderProvider).GetDbObject(schemaName, spname).GetDataTable();
+                        DataTable spData = vsConnection.ProceduresFolderProvider.GetDbObject(schemaName, spname).GetDataTable();
                         if (spData != null && spData.Rows != null && spData.Rows.Count > 0)
                         {
                             // spName stays null when the procedure row is not found; the dialog

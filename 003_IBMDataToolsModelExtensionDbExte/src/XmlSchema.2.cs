@@ -149,7 +149,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 // do not remove the first argument for now
                 object[] options_args = { xsdfilename, vsConn, nodeID, objSchemaName, Comment, "false", boundDocumentID, schemalocation, decomposition };
                 string title = "XML Schema " + nodeID;
-                IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("B555C92E-3889-4182-AFA3-C41821E8E356", options, (IBM.Data.Tools.BravoZa.Core)xmlSchema, text, options_args, null, IBMVSCodeGenerator.CodeGeneratorMode.ALTER);
+                IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("B555C92E-3889-4182-AFA3-C41821E8E356", options, xmlSchema, text, options_args, null, IBMVSCodeGenerator.CodeGeneratorMode.ALTER);
                 designer.DataViewHierarchy = hier;
             }
             catch (Exception ex)

@@ -195,7 +195,7 @@ namespace IBMDatabaseActivity
       {
          DB2Command command = new DB2Command(this.commandText);
          // This cast is an identity cast, because the property is already System.Data.CommandType.
-         command.CommandType = (System.Data.CommandType)this.CommandType;
+         command.CommandType = this.CommandType;
 
 
          return command;

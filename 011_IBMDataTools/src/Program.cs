@@ -217,7 +217,7 @@ namespace IBM.Data.Tools
             catch (System.Exception e)
             {
                 Console.WriteLine(e);
-                Environment.Exit((int)-9999);
+                Environment.Exit(-9999);
             }
         }
 

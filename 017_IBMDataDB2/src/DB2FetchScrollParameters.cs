@@ -66,7 +66,7 @@ namespace IBM.Data.DB2
                     case FetchType.First:
                     case FetchType.Last:
                         // it's not EOF yet as this is the first fetch for these scrolling modes
-                        return (int)DB2Constants.SQL_FALSE;
+                        return DB2Constants.SQL_FALSE;
 
                     // Absolute always reports end of data on this call, whatever the target row;
                     // rows arrive on the caller's later fetches.
@@ -76,7 +76,7 @@ namespace IBM.Data.DB2
                         // fetches handle moving the cursor to the special positions. The caller
                         // might get an EOF for this call, but for the subsquent calls, they
                         // will be able to retrieve the data.
-                        return (int)DB2Constants.SQL_TRUE;
+                        return DB2Constants.SQL_TRUE;
 
                     case FetchType.Relative:
                         // Zero or forward offsets report end of data here, and later next or prior
@@ -89,12 +89,12 @@ namespace IBM.Data.DB2
                             // or fetch prior. So the caller might get an EOF for this call, but subsequent
                             // ones will have the actual data.
 
-                            return (int)DB2Constants.SQL_TRUE;
+                            return DB2Constants.SQL_TRUE;
                         }
                         break;
                 }
                 // Every fetch type not listed above reports not-EOF.
-                return (int)DB2Constants.SQL_FALSE;
+                return DB2Constants.SQL_FALSE;
 
             }
         }

@@ -488,7 +488,7 @@ namespace IBM.Data.Tools.BravoZa
 					Core coreObj = orgColumnsList[e.Current] as Core;
 					if (coreObj != null) 
 					{
-						Core core = (Core) coreObj.Clone();
+						Core core = coreObj.Clone();
 						params2.Add(e.Current, core);
 					} 
 					else 
@@ -517,7 +517,7 @@ namespace IBM.Data.Tools.BravoZa
 			IBM.Data.Tools.Utilities.Common.VsaiDB2Trace.FncEntry ( 0x17a ) ;
 			try
 			{
-				List<ITrigger> tempTriggerList = this.ListOfTriggers as List<ITrigger>;
+				List<ITrigger> tempTriggerList = this.ListOfTriggers;
 				for (int cnt = tempTriggerList.Count, i = 0; i < cnt; i++)
 				{
 					Trigger trigger = (Trigger)tempTriggerList[i];
@@ -601,7 +601,7 @@ namespace IBM.Data.Tools.BravoZa
 					{
 						return true;
 					}
-					stmt = ((VSProviderObjectBase<ITrigger>)dc.VsConnInst.TriggerObjectProvider).GenerateAlterStatement(columnsCore.ListOfTriggers, this.ListOfTriggers);
+					stmt = dc.VsConnInst.TriggerObjectProvider.GenerateAlterStatement(columnsCore.ListOfTriggers, this.ListOfTriggers);
 				}
 				if (stmt != null && stmt.Trim().Length != 0) 
 				{

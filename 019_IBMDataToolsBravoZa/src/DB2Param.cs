@@ -179,19 +179,19 @@ namespace IBM.Data.Tools.BravoZa
 			if (db2param.Type.Equals (db2vcmui.nongui.IBMDB2DataType.SQL_TYPE_DECIMAL) ||
 				db2param.Type.Equals (db2vcmui.nongui.IBMDB2DataType.SQL_TYPE_FLOAT))
 			{
-				db2param.paramPrecision = ((int) param.Precision);
-				db2param.paramScale = ((int) param.Scale);
+				db2param.paramPrecision = param.Precision;
+				db2param.paramScale = param.Scale;
 			}
 			else if (param.DbParameterInst.Size <= 0)
 			{
-				db2param.paramLength = ((int) param.Precision);
+				db2param.paramLength = param.Precision;
 			}
 			
 			db2param.SourceVersion = param.DbParameterInst.SourceVersion.ToString ();
 			db2param.IsNullable = param.IsNullable;
             // Scale is always assigned again after the type branch, so non-decimal types get it
             // too.
-            db2param.paramScale = ((int) param.Scale);
+            db2param.paramScale = param.Scale;
 			// The direction name goes through DB2ParamDirectionToMode, so it falls back to IN if
 			// it does not match any mode constant.
 			db2param.paramMode = DB2ParamDirectionToMode (param.DbParameterInst.Direction.ToString ());				

@@ -156,13 +156,13 @@ namespace IBM.Data.Tools.BravoZa
             // Parent is cast directly; a parent that is not a DataConn throws InvalidCastException
             // here.
             DataConn Conn = (DataConn)Parent;  // Parent of Column is always a DataConn (object)
-            return (Conn.VsConnInst.ForeignKeysObjectProvider).ExecuteCreateObject((IForeignKey)this, sql);
+            return (Conn.VsConnInst.ForeignKeysObjectProvider).ExecuteCreateObject(this, sql);
         }
 
         public override int ExecuteAlterObject(IServerCore newDbObject, string sql)
         {
             DataConn Conn = (DataConn)Parent;  // Parent of Column is always a DataConn (object)
-            return (Conn.VsConnInst.ForeignKeysObjectProvider).ExecuteAlterObject((IForeignKey)this, (IForeignKey)newDbObject, sql);
+            return (Conn.VsConnInst.ForeignKeysObjectProvider).ExecuteAlterObject(this, (IForeignKey)newDbObject, sql);
         }
 
         public override int ExecuteDropObject(string sql)

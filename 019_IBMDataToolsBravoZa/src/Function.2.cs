@@ -64,7 +64,7 @@ namespace IBM.Data.Tools.BravoZa
         }
         public override int ExecuteCreateObject(string sql)
         {
-            Function procedure = this as Function;
+            Function procedure = this;
             // Create, alter and drop require Parent to be a DataConn with a live connection
             // instance; the provider does the actual work.
             return ((DataConn)Parent).VsConnInst.FuncFolderProvider.ExecuteCreateObject(procedure, sql);
@@ -72,7 +72,7 @@ namespace IBM.Data.Tools.BravoZa
 
         public override int ExecuteAlterObject(IServerCore newDbObject, string sql)
         {
-            IFunction procedure = this as IFunction;
+            IFunction procedure = this;
             return ((DataConn)Parent).VsConnInst.FuncFolderProvider.ExecuteAlterObject(procedure, (IFunction)newDbObject, sql);
         }
         public override int ExecuteDropObject(string sql)
@@ -472,7 +472,7 @@ namespace IBM.Data.Tools.BravoZa
                        
                         XmlNode xcolnode = null;
                         xcolnode = createAndAppendNode(xdoc, "COLUMN", xnode);
-                        Parameter param = (Parameter)this.ParamList[enumer.Current] as Parameter;
+                        Parameter param = (Parameter)this.ParamList[enumer.Current];
                         if (param != null && xcolnode != null)
                         {
                             XmlNode curnode = null;
@@ -1343,7 +1343,7 @@ namespace IBM.Data.Tools.BravoZa
             if (objClone == null)
                 return null;
 
-            return objClone as Core;
+            return objClone;
         }
 
         /// <summary>

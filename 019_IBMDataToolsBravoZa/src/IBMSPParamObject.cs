@@ -54,7 +54,7 @@ namespace IBM.Data.Tools.BravoZa
 		{
 			// For example, with "Param" and m_ID 3 this returns "PARAM3" and moves the counter to
 			// 4.
-			string retVal = this.DefaultParameterName + ((int)m_ID).ToString ();
+			string retVal = this.DefaultParameterName + m_ID.ToString ();
 			m_ID++;
 			return retVal.ToUpperInvariant ();
 		}

@@ -420,7 +420,7 @@ namespace IBM.Data.Tools.BravoZa
 			{
 				// Null is stored as "", so the getter never returns null while no column table is
 				// set.
-				if (value == null || (string)value == "")
+				if (value == null || value == "")
 				{
 					this.m_Columns = "";
 				}

@@ -1047,7 +1047,7 @@ namespace IBM.Data.Tools.BravoZa
                             }
                             if (add)
                             {
-                                ListOfPrivileges.Add((IPrivilege)priv);
+                                ListOfPrivileges.Add(priv);
                             }
                         }
 
@@ -1119,7 +1119,7 @@ namespace IBM.Data.Tools.BravoZa
             DataConn tmpDataconn = (DataConn)Parent;
             if (tmpDataconn != null && tmpDataconn.VsConnInst != null && tmpDataconn.VsConnInst.ListOfFeatures != null)
             {
-                return ((VSDbProviderObjectBase)tmpDataconn.VsConnInst.PrivilegeRoutineObjectProvider).GetPrivileges();
+                return tmpDataconn.VsConnInst.PrivilegeRoutineObjectProvider.GetPrivileges();
             }
             return null;
         }
@@ -1706,7 +1706,7 @@ namespace IBM.Data.Tools.BravoZa
                     return false;
                 }
 
-                string grantRevokeStmt = ((VSProviderObjectBase<IPrivilege>)dataconn.VsConnInst.PrivilegeRoutineObjectProvider).GetGrantRevokeStatement(origSP.ListOfPrivileges,
+                string grantRevokeStmt = dataconn.VsConnInst.PrivilegeRoutineObjectProvider.GetGrantRevokeStatement(origSP.ListOfPrivileges,
                                                                                                             this.ListOfPrivileges,
                                                                                                             origSP);
 
@@ -1849,7 +1849,7 @@ namespace IBM.Data.Tools.BravoZa
                 // Privileges are compared only when the Authorizations view was opened.
                 if (viewActivated[(int)ViewSelection.Authorizations])
                 {
-                    grantRevokeStmt = ((VSProviderObjectBase<IPrivilege>)dataconn.VsConnInst.PrivilegeRoutineObjectProvider).GetGrantRevokeStatement(origSP.ListOfPrivileges,
+                    grantRevokeStmt = dataconn.VsConnInst.PrivilegeRoutineObjectProvider.GetGrantRevokeStatement(origSP.ListOfPrivileges,
                                                                                                             this.ListOfPrivileges,
                                                                                                             origSP);
 

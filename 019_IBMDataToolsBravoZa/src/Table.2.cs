@@ -2791,7 +2791,7 @@ namespace IBM.Data.Tools.BravoZa
         /// <returns></returns>
         public override int ExecuteAlterObject(IServerCore newDbObject, string sql)
         {
-            return ((DataConn)Parent).VsConnInst.TablesFolderProvider.ExecuteAlterObject((ITable)this, (ITable)newDbObject, sql);
+            return ((DataConn)Parent).VsConnInst.TablesFolderProvider.ExecuteAlterObject(this, (ITable)newDbObject, sql);
         }
 
         /// <summary>

@@ -354,7 +354,7 @@ namespace IBM.Data.Tools.BravoZa
           Core col = TriggerColumns[en1.Current] as Core ;
           if (col != null)
           {
-            Core clonedCol = col.Clone() as Core ;
+            Core clonedCol = col.Clone();
             // Assumes the base clone gives the copy its own empty column list; a shared list would
             // make Add throw on a duplicate key.
             newTrig.TriggerColumns.Add(en1.Current, clonedCol) ;

@@ -184,7 +184,7 @@ namespace IBM.Data.Tools.BravoZa
 		public override int ExecuteCreateObject(string sql)
 		{            
             // Parent must be a DataConn, or the cast throws.
-            return ((VSProviderObjectBase<IWebSerivice>)((DataConn)Parent).VsConnInst.WebServiceFolderProvider).ExecuteCreateObject((IWebSerivice)this, sql);
+            return ((DataConn)Parent).VsConnInst.WebServiceFolderProvider.ExecuteCreateObject(this, sql);
 		}
 
 
@@ -196,7 +196,7 @@ namespace IBM.Data.Tools.BravoZa
 		/// <returns></returns>
 		public override int ExecuteAlterObject(IServerCore newDbObject, string sql)
 		{
-				return (int) 0;
+				return 0;
 		}
 
 		/// <summary>
@@ -206,7 +206,7 @@ namespace IBM.Data.Tools.BravoZa
 		/// <returns></returns>
 		public override int ExecuteDropObject(string sql)
 		{
-			return (int) 0;
+			return 0;
 		}
 
 		/// <summary>

@@ -268,7 +268,7 @@ namespace IBM.Data.DB2Types
                 }
                 else if (0 == length)
                 {
-                    return (long)0;
+                    return 0;
                 }
                 else if (bufferIndex >= buffer.Length)
                 {
