@@ -217,7 +217,7 @@ namespace IBM.Data.Tools
             catch (System.Exception e)
             {
                 Console.WriteLine(e);
-                Environment.Exit(-9999);
+                Environment.Exit((int)EXITRC.EXIT_UNKNOWN_ERROR);
             }
         }
 
