@@ -436,8 +436,8 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 string viewKey = "5046E7F5-3C2E-4a2c-AB1A-ACB2B2B77D70" + vsConn.GetConnGuid();
                 ModelExtension.Common.MExtensionFactory.AddCounter(viewKey);
                 string welcomeTitle1 = welcomeTitle + ModelExtension.Common.MExtensionFactory.IncrementCounter(viewKey);
-                object[] param1 = { CNLS.loadString("ScriptDesignerTitle"), ModelExtension.Common.MExtensionFactory.GetDesignerCounter(viewKey), "-", vsConn.DataConn.ConnectionName };
-                IBM.Data.Tools.GUI.Designers.IBMVSDesigner uivu = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("5046E7F5-3C2E-4a2c-AB1A-ACB2B2B77D70", welcomeTitle1, scriptObj, tree_viewKey, param, string.Concat(param1));
+                object[] titleParts = { CNLS.loadString("ScriptDesignerTitle"), ModelExtension.Common.MExtensionFactory.GetDesignerCounter(viewKey), "-", vsConn.DataConn.ConnectionName };
+                IBM.Data.Tools.GUI.Designers.IBMVSDesigner uivu = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("5046E7F5-3C2E-4a2c-AB1A-ACB2B2B77D70", welcomeTitle1, scriptObj, tree_viewKey, param, string.Concat(titleParts));
                 uivu.DataViewHierarchy = hier;
             }
             catch (Exception ex)

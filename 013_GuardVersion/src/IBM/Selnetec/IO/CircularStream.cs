@@ -767,7 +767,7 @@ namespace IBM.Selnetec.IO
                     string magic2 = Encoding.UTF8.GetString(header, Magic2Offset, Magic2Length);
 
                     // Get the magic number for the version.
-                    string v = Encoding.UTF8.GetString(header, VOffset, VLength);
+                    string versionMarker = Encoding.UTF8.GetString(header, VOffset, VLength);
 
                     // Get the circular file major version number.
                     string major = Encoding.UTF8.GetString(header, MajorOffset, MajorLength);
@@ -785,7 +785,7 @@ namespace IBM.Selnetec.IO
                     string fileLength = Encoding.UTF8.GetString(header, FileLengthOffset, FileLengthLength);
 
                     // Check whether the file contains the magic numbers.
-                    if ((magic1 != "KScd") || (magic2 != "L@2$") || (v != "V") || (dot != "."))
+                    if ((magic1 != "KScd") || (magic2 != "L@2$") || (versionMarker != "V") || (dot != "."))
                         throw new FormatException("The file is not a valid circular stream file");
 
                     // Store the major version number.
