@@ -64,7 +64,6 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 }
             }
 
-            DataReader dr = null;
             DataTable dt = new DataTable();
             DataColumnCollection dc = dt.Columns;
             dc.Add(new DataColumn("Name", typeof(string)));
@@ -196,8 +195,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             }
 
             // When the dialog is cancelled, the reader has columns but no rows.
-            dr = new AdoDotNetDataTableReader(dt);
-            return dr;
+            return new AdoDotNetDataTableReader(dt);
         }
     }
 

@@ -75,7 +75,6 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
             query = query + " WHERE ID = '" + id.Replace("'", "''") + "'";
 
             VSCommand sqlCommand = vsConnection.CreateCommand(query, CommandType.Text);
-            DataReader vsReader = null;
 
             VSDataReader sqlReader = sqlCommand.ExecuteReader();
 
@@ -176,8 +175,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 }
 
             }
-            vsReader = new AdoDotNetDataTableReader(dt);
-            return vsReader;
+            return new AdoDotNetDataTableReader(dt);
             
         }
 

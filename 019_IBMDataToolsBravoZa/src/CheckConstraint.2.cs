@@ -155,9 +155,7 @@ namespace IBM.Data.Tools.BravoZa
         /// </summary>
         public override Core Clone()
         {
-            Core c;
-            c = base.MemberwiseClone() as Core;
-            return c;
+            return base.MemberwiseClone() as Core;
         }
 	}
 }

@@ -700,9 +700,7 @@ namespace IBM.Data.Tools.BravoZa
 
         private string defaultSQL_IDS()
         {
-            string retString;
-            retString = "DEFINE x int;\r\nselect tabid into x from systables where tabname = 'systables';\r\nRETURN x";
-            return retString;
+            return "DEFINE x int;\r\nselect tabid into x from systables where tabname = 'systables';\r\nRETURN x";
         }
 
         private string defaultSQL()

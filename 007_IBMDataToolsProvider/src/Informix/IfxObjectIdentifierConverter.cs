@@ -161,11 +161,8 @@ namespace IBM.Data.Tools.Provider.Informix
 
         protected override object UnformatPart(string typeName, string identifierPart)
         {
-            object retVal = null;
             // Parsed parts are upper-cased, so "proc1" becomes "PROC1".
-            retVal = SQLIdentifierFormatter.ParseUserIdentifier(identifierPart, FormatFlags.Default);
-
-            return retVal;
+            return SQLIdentifierFormatter.ParseUserIdentifier(identifierPart, FormatFlags.Default);
         }
 	}
 }

@@ -1238,9 +1238,7 @@ namespace IBM.Data.Tools.db2vmdlx
 				return null;
 			// Reading a filter also switches the default connection as a side effect.
 			setDefaultConnection(connName);
-			Filter retValue = null;
-			retValue = cacheUtil.getFilter(objectType);				
-			return retValue;				
+			return cacheUtil.getFilter(objectType);
 		}
 
 
