@@ -982,28 +982,28 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
         private string convertToWSDLType(string parmode)
         {
             
-            string str1 = parmode;
+            string wsdlMode = parmode;
             if (parmode == "inout")
             {
-                str1 = "inout";
+                wsdlMode = "inout";
             }
 
             if (parmode == "input")
             {
-                str1 = "in";
+                wsdlMode = "in";
             }
 
             if (parmode == "inputoutput")
             {
-                str1 = "inout";
+                wsdlMode = "inout";
             }
 
             if (parmode == "output")
             {
-                str1 = "out";
+                wsdlMode = "out";
             }
 
-            return str1;
+            return wsdlMode;
 
         }
         /// <summary>

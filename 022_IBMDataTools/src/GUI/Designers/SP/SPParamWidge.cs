@@ -187,9 +187,9 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 				IBMVSDesignerView ibmVsDesignerView = this.UIManager as IBMVSDesignerView;
 				StoredProcedure sp = new StoredProcedure();
 				IBM.Data.Tools.BravoZa.Function function = new IBM.Data.Tools.BravoZa.Function();
-				Type obj1 = sp.GetType();
+				Type spType = sp.GetType();
 				object inputObject1 = ibmVsDesignerView.ParentDesigner.InputObject;
-				if (inputObject1.GetType().Equals(obj1))
+				if (inputObject1.GetType().Equals(spType))
 				{
 					sp = ibmVsDesignerView.ParentDesigner.InputObject as StoredProcedure;
 					if (sp != null)
@@ -197,9 +197,9 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 				}
 				else
 				{
-					Type obj2 = function.GetType();
+					Type functionType = function.GetType();
 					object inputObject2 = ibmVsDesignerView.ParentDesigner.InputObject;
-					if (inputObject2.GetType().Equals(obj2))
+					if (inputObject2.GetType().Equals(functionType))
 					{
 						function = ibmVsDesignerView.ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.Function;
 						// This tests sp, not function, and sp still holds the new instance made
