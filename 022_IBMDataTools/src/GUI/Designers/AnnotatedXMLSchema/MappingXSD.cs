@@ -54,7 +54,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
         /// </summary>
         public static string ids = "";
         public SearchableTreeView tvw1;
-        private ShapeNode t1;
+        private ShapeNode sourceShape;
         private ListBox lbColumns;
         /// <summary>
         /// Last id handed out by newTaggedNode; reset for each loaded schema.
@@ -75,7 +75,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
         /// </summary>
         private bool mapinprocess = false;
         public bool XSRSaved = false;
-        private Font f;
+        private Font userFont;
         /// <summary>
         /// The source file as loaded, used only to restore saved links.
         /// </summary>
@@ -84,26 +84,26 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
         private static String GetTempDir() { return Path.GetTempPath(); }
 
         public delegate void AfterNodeEventHandler(object sender, TreeViewEventArgs e);
-        private AfterNodeEventHandler ab;
+        private AfterNodeEventHandler afterNodeSelect;
 
         /// <summary>
         /// Handlers are added and removed without a lock. The combined delegate is published only
-        /// if ab still holds the one it was built from; otherwise the loop retries with the current
+        /// if afterNodeSelect still holds the one it was built from; otherwise the loop retries with the current
         /// value, so concurrent subscribe and unsubscribe calls lose nothing.
         /// </summary>
         public event AfterNodeEventHandler AfterNodeSelect
         {
             add 
             {
-                AfterNodeEventHandler dd = this.ab;
+                AfterNodeEventHandler dd = this.afterNodeSelect;
                 AfterNodeEventHandler d;
                 do
                 {
                     d = dd;
                     AfterNodeEventHandler nd = (AfterNodeEventHandler)System.Delegate.Combine(d, value);
-                    // CompareExchange returns the value ab had. A different value means another
+                    // CompareExchange returns the value afterNodeSelect had. A different value means another
                     // thread changed it in between.
-                    dd = System.Threading.Interlocked.CompareExchange<AfterNodeEventHandler>(ref this.ab, nd, d);
+                    dd = System.Threading.Interlocked.CompareExchange<AfterNodeEventHandler>(ref this.afterNodeSelect, nd, d);
 
                 } while (dd != d);
 
@@ -111,13 +111,13 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
             remove 
             {
                 // Removal follows the same retry pattern as add.
-                AfterNodeEventHandler dd = this.ab;
+                AfterNodeEventHandler dd = this.afterNodeSelect;
                 AfterNodeEventHandler d;
                 do
                 {
                     d = dd;
                     AfterNodeEventHandler nd = (AfterNodeEventHandler)System.Delegate.Remove(d, value);
-                    dd = System.Threading.Interlocked.CompareExchange<AfterNodeEventHandler>(ref this.ab, nd, d);
+                    dd = System.Threading.Interlocked.CompareExchange<AfterNodeEventHandler>(ref this.afterNodeSelect, nd, d);
                 } while (dd != d);
             }
         }
@@ -245,7 +245,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
         /// </summary>
         private void createSource(String filename)
         {
-            this.t1 = this.createTreeView(0, 0, 90, 100, out tvw1);
+            this.sourceShape = this.createTreeView(0, 0, 90, 100, out tvw1);
             this.fc.NodeModified += new EventHandler<NodeEventArgs>(this.fc_BoxModified);
             this.tvw1.AfterSelect += new TreeViewEventHandler(this.tvw1_AfterSelect);
             this.tvw1.ItemDrag += new System.Windows.Forms.ItemDragEventHandler(this.treeView_ItemDrag);
@@ -254,19 +254,19 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
             this.tvw1.AllowDrop = true;
             this.fcView.DragDrop += new DragEventHandler(this.fc_DragDrop);
             this.fcView.DragOver += new DragEventHandler(this.fc_DragOver);
-            t1.HandlesStyle = HandlesStyle.DashFrame;
-            t1.Font = f;
-            t1.Text = "Source XML schema";
-            t1.ToolTip = CNLS.loadString("AXSM_LINK_SRC");
-            t1.TextBrush = new MindFusion.Drawing.SolidBrush(Color.Blue);
-            t1.ShadowOffsetX = 1;
-            t1.ShadowOffsetY = 2;
-            t1.Brush = new MindFusion.Drawing.SolidBrush(Color.Beige);
+            sourceShape.HandlesStyle = HandlesStyle.DashFrame;
+            sourceShape.Font = userFont;
+            sourceShape.Text = "Source XML schema";
+            sourceShape.ToolTip = CNLS.loadString("AXSM_LINK_SRC");
+            sourceShape.TextBrush = new MindFusion.Drawing.SolidBrush(Color.Blue);
+            sourceShape.ShadowOffsetX = 1;
+            sourceShape.ShadowOffsetY = 2;
+            sourceShape.Brush = new MindFusion.Drawing.SolidBrush(Color.Beige);
             tvw1.ShowLines = true;
             tvw1.DrawMode = TreeViewDrawMode.OwnerDrawText;
             tvw1.DrawNode += new DrawTreeNodeEventHandler(this.tvw1_DrawNode);
-            t1.Pen = new MindFusion.Drawing.Pen (Color.White);
-            t1.Move(0, 0);
+            sourceShape.Pen = new MindFusion.Drawing.Pen (Color.White);
+            sourceShape.Move(0, 0);
 
             // Applies the 75% zoom entry and its check mark.
             this.toolStripMenuItem3_Click(this , new EventArgs());
@@ -474,9 +474,9 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                 }
                 TableNode t1=fc.Factory.CreateTableNode(120,lastheight,65,35);
                 t1.EnableStyledText = false;
-                if (f != null)
+                if (userFont != null)
                 {
-                    t1.Font = f;
+                    t1.Font = userFont;
                 }
                 t1.EnableStyledText = true;
                 t1.ConnectionStyle = TableConnectionStyle.Rows;
@@ -557,7 +557,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
             UserSettingsUtil.getFontName(out fontName);
             float fontSize = 0;
             UserSettingsUtil.getFontSize(out fontSize);
-            f = new Font(fontName, fontSize, this.Font.Style);
+            userFont = new Font(fontName, fontSize, this.Font.Style);
             fc.DiagramStyle.FontFamily = fontName;
             fc.DiagramStyle.FontSize = fontSize;
             fc.DiagramStyle.FontStyle = this.Font.Style;
@@ -699,7 +699,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                                     {
                                         if (e.MousePosition.Y < yy + t2.Rows[i].Height)
                                         {
-                                            createLink(t1, node, t2, i);
+                                            createLink(sourceShape, node, t2, i);
                                             mapinprocess = false;
                                             return;
                                         }
@@ -834,9 +834,9 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
             tc = t1;
             if (t1 != null)
             {
-                if (f != null)
+                if (userFont != null)
                 {
-                    t1.Font = f;
+                    t1.Font = userFont;
                 }
                 t1.Tag = cn;
                 t1.AfterExpand += new TreeViewEventHandler(tv_AfterExpand);
@@ -1124,7 +1124,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                             }
                             if (row != -1)
                             {
-                                createLink(t1, nd, t2, row);
+                                createLink(sourceShape, nd, t2, row);
                             }     
                         }
                     }
@@ -2281,13 +2281,13 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
         /// </summary>
         private void tvw1_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            if (ab == null)
+            if (afterNodeSelect == null)
             {
                 return;
             }
             try
             {
-                ab(sender, e);
+                afterNodeSelect(sender, e);
                 if (this.addSourceToolStripMenuItem.Enabled == false && tableCount > 0)
                 {
                     addMapToolStripMenuItem.Enabled = true;
@@ -2749,7 +2749,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                             if (docPoint.Y >= rowTop && docPoint.Y < rowTop + table.Rows[row].Height)
                             {
                                 TreeNode dragged = (TreeNode)e.Data.GetData(typeof(TreeNode));
-                                createLink(t1, dragged, table, row);
+                                createLink(sourceShape, dragged, table, row);
                                 return;
                             }
                             rowTop = rowTop + table.Rows[row].Height;
@@ -3404,21 +3404,21 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
 
           VSCommand sqlCmd = vsConn.CreateCommand(selectQuery);
           DataTable dataTable = sqlCmd.GetDataTable();
-          string str1 = dataTable.Rows[0][1] as string;
-          if (str1 == null || str1.Length == 0)
+          string objectInfo = dataTable.Rows[0][1] as string;
+          if (objectInfo == null || objectInfo.Length == 0)
           {
               return;
           }
-          byte[] byteData1 = new byte[0];
-          System.Xml.XmlDocument xdoc2 = new System.Xml.XmlDocument();
-          xdoc2.LoadXml(str1);
+          byte[] componentData = new byte[0];
+          System.Xml.XmlDocument objectInfoDoc = new System.Xml.XmlDocument();
+          objectInfoDoc.LoadXml(objectInfo);
           string documentid = "";
-          for (int i = 0; i < xdoc2.SelectNodes("//schemaLocation").Count; i++)
+          for (int i = 0; i < objectInfoDoc.SelectNodes("//schemaLocation").Count; i++)
           {
-              if (xdoc2.SelectNodes("//schemaLocation")[i].ParentNode.SelectSingleNode("@docID") != null)
+              if (objectInfoDoc.SelectNodes("//schemaLocation")[i].ParentNode.SelectSingleNode("@docID") != null)
               {
-                  documentid = xdoc2.SelectNodes("//schemaLocation")[i].InnerText;
-                  string componentID = xdoc2.SelectNodes("//schemaLocation")[i].ParentNode.SelectSingleNode("@docID").InnerText;
+                  documentid = objectInfoDoc.SelectNodes("//schemaLocation")[i].InnerText;
+                  string componentID = objectInfoDoc.SelectNodes("//schemaLocation")[i].ParentNode.SelectSingleNode("@docID").InnerText;
                   if (documentid.Length > 0)
                   {
                       if (dbtype.ToUpperInvariant() == "AS400")
@@ -3430,12 +3430,12 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                           sqlCmd = vsConn.CreateCommand("SELECT  COMPONENT FROM  SYSIBM.SYSXSROBJECTCOMPONENTS  WHERE  (XSRCOMPONENTID = " + componentID + ")");
                       }
 
-                      DataTable dt22 = sqlCmd.GetDataTable();
-                      byteData1 = new byte[0];
-                      byteData1 = dt22.Rows[0][0] as byte[];
-                      getVisualizer(out srcfilename, byteData1, documentid);
-                      System.IO.FileInfo fi2 = new System.IO.FileInfo(srcfilename);
-                      fi2.IsReadOnly = true;
+                      DataTable componentTable = sqlCmd.GetDataTable();
+                      componentData = new byte[0];
+                      componentData = componentTable.Rows[0][0] as byte[];
+                      getVisualizer(out srcfilename, componentData, documentid);
+                      System.IO.FileInfo componentFile = new System.IO.FileInfo(srcfilename);
+                      componentFile.IsReadOnly = true;
 
                       documentid = "";
                       componentID = "";
@@ -3522,11 +3522,11 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
           TableNode tt = null;
           dt.Columns.Add(dc);
           ft.PopulateTablesAndSchemas(dt);
-          ft.Font = f;
+          ft.Font = userFont;
           for (int ik = 0; ik < ft.Controls.Count; ik++)
           {
               Control c = ft.Controls[ik];
-              c.Font = f;
+              c.Font = userFont;
           }
           ft.ShowDialog();
           dt = ft.SelectedTables;
@@ -4196,9 +4196,9 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
         {
             try
             {
-                if (t1 != null)
+                if (sourceShape != null)
                 {
-                    t1.Selected = false;
+                    sourceShape.Selected = false;
                 }
             }
             catch
@@ -4257,9 +4257,9 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
         {
             try
             {
-                if (t1 != null)
+                if (sourceShape != null)
                 {
-                    t1.Selected = false;
+                    sourceShape.Selected = false;
                 }
             }
             catch
@@ -4352,7 +4352,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                     {
                         return;
                     }
-                    createLink(t1, node, t2, s);
+                    createLink(sourceShape, node, t2, s);
                     mapinprocess = false;
                     contextMenuStrip1.Close();
                 }
@@ -4535,12 +4535,12 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                                       TreeNode nde = this.tvw1.SelectedNode;
                                       if (nde.FullPath == rightpartColumnName)
                                       {
-                                          createLink(t1, nde, t2, tt);
+                                          createLink(sourceShape, nde, t2, tt);
                                           break;
                                       }
                                       else if (rightpartColumnName.Replace("\\", "/") == nde.FullPath)
                                       {
-                                          createLink(t1, nde, t2, tt);
+                                          createLink(sourceShape, nde, t2, tt);
                                           break;
                                       }
                                       while (this.tvw1.FindDialog.SearchMode != FindDialog.SearchModes.SearchFinished && this.tvw1.FindDialog.SearchMode != FindDialog.SearchModes.SearchFailed)
@@ -4549,7 +4549,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                                           nde = this.tvw1.SelectedNode;
                                           if (nde.FullPath == rightpartColumnName)
                                           {
-                                              createLink(t1, nde, t2, tt);
+                                              createLink(sourceShape, nde, t2, tt);
                                               break;
                                           }
                                       }
