@@ -646,7 +646,7 @@ namespace IBM.Data.Tools.GUI.Designers
 
 
             DesignerViewInitializer(UserData);
-            Initialize((IBMVSWidgetManager)ParentDesigner.m_designer, UserData);
+            Initialize(ParentDesigner.m_designer, UserData);
 
             ParentDesignerNotify();
 
@@ -802,7 +802,7 @@ namespace IBM.Data.Tools.GUI.Designers
 
         internal override void HandleActiveDesignerViewAndMenue()
         {
-            IBMVSDesigner des = ParentDesigner as IBMVSDesigner;
+            IBMVSDesigner des = ParentDesigner;
             IBMVSDesignerManager.CurrentActiveDesigner = des;
 
             IBMVSDesignerToolBarImp.HandleBuiltInCommands(des);

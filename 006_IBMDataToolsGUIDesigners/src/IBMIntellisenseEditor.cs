@@ -384,7 +384,7 @@ namespace IBM.Data.Tools.GUI.Designers
 
             string snippet = this.db2IntellisenseEditorWidget.Text;
 
-            IBMSQLAnalyzer.ValidateSQL(snippet, true, (IWin32Window)this);
+            IBMSQLAnalyzer.ValidateSQL(snippet, true, this);
         }
 
         public System.Windows.Forms.Button SQLValidateButton
@@ -1163,7 +1163,7 @@ namespace IBM.Data.Tools.GUI.Designers
             lock (this)
             {
                 infos = this.db2IntellisenseEditorWidget.IntelliPrompt.ParameterInfo.Info;
-                infos.Add((string)tip);
+                infos.Add(tip);
             }
         }
 

@@ -73,7 +73,7 @@ namespace IBM.Data.Tools.GUI.Designers {
             error = null;
             DataConn connection = getDataConnectionFromHierarchy();
             if (connection == null)
-                connection = (sObj as Core).Parent as DataConn;
+                connection = sObj.Parent as DataConn;
             if (connection == null)
                 return;
             

@@ -445,7 +445,7 @@ namespace IBM.Data.Tools.GUI.Designers
                 {
                     String filter = CNLS.loadString("DB2_PROJECT_FILES_GENDDL") + " (*.ibmdbp)|*.ibmdbp";
                     
-                    String sTemp = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.SelectAFileDlg(filter, CNLS.loadString("EXISTING_DB2_PROJECT_LOCATION"), (IWin32Window)this);
+                    String sTemp = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.SelectAFileDlg(filter, CNLS.loadString("EXISTING_DB2_PROJECT_LOCATION"), this);
                     if ((null != sTemp) && (sTemp.Trim().Length != 0))
                     {
                         this.setExistingProjSelectionTextBox(sTemp);

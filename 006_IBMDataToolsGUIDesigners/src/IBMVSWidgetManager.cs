@@ -288,7 +288,7 @@ namespace IBM.Data.Tools.GUI.Designers
             // keeps the shared DOM and the paths consistent down the whole tree.
             foreach (IBMVSWidgetManager anotherChild in child.m_listOfManagedChildren)
             {
-                propagateManagerPropertiesToChildren(anotherChild, (IBMVSWidgetManager)child);
+                propagateManagerPropertiesToChildren(anotherChild, child);
             }//end foreach manager child
             // Non-manager widgets take the owning manager's path as it is, with no tag of their
             // own added.

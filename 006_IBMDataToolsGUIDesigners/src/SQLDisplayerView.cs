@@ -212,7 +212,7 @@ namespace IBM.Data.Tools.GUI.Designers
         Rectangle r = rect;
         // The 5-pixel inset keeps right-aligned text off the border drawn around the item.
         r.Width -= 5;
-        using (Font font = new Font("Microsoft Sans Serif", (float)8))
+        using (Font font = new Font("Microsoft Sans Serif", 8))
             e.Graphics.DrawString((s1), font, Brushes.Black, r, sf);
 
         e.Graphics.DrawRectangle(Pens.Black, rect);
@@ -221,7 +221,7 @@ namespace IBM.Data.Tools.GUI.Designers
         if (e.State == (DrawItemState.Selected | DrawItemState.NoAccelerator))
         {
             e.Graphics.FillRectangle(Brushes.LightGray, rect);
-            using (Font selFont = new Font("Veranda", (float)8, FontStyle.Regular))
+            using (Font selFont = new Font("Veranda", 8, FontStyle.Regular))
                 e.Graphics.DrawString((s1), selFont, Brushes.Black, r, sf);
             e.Graphics.DrawRectangle(Pens.Black, rect);
             e.DrawFocusRectangle();

@@ -50,12 +50,12 @@ namespace IBM.Data.Tools.GUI.Designers
                         objectTypeStr = doc.InnerText;
                     }
 
-                    xPathExpr = ((CacheElem)CacheElem.CONN_STRING_USED).ToString();
+                    xPathExpr = CacheElem.CONN_STRING_USED.ToString();
                     XmlNode connNode = xmlDoc.DocumentElement.SelectSingleNode(xPathExpr);
                     string connID = "";
                     if (connNode != null)
                     {
-                        connID = XmlUtil.getXmlAttribute(connNode.OuterXml, ((CacheElem)CacheElem.CONN_ID).ToString());
+                        connID = XmlUtil.getXmlAttribute(connNode.OuterXml, CacheElem.CONN_ID.ToString());
                     }
 
                     xPathExpr = "PROJECT_SELECTION_OPTIONS";
@@ -893,13 +893,13 @@ namespace IBM.Data.Tools.GUI.Designers
                         XmlNode refNode = docOut.DocumentElement.SelectSingleNode("COLUMNS");
                         if (refNode != null)
                         {
-                            refTimeStamp = XmlUtil.getXmlAttribute(refNode.OuterXml, ((CacheElem)CacheElem.REF_TIME_STAMP).ToString());
+                            refTimeStamp = XmlUtil.getXmlAttribute(refNode.OuterXml, CacheElem.REF_TIME_STAMP.ToString());
                             nodeList = refNode.ChildNodes;
                         }
                     }
                     else
                     {
-                        refTimeStamp = XmlUtil.getXmlAttribute(docOut.DocumentElement.OuterXml, ((CacheElem)CacheElem.REF_TIME_STAMP).ToString());
+                        refTimeStamp = XmlUtil.getXmlAttribute(docOut.DocumentElement.OuterXml, CacheElem.REF_TIME_STAMP.ToString());
                         nodeList = docOut.DocumentElement.ChildNodes;
                     }
 
