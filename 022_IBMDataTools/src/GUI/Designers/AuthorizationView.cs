@@ -1006,7 +1006,7 @@ namespace IBM.Data.Tools.GUI.Designers
                 {
                     ((IBM.Data.Tools.GUI.Designers.Table.TableDesigner)ParentDesigner).viewActivated[6] = true;
                     // The page loads from the original input object, not the edited one.
-                    this.FromObject(this.ParentDesigner.OriginalInputObject as Core);
+                    this.FromObject(this.ParentDesigner.OriginalInputObject);
                 }
             }
             else if (ParentDesigner.GetType().ToString().ToLowerInvariant().Equals("ibm.data.tools.gui.designers.sqlview.sqlviewdesigner"))
@@ -1014,7 +1014,7 @@ namespace IBM.Data.Tools.GUI.Designers
                 if (!((IBM.Data.Tools.GUI.Designers.SQLView.SQLViewDesigner)ParentDesigner).viewActivated[1])
                 {
                     ((IBM.Data.Tools.GUI.Designers.SQLView.SQLViewDesigner)ParentDesigner).viewActivated[1] = true;
-                    this.FromObject(this.ParentDesigner.OriginalInputObject as Core);
+                    this.FromObject(this.ParentDesigner.OriginalInputObject);
                 }
             }
             else if (ParentDesigner.GetType().ToString().ToLowerInvariant().Equals("ibm.data.tools.gui.designers.sp.spdesigner"))
@@ -1022,7 +1022,7 @@ namespace IBM.Data.Tools.GUI.Designers
                 if (!((IBM.Data.Tools.GUI.Designers.SP.SPDesigner)ParentDesigner).viewActivated[1])
                 {
                     ((IBM.Data.Tools.GUI.Designers.SP.SPDesigner)ParentDesigner).viewActivated[1] = true;
-                    this.FromObject(this.ParentDesigner.OriginalInputObject as Core);
+                    this.FromObject(this.ParentDesigner.OriginalInputObject);
                 }
             }
             else if (ParentDesigner.GetType().ToString().ToLowerInvariant().Equals("ibm.data.tools.gui.designers.function.functiondesigner"))
@@ -1030,7 +1030,7 @@ namespace IBM.Data.Tools.GUI.Designers
                 if (!((IBM.Data.Tools.GUI.Designers.Function.FunctionDesigner)ParentDesigner).viewActivated[1])
                 {
                     ((IBM.Data.Tools.GUI.Designers.Function.FunctionDesigner)ParentDesigner).viewActivated[1] = true;
-                    this.FromObject(this.ParentDesigner.OriginalInputObject as Core);
+                    this.FromObject(this.ParentDesigner.OriginalInputObject);
                 }
             }            
             return true;

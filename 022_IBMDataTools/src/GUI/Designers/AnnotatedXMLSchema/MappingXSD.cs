@@ -1563,7 +1563,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
             // (schema)". For tooltip "ORDERS (SALES)" and caption "ORDERS" this yields "SALES", so
             // both places must keep that format.
             string schema = "";
-            schema = ((TableNode)ts2).ToolTip;
+            schema = ts2.ToolTip;
             schema = schema.Replace(ts2.Caption + " (", "");
             schema = schema.Replace(")", "");
 
@@ -1575,7 +1575,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
             {
                 // The link starts at the tree's ControlNode, not at a tree node. adjustLinkPoint
                 // then moves its first control point to the middle of i1's row.
-                DiagramLink l = fc.Factory.CreateDiagramLink(cn, (TableNode)ts2, row);
+                DiagramLink l = fc.Factory.CreateDiagramLink(cn, ts2, row);
                 l.Pen = new MindFusion.Drawing.Pen(Color.LightBlue);
                 l.BaseShape = ArrowHeads.None;
                 l.HeadShape = ArrowHeads.Circle;
@@ -1623,7 +1623,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                 // The first mapping into a table creates its bookkeeping DataTable. A MAX counter,
                 // starting at 0, is kept in the extended properties of the Rowset column, and this
                 // first mapping always gets rowset number 0.
-                if (((TableNode)ts2).Tag == null)
+                if (ts2.Tag == null)
                 {
                     DataTable dt = new DataTable();
                     dt.Columns.Add("Linkpath");
@@ -1640,12 +1640,12 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                     // distinct rowset.
                     row11[3] = schema + "_AXSD_" + ts2.Caption + "0";
                     dt.Rows.Add(row11);
-                    ((TableNode)ts2).Tag = dt;
+                    ts2.Tag = dt;
                     listSourceDest.Add(schema + "_AXSD_" + ts2.Caption + "0");
                 }
                 else
                 {
-                    DataTable dt11 = ((TableNode)ts2).Tag as DataTable;
+                    DataTable dt11 = ts2.Tag as DataTable;
                     object[] tmprow = new object[4];
                     bool f = false;
                     for (int iii = 0; iii < dt11.Rows.Count; iii++)
@@ -1682,7 +1682,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                     tmprow[2] = row;
                     dt11.Rows.Add(tmprow);
 
-                    ((TableNode)ts2).Tag = dt11;
+                    ts2.Tag = dt11;
                 }
                 ((DiagramItem)l).Tag = listSourceDest;
             }
@@ -3632,7 +3632,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
           {
               if (dn.GetType() == typeof(TableNode))   
                 {
-                    TableNode t22 = (TableNode)dn as TableNode;
+                    TableNode t22 = (TableNode)dn;
                     if (t22.Visible == false)
                     {
                       t22.Visible = true;
@@ -4020,7 +4020,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                     return; 
                 }
                 string schema = "";
-                schema = ((TableNode)s).ToolTip;
+                schema = s.ToolTip;
                 schema = schema.Replace(s.Caption + " (", "");
                 schema = schema.Replace(")", "");
 
@@ -4120,7 +4120,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
                 if (fc.ActiveItem.GetType() == typeof(DiagramLink))
                 {
                     
-                    DiagramLink l = (DiagramLink)fc.ActiveItem as DiagramLink;
+                    DiagramLink l = (DiagramLink)fc.ActiveItem;
                     ArrayList sourceAndDest = null ;
                     sourceAndDest= ((l.Tag as ArrayList));
                     if (sourceAndDest != null)

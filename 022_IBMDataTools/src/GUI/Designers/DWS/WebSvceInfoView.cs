@@ -1029,7 +1029,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
             String svcname = this.webSvceNameWidget1.txtWebSvceName.Text;
             String targetspace = this.webSvceNameWidget1.txtNamespaceURI.Text;
 
-            DataTable dt = ((ColumnsGridWidget)this.webSvceOperationsWidget1).gridColumns.DataSource;
+            DataTable dt = this.webSvceOperationsWidget1.gridColumns.DataSource;
             
             // generate header
             generateHeader(xdoc);

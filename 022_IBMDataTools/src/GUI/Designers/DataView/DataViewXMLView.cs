@@ -842,7 +842,7 @@ private System.Xml.XmlDocument getVisualizer(out string srcfilename)
         /// </summary>
         private string getKey(Keys keyData)
         {
-            string mKey = ((Keys)keyData).ToString().Trim().ToUpperInvariant();
+            string mKey = keyData.ToString().Trim().ToUpperInvariant();
             int spot = mKey.IndexOf(",");
             if (spot == -1)
             {
@@ -855,7 +855,7 @@ private System.Xml.XmlDocument getVisualizer(out string srcfilename)
         {
             // The match must come after the first character, so the text has to contain a key
             // before ALT.
-            if (((Keys)keyData).ToString().ToUpperInvariant().IndexOf("ALT") > 0)
+            if (keyData.ToString().ToUpperInvariant().IndexOf("ALT") > 0)
             {
                 string altKey = getKey(keyData);
                 altKey = "&" + altKey;

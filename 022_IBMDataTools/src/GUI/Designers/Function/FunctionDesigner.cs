@@ -146,7 +146,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                     VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CORE).TraceError, "Function object is null ");
                     return null;
                 }
-                DataConn DB2DS = (newObj as Core).Parent as DataConn;
+                DataConn DB2DS = newObj.Parent as DataConn;
 
                 VSFunc VSFn = DB2DS.VsConnInst.FuncFolderProvider;
 
@@ -205,7 +205,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                     return null;
                 }
 
-                DataConn DB2DS = (obj as Core).Parent as DataConn;
+                DataConn DB2DS = obj.Parent as DataConn;
 
                 if (DB2DS != null)
                 {
@@ -258,7 +258,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
             Function newObj = this.InputObject as Function;
             Function origObj = this.OriginalInputObject as Function;
             // This dereferences newObj before the null check below.
-            DataConn DB2DS = (newObj as Core).Parent as DataConn;
+            DataConn DB2DS = newObj.Parent as DataConn;
             if (newObj == null)
             {
                 return null;
@@ -326,7 +326,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                     return GenerateCommentsForAlter();
                 }
                 Function newObj = this.InputObject as Function;
-                DataConn DB2DS = (newObj as Core).Parent as DataConn;
+                DataConn DB2DS = newObj.Parent as DataConn;
                 if (DB2DS != null)
                 {
                     VSFunc VSFn = DB2DS.VsConnInst.FuncFolderProvider;
@@ -367,7 +367,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                     return null;
                 }
 
-                DataConn DB2DS = (newObj as Core).Parent as DataConn;
+                DataConn DB2DS = newObj.Parent as DataConn;
                 if (DB2DS != null)
                 {
                     VSFunc VSFn = DB2DS.VsConnInst.FuncFolderProvider;
@@ -418,7 +418,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                 if (childView != null)
                 {
                     childView.AfterExecuteScriptMethod(sender, args);
-                    (childView as Control).Enabled = true;
+                    childView.Enabled = true;
                 }
             }
 
@@ -711,7 +711,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                 {
                     return null;
                 }
-                DataConn DB2DS = (newObj as Core).Parent as DataConn;
+                DataConn DB2DS = newObj.Parent as DataConn;
                 VSFunc VSFn = DB2DS.VsConnInst.FuncFolderProvider;
 
                 // Alter DDL is produced only when IsDesignerDirty reports a change. An unchanged
@@ -769,9 +769,9 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                 this.QueryStatusExecute(out visible, out enabled);
                 Function newObj = this.InputObject as Function;
                 DataConn dbObj = null;
-                if (newObj != null && (newObj as Core).Parent != null)
+                if (newObj != null && newObj.Parent != null)
                 {
-                    dbObj = (newObj as Core).Parent as DataConn;
+                    dbObj = newObj.Parent as DataConn;
                 }
                 if (dbObj != null)
                 {
@@ -821,7 +821,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                 // A null InputObject or parent throws here and is not caught, because this try has
                 // only a finally. The exception reaches the caller's catch in
                 // EnableOrDisableExecute.
-                DataConn dbObj = (newObj as Core).Parent as DataConn;
+                DataConn dbObj = newObj.Parent as DataConn;
                 if (dbObj != null)
                 {
                     DebugLaunch.QueryStatusExecute(dbObj.VsConnInst, newObj.Name, newObj.SchemaName,
@@ -965,7 +965,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                         designer.Activate(); // need to call this, so the designer comes to focus
                         try
                         {
-                            ((Control)view).Focus();
+                            view.Focus();
                             // no method in IBMVSDesignerView to SetFocus in View. since it is empty space 
                             // in the views, so oldview 2 viewfocus kept till another view is activated
                         }

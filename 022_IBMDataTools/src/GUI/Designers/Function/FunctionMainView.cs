@@ -1205,7 +1205,7 @@ namespace IBM.Data.Tools.GUI.Designers.Function
             if (dataConn == null || dataConn.VsConnInst == null)
                 return false;
             //subsystem check
-            if (String.Compare(dataConn.VsConnInst.DataConn.DbPlatformName, "IDS/UNIX64", true) == 0 || String.Compare(dataConn.VsConnInst.DataConn.DbPlatformName, "Informix", true) == 0 || String.Compare(dataConn.VsConnInst.DataConn.DbPlatformName, "IDS", true) == 0 || (String.Compare(dataConn.VsConnInst.DataConn.InvariantName, "IBM.Data.Informix", true) == 0 && ((IBM.Data.Tools.Extension.Common.ExtensionBase)dataConn.VsConnInst.VsProviderInst).AssemblyName.Trim().Equals("IfxCommonProvider")))
+            if (String.Compare(dataConn.VsConnInst.DataConn.DbPlatformName, "IDS/UNIX64", true) == 0 || String.Compare(dataConn.VsConnInst.DataConn.DbPlatformName, "Informix", true) == 0 || String.Compare(dataConn.VsConnInst.DataConn.DbPlatformName, "IDS", true) == 0 || (String.Compare(dataConn.VsConnInst.DataConn.InvariantName, "IBM.Data.Informix", true) == 0 && dataConn.VsConnInst.VsProviderInst.AssemblyName.Trim().Equals("IfxCommonProvider")))
                 return false;
 
             System.Data.Common.DbConnection cn = dataConn.VsConnInst.DbConnectionInst;

@@ -99,7 +99,7 @@ namespace IBM.Data.Tools.GUI.Designers.Oledb
       this.OLEDBSourceDataWidget1.TitleCaption = CNLS.loadString("OLEDBSRCDATA_WGT_SECTION_TITLE");
       this.OLEDBSourceDataWidget1.ExpandInitially = true;
       this.OLEDBSourceDataWidget1.comboTblName.SelectedIndexChanged += new System.EventHandler(this.comboTblName_SelectedIndexChanged);
-      ((IBMIntellisenseEditor)OLEDBSourceDataWidget1.ibmvssqlEditor1).db2IntellisenseEditorWidget.DocumentTextChanged += new ActiproSoftware.SyntaxEditor.DocumentModificationEventHandler(this.db2IntellisenseEditorWidget_TextChanged);
+      OLEDBSourceDataWidget1.ibmvssqlEditor1.db2IntellisenseEditorWidget.DocumentTextChanged += new ActiproSoftware.SyntaxEditor.DocumentModificationEventHandler(this.db2IntellisenseEditorWidget_TextChanged);
       this.OLEDBSourceDataWidget1.ButtonClicked += new OLEDBSourceDataWidget.ButtonClickedEventHandler(this.OLEDBSourceDataWidget1_ButtonClicked);
       this.OLEDBSourceDataWidget1.comboTblName.SelectedIndexChanged += new System.EventHandler(this.comboTblName_SelectedIndexChanged);
       this.OLEDBSourceDataWidget1.btnExecuteQuery.Click += new System.EventHandler(this.btnExecuteQuery_Click);

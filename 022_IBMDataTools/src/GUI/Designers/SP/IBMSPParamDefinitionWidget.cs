@@ -73,7 +73,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
             // UserData is expected to be an object array whose first element is the stored
             // procedure manager. If that element is not a VSSPManager, m_spManager stays null and
             // later calls through it will fail.
-            m_spManager = (((object[])UserData)[0]) as VSSPManager;
+            m_spManager = UserData[0] as VSSPManager;
 
             HelpHelper.RegisterDynamicHelp(this, "vs.ibmdb.spcreate");
 
@@ -651,7 +651,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
         private void ParamListBox_OnAddClickButton(object sender,
             System.EventArgs e)
         {
-            CurrentParam = m_spManager.CreateAParameter((string)null, (string)null);
+            CurrentParam = m_spManager.CreateAParameter(null, null);
             ParamListBox.AddToTheListBox(m_currentParam,
                 m_currentParam.paramName);
         }

@@ -245,7 +245,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
         VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DESIGNER).TraceInfo);
         SPMainView mv = ListOfDesignerViews[0] as SPMainView;
         if ( mv != null )
-          CurrentActiveView = ( IBMVSDesignerView ) mv;
+          CurrentActiveView = mv;
       }
       catch (Exception e)
       {
@@ -1156,8 +1156,8 @@ namespace IBM.Data.Tools.GUI.Designers.SP
           SPMainView mv = this.ListOfDesignerViews.Count > 0 ? this.ListOfDesignerViews[0] as SPMainView : null;
           if (mv != null && mv.m_cw != null)
           {
-            ((IBMVSDesignerCore)(mv)).Activate();
-            ((IBMVSDesignerCore)(mv)).Collapse(mv.m_cw, false);
+            mv.Activate();
+            mv.Collapse(mv.m_cw, false);
             mv.m_cw.Focus();
           }
         }

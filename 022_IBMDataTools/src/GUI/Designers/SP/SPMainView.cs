@@ -70,8 +70,8 @@ namespace IBM.Data.Tools.GUI.Designers.SP
             System.Object node;
             try
             {
-                xmlNode = ((System.Object[])this.UserData)[0];
-                node = ((System.Object[])this.UserData)[1];
+                xmlNode = this.UserData[0];
+                node = this.UserData[1];
                 // Set the Reference for VSSPManager
                 SPDesigner sPDesigner = this.ParentDesigner as SPDesigner;
                 this.SPManager = sPDesigner.SPManager;
@@ -99,7 +99,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
 
                 }
                 // This replaces the toolbar image set from imageList1 a few lines above.
-                this.ToolbarActivateImage = (Image)DB2DesignerGraphics.GetStoredProcedureViewImage();
+                this.ToolbarActivateImage = DB2DesignerGraphics.GetStoredProcedureViewImage();
             }
             catch (Exception e)
             {

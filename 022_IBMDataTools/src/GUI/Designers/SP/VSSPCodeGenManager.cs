@@ -73,7 +73,7 @@ public class VSSPCodeGenManager
         // an error type was chosen.
         if(ParameterInstanceFactory != null)
         {
-          IBMSPParamObject param = (IBMSPParamObject)ParameterInstanceFactory.Invoke(SQL_ERROR_STATE_OUT_NAME, null);
+          IBMSPParamObject param = ParameterInstanceFactory.Invoke(SQL_ERROR_STATE_OUT_NAME, null);
           param.Type = IBMDB2DataType.SQL_TYPE_CHARACTER;
           // SQLSTATE values are always five characters, and '00000' is the success state used as
           // the default.
@@ -96,7 +96,7 @@ public class VSSPCodeGenManager
       {
         if(ParameterInstanceFactory != null)
         {
-          IBMSPParamObject param = (IBMSPParamObject)ParameterInstanceFactory.Invoke(SQL_ERROR_CODE_OUT_NAME, null);
+          IBMSPParamObject param = ParameterInstanceFactory.Invoke(SQL_ERROR_CODE_OUT_NAME, null);
           param.Type = IBMDB2DataType.SQL_TYPE_INTEGER;
           param.paramMode = "OUT";
           m_SQLErrorParameters = m_SQLErrorParameters + "\r\n\t\t" + param.GetDB2ParamDecl() + ",";

@@ -425,14 +425,14 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 
             IBM.Data.Tools.BravoZa.View viewObj = this.InputObject as IBM.Data.Tools.BravoZa.View;
 
-            viewObj.Name = ((ObjectNameWidget)view.ObjectHeader).ObjectName;
-            viewObj.SchemaName = ((ObjectNameWidget)view.ObjectHeader).ObjectSchema;
-            viewObj.Comment = ((ObjectNameWidget)view.ObjectHeader).ObjectComment;
+            viewObj.Name = view.ObjectHeader.ObjectName;
+            viewObj.SchemaName = view.ObjectHeader.ObjectSchema;
+            viewObj.Comment = view.ObjectHeader.ObjectComment;
             viewObj.SQL = view.SQL;
 
             IBM.Data.Tools.BravoZa.DataConn dConn = viewObj.Parent as IBM.Data.Tools.BravoZa.DataConn;
 
-            IBM.Data.Tools.Provider.Common.VSView viewProvider = dConn.VsConnInst.ViewsFolderProvider as IBM.Data.Tools.Provider.Common.VSView;
+            IBM.Data.Tools.Provider.Common.VSView viewProvider = dConn.VsConnInst.ViewsFolderProvider;
 
 			 string retStr = viewProvider.GetDropDDL(viewObj);
 
@@ -460,14 +460,14 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 			// The header widget and the SQL editor are copied into the view object before the DDL
 			// is built, so the statement reflects what is on screen rather than the last saved
 			// state.
-			viewObj.Name = ((ObjectNameWidget)view.ObjectHeader).ObjectName;
-			viewObj.SchemaName = ((ObjectNameWidget)view.ObjectHeader).ObjectSchema;
-			viewObj.Comment = ((ObjectNameWidget)view.ObjectHeader).ObjectComment;
+			viewObj.Name = view.ObjectHeader.ObjectName;
+			viewObj.SchemaName = view.ObjectHeader.ObjectSchema;
+			viewObj.Comment = view.ObjectHeader.ObjectComment;
 			viewObj.SQL = view.SQL;
 
 			IBM.Data.Tools.BravoZa.DataConn dConn = viewObj.Parent as IBM.Data.Tools.BravoZa.DataConn;
 
-			IBM.Data.Tools.Provider.Common.VSView viewProvider = dConn.VsConnInst.ViewsFolderProvider as IBM.Data.Tools.Provider.Common.VSView;
+			IBM.Data.Tools.Provider.Common.VSView viewProvider = dConn.VsConnInst.ViewsFolderProvider;
             // The provider's new-line setting follows addNewLine, which Save clears while building
             // the script and sets again once it finishes.
             viewProvider.BgenNewLine = addNewLine;
@@ -499,14 +499,14 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 				retStr = "null";
 			}
 
-			viewObj.Name = ((ObjectNameWidget)view.ObjectHeader).ObjectName;
-			viewObj.SchemaName = ((ObjectNameWidget)view.ObjectHeader).ObjectSchema;
-			viewObj.Comment = ((ObjectNameWidget)view.ObjectHeader).ObjectComment;
+			viewObj.Name = view.ObjectHeader.ObjectName;
+			viewObj.SchemaName = view.ObjectHeader.ObjectSchema;
+			viewObj.Comment = view.ObjectHeader.ObjectComment;
 			viewObj.SQL = view.SQL;
 
 			IBM.Data.Tools.BravoZa.DataConn dConn = viewObj.Parent as IBM.Data.Tools.BravoZa.DataConn;
 
-			IBM.Data.Tools.Provider.Common.VSView viewProvider = dConn.VsConnInst.ViewsFolderProvider as IBM.Data.Tools.Provider.Common.VSView;
+			IBM.Data.Tools.Provider.Common.VSView viewProvider = dConn.VsConnInst.ViewsFolderProvider;
 
 			retStr = viewProvider.GetCreateDDL(viewObj);
 
@@ -558,9 +558,9 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
          }
 
          SQLViewMainView view = (SQLViewMainView)this.ListOfDesignerViews[0];
-         strComm = ((ObjectNameWidget)view.ObjectHeader).ObjectComment;
-         strTName = ((ObjectNameWidget)view.ObjectHeader).ObjectName;
-         strN = ((ObjectNameWidget)view.ObjectHeader).ObjectSchema;
+         strComm = view.ObjectHeader.ObjectComment;
+         strTName = view.ObjectHeader.ObjectName;
+         strN = view.ObjectHeader.ObjectSchema;
 
 
 			// When both comments exist, clearing a comment emits COMMENT ON TABLE ... IS '' to
@@ -610,7 +610,7 @@ namespace IBM.Data.Tools.GUI.Designers.SQLView
 			{
 				// View 0 gets the result set; only the first table is loaded, and a DataSet with
 				// no tables clears the grid.
-				SQLViewMainView viewResults = ((IBMVSDesigner)this.desgnr).GetView(0) as SQLViewMainView;
+				SQLViewMainView viewResults = this.desgnr.GetView(0) as SQLViewMainView;
 				if (viewResults != null)
 				{
 					DataSet result = eventData.Result;

@@ -660,7 +660,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
       try
       {
       VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.UI_TABLE_VIEW).TraceInfo);
-      keysListWidget1.gridKeys.ClearAll((GridControlWidget.CLEAR_OPTION)GridControlWidget.CLEAR_OPTION.ContentOnly);
+      keysListWidget1.gridKeys.ClearAll(GridControlWidget.CLEAR_OPTION.ContentOnly);
 
       
       m_checkConst = new CheckConstraint();
@@ -671,7 +671,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
       {
         parent = ParentDesigner.InputObject.Parent as DataConn;
       }
-      if (parent != null) m_checkConst.Parent = parent as BravoZa.Core;
+      if (parent != null) m_checkConst.Parent = parent;
 
        if (obj == null ) return;
       IBM.Data.Tools.BravoZa.Table tbl = obj as IBM.Data.Tools.BravoZa.Table;

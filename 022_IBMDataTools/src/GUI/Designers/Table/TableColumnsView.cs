@@ -374,10 +374,10 @@ namespace IBM.Data.Tools.GUI.Designers.Table
                     }
                 }
 
-                this.objectNameWidget1.ObjectName = (string)tbl.Name;
-                this.objectNameWidget1.ObjectSchema = (string)tbl.SchemaName;
+                this.objectNameWidget1.ObjectName = tbl.Name;
+                this.objectNameWidget1.ObjectSchema = tbl.SchemaName;
                 this.objectNameWidget1.ObjectTableSpace = tbl.TableSpace;
-                this.objectNameWidget1.ObjectComment = (string)tbl.Comment;
+                this.objectNameWidget1.ObjectComment = tbl.Comment;
 
                 // Columns are loaded into the grid here only after a script has run. Otherwise
                 // they are loaded on first use through populateTblColWidget or the collapse/expand
@@ -793,7 +793,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
                 IBM.Data.Tools.db2vcmui.gui.SchemaObject schema = sortedSchemaList.GetByIndex(i) as IBM.Data.Tools.db2vcmui.gui.SchemaObject;
 
                 // Schema names are added in the sorted order of the schema list.
-                listBox.Items.Add((object)schema.Name);
+                listBox.Items.Add(schema.Name);
             }
          
             return listBox;

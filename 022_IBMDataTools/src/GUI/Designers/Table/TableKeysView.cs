@@ -73,7 +73,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 		{
 			DataConn dc;
 			IBM.Data.Tools.BravoZa.Table table;
-			IBMVSDesigner designer = (IBMVSDesigner)ParentDesigner;
+			IBMVSDesigner designer = ParentDesigner;
 
 			// The user data carries a single false into the columns selector.
 			object[] userData = new object[1]{false};
@@ -200,7 +200,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 		}
 		public override void NLSize()
 		{
-			IBMVSDesigner designer = ParentDesigner as IBMVSDesigner;
+			IBMVSDesigner designer = ParentDesigner;
 
 			DesignerTitle                = CNLS.loadString("TABLE_KEYS_VIEW_TITLE");
 			ToolbarActivateToolTip       = CNLS.loadString("TABLE_KEYS_VIEW_TITLE");
@@ -292,11 +292,11 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 				if( obj == null || obj.ListOfColumns == null || obj.Primary_Key == null )
 					return true;
 
-				existingTable.ListOfColumns = (SortedList)obj.ListOfColumns;
+				existingTable.ListOfColumns = obj.ListOfColumns;
 
 				if (existingTable.Primary_Key!=null)
 				{
-					existingTable.Primary_Key.ListOfColumns = (SortedList)obj.Primary_Key.ListOfColumns;
+					existingTable.Primary_Key.ListOfColumns = obj.Primary_Key.ListOfColumns;
 				}
 				else
 				{
@@ -625,7 +625,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 						{
 							uniqueKey.OriginalName = uniqueKey.Name;
 							// bug#: 17753
-							AddGridRowMethod(UKEY_NLS_STRING, (Core)uniqueKey);
+							AddGridRowMethod(UKEY_NLS_STRING, uniqueKey);
 							selectedColumns = (SortedList)uniqueKey.ListOfColumns.Clone();
 							columnsSelectorWidget1.UpdateColumnsList(listOfAvailableColumns, ref availableColumns, ref selectedColumns);
 							columnsSelectorWidget1.SetAvailableColumns(availableColumns);
@@ -646,7 +646,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 						{
 							foreignKey.OriginalName = foreignKey.Name;
 							// bug#: 17753
-							AddGridRowMethod(FKEY_NLS_STRING, (Core)foreignKey) ;
+							AddGridRowMethod(FKEY_NLS_STRING, foreignKey) ;
 							selectedColumns = (SortedList)foreignKey.ListOfColumns.Clone();
 							// Each foreign key loaded refreshes the foreign key section, so the
 							// section ends up showing the state for the last row added.
@@ -883,7 +883,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 				IBM.Data.Tools.BravoZa.Table obj = ParentDesigner.InputObject as IBM.Data.Tools.BravoZa.Table;
 				if( obj == null )
 					return;
-				IBM.Data.Tools.BravoZa.ColumnsCore origCols = obj as IBM.Data.Tools.BravoZa.ColumnsCore;
+				IBM.Data.Tools.BravoZa.ColumnsCore origCols = obj;
 				if( origCols == null )
 					return;
 
@@ -1312,7 +1312,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 					return;
 				}
 
-				int gridCurIndx = (int) keysListWidget1.gridCurIndex;
+				int gridCurIndx = keysListWidget1.gridCurIndex;
 				IBM.Data.Tools.Property.PrimaryKeyProperties pKeyProp = null;
 				IBM.Data.Tools.Property.UniqueKeyProperties uKeyProp = null;
 				IBM.Data.Tools.Property.ForeignKeyProperties fKeyProp = null;

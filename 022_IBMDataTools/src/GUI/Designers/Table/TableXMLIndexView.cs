@@ -1027,7 +1027,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 							{
 								idx.TableName = tbl.Name;
 								idx.TableSchemaName = tbl.SchemaName;
-								idx.Name = (string)_indexProp.Name;
+								idx.Name = _indexProp.Name;
 								idx.Column = _indexProp.Column;
 								idx.DataType = _indexProp.DataType;
 								idx.XMLPattern = _indexProp.XMLPattern;
@@ -1137,7 +1137,7 @@ namespace IBM.Data.Tools.GUI.Designers.Table
 							{
 								idx.TableName = tbl.Name;
 								idx.TableSchemaName = tbl.SchemaName;
-								idx.Name = (string)_indexProp.Name;
+								idx.Name = _indexProp.Name;
 								
 								idx.IndexType = IBM.Data.Tools.Utilities.Common.CNLS.loadString("XML_INDEX"); 
 								idx.Owner = _indexProp.Owner;

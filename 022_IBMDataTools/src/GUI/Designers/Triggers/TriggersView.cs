@@ -278,7 +278,7 @@ namespace IBM.Data.Tools.GUI.Designers.Triggers {
                 ibmvssqlEditor1.ReadOnly      = pc.SQLEditorReadOnly;
 
                 //add to gridKeys
-                keysListWidget1.gridKeys.AddRow ((object[]) pc.GetDataForGridRow());
+                keysListWidget1.gridKeys.AddRow (pc.GetDataForGridRow());
                 keysListWidget1.gridKeys.Grid.AutoSizeCol (1);
                 keysListWidget1.gridKeys.Grid.AutoSizeCol (2);
                 // The new row is always added last, so its index is Rows-1. That is the header row

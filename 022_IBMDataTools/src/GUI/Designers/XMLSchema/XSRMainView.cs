@@ -123,7 +123,7 @@ namespace IBM.Data.Tools.GUI.Designers.XMLSchema
                 {
                     return;
                 }
-                bool bPathExists = (Boolean)openFileDlg.CheckPathExists;
+                bool bPathExists = openFileDlg.CheckPathExists;
                 if (!bPathExists)
                 {
                     return;
@@ -807,7 +807,7 @@ namespace IBM.Data.Tools.GUI.Designers.XMLSchema
             catch
             {
             }
-            base.AssignTheSectionHotKey(CNLS.loadString("OBJNAME_WGT_VIEW_SECTION_RESULTDATA"), (Control)this.gridControlWidget1.CollapseExpandButton);
+            base.AssignTheSectionHotKey(CNLS.loadString("OBJNAME_WGT_VIEW_SECTION_RESULTDATA"), this.gridControlWidget1.CollapseExpandButton);
             base.AssignTheSectionHotKey(CNLS.loadString("OBJNAME_WGT_VIEW_SECTION_TITLE"), this.viewObjectHeaderName1.CollapseExpandButton);
         }
 
