@@ -699,8 +699,7 @@ namespace IBM.Data.Tools.GUI.Designers
                 string key = (string)vKeys.Current;
                 if (hotKey.Equals(key))
                 {
-                    Control ctl = (HotKeyList[vKeys.Current]) as Control;
-                    return ctl;
+                    return (HotKeyList[vKeys.Current]) as Control;
                 }
             }
 
@@ -732,8 +731,7 @@ namespace IBM.Data.Tools.GUI.Designers
                         string key = (string)vSectionKeys.Current;
                         if (hotKey.Equals(key))
                         {
-                            Control ctl = (wm.HotKeyList[vSectionKeys.Current]) as Control;
-                            return ctl;
+                            return (wm.HotKeyList[vSectionKeys.Current]) as Control;
                         }
                     }
                 }

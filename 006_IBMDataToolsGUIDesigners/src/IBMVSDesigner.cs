@@ -376,9 +376,8 @@ namespace IBM.Data.Tools.GUI.Designers
         public static IBMVSDesigner LaunchDesigner(string factoryID, string designerID, Core targetObject,
             string connXML, Object[] args, string designerTitleCaption, string moniker)
         {
-            IBMVSDesigner des = LaunchDesigner(factoryID, designerID, targetObject,
+            return LaunchDesigner(factoryID, designerID, targetObject,
                         connXML, args, designerTitleCaption, IBMVSCodeGenerator.CodeGeneratorMode.CREATE, moniker);
-            return des;
         }
 
         /// <summary>

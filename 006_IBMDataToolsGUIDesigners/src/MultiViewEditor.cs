@@ -1061,8 +1061,7 @@ namespace IBM.Data.Tools.GUI.Designers
         public int SetSite(Microsoft.VisualStudio.OLE.Interop.IServiceProvider psp)
         {
             m_vsServiceProvider = psp;
-            int hr = VSConstants.S_OK;
-            return hr;
+            return VSConstants.S_OK;
         }
 
         /// <summary>
@@ -1526,8 +1525,7 @@ namespace IBM.Data.Tools.GUI.Designers
                 // The command UI GUID follows the designer factory, so the toolbars matching
                 // QueryStatus appear. This uses the field m_windowFrame, which is non-null only
                 // after m_editorFrame has been read.
-                int ret1 = m_windowFrame.SetGuidProperty((int)__VSFPROPID.VSFPROPID_CmdUIGuid, ref guidEditorType);
-                return ret1;
+                return m_windowFrame.SetGuidProperty((int)__VSFPROPID.VSFPROPID_CmdUIGuid, ref guidEditorType);
             }
             // Only the design logical view is supported.
             return VSConstants.E_UNEXPECTED;

@@ -138,19 +138,16 @@ namespace IBM.Data.Tools.GUI.Designers
             protected override string GenerateDropStatement()
             {
                 
-                string retStr = "";
-                return retStr;
+                return "";
                 
             }
             protected override string GenerateAlterStatement()
             {
-                string retString = "";
-                return retString;
+                return "";
             }
             protected override string GenerateCreateStatement()
             {
-               string retStr = "";
-               return retStr;
+               return "";
             }
 
             protected override string GenerateGrantStatement()

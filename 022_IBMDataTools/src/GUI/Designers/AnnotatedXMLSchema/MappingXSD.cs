@@ -721,8 +721,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
 
         Rectangle NodeBounds(TreeNode node)
         {
-            Rectangle bounds = node.Bounds;
-            return bounds;
+            return node.Bounds;
 
         }
 

@@ -326,8 +326,7 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
         protected override String GenerateAlterStatement()
         {
             // Alter is handled by saveToDatabase in ALTER mode, so no alter statement is produced.
-            String str = null;
-            return str;
+            return null;
         }
 
         /// <summary>

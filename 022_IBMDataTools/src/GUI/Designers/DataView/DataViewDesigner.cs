@@ -107,8 +107,7 @@ namespace IBM.Data.Tools.GUI.Designers.DataView
 		{
 			// The return value follows the convention used here, where 1 means dirty and 0 means
 			// clean.
-			int returnValue = checkIsDirty();
-			return returnValue;
+			return checkIsDirty();
 		}
 
 		/// <summary>

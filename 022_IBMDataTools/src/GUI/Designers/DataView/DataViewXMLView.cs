@@ -848,8 +848,7 @@ private System.Xml.XmlDocument getVisualizer(out string srcfilename)
             {
                 return null;
             }
-            string thekey = mKey.Substring(0, spot);
-            return thekey;
+            return mKey.Substring(0, spot);
         }
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {

@@ -218,8 +218,7 @@ namespace IBM.Data.Tools.GUI.Designers.OLEDB
 		protected override string GenerateComments()
 		{
 			// The script carries no comment section for this object.
-			string stat = "";
-			return stat;		
+			return "";		
 		}
 
 

@@ -923,8 +923,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
         /// <returns></returns>
         public virtual string GetXML()
         {
-            string xml = _XMLtoString(true);
-            return xml;
+            return _XMLtoString(true);
         }
 
         /// <summary>

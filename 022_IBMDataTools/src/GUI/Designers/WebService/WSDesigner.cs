@@ -188,8 +188,7 @@ namespace IBM.Data.Tools.GUI.Designers.WebService
         protected override string GenerateGrantStatement()
         {
             // No grant statement is produced for this designer.
-            string grant = null;
-            return grant;
+            return null;
         }
 
         /// <summary>
