@@ -450,7 +450,7 @@ namespace IBM.Data.Tools.GUI.Designers.QBuilderHandle
 
 
             // 5 is GW_CHILD: the search begins at the first child of hstart.
-            hwnd = GetWindow(hstart, 5);
+            hwnd = GetWindow(hstart, GW_CHILD);
 
             while (hwnd != 0)
             {
@@ -468,7 +468,7 @@ namespace IBM.Data.Tools.GUI.Designers.QBuilderHandle
                 {
                     hstart = hwnd;
 
-                    hwnd = GetWindow(hstart, 5);
+                    hwnd = GetWindow(hstart, GW_CHILD);
 
                 }
                 else
@@ -481,7 +481,7 @@ namespace IBM.Data.Tools.GUI.Designers.QBuilderHandle
                         {
                             mfc = true;
                             hstart = hwnd;
-                            hwnd = GetWindow(hstart, 5);
+                            hwnd = GetWindow(hstart, GW_CHILD);
                             continue; //send it back to while with new hstart
                         }
                     }
@@ -492,14 +492,14 @@ namespace IBM.Data.Tools.GUI.Designers.QBuilderHandle
                         tabb = true;
 
                         hstart = hwnd;
-                        hwnd = GetWindow(hstart, 5);
+                        hwnd = GetWindow(hstart, GW_CHILD);
                     }
                     else
                     {
                         if (tabb && classname.Contains("GenericPane"))//clicking on above gives next GenericPane
                         {
                             hstart = hwnd;
-                            hwnd = GetWindow(hstart, 5);
+                            hwnd = GetWindow(hstart, GW_CHILD);
                         }
                         else
                         {
@@ -524,14 +524,14 @@ namespace IBM.Data.Tools.GUI.Designers.QBuilderHandle
                                 if (mfc && tabb != false && classname.Contains("MSPaneWindow"))//clicking on above gives children inside MSPaneWindow
                                 {
                                     hstart = hwnd;
-                                    hwnd = GetWindow(hstart, 5);
+                                    hwnd = GetWindow(hstart, GW_CHILD);
                                 }
                                 else
                                 {
 
                                     // 2 is GW_HWNDNEXT: move to the next sibling; at the last
                                     // sibling this returns 0 and the loop ends without a match.
-                                    hwnd = GetWindow(hwnd, 2);
+                                    hwnd = GetWindow(hwnd, GW_HWNDNEXT);
                                 }
                             }
 
@@ -572,7 +572,7 @@ namespace IBM.Data.Tools.GUI.Designers.QBuilderHandle
             string classname = "";
             string hwtext = "";
 
-            hwnd = GetWindow(hstart, 5);
+            hwnd = GetWindow(hstart, GW_CHILD);
 
             while (hwnd != 0)
             {
@@ -588,7 +588,7 @@ namespace IBM.Data.Tools.GUI.Designers.QBuilderHandle
                 {
                     hstart = hwnd;
 
-                    hwnd = GetWindow(hstart, 5);
+                    hwnd = GetWindow(hstart, GW_CHILD);
 
                 }
                 else
@@ -599,7 +599,7 @@ namespace IBM.Data.Tools.GUI.Designers.QBuilderHandle
                         {
                             mfc = true;
                             hstart = hwnd;
-                            hwnd = GetWindow(hstart, 5);
+                            hwnd = GetWindow(hstart, GW_CHILD);
                             continue; //send it back to while with new hstart
                         }
                     }
@@ -608,14 +608,14 @@ namespace IBM.Data.Tools.GUI.Designers.QBuilderHandle
                         tabb = true;
 
                         hstart = hwnd;
-                        hwnd = GetWindow(hstart, 5);
+                        hwnd = GetWindow(hstart, GW_CHILD);
                     }
                     else
                     {
                         if (tabb && classname.Contains("GenericPane"))//clicking on above gives next GenericPane
                         {
                             hstart = hwnd;
-                            hwnd = GetWindow(hstart, 5);
+                            hwnd = GetWindow(hstart, GW_CHILD);
                         }
                         else
                         {
@@ -635,7 +635,7 @@ namespace IBM.Data.Tools.GUI.Designers.QBuilderHandle
                                 if (mfc && tabb != false && classname.Contains("MSPaneWindow"))//clicking on above gives children inside MSPaneWindow
                                 {
                                     hstart = hwnd;
-                                    hwnd = GetWindow(hstart, 5);
+                                    hwnd = GetWindow(hstart, GW_CHILD);
                                 }
                                 else
                                 {
@@ -645,7 +645,7 @@ namespace IBM.Data.Tools.GUI.Designers.QBuilderHandle
                                     if (classname.Contains("GenericPane"))
                                     {
                                         hstart = hwnd;
-                                        hwnd = GetWindow(hstart, 5);
+                                        hwnd = GetWindow(hstart, GW_CHILD);
                                         next = true;
                                     }
                                     else
@@ -653,14 +653,14 @@ namespace IBM.Data.Tools.GUI.Designers.QBuilderHandle
                                         if (next && classname.Contains("MSPaneWindow"))
                                         {
                                             hstart = hwnd;
-                                            hwnd = GetWindow(hstart, 5);
+                                            hwnd = GetWindow(hstart, GW_CHILD);
                                         }
                                         else
                                         {
                                             // With no rule matching, the walk moves to the next
                                             // sibling; it never climbs back up, so siblings of an
                                             // entered parent are not visited.
-                                            hwnd = GetWindow(hwnd, 2);
+                                            hwnd = GetWindow(hwnd, GW_HWNDNEXT);
                                         }
                                     }
                                 }
