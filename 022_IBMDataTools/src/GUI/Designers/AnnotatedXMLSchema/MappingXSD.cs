@@ -1150,56 +1150,56 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
             XmlAttribute sqlcolumn_ExpressionAttribute=null;
             XmlAttribute sqlcolumn_NormalizationAttribute=null;
             XmlAttribute sqlcolumn_TruncAttribute=null;
-            XmlDocument xdoc000 = new XmlDocument();
-            XmlAttribute sqlcolumn_attrib = xdoc000.CreateAttribute("sql:column", "http://www.ibm.com/xmlns/prod/db2/" + db);
+            XmlDocument columnDoc = new XmlDocument();
+            XmlAttribute sqlcolumn_attrib = columnDoc.CreateAttribute("sql:column", "http://www.ibm.com/xmlns/prod/db2/" + db);
             sqlcolumn_attrib.Value = obj.colName;
             list.Add(sqlcolumn_attrib);
-            XmlDocument xdoc999 = new XmlDocument();
-            XmlAttribute locationPathAttributeColumn = xdoc999.CreateAttribute("sql:locationPath", "http://www.ibm.com/xmlns/prod/db2/" + db);
+            XmlDocument locationPathDoc = new XmlDocument();
+            XmlAttribute locationPathAttributeColumn = locationPathDoc.CreateAttribute("sql:locationPath", "http://www.ibm.com/xmlns/prod/db2/" + db);
             locationPathAttributeColumn.Value = obj.SourceLocation;
             list.Add(locationPathAttributeColumn);
-            XmlDocument xdoc98 = new XmlDocument();
-            XmlAttribute rowSetAttribute = xdoc98.CreateAttribute("sql:rowSet", "http://www.ibm.com/xmlns/prod/db2/" + db);
+            XmlDocument rowSetDoc = new XmlDocument();
+            XmlAttribute rowSetAttribute = rowSetDoc.CreateAttribute("sql:rowSet", "http://www.ibm.com/xmlns/prod/db2/" + db);
             rowSetAttribute.Value = rowset;
             list.Add(rowSetAttribute);
             if (obj.Condition != null && obj.Condition.Trim().Length > 0)
             {
-                XmlDocument xdoc97 = new XmlDocument();
-                sqlcolumn_cond = xdoc97.CreateAttribute("sql:condition", "http://www.ibm.com/xmlns/prod/db2/" + db);
+                XmlDocument conditionDoc = new XmlDocument();
+                sqlcolumn_cond = conditionDoc.CreateAttribute("sql:condition", "http://www.ibm.com/xmlns/prod/db2/" + db);
                 sqlcolumn_cond.Value = obj.Condition;
                 list.Add(sqlcolumn_cond);
             }
             if (obj.ContentHandling != null && obj.ContentHandling.Length > 0)
             {
-                XmlDocument xdoc96 = new XmlDocument();
-                sqlcolumn_contenthandling = xdoc96.CreateAttribute("sql:contentHandling", "http://www.ibm.com/xmlns/prod/db2/" + db);
+                XmlDocument contentHandlingDoc = new XmlDocument();
+                sqlcolumn_contenthandling = contentHandlingDoc.CreateAttribute("sql:contentHandling", "http://www.ibm.com/xmlns/prod/db2/" + db);
                 sqlcolumn_contenthandling.Value = obj.ContentHandling;
                 list.Add(sqlcolumn_contenthandling);
             }
             if (obj.Expresssion != null && obj.Expresssion.Trim().Length > 0)
             {
-                XmlDocument xdoc95 = new XmlDocument();
-                sqlcolumn_ExpressionAttribute = xdoc95.CreateAttribute("sql:expression", "http://www.ibm.com/xmlns/prod/db2/" + db);
+                XmlDocument expressionDoc = new XmlDocument();
+                sqlcolumn_ExpressionAttribute = expressionDoc.CreateAttribute("sql:expression", "http://www.ibm.com/xmlns/prod/db2/" + db);
                 sqlcolumn_ExpressionAttribute.Value = obj.Expresssion;
                 list.Add(sqlcolumn_ExpressionAttribute);
             }
             if (obj.Normalization != null && obj.Normalization.Length > 0)
             {
-                XmlDocument xdoc94 = new XmlDocument();
-                sqlcolumn_NormalizationAttribute = xdoc94.CreateAttribute("sql:normalization", "http://www.ibm.com/xmlns/prod/db2/" + db);
+                XmlDocument normalizationDoc = new XmlDocument();
+                sqlcolumn_NormalizationAttribute = normalizationDoc.CreateAttribute("sql:normalization", "http://www.ibm.com/xmlns/prod/db2/" + db);
                 sqlcolumn_NormalizationAttribute.Value = obj.Normalization;
                 list.Add(sqlcolumn_NormalizationAttribute);
             }
             // ToString never returns null here, so sql:truncate is always added, lower-cased.
             if (obj.Truncate.ToString() != null)
             {
-                XmlDocument xdoc93 = new XmlDocument();
-                sqlcolumn_TruncAttribute = xdoc93.CreateAttribute("sql:truncate", "http://www.ibm.com/xmlns/prod/db2/" + db);
+                XmlDocument truncateDoc = new XmlDocument();
+                sqlcolumn_TruncAttribute = truncateDoc.CreateAttribute("sql:truncate", "http://www.ibm.com/xmlns/prod/db2/" + db);
                 sqlcolumn_TruncAttribute.Value = obj.Truncate.ToString().ToLowerInvariant();
                 list.Add(sqlcolumn_TruncAttribute);
             }
-            XmlAttribute[] x99 = (XmlAttribute[])list.ToArray(typeof(XmlAttribute));
-            elem.UnhandledAttributes = x99;
+            XmlAttribute[] sqlAttributes = (XmlAttribute[])list.ToArray(typeof(XmlAttribute));
+            elem.UnhandledAttributes = sqlAttributes;
 
             if (sourceURIS == null)
             {
@@ -3610,12 +3610,12 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
           { 
              if(db.GetType()==typeof(TableNode))   
              {
-                 TableNode t22 = (TableNode)db;
-                 foreach (DiagramLink l in t22.GetAllLinks())
+                 TableNode table = (TableNode)db;
+                 foreach (DiagramLink l in table.GetAllLinks())
                  {
                      l.Visible = false;
                  }
-                 t22.Visible = false;
+                 table.Visible = false;
                 shoiwAllToolStripMenuItem.Enabled = true;
              }
 
@@ -3631,11 +3631,11 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
           {
               if (dn.GetType() == typeof(TableNode))   
                 {
-                    TableNode t22 = (TableNode)dn;
-                    if (t22.Visible == false)
+                    TableNode table = (TableNode)dn;
+                    if (table.Visible == false)
                     {
-                      t22.Visible = true;
-                      foreach (DiagramLink l in t22.GetAllLinks())
+                      table.Visible = true;
+                      foreach (DiagramLink l in table.GetAllLinks())
                       {
                           l.Visible = true;
                       }
