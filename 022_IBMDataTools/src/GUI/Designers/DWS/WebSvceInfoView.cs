@@ -1797,19 +1797,19 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
         public void saveWebServiceInfoToDB()
         {
             string sqlStmt = "Select id from SYSWS.DTWSPRJ95";
-            VSCommand cmdVS19 = dc.VsConnInst.CreateCommand(sqlStmt, System.Data.CommandType.Text);
+            VSCommand selectCmd = dc.VsConnInst.CreateCommand(sqlStmt, System.Data.CommandType.Text);
             try
             {
-                VSDataReader drVS = cmdVS19.ExecuteReader();
+                VSDataReader drVS = selectCmd.ExecuteReader();
                 drVS.DbDataReaderInst.Close();
             }
             catch
             {
                 //create table here
                 string queryTable = "Create Table SYSWS.DTWSPRJ95(id  varchar(100) not null primary Key, svcName Varchar(250) not null, isDeployed character(1),svcInfo Blob,warfile blob)";
-                VSCommand cmd1 = dc.VsConnInst.CreateCommand(queryTable, System.Data.CommandType.Text);
-                VSDataReader drVS9 = cmd1.ExecuteReader();
-                drVS9.DbDataReaderInst.Close();
+                VSCommand createCmd = dc.VsConnInst.CreateCommand(queryTable, System.Data.CommandType.Text);
+                VSDataReader createReader = createCmd.ExecuteReader();
+                createReader.DbDataReaderInst.Close();
             }
             System.Data.DataSet ds = new DataSet();
             System.Data.DataTable dtOper = new DataTable("SERVERS");
@@ -1856,11 +1856,11 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
         public void saveUpdateWebServiceInfoToDB()
         {
             string sqlStmt = "Select id from SYSWS.DTWSPRJ95 where SVCNAME = '" + escapeSqlLiteral(this.webSvceNameWidget1.txtWebSvceName.Text) + "'";
-            VSCommand cmdVS19 = dc.VsConnInst.CreateCommand(sqlStmt, System.Data.CommandType.Text);
+            VSCommand selectCmd = dc.VsConnInst.CreateCommand(sqlStmt, System.Data.CommandType.Text);
             VSDataReader drVS = null;
             try
             {
-                drVS = cmdVS19.ExecuteReader();
+                drVS = selectCmd.ExecuteReader();
                 drVS.DbDataReaderInst.Read();
                 drVS.DbDataReaderInst.GetString(0);
             }
@@ -1916,11 +1916,11 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
         public bool checkIfDuplicateWebSvce()
         {
             string sqlStmt = "Select id from SYSWS.DTWSPRJ95 where SVCNAME = '" + escapeSqlLiteral(this.webSvceNameWidget1.txtWebSvceName.Text) + "'";
-            VSCommand cmdVS19 = dc.VsConnInst.CreateCommand(sqlStmt, System.Data.CommandType.Text);
+            VSCommand selectCmd = dc.VsConnInst.CreateCommand(sqlStmt, System.Data.CommandType.Text);
             VSDataReader drVS = null;
             try
             {
-                drVS = cmdVS19.ExecuteReader();
+                drVS = selectCmd.ExecuteReader();
             }
             catch
             { }

@@ -174,39 +174,39 @@ namespace IBM.Data.Tools.GUI.Designers.DataView {
             string mySqlCommand = "SELECT   XSROBJECTID, OBJECTINFO " + "FROM SYSIBM.SYSXSROBJECTS WHERE (XSROBJECTID =" + objectIdValue +
                 ")";
             VSCommand vsc = VSCon.CreateCommand(mySqlCommand);
-            DataTable dt0 = vsc.GetDataTable();
+            DataTable objectTable = vsc.GetDataTable();
             // Row 0 must exist; an id with no matching object throws here.
-            string xmlInfoDoc = dt0.Rows[0][1] as string;
+            string xmlInfoDoc = objectTable.Rows[0][1] as string;
 
             if (xmlInfoDoc != null && xmlInfoDoc.Length > 0)
             {
                 byte[] buffer = new byte[0];
             
             //load xml into xmlinfoDoc.
-            System.Xml.XmlDocument xmlInfoDoc1 = new System.Xml.XmlDocument();
-            xmlInfoDoc1.XmlResolver = null;
-            xmlInfoDoc1.LoadXml(xmlInfoDoc);
+            System.Xml.XmlDocument infoDocument = new System.Xml.XmlDocument();
+            infoDocument.XmlResolver = null;
+            infoDocument.LoadXml(xmlInfoDoc);
             string currentLocation = "";
             //Read the XML Doc to get Component ID and SchemaLocation.
-            int schemalocationCNT = xmlInfoDoc1.SelectNodes("//schemaLocation").Count;
+            int schemalocationCNT = infoDocument.SelectNodes("//schemaLocation").Count;
                 for (int i=0;i<schemalocationCNT;i++)
                 {
-                    if (xmlInfoDoc1.SelectNodes("//schemaLocation")[i].ParentNode.SelectSingleNode("@docID") != null)
+                    if (infoDocument.SelectNodes("//schemaLocation")[i].ParentNode.SelectSingleNode("@docID") != null)
                     {
-                        currentLocation = xmlInfoDoc1.SelectNodes("//schemaLocation")[i].InnerText;
-                       string compID = xmlInfoDoc1.SelectNodes("//schemaLocation")[i].ParentNode.SelectSingleNode("@docID").InnerText;
+                        currentLocation = infoDocument.SelectNodes("//schemaLocation")[i].InnerText;
+                       string compID = infoDocument.SelectNodes("//schemaLocation")[i].ParentNode.SelectSingleNode("@docID").InnerText;
 
                         long compIdValue;
                         // A blank location or a non-numeric docID skips the entry. The docID
                         // value, like the object id, reaches the SQL only as a parsed long.
                         if (currentLocation.Length > 0 && long.TryParse(compID, out compIdValue))
                         {
-                            VSCommand vsc2 = VSCon.CreateCommand("SELECT  COMPONENT FROM  SYSIBM.SYSXSROBJECTCOMPONENTS  WHERE  (XSRCOMPONENTID = " + compIdValue + ")");
-                            DataTable dt1 = vsc2.GetDataTable();
+                            VSCommand componentCmd = VSCon.CreateCommand("SELECT  COMPONENT FROM  SYSIBM.SYSXSROBJECTCOMPONENTS  WHERE  (XSRCOMPONENTID = " + compIdValue + ")");
+                            DataTable componentTable = componentCmd.GetDataTable();
 
                             buffer = new byte[0];
                             //. read the component frm DB2 table.
-                            buffer = dt1.Rows[0][0] as byte[];
+                            buffer = componentTable.Rows[0][0] as byte[];
 
                             //save the component into an xsd file.
                             getVisualizer(out SourceFileName, buffer, currentLocation);
