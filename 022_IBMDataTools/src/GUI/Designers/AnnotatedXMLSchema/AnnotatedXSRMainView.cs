@@ -336,10 +336,10 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
             VSConnection vsConn = data[1] as VSConnection;
             ArrayList schemalist = new ArrayList();
             // vsConn comes from an "as" cast and is used without a null check.
-            IBM.Data.Tools.BravoZa.DataConn dataconn1 = vsConn.DataConn;
-            if (dataconn1 != null && dataconn1.VsConnInst != null)
+            IBM.Data.Tools.BravoZa.DataConn dataConn = vsConn.DataConn;
+            if (dataConn != null && dataConn.VsConnInst != null)
             {
-                UIUtilities.GetListOfSchemas(dataconn1, out schemalist);
+                UIUtilities.GetListOfSchemas(dataConn, out schemalist);
             }
             string connectionxml = data[3] as string;
             mappingXSD1.DataConnectionXML = connectionxml;

@@ -3760,22 +3760,22 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
 
           // The remaining steps work on a copy, so removing the old appinfo and the ids does not
           // touch xdoc.
-          XmlDocument xdoc22 = new XmlDocument();
-          xdoc22.LoadXml(xdoc.InnerXml);
+          XmlDocument schemaCopy = new XmlDocument();
+          schemaCopy.LoadXml(xdoc.InnerXml);
           // Drops the first sql:table annotation, typically the one that came with the loaded
           // file, before a fresh one is appended.
-          deleteAppSection(xdoc22);
-          string appinfodata2 = null;
-          if (xdoc22 != null)
+          deleteAppSection(schemaCopy);
+          string schemaCopyText = null;
+          if (schemaCopy != null)
           {
-              appinfodata2 = xdoc22.InnerXml;
+              schemaCopyText = schemaCopy.InnerXml;
           }
           else
           {
-              appinfodata2 = geteSchemaString();
+              schemaCopyText = geteSchemaString();
           }
           // An empty schema text produces no file and an empty path.
-          if (appinfodata2.Length == 0)
+          if (schemaCopyText.Length == 0)
           {
               return "";
           }
@@ -3784,7 +3784,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
           {
               try
               {
-                  tabinfosection = tabinfosection + "\r\n" + generateTableInfo(tschema.Items[i].ToString(),tname.Items[i].ToString(), tcb.Items[i].ToString(), xdoc22);
+                  tabinfosection = tabinfosection + "\r\n" + generateTableInfo(tschema.Items[i].ToString(),tname.Items[i].ToString(), tcb.Items[i].ToString(), schemaCopy);
               
               }
               catch(System.Exception ex)
@@ -3798,7 +3798,7 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
           ids = rd.Next().ToString();
           string curdir = System.IO.Directory.GetCurrentDirectory();
           string fileGen = curdir + "\\t" + ids.ToString() + extension;
-          xsdData = generateAppInfoSecttion(tabinfosection, appinfodata2);
+          xsdData = generateAppInfoSecttion(tabinfosection, schemaCopyText);
 
           string prefix = "";
           
@@ -3815,16 +3815,16 @@ namespace IBM.Data.Tools.GUI.Designers.AnnotatedXMLSchema
           }
 
           
-          if (appinfodata2.IndexOf("</"+prefix+"schema>") >= 0)
+          if (schemaCopyText.IndexOf("</"+prefix+"schema>") >= 0)
           {
-              appinfodata2 = appinfodata2.Replace("</" + prefix + "schema>", xsdData + "\r\n</" + prefix + "schema>");
+              schemaCopyText = schemaCopyText.Replace("</" + prefix + "schema>", xsdData + "\r\n</" + prefix + "schema>");
           }
           else
           {
-              appinfodata2 = appinfodata2.Replace("</schema>", xsdData + "\r\n</schema>");
+              schemaCopyText = schemaCopyText.Replace("</schema>", xsdData + "\r\n</schema>");
           }
           XmlDocument xdoc2 = new XmlDocument();
-          xdoc2.LoadXml(appinfodata2.ToString());
+          xdoc2.LoadXml(schemaCopyText.ToString());
           // Ids added by newTaggedNode are removed from the output only, and included files are
           // saved before the main file.
           tryremoveIDsFromGenCode(xdoc2);
