@@ -722,9 +722,9 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
             {
                 di.Create();
             }
-            StreamWriter outputStream2 = new StreamWriter(path + "\\WEB-INF\\wsdl\\" + svcname + ".wsdl");
-            outputStream2.WriteLine(wsdlFromXslt);
-            outputStream2.Close();
+            StreamWriter wsdlWriter = new StreamWriter(path + "\\WEB-INF\\wsdl\\" + svcname + ".wsdl");
+            wsdlWriter.WriteLine(wsdlFromXslt);
+            wsdlWriter.Close();
             //change the server config file from data to service
             String svccfg = "";
             XmlDocument serverconfig = new XmlDocument();
@@ -764,26 +764,26 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
 
             // SelectNodes returns a snapshot, so removing nodes while looping over it does not
             // skip any of them.
-            XmlNodeList nl1 = xdoc.SelectNodes("//dsc:parameterList", nsMgr);
-            for (int i = 0; i < nl1.Count; i++)
+            XmlNodeList dscNodes = xdoc.SelectNodes("//dsc:parameterList", nsMgr);
+            for (int i = 0; i < dscNodes.Count; i++)
             {
-                nl1[i].ParentNode.RemoveChild(nl1[i]);
+                dscNodes[i].ParentNode.RemoveChild(dscNodes[i]);
             }
             
-            nl1 = xdoc.SelectNodes("//dsc:responseType", nsMgr);
-            for (int i = 0; i < nl1.Count; i++)
+            dscNodes = xdoc.SelectNodes("//dsc:responseType", nsMgr);
+            for (int i = 0; i < dscNodes.Count; i++)
             {
-                nl1[i].ParentNode.RemoveChild(nl1[i]);
+                dscNodes[i].ParentNode.RemoveChild(dscNodes[i]);
             }
-            nl1 = xdoc.SelectNodes("//dsc:resultSetMetadata", nsMgr);
-            for (int i = 0; i < nl1.Count; i++)
+            dscNodes = xdoc.SelectNodes("//dsc:resultSetMetadata", nsMgr);
+            for (int i = 0; i < dscNodes.Count; i++)
             {
-                nl1[i].ParentNode.RemoveChild(nl1[i]);
+                dscNodes[i].ParentNode.RemoveChild(dscNodes[i]);
             }
 
-            StreamWriter outputStreamCfg2 = new StreamWriter(path + "\\WEB-INF\\Config.xml");
-		    outputStreamCfg2.WriteLine(xdoc.OuterXml);
-		    outputStreamCfg2.Close();
+            StreamWriter configWriter = new StreamWriter(path + "\\WEB-INF\\Config.xml");
+		    configWriter.WriteLine(xdoc.OuterXml);
+		    configWriter.Close();
             try
             {
                 File.Delete(path + "\\generatorConfig.xml");
@@ -823,9 +823,9 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
             nl[0].InnerText = ds.Tables[3].Rows[1].ItemArray.GetValue(1).ToString();
             nl = xdoc.SelectNodes("//naming:ref-name", nsMgr);
             nl[0].InnerText = "jdbc/" + svcname;
-            outputStreamCfg2=new StreamWriter(path + "\\WEB-INF\\geronimo-web.xml");
-            outputStreamCfg2.WriteLine(xdoc.OuterXml);
-            outputStreamCfg2.Close();
+            configWriter=new StreamWriter(path + "\\WEB-INF\\geronimo-web.xml");
+            configWriter.WriteLine(xdoc.OuterXml);
+            configWriter.Close();
             
             svcname = this.webSvceNameWidget1.txtWebSvceName.Text;
             xdoc = new XmlDocument();
@@ -833,9 +833,9 @@ namespace IBM.Data.Tools.GUI.Designers.DWS
             xdoc.SelectNodes("//@id")[0].InnerText = svcname;
             xdoc.ChildNodes[1].ChildNodes[0].InnerText = svcname;
             xdoc.ChildNodes[1].LastChild.ChildNodes[0].InnerText = "jdbc/" + svcname;
-            outputStreamCfg2 = new StreamWriter(path + "\\WEB-INF\\web.xml");
-            outputStreamCfg2.WriteLine(xdoc.OuterXml);
-            outputStreamCfg2.Close();
+            configWriter = new StreamWriter(path + "\\WEB-INF\\web.xml");
+            configWriter.WriteLine(xdoc.OuterXml);
+            configWriter.Close();
 
 
 		}
