@@ -1,702 +1,683 @@
-/*
- * Runs each object-creation wizard against a connection and turns its result into a created
- * database object. Each create..._WithWizard method shows a form and, while it closes with OK,
- * passes the form's getSQL text, its getFcn string and its XML document to processWizard. A
- * non-empty error string is logged, shown in a message box, and the form is reopened for another
- * try. processWizard calls processCreateWizard, which reads the form's XML, may run a script, and
- * builds a CONFIG/CREATEINFO description of the object when the incVersion flag is TRUE. That
- * description goes to addObjectToLocalDb, which executes the SQL on the connection and, when no
- * error text comes back, adds a node under the matching folder of the connection's tree.
- */
 using System;
-using System.ComponentModel.Design;
 using System.Windows.Forms;
+using System.Xml;
 
-using Microsoft.Win32;
-using Microsoft.VisualStudio;
-using Microsoft.VisualStudio.Data;
-using Microsoft.VisualStudio.Shell;
-using Microsoft.VisualStudio.Shell.Interop;
-
-using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.GUI.Designers;
-using IBM.Data.Tools.db2vcutl;
-using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.db2vcnui.editors;
-using IBM.Data.Tools.db2vcmui.mgr;
-using XMLProcessor = IBM.Data.Tools.GUI.Designers.XmlProcessor ;
 using IBM.Data.Tools.Provider.Package.Common;
 using IBM.Data.Tools.Provider.Common;
-using System.Xml;
+using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.db2vutlx;
+using IBM.Data.Tools.db2vcxml;
+
+using IBM.Data.Tools.db2vwiz;
+using IBM.Data.Tools.db2vwiz.trigger.gui;
+using IBM.Data.Tools.db2vwiz.cindx.gui;
+using IBM.Data.Tools.db2vwiz.ctable.gui;
+using IBM.Data.Tools.db2vwiz.view.gui;
+using IBM.Data.Tools.db2vwiz.udf.gui;
+using IBM.Data.Tools.db2vwiz.sp.gui;
+using IBM.Data.Tools.db2vwiz.clrsp.gui;
 
 namespace IBM.Data.Tools.ModelExtension.DbExtension
 {
 	/// <summary>
-	/// Holds only static methods and no fields; every call works from the connection passed in.
+	/// Contains all the utility methods used by Data Enable Extension 
 	/// </summary>
-	public class  ExtensionUtil
-    {
-        /// <summary>
-        /// Shows the table form and creates the object it describes; a null connection is ignored.
-        /// Returns once the form is dismissed with anything but OK, or once a pass through
-        /// processWizard yields no error text.
-        /// </summary>
-        public static void createTable_WithWizard(VSConnection vsConn)
-        {
-            if (vsConn == null)
-                return;
 
-            // GetXml supplies the string the form's constructor takes as its first argument.
-            string xsltDirectory = vsConn.GetXml();
-
-            string fcnName = null, errMsg = "";
-
-            IBM.Data.Tools.db2vwiz.ctable.gui.c tableWizardForm;
-
-            CNLS.loadString("TABLE_WIZ_TITLEBAR");
-            tableWizardForm = new IBM.Data.Tools.db2vwiz.ctable.gui.c(xsltDirectory, false);
-            try
-            {
-            tableWizardForm.showWizard();
-
-            // Loop trace: the first dialog ends with OK, processWizard returns error text, the
-            // message is shown and the form reopens; OK there restarts the loop and reprocesses
-            // the form's current values, anything else breaks. If the first result is not OK,
-            // errMsg stays empty and the loop exits at once.
-            while (true)
-            {
-                if (tableWizardForm.DialogResult == DialogResult.OK)
-                {
-                    string sql = tableWizardForm.getSQL();
-                    fcnName = tableWizardForm.getFcn();
-
-                    XmlDocument xmlFromWizard = tableWizardForm.getxmlFromWizard();
-
-                    // The getFcn string goes into processWizard's second parameter and the form's
-                    // XmlDocument into its masterDom parameter; TABLE is the invocation type,
-                    // which is written out only when the XML's own type is INDEX or TRIGGER.
-                    errMsg = processWizard(sql, fcnName, xmlFromWizard, ObjectType.TABLE, vsConn);
-                }
-
-                // errMsg is the text returned by the connection's ExecuteScript; null or empty
-                // means the object was created.
-                if (errMsg != null && errMsg.Length != 0)
-                {
-                    string[] saMsg = { errMsg };
-                    VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DB2_GENERAL_ERROR", saMsg));
-                    System.Windows.Forms.MessageBox.Show(saMsg[0].ToString(), CNLS.loadString("DB2_GENERAL_ERROR"), MessageBoxButtons.OK);
-
-                    errMsg = "";
-                    tableWizardForm.ShowDialog();
-                    if (tableWizardForm.DialogResult == DialogResult.OK)
-                        continue;
-                }
-
-                break;
-            }
-
-            // Reached on every exit from the loop, whether the user cancelled or creation
-            // succeeded.
-            tableWizardForm.Close();
-            }
-            finally
-            {
-                tableWizardForm.Dispose();
-            }
-        }
-
-        /// <summary>
-        /// Runs the create flow for one wizard result and returns the connection's error text, or
-        /// an empty string when nothing was executed or execution reported no error.
-        /// addObjectToLocalDb runs only when processCreateWizard returns a non-empty description.
-        /// </summary>
-        public static string processWizard(string sql, string xmlFromWizard, XmlDocument masterDom, ObjectType invocationObjType, VSConnection vsConn)
-        {
-            // A NullReferenceException while bringing the output pane forward is swallowed so
-            // creation still proceeds.
-            try
-            { VSServiceProvider.OutputManagerInst.Activate(); }
-            catch (System.NullReferenceException) { }
-
-            string errMsg = "";
-            string callbackFunction = null;
-
-            if ((callbackFunction = processCreateWizard(sql, xmlFromWizard, masterDom, invocationObjType, vsConn)) != null)
-            {
-                if (callbackFunction.Length != 0)
-                {
-                    errMsg = addObjectToLocalDb(callbackFunction, vsConn, sql);
-                }
-            }
-
-            return errMsg;
-        }
-
-        /// <summary>
-        /// Reads masterDom and returns a serialized CONFIG element describing the new object, or an
-        /// empty string when the document has no cache element or incVersion is not TRUE. Unless
-        /// the project state is NO_PROJECT it also runs the processor's script with the sql, and a
-        /// non-zero return code is only logged.
-        /// </summary>
-        public static string processCreateWizard(string sql, string xmlFromWizard, XmlDocument masterDom,
-            ObjectType invocationObjType, VSConnection vsConn)
-        {
-            string resultXml = "";
-
-            // Without the cache element the method returns before any script runs, so
-            // processWizard does nothing further and reports no error.
-            XmlNode cache = masterDom.DocumentElement.SelectSingleNode(CacheElem.CACHE.ToString());
-            if (cache == null)
-                return resultXml;
-
-            string objTypeName = masterDom.DocumentElement.GetAttribute("TYPE");
-            // The comparison ignores case, so TYPE="clr" is also handled as PROC from here on.
-            if (String.Compare(objTypeName, "CLR", true) == 0)
-                objTypeName = ObjectType.PROC.ToString();
-
-            ObjectType objType;
-            string projectState, incVersion, schema, objName, specificName;
-            string invObjSchema, invObjName;
-
-            objType = ConversionUtil.toObjectType(objTypeName);
-
-            // Besides the returned script text, the processor fills in the project state, the
-            // incVersion flag, the object's schema, name and specific name, and the invocation
-            // object's schema and name, which are written out only for indexes and triggers.
-            string sProcesserResult = XMLProcessor.processXmlFromWizard(masterDom, objType, cache, out projectState, out incVersion, out schema, out objName, out specificName, out invObjSchema, out invObjName);
-            if (String.Compare(projectState, "NO_PROJECT", true) == 0)
-            {
-                ;
-            }
-            else
-            {
-                int rc = -1;
-                string errmc = "";
-                // rc and errmc are filled by the call; a non-zero rc is reported with errmc to the
-                // output pane without stopping the description from being built.
-                db2vutlx.Core.ExecuteScript(sProcesserResult, sql, out rc, out errmc);
-
-                if (rc != 0) // something wrong! - just tell user
-                {
-                    string[] saMsg = { errmc };
-                    VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DB2_GENERAL_ERROR", saMsg));
-                }
-            }
-
-            // Connection name and platform go into the description and decide the routine naming
-            // rule below.
-            string dbConnName = vsConn.DataConn.Name;
-            string platform = vsConn.DataConn.ServerPlatform;
-
-            // Shape built below: CONFIG > CREATEINFO > one element named after the object type,
-            // e.g. <CONFIG><CREATEINFO><TABLE name="T1" schema="S1" DBCONNNAME=".."
-            // DBPLATFORMNAME=".."/></CREATEINFO></CONFIG>. addObjectToLocalDb relies on this shape
-            // to find the type, name and schema.
-            if (String.Compare(incVersion, "TRUE", true) == 0)
-            {
-                XmlDocument xmlCache = new XmlDocument();
-                XmlNode xmlCacheNode = xmlCache.CreateElement("CONFIG");
-
-                XmlNode xmlParmsNode = xmlCache.CreateElement("CREATEINFO");
-
-                XmlNode xmlInfoNode = xmlCache.CreateElement(objType.ToString());
-
-                XmlAttribute attribute = xmlCache.CreateAttribute("name");
-                // Name rule for routines, with case-sensitive platform comparison: on ISERIES or
-                // LUW the plain name is used; elsewhere the specific name wins if set. Example:
-                // objName P1, specificName SQL1 gives name="P1" on LUW and name="SQL1" on any
-                // other platform. If the chosen value is blank, the attribute is still appended
-                // with no value set.
-                if (objType == ObjectType.PROC || objType == ObjectType.FUNC)
-                {
-                    if (String.Compare(platform, DbPlatformName.ISERIES.ToString(), false) == 0 ||
-                        String.Compare(platform, DbPlatformName.LUW.ToString(), false) == 0)
-                    {
-                        if (StringUtil.isNotBlank(objName))
-                            attribute.Value = objName;
-                    }
-                    else
-                    {
-                        if (StringUtil.isNotBlank(specificName))
-                            attribute.Value = specificName;
-                        else if (StringUtil.isNotBlank(objName))
-                            attribute.Value = objName;
-                    }
-                }
-                else
-                {
-                    attribute.Value = objName;
-                }
-                xmlInfoNode.Attributes.Append(attribute);
-
-                attribute = xmlCache.CreateAttribute("schema");
-                attribute.Value = schema;
-                xmlInfoNode.Attributes.Append(attribute);
-
-                attribute = xmlCache.CreateAttribute("DBCONNNAME");
-                attribute.Value = dbConnName;
-                xmlInfoNode.Attributes.Append(attribute);
-
-                attribute = xmlCache.CreateAttribute("DBPLATFORMNAME");
-                attribute.Value = platform;
-                xmlInfoNode.Attributes.Append(attribute);
-
-                xmlParmsNode.AppendChild(xmlInfoNode);
-
-                xmlCacheNode.AppendChild(xmlParmsNode);
-
-                xmlCache.AppendChild(xmlCacheNode);
-
-                // Indexes and triggers also record the caller's invocation type and the invocation
-                // object's schema and name; appending after the tree is assembled works because
-                // the node already belongs to xmlCache.
-                if (objType == ObjectType.INDEX || objType == ObjectType.TRIGGER)
-                {
-                    attribute = xmlCache.CreateAttribute("INV_OBJTYPE");
-                    attribute.Value = invocationObjType.ToString();
-                    xmlInfoNode.Attributes.Append(attribute);
-
-                    attribute = xmlCache.CreateAttribute("INV_OBJSCHEMA");
-                    attribute.Value = invObjSchema;
-                    xmlInfoNode.Attributes.Append(attribute);
-
-                    attribute = xmlCache.CreateAttribute("INV_OBJNAME");
-                    attribute.Value = invObjName;
-                    xmlInfoNode.Attributes.Append(attribute);
-                }
-
-                // For procedures on ISERIES, the SP_SPECIFIC_DESCRIPTION options element from
-                // masterDom is deep-copied and added under CONFIG beside CREATEINFO; ImportNode is
-                // needed because a node cannot be appended to a different document.
-                if (objType == ObjectType.PROC &&
-                    String.Compare(platform, DbPlatformName.ISERIES.ToString(), false) == 0)
-                {
-                    String addlSchemaInElement = "SP_SPECIFIC_DESCRIPTION/" + Options390.OPTIONS390.ToString();
-
-                    XmlNode xmlFuncNode = masterDom.DocumentElement.SelectSingleNode(addlSchemaInElement);
-                    if (xmlFuncNode != null)
-                    {
-                        XmlNode importNode = xmlCache.ImportNode(xmlFuncNode, true);
-                        if (importNode != null)
-                            xmlCacheNode.AppendChild(importNode);
-                    }
-                }
-
-                // OuterXml serializes the whole CONFIG tree; this string is what processWizard
-                // hands on to addObjectToLocalDb.
-                resultXml = xmlCache.OuterXml;
-            } // incversion
-
-            return resultXml;
-        }
-
-        /// <summary>
-        /// Parses the description from processCreateWizard, takes the first CREATEINFO child whose
-        /// element name converts to a known object type, executes sql on vsConn and, when
-        /// ExecuteScript returns null or empty text, adds the object to the matching folder.
-        /// Returns ExecuteScript's text, or an empty string when the description is blank, lacks
-        /// CREATEINFO, or names no known type. Malformed XML makes LoadXml throw.
-        /// </summary>
-        internal static string addObjectToLocalDb(string callbackFunctionName, VSConnection vsConn, string sql)
-        {
-            string schema = "";
-            string objName = "";
-            string createScriptFilter = "";
-            XmlNode createInfoNode = null;
-            ObjectType objectType = ObjectType.UNDEF;
-            XmlDocument myDoc = new XmlDocument();
-            if (StringUtil.isNotBlank(callbackFunctionName))
-            {
-                myDoc.LoadXml(callbackFunctionName);
-                XmlNode commandNode = myDoc.DocumentElement.SelectSingleNode("CREATEINFO");
-                if (commandNode != null)
-                {
-                    XmlNode child = commandNode.FirstChild;
-                    // Children converting to UNDEF are skipped and the loop stops at the first
-                    // match; if the first child converts to UNDEF and the second to VIEW, the
-                    // second supplies the attributes.
-                    while (child != null && objectType == ObjectType.UNDEF)
-                    {
-                        objectType = ConversionUtil.toObjectType(child.Name);
-                        if (objectType == ObjectType.UNDEF)
-                            child = child.NextSibling;
-                        else
-                            createInfoNode = child;
-                    }
-
-                    if (createInfoNode == null)
-                        return createScriptFilter;
-
-                    // Attributes are read back from the element's serialized XML under the names
-                    // processCreateWizard wrote.
-                    schema = XMLSupport.getAttributeValue(createInfoNode.OuterXml, "schema");
-                    objName = XMLSupport.getAttributeValue(createInfoNode.OuterXml, "name");
-                    string connName = XMLSupport.getAttributeValue(createInfoNode.OuterXml, "DBCONNNAME");
-                    string dbPlatformName = XMLSupport.getAttributeValue(createInfoNode.OuterXml, "DBPLATFORMNAME");
-
-                    // Every branch runs the same sql; they differ only in which folder provider
-                    // receives the node and whether schema and name are passed.
-                    if (objectType == ObjectType.VIEW)
-                    {
-                        createScriptFilter = vsConn.ExecuteScript(sql);
-                        if (createScriptFilter == null || createScriptFilter.Length == 0) // when no error then do view insertion to tree
-                        {
-                            VSView viewFolderProvider = vsConn.DataConn.VsConnInst.ViewsFolderProvider;
-
-                            // A blank schema, including one of only whitespace, falls back to the
-                            // connection's current schema before the view node is added.
-                            if (schema.Trim().Length == 0) // oops!
-                                schema = vsConn.CurrentSchema;
-                            viewFolderProvider.AddNodeToTree(schema, objName);
-                        }
-                    }
-                    else if (objectType == ObjectType.PROC)
-                    {
-                        createScriptFilter = vsConn.ExecuteScript(sql);
-                        if (createScriptFilter == null || createScriptFilter.Length == 0)
-                        {
-                            VSProc procFolderProvider = vsConn.DataConn.VsConnInst.ProceduresFolderProvider;
-
-                            // Procedure, function, index and trigger providers are called without
-                            // schema or name.
-                            procFolderProvider.AddNodeToTree();
-                        }
-                    }
-                    else if (objectType == ObjectType.FUNC)
-                    {
-                        createScriptFilter = vsConn.ExecuteScript(sql);
-                        if (createScriptFilter == null || createScriptFilter.Length == 0)
-                        {
-                            VSFunc funcFolderProvider = vsConn.DataConn.VsConnInst.FuncFolderProvider;
-
-                            funcFolderProvider.AddNodeToTree();
-                        }
-                    }
-                    else if (objectType == ObjectType.TABLE)
-                    {
-                        createScriptFilter = vsConn.ExecuteScript(sql);
-                        if (createScriptFilter == null || createScriptFilter.Length == 0)
-                        {
-                            VSTable tablesFolderProvider = vsConn.DataConn.VsConnInst.TablesFolderProvider;
-                            if (schema.Trim().Length == 0)
-                                schema = vsConn.CurrentSchema;
-                            tablesFolderProvider.AddNodeToTree(schema, objName);
-                        }
-                    }
-                    else if (objectType == ObjectType.INDEX)
-                    {
-                        createScriptFilter = vsConn.ExecuteScript(sql);
-                        if (createScriptFilter == null || createScriptFilter.Length == 0)
-                        {
-                            VSIndex indexFolderProvider = vsConn.DataConn.VsConnInst.IndexObjectProvider;
-                            indexFolderProvider.AddNodeToTree();
-                        }
-                    }
-                    else if (objectType == ObjectType.TRIGGER)
-                    {
-                        createScriptFilter = vsConn.ExecuteScript(sql);
-                        if (createScriptFilter == null || createScriptFilter.Length == 0)
-                        {
-                            VSTrigger triggerFolderProvider = vsConn.DataConn.VsConnInst.TriggerObjectProvider;
-                            triggerFolderProvider.AddNodeToTree();
-                        }
-                    }
-                }
-
-            }
-
-            // Callers treat a non-empty return as an error message to display and reopen the form.
-            return createScriptFilter;
-        }
+	public class ExtensionUtil
+	{
+		/// <summary>
+		/// Opens the table wizard, creates the table from its output and reopens the wizard with
+		/// its state kept after each failed attempt until it succeeds or is cancelled.
+		/// </summary>
+		public static void createTable_WithWizard(VSConnection vsConn)
+		{
+			if (vsConn == null)
+				return;
+			string xml = vsConn.GetXml();
+			string xmlFromWizard = null;
+			string sql = null;
+			string failure = "";
+			
+			string dialogTitle = CNLS.loadString("TABLE_WIZ_TITLEBAR");
+			
+			IBMVSDB2CreateTableWizard theWiz = new IBMVSDB2CreateTableWizard(xml, false);
+			try
+			{
+			
+			theWiz.Launch();
+			
+			// The first pass needs the result of Launch; each later pass uses the result of the
+			// ShowDialog at the end of the failure branch.
+			while (true)
+				{
+					if (theWiz.DialogResult == DialogResult.OK)
+					{
+						sql = theWiz.GetCode();
+						xmlFromWizard = theWiz.GetXML();
+						XmlDocument masterDom = theWiz.GetDom();
+						
+						failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.TABLE, vsConn);
+					}
+					
+					// The loop runs again only while a failure is pending; failure is cleared
+					// before ShowDialog so a later Cancel ends the loop instead of repeating the
+					// old error.
+					if (failure != null && failure.Length != 0)
+					{
+						string[] args2 = new string[]{failure};
+						VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DB2_GENERAL_ERROR", args2));
+						MessageBox.Show(args2[0].ToString(), CNLS.loadString("DB2_GENERAL_ERROR"), MessageBoxButtons.OK);
+						failure = "";
+						// The same wizard instance is reopened with its pages as the user left
+						// them, so the corrected input is resubmitted; after a non-OK result
+						// failure stays empty and the loop breaks.
+						theWiz.ShowDialog();
+					}
+					else
+					{
+						break;
+					}
+				}
+			theWiz.Close();
+			}
+			finally
+			{
+				theWiz.Dispose();
+			}
+		}
 
 		/// <summary>
-		/// Same retry loop as the table flow, with the view form and VIEW as the invocation type; a
-		/// description without a schema gets the connection's current schema when the node is
-		/// added.
+		/// Returns the error text from running the SQL, or an empty string when nothing was run or
+		/// it succeeded.
 		/// </summary>
+		public static string processWizard(string sql, string xmlFromWizard, XmlDocument masterDom, ObjectType invocationObjType, VSConnection vsConn)
+		{
+			try
+			{
+				// The output pane may not be available yet; a null reference here is ignored so
+				// the create still goes ahead.
+				VSServiceProvider.OutputManagerInst.Activate();
+			}
+			catch (NullReferenceException)
+			{
+			}
+
+			string failure = "";
+			string createConfigXML = null;
+
+			createConfigXML = ExtensionUtil.processCreateWizard(sql, xmlFromWizard, masterDom, invocationObjType, vsConn);
+			// An empty config means either the wizard DOM had no CREATEINFO node or deploy was not
+			// TRUE; in both cases no SQL is executed and no failure is reported.
+			if (createConfigXML != null && createConfigXML.Length != 0)
+			{
+				failure = createAndRefreshObjects(createConfigXML, vsConn, sql);
+			}
+			return failure;
+		}
+
+		/// <summary>
+		/// Builds a CONFIG document describing the object to create; returns an empty string when
+		/// the wizard DOM has no CREATEINFO node or deploy is not TRUE.
+		/// </summary>
+		public static string processCreateWizard(string sql, string xmlFromWizard, XmlDocument masterDom, ObjectType invocationObjType, VSConnection vsConn)
+		{
+			string createConfigXML = "";
+
+			// An XmlDocument without a root element would make DocumentElement null and throw
+			// here; the caller does not guard against that.
+			XmlNode createInfoNode = masterDom.DocumentElement.SelectSingleNode(CacheElem.CREATEINFO.ToString());
+			if (createInfoNode == null)
+			{
+				return createConfigXML;
+			}
+
+			string typeAttr = masterDom.DocumentElement.GetAttribute("TYPE");
+			// The CLR wizard marks its DOM with TYPE CLR, which is mapped to SP so it
+			// takes the same path as SQL procedures.
+			if (String.Compare(typeAttr, "CLR", true) == 0)
+			{
+				typeAttr = ObjectType.SP.ToString();
+			}
+			ObjectType type = IBM.Data.Tools.db2vcxml.XmlObjectUtil.getObjectTypeFromString(typeAttr);
+
+			string isGood = null, deploy = null, schema = null, name = null;
+			string invocationSchema = null, invocationName = null;
+			string specificName = null;
+			string router = IBM.Data.Tools.GUI.Designers.XmlProcessor.processXmlFromWizard(masterDom, type, createInfoNode, out isGood, out deploy, out schema, out name, out specificName, out invocationSchema, out invocationName);
+
+			// Any isGood value other than NO_PROJECT, including null, routes the generated SQL to
+			// the project handler before the deploy check; a nonzero code only logs a message and
+			// does not stop deployment.
+			if (!String.Compare(isGood, "NO_PROJECT", true).Equals(0))
+			{
+				int code = -1;
+				string errorMsg = "";
+
+				CUtilAPIs.processDB2ProjectXML(router, sql, out code, out errorMsg);
+
+				if (code != 0)
+				{
+					string[] args3 = new string[]{errorMsg};
+					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DB2_GENERAL_ERROR", args3));
+				}
+			}
+			string defaultConnName = vsConn.DataConn.Name;
+			string serverPlatform = vsConn.DataConn.ServerPlatform;
+			if (String.Compare(deploy, "TRUE", true) == 0)
+			{
+				XmlDocument configDoc = new XmlDocument();
+				XmlNode configElem = configDoc.CreateElement("CONFIG");
+				XmlNode createElem = configDoc.CreateElement(CacheElem.CREATEINFO.ToString());
+				XmlNode theElem = configDoc.CreateElement(type.ToString());
+				XmlAttribute theAttr = configDoc.CreateAttribute("name");
+				// For routines on LUW or iSeries the plain name is used; on other platforms the
+				// specific name is preferred and the plain name is the fallback. If neither is
+				// valid the name attribute stays empty.
+				if (type == ObjectType.SP || type == ObjectType.UDF)
+				{
+					if (String.Compare(serverPlatform, DbPlatformName.LUW.ToString(), false) == 0 || String.Compare(serverPlatform, DbPlatformName.AS400.ToString(), false) == 0)
+					{
+						if (StringUtil.bIsStringValid(name))
+						{
+							theAttr.Value = name;
+						}
+					}
+					else
+					{
+						if (StringUtil.bIsStringValid(specificName))
+						{
+							theAttr.Value = specificName;
+						}
+						else
+						{
+							if (StringUtil.bIsStringValid(name))
+							{
+								theAttr.Value = name;
+							}
+						}
+					}
+				}
+				else
+				{
+					theAttr.Value = name;
+				}
+				theElem.Attributes.Append(theAttr);
+
+				theAttr = configDoc.CreateAttribute("schema");
+				theAttr.Value = schema;
+				theElem.Attributes.Append(theAttr);
+
+				theAttr = configDoc.CreateAttribute("DBCONNNAME");
+				theAttr.Value = defaultConnName;
+				theElem.Attributes.Append(theAttr);
+
+				theAttr = configDoc.CreateAttribute("DBPLATFORMNAME");
+				theAttr.Value = serverPlatform;
+				theElem.Attributes.Append(theAttr);
+
+				createElem.AppendChild(theElem);
+				configElem.AppendChild(createElem);
+				// The element tree is attached to the document before the invocation attributes
+				// are added; since theElem is already in the tree, adding attributes afterwards
+				// still reaches OuterXml.
+				configDoc.AppendChild(configElem);
+
+				// invocation
+				if (type == ObjectType.INDEX || type == ObjectType.TRIGGER)
+				{
+					theAttr = configDoc.CreateAttribute("INV_OBJTYPE");
+					theAttr.Value = invocationObjType.ToString();
+					theElem.Attributes.Append(theAttr);
+
+					theAttr = configDoc.CreateAttribute("INV_OBJSCHEMA");
+					theAttr.Value = invocationSchema;
+					theElem.Attributes.Append(theAttr);
+
+					theAttr = configDoc.CreateAttribute("INV_OBJNAME");
+					theAttr.Value = invocationName;
+					theElem.Attributes.Append(theAttr);
+				}
+
+				// The SP_SPECIFIC_DESCRIPTION options are copied only for trusted routines on LUW,
+				// and are placed under CONFIG as a sibling of CREATEINFO, not inside the object
+				// element.
+				if (type == ObjectType.SP && String.Compare(serverPlatform, DbPlatformName.LUW.ToString(), false) == 0)
+				{
+					string xpath = "SP_SPECIFIC_DESCRIPTION/" + Options390.SP_Specific_Description.ToString();
+					XmlNode opts390Node = masterDom.DocumentElement.SelectSingleNode(xpath);
+					if (opts390Node != null)
+					{
+						// ImportNode is needed because a node from masterDom cannot be appended
+						// directly to configDoc.
+						XmlNode opts390NodeCopy = configDoc.ImportNode(opts390Node, true);
+						if (opts390NodeCopy != null)
+						{
+							configElem.AppendChild(opts390NodeCopy);
+						}
+					}
+				}
+
+				createConfigXML = configDoc.OuterXml;
+			}
+			return createConfigXML;
+		}
+
+		/// <summary>
+		/// Do the actual work of creating a database object from a config xml and refreshing the corresponding node in the tree.
+		/// </summary>
+		internal static string createAndRefreshObjects(string config, VSConnection vsConn, string sql)
+		{
+			string schema = "";
+			string name = "";
+			string failure = "";
+
+			XmlNode theElement = null;
+			ObjectType type = ObjectType.NONE;
+
+			XmlDocument configDoc = new XmlDocument();
+			if (StringUtil.bIsStringValid(config))
+			{
+				configDoc.LoadXml(config.ToString());
+
+				XmlNode createInfoNode = configDoc.DocumentElement.SelectSingleNode(CacheElem.CREATEINFO.ToString());
+
+				if (createInfoNode != null && createInfoNode.FirstChild != null)
+				{
+					XmlNode n = createInfoNode.FirstChild;
+					while (n != null)
+					{
+						type = IBM.Data.Tools.db2vcxml.XmlObjectUtil.getObjectTypeFromString(n.Name.ToString());
+						if (type != ObjectType.NONE)
+						{
+							theElement = n;
+							break;
+						}
+
+						// The loop advances to the next sibling of n, so every child of
+						// CREATEINFO is tested until a known type is found.
+						n = n.NextSibling;
+					}
+					// A config whose children name no known object type returns an empty
+					// failure, which the wizard loops treat as success, so no SQL is run and the
+					// wizard closes.
+					if (type == ObjectType.NONE)
+						return failure;
+					if (theElement != null)
+					{
+						schema = XmlUtil.getXmlAttribute(theElement.OuterXml, "schema");
+						name = XmlUtil.getXmlAttribute(theElement.OuterXml, "name");
+						// These two values are read but discarded; the connection and platform in
+						// use come from vsConn.
+						XmlUtil.getXmlAttribute(theElement.OuterXml, "DBCONNNAME");
+						XmlUtil.getXmlAttribute(theElement.OuterXml, "DBPLATFORMNAME");
+					}
+
+					// Each object type runs the same script on the open connection and refreshes
+					// the tree only when ExecuteScript returns null or an empty string.
+					if (type == ObjectType.TABLE)
+					{
+						failure = vsConn.ExecuteScript(sql);
+
+						if (failure == null || failure.Length == 0)
+						{
+							VSTable vsTable = vsConn.DataConn.VsConnInst.TablesFolderProvider;
+
+							//refresh the table folder only
+							if (schema.Trim().Length == 0 || schema == null)
+								schema = vsConn.CurrentSchema;
+
+							// If adding the single node fails, the whole folder is refreshed
+							// instead, so the new table still appears.
+							try
+							{
+								vsTable.AddNodeToTree(schema, name);
+							}
+							catch
+							{
+								vsTable.AddNodeToTree();
+							}
+						}
+
+					}
+					else if (type == ObjectType.VIEW)
+					{
+						failure = vsConn.ExecuteScript(sql);
+
+						if (failure == null || failure.Length == 0)
+						{
+							VSView vsView = vsConn.DataConn.VsConnInst.ViewsFolderProvider;
+
+							//refresh the views folder only
+							if (schema.Trim().Length == 0 || schema == null)
+								schema = vsConn.CurrentSchema;
+
+							try
+							{
+								vsView.AddNodeToTree(schema, name);
+							}
+							catch
+							{
+								vsView.AddNodeToTree();
+							}
+						}
+
+					}
+					else if (type == ObjectType.SP)
+					{
+						failure = vsConn.ExecuteScript(sql);
+
+						if (failure == null || failure.Length == 0)
+						{
+							VSProc vsProc = vsConn.DataConn.VsConnInst.ProceduresFolderProvider;
+
+							//refresh the procedures folder only
+							vsProc.AddNodeToTree();
+						}
+
+					}
+					else if (type == ObjectType.UDF)
+					{
+						failure = vsConn.ExecuteScript(sql);
+
+						if (failure == null || failure.Length == 0)
+						{
+							VSFunc vsFunc = vsConn.DataConn.VsConnInst.FuncFolderProvider;
+
+							//refresh the functions folder only
+							vsFunc.AddNodeToTree();
+						}
+					}
+					else if (type == ObjectType.TRIGGER)
+					{
+						failure = vsConn.ExecuteScript(sql);
+
+						if (failure == null || failure.Length == 0)
+						{
+							VSTrigger vsTrigger = vsConn.DataConn.VsConnInst.TriggerObjectProvider;
+							vsTrigger.AddNodeToTree();
+						}
+					}
+					else if (type == ObjectType.INDEX)
+					{
+						failure = vsConn.ExecuteScript(sql);
+
+						if (failure == null || failure.Length == 0)
+						{
+							VSIndex vsIndx = vsConn.DataConn.VsConnInst.IndexObjectProvider;
+							vsIndx.AddNodeToTree();
+						}
+
+					}
+				}
+			}
+			return failure;
+		}
+
+		/// <summary>
+		/// Launch Data Web Controls' View Wizard
+		/// </summary>
+		/// <param name="vsConn">VSConnection object</param>
 		public static void createView_WithWizard(VSConnection vsConn)
 		{
 			if (vsConn == null)
 				return;
 
-			string xsltDirectory = vsConn.GetXml();
-
-			string fcnName = null, errMsg = "";
-
-            IBM.Data.Tools.db2vwiz.view.gui.b viewWizardForm;
-			viewWizardForm = new IBM.Data.Tools.db2vwiz.view.gui.b(xsltDirectory, false);
-			viewWizardForm.showWizard();
-
+			string xml = vsConn.GetXml();
+			string xmlFromWizard = null;
+			string sql = null;
+			string failure = "";
+			
+			IBMVSDB2ViewWizard theWiz = new IBMVSDB2ViewWizard(xml, false);
+		
+			theWiz.Launch();
+			
 			while (true)
-			{
-				if (viewWizardForm.DialogResult == DialogResult.OK)
 				{
-					string sql = viewWizardForm.getSQL();
-					fcnName = viewWizardForm.getFcn();
-
-					XmlDocument xmlFromWizard = viewWizardForm.getxmlFromWizard();
-
-					errMsg = processWizard(sql, fcnName, xmlFromWizard, ObjectType.VIEW, vsConn);
+					if (theWiz.DialogResult == DialogResult.OK)
+					{
+						sql = theWiz.GetCode();
+						xmlFromWizard = theWiz.GetXML();
+						XmlDocument masterDom = theWiz.GetDom();
+						failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.VIEW, vsConn);
+					}
+					if (failure != null && failure.Length != 0)
+					{
+						string[] args2 = new string[]{failure};
+						VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DB2_GENERAL_ERROR", args2));
+						MessageBox.Show(args2[0].ToString(), CNLS.loadString("DB2_GENERAL_ERROR"), MessageBoxButtons.OK);
+						failure = "";
+						theWiz.ShowDialog();
+					}
+					else
+					{
+						break;
+					}
 				}
-
-				if (errMsg != null && errMsg.Length != 0)
-				{
-					string[] saMsg = { errMsg };
-					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DB2_GENERAL_ERROR", saMsg));
-					System.Windows.Forms.MessageBox.Show(saMsg[0].ToString(), CNLS.loadString("DB2_GENERAL_ERROR"), MessageBoxButtons.OK);
-
-					errMsg = "";
-					viewWizardForm.ShowDialog();
-					if (viewWizardForm.DialogResult == DialogResult.OK)
-						continue;
-				}
-
-				break;
-			}
-
-			viewWizardForm.Close();
+			theWiz.Close();
 		}
-
 		/// <summary>
-		/// Same retry loop for functions, passing FUNC; the description's name then follows the
-		/// platform rule in processCreateWizard.
+		/// Launch UDF Wizard 
 		/// </summary>
+		/// <param name="vsConn">VSConnection object</param>
 		public static void createUDF_WithWizard(VSConnection vsConn)
 		{
 			if (vsConn == null)
 				return;
 
-			string xsltDirectory = vsConn.GetXml();
+			string xml = vsConn.GetXml();
+			string xmlFromWizard = null;
+			string sql = null;
+			string failure = "";
 
-			string fcnName = null, errMsg = "";
+			IBMVSDB2CreateUDFWizard theWiz = new IBMVSDB2CreateUDFWizard(xml, false);
 
-            IBM.Data.Tools.db2vwiz.udf.gui.b udfWizardForm;
-            udfWizardForm = new IBM.Data.Tools.db2vwiz.udf.gui.b(xsltDirectory, false);
-            udfWizardForm.showWizard();
+			theWiz.Launch();
 
 			while (true)
 			{
-				if (udfWizardForm.DialogResult == DialogResult.OK)
+				if (theWiz.DialogResult == DialogResult.OK)
 				{
-					string sql = udfWizardForm.getSQL();
-					fcnName = udfWizardForm.getFcn();
-
-					XmlDocument xmlFromWizard = udfWizardForm.getxmlFromWizard();
-
-					errMsg = processWizard(sql, fcnName, xmlFromWizard, ObjectType.FUNC, vsConn);
+					sql = theWiz.GetCode();
+					xmlFromWizard = theWiz.GetXML();
+					XmlDocument masterDom = theWiz.GetDom();
+					failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.UDF, vsConn);
 				}
-
-				if (errMsg != null && errMsg.Length != 0)
+				if (failure != null && failure.Length != 0)
 				{
-					string[] saMsg = { errMsg };
-					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DB2_GENERAL_ERROR", saMsg));
-					System.Windows.Forms.MessageBox.Show(saMsg[0].ToString(), CNLS.loadString("DB2_GENERAL_ERROR"), MessageBoxButtons.OK);
-
-					errMsg = "";
-					udfWizardForm.ShowDialog();
-					if (udfWizardForm.DialogResult == DialogResult.OK)
-						continue;
+					string[] args2 = new string[]{failure};
+					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DB2_GENERAL_ERROR", args2));
+					MessageBox.Show(args2[0].ToString(), CNLS.loadString("DB2_GENERAL_ERROR"), MessageBoxButtons.OK);
+					failure = "";
+					theWiz.ShowDialog();
 				}
-
-				break;
+				else
+				{
+					break;
+				}
 			}
-
-			udfWizardForm.Close();
+			theWiz.Close();
 		}
-
+		
 		/// <summary>
-		/// Same retry loop for procedures, passing PROC; on ISERIES the description also carries
-		/// the options element copied from the form's XML.
+		/// Launch SP Wizard
 		/// </summary>
+		/// <param name="vsConn">VSConnection object</param>
 		public static void createSP_WithWizard(VSConnection vsConn)
 		{
 			if (vsConn == null)
 				return;
 
-			string xsltDirectory = vsConn.GetXml();
+			string xml = vsConn.GetXml();
+			string xmlFromWizard = null;
+			string sql = null;
+			string failure = "";
 
-			string fcnName = null, errMsg = "";
+			IBMVSDB2CreateSPWizard theWiz = new IBMVSDB2CreateSPWizard(xml, false);
 
-            IBM.Data.Tools.db2vwiz.sp.gui.b spWizardForm;
-			spWizardForm = new IBM.Data.Tools.db2vwiz.sp.gui.b(xsltDirectory, false);
-			spWizardForm.showWizard();
+			theWiz.Launch();
 
 			while (true)
 			{
-				if (spWizardForm.DialogResult == DialogResult.OK)
+				if (theWiz.DialogResult == DialogResult.OK)
 				{
-					string sql = spWizardForm.getSQL();
-					fcnName = spWizardForm.getFcn();
-
-					XmlDocument xmlFromWizard = spWizardForm.getxmlFromWizard();
-
-					errMsg = processWizard(sql, fcnName, xmlFromWizard, ObjectType.PROC, vsConn);
+					sql = theWiz.GetCode();
+					xmlFromWizard = theWiz.GetXML();
+					XmlDocument masterDom = theWiz.GetDom();
+					failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.SP, vsConn);
 				}
-
-				if (errMsg != null && errMsg.Length != 0)
+				if (failure != null && failure.Length != 0)
 				{
-					string[] saMsg = { errMsg };
-					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DB2_GENERAL_ERROR", saMsg));
-					System.Windows.Forms.MessageBox.Show(saMsg[0].ToString(), CNLS.loadString("DB2_GENERAL_ERROR"), MessageBoxButtons.OK);
-
-					errMsg = "";
-					spWizardForm.ShowDialog();
-					if (spWizardForm.DialogResult == DialogResult.OK)
-						continue;
+					string[] args2 = new string[]{failure};
+					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DB2_GENERAL_ERROR", args2));
+					MessageBox.Show(args2[0].ToString(), CNLS.loadString("DB2_GENERAL_ERROR"), MessageBoxButtons.OK);
+					failure = "";
+					theWiz.ShowDialog();
 				}
-
-				break;
+				else
+				{
+					break;
+				}
 			}
-
-			spWizardForm.Close();
+			theWiz.Close();
 		}
 
-        /// <summary>
-        /// Invoke the CLR SP wizard 
-        /// </summary>
-        public static void createCLRSP_WithWizard(VSConnection vsConn)
-        {
-            // Unlike the other flows, this form is opened with ShowDialog rather than showWizard,
-            // and its constructor takes the flag before the string. Its result is passed with
-            // PROC, and processCreateWizard turns a TYPE of CLR into PROC as well.
-            if (vsConn == null)
-                return;
+		/// <summary>
+		/// Launch the CLR Stored Procedure Wizard 
+		/// </summary>
+		/// <param name="vsConn">VSConnection object</param>
+		public static void createCLRSP_WithWizard(VSConnection vsConn)
+		{
+			if (vsConn == null)
+				return;
 
-            string xsltDirectory = vsConn.GetXml();
+			string xml = vsConn.GetXml();
+			string xmlFromWizard = null;
+			string sql = null;
+			string failure = "";
 
-            string fcnName = null, errMsg = "";
+			// This wizard takes its arguments in the opposite order and is opened with ShowDialog
+			// rather than Launch.
+			IBMVSDB2CLRSPWizard theWiz = new IBMVSDB2CLRSPWizard(false, xml);
 
-            IBM.Data.Tools.db2vwiz.clrsp.gui.d spWizardForm;
-            spWizardForm = new IBM.Data.Tools.db2vwiz.clrsp.gui.d(false, xsltDirectory);
-            spWizardForm.ShowDialog();
+			theWiz.ShowDialog();
+			
+			while (true)
+			{
+				if (theWiz.DialogResult == DialogResult.OK)
+				{
+					sql = theWiz.GetCode();
+					xmlFromWizard = theWiz.GetXML();
+					
+					XmlDocument masterDom = theWiz.GetDom();
+					failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.SP, vsConn);
+				}
+				
+				if (failure != null && failure.Length != 0)
+				{
+					string[] args2 = new string[]{failure};
+					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DB2_GENERAL_ERROR", args2));
+					MessageBox.Show(args2[0].ToString(), CNLS.loadString("DB2_GENERAL_ERROR"), MessageBoxButtons.OK);
+					failure = "";
+					theWiz.ShowDialog();
+				}
+				else
+				{
+					break;
+				}
+			}
+			theWiz.Close();
+		}
 
-            while (true)
-            {
-                if (spWizardForm.DialogResult == DialogResult.OK)
-                {
-                    string sql = spWizardForm.getSQL();
-                    fcnName = spWizardForm.getFcn();
+		/// <summary>
+		/// Launch CreateIndex Wizard
+		/// </summary>
+		public static void createIndex_WithWizard(VSConnection vsConn, string preSelectedTableName, string preSelectedSchemaName)
+		{
+			if (vsConn == null)
+				return;
 
-                    XmlDocument xmlFromWizard = spWizardForm.getxmlFromWizard();
+			string xml = vsConn.GetXml();
+			string xmlFromWizard = null;
+			string sql = null;
+			string failure = "";
 
-                    errMsg = processWizard(sql, fcnName, xmlFromWizard, ObjectType.PROC, vsConn);
-                }
+			IBMVSDB2CreateIndexWizard theWiz = new IBMVSDB2CreateIndexWizard(xml, false, preSelectedTableName, preSelectedSchemaName);
 
-                if (errMsg != null && errMsg.Length != 0)
-                {
-                    string[] saMsg = { errMsg };
-                    VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DB2_GENERAL_ERROR", saMsg));
-                    System.Windows.Forms.MessageBox.Show(saMsg[0].ToString(), CNLS.loadString("DB2_GENERAL_ERROR"), MessageBoxButtons.OK);
+			// The index and trigger wizards get the live connection on their widget before launch,
+			// so it can be used while the wizard is open.
+			theWiz.ibmvsdB2CreateIndexWizWidget1.VsConnInst = vsConn;
 
-                    errMsg = "";
-                    spWizardForm.ShowDialog();
-                    if (spWizardForm.DialogResult == DialogResult.OK)
-                        continue;
-                }
+			theWiz.Launch();
 
-                break;
-            }
+			while (true)
+			{
+				if (theWiz.DialogResult == DialogResult.OK)
+				{
+					sql = theWiz.GetCode();
+					xmlFromWizard = theWiz.GetXML();
+					XmlDocument masterDom = theWiz.GetDom();
+					failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.INDEX, vsConn);
+				}
+				if (failure != null && failure.Length != 0)
+				{
+					string[] args2 = new string[]{failure};
+					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DB2_GENERAL_ERROR", args2));
+					MessageBox.Show(args2[0].ToString(), CNLS.loadString("DB2_GENERAL_ERROR"), MessageBoxButtons.OK);
+					failure = "";
+					theWiz.ShowDialog();
+				}
+				else
+				{
+					break;
+				}
+			}
+			theWiz.Close();
+		}
 
-            spWizardForm.Close();
-        }
+		/// <summary>
+		/// Launch CreateTrigger Wizard
+		/// </summary>
+		public static void createTrigger_WithWizard(VSConnection vsConn, string preSelectedTableName, string preSelectedSchemaName)
+		{
+			if (vsConn == null)
+				return;
 
-        /// <summary>
-        /// The table and schema arguments go to the form's constructor, and
-        /// Data.initCreateIndexData2 runs with the connection before the form is shown. INDEX is
-        /// the invocation type written to INV_OBJTYPE when the XML's own type is INDEX or TRIGGER.
-        /// </summary>
-        public static void createIndex_WithWizard(VSConnection vsConn, string preSelectedTableName, string preSelectedSchemaName)
-        {
-            if (vsConn == null)
-                return;
+			string xml = vsConn.GetXml();
+			string xmlFromWizard = null;
+			string sql = null;
+			string failure = "";
 
-            string xsltDirectory = vsConn.GetXml();
+			IBMVSDB2TriggerWizard theWiz = new IBMVSDB2TriggerWizard(xml, false, preSelectedTableName, preSelectedSchemaName);
 
-            string fcnName = null, errMsg = "";
+			theWiz.ibmvsCreateTriggerWidget1.VsConnInst = vsConn;
 
-            IBM.Data.Tools.db2vwiz.cindx.gui.b indexWizardForm;
-            indexWizardForm = new IBM.Data.Tools.db2vwiz.cindx.gui.b(xsltDirectory, false, preSelectedTableName, preSelectedSchemaName);
-            indexWizardForm.Data.initCreateIndexData2(vsConn);
-            indexWizardForm.showWizard();
+			theWiz.Launch();
 
-            while (true)
-            {
-                if (indexWizardForm.DialogResult == DialogResult.OK)
-                {
-                    string sql = indexWizardForm.getSQL();
-                    fcnName = indexWizardForm.getFcn();
+			while (true)
+			{
+				if (theWiz.DialogResult == DialogResult.OK)
+				{
+					sql = theWiz.GetCode();
+					xmlFromWizard = theWiz.GetXML();
+					XmlDocument masterDom = theWiz.GetDom();
+					failure = ExtensionUtil.processWizard(sql, xmlFromWizard, masterDom, ObjectType.TRIGGER, vsConn);
+				}
+				if (failure != null && failure.Length != 0)
+				{
+					string[] args2 = new string[]{failure};
+					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DB2_GENERAL_ERROR", args2));
+					MessageBox.Show(args2[0].ToString(), CNLS.loadString("DB2_GENERAL_ERROR"), MessageBoxButtons.OK);
+					failure = "";
+					theWiz.ShowDialog();
+				}
+				else
+				{
+					break;
+				}
+			}
+			theWiz.Close();
+		}
 
-                    XmlDocument xmlFromWizard = indexWizardForm.getxmlFromWizard();
-
-                    errMsg = processWizard(sql, fcnName, xmlFromWizard, ObjectType.INDEX, vsConn);
-                }
-
-                if (errMsg != null && errMsg.Length != 0)
-                {
-                    string[] saMsg = { errMsg };
-                    VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DB2_GENERAL_ERROR", saMsg));
-                    System.Windows.Forms.MessageBox.Show(saMsg[0].ToString(), CNLS.loadString("DB2_GENERAL_ERROR"), MessageBoxButtons.OK);
-
-                    errMsg = "";
-                    indexWizardForm.ShowDialog();
-                    if (indexWizardForm.DialogResult == DialogResult.OK)
-                        continue;
-                }
-
-                break;
-            }
-
-            indexWizardForm.Close();
-        }
-
-        /// <summary>
-        /// Mirrors the index flow: the table and schema arguments go to the constructor,
-        /// Data.initTriggerCreateData runs with the connection first, and TRIGGER is the invocation
-        /// type.
-        /// </summary>
-        public static void createTrigger_WithWizard(VSConnection vsConn, string preSelectedTableName, string preSelectedSchemaName)
-        {
-            if (vsConn == null)
-                return;
-
-            string xsltDirectory = vsConn.GetXml();
-
-            string fcnName = null, errMsg = "";
-
-            IBM.Data.Tools.db2vwiz.trigger.gui.a triggerWizardForm;
-            triggerWizardForm = new IBM.Data.Tools.db2vwiz.trigger.gui.a(xsltDirectory, false, preSelectedTableName, preSelectedSchemaName);
-            triggerWizardForm.Data.initTriggerCreateData(vsConn);
-            triggerWizardForm.showWizard();
-
-            while (true)
-            {
-                if (triggerWizardForm.DialogResult == DialogResult.OK)
-                {
-                    string sql = triggerWizardForm.getSQL();
-                    fcnName = triggerWizardForm.getFcn();
-
-                    XmlDocument xmlFromWizard = triggerWizardForm.getxmlFromWizard();
-
-                    errMsg = processWizard(sql, fcnName, xmlFromWizard, ObjectType.TRIGGER, vsConn);
-                }
-
-                if (errMsg != null && errMsg.Length != 0)
-                {
-                    string[] saMsg = { errMsg };
-                    VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DB2_GENERAL_ERROR", saMsg));
-                    System.Windows.Forms.MessageBox.Show(saMsg[0].ToString(), CNLS.loadString("DB2_GENERAL_ERROR"), MessageBoxButtons.OK);
-
-                    errMsg = "";
-                    triggerWizardForm.ShowDialog();
-                    if (triggerWizardForm.DialogResult == DialogResult.OK)
-                        continue;
-                }
-
-                break;
-            }
-
-            // Closed on every exit from the retry loop, as in the other flows.
-            triggerWizardForm.Close();
-        }
-    }
+	}
 }

@@ -1,820 +1,1159 @@
-/*
- * Handles the context-menu commands of a user-defined function node in the database explorer tree.
- * Each Click_ handler receives the connection, the node's name, schema and unique name, and the
- * hierarchy accessor. It reads further node properties such as SIGNATURE, FunctionType and
- * LANGUAGE through GetObjectProperty, and asks the connection's function folder provider for
- * object XML, generated DDL or a drop. Results are wrapped in a model object and handed, with a
- * positional userData array, to a designer opened through the designer manager, and the hierarchy
- * is attached to that designer afterwards. Whether the connection supports the UDT provider
- * feature decides throughout whether a function is identified by its full signature or by its
- * specific or node name.
- */
 using System;
 using System.Collections.Generic;
 using System.Data;
-
-using Microsoft.VisualStudio.Shell.Interop;
-using Microsoft.VisualStudio.Data;
 using System.Windows.Forms;
-using EnvDTE;
 
-using IBM.Data.Tools.ModelExtension.Common;
+using Microsoft.VisualStudio.Data;
+using Microsoft.VisualStudio.Shell.Interop;
+
+using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Extension.Common;
-using IBM.Data.Tools.Extension;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.Package.Common;
-using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.ModelExtension.Common;
 using IBM.Data.Tools.Widgets;
-using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.db2vcxml;
 
 namespace IBM.Data.Tools.ModelExtension.DbExtension
 {
-    /// <summary>
-    /// Menu handlers for one function node; each public handler takes the node context as
-    /// parameters, the Visible_ methods decide whether an action is offered, and SignUpFeatureList
-    /// declares which model features the node supports.
-    /// </summary>
     public class Function : MExtensionBase
     {
+        #region private members
         /// <summary>
-        /// Shared by every instance and incremented before each open, clone or data web service
-        /// launch, so the tags and default names built from it differ between launches in the same
-        /// process.
+        /// counter for keeping track of designer with the same runSQL type
         /// </summary>
-        static int counter = 0;
+        private static int m_int = 0;
+        #endregion
 
+        #region constructors
+
+        /// <summary>
+        /// default constructor 
+        /// </summary>
         public Function()
+            : base()
         {
         }
+        #endregion
 
-        public void Click_FuncDelete(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, 
-            string schemaName, DataViewHierarchyAccessor hier, int itemId, string uniqueName)
+        #region command prototypes
+        public void Click_FuncDelete(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId, string uniqueName)
         {
-            // Rejects the call before any prompt is shown when the connection is null or the
-            // schema or node name is null or empty.
-            if (vsConn == null || schemaName == null || nodeID == null || schemaName.Length == 0 || nodeID.Length == 0)
+            // When the node belongs to a module, the module is appended as "schema.module". Later
+            // checks and the drop call use this combined name.
+            schemaName = processSchemaModuleName(schemaName.Trim(),hier,itemId);
+            // Validation runs after processSchemaModuleName, so a null schemaName throws
+            // NullReferenceException at Trim instead of ArgumentException.
+            if (vsConn == null || schemaName == null || schemaName.Length == 0 || nodeID == null || nodeID.Length == 0)
             {
-                throw new ArgumentException("Click_FunctionDelete");
+                throw new System.ArgumentException("Click_FunctionDelete");
             }
-            // The prompt names the function as trimmed schema and node name joined by a dot, e.g.
-            // " S1 " and "F1" give "S1.F1"; any answer other than Yes returns without touching the
-            // database or the tree.
-            if (DialogResult.Yes != MessageBox.Show(
-            CNLS.loadString("DeleteWindowMessage", new string[] { schemaName.Trim() + 
-                            "." + nodeID.Trim() }), 
-                            CNLS.loadString("Warning"), MessageBoxButtons.YesNo))
-            {
-                return;
-            }
-            // We offer specific name support when dropping
-            VSFunc funcFolder = vsConn.FuncFolderProvider;
-            // The drop target is chosen by provider capability: the specific name when the
-            // provider supports it, otherwise the types-only signature when UDT is supported,
-            // otherwise the plain node name.
-            if (funcFolder.SupportsSpecificName())
-            {
-                funcFolder.ExecuteDropObject(schemaName, uniqueName);
-            }
-            else
-            {
-                bool isEtdssupported;
-                // UDT support counts as absent whenever the connection, its data connection or its
-                // feature list is missing.
-                if (vsConn != null && vsConn.DataConn != null && vsConn.DataConn.VsConnInst.ListOfFeatures != null)
-                    isEtdssupported = vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.UDT);
-                else
-                    isEtdssupported = false;
 
-                if (isEtdssupported)
+            string[] strArray = { schemaName.Trim() + "." + nodeID.Trim() };
+
+            DialogResult ans = MessageBox.Show(IBM.Data.Tools.Utilities.Common.CNLS.loadString("DeleteWindowMessage", strArray), IBM.Data.Tools.Utilities.Common.CNLS.loadString("Warning"), MessageBoxButtons.YesNo);
+
+            if (ans == DialogResult.Yes)
+            {
+                VSFunc provider = vsConn.FuncFolderProvider;
+
+                // call the caller's method directly if not support specific name
+                if (!provider.SupportsSpecificName())
                 {
-                    // getSignature strips parameter names, so the drop receives the function name
-                    // followed by parameter types only.
-                    funcFolder.ExecuteDropObject(schemaName, getSignature(hier, itemId));
+                    bool IsAS400 = false;
+                    if (vsConn.DataConn != null && vsConn != null && vsConn.DataConn.VsConnInst.ListOfFeatures != null)
+                    {
+                        IsAS400 = vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Informix);
+                    }
+                    if (IsAS400)
+                    {
+                        // getSignature returns null when the node has no SIGNATURE property.
+                        provider.ExecuteDropObject(schemaName, getSignature(hier, itemId));
+                    }
+                    else
+                    {
+                        provider.ExecuteDropObject(schemaName, nodeID);
+                    }
                 }
                 else
                 {
-                    funcFolder.ExecuteDropObject(schemaName, nodeID);
+                    DataConn dataConn = vsConn.DataConn.VsConnInst.DataConn;
+
+
+
+                    /* RTC RTC106195 - VSExpress/VS2008: RDBMS: DB2: PACKAGED MODULES: When 2K+ objects are added in modules, UI hangs and the modules are not displayed.
+                       So check if connection supports packages and get property MODULE as required. Don't get it for connections not supporting the feature */
+                    if(dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.ModuleSupported))
+                    {
+                        string module = null;
+                        try
+                        {
+                            // A failed read of the Module property is treated the same as no
+                            // module.
+                            module = (string)hier.GetObjectProperty(itemId, "Module");
+                        }
+                        catch
+                        {
+                        }
+                        // A function inside a module is dropped by its node name. A function
+                        // outside a module is dropped by its specific name.
+                        if (module != null && module.Trim().Length > 0)
+                        {
+                            provider.ExecuteDropObject(schemaName, nodeID);
+                        }
+                        else
+                        {
+                            provider.ExecuteDropObject(schemaName, uniqueName);
+                        }
+                    }
+                    else
+                    {
+                        provider.ExecuteDropObject(schemaName, uniqueName);
+                    }
                 }
+                // The tree node is removed only after the drop call returns. An exception from the
+                // drop leaves the node in place.
+                hier.DropObjectNode(itemId);
             }
-            // Runs only after ExecuteDropObject returns; if the drop throws, the exception leaves
-            // this method and the node stays in the tree.
-            hier.DropObjectNode(itemId);
         }
-
-        /// <summary>
-        /// Collects parameter values in a run-options dialog, then shows the function's result in a
-        /// result designer, reusing an already open designer for the same function instead of
-        /// opening a second one. Any exception inside is turned into a message box rather than
-        /// propagated.
-        /// </summary>
-        public void Click_ShowFuncData(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, 
-            string schemaName, DataViewHierarchyAccessor hier, int itemId, string uniqueName)
+        public void Click_ShowFuncData(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId, string uniqueName)
         {
-
             try
             {
                 schemaName = schemaName.Trim();
                 nodeID = nodeID.Trim();
-
-                // The trimmed node name is reformatted as a model identifier before it is used as
-                // the function name in the dialog and in the designer data.
-                nodeID = SQLIdentifierFormatter.FormatModelIdentifier(nodeID);
-                string functionType = (string)hier.GetObjectProperty(itemId, "FunctionType");
-                
-                ProcedureRunOptionsDlg procRunOpd = null;
-                // For the AS400 platform name the node name replaces the unique name, so the
-                // dialog and the designer key use the function name.
-                if (vsConn.DataConn.DbPlatformName.ToUpper() == "AS400")
+                // The first Trim is repeated here on purpose: processSchemaModuleName already
+                // trims, and the module suffix must be added before any identifier formatting.
+                schemaName = processSchemaModuleName(schemaName.Trim(), hier, itemId);
+                string module = null;
+                try
                 {
-                    uniqueName = nodeID;
+                    module = (string)hier.GetObjectProperty(itemId, "Module");
+                }
+                catch
+                {
+                }
+                // Identifiers are formatted only outside modules, because a "schema.module" value
+                // would be formatted as one identifier.
+                if (module == null || module.Trim().Length <= 0)
+                {
+                    nodeID = SQLIdentifierFormatter.FormatModelIdentifier(nodeID);
+                    schemaName = SQLIdentifierFormatter.FormatModelIdentifier(schemaName);
                 }
 
-                bool isEtdssupported;
-                if (vsConn != null && vsConn.DataConn != null)
-                    isEtdssupported = vsConn.DataConn.VsConnInst.ListOfFeatures != null &&
-                                              vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.UDT);
-                else
-                    isEtdssupported = false;
-                
-                // With UDT support the SIGNATURE property replaces both the incoming unique name
-                // and the platform substitution above.
-                if (isEtdssupported)
-                {
-                    // We offer overloaded function since we get the actual signature
-                    uniqueName = (string)hier.GetObjectProperty(itemId, "SIGNATURE");
-                }
+                string nodeType = (string)hier.GetObjectProperty(itemId, "FunctionType");
+                ProcedureRunOptionsDlg proc = null;
 
-                // The display name shows the node name in parentheses only when it differs from
-                // the unique name; for example unique name "S1" and node name "F1" give "S1(F1)",
-                // while "F1" and "F1" give just "F1".
-                string tableName = uniqueName;
+                bool IsAS400 = false;
+                if (vsConn.DataConn != null && vsConn != null && vsConn.DataConn.VsConnInst.ListOfFeatures != null)
+                {
+                    IsAS400 = vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Informix);
+                }
+                // On signature-column connections the designer identifies the function by its
+                // signature, not by the specific name that was passed in.
+                if (IsAS400)
+                {
+                    // for zos for specificname
+                    object obj = hier.GetObjectProperty(itemId, "SIGNATURE");
+                    uniqueName = (string)obj;
+                }
+                    
+                // This is the designer title. It shows "specific(name)" only when the specific
+                // name differs from the node name.
+                string t1 = uniqueName;
                 if (!uniqueName.Equals(nodeID))
-                    tableName = tableName + "(" + nodeID + ")";
+                    t1 = t1 + "(" + nodeID + ")";
 
-                object[] userData = null;
-                VSCommand cmd = null;
-
-                //Add Parameter Metadata information to the procedure runoptionsdlg.
-                if (string.Compare(functionType, "T") != 0)
+                // The type "T" marks a table function. Any other value, including null, opens the
+                // dialog in scalar mode.
+                if (string.Compare(nodeType,"T") == 0) // function returns table
                 {
-                    // The two constructor calls differ only in their two boolean flags, which are
-                    // swapped when FunctionType equals "T"; any other value, including null, takes
-                    // this first form.
-                    procRunOpd = new IBM.Data.Tools.Widgets.ProcedureRunOptionsDlg(ProcParamDataView.MODE.INPUT,
-                                                    vsConn, schemaName, uniqueName, true, false, nodeID);
+                    proc = new ProcedureRunOptionsDlg(ProcParamDataView.MODE.Execute, vsConn, schemaName, uniqueName, false, true, nodeID);
                 }
-                else
+                else             // function returns scalar
                 {
-                    procRunOpd = new IBM.Data.Tools.Widgets.ProcedureRunOptionsDlg(ProcParamDataView.MODE.INPUT,
-                                                  vsConn, schemaName, uniqueName, false, true, nodeID);
+                    proc = new ProcedureRunOptionsDlg(ProcParamDataView.MODE.Execute, vsConn, schemaName, uniqueName, true, false, nodeID);
                 }
-                ProcParamDataView procParamView = procRunOpd.ProcedureRuntOptionWidget;
-                // Modal; the parameter widget taken from the dialog before this call still holds
-                // its Result table and command once the dialog closes.
-                procRunOpd.ShowDialog();
 
-                // Cancel ends the action without opening or refreshing any designer.
-                if (procRunOpd.DialogResult == DialogResult.Cancel)
+                ProcParamDataView provider = proc.ProcedureRuntOptionWidget;
+
+                proc.ShowDialog();
+                if (proc.DialogResult == DialogResult.Cancel)
                 {
-                    procRunOpd.Dispose();
+                    proc.Dispose();
+                    return;
+                }
+                object result = provider.Result;
+                VSCommand cmd = provider.vsCmd;
+                proc.Dispose();
+
+                // A run that returns no result still opens the designer, using an empty table.
+                if (result == null)
+                {
+                    result = new DataTable();
+                }
+
+                object[] Params = null;
+
+                Params = new object[] { result, "PROC", schemaName, t1, cmd, vsConn.DataConn.Name, vsConn, uniqueName, nodeID };
+                
+                IBMVSDesigner myDesigner = null;
+                // There is one results designer per schema.specificName. A second run reuses the
+                // open designer and refreshes it with the new parameters instead of opening
+                // another one.
+                myDesigner = IBMVSDesignerManager.FindDesigner("68E2DA2F-D1D4-48f3-9DA5-A4660DBD9B9D",
+                                                              schemaName + "." + uniqueName);
+                if (myDesigner != null)
+                {
+                    //designer is open
+                    myDesigner.UserData = Params;
+                    myDesigner.DataViewHierarchy = hier;
+                    IBMVSDesignerView designView = null;
+
+                    //find view
+                    designView = myDesigner.ListOfDesignerViews[0] as IBMVSDesignerView;
+                    designView.RefreshViewData();
+                    designView.Activate();
+                    myDesigner.Activate();
+
+                    try
+                    {
+                        designView.Focus();
+
+
+                    }
+                    catch (Exception)
+                    {
+                        //background treads
+                    }
                     return;
                 }
 
-                // Execute the function seamlesslly with the Launch Designer 
-                DataTable dummyDatatable = procParamView.Result;
-                cmd = procParamView.vsCmd;
-                procRunOpd.Dispose();
-                // A missing result becomes an empty table, so the designer always receives a
-                // DataTable in the first userData slot.
-                if ((dummyDatatable == null))
+                myDesigner = IBMVSDesignerManager.LaunchDesigner("68E2DA2F-D1D4-48f3-9DA5-A4660DBD9B9D",
+                    schemaName + "." + uniqueName,
+                    null,
+                    "",
+                    Params,
+                    "");
+
+
+                //for context switching when quick opening the canvas and for show data results
+                myDesigner.DataViewHierarchy = hier;
+            }
+            catch (Exception e)
+            {
+                // Errors whose message begins with "Proc" are reported as execution not supported.
+                // All other errors are reported as a generic execution error. Neither case is
+                // rethrown.
+                if (e.Message.StartsWith("Proc"))
                 {
-                    dummyDatatable = new DataTable();
+                    MessageBox.Show(IBM.Data.Tools.Utilities.Common.CNLS.loadString("RoutineExecNotSupp"));
+                    return;
+                }
+                else
+                {
+                    MessageBox.Show(IBM.Data.Tools.Utilities.Common.CNLS.loadString("RoutineExecError"));
+                    return;
+                }
+            }
+        }
+        public bool Visible_FuncOpenDefn(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
+        {
+            // Open Definition is offered only inside the IDE automation host and only for
+            // SQL-language functions.
+            if (VSServiceProvider.DteInst == null || ! isLanguageSQL(hier, itemId))
+                return false;
+            return true;
+        }
+        public void Click_FuncOpenDefn(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId, string specificName)
+        {
+            string orgConnName = vsConn.DataConn.ConnectionName;
+            // When the cache knows this connection under another name, the connection takes that
+            // name before its name is used in designer keys.
+            if (VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out orgConnName))
+            {
+                vsConn.DataConn.ConnectionName = orgConnName;
+            }
+            string xmlstring = String.Empty;
+            VSFunc provider = vsConn.FuncFolderProvider;
+
+            object obj = hier.GetObjectProperty(itemId, "SIGNATURE");
+            string t1 = "";
+            string currentNodeName = null;
+            if (obj != null)
+            {
+                string objString = (string)obj;
+                if ((objString != null) && (objString.Length != 0))
+                {
+                    t1 = objString.ToString();
+                }
+            }
+
+            bool IsAS400 = false;
+            if (vsConn.DataConn != null && vsConn != null && vsConn.DataConn.VsConnInst.ListOfFeatures != null)
+            {
+                IsAS400 = vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Informix);
+            } 
+
+            schemaName = processSchemaModuleName(schemaName.Trim(), hier, itemId);
+
+            BravoZa.Function func = new BravoZa.Function();
+            func.Parent = vsConn.DataConn;
+            // 1. get xml definition for the function
+            String serverString;
+
+            // Signature-column connections load the definition by signature and rebuild the SQL
+            // body from the generated show script. The original name, schema and specific name are
+            // saved first and written back afterwards.
+            if (IsAS400)
+            {
+                string funName = "";
+                string swSchema = "";
+
+                string swID = "";
+                currentNodeName = "";
+                xmlstring  = provider.GetXmlDbObjectDetailsDeep(schemaName, t1);
+                func.SetIDSFunctionXML(xmlstring, BravoZa.Core.DesignerOpenMode.DESIGN_OPEN);
+                funName = func.Name;
+                swSchema = func.SchemaName;
+
+                swID = func.SpecificName;
+                //   OPEN FUNCTION  return type is null in CustomFunction Class 
+                 currentNodeName = func.GetFunctionHeader();
+
+                string sqlBody = "";
+                sqlBody = vsConn.FuncFolderProvider.GenerateShowScript(func, SQLIdentifierFormatter.FormatModelIdentifier(schemaName), SQLIdentifierFormatter.FormatModelIdentifier(t1));
+                // The text before the first CREATE is cut off, so the body search starts at the
+                // CREATE statement. If the generated script has no CREATE, IndexOf returns -1 and
+                // Substring throws.
+                sqlBody = sqlBody.Substring(sqlBody.IndexOf("CREATE", StringComparison.CurrentCultureIgnoreCase));
+                // getIfxFnBody returns the index where the routine body starts, or -1. On -1 the
+                // body stays empty, so the designer opens with no SQL text instead of failing.
+                int bodyStart = getIfxFnBody(sqlBody);
+                if (bodyStart > -1)
+                {
+                    sqlBody = sqlBody.Substring(bodyStart, sqlBody.Length - bodyStart);
+                    sqlBody = cleanupIfxSrc(func, sqlBody);
+                    // Only the exact upper-case and lower-case forms of the END markers are
+                    // removed. Mixed case such as "End Function" stays in the body.
+                    sqlBody = sqlBody.Replace("END FUNCTION", "");
+                    sqlBody = sqlBody.Replace("END PROCEDURE", "");
+                    sqlBody = sqlBody.Replace("end function", "");
+                    sqlBody = sqlBody.Replace("end procedure", "");
+                    // Every '@' in the body is removed, including any inside string literals or
+                    // comments.
+                    sqlBody = sqlBody.Replace("@", "");
+                }
+                else
+                {
+                    sqlBody = "";
+                }
+                func.SQLBody = sqlBody;
+
+                func.Name = funName;
+                func.SchemaName = swSchema;
+             
+                func.SpecificName = swID;
+                // The returns clause is rebuilt from the parsed column types with a RETURNING
+                // prefix. Example: "A INTEGER, B CHAR(10)" becomes "RETURNING INTEGER, CHAR(10)".
+                func.m_returnsClause = "RETURNING " + getParsedRtnClause(func.GetReturnType(vsConn, out serverString)).Trim();
+                object sigObject = hier.GetObjectProperty(itemId, "SIGNATURE");
+                if (sigObject != null)
+                {
+                    func.SignatureForIDS = (string)sigObject;
                 }
 
-                    // Payload for the result designer, in this order: the table, the "PROC" tag,
-                    // schema, display name, the executed command, connection name, connection,
-                    // unique name and node name.
-                    userData = new object[] {dummyDatatable, "PROC", schemaName, tableName, cmd,
-						                        vsConn.DataConn.Name, vsConn, uniqueName, nodeID};
+            }
+            else
+            {
+                xmlstring = provider.GetXmlDbObjectDetailsDeep(schemaName, specificName);
+                func.SetXML(xmlstring);
+            }
 
-                    IBMVSDesigner designer = null;
 
-                    // Open designers are looked up with the same identifier and
-                    // "schema.uniqueName" key that LaunchDesigner uses below, which is what lets a
-                    // second run land in the existing designer.
-                    designer = IBMVSDesignerManager.FindDesigner("68E2DA2F-D1D4-48f3-9DA5-A4660DBD9B9D",
-                                        schemaName + "." + uniqueName);
+            // This null check runs after vsConn.DataConn has already been used above, so it only
+            // guards a ConnectionName that became null.
+            if (vsConn == null || vsConn.DataConn == null || vsConn.DataConn.ConnectionName == null)
+                return;
 
-                    if (designer != null)
+            string schValues = "";
+            if (StringUtil.bIsStringValid(schemaName))
+                schValues = vsConn.DataConn.ConnectionName + "." + schemaName + ".";
+            if (StringUtil.bIsStringValid(nodeID))
+                schValues += nodeID;
+            // 2. launch designer
+            m_int++;
+
+            object[] Params = null;
+            Params = new object[] { "OPEN FUNCTION" + m_int.ToString(), vsConn };
+            string cmdString = "";
+
+            cmdString = vsConn.GetXml();
+            //fix defect 82575
+            IBMVSDesigner myDesigner = IBMVSDesignerManager.LaunchDesigner(
+                "B6C55FCB-23E8-4a26-9B7E-C65459C0DE91",
+                schValues, func, cmdString, Params, func.Name, IBMVSCodeGenerator.CodeGeneratorMode.ALTER);
+
+                myDesigner.DataViewHierarchy = hier;
+
+        }
+        private int getIfxFnBody(string source)
+        {
+            int retVal = -1;
+            int tempInd = source.IndexOf("(");
+            int bInd = source.IndexOf(")");
+            int blInd = tempInd;
+            int eInd = bInd;
+            bool fnStFound = false;
+
+            // This walks the bracket pairs after CREATE. A pair is skipped while its ')' lies
+            // before one of the body keywords, so bInd ends on the last ')' of the header. When
+            // the source has no '(' at all, or its first '(' is at index 0, the loop never runs
+            // and bInd stays at the first ')'.
+            while ((tempInd> 0) && (! fnStFound))
+            {
+                // body contains (
+                if (blInd > -1 && eInd > tempInd && eInd > blInd)
+                {
+                    // IndexOf returns -1 when a keyword is missing, and eInd is never below -1. So
+                    // an absent keyword never causes a skip, and only keywords that are present
+                    // count.
+                    if ((eInd < source.IndexOf("DEFINE ", StringComparison.CurrentCultureIgnoreCase)) ||
+                         (eInd < source.IndexOf("ON EXCEPTION", StringComparison.CurrentCultureIgnoreCase)) ||
+                        (eInd < source.IndexOf("EXECUTE ", StringComparison.CurrentCultureIgnoreCase)) || 
+                        (eInd < source.IndexOf("BEGIN ", StringComparison.CurrentCultureIgnoreCase)))
                     {
-                        // The existing designer gets the new payload and hierarchy, and its first
-                        // view is refreshed so it shows the latest result rather than the one it
-                        // was opened with.
-                        designer.UserData = userData;
-                        designer.DataViewHierarchy = hier;
-                        IBMVSDesignerView iview = null;
-                        iview = designer.ListOfDesignerViews[0] as IBMVSDesignerView;
-                        iview.RefreshViewData();
-                        iview.Activate();
-                        designer.Activate();
-                        // A focus failure is ignored; the designer has already been activated and
-                        // refreshed by then.
-                        try
-                        {
-                            iview.Focus();
-                        }
-                        catch (Exception)
-                        {
-                            //Do nothing
-                        }
-                        return;
+                        // next ( found
+                        bInd = eInd;
+                        // This moves to the next bracket pair. When no more '(' exists, blInd
+                        // becomes -1, which fails the guard above and ends the loop.
+                        blInd = source.IndexOf("(", blInd + 1);
+                        eInd = source.IndexOf(")", blInd + 1);
+                        continue;
                     }
-
-                         // Reached only when no designer with this key is open.
-                         designer = IBMVSDesignerManager.LaunchDesigner("68E2DA2F-D1D4-48f3-9DA5-A4660DBD9B9D",
-                                                schemaName + "." + uniqueName, null, "", userData, "");
-                        designer.DataViewHierarchy = hier;
-            }
-            catch (Exception ex)
-            {
-                // Exceptions whose message starts with "Proc" get the not-supported message; every
-                // other failure gets the general execution error.
-                if(ex.Message.StartsWith("Proc"))
-                MessageBox.Show(CNLS.loadString("RoutineExecNotSupp"));
-                else
-                MessageBox.Show(CNLS.loadString("RoutineExecError"));
-            }
-        }
-
-        /// <summary>
-        /// Offered only when the DTE automation instance is available and the routine's language is
-        /// SQL or unrecorded.
-        /// </summary>
-        public bool Visible_FuncOpenDefn(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier,
-            string schemaName, DataViewHierarchyAccessor hier, int itemId)
-        {
-            if (VSServiceProvider.DteInst != null)
-                return IsRoutineSqlLanguage(hier, itemId);
-            return false;
-        }
-
-        /// <summary>
-        /// Opens the function's definition in the routine designer in ALTER mode. The connection
-        /// name is first reconciled with the cached one, then the object XML is read by specific
-        /// name and loaded into a Functions model.
-        /// </summary>
-        public void Click_FuncOpenDefn(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, 
-            DataViewHierarchyAccessor hier, int itemId, string specificName)
-        {
-            string connName = vsConn.DataConn.ConnectionName;
-            // When FixConnNameInVSCache returns true, the name it outputs replaces the
-            // connection's name, and the designer key built below uses that name.
-            if (VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connName))
-                vsConn.DataConn.ConnectionName = connName;
-
-            VSFunc funcFolder = vsConn.FuncFolderProvider;
-            object proceduresXmlObj = hier.GetObjectProperty(itemId, "SIGNATURE");
-            // A missing SIGNATURE property becomes an empty string before it is passed to
-            // GenerateShowScript.
-            string signature = (proceduresXmlObj == null) ? "" : (string)proceduresXmlObj;
-            bool IsEtdssupported;
-            if (vsConn != null && vsConn.DataConn != null)
-                IsEtdssupported = vsConn.DataConn.VsConnInst.ListOfFeatures != null && vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(
-                                ProviderFeature.UDT);
-            else
-                IsEtdssupported = false;
-
-            string xml = funcFolder.GetXmlDbObjectDetailsDeep(schemaName, specificName);
-            Functions inst = new Functions();
-            inst.Parent = vsConn.DataConn;
-            // With UDT support the XML is loaded as signature XML in alter mode, otherwise through
-            // plain SetXML.
-            if (IsEtdssupported)
-            {
-                inst.SetSignatureXML(xml, Core.DesignerOpenMode.alter);
-            }
-            else
-            {
-                inst.SetXML(xml);
-            }
-            // With UDT support the editor text is regenerated from the model: text before the "--
-            // User Defined Function" marker is cut off, ReplaceSpecificName drops everything
-            // through the SPECIFIC clause, and "END FUNCTION" and every "@" are deleted.
-            if (IsEtdssupported)
-            {
-                string funcName = "";
-                string funcSchema = "";
-                string spname = "";
-                // Name, schema and specific name are captured before ScriptText is assigned and
-                // written back afterwards, so the model ends with the values read from the XML.
-                funcName = inst.Name;
-                funcSchema = inst.Schema;
-                spname = inst.Specificname;
-                string showscript = "";
-                showscript = vsConn.FuncFolderProvider.GenerateShowScript(inst, schemaName, signature);
-                int index = showscript.IndexOf("-- User Defined Function");
-                showscript = showscript.Substring(index, showscript.Length - index);
-                showscript = ReplaceSpecificName(inst, showscript);
-                showscript = showscript.Replace("END FUNCTION", "");
-                showscript = showscript.Replace("@", "");
-                inst.ScriptText = showscript;
-                inst.Name = funcName;
-                inst.Schema = funcSchema;
-                inst.Specificname = spname;
-            }
-
-            if (vsConn == null || vsConn.DataConn == null || vsConn.DataConn.ConnectionName == null)
-            {
-                return;
-            }
-            string dsgnrName = "";
-            // The designer key is "connection.schema.nodeName" when a schema is given, e.g.
-            // "C1.S1.F1", and just the node name otherwise.
-            if (StringUtil.HasValue(schemaName))
-                dsgnrName = vsConn.DataConn.ConnectionName + "." + schemaName + ".";
-            if (StringUtil.HasValue(nodeID))
-                dsgnrName += nodeID;
-
-            // The tag comes from the shared counter, e.g. "OPEN FUNCTION3" when two earlier opens,
-            // clones or web service launches have run in this process.
-            counter++;
-            object[] userData = new object[] { "OPEN FUNCTION" + counter, vsConn };
-            string guid = "";
-            // The connection's XML is what is passed in the designer's guid argument.
-            guid = vsConn.GetXml();
-            IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("B6C55FCB-23E8-4a26-9B7E-C65459C0DE91",
-                            dsgnrName, inst, guid, userData, inst.Name, IBMVSCodeGenerator.CodeGeneratorMode.ALTER);
-            designer.DataViewHierarchy = hier;
-        }
-        /// <summary>
-        /// Same visibility rule as opening the definition.
-        /// </summary>
-        public bool Visible_FuncClone(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName,
-            DataViewHierarchyAccessor hier, int itemId)
-        {
-            if (VSServiceProvider.DteInst != null)
-                return IsRoutineSqlLanguage(hier, itemId);
-            return false;
-        }
-        /// <summary>
-        /// Trims a generated function script so it starts right after the SPECIFIC clause naming
-        /// this function. Five spellings are tried in turn, each on the result of the previous cut:
-        /// upper-case unquoted name, upper-case unquoted schema.name, stored schema.name, stored
-        /// schema with unquoted name, and unquoted schema with stored name. The first and third
-        /// search case-sensitively; the others compare upper-cased text.
-        /// </summary>
-        private string ReplaceSpecificName(Functions function, string script)
-        {
-            string fnscript = script;
-            int pendaddr = 0;
-            string funcName = function.Name.Replace("\"", "");
-            funcName = funcName.ToUpper();
-            string funcSchema = function.Schema.Replace("\"", "");
-            funcSchema = funcSchema.ToUpper();
-
-            pendaddr = fnscript.IndexOf("SPECIFIC " + funcName);
-            // Only a positive index cuts the script, so a clause found at index 0 leaves it
-            // unchanged.
-            if (pendaddr > 0)
-            {
-                // 9 is the length of "SPECIFIC " including its space; for name "F1" found at index
-                // 40, the text from index 51 on is kept, dropping the clause itself.
-                pendaddr = pendaddr + 9 + funcName.Length;
-                fnscript = fnscript.Substring(pendaddr, fnscript.Length - pendaddr);
-            }
-
-            pendaddr = 0;
-            string qualifiedName = funcSchema + "." + funcName;
-            pendaddr = fnscript.ToUpper().IndexOf("SPECIFIC " + qualifiedName);
-            if (pendaddr > 0)
-            {
-                pendaddr = pendaddr + 9 + qualifiedName.Length;
-                fnscript = fnscript.Substring(pendaddr, fnscript.Length - pendaddr);
-            }
-
-            pendaddr = 0;
-            // Uses schema and name exactly as stored, quotes included, for scripts that keep
-            // quoted identifiers.
-            qualifiedName = function.Schema + "." + function.Name;
-            pendaddr = fnscript.IndexOf("SPECIFIC " + qualifiedName);
-            if (pendaddr > 0)
-            {
-                pendaddr = pendaddr + 9 + qualifiedName.Length;
-                fnscript = fnscript.Substring(pendaddr, fnscript.Length - pendaddr);
-            }
-
-            pendaddr = 0;
-            qualifiedName = function.Schema + "." + function.Name.Replace("\"", "");
-            pendaddr = fnscript.ToUpper().IndexOf("SPECIFIC " + qualifiedName.ToUpper());
-            if (pendaddr > 0)
-            {
-                pendaddr = pendaddr + 9 + qualifiedName.Length;
-                fnscript = fnscript.Substring(pendaddr, fnscript.Length - pendaddr);
-            }
-
-            pendaddr = 0;
-            qualifiedName = function.Schema.Replace("\"", "") + "." + function.Name;
-            pendaddr = fnscript.ToUpper().IndexOf("SPECIFIC " + qualifiedName.ToUpper());
-            if (pendaddr > 0)
-            {
-                pendaddr = pendaddr + 9 + qualifiedName.Length;
-                fnscript = fnscript.Substring(pendaddr, fnscript.Length - pendaddr);
-            }
-            // When no spelling is found, the script comes back unchanged.
-            return fnscript;
-        }
-
-        /// <summary>
-        /// Clone the functions in the tree nodes as well as the Model root tree nodes
-        /// </summary>  
-        /// <param name="vsConn">The parent connection instance</param>
-        /// <param name="nodeID">The name of the node in the tree</param>
-        /// <param name="nodeName">The type of the node in the tree</param>
-        /// <param name="uiHier">The IVsUIHierarchy instance in the tree</param>
-        /// <param name="schemaName">The name of the schema for this node</param>
-        /// <param name="hier">The IDataViewHierarchyAccessor instance in the tree</param>
-        /// <param name="itemId">The object ID of the node where the right-click was made</param>
-        /// <param name="specificName">The unique name of the node in the tree. Here the specific name</param>
-        /// <returns>Void</returns>
-        public void Click_FuncClone(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName,
-            DataViewHierarchyAccessor hier, int itemId, string specificName)
-        {
-            // Differs from opening the definition in three ways: the XML is loaded in clone mode
-            // on both paths, the designer key and caption use the model name rather than the node
-            // name, and the designer generates in CREATE mode instead of ALTER.
-            string connName = vsConn.DataConn.ConnectionName;
-            if (VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connName))
-                vsConn.DataConn.ConnectionName = connName;
-
-            VSFunc funcFolder = vsConn.FuncFolderProvider;
-            object proceduresXmlObj = hier.GetObjectProperty(itemId, "SIGNATURE");
-            string signature = (proceduresXmlObj == null) ? "" : (string)proceduresXmlObj;
-            bool IsEtdssupported;
-            if (vsConn != null && vsConn.DataConn != null)
-                IsEtdssupported = vsConn.DataConn.VsConnInst.ListOfFeatures != null && vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(
-                                ProviderFeature.UDT);
-            else
-                IsEtdssupported = false;
-
-            string xml = funcFolder.GetXmlDbObjectDetailsDeep(schemaName, specificName);
-            Functions inst = new Functions();
-            inst.Parent = vsConn.DataConn;
-            if (IsEtdssupported)
-            {
-                // Clone mode is passed in both branches; in the open action only the signature
-                // path names a mode.
-                inst.SetSignatureXML(xml, Core.DesignerOpenMode.clone);
-            }
-            else
-            {
-                inst.SetXML(xml, Core.DesignerOpenMode.clone);
-            }
-            if (IsEtdssupported)
-            {
-                string funcName = "";
-                string funcSchema = "";
-                string spname = "";
-                funcName = inst.Name;
-                funcSchema = inst.Schema;
-                spname = inst.Specificname;
-                string showscript = "";
-                showscript = vsConn.FuncFolderProvider.GenerateShowScript(inst, schemaName, signature);
-                int index = showscript.IndexOf("-- User Defined Function");
-                showscript = showscript.Substring(index, showscript.Length - index);
-                showscript = ReplaceSpecificName(inst, showscript);
-                showscript = showscript.Replace("END FUNCTION", "");
-                showscript = showscript.Replace("@", "");
-                inst.ScriptText = showscript;
-                inst.Name = funcName;
-                inst.Schema = funcSchema;
-                inst.Specificname = spname;
-            }
-
-            if (vsConn == null || vsConn.DataConn == null || vsConn.DataConn.ConnectionName == null)
-            {
-                return;
-            }
-            string dsgnrName = "";
-            if (StringUtil.HasValue(schemaName))
-                dsgnrName = vsConn.DataConn.ConnectionName + "." + schemaName + ".";
-            // The key ends with the name from the model loaded in clone mode, not with the node
-            // name.
-            if (StringUtil.HasValue(inst.Name))
-                dsgnrName += inst.Name;
-
-            counter++;
-            object[] userData = new object[] { "OPEN FUNCTION" + counter, vsConn };
-            string guid = "";
-            guid = vsConn.GetXml();
-            IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("B6C55FCB-23E8-4a26-9B7E-C65459C0DE91",
-                            dsgnrName, inst, guid, userData, inst.Name, IBMVSCodeGenerator.CodeGeneratorMode.CREATE);
-            designer.DataViewHierarchy = hier;
-        }
-
-        /// <summary>
-        /// Visible whenever the routine language is SQL or unrecorded; unlike the open and clone
-        /// rules, no DTE instance is required.
-        /// </summary>
-        public bool Visible_ShowFuncScript(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier,
-            string schemaName, DataViewHierarchyAccessor hier, int itemId, string uniqueName)
-        {
-            return IsRoutineSqlLanguage(hier, itemId);
-        }
-        /// <summary>
-        /// Builds the function's DDL text and opens it in a script designer; any failure is
-        /// reported in the output window instead of propagating.
-        /// </summary>
-        public void Click_ShowFuncScript(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, 
-            DataViewHierarchyAccessor hier, int itemId, string uniqueName)
-        {
-            try
-            {
-                string connName = vsConn.DataConn.ConnectionName;
-                if (VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connName))
-                    vsConn.DataConn.ConnectionName = connName;
-
-                String showscript = "";
-                bool IsEtdssupported;
-                if (vsConn != null && vsConn.DataConn != null)
-                    IsEtdssupported = vsConn.DataConn.VsConnInst.ListOfFeatures != null && vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(
-                                ProviderFeature.UDT);
-                else
-                    IsEtdssupported = false;
-
-                object oSignature = hier.GetObjectProperty(itemId, "SIGNATURE");
-                string signature = (oSignature == null) ? "" : (string)oSignature;
-
-                // With UDT support the object XML is requested by signature rather than by unique
-                // name, and the show script is generated with the schema and signature.
-                if (IsEtdssupported)
-                {
-                    Functions inst = new Functions();
-                    string xml = ((VSFunc)vsConn.FuncFolderProvider).GetXmlDbObjectDetailsDeep(schemaName, signature);
-                    inst.Parent = vsConn.DataConn;
-                    inst.SetXML(xml);
-                    showscript = vsConn.FuncFolderProvider.GenerateShowScript(inst, schemaName, signature);
+                 
                 }
-                else
+                fnStFound = true;
+            }
+
+            // The body starts at whichever comes first: a "--" comment after the header's closing
+            // bracket, DEFINE, ON EXCEPTION, EXECUTE or BEGIN. If none of these is found the
+            // result is -1.
+            int nextDash = source.IndexOf("--",bInd);
+            retVal = source.IndexOf("DEFINE ", StringComparison.CurrentCultureIgnoreCase);
+            if (retVal > -1)
+            {
+                if(nextDash == -1 || nextDash > retVal)
+                    nextDash = retVal;
+            }
+            retVal = source.IndexOf("ON EXCEPTION", StringComparison.CurrentCultureIgnoreCase);
+            if (retVal > -1)
+            {
+                if (nextDash == -1 || nextDash > retVal)
+                    nextDash = retVal;
+            }
+            retVal = source.IndexOf("EXECUTE ", StringComparison.CurrentCultureIgnoreCase);
+            if (retVal > -1)
+            {
+                if (nextDash == -1 || nextDash > retVal)
+                    nextDash = retVal;
+            }
+            retVal = source.IndexOf ("BEGIN", StringComparison.CurrentCultureIgnoreCase);
+            if (retVal > -1)
+            {
+                if (nextDash == -1 || nextDash > retVal)
+                    nextDash = retVal;
+            }
+            return nextDash;
+        }
+        /// <summary>
+        /// Drops the first word (the column name) from each comma-separated entry and keeps the
+        /// rest. Example: "A INTEGER, B CHAR(10)" gives " INTEGER, CHAR(10)". The result starts
+        /// with a space, and each entry except the last keeps its trailing comma. A null input
+        /// gives "".
+        /// </summary>
+        public string getParsedRtnClause(string retCl)
+        {
+            string rtnStr = "";
+
+            if (retCl != null)
+            {
+                int start = 0;
+                string strDefn = "";
+                int end = 0;
+                // The loop ends after it processes the text following the last comma. An empty
+                // input still yields one empty entry.
+                while (end != -1)
                 {
-                    OleDbFunctions oledbInst = new OleDbFunctions();
-                    string xml = ((VSFunc)vsConn.FuncFolderProvider).GetXmlDbObjectDetailsDeep(schemaName, uniqueName);
-                    // For the AS400 platform name the final script comes from GenerateShowScript
-                    // on a Functions model loaded from the XML.
-                    if (vsConn.DataConn.DbPlatformName.ToUpper() == "AS400")
+                    end = retCl.IndexOf(",", start);
+                    if (end == -1)
                     {
-                        showscript = VSProviderUtil.GenerateSeparatorStatement();
-                        showscript += VSProviderUtil.GenerateDrop("-- DROP SPECIFIC FUNCTION " + schemaName.Trim() + "." + uniqueName);
-                        Functions inst = new Functions();
-                        inst.Parent = vsConn.DataConn;
-                        inst.SetXML(xml);
-                        showscript = vsConn.FuncFolderProvider.GenerateShowScript(inst);
+                        strDefn = retCl.Substring(start).Trim();
                     }
                     else
                     {
-                        // Reads the LANGUAGE element text by position: adding 9 skips "LANGUAGE>",
-                        // so for "<LANGUAGE>OLEDB</LANGUAGE>" at the start of the XML, the value
-                        // starts at index 9 with length 14 - 9 = 5, giving "OLEDB".
-                        int langStart = xml.IndexOf("LANGUAGE");
-                        langStart = langStart + 9;
-                        int langLength = xml.IndexOf("</LANGUAGE");
-                        langLength -= langStart;
-                        // OLEDB functions get their script from an OleDbFunctions model; every
-                        // other language is shown as a separator, a commented-out drop line and
-                        // the routine source.
-                        if (xml.Substring(langStart, langLength).Trim().Equals("OLEDB"))
+                        // The slice includes the comma, so the comma stays attached to each entry
+                        // except the last.
+                        strDefn = retCl.Substring(start, end + 1 - start).Trim();
+                    }
+                    // If an entry has no space, IndexOf returns -1 and Remove(0, 0) keeps the
+                    // whole entry.
+                    strDefn = strDefn.Remove(0, strDefn.IndexOf(" ") + 1);
+                    rtnStr = rtnStr + " " + strDefn;
+                    start = end + 1;
+                }
+            }
+            return rtnStr;
+        }
+
+
+
+        public bool Visible_FuncClone(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
+        {
+            if (VSServiceProvider.DteInst == null || ! isLanguageSQL(hier, itemId))
+                return false;
+            return true;
+        }
+
+        /// <summary>
+        /// Strips everything up to and including a "SPECIFIC &lt;name&gt;" clause, so that the body
+        /// no longer carries the specific-name declaration. The checks run one after another, each
+        /// on the text left by the one before. They cover the name bare, with the schema, quoted
+        /// and unquoted, and in upper case.
+        /// </summary>
+        private string cleanupIfxSrc(BravoZa.Function fn, string source)
+        {
+            string returnString= source;
+            int tempInd = 0;
+           
+
+            // cleanup function name space name and "speacific"
+            string tempName = fn.Name.Replace("\"", "");
+            tempName = tempName.ToUpperInvariant();
+            string tempSchema = fn.SchemaName.Replace("\"", "");
+            tempSchema = tempSchema.ToUpperInvariant();
+
+
+            // This first check is case-sensitive against the upper-cased, unquoted name. A match
+            // at index 0 is ignored because the test is tempInd > 0.
+            tempInd = returnString.IndexOf("SPECIFIC " + tempName);
+            if (tempInd > 0)
+            {
+                tempInd = tempInd + ("SPECIFIC ").Length + tempName.Length;
+                returnString = returnString.Substring(tempInd, returnString.Length- tempInd);
+            }
+            
+            //schema name ?
+            tempInd = 0;
+            string spName = tempSchema + "." + tempName;
+            tempInd = returnString.ToUpperInvariant().IndexOf("SPECIFIC " + spName);
+            if (tempInd > 0)
+            {
+                tempInd = tempInd + ("SPECIFIC ").Length + spName.Length;
+                returnString = returnString.Substring(tempInd, returnString.Length- tempInd);
+            }
+            
+            //schema name ?
+            tempInd = 0;
+            spName = fn.SchemaName + "." + fn.Name;
+            tempInd = returnString.IndexOf("SPECIFIC " + spName);
+            if (tempInd > 0)
+            {
+                tempInd = tempInd + ("SPECIFIC ").Length + spName.Length;
+                returnString = returnString.Substring(tempInd, returnString.Length - tempInd);
+            }
+
+            //schema name ?
+            tempInd = 0;
+            spName = fn.SchemaName + "." + fn.Name.Replace("\"", "");
+            tempInd = returnString.ToUpperInvariant().IndexOf("SPECIFIC " + spName.ToUpperInvariant());
+            if (tempInd > 0)
+            {
+                // The offset uses spName.Length before the name was upper-cased, so the cut lands
+                // right after the matched text only while upper-casing keeps the length.
+                tempInd = tempInd + ("SPECIFIC ").Length + spName.Length;
+                returnString = returnString.Substring(tempInd, returnString.Length - tempInd);
+            }
+            
+            tempInd = 0;
+            spName = fn.SchemaName.Replace("\"", "") + "." + fn.Name;
+            tempInd = returnString.ToUpperInvariant().IndexOf("SPECIFIC " + spName.ToUpperInvariant());
+            if (tempInd > 0)
+            {
+                tempInd = tempInd + ("SPECIFIC ").Length + spName.Length;
+                returnString = returnString.Substring(tempInd, returnString.Length - tempInd);
+            }
+
+                 
+            return returnString;
+        }
+        /// <summary>
+        /// The same flow as Click_FuncOpenDefn, but loaded in DUPLICATE mode and launched in CREATE
+        /// mode.
+        /// </summary>
+        public void Click_FuncClone(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId, string specificName)
+        {
+            string orgConnName = vsConn.DataConn.ConnectionName;
+            if (VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out orgConnName))
+            {
+                vsConn.DataConn.ConnectionName = orgConnName;
+            }
+            string xmlstring = String.Empty;
+            VSFunc provider = vsConn.FuncFolderProvider;
+
+            object obj = hier.GetObjectProperty(itemId, "SIGNATURE");
+            string t1 = "";
+            string currentNodeName = null;
+            if (obj != null)
+            {
+                string objString = (string)obj;
+                if ((objString != null) && (objString.Length != 0))
+                {
+                    t1 = objString.ToString();
+                }
+            }
+
+            bool IsAS400 = false;
+            if (vsConn.DataConn != null && vsConn != null && vsConn.DataConn.VsConnInst.ListOfFeatures != null)
+            {
+                IsAS400 = vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Informix);
+            } 
+
+
+            BravoZa.Function func = new BravoZa.Function();
+            func.Parent = vsConn.DataConn;
+            // 1. get xml definition for the function
+            if (IsAS400)
+            {
+
+                string funName = "";
+                string swSchema = "";
+                string swID = "";
+
+                currentNodeName = "";
+                xmlstring = provider.GetXmlDbObjectDetailsDeep(schemaName, t1);
+
+                func.SetIDSFunctionXML(xmlstring, BravoZa.Core.DesignerOpenMode.DUPLICATE);
+                funName = func.Name;
+                swSchema = func.SchemaName;
+
+                swID = func.SpecificName;
+
+                string sqlBody = "";
+                sqlBody = vsConn.FuncFolderProvider.GenerateShowScript(func, SQLIdentifierFormatter.FormatModelIdentifier(schemaName), SQLIdentifierFormatter.FormatModelIdentifier(t1));
+                sqlBody = sqlBody.Substring(sqlBody.IndexOf("CREATE", StringComparison.CurrentCultureIgnoreCase));
+                int bodyStart = getIfxFnBody(sqlBody);
+                if (bodyStart > -1)
+                {
+                    sqlBody = sqlBody.Substring(bodyStart, sqlBody.Length - bodyStart);
+                    sqlBody = cleanupIfxSrc(func, sqlBody);
+                    sqlBody = sqlBody.Replace("END FUNCTION", "");
+                    sqlBody = sqlBody.Replace("END PROCEDURE", "");
+                    sqlBody = sqlBody.Replace("end function", "");
+                    sqlBody = sqlBody.Replace("end procedure", "");
+                    sqlBody = sqlBody.Replace("@", "");
+                }
+                else
+                {
+                    sqlBody = "";
+                }
+                func.SQLBody = sqlBody;
+
+                func.Name = funName;
+                func.SchemaName = swSchema;
+
+                func.SpecificName = swID;
+
+            }
+            else
+            {
+
+                xmlstring = provider.GetXmlDbObjectDetailsDeep(schemaName, specificName);
+                func.SetFunctionXML(xmlstring, BravoZa.Core.DesignerOpenMode.DUPLICATE);
+            }
+
+
+            if (vsConn == null || vsConn.DataConn == null || vsConn.DataConn.ConnectionName == null)
+                return;
+            string name = "";
+
+            // create cache key based on <connection>.<schema> component
+            if (StringUtil.bIsStringValid(schemaName))
+                name = vsConn.DataConn.ConnectionName + "." + schemaName.Trim() + ".";
+            if (StringUtil.bIsStringValid(func.Name))
+                name += func.Name.Replace("\"", "").Trim();
+            // 2. launch designer
+            m_int++;
+
+            object[] Params = null;
+            Params = new object[] { "OPEN FUNCTION" + m_int.ToString(), vsConn };
+            string cmdString = "";
+
+            cmdString = vsConn.GetXml();
+            //fix defect 82618
+            IBMVSDesigner myDesigner = IBMVSDesignerManager.LaunchDesigner(
+                "B6C55FCB-23E8-4a26-9B7E-C65459C0DE91",name, func, cmdString,Params, func.Name, IBMVSCodeGenerator.CodeGeneratorMode.CREATE);
+
+                myDesigner.DataViewHierarchy = hier;
+        }
+
+        public bool Visible_ShowFuncScript(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId, string uniqueName)
+        {
+            return isLanguageSQL(hier, itemId);
+        }
+        public void Click_ShowFuncScript(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId, string uniqueName)
+        {
+            try
+            {
+                string orgConnName = vsConn.DataConn.ConnectionName;
+                if (VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out orgConnName))
+                {
+                    vsConn.DataConn.ConnectionName = orgConnName;
+                }
+                string script = "";
+                bool IsAS400 = false;
+                if (vsConn.DataConn != null && vsConn != null && vsConn.DataConn.VsConnInst.ListOfFeatures != null)
+                {
+                    IsAS400 = vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Informix);
+                }
+                // SIGNATURE is read for every path but is used only on signature-column
+                // connections.
+                object obj = hier.GetObjectProperty(itemId, "SIGNATURE");
+                string t1 ="";
+                if (obj != null)
+                {
+                    string objString = (string)obj;
+                    if((objString != null) && (objString.Length != 0))
+                    {
+                        t1 = objString.ToString();
+                    }
+                }
+
+                schemaName = processSchemaModuleName(schemaName.Trim(), hier, itemId);
+                if (IsAS400)
+                {
+                    BravoZa.Function func = new BravoZa.Function();
+                    string xmlstring = vsConn.FuncFolderProvider.GetXmlDbObjectDetailsDeep(schemaName, t1);
+                    func.Parent = vsConn.DataConn;
+                    func.SetXML(xmlstring);
+
+                    script = vsConn.FuncFolderProvider.GenerateShowScript(func, SQLIdentifierFormatter.FormatModelIdentifier(schemaName), SQLIdentifierFormatter.FormatModelIdentifier(t1));
+
+                }
+                else
+                {
+                    BravoZa.OleDbFunction oleFun = new BravoZa.OleDbFunction();
+                    string xmlstring = vsConn.FuncFolderProvider.GetXmlDbObjectDetailsDeep(schemaName, uniqueName);
+
+                    // On AS400 the drop preamble built here is overwritten by the show script on
+                    // the next lines, so only the generated script is kept.
+                    if (vsConn.DataConn.DbPlatformName.ToUpperInvariant() == "AS400")
+                    {
+                        script = VSProviderUtil.GenerateSeparatorStatement();
+                        script = script + VSProviderUtil.GenerateDrop("-- DROP SPECIFIC FUNCTION " + schemaName.Trim() + "." + uniqueName);
+                        BravoZa.Function func = new BravoZa.Function();
+                        func.Parent = vsConn.DataConn;
+                        func.SetXML(xmlstring);
+                        script = vsConn.FuncFolderProvider.GenerateShowScript(func);
+                    }
+                    else
+                    {
+
+                        // LANGUAGE is read by raw index into the XML text. The +9 skips
+                        // "LANGUAGE>". If the tag is absent, IndexOf gives -1 and Substring
+                        // throws, which the outer catch reports as a script error.
+                        int endIndex = xmlstring.IndexOf("LANGUAGE");
+                        endIndex = endIndex = endIndex + 9;
+                        int strLen = xmlstring.IndexOf("</LANGUAGE");
+                        strLen = strLen - endIndex;
+                        if (xmlstring.Substring(endIndex, strLen).Trim().Equals("OLEDB"))
                         {
-                            oledbInst.Parent = vsConn.DataConn;
-                            oledbInst.SetXML(xml);
-                            oledbInst.Parent = vsConn.DataConn;
-                            showscript = vsConn.FuncFolderProvider.GenerateShowScript(oledbInst);
+                            oleFun.Parent = vsConn.DataConn;
+                            oleFun.SetXML(xmlstring);
+                            oleFun.Parent = vsConn.DataConn;
+                            script = vsConn.FuncFolderProvider.GenerateShowScript(oleFun);
                         }
                         else
                         {
-                            showscript = VSProviderUtil.GenerateSeparatorStatement();
-                            showscript += VSProviderUtil.GenerateDrop("-- DROP SPECIFIC FUNCTION " + schemaName.Trim() + "." + uniqueName);
-                            string sourcefilepath = "";
-                            // GetRoutineSource returns a path whose file contents are appended;
-                            // for the OS390 platform name it is called with an extra true
-                            // argument.
-                            if (vsConn.DataConn.DbPlatformName.ToUpper() == "OS390")
-                                sourcefilepath = vsConn.FuncFolderProvider.GetRoutineSource(schemaName, uniqueName, nodeID, true);
-                            else
-                                sourcefilepath = vsConn.FuncFolderProvider.GetRoutineSource(schemaName, uniqueName, nodeID);
-                            // If the file cannot be read, the script is rebuilt as separator and
-                            // drop line followed by the returned string itself; a null return
-                            // keeps just the separator and drop line built before.
+                            string module = null;
                             try
                             {
-                                showscript += System.IO.File.ReadAllText(sourcefilepath);
+                                module = (string)hier.GetObjectProperty(itemId, "Module");
                             }
                             catch
                             {
-                                if (sourcefilepath != null)
+                            }
+                            if (module == null || module.Trim().Length <= 0)
+                            {
+                                schemaName = SQLIdentifierFormatter.FormatModelIdentifier(schemaName);
+                                uniqueName = SQLIdentifierFormatter.FormatModelIdentifier(uniqueName);
+                            }
+                            script = VSProviderUtil.GenerateSeparatorStatement();
+                            script = script + VSProviderUtil.GenerateDrop("-- DROP SPECIFIC FUNCTION " + schemaName.Trim() + "." + uniqueName);
+                            // A module routine (schema contains '.') replaces the DROP SPECIFIC
+                            // preamble with an ALTER MODULE … DROP FUNCTION preamble.
+                            if (vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.ModuleSupported))
+                            {
+                                string [] tokens = schemaName.Split('.');
+                                if (tokens.Length > 1)
                                 {
-                                    showscript = VSProviderUtil.GenerateSeparatorStatement();
-                                    showscript += VSProviderUtil.GenerateDrop("-- DROP SPECIFIC FUNCTION " + schemaName.Trim() + "." + uniqueName);
-                                    showscript += sourcefilepath;
+                                    script = VSProviderUtil.GenerateSeparatorStatement();
+                                    string strdroppackage = "-- ALTER MODULE " + schemaName + "\r\n";
+                                    strdroppackage = strdroppackage + "--   DROP FUNCTION " + nodeID +  "\r\n";
+                                    script = script + VSProviderUtil.GenerateDrop(strdroppackage);
+                                }
+                            }
+                            string routineSource = "";
+                            // OS390 passes an extra flag to GetRoutineSource. Other platforms use
+                            // the overload with three arguments.
+                            if (vsConn.DataConn.DbPlatformName.ToUpperInvariant() == "OS390")
+                            {
+                                routineSource = vsConn.FuncFolderProvider.GetRoutineSource(schemaName, uniqueName, nodeID, true);
+                            }
+                            else
+                            {
+                                routineSource = vsConn.FuncFolderProvider.GetRoutineSource(schemaName, uniqueName, nodeID);
+                            }
+
+                            try
+                            {
+                                // routineSource is first treated as a file path. If reading it
+                                // fails, the catch rebuilds the preamble and appends routineSource
+                                // itself as the script text.
+                                script = script + System.IO.File.ReadAllText(routineSource);
+
+                              
+                            }
+                            catch
+                            {
+                                if (routineSource != null)
+                                {
+                                    script = VSProviderUtil.GenerateSeparatorStatement();
+                                    script = script + VSProviderUtil.GenerateDrop("-- DROP SPECIFIC FUNCTION " + schemaName.Trim() + "." + uniqueName);
+                                    if (vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.ModuleSupported))
+                                    {
+                                        string[] tokens = schemaName.Split('.');
+                                        if (tokens.Length > 1)
+                                        {
+                                            script = VSProviderUtil.GenerateSeparatorStatement();
+                                            string strdroppackage = "-- ALTER MODULE " + schemaName + "\r\n";
+                                            strdroppackage = strdroppackage + "--   DROP FUNCTION " + nodeID + "\r\n";
+                                            script = script + VSProviderUtil.GenerateDrop(strdroppackage);
+                                        }
+                                    }
+                                    script = script + routineSource;
                                 }
                             }
                         }
                     }
-                }
-                ScriptObj script = new ScriptObj();
-                script.ScriptText = showscript;
-                script.Parent = vsConn.DataConn;
-                // The tag ends in a fixed 0, so unlike the open and clone tags it is the same on
-                // every call.
-                object[] userData = new object[] { "ScriptView Designer " + 0 };
-                // A path-like key from connection, node type, schema and node name; the counter
-                // suffix added below keeps repeated script views of the same function apart.
-                string guid = ("//FunctionScriptView" + vsConn.DataConn.ConnectionName + "/" + nodeName +
-                                    "/" + schemaName + "/" + nodeID);
-                String sVsConnGuid = vsConn.GetXml();
-                // The counter symbol combines the script designer identifier with the connection
-                // GUID, so numbering runs separately per connection; the key gets the incremented
-                // value and the caption shows the designer counter, a "-" and the connection name.
-                string symbol = "5046E7F5-3C2E-4a2c-AB1A-ACB2B2B77D70" + vsConn.GetConnGuid();
-                MExtensionFactory.AddCounter(symbol);
-                IBMVSDesigner scriptdesigner = IBMVSDesignerManager.LaunchDesigner("5046E7F5-3C2E-4a2c-AB1A-ACB2B2B77D70",
-                    (guid + MExtensionFactory.IncrementCounter(symbol).ToString()), script, sVsConnGuid, userData,
-                        CNLS.loadString("ScriptDesignerTitle") + MExtensionFactory.GetDesignerCounter(symbol) + "-" + vsConn.DataConn.ConnectionName);
-                scriptdesigner.DataViewHierarchy = hier;
-            }
-            catch (Exception)
+
+                    // Grant statements come from a separately parsed Function, whatever script
+                    // path was taken above. They are appended on every non-signature path.
+                    BravoZa.Function func1 = new BravoZa.Function();
+                    
+                    func1.Parent = vsConn.DataConn;
+
+                    func1.SetXML(xmlstring);
+
+
+
+                    //RTC14016 fix . Issue : Auth IDs are not placed in the GRANT statement for routines.
+                    //Fix consists in addidng Priv Scrlibary to AuthIDs.
+                    DataConn Conn1 = func1.Parent as DataConn;
+                    if (Conn1 != null && Conn1.VsConnInst != null)
+                    {
+                        VSPrivilege privilegelibrary = Conn1.VsConnInst.PrivilegeRoutineObjectProvider;
+                        if (privilegelibrary != null)
+                        {
+                            script = script + privilegelibrary.GetGrantRevokeStatement(func1.ListOfPrivileges, func1);
+                        }
+                    }            }
+                ScriptObj proc = new ScriptObj();
+                proc.ScriptText = script;
+                proc.Parent = vsConn.DataConn;
+                object[] Params = { "ScriptView Designer " + 0 };
+                string t1_1 = "//FunctionScriptView" + vsConn.DataConn.ConnectionName + "/" + nodeName + "/" + schemaName + "/" + nodeID;
+                string cmdString = vsConn.GetXml();
+
+                // Script designers are counted per connection. The counter gives each script view
+                // a unique key and title, so repeated requests open new windows.
+                string hashKey = "5046E7F5-3C2E-4a2c-AB1A-ACB2B2B77D70" + vsConn.GetConnGuid();
+                MExtensionFactory.AddCounter(hashKey);
+                IBMVSDesigner myDesigner = IBMVSDesignerManager.LaunchDesigner(
+                    "5046E7F5-3C2E-4a2c-AB1A-ACB2B2B77D70",
+                    t1_1 + MExtensionFactory.IncrementCounter(hashKey),proc,
+                    cmdString, Params,CNLS.loadString("ScriptDesignerTitle") + MExtensionFactory.GetDesignerCounter(hashKey) + "-" + vsConn.DataConn.ConnectionName);
+
+                myDesigner.DataViewHierarchy = hier;            }
+            catch
             {
                 VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorScriptDDL"));
             }
         }
-        #region "Signup feature list"
+        #endregion
+        #region configuration overrides
         /// <summary>
-        /// Update the feature support list for this node. This is objects specific.
+        /// for subclasses to insert code for defining their menu commands 
         /// </summary>
         public override void SignUpFeatureList()
         {
-            // The base list is set up first, and the settings below are applied after it.
+            // The base features are registered first, and this class's function commands are added
+            // on top.
             base.SignUpFeatureList();
 
-            this.ListOfFeatures.SetFeature(ModelFeature.CLONE, SupportEnum.Supported);
-            this.ListOfFeatures.SetFeature(ModelFeature.CLONE_AS_WIZARD, SupportEnum.Supported);
-            this.ListOfFeatures.SetFeature(ModelFeature.SHOW_DEFN, SupportEnum.Supported);
-            this.ListOfFeatures.SetFeature(ModelFeature.OPEN_IN_EDITOR, SupportEnum.Supported);
-            this.ListOfFeatures.SetFeature(ModelFeature.BENCHMARK, SupportEnum.Supported);
-            this.ListOfFeatures.SetFeature(ModelFeature.GENERATE_MSWS, SupportEnum.Supported);
-            this.ListOfFeatures.SetFeature(ModelFeature.EXPORT_FUNCTION, SupportEnum.Supported);
-            this.ListOfFeatures.SetFeature(ModelFeature.DROP, SupportEnum.Supported);
-            this.ListOfFeatures.SetFeature(ModelFeature.SHOW_SPECIFIC_NAME, SupportEnum.Supported);
-            this.ListOfFeatures.SetFeature(ModelFeature.GENERATE_DWS, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMFuncDelete,
+                                           Extension.Common.SupportEnum.Supported);
 
+            // Open SQL Body in Sql Editor
+            base.ListOfFeatures.SetFeature(ModelFeature.Function_Open_SQLBody_In_Editor,
+                                            Extension.Common.SupportEnum.Supported);
+
+            //Sql Script
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMShowFuncScript,
+                                           Extension.Common.SupportEnum.Supported);
+
+            //data
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMShowFuncData,
+                                           Extension.Common.SupportEnum.Supported);
+
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMFuncOpenDefn,
+                                           Extension.Common.SupportEnum.Supported);
+
+            base.ListOfFeatures.SetFeature(ModelFeature.Function_Quick_Open_Canvas,
+                                           Extension.Common.SupportEnum.Supported);
+
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMFuncClone,
+                                           Extension.Common.SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMFuncMSWS,
+                                           Extension.Common.SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMFuncIBMWS,
+                                           Extension.Common.SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMFuncDWS,
+                                           Extension.Common.SupportEnum.Supported);
         }
+        #endregion
+
+
+        #region partial EBox implementation for mediator
+
+#region routine commands
+
+        public void Click_FuncMSWS(VSConnection vsConn, string nodeID,
+                                  string nodeName, IVsUIHierarchy uiHier,
+                                  string schemaName, DataViewHierarchyAccessor hier,
+                                  int itemId, string uniqueName)
+        {
+            try
+            {
+                schemaName = processSchemaModuleName(schemaName.Trim(), hier, itemId);
+                string t1 = (string)hier.GetObjectProperty(itemId, "FunctionType");
+                string specificname = (string)hier.GetObjectProperty(itemId, "Specificname");
+
+
+                //Fix for defect: 26242
+                nodeID = SQLIdentifierFormatter.FormatModelIdentifier(nodeID);
+                schemaName = SQLIdentifierFormatter.FormatModelIdentifier(schemaName);
+
+
+                vsConn.FuncFolderProvider.DeployMSWebService(schemaName, nodeID, specificname, t1);
+            }
+            catch
+            {
+                VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorCodegenMSWS"));
+            }
+        }
+
+        public void Click_FuncIBMWS(VSConnection vsConn, string nodeID,
+                                  string nodeName, IVsUIHierarchy uiHier,
+                                  string schemaName, DataViewHierarchyAccessor hier,
+                                  int itemId, string uniqueName)
+        {
+            try
+            {
+              
+                schemaName = processSchemaModuleName(schemaName.Trim(), hier, itemId);
+                string routineType = (string)hier.GetObjectProperty(itemId, "FunctionType");
+                string specificname = (string)hier.GetObjectProperty(itemId, "Specificname");
+                // Unlike Click_FuncMSWS, the names are passed without identifier formatting.
+                vsConn.FuncFolderProvider.DeployIBMWebService(schemaName, nodeID, specificname, routineType);
+            }
+            catch
+            {
+                // This reports with the same message key as the MS web service path.
+                VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorCodegenMSWS"));
+            }
+        }
+
+
 
         #endregion
-        /// <summary>
-        /// Deploys a web service for the function through the provider, passing the formatted
-        /// function name plus the specific name and function type read from the node; failures are
-        /// logged to the output window.
-        /// </summary>
-        public void Click_FuncMSWS(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName,
-            DataViewHierarchyAccessor hier, int itemId, string uniqueName)
-        {
-            try
-            {
-                string functionType = (String)hier.GetObjectProperty(itemId, "FunctionType");
-                string specname = (string)hier.GetObjectProperty(itemId, "Specificname");
-                nodeID = SQLIdentifierFormatter.FormatModelIdentifier(nodeID);
-                vsConn.FuncFolderProvider.DeployMSWebService(schemaName, nodeID, specname, functionType);
-            }
-            catch (Exception)
-            {
-                VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorCodegenMSWS"));
-            }
-        }
-        /// <summary>
-        /// Unlike the previous deploy action, passes the node name unformatted and no specific
-        /// name; failures are logged with the same message resource.
-        /// </summary>
-        public void Click_FuncIBMWS(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName,
-            DataViewHierarchyAccessor hier, int itemId, string uniqueName)
-        {
-            try
-            {
-                string functionType = (string)hier.GetObjectProperty(itemId, "FunctionType");
-                vsConn.FuncFolderProvider.DeployIBMWebService(schemaName, nodeID, functionType);
-            }
-            catch (Exception)
-            {
-                VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorCodegenMSWS"));
-            }
-        }
-        /// <summary>
-        /// Returns true when the node has no LANGUAGE value or only a blank one; otherwise true
-        /// only when the trimmed value equals "SQL" ignoring case, so "sql " counts while "C" does
-        /// not.
-        /// </summary>
-        private bool IsRoutineSqlLanguage(DataViewHierarchyAccessor hier, int itemId)
-        {
-            bool result = true;
-            object oLanguage = hier.GetObjectProperty(itemId, "LANGUAGE");
-            if (oLanguage == null || oLanguage.ToString().Trim().Length == 0)
-                return result;
-            string language = oLanguage.ToString().Trim();
-            if (string.Compare(language.Trim(), "SQL", true) != 0)
-                result = false;
-            return result;
 
-        }
+        #region helper methods
+
         /// <summary>
-        /// Turns the node's SIGNATURE into a types-only signature. The text through "(" is kept,
-        /// the rest is split at commas, and each part loses everything up to its first space; a
-        /// part containing "references" loses it only when that space comes before "references".
-        /// For "F(A INTEGER,B CHAR(5))" the parts become "INTEGER" and "CHAR(5))", giving
-        /// "F(INTEGER,CHAR(5))". Without "(" the signature is returned as is; a missing SIGNATURE
-        /// yields null.
+        /// A missing or blank LANGUAGE counts as SQL. Only a non-empty value other than "SQL"
+        /// (compared without case) returns false.
         /// </summary>
+        private bool isLanguageSQL(DataViewHierarchyAccessor hier, int itemId)
+        {
+            bool isSQL = true;
+            object prop = hier.GetObjectProperty(itemId, "LANGUAGE");
+
+            if (prop == null || prop.ToString().Trim().Length == 0)
+                return isSQL;
+
+            string lang = prop.ToString().Trim();
+
+            if (lang != null && lang.Length != 0 && (String.Compare(lang.Trim(), "SQL", true) != 0))
+            {
+                isSQL = false;
+            }
+
+            return isSQL;
+        }
+
+        /// <summary>
+        /// Returns the routine signature with the argument name stripped from each parameter,
+        /// so that only the parameter types remain.
+        /// </summary>
+        /// <param name="hier"></param>
+        /// <param name="itemId"></param>
+        /// <returns></returns>
         public string getSignature(DataViewHierarchyAccessor hier, int itemId)
         {
-            object oSignature = hier.GetObjectProperty(itemId, "SIGNATURE");
-
-            if (oSignature != null)
+            object sig = hier.GetObjectProperty(itemId, "SIGNATURE");
+            if (sig != null)
             {
-                string signature = (string)oSignature;
-                
-                string paramSign = "";
-                int index = 0;
-                index = signature.IndexOf("(");
-                if (index == -1)
-                    return signature;
-                else
-                {
-                    string temp = signature.Substring(0, index + 1);
-                    paramSign += temp;
-                    signature = signature.Substring(temp.Length);
-                    string[] paramList = signature.Split(',');
-                    for (int i = 0; i < paramList.Length; i++)
-                    {
-                        int tmpIndex = 0;
-                        paramList[i] = paramList[i].TrimStart();
-                        tmpIndex = paramList[i].IndexOf("references");
-                        int paramTypeIndex = paramList[i].IndexOf(" ");
-                        if (paramTypeIndex > -1)
-                        {
-                            if (tmpIndex == -1)
-                                paramList[i] = paramList[i].Substring(paramTypeIndex + 1);
-                            else if (paramTypeIndex < tmpIndex)
-                                paramList[i] = paramList[i].Substring(paramTypeIndex + 1);
-                        }
-                        paramSign = paramSign + paramList[i] + ",";
-                    }
+                string signature = (string)sig;
 
-                    // Removes the comma appended after the last part.
-                    paramSign = paramSign.Remove(paramSign.Length - 1);
-                    return paramSign;
+                string lbracket, replacedSig;
+                lbracket = replacedSig = "";
+                int strInd = 0;
+                strInd = signature.IndexOf("(");
+
+                // is not applicable
+                if (strInd == -1)
+                    return signature;
+
+                // The prefix up to and including '(' is kept unchanged. The argument list after it
+                // is split on commas.
+                lbracket = signature.Substring(0, strInd + 1);
+                replacedSig += lbracket;
+                signature = signature.Substring(lbracket.Length);
+                // Splitting on commas also splits types that contain commas, such as
+                // DECIMAL(10,2). Each piece is then handled as its own argument.
+                string[] args = signature.Split(new char[] { ',' });
+                string[] updargs = new string[args.Length];
+
+                int rInd, aliasSpaceInd,refInd;
+                rInd = aliasSpaceInd = refInd = 0;
+
+                for (int loop = 0; loop < args.Length; loop++)
+                {
+                    args[loop] = args[loop].TrimStart();
+                    refInd = args[loop].IndexOf ("references");
+                    aliasSpaceInd = args[loop].IndexOf(" ");
+                    // changed below if condition to fix Mantis defect 1005
+                    if (aliasSpaceInd > -1)
+                    {
+                        //strip out the argument name in front of the type
+                        if (refInd == -1 || (refInd > -1 && aliasSpaceInd < refInd))
+                            args[loop] = args[loop].Substring(aliasSpaceInd += 1);
+                    }
+                    replacedSig += args[loop] + ",";
                 }
+
+                // remove the last char ','
+                replacedSig = replacedSig.Remove(replacedSig.Length - 1);
+                return replacedSig;
             }
-            return null;
+            else
+                return null;
+
         }
-        /// <summary>
-        /// Opens the data web service designer for the function with a new WebServices model bound
-        /// to the connection. Its userData carries two null parameter-list entries, the default
-        /// service name, node type, schema, node name, specific name and function type. Errors
-        /// raised while launching are shown in a message box.
-        /// </summary>
-        public void Click_FuncDWS(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier,
-                                        string schemaName, DataViewHierarchyAccessor hier, int itemID, string specificName)
+
+
+        #endregion
+
+            #region Web Service
+
+        public void Click_FuncDWS(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemID, string specificName)
         {
             try
             {
-                String type = (String)hier.GetObjectProperty(itemID, "FunctionType");
-                string connName = vsConn.DataConn.ConnectionName;
-                if (VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connName))
-                    vsConn.DataConn.ConnectionName = connName;
-                WebServices webService = new WebServices((IBM.Data.Tools.BravoZa.Core)vsConn.DataConn);
+                string nodeType = (string)hier.GetObjectProperty(itemID, "FunctionType"); // Bug #13631
+                //Fix for defect: 26242
+                string orgConnName = vsConn.DataConn.ConnectionName;
+                if (VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out orgConnName))
+                {
+                    vsConn.DataConn.ConnectionName = orgConnName;
+                }
 
+                BravoZa.WebService webService = new BravoZa.WebService(vsConn.DataConn);
                 webService.Parent = vsConn.DataConn;
-                counter++;
-                string paramListName = null;
-                string paramListType = null;
-                string str = "";
-                str = vsConn.GetXml();
-                // The default name is a resource string followed by the shared counter, e.g.
-                // suffix 4 after three earlier increments, and the same value ends the designer
-                // key.
-                string webServiceName = CNLS.loadString("DEFAULT_WEBSVCE_NAME") + counter.ToString();
-                object[] userData = new object[] { paramListName, paramListType, webServiceName, nodeName, schemaName, nodeID, specificName, type };
-                IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("18A6DB3F-3FEB-46ba-BFD2-CA45F8E862BC",
-                                            "Data Web Service Designer" + nodeName + counter, webService, str, userData,
-                                            webServiceName, IBMVSCodeGenerator.CodeGeneratorMode.CREATE);
+                // This shares the counter with the open and copy designers, so default web service
+                // names may skip numbers.
+                m_int++;
+
+                string dialogShowParam = null;
+                string wsdlUrl = null;
+                string name = IBM.Data.Tools.Utilities.Common.CNLS.loadString("DEFAULT_WEBSVCE_NAME") + m_int.ToString();
+                string cmdString = "";
+                cmdString = vsConn.GetXml();
+
+                //Fix for defect: 26242
+                schemaName = processSchemaModuleName(schemaName.Trim(), hier, itemID);
+
+                object[] Params = { dialogShowParam, wsdlUrl, name, nodeName, schemaName, nodeID, specificName, nodeType };
+                IBMVSDesigner designer = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner(
+                        "18A6DB3F-3FEB-46ba-BFD2-CA45F8E862BC"
+                        , "Data Web Service Designer" + nodeName + m_int.ToString()
+                        , webService
+                        , cmdString
+                        , Params
+                        , name
+                        , IBMVSCodeGenerator.CodeGeneratorMode.CREATE);
+
                 designer.DataViewHierarchy = hier;
             }
             catch (Exception e)
             {
-                System.Windows.Forms.MessageBox.Show("Click_CreateDeployDWS : Error launching data web services designer. - " + e.Message);
+                MessageBox.Show("Click_CreateDeployDWS : Error launching data web services designer. - " + e.Message);
             }
+            // This check runs after the designer launch and its catch, so the exception is thrown
+            // even when the designer has already opened.
             if (vsConn == null || nodeID == null || nodeID.Length == 0)
             {
-                throw new ArgumentException("Click_Table_Add_As_Web_Service");
+                throw new System.ArgumentException("Click_Table_Add_As_Web_Service");
             }
         }
+
+        /// <summary>
+        /// Returns the trimmed schema, with ".module" appended when the node has a non-blank Module
+        /// property. A failure reading Module is ignored. A null schemaName throws.
+        /// </summary>
+        private string processSchemaModuleName(string schemaName, DataViewHierarchyAccessor hier, int itemId)
+        {
+            string module = null;
+            try
+            {
+                module = (string)hier.GetObjectProperty(itemId, "Module");
+            }
+            catch
+            {
+            }
+            if (module != null && module.Trim().Length > 0)
+            {
+                schemaName = schemaName + "." + module.Trim();
+            }
+
+            return schemaName.Trim();
+        }
+        #endregion
+
+
+#endregion
     }
 }

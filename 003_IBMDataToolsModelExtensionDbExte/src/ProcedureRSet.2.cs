@@ -1,194 +1,163 @@
-using System;
-using IBM.Data.Tools.ModelExtension.Common;
-using IBM.Data.Tools;
-using IBM.Data.Tools.Extension.Common;
-using IBM.Data.Tools.Utilities.Common;
-using System.Data;
-using System.Data.Common;
-using Microsoft.VisualStudio.Data;
-using Microsoft.VisualStudio.Shell.Interop;
-using IBM.Data.Tools.Provider.Common;
-using Microsoft.VisualStudio.Data.AdoDotNet;
-using IBM.Data.Tools.Widgets;
-using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Provider.Package.Common;
-using EnvDTE;
-using System.Windows.Forms;
-
+/*
+ * Supplies the result-set rows shown under a stored procedure node. Enumerate first asks the
+ * procedures provider to derive the result sets. If that throws, it falls back to a modal
+ * result-set definition dialog seeded with any saved definitions. After the user confirms, it
+ * derives the result sets once more. Unless the input check throws, a non-null reader always goes
+ * back to the caller, and errors in the fallback are traced and reported instead of rethrown.
+ */
 namespace IBM.Data.Tools.ModelExtension.DbExtension
 {
-    /// <summary>
-    /// Lists the columns of a procedure's first result set; when they cannot be derived it opens
-    /// the definition dialog instead.
-    /// </summary>
-    public class ProcedureRSet : MExtensionBase
-    {
-        public ProcedureRSet()
-            : base()
-        {
-        }
+	using System;
+	using System.Data;
+	using System.Data.Odbc;
+	using Microsoft.VisualStudio.Data;
+	using Microsoft.VisualStudio.Shell.Interop;
+	using IBM.Data.Tools.Utilities.Common;
+	using IBM.Data.Tools.Extension.Common;
+	using IBM.Data.Tools.Provider.Common;
+	using IBM.Data.Tools.Provider.Package.Common;
+	using IBM.Data.Tools.ModelExtension.Common;
+	using IBM.Data.Tools.Widgets;
 
-        public override DataReader Enumerate(string typeNameFromHier, VSConnection vsConnection, string typeName, object[] restrictions, string sort)
-        {
-            // restrictions must be schema then procedure name, both non-empty; otherwise
-            // ArgumentException.
-            if (vsConnection == null ||
-                 restrictions == null ||
-                 restrictions.Length < 2 ||
-                 restrictions[0] == null ||
-                 restrictions[0].ToString() == null ||
-                 restrictions[0].ToString().Length == 0 ||
-                 restrictions[1] == null ||
-                 restrictions[1].ToString() == null ||
-                 restrictions[1].ToString().Length == 0)
-            {
-                throw new System.ArgumentException("ProcedureRSet Enumerate");
-            }
-
-            DataReader dr = null;
-            string schemaName = restrictions[0].ToString();
-            string spname = restrictions[1].ToString();
-
+	/// <summary>
+    /// IBM ProcedureRSet Extension
+	/// </summary>
+    public class ProcedureRSet : IBM.Data.Tools.ModelExtension.Common.MExtensionBase
+	{
+		public ProcedureRSet()
+		{
+		}
+		/// <summary>
+		/// Responsible for reading the procedure result sets. 
+		/// </summary>
+		public override DataReader Enumerate(string typeNameFromHier, VSConnection vsConnection, string typeName, object[] restrictions, string sort)
+		{
+			// restrictions[0] must hold the procedure name and restrictions[1] the schema, both
+			// non-empty, and a connection is required; otherwise an ArgumentException is thrown
+			// before any database work.
+			if (vsConnection == null || ((restrictions == null) || (restrictions.Length < 2) || ((restrictions[0] == null) || (restrictions[0].ToString() == null) || (restrictions[0].ToString().Length == 0)) || ((restrictions[1] == null) || (restrictions[1].ToString() == null) || (restrictions[1].ToString().Length == 0))))
+			{
+				throw new ArgumentException("ProcedureRSet Enumerate");
+			}
+			DataReader dataReader = null;
+			String procname = restrictions[0].ToString();
+			String schemaname = restrictions[1].ToString();
             try
             {
-                // check if this is for a Module Procedure
-                DataConn dataconn = vsConnection.DataConn;
-                if (dataconn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.ModuleSupported))
-                {
-                    // On module-capable servers this marker is appended to the schema, for example
-                    // "S1" becomes "S1.IGNOR_MODULE_IMPLEMENTATION_4NOW_LID014504", and the same
-                    // schema is passed to every later call.
-                    string ignoreModHackApplied = "IGNOR_MODULE_IMPLEMENTATION_4NOW_LID014504";
-                    schemaName = schemaName + "." + ignoreModHackApplied;
-                }
-                DataSet resultResultSetsDS;
-                // check if this from edmx file
-                Document currentDocument = VSServiceProvider.DteInst.ActiveDocument;
-                Window window = VSServiceProvider.DteInst.ActiveWindow;
-
-                // The entity model provider is used only when an .edmx document is active, the
-                // Model Browser window has focus and column nodes are requested; otherwise the
-                // procedures folder provider is used.
-                if (vsConnection.EDMProcedureFolderProvider != null &&
-                    currentDocument != null &&
-                    currentDocument.Name != null &&
-                    currentDocument.Name.Length > 0 &&
-                    currentDocument.Name.Contains(".edmx") &&
-                    typeNameFromHier.Equals("StoredProcedureColumn") &&
-                    window != null &&
-                    window.Caption != null &&
-                    window.Caption.Length > 0 &&
-                    window.Caption.Equals("Model Browser"))
-                {
-                    resultResultSetsDS = vsConnection.EDMProcedureFolderProvider.DeriveResultSetsDS(schemaName, spname);
-                }
-                else
-                {
-                    resultResultSetsDS = vsConnection.ProceduresFolderProvider.DeriveResultSetsDS(schemaName, spname);
-                }
-
-                // Only the first result set is listed; later tables in the dataset are ignored.
-                dr = new AdoDotNetDataTableReader(resultResultSetsDS.Tables[0]);
+				// Only the first table of the derived DataSet is exposed through the reader; any
+				// further tables are ignored.
+				DataSet ds = vsConnection.ProceduresFolderProvider.DeriveResultSetsDS(procname , schemaname);
+				dataReader = new Microsoft.VisualStudio.Data.AdoDotNet.AdoDotNetDataTableReader(ds.Tables[0]);
+                return dataReader;
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
                 try
-                {
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VS_PACKAGE).TraceInfo, "Error discovering result set. Now trying to open UI" + e.Message);
-                    // trace a diag msgs for VSA:i...
-                    VsaiDB2Trace.FncData(689, 1, e.StackTrace);
-                    // Set first so an empty reader is returned, not null, whatever happens below.
-                    dr = new AdoDotNetDataTableReader(new DataTable());
+				{
+				/* encountered an error extracting result set informaton. Probably the procedure need to be built
+				 * We can popup a message box asking the user if they'd like to force it to build, and then attempt
+				 * to refresh result sets again */
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.General).TraceInfo, "Error discovering result set. Now trying to open UI"+ex.Message);
+				
+				//give user chance to open result set designer to add rs info
+				//create empty data table (to do this the caller, IdeExtMgr needs to be changed. It does not like null reader ret values)
+				dataReader = new Microsoft.VisualStudio.Data.AdoDotNet.AdoDotNetDataTableReader(new DataTable());
 
-                    // create dataset check it
-                    DataTable dt = new DataTable();
-                    DataColumnCollection dc = dt.Columns;
-                    dc.Add(new DataColumn("Name", typeof(string)));
-                    dc.Add(new DataColumn("Schema", typeof(string)));
-                    dc.Add(new DataColumn("Routine", typeof(string)));
+				// The cached connection name is refreshed before the dialog receives the
+				// connection and its XML.
+				string newName = vsConnection.DataConn.ConnectionName;
+				if(VSServiceProvider.FixConnNameInVSCache(vsConnection.DataConn.ConnString,vsConnection.DataConn.InvariantName,out newName))
+					vsConnection.DataConn.ConnectionName = newName;
 
-                    // checks for js_fix
-                    string wellFormedConName;
-                    if (VSServiceProvider.FixConnNameInVSCache(vsConnection.DataConn.ConnString, vsConnection.DataConn.InvariantName, out wellFormedConName))
-                        vsConnection.DataConn.ConnectionName = wellFormedConName;
+				VSProc prc = vsConnection.ProceduresFolderProvider;
 
+				String xml=vsConnection.GetXml();
+				String disname ="";
 
-                    VSProc proc = vsConnection.ProceduresFolderProvider;
-                    string xmlInputArgs = vsConnection.GetXml();
-                    string xmlSpSchema = "";
-                    VSCommand resultSetDefCmd = vsConnection.ProceduresFolderProvider.GetDeriveResultSetRoutineCmd(schemaName, spname);
+				VSCommand resultSetRS2 = prc.GetDeriveResultSetRoutineCmd(procname, schemaname);
 
-                    DataSet temp = new DataSet();
-                    // A failure to read saved definitions is ignored and the dialog starts from an
-                    // empty dataset.
-                    try
-                    {
-                        temp = vsConnection.ProceduresFolderProvider.getResultSetDefDataset(vsConnection, schemaName, spname);
-                        vsConnection.ProceduresFolderProvider.cleanUpDatasetForMsBug(ref temp);
-                    }
-                    catch { }
-                    xmlSpSchema = proc.GetXmlDbObjectDetails(schemaName, spname);
-                    IBM.Data.Tools.BravoZa.StoredProcedure sp = new IBM.Data.Tools.BravoZa.StoredProcedure(vsConnection.DataConn);
-                    sp.SetXML(xmlSpSchema);
+				// dscopy starts as an empty DataSet and stays empty if loading the saved
+				// definitions or the clean-up fails, so the dialog still opens, just with nothing
+				// filled in.
+				DataSet dscopy = new DataSet();
+				try
+				{
+					dscopy = vsConnection.ProceduresFolderProvider.getResultSetDefDataset(vsConnection, procname, schemaname);
+					vsConnection.ProceduresFolderProvider.cleanUpDatasetForMsBug(ref dscopy);
+				}
+				catch
+				{
+					//we don't care.Go on and return a reader with 0 rows. This is a fail-safe hack for the bug.
+				}
 
-                    string spName = sp.Name;
-                    string connName = vsConnection.DataConn.Name;
-                    DataConn dataConnection = vsConnection.DataConn;
-                    ResultsetDefdlg rsDlg = null;
-                    rsDlg = new ResultsetDefdlg();
-                    rsDlg.Initialize(temp, resultSetDefCmd, schemaName, sp.Name, spname, vsConnection, xmlInputArgs);
-                    rsDlg.StartPosition = FormStartPosition.CenterScreen;
-                    rsDlg.ShowDialog();
-                    DialogResult dlgResult = rsDlg.DialogResult;
-                    rsDlg.Dispose();
-                    // With the definition saved (OK), the result set is derived again, from it.
-                    if (dlgResult != DialogResult.Cancel)
-                        dr = new AdoDotNetDataTableReader(vsConnection.ProceduresFolderProvider.DeriveResultSetsDS(schemaName, spname).Tables[0]);
-                }
-                catch (Exception inner)
-                {
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VS_PACKAGE).TraceInfo, "Error showing result set definition UI" + inner.Message);
-                    // trace a diag msgs for VSA:i...
-                    VsaiDB2Trace.FncData(689, 2, inner.StackTrace);
-                }
+				// The object's XML details are loaded into a Procedure only to obtain p.Name,
+				// which the dialog receives alongside the raw procedure name from the
+				// restrictions.
+				disname = prc.GetXmlDbObjectDetails(procname, schemaname);
 
-            }
-            // Null only if the first try fails and the empty reader could not be created; errors
-            // are traced, never rethrown.
-            return dr;
-        }
+				IBM.Data.Tools.BravoZa.Procedure p = new IBM.Data.Tools.BravoZa.Procedure(vsConnection.DataConn);
+				p.SetXML(disname);
+				ResultsetDefdlg dlg = null;
+				//open UI first time
+				dlg = new ResultsetDefdlg();
+				dlg.Initialize(dscopy, resultSetRS2, procname,p.Name,schemaname, vsConnection,xml);
+				dlg.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+				dlg.ShowDialog();
+				System.Windows.Forms.DialogResult dlgResult = dlg.DialogResult;
+				dlg.Dispose();
 
-        // To be able to call the Result set Open menu action and do stuff user has expanded gets here...
-        // The node is a column of the procedure's result set (PROCSCHEMA, SPECIFICNAME): the
-        // procedure's definition dialog opens, as when its result sets cannot be derived.
-        public void Click_OpenRSDefn(VSConnection vsConn, string nodeID,
-            string nodeName, IVsUIHierarchy uiHier, string schemaName,
-            DataViewHierarchyAccessor hier, int itemId)
-        {
-            schemaName = (string)hier.GetObjectProperty(itemId, "PROCSCHEMA");
-            string spname = (string)hier.GetObjectProperty(itemId, "SPECIFICNAME");
-            // A procedure whose result sets cannot be derived opens the dialog empty.
-            DataSet definition = new DataSet();
-            try
-            {
-                definition = vsConn.ProceduresFolderProvider.getResultSetDefDataset(vsConn, schemaName, spname);
-                vsConn.ProceduresFolderProvider.cleanUpDatasetForMsBug(ref definition);
-            }
-            catch { }
-            IBM.Data.Tools.BravoZa.StoredProcedure sp = new IBM.Data.Tools.BravoZa.StoredProcedure(vsConn.DataConn);
-            sp.SetXML(vsConn.ProceduresFolderProvider.GetXmlDbObjectDetails(schemaName, spname));
-            ResultsetDefdlg rsDlg = new ResultsetDefdlg();
-            rsDlg.Initialize(definition, vsConn.ProceduresFolderProvider.GetDeriveResultSetRoutineCmd(schemaName, spname), schemaName, sp.Name, spname, vsConn, vsConn.GetXml());
-            rsDlg.StartPosition = FormStartPosition.CenterScreen;
-            rsDlg.ShowDialog();
-        }
-        /// <summary>
-        /// Marks the procedure result sets feature as supported for this node.
-        /// </summary>
-        public override void SignUpFeatureList()
-        {
-            base.SignUpFeatureList();
-            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMOpenRSDefn, SupportEnum.Supported);
-        }
-    }
+				// Both branches break, so the body runs at most once. A Cancel leaves the empty
+				// reader; any other result re-derives the result sets and, when a DataSet comes
+				// back, returns a reader over its first table.
+				while (dlgResult != System.Windows.Forms.DialogResult.Cancel)	//UI returns ds table
+				{
+					/* encountered an error extracting result set informaton. Probably the procedure need to be built
+					 * Since we've gotten this far from the UI. We know that the user pressed ok. In that case we can 
+					 * force it to build, and attempt to refresh result sets again */
+					dscopy = vsConnection.ProceduresFolderProvider.DeriveResultSetsDS(procname , schemaname);
+					if(dscopy == null)
+						break;
+					else
+					{
+						dataReader = new Microsoft.VisualStudio.Data.AdoDotNet.AdoDotNetDataTableReader(dscopy.Tables[0]);
+						break;
+					}
+				}
+				}
+				catch(Exception ex1)
+				{
+					// Any failure while preparing or showing the dialog, or while re-deriving, is
+					// traced and reported with a localized message, and the reader set so far is
+					// returned.
+					VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.General).TraceInfo, "Error showing result set definition UI"+ex1.Message);
+
+					//tell the user about it
+					System.Windows.Forms.MessageBox.Show(CNLS.loadString("Error_Rs"));
+				}
+			}
+			return dataReader;
+		}
+
+		/// <summary>
+		/// Event handler event for Result Set Definitions->Result Set Definition menu item.
+		/// Opens the UI to manage result set information through Add-Edit-Delete ops. This UI is usually 
+		/// used by people with elevated privileges who want to tweak the RS information to incorporate 
+		/// versioning
+		/// </summary>
+		public void Click_OpenRSDefn(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
+		{
+			System.Windows.Forms.MessageBox.Show("inside");
+		}
+		
+		/// <summary>
+		/// Provide the supported feature.
+		/// Adds "Open Result Set Definition" menu item to procedures if supported
+		/// </summary>
+		public override void SignUpFeatureList()
+		{
+			//let extension manager know which features are supported
+			base.SignUpFeatureList ();
+			base.ListOfFeatures.SetFeature(ModelFeature.OpenRSDefn, SupportEnum.Supported);
+		}
+	}
 }

@@ -1,700 +1,940 @@
+/*
+ * Implements the explorer commands for a selected stored procedure version node. Each
+ * Click_ProcVer handler checks the connection, schema name and version ID, then reads the node's
+ * ROUTINE and SPECIFICNAME properties from the data view hierarchy. It then does one of these:
+ * builds and runs an ALTER PROCEDURE statement, opens a designer or dialog, starts the debugger,
+ * or drops the version. Handlers that need a version's full definition ask the procedures folder
+ * provider for every version as XML and keep only the VERSION element whose ID matches the node.
+ * Several handlers first swap in the connection name returned by FixConnNameInVSCache, and
+ * SignUpFeatureList marks every command here as supported.
+ */
 using System;
-using System.Data;
 using System.Windows.Forms;
-using System.Xml;
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Shell.Interop;
-using IBM.Data.Tools.ModelExtension.Common;
+using EnvDTE;
+using System.ComponentModel;
+
+using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Extension.Common;
+using IBM.Data.Tools.Widgets;
+using IBM.Data.Tools.ModelExtension.Common;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Provider.Package.Common;
+using IBM.Data.Tools.GUI.Designers;
+using IBM.Data.Tools.db2vcxml;
+
 using IBM.Data.Tools.Utilities.Common;
+using System.Xml;
 
 namespace IBM.Data.Tools.ModelExtension.DbExtension
 {
+	/// <summary>
+	/// This class provides commands implementation for procedure version (versioned stored procedure) functionality
+	/// </summary>
 	public class ProcedureVersion : MExtensionBase
 	{
-		public ProcedureVersion()
+		// constructor
+		public ProcedureVersion():base()
 		{
+		}
+
+		#region Helpers
+
+		/// <summary>
+		/// Returns the show-script text for one version, used by Click_ProcVerDeploy as input for
+		/// the deploy dialog. After the argument checks, any failure is caught and discarded, so
+		/// null means either no script or an error. nodeName and uiHier are accepted but not read.
+		/// </summary>
+		private string getNativeXmlFromVersionNode(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
+		{
+			// A null or empty connection, version ID or schema throws before any provider call.
+			if(vsConn==null)
+				throw new ArgumentException("Click_ProcVerShowScript");
+			if((nodeID == null)||(nodeID.Length==0))
+				throw new ArgumentException("Click_ProcVerShowScript");
+			if((schemaName == null)||(schemaName.Length==0))
+				throw new ArgumentException("Click_ProcVerShowScript");
+			string scriptText=null;
+			try 
+			{
+				string nodeConnName=vsConn.DataConn.ConnectionName;
+				//fix the connection name
+				string fixedConnName;
+				// When the cache lookup yields a corrected name, it overwrites the connection's
+				// name on this shared connection object. Everything later that reads
+				// ConnectionName on it sees the corrected value.
+				if(VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString,vsConn.DataConn.InvariantName, out fixedConnName))
+					vsConn.DataConn.ConnectionName=fixedConnName;
+				// design surface for the script
+
+				IBM.Data.Tools.BravoZa.t nativeObj;
+				string procName;
+				string specificName;
+
+				// Builds the object from the single VERSION element for nodeID. The procedure and
+				// specific names that come back are not needed to generate the script.
+				this.getNativeObjForProcedureVersion(vsConn, nodeID, schemaName, hier, itemId, out nativeObj, out procName, out specificName);
+				// script
+				scriptText=vsConn.ProceduresFolderProvider.GenerateShowScript(nativeObj,nodeID,false);
+			}
+			catch 
+			{
+			}
+			return scriptText;
 		}
 
 		/// <summary>
-		/// Returns the show-script text for one version, or null when building it fails. The
-		/// exception is swallowed so the deploy wizard still opens without a script.
+		/// Fills a new object with the XML of one version. It reads the routine and specific names
+		/// from the hierarchy node and asks the provider for all versions keyed by whichever name
+		/// the provider supports. It then filters that list down to nodeID and attaches the
+		/// connection as parent before loading the XML. The names are returned so callers can build
+		/// designer IDs and titles.
 		/// </summary>
-		private string generateProcDDL(Provider.Common.VSConnection vsConn,
-			string nodeID, string nodeName,
-			IVsUIHierarchy uiHier,
-			string schemaName,
-			DataViewHierarchyAccessor hier, int itemId)
+		private void getNativeObjForProcedureVersion(VSConnection vsConn, string nodeID, string schemaName, DataViewHierarchyAccessor hier, int itemId, out t nativeObj, out string routineName, out string specificName)
 		{
-			if (vsConn == null || schemaName == null || schemaName.Length == 0 ||
-				nodeID == null || nodeID.Length == 0)
+			nativeObj = new IBM.Data.Tools.BravoZa.t();
+
+			string versionsXmlStr=null;
+			// getValue turns a missing or whitespace-only property into null, so either name can
+			// be null here and is passed to DeriveVersions as it is.
+			routineName=getValue(hier,itemId,"ROUTINE");
+			specificName=getValue(hier,itemId,"SPECIFICNAME ");
+			// Providers without specific-name support are queried by routine name; the others are
+			// queried by specific name.
+			if(!vsConn.ProceduresFolderProvider.SupportsSpecificName())
 			{
-				throw new ArgumentException("Click_ProcVerShowScript");
+				versionsXmlStr = vsConn.ProceduresFolderProvider.DeriveVersions(schemaName,routineName);
 			}
-
-			string retval = null;
-
-			try
+			else
 			{
-				string connname = vsConn.DataConn.ConnectionName;
-				//use connection node name if the connection name matches
-				//the name without the version
-				if (Provider.Package.Common.VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connname))
-				{
-					vsConn.DataConn.ConnectionName = connname;
-				}
-
-
-				IBM.Data.Tools.BravoZa.StoredProcedure tabObj=null;
-				string routineName, specificName;
-				this.GetSPObject(vsConn, nodeID, schemaName, hier, itemId, out tabObj, out routineName, out specificName);
-
-				retval = vsConn.ProceduresFolderProvider.GenerateShowScript(tabObj, nodeID, false);
-
-			}
-			catch
-			{
-				return retval;
-			}
-			return retval;
+				versionsXmlStr = vsConn.ProceduresFolderProvider.DeriveVersions(schemaName,specificName);
+			}	
+	
+			// If no VERSION element matches nodeID, getVersionNodeXml throws, and the caller's
+			// catch block decides how that is reported.
+			versionsXmlStr=getVersionNodeXml(versionsXmlStr,nodeID);
+	
+			nativeObj.Parent=vsConn.DataConn;
+			nativeObj.SetXML(versionsXmlStr);
+			
 		}
 
-		public void Click_ProcVerActivateVersion(Provider.Common.VSConnection vsConn,
-			string nodeID, string nodeName, IVsUIHierarchy uiHier,
-			string schemaName,
-			DataViewHierarchyAccessor hier, int itemId)
+		#endregion
+
+		/// <summary>
+		/// This method prepares script for native procedure version and opens it in Script editor.
+		/// </summary>
+		/// <param name="vsConn"></param>
+		/// <param name="nodeID"></param>
+		/// <param name="nodeName"></param>
+		/// <param name="uiHier"></param>
+		/// <param name="schemaName"></param>
+		/// <param name="hier"></param>
+		/// <param name="itemId"></param>
+		public void Click_ProcVerShowScript(IBM.Data.Tools.Provider.Common.VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, Microsoft.VisualStudio.Data.DataViewHierarchyAccessor hier, int itemId)
 		{
-			if (vsConn == null || schemaName == null || schemaName.Length == 0 ||
-				nodeID == null || nodeID.Length == 0)
+			// The same three checks as the helper; they throw outside the try, so they reach the
+			// caller instead of becoming an output message.
+			if(vsConn==null)
+				throw new ArgumentException("Click_ProcVerShowScript");
+			if((nodeID == null)||(nodeID.Length==0))
+				throw new ArgumentException("Click_ProcVerShowScript");
+			if((schemaName == null)||(schemaName.Length==0))
+				throw new ArgumentException("Click_ProcVerShowScript");
+			try 
+			{
+				string nodeConnName=vsConn.DataConn.ConnectionName;
+				//fix the connection name
+				string fixedConnName;
+				if(VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString,vsConn.DataConn.InvariantName, out fixedConnName))
+					vsConn.DataConn.ConnectionName=fixedConnName;
+				// design surface for the script
+
+				IBM.Data.Tools.BravoZa.t nativeObj;
+				string procName;
+				string specificName;
+				this.getNativeObjForProcedureVersion(vsConn, nodeID, schemaName, hier, itemId, out nativeObj, out procName, out specificName);
+
+				// script
+				string sScript = vsConn.ProceduresFolderProvider.GenerateShowScript(nativeObj,nodeID,false);
+				// The generated script is wrapped in a ScriptObj with the connection as parent;
+				// this object is what the script view designer receives.
+				ScriptObj readObj = new ScriptObj();
+				readObj.ScriptText=sScript;
+				readObj.Parent=vsConn.DataConn;
+								
+				// The designer key joins connection, node name, schema, procedure and version. For
+				// example, connection DB1, node V2, schema S, procedure P and version V2 give
+				// //ProcScriptViewDB1/V2/S/P/V2, before the counter suffix is appended.
+				string id =@"//ProcScriptView"+vsConn.DataConn.ConnectionName+@"/"+nodeName+@"/"+schemaName+@"/"+procName+@"/"+ nodeID;
+				
+				// (0).ToString() is always "0", so every launch passes the same argument string.
+				object[] args = new object[] {"ScriptView Designer " + (0).ToString()};
+				// string sProgId, string id, Core obj, string xml, object[] args, string description
+				string guidStr = "5046E7F5-3C2E-4a2c-AB1A-ACB2B2B77D70" + vsConn.GetConnGuid();
+				// The counter key is the designer GUID followed by the connection's GUID. The
+				// incremented value is appended to the designer ID and the counter value appears
+				// in the window title, so repeated launches on one connection can get separate IDs
+				// and numbered titles.
+				MExtensionFactory.AddCounter(guidStr);
+				IBMVSDesigner objDesigner =
+					IBMVSDesignerManager.LaunchDesigner(
+						"5046E7F5-3C2E-4a2c-AB1A-ACB2B2B77D70",
+						id + MExtensionFactory.IncrementCounter(guidStr).ToString(),
+						readObj,
+						vsConn.GetXml(),
+						args,
+						CNLS.loadString("ScriptDesignerTitle")  + MExtensionFactory.GetDesignerCounter(guidStr) + "-" + vsConn.DataConn.ConnectionName
+					);
+				
+				objDesigner.DataViewHierarchy=hier;
+					
+					
+			}
+			catch 
+			{
+				// Any failure after validation ends in one localized output message and is not
+				// rethrown. This includes a missing version element, a script generation error or
+				// a designer launch error.
+				VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorScriptDDL"));
+			}
+			
+		}
+
+		/// <summary>
+		/// This method activates procedure version
+		/// </summary>
+		/// <param name="vsConn"></param>
+		/// <param name="nodeID"></param>
+		/// <param name="nodeName"></param>
+		/// <param name="uiHier"></param>
+		/// <param name="schemaName"></param>
+		/// <param name="hier"></param>
+		/// <param name="itemId"></param>
+		public void Click_ProcVerActivateVersion(IBM.Data.Tools.Provider.Common.VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, Microsoft.VisualStudio.Data.DataViewHierarchyAccessor hier, int itemId)
+		{
+			// All checks are one combined condition here; a failure throws from the else branch at
+			// the end, outside the try.
+			if(vsConn != null && schemaName != null && schemaName.Length != 0 && nodeID != null && nodeID.Length != 0)
+			{
+				VSProc pFolder = vsConn.ProceduresFolderProvider;
+				vsConn.GetXml();
+
+				string nodeConnName=vsConn.DataConn.ConnectionName;
+				//fix the connection name
+				string fixedConnName;
+				if(VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString,vsConn.DataConn.InvariantName, out fixedConnName))
+					vsConn.DataConn.ConnectionName=fixedConnName;
+				string procedurename = getValue(hier,itemId,"ROUTINE");
+				string SPECIFICNAME = getValue(hier,itemId,"SPECIFICNAME ");
+						
+				// The separator follows a line break at the end of the single statement the script
+				// holds.
+				string strstatementseparator=IBM.Data.Tools.BravoZa.Core.StatementSeparator;
+
+						
+				string strtoexecute = "";
+						
+				string script="";
+						
+				string formattedName = "";		
+
+				try
+				{
+					// schemaName is already known to be non-empty, so only a whitespace-only
+					// schema skips the prefix. Schema S with routine P gives S.P, while a null
+					// routine gives just S.
+					if ((schemaName != null)&&(schemaName.Trim().Length>0))
+					{
+						formattedName = formattedName + schemaName + ".";
+					}		
+
+					formattedName += procedurename;
+							
+					// For schema S, routine P and version V2, this builds " ALTER PROCEDURE S.P
+					// ACTIVATE VERSION V2", followed by CRLF and the separator.
+					script = "" + " ALTER PROCEDURE " 
+						+ formattedName 
+						+ " ACTIVATE VERSION " 
+						+ nodeID 
+						+ "\r\n" 
+						+ strstatementseparator;
+							
+					// A non-empty string returned by the execution is echoed to the output window;
+					// null or empty produces no message.
+					strtoexecute = vsConn.ExecuteScriptNative(script);
+							
+					if (strtoexecute != null)
+					{
+						if (strtoexecute.Length!=0)
+							VSServiceProvider.OutputManagerInst.AddMessage(strtoexecute);
+					}
+
+							
+					// refresh the versions folder
+					try{hier.SetNodePath(itemId,"/Connection/Procedures/Procedure/Versions");}catch(Exception){}
+				}
+				catch
+				{
+					string[] args = new string[2];
+					args[0] = nodeID;
+					args[1] = formattedName;
+							
+					// The localized error is formatted with the version ID and whatever qualified
+					// name was built before the failure.
+					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorCodegenActivatingVersion", args));
+				}
+			}
+			else
 			{
 				throw new ArgumentException("Click_ProcVerActivateVersion");
 			}
-			string connname = vsConn.DataConn.ConnectionName;
-			string routineName = this.getObjectProperty(hier, itemId, "ROUTINE");
-			string specificName = this.getObjectProperty(hier, itemId, "SPECIFICNAME");
-
-			// Must run before the connection name is read again below. It renames the connection
-			// to the node name when the cache lookup matches.
-			if (Provider.Package.Common.VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connname))
-			{
-				vsConn.DataConn.ConnectionName = connname;
-			}
-
-			Provider.Common.VSProc prov = vsConn.ProceduresFolderProvider;
-			string xml = vsConn.GetXml();
-			string CMDTERM = BravoZa.Core.StatementSeparator;
-			string operation = "";
-			string routines = "";
-			if (schemaName != null && schemaName.Trim().Length != 0)
-				routines += schemaName + ".";
-			routines += routineName;
-			// Builds one statement plus the provider's terminator. For schema S, routine R and
-			// version V1 it gives " ALTER PROCEDURE S.R ACTIVATE VERSION V1", then CRLF and
-			// CMDTERM. With a blank schema the name is left unqualified.
-			operation = " ALTER PROCEDURE " + routines + " ACTIVATE VERSION " + nodeID + "\r\n" + CMDTERM;
-			// run commands
-			try
-			{
-				// Any output the server returns goes to the output pane. An exception from the
-				// script is reported there too, with the version and qualified name, and is not
-				// rethrown.
-				string rData = vsConn.ExecuteScriptNative(operation);
-				if (rData != null && rData.Length != 0)
-					Provider.Package.Common.VSServiceProvider.OutputManagerInst.AddMessage(rData);
-				try
-				{
-					// Resets the node path so the Versions folder reflects the new active version.
-					// A failure here is ignored, because the statement itself has already
-					// succeeded.
-					hier.SetNodePath(itemId, "/Connection/Procedures/Procedure/Versions");
-				}
-				catch (Exception e) { }
-			}
-			catch (Exception)
-			{
-				string[] msgParams = { nodeID, routines };
-				Provider.Package.Common.VSServiceProvider.OutputManagerInst.AddMessage(IBM.Data.Tools.Utilities.Common.CNLS.loadString("ErrorCodegenActivatingVersion", msgParams));
-			}
-		}
-
-		public void Click_ProcVerOpenDef(Provider.Common.VSConnection vsConn,
-			string nodeID, string nodeName, IVsUIHierarchy uiHier,
-			string schemaName,
-			DataViewHierarchyAccessor hier, int itemId)
-		{
-			string connname = vsConn.DataConn.ConnectionName;
-			string routineName = this.getObjectProperty(hier, itemId, "ROUTINE");
-			string specificName = this.getObjectProperty(hier, itemId, "SPECIFICNAME");
-
-			if (Provider.Package.Common.VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connname))
-			{
-				vsConn.DataConn.ConnectionName = connname;
-			}
-			Provider.Common.VSProc prov = vsConn.ProceduresFolderProvider;
-			string xml = null;
-
-			// Providers that support specific names look up versions by specific name, which tells
-			// overloaded routines apart. The others fall back to the routine name.
-			if ( prov.SupportsSpecificName() )
-			{
-				xml = prov.DeriveVersions(schemaName, specificName);
-			}
-			else
-			{
-				xml = prov.DeriveVersions(schemaName, routineName);
-			}
-			xml = getVersionsXML(xml, nodeID);
-
-			IBM.Data.Tools.BravoZa.StoredProcedure tabObj = new IBM.Data.Tools.BravoZa.StoredProcedure(vsConn.DataConn);
-			tabObj.SetXML(xml);
-
-			tabObj.MenuInvoked = IBM.Data.Tools.BravoZa.StoredProcedure.InvocationMenus.OPEN_DEF_VERSION;
-
-			string title = null;
-			string args = null;
-			object[] userData = new object[2] { title, args };
-
-			string newxml = vsConn.GetXml();
-			// The connection was already dereferenced above, so this check only guards the
-			// name-dependent steps that follow.
-			if (vsConn == null || vsConn.DataConn == null || vsConn.DataConn.ConnectionName == null)
-				return;
-			string schema = tabObj.SpecificSchema;
-			string version = tabObj.Version;
-			// The designer key is connection.fullName.version, so each version gets its own
-			// definition window.
-			string modName = vsConn.DataConn.ConnectionName + "." + tabObj.FullName + "."
-				+ version;
-
-			string lstrGuidFromConnStr = Provider.Common.VSProviderUtil.GetConnGuidFromConnStr(vsConn.DbConnectionInst.ConnectionString);
-			string lstrInvariantName = vsConn.DataConn.InvariantName;
-
-			string label = tabObj.Name + "/" + version;
-			// The moniker identifies the version for the designer by type, node id, specific name,
-			// connection GUID, provider name, schema and version.
-			IBM.Data.Tools.db2vcxml.Moniker monikerBase = new IBM.Data.Tools.db2vcxml.Moniker(
-				IBM.Data.Tools.db2vcxml.Moniker.SPType, nodeID, "ADMF001", specificName, lstrGuidFromConnStr,
-				lstrInvariantName, schema, version);
-
-			IBM.Data.Tools.GUI.Designers.IBMVSScriptDesigner scr = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("D7C2005F-5BD7-4d2d-9186-225EB75A5132", modName, tabObj, newxml, userData, label, IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.ALTER, monikerBase.ToString()) as IBM.Data.Tools.GUI.Designers.IBMVSScriptDesigner;
-			scr.DataViewHierarchy = hier;
-			scr.DataViewHierarchy = hier;
-		}
-
-		public void Click_ProcVerShowScript(Provider.Common.VSConnection vsConn,
-			string nodeID, string nodeName, IVsUIHierarchy uiHier,
-			string schemaName,
-			DataViewHierarchyAccessor hier, int itemId)
-		{
-			if (vsConn == null || schemaName == null || schemaName.Length == 0 ||
-				nodeID == null || nodeID.Length == 0)
-			{
-				throw new ArgumentException("Click_ProcVerShowScript");
-			}
-
-			try
-			{
-				string connname = vsConn.DataConn.ConnectionName;
-				//use connection node name if the connection name matches
-				//the name without the version
-				if (Provider.Package.Common.VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connname))
-				{
-					vsConn.DataConn.ConnectionName = connname;
-				}
-
-				IBM.Data.Tools.BravoZa.StoredProcedure tabObj=null;
-				string routineName, specificName;
-				this.GetSPObject(vsConn, nodeID, schemaName, hier, itemId, out tabObj, out routineName, out specificName);
-
-				string aData = vsConn.ProceduresFolderProvider.GenerateShowScript(tabObj, nodeID, false);
-
-				IBM.Data.Tools.BravoZa.ScriptObj objScript = new IBM.Data.Tools.BravoZa.ScriptObj();
-				objScript.ScriptText = aData;
-				objScript.Parent = vsConn.DataConn;
-
-				// The title path joins connection, node, schema, specific name and version. The
-				// counter is appended when the designer is launched.
-				string title = "//ProcScriptView" + vsConn.DataConn.ConnectionName +
-					"/" + nodeName + "/" + schemaName + "/" + specificName
-					+ "/" + nodeID;
-
-				object[] userData = new object[1] { "ScriptView Designer " + (0) };
-
-				string xml = vsConn.GetXml();
-				// The counter is kept per script designer and connection. Incrementing it gives
-				// each script window a distinct key, and the same number appears in the window
-				// title.
-				string onOwnerTit = "5046E7F5-3C2E-4a2c-AB1A-ACB2B2B77D70" + vsConn.GetConnGuid();
-				Common.MExtensionFactory.AddCounter(onOwnerTit);
-
-				string ScriptDesignerPath = "5046E7F5-3C2E-4a2c-AB1A-ACB2B2B77D70";
-				IBM.Data.Tools.GUI.Designers.IBMVSDesigner scr =
-					IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner(
-					ScriptDesignerPath, /*OwnerPath*/
-					title + Common.MExtensionFactory.IncrementCounter(onOwnerTit),
-					objScript, xml, userData,
-					CNLS.loadString("ScriptDesignerTitle") + Common.MExtensionFactory.GetDesignerCounter(onOwnerTit) + "-" + vsConn.DataConn.ConnectionName);
-
-				scr.DataViewHierarchy = hier;
-			}
-			catch (Exception)
-			{
-				Provider.Package.Common.VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorScriptDDL"));
-			}
 		}
 
 		/// <summary>
-		/// Builds a StoredProcedure holding only the row for version nodeID, parented to the
-		/// current connection. Throws if that version is not in the derived XML.
+		/// This method opens procedure version definition in stored procedure builder.
 		/// </summary>
-		void GetSPObject(Provider.Common.VSConnection vsConn,
-			string nodeID, string schemaName,
-			DataViewHierarchyAccessor hier,
-			int itemId, out IBM.Data.Tools.BravoZa.StoredProcedure tabObj,
-			out string routineName, out string specificName)
+		/// <param name="vsConn"></param>
+		/// <param name="nodeID"></param>
+		/// <param name="nodeName"></param>
+		/// <param name="uiHier"></param>
+		/// <param name="schemaName"></param>
+		/// <param name="hier"></param>
+		/// <param name="itemId"></param>
+		public void Click_ProcVerOpenDef(IBM.Data.Tools.Provider.Common.VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, Microsoft.VisualStudio.Data.DataViewHierarchyAccessor hier, int itemId)
 		{
-
-			tabObj = new IBM.Data.Tools.BravoZa.StoredProcedure();
-
-			string xml = null;
-			routineName = this.getObjectProperty(hier, itemId, "ROUTINE");
-			specificName = this.getObjectProperty(hier, itemId, "SPECIFICNAME");
-
-			// Same rule as the definition action: key the versions lookup by specific name when
-			// the provider supports it, otherwise by routine name.
-			if ( vsConn.ProceduresFolderProvider.SupportsSpecificName() )
-			{
-				xml = vsConn.ProceduresFolderProvider.DeriveVersions(schemaName, specificName);
-			}
+			// Opens the version's definition in the stored procedure designer. The single VERSION
+			// element is loaded into a new object, the object is marked for the stored-procedure
+			// script menus, and the designer is launched with a moniker that identifies the
+			// version. No arguments are checked and there is no catch, so every exception,
+			// including a missing version element, reaches the caller.
+			string nodeConnName=vsConn.DataConn.ConnectionName;
+			//fix the connection name
+			string procedurename = getValue(hier,itemId,"ROUTINE");
+			string SPECIFICNAME = getValue(hier,itemId,"SPECIFICNAME ");
+			string fixedConnName;
+			if(VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString,vsConn.DataConn.InvariantName, out fixedConnName))
+				vsConn.DataConn.ConnectionName=fixedConnName;
+						
+			VSProc pFolder = vsConn.ProceduresFolderProvider;
+			
+			string strSchemaXML=null;
+			// Same provider lookup as getNativeObjForProcedureVersion, written out inline: routine
+			// name for providers without specific-name support, specific name otherwise.
+			if(!vsConn.ProceduresFolderProvider.SupportsSpecificName())
+				strSchemaXML=vsConn.ProceduresFolderProvider.DeriveVersions(schemaName,procedurename);
 			else
-			{
-				xml = vsConn.ProceduresFolderProvider.DeriveVersions(schemaName, routineName);
-			}
-			xml = getVersionsXML(xml, nodeID);
+				strSchemaXML=vsConn.ProceduresFolderProvider.DeriveVersions(schemaName,SPECIFICNAME);
 
-			tabObj.Parent = vsConn.DataConn;
-			tabObj.SetXML(xml);
+			strSchemaXML=getVersionNodeXml(strSchemaXML,nodeID);
+
+			IBM.Data.Tools.BravoZa.t t = new IBM.Data.Tools.BravoZa.t(vsConn.DataConn);
+			t.SetXML(strSchemaXML);
+			t.Htype = IBM.Data.Tools.BravoZa.t.InvocationMenus.STOREDPROCEDURES_SCRIPT;
+			object[] descr=new object[]{null,null};
+			string strConnXml=vsConn.GetXml();
+
+			if(vsConn != null)
+			{
+				if(vsConn.DataConn != null)
+				{
+					if(vsConn.DataConn.ConnectionName != null)
+					{
+						string strDatabase = t.p();
+						string strName = t.e();
+						// The designer ID is the connection name followed by two values read from
+						// the object, joined with dots.
+						string serverWithVersionName=vsConn.DataConn.ConnectionName+"."+t.l()+@"."+strName;
+						
+						// calculate the connection guid
+						string connGuid=IBM.Data.Tools.Provider.Common.VSProviderUtil.GetConnGuidFromConnStr(vsConn.DbConnectionInst.ConnectionString);
+						string invariantName=vsConn.DataConn.InvariantName;
+						
+						// The moniker carries the SP type, version ID, a fixed code, specific
+						// name, connection GUID, provider invariant name and two values read from
+						// the object. Its string form is passed to the designer as the identity.
+						Moniker identity=new Moniker(Moniker.SPType,nodeID,"ADMF001",SPECIFICNAME,connGuid,invariantName,strDatabase
+							,strName);
+						
+						IBM.Data.Tools.GUI.Designers.IBMVSScriptDesigner spDesigner = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner(
+							"D7C2005F-5BD7-4d2d-9186-225EB75A5132",serverWithVersionName,t,strConnXml,descr,
+							t.Name+@"/"+strName,
+							IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator.CodeGeneratorMode.ADMINEXPLORER_PROCDEFINITION_VERSION ,
+							identity.ToString()
+							) as IBM.Data.Tools.GUI.Designers.IBMVSScriptDesigner;
+						spDesigner.DataViewHierarchy=hier;
+						spDesigner.DataViewHierarchy=hier;
+					}
+				}
+			}
 		}
 
-		public void Click_ProcVerRun(Provider.Common.VSConnection vsConn,
-			string version,
-			string nodeName, IVsUIHierarchy uiHier,
-			string schemaName,
-			DataViewHierarchyAccessor hier, int itemId)
+
+		/// <summary>
+		/// This method sets up procedure version activation for run
+		/// </summary>
+		/// <param name="vsConn"></param>
+		/// <param name="version"></param>
+		/// <param name="nodeName"></param>
+		/// <param name="uiHier"></param>
+		/// <param name="schemaName"></param>
+		/// <param name="hier"></param>
+		/// <param name="itemId"></param>
+		public void Click_ProcVerRun(IBM.Data.Tools.Provider.Common.VSConnection vsConn, string version, string nodeName, IVsUIHierarchy uiHier, string schemaName, Microsoft.VisualStudio.Data.DataViewHierarchyAccessor hier, int itemId)
 		{
+			// Everything, including argument validation, runs inside the try. A null schema or
+			// version makes Trim throw, and an ArgumentException carries the message
+			// Click_ProcVerRun; both end in a message box, not an exception.
 			try
 			{
-				string routineName = this.getObjectProperty(hier, itemId, "ROUTINE");
-				string specificName = this.getObjectProperty(hier, itemId,
-					"SPECIFICNAME");
-				// Trim runs before the null checks, so a null schemaName or version throws
-				// NullReferenceException here. The catch below still turns it into a message box,
-				// because its Message does not start with "Proc".
+				string procedurename = getValue(hier,itemId,"ROUTINE");
+				string SPECIFICNAME = getValue(hier,itemId,"SPECIFICNAME ");
+
 				schemaName = schemaName.Trim();
 				version = version.Trim();
-				if (vsConn == null || schemaName == null || schemaName.Length == 0 ||
-					version == null || version.Length == 0)
+				if(vsConn != null && schemaName.Length != 0 && version.Length != 0)
+				{
+					VSProc pFolder = vsConn.ProceduresFolderProvider;
+
+					string pName = "";
+					IBM.Data.Tools.Widgets.ProcedureRunOptionsDlg ProcRuntDlg;
+					// Equal routine and specific names are the non-native case. The dialog gets
+					// the specific name either way; only pName, the display name placed in the
+					// result args, differs. For example, specific name SQL1 with routine P gives
+					// pName SQL1(P).
+					if (SPECIFICNAME.Equals(procedurename)) // SP is non native
+					{
+						pName = SPECIFICNAME;
+						ProcRuntDlg = new IBM.Data.Tools.Widgets.ProcedureRunOptionsDlg(
+							ProcParamDataView.MODE.BROWSE , // for procedure version passsing hard coded value since procedure version implementation should not change now for paramdataview
+							vsConn,
+							schemaName,
+							pName,
+							procedurename,
+							version);
+					}
+					else
+					{
+						pName = SPECIFICNAME + "(" + procedurename + ")";
+
+						ProcRuntDlg = new IBM.Data.Tools.Widgets.ProcedureRunOptionsDlg(
+							ProcParamDataView.MODE.BROWSE , // for procedure version passsing hard coded value since procedure version implementation should not change now for paramdataview
+							vsConn,
+							schemaName,
+							SPECIFICNAME,
+							procedurename,
+							version);
+					}
+				
+					// ShowDialog blocks until the dialog closes. DoEvents then lets pending window
+					// messages run before the widget's result is read.
+					ProcRuntDlg.ShowDialog();
+					Application.DoEvents();
+					ProcParamDataView Widget = ProcRuntDlg.ProcedureRuntOptionWidget;
+					// Cancel returns with no designer opened; any other result goes on to display
+					// the run output.
+					if ( ProcRuntDlg.DialogResult == DialogResult.Cancel )
+						return;
+					object result = Widget.Result;
+					VSCommand vsCmd = Widget.vsCmd;
+					// A null result is replaced by an empty DataTable, so the designer's first
+					// argument is never null.
+					if ( result == null )
+						result = new System.Data.DataTable();
+
+					// The nine slots of the designer's user data are, in order: result, the
+					// literal PROC, schema, display name, command, connection name, connection,
+					// specific name and version.
+					object[] args = new object[9];			
+					args[0] = result;
+					args[1] = "PROC";		
+					args[2] = schemaName ;
+					args[3] = pName ;
+					args[4] = vsCmd ;
+					args[5] = vsConn.DataConn.Name;
+					args[6] = vsConn;
+					args[7] = SPECIFICNAME;
+					args[8] = version;
+
+					IBM.Data.Tools.GUI.Designers.IBMVSDesigner designer = null;
+					// An open result designer keyed by schema.specificname is reused: its user
+					// data is replaced and its first view is refreshed and focused. Otherwise a
+					// new designer is launched under that key. The key holds no version, so
+					// running a second version of the same procedure reuses the first version's
+					// window.
+					designer = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.FindDesigner( "68E2DA2F-D1D4-48f3-9DA5-A4660DBD9B9D" , schemaName + "." + SPECIFICNAME) ;
+					if (designer != null)
+					{	
+						designer.UserData = args;
+						designer.DataViewHierarchy = hier;
+						// focus designer 
+						IBM.Data.Tools.GUI.Designers.IBMVSDesignerView v  ;
+						v = designer.ListOfDesignerViews[0] as IBM.Data.Tools.GUI.Designers.IBMVSDesignerView ;
+				
+						v.RefreshViewData();
+						v.Activate();
+						designer.Activate();	
+						// Focus errors are ignored so they cannot reach the outer catch and show
+						// an error box after a successful run.
+						try { v.Focus(); } catch (Exception) { }
+					}
+					else
+					{
+						designer = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner(
+							"68E2DA2F-D1D4-48f3-9DA5-A4660DBD9B9D",
+							schemaName + "." + SPECIFICNAME,
+							null,
+							"",
+							args, "" ) ;
+						designer.DataViewHierarchy = hier;
+					}
+				}
+				else
 				{
 					throw new ArgumentException("Click_ProcVerRun");
 				}
-				Provider.Common.VSProc prov = vsConn.ProceduresFolderProvider;
-
-				string key = "";
-
-				Widgets.ProcedureRunOptionsDlg dlg = null;
-				// Both branches build the same dialog; only the designer key differs. For specific
-				// name P1 and routine name PROC it becomes "P1(PROC)", and when the two names
-				// match it is just "P1".
-				if (specificName.Equals(routineName))
-				{
-					dlg = new Widgets.ProcedureRunOptionsDlg(Widgets.ProcParamDataView.MODE.Execute,
-						vsConn, schemaName, specificName, routineName, version);
-					key = specificName;
-				}
-				else
-				{
-					dlg = new Widgets.ProcedureRunOptionsDlg(Widgets.ProcParamDataView.MODE.Execute,
-						vsConn, schemaName, specificName, routineName, version);
-					key = specificName + "(" + routineName + ")";
-				}
-				dlg.ShowDialog();
-				// Lets pending window messages run after the modal dialog closes, before its
-				// widget is read.
-				Application.DoEvents();
-				Widgets.ProcParamDataView lpar = dlg.ProcedureRuntOptionWidget;
-				if (dlg.DialogResult == DialogResult.Cancel)
-					return;
-				Object result = lpar.Result;
-				Provider.Common.VSCommand cmd = lpar.vsCmd;
-
-				// An empty DataTable stands in for a null result so the result designer always
-				// gets a table in slot 0 of userData.
-				if (result == null)
-				{
-					result = new DataTable();
-				}
-				object[] userData = null;
-				// The designer reads userData by position: result, object kind, schema, key,
-				// command, connection name, connection, specific name, version. Keep this order if
-				// you add entries.
-				userData = new object[] { result, "PROC", schemaName,  
-										key, 
-										cmd,
-										vsConn.DataConn.Name, vsConn, specificName
-										, version};
-				IBM.Data.Tools.GUI.Designers.IBMVSDesigner designer = null;
-				// The lookup uses the same GUID and schema.specificName key as the launch below,
-				// so running the same procedure again refreshes the open result window instead of
-				// opening another.
-				designer = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.FindDesigner("68E2DA2F-D1D4-48f3-9DA5-A4660DBD9B9D", schemaName + "." + specificName);
-				if (designer != null)
-				{
-					designer.UserData = userData;
-					designer.DataViewHierarchy = hier;
-					IBM.Data.Tools.GUI.Designers.IBMVSDesignerView rView = null;
-					// The first view of the reused designer is the one that shows the result, so
-					// new user data only appears after RefreshViewData.
-					rView = designer.ListOfDesignerViews[0] as IBM.Data.Tools.GUI.Designers.IBMVSDesignerView;
-					rView.RefreshViewData();
-					rView.Activate();
-					designer.Activate();
-					try
-					{
-						rView.Focus();
-					}
-					catch (Exception)
-					{ }
-					return;
-				}
-				designer = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("68E2DA2F-D1D4-48f3-9DA5-A4660DBD9B9D", schemaName + "." + specificName, null, "", userData, "");
-				designer.DataViewHierarchy = hier;
-
 			}
-			catch (Exception ex)
+			catch (Exception e)
 			{
-				// A message starting with "Proc" is taken to mean the procedure cannot be run
-				// here. Any other failure, including the ArgumentException above, shows the
-				// general execution error.
-				if (ex.Message.StartsWith("Proc"))
-					MessageBox.Show(CNLS.loadString("RoutineExecNotSupp"));
-				else
-					MessageBox.Show(CNLS.loadString("RoutineExecError"));
+                // Messages that start with Proc get the not-supported text. All others get the
+                // generic execution error, including the ArgumentException above, whose message
+                // starts with Click.
+                if (e.Message.StartsWith("Proc")) MessageBox.Show(CNLS.loadString("RoutineExecNotSupp"));
+                else    MessageBox.Show(CNLS.loadString("RoutineExecError"));
 			}
 		}
 
-
-
-		public void Click_ProcVerStepInto(Provider.Common.VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
+		/// <summary>
+		/// This method calls debugger for procedure version launch
+		/// </summary>
+		/// <param name="vsConn"></param>
+		/// <param name="nodeID"></param>
+		/// <param name="nodeName"></param>
+		/// <param name="uiHier"></param>
+		/// <param name="schemaName"></param>
+		/// <param name="hier"></param>
+		/// <param name="itemId"></param>
+		public void Click_ProcVerStepInto(IBM.Data.Tools.Provider.Common.VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, Microsoft.VisualStudio.Data.DataViewHierarchyAccessor hier, int itemId)
 		{
-			if (vsConn == null)
-			{
+			// Argument failures here throw with the parameter's name as the message. The node ID
+			// itself is passed to the debugger as the version.
+			if(vsConn == null)
 				throw new ArgumentException("vsConn");
-			}
-
-			if (nodeID == null || nodeID.Length == 0)
-			{
+			if(nodeID == null || nodeID.Length == 0) 
 				throw new ArgumentException("nodeId");
-			}
-
-			if (schemaName == null || schemaName.Length == 0)
-			{
+			if(schemaName == null || schemaName.Length == 0) 
 				throw new ArgumentException("schemaName");
-			}
-			string routineName = this.getObjectProperty(hier, itemId, "ROUTINE");
-			string specificName = this.getObjectProperty(hier, itemId, "SPECIFICNAME");
-			// The node id doubles as the unique name that the debugger is given.
-			string uName = nodeID;
-			// Debugging needs a specific name to identify the routine. The routine name may still
-			// be null and is passed through as it is.
-			if ((specificName == null) || specificName.Length == 0)
-			{
+
+			string procedurename = getValue(hier,itemId,"ROUTINE");
+			string _SPECIFICNAME = getValue(hier,itemId,"SPECIFICNAME ");
+
+			string version = nodeID;
+
+			// A missing specific name stops the launch, while a missing routine name is passed on
+			// as null.
+			if(_SPECIFICNAME == null || _SPECIFICNAME.Length == 0) 
 				throw new ArgumentException("uniqueName");
-			}
-			Provider.Common.VSProc prov = vsConn.ProceduresFolderProvider;
-			prov.LaunchDebugger(routineName, schemaName, specificName, uName);
+
+			// call the debugger
+			VSProc pFolder = vsConn.ProceduresFolderProvider;
+			pFolder.LaunchDebugger(procedurename,schemaName,_SPECIFICNAME,version);
 		}
 
-		public void Click_ProcVerEnableDebugging(Provider.Common.VSConnection vsConn,
-			string nodeID, string nodeName, IVsUIHierarchy uiHier,
-			string schemaName,
-			DataViewHierarchyAccessor hier, int itemId)
+		/// <summary>
+		/// This method enables debugging for version
+		/// </summary>
+		/// <param name="vsConn"></param>
+		/// <param name="nodeID"></param>
+		/// <param name="nodeName"></param>
+		/// <param name="uiHier"></param>
+		/// <param name="schemaName"></param>
+		/// <param name="hier"></param>
+		/// <param name="itemId"></param>
+		public void Click_ProcVerEnableDebugging(IBM.Data.Tools.Provider.Common.VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, Microsoft.VisualStudio.Data.DataViewHierarchyAccessor hier, int itemId)
 		{
-			if (vsConn == null || schemaName == null || schemaName.Length == 0 ||
-				nodeID == null || nodeID.Length == 0)
+			// Follows the same flow as activation: validate, correct the connection name, build
+			// one ALTER statement, run it, echo output and refresh the versions folder.
+			if(vsConn != null && schemaName != null && schemaName.Length != 0 && nodeID != null && nodeID.Length != 0)
+			{
+				VSProc pFolder = vsConn.ProceduresFolderProvider;
+				vsConn.GetXml();
+
+				string nodeConnName=vsConn.DataConn.ConnectionName;
+				//fix the connection name
+				string procedurename = getValue(hier,itemId,"ROUTINE");
+				string SPECIFICNAME = getValue(hier,itemId,"SPECIFICNAME ");
+				string fixedConnName;
+				if(VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString,vsConn.DataConn.InvariantName, out fixedConnName))
+					vsConn.DataConn.ConnectionName=fixedConnName;
+						
+				string  strstatementseparator=IBM.Data.Tools.BravoZa.Core.StatementSeparator;
+						
+				string strtoexecute = "";
+						
+				string script="";
+						
+				string formattedName = "";		
+
+				try
+				{
+					if ((schemaName != null)&&(schemaName.Trim().Length>0))
+					{
+						formattedName = formattedName + schemaName + ".";
+					}		
+
+					formattedName += procedurename;
+							
+					// For schema S, routine P and version V2, this builds " ALTER PROCEDURE S.P
+					// ALTER VERSION V2 ALLOW DEBUG MODE ", followed by CRLF and the separator.
+					script = ""+ " ALTER PROCEDURE " 
+						+ formattedName 
+						+ " ALTER VERSION " 
+						+ nodeID 
+						+ " ALLOW DEBUG MODE "
+						+ "\r\n" 
+						+ strstatementseparator;
+							
+					strtoexecute = vsConn.ExecuteScriptNative(script);
+							
+					if (strtoexecute != null)
+					{
+						if (strtoexecute.Length!=0)
+							VSServiceProvider.OutputManagerInst.AddMessage(strtoexecute);
+					}
+
+							
+					// refresh the versions folder
+					try{hier.SetNodePath(itemId,"/Connection/Procedures/Procedure/Versions");}catch(Exception){}
+				}
+				catch
+				{
+					string[] args = new string[2];
+					args[0] = nodeID;
+					args[1] = formattedName;
+							
+					// The localized error is formatted with the version ID and the qualified name
+					// built so far.
+					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorCodegenEnablingDebugForVersion", args));
+				}
+			}
+			else
 			{
 				throw new ArgumentException("Click_ProcVerEnableDebugging");
 			}
-
-			string connname = vsConn.DataConn.ConnectionName;
-			string routineName = this.getObjectProperty(hier, itemId, "ROUTINE");
-			string specificName = this.getObjectProperty(hier, itemId, "SPECIFICNAME");
-			if (Provider.Package.Common.VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connname))
-			{
-				vsConn.DataConn.ConnectionName = connname;
-			}
-			Provider.Common.VSProc prov = vsConn.ProceduresFolderProvider;
-
-			string xml = vsConn.GetXml();
-			string CMDTERM = BravoZa.Core.StatementSeparator;
-			string operation = "";
-			string routines = "";
-			if (schemaName != null && schemaName.Trim().Length != 0)
-				routines += schemaName + ".";
-			routines += routineName;
-			// Same statement shape as activation, but it alters the given version to allow debug
-			// mode.
-			operation = " ALTER PROCEDURE " + routines + " ALTER VERSION " + nodeID + " ALLOW DEBUG MODE \r\n" + CMDTERM;
-			// run commands
-			try
-			{
-				string rData = vsConn.ExecuteScriptNative(operation);
-				if (rData != null && rData.Length != 0)
-					Provider.Package.Common.VSServiceProvider.OutputManagerInst.AddMessage(rData);
-				try
-				{
-					hier.SetNodePath(itemId, "/Connection/Procedures/Procedure/Versions");
-				}
-				catch (Exception e) { }
-			}
-			catch (Exception)
-			{
-				string[] msgParams = { nodeID, routines };
-				Provider.Package.Common.VSServiceProvider.OutputManagerInst.AddMessage(IBM.Data.Tools.Utilities.Common.CNLS.loadString("ErrorCodegenEnablingDebugForVersion", msgParams));
-			}
 		}
 
-		public void Click_ProcVerDisableDebugging(Provider.Common.VSConnection vsConn,
-			string nodeID, string nodeName, IVsUIHierarchy uiHier,
-			string schemaName,
-			DataViewHierarchyAccessor hier, int itemId)
+
+		/// <summary>
+		/// This method disables debugging for version
+		/// </summary>
+		/// <param name="vsConn"></param>
+		/// <param name="nodeID"></param>
+		/// <param name="nodeName"></param>
+		/// <param name="uiHier"></param>
+		/// <param name="schemaName"></param>
+		/// <param name="hier"></param>
+		/// <param name="itemId"></param>
+		public void Click_ProcVerDisableDebugging(IBM.Data.Tools.Provider.Common.VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, Microsoft.VisualStudio.Data.DataViewHierarchyAccessor hier, int itemId)
 		{
-			if (vsConn == null || schemaName == null || schemaName.Length == 0 ||
-				nodeID == null || nodeID.Length == 0)
+			// Mirrors the enabling handler step for step; only the debug clause in the generated
+			// statement differs.
+			if(vsConn != null && schemaName != null && schemaName.Length != 0 && nodeID != null && nodeID.Length != 0)
+			{
+				VSProc pFolder = vsConn.ProceduresFolderProvider;
+				vsConn.GetXml();
+						
+				string nodeConnName=vsConn.DataConn.ConnectionName;
+				//fix the connection name
+				string procedurename = getValue(hier,itemId,"ROUTINE");
+				string SPECIFICNAME = getValue(hier,itemId,"SPECIFICNAME ");
+				string fixedConnName;
+				if(VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString,vsConn.DataConn.InvariantName, out fixedConnName))
+					vsConn.DataConn.ConnectionName=fixedConnName;
+
+				string  strstatementseparator=IBM.Data.Tools.BravoZa.Core.StatementSeparator;
+						
+				string strtoexecute = "";
+						
+				string script="";
+						
+				string formattedName = "";		
+
+				try
+				{
+					if ((schemaName != null)&&(schemaName.Trim().Length>0))
+					{
+						formattedName = formattedName + schemaName + ".";
+					}		
+
+					formattedName += procedurename;
+							
+					// For schema S, routine P and version V2, this builds " ALTER PROCEDURE S.P
+					// ALTER VERSION V2 DISALLOW DEBUG MODE ", followed by CRLF and the separator.
+					script = ""+ " ALTER PROCEDURE " 
+						+ formattedName 
+						+ " ALTER VERSION " 
+						+ nodeID 
+						+ " DISALLOW DEBUG MODE "
+						+ "\r\n" 
+						+ strstatementseparator;
+
+							
+					strtoexecute = vsConn.ExecuteScriptNative(script);
+							
+					if (strtoexecute != null)
+					{
+						if (strtoexecute.Length!=0)
+							VSServiceProvider.OutputManagerInst.AddMessage(strtoexecute);
+					}
+
+							
+					// refresh the versions folder
+					try{hier.SetNodePath(itemId,"/Connection/Procedures/Procedure/Versions");}catch(Exception){}
+				}
+				catch
+				{
+					string[] args = new string[2];
+					args[0] = nodeID;
+					args[1] = formattedName;
+							
+					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorCodegenEnablingDebugForVersion", args));
+				}
+			}
+			else
 			{
 				throw new ArgumentException("Click_ProcVerDisableDebugging");
 			}
-			string connname = vsConn.DataConn.ConnectionName;
-			string routineName = this.getObjectProperty(hier, itemId, "ROUTINE");
-			string specificName = this.getObjectProperty(hier, itemId, "SPECIFICNAME");
-			if (Provider.Package.Common.VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connname))
-			{
-				vsConn.DataConn.ConnectionName = connname;
-			}
-			Provider.Common.VSProc prov = vsConn.ProceduresFolderProvider;
-
-			string xml = vsConn.GetXml();
-			string CMDTERM = BravoZa.Core.StatementSeparator;
-			string operation = "";
-			string routines = "";
-			if (schemaName != null && schemaName.Trim().Length != 0)
-				routines += schemaName + ".";
-			routines += routineName;
-			// Same statement shape, but it disallows debug mode for the given version.
-			operation = " ALTER PROCEDURE " + routines + " ALTER VERSION " + nodeID + " DISALLOW DEBUG MODE \r\n" + CMDTERM;
-			// run commands
-			try
-			{
-				string rData = vsConn.ExecuteScriptNative(operation);
-				if (rData != null && rData.Length != 0)
-					Provider.Package.Common.VSServiceProvider.OutputManagerInst.AddMessage(rData);
-				try
-				{
-					hier.SetNodePath(itemId, "/Connection/Procedures/Procedure/Versions");
-				}
-				catch (Exception e) { }
-			}
-			catch (Exception)
-			{
-				string[] msgParams = { nodeID, routines };
-				Provider.Package.Common.VSServiceProvider.OutputManagerInst.AddMessage(IBM.Data.Tools.Utilities.Common.CNLS.loadString("ErrorCodegenEnablingDebugForVersion", msgParams));
-			}
 		}
 
-		public void Click_ProcVerDelete(Provider.Common.VSConnection vsConn,
-			string nodeID, string nodeName, IVsUIHierarchy uiHier,
-			string schemaName,
-			DataViewHierarchyAccessor hier, int itemId)
+
+		/// <summary>
+		/// This method deletes procedure version
+		/// </summary>
+		/// <param name="vsConn"></param>
+		/// <param name="nodeID"></param>
+		/// <param name="nodeName"></param>
+		/// <param name="uiHier"></param>
+		/// <param name="schemaName"></param>
+		/// <param name="hier"></param>
+		/// <param name="itemId"></param>
+		public void Click_ProcVerDelete(IBM.Data.Tools.Provider.Common.VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, Microsoft.VisualStudio.Data.DataViewHierarchyAccessor hier, int itemId)
 		{
-			// Declared outside the try so the error message can still name the procedure when a
-			// later step fails.
-			string sp = "";
+			// Declared outside the try so the catch can report whatever part of the qualified name
+			// was built before a failure. It stays empty if the failure came first.
+			string procedurename = "";
 			try
 			{
-				if (vsConn == null || schemaName == null || schemaName.Length == 0 ||
-					nodeID == null || nodeID.Length == 0)
+				// A validation failure throws inside the try, so it is reported as the delete
+				// error message rather than reaching the caller.
+				if(vsConn != null && schemaName != null && schemaName.Length != 0 && nodeID != null && nodeID.Length != 0)
+				{
+					// Reads ROUTINE directly with the same trim and empty-to-null rule that
+					// getValue applies.
+					object objRoutine = hier.GetObjectProperty(itemId,"ROUTINE");
+					string routineName = null;
+					if (objRoutine != null)
+						if (objRoutine.ToString().Trim().Length != 0)
+							routineName = objRoutine.ToString().Trim();
+
+					if (schemaName != null && schemaName.Trim().Length>0)
+					{
+						procedurename += schemaName.Trim() + ".";
+					}
+					if (routineName != null)
+						procedurename += routineName;
+
+					// show messagebox to confirm deactivation
+					string[] args = new String[2];
+					args[0] = nodeID.Trim();
+					args[1] = procedurename;
+
+					// Nothing is dropped unless the user answers Yes; No leaves both the database
+					// and the tree unchanged.
+					DialogResult dr = MessageBox.Show(CNLS.loadString("DeleteWindowMessage_SPVersion", args), CNLS.loadString("Warning"), MessageBoxButtons.YesNo);
+					if (dr == DialogResult.Yes) {
+						VSProc pFolder = vsConn.ProceduresFolderProvider;
+						((VSDbProviderObjectBase) pFolder).ExecuteDropObject(schemaName,routineName,nodeID);
+						// The tree node is removed only after ExecuteDropObject returns. If the
+						// drop throws, the node stays and the delete error message is shown.
+						hier.DropObjectNode(itemId);
+					}
+				}
+				else
 				{
 					throw new ArgumentException("Click_ProcVerDelete");
 				}
-
-				// The routine name is optional here. Without it the confirmation text shows only
-				// the schema prefix and the drop gets a null routine name.
-				object rName = hier.GetObjectProperty(itemId, "ROUTINE");
-				string routineName = null;
-
-				if (rName != null &&
-					(rName.ToString().Trim().Length != 0))
-				{
-					routineName = rName.ToString().Trim();
-				}
-
-				if (schemaName != null && schemaName.Trim().Length != 0)
-					sp += schemaName.Trim() + ".";
-				if (routineName != null)
-					sp += routineName;
-				string[] tempArrOfString = { nodeID.Trim(), sp };
-				// Nothing is dropped unless the user answers Yes.
-				DialogResult drChoice = MessageBox.Show(CNLS.loadString("DeleteWindowMessage_SPVersion", tempArrOfString), CNLS.loadString("Warning"),
-					MessageBoxButtons.YesNo);
-				if (drChoice == DialogResult.Yes)
-				{
-					Provider.Common.VSProc updObj = vsConn.ProceduresFolderProvider;
-					// The database drop comes first. The tree node is removed only if the drop did
-					// not throw.
-					updObj.ExecuteDropObject(schemaName, routineName, nodeID);
-					hier.DropObjectNode(itemId);
-				}
-			}
-			catch (Exception)
-			{
-				string[] msgParams = { nodeID, sp };
-				Provider.Package.Common.VSServiceProvider.OutputManagerInst.AddMessage(IBM.Data.Tools.Utilities.Common.CNLS.loadString("ErrorCodegenDeletingSPVersion", msgParams));
-			}
-		}
-
-		public void Click_ProcVerDeploy(Provider.Common.VSConnection vsConn,
-			string nodeID, string nodeName, IVsUIHierarchy uiHier,
-			string schemaName,
-			DataViewHierarchyAccessor hier, int itemId)
-		{
-
-			if (vsConn == null || schemaName == null || schemaName.Length == 0 ||
-				nodeID == null || nodeID.Length == 0)
-			{
-				throw new ArgumentException("Click_NativeProcDeploy");
-			}
-			object rName = hier.GetObjectProperty(itemId, "ROUTINE");
-
-			string routineName = null;
-			if (rName != null && (rName.ToString().Trim().Length != 0))
-			{
-				routineName = rName.ToString().Trim();
-			}
-
-			rName = hier.GetObjectProperty(itemId, "SPECIFICNAME");
-			string specificName = null;
-			if (rName != null && (rName.ToString().Trim().Length != 0))
-			{
-				specificName = rName.ToString().Trim();
-			}
-			try
-			{
-				// The script is built before the wizard opens. It is null if generation failed,
-				// and the wizard receives it as it is.
-				string xml = generateProcDDL(vsConn,
-					nodeID, nodeName, uiHier,
-					schemaName,
-					hier, itemId);
-
-				db2vcmui.gui.frmdeploy frmDeployInst = new db2vcmui.gui.frmdeploy(vsConn, schemaName, routineName, specificName, nodeID, vsConn.DataConn.ConnectionName,
-					xml);
-				frmDeployInst.ShowDialog();
 			}
 			catch
 			{
-				Provider.Package.Common.VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorLauchingDeployWiz"));
+				string[] args = new string[2];
+				args[0] = nodeID;
+				args[1] = procedurename;
+						
+				VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorCodegenDeletingSPVersion", args));
 			}
-		}
-
-		public void Click_ProcVerDefinePackages(Provider.Common.VSConnection vsConn,
-			string nodeID, string nodeName, IVsUIHierarchy uiHier,
-			string schemaName,
-			DataViewHierarchyAccessor hier, int itemId)
-		{
-
-			if (vsConn == null || schemaName == null || schemaName.Length == 0 ||
-				nodeID == null || nodeID.Length == 0)
-			{
-				throw new ArgumentException("Click_NativeProcDefinePackages");
-			}
-			object rName = hier.GetObjectProperty(itemId, "ROUTINE");
-
-			string routineName = null;
-			if (rName != null && (rName.ToString().Trim().Length != 0))
-			{
-				routineName = rName.ToString().Trim();
-			}
-
-			rName = hier.GetObjectProperty(itemId, "SPECIFICNAME");
-
-			string specificName = null;
-			if (rName != null && (rName.ToString().Trim().Length != 0))
-			{
-				specificName = rName.ToString().Trim();
-			}
-
-			try
-			{
-				string connname = vsConn.DataConn.ConnectionName;
-				if (Provider.Package.Common.VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connname))
-				{
-					vsConn.DataConn.ConnectionName = connname;
-				}
-				// The package wizard gets no script. Its last two arguments are null.
-				db2vcmui.gui.frmPackageVar frmDefPkgInst = new db2vcmui.gui.frmPackageVar(vsConn, schemaName, routineName, specificName, nodeID, vsConn.DataConn.ConnectionName, null, null);
-				frmDefPkgInst.ShowDialog();
-			}
-			catch
-			{
-				Provider.Package.Common.VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorLauchingPackagesWiz"));
-			}
-		}
-
-		private string getVersionsXML(string xml, string nodeID)
-		{
-			XmlDocument xmlDoc = new XmlDocument();
-			xmlDoc.LoadXml(xml);
-			// The XPath picks the VERSION element whose child VERSION text equals nodeID, so the
-			// derived versions XML must have a NewDataSet root with one VERSION row per version.
-			// nodeID goes into the quoted literal as it stands.
-			string xpath = "NewDataSet/VERSION[VERSION='" + nodeID + "']";
-			XmlNode node = xmlDoc.SelectSingleNode(xpath);
-			// If no row matches, node is null and this line throws; callers either catch that or
-			// let it reach the menu handler.
-			return node.OuterXml;
 		}
 
 		/// <summary>
-		/// Returns the trimmed property text, or null when the property is missing or only
-		/// whitespace, so callers never see an empty string.
+		/// This method launches Deployment dialog for procedure version
 		/// </summary>
-		private string getObjectProperty(DataViewHierarchyAccessor hier, int itemId, string name)
+		/// <param name="vsConn"></param>
+		/// <param name="nodeID"></param>
+		/// <param name="nodeName"></param>
+		/// <param name="uiHier"></param>
+		/// <param name="schemaName"></param>
+		/// <param name="hier"></param>
+		/// <param name="itemId"></param>
+		public void Click_ProcVerDeploy(IBM.Data.Tools.Provider.Common.VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, Microsoft.VisualStudio.Data.DataViewHierarchyAccessor hier, int itemId)
 		{
-			string retval = null;
-			object rName = hier.GetObjectProperty(itemId, name);
-			if (rName != null &&
-				(rName.ToString().Trim().Length != 0))
+			// Argument failures throw before the try and reach the caller. Only failures while
+			// fetching the script or showing the dialog become the deploy error message.
+			if(vsConn == null)
+				throw new ArgumentException("Click_NativeProcDeploy");
+			if(schemaName == null || schemaName.Length == 0)
+				throw new ArgumentException("Click_NativeProcDeploy");
+			if(nodeID == null || nodeID.Length == 0) 
+				throw new ArgumentException("Click_NativeProcDeploy");
+
+			object objRoutine=hier.GetObjectProperty(itemId,"ROUTINE");
+			string procName=null;
+			if(objRoutine!=null)
+				if(objRoutine.ToString().Trim().Length!=0)
+					procName=objRoutine.ToString().Trim();
+
+			// Either name can end up null when the node lacks it, and it is passed to the dialog
+			// as null.
+			object objSpecificName=hier.GetObjectProperty(itemId,"SPECIFICNAME ");
+			string specificName=null;
+			if(objSpecificName!=null)
+				if(objSpecificName.ToString().Trim().Length!=0)
+					specificName=objSpecificName.ToString().Trim();
+
+			// call deploy
+			try
 			{
-				retval = rName.ToString().Trim();
+				// Because getNativeXmlFromVersionNode returns null on its own failures, the deploy
+				// dialog can be opened with a null script.
+				string xmlStr=this.getNativeXmlFromVersionNode(vsConn, nodeID, nodeName, uiHier, schemaName, hier, itemId);
+
+				IBM.Data.Tools.db2vcmui.gui.frmdeploy d = new IBM.Data.Tools.db2vcmui.gui.frmdeploy(vsConn, schemaName,procName,specificName,nodeID,vsConn.DataConn.ConnectionName, xmlStr);
+				d.ShowDialog();
+				
+
 			}
-			return retval;
+			catch
+			{
+				VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorLauchingDeployWiz"));
+			}
 		}
+
 		/// <summary>
-		/// Turns on every procedure-version menu action after the base features are registered, so
-		/// these settings take precedence over the base ones.
+		/// This method launches Package dialog for procedure version
+		/// </summary>
+		/// <param name="vsConn"></param>
+		/// <param name="nodeID"></param>
+		/// <param name="nodeName"></param>
+		/// <param name="uiHier"></param>
+		/// <param name="schemaName"></param>
+		/// <param name="hier"></param>
+		/// <param name="itemId"></param>
+		public void Click_ProcVerDefinePackages(IBM.Data.Tools.Provider.Common.VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, Microsoft.VisualStudio.Data.DataViewHierarchyAccessor hier, int itemId)
+		{
+			// Uses the same validation and name lookup as deploy but fetches no script. The
+			// dialog's last two arguments are passed as null.
+			if(vsConn == null)
+				throw new ArgumentException("Click_NativeProcDefinePackages");
+			if(schemaName == null || schemaName.Length == 0)
+				throw new ArgumentException("Click_NativeProcDefinePackages");
+			if(nodeID == null || nodeID.Length == 0) 
+				throw new ArgumentException("Click_NativeProcDefinePackages");
+
+			object objRoutine=hier.GetObjectProperty(itemId,"ROUTINE");
+			string procName=null;
+			if(objRoutine!=null)
+				if(objRoutine.ToString().Trim().Length!=0)
+					procName=objRoutine.ToString().Trim();
+
+			object objSpecificName=hier.GetObjectProperty(itemId,"SPECIFICNAME ");
+			string specificName=null;
+			if(objSpecificName!=null)
+				if(objSpecificName.ToString().Trim().Length!=0)
+					specificName=objSpecificName.ToString().Trim();
+
+			try
+			{
+				IBM.Data.Tools.db2vcmui.gui.frmPackageVar pacd=new IBM.Data.Tools.db2vcmui.gui.frmPackageVar(vsConn, schemaName,procName,specificName,nodeID,vsConn.DataConn.ConnectionName,null,null);
+				pacd.ShowDialog();
+			}
+			catch
+			{
+				VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorLauchingPackagesWiz"));
+			}									
+		}
+
+		#region Helpers
+
+		/// <summary>
+		/// Parses the versions XML and returns the outer XML of the first NewDataSet/VERSION
+		/// element whose VERSION child equals targetNodeID. With XmlResolver set to null, external
+		/// resources referenced by the document are not resolved. If nothing matches,
+		/// SelectSingleNode returns null and reading OuterXml throws.
+		/// </summary>
+		private string getVersionNodeXml(string xml, string targetNodeID)
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.XmlResolver = null;
+			doc.LoadXml(xml);					
+
+			// For example, targetNodeID V2 gives NewDataSet/VERSION[VERSION='V2'], which matches a
+			// VERSION row whose own VERSION child holds V2.
+			string selectPath="NewDataSet/VERSION[VERSION='"+targetNodeID+"']";
+			XmlNode versionNode=doc.SelectSingleNode(selectPath);
+			return versionNode.OuterXml;
+		}
+
+		/// <summary>
+		/// Reads a node property and trims it, so callers get either a trimmed non-empty string or
+		/// null for a missing, empty or whitespace-only value.
+		/// </summary>
+		private string getValue(Microsoft.VisualStudio.Data.DataViewHierarchyAccessor hier, int itemId, string propName)
+		{
+			string ret=null;
+			object odata=hier.GetObjectProperty(itemId,propName);
+			if(odata!=null)
+				if(odata.ToString().Trim().Length!=0)
+					ret=odata.ToString().Trim();
+
+			return ret;
+		}
+
+		#endregion
+		#region Feature Methods
+
+		/// <summary>
+		///	Overide. Used at the time of Registration of the instance
 		/// </summary>
 		public override void SignUpFeatureList()
 		{
+			// call base method
 			base.SignUpFeatureList();
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerActivateVersion, SupportEnum.Supported);
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerOpenDef, SupportEnum.Supported);
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerShowScript, SupportEnum.Supported);
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerRun, SupportEnum.Supported);
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerStepInto, SupportEnum.Supported);
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerEnableDebugging, SupportEnum.Supported);
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerDisableDebugging, SupportEnum.Supported);
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerDelete, SupportEnum.Supported);
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerDeploy, SupportEnum.Supported);
-			base.ListOfFeatures.SetFeature(IBM.Data.Tools.ModelExtension.Common.ModelFeature.cmdIBMProcVerDefinePackages, SupportEnum.Supported);
+
+			// add support
+			base.ListOfFeatures.SetFeature(ModelFeature.PROC_VERSION_SHOW_SCRIPT,SupportEnum.SUPPORTED);
+			// These flags are set after base.SignUpFeatureList has run. Each one matches a
+			// Click_ProcVer command handler above.
+			base.ListOfFeatures.SetFeature(ModelFeature.PROC_VERSION_ACTIVATE,SupportEnum.SUPPORTED);
+			base.ListOfFeatures.SetFeature(ModelFeature.PROC_VERSION_OPEN_DEFINITION,SupportEnum.SUPPORTED);
+			base.ListOfFeatures.SetFeature(ModelFeature.PROC_VERSION_RUN,SupportEnum.SUPPORTED);
+			base.ListOfFeatures.SetFeature(ModelFeature.PROC_VERSION_STEP_INTO,SupportEnum.SUPPORTED);
+			base.ListOfFeatures.SetFeature(ModelFeature.PROC_VERSION_ENABLE_DEBUGGING,SupportEnum.SUPPORTED);
+			base.ListOfFeatures.SetFeature(ModelFeature.PROC_VERSION_DISABLE_DEBUGGING,SupportEnum.SUPPORTED);
+			base.ListOfFeatures.SetFeature(ModelFeature.PROC_VERSION_DELETE,SupportEnum.SUPPORTED);
+			base.ListOfFeatures.SetFeature(ModelFeature.PROC_VERSION_DEPLOY,SupportEnum.SUPPORTED);
+			base.ListOfFeatures.SetFeature(ModelFeature.PROC_VERSION_DEFINE_PACKAGE,SupportEnum.SUPPORTED);
+
 		}
+
+		#endregion next
 	}
 }

@@ -1,308 +1,253 @@
-/*
- * Handles table commands from the data explorer's context menu: each Visible_ method decides
- * whether a command appears for the selected node, and each Click_ method carries it out against
- * the given schema and table. Click handlers read the table's definition through the connection's
- * tables-folder provider, build the model object or data table that a designer needs, launch that
- * designer with a positional info array, and then attach the explorer hierarchy to it. The static
- * counter is shared by every instance and numbers the definition and web service designers it
- * opens. The show-data command layers schema, identity, key and XML schema repository details onto
- * the fetched rows. The XAML command rewrites a sample project template on disk and opens it in
- * the environment.
- */
 using System;
 using System.Data;
 using System.Data.Common;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
-using java.util.zip;
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Shell.Interop;
 using EnvDTE;
+
+
+using IBM.Data.DB2;
+
+using IBM.Data.Tools.Extension.Common;
+using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.ModelExtension.Common;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.Package.Common;
-using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.GUI.Designers;
-using IBM.Data.Tools.ModelExtension.Common;
 using IBM.Data.Tools.Utilities.Common;
+
+using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vcxml;
 
+using static IBM.Data.Tools.GUI.Designers.IBMVSCodeGenerator;
+using IBM.Data.Tools.GUI.Designers;
 namespace IBM.Data.Tools.ModelExtension.DbExtension
 {
-    /// <summary>
-    ///  <para>Provides the database specific extensions to the VS 
-    /// Core Table objects as exposed in the DataExplorer's probject 
-    /// explorer and server explorer.
-    /// </para>
-    /// <para> This class also defines the Table specs as dictated by the 
-    /// the <b>MissingMemberInvoker</b> class and deriving from the base class, 
-    /// MExtensionBase.
-    /// </para>
-    /// <remarks> Objects of this class are instantiated by the MissingMemberInvoker 
-    /// on need basis using reflection</remarks>
-    /// </summary>
-
     public class Table : MExtensionBase
     {
-        #region field and constructor 
-        /// <summary>
-        /// The number of designer windows that the extension has opened
-        /// </summary>
-        static int count = 0;
+        private static int m_int;
 
-        /// <summary>
-        /// Creates the table extension
-        /// </summary>
-        public Table()
-        {
-        }
+        public Table() { }
 
-        #endregion
-        /// <summary>
-        /// This is the visibility target for tableDelete. The parameters are used to identify
-        /// the visibility criteria. 
-        /// </summary>
-        /// <param name="vsConn">the connection to use to connect to the database</param>
-        /// <param name="nodeID">the name of the selected node</param>
-        /// <param name="nodeName">not used by this sample.</param>
-        /// <param name="uiHier">not used by this sample.</param>
-        /// <param name="schemaName">the name of the schema that contains the node</param>
-        /// <param name="hier">the reference back to the VS Data Explorer commands</param>
-        /// <param name="itemId">the item id mapping back to the actual DataViewHierarchy VS core code</param>
+
+        #region SOLUTION EXPLORER NODE HANDLERS - TABLE - DELETE TABLE
+
         public bool Visible_TableDelete(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
         {
-            // Delete is hidden for the same nodes as the other table commands; see IsTableVisible
-            // for the TYPE rule.
-            return IsTableVisible(hier,itemId);
+            return removeForNickName(hier, itemId);
         }
 
-        /// <summary>
-        /// This is the operation to perform when user clicks on the table delete method/object/prop.
-        /// The parameters are used to identify
-        /// the action.
-        /// </summary>
-        /// <param name="vsConn">the connection to use to connect to the database</param>
-        /// <param name="nodeID">the name of the selected node</param>
-        /// <param name="nodeName">the name of the node(like table/SP)</param>
-        /// <param name="uiHier">the reference back to the VS Data Explorer Hierarchy</param>
-        /// <param name="schemaName">the name of the schema that contains the node</param>
-        /// <param name="hier">the reference back to the VS Data Explorer commands</param>
-        /// <param name="itemId">the item id mapping back to the actual DataViewHierarchy VS core code</param>
-        public void Click_TableDelete(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
+		/// <summary>
+		/// Asks for confirmation and then drops the table on the server. The explorer node is
+		/// removed only after the drop succeeds. Any failure leaves the node in place and logs an
+		/// error.
+		/// </summary>
+		public void Click_TableDelete(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
         {
-            // Argument checks run before any prompt or database call, so a bad invocation throws
-            // instead of showing a confirmation for a nameless object.
-            if (vsConn == null || nodeID == null || nodeID.Length == 0 || schemaName == null || schemaName.Length == 0)
+            if (vsConn == null || schemaName == null || schemaName.Length == 0 || nodeID == null || nodeID.Length == 0)
+            {
                 throw new ArgumentException("Click_TableDelete");
-            DialogResult bt;
-            // The prompt names the object as trimmed schema and table joined by a dot, e.g.
-            // "ADMIN" and " EMP " become "ADMIN.EMP"; the untrimmed values are still what is sent
-            // to the drop.
-            string[] s = new string[] { schemaName.Trim() + "." + nodeID.Trim() };
-            bt = (MessageBox.Show(CNLS.loadString("DeleteWindowMessage", s), CNLS.loadString("Warning"), MessageBoxButtons.YesNo));
-            // Anything but Yes, including closing the box, leaves the table untouched.
-            if (bt != DialogResult.Yes)
-                return;
-            VSTable provider = vsConn.TablesFolderProvider;
-            // The explorer node is removed only after the drop returns; if the drop throws, the
-            // exception propagates and the node stays in the tree.
-            provider.ExecuteDropObject(schemaName, nodeID);
-            hier.DropObjectNode(itemId);
-        }
-        /// <summary>
-        /// This is the operation to perform when user selects "show data" method/prop/object
-        /// The parameters are used to identify
-        /// the action.
-        /// </summary>
-        /// <param name="vsConn">the connection to use to connect to the database</param>
-        /// <param name="nodeID">the name of the selected node</param>
-        /// <param name="nodeName">the name of the node</param>
-        /// <param name="uiHier">the reference back to the VS Data Explorer Hierarchy</param>
-        /// <param name="schemaName">the name of the schema that contains the node</param>
-        /// <param name="hier">the reference back to the VS Data Explorer commands</param>
-        /// <param name="itemId">the item id mapping back to the actual DataViewHierarchy VS core code</param>
-        public void Click_TableShowData(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
-        {
-            int maxRow = 0;
-            string strToWrite = "";
+            }
+            // The qualified name is trimmed and used only in messages. The drop itself receives
+            // the untrimmed schema and name.
+            string[] args = {schemaName.Trim() +"."+ nodeID.Trim()};
             try
             {
-                // Defaults to false when either the data connection or its feature list is
-                // missing, so the plain select path is taken.
-                bool bIsRbaFeatureSupported = false;
-                if (vsConn.DataConn != null)
+                DialogResult result = System.Windows.Forms.MessageBox.Show(CNLS.loadString("DeleteWindowMessage", args), CNLS.loadString("Warning"), MessageBoxButtons.YesNo);
+                if(result == DialogResult.Yes)
+				{
+                    VSTable tbl = vsConn.TablesFolderProvider;
+
+                    tbl.ExecuteDropObject(schemaName, nodeID);
+                    hier.DropObjectNode(itemId);
+                    VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("executedSuccessfully"));				
+				}
+            }
+            catch (Exception ex)
+            {
+                VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorCodegenDeletingTable", args));
+            }
+        }
+		#endregion
+
+        #region SOLUTION EXPLORER NODE HANDLERS - TABLE - SHOW DATA
+
+
+        public void Click_TableShowData(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
+        {
+            string strSuccess = "";
+            try
+            {
+                bool IsFetchSupported = false;
+
+                if (vsConn.DataConn != null && vsConn != null && vsConn.DataConn.VsConnInst.ListOfFeatures != null && vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Informix))
                 {
-                    if (vsConn.DataConn.VsConnInst.ListOfFeatures != null)
-                    {
-                        bIsRbaFeatureSupported = vsConn.DataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.StoredProcedure_Rba);
-                    }
+                    IsFetchSupported = true;
                 }
 
-                strToWrite = CNLS.loadString("MSG_GETDATA_TABLE");
-                // The %1 placeholder in the localized message is filled from a.a with the schema
-                // and table names.
-                strToWrite = strToWrite.Replace("%1", IBM.Data.Tools.db2vcmui.nongui.utilities.a.a(schemaName, nodeID , null));
-                VSServiceProvider.OutputManagerInst.AddMessage(strToWrite);
+                strSuccess = CNLS.loadString("MSG_GETDATA_TABLE");
+                strSuccess = strSuccess.Replace("%1", IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.CombineTheNames(schemaName, nodeID, null));
+                VSServiceProvider.OutputManagerInst.AddMessage(strSuccess);
 
-                // let's get the designer going with the values set
-                VSTable provider = vsConn.TablesFolderProvider;
-                // Reads the deep XML definition of the table; the parsed Table object below is
-                // built from it but the grid itself works from the rows and catalog queries that
-                // follow.
-                String specificDetails = provider.GetXmlDbObjectDetailsDeep(schemaName, nodeID);
-                IBM.Data.Tools.BravoZa.Table tab = new IBM.Data.Tools.BravoZa.Table();
-                tab.SetXML(specificDetails);
+
+				VSTable tblProv = vsConn.TablesFolderProvider;
+				string strXMLForTable = tblProv.GetXmlDbObjectDetailsDeep(schemaName, nodeID);
+
+				IBM.Data.Tools.BravoZa.Table tbl = new IBM.Data.Tools.BravoZa.Table();
+				tbl.SetXML(strXMLForTable);
                 VSCommand cmd = null;
-                int presetRows = 0;
-                if (bIsRbaFeatureSupported == true)
+                int maxRows = 0;
+                int maxRowToRetrieve = 0;
+                if (!IsFetchSupported)
                 {
-                    // read the preset row limit; -1 means no limit, other negative values fall back to 100
-                    IBM.Data.Tools.db2vcxml.p.d(ref presetRows);
-                    // Negative values other than -1 are clamped to 100; e.g. -5 becomes 100, while
-                    // -1 and any non-negative value pass through unchanged.
-                    if (presetRows < 0 && presetRows != -1)
-                        presetRows = 100;
-                    // With the feature supported the limit goes straight into the select, e.g. a
-                    // limit of 50 gives "Select first 50 * from " followed by the formatted schema
-                    // and table names.
-                    if (presetRows != -1)
-                        cmd = vsConn.CreateCommand("Select first " + presetRows.ToString() + " * from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID), System.Data.CommandType.Text);
+
+                    UserSettingsUtil.getMaxRows(out maxRows);
+
+                    /* To support Unlimited number of rows */
+                    if (maxRows < 0)
+                    {
+                        // A negative setting other than -1 is treated as invalid and replaced by
+                        // the default of 100 rows. -1 itself means unlimited. For example, -5
+                        // becomes 100 and -1 stays -1.
+                        if (maxRows != -1)
+                        {
+                            maxRows = 100;
+                        }
+                    }
+                    maxRowToRetrieve = maxRows;
+                    // With -1 no row-limit clause is appended, so the whole table is selected. Any
+                    // other value gets the provider's max-rows SQL appended after the table name.
+                    if (maxRows == -1)
+                    {
+                        cmd = vsConn.CreateCommand("Select * from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID), CommandType.Text);
+                    }
                     else
-                        cmd = vsConn.CreateCommand("Select * from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID), System.Data.CommandType.Text);
+                    {
+                        cmd = vsConn.CreateCommand("Select * from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID) + " " + tblProv.GetSQLForMaxRowsSQL(maxRows), CommandType.Text);
+                    }
+
                 }
                 else
                 {
-                    IBM.Data.Tools.db2vcxml.p.d(ref maxRow);
-                    // Same clamping as for presetRows: -7 becomes 100, -1 is kept to mean no
-                    // limit.
-                    if (maxRow < 0 && maxRow != -1)
-                        maxRow = 100;
-                    // if maxRow is -1 no row limit is applied
-                    if (maxRow != -1)
-                    {
-                        // The provider supplies the row-limiting clause for maxRow, appended after
-                        // a space to the plain select.
-                        cmd = vsConn.CreateCommand("Select * from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID) + " " + provider.GetSQLForMaxRowsSQL(maxRow), System.Data.CommandType.Text);
-                    }
-                    else
-                    {
-                        cmd = vsConn.CreateCommand("Select * from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID), System.Data.CommandType.Text);
-                    }
+					// This branch runs when the provider supports the data viewer SQL feature. The
+					// limit is placed as "first N" right after SELECT instead of after the table
+					// name. The same rule applies: negative values other than -1 become 100.
+					UserSettingsUtil.getMaxRows(out maxRowToRetrieve);
+					if (maxRowToRetrieve < 0)
+					{
+						if (maxRowToRetrieve != -1)
+						{
+							maxRowToRetrieve = 100;
+						}
+					}
+                    cmd = vsConn.CreateCommand("Select " + (maxRowToRetrieve == -1 ? "" : "first " + maxRowToRetrieve.ToString() + " ") + "* from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID), CommandType.Text);
                 }
-                // The rows shown in the grid; everything below only adjusts column metadata on
-                // this table.
-                DataTable data = cmd.GetDataTable();
 
-                //Start : Added code for the support of Auto increment + Primary keys 
-                VSDataAdapter adapter = null;
-                DbDataAdapter dAdapter = null;
-                // The adapter is built from the same command, so FillSchema describes exactly the
-                // columns that were just selected.
-                adapter = vsConn.CreateDataAdapter(cmd);
-                dAdapter = adapter.DbDataAdapterInst;
+                DataTable dtColumns = cmd.GetDataTable();
+                VSDataAdapter adap = null;
+                DbDataAdapter dataAdap = null;
 
-                // Holds the schema-only copy whose column flags are copied onto the fetched rows.
-                DataSet dSet = new DataSet();
-                // FillSchema supplies read-only and auto-increment flags for the source columns.
+				adap = vsConn.CreateDataAdapter(cmd);
+                dataAdap = adap.DbDataAdapterInst;
+                DataSet ds = new DataSet();
                 try
                 {
-                    //First we need to fill in the schema..this will supply the read only and auto increment info
-                    dAdapter.FillSchema(dSet, SchemaType.Source, SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID));
+                    // If FillSchema fails, the already fetched data table is added as table 0. The
+                    // loop below then copies its own ReadOnly and AutoIncrement flags back onto
+                    // itself, so it can still index ds.Tables[0].
+                    dataAdap.FillSchema(ds, SchemaType.Source, SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID));
                 }
                 catch
                 {
-                    // On failure the fetched table itself becomes Tables[0], so the copy loop
-                    // below reads each column's flags from itself and changes nothing.
-                    dSet.Tables.Add(data);
+                    ds.Tables.Add(dtColumns);
                 }
-
-                // Columns are matched by position, which assumes FillSchema returns the same
-                // columns in the same order as the select.
-                for (int a = 0; a < data.Columns.Count; a++)
-                {
-                    // ReadOnly is copied both ways, but AutoIncrement is only ever switched on
-                    // here, never off.
-                    data.Columns[a].ReadOnly = dSet.Tables[0].Columns[a].ReadOnly;
-                    if (dSet.Tables[0].Columns[a].AutoIncrement)
-                    {
-                        data.Columns[a].AutoIncrement = true;
-                    }
-                }
-
-                // Per-column catalog details; the same table is also handed to the designer in
-                // ucInfo, and stays null if the provider call fails.
-                DataTable details = null;
-                string intMax = "0";
-                // A single try covers every row, so the first failure (an unknown column, an
-                // unparsable number) silently skips all remaining columns.
+				// Columns are matched by position, not name. This relies on FillSchema returning
+				// the columns in the same order as the SELECT * result.
+				for (int col = 0; col < dtColumns.Columns.Count; col++)
+				{
+					dtColumns.Columns[col].ReadOnly = ds.Tables[0].Columns[col].ReadOnly;
+					if (ds.Tables[0].Columns[col].AutoIncrement == true)
+					{
+						dtColumns.Columns[col].AutoIncrement = true;
+					}
+				}
+                DataTable dtIdentity = null;
+                string maxValue = "0";
                 try
                 {
-                    details = provider.GetDataTableDbObjectDetails(schemaName, nodeID);
-                    // Each row describes one column of the table, named by its COLNAME value.
-                    for (int v = 0; v < details.Rows.Count; v++)
+                    // Every failure in the identity and key pass is swallowed. The viewer still
+                    // opens, just without seeds or uniqueness flags. dtIdentity may then be null
+                    // when it is passed to the designer.
+                    dtIdentity = dtIdentity = tblProv.GetDataTableDbObjectDetails(schemaName, nodeID);
+                    for (int i = 0; i < dtIdentity.Rows.Count; i++)
                     {
-                        DataRow dr = details.Rows[v];
-
-                        //Only an IDENTITY column with an increment is set up as auto increment
-                        if (dr["IDENTITY"] != null && dr["IDENTITY"].ToString().ToUpper() == "Y" && dr["INCREMENT"] != null && dr["INCREMENT"].ToString().Trim().Length > 0)
+                        string identityValue = "Y";
+                        // The catalog marks identity columns with "Y" in general but with "I" on
+                        // OS390. A row counts as an identity column only if its IDENTITY value
+                        // matches the platform's letter and INCREMENT is not blank.
+                        if (vsConn.DataConn.DbPlatformName.ToUpperInvariant() == "OS390")
                         {
-                            // The column is looked up by name; a name that is not in the fetched
-                            // table yields null and ends the loop through the catch.
-                            data.Columns[dr["COLNAME"].ToString()].AutoIncrement = true;
-                            Int64 intIncrementValue = Int64.Parse(dr["INCREMENT"].ToString());
-                            data.Columns[dr["COLNAME"].ToString()].AutoIncrementStep = intIncrementValue;
+                            identityValue = "I";
+                        }
+                        if (dtIdentity.Rows[i]["IDENTITY"] != null && identityValue == dtIdentity.Rows[i]["IDENTITY"].ToString().ToUpperInvariant() && dtIdentity.Rows[i]["INCREMENT"] != null && dtIdentity.Rows[i]["INCREMENT"].ToString().Trim().Length != 0)
+                        {
+                            dtColumns.Columns[dtIdentity.Rows[i]["COLNAME"].ToString()].AutoIncrement = true;
+                            long increment = Int64.Parse(dtIdentity.Rows[i]["INCREMENT"].ToString());
+                            dtColumns.Columns[dtIdentity.Rows[i]["COLNAME"].ToString()].AutoIncrementStep = increment;
 
-                            // START and INCREMENT come from the catalog row; a non-numeric value
-                            // throws and ends processing of the remaining columns.
-                            Int64 intValueSeed = Int64.Parse(dr["START"].ToString());
-                            // The seed depends on whether rows were fetched: an empty table starts
-                            // from the catalog START, a non-empty one from the current maximum.
-                            if (data.Rows.Count == 0)
+                            long Seed = Int64.Parse(dtIdentity.Rows[i]["START"].ToString());
+                            if (dtColumns.Rows.Count == 0)
                             {
-                                // Seed is START itself, e.g. START 100 and INCREMENT 5
-                                // give a seed of 100.
-                                data.Columns[dr["COLNAME"].ToString()].AutoIncrementSeed = intValueSeed;
+                                // For an empty table the seed is START itself. For
+                                // example, START 10 and INCREMENT 5 give seed 10.
+                                dtColumns.Columns[dtIdentity.Rows[i]["COLNAME"].ToString()].AutoIncrementSeed = Seed;
                             }
                             else
                             {
                                 try
                                 {
-                                    VSConnection coin = vsConn;
-                                    // Queries the largest existing value of the identity column
-                                    // across the whole table, not just the fetched rows, so a row
-                                    // limit does not lower it.
-                                    VSCommand maxCmd = coin.CreateCommand("Select MAX(" + SQLIdentifierFormatter.FormatModelIdentifier(dr["COLNAME"].ToString()) + ") from " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID), System.Data.CommandType.Text);
-                                    DataTable dt = maxCmd.GetDataTable();
-                                    intMax = dt.Rows[0][0].ToString();
-                                    // E.g. MAX 40 with INCREMENT 5 gives a seed of 45, one step
-                                    // past the largest value; if the column holds only nulls the
-                                    // empty text fails to parse and the seed stays at START.
-                                    intValueSeed = (Int64.Parse(intMax));
-                                    intValueSeed = intValueSeed + intIncrementValue;
+									VSConnection tmpvsconn = vsConn;
+									// This queries the current maximum of the identity column, so
+									// new rows added in the viewer continue after existing data.
+									string[] e = { "Select MAX(", SQLIdentifierFormatter.FormatModelIdentifier(dtIdentity.Rows[i]["COLNAME"].ToString()), ") from ", SQLIdentifierFormatter.FormatModelIdentifier(schemaName), ".", SQLIdentifierFormatter.FormatModelIdentifier(nodeID) };
+									cmd = tmpvsconn.CreateCommand(string.Concat(e), System.Data.CommandType.Text);
+
+                                    DataTable MaxDt = cmd.GetDataTable();
+
+                                    maxValue = MaxDt.Rows[0][0].ToString();
+                                    // The next value is MAX plus INCREMENT. For example, a maximum
+                                    // of 42 with increment 1 gives 43. If the query or parse
+                                    // throws, for instance on a NULL maximum, the empty catch
+                                    // leaves Seed at START.
+                                    Seed = Int64.Parse(maxValue);
+                                    Seed += increment;
+
                                 }
                                 catch
                                 {
                                 }
-                                // Set whether or not the MAX query succeeded, so a failed query
-                                // leaves the seed at the catalog START value.
-                                data.Columns[dr["COLNAME"].ToString()].AutoIncrementSeed = intValueSeed;
+                                dtColumns.Columns[dtIdentity.Rows[i]["COLNAME"].ToString()].AutoIncrementSeed = Seed;
                             }
                         }
-
-                        // A positive KEYSEQ marks the column as part of a key; a value that does
-                        // not parse is ignored for that column only.
-                        if (dr["KEYSEQ"] != null)
+                        // On platforms other than OS390, any column with KEYSEQ greater than 0 is
+                        // marked Unique. An unparsable KEYSEQ is ignored.
+                        if (vsConn.DataConn.DbPlatformName.ToUpperInvariant().Equals("OS390") == false)
                         {
-                            try
+                            if (dtIdentity.Rows[i]["KEYSEQ"] != null)
                             {
-                                // E.g. KEYSEQ 1 or 2 sets Unique, while 0 leaves the column
-                                // unconstrained.
-                                long keySeq = long.Parse(dr["KEYSEQ"].ToString());
-                                if (keySeq > 0)
-                                    data.Columns[dr["COLNAME"].ToString()].Unique = true;
-                            }
-                            catch
-                            {
+                                try
+                                {
+                                    long KeySeq = Int64.Parse(dtIdentity.Rows[i]["KEYSEQ"].ToString());
+                                    if (KeySeq > 0)
+                                    {
+                                        dtColumns.Columns[dtIdentity.Rows[i]["COLNAME"].ToString()].Unique = true;
+                                    }
+                                }
+                                catch
+                                {
+                                }
                             }
                         }
                     }
@@ -310,797 +255,753 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                 catch
                 {
                 }
-
-                // Primary key columns are marked Unique a second time from the provider's key XML,
-                // independent of the details loop above.
-                string KeysXML = "";
                 try
                 {
-                    KeysXML = provider.GetPrimaryKeys(schemaName, nodeID);
-                    XmlDocument docColPrimKey = new XmlDocument();
-                    // An empty string means the table has no primary key and no column is changed.
-                    if (KeysXML.Length > 0)
+
+                    // Each COLNAME in the primary-key XML is marked Unique. An empty string skips
+                    // the XML parse, and a name absent from dtColumns throws into the empty catch.
+                    string strXML = tblProv.GetPrimaryKeys(schemaName, nodeID);
+                    XmlDocument doc = new XmlDocument();
+                    if (0 < strXML.Length)
                     {
-                        docColPrimKey.LoadXml(KeysXML);
-                        // Every COLNAME element anywhere in the XML names one key column; an
-                        // unknown name makes the indexer return null, the assignment throws, and
-                        // the remaining key columns are skipped.
-                        for (int i = 0; i < docColPrimKey.SelectNodes("//COLNAME").Count; i++)
-                        {
-                            data.Columns[docColPrimKey.SelectNodes("//COLNAME").Item(i).InnerText].Unique = true;
-                        }
+                        doc.LoadXml(strXML);
+                        for (int newIndex = 0; newIndex < doc.SelectNodes("//COLNAME").Count; newIndex++)
+                            dtColumns.Columns[doc.SelectNodes("//COLNAME")[newIndex].InnerText].Unique = true;
                     }
                 }
                 catch
-                { }
+                {
+                }
 
-                //End : Added code for the support of Auto increment + Primary keys
+                DataTable dtXSROData = new DataTable();
 
-                DataTable dtXSR = new DataTable();
-                // True only for servers whose version is at least 9 and whose platform name is
-                // OS390; it selects which catalog table names the repository query uses.
-                bool isZOS = false;
-                // Any failure here is swallowed and dtXSR keeps whatever state it reached, at
-                // minimum an empty table, so the grid still opens without repository data.
+                bool bIsZOS = false;
                 try
                 {
-                    if (vsConn.IsFeatureSupported(ProviderFeature.XmlSchemaRepository))
+                    if (vsConn.IsFeatureSupported(ProviderFeature.XmlSchemas))
                     {
-                        #region xsrstuff
-                        string xsrcmdtext = "";
-                        // Only the first two characters of the server version are parsed, e.g.
-                        // "09.07.0000" gives "09" and so 9.0.
-                        float floatValue = float.Parse(vsConn.DataConn.ServerVersion.Substring(0, 2));
-                        if (floatValue >= 9.0)
+
+                        string queryScript = "";
+
+                        // get the correct version of the DB2 engine
+                        float fDB2Version = float.Parse(vsConn.DataConn.ServerVersion.Substring(0, 2));
+
+                        // The z/OS catalog query is used only when the platform is OS390 and the
+                        // connection also reports the XML server feature. Otherwise OS390 falls
+                        // through to the generic SYSIBM.SYSXSROBJECTS query.
+                        if (vsConn.DataConn.DbPlatformName.ToUpperInvariant() == "OS390" && VSProviderFactory.isZOSFeatureSupported(vsConn.DbConnectionInst as DB2Connection, ProviderFeature.XML.ToString().ToUpperInvariant()))
                         {
-                            if (vsConn.DataConn.DbPlatformName.ToUpper() == "OS390")
-                                isZOS = true;
+                            bIsZOS = true;
                         }
-                        if (!isZOS)
+
+                        if (bIsZOS)
                         {
-                            // The default query reads the SYSXSR-prefixed catalog tables and also
-                            // filters on OBJECTTYPE 'S'.
-                            xsrcmdtext = "SELECT  SYSIBM.SYSXSROBJECTS.XSROBJECTSCHEMA as xsrobjectschema, SYSIBM.SYSXSROBJECTS.XSROBJECTNAME xsrobjectname, SYSIBM.SYSXSROBJECTS.XSROBJECTID as XSRObjectId, SYSIBM.SYSXSROBJECTCOMPONENTS.COMPONENT FROM SYSIBM.SYSXSROBJECTCOMPONENTS, SYSIBM.SYSXSROBJECTHIERARCHIES, SYSIBM.SYSXSROBJECTS WHERE        SYSIBM.SYSXSROBJECTCOMPONENTS.XSRCOMPONENTID = SYSIBM.SYSXSROBJECTHIERARCHIES.XSRCOMPONENTID AND                          SYSIBM.SYSXSROBJECTHIERARCHIES.XSROBJECTID = SYSIBM.SYSXSROBJECTS.XSROBJECTID AND                          (SYSIBM.SYSXSROBJECTHIERARCHIES.HTYPE = 'P') AND (SYSIBM.SYSXSROBJECTS.STATUS = 'C') AND (SYSIBM.SYSXSROBJECTS.OBJECTTYPE = 'S')";
+                            queryScript = "SELECT " +
+                                " SYSIBM.XSROBJECTS.XSROBJECTSCHEMA as xsrobjectschema, " +
+                                " SYSIBM.XSROBJECTS.XSROBJECTNAME xsrobjectname, " +
+                                " SYSIBM.XSROBJECTS.XSROBJECTID as XSRObjectId, " +
+                                " SYSIBM.XSROBJECTCOMPONENTS.COMPONENT " +
+                                "FROM SYSIBM.XSROBJECTCOMPONENTS, SYSIBM.XSROBJECTHIERARCHIES, SYSIBM.XSROBJECTS " +
+                                "WHERE " +
+                                "       SYSIBM.XSROBJECTCOMPONENTS.XSRCOMPONENTID = SYSIBM.XSROBJECTHIERARCHIES.XSRCOMPONENTID " +
+                                "       AND                                " +
+                                "       SYSIBM.XSROBJECTHIERARCHIES.XSROBJECTID = SYSIBM.XSROBJECTS.XSROBJECTID " +
+                                "       AND                                " +
+                                "       (SYSIBM.XSROBJECTHIERARCHIES.HTYPE = 'P') " +
+                                "       AND (SYSIBM.XSROBJECTS.STATUS = 'C')";
                         }
                         else
                         {
-                            // The OS390 query reads the XSR-prefixed catalog tables and has no
-                            // OBJECTTYPE filter.
-                            xsrcmdtext = "SELECT  SYSIBM.XSROBJECTS.XSROBJECTSCHEMA as xsrobjectschema, SYSIBM.XSROBJECTS.XSROBJECTNAME xsrobjectname, SYSIBM.XSROBJECTS.XSROBJECTID as XSRObjectId, SYSIBM.XSROBJECTCOMPONENTS.COMPONENT FROM SYSIBM.XSROBJECTCOMPONENTS, SYSIBM.XSROBJECTHIERARCHIES, SYSIBM.XSROBJECTS WHERE        SYSIBM.XSROBJECTCOMPONENTS.XSRCOMPONENTID = SYSIBM.XSROBJECTHIERARCHIES.XSRCOMPONENTID AND                          SYSIBM.XSROBJECTHIERARCHIES.XSROBJECTID = SYSIBM.XSROBJECTS.XSROBJECTID AND                          (SYSIBM.XSROBJECTHIERARCHIES.HTYPE = 'P') AND (SYSIBM.XSROBJECTS.STATUS = 'C')";
-                        }
-
-                        VSCommand xsrcmd = vsConn.CreateCommand(xsrcmdtext, CommandType.Text);
-                        dtXSR = xsrcmd.GetDataTable();
-                        if (dtXSR != null)
-                        {
-                            //Create a new column in the datatable for the validity of the XSR object
-                            dtXSR.Columns.Add(new DataColumn(CNLS.loadString("XSR_VALID"), typeof(System.Boolean)));
-
-                            //Added to support referential integrity checking for xsr
-                            dtXSR.Columns.Add(new DataColumn(CNLS.loadString("XSR_REF"), typeof(System.Boolean)));
-
-                            // Every repository row starts with both flags false; nothing in this
-                            // method sets them true.
-                            for (int rowcounter = 0; rowcounter < dtXSR.Rows.Count; rowcounter++)
+                            if (vsConn.DataConn.DbPlatformName.ToUpperInvariant() == "AS400")
                             {
-                                dtXSR.Rows[rowcounter][CNLS.loadString("XSR_VALID")] = false;
-                                dtXSR.Rows[rowcounter][CNLS.loadString("XSR_REF")] = false;
-                            }
-                            //Add a column for the namespaces
-                            dtXSR.Columns.Add(new DataColumn(CNLS.loadString("NAMESPACES"), typeof(System.String)));
+                                queryScript = "SELECT " +
+                                 " QSYS2.XSROBJECTS.XSROBJECTSCHEMA as xsrobjectschema, " +
+                                 " QSYS2.XSROBJECTS.XSROBJECTNAME xsrobjectname, " +
+                                 " QSYS2.XSROBJECTS.XSROBJECTID as XSRObjectId, " +
+                                 " QSYS2.XSROBJECTCOMPONENTS.COMPONENT " +
+                                 "FROM QSYS2.XSROBJECTCOMPONENTS, QSYS2.XSROBJECTHIERARCHIES, QSYS2.XSROBJECTS " +
+                                 "WHERE " +
+                                 "       QSYS2.XSROBJECTCOMPONENTS.XSRCOMPONENTID = QSYS2.XSROBJECTHIERARCHIES.XSRCOMPONENTID " +
+                                 "       AND                                " +
+                                 "       QSYS2.XSROBJECTHIERARCHIES.XSROBJECTID = QSYS2.XSROBJECTS.XSROBJECTID " +
+                                 "       AND                                " +
+                                 "       (QSYS2.XSROBJECTHIERARCHIES.HTYPE = 'P') " +
+                                 "       AND (QSYS2.XSROBJECTS.STATUS = 'C')";
 
+                                //Add this statement to filter for the schema filters 
+                                queryScript = queryScript + buildFilter(vsConn, "QSYS2.XSROBJECTS.XSROBJECTSCHEMA");
+
+                                //Add this statement to filter using the XSR Filter box
+                                if (vsConn.ConnFilterInfo != null && vsConn.ConnFilterInfo.XmlSchemaFilter != null && vsConn.ConnFilterInfo.XmlSchemaFilter.Trim().Length > 0)
+                                {
+                                    // Single quotes are doubled so the filter text stays inside
+                                    // the SQL literal. It is used as a name prefix, so "PO"
+                                    // matches any name starting with "PO".
+                                    queryScript = queryScript + " AND QSYS2.XSROBJECTS.XSROBJECTNAME LIKE '" + vsConn.ConnFilterInfo.XmlSchemaFilter.Replace("'", "''") + "%'";
+                                }
+                            }
+                            else
+                            {
+                                queryScript = "SELECT " +
+                                            " SYSIBM.SYSXSROBJECTS.XSROBJECTSCHEMA as xsrobjectschema, " +
+                                            " SYSIBM.SYSXSROBJECTS.XSROBJECTNAME xsrobjectname, " +
+                                            " SYSIBM.SYSXSROBJECTS.XSROBJECTID as XSRObjectId, " +
+                                            " SYSIBM.SYSXSROBJECTCOMPONENTS.COMPONENT " +
+                                            "FROM SYSIBM.SYSXSROBJECTCOMPONENTS, SYSIBM.SYSXSROBJECTHIERARCHIES, SYSIBM.SYSXSROBJECTS " +
+                                            "WHERE " +
+                                            "       SYSIBM.SYSXSROBJECTCOMPONENTS.XSRCOMPONENTID = SYSIBM.SYSXSROBJECTHIERARCHIES.XSRCOMPONENTID " +
+                                            "       AND                                " +
+                                            "       SYSIBM.SYSXSROBJECTHIERARCHIES.XSROBJECTID = SYSIBM.SYSXSROBJECTS.XSROBJECTID " +
+                                            "       AND                                " +
+                                            "       (SYSIBM.SYSXSROBJECTHIERARCHIES.HTYPE = 'P') " +
+                                            "       AND (SYSIBM.SYSXSROBJECTS.STATUS = 'C') " +
+                                            "       AND (SYSIBM.SYSXSROBJECTS.OBJECTTYPE = 'S')";
+                            }
                         }
-                        #endregion
+
+
+                        cmd = vsConn.CreateCommand(queryScript, CommandType.Text);
+                        dtXSROData = cmd.GetDataTable();
+
+                        if (dtXSROData != null)
+                        {
+                            // The two Boolean columns are set to false on every row. The
+                            // NAMESPACES column is added after that loop, so its cells start
+                            // empty.
+                            dtXSROData.Columns.Add(new DataColumn(CNLS.loadString("XSR_VALID"), typeof(Boolean)));
+                            dtXSROData.Columns.Add(new DataColumn(CNLS.loadString("XSR_REF"), typeof(Boolean)));
+
+                            for (int dtIndex = 0; dtIndex < dtXSROData.Rows.Count; dtIndex++)
+                            {
+                                dtXSROData.Rows[dtIndex][CNLS.loadString("XSR_VALID")] = false;
+                                dtXSROData.Rows[dtIndex][CNLS.loadString("XSR_REF")] = false;
+                            }
+                            dtXSROData.Columns.Add(new DataColumn(CNLS.loadString("NAMESPACES"), typeof(string)));
+                        }
                     }
                 }
                 catch
                 {
                 }
 
-                // The designer receives these ten values by position, so adding, removing or
-                // reordering entries changes what each slot holds.
-                object[] ucInfo = new object[] { data, "TABLE", schemaName, nodeID, cmd, vsConn.DataConn.Name, vsConn, dSet, dtXSR, details };
-                String TableTitle = schemaName + "." + nodeID + "[" + CNLS.loadString("DATA_VIEW_TITLE") + "]";
-                String hierarchy = "";
-                // Combines connection name, database, node name, schema, table and the localized
-                // data view title into one path-like name for the designer document.
-                hierarchy = "//" + vsConn.DataConn.ConnectionName + "/" + provider.DbConnection.Database + "/" + nodeName + "/" + schemaName + "/" + nodeID + ":" + CNLS.loadString("DATA_VIEW_TITLE");
-                IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("68E2DA2F-D1D4-48f3-9DA5-A4660DBD9B9D", hierarchy, null, "", ucInfo, TableTitle);
-                strToWrite = CNLS.loadString("MSG_GETDATA_TABLE_SUCCESS");
-                strToWrite = strToWrite.Replace("%1", IBM.Data.Tools.db2vcmui.nongui.utilities.a.a(schemaName, nodeID, null));
-                // The hierarchy is attached after launch; the success message is written only once
-                // the launch has returned without throwing.
+                // The designer reads these parameters by position, so their order must not change.
+                // cmd here is the last command built, which is the XSR query when that block ran.
+                object[] designParams = new object[] { dtColumns, "TABLE", schemaName, nodeID, cmd, vsConn.DataConn.Name, vsConn, ds, dtXSROData, dtIdentity };
+                string tabTitle = schemaName + "." + nodeID + "[" + CNLS.loadString("DATA_VIEW_TITLE") + "]";
+                // The key includes the connection name, database, node, schema and table.
+                // Opening the same table's data again on the same connection therefore maps to the
+                // same designer key.
+                string uniqueKey = "//" + vsConn.DataConn.ConnectionName + "/" + tblProv.DbConnection.Database + "/" + nodeName + "/" + schemaName + "/" + nodeID + ":" + CNLS.loadString("DATA_VIEW_TITLE");
+                IBMVSDesigner designer = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("68E2DA2F-D1D4-48f3-9DA5-A4660DBD9B9D", uniqueKey, null, "", designParams, tabTitle);
+
+                //Successful - End of IBM VSX DataViewer Log
+                strSuccess = CNLS.loadString("MSG_GETDATA_TABLE_SUCCESS");
+                strSuccess = strSuccess.Replace("%1", IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.CombineTheNames(schemaName, nodeID, null));
+
+
                 designer.DataViewHierarchy = hier;
-                VSServiceProvider.OutputManagerInst.AddMessage(strToWrite);
-            }
-            catch (Exception ex)
+
+                VSServiceProvider.OutputManagerInst.AddMessage(strSuccess);
+			}
+			catch (Exception ex)
+			{
+				// The inner exception's message is preferred, since it usually carries the
+				// provider's error text.
+				if (ex.InnerException != null && ex.InnerException.Message != null)
+				{
+					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DATA_VIEW_ERROR_CAPTION") + "\n\r" + ex.InnerException.Message);
+					System.Windows.Forms.MessageBox.Show(CNLS.loadString("DATA_VIEW_ERROR_CAPTION") + "\n\r" + ex.InnerException.Message, CNLS.loadString("DATA_VIEW_ERROR_CAPTION"));
+				}
+				else
+				{
+					VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DATA_VIEW_ERROR_CAPTION") + "\n\r" + ex.Message);
+					System.Windows.Forms.MessageBox.Show(CNLS.loadString("DATA_VIEW_ERROR_CAPTION") + "\n\r" + ex.Message, CNLS.loadString("DATA_VIEW_ERROR_CAPTION"));
+				}
+			}
+        }
+        /// <summary>
+        /// Builds an "AND (col LIKE 'a%' OR col LIKE 'b%')" clause from the connection's schema
+        /// filter. Returns an empty string when no filter is set or it is blank.
+        /// </summary>
+        private string buildFilter(VSConnection vsConnection, string filterCrt)
+        {
+            if (vsConnection.ConnFilterInfo == null || vsConnection.ConnFilterInfo.SchemaFilter == null)
             {
-                // The inner exception's message is preferred when present, and the same text goes
-                // both to the output window and to a message box.
-                if (ex.InnerException != null)
+                return "";
+            }
+            if (vsConnection.ConnFilterInfo.SchemaFilter.Trim().Length == 0)
+            {
+                return "";
+            }
+            // Split() with no separators splits on whitespace. Consecutive spaces produce empty
+            // entries, which the loop skips.
+            object[] crtArray = vsConnection.ConnFilterInfo.SchemaFilter.Split();
+            if (crtArray == null)
+            {
+                return "";
+            }
+            String strOutput = "";
+            String strCrtOutput = "";
+
+            strOutput = "AND (";
+
+            strCrtOutput = "";
+            for (int jj = 0; jj < crtArray.Length; jj++)
+            {
+                if (crtArray[jj].ToString().Length > 0)
                 {
-                    VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DATA_VIEW_ERROR_CAPTION") + "\n\r" + ex.InnerException.Message);
-                    MessageBox.Show(CNLS.loadString("DATA_VIEW_ERROR_CAPTION") + "\n\r" + ex.InnerException.Message, CNLS.loadString("DATA_VIEW_ERROR_CAPTION"));
-                }
-                else
-                {
-                    VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("DATA_VIEW_ERROR_CAPTION") + "\n\r" + ex.Message);
-                    MessageBox.Show(CNLS.loadString("DATA_VIEW_ERROR_CAPTION") + "\n\r" + ex.Message, CNLS.loadString("DATA_VIEW_ERROR_CAPTION"));
+                    // Each term becomes a prefix match with its quotes doubled. For example,
+                    // filter "AB CD" on column X gives "X LIKE 'AB%' OR X LIKE 'CD%' OR ".
+                    strCrtOutput = strCrtOutput + filterCrt + " LIKE '" + crtArray[jj].ToString().Replace("'", "''") + "%' OR ";
                 }
             }
+            // strOutput already holds "AND (", so this branch always runs. Because the filter was
+            // checked non-blank above, at least one term exists and strCrtOutput is at least four
+            // characters long.
+            if (strOutput.Trim().Length > 0)
+            {
+                // Removes the trailing " OR ", which is exactly four characters.
+                strCrtOutput = strCrtOutput.Substring(0, strCrtOutput.Length - 4);
+                strOutput = strOutput + strCrtOutput + ")";
+            }
+            return strOutput;
+
+
         }
 
-        /// <summary>
-        /// This is the visibility target for Show Script Preview feature. The parameters are used to identify
-        /// the visibility criteria. 
-        /// </summary>
-        /// <param name="vsConn">the connection to use to connect to the database</param>
-        /// <param name="nodeID">the name of the selected node</param>
-        /// <param name="nodeName">the name of the node</param>
-        /// <param name="uiHier">the reference back to the VS Data Explorer Hierarchy</param>
-        /// <param name="schemaName">the name of the schema that contains the node</param>
-        /// <param name="hier">the reference back to the VS Data Explorer commands</param>
-        /// <param name="itemId">the item id mapping back to the actual DataViewHierarchy VS core code</param>
+
+        #endregion
+        #region SOLUTION EXPLORER NODE HANDLERS - TABLE -SHOW SCRIPT
+
         public bool Visible_TableShowScript(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
         {
-            // Script preview uses the same TYPE rule as the other table commands.
-            return IsTableVisible(hier, itemId);
+            return removeForNickName(hier, itemId);
         }
-
-        /// <summary>
-        /// This is the operation to perform when user selects "Show Script Preview" method/prop/object.
-        /// The parameters are used to identify the action.
-        /// </summary>
-        /// <param name="vsConn">the connection to use to connect to the database</param>
-        /// <param name="nodeID">the name of the selected node</param>
-        /// <param name="nodeName">the name of the node</param>
-        /// <param name="uiHier">the reference back to the VS Data Explorer Hierarchy</param>
-        /// <param name="schemaName">the name of the schema that contains the node</param>
-        /// <param name="hier">the reference back to the VS Data Explorer commands</param>
-        /// <param name="itemId">the item id mapping back to the actual DataViewHierarchy VS core code</param>
         public void Click_TableShowScript(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
         {
-            // Validation runs outside the try, so these argument exceptions reach the caller
-            // instead of becoming the logged error message.
-            if (vsConn == null || nodeID == null || nodeID.Length == 0 || schemaName == null || schemaName.Length == 0)
+            if (vsConn == null || schemaName == null || schemaName.Length == 0 || nodeID == null || nodeID.Length == 0)
             {
-                // This indicates a design flaw, such as trying to launch a designer that doesn't exist
                 throw new ArgumentException("Click_TableShowScript");
             }
-
             try
             {
-                // Code added for adding connection name in cache for console tool changes
-                string newConnName;
-                // When the cached connection name is corrected, the new name is written back
-                // before it is used in the document name and designer title below.
-                if (VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out newConnName))                    // fixing conn name in cache
-                    vsConn.DataConn.ConnectionName = newConnName;   // changing conn name in VSConnection Object
+                string connCaption = vsConn.DataConn.ConnectionName;
 
-                // let's get the script designer going with the values set
-                IBM.Data.Tools.BravoZa.Table table = new IBM.Data.Tools.BravoZa.Table();
-                String xml = vsConn.TablesFolderProvider.GetXmlDbObjectDetailsDeep(schemaName, nodeID);
-                // Parent is set before SetXML so the table object is linked to its connection when
-                // the XML is loaded.
-                table.Parent = vsConn.DataConn;
-                table.SetXML(xml);
-                // The DDL text comes from the provider's script generator working on the parsed
-                // table, not from the raw XML.
-                String scriptText = vsConn.TablesFolderProvider.GenerateShowScript(table);
-                ScriptObj scriptObj = new ScriptObj();
-                scriptObj.ScriptText = scriptText;
-                scriptObj.Parent = vsConn.DataConn;
+                // The connection's cached display name is refreshed first, because it becomes part
+                // of the designer key and tab title.
+                if (VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connCaption))
+                {
+                    vsConn.DataConn.ConnectionName = connCaption;
+                }
 
-                // Document name base: connection name, node name, schema and table, prefixed by a
-                // fixed marker; a counter is appended below.
-                string title = "//TableScriptView" + vsConn.DataConn.ConnectionName + "/" + nodeName + "/" + schemaName + "/" + nodeID;
-                // Single-entry info array holding a fixed label with a literal 0.
-                Object[] ucInfoArr = { "ScriptView Designer " + 0 };
-                string connXml = vsConn.GetXml();
-                string dataConnGuid = "5046E7F5-3C2E-4a2c-AB1A-ACB2B2B77D70" + vsConn.GetConnGuid();
-                IBM.Data.Tools.ModelExtension.Common.MExtensionFactory.AddCounter(dataConnGuid);
-                // The counter value is appended so that repeated previews of the same table get
-                // distinct document names.
-                string documentName = title + IBM.Data.Tools.ModelExtension.Common.MExtensionFactory.IncrementCounter(dataConnGuid).ToString();
-                // Title is the localized designer name, the current counter for this connection, a
-                // dash and the connection name.
-                string designerTitle = CNLS.loadString("ScriptDesignerTitle") + IBM.Data.Tools.ModelExtension.Common.MExtensionFactory.GetDesignerCounter(dataConnGuid) + "-" + vsConn.DataConn.ConnectionName;
-                IBMVSDesigner designer = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("5046E7F5-3C2E-4a2c-AB1A-ACB2B2B77D70", documentName, scriptObj, connXml, ucInfoArr, designerTitle);
+                //Restore the specified table object
+                IBM.Data.Tools.BravoZa.Table table_ = new IBM.Data.Tools.BravoZa.Table();
+                string tableXML_ = vsConn.TablesFolderProvider.GetXmlDbObjectDetailsDeep(schemaName, nodeID);
+                // Parent must be set before SetXML, as in the other handlers that build a Table.
+                table_.Parent = vsConn.DataConn;
+                table_.SetXML(tableXML_);
+                string scriptText_ = vsConn.TablesFolderProvider.GenerateShowScript(table_);
+
+                //Create a script with the table object
+                ScriptObj script = new ScriptObj();
+                script.ScriptText = scriptText_;
+                script.Parent = vsConn.DataConn;
+
+                IBMVSDesigner designer;
+                string uniqueKey = "//TableScriptView" + vsConn.DataConn.ConnectionName + "/" + nodeName + "/" + schemaName + "/" + nodeID;
+                object[] designerParam = new object[1] { "ScriptView Designer " + 0 };
+                String vsConnXml = vsConn.GetXml();
+                // The counter is kept per connection GUID, so each script view on a connection
+                // gets a distinct key and a numbered title.
+                string counterKey = "5046E7F5-3C2E-4a2c-AB1A-ACB2B2B77D70" + vsConn.GetConnGuid();
+                MExtensionFactory.AddCounter(counterKey);
+                designer = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("5046E7F5-3C2E-4a2c-AB1A-ACB2B2B77D70", uniqueKey + MExtensionFactory.IncrementCounter(counterKey), script, vsConnXml, designerParam, CNLS.loadString("ScriptDesignerTitle") + MExtensionFactory.GetDesignerCounter(counterKey) + "-" + vsConn.DataConn.ConnectionName);
+
                 designer.DataViewHierarchy = hier;
-            }
-            catch (Exception ee)
-            {
-                // Only the fixed localized message is logged; the exception's own text is not
-                // shown.
-                VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorScriptDDL"));
-                
-            }
-        }
 
-        /// <summary>
-        /// This is the operation to perform when user clicks on Add Table as MS Web Service. The parameters are used to identify
-        /// the action.
-        /// </summary>
-        /// <param name="vsConn">the connection to use to connect to the database</param>
-        /// <param name="nodeID">the name of the selected node</param>
-        /// <param name="nodeName">not used by this sample.</param>
-        /// <param name="uiHier">not used by this sample.</param>
-        /// <param name="schemaName">the name of the schema that contains the node</param>
-        /// <param name="hier">the reference back to the VS Data Explorer commands</param>
-        /// <param name="itemId">the item id mapping back to the actual DataViewHierarchy VS core code</param>
-        public void Click_TableMSWS(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
-        {
-            // Null or empty connection, table or schema throws before any deployment is tried.
-            if (vsConn == null || nodeID == null || nodeID.Length == 0 || schemaName == null || schemaName.Length == 0)
+            }
+            catch
             {
-                // This indicates a design flaw, such as trying to launch a designer that doesn't exist
+                VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorScriptDDL"));
+            }
+
+        }
+		#endregion
+		#region SOLUTION EXPLORER NODE HANDLERS - TABLE ADD AS MS WEB SERVICE
+
+		public void Click_TableMSWS(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
+        {
+            if (vsConn == null || schemaName == null || schemaName.Length == 0 || nodeID == null || nodeID.Length == 0)
+            {
                 throw new ArgumentException("Click_TableShowScript");
             }
-
             try
             {
-                // Delimit the nodeID
-                nodeID = SQLIdentifierFormatter.FormatModelIdentifier(nodeID);
-                VSTable provider = vsConn.TablesFolderProvider;
-                // All deployment work happens in the provider; any exception becomes the single
-                // localized codegen error in the output window.
-                provider.DeployMSWebService(schemaName, nodeID);
+				// The identifiers are passed to the deployment in model-formatted form, while the
+				// IBM web service handler passes the raw names.
+				nodeID = SQLIdentifierFormatter.FormatModelIdentifier(nodeID);
+				schemaName = SQLIdentifierFormatter.FormatModelIdentifier(schemaName);
+
+                vsConn.TablesFolderProvider.DeployMSWebService(schemaName, nodeID);
             }
-            catch (Exception ex)
+            catch
             {
                 VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorCodegenMSWS"));
             }
         }
+        #endregion
+        #region SOLUTION EXPLORER NODE HANDLERS - TABLE ADD AS Data WEB SERVICE
 
-        /// <summary>
-        /// This is the operation to perform when user clicks on Add Table as DS Web Service. The parameters are used to identify
-        /// the action.
-        /// </summary>
-        /// <param name="vsConn">the connection to use to connect to the database</param>
-        /// <param name="nodeID">the name of the selected node</param>
-        /// <param name="nodeName">not used by this sample.</param>
-        /// <param name="uiHier">not used by this sample.</param>
-        /// <param name="schemaName">the name of the schema that contains the node</param>
-        /// <param name="hier">the reference back to the VS Data Explorer commands</param>
-        /// <param name="itemId">the item id mapping back to the actual DataViewHierarchy VS core code</param>
         public void Click_TableDSWS(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
         {
-            // Same argument rule as the other web service commands: missing connection, table or
-            // schema throws.
-            if (vsConn == null || nodeID == null || nodeID.Length == 0 || schemaName == null || schemaName.Length == 0)
+            if (vsConn == null || schemaName == null || schemaName.Length == 0 || nodeID == null || nodeID.Length == 0)
             {
-                // This indicates a design flaw, such as trying to launch a designer that doesn't exist
                 throw new ArgumentException("Click_Table_Add_As_Web_Service");
             }
 
+
             try
             {
-                // The command currently only shows a message box naming the action.
-                MessageBox.Show(" Clicked Table - Add As Web Service");
+                System.Windows.Forms.MessageBox.Show(" Clicked Table - Add As Web Service");
             }
-            catch (Exception ex)
+            catch
             {
                 VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorCodegenDSWS"));
             }
+
         }
 
-        /// <summary>
-        /// This is the visibility target for tableDSWS. The parameters are used to identify
-        /// the visibility criteria. 
-        /// </summary>
-        /// <param name="vsConn">the connection to use to connect to the database</param>
-        /// <param name="nodeID">the name of the selected node</param>
-        /// <param name="nodeName">not used by this sample.</param>
-        /// <param name="uiHier">not used by this sample.</param>
-        /// <param name="schemaName">the name of the schema that contains the node</param>
-        /// <param name="hier">the reference back to the VS Data Explorer commands</param>
-        /// <param name="itemId">the item id mapping back to the actual DataViewHierarchy VS core code</param>
         public bool Visible_TableDSWS(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
         {
-            // Always shown, regardless of the node's TYPE property.
             return true;
         }
 
-        /// <summary>
-        /// This is the operation to perform when user clicks on Add Table as IBM Web Service. The parameters are used to identify
-        /// the action.
-        /// </summary>
-        /// <param name="vsConn">the connection to use to connect to the database</param>
-        /// <param name="nodeID">the name of the selected node</param>
-        /// <param name="nodeName">not used by this sample.</param>
-        /// <param name="uiHier">not used by this sample.</param>
-        /// <param name="schemaName">the name of the schema that contains the node</param>
-        /// <param name="hier">the reference back to the VS Data Explorer commands</param>
-        /// <param name="itemId">the item id mapping back to the actual DataViewHierarchy VS core code</param>
-        public void Click_TableIBMWS(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
+		#endregion
+		#region SOLUTION EXPLORER NODE HANDLERS - TABLE ADD AS IBM WEB SERVICE
+
+		public void Click_TableIBMWS(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
         {
-            // Missing connection, table or schema throws before the provider is reached.
-            if (vsConn == null || nodeID == null || nodeID.Length == 0 || schemaName == null || schemaName.Length == 0)
+            if (vsConn == null || schemaName == null || schemaName.Length == 0 || nodeID == null || nodeID.Length == 0)
             {
-                // This indicates a design flaw, such as trying to launch a designer that doesn't exist
                 throw new ArgumentException("Click_TableIBMWS");
             }
-
             try
             {
-                VSTable provider = vsConn.TablesFolderProvider;
-                // Schema and table are passed unformatted; failures are reported only as a
-                // localized message in the output window.
-                provider.DeployIBMWebService(schemaName, nodeID);
+                vsConn.TablesFolderProvider.DeployIBMWebService(schemaName, nodeID);
             }
-            catch (Exception ex)
+            catch
             {
                 VSServiceProvider.OutputManagerInst.AddMessage(CNLS.loadString("ErrorCodegenMSWS"));
             }
+
         }
 
-        /// <summary>
-        /// This is the operation to perform when user clicks on the table New Trigger with Wizard method/object/prop .
-        /// The parameters are used to identify
-        /// the action.
-        /// </summary>
-        /// <param name="vsConn">the connection to use to connect to the database</param>
-        /// <param name="nodeID">the name of the selected node</param>
-        /// <param name="nodeName">the name of the node(like table/SP)</param>
-        /// <param name="uiHier">the reference back to the VS Data Explorer Hierarchy</param>
-        /// <param name="schemaName">the name of the schema that contains the node</param>
-        /// <param name="hier">the reference back to the VS Data Explorer commands</param>
-        /// <param name="itemId">the item id mapping back to the actual DataViewHierarchy VS core code</param>
-        public void Click_TableNewTrigger(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
+		#endregion
+		#region SOLUTION EXPLORER NODE HANDLERS - TABLE NEW TRIGGER
+
+		public void Click_TableNewTrigger(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
         {
             try
             {
-                // The wizard gets the connection, table and schema; any failure is shown with the
-                // exception message instead of propagating.
                 ExtensionUtil.createTrigger_WithWizard(vsConn, nodeID, schemaName);
-            }
-            catch (Exception e)
-            {
-                MessageBox.Show("NewTrigger with Wizard : Error launching trigger wizard. - " + e.Message);
-            }
 
+            }
+            catch (Exception ex)
+            {
+                System.Windows.Forms.MessageBox.Show("NewTrigger with Wizard : Error launching trigger wizard. - " + ex.Message);
+            }
         }
 
-        /// <summary>
-        /// This is the operation to perform when user clicks on the table New Xaml with Wizard method/object/prop.
-        /// The parameters are used to identify
-        /// the action.
-        /// </summary>
-        /// <param name="vsConn">the connection to use to connect to the database</param>
-        /// <param name="nodeID">the name of the selected node</param>
-        /// <param name="nodeName">the name of the node(like table/SP)</param>
-        /// <param name="uiHier">the reference back to the VS Data Explorer Hierarchy</param>
-        /// <param name="schemaName">the name of the schema that contains the node</param>
-        /// <param name="hier">the reference back to the VS Data Explorer commands</param>
-        /// <param name="itemId">the item id mapping back to the actual DataViewHierarchy VS core code</param>
-        public void Click_TableNewXaml(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
+		#endregion
+		#region SOLUTION EXPLORER NODE HANDLERS - TABLE-NEW XAML
+
+
+		public void Click_TableNewXaml(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
         {
-            // The environment object is taken first because it is needed at the end to open the
-            // generated solution.
             _DTE dte = VSServiceProvider.DteInst;
 
+            // The output folder is fixed per table name. Generating for the same table twice
+            // reuses the same folder.
+            String XamlDirSuffix = "C:\\db2XamlHelperSample" + Path.GetFileName(nodeID);
             try
             {
-                // The sample folder is fixed; if it exists it is wiped and recreated so stale
-                // files from an earlier run cannot remain.
-                DirectoryInfo dirInfo = new DirectoryInfo("C:\\db2XamlHelperSample");
-                if (dirInfo.Exists)
+                // Regenerating is refused while the sample solution for this table is open,
+                // because its folder is about to be deleted. Paths are compared
+                // case-insensitively.
+                if (dte.Solution.IsOpen && dte.Solution.FullName.ToLowerInvariant().Equals((XamlDirSuffix + "\\IBMWPFSampleApp.sln".ToString()).ToLowerInvariant()))
                 {
-                    dirInfo.Delete(true);
-                    dirInfo.Create();
+                    System.Windows.Forms.MessageBox.Show(CNLS.loadString("XAML_SOLN_OPEN"), "XAML Code Generator");
+                    return;
                 }
-
+                //Try to delete the Dir 
+                DirectoryInfo XamlDir = new DirectoryInfo(XamlDirSuffix);
+                // An existing folder is deleted and recreated empty. Any failure, such as a locked
+                // file, shows the "solution open" message and stops before any files are copied.
+                if (XamlDir.Exists)
+                {
+                    XamlDir.Delete(true);
+                    XamlDir.Create();
+                }
             }
-            catch (Exception excForDir)
+            catch (Exception)
             {
-                // A failure to clear the folder, for instance files held open by the sample
-                // solution, ends the command before anything is extracted.
-                MessageBox.Show(excForDir.Message + "\r\n IBMVPFSampleApp could not be created. Please make sure IBMVPFSampleApp solution is not open.", "XAML Code Generator");
+                System.Windows.Forms.MessageBox.Show(CNLS.loadString("XAML_SOLN_OPEN"), "XAML Code Generator");
                 return;
             }
 
             String installPath = VSHelperFncs.GetToolsInstallPath();
-            // The template archive is expected in the tools install directory.
-            String filePath = installPath + "\\" + "IBMWPFSampleApp.zip";
-            ZipFile zipFile = new ZipFile(filePath);
+            // The last path segment of the tools install path is dropped to reach the parent
+            // folder that holds tools\vsnet\projecttemplates.
+            installPath = installPath.Substring(0, installPath.LastIndexOf("\\"));
+            IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.copyDirectory((installPath + "\\tools\\vsnet\\projecttemplates\\IBMWPFSampleApp"), XamlDirSuffix);
 
+            VSTable tblProv = vsConn.TablesFolderProvider;
 
-            // We have the zip file, now we need a destination
-            IBM.Data.Tools.db2vcnui.k.a(zipFile, "C:\\db2XamlHelperSample", null);
-
-            // Lets the UI process pending messages before the file rewriting starts.
-            System.Windows.Forms.Application.DoEvents();
-
-            VSTable provider = vsConn.TablesFolderProvider;
-
-            // Entries 0 and 3 stay null so they do not restrict the column query; 1 and 2 restrict
-            // it to this schema and table.
-            string[] restrictions = new string[4];
-
-            restrictions[1] = schemaName;
-            restrictions[2] = nodeID;
-
-            // The RichTextBox serves only to load and save each template file as plain text.
-            RichTextBox RTB = new RichTextBox();
-            RTB.LoadFile(@"C:\db2XamlHelperSample\IBMwpfddatabinding\SampleDataSet.xsd", RichTextBoxStreamType.PlainText);
-            string strOutput = RTB.Text;
-            // The template query is replaced before the bare name on the next line, because after
-            // that replacement this full text would no longer be found.
-            strOutput = strOutput.Replace("SELECT DEPTNO FROM DEPARTMENT", "SELECT * FROM " + schemaName + "." + nodeID);
-
-            // Every remaining occurrence of the template table name now becomes the selected
-            // table's name.
-            strOutput = strOutput.Replace("DEPARTMENT", nodeID);
-            // str1 is the single template mapping to be replaced and str3 the per-column pattern;
-            // both hold the same text.
-            String str1 = "<Mapping SourceColumn=\"DEPTNO\" DataSetColumn=\"DEPTNO\" />";
-            String str3 = "<Mapping SourceColumn=\"DEPTNO\" DataSetColumn=\"DEPTNO\" />";
-            // One row per column of the selected table, in the order the provider returns them.
-            DataTable schema = vsConn.DbConnectionInst.GetSchema("Columns", restrictions);
-            String str2 = "";
-
-            foreach (DataRow dr in schema.Rows)
+            // Restriction slots follow the provider's Columns schema collection: index 1 is the
+            // schema and index 2 is the table. Slots 0 and 3 stay null, meaning no restriction.
+            String[] tableDetails = new string[4];
+            tableDetails[1] = schemaName;
+            tableDetails[2] = nodeID;
+            
+            RichTextBox rtf = new RichTextBox();
+            rtf.LoadFile(XamlDirSuffix + "\\IBMwpfddatabinding\\SampleDataSet.xsd", RichTextBoxStreamType.PlainText);
+            String original = rtf.Text;
+            // The template's sample query and table name are placeholders. The full query is
+            // replaced first, so the later DEPARTMENT replacement does not touch it.
+            original = original.Replace("SELECT DEPTNO FROM DEPARTMENT", "SELECT * FROM " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(nodeID));
+            original = original.Replace("DEPARTMENT", nodeID);
+            String templateMapping = "<Mapping SourceColumn=\"DEPTNO\" DataSetColumn=\"DEPTNO\" />";
+            String columnMapping = "<Mapping SourceColumn=\"DEPTNO\" DataSetColumn=\"DEPTNO\" />";
+            DataTable dt = null;
+            dt = vsConn.DbConnectionInst.GetSchema("Columns", tableDetails);
+            String replaceString = "";
+            foreach (DataRow tmpRow in dt.Rows)
             {
-                // E.g. columns ID and NAME give two mapping lines, one for ID and one for NAME,
-                // each followed by a line break.
-                str2 = str2 + str3.Replace("DEPTNO", dr["COLUMN_NAME"].ToString()) + "\r\n";
+                replaceString = replaceString + columnMapping.Replace("DEPTNO", tmpRow["COLUMN_NAME"].ToString()) + "\r\n";
             }
-
-            strOutput = strOutput.Replace(str1, str2);
-
-            // Template element for one dataset column: a string restricted by a maximum length,
-            // with every generator property derived from the column name.
-            String str4 = "<xs:element name=\"DEPTNO\" msprop:Generator_UserColumnName=\"DEPTNO\" msprop:Generator_ColumnVarNameInTable=\"columnDEPTNO\" msprop:Generator_ColumnPropNameInRow=\"DEPTNO\" msprop:Generator_ColumnPropNameInTable=\"DEPTNOColumn\">";
-            str4 = str4 + "<xs:simpleType>";
-            str4 = str4 + "<xs:restriction base=\"xs:string\">";
-            str4 = str4 + "<xs:maxLength value=\"3\" />";
-            str4 = str4 + "</xs:restriction>";
-            str4 = str4 + "</xs:simpleType>";
-            str4 = str4 + "</xs:element>";
-
-            str2 = "";
-            foreach (DataRow dr in schema.Rows)
+            // The template's single column mapping is replaced by one mapping line per column of
+            // the table.
+            original = original.Replace(templateMapping, replaceString);
+            String str = "<xs:element name=\"DEPTNO\" msprop:Generator_UserColumnName=\"DEPTNO\" msprop:Generator_ColumnVarNameInTable=\"columnDEPTNO\" msprop:Generator_ColumnPropNameInRow=\"DEPTNO\" msprop:Generator_ColumnPropNameInTable=\"DEPTNOColumn\">";
+            str = str + "<xs:simpleType>";
+            str = str + "<xs:restriction base=\"xs:string\">";
+            str = str + "<xs:maxLength value=\"3\" />";
+            str = str + "</xs:restriction>";
+            str = str + "</xs:simpleType>";
+            str = str + "</xs:element>";
+            replaceString = "";
+            foreach (DataRow tmpRow in dt.Rows)
             {
-                str2 = str2 + str4.Replace("DEPTNO", dr["COLUMN_NAME"].ToString()) + "\r\n";
-                // Every element ends up with a maximum length of 255, whatever the column's real
-                // type or size; rerunning this on the growing string is harmless because each 3 is
-                // replaced once.
-                str2 = str2.Replace("xs:maxLength value=\"3\"", "xs:maxLength value=\"255\"");
+                replaceString = replaceString + str.Replace("DEPTNO", tmpRow["COLUMN_NAME"].ToString()) + "\r\n";
+                // Each generated element is declared as a string with a maximum length of 255
+                // instead of the template's 3, whatever the real column type is.
+                replaceString = replaceString.Replace("xs:maxLength value=\"3\"", "xs:maxLength value=\"255\"");
             }
-            strOutput = strOutput.Replace("[ELEMENTS]", str2);
-            // The keys placeholder is removed, so the generated dataset declares no keys.
-            strOutput = strOutput.Replace("[KEYS]", "");
-            RTB.Text = strOutput;
-            RTB.SaveFile(@"C:\db2XamlHelperSample\IBMwpfddatabinding\SampleDataSet.xsd", RichTextBoxStreamType.PlainText);
+            original = original.Replace("[ELEMENTS]", replaceString);
+
+            // The [KEYS] placeholder is removed, so the generated dataset declares no keys.
+            original = original.Replace("[KEYS]", "");
 
 
-            string connectionString = vsConn.DbConnectionInst.ConnectionString;
-            RTB.Text = ""; strOutput = "";
-            RTB.LoadFile(@"C:\db2XamlHelperSample\IBMwpfddatabinding\app.config", RichTextBoxStreamType.PlainText);
-            strOutput = RTB.Text;
-            // The template's database setting is replaced by the full live connection string, in
-            // this file and in the two settings files below.
-            strOutput = strOutput.Replace("Database=SAMPLE", connectionString);
-            RTB.Text = strOutput;
-            RTB.SaveFile(@"C:\db2XamlHelperSample\IBMwpfddatabinding\app.config", RichTextBoxStreamType.PlainText);
-
-            RTB.Text = ""; strOutput = "";
-            RTB.LoadFile(@"C:\db2XamlHelperSample\IBMwpfddatabinding\properties\Settings.Designer.cs", RichTextBoxStreamType.PlainText);
-            strOutput = RTB.Text;
-            strOutput = strOutput.Replace("Database=SAMPLE", connectionString);
-            RTB.Text = strOutput;
-            RTB.SaveFile(@"C:\db2XamlHelperSample\IBMwpfddatabinding\properties\Settings.Designer.cs", RichTextBoxStreamType.PlainText);
+            rtf.Text = original;
+            rtf.SaveFile(XamlDirSuffix + "\\IBMwpfddatabinding\\SampleDataSet.xsd", RichTextBoxStreamType.PlainText);
 
 
-            RTB.Text = ""; strOutput = "";
-            RTB.LoadFile(@"C:\db2XamlHelperSample\IBMwpfddatabinding\properties\Settings.settings", RichTextBoxStreamType.PlainText);
-            strOutput = RTB.Text;
-            strOutput = strOutput.Replace("Database=SAMPLE", connectionString);
-            RTB.Text = strOutput;
-            RTB.SaveFile(@"C:\db2XamlHelperSample\IBMwpfddatabinding\properties\Settings.settings", RichTextBoxStreamType.PlainText);
+            String connString = vsConn.DbConnectionInst.ConnectionString;
+            rtf.Text = "";
+            original = "";
+            rtf.LoadFile(XamlDirSuffix + "\\IBMwpfddatabinding\\app.config", RichTextBoxStreamType.PlainText);
+            original = rtf.Text;
+            // Every occurrence of the template's sample connection text is replaced by the live
+            // connection string, in app.config and in both settings files.
+            original = original.Replace("Database=SAMPLE", connString);
+            rtf.Text = original;
+            rtf.SaveFile(XamlDirSuffix + "\\IBMwpfddatabinding\\app.config", RichTextBoxStreamType.PlainText);
 
-            RTB.Text = ""; strOutput = "";
-            RTB.LoadFile(@"C:\db2XamlHelperSample\IBMwpfddatabinding\Window1.xaml.cs", RichTextBoxStreamType.PlainText);
-            strOutput = RTB.Text;
-            strOutput = strOutput.Replace("DEPARTMENT", nodeID);
-            // Both the template table name and the explicit object-name placeholder are replaced
-            // with the selected table name.
-            strOutput = strOutput.Replace("<REPLACEWITHOBJECTNAME>", nodeID);
-            RTB.Text = strOutput;
-            RTB.SaveFile(@"C:\db2XamlHelperSample\IBMwpfddatabinding\Window1.xaml.cs", RichTextBoxStreamType.PlainText);
+            rtf.Text = "";
+            original = "";
+            rtf.LoadFile(XamlDirSuffix + "\\IBMwpfddatabinding\\properties\\Settings.Designer.cs", RichTextBoxStreamType.PlainText);
+            original = rtf.Text;
+            original = original.Replace("Database=SAMPLE", connString);
+            rtf.Text = original;
+            rtf.SaveFile(XamlDirSuffix + "\\IBMwpfddatabinding\\properties\\Settings.Designer.cs", RichTextBoxStreamType.PlainText);
 
-            RTB.Text = ""; strOutput = "";
-            RTB.LoadFile(@"C:\db2XamlHelperSample\IBMwpfddatabinding\Window1.xaml", RichTextBoxStreamType.PlainText);
-            strOutput = RTB.Text;
-            // All three placeholders get the first column's name; a table with no column rows
-            // makes Rows[0] throw and ends the command.
-            strOutput = strOutput.Replace("DEPTNO", schema.Rows[0]["COLUMN_NAME"].ToString());
-            strOutput = strOutput.Replace("LBL2", schema.Rows[0]["COLUMN_NAME"].ToString());
-            strOutput = strOutput.Replace("LBL1", schema.Rows[0]["COLUMN_NAME"].ToString());
-            RTB.Text = strOutput;
-            RTB.SaveFile(@"C:\db2XamlHelperSample\IBMwpfddatabinding\Window1.xaml", RichTextBoxStreamType.PlainText);
+            rtf.Text = "";
+            original = "";
+            rtf.LoadFile(XamlDirSuffix + "\\IBMwpfddatabinding\\properties\\Settings.settings", RichTextBoxStreamType.PlainText);
+            original = rtf.Text;
+            original = original.Replace("Database=SAMPLE", connString);
+            rtf.Text = original;
+            rtf.SaveFile(XamlDirSuffix + "\\IBMwpfddatabinding\\properties\\Settings.settings", RichTextBoxStreamType.PlainText);
 
-            //check if you can open the solution you want
+            rtf.Text = "";
+            original = "";
+            rtf.LoadFile(XamlDirSuffix + "\\IBMwpfddatabinding\\Window1.xaml.cs", RichTextBoxStreamType.PlainText);
+            original = rtf.Text;
+            original = original.Replace("DEPARTMENT", nodeID);
+            original = original.Replace("<REPLACEWITHOBJECTNAME>", nodeID);
+            rtf.Text = original;
+            rtf.SaveFile(XamlDirSuffix + "\\IBMwpfddatabinding\\Window1.xaml.cs", RichTextBoxStreamType.PlainText);
+
+            rtf.Text = "";
+            original = "";
+            rtf.LoadFile(XamlDirSuffix + "\\IBMwpfddatabinding\\Window1.xaml", RichTextBoxStreamType.PlainText);
+            original = rtf.Text;
+            // The window binds only the first column, so dt must have at least one row. A table
+            // with no visible columns throws here, after the earlier files have already been
+            // written.
+            original = original.Replace("DEPTNO", dt.Rows[0]["COLUMN_NAME"].ToString());
+            original = original.Replace("LBL2", dt.Rows[0]["COLUMN_NAME"].ToString());
+            original = original.Replace("LBL1", dt.Rows[0]["COLUMN_NAME"].ToString());
+            rtf.Text = original;
+            rtf.SaveFile(XamlDirSuffix + "\\IBMwpfddatabinding\\Window1.xaml", RichTextBoxStreamType.PlainText);
+            rtf.Dispose();
+            // A failure to open the solution is reported along with the folder, so the user can
+            // open the generated files by hand.
             try
             {
-                // Failure to open the solution is reported with instructions to open it by hand;
-                // the files stay generated.
-                dte.Solution.Open(@"C:\db2XamlHelperSample\IBMWPFSampleApp.sln");
+                // Open the Solution
+                dte.Solution.Open(XamlDirSuffix + "\\IBMWPFSampleApp.sln");
             }
-            catch (Exception exc)
+            catch (Exception ex1)
             {
-                MessageBox.Show(@"XAML helper code is generated in C:\db2XamlHelperSample but " + exc.Message + "\r\n" + "Please load C:\\db2XamlHelperSample\\IBMWPFSampleApp.sln in Visual Studio 2008", "XAML Code Generation Information");
+                System.Windows.Forms.MessageBox.Show("XAML helper code is generated in " + XamlDirSuffix + " but " + ex1.Message + "\r\nPlease load " + XamlDirSuffix + "\\IBMWPFSampleApp.sln in Visual Studio 2008", "XAML Code Generation Information");
             }
-
             try
             {
-                // Opens the dataset schema in its designer and runs the custom tool to regenerate
-                // its code; any error here is ignored.
-                dte.ItemOperations.OpenFile(@"C:\db2XamlHelperSample\IBMwpfddatabinding\SampleDataSet.xsd", EnvDTE.Constants.vsViewKindDesigner);
+                // Open the file
+                dte.ItemOperations.OpenFile(XamlDirSuffix + "\\IBMwpfddatabinding\\SampleDataSet.xsd", "{7651A702-06E5-11D1-8EBD-00A0C90F26EA}");
+                //Run Custom tool
                 dte.ExecuteCommand("Project.RunCustomTool", "");
             }
-            catch { }
-
+            catch
+            {
+            }
         }
-        /// <summary>
-        /// This is the operation to perform when user clicks on the table New Index with Wizard method/object/prop.
-        /// The parameters are used to identify
-        /// the action.
-        /// </summary>
-        /// <param name="vsConn">the connection to use to connect to the database</param>
-        /// <param name="nodeID">the name of the selected node</param>
-        /// <param name="nodeName">the name of the node(like table/SP)</param>
-        /// <param name="uiHier">the reference back to the VS Data Explorer Hierarchy</param>
-        /// <param name="schemaName">the name of the schema that contains the node</param>
-        /// <param name="hier">the reference back to the VS Data Explorer commands</param>
-        /// <param name="itemId">the item id mapping back to the actual DataViewHierarchy VS core code</param>
+        #endregion
+        #region SOLUTION EXPLORER NODE HANDLERS - TABLE NEW INDEX
+
         public void Click_TableNewIdx(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
         {
             try
             {
-                // The index wizard gets the connection, table and schema; failures surface only as
-                // a message box with the exception text.
                 ExtensionUtil.createIndex_WithWizard(vsConn, nodeID, schemaName);
+
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                MessageBox.Show("NewIndex with Wizard : Error launching index wizard. - " + e.Message);
+                System.Windows.Forms.MessageBox.Show("NewIndex with Wizard : Error launching index wizard. - " + ex.Message);
             }
         }
-
+        #endregion
         /// <summary>
-        /// The base features are registered first, and the table-specific features are then marked
-        /// as supported on the same list.
+        /// Enables every table menu action for this extension. Visibility is still decided per node
+        /// by the Visible_ handlers.
         /// </summary>
         public override void SignUpFeatureList()
         {
-            // Transfer into the extended table object the supported functions
             base.SignUpFeatureList();
-
-            base.ListOfFeatures.SetFeature(ModelFeature.ExtendedTable_Procedure, SupportEnum.SUPPORTED);
-            base.ListOfFeatures.SetFeature(ModelFeature.ExtendedTable_Function, SupportEnum.SUPPORTED);
-            base.ListOfFeatures.SetFeature(ModelFeature.ExtendedTable_CloneTable, SupportEnum.SUPPORTED);
-            base.ListOfFeatures.SetFeature(ModelFeature.ExtendedTable_NewTriggerWizard, SupportEnum.SUPPORTED);
-            base.ListOfFeatures.SetFeature(ModelFeature.ExtendedTable_NewIndexWizard, SupportEnum.SUPPORTED);
-            base.ListOfFeatures.SetFeature(ModelFeature.ExtendedTable_AddAsWebService, SupportEnum.SUPPORTED);
-            base.ListOfFeatures.SetFeature(ModelFeature.ExtendedTable_NewXaml, SupportEnum.SUPPORTED);
-            base.ListOfFeatures.SetFeature(ModelFeature.ExtendedTable_UpdateTableWizard, SupportEnum.SUPPORTED);
-            base.ListOfFeatures.SetFeature(ModelFeature.ExtendedTable_OpenUpdateTableWizard, SupportEnum.SUPPORTED);
-            base.ListOfFeatures.SetFeature(ModelFeature.ExtendedTable_CreateDeployDWS, SupportEnum.SUPPORTED);
-            base.ListOfFeatures.SetFeature(ModelFeature.ExtendedTable_AddAsIWS, SupportEnum.SUPPORTED);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableDelete, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableShowData, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableShowScript, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableMSWS, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableDWS, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableIBMWS, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableNewTrigger, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableNewXaml, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableNewIdx, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableClone, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ModelFeature.cmdIBMTableOpenDefn, SupportEnum.Supported);
         }
 
-        #region Open Defn
+        #region SOLUTION EXPLORER NODE HANDLERS - TABLE OPEN DEFINITION
+
 
         public bool Visible_TableOpenDefn(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
         {
-            // Open-definition follows the shared TYPE rule.
-            return IsTableVisible(hier, itemId);
+            return removeForNickName(hier, itemId);
         }
-        /// <summary>
-        /// This is the operation to perform when user clicks on the "open defn" method/object/prop
-        /// </summary>
-        /// <param name="vsConn">the connection to use to connect to the database</param>
-        /// <param name="nodeID">the name of the selected node</param>
-        /// <param name="nodeName">not used by this sample.</param>
-        /// <param name="uiHier">not used by this sample.</param>
-        /// <param name="schemaName">the name of the schema that contains the node</param>
-        /// <param name="hier">the reference back to the VS Data Explorer commands</param>
-        /// <param name="itemId">the item id mapping back to the actual DataViewHierarchy VS core code</param>
+
         public void Click_TableOpenDefn(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
         {
-            // The Data Extension uses UTF8 internally to facilitate unix compatibility among ohter things
-            // GetXmlDbObjectDetailsDeep will return the xml to us, in UTF8, we can use it now
-            string newConnName;
-            // The corrected connection name is stored before the designer's hierarchy name is
-            // built from it.
-            if (VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out newConnName))                    // fixing conn name in cache
-                vsConn.DataConn.ConnectionName = newConnName;   // changing conn name in VSConnection Object
-            VSTable provider = vsConn.TablesFolderProvider;
-            string hierarchy;
-            // The definition is read and parsed with SetXML, so the designer edits the existing
-            // table.
-            String specificDetails = provider.GetXmlDbObjectDetailsDeep(schemaName, nodeID);
-            IBM.Data.Tools.BravoZa.Table table = new IBM.Data.Tools.BravoZa.Table();
-            table.Parent = vsConn.DataConn;
-            table.SetXML(specificDetails);
-            // The designer is launched only when a connection name is available; otherwise the
-            // command ends silently after reading the definition.
-            if (vsConn != null && vsConn.DataConn != null && vsConn.DataConn.ConnectionName != null)
+            string connCaption = vsConn.DataConn.ConnectionName;
+
+            if (VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connCaption))
             {
-                hierarchy = "";
-                // Each part is added only when f.b accepts it, e.g. connection "DB", schema
-                // "ADMIN" and table "EMP" give "DB.ADMIN.EMP".
-                if (IBM.Data.Tools.db2vcxml.f.b(schemaName))
-                {
-                    hierarchy = vsConn.DataConn.ConnectionName + "." + schemaName + ".";
-                }
-                if (IBM.Data.Tools.db2vcxml.f.b(nodeID))
-                {
-                    hierarchy += nodeID;
-                }
-                // The shared counter makes each label differ, e.g. the third designer opened gets
-                // "OPEN TABLE3".
-                count++;
-                object[] ucInfoArr2 = { "OPEN TABLE" + count, vsConn };
-                String newXML = "";
-                newXML = vsConn.GetXml();
-                // OPEN mode, together with the designer id, connection XML and table object,
-                // distinguishes this from the clone command's CREATE launch.
-                IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("660CCF19-FB6B-41ab-8EE3-65F76B3F31BF", hierarchy, table, newXML, ucInfoArr2, table.Name, IBMVSCodeGenerator.CodeGeneratorMode.OPEN);
-                designer.DataViewHierarchy = hier;
+                vsConn.DataConn.ConnectionName = connCaption;
             }
+
+            VSTable tblProv = vsConn.TablesFolderProvider;
+            string strXMLForTable = tblProv.GetXmlDbObjectDetailsDeep(schemaName, nodeID);
+
+            IBM.Data.Tools.BravoZa.Table tbl = new IBM.Data.Tools.BravoZa.Table();
+            tbl.Parent = vsConn.DataConn;
+            tbl.SetXML(strXMLForTable);
+            // These checks come after vsConn.DataConn has already been used above, so they only
+            // guard the key building and the designer launch.
+            if (vsConn == null)
+            {
+                return;
+            }
+            if (vsConn.DataConn == null)
+            {
+                return;
+            }
+            if (vsConn.DataConn.ConnectionName == null)
+            {
+                return;
+            }
+            String uniqueKey = "";
+            if (StringUtil.bIsStringValid(schemaName))
+            {
+                uniqueKey = vsConn.DataConn.ConnectionName + "." + schemaName + ".";
+            }
+            if (StringUtil.bIsStringValid(nodeID))
+            {
+                uniqueKey = uniqueKey + nodeID;
+            }
+
+            // m_int is static, so the counter is shared by all Table instances. Each open, clone
+            // or web service designer therefore gets a new number in its parameters.
+            m_int++;
+			object[] designParam = new object[3] { "OPEN TABLE" + m_int, vsConn, null };
+            String vsConnXml = "";
+            vsConnXml = vsConn.GetXml();
+            IBMVSDesigner designer;
+            designer = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("660CCF19-FB6B-41ab-8EE3-65F76B3F31BF", uniqueKey, tbl, vsConnXml, designParam, tbl.Name, CodeGeneratorMode.ALTER);
+            designer.DataViewHierarchy = hier;
         }
         #endregion
+		#region SOLUTION EXPLORER NODE HANDLERS - TABLE CLONE
 
-        #region Clone Table
+		public bool Visible_TableClone(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
+		{
+			return removeForNickName(hier, itemId);
+		}
 
-        public bool Visible_TableClone(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
-        {
-            // Clone follows the shared TYPE rule.
-            return IsTableVisible(hier, itemId);
-        }
+		public void Click_TableClone(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
+		{
+			string connCaption = vsConn.DataConn.ConnectionName;
+			if (VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connCaption))
+			{
+				vsConn.DataConn.ConnectionName = connCaption;
+			}
+
+			VSTable tblProv = vsConn.TablesFolderProvider;
+			string strXMLForTable = tblProv.GetXmlDbObjectDetailsDeep(schemaName, nodeID);
+
+			IBM.Data.Tools.BravoZa.Table tbl = new IBM.Data.Tools.BravoZa.Table();
+			tbl.Parent = vsConn.DataConn;
+			tbl.SetTableXML(strXMLForTable, Core.DesignerOpenMode.CLONE);
+			if (vsConn == null)
+			{
+				return;
+			}
+			if (vsConn.DataConn == null)
+			{
+				return;
+			}
+			if (vsConn.DataConn.ConnectionName == null)
+			{
+				return;
+			}
+			// On OS390 the cloned table's tablespace is cleared rather than reusing the source's.
+			if ((vsConn.DataConn.DbPlatformName != null) && (vsConn.DataConn.DbPlatformName.ToUpperInvariant() == "OS390"))
+			{
+				tbl.TableSpace = "";
+			}
+			String uniqueKey = "";
+			if (StringUtil.bIsStringValid(schemaName))
+			{
+				uniqueKey = vsConn.DataConn.ConnectionName + "." + schemaName + ".";
+			}
+			if (StringUtil.bIsStringValid(tbl.Name))
+			{
+				uniqueKey = uniqueKey + tbl.Name;
+			}
+
+			m_int++;
+			// The source name goes into the designer parameters, and then tbl.Name is cleared. The
+			// designer therefore starts with an unnamed copy and an empty title. The key still
+			// uses the source name, because it was built before the clear.
+			object[] designParam = new object[3] { "OPEN TABLE" + m_int, vsConn, tbl.Name };
+			tbl.Name = "";
+			String vsConnXml = "";
+			vsConnXml = vsConn.GetXml();
+			IBMVSDesigner designer;
+			designer = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("660CCF19-FB6B-41ab-8EE3-65F76B3F31BF", uniqueKey, tbl, vsConnXml, designParam, tbl.Name, CodeGeneratorMode.CREATE);
+			designer.DataViewHierarchy = hier;
+		}
+		#endregion
         /// <summary>
-        /// This is the operation to perform when user clicks on the "clone table" method/object/prop
+        /// Hides a menu item when the node's TYPE property is "N", compared case-insensitively and
+        /// trimmed. A null or empty TYPE leaves the item visible.
         /// </summary>
-        /// <param name="vsConn">the connection to use to connect to the database</param>
-        /// <param name="nodeID">the name of the selected node</param>
-        /// <param name="nodeName">not used by this sample.</param>
-        /// <param name="uiHier">not used by this sample.</param>
-        /// <param name="schemaName">the name of the schema that contains the node</param>
-        /// <param name="hier">the reference back to the VS Data Explorer commands</param>
-        /// <param name="itemId">the item id mapping back to the actual DataViewHierarchy VS core code</param>
-        public void Click_TableClone(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemId)
+        private bool removeForNickName(DataViewHierarchyAccessor hier, int itemId)
         {
-            // The Data Extension uses UTF8 internally to facilitate unix compatibility among ohter things
-            // GetXmlDbObjectDetailsDeep will return the xml to us, in UTF8, we can use it now
-            string newConnName;
-            if (VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out newConnName))                    // fixing conn name in cache
-                vsConn.DataConn.ConnectionName = newConnName;   // changing conn name in VSConnection Object
-            VSTable provider = vsConn.TablesFolderProvider;
-            string hierarchy;
-            String specificDetails = provider.GetXmlDbObjectDetailsDeep(schemaName, nodeID);
-            IBM.Data.Tools.BravoZa.Table table = new IBM.Data.Tools.BravoZa.Table();
-            table.Parent = vsConn.DataConn;
-            // CloneFromXML is used in place of SetXML, so the designer starts from a copy of the
-            // definition rather than the existing table.
-            table.CloneFromXML(specificDetails); // containment/hierarchy init
-            if (vsConn != null)
+            bool returnFlag = true;
+            object objectProperty = hier.GetObjectProperty(itemId, "TYPE");
+            if (objectProperty == null)
             {
-                if (vsConn.DataConn != null && vsConn.DataConn.ConnectionName != null)
-                {
-                    // For the OS390 platform the copied description is cleared; other platforms
-                    // keep it.
-                    if (vsConn.DataConn.DbPlatformName != null && vsConn.DataConn.DbPlatformName.ToUpper() == "OS390")
-                    {
-                        table.Description = "";
-                    }
-                    hierarchy = "";
-                    if (IBM.Data.Tools.db2vcxml.f.b(schemaName))
-                    {
-                        hierarchy = vsConn.DataConn.ConnectionName + "." + schemaName + ".";
-                    }
-                    // The hierarchy name uses the cloned table's Name, not the selected nodeID, so
-                    // it reflects whatever name the copy carries.
-                    if (IBM.Data.Tools.db2vcxml.f.b(table.Name))
-                    {
-                        hierarchy += table.Name;
-                    }
-                    count++;
-                    object[] ucInfoArr2 = { "OPEN TABLE" + count, vsConn };
-                    String newXML = "";
-                    newXML = vsConn.GetXml();
-                    // CREATE mode launches the same designer as open-definition but for a new
-                    // table built from the copy.
-                    IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("660CCF19-FB6B-41ab-8EE3-65F76B3F31BF", hierarchy, table, newXML, ucInfoArr2, table.Name, IBMVSCodeGenerator.CodeGeneratorMode.CREATE);
-                    designer.DataViewHierarchy = hier;
-                }
+                return returnFlag;
             }
-        }
-        #endregion
-
-        /// <summary>
-        /// Decides whether the table commands are shown for the selected node; a node
-        /// whose TYPE property is "N" hides them.
-        /// </summary>
-        /// <param name="hier">the reference back to the VS Data Explorer commands</param>
-        /// <param name="itemId">the item id mapping back to the actual DataViewHierarchy VS core code</param>
-        private bool IsTableVisible(DataViewHierarchyAccessor hier, int itemId)
-        {
-            // Defaults to visible; only an explicit TYPE of "N" hides the command.
-            bool visible = true;
-            object type = hier.GetObjectProperty(itemId, "TYPE");
-            // A node without a TYPE property keeps its table commands.
-            if (type == null)
-                return visible;
-            // A TYPE value that is not a string makes this cast throw.
-            string typeName = (string)type;
-            // The comparison trims and ignores case, so " n " hides the command while an empty
-            // string keeps it.
-            if (typeName != null && typeName.Length != 0 && string.Compare(typeName.Trim(), "N", true) == 0)
+            string strType = (string)objectProperty;
+            if (strType != null && strType.Length != 0 && string.Compare(strType.Trim(), "N", true) == 0)
             {
-                visible = false;
+                returnFlag = false;
             }
-            return visible;
+            return returnFlag;
         }
 
-        public void Click_TableDWS(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemID)
-        {
-            try
+		#region SOLUTION EXPLORER NODE HANDLERS - TABLE ADD AS WEB SERVICE
+
+		/// <summary>
+		/// Create and Deploy Web Service from VS Designer
+		/// </summary>
+		public void Click_TableDWS(VSConnection vsConn, string nodeID, string nodeName, IVsUIHierarchy uiHier, string schemaName, DataViewHierarchyAccessor hier, int itemID)
+		{
+
+            try{
+
+            String connCaption = vsConn.DataConn.ConnectionName;
+
+            if (VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out connCaption))
             {
-                // Code added for adding connection name in cache for console tool changes
-                string newConnName;
-                // As in the other designers, the corrected connection name is stored before
-                // anything uses it.
-                if (VSServiceProvider.FixConnNameInVSCache(vsConn.DataConn.ConnString, vsConn.DataConn.InvariantName, out newConnName))                    // fixing conn name in cache
-                    vsConn.DataConn.ConnectionName = newConnName;   // changing conn name in VSConnection Object
-
-                // create ds class and set parent property
-                DWS dwsObj = new DWS(vsConn.DataConn);
-                dwsObj.Parent = vsConn.DataConn;
-                // Shares the static counter with the definition designers, so default names and
-                // document names keep rising across all of them.
-                count++;
-
-                // A null name tells the designer to create a new web service rather than edit one.
-                string wsName = null; // create new webservice
-                string strOutputXml = "";
-                strOutputXml = vsConn.GetXml();
-
-                // Set Web Service Name
-                string defaultName = CNLS.loadString("DEFAULT_WEBSVCE_NAME") + count.ToString();
-
-                // launch designer
-                object[] ucArray = new object[8];
-                ucArray[0] = wsName;
-                ucArray[1] = null;
-
-                ucArray[2] = defaultName;
-                ucArray[3] = nodeName;
-                ucArray[4] = schemaName;
-                ucArray[5] = nodeID;
-
-                // The document name joins a fixed label, the node name and the counter, so
-                // repeated launches do not collide.
-                IBMVSDesigner designer = IBMVSDesignerManager.LaunchDesigner("18A6DB3F-3FEB-46ba-BFD2-CA45F8E862BC", ("Data Web Service Designer" + nodeName + count), dwsObj, strOutputXml, ucArray, defaultName, IBMVSCodeGenerator.CodeGeneratorMode.CREATE);
-                designer.DataViewHierarchy = hier;
+                vsConn.DataConn.ConnectionName = connCaption;
             }
 
-            catch (Exception ex)
-            {
-                // Launch errors are shown in a message box and do not stop the method.
-                MessageBox.Show("Click_CreateDeployDWS : Error launching data web services designer. - " + ex.Message);
-            }
+			// The output file and directory stay null here, so the designer decides where the
+			// service is written.
+			BravoZa.WebService webservice = new BravoZa.WebService(vsConn.DataConn);
+			webservice.Parent = vsConn.DataConn;
+			m_int++;
 
-            // Runs after the designer launch, so it cannot prevent it.
-            if (vsConn == null || nodeID == null || nodeID.Length == 0)
-            {
-                // This indicates a design flaw, such as trying to launch a designer that doesn't exist
-                throw new ArgumentException("Click_Table_Add_As_Web_Service");
-            }
-        }
-    
-}
-//end class Table
+			string outputFile = null;
+			string outputDir = null;
 
+			string vsConnXml = "";
+			vsConnXml = vsConn.GetXml();
+
+			string webServiceName = CNLS.loadString("DEFAULT_WEBSVCE_NAME") + m_int.ToString();
+			object[] designParam = new object[8] { outputFile, outputDir, webServiceName, nodeName, schemaName, nodeID, null, null };
+			IBMVSDesigner designer;
+			// The designer key includes the node name and the shared counter, so every launch
+			// opens a new designer.
+			designer = IBM.Data.Tools.GUI.Designers.IBMVSDesignerManager.LaunchDesigner("18A6DB3F-3FEB-46ba-BFD2-CA45F8E862BC", "Data Web Service Designer" + nodeName + m_int, webservice, vsConnXml, designParam, webServiceName, CodeGeneratorMode.CREATE);
+			designer.DataViewHierarchy = hier;
+		}
+
+		catch (Exception ex){
+			System.Windows.Forms.MessageBox.Show("Click_CreateDeployDWS : Error launching data web services designer. - " + ex.Message);
+		
+		}
+
+			if (vsConn == null || nodeID == null || nodeID.Length == 0)
+			{
+				throw new ArgumentException("Click_Table_Add_As_Web_Service");
+			}
+		}
+
+		#endregion
+	}
 }

@@ -1,26 +1,24 @@
-using Microsoft.VisualStudio.Data;
-using Microsoft.VisualStudio.Data.AdoDotNet;
-using IBM.Data.DB2;
-
-using IBM.Data.Tools.ModelExtension.Common;
-
-using IBM.Data.Tools.Extension.Common;
+/*
+ * Treats view columns as always valid: Validate returns true and performs no checks.
+ */
 using IBM.Data.Tools.Provider.Common;
+
+using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.ModelExtension.Common;
+using Microsoft.VisualStudio.Data.AdoDotNet;
 
 namespace IBM.Data.Tools.ModelExtension.DbExtension
 {
-	public class ViewColumn : MExtensionBase
-	{
-		public ViewColumn() : base()
-		{
-		}
+    public class ViewColumn : MExtensionBase
+    {
+        public ViewColumn()
+            : base()
+        {
+        }
 
-		/// <summary>
-		/// Always reports view columns as valid; no check is made here.
-		/// </summary>
-		public override bool Validate() 
-		{
-			return true;
-		}   
-	}
+        public override bool Validate()
+        {
+            return true;
+        }
+    }
 }

@@ -1,71 +1,75 @@
-/*
- * Holds two Informix connection settings on top of DataConn, a query timeout and a current schema,
- * and hands both to the model connection when it is initialized. The timeout is written to XML as
- * the TIMEOUT attribute, while the schema is excluded from XML and so is not restored by
- * deserialization.
- */
 using System;
 using System.Xml.Serialization;
 using IBM.Data.Tools.db2vcxml;
+using System.Data.Common;
+
+using Microsoft.VisualStudio.Data;
+
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.Utilities.Common;
 
-namespace IBM.Data.Tools.Provider.Informix
+namespace IBM.Data.Tools.Provider.Informix 
 {
-	public class DataConnIfx : DataConn
-	{
-		private int queryTimeout;
-		private string _informixCurrentSchema;
+    /// <summary>
+    /// Informix connection that carries a timeout and a current schema and copies both onto each
+    /// model connection it initializes.
+    /// </summary>
+    public class DataConnIfx : DataConn
+    {
+        private int timeout;
+        private string currentSchema;
 
-		public DataConnIfx()
-		{
+        public DataConnIfx ()
+        {
+        }
 
-		}
+        public DataConnIfx(
+            VSConnection           vsConn          , 
+            string                 dbPlatformName    , 
+            string                 dbPlatformVersion   ) : 
+            base(                  vsConn          , 
+                                   dbPlatformName    ,
+                                   dbPlatformVersion )  
+        { 
+        }
 
+        /// <summary>
+        /// The base call runs first, so the timeout and default owner set here overwrite whatever
+        /// it assigned; a null model connection is rejected before anything is touched.
+        /// </summary>
+        public override void InitializeModelConnection (ref ModelConn modelConn)
+        {
+            if(modelConn == null)
+            {
+                throw new ArgumentException ( "InitializeModelConnection" ) ;				
+            }
 
-		public DataConnIfx(VSConnection vsConn, string dbPlatformName, string dbPlatformVersion)
-			: base(vsConn, dbPlatformName, dbPlatformVersion)
-		{
+            base.InitializeModelConnection(ref modelConn);
 
-		}
+            modelConn.Timeout = Timeout;
+            modelConn.DefaultOwner = currentSchema;
+        } 
 
-		/// <summary>
-		/// The base class initializes modelConn first; only then is queryTimeout passed to
-		/// modelConn.a and the schema assigned to modelConn.f.
-		/// </summary>
-		public override void InitializeModelConnection(ref h modelConn)
-		{
-			if (modelConn == null)
-			{
-				throw new ArgumentException("InitializeModelConnection");
-			}
+        [XmlIgnore]
+        public string CurrentSchema
+        {
+            get{ return currentSchema; }
+            set { currentSchema = value; }
+        }
 
-			base.InitializeModelConnection(ref modelConn);
-			modelConn.a(queryTimeout);
-			modelConn.f = _informixCurrentSchema;
+        /// <summary>
+        /// Only the timeout is serialized, as the TIMEOUT attribute; the current schema is ignored
+        /// by XML serialization and has to be set again after loading.
+        /// </summary>
+        [XmlAttribute ( "TIMEOUT" , DataType = "int" )]
+        public int Timeout
+        {
+            get{ return timeout ; }
+            set{ timeout  = value; }
+        }
 
-		}
+    }//end class
 
-		[XmlIgnore]
-		public string CurrentSchema
-		{
-			get
-			{
-				return _informixCurrentSchema;
-			}
-			set
-			{
-				_informixCurrentSchema = value;
-			}
-		}
-
-		[XmlAttribute("TIMEOUT", DataType = "int")]
-		public int Timeout
-		{
-			get { return queryTimeout; }
-			set { queryTimeout = value; }
-		}
-
-	}
-}
+}//end namespace

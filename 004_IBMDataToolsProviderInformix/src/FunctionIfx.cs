@@ -1,236 +1,244 @@
-/*
- * Supplies the SQL statements that list user-defined functions and their parameters for the
- * designer. GetDbObject first has RoutineIfx fill a temporary table of functions and then selects
- * from it under the column names the designer expects. The detail methods build a WHERE condition,
- * have RoutineIfx parse the matching routines into a details table, and select from that table
- * using the same condition. The customize overrides add the columns the designer expects but the
- * queries may not return, filling them with empty strings.
- */
 using System;
 using System.Data;
-using System.Data.Common;
+
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
 
-namespace IBM.Data.Tools.Provider.Informix
+namespace IBM.Data.Tools.Provider.Informix 
 {
-	public class FunctionIfx : VSFunc
+	public class FunctionIfx : VSFunc 
 	{
-		public FunctionIfx(VSConnection vsConnection) : base(vsConnection) { }
-
-		public override VSCommand GetSourceSQL(string owner, string uniqueName)
-		{
-			// "where 1 = 0" returns no rows, so this always yields an empty result.
-			return GetSQLCommand("select '' from sysroutines where 1 = 0");
+		
+		public FunctionIfx( VSConnection vsConnection ) : 
+		base( vsConnection ) 
+		{ 
 		}
 
-		public override VSCommand GetDbObject()
-		{
-			String routineTableName;
-			// The temporary table must be filled before the select below can read it; 'f' selects
-			// functions through sysprocedures.isproc.
-			RoutineIfx.LoadRoutines(base.DbConnection, 'f', out routineTableName);
+        /// <summary>
+        /// Returns a query that yields no rows, so no routine source is ever shown through this
+        /// path.
+        /// </summary>
+        public override VSCommand GetSourceSQL(string owner, string uniqueName)
+        {
+            return this.GetSQLCommand("select '' from sysroutines where 1 = 0");
+        }
+
+        /// <summary>
+        /// Rebuilds the per-process, per-thread routine list for functions ('f') and then reads it,
+        /// so each call runs the full catalog query again.
+        /// </summary>
+        public override VSCommand GetDbObject()
+        {
+      
+             string tempTableName;
+            RoutineIfx.RefreshRoutines(DbConnection, 'f', out tempTableName);
+            
+            // Column aliases follow the names the shared function layer expects; columns with no
+            // counterpart are returned as empty strings, and results are ordered by function name,
+            // then schema.
+            VSCommand sqlCommand = GetSQLCommand(
+			            "select \n" +
+                        "    owner as \"FUNCSCHEMA\", \n" +
+					    "    procname as \"FUNCNAME\", \n" +
+					    "    specificname as \"SPECIFICNAME\", \n" +
+					    "    owner as \"DEFINER\", \n" +
+					    "    mode as \"ORIGIN\", \n" +
+					    "    '' as \"TYPE\", \n" +
+					    "    numargs as \"PARM_COUNT\", \n" +
+					    "    '' as  \"FENCED\", \n" +
+					    "    '' as  \"NULLCALL\", \n" +
+					    "    '' as \"CONTAINS_SQL\", \n" +
+					    "    langname as \"LANGUAGE\", \n" +
+					    "    externalname as \"CLASS\", \n" +
+					    "    externalname as \"JAR_ID\", \n" +
+					    "    documentation as \"REMARKS\", \n" +
+					    "    paramstyle as \"PARM_STYLE\", \n" +
+					    "    numRetCols as \"RESULT_COLS\" \n" +
+		                "from  \n" +
+                        "    " + tempTableName + "\n" +
+		                "order by 2, 1");
 			
-			// Several columns are constants or repeats (owner as DEFINER, externalname as both
-			// CLASS and JAR_ID). "order by 2, 1" sorts by FUNCNAME, then FUNCSCHEMA.
-			return GetSQLCommand(
-				"select \n"
-				+ "    owner as \"FUNCSCHEMA\", \n"    // FUNCSCHEMA
-				+ "    procname as \"FUNCNAME\", \n"    // FUNCNAME
-				+ "    specificname as \"SPECIFICNAME\", \n"		// SPECIFICNAME
-				+ "    owner as \"DEFINER\", \n"		// DEFINER
-				+ "    mode as \"ORIGIN\", \n"    // ORIGIN 
-				+ "    '' as \"TYPE\", \n"		
-				+ "    numargs as \"PARM_COUNT\", \n" // PARM_COUNT
-				+ "    '' as  \"FENCED\", \n" // FENCED
-				+ "    '' as  \"NULLCALL\", \n" // NULLCALL
-				+ "    '' as \"CONTAINS_SQL\", \n" // CONTAINS_SQL	
-				+ "    langname as \"LANGUAGE\", \n"    // LANGUAGE   
-				+ "    externalname as \"CLASS\", \n"		// CLASS
-				+ "    externalname as \"JAR_ID\", \n"	
-				+ "    documentation as \"REMARKS\", \n"	// REMARKS
-				+ "    paramstyle as \"PARM_STYLE\", \n"	// PARM_STYLE
-				+ "    numRetCols as \"RESULT_COLS\" \n"	// RESULT_COLS
-				+ "from  \n"
-				+ "    " + routineTableName +"\n"
-				+ "order by 2, 1");
-		}
 
-		/// <returns>VSCommand that has a db connection and a SQL statement that obtains all the details of all user defined functions</returns>
-		public override VSCommand GetDbObjectDetails()
+			return sqlCommand;   
+        }
+
+        /// <summary>
+        /// With no filter set, the details query has no where clause.
+        /// </summary>
+        public override VSCommand  GetDbObjectDetails () 
 		{
-			String pattern = null;
-			// With no filter, pattern stays null and PopulateRoutineDetailTable turns it into an
-			// empty string.
-			if (Filter != null)
+			string filter = null ;
+
+			if( Filter != null )
 			{
-				pattern = Filter.GetFilterString("FUNCSCHEMA", "FUNCNAME");
-			}
-			return GetSQLCommand(PopulateRoutineDetailTable(pattern));
-		}
-
-		/// <summary>
-		/// Fills a temporary table with the parameters and return columns of the routines
-		/// and returns the statement that selects them.
-		/// </summary>
-		/// <param name="sNamePattern">a specific routine or the pattern for a specific set of routines</param>
-		private String PopulateRoutineDetailTable(String sNamePattern)
-		{
-			if (sNamePattern == null)
-				sNamePattern = "";
-
-			String detailsTableName;
-			RoutineIfx.LoadRoutineDetails(
-				base.DbConnection, sNamePattern, out detailsTableName);
-
-
-			// The same condition filters the catalog query inside LoadRoutineDetails and this
-			// select on the details table, so it may only use column names present in both, such
-			// as owner, procname and specificname.
-			return
-				"SELECT " +
-				"    owner as FUNCSCHEMA, \n"
-				+ "    procname as FUNCNAME, \n"
-				+ "    specificname as SPECIFICNAME, \n"
-				+ "    parmname as PARMNAME, \n"
-				+ "    typename as TYPENAME, \n"
-				+ "    xtdtypes_owner AS UDSCHEMA, \n"
-				+ "    xtdtypes_name as SOURCETYPE, \n"
-				+ "    direction as ROWTYPE, \n"
-				+ "    length as LENGTH, \n"
-				+ "    scale as SCALE, \n"
-				+ "    as_locator as AS_LOCATOR, \n"
-				+ "    0 as CODEPAGE "
-
-				+ "FROM \n" +
-				"        " + detailsTableName
-				+ (sNamePattern.Length > 0 ? "\nwhere " + sNamePattern : "");
-		}
-
-		/// <summary>
-		/// Gets the Function details for a specific function
-		/// </summary>
-		/// <param name="schemaName">The schema of the function</param>
-		/// <param name="uniqueName">The specific name of the function</param>
-		/// <returns>VSCommand</returns>
-		public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
-		{
-			// Both names must be non-empty; otherwise the error is traced and an ArgumentException
-			// is thrown.
-			if ((schemaName == null) || (schemaName.Length == 0) 
-				|| (uniqueName == null) || (uniqueName.Length == 0))
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(
-					IBM.Data.Tools.Utilities.Common.VSComponent.NATIVE_SQL_INTERFACE).TraceError,
-					"ArgumentException: GetDbObjectDetails");
-				throw new ArgumentException("GetDbObjectDetails");
+				filter = Filter.GetFilterString ( "FUNCSCHEMA" , "FUNCNAME" ) ;
 			}
 
-			// Both sides are compared after trailing spaces are trimmed, and nvl(specificname,
-			// procname) mirrors how LoadRoutines builds specificname, so a name read from the
-			// function list matches. Quotes in the names are doubled first.
-			String pattern =
-				"    trim(trailing ' ' from owner) = '"
-					+ RoutineIfx.EscapeLiteral(schemaName)
-					+"' \n    and trim(trailing ' ' from nvl(specificname, procname)) = '"
-					+ RoutineIfx.EscapeLiteral(uniqueName) + "' \n";
-
-			return GetSQLCommand(PopulateRoutineDetailTable(pattern));
+			return GetSQLCommand ( GetSQLDetails ( filter ) ) ;
 		}
 
-		public override VSCommand GetTableFunctionColumns(string schemaName, string uniqueName)
-		{
-			if ((schemaName == null) || (schemaName.Length == 0)
-				|| (uniqueName == null) || (uniqueName.Length == 0))
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(
-					IBM.Data.Tools.Utilities.Common.VSComponent.NATIVE_SQL_INTERFACE).TraceError,
-					"ArgumentException: GetDbObjectDetails");
-				throw new ArgumentException("GetDbObjectDetails");
-			}
+        /// <summary>
+        /// The filter is used twice: it is spliced after "where" in the source-text query and again
+        /// after "where" here, so it must be a complete boolean condition that holds on both
+        /// tables' column names.
+        /// </summary>
+        private string GetSQLDetails(string filter)
+        {
+            if (filter == null)
+            {
+                filter = "";
+            }
 
-			// " 0 = 1" matches no row, so the details table is created empty and the returned
-			// select yields no rows.
-			string pattern = " 0 = 1";
-
-			return GetSQLCommand(PopulateRoutineDetailTable(pattern));
-		}
-
-		/// <summary>
-		/// Need to add custom columns to the returned data table depending on the specific plugin
-		/// </summary>
-		/// <param name="dt">DataTable being modified</param>
-		protected override void customizeVSDataTable(ref DataTable dt)
-		{
-			if (dt == null)
-			{
-				throw new ArgumentException("customizeVSDataTable");
-			}
+            string tempTableName;
+           // This rebuilds the details table from scratch, so any earlier details query on the
+           // same thread loses its rows.
+           RoutineIfx.RefreshRoutineDetails(DbConnection, filter, out tempTableName);
+         
 			
-			// The base columns are added first, so CLASS, JAR_ID and REMARKS are added only when
-			// neither the query nor the base already supplies them, and every existing row then
-			// gets an empty string.
-			base.customizeVSDataTable(ref dt);
+			string sql = 
+				"SELECT " + 
+				"    owner as \"FUNCSCHEMA\", \n" + 
+				"    procname as \"FUNCNAME\", \n" + 
+				"    specificname as \"SPECIFICNAME\", \n" + 
+				"    parmname as \"PARMNAME\", \n" + 
+				"    typename as \"TYPENAME\", \n" +
+				"    xtdtypes_owner AS \"UDSCHEMA\", \n" + 
+				"    xtdtypes_name as \"SOURCETYPE\", \n" + 
+				"    direction as \"ROWTYPE\", \n" +
+				"    length as \"LENGTH\", \n" +
+				"    scale as \"SCALE\", \n" +
+				"    as_locator as \"AS_LOCATOR\", \n" +
+				"    0 as \"CODEPAGE\" " +
+				"FROM \n" + 
+				"        " + tempTableName + "\n" + 
+				(filter.Length > 0 ? "where " + filter : "");
 
-			if (dt.Columns["CLASS"] == null)
-			{
-				dt.Columns.Add("CLASS");
-				if (dt.Columns["CLASS"] != null)
-				{
-					foreach (DataRow row in dt.Rows)
-					{
-						row["CLASS"] = "";
-					}
-				}
-			}
-			if (dt.Columns["JAR_ID"] == null)
-			{
-				dt.Columns.Add("JAR_ID");
-				if (dt.Columns["JAR_ID"] != null)
-				{
-					foreach(DataRow dr in dt.Rows)
-					{
-						dr["JAR_ID"] = "";
-					}
-				}
-			}
-			if (dt.Columns["REMARKS"] == null)
-			{
-				dt.Columns.Add("REMARKS");
-				if (dt.Columns["REMARKS"] != null)
-				{
-					foreach (DataRow row in dt.Rows)
-					{
-						row["REMARKS"] = "";
-					}
-				}
-			}
+			return sql;
 		}
 
-		protected override void customizeVSDataTableDetails(ref DataTable dt)
-		{
-			if (dt == null)
-			{
-				throw new ArgumentException("customizeVSDataTable");
-			}
+        /// <summary>
+        /// Both names are required, so a call never widens to every routine; quotes are doubled
+        /// before the names are put into the literals.
+        /// </summary>
+        public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
+        {
+            if (schemaName == null || schemaName.Length == 0 ||
+                uniqueName == null || uniqueName.Length == 0)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProvider).TraceError, "ArgumentException: GetDbObjectDetails");
+                VsaiDB2Trace.FncData(0xD6, 0x1, "ArgumentException: GetDbObjectDetails" );
+                throw new ArgumentException("GetDbObjectDetails");
 
-			// SOURCETYPE is added with empty values only when neither the details query nor the
-			// base supplies it.
-			base.customizeVSDataTableDetails(ref dt);
+            }
 
-			if (dt.Columns["SOURCETYPE"] == null)
-			{
-				dt.Columns.Add("SOURCETYPE");
-				if (dt.Columns["SOURCETYPE"] != null)
-				{
-					foreach (DataRow row in dt.Rows)
-					{
-						row["SOURCETYPE"] = "";
-					}
-				}
+            // Matches on the trimmed owner and on the specific name, falling back to the procedure
+            // name when none is set, the same fallback used when the rows are stored.
+            string filter =  "    trim(trailing ' ' from owner) = '" + RoutineIfx.EscapeLiteral(schemaName) + "' \n" +
+                            "    and trim(trailing ' ' from nvl(specificname, procname)) = '" + RoutineIfx.EscapeLiteral(uniqueName) + "' \n";
+ 
+            return GetSQLCommand(GetSQLDetails(filter));
 
-			}
-		}
+        }
 
+        /// <summary>
+        /// Inputs are checked, but the condition below is always false, so the result is just the
+        /// column layout with no rows.
+        /// </summary>
+        public override VSCommand GetTableFunctionColumns(string schemaName, string uniqueName)
+        {
+            if (schemaName == null || schemaName.Length == 0 ||
+                uniqueName == null || uniqueName.Length == 0)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProvider).TraceError, "ArgumentException: GetTableFunctionColumns");
+				VsaiDB2Trace.FncData(0xD7, 0x1, "ArgumentException: GetTableFunctionColumns" );
+                throw new ArgumentException("GetTableFunctionColumns");
+
+            }
+
+            string filter = " 0 = 1";
+  
+            return GetSQLCommand(GetSQLDetails(filter));
+        }
+
+        /// <summary>
+        /// Adds CLASS, JAR_ID and REMARKS only when the base table lacks them, and fills existing
+        /// rows with empty strings so consumers never see DBNull in them.
+        /// </summary>
+        protected internal override void customizeVSDataTable(ref DataTable dt)
+        {
+            if (dt == null)
+            {
+                throw new ArgumentException("customizeVSDataTable");
+            }
+
+            base.customizeVSDataTable(ref dt);
+            
+            // Adding column CLASS to dt;
+            if( dt.Columns["CLASS"] == null )
+            {
+                dt.Columns.Add("CLASS");
+                if (dt.Columns["CLASS"] != null)
+                {			
+                    foreach (DataRow dr in dt.Rows) 
+                    {
+                        dr["CLASS"] = "";
+                    }
+                }
+            }
+			
+            // Adding column JAR_ID to dt;
+            if( dt.Columns["JAR_ID"] == null )
+            {
+                dt.Columns.Add("JAR_ID");
+                if (dt.Columns["JAR_ID"] != null)
+                {			
+                    foreach (DataRow dr in dt.Rows) 
+                    {
+                        dr["JAR_ID"] = "";
+                    }
+                }
+            }
+            
+            // Adding column REMARKS to dt;
+            if( dt.Columns["REMARKS"] == null )
+            {
+                dt.Columns.Add("REMARKS");
+                if (dt.Columns["REMARKS"] != null)
+                {			
+                    foreach (DataRow dr in dt.Rows) 
+                    {
+                        dr["REMARKS"] = "";
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Makes sure a SOURCETYPE column is present, filled with empty strings, whether or not the
+        /// query supplied it.
+        /// </summary>
+        protected internal override void customizeVSDataTableDetails(ref DataTable dt)
+        {
+            if (dt == null)
+            {
+                throw new ArgumentException("customizeVSDataTable");
+            }
+
+            base.customizeVSDataTableDetails(ref dt);
+		
+            // Adding column SOURCETYPE to dt;
+            if( dt.Columns["SOURCETYPE"] == null )
+            {
+                dt.Columns.Add("SOURCETYPE");
+                if (dt.Columns["SOURCETYPE"] != null)
+                {			
+                    foreach (DataRow dr in dt.Rows) 
+                    {
+                        dr["SOURCETYPE"] = "";
+                    }
+                }
+            }			
+			
+        }
 	}
 }

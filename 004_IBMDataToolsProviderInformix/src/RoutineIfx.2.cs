@@ -1,551 +1,545 @@
+/*
+ * Builds temporary tables that describe a server's routines for the design-time tools.
+ * LoadRoutines copies catalog rows for one routine kind into a table named for the current process
+ * and thread, then fills in each routine's count of return columns. LoadRoutineDetails reads the
+ * stored source text of the routines that match a caller-supplied condition, parses it with
+ * RegexPatterns.CreateRoutinePattern, and inserts one row per parameter and per return column.
+ * Both methods hand back the table name through an out parameter, and callers then query that
+ * table.
+ */
 using System;
 using System.Data;
 using System.Data.Common;
 using System.Text;
 using System.Text.RegularExpressions;
-using IBM.Data.Tools.db2vcxml;
+using System.Diagnostics;
+using System.Threading;
 using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.Provider.Informix
 {
-	/// <summary>
-	/// RoutineIfx manages the creation and cursor to entries into a list of stored procedures and functions.  A temp table is created
-	/// that is actually referenced.  This table is populated directly from the sysroutines table.  Most calls to access elements of this
-	/// list should move through the temp table directly generally using a join with that table.
-	/// </summary>
 	public class RoutineIfx
 	{
+		#region Routines in informix
 		/// <summary>
-		/// Doubles single quotes so the value can be placed inside a SQL string literal.
+		/// routineType is compared with sysprocedures.isproc (FunctionIfx passes 'f'). The
+		/// resulting table has one row per routine and authorization row, with numRetCols already
+		/// filled in.
 		/// </summary>
-		internal static string EscapeLiteral(string value)
+		internal static void LoadRoutines(
+			DbConnection iConn,
+			char routineType,
+			out String routineTableName)
 		{
-			// Example: O'Neil becomes O''Neil; null stays null.
-			return value == null ? null : value.Replace("'", "''");
+			// The name depends only on the process id and the thread's hash code, so repeated
+			// calls on the same thread reuse it; this is why a leftover table is dropped before it
+			// is created again.
+			routineTableName = 
+				"_vsiRoutines" 
+				+ Process.GetCurrentProcess().Id.ToString()
+				+ "_" 
+				+ Thread.CurrentThread.GetHashCode().ToString();
+
+
+			DbCommand catcmd = iConn.CreateCommand();
+			// Each while (true) block here runs its body once and leaves at break.
+			while (true)
+			{
+				try
+				{
+					catcmd.CommandText = "drop table " + routineTableName;
+					catcmd.ExecuteNonQuery();
+				}
+				catch (Exception e)
+				{
+					// Drop errors whose message contains 42S02 are ignored so the load can go on;
+					// any other error is rethrown.
+					if (!e.Message.Contains("42S02"))
+						throw e;
+				}
+				break;
+			}
+
+			while (true)
+			{
+
+				try
+				{
+					// The outer joins keep routines that lack language, body or authorization
+					// rows, leaving those columns null. b1 supplies the 'D' row as documentation
+					// and b2 the 'E' row as creation_time. numRetCols starts at 0 and is filled in
+					// by the next block. Only rows whose mode contains an upper-case letter are
+					// kept.
+					catcmd.CommandText =
+						"select"
+						+ "\n    p.procid,"
+						+ "\n    trim(trailing ' ' from p.owner)  as owner,"
+						+ "\n    p.procname,"
+						+ "\n    nvl(p.specificname, p.procname)  as specificname,"
+						+ "\n    p.externalname, "
+						+ "\n    p.mode, "
+						+ "\n    p.numargs,"
+						+ "\n    0 as numRetCols, "
+						+ "\n    trim(trailing ' ' from rl.langname)            as langname,"
+						+ "\n    p.paramstyle             as paramstyle,"
+						+ "\n    p.isproc,"
+						+ "\n    ifx_param_types(p.procid) as \"param_types\","
+						+ "\n    ifx_param_ids(p.procid)   as \"param_ids\","
+						+ "\n    ifx_ret_types(p.procid)   as \"ret_types\","
+						+ "\n    ifx_ret_ids(p.procid)     as \"ret_ids\" ,"
+						+	"\n    trim(trailing ' ' from b1.data) as documentation ,"
+						+	"\n    trim(trailing ' ' from b2.data) as creation_time ,"
+						+	"\n    trim(trailing ' ' from pa.grantor) as grantor,"
+						+	"\n    trim(trailing ' ' from pa.grantee) as grantee,"
+						+	"\n    pa.procauth"
+						+"\nfrom "
+						+"\n    informix.sysprocedures p, "
+						+"\n    outer informix.sysroutinelangs rl, "
+						+"\n    outer informix.sysprocbody b1, "
+						+"\n    outer informix.sysprocbody b2, "
+						+"\n    outer informix.sysprocauth pa "
+						+"\nwhere "
+						+"\n    rl.langid = p.langid "
+						+"\n    and p.isproc = '"+routineType+"' "
+						+"\n    and b1.procid = p.procid"
+						+"\n    and b2.procid = p.procid"
+						+"\n    and (b1.datakey is null or b1.datakey = 'D') "
+						+"\n    and (b2.datakey is null or b2.datakey = 'E') "
+						+"\n    and pa.procid = p.procid"
+						+"\n    and p.mode != lower(p.mode) "
+						+"\ninto temp " + routineTableName;
+					catcmd.ExecuteNonQuery();
+
+				}
+				catch (Exception e)
+				{
+					throw e;
+				}
+
+				break;
+			}
+
+			while (true)
+			{
+				try
+				{
+					// Parameters are positional: the first added fills numRetCols and the second
+					// fills procid, so the Add order must match the ? order.
+					DbCommand updateCmd = iConn.CreateCommand();
+					updateCmd.CommandText =
+						"update " + routineTableName + " set numRetCols = ? where procid = ?";
+					DbParameter retColP = updateCmd.CreateParameter();
+					updateCmd.Parameters.Add(retColP);
+					DbParameter procIdP = updateCmd.CreateParameter();
+					updateCmd.Parameters.Add(procIdP);
+					catcmd.CommandText =
+						"select procid, ret_types from " + routineTableName;
+					DbDataReader colsreader = catcmd.ExecuteReader();
+					int count = 0;
+					try
+					{
+					while (colsreader.Read())
+					{
+						count++;
+						procIdP.Value = colsreader.GetInt32(0);
+						String returnTypes = colsreader.GetString(1);
+						// An empty ret_types value leaves numRetCols at 0.
+						if (returnTypes.Length == 0)
+						{
+							continue;
+						}
+						// The column count is the number of comma-separated pieces, e.g.
+						// "integer,lvarchar" gives 2.
+						String[] types = Regex.Split(returnTypes, ",");
+						retColP.Value = types.Length;
+						updateCmd.ExecuteNonQuery();
+					}
+					}
+					finally
+					{
+						colsreader.Close();
+					}
+				}
+				catch (Exception e)
+				{
+					throw e;
+				}
+				break;
+			}
 		}
 
 		/// <summary>
-		/// RefreshRoutines creates a temp table contianing the list of routines and then populates it.
+		/// sTermPattern is written straight after WHERE and is followed by "and ...", so it must be
+		/// a complete condition, and its column names must resolve against sysprocedures and
+		/// sysprocbody.
 		/// </summary>
-		/// <param name="conn">DbConnection instance to be used.</param>
-		/// <param name="isProc">Designates type of routines to gather, 'p' for stored procedures, 'f' for functions.</param>
-		/// <param name="tempTableName">Output parameter to name the table created.</param>
-        internal static void RefreshRoutines(DbConnection conn, char isProc, out string tempTableName)
-        {
-            // The name is built from the process id and the current thread's hash code, so
-            // different threads and processes get their own temp table.
-            tempTableName = "_vsiRoutines" + System.Diagnostics.Process.GetCurrentProcess().Id.ToString() + "_" + System.Threading.Thread.CurrentThread.GetHashCode().ToString();
+		internal static void LoadRoutineDetails(
+			DbConnection iConn,
+			String sTermPattern,
+			out String detailsTableName)
+		{
+			detailsTableName =
+				"_vsiRoutineDetails"
+				+ Process.GetCurrentProcess().Id.ToString()
+				+ "_"
+				+ Thread.CurrentThread.GetHashCode().ToString();
 
-            DbCommand cmd = conn.CreateCommand();
+			DbCommand detailsCmd = iConn.CreateCommand();
+			while (true)
+			{
+				try
+				{
+					detailsCmd.CommandText = "drop table " + detailsTableName;
+					detailsCmd.ExecuteNonQuery();
+				}
+				catch (Exception e)
+				{
+					if (!e.Message.Contains("42S02"))
+						throw e;
+				}
+				break;
+			}
 
-            // Step 1 drop temp table
-            try
-            {
-                cmd.CommandText = "drop table " + tempTableName;
-                cmd.ExecuteNonQuery();
-            }
-            catch (Exception ex)
-            {
-                // A missing table on the first call is expected, so only SQLSTATE 42S02 is ignored
-                // and any other error is rethrown.
-                if (!ex.Message.Contains("42S02")) // 42S02: {0} is an undefined name.SQLSTATE=42S02
-                {
-                    // Exception not caused by temp table not existing so it needs to be kicked forward
-                    throw ex;
-                }
-            }
+			while (true)
+			{
 
-            try
-            {
-                // The outer joins keep routines that have no language row, no documentation,
-                // creation time or authorization; the lowercase-mode test excludes built-in
-                // routines.
-                cmd.CommandText = "select" + "\n" +
-							"    p.procid," + "\n" +
-							"    trim(trailing ' ' from p.owner)  as owner," + "\n" +
-							"    p.procname," + "\n" +
-							"    nvl(p.specificname, p.procname)  as specificname," + "\n" +
-							"    p.externalname, " + "\n" +
-							"    p.mode, " + "\n" +
-							"    p.numargs," + "\n" +
-							"    0 as numRetCols, " + "\n" +													// This one is calculated below.
-							"    trim(trailing ' ' from rl.langname)            as langname," + "\n" +
-							"    p.paramstyle             as paramstyle," + "\n" +	//  (won't be null since query excludes built-in functions)
-							"    p.isproc," + "\n" +
-							"    ifx_param_types(p.procid) as \"param_types\"," + "\n" +
-							"    ifx_param_ids(p.procid)   as \"param_ids\"," + "\n" +
-							"    ifx_ret_types(p.procid)   as \"ret_types\"," + "\n" +
-							"    ifx_ret_ids(p.procid)     as \"ret_ids\" ," + "\n" +
-							"    trim(trailing ' ' from b1.data) as documentation ," + "\n" +
-							"    trim(trailing ' ' from b2.data) as creation_time ," + "\n" +
-							"    trim(trailing ' ' from pa.grantor) as grantor," + "\n" +
-							"    trim(trailing ' ' from pa.grantee) as grantee," + "\n" +
-							"    pa.procauth" + "\n" +
-							"from " + "\n" +
-							"    informix.sysprocedures p, " + "\n" +
-							"    outer informix.sysroutinelangs rl, " + "\n" +
-                            "    outer informix.sysprocbody b1, " + "\n" +
-                            "    outer informix.sysprocbody b2, " + "\n" +
-                            "    outer informix.sysprocauth pa " + "\n" +
-							"where " + "\n" +
-							"    rl.langid = p.langid " + "\n" +
-							"    and p.isproc = '" + isProc + "' " + "\n" +
-							"    and b1.procid = p.procid" + "\n" +
-							"    and b2.procid = p.procid" + "\n" +
-							"    and (b1.datakey is null or b1.datakey = 'D') " + "\n" + // Doc string key for SYSPROCBODY is D
-                            "    and (b2.datakey is null or b2.datakey = 'E') " + "\n" + // DateCreated string key for SYSPROCBODY is E
-                            "    and pa.procid = p.procid" + "\n" +
-							"    and p.mode != lower(p.mode) " + "\n" +							// Exclude built-in functions
-							"into temp " + tempTableName;
+				try
+				{
+					// The table is defined explicitly rather than through select into, because its
+					// rows come from parsing routine text, not from a catalog query.
+					detailsCmd.CommandText =
+						"create temp table " + detailsTableName + "("
+					+	"\n    owner varchar(128) not null, "
+					+	"\n    procname varchar(128) not null, "
+					+	"\n    specificname varchar(128) not null, "
+					+	"\n    parmname varchar(128) not null, "
+					+	"\n    typename varchar(128) not null, "
+					+	"\n    xtdtypes_owner varchar(128), "
+					+	"\n    xtdtypes_name varchar(128), "
+					+	"\n    length int8 not null, "
+					+	"\n    scale integer not null, "
+					+	"\n    ordinal integer not null, "
+					+	"\n    direction varchar(5) not null, "
+					+	"\n    as_locator char(1) not null, "
+					+	"\n    codepage smallint not null "
+					+ "\n)";
+					detailsCmd.ExecuteNonQuery();
+				}
+				catch (Exception e)
+				{
+					throw e;
+				}
+				break;
+			}
 
-                cmd.ExecuteNonQuery();
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
 
-            // Step 2 - recount the return columns, since the stored counts are not kept up to date.
-            try
-            {
-                DbCommand updateCmd = conn.CreateCommand();
-                // The stored return-column count is replaced by the number of comma-separated
-                // entries in ret_types, for example "integer,char(10)" gives 2.
-                updateCmd.CommandText = "update " + tempTableName + " set numRetCols = ? where procid = ?";
+			while (true)
+			{
 
-                DbParameter intParam = updateCmd.CreateParameter();
-                updateCmd.Parameters.Add(intParam);
-                DbParameter idParam = updateCmd.CreateParameter();
-                updateCmd.Parameters.Add(idParam);
+				try
+				{
+					// A routine's source is stored in 'T' rows split by seqno; ordering by procid
+					// and then seqno makes the appended chunks form the text in order.
+					detailsCmd.CommandText =
+						"select"
+						+ "\n    b.procid,"
+						+ "\n    trim(trailing ' ' from p.owner)  as owner,"
+						+ "\n    p.procname,"
+						+ "\n    nvl(p.specificname, p.procname)  as specificname,"
+						+ "\n    b.seqno, \n    data as proctext " 
+						+ "\nfrom "
+						+ "\n    sysprocedures p "
+						+ "\n    , sysprocbody b "
+						+ "\nwhere \n" 
+						+ (sTermPattern.Length > 0 ? sTermPattern + "    and " : "    ")
+						+ "b.procid = p.procid"
+						+ "\n    and (b.datakey = 'T') "
+						+ "\n    and p.mode != lower(p.mode) "
+						+ "\norder by "
+						+ "\n    b.procid, b.seqno";
+					DbDataReader reader = detailsCmd.ExecuteReader();
+					StringBuilder buffer = new StringBuilder(32768);
+					String dbo = null;
+					String specificname = null;
+					String procname = null;
 
-                cmd.CommandText = "select procid, ret_types from " + tempTableName;
-                // The reader stays open while the update runs on the same connection, so the
-                // provider must allow a command to run while a reader is open.
-                DbDataReader reader = cmd.ExecuteReader();
+					while (reader.Read())
+					{
+						// Owner and names are taken from the first row only; every later row
+						// contributes only its text.
+						if (dbo == null)
+						{
+							dbo = reader.GetString(1);
+							specificname = reader.GetString(2);
+							procname = reader.GetString(3);
+						}
+						buffer.Append(reader.GetString(5));
+					}
+					reader.Close();
 
-                int rnt = 0;
-                try
-                {
-                while (reader.Read())
-                {
-                    rnt++;
+					String procedureText = buffer.ToString();
+					DbCommand insertcmd = iConn.CreateCommand();
+					// The three names are spliced in as escaped literals shared by every inserted
+					// row, while the per-row values go through the ? placeholders; xtdtypes_owner
+					// and xtdtypes_name are always null and codepage is always 0.
+					insertcmd.CommandText = "insert into " + detailsTableName + " ( "
+						+ "\n    owner, "
+						+ "\n    procname, "
+						+ "\n    specificname, "
+						+ "\n    parmname, "
+						+ "\n    typename, "
+						+ "\n    xtdtypes_owner, "
+						+ "\n    xtdtypes_name, "
+						+ "\n    length, "
+						+ "\n    scale, "
+						+ "\n    ordinal, "
+						+ "\n    direction, "
+						+ "\n    as_locator, "
+						+ "\n    codepage"
+						+ "\n)values ( "
+						+ "\n    '" + EscapeLiteral(dbo) + "', "
+						+ "\n    '" + EscapeLiteral(specificname) + "', "
+						+ "\n    '" + EscapeLiteral(procname) + "', "
+						+ "\n    ?, "
+						+ "\n    ?, "
+						+ "\n    null, "
+						+ "\n    null, "
+						+ "\n    ?, "
+						+ "\n    ?, "
+						+ "\n    ?, "
+						+ "\n    ?, "
+						+ "\n    ?, "
+						+ "\n    0"
+						+ "\n)";
 
-                    idParam.Value = reader.GetInt32(0);
-                    string retTypeList = reader.GetString(1);
 
-                    // An empty return-type list skips the update and leaves the count at the 0 set
-                    // in the select.
-                    if (retTypeList.Length > 0)
-                    {
-                        string[] elements = Regex.Split(retTypeList, ",");
-                        intParam.Value = elements.Length;
-                        updateCmd.ExecuteNonQuery();
-                    }
-                }
-                }
-                finally
-                {
-                    reader.Close();
-                }
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
+					// Placeholders bind in Add order: name, type, length, scale, ordinal,
+					// direction, locator flag. Reordering these blocks would shift every value
+					// into the wrong column.
+					DbParameter parmName_P = insertcmd.CreateParameter();
+					parmName_P.DbType = DbType.AnsiString;
+					parmName_P.Direction = ParameterDirection.Input;
+					insertcmd.Parameters.Add(parmName_P);
 
-        }
+					DbParameter typeName_P = insertcmd.CreateParameter();
+					typeName_P.DbType = DbType.AnsiString;
+					typeName_P.Direction = ParameterDirection.Input;
+					insertcmd.Parameters.Add(typeName_P);
+
+					DbParameter length_P = insertcmd.CreateParameter();
+					length_P.DbType = DbType.Int32;
+					length_P.Direction = ParameterDirection.Input;
+					insertcmd.Parameters.Add(length_P);
+
+					DbParameter scale_P = insertcmd.CreateParameter();
+					scale_P.DbType = DbType.Int32;
+					scale_P.Direction = ParameterDirection.Input;
+					insertcmd.Parameters.Add(scale_P);
+
+					DbParameter orig_ordinal_P = insertcmd.CreateParameter();
+					orig_ordinal_P.DbType = DbType.Int32;
+					orig_ordinal_P.Direction = ParameterDirection.Input;
+					insertcmd.Parameters.Add(orig_ordinal_P);
+
+					DbParameter direction_P = insertcmd.CreateParameter();
+					direction_P.DbType = DbType.AnsiString;
+					direction_P.Direction = ParameterDirection.Input;
+					insertcmd.Parameters.Add(direction_P);
+
+					DbParameter as_locator_P = insertcmd.CreateParameter();
+					as_locator_P.DbType = DbType.AnsiString;
+					as_locator_P.Direction = ParameterDirection.Input;
+					insertcmd.Parameters.Add(as_locator_P);
+
+					// If the text does not match, every group has zero captures and neither loop
+					// below inserts anything.
+					Regex r = new Regex(RegexPatterns.CreateRoutinePattern);
+					Match m = r.Match(procedureText);
+					GroupCollection groups = m.Groups;
+					String funcname = groups["DBOName"].Value;
+
+					// .NET keeps every capture of a repeated group, so the i-th ParameterName and
+					// ParameterType captures belong to the i-th Parameter capture.
+					for (int i = 0; i < groups["Parameter"].Captures.Count; i++)
+					{
+						parmName_P.Value =
+							groups["ParameterName"].Captures[i].Value;
+
+						String type = groups["ParameterType"].Captures[i].Value;
+						typeName_P.Value = type;
+
+						Regex r1 = new Regex(RegexPatterns.ByteTextTypePattern);
+						Match m1 = r1.Match(type);
+						if (m1.Captures.Count > 0)
+						{
+							// "REFERENCES BYTE" keeps only its last four characters, giving
+							// "BYTE".
+							typeName_P.Value = type.Substring(
+								type.Length - 4);
+						}
+
+						String lobType = typeName_P.Value.ToString().ToLower();
+						// BLOB, CLOB, TEXT and BYTE types, in any case, are flagged "Y" as
+						// locators; all other types get "N".
+						if (lobType == "clob" || lobType == "blob" || lobType == "text" || lobType == "byte")
+						{
+							as_locator_P.Value = "Y";
+						}
+						else
+						{
+							as_locator_P.Value = "N";
+						}
+
+						Regex r2 = new Regex(RegexPatterns.ParameterPattern);
+						// Groups from the full match gather captures from every parameter, so this
+						// parameter's text is matched again to read its own Precision and Scale.
+						GroupCollection paramGroups = r2.Match(groups["Parameter"].Captures[i].Value).Groups;
+
+						length_P.Value = 0;
+						Group precGroup = paramGroups["Precision"];
+						Group scaleGroup = paramGroups["Scale"];
+						// For "amount DECIMAL(10,2)" length becomes 10 and scale 2; with no length
+						// spec both stay 0.
+						if (precGroup.Captures.Count > 0)
+						{
+							length_P.Value = int.Parse(precGroup.Value);
+						}
+						scale_P.Value = 0;
+						if (scaleGroup.Captures.Count > 0)
+						{
+							scale_P.Value = int.Parse(scaleGroup.Value);
+						}
+						else
+						{
+							// When no Scale was found, the type text is matched as a datetime or
+							// interval; "DATETIME YEAR TO FRACTION(3)" gives scale 3.
+							Match timeMatch = new Regex(RegexPatterns.DateTimeOrIntervalPattern).Match(type);
+							if (timeMatch.Groups["Scale"].Value.Length > 0)
+							{
+								scale_P.Value = int.Parse(timeMatch.Groups["Scale"].Value);
+							}
+						}
+						// Ordinals are 1-based and follow the order of parameters in the source.
+						orig_ordinal_P.Value = i + 1;
+						if (paramGroups["ParamDirection"].Captures.Count > 0)
+						{
+							// The direction is the source text as written, case included; a
+							// parameter with no direction keyword is stored as IN.
+							direction_P.Value = paramGroups["ParamDirection"].Value;
+						}
+						else
+						{
+							direction_P.Value = "IN";
+						}
+						insertcmd.ExecuteNonQuery();
+					}
+
+					// Return columns go into the same table with direction "R", so they share the
+					// insert and its placeholders with the parameters.
+					for (int i = 0; i < groups["ReturnColumn"].Captures.Count; i++)
+					{
+						String type = groups["ColumnType"].Captures[i].Value;
+						typeName_P.Value = type;
+
+						Regex r1 = new Regex(RegexPatterns.ByteTextTypePattern);
+						Match m1 = r1.Match(type);
+						if (m1.Captures.Count > 0)
+						{
+							typeName_P.Value = type.Substring(
+								type.Length - 4);
+						}
+
+						String lobType = typeName_P.Value.ToString().ToLower();
+						if (lobType == "clob" || lobType == "blob" || lobType == "text" || lobType == "byte")
+						{
+							as_locator_P.Value = "Y";
+						}
+						else
+						{
+							as_locator_P.Value = "N";
+						}
+
+						// A column takes the AS alias captured within its own text; otherwise it
+						// is "<expression>".
+						parmName_P.Value = "<expression>";
+						Capture colCapture = groups["ReturnColumn"].Captures[i];
+						foreach (Capture nameCapture in groups["ColumnName"].Captures)
+						{
+							if (nameCapture.Index >= colCapture.Index
+								&& nameCapture.Index + nameCapture.Length <= colCapture.Index + colCapture.Length)
+							{
+								parmName_P.Value = nameCapture.Value;
+								break;
+							}
+						}
+
+						direction_P.Value = "R";
+
+						Regex r2 = new Regex(RegexPatterns.ReturnColumnPattern);
+						GroupCollection columnGroups = r2.Match(groups["ReturnColumn"].Captures[i].Value).Groups;
+
+						length_P.Value = 0;
+						Group precGroup = columnGroups["Precision"];
+						Group scaleGroup = columnGroups["Scale"];
+						if (precGroup.Captures.Count > 0)
+						{
+							length_P.Value = int.Parse(precGroup.Value);
+						}
+						else
+						{
+							// With no length spec, an interval's leading precision is used
+							// instead; "INTERVAL DAY(3) TO HOUR" gives length 3.
+							Match timeMatch = new Regex(RegexPatterns.DateTimeOrIntervalPattern).Match(type);
+							if (timeMatch.Groups["Precision"].Value.Length > 0)
+							{
+								length_P.Value = int.Parse(timeMatch.Groups["Precision"].Value);
+							}
+						}
+						scale_P.Value = 0;
+						if (scaleGroup.Captures.Count > 0)
+						{
+							scale_P.Value = int.Parse(scaleGroup.Value);
+						}
+						else
+						{
+							Match timeMatch = new Regex(RegexPatterns.DateTimeOrIntervalPattern).Match(type);
+							if (timeMatch.Groups["Scale"].Value.Length > 0)
+							{
+								scale_P.Value = int.Parse(timeMatch.Groups["Scale"].Value);
+							}
+						}
+						// Ordinals restart at 1 for return columns; the "R" direction keeps them
+						// apart from parameter rows.
+						orig_ordinal_P.Value = i + 1;
+						insertcmd.ExecuteNonQuery();
+					} // close return cols
+					// Leaves the loop after one pass; an exception from any step is rethrown.
+					break;
+				}
+				catch (Exception e)
+				{
+					throw e;
+				}
+
+			}
+
+			return;
+		}
+		#endregion
 
 		/// <summary>
-		/// RefreshRoutinesDetails creates a list of parameters similar to the DB2 syscat.routinparms table.
-		/// This includes both parameters (each to have a ->direction of 'IN' or 'OUT') and return columns
-		/// (each to have a direction of 'R'.)
+		/// Doubles the single quotes of a value that is placed inside a SQL string literal.
 		/// </summary>
-		/// <param name="conn">DbConnection to use.</param>
-		/// <param name="filter">Filter string to appended to the end of the query to access source information.</param>
-		/// <param name="tempTableName">Output parameter providing name of the table created.</param>
-        internal static void RefreshRoutineDetails(DbConnection conn, string filter, out string tempTableName)
-        {
-            // Uses the same process/thread naming as the routine list, so each thread keeps one
-            // details table.
-            tempTableName = "_vsiRoutineDetails" + System.Diagnostics.Process.GetCurrentProcess().Id.ToString() + "_" + System.Threading.Thread.CurrentThread.GetHashCode().ToString();
-
-            DbCommand cmd = conn.CreateCommand();
-
-            // Step 1 drop temp table
-            try
-            {
-                cmd.CommandText = "drop table " + tempTableName;
-                cmd.ExecuteNonQuery();
-            }
-            catch (Exception ex)
-            {
-                if (!ex.Message.Contains("42S02")) // 42S02: {0} is an undefined name.SQLSTATE=42S02
-                {
-                    // Exception not caused by temp table not existing so it needs to be kicked forward
-                    throw ex;
-                }
-            }
-
-            // Step 2 -- create temp table
-            // Names of the output fields correlate fairly closely with DB2
-			try
-			{
-				// Columns and names follow the shared routine-parameter layout; the direction is
-				// IN, OUT, INOUT or R for return columns.
-				cmd.CommandText = "create temp table " + tempTableName +"(" + "\n" +
-					"    owner varchar(128) not null, " + "\n" +
-					"    procname varchar(128) not null, " + "\n" +
-					"    specificname varchar(128) not null, " + "\n" +
-					"    parmname varchar(128) not null, " + "\n" +
-					"    typename varchar(128) not null, " + "\n" +
-
-					"    xtdtypes_owner varchar(128), " + "\n" +	// User-defined types not yet available.
-					"    xtdtypes_name varchar(128), " + "\n" +		// User-defined types not yet available.
-
-					"    length int8 not null, " + "\n" +
-					"    scale integer not null, " + "\n" +
-					"    ordinal integer not null, " + "\n" +
-					"    direction varchar(5) not null, " + "\n" +
-					"    as_locator char(1) not null, " + "\n" +
-					"    codepage smallint not null " + "\n" +
-					")";
-
-                cmd.ExecuteNonQuery();
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
-
-            // Step 3 -- populate temp table.
-
-            // Step 3.1 -- Get procedure text.
-            try
-            {
-                // Source text is stored in pieces; ordering by procid and seqno puts the pieces
-                // back in order.
-                cmd.CommandText = "select\n" +
-							"    b.procid," + "\n" +
-							"    trim(trailing ' ' from p.owner)  as owner," + "\n" +
-							"    p.procname," + "\n" +
-							"    nvl(p.specificname, p.procname)  as specificname," + "\n" +
-							"    b.seqno, " + "\n" +
-							"    data as proctext " + "\n" +
-							"from " + "\n" +
-							"    sysprocedures p " + "\n" +
-							"    , sysprocbody b " + "\n" +
-							"where " + "\n" +
-							(filter.Length > 0 ? filter + "    and " : "    ") +
-							"b.procid = p.procid" + "\n" +
-							"    and (b.datakey = 'T') " + "\n" +		// Source text key for SYSPROCBODY is T.
-							"    and p.mode != lower(p.mode) " + "\n" +							// Exclude built-in functions
-							"order by " + "\n" +
-							"    b.procid, b.seqno";
-
-                IDataReader rdr = cmd.ExecuteReader();
-
-                StringBuilder sbText = new StringBuilder(32768);
-
-                string owner = null;
-                string procName = null;
-                string specificName = null;
-
-
-                // Step 3.1.2 -- fetch and store unheadered text.
-                while (rdr.Read())
-                {
-                    // Owner and names come from the first row only, and every piece is appended to
-                    // one text, so the filter must select a single routine or the texts run
-                    // together.
-                    if (owner == null)
-                    {
-                        owner = rdr.GetString(1);
-                        procName = rdr.GetString(2);
-                        specificName = rdr.GetString(3);
-                    }
-
-                    sbText.Append(rdr.GetString(5));
-                }
-
-                rdr.Close();
-
-                // With no rows, procText is empty, nothing matches, and the insert loops run zero
-                // times.
-                string procText = sbText.ToString();
-
-                // Step 3.2 -- Populate details table
-
-                DbCommand detailsCmd = conn.CreateCommand();
-                // The fixed owner and names are put in as literals; the seven ? markers are filled
-                // by position in the order the parameters are added below.
-                detailsCmd.CommandText = "insert into " + tempTableName + " ( \n" +
-													"    owner, \n" +
-													"    procname, \n" +
-													"    specificname, \n" +
-													"    parmname, \n" +
-													"    typename, \n" +
-													"    xtdtypes_owner, \n" +
-													"    xtdtypes_name, \n" +
-													"    length, \n" +
-													"    scale, \n" +
-													"    ordinal, \n" +
-													"    direction, \n" +
-													"    as_locator, \n" +
-													"    codepage\n" +
-												")values ( \n" +
-													"    '" + EscapeLiteral(owner) + "', \n" +
-													"    '" + EscapeLiteral(procName) + "', \n" +
-													"    '" + EscapeLiteral(specificName) + "', \n" +
-													"    ?, \n" +	// parmname
-													"    ?, \n" +	// typename
-													"    null, \n" +	// temporarily null.
-													"    null, \n" +  // temporarily null.
-													"    ?, \n" +	// length
-													"    ?, \n" +	// scale
-													"    ?, \n" +	// ordinal
-													"    ?, \n" +	// direction
-													"    ?, \n" +	// As_locator
-													"    0\n" +		// codepage
-													")";
-
-                // This just prepares 5 parameters for the call-params then the 2 more for as_locator
-
-                DbParameter strParam = detailsCmd.CreateParameter();
-                strParam.DbType = DbType.AnsiString;
-                strParam.Direction = ParameterDirection.Input;
-                detailsCmd.Parameters.Add(strParam);
-
-                DbParameter strParam2 = detailsCmd.CreateParameter();
-                strParam2.DbType = DbType.AnsiString;
-                strParam2.Direction = ParameterDirection.Input;
-                detailsCmd.Parameters.Add(strParam2);
-
-                DbParameter intParam = detailsCmd.CreateParameter();
-                intParam.DbType = DbType.Int32;
-                intParam.Direction = ParameterDirection.Input;
-                detailsCmd.Parameters.Add(intParam);
-
-                DbParameter intParam2 = detailsCmd.CreateParameter();
-                intParam2.DbType = DbType.Int32;
-                intParam2.Direction = ParameterDirection.Input;
-                detailsCmd.Parameters.Add(intParam2);
-
-                DbParameter intParam3 = detailsCmd.CreateParameter();
-                intParam3.DbType = DbType.Int32;
-                intParam3.Direction = ParameterDirection.Input;
-                detailsCmd.Parameters.Add(intParam3);
-
-                DbParameter strParam3 = detailsCmd.CreateParameter();
-                strParam3.DbType = DbType.AnsiString;
-                strParam3.Direction = ParameterDirection.Input;
-                detailsCmd.Parameters.Add(strParam3);
-
-                DbParameter strParam4 = detailsCmd.CreateParameter();
-                strParam4.DbType = DbType.AnsiString;
-                strParam4.Direction = ParameterDirection.Input;
-                detailsCmd.Parameters.Add(strParam4);
-
-
-                // Only the first routine header in the text is parsed.
-                Regex spHeader = new Regex(DbRegularExpression.RoutineHeader);
-
-                Match runMatch = spHeader.Match(procText);
-                GroupCollection groups = runMatch.Groups;
-
-                // Common Properties							
-                string routineName = groups["DBOName"].Value;
-
-                // Step 3.3 -- Process Parameters
-                for (int index = 0; index < groups["Parameter"].Captures.Count; index++)
-                {
-                    // Fetch the parameter name
-                    strParam.Value = groups["ParameterName"].Captures[index].Value;
-
-                    // Fetch the parameter type
-                    strParam2.Value = groups["ParameterType"].Captures[index].Value;
-
-                    // For REFERENCES BYTE or REFERENCES TEXT only the last four characters, BYTE
-                    // or TEXT, are stored as the type.
-                    Regex barf = new Regex(DbRegularExpression.SimpleLargeObjectType);
-                    Match woof = barf.Match(groups["ParameterType"].Captures[index].Value);
-                    if (woof.Captures.Count > 0)
-                    {
-                        strParam2.Value = groups["ParameterType"].Captures[index].Value.Substring(groups["ParameterType"].Captures[index].Value.Length - 4);    // length 4 to get TEXT or BYTE
-                    }
-
-
-                    string dType;
-
-                    dType = strParam2.Value.ToString().ToLowerInvariant();
-
-                    // Large object types are flagged as locators with Y; every other type gets N.
-                    if (dType == "clob" || dType == "blob" || dType == "text" || dType == "byte")
-                    {
-                        strParam4.Value = "Y";
-                    }
-                    else
-                    {
-                        strParam4.Value = "N";
-                    }
-
-
-                    // The single parameter text is matched again on its own, so precision and
-                    // scale come from this parameter and not from the whole header.
-                    Regex paramReg = new Regex(DbRegularExpression.Parameter);
-                    Match paramMatch = paramReg.Match(groups["Parameter"].Captures[index].Value);
-                    GroupCollection paramGrp = paramMatch.Groups;
-
-                    if (paramGrp["Precision"].Captures.Count > 0)
-                    {
-                        intParam.Value = Int32.Parse(paramGrp["Precision"].Value);
-                    }
-                    else
-                    {
-                        intParam.Value = 0;
-                    }
-
-                    if (paramGrp["Scale"].Captures.Count > 0)
-                    {
-                        intParam2.Value = Int32.Parse(paramGrp["Scale"].Value);
-                    }
-                    else
-                    {
-                        // We make an educated guess about datetime/interval Scale
-                        // Need to make user-defined type check before changing to use SCALE column of sysprocedures
-                        Regex re = new Regex(DbRegularExpression.DateTimeIntervalType);
-                        Match mat = re.Match(groups["ParameterType"].Captures[index].Value);
-                        if (mat.Groups["Scale"].Value.Length > 0)
-                        {
-                            intParam2.Value = Int32.Parse(mat.Groups["Scale"].Value);
-                        }
-                        else
-                        {
-                            intParam2.Value = 0;
-                        }
-                    }
-
-                    // Ordinals are 1-based; the first parameter gets 1.
-                    intParam3.Value = (index + 1);
-
-                    if (paramGrp["ParamDirection"].Captures.Count > 0)
-                    {
-                        strParam3.Value = paramGrp["ParamDirection"].Value;
-                    }
-                    else
-                    {
-                        strParam3.Value = "IN";
-                    }
-
-                    // strParam4 has very optionally been set above                    
-
-                    detailsCmd.ExecuteNonQuery();
-                }
-
-
-                // Step 3.4 -- Process Result Columns
-                for (int index = 0; index < groups["ReturnColumn"].Captures.Count; index++)
-                {
-                    strParam2.Value = groups["ColumnType"].Captures[index].Value;
-
-
-                    Regex barf = new Regex(DbRegularExpression.SimpleLargeObjectType);
-                    Match woof = barf.Match(groups["ColumnType"].Captures[index].Value);
-                    if (woof.Captures.Count > 0)
-                    {
-                        strParam2.Value = groups["ColumnType"].Captures[index].Value.Substring(groups["ColumnType"].Captures[index].Value.Length - 4);    // length 4 to get TEXT or BYTE
-                    }
-
-
-                    string dType;
-
-                    dType = strParam2.Value.ToString().ToLowerInvariant();
-
-                    if (dType == "clob" || dType == "blob" || dType == "text" || dType == "byte")
-                    {
-                        strParam4.Value = "Y";
-                    }
-                    else
-                    {
-                        strParam4.Value = "N";
-                    }
-
-
-                    // ColumnName belonging to this return column, if it has one
-                    Capture returnColumn = groups["ReturnColumn"].Captures[index];
-                    // Defaults to the placeholder name; a ColumnName capture is only taken when
-                    // its position falls inside this return column's span.
-                    strParam.Value = "<expression>";
-                    foreach (Capture nameCapture in groups["ColumnName"].Captures)
-                    {
-                        if (nameCapture.Index >= returnColumn.Index && nameCapture.Index < returnColumn.Index + returnColumn.Length)
-                            strParam.Value = nameCapture.Value;
-                    }
-
-                    // Return columns number their ordinals separately from parameters, also
-                    // starting at 1.
-                    strParam3.Value = "R";   // R comes since these are the Return values.
-
-
-                    // The single return column text is matched again on its own, as a parameter's
-                    // is, so precision and scale come from this column and not from a bare match.
-                    Regex colReg = new Regex(DbRegularExpression.ReturnColumn);
-                    Match colMatch = colReg.Match(groups["ReturnColumn"].Captures[index].Value);
-                    GroupCollection colGrp = colMatch.Groups;
-
-
-                    if (colGrp["Precision"].Captures.Count > 0)
-                    {
-                        intParam.Value = Int32.Parse(colGrp["Precision"].Value);
-                    }
-                    else
-                    {
-                        // For an interval, the leading precision is taken from the type text when
-                        // no other precision is found.
-                        Regex re = new Regex(DbRegularExpression.DateTimeIntervalType);
-                        Match mat = re.Match(groups["ColumnType"].Captures[index].Value);
-                        if (mat.Groups["Precision"].Value.Length > 0)
-                        {
-                            intParam.Value = Int32.Parse(mat.Groups["Precision"].Value);
-                        }
-                        else
-                        {
-                            intParam.Value = 0;
-                        }
-                    }
-
-                    if (colGrp["Scale"].Captures.Count > 0)
-                    {
-                        intParam2.Value = Int32.Parse(colGrp["Scale"].Value);
-                    }
-                    else
-                    {
-                        // We make an educated guess about datetime/interval Scale
-                        // Need to make user-defined type check before changing to use SCALE column of sysprocedures
-                        Regex re = new Regex(DbRegularExpression.DateTimeIntervalType);
-                        Match mat = re.Match(groups["ColumnType"].Captures[index].Value);
-                        if (mat.Groups["Scale"].Value.Length > 0)
-                        {
-                            intParam2.Value = Int32.Parse(mat.Groups["Scale"].Value);
-                        }
-                        else
-                        {
-                            intParam2.Value = 0;
-                        }
-                    }
-
-                    intParam3.Value = (index + 1);
-
-                    // strParam4 has very optionally been set above                    
-
-                    detailsCmd.ExecuteNonQuery();
-                }
-
-
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
-        }
-    }
+		internal static String EscapeLiteral(String value)
+		{
+			// A null value is returned as null, which string concatenation then treats as empty
+			// text, giving ''.
+			if (value == null)
+				return null;
+			return value.Replace("'", "''");
+		}
+
+		public RoutineIfx() { }
+	}
 }

@@ -1,156 +1,159 @@
+/*
+ * Converts a routine's identity to a colon-separated text key and back. ToString writes a fixed
+ * protocol tag, the routine type name and seven URL-encoded fields in the order given by Fields.
+ * The string constructor splits on the same separator, checks the field count and the tag, and
+ * decodes the fields in that same order. Each RoutineType adds itself to a shared case-insensitive
+ * table when it is constructed, and FromString searches that table, so only the four static
+ * instances on Moniker can be parsed. VariableMoniker adds one more encoded field for a variable
+ * name, and only the text form has the password stripped from the connection string.
+ */
 using System;
-using IBM.Data.Tools.db2vutlx;
-using HttpUtil = System.Web.HttpUtility;
-using Encoding = System.Text.Encoding;
-using Regex = System.Text.RegularExpressions.Regex;
 using System.Text;
+using System.Web;
+using System.Text.RegularExpressions;
 using System.Collections.Generic;
-
-
-
+using IBM.Data.Tools.db2vutlx;
 
 namespace IBM.Data.Tools.db2vcxml
 {
     /// <summary>
-    /// The renaming exclusion keeps member names stable, since they are looked up by name
-    /// elsewhere.
+    /// A Moniker is a class that can be converted to a string representation and back.  
+    /// The Moniker class contains the information necessary to uniquely identify 
+    /// a stored procedure or UDF in a database
     /// </summary>
-    [System.Reflection.Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = true)]
     public class Moniker
     {
+        /* private fields */
+        private RoutineType m_type;
         /// <summary>
-        /// Type of routine identified.  Simple routine types have publicly accessible
-        /// singletons on the Moniker class.
+        /// The property setters store an empty string in place of null, but the eight-argument
+        /// constructor stores its arguments as given, null included.
         /// </summary>
+        private System.String m_name;
+        private System.String m_schema;
+        private System.String m_specificName;
+        private System.String m_specificSchema;
+        private System.String m_version;
+        private System.String m_connectionString;
+        private System.String m_providerName;
+        /// <summary>
+        /// Literal first field of every moniker; the string constructor compares it exactly, so a
+        /// tag that differs only in case is rejected.
+        /// </summary>
+        static private System.String s_protocol = "db2sql";
+        /// <summary>
+        /// Shared with VariableMoniker. URL-encoding turns any colon inside a field value into an
+        /// escape sequence, so splitting on this character finds only the separators.
+        /// </summary>
+        internal static char s_separator = ':';
+
+        /// <summary>
+        /// Each trace store serves one entry point. TraceEntry is paired with TraceExit on success,
+        /// while the failure paths call TraceError and throw without TraceExit.
+        /// </summary>
+        private static ResourceStore CtorTrace = new ResourceStore();
+        private static ResourceStore FromStringTrace = new ResourceStore();
+        private static ResourceStore ToStringTrace = new ResourceStore();
+        private static string fileName = "Moniker.cs";
+        private static int level = 1;
+
         public sealed class RoutineType
         {
-            private string m_name;
             /// <summary>
-            /// Registry of every RoutineType by name, filled by the constructor. Lookups ignore
-            /// case, so "sp" and "SP" resolve to the same instance.
+            /// Compares names ignoring case under the invariant culture, so "sp", "Sp" and "SP" all
+            /// resolve to SPType.
             /// </summary>
-            private static Dictionary<string,RoutineType> s_types = new Dictionary<string,RoutineType>( new CaseInsensitiveStringComparer());
-            
-
-    #region Trace
-            
-            private static CTrace CtorTrace = new CTrace();
-
-            private static CTrace FromStringTrace = new CTrace();
-
-
+            static Dictionary<string, RoutineType> s_types = new Dictionary<string,RoutineType>(new CaseInsensitiveStringComparer());
+            private static ResourceStore CtorTrace = new ResourceStore();
+            private static ResourceStore FromStringTrace = new ResourceStore();
             private static string fileName = "Moniker.cs";
             private static int level = 1;
 
-
-    #endregion
-
+            private System.String m_name;
             /// <summary>
-            /// Each name can be registered only once. Dictionary.Add throws ArgumentException on a
-            /// duplicate, even one that differs only in case.
+            /// Registers the new instance in s_types. A second RoutineType whose name is equal
+            /// ignoring case makes Dictionary.Add throw ArgumentException.
             /// </summary>
-            internal RoutineType(string name)
+            internal RoutineType(System.String name)
             {
-                CtorTrace.enter("Moniker.RoutineType.RoutineType", CTrace.traceComponents.MONIKER, level, fileName, 0);
+                CtorTrace.TraceEntry("Moniker.RoutineType.RoutineType", ResourceStore.TraceFlags.Method, level, fileName, 0);
                 m_name = name;
-            
                 s_types.Add(name, this);
-                CtorTrace.exit(0, 0);
+                CtorTrace.TraceExit(0, 0);
             }
-
-        
 
             /// <summary>
-            /// Maps a moniker's type field back to its singleton. An unknown name is traced and
-            /// raised as MonikerFormatException.
+            /// Only finds types that have already been constructed. An unknown name is traced and
+            /// raises MonikerFormatException instead of returning null.
             /// </summary>
-            internal static RoutineType FromString(string TypeName)
+            internal static RoutineType FromString(System.String TypeName)
             {
-                FromStringTrace.enter("Moniker.RoutineType.FromString", CTrace.traceComponents.MONIKER, level, fileName, 0);
-                RoutineType rType;
-                if (!s_types.TryGetValue(TypeName, out rType))
+                FromStringTrace.TraceEntry("Moniker.RoutineType.FromString", ResourceStore.TraceFlags.Method, level, fileName, 0);
+                RoutineType result;
+                if (!s_types.TryGetValue(TypeName, out result))
                 {
-                    FromStringTrace.error(0, String.Format("Unrecognized routine type: {0}", TypeName) , 0);
-                    throw new MonikerFormatException( String.Format("Unrecognized routine type: {0}", TypeName));
+                    FromStringTrace.TraceError(0, string.Format("Unrecognized routine type: {0}", (object) TypeName), 0);
+                    throw new MonikerFormatException(string.Format("Unrecognized routine type: {0}", (object) TypeName));
                 }
-                FromStringTrace.exit(0, 0);
-                return rType;
+                FromStringTrace.TraceExit(0, 0);
+                return result;
             }
 
-          
-            public string TypeName
+            #region RoutineType public properties & methods
+            public System.String TypeName
             {
                 get
                 {
                     return m_name;
                 }
             }
-
-            public override string ToString()
+            /// <summary>
+            /// Returns the same text as TypeName, which Moniker.ToString writes without encoding
+            /// into the routineType field.
+            /// </summary>
+            public override System.String ToString()
             {
                 return m_name;
             }
-        }
-
-
-        private static readonly string s_protocol = "db2sql";
-        internal static readonly char s_separator = ':';
+            #endregion
+        };
 
         /// <summary>
-        /// A stored procedure.
+        /// These four are the only instances created here. Because the string constructor belongs
+        /// to Moniker, these static initializers have run, and their names are in the table, before
+        /// any moniker text is parsed.
         /// </summary>
-        // Public, as several code paths need to tell if a moniker describes an SP or not.
         public static readonly RoutineType SPType = new RoutineType("SP");
-        /// <summary>
-        /// A user defined function.
-        /// </summary>
         public static readonly RoutineType UDFType = new RoutineType("UDF");
-        /// <summary>
-        /// A trigger.
-        /// </summary>
         public static readonly RoutineType TriggerType = new RoutineType("trigger");
-
-        // We need to be able to have statement monikers as well as trigger, SP, UDF ones.
         public static readonly RoutineType StatementType = new RoutineType("Statement");
 
-        private RoutineType m_type;
-        private string m_name;
-        private string m_schema;
-        private string m_specificName;
-        private string m_specificSchema;
-        private string m_version;
-        private string m_connectionString;
-        private string m_providerName;
-
-        #region Trace
-        
-        private static CTrace CtorTrace = new CTrace();
-
-        private static CTrace FromStringTrace = new CTrace();
-
-        private static CTrace ToStringTrace = new CTrace();
-
-
-        private static string fileName = "Moniker.cs";
-        private static int level = 1;
-
-
-        #endregion
-
-        
         /// <summary>
-        /// Only Type is required. The other values are stored as given, so a null here stays null;
-        /// the property setters would turn it into "".
+        /// Positions of the fields in the text form; fieldCount is 9, the exact number of parts
+        /// Split must return. This order differs from the public constructor's parameters, where
+        /// ConnectionString and ProviderName come before SpecificSchema and Version.
         /// </summary>
-        public Moniker( Moniker.RoutineType Type, string Name, string Schema,string SpecificName, string ConnectionString, string ProviderName, string SpecificSchema, string Version)
+        private enum Fields
         {
-            CtorTrace.enter("Moniker.Moniker", CTrace.traceComponents.MONIKER, level, fileName, 0);
+            protocol = 0,
+            routineType, 
+            name, 
+            schema, 
+            specificName,
+            specificSchema, 
+            version,
+            connectionString, 
+            providerName,
+            fieldCount
+        };
 
-            if (Type == null)
-            {
-                throw new ArgumentNullException("Type");
-            }
-                                   
+        /* constructors */
+        public Moniker(RoutineType Type, System.String Name, System.String Schema, System.String SpecificName, System.String ConnectionString, System.String ProviderName, System.String SpecificSchema, System.String Version)
+        {
+            CtorTrace.TraceEntry("Moniker.Moniker", ResourceStore.TraceFlags.Method, level, fileName, 0);
+            // Only the type is checked; every string field accepts null here.
+            if (Type == null) throw new System.ArgumentNullException("Type");
+            /* store in fields */
             m_type = Type;
             m_name = Name;
             m_schema = Schema;
@@ -159,90 +162,73 @@ namespace IBM.Data.Tools.db2vcxml
             m_providerName = ProviderName;
             m_specificSchema = SpecificSchema;
             m_version = Version;
-
-            CtorTrace.exit(0, 0);
+            CtorTrace.TraceExit(0, 0);
         }
-       
         private Moniker()
         {
         }
-        
-        /// <summary>
-        /// Parses
-        /// "db2sql:type:name:schema:specificName:specificSchema:actualSpecificName:version:connectionString:providerName".
-        /// That is exactly 10 colon-separated fields, in Fields order.
-        /// </summary>
-        public Moniker(string monikerString)
+        public Moniker(System.String monikerString)
         {
-            FromStringTrace.enter("Moniker.Moniker", CTrace.traceComponents.MONIKER, level, fileName, 0);
+            // Parses text made by ToString. Example: db2sql:SP:PROC1:S1:SQL1:S1::Database%3dX:Prov
+            // splits into nine parts, and SP resolves ignoring case. Each later part is
+            // URL-decoded, so Database%3dX becomes Database=X and the empty version part becomes
+            // an empty string.
+            FromStringTrace.TraceEntry("Moniker.Moniker", ResourceStore.TraceFlags.Method, level, fileName, 0);
             if (monikerString == null)
+                throw new System.ArgumentNullException("monikerString");
+            int numFields = (int)Moniker.Fields.fieldCount;
+            System.String[] fields = monikerString.Split(s_separator);
+            // An unencoded colon inside a value, or a missing or extra field, changes the part
+            // count and is rejected here.
+            if (fields.Length != numFields)
             {
-                throw new ArgumentNullException("monikerString");
-            }
-
-            int fieldCount = (int)Fields.fieldCount;
-
-            // Split is safe because ToString URL-encodes every value, and that encoding turns ':'
-            // into "%3a", so no separator appears inside a field.
-            string[] fields = monikerString.Split(new char[] { s_separator });
-
-            if (fields.Length != fieldCount)
-            {
-                FromStringTrace.error(0, "Wrong number of fields in moniker" , 0);
+                FromStringTrace.TraceError(0, "Wrong number of fields in moniker", 0);
                 throw new MonikerFormatException("Wrong number of fields in moniker");
             }
 
-            // The protocol comparison is case-sensitive, unlike the routine type lookup.
             if (fields[(int)Fields.protocol] != s_protocol)
             {
-                FromStringTrace.error(0, String.Format("Unrecognized moniker protocol: {0}", fields[(int)Fields.protocol]), 0);
-                throw new MonikerFormatException(String.Format("Unrecognized moniker protocol: {0}", fields[(int)Fields.protocol]));
+                FromStringTrace.TraceError(0, string.Format("Unrecognized moniker protocol: {0}", fields[(int) Fields.protocol]), 0);
+                throw new MonikerFormatException(string.Format("Unrecognized moniker protocol: {0}", fields[(int)Fields.protocol]));
             }
 
-            m_type = Moniker.RoutineType.FromString(fields[(int)Fields.routineType]);
-            m_name = HttpUtil.UrlDecode(fields[(int)Fields.name]);
-            m_schema = HttpUtil.UrlDecode(fields[(int)Fields.schema]);
-            // SpecificName comes from the actualSpecificName field; the parser never reads the
-            // specificName field.
-            m_specificName = HttpUtil.UrlDecode(fields[(int)Fields.actualSpecificName]);
-            
-            m_specificSchema = HttpUtil.UrlDecode( fields[(int)Fields.specificSchema]);
-            m_version = HttpUtil.UrlDecode(fields[(int)Fields.version]);
-            m_connectionString = HttpUtil.UrlDecode(fields[(int)Fields.connectionString]);
-            m_providerName = HttpUtil.UrlDecode(fields[(int)Fields.providerName]);
-
-            FromStringTrace.exit(0, 0);
+            // The type part is not URL-decoded, matching ToString, which writes TypeName without
+            // encoding.
+            m_type = RoutineType.FromString(fields[(int)Fields.routineType]);
+            m_name = HttpUtility.UrlDecode(fields[(int)Fields.name]);
+            m_schema = HttpUtility.UrlDecode(fields[(int)Fields.schema]);
+            m_specificName = HttpUtility.UrlDecode(fields[(int)Fields.specificName]);
+            m_specificSchema = HttpUtility.UrlDecode(fields[(int)Fields.specificSchema]);
+            m_version = HttpUtility.UrlDecode(fields[(int)Fields.version]);
+            m_connectionString = HttpUtility.UrlDecode(fields[(int)Fields.connectionString]);
+            m_providerName = HttpUtility.UrlDecode(fields[(int)Fields.providerName]);
+            FromStringTrace.TraceExit(0, 0);
         }
 
-     
-
-        public override string ToString()
+        /*  public methods */
+        public override System.String ToString()
         {
-            ToStringTrace.enter("Moniker.ToString", CTrace.traceComponents.MONIKER, level, fileName, 0);
-            // This is only a capacity hint of 10 fields times 32 characters; the builder grows as
-            // needed.
-            StringBuilder sb = new StringBuilder(10 /* # of fields */ * 32 /* field length*/ );
-            // Field order must match the Fields enum, or the constructor that parses strings will
-            // read values into the wrong members.
+            // Every value except the type is URL-encoded with UrlEncodeUnicode, so separators
+            // inside values are escaped and the string constructor can decode them. The connection
+            // string goes through RemovePassword first. Parsing the result therefore gives a
+            // Moniker without the password, while this instance still keeps it in
+            // ConnectionString.
+            ToStringTrace.TraceEntry("Moniker.ToString", ResourceStore.TraceFlags.Method, level, fileName, 0);
+            StringBuilder sb = new StringBuilder();
             sb.Append(s_protocol).Append(s_separator);
             sb.Append(m_type.TypeName).Append(s_separator);
-            sb.Append(HttpUtil.UrlEncodeUnicode(m_name)).Append(s_separator);
-            sb.Append(HttpUtil.UrlEncodeUnicode(m_schema)).Append(s_separator);
-            sb.Append(HttpUtil.UrlEncodeUnicode(m_name)).Append(s_separator);
-            sb.Append(HttpUtil.UrlEncodeUnicode(m_specificSchema)).Append(s_separator);
-            sb.Append(HttpUtil.UrlEncodeUnicode(m_specificName)).Append(s_separator);
-
-            sb.Append(HttpUtil.UrlEncodeUnicode(m_version)).Append(s_separator);
-            // The password is stripped before encoding, so a moniker string never carries
-            // credentials. A parsed moniker therefore has no password either.
-            sb.Append(HttpUtil.UrlEncodeUnicode(RemovePassword(m_connectionString))).Append(s_separator);
-            sb.Append(HttpUtil.UrlEncodeUnicode(m_providerName));
-
-            ToStringTrace.exit(0, 0);
+            sb.Append(HttpUtility.UrlEncodeUnicode(m_name)).Append(s_separator);
+            sb.Append(HttpUtility.UrlEncodeUnicode(m_schema)).Append(s_separator);
+            sb.Append(HttpUtility.UrlEncodeUnicode(m_specificName)).Append(s_separator);
+            sb.Append(HttpUtility.UrlEncodeUnicode(m_specificSchema)).Append(s_separator);
+            sb.Append(HttpUtility.UrlEncodeUnicode(m_version)).Append(s_separator);
+            sb.Append(HttpUtility.UrlEncodeUnicode(RemovePassword(m_connectionString))).Append(s_separator);
+            sb.Append(HttpUtility.UrlEncodeUnicode(m_providerName));
+            ToStringTrace.TraceExit(0, 0);
             return sb.ToString();
         }
-       
 
+        /* public properties */
         public RoutineType Type
         {
             get
@@ -255,8 +241,7 @@ namespace IBM.Data.Tools.db2vcxml
                 m_type = value;
             }
         }
-
-        public string Name
+        public System.String Name
         {
             get
             {
@@ -265,26 +250,21 @@ namespace IBM.Data.Tools.db2vcxml
 
             set
             {
-                // Setters store "" instead of null, so a later UrlEncodeUnicode on the field gets
-                // a string.
-                m_name = (value == null) ? "" : value;
+                // Like every string setter below, this one stores an empty string when given null.
+                m_name = (value != null) ? value : "";
             }
         }
-
-        public string Schema
+        public System.String Schema
         {
-            get
-            {
+            get {
                 return m_schema;
-            }
+             }
 
-            set
-            {
-                m_schema = (value == null) ? "" : value;
+            set {
+                m_schema = (value != null) ? value : "";
             }
         }
-
-        public string SpecificName
+        public System.String SpecificName
         {
             get
             {
@@ -293,11 +273,10 @@ namespace IBM.Data.Tools.db2vcxml
 
             set
             {
-                m_specificName = (value == null) ? "" : value;
+                m_specificName = (value != null) ? value : "";
             }
         }
-
-        public string ConnectionString
+        public System.String ConnectionString
         {
             get
             {
@@ -306,160 +285,142 @@ namespace IBM.Data.Tools.db2vcxml
 
             set
             {
-                m_connectionString = (value == null) ? "" : value;
+                m_connectionString = (value != null) ? value : "";
             }
         }
-
-        public string ProviderName
+        public System.String ProviderName
         {
             get
             {
                 return m_providerName;
             }
+
             set
             {
-                m_providerName = (value == null) ? "" : value;
+                m_providerName = (value != null) ? value : "";
             }
         }
-
-        public string SpecificSchema
+        public System.String SpecificSchema
         {
             get
             {
                 return m_specificSchema;
             }
+
             set
             {
-                m_specificSchema = (value == null) ? "" : value;
+                m_specificSchema = (value != null) ? value : "";
             }
         }
-
-        public string Version
+        public System.String Version
         {
             get
             {
                 return m_version;
             }
+
             set
             {
-                m_version = (value == null) ? "" : value;
+                m_version = (value != null) ? value : "";
             }
         }
 
-        /// <summary>
-        /// Index of each field in a moniker string. fieldCount is not a field; it is the expected
-        /// total, 10.
-        /// </summary>
-        enum Fields
+        public static System.String RemovePassword(System.String connectionString)
         {
-            protocol,
-            routineType,
-            name,
-            schema,
-            specificName,
-            specificSchema,
-            actualSpecificName,
-            version,
-            connectionString,
-            providerName,
-            fieldCount
+            // Removes every pwd= and password= setting, ignoring case, together with its leading
+            // whitespace and one following semicolon, then drops one trailing semicolon. Example:
+            // Database=X;Pwd=abc;UID=u; loses Pwd=abc; to give Database=X;UID=u; and then
+            // Database=X;UID=u. A null input is returned unchanged.
+            System.String password = connectionString;
+            if (password != null)
+            {
+                // Inline i ignores case, and n together with ExplicitCapture keeps only the named
+                // groups. Group b, the value, runs up to the next semicolon or the end of the
+                // string.
+                Regex REPwd = new Regex("(?in:(?<a>\\s*pwd\\s*=)(?<b>[^;]*);?)", RegexOptions.ExplicitCapture);
+                Regex REPassword;
+                REPassword = new Regex("(?in:(?<a>\\s*password\\s*=)(?<b>[^;]*);?)", RegexOptions.ExplicitCapture);
+                password = REPwd.Replace(password, "");
+                password = REPassword.Replace(password, "");
+                // Needed when the password was the last setting: UID=u;PWD=x becomes UID=u; after
+                // removal and UID=u after this trim.
+                if (password.EndsWith(";"))
+                {
+                    password = password.Substring(0, password.Length - 1);
+                }
+            }        
+            return password;
+        }
+    };
+
+    #region Comparer
+
+    /// <summary>
+    /// Equality used by the routine type table. Equals uses an invariant-culture comparison that
+    /// ignores case. GetHashCode hashes the upper-invariant form, so names that compare equal land
+    /// in the same bucket.
+    /// </summary>
+    internal class CaseInsensitiveStringComparer : IEqualityComparer<System.String>
+    {
+        public int CompareIgnoreCase(System.String x, System.String y)
+        {
+            return System.String.Compare(x, y, System.StringComparison.InvariantCultureIgnoreCase);
         }
 
-        /// <summary>
-        /// Removes every "pwd=" or "password=" entry, case-insensitively, along with its value and
-        /// its trailing ';'.
-        /// </summary>
-        public static string RemovePassword(string connectionString)
+        public bool Equals(System.String x, System.String y)
         {
-            string connString = connectionString;
-            if (connString != null)
-            {
-                // Remove any pwd= or password= fields after removing any leading whitespace.
-                string pwdFieldExpression = @"(?in:(?<a>\s*pwd\s*=)(?<b>[^;]*);?)";
-                string passwordFieldExpression = @"(?in:(?<a>\s*password\s*=)(?<b>[^;]*);?)";
-                Regex pwdRegEx = null;
-                Regex pwdRegEx_2 = null;
-                pwdRegEx = new Regex(pwdFieldExpression, System.Text.RegularExpressions.RegexOptions.ExplicitCapture);
-                pwdRegEx_2 = new Regex(passwordFieldExpression, System.Text.RegularExpressions.RegexOptions.ExplicitCapture);
+            return CompareIgnoreCase(x, y) == 0;
+        }
 
-                connString = pwdRegEx.Replace(connString, "");
-                connString = pwdRegEx_2.Replace(connString, "");
-
-                // If after removing any pwd fields we are left with a connection string that
-                // ends with a ";", remove the trailing ";".
-                if (connString.EndsWith(";"))
-                {
-                    connString = connString.Substring(0, connString.Length - 1);
-                }
-            } // of if we have a connection string
-            return connString;
+        public int GetHashCode(string obj)
+        {
+            return obj.ToUpperInvariant().GetHashCode();
         }
     }
 
+    #endregion
 
     /// <summary>
-    /// A routine moniker plus a variable name. Its string form is the 10 routine fields followed by
-    /// one more ':' field.
+    /// Identifies one variable of a routine: its text form is a full nine-field moniker, then one
+    /// more separator, then the URL-encoded variable name.
     /// </summary>
-    [System.Reflection.Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = true)]
     public class VariableMoniker
     {
-        #region Trace
+        Moniker m_moniker;
+        System.String m_variableName;
+        private const int level = 1;
+        private const string fileName = "Moniker.cs";
+        private static ResourceStore FromStringTrace = new ResourceStore();
 
-        private static CTrace FromStringTrace = new CTrace();
-
-        private static string fileName = "Moniker.cs";
-        private static int level = 1;
-
-
-        #endregion
-
-
-        public VariableMoniker(string variableMonikerString)
+        public VariableMoniker(System.String variableMonikerString)
         {
-            FromStringTrace.enter("VariableMoniker.VariableMoniker", CTrace.traceComponents.MONIKER, level, fileName, 0);
-            // The variable name is everything after the last ':'. Its encoding guarantees it holds
-            // no ':', so the last separator always ends the routine part.
-            int idxAfterSpecCount = variableMonikerString.LastIndexOf(Moniker.s_separator);
-
-            if (-1 == idxAfterSpecCount)
+            FromStringTrace.TraceEntry("VariableMoniker.VariableMoniker", ResourceStore.TraceFlags.Method, level, fileName, 0);
+            // The last separator is used because the encoded variable name holds no literal colon.
+            // Example: text ending in :Prov:P1 yields the variable name P1, and everything up to
+            // Prov must still be a valid nine-field moniker.
+            int colonPosition = variableMonikerString.LastIndexOf(Moniker.s_separator);
+            if (-1 == colonPosition)
             {
-                FromStringTrace.error(0, "Wrong number of fields in moniker" , 0);
+                FromStringTrace.TraceError(0, "Wrong number of fields in moniker", 0);
                 throw new MonikerFormatException("Wrong number of fields in moniker");
             }
-
-            // The part before the last ':' must itself be a full, valid moniker, or the Moniker
-            // constructor throws MonikerFormatException.
-            string specificMonikerString = variableMonikerString.Substring(0, idxAfterSpecCount);     //from 0 to end of specificMonikerString
-            string variableName = variableMonikerString.Substring(idxAfterSpecCount + 1);        //fr end of spec. moniker to end
-            m_moniker = new Moniker(specificMonikerString);
-            m_variableName = HttpUtil.UrlDecode(variableName);
-            FromStringTrace.exit(0, 0);
+            System.String procMoniker = variableMonikerString.Substring(0, colonPosition);
+            System.String variableName = variableMonikerString.Substring(colonPosition + 1);
+            m_moniker = new Moniker(procMoniker);
+            m_variableName = HttpUtility.UrlDecode(variableName);
+            FromStringTrace.TraceExit(0, 0);
         }
 
-        /// <summary>
-        /// VariableName must be non-null; the routine fields follow the same rules as the Moniker
-        /// constructor.
-        /// </summary>
-        public VariableMoniker(Moniker.RoutineType Type, 
-                          string FriendlyName,
-                          string Schema,
-                          string SpecificName,
-                          string ConnectionString,
-                          string ProviderName,
-                          string VariableName,
-                          string SpecificSchema,
-                          string Version)
+        public VariableMoniker(Moniker.RoutineType Type, System.String FriendlyName, System.String Schema, System.String SpecificName, System.String ConnectionString, System.String ProviderName, System.String VariableName, System.String SpecificSchema, System.String Version)
         {
+            // Unlike the string form, this constructor requires a variable name. Its parameter
+            // order places VariableName before SpecificSchema and Version.
             if (VariableName == null)
-            {
-                throw new ArgumentNullException("VariableName");
-            }
+                throw new System.ArgumentNullException("VariableName");
 
             m_moniker = new Moniker(Type, FriendlyName, Schema, SpecificName, ConnectionString, ProviderName, SpecificSchema, Version);
             m_variableName = VariableName;
         }
-
 
         public Moniker Moniker
         {
@@ -473,8 +434,7 @@ namespace IBM.Data.Tools.db2vcxml
                 m_moniker = value;
             }
         }
-
-        public string VariableName
+        public System.String VariableName
         {
             get
             {
@@ -486,77 +446,14 @@ namespace IBM.Data.Tools.db2vcxml
                 m_variableName = value;
             }
         }
-
-        public override string ToString()
+        public override System.String ToString()
         {
-            StringBuilder sb = new StringBuilder();
-
-            sb.Append( m_moniker.ToString());
-            sb.Append(Moniker.s_separator).Append( HttpUtil.UrlEncodeUnicode(m_variableName));
-
+            // Reverses the string constructor: the inner moniker's text, which already omits the
+            // password, then the separator and the encoded variable name.
+            StringBuilder sb = new StringBuilder(m_moniker.ToString());
+            sb.Append(IBM.Data.Tools.db2vcxml.Moniker.s_separator).Append(HttpUtility.UrlEncodeUnicode(m_variableName));
             return sb.ToString();
         }
-
-
-        private Moniker m_moniker;
-        private string m_variableName;
-
     }
 
-
-    /// <summary>
-    /// Equality ignores case under the invariant culture. GetHashCode upper-cases the same way, so
-    /// keys that compare equal also hash equal.
-    /// </summary>
-    internal class CaseInsensitiveStringComparer : IEqualityComparer<String>   
-    {
-
-        #region Compare
-
-        public int Compare( String x, String y)
-        {
-            return String.Compare( x, y,  StringComparison.InvariantCultureIgnoreCase);
-        }
-        #endregion
-
-        #region IEqualityComparer<string>
-        public bool Equals( String x, String y)
-        {
-            return Compare(x, y) == 0;
-        }
-
-        public int GetHashCode(String obj)
-        {
-            // A null key throws here, so the registry cannot hold a null type name.
-            return obj.ToUpperInvariant().GetHashCode();
-        }
-        #endregion
-    }
-
-
-    /// <summary>
-    /// Thrown for any malformed moniker string: wrong field count, wrong protocol or unknown
-    /// routine type.
-    /// </summary>
-    public class MonikerFormatException : Exception
-    {
-
-        #region Trace
-        
-        private static CTrace CtorTrace = new CTrace();
-
-
-        private static string fileName = "Moniker.cs";
-        private static int level = 1;
-
-
-        #endregion
-
-
-        public MonikerFormatException(String message) : base(message) 
-        {
-            CtorTrace.enter("MonikerFormatException.MonikerFormatException", CTrace.traceComponents.MONIKER, level, fileName, 0);
-            CtorTrace.exit(0, 0);
-        }
-    }
 }

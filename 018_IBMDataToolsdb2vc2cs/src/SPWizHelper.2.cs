@@ -1,110 +1,111 @@
 using System;
-using System.Reflection;
 using System.Runtime.InteropServices;
+using IBM.Data.DB2;
 using System.Windows.Forms;
-
-using IBM.Data.Tools.db2vcnui;
-using IBM.Data.Tools.db2vwiz;
 using IBM.Data.Tools.db2vutlx;
-
+using IBM.Data.Tools.db2vwiz;
+using IBM.Data.Tools.db2vwiz.sp.gui;
+using IBM.Data.Tools.db2vwiz.sp.model;
 namespace IBM.Data.Tools.db2vc2cs
 {
-	/// <summary>
-	/// Summary description for SPWizHelper.
-	/// </summary>
-	[ClassInterface(ClassInterfaceType.None)]
-    [Obfuscation(Exclude = true, ApplyToMembers = false, Feature = "renaming")]
-    [Guid("5403ce66-17ec-44a1-a88d-e748aaba733b")]
-	[ProgId("IBM.db2vc2cs.SPWizHelper.2")]
-	public class SPWizHelper : ISPWizHelper
-	{		
-		/// <summary>
-		/// Traces from this class are reported under the catalog helper's file name.
-		/// </summary>
-		private static string m_thisFile = "ServerCatalogHelper.cs";
+   [Guid("925e1758-34dc-4363-bbbf-c2ad7cde150b")]
+   [ClassInterface(ClassInterfaceType.None)]
+   [ProgId("IBM.db2vc2cs.SPWizHelper.2")] // Be sure to update this value if it ever changes!!
+   public partial class SPWizHelper : ISPWizHelper
+   {
+      private static string sourceFileName = "SPWizHelper.cs";
+      private static db2vutlx.bIAsm.bAsm assemblyKind = db2vutlx.bIAsm.bAsm.Native;
+      public             SPWizHelper()
+         {
+         db2vutlx.aClass trace = new db2vutlx.aClass(
+            MethodName( /* method */ 10, 0 ),
+            assemblyKind,
+            1, 
+            sourceFileName,
+            10 );
 
-		// trace component
-		private static CTrace.traceComponents m_traceComp = CTrace.traceComponents.Misc;
+         trace.iMethod(10,0);
+         }
 
-		///--------------------------------------------------------------------
-		/// <summary>
-		/// Trace the constructor
-		/// </summary>
-		///--------------------------------------------------------------------
-		public SPWizHelper()
-		{
-			Trace l_trace = new Trace("SPWizHelper", m_traceComp, (int)Trace.vrb.REQUIRED, m_thisFile, 10);
-			
-			l_trace.exit(10, 0);			
-		} // end of SPWizHelper
-		
+      /// <summary>
+      /// Runs the stored procedure wizard for the given class and procedure.
+      /// </summary>
+      public void RunWizard( string holderClass, string procName,
+                             string connString,
+                             out int retval )
+         {
+         db2vutlx.aClass trace = new db2vutlx.aClass(
+            MethodName( /* method */ 14, 0 ),
+            assemblyKind,
+            1, 
+            sourceFileName,
+            20 );
 
-		//------------- VS COM Interface (syncronous calls) ---------------
-		
-		///--------------------------------------------------------------------
-		/// <summary>
-		/// Do the csharper call to create the wizard for sws new files
-		/// </summary>
-		///--------------------------------------------------------------------
-		public void RunWizard(string connName, string xmlFileName, string sourceFileName, 
-							out int outRC)
-		{                         
-			Trace l_trace = new Trace("RunWizard", m_traceComp, (int)Trace.vrb.REQUIRED, m_thisFile, 20);
+         // create the dialog
 
-			// The wizard receives the XML and source file names and is expected to use them
-			// itself; its returned XML and code are read but discarded here.
-			db2vwiz.sp.gui.IBMVSDB2CreateSPWizard wizHost = 
-				new db2vwiz.sp.gui.IBMVSDB2CreateSPWizard(connName, xmlFileName,
-					sourceFileName, true);
+         SPWizardForm wizard = new SPWizardForm( holderClass, 
+                                               procName, 
+                                               connString,
+                                               true );
 
-            DialogResult l_dialogResult = wizHost.Launch();
+         DialogResult dlgResult = wizard.DialogResult();
 
-			if (l_dialogResult == System.Windows.Forms.DialogResult.Cancel)
-			{
-				outRC = 1;				
-			}
-			else
-			{
-				outRC = 0;
-				wizHost.GetXML();				
-				wizHost.GetCode();
-			}
-			
-			l_trace.exit(20, 0);			
-		} // end of RunWizard
+         if( dlgResult == DialogResult.Cancel )
+            {
+            retval = 1;
+            }
+         else {
 
+            retval = 0;
 
-		///--------------------------------------------------------------------
-		/// <summary>
-		/// Run the create SP wizard for a connection and return its XML and code.
-		/// </summary>
-		///--------------------------------------------------------------------
-		public void RunWizard2(string connName, out string xml, out string code, 
-			out int outRC)
-		{         
-            // Traced under the name "RunWizard" but with id 30, which tells it apart from
-            // RunWizard.
-            Trace l_trace = new Trace("RunWizard", m_traceComp, (int)Trace.vrb.REQUIRED, m_thisFile, 30);
-            xml = "";
-			code = "";
+            // get the output from the dialog
+            wizard.PrintCode();
+            wizard.iClose_Dialog();
 
-			db2vwiz.sp.gui.IBMVSDB2CreateSPWizard wizHost = 
-				new db2vwiz.sp.gui.IBMVSDB2CreateSPWizard(connName, null, null, true);
+            }
+            trace.iMethod(20,0);
+         }
 
-            DialogResult l_dialogResult = wizHost.Launch();
+      /// <summary>
+      /// Runs a point and click wizard to create a file with a stored procedure template
+      /// </summary>
+      public void RunWizard2( string connString, 
+                              out string fileContents,
+                              out string procName, 
+                              out int retval)
+         {
 
-			if (l_dialogResult == System.Windows.Forms.DialogResult.Cancel)
-			{
-				outRC = 1;
-			}
-			else
-			{
-				outRC = 0;
-				xml =  wizHost.GetXML();				
-				code = wizHost.GetCode();
-			}
-			
-			l_trace.exit(30, 0);			
-		} // end of RunWizard2		
-    } // end of SPWizHelper
-}
+         db2vutlx.aClass trace = new db2vutlx.aClass(
+            MethodName( /* method */ 8, 0 ),
+            assemblyKind,
+            1, 
+            sourceFileName,
+            30 );
+
+         fileContents = "";
+         procName = "";
+
+         // create the dialog
+         SPWizardForm wizard = new SPWizardForm( connString, null, null, true );
+         DialogResult dlgResult = wizard.DialogResult();
+
+         if( dlgResult == DialogResult.Cancel )
+            {
+
+            retval = 1;
+
+            }
+         else
+            {
+
+            retval = 0;
+
+            // get the output from the dialog
+            fileContents = wizard.PrintCode();
+            procName = wizard.iClose_Dialog();
+
+            }
+            trace.iMethod(30,0);
+         }
+      }
+   }

@@ -1,167 +1,161 @@
-/*
- * Models a check constraint: a name, a check expression, an enabled switch, a list position and
- * the DDL fragment that declares it. Create, alter, drop and property-sheet requests go through
- * the parent, cast to DataConn, to its connection's ConstraintsObjectProvider. An instance
- * therefore needs a DataConn parent before any of those calls. Like every ServerObject, it starts
- * flagged CREATE.
- */
 using System;
-using System.Windows.Forms;
-using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Provider.DB2;
-using IBM.Data.Tools.Property;
+using System.Xml.Serialization;
+
+using IBM.Data.Tools.db2vcmui.nongui.utilities;
 
 namespace IBM.Data.Tools.BravoZa
 {
-  public class CheckConstraint : ServerObject, IConstraint
-  {
+	using Utilities = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities;
 
-    #region DATA MEMBERS 
-    protected string CheckExpression = null;
-    protected bool Enabled = true;
+	/// <summary>
+    /// constraint
+	/// </summary>
+    public class CheckConstraint : ServerCore, IConstraint
+	{
+        /// <summary>
+		/// constraint defn
+		/// </summary>
+        protected String m_expression;
 
-    private int m_iPos = 0;
-    /// <summary>
-    /// Shared by all instances and only ever incremented, so each new constraint gets the next
-    /// default name: the third one built in the process is CONSTRAINT_3.
-    /// </summary>
-    private static int m_iTabidx = 0;
-    protected string Definition = null;
-    #endregion
+        /// <summary>
+        /// The default of 0 is set again in the constructor, so every new constraint starts at
+        /// position 0.
+        /// </summary>
+        private int Position = 0;
+        
+        public int PositionProp
+        {
+            get { return Position; }
+            set { Position = value; }
+        }
 
-    public CheckConstraint()
-    {
-      CheckConstraint.m_iTabidx += 1;
-      Name = "CONSTRAINT_" + IBM.Data.Tools.BravoZa.CheckConstraint.m_iTabidx.ToString();
-      m_iPos = 0;
-    }
+        /// <summary>
+        /// Shared by all instances and only ever incremented, so generated names keep counting
+        /// across designers, for example the third constraint made in a session is CONSTRAINT_3. It
+        /// is not thread-safe.
+        /// </summary>
+        private static int m_id;
 
-    #region ACCESSORS
-    public string GetCheckExpression()
-    {
-      return CheckExpression;
-    }
+        /// <summary>
+        /// original constraint name
+        /// </summary>
+        protected String m_originalName;
 
-    /// <summary>
-    /// Null, empty and whitespace-only input all clear the expression to null; anything else is
-    /// stored decorated.
-    /// </summary>
-    public void SetCheckExpression(string value)
-    {
-      if ((value == null) || (value.Trim().Length == 0))
-      {
-        CheckExpression = null;
-      }
-      else
-      {
-        CheckExpression = IBM.Data.Tools.db2vcmui.nongui.utilities.SqlPatternBuilder.DecoratedString(value);
-      }
-    }
+        public String OriginalName
+        {
+            get { return m_originalName; }
+            set { m_originalName = value; }
+        }
 
-    /// <summary>
-    /// Hides rather than overrides ServerObject.GetDependencies. A call through a ServerObject
-    /// reference still throws NotSupportedException, while a call through a CheckConstraint reports
-    /// Enabled.
-    /// </summary>
-    public new bool GetDependencies()
-    {
-      return Enabled;
-    }
+        /// <summary>
+        /// check constraints
+        /// </summary>
+        protected bool m_enforceForInsertsAndUpdates = true;
 
-    public void SetEnabled(bool value)
-    {
-      Enabled = value;
-    }
+        static CheckConstraint(){}
 
-    int IConstraint.PositionProp
-    {
-      get
-      {
-        return m_iPos;
-      }
-      set
-      {
-        m_iPos = value;
-      }
-    }
+        /// <summary>
+        /// constructor
+        /// </summary>            
+        public CheckConstraint()
+        {
+            // The name is assigned on construction, so a constraint read back from XML gets a
+            // fresh counter value first and is then overwritten by the stored name.
+            ++CheckConstraint.m_id;
+            Name = "CONSTRAINT_" + CheckConstraint.m_id;
+            Position = 0;
+        }
 
-    public string GetDefinition()
-    {
-      return Definition;
-    }
+        [System.Xml.Serialization.XmlElement(DataType="string")]
+        public String Expression
+		{
+			get{return m_expression;}
+            set
+            {
+                // Blank or whitespace-only input is stored as null, which makes GetConstraintCode
+                // emit an empty CHECK ().
+                if (value == null || value.Trim().Length == 0)
+                {
+                    m_expression = null;
+                }
+                else
+                {
+                    m_expression = Utilities.FormatUserIdentifier(value);
+                }
+            }
+		}
 
-    public void SetDefinition(string value)
-    {
-      Definition = value;
-    }
-    #endregion
+        [System.Xml.Serialization.XmlElement(DataType = "bool")]
+        public bool EnforceForInsertsAndUpdates
+		{
+			get{return m_enforceForInsertsAndUpdates;}
+            set { m_enforceForInsertsAndUpdates = value; }
+		}
 
-    #region METHODS
-    /// <summary>
-    /// Returns null for a disabled constraint. Otherwise, with Name CONSTRAINT_3 and stored
-    /// expression SALARY &gt; 0, the result is a line break, a tab, then CONSTRAINT CONSTRAINT_3
-    /// CHECK (SALARY &gt; 0).
-    /// </summary>
-    public string BuildConstraintSql()
-    {
-      string chkExpr = null;
-      if (Enabled == true)
-      {
-        chkExpr = "\r\n\tCONSTRAINT " + Name + " CHECK (" + GetCheckExpression() + ")";
-      }
+		/// <summary>
+		/// genCheckConstraints
+		/// </summary>
+		public String GetConstraintCode() 
+		{	
+			String constraintSql = null;  
+			if (this.m_enforceForInsertsAndUpdates)
+			{
+				constraintSql = "\r\n\tCONSTRAINT " + this.Name + " CHECK (" + this.Expression + ")";
+			}
+			
+			return constraintSql;
+		}
 
-      return chkExpr;
-    }
-    #endregion
+        /// <summary>
+        /// These overrides assume Parent is a DataConn; any other parent throws
+        /// InvalidCastException.
+        /// </summary>
+        public override int ExecuteCreateObject(String sql)
+        {
+            return ((DataConn)Parent).VsConnInst.ConstraintsObjectProvider.ExecuteCreateObject(this, sql);
+        }
 
-    #region OVERRIDE METHODS
-    public override int ExecuteCreateObject(string strActionFlag)
-    {
-      return ((DataConn)base.Parent).VsConnInst.ConstraintsObjectProvider.ExecuteCreateObject(this, strActionFlag);
-    }
 
-    public override int ExecuteAlterObject(IServerCore p_alterObject, string curr_container_str)
-    {
-      return ((DataConn)base.Parent).VsConnInst.ConstraintsObjectProvider.ExecuteAlterObject(this, (IConstraint)p_alterObject, curr_container_str);
-    }
+        public override int ExecuteAlterObject(
+            IServerCore newDbObject,
+             String sql)
+        {
+            return ((DataConn)Parent).VsConnInst.ConstraintsObjectProvider.ExecuteAlterObject(this, (IConstraint)newDbObject, sql);
+        }
 
-    public override int ExecuteDropObject(string strActionFlag)
-    {
-      return ((DataConn)base.Parent).VsConnInst.ConstraintsObjectProvider.ExecuteDropObject(this, strActionFlag);
-    }
 
-    public override UIPropertyClass GetUIColumnPropertyInst()
-    {
-      return ((DataConn)base.Parent).VsConnInst.ConstraintsObjectProvider.UIParamPropertiesInst;
-    }
+        public override int ExecuteDropObject(
+            String sql)
+        {
+            return ((DataConn)Parent).VsConnInst.ConstraintsObjectProvider.ExecuteDropObject(this, sql);            
+        }
 
-    /// <summary>
-    /// The provider must build its property object first; the method then returns the instance the
-    /// provider holds.
-    /// </summary>
-    public override UIPropertyClass CreateUIParamPropertyInst()
-    {
-      ((DataConn)base.Parent).VsConnInst.ConstraintsObjectProvider.CreateUIParamPropertyInst();
-      return ((DataConn)base.Parent).VsConnInst.ConstraintsObjectProvider.UIParamPropertiesInst;
-    }
+        override public IBM.Data.Tools.Property.UIPropertyClass GetUIColumnPropertyInst()
+        {
+            return ((DataConn)Parent).VsConnInst.ConstraintsObjectProvider.UIParamPropertiesInst;
+        }
 
-    public override UIPropertyClass InitializeUIParamPropertyInst()
-    {
 
-      ((DataConn)base.Parent).VsConnInst.ConstraintsObjectProvider.InitializeUIParamPropertyInst(this);
+        //specific parameterlayout view
+        override public IBM.Data.Tools.Property.UIPropertyClass CreateUIParamPropertyInst()
+        {						
+            ((DataConn)Parent).VsConnInst.ConstraintsObjectProvider.CreateUIParamPropertyInst();
+            return ((DataConn)Parent).VsConnInst.ConstraintsObjectProvider.UIParamPropertiesInst;
+        }
 
-      return ((DataConn)base.Parent).VsConnInst.ConstraintsObjectProvider.UIParamPropertiesInst;
-    }
+        override public IBM.Data.Tools.Property.UIPropertyClass InitializeUIParamPropertyInst()
+        {            
+            ((DataConn)Parent).VsConnInst.ConstraintsObjectProvider.InitializeUIParamPropertyInst(this);
+            return ((DataConn)Parent).VsConnInst.ConstraintsObjectProvider.UIParamPropertiesInst;
+        }
 
-    /// <summary>
-    /// Makes a shallow copy. No constructor runs, so the name counter isn't advanced, and the copy
-    /// shares the privilege and column lists with the original.
-    /// </summary>
-    public override Core Clone()
-    {
-      return base.MemberwiseClone() as Core;
-    }
-    #endregion
-  }
+        /// <summary>
+        /// Shallow copy: string fields are shared, and the base privilege and role lists are shared
+        /// by reference with the original.
+        /// </summary>
+        public override Core Clone()
+        {
+            return base.MemberwiseClone() as Core;
+        }
+	}
 }

@@ -1,296 +1,283 @@
-/*
- * Defines a container node with child and sibling lists, and a foreign key definition. ForeignKey
- * keeps the referenced schema and table, the update and delete rules, and a sorted map of matching
- * columns. Its setters turn null or blank text into null and pass other text through
- * getValidString. Create, Alter, Drop and the property methods all cast Parent to DataConn and
- * delegate to that connection's foreign key provider, so a key needs a DataConn parent before any
- * of them is called. Copy clones the key and rebuilds the column map.
- */
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Security;
+using System.Xml.Serialization;
+using System.Xml;
+
+using System.Diagnostics;
+
+using Microsoft.VisualStudio.Data.AdoDotNet;
+
+using IBM.Data.Tools.Property;
+using IBM.Data.Tools.Provider.Common;
+
+using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.db2vcmui.nongui.utilities;
+
+/// <summary>
+/// IBM.Data.Tools.BravoZa:
+/// Broad classification of IBM graphical objects 
+/// that represent underline DBMS Objects
+///  |--- ForeignKey
+/// </summary>
+///
+
 namespace IBM.Data.Tools.BravoZa
 {
-    using System; 
-    using System.Collections;
-    using System.Runtime.InteropServices;
-    using IBM.Data.Tools.db2vcmui.nongui.utilities;
-    using IBM.Data.Tools.Property; 
-    using IBM.Data.Tools.Provider.Common;
-    using IBM.Data.Tools.Utilities.Common;
+    using Utilities = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities;
 
-    [Guid("F639A42F-FFC4-4268-889E-73430F590F83")]
-    public class ContainerNode : DbObject
+    /// <summary>
+    /// Implementation of Foreign Keys
+    /// </summary>
+    public class ForeignKey : ColumnsCore, IForeignKey
     {
-        /// <summary>
-        /// Both lists start empty rather than null, so callers can add to them without checks.
-        /// </summary>
-        public ArrayList Children;
-        public ArrayList Siblings;
-        public DbObject Parent;
 
-        public ContainerNode()
+        // Possible Constants used in Update and Delete actions.
+        // May -but not need to- match the XML ones, e.g. FOREIGN_KEY_ON_UPDATE_XMLTAG,
+        //     FOREIGN_KEY_ACTION_ON_UPDATE, etc....
+
+        public const string NO_ACTION = "NO ACTION";
+        /// <summary>
+        /// These are the values expected by ActionOnUpdate and ActionOnDelete, though the setters
+        /// do not check against them.
+        /// </summary>
+        public const string RESTRICT = "RESTRICT";
+        public const string CASCADE = "CASCADE";
+        public const string SET_NULL = "SET NULL";
+        public const string SET_DEFAULT = "SET DEFAULT";
+
+
+        // The Foreign Key - Table information
+        protected string m_FKTableName;
+        protected string m_FKTableSchema;
+
+        // The Foreign Key - Update/Delete behavior information
+        protected string m_actionOnUpdate;  // Allowed values: NO ACTION, RESTRICT, CASCADE, SET NULL, SET DEFAULT
+        protected string m_actionOnDelete;  //    has defaults in constructor
+
+        /// <summary>
+        /// Keyed list whose values are strings; Clone copies only the entries whose value is not
+        /// null.
+        /// </summary>
+        private SortedList m_externalPrimaryKeys;
+
+        /// <summary> This member and corresponding property is only used "temporarily" when
+        /// opening a model. Of Course there is no support to serialize this.
+        /// </summary>
+        protected string m_originalName;
+
+        /// <summary>  Get or Set the "internal" name of this object: used for write operations. </summary>
+        public string OriginalName
         {
-            Children = new ArrayList();
-            Siblings = new ArrayList();
-            this.Parent = null;
+            get { return m_originalName; }
+            set { m_originalName = value; }
         }
 
-        protected override void Initialize()
-        {
-            base.Initialize();
-            this.Kind = DbObject.ObjectKind.Schema;
-        }
-    }    
 
-    public class ForeignKey : TableObject, IForeignKey 
-    {
-        /// <summary>
-        /// Referential action keywords used as rule values; a new key starts with NoAction for both
-        /// rules.
-        /// </summary>
-        public const string NoAction = "NO ACTION";
-        public const string Restrict = "RESTRICT";
-        public const string Cascade = "CASCADE";
-        public const string SetNull = "SET NULL";
-        public const string SetDefault = "SET DEFAULT";
-        protected string referencedSchema;
-        protected string referencedTable;
-        protected string updateRule;
-        protected string deleteRule;
-        /// <summary>
-        /// Matching columns sorted by key; Copy expects every value to be a string.
-        /// </summary>
-        private SortedList matchingcols;
-        protected string name;
 
         public ForeignKey()
         {
-            matchingcols = new SortedList();
-            this.updateRule = NoAction;
-            this.deleteRule = NoAction;
+            m_externalPrimaryKeys = new SortedList();
+            // A new key defaults to NO ACTION for both delete and update until set.
+            m_actionOnDelete = NO_ACTION;
+            m_actionOnUpdate = NO_ACTION;
+        }
+
+        [XmlElement(DataType = "string")]
+        public string ForeignKeyTableName
+        {
+            get { return m_FKTableName; }
+            set
+            {
+                // Blank or whitespace names are stored as null so "not set" has a single form;
+                // other values are normalized as user identifiers.
+                if (value == null || value.Trim().Length == 0)
+                    m_FKTableName = null;
+                else
+                    m_FKTableName = Utilities.FormatUserIdentifier(value);
+            }
+        }
+
+        [XmlElement(DataType = "string")]
+        public string ForeignKeyTableSchema
+        {
+            get { return m_FKTableSchema; }
+            set
+            {
+                if (value == null || value.Trim().Length == 0)
+                    m_FKTableSchema = null;
+                else
+                    m_FKTableSchema = Utilities.FormatUserIdentifier(value);
+            }
+        }
+
+        [XmlElement(DataType = "string")]
+        public string ActionOnUpdate
+        {
+            get { return m_actionOnUpdate; }
+            set
+            {
+                // Blank assigns null rather than the NO ACTION default the constructor gives.
+                if (value == null || value.Trim().Length == 0)
+                    m_actionOnUpdate = null;
+                else
+                    m_actionOnUpdate = Utilities.FormatUserIdentifier(value);
+            }
+        }
+
+        [XmlElement(DataType = "string")]
+        public string ActionOnDelete
+        {
+            get { return m_actionOnDelete; }
+            set
+            {
+                if (value == null || value.Trim().Length == 0)
+                    m_actionOnDelete = null;
+                else
+                    m_actionOnDelete = Utilities.FormatUserIdentifier(value);
+            }
+        }
+
+
+
+        public virtual SortedList ExternalPrimaryKeys
+        {
+            get { return m_externalPrimaryKeys; }
+            set
+            {
+                m_externalPrimaryKeys = value;
+            }
+
+        }
+
+        public override int ExecuteCreateObject(string sql)
+        {
+            // Parent is cast directly; a parent that is not a DataConn throws InvalidCastException
+            // here.
+            DataConn Conn = (DataConn)Parent;  // Parent of Column is always a DataConn (object)
+            return (Conn.VsConnInst.ForeignKeysObjectProvider).ExecuteCreateObject(this, sql);
+        }
+
+        public override int ExecuteAlterObject(IServerCore newDbObject, string sql)
+        {
+            DataConn Conn = (DataConn)Parent;  // Parent of Column is always a DataConn (object)
+            return (Conn.VsConnInst.ForeignKeysObjectProvider).ExecuteAlterObject(this, (IForeignKey)newDbObject, sql);
+        }
+
+        public override int ExecuteDropObject(string sql)
+        {
+            DataConn Conn = (DataConn)Parent;  // Parent of Column is always a DataConn (object)
+            return (Conn.VsConnInst.ForeignKeysObjectProvider).ExecuteDropObject(this, sql);
+        }
+
+        public override UIPropertyClass GetUIColumnPropertyInst()
+        {
+            DataConn Conn = (DataConn)Parent;  // Parent of Column is always a DataConn (object)
+            return (Conn.VsConnInst.ForeignKeysObjectProvider).UIParamPropertiesInst;
         }
 
         /// <summary>
-        /// Reads and writes the name field directly, with none of the trimming or validation the
-        /// setters below apply.
+        /// The provider's shared property instance is rebuilt and then returned, so every caller
+        /// gets that same provider-owned object.
         /// </summary>
-        public string ReferenceKey { 
-            get { return name; }
-            set { name = value; }
+        public override UIPropertyClass CreateUIParamPropertyInst()
+        {
+            DataConn Conn = (DataConn)Parent;
+            (Conn.VsConnInst.ForeignKeysObjectProvider).CreateUIParamPropertyInst();
+            return (Conn.VsConnInst.ForeignKeysObjectProvider).UIParamPropertiesInst;
         }
 
-        public string getReferencedSchema()
+        public override UIPropertyClass InitializeUIParamPropertyInst()
         {
-            return referencedSchema;
-        }
-        public void SetReferencedSchema(string ReferencedSchema)
-        {
-            // Null and whitespace-only input both clear the schema, so an empty reference is
-            // stored as null, never as an empty string.
-            if (ReferencedSchema == null)
-            {
-                referencedSchema = null;
-                return;
-            }
-            else if (ReferencedSchema.Trim().Length == 0)
-            {
-                referencedSchema = null;
-                return;
-            }
-            referencedSchema = SqlPatternBuilder.getValidString(ReferencedSchema);
-        }
-
-        public string ReferencedTable()
-        {
-            return referencedTable;
-        }
-        /// <summary>
-        /// Same rule as SetReferencedSchema: null or blank clears the table, and other text goes
-        /// through getValidString.
-        /// </summary>
-        public void SetReferencedTable(string ReferencedTable)
-        {
-            if (ReferencedTable == null)
-            {
-                referencedTable = null;
-                return;
-            }
-            else if (ReferencedTable.Trim().Length == 0)
-            {
-                referencedTable = null;
-                return;
-            }
-            referencedTable = SqlPatternBuilder.getValidString(ReferencedTable);
-        }
-
-        public string getUpdateRule()
-        {
-            return this.updateRule;
-        }
-        /// <summary>
-        /// Passing null or blank leaves the rule null; it does not restore the NO ACTION default
-        /// set by the constructor.
-        /// </summary>
-        public void SetUpdateRule(string updateRule)
-        {
-            if (updateRule == null)
-            {
-                this.updateRule = null;
-                return;
-            }
-            else if (updateRule.Trim().Length == 0)
-            {
-                this.updateRule = null;
-                return;
-            }
-            this.updateRule = SqlPatternBuilder.getValidString(updateRule);
-
+            DataConn Conn = (DataConn)Parent;
+            (Conn.VsConnInst.ForeignKeysObjectProvider).InitializeUIParamPropertyInst(this);
+            return (Conn.VsConnInst.ForeignKeysObjectProvider).UIParamPropertiesInst;
         }
 
         /// <summary>
-        /// The setter follows the same null-or-blank rule as SetUpdateRule, so the delete rule can
-        /// also become null.
+        /// Returns the list of columns in a string format
         /// </summary>
-        public string DeleteRule
+        /// 
+        public string GetColumnsString()
         {
-            get { return deleteRule; }
-            set 
+            string temp = null;
+            try
             {
-                if (value == null)
+                // Null when there are no columns, and also when the list is empty because temp
+                // stays null.
+                if (m_listOfColumns == null) return null;
+
+                IEnumerator enumerator = m_listOfColumns.Keys.GetEnumerator();
+
+                String colString;
+
+                while (enumerator.MoveNext())
                 {
-                    deleteRule = null;
-                    return;
+                    colString = "";
+                    colString = (string)m_listOfColumns[enumerator.Current];
+                    // Values are joined in key order, each followed by ", "; the last two
+                    // characters are then trimmed, e.g. A and B give "A, B, " then "( A, B )".
+                    temp = (temp == null) ? colString + ", " : temp + colString + ", ";
                 }
-                else if (value.Trim().Length == 0)
+
+                if (temp != null)
                 {
-                    deleteRule = null;
-                    return;
+                    temp = temp.Substring(0, temp.Length - 2);
+                    temp = "( " + temp + " )";
                 }
-                deleteRule = SqlPatternBuilder.getValidString(value);
+
+                return temp;
             }
-        }
-
-        public virtual SortedList getMatchingColumns()
-        {
-            return matchingcols;
-        }
-        /// <summary>
-        /// Stores the caller's list itself rather than a copy, so later changes the caller makes to
-        /// that list show here.
-        /// </summary>
-        public virtual void SetColumns(SortedList matchingColumns)
-        {
-            matchingcols = matchingColumns;
-        }
-
-        public override int Create(string command)
-        {            
-            // Parent must be a DataConn: any other type fails the cast, and a null parent fails on
-            // VsConnInst.
-            return ((DataConn)Parent).VsConnInst.ForeignKeysObjectProvider.ExecuteCreateObject(this, command);
-        }
-
-        public override int Alter(IServerCore obj_CurEditCore, string command)
-        {
-            // The current edit object must also implement IForeignKey, because it is cast before
-            // it is passed with this key to the provider.
-            return ((DataConn)Parent).VsConnInst.ForeignKeysObjectProvider.ExecuteAlterObject(this, (IForeignKey)obj_CurEditCore, command);
-        }
-
-        public override int Drop(string command)
-        {
-            return ((DataConn)Parent).VsConnInst.ForeignKeysObjectProvider.ExecuteDropObject(this, command);
-        }
-
-        public override UIPropertyClass getUIParamPropertyClass()
-        {
-            DataConn dc = (DataConn)Parent;
-            return dc.VsConnInst.ForeignKeysObjectProvider.UIParamPropertiesInst;
-        }
-
-        /// <summary>
-        /// Calls CreateUIParamPropertyInst before reading UIParamPropertiesInst; the order matters
-        /// because the property read afterwards is the one that call prepared.
-        /// </summary>
-        public override UIPropertyClass getUIParamPropertiesForCreate()
-        {
-            DataConn dc = (DataConn)Parent;
-            dc.VsConnInst.ForeignKeysObjectProvider.CreateUIParamPropertyInst();
-            return dc.VsConnInst.ForeignKeysObjectProvider.UIParamPropertiesInst;
-        }
-
-        /// <summary>
-        /// Same order as above, except the provider is first given this key.
-        /// </summary>
-        public override UIPropertyClass InitializeUIProperties()
-        {
-            DataConn dc = (DataConn)Parent;
-            dc.VsConnInst.ForeignKeysObjectProvider.InitializeUIParamPropertyInst(this);
-            return dc.VsConnInst.ForeignKeysObjectProvider.UIParamPropertiesInst;
-        }
-
-        /// <summary>
-        /// Builds a parenthesized, comma-separated list from the values of ColumnsByName, e.g.
-        /// values A and B give "( A, B )"; a null or empty map returns null.
-        /// </summary>
-        public string BuildColumnList2()
-        {
-            string RefKeyNames = null;
-
-            try{
-                if (ColumnsByName == null)
-                    return null;
-
-                foreach (object key in ColumnsByName.Keys)
-                {
-                    string tempkey = "";
-                    // Each value must be a string. Any other value throws, the error is traced,
-                    // and the method returns the text built so far without parentheses, e.g. "A,
-                    // ".
-                    tempkey = (string)ColumnsByName[key];
-                    RefKeyNames += (tempkey + ", ");
-                }
-                if (RefKeyNames != null)
-                {
-                    // Cuts the final ", " left by the last entry.
-                    RefKeyNames = RefKeyNames.Substring(0, RefKeyNames.Length - 2);    
-                    RefKeyNames = "( " + RefKeyNames + " )";
-                }
-                
-            }
-            catch(Exception Ex){
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSIBMTL).TraceError, Ex.Message);
-            }
-
-            return RefKeyNames;
-        }
-
-        public override Core Copy()
-        {
-            // If base.Copy does not return a ForeignKey, the as-cast gives null and that null is
-            // returned.
-            ForeignKey tempCore = base.Copy() as ForeignKey;
-            if (tempCore != null)
+            
+            catch (Exception ex)
             {
-                ForeignKey tempCoreSub = (ForeignKey)tempCore;
-                try
-                {
-                    // A new SortedList gives the copy its own map, so adding or removing columns
-                    // on one key leaves the other unchanged; null values are not carried over.
-                    tempCoreSub.matchingcols = new SortedList();
-                    foreach (object key in this.matchingcols.Keys)
-                    {
-                        string value = (string)(this.matchingcols[key]);
-                        if (value != null)
-                            tempCoreSub.matchingcols.Add(key, value);
-                    }
-                }
-                catch (Exception Ex)
-                {
-                    // A failure here is only traced, and the partly filled copy is still returned.
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSIBMTL).TraceError, "Error occurred during clone of ForeignKey object");
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSIBMTL).TraceError, Ex.Message);
-                }
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.BravoZaComponent).TraceError,ex.Message);
+                VsaiDB2Trace.FncData(380, 1, ex.StackTrace);
             }
-            return tempCore;
-        } 
-    }
+            // On failure, whatever was built so far, possibly null or unwrapped, is returned.
+            return temp;
+        }
+
+        /// <summary>
+        /// Clones ALL the member variables of a ForeignKey object to a new one
+        /// </summary>
+        public override Core Clone()
+        {
+            // The base clone makes the object; the primary key list is rebuilt here so the copy
+            // does not share the original's SortedList.
+            ForeignKey newObj = base.Clone() as ForeignKey;
+
+            if (newObj == null) return null; //clone failed
+
+            // Here clone the MORE specific object members
+            try
+            {
+              // Null-valued entries are dropped, so the clone may hold fewer keys; a non-string
+              // value throws and leaves a partial list.
+              newObj.m_externalPrimaryKeys = new SortedList();
+              IEnumerator enumerator = m_externalPrimaryKeys.Keys.GetEnumerator();
+
+              while (enumerator.MoveNext())
+              {
+                  string pKey = (string)m_externalPrimaryKeys[enumerator.Current];
+
+                  if (pKey != null)
+                      newObj.m_externalPrimaryKeys.Add(enumerator.Current,
+                                  pKey);
+              }
+            }
+            catch (Exception ex)
+            {
+              VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.BravoZaComponent).TraceError,
+                    "Error occurred during clone of ForeignKey object");
+              VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.BravoZaComponent).TraceError,ex.Message);
+              VsaiDB2Trace.FncData(379, 1, "Error occurred during clone of ForeignKey object");
+              VsaiDB2Trace.FncData(379, 2, ex.StackTrace);
+            }
+            return newObj;
+        }
+
+    } // end public class Foreignkey
+
 }

@@ -1,958 +1,607 @@
+/*
+ * Models one routine parameter and turns it into SQL text for a routine's parameter list, and
+ * fills it in from a catalog XML node. BuildDeclaration and BuildDefinition share one pattern: an
+ * optional mode keyword, then the name, then a type part picked by DataTypeStyle, which is the
+ * built-in SQL type, a LIKE column or a REFERENCES type. GetDeclaration and GetDefinition are the
+ * short forms that pass IncludeFormal as the schema flag. ReadFromXml sets the name, mode, ordinal
+ * and type first, because its later steps for binary data and defaults test the type name that
+ * Owner holds.
+ */
 using System;
 using System.Runtime.InteropServices;
-using IBM.Data.Tools;
-using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.Provider.Common;
+using System.Xml.Serialization;
+using System.Xml;
+using IBM.Data.Tools.Property;
+using System.Runtime.CompilerServices;
+using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.DataType.Common;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
-using System.Xml.Serialization;
-using System.Xml;
-using IBM.Data.Tools.db2vcxml;
 
 namespace IBM.Data.Tools.BravoZa
 {
-    using Utilities = global::IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities;
+	[Guid("B41C9CF5-4412-432b-ABEC-94AD77723740")]
+	public class Parameter : TableColumn, IParameter
+	{
+		public static int InstanceCount  =0;
 
-    [Guid("B41C9CF5-4412-432b-ABEC-94AD77723740")]
-    public class Parameter : Column, IParameter
-    {
+		public enum ParamMode
+		{
+			IN = 0,
+			OUT = 1,
+			INOUT = 2
+		}
 
-        /// <summary>
-        /// This is static, so the value is shared by every Parameter.
-        /// </summary>
-        public static Int32 m_ID;
+		[XmlElement(DataType = "ParamMode")]
+		public ParamMode Mode;
+		protected string m_Like_OwnerName=null;
+		protected string m_Like_TableName=null;
+		protected string m_Like_ColumnName=null;
+		protected bool likeEnabled;
+		/// <summary>
+		/// Defaults to the SQL-type style, so a new parameter takes the BuildColumnDefinition
+		/// branch unless the style is changed.
+		/// </summary>
+		protected string m_DataTypeStyle = ResourceStrings.loadString( "IDS_PARAM_SPECIFY_DTYPE_SQL" );
+		protected string m_References_Type = ResourceStrings.loadString( "IDS_PARAM_REF_TEXT" );
 
-        /// <summary>
-        /// Parameter Mode
-        /// </summary>
-        [global::System.Reflection.Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = true)]
-        public enum ParamMode
+		public bool LikeEnabled
+		{
+			get{ return likeEnabled;}
+			set{ likeEnabled = value;}
+		}
+
+		public string DataTypeStyle
+		{
+			get{ return m_DataTypeStyle;}
+			set{ m_DataTypeStyle = value;}
+		}
+
+		public string LikeOwnerName
+		{
+			get{ return m_Like_OwnerName;}
+			set
+			{
+				// Null, empty or whitespace-only input is stored as null, so the LIKE builder's
+				// null and length checks skip that part.
+				if(null != value && value.Trim().Length != 0)
+					m_Like_OwnerName = SqlPatternBuilder.c( value );
+				else
+					m_Like_OwnerName = null;
+			}
+		}
+
+		public string LikeTableName
+		{
+			get{ return m_Like_TableName;}
+			set
+			{
+				if(null != value && value.Trim().Length != 0)
+					m_Like_TableName = SqlPatternBuilder.c( value );
+				else
+					m_Like_TableName = null;
+			}
+		}
+		
+		public string LikeColumnName
+		{
+			get{ return m_Like_ColumnName;}
+			set
+			{
+				if(null != value && value.Trim().Length != 0)
+					m_Like_ColumnName = SqlPatternBuilder.c( value );
+				else
+					m_Like_ColumnName = null;
+			}
+		}
+
+		public string ReferencesType
+		{
+			get{ return m_References_Type;}
+			set{ m_References_Type = value;}
+		}
+
+		/// <summary>
+		/// When true, the mode keyword is written before the name. The second constructor can turn
+		/// it off.
+		/// </summary>
+		public bool IncludeFormal = true;
+
+		public Parameter( VSConnection conn )
+		:base( conn )
+		{
+			// Starts as an empty string rather than null, so name validation and the string
+			// concatenation always get a string.
+			this.Name = "";
+		}
+
+		public Parameter( VSConnection conn, bool bShowSchema )
+		:base( conn )
+		{
+			this.Name = "";
+			IncludeFormal = bShowSchema;
+		}
+
+		// outputs the sql for creating the parameter
+		public string GetDeclaration( VSConnection currentConn, out string informational )
+		{
+			return BuildDeclaration( IncludeFormal, false, false, currentConn, false, out informational );
+		}
+
+        // outputs the sql for creating the parameter
+        public string GetDefinition(VSConnection currentConn, out string informational)
         {
-            IN,
-
-            OUT,
-
-            INOUT
-        }
-
-        [XmlElement(DataType = "ParamMode")]
-        public ParamMode Mode;
-
-        [global::System.Reflection.Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = true)]
-        protected string m_Like_OwnerName;
-
-        [global::System.Reflection.Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = true)]
-        protected string m_Like_TableName;
-
-        [global::System.Reflection.Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = true)]
-        protected string m_Like_ColumnName;
-
-        protected bool m_References_DefaultNull;
-
-        protected bool isArray;
-
-        protected bool isArraySpprt;
-
-        protected string owner_type;
-
-        protected string array_type;
-
-        protected int array_size;
-
-        /// <summary>
-        /// Gets and Sets the default value for the References_DefaultNull property
-        /// </summary>
-        [XmlElement(DataType = "bool")]
-        public bool References_DefaultNull
-        {
-            get { return m_References_DefaultNull; }
-            set { m_References_DefaultNull = value; }
-        }
-
-        [XmlElement(DataType = "bool")]
-        public bool isArrayType
-        {
-            get { return isArray; }
-            set { isArray = value; }
-        }
-
-        [XmlElement(DataType = "bool")]
-        public bool isArraySupport
-        {
-            get { return isArraySpprt; }
-            set { isArraySpprt = value; }
-        }
-
-        [XmlElement(DataType = "string")]
-        public string OwnerType
-        {
-            get { return owner_type; }
-            set { owner_type = value; }
-        }
-
-        [XmlElement(DataType = "string")]
-        public string ArrayType
-        {
-            get { return array_type; }
-            set { array_type = value; }
-        }
-
-        [XmlElement(DataType = "int")]
-        public int ArraySize
-        {
-            get { return array_size; }
-            set { array_size = value; }
-        }
-
-
-
-        /// <summary>
-        /// Gets and Sets the value for DataTypeStyle
-        /// </summary>
-        [XmlElement(DataType = "string")]
-        public string DataTypeStyle
-        {
-            get { return m_DataTypeStyle; }
-            set
-            {
-                m_DataTypeStyle = value;
-            }
-        }
-
-        /// <summary>
-        /// Gets and Sets the default value for Like_OwnerName property
-        /// </summary>
-        [XmlElement(DataType = "string")]
-        public string Like_OwnerName
-        {
-            get
-            {
-                return m_Like_OwnerName;
-            }
-            set
-            {
-
-
-
-                // Blank input is stored as null, which makes the LIKE builder skip the owner part.
-                if (value == null || value.Trim().Length == 0)
-                    m_Like_OwnerName = null;
-                else
-                    m_Like_OwnerName = Utilities.FormatUserIdentifier(value);
-
-
-            }
-        }
-
-
-        /// <summary>
-        /// Gets and Sets the default value for Like_TableName property
-        /// </summary>
-        [XmlElement(DataType = "string")]
-        public string Like_TableName
-        {
-            get
-            {
-                return m_Like_TableName;
-            }
-            set
-            {
-
-
-                // Blank input is stored as null, which makes the LIKE builder skip the table part.
-                if (value == null || value.Trim().Length == 0)
-                    m_Like_TableName = null;
-                else
-                    m_Like_TableName = Utilities.FormatUserIdentifier(value);
-
-
-
-            }
-        }
-
-
-        /// <summary>
-        /// Gets and Sets the default value for Like_ColumnName property
-        /// </summary>
-        [XmlElement(DataType = "string")]
-        public string Like_ColumnName
-        {
-            get
-            {
-                return m_Like_ColumnName;
-            }
-            set
-            {
-
-                // Blank input is stored as null, which makes the LIKE builder skip the column
-                // part.
-                if (value == null || value.Trim().Length == 0)
-                    m_Like_ColumnName = null;
-                else
-                    m_Like_ColumnName = Utilities.FormatUserIdentifier(value);
-
-
-
-            }
-        }
-
-        /// <summary>
-        /// Gets and Sets the default value for References_Type property
-        /// </summary>
-        [XmlElement(DataType = "string")]
-        public string References_Type
-        {
-            get { return m_References_Type; }
-            set
-            {
-                m_References_Type = value;
-            }
-        }
-
-
-
-        [global::System.Reflection.Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = true)]
-        protected string m_DataTypeStyle = CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_SQL");
-
-
-        [global::System.Reflection.Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = true)]
-        protected string m_References_Type = CNLS.loadString("IDS_PARAM_REF_TEXT");
-
-
-
-
-        /// <summary>
-        /// Creates a parameter for the given connection.
-        /// </summary>
-        public Parameter(VSConnection vsConn) : base(vsConn) { Name = ""; }
-
-        public Parameter(VSConnection vsConn, bool needMode) : base(vsConn) { Name = ""; this.needMode = needMode; }
-
-
-        /// <summary>
-        /// Defaults to true. It is false only when the two-argument constructor passes false.
-        /// </summary>
-        public bool needMode = true;
-
-
-        /// <summary>
-        /// Uses the instance needMode flag. No tab separation, no DB2 mode format, and no
-        /// allow-null code.
-        /// </summary>
-        public string GetParamDecl(VSConnection vsConn, out string validationErrStr)
-        {
-            return GetParamDecl(needMode, false, false, vsConn,
-                                false, out validationErrStr);
-        }
-
-
-
-        public string GetParamDecl_IDS(VSConnection vsConn, out string validationErrStr)
-        {
-            return GetParamDecl_IDS(needMode, false, false, vsConn,
-                                    false, out validationErrStr);
-
-
-
-        }
-
-
-
-        public string GetParamDeclForPriv(VSConnection vsConn)
-        {
-            string str = null;
-
-            // The formal declaration here excludes mode and name.
-            str = Dtype.DataTypeObject.GetFormalDecl(false, false);
-
-            // The precision comes as 0 instead of null from the server;
-            // drop it from the declaration.
-            if (str != null && str.Length > 0)
-            {
-                str = str.Trim();
-                int j = str.IndexOf("(", 0);
-                int k = str.IndexOf(")", 0);
-
-                // Anything between the first "(" and the first ")" is removed, so "TIMESTAMP(0)"
-                // becomes "TIMESTAMP()". With no parentheses both indexes are -1 and the text is
-                // left alone. An empty "()" (difference 1) is also left alone.
-                if (k - j > 1)
-                {
-                    str = str.Substring(0, j + 1) + ")" +
-                           str.Substring((k + 1), str.Length - (k + 1));
-                }
-            }
-
-            return str;
-        }
-
-
-
-        public string GetParamDecl(bool includeMode,
-                                bool tabSeparated,
-                                bool forceDB2ModeFormat,
-                                VSConnection vsConn,
-                                bool includeAllowNullCodeGen, out string validationErrStr)
-        {
-            validationErrStr = "";
-            string str = null;
-
-
-            if (includeMode == true)
-            {
-                str = Mode.ToString();
-                // The DB2 stored-procedure mode spelling replaces the enum name when forced.
-                if (forceDB2ModeFormat == true)
-                    str = IBMDB2Param.ConvertToSpModeFormat(Mode.ToString());
-
-                if (tabSeparated)
-                    str += "\t";
-                else
-                    str += " ";
-            }
-
-            // An invalid name still builds the declaration. The error text is returned through
-            // validationErrStr.
-            if (StringUtil.bIsStringValid(Name) == false)
-                validationErrStr += CNLS.loadString("USER_ERROR_PARAM_NAME") + "\r\n";
-
-            str += Name;
-
-
-            if (tabSeparated)
-                str += "\t\t";
-            else
-                str += " ";
-
-
-            if (vsConn != null)
-            {
-                // Array parameters are declared by their array type name instead of the element
-                // data type code.
-                if (array_size > 0)
-                {
-
-                    str += array_type;
-                }
-                else
-                {
-                    // For non-array parameters the type text comes from GetDatatypeCode, which
-                    // also receives the allow-null flag.
-                    str += GetDatatypeCode(vsConn, includeAllowNullCodeGen);
-                }
-
-                if (DefaultValue != null && DefaultValue.Length > 0)
-                    str += " DEFAULT " + DefaultValue;
-            }
-
-            return str;
-        }
-
-
-
-        public string GetParamDecl_IDS(bool includeMode,
-                                bool tabSeparated,
-                                bool forceDB2ModeFormat,
-                                VSConnection vsConn,
-                                bool includeAllowNullCodeGen, out string validationErrStr)
-        {
-            validationErrStr = "";
-            string str = null;
-
-
-            // The mode is written only when the comparison returns exactly 1, meaning Mode's name
-            // sorts after the loaded string, ignoring case. Otherwise there is no mode prefix, and
-            // str stays null until Name is appended to it.
-            if ((includeMode == true) && (string.Compare(Mode.ToString(), CNLS.loadString("PARAM_TYPE_IN"), true) == 1))
-            {
-                str = Mode.ToString();
-                if (forceDB2ModeFormat == true)
-                    str = IBMDB2Param.ConvertToSpModeFormat(Mode.ToString());
-
-                if (tabSeparated)
-                    str += "\t";
-                else
-                    str += " ";
-            }
-
-            if (StringUtil.bIsStringValid(Name) == false)
-                validationErrStr += CNLS.loadString("USER_ERROR_PARAM_NAME") + "\r\n";
-
-            str += Name;
-
-
-            if (tabSeparated)
-                str += "\t\t";
-            else
-                str += " ";
-
-            if (vsConn != null)
-            {
-                // The SQL, LIKE and REF styles are matched case-insensitively against loaded
-                // strings. Any other style adds nothing after the name.
-                if (string.Compare(DataTypeStyle, CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_SQL"), true) == 0)
-                {
-                    str += GetDatatypeCode(vsConn, includeAllowNullCodeGen);
-
-                    if (DefaultValue != null && DefaultValue.Length > 0)
-                        str += " DEFAULT " + DefaultValue;
-                }
-                else
-                {
-
-                    string strLikeVal;
-
-                    if (string.Compare(DataTypeStyle, CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_LIKE"), true) == 0)
-                    {
-                        strLikeVal = "";
-
-                        // Each later non-empty part overwrites the earlier result. Owner "S",
-                        // table "T", column "C" give "S.T.C". A table with no column gives "T.".
-                        if (Like_ColumnName != null && Like_ColumnName.Length > 0)
-                            strLikeVal += Like_ColumnName;
-
-                        if (Like_TableName != null && Like_TableName.Length > 0)
-                            strLikeVal = Like_TableName + "." + Like_ColumnName;
-
-                        if (Like_OwnerName != null && Like_OwnerName.Length > 0)
-                            strLikeVal = Like_OwnerName + "." + Like_TableName + "." + Like_ColumnName;
-
-                        str += "LIKE " + strLikeVal;
-
-                        if (DefaultValue != null && DefaultValue.Length > 0)
-                            str += " DEFAULT " + DefaultValue;
-                    }
-                    else if (string.Compare(DataTypeStyle, CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_REF"), true) == 0)
-                    {
-                        string strReferenceVal;
-
-                        strReferenceVal = "";
-
-
-                        if ((References_Type != null) && (References_Type.Length > 0))
-                        {
-                            strReferenceVal += References_Type;
-                        }
-
-                        str += "REFERENCES " + strReferenceVal;
-
-
-                        // A REF default is only ever DEFAULT NULL. DefaultValue is not used for
-                        // this style.
-                        if (References_DefaultNull == true)
-                            str += " DEFAULT NULL";
-                    }
-                }
-            }
-
-            return str;
-        }
-
-
-        /// <summary>
-        /// This builds only the type part, with no mode, name or default. The text starts with the
-        /// separator, and a style other than SQL or REF adds no type.
-        /// </summary>
-        public string GetParamDeclForIDS(bool tabSeparated, VSConnection vsConn, out string validationErrStr)
-        {
-            validationErrStr = "";
-            string str = null;
-
-
-
-
-
-            if (tabSeparated)
-                str += "\t\t";
-            else
-                str += " ";
-
-            if (vsConn != null)
-            {
-                if (string.Compare(DataTypeStyle, CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_SQL"), true) == 0)
-                {
-                    str += GetDatatypeCode(vsConn, false);
-                }
-                else if (string.Compare(DataTypeStyle, CNLS.loadString("IDS_PARAM_SPECIFY_DTYPE_REF"), true) == 0)
-                {
-                    string strReferenceVal;
-
-                    strReferenceVal = "";
-
-
-
-                    if ((References_Type != null) && (References_Type.Length > 0))
-                    {
-                        strReferenceVal += References_Type;
-                    }
-
-                    str += "REFERENCES " + strReferenceVal;
-                }
-            }
-
-            return str;
-        }
-
-
-        public string DataType
-        {
-            get
-            {
-                // A missing Dtype reads as an empty string.
-                if (Dtype == null)
-                    return "";
-
-                return SQLIdentifierFormatter.FormatUserIdentifier(Dtype.Type);
-            }
-            set
-            {
-                Dtype.Type = value;
-            }
-        }
-
-
-
-        private string m_defaultValue;
-
-
-
-        public override string DefaultValue
-        {
-            get
-            {
-                return m_defaultValue;
-            }
-            set
-            {
-                // Blank defaults are stored as null. The declaration builders check for null or
-                // empty before appending " DEFAULT ".
-                if (value == null || value.Trim().Length == 0)
-                    m_defaultValue = null;
-                else
-                    m_defaultValue = value;
-            }
-        }
-
-        public void SetXML(XmlNode pNode)
-        {
-
-
-            XmlNode node = null;
-
-            // The flag is reset on every call, so an XML node without array data never inherits
-            // the flag from an earlier read.
-            isArrayType = false;
-
-            // Array fields are read only when the connection supports array types. Otherwise
-            // isArraySpprt keeps its previous value.
-            if (UIUtilities.isArrayDTSupported(VsConnInst.DataConn))
-            {
-
-
-                isArraySpprt = true;
-
-                if (Utilities.GetChildNodeToString(pNode, "OWNERTYPE") != null)
-                {
-                    OwnerType = Utilities.GetChildNodeToString(pNode, "OWNERTYPE");
-                }
-
-                node = pNode.SelectSingleNode("ARRAY_LENGTH");
-
-                if (node == null)
-                {
-                    node = pNode.SelectSingleNode("array_length");
-                }
-
-                if (node != null)
-                {
-
-                    // Convert.ToInt32 throws on non-numeric ARRAY_LENGTH text. Its presence alone
-                    // marks the parameter as an array.
-                    ArraySize = Convert.ToInt32(node.InnerXml);
-
-                    isArrayType = true;
-
-                    string str;
-                    str = Utilities.GetChildNodeToString(pNode, "SOURCETYPE");
-                    if (str == null)
-                        str = Utilities.GetChildNodeToString(pNode, "sourcetype");
-
-                    // For an array, the data type is the element type taken from SOURCETYPE, not
-                    // from TYPENAME.
-                    DataType = fixDataTypeString(str);
-
-
-
-                    ArrayType = Utilities.GetChildNodeToString(pNode, "TYPENAME");
-
-
-
-                    if (ArrayType == null)
-                        ArrayType = Utilities.GetChildNodeToString(pNode, "typename");
-
-                    // When TYPENAME is the generic "ARRAY", the user-defined type name from UDTYPE
-                    // is used instead.
-                    if (ArrayType == "ARRAY")
-                        ArrayType = Utilities.GetChildNodeToString(pNode, "UDTYPE");
-
-
-                    node = pNode.SelectSingleNode("DATATYPE_LENGTH");
-
-                    if (node == null)
-                    {
-                        node = pNode.SelectSingleNode("datatype_length");
-                    }
-
-                    if (node != null)
-                    {
-                        Length = Convert.ToInt32(node.InnerXml);
-                    }
-
-                    node = null;
-                    node = pNode.SelectSingleNode("DATATYPE_SCALE");
-
-                    if (node == null)
-                    {
-                        node = pNode.SelectSingleNode("datatype_scale");
-                    }
-
-                    if (node != null)
-                    {
-                        Scale = Convert.ToInt32(node.InnerXml);
-                    }
-                }
-            }
-
-            Name = Utilities.GetChildNodeToString(pNode, "PARMNAME");
-
-            if (Name == null)
-                Name = Utilities.GetChildNodeToString(pNode, "parmname");
-
-            // If neither PARMNAME nor parmname is present, Name is null before formatting.
-            Name = SQLIdentifierFormatter.FormatModelIdentifier(Name);
-
-            string strTmp = Utilities.GetChildNodeToString(pNode, "PARM_MODE");
-            if (strTmp != null)
-            {
-                strTmp = strTmp.ToUpperInvariant();
-                // "P" maps to IN and "O" maps to OUT. Any other value becomes INOUT. If PARM_MODE
-                // is absent, Mode keeps its previous value.
-                if ((strTmp.Equals("IN")) || (strTmp.Equals("P")))
-                {
-                    Mode = ParamMode.IN;
-                }
-                else if ((strTmp.Equals("OUT")) || (strTmp.Equals("O")))
-                {
-                    Mode = ParamMode.OUT;
-                }
-                else
-                {
-                    Mode = ParamMode.INOUT;
-                }
-            }
-
-            // If the upper-case ORDINAL lookup yields 0, the lower-case element is tried next.
-            ColNo = int.Parse(Utilities.GetChildNodeToInt(pNode, "ORDINAL"));
-            if (ColNo == 0)
-                ColNo = int.Parse(Utilities.GetChildNodeToInt(pNode, "ordinal"));
-
-            node = null;
-            node = pNode.SelectSingleNode("UDSCHEMA");
-            if (node != null)
-            {
-                DataTypeSchema = SQLIdentifierFormatter.FormatModelIdentifier(node.InnerXml);
-            }
-            node = null;
-
-
-
-            // Non-array parameters get their type, length and scale from TYPENAME, LENGTH and
-            // SCALE. Array parameters already set these from SOURCETYPE and the DATATYPE_
-            // elements.
-            if (!isArrayType)
-            {
-                strTmp = Utilities.GetChildNodeToString(pNode, "TYPENAME");
-
-                if (strTmp == null)
-                    strTmp = Utilities.GetChildNodeToString(pNode, "typename");
-
-                strTmp = fixDataTypeString(strTmp);
-
-                DataType = strTmp;
-
-                node = pNode.SelectSingleNode("LENGTH");
-                if (node == null)
-                    node = pNode.SelectSingleNode("length");
-
-                if (node != null)
-                {
-                    Length = Convert.ToInt32(node.InnerXml);
-
-
-                }
-
-                node = null;
-                node = pNode.SelectSingleNode("SCALE");
-                if (node == null)
-                    node = pNode.SelectSingleNode("scale");
-
-
-                // For timestamp with time zone, the catalog SCALE value is the fractional-second
-                // precision, so it goes to Precision rather than Scale.
-                if (DataType.Equals(VSDataType.SQL_TYPE_TIMESTAMP_WITH_TIMEZONE) || DataType.ToUpperInvariant().Equals("TIMESTAMPWITHTIMEZONE") ||
-                    DataType.ToUpperInvariant().Equals("TIMESTZ"))
-                {
-                    if (node != null)
-                        Precision = Convert.ToInt32(node.InnerXml);
-                }
-                else
-                {
-                    if (node != null)
-                        Scale = Convert.ToInt32(node.InnerXml);
-                }
-            }
-
-            node = null;
-
-            node = pNode.SelectSingleNode("COMMENT");
-
-            string strCol;
-
-            if ((node != null) && node.InnerXml.Trim().Length > 0)
-            {
-                strCol = node.InnerXml;
-                // Special characters are cleaned up before the comment is stored. Whitespace-only
-                // comments are not stored at all.
-                UIUtilities.CleanupSpecialChars(ref strCol);
-                Comment = strCol;
-
-            }
-
-            node = null;
-            node = pNode.SelectSingleNode("ISBINARYDATA");
-            if (node != null)
-            {
-                // This must run after DataType is set, because the binary rule depends on the
-                // type.
-                IsBinaryData = GetIsBinaryData(DataType, node.InnerXml);
-            }
-
-            node = null;
-            bool skipScale = false;
-            node = pNode.SelectSingleNode("PRECISION");
-
-
-
-            if (node != null && node.InnerXml.Length > 0)
-            {
-                // REAL and DOUBLE ignore PRECISION. skipScale stays false for them.
-                if (!(DataType.ToUpperInvariant().Equals("REAL") || DataType.ToUpperInvariant().Equals("DOUBLE")))
-                {
-                    Precision = Convert.ToInt32(node.InnerXml);
-
-
-                    skipScale = true;
-                }
-            }
-            else
-            {
-                // SelectSingleNode returns null when TYPENAME or SOURCETYPE is missing. The
-                // resulting exception is swallowed, which skips the scale-to-precision move.
-                try
-                {
-                    if (pNode.SelectSingleNode("TYPENAME").InnerText.ToString().ToUpperInvariant()
-                        == "TIMESTAMP" || pNode.SelectSingleNode("TYPENAME").InnerText.ToString().ToUpperInvariant()
-                        == "TIMESTMP")
-                    {
-                        // A plain TIMESTAMP reports its fractional digits as scale. Scale 6
-                        // becomes Precision 6 and Scale 0.
-                        if (Scale > 0)
-                        {
-                            Precision = Scale;
-                            skipScale = true;
-                            Scale = 0;
-                        }
-                    }
-
-                    // Array timestamps are recognised by SOURCETYPE, because for arrays TYPENAME
-                    // holds the array type name.
-                    if (isArrayType && ArraySize > 0 && pNode.SelectSingleNode("SOURCETYPE").InnerText.ToString().ToUpperInvariant()
-                               == "TIMESTAMP" == true && Scale > 0)
-                    {
-                        Precision = Scale;
-                        skipScale = true;
-                        Scale = 0;
-                    }
-
-                }
-                catch
-                {
-                }
-
-            }
-
-            node = null;
-            node = pNode.SelectSingleNode("UNITS");
-
-            if (node != null)
-            {
-                Units = node.InnerXml;
-            }
-
-
-            // Without a usable PRECISION, decimal-like types take their precision from the length.
-            // Length 10 gives Precision 10.
-            if (!skipScale)
-            {
-                if (DataType.Equals(VSDataType.SQL_TYPE_DECIMAL) || DataType.Equals(VSDataType.SQL_TYPE_FLOAT) || DataType.Equals(VSDataType.SQL_TYPE_NUMERIC))
-                {
-                    Precision = Length;
-
-                    if (!isArrayType)
-                    {
-                        node = null;
-                        node = pNode.SelectSingleNode("SCALE");
-                        if (node == null)
-                            node = pNode.SelectSingleNode("scale");
-
-                        if (node != null)
-                            Scale = Convert.ToInt32(node.InnerXml);
-                    }
-                }
-
-
-            }
-            else
-            {
-                // Integer types carry no precision or scale, even when the catalog supplies a
-                // PRECISION.
-                if (DataType.Equals(VSDataType.SQL_TYPE_INTEGER) || DataType.Equals(VSDataType.SQL_TYPE_SMALLINIT) || DataType.Equals(VSDataType.SQL_TYPE_BIGINT))
-                {
-                    Precision = 0;
-                    Scale = 0;
-                }
-
-                if (DataType.Equals(VSDataType.SQL_TYPE_DECIMAL) || DataType.Equals(VSDataType.SQL_TYPE_FLOAT) || DataType.Equals(VSDataType.SQL_TYPE_NUMERIC))
-                {
-                    // Length mirrors Precision so both read the same for decimal-like types.
-                    // Precision 12 gives Length 12.
-                    Length = Precision;
-
-                    if (!isArrayType)
-                    {
-                        node = null;
-                        node = pNode.SelectSingleNode("SCALE");
-                        if (node == null)
-                            node = pNode.SelectSingleNode("scale");
-
-                        if (node != null)
-                            Scale = Convert.ToInt32(node.InnerXml);
-                    }
-                }
-            }
-
-
-            node = null;
-            node = pNode.SelectSingleNode("DEFAULT");
-
-            // The emptiness check uses InnerXml, but the stored value is InnerText. The
-            // DefaultValue setter turns blank text into null.
-            if ((node != null) && node.InnerXml.Trim().Length > 0)
-            {
-                DefaultValue = node.InnerText;
-
-
-
-            }
-        }
-
-
-        private string fixDataTypeString(string dt)
-        {
-            string str = dt;
-
-            // A null or empty type is returned unchanged.
-            if (dt == null || dt.Length == 0)
-                return str;
-
-            if (string.Compare(dt.Trim(), "DOUBLE-BYTE CHARACTER LARGE OBJECT", true) == 0)
-                str = "DBCLOB";
-            else if (string.Compare(dt.Trim(), "CHARACTER LARGE OBJECT", true) == 0)
-                str = "CLOB";
-            else if (string.Compare(dt.Trim(), "BINARY LARGE OBJECT", true) == 0)
-                str = "BLOB";
-            else if (string.Compare(dt.Trim(), "GRAPHIC VARYING", true) == 0)
-                str = "VARGRAPHIC";
-            else if (string.Compare(dt.Trim(), "BINARY VARYING", true) == 0)
-                str = VSDataType.SQL_TYPE_VARBINARY;
-            else if (VsConnInst.DataConn.DbPlatformName.Equals("IDS"))
-            {
-                // For IDS, a type string that begins with an inout or out keyword has that keyword
-                // removed, so "out integer" becomes "integer". Only the all-lower and all-upper
-                // spellings are removed.
-                if (str.ToLowerInvariant().IndexOf("inout") == 0)
-                {
-                    str = str.Replace("inout", "").Trim();
-                    str = str.Replace("INOUT", "").Trim();
-                }
-                else if (str.ToLowerInvariant().IndexOf("out") == 0)
-                {
-                    str = str.Replace("out", "").Trim();
-                    str = str.Replace("OUT", "").Trim();
-                }
-
-            }
-            return str;
-        }
-
-        public bool GetIsBinaryData(string dataType, string str)
-        {
-            if (str == null || str.Length == 0)
-                return false;
-
-            try
-            {
-                int iVal = Convert.ToInt32(str);
-                if (
-                    ((string.Compare(dataType, VSDataType.SQL_TYPE_CHAR, true) == 0) ||
-                    (string.Compare(dataType, VSDataType.SQL_TYPE_CHARACTER, true) == 0) ||
-                    (string.Compare(dataType, VSDataType.SQL_TYPE_VARCHAR, true) == 0) ||
-                    (string.Compare(dataType, VSDataType.SQL_TYPE_LONGVARCHAR, true) == 0) ||
-                    (string.Compare(dataType, VSDataType.SQL_TYPE_LONGVARCHAR_NOSPACE, true) == 0)))
-                {
-                    // For character types, a code of 0, -2 or -3 marks binary data. Non-numeric
-                    // text falls through to the "B" check, and "B" marks binary data for any type.
-                    if (iVal == 0) return true;
-                    else if ((iVal == (-2)) || (iVal == (-3))) return true;
-                }
-            }
-            catch
-            {
-            }
-
-            if (string.Compare(str, "B", true) == 0)
-                return true;
-
-            return false;
-
-        }
-
-        public bool GetBoolValue(string str)
-        {
-            if (str == null || str.Length == 0)
-                return false;
-
-            // Only "Y" or "YES" count as true, ignoring case. Empty or null text is false.
-            if ((string.Compare(str.ToUpperInvariant(), "Y", true) == 0) || (string.Compare(str.ToUpperInvariant(), "YES", true) == 0))
-                return true;
-
-            return false;
-        }
-
-
-
-
-    }
+            return BuildDefinition(IncludeFormal, false, false, currentConn, false, out informational);
+	    }
+
+		/// <summary>
+		/// Removes what sits between the first "(" and the first ")". "VARCHAR(30)" has "(" at
+		/// index 7 and ")" at index 10; the gap of 3 is more than 1, so the result is "VARCHAR(" +
+		/// ")" + "" = "VARCHAR()". A string with no parentheses gives -1 for both, a gap of 0, and
+		/// is returned trimmed but otherwise unchanged.
+		/// </summary>
+		public string getDataTypeString( VSConnection currentConn )
+		{
+			string str=null;
+			str = DataType.GetFormalDecl(false, false);
+
+			if(null != str)
+			{
+				if (!str.Equals(""))
+				{
+					int leftIndex;
+					int rightIndex;
+					str = str.Trim();
+					leftIndex = str.IndexOf("(",0);
+					rightIndex = str.IndexOf(")",0);
+					if ((rightIndex - leftIndex) > 1)
+					{
+						str = str.Substring(0, leftIndex+1) + ")" + str.Substring(rightIndex+1, (str.Length - (rightIndex+1)));
+					}
+				}
+			}
+
+			return str;
+		}
+
+		public string BuildDeclaration( bool bShowSchema, bool bLike, bool bShowType, VSConnection currentConn, bool alterFunc, out string informational )
+		{
+			// Empty means the name passed validation. An invalid name adds a message line, but the
+			// name is still written into the SQL.
+			informational="";
+			string str = null;
+
+			if(bShowSchema)
+			{
+				str = Mode.ToString();
+
+				if(bShowType)
+				{
+					str = IStatementIndex.a( Mode.ToString() );
+				}
+
+				// The LIKE layout uses tabs so that several declarations line up in columns. Other
+				// layouts use one space.
+				if(bLike)
+					str += "\t";
+				else
+					str +=" ";
+			}
+
+			if(!NameValidator.b( Name ))
+			{
+				informational = informational + ResourceStrings.loadString("USER_ERROR_PARAM_NAME") + "\r\n";
+			}
+
+			// str is still null when the mode is skipped, and C# treats a null string in
+			// concatenation as empty, so the result starts with the name.
+			str += Name;
+
+			if(bLike)
+				str += "\t\t";
+			else
+				str +=" ";
+
+			// With no connection, the result stops after the name and its separator, and no type
+			// is added.
+			if(!(currentConn is null))
+				str+= BuildColumnDefinition( currentConn, alterFunc );
+
+			return str;
+		}
+
+		public string BuildDefinition( bool showSchema, bool isLikeProc, bool isShowType, VSConnection currentConn, bool alterFunc, out string informational )
+		{
+			informational="";
+			string str = null;
+
+			if(showSchema)
+			{
+				if( String.Compare( Mode.ToString(), ResourceStrings.loadString("PARAM_TYPE_IN"), true ) == 1 )
+				{
+					str = Mode.ToString();
+
+					if(isShowType)
+					{
+						str = IStatementIndex.a( Mode.ToString() );
+					}
+
+					if(isLikeProc)
+						str += "\t";
+					else
+						str +=" ";
+				}
+			}
+
+			if(!NameValidator.b( Name ))
+			{
+				informational = informational + ResourceStrings.loadString("USER_ERROR_PARAM_NAME") + "\r\n";
+			}
+
+			str += Name;
+
+			if(isLikeProc)
+				str += "\t\t";
+			else
+				str +=" ";
+
+			if(currentConn is null)
+				return str;
+
+			// The style is compared case-insensitively with the three resource strings. If none
+			// matches, no type or default is written.
+			if( String.Compare( DataTypeStyle, ResourceStrings.loadString("IDS_PARAM_SPECIFY_DTYPE_SQL"), true ) == 0 )
+			{
+				str += BuildColumnDefinition( currentConn, alterFunc );
+
+				if( GetDefaultValue() != null )
+				{
+					if( GetDefaultValue().Length > 0 )
+					{
+						str = str + " DEFAULT " + GetDefaultValue();
+					}
+				}
+			}
+			else if( String.Compare( DataTypeStyle, ResourceStrings.loadString("IDS_PARAM_SPECIFY_DTYPE_LIKE"), true ) == 0 )
+			{
+				// Each later non-empty part replaces the earlier text. With owner "S", table "T"
+				// and column "C", the column gives "C", the table gives "T.C" and the owner gives
+				// "S.T.C".
+				string strFinalLike = "";
+
+				if( LikeColumnName != null )
+				{
+					if( LikeColumnName.Length > 0 )
+					{
+						strFinalLike += LikeColumnName;
+					}
+				}
+
+				if( LikeTableName != null )
+				{
+					if( LikeTableName.Length > 0 )
+					{
+						strFinalLike = LikeTableName + "." + LikeColumnName;
+					}
+				}
+
+				if( LikeOwnerName != null )
+				{
+					if( LikeOwnerName.Length > 0 )
+					{
+						strFinalLike = LikeOwnerName + "." + LikeTableName + "." + LikeColumnName;
+					}
+				}
+
+				str = str + "LIKE " + strFinalLike;
+
+				if( GetDefaultValue() != null )
+				{
+					if( GetDefaultValue().Length > 0 )
+					{
+						str = str + " DEFAULT " + GetDefaultValue();
+					}
+				}
+			}
+			else if( String.Compare( DataTypeStyle, ResourceStrings.loadString("IDS_PARAM_SPECIFY_DTYPE_REF"), true ) == 0 )
+			{
+				string strRefType = "";
+
+				if( ReferencesType != null )
+				{
+					if( ReferencesType.Length > 0 )
+					{
+						strRefType += ReferencesType;
+					}
+				}
+
+				str = str + "REFERENCES " + strRefType;
+
+				// LikeEnabled only takes effect in the REFERENCES form, where it adds DEFAULT
+				// NULL.
+				if( LikeEnabled == true )
+				{
+					str = str + " DEFAULT NULL";
+				}
+			}
+			
+			return str;
+		}
+
+		/// <summary>
+		/// Builds only the type part that comes after a name. It covers the SQL-type and REFERENCES
+		/// styles. A LIKE style, or a null connection, leaves just the leading separator.
+		/// </summary>
+		public string BuildReferencesClause( bool showSchema, VSConnection currentConn, out string informational )
+		{
+			informational="";
+			string str = null;
+
+			if(showSchema)
+				str +="\t\t";
+			else
+				str +=" ";
+
+			if(currentConn is null)
+				return str;
+
+			if( String.Compare( DataTypeStyle, ResourceStrings.loadString("IDS_PARAM_SPECIFY_DTYPE_SQL"), true ) == 0 )
+			{
+				str += BuildColumnDefinition( currentConn, false );
+			}
+			else if( String.Compare( DataTypeStyle, ResourceStrings.loadString("IDS_PARAM_SPECIFY_DTYPE_REF"), true ) == 0 )
+			{
+				string strRefType = "";
+
+				if( ReferencesType != null )
+				{
+					if( ReferencesType.Length > 0 )
+					{
+						strRefType += ReferencesType;
+					}
+				}
+
+				str = str + "REFERENCES " + strRefType;
+			}
+
+			return str;
+		}
+
+		/// <summary>
+		/// Despite its name, this holds the parameter's data type name as a formatted identifier.
+		/// ReadFromXml compares it against SQL type constants. With no DataType the getter returns
+		/// an empty string.
+		/// </summary>
+		public string Owner
+		{
+			get
+			{
+				if (DataType == null)
+					return "";
+
+				return SQLIdentifierFormatter.FormatUserIdentifier(DataType.a());
+			}
+			set
+			{
+				DataType.a(value);
+			}
+		}
+
+		public void ReadFromXml(XmlNode serializeInto)
+		{
+			string cleanComment;
+			string temp;
+			// Each element is looked up in uppercase first, and a null result falls back to the
+			// lowercase spelling.
+			if (SqlPatternBuilder.a(serializeInto, "PARMNAME") == null)
+			{
+				this.Name = SqlPatternBuilder.a(serializeInto, "parmname");
+			}
+			else
+			{
+				this.Name = SqlPatternBuilder.a(serializeInto, "PARMNAME");
+			}
+			this.Name = SQLIdentifierFormatter.FormatModelIdentifier(this.Name);
+			string strParamMode = SqlPatternBuilder.a(serializeInto, "PARM_MODE");
+			// A missing PARM_MODE element leaves Mode as it was. Any value other than IN or OUT,
+			// in any case, becomes INOUT.
+			if (strParamMode != null)
+			{
+				strParamMode = strParamMode.ToUpper();
+				if (strParamMode.Equals("IN"))
+				{
+					this.Mode = Parameter.ParamMode.IN;
+				}
+				else
+				{
+					if (strParamMode.Equals("OUT"))
+					{
+						this.Mode = Parameter.ParamMode.OUT;
+					}
+					else
+					{
+						this.Mode = Parameter.ParamMode.INOUT;
+					}
+				}
+			}
+			if (SqlPatternBuilder.a(serializeInto, "ORDINAL") == null)
+			{
+				// int.Parse throws on non-numeric or missing text, which aborts the whole read.
+				Ordinal = int.Parse(SqlPatternBuilder.c(serializeInto, "ordinal"));
+			}
+			else
+			{
+				Ordinal = int.Parse(SqlPatternBuilder.c(serializeInto, "ORDINAL"));
+			}
+			temp = "";
+			if (SqlPatternBuilder.a(serializeInto, "TYPENAME") != null)
+			{
+				temp = SqlPatternBuilder.a(serializeInto, "TYPENAME");
+			}
+			else
+			{
+				temp = SqlPatternBuilder.a(serializeInto, "typename");
+			}
+			// The type name is set here because the ISBINARYDATA check and the final
+			// DECIMAL/FLOAT/NUMERIC test both read it back through Owner.
+			this.Owner = this.getParamType(temp);
+			XmlNode subNode = null;
+			subNode = serializeInto.SelectSingleNode("UDSCHEMA");
+			if (subNode != null)
+			{
+				DataTypeSchema = SQLIdentifierFormatter.FormatModelIdentifier(subNode.InnerXml);
+			}
+			subNode = null;
+			subNode = serializeInto.SelectSingleNode("LENGTH");
+			if (subNode == null)
+			{
+				subNode = serializeInto.SelectSingleNode("length");
+			}
+			if (subNode != null)
+			{
+				SetLength(System.Convert.ToInt32(subNode.InnerXml));
+			}
+			subNode = null;
+			subNode = serializeInto.SelectSingleNode("SCALE");
+			if (subNode == null)
+			{
+				subNode = serializeInto.SelectSingleNode("scale");
+			}
+			if (subNode != null)
+			{
+				SetScale(System.Convert.ToInt32(subNode.InnerXml));
+			}
+			subNode = null;
+			subNode = serializeInto.SelectSingleNode("COMMENT"); 
+			if (subNode != null)
+			{
+				// A comment that is empty or only whitespace leaves the existing Comment
+				// untouched.
+				if (subNode.InnerXml.Trim().Length != 0)
+				{
+					cleanComment = subNode.InnerXml;
+					UIUtilities.CleanupSpecialChars(ref cleanComment);
+					Comment = cleanComment;
+				}
+			}
+			subNode = null;
+			subNode = serializeInto.SelectSingleNode("ISBINARYDATA");
+			if (subNode != null)
+			{
+				// The flag is true when a character-type parameter carries a length code of 0, -2
+				// or -3, or when the value is "B".
+				SetForBitData(IsLengthValidForType(this.Owner, subNode.InnerXml));
+			}
+			subNode = null;
+			bool paramDataTypeAssign = false;
+			subNode = serializeInto.SelectSingleNode("PRECISION");
+			if (subNode != null && subNode.InnerXml.Length != 0)
+			{
+				SetPrecision(System.Convert.ToInt32(subNode.InnerXml));
+				paramDataTypeAssign = true;
+			}
+			subNode = null;
+			subNode = serializeInto.SelectSingleNode("UNITS");
+			if (subNode != null)
+			{
+				SetUnit(subNode.InnerXml);
+			}
+			// A non-empty PRECISION element ends the read here, so the numeric-type step below
+			// runs only when precision was absent.
+			if (paramDataTypeAssign)
+			{
+				return;
+			}
+			if (this.Owner.Equals(VSDataType.SQL_TYPE_DECIMAL)
+				|| this.Owner.Equals(VSDataType.SQL_TYPE_FLOAT)
+				|| this.Owner.Equals(VSDataType.SQL_TYPE_NUMERIC))
+			{
+				ReferencesType = GetDefaultValue();
+			}
+		}
+
+		/// <summary>
+		/// Maps the long catalog spellings to short type keywords, ignoring case and surrounding
+		/// spaces, so "binary large object" becomes "BLOB". Any other name, and null, is returned
+		/// exactly as given.
+		/// </summary>
+		private string getParamType(string strParamTypeName)
+		{
+			string textDataType = strParamTypeName;
+			if (strParamTypeName != null)
+			{
+				if (String.Compare(strParamTypeName.Trim(), "GRAPHIC VARYING", true) == 0)
+				{
+					textDataType = "VARGRAPHIC";
+				}
+				else if (String.Compare(strParamTypeName.Trim(), "BINARY LARGE OBJECT", true) == 0)
+				{
+					textDataType = "BLOB";
+				}
+				else if (String.Compare(strParamTypeName.Trim(), "CHARACTER LARGE OBJECT", true) == 0)
+				{
+					textDataType = "CLOB";
+				}
+				else if (String.Compare(strParamTypeName.Trim(), "DOUBLE-BYTE CHARACTER LARGE OBJECT", true) == 0)
+				{
+					textDataType = "DBCLOB";
+				}
+			}
+			return textDataType;
+		}
+
+		/// <summary>
+		/// Returns true when value is "B" in either case. It also returns true when value parses to
+		/// 0, -2 or -3 and the type is one of the five character-type constants. For example,
+		/// ("CHAR", "B") fails to parse, the error is caught, and the final test returns true. An
+		/// integer type with "0" returns false.
+		/// </summary>
+		public bool IsLengthValidForType(string paramdatatype, string value)
+		{
+			if (value == null || value.Length == 0)
+			{
+				return false;
+			}
+
+			int length = 0;
+
+			try
+			{
+				length = Convert.ToInt32(value);
+				if (String.Compare(paramdatatype, VSDataType.SQL_TYPE_CHAR, true) == 0
+					|| String.Compare(paramdatatype, VSDataType.SQL_TYPE_CHARACTER, true) == 0
+					|| String.Compare(paramdatatype, VSDataType.SQL_TYPE_VARCHAR, true) == 0
+					|| String.Compare(paramdatatype, VSDataType.SQL_TYPE_LONGVARCHAR, true) == 0
+					|| String.Compare(paramdatatype, VSDataType.SQL_TYPE_LONGVARCHAR_NOSPACE, true) == 0)
+				{
+					if (length == 0 || length == -2 || length == -3)
+					{
+						return true;
+					}
+				}
+			}
+			catch
+			{
+			}
+			return String.Compare(value, "B", true) == 0;
+		}
+
+		/// <summary>
+		/// Accepts "Y" or "YES" in any case. Null, empty and all other text give false.
+		/// </summary>
+		public bool ParseYesNo(string nullable)
+		{
+			if (nullable != null)
+			{
+				if (nullable.ToUpper().Equals("Y") || nullable.ToUpper().Equals("YES"))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+	}
 }

@@ -1,80 +1,76 @@
-/*
- * Represents a primary key whose create, alter and drop operations are carried out by the
- * primary-key provider of the owning connection. Every method reaches that provider through
- * Parent, so Parent must be a DataConn or the cast throws. The UI property methods differ only in
- * what they do to the provider's UIParamPropertiesInst before returning it.
- */
+using System.Windows.Forms;
+using IBM.Data.Tools;
+using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.db2vcmui.nongui;
+using System.Xml.Serialization;
+using System.Xml;
+using IBM.Data.Tools.Property;
 
 namespace IBM.Data.Tools.BravoZa
 {
-	public class PrimaryKey : TableObject, IPrimaryKey
-	{
-		/// <summary>
-		/// Starts true, so a new key is enabled until this is set otherwise.
-		/// </summary>
-		protected bool      enabledFlag=true;
+    /// <summary>
+    /// Every database operation is delegated to the primary-key provider of the parent's
+    /// connection. Parent must be a DataConn, or the cast throws.
+    /// </summary>
+    public class PrimaryKey : ColumnsCore, IPrimaryKey
+    {
+        protected bool m_isUnique = true;
 
-		public PrimaryKey()
-		: base()
-		{
-		}
+        /// <summary>
+        /// Parameterless constructor, needed for serialization
+        /// </summary>
+        public PrimaryKey() { }
 
-		//if enforceallowed
-		public bool Enabled
-		{
-			get {return enabledFlag;}
-			set	{enabledFlag = value;}
-		}
+        /// <summary>
+        /// Gets and Sets the default value for IsUnique property
+        /// </summary>
+        [XmlElement(DataType = "bool")]
+        public bool IsUnique
+        {
+            get { return m_isUnique; }
+            set { m_isUnique = value; }
+        }
 
-		//Goes back to DataConn and there calls the provider with "Create"
-		public override int Create(string commandText)
-		{
-			// Returns whatever integer the provider's create call gives, passing this key and the
-			// SQL text through unchanged.
-			return ((VSProviderObjectBase<IPrimaryKey>)((DataConn)Parent).VsConnInst.PrimaryKeysObjectProvider).ExecuteCreateObject((IPrimaryKey)this, commandText);
-		}
-		
-		//Goes back to DataConn and there calls the provider with "Alter"
-		public override int Alter(IServerCore serverCoreObject, string newName)
-		{
-			// The server-side object is cast to IPrimaryKey, so any other IServerCore here throws
-			// an InvalidCastException.
-			return ((VSProviderObjectBase<IPrimaryKey>)((DataConn)Parent).VsConnInst.PrimaryKeysObjectProvider).ExecuteAlterObject((IPrimaryKey)this, (IPrimaryKey)serverCoreObject, newName);
-		}		
+        public override int ExecuteCreateObject(string sql)
+        {
+            return ((DataConn)Parent).VsConnInst.PrimaryKeysObjectProvider.ExecuteCreateObject(this, sql);
+        }
 
-		//Goes back to DataConn and there calls the provider with "Drop"
-		public override int Drop(string commandText)
-		{
-			return ((VSProviderObjectBase<IPrimaryKey>)((DataConn)Parent).VsConnInst.PrimaryKeysObjectProvider).ExecuteDropObject((IPrimaryKey)this, commandText);
-		}
+        public override int ExecuteAlterObject(IServerCore newDbObject, string sql)
+        {
+            return ((DataConn)Parent).VsConnInst.PrimaryKeysObjectProvider.ExecuteAlterObject(this, (IPrimaryKey)newDbObject, sql);
+        }
 
-		//Return a reference to the UI Property Class
-		public override IBM.Data.Tools.Property.UIPropertyClass ProcessTriggerActions()
-		{
-			// Returns the existing instance without creating or resetting it, unlike the two
-			// methods below.
-			return((VSDbProviderObjectBase)((DataConn)Parent).VsConnInst.PrimaryKeysObjectProvider).UIParamPropertiesInst;
-		}
+        public override int ExecuteDropObject(string sql)
+        {
+            return ((DataConn)Parent).VsConnInst.PrimaryKeysObjectProvider.ExecuteDropObject(this, sql);
+        }
 
-		// Call create here and then return the ref
-		public override IBM.Data.Tools.Property.UIPropertyClass GetDependencies()
-		{
-			((VSDbProviderObjectBase)((DataConn)Parent).VsConnInst.PrimaryKeysObjectProvider).CreateUIParamPropertyInst();
-			// The instance is created first, so the returned reference is the one just made.
-			return((VSDbProviderObjectBase)((DataConn)Parent).VsConnInst.PrimaryKeysObjectProvider).UIParamPropertiesInst;
-		}
+        public override UIPropertyClass GetUIColumnPropertyInst()
+        {
+            return ((DataConn)Parent).VsConnInst.PrimaryKeysObjectProvider.UIParamPropertiesInst;
+        }
 
-		// return the reference to the UI Property Class wiped out and ready for configuration
-		public override IBM.Data.Tools.Property.UIPropertyClass InitUIProperties()
-		{
+        /// <summary>
+        /// The provider creates the instance first, and the same provider property is returned
+        /// afterwards.
+        /// </summary>
+        public override UIPropertyClass CreateUIParamPropertyInst()
+        {
+            ((DataConn)Parent).VsConnInst.PrimaryKeysObjectProvider.CreateUIParamPropertyInst();
+            return ((DataConn)Parent).VsConnInst.PrimaryKeysObjectProvider.UIParamPropertiesInst;
+        }
 
-			((VSDbProviderObjectBase)((DataConn)Parent).VsConnInst.PrimaryKeysObjectProvider).InitializeUIParamPropertyInst( (IServerCore)this );
-
-			// The instance is first initialised from this key, then returned for configuration.
-			return((VSDbProviderObjectBase)((DataConn)Parent).VsConnInst.PrimaryKeysObjectProvider).UIParamPropertiesInst;
-		}
-
-	}
+        /// <summary>
+        /// This initializes the provider's shared property instance from this key before returning
+        /// it.
+        /// </summary>
+        public override UIPropertyClass InitializeUIParamPropertyInst()
+        {
+            ((DataConn)Parent).VsConnInst.PrimaryKeysObjectProvider.InitializeUIParamPropertyInst(this);
+            return ((DataConn)Parent).VsConnInst.PrimaryKeysObjectProvider.UIParamPropertiesInst;
+        }
+    }
 }

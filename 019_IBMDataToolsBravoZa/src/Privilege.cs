@@ -1,404 +1,320 @@
-/*
- * Holds one grant-permission entry (grantee name, enabled and locked flags, a sorted option list
- * and an item list) and gathers candidate grantees for it. The user and group lookups follow the
- * same path. Each casts Parent to DataConn and asks the connection's provider for an XML list,
- * then reads names from either of two root layouts. It then adds upper-cased names from the
- * locally stored USERSGROUPS setting, skipping any already present. Every connection-dependent
- * method catches and traces its exceptions and returns whatever it has built so far.
- * GetDependencies returns a copy that has its own value list.
- */
-using IBM.Data.Tools.Property;
-using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.VSCache;
-using System;
-using System.Collections;
-using System.Xml;
+using System ;
+using System.Data.Common ;
+using System.Reflection ;
+using System.Collections ;
+using System.Xml ;
+using System.Xml.Serialization ;
+using IBM.Data.Tools.VSCache ;
+using IBM.Data.Tools.Utilities.Common ;
+using IBM.Data.Tools.Provider.Common ;
 
-namespace IBM.Data.Tools.BravoZa
+namespace IBM.Data.Tools.BravoZa 
 {
-	public class Privilege : ServerObject, IPrivilege
+	/// <summary>
+	/// Summary description for Privilege. 
+	/// </summary>
+	public class Privilege: ServerCore, IPrivilege
 	{
-		#region public variables
-		/// <summary>
-		/// Option values are kept sorted by key. The Values property exposes this same instance,
-		/// and GetDependencies copies only its non-null string values.
-		/// </summary>
-		public SortedList ValueList;
-		#endregion
+		#region private members
 
-		#region private variables
-		private string privilegeName = null;
-		private string m_AuthName;
-        private bool isEnabled = false;
-		public ArrayList ItemList;
-        private bool isLocked = false;
-		#endregion
-
-		#region public constructor
-		/// <summary>
-		/// Starts with empty option and item lists.
-		/// </summary>
-		public Privilege() : base()
+		[Obfuscation(Feature="renaming", Exclude=true, ApplyToMembers=false)]
+		private string		  m_AuthName			= null;
+		private bool		m_Isuser				= false;
+		private bool		m_IsDeleted				= false;
+		#endregion private members
+		#region public members
+		public SortedList PrivilegesValues;
+		public ArrayList	PrivilegeRoles;
+		#endregion public members
+		#region Class constructors
+		private string dataConn ;
+		public Privilege()
 		{
-			this.ValueList = new SortedList();
-			this.ItemList = new ArrayList();
+			PrivilegesValues=new SortedList();
+			PrivilegeRoles=new ArrayList();
 		}
-		#endregion
-
-		#region constructors
-		public Privilege(string name)
-			: base()
+		/// <summary>
+		/// This constructor also keeps the data connection string.
+		/// </summary>
+		public Privilege(string m_dataConn)
 		{
-			this.privilegeName = name;
-			this.ValueList = new SortedList();
-			this.ItemList = new ArrayList();
-		}
-		#endregion
-
+			PrivilegesValues=new SortedList();
+			PrivilegeRoles=new ArrayList();
+			dataConn = m_dataConn;
+		}	
+		#endregion Class constructors
 		#region properties
-		#region AuthName
 		public string AuthName
-		{
-			get
-			{
-				return this.m_AuthName;
-			}
-			set
-			{
-				this.m_AuthName = value;
-			}
+		{ 
+			get{ return m_AuthName;}
+			set{ m_AuthName=value;}
 		}
-		#endregion
-
-		#region IsEnabled
-		public bool IsEnabled
+		public bool IsUser
 		{
-			get
-			{
-				return this.isEnabled;
-			}
-			set
-			{
-				this.isEnabled = value;
-			}
+			get{ return m_Isuser;}
+			set{ m_Isuser=value;}
 		}
-		#endregion
-
-		#region Values
-		public SortedList Values
+        public SortedList Privileges
+        {
+            get { return PrivilegesValues; }
+            set { PrivilegesValues = value; }
+        }
+        public ArrayList Roles
+        {
+            get { return PrivilegeRoles; }
+            set { PrivilegeRoles = value; }
+        }
+		public bool IsDeleted
 		{
-			get
-			{
-				return this.ValueList;
-			}
-			set
-			{
-				this.ValueList = value;
-			}
+			get{ return m_IsDeleted;}
+			set{ m_IsDeleted=value;}
 		}
-		#endregion
-
-		#region Items
-		public ArrayList Items
-		{
-			get
-			{
-				return this.ItemList;
-			}
-			set
-			{
-				this.ItemList = value;
-			}
-		}
-		#endregion
-
-		#region IsLocked
-		public bool IsLocked
-		{
-			get
-			{
-				return this.isLocked;
-			}
-			set
-			{
-				this.isLocked = value;
-			}
-		}
-		#endregion
-		#endregion
-
-		#region bool CheckFeatureSupport()
 		/// <summary>
-		/// Reports whether the connection's feature list includes ProviderPluginRoleObject. A null
-		/// Parent, connection instance or feature list gives false. A Parent that is not a DataConn
-		/// throws inside the try, which is traced and also gives false.
+		/// The privilege's state on the server as ACTION_FLAG text: CREATE when its grant already
+		/// stands there (IsAlreadyBuilt), NONE when it was only added in the designer.
 		/// </summary>
-		public bool CheckFeatureSupport()
+		public string StatusId
 		{
-			bool ret = false;
+			get{ return IsAlreadyBuilt() ? ACTION_FLAG.CREATE.ToString() : ACTION_FLAG.NONE.ToString();}
+		}
+		#endregion properties
+		#region class functions
+
+		/// <summary>
+		/// True when the grant already stands on the server: the privilege was loaded from it or
+		/// has been saved, so its action flag is no longer CREATE.
+		/// </summary>
+		public bool IsAlreadyBuilt()
+		{
+			return !ACTION_FLAG.CREATE.ToString().Equals(ActionFlag);
+		}
+		/// <summary>
+		/// A grantee removed in the designer keeps only the privileges it had, to be revoked: each
+		/// of them counts as not granted.
+		/// </summary>
+		public bool IsPrivilegesOnly()
+		{
+			return m_IsDeleted;
+		}
+
+		/// <summary>
+		/// False whenever the parent connection or its feature list is missing; errors are traced
+		/// and also give false.
+		/// </summary>
+		public bool IsGroupSupported()
+		{
+			bool isGroupsSupported = false ;
 			try
 			{
-				DataConn dataConn = (DataConn)this.Parent;
-				if (dataConn != null && dataConn.VsConnInst != null)
+				DataConn dataConnObj = (DataConn)Parent ;
+				if((dataConnObj != null) && (dataConnObj.VsConnInst != null)&&(dataConnObj.VsConnInst.ListOfFeatures != null))
 				{
-                    if (dataConn.VsConnInst.ListOfFeatures != null)
+					isGroupsSupported = dataConnObj.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.PRIVILEGE_GROUP);
+				}
+			}
+			catch (Exception ex)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.BL).TraceError,ex.StackTrace);
+				VsaiDB2Trace.FncData(393, 1, ex.StackTrace);
+			}
+			return isGroupsSupported ;
+		}
+		/// <summary>
+		/// Users come from the provider XML, then from the USERSGROUPS tool setting. Setting
+		/// entries are upper-cased and added only if not already present; provider entries are not
+		/// deduplicated.
+		/// </summary>
+		public ArrayList GetListOfusers()
+		{
+			ArrayList retVal = new ArrayList() ;
+			string users = null;
+			try
+			{
+				DataConn dataConnObj = (DataConn)Parent ;
+				if((dataConnObj != null) && (dataConnObj.VsConnInst != null)&&(dataConnObj.VsConnInst.ListOfFeatures != null))
+				{
+					users = dataConnObj.VsConnInst.PrivilegeUserObjectProvider.GetXmlDbObject();
+				}
+				// Without provider users the method returns early, so users in the tool setting
+				// are also left out.
+				if((users == null)||(users.Trim().Length ==0))
+				{
+					return retVal ;
+				}
+				// retrieve the items from the XML result
+				XmlDocument Doc = new XmlDocument() ;
+				Doc.LoadXml(users);
+				// Two result layouts are accepted; the second is tried only when the first matches
+				// nothing.
+				XmlNodeList nodeList = Doc.SelectNodes("NewDataSet/PRIVILEGEUSER");
+				if(nodeList == null || nodeList.Count==0)
+				{
+					nodeList=Doc.SelectNodes("PRIVILEGEUSERS/PRIVILEGEUSER");
+				}
+				if(nodeList != null)
+				{
+					IEnumerator nodes=nodeList.GetEnumerator();
+					XmlNode node=null ;
+					while(nodes.MoveNext())
+					{
+						XmlNode tempNode=nodes.Current as XmlNode ;
+						node = null ;
+						node = tempNode.SelectSingleNode("USER");
+
+						if (node != null)
+						{
+							retVal.Add(SQLIdentifierFormatter.FormatModelIdentifier(node.InnerXml)) ;
+						}
+					}
+				}
+				string userXml=null;
+				VSCache.Model.getToolsSetting("USERSGROUPS", out userXml);
+				if (userXml != null && userXml.Length != 0) // not empty
+				{
+					XmlDocument userDoc=new XmlDocument();
+					userDoc.LoadXml(userXml);
+					XmlNodeList childNodes=userDoc.SelectNodes("WINDOWSUSERSANDGROUPS/USERS/USER");
+					if(childNodes != null)
+					{
+						IEnumerator nodes=childNodes.GetEnumerator();
+						while(nodes.MoveNext())
+						{
+							XmlNode tempNode=nodes.Current as XmlNode ;
+							String rNode= "" ;
+							if (tempNode != null)
+							{
+
+                                // Upper-casing is done before formatting so that Contains matches
+                                // provider names that are already upper-case.
+                                rNode = SQLIdentifierFormatter.FormatModelIdentifier(tempNode.InnerXml.ToUpperInvariant());
+								if (!retVal.Contains(rNode))
+								{
+									retVal.Add(rNode) ;
+								}
+							}
+						}
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.BL).TraceError,"Error getting users in Privilege class");
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.BL).TraceError,ex.StackTrace);
+				VsaiDB2Trace.FncData(392, 1, ex.StackTrace);
+			}			
+			return retVal ;
+		}
+        /// <summary>
+        /// Same order, dedup and early return as GetListOfusers, using the GROUP elements.
+        /// </summary>
+        public ArrayList GetListofGroups()
+        {
+            ArrayList retVal = new ArrayList();
+            string groups = null;
+            try
+            {
+                DataConn dataConnObj = (DataConn)Parent;
+                if ((dataConnObj != null) && (dataConnObj.VsConnInst != null) && (dataConnObj.VsConnInst.ListOfFeatures != null))
+                {
+                    groups = dataConnObj.VsConnInst.PrivilegeGroupObjectProvider.GetXmlDbObject();
+                }
+                if ((groups == null) || (groups.Trim().Length == 0))
+                {
+                    return retVal;
+                }
+                // retrieve the items from the XML result
+                XmlDocument Doc = new XmlDocument();
+                Doc.LoadXml(groups);
+                XmlNodeList nodeList = Doc.SelectNodes("NewDataSet/PRIVILEGEGROUP");
+                if (nodeList == null || nodeList.Count == 0)
+                {
+                    nodeList = Doc.SelectNodes("PRIVILEGEGROUPS/PRIVILEGEGROUP");
+                }
+                if (nodeList != null)
+                {
+                    IEnumerator nodes = nodeList.GetEnumerator();
+                    XmlNode node = null;
+                    while (nodes.MoveNext())
                     {
-                        ret = dataConn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.ProviderPluginRoleObject);
+                        XmlNode tempNode = nodes.Current as XmlNode;
+                        node = null;
+                        node = tempNode.SelectSingleNode("GROUP");
+
+                        if (node != null)
+                        {
+                            retVal.Add(SQLIdentifierFormatter.FormatModelIdentifier(node.InnerXml));
+                        }
                     }
-				}
-			}
-			catch (Exception excp)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Privilege).TraceError, excp.StackTrace);
-			}
-			return ret;
-		}
-		#endregion
+                }
 
-		#region public ArrayList GetUserNames()
-		/// <summary>
-		/// Returns all the users of the privilege..
-		/// </summary>
-		/// <returns>all the users of the privilege.</returns>
-		public ArrayList GetUserNames()
+                string groupXml = null;
+                Model.getToolsSetting("USERSGROUPS", out groupXml);
+                if (groupXml != null && groupXml.Length != 0) // not empty
+                {
+                    XmlDocument userDoc = new XmlDocument();
+                    userDoc.LoadXml(groupXml);
+                    XmlNodeList childNodes = userDoc.SelectNodes("WINDOWSUSERSANDGROUPS/GROUPS/GROUP");
+                    if (childNodes != null)
+                    {
+                        IEnumerator nodes = childNodes.GetEnumerator();
+                        while (nodes.MoveNext())
+                        {
+                            XmlNode tempNode = nodes.Current as XmlNode;
+                            String rNode = "";
+                            if (tempNode != null)
+                            {
+                                rNode = SQLIdentifierFormatter.FormatModelIdentifier(tempNode.InnerXml.ToUpperInvariant());
+                                if (!retVal.Contains(rNode))
+                                {
+                                    retVal.Add(rNode);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.BL).TraceError, "Error getting users in Privilege class");
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.BL).TraceError, ex.StackTrace);
+                VsaiDB2Trace.FncData(391, 1, "Error getting users in Privilege class");
+                VsaiDB2Trace.FncData(391, 2, ex.StackTrace);
+            }
+            return retVal;
+        }
+		#endregion Class functions
+		public override void SetXML(string xml)
 		{
-			ArrayList retval = new ArrayList();
-
-			string propValue = null;
-
+			SetPrivilegesSetXML(xml);
+		}
+		public override Core Clone()
+		{
+			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.BL).TraceInfo);
+			VsaiDB2Trace.FncEntry(390);
+			Privilege newCore = base.Clone() as Privilege;			
 			try
 			{
-				DataConn dataConn = (DataConn)this.Parent;
-				if (dataConn != null)
+				// A new list, so edits to the clone's privileges do not change the original.
+				// Entries with null values are dropped, and Roles is not copied here.
+				newCore.PrivilegesValues = new SortedList();				
+				IEnumerator en1 = this.PrivilegesValues.Keys.GetEnumerator();
+				while(en1.MoveNext())
 				{
-					if (dataConn.VsConnInst != null)
+					string priv=(string)this.PrivilegesValues[en1.Current] ;
+					if (priv != null)
 					{
-						if (dataConn.VsConnInst.ListOfFeatures != null)
-						{
-							propValue = ((VSDbProviderObjectBase)dataConn.VsConnInst.PrivilegeUserObjectProvider).GetXmlDbObject();
-						}
-					}
-				}
-				// An absent or blank provider answer returns the empty list at once, so the
-				// locally stored users below are not added either.
-				if (propValue == null)
-				{
-					return retval;
-				}
-				if (propValue.Trim().Length == 0)
-				{
-					return retval;
-				}
-
-				XmlDocument xmldoc = new XmlDocument();
-				// Loading without a resolver keeps XmlDocument from fetching any external DTD or
-				// entity that the provider's text refers to.
-				xmldoc.XmlResolver = null;
-				xmldoc.LoadXml(propValue);
-
-				// Provider XML may come as a serialized DataSet under a NewDataSet root or under a
-				// PRIVILEGEUSERS root; the second path is tried only when the first finds no
-				// nodes.
-				XmlNodeList nodeList = xmldoc.SelectNodes("NewDataSet/PRIVILEGEUSER");
-				if (nodeList == null || nodeList.Count == 0)
-				{
-					nodeList = xmldoc.SelectNodes("PRIVILEGEUSERS/PRIVILEGEUSER");
-				}
-				if (nodeList != null)
-				{
-					foreach (XmlNode node in nodeList)
-					{
-						XmlNode child = node.SelectSingleNode("USER");
-						if (child != null)
-						{
-							// Server names keep their case and are added without any duplicate
-							// check.
-							retval.Add(SQLIdentifierFormatter.FormatModelIdentifier(child.InnerXml));
-						}
-					}
-				}
-
-				string aclXML = null;
-				// Entries from the WINDOWSUSERSANDGROUPS/USERS/USER section of the USERSGROUPS
-				// tools setting are merged in after the server names.
-				Model.getToolsSetting("USERSGROUPS", out aclXML);
-				if (aclXML != null)
-				{
-					if (aclXML.Length != 0)
-					{
-						XmlDocument groupsXmlDoc = new XmlDocument();
-						groupsXmlDoc.XmlResolver = null;
-						groupsXmlDoc.LoadXml(aclXML);
-						XmlNodeList aclNodeList = groupsXmlDoc.SelectNodes("WINDOWSUSERSANDGROUPS/USERS/USER");
-						if (aclNodeList != null)
-						{
-							foreach (XmlNode node in aclNodeList)
-							{
-								if (node != null)
-								{
-									// Local names are upper-cased before formatting and added only
-									// when the formatted string is not already in the list.
-									// ArrayList.Contains uses ordinary string equality, so the
-									// match is case-sensitive.
-									string temp = SQLIdentifierFormatter.FormatModelIdentifier(node.InnerXml.ToUpper());
-									if (!retval.Contains(temp))
-									{
-										retval.Add(temp);
-									}
-								}
-							}
-						}
-
+						newCore.PrivilegesValues.Add(en1.Current,priv) ;
 					}
 				}
 			}
-			catch (Exception exp)
+			catch (Exception ex)
 			{
-				// Malformed XML or a failed cast ends the gathering here, and the caller still
-				// receives the names collected before the failure.
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Privilege).TraceError, "Error getting users in Privilege class");
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Privilege).TraceError, exp.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.BL).TraceError,"Error in the clone in the privilege object class");
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.BL).TraceError,ex.StackTrace);
+				VsaiDB2Trace.FncData(390, 1, ex.StackTrace);
 			}
-			return retval;
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.BL).TraceInfo);			
+			return newCore ;
 		}
-		#endregion
-
-		#region public ArrayList GetGroupNames()
-		/// <summary>
-		/// Returns all the Groups of the privilege..
-		/// </summary>
-		/// <returns>all the Groups of the privilege.</returns>
-		public ArrayList GetGroupNames()
-		{
-			// Mirrors GetUserNames using PRIVILEGEGROUP/GROUP nodes from
-			// PrivilegeGroupObjectProvider and the GROUPS section of the same USERSGROUPS setting.
-			// It includes the early return that skips local groups when the provider returns
-			// nothing.
-			ArrayList retval = new ArrayList();
-
-			string propValue = null;
-
-			try
-			{
-				DataConn dataConn = (DataConn)this.Parent;
-				if (dataConn != null)
-				{
-					if (dataConn.VsConnInst != null)
-					{
-						if (dataConn.VsConnInst.ListOfFeatures != null)
-						{
-							propValue = ((VSDbProviderObjectBase)dataConn.VsConnInst.PrivilegeGroupObjectProvider).GetXmlDbObject();
-						}
-					}
-				}
-				if (propValue == null)
-				{
-					return retval;
-				}
-				if (propValue.Trim().Length == 0)
-				{
-					return retval;
-				}
-
-				XmlDocument xmldoc = new XmlDocument();
-				xmldoc.XmlResolver = null;
-				xmldoc.LoadXml(propValue);
-
-				XmlNodeList nodeList = xmldoc.SelectNodes("NewDataSet/PRIVILEGEGROUP");
-				if (nodeList == null || nodeList.Count == 0)
-				{
-					nodeList = xmldoc.SelectNodes("PRIVILEGEGROUPS/PRIVILEGEGROUP");
-				}
-				if (nodeList != null)
-				{
-					foreach (XmlNode node in nodeList)
-					{
-						XmlNode child = node.SelectSingleNode("GROUP");
-						if (child != null)
-						{
-							retval.Add(SQLIdentifierFormatter.FormatModelIdentifier(child.InnerXml));
-						}
-					}
-				}
-
-				string aclXML = null;
-				Model.getToolsSetting("USERSGROUPS", out aclXML);
-				if (aclXML != null)
-				{
-					if (aclXML.Length != 0)
-					{
-						XmlDocument groupsXmlDoc = new XmlDocument();
-						groupsXmlDoc.XmlResolver = null;
-						groupsXmlDoc.LoadXml(aclXML);
-						XmlNodeList aclNodeList = groupsXmlDoc.SelectNodes("WINDOWSUSERSANDGROUPS/GROUPS/GROUP");
-						if (aclNodeList != null)
-						{
-							foreach (XmlNode node in aclNodeList)
-							{
-								if (node != null)
-								{
-									string temp = SQLIdentifierFormatter.FormatModelIdentifier(node.InnerXml.ToUpper());
-									if (!retval.Contains(temp))
-									{
-										retval.Add(temp);
-									}
-								}
-							}
-						}
-					}
-				}
-			}
-			catch (Exception exp)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Privilege).TraceError, "Error getting users in Privilege class");
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Privilege).TraceError, exp.StackTrace);
-			}
-			return retval;
-		}
-		#endregion
-
-		#region public override void ApplyName(string name)
-		public override void ApplyName(string name)
-		{
-			// Naming is handed entirely to the base PrepareObject.
-			base.PrepareObject(name);
-		}
-		#endregion
-
-		#region GetDependencies()
-		public override Core GetDependencies()
-		{
-			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Privilege).TraceInfo);
-			// The clone's ValueList is replaced below, so the copy gets its own SortedList
-			// instance instead of whatever the base clone carried.
-			Privilege dbprivilege = base.Clone() as Privilege;
-
-			try
-			{
-				dbprivilege.ValueList = new SortedList();
-				IEnumerator ie = this.ValueList.Keys.GetEnumerator();
-				while (ie.MoveNext())
-				{
-					// Entries with a null value are left out of the copy. The cast expects string
-					// values: any other type throws, the exception is traced, and the copy is
-					// returned holding only the entries added before it.
-					string o = (string)this.ValueList[ie.Current];
-					if (o != null)
-					{
-						dbprivilege.ValueList.Add(ie.Current, o);
-					}
-				}
-			}
-			catch (Exception exp)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Privilege).TraceError, "Error in the clone in the privilege object class");
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Privilege).TraceError, exp.StackTrace);
-			}
-
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Privilege).TraceInfo);
-			return dbprivilege;
-		}
-		#endregion
 	}
 }

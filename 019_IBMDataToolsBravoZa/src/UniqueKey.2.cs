@@ -1,99 +1,126 @@
-using IBM.Data.Tools.Property;
-using IBM.Data.Tools.Utilities.Common;
-using System.Xml.Serialization;
+/*
+ * Represents a uniqueness constraint on a table and hands all database work to the
+ * UniqueKeysObjectProvider of the DataConn that is its Parent. Create, alter and drop pass this
+ * object (and, for alter, the source object) to the provider and return its integer result. The
+ * property methods return the provider's shared UIParamPropertiesInst after creating or
+ * initializing it. Parent must be a DataConn with a connection instance, since nothing here checks
+ * for null.
+ */
 using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Property;
+
 namespace IBM.Data.Tools.BravoZa
 {
-	/// <summary>
-	/// Summary description for UniqueKey.
-	/// </summary>
-	public class UniqueKey : ColumnsCore, IUniqueKey
+	public class UniqueKey : TableObject, IUniqueKey
 	{
-		protected string m_originalName;
+		#region private variables
+		protected string objectName = null;
 		/// <summary>
-		/// New keys count as unique until the XML or a caller sets otherwise.
+		/// New constraints start active.
 		/// </summary>
-		protected bool m_isUnique = true;
-		
-		public UniqueKey()
+		protected bool isActive = true;
+		#endregion
+
+		public UniqueKey() : base()
 		{
-			
-		}
-		
-		public string OriginalName
-		{
-			get
-			{
-				return m_originalName;
-			}
-			set
-			{
-				m_originalName = value;
-			}
-		}	
-		
-		[XmlElement(DataType="bool")]
-		public bool IsUnique
-		{
-			get
-			{
-				return m_isUnique;
-			}
-			set
-			{
-				m_isUnique = value;
-			}
-		}
-		/// <summary>
-		/// Passes the create statement to the connection's unique-key provider; the result is
-		/// whatever count that provider returns.
-		/// </summary>
-		public override int ExecuteCreateObject(string sql) 
-		{
-			DataConn d = (DataConn)Parent;
-			return d.VsConnInst.UniqueKeysObjectProvider.ExecuteCreateObject(this,sql);
 		}
 
+		#region properties
+		#region ObjectName
+		public string ObjectName
+		{
+			get
+			{
+				return this.objectName;
+			}
+			set
+			{
+				this.objectName = value;
+			}
+		}
+		#endregion
+
+		#region IsActive
+		public bool IsActive
+		{
+			get
+			{
+				return this.isActive;
+			}
+			set
+			{
+				this.isActive = value;
+			}
+		}
+		#endregion
+		#endregion
+
+		#region Create/Alter/Drop
+
+		#region ExecuteCreateObject(string optionString)
 		/// <summary>
-		/// The new object is cast to IUniqueKey, so passing any other kind of object throws an
-		/// InvalidCastException.
+		/// To Add To the Catalog.
 		/// </summary>
-		public override int ExecuteAlterObject(IServerCore newDbObject,string sql) 
+		public int ExecuteCreateObject(string optionString)
 		{
-			DataConn d = (DataConn)Parent;
-			return d.VsConnInst.UniqueKeysObjectProvider.ExecuteAlterObject(this,(IUniqueKey) newDbObject,sql);
+			return ((VSProviderObjectBase<IUniqueKey>)((DataConn)this.Parent).VsConnInst.UniqueKeysObjectProvider).ExecuteCreateObject((IUniqueKey)(object)this, optionString);
 		}
-		
-		public override int ExecuteDropObject(string sql) 
-		{
-			DataConn d = (DataConn)Parent;
-			return d.VsConnInst.UniqueKeysObjectProvider.ExecuteDropObject(this,sql);
-		}
-		public override UIPropertyClass GetUIColumnPropertyInst()
-		{
-			DataConn d = (DataConn)Parent;
-			return d.VsConnInst.UniqueKeysObjectProvider.UIParamPropertiesInst;
-		}
-		
+		#endregion
+
+		#region ExecuteAlterObject(IServerCore source, string optionString)
 		/// <summary>
-		/// The provider builds a fresh property instance first, and that same instance is then read
-		/// back and returned.
+		/// The source must also implement IUniqueKey; otherwise the cast throws before the provider
+		/// is called.
 		/// </summary>
-		public override UIPropertyClass CreateUIParamPropertyInst()
+		public int ExecuteAlterObject(IServerCore source, string optionString)
 		{
-			DataConn d = (DataConn)Parent;
-			d.VsConnInst.UniqueKeysObjectProvider.CreateUIParamPropertyInst();
-			return d.VsConnInst.UniqueKeysObjectProvider.UIParamPropertiesInst;
+			return ((VSProviderObjectBase<IUniqueKey>)((DataConn)this.Parent).VsConnInst.UniqueKeysObjectProvider).ExecuteAlterObject((IUniqueKey)(object)this, (IUniqueKey)(object)source, optionString);
 		}
-		
+		#endregion
+
+		#region ExecuteDropObject(string optionString)
+		public int ExecuteDropObject(string optionString)
+		{
+			return ((VSProviderObjectBase<IUniqueKey>)((DataConn)this.Parent).VsConnInst.UniqueKeysObjectProvider).ExecuteDropObject((IUniqueKey)(object)this, optionString);
+		}
+		#endregion
+		#endregion
+
+		#region Property
+
+		#region UIPropertyClass ProcessTriggerActions()
 		/// <summary>
-		/// The provider is filled from this key before its shared property instance is returned.
+		/// Returns the provider's current property instance without rebuilding it. GetDependencies
+		/// and InitParamProperties are the calls here that refresh that instance.
 		/// </summary>
-		public override UIPropertyClass InitializeUIParamPropertyInst()
+		public override UIPropertyClass ProcessTriggerActions()
 		{
-			DataConn d = (DataConn)Parent;
-			d.VsConnInst.UniqueKeysObjectProvider.InitializeUIParamPropertyInst(this);
-			return d.VsConnInst.UniqueKeysObjectProvider.UIParamPropertiesInst;
+			return ((VSDbProviderObjectBase)((DataConn)this.Parent).VsConnInst.UniqueKeysObjectProvider).UIParamPropertiesInst;
 		}
+		#endregion
+
+		#region UIPropertyClass GetDependencies()
+		/// <summary>
+		/// Asks the provider to create a new property instance, then returns that instance.
+		/// </summary>
+		public override UIPropertyClass GetDependencies()
+		{
+			((VSDbProviderObjectBase)((DataConn)this.Parent).VsConnInst.UniqueKeysObjectProvider).CreateUIParamPropertyInst();
+			return ((VSDbProviderObjectBase)((DataConn)this.Parent).VsConnInst.UniqueKeysObjectProvider).UIParamPropertiesInst;
+		}
+		#endregion
+
+		#region UIPropertyClass InitParamProperties()
+		/// <summary>
+		/// Fills the shared property instance from this object before returning it, so a later
+		/// ProcessTriggerActions call returns these values.
+		/// </summary>
+		public override UIPropertyClass InitParamProperties()
+		{
+			((VSDbProviderObjectBase)((DataConn)this.Parent).VsConnInst.UniqueKeysObjectProvider).InitializeUIParamPropertyInst(this);
+			return ((VSDbProviderObjectBase)((DataConn)this.Parent).VsConnInst.UniqueKeysObjectProvider).UIParamPropertiesInst;
+		}
+		#endregion
+		#endregion
 	}
 }

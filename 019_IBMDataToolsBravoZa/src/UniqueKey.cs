@@ -1,126 +1,99 @@
-/*
- * Represents a uniqueness constraint on a table and hands all database work to the
- * UniqueKeysObjectProvider of the DataConn that is its Parent. Create, alter and drop pass this
- * object (and, for alter, the source object) to the provider and return its integer result. The
- * property methods return the provider's shared UIParamPropertiesInst after creating or
- * initializing it. Parent must be a DataConn with a connection instance, since nothing here checks
- * for null.
- */
-using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Property;
-
+using IBM.Data.Tools.Utilities.Common;
+using System.Xml.Serialization;
+using IBM.Data.Tools.Provider.Common;
 namespace IBM.Data.Tools.BravoZa
 {
-	public class UniqueKey : TableObject, IUniqueKey
+	/// <summary>
+	/// Summary description for UniqueKey.
+	/// </summary>
+	public class UniqueKey : ColumnsCore, IUniqueKey
 	{
-		#region private variables
-		protected string objectName = null;
+		protected string m_originalName;
 		/// <summary>
-		/// New constraints start active.
+		/// New keys count as unique until the XML or a caller sets otherwise.
 		/// </summary>
-		protected bool isActive = true;
-		#endregion
-
-		public UniqueKey() : base()
+		protected bool m_isUnique = true;
+		
+		public UniqueKey()
 		{
+			
 		}
-
-		#region properties
-		#region ObjectName
-		public string ObjectName
+		
+		public string OriginalName
 		{
 			get
 			{
-				return this.objectName;
+				return m_originalName;
 			}
 			set
 			{
-				this.objectName = value;
+				m_originalName = value;
 			}
-		}
-		#endregion
-
-		#region IsActive
-		public bool IsActive
+		}	
+		
+		[XmlElement(DataType="bool")]
+		public bool IsUnique
 		{
 			get
 			{
-				return this.isActive;
+				return m_isUnique;
 			}
 			set
 			{
-				this.isActive = value;
+				m_isUnique = value;
 			}
 		}
-		#endregion
-		#endregion
-
-		#region Create/Alter/Drop
-
-		#region ExecuteCreateObject(string optionString)
 		/// <summary>
-		/// To Add To the Catalog.
+		/// Passes the create statement to the connection's unique-key provider; the result is
+		/// whatever count that provider returns.
 		/// </summary>
-		public int ExecuteCreateObject(string optionString)
+		public override int ExecuteCreateObject(string sql) 
 		{
-			return ((VSProviderObjectBase<IUniqueKey>)((DataConn)this.Parent).VsConnInst.UniqueKeysObjectProvider).ExecuteCreateObject((IUniqueKey)(object)this, optionString);
+			DataConn d = (DataConn)Parent;
+			return d.VsConnInst.UniqueKeysObjectProvider.ExecuteCreateObject(this,sql);
 		}
-		#endregion
 
-		#region ExecuteAlterObject(IServerCore source, string optionString)
 		/// <summary>
-		/// The source must also implement IUniqueKey; otherwise the cast throws before the provider
-		/// is called.
+		/// The new object is cast to IUniqueKey, so passing any other kind of object throws an
+		/// InvalidCastException.
 		/// </summary>
-		public int ExecuteAlterObject(IServerCore source, string optionString)
+		public override int ExecuteAlterObject(IServerCore newDbObject,string sql) 
 		{
-			return ((VSProviderObjectBase<IUniqueKey>)((DataConn)this.Parent).VsConnInst.UniqueKeysObjectProvider).ExecuteAlterObject((IUniqueKey)(object)this, (IUniqueKey)(object)source, optionString);
+			DataConn d = (DataConn)Parent;
+			return d.VsConnInst.UniqueKeysObjectProvider.ExecuteAlterObject(this,(IUniqueKey) newDbObject,sql);
 		}
-		#endregion
-
-		#region ExecuteDropObject(string optionString)
-		public int ExecuteDropObject(string optionString)
+		
+		public override int ExecuteDropObject(string sql) 
 		{
-			return ((VSProviderObjectBase<IUniqueKey>)((DataConn)this.Parent).VsConnInst.UniqueKeysObjectProvider).ExecuteDropObject((IUniqueKey)(object)this, optionString);
+			DataConn d = (DataConn)Parent;
+			return d.VsConnInst.UniqueKeysObjectProvider.ExecuteDropObject(this,sql);
 		}
-		#endregion
-		#endregion
-
-		#region Property
-
-		#region UIPropertyClass ProcessTriggerActions()
+		public override UIPropertyClass GetUIColumnPropertyInst()
+		{
+			DataConn d = (DataConn)Parent;
+			return d.VsConnInst.UniqueKeysObjectProvider.UIParamPropertiesInst;
+		}
+		
 		/// <summary>
-		/// Returns the provider's current property instance without rebuilding it. GetDependencies
-		/// and InitParamProperties are the calls here that refresh that instance.
+		/// The provider builds a fresh property instance first, and that same instance is then read
+		/// back and returned.
 		/// </summary>
-		public override UIPropertyClass ProcessTriggerActions()
+		public override UIPropertyClass CreateUIParamPropertyInst()
 		{
-			return ((VSDbProviderObjectBase)((DataConn)this.Parent).VsConnInst.UniqueKeysObjectProvider).UIParamPropertiesInst;
+			DataConn d = (DataConn)Parent;
+			d.VsConnInst.UniqueKeysObjectProvider.CreateUIParamPropertyInst();
+			return d.VsConnInst.UniqueKeysObjectProvider.UIParamPropertiesInst;
 		}
-		#endregion
-
-		#region UIPropertyClass GetDependencies()
+		
 		/// <summary>
-		/// Asks the provider to create a new property instance, then returns that instance.
+		/// The provider is filled from this key before its shared property instance is returned.
 		/// </summary>
-		public override UIPropertyClass GetDependencies()
+		public override UIPropertyClass InitializeUIParamPropertyInst()
 		{
-			((VSDbProviderObjectBase)((DataConn)this.Parent).VsConnInst.UniqueKeysObjectProvider).CreateUIParamPropertyInst();
-			return ((VSDbProviderObjectBase)((DataConn)this.Parent).VsConnInst.UniqueKeysObjectProvider).UIParamPropertiesInst;
+			DataConn d = (DataConn)Parent;
+			d.VsConnInst.UniqueKeysObjectProvider.InitializeUIParamPropertyInst(this);
+			return d.VsConnInst.UniqueKeysObjectProvider.UIParamPropertiesInst;
 		}
-		#endregion
-
-		#region UIPropertyClass InitParamProperties()
-		/// <summary>
-		/// Fills the shared property instance from this object before returning it, so a later
-		/// ProcessTriggerActions call returns these values.
-		/// </summary>
-		public override UIPropertyClass InitParamProperties()
-		{
-			((VSDbProviderObjectBase)((DataConn)this.Parent).VsConnInst.UniqueKeysObjectProvider).InitializeUIParamPropertyInst(this);
-			return ((VSDbProviderObjectBase)((DataConn)this.Parent).VsConnInst.UniqueKeysObjectProvider).UIParamPropertiesInst;
-		}
-		#endregion
-		#endregion
 	}
 }

@@ -1,156 +1,168 @@
+/*
+ * Exposes a check constraint's name, enforcement flag, comment and expression as property-grid
+ * properties, each reading and writing straight through to the single af object held in
+ * m_chkConst. The parameterless constructor creates a new af and gives it a generated default
+ * name; the other constructor adopts an existing one, and ContainedObject lets the owner replace
+ * it later. The string setters turn null or whitespace-only input into null instead of storing it.
+ * AddPropertyCommands registers the four properties by name with the base class.
+ */
 using System;
 using System.ComponentModel;
-
-using IBM.Data.Tools.Property;
-using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Utilities.Common;
+using
+IBM.Data.Tools.Property;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
+using IBM.Data.Tools.db2vcmui.nongui;
+using IBM.Data.Tools.db2vcnui;
 
 namespace IBM.Data.Tools.Provider.DB2
 {
 	/// <summary>
-	/// Summary description for CheckConstraintPropertiesDB2.
+	/// PropertiesDB2 for Check Constraint
+	/// This class inherits from CheckConstraintProperties.
 	/// </summary>
 	public class CheckConstraintPropertiesDB2 : CheckConstraintProperties
-	{
-		protected CheckConstraint m_chkConst;
-		protected static int m_Num = 0;
-
-		/// <summary>
-		/// A new constraint gets a generated default name so it never starts out unnamed.
-		/// </summary>
-		public CheckConstraintPropertiesDB2()
+	{		
+		protected IBM.Data.Tools.BravoZa.af m_chkConst = null;
+		protected static int m_Num=0;
+	
+		private void validateName()
 		{
-			m_chkConst = new CheckConstraint();
+		}
+
+		public CheckConstraintPropertiesDB2()
+		{	
+			m_chkConst = new IBM.Data.Tools.BravoZa.af();
 			m_chkConst.Name = UIUtilities.GetANewName(CNLS.loadString("DEFAULT_CHKC_NAME"));
 		}
 
 		/// <summary>
-		/// The given constraint is wrapped, not copied, so edits made through these properties
-		/// change cc itself.
+		/// No default name is assigned here; cc keeps whatever name it already has.
 		/// </summary>
-		public CheckConstraintPropertiesDB2(CheckConstraint cc)
-		{
-			m_chkConst = cc;
+		public CheckConstraintPropertiesDB2(IBM.Data.Tools.BravoZa.af cc)
+		{	
+			this.m_chkConst = cc;
 		}
-
-		/// <summary>
-		/// set the default properties
-		/// </summary>
-		private void setDefaults()
-		{
-		}
-
+	
 		[Browsable(false)]
-		public override IConstraint ContainedObject
+		public override IBM.Data.Tools.BravoZa.IConstraint ContainedObject
 		{
 			get
 			{
 				return m_chkConst;
 			}
+			// The cast throws InvalidCastException when value is an IConstraint that is not an af,
+			// while a null value is stored as null.
 			set
-			{ 
-				m_chkConst = (CheckConstraint) value;
+			{
+				m_chkConst = (IBM.Data.Tools.BravoZa.af)value;
 			}
 		}
 
-		[Editor(typeof(string), typeof(string))]
-		[Category("CHK_CONST_GENERAL")]
-		[DisplayName("CHK_CONST_NAME")]
-		[Description("CHK_CONST_NAME_Desc")]
+		[Description("CHK_CONST_NAME_Desc"),
+		Editor(typeof(string), typeof(string)),
+		Category("CHK_CONST_GENERAL"),		
+		DisplayName("CHK_CONST_NAME")]
 		public override string Name
 		{
 			get
-			{
+			{			
 				return m_chkConst.Name;
-			}
-
+			}			
 			set
-			{
-				// Blank or whitespace-only input stores null rather than an empty name, which
-				// GetConstraintCode then reports as a missing name.
+			{			
+				// The test trims first, so whitespace-only input such as "   " also clears the
+				// name; any other input is stored untrimmed after passing through a.c.
 				if (value == null || value.Trim().Length == 0)
-						m_chkConst.Name = null;
+					m_chkConst.Name = null; //in case the length is zero, we will set m_chkConst.Name to null
 				else
-					m_chkConst.Name = db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(value);	
+					m_chkConst.Name = IBM.Data.Tools.db2vcmui.nongui.utilities.a.c(value);
 			}
 		}
-		
-		[Browsable(false)]
-		[Category("CHK_CONST_GENERAL")]
-		[DisplayName("CHK_CONST_ENFORCE")]
-		[Description("CHK_CONST_ENFORCE_Desc")]
-		[TypeConverter(typeof(System.Boolean))]
+
+		/// <summary>
+		/// determines whether the constraint is searched or enforced for new inserts and updates
+		/// </summary>
+		[Browsable(false),
+		Category("CHK_CONST_GENERAL"),
+		TypeConverter(typeof(bool)),		
+		DisplayName("CHK_CONST_ENFORCE"),
+		Description("CHK_CONST_ENFORCE_Desc")]
 		public override bool EnforceForInsertsAndUpdates
 		{
 			get
-			{
-				return m_chkConst.EnforceForInsertsAndUpdates;
+			{			
+				return m_chkConst.a();
 			}
-
 			set
-			{
-				m_chkConst.EnforceForInsertsAndUpdates = value;
+			{			
+					m_chkConst.a(value);				
 			}
 		}
 
-		[Editor(typeof(string), typeof(string))]
-		[Category("CHK_CONST_GENERAL")]
-		[DisplayName("CHK_CONST_COMMENT")]
-		[Description("CHK_CONST_COMMENT_Desc")]
+		/// <summary>
+		/// User comments
+		/// </summary>
+		[Category("CHK_CONST_GENERAL"),
+		Editor(typeof(string), typeof(string)),
+		Description("CHK_CONST_COMMENT_Desc"),       
+		DisplayName("CHK_CONST_COMMENT")]
 		public override string Comment
 		{
 			get
-			{
+			{			
 				return m_chkConst.Comment;
-			}
-
+			}			
 			set
-			{
-				// Whitespace-only comments are stored as null; GetComments calls Trim on Comment,
-				// so a null stored here can reach that call.
+			{			
+				// As with Name, whitespace-only text counts as empty, but a non-blank comment is
+				// stored exactly as typed, with no a.c step.
 				if (value == null || value.Trim().Length == 0)
-					m_chkConst.Comment = null;
+					m_chkConst.Comment = null; //in case the length is zero, we will set m_chkConst.Comment to null
 				else
-					m_chkConst.Comment = value;
+					m_chkConst.Comment = value;					
 			}
 		}
 
-		[ReadOnly(true)]
-		[Browsable(false)]
-		[Category("CHK_CONST_GENERAL")]
-		[DisplayName("CHK_CONST_EXPRESSION")]
-		[Editor(typeof(string), typeof(string))]
-		[Description("CHK_CONST_EXPRESSION_Desc")]
+		/// <summary>
+		/// search condition contains the expression for the Check Constraint
+		/// </summary>
+		[Description("CHK_CONST_EXPRESSION_Desc"),
+		Category("CHK_CONST_GENERAL"),
+		DisplayName("CHK_CONST_EXPRESSION"),
+		Browsable(false),
+		ReadOnly(true),
+		Editor(typeof(string), typeof(string))]
 		public override string Expression
 		{
-			get{
-				return m_chkConst.Expression;
-			}
-
-			set{
-				// The expression goes through the same identifier formatting as the name before it
-				// is stored.
+			get
+			{			
+				return m_chkConst.c();
+			}			
+			set
+			{			
+				// Blank input clears the expression through a(null); non-blank input goes through
+				// a.c before a(...) stores it.
 				if (value == null || value.Trim().Length == 0)
-					m_chkConst.Expression = null;
+					m_chkConst.a(null); //in case the length is zero, we will set the expression to null
 				else
-					m_chkConst.Expression = db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(value);
+					m_chkConst.a(IBM.Data.Tools.db2vcmui.nongui.utilities.a.c(value));					
 			}
 		}
-		
+
 		public override void AddPropertyCommands()
 		{
-			// Any failure while registering the commands is swallowed, so a partial command list
-			// is possible.
+			// Any exception is discarded, so a failure keeps the commands already added and skips
+			// the rest.
 			try
 			{
-				PropertyCommands.Add(new PropertyCommand("Name", true, false));
-				PropertyCommands.Add(new PropertyCommand("EnforceForInsertsAndUpdates", true, false));
-				PropertyCommands.Add(new PropertyCommand("Expression", true, false));
-				PropertyCommands.Add(new PropertyCommand("Comment", true, false));
+				// Each command is keyed by a string equal to one of this class's property names.
+				base.PropertyCommands.Add(new PropertyCommand("Name", true, false));
+				base.PropertyCommands.Add(new PropertyCommand("EnforceForInsertsAndUpdates", true, false));
+				base.PropertyCommands.Add(new PropertyCommand("Expression", true, false));
+				base.PropertyCommands.Add(new PropertyCommand("Comment", true, false));
 			}
-			catch(Exception)
-			{}
+			catch (Exception){}
 		}
 	}
 }

@@ -1,1181 +1,1209 @@
-using Microsoft.VisualStudio.Data;
+/*
+ * Adapts the IBM DB2 data provider to the shared VSProvider base. It fills stored-procedure
+ * commands that deploy, redeploy or remove a DADX web service, update a group password, or start
+ * and stop the hosting application; each public SetupParams method calls an internal Inputs helper
+ * first and then appends its output parameters. Feature checks read one bit set from the static
+ * DB2ConnPool. CreateConnection derives a platform and version key from an open DB2Connection and
+ * asks VSConnectionManager for the matching shell connection. It also builds DB2 data adapters and
+ * command builders, inspects DB2Exception error lists, and starts the DB2 administration batch
+ * tools from toolbar button handlers.
+ */
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Data;
 using System.Data.Common;
-using System.Linq;
-using System.Collections.Generic;
+using System.Data.OleDb;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using System.Diagnostics;
-using System.Threading.Tasks;
-using IBM.Data.DB2;
-using Microsoft.VisualStudio.CommandBars;
+
+using IBM.Data.Tools;
+using IBM.Data.Tools.db2vcxml;
+using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.Common;
+using IBM.Data.Tools.Provider;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.DataType.Common;
-using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.Provider.DB2.DB2Wizard;
+using IBM.Data.Tools.Provider.DB2.DB2DataExpress.Common;
+using IBM.Data.Tools.NTExtra;
+using IBM.Data.DB2;
+using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.CommandBars;
+using Microsoft.VisualStudio.Data;
+
+using EnvDTE;
 
 namespace IBM.Data.Tools.Provider.DB2
 {
-    public partial class DB2VSProvider : VSProvider
+  /// <summary>
+  /// DB2 specific implementation of the VSProvider.
+  /// These classes take care of the differences between the various DBMS types and provide the common interface that VS understands. You
+  /// only need to fill the required functionality that is unique to the DBMS: list of datatypes, quoted identifiers, support CLI functionality.
+  /// </summary>
+  public partial class DB2VSProvider : VSProvider
+  {
+    /// <summary>
+    /// Static, so one instance is shared by every provider object; InitializeFeatureList creates it
+    /// only while it is still null. The feature checks below call static DB2ConnPool members rather
+    /// than this instance.
+    /// </summary>
+    private static DB2ConnPool db2ConnPool;
+
+    #region DB2 Provider specific implementation
+
+    #region DB2 Provider IBM Web Service
+    /// <summary>
+    /// Setup DB2 Provider Create Web Service request parameters.
+    /// </summary>
+    /// <param name="dadxFileName">DADX File Name.</param>
+    /// <param name="dadxContent">DADX File content.</param>
+    /// <param name="vsConn">VS Connection.</param>
+    /// <param name="vsCmd">VS Command.</param>
+    public override void SetupParams_IBMWSDeploy(string dadxFileName, string dadxContent, VSConnection vsConn, ref VSCommand vsCmd)
     {
-        private static IBM.Data.DB2.DB2ConnPool vsDb2ConnPool;
-        private CommandBarButton devctr;
-        private CommandBarButton ctlctr;
-        private CommandBarButton replctr;
-        private CommandBarButton cmdctr;
-        private CommandBarButton taskctr;
-        private CommandBarButton hlthctr;
-        private CommandBarButton jrnlctr;
-        private CommandBarButton infoctr;
-        private CommandBarButton ods;
-        private CommandBarButton oda;
-        private CommandBarButton ida;
-        private CommandBarButton querytuner;
-        private string odsPath = "";
-        private string odaPath = "";
-        private string idaPath = "";
-        private string querytunerPath = "";
+
+      // The helper sets CommandText and adds the inputs; the url, outmsg and outrc outputs are
+      // appended after them, so the helper must run first. If the helper cannot parse the server
+      // name it throws, and no outputs are added.
+      this.SetupParams_IBMWSDeployInputs(dadxFileName, dadxContent, vsConn, ref vsCmd); 
+      // @url      varchar(512) 	Output 	URL of the web service 
+      DB2Parameter url = new DB2Parameter("url", DB2Type.VarChar, 512);
+      url.Direction = ParameterDirection.Output;
+      vsCmd.DbCommandInst.Parameters.Add(url);
+      // @outmsg   varchar(250) 	Output 	Error message 
+      DB2Parameter outmsg = new DB2Parameter("outmsg", DB2Type.VarChar, 250);
+      outmsg.Direction = ParameterDirection.Output;
+      vsCmd.DbCommandInst.Parameters.Add(outmsg);
+      // @outRC    integer 	Output 	Return code 
+      DB2Parameter outRC = new DB2Parameter("outrc", DB2Type.Integer);
+      outRC.Direction = ParameterDirection.Output;
+      vsCmd.DbCommandInst.Parameters.Add(outRC);
+    }
+    /// <summary>
+    /// Parameters is never cleared here, so the command should arrive with an empty collection;
+    /// otherwise earlier parameters stay ahead of these.
+    /// </summary>
+    internal void SetupParams_IBMWSDeployInputs(string dadxFileName, string dadxContent, VSConnection vsConn, ref VSCommand vsCmd)
+    {
+      vsCmd.DbCommandInst.CommandText = "db2eas.createdadxwebservice";
+      // @filename 	  char(100) 	Input	  The name of the file 
+      DB2Parameter filename = new DB2Parameter("filename", DB2Type.VarChar, 100);
+      filename.Direction = ParameterDirection.Input;
+      // The extension is appended here, so callers pass the bare name: "orders" is sent as
+      // "orders.dadx". The delete and redeploy helpers send the name unchanged.
+      filename.Value = dadxFileName + ".dadx";
+      vsCmd.DbCommandInst.Parameters.Add(filename);
+      // @content  clob(1M) 	Input  
+      DB2Parameter content = new DB2Parameter("content", DB2Type.Clob, 1048576);
+      content.Direction = ParameterDirection.Input;
+      content.Value = dadxContent;
+      vsCmd.DbCommandInst.Parameters.Add(content);
+      // @dbname   char(8) 	Input 	(LUW) The db name     (ZOS) location name  
+      DB2Parameter dbname = new DB2Parameter("dbname", DB2Type.VarChar, 8);
+      dbname.Direction = ParameterDirection.Input;
+      // On the "LUW" or "UW" platforms the alias is sent as typed; on any other platform it is
+      // uppercased, so "sample" goes out as "SAMPLE".
+      if (vsConn.DataConn.DbPlatformName == "LUW" || vsConn.DataConn.DbPlatformName == "UW")
+        dbname.Value = vsConn.DataConn.DatabaseAliasName;
+      else
+        dbname.Value = vsConn.DataConn.DatabaseAliasName.ToUpper();
+
+      vsCmd.DbCommandInst.Parameters.Add(dbname);
+      // @uid      userid 	Input 	The authorization ID. 
+      DB2Parameter uid = new DB2Parameter("uid", DB2Type.VarChar, 128);
+      uid.Direction = ParameterDirection.Input;
+      uid.Value = vsConn.DataConn.UserName;
+      vsCmd.DbCommandInst.Parameters.Add(uid);
+      // @pwd      varbinary 	Input 	The encrypted password 
+      DB2Parameter pwd = new DB2Parameter("pwd", DB2Type.VarBinary, 128);
+      pwd.Direction = ParameterDirection.Input;
+      byte[] sessionkey = null;
+      // The connection password is not added as a parameter itself; only the byte array that
+      // DB2Crypto.EncryptPassword returns through its out argument is bound to pwd.
+      DB2Crypto.EncryptPassword(vsConn.DataConn.Password, out sessionkey);
+      pwd.Value = sessionkey;
+      vsCmd.DbCommandInst.Parameters.Add(pwd);
+      // @server   char(50) 	Input 	the host name, WLM DSN Enterprise Application - default: current host name 
+      if (vsConn.DataConn.ServerName.IndexOf(":") >= 0) 
+      { 
+        // A "host:port" server name is split on the colon, e.g. "dbhost:50001" gives server
+        // "dbhost" and port "50001".
+        string[] tmp = vsConn.DataConn.ServerName.Split(new char[] { ':' });
+        // If the split does not yield exactly two parts, or either part fails
+        // DB2StringHelper.IsValidToken, the method throws ArgumentException;
+        // "a:b:c" has three parts and takes this exit.
+        if (tmp == null) 
+          throw new ArgumentException("SetupParams_IBMWSDeploy");
+        if (tmp.Length != 2) 
+          throw new ArgumentException("SetupParams_IBMWSDeploy");
+        if (!DB2StringHelper.IsValidToken(tmp[0])) 
+          throw new ArgumentException("SetupParams_IBMWSDeploy");
+        if (!DB2StringHelper.IsValidToken(tmp[1])) 
+          throw new ArgumentException("SetupParams_IBMWSDeploy");
+        DB2Parameter server = new DB2Parameter("server", DB2Type.VarChar, 50);
+        server.Direction = ParameterDirection.Input;
+        server.Value = tmp[0];
+        vsCmd.DbCommandInst.Parameters.Add(server);
+        // @port     integer 	Input 	(Linux/Windows) the port number. (zOS) the name of the DSN Enterprise Application 
+        DB2Parameter port = new DB2Parameter("port", DB2Type.Integer);
+        port.Direction = ParameterDirection.Input;
+        // The port text from the split is assigned as a string to an Integer parameter, so it is
+        // the provider that turns it into a number when the command runs.
+        port.Value = tmp[1];
+        vsCmd.DbCommandInst.Parameters.Add(port);
+      }
+      else
+      {
+        // Without a colon the whole ServerName becomes the server value.
+        DB2Parameter server = new DB2Parameter("server", DB2Type.VarChar, 50);
+        server.Direction = ParameterDirection.Input;
+        server.Value = vsConn.DataConn.ServerName;
+        vsCmd.DbCommandInst.Parameters.Add(server);
+        // @port     integer 	Input 	(Linux/Windows) the port number. (zOS) the name of the DSN Enterprise Application 
+        DB2Parameter port = new DB2Parameter("port", DB2Type.Integer);
+        port.Direction = ParameterDirection.Input;
+        // With no port in the server name, the fixed value 50000 is always sent.
+        port.Value = 50000;
+        vsCmd.DbCommandInst.Parameters.Add(port);
+      }
+    }
+
+    /// <summary>
+    /// Setup DB2 Provider Update Password request parameters.
+    /// </summary>
+    /// <param name="group">group</param>
+    /// <param name="pwd">Pwd.</param>
+    /// <param name="vsConn">VS Connection.</param>
+    /// <param name="vsCmd">VS Command.</param>
+    public override void SetupParams_IBMWSUpdatePwd(string group, string pwd, VSConnection vsConn, ref VSCommand vsCmd)
+    {
+      // Inputs come from the helper; outmsg and outrc follow them in the collection.
+      SetupParams_IBMWSUpdatePwdInputs(group, pwd, vsConn, ref vsCmd);
+      // @outmsg   varchar(250) 	Output 	Error message 
+      DB2Parameter outmsg = new DB2Parameter("outmsg", DB2Type.VarChar, 250);
+      outmsg.Direction = ParameterDirection.Output;
+      vsCmd.DbCommandInst.Parameters.Add(outmsg);
+      // @outRC    integer 	Output 	Return code 
+      DB2Parameter outRC = new DB2Parameter("outrc", DB2Type.Integer);
+      outRC.Direction = ParameterDirection.Output;
+      vsCmd.DbCommandInst.Parameters.Add(outRC);
+    }
+    /// <summary>
+    /// Adds only the group and password inputs; CommandText is not touched here, so it must already
+    /// name the intended procedure when this runs.
+    /// </summary>
+    internal void SetupParams_IBMWSUpdatePwdInputs(string group, string pwd, VSConnection vsConn, ref VSCommand vsCmd)
+    {
+      // @group    char(50) 	Input 	group name. 
+      DB2Parameter grp = new DB2Parameter("group", DB2Type.VarChar, 50);
+      grp.Direction = ParameterDirection.Input;
+      grp.Value = group;
+      vsCmd.DbCommandInst.Parameters.Add(grp);
+      // @password char(18) 	Input 	The password 
+      DB2Parameter p = new DB2Parameter("password", DB2Type.VarChar, 18);
+      p.Direction = ParameterDirection.Input;
+      p.Value = pwd;
+      vsCmd.DbCommandInst.Parameters.Add(p);
+    }
+
+    /// <summary>
+    /// Setup DB2 Provider STOP DB2 DWC App request.
+    /// </summary>
+    /// <param name="vsCmd">VS Command.</param>
+    public override void SetupParams_IBMWSStopApp(ref VSCommand vsCmd)
+    {
+      // Unlike the deploy helpers, the stop and start setups clear the parameter collection first,
+      // so a command can be reused for either call. The application name is always
+      // "DB2WebServices".
+      vsCmd.DbCommandInst.CommandText = "db2eas.app";
+      //@appname          128             input     name of the application
+      //@operation        5               input     value of "start" or "stop"
+      // @outmsg   varchar(250) 	Output 	Error message 
+      // @outRC    integer 	Output 	Return code 
+      vsCmd.DbCommandInst.Parameters.Clear();
+      DB2Parameter appname = new DB2Parameter("appname", DB2Type.VarChar, 128);
+      appname.Direction = ParameterDirection.Input;
+      appname.Value = "DB2WebServices";
+      vsCmd.DbCommandInst.Parameters.Add(appname);
+      // A size of 5 holds both "start" and "stop"; this value is the only difference from
+      // SetupParams_IBMWSStartApp.
+      DB2Parameter action = new DB2Parameter("operation", DB2Type.VarChar, 5);
+      action.Direction = ParameterDirection.Input;
+      action.Value = "stop";
+      vsCmd.DbCommandInst.Parameters.Add(action);
+      // @outmsg   varchar(250) 	Output 	Error message 
+      DB2Parameter outmsg = new DB2Parameter("outmsg", DB2Type.VarChar, 250);
+      outmsg.Direction = ParameterDirection.Output;
+      vsCmd.DbCommandInst.Parameters.Add(outmsg);
+      // @outRC    integer 	Output 	Return code 
+      DB2Parameter outRC = new DB2Parameter("outrc", DB2Type.Integer);
+      outRC.Direction = ParameterDirection.Output;
+      vsCmd.DbCommandInst.Parameters.Add(outRC);
+    }
+
+    /// <summary>
+    /// Setup DB2 Provider START DB2 DWC App request.
+    /// </summary>
+    /// <param name="vsCmd">VS Command.</param>
+    public override void SetupParams_IBMWSStartApp(ref VSCommand vsCmd)
+    {
+      // Same procedure and parameter layout as the stop request; only the operation value differs.
+      vsCmd.DbCommandInst.CommandText = "db2eas.app";
+      //@appname          128             input     name of the application
+      //@operation        5               input     value of "start" or "stop"
+      // @outmsg   varchar(250) 	Output 	Error message 
+      // @outRC    integer 	Output 	Return code 
+      vsCmd.DbCommandInst.Parameters.Clear();
+      DB2Parameter appname = new DB2Parameter("appname", DB2Type.VarChar, 128);
+      appname.Direction = ParameterDirection.Input;
+      appname.Value = "DB2WebServices";
+      vsCmd.DbCommandInst.Parameters.Add(appname);
+      // "start" fits the 5-character operation parameter exactly.
+      DB2Parameter action = new DB2Parameter("operation", DB2Type.VarChar, 5);
+      action.Direction = ParameterDirection.Input;
+      action.Value = "start";
+      vsCmd.DbCommandInst.Parameters.Add(action);
+      // @outmsg   varchar(250) 	Output 	Error message 
+      DB2Parameter outmsg = new DB2Parameter("outmsg", DB2Type.VarChar, 250);
+      outmsg.Direction = ParameterDirection.Output;
+      vsCmd.DbCommandInst.Parameters.Add(outmsg);
+      // @outRC    integer 	Output 	Return code 
+      DB2Parameter outRC = new DB2Parameter("outrc", DB2Type.Integer);
+      outRC.Direction = ParameterDirection.Output;
+      vsCmd.DbCommandInst.Parameters.Add(outRC);
+    }
+
+    #endregion
+    #region DB2 Provider Redeploy IBM Web Service
+    /// <summary>
+    /// Setup DB2 Provider Remove Web Service request parameters.
+    /// </summary>
+    /// <param name="dadxFileName">DADX File Name.</param>
+    /// <param name="group">Group name.</param>
+    /// <param name="vsConn">VS Connection.</param>
+    /// <param name="vsCmd">VS Command.</param>
+    public override void SetupParams_IBMWSDelete(string dadxFileName, string group, VSConnection vsConn, ref VSCommand vsCmd)
+    {
+      // The helper sets CommandText and adds group and filename; the two outputs follow. There is
+      // no url output here, unlike deploy and redeploy.
+      this.SetupParams_IBMWSDeleteInputs(dadxFileName, group, vsConn, ref vsCmd); 
+      // @outmsg   varchar(250) 	Output 	Error message 
+      DB2Parameter outmsg = new DB2Parameter("outmsg", DB2Type.VarChar, 250);
+      outmsg.Direction = ParameterDirection.Output;
+      vsCmd.DbCommandInst.Parameters.Add(outmsg);
+      // @outRC    integer 	Output 	Return code 
+      DB2Parameter outRC = new DB2Parameter("outrc", DB2Type.Integer);
+      outRC.Direction = ParameterDirection.Output;
+      vsCmd.DbCommandInst.Parameters.Add(outRC);
+    }
+    /// <summary>
+    /// Like the deploy helper, it does not clear Parameters, so it expects a command without
+    /// earlier parameters.
+    /// </summary>
+    internal void SetupParams_IBMWSDeleteInputs(string dadxFileName, string group, VSConnection vsConn, ref VSCommand vsCmd)
+    {
+      vsCmd.DbCommandInst.CommandText = "db2eas.removedadxwebservice";
+      // @group    char(50) 	Input 	group name. 
+      DB2Parameter grp = new DB2Parameter("group", DB2Type.VarChar, 50);
+      grp.Direction = ParameterDirection.Input;
+      grp.Value = group;
+      vsCmd.DbCommandInst.Parameters.Add(grp);
+      // @filename  char(100) 	Input 	The name of the file 
+      DB2Parameter filename = new DB2Parameter("filename", DB2Type.VarChar, 100);
+      filename.Direction = ParameterDirection.Input;
+      // The file name is sent exactly as given, so the caller must include any ".dadx" extension,
+      // whereas the deploy helper adds one.
+      filename.Value = dadxFileName;
+      vsCmd.DbCommandInst.Parameters.Add(filename);
+    }
+    /// <summary>
+    /// Setup DB2 Provider Redeploy Web Service request parameters.
+    /// </summary>
+    /// <param name="dadxFileName">DADX File Name.</param>
+    /// <param name="dadxContent">DADX File content.</param>
+    /// <param name="group">Group name.</param>
+    /// <param name="vsConn">VS Connection.</param>
+    /// <param name="vsCmd">VS Command.</param>
+    public override void SetupParams_IBMWSRedeploy(string dadxFileName, string dadxContent, string group, VSConnection vsConn, ref VSCommand vsCmd)
+    {
+      // Inputs are group, filename and content. The url, outmsg and outrc outputs come after them,
+      // in the same order as for deploy.
+      SetupParams_IBMWSRedeployInputs(dadxFileName, dadxContent, group, vsConn, ref vsCmd);
+      // @url varchar(512) output
+      DB2Parameter url = new DB2Parameter("url", DB2Type.VarChar, 512);
+      url.Direction = ParameterDirection.Output;
+      vsCmd.DbCommandInst.Parameters.Add(url);
+      // @outmsg   varchar(250) 	Output 	Error message 
+      DB2Parameter outmsg = new DB2Parameter("outmsg", DB2Type.VarChar, 250);
+      outmsg.Direction = ParameterDirection.Output;
+      vsCmd.DbCommandInst.Parameters.Add(outmsg);
+      // @outRC    integer 	Output 	Return code 
+      DB2Parameter outRC = new DB2Parameter("outrc", DB2Type.Integer);
+      outRC.Direction = ParameterDirection.Output;
+      vsCmd.DbCommandInst.Parameters.Add(outRC);
+    }
+    internal void SetupParams_IBMWSRedeployInputs(string dadxFileName, string dadxContent, string group, VSConnection vsConn, ref VSCommand vsCmd)
+    {
+      // No database, user, password, server or port parameters are added here, unlike the deploy
+      // request.
+      vsCmd.DbCommandInst.CommandText = "db2eas.replacedadxwebservice";
+      // @group    char(50) 	Input 	group name. 
+      DB2Parameter grp = new DB2Parameter("group", DB2Type.VarChar, 50);
+      grp.Direction = ParameterDirection.Input;
+      grp.Value = group;
+      vsCmd.DbCommandInst.Parameters.Add(grp);
+      // @filename 	  char(100) 	Input	  The name of the file 
+      DB2Parameter filename = new DB2Parameter("filename", DB2Type.VarChar, 100);
+      filename.Direction = ParameterDirection.Input;
+      filename.Value = dadxFileName;
+      vsCmd.DbCommandInst.Parameters.Add(filename);
+      // @content  clob(1M) 	Input  
+      DB2Parameter content = new DB2Parameter("content", DB2Type.Clob, 1048576);
+      content.Direction = ParameterDirection.Input;
+      content.Value = dadxContent;
+      vsCmd.DbCommandInst.Parameters.Add(content);
+    }
 
 
-        #region Generate wizard parameters for internal stored procedures call
-        /// <summary>
-        /// Builds the parameter list for the web-service deploy procedure: the inputs from
-        /// setParams_Deploy, then url, outmsg and outrc as outputs, in that order. Nothing clears
-        /// the collection first, so the command passed in should not already hold parameters.
-        /// </summary>
-        public override void SetupParams_IBMWSDeploy(string dadxFileName,
-                                       string dadxContent,
-                                       VSConnection vsConn,
-                                       ref VSCommand vsCmd)
-        {
-            setParams_Deploy(dadxFileName, dadxContent, vsConn, ref vsCmd);
+    #endregion
+    #region DBMS vendor feature information
 
-            //output parameters
-            DB2Parameter parm = new DB2Parameter("url", DB2Type.VarChar, 512);
-            parm.Direction = ParameterDirection.Output;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
+    /// <summary>
+    /// Returns the key used to validate this provider.
+    /// </summary>
+    public override string GetValidateKey()
+    {
+      // Always returns the same constant key.
+      return "DB2";
+    }
 
-            parm = new DB2Parameter("outmsg", DB2Type.VarChar, 250);
-            parm.Direction = ParameterDirection.Output;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
+		/// <summary>
+		/// Signs all the Provider specific features that we support into the ListOfFeatures.
+		/// </summary>
+    public override void SignUpFeatureList()
+    {
+      VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceInfo);
+      // Base features are registered first, so the settings below are added on top of, or replace,
+      // whatever the base class set.
+      base.SignUpFeatureList();
 
-            parm = new DB2Parameter("outrc", DB2Type.Integer);
-            parm.Direction = ParameterDirection.Output;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
+      // EnumerateDatabases is signed up only when the pool flags include PROV_IS_DBDISCOVERY; the
+      // routine-signature and parameter-mode features are always supported.
+      if (this.DbDiscoverySupport())
+        ListOfFeatures.SetFeature(ProviderFeature.EnumerateDatabases, SupportEnum.Supported);
+
+      //Routines
+      ListOfFeatures.SetFeature(ProviderFeature.RoutineSignatureCommands, SupportEnum.Supported);
+
+      // Parameters
+      ListOfFeatures.SetFeature(ProviderFeature.SPParameter_ParameterMode, SupportEnum.Supported);
+
+      VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceInfo);
+    }
+    
+    /// <summary>
+    /// Checks if Provider supports enumeration functionality
+    /// </summary>
+    /// <returns>true if the Provider supports enumeration of DBMS objects</returns>
+    public override bool DbEnumerationSupport()
+    {
+      // The flags are fetched once for the trace line below and again for the test.
+      try
+      {
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
+          "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
+        // Masks the flags with PROV_IS_DBMAN; e.g. flags holding PROV_IS_DBMAN and PROV_IS_FAST
+        // make this return true, and so does DbDirectConnectSupport.
+        if ((DB2ConnPool.GetProvFunc() & ProvFunc.PROV_IS_DBMAN) == ProvFunc.PROV_IS_DBMAN) {
+		  return true;
         }
+		
 
-        /// <summary>
-        /// Fills in only the command text and the input parameters of the deploy call; the public
-        /// wrapper appends the output parameters afterwards, so the inputs always come first in the
-        /// parameter collection.
-        /// </summary>
-        internal void setParams_Deploy(string dadxFileName,
-                                       string dadxContent,
-                                       VSConnection vsConn,
-                                       ref VSCommand vsCmd)
+        return false;
+      }
+      catch
+      {
+        // An exception while reading or testing the flags inside the try yields false.
+        return false;
+      }
+    }
+    /// <summary>
+    /// Checks if Provider supports direct connections functionality
+    /// </summary>
+    /// <returns>true if the Provider supports direct connections to DBMS objects</returns>
+    public override bool DbDirectConnectSupport()
+    {
+      bool ret = false;
+      try
+      {
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
+          "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
+        // Only the PROV_IS_FAST bit decides the result; an exception inside the try leaves ret at
+        // its initial false.
+        if ((DB2ConnPool.GetProvFunc() & ProvFunc.PROV_IS_FAST) == ProvFunc.PROV_IS_FAST)
+          ret = true;
+        else
+          ret = false;
+      }
+      catch
+      {
+      }
+      return ret;
+    }
+
+
+    /// <summary>
+    /// Checks if Provider supports discovering database objects and enumerating connections on the backend server.
+    /// </summary>
+    /// <returns><b>true</b> if the Provider supports enumerating the connections.</returns>
+    public override bool DbDiscoverySupport()
+    {
+      bool ret = false;
+      try
+      {
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
+          "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
+        // Tests PROV_IS_DBDISCOVERY, the same bit SignUpFeatureList relies on for
+        // EnumerateDatabases.
+        if ((DB2ConnPool.GetProvFunc() & ProvFunc.PROV_IS_DBDISCOVERY) == ProvFunc.PROV_IS_DBDISCOVERY)
+          ret = true;
+        else
+          ret = false;
+      }
+      catch
+      {
+      }
+      return ret;
+    }
+
+    /// <summary>
+    /// Checks if Provider supports create/drop database functionality.
+    /// </summary>
+    /// <returns><b>true</b> if the Provider supports create and drop database.</returns>
+    public override bool DbCreateDropDbSupport()
+    {
+      bool ret = false;
+      try
+      {
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
+          "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
+        // Tests PROV_IS_CATALOG; a failure inside the try leaves the result false.
+        if ((DB2ConnPool.GetProvFunc() & ProvFunc.PROV_IS_CATALOG) == ProvFunc.PROV_IS_CATALOG)
+          ret = true;
+        else
+          ret = false;
+      }
+      catch
+      {
+      }
+      return ret;
+    }
+    #endregion
+
+    #region DB2 Provider Core functionality
+
+		/// <summary>
+		/// Creates the connection and returns a VSConnection object created via VSProvider.GetConnection.
+		/// </summary>
+		/// <param name="dbConnection">DBMS specific connection (DB2Connection, SQLConnection, etc.)</param>
+		/// <returns>Returns shell connection object through VSProvider.GetConnection.</returns>
+		/// <remarks>
+		/// <p>
+		/// The key is a concatenation of server type and the version, with the FixPack info stripped off the version.
+		/// This class then uses VSConnectionManager to obtain the connection for this DBMS and version.
+		/// </p>
+		/// </remarks>
+    public override VSConnection CreateConnection(DbConnection dbConnection)
+    {
+      VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceInfo);
+
+      // Null and non-DB2 connections are rejected with ArgumentException before anything is
+      // opened.
+      if (dbConnection == null)
+      {
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProvider).TraceError,
+          "CreateConnection: DbConnection is null");
+        throw new ArgumentException("CreateConnection: DbConnection is null");
+      }
+
+      DB2Connection conn = dbConnection as DB2Connection;
+      if (conn == null)
+      {
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
+         "CreateConnection: Could not cast DbConnection to DB2Connection");
+        throw new ArgumentException("CreateConnection: Could not cast DbConnection to DB2Connection");
+      }
+
+      VSConnection vsCon = null;
+      bool openedHere = false;
+      try
+      {
+        // The connection is opened only when it is closed, and openedHere records that, so the
+        // finally block closes only what this method opened and a caller's open connection stays
+        // open.
+        if (conn.State == ConnectionState.Closed)
         {
-            vsCmd.DbCommandInst.CommandText = "db2eas.createdadxwebservice";
-
-            //input
-            DB2Parameter parm = new DB2Parameter("filename", DB2Type.VarChar, 100);
-            parm.Direction = ParameterDirection.Input;
-            parm.Value = dadxFileName + ".dadx";
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            // The content parameter is a CLOB capped at 1048576 characters (1024 * 1024), so a
-            // DADX document longer than that will not fit in this parameter.
-            parm = new DB2Parameter("content", DB2Type.Clob, 1048576);
-            parm.Direction = ParameterDirection.Input;
-            parm.Value = dadxContent;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            // The database name parameter is declared as VARCHAR(8), so the alias must be eight
-            // characters or fewer to fit.
-            parm = new DB2Parameter("dbname", DB2Type.VarChar, 8);
-            parm.Direction = ParameterDirection.Input;
-            // Only the "LUW" and "UW" platform names keep the alias exactly as typed; every other
-            // platform gets the alias upper-cased with the invariant culture, so "sample" is sent
-            // as "SAMPLE".
-            if (vsConn.DataConn.DbPlatformName != "LUW"
-                    && vsConn.DataConn.DbPlatformName != "UW")
-                parm.Value = vsConn.DataConn.DatabaseAliasName.ToUpperInvariant();
-            else
-                parm.Value = vsConn.DataConn.DatabaseAliasName;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            parm = new DB2Parameter("uid", DB2Type.VarChar, 128);
-            parm.Direction = ParameterDirection.Input;
-            parm.Value = vsConn.DataConn.UserName;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            // The password is never sent as plain text here; it goes through the encryption
-            // utility and is bound as VARBINARY of at most 128 bytes.
-            parm = new DB2Parameter("pwd", DB2Type.VarBinary, 128);
-            parm.Direction = ParameterDirection.Input;
-            // Starts as null and is filled by the out argument; if the conversion produces
-            // nothing, the parameter value stays null.
-            byte[] pwdBytes = null;
-            // The open connection's string holds no password: Server Explorer keeps the one the
-            // user saved with the connection.
-            string password = vsConn.DataConn.Password, connectionString = vsConn.DbConnectionInst.ConnectionString;
-            if (password == null && IBM.Data.Tools.db2vcnui.MVSDataHelpers.ConnectionStringWithPasswordFromConnectionStringWithoutPassword(
-                    (DataExplorerConnectionManager)Package.Common.VSServiceProvider.GetService(typeof(DataExplorerConnectionManager).GUID),
-                    (DataProviderManager)Package.Common.VSServiceProvider.GetService(typeof(DataProviderManager).GUID),
-                    (DataConnectionFactory)Package.Common.VSServiceProvider.GetService(typeof(DataConnectionFactory).GUID),
-                    vsConn.DataConn.InvariantName, ref connectionString))
-            {
-                password = new DB2ConnectionStringBuilder(connectionString).Password;
-            }
-            IBM.Data.Tools.db2vcxml.CryptoHelper.TryEncryptText(password, out pwdBytes);
-            parm.Value = pwdBytes;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            //input nullables
-            if (vsConn.DataConn.ServerName.IndexOf(":") >= 0)
-            {
-                string[] arr = vsConn.DataConn.ServerName.Split(':');
-                // The name must split into exactly two non-empty pieces. Anything else, such as
-                // "host:" or an IPv6 address with several colons, throws ArgumentException, so no
-                // call with fewer parameters is made.
-                if (arr != null
-                    && arr.Length == 2
-                    && IBM.Data.Tools.db2vcxml.StringUtil.bIsStringValid(arr[0])
-                    && IBM.Data.Tools.db2vcxml.StringUtil.bIsStringValid(arr[1]))
-                {
-                    parm = new DB2Parameter("server", DB2Type.VarChar, 50);
-                    parm.Direction = ParameterDirection.Input;
-                    parm.Value = arr[0];
-                    vsCmd.DbCommandInst.Parameters.Add(parm);
-
-                    parm = new DB2Parameter("port", DB2Type.Integer);
-                    parm.Direction = ParameterDirection.Input;
-                    // The port text is assigned as it stands to an INTEGER parameter, so
-                    // "host:5000x" passes the check above and can only fail later, when the value
-                    // is converted for the INTEGER parameter.
-                    parm.Value = arr[1];
-                    vsCmd.DbCommandInst.Parameters.Add(parm);
-                }
-                else
-                    throw new ArgumentException("SetupParams_IBMWSDeploy");
-            }
-            else
-            {
-                //set default
-                parm = new DB2Parameter("server", DB2Type.VarChar, 50);
-                parm.Direction = ParameterDirection.Input;
-                parm.Value = vsConn.DataConn.ServerName;
-                vsCmd.DbCommandInst.Parameters.Add(parm);
-
-                parm = new DB2Parameter("port", DB2Type.Integer);
-                parm.Direction = ParameterDirection.Input;
-                // Used only when the server name has no colon at all.
-                parm.Value = 50000;
-                vsCmd.DbCommandInst.Parameters.Add(parm);
-            }
+          conn.Open();
+          openedHere = true;
         }
+          
+        // pick up FixPack info for DB2/zOS
+        string dbPlatformName = conn.ServerType;
+        string dbServerVersion = conn.ServerVersion;
 
-        /// <summary>
-        /// Same pattern as deploy, but the remove procedure returns only outmsg and outrc, with no
-        /// url.
-        /// </summary>
-        public override void SetupParams_IBMWSDelete(string dadxFileName,
-                                    string group,
-                                    VSConnection vsConn,
-                                    ref VSCommand vsCmd)
+        // A null or empty ServerType or ServerVersion raises CreateConnectionException; being
+        // inside the try, it is caught below and wrapped in a second CreateConnectionException.
+        if (dbPlatformName == null)
         {
-            setParams_Delete(dadxFileName, group, vsConn, ref vsCmd);
-
-            //output parameters
-            DB2Parameter parm = new DB2Parameter("outmsg", DB2Type.VarChar, 250);
-            parm.Direction = ParameterDirection.Output;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            parm = new DB2Parameter("outrc", DB2Type.Integer);
-            parm.Direction = ParameterDirection.Output;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-        }
-
-        /// <summary>
-        /// Group comes before filename here, which is the reverse of the deploy call's order, and
-        /// the filename is used without the ".dadx" suffix that deploy appends.
-        /// </summary>
-        internal void setParams_Delete(string dadxFileName,
-                                    string group,
-                                    VSConnection vsConn,
-                                    ref VSCommand vsCmd)
-        {
-            vsCmd.DbCommandInst.CommandText = "db2eas.removedadxwebservice";
-
-            //input
-            DB2Parameter parm = new DB2Parameter("group", DB2Type.VarChar, 50);
-            parm.Direction = ParameterDirection.Input;
-            parm.Value = group;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            parm = new DB2Parameter("filename", DB2Type.VarChar, 100);
-            parm.Direction = ParameterDirection.Input;
-            parm.Value = dadxFileName;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-        }
-
-        /// <summary>
-        /// The replace call returns url, outmsg and outrc, like deploy, and they are appended after
-        /// the group, filename and content inputs.
-        /// </summary>
-        public override void SetupParams_IBMWSRedeploy(string dadxFileName,
-                                   string dadxContent,
-                                   string group,
-                                   VSConnection vsConn,
-                                   ref VSCommand vsCmd)
-        {
-            setParams_Redeploy(dadxFileName, dadxContent, group, vsConn, ref vsCmd);
-
-            //output parameters
-            DB2Parameter parm = new DB2Parameter("url", DB2Type.VarChar, 512);
-            parm.Direction = ParameterDirection.Output;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            parm = new DB2Parameter("outmsg", DB2Type.VarChar, 250);
-            parm.Direction = ParameterDirection.Output;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            parm = new DB2Parameter("outrc", DB2Type.Integer);
-            parm.Direction = ParameterDirection.Output;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-        }
-
-        internal void setParams_Redeploy(string dadxFileName,
-                                   string dadxContent,
-                                   string group,
-                                   VSConnection vsConn,
-                                   ref VSCommand vsCmd)
-        {
-            vsCmd.DbCommandInst.CommandText = "db2eas.replacedadxwebservice";
-
-            //input
-            DB2Parameter parm = new DB2Parameter("group", DB2Type.VarChar, 50);
-            parm.Direction = ParameterDirection.Input;
-            parm.Value = group;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            // Unlike deploy, the filename is not given a ".dadx" suffix here.
-            parm = new DB2Parameter("filename", DB2Type.VarChar, 100);
-            parm.Direction = ParameterDirection.Input;
-            parm.Value = dadxFileName;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            parm = new DB2Parameter("content", DB2Type.Clob, 1048576);
-            parm.Direction = ParameterDirection.Input;
-            parm.Value = dadxContent;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-        }
-
-
-        /// <summary>
-        /// Appends outmsg and outrc after the group and password inputs. No command text is set on
-        /// this path, so the caller must supply it.
-        /// </summary>
-        public override void SetupParams_IBMWSUpdatePwd(string group,
-                                        string pwd,
-                                        VSConnection vsConn,
-                                        ref VSCommand vsCmd)
-        {
-            setParams_UpdatePwd(group, pwd, vsConn, ref vsCmd);
-
-            //output parameters
-            DB2Parameter parm = new DB2Parameter("outmsg", DB2Type.VarChar, 250);
-            parm.Direction = ParameterDirection.Output;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            parm = new DB2Parameter("outrc", DB2Type.Integer);
-            parm.Direction = ParameterDirection.Output;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-        }
-
-        internal void setParams_UpdatePwd(string group, string password, VSConnection vsConn, ref VSCommand vsCmd)
-        {
-            //input
-            DB2Parameter parm = new DB2Parameter("group", DB2Type.VarChar, 50);
-            parm.Direction = ParameterDirection.Input;
-            parm.Value = group;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            // The new password is bound as plain VARCHAR(18); a longer password will not fit in
-            // this parameter.
-            parm = new DB2Parameter("password", DB2Type.VarChar, 18);
-            parm.Direction = ParameterDirection.Input;
-            parm.Value = password;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-        }
-
-        /// <summary>
-        /// Clears any existing parameters first, so this can be reused on a command that already
-        /// holds parameters from another call; the start variant below differs only in the
-        /// operation value.
-        /// </summary>
-        public override void SetupParams_IBMWSStopApp(ref VSCommand vsCmd)
-        {
-            vsCmd.DbCommandInst.CommandText = "db2eas.app";
-            vsCmd.DbCommandInst.Parameters.Clear();
-            //input
-            DB2Parameter parm = new DB2Parameter("appname", DB2Type.VarChar, 128);
-            parm.Direction = ParameterDirection.Input;
-            parm.Value = "DB2WebServices";
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            // VARCHAR(5) holds exactly "start", the longer of the two operations.
-            parm = new DB2Parameter("operation", DB2Type.VarChar, 5);
-            parm.Direction = ParameterDirection.Input;
-            parm.Value = "stop";
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            //output parameters
-            parm = new DB2Parameter("outmsg", DB2Type.VarChar, 250);
-            parm.Direction = ParameterDirection.Output;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            parm = new DB2Parameter("outrc", DB2Type.Integer);
-            parm.Direction = ParameterDirection.Output;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-        }
-
-        public override void SetupParams_IBMWSStartApp(ref VSCommand vsCmd)
-        {
-            vsCmd.DbCommandInst.CommandText = "db2eas.app";
-            vsCmd.DbCommandInst.Parameters.Clear();
-            //input
-            DB2Parameter parm = new DB2Parameter("appname", DB2Type.VarChar, 128);
-            parm.Direction = ParameterDirection.Input;
-            parm.Value = "DB2WebServices";
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            parm = new DB2Parameter("operation", DB2Type.VarChar, 5);
-            parm.Direction = ParameterDirection.Input;
-            parm.Value = "start";
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            //output parameters
-            parm = new DB2Parameter("outmsg", DB2Type.VarChar, 250);
-            parm.Direction = ParameterDirection.Output;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-
-            parm = new DB2Parameter("outrc", DB2Type.Integer);
-            parm.Direction = ParameterDirection.Output;
-            vsCmd.DbCommandInst.Parameters.Add(parm);
-        }
-        #endregion
-
-        public DB2VSProvider()
-            : base()
-        {
-        }
-
-        // Setup the ValidateConnectionVersion key here so the Extension Loader can validate the right provider and connection
-        public override string GetValidateKey()
-        {
-            return "DB2";
-        }
-
-        /// <summary>
-        /// Server discovery is switched on only when the provider function flags report it, while
-        /// package discovery and DDL generation are always enabled.
-        /// </summary>
-        public override void SignUpFeatureList()
-        {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceInfo);
-
-            base.SignUpFeatureList();
-
-            if (this.DbDiscoverySupport())
-            {
-                ListOfFeatures.SetFeature(ProviderFeature.DatabaseQuery_ServerDiscovery, SupportEnum.Enabled);
-            }
-            ListOfFeatures.SetFeature(ProviderFeature.DatabaseQuery_PackageDiscovery, SupportEnum.Enabled);
-            ListOfFeatures.SetFeature(ProviderFeature.Database_GenerateDDL, SupportEnum.Enabled);
-
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceInfo);
-        }
-
-        /// <summary>
-        /// The provider function value is a bit mask: 1 means enumeration, 2 discovery, 4
-        /// create/drop database and 8 direct connect. For example, a value of 10 (8 + 2) reports
-        /// direct connect and discovery but neither enumeration nor create/drop.
-        /// </summary>
-        public override bool DbEnumerationSupport()
-        {
-            // Any failure while reading the flags is treated as "not supported".
-            try
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
-                VsaiDB2Trace.FncData(13, 1, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
-                if (((int)DB2ConnPool.GetProvFunc() & 1) == 1)
-                {
-                    return true;
-                }
-                else
-                {
-                    return false;
-                }
-            }
-            catch { /* Ignore any exception */}
-
-            return false;
-        }
-
-        public override bool DbDirectConnectSupport()
-        {
-            bool isDirectConnect = false;
-            try
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
-                VsaiDB2Trace.FncData(14, 1, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
-                if (((int)DB2ConnPool.GetProvFunc() & 8) == 8)
-                    isDirectConnect = true;
-                else isDirectConnect = false;
-            }
-            catch { /* Ignore any exception */}
-
-            return isDirectConnect;
-        }
-
-        public override bool DbDiscoverySupport()
-        {
-            bool isDiscover = false;
-            try
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
-                VsaiDB2Trace.FncData(15, 1, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
-                if (((int)DB2ConnPool.GetProvFunc() & 2) == 2)
-                    isDiscover = true;
-                else isDiscover = false;
-            }
-            catch { /* Ignore any exception */}
-
-            return isDiscover;
-        }
-
-        public override bool DbCreateDropDbSupport()
-        {
-            bool isCreateDrop = false;
-            try
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
-                VsaiDB2Trace.FncData(16, 1, "DB2ConnPool.GetProvFunc().ToString():" + DB2ConnPool.GetProvFunc().ToString());
-                if (((int)DB2ConnPool.GetProvFunc() & 4) == 4)
-                    isCreateDrop = true;
-                else isCreateDrop = false;
-            }
-            catch { /* Ignore any exception */}
-
-            return isCreateDrop;
-        }
-
-        /// <summary>
-        /// Wraps a DB2Connection in a VSConnection chosen by server type and version. The
-        /// connection is returned in the same open or closed state it came in: it is opened here
-        /// only if it was closed, and then closed again in the finally block.
-        /// </summary>
-        public override VSConnection CreateConnection(DbConnection dbConnection)
-        {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceInfo);
-            VsaiDB2Trace.FncEntry(17);
-            if (dbConnection == null)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2Provider).TraceError, "CreateConnection: DbConnection is null");
-                VsaiDB2Trace.FncData(17, 1, "CreateConnection: DbConnection is null");
-                throw new ArgumentException("CreateConnection: DbConnection is null"); // No loc required
-            }
-            DB2Connection conn = dbConnection as DB2Connection;
-            if (conn == null)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "CreateConnection: Could not cast DbConnection to DB2Connection");
-                VsaiDB2Trace.FncData(17, 2, "CreateConnection: Could not cast DbConnection to DB2Connection");
-                throw new ArgumentException("CreateConnection: Could not cast DbConnection to DB2Connection"); // No loc required
-            }
-            VSConnection vsConnection = null;
-            bool openConn = false;
-            try
-            {
-                // open connection first
-                if (conn != null)
-                {
-                    // because the IBM.Data.DB2.DB2Connection.ServerType won't be set 
-                    // until conneciton is open, so we'll have to open connection first
-                    if (conn.State == System.Data.ConnectionState.Closed)
-                    {
-                        conn.Open();
-                        openConn = true;
-                    }
-                    // ServerType and ServerVersion are read only after the connection is open,
-                    // because they are not set before that.
-                    String type = conn.ServerType; // e.g. "DB2/NT"
-                    String version = conn.ServerVersion;
-
-                    if (type == null || type.Length == 0)
-                    {
-                        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "Could not get ServerType from DB2Connection");
-                        VsaiDB2Trace.FncData(17, 3, "Could not get ServerType from DB2Connection");
-                        throw new CreateConnectionException("Could not get ServerType from DB2Connection"); // No loc required
-                    }
-
-                    if (version == null || version.Length == 0)
-                    {
-                        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "Could not get ServerVersion from DB2Connection");
-                        VsaiDB2Trace.FncData(17, 4, "Could not get ServerVersion from DB2Connection");
-                        throw new CreateConnectionException("Could not get ServerVersion from DB2Connection"); // No loc required
-                    }
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, version);
-                    VsaiDB2Trace.FncData(17, 5, version);
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "server type:" + type);
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "server version:" + version);
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "server type_version:" + type + "_" + version);
-                    VsaiDB2Trace.FncData(17, 7, "server type:" + type);
-                    VsaiDB2Trace.FncData(17, 8, "server version:" + version);
-                    VsaiDB2Trace.FncData(17, 9, "server type_version:" + type + "_" + version);
-                    VSConnectionManager connManager = VSConnectionManager.GetManager();
-                    vsConnection = connManager.GetConnection(type, version, this, dbConnection);
-                }
-            }
-            catch (Exception ex)
-            {
-                String msg = ex.Message;
-                if (ex.InnerException != null)
-                {
-                    msg = ex.InnerException.Message;
-                    VSTrace.WriteExceptionIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, ex.InnerException);
-                    VsaiDB2Trace.FncData(17, 10, ex.InnerException.ToString());
-                    VsaiDB2Trace.FncData(17, 11, ex.Message);
-                }
-                else
-                {
-                    VSTrace.WriteExceptionIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, ex);
-                    VsaiDB2Trace.FncData(17, 12, ex.ToString());
-                }
-                throw new CreateConnectionException("Could not create VSConnection:" + ExtensionName + dbConnection.ToString(), ex); // No loc required
-            }
-            finally
-            {
-                // Closes only a connection this method opened itself, so a connection the caller
-                // had already opened is left open.
-                if (openConn)
-                {
-                    conn.Close();
-                }
-            }
-
-            // The connection manager may return null instead of throwing, so this is checked
-            // separately after the try block.
-            if (vsConnection == null)
-            {
-                String info = "vsConnection = null"; // No loc required
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceError, "Could not create VSConnection:" + ExtensionName + dbConnection.ToString() + info);
-                VsaiDB2Trace.FncData(17, 13, "Could not create VSConnection:" + ExtensionName + dbConnection.ToString() + info);
-                throw new CreateConnectionException("Could not create VSConnection:" + ExtensionName + dbConnection.ToString()); // No loc required
-            }
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.IBMDB2LUW).TraceInfo);
-            VsaiDB2Trace.FncRetcode(17, 0);
-            return vsConnection;
-        }
-
-        /// <summary>
-        /// This overload never throws; any failure is traced and the caller receives null. The
-        /// filter argument is not used.
-        /// </summary>
-        public override VSConnection CreateConnection(DbConnection dbConnection, FilterInfo filterInfo)
-        {
-            VSConnection conn = null;
-            VsaiDB2Trace.FncEntry(17);
-            try
-            {
-                conn = CreateConnection(dbConnection);
-            }
-            catch (Exception ex)
-            {
-                VsaiDB2Trace.FncData(17, 14, ex.Message);
-            }
-            return conn;
-        }
-
-        /// <summary>
-        /// The connection pool is created once and stored in a static field, so it is shared by all
-        /// provider instances.
-        /// </summary>
-        protected override void InitializeFeatureList()
-        {
-            if (vsDb2ConnPool == null)
-                vsDb2ConnPool = new DB2ConnPool();
-            // The DB2Type enum is looked up by its full assembly-qualified name. If that exact
-            // assembly cannot be loaded, GetType returns null and the enum calls throw.
-            foreach (string dt in Enum.GetNames(System.Type.GetType("IBM.Data.DB2.DB2Type, IBM.Data.DB2, Version=9.0.0.2, Culture=neutral, PublicKeyToken=7c307b91aa13d208")))
-            {
-                // The "INVALID" member is skipped. Every other name is stored upper-cased and
-                // marked as supported.
-                if (string.Compare(dt.ToUpperInvariant(), "INVALID") != 0)
-                {
-                    // "SUPPORTED" - means we have special handing for that data type
-                    ListOfDataTypeFeatures.Add(dt.ToUpperInvariant(), SupportEnum.Enabled);
-                    // The length stored here is the length of the type's name, for example 7 for
-                    // "VARCHAR", and not a column length.
-                    ListOfDataTypeInfoInst.Add(dt.ToUpperInvariant(), new VSDataTypeInfo(ConvertToDbType(dt), dt.Length));
-                }
-            }
-
-            Array data = Enum.GetValues(System.Type.GetType("IBM.Data.DB2.DB2Type, IBM.Data.DB2, Version=9.0.0.2, Culture=neutral, PublicKeyToken=7c307b91aa13d208"));
-
-            int i = 0;
-            // The mapping is built only when it is empty, so repeated initialization does not add
-            // duplicate keys. Names and values are paired by position, which relies on GetNames
-            // and GetValues returning them in the same order.
-            if (ListOfDatabaseTypeToDbTypeAsObjectInst.Count == 0)
-            {
-                // Create the mappings for the datatype to your database enum type e.g. IBM.Data.DB2.DB2Type. For example a database type
-                // of INT will map to an internal/your database enum type, i.e. DB2Type.Int. This would be useful for things like setting parameters in a command building scenario
-                foreach (Object enumValue in data)
-                {
-                    ListOfDatabaseTypeToDbTypeAsObjectInst.Add(Enum.GetNames(System.Type.GetType("IBM.Data.DB2.DB2Type, IBM.Data.DB2, Version=9.0.0.2, Culture=neutral, PublicKeyToken=7c307b91aa13d208"))[i].ToUpperInvariant(), enumValue);
-                    i++;
-                }
-
-                // subType might not be in the DB2Type enum
-                ListOfDatabaseTypeToDbTypeAsObjectInst.Add("CHARACTER", DB2Type.Char);
-                ListOfDatabaseTypeToDbTypeAsObjectInst.Add("CHARACTER VARYING", DB2Type.VarChar);
-                ListOfDatabaseTypeToDbTypeAsObjectInst.Add("GRAPHIC VARYING", DB2Type.VarGraphic);
-                ListOfDatabaseTypeToDbTypeAsObjectInst.Add("DOUBLE PRECISION", DB2Type.Double);
-                ListOfDatabaseTypeToDbTypeAsObjectInst.Add(VSDataType.SQL_TYPE_TIMESTAMP_WITH_TIMEZONE, DB2Type.TimeStampWithTimeZone);
-                // BOOLEAN is added as CHAR only when the enum did not already supply a BOOLEAN
-                // entry.
-                if (!ListOfDatabaseTypeToDbTypeAsObjectInst.ContainsKey(VSDataType.SQL_TYPE_BOOLEAN))
-                {
-                    // BOOLEAN data type depends on the database version; treat BOOLEAN as CHAR for DB version < 9.7
-                    ListOfDatabaseTypeToDbTypeAsObjectInst.Add(VSDataType.SQL_TYPE_BOOLEAN, DB2Type.Char);
-                }
-            }
-            base.InitializeFeatureList();
-        }
-
-        /// <summary>
-        /// The name must match a DB2Type member exactly, because Enum.Parse is case-sensitive here.
-        /// An unknown name becomes VSDataTypeException, and an empty or null name becomes
-        /// ArgumentException.
-        /// </summary>
-        public override DbType ConvertToDbType(string dbType)
-        {
-            VsaiDB2Trace.FncEntry(18);
-            if (dbType == null || dbType.Length == 0)
-            {
-                throw new ArgumentException("ConvertToDbType");
-            }
-            DB2Type toRetType = DB2Type.Invalid;
-            try
-            {
-                //we only record name of DB2Type at afore, so we have to use its name to find its DB2Type and get DbType from it
-
-                Object convertObj = Enum.Parse(System.Type.GetType("IBM.Data.DB2.DB2Type, IBM.Data.DB2, Version=9.0.0.2, Culture=neutral, PublicKeyToken=7c307b91aa13d208"), dbType);
-                if (convertObj != null)
-                {
-                    toRetType = (DB2Type)convertObj;
-                }
-            }
-            catch (Exception ex)
-            {
-                throw new VSDataTypeException("Could not ConvertToDb2Type", ex); // No loc required
-
-            }
-            VsaiDB2Trace.FncRetcode(18, 0);
-            // Return the DbType the provider maps the parsed type to.
-            DB2Parameter db2Param = new DB2Parameter();
-            db2Param.DB2Type = toRetType;
-            return db2Param.DbType;
-        }
-
-        //DataObject will call this
-        public override VSDataAdapter CreateDataAdapter(VSCommand vsSelectCommand)
-        {
-            // The select command must be a DB2Command, otherwise the cast throws
-            // InvalidCastException.
-            DbDataAdapter da = new DB2DataAdapter((DB2Command)vsSelectCommand.DbCommandInst);
-            return new VSDataAdapter(da, this);
-        }
-
-        /// <summary>
-        /// Generates the update, insert and delete commands from the select command using
-        /// DB2CommandBuilder, so the select must be one the builder can derive commands from.
-        /// </summary>
-        public override VSDataAdapter CreateDASetAllCommands(VSCommand vsSelectCommand)
-        {
-            if (vsSelectCommand == null)
-                throw new ArgumentException("CreateDASetAllCommands");
-            VSDataAdapter vsDataAdapter = CreateDataAdapter(vsSelectCommand);
-            DB2CommandBuilder cb = new DB2CommandBuilder((DB2DataAdapter)vsDataAdapter.DbDataAdapterInst);
-            vsDataAdapter.DbDataAdapterInst.UpdateCommand = cb.GetUpdateCommand();
-            vsDataAdapter.DbDataAdapterInst.InsertCommand = cb.GetInsertCommand();
-            vsDataAdapter.DbDataAdapterInst.DeleteCommand = cb.GetDeleteCommand();
-            return vsDataAdapter;
-        }
-
-        public virtual VSDataAdapter CreateDASetInsertCommand(VSCommand vsSelectCommand)
-        {
-            if (vsSelectCommand == null)
-                throw new ArgumentException("CreateDASetInsertCommand");
-            VSDataAdapter vsDataAdapter = CreateDataAdapter(vsSelectCommand);
-            DB2CommandBuilder cb = new DB2CommandBuilder((DB2DataAdapter)vsDataAdapter.DbDataAdapterInst);
-            vsDataAdapter.DbDataAdapterInst.InsertCommand = cb.GetInsertCommand();
-            return vsDataAdapter;
-        }
-
-        public override VSDataAdapter CreateDASetDeleteCommand(VSCommand vsSelectCommand)
-        {
-            if (vsSelectCommand == null)
-                throw new ArgumentException("CreateDASetDeleteCommand");
-            VSDataAdapter vsDataAdapter = CreateDataAdapter(vsSelectCommand);
-            DB2CommandBuilder cb = new DB2CommandBuilder((DB2DataAdapter)vsDataAdapter.DbDataAdapterInst);
-            vsDataAdapter.DbDataAdapterInst.DeleteCommand = cb.GetDeleteCommand();
-            return vsDataAdapter;
-        }
-
-        public virtual VSDataAdapter CreateDASetUpdateCommand(VSCommand vsSelectCommand)
-        {
-            if (vsSelectCommand == null)
-                throw new ArgumentException("CreateDASetUpdateCommand");
-            VSDataAdapter vsDataAdapter = CreateDataAdapter(vsSelectCommand);
-            DB2CommandBuilder cb = new DB2CommandBuilder((DB2DataAdapter)vsDataAdapter.DbDataAdapterInst);
-            vsDataAdapter.DbDataAdapterInst.UpdateCommand = cb.GetUpdateCommand();
-            return vsDataAdapter;
-        }
-
-        //called after create command builder
-        //Get query parameters from underlying drivers
-        public override void DeriveParameters(ref VSCommand vsCmd)
-        {
-            if (vsCmd == null || vsCmd.DbCommandInst == null)
-            {
-                throw new ArgumentException("DeriveResultSets");
-            }
-            // Commands that are not DB2Command are left unchanged, with no error raised.
-            DB2Command db2Cmd = vsCmd.DbCommandInst as DB2Command;
-            if (db2Cmd != null)
-            {
-                DB2CommandBuilder.DeriveParameters(db2Cmd);
-            }
-        }
-
-        /// <summary>
-        /// Validates the name only; no database is created here.
-        /// </summary>
-        public override void CreateDatabase(String dbName)
-        {
-            if (dbName == null || dbName.Length == 0)
-            {
-                throw new ArgumentException("CreateDatabase");
-            }
+          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
+            "Could not get ServerType from DB2Connection");
+          throw new CreateConnectionException("Could not get ServerType from DB2Connection");
 
         }
-
-        /// <summary>
-        /// Validates the name only; no database is dropped here.
-        /// </summary>
-        public override void DropDatabase(String dbName)
+        if (dbPlatformName.Length == 0)
         {
-            if (dbName == null || dbName.Length == 0)
-            {
-                throw new ArgumentException("DropDatabase");
-            }
+          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
+            "Could not get ServerType from DB2Connection");
+          throw new CreateConnectionException("Could not get ServerType from DB2Connection");
         }
 
-        /// <summary>
-        /// A DB2 error counts as a password failure only when its SQLSTATE is 08001 together with
-        /// native error -30082.
-        /// </summary>
-        public override bool IsPasswordError(Exception exp)
+        if (dbServerVersion == null)
         {
-            bool isPasswordError = false;
-
-            try
-            {
-                DB2Exception db2Exception = exp as DB2Exception;
-                if (db2Exception == null)
-                {
-                    return isPasswordError;
-                }
-
-                for (int i = 0; i < db2Exception.Errors.Count; i++)
-                {
-                    if (0 == string.Compare(db2Exception.Errors[i].SQLState.Trim(), "08001"))
-                    {
-                        if (db2Exception.Errors[i].NativeError == -30082)
-                        {
-                            isPasswordError = true;
-                            break;
-                        }
-                    }
-                }
-            }
-            catch { /* Ignore any exception */}
-
-            return isPasswordError;
+          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
+            "Could not get ServerVersion from DB2Connection");
+          throw new CreateConnectionException("Could not get ServerVersion from DB2Connection");
+        }
+        if (dbServerVersion.Length == 0)
+        {
+          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
+            "Could not get ServerVersion from DB2Connection");
+          throw new CreateConnectionException("Could not get ServerVersion from DB2Connection");
         }
 
-        public override bool IsDbException(Exception exp, out string dbMessage)
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
+          dbServerVersion);
+
+        // Everything from the last dot on is removed, e.g. version "09.07.0002" becomes "09.07". A
+        // version with no dot is used unchanged.
+        if (dbServerVersion.LastIndexOf(".") != -1)
         {
-            bool isDbException = false;
-            dbMessage = null;
-
-            try
-            {
-                DB2Exception db2Exception = exp as DB2Exception;
-                if (db2Exception == null)
-                {
-                    return isDbException;
-                }
-
-                // Errors are concatenated with no separator between them, each one prefixed with
-                // its index. dbMessage stays null only when the exception is not a DB2Exception.
-                for (int i = 0; i < db2Exception.Errors.Count; i++)
-                {
-                    dbMessage += i + ": " + CNLS.loadString("GeneralError") + ": " + db2Exception.Errors[i].Message + ": " + db2Exception.Errors[i].NativeError + ": " + db2Exception.Errors[i].Source + ": " + db2Exception.Errors[i].SQLState; // No loc required
-                }
-                isDbException = true;
-            }
-            catch { /* Ignore any exception */}
-
-            return isDbException;
+          dbServerVersion = dbServerVersion.Substring(0, dbServerVersion.LastIndexOf("."));
+          // strip off FixPack info
+          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
+            "FixPack info on version stripped:" + dbServerVersion);
         }
 
-        public override void SetQuoteIgnore()
+        // The key is the platform name, an underscore and the trimmed version, e.g. ServerType
+        // "PLAT" with version "09.07.0002" gives "PLAT_09.07".
+        vsCon = VSConnectionManager.GetManager().GetConnection(dbPlatformName + "_" + dbServerVersion,
+         this, conn);
+      }
+      catch (Exception exc)
+      {
+        // Every failure in the try, including the checks above and errors from Open or the
+        // manager, is rethrown as CreateConnectionException with the original as its inner
+        // exception.
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
+          "Could not create VSConnection:" + base.ExtensionName + dbConnection.ToString());
+        throw new CreateConnectionException("Could not create VSConnection:" +
+          base.ExtensionName + dbConnection.ToString(), exc);
+      }
+      finally
+      {
+        // Runs on both success and failure, so a connection opened here never stays open after
+        // this method.
+        if (openedHere)
+          conn.Close();
+      }
+
+      // A manager that returns null without throwing is also reported as
+      // CreateConnectionException.
+      if (vsCon == null)
+      {
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceError,
+          "Could not create VSConnection:" + base.ExtensionName + dbConnection.ToString());
+        throw new CreateConnectionException("Could not create VSConnection:" +
+          base.ExtensionName + dbConnection.ToString());
+      }
+      VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceInfo);
+
+      return vsCon;
+    }
+
+		/// <summary>
+		/// Creates the connection and returns a VSConnection object created via VSProvider.GetConnection.
+		/// </summary>
+		/// <param name="dbConnection">DBMS specific connection (DB2Connection, SQLConnection, etc.)</param>
+		/// <param name="filterInfo">Filter information.</param>
+		/// <returns>Returns shell connection object, or null if the connection could not be created.</returns>
+    public override VSConnection CreateConnection(DbConnection dbConnection, FilterInfo filterInfo)
+    {
+      VSConnection vsCon = null;
+      try
+      {
+        // filterInfo is not passed on, and every exception from the single-argument overload is
+        // swallowed, so callers must treat a null result as failure.
+        vsCon = CreateConnection(dbConnection); 
+      }
+      catch (Exception) {};
+      
+      return vsCon;
+    }
+
+    #endregion
+
+    #region DB2 Provider-specific DBMS commands
+
+		/// <summary>
+		/// Initialize Feature Lists
+		/// </summary>
+    protected override void InitializeFeatureList() 
+    {
+      string[] names;
+      Array values;
+
+      // Creates the shared static pool on first use; later calls and other instances reuse it.
+      if (db2ConnPool == null)
+        db2ConnPool = new DB2ConnPool();
+
+      // Type.GetType loads the enum by its full assembly-qualified name, so this needs that exact
+      // assembly identity to resolve.
+      names = DB2Type.GetNames(Type.GetType("IBM.Data.DB2.DB2Type, IBM.Data.DB2, Version=9.0.0.2, Culture=neutral, PublicKeyToken=7c307b91aa13d208"));
+              
+      if (names != null) 
+      {
+        foreach (String name in names)
         {
-            // 1 switches quote ignoring on; 0 turns it off, as in SetQuoteInclude.
-            DB2ConnPool.SetQuoteIgnore(1);
+          // The comparison is on the uppercased name, so "Invalid" in any case is skipped in this
+          // loop only.
+          if (String.Compare(name.ToUpper(), "INVALID") == 0)
+            continue;
+          ListOfDataTypeFeatures.Add(name.ToUpper(), SupportEnum.Supported);
+          // Keys are stored uppercased. The type info pairs the converted DbType with the length
+          // of the enum name itself, e.g. "VarChar" gives length 7.
+          ListOfDataTypeInfoInst.Add(name.ToUpper(),
+            new VSDataTypeInfo(ConvertToDbType(name), name.Length));
         }
 
-        public override void SetQuoteInclude()
+        values = DB2Type.GetValues(Type.GetType("IBM.Data.DB2.DB2Type, IBM.Data.DB2, Version=9.0.0.2, Culture=neutral, PublicKeyToken=7c307b91aa13d208"));
+    
+        // i walks names in step with values, which relies on both arrays coming back in the same
+        // member order; here "Invalid" is not skipped, so its name and value are added too.
+        int i = 0;
+        // The guard keeps a second initialization from adding the same keys again.
+        if (ListOfDatabaseTypeToDbTypeAsObjectInst.Count == 0)
         {
-            DB2ConnPool.SetQuoteIgnore(0);
-        }
+          foreach (Object value in values)
+            ListOfDatabaseTypeToDbTypeAsObjectInst.Add(names[i++].ToUpper(), value);
 
-        /// <summary>
-        /// Always returns an empty dictionary.
-        /// </summary>
-        public override System.Collections.Generic.Dictionary<string, string> GetListOfLocalDbs()
+          // Adds SQL spellings that are not enum member names, mapping each to an existing
+          // DB2Type, e.g. "DOUBLE PRECISION" to DB2Type.Double.
+          ListOfDatabaseTypeToDbTypeAsObjectInst.Add("CHARACTER", DB2Type.Char);
+          ListOfDatabaseTypeToDbTypeAsObjectInst.Add("CHARACTER VARYING", DB2Type.VarChar);
+          ListOfDatabaseTypeToDbTypeAsObjectInst.Add("GRAPHIC VARYING", DB2Type.VarGraphic);
+          ListOfDatabaseTypeToDbTypeAsObjectInst.Add("DOUBLE PRECISION", DB2Type.Double);
+        }
+      }
+      // The base initialization runs only after the DB2 lists have been filled.
+      base.InitializeFeatureList();
+    }
+		/// <summary>
+		/// Converts DB2 native type description to the System.Data.Common.DbType
+		/// </summary>
+		/// <param name="dbType">Native DB2 Type description, like VARCHAR, CHAR, DATE</param>
+		/// <returns>A DB2Type TypeCode</returns>
+    public override DbType ConvertToDbType(string dbType)
+    {
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2Provider).TraceInfo,
+        "DB2VSProvider.ConvertToDbType():" + dbType);
+      DB2Type odbtype;
+      
+      // Null and empty names throw ArgumentException before any parsing.
+      if (dbType == null)
+        throw new ArgumentException("ConvertToDbType");
+      if (dbType.Length == 0)
+        throw new ArgumentException("ConvertToDbType");
+
+      odbtype = DB2Type.Invalid;
+              
+      try
+      {
+        // The last argument makes Enum.Parse ignore case, so "varchar" and "VARCHAR" both give
+        // DB2Type.VarChar.
+        object o =
+          DB2Type.Parse(Type.GetType("IBM.Data.DB2.DB2Type, IBM.Data.DB2, Version=9.0.0.2, Culture=neutral, PublicKeyToken=7c307b91aa13d208"), dbType, true);
+        if (o != null)
+          odbtype = (DB2Type)o;
+      }
+      catch (Exception exc) 
+      {
+        // Names that are not DB2Type members, such as "CHARACTER VARYING", make Parse throw, and
+        // that exception is wrapped in VSDataTypeException.
+        throw new VSDataTypeException("Could not ConvertToDb2Type", exc);
+      }
+
+      // Return the DbType the provider maps the parsed type to.
+      DB2Parameter db2Param = new DB2Parameter();
+      db2Param.DB2Type = odbtype;
+      return db2Param.DbType;
+    }
+
+		/// <summary>
+		/// Creates the DBMS specific DataAdapter that hooks up with appropriate DBMS provider. DbDataAdapter usually is created
+		/// off a DbCommand which is the SelectCommand.
+		/// </summary>
+		/// <param name="vsSelectCommand">Opened connection to the DBMS.</param>
+		/// <returns>Returns shell data adapter from VSConnection.CreateDataAdapter.</returns>
+    public override VSDataAdapter CreateDataAdapter(VSCommand vsSelectCommand)
+    {
+      // The cast requires the command to be a DB2Command; any other DbCommand throws
+      // InvalidCastException.
+      DbDataAdapter da = new DB2DataAdapter((DB2Command)vsSelectCommand.DbCommandInst);
+
+      return new VSDataAdapter(da, this); 
+    }
+
+		/// <summary>
+		/// Creates the DBMS specific DataAdapter that hooks up with appropriate DBMS provider. DbDataAdapter usually is created
+		/// off a DbCommand which is the SelectCommand. This functionality also sets all the command objects (Insert, Update, Delete)
+		/// from a command builder.
+		/// </summary>
+		/// <param name="vsSelectCommand">Opened connection to the DBMS.</param>
+		/// <returns>Returns shell data adapter from VSConnection.CreateDataAdapter.</returns>
+    public override VSDataAdapter CreateDASetAllCommands(VSCommand vsSelectCommand)
+    {
+      if (vsSelectCommand == null)
+        throw new ArgumentException("CreateDASetAllCommands");
+
+      VSDataAdapter vsDA = CreateDataAdapter(vsSelectCommand);
+      // The builder is attached to the new adapter and produces its statements from that adapter's
+      // select command.
+      DB2CommandBuilder cmdBuilder = new DB2CommandBuilder((DB2DataAdapter)vsDA.DbDataAdapterInst); 
+		
+			// Update, insert and delete commands are all requested from the builder here; the
+			// single-command variants below request only one of them.
+			vsDA.DbDataAdapterInst.UpdateCommand = cmdBuilder.GetUpdateCommand();
+			vsDA.DbDataAdapterInst.InsertCommand = cmdBuilder.GetInsertCommand();
+			vsDA.DbDataAdapterInst.DeleteCommand = cmdBuilder.GetDeleteCommand();
+
+      return vsDA;
+    }
+    public virtual  VSDataAdapter CreateDASetInsertCommand(VSCommand vsSelectCommand)
+    {
+      if (vsSelectCommand == null)
+        throw new ArgumentException("CreateDASetInsertCommand");
+
+      VSDataAdapter vsDA = CreateDataAdapter(vsSelectCommand);
+      DB2CommandBuilder cmdBuilder = new DB2CommandBuilder((DB2DataAdapter)vsDA.DbDataAdapterInst); 
+
+			// Only InsertCommand is set; the update and delete commands are left unset.
+			vsDA.DbDataAdapterInst.InsertCommand = cmdBuilder.GetInsertCommand();
+
+      return vsDA;
+    }
+    public override VSDataAdapter CreateDASetDeleteCommand(VSCommand vsSelectCommand)
+    {
+      if (vsSelectCommand == null)
+        throw new ArgumentException("CreateDASetDeleteCommand");
+
+      VSDataAdapter vsDA = CreateDataAdapter(vsSelectCommand);
+      DB2CommandBuilder cmdBuilder = new DB2CommandBuilder((DB2DataAdapter)vsDA.DbDataAdapterInst); 
+
+			// Only DeleteCommand is set on the new adapter.
+			vsDA.DbDataAdapterInst.DeleteCommand = cmdBuilder.GetDeleteCommand();
+
+      return vsDA;
+    }
+    public virtual  VSDataAdapter CreateDASetUpdateCommand(VSCommand vsSelectCommand)
+    {
+      if (vsSelectCommand == null)
+        throw new ArgumentException("CreateDASetUpdateCommand");
+
+      VSDataAdapter vsDA = CreateDataAdapter(vsSelectCommand);
+      DB2CommandBuilder cmdBuilder = new DB2CommandBuilder((DB2DataAdapter)vsDA.DbDataAdapterInst); 
+			
+			// Only UpdateCommand is set on the new adapter.
+			vsDA.DbDataAdapterInst.UpdateCommand = cmdBuilder.GetUpdateCommand();
+
+      return vsDA;
+    }
+
+		/// <summary>
+		/// Derives parameter info into the DbCommand.Parameters collection in the input.
+		/// </summary>
+		/// <param name="vsCmd">DB2Command, SQLCommand, etc. with stored procedure name as DbCommand.CommandName or DbCommand.CommandText.</param>
+    public override void DeriveParameters(ref VSCommand vsCmd)
+    {
+      // A null command or a null inner command throws ArgumentException.
+      if (vsCmd == null)
+        throw new ArgumentException("DeriveResultSets");
+      if (vsCmd.DbCommandInst == null)
+        throw new ArgumentException("DeriveResultSets");
+
+      DB2Command cmd = vsCmd.DbCommandInst as DB2Command;
+      // A command that is not a DB2Command is left unchanged, without an error.
+      if (cmd == null)
+        return;
+
+      // Fills cmd.Parameters in place, which changes the same command object the caller holds.
+      DB2CommandBuilder.DeriveParameters(cmd);
+    }
+
+    /// <summary>
+    /// Creates a Database of the Provider specific DBMS server.
+    /// </summary>
+    /// <param name="dbName">Database name as a string</param>
+    public override void CreateDatabase(string dbName)
+    {
+      if (dbName == null)
+        throw new  ArgumentException("CreateDatabase");
+      if (dbName.Length == 0)
+        throw new  ArgumentException("CreateDatabase");
+
+
+
+    }
+
+    /// <summary>
+    /// Drops a Database of the Provider specific DBMS server.
+    /// </summary>
+    /// <param name="dbName">Database name as a string</param>
+    public override void DropDatabase(string dbName)
+    {
+      if (dbName == null)
+        throw new  ArgumentException("DropDatabase");
+      if (dbName.Length == 0)
+        throw new  ArgumentException("DropDatabase");
+
+    
+    }
+
+    /// <summary>
+    /// Checks whether the exception is a DB2 authentication failure.
+    /// </summary>
+    /// <param name="exp">The exception to check.</param>
+    public override bool IsPasswordError(Exception exp)
+    {
+      bool retFlag = false;
+
+      try
+      {
+        // A non-DB2 or null exception is rethrown inside the try and caught by the empty catch, so
+        // the method returns false for it.
+        DB2Exception db2Exc = exp as DB2Exception;
+        if (db2Exc == null)
+          throw exp;
+
+        for (int i = 0; i < db2Exc.Errors.Count; i++)
         {
-            return new System.Collections.Generic.Dictionary<string, string>();
+          // Each entry's SQLState is trimmed before it is compared with "08001"; entries that do
+          // not match are skipped.
+          if ((String.Compare(db2Exc.Errors[i].SQLState.Trim(), "08001") != 0))
+            continue;
+          // An entry counts only when its native error is also -30082; the first such entry sets
+          // the result and ends the loop.
+          if (db2Exc.Errors[i].NativeError != -30082)
+			      continue;
+          retFlag = true;
+          break;
         }
+      }
+      catch{}
+      // Any exception inside the try, such as a null SQLState, leaves the result false.
+      return retFlag;  
+    }
 
-        /// <summary>
-        /// Opens and closes a fresh connection only to test it. The connection is not disposed if
-        /// Open throws, and the error text is returned through errorString.
-        /// </summary>
-        public override bool TestConn(string connStr, out string errorString)
-        {
-            errorString = null;
-            bool success = false;
+		/// <summary>
+		/// Determine the DbException type
+		/// </summary>
+		/// <param name="exp">The exception the check.</param>
+		/// <param name="dbMessage">The database exception information if any.</param>
+		/// <returns>true is the exception is a DbException(db2), false otherwise.</returns>
+		public override bool IsDbException(Exception exp, out string dbMessage)
+    {
+			bool retFlag = false;
+			dbMessage = null;
 
-            try
-            {
-                DB2Connection newConnection = new DB2Connection(connStr);
-                newConnection.Open();
+      try
+      {
+        // As in IsPasswordError, anything that is not a DB2Exception makes the method return false
+        // with dbMessage still null.
+        DB2Exception db2Exc = exp as DB2Exception;
+        if (db2Exc == null)
+          throw exp;
 
-                success = true;
+        for (int i = 0; i < db2Exc.Errors.Count; i++)
+				{
+					 // Each error is appended as "index: general-error text: message: native
+					 // error: source: SQLState" with no separator between entries, e.g. two errors
+					 // give "0: ...: 42601" directly followed by "1: ...".
+					 dbMessage += i.ToString() + ": " + CNLS.loadString("GeneralError") + ": " 
+						 + db2Exc.Errors[i].Message + ": "
+						 + db2Exc.Errors[i].NativeError.ToString() + ": "
+						 + db2Exc.Errors[i].Source + ": "
+						 + db2Exc.Errors[i].SQLState;
+				}
+				// Any DB2Exception returns true, including one with no errors, in which case
+				// dbMessage stays null.
+				retFlag = true;
+			}
+      catch{}
 
-                newConnection.Close();
-            }
-            catch (DB2Exception ex)
-            {
-                errorString = ex.Message;
-                success = false;
-            }
-            catch (Exception exc)
-            {
-                errorString = exc.Message;
-                success = false;
-            }
+      return retFlag;  
 
-            return success;
-        }
+    }
+    public override void SetQuoteIgnore()
+    {
+			// Passes 1 to the pool's static flag; SetQuoteInclude passes 0, so the pair switches
+			// the same setting.
+			DB2ConnPool.SetQuoteIgnore(1);
+    }
+    public override void SetQuoteInclude()
+    {
+			// Resets the flag that SetQuoteIgnore sets to 1.
+			DB2ConnPool.SetQuoteIgnore(0);
+    }
 
-        public override void CreateProviderToolbars()
-        {
-            setupToolBar();
-        }
+    #endregion
 
-        /// <summary>
-        /// Adds the DB2 development command bar to the IDE, one button per tool, each wired to its
-        /// Click handler below. A bar of that name that already exists is reused.
-        /// </summary>
-        private void setupToolBar()
-        {
-            CommandBars cmdBars = (CommandBars)IBM.Data.Tools.Provider.Package.Common.VSServiceProvider.DteInst.CommandBars;
-            string barName = CNLS.loadString("DB2Toolbar");
-            CommandBar bar = null;
-            foreach (CommandBar cb in cmdBars)
-            {
-                if (cb.Name == barName)
-                {
-                    bar = cb;
-                }
-            }
-            if (bar == null)
-            {
-                bar = cmdBars.Add(barName, MsoBarPosition.msoBarTop, System.Reflection.Missing.Value, true);
-            }
-            System.Drawing.Image img = new System.Drawing.Bitmap(16, 16);
-            devctr = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_devctr"), img, devctr_Click);
-            ctlctr = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_ctlctr"), img, ctlctr_Click);
-            replctr = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_replctr"), img, replctr_Click);
-            cmdctr = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_cmdctr"), img, cmdctr_Click);
-            taskctr = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_taskctr"), img, taskctr_Click);
-            hlthctr = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_hlthctr"), img, hlthctr_Click);
-            jrnlctr = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_jrnlctr"), img, jrnlctr_Click);
-            infoctr = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_infoctr"), img, infoctr_Click);
-            ods = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_ods"), img, ods_Click);
-            oda = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_oda"), img, oda_Click);
-            ida = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_ida"), img, ida_Click);
-            querytuner = ToolbarUtil.MakeANewButton(bar, CNLS.loadString("DB2Toolbar_querytuner"), img, querytuner_Click);
-            bar.Visible = true;
-        }
+    #region DB2 Provider Utilities
 
-        #region Button Click Handlers
+		/// <summary>
+		/// Returns the list of local databases. Key = DbName, value = Alias.
+		/// </summary>
+		/// <returns>List of all the database with key = DbName and value = Alias.</returns>
+    public override Dictionary<string, string> GetListOfLocalDbs()
+    {
+      Dictionary<string, string> localDbs = new Dictionary<string, string>();
 
-        /// <summary>
-        /// Starts the batch file without waiting for it to exit. Any failure, including a batch file
-        /// that cannot be found, shows only a generic message box.
-        /// </summary>
-        public void devctr_Click(CommandBarButton barButton, ref bool someBool)
-        {
-            try
-            {
-                //executes Command Center in Development Perspective
-                System.Diagnostics.ProcessStartInfo procInfo = new System.Diagnostics.ProcessStartInfo();
-                procInfo.UseShellExecute = false;
-                procInfo.ErrorDialog = false;
-                //Make a call to the back-end batch file
-                procInfo.FileName = "db2dc.bat";
-                //Provide the developerCC argument
-                procInfo.Arguments = "dc";
-                procInfo.CreateNoWindow = true;
+      return localDbs;
+    }
+    /// <summary>
+    /// Test a connection.
+    /// </summary>
+    /// <param name="connStr">Connection string</param>
+    /// <param name="errorString">Error message if the connection failed.</param>
+    public override bool TestConn(string connStr, out string errorString)
+    {   
+      errorString = null;
+      bool status = false;
+      try
+      {
+        // A new connection is opened and closed just to test the string; its state is never kept.
+        DB2Connection conn = new DB2Connection(connStr);
+        conn.Open();
+        status = true;
+        conn.Close();
+      }
+      catch (DB2Exception exc)
+      {
+        // DB2 and other failures are handled the same way: the exception message goes to
+        // errorString and the result is false.
+        errorString = exc.Message;
+        status = false;
+      }
+      catch (Exception exc)
+      {
+        errorString = exc.Message;
+        status = false;
+      }
+      return status;
+    }
 
-                System.Diagnostics.Process fcrProcess = System.Diagnostics.Process.Start(procInfo);
-                fcrProcess.Dispose();
-            }
-            catch
-            {
-                System.Windows.Forms.MessageBox.Show(CNLS.loadString("GeneralError"), CNLS.loadString("DB2_GENERAL_ERROR"));
-            }
-        }
-            
-        public void ctlctr_Click(CommandBarButton barButton, ref bool someBool)
-        {
-            try
-            {
-                //executes Control Center
-                System.Diagnostics.ProcessStartInfo procInfo = new System.Diagnostics.ProcessStartInfo();
-                procInfo.UseShellExecute = false;
-                procInfo.ErrorDialog = false;
-                //Make a call to the back-end batch file
-                procInfo.FileName = "db2cc.bat";
-                procInfo.Arguments = "";
-                procInfo.CreateNoWindow = true;
 
-                System.Diagnostics.Process fcrProcess = System.Diagnostics.Process.Start(procInfo);
-                fcrProcess.Dispose();
-            }
-            catch
-            {
-                System.Windows.Forms.MessageBox.Show(CNLS.loadString("GeneralError"), CNLS.loadString("DB2_GENERAL_ERROR"));
-            }
-        }
+    #endregion
 
-        public void replctr_Click(CommandBarButton barButton, ref bool someBool)
-        {
-            try
-            {
-                //executes Replication Center
-                System.Diagnostics.ProcessStartInfo procInfo = new System.Diagnostics.ProcessStartInfo();
-                procInfo.UseShellExecute = false;
-                procInfo.ErrorDialog = false;
-                //Make a call to the back-end batch file
-                procInfo.FileName = "db2rc.bat";
-                procInfo.Arguments = "";
-                procInfo.CreateNoWindow = true;
+    #region DB2 Provider Menu support
 
-                System.Diagnostics.Process fcrProcess = System.Diagnostics.Process.Start(procInfo);
-                fcrProcess.Dispose();
-            }
-            catch
-            {
-                System.Windows.Forms.MessageBox.Show(CNLS.loadString("GeneralError"), CNLS.loadString("DB2_GENERAL_ERROR"));
-            }
-        }
+    /// <summary>
+    /// One button field per administration tool, named like the matching _Click handler below.
+    /// </summary>
+    private CommandBarButton devctr;
+    private CommandBarButton ctlctr;
+    private CommandBarButton replctr;
+    private CommandBarButton cmdctr;
+    private CommandBarButton taskctr;
+    private CommandBarButton hlthctr;
+    private CommandBarButton jrnlctr;
+    private CommandBarButton infoctr;
 
-        public void cmdctr_Click(CommandBarButton barButton, ref bool someBool)
-        {
-            try
-            {
-                System.Diagnostics.ProcessStartInfo procInfo = new System.Diagnostics.ProcessStartInfo();
-                procInfo.UseShellExecute = false;
-                procInfo.ErrorDialog = false;
-                            
-                procInfo.FileName = "db2ce.bat";
-                procInfo.Arguments = "";
-                procInfo.CreateNoWindow = true;
-                System.Diagnostics.Process fcrProcess = System.Diagnostics.Process.Start(procInfo);
-                fcrProcess.Dispose();
-            }
-            catch
-            {
-                System.Windows.Forms.MessageBox.Show(CNLS.loadString("GeneralError"), CNLS.loadString("DB2_GENERAL_ERROR"));
-            }
-        }
+    /// <summary>
+    /// Create the provider specific toolbars
+    /// </summary>
+    /// <remarks>
+    /// The method is called from the VSProvider after VS shell is Initialized
+    /// </remarks>
+    public override void CreateProviderToolbars()
+    {
+       // All toolbar work is handed to CreateDB2ProviderToolbars.
+       CreateDB2ProviderToolbars(); 
+    }
 
-        public void taskctr_Click(CommandBarButton barButton, ref bool someBool)
-        {
-            try
-            {
-                //executes Task Center
-                System.Diagnostics.ProcessStartInfo procInfo = new System.Diagnostics.ProcessStartInfo();
-                procInfo.UseShellExecute = false;
-                procInfo.ErrorDialog = false;
-                //Make a call to the back-end batch file
-                procInfo.FileName = "db2tc.bat";
-                procInfo.Arguments = "";
-                procInfo.CreateNoWindow = true;
+    public void devctr_Click(CommandBarButton barButton, ref bool someBool)
+    {
+      try
+      {
+        // Each _Click handler follows the same pattern: start a DB2 batch tool with no shell and
+        // no window, then release the process object without waiting for it to exit.
+        System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
+        psi.UseShellExecute = false;
+        psi.ErrorDialog = false;
+        // db2dc.bat is the only tool started with an argument, "dc"; the others get an empty
+        // argument string.
+        psi.FileName = "db2dc.bat";
+        psi.Arguments = "dc";
+        psi.CreateNoWindow = true;
+        System.Diagnostics.Process proc = System.Diagnostics.Process.Start(psi);
+        // The handler returns while the started script keeps running. The handler leaves
+        // the ref flag unchanged.
+        proc.Dispose();
+      }
+      catch
+      {
+        // Any failure, such as a script that cannot be started, shows a generic error box instead
+        // of raising an exception.
+        MessageBox.Show(CNLS.loadString("GeneralError"), CNLS.loadString("DB2_GENERAL_ERROR"));
+      }
+    }
+    public void ctlctr_Click(CommandBarButton barButton, ref bool someBool)
+    {
+      try
+      {
+        System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
+        psi.UseShellExecute = false;
+        psi.ErrorDialog = false;
+        // Starts db2cc.bat with no arguments, without waiting for it to exit.
+        psi.FileName = "db2cc.bat";
+        psi.Arguments = "";
+        psi.CreateNoWindow = true;
+        System.Diagnostics.Process proc = System.Diagnostics.Process.Start(psi);
+        proc.Dispose();
+      }
+      catch 
+      {
+        MessageBox.Show(CNLS.loadString("GeneralError"), CNLS.loadString("DB2_GENERAL_ERROR"));
+      }
+    }
+    public void replctr_Click(CommandBarButton barButton, ref bool someBool)
+    {
+      try
+      {
+        System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
+        psi.UseShellExecute = false;
+        psi.ErrorDialog = false;
+        // Starts db2rc.bat with no arguments, without waiting for it to exit.
+        psi.FileName = "db2rc.bat";
+        psi.Arguments = "";
+        psi.CreateNoWindow = true;
+        System.Diagnostics.Process proc = System.Diagnostics.Process.Start(psi);
+        proc.Dispose();
+      }
+      catch
+      {
+        MessageBox.Show(CNLS.loadString("GeneralError"), CNLS.loadString("DB2_GENERAL_ERROR"));
+      }
+    }
+    public void cmdctr_Click(CommandBarButton barButton, ref bool someBool)
+    {
+      try
+      {
+        System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
+        psi.UseShellExecute = false;
+        psi.ErrorDialog = false;
+        // Starts db2ce.bat with no arguments, without waiting for it to exit.
+        psi.FileName = "db2ce.bat";
+        psi.Arguments = "";
+        psi.CreateNoWindow = true;
+        System.Diagnostics.Process proc = System.Diagnostics.Process.Start(psi);
+        proc.Dispose();
+      }
+      catch
+      {
+        MessageBox.Show(CNLS.loadString("GeneralError"), CNLS.loadString("DB2_GENERAL_ERROR"));
+      }
+    }
+    public void taskctr_Click(CommandBarButton barButton, ref bool someBool)
+    {
+      try
+      {
+        System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
+        psi.UseShellExecute = false;
+        psi.ErrorDialog = false;
+        // Starts db2tc.bat with no arguments, without waiting for it to exit.
+        psi.FileName = "db2tc.bat";
+        psi.Arguments = "";
+        psi.CreateNoWindow = true;
+        System.Diagnostics.Process proc = System.Diagnostics.Process.Start(psi);
+        proc.Dispose();
+      }
+      catch 
+      {
+        MessageBox.Show(CNLS.loadString("GeneralError"), CNLS.loadString("DB2_GENERAL_ERROR"));
+      }
+    }
+    public void hlthctr_Click(CommandBarButton barButton, ref bool someBool)
+    {
+      try
+      {
+        System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
+        psi.UseShellExecute = false;
+        psi.ErrorDialog = false;
+        // Starts db2hc.bat with no arguments, without waiting for it to exit.
+        psi.FileName = "db2hc.bat";
+        psi.Arguments = "";
+        psi.CreateNoWindow = true;
+        System.Diagnostics.Process proc = System.Diagnostics.Process.Start(psi);
+        proc.Dispose();
+      }
+      catch
+      {
+        MessageBox.Show(CNLS.loadString("GeneralError"), CNLS.loadString("DB2_GENERAL_ERROR"));
+      }
+    }
+    public void jrnlctr_Click(CommandBarButton barButton, ref bool someBool)
+    {
+      try
+      {
+        System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
+        psi.UseShellExecute = false;
+        psi.ErrorDialog = false;
+        // Starts db2journal.bat with no arguments, without waiting for it to exit.
+        psi.FileName = "db2journal.bat";
+        psi.Arguments = "";
+        psi.CreateNoWindow = true;
+        System.Diagnostics.Process proc = System.Diagnostics.Process.Start(psi);
+        proc.Dispose();
+      }
+      catch
+      {
+        MessageBox.Show(CNLS.loadString("GeneralError"), CNLS.loadString("DB2_GENERAL_ERROR"));
+      }
+    }
+    public void infoctr_Click(CommandBarButton barButton, ref bool someBool)
+    {
+      try
+      {
+        System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
+        psi.UseShellExecute = false;
+        psi.ErrorDialog = false;
+        // Starts db2ic.bat with no arguments, without waiting for it to exit.
+        psi.FileName = "db2ic.bat";
+        psi.Arguments = "";
+        psi.CreateNoWindow = true;
+        System.Diagnostics.Process proc = System.Diagnostics.Process.Start(psi);
 
-                System.Diagnostics.Process fcrProcess = System.Diagnostics.Process.Start(procInfo);
-                fcrProcess.Dispose();
-            }
-            catch
-            {
-                System.Windows.Forms.MessageBox.Show(CNLS.loadString("GeneralError"), CNLS.loadString("DB2_GENERAL_ERROR"));
-            }// End of catch
-        }
+        proc.Dispose();
+      }
+      catch
+      {
+        // Start failures end here and show the same generic error message as the
+        // other handlers.
+        MessageBox.Show(CNLS.loadString("GeneralError"), CNLS.loadString("DB2_GENERAL_ERROR"));
+      }
+    }
 
-        public void hlthctr_Click(CommandBarButton barButton, ref bool someBool)
-        {
-            try
-            {
-                //executes Health Center
-                System.Diagnostics.ProcessStartInfo procInfo = new System.Diagnostics.ProcessStartInfo();
-                procInfo.UseShellExecute = false;
-                procInfo.ErrorDialog = false;
-                //Make a call to the back-end batch file
-                procInfo.FileName = "db2hc.bat";
-                procInfo.Arguments = "";
-                procInfo.CreateNoWindow = true;
-
-                System.Diagnostics.Process fcrProcess = System.Diagnostics.Process.Start(procInfo);
-                fcrProcess.Dispose();
-
-            }
-            catch
-            {
-                System.Windows.Forms.MessageBox.Show(CNLS.loadString("GeneralError"), CNLS.loadString("DB2_GENERAL_ERROR"));
-            }// End of catch
-        }
-
-        public void jrnlctr_Click(CommandBarButton barButton, ref bool someBool)
-        {
-            try
-            {
-                System.Diagnostics.ProcessStartInfo procInfo = new System.Diagnostics.ProcessStartInfo();
-                procInfo.UseShellExecute = false;
-                procInfo.ErrorDialog = false;
-                //Make a call to the back-end batch file
-                procInfo.FileName = "db2journal.bat";
-                procInfo.Arguments = "";
-                procInfo.CreateNoWindow = true;
-
-                System.Diagnostics.Process fcrProcess = System.Diagnostics.Process.Start(procInfo);
-                fcrProcess.Dispose();
-            }
-            catch
-            {
-                System.Windows.Forms.MessageBox.Show(CNLS.loadString("GeneralError"), CNLS.loadString("DB2_GENERAL_ERROR"));
-            }// End of catch
-        }
-
-        public void infoctr_Click(CommandBarButton barButton, ref bool someBool)
-        {
-            try
-            {
-                //executes Information Center
-                System.Diagnostics.ProcessStartInfo procInfo = new System.Diagnostics.ProcessStartInfo();
-                procInfo.UseShellExecute = false;
-                procInfo.ErrorDialog = false;
-                //Make a call to the back-end batch file
-                procInfo.FileName = "db2ic.bat";
-                procInfo.Arguments = "";
-                procInfo.CreateNoWindow = true;
-
-                System.Diagnostics.Process fcrProcess = System.Diagnostics.Process.Start(procInfo);
-                fcrProcess.Dispose();
-            }
-            catch
-            {
-                System.Windows.Forms.MessageBox.Show(CNLS.loadString("GeneralError"), CNLS.loadString("DB2_GENERAL_ERROR"));
-            } // End of catch
-        }
-
-        /// <summary>
-        /// An empty path means the tool was not located, and then the click does nothing. The path
-        /// is never assigned in this file.
-        /// </summary>
-        public void ods_Click(CommandBarButton barButton, ref bool someBool)
-        {
-            if (!string.IsNullOrEmpty(odsPath))
-            {
-                RunOptimTool(odsPath, " -product com.ibm.datastudio.developer.product.ide");
-            }
-        }
-
-        /// <summary>
-        /// Called by the Optim administration tool command button
-        /// </summary>
-        public void oda_Click(CommandBarButton barButton, ref bool someBool)
-        {
-            if (!string.IsNullOrEmpty(odaPath))
-            {
-                RunOptimTool(odaPath, " -product com.ibm.datastudio.administrator.product.ide");
-            }
-        }
-
-        public void ida_Click(CommandBarButton barButton, ref bool someBool)
-        {
-            if (!string.IsNullOrEmpty(idaPath))
-            {
-                RunOptimTool(idaPath, " -product com.ibm.rational.data.architect.product.ide");
-            }
-        }
-
-        public void querytuner_Click(CommandBarButton barButton, ref bool someBool)
-        {
-            if (!string.IsNullOrEmpty(querytunerPath))
-            {
-                RunOptimTool(querytunerPath, " -product com.ibm.datatools.dsoe.product.ide");
-            }
-        }
-
-        /// <summary>
-        /// Like the batch launchers above, this does not wait for the process to exit. The
-        /// argument begins with a space, and that space is passed on as part of the argument text.
-        /// </summary>
-        public void RunOptimTool(string execPath, string argument)
-        {
-            try
-            {
-                System.Diagnostics.ProcessStartInfo procInfo = new System.Diagnostics.ProcessStartInfo();
-                procInfo.UseShellExecute = false;
-                procInfo.ErrorDialog = false;
-                procInfo.FileName = execPath;
-                procInfo.Arguments = argument;
-                procInfo.CreateNoWindow = true;
-                System.Diagnostics.Process.Start(procInfo);
-            }
-            catch
-            {
-                System.Windows.Forms.MessageBox.Show(CNLS.loadString("GeneralError"), CNLS.loadString("DB2_GENERAL_ERROR"));
-            }
-        }
-        
-        #endregion
-    }//end of class DB2VSProvider
-}//end of namespace
+    #endregion
+    #endregion
+  }
+}

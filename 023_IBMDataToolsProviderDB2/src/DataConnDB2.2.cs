@@ -1,93 +1,94 @@
+/*
+ * Extends the base connection with a timeout, saved as the TIMEOUT XML attribute, and a current
+ * schema that is kept only in memory. InitializeModelConnection passes both to the model
+ * connection after the base class has run its own setup, and ServerTypeVersionStr builds a key
+ * from ServerPlatform and ServerVersion.
+ */
 using System;
-using System.Xml;
 using System.Xml.Serialization;
 
-using Microsoft.VisualStudio.Data;
+using IBM.Data.Tools.Provider.DB2;
+using IBM.Data.Tools.Provider;
+using IBM.Data.Tools.Utilities;
+using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.db2vcxml;
+using IBM.Data.Tools.BravoZa;
 
 namespace IBM.Data.Tools.Provider.DB2
 {
-	/// <summary>
-	/// Summary description for DataConnDB2.
-	/// </summary>
-	public class DataConnDB2 : IBM.Data.Tools.BravoZa.DataConn
+	public class DataConnDB2 : DataConn
 	{
-		private int timeout;
-		private string currentSchema;
-		private string serverTypeVersionStr;
-	
-	//
-	// Constructors
-	//
-		public DataConnDB2() {
-		}
-		public DataConnDB2(IBM.Data.Tools.Provider.Common.VSConnection vsConn, string dbPlatformName, string dbPlatformVersion)
-		       :base(vsConn,dbPlatformName, dbPlatformVersion)
-		{
-		}
 
-	//
-	// Properties
-	//
-		// Custom attributes can be added to control how this structure serializes.
-		[XmlIgnore]
-		public override string ServerTypeVersionStr
-		{
-			get
-			{
-				// The value is built once and cached; later calls return it even if ServerVersion
-				// changes.
-				if(serverTypeVersionStr == null || serverTypeVersionStr.Length == 0)
-				{
-					string tmpStr = ServerVersion;
-					if (tmpStr.LastIndexOf(".") != -1)
-					{
-						// Drops the text after the last dot, e.g. a ServerVersion of "09.01.0002"
-						// becomes "09.01" and the result becomes ServerPlatform + "_09.01".
-						tmpStr = tmpStr.Substring(0,tmpStr.LastIndexOf("."));
-						// [PQ95297] Put strip data in the trace file.
-						Tools.Utilities.Common.VSTrace.WriteLineIf(Tools.Utilities.Common.VSTrace.GetTraceSwitch(Tools.Utilities.Common.VSComponent.MsgSaver).TraceError, "FixPack info on version stripped:" + tmpStr);
-						Tools.Utilities.Common.VsaiDB2Trace.FncData((int)Tools.Utilities.Common.VsaiDB2Trace.Function.DataConnDB2_ServerTypeVersionStr, 1, "FixPack info on version stripped:" + tmpStr);
-					}
-					serverTypeVersionStr = this.ServerPlatform + "_" + tmpStr;
-				}
-				return serverTypeVersionStr;
-			}
-		}
+        private  int timeout = 0;
 
-		//
-		// Methods
-		//
-		public override void InitializeModelConnection(ref Tools.db2vcxml.ModelConn modelConn)
-		{
-			if(modelConn == null)
-			{
-				// The base call and the assignments below need a live instance to fill, so a null
-				// reference is refused up front.
-				throw new ArgumentException("InitializeModelConnection");
-			}
-			base.InitializeModelConnection(ref modelConn);
-			// Timeout and CurrentSchema are applied after the base initialization so they override
-			// whatever the base set on modelConn.
-			modelConn.Timeout = timeout ;
-			modelConn.DefaultOwner = CurrentSchema;
-		}
+        private  String currentSchema = null;
 
-		[XmlIgnore]
-		public string CurrentSchema
-		{
-			get { return currentSchema ;}
-			set { currentSchema = value ;}
-		}
+        private String _serverVersionStr = null;
 
-		/// <summary>
-		/// Only Timeout is written to XML, as the TIMEOUT attribute; CurrentSchema is not
-		/// serialized and must be set again after loading.
-		/// </summary>
-		[XmlAttribute(DataType="int",AttributeName="TIMEOUT")]
-		public int Timeout
-		{
-			get { return timeout ;}
-			set { timeout = value ;}
-		}
+        public DataConnDB2()
+        {
+        }
+
+        public DataConnDB2(VSConnection vsConn, String dbPlatformName, String dbPlatformVersion)
+            : base(vsConn, dbPlatformName, dbPlatformVersion)
+        {
+        }
+
+        [XmlIgnore]
+        public override String ServerTypeVersionStr
+        {
+			get 
+            { 
+                // Built on first use and cached, so later changes to ServerVersion do not show.
+                // Everything after the last dot is dropped: "08.01.0005" gives "08.01", and the
+                // key becomes ServerPlatform + "_08.01". A version with no dot is used whole.
+                if (_serverVersionStr == null || _serverVersionStr.Length == 0)
+                {
+                    string vstr = ServerVersion;
+                    
+                    if (vstr.LastIndexOf(".") != -1)
+                    {
+                        vstr = vstr.Substring(0, vstr.LastIndexOf("."));
+                        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONSOLE).TraceError, "FixPack info on version stripped:" + vstr);
+                    }
+
+                    _serverVersionStr = base.ServerPlatform + "_" + vstr;
+                }
+                return _serverVersionStr;
+            }
+        }
+
+        public override void InitializeModelConnection(ref h modelConn)
+        {
+            // Checked before the base call; timeout and schema are applied only after the base
+            // setup has run.
+            if (modelConn == null)
+            {
+                throw new ArgumentException("InitializeModelConnection");
+            }
+
+            base.InitializeModelConnection(ref modelConn);
+
+            modelConn.a(timeout);
+            modelConn.f = currentSchema;
+        }
+
+        /// <summary>
+        /// Not written to XML, so after deserialization it stays null until it is set again.
+        /// </summary>
+        [XmlIgnore]
+        public String CurrentSchema
+        {
+			get { return currentSchema; }
+			set { currentSchema = value; }
+        }
+
+        [XmlAttribute("TIMEOUT", DataType="int")]
+        public int Timeout
+        {
+			get { return timeout; }
+			set { timeout = value; }
+        }
 	}
 }

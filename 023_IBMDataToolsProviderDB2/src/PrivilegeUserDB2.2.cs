@@ -1,17 +1,13 @@
-using System.Windows.Forms;
-using IBM.Data.Tools.Utilities.Common;
+/*
+ * Passes the connection to PrivilegeUser and adds no behavior of its own.
+ */
 using IBM.Data.Tools.Provider.Common;
-
 namespace IBM.Data.Tools.Provider.DB2
 {
-   /// <summary>
-   /// DB2 family base for listing users; adds nothing beyond the connection.
-   /// </summary>
-   public class PrivilegeUserDB2 : IBM.Data.Tools.Provider.Common.PrivilegeUser  
-    {
-      
-      public PrivilegeUserDB2( VSConnection vsConnection): base (vsConnection)
-      {
-      }
-   }
+	public class PrivilegeUserDB2	: PrivilegeUser
+	{
+		public PrivilegeUserDB2(VSConnection vsConnection) : base(vsConnection)
+		{
+		}
+	}
 }

@@ -1,147 +1,135 @@
+/*
+ * Exposes the return value of a scalar user-defined function as properties for a property grid.
+ * Every browsable property reads and writes straight through to the contained object m_sp, so the
+ * grid and whatever else holds that object see the same state. QueryListBox supplies the drop-down
+ * choices. For the data type it asks the connection for its supported types, sorts them, then
+ * strips the ones the server's feature flags rule out. AddPropertyCommands registers the editable
+ * properties by name, and a block of hidden properties near the end accepts writes and always
+ * returns fixed values.
+ */
 using System;
+using System.ComponentModel;
 using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
-using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Property;
-using Microsoft.VisualStudio.Data;
-using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.db2vcmui;
-using IBM.Data.Tools.db2vcmui.nongui;
 using System.Windows.Forms;
-using Microsoft.Win32;
-
+using IBM.Data.Tools;
 using IBM.Data.Tools.DataType.Common;
+using IBM.Data.Tools.BravoZa;
+using System.Drawing.Design;
 using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.Utilities;
+using IBM.Data.Tools.Property;
+using IBM.Data.Tools.Provider.Common;
+
 
 
 namespace IBM.Data.Tools.Provider.DB2
 {
+    /// <summary>
+    /// Holds no return-type state of its own; every value lives in m_sp, so swapping
+    /// ContainedObject changes what every property reports.
+    /// </summary>
     public class ScalarUDFReturnTypePropertiesDB2 : UDFReturnTypeProperties
     {
-        /// <summary>
-        /// Contained object
-        /// </summary>
-        protected Parameter m_sp;
 
         /// <summary>
-        /// This is a public field holding the shared DB2 type list. QueryListBox does not use it,
-        /// since it builds the drop-down from the connection's supported types instead.
+        /// The shared backing object that every getter and setter here dereferences, so it must be
+        /// set before any property is touched.
         /// </summary>
-        public String[] dtypes = IBMDB2DataType.DBTYPE_LIST;
+        protected w m_sp;
+        public String[] dtypes = IBM.Data.Tools.db2vcmui.nongui.an.a;
 
         /// <summary>
-        /// This constructor keeps whatever type and length the given parameter already has, and
-        /// setDefaults is not called. Passing null leaves m_sp null, and every accessor below would
-        /// then throw.
+        /// Adopts an existing object as it stands: no defaults are applied, so the grid shows
+        /// whatever values param already carries.
         /// </summary>
-        public ScalarUDFReturnTypePropertiesDB2(Parameter param)
+        public ScalarUDFReturnTypePropertiesDB2(w param)
         {
             m_sp = param;
         }
-
-        public ScalarUDFReturnTypePropertiesDB2(VSConnection vsConn) :
-            base(vsConn)
+        public ScalarUDFReturnTypePropertiesDB2(VSConnection vsConn)
+            : base(vsConn)
         {
-            // The parameter must exist before setDefaults runs, because the DataType and Length
-            // setters write straight through to m_sp.
-            m_sp = new Parameter(vsConn, false);
-            setDefaults();
+            // m_sp must be created before setDefaultProperties, because the DataType and Length
+            // setters write straight into it.
+            m_sp = new w(vsConn, false);
+            setDefaultProperties();
         }
-
 
         /// <summary>
-        /// InitializeProperties.
+        /// SortedList's indexer looks values up by key, so lst must hold keys 1 to 5. For example
+        /// {1:"DECIMAL", 2:"0", 3:"10", 4:"2", 5:"BYTES"} gives DECIMAL with length 0, precision
+        /// 10, scale 2 and units BYTES.
         /// </summary>
-        /// <param name="lst"></param>
-        public void initializeProperties(SortedList lst)
+        public void initializeProperties(System.Collections.SortedList lst)
         {
-            // Values are read by the integer keys 1 to 5, and key 0 is never used. A missing key
-            // or a null value throws NullReferenceException on ToString. A non-numeric length,
-            // precision or scale makes Convert.ToInt32 throw FormatException. Assignments already
-            // made before the failing one stay applied.
-            this.DataType = lst[1].ToString();
-            this.Length = Convert.ToInt32(lst[2].ToString());
-            this.Precision = Convert.ToInt32(lst[3].ToString());
-            this.Scale = Convert.ToInt32(lst[4].ToString());
-            this.Units = lst[5].ToString();
+            DataType = lst[1].ToString();
+            // Convert.ToInt32 throws FormatException on non-numeric text, and a null entry fails
+            // at ToString, so the numeric keys must hold integer strings.
+            Length = Convert.ToInt32(lst[2].ToString());
+            Precision = Convert.ToInt32(lst[3].ToString());
+            Scale = Convert.ToInt32(lst[4].ToString());
+            Units = lst[5].ToString();
+
         }
 
-        private void setDefaults()
+        //Set Default Properties for a given function
+        private void setDefaultProperties()
         {
-            // The type is set before the length, so the default length applies to a VARCHAR return
-            // type. This assumes the new Parameter already carries a Dtype, since the DataType
-            // setter does not check for null.
+            // A new function's return type starts as VARCHAR with the provider's default VARCHAR
+            // length; precision, scale and units keep whatever the new object started with.
             DataType = VSDataType.SQL_TYPE_VARCHAR;
             Length = VSDataType.SQL_DEFAULT_VARCHAR_LENGTH;
         }
 
 
-        #region Accessor
 
-        /// <summary>
-        /// Gets or sets the ContainedObject 
-        /// </summary>
+
+        #region XpropertiesO Where O is the name of the object
+
+        //Set Contained Object
         [Browsable(false)]
         public override IParameter ContainedObject
         {
-            get
-            {
-                return m_sp;
-            }
-
-            set
-            {
-                // Any IParameter that is not a Parameter causes an InvalidCastException here.
-                m_sp = (Parameter)value;
-            }
+            // The cast throws InvalidCastException for any IParameter that is not a w.
+            set { m_sp = (IBM.Data.Tools.BravoZa.w)value; }
+            get { return m_sp; }
         }
 
-        /// <summary> 
-        /// Get or set the routine parameter data type 
-        /// </summary>
+        //Descriptive Properties
+
+
         [DisplayName("UDFRTNTYPE_WGT_DATA_TYPE")]
-        [Category("UDFRTNTYPE_WGT_GENERAL")]
         [Editor(typeof(PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
+        [Category("UDFRTNTYPE_WGT_GENERAL")]
         [Description("UDFRTNTYPE_WGT_DATA_TYPE_Desc")]
         public override string DataType
         {
-
-            // A parameter without a Dtype shows an empty string in the grid instead of throwing.
             get
             {
-                // Defect 28661
-                // Fix - check to see if we even have a Data Type Set Yet...
-                if (m_sp.Dtype == null)
-                {
+                // With no data type object yet, the grid shows an empty string rather than
+                // throwing.
+                if (m_sp.m_dataType == null)
                     return "";
-                }
-
-                // The stored type name is passed through the identifier formatter for display. The
-                // setter stores the value exactly as given, so what is read back can differ from
-                // what was written.
-                return SQLIdentifierFormatter.FormatUserIdentifier(m_sp.Dtype.Type);
-                // End Defect 28661
+                return SQLIdentifierFormatter.FormatUserIdentifier(m_sp.m_dataType.a());
             }
             set
             {
-                // Unlike the getter, this does not guard against a null Dtype, so a value can only
-                // be set once a Dtype object exists.
-                m_sp.Dtype.Type = value;
+                // Writes through m_dataType, so a data type object must already exist on m_sp.
+                m_sp.m_dataType.a(value);
             }
         }
 
-        [Editor(typeof(string), typeof(string))]
         [DisplayName("UDFRTNTYPE_WGT_DATA_TYPE_SCHEMA")]
+        [Editor(typeof(string), typeof(string))]
         [Category("UDFRTNTYPE_WGT_GENERAL")]
         [Description("UDFRTNTYPE_WGT_DATA_TYPE_SCHEMA_Desc")]
         public override string DataTypeSchema
         {
-
             get
             {
-                // The schema is formatted for display only. The raw value passes through on set.
-                return SQLIdentifierFormatter.FormatUserIdentifier(this.m_sp.DataTypeSchema);
+                // Formatting is applied only on read; the setter stores the raw text unchanged.
+                return SQLIdentifierFormatter.FormatUserIdentifier(m_sp.DataTypeSchema);
             }
             set
             {
@@ -150,122 +138,96 @@ namespace IBM.Data.Tools.Provider.DB2
         }
 
         [DisplayName("UDFRTNTYPE_WGT_LENGTH")]
+        [Editor(typeof(int), typeof(int))]
         [Category("UDFRTNTYPE_WGT_GENERAL")]
         [Description("UDFRTNTYPE_WGT_LENGTH_Desc")]
-        [Editor(typeof(Int32), typeof(Int32))]
         public override int Length
         {
             get
             {
-                return this.m_sp.Length;
+                // Length, precision and scale pass through with no range check, so any int the
+                // grid accepts is stored as is.
+                return m_sp.m_length;
             }
             set
             {
-                this.m_sp.Length = value;
+                m_sp.m_length = value;
             }
         }
 
-
-        [Editor(typeof(Int32), typeof(Int32))]
         [DisplayName("UDFRTNTYPE_WGT_PRECISION")]
+        [Editor(typeof(int), typeof(int))]
         [Category("UDFRTNTYPE_WGT_GENERAL")]
         [Description("UDFRTNTYPE_WGT_PRECISION_Desc")]
         public override int Precision
         {
             get
             {
-                return this.m_sp.Precision;
+                return m_sp.m_precision;
             }
             set
             {
-                this.m_sp.Precision = value;
+                m_sp.m_precision = value;
             }
+
         }
 
         [DisplayName("UDFRTNTYPE_WGT_SCALE")]
+        [Editor(typeof(int), typeof(int))]
         [Category("UDFRTNTYPE_WGT_GENERAL")]
-        [Editor(typeof(Int32), typeof(Int32))]
         [Description("UDFRTNTYPE_WGT_SCALE_Desc")]
         public override int Scale
         {
             get
             {
-                return this.m_sp.Scale;
+                return m_sp.m_scale;
             }
             set
             {
-                this.m_sp.Scale = value;
+                m_sp.m_scale = value;
             }
         }
 
-
-        [TypeConverter(typeof(Boolean))]
-        [Description("UDFRTNTYPE_WGT_BINARY_DATA_Desc")]
-        [Category("UDFRTNTYPE_WGT_GENERAL")]
         [DisplayName("UDFRTNTYPE_WGT_BINARY_DATA")]
+        [TypeConverter(typeof(bool))]
+        [Category("UDFRTNTYPE_WGT_GENERAL")]
+        [Description("UDFRTNTYPE_WGT_BINARY_DATA_Desc")]
         public override bool IsBinaryData
         {
             get
             {
-                return this.m_sp.IsBinaryData;
+                return m_sp.m_binaryData;
             }
             set
             {
-                this.m_sp.IsBinaryData = value;
+                m_sp.m_binaryData = value;
             }
         }
 
-        /// <summary>
-        /// Offered through the units list built in QueryListBox.
-        /// </summary>
         [DisplayName("UDFRTNTYPE_WGT_UNITS")]
+        [TypeConverter(typeof(PropertyList))]
         [Category("UDFRTNTYPE_WGT_GENERAL")]
         [Description("UDFRTNTYPE_WGT_UNITS_Desc")]
-        [TypeConverter(typeof(PropertyList))]
         [Browsable(true)]
         public override string Units
         {
             get
             {
-                return this.m_sp.Units;
+                // Units is stored in the m_scaleType field of the contained object, and its
+                // choices come from QueryListBox.
+                return m_sp.m_scaleType;
             }
             set
             {
-                this.m_sp.Units = value;
+                m_sp.m_scaleType = value;
             }
         }
-        #endregion
-
-        /// <summary>
-        /// Kept out of the grid, but reads and writes still go through to the contained parameter.
-        /// On read, the name is formatted as a user identifier.
-        /// </summary>
-        [DisplayName("UDFRTNTYPE_WGT_COLUMN_NAME")]
-        [Category("UDFRTNTYPE_WGT_GENERAL")]
-        [Browsable(false)]
-        [Description("UDFRTNTYPE_WGT_COLUMN_NAME_Desc")]
+        
+        [DisplayName("UDFRTNTYPE_WGT_COMMENT")]
         [Editor(typeof(string), typeof(string))]
-        public override string Name
-        {
-            get
-            {
-                return SQLIdentifierFormatter.FormatUserIdentifier(this.m_sp.Name);
-            }
-            set
-            {
-                m_sp.Name = value;
-            }
-        }
-
-        /// <summary>
-        /// Hidden from the grid, but the comment is still stored on the contained parameter exactly
-        /// as given.
-        /// </summary>
+        [Category("UDFRTNTYPE_WGT_GENERAL")]
         [Browsable(false)]
         [Description("UDFRTNTYPE_WGT_COMMENT_Desc")]
-        [Editor(typeof(string), typeof(string))]
-        [DisplayName("UDFRTNTYPE_WGT_COMMENT")]
-        [Category("UDFRTNTYPE_WGT_GENERAL")]
         public override string Comment
         {
             get
@@ -278,282 +240,281 @@ namespace IBM.Data.Tools.Provider.DB2
             }
         }
 
-        #region QueryListBox
-
-        /// <summary>
-        /// Query the possible value of a specified drop down list.
-        /// </summary>
-        /// <param name="whichProp">Which Property is being queried</param>
-        /// <returns>the possible value of this dropdown list</returns>
-        public override System.Object QueryListBox(string whichProp)
+        [DisplayName("UDFRTNTYPE_WGT_COLUMN_NAME")]
+        [Editor(typeof(string), typeof(string))]
+        [Category("UDFRTNTYPE_WGT_GENERAL")]
+        [Description("UDFRTNTYPE_WGT_COLUMN_NAME_Desc")]
+        [Browsable(false)]
+        public override string Name
         {
-            // The property name arrives as the localized display name, so it is compared against
-            // the same resource string used in the DisplayName attribute. Renaming that resource
-            // key changes both sides together; hard-coding a literal here would break the match in
-            // other languages.
-            if (whichProp.Equals(CNLS.loadString("UDFRTNTYPE_WGT_DATA_TYPE")))
+            get
             {
-                // Defect 32791 - Use Provider dependent list of data types
-                ListBox lb = new ListBox();
-                // The list is sorted before filtering, so the drop-down shows the remaining types
-                // in alphabetical order. List.Remove keeps the order of the other items.
-                List<string> tmp = vsConnInst.GetSupportedDataTypes();
-                tmp.Sort();
-
-                // Filtering acts on the same list instance that the connection returned, and that
-                // list then fills the list box.
-                updateListOfParameterDataTypes(ref tmp);
-                lb.Items.AddRange(tmp.ToArray());
-                return lb;
-                // End Defect 32791.
+                // As with the schema, the formatted form is shown while the setter stores the raw
+                // name.
+                return SQLIdentifierFormatter.FormatUserIdentifier(m_sp.Name);
             }
-            else if (whichProp.Equals(CNLS.loadString("UDFRTNTYPE_WGT_UNITS")))
+            set
             {
-                // The choices are localized strings in a fixed order: bytes, then megabytes, then
-                // gigabytes. The stored Units value is whatever text is picked, so it depends on
-                // the current language resources.
-                String[] units = { CNLS.loadString("BYTES"), CNLS.loadString("MEGA_BYTES"), CNLS.loadString("GIGA_BYTES") };
-                return units;
+                m_sp.Name = value;
+            }
+        }
+
+
+        #region InitializeFromData
+        /// <summary>
+        /// whichProp is matched against the localized display names from CNLS.loadString, not the
+        /// property names, so callers pass the text the grid shows.
+        /// </summary>
+        public override object QueryListBox(string whichProp)
+        {
+            ListBox dummylist = new ListBox();
+            if (whichProp.Equals(CNLS.loadString("UDFRTNTYPE_WGT_DATA_TYPE")) || whichProp.Equals(CNLS.loadString("UDFRTNTYPE_WGT_UNITS")))
+            {
+                if (whichProp.Equals(CNLS.loadString("UDFRTNTYPE_WGT_UNITS")))
+                {
+                    // Units gets a plain string array of three localized labels, while the data
+                    // type gets a populated ListBox; callers must handle both shapes.
+                    return new String[] { CNLS.loadString("BYTES"), CNLS.loadString("MEGA_BYTES"), CNLS.loadString("GIGA_BYTES") };
+
+                }
+                // Sorted before filtering. List.Remove keeps the order of what remains, so
+                // ["VARCHAR","INTEGER","ROWID"] on a server without RowId becomes
+                // ["INTEGER","VARCHAR"].
+                List<string> datatypes = vsConnInst.GetSupportedDataTypes();
+                datatypes.Sort();
+                RemoveUnsupportedTypes(ref datatypes);
+                dummylist.Items.AddRange(datatypes.ToArray());
+                return dummylist;
             }
             else
             {
-                // Any other property falls through to the subclass hook, which returns null in
-                // this class. That means only data type and units offer a list here.
+                // Any other property falls through to the subclass hook, which returns null here.
                 return CheckWithTheSubClass(whichProp);
             }
         }
 
         /// <summary>
-        /// Remove the Support of Long varchar, long vargraphic, Datalink and rowid
-        /// Data types if the server doesn't support them, and of the types listed as
-        /// not supported by the provider.
+        /// Applies one feature flag per type. LONG VARCHAR and LONG VARGRAPHIC are checked first
+        /// without the space and then with it, so whichever spelling the server list uses is
+        /// dropped. If VsConnInst is null the list is returned unfiltered.
         /// </summary>
-        /// <param name="supportedDataTypes"> colleciton of current provider supported 
-        /// data types.
-        /// </param>
-        private void updateListOfParameterDataTypes(
-                ref List<string> supportedDataTypes)
+        private void RemoveUnsupportedTypes(ref List<string> list)
         {
-            // With no connection instance, nothing is removed and the provider list is shown as
-            // returned.
             if (VsConnInst != null)
             {
                 if (!VsConnInst.IsFeatureSupported(ProviderFeature.LongVarchar))
                 {
-                    // The type may be spelled with or without the inner space, so both spellings
-                    // are checked. Only the first spelling found is removed. A list holding both
-                    // spellings would keep the second one.
-                    if (supportedDataTypes.Contains("LONGVARCHAR"))
-                        supportedDataTypes.Remove("LONGVARCHAR");
-                    else if (supportedDataTypes.Contains("LONG VARCHAR"))
-                        supportedDataTypes.Remove("LONG VARCHAR");
+                    if (list.Contains("LONGVARCHAR"))
+                    {
+                        list.Remove("LONGVARCHAR");
+                    }
+                    else if (list.Contains("LONG VARCHAR"))
+                    {
+                        list.Remove("LONG VARCHAR");
+                    }
                 }
-
-                if (!VsConnInst.IsFeatureSupported(ProviderFeature.LongVarGraphic))
+                if (!VsConnInst.IsFeatureSupported(ProviderFeature.LongVargraphic))
                 {
-                    if (supportedDataTypes.Contains("LONGVARGRAPHIC"))
-                        supportedDataTypes.Remove("LONGVARGRAPHIC");
-                    else if (supportedDataTypes.Contains("LONG VARGRAPHIC"))
-                        supportedDataTypes.Remove("LONG VARGRAPHIC");
+                    if (list.Contains("LONGVARGRAPHIC"))
+                    {
+                        list.Remove("LONGVARGRAPHIC");
+                    }
+                    else if (list.Contains("LONG VARGRAPHIC"))
+                    {
+                        list.Remove("LONG VARGRAPHIC");
+                    }
                 }
-
-
-                // Check for availability of data link.
-                if (!VsConnInst.IsFeatureSupported(ProviderFeature.Datalink) &&
-                    supportedDataTypes.Contains("DATALINK"))
-                    supportedDataTypes.Remove("DATALINK");
-
-                // Check for availability of rowid.
-                if (!VsConnInst.IsFeatureSupported(ProviderFeature.RowID) &&
-                    supportedDataTypes.Contains("ROWID"))
-                    supportedDataTypes.Remove("ROWID");
-
-                // When this feature flag reports true, the listed types are taken out of the list.
-                // It works as an exclusion switch, not as a capability.
-                if (VsConnInst.IsFeatureSupported(ProviderFeature.NotSupportSqlTypes))
+                if (!VsConnInst.IsFeatureSupported(ProviderFeature.Datalink))
                 {
-                    if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_SERIAL))
-                        supportedDataTypes.Remove(VSDataType.SQL_TYPE_SERIAL);
-
-                    if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_SERIAL8))
-                        supportedDataTypes.Remove(VSDataType.SQL_TYPE_SERIAL8);
-
-                    if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_TEXT))
-                        supportedDataTypes.Remove(VSDataType.SQL_TYPE_TEXT);
-
-                    if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_BYTE))
-                        supportedDataTypes.Remove(VSDataType.SQL_TYPE_BYTE);
-
-                    if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_CLOB))
-                        supportedDataTypes.Remove(VSDataType.SQL_TYPE_CLOB);
-
-                    if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_BLOB))
-                        supportedDataTypes.Remove(VSDataType.SQL_TYPE_BLOB);
+                    if (list.Contains("DATALINK"))
+                    {
+                        list.Remove("DATALINK");
+                    }
+                }
+                if (!VsConnInst.IsFeatureSupported(ProviderFeature.RowId))
+                {
+                    if (list.Contains("ROWID"))
+                    {
+                        list.Remove("ROWID");
+                    }
+                }
+                // Unlike the checks above, this one removes types when the feature is reported as
+                // supported: SERIAL, SERIAL8, TEXT, BYTE, CLOB and BLOB are then dropped as return
+                // types.
+                if (VsConnInst.IsFeatureSupported(ProviderFeature.RestrictedUDFReturnTypes))
+                {
+                    if (list.Contains(VSDataType.SQL_TYPE_SERIAL))
+                    {
+                        list.Remove(VSDataType.SQL_TYPE_SERIAL);
+                    }
+                    if (list.Contains(VSDataType.SQL_TYPE_SERIAL8))
+                    {
+                        list.Remove(VSDataType.SQL_TYPE_SERIAL8);
+                    }
+                    if (list.Contains(VSDataType.SQL_TYPE_TEXT))
+                    {
+                        list.Remove(VSDataType.SQL_TYPE_TEXT);
+                    }
+                    if (list.Contains(VSDataType.SQL_TYPE_BYTE))
+                    {
+                        list.Remove(VSDataType.SQL_TYPE_BYTE);
+                    }
+                    if (list.Contains(VSDataType.SQL_TYPE_CLOB))
+                    {
+                        list.Remove(VSDataType.SQL_TYPE_CLOB);
+                    }
+                    if (list.Contains(VSDataType.SQL_TYPE_BLOB))
+                    {
+                        list.Remove(VSDataType.SQL_TYPE_BLOB);
+                    }
                 }
             }
-
         }
-        #endregion
 
-        /// <summary>
-        /// Returning null tells the caller there is no drop-down list for that property.
-        /// </summary>
-        protected override object CheckWithTheSubClass(string whichProp)
+        #endregion InitializeFromData
+
+        // Allows the subclass to check for its own dynamic comboboxes.
+        protected override Object CheckWithTheSubClass(String whichProp)
         {
+            // Returning null means QueryListBox offers no list for properties other than data type
+            // and units.
             return null;
         }
 
         public override void AddPropertyCommands()
         {
 
-            // Each command is added in turn. If one Add or the subclass hook throws, the commands
-            // already added stay and the exception is discarded, so the set of commands can end up
-            // partial without any sign of it.
             try
             {
-                PropertyCommands.Add(new PropertyCommand("Length", true, false));
-                PropertyCommands.Add(new PropertyCommand("Precision", true, false));
-                PropertyCommands.Add(new PropertyCommand("Scale", true, false));
-                PropertyCommands.Add(new PropertyCommand("DataType", true, false));
-                PropertyCommands.Add(new PropertyCommand("Comment", true, false));
-                PropertyCommands.Add(new PropertyCommand("AllowNulls", true, false));
-                PropertyCommands.Add(new PropertyCommand("IsBinaryData", true, false));
-                PropertyCommands.Add(new PropertyCommand("Units", true, false));
-                // Subclass commands are added last, after all the base commands.
+                // Each command names a property by its string name. AddSubClassPropertyCommands
+                // runs after these eight, so subclass entries follow them.
+                this.PropertyCommands.Add(new PropertyCommand("Length", true, false));
+                this.PropertyCommands.Add(new PropertyCommand("Precision", true, false));
+                this.PropertyCommands.Add(new PropertyCommand("Scale", true, false));
+                this.PropertyCommands.Add(new PropertyCommand("DataType", true, false));
+                this.PropertyCommands.Add(new PropertyCommand("Comment", true, false));
+                this.PropertyCommands.Add(new PropertyCommand("AllowNulls", true, false));
+                this.PropertyCommands.Add(new PropertyCommand("IsBinaryData", true, false));
+                this.PropertyCommands.Add(new PropertyCommand("Units", true, false));
+
                 AddSubClassPropertyCommands();
             }
             catch (Exception)
-            { }
+            {
+            }
+
         }
 
-        #region Overrides...
-
-
         /// <summary>
-        /// This property belongs to parameters only. It stays hidden, always reads null and ignores
-        /// any value set.
+        /// This and the hidden properties that follow are kept out of the grid by Browsable(false).
+        /// Their setters discard the value, and their getters return null, false or 0 no matter
+        /// what was written.
         /// </summary>
-        [Category("SPPARAM_WGT_GENERAL")]
         [Browsable(false)]
-        [TypeConverter(typeof(PropertyList))]
-        [Description("IDS_PARAM_SPECIFY_DTYPE_DESC")]
         [DisplayName("IDS_PARAM_SPECIFY_DTYPE")]
-        public override string DataTypeStyle
+        [Description("IDS_PARAM_SPECIFY_DTYPE_DESC")]
+        [TypeConverter(typeof(PropertyList))]
+        [Category("SPPARAM_WGT_GENERAL")]
+        public string DataTypeStyle
         {
+            set
+            {
+            }
             get
             {
                 return null;
             }
-            set
-            { }
         }
 
-        #endregion
-
-
-
-        #region Overrides...
-
-        /// <summary>
-        /// Hidden from the grid. It always returns null and discards what is assigned.
-        /// </summary>
-        [DisplayName("IDS_PARAM_LIKE_OWNER")]
-        [Category("IDS_PARAM_LIKE")]
-        // Defect 18341: Make it not visible as we are not yet implementing this..
         [Browsable(false)]
+        [DisplayName("IDS_PARAM_LIKE_OWNER")]
         [Description("IDS_PARAM_LIKE_OWNER_DESC")]
         [Editor(typeof(PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
+        [Category("IDS_PARAM_LIKE")]
         public string Like_OwnerName
         {
+            set
+            {
+            }
             get
             {
                 return null;
             }
-            set
-            { ; }
         }
 
-        /// <summary>
-        /// Hidden from the grid. It always returns null and discards what is assigned.
-        /// </summary>
         [Browsable(false)]
-        [Description("IDS_PARAM_LIKE_TABLE_DESC")]
-        [Category("IDS_PARAM_LIKE")]
         [DisplayName("IDS_PARAM_LIKE_TABLE")]
+        [Description("IDS_PARAM_LIKE_TABLE_DESC")]
         [Editor(typeof(PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
+        [Category("IDS_PARAM_LIKE")]
+
         public string Like_TableName
         {
+            set
+            {
+            }
             get
             {
                 return null;
             }
-            set
-            { ; }
         }
 
-        /// <summary>
-        /// Hidden from the grid. It always returns null and discards what is assigned.
-        /// </summary>
-        [Description("IDS_PARAM_LIKE_COL_DESC")]
-        [Category("IDS_PARAM_LIKE")]
-        [DisplayName("IDS_PARAM_LIKE_COL")]
-        [Editor(typeof(PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
         [Browsable(false)]
+        [DisplayName("IDS_PARAM_LIKE_COL")]
+        [Description("IDS_PARAM_LIKE_COL_DESC")]
+        [Editor(typeof(PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
+        [Category("IDS_PARAM_LIKE")]
+
         public string Like_ColumnName
         {
+            set
+            {
+            }
             get
             {
                 return null;
             }
-            set
-            { ; }
         }
 
-        /// <summary>
-        /// Reference settings do not apply to a scalar return type. It always reads null, and
-        /// writes are ignored.
-        /// </summary>
         [Browsable(false)]
         [DisplayName("IDS_PARAM_REF_TYPE")]
-        [Category("IDS_PARAM_REF")]
         [Description("IDS_PARAM_REF_TYPE_DESC")]
         [TypeConverter(typeof(PropertyList))]
-        public override string References_Type
+        [Category("IDS_PARAM_REF")]
+
+        public string References_Type
         {
+            set
+            {
+            }
             get
             {
                 return null;
             }
-            set
-            { ; }
         }
 
-
-        /// <summary>
-        /// It always reads false, and writes are ignored.
-        /// </summary>
-        [TypeConverter(typeof(Boolean))]
-        [DisplayName("IDS_PARAM_REF_DEFAULT_TO_NULL")]
         [Browsable(false)]
+        [DisplayName("IDS_PARAM_REF_DEFAULT_TO_NULL")]
         [Description("IDS_PARAM_REF_DEFAULT_TO_NULL_DESC")]
+        [TypeConverter(typeof(Boolean))]
         [Category("IDS_PARAM_REF")]
-        public override Boolean References_DefaultNull
+        public Boolean References_DefaultNull
         {
+            set
+            {
+            }
             get
             {
                 return false;
             }
-            set
-            { ; }
         }
-
         /// <summary>
-        /// A return type has no default value. It always reads null, and writes are ignored.
+        /// Always null; a default value written here is not kept.
         /// </summary>
-        [Editor(typeof(string), typeof(string))]
         [Browsable(false)]
-        [Description("SP_IDS_DEFAULT_VALUE_DESC")]
         [DisplayName("SP_IDS_DEFAULT_VALUE")]
+        [Description("SP_IDS_DEFAULT_VALUE_DESC")]
+        [Editor(typeof(string), typeof(string))]
         [Category("SPPARAM_WGT_GENERAL")]
         public string DefaultValue
         {
@@ -562,74 +523,82 @@ namespace IBM.Data.Tools.Provider.DB2
                 return null;
             }
             set
-            { ; }
-        }
+            {
+            }
 
+        }
         /// <summary>
-        /// Column-only settings follow. Each is hidden, returns a fixed value (0 or null) and drops
-        /// writes.
+        /// Always reports 0 as the start index.
         /// </summary>
+        [Browsable(false)]
+        [Editor(typeof(int), typeof(int))]
         [DisplayName("TABCOLS_WGT_START_INDEX")]
         [Description("TABCOLS_WGT_START_INDEX_Desc")]
         [Category("SPPARAM_WGT_GENERAL")]
-        [Browsable(false)]
-        [Editor(typeof(Int32), typeof(Int32))]
-        public override int StartIndex
+        public int StartIndex
         {
             get
             {
                 return 0;
             }
             set
-            { ; }
+            {
+            }
         }
 
-        [Category("SPPARAM_WGT_GENERAL")]
-        [Description("TABCOLS_WGT_TIME_QUALIFIER_Desc")]
         [Browsable(false)]
         [DisplayName("TABCOLS_WGT_TIME_QUALIFIER")]
+        [Description("TABCOLS_WGT_TIME_QUALIFIER_Desc")]
         [Editor(typeof(string), typeof(string))]
-        public override string TimeQualifier
-        {
-            get
-            {
-                return null;
-            }
-            set
-            { ; }
-        }
-
-        [Description("TABCOLS_WGT_Storage_Desc")]
-        [DisplayName("TABCOLS_WGT_Storage")]
         [Category("SPPARAM_WGT_GENERAL")]
-        [Editor(typeof(string), typeof(string))]
-        [Browsable(false)]
+        public string TimeQualifier
+        {
+            set
+            {
+            }
+            get
+            {
+                return null;
+            }
+        }
 
-        public override string Storage
+        [Browsable(false)]
+        [DisplayName("TABCOLS_WGT_Storage")]
+        [Description("TABCOLS_WGT_Storage_Desc")]
+        [Editor(typeof(string), typeof(string))]
+        [Category("SPPARAM_WGT_GENERAL")]
+        public string Storage
         {
             get
             {
                 return null;
             }
             set
-            { ; }
+            {
+            }
+
         }
 
+        /// <summary>
+        /// Always reports 0, whatever value is assigned.
+        /// </summary>
+        [Browsable(false)]
         [DisplayName("TABCOLS_WGT_Reserve")]
         [Description("TABCOLS_WGT_Reserve_Desc")]
-        [Editor(typeof(Int32), typeof(Int32))]
-        [Browsable(false)]
+        [Editor(typeof(int), typeof(int))]
         [Category("SPPARAM_WGT_GENERAL")]
-        public override int Reserve
+
+        public int Reserve
         {
+            set
+            {
+            }
             get
             {
                 return 0;
             }
-            set
-            { ; }
         }
 
-        #endregion
+        #endregion XpropertiesO
     }
 }

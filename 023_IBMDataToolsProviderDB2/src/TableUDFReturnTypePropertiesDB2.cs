@@ -1,488 +1,546 @@
-/*
- * Wraps a RoutineParameter so a property grid can show and edit one return column of a table
- * function. Every visible property reads from and writes to that one parameter object, and
- * identifiers are formatted on the way out. An instance is built either around an existing
- * parameter or from a connection; in the second case a fresh parameter is created and given a
- * VARCHAR default. When the grid asks for a drop-down, QueryListBox returns either the
- * connection's supported data types, sorted and then pruned by feature checks, or a fixed list of
- * length units. AddPropertyCommands registers the editable property names, and a set of hidden
- * properties answer with fixed empty values.
- */
 using System;
-using System.ComponentModel;
-using IBM.Data.Tools.Property;
-using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Utilities;
-using IBM.Data.Tools.Provider.Common;
-using IBM.Data.DB2;
-using System.Collections;
 using System.Windows.Forms;
-using System.Resources;
-using System.Collections.Generic;
+using System.Collections;
+using System.ComponentModel;
+using IBM.Data.Tools;
+using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.Property;
+using IBM.Data.Tools.GUI.Designers;
+using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.DataType.Common;
+using IBM.Data.Tools.db2vcmui.nongui;
+using System.Collections.Generic;
 
-namespace IBM.Data.Tools.Provider.DB2
+namespace IBM.Data.Tools.Provider.DB2 
 {
+    #region TableUDFReturnTypePropertiesDB2
     /// <summary>
-    /// The column's values are not copied into this class; they live in m_sp, so two wrappers over
-    /// one parameter see each other's edits.
+    /// Property-grid wrapper for one column of a table-returning function. Every visible property
+    /// reads and writes through the wrapped Parameter, so edits land directly on that object.
     /// </summary>
-    public class TableUDFReturnTypePropertiesDB2 : UDFReturnTypeProperties
-    {	
-        
+    public class TableUDFReturnTypePropertiesDB2 : UDFReturnTypeProperties 
+    {
+        #region Data members
+
+        protected Parameter m_sp;
         /// <summary>
-        /// Backing parameter for every visible property; it must be non-null before any of them is
-        /// read or written.
+        /// Static, so the counter is shared by every instance in the process and names keep
+        /// increasing across editors.
         /// </summary>
-        protected RoutineParameter m_sp;
+        private static int m_Num;
+        public string[] dtypes = IBMDB2DataType.DBTYPE_LIST;
+
+        #endregion
+
+        #region private constructor
+
         /// <summary>
-        /// Shared by all instances and changed only by DefaultSpName, so default names keep
-        /// counting up across every column created in the process.
+        /// Wraps an existing parameter as is; setDefaults is not applied here, so the current type
+        /// and length are kept.
         /// </summary>
-        private static int udfrtnNameCounter;        
-        public string [] dtypes = db2vcmui.nongui.DataTypeNames.dtypeArray;
-        
-        /// <summary>
-        /// Wraps an existing parameter as it is: unlike the connection constructor, it applies no
-        /// VARCHAR default, so the parameter's current type and length are kept.
-        /// </summary>
-        public TableUDFReturnTypePropertiesDB2(RoutineParameter param)
+        public TableUDFReturnTypePropertiesDB2(Parameter param)
         {
-           m_sp = param;
+            m_sp = param;
         }
 
         /// <summary>
-        /// The parameter is created before Initialize runs because the DataType and Length setters
-        /// write straight into m_sp.
+        /// A new column starts as VARCHAR with the default length; see setDefaults.
         /// </summary>
-        public TableUDFReturnTypePropertiesDB2(VSConnection vsConn):base(vsConn)
+        public TableUDFReturnTypePropertiesDB2(VSConnection vsConn)
+            : base(vsConn)
         {
-           m_sp = new RoutineParameter(vsConn, false);
-           Initialize();
+            m_sp = new Parameter(vsConn, false);
+            setDefaults();
         }
 
+        #endregion
+
+        #region Method
+
         /// <summary>
-        /// SortedList's indexer looks up by key, not by position, so the list must hold integer
-        /// keys 0 to 5. A missing key gives null, and the ToString call then throws. A non-numeric
-        /// length, precision or scale makes Convert.ToInt32 throw FormatException, after the fields
-        /// before it have already been set. Example: keys 0 to 5 holding COL1, DECIMAL, 0, 9, 2,
-        /// BYTES give precision 9 and scale 2.
+        /// Expects at least six entries, read by index 0 to 5 in this order: name, data type,
+        /// length, precision, scale, units. Length, precision and scale must parse as integers, or
+        /// Convert.ToInt32 throws.
         /// </summary>
-        public void initializeProperties( SortedList lst)
+        public void initializeProperties(SortedList lst)
         {
             Name = lst[0].ToString();
             DataType = lst[1].ToString();
-            Length = Convert.ToInt32(lst[2].ToString());
-            Precision = Convert.ToInt32(lst[3].ToString());
-            Scale = Convert.ToInt32(lst[4].ToString());
-            Units =  lst[5].ToString();
+            Length = System.Convert.ToInt32(lst[2].ToString());
+            Precision = System.Convert.ToInt32(lst[3].ToString());
+            Scale = System.Convert.ToInt32(lst[4].ToString());
+            Units = lst[5].ToString();
         }
 
         /// <summary>
-        /// Sets the type first, then the default VARCHAR length.
+        /// It sets the default type (which is VARCHAR) and default Length of the parameter/udf column
         /// </summary>
-        private void Initialize()
+        private void setDefaults()
         {
-             DataType = VSDataType.SQL_TYPE_VARCHAR;
-             Length = VSDataType.SQL_DEFAULT_VARCHAR_LENGTH;
+            // The type is set before the length so the length applies to a VARCHAR column.
+            DataType = VSDataType.SQL_TYPE_VARCHAR;
+            Length = VSDataType.SQL_DEFAULT_VARCHAR_LENGTH;
         }
 
-        
-        /// <summary>
-        /// Hidden from the grid; assigning anything other than a RoutineParameter makes the cast
-        /// throw InvalidCastException.
-        /// </summary>
+        #endregion
+
+        #region Property Methods
+
         [Browsable(false)]
         public override IParameter ContainedObject
         {
             get { return m_sp; }
-            set { m_sp = (RoutineParameter) value; }
+            // The cast throws if the grid hands in an IParameter that is not a Parameter.
+            set { m_sp = (Parameter)value; }
         }
-
+        #region UDFReturn Type Properties
         /// <summary>
-        /// The getter returns the name passed through SQLIdentifierFormatter.FormatUserIdentifier,
-        /// while the setter stores the text as given, so a read after a write can differ from what
-        /// was written.
+        /// Gets or Sets the name of the return column.
         /// </summary>
-        [DisplayName("UDFRTNTYPE_WGT_COLUMN_NAME")]
-        [Category("UDFRTNTYPE_WGT_GENERAL")]
+        /// <value></value>
         [Editor(typeof(string), typeof(string))]
+        [Category("UDFRTNTYPE_WGT_GENERAL")]
         [Description("UDFRTNTYPE_WGT_COLUMN_NAME_Desc")]
+        [DisplayName("UDFRTNTYPE_WGT_COLUMN_NAME")]
         public override string Name
         {
-            get { return (SQLIdentifierFormatter.FormatUserIdentifier(m_sp.Name)); }           
-            set { m_sp.Name = value; }
-        } 
-     
-        [DisplayName("UDFRTNTYPE_WGT_DATA_TYPE")]
+            get 
+            {
+                // Reads return the formatted identifier, while writes store the raw value, so a
+                // read after a write may differ from what was written.
+                return SQLIdentifierFormatter.FormatUserIdentifier(m_sp.Name);
+            }
+            set 
+            {
+                m_sp.Name = value;
+            }
+        }
+        /// <summary>
+        /// Gets or Sets Data Type of the Parameter.
+        /// </summary>
+        /// <value></value>
         [Category("UDFRTNTYPE_WGT_GENERAL")]
         [Editor(typeof(PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
         [Description("UDFRTNTYPE_WGT_DATA_TYPE_Desc")]
+        [DisplayName("UDFRTNTYPE_WGT_DATA_TYPE")]
         public override string DataType
         {
-            // An unset type reads as an empty string rather than null.
             get
             {
-                if(m_sp.DataType_==null)
+                // A missing type reads as an empty string rather than failing. The setter has no
+                // such guard and dereferences Dtype directly.
+                if (m_sp.Dtype == null)
+                {
                     return "";
-
-                return (SQLIdentifierFormatter.FormatUserIdentifier(m_sp.DataType_.GetValue()));
+                }
+                return SQLIdentifierFormatter.FormatUserIdentifier(m_sp.Dtype.Type);
             }
-
-            set { m_sp.DataType_.SetValue(value); }
-        }
-
-        [DisplayName("UDFRTNTYPE_WGT_DATA_TYPE_SCHEMA")]
-        [Category("UDFRTNTYPE_WGT_GENERAL")]
-        [Editor(typeof(string), typeof(string))]
-        [Description("UDFRTNTYPE_WGT_DATA_TYPE_SCHEMA_Desc")]
-        public override string DataTypeSchema
-        {
-            // Formatted on read like Name, and stored unformatted on write.
-            get { return (SQLIdentifierFormatter.FormatUserIdentifier(m_sp.DataTypeSchema)); }
-            set { m_sp.DataTypeSchema = value; }
+            set 
+            {
+                m_sp.Dtype.Type = value;
+            }
         }
 
         /// <summary>
-        /// Length, precision and scale are not stored here; each read and write calls the matching
-        /// Get or Set method on m_sp.
+        /// Gets or Sets the DataType schema name of the Parameter.
         /// </summary>
-        [DisplayName("UDFRTNTYPE_WGT_LENGTH")]
+        /// <value></value>
         [Category("UDFRTNTYPE_WGT_GENERAL")]
-        [Editor(typeof(Int32), typeof(Int32))]
+        [Description("UDFRTNTYPE_WGT_DATA_TYPE_SCHEMA_Desc")]
+        [DisplayName("UDFRTNTYPE_WGT_DATA_TYPE_SCHEMA")]
+        [Editor(typeof(string), typeof(string))]
+        public override string DataTypeSchema
+        {
+            get
+            {
+                return SQLIdentifierFormatter.FormatUserIdentifier(m_sp.DataTypeSchema);
+            }
+            set 
+            {
+                m_sp.DataTypeSchema = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or Sets the Length of the Column
+        /// </summary>
+        /// <value></value>
+        [Category("UDFRTNTYPE_WGT_GENERAL")]
+        [Editor(typeof(int), typeof(int))]
         [Description("UDFRTNTYPE_WGT_LENGTH_Desc")]
+        [DisplayName("UDFRTNTYPE_WGT_LENGTH")]
         public override int Length
         {
-            get { return (m_sp.GetLength()); }
-            set { m_sp.SetLength(value); }
+            get { return m_sp.Length; }
+            set { m_sp.Length = value; }
         }
-        
+        /// <summary>
+        ///  Gets or Sets column precision.
+        /// </summary>
+        /// <value></value>
         [DisplayName("UDFRTNTYPE_WGT_PRECISION")]
+        [Editor(typeof(int), typeof(int))]
         [Category("UDFRTNTYPE_WGT_GENERAL")]
-        [Editor(typeof(Int32), typeof(Int32))]
         [Description("UDFRTNTYPE_WGT_PRECISION_Desc")]
         public override int Precision
         {
-            get { return m_sp.GetPrecision(); }
-            set { m_sp.SetPrecision(value); }
+            get { return m_sp.Precision; }
+            set { m_sp.Precision = value; }
         }
 
-       
+        #region Intialize the return parameter
+
+        /// <summary>
+        ///  Gets or Sets column Scale.
+        /// </summary>
+        /// <value></value>
+        [Editor(typeof(int), typeof(int))]
         [DisplayName("UDFRTNTYPE_WGT_SCALE")]
         [Category("UDFRTNTYPE_WGT_GENERAL")]
-        [Editor(typeof(Int32), typeof(Int32))]
         [Description("UDFRTNTYPE_WGT_SCALE_Desc")]
         public override int Scale
         {
-            get {return (m_sp.GetScale());}
-            set {m_sp.SetScale(value);}
+            get { return m_sp.Scale; }
+            set { m_sp.Scale = value; }
         }
 
-        [DisplayName("UDFRTNTYPE_WGT_BINARY_DATA")]
-        [Category("UDFRTNTYPE_WGT_GENERAL")]
+        /// <summary>
+        ///  TRUE - if this column contains Binary data : change the way data is retrieved
+        /// </summary>
+        /// <value></value>
         [TypeConverter(typeof(bool))]
+        [Category("UDFRTNTYPE_WGT_GENERAL")]
         [Description("UDFRTNTYPE_WGT_BINARY_DATA_Desc")]
+        [DisplayName("UDFRTNTYPE_WGT_BINARY_DATA")]
         public override bool IsBinaryData
         {
-            get { return m_sp.IsBinaryData(); }
-            set{m_sp.SetBinaryData(value);}
+            // Marking a column as binary changes how its data is retrieved.
+            set { m_sp.IsBinaryData = value; }
+            get { return m_sp.IsBinaryData; }
         }
 
         /// <summary>
-        /// The choices offered are the three localized unit strings that QueryListBox returns.
+        /// 'BYTES, MEGA BYTES, GIGA BYTES' - else empty
         /// </summary>
-        [DisplayName("UDFRTNTYPE_WGT_UNITS")]
+        /// <value></value>
+        [Description("UDFRTNTYPE_WGT_UNITS_Desc")]
         [Category("UDFRTNTYPE_WGT_GENERAL")]
         [TypeConverter(typeof(PropertyList))]
-        [Description("UDFRTNTYPE_WGT_UNITS_Desc")]
+        [DisplayName("UDFRTNTYPE_WGT_UNITS")]
         public override string Units
         {
-            get { return m_sp.GetUnits();}
-            set { m_sp.SetUnits(value);}
+            get { return m_sp.Units; }
+            set { m_sp.Units = value; }
         }
 
+        #endregion
+
         /// <summary>
-        /// Hidden from the grid, though AddPropertyCommands still registers it by name.
+        /// Gets or Sets comment for this UDF return type.
         /// </summary>
-        [DisplayName("UDFRTNTYPE_WGT_COMMENT")]
-        [Editor(typeof(string), typeof(string))]
+        /// <value></value>
         [Category("UDFRTNTYPE_WGT_GENERAL")]
-        [Description("UDFRTNTYPE_WGT_COMMENT_Desc")]
+        [Editor(typeof(string), typeof(string))]
         [Browsable(false)]
+        [Description("UDFRTNTYPE_WGT_COMMENT_Desc")]
+        [DisplayName("UDFRTNTYPE_WGT_COMMENT")]
         public override string Comment
         {
             get { return m_sp.Comment; }
             set { m_sp.Comment = value; }
         }
-        
+
+        #endregion
+
         /// <summary>
-        /// Increments the shared counter before reading it, so the first call gives the loaded
-        /// prefix followed by 1, the next by 2, and so on across all instances.
+        /// This method returns a new name for the column
         /// </summary>
+        /// <returns></returns>
         [Browsable(false)]
-        private string DefaultSpName()
-        {     
-          udfrtnNameCounter = udfrtnNameCounter + 1;
-          return CNLS.loadString("UDF_DEFAULT_RTNTYPE_NAME") + udfrtnNameCounter.ToString();
+        private string getANewName()
+        {// increase member for each allocation
+            // Incremented before use, so the first name generated ends in 1.
+            m_Num ++;
+            string default_rtntype_name = CNLS.loadString("UDF_DEFAULT_RTNTYPE_NAME");
+
+            return default_rtntype_name + m_Num;
         }
 
         /// <summary>
-        /// whichProp is compared with the localized text loaded for the DisplayName key, so the
-        /// caller must pass that display text, not the C# property name. The data-type request
-        /// returns a ListBox and the units request returns a string array. Any other name falls
-        /// through to CheckWithTheSubClass, which here gives null.
-        /// </summary>
-        public override Object QueryListBox(string whichProp)
+        /// Gets the list of values for the given property
+        /// </summary>	
+        /// <param name="whichProp"></param>
+        /// <returns>whichProp value</returns>
+        public override object QueryListBox(string whichProp)
         {
-           	
-			ListBox scopesList = new ListBox();
+            ListBox listbox = new ListBox();
+            // The property is identified by its localized display name, so the same resource key
+            // must be used here and in DisplayName.
             if (whichProp.Equals(CNLS.loadString("UDFRTNTYPE_WGT_DATA_TYPE")))
             {
-			 	List <string>  supportedDataTypes = vsConnInst.GetSupportedDataTypes ();
-                 // Sorting happens before pruning, and removals keep the order of what remains, so
-                 // the box shows the surviving types in sorted order.
-                 supportedDataTypes.Sort ();
-                 RemovePropertyNotSupported(ref supportedDataTypes);
-                 scopesList.Items.AddRange(supportedDataTypes.ToArray());
-                 return scopesList;
+                List<string> supportedDataTypes = vsConnInst.GetSupportedDataTypes();
+                // Sorted before filtering. Removals keep the order, so the combo box shows the
+                // list alphabetically.
+                supportedDataTypes.Sort();
+                updateListOfParameterDataTypes(ref supportedDataTypes);
+                listbox.Items.AddRange(supportedDataTypes.ToArray());
+                return listbox;
             }
-             else if(whichProp.Equals(CNLS.loadString("UDFRTNTYPE_WGT_UNITS")))
-             {
-                // Three localized strings, in the order bytes, megabytes, gigabytes.
-                string[] arr = new string[] {CNLS.loadString("BYTES"),CNLS.loadString("MEGA_BYTES"),CNLS.loadString("GIGA_BYTES")};
-				return arr;
-			 }
-			
-			return CheckWithTheSubClass(whichProp);
+
+            // Units are offered as a plain string array, not a ListBox, to match the PropertyList
+            // type converter on Units.
+            if (whichProp.Equals(CNLS.loadString("UDFRTNTYPE_WGT_UNITS")))
+            {
+                string[] items ={
+						CNLS.loadString("BYTES"), 
+						CNLS.loadString("MEGA_BYTES"),
+						CNLS.loadString("GIGA_BYTES")
+					};
+                return items;
+            }
+
+            // Anything other than data type or units falls to the subclass hook, which returns
+            // null for this type.
+            return CheckWithTheSubClass(whichProp);
         }
 
         /// <summary>
-        /// Prunes the list in place using feature checks on the connection; nothing is removed when
-        /// VsConnInst is null. Example: without LONG_VARCHAR support, a list of BIGINT, LONG
-        /// VARCHAR, VARCHAR becomes BIGINT, VARCHAR.
+        /// Removes the data types that the connection does not support
         /// </summary>
-        private void RemovePropertyNotSupported(ref List<string> lstDataTypes)
-        {  
+        /// <param name="supportedDataTypes"></param>
+        private void updateListOfParameterDataTypes(ref List<string> supportedDataTypes)
+        {
+            // With no connection, the list is returned unchanged.
             if (VsConnInst != null)
             {
                 if (!VsConnInst.IsFeatureSupported(ProviderFeature.LONG_VARCHAR))
                 {
-                    // The joined spelling is tested first and the spaced one only if it is absent;
-                    // List.Remove drops only the first match, so each check removes at most one
-                    // entry.
-                    if (lstDataTypes.Contains("LONGVARCHAR"))
-                        lstDataTypes.Remove("LONGVARCHAR");
-                    else if (lstDataTypes.Contains("LONG VARCHAR"))
-                        lstDataTypes.Remove("LONG VARCHAR");
+                    // Providers spell the long types either with or without a space. Only the
+                    // first spelling found is removed.
+                    if (supportedDataTypes.Contains("LONGVARCHAR"))
+                    {
+                        supportedDataTypes.Remove("LONGVARCHAR");
+                    }
+                    else if (supportedDataTypes.Contains("LONG VARCHAR"))
+                    {
+                        supportedDataTypes.Remove("LONG VARCHAR");
+                    }
                 }
                 if (!VsConnInst.IsFeatureSupported(ProviderFeature.LONG_VARGRAPHIC))
                 {
-                    if (lstDataTypes.Contains("LONGVARGRAPHIC"))
-                        lstDataTypes.Remove("LONGVARGRAPHIC");
-                    else if (lstDataTypes.Contains("LONG VARGRAPHIC"))
-                        lstDataTypes.Remove("LONG VARGRAPHIC");
+                    if (supportedDataTypes.Contains("LONGVARGRAPHIC"))
+                    {
+                        supportedDataTypes.Remove("LONGVARGRAPHIC");
+                    }
+                    else if (supportedDataTypes.Contains("LONG VARGRAPHIC"))
+                    {
+                        supportedDataTypes.Remove("LONG VARGRAPHIC");
+                    }
                 }
-                if (!VsConnInst.IsFeatureSupported(ProviderFeature.DATALINK_COLUMN))
+                if (!VsConnInst.IsFeatureSupported(ProviderFeature.DATALINK))
                 {
-                    if (lstDataTypes.Contains("DATALINK"))
-                        lstDataTypes.Remove("DATALINK");
+                    if (supportedDataTypes.Contains("DATALINK"))
+                    {
+                        supportedDataTypes.Remove("DATALINK");
+                    }
                 }
-                if (!VsConnInst.IsFeatureSupported(ProviderFeature.ROW_ID))
+                if (!VsConnInst.IsFeatureSupported(ProviderFeature.ROWID))
                 {
-                    if (lstDataTypes.Contains("ROWID"))
-                        lstDataTypes.Remove("ROWID");
+                    if (supportedDataTypes.Contains("ROWID"))
+                    {
+                        supportedDataTypes.Remove("ROWID");
+                    }
                 }
-                // Here the test runs the other way: the types below are removed when
-                // TABLE_UDF_TYPE_RESTRICTION is reported as supported, not when a feature is
-                // missing.
-                if (VsConnInst.IsFeatureSupported(ProviderFeature.TABLE_UDF_TYPE_RESTRICTION))
+                // This check is the reverse of the ones above. These types are removed when the
+                // feature is supported, not when it is missing.
+                if (VsConnInst.IsFeatureSupported(ProviderFeature.DOTNET_TYPES_DB_OTHERS))
                 {
-                    if (lstDataTypes.Contains(VSDataType.SQL_TYPE_SERIAL))
-                        lstDataTypes.Remove(VSDataType.SQL_TYPE_SERIAL);
-
-                    if (lstDataTypes.Contains(VSDataType.SQL_TYPE_SERIAL8))
-                        lstDataTypes.Remove(VSDataType.SQL_TYPE_SERIAL8);
-
-                    if (lstDataTypes.Contains(VSDataType.SQL_TYPE_TEXT))
-                        lstDataTypes.Remove(VSDataType.SQL_TYPE_TEXT);
-
-                    if (lstDataTypes.Contains(VSDataType.SQL_TYPE_BYTE))
-                        lstDataTypes.Remove(VSDataType.SQL_TYPE_BYTE);
-
-                    if (lstDataTypes.Contains(VSDataType.SQL_TYPE_CLOB))
-                        lstDataTypes.Remove(VSDataType.SQL_TYPE_CLOB);
-
-                    if (lstDataTypes.Contains(VSDataType.SQL_TYPE_BLOB))
-                        lstDataTypes.Remove(VSDataType.SQL_TYPE_BLOB);
+                    if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_SERIAL))
+                    {
+                        supportedDataTypes.Remove(VSDataType.SQL_TYPE_SERIAL);
+                    }
+                    if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_SERIAL8))
+                    {
+                        supportedDataTypes.Remove(VSDataType.SQL_TYPE_SERIAL8);
+                    }
+                    if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_TEXT))
+                    {
+                        supportedDataTypes.Remove(VSDataType.SQL_TYPE_TEXT);
+                    }
+                    if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_BYTE))
+                    {
+                        supportedDataTypes.Remove(VSDataType.SQL_TYPE_BYTE);
+                    }
+                    if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_CLOB))
+                    {
+                        supportedDataTypes.Remove(VSDataType.SQL_TYPE_CLOB);
+                    }
+                    if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_BLOB))
+                    {
+                        supportedDataTypes.Remove(VSDataType.SQL_TYPE_BLOB);
+                    }
                 }
             }
         }
-            		    	
-		/// <summary>
-		/// Hook through which subclasses answer QueryListBox for further properties; this class
-		/// adds none and returns null.
-		/// </summary>
-		protected override Object CheckWithTheSubClass(string whichProp)
+
+        /// <summary>
+        /// A UDF return type has no subclass properties
+        /// </summary>
+        /// <param name="whichProp"></param>
+        /// <returns></returns>
+        protected override object CheckWithTheSubClass(string whichProp)
         {
-			return null;
+            return null;
         }
 
         /// <summary>
-        /// Registers properties by their C# names, then adds the subclass entries. An exception
-        /// from any Add skips the remaining registrations, including AddSubClassPropertyCommands,
-        /// and is not passed to the caller.
+        /// This function adds the property commands for the UDF return type.
         /// </summary>
         public override void AddPropertyCommands()
         {
+            // Any failure while registering is swallowed, so later commands in the list may go
+            // unregistered with no error.
             try
             {
+                //General Tab
                 base.PropertyCommands.Add(new PropertyCommand("Name", true, false));
+                // The order of this list sets the order in which the commands are registered.
                 base.PropertyCommands.Add(new PropertyCommand("Length", true, false));
                 base.PropertyCommands.Add(new PropertyCommand("Precision", true, false));
                 base.PropertyCommands.Add(new PropertyCommand("Scale", true, false));
                 base.PropertyCommands.Add(new PropertyCommand("DataType", true, false));
                 base.PropertyCommands.Add(new PropertyCommand("Comment", true, false));
+                // AllowNulls is registered even though this class does not declare it, so it must
+                // come from the base type.
                 base.PropertyCommands.Add(new PropertyCommand("AllowNulls", true, false));
                 base.PropertyCommands.Add(new PropertyCommand("IsBinaryData", true, false));
                 base.PropertyCommands.Add(new PropertyCommand("Units", true, false));
-               
+
                 AddSubClassPropertyCommands();
             }
-            catch (Exception)
-            {
-            }
+            catch (System.Exception) { }
         }
-		
-		/// <summary>
-		/// This and every property below is hidden and inert: the getters return null, false or 0
-		/// and the setters discard the value, so a read after any write still gives that fixed
-		/// value.
-		/// </summary>
-		[DisplayName("IDS_PARAM_SPECIFY_DTYPE")]
-		[Category("SPPARAM_WGT_GENERAL")]
-		[TypeConverter(typeof(PropertyList))]
-		[Description("IDS_PARAM_SPECIFY_DTYPE_DESC")]
-		[Browsable(false)]
-		public string DataTypeStyle 
-		{
-			get {return null;}	
-			set{}
-		}
 
-    
-        /// <summary>
-        /// The three Like_ properties are not shown in the grid, so their combo editor is never
-        /// reached there.
-        /// </summary>
+        #region Unused/Inherited methods
+
+        [TypeConverter(typeof(PropertyList))]
+        [Browsable(false)]
+        [Description("IDS_PARAM_SPECIFY_DTYPE_DESC")]
+        [DisplayName("IDS_PARAM_SPECIFY_DTYPE")]
+        [Category("SPPARAM_WGT_GENERAL")]
+        public override string DataTypeStyle
+        {
+            // The members in this region are hidden from the grid and ignore writes. Reads return
+            // null, false or 0 because these parameter options do not apply to a returned column.
+            set { }
+            get { return null; }
+        }
         [Category("IDS_PARAM_LIKE")]
-        [DisplayName("IDS_PARAM_LIKE_OWNER")]
+        [Browsable(false)]
+        [Editor(typeof(PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
         [Description("IDS_PARAM_LIKE_OWNER_DESC")]
+        [DisplayName("IDS_PARAM_LIKE_OWNER")]
+        public string Like_OwnerName
+        {
+            set { }
+            get { return null; }
+        }
         [Editor(typeof(PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
         [Browsable(false)]
-        public string Like_OwnerName 
-        {
-            get {return null;}	
-            set{}
-        }
-
-        [Editor(typeof(PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
-        [DisplayName("IDS_PARAM_LIKE_TABLE")]
         [Category("IDS_PARAM_LIKE")]
         [Description("IDS_PARAM_LIKE_TABLE_DESC")]
-        [Browsable(false)]
+        [DisplayName("IDS_PARAM_LIKE_TABLE")]
         public string Like_TableName
         {
-            get {return null;}	
-            set{}
+            set { }
+            get { return null; }
         }
-
         [Browsable(false)]
-        [Editor(typeof(PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
-        [Category("IDS_PARAM_LIKE")]
         [DisplayName("IDS_PARAM_LIKE_COL")]
+        [Editor(typeof(PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
         [Description("IDS_PARAM_LIKE_COL_DESC")]
+        [Category("IDS_PARAM_LIKE")]
         public string Like_ColumnName
         {
-            get {return null;}	
-            set{}
+            set { }
+            get { return null; }
         }
-
-        [Category("IDS_PARAM_REF")]
-        [DisplayName("IDS_PARAM_REF_TYPE")]
-        [TypeConverter(typeof(PropertyList))]
         [Description("IDS_PARAM_REF_TYPE_DESC")]
         [Browsable(false)]
-        public string References_Type 
-        {
-            get {return null;}	
-            set{}
-        }
-
+        [DisplayName("IDS_PARAM_REF_TYPE")]
         [Category("IDS_PARAM_REF")]
-        [DisplayName("IDS_PARAM_REF_DEFAULT_TO_NULL")]
-        [TypeConverter(typeof(bool))]
-        [Description("IDS_PARAM_REF_DEFAULT_TO_NULL_DESC")]
-        [Browsable(false)]
-        public bool References_DefaultNull
+        [TypeConverter(typeof(PropertyList))]
+        public override string References_Type
         {
-            get {return false;}	
-            set{}
+            get { return null; }
+            set { }
+        }
+        [Browsable(false)]
+        [Description("IDS_PARAM_REF_DEFAULT_TO_NULL_DESC")]
+        [DisplayName("IDS_PARAM_REF_DEFAULT_TO_NULL")]
+        [Category("IDS_PARAM_REF")]
+        [TypeConverter(typeof(bool))]
+        public override bool References_DefaultNull
+        {
+            set { }
+            get { return false; }
+        }
+        [Browsable(false)]
+        [Category("SPPARAM_WGT_GENERAL")]
+        [Editor(typeof(string), typeof(string))]
+        [Description("SP_IDS_DEFAULT_VALUE_DESC")]
+        [DisplayName("SP_IDS_DEFAULT_VALUE")]
+        public string DefaultValue
+        {
+            set { }
+            get { return null; }
+        }
+        [Category("SPPARAM_WGT_GENERAL")]
+        [Browsable(false)]
+        [Editor(typeof(int), typeof(int))]
+        [Description("TABCOLS_WGT_START_INDEX_Desc")]
+        [DisplayName("TABCOLS_WGT_START_INDEX")]
+        public override int StartIndex
+        {
+            set { }
+            get { return 0; }
+        }
+        [DisplayName("TABCOLS_WGT_TIME_QUALIFIER")]
+        [Category("SPPARAM_WGT_GENERAL")]
+        [Browsable(false)]
+        [Editor(typeof(string), typeof(string))]
+        [Description("TABCOLS_WGT_TIME_QUALIFIER_Desc")]
+        public override string TimeQualifier
+        {
+            set { }
+            get { return null; }
+        }
+        [Browsable(false)]
+        [Description("TABCOLS_WGT_Storage_Desc")]
+        [Category("SPPARAM_WGT_GENERAL")]
+        [Editor(typeof(string), typeof(string))]
+        [DisplayName("TABCOLS_WGT_Storage")]
+        public override string Storage
+        {
+            set { }
+            get { return null; }
+        }
+        [Description("TABCOLS_WGT_Reserve_Desc")]
+        [Category("SPPARAM_WGT_GENERAL")]
+        [DisplayName("TABCOLS_WGT_Reserve")]
+        [Browsable(false)]
+        [Editor(typeof(Int32), typeof(Int32))]
+        public override Int32 Reserve
+        {
+            set { }
+            get { return 0; }
         }
 
-		[Category("SPPARAM_WGT_GENERAL")]
-		[DisplayName("SP_IDS_DEFAULT_VALUE")]
-		[Editor(typeof(string), typeof(string))]
-		[Description("SP_IDS_DEFAULT_VALUE_DESC")]
-		[Browsable(false)]
-		public string DefaultValue
-		{
-			get {return null;}	
-			set{}
-		}
 
-		[Category("SPPARAM_WGT_GENERAL")]
-		[DisplayName("TABCOLS_WGT_START_INDEX")]
-		[Editor(typeof(Int32), typeof(Int32))]
-		[Description("TABCOLS_WGT_START_INDEX_Desc")]
-		[Browsable(false)]
-		public int StartIndex
-		{
-			get {return 0;}	
-			set{}
-		}
-
-		[Category("SPPARAM_WGT_GENERAL")]
-		[DisplayName("TABCOLS_WGT_TIME_QUALIFIER")]
-		[Editor(typeof(string), typeof(string))]
-		[Description("TABCOLS_WGT_TIME_QUALIFIER_Desc")]
-		[Browsable(false)]
-		public string TimeQualifier
-		{
-			get {return null;}	
-			set{}
-		}
-
-		[Category("SPPARAM_WGT_GENERAL")]
-		[DisplayName("TABCOLS_WGT_Storage")]
-		[Editor(typeof(string), typeof(string))]
-		[Description("TABCOLS_WGT_Storage_Desc")]
-		[Browsable(false)]
-		public string Storage
-		{
-			get {return null;}	
-			set{}
-		}
-
-		[Category("SPPARAM_WGT_GENERAL")]
-		[DisplayName("TABCOLS_WGT_Reserve")]
-		[Editor(typeof(Int32), typeof(Int32))]
-		[Description("TABCOLS_WGT_Reserve_Desc")]
-		[Browsable(false)]
-		public int Reserve
-		{
-			get {return 0;}	
-			set{}
-		}
+        #endregion
+        #endregion
     }
+    #endregion
 }

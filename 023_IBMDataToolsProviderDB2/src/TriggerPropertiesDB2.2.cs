@@ -1,830 +1,858 @@
+/*
+ * Backs a property grid for one DB2 trigger: every public property reads or writes through
+ * m_trigger, and the attributes give the grid its resource keys for names, categories and editors.
+ * SetDefaults must run first, because it stores the designer kind and builds the schema, time,
+ * event and frequency choice lists that QueryListBox later returns to the grid.
+ * EnableDisableProperties_Create registers a PropertyCommand for each property.
+ * EnableDisableProperties then resets the ReadOnly flags of the four reference fields after each
+ * change of time, event, frequency or mode, and clears any that stay locked. Exceptions in these
+ * steps are written to the trace and are not rethrown.
+ */
 using System;
-using System.Windows.Forms;
-using System.Drawing.Design;
-using System.ComponentModel;
-
-using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Property;
+using System.Windows.Forms;
+using System.ComponentModel;
+using System.Drawing.Design;
+using System.Collections;
 
-namespace IBM.Data.Tools.Provider.DB2
-{
-  public class TriggerPropertiesDB2 : TriggerProperties
-  {
-    #region fields
-    public Trigger m_trigger;
-    private int m_trigSeq = 0;
-    private ListBox m_schemaList = null;
-    private DataConn m_dataConn = null;
-    private bool m_columnsSectionVisible = false;
-    private bool m_sqlEditorReadOnly = false;
-    private bool m_nameInGridReadOnly = false;
-    public string designer;
-    public string[] triggerEventList;
-    public string[] triggerTimeList;
-    public string[] triggerModeList;
-    public string[] triggerFrequencyList;
-    private static int m_trigNum = 0;    
-    #endregion
-    
-    #region constructors
-    public TriggerPropertiesDB2() : base()
-    {
-      m_trigger = new Trigger();
-    }
-
-    public TriggerPropertiesDB2(DataConn dataConn) : base()
-    {
-      m_trigger = new Trigger();
-      m_dataConn = dataConn;
-    }
-    #endregion
-
-    /// <summary>
-    /// The list box is created even when no schemas come back, so SchemaList is empty rather than
-    /// null. It stays null only when the lookup throws first.
-    /// </summary>
-    private void setSchemaList(DataConn dataConn)
-    {
-      try
-      {
-        System.Collections.ArrayList listSchema;
-        UIUtilities.GetListOfSchemas(dataConn, out listSchema);
-        m_schemaList = new ListBox();
-        if (listSchema != null && listSchema.Count > 0)
-          for(int i = 0; i < listSchema.Count; i++) m_schemaList.Items.Add(listSchema[i]);
-      }
-      catch(Exception exc)
-      {
-        if (VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError)
-          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError, exc.StackTrace);
-        VsaiDB2Trace.FncData(25, 1, exc.StackTrace);
-      }
-    }
-
-    #region  public method(s)
-    /// <summary>
-    /// The designer must be set before the lists are built, since "TABLE" picks BEFORE/AFTER timing
-    /// and two frequencies, while anything else allows only INSTEAD OF and each row. Any failure is
-    /// traced and not rethrown, so the defaults may then be only partly filled in.
-    /// </summary>
-    public override void SetDefaults(string m_designer)
-    {
-      try
-      {
-        this.designer = m_designer;
-        this.setSchemaList(m_dataConn);       
-        this.SetProviderDefaults(designer);
-
-        if (this.designer.Equals("TABLE"))
-        {
-          triggerTimeList = new string[]{CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_BEFORE"), 
-                                         CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_AFTER")};
-          TriggerTime = CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_BEFORE");
-        }
-        else
-        {
-          triggerTimeList = new string[]{CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_INSTEADOF")};
-          TriggerTime = CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_INSTEADOF");
-      
-        }
-       
-        triggerEventList = new string[]{CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT"), 
-                                        CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE"), 
-                                        CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE")};
-
-        if (this.designer.Equals("TABLE"))
-        {
-          triggerFrequencyList = new string[]{CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_EACHROW"), 
-                                              CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_STMT")};
-        }
-        else
-        {
-          triggerFrequencyList = new string[]{CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_EACHROW")}; 
-        }
-        
-        // Every new trigger starts in mode DB2SQL. The mode list is never filled in here, so QueryListBox
-        // gives null for mode unless a subclass or caller sets triggerModeList.
-        TriggerMode = (Trigger.TRIGGER_MODE.DB2SQL).ToString ();
-
-        TriggerEvent =  CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT");
-        TriggerFrequency  = CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_EACHROW");
-     
-        // Each call takes the next number from a counter shared by all instances. For example,
-        // after two earlier calls in the process the third default name ends in 3.
-        this.Name = getATrigName();
-      }
-      catch(Exception exc)
-      {
-        if (VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError)
-          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError, exc.StackTrace);
-        VsaiDB2Trace.FncData(26, 1, exc.StackTrace);
-      }      
-    }
-    
-    /// <summary>
-    /// Subclasses can override this to give their own starting text. Here it sets the trigger text
-    /// to null.
-    /// </summary>
-    public virtual void SetProviderDefaults(string designer)
-    {
-      m_trigger.TriggerText = getADefaultTrigText();
-    }
-
-    #endregion
+namespace IBM.Data.Tools.Provider.DB2 {
+	public class TriggerPropertiesDB2 : IBM.Data.Tools.Property.TriggerProperties	{
+  /// <summary>
+  /// Holds every trigger value the grid edits; each property below forwards to it, and
+  /// ContainedObject exposes or replaces it.
+  /// </summary>
+  public IBM.Data.Tools.BravoZa.m   m_trigger;
  
-    #region private method(s)
-    private string getADefaultTrigText()
-    {
-      return null;
-    }
 
-    /// <summary>
-    /// The pre-increment means the first name ends in 1, not 0. The counter is static and not
-    /// synchronized, and it is never reset while the process runs.
-    /// </summary>
-    private string getATrigName()
-    {
-      return SQLIdentifierFormatter.FormatUserIdentifier(CNLS.loadString("TRIG_VIEW_TRIGGER_DEFAULT_NAME")+(++m_trigNum));
-    }
-    #endregion
-    
-    #region properties
-    [Browsable(false)]
-    public override IBM.Data.Tools.BravoZa.ITrigger ContainedObject
-    {
-      get
-      {
-        return m_trigger;
-      }
-      set
-      {
-        m_trigger = (Trigger)value;
-      }
-    }
+  private int triggerSeq;
 
-    [Category("TRIG_VIEW_GENERAL")]
-    [Description("TRIG_VIEW_TRIGGER_NAME_DESC")]
-    [DisplayName("TRIG_VIEW_TRIGGER_NAME")]
-    [Editor(typeof(string), typeof(string))]
-    public override string Name
-    {
-      get
-      {
-        // The raw name is formatted each time it is read, so the stored name and the shown name
-        // can differ.
-        return SQLIdentifierFormatter.FormatUserIdentifier(m_trigger.Name);
-      }
-      set
-      {
-        m_trigger.Name = value;
-      }
-    }
+  /// <summary>
+  /// Rebuilt by getSchemas_for_UddtDB2 during SetDefaults and returned by QueryListBox for the
+  /// schema combo; null until SetDefaults has run.
+  /// </summary>
+  private ListBox schemaList;
+ 
+  private IBM.Data.Tools.BravoZa.DataConn dataConn;
 
-    [Category("TRIG_VIEW_GENERAL")]
-    [Description("TRIG_VIEW_SCHEMA_NAME_DESC")]
-    [DisplayName("TRIG_VIEW_SCHEMA_NAME")]
-    [Editor(typeof(PropertyCombo), typeof(UITypeEditor))]
-    public override string SchemaName
-    {
-      get
-      {
-        return m_trigger.SchemaName;
-      }
-      set
-      {
-        m_trigger.SchemaName = value;
-      }
-    }
-    
-    [Category("TRIG_VIEW_GENERAL")]
-    [Description("TRIG_VIEW_TRIGGER_TIME_DESC")]
-    [DisplayName("TRIG_VIEW_TRIGGER_TIME")]
-    [TypeConverterAttribute(typeof(PropertyList))]
-    public override string TriggerTime
-    {
-      get
-      {
-        return m_trigger.TriggerTime;
-      }
-      set
-      {
-        m_trigger.TriggerTime = value;
-      }
-    }
+ 
 
-    [Category("TRIG_VIEW_GENERAL")]
-    [Description("TRIG_VIEW_TRIGGER_EVENT_DESC")]
-    [DisplayName("TRIG_VIEW_TRIGGER_EVENT")]
-    [TypeConverterAttribute(typeof(PropertyList))]
-    public override string TriggerEvent
-    {
-      get
-      {
-        return m_trigger.TriggerEvent;
-      }
-      set
-      {
-        m_trigger.TriggerEvent = value;
-      }
-    }
+  /// <summary>
+  /// Set to true by EnableDisableProperties only for an update trigger in the "TABLE" designer;
+  /// EnableDisableProperties_Create resets it to false.
+  /// </summary>
+  private bool columnsSectionVisible = false;
 
-    [Category("TRIG_VIEW_GENERAL")]
-    [Description("TRIG_VIEW_TRIGGER_FREQUENCY_DESC")]
-    [DisplayName("TRIG_VIEW_TRIGGER_FREQUENCY")]
-    [TypeConverterAttribute(typeof(PropertyList))]
-    public override string TriggerFrequency
-    {
-      get
-      {
-        return m_trigger.TriggerFrequency;
-      }
-      set
-      {
-        m_trigger.TriggerFrequency = value;
-      }
-    }
+  private bool sqlEditorReadOnly = false;
 
-    [Category("TRIG_VIEW_GENERAL")]
-    [Description("TRIG_VIEW_TRIGGER_MODE_DESC")]
-    [DisplayName("TRIG_VIEW_TRIGGER_MODE")]
-    [TypeConverterAttribute(typeof(PropertyList))]
-    public override string TriggerMode
-    {
-      get
-      {
-        return m_trigger.TriggerMode;
-      }
-      set
-      {
-        m_trigger.TriggerMode = value;
-      }
-    }
+  private bool nameInGridReadOnly = false;
+ 
 
-    [Editor(typeof(string), typeof(string))]
-    [Category("TRIG_VIEW_GENERAL")]
-    [Description("TRIG_VIEW_TRIGGER_COMMENT_DESC")]
-    [DisplayName("TRIG_VIEW_TRIGGER_COMMENT")]
-    public override string Comment
-    {
-      get
-      {
-        return m_trigger.Comment;
-      }
-      set
-      {
-        m_trigger.Comment = value;
-      }
-    }
+  /// <summary>
+  /// Designer kind given to SetDefaults. "TABLE" selects before/after times, both frequencies and a
+  /// locked new-table reference; any other value selects the instead-of variants.
+  /// EnableDisableProperties and EnableDisableProperties_Create call Equals on it, so SetDefaults
+  /// must run before them.
+  /// </summary>
+  public string designer = null;
 
-    [Category("TRIG_VIEW_REFERENCE")]
-    [Description("TRIG_VIEW_TRIGGER_OLD_ROW_DESC")]
-    [DisplayName("TRIG_VIEW_TRIGGER_OLD_ROW")]
-    [Editor(typeof(string), typeof(string))]
-    
-    public override string OldRowRef
-    {
-      get
-      {       
-        return m_trigger.OldRowRef;
-      }
-      set
-      {        
-        m_trigger.OldRowRef = value;
-      }
-    }
-    
-    [Editor(typeof(string), typeof(string))]
-    [Category("TRIG_VIEW_REFERENCE")]
-    [Description("TRIG_VIEW_TRIGGER_NEW_ROW_DESC")]
-    [DisplayName("TRIG_VIEW_TRIGGER_NEW_ROW")]
-    public override string NewRowRef
-    {
-      get
-      {        
-        return m_trigger.NewRowRef;
-      }
-      set
-      {        
-        m_trigger.NewRowRef = value;
-      }
-    }
-
-    [Editor(typeof(string), typeof(string))]
-    [Category("TRIG_VIEW_REFERENCE")]
-    [Description("TRIG_VIEW_TRIGGER_OLD_TABLE_DESC")]
-    [DisplayName("TRIG_VIEW_TRIGGER_OLD_TABLE")]
-    public override string OldTableRef
-    {
-      get
-      {        
-        return m_trigger.OldTableRef;
-      }
-      set
-      {        
-        m_trigger.OldTableRef = value;
-      }
-    }
-
-    [Editor(typeof(string), typeof(string))]
-    [Category("TRIG_VIEW_REFERENCE")]
-    [Description("TRIG_VIEW_TRIGGER_NEW_TABLE_DESC")]
-    [DisplayName("TRIG_VIEW_TRIGGER_NEW_TABLE")]
-    public override string NewTableRef
-    {
-      get
-      {        
-        return m_trigger.NewTableRef;
-      }
-      set
-      {        
-        m_trigger.NewTableRef = value;
-      }
-    }
-
-    #region multi select props
-
-    [Category("TRIG_VIEW_GENERAL")]
-    [Description("TRIG_VIEW_TRIGGER_CREATE_TIME_DESC")]
-    [DisplayName("TRIG_VIEW_TRIGGER_CREATE_TIME")]
-    [Editor(typeof(DateTime), typeof(DateTime))]
-    [ReadOnly(true)]
-    public override DateTime CreationTime
-    {
-      get
-      {
-        return m_trigger.CreationTime;
-      }
-      set
-      {
-        m_trigger.CreationTime = value;
-      }
-    }
-    
-    [Category("TRIG_VIEW_GENERAL")]
-    [Description("TRIG_VIEW_TRIGGER_DEFINER_DESC")]
-    [DisplayName("TRIG_VIEW_TRIGGER_DEFINER")]
-    [Editor(typeof(string), typeof(string))]
-    [ReadOnly(true)]
-    public override string Definer
-    {
-      get
-      {
-        return m_trigger.Definer;
-      }
-      set
-      {
-        m_trigger.Definer = value;
-      }
-    }
-
-    [Category("TRIG_VIEW_GENERAL")]
-    [Description("TRIG_VIEW_TRIGGER_QUALIFIER_DESC")]
-    [DisplayName("TRIG_VIEW_TRIGGER_QUALIFIER")]
-    [Editor(typeof(string), typeof(string))]
-    [ReadOnly(true)]
-    public override string Qualifier
-    {
-      get
-      {
-        return m_trigger.Qualifier;
-      }
-      set
-      {
-        m_trigger.Qualifier = value;
-      }
-    }
-
-    [Browsable(false)]
-    public override bool ColumnsSectionVisible
-    {
-      get
-      {
-        return this.m_columnsSectionVisible;
-      }
-      set
-      {
-        this.m_columnsSectionVisible = value;
-      }
-    }
+  /// <summary>
+  /// Drop-down choices returned by QueryListBox; the lengths of these lists also decide whether
+  /// time, mode and frequency can be edited.
+  /// </summary>
+  public string [] triggerEventList;
+  public string [] triggerTimeList ;
+  public string[] triggerModeList;
+  public string[] triggerFrequencyList;
   
-    [Browsable(false)]
-    public override bool SQLEditorReadOnly
-    {
-      get
-      {
-        return this.m_sqlEditorReadOnly;
-      }
-      set
-      {
-        this.m_sqlEditorReadOnly = value;
-      }
-    }
-
-    [Browsable(false)]
-    public override ListBox SchemaList
-    {
-      get
-      {
-        return m_schemaList;
-      }
-      set
-      {
-        m_schemaList = value;
-      }
-    }
-
-    [Browsable(false)]
-    public override int TriggerSeq
-    {
-      get
-      {
-        return m_trigSeq;
-      }
-      set
-      {
-        m_trigSeq = value;
-      }
-    }
-      
-    [Browsable(false)]
-    public override bool  NameInGridReadOnly
-    {
-      get
-      {
-        return m_nameInGridReadOnly;
-      }
-      set
-      {
-        m_nameInGridReadOnly = value;
-      }
-    }
-
-    #endregion
-
-    #endregion
-    #region TriggerProperties implementation
-
-    /// <summary>
-    /// The second column reads "time/event", for example "BEFORE/INSERT". A null time gives
-    /// "/INSERT", and a null event gives the time alone.
-    /// </summary>
-    public override object[] GetDataForGridRow()
-    {
-      object[] returnValue = new Object[2];
-
-      try
-      {
-        //  set Name column in grid row
-        returnValue[0] = this.Name;
-      
-        //  set trigger time/event column in the grid row
-        string trigTT_TE = "";
-        if(TriggerTime != null)
-          trigTT_TE = TriggerTime;                 
-        if(TriggerEvent != null)
-          trigTT_TE = trigTT_TE+"/"+TriggerEvent;
-        returnValue[1] = trigTT_TE;       
-      }
-      catch(Exception exc)
-      {
-        if (VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError)
-          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError, exc.StackTrace);
-        VsaiDB2Trace.FncData(27, 1, exc.StackTrace);
-      }
-      return returnValue;
-    }
-    
-    /// <summary>
-    /// The property is matched by its localized display name, not its code name. An unknown name,
-    /// or a null that throws and is traced, gives null.
-    /// </summary>
-    public override object QueryListBox(string whichProp)
-    {
-      try
-      {
-        if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_MODE")))
-        {
-          return triggerModeList;
-        }
-        else if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY")))
-        {
-          return triggerFrequencyList;
-        }
-        else if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT")))
-        {
-          return triggerEventList;
-        }
-        else if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_TIME")))
-        {
-          return triggerTimeList;
-        }
-        else if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_SCHEMA_NAME")))
-        {
-          return m_schemaList;
-        }
-      }
-      catch(Exception exc)
-      {
-        if (VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError)
-          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError, exc.StackTrace);
-        VsaiDB2Trace.FncData(28, 1, exc.StackTrace);
-      }
-      return null;
-    }
-    /// <summary>
-    /// Only the create and modify action flags set up the property locks; any other flag leaves
-    /// them as they are. A null flag throws, and the exception is only traced.
-    /// </summary>
-    public override void EnableDisableProperties_Initialize()
-    {
-      try
-      {
-        if (m_trigger.ActionFlag.Equals (ServerCore.ACTION_FLAG.CREATE.ToString()))
-        {
-          this.EnableDisableProperties_Create();
-        }
-        else if (m_trigger.ActionFlag.Equals (ServerCore.ACTION_FLAG.ALTER.ToString()))
-        {
-          this.EnableDisableProperties_Alter();
-        }
-      }
-      catch(Exception exc)
-      {
-        if (VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError)
-          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError, exc.StackTrace);
-        VsaiDB2Trace.FncData(29, 1, exc.StackTrace);
-      }
-    }
-    
-    public override void EnableDisableProperties()
-    {
-      try
-      {
-        // A trigger that is being modified keeps the locks set when it was opened, so nothing here
-        // is recalculated for it.
-        if (m_trigger.ActionFlag.Equals (ServerCore.ACTION_FLAG.ALTER.ToString()))
-        {
-          return;
-        }
-
-        // All four reference fields are locked first, and the branches below unlock only those
-        // that fit the chosen time, frequency, mode and event. Leaving out this reset would keep a
-        // field open after the user switches to a kind of trigger that cannot use it.
-        PropertyCommands["OldRowRef"].ReadOnly = true;
-        PropertyCommands["NewRowRef"].ReadOnly = true;
-        PropertyCommands["OldTableRef"].ReadOnly = true;
-        PropertyCommands["NewTableRef"].ReadOnly = true;        
-        PropertyCommands["TriggerFrequency"].ReadOnly = false;
-
-
-        // Only an UPDATE trigger on a table shows the column section; an INSERT or DELETE trigger,
-        // and any trigger in the view designer, keeps it hidden.
-        if (TriggerEvent != null && TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()) && designer.Equals("TABLE"))
-        {
-          ColumnsSectionVisible = true;       
-        }
-        else
-        {
-          ColumnsSectionVisible = false;
-        }
-
-
-        // A BEFORE trigger also forces the frequency to each row and locks it, which overrides the
-        // unlock made just above.
-        if (TriggerTime != null && TriggerTime.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_BEFORE").Trim()))
-        {
-          enableDisableProperties_BeforeTrigger();      
-        }
-
-
-        // AFTER and INSTEAD OF take the same path. For each row, DB2SQL opens row and table
-        // references and DB2ROW is handled like a BEFORE trigger with row references only. For
-        // each statement, only table references open. When frequency or mode is null, or matches
-        // none of these, all four fields stay locked.
-        if (TriggerTime != null)
-        {       
-          if (TriggerTime.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_AFTER").Trim()) || 
-                        TriggerTime.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_INSTEADOF").Trim()))
-          {
-            if (TriggerFrequency != null)
-            {
-              if (TriggerFrequency.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_EACHROW").Trim()))
-              {
-                if (TriggerMode != null && TriggerMode.Equals(Trigger.TRIGGER_MODE.DB2SQL.ToString()))
-                {
-                  enableDisableProperties_After_EachRow_Trigger();
-                }
-                if (TriggerMode != null && TriggerMode.Equals(Trigger.TRIGGER_MODE.DB2ROW.ToString()))
-                {
-                  enableDisableProperties_BeforeTrigger();                 
-                }
-              }
-              else if (TriggerFrequency.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_STMT").Trim()))
-              {
-                enableDisableProperties_After_EachSt_Trigger();                
-              }
-            }
-          }
-        }
-        // Any reference field still locked after the branches is blanked, so a value typed under
-        // an earlier choice is not kept in the trigger once that choice changes.
-        if (PropertyCommands["NewRowRef"].ReadOnly)
-        {
-          NewRowRef = "";
-        }
-        if (PropertyCommands["OldRowRef"].ReadOnly)
-        {
-          OldRowRef = "";       
-        }
- 
-        if (PropertyCommands["NewTableRef"].ReadOnly)
-        {
-          NewTableRef = "";
-        }
-        if ( PropertyCommands["OldTableRef"].ReadOnly)
-        {
-          OldTableRef = "";
-        }
-
-        // When there is only one frequency choice, as in the view designer, the field is added
-        // again as read only so the user cannot pick anything else.
-        if (triggerFrequencyList == null || triggerFrequencyList.Length == 1)  //  make this SELECT ONE, if there is only one choice
-        {
-          PropertyCommands.Add(new PropertyCommand("TriggerFrequency", true, true));
-        }
-      }
-      catch(Exception exc)
-      {
-        if (VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError)
-          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError, exc.StackTrace);
-        VsaiDB2Trace.FncData(30, 1, exc.StackTrace);
-      }
-    }
-
-    /// <summary>
-    /// Works for BEFORE triggers and for AFTER or INSTEAD OF triggers that are each row in mode
-    /// DB2ROW. It opens only row references, chosen by event: new for INSERT, old for DELETE, both
-    /// for UPDATE. It never unlocks the frequency field or a table reference.
-    /// </summary>
-    private void enableDisableProperties_BeforeTrigger()
-    {
-      try
-      {
-        TriggerFrequency = CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_EACHROW").Trim();
-        PropertyCommands["TriggerFrequency"].ReadOnly = true;
-
-        if (TriggerEvent != null)
-        {
-          if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()))
-          {
-         
-            PropertyCommands["NewRowRef"].ReadOnly = false;      
-          }
-          else if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim()))
-          {
-          
-            PropertyCommands["OldRowRef"].ReadOnly = false;
-          }
-          else if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
-          {
-            
-            PropertyCommands["OldRowRef"].ReadOnly = false;
-            PropertyCommands["NewRowRef"].ReadOnly = false;
-          }
-        }
-      }
-      catch(Exception exc)
-      {
-        if (VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError)
-          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError, exc.StackTrace);
-        VsaiDB2Trace.FncData(31, 1, exc.StackTrace);
-      }
-    }
-
-    /// <summary>
-    /// Works for AFTER or INSTEAD OF triggers that are each row in mode DB2SQL. Each event opens both
-    /// its row and its table reference: new for INSERT, old for DELETE, all four for UPDATE.
-    /// </summary>
-    private void enableDisableProperties_After_EachRow_Trigger()
-    {
-      try
-      {
-        if (TriggerEvent != null)
-        {
-          if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()))
-          {         
-            PropertyCommands["NewRowRef"].ReadOnly = false;
-            PropertyCommands["NewTableRef"].ReadOnly = false;
-          }
-          else if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim()))
-          {
-            
-            PropertyCommands["OldRowRef"].ReadOnly = false;
-            PropertyCommands["OldTableRef"].ReadOnly = false;
-          }
-          else if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
-          {
-            
-            PropertyCommands["NewRowRef"].ReadOnly = false;
-            PropertyCommands["NewTableRef"].ReadOnly = false;
-            PropertyCommands["OldRowRef"].ReadOnly = false;
-            PropertyCommands["OldTableRef"].ReadOnly = false;
-          }
-        }
-      }
-      catch(Exception exc)
-      {
-        if (VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError)
-          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError, exc.StackTrace);
-        VsaiDB2Trace.FncData(32, 1, exc.StackTrace);
-      }
-    }
-
-    /// <summary>
-    /// For each statement triggers only table references apply, so row references stay locked: new
-    /// table for INSERT, old table for DELETE, both for UPDATE.
-    /// </summary>
-    private void enableDisableProperties_After_EachSt_Trigger()
-    {
-      try
-      {
-        if (TriggerEvent != null)
-        {
-          if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()))
-          {                   
-            PropertyCommands["NewTableRef"].ReadOnly = false;                       
-          }
-          else if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim()))
-          {                  
-            PropertyCommands["OldTableRef"].ReadOnly = false;                       
-          }
-          else if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
-          {            
-            PropertyCommands["OldTableRef"].ReadOnly = false;
-            PropertyCommands["NewTableRef"].ReadOnly = false;            
-          }
-        }
-      }
-      catch(Exception exc)
-      {
-        if (VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError)
-          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError, exc.StackTrace);
-        VsaiDB2Trace.FncData(33, 1, exc.StackTrace);
-      }
-    }
-    /// <summary>
-    /// Sets the first lock state of each property for a new trigger. Time and mode are locked when
-    /// their list holds at most one choice. Frequency always starts locked, and
-    /// EnableDisableProperties reopens it when that applies. The new table reference is locked in
-    /// the table designer but open in the view designer.
-    /// </summary>
-    public override void EnableDisableProperties_Create()
-    {
-      try
-      {
-        SQLEditorReadOnly = false;
-        ColumnsSectionVisible = false;
-        NameInGridReadOnly = false;
-        PropertyCommands.Add(new PropertyCommand("Name", true, false));
-        PropertyCommands.Add(new PropertyCommand("SchemaName", true, false));
-        if (triggerTimeList == null || triggerTimeList.Length == 1)  //  make this SELECT ONE, if there is only one choice
-        {
-          PropertyCommands.Add(new PropertyCommand("TriggerTime", true, true));
-        }
-        else
-        {
-          PropertyCommands.Add(new PropertyCommand("TriggerTime", true, false));
-        }
-        PropertyCommands.Add(new PropertyCommand("TriggerEvent", true, false));
-        PropertyCommands.Add(new PropertyCommand("TriggerFrequency", true, true));
-        if (triggerModeList == null || triggerModeList.Length == 1)  //  make this SELECT ONE, if there is only one choice
-        {
-          PropertyCommands.Add(new PropertyCommand("TriggerMode", true, true));
-        }
-        else
-        {
-          PropertyCommands.Add(new PropertyCommand("TriggerMode", true, false));
-        }
-        PropertyCommands.Add(new PropertyCommand("OldRowRef", true, true));
-        PropertyCommands.Add(new PropertyCommand("NewRowRef", true, false));
-        PropertyCommands.Add(new PropertyCommand("OldTableRef", true, true));
-        if(designer.Equals("TABLE"))
-          PropertyCommands.Add(new PropertyCommand("NewTableRef", true, true));
-        else
-          PropertyCommands.Add(new PropertyCommand("NewTableRef", true, false));
-        PropertyCommands.Add(new PropertyCommand("CreationTime", false, true));
-        PropertyCommands.Add(new PropertyCommand("Definer", false, true));
-        PropertyCommands.Add(new PropertyCommand("Qualifier", false, true));
-      }
-      catch(Exception exc)
-      {
-        if (VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError)
-          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError, exc.StackTrace);
-        VsaiDB2Trace.FncData(34, 1, exc.StackTrace);
-      }
-    }
-
-    #endregion
+  /// <summary>
+  /// Static, so the numbering is shared by all instances for the life of the process.
+  /// </summary>
+  static private int iTriggCount = 0;
+	  
+		/// <summary>
+		/// Replaces schemaList with a new ListBox filled in the order the schemas are returned; a
+		/// null array leaves the new list empty. If GetListOfSchemas throws, the earlier schemaList
+		/// is kept.
+		/// </summary>
+		private  void getSchemas_for_UddtDB2(IBM.Data.Tools.BravoZa.DataConn dataConn)
+		{
+			try
+			{
+					System.Collections.ArrayList schemaArray=new ArrayList();
+					UIUtilities.GetListOfSchemas(dataConn,out schemaArray);
+					schemaList = new ListBox();
+										
+					if (schemaArray != null)
+					{
+						for (int schemaIndex = 0; schemaIndex < schemaArray.Count;  schemaIndex++)
+						{
+							schemaList.Items.Add(schemaArray[schemaIndex]);
+						}//end of for loop
+					}//end of if	
+				
+			}
+			catch (Exception ex)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((int)VSComponent.CORECOMP).TraceError, ex.StackTrace);
+			}
+		}//end of getSchemas_for_UddtDB2
+  
+  public TriggerPropertiesDB2()
+  {
+   
+   m_trigger = new IBM.Data.Tools.BravoZa.m();
+   
   }
+  
+  
+  /// <summary>
+  /// Only this constructor sets dataConn; the parameterless one leaves it null for the schema
+  /// lookup in SetDefaults.
+  /// </summary>
+  public TriggerPropertiesDB2(IBM.Data.Tools.BravoZa.DataConn dataConn)
+  {
+   
+   m_trigger = new IBM.Data.Tools.BravoZa.m();
+   this.dataConn = dataConn;
+  }
+
+  
+
+/// <summary>
+/// The order matters: designer is stored first because every later branch tests it, and the lists
+/// are built before the default values are chosen from them. A table trigger starts as BEFORE /
+/// INSERT / each row; other designers start as INSTEAD OF / INSERT / each row.
+/// </summary>
+public override void SetDefaults(string m_designer)
+{
+	try
+	{
+		designer = m_designer;
+
+		getSchemas_for_UddtDB2(dataConn);
+		SetProviderDefaults(designer);
+
+		// Tables offer before and after triggers, all other designers instead of triggers
+		if (designer.Equals("TABLE"))
+		{
+			triggerTimeList = new string[]{CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_BEFORE"),
+						CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_AFTER")};
+			TriggerTime = CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_BEFORE");
+		}
+		else
+		{
+			triggerTimeList = new String[]{CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_INSTEADOF")};
+			TriggerTime = CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_INSTEADOF");
+		}
+
+		triggerEventList = new string[]{CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT"),  
+					CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE"), 
+					CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE")};
+
+		if (designer.Equals("TABLE"))
+		{
+			triggerFrequencyList = new string[]{CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_EACHROW"),
+						CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_STMT")};
+		}
+		else
+		{
+			triggerFrequencyList = new string[]{CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_EACHROW")};
+		}
+
+		// Mode is set to the name of the LOCAL enum value, so an after or instead-of row trigger
+		// takes the Local_Event_Change path in EnableDisableProperties.
+		TriggerMode = IBM.Data.Tools.BravoZa.m.TRIGGER_MODE.LOCAL.ToString();
+		// Default values for the trigger events and trigger frequency
+		TriggerEvent = CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT");
+		TriggerFrequency = CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_EACHROW");
+		Name = prepareDefaultTrigName();
+	}
+	catch(Exception ex)
+	{
+		VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((int)VSComponent.CORECOMP).TraceError, ex.StackTrace);
+	}
+}//end of SetDefaults
+
+
+/// <summary>
+/// Virtual, so a derived provider can supply its own schema default; here GetDefSchema always gives
+/// null, and that null is what is passed to m_trigger.k.
+/// </summary>
+public virtual void SetProviderDefaults(string designer)
+{
+	m_trigger.k(GetDefSchema());
+}
+
+	private string GetDefSchema()
+	{
+		return null;
+	}
+
+	/// <summary>
+	/// Pre-increments the shared counter: the first call anywhere appends 1 to the loaded
+	/// default-name text, and the next call, even on another instance, appends 2.
+	/// </summary>
+	private string prepareDefaultTrigName()
+	{
+		string triggerName = SQLIdentifierFormatter.FormatUserIdentifier(CNLS.loadString("TRIG_VIEW_TRIGGER_DEFAULT_NAME") + (++iTriggCount));
+		return triggerName;
+	}
+	
+	
+  /// <summary>
+  /// The setter casts, so assigning an ITrigger that is not an m throws InvalidCastException.
+  /// </summary>
+  [Browsable(false)]
+  public  override IBM.Data.Tools.BravoZa.ITrigger ContainedObject
+  {
+   get { return m_trigger; }
+   set { m_trigger = (IBM.Data.Tools.BravoZa.m)value; }
+  }
+
+#region TriggerProperiesForDB2
+
+		[Editor(typeof(string), typeof(string))]
+		[Description("TRIG_VIEW_TRIGGER_NAME_DESC")]
+		[Category("TRIG_VIEW_GENERAL")]
+		[DisplayName("TRIG_VIEW_TRIGGER_NAME")]
+		public override string Name
+		{
+			get
+			{
+				// Formats the stored name on every read; the setter stores the value unformatted.
+				string strTemp = IBM.Data.Tools.Utilities.Common.SQLIdentifierFormatter.FormatUserIdentifier(m_trigger.Name);;
+				return strTemp;
+			}
+
+			set
+			{
+				m_trigger.Name=value;
+			}
+		}
+
+		[DisplayName("TRIG_VIEW_SCHEMA_NAME")]
+		[Editor(typeof(PropertyCombo), typeof(UITypeEditor))]
+		[Category("TRIG_VIEW_GENERAL")]
+		[Description("TRIG_VIEW_SCHEMA_NAME_DESC")]
+		public override string SchemaName
+		{
+			get
+			{
+				// Reads and writes through m_trigger cast to c.
+				return ((IBM.Data.Tools.BravoZa.c)m_trigger).ab();
+			}
+			set
+			{
+				((IBM.Data.Tools.BravoZa.c)m_trigger).ac(value);
+			}
+		}
+
+		
+		
+		[Category("TRIG_VIEW_GENERAL")]
+		[Description("TRIG_VIEW_TRIGGER_TIME_DESC")]
+		[TypeConverterAttribute(typeof(PropertyList))]
+		[DisplayName("TRIG_VIEW_TRIGGER_TIME")]
+		public override string TriggerTime
+		{
+			get
+			{				
+				return m_trigger.o();
+			}
+			set
+			{
+				m_trigger.o(value);
+			}
+		}
+		
+		[DisplayName("TRIG_VIEW_TRIGGER_EVENT")]
+		[Description("TRIG_VIEW_TRIGGER_EVENT_DESC")]
+		[Category("TRIG_VIEW_GENERAL")]
+		[TypeConverterAttribute(typeof(PropertyList))]
+		public override string TriggerEvent
+		{
+			get
+			{
+				return m_trigger.i();
+			}
+			set
+			{
+				m_trigger.n(value);
+			}
+		}
+		
+		[TypeConverterAttribute(typeof(PropertyList))]
+		[DisplayName("TRIG_VIEW_TRIGGER_FREQUENCY")]
+		[Category("TRIG_VIEW_GENERAL")]
+		[Description("TRIG_VIEW_TRIGGER_FREQUENCY_DESC")]
+		public override string TriggerFrequency
+		{
+			get
+			{
+				return m_trigger.m();
+			}
+			set
+			{
+				m_trigger.d(value);
+			}
+		}
+		
+		
+
+		[DisplayName("TRIG_VIEW_TRIGGER_MODE")]
+		[TypeConverterAttribute(typeof(PropertyList))]
+		[Category("TRIG_VIEW_GENERAL")]
+		[Description("TRIG_VIEW_TRIGGER_MODE_DESC")]
+		public override string TriggerMode
+		{
+			get
+			{
+				return m_trigger.c();
+			}
+			set
+			{
+				m_trigger.b(value);
+			}
+		}
+
+		[Description("TRIG_VIEW_TRIGGER_COMMENT_DESC")]
+		[Editor(typeof(string), typeof(string))]
+		[DisplayName("TRIG_VIEW_TRIGGER_COMMENT")]
+		[Category("TRIG_VIEW_GENERAL")]
+		public override string Comment
+		{
+			get
+			{
+				return m_trigger.Comment;
+			}
+			set
+			{
+				m_trigger.Comment=value;
+			}
+		}
+
+		[DisplayName("TRIG_VIEW_TRIGGER_OLD_ROW")]
+		[Category("TRIG_VIEW_REFERENCE")]
+		[Description("TRIG_VIEW_TRIGGER_OLD_ROW_DESC")]
+		[Editor(typeof(string), typeof(string))]
+		public override string OldRowRef
+		{
+			get
+			{
+				return m_trigger.j();
+			}
+			set
+			{
+				m_trigger.c(value);
+			}
+		}
+		
+		
+		
+		[Category("TRIG_VIEW_REFERENCE")]
+		[Editor(typeof(string), typeof(string))]
+		[Description("TRIG_VIEW_TRIGGER_NEW_ROW_DESC")]
+		[DisplayName("TRIG_VIEW_TRIGGER_NEW_ROW")]
+		public override string NewRowRef
+		{
+			get
+			{
+				return m_trigger.b();
+			}
+			set
+			{
+				m_trigger.a(value);
+			}
+		}
+
+		[DisplayName("TRIG_VIEW_TRIGGER_OLD_TABLE")]
+		[Description("TRIG_VIEW_TRIGGER_OLD_TABLE_DESC")]
+		[Category("TRIG_VIEW_REFERENCE")]
+		[Editor(typeof(string), typeof(string))]
+		public override string OldTableRef
+		{
+			get
+			{
+				return m_trigger.k();
+			}
+			set
+			{
+				m_trigger.h(value);
+			}
+		}
+		
+		
+		[Category("TRIG_VIEW_REFERENCE")]
+		[Editor(typeof(string), typeof(string))]
+		[Description("TRIG_VIEW_TRIGGER_NEW_TABLE_DESC")]
+		[DisplayName("TRIG_VIEW_TRIGGER_NEW_TABLE")]
+		public override string NewTableRef
+		{
+			get
+			{
+				return m_trigger.h();
+			}
+			set
+			{
+				m_trigger.g(value);
+			}
+		}
+		
+		
+		/// <summary>
+		/// Marked ReadOnly for the grid, but the setter still writes to m_trigger when called from
+		/// code.
+		/// </summary>
+		[DisplayName("TRIG_VIEW_TRIGGER_CREATE_TIME")]
+		[Category("TRIG_VIEW_GENERAL")]
+		[Description("TRIG_VIEW_TRIGGER_CREATE_TIME_DESC")]
+		[ReadOnly(true)]
+		[Editor(typeof(System.DateTime), typeof(System.DateTime))]
+		public override DateTime CreationTime
+		{
+			get
+			{
+				return m_trigger.a();
+			}
+			set
+			{
+				m_trigger.a(value);
+			}
+		}
+
+		[Description("TRIG_VIEW_TRIGGER_DEFINER_DESC")]
+		[ReadOnly(true)]
+		[DisplayName("TRIG_VIEW_TRIGGER_DEFINER")]
+		[Category("TRIG_VIEW_GENERAL")]
+		[Editor(typeof(string), typeof(string))]
+		public override string Definer
+		{
+			get
+			{
+				return m_trigger.a();
+			}
+			set
+			{
+				m_trigger.m(value);
+			}
+		}
+
+		[Category("TRIG_VIEW_GENERAL")]
+		[Editor(typeof(string), typeof(string))]
+		[Description("TRIG_VIEW_TRIGGER_QUALIFIER_DESC")]
+		[DisplayName("TRIG_VIEW_TRIGGER_QUALIFIER")]
+		[ReadOnly(true)]
+		public override string Qualifier
+		{
+			get
+			{
+				return m_trigger.g();
+			}
+			set
+			{
+				m_trigger.j(value);
+			}
+		}
+#endregion
+
+		/// <summary>
+		/// The flags and the list below are hidden from the grid and are only read or written by
+		/// the designer code.
+		/// </summary>
+		[Browsable(false)]
+  public override bool ColumnsSectionVisible
+  {
+   get { return columnsSectionVisible; }
+   set { columnsSectionVisible = value; }
+  }
+
+  [Browsable(false)]
+  public override bool SQLEditorReadOnly
+  {
+   get { return sqlEditorReadOnly; }
+   set { sqlEditorReadOnly = value; }
+  }
+
+   [Browsable(false)]
+  public override ListBox SchemaList
+  {
+   get { return schemaList; }
+   set { schemaList = value; }
+  }
+
+  
+
+  [Browsable(false)]
+   public override int TriggerSeq
+  {
+   get { return triggerSeq; }
+   set { triggerSeq = value; }
+  }
+
+ 
+
+  [Browsable(false)]
+  public override bool NameInGridReadOnly
+  {
+   get { return nameInGridReadOnly; }
+   set { nameInGridReadOnly = value; }
+  }
+
+  /// <summary>
+  /// Column 0 holds the name and column 1 holds "time/event". With time T and event E this gives
+  /// "T/E"; with a null time it gives "/E"; with a null event it gives "T"; with both null it gives
+  /// an empty string. If an exception occurs, the array is returned only partly filled.
+  /// </summary>
+  public override object[] GetDataForGridRow()
+  {
+   object[] data = new object[2];
+   
+   try
+   {
+    data[0] = Name;
+    string tmp = "";
+    if (TriggerTime != null) 
+    {
+     tmp = TriggerTime;
+    }
+    if (TriggerEvent != null) 
+    {
+     tmp += "/" + TriggerEvent;
+    }
+    data[1] = tmp;
+   }
+   catch(Exception ex)
+   {
+    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((int)VSComponent.CORECOMP).TraceError, ex.StackTrace);
+   }
+   return data;
+  }
+
+  /// <summary>
+  /// whichProp is compared with the loaded text of each display-name key. The schema entry returns
+  /// a ListBox and the others return string arrays. An unmatched name, or an exception, returns
+  /// null.
+  /// </summary>
+  public override object QueryListBox(string whichProp)
+  {
+   try 
+   {
+    if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_SCHEMA_NAME")))
+    {
+     return schemaList;
+    }
+    else if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_TIME")))
+    {
+     return triggerTimeList;
+    }
+    else if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT")))
+    {
+     return triggerEventList;
+    }
+    else if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY")))
+    {
+     return triggerFrequencyList;
+    }
+    else if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_MODE")))
+    {
+     return triggerModeList;
+    }
+   }
+   catch(Exception ex)
+   {
+    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((int)VSComponent.CORECOMP).TraceError, ex.StackTrace);
+   }
+   return null;	
+  }
+
+  /// <summary>
+  /// Chooses the Alter or Create setup from the value returned by m_trigger.ac(); when that value
+  /// matches neither flag name, nothing is changed.
+  /// </summary>
+  public override void EnableDisableProperties_Initialize()
+  {
+   try
+   {
+    if (m_trigger.ac().Equals(IBM.Data.Tools.BravoZa.c.ACTION_FLAG.ALTER.ToString()))
+    {
+     this.EnableDisableProperties_Alter(); 
+    }// else for alter
+    else if (m_trigger.ac().Equals(IBM.Data.Tools.BravoZa.c.ACTION_FLAG.CREATE.ToString()))
+    {
+     this.EnableDisableProperties_Create(); 
+    }// else for create	
+   }
+   catch(Exception ex)
+   {
+    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((int)VSComponent.CORECOMP).TraceError, ex.StackTrace);
+   }
+  }
+
+  /// <summary>
+  /// Alter mode returns at once, so the flags set by EnableDisableProperties_Alter are left as they
+  /// are.
+  /// </summary>
+  public override void EnableDisableProperties()
+  {
+   try
+   {
+    if (m_trigger.ac().Equals(IBM.Data.Tools.BravoZa.c.ACTION_FLAG.ALTER.ToString()))
+    {
+     return;
+    }
+
+    // start with all references read-only, the handlers below enable the valid ones
+    PropertyCommands["OldRowRef"].ReadOnly = true;
+    PropertyCommands["NewRowRef"].ReadOnly = true;
+    PropertyCommands["OldTableRef"].ReadOnly = true;
+    PropertyCommands["NewTableRef"].ReadOnly = true;
+    // Frequency is reopened on every pass, so a lock set by Row_Event_Change or by the final list
+    // check on an earlier pass does not remain.
+    PropertyCommands["TriggerFrequency"].ReadOnly = false;
+
+    // the columns section is only shown for update triggers on tables
+    if (TriggerEvent != null && TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()) && designer.Equals("TABLE"))
+    {
+     ColumnsSectionVisible = true;
+    }
+    else
+    {
+     ColumnsSectionVisible = false;
+    }
+
+    // A before trigger always goes through Row_Event_Change, which forces the frequency to each
+    // row.
+    if (TriggerTime != null && TriggerTime.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_BEFORE").Trim()))
+    {
+     Row_Event_Change();
+    } // if before time option is selected
+
+    // Example: table designer, AFTER, statement frequency, UPDATE. The old and new table
+    // references open here, the row references stay locked and are cleared to empty below, and the
+    // columns section becomes visible.
+    if (TriggerTime != null && (TriggerTime.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_AFTER").Trim()) ||
+        TriggerTime.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_INSTEADOF").Trim())) )
+    {
+     if (TriggerFrequency != null && TriggerFrequency.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_EACHROW").Trim())) 
+     {
+      if ( TriggerMode != null && TriggerMode.Equals(IBM.Data.Tools.BravoZa.m.TRIGGER_MODE.LOCAL.ToString()))
+      {
+       Local_Event_Change();
+      }
+      if ( TriggerMode != null && TriggerMode.Equals(IBM.Data.Tools.BravoZa.m.TRIGGER_MODE.REMOTE.ToString()))
+      {
+       Row_Event_Change();
+      }
+     }
+     else if (TriggerFrequency != null && TriggerFrequency.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_STMT").Trim())) 
+     {
+      // statement triggers only take table references
+      Statement_Event_Change();
+     }
+    }
+
+    // references that stay read-only are cleared
+    if (PropertyCommands["NewRowRef"].ReadOnly)
+    {
+     NewRowRef = "";
+    }
+    if (PropertyCommands["OldRowRef"].ReadOnly)
+    {
+     OldRowRef = "";
+    }
+    if (PropertyCommands["NewTableRef"].ReadOnly)
+    {
+     NewTableRef = "";
+    }
+    if (PropertyCommands["OldTableRef"].ReadOnly)
+    {
+     OldTableRef = "";
+    }
+
+    // the frequency cannot be chosen when there is no choice to make
+    if(triggerFrequencyList == null || triggerFrequencyList.Length == 1)
+    {
+     // A new command is added rather than setting ReadOnly; a view designer's one-entry frequency
+     // list always reaches this line.
+     PropertyCommands.Add(new PropertyCommand("TriggerFrequency", true, true));
+    }
+   }
+   catch(Exception ex)
+   {
+    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((int)VSComponent.CORECOMP).TraceError, ex.StackTrace);
+   }
+  }
+  
+	/// <summary>
+	/// Forces each-row frequency and locks it, then opens only row references. For example, DELETE
+	/// opens OldRowRef alone, and both table references stay locked.
+	/// </summary>
+	private void Row_Event_Change()
+	{
+		try
+		{
+			TriggerFrequency = CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_EACHROW").Trim();
+			PropertyCommands["TriggerFrequency"].ReadOnly = true;
+			
+			if( TriggerEvent != null)
+			{
+				if( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()))
+				{
+					// Insert does not have an old row reference
+					PropertyCommands["NewRowRef"].ReadOnly = false;
+				}
+				else if( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim()))
+				{
+					// Delete does not have a new row reference
+					PropertyCommands["OldRowRef"].ReadOnly = false;
+				}
+				else if( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
+				{
+					PropertyCommands["OldRowRef"].ReadOnly = false;
+					PropertyCommands["NewRowRef"].ReadOnly = false;
+				}
+			}
+		}
+		catch(Exception ex)
+		{
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((int)VSComponent.CORECOMP).TraceError, ex.StackTrace);
+		}
+	}
+
+	/// <summary>
+	/// Used for each-row local triggers, and opens row and table references together for each
+	/// event; an event matching none of the three names leaves all of them locked.
+	/// </summary>
+	private void Local_Event_Change()
+	{
+		try
+		{
+			if( TriggerEvent != null)
+			{
+				if( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()))
+				{
+					PropertyCommands["NewRowRef"].ReadOnly = false;
+					PropertyCommands["NewTableRef"].ReadOnly = false;
+				}
+				else if( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim()))
+				{
+					PropertyCommands["OldRowRef"].ReadOnly = false;
+					PropertyCommands["OldTableRef"].ReadOnly = false;
+				}
+				else if( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
+				{
+					PropertyCommands["NewRowRef"].ReadOnly = false;
+					PropertyCommands["NewTableRef"].ReadOnly = false;
+					PropertyCommands["OldRowRef"].ReadOnly = false;
+					PropertyCommands["OldTableRef"].ReadOnly = false;
+				}
+			}
+		}
+		catch(Exception ex)
+		{
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((int)VSComponent.CORECOMP).TraceError, ex.StackTrace);
+		}
+	}
+
+	/// <summary>
+	/// Statement triggers open only table references, so the row references stay locked and are
+	/// cleared by the caller.
+	/// </summary>
+	private void Statement_Event_Change()
+	{
+		try
+		{
+			if( TriggerEvent != null)
+			{
+				if( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()))
+				{
+					PropertyCommands["NewTableRef"].ReadOnly = false;
+				}
+				else if( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim()))
+				{
+					PropertyCommands["OldTableRef"].ReadOnly = false;
+				}
+				else if( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
+				{
+					PropertyCommands["OldTableRef"].ReadOnly = false;
+					PropertyCommands["NewTableRef"].ReadOnly = false;
+				}
+			}
+		}
+		catch(Exception ex)
+		{
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((int)VSComponent.CORECOMP).TraceError, ex.StackTrace);
+		}
+	}
+
+
+  /// <summary>
+  /// Sets the starting state for a new trigger. Name, schema and event are always editable, and
+  /// frequency starts locked until EnableDisableProperties reopens it.
+  /// </summary>
+  public override  void EnableDisableProperties_Create()
+  {
+   // for standard triggers
+   try
+   {
+    SQLEditorReadOnly = false;
+    ColumnsSectionVisible = false;
+    NameInGridReadOnly = false;
+
+    PropertyCommands.Add(new PropertyCommand("Name", true, false));
+    PropertyCommands.Add(new PropertyCommand("SchemaName", true, false));
+    
+    // the time can only be edited when more than one time is offered
+    if( triggerTimeList != null && triggerTimeList.Length != 1)
+    {                  
+     PropertyCommands.Add(new PropertyCommand("TriggerTime", true, false));
+    }
+    else
+    {
+     PropertyCommands.Add(new PropertyCommand("TriggerTime", true, true));
+    }
+
+    PropertyCommands.Add(new PropertyCommand("TriggerEvent", true, false));
+    PropertyCommands.Add(new PropertyCommand("TriggerFrequency", true, true));
+
+    // the mode can only be edited when more than one mode is offered
+    if( triggerModeList != null && triggerModeList.Length != 1)
+    {       
+     PropertyCommands.Add(new PropertyCommand("TriggerMode", true, false));
+    }
+    else
+    {
+     PropertyCommands.Add(new PropertyCommand("TriggerMode", true, true));
+    }
+
+    // Only NewRowRef starts open, which matches the default INSERT event; the same opening as
+    // Row_Event_Change gives for INSERT.
+    PropertyCommands.Add(new PropertyCommand("OldRowRef", true, true));
+    PropertyCommands.Add(new PropertyCommand("NewRowRef", true, false));
+    PropertyCommands.Add(new PropertyCommand("OldTableRef", true, true));
+    // The new-table reference starts open only for non-table designers, whose default is an
+    // instead-of row trigger.
+    if (designer.Equals("TABLE"))
+    {
+     PropertyCommands.Add(new PropertyCommand("NewTableRef", true, true));
+    }
+    else
+    {
+     PropertyCommands.Add(new PropertyCommand("NewTableRef", true, false));
+    }
+    
+    // The catalog fields are registered with false as the second argument and true as the third,
+    // unlike every editable field above.
+    PropertyCommands.Add(new PropertyCommand("CreationTime", false, true));
+    PropertyCommands.Add(new PropertyCommand("Definer", false, true));
+    PropertyCommands.Add(new PropertyCommand("Qualifier", false, true));		
+    }//try block
+    catch(Exception ex)
+    {
+	    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((int)VSComponent.CORECOMP).TraceError, ex.StackTrace);
+    }
+  }
+ }
 }

@@ -1,478 +1,485 @@
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing.Design;
-using System.Windows.Forms;
-
-using Microsoft.VisualStudio.Data;
-using Microsoft.VisualStudio.Data.AdoDotNet;
-
-using IBM.Data.Tools.db2vcmui.nongui;
-using IBM.Data.Tools;
-using IBM.Data.Tools.Utilities;
-using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Property;
-using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.DataType.Common;
-
+/*
+ * Adapts a user-defined function parameter object to a Windows Forms property grid. Most visible
+ * properties read and write straight through to the wrapped UDFParameter held in m_sp, and names,
+ * type schemas and data types pass through SQLIdentifierFormatter on the way out. The data type is
+ * read and written through the parameter's vsHelpers mapping rather than a plain field. When the
+ * grid asks for choices, QueryListBox either builds the data type list from the connection, sorts
+ * it and strips the types the server's provider features rule out, or returns a fixed three-item
+ * size unit list. A new parameter built from a connection starts as VARCHAR of the default length,
+ * while one built from an existing parameter keeps its own values.
+ */
 namespace IBM.Data.Tools.Provider.DB2
 {
-  /// <summary>
-  /// Property-grid adapter that maps the wrapped Parameter's fields to localized grid entries.
-  /// Display names, categories and descriptions are resource keys, not literal text.
-  /// </summary>
-  public class UDFParamPropertiesDB2 : UDFParamProperties
-  {
- 
-    /// <summary>
-    /// Static, so the counter is shared by every instance for the life of the process. It is never
-    /// reset, so generated names keep growing.
-    /// </summary>
-    private static int m_Num = 0;  
+	using System;
+	using System.ComponentModel;
+	using System.Windows.Forms;
+	using System.Collections.Generic;
+	using Microsoft.VisualStudio.Data;
 
-    protected Parameter m_sp;
+	using IBM.Data.Tools;
+	using IBM.Data.Tools.Property;
+	using IBM.Data.Tools.BravoZa;
+	using IBM.Data.Tools.Utilities.Common;
+	using IBM.Data.Tools.Provider.Common;
+	using IBM.Data.Tools.DataType.Common;
 
-    public string[] dtypes = IBMDB2DataType.DBTYPE_LIST;     
+	public class UDFParamPropertiesDB2 : UDFParamProperties
+	{
+		#region Fields
+		/// <summary>
+		/// Wrapped parameter that every general grid property reads and writes, so those properties
+		/// keep no values of their own.
+		/// </summary>
+		protected UDFParameter m_sp = null;
 
+		private static int IntCounter;
 
-    public UDFParamPropertiesDB2(Parameter param)
-    {      
-      this.m_sp = param;
-    }
+		public String[] dtypes = db2vcmui.nongui.DataTypes.Names;
+		#endregion
 
-    /// <summary>
-    /// Builds a fresh parameter on the connection and gives it VARCHAR defaults. The other
-    /// constructor wraps an existing parameter and leaves its values as they are.
-    /// </summary>
-    public UDFParamPropertiesDB2(VSConnection vsConn) : base(vsConn)
-    {
-      m_sp = new Parameter(vsConn, false);
-      // Runs after m_sp is assigned, because the DataType and Length setters write straight into
-      // m_sp.
-      setDefaults();
-    }
+		#region Constructors
+		/// <summary>
+		/// Wraps an existing parameter as it is, with no defaults applied, so the grid shows the
+		/// parameter's current values.
+		/// </summary>
+		public UDFParamPropertiesDB2(UDFParameter param): base()
+		{
+			m_sp = param;
+		}
 
+		/// <summary>
+		/// Constructor requires a VS Connection.
+		/// This will be used to build a new SP param
+		/// </summary>
+		/// <param name="vsConn"></param>
+		public UDFParamPropertiesDB2(VSConnection vsConn): base(vsConn)
+		{
+			// The parameter must be created before InitDefaultValues runs, because the defaults
+			// are written through m_sp and would fail on a null reference otherwise.
+			m_sp = new UDFParameter(vsConn, false);
+			InitDefaultValues();
+		}
 
-    private void setDefaults()
-    {
-      DataType = VSDataType.SQL_TYPE_VARCHAR;
-      Length = VSDataType.SQL_DEFAULT_VARCHAR_LENGTH;
-    }    
+		/// <summary>
+		/// Defaults go through the public DataType and Length setters, so they reach m_sp by the
+		/// same path as edits made in the grid.
+		/// </summary>
+		private void InitDefaultValues()
+		{
+			DataType = VSDataType.SQL_TYPE_VARCHAR;
+			Length = VSDataType.SQL_DEFAULT_VARCHAR_LENGTH;
+		}
+		#endregion
 
+		#region Public Properties
 
-    /// <summary>
-    /// Hidden from the grid. The setter casts, so assigning any IParameter that is not a Parameter
-    /// throws InvalidCastException.
-    /// </summary>
-    [Browsable(false)]
-    public override IParameter ContainedObject
-    {
-      get
-      {
-        return m_sp;
-      }
-      set
-      {
-        m_sp = (Parameter) value;
-      }
-    }
+		[Browsable(false)]
+		public override IParameter ContainedObject
+		{
+			get
+			{
+				return m_sp;
+			}
+			set
+			{
+				// The cast throws InvalidCastException for an IParameter that is not a
+				// UDFParameter, while null is stored as it is.
+				m_sp = (UDFParameter) value;
+			}
+		}
 
+		// This is used for the category general
+		// The rest of the default properties are sub-classed
 
-    #region implemented virtual properties of the UDFParamProperties class
+		[Category("UDFPARAM_WGT_GENERAL"), Editor(typeof(string),typeof(string)),
+		DisplayName("UDFPARAM_WGT_COLUMN_NAME"), Description("UDFPARAM_WGT_COLUMN_NAME_Desc")]
+		public override string Name
+		{
+			// The getter returns the formatted identifier while the setter stores the text as
+			// typed, so a value read back may differ from the one written.
+			get { return SQLIdentifierFormatter.FormatUserIdentifier(m_sp.Name); }
+			set { m_sp.Name = value; }
+		}	
 
-    [Editor(typeof(string), typeof(string))]
-    [DisplayName("UDFPARAM_WGT_COLUMN_NAME")]
-    [Category("UDFPARAM_WGT_GENERAL")]
-    [Description("UDFPARAM_WGT_COLUMN_NAME_Desc")]
-    public override string Name
-    {
-      get
-      {
-        // The raw stored name is formatted for display. The setter stores the value as given,
-        // without reformatting.
-        return SQLIdentifierFormatter.FormatUserIdentifier(m_sp.Name);
-      }
-      set { m_sp.Name = value; }
-    }
+		[Category("UDFPARAM_WGT_GENERAL")]
+		[Editor(typeof(PropertyCombo),typeof(System.Drawing.Design.UITypeEditor))]
+		[DisplayName("UDFPARAM_WGT_DATA_TYPE"),
+		Description("UDFPARAM_WGT_DATA_TYPE_Desc")]
+		public override string DataType
+		{
+			get
+			{
+				// vsHelpers.adoNETDataType isn't getting set
+				if (m_sp.vsHelpers == null)
+					return "";
+				else
+					return SQLIdentifierFormatter.FormatUserIdentifier(m_sp.vsHelpers.MapDataType());
+			}
+			set
+			{
+				// The chosen type name is handed to the mapping helper rather than stored
+				// directly, and the getter reads it back through the same helper.
+				m_sp.vsHelpers.MapDataType(value);
+			}
+		}
 
-
-    [Editor(typeof(PropertyCombo), typeof(UITypeEditor))]
-    [Description("UDFPARAM_WGT_DATA_TYPE_Desc")]
-    [Category("UDFPARAM_WGT_GENERAL")]
-    [DisplayName("UDFPARAM_WGT_DATA_TYPE")]
-    public override string DataType
-    {
-      get 
-      {
-        // A parameter with no data type object shows as an empty string, not an error.
-        if (m_sp.Dtype == null)
-        {
-          return "";
-        }
-        return SQLIdentifierFormatter.FormatUserIdentifier(m_sp.Dtype.Type); 
-      }
-      // The setter does not guard against a null Dtype, unlike the getter, so a value must exist
-      // before assigning.
-      set { m_sp.Dtype.Type = value; }
-    }
-
-
-    [Description("UDFPARAM_WGT_DATA_TYPE_SCHEMA_Desc")]
-    [DisplayName("UDFPARAM_WGT_DATA_TYPE_SCHEMA")]
-    [Category("UDFPARAM_WGT_GENERAL")]
-    [Editor(typeof(string), typeof(string))]
-    public override string DataTypeSchema
-    {
-      get 
-      { 
-        return SQLIdentifierFormatter.FormatUserIdentifier(m_sp.DataTypeSchema); 
-      }
-      set { m_sp.DataTypeSchema = value; }
-    }
-
-    
-    [Category("UDFPARAM_WGT_GENERAL")]
-    [DisplayName("UDFPARAM_WGT_LENGTH")]
-    [Editor(typeof(int), typeof(int))]
-    [Description("UDFPARAM_WGT_LENGTH_Desc")]
-    public override int Length 
-    {
-      get { return m_sp.Length; }
-      set { m_sp.Length = value; }
-    }
-
-
-    [Description("UDFPARAM_WGT_PRECISION_Desc")]
-    [DisplayName("UDFPARAM_WGT_PRECISION")]
-    [Category("UDFPARAM_WGT_GENERAL")]
-    [Editor(typeof(int), typeof(int))]
-    public override int Precision
-    {
-      get { return m_sp.Precision; }
-      set { m_sp.Precision = value; }
-    }
-
-    
-    [Description("UDFPARAM_WGT_SCALE_Desc")]
-    [DisplayName("UDFPARAM_WGT_SCALE")]
-    [Category("UDFPARAM_WGT_GENERAL")]
-    [Editor(typeof(int), typeof(int))]
-    public override int Scale
-    {
-      get { return m_sp.Scale; }
-      set { m_sp.Scale = value; }     
-    }
+		[Category("UDFPARAM_WGT_GENERAL"),Editor(typeof(string),typeof(string)),DisplayName("UDFPARAM_WGT_DATA_TYPE_SCHEMA"),
+		Description("UDFPARAM_WGT_DATA_TYPE_SCHEMA_Desc")]
+		public override string DataTypeSchema
+		{
+			// Like Name, the schema is formatted for display on read but stored unformatted on
+			// write.
+			get{return SQLIdentifierFormatter.FormatUserIdentifier(m_sp.DataTypeSchema);}
+			set{m_sp.DataTypeSchema = value;}
+		}
 
 
-    [DisplayName("UDFPARAM_WGT_BINARY_DATA")]
-    [Category("UDFPARAM_WGT_GENERAL")]
-    [Description("UDFPARAM_WGT_BINARY_DATA_Desc")]
-    [TypeConverter(typeof(bool))]
-    public override bool IsBinaryData
-    {
-      get { return m_sp.IsBinaryData; }
-      set { m_sp.IsBinaryData = value; }
-    }
+		[Category("UDFPARAM_WGT_GENERAL"), Editor (typeof(int), typeof (int)),DisplayName("UDFPARAM_WGT_LENGTH"),
+		Description("UDFPARAM_WGT_LENGTH_Desc")]
+		public override int Length
+		{
+			get{return m_sp.Length;}
+			set{m_sp.Length = value;}
+		}
+
+		[Category("UDFPARAM_WGT_GENERAL"), Editor(typeof(int),typeof(int)), DisplayName("UDFPARAM_WGT_PRECISION"), 
+		Description("UDFPARAM_WGT_PRECISION_Desc")]
+		public override int Precision
+		{
+			get{return m_sp.Precision;}
+			set{m_sp.Precision = value;}
+		}
+
+		[Category("UDFPARAM_WGT_GENERAL"), Editor(typeof(int),typeof(int)), DisplayName("UDFPARAM_WGT_SCALE"), 
+		Description("UDFPARAM_WGT_SCALE_Desc")]
+		public override int Scale
+		{
+			get{return (m_sp.Scale);}
+			set{m_sp.Scale = value;}
+		}
+
+		[Category("UDFPARAM_WGT_GENERAL"), DisplayName("UDFPARAM_WGT_BINARY_DATA"),
+		TypeConverter(typeof(bool)),
+		Description("UDFPARAM_WGT_BINARY_DATA_Desc")]
+		public override bool IsBinaryData
+		{
+			get{return (m_sp.IsForBitData);}
+			set{m_sp.IsForBitData = value;}
+		}
+
+		[Category("UDFPARAM_WGT_GENERAL"), DisplayName("UDFPARAM_WGT_UNITS"),
+		TypeConverter(typeof(PropertyList)),
+		Browsable(true), 
+		Description("UDFPARAM_WGT_UNITS_Desc")]
+		public override string Units
+		{
+			get{return (m_sp.Units);}
+			// Setting units goes through alterparam instead of a plain assignment, while the
+			// getter reads the Units value directly.
+			set{m_sp.alterparam(value);}
+		}
+		
+		// for the COMMENT
+		[Category("UDFPARAM_WGT_GENERAL"), Editor(typeof(string),typeof(string)),
+		DisplayName("UDFPARAM_WGT_COMMENT"), Description("UDFPARAM_WGT_COMMENT_Desc"), 
+		Browsable(false)]
+		public override string Comment
+		{
+			get{return (m_sp.Comment);}
+			set{m_sp.Comment = value;}
+		}
+
+		[Browsable(false)]
+		private string getNextName()
+		{
+			IntCounter++;
+			return CNLS.loadString("SP_DEFAULT_PARAM_NAME") + IntCounter;
+		}
+		#endregion
+
+		#region Public Methods
+		/// <summary>
+		/// Returns a different kind of object for each property: a filled ListBox for the data
+		/// type, a plain string array for units, and otherwise whatever CheckWithTheSubClass gives,
+		/// which is null here. whichProp is compared with the localized display names, so it must
+		/// be the text loaded through CNLS and not the property's code name.
+		/// </summary>
+		public override object QueryListBox(string whichProp)
+		{
+			ListBox ParamList = new ListBox();
+			// if its the dtypes
+			if(whichProp.Equals(CNLS.loadString("UDFPARAM_WGT_DATA_TYPE")))
+			{
+				// Sorting happens before filtering, and removals keep the order, so the grid lists
+				// the remaining types in sorted order.
+				List<string> array = vsConnInst.GetSupportedDataTypes();
+				array.Sort();
+				AdjustDataTypeList(ref array);
+
+				ParamList.Items.AddRange(array.ToArray());
+				return ParamList;
+			}
+			else if(whichProp.Equals(CNLS.loadString("UDFPARAM_WGT_UNITS")))
+			{
+				// Fixed order of bytes, megabytes, gigabytes, each loaded as a localized string.
+				string[] items = new String[3];
+				items[0] = CNLS.loadString("BYTES");
+				items[1] = CNLS.loadString("MEGA_BYTES");
+				items[2] = CNLS.loadString("GIGA_BYTES");
+				return items;
+			}
+		
+			return CheckWithTheSubClass(whichProp);
+		}
+
+		/// <summary>
+		/// Removes unsupported datatypes based on ProviderFeature
+		/// </summary>
+		private void AdjustDataTypeList(ref List<string> dataTypeList)
+		{
+			// With no connection the list is left unfiltered.
+			if(VsConnInst != null) 
+			{
+				if(!VsConnInst.IsFeatureSupported(ProviderFeature.SUPPORTS_LONG_VARCHAR_TYPE))
+				{
+					// The type may be reported with or without a space. When the unspaced form is
+					// absent, the spaced form is removed, and List.Remove just returns false if
+					// neither form is there. For example, the list CHAR, LONG VARCHAR, VARCHAR
+					// becomes CHAR, VARCHAR when the feature is unsupported.
+					if(dataTypeList.Contains("LONGVARCHAR"))
+						dataTypeList.Remove("LONGVARCHAR");
+					else
+						dataTypeList.Remove("LONG VARCHAR");
+				}
+
+				if(!VsConnInst.IsFeatureSupported(ProviderFeature.SUPPORTS_LONG_VARGRAPHIC_TYPE))
+				{
+					if(dataTypeList.Contains("LONGVARGRAPHIC"))
+						dataTypeList.Remove("LONGVARGRAPHIC");
+					else
+						dataTypeList.Remove("LONG VARGRAPHIC");
+				}
+
+				if(!VsConnInst.IsFeatureSupported(ProviderFeature.SUPPORTS_DATALINK_TYPE))
+					dataTypeList.Remove("DATALINK");
+
+				if(!VsConnInst.IsFeatureSupported(ProviderFeature.SUPPORTS_ROWID_TYPE))
+					dataTypeList.Remove("ROWID");
+
+				// Unlike the checks above, removal here happens when the feature is supported: it
+				// narrows the types a function parameter may use by dropping the six types named
+				// by these constants.
+				if(VsConnInst.IsFeatureSupported(ProviderFeature.LIMITED_UDF_PARAM_TYPES))
+				{
+					dataTypeList.Remove(VSDataType.SQL_TYPE_SERIAL);
+					dataTypeList.Remove(VSDataType.SQL_TYPE_SERIAL8);
+					dataTypeList.Remove(VSDataType.SQL_TYPE_TEXT);
+					dataTypeList.Remove(VSDataType.SQL_TYPE_BYTE);
+					dataTypeList.Remove(VSDataType.SQL_TYPE_CLOB);
+					dataTypeList.Remove(VSDataType.SQL_TYPE_BLOB);
+				}
+			}
+		}
+
+		#endregion
+
+		#region Protected methods
+		/// <summary>
+		/// This class adds no further list-backed properties, so any property other than data type
+		/// and units gets null from QueryListBox.
+		/// </summary>
+		protected override object CheckWithTheSubClass(string whichProp)
+		{
+			return null;
+		}
+		#endregion
+
+		/// <summary>
+		/// Adds and initializes PropertyCommand instances to the PropertyCommands collection
+		/// </summary>
+		public override void AddPropertyCommands()
+		{
+			try
+			{
+				// Registers one command per grid property by its code name, then
+				// AddSubClassPropertyCommands may append more after these.
+				base.PropertyCommands.Add(new PropertyCommand("Name", true, false));
+				base.PropertyCommands.Add(new PropertyCommand("Length", true, false));
+				base.PropertyCommands.Add(new PropertyCommand("Precision", true, false));
+				base.PropertyCommands.Add(new PropertyCommand("Scale", true, false));
+				base.PropertyCommands.Add(new PropertyCommand("DataType", true, false));
+				base.PropertyCommands.Add(new PropertyCommand("Comment", true, false));
+				base.PropertyCommands.Add(new PropertyCommand("AllowNulls", true, false));
+				base.PropertyCommands.Add(new PropertyCommand("IsBinaryData", true, false));
+				base.PropertyCommands.Add(new PropertyCommand("Units", true, false));
+				AddSubClassPropertyCommands();
+			}
+			catch(Exception)
+			{
+			}
+		}
 
 
-    [DisplayName("UDFPARAM_WGT_UNITS")]
-    [Category("UDFPARAM_WGT_GENERAL")]
-    [TypeConverter(typeof(PropertyList))]
-    [Description("UDFPARAM_WGT_UNITS_Desc")]
-    [Browsable(true)]
-    public override string Units
-    {
-      get { return m_sp.Units; }
-      set { m_sp.Units = value; }
-    }
+		#region Event handlers
 
 
-    /// <summary>
-    /// Backed by the parameter but hidden from the grid, although an edit command is still
-    /// registered for it.
-    /// </summary>
-    [Category("UDFPARAM_WGT_GENERAL")]
-    [Editor(typeof(string), typeof(string))]
-    [Browsable(false)]
-    [Description("UDFPARAM_WGT_COMMENT_Desc")]
-    [DisplayName("UDFPARAM_WGT_COMMENT")]
-    public override string Comment
-    {
-      get { return m_sp.Comment; }
-      set { m_sp.Comment = value; }
-    }
-   
-    #endregion
+		#region DataType property handlers
 
-    [Browsable(false)]
-    private string getANewName()
-    {
-      // Increments before use, so the first generated name ends in 1, for example the loaded
-      // prefix followed by "1", then "2".
-      m_Num++;
-      return CNLS.loadString("SP_DEFAULT_PARAM_NAME") + m_Num;
-    }
+		[Description("IDS_PARAM_SPECIFY_DTYPE_DESC"), DisplayName("IDS_PARAM_SPECIFY_DTYPE"),
+		Category("SPPARAM_WGT_GENERAL"),
+		TypeConverter(typeof(PropertyList)), Browsable(false)]
+		public string DataTypeStyle
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+		
 
+		[Category("IDS_PARAM_LIKE"), DisplayName("IDS_PARAM_LIKE_OWNER"),
+		Editor(typeof(PropertyCombo),typeof(System.Drawing.Design.UITypeEditor)), 
+		Description("IDS_PARAM_LIKE_OWNER_DESC"),Browsable(false)]
+		public string Like_OwnerName
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
 
-    public override object QueryListBox(string whichProp)
-    { 
-      ListBox lb = new ListBox();
+		[Category("IDS_PARAM_LIKE"), DisplayName("IDS_PARAM_LIKE_TABLE"),
+		Editor(typeof(PropertyCombo),typeof(System.Drawing.Design.UITypeEditor)), Description("IDS_PARAM_LIKE_TABLE_DESC")]
+		[Browsable(false)]
+		public string Like_TableName
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
 
-      // Property names are compared against localized display strings. The keys here must match
-      // the DisplayName keys on Units and DataType, or the branch never matches.
-      if (whichProp.Equals(CNLS.loadString("UDFPARAM_WGT_DATA_TYPE")))
-      {
-        List<string> allSupportedDataTypes = vsConnInst.GetSupportedDataTypes();
-        allSupportedDataTypes.Sort();
-        // Runs after the sort, so removing entries keeps the list in alphabetical order for the
-        // drop-down.
-        updateListOfParameterDataTypes(ref allSupportedDataTypes);
+		[Category("IDS_PARAM_LIKE"), DisplayName("IDS_PARAM_LIKE_COL"),
+		Editor(typeof(PropertyCombo),typeof(System.Drawing.Design.UITypeEditor)), 
+		Description("IDS_PARAM_LIKE_COL_DESC"), Browsable(false)]
+		public string Like_ColumnName
+		{
+			get{  return null;}
+			set
+			{
+			}
+		}
+		#endregion
+		
+		#region References Properties
+		
+		[Category("IDS_PARAM_REF"), DisplayName("IDS_PARAM_REF_TYPE"),
+		Description("IDS_PARAM_REF_TYPE_DESC"), Browsable(false),
+		TypeConverter(typeof(PropertyList))]
+		public string References_Type
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
 
-        lb.Items.AddRange(allSupportedDataTypes.ToArray());
-        return lb;
-      }
-      else if (whichProp.Equals(CNLS.loadString("UDFPARAM_WGT_UNITS")))
-      { 
-        // Unlike the data-type branch, this returns a string array, not a ListBox. Callers must
-        // handle both result shapes.
-        string[] units = {CNLS.loadString("BYTES"), CNLS.loadString("MEGA_BYTES"), CNLS.loadString("GIGA_BYTES") };
-        return units;
-      }
+		[Category("IDS_PARAM_REF"), DisplayName("IDS_PARAM_REF_DEFAULT_TO_NULL"),
+		Description("IDS_PARAM_REF_DEFAULT_TO_NULL_DESC"), Browsable(false),
+		TypeConverter(typeof(bool))]
+		public bool References_DefaultNull
+		{
+			get
+			{
+				return false;
+			}
+			set
+			{
+			}
+		}
 
-      // Any other property falls through to the subclass hook, which returns null here.
-      return CheckWithTheSubClass(whichProp);
-    }
+		#endregion
 
-    private void updateListOfParameterDataTypes(ref List<string> supportedDataTypes)
-    {
-      // With no connection instance, nothing is filtered and every type the connection reported
-      // stays in the list.
-      if (base.VsConnInst != null)
-      {
-        // Catalogs may spell these long types with or without a space, so both spellings are
-        // checked. Only the first one found is removed. If a list held both spellings, the other
-        // would stay.
-        if (!base.VsConnInst.IsFeatureSupported(ProviderFeature.LONG_VARCHAR_TOPLEVEL))
-        {
-          if (supportedDataTypes.Contains("LONGVARCHAR"))
-          {
-            supportedDataTypes.Remove("LONGVARCHAR");
-          }
-          else if (supportedDataTypes.Contains("LONG VARCHAR"))
-          {
-            supportedDataTypes.Remove("LONG VARCHAR");
-          }
-        }
-        if (!base.VsConnInst.IsFeatureSupported(ProviderFeature.LONG_VARGRAPHIC_TOPLEVEL))
-        {
-          if (supportedDataTypes.Contains("LONGVARGRAPHIC"))
-          {
-            supportedDataTypes.Remove("LONGVARGRAPHIC");
-          }
-          else if (supportedDataTypes.Contains("LONG VARGRAPHIC"))
-          {
-            supportedDataTypes.Remove("LONG VARGRAPHIC");
-          }
-        }
-        if (!base.VsConnInst.IsFeatureSupported(ProviderFeature.DATALINK) && supportedDataTypes.Contains("DATALINK"))
-        {
-          supportedDataTypes.Remove("DATALINK");
-        }
+		#region Default Value
 
-        if (!base.VsConnInst.IsFeatureSupported(ProviderFeature.ROWID) && supportedDataTypes.Contains("ROWID"))
-        {
-          supportedDataTypes.Remove("ROWID");
-        }
-
-        // This check has the opposite sense from the ones above. These types are dropped when the
-        // feature IS supported, not when it is missing.
-        if (base.VsConnInst.IsFeatureSupported(ProviderFeature.SQL_COMPAT_NZ))
-        {
-          // The Contains guards are not needed, since List.Remove returns false when the item is
-          // absent. Each call removes at most one copy of a type.
-          if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_SERIAL)) supportedDataTypes.Remove(VSDataType.SQL_TYPE_SERIAL);
-          if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_SERIAL8)) supportedDataTypes.Remove(VSDataType.SQL_TYPE_SERIAL8);
-          if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_TEXT)) supportedDataTypes.Remove(VSDataType.SQL_TYPE_TEXT);
-          if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_BYTE)) supportedDataTypes.Remove(VSDataType.SQL_TYPE_BYTE);
-          if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_CLOB)) supportedDataTypes.Remove(VSDataType.SQL_TYPE_CLOB);
-          if (supportedDataTypes.Contains(VSDataType.SQL_TYPE_BLOB)) supportedDataTypes.Remove(VSDataType.SQL_TYPE_BLOB);
-        }
-      }
-    }
-    
-    /// <summary>
-    /// Extension point for subclasses. Returning null means the property offers no choice list.
-    /// </summary>
-    protected override  Object CheckWithTheSubClass(string whichProp)
-    {
-      return null;
-    }
-
-    #region Implement Commands for udf params
-
-    /// <summary>
-    /// Registers one command per editable property, then any subclass commands. Any exception is
-    /// swallowed, so a failure partway leaves only the commands added before it.
-    /// </summary>
-    public override void AddPropertyCommands()
-    {
-      try
-      {
-        PropertyCommands.Add(
-                                new PropertyCommand("Name", true, false));
-        PropertyCommands.Add(
-                            new PropertyCommand("Length", true, false));
-        PropertyCommands.Add(
-                          new PropertyCommand("Precision", true, false));
-        PropertyCommands.Add(
-                          new PropertyCommand("Scale", true, false));
-        PropertyCommands.Add(
-                          new PropertyCommand("DataType", true, false));
-        PropertyCommands.Add(
-                          new PropertyCommand("Comment", true, false));
-        // AllowNulls has no property in this class, so this command depends on a member defined
-        // elsewhere.
-        PropertyCommands.Add(
-                          new PropertyCommand("AllowNulls", true, false));
-        PropertyCommands.Add(
-                          new PropertyCommand("IsBinaryData", true, false));
-        PropertyCommands.Add(
-                          new PropertyCommand("Units", true, false));
-
-        AddSubClassPropertyCommands();
-      }
-      catch (Exception) 
-      {                
-      }
-    }
-
-    #endregion
+		[Category("SPPARAM_WGT_GENERAL"), DisplayName("SP_IDS_DEFAULT_VALUE"),
+		Description("SP_IDS_DEFAULT_VALUE_DESC"),Editor(typeof(string),typeof(string))]
+		[Browsable(false)]
+		public string DefaultValue
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
 
 
-    #region Unused Properties
 
-    [Category("SPPARAM_WGT_GENERAL")]
-    [Browsable(false)]
-    [DisplayName("IDS_PARAM_SPECIFY_DTYPE")]
-    [TypeConverter(typeof(PropertyList))]
-    [Description("IDS_PARAM_SPECIFY_DTYPE_DESC")]
-    public override string DataTypeStyle
-    {
-      get { return null; }
-      set { } 
-    }
-
-    [Category("IDS_PARAM_LIKE")]
-    [DisplayName("IDS_PARAM_LIKE_OWNER")]
-    [Browsable(false)]
-    [Description("IDS_PARAM_LIKE_OWNER_DESC")]
-    [Editor(typeof(PropertyCombo), typeof(UITypeEditor))]
-    public override string Like_OwnerName
-    {
-      get { return null; }
-      set { }
-    }
-    
-    [Category("IDS_PARAM_LIKE")]
-    [Description("IDS_PARAM_LIKE_TABLE_DESC")]
-    [DisplayName("IDS_PARAM_LIKE_TABLE")]
-    [Browsable(false)]
-    [Editor(typeof(PropertyCombo), typeof(UITypeEditor))]
-    public override string Like_TableName
-    {
-      get { return null; }
-      set { }
-    }
-
-    [DisplayName("IDS_PARAM_LIKE_COL")]
-    [Description("IDS_PARAM_LIKE_COL_DESC")]
-    [Category("IDS_PARAM_LIKE")]
-    [Browsable(false)]    
-    [Editor(typeof(PropertyCombo), typeof(UITypeEditor))]
-    public override string Like_ColumnName
-    {
-      get { return null; }
-      set {  }
-    }
+		#endregion
 
 
-    [DisplayName("IDS_PARAM_REF_TYPE")]
-    [Category("IDS_PARAM_REF")]
-    [TypeConverter(typeof(PropertyList))]
-    [Description("IDS_PARAM_REF_TYPE_DESC")]
-    [Browsable(false)]
-    public override string References_Type
-    {
-      get { return null; }
-      set { }
-    }
+		#region Identity Default Values
 
-    [DisplayName("IDS_PARAM_REF_DEFAULT_TO_NULL")]
-    [Browsable(false)]
-    [Category("IDS_PARAM_REF")]
-    [Description("IDS_PARAM_REF_DEFAULT_TO_NULL_DESC")]
-    [TypeConverter(typeof(bool))]
-    public override bool References_DefaultNull
-    {
-      get { return false; }
-      set { }
-    }
+		[Category("SPPARAM_WGT_GENERAL"), DisplayName("TABCOLS_WGT_START_INDEX"),
+		Description("TABCOLS_WGT_START_INDEX_Desc"),Editor(typeof(int),typeof(int))]
+		[Browsable(false)]
+		public int StartIndex
+		{
+			get
+			{
+				return 0;
+			}
+			set
+			{
+			}
+		}
+		
+		[Category("SPPARAM_WGT_GENERAL"), DisplayName("TABCOLS_WGT_TIME_QUALIFIER"),
+		Description("TABCOLS_WGT_TIME_QUALIFIER_Desc"),Editor(typeof(string),typeof(string))]
+		[Browsable(false)]
+		public string TimeQualifier
+		{
+			get{return null;}
+			set{}
+		}
 
-    [Category("SPPARAM_WGT_GENERAL")]
-    [Editor(typeof(string), typeof(string))]
-    [DisplayName("SP_IDS_DEFAULT_VALUE")]
-    [Description("SP_IDS_DEFAULT_VALUE_DESC")]    
-    [Browsable(false)]
-    public override string DefaultValue
-    {
-      get { return null; }
-      set { }
-    }
+		[Category("SPPARAM_WGT_GENERAL"), DisplayName("TABCOLS_WGT_Storage"),
+		Description("TABCOLS_WGT_Storage_Desc"),Editor(typeof(string),typeof(string))]
+		[Browsable(false)]
+		public string Storage
+		{
+			get{return null;}
+			set{}
+		}
 
-    [DisplayName("TABCOLS_WGT_START_INDEX")]
-    [Category("SPPARAM_WGT_GENERAL")]
-    [Browsable(false)]
-    [Editor(typeof(int), typeof(int))]
-    [Description("TABCOLS_WGT_START_INDEX_Desc")]
-    public override int StartIndex
-    {
-      get { return 0; }
-      set {  }
-    }
+		[Category("SPPARAM_WGT_GENERAL"), DisplayName("TABCOLS_WGT_Reserve"),
+		Description("TABCOLS_WGT_Reserve_Desc"),Editor(typeof(int),typeof(int))]
+		[Browsable(false)]
+		public int Reserve
+		{
+			get{return 0;}
+			set{}
+		}
+		#endregion
 
-    [Description("TABCOLS_WGT_TIME_QUALIFIER_Desc")]
-    [Editor(typeof(string), typeof(string))]    
-    [DisplayName("TABCOLS_WGT_TIME_QUALIFIER")]
-    [Category("SPPARAM_WGT_GENERAL")]
-    [Browsable(false)]
-    public override string TimeQualifier
-    {
-      get { return null; }
-      set {  }
-    }
 
-    [Category("SPPARAM_WGT_GENERAL")]
-    [DisplayName("TABCOLS_WGT_Storage")]
-    [Browsable(false)]
-    [Description("TABCOLS_WGT_Storage_Desc")]
-    [Editor(typeof(string), typeof(string))]
-    public override string Storage
-    {
-      get { return null; }
-      set { }
-    }
+		#endregion
 
-    [DisplayName("TABCOLS_WGT_Reserve")]
-    [Category("SPPARAM_WGT_GENERAL")]
-    [Editor(typeof(int), typeof(int))]
-    [Description("TABCOLS_WGT_Reserve_Desc")]    
-    [Browsable(false)]
-    public override int Reserve
-    {
-      get { return 0; }
-      set { }
-    }
-    #endregion
-  }
+
+	}
 }

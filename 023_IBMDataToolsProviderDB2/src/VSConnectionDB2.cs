@@ -1,495 +1,727 @@
-/*
- * Adapts the designer's generic connection layer to the DB2 provider by casting the shared
- * DbConnectionInst to DB2Connection throughout. InitializeConnection must run first: it learns the
- * default user ID, creates the key, constraint, data-type and web-service helpers, and sets
- * per-session design-time options. Later calls serve that state back to the designer. They report
- * user, database, server type and version, resolve the current schema, and map type names to
- * DB2Type values for parameters and cast text. Other overrides list the designer features,
- * data-type groups, wizard script types and debugger builder this server supports.
- */
 using System;
 using System.Collections.Generic;
+using System.Text;
 using System.Data;
 using System.Data.Common;
-using System.Windows.Forms;
 using Microsoft.VisualStudio.Data;
-using Microsoft.VisualStudio.Data.AdoDotNet;
-using IBM.Data;
-using IBM.Data.DB2;
-using IBM.Data.Tools;
-using IBM.Data.Tools.DataType.Common;
-using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Provider.DB2;
+using System.Xml;
+using IBM.Data.Tools.Utilities;
+using System.Diagnostics;
+using System.Windows.Forms;
+using System.IO;
 using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.Provider.DB2.zSeries;
+using System.Resources;
+using IBM.Data.DB2;
+using IBM.Data.Tools.WebService.Common;
 using IBM.Data.Tools.WebService.DB2;
+using IBM.Data.Tools.Provider.Package.Common;
+using IBM.Data.Tools.DataType.Common;
+using IBM.Data.Tools.ModelExtension.Common;
+using IBM.Data.Tools.Extension.Common;
+using IBM.Data.Tools.db2vcxml;
 
 namespace IBM.Data.Tools.Provider.DB2
 {
-	/// <summary>
-	/// Abstract, so a concrete server-specific subclass supplies whatever VSConnection still
-	/// requires; every member here assumes DbConnectionInst holds a DB2Connection.
-	/// </summary>
-	public abstract class VSConnectionDB2 : VSConnection
-	{
-		#region Constructors
-		public VSConnectionDB2() : base()
-		{
-		}
-		#endregion
-		
-		#region Overridden methods
-		/// <summary>
-		/// Initializes the connection, fills DefaultUserID, and builds the helper objects the rest
-		/// of the designer reaches through this connection.
-		/// </summary>
-		public override void InitializeConnection(VSProvider vsProvider, DbConnection dbConnection)
-		{
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2CONN).TraceInfo);
-            // The base call runs first; everything below reads DbConnectionInst after it.
-            base.InitializeConnection(vsProvider, dbConnection);
-            bool opened = false;
-			if(((DB2Connection)DbConnectionInst) != null)
-			{
-                ((DB2Connection)DbConnectionInst).CacheData = true;
-			}
-			// Opens only when the user ID is null, or is empty while the connection is closed; the
-			// opened flag makes sure only a connection opened here gets closed again.
-			if(((DB2Connection)DbConnectionInst).UserId == null || (((DB2Connection)DbConnectionInst).UserId.Length == 0 && ((DB2Connection)DbConnectionInst).State != System.Data.ConnectionState.Open))
-			{
-				((DB2Connection)DbConnectionInst).Open(); // Must open to get User ID
-				opened = true;
-			}
-			DefaultUserID = ((DB2Connection)DbConnectionInst).UserId;
-            if (opened)
-            {
-                ((DB2Connection)DbConnectionInst).Close();      // Done with checking User ID, time to close the connection
-            }
-			// Each key and constraint provider receives this connection, so they share its
-			// DB2Connection and settings.
-			primaryKeysObjectProvider = new VSPrimaryKeyDB2(this);
-			foreignKeysObjectProvider = new VSForeignKeyDB2(this);
-            uniqueKeysObjectProvider = new VSUniqueKeyDB2(this);
-            constraintsObjectProvider = new VSConstraintDB2(this);
-
-			VsDataTypeInst = new VSDataTypeDB2(this);
-			MSWebServiceProvider = new MicrosoftWebServiceProviderDB2(this);
-			IBMWebServiceProvider = new IBMWebServiceProviderDB2(this);
-			IBMWebServiceConsumer = new IBMWebServiceConsumerDB2(this);
-			// A new GUID is made on every call, so each initialization passes SetDesignTimeOptions
-			// a distinct value: the fixed string, a comma, then the GUID text.
-			Guid sessionGuid = Guid.NewGuid();
-			string strGuid = "C7C8E214B1AA0F5D6ED551138CA5E8A60CFAB9773ECE013F1DA303B8F26FBC47CA5CCA93C6FE88C00A0EE2ACCC17F2D934D1BF4C10FE352E19A7D798E2B58DC308F5C770CDDB978E272DE681160AF17B96CD4C2EC56C5AA21E823D60E33DD8FC," + sessionGuid.ToString();
-            DB2ConnPool.SetDesignTimeOptions(strGuid);
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2CONN).TraceInfo);
-		}
-
-		/// <summary>
-		/// Returns a reader over a one-row table holding User, Database, ServerType and
-		/// ServerVersion.
-		/// </summary>
-		public override DataReader GetDataReaderDbObject()
-		{
-			// Also true when DbConnectionInst is null, since the is test fails for null.
-			if(DbConnectionInst is DB2Connection == false)
-			{
-				throw new VSConnectionException("VSConnectionDB2:  GetDataReaderDbObject: DbConnectionInst is null");
-			}
-			DB2Connection DB2ConnectionInst = DbConnectionInst as DB2Connection;
-			DataReader dr = null;
-			try
-			{
-				DataTable rootTable = new DataTable("RootTable");
-				DataColumnCollection dataColCol = rootTable.Columns;
-				dataColCol.Add(new DataColumn("User", typeof(string)));
-				dataColCol.Add(new DataColumn("Database", typeof(string)));
-				dataColCol.Add(new DataColumn("ServerType", typeof(string)));
-				dataColCol.Add(new DataColumn("ServerVersion", typeof(string)));
-				DataRow newRow = rootTable.NewRow();
-				newRow["User"] = DefaultUserID;
-				newRow["Database"] = DB2ConnectionInst.Database;
-				bool opened = false;
-				// Server type and version are read from an open connection, so it is opened
-				// briefly here if needed and closed again only when this method opened it.
-				if(DB2ConnectionInst.State != System.Data.ConnectionState.Open)
-				{
-					DB2ConnectionInst.Open();		// Open this only so that we can fetch the ServerType and ServerVersion
-					opened = true;
-				}
-				newRow["ServerType"] = DB2ConnectionInst.ServerType;
-				newRow["ServerVersion"] = DB2ConnectionInst.ServerVersion;
-                if (opened)
-                {
-                    DB2ConnectionInst.Close();		// Done with fetching ServerType and ServerVersion, so go ahead and close.
-                }
-				rootTable.Rows.Add(newRow);
-				// Marks the new row unchanged, so the reader sees committed data rather than a
-				// pending insert.
-				newRow.AcceptChanges();
-				dr = new AdoDotNetDataTableReader(rootTable); // dr is of type DataReader
-			}
-			catch(Exception ex)
-			{
-				// Any failure, including a failed Open, is rethrown as VSConnectionException with
-				// the original exception's text appended.
-				throw new VSConnectionException("Could not initialize connection name" + ex);
-			}
-			if(dr == null)
-			{
-				throw new VSConnectionException("Could not initialize connection name");
-			}
-			return dr;
-		}
-		
-		/// <summary>
-		/// Both accessors store their result in base.CurrentSchema, and both fall back to the data
-		/// connection's user name when anything throws.
-		/// </summary>
-		public override string CurrentSchema
-		{
-			get
-			{
-                try
-                {
-                    // Runs GetCurrentSchemaSQL and takes the first column of the first row as the
-                    // schema name.
-                    VSCommand vsCmd = new VSCommand(GetCurrentSchemaSQL, CommandType.Text, this);
-                    VSDataReader dr = vsCmd.ExecuteReader();
-                    try
-                    {
-                        dr.DbDataReaderInst.Read();
-                        base.CurrentSchema = dr.DbDataReaderInst[0].ToString();
-                    }
-                    finally
-                    {
-                        dr.DbDataReaderInst.Close();
-                    }
-                }
-                catch
-                {
-                    base.CurrentSchema = base.DataConn.UserName;
-                }
-            
-                return base.CurrentSchema;
-			}
-			// Takes the schema from the CurrentSchema entry of the stored connection string, not
-			// from the assigned value; a missing entry or a failed string cast ends in the
-			// user-name fallback.
-			set
-			{
-                try
-                {
-                    VSConnectionStringBuilder connStr = CreateVSConnectionStringBuilder();
-                    connStr.DbConnectionStringBuilderInst.ConnectionString = base.DataConn.ConnString;
-                    base.CurrentSchema = (string)connStr.DbConnectionStringBuilderInst["CurrentSchema"];
-                }
-                catch
-                {
-                    base.CurrentSchema = base.DataConn.UserName;                
-                }
-			}
-		}
-		
-		/// <summary>
-		/// Calls the base first, so the settings below are applied after the base's own.
-		/// </summary>
-		public override void SignUpFeatureList()
-		{
-			base.SignUpFeatureList();			
-			//unsupported features
-			ListOfFeatures.SetFeature(ProviderFeature.SupportsQueryFunctions, SupportEnum.Unsupported);
-			ListOfFeatures.SetFeature(ProviderFeature.SupportsStatements, SupportEnum.Unsupported);
-			ListOfFeatures.SetFeature(ProviderFeature.SupportsProgramFilters, SupportEnum.Unsupported);
-			ListOfFeatures.SetFeature(ProviderFeature.SupportsAlterCreateSPNoPrepopulatonOfText, SupportEnum.Unsupported);
-			ListOfModelFeatures.SetFeature(ModelExtension.Common.ModelFeature.SupportsLongDataTypes, SupportEnum.Unsupported);
-			ListOfModelFeatures.SetFeature(ModelExtension.Common.ModelFeature.SupportsCheckConstraintCreation, SupportEnum.Unsupported);
-			ListOfModelFeatures.SetFeature(ModelExtension.Common.ModelFeature.SupportsUniqueKeySqlToExecute, SupportEnum.Unsupported);
-			ListOfModelFeatures.SetFeature(ModelExtension.Common.ModelFeature.SupportsCreateUniqueConstraint, SupportEnum.Unsupported);
-			ListOfModelFeatures.SetFeature(ModelExtension.Common.ModelFeature.SupportsUniqueConstraints, SupportEnum.Unsupported);
-			ListOfModelFeatures.SetFeature(ModelExtension.Common.ModelFeature.SupportsCreateOrAlterView, SupportEnum.Unsupported);
-			ListOfFeatures.SetFeature(ProviderFeature.SupportsCopyQueryNameAndFolderOnSave, SupportEnum.Supported);
-			ListOfFeatures.SetFeature(ProviderFeature.SupportsLanguageTagging, SupportEnum.Supported);
-            ListOfFeatures.SetFeature(ProviderFeature.SupportsConcatenateFNInTable, SupportEnum.Supported);
-            ListOfFeatures.SetFeature(ProviderFeature.QueryResultsWithoutExec, SupportEnum.Supported);
-            ListOfFeatures.SetFeature(ProviderFeature.SqlErrorMessageUsePlainText, SupportEnum.Unsupported);
-            ListOfFeatures.SetFeature(ProviderFeature.SqlErrorMessageShowNativeError, SupportEnum.Unsupported);
-            ListOfFeatures.SetFeature(ProviderFeature.DebugServerSupportsLegacy, SupportEnum.Unsupported);
-		}
+    /// <summary>
+    /// Child class of <see cref="VSConnection"/> that is abstract and provides connection specialization for <b>DB2 Database</b> type.
+    /// <para>
+    /// This class inherits from common functionalities supported in class <seealso cref="VSConnection"/>
+    /// and provides specialization for <seealso cref="InitializeConnection"/> and <seealso cref="GetDataReaderDbObject"/>.
+    /// </para>
+    /// </summary>
+    public abstract class VSConnectionDB2 : VSConnection
+    {
 
         /// <summary>
-        /// Returns true only when the cached XML loads, the DataConnection/IsDebug node exists and
-        /// is non-empty, and its text converts to true. Convert.ToBoolean accepts true or false in
-        /// any letter case; other text throws and is caught, giving false.
+        /// Constructor for Connection DB2 Abstract class.
         /// </summary>
-        protected bool isDebugMode(string config)
+        public VSConnectionDB2() : base()
         {
-            bool dbg = false;
+
+        }
+        /// <summary>
+        /// Overloaded method override <seealso cref="VSConnection.InitializeConnection"/>where it does additional work in
+        /// of initialization parameters. 
+        /// The connection is opened if needed and the base class initialization is called with the values of
+        /// <paramref name="vsProvider"/> and <paramref name="dbConnection"/>. Initializes the {DefaultUserID} with value
+        /// from the connection, creates the DB2 specific object, data type and web service providers and registers
+        /// the tooling runtime package once.
+        /// </summary>
+        /// <param name="vsProvider">{<b>VSProvider</b>} desired to instaliate connection</param>
+        /// <param name="dbConnection">{<b>DbConnection</b>} Prefereed connection</param>
+        public override void InitializeConnection(VSProvider vsProvider, DbConnection dbConnection)
+        {
+
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceInfo);
+            VsaiDB2Trace.FncEntry((int)VSAI_FUNCTIONS.VS_CONNDB2_INITIALIZECONN);
+            //Hack for "add connection", to initialize the connection
+            if (dbConnection.State != ConnectionState.Open)
+            {
+                // The connection must already be open before the base initialization runs. This
+                // also covers the case where the connection is freshly created from the
+                // add-connection dialog.
+                dbConnection.Open();
+            }
+
+            //Call the base class method to initialize the connection
+            base.InitializeConnection(vsProvider, dbConnection);
+
+            bool bCloseCon = false;
+            if (this.DbConnectionInst != null)
+            {
+                ((DB2Connection)this.DbConnectionInst).CacheData = true;
+            }
+
+            // The user ID is read from the open connection only when the connection string did not
+            // supply one. The connection is then opened just long enough to read it.
+            if (((DB2Connection)this.DbConnectionInst).UserId == null || ((DB2Connection)this.DbConnectionInst).UserId.Length == 0)
+            {
+                if (((DB2Connection)this.DbConnectionInst).State != ConnectionState.Open)
+                {
+                    ((DB2Connection)this.DbConnectionInst).Open();
+                    bCloseCon = true;
+                }
+            }
+
+            this.DefaultUserID = ((DB2Connection)this.DbConnectionInst).UserId;
+
+            // Closing here puts the connection back into the state it had before the user ID
+            // lookup.
+            if (bCloseCon == true)
+            {
+                ((DB2Connection)this.DbConnectionInst).Close();
+            }
+
+
+
+
+            // Provision to overload each object provider with connection specific provider
+            this.primaryKeysObjectProvider = new VSPrimaryKeyDB2(this);
+            this.foreignKeysObjectProvider = new VSForeignKeyDB2(this);
+            this.uniqueKeysObjectProvider = new VSUniqueKeyDB2(this);
+            this.constraintsObjectProvider = new VSConstraintDB2(this);
+            VsDataTypeInst = new VSDataTypeDB2(this);
+
+            MSWebServiceProvider = new DB2MSWebService(this);
+            IBMWebServiceProvider = new DB2IBMWebService(this);
+            IBMWebServiceConsumer = new DB2IBMWebServiceConsumer(this);
+
+
+            // Any failure while writing or importing the registration file is swallowed, so a
+            // read-only install folder or a blocked regedit never stops the connection from
+            // initializing.
             try
             {
-                System.Xml.XmlDocument cachedDoc = new System.Xml.XmlDocument();
-                if (WebServicesCacheImpl.loadXml(config, out cachedDoc))
+                string batPkgPath = VSHelperFncs.GetToolsInstallPath();
+                // Each backslash in the install path is doubled because string values in a
+                // registry import file treat a backslash as an escape character. For example,
+                // C:\Tools becomes C:\\Tools before it replaces the $1 placeholder.
+                batPkgPath = batPkgPath.Replace("\\", "\\\\");
+
+                RichTextBox txtFileConfig = new RichTextBox();
+                // The resource text is a template, and its $1 token stands for the install path.
+                txtFileConfig.Text = VSConnectionDB2.GetStringFromResource("reg8VSAtooling");
+                txtFileConfig.Text = txtFileConfig.Text.Replace("$1", batPkgPath);
+                string regFilePath = VSHelperFncs.GetToolsInstallPath() + "\\" + "reg8VSAtooling.reg";
+                // The written .reg file acts as a marker, so the registry import runs only the
+                // first time for this install path. If the file is deleted, the import runs again
+                // on the next connection.
+                if (File.Exists(regFilePath) == false)
                 {
-                    var cacheElem = CacheElem.DataConnection + "/" + CacheElem.IsDebug;
-                    System.Xml.XmlNode elem = cachedDoc.SelectSingleNode(cacheElem);
-                    if (elem != null && StringUtil.IsNotEmpty(elem.InnerText))
+                    FileStream fs1 = new FileStream(regFilePath, FileMode.Create, FileAccess.Write);
+                    StreamWriter m_streamWriter = new StreamWriter(fs1);
+                    m_streamWriter.Write(txtFileConfig.Text);
+                    m_streamWriter.Close();
+                    // The /s switch makes regedit import silently, with no confirmation dialog.
+                    // The wait is capped at 5000 ms, so a stalled import cannot hold up connection
+                    // setup for longer than that.
+                    Process proc = System.Diagnostics.Process.Start("regedit.exe", "/s \"" + regFilePath + "\"");
+                    proc.WaitForExit(5000);
+                }
+
+            }
+            catch
+            {
+            }
+
+            VsaiDB2Trace.FncRetcode((int)VSAI_FUNCTIONS.VS_CONNDB2_INITIALIZECONN, 0);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceInfo);
+        }
+
+        private static string GetStringFromResource(string resourceName)
+        {
+            return ScriptResources.ResourceManager.GetString(resourceName);
+        }
+
+        /// <summary>
+        /// Creates a ADO.NET compliant Data table reader for the connection and returns the instance
+        /// </summary>
+        /// <returns>{}DataReader object</returns>
+        public override DataReader GetDataReaderDbObject()
+        {
+            DataReader dataReader = null;
+
+            // The "as" cast yields null both when there is no connection and when the connection
+            // is not a DB2Connection. Either case is reported as the same error.
+            DB2Connection db2Conn = this.DbConnectionInst as DB2Connection;
+            if (db2Conn == null)
+            {
+                throw new VSConnectionException("VSConnectionDB2:  GetDataReaderDbObject: DbConnectionInst is null");
+            }
+
+            //Create a connection info data table
+            try
+            {
+                DataTable dataTable = new DataTable("RootTable");
+
+                //Add the columns
+                DataColumnCollection columns = dataTable.Columns;
+                columns.Add(new DataColumn("User", typeof(string)));
+                columns.Add(new DataColumn("Database", typeof(string)));
+                columns.Add(new DataColumn("ServerType", typeof(string)));
+                columns.Add(new DataColumn("ServerVersion", typeof(string)));
+
+                //Add a new row and add the connection info to it.
+                DataRow dr = dataTable.NewRow();
+                dr["User"] = this.DefaultUserID;
+                dr["Database"] = db2Conn.Database;
+
+
+                // ServerType and ServerVersion need a live connection. The connection is opened
+                // only when needed and closed again afterwards, so the caller's open or closed
+                // state is preserved.
+                bool bCloseCon = false;
+                if (db2Conn.State != ConnectionState.Open)
+                {
+                    db2Conn.Open();
+                    bCloseCon = true;
+                }
+                dr["ServerType"] = db2Conn.ServerType;
+                dr["ServerVersion"] = db2Conn.ServerVersion;
+
+                if (bCloseCon == true)
+                {
+                    db2Conn.Close();
+                }
+
+                //Add the row to the table
+                dataTable.Rows.Add(dr);
+                // AcceptChanges marks the single row as Unchanged, so the table holds exactly one
+                // committed row for the reader.
+                dr.AcceptChanges();
+
+                //Create a table data reader
+                dataReader = new Microsoft.VisualStudio.Data.AdoDotNet.AdoDotNetDataTableReader(dataTable);
+            }
+
+            catch (Exception e)
+            {
+                // Any failure while building the table is rethrown as a VSConnectionException,
+                // with the original exception text appended.
+                throw new VSConnectionException("Could not initialize connection name" + e);
+            }
+
+            if (dataReader == null)
+            {
+
+                throw new VSConnectionException("Could not initialize connection name");
+            }
+
+            return dataReader;
+        }
+
+        /// <summary>
+        /// Getter/Setter method for property {}CurrentSchema.
+        /// </summary>
+        public override string CurrentSchema
+        {
+            get
+            {
+                VSDataReader reader = null;
+                try
+                {
+                    VSCommand cmd = new VSCommand(GetCurrentSchemaSQL, CommandType.Text, this);
+                    reader = cmd.ExecuteReader();
+                    // Only the first column of the first row is read. If no row exists, the
+                    // exception path applies and the schema falls back to the user name.
+                    reader.DbDataReaderInst.Read();
+                    base.CurrentSchema = reader.DbDataReaderInst[0].ToString().Trim();
+                }
+                catch
+                {
+                    //Exceptions are ignored
+                    base.CurrentSchema = DataConn.UserName;
+                }
+                finally
+                {
+                    if (reader != null && reader.DbDataReaderInst != null)
                     {
-                        dbg = Convert.ToBoolean(elem.InnerText);
+                        reader.DbDataReaderInst.Close();
+                    }
+                }
+                return base.CurrentSchema;
+            }
+
+            set
+            {
+
+                try
+                {
+                    VSConnectionStringBuilder csb = CreateVSConnectionStringBuilder();
+                    csb.DbConnectionStringBuilderInst.ConnectionString = DataConn.ConnString;
+                    // The schema comes from the CurrentSchema keyword of the stored connection
+                    // string. If that keyword cannot be read, the user name is used instead.
+                    base.CurrentSchema = (string)csb.DbConnectionStringBuilderInst["CurrentSchema"];
+                }
+                catch
+                {
+                    base.CurrentSchema = DataConn.UserName;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Initlializes the <b>List of VSProviderFeature</b>, inherited from <seealso cref="VSConnection"/> and
+        /// specs to the <see cref="VSProvider"> provieder level feature list </see>.
+        /// </summary>
+        /// <example>
+        /// <code>
+        /// base.ListOfFeatures.SetFeature(ProviderFeature.Constraint, SupportEnum.SUPPORTED);
+        /// base.ListOfFeatures.SetFeature(ProviderFeature.ServerFunction, SupportEnum.SUPPORTED);
+        /// base.ListOfFeatures.SetFeature(ProviderFeature.BatchFunction, SupportEnum.SUPPORTED);
+        /// </code>
+        /// </example>
+        public override void SignUpFeatureList()
+        {
+
+            //call the base feature list
+            base.SignUpFeatureList();
+
+            // These calls run after the base list is filled, so they override the base values for
+            // the same features.
+            base.ListOfFeatures.SetFeature(ProviderFeature.Constraint, SupportEnum.SUPPORTED);
+            base.ListOfFeatures.SetFeature(ProviderFeature.ServerFunction, SupportEnum.SUPPORTED);
+            base.ListOfFeatures.SetFeature(ProviderFeature.BatchFunction, SupportEnum.SUPPORTED);
+            base.ListOfFeatures.SetFeature(ProviderFeature.EvaluateTableColumns, SupportEnum.SUPPORTED);
+
+            base.ListOfModelFeatures.SetFeature(ModelFeature.ProcedureReturnValue, SupportEnum.SUPPORTED);
+            base.ListOfModelFeatures.SetFeature(ModelFeature.ProcedureInvocationSyntax, SupportEnum.SUPPORTED);
+            base.ListOfModelFeatures.SetFeature(ModelFeature.MultiResultSetProcedures, SupportEnum.SUPPORTED);
+            base.ListOfModelFeatures.SetFeature(ModelFeature.PersistSecurityInfoDefaultToFalse, SupportEnum.SUPPORTED);
+            base.ListOfModelFeatures.SetFeature(ModelFeature.ParametersWithoutParens, SupportEnum.SUPPORTED);
+            base.ListOfModelFeatures.SetFeature(ModelFeature.StronglyTypedAccessorModelCodeForSQLProcedures, SupportEnum.SUPPORTED);
+            base.ListOfModelFeatures.SetFeature(ModelFeature.ExplicitParameterStyle, SupportEnum.SUPPORTED);
+
+            // These features are marked as handled on the server side rather than as plainly
+            // supported.
+            base.ListOfFeatures.SetFeature(ProviderFeature.ParseParameters, SupportEnum.SERVERSOLUTION);
+            base.ListOfFeatures.SetFeature(ProviderFeature.BatchDDL, SupportEnum.SERVERSOLUTION);
+            base.ListOfFeatures.SetFeature(ProviderFeature.AlterColumnSyntax, SupportEnum.SERVERSOLUTION);
+            base.ListOfFeatures.SetFeature(ProviderFeature.ChangeColumnSyntax, SupportEnum.SERVERSOLUTION);
+
+            base.ListOfFeatures.SetFeature(ProviderFeature.ModifyColumnType, SupportEnum.SUPPORTED);
+            base.ListOfFeatures.SetFeature(ProviderFeature.ModifyColumnNullableOption, SupportEnum.SUPPORTED);
+            base.ListOfFeatures.SetFeature(ProviderFeature.DropColumn, SupportEnum.SUPPORTED);
+        }
+
+
+        /// <summary>
+        /// Determins if the configuration is for debug mode
+        /// </summary>
+        /// <param name="config"></param>
+        /// <returns></returns>
+        protected bool isDebugMode(string config)
+        {
+            bool ret = false;
+
+            try
+            {
+                XmlDocument doc = new XmlDocument();
+                if (XmlUtil.bIsValidXml(config, out doc))
+                {
+                    // The flag is looked up at the CONNECTION/SWITCH_DATABASE_CONNECT_DEBUG_MODE
+                    // element path.
+                    string path = CacheElem.CONNECTION.ToString() + "/" + CacheElem.SWITCH_DATABASE_CONNECT_DEBUG_MODE.ToString();
+                    XmlNode node = doc.SelectSingleNode(path);
+                    if (node != null)
+                    {
+                        if (StringUtil.bIsStringValid(node.InnerText))
+                        {
+                            // Text other than true or false makes Convert.ToBoolean throw. That is
+                            // caught below, so the result is false.
+                            ret = Convert.ToBoolean(node.InnerText);
+                        }
                     }
                 }
             }
             catch
             {
-                dbg = false;
+                // Invalid XML, a missing node, or unparsable text all give false, so debug mode is
+                // never switched on by accident.
+                ret = false;
             }
-            return dbg;
-        }
-		
-		/// <summary>
-		/// Forwards directly to the DB2Connection's DebugOn, with no state kept here.
-		/// </summary>
-		public override bool DebugOn
-		{
-			get
-			{
-				return ((DB2Connection)DbConnectionInst).DebugOn;
-			}
-			set
-			{
-				((DB2Connection)DbConnectionInst).DebugOn = value;
-			}
-		}
-		
-		/// <summary>
-		/// Maps a database type name to the provider's DbType object by looking up the upper-cased
-		/// name in the provider's table.
-		/// </summary>
-		public override object GetDbTypeAsObjectFromDatabaseType(string databaseTypeStr)
-		{
-			// Two spellings are rewritten to the table's keys first: decfloat becomes DECIMALFLOAT
-			// and long varchar becomes LONGVARCHAR, matched in any letter case.
-			if(databaseTypeStr != null && databaseTypeStr.Length > 0)
-			{
-				if(string.Compare(databaseTypeStr.ToUpper(), "DECFLOAT") == 0)
-				{
-					databaseTypeStr = "DECIMALFLOAT";
-				}
-				if(string.Compare(databaseTypeStr.ToUpper(), "LONG VARCHAR") == 0)
-				{
-					databaseTypeStr = "LONGVARCHAR";
-				}
-			}
-			else
-			{
-				// A null or empty name throws ArgumentException before any lookup.
-				throw new ArgumentException("GetDbTypeFromDatabaseType");
-			}
-			object DB2Type = 0;
-			if(!VsProviderInst.ListOfDatabaseTypeToDbTypeAsObjectInst.TryGetValue(databaseTypeStr.ToUpper(), out DB2Type) || DB2Type == null)
-			{
-				DB2Type = 0;
-			}
-			return DB2Type;
-		}
-		
-		public override VSConnectionStringBuilder CreateVSConnectionStringBuilder()
-		{ 
-			return new VSConnectionStringBuilderDB2(this);
-		}
-		
-		/// <summary>
-		/// Sets the DB2Type of the wrapped DB2Parameter from a type name, throwing
-		/// VSProviderException when the wrapped parameter is not a DB2Parameter.
-		/// </summary>
-		public override void SetParameterTypeFromDatabaseType(string databaseTypeStr, ref VSParameter vsParam)
-		{
-			if (vsParam != null && vsParam.DbParameterInst != null && databaseTypeStr != null && databaseTypeStr.Length > 0)
-			{
-				DB2Parameter DB2ParameterInst = vsParam.DbParameterInst as DB2Parameter;
-				if(DB2ParameterInst != null)
-				{
-					// The name is trimmed before lookup, so " DECFLOAT " resolves like
-					// DECIMALFLOAT; a name of only spaces passes the check above but becomes empty
-					// here and makes the lookup throw ArgumentException.
-					DB2ParameterInst.DB2Type = (DB2Type)GetDbTypeAsObjectFromDatabaseType(databaseTypeStr.Trim());
-					VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2CONN).TraceError, DB2ParameterInst.DB2Type.ToString());
-				}
-				else
-				{
-					throw new VSProviderException("DbParameter cannot be typecasted to DB2Parameter");
-				}
-			}
-			else
-			{
-				throw new ArgumentException("SetParameterTypeFromDatabaseType");
-			}
-		}
-		
-		/// <summary>
-		/// Builds the type text used in a CAST: fixed-size types get the bare type name, all others
-		/// get the name plus the parameter's Size in parentheses. For example, a non-listed type
-		/// with Size 50 yields its name followed by (50).
-		/// </summary>
-		public override string GetCastAsStringForType(VSParameter parm)
-		{
-			// VARCHAR(254) is returned unchanged when the parameter is not a DB2Parameter or when
-			// building the text throws.
-			string strReturn = "VARCHAR(254)";
-			try 
-			{
-				DB2Parameter DB2ParameterInst = parm.DbParameterInst as DB2Parameter;
-				if(DB2ParameterInst != null)
-				{
-					strReturn = VsDataTypeInst._GetDB2TypeFromIBMDataDB2DtypeEnum(DB2ParameterInst.DB2Type);
-					switch(DB2ParameterInst.DB2Type)
-					{
-						case DB2Type.SmallInt:
-						case DB2Type.Integer:
-						case DB2Type.BigInt:
-						case DB2Type.Double:
-						case DB2Type.Decimal:
-						case DB2Type.Numeric:
-						case DB2Type.Date:
-						case DB2Type.Time:
-						case DB2Type.Real:
-						{
-							break;
-						}
-						default:
-						{
-							strReturn = strReturn + "(" + DB2ParameterInst.Size + ")";
-							break;
-						}
-					}
-				}
-			} catch (Exception)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2CONN).TraceError, "Could not get cast string for type : " + parm.ToString() + parm.DbParameterInst.DbType.ToString());
-			}
-			return strReturn;
-		}
-		
-		/// <summary>
-		/// Built-in data types are reported under the fixed schema name SYSIBM.
-		/// </summary>
-		public override string GetBuiltInDataTypeSchema()
-		{
-			return "SYSIBM";
-		}
-		
-		/// <summary>
-		/// The six wizard script types listed here are supported on this server; any other type is
-		/// left to the base class.
-		/// </summary>
-		public override bool SupportsScriptType(string scriptType)
-		{
-			switch(scriptType)
-			{
-				case ScriptTypeUDFWizard.scriptType:
-				case ScriptTypeIndexWizard.scriptType:
-				case ScriptTypeSQLProcWizard.scriptType:
-				case ScriptTypeTableWizard.scriptType:
-				case ScriptTypeTriggerWizard.scriptType:
-				case ScriptTypeViewWizard.scriptType:
-				{
-					return true;
-				}
-			}
-			return base.SupportsScriptType(scriptType);
-		}
-		
-		/// <summary>
-		/// Fills the data-type groups the designer checks: types with a fixed size, types allowed
-		/// as identity columns, types usable in formulas, and types barred from primary keys.
-		/// </summary>
-		protected override void InitializeFeatureList()
-		{
-			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2CONN).TraceInfo);
-			DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_BIGINT);
-			DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_INTEGER);
-			DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_SMALLINIT);
-			DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_TIME);
-			DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_TIMESTAMP);
-			DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_DATE);
-			DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_DOUBLE);
-			DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_REAL);
-			DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_LONGVARGRAPHIC);
-			// XML is added as a literal name, both here and in the primary-key list below.
-			DataTypesWithPredefinedSize.Add("XML");
-			DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_ROWID);
-			
-			DataTypesForIdentity.Add(VSDataType.SQL_TYPE_BIGINT);
-			DataTypesForIdentity.Add(VSDataType.SQL_TYPE_INTEGER);
-			DataTypesForIdentity.Add(VSDataType.SQL_TYPE_SMALLINIT);
-			DataTypesForIdentity.Add(VSDataType.SQL_TYPE_DECIMAL);
-			
-			DataTypesForFormula.Add(VSDataType.SQL_TYPE_REAL);
-			DataTypesForFormula.Add(VSDataType.SQL_TYPE_DOUBLE);
-			DataTypesForFormula.Add(VSDataType.SQL_TYPE_VARCHAR);
-			DataTypesForFormula.Add(VSDataType.SQL_TYPE_CHARACTER);
-			DataTypesForFormula.Add(VSDataType.SQL_TYPE_DATE);
-			DataTypesForFormula.Add(VSDataType.SQL_TYPE_TIME);
-			DataTypesForFormula.Add(VSDataType.SQL_TYPE_TIMESTAMP);
-			DataTypesForFormula.Add(VSDataType.SQL_TYPE_BIGINT);
-			DataTypesForFormula.Add(VSDataType.SQL_TYPE_INTEGER);
-			DataTypesForFormula.Add(VSDataType.SQL_TYPE_SMALLINIT);
-			DataTypesForFormula.Add(VSDataType.SQL_TYPE_DECIMAL);
 
-			DataTypesThatCannotBeSetAsPKey.Add(VSDataType.SQL_TYPE_BLOB);
-			DataTypesThatCannotBeSetAsPKey.Add(VSDataType.SQL_TYPE_CLOB);
-			DataTypesThatCannotBeSetAsPKey.Add(VSDataType.SQL_TYPE_DBCLOB);
-			DataTypesThatCannotBeSetAsPKey.Add("XML");
-			
-            // Drops the binary types and two other type names from the data-type features this
-            // server offers; any exception from a removal is swallowed, so the remaining removals
-            // in the block are skipped but initialization goes on.
-            if(ListOfDataTypeFeatures != null)
-			{
-				try
-				{
-                    ListOfDataTypeFeatures.Remove(VSDataType.SQL_TYPE_BINARY);
-                    ListOfDataTypeFeatures.Remove(VSDataType.SQL_TYPE_LONGVARBINARY);
-                    ListOfDataTypeFeatures.Remove(VSDataType.SQL_TYPE_VARBINARY);
-                    ListOfDataTypeFeatures.Remove("REAL370");
-                    ListOfDataTypeFeatures.Remove("DECIMALFLOAT");
-                    
-				}
-				catch
-				{
-					//do nothing;
-				}
-			}
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2CONN).TraceInfo);
-		}
-		
-		/// <summary>
-		/// Virtual so a server-specific subclass can report XML support differently; by default it
-		/// reads the SupportsXML feature.
-		/// </summary>
-		protected virtual bool isXMLDataTypeSupported()
-		{
-			return IsFeatureSupported(ProviderFeature.SupportsXML);
-		}
-		
-		public override int GetKeywordListID()
-		{
-			return 1; // Ced General
-		}
+
+            return ret;
+        }
+        /// <summary>
+        /// Setter/Getter for setting debug mode on/off
+        /// </summary>
+        public override bool DebugOn
+        {
+            get
+            {
+                return ((DB2Connection)this.DbConnectionInst).DebugOn;
+            }
+            set
+            {
+                ((DB2Connection)this.DbConnectionInst).DebugOn = value;
+            }
+        }
+
+        private void GetDbTypeMapping(ref string typeStr)
+        {
+            // Long DB2 type names are mapped to the short keys used by the type lookup table, and
+            // any other input is left unchanged. For example, "Character Large Object" becomes
+            // "CLOB".
+            switch (typeStr.ToUpperInvariant())
+            {
+
+                case "LONG VARCHAR":
+                    typeStr = "LONGVARCHAR";
+                    break;
+                case "DECFLOAT":
+                    typeStr = "DECIMALFLOAT";
+                    break;
+                case "BINARY LARGE OBJECT":
+                    typeStr = "BLOB";
+                    break;
+                case "CHARACTER LARGE OBJECT":
+                    typeStr = "CLOB";
+                    break;
+                case "DOUBLE-BYTE CHARACTER LARGE OBJECT":
+                    typeStr = "DBCLOB";
+                    break;
+                case "BINARY VARYING":
+                    typeStr = "VarBinary";
+                    break;
+                default:
+                    break;
+            }
+        }
 
         /// <summary>
-        /// Returns a unified debugger builder only when the unified debug-server feature is
-        /// supported; otherwise the result is null and callers must check for it.
+        /// Gets the mapping for a reference DB type from a string
         /// </summary>
+        /// <param name="databaseTypeStr"></param>
+        /// <returns></returns>
+        public override object GetDbTypeAsObjectFromDatabaseType(string databaseTypeStr)
+        {
+            if (databaseTypeStr == null || databaseTypeStr.Length == 0)
+            {
+                throw new ArgumentException("GetDbTypeFromDatabaseType");
+            }
+            GetDbTypeMapping(ref databaseTypeStr);
+            // This initial value does not survive, because TryGetValue overwrites it. When the key
+            // is missing, the output is the default value, which is null.
+            object typeInst = DB2Type.Integer;
+
+            // The lookup is case-insensitive through uppercasing. This is why the mapped
+            // "VarBinary" still matches the VARBINARY key.
+            base.VsProviderInst.ListOfDatabaseTypeToDbTypeAsObjectInst.TryGetValue(databaseTypeStr.ToUpperInvariant(), out typeInst);
+
+            // An unknown type name falls back to the VARCHAR mapping instead of failing. Only a
+            // table that also lacks VARCHAR would return null.
+            if (typeInst == null)
+            {
+                databaseTypeStr = "VARCHAR";
+                base.VsProviderInst.ListOfDatabaseTypeToDbTypeAsObjectInst.TryGetValue(databaseTypeStr.ToUpperInvariant(), out typeInst);
+            }
+
+            return typeInst;
+        }
+        /// <summary>
+        /// Implements the pure virtual method <see cref="VSConnection.CreateVSConnectionStringBuilder"/>
+        /// </summary>
+        /// <returns>{}VSConnectionStringBuilder object</returns>
+        public override VSConnectionStringBuilder CreateVSConnectionStringBuilder()
+        {
+            return new VSConnectionStringBuilderDB2(this);
+        }
+
+        /// <summary>
+        /// Sets the DB2Type for a specified VSParameter object. Used when creating DB2Parameters
+        /// on DB2Commands to set the datatype for a parameter created 
+        /// </summary>
+        /// <param name="databaseTypeStr"></param>
+        /// <param name="vsParam"></param>
+        /// <exception cref="ArgumentException">Exception will be thrown if the databaseType is null or empty string</exception>
+        public override void SetParameterTypeFromDatabaseType(string databaseTypeStr, ref VSParameter vsParam)
+        {
+            // Both the parameter and its underlying DbParameter must exist, and the type name must
+            // be non-empty.
+            if (vsParam == null || vsParam.DbParameterInst == null
+               || databaseTypeStr == null || databaseTypeStr.Length == 0)
+            {
+                throw new ArgumentException("SetParameterTypeFromDatabaseType");
+            }
+
+            DB2Parameter db2Parameter = vsParam.DbParameterInst as DB2Parameter;
+
+            if (db2Parameter == null)
+            {
+                throw new VSProviderException("DbParameter cannot be typecasted to DB2Parameter");
+            }
+
+
+            // The type name is trimmed before the mapping lookup, so padded names such as "INTEGER
+            // " still match.
+            db2Parameter.DB2Type = (DB2Type)GetDbTypeAsObjectFromDatabaseType(databaseTypeStr.Trim());
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceError, db2Parameter.DB2Type.ToString());
+            VsaiDB2Trace.FncData((int)VSAI_FUNCTIONS.VS_CONNDB2_SETPARAMTYPE, 1, db2Parameter.DB2Type.ToString());
+
+        }
+
+        /// <summary>
+        /// Gets the cast, as string, for a specified parameter object.
+        /// </summary>
+        /// <param name="parm"></param>
+        /// <returns></returns>
+        public override string GetCastAsStringForType(VSParameter parm)
+        {
+            // This default cast is returned when the parameter is not a DB2Parameter, or when
+            // building the cast throws.
+            string ret = "VARCHAR(254)";
+            try
+            {
+                DB2Parameter db2Parameter = parm.DbParameterInst as DB2Parameter;
+                if (db2Parameter != null)
+                {
+                    ret = VsDataTypeInst._GetDB2TypeFromIBMDataDB2DtypeEnum(db2Parameter.DB2Type);
+                    DB2Type db2Type = db2Parameter.DB2Type;
+                    switch (db2Type)
+                    {
+
+                        // These types are cast by their bare name, without a size suffix.
+                        case DB2Type.SmallInt:
+                        case DB2Type.Integer:
+                        case DB2Type.BigInt:
+                        case DB2Type.Double:
+                        case DB2Type.Decimal:
+                        case DB2Type.Numeric:
+                        case DB2Type.Date:
+                        case DB2Type.Time:
+                        case DB2Type.Real:
+                        case DB2Type.Xml:
+                            break;
+                        case DB2Type.Timestamp:
+                            if (needParamSize() == false)
+                                break;
+                            // A timestamp carries its precision only where the server accepts it.
+                            // For example, with Size 6 the cast becomes TIMESTAMP(6).
+                            ret = ret + "(" + db2Parameter.Size + ")";
+                            break;
+
+                        case DB2Type.TimeStampWithTimeZone:
+                            // A size of zero or less leaves out the precision, which gives a plain
+                            // TIMESTAMP WITH TIME ZONE.
+                            if (db2Parameter.Size > 0)
+                                ret = "TIMESTAMP (" + db2Parameter.Size + ") WITH TIME ZONE";
+                            else
+                                ret = "TIMESTAMP WITH TIME ZONE";
+
+                            break;
+
+                        default:
+                            // All other types get the parameter size appended. For example,
+                            // VARCHAR with Size 50 gives VARCHAR(50).
+                            ret = ret + "(" + db2Parameter.Size + ")";
+                            break;
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceError,
+                    "Could not get cast string for type : " + parm.ToString() + parm.DbParameterInst.DbType.ToString());
+                VsaiDB2Trace.FncData((int)VSAI_FUNCTIONS.VS_CONNDB2_GETCASTASSTRINGFORTYPE, 1, "Could not get cast string for type : " + parm.ToString() + " " + parm.DbParameterInst.DbType.ToString());
+            }
+            return ret;
+        }
+
+        /// <summary>
+        /// This decides whether a TIMESTAMP cast may carry a precision. It is never allowed on
+        /// AS400. On OS390 it is allowed only when the major version is above 9. All other
+        /// platforms allow it.
+        /// </summary>
+        private bool needParamSize()
+        {
+            if (string.Compare(DataConn.DbPlatformName, "OS390", true) == 0)
+            {
+                string serverVer = DataConn.ServerVersion;
+                // Only the part before the first dot is used. For example, "9.1.5" gives 9, so the
+                // method returns false, while "10.1" gives 10 and returns true.
+                string[] vers = serverVer.Split('.');
+                int uMaj = 0;
+                if (vers.Length > 0)
+                {
+                    // A major part that cannot be parsed leaves uMaj at 0, which is treated as an
+                    // old server.
+                    int.TryParse(vers[0], out uMaj);
+                }
+                if (uMaj <= 9)
+                {
+                    return false;
+                }
+            }
+            else if (string.Compare(DataConn.DbPlatformName, "AS400", true) == 0)
+            {
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Implements the pure virtual method <see cref="VSConnection.GetBuiltInDataTypeSchema"/>
+        /// </summary>
+        /// <returns>{}string, "<b>SYSIBM<b>"</returns>
+        public override string GetBuiltInDataTypeSchema()
+        {
+            return "SYSIBM";
+        }
+
+
+        /// <summary>
+        /// Overrides the function SupportsScriptType
+        /// This allows the tooling to determine at runtime whether a script type is supported.
+        /// </summary>
+        /// <param name="scriptType"></param>
+        /// <returns></returns>
+        public override bool SupportsScriptType(string scriptType)
+        {
+            // These wizard script types are always supported for DB2, and any other type is
+            // decided by the base class. The comparison is case-sensitive.
+            switch (scriptType)
+            {
+                case "UDFWIZARD":
+                case "INDEXWIZARD":
+                case "SQLPROCWIZARD":
+                case "TABLEWIZARD":
+                case "TRIGGERWIZARD":
+                case "VIEWWIZARD":
+                    return true;
+
+            }
+            return base.SupportsScriptType(scriptType);
+        }
+
+        /// <summary>
+        /// The initialize feature list.
+        /// </summary>
+        protected override void InitializeFeatureList()
+        {
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceInfo);
+
+            VsaiDB2Trace.FncEntry((int)VSAI_FUNCTIONS.VS_CONNDB2_INIT_FEATURE);
+
+            // Types in this list take no user-entered length.
+            base.DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_BIGINT);
+            base.DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_INTEGER);
+            base.DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_SMALLINIT);
+            base.DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_TIME);
+            base.DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_TIMESTAMP);
+            base.DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_TIMESTAMP_WITH_TIMEZONE);
+            base.DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_DATE);
+            base.DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_DOUBLE);
+            base.DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_REAL);
+            base.DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_LONGVARGRAPHIC);
+            base.DataTypesWithPredefinedSize.Add("XML");
+            base.DataTypesWithPredefinedSize.Add(VSDataType.SQL_TYPE_ROWID);
+
+
+            base.DataTypesForIdentity.Add(VSDataType.SQL_TYPE_BIGINT);
+            base.DataTypesForIdentity.Add(VSDataType.SQL_TYPE_INTEGER);
+            base.DataTypesForIdentity.Add(VSDataType.SQL_TYPE_SMALLINIT);
+            base.DataTypesForIdentity.Add(VSDataType.SQL_TYPE_DECIMAL);
+
+            base.DataTypesForFormula.Add(VSDataType.SQL_TYPE_REAL);
+            base.DataTypesForFormula.Add(VSDataType.SQL_TYPE_DOUBLE);
+            base.DataTypesForFormula.Add(VSDataType.SQL_TYPE_VARCHAR);
+            base.DataTypesForFormula.Add(VSDataType.SQL_TYPE_CHARACTER);
+            base.DataTypesForFormula.Add(VSDataType.SQL_TYPE_DATE);
+            base.DataTypesForFormula.Add(VSDataType.SQL_TYPE_TIME);
+            base.DataTypesForFormula.Add(VSDataType.SQL_TYPE_TIMESTAMP);
+            base.DataTypesForFormula.Add(VSDataType.SQL_TYPE_TIMESTAMP_WITH_TIMEZONE);
+            base.DataTypesForFormula.Add(VSDataType.SQL_TYPE_BIGINT);
+            base.DataTypesForFormula.Add(VSDataType.SQL_TYPE_INTEGER);
+            base.DataTypesForFormula.Add(VSDataType.SQL_TYPE_SMALLINIT);
+            base.DataTypesForFormula.Add(VSDataType.SQL_TYPE_DECIMAL);
+
+
+            // Large-object and XML columns are excluded from primary keys.
+            base.DataTypesThatCannotBeSetAsPKey.Add(VSDataType.SQL_TYPE_BLOB);
+            base.DataTypesThatCannotBeSetAsPKey.Add(VSDataType.SQL_TYPE_CLOB);
+            base.DataTypesThatCannotBeSetAsPKey.Add(VSDataType.SQL_TYPE_DBCLOB);
+            base.DataTypesThatCannotBeSetAsPKey.Add("XML");
+
+
+            // Removal runs only when the inherited list exists and has entries. Remove on a
+            // missing entry is harmless, and any other failure is ignored.
+            if (base.ListOfDataTypeFeatures != null && base.ListOfDataTypeFeatures.Count != 0)
+            {
+                try
+                {
+                    base.ListOfDataTypeFeatures.Remove(VSDataType.SQL_TYPE_BINARY);
+                    base.ListOfDataTypeFeatures.Remove(VSDataType.SQL_TYPE_LONGVARBINARY);
+                    base.ListOfDataTypeFeatures.Remove(VSDataType.SQL_TYPE_VARBINARY);
+                    base.ListOfDataTypeFeatures.Remove("REAL370");
+                    base.ListOfDataTypeFeatures.Remove("DECIMALFLOAT");
+                    base.ListOfDataTypeFeatures.Remove(VSDataType.SQL_TYPE_BINARYXML);
+                    base.ListOfDataTypeFeatures.Remove(VSDataType.SQL_TYPE_DYNARRAY);
+                    base.ListOfDataTypeFeatures.Remove(VSDataType.SQL_TYPE_CURSOR);
+                }
+                catch
+                {
+                }
+            }
+
+            VsaiDB2Trace.FncRetcode((int)VSAI_FUNCTIONS.VS_CONNDB2_INIT_FEATURE, 0);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceInfo);
+
+        }
+        protected virtual bool isXMLDataTypeSupported()
+        {
+            return base.IsFeatureSupported(ProviderFeature.UseXMLAsDataType);
+        }
+
+        /// <summary>
+        /// Get the keyword list ID.
+        /// </summary>
+        /// <returns>The keyword list ID.</returns>
+        public override int GetKeywordListID()
+        {
+            return 1;
+        }
+
+
+        /// <summary>
+        /// This method returns an instance of the Debugger CommandBuilder
+        /// </summary>
+        /// <returns>The debugger command builder.</returns>
         public override DebuggerCommandBuilder GetDebuggerCommandBuilder()
         {
-            if (ListOfFeatures.IsFeatureSupported(ProviderFeature.DebugServerSupportsUnified) == true)
-            {
-                return new DB2UnifiedDebuggerCommandBuilder(this);
-            }
-            else
+            // Callers must expect null whenever unified debugger invocation is not a supported
+            // feature.
+            if (base.ListOfFeatures.IsFeatureSupported(ProviderFeature.DebuggerUnifiedCommandLineRoutineInvocation) == false)
             {
                 return null;
             }
+            return new DB2UnifiedDebuggerCommandBuilder(this);
         }
-		#endregion
-	}
+
+
+    }
 }

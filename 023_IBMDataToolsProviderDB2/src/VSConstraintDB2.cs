@@ -1,238 +1,347 @@
-/*
- * Builds the SQL text for check constraints: the CONSTRAINT ... CHECK clause for creation, the
- * DROP CHECK clause, ALTER clauses chosen by the constraint's action flag, and a COMMENT ON
- * CONSTRAINT statement. Each public method takes a general IConstraint and acts only when it is an
- * af, otherwise returning an empty or null result. GetAlterDDL relies on GetCheckAlterDDL, which
- * calls GetCreateDDL and GetDropDDL; for a drop-and-add it sets the shared useOriginalNameForDrop
- * flag around the drop call. GetConstraintCode throws VSCreateDDLException carrying the partial
- * text when the name or expression fails f.b.
- */
 using System;
+using System.Data;
+using Microsoft.VisualStudio.Data;
+using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.db2vcxml;
-using ibmobx = IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.db2vcmui.nongui.utilities;
 
 namespace IBM.Data.Tools.Provider.DB2
 {
 	/// <summary>
-	/// Summary description for VSConstraint.
+	/// Summary description for VSConstraintDB2.
 	/// </summary>
-	public class VSConstraintDB2 : VSConstraint
+	public class VSConstraintDB2 : Tools.Provider.Common.VSConstraint
 	{
-		string statementSeparator;
-		/// <summary>
-		/// When true, GetDropDDL uses b() instead of Name; GetCheckAlterDDL turns it on for one
-		/// drop call and then off again.
-		/// </summary>
+		private string StatementSeparator;
 		protected bool useOriginalNameForDrop;
-		public VSConstraintDB2(VSConnection vsConnection) : base(vsConnection)
-		{			
-			statementSeparator = ibmobx.Core.StatementSeparator;
+
+		public VSConstraintDB2(VSConnection vsConnection)
+			:base(vsConnection)
+		{
+			// The separator is read once, when the object is constructed.
+			StatementSeparator = Tools.BravoZa.Core.StatementSeparator ;
 		}
 
-		public override void CreateUIParamPropertyInst() 		
-		{
-			UIParamPropertiesInst = new IBM.Data.Tools.Provider.DB2.CheckConstraintPropertiesDB2();
-		}
+		//*******************************************************************
+		//!
+		//! FUNCTION:  CreateUIParamPropertyInst()
+		//! PURPOSE:   Base class virtual function that must be overridden
+		//!            If not overriden the CheckConst Property Window will
+		//!            not work
+		//!
+		//!
+		//!
+		//*******************************************************************
+		public override void CreateUIParamPropertyInst()
+		 {
+			UIParamPropertiesInst = new CheckConstraintPropertiesDB2();
+		 }
 
-		public override string GetDropDDL(IBM.Data.Tools.BravoZa.IConstraint dbObject)
+		//*******************************************************************
+		//!
+		//! FUNCTION:  GetDropDDL(object dbObject)
+		//! PURPOSE:   returns the SQL statment for dropping
+		//!            a Check Constraint
+		//! INPUT:     obj - base class object (core)
+		// An example of SQL generated are the following:
+		// DROP CHECK ConstraintName
+		//*******************************************************************
+		public override string GetDropDDL(IConstraint dbObject)
 		{
-			string str = "";
-			
-			IBM.Data.Tools.BravoZa.af c = dbObject as IBM.Data.Tools.BravoZa.af;
-			if (c != null)
+			string ddl = "";
+			// Make sure we have a Check Constraint. remember they all
+			// inherit from IConstraint, hence the need to specialize.
+			CheckConstraint dbObjectAsCheckConstraint = dbObject as CheckConstraint;
+			if (dbObjectAsCheckConstraint != null)
 			{
-				if(useOriginalNameForDrop)
-				{
-					str = "DROP CHECK " + c.b();
-				}
+				// The ALTER path sets this flag so the drop targets the name the constraint has in
+				// the database, not the edited one.
+				if (useOriginalNameForDrop)
+					ddl = @"DROP CHECK " + dbObjectAsCheckConstraint.OriginalName;
 				else
-					str = "DROP CHECK " + c.Name;
-			}
-			return str;		
-		}
-
-		public override string GetDropSource(IBM.Data.Tools.BravoZa.IConstraint dbObject)
-		{
-			string terminator = null;
-			// If p.r does not supply a terminator, "@" is used, giving e.g. "-- DROP CHECK
-			// CK1\r\n@\r\n", with the drop written as a SQL comment line.
-			if (!IBM.Data.Tools.db2vcxml.p.r(ref terminator)) terminator = "@";
-			return ("-- " + GetDropDDL(dbObject) + "\r\n" + terminator + "\r\n");
-		}
-
-		public override string GetCreateDDL(IBM.Data.Tools.BravoZa.IConstraint dbObject)
-		{
-			string str = "";
-			IBM.Data.Tools.BravoZa.af ibmcc=dbObject as IBM.Data.Tools.BravoZa.af;
-			if( ibmcc != null)
-				str = GetConstraintCode(ibmcc);			
-			return str;
-		}
-
-		public override string GetAlterDDL(IBM.Data.Tools.BravoZa.IConstraint oldDbObject, IBM.Data.Tools.BravoZa.IConstraint newDbObject) 
-		{		
-			string alterDDL = "";
-			IBM.Data.Tools.BravoZa.af oldcc=oldDbObject as IBM.Data.Tools.BravoZa.af;
-			IBM.Data.Tools.BravoZa.af newcc=newDbObject as IBM.Data.Tools.BravoZa.af;
-			// newDbObject must be an af: if newcc is null, the ac() call in GetCheckAlterDDL
-			// throws.
-			string chkStr = GetCheckAlterDDL(oldcc, newcc);
-			if (chkStr != null && chkStr.Length != 0) 
-			{
-				alterDDL = chkStr;
-				// GetCheckAlterDDL already ends its text with a line break, so the result ends
-				// with two, e.g. " ADD \r\n\tCONSTRAINT CK1 CHECK (X>0)\r\n\r\n".
-				if (alterDDL.Length != 0) 					
-					alterDDL += "\r\n";				
-			}
-			return alterDDL;
-		}		
-		
-		//Get the DDL for the definition of a Check Constraint.
-		public string GetConstraintCode(IBM.Data.Tools.BravoZa.af ck)
-		{
-			string code = "";						
-			string errors = "";
-			
-			try
-			{
-				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Constraint).TraceInfo);
-				if (ck == null)	return null;
-							
-				// Each failed check adds a message and blanks that field on ck itself, so both
-				// problems are reported together and text such as "\r\n\tCONSTRAINT  CHECK ()" is
-				// still built and passed in the exception.
-				if (!IBM.Data.Tools.db2vcxml.f.b(ck.Name))
-				{
-					errors += CNLS.loadString("USER_ERROR_CCHK_NO_NAME")+ "\r\n";
-					ck.Name = "";
-				}
-				if (!IBM.Data.Tools.db2vcxml.f.b(ck.c()))
-				{
-					errors += CNLS.loadString("USER_ERROR_CCHK_NO_EXP") + "\r\n";
-					ck.a("");
-				}		
-				string cname=ck.Name;
-				code = "\r\n\tCONSTRAINT " + cname+" CHECK ("+ck.c()+")";				
-			}
-			catch(Exception e)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Constraint).TraceError, e.Message);
-			}
-			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Constraint).TraceError, code);
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Constraint).TraceInfo);
-			if (errors != null && errors.Length != 0)
-			{				
-				throw new VSCreateDDLException(errors, code);
-			}
-			return code;
-		}				
-
-		//Get the DDLs to add, drop or alter a Check Constraint, each followed by a line break.
-		private string GetCheckAlterDDL(IBM.Data.Tools.BravoZa.af oldCheck, IBM.Data.Tools.BravoZa.af newCheck)
-		{			
-			string ddl = null;
-
-			// The action flag is stored as text and compared against the enum member names.
-			if (newCheck.ac() == ibmobx.c.ACTION_FLAG.ADD.ToString())
-			{				
-				// ddl starts as null, and concatenating null yields an empty string, so the result
-				// begins with " ADD ".
-				ddl = ddl + " ADD " + GetCreateDDL(newCheck);
-				if (ddl != null && ddl.Length != 0)
-					ddl += "\r\n";					
-			}
-			else if (newCheck.ac() == ibmobx.c.ACTION_FLAG.DELETE.ToString())
-			{
-				ddl += GetDropDDL(newCheck);
-				if (ddl != null && ddl.Length != 0)
-					ddl += "\r\n";					
-			}
-			else if (newCheck.ac() == ibmobx.c.ACTION_FLAG.DROP_ADD.ToString())
-			{
-				// An unchanged DROP_ADD returns null, which GetAlterDDL turns into an empty
-				// string.
-				if (!IsModified(oldCheck, newCheck))
-					return ddl;
-
-				// The drop names the constraint by b(), while the re-add below uses the current
-				// Name.
-				useOriginalNameForDrop = true;
-				ddl += GetDropDDL(newCheck);
-				useOriginalNameForDrop = false;
-				if (ddl != null && ddl.Length != 0)
-					ddl += "\r\n";
-				ddl = ddl + " ADD " + GetCreateDDL(newCheck);					
-				if (ddl != null && ddl.Length != 0)
-					ddl += "\r\n";	
+					ddl = @"DROP CHECK " + dbObjectAsCheckConstraint.Name;
 			}
 			return ddl;
 		}
 
-		//Check whether the name or the expression of the Check Constraint has changed.
-		private bool IsModified(IBM.Data.Tools.BravoZa.af oldCheck, IBM.Data.Tools.BravoZa.af newCheck)
+		public override string GetDropSource(IConstraint dbObject)
 		{
-			try
+			string statementSeparator;
+			// Falls back to "@" when no separator is configured by the user.
+			if(!Tools.db2vcxml.UserSettingsUtil.getStatementSeparator(out statementSeparator))
 			{
-				if (oldCheck == null && newCheck == null)
-					return false;
-				if (oldCheck == null || newCheck == null)
-					return true;
-				// The comparison is case-sensitive, so renaming CK1 to ck1 counts as a change; two
-				// null names compare equal.
-				if (string.Compare(oldCheck.Name, newCheck.Name, false) != 0)
-					return true;
-				if (string.Compare(oldCheck.c(), newCheck.c(), false) != 0)
-					return true;
+				statementSeparator = "@";
 			}
-			catch(Exception e)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Constraint).TraceError, e.Message);
-			}
-			return false;
+			// The drop statement is emitted commented out with "-- ", followed by the separator on
+			// its own line.
+			return "-- " + GetDropDDL( dbObject ) + "\r\n" + statementSeparator + "\r\n";
 		}
-		
-		//Get the comment statement for the constraint.
-		public override string GetComments(IBM.Data.Tools.BravoZa.IConstraint dbObject)
+
+		//*******************************************************************
+		//!
+		//! FUNCTION:  getCreateDDL(object obj)
+		//! PURPOSE:   returns the SQL for creating a Check Constraint.
+		//!            Calls getConstraintCode.
+		//! INPUT:     obj - base class object (core)
+		//*******************************************************************
+		public override string GetCreateDDL(IConstraint dbObject)
 		{
-			string scs=null;
+			string ddl = "";
+			// Make sure we have a Check Constraint. remember they all
+			// inherit from IConstraint, hence the need to specialize.
+			CheckConstraint dbObjectAsCheckConstraint = dbObject as CheckConstraint;
+			if (dbObjectAsCheckConstraint != null)
+			{
+				ddl = GetConstraintCode(dbObjectAsCheckConstraint); 
+			}
+			return ddl;
+		}
+
+		//*******************************************************************
+		//!
+		//! FUNCTION:  getConstraintCode(CheckConstraint ck)
+		//! PURPOSE:   return the SQL for Constraint creation.
+		//! INPUT:     ck - the Check Constraint.
+		//! NOTES:     Throws VSCreateDDLException if the name or the
+		//!            expression is missing.
+		//*******************************************************************
+		public string GetConstraintCode(CheckConstraint ck)
+		{
+
+			const string PATERNCHECK = "\r\n\tCONSTRAINT {0} CHECK ({1})";
+
+			string ret = "";
+			string	sqlErrMsg = "";
+
 			try
 			{
-				IBM.Data.Tools.BravoZa.af ck=dbObject as IBM.Data.Tools.BravoZa.af;
-				if(ck!=null)
-				{					
-					IBM.Data.Tools.BravoZa.aa tb=ck.Parent as IBM.Data.Tools.BravoZa.aa;
-					if (tb != null)
+				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceInfo);
+				VsaiDB2Trace.FncEntry((int)VsaiDB2Trace.Function.Constraint_GetConstraintCode);
+
+				if(ck == null) 
+				{ 
+					// should not get here so no error message etc.
+					return null; 
+				}
+				// Check for the Name
+				if (!Tools.db2vcxml.StringUtil.bIsStringValid(ck.Name))
+				{
+					// Messages for all missing parts are gathered first, so one exception reports
+					// both name and expression.
+					sqlErrMsg += CNLS.loadString("USER_ERROR_CCHK_NO_NAME") + "\r\n";
+					// Blanking the field lets the DDL below still be built and passed along inside
+					// the exception.
+					ck.Name = "";
+				}
+				// Check for the Expression
+				if (!Tools.db2vcxml.StringUtil.bIsStringValid(ck.Expression))
+				{
+					sqlErrMsg += CNLS.loadString("USER_ERROR_CCHK_NO_EXP") + "\r\n";
+					ck.Expression = "";
+				}
+
+				string constName = ck.Name;
+
+				// Format up the DDL.
+				ret = string.Format(PATERNCHECK,
+										constName, ck.Expression);
+			}
+			catch(Exception gce)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, gce.Message);
+				VsaiDB2Trace.FncData((int)VsaiDB2Trace.Function.Constraint_GetConstraintCode, 1, gce.Message);
+			}
+
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, ret);
+			VsaiDB2Trace.FncData((int)VsaiDB2Trace.Function.Constraint_GetConstraintCode, 2, ret);
+			VsaiDB2Trace.FncRetcode((int)VsaiDB2Trace.Function.Constraint_GetConstraintCode, 0);
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceInfo);
+
+			// Thrown after tracing, carrying the partial DDL as well as the error text.
+			if(sqlErrMsg != null && sqlErrMsg.Length != 0)
+				throw new VSCreateDDLException(sqlErrMsg, ret);
+			return ret;
+		}
+
+		//*******************************************************************
+		//!
+		//! FUNCTION:  getAlterDDL(object obj)
+		//! PURPOSE:   returns the SQL for altering a Check Constraint.
+		//! INPUT:     obj - base class object (core)
+		//!
+		//*******************************************************************
+		public override string GetAlterDDL(IConstraint oldDbObject, IConstraint newDbObject)
+		{
+			string ret = "";
+
+			// Check we have a check constraint.
+			CheckConstraint oldCC = oldDbObject as CheckConstraint;
+			CheckConstraint newCC = newDbObject as CheckConstraint;
+			string alterDDL = constructAlterCheckConstraintSql(oldCC, newCC);
+
+			if(alterDDL != null)
+			{
+				if(alterDDL.Length != 0)
+					ret = alterDDL;
+			}
+
+			if(ret != null)
+			{
+				if(ret.Length != 0)
+					ret += "\r\n";
+			}
+ 			
+			return ret;
+		}
+
+		private string constructAlterCheckConstraintSql(CheckConstraint oldCC, CheckConstraint newCC)
+		{
+			string sql = null;
+
+			// Only DROP, CREATE and ALTER produce output; any other action flag returns
+			// null.
+			if(newCC.ActionFlag == ServerCore.ACTION_FLAG.DROP.ToString())
+			{
+				// sql starts as null; appending to null yields just the appended text.
+				sql += (GetDropDDL(newCC));
+
+				if(sql != null)
+				{
+					if(sql.Length != 0)
+						sql += "\r\n";
+				}
+			}
+			else if (newCC.ActionFlag == ServerCore.ACTION_FLAG.CREATE.ToString())
+			{
+				sql += (@" ADD " + GetCreateDDL(newCC));
+
+				if(sql != null)
+				{
+					if(sql.Length != 0)
+						sql += "\r\n";
+				}
+			}
+			else if(newCC.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString())
+			{
+				// For ALTER the constraint is rebuilt as a drop followed by an add, and
+				// only when the name or expression differs.
+				if(isCheckConstraintAltered(oldCC, newCC))
+				{
+					// Drop the old constraint - use the original name so we can find it in the DB.
+					useOriginalNameForDrop = true;
+					sql += (GetDropDDL(newCC));
+					// Reset at once so later drops use the current name again.
+					useOriginalNameForDrop = false;
+					if(sql != null)
 					{
-						// The statement is emitted for every DROP_ADD, even with a blank comment,
-						// and otherwise only for a non-blank comment; a null Comment outside
-						// DROP_ADD makes Trim throw, the catch below swallows it and null is
-						// returned.
-						if (ck.ac().Equals(IBM.Data.Tools.BravoZa.c.ACTION_FLAG.DROP_ADD.ToString()) || (ck.Comment.Trim() != ""))
-						{
-							// scs starts as null, so the text begins with a line break and the
-							// statement separator.
-							scs = scs + "\r\n" + IBM.Data.Tools.BravoZa.Core.StatementSeparator +"\r\n";							
-							scs = scs + "COMMENT ON CONSTRAINT "; 
-							// The target name is built in two a.a calls: first from the table's
-							// ab() and Name, then from that result and the constraint name.
-							string f=IBM.Data.Tools.db2vcmui.nongui.utilities.a.a(tb.ab(), tb.Name,null);
-							scs=scs +IBM.Data.Tools.db2vcmui.nongui.utilities.a.a(f,ck.Name,null);
-							// The comment goes through FormatUserComment before it is placed
-							// inside single quotes.
-							scs = scs + " IS '" +IBM.Data.Tools.Utilities.Common.SQLIdentifierFormatter.FormatUserComment(ck.Comment)+"'";			
-							scs = scs + "\r\n" + IBM.Data.Tools.BravoZa.Core.StatementSeparator +"\r\n";
-						}
+						if(sql.Length != 0)
+							sql += "\r\n";
+					}
+					// Add the new constraint.
+					sql += (@" ADD " + GetCreateDDL(newCC));
+					if(sql != null)
+					{
+						if(sql.Length != 0)
+							sql += "\r\n";
 					}
 				}
 			}
-			catch(Exception e)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Constraint).TraceError, e.StackTrace);
-			}
-			return scs;
+
+			return sql;
 		}
+
+		private bool isCheckConstraintAltered(CheckConstraint oldCC, CheckConstraint newCC)
+		{
+			bool ret = false;
+
+			try
+			{
+				// Relax the error checking if null objects are passed in.
+				if(oldCC == null && newCC == null)
+					return false;
+					
+				// Exactly one missing side counts as a change.
+				if(oldCC == null || newCC == null)
+					return true;
+
+				// Check the constraint name.
+				if(string.Compare(oldCC.Name, newCC.Name, false) != 0)
+				{
+					return true;
+				}
+
+				// Check the expression.
+				if(string.Compare(oldCC.Expression, newCC.Expression, false) != 0)
+				{
+					return true;
+				}
+			}
+			catch(Exception ex)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, ex.Message);
+				VsaiDB2Trace.FncData((int)VsaiDB2Trace.Function.Constraint_GetConstraintCode, 1, ex.Message);
+			}
+
+			return ret;
+		}
+		//*******************************************************************
+		//!
+		//! FUNCTION:  GetComments(IConstraint dbObject)
+		//! PURPOSE:   return the COMMENT ON CONSTRAINT statement for the
+		//!            Check Constraint. Overrides the base class.
+		//! INPUT:     dbObject - the constraint
+		//!
+		//*******************************************************************
+		public override string GetComments(IConstraint dbObject)
+  		{
+			string ret = null;
+			try
+			{
+				CheckConstraint chkConst = dbObject as CheckConstraint;
+				if(chkConst != null)
+				{
+					Table t = chkConst.Parent as Table;
+					if (t == null) 
+						return ret;
+
+					bool doComment = false;
+					// ALTER always emits a comment statement, even when the comment
+					// is empty.
+					if(chkConst.ActionFlag.Equals(ServerCore.ACTION_FLAG.ALTER.ToString()))
+					{
+						// Always generate comments if action flag is Check and Generate#
+						// because we may have to "comment out" the generated constraint.
+						doComment = true;
+					}
+					else if(chkConst.Comment.Trim() != "")
+						{
+						// if not then only generate comments if comment is not
+						// ""(empty).
+						doComment = true;
+					}
+					if(doComment)
+					{
+						// ret starts null, so the first += yields just the new text; the statement
+						// is wrapped in separators on both sides.
+						ret +=  "\r\n" +  Tools.BravoZa.Core.StatementSeparator + "\r\n";
+						ret += "COMMENT ON CONSTRAINT ";
+						string combinedTableName = db2vcmui.nongui.utilities.Utilities.CombineTheNames(t.SchemaName, t.Name, null);
+						ret += db2vcmui.nongui.utilities.Utilities.CombineTheNames(combinedTableName, chkConst.Name, null);
+						// The comment text is passed through FormatUserComment before it is placed
+						// inside the quotes.
+						ret += " IS '" +SQLIdentifierFormatter.FormatUserComment(chkConst.Comment);
+						ret += "'";
+						ret += "\r\n" +  Tools.BravoZa.Core.StatementSeparator + "\r\n";
+					}
+				}
+
+			}
+			catch(Exception eeee)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, eeee.StackTrace);
+			}
+			return ret;
+ 		}
 	}
 }

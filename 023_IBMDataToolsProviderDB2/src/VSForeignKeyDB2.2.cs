@@ -1,348 +1,412 @@
+/*
+ * Generates DDL fragments for foreign keys: a constraint clause for creation, a DROP FOREIGN KEY
+ * clause, and alter text that combines them according to the new key's ActionFlag. GetAlterDDL
+ * calls GetFKAlterStatement, which calls GetDropDDL and GetCreateDDL; GetCreateDDL goes through
+ * GetFKCodeGen, which uses ListPKCols for the parent columns. FKeyHasChanged decides whether a
+ * drop-and-create pair is needed at all. The connection given to the constructor supplies the
+ * statement separator and the feature list.
+ */
 using System;
-using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.db2vcmui;
-using Microsoft.VisualStudio.Data;
-using IBM.Data.Tools.Utilities.Common;
 using System.Collections;
-using System.Windows.Forms;
-using EnvDTE;
+using System.Data.Common;
 
+using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.Provider;
+using IBM.Data.Tools.Provider.DB2;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Utilities;
+using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.Provider.DB2
 {
-	/// <summary>
-	/// Summary description for VSForeignKeyDB2.
-	/// </summary>
-	public class VSForeignKeyDB2 : VSForeignKey
-	{
-		/// <summary>
-		/// Always read from Core.StatementSeparator when the instance is created; the drop-source
-		/// methods below take their separator from user settings instead.
-		/// </summary>
-		string StatementSeparator = Core.StatementSeparator;
-		protected VSConnection vsConn;
-		/// <summary>
-		/// Only set to true while a changed key is dropped, so the DROP names the constraint as it
-		/// still exists on the server.
-		/// </summary>
-		protected bool useOriginalNameForDrop = false;
-		
-		public VSForeignKeyDB2(VSConnection vsConnection) : base(vsConnection)
-		{
-			vsConn = vsConnection;
-		}
+    public class VSForeignKeyDB2 : VSForeignKey
+    {
+        private String fkeyStmtSeparator = Core.StatementSeparator;
 
-		#region Overrides
-		public override void CreateUIParamPropertyInst()
-		{
-			UIParamPropertiesInst = new ForeignKeyPropertiesDB2();
-		}
-		/// <summary>
-		/// Returns an empty string for anything that is not a ForeignKey, so callers get no
-		/// statement rather than an exception.
-		/// </summary>
-		public override string GetDropDDL(IForeignKey dbObject)
-		{			
-			string strRetVal = "";			
-			if(dbObject as ForeignKey != null)
-			{
+        protected VSConnection vsConn = null;
+        
+        //Flags
+        protected bool useOriginalNameForDrop = false;
+
+        public VSForeignKeyDB2(VSConnection vsConnection) :
+            base(vsConnection)
+        {
+            this.vsConn = vsConnection;
+        }
+        
+        public override void CreateUIParamPropertyInst()
+        {
+            UIParamPropertiesInst = new ForeignKeyPropertiesDB2();
+        }
+
+        /// <summary>
+        /// Returns an empty string for anything that is not a ForeignKey; the clause carries no
+        /// table name of its own.
+        /// </summary>
+        public override String GetDropDDL(IForeignKey dbObject)
+        {
+            string retVal = "";
+            ForeignKey fk = dbObject as ForeignKey;
+            if (fk != null)
+            {
 				if (useOriginalNameForDrop)
 				{
-					strRetVal = "DROP FOREIGN KEY " + ((ForeignKey)dbObject).OriginalName;
+					retVal = "DROP FOREIGN KEY " + fk.GetDB2Name();
 				}
 				else
 				{
-					strRetVal = "DROP FOREIGN KEY " + ((ForeignKey)dbObject).Name;
+					retVal = "DROP FOREIGN KEY " + fk.Name;
 				}
-			}
-			return strRetVal;
-		}
+            }
+            return retVal; 
+        }
 
-		/// <summary>
-		/// Emits the drop statement as a SQL comment line followed by the separator line; when no
-		/// separator is set in user settings, "@" is used.
-		/// </summary>
-		public override string GetDropSource(IForeignKey dbObject)
-		{
-			// DB2 400 needs '@' as delimeter.
-			string statementSeparator;
-			if (! UserSettingsUtil.getStatementSeparator(out statementSeparator))
-				{
-				statementSeparator = "@";
-			}
-			
-			return "-- " + GetDropDDL(dbObject) + "\r\n" +
-				statementSeparator + "\r\n";
-		}
+        /// <summary>
+        /// Emits the drop as an SQL comment line followed by the separator: with the default "@"
+        /// and a key FK1 the result is "-- DROP FOREIGN KEY FK1", a line break, "@" and another
+        /// line break. The separator comes from the connection properties when KEY_STMTSEP is
+        /// present.
+        /// </summary>
+        public override String GetDropSource(IForeignKey dbObject)
+        {
+            string stmtSep = "";
+            if (vsConn.ListOfProperties.TryGetValue(VSConnection.KEY_STMTSEP, out stmtSep)==false)	stmtSep = "@";
+            return "-- "+ GetDropDDL(dbObject) + "\r\n" + stmtSep + "\r\n";
+        }
 
-		public override string GetCreateDDL(IForeignKey dbObject)
-		{			
-			string strRetVal = "";			
-			if(dbObject as ForeignKey != null)
+        public override String GetCreateDDL(IForeignKey dbObject)
+        {
+            string stmt = "";
+            ForeignKey fkey = dbObject as ForeignKey;
+			if (fkey != null)
 			{
-				strRetVal	=	GetFKCodeGen((ForeignKey)dbObject);
+				stmt = GetFKCodeGen(fkey);
 			}
-			return strRetVal;
-		}
+            return stmt; 
+        }
 
-		/// <summary>
-		/// Builds the CONSTRAINT clause for use after ADD. Validation problems are collected rather
-		/// than thrown at once, so the exception still carries the partly built text. The ON UPDATE
-		/// clause is added only when the connection reports support for it.
-		/// </summary>
-		public string GetFKCodeGen(ForeignKey fk)
-		{
-			string strFKCols		= null;
-			string strFKCodeGen		= null;
-			string strError			= "";
-			string tmpConstName;
+        /// <summary>
+        /// Collects every problem with the name, columns and parent table in errorMsg instead of
+        /// stopping at the first one. Missing values become empty strings so the partial text can
+        /// still be built, and when any problem was found VSCreateDDLException carries both the
+        /// messages and that partial text. Exceptions raised while building are only traced.
+        /// </summary>
+        public String GetFKCodeGen(ForeignKey fk)
+        {
+            string colStr = null;
+            string retCodeStr = null;
+            string errorMsg = "";
 
-			try
-			{
-				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceInfo);
-				VsaiDB2Trace.FncEntry(41);
+            try
+            {
+				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.BRNG).TraceInfo);
 
-				if(fk == null)
-					return null;
+                if (fk == null) return null;
 
-				if (StringUtil.bIsStringValid(fk.Name) == false)
-				{
-					strError += CNLS.loadString("USER_ERROR_FKEY_NO_NAME") + "\r\n";		
-					// Blanked so the concatenation below still yields text for the exception to
-					// carry.
-					fk.Name = "";
-				}
-
-				if(fk.ListOfColumns == null || fk.ListOfColumns.Count <= 0)
-				{
-					strError += CNLS.loadString("USER_ERROR_FKEY_NO_COLUMNS") + "\r\n";
-				}
-
-				strFKCols = fk.GetColumnsString();
-				if(strFKCols == null || strFKCols.Length == 0)
-					strFKCols = "";
-
-				if(fk.ForeignKeyTableName == null || fk.ForeignKeyTableName.Length == 0)
-				{
-					strError += CNLS.loadString("USER_ERROR_FKEY_NO_TABLENAME") + "\r\n";
-					fk.ForeignKeyTableName = "";
-				}
-
-				tmpConstName = fk.Name;
-				// For name FK1, columns "(A)", schema S, table T and one referenced key column ID
-				// this gives "CONSTRAINT FK1 FOREIGN KEY (A) REFERENCES S.T (ID)".
-				strFKCodeGen = "\r\n\tCONSTRAINT " + tmpConstName + " FOREIGN KEY " + strFKCols +
-					"\r\n\t\tREFERENCES " + fk.ForeignKeyTableSchema + "." + fk.ForeignKeyTableName + " " +
-					ListPKCols(fk);
-				if(fk.ActionOnDelete != null && fk.ActionOnDelete.Length != 0)
-					strFKCodeGen += "\r\n\t\tON DELETE " + fk.ActionOnDelete;
-				bool f_onupdate = vsConn.ListOfFeatures.IsFeatureSupported(ProviderFeature.ON_UPDATE_CLAUSE);
-				if(f_onupdate && fk.ActionOnUpdate != null && fk.ActionOnUpdate.Length != 0)
-					strFKCodeGen += "\r\n\t\tON UPDATE " + fk.ActionOnUpdate;
-
-			}
-			catch(Exception sourceException)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceError, sourceException.Message);
-				VsaiDB2Trace.FncData(41, 1, sourceException.Message);
-			}
-
-			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceError, strFKCodeGen);
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceInfo);
-			VsaiDB2Trace.FncData(41, 2, strFKCodeGen);
-			VsaiDB2Trace.FncRetcode(41, 0);
-			
-			// Thrown only after the tracing, so a failed generation is still logged with its text.
-			if(strError != null && strError.Length != 0)
-				throw new VSCreateDDLException(strError, strFKCodeGen);
-
-			return strFKCodeGen;
-		}
-
-		/// <summary>
-		/// Joins the referenced key columns in the order the key enumeration gives; with no keys
-		/// the result is "()".
-		/// </summary>
-		public string ListPKCols(ForeignKey fk)
-		{
-			string pkcols = "(";
-			IEnumerator lstcons = fk.ExternalPrimaryKeys.Keys.GetEnumerator();
-			while (lstcons.MoveNext())
-			{
-				string pkcol = (string)fk.ExternalPrimaryKeys[lstcons.Current];
-				pkcols = pkcols + pkcol +", " ;
-			}
-			if (fk.ExternalPrimaryKeys.Count != 0 && pkcols != null)
-				pkcols = pkcols.Substring(0,pkcols.Length - 2);
-			pkcols = pkcols + ")" ;
-			return pkcols;
-		}
-
-		public override string GetAlterDDL(IForeignKey oldObj, IForeignKey newObj)
-		{			
-			string strRetVal = "";			
-			ForeignKey oldFKObject = oldObj as ForeignKey;
-			ForeignKey newFKObject = newObj as ForeignKey;
-
-			// With no action flag matched the helper returns null, and the result is then an empty
-			// string.
-			string retSql = constructAlterFKeySql(oldFKObject, newFKObject);
-			if (retSql != null && retSql.Length > 0)
-				strRetVal = retSql;
-
-			if (strRetVal != null && strRetVal.Length > 0)
-				strRetVal += "\r\n";			// add a blank line following the entire SQL - WI 114054
-
-			return strRetVal;
-		}
-
-		
-		/// <summary>
-		/// Null plus a string in C# is that string, so the += chain works from a null start. A
-		/// changed key is written as a DROP of its old name followed by an ADD, because the
-		/// constraint is replaced, not altered in place.
-		/// </summary>
-		private string constructAlterFKeySql(ForeignKey oldFK, ForeignKey newFK)
-		{
-			string retSql = null;
-
-			try
-			{
-				if (newFK.ActionFlag == ServerCore.ACTION_FLAG.DROP.ToString())
-				{
-					retSql += GetDropDDL(newFK);
-					retSql += "\r\n";
-				}
-				else if (newFK.ActionFlag == ServerCore.ACTION_FLAG.CREATE.ToString())
-				{
-					retSql += " ADD " + GetCreateDDL(newFK);					
-					retSql += "\r\n";
-				}
-				else if ((newFK.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString()) && isFKeyAltered(oldFK, newFK))
-				{
-					// Reset straight after the drop so later plain drops use the current name
-					// again.
-					useOriginalNameForDrop = true;
-					retSql += GetDropDDL(newFK);
-					useOriginalNameForDrop = false;
-					retSql += "\r\n";
-					retSql += " ADD " + GetCreateDDL(newFK);
-					retSql += "\r\n";
-				}
-			}
-			catch(Exception sourceException)
-			{						
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceError, sourceException.Message);
-				VsaiDB2Trace.FncData(42, 1, sourceException.Message);
-				throw;
-			}
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceInfo);
-			VsaiDB2Trace.FncRetcode(42, 0);
-			return retSql;
-		}
-
-
-		/// <summary>
-		/// Any difference in name, referenced table, schema, rules or columns counts as a change.
-		/// The comparisons are case-sensitive, and two nulls compare equal.
-		/// </summary>
-		private bool isFKeyAltered(ForeignKey oldFK, ForeignKey newFK)
-		{
-			bool f_flag = false;
-
-			try
-			{
-				if (oldFK == null && newFK == null)
-					return false;
-
-				if (oldFK == null || newFK == null)
-					return true;
-								
+                if (Core.IsNullOrEmpty(fk.Name))
+                {
+                    errorMsg += CNLS.loadString("USER_ERROR_FKEY_NO_NAME") + "\r\n";
+                    fk.Name = "";
+                }
 				
-				if (String.Compare(oldFK.Name, newFK.Name, false) != 0)
-				{
-					return true;
-				}
+                if (fk.ListOfColumns == null)
+                {
+                    errorMsg += CNLS.loadString("USER_ERROR_FKEY_NO_COLUMNS")
+                        + "\r\n";
+                }
+				else if (fk.ListOfColumns.Count > 0)
+                {
+                    colStr = fk.GetListOfColumns();
+                }
+                
+                // A null column list and an empty one both leave colStr empty, but only a null
+                // list is reported as an error.
+                if (colStr == null)
+                {
+                    colStr = "";
+                }
 
-				if (String.Compare(oldFK.ForeignKeyTableName, newFK.ForeignKeyTableName, false) != 0)
-				{
-					return true;
-				}
+                // Without a parent table no constraint text is built and retCodeStr stays null; an
+                // ON DELETE clause added later then starts the text, since concatenating with null
+                // yields just the appended part.
+                if (fk.ReferentialTable == null || fk.ReferentialTable.Length == 0)
+                {
+                    errorMsg += CNLS.loadString("USER_ERROR_FKEY_NO_TABLENAME") + "\r\n";
+                    fk.ReferentialTable = "";
+                }
+                else
+                {
+                    // For key FK1 where GetListOfColumns returned "(DEPTNO)", referencing S.DEPT
+                    // with parent column DEPTNO, this gives "CONSTRAINT FK1 FOREIGN KEY (DEPTNO)"
+                    // and, on a further indented line, "REFERENCES S.DEPT (DEPTNO)".
+                    retCodeStr = 
+                    "\r\n\t" + "CONSTRAINT " + fk.Name + 
+                    " FOREIGN KEY " +  colStr + "\r\n\t\tREFERENCES " + fk.ReferentialSchema + "." + fk.ReferentialTable + " " + 
+                    ListPKCols(fk);
+                }
 
-				if (String.Compare(oldFK.ForeignKeyTableSchema, newFK.ForeignKeyTableSchema, false) != 0)
-				{
-					return true;
-				}
+                if (fk.DeleteRule != null && fk.DeleteRule.Length > 0)
+                {
+                    retCodeStr = retCodeStr + "\r\n\t\tON DELETE " + fk.DeleteRule;
+                }
+                // ON UPDATE is written only when the connection lists the ON_UPDATE_NO_ACTION
+                // feature, and then only for a non-empty rule.
+                if (vsConn.ListOfFeatures.IsFeatureSupported(ProviderFeature.ON_UPDATE_NO_ACTION))
+                {
+                    // update rule can be empty
+                    // update rule only applicable when update is done on primary key only
+                    if (fk.UpdateRule != null && fk.UpdateRule.Length > 0)
+                    {
+                        retCodeStr += "\r\n\t\tON UPDATE " + fk.UpdateRule;
+                    }
+                }
+            }
 
-				if (String.Compare(oldFK.ActionOnDelete, newFK.ActionOnDelete, false) != 0)
-				{
-					return true;
-				}
+            catch (Exception ex)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.BRNG).TraceError, ex.Message);
+            }
 
-				if (String.Compare(oldFK.ActionOnUpdate, newFK.ActionOnUpdate, false) != 0)
-				{
-					return true;
-				}
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.BRNG).TraceError, retCodeStr);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.BRNG).TraceInfo);
+
+            if (errorMsg.Length > 0)
+            {
+                throw new VSCreateDDLException(errorMsg, retCodeStr);
+            }
+
+            return retCodeStr;
+        }
 
 
-				// The count check comes first, so the lookups by key below only need to walk the
-				// new key's entries.
-				if ((oldFK.ListOfColumns.Count != newFK.ListOfColumns.Count) ||
-					(oldFK.ExternalPrimaryKeys.Count != newFK.ExternalPrimaryKeys.Count))
-				{
-					return true;
-				}
+        /// <summary>
+        /// Wraps the values of ReferentialColumns in parentheses in the order the key collection
+        /// enumerates them: values ID and CODE give "(ID, CODE, " and the last two characters are
+        /// cut to leave "(ID, CODE)". With no entries nothing is cut and the result is "()".
+        /// </summary>
+        public String ListPKCols(ForeignKey fk)
+        {
+            String retStr = "(";
 
-				IEnumerator fkeys = newFK.ListOfColumns.Keys.GetEnumerator();
+            IEnumerator primaryReferenceTable = fk.ReferentialColumns.Keys.GetEnumerator();
+            String columnName;
 
-				while (fkeys.MoveNext())
-				{
-					string oldStr = null;
-					string newStr = null;
-					newStr = newFK.ListOfColumns[fkeys.Current] as String;
-					if ((oldFK.ListOfColumns[fkeys.Current]) != null)
-					{
-						oldStr = oldFK.ListOfColumns[fkeys.Current] as String;
-					}
+                while (primaryReferenceTable.MoveNext())
+                {
+                    columnName = (String) fk.ReferentialColumns[primaryReferenceTable.Current];
+                    retStr +=  columnName + ", ";
+                }
 
-					if (String.Compare(newStr, oldStr, false) != 0)
-					{
-						return true;
-					}
-				}
+            if (fk.ReferentialColumns.Count > 0 && retStr != null)
+            {
+                retStr = retStr.Substring(0, retStr.Length - 2);
+            }
 
-				IEnumerator fkeyPk = newFK.ExternalPrimaryKeys.Keys.GetEnumerator();
+            retStr = retStr + ")";
 
-				while (fkeyPk.MoveNext())
-				{
-					string newValue = (string)newFK.ExternalPrimaryKeys[fkeyPk.Current];
-					// A missing old entry is compared as "", so a new empty value matches it.
-					string oldValue = "";
-					if (oldFK.ExternalPrimaryKeys[fkeyPk.Current] != null)
-					{
-						oldValue = (string)oldFK.ExternalPrimaryKeys[fkeyPk.Current];
-					}
-					if (String.Compare(newValue, oldValue, false) != 0)
-					{
-						return true;
-					}
-				}
-			
-			}
-			catch (Exception sourceException)
+            return retStr;
+        }
+
+        /// <summary>
+        /// A null or empty statement from GetFKAlterStatement becomes an empty string; any other
+        /// text gets one more line break at the end.
+        /// </summary>
+        public override String GetAlterDDL(IForeignKey oldObj, IForeignKey newObj)
+        {
+            string retCodeStr = "";
+            ForeignKey oldFK = oldObj as ForeignKey;
+            ForeignKey newFK = newObj as ForeignKey;
+            string stmtStr = GetFKAlterStatement(oldFK, newFK);
+
+            if (stmtStr != null)
+            {
+                if (!(stmtStr.Length == 0))
+                {
+					retCodeStr = stmtStr;
+                }
+            }
+			if (retCodeStr.Length > 0)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceError, sourceException.Message);
-				VsaiDB2Trace.FncData(43, 1, sourceException.Message);
+				retCodeStr += "\r\n";
 			}
+            return retCodeStr; 
+        }
 
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceInfo);
-			VsaiDB2Trace.FncRetcode(43, 0);
-			return f_flag;
-		}
+        /// <summary>
+        /// Dispatches on the new key's ActionFlag, compared as a string with the enum names. retStr
+        /// starts null and grows by concatenation, which treats null as empty, so a DROP gives
+        /// "DROP FOREIGN KEY FK1" plus a line break. Any other flag, or DROP_CREATE with no
+        /// detected change, returns null. Errors are traced; a VSCreateDDLException, which carries
+        /// the validation messages, is thrown on, and after any other the text built so far is
+        /// returned.
+        /// </summary>
+        private String GetFKAlterStatement(ForeignKey oldFK, ForeignKey newFK)
+        {
+            String retStr = null;
 
+            try
+            {
+                if (newFK.ActionFlag == ForeignKey.ACTION_FLAG.DROP.ToString())
+                {
+                    retStr += GetDropDDL(newFK);
+                    retStr += "\r\n";
+                }
+                else if (newFK.ActionFlag == ForeignKey.ACTION_FLAG.CREATE.ToString())
+                {
+                    retStr = retStr + " ADD " + GetCreateDDL(newFK);
+                    retStr += "\r\n";
+                }
+                else if (newFK.ActionFlag == ForeignKey.ACTION_FLAG.DROP_CREATE.ToString())
+                {
+                    // The drop uses the name GetDB2Name returns rather than Name, since
+                    // FKeyHasChanged also reports a key whose Name differs between old and new.
+                    if (FKeyHasChanged(oldFK, newFK))
+                    {
+                        useOriginalNameForDrop = true;
+                        retStr += GetDropDDL(newFK);
+                        useOriginalNameForDrop = false;
+                        retStr += "\r\n"; 
+                        retStr = retStr + " ADD " + GetCreateDDL(newFK);
+                        retStr += "\r\n";
+                    }
+                }
+            }
 
-		#endregion
-	}
+            catch (Exception e)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.BRNG).TraceError, e.Message);
+                if (e is VSCreateDDLException) throw;
+            }
+
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.BRNG).TraceInfo);
+
+            return retStr;
+        }
+
+        /// <summary>
+        /// Compares name, parent schema and table, parent columns, delete and update rules, and
+        /// foreign-key columns, all case-sensitively. One null side counts as a change, two nulls
+        /// as none. retValue is never set to true, so reaching the end, or any exception, which is
+        /// only traced, means no change.
+        /// </summary>
+        private bool FKeyHasChanged(ForeignKey oldFK, ForeignKey newFK)
+        {
+            bool retValue = false;
+
+            try
+            {
+                if (oldFK == null && newFK == null)
+                {
+                    return false;
+                }
+
+                if (oldFK == null)
+                {
+                    return true;
+                }
+
+                if (newFK == null)
+                {
+                    return true;
+                }
+
+                if (string.Compare(oldFK.Name, newFK.Name, false) != 0)
+                {
+                    return true;
+                }
+
+                if (string.Compare(oldFK.ReferentialTable, newFK.ReferentialTable, false) != 0)
+                {
+                    return true;
+                }
+
+                if (string.Compare(oldFK.ReferentialSchema, newFK.ReferentialSchema, false) != 0)
+                {
+                    return true;
+                }
+
+                if (oldFK.ReferentialColumns.Count != newFK.ReferentialColumns.Count)
+                {
+                    return true;
+                }
+
+                IEnumerator keysEnum = newFK.ReferentialColumns.Keys.GetEnumerator();
+
+                while (keysEnum.MoveNext())
+                {
+                    // A key missing from the old map leaves col2 as an empty string, so any
+                    // non-empty new value counts as a change.
+                    string col1 = null, col2 = "";
+                    string key = keysEnum.Current as string;
+
+                    col1 = newFK.ReferentialColumns[key] as string;
+
+                    if (oldFK.ReferentialColumns[key] != null)
+                    {
+                        col2 = oldFK.ReferentialColumns[key] as string;
+                    }
+
+                    /* If the column entry do not exist in the old database version, then it might be new */
+                    if (string.Compare(col1, col2, false) == 0)
+                    {
+                        continue;
+                    }
+
+                    return true;
+                }
+
+                if (string.Compare(oldFK.DeleteRule, newFK.DeleteRule, false) != 0)
+                {
+                    return true;
+                }
+
+                if (string.Compare(oldFK.UpdateRule, newFK.UpdateRule, false) != 0)
+                {
+                    return true;
+                }
+
+                if (oldFK.ListOfColumns.Count != newFK.ListOfColumns.Count)
+                {
+                    return true;
+                }
+
+                //Check the columns of foreign key
+
+                keysEnum = newFK.ListOfColumns.Keys.GetEnumerator();
+
+                while (keysEnum.MoveNext())
+                {
+                    // Here a missing old key leaves col2 null, and string.Compare orders null
+                    // before any string, so the pair differs unless the new value is null too.
+                    string col1 = null, col2 = null;
+                    string key = keysEnum.Current as string;
+
+                    col1 = newFK.ListOfColumns[key] as string;
+
+                    if (oldFK.ListOfColumns[key] != null)
+                    {
+                        col2 = oldFK.ListOfColumns[key] as string;
+                    }
+
+                    /* If the column entry do not exist in the old database version, then it might be new */
+
+                    if (string.Compare(col1, col2, false) == 0)
+                    {
+                        continue;
+                    }
+
+                    return true;
+                }
+            }
+
+            catch (Exception e)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.BRNG).TraceError, e.Message);
+            }
+
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.BRNG).TraceInfo);
+
+            return retValue;
+        }
+    }
 }

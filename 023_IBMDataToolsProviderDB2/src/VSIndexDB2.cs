@@ -1,789 +1,659 @@
-/*
- * Builds DB2 index DDL text (DROP INDEX, CREATE INDEX with its options, and COMMENT ON INDEX) for
- * the designer's script generation. The list-level Generate methods walk the indexes, skip
- * system-defined ones, validate each definition and delegate to GetDropDDL, GetCreateDDL or
- * GetAlterDDL. GetCreateDDL sends XML indexes to GetCreateForXMLIndexDDL, and both append
- * GetComments output. Every statement ends with the shared terminator field, a line break plus
- * Core.StatementSeparator. After the whole list has been processed, an incomplete definition
- * raises VSCreateDDLException, which still carries the generated text.
- */
 using System;
 using System.Collections.Generic;
+
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.Utilities.Common;
-using System.Data.Common;
-using IBM.Data.DB2;
+using IBM.Data.Tools.db2vcmui.nongui.utilities;
+using IBM.Data.Tools.db2vcxml;
 
 namespace IBM.Data.Tools.Provider.DB2
-{ 
+{
+    using Utilities = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities;
+
     /// <summary>
-    /// Generates the DDL statements for DB2 index objects
+    /// This class represents an IBM DB2 Index.
     /// </summary>
     public class VSIndexDB2 : VSIndex
     {
+        VSConnection vsConn = null;
         /// <summary>
-        /// Kept so GetCreateDDL can ask which features the connected server supports; when it is
-        /// null, the reverse-scan clauses are left out.
+        /// Each statement is followed by a line break and then the configured separator, so the
+        /// separator always begins its own line.
         /// </summary>
-        private VSConnection m_conn;
-        /// <summary>
-        /// Line break followed by the statement separator, appended after every generated statement
-        /// and used between a DROP and a CREATE.
-        /// </summary>
-        private string m_strtemrminatorNew = "\r\n" + Core.StatementSeparator;
-
-        /// <summary>
-        /// Initialize the class object
-        /// </summary>
-        /// <param name="vsConnection"></param>
+        private string statementSeparator = ("\r\n" + Core.StatementSeparator);
         public VSIndexDB2(VSConnection vsConnection)
             : base(vsConnection)
         {
-            // The same connection is also handed to the base class; this copy is the one read by
-            // GetCreateDDL.
-            m_conn = vsConnection;
+            vsConn = vsConnection;
         }
 
         /// <summary>
-        /// Get a command to drop an object
+        /// Builds a DROP INDEX command for the given schema and index name. Both names must be
+        /// non-empty, or an ArgumentException is thrown before any SQL is built.
         /// </summary>
-        /// <param name="schemaName">object's owner</param>
-        /// <param name="uniqueName">object's name</param>
-        /// <returns>a command to drop the object</returns>
-        public override VSCommand GetDbObjectDrop(string schemaName, string uniqueName)
+        override public VSCommand GetDbObjectDrop(string schemaName, string uniqueName)
         {
-            // Both parts of the name are required; null and empty strings are rejected alike,
-            // before any SQL is built.
-            if (null == schemaName || schemaName.Length == 0 || null == uniqueName || uniqueName.Length == 0)
+            if ((schemaName == null || schemaName.Length == 0) || (uniqueName == null || uniqueName.Length == 0))
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Argument).TraceError, "ArgumentException: GetDbObjectDrop");
+                VSTrace.WriteLineIf(
+                    VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceError, "ArgumentException: GetDbObjectDrop");
+                VsaiDB2Trace.FncData(50, 1, "ArgumentException: GetDbObjectDrop");
+
                 throw new ArgumentException("GetDbObjectDrop");
             }
-            string strResult = "drop index ";
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceInfo);
 
-            // Unlike GetDropDDL, this returns a command object built by the base class, and the
-            // statement text is lowercase "drop index" followed by the quoted schema-qualified
-            // name.
-            return base.GetSQLCommand(strResult + QualifiedIdentifier.GetQuotedName(schemaName, uniqueName, null));
+            string sql = "drop index ";
+            VSTrace.ExitIf(
+                VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceInfo);
+            return this.GetSQLCommand(sql + IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.CombineTheNames(schemaName, uniqueName, null));
         }
-
         /// <summary>
-        /// This function obtains the comments for an index object 
+        /// Returns a COMMENT ON INDEX statement, starting with a line break, or null when the
+        /// comment is null or only whitespace. Callers check for null before appending a separator.
         /// </summary>
-        /// <param name="dbObject">IIndex object</param>
-        /// <returns>the comment string</returns>
-        public override string GetComments(IIndex dbObject)
+        override public string GetComments(IIndex dbObject)
         {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceInfo);
+            VSTrace.EnterIf(
+                VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceInfo);
+            VsaiDB2Trace.FncEntry(51);
 
+            // A null index is only traced here. The following cast then yields null, and reading
+            // its Comment throws.
             if (null == dbObject)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, "GetComments: Index is null");
+                VSTrace.WriteLineIf(
+                    VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceError, "GetComments: Index is null");
+                VsaiDB2Trace.FncData(51, 1, "GetComments: Index is null");
             }
 
-            // The as-cast yields null for any IIndex that is not an IBMIndex, and the Comment read
-            // below needs a non-null reference.
-            IBMIndex ibmidx = dbObject as IBMIndex;
-
-            // Starts as null, so an index whose comment is missing or only whitespace makes the
-            // method return null, not an empty string; callers test for null before using it.
-            string comment = null;
-
-            //if comment is not null and it's not empty, add the additional string
-            if ((null != ibmidx.Comment) && (ibmidx.Comment.Trim() != ""))
+            Index idx = dbObject as Index;
+            string comments = null;
+            if (idx.Comment != null && idx.Comment.Trim() != "")
             {
-                // In C# appending to a null string treats it as empty, so the text becomes a line
-                // break followed by the COMMENT statement.
-                comment += "\r\n";
-                comment += "COMMENT ON INDEX ";
+                comments += "\r\n";
+                comments += "COMMENT ON INDEX ";
+                string schemaName = idx.Owner;
+                string indexName = idx.Name;
 
-                string strSchemaName = null;
-                string strIndexName = null;
-
-                strSchemaName = ibmidx.GetCreator();
-                strIndexName = ibmidx.Name;
-
-                string sComment = "";
-
-                if ((null != ibmidx.Comment) && (ibmidx.Comment.Trim().Length > 0))
+                string ddl = "";
+                if (idx.Comment != null && idx.Comment.Trim().Length > 0)
                 {
-                    sComment = ibmidx.Comment;
-
-                    //now we need to escape any ' with ''
-                    if (sComment.Trim().Length > 0)
-                    {
-                        // Doubles single quotes so the comment remains one SQL string literal; for
-                        // example it's becomes it''s, giving IS 'it''s'.
-                        sComment = sComment.Replace("'", "''");
-                    }
+                    ddl = idx.Comment;
+                    if (ddl == null)
+                        ddl = "";
+                    if (ddl.Trim().Length > 0)
+                        ddl = ddl.Replace("'", "''");
                 }
-
-                // The index is named by its creator, the index schema, rather than by the table's
-                // schema.
-                comment += QualifiedIdentifier.GetQuotedName(strSchemaName, strIndexName, null);
-                comment += " IS '" + sComment + "'";
+                
+                comments += Utilities.CombineTheNames(schemaName, indexName, null);
+                comments += " IS '" + ddl + "'";
+                VsaiDB2Trace.FncData(51, 2, comments);
             }
-
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceInfo);
-            return comment;
+            
+            VsaiDB2Trace.FncRetcode(51, 0);
+            VSTrace.ExitIf(
+                VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceInfo);
+            return comments;
         }
 
         /// <summary>
-        /// Get the ALTER DDL command for an index object
+        /// Maps the index action flag to DDL. DROP gives a drop followed by a separator, ADD gives
+        /// a create, and NONE or ALTER gives a drop, a separator and then a create. Any other flag
+        /// yields an empty string.
         /// </summary>
-        /// <param name="idxObj"></param>
-        /// <returns>the DROP and/or CREATE commands matching the action of the object</returns>
-        public override string GetAlterDDL(IIndex idxObj)
+        override public string GetAlterDDL(IIndex idxObj)
         {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceInfo);
+            VSTrace.EnterIf(
+                VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceInfo);
+            VsaiDB2Trace.FncEntry(52);
 
             if (null == idxObj)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, "GetComments: Index is null");
+                VSTrace.WriteLineIf(
+                    VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceError, "GetComments: Index is null");
+                VsaiDB2Trace.FncData(51, 1, "GetComments: Index is null");
+            }
+            Index idx = idxObj as Index;
+            string ddl = "";
+            if (idx.ActionFlag == ServerCore.ACTION_FLAG.DROP.ToString())
+            {
+                ddl += this.GetDropDDL(idx);
+                ddl += ("\r\n" + statementSeparator + "\r\n");
+            }
+            else if (idx.ActionFlag == ServerCore.ACTION_FLAG.CREATE.ToString())
+            {
+                ddl += this.GetCreateDDL(idx);
+            }
+            else if (idx.ActionFlag == ServerCore.ACTION_FLAG.NONE.ToString())
+            {
+                // DB2 does not support REPLACE option for index, so first DROP it and then create it
+                ddl += this.GetDropDDL(idx);
+                ddl += ("\r\n" + statementSeparator + "\r\n");
+                ddl += this.GetCreateDDL(idx);
+            }
+            else if (idx.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString())
+            {
+                ddl += this.GetDropDDL(idx);
+                ddl += ("\r\n" + statementSeparator + "\r\n");
+                ddl += this.GetCreateDDL(idx);
             }
 
-            // The action flag chosen in the designer decides which statements are produced, and a
-            // flag matching none of the four branches yields an empty string.
-            IBMIndex ibmidx = idxObj as IBMIndex;
-            string sReturn = "";
-
-            if (ibmidx.GetActionFlag() == IBMTableBase.ACTION_FLAG.ACTION_FLAG_DROP.ToString())
-            {
-                //drop the target index only
-                sReturn += GetDropDDL(ibmidx);
-                // A drop produced by GetDropDDL has no terminator of its own, so one is added here
-                // to end the statement.
-                sReturn += "\r\n" + m_strtemrminatorNew + "\r\n";
-            }
-            else if (ibmidx.GetActionFlag() == IBMTableBase.ACTION_FLAG.ACTION_FLAG_CREATE.ToString())
-            {
-                // GetCreateDDL already ends its statements with the terminator, so nothing is
-                // appended after it.
-                sReturn += GetCreateDDL(ibmidx);
-            }
-            else if (ibmidx.GetActionFlag() == IBMTableBase.ACTION_FLAG.ACTION_FLAG_ALTER.ToString())
-            {
-                // can only alter few properties of index. So Drop and Create
-                // Drop the old object and create a new one
-                sReturn += GetDropDDL(ibmidx);
-                // The terminator must sit between the two statements; without it the DROP and
-                // CREATE text would run together into one statement.
-                sReturn += "\r\n" + m_strtemrminatorNew + "\r\n";
-                sReturn += GetCreateDDL(ibmidx);
-            }
-            else if (ibmidx.GetActionFlag() == IBMTableBase.ACTION_FLAG.ACTION_FLAG_RECREATE.ToString())
-            {
-                //drop the target index and create it
-                sReturn += GetDropDDL(ibmidx);
-                // The terminator is placed between the drop text and the create text.
-                sReturn += "\r\n" + m_strtemrminatorNew + "\r\n";
-                sReturn += GetCreateDDL(ibmidx);
-            }
-
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceInfo);
-            return sReturn;
+            VSTrace.ExitIf(
+                VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceInfo);
+            VsaiDB2Trace.FncRetcode(52, 0);
+            return (ddl);
         }
-
         /// <summary>
-        /// Get the sql statement for alter object in both current and target databases
+        /// Builds alter DDL for every index that is not system generated. Missing parts are only
+        /// flagged while the loop runs, so every index is still processed. Afterwards a
+        /// VSCreateDDLException carrying the partial DDL is thrown, and a missing name or column
+        /// list is reported before missing XML index information.
         /// </summary>
-        /// <param name="listOfDbObjects">List of objects</param>
-        /// <returns>string represents the sql statement</returns>
-        public override string GenerateAlterStatement(List<IIndex> listOfDbObjects)
+        override public string GenerateAlterStatement(List<IIndex> listOfDbObjects)
         {
-            // Problems are only recorded during the loop, so every index still gets its DDL and
-            // the exception thrown afterwards can carry the full script.
-            bool bSkippedIndex = false;
-            bool bSkippedXMLIndex = false;
-
+            bool bFoundMissingIndexName = false;
+            bool bFoundMissingXMLIndexInfo = false;
             if (null == listOfDbObjects)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, "GenerateAlterStatement");
+                VSTrace.WriteLineIf(
+                    VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceError, "GenerateAlterStatement");
+                VsaiDB2Trace.FncData(53, 1, "GetComments: Index is null");
             }
-            string sreturn = "";
-            string strDelimiter = "";
 
-            if (null != listOfDbObjects)
+            string alterDDL = "";
+            string sep = "";
+            if (listOfDbObjects != null)
             {
-                foreach (IIndex obj in listOfDbObjects)
+                foreach (IIndex dbObj in listOfDbObjects)
                 {
-                    IBMIndex ibmindex = obj as IBMIndex;
+                    Index index = dbObj as Index;
+                    if (index.SystemGenerated)
+                        continue;
 
-                    // Indexes the system defined are not included in the script and are not
-                    // validated.
-                    if (ibmindex.IsDefinedBySystem())
+                    // Name is trimmed without a null check, so a null name throws rather than
+                    // being flagged.
+                    if (index.Name.Trim().Length == 0)
+                        bFoundMissingIndexName = true;
+                    // Indexes being dropped are not checked for columns or XML details, since a
+                    // drop statement needs only the name.
+                    if (index.ActionFlag.ToUpperInvariant() != "DROP")
                     {
-                        continue;  //we can't do anything
-                    }
-
-                    // A blank name flags the definition as incomplete but does not stop DDL being
-                    // generated for it.
-                    if (ibmindex.Name.Trim().Length == 0)
-                    {
-                        bSkippedIndex = true;
-                    }
-
-                    // an index that is dropped needs no complete definition
-                    if (ibmindex.GetActionFlag() != IBMTableBase.ACTION_FLAG.ACTION_FLAG_DROP.ToString())
-                    {
-                        // An ordinary index needs a column list; an XML index is checked on
-                        // pattern, SQL type and XML column instead.
-                        if ((null == ibmindex.GetColumns() || ibmindex.GetColumns().Trim().Length == 0) &&
-                            (ibmindex.GetIndexType().ToUpper() != "XML INDEX"))
+                        if (index.Columns == null || index.Columns.Trim().Length == 0)
                         {
-                            bSkippedIndex = true;
+                            // A missing column list is recorded under the same flag as a missing
+                            // name, so both produce the same user error. XML indexes are exempt
+                            // because they use Column instead of Columns.
+                            if (index.IndexType.ToUpperInvariant() != "XML INDEX")
+                                bFoundMissingIndexName = true;
                         }
-
-                        if (ibmindex.GetIndexType().ToUpper() == "XML INDEX")
+                        
+                        if (index.IndexType.ToUpperInvariant() == "XML INDEX")
                         {
-                            // All three XML properties are required; any one missing or empty
-                            // marks the XML definition incomplete.
-                            if (null == ibmindex.GetXmlPattern() || ibmindex.GetXmlPattern().Length == 0)
-                            {
-                                bSkippedXMLIndex = true;
-                            }
-                            if (null == ibmindex.GetXmlSqlType() || ibmindex.GetXmlSqlType().Length == 0)
-                            {
-                                bSkippedXMLIndex = true;
-                            }
-                            if (null == ibmindex.GetXmlColumn() || ibmindex.GetXmlColumn().Length == 0)
-                            {
-                                bSkippedXMLIndex = true;
-                            }
+                            if (index.XMLPattern == null || index.XMLPattern.Length == 0)
+                                bFoundMissingXMLIndexInfo = true;
+                            
+                            if (index.DataType == null || index.DataType.Length == 0)
+                               bFoundMissingXMLIndexInfo = true;
+
+                            if (index.Column == null || index.Column.Length == 0)
+                                bFoundMissingXMLIndexInfo = true;
                         }
                     }
-
-                    // The delimiter is set only while nothing has been generated and is prepended
-                    // once at the end, so a non-empty script starts with a terminator and an empty
-                    // one stays empty.
-                    if (sreturn.Trim().Length == 0)
-                    {
-                        strDelimiter = m_strtemrminatorNew + "\r\n";
-                    }
-
-                    sreturn += GetAlterDDL(obj); 
+                    // sep is set only once any DDL exists, and is prefixed once after the loop.
+                    // When nothing is generated, an empty string is returned with no leading
+                    // separator.
+                    if (alterDDL.Trim().Length == 0)
+                        sep = statementSeparator + "\r\n";
+                    alterDDL += this.GetAlterDDL(dbObj);
                 }
             }
 
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceInfo);
-
-            // The general index error is tested first, so when both kinds of problem occur only
-            // this message is raised.
-            if (bSkippedIndex == true)
-            {
-                // The message joins two strings loaded by key through CNLS, each followed by a
-                // line break.
-                string strMessage = CNLS.loadString("USER_ERROR_INDEX_DEF") + "\r\n";
-
-                strMessage += CNLS.loadString("INDEX_VIEW_USER_ERRORS") + "\r\n";
-
-                // The partial script goes into the exception so the caller can still use the DDL
-                // produced so far.
-                throw (new VSCreateDDLException(strMessage, sreturn));
+            VSTrace.ExitIf(
+                VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceInfo);
+             if(bFoundMissingIndexName)
+             {
+                 String exMsg = CNLS.loadString("USER_ERROR_INDEX_DEF") + "\r\n";
+                 exMsg += (CNLS.loadString("INDEX_VIEW_USER_ERRORS") + "\r\n");
+                 throw (new VSCreateDDLException(exMsg, alterDDL));
+             } 
+             else if (bFoundMissingXMLIndexInfo)
+             {
+                String exMsg = CNLS.loadString("USER_ERROR_XMLINDEX_DEF") + "\r\n";
+                exMsg += (CNLS.loadString("XMLINDEX_VIEW_USER_ERRORS") + "\r\n");
+                throw (new VSCreateDDLException(exMsg, alterDDL));
             }
-
-            if (bSkippedXMLIndex == true)
-            {
-                string strMessage = CNLS.loadString("USER_ERROR_XMLINDEX_DEF") + "\r\n";
-
-                strMessage += CNLS.loadString("XMLINDEX_VIEW_USER_ERRORS") + "\r\n";
-                throw (new VSCreateDDLException(strMessage, sreturn));
+            else
+            {  
+                if (alterDDL.Trim().Length > 0)
+                {
+                    alterDDL = sep + alterDDL;
+                }
+                VsaiDB2Trace.FncRetcode(53, 0);
+                return (alterDDL);
             }
-
-            if (sreturn.Trim().Length > 0)
-            {
-                // Applied only when some DDL was produced.
-                sreturn = strDelimiter + sreturn;
-            }
-
-            return sreturn;
         }
 
         /// <summary>
-        /// Get the sql statement for drop object in both current and target databases
+        /// Concatenates drop statements, each followed by a separator. Any failure is wrapped in a
+        /// VSProviderException.
         /// </summary>
-        /// <param name="listOfDbObjects">List of objects</param>
-        /// <returns>string represents the sql statement</returns>
-        public override string GenerateDropStatement(List<IIndex> listOfDbObjects)
+        override public string GenerateDropStatement(List<IIndex> listOfDbObjects)
         {
             if (null == listOfDbObjects)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, "GenerateDropStatement");
+                VSTrace.WriteLineIf(
+                    VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceError, "GenerateDropStatement");
+                VsaiDB2Trace.FncData(54, 1, "GenerateDropStatement");
             }
-            string strdelimiter = "";
 
-            // === BUG55847: Added a try/catch block to catch any unexpected exceptions this function throws.
+            string dropDDL = "";
             try
             {
-                if (null != listOfDbObjects)
+                if (listOfDbObjects != null)
                 {
-                    foreach (IIndex obj in listOfDbObjects)
+                    foreach (IIndex dbObj in listOfDbObjects)
                     {
-                        // GetDropDDL adds no terminator, so one is appended after each drop;
-                        // non-IBMIndex or system-defined entries contribute an empty string.
-                        string strDrop = GetDropDDL(obj);
-                        if (strDrop.Length > 0)
-                        {
-                            strdelimiter += strDrop + "\r\n" + m_strtemrminatorNew + "\r\n";
-                        }
-                    }            
+                        string drop = this.GetDropDDL(dbObj);
+                        if (drop.Length > 0)
+                            dropDDL += drop + ("\r\n" + statementSeparator + "\r\n");
+                    }
                 }
             }
-            catch(Exception ex)
+            catch (Exception e)
             {
-                // Any failure inside the loop is rethrown as VSProviderException, with the
-                // original kept as the inner exception.
-                throw new VSProviderException("GenerateDropStatement failed:", ex);
+                throw (new VSProviderException("GenerateDropStatement failed:", e));
             }
-        
-
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceInfo);
-            return strdelimiter;
+            VSTrace.ExitIf(
+                VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceInfo);
+            VsaiDB2Trace.FncRetcode(54, 0);
+            return (dropDDL);
         }
 
         /// <summary>
-        /// Get the sql statement for create object in both current and target databases
+        /// Validates the indexes the same way GenerateAlterStatement does, but checks every index
+        /// regardless of its action flag. A non-empty list makes the result begin with a separator,
+        /// even if every index in it is skipped.
         /// </summary>
-        /// <param name="listOfDbObjects">List of objects</param>
-        /// <returns>string represents the sql statement</returns>
-        public override string GenerateCreateStatement(List<IIndex> listOfDbObjects)
+        override public string GenerateCreateStatement(List<IIndex> listOfDbObjects)
         {
-            bool bSkippedIndex = false;
-            bool bSkippedXMLIndex = false;
+            bool bFoundMissingIndexName = false;
+            bool bFoundMissingXMLIndexInfo = false;
             if (null == listOfDbObjects)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, "GenerateCreateStatement");
+                VSTrace.WriteLineIf(
+                    VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceError, "GenerateCreateStatement");
+                VsaiDB2Trace.FncData(55, 1, "GenerateCreateStatement");
             }
-            string sreturn = "";
-
+            string createDDL = "";
             try
             {
-                if (null != listOfDbObjects)
+                if (listOfDbObjects != null)
                 {
-                    // The leading terminator depends only on the list having entries, so it is
-                    // written even when every entry is later skipped as system-defined.
                     if (listOfDbObjects.Count > 0)
-                    {
-                        sreturn += "\r\n" + m_strtemrminatorNew + "\r\n";
-                    }
+                        createDDL += ("\r\n" + statementSeparator + "\r\n");
 
-                    foreach (IIndex obj in listOfDbObjects)
-                    {
-                        IBMIndex ibmindex = obj as IBMIndex;
 
-                        if (ibmindex.IsDefinedBySystem())
-                        {
+
+                    foreach (IIndex dbObj in listOfDbObjects)
+                    {
+                        Index index = dbObj as Index;
+                        // System-generated indexes are skipped entirely, both in validation and in
+                        // the generated DDL.
+                        if (index.SystemGenerated)
                             continue;
-                        }
 
-                        if (ibmindex.Name.Trim().Length == 0)
+                        if (index.Name.Trim().Length == 0)
+                            bFoundMissingIndexName = true;
+                       
+                        if (index.Columns == null || index.Columns.Trim().Length == 0)
                         {
-                            bSkippedIndex = true;
+                            if (index.IndexType.ToUpperInvariant() != "XML INDEX")
+                                bFoundMissingIndexName = true;
                         }
 
-                        // Unlike the alter path there is no drop exemption, so every non-system
-                        // index must have columns unless it is an XML index.
-                        if ((null == ibmindex.GetColumns() || ibmindex.GetColumns().Trim().Length == 0) &&
-                            (ibmindex.GetIndexType().ToUpper() != "XML INDEX"))
+                        if (index.IndexType.ToUpperInvariant() == "XML INDEX")
                         {
-                            bSkippedIndex = true;
+                            if (index.XMLPattern == null || index.XMLPattern.Length == 0)
+                                bFoundMissingXMLIndexInfo = true;
+
+                            if (index.DataType == null || index.DataType.Length == 0)
+                                bFoundMissingXMLIndexInfo = true;
+
+                            if (index.Column == null || index.Column.Length == 0)
+                                bFoundMissingXMLIndexInfo = true;
                         }
 
-                        if (ibmindex.GetIndexType().ToUpper() == "XML INDEX")
-                        {
-                            if (null == ibmindex.GetXmlPattern() || ibmindex.GetXmlPattern().Length == 0)
-                            {
-                                bSkippedXMLIndex = true;
-                            }
-                            if (null == ibmindex.GetXmlSqlType() || ibmindex.GetXmlSqlType().Length == 0)
-                            {
-                                bSkippedXMLIndex = true;
-                            }
-                            if (null == ibmindex.GetXmlColumn() || ibmindex.GetXmlColumn().Length == 0)
-                            {
-                                bSkippedXMLIndex = true;
-                            }
-                        }
-
-                        // Text is generated even for definitions flagged above, so the exception
-                        // thrown later can carry it.
-                        sreturn += GetCreateDDL(obj); 
+                        createDDL += this.GetCreateDDL(dbObj);
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                throw new VSProviderException("GenerateCreateStatement failed:", ex);
+                throw (new VSProviderException("GenerateCreateStatement failed:", e));
             }
 
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceInfo);
+            VSTrace.ExitIf(
+                VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceInfo);
 
-            // These exceptions are thrown after the try block, so callers receive
-            // VSCreateDDLException itself and not a wrapped VSProviderException.
-            if (bSkippedIndex == true)
+            if (bFoundMissingIndexName)
             {
-                string strMessage = CNLS.loadString("USER_ERROR_INDEX_DEF") + "\r\n";
-                
-                strMessage += CNLS.loadString("INDEX_VIEW_USER_ERRORS") + "\r\n";                
-
-                throw (new VSCreateDDLException(strMessage, sreturn));
+                String exMsg = CNLS.loadString("USER_ERROR_INDEX_DEF") + "\r\n";
+                exMsg += (CNLS.loadString("INDEX_VIEW_USER_ERRORS") + "\r\n");
+                throw (new VSCreateDDLException(exMsg, createDDL));
             }
-
-            if (bSkippedXMLIndex == true)
+            else if (bFoundMissingXMLIndexInfo)
             {
-                string strMessage = CNLS.loadString("USER_ERROR_XMLINDEX_DEF") + "\r\n";
-
-                strMessage += CNLS.loadString("XMLINDEX_VIEW_USER_ERRORS") + "\r\n";
-                throw( new VSCreateDDLException(strMessage, sreturn) );
-            }
-
-            return sreturn;
-        }
-
-        /// <summary>
-        /// Get the drop statement for an index object
-        /// </summary>
-        /// <param name="obj">IIndex object</param>
-        /// <returns>The drop statement including schemaName and name of the object</returns>
-        public override string GetDropDDL(IIndex obj)
-        {
-            if (null == obj)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, "GetDropDDL");
-            }
-
-            IBMIndex ibmidx = obj as IBMIndex;
-
-            // A non-IBMIndex gives an empty string, and so does a system-defined index below; both
-            // add nothing when concatenated by the callers.
-            if (null == ibmidx)
-            {
-                return "";
-            }
-
-            if ( ibmidx.IsDefinedBySystem())
-            {
-                return "";
-            }
-
-            //drop index statement
-            string sresult = "";
-
-            string name = "";
-            string creator = "";
-
-            name = ibmidx.Name;
-            creator = ibmidx.GetCreator();
-            // Only the bare statement is returned; callers add terminators or delimiters as they
-            // need.
-            sresult += "DROP INDEX " + QualifiedIdentifier.GetQuotedName(creator, name, null);
-
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceInfo);
-
-            return sresult;
-        }
-
-        /// <summary>
-        /// Gets a drop statement for a specific object
-        /// this will include any comments needed to update a script file during enlist, the delimiter is appended at the end of the statement
-        /// the statement does not include any connection command
-        /// </summary>
-        /// <param name="dbObject">IIndex object</param>
-        /// <returns></returns>
-        public override string GetDropSource(IIndex dbObject)
-        {
-            string tmp = null;
-
-            if (null == dbObject)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, "GetDropDDL");
-            }
-
-            // Uses the configured statement delimiter, written into tmp by reference, and falls
-            // back to @ when GetStmtDelimiter returns false.
-            if (!StmtDelimiter.GetStmtDelimiter(ref tmp))
-            {
-                tmp = "@";
-            }
-
-            string sreturn = GetDropDDL(dbObject);
-
-            if (sreturn != null)
-            {
-                if (sreturn.Length > 0)
-                {
-                    // The drop is written as a "--" SQL comment line followed by the delimiter on
-                    // its own line, for example "-- DROP INDEX <name>", a line break, then "@";
-                    // empty drop text is returned unchanged.
-                    sreturn = "-- " + sreturn + "\r\n" + tmp + "\r\n";
-                }
-            }
-            return sreturn;
-        }
-
-        /// <summary>
-        /// Get the create statement for an xml index object
-        /// </summary>
-        /// <param name="idx">index object which type is property 'XML INDEX'</param>
-        /// <returns>an xml index ddl string</returns>
-        public string GetCreateForXMLIndexDDL(IBMIndex idx)
-        {
-            string name = "";
-            string creator = "";
-            string generateddl = "";
-            string xmlusing = "";
-            string comments = "";
-            string sresult = "";
-
-            name = idx.Name;
-            // The index name and table name go through ToUpperSQL97MaybeRegular before quoting,
-            // while the creator names are used as they stand.
-            name = QualifiedIdentifier.ToUpperSQL97MaybeRegular(name); 
-
-            xmlusing = "";         
-            string tableCreator = "";
-            tableCreator = idx.GetTableCreator();
-            xmlusing = idx.GetTableName();
-            xmlusing = QualifiedIdentifier.ToUpperSQL97MaybeRegular(xmlusing) ;
-
-            creator = idx.GetCreator();
-
-            string schemaName = null; 
-            string indexName = null;
-
-            // Despite its name, schemaName holds the quoted table name qualified by the table's
-            // creator, which follows ON in the statement.
-            schemaName = QualifiedIdentifier.GetQuotedName(tableCreator, xmlusing, null);
-            indexName = QualifiedIdentifier.GetQuotedName(creator, name, null);
-
-            string uniqueness = "";
-            string strXmlColumn = null;
-            string strXmlPattern = null;
-            string strXmlp = null;
-            string strSqlType = null;
-
-            //remove the ()
-            strXmlColumn = idx.GetXmlColumn();
-            // Every "(" becomes a space and every ")" is dropped, so "(XMLDOC)" becomes " XMLDOC"
-            // before new parentheses are put around it.
-            strXmlColumn = strXmlColumn.Replace("(", " ");
-            strXmlColumn = strXmlColumn.Replace(")", "");
-
-            strXmlp = idx.GetXmlPattern();
-            strXmlPattern = idx.GetXmlNamespace();
-            strSqlType = idx.GetXmlSqlType();
-
-            // A non-empty namespace becomes a "declare namespace ...;" prolog placed just before
-            // the pattern, inside the same quoted XMLPATTERN string.
-            if (strXmlPattern.Trim().Length > 0)
-            {
-                strXmlPattern = "declare namespace " + strXmlPattern + ";";
-            }
-
-            if (idx.IsUnique())
-            {
-                uniqueness = " UNIQUE ";
-            }
-            
-            // Unlike an ordinary CREATE, the XML statement begins with its own terminator, which
-            // separates it from whatever text came before it.
-            generateddl = "\r\n" + m_strtemrminatorNew + "\r\n";
-
-            // Produces CREATE [UNIQUE] INDEX <index> ON <table>( <column>) GENERATE KEY USING
-            // XMLPATTERN '<prolog><pattern>' AS SQL <type>, followed by the terminator.
-            generateddl += "CREATE " + uniqueness + " INDEX " + indexName + " ON " +
-            schemaName + "(" + strXmlColumn + ")  GENERATE KEY USING XMLPATTERN '" + strXmlPattern + strXmlp + "' AS SQL " +
-            strSqlType + m_strtemrminatorNew;
-
-            //comments
-            comments = "";
-
-            comments = GetComments(idx);
-
-            // The terminator is added only when a COMMENT statement exists; a null result from
-            // GetComments adds nothing to the concatenation.
-            if (comments != null && comments.Trim().Length > 0)
-            {
-                comments += m_strtemrminatorNew;
-            }
-
-            sresult = generateddl + comments + "\r\n";
-
-
-            return sresult;
-        }
-
-
-        /// <summary>
-        /// Get the create statement for an index object
-        /// </summary>
-        /// <param name="obj">IIndex object</param>
-        /// <returns>an index ddl string</returns>
-        public override string GetCreateDDL(IIndex obj)
-        {
-            if (null == obj)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, "GetCreateDDL");
-            }
-
-            string sreturn = "";
-
-            IBMIndex ibmidx = obj as IBMIndex;
-
-            if (null == ibmidx)
-            {
-                VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceInfo);
-                return sreturn;
-            }
-
-            // The XML check comes before the system-defined check, so XML indexes are always
-            // routed to GetCreateForXMLIndexDDL and never reach the system-defined return below.
-            if (ibmidx.GetIndexType().ToUpper() == "XML INDEX")
-            {
-                sreturn = GetCreateForXMLIndexDDL(ibmidx);
-                return sreturn;
-            }
-
-            if ( ibmidx.IsDefinedBySystem())
-            {
-                return "";
-            }
-
-            string name = "";
-            string creator = "";
-            string tableName = "";
-
-            string tableQtr = null;
-
-            name = ibmidx.Name;
-            creator = "";
-            tableQtr = "";
-            tableName = ibmidx.GetTableName();
-            tableQtr = ibmidx.GetTableCreator();
-            creator = ibmidx.GetCreator();
-
-            string fullSchemaName = null; 
-            string fullIndexName = null;
-
-            fullSchemaName = QualifiedIdentifier.GetQuotedName(tableQtr, tableName, null);
-            fullIndexName = QualifiedIdentifier.GetQuotedName(creator, name, null);
-
-            string dq = "";
-
-            dq = ibmidx.GetColumns();
-
-            //remove the ()
-            dq = dq.Replace("(", " ");
-            dq = dq.Replace(")", "");
-
-            string comment = "";
-            string uniqueness = "";
-            string clustering = "";
-            string pctfree = "";
-            string strMINPCTUSED = "";
-            string reverse_scan = "";
-            bool isDB2VersionOnOrLater = false;
-
-            // DB2 LUW servers get CLUSTER, reverse-scan, PCTFREE and MINPCTUSED clauses; other
-            // servers only get PCTFREE and CLUSTER, and only where the index reports support for
-            // them.
-            if (ibmidx.IsDB2LUW())
-            {
-                if (ibmidx.IsClustered())
-                {
-                    clustering = " CLUSTER ";
-                }
-
-                if (null != m_conn)
-                {
-                    //has to check db2 LUW version
-                    isDB2VersionOnOrLater = false;
-                    // A failed feature query is swallowed and leaves the flag false, so ALLOW
-                    // REVERSE SCANS is simply left out.
-                    try
-                    {
-                        isDB2VersionOnOrLater = m_conn.ListOfFeatures.IsFeatureSupported(ProviderFeature.IndexByReverseScanSpec);
-                    }
-                    catch
-                    {
-                    }
-
-                    // ALLOW is written only when the server supports the clause and scans are not
-                    // disallowed.
-                    if (isDB2VersionOnOrLater && ibmidx.IsReverseScanDisallowed() == false)
-                    {
-                        reverse_scan = " ALLOW REVERSE SCANS ";
-                    }
-
-                    // DISALLOW is written whenever scans are disallowed, whatever the feature
-                    // query returned, but only when a connection exists.
-                    if (ibmidx.IsReverseScanDisallowed())
-                    {
-                        reverse_scan = " DISALLOW REVERSE SCANS ";
-                    }
-                }
-
-                if (null != ibmidx.GetPCTFREE())
-                {
-                    if (ibmidx.GetPCTFREE().Trim().Length > 0)
-                    {
-                        // The stored value is inserted as-is; for "10" the clause is " PCTFREE 10
-                        // ".
-                        pctfree = " PCTFREE " + ibmidx.GetPCTFREE() + " ";
-                    }
-                }
-
-                if (null != ibmidx.GetMINPCTUSED())
-                {
-                    if (ibmidx.GetMINPCTUSED().Trim().Length > 0)
-                    {
-                        strMINPCTUSED = " MINPCTUSED " + ibmidx.GetMINPCTUSED();
-                    }
-                }
+                String exMsg = CNLS.loadString("USER_ERROR_XMLINDEX_DEF") + "\r\n";
+                exMsg += (CNLS.loadString("XMLINDEX_VIEW_USER_ERRORS") + "\r\n");
+                throw (new VSCreateDDLException(exMsg, createDDL));
             }
             else
             {
-                if (ibmidx.SupportsPCTFREE() && null != ibmidx.GetPCTFREE())
+                VsaiDB2Trace.FncRetcode(55, 0);
+                return (createDDL);
+            }
+        }
+
+        /// <summary>
+        /// Returns an empty string for objects that are not an Index and for system-generated
+        /// indexes, so callers can concatenate the result unconditionally.
+        /// </summary>
+        override public string GetDropDDL(IIndex obj)
+        {
+            if (obj == null)
+            {
+                VSTrace.WriteLineIf(
+                    VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceError, "GetDropDDL");
+                VsaiDB2Trace.FncData(56, 1, "GetDropDDL");
+            }
+            
+            Index idx = obj as Index;
+
+            if (null == idx)
+                return (""); // no DDL generate for unsupported index
+
+            if (idx.SystemGenerated)
+                return ("");
+
+
+            string ddl = "";
+            string indexName = "";
+            string schemaName = "";
+            indexName = idx.Name;
+            schemaName = idx.Owner;
+
+            ddl += ("DROP INDEX " + Utilities.CombineTheNames(schemaName, indexName, null));
+
+            VSTrace.ExitIf(
+                VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceInfo);
+            VsaiDB2Trace.FncRetcode(56, 0);
+            return (ddl);
+        }
+        /// <summary>
+        /// Emits the drop statement as an SQL line comment, using the user's configured separator
+        /// or the default one. An empty drop statement is returned as it is, without the comment
+        /// prefix.
+        /// </summary>
+        override public string GetDropSource(IIndex dbObject)
+        {
+            if (null == dbObject)
+            {
+                VSTrace.WriteLineIf(
+                    VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceError, "GetDropDDL");
+                VsaiDB2Trace.FncData(57, 1, "GetDropSource");
+            }
+
+            string statementSep = null;
+            if (!UserSettingsUtil.getStatementSeparator(out statementSep))
+                statementSep = "@";
+
+            string ddlData = GetDropDDL(dbObject);
+            if (ddlData != null && ddlData.Length > 0)
+            {
+                ddlData = "-- " + ddlData +
+                    "\r\n" + statementSep + "\r\n";
+            }
+            return (ddlData);
+        }
+        /// <summary>
+        /// Builds CREATE INDEX ... GENERATE KEY USING XMLPATTERN for an XML index. Any namespace
+        /// declaration is placed inside the pattern literal ahead of the pattern itself.
+        /// </summary>
+        public string GetCreateForXMLIndexDDL(Index idx)
+        {
+
+            string indexName = "";
+            string ownerName = "";
+            string tableName = "";
+            string tableSchema = "";
+            string temp = "";
+
+            indexName = idx.Name;
+            // Only the XML path formats the index and table names before combining them; the plain
+            // CREATE path passes them unformatted.
+            indexName = Utilities.FormatUserIdentifier(indexName);
+
+            tableName = "";
+            tableSchema = "";
+            tableSchema = idx.TableSchemaName;
+            tableName = idx.TableName;
+            tableName = Utilities.FormatUserIdentifier(tableName);
+            ownerName = idx.Owner;
+
+            string qTableName = "";
+            string qIndexName = "";
+            qTableName = Utilities.CombineTheNames(tableSchema, tableName, null);
+            qIndexName = Utilities.CombineTheNames(ownerName, indexName, null);
+            string uniqueness = "";
+            string columns = "";
+            string comments = "";
+            string ddl = "";
+
+            if (idx.Comment != null)
+            {
+                ddl = idx.Comment;
+                if (ddl == null)
+                    ddl = "";
+                if (ddl.Trim().Length > 0)
+                    ddl = ddl.Replace("'", "''");
+            }
+            
+            if (idx.Column != null)
+                columns = idx.Column;
+
+            // Parentheses are stripped so the column text can be wrapped in a single pair of
+            // parentheses; for example "(C1)" becomes " C1".
+            columns = columns.Replace("(", " ");
+            columns = columns.Replace(")", "");
+
+            string indexXMLpattern = "";
+            if(idx.XMLPattern != null)
+                indexXMLpattern = idx.XMLPattern;
+
+            string indexNamespace = "";
+            if(idx.Namespace != null)
+                indexNamespace = idx.Namespace;
+
+            string indexDataType = "";
+            if(idx.DataType != null)
+                indexDataType = idx.DataType;
+
+            if (indexNamespace.Trim().Length > 0)
+                indexNamespace = "declare namespace " + indexNamespace + ";";            
+
+
+            if (idx.IsUnique)
+                uniqueness = " UNIQUE ";
+
+            temp += ("\r\n" + statementSeparator + "\r\n");
+
+            // Unlike the plain CREATE path, no line break comes before the separator here.
+            temp += ("CREATE " + uniqueness + " INDEX " + qIndexName + " ON " + qTableName + "(" + columns + ")  GENERATE KEY USING XMLPATTERN '" + indexNamespace +  indexXMLpattern + "' AS SQL " + indexDataType + statementSeparator);
+
+            comments = "";
+            comments = GetComments(idx);
+            if (comments != null && comments.Trim().Length > 0)
+            {
+                comments += statementSeparator;
+            }
+
+            temp += (comments + "\r\n");
+
+            return (temp);
+        }
+
+        /// <summary>
+        /// XML indexes are routed to GetCreateForXMLIndexDDL before the system-generated check, so
+        /// a system-generated XML index still produces DDL.
+        /// </summary>
+        override public string GetCreateDDL(IIndex obj)
+        {
+            if (obj == null)
+            {
+                VSTrace.WriteLineIf(
+                    VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceError, "GetCreateDDL");
+                VsaiDB2Trace.FncData(58, 1, "GetCreateDDL");
+            }
+            string create = "";
+            Index idx = obj as Index;
+            if (null != idx)
+            {
+                // IndexType is uppercased without a null check, so a null index type throws here.
+                if (idx.IndexType.ToUpperInvariant() == "XML INDEX")
                 {
-                    if (ibmidx.GetPCTFREE().Trim().Length > 0)
+                    create = GetCreateForXMLIndexDDL(idx);
+                    return (create);
+                }
+
+                if (idx.SystemGenerated)
+                    return ("");
+
+
+                string indexName = "";
+                string ownerName = "";
+                string tableName = "";
+                string tableSchema = "";
+
+                indexName = idx.Name;
+
+                tableName = "";
+                tableSchema = "";
+                tableSchema = idx.TableSchemaName;
+                tableName = idx.TableName;
+                ownerName = idx.Owner;
+               
+                string qTableName = "";
+                string qIndexName = "";
+                qTableName = Utilities.CombineTheNames(tableSchema, tableName, null);
+                qIndexName = Utilities.CombineTheNames(ownerName, indexName, null);
+                string uniqueness = "";
+                string columns = "";
+                string comments = "";
+                string clusterString = "";
+                string allowReserveScans = "";
+
+                string ddl = "";
+                if (idx.Comment != null)
+                {
+                    ddl = idx.Comment;
+                    if (ddl == null)
+                        ddl = "";
+                    if (ddl.Trim().Length > 0)
+                        ddl = ddl.Replace("'", "''");
+                }
+                                
+                if (idx.Columns != null)
+                    columns = idx.Columns;
+                columns = columns.Replace("(", " ");
+                columns = columns.Replace(")", "");
+
+                string pctfreeString = "";
+
+                string otherProperties = "";
+
+                // Advanced indexes always honour CLUSTER, PCTFREE, MINPCTUSED and the reverse-scan
+                // settings. Otherwise PCTFREE and CLUSTER are emitted only when the index reports
+                // support for them.
+                if (idx.AdvancedIndex)
+                {
+
+                    if (idx.Cluster)
+                        clusterString = " CLUSTER ";
+                    // Allow Reverse Scan should be ALLOW REVERSE SCANS or DISALLOW REVERSE SCANS
+                    if (this.vsConn != null)
                     {
-                        pctfree = " PCTFREE " + ibmidx.GetPCTFREE() + " ";
+                        bool reverseNotSupported = false;
+                        try
+                        {
+                            // Any failure in the feature lookup is swallowed, leaving the flag
+                            // false so that no ALLOW clause is added.
+                            reverseNotSupported = vsConn.ListOfFeatures.IsFeatureSupported(ProviderFeature.INDEXDISALLOWREVERSESCAN);
+                        }
+                        catch
+                        {
+                        }
+
+                        // The two checks rely on AllowReverseScan being true to emit DISALLOW and
+                        // false to emit ALLOW. When AllowReverseScan is true, the second check
+                        // overrides any result of the first.
+                        if (reverseNotSupported && !idx.AllowReverseScan)
+                        {
+                            allowReserveScans = " ALLOW REVERSE SCANS ";
+                        }
+                        if (idx.AllowReverseScan)
+                        {
+                            allowReserveScans = " DISALLOW REVERSE SCANS ";
+                        }
+                    }
+
+                    if (idx.PCTFREE != null && idx.PCTFREE.Trim().Length > 0)
+                        pctfreeString = " PCTFREE " + idx.PCTFREE + " ";
+                    if (idx.MINPCTREE != null && idx.MINPCTREE.Trim().Length > 0)
+                        pctfreeString += " MINPCTUSED " + idx.MINPCTREE;
+                }
+                else
+                {
+                    if (idx.PctFreeSupported)
+                    {
+                        if (idx.PCTFREE != null && idx.PCTFREE.Trim().Length > 0)
+                            pctfreeString = " PCTFREE " + idx.PCTFREE + " ";
+                    }
+
+                    if (idx.ClusterSupported)
+                    {
+                        if (idx.Cluster)
+                            clusterString = " CLUSTER ";
                     }
                 }
 
-                if (ibmidx.SupportsCluster() && ibmidx.IsClustered())
+                // The clauses are joined in the fixed order CLUSTER, PCTFREE and MINPCTUSED, then
+                // the reverse-scan clause.
+                otherProperties = clusterString + pctfreeString + allowReserveScans + otherProperties;
+
+                if (idx.IsUnique)
+                    uniqueness = " UNIQUE ";
+                create += ("CREATE " + uniqueness + " INDEX " + qIndexName + " ON " + qTableName + "(" + columns + ") " +
+                    otherProperties +
+                                        "\r\n" + statementSeparator);
+
+                 comments = "";
+                 comments = this.GetComments(idx);
+                // The separator is appended only when there is a comment statement, so no empty
+                // statement is emitted.
+                if (comments != null && comments.Trim().Length > 0)
                 {
-                    clustering = " CLUSTER ";
+                    comments += statementSeparator;
                 }
+
+                create += (comments + "\r\n");
             }
 
-            if (ibmidx.IsUnique())
-            {	
-                uniqueness = " UNIQUE ";
-            }
-
-            // With unique, clustered and PCTFREE 10 this yields "CREATE  UNIQUE  INDEX <index> ON
-            // <table>( C1) CLUSTER  PCTFREE 10 ", then a line break and the terminator; the extra
-            // spaces come from the padded clause strings.
-            sreturn = "CREATE " + uniqueness + " INDEX " + fullIndexName + " ON " +
-            fullSchemaName + "(" + dq + ") " + clustering + pctfree + strMINPCTUSED + reverse_scan + "\r\n" + m_strtemrminatorNew;
-            comment = "";
-
-            comment = GetComments(ibmidx);
-            if (comment != null && comment.Trim().Length > 0)
-            {
-                comment += m_strtemrminatorNew;
-            }
-            // A line break always follows, whether or not a comment was added.
-            sreturn += (comment + "\r\n");
-
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceInfo);
-
-            return sreturn;
+            VSTrace.ExitIf(
+                VSTrace.GetTraceSwitch(VSComponent.IBM_DB2_PROVIDER).TraceInfo);
+            VsaiDB2Trace.FncRetcode(58, 0);
+            return ( create);
         }
     }
+
 }

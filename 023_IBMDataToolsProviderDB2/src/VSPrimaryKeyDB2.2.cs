@@ -1,167 +1,158 @@
-using System;
-using System.Text;
-using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.Utilities.Common;
-
+/*
+ * Produces the DDL text for primary keys. The drop text is a fixed clause. The create text is a
+ * CONSTRAINT clause naming the key and its columns. The alter text joins the two as a drop
+ * followed by ADD and a create, and each part ends with CRLF. GetCreateDDL is virtual, so when
+ * GetAlterCodeGen builds the ADD part, it uses the text of whichever subclass is running. Check
+ * failures in the create path are gathered and raised together as a VSCreateDDLException that also
+ * carries the statement built so far.
+ */
 namespace IBM.Data.Tools.Provider.DB2
 {
-	/// <summary>
-	/// Summary description for VSPrimaryKeyDB2.
-	/// </summary>
-	public class VSPrimaryKeyDB2 : VSPrimaryKey
-	{
-		string StatementSeparator = Core.StatementSeparator;
-		public VSPrimaryKeyDB2(VSConnection vsConnection) : base(vsConnection)
-		{
-			
-		}
+  using System;
+  using IBM.Data.DB2;
+using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.BravoZa.Impl;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.Provider.Property.Impl;
 
-		#region Overrides
-		
-		public override void CreateUIParamPropertyInst()
-		{
-			UIParamPropertiesInst = new PrimaryKeyPropertiesDB2();
-		}
-		
-		/// <summary>
-		/// The table's primary key is dropped without a name, so the key object is not read.
-		/// </summary>
-		public override string GetDropDDL(IPrimaryKey obj)
-		{			
-			string strRetVal = "";			
+  public class VSPrimaryKeyDB2 : VSPrimaryKey
+  {
+    private string m_statementSep;
 
-			strRetVal = "DROP PRIMARY KEY";
-			
-			return strRetVal;
-		}
+    // CONSTRUCTORS
+    public VSPrimaryKeyDB2 ( VSConnection vsConnection ) : base ( vsConnection )
+    {
+      m_statementSep = Core.StatementSeparator;
+    }
 
-		public override string GetDropSource(IPrimaryKey dbObject)
-		{
-			// DB2 400 needs '@' as delimeter.
-			string statementSeparator;
-			if (! UserSettingsUtil.getStatementSeparator(out statementSeparator))
-				{
-				statementSeparator = "@";
-			}
-			return "-- " + GetDropDDL(dbObject) + "\r\n" +
-				statementSeparator + "\r\n";
-		}
+    #region implements VSAbstractPrimaryKey
 
-		public override string GetCreateDDL(IPrimaryKey dbObject)
-		{			
-			string strRetVal = "";			
-			if(dbObject as PrimaryKey != null)
-			{
-				strRetVal	=	GetPKCodeGen((PrimaryKey)dbObject);
-			}
-			return strRetVal;
-		}
+    #region new methods
+    public override void CreateUIParamPropertyInst()
+    {
+      UIParamPropertiesInst = new PrimaryKeyPropertiesDB2();
+    }
 
-		/// <summary>
-		/// Builds "CONSTRAINT name PRIMARY KEY (cols)" for use after ADD. Validation errors are
-		/// thrown only after tracing, together with the generated text.
-		/// </summary>
-		private string GetPKCodeGen(PrimaryKey pk)
-		{
-			string strPKCodeGen		= "";
-			string strPKCols		= "";
-			string strError			= "";
-			string tmpConstName;
+    #endregion
 
+    #endregion
+    /// <summary>
+    /// The argument is ignored, so every key gives the same clause. The clause has no ALTER TABLE
+    /// prefix.
+    /// </summary>
+    public override string GetDropDDL(IPrimaryKey obj)
+    {
+      string strDropDDL = "";
+      strDropDDL = "DROP PRIMARY KEY" ;
+      return strDropDDL;
+    }
+
+    public override string GetDropSource(IPrimaryKey dbObject)
+    {
+      return this.WrapDropSource( this.GetDropDDL(dbObject));
+    }
+
+    public override string GetCreateDDL(IPrimaryKey dbObject)
+    {
+      string retVal = "";
+
+      // Any object that is not a VSPrimaryKeyBase gives an empty string.
+      VSPrimaryKeyBase vsObj = dbObject as VSPrimaryKeyBase;
+
+      if (vsObj != null)
+      {
+            retVal = GetCreateCodeGen(vsObj);
+      }
+      return retVal;
+    }
+
+    /// <summary>
+    /// Each failed check adds a line to message and the statement is still built. For example, a
+    /// key with no name sets Name to "" and gives "CONSTRAINT  PRIMARY KEY (cols)", and the
+    /// exception is then thrown with that text attached. An exception raised while building is only
+    /// traced, so sql_stmt keeps whatever it held.
+    /// </summary>
+    private string GetCreateCodeGen(VSPrimaryKeyBase primaryKey)
+    {
+			string retVal = "";
+			string sql_stmt = "";
+			string message="";
 			try
 			{
-				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceInfo);
-				VsaiDB2Trace.FncEntry(59);
-
-				if(pk == null)
-					return null;
-
-				if (StringUtil.bIsStringValid(pk.Name) == false)
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.PRIMARYKEY).TraceInfo);
+				if (primaryKey == null) return null;
+				if( primaryKey.Name == null || 
+					DB2CommandHelper.IsNullOrEmpty( primaryKey.Name ) )
 				{
-					strError += CNLS.loadString("USER_ERROR_PKEY_NO_NAME") + "\r\n";		
-					pk.Name = "";
+					message = message + CNLS.loadString("USER_ERROR_PKEY_NO_NAME") + "\r\n";
+					primaryKey.Name = "";
 				}
-
-				if(pk.ListOfColumns == null || pk.ListOfColumns.Count <= 0)
+				if( primaryKey.ListOfColumns == null ||
+					primaryKey.ListOfColumns.Count <= 0 )
 				{
-					strError += CNLS.loadString("USER_ERROR_PKEY_NO_COLUMNS") + "\r\n";
+					message = message + CNLS.loadString("USER_ERROR_PKEY_NO_COLUMNS") + "\r\n";
 				}
-
-				strPKCols = pk.GetString();
-				
-				tmpConstName = pk.Name;
-			
-				strPKCodeGen  = "\r\n\tCONSTRAINT " + tmpConstName + " PRIMARY KEY (" + strPKCols + ")";
-
+				retVal = primaryKey.GetListOfColumnNames();
+				string constraintName = primaryKey.Name;
+				sql_stmt = "\r\n	CONSTRAINT " + constraintName + " PRIMARY KEY (" + retVal + ")";
 			}
-			catch(Exception sourceException)
+			catch (Exception ex)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceError, sourceException.Message);
-				VsaiDB2Trace.FncData(59, 1, sourceException.Message);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PRIMARYKEY).TraceError, ex.Message );
 			}
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PRIMARYKEY).TraceError, sql_stmt );
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.PRIMARYKEY).TraceInfo);
+			if ( message == null || message.Length == 0) 
+				return sql_stmt;
+			else throw new VSCreateDDLException( message, sql_stmt );
+    }
 
-			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceError, strPKCodeGen);
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceInfo);
-			VsaiDB2Trace.FncData(59, 2, strPKCodeGen);
-			VsaiDB2Trace.FncRetcode(59, 0);
-			
-			if(strError != null && strError.Length != 0)
-				throw new VSCreateDDLException(strError, strPKCodeGen);
+    public override string GetAlterDDL(IPrimaryKey oldObj, IPrimaryKey newObj)
+    {
+      string gen = "";
+      
+      VSPrimaryKeyBase oldOV = oldObj as VSPrimaryKeyBase;
+      VSPrimaryKeyBase newOV = newObj as VSPrimaryKeyBase;
 
-			return strPKCodeGen;
-		}
+      // Only one of the two keys has to be present. A drop alone or an add alone is allowed.
+      if ( oldOV != null || newOV != null )
+      {
+        string gen2 = GetAlterCodeGen(oldOV, newOV);
+        
+        if ( gen2 != null && gen2.Length > 0 )
+        {
+           gen = gen2;
+        }
+        // The extra CRLF follows the CRLF that GetAlterCodeGen already added, so a non-empty
+        // result ends with a blank line.
+        if ( gen != null && gen.Length > 0 )
+        {
+           gen += "\r\n";
+        }
+      }
 
-		public override string GetAlterDDL(IPrimaryKey oldObj, IPrimaryKey newObj)
-		{
-			string strRetVal = "";			
+      return gen;
+    }
 
-			PrimaryKey oldPKObject = oldObj as PrimaryKey;
-			PrimaryKey newPKObject = newObj as PrimaryKey;
-
-			// Two nulls mean there is nothing to generate. When only one side exists, only the
-			// drop or only the add is emitted.
-			if (oldPKObject == null && newPKObject == null)
-				return strRetVal;
-
-			string retSql = constructAlterPKeySql(oldPKObject, newPKObject);
-			if (retSql != null && retSql.Length > 0)
-				strRetVal = retSql;
-
-			if (strRetVal != null && strRetVal.Length > 0)
-				strRetVal += "\r\n";			// add a blank line following the entire SQL - WI 114054
-
-			return strRetVal;
-
-		}
-
-		/// <summary>
-		/// No comparison is made: whenever both keys exist, the old key is dropped and the new one
-		/// is added, even if nothing changed.
-		/// </summary>
-		private string constructAlterPKeySql(PrimaryKey oldPK, PrimaryKey newPK)
-		{
-			string retSql = null;
-			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDER).TraceInfo);
-			VsaiDB2Trace.FncEntry(60);
-
-			if( oldPK != null )
+    private string GetAlterCodeGen(VSPrimaryKeyBase oldKey, VSPrimaryKeyBase newKey)
+    {
+			// sql_stmt starts as null. This still works because C# treats null as empty when it
+			// concatenates. If both keys are null, the method returns null and GetAlterDDL returns
+			// "".
+			string sql_stmt=null;
+			VSTrace.EnterIf( VSTrace.GetTraceSwitch(VSComponent.PRIMARYKEY).TraceInfo );
+			if ( oldKey != null )
 			{
-				retSql += GetDropDDL(oldPK);
-				retSql += "\r\n";
+				sql_stmt += GetDropDDL(oldKey);
+				sql_stmt += "\r\n";
 			}
-			if( newPK != null )
+			if ( newKey != null )
 			{
-				retSql += " ADD " + GetCreateDDL(newPK);					
-				retSql += "\r\n";
+				sql_stmt = sql_stmt + " ADD " + GetCreateDDL( newKey);
+				sql_stmt += "\r\n";
 			}
-			
-			VsaiDB2Trace.FncData(60, 1, retSql);
-			VsaiDB2Trace.FncRetcode(60, 0);
-			return retSql;
-		}	
-		
-		#endregion
-	}
+			return sql_stmt;        
+    }
+  }
 }

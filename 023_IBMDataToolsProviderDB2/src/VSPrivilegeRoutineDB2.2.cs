@@ -1,20 +1,15 @@
-using System.Windows.Forms;
-using IBM.Data.Tools.Utilities.Common;
+/*
+ * Routine privilege class that only passes the connection on to VSPrivilegeDB2.
+ */
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.BravoZa;
-
+using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.Provider.DB2
 {
-   /// <summary>
-   /// Common base for DB2 family routine privilege handlers; adds nothing beyond the connection.
-   /// </summary>
-   public class VSPrivilegeRoutineDB2 : VSPrivilegeDB2
-
-    {
-      
-      public VSPrivilegeRoutineDB2( VSConnection vsConnection): base (vsConnection)
-      {
-      }
-   }                 
-  }
+	public class VSPrivilegeRoutineDB2	: VSPrivilegeDB2
+	{
+		public VSPrivilegeRoutineDB2(VSConnection vsConnection) : base(vsConnection)
+		{
+		}
+	}
+}

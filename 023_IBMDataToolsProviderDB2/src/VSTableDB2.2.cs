@@ -1,368 +1,346 @@
-namespace IBM.Data.Tools.Provider.DB2{
-	using System;
-	using System.Xml;
+/*
+ * Supplies the DB2 form of the table object. It builds SELECT-all commands for deploying a table
+ * as a web service, and it reworks the deep XML description of a table so that each grantee
+ * appears only once in its privilege list. GetXmlDbObjectDetailsDeep takes the base XML and copies
+ * the PRIVILEGETABLES element into a separate document. In that copy it folds every later row with
+ * the same GRANTEE and GRANTEETYPE into the first such row through processPrivilegeValues, removes
+ * the folded rows, and then puts the merged copy back under TABLE. processPrivilegeValues ranks G
+ * above Y above any other flag.
+ */
+using System;
+using System.Data.OleDb;
+using System.Runtime.CompilerServices;
+using System.Xml;
+using Microsoft.VisualStudio.Data;
+using IBM.Data.DB2;
+using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.Property;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Utilities.Common;
+using Microsoft.Win32;
 
-	using IBM.Data.Tools.BravoZa;
-	using IBM.Data.Tools.Provider.Common;
-	using IBM.Data.Tools.Utilities;
-	using IBM.Data.Tools.Utilities.Common;
-	using System.Data.Common;
-	
-	/// <summary>
-	/// Summary description for VSTableDB2.
-	/// </summary>
-	public class VSTableDB2 : IBM.Data.Tools.Provider.Common.VSTable
+namespace IBM.Data.Tools.Provider.DB2
+{
+	public class VSTableDB2 : VSTable
 	{
-		#region fields and constructors
-		string StatementSeparator = null;
-		
-		public VSTableDB2 (IBM.Data.Tools.Provider.Common.VSConnection vsConnection) : base (vsConnection)
+		public VSTableDB2(VSConnection vsConnection) : base(vsConnection)
 		{
-			StatementSeparator = IBM.Data.Tools.BravoZa.Core.StatementSeparator;
+			this.statementSeparator = Core.StatementSeparator;
 		}
-		#endregion
 
-		#region methods
-
-		public override void CreateUIParamPropertyInst ()
+		/// <summary>
+		/// Gives this table the DB2 column property set, built on the same connection the table
+		/// uses.
+		/// </summary>
+		public override void CreateUIParamPropertyInst()
 		{
-			this.UIParamPropertiesInst = new TableColumnPropertiesDB2(this.VsConnectionInst);
+			this.UIParamPropertiesInst = new TableColumnPropertiesDB2(base.VsConnectionInst);
 		}
 
 		public override bool DeployMSWebService(string schemaName, string objectName)
 		{
-			// The names are joined into the SQL text without quoting, so names containing special
-			// characters produce a different statement.
-			VSCommand command = this.VsConnectionInst.CreateCommand("select * from " + schemaName + "." + objectName);
-			return this.VsConnectionInst.MSWebServiceProvider.DeployMSWebService(schemaName, objectName, command.DbCommandInst);
+			// The command is only created here, not run; the web service provider receives its
+			// underlying DbCommand together with the schema and object names.
+			string commandText = "select * from " + schemaName + "." + objectName;
+			VSCommand vscommand = base.VsConnectionInst.CreateCommand(commandText);
+			return base.VsConnectionInst.MSWebServiceProvider.DeployMSWebService(schemaName, objectName, vscommand.DbCommandInst);
 		}
 
 		public override bool DeployIBMWebService(string schemaName, string objectName)
 		{
-			VSCommand command = this.VsConnectionInst.CreateCommand("select * from " + schemaName + "." + objectName);
-			return this.VsConnectionInst.IBMWebServiceProvider.DeployIBMWebService(schemaName, objectName, command.DbCommandInst);
+			string commandText = "select * from " + schemaName + "." + objectName;
+			VSCommand vscommand = base.VsConnectionInst.CreateCommand(commandText);
+			return base.VsConnectionInst.IBMWebServiceProvider.DeployIBMWebService(schemaName, objectName, vscommand.DbCommandInst);
 		}
-		
+
 		public override string GetXmlDbObjectDetailsDeep(string schemaName, string uniqueName)
 		{
-			VsaiDB2Trace.FncEntry(69);
-			string strTableXml = base.GetXmlDbObjectDetailsDeep(schemaName, uniqueName);
-			XmlDocument xmldocTable = new XmlDocument();
-			// Parsing sits outside the try, so malformed base XML throws to the caller rather than
-			// being traced.
-			xmldocTable.LoadXml(strTableXml);
+			// Starts from the base class XML; when NewDataSet/TABLE has no PRIVILEGETABLES
+			// element, that text is returned unchanged.
+			string s = base.GetXmlDbObjectDetailsDeep(schemaName, uniqueName);
+			XmlDocument xmlDocument = new XmlDocument();
+			xmlDocument.LoadXml(s);
 			try
 			{
-				XmlNode privilegeTablesNode = null;
-				privilegeTablesNode = xmldocTable.SelectSingleNode("NewDataSet/TABLE/PRIVILEGETABLES");
-				string strPrivilegeTablesXml="";
-
-				// When there are no privileges to merge, the base XML is returned unchanged. This
-				// path skips the FncRetcode trace.
-				if(privilegeTablesNode==null)
+				XmlNode xmlNode = xmlDocument.SelectSingleNode("NewDataSet/TABLE/PRIVILEGETABLES");
+				if (xmlNode == null)
 				{
-					return strTableXml;
-				}					
-				strPrivilegeTablesXml=privilegeTablesNode.OuterXml;
-
-				XmlDocument xmldocPrivilegeTablesXml = new XmlDocument();
-				// The privilege list is copied into its own document so duplicates can be removed
-				// without changing xmldocTable while it is being walked. The copy replaces the
-				// original at the end.
-				xmldocPrivilegeTablesXml.LoadXml(strPrivilegeTablesXml);
-				XmlNodeList privilegeTableNodeList = xmldocPrivilegeTablesXml.SelectNodes("PRIVILEGETABLES/PRIVILEGETABLE");
-				int privilegeTableNodeListCount = privilegeTableNodeList.Count;
-				XmlDocument xmldoc = new XmlDocument();
-				string cmdcontrol, cmdalter, cmddelete, cmdinsert, cmdindex, cmdselect, cmdreference, cmdupdate, cmdTrigger;
-				for(int i=0; i<privilegeTableNodeListCount; i++)
+					return s;
+				}
+				// Merging works on a separate copy of the privilege list, so xmlDocument stays
+				// untouched until the loop ends, and an exception inside the loop leaves the
+				// original XML for the return at the end.
+				string outerXml = xmlNode.OuterXml;
+				XmlDocument newPrivilegeDoc = new XmlDocument();
+				newPrivilegeDoc.LoadXml(outerXml);
+				XmlNodeList xmlNodeList = newPrivilegeDoc.SelectNodes("PRIVILEGETABLES/PRIVILEGETABLE");
+				// The count is read once and merged rows are never taken out of this list, which
+				// is why each row is checked for a parent below.
+				int num = xmlNodeList.Count;
+				for (int j = 0; j < num; j++)
 				{
-					// The per-right results are reset for each outer entry. Each one is written
-					// straight back into the current node, so none of them carries over between
-					// grantees.
-					cmdcontrol = null; cmdalter = null; cmddelete = null; cmdinsert = null; cmdindex = null;
-					cmdselect = null; cmdreference = null; cmdupdate = null;cmdTrigger = null;
-
-					XmlNode privilegeTableNodeCurrent = privilegeTableNodeList[i];
-
-					if (privilegeTableNodeCurrent != null && privilegeTableNodeCurrent.ParentNode != null)
+					string outputValue = null;
+					string outputValue2 = null;
+					string outputValue3 = null;
+					string outputValue4 = null;
+					string outputValue5 = null;
+					string outputValue6 = null;
+					string outputValue7 = null;
+					string outputValue8 = null;
+					string outputValue9 = null;
+					XmlNode xmlNode2 = xmlNodeList[j];
+					// A row with no parent was already folded into an earlier row and removed, so
+					// it is skipped as a merge target.
+					if (xmlNode2 != null && xmlNode2.ParentNode != null)
 					{
-						XmlNode privilegeTypeNode = null;
-						string granteeCurrent = null; string granteetypeCurrent = null;
-
-						privilegeTypeNode = privilegeTableNodeCurrent.SelectSingleNode("GRANTEE");
-						if (privilegeTypeNode != null)
-							granteeCurrent = privilegeTypeNode.InnerXml;
-
-						privilegeTypeNode = null;
-						privilegeTypeNode = privilegeTableNodeCurrent.SelectSingleNode("GRANTEETYPE");
-						if (privilegeTypeNode != null)
-							granteetypeCurrent = privilegeTypeNode.InnerXml;
-
-						// Only entries after i are compared, so every later duplicate folds into
-						// the first occurrence of a grantee and grantee type. For entries A, B,
-						// A', the right values of A' merge into A and A' is removed, leaving A and
-						// B.
-						for (int j=i+1; j<privilegeTableNodeListCount; j++)
+						string compareKey2 = null;
+						string granteeType2 = null;
+						XmlNode xmlNode4 = xmlNode2.SelectSingleNode("GRANTEE");
+						if (xmlNode4 != null)
 						{
-							string granteeTest=null; string granteetypeTest=null;
-							XmlNode privilegeTableNodeTest = privilegeTableNodeList[j];
-							if (privilegeTableNodeTest != null)
+							compareKey2 = xmlNode4.InnerXml;
+						}
+						xmlNode4 = xmlNode2.SelectSingleNode("GRANTEETYPE");
+						if (xmlNode4 != null)
+						{
+							granteeType2 = xmlNode4.InnerXml;
+						}
+						// Only rows after j are compared, so the first row for a grantee is always
+						// the one kept and each later duplicate is folded into it.
+						for (int k = j + 1; k < num; k++)
+						{
+							string compareKey = null;
+							string granteeType = null;
+							XmlNode xmlNode3 = xmlNodeList[k];
+							if (xmlNode3 != null)
 							{
-								privilegeTypeNode = null;
-								privilegeTypeNode = privilegeTableNodeTest.SelectSingleNode("GRANTEE");
-								if (privilegeTypeNode != null)
-									granteeTest = privilegeTypeNode.InnerXml;
-
-								privilegeTypeNode = null;
-								privilegeTypeNode = privilegeTableNodeTest.SelectSingleNode("GRANTEETYPE");
-								if (privilegeTypeNode != null)
-									granteetypeTest = privilegeTypeNode.InnerXml;
-
-								// granteeCurrent and granteetypeCurrent are null when the current
-								// entry has no GRANTEE or GRANTEETYPE element. Equals then throws,
-								// the outer catch handles it, and the method returns the document
-								// with the privileges node still in place and nothing merged.
-								if (granteeCurrent.Equals(granteeTest) && granteetypeCurrent.Equals(granteetypeTest))
+								xmlNode4 = xmlNode3.SelectSingleNode("GRANTEE");
+								if (xmlNode4 != null)
 								{
-									string CurrentValue = null; string TestValue = null;
-									privilegeTypeNode = null;
-									privilegeTypeNode = privilegeTableNodeCurrent.SelectSingleNode("Control".ToUpperInvariant());
-									if (privilegeTypeNode != null)
-										CurrentValue = privilegeTypeNode.InnerText;
-						
-									privilegeTypeNode = null;
-									privilegeTypeNode = privilegeTableNodeTest.SelectSingleNode("Control".ToUpperInvariant());
-
-									if (privilegeTypeNode != null)
+									compareKey = xmlNode4.InnerXml;
+								}
+								xmlNode4 = xmlNode3.SelectSingleNode("GRANTEETYPE");
+								if (xmlNode4 != null)
+								{
+									granteeType = xmlNode4.InnerXml;
+								}
+								// Rows match when both the GRANTEE and GRANTEETYPE texts are
+								// equal, case included; the same grantee under a different grantee
+								// type stays a separate row.
+								if (compareKey2.Equals(compareKey) && granteeType2.Equals(granteeType))
+								{
+									string originalValue = null;
+									string availableValue = null;
+									// Each privilege column is merged the same way. The code reads
+									// the kept row's value and the duplicate's value, and when the
+									// duplicate has that element it overwrites the kept row with
+									// the stronger of the two. Example: a kept SELECT of Y and a
+									// duplicate SELECT of G leave G on the kept row.
+									xmlNode4 = xmlNode2.SelectSingleNode("Control".ToUpper());
+									if (xmlNode4 != null)
 									{
-										TestValue = privilegeTypeNode.InnerText;
-										processPrivilegeValues(CurrentValue, TestValue, out cmdcontrol);
-										// A right present only on the duplicate passes a null
-										// CurrentValue, which counts as empty, and its element is
-										// added to the current entry. The right present only on
-										// the current entry is left as it is, because the
-										// duplicate adds nothing to it.
-										setPrivilegeValue(privilegeTableNodeCurrent, "Control".ToUpperInvariant(), cmdcontrol);
+										originalValue = xmlNode4.InnerText;
 									}
-
-
-									CurrentValue = null; TestValue = null;
-									privilegeTypeNode = null;
-									privilegeTypeNode = privilegeTableNodeCurrent.SelectSingleNode("Alter".ToUpperInvariant());
-									if (privilegeTypeNode != null)
-										CurrentValue = privilegeTypeNode.InnerText;
-						
-									privilegeTypeNode = null;
-									privilegeTypeNode = privilegeTableNodeTest.SelectSingleNode("Alter".ToUpperInvariant());
-
-									if (privilegeTypeNode != null)
+									xmlNode4 = xmlNode3.SelectSingleNode("Control".ToUpper());
+									if (xmlNode4 != null)
 									{
-										TestValue = privilegeTypeNode.InnerText;
-										processPrivilegeValues(CurrentValue, TestValue, out cmdalter );
-										setPrivilegeValue(privilegeTableNodeCurrent, "Alter".ToUpperInvariant(), cmdalter);
+										availableValue = xmlNode4.InnerText;
+										this.processPrivilegeValues(originalValue, availableValue, out outputValue);
+										this.setPrivilegeValue(xmlNode2, "Control".ToUpper(), outputValue);
 									}
-									
-									CurrentValue = null; TestValue = null;
-									privilegeTypeNode = null;
-									privilegeTypeNode = privilegeTableNodeCurrent.SelectSingleNode("Delete".ToUpperInvariant());
-									if (privilegeTypeNode != null)
-										CurrentValue = privilegeTypeNode.InnerText;
-						
-									privilegeTypeNode = null;
-									privilegeTypeNode = privilegeTableNodeTest.SelectSingleNode("Delete".ToUpperInvariant());
-
-									if (privilegeTypeNode != null)
+									originalValue = null;
+									availableValue = null;
+									xmlNode4 = xmlNode2.SelectSingleNode("Alter".ToUpper());
+									if (xmlNode4 != null)
 									{
-										TestValue = privilegeTypeNode.InnerText;
-										processPrivilegeValues(CurrentValue, TestValue, out cmddelete );
-										setPrivilegeValue(privilegeTableNodeCurrent, "Delete".ToUpperInvariant(), cmddelete);
+										originalValue = xmlNode4.InnerText;
 									}
-
-									CurrentValue = null; TestValue = null;
-									privilegeTypeNode = null;
-									privilegeTypeNode = privilegeTableNodeCurrent.SelectSingleNode("Insert".ToUpperInvariant());
-									if (privilegeTypeNode != null)
-										CurrentValue = privilegeTypeNode.InnerText;
-						
-									privilegeTypeNode = null;
-									privilegeTypeNode = privilegeTableNodeTest.SelectSingleNode("Insert".ToUpperInvariant());
-
-									if (privilegeTypeNode != null)
+									xmlNode4 = xmlNode3.SelectSingleNode("Alter".ToUpper());
+									if (xmlNode4 != null)
 									{
-										TestValue = privilegeTypeNode.InnerText;
-										processPrivilegeValues(CurrentValue, TestValue, out cmdinsert );
-										setPrivilegeValue(privilegeTableNodeCurrent, "Insert".ToUpperInvariant(), cmdinsert);
+										availableValue = xmlNode4.InnerText;
+										this.processPrivilegeValues(originalValue, availableValue, out outputValue2);
+										this.setPrivilegeValue(xmlNode2, "Alter".ToUpper(), outputValue2);
 									}
-
-
-									CurrentValue = null; TestValue = null;
-									privilegeTypeNode = null;
-									privilegeTypeNode = privilegeTableNodeCurrent.SelectSingleNode("Index".ToUpperInvariant());
-									if (privilegeTypeNode != null)
-										CurrentValue = privilegeTypeNode.InnerText;
-						
-									privilegeTypeNode = null;
-									privilegeTypeNode = privilegeTableNodeTest.SelectSingleNode("Index".ToUpperInvariant());
-
-									if (privilegeTypeNode != null)
+									originalValue = null;
+									availableValue = null;
+									xmlNode4 = xmlNode2.SelectSingleNode("Delete".ToUpper());
+									if (xmlNode4 != null)
 									{
-										TestValue = privilegeTypeNode.InnerText;
-										processPrivilegeValues(CurrentValue, TestValue, out cmdindex);
-										setPrivilegeValue(privilegeTableNodeCurrent, "Index".ToUpperInvariant(), cmdindex);
+										originalValue = xmlNode4.InnerText;
 									}
-
-									CurrentValue = null; TestValue = null;
-									privilegeTypeNode = null;
-									privilegeTypeNode = privilegeTableNodeCurrent.SelectSingleNode("Select".ToUpperInvariant());
-									if (privilegeTypeNode != null)
-										CurrentValue = privilegeTypeNode.InnerText;
-						
-									privilegeTypeNode = null;
-									privilegeTypeNode = privilegeTableNodeTest.SelectSingleNode("Select".ToUpperInvariant());
-
-									if (privilegeTypeNode != null)
+									xmlNode4 = xmlNode3.SelectSingleNode("Delete".ToUpper());
+									if (xmlNode4 != null)
 									{
-										TestValue = privilegeTypeNode.InnerText;
-										processPrivilegeValues(CurrentValue, TestValue, out cmdselect );
-										setPrivilegeValue(privilegeTableNodeCurrent, "Select".ToUpperInvariant(), cmdselect);
+										availableValue = xmlNode4.InnerText;
+										this.processPrivilegeValues(originalValue, availableValue, out outputValue5);
+										this.setPrivilegeValue(xmlNode2, "Delete".ToUpper(), outputValue5);
 									}
-
-									CurrentValue = null; TestValue = null;
-									privilegeTypeNode = null;
-									privilegeTypeNode = privilegeTableNodeCurrent.SelectSingleNode("References".ToUpperInvariant());
-									if (privilegeTypeNode != null)
-										CurrentValue = privilegeTypeNode.InnerText;
-						
-									privilegeTypeNode = null;
-									privilegeTypeNode = privilegeTableNodeTest.SelectSingleNode("References".ToUpperInvariant());
-
-									if (privilegeTypeNode != null)
+									originalValue = null;
+									availableValue = null;
+									xmlNode4 = xmlNode2.SelectSingleNode("Insert".ToUpper());
+									if (xmlNode4 != null)
 									{
-										TestValue = privilegeTypeNode.InnerText;
-										processPrivilegeValues(CurrentValue, TestValue, out cmdreference);
-										setPrivilegeValue(privilegeTableNodeCurrent, "References".ToUpperInvariant(), cmdreference);
+										originalValue = xmlNode4.InnerText;
 									}
-
-									CurrentValue = null; TestValue = null;
-									privilegeTypeNode = null;
-									privilegeTypeNode = privilegeTableNodeCurrent.SelectSingleNode("Update".ToUpperInvariant());
-									if (privilegeTypeNode != null)
-										CurrentValue = privilegeTypeNode.InnerText;
-						
-									privilegeTypeNode = null;
-									privilegeTypeNode = privilegeTableNodeTest.SelectSingleNode("Update".ToUpperInvariant());
-
-									if (privilegeTypeNode != null)
+									xmlNode4 = xmlNode3.SelectSingleNode("Insert".ToUpper());
+									if (xmlNode4 != null)
 									{
-										TestValue = privilegeTypeNode.InnerText;
-										processPrivilegeValues(CurrentValue, TestValue, out cmdupdate);
-										setPrivilegeValue(privilegeTableNodeCurrent, "Update".ToUpperInvariant(), cmdupdate);
+										availableValue = xmlNode4.InnerText;
+										this.processPrivilegeValues(originalValue, availableValue, out outputValue9);
+										this.setPrivilegeValue(xmlNode2, "Insert".ToUpper(), outputValue9);
 									}
-
-									CurrentValue = null; TestValue = null;
-									privilegeTypeNode = null;
-									privilegeTypeNode = privilegeTableNodeCurrent.SelectSingleNode("Trigger".ToUpperInvariant());
-									if (privilegeTypeNode != null)
-										CurrentValue = privilegeTypeNode.InnerText;
-						
-									privilegeTypeNode = null;
-									privilegeTypeNode = privilegeTableNodeTest.SelectSingleNode("Trigger".ToUpperInvariant());
-
-									if (privilegeTypeNode != null)
+									originalValue = null;
+									availableValue = null;
+									xmlNode4 = xmlNode2.SelectSingleNode("Index".ToUpper());
+									if (xmlNode4 != null)
 									{
-										TestValue = privilegeTypeNode.InnerText;
-										processPrivilegeValues(CurrentValue, TestValue, out cmdTrigger);
-										setPrivilegeValue(privilegeTableNodeCurrent, "Trigger".ToUpperInvariant(), cmdTrigger);
+										originalValue = xmlNode4.InnerText;
 									}
-
-									// The removed duplicate stays in privilegeTableNodeList,
-									// because the list was taken once before the loops. A later
-									// outer pass can still visit it, but its ParentNode is then
-									// null, and the check before the inner loop skips it. This
-									// keeps the first entry as the single merged entry.
-									privilegeTableNodeTest.ParentNode.RemoveChild(privilegeTableNodeTest);
+									xmlNode4 = xmlNode3.SelectSingleNode("Index".ToUpper());
+									if (xmlNode4 != null)
+									{
+										availableValue = xmlNode4.InnerText;
+										this.processPrivilegeValues(originalValue, availableValue, out outputValue4);
+										this.setPrivilegeValue(xmlNode2, "Index".ToUpper(), outputValue4);
+									}
+									originalValue = null;
+									availableValue = null;
+									xmlNode4 = xmlNode2.SelectSingleNode("Select".ToUpper());
+									if (xmlNode4 != null)
+									{
+										originalValue = xmlNode4.InnerText;
+									}
+									xmlNode4 = xmlNode3.SelectSingleNode("Select".ToUpper());
+									if (xmlNode4 != null)
+									{
+										availableValue = xmlNode4.InnerText;
+										this.processPrivilegeValues(originalValue, availableValue, out outputValue6);
+										this.setPrivilegeValue(xmlNode2, "Select".ToUpper(), outputValue6);
+									}
+									originalValue = null;
+									availableValue = null;
+									xmlNode4 = xmlNode2.SelectSingleNode("References".ToUpper());
+									if (xmlNode4 != null)
+									{
+										originalValue = xmlNode4.InnerText;
+									}
+									xmlNode4 = xmlNode3.SelectSingleNode("References".ToUpper());
+									if (xmlNode4 != null)
+									{
+										availableValue = xmlNode4.InnerText;
+										this.processPrivilegeValues(originalValue, availableValue, out outputValue3);
+										this.setPrivilegeValue(xmlNode2, "References".ToUpper(), outputValue3);
+									}
+									originalValue = null;
+									availableValue = null;
+									xmlNode4 = xmlNode2.SelectSingleNode("Update".ToUpper());
+									if (xmlNode4 != null)
+									{
+										originalValue = xmlNode4.InnerText;
+									}
+									xmlNode4 = xmlNode3.SelectSingleNode("Update".ToUpper());
+									if (xmlNode4 != null)
+									{
+										availableValue = xmlNode4.InnerText;
+										this.processPrivilegeValues(originalValue, availableValue, out outputValue8);
+										this.setPrivilegeValue(xmlNode2, "Update".ToUpper(), outputValue8);
+									}
+									originalValue = null;
+									availableValue = null;
+									xmlNode4 = xmlNode2.SelectSingleNode("Trigger".ToUpper());
+									if (xmlNode4 != null)
+									{
+										originalValue = xmlNode4.InnerText;
+									}
+									xmlNode4 = xmlNode3.SelectSingleNode("Trigger".ToUpper());
+									if (xmlNode4 != null)
+									{
+										availableValue = xmlNode4.InnerText;
+										this.processPrivilegeValues(originalValue, availableValue, out outputValue7);
+										this.setPrivilegeValue(xmlNode2, "Trigger".ToUpper(), outputValue7);
+									}
+									// Once all nine columns (CONTROL, ALTER, DELETE, INSERT,
+									// INDEX, SELECT, REFERENCES, UPDATE, TRIGGER) are folded in,
+									// the duplicate row is removed from the copy.
+									xmlNode3.ParentNode.RemoveChild(xmlNode3);
 								}
 							}
-
-						}//for2
-
-						
+						}
 					}
-				}//for1
-
-				// The old PRIVILEGETABLES node is removed before the merged copy is appended, so
-				// TABLE ends up with exactly one such node. ImportNode is required because the
-				// copy belongs to a different XmlDocument.
-				privilegeTablesNode.ParentNode.RemoveChild(privilegeTablesNode);
-				XmlNode tmpPrivilegesTablesNode = xmldocTable.ImportNode(xmldocPrivilegeTablesXml.DocumentElement, true);
-				XmlNode tableNode = xmldocTable.DocumentElement.SelectSingleNode("TABLE");
-				// If there is no TABLE element, the old node has already been removed and nothing
-				// is appended. The privileges are then missing from the returned XML.
-				if (tableNode!=null) {tableNode.AppendChild(tmpPrivilegesTablesNode);}
+				}
+				// The old privilege element is removed and the merged copy is imported, because a
+				// node from another XmlDocument must be imported before it can be appended; it
+				// ends up as the last child of TABLE.
+				xmlNode.ParentNode.RemoveChild(xmlNode);
+				XmlNode node = xmlDocument.ImportNode(newPrivilegeDoc.DocumentElement, true);
+				XmlNode xmlNode5 = xmlDocument.DocumentElement.SelectSingleNode("TABLE");
+				if (xmlNode5 != null)
+				{
+					xmlNode5.AppendChild(node);
+				}
 			}
-			catch (Exception e)
+			catch (Exception ex)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2_METADATA_MASSAGER).TraceError, "Error in massaging xml for duplicates for Privileges in VSTableDB2 ");
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2_METADATA_MASSAGER).TraceError, e.Message);
-				VsaiDB2Trace.FncData(69, 1, "Error in massaging xml for duplicates for Privileges in VSTableDB2 "+e.Message);
+				// Failures are only traced, and the method still returns whatever xmlDocument
+				// holds at this point.
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ProviderTableDB2).TraceError, "Error in massaging xml for duplicates for Privileges in VSTableDB2 ");
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ProviderTableDB2).TraceError, ex.Message);
 			}
-			VsaiDB2Trace.FncRetcode(69, 0);
-			return xmldocTable.OuterXml;
+			return xmlDocument.OuterXml;
 		}
-		#endregion methods
 
-		#region helpers
 		/// <summary>
-		/// Merges two privilege flags into the stronger one: "G" beats "Y", and "Y" beats anything
-		/// else. Equal values (compared ignoring case) keep origValue's casing. When origValue is
-		/// neither "G" nor "Y", availValue is returned unchanged. For example ("Y","G") gives "G",
-		/// ("N","Y") gives "Y", ("G","N") gives "G". A null origValue counts as empty; availValue
-		/// must be non-null, because ToUpperInvariant is called on it.
+		/// Picks the stronger of two privilege flags, comparing without regard to case. Equal flags
+		/// return the original as given, G wins over anything, Y wins over anything but G, and
+		/// otherwise the second value is taken. Example: Y and G give G; G and Y give G; Y and an
+		/// empty string give Y; an empty string and Y give Y.
 		/// </summary>
 		public void processPrivilegeValues(string origValue, string availValue, out string value)
 		{
 			if (origValue == null)
-				origValue = "";
-			if (origValue.ToUpperInvariant().Equals(availValue.ToUpperInvariant()))
 			{
-				value = origValue;
-				return;
-			} 
-			else if (origValue.ToUpperInvariant().Equals("G"))
-			{
-				value = "G";
-				return;
+				origValue = string.Empty;
 			}
-			else if (origValue.ToUpperInvariant().Equals("Y"))
+			if (!origValue.ToUpper().Equals(availValue.ToUpper()))
 			{
-				if (availValue.ToUpperInvariant().Equals("G"))
+				if (origValue.ToUpper().Equals("G"))
 				{
 					value = "G";
-					return;
+				}
+				else if (origValue.ToUpper().Equals("Y"))
+				{
+					if (availValue.ToUpper().Equals("G"))
+					{
+						value = "G";
+					}
+					else
+					{
+						value = "Y";
+					}
 				}
 				else
 				{
-					value = "Y";
-					return;
+					value = availValue;
 				}
 			}
 			else
 			{
-				value = availValue ;
-				return;
+				// Returning origValue keeps its own case, so g and G give g.
+				value = origValue;
 			}
 		}
 
-		/// <summary>
-		/// Sets the right's element of a privilege entry, adding it when the entry has none.
-		/// </summary>
-		private void setPrivilegeValue(XmlNode privilegeTableNode, string name, string value)
+		private void setPrivilegeValue(XmlNode row, string name, string value)
 		{
-			XmlNode node = privilegeTableNode.SelectSingleNode(name);
+			XmlNode node = row.SelectSingleNode(name);
 			if (node == null)
-				node = privilegeTableNode.AppendChild(privilegeTableNode.OwnerDocument.CreateElement(name));
+			{
+				node = row.AppendChild(row.OwnerDocument.CreateElement(name));
+			}
 			node.InnerText = value;
 		}
-		#endregion helpers
-    }
+
+		private string statementSeparator;
+	}
 }

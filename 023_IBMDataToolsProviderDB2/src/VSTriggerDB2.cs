@@ -1,734 +1,661 @@
-/*
- * Generates DB2 trigger SQL scripts (CREATE, DROP, COMMENT ON and combined alter scripts) from
- * Trigger objects. Each statement is joined with Core.StatementSeparator. GenerateCreateStatement
- * and GenerateAlterStatement loop over triggers and call GetAlterDDL, GetCreateDDL, GetDropDDL and
- * GetComments for each one. When a stored definition is replayed, the default schema is switched
- * to the trigger's schema, and the instance field currentSchemaChanged records that switch so a
- * later step can switch back to USER. Triggers with a missing name or definition do not stop
- * generation: the whole script is still built and then thrown inside a VSCreateDDLException.
- */
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Windows.Forms;
-
+using System.Data.OleDb;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vcxml;
-
-using IBM.Data.Tools.Provider.Common.Catalog;
-
-using System.Diagnostics;
+using IBM.Data.Tools.UI.Common;
 
 namespace IBM.Data.Tools.Provider.DB2
 {
-    /// <summary>
-    /// The DB2 implementation of VSTrigger. Its per-instance schema-switch flag carries state
-    /// between the generate methods, so one instance should produce one script at a time.
-    /// </summary>
+    using Utilities = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities;
+
     public class VSTriggerDB2 : VSTrigger
     {
-        #region constants
-
+        private const string USER = "USER";
+        
+        IBM.Data.Tools.Provider.Common.VSConnection vsConn;
+        private bool setCurrentSchema = false;
         /// <summary>
-        /// Appended to the connection's schema-switch statement to return the default schema to the
-        /// current user after a trigger-specific switch.
+        /// setCurrentSchema is shared state across calls: an alter or source-change step sets it
+        /// after switching the current schema to a trigger's qualifier, and the next create step or
+        /// the end of a batch generation emits a switch back to USER and clears it.
         /// </summary>
-        const string USER = "USER";
-        #endregion
-
-
-        /// <summary>
-        /// Kept so the generators can read SetCurrentSchemaSQL, the statement prefix used for every
-        /// schema switch and reset.
-        /// </summary>
-        private VSConnection vsConn;
-        /// <summary>
-        /// True from the moment a schema switch is emitted until the matching USER reset is
-        /// emitted. GetAlterDDL sets it without clearing it, so the batch generators close any open
-        /// switch at the end of their scripts.
-        /// </summary>
-        private bool currentSchemaChanged;
-
         public VSTriggerDB2(VSConnection vsConnection)
             : base(vsConnection)
         {
-            this.vsConn = vsConnection;
+            vsConn = vsConnection;
         }
 
-        #region Parameter properties
+
         /// <summary>
-        /// Creates the DB2 trigger property sheet, bound to the data connection of the base class's
-        /// connection wrapper.
+        /// This command is called to create the provider specific object
+        /// UIParamPropertiesInst, which is used to show the properties in provider
+        /// specific property page.
         /// </summary>
         public override void CreateUIParamPropertyInst()
-        {
+        {    
             UIParamPropertiesInst = new TriggerPropertiesDB2(VsConnectionInst.DataConn);
         }
-        #endregion
-
-        #region IVSDbObject Members
 
         /// <summary>
-        /// Returns a separator plus a COMMENT ON TRIGGER statement, or null when nothing is to be
-        /// commented. A non-Trigger argument leaves trigObj null, and the resulting exception is
-        /// traced and null is returned.
+        /// This command generates a comment DDL for the indicated trigger.
         /// </summary>
+        /// <param name="iTrig">Packaged trigger and user updated properties.</param>
+        /// <returns>String containing the ddl.</returns>
         public override string GetComments(ITrigger iTrig)
         {
-            string fullSQL = null;
+            String str = null;
 
             try
             {
-                Trigger trigObj = iTrig as Trigger;
-                if (trigObj.Comment != null)
+                Trigger trigger = iTrig as Trigger;
+                if (trigger.Comment != null)
                 {
-                    // For an unchanged trigger (action NONE), even a blank comment is emitted,
-                    // giving IS '' so the stored comment is cleared. For added or changed
-                    // triggers, only a non-blank comment is emitted.
-                    if (trigObj.DBObjectAction().Equals(Trigger.ACTION_FLAG.NONE.ToString()) || trigObj.Comment.Trim() != "")
+                    bool commentDefined = false;
+                    // For a source-change trigger the COMMENT statement is emitted even when the
+                    // comment is blank, so clearing a comment in the editor also clears it on the
+                    // server. For other actions, a blank comment produces no statement.
+                    if (trigger.ActionFlag.Equals(ServerCore.ACTION_FLAG.ALTER.ToString()))
                     {
-                        // fullSQL starts as null, and C# string concatenation treats null as
-                        // empty, so the first += simply starts the text.
-                        fullSQL += "\r\n" + Core.StatementSeparator + "\r\n";
-                        fullSQL += "COMMENT ON TRIGGER ";
-                        fullSQL += FormatUtilities.SQLName(trigObj.Schema, trigObj.Name);
-                        fullSQL += " IS '" + SQLIdentifierFormatter.FormatUserComment(trigObj.Comment) + "'";
+                        commentDefined = true;
+                    }
+                    else if (trigger.Comment.Trim() != "")
+                    {
+                        commentDefined = true;
+                    }
+                    if (commentDefined == true)
+                    {
+                        // Starting from null, C# string concatenation treats null as empty, so the
+                        // result begins with the separator and not with the text "null".
+                        str = str + "\r\n" + IBM.Data.Tools.BravoZa.Core.StatementSeparator + "\r\n";
+                        str += "COMMENT ON TRIGGER ";
+                        str += Utilities.CombineTheNames(trigger.SchemaName, trigger.Name, null);
+
+                        // FormatUserComment is applied so the text is valid inside the quoted
+                        // literal of COMMENT ON.
+                        str += " IS '" + SQLIdentifierFormatter.FormatUserComment(trigger.Comment) + "'";
                     }
                 }
             }
-            catch (System.Exception e)
+            catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceError, e.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
+                VsaiDB2Trace.FncData(70, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
             }
-
-            return fullSQL;
+            return str;
         }
 
         /// <summary>
-        /// Builds the script for one trigger based on its action flag: DROP, ADD or CHANGE. Any
-        /// other flag leaves the result null. Exceptions are traced and whatever text was built
-        /// before the failure is returned.
+        /// This command generates an alter DDL for the trigger specified. 
         /// </summary>
+        /// <param name="iTrig">Data structure containing the updated attributes supplied by the user.</param>
+        /// <returns>String containing the ddl.</returns>
         public override string GetAlterDDL(ITrigger iTrig)
         {
-            string fullSQL = null;
-            
+            String returnValue = null;
+
             try
             {
-                Trigger trigObj = iTrig as Trigger;
-
-                // DROP emits only a separator and the DROP TRIGGER statement.
-                if (trigObj.DBObjectAction() == Trigger.ACTION_FLAG.DROP.ToString())
+                Trigger trigger = iTrig as Trigger;
+                if (trigger.ActionFlag == ServerCore.ACTION_FLAG.DROP.ToString())
                 {
-                    fullSQL += "\r\n" + Core.StatementSeparator + "\r\n";
-                    fullSQL += GetDropDDL(trigObj);
+                    //drop trigger
+                    returnValue = returnValue + "\r\n" + IBM.Data.Tools.BravoZa.Core.StatementSeparator + "\r\n";
+                    returnValue += GetDropDDL(trigger);
                 }
-                else if (trigObj.DBObjectAction() == Trigger.ACTION_FLAG.ADD.ToString())
+                else if (trigger.ActionFlag == ServerCore.ACTION_FLAG.CREATE.ToString())
                 {
-                    // A schema switch left open by an earlier CHANGE trigger is reset to USER
-                    // before the CREATE, so that statement runs under the user's default schema.
-                    if (currentSchemaChanged)
+                    // Switches the session back to USER before a generated CREATE when an earlier
+                    // alter in the same batch moved it to a trigger's qualifier.
+                    if (setCurrentSchema)
                     {
-                        //change it back
-                        fullSQL += "\r\n" + Core.StatementSeparator + "\r\n";
-                        fullSQL += vsConn.SetCurrentSchemaSQL + " " + USER;
-                        currentSchemaChanged = false;
+                        returnValue = returnValue + "\r\n" + IBM.Data.Tools.BravoZa.Core.StatementSeparator + "\r\n";
+                        returnValue = returnValue + vsConn.SetCurrentSchemaSQL + " " + USER;
+                        setCurrentSchema = false;
                     }
-
-                    fullSQL += "\r\n" + Core.StatementSeparator + "\r\n";
-                    string sName;
-                    // GetCreateDDL returns null on failure, in which case nothing more is added
-                    // for this trigger.
-                    sName = GetCreateDDL(trigObj);
-                    if (sName != null)
+                    returnValue = returnValue + "\r\n" + IBM.Data.Tools.BravoZa.Core.StatementSeparator + "\r\n";
+                    //create the trigger
+                    string createPartStmt = GetCreateDDL(trigger);
+                    if (createPartStmt != null)
                     {
-                        fullSQL += sName;
-                        // ProcBody is set to the generated CREATE text so later use of the trigger
-                        // object reflects exactly what was emitted.
-                        trigObj.ProcBody = sName;
-                        string commentSQL = GetComments(trigObj);
-                        if (commentSQL != null)
+                        returnValue += createPartStmt;
+                        // The exact text sent to the server is stored back on the trigger as
+                        // TriggerCode.
+                        trigger.TriggerCode = createPartStmt;
+
+                        string commentStmt = GetComments(trigger);    
+                        if (commentStmt != null)
                         {
-                            fullSQL += commentSQL;
+                            returnValue += commentStmt;
                         }
-
-                    }                    
+                    }
                 }
-                else if (trigObj.DBObjectAction() == Trigger.ACTION_FLAG.CHANGE.ToString())
+                else if (trigger.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString())
                 {
+                    // An alter is emitted as a DROP followed by the full CREATE text, because the
+                    // trigger is recreated rather than altered in place.
+                    returnValue = returnValue + "\r\n" + IBM.Data.Tools.BravoZa.Core.StatementSeparator + "\r\n";
+                    //drop trigger
+                    returnValue += GetDropDDL(trigger);
 
-                    // CHANGE drops the existing trigger, switches to its schema, and then replays
-                    // the stored definition text rather than regenerating it from properties.
-                    fullSQL += "\r\n" + Core.StatementSeparator + "\r\n";
-                    fullSQL += GetDropDDL(trigObj);
-                    fullSQL += "\r\n" + Core.StatementSeparator + "\r\n";
-
-                    // The switch is only emitted when the connection supplies a schema-switch
-                    // prefix and the trigger has a schema. The flag stays set, so the caller emits
-                    // the reset after the last trigger.
-                    if (vsConn != null && vsConn.SetCurrentSchemaSQL != null && trigObj.getSchemaName() != null)
+                    returnValue = returnValue + "\r\n" + IBM.Data.Tools.BravoZa.Core.StatementSeparator + "\r\n";
+                    //add set current schema, use the trigger's qualifier
+                    if (vsConn != null && vsConn.SetCurrentSchemaSQL != null && trigger.Qualifier != null)
                     {
-                        fullSQL += setCurrentSchemaSQL(trigObj.getSchemaName());
-                        fullSQL += "\r\n" + Core.StatementSeparator + "\r\n";
-                        currentSchemaChanged = true;
+                        returnValue += setCurrentSchemaSQL(trigger.Qualifier);
+                        returnValue = returnValue + "\r\n" + IBM.Data.Tools.BravoZa.Core.StatementSeparator + "\r\n";
+                        setCurrentSchema = true;
                     }
 
-                    fullSQL += trigObj.getODefinition();
-
-                    // The action here is CHANGE, so GetComments adds a COMMENT ON only when the
-                    // comment is non-blank.
-                    string commentSQLOld = GetComments(trigObj);
-                    if (commentSQLOld != null)
+                    //Source code sent from client side should already be a valid create trigger statement.
+                    //For the case of alter single trigger, we need to add comments
+                    returnValue += trigger.TriggerText;
+                    string commentStmt = GetComments(trigger);
+                    if (commentStmt != null)
                     {
-                        fullSQL += commentSQLOld;
+                        // GetComments is called a second time here; it has no side effects, so the
+                        // result equals commentStmt.
+                        returnValue += GetComments(trigger);
                     }
                 }
-
             }
-            catch (System.Exception e)
+            catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceError, e.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
+                VsaiDB2Trace.FncData(71, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
             }
-            return fullSQL;
 
+
+            return returnValue;
         }
-        /// <summary>
-        /// Joins the connection's schema-switch prefix and the schema name with one space, without
-        /// quoting the name. Example: schema S1 gives the prefix followed by " S1". It is virtual
-        /// so subclasses can change the form.
-        /// </summary>
-        public virtual String setCurrentSchemaSQL(String schemaName)
+
+        public virtual string setCurrentSchemaSQL(string schemaName)
         {
             return vsConn.SetCurrentSchemaSQL + " " + schemaName;
         }
+
         /// <summary>
-        /// Assembles a CREATE TRIGGER statement from the trigger's properties in this order: name,
-        /// timing, event, target, REFERENCING, transition tables, granularity, and finally the When
-        /// text. Unrecognized or null property values are skipped, which leaves only the
-        /// surrounding spaces. A non-Trigger argument returns null.
+        /// This command generates a create DDL for the trigger specified. 
         /// </summary>
+        /// <param name="iTrig">DataBase Object Trigger.</param>
+        /// <returns>String containing the ddl.</returns>
         public override string GetCreateDDL(ITrigger iTrig)
         {
-            string fullSQL = null;
-	        try
-	        {
-		        Trigger trigObj = iTrig as Trigger;
-                if (trigObj != null)
-                {
-                    fullSQL = "CREATE TRIGGER ";
-                    fullSQL += FormatUtilities.SQLName(trigObj.Schema, trigObj.Name) + "\r\n";
+            String str = null;
 
-                    // Time holds a localized UI label, so it is compared, trimmed, against the
-                    // trimmed CNLS label strings. The BEFORE label is written as NO CASCADE
-                    // BEFORE.
-                    if (trigObj.Time != null)
+            try
+            {
+                Trigger trigger = iTrig as Trigger;
+                // A non-Trigger input returns null, and callers skip null create text.
+                if (trigger == null)
+                {
+                    return str;
+                }
+
+                str = "CREATE TRIGGER ";
+                str = str + Utilities.CombineTheNames(trigger.SchemaName, trigger.Name, null) + "\r\n";
+
+                //Trigger time
+                if (trigger.TriggerTime != null)
+                {
+                    // TriggerTime holds the localized display text, so it is compared with the
+                    // loaded resource strings and not with SQL keywords. Any value that matches
+                    // neither BEFORE nor AFTER is treated as INSTEAD OF.
+                    if (trigger.TriggerTime.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_BEFORE").Trim()))
                     {
-                        if (trigObj.Time.Trim().Equals(CNLS.TRIG_VIEW_TRIGGER_TIME_BEFORE.Trim()))
-                        {
-                            fullSQL += "NO CASCADE BEFORE";
-                        }
-                        else if (trigObj.Time.Trim().Equals(CNLS.TRIG_VIEW_TRIGGER_TIME_AFTER.Trim()))
-                        {
-                            fullSQL += "AFTER";
-                        }
-                        else if (trigObj.Time.Trim().Equals(CNLS.TRIG_VIEW_TRIGGER_TIME_INSTEADOF.Trim()))
-                        {
-                            fullSQL += "INSTEAD OF";
-                        }
+                        // DB2 requires NO CASCADE with BEFORE triggers.
+                        str += "NO CASCADE BEFORE";
+                    }
+                    else if (trigger.TriggerTime.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_AFTER").Trim()))
+                    {
+                        str += "AFTER";
+                    }
+                    else
+                    {
+                        //if TriggerTime == CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_INSTEADOF")
+                        str += "INSTEAD OF";
                     }
 
-                    fullSQL += " ";
-                    // Event is matched against its localized labels in the same way, and the enum
-                    // name INSERT, DELETE or UPDATE is emitted.
-                    if (trigObj.Event != null)
+                    str += " ";
+                }
+
+                // Trigger Event and associated columns
+                if (trigger.TriggerEvent != null)
+                {
+                    if (trigger.TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()))
+                        str += Trigger.TRIGGER_EVENTLIST.INSERT.ToString();
+                    else if (trigger.TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
                     {
-                        if (trigObj.Event.Trim().Equals(CNLS.TRIG_VIEW_TRIGGER_EVENT_INSERT.Trim()))
+                        str += Trigger.TRIGGER_EVENTLIST.UPDATE.ToString();
+                        // INSTEAD OF UPDATE triggers take no column list, so OF columns is emitted
+                        // only for BEFORE and AFTER, or when no time is set.
+                        if (trigger.TriggerTime == null || !trigger.TriggerTime.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_INSTEADOF").Trim()))
                         {
-                            fullSQL += Trigger.TRIGGER_EVENTLIST.INSERT.ToString();
-                        }
-                        else if (trigObj.Event.Trim().Equals(CNLS.TRIG_VIEW_TRIGGER_EVENT_DELETE.Trim()))
-                        {
-                            fullSQL += Trigger.TRIGGER_EVENTLIST.DELETE.ToString();
-                        }
-                        else if (trigObj.Event.Trim().Equals(CNLS.TRIG_VIEW_TRIGGER_EVENT_UPDATE.Trim()))
-                        {
-                            fullSQL += Trigger.TRIGGER_EVENTLIST.UPDATE.ToString();
-
-                            // A column list is added only to UPDATE triggers that are not INSTEAD
-                            // OF.
-                            if (trigObj.Time == null || !trigObj.Time.Trim().Equals(CNLS.TRIG_VIEW_TRIGGER_TIME_INSTEADOF.Trim()))
+                            //if TriggerTime == CNLS.loadString("TRIG_VIEW_TRIGGER_TIME_INSTEADOF"), we don't need the column
+                            SortedList columns = trigger.TriggerColumns;
+                            if (columns != null && columns.Count > 0)
                             {
-                                // Columns is a SortedList, so the column names appear in sorted
-                                // key order rather than in the table's column order.
-                                SortedList columns = trigObj.Columns;
-                                if (columns != null && columns.Count > 0)
+                                str += " OF ";
+                                // SortedList enumerates in key order, so the column list follows
+                                // key order and not the order in which the columns were chosen.
+                                IEnumerator numer = columns.Keys.GetEnumerator();
+                                while (numer.MoveNext())
                                 {
-                                    fullSQL += " OF ";
-                                    // Each name is followed by ", " and the final two characters
-                                    // are cut off afterwards. Example: keys A and B produce " OF
-                                    // A, B, ", which is trimmed to " OF A, B".
-                                    foreach (string item in columns.Keys)
-                                    {
-                                        BravoZa.Core cObj = columns[item] as Core;
-                                        fullSQL += cObj.Name + ", ";
-                                    }
-                                    //remove the last 2 chars
-                                    fullSQL = fullSQL.Substring(0, fullSQL.Length - 2);
+                                    Core column = columns[numer.Current] as Core;
+                                    str += column.Name + ", ";
                                 }
-                            }
-
-                        }
-                    }//end of event != null
-
-
-                    // The target is qualified through FormatUtilities.SQLName, using Target as the
-                    // schema part and Targetname as the object name.
-                    fullSQL += " ON ";
-                    fullSQL += FormatUtilities.SQLName(trigObj.Target, trigObj.Targetname);
-                    // The two branches produce the same result: a REFERENCING header appears only
-                    // when the old or new row name is non-blank, and it is followed by NEW AS
-                    // before OLD AS, each only when non-blank.
-                    if (trigObj.COldName != null)
-                    {
-                        if (trigObj.COldName.Trim() != "")
-                        {
-                            //Two cases : new row or new table 
-                            fullSQL += "\r\nREFERENCING ";
-                            if (trigObj.CNewName != null)
-                            {
-                                if (trigObj.CNewName.Trim() != "")
-                                {
-                                    fullSQL += "NEW AS " + trigObj.CNewName + " ";
-                                }
-                            }
-                            if (trigObj.COldName != null)
-                            {
-                                if (trigObj.COldName.Trim() != "")
-                                {
-                                    fullSQL += "OLD AS " + trigObj.COldName + " ";
-                                }
+                                // Removes the trailing ", " left by the loop; with columns A and B
+                                // the text "OF A, B, " becomes "OF A, B".
+                                str = str.Substring(0, str.Length - 2);
                             }
                         }
                     }
                     else
-                    {
-                        if (trigObj.CNewName != null)
-                        {
-                            if (trigObj.CNewName.Trim() != "")
-                            {
-                                //Two cases : new row or new table 
-                                fullSQL += "\r\nREFERENCING ";
-                                if (trigObj.CNewName != null)
-                                {
-                                    if (trigObj.CNewName.Trim() != "")
-                                    {
-                                        fullSQL += "NEW AS " + trigObj.CNewName + " ";
-                                    }
-                                }
-                                if (trigObj.COldName != null)
-                                {
-                                    if (trigObj.COldName.Trim() != "")
-                                    {
-                                        fullSQL += "OLD AS " + trigObj.COldName + " ";
-                                    }
-                                }
-                            }
-                        }
+                        str += Trigger.TRIGGER_EVENTLIST.DELETE.ToString();
+                }
 
-                    }
-                    // The transition table aliases NEW_TABLE AS and OLD_TABLE AS are appended
-                    // after any row aliases, each only when non-blank.
-                    bool hasRowAlias = (trigObj.COldName != null && trigObj.COldName.Trim() != "")
-                        || (trigObj.CNewName != null && trigObj.CNewName.Trim() != "");
-                    bool hasTableAlias = (trigObj.CNewTable != null && trigObj.CNewTable.Trim() != "")
-                        || (trigObj.COldTable != null && trigObj.COldTable.Trim() != "");
-                    if (!hasRowAlias && hasTableAlias)
+                //trigger action
+                str += " ON ";
+
+                //this is actually the associated object
+                str += Utilities.CombineTheNames(trigger.ParentSchemaName, trigger.ParentName, null);
+
+                //referencing clause 
+                if ((trigger.OldRowRef != null && trigger.OldRowRef.Trim() != "") ||
+                    (trigger.NewRowRef != null && trigger.NewRowRef.Trim() != "") ||
+                    (trigger.OldTableRef != null && trigger.OldTableRef.Trim() != "") ||
+                    (trigger.NewTableRef != null && trigger.NewTableRef.Trim() != ""))
+                {
+                    // The REFERENCING clause is written only when at least one of the four
+                    // correlation names is non-blank, since DB2 rejects an empty REFERENCING.
+                    str += "\r\nREFERENCING ";
+                    if (trigger.OldRowRef != null && trigger.OldRowRef.Trim() != "")
                     {
-                        fullSQL += "\r\nREFERENCING ";
-                    }
-                    if (trigObj.CNewTable != null)
-                    {
-                        if (trigObj.CNewTable.Trim() != "")
-                        {
-                            fullSQL += "NEW_TABLE AS " + trigObj.CNewTable + " ";
-                        }
-                    }
-                    if (trigObj.COldTable != null)
-                    {
-                        if (trigObj.COldTable.Trim() != "")
-                        {
-                            fullSQL += "OLD_TABLE AS " + trigObj.COldTable + " ";
-                        }
-                    }
-                            
-                    // INSTEAD OF always gets FOR EACH ROW. Other timings take their granularity
-                    // from the localized Frequency label, and nothing is emitted if the label does
-                    // not match.
-                    if (trigObj.Time != null)
-                    {
-                        if (trigObj.Time.Trim().Equals(CNLS.TRIG_VIEW_TRIGGER_TIME_INSTEADOF.Trim()))
-                        {
-                            fullSQL += "\r\nFOR EACH ROW  ";
-                        }
-                        else
-                        {
-                            if (trigObj.Frequency != null)
-                            {
-                                if (trigObj.Frequency.Trim().Equals(CNLS.TRIG_VIEW_TRIGGER_FREQUENCY_EACHSTATEMENT.Trim()))
-                                {
-                                    fullSQL += "\r\nFOR EACH STATEMENT  ";
-                                }
-                                else if (trigObj.Frequency.Trim().Equals(CNLS.TRIG_VIEW_TRIGGER_FREQUENCY_EACHROW.Trim()))
-                                {
-                                    fullSQL += "\r\nFOR EACH ROW  ";
-                                }
-                            }
-                        }
+                        str = str + "OLD AS " + trigger.OldRowRef + " ";
                     }
 
-                    // The When text is appended exactly as stored, with no separator or keyword
-                    // added in front of it.
-                    if (trigObj.When != null)
+                    if (trigger.NewRowRef != null && trigger.NewRowRef.Trim() != "")
                     {
-                        fullSQL += trigObj.When;
+                        str = str + "NEW AS " + trigger.NewRowRef + " ";
+                    }
+
+                    if (trigger.OldTableRef != null && trigger.OldTableRef.Trim() != "")
+                    {
+                        str = str + "OLD_TABLE AS " + trigger.OldTableRef + " ";
+                    }
+
+                    if (trigger.NewTableRef != null && trigger.NewTableRef.Trim() != "")
+                    {
+                        str = str + "NEW_TABLE AS " + trigger.NewTableRef + " ";
                     }
                 }
-	        }
-	        catch (System.Exception e)
-	        {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceError, e.StackTrace);
-	        }
-            return fullSQL;
+
+                //Frequency and mode
+                if (trigger.TriggerFrequency != null)
+                {
+                    // Any frequency other than the localized FOR EACH ROW text becomes FOR EACH
+                    // STATEMENT.
+                    if (trigger.TriggerFrequency.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_EACHROW").Trim()))
+                        str += "\r\nFOR EACH ROW  ";
+                    else
+                        str += "\r\nFOR EACH STATEMENT  ";
+                }
+
+                if (trigger.TriggerMode != null)
+                {
+                    str = str + "MODE " + trigger.TriggerMode + "\r\n";
+                }
+
+
+                if (trigger.TriggerText != null)
+                {
+                    //The actual trigger code.
+                    str += trigger.TriggerText;
+                }
+
+            }
+            catch (Exception e)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
+                VsaiDB2Trace.FncData(72, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
+            }
+
+
+            return str;
         }
-       
 
         /// <summary>
-        /// Returns "DROP TRIGGER" followed by the qualified schema and name, or null for a null
-        /// argument or when building the statement throws.
+        /// This command generates a drop DDL for the indicated trigger.
         /// </summary>
+        /// <param name="iTrig">Trigger to drop.</param>
+        /// <returns>String containing the ddl.</returns>
         public override string GetDropDDL(ITrigger iTrig)
         {
-            string fullSQL;
             if (iTrig == null)
-            {
-                fullSQL = null;
-            }
-            else
-            {
-                try
-                {
-                    Trigger trigObj = iTrig as Trigger;
-                    fullSQL = "DROP TRIGGER " + FormatUtilities.SQLName(trigObj.Schema, trigObj.Name);
+                return null;
+            string str = null;
 
-                }
-                catch (Exception e)
-                {
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceError, e.StackTrace);
-                    return null;
-                }
+            try
+            {
+                Trigger trigger = iTrig as Trigger;
+                str = "DROP TRIGGER " + Utilities.CombineTheNames(trigger.SchemaName, trigger.Name, null);
             }
-            return fullSQL;
+            catch (Exception e)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
+                VsaiDB2Trace.FncData(73, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
+            }
+
+            return str;
         }
 
-        /// <summary>
-        /// Produces a commented-out DROP statement followed by a terminator line. Example: with
-        /// terminator @ the result is "-- DROP TRIGGER &lt;name&gt;", a line break, "@", and a line
-        /// break.
-        /// </summary>
+
         public override string GetDropSource(ITrigger dbObject)
         {
-            string fullSQL;
             if (dbObject == null)
-            {
-                fullSQL = null;
-            }
-            else
-            {
-                try
-                {
-                    string DDLTERMINATOR;  
-                    // The catalog's configured DDL terminator is used when available, otherwise @
-                    // is used.
-                    if (!VSCatDDLTerm.GetDDLTerm(out DDLTERMINATOR))
-                    {
-                        DDLTERMINATOR = "@";
-                    }
-                    fullSQL = "-- " + GetDropDDL(dbObject) + "\r\n" + DDLTERMINATOR + "\r\n";
+                return null;
+            String stmt = null;
+            string stmtSeparator;
 
-                }
-                catch (Exception e)
+            try
+            {
+                if (!UserSettingsUtil.getStatementSeparator(out stmtSeparator))
                 {
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceError, e.StackTrace);
-                    return null;
+                    // "@" is the fallback separator used when no user setting is available.
+                    stmtSeparator = "@";
                 }
+                // The DROP is written as a SQL comment, so this source text documents the drop
+                // without running it.
+                stmt = "-- " + GetDropDDL(dbObject) + "\r\n" + stmtSeparator + "\r\n";
             }
-            return fullSQL;
+            catch (Exception e)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
+                VsaiDB2Trace.FncData(74, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
+            }
+
+            return stmt;
         }
 
-
         /// <summary>
-        /// Concatenates a DROP statement and a separator for each trigger in the list. An empty
-        /// list returns null, and a null list causes an exception that is traced, after which null
-        /// is returned.
+        /// This command generates the statement to drop one or more triggers.
         /// </summary>
+        /// <param name="listOfTrigObjects">List of Triggers.</param>
+        /// <returns>String containing the ddl.</returns>
         public override string GenerateDropStatement(List<ITrigger> listOfTrigObjects)
         {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceInfo);
-            string s = null;
+            IBM.Data.Tools.Utilities.Common.VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceInfo);
+            VsaiDB2Trace.FncEntry(75);
+
+            String stmt = null;
+
             try
             {
-                
-                foreach (ITrigger d in listOfTrigObjects)
+                foreach (ITrigger iTrig in listOfTrigObjects)
                 {
-                    s += GetDropDDL(d);
-                    s += "\r\n" + Core.StatementSeparator + "\r\n";
+                    // Every drop statement is followed by a separator, including the last one, so
+                    // an empty list yields null.
+                    stmt += GetDropDDL(iTrig);
+                    stmt = stmt + "\r\n" + IBM.Data.Tools.BravoZa.Core.StatementSeparator + "\r\n";
                 }
-                
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceError, e.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
+                VsaiDB2Trace.FncData(75, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
             }
 
-            // The finished script is written to the trace at error level on every call, not only
-            // when a failure occurs.
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceError, "TriggersAlterStatement" );
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceError, s);
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceInfo);
-            return s;
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, "TriggersAlterStatement");
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, stmt);
+            IBM.Data.Tools.Utilities.Common.VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceInfo);
+            VsaiDB2Trace.FncData(75, (int)VsaiDB2return_codes.vsaiDB2Exit1, "TriggersAlterStatement: " + stmt);
+            VsaiDB2Trace.FncRetcode(75, (int)VsaiDB2return_codes.vsaiDB2Rc0);
+
+            return stmt;
         }
 
         /// <summary>
-        /// Builds a create script for every trigger in the list. A separator is placed before each
-        /// one, and any open schema switch is closed at the end.
+        /// This command generates the statement to create one or more triggers.
         /// </summary>
+        /// <param name="listOfTrigObjects">List of Triggers.</param>
+        /// <returns>String containing the ddl.</returns>
         public override string GenerateCreateStatement(List<ITrigger> listOfTrigObjects)
         {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceInfo);
-            String sb = null;
-            bool isError = false;
+            IBM.Data.Tools.Utilities.Common.VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceInfo);
+            VsaiDB2Trace.FncEntry(76);
+
+            String stmt = null;
+            bool userDefinedTrigger = false;
 
             try
             {
-                foreach (ITrigger t in listOfTrigObjects)
+                foreach (Trigger trigger in listOfTrigObjects)
                 {
-                    Trigger trigObj = (Trigger)t;
-                    sb += "\r\n" + Core.StatementSeparator + "\r\n";
-                    string ddl;
-                    ddl = "";
-                    // A missing name or stored definition is only recorded at this point.
-                    // Generation continues so the exception thrown at the end can carry the full
-                    // script.
-                    if (trigObj.Name == null || trigObj.Name.Length == 0
-                        || trigObj.getODefinition() == null || trigObj.getODefinition().Length == 0)
-                    {
-                        isError = true;
-                    }
+                    stmt = stmt + "\r\n" + IBM.Data.Tools.BravoZa.Core.StatementSeparator + "\r\n";
+                    string createPartStmt = "";
+                    // A trigger with no name or no body is still processed so the full script can
+                    // be returned, but it marks the whole batch for the exception thrown after
+                    // tracing.
+                    if ((trigger.Name == null) || (trigger.Name.Length == 0) ||
+                        (trigger.TriggerText == null) || (trigger.TriggerText.Length == 0))
+                        userDefinedTrigger = true;
 
-                    // Action NONE means the trigger already exists, so its stored definition is
-                    // replayed under its own schema. The switch is emitted again for every such
-                    // trigger, even when the schema is unchanged.
-                    if (trigObj.DBObjectAction().Equals(Trigger.ACTION_FLAG.NONE.ToString()))
+                    if (trigger.ActionFlag.Equals(ServerCore.ACTION_FLAG.ALTER.ToString()))
                     {
-                        if (vsConn != null && vsConn.SetCurrentSchemaSQL != null && trigObj.getSchemaName() != null)
+                        //Add source code is a special case, which has two part
+                        //one is set current schema, other one is the sources code
+                        if (vsConn != null && vsConn.SetCurrentSchemaSQL != null && trigger.Qualifier != null)
                         {
-                            ddl += setCurrentSchemaSQL(trigObj.getSchemaName());
-                            ddl += "\r\n" + Core.StatementSeparator + "\r\n";
-                            currentSchemaChanged = true;
+                            createPartStmt += setCurrentSchemaSQL(trigger.Qualifier);
+                            createPartStmt = createPartStmt + "\r\n" + IBM.Data.Tools.BravoZa.Core.StatementSeparator + "\r\n";
+                            setCurrentSchema = true;
                         }
-                        ddl += trigObj.getODefinition();
+
+                        createPartStmt += trigger.TriggerText;
                     }
                     else
                     {
-                        // New or edited triggers are regenerated from their properties, so an open
-                        // switch is first reset to USER. The reset follows the separator at the
-                        // head of this trigger's entry.
-                        if (currentSchemaChanged)
+                        // A previous source-change trigger left the session on its qualifier;
+                        // resetting to USER before a generated CREATE stops that qualifier from
+                        // carrying over to the next trigger.
+                        if (setCurrentSchema)
                         {
-                            //change it back
-                            sb += vsConn.SetCurrentSchemaSQL + " " + USER;
-                            sb += "\r\n" + Core.StatementSeparator + "\r\n";
-                            currentSchemaChanged = false;
+                            createPartStmt = createPartStmt + vsConn.SetCurrentSchemaSQL + " " + USER;
+                            createPartStmt = createPartStmt + "\r\n" + IBM.Data.Tools.BravoZa.Core.StatementSeparator + "\r\n";
+                            setCurrentSchema = false;
                         }
-                        ddl = GetCreateDDL(trigObj);
+
+                        //for other cases
+                        createPartStmt += GetCreateDDL(trigger);
                     }
 
-                    if (ddl != null)
+                    if (createPartStmt != null)
                     {
-                        sb += ddl;
-                        // ProcBody receives the text emitted for this trigger before its comment
-                        // is generated.
-                        trigObj.ProcBody = ddl;
-                        string commentSQL = GetComments(trigObj);
-                        if (commentSQL != null)
+                        stmt += createPartStmt;
+                        // The exact text sent to the server is stored back on the trigger as
+                        // TriggerCode.
+                        trigger.TriggerCode = createPartStmt;
+
+                        string commentStmt = GetComments(trigger);
+                        if (commentStmt != null)
                         {
-                            sb += commentSQL;
+                            stmt += commentStmt;
                         }
                     }
+
+
                 }
 
-                // Closes a switch left open by the last replayed definition, so the script always
-                // ends under the USER schema.
-                if (currentSchemaChanged)
+                //after the statements are sent to the server, change the current schema back to USER
+                if (setCurrentSchema)
                 {
-                    //change it back
-                    sb += "\r\n" + Core.StatementSeparator + "\r\n";
-                    sb += vsConn.SetCurrentSchemaSQL + " " + USER;
-                    currentSchemaChanged = false;
+                    stmt = stmt + "\r\n" + IBM.Data.Tools.BravoZa.Core.StatementSeparator + "\r\n";
+                    stmt = stmt + vsConn.SetCurrentSchemaSQL + " " + USER;
+                    // Clearing the flag here keeps a later batch on the same instance from
+                    // emitting a second, stray reset to USER.
+                    setCurrentSchema = false;
                 }
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceError, e.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
+                VsaiDB2Trace.FncData(76, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
                 throw;
             }
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceError, "TriggersAlterStatement");
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceError, sb);
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceInfo);
-            // The script has already been traced. The exception carries the localized diagnostic
-            // text together with the script in sb.
-            if (isError)
+
+
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, "TriggersAlterStatement");
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, stmt);
+            IBM.Data.Tools.Utilities.Common.VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceInfo);
+            VsaiDB2Trace.FncData(76, (int)VsaiDB2return_codes.vsaiDB2Exit1, stmt);
+            VsaiDB2Trace.FncRetcode(76, (int)VsaiDB2return_codes.vsaiDB2Rc0);
+
+            // The exception carries the generated script, so the caller receives both the
+            // user-facing message and the DDL built so far, including parts for valid triggers.
+            if (userDefinedTrigger)
             {
-                string DiagText = CNLS.loadString("USER_ERROR_TRIGGER_DEF") + "\r\n";
-                DiagText += CNLS.loadString("TRIG_VIEW_USER_ERRORS") + "\r\n";
-                throw new VSCreateDDLException(DiagText, sb);
+                string strMessage = CNLS.loadString("USER_ERROR_TRIGGER_DEF") + "\r\n";
+                strMessage = strMessage + CNLS.loadString("TRIG_VIEW_USER_ERRORS") + "\r\n";
+                throw new VSCreateDDLException(strMessage, stmt);
             }
-            return sb;
+            return stmt;
         }
 
         /// <summary>
-        /// Builds the alter script from the new trigger list. The old list is used only to detect
-        /// comment changes on triggers whose action is NONE. A null or empty new list returns null
-        /// before tracing starts, and any exception returns null rather than a partial script.
+        /// This command generates the statement to alter one or more triggers.
+        /// Triggers whose source changed only get their comment updated when it
+        /// differs from the existing one; all other triggers get their alter DDL.
         /// </summary>
+        /// <param name="listOfOldTrigObjects">Existing List of Triggers.</param>
+        /// <param name="listOfNewTrigObjects">New List of Triggers.</param>
+        /// <returns>String containing the ddl.</returns>
         public override string GenerateAlterStatement(List<ITrigger> listOfOldTrigObjects, List<ITrigger> listOfNewTrigObjects)
         {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceInfo);
-            string sb = null;
-            bool isError = false;
+            IBM.Data.Tools.Utilities.Common.VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceInfo);
+            VsaiDB2Trace.FncEntry(77);
 
-            if (listOfNewTrigObjects == null)
-            {
-                return null;
-            }
-            if (listOfNewTrigObjects.Count == 0)
+            String stmt = null;
+            bool userDefinedTrigger = false;
+
+            if ((listOfNewTrigObjects == null) ||
+                (listOfNewTrigObjects.Count == 0))
             {
                 return null;
             }
 
             try
             {
-                foreach (ITrigger t in listOfNewTrigObjects)
+                foreach (ITrigger newTrigger in listOfNewTrigObjects)
                 {
+                    Trigger newVSTrig = newTrigger as Trigger;
 
-                    Trigger trigObj = t as Trigger;
+                    if ((newVSTrig.Name == null) || (newVSTrig.Name.Length == 0) ||
+                        (newVSTrig.TriggerText == null) || (newVSTrig.TriggerText.Length == 0))
+                        userDefinedTrigger = true;
 
-                    if (trigObj.Name == null || trigObj.Name.Length == 0
-                        || trigObj.getODefinition() == null || trigObj.getODefinition().Length == 0)
+                    if (newVSTrig.ActionFlag.Equals(ServerCore.ACTION_FLAG.ALTER.ToString()))
                     {
-                        isError = true;
-                    }
-
-                    // Triggers with an action other than NONE are delegated to GetAlterDDL, which
-                    // may open a schema switch that is reset after the loop.
-                    if (!trigObj.DBObjectAction().Equals(Trigger.ACTION_FLAG.NONE.ToString()))
-                    {
-                        sb += GetAlterDDL(t);
-                    }
-                    else
-                    {
-                        // An unchanged trigger is matched to its old version by Schema and by
-                        // trimmed Name. Only the first match is examined, and a COMMENT ON is
-                        // emitted only when UIUtilities reports the comment as changed.
-                        foreach (ITrigger o in listOfOldTrigObjects)
+                        // For a source-change trigger, the matching old trigger is found by schema
+                        // and trimmed name; only a changed comment emits DDL, because the new
+                        // source itself is sent through another path. If no old trigger matches,
+                        // nothing is emitted for it.
+                        foreach (ITrigger oldTrigger in listOfOldTrigObjects)
                         {
-                            Trigger oldTrigObj = o as Trigger;
-                            if (trigObj.Schema == oldTrigObj.Schema && trigObj.Name.Trim().Equals(oldTrigObj.Name.Trim()))
+                            Trigger oldVSTrig = oldTrigger as Trigger;
+
+                            // SchemaName is compared with ==, which is ordinal and case-sensitive,
+                            // while Name is trimmed first; a schema that differs only in padding
+                            // will not match.
+                            if (newVSTrig.SchemaName == oldVSTrig.SchemaName && newVSTrig.Name.Trim().Equals(oldVSTrig.Name.Trim()))
                             {
-                                if (UIUtilities.IsPropertyChanged(oldTrigObj.Comment, trigObj.Comment))
-                                    sb += GetComments(t);
+                                if (!UIUtilities.IsPropertyChanged(oldVSTrig.Comment, newVSTrig.Comment))
+                                    break;
+
+                                stmt += GetComments(newTrigger);
+
                                 break;
                             }
                         }
                     }
-
+                    else
+                    {
+                        stmt += GetAlterDDL(newTrigger);
+                    }
                 }
 
-                // Closes any switch opened by a CHANGE trigger inside GetAlterDDL.
-                if (currentSchemaChanged)
+                //after the statements are sent to the server, change the current schema back to USER
+                if (setCurrentSchema)
                 {
-                    //change it back
-                    sb += "\r\n" + Core.StatementSeparator + "\r\n";
-                    sb += vsConn.SetCurrentSchemaSQL + " " + USER;
-                    currentSchemaChanged = false;
+                    stmt = stmt + "\r\n" + IBM.Data.Tools.BravoZa.Core.StatementSeparator + "\r\n";
+                    stmt = stmt + vsConn.SetCurrentSchemaSQL + " " + USER;
+                    // Clearing the flag here keeps a later batch on the same instance from
+                    // emitting a second, stray reset to USER.
+                    setCurrentSchema = false;
                 }
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceError, e.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
+                VsaiDB2Trace.FncData(77, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
+                // Unlike the create path, a failure here returns null and throws away the partial
+                // script instead of returning it.
                 return null;
             }
 
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceError, "TriggersAlterStatement");
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceError, sb);
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceInfo);
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, "TriggersAlterStatement");
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, stmt);
+            IBM.Data.Tools.Utilities.Common.VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceInfo);
+            VsaiDB2Trace.FncData(77, (int)VsaiDB2return_codes.vsaiDB2Exit1, stmt);
+            VsaiDB2Trace.FncRetcode(77, (int)VsaiDB2return_codes.vsaiDB2Rc0);
 
-            if (isError)
+            if (userDefinedTrigger)
             {
-                string DiagText = CNLS.loadString("USER_ERROR_TRIGGER_DEF") + "\r\n";
-                DiagText += CNLS.loadString("TRIG_VIEW_USER_ERRORS") + "\r\n";
-                throw new VSCreateDDLException(DiagText, sb);
+                string strMessage = CNLS.loadString("USER_ERROR_TRIGGER_DEF") + "\r\n";
+                strMessage = strMessage + CNLS.loadString("TRIG_VIEW_USER_ERRORS") + "\r\n";
+                throw new VSCreateDDLException(strMessage, stmt);
             }
-            return sb;
-
+            return stmt;
         }
 
 
-        #endregion
-
-        #region IVSLifeCycle Members
-
         /// <summary>
-        /// Builds the drop command for a trigger selected in the database explorer. An empty schema
-        /// or name throws ArgumentException, which this method's own catch traces, so the caller
-        /// receives null rather than the exception.
+        /// This command returns the command to drop the trigger
+        /// identified by its schema and unique name.
         /// </summary>
-        public override VSCommand GetDbObjectDrop(String schemaName, String uniqueName)
+        /// <param name="schemaName">Schema of the trigger.</param>
+        /// <param name="uniqueName">Unique name of the trigger.</param>
+        /// <returns>Command containing the drop statement.</returns>
+        public override VSCommand GetDbObjectDrop(string schemaName, string uniqueName)
         {
             try
             {
-                if (schemaName == null || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
+                if (schemaName == null ||
+                    schemaName.Length == 0 ||
+                    uniqueName == null ||
+                    uniqueName.Length == 0)
                 {
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.EXPLORER).TraceError, "ArgumentException: GetDbObjectDrop");
-                    throw new ArgumentException("GetDbObjectDrop");
+                    IBM.Data.Tools.Utilities.Common.VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2).TraceError, "ArgumentException: GetDbObjectDrop");
+                    // Thrown inside the try block, so it is caught below and the caller receives
+                    // null instead of the exception.
+                    throw new System.ArgumentException("GetDbObjectDrop");
                 }
 
-                // Both parts are quoted separately and joined with a dot, so names containing dots
-                // or mixed case are kept exactly as given.
-                string sql = "drop trigger " + QuoteIdentifier(schemaName) + "." + QuoteIdentifier(uniqueName);
+                // Unlike the other drop builders, this joins the raw names with a dot and does not
+                // go through CombineTheNames.
+                string dropSQLText = "drop trigger " + schemaName + "." + uniqueName;
 
-                return GetSQLCommand(sql);
+                return GetSQLCommand(dropSQLText);
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DDLGEN).TraceError, e.StackTrace);
-                return null;
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPROVIDERDB2CTL).TraceError, e.StackTrace);
+                VsaiDB2Trace.FncData(78, (int)VsaiDB2return_codes.vsaiDB2Error, e.StackTrace);
             }
+            return null;
         }
-
-        /// <summary>
-        /// Wraps the identifier in double quotes and doubles any embedded quote. Example: my"trig
-        /// becomes "my""trig". A null identifier throws, which GetDbObjectDrop rules out by
-        /// checking first.
-        /// </summary>
-        private static string QuoteIdentifier(string identifier)
-        {
-            return "\"" + identifier.Replace("\"", "\"\"") + "\"";
-        }
-
-        #endregion
     }
 }

@@ -1,252 +1,280 @@
+/*
+ * Generates DDL clauses that add, drop and alter unique-key constraints. GetAlterDDL reads the new
+ * key's action flag through GetAllUniqueKeyOptions. A drop yields a DROP UNIQUE clause, and an add
+ * yields ADD plus the CONSTRAINT clause from GetCreateDDL. A modify yields both, but only when
+ * HasUniqueKeyChanged finds a difference. The protected useOriginalNameForDrop flag is shared
+ * state: it is set just before GetDropDDL so that a renamed key is dropped under its old name, and
+ * it is cleared right after.
+ */
 using System;
-using System.Collections;
-using IBM.Data.DB2;
-using Microsoft.VisualStudio.Data;
-using IBM.Data.Tools.db2vcmui;
-using IBM.Data.Tools.db2vcutl;
-using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.BravoZa;
+using System.Collections.Generic;
+using System.Windows.Forms;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Property;
-using IBM.Data.Tools.db2vcxml;
+using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.Provider.DB2
 {
-	
-	public class VSUniqueKeyDB2 : VSUniqueKey
-	{
-		private string StatementSeparator=IBM.Data.Tools.BravoZa.Core.StatementSeparator;
-		protected bool useOriginalNameForDrop=false;
-		
-		public VSUniqueKeyDB2(VSConnection vsConnection) : base(vsConnection)
-		{
-		}
-		
-		public override void CreateUIParamPropertyInst()
-		{
-			this.UIParamPropertiesInst = new UniqueKeyPropertiesDB2();
-		}
-		public override string GetDropDDL(IUniqueKey dbObject)
-		{
-			string vsTraceStr = "";
-			IBM.Data.Tools.BravoZa.UniqueKey uk=dbObject as IBM.Data.Tools.BravoZa.UniqueKey;
-			if(uk!=null){
-				// When useOriginalNameForDrop is set, the drop names the key as it was loaded, so
-				// a key renamed in the designer is still dropped under the name the server knows.
-				if(useOriginalNameForDrop) vsTraceStr ="DROP UNIQUE " + uk.OriginalName;
-				else vsTraceStr = "DROP UNIQUE " + uk.Name;
-			}
-			return vsTraceStr;
-		}
-        
-		/// <summary>
-		/// Builds the drop text for a script view as a commented line and a separator, not as an
-		/// executable statement.
-		/// </summary>
-		public override string GetDropSource(IBM.Data.Tools.BravoZa.IUniqueKey dbObject)
-		{
-			String stmtSeparator;
-			// When no separator is configured by the user, "@" is used so the script still has a
-			// terminator.
-			if(!UserSettingsUtil.getStatementSeparator(out stmtSeparator)){
-				stmtSeparator="@";
-			}
+    public class VSUniqueKeyDB2 : VSUniqueKey
+    {
+        private string stmtSeparator;
+        /// <summary>
+        /// When true, GetDropDDL uses OriginalName instead of Name. It stays false except around
+        /// the drop in a modify.
+        /// </summary>
+        protected bool useOriginalNameForDrop = false;
 
-			// The drop statement is emitted commented out with "-- ", followed by the separator on
-			// its own line.
-			return  "-- " + GetDropDDL(dbObject) + "\r\n" + stmtSeparator + "\r\n";
-		}
+        public VSUniqueKeyDB2(VSConnection vsConnection)
+            : base(vsConnection)
+        {
+            this.stmtSeparator = IBM.Data.Tools.BravoZa.Core.StatementSeparator;
 
-		public override string GetCreateDDL(IBM.Data.Tools.BravoZa.IUniqueKey dbObject)
-		{
-			string vsTraceStr = "";
-			IBM.Data.Tools.BravoZa.UniqueKey uk=dbObject as IBM.Data.Tools.BravoZa.UniqueKey;
-			if(uk!=null){
-				vsTraceStr =  this.GetUKCodeGen(uk);
-			}
-			return vsTraceStr;
-		}
+        }
+        public override void CreateUIParamPropertyInst()
+        {
+            UIParamPropertiesInst = new UniqueKeyPropertiesDB2();
+        }
 
-		/// <summary>
-		/// Return Create UniqueKey DDL String
-		/// </summary>
-		public string GetUKCodeGen(IBM.Data.Tools.BravoZa.UniqueKey uk)
-		{
-			string vsTraceStr = null;
-			
-			String errList="";
-			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2).TraceInfo);
-			VsaiDB2Trace.FncEntry((int)DB2ProviderFunc.GET_UNIQUE_KEY_CREATE_DDL);
+        public override string GetDropDDL(IUniqueKey dbObject)
+        {
+            string dropDDLstmt = "";
+            UniqueKey uniquekey = dbObject as UniqueKey;
+            if (uniquekey != null)
+            {
+                // The result is a bare clause such as DROP UNIQUE UK1, with no table or
+                // terminator. Input that is not a UniqueKey gives an empty string.
+                if ( ! useOriginalNameForDrop )
+                    dropDDLstmt = "DROP UNIQUE " + uniquekey.Name;
+                else
+                    dropDDLstmt = "DROP UNIQUE " + uniquekey.OriginalName;
 
-			try
-			{
-				// A null key returns null before the errors are collected, so no exception is
-				// thrown for it.
-				if(uk==null) return null;
-				if(!StringUtil.bIsStringValid(uk.Name))
-				{
-					errList=errList + CNLS.loadString("USER_ERROR_UKEY_NO_NAME")+"\r\n";
-					// A missing name is blanked, not rejected, so the text can still be built and
-					// returned with the error.
-					uk.Name="";
-				}
+            }
+            return dropDDLstmt;
+        }
 
-				if(uk.ListOfColumns==null || uk.ListOfColumns.Count <=0)
-				{
-					errList=errList+ CNLS.loadString("USER_ERROR_UKEY_NO_COLUMNS")+"\r\n";
-				}
-				string cols= uk.GetString();
-				
-				string ukeyName=uk.Name;
-                				
-				// A null column list yields null and skips the text, but the collected errors are
-				// still thrown below.
-				if (cols == null) return null;
-				// Produces a fragment, not a full statement; for key K1 on columns A, B it gives a
-				// new line, a tab and "CONSTRAINT K1 UNIQUE (A, B)".
-				vsTraceStr = "\r\n\tCONSTRAINT "+ukeyName+" UNIQUE (" + cols + ")";
-			}
-			catch (Exception ex)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2).TraceError, ex.Message);
-				VsaiDB2Trace.FncData((int)DB2ProviderFunc.GET_UNIQUE_KEY_CREATE_DDL, (int)TraceType.trcTYPE_STR, ex.Message);
-			}
-			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2).TraceError, vsTraceStr);
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DB2).TraceInfo);
+        public override string GetDropSource(IUniqueKey dbObject)
+        {
+            // Falls back to "@" when no statement separator is loaded. The drop clause itself is
+            // written as an SQL comment line.
+            string endl = this.stmtSeparator;
 
-			if ((errList != null)&&(errList.Length != 0))
-			{
-				VsaiDB2Trace.FncData((int)DB2ProviderFunc.GET_UNIQUE_KEY_CREATE_DDL, 2, errList);
-				VsaiDB2Trace.FncData((int)DB2ProviderFunc.GET_UNIQUE_KEY_CREATE_DDL, 3, vsTraceStr);
-				// All validation errors are reported together, with whatever partial text was
-				// built, so callers can show both.
-				throw new VSCreateDDLException(errList, vsTraceStr);
-			}
-			
-			VsaiDB2Trace.FncData((int)DB2ProviderFunc.GET_UNIQUE_KEY_CREATE_DDL, 4, vsTraceStr);
-			VsaiDB2Trace.FncRetcode((int)DB2ProviderFunc.GET_UNIQUE_KEY_CREATE_DDL, 0);
-			
-			return vsTraceStr;
-		}
+            if (null == endl)
+                endl = "@";
 
-        		/// <summary>
-		/// getting the alter DDL for unique key
-		/// </summary>
-		public override string GetAlterDDL(IUniqueKey oldObj, IUniqueKey newObj)
-		{
-			string sql = ""; 
-			IBM.Data.Tools.BravoZa.UniqueKey oldUKey=oldObj as IBM.Data.Tools.BravoZa.UniqueKey;
-			IBM.Data.Tools.BravoZa.UniqueKey newUKey=newObj as IBM.Data.Tools.BravoZa.UniqueKey;
-			// Only the new key is needed up front; the old key matters only for a modify.
-			if(newUKey == null)
-			{
-				return sql;
-			}
-            string pk_sql = this.constructAlterUKeySql(oldUKey, newUKey);
-			if (pk_sql != null && pk_sql.Length != 0)
-			{
-				sql = pk_sql;
-			}
-			if(sql!= null && sql.Length!=0)
-			{
-                sql += "\r\n";
-			}
-			return sql;
-		}
-		
-		
-		private string constructAlterUKeySql(IBM.Data.Tools.BravoZa.UniqueKey oldUK, IBM.Data.Tools.BravoZa.UniqueKey newUK)
-		{
-			string retSql = null;
+            return "-- " + GetDropDDL(dbObject) + CNLS.EndOfLine + endl + CNLS.EndOfLine;
+        }
 
-			// The action flag on the new key picks drop, add, or drop-then-add; any other flag
-			// yields null.
-			if (newUK.ActionFlag == ServerCore.ACTION_FLAG.DROP.ToString())
-			{
-				// Drop
-				retSql += this.GetDropDDL(newUK);
-				retSql += "\r\n";
+        public override string GetCreateDDL(IUniqueKey dbObject)
+        {
 
-			}	
-			else if (newUK.ActionFlag == ServerCore.ACTION_FLAG.CREATE.ToString())
-			{
-				// Create
-				retSql = retSql + " ADD " + this.GetCreateDDL(newUK);
-				retSql += "\r\n";
+            string sql = "";
+            UniqueKey uk = dbObject as UniqueKey;
+            if (uk != null)
+                sql = GetUKCodeGen(uk);
 
-			}
-			else if (newUK.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString()) 
-                    {	
-				//the previous unique key need to be dropped and created on alter.
-				
-				if(isKeyAltered(oldUK,newUK)){
-					
-					//for TV FP7, we want drop the original definition of unique key, even if name is changed.
-					//so the drop() will use use the original name to drop the original definition.
-					useOriginalNameForDrop=true;
-					// The flag is reset right after the drop, so later drops on this instance use
-					// the current name again.
-					retSql += this.GetDropDDL(newUK);
-					useOriginalNameForDrop=false;
-					
-					retSql += "\r\n";
-					
-					// A modify is done as drop then add because the key is rebuilt; the add must
-					// follow the drop, or the old constraint would still be there when the new one
-					// is added.
-					retSql = retSql + " ADD " + this.GetCreateDDL(newUK);
-					retSql += "\r\n";
-				}
-			}
-			return retSql;
-		}
+            return sql;
+        }
 
-		private bool isKeyAltered(IBM.Data.Tools.BravoZa.Core oldObj, IBM.Data.Tools.BravoZa.Core newObj){
-			bool ret=false;
-			try{
-			
-				IBM.Data.Tools.BravoZa.ColumnsCore oldUKeyCol=oldObj as IBM.Data.Tools.BravoZa.ColumnsCore;
-				IBM.Data.Tools.BravoZa.ColumnsCore newUKeyCol=newObj as IBM.Data.Tools.BravoZa.ColumnsCore;
-				// Returns true when only one side holds a column list, false when neither does.
-				if(oldUKeyCol==null && newUKeyCol==null) return false;
-				if(oldUKeyCol==null && newUKeyCol!=null) return true;
-				if(oldUKeyCol!=null && newUKeyCol==null) return true;
 
-				if(string.Compare(oldObj.Name,newObj.Name)!=0) return true;
-				
-				// Compares names first, then column counts, then each column by its key in the new
-				// list; column order is not compared.
-				if(oldUKeyCol.ListOfColumns.Count !=newUKeyCol.ListOfColumns.Count) return true;
+        public string GetUKCodeGen(UniqueKey uk)
+        {
+            string columns = null;
+            string statement = null;
 
-				System.Collections.IEnumerator enumUK = newUKeyCol.ListOfColumns.Keys.GetEnumerator();
+            string userErrors = "";
 
-				IBM.Data.Tools.BravoZa.Core newCore, oldCore;				
-				while (enumUK.MoveNext())
-				{
-					oldCore = oldUKeyCol.ListOfColumns[enumUK.Current] as IBM.Data.Tools.BravoZa.Core;
-					newCore = newUKeyCol.ListOfColumns[enumUK.Current] as IBM.Data.Tools.BravoZa.Core;
-						
+            try
+            {
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_DB2).TraceInfo);
 
-					// A column key found only in the new list gives a null old entry and counts as
-					// a change.
-					if (newCore != null && oldCore == null)
-						return true;
-					if (newCore != null && oldCore != null && (string.Compare(oldCore.Name, newCore.Name) != 0))
-						
-					{
-						return true;
-						
-					}
-				}
-					
-			}catch(Exception ex)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2).TraceError, ex.Message);
-				VsaiDB2Trace.FncData(80, (int)TraceType.trcTYPE_STR, ex.Message); 
-				ret = true;
-			}
-			
-			return ret;	
-		}
-	}
+                if (uk == null)
+                    return null;
+
+                // A missing name and missing columns are both collected rather than returned at
+                // once, so the user sees every problem in one message. The name is set to empty so
+                // that a statement can still be built.
+                if (uk.Name == "" || uk.Name == null)
+                {
+                    userErrors += CNLS.loadString("USER_ERROR_UKEY_NO_NAME") + "\r\n";
+                    uk.Name = "";
+                }
+
+                if (uk.ListOfColumns == null || uk.ListOfColumns.Count == 0)
+                {
+                    userErrors += CNLS.loadString("USER_ERROR_UKEY_NO_COLUMNS") + "\r\n";
+                }
+
+                // A null column text returns null straight away, before any collected user errors
+                // are raised.
+                columns = uk.GetAllColumns();
+
+                String KeyName = uk.Name;
+
+                if ((columns == null))
+                {
+                    return null;
+                }
+                else
+                {
+
+                    // Example: name UK1 with column text C1, C2 gives a new line, a tab, then
+                    // CONSTRAINT UK1 UNIQUE (C1, C2).
+                    statement =
+                        Environment.NewLine + '\t' +
+                        "CONSTRAINT " + KeyName +
+                        " UNIQUE " +
+                        "(" + columns + ")";
+
+                }
+
+            }
+            catch (Exception e)
+            {
+                // Exceptions are only traced, and statement keeps whatever had been built,
+                // possibly null.
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_DB2).TraceError, e.Message);
+            }
+
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_DB2).TraceError, statement);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_DB2).TraceInfo);
+
+            if ((userErrors == null) || (userErrors.Length == 0))
+                return statement;
+
+            // The exception carries the partial statement along with the error text, so callers
+            // can still show what was generated.
+            throw new VSCreateDDLException(userErrors, statement);
+        }
+
+        public override string GetAlterDDL(IUniqueKey oldObj, IUniqueKey newObj)
+        {
+            string ret = "";
+            UniqueKey originalUK = oldObj as UniqueKey;
+            UniqueKey newUK = newObj as UniqueKey;
+
+            // A missing new key yields an empty string. A missing original is passed on and
+            // matters only in the modify case, where HasUniqueKeyChanged treats it as a change.
+            if (newUK == null)
+            {
+                return ret;
+            }
+
+            string uniqueKeyDDL = GetAllUniqueKeyOptions(originalUK, newUK);
+            if (uniqueKeyDDL != null && uniqueKeyDDL.Length > 0)
+            {
+                ret = uniqueKeyDDL;
+            }
+            // A trailing line break is added only when some DDL was produced, so an unchanged key
+            // contributes nothing.
+            if (ret != null && ret.Length > 0)
+            {
+                ret += "\r\n";
+            }
+            return ret;
+        }
+
+
+        private string GetAllUniqueKeyOptions(UniqueKey originalUK, UniqueKey newUK)
+        {
+            string ddl = null;
+
+            // ActionFlag holds text, so each enum value is compared as its integer written as a
+            // string. ddl starts null; in C#, adding text to null yields that text. A flag that
+            // matches none of the cases returns null.
+            if (newUK.ActionFlag == ((int)IBMObjectBase.ACTION_FLAG.ACTION_DROP).ToString())
+            {
+                ddl += GetDropDDL(newUK);
+                ddl += "\r\n";
+            }
+            else if (newUK.ActionFlag == ((int)IBMObjectBase.ACTION_FLAG.ACTION_ADD).ToString())	// ADD
+            {
+                ddl += " ADD " + GetCreateDDL(newUK);
+                ddl += "\r\n";
+            }
+            else if (newUK.ActionFlag == ((int)IBMObjectBase.ACTION_FLAG.ACTION_MODIFY).ToString())	// MODIFY
+            {
+                if (HasUniqueKeyChanged(originalUK, newUK))
+                {
+                    // The drop uses the original name
+                    this.useOriginalNameForDrop = true;
+                    ddl += GetDropDDL(newUK);
+                    // Reset at once so that later GetDropDDL calls, such as for ACTION_DROP, use
+                    // the current name.
+                    this.useOriginalNameForDrop = false;
+                    ddl += "\r\n";
+
+                    ddl += " ADD " + GetCreateDDL(newUK);
+                    ddl += "\r\n";
+                }
+            }
+
+            return ddl;
+        }
+
+        private bool HasUniqueKeyChanged(Core p_a, Core p_b)
+        {
+            bool changed = false;
+
+            try
+            {
+                UniqueKey pOriginalUK = p_a as UniqueKey;
+                UniqueKey pNewUK = p_b as UniqueKey;
+
+                System.Collections.IEnumerator colListEnum;
+
+                if ((pOriginalUK != null) && (pNewUK != null))
+                {
+                    // Names are compared case-sensitively (ignoreCase false), so renaming uk1 to
+                    // UK1 counts as a change.
+                    if (String.Compare(p_a.Name, p_b.Name, false) != 0)
+                        return true;
+
+                    // A difference in column count settles the result before any per-column check.
+                    if (pOriginalUK.ListOfColumns.Count != pNewUK.ListOfColumns.Count)
+                        return true;
+
+                    // Each key of the new column list is looked up in both lists. A key missing
+                    // from the original list counts as a change; otherwise columns present in both
+                    // are compared by name.
+                    colListEnum =
+                        pNewUK.ListOfColumns.Keys.GetEnumerator();
+                    while (colListEnum.MoveNext())
+                    {
+                        Core origCol =
+                            pOriginalUK.ListOfColumns[colListEnum.Current] as Core;
+                        Core newCol =
+                            pNewUK.ListOfColumns[colListEnum.Current] as Core;
+
+                        if ((origCol == null) && (newCol != null))
+                            return true;
+                        if ((origCol == null) || (newCol == null))
+                            continue;
+
+                        if (String.Compare(origCol.Name, newCol.Name,
+                                           false) != 0)
+                            return true;
+                    }
+                }
+                else if (pOriginalUK != null)
+                {
+                    // p_a is not null but p_b is!
+                    return true;
+                }
+                else if (pNewUK != null)
+                {
+                    return true;
+                }
+            }
+            catch (Exception e)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_DB2).TraceError, e.Message);
+                changed = true;
+            }
+
+            // Reached when no difference was found or when both inputs were null, giving false, or
+            // after a traced exception, giving true.
+            return changed;
+        }
+
+    }
 }

@@ -1,370 +1,332 @@
-using System;
-using System.Data;
-using System.Xml;
-
-using IBM.Data.Tools;
-using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Utilities;
-using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.GUI.Designers;
-using IBM.Data.DB2;
-using IBM.Data.Internal;
-
+/*
+ * Serves DB2 functions, adding parameter labels, body comparison, grant merging and comment
+ * statements on top of the generic base. Detail tables get a PARMNAME column in which blank names
+ * are replaced by the parameter's type in angle brackets. isSQLBodyDirty cuts an original function
+ * body down to its executable part and compares it with the current body.
+ * GetXmlDbObjectDetailsDeep takes the base class's detail XML and folds duplicate PRIVILEGEROUTINE
+ * entries for the same grantee into one. fnessPrivilegeValues picks the merged EXECUTE value.
+ * constructSpecificStatements prefixes a COMMENT ON statement to the given statement text.
+ */
 namespace IBM.Data.Tools.Provider.DB2
 {
-    #region VSfnDB2
+    using System;
+    using System.Windows.Forms;
+
+    using IBM.Data.Tools.BravoZa;
+    using IBM.Data.Tools.Provider.Common;
+    using IBM.Data.Tools.Utilities.Common;
+
     /// <summary>
-    /// This class has all the methods and properties
-    /// relevant to UDFs for Design Time support
+    /// This class extends VSWebService.
     /// </summary>
     public class VSWebServiceDB2 : VSWebService
     {
-        /// <summary>
-        /// Design-time service for UDFs. It adds DB2-specific parameter naming, body comparison and
-        /// privilege merging on top of VSWebService.
-        /// </summary>
+        string tab =  "";
+
         public VSWebServiceDB2(VSConnection vsConnection)
             : base(vsConnection)
         {
         }
 
         /// <summary>
-        /// This DB2 implementation creates a DB2 based UI Params Properties
+        /// Replaces the parameter-properties helper with a DB2 one bound to this connection.
         /// </summary>
         public override void CreateUIParamPropertyInst()
         {
-            UIParamPropertiesInst = new UDFParamPropertiesDB2(VsConnectionInst);
+            this.UIParamPropertiesInst = new UDFParamPropertiesDB2(base.VsConnectionInst);
         }
 
-        protected internal override void customizeVSDataTableDetails(ref DataTable dt)
+
+        /// <summary>
+        /// Rows must have a TYPENAME column, because it is read whenever a PARMNAME is blank.
+        /// </summary>
+        protected override void customizeVSDataTableDetails(ref System.Data.DataTable dt)
         {
-            // Throws ArgumentException, not ArgumentNullException, when the table is null.
-            if (null == dt) { throw new ArgumentException("customizeVSDataTable"); }
-
-            base.customizeVSDataTableDetails(ref dt);
-
-            // The user should be able to edit the parameter name, so the column is added
-            // for all versions of DB2.
-            if (null == dt.Columns["PARMNAME"])
+            if (dt != null)
             {
-                // The column is added even for versions that do not return it, so the grid always
-                // has a column the user can edit.
-                dt.Columns.Add("PARMNAME");
-            }
-
-            // Copy all the data from TYPENAME to PARMNAME
-            if (null != dt.Columns["PARMNAME"])
-            {
-                foreach (DataRow dr in dt.Rows)
+                base.customizeVSDataTableDetails(ref dt);
+                if (dt.Columns["PARMNAME"] == null)
                 {
-                    // Only blank names are filled, and a value the user entered is kept. Example:
-                    // a blank name on an INTEGER row becomes "<INTEGER>".
-                    if (dr["PARMNAME"].ToString().Trim().Length == 0)
-                    {
+                    dt.Columns.Add("PARMNAME");
+                }
+                if (dt.Columns["PARMNAME"] == null)
+                    return;
+                foreach (System.Data.DataRow dr in dt.Rows)
+                {
+                    // DBNull converts to an empty string, so missing names count as blank. For
+                    // example, an empty PARMNAME with TYPENAME "INTEGER " becomes "<INTEGER>".
+                    if ((dr["PARMNAME"].ToString().Trim().Length == 0))
                         dr["PARMNAME"] = "<" + dr["TYPENAME"].ToString().Trim() + ">";
-                    }
                 }
-            }
-        }
 
-        ///<summary>
-        ///<para>Finds out if the body of the Parameter is changed or not</para>
-        ///</summary>
-        ///<param name="orig_FN">Function Object</param>
-        ///<param name="cur_FN">Function Object</param>
-        ///<returns>True if the states are changed:<para />
-        ///         False otherwise
-        ///</returns>
-        ///<ValueObjects>true,false</ValueObjects>
-        public bool isSQLBodyDirty(Function orig_FN, Function cur_FN)
-        {
-            bool retVal = false;
-
-            // This runs before the null checks below and modifies orig_FN.SQLBody in place, so the
-            // passed-in function is changed as a side effect.
-            DataConn dataConnInst = (orig_FN != null) ? orig_FN.Parent as DataConn : null;
-            if (dataConnInst != null && orig_FN.SQLBody != null && ((dataConnInst.DbPlatformName.ToUpperInvariant() == "OS390") || (dataConnInst.DbPlatformName.ToUpperInvariant() == "AS400")))
-            {
-                // On these platforms the stored body is trimmed to start at the RETURN keyword or
-                // the first comment before it is compared.
-                orig_FN.SQLBody = getSqlBody(orig_FN.SQLBody);
-            }
-
-            if (cur_FN == null || orig_FN == null)
-                return retVal;
-
-            // Two bodies that are both null, or both empty, count as unchanged.
-            if ((orig_FN.SQLBody == null && cur_FN.SQLBody == null) || (orig_FN.SQLBody != null && cur_FN.SQLBody != null && (orig_FN.SQLBody.Length == 0) && cur_FN.SQLBody.Length == 0))
-            {
-                return retVal;
-            }
-
-            string localSqlBody = "";
-            if (orig_FN.SQLBody != null && cur_FN.SQLBody != null)
-            {
-                localSqlBody = IBMVSDesignerUtilities.LocateSPBody(orig_FN.SQLBody);
-
-
-                // The comparison is case-sensitive and ordinal-culture aware, so any change in
-                // letter case marks the body dirty.
-                if (string.Compare(localSqlBody, cur_FN.SQLBody, false) == 0)
-                {
-                    retVal = false;
-                }
-                else
-                {
-                    retVal = true;
-                }
             }
             else
             {
-                // When exactly one side has a body, the routine is treated as changed.
-                retVal = true;
+                throw new System.ArgumentException("customizeVSDataTable");
             }
-            return retVal;
-        }
-        private string getSqlBody(string body)
-        {
-            string ubody = body.ToUpperInvariant();
-            // Both searches run on the upper-cased copy, but the cut is made on the original text,
-            // so the original casing is kept.
-            int indexRet = ubody.IndexOf("RETURN ");
-            int indexComment = ubody.IndexOf("--"); // ubody always includes comments on os390
-            // When no "--" is present, indexComment is -1, so the cut is made at RETURN, and
-            // when neither is found the body is kept whole.
-            if (indexComment >= 0 && indexRet > indexComment)
-            { //there are no comment or CREATE OR REPLCAE in the body
-                return body.Substring(indexComment);
-            }
-            else if (indexRet >= 0)
-            { // "create or replace" is there
-                return body.Substring(indexRet);
-            }
-            return body;
         }
 
-        public override string GetXmlDbObjectDetailsDeep(string schemaName, string uniqueName)
+        /// <summary>
+        /// Returns true when the bodies differ after the original has been reduced to its
+        /// executable part. Two null bodies or two empty bodies count as unchanged, and exactly one
+        /// null body counts as changed.
+        /// </summary>
+        public bool isSQLBodyDirty(Function orig_FN, Function cur_FN)
         {
-            string xml = base.GetXmlDbObjectDetailsDeep(schemaName, uniqueName);
+            DataConn ParentDB2 = orig_FN == null ? null : orig_FN.Parent as DataConn;
+            if (ParentDB2 != null && orig_FN.SqlBody != null && (ParentDB2.DbPlatformName.ToUpper() == "AS400"
+                || ParentDB2.DbPlatformName.ToUpper() == "OS390"))
+            {
+                // On AS400 and OS390 connections the trimmed body is written back into orig_FN, so
+                // the caller's object is changed as well.
+                orig_FN.SqlBody = LocateSPBody(orig_FN.SqlBody);
+            }
+            if (orig_FN == null || cur_FN == null)
+                return (false);
+            if ((orig_FN.SqlBody == null && cur_FN.SqlBody == null) || (orig_FN.SqlBody != null && cur_FN.SqlBody != null && orig_FN.SqlBody.Length == 0 && cur_FN.SqlBody.Length == 0))
+                return (false);
+            if (orig_FN.SqlBody == null || cur_FN.SqlBody == null)
+                return true;
+            // The current body is compared with the trimmed original using a case-sensitive
+            // String.Compare.
+            string curBody = IBM.Data.Tools.GUI.Designers.IBMVSDesignerUtilities.LocateSPBody(orig_FN.SqlBody);
+            if (String.Compare(curBody, cur_FN.SqlBody) != 0)
+                return true;
+            return false;
+        }
 
-            XmlDocument doc = new XmlDocument();
-            // External entity resolution is turned off for both documents, so parsing never
-            // fetches outside resources.
+        /// <summary>
+        /// Searches an upper-cased copy but cuts the original string, so the result keeps its case.
+        /// From "-- note RETURN 1" it returns the whole text from "--". From "RETURN 1 -- x" it
+        /// returns from "RETURN ". Text without "RETURN " comes back whole.
+        /// </summary>
+        private string LocateSPBody(string ituff)
+        {
+            string strOutOrig = ituff.ToUpper();
+            int intt = strOutOrig.IndexOf("RETURN ");
+            int comnt = strOutOrig.IndexOf("--");
+            if (comnt >= 0 && intt > comnt)
+                return (ituff.Substring(comnt));
+            else if (intt >= 0)
+                return (ituff.Substring(intt));
+            else
+                return (ituff);
+        }
+
+        /// <summary>
+        /// Parse errors in the base XML propagate to the caller. Failures during merging are
+        /// traced, and the document is returned in whatever state it reached.
+        /// </summary>
+        public override String GetXmlDbObjectDetailsDeep(String schemaName, String uniqueName)
+        {
+
+            string strXml = base.GetXmlDbObjectDetailsDeep(schemaName, uniqueName);
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            // With no resolver, loading never fetches external DTDs or entities.
             doc.XmlResolver = null;
-            doc.LoadXml(xml);
-
+            doc.LoadXml(strXml);
             try
             {
-                XmlNode privRoutines = null;
-                // When the FUNCTION has no privileges node, the base XML is returned untouched.
-                privRoutines = doc.SelectSingleNode("NewDataSet/FUNCTION/PRIVILEGEROUTINES");
+                System.Xml.XmlNode grantNode = null;
+                grantNode = doc.SelectSingleNode(@"NewDataSet/FUNCTION/PRIVILEGEROUTINES");
 
-                string privRoutinesXml = "";
-                if (privRoutines == null)
+                string orig_grnStr = "";
+
+                if (grantNode != null)
                 {
-                    return xml;
-                }
+                    // The grant block is copied into its own document, so merging edits the copy
+                    // and not doc.
+                    orig_grnStr = grantNode.OuterXml;
 
+                    System.Xml.XmlDocument doc1 = new System.Xml.XmlDocument();
+                    doc1.XmlResolver = null;
 
-                privRoutinesXml = privRoutines.OuterXml;
+                    doc1.LoadXml(orig_grnStr);
 
-                // The work is done on a separate copy. Only after the merge is the old node
-                // removed and the copy appended under FUNCTION.
-                XmlDocument newPrivs = new XmlDocument();
-                newPrivs.XmlResolver = null;
-                newPrivs.LoadXml(privRoutinesXml);
+                    // The count is taken once, so entries removed during the scan are still
+                    // visited by index.
+                    System.Xml.XmlNodeList grantList = doc1.SelectNodes(@"PRIVILEGEROUTINES/PRIVILEGEROUTINE");
 
-                XmlNodeList privNodes = newPrivs.SelectNodes("PRIVILEGEROUTINES/PRIVILEGEROUTINE");
-                int count = privNodes.Count;
+                    int i = grantList.Count;
+                    System.Xml.XmlDocument doc2 = new System.Xml.XmlDocument();
 
-                // count is fixed before any removal. The list is static because it comes from
-                // SelectNodes, so removed nodes stay in it and are matched again later.
-                for (int i = 0; i < count; i++)
-                {
-                    XmlNode origNode = privNodes[i];
-                    if (origNode != null)
+                    for (int j = 0; j < i; j++)
                     {
-                        if (origNode.ParentNode != null)
+                        System.Xml.XmlNode test = null;
+
+                        String testcase = null;
+                        System.Xml.XmlNode one = grantList[j];
+                        // A merged entry has been detached from its parent, and this check skips
+                        // it as a base for further merging.
+                        if (one != null && one.ParentNode != null)
                         {
-                            XmlNode temp = null;
-                            string origName = null;
-                            string origType = null;
+                            String testString1 = null;
+                            String value = null;
+                            System.Xml.XmlNode test1 = one.SelectSingleNode("GRANTEE");
 
-                            temp = origNode.SelectSingleNode("GRANTEE");
-                            if (temp != null)
+                            if (test1 != null)
                             {
-                                origName = temp.InnerXml;
+                                testString1 = test1.InnerXml;
+
                             }
-                            temp = null;
-                            temp = origNode.SelectSingleNode("GRANTEETYPE");
-                            if (temp != null)
+                            test1 = one.SelectSingleNode("GRANTEETYPE");
+                            if (test1 != null)
                             {
-                                origType = temp.InnerXml;
+                                value = test1.InnerXml;
+
                             }
-
-                            for (int j = i + 1; j < count; j++)
+                            // Compares the entry with every later one. A later entry is merged
+                            // only if both its GRANTEE and its GRANTEETYPE match.
+                            for (int k = j + 1; k < i; k++)
                             {
-                                string availName = null;
-                                string availType = null;
+                                test = null;
 
-                                XmlNode availNode = privNodes[j];
-                                if (availNode != null)
+                                System.Xml.XmlNode two = grantList[k];
+                                if (two != null)
                                 {
-                                    temp = null;
-                                    temp = availNode.SelectSingleNode("GRANTEE");
-                                    if (temp != null)
+                                    String value1 = null;
+                                    String origExecute = null;
+                                    String one1 = null;
+                                    String one1Value = null;
+                                    test = two.SelectSingleNode("GRANTEE");
+                                    if (test != null)
                                     {
-                                        availName = temp.InnerXml;
+                                        one1 = test.InnerXml;
                                     }
-                                    temp = null;
-                                    temp = availNode.SelectSingleNode("GRANTEETYPE");
-                                    if (temp != null)
+                                    test = null;
+                                    test = two.SelectSingleNode("GRANTEETYPE");
+                                    if (test != null)
                                     {
-                                        availType = temp.InnerXml;
+                                        one1Value = test.InnerXml;
                                     }
-
-                                    // Rows match when both grantee name and grantee type are
-                                    // equal. A row without GRANTEE makes origName null and throws
-                                    // here, which is caught below.
-                                    if (origName.Equals(availName) && origType.Equals(availType))
+                                    if (testString1.Equals(one1))
                                     {
-                                        string origValue = null;
-                                        string availValue = null;
-                                        string commonValue = null;
-
-
-                                        temp = null;
-                                        temp = origNode.SelectSingleNode("Execute".ToUpperInvariant());
-                                        if (temp != null)
+                                        if (value.Equals(one1Value))
                                         {
-                                            origValue = temp.InnerText;
+                                            test = null;
+                                            // Reads the EXECUTE child, whose name is the
+                                            // upper-cased literal.
+                                            test = one.SelectSingleNode("Execute".ToUpper());
+                                            if (test != null)
+                                            {
+                                                origExecute = test.InnerText;
+                                            }
+                                            test = null;
+                                            test = two.SelectSingleNode("Execute".ToUpper());
+                                            if (test != null)
+                                            {
+                                                value1 = test.InnerText;
+                                                // The combined EXECUTE value is written into the
+                                                // earlier entry. The later duplicate is then
+                                                // removed, even when it has no EXECUTE child.
+                                                fnessPrivilegeValues(origExecute, value1, out testcase);
+                                                one.SelectSingleNode("Execute".ToUpper()).InnerText = testcase;
+                                            }
+                                            two.ParentNode.RemoveChild(two);
                                         }
-                                        temp = null;
-                                        temp = availNode.SelectSingleNode("Execute".ToUpperInvariant());
-                                        if (temp != null)
-                                        {
-                                            availValue = temp.InnerText;
-                                            // The EXECUTE values of two matching rows are merged
-                                            // into the first row, and the later duplicate is
-                                            // dropped. Example: "Y" and "G" merge to "G".
-                                            fnessPrivilegeValues(origValue, availValue, out commonValue);
-                                            origNode.SelectSingleNode("Execute".ToUpperInvariant()).InnerText = commonValue;
-                                        }
-                                        availNode.ParentNode.RemoveChild(availNode); ;
                                     }
                                 }
                             }
                         }
+
+                    }
+
+
+
+                    // The old grant block leaves doc, and the deduplicated copy is imported and
+                    // appended as the last child of FUNCTION.
+                    grantNode.ParentNode.RemoveChild(grantNode);
+                    System.Xml.XmlNode test3 = doc.ImportNode(doc1.DocumentElement, true);
+                    System.Xml.XmlNode test4 = doc.DocumentElement.SelectSingleNode("FUNCTION");
+                    if (test4 != null)
+                    {
+                        test4.AppendChild(test3);
                     }
                 }
 
-                // On failure, the catch block only traces the error, and the document is returned
-                // as modified up to that point.
-                privRoutines.ParentNode.RemoveChild(privRoutines);
-
-                XmlNode tempPrivNode = doc.ImportNode(newPrivs.DocumentElement, true);
-                XmlNode firstNode = doc.DocumentElement.SelectSingleNode("FUNCTION");
-                if (firstNode != null)
+                else
                 {
-                    firstNode.AppendChild(tempPrivNode);
+                    // Without a grant block, the base XML string is returned unchanged.
+                    return strXml;
                 }
             }
-            catch (Exception Ex)
+            catch (Exception E)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_DB2).TraceError, "Error in massaging xml for duplicates for Privileges in VSfnDB2 ");
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_DB2).TraceError, Ex.Message);
-                VsaiDB2Trace.FncData(VSTraceLevel.Error, 1, "Error in massaging xml for duplicates for Privileges in VSfnDB2 " + Ex.Message);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCCTable).TraceError, "Error in massaging xml for duplicates for Privileges in VSfnDB2 ");
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCCTable).TraceError, E.Message);
             }
+
             return doc.OuterXml;
         }
 
         /// <summary>
-        /// Merges two privilege flags, and the stronger one wins: "G" beats "Y", and "Y" beats
-        /// anything else. Equal values, ignoring case, keep origValue. Both inputs must be
-        /// non-null.
+        /// Case-insensitive merge in which G outranks Y and Y outranks any other value. Equal
+        /// values keep origValue's spelling. For example, ("Y", "g") gives "G", ("Y", "N") gives
+        /// "Y", and ("N", "X") gives "X", the available value. Neither argument may be null, since
+        /// both are upper-cased.
         /// </summary>
         public void fnessPrivilegeValues(string origValue, string availValue, out string value)
         {
-            if (origValue.ToUpperInvariant().Equals(availValue.ToUpperInvariant()))
+            if (origValue.ToUpper().Equals(availValue.ToUpper()))
             {
                 value = origValue;
                 return;
             }
-
-            if (origValue.ToUpperInvariant().Equals("G"))
+            if (origValue.ToUpper().Equals("G"))
             {
                 value = "G";
                 return;
             }
-
-            if (origValue.ToUpperInvariant().Equals("Y"))
+            if (origValue.ToUpper().Equals("Y"))
             {
-                if (availValue.ToUpperInvariant().Equals("G"))
+                if (availValue.ToUpper().Equals("G"))
                 {
                     value = "G";
                     return;
                 }
-                else
-                {
-                    value = "Y";
-                    return;
-                }
+                value = "Y";
+                return;
             }
-            // Reached only when origValue is neither "G" nor "Y" and differs from availValue, so
-            // availValue is taken.
             value = availValue;
             return;
         }
 
-        /**
-				 * COMMENT ON FUNCTION statements
-				 * return COMMENT ON FUNCTION statement text
-				 */
-        private string getCommentForAFunction(IFunction dbObject, string separator)
+
+
+        /// <summary>
+        /// Builds a COMMENT ON statement from the function's description, followed by stmts, each
+        /// ending in CRLF. It returns null only when both func and stmts are null.
+        /// </summary>
+        private String constructSpecificStatements(IFunction func, String stmts)
         {
+            String SqlComment = null;
+            Function p_AFun = func as Function;
 
-            string commentStatement = null;
+            if (p_AFun == null && stmts == null)
+                return SqlComment;
+            if (p_AFun == null)
+                return stmts + "\r\n";
 
-            Function funcInst = dbObject as Function;
-
-            // Returns null only when both arguments are null. A null function with a separator
-            // given falls through and throws on the next line.
-            if (funcInst == null && separator == null)
-                return commentStatement;
-
-            RoutineCore retVal;
-            // A specific name, when present, takes precedence over the signature form. Each
-            // statement ends with CRLF, the separator and CRLF.
-            if (funcInst.m_specificName != null && funcInst.m_specificName.Length != 0)
+            // A specific name takes precedence. For schema S and specific name F1 the result
+            // begins "COMMENT ON SPECIFIC FUNCTION" with the name pair joined by CombineTheNames.
+            if (p_AFun.SpecificName != null && p_AFun.SpecificName.Length > 0)
             {
-                commentStatement += "COMMENT ON SPECIFIC FUNCTION " + (SQLIdentifierFormatter.CombineTheNames(funcInst.SchemaName,
-                                    funcInst.m_specificName, null));
-                commentStatement += " IS '" +
-                    SQLIdentifierFormatter.FormatUserComment(funcInst.Comment) + "'" + "\r\n"
-                    + separator + "\r\n";
+                SqlComment = SqlComment + "COMMENT ON SPECIFIC FUNCTION " + SQLIdentifierFormatter.CombineTheNames(p_AFun.Schema, p_AFun.SpecificName, null) + " IS " + "'" + SQLIdentifierFormatter.FormatUserComment(p_AFun.Description) + "'\r\n" + stmts + "\r\n";
+                return SqlComment;
             }
-            else if ((retVal = funcInst) != null)
+            Function IFunc = p_AFun;
+            if (IFunc != null)
             {
-                commentStatement += "COMMENT ON FUNCTION ";
+                // Without a specific name, the function name is used, prefixed by "schema." when a
+                // schema is set.
+                SqlComment += "COMMENT ON FUNCTION ";
+                if (IFunc.Schema != null && IFunc.Schema.Length > 0)
+                    SqlComment = SqlComment + IFunc.Schema + ".";
+                SqlComment += IFunc.Name + " IS " + "'" + SQLIdentifierFormatter.FormatUserComment(p_AFun.Description) + "'\r\n" + stmts + "\r\n";
 
-                if (retVal.SchemaName != null &&
-                    retVal.SchemaName.Length != 0)
-                {
-                    // The schema prefix is omitted when it is empty, leaving the signature
-                    // unqualified.
-                    commentStatement += retVal.SchemaName + ".";
-                }
-
-                commentStatement += retVal.SignatureForPrivilges + " IS '" +
-                    SQLIdentifierFormatter.FormatUserComment(funcInst.Comment) + "'" + "\r\n"
-                    + separator + "\r\n";
             }
-
-            return commentStatement;
+            return SqlComment;
         }
 
-    } /* VSWebServiceDB2 */
-    #endregion
-
-} /* IBM.Data.Tools.Provider.DB2 */
+    }
+}

@@ -1,307 +1,357 @@
 using System;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Data.Common;
+
+using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.Runtime.InteropServices;
-using System.Diagnostics;
 using Microsoft.Win32;
 using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
-using System.ComponentModel.Design;
-using IBM.Data.Tools.Debugger.Unified;
-using IBM.Data.Tools.Utilities.Common;
-using System.Data.Common;
 using IBM.Data.Tools.Debugger.IDE;
-using IBM.Data.Tools.GUI.Designers;
-using IBM.Data.Tools.db2vutlx;
 
+using IBM.Data.Tools.db2vutlx;
 
 namespace IBM.Data.Tools.Debugger
 {
-    // Need to load the menu so it appears in commandbars
+    /// <summary>
+    /// This is the class that implements the package exposed by this assembly.
+    /// </summary>
+    /// <remarks>
+    /// The minimum requirement for a class to be considered a valid package for Visual Studio
+    /// is to implement the IVsPackage interface and register itself with the shell.
+    /// This package uses the helper classes defined inside the Managed Package Framework (MPF) to do it.
+    /// It derives from the Package class that provides the implementation of the IVsPackage
+    /// interface and uses the registration attributes defined in the framework to
+    /// register itself and its components with the shell.
+    /// The class implements the IVsSolutionEvents interface to keep its virtual project
+    /// in the solution.
+    /// </remarks>
+    [ProvideAutomationObject("IBM.Data.Tools.Debugger.IUnifiedDebugLaunch")]
+    [ProvideService(typeof(IBM.Data.Tools.Debugger.IDE.IScriptDesignerLauncher))]
+    [DefaultRegistryRoot("Software\\Microsoft\\VisualStudio\\9.0")]
+    [ProvideLoadKey("Standard",
+         "9.1",
+         "DB2 Application Development Client",
+         "IBM",
+         124
+    )]
+    [ProvideAutomationObject("IBM.Data.Tools.Debugger.IDB2DebugLaunch")]
+    [PackageRegistration(UseManagedResourcesOnly=true)]
     [ProvideMenuResource(1000, 1)]
-    // Register the project system as the main VS integration package.
-    [ProvideLoadKey("Standard", "9.1", "DB2 Application Development Client", "IBM", 124)]
-    [ProvideService(typeof(IConnectionNotifier))]
-    [ProvideService(typeof(IDebugEnvironment))]
-    [ProvideService(typeof(CheckDebugSupportForLUWv8))]
-    [ProvideObject(typeof(DB2SQLDebuggerPropertyPage), RegisterUsing = RegistrationMethod.CodeBase)]    
-    [ProvideToolWindow(typeof(DebuggerTaskStatusWindowPane), Transient = true, MultiInstances = false, Style = VsDockStyle.Float)]
-
-    // Provide automation objects for launching debugging
-    [ProvideAutomationObject("IBM.Data.Tools.Debugger.IDB2DebugLaunch")]            // DB2 Debugging via automation
-    [ProvideAutomationObject("IBM.Data.Tools.Debugger.IUnifiedDebugLaunch")]        // Unified debugging via automation
-
-    [ProvideProjectFactory(typeof(ProjectFactory),
-        "DB2 SQL Debugging Project Subtype",
-        null, null, null, null)]
-    [PackageRegistration(UseManagedResourcesOnly = true)]
-    [DefaultRegistryRoot("Software\\Microsoft\\VisualStudio\\8.0")]
-    [Guid("9e8128ce-4628-4cea-bb17-1fb5e661f3d6")]
     [ComVisible(false)]
-    public class DebuggerPackage : Microsoft.VisualStudio.Shell.Package, IVsSolutionEvents, IDebugOutput, IDebugPackage
+    [Guid("eac6ae28-890e-4906-9ca0-cbb1bcce50c0")]
+    [Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = true)]
+    [ProvideToolWindow(typeof(DebuggerTaskStatusWindowPane), Style = VsDockStyle.Float, Transient = true, MultiInstances = false)]
+    [ProvideProjectFactory(typeof(IBM.Data.Tools.Debugger.ProjectFactory ), "DB2 SQL Debugging Project Subtype", null, null, null, null)]
+    [ProvideObject(typeof(DB2SQLDebuggerPropertyPage), RegisterUsing=RegistrationMethod.CodeBase)]
+    [ProvideService(typeof(IBM.Data.Tools.Utilities.Common.IDebugEnvironment))]
+    [ProvideService(typeof(IBM.Data.Tools.Debugger.IDE.CheckDebugSupportForLUWv8))]
+    public class DebuggerPackage : Package, IVsSolutionEvents, IDebugOutput, IDebugPackage
     {
-        private const int IsSolutionOpenProperty = -8005;
-        private const uint CreateSolutionFlags = 4u;
-        private const uint RemoveVirtualProjectFlags = 1u;
-        private const int InCmdLineModeProperty = -9022;
+        #region Trace Classes
+        private static CTrace GetServiceTrace = new CTrace();
+        private static CTrace InitializeTrace = new CTrace();
+        private static CTrace OnCreateServiceTrace = new CTrace();
+        private static CTrace DisposeTrace = new CTrace();
+        private static CTrace OnAfterOpenSolutionTrace = new CTrace();
+        private static CTrace GetAutomationObjectTrace = new CTrace();
+        private static CTrace WriteDebugMessageTrace = new CTrace();
+        private static CTrace CreateVirtualProjectTrace = new CTrace();
+        private static CTrace RemoveVirtualProjectTrace = new CTrace();
+        private static CTrace RegisterDebugProtocolTrace = new CTrace();
+        private static CTrace UnregisterDebugProtocolTrace = new CTrace();
+        private static CTrace InCmdLineModeTrace = new CTrace();
+        private static CTrace InAutomationFunctionTrace = new CTrace();
+        private static CTrace ReportExceptionTrace = new CTrace();
+        private static CTrace UnregisterDebugOutputTrace = new CTrace();
+        private static CTrace RegisterDebugOutputTrace = new CTrace();
+        private static CTrace LoadRequiredPackagesTrace = new CTrace();
+        #endregion
 
-        internal VirtualProjectHierarchy m_hierarchy;
-        internal DebugEnvironment m_debugEnvironment;
+        #region Member Variables
+        [Obfuscation(Feature = "renaming", Exclude = true)]
+        public static DebuggerPackage s_Instance = null;
 
-        private uint m_solutionEventsCookie;
-        internal static string s_debugProtocolPrefix = global::Module.DecodeString("", 1);
-
-        public static DebuggerPackage s_Instance;
-
-        private DebuggingSession m_session;
+        internal DebugProject m_hierarchy = null;
+        internal DebugEnvironment m_debugEnvironment = null;
+        internal static string s_debugProtocolPrefix = "db2sql";
+        // Used to When we need to subscribe to the solution events impacted by
+        // creating and manging a virtual project
+        private uint m_solutionEventsCookie = 0;
+        private IBM.Data.Tools.Debugger.Unified.DebuggingSession m_session;
         private ScriptViewHost m_scriptDesignerLauncher;
-        private IBM.Data.Tools.Debugger.Client.DebugModeListener m_animator;
+        private static string fileName = "DebuggerPackage.cs";
+        private Debugger.Client.DebugAnimation m_animator = null;
+        #endregion
 
-        private static TraceWriter GetServiceTrace = new TraceWriter();
-        private static TraceWriter InitializeTrace = new TraceWriter();
-        private static TraceWriter OnCreateServiceTrace = new TraceWriter();
-        private static TraceWriter DisposeTrace = new TraceWriter();
-        private static TraceWriter OnAfterOpenSolutionTrace = new TraceWriter();
-        private static TraceWriter GetAutomationObjectTrace = new TraceWriter();
-        private static TraceWriter WriteDebugMessageTrace = new TraceWriter();
-        private static TraceWriter CreateVirtualProjectTrace = new TraceWriter();
-        private static TraceWriter RemoveVirtualProjectTrace = new TraceWriter();
-        private static TraceWriter RegisterDebugProtocolTrace = new TraceWriter();
-        private static TraceWriter UnregisterDebugProtocolTrace = new TraceWriter();
-        private static TraceWriter InCmdLineModeTrace = new TraceWriter();
-        private static TraceWriter InAutomationFunctionTrace = new TraceWriter();
-        private static TraceWriter ReportExceptionTrace = new TraceWriter();
-        private static TraceWriter UnregisterDebugOutputTrace = new TraceWriter();
-        private static TraceWriter RegisterDebugOutputTrace = new TraceWriter();
-        private static TraceWriter LoadRequiredPackagesTrace = new TraceWriter();
-        private static string fileName = global::Module.DecodeString("", 1);
+        #region Constructors
 
+        //-------------------------------
+        // Constructor
         public DebuggerPackage()
         {
-            if (s_Instance == null) s_Instance = this;
+            //Remember the first instance of the package class.
+            if (s_Instance == null)
+            {
+                s_Instance = this;
+            }
         }
+        #endregion
 
-        #region Overridden Package implementation
-        #region Package Members
+        #region utility functions
 
+        //------------------------------------------
+        // GetService - Get VS Service
         private object GetService(Type serviceType)
         {
-            object instance = null;
-            GetServiceTrace.a(global::Module.DecodeString("", 18), TraceWriter.TraceCategory.Debugger, 4, fileName, 0);
+            int level = 0;
+            GetServiceTrace.enter("DebuggerPackage.GetService",
+                CTrace.traceComponents.Debugger,
+                4,
+                fileName,
+                level);
+            object service = null;
+
             try
             {
+                // IDebugProject and IDebugEnvironment are created lazily and then reused, so every
+                // caller gets the same instance; the launch and configuration services get a new
+                // object on every call.
                 if (serviceType == typeof(IDebugProject))
                 {
-                    if (m_hierarchy == null)
-                    {
+                    if (null == m_hierarchy)
                         CreateVirtualProject();
-                    }
-                    instance = m_hierarchy;
-                }
 
-                else if (serviceType == typeof(IDebugEnvironment))
-                {
-                    if (m_debugEnvironment == null)
-                    {
-                        CreateDebugEnvironment();
-                    }
-                    instance = m_debugEnvironment;
+                    service = m_hierarchy;
                 }
-                else if (serviceType == typeof(IDebugLaunchUnified))
+                else if (serviceType == typeof(IBM.Data.Tools.Utilities.Common.IDebugLaunchUnified))
                 {
-                    instance = new IBM.Data.Tools.Debugger.Unified.UnifiedDebugLaunch();
+                    service = new IBM.Data.Tools.Debugger.Unified.UnifiedDebugLaunch();
                 }
-                else if (serviceType == typeof(IDebugLaunch))
+                else if (serviceType == typeof(IBM.Data.Tools.Utilities.Common.IDebugLaunch))
                 {
-                    instance = new IBM.Data.Tools.Debugger.DB2v8.DB2DebugLaunch();
+                    service = new IBM.Data.Tools.Debugger.DB2v8.DB2DebugLaunch();
                 }
                 else if (serviceType == typeof(ITaskManager))
                 {
-                    instance = GetTaskStatusWindowPane();
+                    service = GetTaskStatusWindowPane();
                 }
-				else if (serviceType == typeof(IConnectionNotifier))
-				{
-                    instance = m_scriptDesignerLauncher;
-				}
-				else if (serviceType == typeof(IDaemonEndpoint))
-				{
-					instance = new ServerSettings();
-				}
-                else if (serviceType == typeof(CheckDebugSupportForLUWv8))
+                else if (serviceType == typeof(IBM.Data.Tools.Debugger.Unified.IPersistSessionManagerConfiguration))
                 {
-                    instance = new CheckDebugSupportForLUWv8();
+                    service = new IBM.Data.Tools.Debugger.Unified.PersistSessionManagerConfiguration();
+                }
+                else if (serviceType == typeof(IBM.Data.Tools.Debugger.IDE.CheckDebugSupportForLUWv8))
+                {
+                    service = new IBM.Data.Tools.Debugger.IDE.CheckDebugSupportForLUWv8();
+                }
+                else if (serviceType == typeof(IBM.Data.Tools.Debugger.IDE.IScriptDesignerLauncher))
+                {
+                    // Returns null if asked before Initialize has built the launcher or after
+                    // Dispose has released it.
+                    service = m_scriptDesignerLauncher;
+                }
+                else if (serviceType == typeof(IBM.Data.Tools.Utilities.Common.IDebugEnvironment))
+                {
+                    if (null == m_debugEnvironment)
+                        CreateDebugEnvironment();
+
+                    service = m_debugEnvironment;
                 }
                 else
                 {
-                    instance = base.GetService(serviceType);
+                    // Any type not handled above goes to the shell's own service lookup, which is
+                    // how the shell services used elsewhere in this class are reached.
+                    service = base.GetService(serviceType);
                 }
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                GetServiceTrace.a(0, e.ToString(), 0);
+                GetServiceTrace.error(0, ex.ToString(), 0);
                 throw;
             }
             finally
             {
-                GetServiceTrace.a(0, (instance != null) ? 1 : 0);
+                GetServiceTrace.exit(0,
+                    service != null ? 1 : 0);
             }
-
-            return instance;
+            return service;
         }
+        //------------------------------------------
+        // GetTaskStatusWindowPane
         private DebuggerTaskStatusWindowPane GetTaskStatusWindowPane()
         {
-            Microsoft.VisualStudio.Shell.ToolWindowPane window = FindToolWindow(typeof(DebuggerTaskStatusWindowPane), 0, true);
+            // Passing true asks the shell to create instance 0 if it does not exist yet; the tool
+            // window is registered as single-instance.
+            ToolWindowPane window = this.FindToolWindow(typeof(DebuggerTaskStatusWindowPane), 0, true);
             if (window == null)
-                throw new TaskStatusWindowPaneException();
+            {
+                throw (new TaskStatusWindowPaneException());
+            }
 
             return window as DebuggerTaskStatusWindowPane;
         }
-#endregion
-        #endregion
-
-        #region OutputPane Designer Interfaces
-
+        //No package bitmaps are provided,
+        //so these simply return null
         public System.Drawing.Bitmap GetPackageBitmap(string resID)
         {
             return null;
         }
-
         public System.Drawing.Bitmap GetPackageBitmap(string resID, int index)
         {
             return null;
         }
-
-        public System.Drawing.Bitmap GetIconAtIndex(System.Drawing.Bitmap bmp, int index)
+        public System.Drawing.Bitmap GetIconAtIndex(Bitmap bmp, int index)
         {
             return null;
         }
+        #endregion
 
-        #endregion // OutputPane Designer Interfaces
-
+        #region Base Package Overrides
         /////////////////////////////////////////////////////////////////////////////
-        // Overriden Package Implementation
+        // Base Package Overrides
 
-        #region Package Members
-
-        /// <summary>
-        /// Initialization of the package.
-        /// </summary>
+        //-------------------------------
+        // Initialize
         protected override void Initialize()
         {
-            InitializeTrace.a(global::Module.DecodeString("", 10), TraceWriter.TraceCategory.Debugger, 2, fileName, 0);
+            int level = 0;
+            InitializeTrace.enter("DebuggerPackage.Initialize",
+                CTrace.traceComponents.Debugger,
+                2,
+                fileName,
+                level);
             try
             {
+                //Call the base class to initialize the package.
                 base.Initialize();
 
+                // The packages this one depends on are loaded before any of its services or
+                // commands are registered.
                 LoadRequiredPackages();
 
+                // One callback serves all four types; the final true promotes each service so
+                // other packages can query it through the shell, and OnCreateService must handle
+                // every type added here.
                 ServiceCreatorCallback callback = new ServiceCreatorCallback(OnCreateService);
                 ((IServiceContainer)this).AddService(typeof(IDebugProject), callback, true);
-                ((IServiceContainer)this).AddService(typeof(IDebugEnvironment), callback, true);
-                ((IServiceContainer)this).AddService(typeof(CheckDebugSupportForLUWv8), callback, true);
-                ((IServiceContainer)this).AddService(typeof(IConnectionNotifier), callback, true);
-                
+                ((IServiceContainer)this).AddService(typeof(IBM.Data.Tools.Utilities.Common.IDebugEnvironment), callback, true);
+                ((IServiceContainer)this).AddService(typeof(IBM.Data.Tools.Debugger.IDE.CheckDebugSupportForLUWv8), callback, true);
+                ((IServiceContainer)this).AddService(typeof(IBM.Data.Tools.Debugger.IDE.IScriptDesignerLauncher), callback, true);
+
                 RegisterDebugProtocol();
                 RegisterDebugOutput();
                 RegisterDebuggerTaskStatusCommand();
                 RegisterEnableDB2SQLDebuggingCommand();
-                
-                // register a project factory
-                RegisterProjectFactory(new ProjectFactoryWrapper(this));
-                
-                // create the debugging session
-                m_session = new DebuggingSession();
-                
+                base.RegisterProjectFactory(new ProjectFactoryWrapper(this));
+
+                // The session and launcher are created last, so a failure in any earlier
+                // registration leaves both null.
+                m_session = new IBM.Data.Tools.Debugger.Unified.DebuggingSession(); 
                 m_scriptDesignerLauncher = new ScriptViewHost();
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                InitializeTrace.a(0, e.ToString(), 0);
+                InitializeTrace.error(0,
+                    ex.ToString(), 0);
                 throw;
             }
             finally
             {
-                InitializeTrace.a(0, 0);
+                InitializeTrace.exit(0, 0);
             }
         }
-
+        /// <summary>
+        /// Adds the command that enables DB2 SQL debugging to the
+        /// OleMenuCommandService.
+        /// </summary>
         private void RegisterEnableDB2SQLDebuggingCommand()
         {
-            // Check Menu Service
             OleMenuCommandService mcs = GetService(typeof(IMenuCommandService)) as OleMenuCommandService;
-            if (mcs != null)
+            if (null != mcs)
             {
-                CommandID cmdid = new CommandID(new Guid(global::Module.DecodeString("", 1)), 
-                    356);
-                OleMenuCommand menuItemRunSrvDebugger = new Db2SqlDebugMenuCommand(cmdid);
-                mcs.AddCommand(menuItemRunSrvDebugger);
+                CommandID cmdC = new CommandID(new Guid("eac6ae28-890e-4906-9ca0-cbb1bcce50c0"), 356);
+                OleMenuCommand mi = new EnableDB2SQLDebuggingCommand(cmdC);
+                mcs.AddCommand(mi);
             }
         }
-
         /// <summary>
-        /// Add a menu to the IDE that when executed will display the DebuggerTaskStatus window.
+        /// Adds the command that shows the debugger task status tool window to the
+        /// OleMenuCommandService.
         /// </summary>
         private void RegisterDebuggerTaskStatusCommand()
         {
-            //Check Menu Service
             OleMenuCommandService mcs = GetService(typeof(IMenuCommandService)) as OleMenuCommandService;
-            if (mcs != null)
+            if (null != mcs)
             {
-                CommandID cmdid = new CommandID(new Guid(global::Module.DecodeString("", 9)), 354);
-                OleMenuCommand menuTaskManager = new TaskStatusMenuCommand(cmdid);
-                mcs.AddCommand(menuTaskManager);
+                // Create the command for the menu item.
+                CommandID menuCommandID = new CommandID(new Guid("eac6ae28-890e-4906-9ca0-cbb1bcce50c0"), 354);
+                OleMenuCommand menuItem = new ShowDebuggerTaskStatusCommand(menuCommandID);
+                mcs.AddCommand(menuItem);
             }
-        }
 
+        }
+        /// <summary>
+        /// Sets up a command handler and OleMenuCommandService to
+        /// register it in the Visual Studio shell
+        /// </summary>
+        /// <param name="handler">the function to invoke when this command is issued</param>
+        /// <param name="id">the Command ID for this command</param>
+        /// <returns>an instance of OleMenuCommand that has been added to the
+        /// menu command service, or null</returns>
         internal OleMenuCommand DefineCommandHandler(EventHandler handler, CommandID id)
         {
-            if (Zombied) return null;
-
-            IMenuCommandService mcs = GetService(typeof(IMenuCommandService)) as OleMenuCommandService;
-            OleMenuCommand cmd = null;
-            if (mcs != null)
+            // Once the package has been zombied no command is added and the caller gets null.
+            if (this.Zombied)
             {
-                cmd = new OleMenuCommand(handler, id);
-                mcs.AddCommand(cmd);
+                return null;
             }
-            return cmd;
+
+            IMenuCommandService mcs = null;
+
+            if (null == mcs)
+            {
+                mcs = GetService(typeof(IMenuCommandService)) as OleMenuCommandService;
+            }
+
+            OleMenuCommand menuCommand = null;
+            if (null != mcs)
+            {
+                menuCommand = new OleMenuCommand(handler, id);
+                mcs.AddCommand(menuCommand);
+            }
+
+            return menuCommand;
         }
 
-        /// <summary>
-        /// Create services for the package.  
-        /// </summary>
-        /// <param name="container">The service container, a.k.a. package.</param>
-        /// <param name="serviceType">The type of service that should be created.</param>
-        /// <returns>Service object that was created.</returns>
+        /////////////////////////////////////////////////////////////////////////////
+        // Callbacks
+
+        //-------------------------------
+        // OnCreateService
         private object OnCreateService(IServiceContainer container, Type serviceType)
         {
-            OnCreateServiceTrace.a(global::Module.DecodeString("", 4), TraceWriter.TraceCategory.Debugger, 2, fileName, 0);
+            int level = 0;
+            OnCreateServiceTrace.enter("DebuggerPackage.OnCreateService",
+                CTrace.traceComponents.Debugger,
+                2,
+                fileName,
+                level);
             try
             {
                 if (container == null)
                 {
-                    throw new ArgumentNullException(global::Module.DecodeString("", 4));
+                    throw new ArgumentNullException("container");
                 }
                 if (serviceType == null)
                 {
-                    throw new ArgumentNullException(global::Module.DecodeString("", 4));
+                    throw new ArgumentNullException("serviceType");
                 }
 
-                if (serviceType == typeof(IDebugEnvironment))
-                {
-                    if (m_debugEnvironment == null)
-                    {
-                        CreateDebugEnvironment();
-                    }
-                    return m_debugEnvironment;
-                }
-                if (serviceType == typeof(CheckDebugSupportForLUWv8))
-                {
-                    return new CheckDebugSupportForLUWv8();
-                }
-                if (serviceType == typeof(IConnectionNotifier))
-                {
-                    return m_scriptDesignerLauncher;
-                }
                 if (serviceType == typeof(IDebugProject))
                 {
                     if (m_hierarchy == null)
@@ -310,34 +360,56 @@ namespace IBM.Data.Tools.Debugger
                     }
                     return m_hierarchy;
                 }
+                else if (serviceType == typeof(IBM.Data.Tools.Utilities.Common.IDebugEnvironment))
+                {
+                    if (null == m_debugEnvironment)
+                        CreateDebugEnvironment();
+
+                    return m_debugEnvironment;
+                }
+                else if (serviceType == typeof(CheckDebugSupportForLUWv8))
+                {
+                    return new CheckDebugSupportForLUWv8();
+                }
+                else if (serviceType == typeof(IScriptDesignerLauncher))
+                {
+                    return m_scriptDesignerLauncher;
+                }
+                // Reached only for a type registered with the callback but not handled above; the
+                // four types added in Initialize are all covered.
                 throw new NotImplementedException();
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                OnCreateServiceTrace.a(0, e.ToString(), 0);
+                OnCreateServiceTrace.error(0,
+                    ex.ToString(), 0);
                 throw;
             }
             finally
             {
-                OnCreateServiceTrace.a(0, 0);
+                OnCreateServiceTrace.exit(0, 0);
             }
         }
-
-        /// <summary>
-        /// Release all the resources we are using.
-        /// </summary>
-        /// <param name="disposing">true if dispose was called explicitely</param>
+        /////////////////////////////////////////////////////////////////////////////
+        //-------------------------------
+        // Dispose
         protected override void Dispose(bool disposing)
         {
-            DisposeTrace.a(global::Module.DecodeString("", 16), TraceWriter.TraceCategory.Debugger, 2, fileName, 0);
+            int level = 0;
+            DisposeTrace.enter("DebuggerPackage.Dispose",
+                CTrace.traceComponents.Debugger,
+                2,
+                fileName,
+                level);
             try
             {
+                // Cleanup of shell registrations runs only on an explicit dispose; the base class
+                // is always called, even from the finalizer path.
                 if (disposing)
                 {
                     RemoveVirtualProject();
                     UnregisterDebugProtocol();
                     UnregisterDebugOutput();
-
                     if (m_scriptDesignerLauncher != null)
                     {
                         m_scriptDesignerLauncher.Dispose();
@@ -346,519 +418,680 @@ namespace IBM.Data.Tools.Debugger
                 }
                 base.Dispose(disposing);
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                DisposeTrace.a(0, e.ToString(), 0);
+                DisposeTrace.error(0,
+                    ex.ToString(), 0);
                 throw;
             }
             finally
             {
-                DisposeTrace.a(0, 0);
+                DisposeTrace.exit(0, 0);
             }
         }
-
+        //-------------------------------
+        // GetAutomationObject
         protected override object GetAutomationObject(string propName)
         {
-            GetAutomationObjectTrace.a(global::Module.DecodeString("", 19), TraceWriter.TraceCategory.Debugger, 1, fileName, 0);
+            int level = 0;
+            GetAutomationObjectTrace.enter("DebuggerPackage.GetAutomationObject",
+                CTrace.traceComponents.Debugger,
+                2,
+                fileName,
+                level);
             try
             {
-                if (propName == global::Module.DecodeString("", 19))
+                if (propName == "IBM.Data.Tools.Debugger.IDB2DebugLaunch")
                 {
-                    GetAutomationObjectTrace.c(0, global::Module.DecodeString("", 19));
-
-                    return GetService(typeof(IDebugLaunch));
+                    GetAutomationObjectTrace.text(0, "GetAutomationObject called for IDebugLaunch");
+                    return GetService(typeof(IBM.Data.Tools.Utilities.Common.IDebugLaunch));
                 }
-                else if (propName == global::Module.DecodeString("", 19))
+                if (propName == "IBM.Data.Tools.Debugger.IUnifiedDebugLaunch")
                 {
-                    GetAutomationObjectTrace.c(0, global::Module.DecodeString("", 19));
-
-                    return GetService(typeof(IDebugLaunchUnified));
+                    GetAutomationObjectTrace.text(0, "GetAutomationObject called for IDebugLaunchUnified");
+                    return GetService(typeof(IBM.Data.Tools.Utilities.Common.IDebugLaunchUnified));
                 }
-
-                throw Marshal.GetExceptionForHR(VSConstants.E_INVALIDARG);
+                // Only the two names declared with ProvideAutomationObject on this class are
+                // served; any other name gets E_INVALIDARG.
+                throw (Marshal.GetExceptionForHR(VSConstants.E_INVALIDARG));
             }
             finally
             {
-                GetAutomationObjectTrace.a(0, 0);
+                GetAutomationObjectTrace.exit(0, 0);
             }
         }
-        #endregion Package Members
+        #endregion
 
-        #region Private Methods
+        #region Helper Methods
+        ////////////////////////////////////////////////////////////////////////////////
+        // Helper Methods
 
+
+
+        //-------------------------------
+        // GetService<T>
+        [Obfuscation(Feature = "renaming", Exclude = true)]
         public T GetService<T>() where T : class
         {
+            // Throws InvalidCastException if the service exists but is not a T; a missing service
+            // gives null.
             return (T)GetService(typeof(T));
         }
 
+        //-------------------------------
+        // TryGetService<T>
+        [Obfuscation(Feature = "renaming", Exclude = true)]
         public T TryGetService<T>() where T : class
         {
+            // Gives null both when the service is missing and when it is of another type.
             return GetService(typeof(T)) as T;
         }
 
-        /// <summary>
-        /// Loads all packages that we need in this package
-        /// </summary>
+        //-------------------------------
+        // LoadRequiredPackages
         internal void LoadRequiredPackages()
         {
-            LoadRequiredPackagesTrace.a(global::Module.DecodeString("", 11), TraceWriter.TraceCategory.Debugger, 5, fileName, 0);
-            Guid guid = new Guid(global::Module.DecodeString("", 11));
-            Guid StoredProcGuid = typeof(IBMDesFMPkg).GUID;
-
-            IVsShell shell = GetService<IVsShell>();
-
-            IVsPackage pkg = null;
-            shell.LoadPackage(ref guid, out pkg);
-            shell.LoadPackage(ref StoredProcGuid, out pkg);
-            LoadRequiredPackagesTrace.a(0, 0);
+            int level = 0;
+            LoadRequiredPackagesTrace.enter("DebuggerPackage.LoadRequiredPackages",
+                CTrace.traceComponents.Debugger,
+                3,
+                fileName,
+                level);
+            // Make sure the packages this package depends on are loaded.
+            Guid guid1 = new Guid("{1a1d2d85-ed10-48c5-83cf-b916629793cd}");
+            Guid guid2 = typeof(IBM.Data.Tools.GUI.Designers.IBMDesFMPkg).GUID;
+            // GetService<T> casts directly, so a missing IVsShell makes the next line throw a
+            // NullReferenceException.
+            IVsShell shell = this.GetService<IVsShell>();
+            IVsPackage dataViewPackage = null;
+            shell.LoadPackage(ref guid1, out dataViewPackage);
+            shell.LoadPackage(ref guid2, out dataViewPackage);
+            LoadRequiredPackagesTrace.exit(0, 0);
         }
 
-        /// <summary>
-        /// creates a virtual project instance and registers it with solutions
-        /// </summary>
+        //-------------------------------
+        // CreateVirtualProject
         public void CreateVirtualProject()
         {
-            IBM.Data.Tools.db2vutlx.TraceScope create_trace = new IBM.Data.Tools.db2vutlx.TraceScope(global::Module.DecodeString("", 0), TraceWriter.TraceCategory.Debugger, 3, fileName, 0);
-            int hr = 0;
+            Trace trace = new Trace("DebuggerPackage.CreateVirtualProject",
+                CTrace.traceComponents.Debugger,
+                4,
+                fileName);
+
+            int hr = VSConstants.S_OK;
+
             try
             {
                 if (m_hierarchy == null)
                 {
-                    IVsSolution solution = GetService<IVsSolution>();
-                    object isSolutionOpen;
-                    hr = solution.GetProperty(IsSolutionOpenProperty, out isSolutionOpen);
-                    if (!(bool)isSolutionOpen)
+                    IVsSolution Solution = this.GetService<IVsSolution>();
+                    object value;
+                    hr = Solution.GetProperty((int)__VSPROPID.VSPROPID_IsSolutionOpen, out value);
+                    // AddVirtualProject needs an open solution, so a temporary one is created when
+                    // none is open; this is why asking for IDebugProject can make a solution
+                    // appear.
+                    if (!(bool)value)
                     {
-                        hr = solution.CreateSolution(string.Empty, string.Empty, CreateSolutionFlags);
+                        hr = Solution.CreateSolution(String.Empty, String.Empty, (uint)__VSCREATESOLUTIONFLAGS.CSF_TEMPORARY);
+
                     }
-                    m_hierarchy = new VirtualProjectHierarchy();
-                    hr = solution.AddVirtualProject(m_hierarchy, (uint)__VSADDVPFLAGS.ADDVP_ExcludeFromSCC);
-                    if (Microsoft.VisualStudio.ErrorHandler.Failed(hr))
+                    m_hierarchy = new DebugProject();
+                    hr = Solution.AddVirtualProject(m_hierarchy, (uint)__VSADDVPFLAGS.ADDVP_ExcludeFromSCC);
+                    // This one failure code from AddVirtualProject is tolerated and the method
+                    // goes on to subscribe to solution events; any other failure is thrown before
+                    // m_solutionEventsCookie is set.
+                    if (ErrorHandler.Failed(hr) && unchecked((int)0x80041FE3) != hr)
                     {
-                        if (hr != unchecked((int)0x80041FE3))
-                            throw Marshal.GetExceptionForHR(hr);
+                        throw (Marshal.GetExceptionForHR(hr));
                     }
-                    hr = solution.AdviseSolutionEvents(this, out m_solutionEventsCookie);
-                    Microsoft.VisualStudio.ErrorHandler.ThrowOnFailure(hr);
+
+                    // subscribe to solution events
+                    hr = Solution.AdviseSolutionEvents(this, out m_solutionEventsCookie);
+                    ErrorHandler.ThrowOnFailure(hr);
                 }
                 else
                 {
-                    create_trace.c(0, global::Module.DecodeString("", 0));
+                    trace.text(0, "CreateVirtualProject called when there is already a virtual project");
                 }
             }
             catch (Exception e)
             {
-                create_trace.a(0, e.ToString(), Marshal.GetHRForException(e));
+                trace.error(0, e.ToString(), Marshal.GetHRForException(e));
                 throw e;
             }
             finally
             {
-                create_trace.a(0, 0);
+                trace.exit(0, 0);
             }
         }
-
+        //-------------------------------
+        // RemoveVirtualProject
         internal void RemoveVirtualProject()
         {
-            IBM.Data.Tools.db2vutlx.TraceScope remove_trace = new IBM.Data.Tools.db2vutlx.TraceScope(global::Module.DecodeString("", 1), TraceWriter.TraceCategory.Debugger, 3, fileName, 0);
+            Trace trace = new Trace("DebuggerPackage.RemoveVirtualProject",
+                CTrace.traceComponents.Debugger,
+                4,
+                fileName);
+
             try
             {
                 if (m_hierarchy != null)
                 {
-                    GetService<IVsSolution>().RemoveVirtualProject(m_hierarchy, 0);
+                    IVsSolution Solution = this.GetService<IVsSolution>();
+                    Solution.RemoveVirtualProject(m_hierarchy, (uint)__VSREMOVEVPFLAGS.REMOVEVP_DontSaveHierarchy);
                     m_hierarchy = null;
                 }
                 else
                 {
-                    remove_trace.c(0, global::Module.DecodeString("", 1));
+                    trace.text(0, "RemoveVirtualProject called when there is no a virtual project");
                 }
+
+                // Unsubscribing is done apart from removing the project, so a cookie left over
+                // after a partial create is still released.
                 if (m_solutionEventsCookie != 0)
                 {
-                    GetService<IVsSolution>().UnadviseSolutionEvents(m_solutionEventsCookie);
+                    // unsubscribe from solution events
+                    IVsSolution Solution = this.GetService<IVsSolution>();
+                    Solution.UnadviseSolutionEvents(m_solutionEventsCookie);
                     m_solutionEventsCookie = 0;
                 }
             }
             catch (Exception e)
             {
-                remove_trace.a(0, e.ToString(), 0);
+                trace.error(0, e.ToString(), 0);
             }
             finally
             {
-                remove_trace.a(0, 0);
+                trace.exit(0, 0);
             }
-
         }
 
-        /// <summary>
-        /// Register the debug protocol
-        /// </summary>
+        //-------------------------------
+        // RegisterDebugProtocol
         private void RegisterDebugProtocol()
         {
-            IBM.Data.Tools.db2vutlx.TraceScope reg_trace = new IBM.Data.Tools.db2vutlx.TraceScope(global::Module.DecodeString("", 7), TraceWriter.TraceCategory.Debugger, 3, fileName, 0);
+            Trace trace = new Trace("DebuggerPackage.RegisterDebugProtocol",
+                CTrace.traceComponents.Debugger,
+                4,
+                fileName);
+
             try
             {
-                IVsDebuggableProtocol protocol = (IVsDebuggableProtocol)GetService(typeof(IVsDebuggableProtocol));
-                if (protocol != null)
+                IVsDebuggableProtocol vsDebuggableProtocol = (IVsDebuggableProtocol)GetService(typeof(IVsDebuggableProtocol));
+                if (null != vsDebuggableProtocol)
                 {
-                    string item = global::Module.DecodeString("", 7);
-                    int hr = protocol.IsProtocolDebuggable(item);
-                    if (Microsoft.VisualStudio.ErrorHandler.Failed(hr))
+                    // The shell expects the prefix with its trailing colon, so "db2sql" is passed
+                    // as "db2sql:".
+                    string prefix = s_debugProtocolPrefix + ":";
+                    int hr = vsDebuggableProtocol.IsProtocolDebuggable(prefix);
+                    if (ErrorHandler.Failed(hr))
+                    {
                         throw Marshal.GetExceptionForHR(hr);
-
+                    }
+                    // IsProtocolDebuggable returns S_FALSE (1) when the prefix is not registered
+                    // yet; only then is it added, so registering twice has no effect.
                     if (1 == hr)
                     {
-                        hr = protocol.AddDebuggableProtocol(item);
-                        if (Microsoft.VisualStudio.ErrorHandler.Failed(hr))
+                        hr = vsDebuggableProtocol.AddDebuggableProtocol(prefix);
+                        if (ErrorHandler.Failed(hr))
+                        {
                             throw Marshal.GetExceptionForHR(hr);
+                        }
                     }
                 }
+
             }
             finally
             {
-                reg_trace.a(0, 0);
+                trace.exit(0, 0);
             }
-        }
 
+        }
+        //-------------------------------
+        // UnregisterDebugProtocol
         private void UnregisterDebugProtocol()
         {
-            IBM.Data.Tools.db2vutlx.TraceScope unreg_trace = new IBM.Data.Tools.db2vutlx.TraceScope(global::Module.DecodeString("", 3), TraceWriter.TraceCategory.Debugger, 3, fileName, 0);
-            IVsDebuggableProtocol protocol = TryGetService<IVsDebuggableProtocol>();
-            if (protocol != null)
-                protocol.RemoveDebuggableProtocol(s_debugProtocolPrefix);
-            unreg_trace.a(0, 0);
+            Trace trace = new Trace("DebuggerPackage.UnregisterDebugProtocol",
+                CTrace.traceComponents.Debugger,
+                4,
+                fileName);
+
+            IVsDebuggableProtocol vsDebuggableProtocol = this.TryGetService<IVsDebuggableProtocol>();
+            if (null != vsDebuggableProtocol)
+            {
+                // This passes the prefix with the same colon that RegisterDebugProtocol added.
+                vsDebuggableProtocol.RemoveDebuggableProtocol(s_debugProtocolPrefix + ":");
+            }
+            trace.exit(0, 0);
         }
 
+        //-------------------------------
+        // RegisterDebugOutput
         private void RegisterDebugOutput()
         {
-            IBM.Data.Tools.db2vutlx.TraceScope reg_trace = new IBM.Data.Tools.db2vutlx.TraceScope(global::Module.DecodeString("", 8), TraceWriter.TraceCategory.Debugger, 3, fileName, 0);
+            Trace trace = new Trace("DebuggerPackage.RegisterDebugOutput",
+                CTrace.traceComponents.Debugger,
+                4,
+                fileName);
+            
             try
             {
-                DebugOutput.AddOutputListener(this);
+                DebugOutput.AddDebugOutput(this);
             }
             catch (Exception e)
             {
-                reg_trace.a(0, e.ToString(), 0);
-            }
-            finally 
-            {
-                reg_trace.a(0, 0);
-            }
-        }
-
-        private void UnregisterDebugOutput()
-        {
-            IBM.Data.Tools.db2vutlx.TraceScope unreg_trace = new IBM.Data.Tools.db2vutlx.TraceScope(global::Module.DecodeString("", 13), TraceWriter.TraceCategory.Debugger, 3, fileName, 0);
-            try
-            {
-                DebugOutput.RemoveOutputListener(this);
-            }
-            catch (Exception e)
-            {
-                unreg_trace.a(0, e.ToString(), 0);
+                trace.error(0, e.ToString(), 0);
             }
             finally
             {
-                unreg_trace.a(0, 0);
+                trace.exit(0, 0);
             }
         }
 
-        private bool InCmdLineMode()
+        //-------------------------------
+        // UnregisterDebugOuput
+        private void UnregisterDebugOutput()
         {
-            bool cmdLineMode = false;
-
-            InCmdLineModeTrace.a(global::Module.DecodeString("", 12), TraceWriter.TraceCategory.Debugger, 3, fileName, 0);
-            IVsShell shell = GetService(typeof(IVsShell)) as IVsShell;
-            if (shell != null)
-            {
-                object result = null;
-                int hr = shell.GetProperty(InCmdLineModeProperty, out result);
-                if (Microsoft.VisualStudio.ErrorHandler.Succeeded(hr))
-                    cmdLineMode = (bool)result;
-            }
-            InCmdLineModeTrace.a(0, cmdLineMode?1:0);
-
-            return cmdLineMode; 
-        }
-
-        private void CreateDebugEnvironment() 
-        {
-            IBM.Data.Tools.db2vutlx.TraceScope createEnv = new IBM.Data.Tools.db2vutlx.TraceScope(global::Module.DecodeString("", 6), TraceWriter.TraceCategory.Debugger, 3, fileName);
-            if (m_debugEnvironment == null)
-                m_debugEnvironment = new DebugEnvironment();
-            createEnv.a(0, 0);
-        }
-
-        /// <summary>
-        /// Indicates if IDE scripting, automation, or macro is running.
-        /// </summary>
-        /// <returns>true if running in automation.</returns>
-        private bool InAutomationFunction()
-        {
-            bool is_in_func = false;
-
-            InAutomationFunctionTrace.a(global::Module.DecodeString("", 5), TraceWriter.TraceCategory.Debugger, 3, fileName, 0);
-            EnvDTE.IVsExtensibility iext = GetService(typeof(EnvDTE.IVsExtensibility)) as EnvDTE.IVsExtensibility;
-            if (iext != null)
-            {
-                int result = 0;
-                result = iext.IsInAutomationFunction();
-                is_in_func = (result != 0);
-            }
-            InAutomationFunctionTrace.a(0, is_in_func?1:0);
-            return is_in_func;
-        }
-
-        /// <summary>
-        /// Report and exception encountered in the DebuggerPackage.cs.
-        /// </summary>
-        /// <param name="e">The exception encountered.</param>
-        /// <param name="title">Title for the error message.</param>
-        internal void ReportException(System.Exception e, ResourceID title)
-        {
-            ReportExceptionTrace.a(global::Module.DecodeString("", 18), TraceWriter.TraceCategory.Debugger, 2, fileName, 0);
+            Trace trace = new Trace("DebuggerPackage.UnregisterDebugOutput",
+                CTrace.traceComponents.Debugger,
+                4,
+                fileName);
+            
             try
             {
-                int hr = Marshal.GetHRForException(e);
-                if(hr != VSConstants.OLE_E_PROMPTSAVECANCELLED)
+                DebugOutput.RemoveDebugOutput(this);
+            }
+            catch (Exception e)
+            {
+                trace.error(0, e.ToString(), 0);
+            }
+            finally
+            {
+                trace.exit(0, 0);
+            }
+        }
+
+        //-------------------------------
+        // InCmdLineMode
+        private bool InCmdLineMode()
+        {
+            int level = 0;
+            InCmdLineModeTrace.enter("DebuggerPackage.InCmdLineMode",
+                CTrace.traceComponents.Debugger,
+                4,
+                fileName,
+                level);
+            bool ret = false;
+
+            IVsShell vsShell = GetService(typeof(IVsShell)) as IVsShell;
+            if (null != vsShell)
+            {
+                Object variant;
+                int hr = vsShell.GetProperty((int)__VSSPROPID.VSSPROPID_IsInCommandLineMode, out variant);
+
+                if (ErrorHandler.Succeeded(hr))
+                {
+                    // The property comes back as a boxed bool; if the call fails the result stays
+                    // false.
+                    ret = ((bool)variant);
+                }
+            }
+            InCmdLineModeTrace.exit(0,
+                ret ? 1 : 0);
+            return ret;
+        }
+
+        //------------------------------------------
+        // CreateDebugEnvironment
+        private void CreateDebugEnvironment()
+        {
+            Trace trace = new Trace("DebuggerPackage.CreateDebugEnvironment",
+                CTrace.traceComponents.Debugger,
+                4,
+                fileName);
+
+            if (null == m_debugEnvironment)
+            {
+                m_debugEnvironment = new DebugEnvironment();
+            }
+
+            trace.exit(0, 0);
+        }
+
+        //-------------------------------
+        // InAutomationFunction
+        private bool InAutomationFunction()
+        {
+            int level = 0;
+            InAutomationFunctionTrace.enter("DebuggerPackage.InAutomationFunction",
+                CTrace.traceComponents.Debugger,
+                4,
+                fileName,
+                level);
+            bool ret = false;
+
+            EnvDTE.IVsExtensibility vsEx = GetService(typeof(EnvDTE.IVsExtensibility)) as EnvDTE.IVsExtensibility;
+            if (null != vsEx)
+            {
+                int hr = 0;
+
+                hr = vsEx.IsInAutomationFunction();
+                // Any nonzero return counts as being inside an automation call.
+                ret = (0 != hr) ? true : false;
+            }
+            InAutomationFunctionTrace.exit(0,
+                ret ? 1 : 0);
+            return ret;
+        }
+
+        //-------------------------------
+        // ReportException
+        internal void ReportException(Exception e, ResourceID title)
+        {
+            int level = 0;
+            ReportExceptionTrace.enter("DebuggerPackage.ReportException",
+                CTrace.traceComponents.Debugger,
+                2,
+                fileName,
+                level);
+            try
+            {
+                int hresult = Marshal.GetHRForException(e);
+                // A cancelled save prompt comes back as this HRESULT and is not reported as an
+                // error.
+                if (VSConstants.OLE_E_PROMPTSAVECANCELLED != hresult)
                 {
                     IVsUIShell uiShell = GetService(typeof(IVsUIShell)) as IVsUIShell;
-                    if(uiShell != null)
+                    if (null != uiShell)
                     {
-                        uiShell.SetErrorInfo(hr, e.Message, 0, null, null);
-
-                        if (!InAutomationFunction() && !InCmdLineMode())
-                            // During automation or macro execution, this will fail
-                            System.Windows.Forms.MessageBox.Show(GetDialogOwnerHwnd(), e.Message, (string)title,
-                            System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                        // set the error info here so that if the callstack looks like this:
+                        // automation -> our code -> yes no dialog, Automation would prefer to 
+                        //    take the HRESULT over ther exception (which is what they normally
+                        //    would do.)
+                        uiShell.SetErrorInfo(hresult, e.Message, 0, null, null);
+                        // No dialog is shown inside automation or in command-line mode, where
+                        // nobody can dismiss it; the error info set above still reaches the
+                        // caller.
+                        if (!(InAutomationFunction() || InCmdLineMode()))
+                        {
+                            MessageBox.Show(GetDialogOwnerHwnd(), e.Message, (string)title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        }
                     }
                 }
             }
             finally
             {
-                ReportExceptionTrace.a(0, 0);
+                ReportExceptionTrace.exit(0, 0);
             }
         }
 
+        //-------------------------------
+        // GetProductName
+        [Obfuscation(Feature = "renaming", Exclude = true)]
         public string GetProductName()
         {
-            uint productNameId = 135u;
-            string name = "";
-            IVsShell shell = GetService<IVsShell>();
-            Guid package = GetType().GUID;
-            shell.LoadPackageString(ref package, productNameId, out name);
-            return name;
+            // The product name is resource 135 in this package's own resources, found by this
+            // class's GUID.
+            uint resID = 135;
+            string productName = "";
+
+            IVsShell vsShell = this.GetService<IVsShell>();
+            Guid packageGuid = this.GetType().GUID;
+            vsShell.LoadPackageString(ref packageGuid, resID, out productName);
+            return productName;
         }
 
-        public System.Windows.Forms.IWin32Window GetDialogOwnerHwnd()
+        //-------------------------------
+        // GetDialogOwnerHwnd
+        [Obfuscation(Feature = "renaming", Exclude = true)]
+        public IWin32Window GetDialogOwnerHwnd()
         {
-            IVsUIShell uiShell = GetService<IVsUIShell>();
-            IntPtr hwnd = IntPtr.Zero;
-            uiShell.GetDialogOwnerHwnd(out hwnd);
-            return new WindowWrapper(hwnd);
+            IVsUIShell shell = this.GetService<IVsUIShell>();
+
+            IntPtr hWnd = IntPtr.Zero;
+            shell.GetDialogOwnerHwnd(out hWnd);
+
+            return new IBM.Data.Tools.Utilities.Common.WindowWrapper(hWnd);
         }
 
-        internal void WriteDebugMessage(string message) 
+        //-------------------------------
+        // WriteDebugMassage
+        internal void WriteDebugMessage(string message)
         {
-            WriteDebugMessageTrace.a(global::Module.DecodeString("", 9), TraceWriter.TraceCategory.Debugger, 3, fileName, 0);
-            if (message != null)
+            WriteDebugMessageTrace.enter("DebuggerPackage.WriteDebugMessage",
+                CTrace.traceComponents.Debugger,
+                4,
+                fileName, 0);
+
+            // Null and empty messages are only traced and never reach the output window.
+            if (null != message && message.Length > 0)
             {
-                if (message.Length > 0)
+                WriteDebugMessageTrace.text(0, message);
+
+                // The pane GUID is used as it stands; if the pane cannot be found the message is
+                // dropped without error.
+                Guid guidGeneral = new Guid("FC076020-078A-11D1-A7DF-00A0C9110051");
+                IVsOutputWindow outputWindow = (IVsOutputWindow)GetService(typeof(IVsOutputWindow));
+                IVsOutputWindowPane generalPane = null;
+                int hr = outputWindow.GetPane(ref guidGeneral, out generalPane);
+                if (ErrorHandler.Succeeded(hr) && generalPane != null)
                 {
-                    WriteDebugMessageTrace.c(0, message);
-                    Guid guid = new Guid(global::Module.DecodeString("", 9));
-                    IVsOutputWindow outputWindow = (IVsOutputWindow)GetService(typeof(IVsOutputWindow));
-                    IVsOutputWindowPane pane = null;
-                    int hr = outputWindow.GetPane(ref guid, out pane);
-                    if (Microsoft.VisualStudio.ErrorHandler.Succeeded(hr) && pane != null)
-                        pane.OutputStringThreadSafe(message);
+                    // The thread-safe call lets the debugger write from threads other than the UI
+                    // thread.
+                    generalPane.OutputStringThreadSafe(message);
                 }
-                else
-                {
-                    WriteDebugMessageTrace.c(0, global::Module.DecodeString("", 9));
-                }
+
             }
             else
             {
-                WriteDebugMessageTrace.c(0, global::Module.DecodeString("", 9));
+                WriteDebugMessageTrace.text(0, "--- null or empty message ---");
             }
-
-            WriteDebugMessageTrace.a(0, 0);
+            WriteDebugMessageTrace.exit(0, 0);
         }
 
+        #region Named connection objects
+
+        //-------------------------------
+        // CorrectConnectionStringInConnectionXml
         internal static string CorrectConnectionStringInConnectionXml(string connectionXml)
         {
-            IBM.Data.Tools.db2vutlx.TraceScope correctXml = new IBM.Data.Tools.db2vutlx.TraceScope(global::Module.DecodeString("", 18), TraceWriter.TraceCategory.Debugger, 5, fileName);
-            correctXml.a(0, connectionXml);
+            Trace trace = new Trace("DebuggerPackage.CorrectConnectionStringInConnectionXml",
+                CTrace.traceComponents.Debugger,
+                3,
+                fileName);
 
-            Microsoft.VisualStudio.Data.DataExplorerConnectionManager manager = (Microsoft.VisualStudio.Data.DataExplorerConnectionManager)Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(Microsoft.VisualStudio.Data.DataExplorerConnectionManager));
-            Microsoft.VisualStudio.Data.DataProviderManager providerManager = (Microsoft.VisualStudio.Data.DataProviderManager)Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(Microsoft.VisualStudio.Data.DataProviderManager));
-            Microsoft.VisualStudio.Data.DataConnectionFactory connectionFactory = (Microsoft.VisualStudio.Data.DataConnectionFactory)Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(Microsoft.VisualStudio.Data.DataConnectionFactory));
+            trace.xml(0, connectionXml);
 
-            IBM.Data.Tools.db2vcnui.MVSDataHelpers.CorrectConnectionStringInConnectionXml(manager, providerManager, connectionFactory, ref connectionXml);
+            DataExplorerConnectionManager connectionManager =
+                (DataExplorerConnectionManager)Package.GetGlobalService(typeof(DataExplorerConnectionManager));
+            DataProviderManager providerManager =
+                (DataProviderManager)Package.GetGlobalService(typeof(DataProviderManager));
+            DataConnectionFactory connectionFactory =
+                (DataConnectionFactory)Package.GetGlobalService(typeof(DataConnectionFactory));
 
-            correctXml.a(1, connectionXml);
-            correctXml.a(0, 0);
+            IBM.Data.Tools.db2vcnui.MVSDataHelpers.CorrectConnectionStringInConnectionXML(
+                    connectionManager, providerManager, connectionFactory, ref connectionXml);
 
+            trace.xml(1, connectionXml);
+            trace.exit(0, 0);
             return connectionXml;
         }
 
-        /// <summary>
-        /// Return the connection string (with password) for a provider name from the Data Sources
-        /// </summary>
-        /// <param name="providerName">The provider name, ex. "ibm.data.db2.iseries.91"</param>
-        /// <param name="connectionString">[in/out] The incoming connection string without password.  
-        /// The outgoing connection string with password if found</param>
-        /// <returns>true if the connection string with password is found.  false if it is not.</returns>
+        //-------------------------------
+        // ConnectionStringWithPasswordFromConnectionStringWithoutPassword
+        [Obfuscation(Feature = "renaming", Exclude = true)]
         public static bool ConnectionStringWithPasswordFromConnectionStringWithoutPassword(string providerName, ref string connectionString)
         {
-            Microsoft.VisualStudio.Data.DataExplorerConnectionManager manager = (Microsoft.VisualStudio.Data.DataExplorerConnectionManager)Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(Microsoft.VisualStudio.Data.DataExplorerConnectionManager));
-            Microsoft.VisualStudio.Data.DataProviderManager providerManager = (Microsoft.VisualStudio.Data.DataProviderManager)Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(Microsoft.VisualStudio.Data.DataProviderManager));
-            Microsoft.VisualStudio.Data.DataConnectionFactory connectionFactory = (Microsoft.VisualStudio.Data.DataConnectionFactory)Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(Microsoft.VisualStudio.Data.DataConnectionFactory));
+            DataExplorerConnectionManager connectionManager = (DataExplorerConnectionManager)Package.GetGlobalService(typeof(DataExplorerConnectionManager));
+            DataProviderManager providerManager = (DataProviderManager)Package.GetGlobalService(typeof(DataProviderManager));
+            DataConnectionFactory connectionFactory = (DataConnectionFactory)Package.GetGlobalService(typeof(DataConnectionFactory));
 
-            return IBM.Data.Tools.db2vcnui.MVSDataHelpers.ConnectionStringWithPasswordFromConnectionStringWithoutPassword(manager, providerManager, connectionFactory, providerName, ref connectionString);
+            return IBM.Data.Tools.db2vcnui.MVSDataHelpers.ConnectionStringWithPasswordFromConnectionStringWithoutPassword(connectionManager, providerManager, connectionFactory, providerName, ref connectionString);
+
         }
 
+        //-------------------------------
+        // ConnectionStringFromConnectionName
+        [Obfuscation(Feature = "renaming", Exclude = true)]
         public static bool ConnectionStringFromConnectionName(string connectionName, out string invariantName, out string connectionString)
         {
-            Microsoft.VisualStudio.Data.DataConnectionFactory factory = (Microsoft.VisualStudio.Data.DataConnectionFactory)Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(Microsoft.VisualStudio.Data.DataConnectionFactory));
-            Microsoft.VisualStudio.Data.DataExplorerConnectionManager manager = (Microsoft.VisualStudio.Data.DataExplorerConnectionManager)Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(Microsoft.VisualStudio.Data.DataExplorerConnectionManager));
-            Microsoft.VisualStudio.Data.DataProviderManager providerManager = (Microsoft.VisualStudio.Data.DataProviderManager)Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(Microsoft.VisualStudio.Data.DataProviderManager));
+            DataConnectionFactory connectionFactory = (DataConnectionFactory)Package.GetGlobalService(typeof(DataConnectionFactory));
+            DataExplorerConnectionManager connectionManager = (DataExplorerConnectionManager)Package.GetGlobalService(typeof(DataExplorerConnectionManager));
+            DataProviderManager providerManager = (DataProviderManager)Package.GetGlobalService(typeof(DataProviderManager));
 
-            bool success = IBM.Data.Tools.db2vcnui.MVSDataHelpers.ConnectionStringFromConnectionName(factory, manager, providerManager, connectionName, out invariantName, out connectionString); 
-            
-            if (success) success = IBM.Data.Tools.db2vcnui.MVSDataHelpers.ConnectionStringWithPasswordFromConnectionStringWithoutPassword(manager, providerManager, factory, invariantName, ref connectionString);
+            bool ret = IBM.Data.Tools.db2vcnui.MVSDataHelpers.ConnectionStringAndInvariantNameFromConnectionName(
+                connectionFactory, connectionManager, providerManager,
+                connectionName, out invariantName, out connectionString);
 
-            return success;
+            if (ret)
+            {
+                ret = IBM.Data.Tools.db2vcnui.MVSDataHelpers.ConnectionStringWithPasswordFromConnectionStringWithoutPassword(connectionManager, providerManager, connectionFactory, invariantName, ref connectionString);
+            }
+
+            return ret;
         }
 
+        //-------------------------------
+        // ConnectionNameFromConnectionString
         internal static bool ConnectionNameFromConnectionString(string connectionString, string providerName, out string connectionName)
         {
-            bool foundIt = false;
+            bool ret = false;
 
             connectionName = null;
-            Microsoft.VisualStudio.Data.DataExplorerConnectionManager manager = (Microsoft.VisualStudio.Data.DataExplorerConnectionManager)Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(Microsoft.VisualStudio.Data.DataExplorerConnectionManager));
-            Microsoft.VisualStudio.Data.DataConnectionFactory factory = (Microsoft.VisualStudio.Data.DataConnectionFactory)Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(Microsoft.VisualStudio.Data.DataConnectionFactory));
-            Microsoft.VisualStudio.Data.DataProviderManager providerManager = (Microsoft.VisualStudio.Data.DataProviderManager)Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(Microsoft.VisualStudio.Data.DataProviderManager));
 
-            Microsoft.VisualStudio.Data.DataExplorerConnection connection = null;
+            DataExplorerConnectionManager connectionManager = (DataExplorerConnectionManager)Package.GetGlobalService(typeof(DataExplorerConnectionManager));
+            DataConnectionFactory connectionFactory = (DataConnectionFactory)Package.GetGlobalService(typeof(DataConnectionFactory));
+            DataProviderManager providerManager = (DataProviderManager)Package.GetGlobalService(typeof(DataProviderManager));
+            DataExplorerConnection existingConnection = null;
             Guid providerGuid = Guid.Empty;
-            if(IBM.Data.Tools.db2vcnui.MVSDataHelpers.ConnectionProviderFromName(providerManager, providerName, out providerGuid))
+
+            // The provider must first map to a GUID; if it does not, or no saved connection
+            // matches, the name stays null and false is returned.
+            if (IBM.Data.Tools.db2vcnui.MVSDataHelpers.ProviderGuidFromInvariantName(providerManager, providerName, out providerGuid))
             {
-                if (IBM.Data.Tools.db2vcnui.MVSDataHelpers.ConnectionFromConnectionString(manager, factory, providerGuid, connectionString, out connection))
+                if (IBM.Data.Tools.db2vcnui.MVSDataHelpers.ConnectionFromConnectionString(connectionManager, connectionFactory, providerGuid, connectionString, out existingConnection))
                 {
-                    connectionName = connection.DisplayName;
-                    foundIt = true;
+                    connectionName = existingConnection.DisplayName;
+                    ret = true;
                 }
             }
-
-            return foundIt;
+            return ret;
         }
+        #endregion
 
+        //-------------------------------
+        // RemovePassword
         internal static bool RemovePassword(ref string connectionString)
         {
-            IBM.Data.Tools.db2vutlx.TraceScope removePW = new IBM.Data.Tools.db2vutlx.TraceScope(global::Module.DecodeString("", 17), TraceWriter.TraceCategory.Debugger, 3, fileName);
-            bool foundIt = true;
+            Trace trace = new Trace("DebuggerPackage.RemovePassword(ref string)",
+                CTrace.traceComponents.Debugger,
+                4,
+                fileName);
 
-            DbConnectionStringBuilder parser = new DbConnectionStringBuilder();
-            parser.ConnectionString = connectionString;
-            parser.Remove(global::Module.DecodeString("", 17));
-            parser.Remove(global::Module.DecodeString("", 17));
-            connectionString = parser.ConnectionString;
-            removePW.a(0, foundIt?1:0);
-            return foundIt;
+            bool ret = true;
+
+            DbConnectionStringBuilder builder = new DbConnectionStringBuilder();
+            builder.ConnectionString = connectionString;
+
+            builder.Remove("Password");
+            builder.Remove("pwd");
+
+            connectionString = builder.ConnectionString;
+
+            trace.exit(0,
+                ret ? 1 : 0);
+            return ret;
         }
 
+        //-------------------------------
+        // SetStatusBarText
         internal static void SetStatusBarText(ResourceID text)
         {
-            if (s_Instance != null)
+            if (null != s_Instance)
             {
-                IVsStatusbar status = s_Instance.GetService<IVsStatusbar>();
-                if (status != null) 
-                    status.SetText((string)text);
+                IVsStatusbar statusBar = s_Instance.GetService<IVsStatusbar>();
+                if (null != statusBar)
+                {
+                    statusBar.SetText((string)text);
+                }
             }
         }
-
-        /// <summary>
-        /// To set wait cursor on UI thread from non-UI thread
-        /// </summary>
+        //-------------------------------
+        // StartWaitCursor
         internal static void StartWaitCursor()
         {
-            if (s_Instance != null)
+            if (null != s_Instance)
             {
-                IVsUIShell shell = s_Instance.GetService<IVsUIShell>();
-                shell.SetWaitCursor();
+                IVsUIShell statusBar = s_Instance.GetService<IVsUIShell>();
+                statusBar.SetWaitCursor();
             }
         }
 
-        public DebuggingSession session
+        public IBM.Data.Tools.Debugger.Unified.DebuggingSession session
         {
-            get
-            {
-                return m_session;
-            }
+            [Obfuscation(Feature = "renaming", Exclude = true)]
+            get { return m_session; }
         }
 
+        [Obfuscation(Feature = "renaming", Exclude = true)]
         public static void StartAnimation()
         {
-            if (s_Instance != null)
+            if (null != s_Instance)
             {
-                if (s_Instance.m_animator == null)
+                // The animator is made on first use and then reused across start and stop.
+                if (null == s_Instance.m_animator)
                 {
-                    s_Instance.m_animator = new IBM.Data.Tools.Debugger.Client.DebugModeListener();
-                    s_Instance.m_animator.OnDebugSessionStarted();
+                    s_Instance.m_animator = new Debugger.Client.DebugAnimation();
                 }
-                else
-                {
-                    s_Instance.m_animator.OnDebugSessionStarted();
-                }
+                s_Instance.m_animator.start();
             }
         }
 
+        [Obfuscation(Feature = "renaming", Exclude = true)]
         public static void StopAnimation()
         {
-            if (s_Instance != null)
+            if ((null != s_Instance) &&
+            (null != s_Instance.m_animator))
             {
-                if (s_Instance.m_animator != null)
-                    s_Instance.m_animator.OnDebugSessionEnded();
+                s_Instance.m_animator.stop();
             }
         }
 
-        /// <summary>
-        /// Find the existing tool window (Restore) or create a new one.
-        /// </summary>
         internal void ShowDebuggerTaskStatus()
         {
-            Microsoft.VisualStudio.Shell.ToolWindowPane window = FindToolWindow(typeof(DebuggerTaskStatusWindowPane), 0, true);
+            ToolWindowPane window = this.FindToolWindow(typeof(DebuggerTaskStatusWindowPane), 0, true);
             if (window == null)
             {
-                throw new TaskStatusWindowPaneException();
+                throw (new TaskStatusWindowPaneException());
             }
-            Microsoft.VisualStudio.Shell.Interop.IVsWindowFrame windowFrame = window.Frame as IVsWindowFrame;
+
+            // The frame is checked because FindToolWindow may return a pane with no frame yet.
+            IVsWindowFrame windowFrame = window.Frame as IVsWindowFrame;
             if (windowFrame == null)
             {
-                throw new TaskStatusWindowPaneException();
+                throw (new TaskStatusWindowPaneException());
             }
-            Microsoft.VisualStudio.ErrorHandler.ThrowOnFailure(windowFrame.Show());
+            ErrorHandler.ThrowOnFailure(windowFrame.Show());
         }
 
-        /// <summary>
-        /// Show Server Explorer.
-        /// </summary>
+        [Obfuscation(Feature = "renaming", Exclude = true)]
         public void ShowServerExplorer()
         {
-            EnvDTE._DTE d = this.GetService<EnvDTE._DTE>();
-            d.ExecuteCommand(global::Module.DecodeString("", 14), "");
+            // Runs the shell command by its canonical name; the empty string means no arguments.
+            EnvDTE._DTE dte = this.GetService<EnvDTE._DTE>();
+            dte.ExecuteCommand("View.ServerExplorer", "");
         }
 
         #endregion
 
-        #region IVsSolutionEvents Members
-        #region IVsSolutionEvents Members
+        #region IVsSolutionEventsLister
 
+        #region IVsSolutionEvents
         public int OnAfterCloseSolution(object pUnkReserved)
         {
             return VSConstants.S_OK;
         }
-
+    
         public int OnAfterLoadProject(IVsHierarchy pStubHierarchy, IVsHierarchy pRealHierarchy)
         {
             return VSConstants.S_OK;
@@ -869,26 +1102,35 @@ namespace IBM.Data.Tools.Debugger
             return VSConstants.S_OK;
         }
 
+        /// <summary>
+        /// The virtual project is dropped from the solution in OnBeforeCloseSolution, so it is
+        /// added back here whenever a solution opens while this package still holds it; the return
+        /// code of AddVirtualProject is passed back to the shell.
+        /// </summary>
         public int OnAfterOpenSolution(object pUnkReserved, int fNewSolution)
         {
-            IBM.Data.Tools.db2vutlx.TraceScope solutionOpen = new IBM.Data.Tools.db2vutlx.TraceScope(global::Module.DecodeString("", 18), TraceWriter.TraceCategory.Debugger, 2, fileName, 0);
+            Trace trace = new Trace("DebuggerPackage.OnAfterOpenSolution",
+                CTrace.traceComponents.Debugger,
+                2,
+                fileName);
             int hr = VSConstants.S_OK;
             try
             {
-                if (m_hierarchy != null)
+                if (null != m_hierarchy)
                 {
-                    IVsSolution solution = GetService<IVsSolution>();
-                    hr = solution.AddVirtualProject(m_hierarchy, (uint)__VSADDVPFLAGS.ADDVP_ExcludeFromSCC);
+                    IVsSolution Solution = this.GetService<IVsSolution>();
+                    hr = Solution.AddVirtualProject(m_hierarchy, (uint)__VSADDVPFLAGS.ADDVP_ExcludeFromSCC);
                 }
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                solutionOpen.a(0, e.ToString(), 0);
-                throw e;
+                trace.error(0,
+                    ex.ToString(), 0);
+                throw;
             }
             finally
             {
-                solutionOpen.a(0, 0);
+                trace.exit(0, 0);
             }
             return hr;
         }
@@ -898,12 +1140,15 @@ namespace IBM.Data.Tools.Debugger
             return VSConstants.S_OK;
         }
 
+        /// <summary>
+        /// Runs on every solution close while subscribed; the virtual project is taken out of the
+        /// closing solution but m_hierarchy is kept, so OnAfterOpenSolution can add the same object
+        /// to the next solution.
+        /// </summary>
         public int OnBeforeCloseSolution(object pUnkReserved)
         {
-            // Remove our projects from the solution to emulate a solution load.
-            IVsSolution solution = GetService<IVsSolution>();
-            solution.RemoveVirtualProject(m_hierarchy, RemoveVirtualProjectFlags);
-
+            IVsSolution Solution = this.GetService<IVsSolution>();
+            Solution.RemoveVirtualProject(m_hierarchy, 0);
             return VSConstants.S_OK;
         }
 
@@ -921,22 +1166,26 @@ namespace IBM.Data.Tools.Debugger
         {
             return VSConstants.S_OK;
         }
-
+    
         public int OnQueryUnloadProject(IVsHierarchy pRealHierarchy, ref int pfCancel)
         {
             return VSConstants.S_OK;
         }
+        #endregion IVsSolutionEvents
+        #endregion 
 
-        #endregion
-        #endregion
+        #region IDebugPackage Members
 
-        #region IDebugOutput Members
-
+        /// <summary>
+        /// Debugger output required by IDebugPackage is routed to the General output pane.
+        /// </summary>
         public void outputDebugString(string Message)
         {
             this.WriteDebugMessage(Message);
         }
 
         #endregion
+
     }
+
 }

@@ -1,241 +1,112 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.Reflection;
-using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using Microsoft.VisualStudio;
-using Microsoft.VisualStudio.Shell;
-using Microsoft.VisualStudio.Shell.Interop;
-using EnvDTE;
-using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Provider.Package.Common;
-using IBM.Data.Tools.Widgets;
-using IBM.Data.Tools.Debugger;
 
-using IBM.Data.Tools.db2vcutl;
-using IBM.Data.Tools.db2vutlx;
-using IBM.Data.Tools.db2vcnui;
+namespace IBM.Data.Tools.Debugger {
+  [Guid("baae22a2-d264-42b0-b87d-dfa986679182")]
+  [ComVisible(false)]
+  public class DebuggerTaskStatusWindowPane : Microsoft.VisualStudio.Shell.ToolWindowPane, ITaskManager {
+    private TaskStatusPanel _paneWindow;
+    private ITask CurrentTask;
+    private Queue<ITask> _taskQueue = new Queue<ITask>();
 
-namespace IBM.Data.Tools.Debugger
-{
-	/// <summary>
-	/// A tool window pane that shows the status of debugger tasks
-	/// </summary>
-	[System.Runtime.InteropServices.ComVisible( false ), System.Reflection.Obfuscation( Feature = "renaming", Exclude = true, ApplyToMembers = false )]
-	[Guid( "5b1b123f-77ad-4e7c-8a05-fbb9905c421e" )]
-	public class DebuggerTaskStatusWindowPane : ToolWindowPane, ITaskManager
-	{
-		/// <summary>
-		/// Constructor
-		/// </summary>
-		public DebuggerTaskStatusWindowPane()
-			: base(null)
-		{
-			m_control = new DebuggerTaskStatusWindowControl();
-		} // constructor
+    public DebuggerTaskStatusWindowPane() : base(null) {
+      _paneWindow = new TaskStatusPanel();
+    }
 
-		/// <summary>
-		/// Gets the window object
-		/// </summary>
-		override public IWin32Window Window { get { return m_control; } } // widget
+    override public System.Windows.Forms.IWin32Window Window {
+      get { return _paneWindow; }
+    }
 
-		/// <summary>
-		/// When tool window is created
-		/// </summary>
-		public override void OnToolWindowCreated()
-		{
-			base.OnToolWindowCreated();
+    public override void OnToolWindowCreated() {
+      base.OnToolWindowCreated();
 
-			// Set the window title.
-			base.Caption = (string)ResourceIDs.DebuggerTaskStatusTitle;
-		} // OnToolWindowCreated
+      this.Caption = ResourceIDs.DebuggerTaskStatusTitle;
+    }
 
-#region ITaskManager Members
+    public bool isBusy() {
+      if (this.CurrentTask == null) { return false; }
+      if (this.CurrentTask is IExecutable) { return false; }
+      if (this.CurrentTask.status == TaskStatus.Running) { return true; }
+      return false;
+    }
 
-		/// <summary>
-		/// see if any tasks are running
-		/// </summary>
-		public bool isBusy()
-		{
-			// A label task that is still running does not count as busy, so the next queued task
-			// may replace it.
-			return (m_currentTask != null && m_currentTask.status == TaskStatus.Running && !(m_currentTask is ILabelTask));
-		}
+    public bool AddTask(ITask task) {
+      bool success = false;
+      lock (((System.Collections.ICollection)_taskQueue).SyncRoot) {
+        _taskQueue.Enqueue(task);
+        success = true;
+      }
+      Run();
+      return success;
+    }
 
-		/// <summary>
-		/// Add a task
-		/// </summary>
-		/// <param name="task">task to add</param>
-		/// <returns>true if added</returns>
-		public bool AddTask(ITask task)
-		{
-			bool added = false;
-			
-			// The queue is locked through its SyncRoot because AddTask and CheckForNextTask can
-			// run on different threads.
-			lock (((System.Collections.ICollection)m_tasks).SyncRoot)
-			{
-				m_tasks.Enqueue(task);
-				added = true;
-			}
-		
-			// The task is started here only if nothing non-label is running. Otherwise it waits
-			// until the current task completes or is cancelled.
-			CheckForNextTask();
-			
-			return added;
-		}
+    private void Run() {
+      if (!isBusy()) {
+        lock (((System.Collections.ICollection)_taskQueue).SyncRoot) {
+          if (_taskQueue.Count > 0) {
+            if (CurrentTask == null || !(this.CurrentTask is IExecutable)) {
+              this.CurrentTask = _taskQueue.Dequeue();
+            } else {
+              while (this.CurrentTask is IExecutable && _taskQueue.Count > 0) {
+                ((IExecutable)this.CurrentTask).Execute();
+                CurrentTask = null;
+                CurrentTask = _taskQueue.Dequeue();
+              }
+            }
+            if (CurrentTask != null) {
+              CurrentTask.cancelled += new EventHandler(CurrentTask_Cancelled);
+              CurrentTask.completed += new EventHandler(CurrentTask_Completed);
+              CurrentTask.started += new EventHandler(CurrentTask_Started);
+              CurrentTask.Run();
+            }
+          }
+        }
+        ShowToolWindow();
+        UpdateTaskStatus();
+      }
+    }
 
-		/// <summary>
-		/// Check for the next task to start
-		/// </summary>
-		private void CheckForNextTask()
-		{
-			if ( !isBusy() )
-			{
-				lock (((System.Collections.ICollection)m_tasks).SyncRoot)
-				{
-					if (m_tasks.Count > 0 && !isBusy())
-					{
-						if (m_currentTask != null && m_currentTask is ILabelTask)
-						{
-							// Each running label task is completed and replaced in turn while
-							// tasks remain, so a chain of label tasks is drained until a non-label
-							// task, or the last label task, becomes current.
-							while(m_currentTask != null && m_currentTask is ILabelTask &&  m_tasks.Count > 0)
-							{
-                                ((ILabelTask)m_currentTask).complete();
-								m_currentTask = null;
-								m_currentTask = m_tasks.Dequeue();
+    private void ShowToolWindow() {
+      DebuggerPackage.s_Instance.ShowDebuggerTaskStatus();
+    }
 
-							}
-						}
-						else
-						{
-							m_currentTask = m_tasks.Dequeue();
-						}
-				
-						// Dequeue can return a null entry if null was enqueued, so the check is
-						// needed before subscribing.
-						if (m_currentTask != null)
-						{
-							// Handlers are attached to each task as it becomes current. The
-							// completed and cancelled handlers drive the queue forward.
-							m_currentTask.cancelled += new EventHandler(m_currentTask_cancelled);
-							m_currentTask.completed += new EventHandler(m_currentTask_completed);
-							m_currentTask.started += new EventHandler(m_currentTask_started);
-							m_currentTask.start();
-						}
-					}
-				}
-				
-				// The window is shown and refreshed even when the queue is empty, so it reports
-				// the idle state.
-				ShowTaskStatusWindow();
-				UpdateTaskStatusWindow();
-			}
-		}
-        /// <summary>
-        /// Shows the task status window.
-        /// </summary>
-		private void ShowTaskStatusWindow()
-		{
-			DebuggerPackage.s_Instance.ShowDebuggerTaskStatus();
-		}
-        /// <summary>
-        /// Updates the task status window.
-        /// </summary>
-		private void UpdateTaskStatusWindow()
-		{
-			if (m_control != null)
-			{
-				if ( m_currentTask == null )
-				{
-                    m_control.TaskDescription = (string)ResourceIDs.TaskStatusNoTaskDescription;
-				}
-				else
-				{
-					// For example, a task "Run" with status "Running" shows "Run: Running".
-					m_control.TaskDescription = m_currentTask.description + ": " + m_currentTask.status.description;
-                    m_control.CanCancel = m_currentTask.canCancel();
-					// The handler is removed before it is added again, so one click raises a
-					// single cancel.
-					m_control.Cancelled -= new EventHandler(m_control_Cancelled);
-					m_control.Cancelled += new EventHandler(m_control_Cancelled);
-				}
-			}
-		}
+    private void UpdateTaskStatus() {
+      if (_paneWindow != null) {
+        if (this.CurrentTask != null) {
+          _paneWindow.Description = this.CurrentTask.description + ": " + this.CurrentTask.status.Label();
+          _paneWindow.CancelEnabled = this.CurrentTask.IsCancelEnabled();
+          _paneWindow.StatusChanged += new EventHandler(_paneWindow_CancelRequested);
+        } else {
+          _paneWindow.Description = ResourceIDs.TaskStatusNoTaskDescription;
+        }
+      }
+    }
 
-		void m_control_Cancelled(object sender, EventArgs e)
-		{
-			if (cancel())
-			{
-				// The button is disabled only when the task accepted the cancel.
-				m_control.CanCancel = false;
-			}
-		}
+    void _paneWindow_CancelRequested(object sender, EventArgs e) {
+      if(cancel()) _paneWindow.CancelEnabled = false;
+    }
 
-		/// <summary>
-		/// cancel the current task
-		/// </summary>
-		/// <returns>true if successful</returns>
-		public bool cancel()
-		{
-			bool cancelled = false;
+    public bool cancel() {
+      bool result = false;
+      if(this.CurrentTask != null && CurrentTask.IsCancelEnabled()) {
+        result = CurrentTask.TryStart();
+      }
+      return result;
+    }
 
-			if (m_currentTask != null)
-			{
-				if ( m_currentTask.canCancel() )
-				{
-					cancelled = m_currentTask.cancel();
-				}
-			}
+    void CurrentTask_Started(object sender, EventArgs eventArgs) {
+      UpdateTaskStatus();
+    }
 
-			return cancelled;
-		}
+    void CurrentTask_Completed(object sender, EventArgs e) {
+      UpdateTaskStatus();
+      if (!(sender is IExecutable)) Run();
+    }
 
-		/// <summary>
-		/// Current task started
-		/// </summary>
-		private void m_currentTask_started(object sender, EventArgs e)
-		{
-			UpdateTaskStatusWindow();
-		}
-
-		/// <summary>
-		/// Current task completed
-		/// </summary>
-		private void m_currentTask_completed(object sender, EventArgs e)
-		{
-            UpdateTaskStatusWindow();
-
-			// A completed label task does not start the next one. Label tasks are replaced when a
-			// new task is queued instead.
-			if (!(sender is ILabelTask))
-			{
-				CheckForNextTask();
-			}
-		}
-
-		/// <summary>
-		/// Current task cancelled
-		/// </summary>
-		private void m_currentTask_cancelled(object sender, EventArgs e)
-		{
-            UpdateTaskStatusWindow();
-
-			// A cancelled task, label or not, always lets the next queued task start.
-			CheckForNextTask();
-		}
-
-		#endregion ITaskManager Members
-
-		private DebuggerTaskStatusWindowControl m_control;
-		private ITask m_currentTask;
-		private Queue<ITask> m_tasks = new Queue<ITask>();
-
-	} // DebuggerTaskStatusWindowPane
-	
-	
-} // IBM.Data.Tools.Debugger
+    void CurrentTask_Cancelled(object sender, EventArgs e) {
+      UpdateTaskStatus();
+      Run();
+    }
+  }
+}

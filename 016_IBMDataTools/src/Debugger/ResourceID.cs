@@ -1,46 +1,60 @@
-using System.Runtime.InteropServices;
+using System;
+using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.Debugger
 {
-  [ComVisible(false)]
+  [System.Reflection.Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = true)]
+  [System.Runtime.InteropServices.ComVisible(false)]
   public class ResourceID
   {
     public ResourceID(string id)
     {
-      m_loaded = false;
-      m_id=id;
-      m_string=null;
-    }
+      this.m_loaded = false;
+      this.m_id = id;
+      this.m_string = null;
+    } //  ctor
 
+    /// <summary>
+    /// The string is loaded on the first call and cached, including a null result, so a failed load
+    /// is not retried.
+    /// </summary>
     public string LoadString()
     {
-      if(!m_loaded)
+      if (m_loaded == false)
       {
-        m_string = IBM.Data.Tools.Utilities.Common.CNLS.loadString(m_id);
+        m_string = CNLS.loadString(m_id);
         m_loaded = true;
-
       }
-      return m_string;
-    }
+      return m_string;    
+    } //  LoadString()
 
     public override string ToString()
     {
-      return LoadString();
-    }
+      return this.LoadString();
+    } //  ToString()
 
-    public static implicit operator string(ResourceID conv_type_in)
+   /// <summary>
+   /// Lets a ResourceID be used wherever a string is expected; a null ResourceID throws
+   /// NullReferenceException.
+   /// </summary>
+   public static implicit operator String(ResourceID resourceId)
     {
-      return conv_type_in.ToString();
-    }
+      return resourceId.ToString();
+    } //  operator String()
 
-    internal string FormatString(object [] p)
+    /// <summary>
+    /// Formats the loaded string with the given arguments. String.Format throws if the string is
+    /// null or refers to more arguments than are supplied.
+    /// </summary>
+    internal System.String FormatString(object[] args)
     {
-      string text = LoadString();
-      return string.Format(text,p);
-    }
-    
-    bool   m_loaded;
-    string m_id;
-    string m_string;
+      System.String formatString = this.LoadString();
+
+      return System.String.Format(formatString, args);
+    } //  FormatString()
+
+    private bool m_loaded;
+    private string m_id;
+    private string m_string;
   }
 }

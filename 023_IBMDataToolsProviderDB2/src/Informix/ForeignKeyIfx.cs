@@ -1,463 +1,384 @@
-/*
- * Builds the DDL fragments for adding, dropping and altering Informix foreign keys, plus the
- * catalog query that reads existing ones. GetAlterDDL passes the old and new model objects to
- * GetAlterCodeGen, which picks drop, add, or drop-then-add from the new object's ActionFlag. The
- * add path runs through GetCreateDDL, GetFKCodeGen and ListPKCols. The useOriginalNameForDrop
- * field is instance state shared by GetAlterCodeGen and GetDropDDL. GetDbObjectDetails turns a
- * schema and table name into a filtered query through ListSqlStatement.
- */
 using System;
-using System.Collections;
-using IBM.Data.Tools.db2vcmui;
-using IBM.Data.Tools.db2vcutl;
+using System.Collections.Generic;
+using System.Data.Common; //For command
+using System.Windows.Forms;
+using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.Property;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Utilities;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities.Common.Model;
-using IBM.Data.Tools.Provider.DB2Common;
 
 namespace IBM.Data.Tools.Provider.DB2.Informix
 {
- /// <summary>
- /// Specialization of the virtual class IBM.Data.Tools.Provider.Common.VSForeignKey for the Informix platform. It
- /// implements different for operations to be supported over a foreign key object.
- /// 
- /// </summary>
- public class ForeignKeyIfx:VSForeignKey
- {
-  /// <summary>terminator for each ddl</summary>
-  string  m_terminator;
-  ///<summary>Placeholder of the VSConnection object</summary>
-  protected VSConnection vsConn;
-  /// <summary>
-  /// When true, GetDropDDL names the constraint by originalName instead of Name; GetAlterCodeGen
-  /// sets it only for the drop half of a modify and resets it straight after.
-  /// </summary>
-  protected bool useOriginalNameForDrop;
-
-  /// <summary>
-  /// constructor
-  /// </summary>
-  /// <param name="vsConnection">IBM.Data.Tools.Provider.Common.VSConnection</param>
-  public ForeignKeyIfx(VSConnection vsConnection):base(vsConnection)
-		 {
-   m_terminator = Core.StatementSeparator;
-			 // Kept so GetFKCodeGen can ask the connection whether ON UPDATE clauses are
-			 // supported.
-			 vsConn = vsConnection;
-  }
-
-  /// <summary>Implements VSForeignKey.CreateUIParamPropertyInst</summary>
-  public override void CreateUIParamPropertyInst()
-  {
-   UIParamPropertiesInst = new ForeignKeyPropertiesIfx();
-  }
-
-  /// <summary>
-  /// Generates the "ALTER TABLE DROP FOREIGN KEY" DDL for the input foreign key.
-  /// </summary>
-  /// <param name="dbObject">IBM.Data.Tools.BravoZa.IDB2ForeignKey</param>
-  /// <returns>the drop ddl</returns>
-  public override string GetDropDDL(IForeignKey dbObject)
-		 {
-   string dropDDL = "";
-   // Only the concrete ForeignKey type is handled; any other IForeignKey, or null, yields an empty
-   // string. The result has no ALTER TABLE prefix, so a key named FK1 gives "DROP FOREIGN KEY
-   // FK1".
-   IBM.Data.Tools.BravoZa.ForeignKey Iformedb2 = dbObject as IBM.Data.Tools.BravoZa.ForeignKey;
-   if (Iformedb2 != null)
-    if (!useOriginalNameForDrop)
-     dropDDL = "DROP FOREIGN KEY " + Iformedb2.Name;
-    else
-     dropDDL = "DROP FOREIGN KEY " + Iformedb2.originalName;
-
-			 return dropDDL;
-  }
-
-  /// <summary>
-  /// Generates the "ALTER TABLE DROP FOREIGN KEY" DDL for the input foreign key, with the SQL
-  /// statement comment prefix.
-  /// </summary>
-  /// <param name="dbObject">IBM.Data.Tools.BravoZa.IDB2ForeignKey</param>
-  /// <returns>the drop source</returns>
-  public override string GetDropSource(IForeignKey dbObject)
-		 {
-   string terminator;
-   // The statement terminator comes from the current directive when one is set; otherwise "@" is
-   // used.
-   if (!Utilities.directive.hasTerminator(out terminator))
-    terminator = "@";
-			 // The drop text is prefixed with "--", so it comes out as an SQL comment line
-			 // followed by the terminator; FK1 with "@" gives "-- DROP FOREIGN KEY FK1\r\n@\r\n".
-			 return "-- " + GetDropDDL(dbObject) + "\r\n" + terminator + "\r\n";
-  }
-
-  /// <summary>
-  /// Generates the "ALTER TABLE CREATE FOREIGN KEY CONSTRAINT" DDL for the input foreign key.
-  /// </summary>
-  /// <param name="dbObject">IBM.Data.Tools.BravoZa.IDB2ForeignKey</param>
-  /// <returns>the create ddl</returns>
-  public override string GetCreateDDL(IForeignKey dbObject)
-		 {
-   string createDDL = "";
-   IBM.Data.Tools.BravoZa.ForeignKey Iformedb2 = dbObject as IBM.Data.Tools.BravoZa.ForeignKey;
-
-			 // Inputs that are not a ForeignKey give an empty string rather than null; a
-			 // VSCreateDDLException from GetFKCodeGen is not caught here and reaches the caller.
-			 if (Iformedb2 != null)
-				 createDDL = GetFKCodeGen(Iformedb2);
-
-			 return createDDL;
-		 }
-  /// <summary>
-  /// Generates the "ALTER TABLE CREATE FOREIGN KEY CONSTRAINT" DDL for the input foreign key.
-  /// </summary>
-  /// <param name="fk">IBM.Data.Tools.BravoZa.ForeignKey</param>
-  /// <returns>the create ddl of the input foreign key</returns>
-  public string GetFKCodeGen(IBM.Data.Tools.BravoZa.ForeignKey fk)
-		 {
-   string name = null;
-   string keydata = null;
-   string strErrors = "";
-
-   // Model problems are collected in strErrors and thrown together after the exit trace; any other
-   // exception is only traced, and the partial keydata is returned.
-   try
-   {
-    VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.OMODELS).TraceInfo);
-    // A null key returns null at once and skips the ExitIf trace call below.
-    if (fk != null)
+    public class ForeignKeyIfx : VSForeignKey
     {
-     if (fk.TableName != null && fk.TableName.Length != 0)
-     {
-      if (fk.ListOfColumns != null && fk.ListOfColumns.Count > 0)
-      {
-       // fieldName supplies the text placed after FOREIGN KEY; when it is null or empty, keydata
-       // is still null at this point.
-       name = fk.fieldName;
-       if (name != null)
-       {
-        if (name.Length > 0)
-         keydata = "\r\n FOREIGN KEY " + name + "\r\n\t\tREFERENCES " + fk.refByTableSchema + "." + fk.refByTableName + " " + ListPKCols(fk);
-       }
-      }
-      else
-      {
-       strErrors += CNLS.loadString("USER_ERROR_FKEY_NO_COLUMNS") + "\r\n";
-      }
-     }
-     else
-     {
-      strErrors += CNLS.loadString("USER_ERROR_FKEY_NO_TABLENAME") + "\r\n";
-      // The missing table name is replaced with an empty string on the model object itself, so the
-      // caller's object is changed.
-      fk.TableName = "";
-     }
+        private string StatementSeparator = Core.StatementSeparator;
 
-     string fkName = fk.Name;
+        protected VSConnection vsConn;
+        /// <summary>
+        /// When this is true, GetDropDDL names the constraint by its OriginalName. This lets a
+        /// renamed key still be dropped under the name the server knows.
+        /// </summary>
+        protected bool useOriginalNameForDrop = false;
 
-     // When the constraint has a name, keydata is rebuilt from scratch with a trailing CONSTRAINT
-     // clause, replacing the text built above. For example, fieldName COL_A, referenced table S.T
-     // with PK column ID and constraint FK1 give "FOREIGN KEY COL_A REFERENCES S.T (ID) CONSTRAINT
-     // FK1", split over lines.
-     if (!string.IsNullOrEmpty(fkName))
-      keydata = "\r\n FOREIGN KEY " + name + "\r\n\t\tREFERENCES " + fk.refByTableSchema + "." + fk.refByTableName + " " + ListPKCols(fk) + " CONSTRAINT " + fkName;
+        public ForeignKeyIfx(VSConnection vsConnection) : base(vsConnection)
+        {
+            vsConn = vsConnection;
+        }
 
-     // ON DELETE is appended only for a non-empty DeleteAction, and it comes after the CONSTRAINT
-     // clause.
-     if (fk.DeleteAction != null)
-      if (fk.DeleteAction.Length > 0)
-       keydata += "\r\n\t\tON DELETE " + fk.DeleteAction;
+        public override void CreateUIParamPropertyInst()
+        {
+            UIParamPropertiesInst = new ForeignKeyPropertiesIfx();
+        }
 
-     // ON UPDATE also requires the connection to report ReferenceIntegrityUpdateAction support;
-     // without it, UpdateAction is left out of the DDL entirely.
-     if ((fk.UpdateAction != null) && (vsConn.ListOfFeatures.IsFeatureSupported(ProviderFeature.ReferenceIntegrityUpdateAction)))
-      if (fk.UpdateAction.Length > 0)
-       keydata += "\r\n\t\tON UPDATE " + fk.UpdateAction;
-    }
-    else
-     return null;
-   }
-   catch(System.Exception e)
-   {
-    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.OMODELS).TraceError, e.Message);
-   }
+        public override string GetDropDDL(IForeignKey dbObject)
+        {
+            string dropDdl = "";
 
-   VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.OMODELS).TraceInfo);
+            ForeignKey fKey = dbObject as ForeignKey;
+            if (null != fKey)
+            {
+                if (useOriginalNameForDrop)
+                {
+                    dropDdl = "DROP FOREIGN KEY " + fKey.OriginalName;
+                }
+                else
+                {
+                    dropDdl = "DROP FOREIGN KEY " + fKey.Name;
+                }
+            }
+            return dropDdl;
+        }
 
-   // The exception carries both the messages and whatever keydata was built, so callers still
-   // receive the partial DDL.
-   if (strErrors.Length != 0)
-    throw new VSCreateDDLException(strErrors, keydata);
+        public override string GetDropSource(IForeignKey dbObject)
+        {
+            string statementSeparator = null;
+            if (!db2vcxml.UserSettingsUtil.getStatementSeparator(out statementSeparator))
+            {
+                statementSeparator = "@"; // safe default
+            }
+            // The output is a commented-out DROP followed by the separator on a line of its own.
+            // For example: "-- DROP FOREIGN KEY fk1", then "@".
+            return "-- " + GetDropDDL(dbObject) + "\r\n" + statementSeparator + "\r\n";
+        }
 
-			 return keydata;
-  }
+        public override string GetCreateDDL(IForeignKey dbObject)
+        {
+            string createDdl = "";
 
-  /// <summary>
-  /// List the reference primary keys.
-  /// </summary>
-  /// <param name="fk">IBM.Data.Tools.IDB2ForeignKey</param>
-  /// <returns>comma separated reference primary keys</returns>
-  public string ListPKCols(IBM.Data.Tools.BravoZa.ForeignKey fk)
-		 {
-   string cols = "(";
+            ForeignKey fKey = dbObject as ForeignKey;
+            if (null != fKey)
+            {
+                createDdl = GetFKCodeGen(fKey);
+            }
+            return createDdl;
+        }
 
-   // Values are appended in the order PKList.Keys enumerates them, each followed by ", ".
-   foreach (string s in fk.PKList.Keys)
-    cols = cols + (string)(fk.PKList[s]) + ", ";
+        public string GetFKCodeGen(ForeignKey fk)
+        {
+            string fkColumns = null;
+            string referencesString = null;
+            string errorDescr = "";
+            string constrName;
+            try
+            {
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMPONENT_ALTERDIALOG_PROVIDER).TraceInfo);
+                VsaiDB2Trace.FncEntry(445);
+                if (null == fk)
+                    return null;
 
-			 // The trailing ", " is trimmed only when at least one value was added. Values ID and
-			 // CODE give "(ID, CODE)", and an empty PKList gives "()".
-			 if (fk.PKList.Count > 0 && cols != null)
-				 cols = cols.Substring(0, cols.Length - 2);
+                // DEFINITION IS INVALID IF THERE ARE NO INTERNAL FOREIGN KEYS
+                if ((null == fk.ListOfColumns) || (fk.ListOfColumns.Count <= 0))
+                    errorDescr = errorDescr + CNLS.loadString("USER_ERROR_FKEY_NO_COLUMNS") + "\r\n";
 
-   cols +=  ")";
-   return cols;
-  }
+                // GET THE INTERNAL KEYS STRING
+                fkColumns = fk.GetColumnsString();
+                // A missing column list becomes "", so the text is still built. The error is
+                // reported through errorDescr instead.
+                if (null == fkColumns || fkColumns.Length == 0)
+                    fkColumns = "";
 
-  /// <summary>
-  /// Gets the alter ddl for a foreign key object against the old one to know how the DDL need to be changed
-  /// </summary>
-  /// <param name="oldObj">IBM.Data.Tools.BravoZa.IDB2ForeignKey</param>
-  /// <param name="newObj">IBM.Data.Tools.BravoZa.IDB2ForeignKey</param>
-  /// <returns>the alter ddl</returns>
-  public override string GetAlterDDL(IForeignKey oldObj, IForeignKey newObj)
-		 {
-   string alterDDL = "";
-   IBM.Data.Tools.BravoZa.ForeignKey oldFK = oldObj as IBM.Data.Tools.BravoZa.ForeignKey;
-   IBM.Data.Tools.BravoZa.ForeignKey newFK = newObj as IBM.Data.Tools.BravoZa.ForeignKey;
+                // SOMETHING GROSSLY WRONG - NO TABLE IDENTIFIED
+                if (null == fk.ForeignKeyTableName || fk.ForeignKeyTableName.Length == 0)
+                {
+                    errorDescr = errorDescr + CNLS.loadString("USER_ERROR_FKEY_NO_TABLENAME") + "\r\n";
+                    fk.ForeignKeyTableName = "";
+                }
+                constrName = fk.Name;
+                // Example result: "FOREIGN KEY (A, B)", then "REFERENCES S.T (X, Y)".
+                referencesString = " " +
+                    "\r\n\t FOREIGN KEY " + fkColumns + "\r\n" +
+                    "\t\tREFERENCES " + fk.ForeignKeyTableSchema + "." + fk.ForeignKeyTableName + " " + ListPKCols(fk);
 
-   // Null and empty results from GetAlterCodeGen both become an empty string. Anything else gets
-   // one more CRLF, so a fragment ends in two CRLFs.
-   string re = GetAlterCodeGen(oldFK, newFK);
-   if (re != null)
-    if (re.Length != 0)
-     alterDDL = re;
+                // add action on delete (if any)
+                // Only upper layer will control atomic vs non atomic. Here we provide the option always.
+                // Assuming value is blank if none. Might be "SET DEFAULT", "SET NULL", "NO ACTION", "RESTRICT"
+                if (null != fk.ActionOnDelete && fk.ActionOnDelete.Length != 0)
+                    referencesString = referencesString + "\r\n\t\tON DELETE " + fk.ActionOnDelete;
+                // ON UPDATE is emitted only when the connection reports that feature. ON DELETE is
+                // emitted whenever an action is set.
+                bool result = vsConn.ListOfFeatures.IsFeatureSupported(IBM.Data.Tools.Provider.Common.ProviderFeature.FK_WITH_ON_UPDATE);
+                if (result)
+                {
+                    if (null != fk.ActionOnUpdate && fk.ActionOnUpdate.Length != 0)
+                        referencesString = referencesString + "\r\n\t\tON UPDATE " + fk.ActionOnUpdate;
+                }
+                // The CONSTRAINT name clause is appended after the REFERENCES and action clauses.
+                if (StringUtil.bIsStringValid(constrName))
+                    referencesString = referencesString + "\t\t CONSTRAINT " + constrName;
+            }
+            catch (Exception ex)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMPONENT_ALTERDIALOG_PROVIDER).TraceError, ex.Message);
+                VsaiDB2Trace.FncData(445, 1,
+                    ex.Message);
+            }
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMPONENT_ALTERDIALOG_PROVIDER).TraceError, referencesString);
+            VsaiDB2Trace.FncData(445, 2,
+                referencesString);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMPONENT_ALTERDIALOG_PROVIDER).TraceInfo);
+            // Validation problems are collected rather than thrown early. The exception carries
+            // both the messages and the partially built text.
+            if (null != errorDescr && errorDescr.Length != 0) // Should never exist at this point
+                throw new VSCreateDDLException(errorDescr, referencesString);
+            else
+                return referencesString;
+        }
 
-   if (alterDDL != null && alterDDL.Length != 0)
-    alterDDL = alterDDL + "\r\n";
+        #region List External Column names
 
-			 return alterDDL;
-  }
+        public string ListPKCols(ForeignKey fk)
+        {
+            // Columns are listed in the enumeration order of ExternalPrimaryKeys. An empty map
+            // gives "()".
+            string pkColumns = "(";
+            System.Collections.IEnumerator keyNames = fk.ExternalPrimaryKeys.Keys.GetEnumerator();
+            while (keyNames.MoveNext())
+            {
+                string pkColName = (string)fk.ExternalPrimaryKeys[keyNames.Current];
+                pkColumns = pkColumns + pkColName + ", ";
+            }
+            if (fk.ExternalPrimaryKeys.Count != 0 && pkColumns != null)
+                pkColumns = pkColumns.Substring(0, pkColumns.Length - 2);
+            pkColumns = pkColumns + ")";
+            return pkColumns;
+        }
+        #endregion
 
-  /// <summary>
-  /// Gets the alter ddl for a foreign key object against the old one to know how the DDL need to be changed
-  /// </summary>
-  /// <param name="oldFK">IBM.Data.Tools.BravoZa.ForeignKey</param>
-  /// <param name="newFK">IBM.Data.Tools.BravoZa.ForeignKey</param>
-  /// <returns>the alter ddl</returns>
-  private string GetAlterCodeGen(IBM.Data.Tools.BravoZa.ForeignKey oldFK, IBM.Data.Tools.BravoZa.ForeignKey newFK)
-		 {
-   // alter starts null, and C# concatenation treats null as empty, so the first += works. The
-   // method returns null when no ActionFlag branch matches, or when a MODIFY shows no difference.
-   string alter = null;
-   try
-   {
-    // ActionFlag holds the enum member's name as a string, so it is compared against ToString() of
-    // each ACTION_FLAG value.
-    if (newFK.ActionFlag == IBM.Data.Tools.BravoZa.ForeignKey.ACTION_FLAG.DROP.ToString())
-    {
-     alter += GetDropDDL((IForeignKey) newFK);
-     alter += "\r\n";
-    }
-    else
-     if (newFK.ActionFlag == IBM.Data.Tools.BravoZa.ForeignKey.ACTION_FLAG.CREATE.ToString())
-    {
-     // ADD is prefixed here because GetCreateDDL returns only the constraint body.
-     alter = alter + " ADD " + GetCreateDDL((IForeignKey) newFK);
-     alter += "\r\n";
-    }
-     else
-      if ((newFK.ActionFlag == IBM.Data.Tools.BravoZa.ForeignKey.ACTION_FLAG.MODIFY.ToString()) && (IsDifferentFromAll(oldFK, newFK)))
-    {
-     // first drop it, then add it
-     useOriginalNameForDrop = true;
-     // The drop uses originalName, so a renamed key is removed under its previous name; the
-     // following ADD then uses the new Name.
-     alter += GetDropDDL((IForeignKey) newFK);
-     useOriginalNameForDrop = false;
-     alter += "\r\n";
-     alter = alter + " ADD " + GetCreateDDL((IForeignKey) newFK);
-     alter += "\r\n";
-    }
-   }
-   catch(VSCreateDDLException e)
-   {
-    // A model error from the add path is traced and passed on to the caller.
-    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.OMODELS).TraceError, e.Message);
-    throw;
-   }
-   catch(System.Exception e)
-   {
-    // Any other failure is traced and swallowed, and the text built so far is returned.
-    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.OMODELS).TraceError, e.Message);
-   }
 
-   VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.OMODELS).TraceInfo);
-   return alter;
-  }
+        public override string GetAlterDDL(IForeignKey oldObj, IForeignKey newObj)
+        {
+            string alterDdl = "";
 
-  /// <summary>
-  /// Check if the two foreign key objects have different(schema,name,reftablename,action)
-  /// </summary>
-  /// <param name="oldFK">IBM.Data.Tools.BravoZa.ForeignKey</param>
-  /// <param name="newFK">IBM.Data.Tools.BravoZa.ForeignKey</param>
-  /// <returns>true if different, false otherwise</returns>
-  private bool IsDifferentFromAll(IBM.Data.Tools.BravoZa.ForeignKey oldFK, IBM.Data.Tools.BravoZa.ForeignKey newFK)
-		 {
-   bool dif = false;
-   try
-   {
-    // Two nulls count as equal; exactly one null counts as different.
-    if (oldFK == null && newFK == null)
-     return false;
+            ForeignKey oldFKey = oldObj as ForeignKey;
+            ForeignKey newFKey = newObj as ForeignKey;
+            
+            // Special case required for this type of object
+            string alterFKeyDDL = constructAlterFKeySql(oldFKey, newFKey);
+            if (null != alterFKeyDDL && alterFKeyDDL.Length != 0)
+                alterDdl = alterFKeyDDL;
 
-    if (oldFK == null)
-     return true;
+            // Ensure that last statement is terminated like others
+            if (null != alterDdl && alterDdl.Length != 0)
+                alterDdl += "\r\n";
 
-    if (newFK == null)
-     return true;
+            return alterDdl;
+        }
 
-    // string.Compare with ignoreCase false makes every comparison case-sensitive, so a change from
-    // fk1 to FK1 alone leads to drop and re-add.
-    if (string.Compare(oldFK.refByTableSchema, newFK.refByTableSchema, false) != 0)
-     return true;
+        private string constructAlterFKeySql(ForeignKey oldFK, ForeignKey newFK)
+        {
+            string alterFKeyDDL = null;
+            try
+            {
+                // Delete emits only a DROP, New only an ADD, and Modified a DROP followed by an
+                // ADD. Any other flag yields null.
+                if (newFK.ActionFlag == ServerCore.ACTION_FLAG.DROP.ToString())
+                {
+                    alterFKeyDDL = alterFKeyDDL + GetDropDDL(newFK);
+                    alterFKeyDDL += "\r\n";
+                }
+                else if (newFK.ActionFlag == ServerCore.ACTION_FLAG.CREATE.ToString())
+                {
+                    alterFKeyDDL = alterFKeyDDL + " ADD " + GetCreateDDL(newFK);
+                    alterFKeyDDL += "\r\n";
+                }
+                else if (newFK.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString())
+                {
+                    // A modified key with no relevant difference produces no DDL at all.
+                    if (isFKeyAltered(oldFK, newFK))
+                    {
+                        // Name does not get altered, however we _will_ pick up the original name here
+                        // for the DROP. We let the contribute handle the ALTER name in the legal object,
+                        // don't attempt a DROP RENAME here.
+                        useOriginalNameForDrop = true;
+                        alterFKeyDDL = alterFKeyDDL + GetDropDDL(newFK);
+                        useOriginalNameForDrop = false;
+                        alterFKeyDDL += "\r\n";
 
-    if (string.Compare(oldFK.Name, newFK.Name, false) != 0)
-     return true;
+                        alterFKeyDDL = alterFKeyDDL + " ADD " + GetCreateDDL(newFK);
+                        alterFKeyDDL += "\r\n";
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMPONENT_ALTERDIALOG_PROVIDER).TraceError,
+                    ex.Message);
+                VsaiDB2Trace.FncData(444, 1,
+                    ex.Message);
+                throw;
+            }
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMPONENT_ALTERDIALOG_PROVIDER).TraceInfo);
+            return alterFKeyDDL;
+        }
 
-    if (string.Compare(oldFK.refByTableName, newFK.refByTableName, false) != 0)
-     return true;
+        /// <summary>
+        /// The first difference found returns true. An exception leaves altered false, so the key
+        /// is then treated as unchanged.
+        /// </summary>
+        private bool isFKeyAltered(ForeignKey oldFK, ForeignKey newFK)
+        {
+            bool altered = false;
+            try
+            {
+                // Check Name
+                if (null == oldFK && null == newFK)
+                    return false;
+                else if (null == oldFK || null == newFK)
+                    return true;
+                else if (String.Compare(oldFK.Name, newFK.Name, false) != 0)
+                    return true;
 
-    if (oldFK.PKList.Count != newFK.PKList.Count)
-     return true;
+                // Check ForeignKeyTableName
+                if (String.Compare(oldFK.ForeignKeyTableName, newFK.ForeignKeyTableName, false) !=
+                    0)
+                    return true;
 
-    // A key missing from the old PKList is compared as "" against the new value, so a renamed key
-    // counts as a difference even when the counts match.
-    foreach (string key in newFK.PKList.Keys)
-    {
-     string newpk, oldpk;
-     newpk = (string) newFK.PKList[key];
-     oldpk = "";
+                // Check ForeignKeyTableSchema
+                if (String.Compare(oldFK.ForeignKeyTableSchema, newFK.ForeignKeyTableSchema, false) !=
+                    0)
+                    return true;
 
-     if (oldFK.PKList[key] != null)
-      oldpk = (string) oldFK.PKList[key];
+                // Check ActionOnDelete
+                if (String.Compare(oldFK.ActionOnDelete, newFK.ActionOnDelete, false) !=
+                    0)
+                    return true;
+                // Check ActionOnUpdate
+                if (String.Compare(oldFK.ActionOnUpdate, newFK.ActionOnUpdate, false) !=
+                    0)
+                    return true;
 
-     if (string.Compare(oldpk, newpk, false) != 0)
-      return true;
-    }
+                // Check the Columns
+                // If the size is different return change.
+                if (oldFK.ListOfColumns.Count != newFK.ListOfColumns.Count ||
+                    oldFK.ExternalPrimaryKeys.Count != newFK.ExternalPrimaryKeys.Count)
+                    return true;
 
-    IEnumerator en;
-    // Only keys of the new ListOfColumns are visited; entries present only in the old list are not
-    // looked at by this loop.
-    en = newFK.ListOfColumns.Keys.GetEnumerator();
+                System.Collections.IEnumerator keyNames = newFK.ListOfColumns.Keys.GetEnumerator();
+                while (keyNames.MoveNext())
+                {
+                    string columnName = null;
+                    string oldColumnName = null;
+                    columnName = newFK.ListOfColumns[keyNames.Current] as string;
+                    // A key missing from the old column list compares as null against the new
+                    // column name and counts as a change.
+                    if (oldFK.ListOfColumns[keyNames.Current] != null)
+                        oldColumnName = oldFK.ListOfColumns[keyNames.Current] as string;
+                    if (String.Compare(columnName, oldColumnName, false) != 0)
+                        return true;
+                }
+                System.Collections.IEnumerator eKeyName = newFK.ExternalPrimaryKeys.Keys.GetEnumerator();
+                while (eKeyName.MoveNext())
+                {
+                    string pkColName = (string)newFK.ExternalPrimaryKeys[eKeyName.Current];
+                    string oldPkColName = "";
+                    // A missing old primary key column compares as "" against the new name.
+                    if (oldFK.ExternalPrimaryKeys[eKeyName.Current] != null)
+                        oldPkColName = (string)oldFK.ExternalPrimaryKeys[eKeyName.Current];
+                    if (String.Compare(pkColName, oldPkColName, false) != 0)
+                        return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMPONENT_ALTERDIALOG_PROVIDER).TraceError,
+                    ex.Message);
+                VsaiDB2Trace.FncData(443, 1,
+                    ex.Message);
+            }
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMPONENT_ALTERDIALOG_PROVIDER).TraceInfo);
+            return altered;
+        }
 
-    while (en.MoveNext())
-    {
-     string newfkcol, oldfkcol;
-     newfkcol = null;
-     oldfkcol = null;
-     oldfkcol = (string) newFK.ListOfColumns[en.Current];
+        public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
+        {
+            if (null == schemaName || schemaName.Length == 0 || null == uniqueName || uniqueName.Length == 0)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMPONENT_COLLECTQUERYDEF_ALTERDIALOG).TraceError,
+                   "ArgumentException: GetDbObjectDetails");
+                VsaiDB2Trace.FncData(442, 1,
+                   "ArgumentException: GetDbObjectDetails");
+                throw new ArgumentException("GetDbObjectDetails");
+            }
+            // Single quotes are doubled so the names can sit inside the SQL string literals.
+            string aFilter = " and fktab.owner ='" + schemaName.Replace("'", "''") + "' and fktab.tabname = '" + uniqueName.Replace("'", "''") + "'";
+            string statement = getSQLDetails(aFilter);
+            return base.GetSQLCommand(statement);
+        }
 
-     if (oldFK.ListOfColumns[en.Current] != null)
-      newfkcol = (string) oldFK.ListOfColumns[en.Current];
+        private string getSQLDetails(string aFilter)
+        {
+            // Build the statement
+            string statement =
+ "select fkcons.constrname as \"CONSTNAME\", t1.tabschema as \"TABSCHEMA\", t1.tabname as \"TABNAME\"," +
+ "t1.reftabschema as \"REFTABSCHEMA\", t1.reftabname as \"REFTABNAME\",   t1.refkeyname as \"REFKEYNAME\", " +
+ "t1.delete_rule as \"DELETE_RULE\",t1.update_rule as \"UPDATE_RULE\", fkcols.colname as   \"FKCOLUMN_NAME\", fkcols.colno as \"FLCOLSEQ\",t1.pkcolumn_name as \"PKCOLUMN_NAME\", t1.pkcolseq as \"PKCOLSEQ\" " +
+ "from informix.sysconstraints fkcons, informix.syscolumns fkcols,   informix.sysindexes i, " +
 
-     if (string.Compare(oldfkcol, newfkcol, false) != 0)
-      return true;
+ "(Select c.constrid as fkkeyid, fktab.tabid as fktabid, " +
+ "fktab.owner as tabschema,  fktab.tabname as tabname,b.owner as reftabschema," +
+ "b.tabname as reftabname, a.constrname as refkeyname  ,e.colno as pkcolseq, e.colname as pkcolumn_name , c.updrule as update_rule,c.delrule as delete_rule " + " from informix.sysreferences c, informix.systables b, informix.sysconstraints a, informix.syscolumns e, informix.sysindexes I , informix.systables fktab   where" +
+ " c.primary = a.constrid and c.ptabid = b.tabid and e.tabid = a.tabid " + aFilter + " and  i.idxname = a.idxname and e.colno IN (I.part1, I.part2, I.part3,I.part4, I.part5,I.part6, I.part7, I.part8, I.part9, I.part10, I.part11,I.part12, I.part13, I.part14,I.part15, I.part16)) as t1 where" +
+
+ " fkcons.constrid = t1.fkkeyid and fkcols.tabid = fktabid and fkcons.tabid = fktabid and fkcons.idxname = i.idxname and  fkcols.colno IN(I.part1, I.part2, I.part3,I.part4, I.part5,I.part6, I.part7, I.part8, I.part9, I.part10, I.part11,  I.part12, I.part13, I.part14,I.part15, I.part16) ";
+
+ // Rows are ordered by table, then constraint, then column number. This keeps each key's columns
+ // together and in sequence.
+ string selectCols = " ORDER BY  t1.tabschema , t1.tabname ,fkcons.constrname,fkcols.colno";
+ return statement + selectCols;
+
     }
 
-    if (string.Compare(oldFK.DeleteAction, newFK.DeleteAction, false) != 0)
-     return true;
+        public override string ConvertOnDeleteRuleToString(string catalogStr)
+        {
+            string actionOnDelete = "";
+            try
+            {
+                // A null or blank rule yields "", which means no ON DELETE clause is generated.
+                if (null == catalogStr || catalogStr.Trim().Length == 0)
+                    return actionOnDelete;
+                char[] cArray = catalogStr.ToCharArray();
+                switch (cArray[0])
+                {
+                    // Only a leading 'C' maps to CASCADE. Every other code gives "", so no ON
+                    // DELETE clause is emitted for it.
+                    case 'C': actionOnDelete = "CASCADE"; break;
+                    default: actionOnDelete = ""; break;
+                }
+            }
+            catch (Exception ex)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMPONENT_ALTERDIALOG_PROVIDER).TraceError,
+                    "Error converting onDelete to string");
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSCOMPONENT_ALTERDIALOG_PROVIDER).TraceError,
+                    ex.Message);
+                VsaiDB2Trace.FncData(441, 1,
+                    "Error converting onDelete to string");
+                VsaiDB2Trace.FncData(441, 1,
+                    ex.Message);
+            }
+            return actionOnDelete;
+        }
 
-    if (string.Compare(oldFK.UpdateAction, newFK.UpdateAction, false) != 0)
-     return true;
-   }
-   catch(System.Exception e)
-   {
-    // After an exception the method returns dif, which is false, so a failed comparison produces
-    // no alter DDL for a MODIFY.
-    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.OMODELS).TraceError, e.Message);
-   }
-
-   VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.OMODELS).TraceInfo);
-   return dif;
-  }
-
-  /// <summary>
-  /// Creates a new positioned VSCommand onto which you can apply a Fetch operation.
-  /// The newly instanced VSCommand can process one object at a time from the list
-  /// of objects for the specified schema. Notice that the Execute operation is
-  /// not performed by this operation.
-  /// </summary>
-  /// <param name="schemaName">The schema name</param>
-  /// <param name="uniqueName">The constraint unique name</param>
-  /// <returns>A VSCommand positioned on schema/uniqueName</returns>
-  /// <remarks>see method <see cref="GetSQLCommand"/></remarks>
-  public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
-		 {
-   // Null or empty arguments are traced and rejected before any SQL is built.
-   if (schemaName == null || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
-   {
-    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.OVCTLFK).TraceError, "ArgumentException: GetDbObjectDetails");
-    throw new ArgumentException("GetDbObjectDetails");
-   }
-
-   // Single quotes are doubled before the values go into the literals, so a'b becomes 'a''b'. The
-   // schema is matched against the foreign-key table's owner, and uniqueName against its table
-   // name.
-   string where = " and fktab.owner ='" + schemaName.Replace("'", "''") + "' and fktab.tabname = '" + uniqueName.Replace("'", "''") + "'";
-
-   // The command is only prepared here; executing and fetching are left to the caller.
-   return GetSQLCommand(ListSqlStatement(where));
-  }
-
-  private string ListSqlStatement(string where)
-		 {
-   // The filter is spliced into the inner query that joins sysreferences to the referenced table,
-   // constraint, columns and index, so it must begin with "and". Referenced columns are matched by
-   // colno against the sixteen index part columns, and the outer query matches the foreign-key
-   // columns the same way.
-   string sql = "select fkcons.constrname as \"CONSTNAME\", t1.tabschema as \"TABSCHEMA\", t1.tabname as \"TABNAME\",t1.reftabschema as \"REFTABSCHEMA\", t1.reftabname as \"REFTABNAME\",   t1.refkeyname as \"REFKEYNAME\", t1.delete_rule as \"DELETE_RULE\",t1.update_rule as \"UPDATE_RULE\", fkcols.colname as   \"FKCOLUMN_NAME\", fkcols.colno as \"FLCOLSEQ\",t1.pkcolumn_name as \"PKCOLUMN_NAME\", t1.pkcolseq as \"PKCOLSEQ\" from sysconstraints fkcons, syscolumns fkcols,   sysindexes i, (Select c.constrid as fkkeyid, fktab.tabid as fktabid, fktab.owner as tabschema,  fktab.tabname as tabname,b.owner as reftabschema,b.tabname as reftabname, a.constrname as refkeyname  ,e.colno as pkcolseq, e.colname as pkcolumn_name , c.updrule as update_rule,c.delrule as delete_rule  from sysreferences c, systables b, sysconstraints a,syscolumns e, sysindexes I , systables fktab   where c.primary = a.constrid and c.ptabid = b.tabid and e.tabid = a.tabid " + where + " and  i.idxname = a.idxname and e.colno IN (I.part1, I.part2, I.part3,I.part4, I.part5,I.part6, I.part7, I.part8, I.part9, I.part10, I.part11,I.part12, I.part13, I.part14,I.part15, I.part16)) as t1 where fkcons.constrid = t1.fkkeyid and fkcols.tabid = fktabid and fkcons.tabid = fktabid and fkcons.idxname = i.idxname and  fkcols.colno IN(I.part1, I.part2, I.part3,I.part4, I.part5,I.part6, I.part7, I.part8, I.part9, I.part10, I.part11,  I.part12, I.part13, I.part14,I.part15, I.part16) and fkcols.colno = t1.pkcolseq ";
-   // Rows are ordered by schema, table, constraint name and column number, so all columns of one
-   // constraint arrive together, in column order.
-   string orderByClause = " ORDER BY  t1.tabschema , t1.tabname ,fkcons.constrname,fkcols.colno";
-			 return sql + orderByClause;
-  }
-
-  /// <summary>The method is used to reverse mapping the 'R' or 'C' char to "RESTRICT" or "CASCADE" word.</summary>
-  /// <param name="catalogStr">The char("R" or "C")</param>
-  /// <returns></returns>
-  public override string ConvertOnDeleteRuleToString(string catalogStr)
-		 {
-   string retValue = "";
-
-			 try
-			 {
-    // Only the first character is examined, and the match is case-sensitive. "C" or "CASCADE" give
-    // CASCADE, while "r", or a null, blank or unknown value, give an empty string.
-    if (catalogStr != null && catalogStr.Trim().Length > 0)
-    {
-     switch (catalogStr.ToCharArray()[0])
-     {
-      case 'R': //Re-map to RESTRICT
-       retValue = "RESTRICT";
-       break;
-      case 'C':
-       retValue = "CASCADE";
-       break;
-      default:
-       retValue = "";
-       break;
-     }
     }
-   }
-   catch(System.Exception e)
-   {
-    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.OMODELS).TraceError, "Error converting onDelete to string");
-    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.OMODELS).TraceError, e.Message);
-   }
-			 return retValue;
-  }
- }
 }

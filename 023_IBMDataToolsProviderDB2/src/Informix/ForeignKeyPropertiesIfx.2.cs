@@ -1,271 +1,341 @@
+/*
+ * Wraps a QForeignKeyIfx so a property grid can show and edit an Informix foreign key. Every
+ * property reads from and writes to the wrapped key, so the grid and the key never hold separate
+ * values. String setters store null for null or blank input and pass any other text through
+ * IdentifierUtilities.Normalize. The two list setters store whatever list they are given. The grid
+ * calls QueryDialog and QueryListBox for each property to ask whether that property needs a dialog
+ * or a list of choices, and the type list is built from localized strings loaded through CNLS.
+ */
 using System;
 using System.Collections;
-using System.Windows.Forms;
 using System.ComponentModel;
-using System.Drawing.Design;
+using System.Windows.Forms;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.Property;
+using IBM.Data.Tools.Utilities.Common;
+
 
 namespace IBM.Data.Tools.Provider.DB2.Informix
 {
     /// <summary>
-    /// This class gets the constraint properties of the (Informix)Foreign Key
+    /// ForeignKeyPropertiesIfx is a concrete class that implements IBM.Data.Tools.Property.ForeignKeyProperties
+    /// by delegating the calls to the contained IForeignKey object.
+    /// 
+    /// Please refer to ForeignKeyProperties for the semantics of this class.
     /// </summary>
-    public class ForeignKeyPropertiesIfx : ForeignKeyProperties
+    public class ForeignKeyPropertiesIfx : IBM.Data.Tools.Property.ForeignKeyProperties
     {
         /// <summary>
-        ///  This is an internal member that holds the 
-        /// (informix)foreign key select which needs to be analyzed.
+        /// The wrapped key, which every property reads and writes. Both constructors set it and the
+        /// ContainedObject setter replaces it, so it must be non-null before any property is used.
         /// </summary>
-        private ForeignKey m_key;
+        private QForeignKeyIfx prp;
 
         /// <summary>
-        /// Constructor
+        /// The constructor allocates a new foreign key object to which this class delegates all calls
+        /// and gives it a new name.
         /// </summary>
         public ForeignKeyPropertiesIfx()
         {
-            // A new key gets a generated default name, so it is never shown unnamed.
-            m_key = new ForeignKey();
-            m_key.Name = GetANewName();
+            // A new foreign key gets a generated name at once, so the grid never shows it without
+            // a name.
+            prp = new QForeignKeyIfx() ;
+            prp.Name = GetANewName() ;
         }
 
         /// <summary>
-        /// Constructor
+        /// The constructor saves the foreign key object passed in.
         /// </summary>
-        /// <param name="key"> Foreign key select </param>
-        public ForeignKeyPropertiesIfx(ForeignKey key)
+        /// <param name="key">The schema object to be contained that will implement IForeignKey</param>
+        public ForeignKeyPropertiesIfx(QForeignKeyIfx key)
         {
-            // The passed key is held by reference, not copied, so edits made through this wrapper
-            // change the caller's object.
-            m_key = key;
-            // The key keeps the name it carried; a key without one gets an empty string.
-            if (m_key.Name == null)
-                m_key.Name = "";
+            // Wraps an existing key but clears its name to an empty string, so a caller that wants
+            // to keep the key's name must set Name again afterwards. A null key throws
+            // NullReferenceException on the next line.
+            prp = key ;
+            prp.Name = "" ;
         }
 
         /// <summary>
-        /// Function to GetANewName
+        /// Generates a new name based on the default foreign key name.
         /// </summary>
-        /// <returns></returns>
-        virtual public String GetANewName()
+        public virtual string GetANewName()
         {
-            // The base text comes from the localized resource "DEFAULT_FKEY_NAME", so the
-            // generated name depends on the UI language.
-            return (UIUtilities.GetANewName(CNLS.loadString("DEFAULT_FKEY_NAME")));
+            // Loads the localized default foreign key name and lets UIUtilities.GetANewName build
+            // a name from it. The method is virtual, so the default constructor uses whatever base
+            // name a subclass supplies.
+            return UIUtilities.GetANewName(CNLS.loadString("DEFAULT_FKEY_NAME")) ;
         }
 
         /// <summary>
-        /// Gets or sets the foreign key select being analyzed.
+        /// See IPropertyDescriptor for documentation.
         /// </summary>
         [Browsable(false)]
-        public override IBM.Data.Tools.BravoZa.IForeignKey ContainedObject
+        public override IForeignKey ContainedObject
         {
-            get { return m_key; }
-            // The cast throws InvalidCastException for any IForeignKey that is not a ForeignKey.
-            set { m_key = (ForeignKey)value; } 
+            get
+            {
+                return prp ;
+            }
+            set
+            {
+                // The cast accepts only a QForeignKeyIfx: any other IForeignKey throws
+                // InvalidCastException, while null is stored as null.
+                prp = (QForeignKeyIfx)value;
+            }
         }
 
         /// <summary>
-        /// Gets or Sets the Name of the (derived from Informix) foreign key select.
+        /// Name of this Key Specification.
         /// </summary>
+        [Editor(typeof(string), typeof(string))]
         [DisplayName("KEYS_LIST_NAME")]
         [Category("KEYS_LIST_GENERAL")]
         [Description("KEYS_LIST_NAME_Desc")]
-        [Editor(typeof(string), typeof(string))]
-        public override String Name
+        public override string Name
         {
-            get { return m_key.Name; }
+            get
+            {
+                return prp.Name;
+            }
+
             set
             {
-                // Null, empty and whitespace-only names are all stored as null, so the key never
-                // holds a blank name.
+                // Null, empty and all-whitespace names become null rather than blank text; for
+                // example "   " is stored as null, while " fk1 " is passed to Normalize.
                 if ((value == null) || (value.Trim().Length == 0))
                 {
-                    m_key.Name = null;
-                    return;
+                    prp.Name = null;
                 }
-                // Only non-blank input reaches the formatter.
-                m_key.Name = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(value);
+                else
+                {
+                    prp.Name = IBM.Data.Tools.db2vcmui.nongui.utilities.IdentifierUtilities.Normalize(value);
+                }
             }
         }
 
         /// <summary>
-        /// Gets or sets the foreign key select's columns.
+        /// list of columns that comprise this foreign key
         /// </summary>
-        [Description("KEYS_LIST_FKEY_COLUMNS_Desc")]
-        [Editor(typeof(string), typeof(string))]
-        [DisplayName("KEYS_LIST_FKEY_COLUMNS")]
-        [Category("KEYS_LIST_GENERAL")]
-        [ReadOnly(true)]
         [Browsable(false)]
+        [DisplayName("KEYS_LIST_FKEY_COLUMNS")]
+        [ReadOnly(true)]
+        [Editor(typeof(string), typeof(string))]
+        [Category("KEYS_LIST_GENERAL")]
+        [Description("KEYS_LIST_FKEY_COLUMNS_Desc")]
         public override SortedList Columns
         {
-            get { return m_key.ListOfColumns; }
-            set
+            get
             {
-                // Null is passed through and clears the column list.
-                if (value == null)
-                {
-                    m_key.ListOfColumns = null;
-                    return;
-                }
-                m_key.ListOfColumns = value;
+                // Hidden from the grid and marked read-only, so only code reads or assigns the
+                // key's column list.
+                return prp.ListOfColumns;
             }
-        }
-        /// <summary>
-        /// Gets or sets the primary keys inside other tables that are references by this constraint.
-        /// </summary>
-        [DisplayName("KEYS_LIST_FKEY_EXTERNAL_PKEYS")]
-        [Description("KEYS_LIST_FKEY_EXTERNAL_PKEYS_Desc")]
-        [Editor(typeof(string), typeof(string))]
-        [Category("KEYS_LIST_GENERAL")]
-        [ReadOnly(true)]
-        [Browsable(false)]
-        public override SortedList ExternalPrimaryKeys
-        {
-            get { return m_key.ExternalPrimaryKeys; }
+
             set
             {
-                // Null is passed through and clears the referenced keys.
+                // Both branches store the value as given, so null clears the list and any other
+                // list is kept without checks on its entries.
                 if (value == null)
                 {
-                    m_key.ExternalPrimaryKeys = null;
-                    return;
+                    prp.ListOfColumns = null;
                 }
-                m_key.ExternalPrimaryKeys = value;
+                else
+                {
+                    prp.ListOfColumns = value;
+                }
             }
         }
 
         /// <summary>
-        /// Gets or sets the foreign key select's foreign key table name.
+        /// List of Primary Keys that this key references.
         /// </summary>
-        [DisplayName("KEYS_LIST_FKEY_BASE_TABLE")]
+        [DisplayName("KEYS_LIST_FKEY_EXTERNAL_PKEYS")]
+        [Category("KEYS_LIST_GENERAL")]
         [Editor(typeof(string), typeof(string))]
-        [Description("KEYS_LIST_FKEY_BASE_TABLE_Desc")]
-        [Category("KEYS_LIST_FKEY_SPECS")]
         [ReadOnly(true)]
-        public override String ForeignKeyTableName
+        [Browsable(false)]
+        [Description("KEYS_LIST_FKEY_EXTERNAL_PKEYS_Desc")]
+        public override SortedList ExternalPrimaryKeys
         {
-            get { return m_key.ForeignKeyTableName; }
+            get
+            {
+                return prp.ExternalPrimaryKeys;
+            }
+
             set
             {
-                // Blank input is stored as null, the same rule the Name property uses.
-                if ((value == null) || (value.Trim().Length == 0))
+                // Same as Columns: null clears the referenced primary keys and any other list is
+                // stored as passed.
+                if (value == null)
                 {
-                    m_key.ForeignKeyTableName = null;
-                    return;
+                    prp.ExternalPrimaryKeys = null;
                 }
-                m_key.ForeignKeyTableName = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(value);
+                else
+                {
+                    prp.ExternalPrimaryKeys = value;
+                }
             }
         }
+
         /// <summary>
-        /// Gets or sets the foreign key select's foreign key table schema.
+        /// Table that defines this key.
+        /// </summary>
+        [ReadOnly(true)]
+        [Editor(typeof(string), typeof(string))]
+        [DisplayName("KEYS_LIST_FKEY_BASE_TABLE")]
+        [Category("KEYS_LIST_FKEY_SPECS")]
+        [Description("KEYS_LIST_FKEY_BASE_TABLE_Desc")]
+        public override string ForeignKeyTableName
+        {
+            get
+            {
+                return prp.ForeignKeyTableName;
+            }
+
+            set
+            {
+                // Follows the same rule as Name: an empty or whitespace table name is stored as
+                // null, and anything else is normalized first.
+                if ((value == null) || (value.Trim().Length == 0))
+                {
+                    prp.ForeignKeyTableName = null; 
+                }
+                else
+                { 
+                    prp.ForeignKeyTableName = IBM.Data.Tools.db2vcmui.nongui.utilities.IdentifierUtilities.Normalize(value);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Schema of the table that defines this key.
         /// </summary>
         [DisplayName("KEYS_LIST_FKEY_BASE_TABLE_SCHEMA")]
         [Editor(typeof(string), typeof(string))]
-        [Description("KEYS_LIST_FKEY_BASE_TABLE_SCHEMA_Desc")]
         [ReadOnly(true)]
         [Category("KEYS_LIST_FKEY_SPECS")]
-        public override String ForeignKeyTableSchema
+        [Description("KEYS_LIST_FKEY_BASE_TABLE_SCHEMA_Desc")]
+        public override string ForeignKeyTableSchema
         {
-            get { return m_key.ForeignKeyTableSchema; }
+            get
+            {
+                return prp.ForeignKeyTableSchema;
+            }
+
             set
             {
-                // Blank input is stored as null, the same rule the Name property uses.
+                // The schema follows the same blank-to-null and Normalize rule as the table name.
                 if ((value == null) || (value.Trim().Length == 0))
                 {
-                    m_key.ForeignKeyTableSchema = null;
-                    return;
+                    prp.ForeignKeyTableSchema = null; 
                 }
-                m_key.ForeignKeyTableSchema = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(value);
+                else
+                { 
+                    prp.ForeignKeyTableSchema = IBM.Data.Tools.db2vcmui.nongui.utilities.IdentifierUtilities.Normalize(value);
+                }
             }
         }
 
         /// <summary>
-        /// Gets or sets the foreign key select's ON UPDATE action.
+        /// Action to perform on an update.
         /// </summary>
         [DisplayName("KEYS_LIST_ACTION_ON_UPDATE")]
-        [Editor(typeof(PropertyCombo), typeof(UITypeEditor))]
-        [Description("KEYS_LIST_ACTION_ON_UPDATE_Desc")]
         [Category("KEYS_LIST_FKEY_SPECS")]
+        [Editor(typeof(PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
         [ReadOnly(true)]
-        public override String ActionOnUpdate
+        [Description("KEYS_LIST_ACTION_ON_UPDATE_Desc")]
+        public override string ActionOnUpdate
         {
-            get { return m_key.ActionOnUpdate; }
+            get
+            {
+                return prp.ActionOnUpdate;
+            }
+
             set
             {
-                // Blank input is stored as null, so "no action given" is always represented as
-                // null.
+                // The grid shows this property read-only with a PropertyCombo editor, but values
+                // set from code still follow the blank-to-null and Normalize rule.
                 if ((value == null) || (value.Trim().Length == 0))
                 {
-                    m_key.ActionOnUpdate = null;
-                    return;
+                    prp.ActionOnUpdate = null;
                 }
-                // The chosen action text goes through the same identifier formatting as names.
-                m_key.ActionOnUpdate = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(value);
+                else
+                {
+                    prp.ActionOnUpdate = IBM.Data.Tools.db2vcmui.nongui.utilities.IdentifierUtilities.Normalize(value);
+                }
             }
         }
 
         /// <summary>
-        /// Gets or sets the foreign key select's ON DELETE action.
+        /// Action to perform on a delete.
         /// </summary>
         [DisplayName("KEYS_LIST_ACTION_ON_DELETE")]
-        [Editor(typeof(PropertyCombo), typeof(UITypeEditor))]
-        [Description("KEYS_LIST_ACTION_ON_DELETE_Desc")]
-        [Category("KEYS_LIST_FKEY_SPECS")]
         [ReadOnly(true)]
-        public override String ActionOnDelete
+        [Editor(typeof(PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
+        [Category("KEYS_LIST_FKEY_SPECS")]
+        [Description("KEYS_LIST_ACTION_ON_DELETE_Desc")]
+        public override string ActionOnDelete
         {
-            get { return m_key.ActionOnDelete; }
+            get
+            {
+                return prp.ActionOnDelete;
+            }
+
             set
             {
-                // Blank input is stored as null, so "no action given" is always represented as
-                // null.
+                // The delete action is stored the same way as the update action.
                 if ((value == null) || (value.Trim().Length == 0))
                 {
-                    m_key.ActionOnDelete = null;
-                    return;
+                    prp.ActionOnDelete = null;
                 }
-                m_key.ActionOnDelete = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.FormatUserIdentifier(value);
+                else
+                {
+                    prp.ActionOnDelete = IBM.Data.Tools.db2vcmui.nongui.utilities.IdentifierUtilities.Normalize(value);
+                }
             }
         }
 
         /// <summary>
-        /// Gets a form to view the related information or property
+        /// This method is a dummy and always returns null for foreign keys because there are no
+        /// dialog boxes for any of the properties of the foreign key property descriptor.
         /// </summary>
-        /// <param name="whichProp">property name given</param>
-        /// <returns>Returns the Form to view the related information</returns>	
-        public override Form QueryDialog(string whichProp)
+        /// <param name="whichProp">The constant name string of the property associated with a dialog box.</param>
+        /// <returns>The foreign key property descriptor never utilizes property specific dialogs and always returns null.</returns>
+        public override System.Windows.Forms.Form QueryDialog(string whichProp)
         {
-            // No property of this key opens a dialog, so callers always get null and must handle
-            // it.
+            // No foreign key property opens a dialog, so every whichProp, known or unknown, gets
+            // null.
             return null;
         }
 
         /// <summary>
-        /// Queries and returns the list of possible values for the given property
-        /// -- the key types for the key type property only.
+        /// This method returns any list of objects to be bound to a list box control based on the parameter whichProp that indicates
+        /// to the query which property these values will be associated with in a list box.
         /// </summary>
-        /// <param name="whichProp">property name</param>
-        /// <returns>general object</returns>
-        public override Object QueryListBox(String whichProp)
+        /// <param name="whichProp">The constant name string of the property associated with a list box.</param>
+        /// <returns>
+        /// A list of objects to be populated in a list box control.  These constants are generally associated with lists of possible values
+        /// for a property to be selected by the user.  Returns null for any property that does not use a list box for its value to be changed.
+        /// </returns>
+        public override object QueryListBox(string whichProp)
         {
-            Object[] returnObject = null;
-            // The comparison is against the localized caption, so whichProp must be the display
-            // text. A null whichProp throws NullReferenceException.
+            object[] objects = null;
+
+            // whichProp is compared with the localized label, not with a fixed key, so the caller
+            // must pass the text CNLS returns for "KEYS_LIST_TYPE" in the current language. A null
+            // whichProp throws NullReferenceException here.
             if (whichProp.Equals(CNLS.loadString("KEYS_LIST_TYPE")))
             {
-                // The three key kinds are offered in the fixed order primary, unique, foreign.
-                returnObject = new Object[3];
-                returnObject[0] = CNLS.loadString("KEYS_LIST_PKEY");
-                returnObject[1] = CNLS.loadString("KEYS_LIST_UKEY");
-                returnObject[2] = CNLS.loadString("KEYS_LIST_FKEY");
+                // Offers the three key kinds as localized labels in a fixed order: primary,
+                // unique, then foreign.
+                objects = new object[3] { CNLS.loadString("KEYS_LIST_PKEY"),
+                                          CNLS.loadString("KEYS_LIST_UKEY"),
+                                          CNLS.loadString("KEYS_LIST_FKEY") };
             }
-            // This is null for every property other than the key type.
-            return returnObject;
-        }
-    }  // end of class ForeignKeyPropertiesIfx
 
-}  // end of namespace IBM.Data.Tools.Provider.DB2.Informix
+            // Any other property name gets null, which means the property has no list of choices.
+            return objects;
+        }
+    }
+}

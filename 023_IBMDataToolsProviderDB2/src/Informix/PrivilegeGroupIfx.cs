@@ -1,28 +1,33 @@
-/*
- * Lists the distinct group names on an Informix database, taken from sysusers rows whose usertype
- * is 'G'. The base class turns the query into a command whose single column is named GROUP.
- */
-using IBM.Data.Tools.Provider.Common;
+using System.Windows.Forms;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Provider.DB2;
+using IBM.Data.Tools.Provider.Common;
+
 namespace IBM.Data.Tools.Provider.DB2.Informix
 {
-	public class PrivilegeGroupIfx	: PrivilegeGroupDB2
-	{
-		public PrivilegeGroupIfx(VSConnection vsConnection) : base(vsConnection)
-		{
-		}
+   /// <summary>
+   /// Informix group listing read from sysusers.
+   /// </summary>
+   public class PrivilegeGroupIfx : PrivilegeGroupDB2 
+    {
+      
+      public PrivilegeGroupIfx( VSConnection vsConnection): base (vsConnection)
+      {
+      }
 
-		public override VSCommand GetDbObject()
-		{
-			VSTrace.EnterIf( VSTrace.GetTraceSwitch( VSComponent.PRIVS_MGR ).TraceInfo );
+      /// <summary>
+      /// Only sysusers rows with usertype 'G' count as groups; distinct removes repeated names.
+      /// </summary>
+      public override VSCommand GetDbObject()
+      {
+        VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceInfo);
 
-			string sqlCommand = "select distinct(username) as \"GROUP\" from sysusers where usertype = 'G'";
-		
-			
-			VSTrace.WriteLineIf( VSTrace.GetTraceSwitch( VSComponent.PRIVS_MGR ).TraceError, sqlCommand );
-
-			return base.GetSQLCommand( sqlCommand );
-		}
-	}
-}
+	//Added for Groups privileges in Informix Suppot-62858
+        string sQuery = "select distinct(username) as \"GROUP\" from informix.sysusers where usertype = 'G'";
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, sQuery);
+        ///START PATCH: IWID64375 >>
+        VsaiDB2Trace.FncData(240, 1, sQuery);
+        ///FINISH PATCH: IWID64375 <<
+        return GetSQLCommand(sQuery);
+      }
+   }                 
+  }

@@ -1,241 +1,324 @@
-/*
- * Builds the Informix side of routine privilege management: a catalog query for who may execute
- * one stored procedure, the single privilege offered for editing, the GRANT/REVOKE script text,
- * and the object name used after ON. GetDbObjectDetails uses getProcNameParamTypes to choose how
- * to match the procedure in the catalog, then has the base class turn the SQL into a command.
- * GetObjectName produces the objName that GenerateGrantRevokeStatement puts into each statement.
- */
 using System;
-using Microsoft.Win32;
-using IBM.Data.DB2;
 using System.Collections;
 using System.Windows.Forms;
-using IBM.Data.Tools.Common;
-using IBM.Data.Tools.Extension.Common;
-using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
-namespace IBM.Data.Tools.Provider.DB2.Informix 
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.BravoZa;
+
+
+namespace IBM.Data.Tools.Provider.DB2.Informix
 {
-	public class PrivilegeRoutineIfx	: VSPrivilegeRoutineDB2
+  /// <summary>
+  /// Informix routine privilege handler covering procedures and functions, matched by name and
+  /// parameter types.
+  /// </summary>
+  public class PrivilegeRoutineIfx : VSPrivilegeRoutineDB2
+    {
+      
+      public PrivilegeRoutineIfx( VSConnection vsConnection): base (vsConnection)
+      {
+      }
+
+      /// <summary>
+      /// Schema and routine name are required because both become SQL literals.
+      /// </summary>
+      public override VSCommand GetDbObjectDetails(String schemaName, String uniqueName)
+      {
+        if (schemaName == null || schemaName.Length == 0 
+	       || uniqueName == null || uniqueName.Length == 0)
+	     {
+	        VSTrace.WriteLineIf( VSTrace.GetTraceSwitch(VSComponent.Common).TraceError, "ArgumentException: GetDbObjectDetails");
+	        throw new ArgumentException("GetDbObjectDetails");
+	     }
+             schemaName = schemaName.Replace("'", "''");
+             uniqueName = uniqueName.Replace("'", "''");
+             // A bare name gets "()" so it is parsed as a routine with an empty parameter list,
+             // e.g. "p1" becomes "p1()".
+             if (uniqueName.IndexOf("(") == -1 && uniqueName.IndexOf(")") == -1)
+             {
+                uniqueName += "()";
+             }
+            // Entry 0 holds the name and entry 1 the text between the parentheses; entry 1 is null
+            // only when no "(" exists.
+            string[] nameParam = getProcNameParamTypes(uniqueName);
+            string whereClause = "";
+            if (nameParam[1] == null)
+            {
+                // Reached only when no "(" is present, so the full name is compared with procname.
+                whereClause = "  and  TRIM(trailing ' ' from owner) = '" + schemaName + "'\n" + " and TRIM(procname) = '" + uniqueName + "'\n";
+            }
+            else 
+            { 
+                // Routines are overloadable, so the name and the ifx_param_types text together
+                // pick one routine.
+                whereClause = "  and  TRIM(trailing ' ' from owner) = '" + schemaName + "'\n" + " and TRIM(trailing ' ' from procname) = '" + nameParam[0]
+                + "'\n" + " and TRIM(trailing ' ' from ifx_param_types(a.procid)) = '" + nameParam[1] + "'\n";
+            }
+            string sQuery = "";
+	    // The cached element kind picks functions (ISPROC 'f') for "UDF" and procedures ('t') for
+	    // anything else.
+	    if (VSCacheElementStr.Equals("UDF"))
+	    {
+	    	sQuery += "select grantee as \"GRANTEE\", case when grantee in (select username from informix.sysusers where usertype = 'G') then 'G'  else 'U' end as  \"GRANTEETYPE\" , procauth as \"EXECUTE\" from informix.sysprocauth a, informix.sysprocedures b " +
+	    	          " where a.procid = b.procid and ISPROC='f'";
+	    }
+	    else 
+	    {
+	    	sQuery += "select grantee as \"GRANTEE\", case when grantee in (select username from informix.sysusers where usertype = 'G') then 'G'  else 'U' end as  \"GRANTEETYPE\" , procauth as \"EXECUTE\" from informix.sysprocauth a, informix.sysprocedures b " +
+	    	          " where a.procid = b.procid and ISPROC='t'";
+	    }
+	    // Ordering on GRANTEETYPE descending lists 'U' grantees before 'G' ones.
+	    sQuery = sQuery + whereClause + " ORDER BY \"GRANTEETYPE\" DESC";
+            
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, sQuery);
+            ///START PATCH: IWID64375 >>
+            VsaiDB2Trace.FncData(236, 1, sQuery);
+            ///FINISH PATCH: IWID64375 <<
+            return GetSQLCommand(sQuery);
+       }
+
+	/// <summary>
+	/// Splits "name(types)" into name and parameter text, e.g. "p(int,char)" gives "p" and
+	/// "int,char".
+	/// </summary>
+	public string[] getProcNameParamTypes(string signature)
 	{
-		public PrivilegeRoutineIfx(VSConnection vsConnection) : base(vsConnection)
-		{
-		}
-
-		public override VSCommand GetDbObjectDetails( string schemaName, string uniqueName )
-		{
-			if ( schemaName == null || schemaName.Length == 0 )
-			{
-				VSTrace.WriteLineIf( VSTrace.GetTraceSwitch( VSComponent.DB_PRIVS ).TraceError, "ArgumentException: GetDbObjectDetails" );
-				throw new ArgumentException( "GetDbObjectDetails" );
-			}
-			else
-			{
-				if (uniqueName != null && uniqueName.Length !=0)
-				{
-					String[] procNameParamTypes = getProcNameParamTypes(uniqueName);
-					string whereClause= "";
-					// If the identifier has a parenthesised part, the query matches owner, bare
-					// name and parameter-type text; for example, "p(integer)" gives "p" and
-					// "integer". Otherwise the whole identifier is matched against specificname,
-					// or against procname where specificname is null. Single quotes are doubled so
-					// each value stays inside its SQL literal, and trailing blanks are trimmed
-					// from catalog values before comparing.
-					if (procNameParamTypes[1] != null)
-					
-						whereClause = "  and  TRIM(trailing ' ' from owner) = '" + schemaName.Replace( "'", "''" ) + "'\n" +
-							" and TRIM(trailing ' ' from procname) = '" + procNameParamTypes[0].Replace( "'", "''" ) + "'\n" +
-							" and TRIM(trailing ' ' from ifx_param_types(a.procid)) = '" + procNameParamTypes[1].Replace( "'", "''" ) + "'\n";
-					else
-						whereClause = "  and  TRIM(trailing ' ' from owner) = '" + schemaName.Replace( "'", "''" ) + "'\n" +
-							" and TRIM(trailing ' ' from nvl(specificname, procname)) = '" + uniqueName.Replace( "'", "''" ) + "'\n";
-				
-					string sqlCommand = "";
-
-
-					// A grantee is tagged 'G' if sysusers lists it with usertype 'G' and 'U'
-					// otherwise, and the descending sort puts 'U' rows first. Only sysprocedures
-					// rows with ISPROC = 't' are joined.
-					sqlCommand += "select grantee as \"GRANTEE\", case when grantee in (select username from sysusers where usertype = 'G') then 'G'  else 'U' end as  \"GRANTEETYPE\" , procauth as \"EXECUTE\" from sysprocauth a, sysprocedures b " +
-					              " where a.procid = b.procid and ISPROC='t'" + whereClause + " ORDER BY \"GRANTEETYPE\" DESC";
-
-					VSTrace.WriteLineIf( VSTrace.GetTraceSwitch( VSComponent.PRIVS_MGR ).TraceError, sqlCommand );
-					return base.GetSQLCommand( sqlCommand );
-				}	
-				else
-				{
-					VSTrace.WriteLineIf( VSTrace.GetTraceSwitch( VSComponent.DB_PRIVS ).TraceError, "ArgumentException: GetDbObjectDetails" );
-					throw new ArgumentException( "GetDbObjectDetails" );	
-				}
-			}
-		}
-
-		/// <summary>
-		/// Returns the text before the first '(' and the text between it and the first ')'. With no
-		/// '(', the whole string is the name and the second element stays null, which selects the
-		/// specific-name match above.
-		/// </summary>
-		public string[] getProcNameParamTypes(string signature)
-		{
-			string[] procNameParms = new string[2];
-			int index=0;
-			index = signature.IndexOf("(");
-			if (index != -1)
-			{
-				procNameParms[0] = signature.Substring(0,index);
-				index++;
-				procNameParms[1] = signature.Substring(index,signature.IndexOf(")")-index);
-			}
-			else
-				procNameParms[0]=signature;
-			return procNameParms;
-		}
-
-		public override ArrayList GetPrivileges()
-		{
-			ArrayList privilegeList = new ArrayList();
-			try
-			{
-				ArrayList availPrivilegeValues = VSProviderUtil.GetYesNoGrantPrivilegeList();;
-				// Routines offer only Execute, chosen from the shared yes/no/grant list with its
-				// second entry as the start value. If building it throws, an empty list is
-				// returned.
-				privilegeList.Add( new VSDBPrivilege( "Execute", availPrivilegeValues, availPrivilegeValues[ 1 ].ToString() ) );
-			}
-			catch (System.Exception e)
-			{
-				VSTrace.WriteLineIf( VSTrace.GetTraceSwitch( VSComponent.PRIVS_MGR ).TraceError, "Error in getPrivileges in PrivilegeRoutineLUW" );
-				VSTrace.WriteLineIf( VSTrace.GetTraceSwitch( VSComponent.PRIVS_MGR ).TraceError, e.StackTrace );
-			}
-			return privilegeList;
-		}
-
-		public override string GenerateGrantRevokeStatement( string privilegesGrantSQL ,
-			string privilegesRevokeSQL , 
-			string privilegesWithGrantOptionSQL , 
-			bool grantExists ,  
-			bool revokeExists , 
-			bool withGrantOptionExists , 
-			string identifier ,
-			string privilegeType ,
-			string objName )
-		{
-			string script = null;
-			try
-			{	
-				// Each part that is present loses its last two characters, gets ON objName plus
-				// the grantee, and is appended after a CRLF-wrapped StatementSeparator, in the
-				// order revoke, grant, grant-with-option. For example, "GRANT EXECUTE, " with
-				// "PROCEDURE s.p" and "bob" gives "GRANT EXECUTE ON PROCEDURE s.p TO bob". When no
-				// flag is set, script stays null.
-				if ( revokeExists )
-				{
-					privilegesRevokeSQL = privilegesRevokeSQL.Substring( 0 , (privilegesRevokeSQL.Length )-2 );
-					privilegesRevokeSQL += ( " ON " + objName + " FROM " );
-					privilegesRevokeSQL += ( identifier + " RESTRICT");
-					script += ("\r\n" + StatementSeparator + "\r\n" + privilegesRevokeSQL);
-				}
-	
-				if ( grantExists )
-				{
-					privilegesGrantSQL = privilegesGrantSQL.Substring( 0 , (privilegesGrantSQL.Length )-2 );
-					privilegesGrantSQL += ( " ON " + objName + " TO " );
-					privilegesGrantSQL += ( identifier );
-					script += ("\r\n" + StatementSeparator + "\r\n" + privilegesGrantSQL);
-				}
-		
-				if ( withGrantOptionExists )
-				{
-					privilegesWithGrantOptionSQL = privilegesWithGrantOptionSQL.Substring( 0 , (privilegesWithGrantOptionSQL.Length )-2 );
-					privilegesWithGrantOptionSQL += (" ON " + objName + " TO ");
-					privilegesWithGrantOptionSQL += ( identifier + " WITH GRANT OPTION" );
-					script += ("\r\n" + StatementSeparator + "\r\n" + privilegesWithGrantOptionSQL);
-				}
-			}
-			catch (System.Exception e)
-			{
-				// If any step throws, for example on a part shorter than two characters, the text
-				// built so far is returned.
-				VSTrace.WriteLineIf( VSTrace.GetTraceSwitch( VSComponent.PRIVS_MGR ).TraceError, "Error in GenerateGrantRevokeStatement in PrivilegeRoutineLUW" );
-				VSTrace.WriteLineIf( VSTrace.GetTraceSwitch( VSComponent.PRIVS_MGR ).TraceError, e.StackTrace );
-			}			
-			return script;
-		}
-
-		public override string GetObjectName( IBM.Data.Tools.BravoZa.DatabaseObject sc )
-		{
-			string name = null;
-
-			// A non-empty specific name wins. For example, schema "s" and specific name "sp1" give
-			// "SPECIFIC PROCEDURE s.sp1", and a blank schema leaves the name unqualified. Objects
-			// that are neither procedures nor functions give null.
-			if ( sc is StoredProcedure )
-			{
-				StoredProcedure info = sc as StoredProcedure;
-
-				if ( info.GetSpecificName() != null && info.GetSpecificName().Length != 0 )
-				{
-					name = "SPECIFIC PROCEDURE";
-					if ( info.GetSchema() == null || info.GetSchema().Trim().Length == 0 )
-						name += " " + info.GetSpecificName();
-					else
-						name += " " + info.GetSchema() + "."  + info.GetSpecificName();
-				}
-				else
-				{
-					name = "PROCEDURE";
-					string simpName = "";
-
-					// The plain name is used only if its name is unique; otherwise the signature
-					// is used.
-					if ( info.GetParameters().Count > 0 && info.GetSourceRoutine() == null && info.IsNameUnique() )
-						simpName = info.Name;
-					else if ( info.IsNameUnique() )
-						simpName = info.Name;
-					else
-						simpName = info.GetSignature();
-
-					if ( info.GetSchema() == null || info.GetSchema().Trim().Length == 0 )
-						name += " " + simpName;
-					else
-						name += " " + info.GetSchema() + "."  + simpName;
-				}
-			}
-			else if ( sc is UserDefinedFunction )
-			{
-				// function
-				UserDefinedFunction info = sc as UserDefinedFunction;
-
-				// Functions follow the procedure rules, with FUNCTION in place of PROCEDURE.
-				if ( info.GetSpecificName() != null && info.GetSpecificName().Length != 0 )
-				{
-					name = "SPECIFIC FUNCTION";
-					if ( info.GetSchema() == null || info.GetSchema().Trim().Length == 0 )
-						name += " " + info.GetSpecificName();
-					else
-						name += " " + info.GetSchema() + "."  + info.GetSpecificName();
-				}
-				else
-				{
-					name = "FUNCTION";
-					string simpName = "";
-
-					if ( info.GetParameters().Count > 0 && info.GetSourceRoutine() == null && info.IsNameUnique() )
-						simpName = info.Name;
-					else if ( info.IsNameUnique() )
-						simpName = info.Name;
-					else
-						simpName = info.GetSignature();
-
-					if ( info.GetSchema() == null || info.GetSchema().Trim().Length == 0 )
-						name += " " + simpName;
-					else
-						name += " " + info.GetSchema() + "."  + simpName;
-				}
-			}
-
-			return name;
-		}
+     	string[] nameAndParams = new string[2];
+     	int index = 0;
+     	index = signature.IndexOf("(");
+     	if (index == -1)
+        {
+            nameAndParams[0] = signature;
+            return nameAndParams;
+        }
+    	nameAndParams[0] = signature.Substring(0, index);
+     	index = index+1; //to skip (
+     	// A "(" without a following ")" makes the length negative and Substring throws.
+     	nameAndParams[1] = signature.Substring(index, (signature.IndexOf(")")-index));
+     	return nameAndParams;
 	}
+    	
+      public override ArrayList GetPrivileges()
+      {
+        ArrayList privileges = new ArrayList();
+
+        try
+	{
+           ArrayList listActivePrivilegeState = VSProviderUtil.GetYesNoGrantPrivilegeList();
+           // Execute is the only privilege offered for routines and starts at entry 1 of the grant
+           // state list.
+           privileges.Add( new VSDBPrivilege("Execute", listActivePrivilegeState, listActivePrivilegeState[1].ToString()));
+	}
+	catch(Exception exp)
+	{
+           VSTrace.WriteLineIf( VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, "Error in getPrivileges in PrivilegeRoutineLUW");
+	   VSTrace.WriteLineIf( VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, exp.StackTrace);
+	   ///START PATCH: IWID64375 >>
+	   VsaiDB2Trace.FncData(237, 1, exp.StackTrace);
+	   ///FINISH PATCH: IWID64375 <<
+	}
+
+        return privileges;
+      }
+
+ /// <summary>
+ /// Revoke, then grant, then grant with grant option, each with its two character trailing
+ /// separator removed before ON is added.
+ /// </summary>
+ public override String GenerateGrantRevokeStatement(String privilegesGrantSQL,
+		String privilegesRevokeSQL,
+		String privilegesWithGrantOptionSQL,
+		bool grantExists,
+		bool revokeExists,
+                bool withGrantOptionExists,
+		String identifier,
+		string privilegeType,
+		string objName)
+	{
+          // Starts null, so output begins with a line break and separator, or stays null when no
+          // flag is set.
+          String strGrntRvkSQL = null;
+
+	  try
+	  {
+		if (revokeExists)
+		{
+		   privilegesRevokeSQL = privilegesRevokeSQL.Substring(0, privilegesRevokeSQL.Length -2);
+		   privilegesRevokeSQL = privilegesRevokeSQL + " ON " + objName + " FROM " ;
+                   privilegesRevokeSQL += identifier ;
+                   strGrntRvkSQL +=  "\r\n" + StatementSeparator + "\r\n" + privilegesRevokeSQL;
+		}
+
+		if (grantExists)
+		{
+		   privilegesGrantSQL = privilegesGrantSQL.Substring(0, privilegesGrantSQL.Length -2);
+		   privilegesGrantSQL = privilegesGrantSQL + " ON " + objName + " TO " ;
+                   privilegesGrantSQL += identifier ;
+                   strGrntRvkSQL += "\r\n" + StatementSeparator + "\r\n" + privilegesGrantSQL;
+		}
+		if (withGrantOptionExists)
+		{
+		   privilegesWithGrantOptionSQL = privilegesWithGrantOptionSQL.Substring(0, privilegesWithGrantOptionSQL.Length -2);
+                   privilegesWithGrantOptionSQL = privilegesWithGrantOptionSQL +" ON " + objName + " TO ";
+		   privilegesWithGrantOptionSQL = privilegesWithGrantOptionSQL + identifier + " WITH GRANT OPTION"  ;
+    		   strGrntRvkSQL += "\r\n" + StatementSeparator + "\r\n" + privilegesWithGrantOptionSQL;
+		}
+	  }
+	  catch(Exception exp)
+	  {
+             VSTrace.WriteLineIf( VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, "Error in GenerateGrantRevokeStatement in PrivilegeRoutineLUW");
+	     VSTrace.WriteLineIf( VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, exp.StackTrace);
+	     ///START PATCH: IWID64375 >>
+	     VsaiDB2Trace.FncData(238, 1, exp.StackTrace);
+	     ///FINISH PATCH: IWID64375 <<
+	  }
+
+	  	  
+	  return strGrntRvkSQL;
+	}
+
+ /// <summary>
+ /// Builds the object name used after ON; a specific name, when present, takes precedence over the
+ /// signature.
+ /// </summary>
+ public override  String GetObjectName(ServerCore sc)
+        {
+         String strObjectName = null;
+         IBM.Data.Tools.BravoZa.StoredProcedure sp;
+         string strObjNameWoParamType;
+         IBM.Data.Tools.BravoZa.Function func;
+
+         if(sc is IBM.Data.Tools.BravoZa.StoredProcedure)
+         {
+             sp = sc as IBM.Data.Tools.BravoZa.StoredProcedure;
+             if(sp!=null)
+             {
+              if (sp.SpecificName != null  && sp.SpecificName.Length != 0  )
+              {
+                    strObjectName = "SPECIFIC PROCEDURE";
+
+                    if (sp.SchemaName != null && sp.SchemaName.Trim().Length != 0 )
+                        strObjectName = strObjectName + " " + sp.SchemaName + "." + sp.SpecificName ;
+                    else
+                        strObjectName = strObjectName + " " + sp.SpecificName ;
+                }
+                else
+                {
+                   strObjectName = "PROCEDURE";
+                   strObjNameWoParamType = "";
+		   // With parameters but no privilege declaration, or a LIKE parameter, only the bare name
+		   // is used.
+		   if(sp.ParamList.Count > 0 && sp.ParamDeclForPriv == null)
+                   	strObjNameWoParamType = sp.Name;
+                   else if(sp.ParamContainsLike)
+                   {
+                       strObjNameWoParamType = sp.Name;
+                   }
+                   else
+                   {
+                       strObjNameWoParamType = sp.SignatureForPrivilges;
+                   }
+		   // Only procedures with parameters have their signature rewritten to quoted types
+		   // without modes; functions keep it as built.
+		   if(sp.ParamList.Count > 0)
+		   {
+		        strObjNameWoParamType = getSignatureWithoutMode(strObjNameWoParamType);		   	
+		   }
+                    if (sp.SchemaName != null && sp.SchemaName.Trim().Length != 0 )
+                        strObjectName = strObjectName + " " + sp.SchemaName + "." + strObjNameWoParamType;
+                    else
+                        strObjectName = strObjectName + " " + strObjNameWoParamType;
+                }
+             }
+         }else 
+         if(sc is IBM.Data.Tools.BravoZa.Function)
+         {
+             func = sc as IBM.Data.Tools.BravoZa.Function;
+             if(func!=null)
+             {
+                 if (func.SpecificName != null  && func.SpecificName.Length != 0)
+                 {  
+                   strObjectName = "SPECIFIC FUNCTION";
+                    if (func.SchemaName != null && func.SchemaName.Trim().Length != 0 )
+                        strObjectName = strObjectName + " " + func.SchemaName + "." + func.m_specificName ;
+                    else
+                        strObjectName = strObjectName + " " + func.m_specificName ;
+                 }
+                else
+                {
+                 strObjectName = "FUNCTION";
+                 
+                    strObjNameWoParamType = "";
+
+		   if(func.ParamList.Count > 0 && func.ParamDeclForPriv == null)
+                   	strObjNameWoParamType = func.Name;
+                    else if(func.ParamContainsLike)
+                   {
+                       strObjNameWoParamType = func.Name;
+                   }
+                   else
+                   {
+                       strObjNameWoParamType = func.SignatureForPrivilges;
+                   }
+                    if (func.SchemaName != null && func.SchemaName.Trim().Length != 0 )
+                        strObjectName = strObjectName + " " + func.SchemaName + "." + strObjNameWoParamType;
+                    else
+                        strObjectName = strObjectName + " " + strObjNameWoParamType;
+                 }
+             }
+         }
+
+         // Stays null when sc is neither a procedure nor a function.
+         return strObjectName;
+        }
+
+	  	 
+	  
+	 
+	 /// <summary>
+	 /// Quotes the name and each parameter type and drops the leading mode word, e.g. p(IN a int)
+	 /// style text becomes "p"("a int") after the first word is dropped per parameter.
+	 /// </summary>
+	 public string getSignatureWithoutMode(string signature)
+	 {
+	 	string firstPartStr = "";
+	 	string afterConvertStr = "";
+ 		int index = 0;
+		index = signature.IndexOf("(");
+		if(index == -1)
+		{
+			return signature;
+		}
+	 	// Existing double quotes are removed first so quoting is not doubled.
+	 	signature = signature.Replace("\"","");
+	 	index = signature.IndexOf("(");
+	 	firstPartStr = "\"" + signature.Substring(0, index).TrimEnd() +"\"(";
+	 	afterConvertStr = afterConvertStr + firstPartStr;
+	 	// The parameter text follows the "(", and closing parentheses are stripped before
+	 	// splitting on commas.
+	 	signature = signature.Substring(index + 1).Replace(")","");
+	 	string[] params_split = signature.Split(new char[] {','});
+	 	for(int i=0; i<params_split.Length;i++)
+	 	{
+	 		int refindex = -1;
+	 		int spaceindex = -1;
+	 		refindex = params_split[i].IndexOf("references");
+			spaceindex = params_split[i].IndexOf(" ");
+			if (spaceindex > -1)
+			{
+				// The first word is dropped only when its space comes before any "references"
+				// text, so a references clause keeps its leading part.
+				if (refindex == -1 || (refindex > -1 && spaceindex < refindex))
+		        	{
+					params_split[i] = params_split[i].Substring(spaceindex = spaceindex + 1);
+				}
+			}
+	 		afterConvertStr	= afterConvertStr + "\""+ params_split[i] + "\", ";
+	 	}
+	 	// Removes the final ", " left by the loop before closing the list.
+	 	afterConvertStr = afterConvertStr.Remove(afterConvertStr.Length -2) + ")";
+	 	return afterConvertStr;
+	 }	  
+
+ }
 }

@@ -1,154 +1,146 @@
+/*
+ * Supplies the table privilege choices, the catalog query that reads existing grants on a table,
+ * and the statement writer that turns the prepared comma lists into REVOKE, GRANT and WITH GRANT
+ * OPTION statements. It takes the shared state and the grant and revoke flow from its base
+ * classes, and replaces only these three steps.
+ */
 using System;
 using System.Collections;
-using System.Windows.Forms;
-using IBM.Data.Tools.Utilities.Common;
+using System.Diagnostics;
+
+using IBM.Data.Tools.Provider.DB2;
 using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.Provider.DB2.Informix
 {
-   /// <summary>
-   /// Informix flavour of the table privilege handler; it supplies the catalog query, the table
-   /// privilege list and the GRANT/REVOKE text.
-   /// </summary>
-   public class PrivilegeTableIfx : VSPrivilegeTableDB2 
-    {
-      
-      public PrivilegeTableIfx( VSConnection vsConnection): base (vsConnection)
-      {
-      }
-
-      /// <summary>
-      /// Both names are required and are embedded as SQL literals, so an empty or null name throws
-      /// before any query is built.
-      /// </summary>
-      public override VSCommand GetDbObjectDetails(String schemaName, String uniqueName)
-      {
-
-        if (schemaName == null || schemaName.Length == 0 
-	       || uniqueName == null || uniqueName.Length == 0)
-	     {
-	        VSTrace.WriteLineIf( VSTrace.GetTraceSwitch(VSComponent.Common).TraceError, "ArgumentException: GetDbObjectDetails");
-	        ///START PATCH: IWID64375 >>
-	        VsaiDB2Trace.FncData(230, 1, "ArgumentException: GetDbObjectDetails");
-	        ///FINISH PATCH: IWID64375 <<
-	        throw new ArgumentException("GetDbObjectDetails");
-	     }
-        // Doubling single quotes keeps a name like O'Brien inside its literal, e.g. O'Brien
-        // becomes O''Brien.
-        schemaName = schemaName.Replace("'", "''");
-        uniqueName = uniqueName.Replace("'", "''");
-	//Added for Table privileges in Informix Suppot-62858
-        string q = "";
-        
-
-        // A grantee found in informix.sysusers is reported as type 'G', anyone else as 'U'; the
-        // raw TABAUTH string is returned under the SELECT column.
-        q += "SELECT GRANTEE as \"GRANTEE\", case when grantee in (select username from informix.sysusers) then 'G'  else 'U' end as \"GRANTEETYPE\", TABAUTH as \"SELECT\" from informix.systabauth a, informix.systables b " +
-             " where a.tabid = b.tabid ";
-        // Owner and table name are matched exactly, so the caller must pass them as stored in the
-        // catalog.
-        string sQuery = q + " AND b.owner='" + schemaName + "' and b.tabname  = '" + uniqueName + "'";
-        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, sQuery);
-        ///START PATCH: IWID64375 >>
-        VsaiDB2Trace.FncData(230, 2, sQuery);
-        ///FINISH PATCH: IWID64375 <<
-        return GetSQLCommand(sQuery);
-       }
-
-      public override ArrayList GetPrivileges()
-      {
-        ArrayList privileges = new ArrayList();
-
-        try
+	/// <summary>
+	/// Summary description for PrivilegeTableIfx.
+	/// </summary>
+	public class PrivilegeTableIfx : VSPrivilegeTableDB2
 	{
-           ArrayList listPrivilegeState = VSProviderUtil.GetYesNoPrivilegeList();
-           ArrayList listActivePrivilegeState = VSProviderUtil.GetYesNoGrantPrivilegeList();
-           // Every privilege starts at entry 1 of the grant state list, so that list must hold at
-           // least two entries or this throws into the catch below.
-           privileges.Add( new VSDBPrivilege("Select", listActivePrivilegeState, listActivePrivilegeState[1].ToString()));
-           privileges.Add( new VSDBPrivilege("Insert", listActivePrivilegeState, listActivePrivilegeState[1].ToString()));
-           privileges.Add( new VSDBPrivilege("Update", listActivePrivilegeState, listActivePrivilegeState[1].ToString()));
-           privileges.Add( new VSDBPrivilege("Delete", listActivePrivilegeState, listActivePrivilegeState[1].ToString()));
-           privileges.Add( new VSDBPrivilege("Index", listActivePrivilegeState, listActivePrivilegeState[1].ToString()));
-           privileges.Add( new VSDBPrivilege("Alter", listActivePrivilegeState, listActivePrivilegeState[1].ToString()));
-           privileges.Add( new VSDBPrivilege("References", listActivePrivilegeState, listActivePrivilegeState[1].ToString()));
-	}
-	catch(Exception exp)
-	{
-           VSTrace.WriteLineIf( VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, "Error in GetPrivileges in PrivilegeTableLUW");
-	   VSTrace.WriteLineIf( VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, exp.StackTrace);
-	   ///START PATCH: IWID64375 >>
-	   VsaiDB2Trace.FncData(231, 1, exp.StackTrace);
-	   ///FINISH PATCH: IWID64375 <<
-	}
-
-        // On failure the list built so far is returned, which may be partial or empty rather than
-        // null.
-        return privileges;
-      }
-
-
-      /// <summary>
-      /// Each input list is expected to end with a two character separator, which is cut off before
-      /// ON is appended, e.g. "SELECT, INSERT, " becomes "SELECT, INSERT".
-      /// </summary>
-      public override String GenerateGrantRevokeStatement(String privilegesGrantSQL,
-		String privilegesRevokeSQL,
-		String privilegesWithGrantOptionSQL,
-		bool grantExists,
-		bool revokeExists,
-                bool withGrantOptionExists,
-		String identifier,
-		string privilegeType,
-		string objName)
-	{
-          // Starting from null, the first += treats null as empty, so the result begins with a
-          // line break and separator; it stays null when no flag is set.
-          String strGrntRvkSQL = null;
-
-	  try
-	  {
-		// Revokes are emitted before grants so a privilege being changed is removed before it is
-		// given again.
-		if (revokeExists)
+		/// <summary>
+		/// Constructor for PrivilegeTableIfx.
+		/// </summary>
+		public PrivilegeTableIfx(VSConnection vsConnection)
+			: base(vsConnection)
 		{
-                   // A flagged list shorter than two characters makes Substring throw; the catch
-                   // then returns whatever was built so far.
-                   privilegesRevokeSQL = privilegesRevokeSQL.Substring(0, privilegesRevokeSQL.Length -2);
-		   privilegesRevokeSQL = privilegesRevokeSQL + " ON " + objName + " FROM " ;
-                   privilegesRevokeSQL += identifier ;
-                   strGrntRvkSQL +=  "\r\n" + StatementSeparator + "\r\n" + privilegesRevokeSQL;
 		}
-
-		if (grantExists)
+		/// <summary>
+		/// This method is to get DbObjectDetails.
+		/// </summary>
+		public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
 		{
-                   privilegesGrantSQL = privilegesGrantSQL.Substring(0, privilegesGrantSQL.Length -2);
-		   privilegesGrantSQL = privilegesGrantSQL + " ON " + objName + " TO "  ;
-                   privilegesGrantSQL += identifier ;
-                   strGrntRvkSQL += "\r\n" + StatementSeparator + "\r\n" + privilegesGrantSQL;
-		}
+			// Both names are required; an empty or null one is traced and rejected before any SQL
+			// is built.
+			if ((schemaName == null) || (schemaName.Length == 0) || (uniqueName == null) || (uniqueName.Length == 0))
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((IBM.Data.Tools.Utilities.Common.VSComponent)VSComponent.Database).TraceError, "ArgumentException: GetDbObjectDetails");
+				throw new ArgumentException("GetDbObjectDetails");
+			}
+			string sqlString = "";
 
-		if (withGrantOptionExists)
+			// Joins the catalog tables on tabid. GRANTEETYPE is 'G' when the grantee appears in
+			// sysusers and 'U' otherwise, and TABAUTH is returned under the column name SELECT.
+			sqlString = sqlString +
+									 "SELECT GRANTEE as \"GRANTEE\", case when grantee in (select username from sysusers) then 'G'  else 'U' end as \"GRANTEETYPE\", TABAUTH as \"SELECT\" from systabauth a, systables b  where a.tabid = b.tabid ";
+			// Doubling single quotes keeps names with an apostrophe literal: O'Brien becomes
+			// 'O''Brien'.
+			sqlString = sqlString + " AND b.owner='" + schemaName.Replace("'", "''") + "' and b.tabname  = '" + uniqueName.Replace("'", "''") + "'";
+			// The query text is written at the error trace level, so it shows up whenever error
+			// tracing is on.
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((IBM.Data.Tools.Utilities.Common.VSComponent)VSComponent.Privileges).TraceError, sqlString);
+			return GetSQLCommand(sqlString);
+		}
+		/// <summary>
+		/// This method is to get privileges.
+		/// </summary>
+		public override ArrayList GetPrivileges()
 		{
-                   privilegesWithGrantOptionSQL = privilegesWithGrantOptionSQL.Substring(0, privilegesWithGrantOptionSQL.Length -2);
-                   privilegesWithGrantOptionSQL = privilegesWithGrantOptionSQL +" ON " + objName + " TO ";
-		   privilegesWithGrantOptionSQL = privilegesWithGrantOptionSQL + identifier + "   WITH GRANT OPTION"  ;
-                   
-    		   strGrntRvkSQL += "\r\n" + StatementSeparator + "\r\n" + privilegesWithGrantOptionSQL;
+			ArrayList privArray = new ArrayList();
+
+			try
+			{
+				VSProviderUtil.GetYesNoPrivilegeList();
+				// Every privilege shares this one choice list and starts on its entry at index 1.
+				// If the list is shorter, the exception is logged and an empty list is returned.
+				ArrayList yesNo = VSProviderUtil.GetYesNoGrantPrivilegeList();
+
+				// Seven table privileges are offered, in this order; the statement builders later
+				// read these names from the grantee's SortedList and upper-case them.
+				privArray.Add(new VSDBPrivilege("Select", yesNo, yesNo[1].ToString()));
+				privArray.Add(new VSDBPrivilege("Insert", yesNo, yesNo[1].ToString()));
+				privArray.Add(new VSDBPrivilege("Update", yesNo, yesNo[1].ToString()));
+				privArray.Add(new VSDBPrivilege("Delete", yesNo, yesNo[1].ToString()));
+				privArray.Add(new VSDBPrivilege("Index", yesNo, yesNo[1].ToString()));
+				privArray.Add(new VSDBPrivilege("Alter", yesNo, yesNo[1].ToString()));
+				privArray.Add(new VSDBPrivilege("References", yesNo, yesNo[1].ToString()));
+
+			}
+			catch(Exception e)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((IBM.Data.Tools.Utilities.Common.VSComponent)VSComponent.Privileges).TraceError, "Error in GetPrivileges in PrivilegeTableLUW");
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((IBM.Data.Tools.Utilities.Common.VSComponent)VSComponent.Privileges).TraceError, e.StackTrace);
+			}
+
+			return privArray;
 		}
+		/// <summary>
+		/// This method generates grant/revoke statement.
+		/// </summary>
+		public override string GenerateGrantRevokeStatement(string privilegesGrantSQL, string privilegesRevokeSQL, string privilegesWithGrantOptionSQL, bool grantExists, bool revokeExists, bool withGrantOptionExists, string identifier, string privilegeType, string objName)
+		{
+			string sqlString = null;
+			try
+			{
 
-	  }
-	  catch(Exception exp)
-	  {
-             VSTrace.WriteLineIf( VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, "Error in GenerateGrantRevokeStatement in PrivilegeTableLUW");
-	     VSTrace.WriteLineIf( VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, exp.StackTrace);
-	     ///START PATCH: IWID64375 >>
-	     VsaiDB2Trace.FncData(232, 1, exp.StackTrace);
-	     ///FINISH PATCH: IWID64375 <<
-	  }
+				// Statements come out in a fixed order: revoke, then plain grant, then grant with
+				// option. This order makes a YES-after-GRANT change drop the option before the
+				// plain grant is given again.
+				if (revokeExists)
+				{
+					// Removes the trailing ", " left by the builder: "REVOKE SELECT, " becomes
+					// "REVOKE SELECT", then " ON obj FROM user" is added.
+					privilegesRevokeSQL = privilegesRevokeSQL.Substring(0,privilegesRevokeSQL.Length - 2);
+					privilegesRevokeSQL = privilegesRevokeSQL + " ON " + objName + " FROM ";
 
-	  return strGrntRvkSQL;
+					privilegesRevokeSQL = privilegesRevokeSQL + identifier;
+
+					// Each statement is preceded by a line holding StatementSeparator; a null
+					// sqlString starts out as an empty string.
+					sqlString = sqlString + "\r\n" + StatementSeparator + "\r\n" + privilegesRevokeSQL;
+				}
+
+				if (grantExists)
+				{
+					privilegesGrantSQL = privilegesGrantSQL.Substring(0,privilegesGrantSQL.Length - 2);
+					privilegesGrantSQL = privilegesGrantSQL + " ON " + objName + " TO ";
+
+					privilegesGrantSQL = privilegesGrantSQL + identifier;
+
+					sqlString = sqlString + "\r\n" + StatementSeparator + "\r\n" + privilegesGrantSQL;
+				}
+
+				// Produces for example "GRANT UPDATE ON obj TO user   WITH GRANT OPTION".
+				if (withGrantOptionExists)
+				{
+					privilegesWithGrantOptionSQL = privilegesWithGrantOptionSQL.Substring(0,privilegesWithGrantOptionSQL.Length -2);
+					privilegesWithGrantOptionSQL = privilegesWithGrantOptionSQL + " ON " + objName + " TO ";
+
+					privilegesWithGrantOptionSQL = privilegesWithGrantOptionSQL + identifier
+						+ "   WITH GRANT OPTION";
+
+					sqlString = sqlString + "\r\n" + StatementSeparator + "\r\n" + privilegesWithGrantOptionSQL;
+				}
+			}
+			catch(Exception e)
+			{
+				// A failure is logged and whatever statements were built so far are returned.
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((IBM.Data.Tools.Utilities.Common.VSComponent)VSComponent.Privileges).TraceError, "Error in GenerateGrantRevokeStatement in PrivilegeTableLUW");
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((IBM.Data.Tools.Utilities.Common.VSComponent)VSComponent.Privileges).TraceError, e.StackTrace);
+			}
+
+			return sqlString;
+		}
 	}
-
-   }
 }

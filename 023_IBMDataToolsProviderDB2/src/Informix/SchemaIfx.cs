@@ -1,20 +1,22 @@
-/*
- * Lists schema names as the distinct non-empty owner values found in the SYSTABLES catalog,
- * returned in a SCHEMANAME column.
- */
 using IBM.Data.Tools.Provider.Common;
 
 namespace IBM.Data.Tools.Provider.DB2.Informix
 {
-    public class SchemaIfx:VSSchema
+    public class SchemaIfx : VSSchema
     {
-        
-        public SchemaIfx(VSConnection vsConnection):base (vsConnection)
+        public SchemaIfx(VSConnection vsConnection) :
+            base(vsConnection)
         {
         }
+
         public override VSCommand GetDbObject()
         {
-            return base.GetSQLCommand("SELECT distinct(owner)as \"SCHEMANAME\" FROM SYSTABLES where owner != ''");
+            // Owners are collected from both tables and procedures. The union removes duplicates,
+            // and blank owners are excluded.
+            return GetSQLCommand(
+"SELECT distinct(owner)as \"SCHEMANAME\" FROM informix.SYSTABLES where owner != '' " +
+"union SELECT distinct(owner)as \"SCHEMANAME\" FROM informix.SYSPROCEDURES where owner != ''");           
         }
+
     }
 }

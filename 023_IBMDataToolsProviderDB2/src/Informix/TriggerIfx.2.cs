@@ -1,549 +1,450 @@
-using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.db2vcutl;
-using IBM.Data.Tools.db2vcmui;
-using IBM.Data.Tools.db2vcmui.nongui.utilities;
-
+/*
+ * Builds trigger scripts for the database server: create, drop and alter text for single triggers
+ * and for lists of them, plus commands that drop a trigger or read trigger details from the system
+ * catalog. GetAlterDDL and GenerateCreateStatement call GetCreateDDL and write its result back
+ * into the trigger's db_statement. GetCreateDDL reads that same field as the trigger body, so
+ * after generation the field holds the full statement instead of the body. Batch methods join
+ * statements with Core.StatementSeparator between CR-LF pairs. Whether INSTEAD OF is emitted
+ * depends on the static TriggerPropertiesIfx.typeOfDesigner, which all instances share.
+ */
 using System;
-using System.Collections.Generic;
+using System.Xml.Serialization;
+using System.Diagnostics;
+using System.Windows.Forms;
 using System.Collections;
+using System.Collections.Generic;
+using Microsoft.VisualStudio.Data;
+using IBM.Data.Tools.DataType;
+using IBM.Data.Tools.DataType.Common;
+using IBM.Data.Tools.Extension.Common;
+using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.Utilities.DB2;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.db2vcmui.nongui.utilities;
+using IBM.Data.Tools.db2vcxml;
+
 namespace IBM.Data.Tools.Provider.DB2.Informix
 {
-    using Utilities = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities;
-
-    /// <summary>
-    /// Builds trigger DDL for Informix. Each step catches its own errors, logs the stack trace and
-    /// returns null or partial text.
-    /// </summary>
     public class TriggerIfx : VSTrigger
     {
-        private const String USER = "USER";
-        // A drop script comments out the DROP statement; "@" ends it when no separator is set.
-        private const String DropSourceLine = "-- ";
-        private const String DropSourceSeparator = "@";
-        private VSConnection vsConn;
-        /// <summary>
-        /// This is never set to true in this class, so the schema reset at the end of
-        /// GenerateAlterStatement does not run from here.
-        /// </summary>
-        private bool setCurrentSchema = false;
+        private VSConnection cp;
 
-
-        public TriggerIfx(VSConnection vsConnection) : base(vsConnection) 
+        public TriggerIfx(VSConnection vsConnection) : base(vsConnection)
         {
-            vsConn = vsConnection;
+            cp = vsConnection;
         }
-
 
         public override void CreateUIParamPropertyInst()
         {
-            UIParamPropertiesInst = new TriggerPropertiesIfx(VsConnectionInst.DataConn);
+            // Creates the property object shown for the trigger, bound to the data connection held
+            // by the base class.
+            UIParamPropertiesInst = new TriggerPropertiesIfx(base.VsConnectionInst.DataConn);
         }
 
-
-        /// <summary>
-        /// Informix triggers get no comment statements, so changed comments add nothing to the
-        /// alter script.
-        /// </summary>
-        public override String GetComments(ITrigger iTrig)
+        public override string GetComments(ITrigger iTrig)
         {
+            // Always null: no trigger comment text is generated.
             return null;
         }
 
-        /// <summary>
-        /// A deleted trigger yields a separator and then its drop; an edited trigger yields a
-        /// separator and then a full create, which is also written back to TriggerCode. Any other
-        /// flag returns null.
-        /// </summary>
-        public override String GetAlterDDL(ITrigger iTrig)
-        {
-            String ddlCode = null;
-            try
-            {
-                Trigger trigger = iTrig as Trigger;//convert into Trigger
-
-                // If iTrig is not a Trigger, this line throws; the exception is logged and null is
-                // returned.
-                if (trigger.ActionFlag == ServerCore.ACTION_FLAG.DROP.ToString())
-                {
-                    ddlCode += "\r\n" + BravoZa.Core.StatementSeparator + "\r\n";//next statement
-
-                    ddlCode += GetDropDDL(trigger);//attach drop DDL
-                }
-                else if (trigger.ActionFlag == ServerCore.ACTION_FLAG.ALTER.ToString())
-                {
-                    ddlCode += "\r\n" + BravoZa.Core.StatementSeparator + "\r\n";//next statement
-                    String createCode = GetCreateDDL(trigger);//attach create DDL
-                    if (createCode != null)
-                    {
-                        ddlCode += createCode;
-                        //Update this new create statement to the object
-                        trigger.TriggerCode = createCode;
-                    }
-                }
-            }
-            catch (Exception e)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(479, 1, e.StackTrace);
-            }
-
-            return ddlCode;
-        }
-
-        /// <summary>
-        /// Assembles CREATE TRIGGER name [INSTEAD OF] event [OF cols] ON table [REFERENCING ...],
-        /// then the text and mode, each on its own line. It returns null for a non-Trigger.
-        /// </summary>
-        public override String GetCreateDDL(ITrigger iTrig)
+        public override string GetAlterDDL(ITrigger iTrig)
         {
             String ddl = null;
             try
             {
-                Trigger trigger = iTrig as Trigger;//convert into Trigger
-                if (trigger == null)
+                Trigger t = iTrig as Trigger;
+                // Only drop and create actions produce text; for any other action the method
+                // returns null.
+                if (t.getdb_action() == Trigger.ACTION_FLAG.ACTION_DROP.ToString())
                 {
-                    return ddl;
+                    // ddl starts null, and concatenating null with a string in C# yields just the
+                    // string, so the result begins with a separator line.
+                    ddl = ddl + "\r\n" + Core.StatementSeparator + "\r\n";
+                    ddl = ddl + GetDropDDL(t);
                 }
-                //obtain interested properties from the generic trigger object
-                ddl = "CREATE TRIGGER ";
-                ddl += Utilities.CombineTheNames(trigger.SchemaName, trigger.Name, null) + "\r\n";
-
-
-                // The static designer type is shared by all instances, so a VIEW designer makes
-                // every trigger built here an INSTEAD OF trigger.
-                if (TriggerPropertiesIfx.typeOfDesigner.Equals("VIEW"))
-                {
-                    ddl += " INSTEAD OF ";
-                }
-
-                //trigger event
-                if (trigger.TriggerEvent != null)
-                {
-                    // The event is matched against localized labels rather than keywords; any
-                    // label that is not insert, update or select falls through to DELETE.
-                    if (trigger.TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()))
+                else
+                    if (t.getdb_action() == Trigger.ACTION_FLAG.ACTION_CREATE.ToString())
                     {
-                        ddl += Trigger.TRIGGER_EVENTLIST.INSERT.ToString();//"INSERT"
-                    }
-                    else if (trigger.TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()) ||
-                             trigger.TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT").Trim()))
-                    {
-                        if (trigger.TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
+                        ddl = ddl + "\r\n" + Core.StatementSeparator + "\r\n";
+
+                        string createDDL = GetCreateDDL(t);
+                        if (createDDL != null)
                         {
-                            ddl += Trigger.TRIGGER_EVENTLIST.UPDATE.ToString();//"UPDATE"
+                            ddl = ddl + createDDL;
+                            t.setdb_statement(createDDL);
+                        }
+
+                    }
+            }
+            catch (Exception e)
+            {
+
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceError, e.StackTrace);
+            }
+
+            return ddl;
+        }
+
+        public override string GetCreateDDL(ITrigger iTrig)
+        {
+            String ddl = null;
+            Trigger trigger = iTrig as Trigger;
+
+            if (trigger != null)
+            {
+                try
+                {
+                    // Assembles the statement piece by piece. For an update trigger on columns A
+                    // and B, with old alias O and body X, the result reads: CREATE TRIGGER, the
+                    // name, CR-LF, UPDATE OF A, B ON, the table, REFERENCING OLD AS O, CR-LF, X,
+                    // CR-LF, and then the action text and CR-LF when an action is present.
+                    ddl = "CREATE TRIGGER ";
+                    ddl += utils.genSQLObjectName(trigger.getschema(), trigger.Name, null) + "\r\n";
+
+                    // Read from a static field on the properties class, so the last designer type
+                    // set applies to every trigger built here; only the exact value "VIEW" adds
+                    // INSTEAD OF.
+                    if (TriggerPropertiesIfx.typeOfDesigner.Equals("VIEW"))
+                        ddl += " INSTEAD OF ";
+
+                    // With no event set, no event keyword is written and ON follows the name line
+                    // directly.
+                    if (trigger.gettrigger_event() != null)
+                    {
+                        // Events are matched against localized display strings, with both sides
+                        // trimmed; any text that is not insert, update or select falls through to
+                        // DELETE.
+                        if (trigger.gettrigger_event().Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()))
+                        {
+                            ddl += Trigger.TRIGGER_EVENTLIST.INSERT.ToString();
+                        }
+                        else if (trigger.gettrigger_event().Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()) ||
+                                 trigger.gettrigger_event().Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT").Trim()))
+                        {
+                            if (trigger.gettrigger_event().Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
+                                ddl += Trigger.TRIGGER_EVENTLIST.UPDATE.ToString();
+                            else
+                                ddl += Trigger.TRIGGER_EVENTLIST.SELECT.ToString();
+
+                            // The column list applies to UPDATE and SELECT only; SortedList
+                            // enumerates in key order, so the columns appear sorted by key, not in
+                            // the order they were added.
+                            SortedList columns = trigger.getcolumns();
+                            if (columns != null && columns.Count > 0)
+                            {
+                                ddl += " OF ";
+                                foreach (object key in columns.Keys)
+                                {
+                                    Core column = columns[key] as Core;
+                                    ddl = ddl + column.Name + ", ";
+                                }
+                                // Removes the trailing comma and space left by the loop, e.g. "A,
+                                // B, " becomes "A, B".
+                                ddl = ddl.Substring(0, ddl.Length - 2);
+                            }
                         }
                         else
                         {
-                            ddl += Trigger.TRIGGER_EVENTLIST.SELECT.ToString();//"SELECT"
+                            ddl += Trigger.TRIGGER_EVENTLIST.DELETE.ToString();
                         }
+                    }
 
-                        // The column list is used only for UPDATE and SELECT; when it is empty the
-                        // OF clause is left out.
-                        SortedList tc = trigger.TriggerColumns;
-                        if (tc != null && tc.Count > 0)
-                        {
-                            ddl += " OF ";
+                    ddl += " ON ";
+                    ddl += utils.genSQLObjectName(trigger.gettable_schema(), trigger.gettable_name(), null);
 
-                            IEnumerator tce = tc.Keys.GetEnumerator();
-                            //Get the columns one by one
-                            while (tce.MoveNext())
-                            {
-                                Core col = tc[tce.Current] as Core;
-                                ddl += col.Name + ", ";//get col name from the list
-                            }
-                            //Get rid of the last comma for a clear statement
-                            ddl = ddl.Substring(0, ddl.Length - 2);
-                        }//TriggerColumns != null && TriggerColumns.Count > 0
+                    // REFERENCING is written only when at least one alias is non-blank; each alias
+                    // part ends with a space, e.g. REFERENCING OLD AS O NEW AS N followed by a
+                    // space.
+                    if ((trigger.getold_refer_name() != null && trigger.getold_refer_name().Trim() != "") ||
+                        (trigger.getnew_refer_name() != null && trigger.getnew_refer_name().Trim() != ""))
+                    {
+                        ddl += " REFERENCING ";
+                        if (trigger.getold_refer_name() != null && trigger.getold_refer_name().Trim() != "")
+                            ddl = ddl + "OLD AS " + trigger.getold_refer_name() + " ";
+                        if (trigger.getnew_refer_name() != null && trigger.getnew_refer_name().Trim() != "")
+                            ddl = ddl + "NEW AS " + trigger.getnew_refer_name() + " ";
+                    }
 
+                    ddl += "\r\n";
+                    // db_statement holds the trigger body at this point; it goes on its own line,
+                    // before the optional action text.
+                    if (trigger.getdb_statement() != null)
+                        ddl += trigger.getdb_statement();
+
+                    ddl += "\r\n";
+                    if (trigger.getaction() != null)
+                        ddl += trigger.getaction() + "\r\n";
+                }
+                catch (System.Exception e)
+                {
+                    // Errors are only traced; the method then returns the text built up to the
+                    // failing step.
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceError, e.StackTrace);
+                }
+            }
+            else
+            {
+                // A null or non-Trigger argument yields null instead of an exception.
+                return null;
+            }
+
+            return ddl;
+        }
+
+        public override string GetDropDDL(ITrigger iTrig)
+        {
+            if (iTrig != null)
+            {
+                try
+                {
+                    Trigger trigger = iTrig as Trigger;
+                    // Gives the bare DROP TRIGGER statement with the name from
+                    // utils.genSQLObjectName and no terminator or separator; the callers add
+                    // those.
+                    return "DROP TRIGGER " + utils.genSQLObjectName(trigger.getschema(), trigger.Name, null);
+                }
+                catch (System.Exception e)
+                {
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceError, e.StackTrace);
+                }
+            }
+            else
+            {
+                return null;
+            }
+
+            return null;
+        }
+
+        public override string GetDropSource(ITrigger dbObject)
+        {
+            String terminator = null;
+
+            if (dbObject != null)
+            {
+                try
+                {
+                    // Uses the statement terminator from the XML settings when getTerminator
+                    // succeeds, otherwise "@".
+                    if (!XmlHandlingLib.getTerminator(ref terminator))
+                        terminator = "@";
+                    // The drop statement is emitted as a SQL line comment, with the terminator on
+                    // its own line after it, so running this text does not execute the drop.
+                    return "-- " + GetDropDDL(dbObject) + "\r\n" + terminator + "\r\n";
+                }
+                catch (System.Exception e)
+                {
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceError, e.StackTrace);
+                }
+            }
+            else
+            {
+                return null;
+            }
+
+            return null;
+        }
+
+        public override string GenerateDropStatement(List<ITrigger> listOfTrigObjects)
+        {
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceInfo);
+            String strDropDDL = null;
+
+            try
+            {
+                // strDropDDL starts null, so an empty list returns null; otherwise each drop
+                // statement is followed by a separator line, e.g. DROP TRIGGER a, CR-LF,
+                // separator, CR-LF, DROP TRIGGER b, CR-LF, separator, CR-LF.
+                foreach (ITrigger trigger in listOfTrigObjects)
+                {
+                    strDropDDL += GetDropDDL(trigger);
+                    strDropDDL = strDropDDL + "\r\n" + Core.StatementSeparator + "\r\n";
+                }
+            }
+            catch (Exception e)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceError, e.StackTrace);
+            }
+
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceError, "TriggersAlterStatement");
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceError, strDropDDL);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceInfo);
+
+            return strDropDDL;
+        }
+
+        public override string GenerateCreateStatement(List<ITrigger> listOfTrigObjects)
+        {
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceInfo);
+            String strCreateDDL = null, ddl;
+            bool contain = false;
+
+            try
+            {
+                foreach (ITrigger iTrig in listOfTrigObjects)
+                {
+                    // Unlike in the drop script, the separator goes before each statement, so the
+                    // script starts with a separator line.
+                    strCreateDDL = strCreateDDL + "\r\n" + Core.StatementSeparator + "\r\n";
+
+                    ddl = "";
+
+                    Trigger t = iTrig as Trigger;
+                    // A trigger without a name or without db_statement marks the batch as invalid,
+                    // but generation continues so the whole script can still be passed with the
+                    // exception.
+                    if (t.Name == null || t.Name.Length == 0 ||
+                        t.getdb_statement() == null ||
+                        t.getdb_statement().Length == 0)
+                    {
+                        contain = true;
+                    }
+
+                    // For ALTER actions the stored statement is used as it stands; every other
+                    // action rebuilds it through GetCreateDDL.
+                    if (t.getdb_action().Equals(Trigger.ACTION_FLAG.ACTION_ALTER.ToString()))
+                    {
+                        ddl += t.getdb_statement();
                     }
                     else
                     {
-                        ddl += Trigger.TRIGGER_EVENTLIST.DELETE.ToString();//"DELETE"
+                        ddl = GetCreateDDL(t);
                     }
-                }
-
-                ddl += " ON ";
-                ddl += Utilities.CombineTheNames(trigger.ParentSchemaName, trigger.ParentName, null);
-                
-                //Referencing Condition
-                if ((trigger.OldRowRef != null && trigger.OldRowRef.Trim() != "") ||
-                    (trigger.NewRowRef != null && trigger.NewRowRef.Trim() != ""))
-                {
-                    ddl += " REFERENCING ";
-
-                    if (trigger.OldRowRef != null && trigger.OldRowRef.Trim() != "")
+                    if (ddl != null)
                     {
-                        ddl += "OLD AS " + trigger.OldRowRef + " ";
-                    }
-
-                    if (trigger.NewRowRef != null && trigger.NewRowRef.Trim() != "")
-                    {
-                        ddl += "NEW AS " + trigger.NewRowRef + " ";
+                        strCreateDDL += ddl;
+                        t.setdb_statement(ddl);
                     }
                 }
 
-                //Text
-                ddl += "\r\n";
-                if (trigger.TriggerText != null)
-                {
-                    ddl += trigger.TriggerText;
-                }
-
-                ddl += "\r\n";
-                if (trigger.TriggerMode != null)
-                {
-                    ddl += trigger.TriggerMode + "\r\n";
-                }
-
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(478, 1, e.StackTrace);
-            }
-
-
-            return ddl;
-        }
-
-
-        /// <summary>
-        /// Returns null for null input; a non-Trigger throws inside the try, which is logged, and
-        /// null is returned.
-        /// </summary>
-        public override String GetDropDDL(ITrigger iTrig)
-        {
-            if (iTrig == null)
-            {
-                return null;
-            }
-
-            String ddl = null;
-            try
-            {
-                Trigger trigger = iTrig as Trigger;//convert into Trigger
-                ddl = "DROP TRIGGER " +
-                        Utilities.CombineTheNames(trigger.SchemaName, trigger.Name, null);
-            }
-            catch (Exception e)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(477, 1, e.StackTrace);
-            }
-            return ddl;
-        }
-
-
-        public override String GetDropSource(ITrigger dbObject)
-        {
-            if (dbObject == null)
-            {
-                return null;
-            }
-
-            String src = null;
-            String sep;
-            try
-            {
-                // The user's separator setting wins; the default drop separator is used only when
-                // no setting can be read.
-                if(!IBM.Data.Tools.db2vcxml.UserSettingsUtil.getStatementSeparator(out sep))
-                {
-                    sep = DropSourceSeparator;
-                }
-
-                src = DropSourceLine + GetDropDDL(dbObject) + "\r\n" + sep + "\r\n";
-            }
-            catch (Exception e)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(476, 1, e.StackTrace);
-            }
-
-            return src;
-        }
-
-
-        /// <summary>
-        /// Every item is dropped no matter what its action flag is, and each drop is followed by a
-        /// separator. An empty list returns null.
-        /// </summary>
-        public override String GenerateDropStatement(List<ITrigger> listOfTrigObjects)//listOfTrigObjects which need to be drop, actionFlag = DROP flag
-        {
-            //entering
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceInfo);
-            VsaiDB2Trace.FncEntry(475);
-
-            String alterStatement = null;
-
-            try
-            {
-                foreach (ITrigger DBObject in listOfTrigObjects)//loop listOfTrigObjects
-                {
-                    alterStatement += GetDropDDL(DBObject);
-                    alterStatement += "\r\n" + BravoZa.Core.StatementSeparator + "\r\n";//next statement
-                }
-            }
-            catch (Exception e)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(475, 1, e.StackTrace);
-            }
-
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceError, "TriggersAlterStatement");
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceError, alterStatement);
-            VsaiDB2Trace.FncData(475, 2, alterStatement);
-
-            //exiting
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceInfo);
-            return alterStatement;
-        }
-
-
-        /// <summary>
-        /// Deleted triggers are skipped. New triggers use their raw text as it is, while others are
-        /// rebuilt by GetCreateDDL; the result is stored in TriggerCode.
-        /// </summary>
-        public override String GenerateCreateStatement(List<ITrigger> listOfTrigObjects)//listOfTrigobjects which need to be created
-        {
-            //entering
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceInfo);
-            VsaiDB2Trace.FncEntry(474);
-
-            String alterStatement = null;
-            bool logAllGetTextAttempt = false;
-            try
-            {
-                // The list is cast to Trigger here, so an ITrigger of another type throws, and the
-                // rest of the list is not processed.
-                foreach (Trigger DBObject in listOfTrigObjects)//loop listOfTrigObjects
-                {
-                    if (!DBObject.ActionFlag.Equals(ServerCore.ACTION_FLAG.DROP.ToString()))//if NOT DELETED
-                    {
-                        alterStatement += "\r\n" + BravoZa.Core.StatementSeparator + "\r\n";//next statement
-                        String tmp = "";
-                        // A blank name or blank text does not stop the loop. Every trigger is
-                        // still added, and one error at the end reports the whole script.
-                        if (DBObject.Name == null || DBObject.Name.Length == 0 || DBObject.TriggerText == null || DBObject.TriggerText.Length == 0)
-                        {
-                            //can't be blank as the user changed it, which means user intentionally changed the value (can't be blank)
-                            logAllGetTextAttempt = true;
-                        }
-
-                        if (DBObject.ActionFlag.Equals(ServerCore.ACTION_FLAG.CREATE.ToString()))
-                        {
-                            tmp += DBObject.TriggerText;
-                        }
-                        else
-                        {
-                            tmp = GetCreateDDL(DBObject);
-                        }
-
-                        if (tmp != null)
-                        {
-                            alterStatement += tmp;
-
-                            //Update this new create statement to the object
-                            DBObject.TriggerCode = tmp;
-                        }
-                    }
-                }
-            }
-            catch (Exception e)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(474, 1, e.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceError, e.StackTrace);
                 throw;
             }
 
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceError, "TriggersAlterStatement");
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceError, alterStatement);
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceError, "TriggersAlterStatement");
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceError, strCreateDDL);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceInfo);
 
-            //exiting
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceInfo);
-
-            if (logAllGetTextAttempt)
+            // Thrown after tracing, so the script is both logged and carried by the exception
+            // along with the localized error text.
+            if (contain)
             {
-                String errMsgTitle = CNLS.loadString("USER_ERROR_TRIGGER_DEF") + "\r\n";
-                errMsgTitle += CNLS.loadString("TRIG_VIEW_USER_ERRORS") + "\r\n";
-                VsaiDB2Trace.FncData(474, 2, errMsgTitle);
-                VsaiDB2Trace.FncData(474, 3, alterStatement);
-                // This is thrown after the trace exit, so the caller gets the full statement built
-                // so far together with the error.
-                throw new VSCreateDDLException(errMsgTitle, alterStatement);
+                string errDescription = CNLS.loadString("USER_ERROR_TRIGGER_DEF") + "\r\n";
+                errDescription = errDescription + CNLS.loadString("TRIG_VIEW_USER_ERRORS") + "\r\n";
+
+                throw new VSCreateDDLException(errDescription, strCreateDDL);
             }
-            return alterStatement;
+
+            return strCreateDDL;
         }
 
-
-        /// <summary>
-        /// Returns null when there are no new triggers or when any error is caught. A blank name or
-        /// text still throws after the script is built.
-        /// </summary>
-        public override String GenerateAlterStatement(List<ITrigger> listOfOldTrigObjects, List<ITrigger> listOfNewTrigObjects)
+        public override string GenerateAlterStatement(List<ITrigger> listOfOldTrigObjects, List<ITrigger> listOfNewTrigObjects)
         {
-            //entering
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceInfo);
-            VsaiDB2Trace.FncEntry(473);
+            // Always null: no alter script is produced from the old and new lists.
+            return null;
+        }
 
-            String alterStatement = null;
-            bool logAllGetTextAttempt = false;
-            if (listOfNewTrigObjects == null || listOfNewTrigObjects.Count == 0)
-            {
-                return null;
-            }
-
+        public override VSCommand GetDbObjectDrop(string schemaName, string uniqueName)
+        {
             try
             {
-                foreach (ITrigger DBObject in listOfNewTrigObjects)//loop listOfNewTrigObjects
+                // Both names must be non-empty; they are joined with a dot as given, e.g. S and T1
+                // give drop trigger S.T1.
+                if (schemaName != null && schemaName.Length != 0 &&
+                    uniqueName != null && uniqueName.Length != 0)
                 {
-                    Trigger theWrapper = DBObject as Trigger;
-                    if (theWrapper.Name == null || theWrapper.Name.Length == 0 || theWrapper.TriggerText == null || theWrapper.TriggerText.Length == 0)
+                    String strSQL = "drop trigger ";
                     {
-                            //can't be blank as the user changed it, which means user intentionally changed the value (can't be blank)
-                            logAllGetTextAttempt = true;
+                        strSQL += schemaName;
+                        strSQL += ".";
+                        strSQL += uniqueName;
                     }
-                    if (theWrapper.ActionFlag.Equals(ServerCore.ACTION_FLAG.CREATE.ToString()))//if CREATED
-                    {
-                        // New triggers add only comment changes, and GetComments returns null
-                        // here, so this produces no DDL. Matching requires the same schema and the
-                        // same trimmed name.
-                        foreach (ITrigger oldObject in listOfOldTrigObjects)
-                        {
-                            Trigger oldWrapper = oldObject as Trigger;
-                            // If the new or old name is null, Trim throws; the exception is caught
-                            // below and the method returns null.
-                            if (theWrapper.SchemaName == oldWrapper.SchemaName && theWrapper.Name.Trim().Equals(oldWrapper.Name.Trim()))
-                            {
-                                //if old comments not same as new comments, attach the comments
-                                if (UIUtilities.IsPropertyChanged(oldWrapper.Comment, theWrapper.Comment))
-                                {
-                                    alterStatement += GetComments(DBObject);
-                                }
-                                break;
-                            }
-                        }
-                    }
-                    else
-                    {//if NOT CREATED
-                        alterStatement += GetAlterDDL(DBObject);
-                    }
-                }
 
-                if (setCurrentSchema)
+                    return base.GetSQLCommand(strSQL);
+                }
+                else
                 {
-                    alterStatement += "\r\n" + BravoZa.Core.StatementSeparator + "\r\n";
-                    alterStatement += vsConn.SetCurrentSchemaSQL + " " + USER;
-                    setCurrentSchema = false;
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_EXCEPTIONS).TraceError, "ArgumentException: GetDbObjectDrop");
+                    // This exception is caught by the catch below, so callers of this method
+                    // receive null rather than an ArgumentException.
+                    throw new System.ArgumentException("GetDbObjectDrop");
                 }
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(473, 1, e.StackTrace);
+
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceError, e.StackTrace);
                 return null;
             }
 
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceError, "TriggersAlterStatement");
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceError, alterStatement);
-
-            //exiting
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceInfo);
-
-            if (logAllGetTextAttempt)
-            {
-                String errMsgTitle = CNLS.loadString("USER_ERROR_TRIGGER_DEF") + "\r\n";
-                errMsgTitle += CNLS.loadString("TRIG_VIEW_USER_ERRORS") + "\r\n";
-                VsaiDB2Trace.FncData(473, 2, errMsgTitle);
-                VsaiDB2Trace.FncData(473, 3, alterStatement);
-                throw new VSCreateDDLException(errMsgTitle, alterStatement);
-            }
-            return alterStatement;
         }
 
-
         /// <summary>
-        /// Both parts must be non-empty. The ArgumentException is caught by the method's own
-        /// handler, so the caller gets null instead of the exception.
+        /// Gets a VSCommand object with the settings required to get the trigger details. 
         /// </summary>
-        public override VSCommand GetDbObjectDrop(String schemaName, String uniqueName)
+        /// <param name="schemaName">Schema to which the trigger object belongs to.</param>
+        /// <param name="uniqueName">Unique identifier of the object.</param>
+        /// <exception cref="T:System.ArgumentException">
+        /// Schema name 'schemaName' should not be null and empty string.
+        /// Trigger object 'uniqueName' should not be null and empty string.
+        /// </exception>
+        /// <returns>VSCommand object to get the trigger details.</returns>        
+        public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
         {
-            try
-            {
-                if (schemaName == null || schemaName.Length == 0 ||
-                    uniqueName == null || uniqueName.Length == 0)
-                {
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_DB2_PROVIDER).TraceError, "ArgumentException: GetDbObjectDrop");
-                    VsaiDB2Trace.FncData(472, 1, "ArgumentException: GetDbObjectDrop");
-                    throw new ArgumentException("GetDbObjectDrop");
-                }
-
-                // The names are put in without quoting or escaping.
-                return GetSQLCommand("drop trigger " + schemaName + "." + uniqueName);
-            }
-            catch (Exception e)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(472, 2, e.StackTrace);
-                return null;
-            }
-        }
-
-
-        /// <summary>
-        /// Unlike drop, invalid arguments throw to the caller here. Single quotes are doubled, so
-        /// O'Brien becomes O''Brien inside the literal.
-        /// </summary>
-        public override VSCommand GetDbObjectDetails(String schemaName, String uniqueName)
-        {
+            // Unlike in GetDbObjectDrop, this check is outside any try block, so the
+            // ArgumentException reaches the caller.
             if (schemaName == null || schemaName.Length == 0 ||
                 uniqueName == null || uniqueName.Length == 0)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_DB2_PROVIDER).TraceError, "ArgumentException: GetDbObjectDetails");
-                VsaiDB2Trace.FncData(471, 1, "ArgumentException: GetDbObjectDetails");
-                throw new ArgumentException("GetDbObjectDetails");
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_EXCEPTIONS).TraceError, "ArgumentException: GetDbObjectDetails");
+                throw new System.ArgumentException("GetDbObjectDetails");
             }
+            else
+            {
+                // Single quotes are doubled so each value stays inside its SQL string literal,
+                // e.g. a'b becomes a''b; the filter matches uniqueName against the table name, so
+                // the query returns every trigger on that table.
+                string argumentString =
+                    " and tab.owner =  '" + schemaName.Replace("'", "''") +
+                    "' and tab.tabname = '" + uniqueName.Replace("'", "''") + "'";
 
-            String sqlFilter = " and tab.owner =  '" + schemaName.Replace("'", "''") + "' and tab.tabname = '" + uniqueName.Replace("'", "''") + "'";
-
-            return GetSQLCommand(getSQLDetails(sqlFilter));
+                return base.GetSQLCommand(GetZSeriesCatalogQuery(argumentString));
+            }
         }
 
-
-        #region Support methods
-
-
-        private String getSQLDetails(String aFilter)
+        string GetZSeriesCatalogQuery(string argumentString)
         {
-            String sql = null;
-
+            String query = null;
             try
             {
-
-                // This joins each trigger with its table and two body rows: datakey 'D' and
-                // datakey 'A', joined as TEXT. A trigger without both rows is not returned.
-                sql = "Select trig.owner as \"TRIGSCHEMA\", trig.trigname as \"TRIGNAME\", tab.owner as  \"TABSCHEMA\"," +
-                      "Tab.tabname as \"TABNAME\", trig.event as \"TRIGEVENT\", TRIM(TRIM(trigbody.data) || ' ' || TRIM(trigbody1.data)) as \"TEXT\" " +
-                      "from informix.systriggers trig, informix.systables tab, informix.systrigbody trigbody, " +
-                      "(select data, b.trigid as trigid from informix.systrigbody a , informix.systriggers b where b.trigid = a.trigid and a.datakey  in ('A')) as trigbody1  " +
-                      "where trig.tabid = tab.tabid and trig.trigid = trigbody.trigid  and trigbody.datakey in('D') and trigbody1.trigid = trig.trigid " + aFilter;
+                // Joins each trigger to its table and to two body rows, matched on trigid: the
+                // outer systrigbody row with datakey 'D' and the derived table's row with datakey
+                // 'A'. TEXT is the trimmed 'D' data, a space and the trimmed 'A' data. The
+                // caller's filter is appended after the last condition, which is why it starts
+                // with "and".
+                query =
+                    "Select trig.owner as \"TRIGSCHEMA\", trig.trigname as \"TRIGNAME\", tab.owner as  \"TABSCHEMA\",Tab.tabname as \"TABNAME\", trig.event as \"TRIGEVENT\", TRIM(TRIM(trigbody.data) || ' ' || TRIM(trigbody1.data)) as \"TEXT\"" +
+                    " from systriggers trig, systables tab, systrigbody trigbody, (select data, b.trigid as trigid from systrigbody a ,systriggers b where b.trigid = a.trigid and a.datakey  in ('A')) as trigbody1 " +
+                    " where trig.tabid = tab.tabid" +
+                    " and trig.trigid = trigbody.trigid " +
+                    " and trigbody.datakey in('D') and trigbody1.trigid = trig.trigid " +
+                    argumentString;
             }
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceError, e.StackTrace);
-                VsaiDB2Trace.FncData(470, 1, e.StackTrace);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceError, e.StackTrace);
             }
 
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSA_IFX_PROVIDER_OBJECT).TraceError, sql);
+            // The finished query is logged before it is returned; if building it failed, null is
+            // traced and returned.
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceError, "ZSeriesCatalogQuery");
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_UTILITY).TraceError, query);
 
-            return sql;
+            return query;
         }
-
-
-        #endregion
-
     }
-
 }

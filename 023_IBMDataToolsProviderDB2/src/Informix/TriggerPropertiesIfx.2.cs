@@ -1,223 +1,232 @@
+/*
+ * Wraps one Trigger object and exposes its fields as property-grid properties for a trigger
+ * designer, with every property reading and writing through m_trigger. SetDefaults prepares a new
+ * trigger: it loads the schema list, writes the default body text, builds the event and mode
+ * choice lists, and assigns enabled mode, the insert event and a numbered name. QueryListBox hands
+ * those lists to the grid by localized property name. EnableDisableProperties_Initialize registers
+ * PropertyCommands for create or alter mode. EnableDisableProperties then uses those commands to
+ * unlock or clear the row-reference fields for the chosen event, so it depends on that
+ * registration having run first.
+ */
 using System;
 using System.Collections;
 using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Windows.Forms;
 using System.Drawing.Design;
-using Microsoft.VisualStudio;
-using Microsoft.VisualStudio.Designer.Interfaces;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.Utilities.Common;
-using System.Windows.Forms;
+using IBM.Data.DB2;
 
 namespace IBM.Data.Tools.Provider.DB2.Informix
 {
-	/// <summary>
-	/// Property-grid wrapper around one Trigger object. It supplies default names and text, the
-	/// choice lists for the grid, and the editable or read-only state of each property for the
-	/// create and alter cases.
-	/// </summary>
 	public class TriggerPropertiesIfx : TriggerProperties
 	{
+		/// <summary>
+		/// Shared by every instance. TriggerName increments it before use, so the first default
+		/// name in the process ends in 1 and the second in 2, whichever designer asks.
+		/// </summary>
+		private static int m_uniqueTriggerNameIfx = 0; //To create a unique default trigger name
+		/// <summary>
+		/// Backing store for every property below. Replacing it through ContainedObject redirects
+		/// all of them at once.
+		/// </summary>
+		public Trigger m_trigger;
+		private int m_triggerSeq = 0;
+		private ListBox m_schemalist = null;
+		private DataConn m_IBMO = null;
+		private bool m_ColumnsSectionVisible=false;
+		private bool m_SQLEditorReadOnly=false;
+		private bool m_NameInGridReadOnly=false;
+		/// <summary>
+		/// Assigned only by SetDefaults. TriggerText and EnableDisableProperties compare it with
+		/// "TABLE", so SetDefaults must run before either of them.
+		/// </summary>
+		public string designer;
+		
+		/// <summary>
+		/// Static, so the most recent SetDefaults call from any instance decides its value. After
+		/// such a call it holds only "TABLE" or "VIEW".
+		/// </summary>
+		public static string typeOfDesigner="TABLE";
 
-		// fields
-		private static int m_trigNum = 0;
-		private int m_trigSeq = 0;
-		private ListBox m_schemaList = null;
-		private DataConn m_dataConn = null;
-		private bool m_columnsSectionVisible = false;
-		private bool m_sqlEditorReadOnly = false;
-		private bool m_nameInGridReadOnly = false;
-        /// <summary>
-        /// Static, so the last SetDefaults call on any instance decides this value for all
-        /// instances. Per-instance logic reads the designer field instead.
-        /// </summary>
-        public static string typeOfDesigner = "TABLE";
-        public string designer;
-
-		// trigger info lists
-		public string[] triggerEventList = null;
-		public string[] triggerTimeList = null;
-		public string[] triggerModeList = null;
+		/// <summary>
+		/// Filled by SetDefaults and returned by QueryListBox. The time and frequency lists are not
+		/// filled here.
+		/// </summary>
+		public string [] triggerEventList = null;
+		public string [] triggerTimeList = null;
+		public string [] triggerModeList = null;	
 		public string[] triggerFrequencyList = null;
-
-		// actual trigger object
-		public IBM.Data.Tools.BravoZa.Trigger m_trigger = null;
-
-		#region Trigger Manipulation
-
+		
+		#region Public Interface
 		public TriggerPropertiesIfx()
 		{
-			IBM.Data.Tools.BravoZa.Trigger m__trigger = new IBM.Data.Tools.BravoZa.Trigger();
-			m_trigger = m__trigger;
-
-		}		
-			
+			m_trigger = new Trigger();
+		}
 		/// <summary>
-		/// Only this constructor stores a connection. After the parameterless one, setSchemaList
-		/// receives null, and any failure there is caught and traced.
+		/// The connection kept here is the one LoadSchemaList queries when SetDefaults runs. The
+		/// parameterless constructor leaves it null.
 		/// </summary>
 		public TriggerPropertiesIfx(DataConn dataConn)
-		{	
-			m_trigger = new IBM.Data.Tools.BravoZa.Trigger();
-			this.m_dataConn = dataConn;
+		{
+			m_trigger = new Trigger();
+			m_IBMO = dataConn;
 		}
-
 		/// <summary>
-		/// The ListBox is created only after the schema query returns. If that query throws,
-		/// m_schemaList keeps its earlier value, which may be null. A null result gives an empty
-		/// list.
+		/// Builds a fresh ListBox on each call and replaces any earlier one. If fetching the
+		/// schemas throws, m_schemalist keeps its previous value, which is null on the first call.
 		/// </summary>
-		private void setSchemaList(DataConn dataConn)
+		private void LoadSchemaList (DataConn p_iconnection)
 		{
-			try
+			try 
 			{
-				ArrayList schemaList = new ArrayList() ;
-				UIUtilities.GetListOfSchemas(dataConn, out schemaList);
-				m_schemaList = new ListBox();
-				if (schemaList != null)
-				{
-					for (int i = 0 ; i < schemaList.Count ; i++)
-					{
-						m_schemaList.Items.Add(schemaList[i]);
-					}
-				}
-			}
-			catch (Exception e)
+				ArrayList schemas = new ArrayList();
+				IBM.Data.Tools.Utilities.Common.UIUtilities.GetListOfSchemas (p_iconnection, out schemas);
+				m_schemalist = new ListBox();
+				// A null result leaves an empty list rather than no list.
+				if (schemas != null)
+				  for (int counter = 0; counter < schemas.Count; counter++)
+					m_schemalist.Items.Add (schemas[counter]);
+			} 
+			catch(Exception exc) 
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
-				VsaiDB2Trace.FncData(491 , VsaiDB2Trace.Start , e.StackTrace) ;
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, exc.StackTrace); 
 			}
 		}
-
-        /// <summary>
-        /// The field designer must be set before SetProviderDefaults, because getADefaultTrigText
-        /// reads the field and not the parameter. The order is: schema list, then text, then event
-        /// list, then the defaults for mode, event and name.
-        /// </summary>
-        public override void SetDefaults(string m_designer)
+		/// <summary>
+		/// Runs its steps in a fixed order: schemas, body text, designer type, choice lists, then
+		/// default values. An exception is logged and skips every later step, which can leave the
+		/// choice lists null.
+		/// </summary>
+		public override void SetDefaults(string m_designer)
 		{
-			try
+			try 
 			{
-                designer = m_designer;
-				setSchemaList(m_dataConn);
-				SetProviderDefaults(designer);
-				// Any designer value other than "TABLE" is treated as a view.
-				if (designer.Equals("TABLE"))
-				{
+				designer = m_designer;
+				//Getting the Schema list going
+				this.LoadSchemaList(this.m_IBMO);
+				SetProviderDefaults(this.designer);
+				// The comparison is exact and case-sensitive, so any other value, such as "table",
+				// is treated as a view.
+				if(this.designer.Equals("TABLE"))
 					typeOfDesigner = "TABLE";
-
-				}
 				else
-				{
 					typeOfDesigner = "VIEW";
-				}
-				if (typeOfDesigner.Equals("TABLE"))
+				if(typeOfDesigner.Equals("TABLE"))
 				{
-					// Only table triggers offer SELECT as an event; views get just INSERT, UPDATE
-					// and DELETE.
-					this.triggerEventList = new string[4];
-					this.triggerEventList[0] = CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT");
-					this.triggerEventList[1] = CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE");
-					this.triggerEventList[2] = CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE");
-					this.triggerEventList[3] = CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT");
+					// Table triggers offer four events including select. The view branch offers
+					// only insert, update and delete.
+					this.triggerEventList = new string [4];
+					this.triggerEventList[0] =CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT");
+					this.triggerEventList[1] =CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE");
+					this.triggerEventList[2] =CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE");
+					this.triggerEventList[3] =CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT");
 				}
 				else
 				{
-					this.triggerEventList = new string[3];
-					this.triggerEventList[0] = CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT");
-					this.triggerEventList[1] = CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE");
-					this.triggerEventList[2] = CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE");
+					this.triggerEventList = new string [3];
+					this.triggerEventList[0] =CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT");
+					this.triggerEventList[1] =CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE");
+					this.triggerEventList[2] =CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE");
 				}
-				this.triggerModeList = new string[2];
-				this.triggerModeList[0] = CNLS.loadString("TRIG_VIEW_TRIGGER_MODE_ENABLED");
-				this.triggerModeList[1] = CNLS.loadString("TRIG_VIEW_TRIGGER_MODE_DISABLED");
-				TriggerMode = CNLS.loadString("TRIG_VIEW_TRIGGER_MODE_ENABLED");
-				TriggerEvent = CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT");
-				// Each call takes a new number from the shared counter, even when the name is
-				// later overwritten.
-				Name = getATrigName();
+				
+				this.triggerModeList = new string [2];
+				this.triggerModeList[0] =CNLS.loadString("TRIG_VIEW_TRIGGER_MODE_ENABLED");
+				this.triggerModeList[1] =CNLS.loadString("TRIG_VIEW_TRIGGER_MODE_DISABLED");
+
+				// The defaults use the same localized strings as the lists, so each default
+				// appears among the grid's choices.
+				TriggerMode     =CNLS.loadString("TRIG_VIEW_TRIGGER_MODE_ENABLED");
+				TriggerEvent    =CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT");
+				Name            =TriggerName();
 			}
-			catch (Exception e)
+			catch(Exception exc) 
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
-				VsaiDB2Trace.FncData(490 , VsaiDB2Trace.Start , e.StackTrace) ;
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, exc.StackTrace); 
 			}
 		}
-
 		/// <summary>
-		/// The parameter is not read; the text depends on the designer field set by SetDefaults.
+		/// TriggerText reads the designer field, which SetDefaults assigns just before calling
+		/// this, rather than the parameter.
 		/// </summary>
-		public void SetProviderDefaults(string designer)
+		public  void SetProviderDefaults(string designer)
 		{
-			m_trigger.TriggerText = getADefaultTrigText();
+			m_trigger.Text = TriggerText();
 		}
-
 		/// <summary>
-		/// Table triggers get a WHEN(...) condition line ahead of the body, view triggers only the
-		/// body. Both end with ";". If a resource lookup throws, the text built so far is returned,
-		/// possibly "".
+		/// For a table the text is "WHEN( " plus the first localized default, then " )" and a
+		/// newline, then the second default and a semicolon. A view gets only the second default
+		/// and the semicolon. On an exception, whatever text was built so far is returned.
 		/// </summary>
-		private string getADefaultTrigText()
+		string TriggerText()
 		{
-			string trigText = "";
-			try
+			string m_TriggerText="";
+
+			try 
 			{
+
 				if (designer.Equals("TABLE"))
 				{
-					trigText = "WHEN( ";
-					trigText = trigText + CNLS.loadString("TRIG_VIEW_TRIGGER_TEXT_DEFAULT0") + " )\n";
+					m_TriggerText="WHEN( ";
+					m_TriggerText +=CNLS.loadString("TRIG_VIEW_TRIGGER_TEXT_DEFAULT0")+" )\n";
 				}
-
-				trigText = trigText + CNLS.loadString("TRIG_VIEW_TRIGGER_TEXT_DEFAULT1") + ";";
+				m_TriggerText +=CNLS.loadString("TRIG_VIEW_TRIGGER_TEXT_DEFAULT1")+";";
 			}
-			catch (Exception e)
+			catch(Exception exc) 
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
-				VsaiDB2Trace.FncData(489 , VsaiDB2Trace.Start , e.StackTrace) ;
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, exc.StackTrace); 
 			}
-			return trigText;
+			return m_TriggerText;
 		}
-		private string getATrigName()
+		string TriggerName()
 		{
-			// The number is pre-incremented, so the first default name ends in 1. The result goes
-			// through the same formatter the Name getter uses.
-			return SQLIdentifierFormatter.FormatUserIdentifier(CNLS.loadString("TRIG_VIEW_TRIGGER_DEFAULT_NAME")+ (++m_trigNum));
-		}
+			const string KEY_STRING = "TRIG_VIEW_TRIGGER_DEFAULT_NAME";
 
+			// For example, the third default name in the process is the localized base text with 3
+			// appended, then passed through FormatUserIdentifier.
+			return SQLIdentifierFormatter.FormatUserIdentifier(CNLS.loadString(KEY_STRING)+(++m_uniqueTriggerNameIfx));
+		}
 		#endregion
 
 		#region Properties
-		// object model
-
 		[Browsable(false)]
-		public override IBM.Data.Tools.BravoZa.ITrigger ContainedObject
+		public override ITrigger ContainedObject
 		{
-			get { return m_trigger; }
-			// A value that is not a Trigger throws InvalidCastException here.
-			set { m_trigger = (Trigger)value; }
+			get
+			{
+				return m_trigger;
+			}
+			set
+			{
+				// The cast throws InvalidCastException for any ITrigger that is not a Trigger.
+				m_trigger = (Trigger)value;
+			}
 		}
 
+		[Editor(typeof(string), typeof(string))]
 		[DisplayName("TRIG_VIEW_TRIGGER_NAME")]
-		[Category("TRIG_VIEW_GENERAL")]
 		[Description("TRIG_VIEW_TRIGGER_NAME_DESC")]
-		[Editor(typeof(System.String), typeof(string))]
+		[Category("TRIG_VIEW_GENERAL")]
 		public override string Name
 		{
 			get
 			{
-				// The stored name is raw; formatting is applied on every read, so the getter and
-				// setter values can differ.
+				// The getter formats the stored name but the setter stores the value raw, so the
+				// value read back can differ from the value written.
 				return SQLIdentifierFormatter.FormatUserIdentifier(m_trigger.Name);
 			}
 			set
 			{
-				m_trigger.Name = value;
+				this.m_trigger.Name = value;
 			}
 		}
-		[DisplayName("TRIG_VIEW_OWNER_NAME")]
-		[Category("TRIG_VIEW_GENERAL")]
-		[Description("TRIG_VIEW_OWNER_NAME_DESC")]
+
 		[Editor(typeof(PropertyCombo), typeof(UITypeEditor))]
+		[DisplayName("TRIG_VIEW_OWNER_NAME")]
+		[Description("TRIG_VIEW_OWNER_NAME_DESC")]
+		[Category("TRIG_VIEW_GENERAL")]
 		public override string SchemaName
 		{
 			get
@@ -229,11 +238,12 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 				m_trigger.SchemaName = value;
 			}
 		}
+		
 
 		[DisplayName("TRIG_VIEW_TRIGGER_TIME")]
-		[Category("TRIG_VIEW_GENERAL")]
 		[Description("TRIG_VIEW_TRIGGER_TIME_DESC")]
-		[TypeConverter(typeof(PropertyList))]
+		[Category("TRIG_VIEW_GENERAL")]
+		[TypeConverterAttribute(typeof(PropertyList))]
 		[Browsable(false)]
 		public override string TriggerTime
 		{
@@ -244,13 +254,14 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			set
 			{
 				m_trigger.TriggerTime = value;
+				
 			}
 		}
 
 		[DisplayName("TRIG_VIEW_TRIGGER_EVENT")]
-		[Category("TRIG_VIEW_GENERAL")]
 		[Description("TRIG_VIEW_TRIGGER_EVENT_DESC")]
-		[TypeConverter(typeof(PropertyList))]
+		[Category("TRIG_VIEW_GENERAL")]
+		[TypeConverterAttribute(typeof(PropertyList))]
 		public override string TriggerEvent
 		{
 			get
@@ -260,31 +271,32 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			set
 			{
 				m_trigger.TriggerEvent = value;
-
+				
 			}
 		}
 
 		[DisplayName("TRIG_VIEW_TRIGGER_FREQUENCY")]
-		[Category("TRIG_VIEW_GENERAL")]
 		[Description("TRIG_VIEW_TRIGGER_FREQUENCY_DESC")]
-		[TypeConverter(typeof(PropertyList))]
+		[Category("TRIG_VIEW_GENERAL")]
+		[TypeConverterAttribute(typeof(PropertyList))]
 		[Browsable(false)]
 		public override string TriggerFrequency
 		{
 			get
 			{
-				return m_trigger.TriggerFrequency;
+				return m_trigger.Frequency;
 			}
 			set
 			{
-				m_trigger.TriggerFrequency = value;
+				m_trigger.Frequency = value;
+				
 			}
 		}
 
 		[DisplayName("TRIG_VIEW_TRIGGER_MODE")]
-		[Category("TRIG_VIEW_GENERAL")]
 		[Description("TRIG_VIEW_TRIGGER_MODE_DESC")]
-		[TypeConverter(typeof(PropertyList))]
+		[Category("TRIG_VIEW_GENERAL")]
+		[TypeConverterAttribute(typeof(PropertyList))]
 		public override string TriggerMode
 		{
 			get
@@ -294,13 +306,14 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			set
 			{
 				m_trigger.TriggerMode = value;
+				
 			}
 		}
 
+		[Editor(typeof(string), typeof(string))]
 		[DisplayName("TRIG_VIEW_TRIGGER_COMMENT")]
-		[Category("TRIG_VIEW_GENERAL")]
 		[Description("TRIG_VIEW_TRIGGER_COMMENT_DESC")]
-		[Editor(typeof(System.String), typeof(string))]
+		[Category("TRIG_VIEW_GENERAL")]
 		[Browsable(false)]
 		public override string Comment
 		{
@@ -314,116 +327,115 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			}
 		}
 
-		[DisplayName("TRIG_VIEW_TRIGGER_OLD_ROW")]
-		[Category("TRIG_VIEW_REFERENCE")]
-		[Description("TRIG_VIEW_TRIGGER_OLD_ROW_DESC")]
 		[Editor(typeof(string), typeof(string))]
+		[DisplayName("TRIG_VIEW_TRIGGER_OLD_ROW")]
+		[Description("TRIG_VIEW_TRIGGER_OLD_ROW_DESC")]
+		[Category("TRIG_VIEW_REFERENCE")]
 		public override string OldRowRef
 		{
 			get
 			{
-				return m_trigger.OldRowRef;
+				return m_trigger.OldRowReference;
 			}
 			set
 			{
-				m_trigger.OldRowRef = value;
+				m_trigger.OldRowReference = value;
 			}
 		}
-		
 
-		[DisplayName("TRIG_VIEW_TRIGGER_NEW_ROW")]
-		[Category("TRIG_VIEW_REFERENCE")]
-		[Description("TRIG_VIEW_TRIGGER_NEW_ROW_DESC")]
 		[Editor(typeof(string), typeof(string))]
+		[DisplayName("TRIG_VIEW_TRIGGER_NEW_ROW")]
+		[Description("TRIG_VIEW_TRIGGER_NEW_ROW_DESC")]
+		[Category("TRIG_VIEW_REFERENCE")]
 		public override string NewRowRef
 		{
 			get
 			{
-				return m_trigger.NewRowRef;
+				return m_trigger.NewRowReference;
 			}
 			set
 			{
-				m_trigger.NewRowRef = value;
+				m_trigger.NewRowReference = value;
 			}
 		}
 
-		[DisplayName("TRIG_VIEW_TRIGGER_OLD_TABLE")]
-		[Category("TRIG_VIEW_REFERENCE")]
-		[Description("TRIG_VIEW_TRIGGER_OLD_TABLE_DESC")]
-		[Editor(typeof(string), typeof(string))]
 		[Browsable(false)]
+		[Editor(typeof(string), typeof(string))]
+		[DisplayName("TRIG_VIEW_TRIGGER_OLD_TABLE")]
+		[Description("TRIG_VIEW_TRIGGER_OLD_TABLE_DESC")]
+		[Category("TRIG_VIEW_REFERENCE")]
 		public override string OldTableRef
 		{
 			get
 			{
-				return m_trigger.OldTableRef;
+				return m_trigger.OldTableReference;
 			}
 			set
 			{
-				m_trigger.OldTableRef = value;
+				m_trigger.OldTableReference = value;
 			}
 		}
-		
 
-		[DisplayName("TRIG_VIEW_TRIGGER_NEW_TABLE")]
-		[Category("TRIG_VIEW_REFERENCE")]
-		[Description("TRIG_VIEW_TRIGGER_NEW_TABLE_DESC")]
 		[Editor(typeof(string), typeof(string))]
+		[DisplayName("TRIG_VIEW_TRIGGER_NEW_TABLE")]
+		[Description("TRIG_VIEW_TRIGGER_NEW_TABLE_DESC")]
+		[Category("TRIG_VIEW_REFERENCE")]
 		[Browsable(false)]
 		public override string NewTableRef
 		{
 			get
 			{
-				return m_trigger.NewTableRef;
+				return m_trigger.NewTableReference;
 			}
 			set
 			{
-				m_trigger.NewTableRef = value;
+				m_trigger.NewTableReference = value;
 			}
 		}
 
-		[DisplayName("TRIG_VIEW_TRIGGER_CREATE_TIME")]
-		[Category("TRIG_VIEW_GENERAL")]
-		[Description("TRIG_VIEW_TRIGGER_CREATE_TIME_DESC")]
-		[Editor(typeof(System.DateTime), typeof(System.DateTime))]
-		[ReadOnly(true)]
+
 		[Browsable(false)]
+		[ReadOnly(true)]
+		[Editor(typeof(DateTime), typeof(DateTime))]
+		[DisplayName("TRIG_VIEW_TRIGGER_CREATE_TIME")]
+		[Description("TRIG_VIEW_TRIGGER_CREATE_TIME_DESC")]
+		[Category("TRIG_VIEW_GENERAL")]
 		public override DateTime CreationTime
 		{
 			get
 			{
-				return m_trigger.CreationTime;
+				return m_trigger.CreateTime;
 			}
 			set
 			{
-				m_trigger.CreationTime = value;
+				m_trigger.CreateTime = value;
 			}
 		}
 
+		[Editor(typeof(string), typeof(string))]
 		[DisplayName("TRIG_VIEW_TRIGGER_DEFINER")]
-		[Category("TRIG_VIEW_GENERAL")]
 		[Description("TRIG_VIEW_TRIGGER_DEFINER_DESC")]
-		[Editor(typeof(System.String), typeof(string))]
-		[ReadOnly(true)]
+		[Category("TRIG_VIEW_GENERAL")]
 		[Browsable(false)]
+		[ReadOnly(true)]
 		public override string Definer
 		{
 			get
 			{
-				return m_trigger.Definer;
+				return m_trigger.CreateBy;
 			}
 			set
 			{
-				m_trigger.Definer = value;
+				m_trigger.CreateBy = value;
 			}
 		}
 
+		[Editor(typeof(string), typeof(string))]
 		[DisplayName("TRIG_VIEW_TRIGGER_QUALIFIER")]
-		[Category("TRIG_VIEW_GENERAL")]
 		[Description("TRIG_VIEW_TRIGGER_QUALIFIER_DESC")]
-		[Editor(typeof(System.String), typeof(string))]
-		[ReadOnly(true)]
+		[Category("TRIG_VIEW_GENERAL")]
 		[Browsable(false)]
+		[ReadOnly(true)]
 		public override string Qualifier
 		{
 			get
@@ -435,410 +447,251 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 				m_trigger.Qualifier = value;
 			}
 		}
-		#region non-Dispaly Member for PropertyPages
+
 
 		[Browsable(false)]
-		public override bool ColumnsSectionVisible
+		public override bool ColumnsSectionVisible 
 		{
-			get{return m_columnsSectionVisible;}
-			set{m_columnsSectionVisible = value;}
+			get {return m_ColumnsSectionVisible;}
+			set {m_ColumnsSectionVisible = value;}
 		}
 
 		[Browsable(false)]
 		public override bool SQLEditorReadOnly
 		{
-			get{return m_sqlEditorReadOnly;}
-			set{m_sqlEditorReadOnly = value;}
+			get {return m_SQLEditorReadOnly;}
+			set {m_SQLEditorReadOnly = value;}
 		}
 
 		[Browsable(false)]
 		public override ListBox SchemaList
 		{
-			get{return m_schemaList;}
-			set{m_schemaList = value;}
+			get {return m_schemalist;}
+			set {m_schemalist = value;}
 		}
 
 		[Browsable(false)]
 		public override int TriggerSeq
 		{
-			get{return m_trigSeq;}
-			set{m_trigSeq = value;}
+			get {return m_triggerSeq;}
+			set {m_triggerSeq = value;}
 		}
 
 		[Browsable(false)]
 		public override bool NameInGridReadOnly
 		{
-			get{return m_nameInGridReadOnly;}
-			set{m_nameInGridReadOnly = value;}
+			get {return m_NameInGridReadOnly;}
+			set {m_NameInGridReadOnly = value;}
 		}
 		#endregion
 
-		#endregion
-
-		#region Public methods
-
+		#region Methods
 		/// <summary>
-		/// Returns a row of two cells, name and event. If reading either throws, the remaining
-		/// cells stay null.
+		/// Returns [Name, TriggerEvent] for the trigger's row in the grid. If a getter throws, the
+		/// remaining slots stay null.
 		/// </summary>
 		public override object[] GetDataForGridRow()
 		{
-			object[] row = new object[2];
-			try
+			object[] m = new object[2];
+			try 
 			{
-				row[0] = Name;
-				string strType = "";
-				strType = TriggerEvent;
-				row[1] = strType;
+				m[0]=Name;
+				string m_events="";
+				m_events      = TriggerEvent;
+				m[1]=m_events;
+				
 			}
-			catch (Exception e)
+			catch(Exception exc) 
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
-				VsaiDB2Trace.FncData(488 , VsaiDB2Trace.Start , e.StackTrace) ;
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, exc.StackTrace); 
 			}
-			return row;
+			return m;
 		}
 
 		/// <summary>
-		/// whichProp is compared with localized display names, so it must be the loaded resource
-		/// text and not the property identifier. Modes and events come back as string arrays,
-		/// schemas as the ListBox itself. A missing match or an exception gives null.
+		/// Matches whichProp against localized display names and returns null when nothing matches.
+		/// The schema entry is a ListBox while the others are string arrays, so callers must handle
+		/// both types.
 		/// </summary>
 		public override object QueryListBox(string whichProp)
 		{
-			try
+			try 
 			{
-				if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_MODE")))
-				{
-					return this.triggerModeList;
-				}
-				else if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT")))
-				{
-					return this.triggerEventList;
+				if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_OWNER_NAME")))
+					return this.SchemaList;
 
-				}
-				else if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_OWNER_NAME")))
-				{
-					return this.m_schemaList;
-				}
-			}
-			catch (Exception e)
+				if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_MODE")))
+					return this.triggerModeList;
+
+				if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT")))
+					return this.triggerEventList;
+			} 
+			catch(Exception exc) 
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
-				VsaiDB2Trace.FncData(487 , VsaiDB2Trace.Start , e.StackTrace) ;
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, exc.StackTrace); 
 			}
 			return null;
+
 		}
 
 		/// <summary>
-		/// Only the create and alter flags are handled; any other ActionFlag leaves
-		/// PropertyCommands untouched.
+		/// ActionFlags holds the action as text, so it is compared with the enum member names. If
+		/// it matches neither ALTER nor CREATE, no commands are registered.
 		/// </summary>
 		public override void EnableDisableProperties_Initialize()
 		{
-			try
+			try 
 			{
-				if (m_trigger.ActionFlag.Equals(IBM.Data.Tools.BravoZa.Trigger.ACTION_FLAG.CREATE.ToString()))
-				{
-					EnableDisableProperties_Create();
-				}
-				else if (m_trigger.ActionFlag.Equals(IBM.Data.Tools.BravoZa.Trigger.ACTION_FLAG.ALTER.ToString()))
-				{
+				if (m_trigger.ActionFlags.Equals(IBM.Data.Tools.BravoZa.DatabaseObject.ACTION_FLAG.ALTER.ToString()))
 					EnableDisableProperties_Alter();
-				}
+
+				else if (m_trigger.ActionFlags.Equals(IBM.Data.Tools.BravoZa.DatabaseObject.ACTION_FLAG.CREATE.ToString()))
+					EnableDisableProperties_Create();
 			}
-			catch(Exception e)
+			catch(Exception exc) 
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
-				VsaiDB2Trace.FncData(486 , VsaiDB2Trace.Start , e.StackTrace) ;
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, exc.StackTrace); 
 			}
 		}
 
 		/// <summary>
-		/// Needs PropertyCommands filled by EnableDisableProperties_Create first. A missing key
-		/// throws and is caught here, and the remaining steps are skipped. On ALTER it returns at
-		/// once, so the alter read-only state stays intact.
+		/// In alter mode it returns at once, so the reference fields keep the settings from
+		/// EnableDisableProperties_Alter. Otherwise it looks up commands that
+		/// EnableDisableProperties_Create added.
 		/// </summary>
 		public override void EnableDisableProperties()
 		{
-			// disable the Reference properties
-			try
+			try 
 			{
-				if (m_trigger.ActionFlag.Equals(IBM.Data.Tools.BravoZa.Trigger.ACTION_FLAG.ALTER.ToString()))
-				{
+				if (this.m_trigger.ActionFlags.Equals(IBM.Data.Tools.BravoZa.DatabaseObject.ACTION_FLAG.ALTER.ToString()))
 					return;
-				}
 
-				// All reference fields are locked first, and only those that fit the current event
-				// are unlocked below. Changing this order would leave fields editable from an
-				// earlier event.
-				PropertyCommands["OldRowRef"].ReadOnly = true; 
-				PropertyCommands["NewRowRef"].ReadOnly = true; 
-				PropertyCommands["OldTableRef"].ReadOnly = true; 
-				PropertyCommands["NewTableRef"].ReadOnly = true; 
-				PropertyCommands["TriggerFrequency"].ReadOnly = false; 
-				if ( TriggerEvent != null )
-				{
-					// Both sides are trimmed before comparing, so extra whitespace in the stored
-					// event or in the resource text does not block a match.
-					if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim())
-						|| TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT").Trim()))
-					{
-						// The column section is shown only for UPDATE or SELECT events on a table.
-						// In every other case it is hidden.
-						if ( designer.Equals("TABLE") )
-							ColumnsSectionVisible = true;
-						else
-							ColumnsSectionVisible = false;
-					}
-					else
-					{
-						ColumnsSectionVisible = false;
-					}
-				}
+				// Locks all four references and unlocks frequency first; the event checks below
+				// then re-open only the references that apply.
+				this.PropertyCommands["OldRowRef"].ReadOnly=true;
+				this.PropertyCommands["NewRowRef"].ReadOnly=true;
+				this.PropertyCommands["OldTableRef"].ReadOnly=true;
+				this.PropertyCommands["NewTableRef"].ReadOnly=true;
+				this.PropertyCommands["TriggerFrequency"].ReadOnly=false;
+
+				// Both sides are trimmed so padding in the localized strings cannot break the
+				// match.
+				if (TriggerEvent != null &&
+					(TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()) ||
+					TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT").Trim())) &&
+					this.designer.Equals("TABLE"))
+					this.ColumnsSectionVisible=true;
 				else
+					this.ColumnsSectionVisible=false;
+
+				// Example: with DELETE, only OldRowRef is unlocked. NewRowRef stays read-only and
+				// is then cleared below.
+				if (TriggerEvent != null)
 				{
-					ColumnsSectionVisible = false;
+					if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()))
+					{
+						this.PropertyCommands["NewRowRef"].ReadOnly=false;
+					}
+					else if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT").Trim()))
+					{
+						this.PropertyCommands["OldRowRef"].ReadOnly=false;
+					}
+					else if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim()))
+					{
+						this.PropertyCommands["OldRowRef"].ReadOnly=false;
+					}
+					else if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
+					{
+						this.PropertyCommands["OldRowRef"].ReadOnly=false;
+						this.PropertyCommands["NewRowRef"].ReadOnly=false;
+					}
 				}
 
-				if ( TriggerEvent != null )
+				// Clearing drops a reference that no longer fits the event. For example, switching
+				// from UPDATE to INSERT empties OldRowRef.
+				if (this.PropertyCommands["NewRowRef"].ReadOnly)
 				{
-					// INSERT unlocks only the new row, DELETE and SELECT only the old row, UPDATE
-					// both. Table references stay locked in every case.
-					if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()))
-					{
-						PropertyCommands["NewRowRef"].ReadOnly = false;
-					}
-					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim())
-						|| TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT").Trim()))
-					{
-						PropertyCommands["OldRowRef"].ReadOnly = false;
-					}
-					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
-					{
-						PropertyCommands["OldRowRef"].ReadOnly = false;
-						PropertyCommands["NewRowRef"].ReadOnly = false;
-					}
+					this.NewRowRef="";
 				}
-				// A reference left read-only is cleared, so a name typed under a previous event is
-				// not kept with a trigger that cannot use it.
-				if (PropertyCommands["NewRowRef"].ReadOnly)
+				if (this.PropertyCommands["OldRowRef"].ReadOnly)
 				{
-					NewRowRef = "";
-				}
-				if (PropertyCommands["OldRowRef"].ReadOnly)
-				{
-					OldRowRef = "";
+					this.OldRowRef="";
 				}
 			}
-			catch(Exception e)
+			catch(Exception exc) 
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
-				VsaiDB2Trace.FncData(485 , VsaiDB2Trace.Start , e.StackTrace) ;
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, exc.StackTrace); 
 			}
 		}
 
 		/// <summary>
-		/// Forces the frequency to the each-row value and locks it. It only unlocks references, so
-		/// the caller must lock them first. SELECT unlocks nothing here.
-		/// </summary>
-		private void enableDisableProperties_BeforeTrigger()
-		{
-			try
-			{
-				TriggerFrequency = CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_EACHROW").Trim();
-				PropertyCommands["TriggerFrequency"].ReadOnly = true; 
-				if ( TriggerEvent != null )
-				{
-					if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()) )
-					{
-						PropertyCommands["NewRowRef"].ReadOnly = false;
-					}
-					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim()))
-					{
-						PropertyCommands["OldRowRef"].ReadOnly = false;
-					}
-					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
-					{
-						PropertyCommands["OldRowRef"].ReadOnly = false;
-						PropertyCommands["NewRowRef"].ReadOnly = false;
-					}
-				}
-			}
-			catch(Exception e)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
-				VsaiDB2Trace.FncData(484 , VsaiDB2Trace.Start , e.StackTrace) ;
-			}
-		}
-
-		/// <summary>
-		/// Like the each-row case, but it also unlocks the matching table reference (new, old, or
-		/// both for UPDATE). Frequency is left unchanged.
-		/// </summary>
-		private void enableDisableProperties_After_EachRow_Trigger()
-		{
-			try
-			{
-				if ( TriggerEvent != null )
-				{
-					if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()) )
-					{
-						PropertyCommands["NewRowRef"].ReadOnly = false;
-						PropertyCommands["NewTableRef"].ReadOnly = false;
-					}
-					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim()))
-					{
-						PropertyCommands["OldRowRef"].ReadOnly = false;
-						PropertyCommands["OldTableRef"].ReadOnly = false;
-					}
-					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
-					{
-						PropertyCommands["NewRowRef"].ReadOnly = false;
-						PropertyCommands["NewTableRef"].ReadOnly = false;
-						PropertyCommands["OldRowRef"].ReadOnly = false;
-						PropertyCommands["OldTableRef"].ReadOnly = false;
-					}
-				}
-			}
-			catch(Exception e)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
-				VsaiDB2Trace.FncData(483 , VsaiDB2Trace.Start , e.StackTrace) ;
-			}
-		}
-
-		/// <summary>
-		/// Same unlock rules as EnableDisableProperties: INSERT gives the new row, DELETE or SELECT
-		/// the old row, UPDATE both. Only unlocks.
-		/// </summary>
-		private void enableDisableProperties_After_EachSt_Trigger()
-		{
-			try
-			{
-				if ( TriggerEvent != null )
-				{
-					if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()))
-					{
-						PropertyCommands["NewRowRef"].ReadOnly = false;
-					}
-					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim())
-						|| TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT").Trim()) )
-					{
-						PropertyCommands["OldRowRef"].ReadOnly = false;
-					}
-					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
-					{
-						PropertyCommands["OldRowRef"].ReadOnly = false;
-						PropertyCommands["NewRowRef"].ReadOnly = false;
-					}
-				}
-			}
-			catch(Exception e)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
-				VsaiDB2Trace.FncData(482 , VsaiDB2Trace.Start , e.StackTrace) ;
-			}
-		}
-
-		/// <summary>
-		/// Registers a command for every property the later toggling code looks up by name. A key
-		/// missing here makes EnableDisableProperties fail at that key.
+		/// Create mode leaves the SQL editor and the grid name editable and hides the columns
+		/// section until an event calls for it.
 		/// </summary>
 		public override void EnableDisableProperties_Create()
 		{
-			// Create Case
-			//           Enabled           ReadOnly  
-			//-------------------------------------
-			// Name				true				false
-			// SchemaName		true				false
-			// TriggerEvent		true				false
-			// TriggerMode		true				false
-			// TriggerTime		false				true
-			// TriggerFrequency false				true
-			// CreationTime		false				true
-			// Definer			false				true
-			// Default Schema	false				true
-			// OldRowRef		true				false
-			// NewRowRef		true				false
-			// OldTableRef		false				true
-			// NewTableRef		false				true
-			try
+			try 
 			{
-				SQLEditorReadOnly = false;
-				ColumnsSectionVisible = false;
-				NameInGridReadOnly = false;
-				PropertyCommands.Add(new PropertyCommand("Name",				true, false));
-				PropertyCommands.Add(new PropertyCommand("SchemaName",		true, false));
-				PropertyCommands.Add(new PropertyCommand("TriggerTime",		false, true));
-				PropertyCommands.Add(new PropertyCommand("TriggerEvent",		true, false));
-				PropertyCommands.Add(new PropertyCommand("TriggerFrequency", false,true));
-				PropertyCommands.Add(new PropertyCommand("TriggerMode",		true, false));
-				PropertyCommands.Add(new PropertyCommand("OldRowRef",			true, false));
-				PropertyCommands.Add(new PropertyCommand("NewRowRef",			true, false));
-				PropertyCommands.Add(new PropertyCommand("OldTableRef",		false,true));
-				PropertyCommands.Add(new PropertyCommand("NewTableRef",		false,true));
-				PropertyCommands.Add(new PropertyCommand("CreationTime",		false,true));
-				PropertyCommands.Add(new PropertyCommand("Definer",			false,true));
-				PropertyCommands.Add(new PropertyCommand("Qualifier",			false,true));
+				this.SQLEditorReadOnly=false;
+				this.ColumnsSectionVisible=false;
+				this.NameInGridReadOnly = false;
+				
+				// Registers every property that EnableDisableProperties later looks up by name, so
+				// leaving one out would make those lookups fail.
+				this.PropertyCommands.Add(new PropertyCommand("Name", true,  false));
+				this.PropertyCommands.Add(new PropertyCommand("SchemaName", true, false));
+				this.PropertyCommands.Add(new PropertyCommand("TriggerTime", false,  true));
+				this.PropertyCommands.Add(new PropertyCommand("TriggerEvent",   true, false));
+				this.PropertyCommands.Add(new PropertyCommand("TriggerFrequency",   false,   true));
+				this.PropertyCommands.Add(new PropertyCommand("TriggerMode",   true, false));
+				this.PropertyCommands.Add(new PropertyCommand("OldRowRef",   true, false));
+				this.PropertyCommands.Add(new PropertyCommand("NewRowRef",   true, false));
+				this.PropertyCommands.Add(new PropertyCommand("OldTableRef",   false, true));
+				this.PropertyCommands.Add(new PropertyCommand("NewTableRef",   false, true));
+				this.PropertyCommands.Add(new PropertyCommand("CreationTime",   false, true));
+				this.PropertyCommands.Add(new PropertyCommand("Definer",   false, true));
+				this.PropertyCommands.Add(new PropertyCommand("Qualifier",   false, true));
 			}
-			catch(Exception e)
+			catch(Exception exc)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
-				VsaiDB2Trace.FncData(481 , VsaiDB2Trace.Start , e.StackTrace) ;
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, exc.StackTrace); 
 			}
 		}
-
 		/// <summary>
-		/// Every property is registered read-only, and the SQL editor and grid name are locked.
-		/// EnableDisableProperties returns early for ALTER, so nothing unlocks them afterwards.
+		/// Alter mode makes the SQL editor and the grid name read-only. EnableDisableProperties
+		/// leaves these settings untouched.
 		/// </summary>
 		public override void EnableDisableProperties_Alter()
 		{
-			// Alter Case: everything defaul to read-only
-			//           Enabled           ReadOnly  
-			//-------------------------------------
-			// Name				true				true
-			// SchemaName		true				true
-			// TriggerEvent		true				true
-			// TriggerMode		true				true
-			// TriggerTime		true				true
-			// TriggerFrequency true				true
-			// CreationTime		true				true
-			// Definer			true				true
-			// Default Schema	true				true
-			// OldRowRef		false				true
-			// NewRowRef		false				true
-			// OldTableRef		false				true
-			// NewTableRef		false				true
-			// SQLEditor		true				true
-			try
+			try 
 			{
-				SQLEditorReadOnly = true;
-				ColumnsSectionVisible = false;
-				NameInGridReadOnly = true;
+				this.SQLEditorReadOnly=true;
+				this.ColumnsSectionVisible=false;
+				this.NameInGridReadOnly = true;
+				
+				this.PropertyCommands.Add(new PropertyCommand("Name", true,  true));
+				
+				this.PropertyCommands.Add(new PropertyCommand("SchemaName", true, true));
+				this.PropertyCommands.Add(new PropertyCommand("TriggerTime", true, true)); 
+				this.PropertyCommands.Add(new PropertyCommand("TriggerEvent",   true, true));
+				this.PropertyCommands.Add(new PropertyCommand("TriggerFrequency",   true,   true));
+				this.PropertyCommands.Add(new PropertyCommand("TriggerMode",   true, true));
+				this.PropertyCommands.Add(new PropertyCommand("CreationTime",   true, true));
+				this.PropertyCommands.Add(new PropertyCommand("Definer",   true, true));
+				this.PropertyCommands.Add(new PropertyCommand("Qualifier",   true, true));
 
-				PropertyCommands.Add(new PropertyCommand("Name",				true, true));
-				PropertyCommands.Add(new PropertyCommand("SchemaName",		true, true));
-				PropertyCommands.Add(new PropertyCommand("TriggerTime",		true, true));
-				PropertyCommands.Add(new PropertyCommand("TriggerEvent",		true, true));
-				PropertyCommands.Add(new PropertyCommand("TriggerFrequency", true,true));
-				PropertyCommands.Add(new PropertyCommand("TriggerMode",		true, true));
-				PropertyCommands.Add(new PropertyCommand("CreationTime",		true, true));
-				PropertyCommands.Add(new PropertyCommand("Definer",			true, true));
-				PropertyCommands.Add(new PropertyCommand("Qualifier",			true, true));
-				PropertyCommands.Add(new PropertyCommand("OldRowRef",			false, true));
-				PropertyCommands.Add(new PropertyCommand("NewRowRef",			false, true));
-				PropertyCommands.Add(new PropertyCommand("OldTableRef",		false, true));
-				PropertyCommands.Add(new PropertyCommand("NewTableRef",		false, true));
+				// The reference fields get a different first flag from the general properties
+				// above, which all share the same pair of flags.
+				this.PropertyCommands.Add(new PropertyCommand("OldRowRef",   false, true));
+				this.PropertyCommands.Add(new PropertyCommand("NewRowRef",   false, true));
+				this.PropertyCommands.Add(new PropertyCommand("OldTableRef",   false, true));
+				this.PropertyCommands.Add(new PropertyCommand("NewTableRef",   false, true));
 			}
-			catch(Exception e)
+			catch(Exception exc)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
-				VsaiDB2Trace.FncData(480 , VsaiDB2Trace.Start , e.StackTrace) ;
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, exc.StackTrace); 
 			}
 		}
-
 		#endregion
 	}
 }

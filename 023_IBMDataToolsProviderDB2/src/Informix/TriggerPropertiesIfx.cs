@@ -1,232 +1,223 @@
-/*
- * Wraps one Trigger object and exposes its fields as property-grid properties for a trigger
- * designer, with every property reading and writing through m_trigger. SetDefaults prepares a new
- * trigger: it loads the schema list, writes the default body text, builds the event and mode
- * choice lists, and assigns enabled mode, the insert event and a numbered name. QueryListBox hands
- * those lists to the grid by localized property name. EnableDisableProperties_Initialize registers
- * PropertyCommands for create or alter mode. EnableDisableProperties then uses those commands to
- * unlock or clear the row-reference fields for the chosen event, so it depends on that
- * registration having run first.
- */
 using System;
 using System.Collections;
 using System.ComponentModel;
-using System.ComponentModel.Design;
-using System.Windows.Forms;
 using System.Drawing.Design;
+using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.Designer.Interfaces;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Property;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.DB2;
+using System.Windows.Forms;
 
 namespace IBM.Data.Tools.Provider.DB2.Informix
 {
+	/// <summary>
+	/// Property-grid wrapper around one Trigger object. It supplies default names and text, the
+	/// choice lists for the grid, and the editable or read-only state of each property for the
+	/// create and alter cases.
+	/// </summary>
 	public class TriggerPropertiesIfx : TriggerProperties
 	{
-		/// <summary>
-		/// Shared by every instance. TriggerName increments it before use, so the first default
-		/// name in the process ends in 1 and the second in 2, whichever designer asks.
-		/// </summary>
-		private static int m_uniqueTriggerNameIfx = 0; //To create a unique default trigger name
-		/// <summary>
-		/// Backing store for every property below. Replacing it through ContainedObject redirects
-		/// all of them at once.
-		/// </summary>
-		public Trigger m_trigger;
-		private int m_triggerSeq = 0;
-		private ListBox m_schemalist = null;
-		private DataConn m_IBMO = null;
-		private bool m_ColumnsSectionVisible=false;
-		private bool m_SQLEditorReadOnly=false;
-		private bool m_NameInGridReadOnly=false;
-		/// <summary>
-		/// Assigned only by SetDefaults. TriggerText and EnableDisableProperties compare it with
-		/// "TABLE", so SetDefaults must run before either of them.
-		/// </summary>
-		public string designer;
-		
-		/// <summary>
-		/// Static, so the most recent SetDefaults call from any instance decides its value. After
-		/// such a call it holds only "TABLE" or "VIEW".
-		/// </summary>
-		public static string typeOfDesigner="TABLE";
 
-		/// <summary>
-		/// Filled by SetDefaults and returned by QueryListBox. The time and frequency lists are not
-		/// filled here.
-		/// </summary>
-		public string [] triggerEventList = null;
-		public string [] triggerTimeList = null;
-		public string [] triggerModeList = null;	
+		// fields
+		private static int m_trigNum = 0;
+		private int m_trigSeq = 0;
+		private ListBox m_schemaList = null;
+		private DataConn m_dataConn = null;
+		private bool m_columnsSectionVisible = false;
+		private bool m_sqlEditorReadOnly = false;
+		private bool m_nameInGridReadOnly = false;
+        /// <summary>
+        /// Static, so the last SetDefaults call on any instance decides this value for all
+        /// instances. Per-instance logic reads the designer field instead.
+        /// </summary>
+        public static string typeOfDesigner = "TABLE";
+        public string designer;
+
+		// trigger info lists
+		public string[] triggerEventList = null;
+		public string[] triggerTimeList = null;
+		public string[] triggerModeList = null;
 		public string[] triggerFrequencyList = null;
-		
-		#region Public Interface
+
+		// actual trigger object
+		public IBM.Data.Tools.BravoZa.Trigger m_trigger = null;
+
+		#region Trigger Manipulation
+
 		public TriggerPropertiesIfx()
 		{
-			m_trigger = new Trigger();
-		}
+			IBM.Data.Tools.BravoZa.Trigger m__trigger = new IBM.Data.Tools.BravoZa.Trigger();
+			m_trigger = m__trigger;
+
+		}		
+			
 		/// <summary>
-		/// The connection kept here is the one LoadSchemaList queries when SetDefaults runs. The
-		/// parameterless constructor leaves it null.
+		/// Only this constructor stores a connection. After the parameterless one, setSchemaList
+		/// receives null, and any failure there is caught and traced.
 		/// </summary>
 		public TriggerPropertiesIfx(DataConn dataConn)
-		{
-			m_trigger = new Trigger();
-			m_IBMO = dataConn;
+		{	
+			m_trigger = new IBM.Data.Tools.BravoZa.Trigger();
+			this.m_dataConn = dataConn;
 		}
+
 		/// <summary>
-		/// Builds a fresh ListBox on each call and replaces any earlier one. If fetching the
-		/// schemas throws, m_schemalist keeps its previous value, which is null on the first call.
+		/// The ListBox is created only after the schema query returns. If that query throws,
+		/// m_schemaList keeps its earlier value, which may be null. A null result gives an empty
+		/// list.
 		/// </summary>
-		private void LoadSchemaList (DataConn p_iconnection)
+		private void setSchemaList(DataConn dataConn)
 		{
-			try 
+			try
 			{
-				ArrayList schemas = new ArrayList();
-				IBM.Data.Tools.Utilities.Common.UIUtilities.GetListOfSchemas (p_iconnection, out schemas);
-				m_schemalist = new ListBox();
-				// A null result leaves an empty list rather than no list.
-				if (schemas != null)
-				  for (int counter = 0; counter < schemas.Count; counter++)
-					m_schemalist.Items.Add (schemas[counter]);
-			} 
-			catch(Exception exc) 
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, exc.StackTrace); 
-			}
-		}
-		/// <summary>
-		/// Runs its steps in a fixed order: schemas, body text, designer type, choice lists, then
-		/// default values. An exception is logged and skips every later step, which can leave the
-		/// choice lists null.
-		/// </summary>
-		public override void SetDefaults(string m_designer)
-		{
-			try 
-			{
-				designer = m_designer;
-				//Getting the Schema list going
-				this.LoadSchemaList(this.m_IBMO);
-				SetProviderDefaults(this.designer);
-				// The comparison is exact and case-sensitive, so any other value, such as "table",
-				// is treated as a view.
-				if(this.designer.Equals("TABLE"))
-					typeOfDesigner = "TABLE";
-				else
-					typeOfDesigner = "VIEW";
-				if(typeOfDesigner.Equals("TABLE"))
+				ArrayList schemaList = new ArrayList() ;
+				UIUtilities.GetListOfSchemas(dataConn, out schemaList);
+				m_schemaList = new ListBox();
+				if (schemaList != null)
 				{
-					// Table triggers offer four events including select. The view branch offers
-					// only insert, update and delete.
-					this.triggerEventList = new string [4];
-					this.triggerEventList[0] =CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT");
-					this.triggerEventList[1] =CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE");
-					this.triggerEventList[2] =CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE");
-					this.triggerEventList[3] =CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT");
+					for (int i = 0 ; i < schemaList.Count ; i++)
+					{
+						m_schemaList.Items.Add(schemaList[i]);
+					}
 				}
-				else
-				{
-					this.triggerEventList = new string [3];
-					this.triggerEventList[0] =CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT");
-					this.triggerEventList[1] =CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE");
-					this.triggerEventList[2] =CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE");
-				}
-				
-				this.triggerModeList = new string [2];
-				this.triggerModeList[0] =CNLS.loadString("TRIG_VIEW_TRIGGER_MODE_ENABLED");
-				this.triggerModeList[1] =CNLS.loadString("TRIG_VIEW_TRIGGER_MODE_DISABLED");
-
-				// The defaults use the same localized strings as the lists, so each default
-				// appears among the grid's choices.
-				TriggerMode     =CNLS.loadString("TRIG_VIEW_TRIGGER_MODE_ENABLED");
-				TriggerEvent    =CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT");
-				Name            =TriggerName();
 			}
-			catch(Exception exc) 
+			catch (Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, exc.StackTrace); 
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
+				VsaiDB2Trace.FncData(491 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
 		}
-		/// <summary>
-		/// TriggerText reads the designer field, which SetDefaults assigns just before calling
-		/// this, rather than the parameter.
-		/// </summary>
-		public  void SetProviderDefaults(string designer)
-		{
-			m_trigger.Text = TriggerText();
-		}
-		/// <summary>
-		/// For a table the text is "WHEN( " plus the first localized default, then " )" and a
-		/// newline, then the second default and a semicolon. A view gets only the second default
-		/// and the semicolon. On an exception, whatever text was built so far is returned.
-		/// </summary>
-		string TriggerText()
-		{
-			string m_TriggerText="";
 
-			try 
+        /// <summary>
+        /// The field designer must be set before SetProviderDefaults, because getADefaultTrigText
+        /// reads the field and not the parameter. The order is: schema list, then text, then event
+        /// list, then the defaults for mode, event and name.
+        /// </summary>
+        public override void SetDefaults(string m_designer)
+		{
+			try
 			{
-
+                designer = m_designer;
+				setSchemaList(m_dataConn);
+				SetProviderDefaults(designer);
+				// Any designer value other than "TABLE" is treated as a view.
 				if (designer.Equals("TABLE"))
 				{
-					m_TriggerText="WHEN( ";
-					m_TriggerText +=CNLS.loadString("TRIG_VIEW_TRIGGER_TEXT_DEFAULT0")+" )\n";
-				}
-				m_TriggerText +=CNLS.loadString("TRIG_VIEW_TRIGGER_TEXT_DEFAULT1")+";";
-			}
-			catch(Exception exc) 
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, exc.StackTrace); 
-			}
-			return m_TriggerText;
-		}
-		string TriggerName()
-		{
-			const string KEY_STRING = "TRIG_VIEW_TRIGGER_DEFAULT_NAME";
+					typeOfDesigner = "TABLE";
 
-			// For example, the third default name in the process is the localized base text with 3
-			// appended, then passed through FormatUserIdentifier.
-			return SQLIdentifierFormatter.FormatUserIdentifier(CNLS.loadString(KEY_STRING)+(++m_uniqueTriggerNameIfx));
+				}
+				else
+				{
+					typeOfDesigner = "VIEW";
+				}
+				if (typeOfDesigner.Equals("TABLE"))
+				{
+					// Only table triggers offer SELECT as an event; views get just INSERT, UPDATE
+					// and DELETE.
+					this.triggerEventList = new string[4];
+					this.triggerEventList[0] = CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT");
+					this.triggerEventList[1] = CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE");
+					this.triggerEventList[2] = CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE");
+					this.triggerEventList[3] = CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT");
+				}
+				else
+				{
+					this.triggerEventList = new string[3];
+					this.triggerEventList[0] = CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT");
+					this.triggerEventList[1] = CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE");
+					this.triggerEventList[2] = CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE");
+				}
+				this.triggerModeList = new string[2];
+				this.triggerModeList[0] = CNLS.loadString("TRIG_VIEW_TRIGGER_MODE_ENABLED");
+				this.triggerModeList[1] = CNLS.loadString("TRIG_VIEW_TRIGGER_MODE_DISABLED");
+				TriggerMode = CNLS.loadString("TRIG_VIEW_TRIGGER_MODE_ENABLED");
+				TriggerEvent = CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT");
+				// Each call takes a new number from the shared counter, even when the name is
+				// later overwritten.
+				Name = getATrigName();
+			}
+			catch (Exception e)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
+				VsaiDB2Trace.FncData(490 , VsaiDB2Trace.Start , e.StackTrace) ;
+			}
 		}
+
+		/// <summary>
+		/// The parameter is not read; the text depends on the designer field set by SetDefaults.
+		/// </summary>
+		public void SetProviderDefaults(string designer)
+		{
+			m_trigger.TriggerText = getADefaultTrigText();
+		}
+
+		/// <summary>
+		/// Table triggers get a WHEN(...) condition line ahead of the body, view triggers only the
+		/// body. Both end with ";". If a resource lookup throws, the text built so far is returned,
+		/// possibly "".
+		/// </summary>
+		private string getADefaultTrigText()
+		{
+			string trigText = "";
+			try
+			{
+				if (designer.Equals("TABLE"))
+				{
+					trigText = "WHEN( ";
+					trigText = trigText + CNLS.loadString("TRIG_VIEW_TRIGGER_TEXT_DEFAULT0") + " )\n";
+				}
+
+				trigText = trigText + CNLS.loadString("TRIG_VIEW_TRIGGER_TEXT_DEFAULT1") + ";";
+			}
+			catch (Exception e)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
+				VsaiDB2Trace.FncData(489 , VsaiDB2Trace.Start , e.StackTrace) ;
+			}
+			return trigText;
+		}
+		private string getATrigName()
+		{
+			// The number is pre-incremented, so the first default name ends in 1. The result goes
+			// through the same formatter the Name getter uses.
+			return SQLIdentifierFormatter.FormatUserIdentifier(CNLS.loadString("TRIG_VIEW_TRIGGER_DEFAULT_NAME")+ (++m_trigNum));
+		}
+
 		#endregion
 
 		#region Properties
+		// object model
+
 		[Browsable(false)]
-		public override ITrigger ContainedObject
+		public override IBM.Data.Tools.BravoZa.ITrigger ContainedObject
 		{
-			get
-			{
-				return m_trigger;
-			}
-			set
-			{
-				// The cast throws InvalidCastException for any ITrigger that is not a Trigger.
-				m_trigger = (Trigger)value;
-			}
+			get { return m_trigger; }
+			// A value that is not a Trigger throws InvalidCastException here.
+			set { m_trigger = (Trigger)value; }
 		}
 
-		[Editor(typeof(string), typeof(string))]
 		[DisplayName("TRIG_VIEW_TRIGGER_NAME")]
-		[Description("TRIG_VIEW_TRIGGER_NAME_DESC")]
 		[Category("TRIG_VIEW_GENERAL")]
+		[Description("TRIG_VIEW_TRIGGER_NAME_DESC")]
+		[Editor(typeof(System.String), typeof(string))]
 		public override string Name
 		{
 			get
 			{
-				// The getter formats the stored name but the setter stores the value raw, so the
-				// value read back can differ from the value written.
+				// The stored name is raw; formatting is applied on every read, so the getter and
+				// setter values can differ.
 				return SQLIdentifierFormatter.FormatUserIdentifier(m_trigger.Name);
 			}
 			set
 			{
-				this.m_trigger.Name = value;
+				m_trigger.Name = value;
 			}
 		}
-
-		[Editor(typeof(PropertyCombo), typeof(UITypeEditor))]
 		[DisplayName("TRIG_VIEW_OWNER_NAME")]
-		[Description("TRIG_VIEW_OWNER_NAME_DESC")]
 		[Category("TRIG_VIEW_GENERAL")]
+		[Description("TRIG_VIEW_OWNER_NAME_DESC")]
+		[Editor(typeof(PropertyCombo), typeof(UITypeEditor))]
 		public override string SchemaName
 		{
 			get
@@ -238,12 +229,11 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 				m_trigger.SchemaName = value;
 			}
 		}
-		
 
 		[DisplayName("TRIG_VIEW_TRIGGER_TIME")]
-		[Description("TRIG_VIEW_TRIGGER_TIME_DESC")]
 		[Category("TRIG_VIEW_GENERAL")]
-		[TypeConverterAttribute(typeof(PropertyList))]
+		[Description("TRIG_VIEW_TRIGGER_TIME_DESC")]
+		[TypeConverter(typeof(PropertyList))]
 		[Browsable(false)]
 		public override string TriggerTime
 		{
@@ -254,14 +244,13 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			set
 			{
 				m_trigger.TriggerTime = value;
-				
 			}
 		}
 
 		[DisplayName("TRIG_VIEW_TRIGGER_EVENT")]
-		[Description("TRIG_VIEW_TRIGGER_EVENT_DESC")]
 		[Category("TRIG_VIEW_GENERAL")]
-		[TypeConverterAttribute(typeof(PropertyList))]
+		[Description("TRIG_VIEW_TRIGGER_EVENT_DESC")]
+		[TypeConverter(typeof(PropertyList))]
 		public override string TriggerEvent
 		{
 			get
@@ -271,32 +260,31 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			set
 			{
 				m_trigger.TriggerEvent = value;
-				
+
 			}
 		}
 
 		[DisplayName("TRIG_VIEW_TRIGGER_FREQUENCY")]
-		[Description("TRIG_VIEW_TRIGGER_FREQUENCY_DESC")]
 		[Category("TRIG_VIEW_GENERAL")]
-		[TypeConverterAttribute(typeof(PropertyList))]
+		[Description("TRIG_VIEW_TRIGGER_FREQUENCY_DESC")]
+		[TypeConverter(typeof(PropertyList))]
 		[Browsable(false)]
 		public override string TriggerFrequency
 		{
 			get
 			{
-				return m_trigger.Frequency;
+				return m_trigger.TriggerFrequency;
 			}
 			set
 			{
-				m_trigger.Frequency = value;
-				
+				m_trigger.TriggerFrequency = value;
 			}
 		}
 
 		[DisplayName("TRIG_VIEW_TRIGGER_MODE")]
-		[Description("TRIG_VIEW_TRIGGER_MODE_DESC")]
 		[Category("TRIG_VIEW_GENERAL")]
-		[TypeConverterAttribute(typeof(PropertyList))]
+		[Description("TRIG_VIEW_TRIGGER_MODE_DESC")]
+		[TypeConverter(typeof(PropertyList))]
 		public override string TriggerMode
 		{
 			get
@@ -306,14 +294,13 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			set
 			{
 				m_trigger.TriggerMode = value;
-				
 			}
 		}
 
-		[Editor(typeof(string), typeof(string))]
 		[DisplayName("TRIG_VIEW_TRIGGER_COMMENT")]
-		[Description("TRIG_VIEW_TRIGGER_COMMENT_DESC")]
 		[Category("TRIG_VIEW_GENERAL")]
+		[Description("TRIG_VIEW_TRIGGER_COMMENT_DESC")]
+		[Editor(typeof(System.String), typeof(string))]
 		[Browsable(false)]
 		public override string Comment
 		{
@@ -327,115 +314,116 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			}
 		}
 
-		[Editor(typeof(string), typeof(string))]
 		[DisplayName("TRIG_VIEW_TRIGGER_OLD_ROW")]
-		[Description("TRIG_VIEW_TRIGGER_OLD_ROW_DESC")]
 		[Category("TRIG_VIEW_REFERENCE")]
+		[Description("TRIG_VIEW_TRIGGER_OLD_ROW_DESC")]
+		[Editor(typeof(string), typeof(string))]
 		public override string OldRowRef
 		{
 			get
 			{
-				return m_trigger.OldRowReference;
+				return m_trigger.OldRowRef;
 			}
 			set
 			{
-				m_trigger.OldRowReference = value;
+				m_trigger.OldRowRef = value;
 			}
 		}
+		
 
-		[Editor(typeof(string), typeof(string))]
 		[DisplayName("TRIG_VIEW_TRIGGER_NEW_ROW")]
-		[Description("TRIG_VIEW_TRIGGER_NEW_ROW_DESC")]
 		[Category("TRIG_VIEW_REFERENCE")]
+		[Description("TRIG_VIEW_TRIGGER_NEW_ROW_DESC")]
+		[Editor(typeof(string), typeof(string))]
 		public override string NewRowRef
 		{
 			get
 			{
-				return m_trigger.NewRowReference;
+				return m_trigger.NewRowRef;
 			}
 			set
 			{
-				m_trigger.NewRowReference = value;
+				m_trigger.NewRowRef = value;
 			}
 		}
 
-		[Browsable(false)]
-		[Editor(typeof(string), typeof(string))]
 		[DisplayName("TRIG_VIEW_TRIGGER_OLD_TABLE")]
-		[Description("TRIG_VIEW_TRIGGER_OLD_TABLE_DESC")]
 		[Category("TRIG_VIEW_REFERENCE")]
+		[Description("TRIG_VIEW_TRIGGER_OLD_TABLE_DESC")]
+		[Editor(typeof(string), typeof(string))]
+		[Browsable(false)]
 		public override string OldTableRef
 		{
 			get
 			{
-				return m_trigger.OldTableReference;
+				return m_trigger.OldTableRef;
 			}
 			set
 			{
-				m_trigger.OldTableReference = value;
+				m_trigger.OldTableRef = value;
 			}
 		}
+		
 
-		[Editor(typeof(string), typeof(string))]
 		[DisplayName("TRIG_VIEW_TRIGGER_NEW_TABLE")]
-		[Description("TRIG_VIEW_TRIGGER_NEW_TABLE_DESC")]
 		[Category("TRIG_VIEW_REFERENCE")]
+		[Description("TRIG_VIEW_TRIGGER_NEW_TABLE_DESC")]
+		[Editor(typeof(string), typeof(string))]
 		[Browsable(false)]
 		public override string NewTableRef
 		{
 			get
 			{
-				return m_trigger.NewTableReference;
+				return m_trigger.NewTableRef;
 			}
 			set
 			{
-				m_trigger.NewTableReference = value;
+				m_trigger.NewTableRef = value;
 			}
 		}
 
-
-		[Browsable(false)]
-		[ReadOnly(true)]
-		[Editor(typeof(DateTime), typeof(DateTime))]
 		[DisplayName("TRIG_VIEW_TRIGGER_CREATE_TIME")]
-		[Description("TRIG_VIEW_TRIGGER_CREATE_TIME_DESC")]
 		[Category("TRIG_VIEW_GENERAL")]
+		[Description("TRIG_VIEW_TRIGGER_CREATE_TIME_DESC")]
+		[Editor(typeof(System.DateTime), typeof(System.DateTime))]
+		[ReadOnly(true)]
+		[Browsable(false)]
 		public override DateTime CreationTime
 		{
 			get
 			{
-				return m_trigger.CreateTime;
+				return m_trigger.CreationTime;
 			}
 			set
 			{
-				m_trigger.CreateTime = value;
+				m_trigger.CreationTime = value;
 			}
 		}
 
-		[Editor(typeof(string), typeof(string))]
 		[DisplayName("TRIG_VIEW_TRIGGER_DEFINER")]
-		[Description("TRIG_VIEW_TRIGGER_DEFINER_DESC")]
 		[Category("TRIG_VIEW_GENERAL")]
-		[Browsable(false)]
+		[Description("TRIG_VIEW_TRIGGER_DEFINER_DESC")]
+		[Editor(typeof(System.String), typeof(string))]
 		[ReadOnly(true)]
+		[Browsable(false)]
 		public override string Definer
 		{
 			get
 			{
-				return m_trigger.CreateBy;
+				return m_trigger.Definer;
 			}
 			set
 			{
-				m_trigger.CreateBy = value;
+				m_trigger.Definer = value;
 			}
 		}
 
-		[Editor(typeof(string), typeof(string))]
 		[DisplayName("TRIG_VIEW_TRIGGER_QUALIFIER")]
-		[Description("TRIG_VIEW_TRIGGER_QUALIFIER_DESC")]
 		[Category("TRIG_VIEW_GENERAL")]
-		[Browsable(false)]
+		[Description("TRIG_VIEW_TRIGGER_QUALIFIER_DESC")]
+		[Editor(typeof(System.String), typeof(string))]
 		[ReadOnly(true)]
+		[Browsable(false)]
 		public override string Qualifier
 		{
 			get
@@ -447,251 +435,410 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 				m_trigger.Qualifier = value;
 			}
 		}
-
+		#region non-Dispaly Member for PropertyPages
 
 		[Browsable(false)]
-		public override bool ColumnsSectionVisible 
+		public override bool ColumnsSectionVisible
 		{
-			get {return m_ColumnsSectionVisible;}
-			set {m_ColumnsSectionVisible = value;}
+			get{return m_columnsSectionVisible;}
+			set{m_columnsSectionVisible = value;}
 		}
 
 		[Browsable(false)]
 		public override bool SQLEditorReadOnly
 		{
-			get {return m_SQLEditorReadOnly;}
-			set {m_SQLEditorReadOnly = value;}
+			get{return m_sqlEditorReadOnly;}
+			set{m_sqlEditorReadOnly = value;}
 		}
 
 		[Browsable(false)]
 		public override ListBox SchemaList
 		{
-			get {return m_schemalist;}
-			set {m_schemalist = value;}
+			get{return m_schemaList;}
+			set{m_schemaList = value;}
 		}
 
 		[Browsable(false)]
 		public override int TriggerSeq
 		{
-			get {return m_triggerSeq;}
-			set {m_triggerSeq = value;}
+			get{return m_trigSeq;}
+			set{m_trigSeq = value;}
 		}
 
 		[Browsable(false)]
 		public override bool NameInGridReadOnly
 		{
-			get {return m_NameInGridReadOnly;}
-			set {m_NameInGridReadOnly = value;}
+			get{return m_nameInGridReadOnly;}
+			set{m_nameInGridReadOnly = value;}
 		}
 		#endregion
 
-		#region Methods
+		#endregion
+
+		#region Public methods
+
 		/// <summary>
-		/// Returns [Name, TriggerEvent] for the trigger's row in the grid. If a getter throws, the
-		/// remaining slots stay null.
+		/// Returns a row of two cells, name and event. If reading either throws, the remaining
+		/// cells stay null.
 		/// </summary>
 		public override object[] GetDataForGridRow()
 		{
-			object[] m = new object[2];
-			try 
+			object[] row = new object[2];
+			try
 			{
-				m[0]=Name;
-				string m_events="";
-				m_events      = TriggerEvent;
-				m[1]=m_events;
-				
+				row[0] = Name;
+				string strType = "";
+				strType = TriggerEvent;
+				row[1] = strType;
 			}
-			catch(Exception exc) 
+			catch (Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, exc.StackTrace); 
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
+				VsaiDB2Trace.FncData(488 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
-			return m;
+			return row;
 		}
 
 		/// <summary>
-		/// Matches whichProp against localized display names and returns null when nothing matches.
-		/// The schema entry is a ListBox while the others are string arrays, so callers must handle
-		/// both types.
+		/// whichProp is compared with localized display names, so it must be the loaded resource
+		/// text and not the property identifier. Modes and events come back as string arrays,
+		/// schemas as the ListBox itself. A missing match or an exception gives null.
 		/// </summary>
 		public override object QueryListBox(string whichProp)
 		{
-			try 
+			try
 			{
-				if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_OWNER_NAME")))
-					return this.SchemaList;
-
 				if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_MODE")))
+				{
 					return this.triggerModeList;
-
-				if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT")))
+				}
+				else if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT")))
+				{
 					return this.triggerEventList;
-			} 
-			catch(Exception exc) 
+
+				}
+				else if (whichProp.Equals(CNLS.loadString("TRIG_VIEW_OWNER_NAME")))
+				{
+					return this.m_schemaList;
+				}
+			}
+			catch (Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, exc.StackTrace); 
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
+				VsaiDB2Trace.FncData(487 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
 			return null;
-
 		}
 
 		/// <summary>
-		/// ActionFlags holds the action as text, so it is compared with the enum member names. If
-		/// it matches neither ALTER nor CREATE, no commands are registered.
+		/// Only the create and alter flags are handled; any other ActionFlag leaves
+		/// PropertyCommands untouched.
 		/// </summary>
 		public override void EnableDisableProperties_Initialize()
 		{
-			try 
+			try
 			{
-				if (m_trigger.ActionFlags.Equals(IBM.Data.Tools.BravoZa.DatabaseObject.ACTION_FLAG.ALTER.ToString()))
-					EnableDisableProperties_Alter();
-
-				else if (m_trigger.ActionFlags.Equals(IBM.Data.Tools.BravoZa.DatabaseObject.ACTION_FLAG.CREATE.ToString()))
+				if (m_trigger.ActionFlag.Equals(IBM.Data.Tools.BravoZa.Trigger.ACTION_FLAG.CREATE.ToString()))
+				{
 					EnableDisableProperties_Create();
+				}
+				else if (m_trigger.ActionFlag.Equals(IBM.Data.Tools.BravoZa.Trigger.ACTION_FLAG.ALTER.ToString()))
+				{
+					EnableDisableProperties_Alter();
+				}
 			}
-			catch(Exception exc) 
+			catch(Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, exc.StackTrace); 
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
+				VsaiDB2Trace.FncData(486 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
 		}
 
 		/// <summary>
-		/// In alter mode it returns at once, so the reference fields keep the settings from
-		/// EnableDisableProperties_Alter. Otherwise it looks up commands that
-		/// EnableDisableProperties_Create added.
+		/// Needs PropertyCommands filled by EnableDisableProperties_Create first. A missing key
+		/// throws and is caught here, and the remaining steps are skipped. On ALTER it returns at
+		/// once, so the alter read-only state stays intact.
 		/// </summary>
 		public override void EnableDisableProperties()
 		{
-			try 
+			// disable the Reference properties
+			try
 			{
-				if (this.m_trigger.ActionFlags.Equals(IBM.Data.Tools.BravoZa.DatabaseObject.ACTION_FLAG.ALTER.ToString()))
+				if (m_trigger.ActionFlag.Equals(IBM.Data.Tools.BravoZa.Trigger.ACTION_FLAG.ALTER.ToString()))
+				{
 					return;
+				}
 
-				// Locks all four references and unlocks frequency first; the event checks below
-				// then re-open only the references that apply.
-				this.PropertyCommands["OldRowRef"].ReadOnly=true;
-				this.PropertyCommands["NewRowRef"].ReadOnly=true;
-				this.PropertyCommands["OldTableRef"].ReadOnly=true;
-				this.PropertyCommands["NewTableRef"].ReadOnly=true;
-				this.PropertyCommands["TriggerFrequency"].ReadOnly=false;
-
-				// Both sides are trimmed so padding in the localized strings cannot break the
-				// match.
-				if (TriggerEvent != null &&
-					(TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()) ||
-					TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT").Trim())) &&
-					this.designer.Equals("TABLE"))
-					this.ColumnsSectionVisible=true;
+				// All reference fields are locked first, and only those that fit the current event
+				// are unlocked below. Changing this order would leave fields editable from an
+				// earlier event.
+				PropertyCommands["OldRowRef"].ReadOnly = true; 
+				PropertyCommands["NewRowRef"].ReadOnly = true; 
+				PropertyCommands["OldTableRef"].ReadOnly = true; 
+				PropertyCommands["NewTableRef"].ReadOnly = true; 
+				PropertyCommands["TriggerFrequency"].ReadOnly = false; 
+				if ( TriggerEvent != null )
+				{
+					// Both sides are trimmed before comparing, so extra whitespace in the stored
+					// event or in the resource text does not block a match.
+					if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim())
+						|| TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT").Trim()))
+					{
+						// The column section is shown only for UPDATE or SELECT events on a table.
+						// In every other case it is hidden.
+						if ( designer.Equals("TABLE") )
+							ColumnsSectionVisible = true;
+						else
+							ColumnsSectionVisible = false;
+					}
+					else
+					{
+						ColumnsSectionVisible = false;
+					}
+				}
 				else
-					this.ColumnsSectionVisible=false;
-
-				// Example: with DELETE, only OldRowRef is unlocked. NewRowRef stays read-only and
-				// is then cleared below.
-				if (TriggerEvent != null)
 				{
-					if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()))
-					{
-						this.PropertyCommands["NewRowRef"].ReadOnly=false;
-					}
-					else if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT").Trim()))
-					{
-						this.PropertyCommands["OldRowRef"].ReadOnly=false;
-					}
-					else if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim()))
-					{
-						this.PropertyCommands["OldRowRef"].ReadOnly=false;
-					}
-					else if (TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
-					{
-						this.PropertyCommands["OldRowRef"].ReadOnly=false;
-						this.PropertyCommands["NewRowRef"].ReadOnly=false;
-					}
+					ColumnsSectionVisible = false;
 				}
 
-				// Clearing drops a reference that no longer fits the event. For example, switching
-				// from UPDATE to INSERT empties OldRowRef.
-				if (this.PropertyCommands["NewRowRef"].ReadOnly)
+				if ( TriggerEvent != null )
 				{
-					this.NewRowRef="";
+					// INSERT unlocks only the new row, DELETE and SELECT only the old row, UPDATE
+					// both. Table references stay locked in every case.
+					if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()))
+					{
+						PropertyCommands["NewRowRef"].ReadOnly = false;
+					}
+					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim())
+						|| TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT").Trim()))
+					{
+						PropertyCommands["OldRowRef"].ReadOnly = false;
+					}
+					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
+					{
+						PropertyCommands["OldRowRef"].ReadOnly = false;
+						PropertyCommands["NewRowRef"].ReadOnly = false;
+					}
 				}
-				if (this.PropertyCommands["OldRowRef"].ReadOnly)
+				// A reference left read-only is cleared, so a name typed under a previous event is
+				// not kept with a trigger that cannot use it.
+				if (PropertyCommands["NewRowRef"].ReadOnly)
 				{
-					this.OldRowRef="";
+					NewRowRef = "";
+				}
+				if (PropertyCommands["OldRowRef"].ReadOnly)
+				{
+					OldRowRef = "";
 				}
 			}
-			catch(Exception exc) 
+			catch(Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, exc.StackTrace); 
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
+				VsaiDB2Trace.FncData(485 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
 		}
 
 		/// <summary>
-		/// Create mode leaves the SQL editor and the grid name editable and hides the columns
-		/// section until an event calls for it.
+		/// Forces the frequency to the each-row value and locks it. It only unlocks references, so
+		/// the caller must lock them first. SELECT unlocks nothing here.
+		/// </summary>
+		private void enableDisableProperties_BeforeTrigger()
+		{
+			try
+			{
+				TriggerFrequency = CNLS.loadString("TRIG_VIEW_TRIGGER_FREQUENCY_EACHROW").Trim();
+				PropertyCommands["TriggerFrequency"].ReadOnly = true; 
+				if ( TriggerEvent != null )
+				{
+					if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()) )
+					{
+						PropertyCommands["NewRowRef"].ReadOnly = false;
+					}
+					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim()))
+					{
+						PropertyCommands["OldRowRef"].ReadOnly = false;
+					}
+					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
+					{
+						PropertyCommands["OldRowRef"].ReadOnly = false;
+						PropertyCommands["NewRowRef"].ReadOnly = false;
+					}
+				}
+			}
+			catch(Exception e)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
+				VsaiDB2Trace.FncData(484 , VsaiDB2Trace.Start , e.StackTrace) ;
+			}
+		}
+
+		/// <summary>
+		/// Like the each-row case, but it also unlocks the matching table reference (new, old, or
+		/// both for UPDATE). Frequency is left unchanged.
+		/// </summary>
+		private void enableDisableProperties_After_EachRow_Trigger()
+		{
+			try
+			{
+				if ( TriggerEvent != null )
+				{
+					if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()) )
+					{
+						PropertyCommands["NewRowRef"].ReadOnly = false;
+						PropertyCommands["NewTableRef"].ReadOnly = false;
+					}
+					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim()))
+					{
+						PropertyCommands["OldRowRef"].ReadOnly = false;
+						PropertyCommands["OldTableRef"].ReadOnly = false;
+					}
+					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
+					{
+						PropertyCommands["NewRowRef"].ReadOnly = false;
+						PropertyCommands["NewTableRef"].ReadOnly = false;
+						PropertyCommands["OldRowRef"].ReadOnly = false;
+						PropertyCommands["OldTableRef"].ReadOnly = false;
+					}
+				}
+			}
+			catch(Exception e)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
+				VsaiDB2Trace.FncData(483 , VsaiDB2Trace.Start , e.StackTrace) ;
+			}
+		}
+
+		/// <summary>
+		/// Same unlock rules as EnableDisableProperties: INSERT gives the new row, DELETE or SELECT
+		/// the old row, UPDATE both. Only unlocks.
+		/// </summary>
+		private void enableDisableProperties_After_EachSt_Trigger()
+		{
+			try
+			{
+				if ( TriggerEvent != null )
+				{
+					if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_INSERT").Trim()))
+					{
+						PropertyCommands["NewRowRef"].ReadOnly = false;
+					}
+					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_DELETE").Trim())
+						|| TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_SELECT").Trim()) )
+					{
+						PropertyCommands["OldRowRef"].ReadOnly = false;
+					}
+					else if ( TriggerEvent.Trim().Equals(CNLS.loadString("TRIG_VIEW_TRIGGER_EVENT_UPDATE").Trim()))
+					{
+						PropertyCommands["OldRowRef"].ReadOnly = false;
+						PropertyCommands["NewRowRef"].ReadOnly = false;
+					}
+				}
+			}
+			catch(Exception e)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
+				VsaiDB2Trace.FncData(482 , VsaiDB2Trace.Start , e.StackTrace) ;
+			}
+		}
+
+		/// <summary>
+		/// Registers a command for every property the later toggling code looks up by name. A key
+		/// missing here makes EnableDisableProperties fail at that key.
 		/// </summary>
 		public override void EnableDisableProperties_Create()
 		{
-			try 
+			// Create Case
+			//           Enabled           ReadOnly  
+			//-------------------------------------
+			// Name				true				false
+			// SchemaName		true				false
+			// TriggerEvent		true				false
+			// TriggerMode		true				false
+			// TriggerTime		false				true
+			// TriggerFrequency false				true
+			// CreationTime		false				true
+			// Definer			false				true
+			// Default Schema	false				true
+			// OldRowRef		true				false
+			// NewRowRef		true				false
+			// OldTableRef		false				true
+			// NewTableRef		false				true
+			try
 			{
-				this.SQLEditorReadOnly=false;
-				this.ColumnsSectionVisible=false;
-				this.NameInGridReadOnly = false;
-				
-				// Registers every property that EnableDisableProperties later looks up by name, so
-				// leaving one out would make those lookups fail.
-				this.PropertyCommands.Add(new PropertyCommand("Name", true,  false));
-				this.PropertyCommands.Add(new PropertyCommand("SchemaName", true, false));
-				this.PropertyCommands.Add(new PropertyCommand("TriggerTime", false,  true));
-				this.PropertyCommands.Add(new PropertyCommand("TriggerEvent",   true, false));
-				this.PropertyCommands.Add(new PropertyCommand("TriggerFrequency",   false,   true));
-				this.PropertyCommands.Add(new PropertyCommand("TriggerMode",   true, false));
-				this.PropertyCommands.Add(new PropertyCommand("OldRowRef",   true, false));
-				this.PropertyCommands.Add(new PropertyCommand("NewRowRef",   true, false));
-				this.PropertyCommands.Add(new PropertyCommand("OldTableRef",   false, true));
-				this.PropertyCommands.Add(new PropertyCommand("NewTableRef",   false, true));
-				this.PropertyCommands.Add(new PropertyCommand("CreationTime",   false, true));
-				this.PropertyCommands.Add(new PropertyCommand("Definer",   false, true));
-				this.PropertyCommands.Add(new PropertyCommand("Qualifier",   false, true));
+				SQLEditorReadOnly = false;
+				ColumnsSectionVisible = false;
+				NameInGridReadOnly = false;
+				PropertyCommands.Add(new PropertyCommand("Name",				true, false));
+				PropertyCommands.Add(new PropertyCommand("SchemaName",		true, false));
+				PropertyCommands.Add(new PropertyCommand("TriggerTime",		false, true));
+				PropertyCommands.Add(new PropertyCommand("TriggerEvent",		true, false));
+				PropertyCommands.Add(new PropertyCommand("TriggerFrequency", false,true));
+				PropertyCommands.Add(new PropertyCommand("TriggerMode",		true, false));
+				PropertyCommands.Add(new PropertyCommand("OldRowRef",			true, false));
+				PropertyCommands.Add(new PropertyCommand("NewRowRef",			true, false));
+				PropertyCommands.Add(new PropertyCommand("OldTableRef",		false,true));
+				PropertyCommands.Add(new PropertyCommand("NewTableRef",		false,true));
+				PropertyCommands.Add(new PropertyCommand("CreationTime",		false,true));
+				PropertyCommands.Add(new PropertyCommand("Definer",			false,true));
+				PropertyCommands.Add(new PropertyCommand("Qualifier",			false,true));
 			}
-			catch(Exception exc)
+			catch(Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, exc.StackTrace); 
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
+				VsaiDB2Trace.FncData(481 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
 		}
+
 		/// <summary>
-		/// Alter mode makes the SQL editor and the grid name read-only. EnableDisableProperties
-		/// leaves these settings untouched.
+		/// Every property is registered read-only, and the SQL editor and grid name are locked.
+		/// EnableDisableProperties returns early for ALTER, so nothing unlocks them afterwards.
 		/// </summary>
 		public override void EnableDisableProperties_Alter()
 		{
-			try 
+			// Alter Case: everything defaul to read-only
+			//           Enabled           ReadOnly  
+			//-------------------------------------
+			// Name				true				true
+			// SchemaName		true				true
+			// TriggerEvent		true				true
+			// TriggerMode		true				true
+			// TriggerTime		true				true
+			// TriggerFrequency true				true
+			// CreationTime		true				true
+			// Definer			true				true
+			// Default Schema	true				true
+			// OldRowRef		false				true
+			// NewRowRef		false				true
+			// OldTableRef		false				true
+			// NewTableRef		false				true
+			// SQLEditor		true				true
+			try
 			{
-				this.SQLEditorReadOnly=true;
-				this.ColumnsSectionVisible=false;
-				this.NameInGridReadOnly = true;
-				
-				this.PropertyCommands.Add(new PropertyCommand("Name", true,  true));
-				
-				this.PropertyCommands.Add(new PropertyCommand("SchemaName", true, true));
-				this.PropertyCommands.Add(new PropertyCommand("TriggerTime", true, true)); 
-				this.PropertyCommands.Add(new PropertyCommand("TriggerEvent",   true, true));
-				this.PropertyCommands.Add(new PropertyCommand("TriggerFrequency",   true,   true));
-				this.PropertyCommands.Add(new PropertyCommand("TriggerMode",   true, true));
-				this.PropertyCommands.Add(new PropertyCommand("CreationTime",   true, true));
-				this.PropertyCommands.Add(new PropertyCommand("Definer",   true, true));
-				this.PropertyCommands.Add(new PropertyCommand("Qualifier",   true, true));
+				SQLEditorReadOnly = true;
+				ColumnsSectionVisible = false;
+				NameInGridReadOnly = true;
 
-				// The reference fields get a different first flag from the general properties
-				// above, which all share the same pair of flags.
-				this.PropertyCommands.Add(new PropertyCommand("OldRowRef",   false, true));
-				this.PropertyCommands.Add(new PropertyCommand("NewRowRef",   false, true));
-				this.PropertyCommands.Add(new PropertyCommand("OldTableRef",   false, true));
-				this.PropertyCommands.Add(new PropertyCommand("NewTableRef",   false, true));
+				PropertyCommands.Add(new PropertyCommand("Name",				true, true));
+				PropertyCommands.Add(new PropertyCommand("SchemaName",		true, true));
+				PropertyCommands.Add(new PropertyCommand("TriggerTime",		true, true));
+				PropertyCommands.Add(new PropertyCommand("TriggerEvent",		true, true));
+				PropertyCommands.Add(new PropertyCommand("TriggerFrequency", true,true));
+				PropertyCommands.Add(new PropertyCommand("TriggerMode",		true, true));
+				PropertyCommands.Add(new PropertyCommand("CreationTime",		true, true));
+				PropertyCommands.Add(new PropertyCommand("Definer",			true, true));
+				PropertyCommands.Add(new PropertyCommand("Qualifier",			true, true));
+				PropertyCommands.Add(new PropertyCommand("OldRowRef",			false, true));
+				PropertyCommands.Add(new PropertyCommand("NewRowRef",			false, true));
+				PropertyCommands.Add(new PropertyCommand("OldTableRef",		false, true));
+				PropertyCommands.Add(new PropertyCommand("NewTableRef",		false, true));
 			}
-			catch(Exception exc)
+			catch(Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, exc.StackTrace); 
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROP).TraceError, e.StackTrace);
+				VsaiDB2Trace.FncData(480 , VsaiDB2Trace.Start , e.StackTrace) ;
 			}
 		}
+
 		#endregion
 	}
 }

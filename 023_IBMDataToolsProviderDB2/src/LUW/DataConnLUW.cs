@@ -1,110 +1,121 @@
-/*
- * Connection settings for LUW servers that serialize to XML and configure a DataConnectionModel.
- * The platform name is always DB2LUW. The platform version comes from the leading two characters
- * of ServerVersion each time it is needed, not from a stored field. InitializeModelConnection runs
- * the base setup first and then overrides the platform fields.
- */
 using System;
+using System.Xml;
 using System.Xml.Serialization;
-
-using IBM.Data.Tools.db2vcxml;
+using System.Data.Common;
 using IBM.Data.Tools.Utilities.Common;
-
+using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.db2vcxml;
 
 namespace IBM.Data.Tools.Provider.DB2.LUW
 {
-    /// <summary>
-    /// Serialized as a DATACONNECTION element, and the two overridden properties below are written
-    /// as its attributes.
-    /// </summary>
-    [XmlRoot("DATACONNECTION", IsNullable = false)]
-    public class DataConnLUW : DataConnDB2
-    {
-        public DataConnLUW(VSConnectionLUW vsConnDB2, string dbPlatformName, string dbPlatformVersion)
-            : base(vsConnDB2, dbPlatformName, dbPlatformVersion)
-        {
+	/// <summary>
+	/// Summary description for DataConnLUW.
+	/// </summary>
+	[System.Xml.Serialization.XmlRoot("DATACONNECTION",IsNullable=false)]
+	public class DataConnLUW : DataConnDB2
+	{
+		#region "Constructor"
+		/// <summary>
+		/// create an instance of the object, and initialize with a 
+		/// specific version
+		/// </summary>
+		/// <param name="dbPlatformName">platform name, DB2</param>
+		/// <param name="dbPlatformVersion">Version V7, V8, V9, AS V5R1, ect</param>
+		public DataConnLUW(VSConnectionLUW vsConnDB2, string dbPlatformName, string dbPlatformVersion) : base (vsConnDB2, dbPlatformName, dbPlatformVersion)
+		{
+		}
+		
+		/// <summary>
+		/// create an instance of the DataConnLUW object
+		/// </summary>
+		public DataConnLUW () 
+		{
+		}
+		#endregion
 
-        }
+		#region "XML utilities"
+		/// <summary>
+		/// used to initialize the platform model object to create 
+		/// DB specific sql commands for the DB2 platform
+		/// </summary>
+		/// <param name="modelConn"></param>
+		/// <exception cref="ArgumentException"> if the method parameter is null</exception>
+		public override void InitializeModelConnection (ref ModelConn modelConn)
+		{
+			
+			if (modelConn==null)
+			{
+				throw new ArgumentException("InitializeModelConnection");
+			}			
+			base.InitializeModelConnection (ref modelConn);
+			modelConn.PlatformName = IBM.Data.Tools.db2vcxml.DbPlatformName.LUW;
 
-        /// <summary>
-        /// Parameterless constructor that XmlSerializer needs to create instances when reading a
-        /// saved connection.
-        /// </summary>
-        public DataConnLUW()
-        {
-        }
+			// Only the first two characters of ServerVersion are checked. For a version other than
+			// 07, 08 or 09, PlatformVersion is left as the base call set it.
+			if (this.ServerVersion.StartsWith("09"))
+			{
+				modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_9;
+			}
+			else if (this.ServerVersion.StartsWith("08"))
+			{
+				modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_8;
+			}
+			else if (this.ServerVersion.StartsWith("07"))
+			{
+				modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_7;
+			}			
+		}
+		#endregion
+		
+		#region "Property implementation"		
 
-        /// <summary>
-        /// A null modelConn throws ArgumentException; otherwise the base settings are applied
-        /// first, so the platform values set here replace the base ones.
-        /// </summary>
-        public override void InitializeModelConnection(ref DataConnectionModel modelConn)
-        {
-            if (modelConn != null)
-            {
-                base.InitializeModelConnection(ref modelConn);
+		/// <summary>
+		/// version of the server, V9 or V8; any other version is reported as unknown
+		/// </summary>
+		[System.Xml.Serialization.XmlAttribute("DBPLATFORMVERSION")]
+		public override string DbPlatformVersion
+		{
+			get
+			{
+				// V7 is not listed here, so a 07 server reports NONE, even though
+				// InitializeModelConnection maps it to V7.
+				if (this.ServerVersion.StartsWith("09"))
+				{
+					return IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_9.ToString ();
+				}
+				if (this.ServerVersion.StartsWith("08"))
+				{
+					return IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_8.ToString ();
+				}
+				return IBM.Data.Tools.db2vcxml.DbPlatformVersion.NONE.ToString ();
+			}
+			set
+			{
+				// The setter passes the value to the base class only. The getter always derives
+				// the version from ServerVersion, so a value set here is never read back.
+				base.DbPlatformVersion = value;
+			}
+		}
 
-                modelConn.SetPlatformName(db2vcxml.DbPlatformName.DB2LUW);
+		/// <summary>
+		/// UW is the platform name of every DB2 server this class connects to
+		/// </summary>
+		[System.Xml.Serialization.XmlAttribute("DBPLATFORMNAME")]
+		public override string DbPlatformName
+		{
+			get
+			{
+				return IBM.Data.Tools.db2vcxml.DbPlatformName.UW.ToString ();
+			}
+			set
+			{
+				// The getter always returns UW, whatever value is set.
+				base.DbPlatformName = value;
+			}
+		}
 
-                // Prefix match on ServerVersion: "09.07.0000" maps to V9R5, "08..." to V9R1 and
-                // "07..." to V8R2. Any other prefix leaves the version the base call set.
-                if (this.ServerVersion.StartsWith("09"))
-                {
-                    modelConn.SetPlatformVersion(db2vcxml.DbPlatformVersion.LUW_Version_V9R5);
-                }
-                else if (this.ServerVersion.StartsWith("08"))
-                {
-                    modelConn.SetPlatformVersion(db2vcxml.DbPlatformVersion.LUW_Version_V9R1);
-                }
-                else if (this.ServerVersion.StartsWith("07"))
-                {
-                    modelConn.SetPlatformVersion(db2vcxml.DbPlatformVersion.LUW_Version_V8R2);
-                }
-            }
-            else
-            {
-                throw new ArgumentException("InitializeModelConnection");
+		#endregion 
+	}
 
-            }
-        }
-
-        [XmlAttribute(AttributeName = "DBPLATFORMVERSION")]
-        public override string DbPlatformVersion
-        {
-            get
-            {
-                // Recomputed from ServerVersion on each read, so the serialized attribute ignores
-                // anything passed to the setter. Here "07..." and every other prefix report
-                // DEFAULT.
-                if (this.ServerVersion.StartsWith("09"))
-                {
-                    return db2vcxml.DbPlatformVersion.LUW_Version_V9R5.ToString();
-                }
-                else if (this.ServerVersion.StartsWith("08"))
-                {
-                    return db2vcxml.DbPlatformVersion.LUW_Version_V9R1.ToString();
-                }
-                return db2vcxml.DbPlatformVersion.DEFAULT.ToString();
-            }
-            set
-            {
-                base.DbPlatformVersion = value;
-            }
-        }
-
-        [XmlAttribute(AttributeName = "DBPLATFORMNAME")]
-        public override string DbPlatformName
-        {
-            get
-            {
-                // Always DB2LUW, whatever was assigned through the setter.
-                return db2vcxml.DbPlatformName.DB2LUW.ToString();
-            }
-            set
-            {
-                base.DbPlatformName = value;
-            }
-        }
-    }
 }

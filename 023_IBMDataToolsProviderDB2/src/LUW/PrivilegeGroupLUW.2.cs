@@ -1,49 +1,35 @@
+/*
+ * Builds the query that lists every group holding any privilege, for group principals. It only
+ * returns the command from GetSQLCommand after tracing its text.
+ */
 using IBM.Data.Tools.Utilities.Common;
+
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Provider.DB2;
+
+
 
 namespace IBM.Data.Tools.Provider.DB2.LUW
 {
-	/// <summary>
-	/// Class <c>PrivilegeGroupLUW</c> is used to list the groups that hold privileges
-	/// in a DB2 LUW database.
-	/// </summary>
-	public class PrivilegeGroupLUW : PrivilegeGroupDB2
-	{
-		/// <summary>
-		/// Constructor for <c>PrivilegeGroupLUW</c>.
-		/// </summary>
-		/// <param name="vsConnection"> instance of <c>VSConnection</c> </param>
-		public PrivilegeGroupLUW(VSConnection vsConnection) : base(vsConnection)
-		{
-		}
+    public class PrivilegeGroupLUW : PrivilegeGroupDB2
+    {
 
-		/// <summary>
-		/// Method <c>GetDbObject</c> is used to retrieve every group that was granted a privilege.
-		/// </summary>
-		/// <returns>VSCommand</returns>
-		// GetDbObject()
-		public override VSCommand GetDbObject()
-		{
-			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.CTRACE_PRIVILEGE).TraceInfo);
-			VsaiDB2Trace.FncEntry(562);
+        public PrivilegeGroupLUW(VSConnection vsConnection)
+            : base(vsConnection)
+        {
 
-			// Same query as the user list, but filtered on GRANTEETYPE 'G'; UNION merges groups
-			// found in more than one view into one row.
-			string strSql = "SELECT DISTINCT GRANTEE as group FROM SYSCAT.TABAUTH WHERE GRANTEETYPE = 'G'";
-			strSql += " UNION SELECT DISTINCT GRANTEE as group FROM SYSCAT.INDEXAUTH WHERE GRANTEETYPE = 'G'";
-			strSql += " UNION SELECT DISTINCT GRANTEE as group FROM SYSCAT.SCHEMAAUTH WHERE GRANTEETYPE = 'G'";
-			strSql += " UNION SELECT DISTINCT GRANTEE as group FROM SYSCAT.TBSPACEAUTH WHERE GRANTEETYPE = 'G'";
-			strSql += " UNION SELECT DISTINCT GRANTEE as group FROM SYSCAT.ROUTINEAUTH WHERE GRANTEETYPE = 'G'";
-			strSql += " UNION SELECT DISTINCT GRANTEE as group FROM SYSCAT.PACKAGEAUTH WHERE GRANTEETYPE = 'G'";
-			strSql += " UNION SELECT DISTINCT GRANTEE as group FROM SYSCAT.DBAUTH WHERE GRANTEETYPE = 'G'";
-			// Read-only, uncommitted-read access, so browsing the list never blocks on catalog
-			// locks.
-			strSql += " FOR FETCH ONLY WITH UR";
+        }
 
-			VsaiDB2Trace.FncData(562, 1, strSql);
-			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CTRACE_PRIVILEGE).TraceError, strSql);
-			return GetSQLCommand(strSql);
-		} // GetDbObject()
-	} // class PrivilegeGroupLUW
-} // namespace IBM.Data.Tools.Provider.DB2.LUW
+        public override VSCommand GetDbObject()
+        {
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Res).TraceInfo);
+            string sqlString;
+            // Same seven SYSCAT authorization views as the user query, filtered to GRANTEETYPE 'G'
+            // and aliased as group. UNION collapses a group granted in several views to one row,
+            // and FOR FETCH ONLY WITH UR keeps the read uncommitted and read-only.
+            sqlString = "SELECT DISTINCT GRANTEE as group FROM SYSCAT.TABAUTH WHERE GRANTEETYPE = 'G' UNION SELECT DISTINCT GRANTEE as group FROM SYSCAT.INDEXAUTH WHERE GRANTEETYPE = 'G' UNION SELECT DISTINCT GRANTEE as group FROM SYSCAT.SCHEMAAUTH WHERE GRANTEETYPE = 'G' UNION SELECT DISTINCT GRANTEE as group FROM SYSCAT.TBSPACEAUTH WHERE GRANTEETYPE = 'G' UNION SELECT DISTINCT GRANTEE as group FROM SYSCAT.ROUTINEAUTH WHERE GRANTEETYPE = 'G' UNION SELECT DISTINCT GRANTEE as group FROM SYSCAT.PACKAGEAUTH WHERE GRANTEETYPE = 'G' UNION SELECT DISTINCT GRANTEE as group FROM SYSCAT.DBAUTH WHERE GRANTEETYPE = 'G' FOR FETCH ONLY WITH UR";
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Res).TraceError, sqlString);
+            return GetSQLCommand(sqlString);
+        }
+
+    }
+}

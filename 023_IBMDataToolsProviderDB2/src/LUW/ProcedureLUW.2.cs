@@ -1,556 +1,632 @@
+/*
+ * Builds the catalog queries and scripts for DB2 stored procedures on Linux, UNIX and Windows
+ * servers, and passes debug requests on to a shared launcher. The listing and detail methods build
+ * SQL against the SYSCAT catalog views, using the shared Filter for the WHERE clause or escaping
+ * the caller's schema and specific name into literals. GetCreateDDL collects problems in the
+ * validationErrors field, then either throws them with the partial script or appends the body and
+ * any grant statements. GetDropDDL gives the drop statement and its terminator, which
+ * GetDropSource reuses.
+ */
 using System;
-using System.Collections;
-using System.Collections.Generic;
-
-
-using EnvDTE;
-using IBM.Data.DB2;
-using IBM.Data.Tools.db2vcxml;
+using System.Diagnostics;
+using Microsoft.VisualStudio.Data;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.db2vcxml;
 
 namespace IBM.Data.Tools.Provider.DB2.LUW
 {
-    /// <summary>
-    /// Provides functionality for managing procedures
-    /// </summary>
-    public class ProcedureLUW : VSProcDB2
-    {
-        #region Constructors
-
-        /// <summary>
-        /// Constructs a new instance of this object.
-        /// </summary>
-        /// <param name="vsConnection">The connection that this object uses to access the database.  
-        /// If this is a DB2 z/OS object, then this argument can be null.</param>
-        public ProcedureLUW(VSConnection vsConnection)
-            : base(vsConnection)
-        {
-        }
-
-        #endregion
-
-        #region Public Methods
-
-        /// <summary>
-        /// Returns a command that gets the source of a single procedure.
-        /// Executing the command returns a one row resultset containing the source.
-        /// </summary>
-        /// <param name="owner">The name of the schema or owner of the procedure to get.</param>
-        /// <param name="uniqueName">The unique name of the procedure within the schema to get.</param>
-        /// <returns>A command that, when executed, returns the DDL source code to create the object.</returns>
-        public override VSCommand GetSourceSQL(string owner, string uniqueName)
-        {
-            // Single quotes in both values are doubled by escapeLiteral, so a name such as O'NEIL
-            // stays inside the string literal. The match is on SPECIFICNAME, which identifies one
-            // overload, not on the procedure name.
-            return GetSQLCommand("select text from syscat.routines " +
-                    "where specificname = '" + escapeLiteral(uniqueName) + "' and routineschema = '" + escapeLiteral(owner) + "'");
-        }
-
-        /// <summary>
-        /// Returns a single command that can be used to retrieve information about all procedures that meet the specified Filter conditions.
-        /// </summary>
-        /// <returns>A command object that returns the procedure metadata data.</returns>
-        /// <remarks>
-        /// The DataSet that will be returned, when this command is executed, will contain one table with the following columns:
-        /// PROCSCHEMA NVARCHAR,  PROCNAME NVARCHAR,  SPECIFICNAME NVARCHAR,  DEFINER NVARCHAR,  PARM_COUNT SMALLINT,  FENCED ICHAR,  LANGUAGE NCHAR,  CLASS NVARCHAR,  JAR_ID NVARCHAR,  PARM_STYLE NVARCHAR,  CONTAINS_SQL NVARCHAR,  PROGRAM_TYPE NVARCHAR,  RESULT_SETS SMALLINT,  REMARKS NVARCHAR
-        /// </remarks>
-        public override VSCommand GetDbObject()
-        {
-            // Filter is used here without a null check. The parameterless GetDbObjectDetails does
-            // check it before reading the filter string.
-            string filterstring = Filter.GetFilterString("PROCSCHEMA", "PROCNAME");
-            if (Filter.ExcludeSystemSchemas)
-            {
-                // The SQLJ schema exclusion is appended to the caller's filter with "and" when a
-                // filter already exists. Otherwise it becomes the whole where clause.
-                if (filterstring != null && filterstring.Length > 0)
-                {
-                    filterstring = filterstring + " and PROCSCHEMA not in 'SQLJ'";
-                }
-                else
-                {
-                    filterstring = " where PROCSCHEMA not in 'SQLJ' ";
-                }
+	/// <summary>
+	/// Provider for DB2 procedures on LUW; each query method returns a command ready to run on the
+	/// connection held by the base class.
+	/// </summary>
+	public class ProcedureLUW : VSProcDB2
+	{
+		#region Constructor
+		/// <summary>
+		/// All catalog access goes through the VSConnection handed to the base class here.
+		/// </summary>
+		public ProcedureLUW(VSConnection vsConnection) : base (vsConnection) {}
+		#endregion
+		
+		#region Get Source
+		/// <summary>
+		/// Gets the procedures source method overridden from the base class.
+		/// Specific for LUW.
+		/// </summary>
+		/// <remarks>Gets the procedures source method overridden from the base class.
+		/// Specific for LUW.
+		/// </remarks>		
+		public override VSCommand GetSourceSQL(string owner, string uniqueName)
+		{
+			// Returns one row with the routine text for the specific name in the given schema;
+			// both values pass through EscapeSqlLiteral so that embedded quotes stay inside the
+			// literals.
+			return GetSQLCommand("select text from syscat.routines where specificname = '"+
+			                                          EscapeSqlLiteral(uniqueName)+"' and routineschema = '"+ EscapeSqlLiteral(owner)+"'");
+		}
+		#endregion
+		
+		#region Get Procedures
+		/// <summary>
+		/// Returns a collection of procedures.
+		/// Specific for LUW.
+		/// </summary>
+		/// <remarks>Returns a collection of procedures.
+		/// Specific for LUW.
+		/// </remarks>				
+		public override VSCommand GetDbObject()
+		{
+			// The filter string names the untrimmed PROCSCHEMA and PROCNAME columns; it is applied
+			// to the derived table TEMP, where those columns still carry their catalog padding.
+			string filter = this.Filter.GetFilterString("PROCSCHEMA", "PROCNAME");
+			// When system schemas are hidden, procedures in the SQLJ schema are left out, either
+			// as the whole WHERE clause or ANDed onto the user's filter.
+			if (Filter.ExcludeSystemSchemas)
+			{
+				// An empty filter needs its own leading " where"; a non-empty filter already has
+				// one, so only the extra condition is appended.
+				if(filter==null || filter.Length==0)
+				{
+					filter =" where PROCSCHEMA not in 'SQLJ' ";
+				}
+				else
+				{
+					filter+=" and PROCSCHEMA not in 'SQLJ'";
+				}
             }
 
-            // The left outer join keeps procedures that have no package dependency (BTYPE 'K');
-            // PACKAGENAME is then null. A procedure with more than one such dependency comes back
-            // once per dependency.
-            return GetSQLCommand(
-                  " SELECT RTRIM(PROCSCHEMA) as PROCSCHEMA, RTRIM(PROCNAME) as PROCNAME, " +
-                  " SPECIFICNAME, DEFINER, parm_count, FENCED, LANGUAGE, " +
-                  " CLASS, JAR_ID, PARM_STYLE, CONTAINS_SQL, PROGRAM_TYPE, RESULT_SETS, REMARKS " +
-                  ", PACKAGENAME " +
-                  "FROM (SELECT PROCSCHEMA, PROCNAME, SPECIFICNAME, DEFINER, PARM_COUNT, FENCED, LANGUAGE, " +
-                  "      CLASS, JAR_ID, PARM_STYLE,CONTAINS_SQL, PROGRAM_TYPE, RESULT_SETS, REMARKS " +
-                  "      , BNAME AS PACKAGENAME " +
-                  "      FROM SYSCAT.PROCEDURES PP LEFT OUTER JOIN SYSIBM.SYSDEPENDENCIES PD ON " +
-                  "        (PD.DSCHEMA = PP.PROCSCHEMA AND PD.DNAME = PP.SPECIFICNAME AND PD.BTYPE = 'K') " +
-                  ") AS TEMP " +
-                  " " + filterstring +
-                  " ORDER BY PROCNAME, PROCSCHEMA"
-                  );
-        }
+			// The inner query left-joins each procedure to its dependency rows of type 'K' and
+			// exposes BNAME as PACKAGENAME, so a procedure with no such row still appears, with
+			// PACKAGENAME null; one with several such rows appears once per row.
+			return GetSQLCommand("SELECT "+
+				                 "RTRIM(PROCSCHEMA) as PROCSCHEMA"+
+				                 ", "+
+				                 "RTRIM(PROCNAME) as PROCNAME"+
+                                 ", "+
+				                 "SPECIFICNAME, "+
+				                 "DEFINER, "+
+                                 "parm_count, FENCED, "+
+				                 "LANGUAGE, "+
+				                 "CLASS, "+
+				                 "JAR_ID, "+
+				                 "PARM_STYLE, "+
+				                 "CONTAINS_SQL, "+
+				                 "PROGRAM_TYPE, "+
+				                 "RESULT_SETS, "+
+				                 "REMARKS, "+
+				                 "PACKAGENAME "+
+				                 "FROM "+
+                                 "(SELECT "+
+				                 "PROCSCHEMA, "+
+				                 "PROCNAME, "+
+				                 "SPECIFICNAME, "+
+				                 "DEFINER, "+
+				                 "PARM_COUNT, "+
+				                 "FENCED, "+
+				                 "LANGUAGE, "+
+				                 "CLASS, "+
+				                 "JAR_ID, "+
+				                 "PARM_STYLE,"+
+				                 "CONTAINS_SQL, "+
+				                 "PROGRAM_TYPE, "+
+				                 "RESULT_SETS, "+
+				                 "REMARKS, "+
+				                 "BNAME AS PACKAGENAME "+
+				                 "FROM SYSCAT.PROCEDURES PP "+
+				                 "LEFT OUTER JOIN SYSIBM.SYSDEPENDENCIES PD "+
+				                 "ON (PD.DSCHEMA = PP.PROCSCHEMA "+
+                                 "AND PD.DNAME = PP.SPECIFICNAME AND PD.BTYPE = 'K') "+
+				                 ") AS "+
+				                 "TEMP "+
+				                 " "+filter+
+				                 " ORDER BY "+
+                                 "PROCNAME, PROCSCHEMA");
+		}
 
         /// <summary>
-        /// This is the same select as GetDbObject, but aFilter is inserted unchanged. The caller
-        /// must supply the leading "where" and any escaping.
+        /// Same query as the parameterless GetDbObject, but it takes a finished WHERE clause, which
+        /// must begin with " where" or be empty.
         /// </summary>
-        private VSCommand getSQL(string aFilter)
+        private VSCommand GetDbObjectCore(string whereClause)
         {
-            return GetSQLCommand(
-                " SELECT RTRIM(PROCSCHEMA) as PROCSCHEMA, RTRIM(PROCNAME) as PROCNAME, " +
-                " SPECIFICNAME, DEFINER, parm_count, FENCED, LANGUAGE, " +
-                " CLASS, JAR_ID, PARM_STYLE, CONTAINS_SQL, PROGRAM_TYPE, RESULT_SETS, REMARKS " +
-                ", PACKAGENAME " +
-                "FROM (SELECT PROCSCHEMA, PROCNAME, SPECIFICNAME, DEFINER, PARM_COUNT, FENCED, LANGUAGE, " +
-                "      CLASS, JAR_ID, PARM_STYLE,CONTAINS_SQL, PROGRAM_TYPE, RESULT_SETS, REMARKS " +
-                "      , BNAME AS PACKAGENAME " +
-                "      FROM SYSCAT.PROCEDURES PP LEFT OUTER JOIN SYSIBM.SYSDEPENDENCIES PD ON " +
-                "        (PD.DSCHEMA = PP.PROCSCHEMA AND PD.DNAME = PP.SPECIFICNAME AND PD.BTYPE = 'K') " +
-                ") AS TEMP " +
-                " " + aFilter +
-                " ORDER BY PROCNAME, PROCSCHEMA"
-                );
+            // The outer SELECT trims trailing blanks from the schema and procedure name so that
+            // callers get unpadded identifiers.
+            return GetSQLCommand("SELECT " +
+                                 "RTRIM(PROCSCHEMA) as PROCSCHEMA" +
+                                 ", " +
+                                 "RTRIM(PROCNAME) as PROCNAME" +
+                                 ", " +
+                                 "SPECIFICNAME, " +
+                                 "DEFINER, " +
+                                 "parm_count, FENCED, " +
+                                 "LANGUAGE, " +
+                                 "CLASS, " +
+                                 "JAR_ID, " +
+                                 "PARM_STYLE, " +
+                                 "CONTAINS_SQL, " +
+                                 "PROGRAM_TYPE, " +
+                                 "RESULT_SETS, " +
+                                 "REMARKS, " +
+                                 "PACKAGENAME " +
+                                 "FROM " +
+                                 "(SELECT " +
+                                 "PROCSCHEMA, " +
+                                 "PROCNAME, " +
+                                 "SPECIFICNAME, " +
+                                 "DEFINER, " +
+                                 "PARM_COUNT, " +
+                                 "FENCED, " +
+                                 "LANGUAGE, " +
+                                 "CLASS, " +
+                                 "JAR_ID, " +
+                                 "PARM_STYLE," +
+                                 "CONTAINS_SQL, " +
+                                 "PROGRAM_TYPE, " +
+                                 "RESULT_SETS, " +
+                                 "REMARKS, " +
+                                 "BNAME AS PACKAGENAME " +
+                                 "FROM SYSCAT.PROCEDURES PP " +
+                                 "LEFT OUTER JOIN SYSIBM.SYSDEPENDENCIES PD " +
+                                 "ON (PD.DSCHEMA = PP.PROCSCHEMA " +
+                                 "AND PD.DNAME = PP.SPECIFICNAME AND PD.BTYPE = 'K') " +
+                                 ") AS " +
+                                 "TEMP " +
+                                 " " + whereClause +
+                                 " ORDER BY " +
+                                 "PROCNAME, PROCSCHEMA");
         }
-
-        /// <summary>
-        /// Doubling a single quote is the SQL way of writing a quote inside a literal. A null value
-        /// stays null and therefore concatenates as empty text.
-        /// </summary>
-        private static string escapeLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
-        /// <summary>
-        /// Returns a single command that can be used to retrieve information about the specified procedure.
-        /// </summary>
-        /// <param name="schemaName">The schemaName (or owner) of the procedure to return the definition of.</param>
-        /// <param name="uniqueName">The name of the procedure to return the definition of.</param>
-        /// <returns>A command object that returns the procedure metadata.</returns>
-        /// <remarks>
-        /// The DataSet that will be returned, when this command is executed, will contain one table with the following columns:
-        /// PROCSCHEMA NVARCHAR,  PROCNAME NVARCHAR,  SPECIFICNAME NVARCHAR,  DEFINER NVARCHAR,  PARM_COUNT SMALLINT,  FENCED ICHAR,  LANGUAGE NCHAR,  CLASS NVARCHAR,  JAR_ID NVARCHAR,  PARM_STYLE NVARCHAR,  CONTAINS_SQL NVARCHAR,  PROGRAM_TYPE NVARCHAR,  RESULT_SETS SMALLINT,  REMARKS NVARCHAR
-        /// </remarks>
-        public override VSCommand GetDbObject(string schemaName, string uniqueName)
-        {
-            // RTRIM on both sides of the comparison makes trailing blanks in the catalog columns
-            // irrelevant. Any trailing blanks in the arguments are not removed.
-            string lFilter = " where RTRIM(PROCSCHEMA) = '" + escapeLiteral(schemaName)
-                            + "' and RTRIM(SPECIFICNAME) = '" + escapeLiteral(uniqueName) + "'";
-
-            return getSQL(lFilter);
-        }
-
-        /// <summary>
-        /// Returns a single command that can be used to retrieve all of the parameter details for 
-        /// the specified procedure.
-        /// </summary>
-        /// <param name="schemaName">The schemaName of the procedure to return the details of.</param>
-        /// <param name="uniqueName">The name of the procedure to return the details of.</param>
-        /// <returns>A command object that returns all of the parameter details for the specified procedure.</returns>
-        /// <remarks>
-        /// The DataSet that will be returned, when this command is executed, will contain one table with the following columns:
-        /// PROCSCHEMA, PROCNAME, PARMNAME, SPECIFICNAME, ORDINAL, TYPENAME, UDSCHEMA, SOURCETYPE, NULLS, LENGTH, SCALE, PARM_MODE, AS_LOCATOR, CODEPAGE, ISBINARYDATA, DBCS_CODEPAGE
-        /// </remarks>
-        public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
-        {
-            // Both names are required, because an empty value would produce a filter that matches
-            // nothing. The error is traced before the exception is thrown.
-            if (schemaName == null || schemaName.Length == 0 || 
-                uniqueName == null || uniqueName.Length == 0)
-            {
-                if (VSTrace.GetTraceSwitch(VSComponent.PDB2Procedure).TraceError) VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PDB2Procedure).TraceError, "ArgumentException: GetDbObjectDetails");
-                VsaiDB2Trace.FncData(577, 1,
-                    "ArgumentException: GetDbObjectDetails");
-                throw new ArgumentException("GetDbObjectDetails");
-            }
-            else
-            {
-                string lFilter = " where RTRIM(PROCSCHEMA) = '" + escapeLiteral(schemaName)
-                                + "' and RTRIM(SPECIFICNAME) = '" + escapeLiteral(uniqueName) + "'";
-                return GetSQLCommand(getSQLDetails(lFilter));
-            }
-        }
-        /// <summary>
-        /// Returns a single command that can be used to retrieve all of the parameter details for all procedurs
-        /// that meet the specified Filter conditions.
-        /// </summary>
-        /// <returns>A command object that returns the parameter details for all procedures.</returns>
-        /// <remarks>
-        /// The DataSet that will be returned, when this command is executed, will contain one table with the following columns:
-        /// PROCSCHEMA, PROCNAME, PARMNAME, SPECIFICNAME, ORDINAL, TYPENAME, UDSCHEMA, SOURCETYPE, NULLS, LENGTH, SCALE, PARM_MODE, AS_LOCATOR, CODEPAGE, ISBINARYDATA, DBCS_CODEPAGE
-        /// </remarks>
-        public override VSCommand GetDbObjectDetails()
-        {
-            String filter = null;
-
+		
+		/// <summary>
+		/// Gets a procedure
+		/// Specific for LUW.
+		/// </summary>
+		/// <remarks>Gets a procedure
+		/// Specific for LUW.
+		/// </remarks>
+		///<param name="schemaName">name of the schema</param>
+		///<param name="uniqueName">specific name</param>				
+		public override VSCommand GetDbObject(string schemaName, string uniqueName)
+		{
+            // Both sides are compared after RTRIM, so a padded catalog value such as "APP   "
+            // matches the input "APP".
+            string filter = " where RTRIM(PROCSCHEMA) = '"+EscapeSqlLiteral(schemaName) +
+										 "' and RTRIM(SPECIFICNAME) = '"+EscapeSqlLiteral(uniqueName)+"'";
+			// The WHERE clause goes into the shared query, so this lookup returns the same columns
+			// as the full listing.
+			return GetDbObjectCore(filter);
+		}
+		#endregion
+		
+		#region Get Detail Procedures
+		/// <summary>
+		/// Gets the details of a procedure.
+		/// Specific for LUW.
+		/// </summary>
+		/// <remarks>Gets the details of a procedure.
+		/// Specific for LUW.
+		/// </remarks>
+		/// <param name="schemaName">name of the schema</param>
+		/// <param name="uniqueName">specific name</param>		
+		public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
+		{
+			// Schema and specific name are both required here, unlike the listing overload; a null
+			// or empty value is traced and then rejected.
+			if(schemaName==null || schemaName.Length==0 || uniqueName==null || uniqueName.Length==0)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PCore).TraceError, "ArgumentException: GetDbObjectDetails");
+		        throw new ArgumentException("GetDbObjectDetails");
+			}
+            // Builds the same exact-match condition as GetDbObject(schema, uniqueName), this time
+            // for the parameter query.
+            string filter = " where RTRIM(PROCSCHEMA) = '" + EscapeSqlLiteral(schemaName) +
+                                         "' and RTRIM(SPECIFICNAME) = '" + EscapeSqlLiteral(uniqueName) + "'";
+			// Returns one row per parameter of the chosen procedure rather than one row per
+			// procedure.
+			return GetSQLCommand(GetSqlInstanceDetailsQuery(filter));
+		}
+		
+		/// <summary>
+		/// Gets the details of the procedures.
+		/// Specific for LUW.
+		/// </summary>
+		/// <remarks>Gets the details of the procedures.
+		/// Specific for LUW.
+		/// </remarks>		
+		public override VSCommand GetDbObjectDetails()
+		{
+			// filter stays null when no filter text is produced; GetSqlInstanceDetailsQuery turns
+			// null into an empty clause.
+			string filter = null;
             if (Filter != null)
             {
                 filter = Filter.GetFilterString("PROCSCHEMA", "PROCNAME");
-            }
+            }            
+            // Applies the same SQLJ exclusion as the procedure listing, so the parameter rows
+            // match the procedures shown.
             if (Filter != null && Filter.ExcludeSystemSchemas)
             {
-                if (filter != null && filter.Length > 0)
-                {
-                    filter = filter + " and PROCSCHEMA not in 'SQLJ'";
-                }
-                else
+                if (filter == null || filter.Length == 0)
                 {
                     filter = " where PROCSCHEMA not in 'SQLJ' ";
                 }
+                else
+                {
+                    filter += " and PROCSCHEMA not in 'SQLJ'";
+                }
             }
 
-            return GetSQLCommand(getSQLDetails(filter));
-        }
+			// Produces parameter rows for every procedure that passes the filter.
+			return GetSQLCommand(GetSqlInstanceDetailsQuery(filter));
+		}
+		
+		/// <summary>
+		/// Gets the DB2 Procedures details SQL
+		/// Specific for LUW.
+		/// </summary>
+		/// <remarks>Gets the DB2 Procedures details SQL
+		/// Specific for LUW.
+		/// </remarks>		
+		private string GetSqlInstanceDetailsQuery(string filter)
+		{
+			// A null filter becomes an empty string, so the query is sent without a WHERE clause.
+			if (filter == null)
+				filter = "";
+               // Parameters are joined to SYSCAT.DATATYPES on type schema and name to get
+               // SOURCENAME as SOURCETYPE; the left join keeps parameters whose type has no row
+               // there, with SOURCETYPE null. The CODEPAGE value is returned twice, the second
+               // time under the name ISBINARYDATA.
+               return "SELECT "+
+                         "RTRIM(PROCSCHEMA) as PROCSCHEMA" +
+                         ", " +
+                         "RTRIM(PROCNAME)  as PROCNAME" +
+                    	 ", "+
+                    	 "RTRIM(PARMNAME) as PARMNAME, SPECIFICNAME, "+
+                    	 "ORDINAL, "+
+                    	 "PP.TYPENAME, "+
+                         "PP.TYPESCHEMA AS UDSCHEMA, "+
+                         "SOURCENAME  AS SOURCETYPE, "+
+                         "PP.NULLS, "+
+                    	 "PP.LENGTH, "+
+                    	 "PP.SCALE, "+
+                    	 "PARM_MODE, "+
+                    	 "AS_LOCATOR, " +
+	                     "PP.CODEPAGE, "+
+	                     "PP.CODEPAGE AS ISBINARYDATA, "+
+	                     "DBCS_CODEPAGE "+
+                         "FROM SYSCAT.PROCPARMS PP "+
+                    	 "LEFT OUTER JOIN SYSCAT.DATATYPES DD " +
+                         "ON (DD.TYPESCHEMA =  PP.TYPESCHEMA AND DD.TYPENAME = PP.TYPENAME) "+filter+" ORDER BY "+
+                         "PROCSCHEMA, PROCNAME, ORDINAL";    	 
+		}
 
-        private string getSQLDetails(string aFilter)
-        {
-            // A null filter becomes empty, so the query returns the parameters of every procedure.
-            if (aFilter == null)
-            {
-                aFilter = "";
-            }
+		/// <summary>
+		/// Doubles each single quote so a value can sit inside a quoted SQL literal: O'NEIL becomes
+		/// O''NEIL. Null is returned as null, and concatenating it yields an empty literal.
+		/// </summary>
+		private static string EscapeSqlLiteral(string value)
+		{
+			return value == null ? null : value.Replace("'", "''");
+		}
+		#endregion
 
-            return
-                "SELECT RTRIM(PROCSCHEMA) as PROCSCHEMA, RTRIM(PROCNAME)  as PROCNAME, RTRIM(PARMNAME) as PARMNAME, " +
-                "SPECIFICNAME, ORDINAL, PP.TYPENAME, PP.TYPESCHEMA AS UDSCHEMA, SOURCENAME  AS SOURCETYPE, PP.NULLS, PP.LENGTH, PP.SCALE, " +
-                "PARM_MODE, AS_LOCATOR, " +
-                "PP.CODEPAGE, PP.CODEPAGE AS ISBINARYDATA, DBCS_CODEPAGE " +
-                "FROM SYSCAT.PROCPARMS PP LEFT OUTER JOIN" +
-                " SYSCAT.DATATYPES DD ON (DD.TYPESCHEMA =  PP.TYPESCHEMA AND DD.TYPENAME = PP.TYPENAME) " + aFilter +
-                " ORDER BY PROCSCHEMA, SPECIFICNAME, ORDINAL"
-                ;
-        }
-        #endregion
-
-        #region Create/Alter/Recreate/Drop Methods
-      
-
+        #region Create DDl helpers
         /// <summary>
-        /// Returns the fully formatted DDL that can be used to create an instance of the 
-        /// specified procedure.
+        /// Gets the Create DDL statement for a procedure object.
         /// </summary>
-        /// <param name="dbObject">The procedure to create.</param>
-        /// <returns>The DDL to create the DB2 object.</returns> 
-        public override string GetCreateDDL(IBM.Data.Tools.BravoZa.IProcedure dbObject)
+        /// <returns>string - text to be written to the text editor window</returns>
+        public override string GetCreateDDL(BravoZa.IProcedure dbObject)
         {
-            // GetCreateDDL throws at the end if any validation message was collected.
-            // validationErrors is reset here so that messages from an earlier call are not
-            // reported again. The helper methods called below only append to it.
-            validationErrors = "";  // inmost method in chain resets string: any errors there will be appended here
+            // validationErrors is shared with the private privilege helpers, so it is cleared at
+            // the start of each script build.
+            validationErrors = "";
+            BravoZa.DB2Procedure dbProc = dbObject as BravoZa.DB2Procedure;
+            // The owning connection is taken from the procedure's Parent; its VsConnInst supplies
+            // the signature, the supported data types and the privilege provider.
+            BravoZa.DataConn db2Conn = ((BravoZa.Core)dbProc).Parent as BravoZa.DataConn;
 
-            IBM.Data.Tools.BravoZa.StoredProcedure sp = (dbObject as IBM.Data.Tools.BravoZa.StoredProcedure);
-            IBM.Data.Tools.BravoZa.DataConn dc = (sp.Parent as IBM.Data.Tools.BravoZa.DataConn);
-
-            String schemaName = sp.SchemaName;
-            // A blank schema leaves no qualifier. A non-blank one gets a trailing dot so that it
-            // can prefix the specific name directly.
-            if (schemaName != null && schemaName.Trim().Length != 0)
+            string schema = dbProc.GetSchema();
+            // The dot is added only to a schema that is not blank, so a missing schema leaves an
+            // unqualified specific name.
+            if (schema != null && schema.Trim().Length > 0)
             {
-                schemaName = schemaName + ".";
+                schema += ".";
             }
-
-            if (false == StringUtil.bIsStringValid(sp.Name))
+            // A name that VSTextSqlWriter.hasObjs rejects adds the localized USER_ERROR_PROC_NAME
+            // message.
+            if (!VSTextSqlWriter.hasObjs(((BravoZa.Core)dbProc).Name))
             {
                 validationErrors = validationErrors + CNLS.loadString("USER_ERROR_PROC_NAME") + "\r\n";
             }
 
-            //make the signature
-            String sig = "";
-            // GetSignature returns the name and parameter list, and writes any signature problems
-            // into sig. Those problems are added to validationErrors.
-            String argNameParameterList = sp.GetSignature(dc.VsConnInst, out sig);
-            if (sig != null && sig.Length > 0)
+            string signatureErrors = "";
+            // GetCreateSignature returns the name and parameter list after CREATE PROCEDURE and
+            // reports its own problems through signatureErrors, which are added to the collected
+            // errors.
+            string selectCommand = ((BravoZa.Routine)dbProc).GetCreateSignature(db2Conn.VsConnInst, out signatureErrors);
+            if (signatureErrors != null && signatureErrors.Length > 0)
             {
-                validationErrors = validationErrors + sig;
-            }
+                validationErrors = validationErrors + signatureErrors;
+            }     
 
-            String sql = "CREATE PROCEDURE " + argNameParameterList + "\r\n";
-            // The RESULT SETS clause is left out when the count is zero.
-            if (sp.NumResultSets != 0) { sql = sql + " RESULT SETS " + sp.NumResultSets.ToString() + "\r\n"; }
+            // With schema APP, two result sets and specific name SQL123, the header becomes
+            // "CREATE PROCEDURE <signature>", then " RESULT SETS 2", then " SPECIFIC APP.SQL123",
+            // each on its own line.
+            string ddl = "CREATE PROCEDURE " + selectCommand + "\r\n";
 
-            if (sp.SpecificName != null && sp.SpecificName.Length > 0)
+            //result sets
+            if (dbProc.GetResultSets() != 0)
+                ddl = ddl + " RESULT SETS " + dbProc.GetResultSets().ToString() + "\r\n";
+
+            //specific name
+            if (dbProc.GetSpecificName() != null && dbProc.GetSpecificName().Length > 0)
+                ddl = ddl + " SPECIFIC " + schema + dbProc.GetSpecificName() + "\r\n";
+
+            // Despite its name, this flag is set only by REAL or FLOAT parameters, and it adds a
+            // single message however many parameters set it.
+            bool foundClobDbClobOrRealOrFloat = false;
+            foreach (BravoZa.ProcedureParameter parm in ((BravoZa.Routine)dbProc).GetParameters().Values)
             {
-                sql = sql + " SPECIFIC " + schemaName + sp.SpecificName + "\r\n";
-            }
-
-            sql = sql + sp.SQLBody;
-
-            String privilegesSqlString = generateGrantRevokeStatement_ForPrivileges(dc, sp);
-            if (StringUtil.bIsStringValid(privilegesSqlString))
-            {
-                // A REAL, FLOAT or unsupported parameter type is enough to switch the grant
-                // statements to the "errors off" form. The loop stops at the first such parameter,
-                // so later parameters are not examined.
-                bool realFloatExistsInProcParams = false;  //using flag to append 'END-EXEC' just once
-                IEnumerator en = sp.ParamList.Keys.GetEnumerator();
-                while (en.MoveNext())
+                if (parm != null)
                 {
-                    Parameter p = (Parameter)sp.ParamList[en.Current];
-                    if (p != null)
+                    // The list of supported type names comes from the connection and is fetched
+                    // again for every non-null parameter.
+                    string[] supportedDataTypes = db2Conn.VsConnInst.GetSupportedDataTypes().ToArray();
+                    bool foundMatch = false;
+                    for (int i = 0; i < supportedDataTypes.Length; i++)
                     {
-                        if (p.Dtype.Type.ToUpperInvariant().
-                            Equals("REAL") || p.Dtype.Type.ToUpperInvariant().Equals("FLOAT"))
+                        BravoZa.ParameterBase parmDataType = (BravoZa.ParameterBase)parm;
+                        // Names are compared after upper-casing both sides, so a parameter type
+                        // "integer" matches a supported "INTEGER".
+                        if (parmDataType.DataType.GetTypeName().ToUpper().Equals(supportedDataTypes[i].ToString().ToUpper()))
                         {
-                            realFloatExistsInProcParams = true;
+                            foundMatch = true;
                             break;
                         }
-                        else
-                        {
-                            //Checking whether datatypes other than the supported types will exist in the parameters
-                            String[] supTypeList = dc.VsConnInst.GetSupportedDataTypes().ToArray();
-                            bool typeFound = false;
-                            for (int index = 0; index < supTypeList.Length; index++)
-                            {
-                                if (p.Dtype.Type.ToUpperInvariant().Equals(supTypeList[index].ToString().ToUpperInvariant()))
-                                {
-                                    typeFound = true;
-                                }
-                            }
-                            if (!typeFound)  //A datatype not supported been found
-                            {
-                                realFloatExistsInProcParams = true;
-                                break;
-                            }
-                        }
                     }
-                }
-
-                if (realFloatExistsInProcParams)
-                {
-                    //Append 'END-EXEC' just once, use specificname as a flag as "-- <ScriptOptions 2"
-                    if (sp.SpecificName == null || sp.SpecificName.Trim().Length == 0)
+                    // Every parameter with no match adds its own USER_ERROR_INVALID_PARM line, so
+                    // two such parameters give two lines.
+                    if (!foundMatch)
                     {
-                        // The wrapper puts the grants between ScriptOptions comments that turn
-                        // errors off and then on again. Each part is ended with the statement
-                        // separator so it is executed as its own statement.
-                        sql = sql + "\r\n" + Core.StatementSeparator;
-                        sql = sql + "\r\n-- <ScriptOptions errors= \"off\"/>";
-                        sql = sql + privilegesSqlString;
-                        sql = sql + "\r\n" + Core.StatementSeparator;
-                        sql = sql + "\r\n-- <ScriptOptions errors= \"on\"/>";
-                        sql = sql + "\r\n" + Core.StatementSeparator;
+                        validationErrors = validationErrors + CNLS.loadString("USER_ERROR_INVALID_PARM") + "\r\n";
                     }
-                    else
-                    {
-                        sql = sql + privilegesSqlString;
-                    }
-                }
-                else
-                {
-                    sql = sql + privilegesSqlString;
-                }
-                // This closes the last grant statement. Without it, the grants would run into
-                // whatever statement follows.
-                sql = sql + "\r\n" + Core.StatementSeparator;
-            }
 
-            // The script built so far travels with the exception, so a caller can still show the
-            // partial DDL alongside the errors.
-            if (validationErrors != null && validationErrors.Length > 0)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CREATEDDL).TraceError, validationErrors);
-                VsaiDB2Trace.FncData(576, 1, validationErrors);
-                VsaiDB2Trace.FncData(576, 2, sql);
-                throw new VSCreateDDLException(validationErrors, sql);
-            }
-            return sql;
-        }
-
-
-        private string generateGrantRevokeStatement_ForPrivileges(DataConn dc, IBM.Data.Tools.BravoZa.StoredProcedure sp)
-        {
-            string grantStatement = "";
-            try
-            {
-                if (dc != null && dc.VsConnInst != null)
-                {
-                    IBM.Data.Tools.Provider.Common.VSPrivilege priv = dc.VsConnInst.PrivilegeRoutineObjectProvider;
-                    if (priv != null)
-                    {
-                        grantStatement = grantStatement + priv.GetGrantRevokeStatement(sp.ListOfPrivileges, sp);
-                    }
-                }
-            }
-            catch (VSCreateDDLException vsce)
-            {
-                if (vsce.Message != null && vsce.Message.Length > 0)
-                {
-                    validationErrors = validationErrors + CNLS.loadString("USER_ERROR_PRIVILEGE_DEF") + "\r\n";
-                    validationErrors = validationErrors + vsce.Message + "\r\n";
-                    grantStatement = grantStatement + vsce.DDL;
-                    VsaiDB2Trace.FncData(575, 1,
-                        vsce.Message);
-                }
-            }
-            catch (Exception ex)
-            {
-                if (VSTrace.GetTraceSwitch(VSComponent.DB2ProviderPrivilege).TraceError) VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2ProviderPrivilege).TraceError, ex.StackTrace);
-                VsaiDB2Trace.FncData(575, 2,
-                    ex.StackTrace);
-            } //we should not do anything
-
-
-            return grantStatement;
-        }
-
-        private string constructAlterPrivilegesSql(
-            StoredProcedure oldsp, StoredProcedure newsp)
-        {
-            string priv = "";
-            // dc is not null-checked here. The method relies on newsp having a DataConn parent.
-            DataConn dc = newsp.Parent as DataConn;
-
-            try
-            {
-                // Alter privileges are computed only when both the old and the new procedure have
-                // at least one privilege. If either list is empty, the result is an empty string.
-                if (oldsp.ListOfPrivileges != null && oldsp.ListOfPrivileges.Count > 0
-                    && newsp.ListOfPrivileges != null && newsp.ListOfPrivileges.Count > 0)
-                {
-                    IBM.Data.Tools.Provider.Common.VSPrivilege vp = dc.VsConnInst.PrivilegeRoutineObjectProvider;
-                    if (vp != null)
-                    {
-                        priv = priv + vp.GetGrantRevokeStatement(oldsp.ListOfPrivileges, newsp.ListOfPrivileges, newsp);
-                    }
-                }
-            }
-            catch (VSCreateDDLException vsce)
-            {
-                if (vsce.Message != null && vsce.Message.Length > 0)
-                {
-                    validationErrors = validationErrors + CNLS.loadString("USER_ERROR_PRIVILEGE_DEF") + "\r\n";
-                    validationErrors = validationErrors + vsce.Message + "\r\n";
-                    priv = priv + vsce.DDL;
-                    VsaiDB2Trace.FncData(574, 1,
-                        vsce.Message);
-                }
-            }
-            catch (Exception ex)
-            {
-                if (VSTrace.GetTraceSwitch(VSComponent.DB2ProviderPrivilege).TraceError) VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2ProviderPrivilege).TraceError, ex.StackTrace);
-                VsaiDB2Trace.FncData(574, 2,
-                    ex.StackTrace);
-            } //we should not do anything
-
-            return priv;
-        }
-
-        /// <summary>
-        /// Returns the fully formatted DDL that can be used to drop the specified procedure.
-        /// </summary>
-        /// <param name="dbObject">The procedure to drop.</param>
-        /// <returns>The DDL to drop the DB2 object.</returns> 
-        public override string GetDropDDL(IBM.Data.Tools.BravoZa.IProcedure dbObject)
-        {
-            String preparedSQL = "DROP ";
-            IBM.Data.Tools.BravoZa.StoredProcedure sp = (dbObject as IBM.Data.Tools.BravoZa.StoredProcedure);
-            String delimiter = "@";  //default delimiter
-            // If no statement separator is configured, "@" is used. It ends the DROP statement
-            // below.
-            if (false == UserSettingsUtil.getStatementSeparator(out delimiter))
-            {
-                delimiter = "@";  //default delimiter
-            }
-
-            String schemaName = sp.SchemaName;
-            {
-                if (schemaName != null && schemaName.Trim().Length != 0)
-                {
-                    schemaName = schemaName + ".";
+                    if (((BravoZa.ParameterBase)parm).DataType.GetTypeName().ToUpper().Equals("REAL") || ((BravoZa.ParameterBase)parm).DataType.GetTypeName().ToUpper().Equals("FLOAT"))
+                        foundClobDbClobOrRealOrFloat = true;
                 }
             }
 
-            // DROP SPECIFIC PROCEDURE identifies a single overload by its specific name. Without a
-            // specific name, the schema-qualified signature is used instead.
-            if (sp.SpecificName != null && sp.SpecificName.Length > 0)
+            if (foundClobDbClobOrRealOrFloat)
+                validationErrors = validationErrors + CNLS.loadString("USER_ERROR_UNSUPPORTED_TYPES") + "\r\n";
+
+            // Any collected message stops the build: the error text is traced and thrown with the
+            // header built so far, which has no body or grants.
+            if (validationErrors.Length > 0)
             {
-                preparedSQL = preparedSQL + "SPECIFIC PROCEDURE " + schemaName + sp.SpecificName + "\r\n";
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PDB2Procedure).TraceError, validationErrors);
+                throw new Provider.Common.VSCreateDDLException(validationErrors, ddl);
             }
             else
             {
-                preparedSQL = preparedSQL + "PROCEDURE ";
-                if (sp.SchemaName != null && sp.SchemaName.Length > 0)
+                // The body is appended only after validation passes, and the grant text is
+                // generated only at this point.
+                ddl = ddl + dbProc.GetBody();
+                // Any messages this helper appends to validationErrors come after the check above,
+                // so they do not raise the exception in this call.
+                string ddl1 = GetCreateDDLPrivileges(db2Conn, dbProc);
+
+                // When grant text exists, it is set between ScriptOptions comment lines that turn
+                // errors off and back on, each part ended by the statement separator.
+                if (((VSTextSqlWriter.hasObjs(ddl1))))
                 {
-                    preparedSQL = preparedSQL + sp.SchemaName + ".";
+                    ddl = ddl + "\r\n" + BravoZa.Core.StatementSeparator;
+                    ddl = ddl + "\r\n-- <ScriptOptions errors= \"off\"/>";
+                    ddl = ddl + ddl1;
+                    ddl = ddl + "\r\n" + BravoZa.Core.StatementSeparator;
+                    ddl = ddl + "\r\n-- <ScriptOptions errors= \"on\"/>";
+                    ddl = ddl + "\r\n" + BravoZa.Core.StatementSeparator;
                 }
-                preparedSQL = preparedSQL + sp.SignatureForPrivilges + "\r\n";
+                else
+                {
+                    // Without grants, the script is the header and body followed by one statement
+                    // separator.
+                    ddl = ddl + "\r\n" + BravoZa.Core.StatementSeparator;
+                }
             }
-
-            preparedSQL = preparedSQL + delimiter + "\r\n";
-            return preparedSQL;
-        }
-
-
-        /// <summary>
-        /// Returns the fully formatted DDL that can be used to drop an instance of the specified procedure and 
-        /// recreate it.  For instance, a procedure to drop might be obtained by executing the select
-        /// statement from GetDbObject().
-        /// </summary>
-        /// <param name="dbObject">The procedure to drop.</param>
-        /// <returns>The DDL to drop and recreate the DB2 object.</returns>
-        public override string GetDropSource(IBM.Data.Tools.BravoZa.IProcedure dbObject)
-        {
-            // The drop statement is prefixed with "-- ", so it starts out commented before being
-            // handed to GenerateDrop.
-            string preparedSQL = "-- " + GetDropDDL(dbObject);
-            return VSProviderUtil.GenerateDrop(preparedSQL);
-        }
-
-        /// <summary>
-        /// Returns the default version used for the specified procedure.
-        /// </summary>
-        /// <param name="obj">The procedure to evaluate.</param>
-        /// <returns>The string ""</returns>
-        public override string GetDefaultVersion(IBM.Data.Tools.BravoZa.IProcedure obj)
-        {
-            // there is no such thing as a 'version' concept in DB2 LUW
-            return "";
+            return ddl;
         }
         /// <summary>
-        /// Both outputs start as false, so they are defined even if the call below leaves them
-        /// unchanged.
+        /// Gets the creation DDL of the Privileges
         /// </summary>
-        public override void QueryStatusDebug(string procedureName, string procedureSchema,
-           string specificName, out bool visible, out bool enabled)
+        /// <remarks>Gets the creation DDL of the Privileges
+        /// </remarks>
+        /// <param name="db2Conn">DataConn</param>
+        /// <param name="dbProc">procedure instance</param>
+        /// <returns>String with the DDL</returns>        
+        private string GetCreateDDLPrivileges(BravoZa.DataConn db2Conn, BravoZa.DB2Procedure dbProc)
         {
-            visible = false;
-            enabled = false;
-            // Each double quote is replaced with a space and the result is trimmed. A delimited
-            // name such as "MYPROC" becomes MYPROC. A quote inside a name becomes a space rather
-            // than being removed.
-            if (procedureName != null)
-                procedureName = procedureName.Replace("\"", " ").Trim();
-
-            if (procedureSchema != null)
-                procedureSchema = procedureSchema.Replace("\"", " ").Trim();
-
-            if (specificName != null)
-                specificName = specificName.Replace("\"", " ").Trim();
-
-            DebugLaunch.QueryStatusDebug(VsConnectionInst, procedureName, procedureSchema,
-                specificName, out visible, out enabled);
+            // Returns an empty string when the connection, its instance or its privilege provider
+            // is missing.
+            string ddl = "";
+            try
+            {
+                // Grant statements for the procedure's current privileges are built by the
+                // connection's PrivilegeRoutineObjectProvider.
+                if (db2Conn != null && db2Conn.VsConnInst != null && db2Conn.VsConnInst.PrivilegeRoutineObjectProvider != null)
+                {
+                    ddl = ddl +
+                          db2Conn.VsConnInst.PrivilegeRoutineObjectProvider.
+                              GetGrantRevokeStatement(
+                              dbProc.GetPrivileges(),
+                              dbProc);
+                }
+            }
+            catch (Provider.Common.VSCreateDDLException vsDll)
+            {
+                // A privilege failure with a message adds USER_ERROR_PRIVILEGE_DEF and that
+                // message to validationErrors, and keeps whatever DDL the exception carries; a
+                // failure with an empty message adds nothing.
+                if (vsDll.Message != null && vsDll.Message.Length > 0)
+                {
+                    validationErrors = validationErrors + CNLS.loadString("USER_ERROR_PRIVILEGE_DEF") + "\r\n";
+                    validationErrors = validationErrors + vsDll.Message + "\r\n";
+                    ddl = ddl + vsDll.DDL;                   
+                }
+            }
+            catch(Exception e)
+            {
+                // Any other exception is only traced, and the method returns the text built before
+                // the failure.
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PDB2Privilege).TraceError, e.StackTrace);
+            }
+            return ddl;
         }
-        public override void LaunchDebugger(string procedureName, string procedureSchema,
-             string specificName)
+
+        /// <summary>
+        /// Gets the creation DDL of the Privileges
+        /// </summary>
+        /// <remarks>Gets the creation DDL of the Privileges
+        /// </remarks>
+        /// <param name="dbProc">procedure instance with the old privileges</param>
+        /// <param name="db2sp">procedure instance with the new privileges</param>
+        /// <returns>String with the DDL</returns>        
+        private string GetCreateDDLPrivileges(BravoZa.DB2Procedure dbProc, BravoZa.DB2Procedure db2sp)
         {
-            if (procedureName != null)
-                procedureName = procedureName.Replace("\"", " ").Trim();
+            // This overload builds grant and revoke text from two sets of privileges, the old ones
+            // on dbProc and the new ones on db2sp.
+            String ddl = "";
+            BravoZa.DataConn db2Conn = db2sp.Parent as BravoZa.DataConn;
+            
+            try
+            {
+                // Statements are requested only when both privilege sets are present and
+                // non-empty; otherwise the result is an empty string.
+                if (dbProc.GetPrivileges() != null && dbProc.GetPrivileges().Count > 0 && db2sp.GetPrivileges() != null && db2sp.GetPrivileges().Count > 0)
+                {
+                    if ( db2Conn.VsConnInst.PrivilegeRoutineObjectProvider != null)
+                    {
+                        ddl = ddl +
+                              db2Conn.VsConnInst.PrivilegeRoutineObjectProvider.
+                                  GetGrantRevokeStatement(
+                                  dbProc.GetPrivileges(),
+                                  db2sp.GetPrivileges(),
+                                  db2sp);
+                    }
 
-            if (procedureSchema != null)
-                procedureSchema = procedureSchema.Replace("\"", " ").Trim();
-
-            if (specificName != null)
-                specificName = specificName.Replace("\"", " ").Trim();
-
-            DebugLaunch.LaunchDebugger(VsConnectionInst, procedureName, procedureSchema, specificName);
+                }                
+            }
+            catch (Provider.Common.VSCreateDDLException vsDll)
+            {
+                // Handles a provider failure the same way as the single-procedure overload: the
+                // message goes into validationErrors and the carried DDL is kept.
+                if (vsDll.Message != null && vsDll.Message.Length > 0)
+                {
+                    validationErrors = validationErrors + CNLS.loadString("USER_ERROR_PRIVILEGE_DEF") + "\r\n";
+                    validationErrors = validationErrors + vsDll.Message + "\r\n";
+                    ddl = ddl + vsDll.DDL;
+                }
+            }
+            catch (Exception e)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PDB2Privilege).TraceError, e.StackTrace);
+            }
+            return ddl;
         }
 
         #endregion
+        #region SQL DDL Methods
+
+        /// <summary>
+        /// Gets the drop method overridden from the base class.
+        /// Specific for LUW
+        /// </summary>
+        /// <remarks>Gets the drop method overridden from the base class.
+        /// Specific for LUW.
+        /// </remarks>
+        /// <param name="dbObject">Procedure object</param>
+        public override string GetDropDDL(BravoZa.IProcedure dbObject)
+        {
+            // eod holds the statement terminator written after the drop statement.
+            string eod = null;
+            string drop = "DROP ";
+            BravoZa.DB2Procedure dbProc = dbObject as BravoZa.DB2Procedure;
+
+            // When readConnectionSettingsPreferences returns false, the terminator falls back to
+            // "@".
+            if (!Util.readConnectionSettingsPreferences(ref eod))
+            {
+                eod = "@";
+            }
+
+            string schema = dbProc.GetSchema();
+            if (schema != null && schema.Trim().Length > 0)
+            {
+                schema = schema + ".";
+            }
+
+            // A specific name makes the drop unambiguous; with schema APP, specific name SQL123
+            // and terminator "@", the output is "DROP SPECIFIC PROCEDURE APP.SQL123" followed by a
+            // line holding "@".
+            if (dbProc.GetSpecificName() != null && dbProc.GetSpecificName().Length > 0)
+            {
+                drop = drop + "SPECIFIC PROCEDURE " + schema + dbProc.GetSpecificName() + "\r\n";
+            }
+            else
+            {
+                // Without a specific name, the procedure is named by schema and full signature,
+                // which tells overloads with the same name apart.
+                drop = drop + "PROCEDURE ";
+                if (dbProc.GetSchema() != null && dbProc.GetSchema().Length > 0)
+                {
+                    drop = drop + dbProc.GetSchema() + ".";
+                }
+                drop = drop + ((BravoZa.Routine)dbProc).GetSignature() + "\r\n";
+            }
+
+            // The terminator is always written on its own line after the statement.
+            drop = drop + eod + "\r\n";
+
+            return drop;
+        }
+
+        /// <summary>
+        /// Gets the drop source method overridden from the base class.
+        /// Specific for LUW.
+        /// </summary>
+        /// <remarks>Gets the drop source method overridden from the base class.
+        /// Specific for LUW.
+        /// </remarks>
+        public override string GetDropSource(BravoZa.IProcedure dbObject)
+        {
+            // The "-- " prefix makes the statement line a SQL comment; the terminator line after
+            // it keeps no prefix.
+            string drop = "-- " + GetDropDDL(dbObject);
+            return VSProviderUtil.GenerateDrop(drop);
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Always returns an empty string, whatever procedure is passed in.
+        /// </summary>
+        public override string GetDefaultVersion(BravoZa.IProcedure obj)
+        {
+            return "";
+        }
+
+        public override void QueryStatusDebug(string procedureName, string procedureSchema, string specificName, out bool visible, out bool enabled)
+        {
+            // Both flags are set to false first; the values set by the DebugLaunch call are the
+            // ones returned.
+            visible = enabled = false;
+            DebugLaunch.QueryStatusDebug(base.VsConnectionInst, procedureName, procedureSchema, specificName, out visible, out enabled);
+        }
+
+        public override void LaunchDebugger(string procedureName, string procedureSchema, string specificName)
+        {                      
+            // Starts debugging by passing the base class's connection and the procedure's name,
+            // schema and specific name to DebugLaunch.
+            DebugLaunch.LaunchDebugger(base.VsConnectionInst, procedureName, procedureSchema, specificName);            
+        }
     }
 }

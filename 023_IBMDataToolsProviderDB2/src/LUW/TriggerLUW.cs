@@ -1,95 +1,87 @@
-/*
- * Builds the DB2 LUW query that lists the triggers defined on a given table, read from
- * SYSCAT.TRIGGERS. GetDbObjectDetails checks the table schema and name, turns them into a WHERE
- * clause and hands it to GetGetDbObjectDetailsQuery. That method adds the clause to the fixed
- * select and writes the resulting SQL to the trigger trace. CreateUIParamPropertyInst sets
- * TriggerPropertiesLUW as the property object used for UI display.
- */
 using System;
+using System.Data.Common;
+
+
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.BravoZa;
-
-
 
 namespace IBM.Data.Tools.Provider.DB2.LUW
 {
-    using IBM.Data.Tools.Provider.Common;
+   /// <summary>
+   /// Description for TriggerLUW.
+   /// </summary>
+   public class TriggerLUW : VSTriggerDB2
+   {
+      public TriggerLUW(VSConnection vsConnection) : base(vsConnection) {}
 
-    /// <summary>
-    /// This class derives from VSTriggerDB2 to do the work of obtaining
-    /// the list of triggers from the LUW database catalog (syscat.triggers)
-    /// </summary>
-    public class TriggerLUW : VSTriggerDB2	{
-        /// <summary>
-        /// public constructor for creating a new TriggerLUW object
-        /// </summary>
-        public TriggerLUW(IBM.Data.Tools.Provider.Common.VSConnection vsConnection)
-            : base(vsConnection){}
+      /// <summary>
+      /// Property editing for triggers on this platform uses the LUW-specific properties class over
+      /// the same data connection.
+      /// </summary>
+      public override void CreateUIParamPropertyInst()
+      {
+         UIParamPropertiesInst = new TriggerPropertiesLUW(VsConnectionInst.DataConn);
+      }
 
-        /// <summary>
-        /// Create the UIParamPropertyInst object to set the properties related to UI display.
-        /// </summary>
-        public override void CreateUIParamPropertyInst()
-        {
-            // The properties object is built from the connection's DataConn, so it works against
-            // the same connection as the catalog queries.
-            UIParamPropertiesInst = new TriggerPropertiesLUW(VsConnectionInst.DataConn);
+      /// <summary>
+      /// Returns all triggers on one table, oldest first by CREATE_TIME. Both names must be
+      /// non-empty or an ArgumentException is thrown after tracing.
+      /// </summary>
+      public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
+      {
+         if ((schemaName == null || schemaName.Length == 0) || (uniqueName == null ||
+             uniqueName.Length == 0))
+         {
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.LUWProvider).TraceError,
+                                "ArgumentException: GetDbObjectDetails");
 
-        }
+            VsaiDB2Trace.FncData(595, 1,
+                                 "ArgumentException: GetDbObjectDetails");
 
-        /// <summary>
-        /// This method returns a command object containing the catalog query for
-        /// fetching all details for a specific trigger for	the given
-        /// Schema Name and Trigger Unique Name
-        /// </summary>
-        /// <param name="schemaName">Trigger Schema Name</param>
-        /// <param name="uniqueName">Trigger Unique Name</param>
-        /// <returns></returns>
-        public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
-        {
+            throw new ArgumentException("GetDbObjectDetails");
+         }
 
-            // A null or empty schema or table name is traced and rejected with ArgumentException.
-            if (schemaName == null || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError, "ArgumentException: GetDbObjectDetails");
-                throw new System.ArgumentException("GetDbObjectDetails");
-            }
+         // Quotes are doubled so names such as O'Brien stay inside their literals.
+         string sFilter = " where tabschema='" + schemaName.Replace("'", "''") + "' and tabname = '" 
+                          + uniqueName.Replace("'", "''") + "'";
 
-            // The filter matches the table the triggers belong to (tabschema, tabname), not the
-            // trigger's own schema or name. Single quotes are doubled so each name stays inside
-            // its literal.
-            string strFilter = " where tabschema='" + schemaName.Replace("'", "''") + "' and tabname = '" + uniqueName.Replace("'", "''") + "'";
-            
-            return GetSQLCommand(GetGetDbObjectDetailsQuery(strFilter));
-        }
+         return GetSQLCommand(getSQLDetails(sFilter));
+      }
 
-        /// <summary>
-        /// This method constructs an including query for fetching the trigger details
-        /// around the filter string (passed as parameter.
-        /// </summary>
+      /// <summary>
+      /// The filter must supply its own "where", since it is placed straight after the FROM clause.
+      /// </summary>
+      private string getSQLDetails(string aFilter)
+      {
 
-        /// <param name="strFilter">Filter string</param>
-        /// <returns>Query for fetching the full trigger details</returns>
-        string GetGetDbObjectDetailsQuery(string strFilter)
-        {
-            string catalogQuery = null;
-            try
-            {
-                // The filter string is placed between FROM and ORDER BY, so it must include its
-                // own WHERE. Triggers come back in the order they were created.
-                catalogQuery = "SELECT TRIGSCHEMA, TRIGNAME, DEFINER, QUALIFIER, TABSCHEMA, TABNAME, TRIGTIME, TRIGEVENT, GRANULARITY, TEXT, REMARKS, CREATE_TIME FROM SYSCAT.TRIGGERS " + strFilter + " ORDER BY CREATE_TIME";
-            }
+         string sSQL=null;
 
-            catch (Exception e)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TRIGGER).TraceError, e.StackTrace);
-            }
-            // When the trigger component's error tracing is on, a marker line is written followed
-            // by the full query text.
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TRIGGER).TraceError, "LUWCatalogQuery");
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TRIGGER).TraceError, catalogQuery);
-            return catalogQuery;
-        }
-    }
+         try
+         {
+            sSQL="SELECT TRIGSCHEMA, TRIGNAME, DEFINER, QUALIFIER, TABSCHEMA, TABNAME, "
+               + "TRIGTIME, TRIGEVENT, GRANULARITY, TEXT, REMARKS, CREATE_TIME "
+               + "FROM SYSCAT.TRIGGERS " + aFilter + " ORDER BY CREATE_TIME";
+         }
+         catch (Exception ex)
+         {
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UIProvider).TraceError,
+                                ex.StackTrace);
+
+            VsaiDB2Trace.FncData(594, 1,
+                                 ex.StackTrace);
+         }
+
+         // The full SQL text is written to both trace channels, so traced output contains the
+         // schema and table names.
+         VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UIProvider).TraceError,
+                             "LUWCatalogQuery");
+
+         VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UIProvider).TraceError,
+                             sSQL);
+
+         VsaiDB2Trace.FncData(594, 2, sSQL);
+
+         return sSQL;
+      }
+   }
 }

@@ -1,79 +1,101 @@
-using IBM.Data.Tools.Controls.Common;
+/*
+ * Adapts the generic DB2 connection for Linux, Unix and Windows servers and adds a subclass for
+ * one later server level. InitializeConnection must run first: it installs the server-specific
+ * object providers and builds DataConn from the server's reported type and version.
+ * SignUpFeatureList and InitializeFeatureList then fill the shared feature and data-type lists,
+ * and GetDebuggerCommandBuilder reads TableFunctionSupport from them. ExecuteCommand wraps the
+ * base execution with calls that switch the server's compile mode on and off, but only for CREATE
+ * PROCEDURE statements run under a debug configuration. VSConnectionLUWv95 reuses all of this and
+ * then replaces a few providers and feature settings.
+ */
+using System;
+using System.Data;
+using System.Data.Common;
+using IBM.Data.Tools.Provider.DB2;
+using IBM.Data.Tools.DataType.Common;
 using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Schema.Common;
+using IBM.Data.Tools.Provider.Package.Common;
 using IBM.Data.Tools.Utilities.Common;
-using System.Data.Common;
 using IBM.Data.Tools.Extension.Common;
+using IBM.Data.Tools.Task.Common;
+using IBM.Data.DB2;
+using IBM.Data.Tools.db2vutlx;
 
 namespace IBM.Data.Tools.Provider.DB2.LUW
 {
-    /// <summary>
-    /// Connection for server version 9.5; each later version class derives from this one and
-    /// replaces providers after calling the base.
-    /// </summary>
-    public class VSConnectionLUWv95 : VSConnectionLUW
-    {
-        public VSConnectionLUWv95() : base()
-        {
 
-        }
-        override public void InitializeConnection(VSProvider vsProvider, System.Data.Common.DbConnection dbConnection)
-        {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSCONNECTIONLUWV95).TraceInfo);
-            // The base must run first so the version-specific procedure provider and DataConn set
-            // below replace what it installs.
-            base.InitializeConnection(vsProvider, dbConnection);
-            procFolderProvider = new ProcedureLUWv9(this);
-            // Server type and version are fixed here rather than read from the live connection.
-            DataConn = new DataConnLUW(this, "DB2/NT", "09.05");
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSCONNECTIONLUWV95).TraceInfo);
-        }
-        override public void SignUpFeatureList()
-        {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSCONNECTIONLUWV95).TraceInfo);
-            base.SignUpFeatureList();
-            // Debugging and SQL length functions are switched on only after the base list is
-            // built, so these settings override any base value.
-            ListOfFeatures.SetFeature(ProviderFeature.EnableDebugSupport, SupportEnum.Support);
-            ListOfFeatures.SetFeature(ProviderFeature.SqlLengthFunctions, SupportEnum.Support);
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSCONNECTIONLUWV95).TraceInfo);
-        }
-        protected override void InitializeFeatureList()
-        {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSCONNECTIONLUWV9).TraceInfo);
-            base.InitializeFeatureList();
-            if (ListOfDataTypeFeatures != null)
-            {
-                try
-                {
-                    // Add throws if the key is already present; the empty catch keeps a base class
-                    // that already lists DECFLOAT from aborting initialization.
-                    ListOfDataTypeFeatures.Add("DECFLOAT", SupportEnum.Support);
-                }
-                catch
-                {
+	/// <summary>
+	/// Connection for a later server level that keeps all of VSConnectionLUW's behavior except the
+	/// overrides below.
+	/// </summary>
+	public class VSConnectionLUWv95 : VSConnectionLUW
+	{
+		public VSConnectionLUWv95()
+		{
+		}
 
-                }
-            }
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSCONNECTIONLUWV9).TraceInfo);
-        }
+		public override void InitializeConnection(VSProvider vsProvider, DbConnection dbConnection)
+		{
+			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.LUW).TraceInfo);
+			
+			// The full base setup runs first, including the short connection open and a DataConn
+			// built from the live server's values. Both are then partly replaced below.
+			base.InitializeConnection(vsProvider, dbConnection);
+			
+			this.procFolderProvider           = new ProcedureLUWv9(this);
+			
+			// DataConn is rebuilt from fixed type and version strings instead of the values
+			// reported by the server.
+			this.DataConn = new DataConnLUW(this, "DB2/NT","09.05");
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.LUW).TraceInfo);
+		}
 
-        /// <summary>
-        /// Returns the command builder for the unified debugger
-        /// </summary>
-        public override DebuggerCommandBuilder GetDebuggerCommandBuilder()
-        {
+		public override void SignUpFeatureList() 
+		{ 
+			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.LUW).TraceInfo);
+			// Do general feature signups first.
+			base.SignUpFeatureList();
 
-            return new DB2UnifiedDebuggerCommandBuilder(this);
-        }
+            // These flags are forced to SUPPORTED after the base version check, which would report
+            // NOT_SUPPORTED for any server other than 8.2.
+            this.ListOfFeatures.SetFeature(ProviderFeature.TableFunctionSupport, SupportEnum.SUPPORTED);
+            this.ListOfFeatures.SetFeature(ProviderFeature.TableFunction92Syntax, SupportEnum.SUPPORTED);
+            this.ListOfFeatures.SetFeature(ProviderFeature.Unified_Debugger, SupportEnum.SUPPORTED);
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.LUW).TraceInfo);
+		}
 
-        /// <summary>
-        /// Left empty so no support check runs before debugging.
-        /// </summary>
-        public override void CheckDebuggerSupport()
-        {
-        }
+		protected override void InitializeFeatureList()
+		{
+			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.LUW).TraceInfo);
+			// First initialize all the features based on base
+			base.InitializeFeatureList();
 
-    }
+			if (this.ListOfDataTypeFeatures != null)
+			{
+				try
+				{
+					// DECFLOAT is added after the base removals. If Add throws, for example
+					// because the key already exists, the exception is swallowed and the list is
+					// kept as it was.
+					this.ListOfDataTypeFeatures.Add("DECFLOAT", SupportEnum.SUPPORTED);
+				}
+				catch (Exception) // do nothing but leave the features as initialized
+				{} 
+			}
+			
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.LUW).TraceInfo);
+		}
+
+		/// <summary>
+		/// Always returns a builder, unlike the base method, which can return null.
+		/// </summary>
+		public override DebuggerCommandBuilder GetDebuggerCommandBuilder() { return new DB2UnifiedDebuggerCommandBuilder(this); }
+
+		/// <summary>
+		/// Empty override, so no debug-support service is looked up for this connection type.
+		/// </summary>
+		public override void CheckDebuggerSupport()
+		{}
+	}
 }

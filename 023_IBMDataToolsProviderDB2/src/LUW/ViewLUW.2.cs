@@ -1,236 +1,331 @@
+/*
+ * Builds DB2 LUW catalog queries for views over SYSCAT.VIEWS, SYSCAT.TABLES, SYSCAT.COLUMNS and
+ * SYSCAT.DATATYPES, and wraps each SQL string in a command through GetSQLCommand. Names passed in
+ * have their single quotes doubled before they are placed inside WHERE clauses. GetAlterDDL
+ * compares an old and a new view: a change to the text, remarks or name gives a drop followed by a
+ * recreate. Otherwise it asks the connection's trigger and privilege providers for change scripts.
+ * Those helpers add error text to the shared errp field, which GetAlterDDL clears at its start and
+ * raises as a VSCreateDDLException together with the DDL built so far.
+ */
 using System;
-using IBM.Data.Tools.Provider.Common;
+
+using IBM.Data;
+using IBM.Data.DB2;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Utilities;
+using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
 
 namespace IBM.Data.Tools.Provider.DB2.LUW
 {
-    /// <summary>
-    /// DB2 LUW view provider. Its alter path does not compare the query text and reports validation
-    /// errors from triggers and privileges.
-    /// </summary>
-    public class ViewLUW : VSViewDB2
-    {
-        private string validationErrors = null;
+	/// <summary>
+	/// Provides a View object definition under DB2 LUW platform
+	/// </summary>
+	public class ViewLUW : VSViewDB2
+	{
+		/// <summary>
+		/// Collects error messages from the trigger and privilege helpers during one GetAlterDDL
+		/// call; any non-blank value makes that call throw.
+		/// </summary>
+		private string errp;
 
-        public ViewLUW(VSConnection vsConnection) : base(vsConnection)
-        {
-        }
+		public ViewLUW(VSConnection vsConnection)
+			: base(vsConnection)
+		{
 
-        public override VSCommand GetDbObject()
-        {
-            string sFilter = null;
-            if (Filter != null)
-                sFilter = Filter.GetFilterString("viewschema", "viewname");
-            // The join between SYSCAT.VIEWS and SYSCAT.TABLES comes only from the filter text.
-            // Without these conditions the query would return a cross product.
-            if (sFilter == null || sFilter.Length == 0)
-                sFilter = " WHERE VIEWSCHEMA = TABSCHEMA AND VIEWNAME =  TABNAME AND TYPE IN ('V') ";
-            else
-                sFilter = sFilter + " and VIEWSCHEMA = TABSCHEMA AND "
-                        + " VIEWNAME = TABNAME AND TYPE IN ('V') ";
-            return base.GetSQLCommand("SELECT RTRIM(TABSCHEMA) as TABSCHEMA, RTRIM(TABNAME) as TABNAME, "
-					+ "VIEWCHECK, QUALIFIER, TEXT, COLCOUNT, REMARKS  FROM SYSCAT.VIEWS, SYSCAT.TABLES "
-					+ sFilter
-					+ " ORDER BY TABNAME, TABSCHEMA");
-        }
+		}
+		#region "Abstract functions impl"
 
-        public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
-        {
-            // Empty or null names are rejected before any SQL is built.
-            if (schemaName == null || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2ProviderTableDetailedColumns).TraceError, "ArgumentException: GetDbObjectDetails");
-                VsaiDB2Trace.FncData(601, 1, "ArgumentException: GetDbObjectDetails");
-                throw new ArgumentException("GetDbObjectDetails");
-            }
-            string sFilter = " where tabschema='" + schemaName.Replace("'", "''") + "'" +
-                                   " and tabname = '" + uniqueName.Replace("'", "''") + "'";
-            return base.GetSQLCommand(getSQLDetails(sFilter));
-        }
+		/// <summary>
+		/// Provides a command to retrieve all views
+		/// </summary>
+		/// <returns>VSCommand</returns>
+		public override VSCommand GetDbObject()
+		{
+			string sSQLSub = null;
 
-        private string getSQLDetails(string aFilter)
-        {
-            if (aFilter == null) aFilter = "";
-            string SQLStatement = "SELECT RTRIM(TABSCHEMA) as TABSCHEMA, RTRIM(TABNAME) as TABNAME, "
-            	+ "RTRIM(COLNAME) as COLNAME, COLNO, TYPESCHEMA, TYPENAME, LENGTH, UDSCHEMA, SOURCETYPE, SCALE, CODEPAGE, NULLS,"
-            	+ " REMARKS FROM "
-				+ " (SELECT C.TABSCHEMA, C.TABNAME, C.COLNO, C.COLNAME, C.TYPESCHEMA, C.TYPENAME, C.LENGTH, "
-				+ " C.TYPESCHEMA AS UDSCHEMA,"
-				+ " DD.SOURCENAME AS SOURCETYPE, C.SCALE, C.CODEPAGE, C.NULLS, C.REMARKS "
-				+ " FROM SYSCAT.COLUMNS C INNER JOIN SYSCAT.TABLES T ON "
-				+ " (C.TABSCHEMA = T.TABSCHEMA AND   "
-				+ " C.TABNAME = T.TABNAME AND   "
-				+ " T.TYPE IN ('V', 'W'))"
-				+ " LEFT OUTER JOIN SYSCAT.DATATYPES DD ON "
-				+ " (C.TYPESCHEMA = DD.TYPESCHEMA AND C.TYPENAME = DD.TYPENAME)) AS TEMP"
-				+ aFilter
-				+ " ORDER BY TABSCHEMA, TABNAME, COLNO";
-            return SQLStatement;
-        }
+			if (this.Filter != null)
+				sSQLSub = this.Filter.GetFilterString("viewschema", "viewname");
+			// A null or empty filter gets its own WHERE clause. Any other filter text has the join
+			// conditions added after it with AND, so that text must already start the WHERE
+			// clause.
+			if (sSQLSub == null)
+				sSQLSub = " WHERE VIEWSCHEMA = TABSCHEMA AND VIEWNAME =  TABNAME AND TYPE IN ('V') ";
+			else if (sSQLSub.Length == 0)
+				sSQLSub = " WHERE VIEWSCHEMA = TABSCHEMA AND VIEWNAME =  TABNAME AND TYPE IN ('V') ";
+			else sSQLSub += " and VIEWSCHEMA = TABSCHEMA AND  VIEWNAME = TABNAME AND TYPE IN ('V') ";
 
-        public override VSCommand GetDbObjectDetails()
-        {
-            string sFilter = null;
-            if (Filter != null)
-                sFilter = Filter.GetFilterString("tabschema", "tabname");
+			// The schema and name join ties each view to its SYSCAT.TABLES row, and TYPE 'V' keeps
+			// only ordinary views.
+			return GetSQLCommand("SELECT RTRIM(TABSCHEMA) as TABSCHEMA, RTRIM(TABNAME) as TABNAME, VIEWCHECK, QUALIFIER, TEXT, COLCOUNT, REMARKS " +
+										"FROM SYSCAT.VIEWS, SYSCAT.TABLES " + sSQLSub + " ORDER BY TABNAME, TABSCHEMA");
 
-            return base.GetSQLCommand(getSQLDetails(sFilter));
-        }
+		}
+		/// <summary>
+		/// Provides a command used for retrieving properties of a given view
+		/// </summary>
+		/// <param name="schemaName"></param>
+		/// <param name="uniqueName"></param>
+		/// <returns>VSCommand</returns>
+		public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
+		{
+			//Quick check!
+			if (schemaName == null || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
+			{
+				// A null or empty schema or name is traced and rejected before any SQL is built.
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError, "ArgumentException: GetDbObjectDetails");
+				throw new ArgumentException("GetDbObjectDetails");
+			}
 
-        public override VSCommand GetDbObject(string schemaName, string uniqueName)
-        {
-            // Null names become an empty literal, which matches no rows instead of throwing.
-            string sFilter = " where tabschema='" + (schemaName ?? "").Replace("'", "''") + "'" +
-                                " and tabname = '" + (uniqueName ?? "").Replace("'", "''") + "'" +
-                                " and  viewname=tabname and viewschema=tabschema ";
+			// Doubling the quotes keeps the name inside the literal; for example, O'HARA becomes
+			// 'O''HARA'.
+			string sSQLSub = " where tabschema='" + EscapeSQLString(schemaName) + "' and tabname = '" + EscapeSQLString(uniqueName) + "'";
 
-            return getSQL(sFilter);
-        }
+			return GetSQLCommand(GetSQLString(sSQLSub));
 
-        private VSCommand getSQL(string aFilter)
-        {
-            return base.GetSQLCommand("SELECT RTRIM(TABSCHEMA) as TABSCHEMA, RTRIM(TABNAME) as TABNAME, "
-					+ "VIEWCHECK, QUALIFIER, TEXT, COLCOUNT, REMARKS  FROM SYSCAT.VIEWS, SYSCAT.TABLES "
-					+ aFilter
-					+ " ORDER BY TABNAME, TABSCHEMA");
-        }
+		}
+		private string GetSQLString(string sSQLSub)
+		{
+			if (sSQLSub == null)
+				sSQLSub = "";
+			// The inner query keeps columns of objects of type V or W. The left join keeps columns
+			// that have no SYSCAT.DATATYPES row, and gives them a null SOURCETYPE. The filter
+			// comes after the TEMP alias, so it must begin with WHERE. A null filter returns every
+			// view column, ordered by schema, table and column number.
+			return "SELECT RTRIM(TABSCHEMA) as TABSCHEMA, RTRIM(TABNAME) as TABNAME, RTRIM(COLNAME) as COLNAME, " +
+					 "COLNO, TYPESCHEMA, TYPENAME, LENGTH, UDSCHEMA, SOURCETYPE, " +
+					 "SCALE, CODEPAGE, NULLS, REMARKS FROM " +
+					 " (SELECT C.TABSCHEMA, C.TABNAME, C.COLNO, C.COLNAME, C.TYPESCHEMA, C.TYPENAME, C.LENGTH, " +
+					 " C.TYPESCHEMA AS UDSCHEMA, DD.SOURCENAME AS SOURCETYPE, C.SCALE, C.CODEPAGE, C.NULLS, C.REMARKS " +
+					 " FROM SYSCAT.COLUMNS C INNER JOIN SYSCAT.TABLES T ON " +
+					 " (C.TABSCHEMA = T.TABSCHEMA AND " +
+					 "   C.TABNAME = T.TABNAME AND " +
+					 "   T.TYPE IN ('V', 'W')) LEFT OUTER JOIN SYSCAT.DATATYPES DD ON " +
+					 " (C.TYPESCHEMA = DD.TYPESCHEMA AND C.TYPENAME = DD.TYPENAME)) AS TEMP" + sSQLSub + " ORDER BY TABSCHEMA, TABNAME, COLNO";
+		}
+		/// <summary>
+		/// Provides a command to retrieve properties for all views
+		/// </summary>
+		/// <returns>VSCommand</returns>
+		public override VSCommand GetDbObjectDetails()
+		{
+			string sSQLSub = null;
 
-        public override VSCommand GetSourceSQL(string owner, string uniqueName)
-        {
-            string sFilter = " where tabschema='" + (owner ?? "").Replace("'", "''") + "'" +
-                               " and tabname = '" + (uniqueName ?? "").Replace("'", "''") + "'" +
-                               " and  viewname=tabname and viewschema=tabschema ";
+			// Without a Filter the command returns the columns of every view in the database.
+			if (this.Filter != null)
+				sSQLSub = this.Filter.GetFilterString("tabschema", "tabname");
 
-            return base.GetSQLCommand("SELECT TEXT "
-				+ " from SYSCAT.VIEWS, SYSCAT.TABLES "
-				+ sFilter);
-        }
+			return GetSQLCommand(GetSQLString(sSQLSub));
+		}
+		/// <summary>
+		/// Provides a command used for retrieving a specific view
+		/// </summary>
+		/// <param name="schemaName"></param>
+		/// <param name="uniqueName"></param>
+		/// <returns>VSCommand</returns>
+		public override VSCommand GetDbObject(string schemaName, string uniqueName)
+		{
+			// No TYPE condition is applied here: any row matched by schema and name in both
+			// catalogs is returned.
+			string sSQLSub = " where tabschema='" + EscapeSQLString(schemaName) + "' and tabname = '" + EscapeSQLString(uniqueName) + "' and " +
+										" viewname=tabname and viewschema=tabschema ";
 
-        public override String GetAlterDDL(IView oldObj, IView newObj)
-        {
-            string drop = "";
-            string create = "";
-            string combined = "";
-            // This is reset on every call because the helper catch blocks append to it across one
-            // alter.
-            validationErrors = "";
-            View oldView = oldObj as View;
-            View newView = newObj as View;
-            if (oldView.SQL != null)
-            {
-                // The query text is not compared here, so a change only to the view body produces
-                // no drop and create.
-                if (oldView.Checkoption.Trim().ToUpperInvariant() != newView.Checkoption.Trim().ToUpperInvariant()
-                     || oldView.SchemaName != newView.SchemaName
-                     || oldView.Name.Trim() != newView.Name.Trim())
-                {
-                    if (oldView.Name.Length == 0 && newView.Name.Length > 0)
-                        oldObj = newObj;
-                    drop = this.GetDropDDL(oldObj);
-                    // This calls the single-argument GetAlterDDL overload for the new view, not
-                    // GetCreateDDL.
-                    create = this.GetAlterDDL(newObj);
-                    if (BgenNewLine)
-                        combined = drop + "\r\n" + create;
-                    else
-                        combined = drop + create;
-                }
-            }
-            if (combined == null || combined.Trim() == "")
-            {
-                string triggerAlterStatement = generateAlterStatement_ForTriggers(oldView, newView);
-                if (triggerAlterStatement != null && triggerAlterStatement.Trim() != "")
-                    combined += triggerAlterStatement;
+			return GetDBSQLCommand(sSQLSub);
 
-                string privilegeAlterStatement = constructAlterPrivilegesSql(oldView, newView);
-                if (privilegeAlterStatement != null && privilegeAlterStatement.Trim().Length > 0)
-                    combined += "\n\r" + privilegeAlterStatement;
-            }
+		}
+		private VSCommand GetDBSQLCommand(string sSQLSub)
+		{
+			return GetSQLCommand("SELECT RTRIM(TABSCHEMA) as TABSCHEMA, RTRIM(TABNAME) as TABNAME, VIEWCHECK, QUALIFIER, TEXT, COLCOUNT, REMARKS " +
+										"FROM SYSCAT.VIEWS, SYSCAT.TABLES " + sSQLSub + " ORDER BY TABNAME, TABSCHEMA");
+		}
+		/// <summary>
+		/// Provides a command to retrieve the source DDL for a given view
+		/// </summary>
+		/// <param name="owner"></param>
+		/// <param name="uniqueName"></param>
+		/// <returns></returns>
+		public override VSCommand GetSourceSQL(string owner, string uniqueName)
+		{
+			string sSQLSub = " where tabschema='" + EscapeSQLString(owner) + "' and tabname = '" + EscapeSQLString(uniqueName) + "' and " +
+										" viewname=tabname and viewschema=tabschema ";
 
-            #region validations based on renaming the view or go with the create 
-            // Errors are thrown together with the generated DDL, so the caller can show both the
-            // messages and the partial script.
-            if (validationErrors != null && validationErrors.Trim().Length != 0)
-                throw new VSCreateDDLException(validationErrors, combined);
-            #endregion
+			// Only the view's stored TEXT column is selected; it holds the source DDL.
+			return GetSQLCommand("SELECT TEXT " +
+									 " from SYSCAT.VIEWS, SYSCAT.TABLES " + sSQLSub);
 
-            return combined;
-        }
+		}
 
-        private string generateAlterStatement_ForTriggers(View oldView, View newView)
-        {
-            string triggerAlterStatement = null;
-            try
-            {
-                DataConn dConn = (newView.Parent as DataConn);
-                if (dConn != null && dConn.VsConnInst != null)
-                {
-                    VSTrigger trigger = dConn.VsConnInst.TriggerObjectProvider;
-                    if (trigger != null)
-                        triggerAlterStatement = trigger.GenerateAlterStatement(oldView.ListOfTriggers, newView.ListOfTriggers);
-                }
-            }
-            catch (VSCreateDDLException ex)
-            {
-                #region validations based on renaming the view or go with the create 
-                if (ex.Message != null && ex.Message.Length != 0)
-                {
-                    validationErrors += ex.Message;
-                    triggerAlterStatement = ex.DDL;
-                    VsaiDB2Trace.FncData(600, 1, validationErrors);
-                    VsaiDB2Trace.FncData(600, 2, triggerAlterStatement);
-                }
-                #endregion
-            }
-            catch (Exception ex)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2ProviderTrigger).TraceError, ex.StackTrace);
-                VsaiDB2Trace.FncData(600, 1, ex.StackTrace);
-            }
-            return triggerAlterStatement;
-        }
+		private static string EscapeSQLString(string value)
+		{
+			if (value == null)
+				return null;
+			return value.Replace("'", "''");
+		}
 
-        private string constructAlterPrivilegesSql(View oldView, View newView)
-        {
-            string privilegeAlterStatement = "";
-            DataConn dConn = (newView.Parent as DataConn);
-            try
-            {
-                if (dConn != null && dConn.VsConnInst != null)
-                {
-                    if (oldView.ListOfPrivileges != null && newView.ListOfPrivileges != null && newView.ListOfPrivileges.Count > 0)
-                    {
-                        VSPrivilege privilege = dConn.VsConnInst.PrivilegeViewObjectProvider;
-                        if (privilege != null)
-                            privilegeAlterStatement += privilege.GetGrantRevokeStatement(oldView.ListOfPrivileges, newView.ListOfPrivileges, newView);
-                    }
-                }
-            }
-            catch (VSCreateDDLException ex)
-            {
-                #region validations based on renaming the view or go with the create 
-                if (ex.Message != null && ex.Message.Length != 0)
-                {
-                    // A localized heading is added before the privilege messages so they can be
-                    // told apart from trigger messages.
-                    validationErrors = validationErrors + CNLS.loadString("USER_ERROR_PRIVILEGE_DEF") + "\r\n";
-                    validationErrors += ex.Message;
-                    privilegeAlterStatement = ex.DDL;
-                    VsaiDB2Trace.FncData(599, 1, validationErrors);
-                    VsaiDB2Trace.FncData(599, 2, privilegeAlterStatement);
-                }
-                #endregion
-            }
-            catch (Exception ex)
-            {
-                #region Tracing and ODC instrumntation for problem determination
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DB2ProviderPrivilege).TraceError, ex.StackTrace);
-                VsaiDB2Trace.FncData(599, 3, ex.StackTrace);
-                #endregion
-            }
-            return privilegeAlterStatement;
-        }
-    }
+		public override string GetAlterDDL(IView oldObj, IView newObj)
+		{
+			string ddlDrop = "";
+			string ddlCreate = "";
+			string ddl = "";
+			errp = "";
+			DataView DBObj1 = oldObj as DataView;
+			DataView DBObj2 = newObj as DataView;
+
+			if (DBObj1.GetTriggers() != null)
+			{
+				// Text is compared ignoring case and outer whitespace, remarks exactly, and names
+				// after trimming; this whole check runs only when the old view's trigger list is
+				// not null.
+				if (DBObj1.Text.Trim().ToUpper() != DBObj2.Text.Trim().ToUpper()
+					|| DBObj1.Remarks != DBObj2.Remarks
+					|| DBObj1.Name.Trim() != DBObj2.Name.Trim())
+				{
+					// When the old name is empty but the new one is set (for example "" and "V1"),
+					// the drop is generated from the new object.
+					if (DBObj1.Name.Length == 0 && DBObj2.Name.Length > 0)
+					{
+						oldObj = newObj;
+					}
+
+					ddlDrop = ((VSProviderObjectBase<IView>)this).GetDropDDL(oldObj);
+					ddlCreate = ((VSProviderObjectBase<IView>)this).GetAlterDDL(newObj);
+
+					// BgenNewLine decides whether a line break separates the drop and the create
+					// scripts.
+					if (BgenNewLine)
+					{
+						ddl = ddlDrop + "\r\n" + ddlCreate;
+					}
+					else
+					{
+						ddl = ddlDrop + ddlCreate;
+					}
+				}
+			}
+
+			// Trigger and privilege scripts are produced only when no drop-and-recreate script was
+			// built.
+			if (ddl == null || ddl.Trim() == "")
+			{
+				string ddlTrg = GetTriggersAlterDDL(DBObj1, DBObj2);
+				if (ddlTrg != null)
+				{
+					if (ddlTrg.Trim() != "")
+					{
+						ddl += ddlTrg;
+					}
+				}
+
+				string ddlPriv = GetDBPrivilegesGrantRevokeDDL(DBObj1, DBObj2);
+				if (ddlPriv != null)
+				{
+					if (ddlPriv.Trim().Length > 0)
+					{
+						// The privilege script is placed after the trigger script, separated by
+						// "\n\r".
+						ddl = ddl + "\n\r" + ddlPriv;
+					}
+				}
+			}
+
+			// The exception carries both the collected messages and the partial script.
+			if (errp != null && errp.Trim().Length > 0)
+			{
+				throw new VSCreateDDLException(errp, ddl);
+			}
+
+			return ddl;
+		}
+		private string GetTriggersAlterDDL(IView oldView, IView newView)
+		{
+			string ddl = null;
+			DataView DBObj1 = (DataView)oldView;
+			DataView DBObj2 = (DataView)newView;
+
+			try
+			{
+				// The trigger provider is reached through the new view's parent connection. If the
+				// parent is not a DataConn, or a provider is missing, the result stays null and
+				// nothing is added.
+				DataConn dbobj = ((Core)newView).Parent as DataConn;
+				if (dbobj != null)
+				{
+					if (dbobj.VsConnInst != null)
+					{
+						VSTrigger trgProvider = dbobj.VsConnInst.TriggerObjectProvider;
+						if (trgProvider != null)
+							ddl = ((VSProviderObjectBase<ITrigger>)trgProvider).GenerateAlterStatement(DBObj1.ListOfTriggers, DBObj2.ListOfTriggers);
+					}
+				}
+			}
+			catch (VSCreateDDLException ex)
+			{
+				// Only an exception with a non-empty message is recorded; its partial DDL replaces
+				// the result. Other exceptions are traced, and the method returns whatever ddl
+				// held.
+				if (ex.Message != null)
+				{
+					if (ex.Message.Length > 0)
+					{
+						errp += ex.Message; ;
+						ddl = ex.DDL;
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_TABLE).TraceError, ex.StackTrace);
+			}
+
+			return ddl;
+		}
+		private string GetDBPrivilegesGrantRevokeDDL(DataView DBObj1, DataView DBObj2)
+		{
+			string ddl = "";
+			DataConn dbobj = ((Core)DBObj2).Parent as DataConn;
+			try
+			{
+				if (dbobj != null)
+				{
+					if (dbobj.VsConnInst != null)
+					{
+						VSPrivilege prtObjProvider = dbobj.VsConnInst.PrivilegeViewObjectProvider;
+						if (prtObjProvider != null)
+						{
+							// A script is requested only when both privilege lists exist and the
+							// new list is not empty, so an empty new list produces no statements.
+							if (DBObj1.Privileges != null && DBObj2.Privileges != null)
+							{
+								if (DBObj2.Privileges.Count > 0)
+								{
+									ddl += ((VSProviderObjectBase<IPrivilege>)prtObjProvider).GetGrantRevokeStatement(DBObj1.Privileges, DBObj2.Privileges, DBObj2);
+								}
+							}
+						}
+					}
+				}
+			}
+			catch (VSCreateDDLException ex)
+			{
+				if (ex.Message != null)
+				{
+					if (ex.Message.Length > 0)
+					{
+						// Privilege errors get a localized heading and a line break before the
+						// message, which trigger errors do not get.
+						errp = errp + CNLS.loadString("USER_ERROR_PRIVILEGE_DEF") + "\r\n";
+						errp += ex.Message;
+						ddl = ex.DDL;
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				// Any other failure is only traced, and an empty string is returned.
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError, ex.StackTrace);
+			}
+
+			return ddl;
+		}
+		#endregion
+	}
 }

@@ -1,50 +1,44 @@
+/*
+ * Keeps the editable properties of a check constraint on top of the shared base class and stores a
+ * blank or whitespace-only comment as null. The object passed to the second constructor becomes
+ * the one whose fields are edited.
+ */
 using System;
 using System.ComponentModel;
-
-using IBM.Data.Tools.Property;
-using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.db2vcmui.nongui.utilities;
 
 namespace IBM.Data.Tools.Provider.DB2.iSeries
 {
 	/// <summary>
 	/// Summary description for CheckConstraintPropertiesI.
 	/// </summary>
-	public class CheckConstraintPropertiesI : CheckConstraintPropertiesDB2
+	public class CheckConstraintPropertiesI :CheckConstraintPropertiesDB2
 	{
-		public CheckConstraintPropertiesI()
-		{
-		}
-
-		public CheckConstraintPropertiesI(CheckConstraint cc)
-			: base(cc)
-		{
-		}
-
-		/// <summary>
-		/// Redeclared only to hide the comment from the property grid for this server; get and set
-		/// match the base.
-		/// </summary>
-		[Editor(typeof(string), typeof(string))]
-		[Category("CHK_CONST_GENERAL")]
-		[Browsable(false)]
-		[DisplayName("CHK_CONST_COMMENT")]
-		[Description("CHK_CONST_COMMENT_Desc")]
-		public override string Comment
-		{
-			get
-			{
-				return m_chkConst.Comment;
-			}
-
+		public CheckConstraintPropertiesI() :base()
+		{}
+		public CheckConstraintPropertiesI(IBM.Data.Tools.BravoZa.IBMCheckConstraint cc): base(cc)
+		{}
+		#region Common properties
+		[
+		Category("CHK_CONST_GENERAL"),
+		Browsable(false),
+		Editor(typeof(System.String), typeof(System.String)),
+		Description("CHK_CONST_COMMENT_Desc"),
+		DisplayName("CHK_CONST_COMMENT")
+		] 
+		public override System.String Comment 
+		{ 
+			get { return m_chkConst.Comment; }
 			set
-			{
+			{	
+				// Whitespace-only text such as "   " is stored as null, so an empty comment stays
+				// empty however it was typed.
 				if (value == null || value.Trim().Length == 0)
 					m_chkConst.Comment = null;
 				else
-					m_chkConst.Comment = value;
+					m_chkConst.Comment=value;
 			}
 		}
+		#endregion
+
 	}
 }

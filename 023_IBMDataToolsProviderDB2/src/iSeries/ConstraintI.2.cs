@@ -1,171 +1,157 @@
+/*
+ * Builds the catalog query for the check constraints of one table and turns a check-constraint
+ * object into its CONSTRAINT ... CHECK (...) clause. GetDbObjectDetails quotes the schema and
+ * table names and passes them to GetDetailsBaseSQL, which adds them to a fixed join before the
+ * ORDER BY. GetCreateDDL accepts only IBMCheckConstraint objects and hands them to
+ * GetConstraintCode. GetConstraintCode collects validation messages while it builds the text, then
+ * throws them together with the partial clause.
+ */
 using System;
-using System.Data;
-using System.Xml.Serialization;
-using Microsoft.VisualStudio.Data;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.db2vcxml;
+using IBM.Data.Tools.db2vcmui.nongui.utilities;
 
 namespace IBM.Data.Tools.Provider.DB2.iSeries
 {
 	/// <summary>
-	/// ConstraintI (Constraint for iSeries)
-	/// This module does the following:
-	/// 1. Builds the catalog query for detail information of a Check Constraint.
-	/// 2. GetConstraintCode to generate CHECK constraint ddl for an Object.
+	/// Summary description for ConstraintI.cs.
 	/// </summary>
-	public class ConstraintI : VSConstraintDB2
+	public class ConstraintI :VSConstraintDB2
 	{
-		public ConstraintI(VSConnection vsConnection)
-			: base(vsConnection)
+		
+		public ConstraintI(VSConnection vsConnection) : base(vsConnection)
 		{
-			// Caps names entered in the designer at 128 characters on this server.
 			UIMaxLength = 128;
 		}
-
+		
+		/// <summary>
+		/// Create the DB2 LUW specific Check Constraint parameters property class
+		/// </summary>
 		public override void CreateUIParamPropertyInst()
 		{
-			UIParamPropertiesInst = new CheckConstraintPropertiesI();
+			UIParamPropertiesInst=new CheckConstraintPropertiesI();
 		}
 
-		//*******************************************************************
-		//!
-		//! FUNCTION:  GetDbObjectDetails(string schemaName, string uniqueName)
-		//! PURPOSE:   Implementing abstract method to retrieve detail information about an Object.
-		//! INPUT:     schemaName - Object schema
-		//!            uniqueName - Object name
-		//!
-		//*******************************************************************
-		public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
+		public override VSCommand GetDbObjectDetails(String schemaName, String uniqueName)
 		{
-			// Both parts are needed to build the catalog filter, so empty or null values are
-			// rejected.
+			// Both names are required; null or empty input is logged and rejected before any SQL
+			// is built.
 			if (schemaName == null || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.MsgSaver).TraceError,"ArgumentException: GetDbObjectDetails");
-				VsaiDB2Trace.FncData((int)VsaiDB2Trace.Function.Constraint_GetDbObjectDetails, 1, "ArgumentException: GetDbObjectDetails");
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TRACE_PROVIDERS_DB2).TraceError, "ArgumentException: GetDbObjectDetails");
 				throw new ArgumentException("GetDbObjectDetails");
 			}
-			// Single quotes are doubled so the names stay inside the SQL string literals, e.g.
-			// O'BRIEN becomes 'O''BRIEN'.
-			string filter = " and TABLE_SCHEMA='" + schemaName.Replace("'", "''") + "'" + "and TABLE_NAME = '" + uniqueName.Replace("'", "''") + @"'";
-			return GetSQLCommand(getSQLDetails(filter));
+			// Single quotes are doubled so a name like O'HARA becomes 'O''HARA' inside the
+			// literal. The text begins with "and" because it is appended after the fixed CHECK
+			// condition.
+			string baseSQL =" and TABLE_SCHEMA='" + schemaName.Replace("'", "''") + "'and TABLE_NAME = '" + uniqueName.Replace("'", "''") + "'";
+			
+			return ( base.GetSQLCommand(GetDetailsBaseSQL(baseSQL)));
 		}
-
-		//*******************************************************************
-		//!
-		//! FUNCTION:  getSQLDetails(string aFilter)
-		//! PURPOSE:   Builds a query for retrieving detail information of an Object from the system catalog.
-		//! INPUT:     aFilter - a filter to be appended to complete the query statement.
-		//!
-		//*******************************************************************
-		private string getSQLDetails(string aFilter)
+		/// <summary>
+		/// The constraint catalog is joined on both name and schema to supply the table schema and
+		/// name for each check clause. The given text is inserted before the ORDER BY, so it must
+		/// be a complete AND condition.
+		/// </summary>
+		private string GetDetailsBaseSQL(string addition)
 		{
-			// The two catalog tables are joined on constraint name and schema, and the filter must
-			// begin with " and" because it is appended after the WHERE clause.
-			string sql =
-				@"SELECT a.CONSTRAINT_NAME AS ConstName, " +
-				"b.TABLE_SCHEMA AS TabSchema, " +
-				"b.TABLE_NAME AS TabName, " +
-				"a.CHECK_CLAUSE AS text " +
-				" FROM QSYS2.SYSCHKCST as a," + 
-				" QSYS2.SYSCST as b " +
-				" WHERE a.CONSTRAINT_NAME = b.CONSTRAINT_NAME" +
-				" AND a.CONSTRAINT_SCHEMA = b.CONSTRAINT_SCHEMA" +
-				" AND b.CONSTRAINT_TYPE = 'CHECK' ";
-
-			string sqlOrder = @" ORDER BY b.TABLE_SCHEMA, b.TABLE_NAME, a.CONSTRAINT_NAME" ;
-			// The filter goes before ORDER BY so it becomes part of the WHERE clause.
-			return sql + aFilter + sqlOrder ;
+			/*
+			 * This fetches the details of the database object.
+			 */
+			string baseSQL = "SELECT a.CONSTRAINT_NAME AS ConstName, b.TABLE_SCHEMA AS TabSchema, b.TABLE_NAME AS TabName, a.CHECK_CLAUSE AS text " +
+				" FROM QSYS2.SYSCHKCST as a, QSYS2.SYSCST as b " +
+				" WHERE a.CONSTRAINT_NAME = b.CONSTRAINT_NAME " +
+				"AND a.CONSTRAINT_SCHEMA = b.CONSTRAINT_SCHEMA " +
+				"AND b.CONSTRAINT_TYPE = 'CHECK' ";
+			
+			string sql = baseSQL  + addition + " ORDER BY b.TABLE_SCHEMA, b.TABLE_NAME, a.CONSTRAINT_NAME";
+			return sql; 
 		}
+		#region GetCreateDDL
 
-		//*******************************************************************
-		//!
-		//! FUNCTION:  getCreateDDL(object dbObject)
-		//! PURPOSE:   returns the SQL for creating a Check Constraint.
-		//!            Calls getConstraintCode.
-		//! INPUT:     dbObject - CheckConstraint object.
-		//*******************************************************************
+		/// <summary>
+		/// Returns the Create DDL of the object
+		/// </summary>
+		/// <param name="dbObject">The object whose Create DDL is required</param>
+		/// <returns>the Create DDL of the object</returns>
 		public override string GetCreateDDL(IConstraint dbObject)
 		{
-			string ddl = "";
-			// Make sure we have a Check Constraint. remember they all
-			// inherit from DBConstraint, hence the need to specialize.
-			CheckConstraint dbObjectAsCheckConstraint = dbObject as CheckConstraint;
-			if (dbObjectAsCheckConstraint != null)
-			{
-				ddl = GetConstraintCode(dbObjectAsCheckConstraint); 
-			}
-			return ddl;
+			String ck ="";
+
+			IBMCheckConstraint ibmChkConst = dbObject as IBMCheckConstraint;
+			// Any other constraint type gives an empty string rather than an error.
+			if (ibmChkConst != null)
+				ck = GetConstraintCode(ibmChkConst);
+			
+			return ck;
 		}
 
 		/// <summary>
-		/// Unlike the base version, this one qualifies the constraint name with the parent table's
-		/// schema when there is one.
+		/// Generates the DDL statement for creating a check constraint
 		/// </summary>
-		public string GetConstraintCode(CheckConstraint ck)
+		/// <param name="ck">The constraint whose create DDL statement needs to be generated</param>
+		/// <returns>DDL statement for creating a check constraint </returns>
+		public string GetConstraintCode(IBMCheckConstraint ck)
 		{
-
-			const string PATERNCHECK = "\r\n\tCONSTRAINT {0} CHECK ({1})";
-			
-
-			string ret = "";
-			string	sqlErrMsg = "";
-
+			String retVal="";	//The Return string
+			String strErr="";
 			try
 			{
-				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceInfo);
-				VsaiDB2Trace.FncEntry((int)VsaiDB2Trace.Function.ConstraintI_GetConstraintCode);
-
-				if(ck == null) 
-				{ 
-					// should not get here so no error message etc.
-					return null; 
-				}
-				// Check for the Name
-				if (!Tools.db2vcxml.StringUtil.bIsStringValid(ck.Name))
+				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.TRACE_PROVIDERS_DB2).TraceInfo);
+				//null check
+				if (ck == null)
 				{
-					sqlErrMsg += CNLS.loadString("USER_ERROR_CCHK_NO_NAME") + "\r\n";
-					ck.Name = "";
-				}
-				// Check for the Expression
-				if (!Tools.db2vcxml.StringUtil.bIsStringValid(ck.Expression))
-				{
-					sqlErrMsg += CNLS.loadString("USER_ERROR_CCHK_NO_EXP") + "\r\n";
-					ck.Expression = "";
+					return null;
 				}
 
-				string constName = ck.Name;
-
-				Table tableParent = ck.Parent as Table;
-				// Without a parent table or schema the plain constraint name is used.
-				if(tableParent != null && tableParent.SchemaName != null && tableParent.SchemaName.Length != 0)
+				//Name is null/empty but still we are generating the sql statement as an empty string may be just set in table editor control. We should not throw the error.
+				//Empty name is caught when CNT sends the sql statement to DBMS. 
+				string nameStr;
+				// A failed check does not stop generation. The localized message is queued, the
+				// name is blanked and the clause is still built.
+				if (Validate.validateName(ck.Name) == false)
 				{
-					constName = db2vcmui.nongui.utilities.Utilities.CombineTheNames(tableParent.SchemaName,ck.Name,null);
+					strErr += CNLS.loadString("USER_ERROR_CCHK_NO_NAME")  + "\r\n" ;
+					ck.Name="";
 				}
-				// Format up the DDL.
-				ret = string.Format(PATERNCHECK,
-					constName, ck.Expression);
+				nameStr=ck.Name;
+				IBMTable ibmTable;
+				//strip the schema qualifier, if name = schema + '.'+ name in the case of check constraint
+				if (ck.Parent != null)
+				{
+					ibmTable = ck.Parent as IBMTable;
+					if (ibmTable != null && ibmTable.Schema != null && ibmTable.Schema.Length != 0)
+						nameStr=Utils.getUnqualifiedName(ibmTable.Schema, ck.Name, null);
+				}
+				//if expression is empty throw error
+				if (Validate.validateName(ck.Expression) == false)
+				{
+					strErr += CNLS.loadString("USER_ERROR_CCHK_NO_EXP") + "\r\n";
+					ck.Expression="";
+				}
+			
+				// Example: name C1 and expression QTY > 0 give a new line, a tab, then CONSTRAINT
+				// C1 CHECK (QTY > 0).
+				retVal = "\r\n\tCONSTRAINT "
+						+ 	nameStr
+						+ " CHECK (" + ck.Expression + ")";
 			}
-			catch(Exception gce)
+			catch(Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, gce.Message);
-				VsaiDB2Trace.FncData((int)VsaiDB2Trace.Function.ConstraintI_GetConstraintCode, 1, gce.Message);
+				// Unexpected exceptions are only logged, so the method then returns whatever text
+				// had been built, possibly empty.
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TRACE_PROVIDERS_DB2).TraceError,  e.Message);
 			}
-
-			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, ret);
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceInfo);
-
-			// On this path the error text and partial DDL are traced only when the validation
-			// fails.
-			if(sqlErrMsg != null && sqlErrMsg.Length != 0)
-			{
-				VsaiDB2Trace.FncData((int)VsaiDB2Trace.Function.ConstraintI_GetConstraintCode, 2, sqlErrMsg);
-				VsaiDB2Trace.FncData((int)VsaiDB2Trace.Function.ConstraintI_GetConstraintCode, 3, ret);
-				throw new VSCreateDDLException(sqlErrMsg, ret);
-			}
-			return ret;
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TRACE_PROVIDERS_DB2).TraceError, retVal);
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.TRACE_PROVIDERS_DB2).TraceInfo);
+			// Collected messages are thrown with the partial clause, so the caller gets both the
+			// errors and the text.
+			if (strErr.Length != 0)
+				throw new VSCreateDDLException(strErr, retVal);
+			return retVal;
 		}
+		#endregion
 	}
 }

@@ -1,202 +1,193 @@
-/*
- * Reads the primary-key columns of one table from the catalog and generates the CREATE and ALTER
- * text for a primary key. The public GetAlterDDL and GetCreateDDL take the interface types and
- * call private overloads that take IBMPrimaryKey. The ALTER path first asks for the old key's drop
- * text, then puts the new key's CONSTRAINT clause after ADD. The statement separator, read once in
- * the constructor, splits the drop from the ALTER TABLE that adds the new key.
- */
 using System;
-using IBM.Data.Tools.Provider.Common;
-using System.Text;
-using IBM.Data.Tools.Utilities.Common;
+using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.Data;
 using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Provider.DB2;
+using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 
 namespace IBM.Data.Tools.Provider.DB2.iSeries
 {
-
-
-	#region PrimaryKeyI
 	/// <summary>
-	/// Summary description for CreatePrimaryKeyI
+	/// Primary key support for the midrange server: reads key columns from the catalog and builds
+	/// ADD, DROP and change scripts for a table's primary key.
 	/// </summary>
-	public class PrimaryKeyI :VSPrimaryKeyDB2
+	public class PrimaryKeyI : VSPrimaryKeyDB2
 	{
-		/// <summary>
-		/// The separator is read once in the constructor, so a later change to
-		/// Core.StatementSeparator does not affect this instance.
-		/// </summary>
-		private string stmtSep;
-		public PrimaryKeyI(VSConnection vsConnection) : base(vsConnection)
-		{
-			UIMaxLength = 128;
-			stmtSep = BravoZa.Core.StatementSeparator;
-		}
+		private string StatementSeparator;
 		
-		public override VSCommand GetDbObjectDetails(String schemaName, String uniqueName)
+		public PrimaryKeyI(VSConnection vsConnection): base(vsConnection)
+		{
+			// Names entered in the designer for this key are capped at 128 characters.
+			UIMaxLength = 128;
+			StatementSeparator = IBM.Data.Tools.BravoZa.Core.StatementSeparator;
+		}
+	
+		public override VSCommand GetDbObjectDetails(string schemaName,string uniqueName)
 		{
 			if (schemaName == null || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TRACE_PROVIDERS_DB2).TraceError, "ArgumentException: GetDbObjectDetails");
-				throw new ArgumentException("GetDbObjectDetails");
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProvider).TraceError,"ArgumentException: GetDbObjectDetails");
+                VsaiDB2Trace.FncData(513, 1, "ArgumentException: GetDbObjectDetails");
+				throw new System.ArgumentException("GetDbObjectDetails");
 			}
-			// Quotes are doubled before the names are put into the WHERE clause that follows the
-			// base query.
-			string baseSQL =" where TABLE_SCHEM='" + schemaName.Replace("'", "''")  + "'and TABLE_NAME = '" + uniqueName.Replace("'", "''") + "'";
-			
-			return ( base.GetSQLCommand(GetDetailsBaseSQL(baseSQL)));
+			// Single quotes are doubled so a name such as O'Hara stays inside the literal as
+			// O''Hara.
+			string filter = 			
+				" where TABLE_SCHEM='" + schemaName.Replace("'", "''") + "'"
+				+ "and TABLE_NAME = '" + uniqueName.Replace("'", "''") + "'";
+			return base.GetSQLCommand(getSQLDetails(filter));
 		}
-		private string GetDetailsBaseSQL(string addition)
-		{
-			/*
-			 * This fetches the details of the database object.
-			 */
-			string baseSQL ="SELECT PK_NAME AS CONSTNAME, TABLE_SCHEM AS TABSCHEMA, TABLE_NAME AS TABNAME, COLUMN_NAME AS COLNAME, KEY_SEQ AS COLSEQ "+
-				" FROM SYSIBM.SQLPRIMARYKEYS ";
-			
-			// Rows come back grouped by key name and in column order, so each key's column list is
-			// read in sequence.
-			string sql = baseSQL + addition + " ORDER BY PK_NAME, KEY_SEQ" ;
-			return sql;
-		}
+		   
 		/// <summary>
-		/// Gets the batch alter DDL to modify an primary key from the old values to new values
+		/// Builds the primary key details query with the given filter.
 		/// </summary>
-		/// <param name="oldObj">The old primary key</param>
-		/// <param name="newObj">The new primary key</param>
-		/// <returns>the batch alter DDL to modify the primary key</returns>
+		/// <param name="aFilter"></param>
+		/// <returns></returns>
+		private string getSQLDetails(string aFilter)
+		{
+			string retSQL = "SELECT PK_NAME AS CONSTNAME, TABLE_SCHEM AS TABSCHEMA, TABLE_NAME AS TABNAME, COLUMN_NAME AS COLNAME, KEY_SEQ AS COLSEQ " +
+				" FROM SYSIBM.SQLPRIMARYKEYS ";
+			// Sorting by key name, then KEY_SEQ, keeps each key's columns together and in key
+			// order.
+			string suffix =	" ORDER BY PK_NAME, KEY_SEQ";
+
+			return retSQL + aFilter + suffix;   
+		}
+
 		public override string GetAlterDDL(IPrimaryKey oldObj, IPrimaryKey newObj)
 		{
-			StringBuilder retVal = new StringBuilder();
-			IBMPrimaryKey ibmOldObj = oldObj as IBMPrimaryKey;
-			IBMPrimaryKey ibmNewObj = newObj as IBMPrimaryKey;
 			
-			// An empty string comes back only when both keys are missing; either key alone is
-			// enough to go on.
-			if (ibmOldObj == null) //Add object
-				if (ibmNewObj == null)
-					return retVal.ToString();
+			/// Drops and re-creates the entire PK if any change is made
+			string sPkAlteredDDL="";
+			IBM.Data.Tools.BravoZa.PrimaryKey oldPK = oldObj as IBM.Data.Tools.BravoZa.PrimaryKey;
+			IBM.Data.Tools.BravoZa.PrimaryKey newPK = newObj as IBM.Data.Tools.BravoZa.PrimaryKey;
+			// With neither key present the result is an empty string; otherwise any non-empty
+			// script gets a trailing line break.
+			if(oldPK ==null && newPK == null)
+				return sPkAlteredDDL;
 
-			// Both arguments are typed as IBMPrimaryKey, so overload resolution picks the private
-			// overload instead of calling this method again.
-			string dropStmt = GetAlterDDL(ibmOldObj, ibmNewObj);
-			if (dropStmt != null && dropStmt.Length != 0)
-				retVal.Append(dropStmt);
-			if (retVal.Length != 0) retVal.Append("\r\n");
-			return retVal.ToString();
+			string alterPKeySql = constructAlterPKeySql(oldPK, newPK);
+			if (alterPKeySql != null && (alterPKeySql.Length > 0))
+				sPkAlteredDDL = alterPKeySql;	
+
+			if (sPkAlteredDDL != null && (sPkAlteredDDL.Length > 0))
+				sPkAlteredDDL += "\r\n";
+			return sPkAlteredDDL;
 		}
+	
 		/// <summary>
-		/// Gets the alter PK string given the primary key manager
+		/// Build the alter statement for a table's primary key.
 		/// </summary>
-		/// <returns>The Alter ddl string for the index manager passed</returns>
-		private string GetAlterDDL(IBMPrimaryKey oldObj, IBMPrimaryKey newObj)
+		/// <param name="oldPK"></param>
+		/// <param name="newPK"></param>
+		/// <returns></returns>
+		private string constructAlterPKeySql(IBM.Data.Tools.BravoZa.PrimaryKey oldPK, IBM.Data.Tools.BravoZa.PrimaryKey newPK)
 		{
-			string alterSql = null;
-			string dropSql = null;
-			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.TRACE_PROVIDERS_DB2).TraceInfo);
-			//in case of alter on add is passed oldObj as null;
-			//no drop constraint should be added in that case
-			if (oldObj != null)
+			string ret = null;
+			string dropDdl = null;
+			VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSPrimaryKey).TraceInfo);
+			// ret starts as null, and C# concatenates null as empty, so ret becomes the drop text
+			// plus a line break.
+			if(oldPK !=null)		// Add on Drop if old PK exists
 			{
-				// Adding to a null string in C# treats the null as empty, so alterSql becomes the
-				// drop text followed by a newline.
-				alterSql += GetDropDDL(oldObj);
-				alterSql += "\r\n";
-				dropSql = alterSql;
-			}
-			if (newObj == null)
+				ret += GetDropDDL(oldPK);	// Drop
+                ret += "\r\n";
+				dropDdl = ret;
+            }
+			if(newPK !=null)		// Create new PK
 			{
-				// With no new key, only the drop text is returned.
-				return alterSql;
-			}
-
-			if (dropSql != null && dropSql.Length != 0 && newObj.Parent != null)
-			{
-				IBMTable table =newObj.Parent as IBMTable;
-				if (table != null)
+				// When a drop was emitted, ret is rebuilt as a separator, an ALTER TABLE header
+				// for the parent table, then the drop text, before ADD is appended.
+				if(dropDdl != null && dropDdl.Length > 0)
 				{
-					string alterPref = "ALTER TABLE " + Utils.getUnqualifiedName(table.Schema, table.Name, null);
-					// This replaces alterSql with a separator between blank lines, then the ALTER
-					// TABLE prefix and the saved drop text, so ADD follows the drop. The prefix is
-					// left out when the new key has no IBMTable parent.
-					alterSql = "\r\n" + stmtSep + "\r\n"; 
-					alterSql += alterPref + "\n\r" + dropSql;
+					Table t = newPK.Parent as Table;
+					// If the parent is not a Table, ADD is appended straight after the drop text
+					// with no separator.
+					if( t != null) // Add extra stmt separator before new ALTER to account for drop
+					{
+						string tmpSch = "ALTER TABLE " + IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.CombineTheNames(t.SchemaName, t.Name,null);
+						ret = "\r\n" + StatementSeparator + "\r\n";
+						ret = ret + tmpSch + "\n\r" + dropDdl;
+					}
 				}
+				ret = ret + " ADD " + this.GetCreateDDL(newPK);
+				ret += "\r\n";
 			}
-			// The cast to the interface calls the public override, which then sends the key back
-			// to the private CREATE overload.
-			alterSql += " ADD " + GetCreateDDL((IPrimaryKey)newObj);
-			alterSql += "\r\n";
-			return alterSql;
+			return ret;
 		}
-		#region GetCreateDDL
 
-		/// <summary>
-		/// Returns the Create DDL of the object
-		/// </summary>
-		/// <param name="dbObject">The object whose Create DDL is required</param>
-		/// <returns>the Create DDL of the object</returns>
 		public override string GetCreateDDL(IPrimaryKey dbObject)
 		{
-			string pk ="";
-			IBMPrimaryKey ibmPK = dbObject as IBMPrimaryKey;
-			if (ibmPK != null)
-				pk = GetCreateDDL(ibmPK);
-			
-			return pk;
+			string ret="";
+			IBM.Data.Tools.BravoZa.PrimaryKey aKey = dbObject as IBM.Data.Tools.BravoZa.PrimaryKey;
+			if(aKey!=null)
+				ret=GetPKCodeGen(aKey);
+
+			return ret;
 		}
-
-		private string GetCreateDDL(IBMPrimaryKey pk)
+		
+		private string GetPKCodeGen(IBM.Data.Tools.BravoZa.PrimaryKey pk)
 		{
-			string colStr="";	//The column list
-			string outStr="";	//The output Create String
-			string strErr="";	//The error to make call to throwexception
-
-			try
-			{
-				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.TRACE_PROVIDERS_DB2).TraceInfo);
-				//Name validation
-				if (pk == null)
-					return null;
-				if (Validate.validateName(pk.Name)== false)
-				{
-					strErr += CNLS.loadString("USER_ERROR_PKEY_NO_NAME") + "\r\n" ;
-					pk.Name="";
-					
-				}
-				
-				// A missing column list is recorded as an error, but the clause is still built
-				// from whatever ListColumns returns.
-				if (pk.ListOfColumns == null || pk.ListOfColumns.Count <= 0)
-					strErr += CNLS.loadString("USER_ERROR_PKEY_NO_COLUMNS") + "\r\n";
-				colStr = pk.ListColumns;
-
-				string pkName = pk.Name;
-				IBMTable ibmTable = pk.Parent as IBMTable;
-				if (ibmTable != null && ibmTable.Schema != null && ibmTable.Schema.Length != 0)
-					pkName = Utils.getUnqualifiedName(ibmTable.Schema, pk.Name, null);
+			string colString = "";
+			string retVal = "";
+			string errorStr = "";
 			
-				// Example: name PK1 and columns ID, CODE give a new line, a tab, then CONSTRAINT
-				// PK1 PRIMARY KEY (ID, CODE).
-				outStr = "\r\n\tCONSTRAINT " + pkName + " PRIMARY KEY (" + colStr+ ")";
-	
+				VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSPrimaryKey).TraceInfo);
+                VsaiDB2Trace.FncEntry(512);
+				// A null key yields null rather than an empty string.
+				if(pk == null)
+					return null;
+					
+			try
+			{	
+				// Both checks only collect messages, so the user sees every problem at once and
+				// the DDL is still built to go with the exception.
+				if(StringUtil.bIsStringValid(pk.Name) == false)
+				{
+					errorStr = errorStr + CNLS.loadString("USER_ERROR_PKEY_NO_NAME") + "\r\n";
+					pk.Name = "";
+				}
+				if(pk.ListOfColumns == null || pk.ListOfColumns.Count <=0)
+				{
+					errorStr = errorStr + CNLS.loadString("USER_ERROR_PKEY_NO_COLUMNS") + "\r\n";
+				}
+				colString = pk.GetString();
+
+				string constraintName = pk.Name;
+				Table parentTable = pk.Parent as Table;
+				// The constraint name is schema-qualified only when the parent table has a
+				// non-empty schema.
+				if (parentTable!=null && parentTable.SchemaName != null && parentTable.SchemaName.Length > 0)
+				{
+					constraintName = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.CombineTheNames(parentTable.SchemaName, pk.Name ,null);
+				}
+				retVal = "\r\n\tCONSTRAINT " + constraintName + " PRIMARY KEY (" + colString + ")";
 			}
 			catch(Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TRACE_PROVIDERS_DB2).TraceError,  e.Message);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPrimaryKey).TraceError,e.Message);
+				VsaiDB2Trace.FncData(512, 1, e.Message);
+				errorStr = errorStr + e.Message + "\r\n";
 			}
-			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TRACE_PROVIDERS_DB2).TraceError, outStr);
-			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.TRACE_PROVIDERS_DB2).TraceInfo);
-			// Validation messages are thrown together with the built clause, so the caller gets
-			// both.
-			if (strErr.Length != 0)
-				throw new VSCreateDDLException(strErr, outStr);
-			return outStr;
+
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPrimaryKey).TraceError,retVal);
+			VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSPrimaryKey).TraceInfo);
+			
+			// Validation problems are thrown together with the generated text so the caller can
+			// still show it.
+			if (errorStr!=null && errorStr.Length>0)
+			{
+				VsaiDB2Trace.FncData(512, 2, errorStr);
+				VsaiDB2Trace.FncData(512, 3, retVal);
+				throw new VSCreateDDLException(errorStr, retVal);
+			}
+
+			
+			return retVal;
 		}
-
-		#endregion
-	}
-	#endregion
-
+        
+	} // end of class PrimaryKeyI
 }

@@ -1,353 +1,393 @@
+/*
+ * Builds the CREATE PROCEDURE script for a procedure object and supplies the catalog queries that
+ * list procedures and their parameters on this server. GetCreateDDL adds clauses in a fixed order
+ * and collects problems in the inherited validationErrors string. If any were found, it throws
+ * instead of returning. Each GetDbObject and GetDbObjectDetails overload turns either the current
+ * Filter or an explicit schema and specific name into an extra AND clause. It then hands that
+ * clause to a private builder, which appends it after the fixed ROUTINE_TYPE condition. Debug
+ * status and launch are passed to DebugLaunch along with this object.
+ */
 using System;
-using Microsoft.VisualStudio.Data;
-using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.BravoZa;
+using System.ComponentModel.Design;
+using System.Windows.Forms;
 using IBM.Data.Tools.Provider.DB2;
-using IBM.Data.Tools.db2vcxml;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.DataType.Common;
+using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.ToolsException;
+using IBM.Data.Tools.Provider.DB2.Visual;
 
 namespace IBM.Data.Tools.Provider.DB2.iSeries
 {
 	/// <summary>
-	/// Stored procedure support for this server level: debugger launch, CREATE PROCEDURE with
-	/// grants, and catalog queries for procedures and parameters.
+	/// Summary description for ProcedureIv54.cs
 	/// </summary>
 	public class ProcedureIv54 : ProcedureI
 	{
+		#region constructors and destructors
 
-		public ProcedureIv54(VSConnection connection) : base(connection)
+		/// <summary>
+		/// default constructor
+		/// </summary>
+		/// <param name="connection">
+		/// IDBCConnection for this IVSDBProc
+		/// </param>
+		/// <returns>
+		/// </returns>
+		public ProcedureIv54(VSConnection connection) : base(connection){}
+
+		#endregion constructors and destructors
+		#region Member methods
+
+		#region Properties implementation
+
+		/// <summary>
+		/// Always reports support for specific names, which GetCreateDDL emits as a SPECIFIC clause
+		/// whenever one is set.
+		/// </summary>
+		public override bool SupportsSpecificName()
 		{
-
+			return true;
 		}
-        #region Debugger APIs - iSeries V5R4
-        /// <summary>
-        /// Tells the debugger calls below to receive the procedure's specific name as well.
-        /// </summary>
-        public override bool SupportsSpecificName()
-        {
-            return true;
-        }
-        public override void QueryStatusDebug(string procedureName, string procedureSchema, string specificName, out bool visible, out bool enabled)
-        {
-            if (procedureName != null)
-            {
-                // Double quotes become spaces and the ends are trimmed, so "MYPROC" is passed as
-                // MYPROC; a quote inside a name becomes a space.
-                procedureName = procedureName.Replace("\"", " ").Trim();
-            }
-            if (procedureSchema != null)
-            {
-                procedureSchema = procedureSchema.Replace("\"", " ").Trim();
-            }
-            if (specificName != null)
-            {
-                specificName = specificName.Replace("\"", " ").Trim();
-            }
-            DebugLaunch.QueryStatusLaunchUnifiedDebugger(this, procedureName, procedureSchema, specificName, out visible, out enabled);
 
-        }
-        public override void LaunchDebugger(string procedureName, string procedureSchema, string specificName)
-        {
-            // Same quote stripping as in QueryStatusDebug, so both calls see the same names.
-            if (procedureName != null)
-            {
-                procedureName = procedureName.Replace("\"", " ").Trim();
-            }
-            if (procedureSchema != null)
-            {
-                procedureSchema = procedureSchema.Replace("\"", " ").Trim();
-            }
-            if (specificName != null)
-            {
-                specificName = specificName.Replace("\"", " ").Trim();
-            }
-            DebugLaunch.LaunchUnifiedDebugger(this, procedureName, procedureSchema, specificName);
-        }
-        #endregion
+		#endregion Properties implementation
 
-        #region ========== iSeries DDL Support ==========
-        public override string GetCreateDDL(IProcedure dbObject)
+		#region Data Perspective Routines
+
+		/// <summary>
+		/// The work is done entirely by DebugLaunch, which fills both out flags; nothing here
+		/// changes them.
+		/// </summary>
+		public override void QueryStatusDebug(string procedureName, string procedureSchema, string specificName, out bool visible, out bool enabled) 
+		{ 
+			DebugLaunch.QueryStatusLaunchUnifiedDebugger(this, procedureName, procedureSchema, specificName, out visible, out enabled);				
+		}
+
+		/// <summary>
+		/// Passes DebugLaunch the same three identifiers that QueryStatusDebug uses.
+		/// </summary>
+		public override void LaunchDebugger(string procedureName, string procedureSchema, string specificName) 
+		{ 
+			DebugLaunch.LaunchUnifiedDebugger(this, procedureName, procedureSchema, specificName); 
+		}
+
+		/// <summary>
+		/// 
+		/// </summary>
+		/// <param name="dbObject"></param>
+		/// <returns></returns>
+		public override string GetCreateDDL(IProcedure dbObject)
 		{
-			// Reset on every call so messages from an earlier procedure are not carried over.
+			// Cleared first because every check below appends to it, and a non-empty value at the
+			// end makes the method throw rather than return.
 			validationErrors = "";
-            StoredProcedure sp = dbObject as StoredProcedure;
-            DataConn dbConn = sp.Parent as DataConn;
 
-            string tmpSchema = sp.SchemaName;
-            // The schema with a trailing dot is used only to qualify the SPECIFIC clause; a blank
-            // schema is used as it stands.
-            if(tmpSchema != null && tmpSchema.Trim().Length > 0)
-            {
-                tmpSchema = tmpSchema + ".";
-            }
+			Procedure proc = dbObject as Procedure;
+			// The procedure's parent is expected to be a DataConn; its VsConnInst serves both name
+			// qualification and the list of supported data types.
+			DataConn dataConn = (proc.Parent as DataConn);
+			string specificSchema = proc.GetSpecificSchema();
 
-			if(StringUtil.bIsStringValid(sp.Name) == false)
-				validationErrors = validationErrors + CNLS.loadString("USER_ERROR_PROC_NAME") + "\r\n";
-
-            string errStr = "";
-            // Signature errors are added to the name check so all problems are reported together.
-            string sSignature = sp.GetSignature(dbConn.VsConnInst, out errStr);
-
-            if (errStr != null && errStr.Length > 0)
-            {
-                validationErrors = validationErrors + errStr;
-            }
-
-            string ret = "CREATE PROCEDURE "+sSignature+"\r\n";
-            // RESULT SETS is written only for a non-zero count.
-            if (sp.NumResultSets!=0)
-            {
-                ret += " RESULT SETS " + sp.NumResultSets + "\r\n";
-            }
-            ret += "LANGUAGE SQL\r\n";
-            
-            if(sp.SpecificName!=null&&sp.SpecificName.Trim().Length>0)
+			// Qualify the specific name with its schema if one is present
+			if (specificSchema != null && specificSchema.Trim().Length != 0)
 			{
-                ret += " SPECIFIC " + tmpSchema + sp.SpecificName + "\r\n";
+				// Example: schema MYLIB becomes "MYLIB." so the SPECIFIC clause reads MYLIB.name;
+				// a null or blank schema stays as it is.
+				specificSchema += ".";
 			}
 
-            // WLM ENVIRONMENT and RUN OPTIONS are written only when the setup object holds a
-            // non-empty value.
-            if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390WLMEnv != null && sp.OS290SetupObject.OS390WLMEnv.Trim().Length > 0)
-            {
-                ret += "WLM ENVIRONMENT " + sp.OS290SetupObject.OS390WLMEnv+"\r\n";
-            }
-            if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390RunTimeOptions != null && sp.OS290SetupObject.OS390RunTimeOptions.Length > 0)
-            {
-                ret += "RUN OPTIONS '" + sp.OS290SetupObject.OS390RunTimeOptions+"'\r\n";
-            }
-            // Any other debug mode writes no clause.
-            switch (sp.DebugMode)
-            {
-                case RoutineCore.DebugModeOptions.ALLOW:
-                    ret += "ALLOW DEBUG MODE\r\n";
-                    break;
-                case RoutineCore.DebugModeOptions.DISALLOW:
-                    ret += "DISALLOW DEBUG MODE\r\n";
-                    break;
-                case RoutineCore.DebugModeOptions.DISABLE:
-                    ret += "DISABLE DEBUG MODE\r\n";
-                    break;
-                default:
-                    break;
-            }
-            ret += sp.SQLBody;
-			string grantGeneratedStmt = generateGrantRevokeStatement_ForPrivileges(dbConn, sp);
-			if (StringUtil.bIsStringValid(grantGeneratedStmt))
+			// The procedure must have a name
+			if (!StringUtil.IsInitialized(proc.Name))
 			{
+				// A missing name does not stop the build; the message is recorded and the
+				// exception is raised only after the whole script is assembled.
+				validationErrors += CNLS.loadString("USER_ERROR_PROC_NAME") + "\r\n";
+			}
+			
+			string sqlTemp = "";
+			string grantRevokeStatementSQL = "";
 
-				// Grant statements may fail for some parameter types, so errors are switched off around them
-				bool isUserDefinedPara = false;
+			//Now create the SQL statement used to create a procedure of the 
+			//specified form
+			string createDDL = "CREATE PROCEDURE " + proc.GetUniqueName(dataConn.VsConnInst, out sqlTemp) + "\r\n";
 
-				// The scan stops at the first parameter that is REAL, FLOAT or absent from the
-				// connection's supported types; one such parameter decides the grant layout.
-				foreach(object key in sp.ParamList.Keys)
+			// GetUniqueName reports its own problems through sqlTemp, and any text there joins the
+			// other validation messages.
+			if (sqlTemp != null && sqlTemp.Length != 0)
+			{
+				validationErrors += sqlTemp;
+			}
+
+			//Does the procedure return result sets?
+			if (proc.ResultSetsNum != 0)
+			{
+				// Zero omits the clause; a value of 2 yields " RESULT SETS 2".
+				createDDL += " RESULT SETS " + proc.ResultSetsNum.ToString() + "\r\n";
+			}
+
+			// This clause is fixed and does not depend on any property of proc.
+			createDDL += "LANGUAGE SQL\r\n";
+
+			// Append the specific name if one is specified.
+			if ((proc.GetSpecificName() != null) && (proc.GetSpecificName().Trim().Length > 0))
+			{
+				createDDL += " SPECIFIC " + specificSchema + proc.GetSpecificName() + "\r\n";
+			}
+
+			//Add WLM specific options
+			if (proc.WLMSpec != null)
+			{
+				// Only a non-blank WLM name produces the clause; a null WLMSpec or a blank name
+				// adds nothing.
+				if (proc.WLMSpec.GetWLMName() != null && proc.WLMSpec.GetWLMName().Trim().Length != 0)
+					createDDL += "WLM ENVIRONMENT " + proc.WLMSpec.GetWLMName() + "\r\n";
+			}
+
+			//Add the RUN OPTIONS statement for the procedure
+			if (proc.CommitControl != null && proc.CommitControl.RunOptions != null && proc.CommitControl.RunOptions.Length > 0)
+				createDDL += "RUN OPTIONS '" + proc.CommitControl.RunOptions + "'\r\n";
+
+			// A DebugMode value other than the three listed adds no debug clause.
+			switch (proc.DebugMode)
+			{
+				case Procedure.DebugModeOptions.Allow:
+					createDDL += "ALLOW DEBUG MODE\r\n";
+					break;
+				case Procedure.DebugModeOptions.Disable:
+					createDDL += "DISABLE DEBUG MODE\r\n";
+					break;
+				case Procedure.DebugModeOptions.Disallow:
+					createDDL += "DISALLOW DEBUG MODE\r\n";
+					break;
+			}
+
+			//Now add in the body of the procedure
+			createDDL += proc.SourceCode;
+			// If this result is uninitialized, all of the separator and script-option handling
+			// below is skipped, and the script ends with the body and no trailing separator.
+			grantRevokeStatementSQL = generateGrantRevokeStatement_ForPrivileges(dataConn, proc);
+
+			if (StringUtil.IsInitialized(grantRevokeStatementSQL))
+			{
+				// Look for parameters of approximate numeric or unsupported data types
+				bool createOption = false;
+				// createOption becomes true at the first parameter whose type is REAL or FLOAT, or
+				// whose upper-cased type name matches none of the connection's supported data
+				// types upper-cased.
+				foreach (object key in proc.Parameters.Keys)
 				{
-					Parameter aParam = (Parameter) sp.ParamList[key];
-					if (aParam != null)
+					ProcedureParameter parameter = proc.Parameters[key] as ProcedureParameter;
+
+					// Entries that are not ProcedureParameter objects are skipped.
+					if (parameter == null) 
 					{
-						// REAL and FLOAT parameters are treated like unsupported types for the grant statement
-						if(aParam.Dtype.Type.ToUpperInvariant().Equals("REAL") || aParam.Dtype.Type.ToUpperInvariant().Equals("FLOAT"))
-						{
-							isUserDefinedPara = true;
-							break;
-						}
-						string[] supportedTypes = dbConn.VsConnInst.GetSupportedDataTypes().ToArray();
-						bool found = false;
-						for(int sTypesCount = 0; sTypesCount< supportedTypes.Length;sTypesCount++)
-						{
-							if (aParam.Dtype.Type.ToUpperInvariant().Equals(supportedTypes[sTypesCount].ToString().ToUpperInvariant()))
-							{
-								found = true;
-							}
-						}
-						if(found == false)
-						{
-							isUserDefinedPara = true;
-							break;
-						}
-					}//end if
-				}//end foreach loop				
-				if(isUserDefinedPara ==true)
-				{
-					// Without a specific name the grant is wrapped in script options that switch
-					// errors off and back on, so a failing grant does not stop the rest of the
-					// script.
-					if (sp.SpecificName == null || sp.SpecificName.Trim().Length==0)
-					{
-						ret = ret + "\r\n" +IBM.Data.Tools.BravoZa.Core.StatementSeparator ;
-						ret = ret + "\r\n-- <ScriptOptions errors= \"off\"/>";
-						ret = ret + grantGeneratedStmt ; 
-						ret = ret + "\r\n" +IBM.Data.Tools.BravoZa.Core.StatementSeparator ;
-						ret = ret + "\r\n-- <ScriptOptions errors= \"on\"/>";
-						ret = ret + "\r\n" +IBM.Data.Tools.BravoZa.Core.StatementSeparator ;
-					}else
-					{
-						ret = ret + grantGeneratedStmt ;
-                        ret = ret + "\r\n" + IBM.Data.Tools.BravoZa.Core.StatementSeparator;				
+						continue;
 					}
-				}else
-				{
-					ret = ret + grantGeneratedStmt;  
-                    ret = ret + "\r\n" + IBM.Data.Tools.BravoZa.Core.StatementSeparator;
+
+					string typeName = parameter.ParameterDataType.Name.ToUpper();
+					if (typeName.Equals("REAL") || typeName.Equals("FLOAT"))
+					{
+						createOption = true;
+						break;
+					}
+
+					bool acceptableDataType = false;
+					string[] dataTypes = dataConn.VsConnInst.GetSupportedDataTypes().ToArray();
+
+					for (int i = 0; i < dataTypes.Length; i++)
+					{
+						if (typeName.Equals(dataTypes[i].ToString().ToUpper()))
+						{
+							acceptableDataType = true;
+						}
+					}
+
+					if (!acceptableDataType)
+					{
+						createOption = true;
+						break;
+					}
 				}
 
+				// The grants go straight after the body when no such parameter was found or when a
+				// specific name is set. Otherwise the body is closed with a separator, and the
+				// grants are wrapped between ScriptOptions markers that turn errors off and then
+				// back on, each marker in its own separated statement.
+				if (!createOption || (proc.GetSpecificName() != null && proc.GetSpecificName().Trim().Length != 0))
+				{
+					createDDL += grantRevokeStatementSQL;
+					createDDL += "\r\n" + Core.StatementSeparator;
+				}
+				else
+				{
+					createDDL += "\r\n" + Core.StatementSeparator;
+					createDDL += "\r\n-- <ScriptOptions errors= \"off\"/>";
+					createDDL += grantRevokeStatementSQL;
+					createDDL += "\r\n" + Core.StatementSeparator;
+					createDDL += "\r\n-- <ScriptOptions errors= \"on\"/>";
+					createDDL += "\r\n" + Core.StatementSeparator;
+				}
 			}
-
-			// The complete script, grants included, is thrown with the messages so the caller can
-			// still show it.
-			if (validationErrors != null && validationErrors.Length > 0)
+			// The exception carries both the messages and the DDL built so far, so the caller
+			// still receives the script text.
+			if (validationErrors != null)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.iSeriesComponent).TraceError,validationErrors);
-                VsaiDB2Trace.FncData(519, 1, validationErrors);
-				throw new VSCreateDDLException(validationErrors, ret);
+				if (!(validationErrors.Length == 0))
+				{
+					VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((int)VSComponent.VSC_DC_ARTIFACT_COMPONENT).TraceError, validationErrors);
+					VSCreateDDLException createException = new VSCreateDDLException(validationErrors, createDDL);
+					throw createException;
+				}
 			}
-
-			return ret;
+			return createDDL;
 		}
-        #endregion
 
-        #region ========== iSeries SQL Handling ==========
-        /// <summary>
-		/// Product specific SQL to enumerate all the stored procedure objects in the system.
+		#region Impalac interfaces
+		/// <summary>
+		/// The filter is rendered against RTNSCHEMA and SPECNAME; with no Filter the expression
+		/// stays null and every procedure is listed.
 		/// </summary>
-		/// <returns></returns>
 		public override VSCommand GetDbObject()
 		{
-			string filter = null;
-			if (Filter != null)
+			string expression = null;
+			if (this.Filter != null)
 			{
-				filter = Filter.GetFilterString("RTNSCHEMA", "RTNNAME");
+				expression = this.Filter.GetFilterString("RTNSCHEMA","RTNNAME");
 			}
-			// The base query already has a WHERE clause, so a leading "where" is swapped for
-			// "and"; " where X" becomes "and X".
-			if (filter != null && filter.TrimStart().StartsWith("where", StringComparison.InvariantCultureIgnoreCase))
+			//- Expression starts with the "where", remove it as we shouldn't display it on the generated sql
+			if (expression != null)
 			{
-				filter = "and" + filter.TrimStart().Substring("where".Length);
+				if (expression.TrimStart().StartsWith("where", StringComparison.InvariantCultureIgnoreCase))
+				{
+					// The base query already contains WHERE, so a leading where becomes and,
+					// matched without regard to case. Example: " WHERE RTNSCHEMA = 'A'" trims to
+					// "WHERE RTNSCHEMA = 'A'" and becomes "and RTNSCHEMA = 'A'".
+					expression = "and" + expression.TrimStart().Substring("where".Length);
+				}
 			}
-			return getSQL(filter);
-		}
 
-		/// <summary>
-		/// Product specific SQL for a single stored procedure.
-		/// </summary>
-		/// <param name="schemaName"></param>
-		/// <param name="uniqueName"></param>
-		/// <returns></returns>
+			//Final SQL (assembled from required columns and expression)
+			return GetDbObject(expression);
+		}
 		public override VSCommand GetDbObject(string schemaName, string uniqueName)
 		{
+			// RTRIM strips trailing blanks from the catalog values before the exact comparison,
+			// and the closing space keeps the criteria from running into ORDER BY.
+			string criteria = @"and RTRIM(RTNSCHEMA) = '" + EscapeLiteral(schemaName) + @"' and RTRIM(SPECNAME) = '" + EscapeLiteral(uniqueName) +
+				@"' ";
 
-			// Both sides are right-trimmed so trailing blanks in catalog names do not stop a
-			// match; quotes are doubled first.
-			string filter = "and RTRIM(RTNSCHEMA) = '" + EscapeSqlLiteral(schemaName) + "' and RTRIM(SPECNAME) = '" + EscapeSqlLiteral(uniqueName) + "' ";
+			//Build the SQL
+			return GetDbObject(criteria);
+		}
+		/// <summary>
+		/// A null criteria concatenates as empty, which gives the unfiltered list. PARM_COUNT sums
+		/// the three parameter counts, LANGUAGE reads SQL where EXTERNAL_LANGUAGE is null,
+		/// DATAACCESS maps to N, C, R or M, and VERSION is the constant '0'.
+		/// </summary>
+		private VSCommand GetDbObject(String additionalCriteria)
+		{
+			//Final SQL (assembled from required columns and expression)
+			return GetSQLCommand(
+				@"SELECT RTNSCHEMA as PROCSCHEMA, RTNNAME as PROCNAME, SPECNAME as SPECIFICNAME, " +
+				@"SPECSCHEMA as SPECIFICSCHEMA, DEFINER as DEFINER, " + 
+				@"IN_PARMS + OUT_PARMS + INOUT_PARMS as PARM_COUNT, DETERMINE as DETERMINISTIC, " +
+				@"CASE WHEN EXTERNAL_LANGUAGE IS NULL THEN 'SQL' ELSE EXTERNAL_LANGUAGE END as LANGUAGE, EXTERNAL_NAME as IMPLEMENTATION, " +
+				@"PARM_STYLE as PARM_STYLE, CASE DATAACCESS WHEN 'NONE' THEN 'N' WHEN 'CONTAINS' THEN 'C' WHEN 'READS' THEN 'R' " +
+				@"WHEN 'MODIFIES' THEN 'M' END as CONTAINS_SQL, RESULTS as RESULT_SETS, " +
+				@"REMARKS as REMARKS, DEBUG_MODE as DEBUG_MODE, " +
+				@"'0' as VERSION " +
+				@"FROM QSYS2.SYSROUTINE WHERE ROUTINE_TYPE = 'PROCEDURE' " +
+				additionalCriteria + 
+				@"ORDER BY PROCNAME, PROCSCHEMA");
+		}
+		public override VSCommand GetDbObjectDetails()
+		{
+			string expression = null;
+			if (this.Filter != null)
+			{
+				// As in GetDbObject, the filter here is rendered against RTNNAME.
+				expression = this.Filter.GetFilterString("RTNSCHEMA", "RTNNAME");
 
-			return getSQL(filter);
+			}
+			//- Expression starts with the "where", remove it as we shouldn't display it on the generated sql
+			if (expression != null)
+			{
+				if (expression.TrimStart().StartsWith("where", StringComparison.InvariantCultureIgnoreCase))
+				{
+					expression = "and" + expression.TrimStart().Substring("where".Length);
+				}
+			}
+			return GetSQLCommand(OnGetDbObjectDetailsString(expression));
+		}
+		public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
+		{
+			// Both names are required; a null or empty value is traced and rejected with
+			// ArgumentException before any SQL is built.
+			if (schemaName == null || schemaName.Length == 0 || 
+				uniqueName == null || uniqueName.Length == 0)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch((int)VSComponent.VSC_DC_VISUAL_COMPONENT).TraceError, "ArgumentException: GetDbObjectDetails");
+				throw new ArgumentException("GetDbObjectDetails");
+			}
+			// The columns are qualified with the PROC alias that the details query gives to its
+			// routine table.
+			string criteria = @"and RTRIM(PROC.RTNSCHEMA) = '" + EscapeLiteral(schemaName) + @"' and RTRIM(PROC.SPECNAME) = '" + EscapeLiteral(uniqueName) +
+				@"' ";
+			return GetSQLCommand(OnGetDbObjectDetailsString(criteria));
+		}
+		/// <summary>
+		/// Returns one row per parameter, driven by SYSPARMS. The LEFT OUTER joins to types and
+		/// procedure columns keep a parameter even when no match exists. Rows are ordered by
+		/// specific name, then ordinal, so each procedure's parameters arrive together in position
+		/// order.
+		/// </summary>
+		private string OnGetDbObjectDetailsString(String additionalCriteria)
+		{
+			// Null becomes empty, so the fixed ROUTINE_TYPE condition runs directly into ORDER BY.
+			if (additionalCriteria == null)
+				additionalCriteria = "";
+			//Procedure Details
+			return @"SELECT RTNSCHEMA AS PROCSCHEMA, RTNNAME AS PROCNAME, PARM.SPECIFIC_NAME AS SPECIFICNAME, PARM.SPECIFIC_SCHEMA AS SPECIFICSCHEMA, " +
+				@"PARAMETER_NAME AS PARMNAME, PARM.DATA_TYPE AS TYPENAME, USER_DEFINED_TYPE_SCHEMA AS UDSCHEMA, DATA_TYPE_NAME AS UDTYPE, " +
+				@"SOURCE_TYPE AS SOURCETYPE, PARM.IS_NULLABLE AS NULLS, PARM.CHARACTER_MAXIMUM_LENGTH AS LENGTH, PARM.NUMERIC_PRECISION AS PRECISION, " +
+				@"PARM.NUMERIC_SCALE AS SCALE, PARAMETER_MODE AS PARM_MODE, CASE AS_LOCATOR WHEN 'YES' THEN 'Y' WHEN 'NO' THEN 'N' END AS AS_LOCATOR, " +
+				@"PARM.CCSID AS CODEPAGE, PARM.ORDINAL_POSITION AS ORDINAL, SQLCOLS.DATA_TYPE AS ISBINARYDATA, " +
+				@"CASE WHEN PROC.EXTERNAL_LANGUAGE IS NULL THEN 'SQL' ELSE PROC.EXTERNAL_LANGUAGE END AS LANGUAGE, " + 
+				@"DEBUG_MODE AS DEBUG_MODE " + 
+				@"FROM QSYS2.SYSPARMS PARM LEFT OUTER JOIN QSYS2.SYSROUTINE  PROC ON (PARM.SPECIFIC_SCHEMA = PROC.SPECSCHEMA AND PARM.SPECIFIC_NAME = PROC.SPECNAME) " + 
+				@"LEFT OUTER JOIN QSYS2.SYSTYPES TYPES ON (DATA_TYPE_SCHEMA = TYPES.USER_DEFINED_TYPE_SCHEMA AND DATA_TYPE_NAME = TYPES.USER_DEFINED_TYPE_NAME) " +
+				@"LEFT OUTER JOIN SYSIBM.SQLPROCEDURECOLS SQLCOLS ON (PARM.SPECIFIC_SCHEMA = SQLCOLS.PROCEDURE_SCHEM AND PARM.SPECIFIC_NAME = SQLCOLS.PROCEDURE_NAME " +
+				@"AND PARM.PARAMETER_NAME = SQLCOLS.COLUMN_NAME) " +
+				@"WHERE ROUTINE_TYPE = 'PROCEDURE' " +
+				additionalCriteria + @"ORDER BY SPECIFICNAME, ORDINAL ASC";
 		}
 
 		/// <summary>
-		/// Builds the query that lists the stored procedures.
-		/// All columns must be defined as aliases if their column header are to contain CAPS letters.
+		/// Doubles single quotes so a value can be placed inside an SQL string literal
 		/// </summary>
-		/// <param name="aFilter"></param>
-		/// <returns></returns>
-		private VSCommand getSQL(string aFilter)
+		private static string EscapeLiteral(string value)
 		{
-
-			// PARM_COUNT adds IN, OUT and INOUT counts; DATAACCESS is reduced to one letter (N, C,
-			// R, M); a null external language is shown as SQL; VERSION is always '0'.
-			string sqlDbObject =
-				"SELECT " +
-                "RTNSCHEMA as PROCSCHEMA, RTNNAME as PROCNAME, SPECNAME as SPECIFICNAME, SPECSCHEMA as SPECIFICSCHEMA, " +
-                "DEFINER as DEFINER, IN_PARMS + OUT_PARMS + INOUT_PARMS as PARM_COUNT, " +
-                "DETERMINE as DETERMINISTIC, CASE WHEN EXTERNAL_LANGUAGE IS NULL THEN 'SQL' ELSE EXTERNAL_LANGUAGE END as LANGUAGE, EXTERNAL_NAME as IMPLEMENTATION, " +
-                "PARM_STYLE as PARM_STYLE, CASE DATAACCESS WHEN 'NONE' THEN 'N' WHEN 'CONTAINS' THEN 'C' WHEN 'READS' THEN 'R' WHEN 'MODIFIES' THEN 'M' END as CONTAINS_SQL, " +
-                "RESULTS as RESULT_SETS, REMARKS as REMARKS, DEBUG_MODE as DEBUG_MODE, '0' as VERSION " +
-                "FROM QSYS2.SYSROUTINE " +
-                "WHERE ROUTINE_TYPE = 'PROCEDURE' " +
-                aFilter +
-                "ORDER BY PROCNAME, PROCSCHEMA";
-
-			return GetSQLCommand(sqlDbObject);
-		}
-
-		public override VSCommand GetDbObjectDetails()
-		{
-			string filter = null;
-			if (Filter != null)
-			{
-				filter = Filter.GetFilterString("RTNSCHEMA", "RTNNAME");
-			}
-			// Same "where" to "and" rewrite as GetDbObject, so the filter can follow the fixed
-			// WHERE clause.
-			if (filter != null && filter.TrimStart().StartsWith("where", StringComparison.InvariantCultureIgnoreCase))
-			{
-				filter = "and" + filter.TrimStart().Substring("where".Length);
-			}
-			return base.GetSQLCommand(getSQLDetails(filter)); 
-		}
-
-		public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
-		{
-			if (schemaName == null || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSProvider).TraceError,"ArgumentException: GetDbObjectDetails");
-                VsaiDB2Trace.FncData(520, 1, "ArgumentException: GetDbObjectDetails");
-				throw new System.ArgumentException("GetDbObjectDetails");
-			}
-            // Columns are prefixed with PROC because several joined catalog tables have similar
-            // names.
-            string filter = "and RTRIM(PROC.RTNSCHEMA) = '" + EscapeSqlLiteral(schemaName) + "' and RTRIM(PROC.SPECNAME) = '" + EscapeSqlLiteral(uniqueName) + "' ";
-            return base.GetSQLCommand(getSQLDetails(filter));
-
-		}
-       
-		private string getSQLDetails(string aFilter)
-		{
-            // A null filter is treated as no filter.
-            if (aFilter == null)
-            {
-                aFilter = "";
-            }
-
-			// One row per parameter; LENGTH is the character maximum length when present, else the
-			// numeric precision, and rows are ordered by specific name, then parameter position.
-			string sqlDbObject =
-                "SELECT RTNSCHEMA AS PROCSCHEMA, RTNNAME AS PROCNAME, PARM.SPECIFIC_NAME AS SPECIFICNAME, PARM.SPECIFIC_SCHEMA AS SPECIFICSCHEMA, " +
-                "PARAMETER_NAME AS PARMNAME, PARM.DATA_TYPE AS TYPENAME, USER_DEFINED_TYPE_SCHEMA AS UDSCHEMA, DATA_TYPE_NAME AS UDTYPE, " +
-                "SOURCE_TYPE AS SOURCETYPE, PARM.IS_NULLABLE AS NULLS, " +
-                "CAST(CASE WHEN PARM.CHARACTER_MAXIMUM_LENGTH IS NOT NULL " +
-                "THEN PARM.CHARACTER_MAXIMUM_LENGTH " +
-                "else PARM.NUMERIC_PRECISION " +
-                "END AS int) " +
-                "AS LENGTH, " +
-                "PARM.NUMERIC_PRECISION AS PRECISION, CAST(PARM.NUMERIC_SCALE AS int) AS SCALE, PARAMETER_MODE AS PARM_MODE, " +
-                "CASE AS_LOCATOR WHEN 'YES' THEN 'Y' WHEN 'NO' THEN 'N' END AS AS_LOCATOR, " +
-                "PARM.CCSID AS CODEPAGE, PARM.ORDINAL_POSITION AS ORDINAL, " +
-                "SQLCOLS.DATA_TYPE AS ISBINARYDATA, CASE WHEN PROC.EXTERNAL_LANGUAGE IS NULL THEN 'SQL' ELSE PROC.EXTERNAL_LANGUAGE END AS LANGUAGE, DEBUG_MODE AS DEBUG_MODE " +
-                "FROM QSYS2.SYSPARMS PARM " +
-                "LEFT OUTER JOIN QSYS2.SYSROUTINE  PROC " +
-                "ON (PARM.SPECIFIC_SCHEMA = PROC.SPECSCHEMA AND PARM.SPECIFIC_NAME = PROC.SPECNAME) " +
-                "LEFT OUTER JOIN QSYS2.SYSTYPES TYPES " +
-                "ON (DATA_TYPE_SCHEMA = TYPES.USER_DEFINED_TYPE_SCHEMA AND DATA_TYPE_NAME = TYPES.USER_DEFINED_TYPE_NAME) " +
-                "LEFT OUTER JOIN SYSIBM.SQLPROCEDURECOLS SQLCOLS " +
-                "ON (PARM.SPECIFIC_SCHEMA = SQLCOLS.PROCEDURE_SCHEM AND PARM.SPECIFIC_NAME = SQLCOLS.PROCEDURE_NAME AND PARM.PARAMETER_NAME = SQLCOLS.COLUMN_NAME) " +
-                "WHERE ROUTINE_TYPE = 'PROCEDURE' " +
-                aFilter +
-                "ORDER BY SPECIFICNAME, ORDINAL ASC";
-			return sqlDbObject;
-		}
-
-		public override VSCommand GetSourceSQL(string owner, string uniqueName, string version)
-		{
-			// The version argument is not used; source lookup depends only on owner and name.
-			return( base.GetSourceSQL( owner, uniqueName));
-		}
-
-		private static string EscapeSqlLiteral(string value)
-		{
-			// Null passes through unchanged; any other value has each single quote doubled.
+			// Example: it's becomes it''s; null stays null and concatenates as empty.
 			return value == null ? null : value.Replace("'", "''");
 		}
-       #endregion
+
+		#endregion Impalac interfaces
+
+		/// <summary>
+		/// GetSQLSource - gets VSCommand with SQL
+		/// </summary>
+		/// <param name="owner"></param>
+		/// <param name="uniqueName"></param>
+		/// <param name="version"></param>
+		/// <returns></returns>
+		public override VSCommand GetSourceSQL(string owner, string uniqueName, string version)
+		{
+			// The version argument is ignored; the lookup uses only owner and unique name.
+			return GetSourceSQL(owner, uniqueName);
+		}
+		#endregion Data Perspective Routines
+
+		#endregion Member methods
 	}
 }

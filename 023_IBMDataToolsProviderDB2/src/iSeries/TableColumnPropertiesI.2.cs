@@ -1,142 +1,128 @@
-using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.DataType.Common;
-using Microsoft.VisualStudio.Data;
-using IBM.Data.DB2;
+/*
+ * Supplies the column property page's defaults and the choices shown for its editable fields. A
+ * new column starts as a nullable VARCHAR of the default length. QueryListBox chooses what to
+ * return from the localized property name: a ListBox of data types, an array of size units, or a
+ * text editor bound to this object for the formula. Anything else goes to CheckWithTheSubClass,
+ * which here returns null.
+ */
 using System;
-using System.Data.SqlClient;
-using System.Resources;
-using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing.Design;
 using System.Windows.Forms;
-using System.Data.Common;
-using IBM.Data.Tools.Property;
-using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.GUI.Widgets;
-using IBM.Data.Tools.db2vcmui.nongui;
+using System.Collections.Generic;
+using IBM.Data.Tools.DataType.Common;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.BravoZa;
 
 namespace IBM.Data.Tools.Provider.DB2.iSeries
 {
-    /// <summary>
-    /// Cotainer class
-    /// </summary>
-    public class TableColumnPropertiesI : TableColumnPropertiesDB2
-    {
-        /// <summary>
-        /// Variant of the column properties for midrange servers. Here Formula is hidden from the
-        /// grid.
-        /// </summary>
-        public string[] dtypes = IBMDB2DataType.DBTYPE_LIST;
+	/// <summary>
+	/// summary description for TableColumnPropertiesI.
+	/// </summary>
+	public class TableColumnPropertiesI : TableColumnPropertiesDB2
+	{
+		public String[] dtypes = db2vcmui.nongui.DataTypes.TypeNames;
+		/// <summary>
+		/// 
+		/// </summary>
+		/// <param name="vsConn"></param>
+		public TableColumnPropertiesI(VSConnection vsConn):base(vsConn)
+		{	
+		}
 
-        public TableColumnPropertiesI(VSConnection vsConn)
-            : base(vsConn)
-        {
-        }
+		protected override void setDefaults()
+		{
+			this.DataType = VSDataType.SQL_TYPE_VARCHAR;
+			this.Length	  = VSDataType.SQL_DEFAULT_VARCHAR_LENGTH;
+			this.AllowNulls = true;
+		}
 
-        /// <summary>
-        /// Overrides the base defaults with the same values. It is called from the base
-        /// constructor, before this class's constructor body runs.
-        /// </summary>
-        protected override void setDefaults()
-        {
-            this.DataType = VSDataType.SQL_TYPE_VARCHAR;
-            Length = VSDataType.SQL_DEFAULT_VARCHAR_LENGTH;
-            AllowNulls = true; //All columns are nullable by default except Identity Col
-        }
+		/// <summary>
+		/// Formula 
+		/// </summary>
+		[DisplayName("TABCOLS_WGT_FORMULA")]
+		[Browsable(false)]
+		[Description("TABCOLS_WGT_FORMULA_Desc")]
+		[Category("TABCOLS_WGT_COMPUTED_COL_SPEC")]
+		[System.ComponentModel.Editor(typeof(IBM.Data.Tools.Property.PropertyCombo), typeof(UITypeEditor))]
+		public override string Formula
+		{
+			get
+			{
+				// The formula is stored directly as the column's Expression, with no conversion
+				// either way.
+				return m_col.Expression;
+			}
+			set
+			{
+				m_col.Expression = value;
+			}
+		}
+		
+		/// <summary>
+		/// QueryListBox 
+		/// </summary>
+		/// <param name="whichProp"></param>
+		/// <returns></returns>
+		public override Object QueryListBox(string whichProp)
+		{
+			ListBox listBox = new ListBox();
 
-        /// <summary>
-        /// Browsable(false) keeps the formula out of the property grid on this server type. Value
-        /// storage stays the same as in the base class.
-        /// </summary>
-        [Editor(typeof(PropertyCombo), typeof(System.Drawing.Design.UITypeEditor)),
-                    DisplayName("TABCOLS_WGT_FORMULA"),
-                    Category("TABCOLS_WGT_COMPUTED_COL_SPEC"),
-                    Description("TABCOLS_WGT_FORMULA_Desc"),
-                    Browsable(false)]
-        public override string Formula
-        {
-            get
-            {
-                return m_col.Formula;
-            }
-            set
-            {
-                m_col.Formula = value;
-            }
-        }
+			//Param "DataType" has to be a combobox
+			if (whichProp.Equals(CNLS.loadString("TABCOLS_WGT_DATA_TYPE"))) 
+			{
+				// For Alter, the action is matched without regard to case, and the choices are
+				// limited to types equivalent to the current one. If none are known, or there is
+				// no connection, only the current type is offered.
+				if (string.Compare(m_col.Action, DBObject.ACTION_FLAG.Alter.ToString(), true) == 0)
+				{
+					string[] eq = null;
 
-        public override Object QueryListBox(String whichProp)
-        {
-            ListBox LB = new ListBox();
-            if (whichProp.Equals(CNLS.loadString("TABCOLS_WGT_DATA_TYPE")))
-            {
-                if (string.Compare(m_col.ActionFlag, ServerCore.ACTION_FLAG.ALTER.ToString(), true) == 0)
-                {
-                    System.String[] eTypes = null;
-                    bool ret = false;
-                    // Unlike the base class, equivalent types are asked for without checking for
-                    // feature support first.
-                    if (VsConnInst != null)
-                    {
-                        eTypes = VsConnInst.GetEquivalentTypes(DataType);
-                        if (eTypes != null && eTypes.Length > 0)
-                        {
-                            ret = true;
-                            LB.Items.AddRange(eTypes);
-                            return LB;
-                        }
-                    }//VsConnInst!=null
+					if (VsConnInst != null)
+					{
+						eq = VsConnInst.GetEquivalentTypes(DataType);
 
-                    if (!ret)
-                    {
-                        LB.Items.AddRange(new object[] { DataType });
-                        return LB;
-                    }
-                }
-                //For Insert check if the list box contains all the datatype supported by this column
-                if (string.Compare(m_col.ActionFlag, ServerCore.ACTION_FLAG.CREATE.ToString(), false) == 0)
-                {
-                    List<string> returning = vsConnInst.GetSupportedDataTypes();
-                    returning.Sort();
-                    LB.Items.AddRange(returning.ToArray());
-                    return LB;
+						if (eq != null && eq.Length > 0)
+						{
+							listBox.Items.AddRange(eq);
+							return listBox;
+						}
+					}
 
-                }
-            } // if (whichProp.Equals(CNLS.loadString("TABCOLS_WGT_DATA_TYPE")))
-            else
-            {
-                if (whichProp.Equals(CNLS.loadString("TABCOLS_WGT_UNITS")))
-                {
-                    string[] sizing = {CNLS.loadString("BYTES"),
-                                CNLS.loadString("MEGA_BYTES"),
-                                CNLS.loadString("GIGA_BYTES")};
+					listBox.Items.AddRange(new object [] {DataType});
+					return listBox;
+				}
+				else if (string.Compare(m_col.Action, DBObject.ACTION_FLAG.Create.ToString(), false) == 0)
+				{
+					// For Create, matched case-sensitively, every supported type is offered in
+					// sorted order. An action that is neither Alter nor Create falls through to
+					// CheckWithTheSubClass.
+					List<string> types = vsConnInst.GetSupportedDataTypes();
+					types.Sort();
+					listBox.Items.AddRange(types.ToArray());
+					return listBox;
+				}
+			}
+			else if (whichProp.Equals(CNLS.loadString("TABCOLS_WGT_UNITS")))
+			{
+				// Returned as a plain string array rather than a ListBox.
+				return new[] { CNLS.loadString("BYTES"), CNLS.loadString("MEGA_BYTES"), CNLS.loadString("GIGA_BYTES") };
+			}
+			else if (whichProp.Equals(CNLS.loadString("TABCOLS_WGT_FORMULA")))
+			{
+				TextEditorWidget server = new TextEditorWidget();
+				server.ContainedProperties = this;
+				return server;
+			}
+			return CheckWithTheSubClass(whichProp);
+		}
+		
+		protected override object CheckWithTheSubClass(string whichProp)
+		{
+			return null;
+		}
 
-                    return sizing;
-                }
-                else
-                {
-                    if (whichProp.Equals(CNLS.loadString("TABCOLS_WGT_FORMULA")))
-                    {
-                        TextEditorWidget editor = new TextEditorWidget();
-                        editor.ContainedProperties = this;
-                        return editor;
-                    }//if(whichProp.Equals(CNLS.loadString("TABCOLS_WGT_FORMULA")))
-                }//if(whichProp.Equals(CNLS.loadString("TABCOLS_WGT_UNITS"))
-
-            }//if (whichProp.Equals(CNLS.loadString("TABCOLS_WGT_DATA_TYPE")))
-
-            return CheckWithTheSubClass(whichProp);
-        }//public System.Object QueryListBox(System.String whichProp)
-        /// <summary>
-        /// Add additional properties to the QueryListBox, if necessary
-        /// </summary>
-        /// <param name="whichProp"></param>
-        /// <returns></returns>
-        protected override Object CheckWithTheSubClass(string whichProp)
-        {
-            return null;
-        }
-
-    }
-
+	}
 }

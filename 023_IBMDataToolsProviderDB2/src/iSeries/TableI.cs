@@ -1,1017 +1,1432 @@
-/*
- * Reads table and column metadata from the QSYS2 catalog views, and turns a pair of edited table
- * models into an ALTER script or one table into a DROP script. All listing queries share one
- * table-type list built from the active filter, and the two customize hooks pad the result tables
- * with columns those queries do not return. GetAlterDDL clears validationErrors and then calls the
- * column, key, constraint, index, trigger and privilege helpers in a fixed order. Each helper adds
- * its messages to that shared field instead of letting them escape. The method throws once at the
- * end if any were collected, and the exception carries the partial script.
- */
 using System;
-using System.Data;
 using System.Collections;
+using System.Data;
+
+using IBM.Data.DB2;
+
+using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.DataType.Common;
-using System.Windows.Forms;
 using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
+using IBM.Data.Tools.DataType.Common;
 
 namespace IBM.Data.Tools.Provider.DB2.iSeries
 {
-	public partial class TableI : VSTableDB2
+	/// <summary>
+	/// Summary description for TableI.
+	/// </summary>
+	public class TableI : VSTableDB2
 	{
-        /// <summary>
-        /// Kept from the constructor so the DDL helpers can reach the index, trigger, key,
-        /// constraint and privilege providers and query feature support.
-        /// </summary>
-        VSConnection conn;
-
-        /// <summary>
-        /// Written between generated statements; the primary key step also compares against it to
-        /// spot a clause that already starts its own ALTER TABLE statement.
-        /// </summary>
-        public string StatementSeparator;
-
-		/// <summary>
-		/// Shared across one GetAlterDDL call: reset at its start, appended to by every helper, and
-		/// turned into a VSCreateDDLException at its end when not empty.
-		/// </summary>
+		private VSConnection vsConn;
+		public string StatementSeparator;
 		public string validationErrors = "";
-		
+
+		#region Initialization
+		public TableI(VSConnection vsConnection) : base(vsConnection)
+		{
+			vsConn = vsConnection;
+			StatementSeparator = BravoZa.Core.StatementSeparator;
+			UIColumnMaxLength = 30;
+			UIMaxLength = 128;
+		}
+		#endregion Initialization
+
+		public override void CreateUIParamPropertyInst()
+		{
+			UIParamPropertiesInst = new TableColumnPropertiesI(this.VsConnectionInst);
+		}
+
 		/// <summary>
-		/// Copies the connection into conn and the separator from BravoZa.Core so scripts from
-		/// this class split the same way as the core objects' scripts.
+		/// Lists tables that match the user filter and the selected table types, sorted by name and
+		/// then schema.
 		/// </summary>
-		public TableI (VSConnection vsConnection) : base (vsConnection)
-		{
-			conn = vsConnection;
-            StatementSeparator = BravoZa.Core.StatementSeparator;
-
-            UIColumnMaxLength = 30;
-            UIMaxLength = 128;
-		}
-
-		public override void CreateUIParamPropertyInst ()
-		{
-			// Gives the designer the column property set that belongs to this provider's tables.
-			UIParamPropertiesInst = new TableColumnPropertiesI (VsConnectionInst);
-		}
-		
 		public override VSCommand GetDbObject()
 		{
-			// With no Filter the else branch returns at once, so the checks after it only run when
-			// a Filter object exists.
-			string filter = null;
-			VSFilter vs_filter;
-			vs_filter = new VSFilter(this);
-			if(Filter != null)
-				filter = vs_filter.GetFilterString("TABLE_SCHEMA","TABLE_NAME");
-			else
+			// Build Filter
+			string whereClause = null;
+			VSFilter vsFilter = new VSFilter(this);
+			if (Filter != null)
 			{
-				// Without a filter only the table types from getTableTypeFilter are listed, so 'T'
-				// alone unless the filter text names iSeries types.
-				filter = " WHERE TABLE_TYPE IN (" + getTableTypeFilter() + ") " ;
-				return GetSQLCommand(@"SELECT RTRIM(TABLE_SCHEMA) as TABSCHEMA, RTRIM(TABLE_NAME) as TABNAME, TABLE_TYPE AS TYPE, LONG_COMMENT AS REMARKS FROM QSYS2.SYSTABLES " + filter + " ORDER BY TABNAME, TABSCHEMA");
+				whereClause	= vsFilter.GetFilterString("TABLE_SCHEMA", "TABLE_NAME");
 			}
-			if (filter == null || filter.Length <= 0) 
-				filter = " WHERE TABLE_TYPE IN (" + getTableTypeFilter() + ") " ;
+			string tableTypes = getTableTypeFilter();
+			if (whereClause == null || whereClause.Length == 0)
+				whereClause = " WHERE TABLE_TYPE IN (" + tableTypes + ") ";
 			else
-				filter = filter + " and TABLE_TYPE IN (" + getTableTypeFilter() + ") " ;
-			return GetSQLCommand (@"SELECT RTRIM(TABLE_SCHEMA) as TABSCHEMA, RTRIM(TABLE_NAME) as TABNAME, TABLE_TYPE AS TYPE, LONG_COMMENT AS REMARKS FROM QSYS2.SYSTABLES " + filter + " ORDER BY TABNAME, TABSCHEMA");
+				whereClause = whereClause + " and TABLE_TYPE IN (" + tableTypes + ") ";
+
+			// The table type restriction is always part of the query. It is ANDed onto the user
+			// filter or becomes the whole WHERE clause.
+			return GetSQLCommand("SELECT RTRIM(TABLE_SCHEMA) as TABSCHEMA, RTRIM(TABLE_NAME) as TABNAME, TABLE_TYPE AS TYPE, LONG_COMMENT AS REMARKS FROM QSYS2.SYSTABLES "  +
+							     whereClause + " ORDER BY TABNAME, TABSCHEMA");
 		}
-		
-		/// <summary>
-		/// Quotes are doubled before the names are pasted into the literal, so a schema named
-		/// O'HARA becomes 'O''HARA' and stays one string in the WHERE clause.
-		/// </summary>
+
+
 		public override VSCommand GetDbObject(string schemaName, string uniqueName)
 		{
-			string filter = " where TABLE_SCHEMA='" + EscapeSqlLiteral(schemaName) + "'and TABLE_NAME = '" + EscapeSqlLiteral(uniqueName) + "'";
-			return GetDbObject(filter);
+			string filter = 
+				" where TABLE_SCHEMA='" +
+				quoteLiteral(schemaName) +
+				"'" +
+				"and TABLE_NAME = '" +
+				quoteLiteral(uniqueName) +
+				"'";
+
+			return getSQL(filter);
 		}
-		
-		private VSCommand GetDbObject(string filterClause)
+
+		/// <summary>
+		/// Doubles embedded single quotes for use inside a SQL string literal, for example O'Brien
+		/// becomes O''Brien. A null input returns null.
+		/// </summary>
+		private static string quoteLiteral(string value)
 		{
-			// Runs the same select and sort as the listing query, with the caller's WHERE text in
-			// place of the type filter, so no table-type restriction applies here.
-			return GetSQLCommand (@"SELECT RTRIM(TABLE_SCHEMA) as TABSCHEMA, RTRIM(TABLE_NAME) as TABNAME, TABLE_TYPE AS TYPE, LONG_COMMENT AS REMARKS FROM QSYS2.SYSTABLES " + filterClause + " ORDER BY TABNAME, TABSCHEMA");
+			return value == null ? null : value.Replace("'", "''");
 		}
-		
+
+		private VSCommand getSQL(string aFilter)
+		{
+			return GetSQLCommand("SELECT RTRIM(TABLE_SCHEMA) as TABSCHEMA, RTRIM(TABLE_NAME) as TABNAME, TABLE_TYPE AS TYPE, LONG_COMMENT AS REMARKS FROM QSYS2.SYSTABLES "  +
+				aFilter + " ORDER BY TABNAME, TABSCHEMA");
+		}
+
+		/// <summary>
+		/// Description: Gets all the columns for a given table 
+		/// This Method is used by property editor to load the 
+		/// Columns list in UIObject
+		/// </summary>
+		/// <param name="schemaName"></param>
+		/// <param name="uniqueName"></param>
+		/// <returns></returns>
 		public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
 		{
-			// Both names are required because the column query is narrowed to exactly one table;
-			// empty input is traced and rejected rather than listing every column.
-			if (schemaName == null || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
+			// Both the schema and the table name are required. An empty value would produce an
+			// invalid filter.
+			if (schemaName == null || 
+				schemaName.Length == 0 ||
+				uniqueName == null ||
+				uniqueName.Length == 0)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TABLE).TraceError, "ArgumentException: GetDbObjectDetails");
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ObjectsTableDetails).TraceError, "ArgumentException: GetDbObjectDetails");
+
+				VsaiDB2Trace.FncData(532, 
+					1,
+					"ArgumentException: GetDbObjectDetails");
+				
 				throw new ArgumentException("GetDbObjectDetails");
 			}
-			// The condition uses the aliases tabschema and tabname because DB2ViewColumnsFilter
-			// applies it to the outer derived table TEMP, where the QSYS2 column names no longer
-			// exist.
-			string filter = " where tabschema='" + EscapeSqlLiteral(schemaName) + "'and tabname = '" + EscapeSqlLiteral(uniqueName) + "'";
-			
-			return GetSQLCommand(DB2ViewColumnsFilter(filter));
+
+			// The lowercase names tabschema and tabname refer to the aliases of the inner select
+			// (TEMP), not to catalog columns. getSQLDetails looks for these exact lowercase tokens
+			// when it rewrites the filter.
+			string filter = 
+				" where tabschema='" +
+				quoteLiteral(schemaName) +
+				"' and tabname = '" +
+				quoteLiteral(uniqueName) +
+				"'";
+
+			return GetSQLCommand(getSQLDetails(filter));
 		}
-		
+
 		public override VSCommand GetDbObjectDetails()
 		{
-			string filter = null;
+			string whereClause = null;
+
 			if (Filter != null)
-				filter = Filter.GetFilterString("tabschema", "tabname");
-			return GetSQLCommand(DB2ViewColumnsFilter(filter));
-		}
-
-		private static string EscapeSqlLiteral(string value)
-		{
-			// Null passes through unchanged; callers then paste it into the SQL text as an empty
-			// value.
-			if (value == null)
-				return value;
-			return value.Replace("'", "''");
-		}
-
-
-		// filterclause starts with WHERE
-
-
-		string DB2ViewColumnsFilter(string filterClause)
-		{			
-			// A null clause becomes empty so the string concatenation below still yields a valid
-			// query.
-			if (filterClause == null)
 			{
-				filterClause = "";
+				whereClause = Filter.GetFilterString("tabschema", "tabname");
 			}
-			// The type list goes into the join condition on SYSTABLES, so columns of other object
-			// types are dropped before the outer filter runs.
-			string tableType = getTableTypeFilter();
-			// The inner select renames catalog columns to the names the base class reads.
-			// COLUMN_DEFAULT feeds both DEFAULT and TEXT, HAS_DEFAULT feeds GENERATED, the
-			// SYSTYPES join supplies SOURCETYPE for user-defined types, and the SQLCOLUMNS data
-			// type is exposed as ISBINARYDATA. DISTINCT folds identical rows from the outer joins,
-			// and the order by ordinal position keeps columns in table order.
-			return "SELECT distinct TABSCHEMA, TABNAME, COLNAME, TYPENAME, LENGTH, UDSCHEMA, UDTYPE, SOURCETYPE, "
-				+ " SCALE, NULLS, REMARKS, ORDINAL_POSITION , GENERATED, DEFAULT, TEXT, INCREMENT, START, CACHE, IDENTITY, ISBINARYDATA FROM "
-				+ " (SELECT C.TABLE_SCHEMA AS TABSCHEMA, C.TABLE_NAME AS TABNAME, C.COLUMN_NAME AS COLNAME, "
-				+ " C.DATA_TYPE AS TYPENAME, C.LENGTH AS LENGTH, "
-				+ " C.USER_DEFINED_TYPE_SCHEMA AS UDSCHEMA, C.USER_DEFINED_TYPE_NAME AS UDTYPE, TYPES.SOURCE_TYPE AS SOURCETYPE,"
-				+ " C.NUMERIC_SCALE AS SCALE, C.IS_NULLABLE AS NULLS, C.LONG_COMMENT AS REMARKS, C.ORDINAL_POSITION ,"
-				+ " C.COLUMN_DEFAULT AS DEFAULT, C.HAS_DEFAULT AS GENERATED, C.COLUMN_DEFAULT AS TEXT ,"
-				+ " C.IDENTITY_INCREMENT AS INCREMENT, C.IDENTITY_START AS START, C.IDENTITY_CACHE AS CACHE,"
-				+ " C.IS_IDENTITY AS IDENTITY, SQLCOLS.DATA_TYPE AS ISBINARYDATA FROM QSYS2.SYSCOLUMNS C JOIN QSYS2.SYSTABLES T ON "
-				+ " (C.TABLE_SCHEMA = T.TABLE_SCHEMA AND "
-				+ "  C.TABLE_NAME = T.TABLE_NAME AND "
-				+ "  T.TYPE IN (" + tableType
-				+ ")) LEFT OUTER JOIN QSYS2.SYSTYPES TYPES ON ("
-				+ " C.USER_DEFINED_TYPE_SCHEMA = TYPES.USER_DEFINED_TYPE_SCHEMA AND"
-				+ " C.USER_DEFINED_TYPE_NAME = TYPES.USER_DEFINED_TYPE_NAME)"
-				+ " LEFT OUTER JOIN SYSIBM.SQLCOLUMNS SQLCOLS ON "
-				+ " (C.TABLE_SCHEMA = SQLCOLS.TABLE_SCHEM AND "
-				+ "  C.TABLE_NAME = SQLCOLS.TABLE_NAME AND "
-				+ "  C.COLUMN_NAME = SQLCOLS.COLUMN_NAME)) AS TEMP " + filterClause
-				+ " ORDER BY TABSCHEMA, TABNAME, ORDINAL_POSITION ";
+
+			return GetSQLCommand(getSQLDetails(whereClause));
 		}
 
-		/// <summary>
-		/// The listing query returns no tablespace or column count, so those columns are added with
-		/// empty and zero values after the base class has shaped the table; a null table is
-		/// rejected.
-		/// </summary>
-		protected override void customizeVSDataTable(ref DataTable dt)
-		{
-			if (dt != null)
+		private string getSQLDetails(string aFilter)
+		{	
+            string pkColumns = null;
+			string optimizedGetColumns = null;
+
+			if (aFilter == null)
 			{
-				base.customizeVSDataTable(ref dt);
-				if (dt.Columns["TBSPACE"] == null)
-				{
-					dt.Columns.Add("TBSPACE");
-					foreach (DataRow row in dt.Rows)
-						row["TBSPACE"] = "";
-				}
-				if (dt.Columns["COLCOUNT"] == null)
-				{
-					dt.Columns.Add("COLCOUNT");
-					foreach (DataRow row in dt.Rows)
-						row["COLCOUNT"] = 0;
-				}
+				aFilter = "";
+			}
+			// add filter for table and schema and check is this is a key
+			if	(aFilter.Trim().Length > 0 )
+			{
+				// The rewrite is a plain, case-sensitive text replace. It points the same filter
+				// at the key-column catalog alias "a" for the primary key subquery.
+				pkColumns = aFilter.Replace("tabschema", "a.TABLE_SCHEMA");
+				pkColumns = pkColumns.Replace("tabname", "a.TABLE_NAME");
+				// KEYSEQ is '1' for a column that belongs to the table's PRIMARY KEY constraint
+				// and NULL otherwise. This column is only selected when a filter is present.
+				optimizedGetColumns = " CASE WHEN (select count(1) from QSYS2.syscstcol a, QSYS2.syscst b " + 
+										pkColumns + 
+										"and a.column_name = COLNAME " + 
+										" and b.constraint_name = a.constraint_name " +
+										" and b.table_name = a.table_name " + 
+										" and b.table_schema = a.table_schema " + 
+										" and a.constraint_name = b.constraint_name " + 
+										" and b.constraint_type = 'PRIMARY KEY') > 0 THEN '1' END AS KEYSEQ, ";
 			}
 			else
 			{
-				throw new ArgumentException("customizeVSDataTable");
+				// Without a filter there is no KEYSEQ column in the result.
+				// customizeVSDataTableDetails then adds it with the value 0.
+				optimizedGetColumns = "";
 			}
-		}
-		/// <summary>
-		/// COLNO and KEYSEQ are never selected by the column query, so they are always filled with
-		/// 0. IDENTITY and SCALE are selected and are only added when the base class has removed
-		/// them. A null table is rejected.
-		/// </summary>
-		protected override void customizeVSDataTableDetails(ref DataTable dt)
-		{
-			if (dt != null)
-			{
-				base.customizeVSDataTableDetails(ref dt);
-				// COLNO
-				if (dt.Columns["COLNO"] == null)
-				{
-					dt.Columns.Add("COLNO");
-					foreach (DataRow row in dt.Rows)
-						row["COLNO"] = 0;
-				}
-				// KEYSEQ
-				if (dt.Columns["KEYSEQ"] == null)
-				{
-					dt.Columns.Add("KEYSEQ");
-					foreach (DataRow row in dt.Rows)
-						row["KEYSEQ"] = 0;
-				}
-				// IDENTITY
-				if (dt.Columns["IDENTITY"] == null)
-				{
-					dt.Columns.Add("IDENTITY");
-					foreach (DataRow row in dt.Rows)
-						row["IDENTITY"] = 0;
-				}
-				// SCALE
-				if (dt.Columns["SCALE"] == null)
-				{
-					dt.Columns.Add("SCALE");
-					foreach (DataRow row in dt.Rows)
-						row["SCALE"] = 0;
-				}
-			}
-			else
-			{
-				throw new ArgumentException("customizeVSDataTableDetails");
-			}
-		}
 
-		// Override from VSTableDB2
-		public override string GetAlterDDL(ITable oldObj, ITable newObj)
-		{
-			// alterStmt holds only the rename statement; ddlScript collects everything in the
-			// order the steps below run.
-			string alterStmt = "";
-			string ddlScript = "";
-			// Cleared here because every helper below appends to it, and a non-empty value at the
-			// end decides whether the method throws.
-			validationErrors = "";
-			try
-			{
-				Table tPrev = oldObj as Table;
-				Table tNew = newObj as Table;
-				
-				// Anything other than two Table models gives an empty script and no error.
-				if ( (tPrev == null) || (tNew == null) )
-					return ddlScript;
+			string types = getTableTypeFilter();
 
-                // Update the "RENAME" clause.
-                if (string.Compare(tPrev.Name, tNew.Name, false) != 0)
-                {
-                    // The old name is schema-qualified and the new one is not, since RENAME TABLE
-                    // keeps the schema. The rename has to come first because every later statement
-                    // names the table by its new name.
-                    alterStmt = "RENAME TABLE " + IdentifierUtilities.CombineNames(tPrev.SchemaName, tPrev.Name, null) + " TO " + tNew.Name + "\n\r" + StatementSeparator + "\n\r";
-                }
 
-                string alterTable = "ALTER TABLE " + IdentifierUtilities.CombineNames(tNew.SchemaName, tNew.Name, null);
-                // Tracks whether the "ALTER TABLE name" prefix has already been written, so the
-                // column, key and constraint clauses share one prefix instead of repeating it.
-                bool alterTableAdded = false;
-
-                // Update the "ADD COLUMN" ,"ALTER COLUMN " clause
-                string colclause = GetAlterColumnsStatements(tPrev, tNew);
-                string colStmt = "";
-                if ( colclause != null && colclause.Length > 0 )
-                {
-                    colStmt = alterTable + colclause;
-                    alterTableAdded = true;
-                }
-                ddlScript = alterStmt;
-                if (colStmt.Length > 0)
-                    ddlScript += colStmt;
-
-                // Update the "PRIMARY KEY" clause
-                string pkclause = GetAlterPrimaryKeyStatement(tPrev, tNew);
-                if ( pkclause != null && pkclause.Length > 0 )
-                {
-                    // A primary key clause that already starts with a separator and its own ALTER
-                    // TABLE is a complete statement, so the prefix is skipped for it. The flag is
-                    // still set so later clauses do not add a second prefix.
-                    if (!alterTableAdded && !pkclause.StartsWith("\r\n" + StatementSeparator + "\r\nALTER TABLE"))
-                        ddlScript += alterTable;
-                    alterTableAdded = true;
-                    ddlScript = ddlScript + "\n\r" + pkclause;
-                }
-
-                // Update the "UNIQUE" clause
-                string uniqueclause = GetAlterUniqueConstraintsStatements(tPrev, tNew);
-                if ( uniqueclause != null && uniqueclause.Length > 0 )
-                {
-                    if (!alterTableAdded)
-                    {
-                        ddlScript += alterTable;
-                        alterTableAdded = true;
-                    }
-                    ddlScript = ddlScript + "\n\r" + uniqueclause;
-                }
-
-                // UPdate the "FOREIGN KEY" clause
-                string foreignclause = GetAlterForeignKeysStatements(tPrev, tNew);
-                if ( foreignclause != null && foreignclause.Length > 0 )
-                {
-                    if (!alterTableAdded)
-                    {
-                        ddlScript += alterTable;
-                        alterTableAdded = true;
-                    }
-                    ddlScript = ddlScript + "\n\r" + foreignclause;
-                }
-
-                // UPdate the "CHECK CONSTRAINT" clause
-                string checkCons = GetAlterCheckConstraintsStatements(tPrev, tNew);
-                if ( checkCons != null && checkCons.Length > 0 )
-                {
-                    if (!alterTableAdded)
-                    {
-                        ddlScript += alterTable;
-                        alterTableAdded = true;
-                    }
-                    ddlScript = ddlScript + "\n\r" + checkCons;
-                }
-
-                // Build the index statements
-                string indexStmt = GenCreateIndexStatement(tPrev, tNew);
-                // Index, trigger and privilege text comes back from the providers as whole
-                // statements, so it is appended without the ALTER TABLE prefix.
-                if (indexStmt != null && indexStmt.Trim().Length > 0)
-                    ddlScript = ddlScript + "\n\r" + indexStmt;
-
-                // Build the trigger statements
-                string created_on_trigger = GenAlterTriggers(tPrev, tNew);
-                if ( created_on_trigger != null && created_on_trigger.Trim().Length > 0 )
-                    ddlScript = ddlScript + "\n\r" + created_on_trigger;
-				
-                // UPdate the "GRANT privileges" clause
-                string priv = GenGrantRevokeStatement(tPrev, tNew);
-                if ( priv != null && priv.Trim().Length > 0 )
-                    ddlScript = ddlScript + "\n\r" + priv;
-			}
-			catch(Exception e)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TABLE).TraceError, e.Message);
-			}
-			if ( (validationErrors == null) || ((validationErrors.Length == 0)) )
-				return ddlScript;
-
-			// If control flows here, we do want to throw the messge.
-			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TABLE).TraceError, validationErrors);
-			// The exception carries both the collected messages and the partial script, so the
-			// caller can show the errors next to what was generated.
-			throw new VSCreateDDLException(validationErrors, ddlScript);
+			// The outer select applies the filter to the aliased names. DISTINCT keeps join
+			// fan-out from repeating a column. The LEFT joins keep columns that have no
+			// user-defined type or no SQLCOLUMNS row.
+			return "SELECT distinct TABSCHEMA, TABNAME, COLNAME, TYPENAME, LENGTH, UDSCHEMA, UDTYPE, SOURCETYPE,  " +
+									"SCALE, NULLS, REMARKS, ORDINAL_POSITION, " +
+									optimizedGetColumns + 
+									"GENERATED, DEFAULT, TEXT, INCREMENT, START, CACHE, IDENTITY, ISBINARYDATA FROM " +
+									" (SELECT C.TABLE_SCHEMA AS TABSCHEMA, " +
+									"C.TABLE_NAME AS TABNAME, " +
+									"C.COLUMN_NAME AS COLNAME, " +
+									"C.DATA_TYPE AS TYPENAME, " +
+									"C.LENGTH AS LENGTH, " +
+									"C.USER_DEFINED_TYPE_SCHEMA AS UDSCHEMA, " +
+									"C.USER_DEFINED_TYPE_NAME AS UDTYPE, " +
+									"TYPES.SOURCE_TYPE AS SOURCETYPE, " +
+									"C.NUMERIC_SCALE AS SCALE," +
+									"C.IS_NULLABLE AS NULLS, " +
+									"C.LONG_COMMENT AS REMARKS, " +
+									"C.ORDINAL_POSITION , " +
+									"C.COLUMN_DEFAULT AS DEFAULT, " +
+									"C.HAS_DEFAULT AS GENERATED, " +
+									"C.COLUMN_DEFAULT AS TEXT , " +
+									"C.IDENTITY_INCREMENT AS INCREMENT, " +
+									"C.IDENTITY_START AS START, " +
+									"C.IDENTITY_CACHE AS CACHE, " +
+									"C.IS_IDENTITY AS IDENTITY, " +
+									"SQLCOLS.DATA_TYPE AS ISBINARYDATA " +
+									"FROM QSYS2.SYSCOLUMNS C " +
+									"JOIN QSYS2.SYSTABLES T ON " +
+									" (C.TABLE_SCHEMA = T.TABLE_SCHEMA AND " +
+									" C.TABLE_NAME = T.TABLE_NAME AND " +
+									" T.TYPE IN ( " + types + " ))" +
+									" LEFT OUTER JOIN QSYS2.SYSTYPES TYPES " +
+									"ON ( C.USER_DEFINED_TYPE_SCHEMA = TYPES.USER_DEFINED_TYPE_SCHEMA " +
+									"AND C.USER_DEFINED_TYPE_NAME = TYPES.USER_DEFINED_TYPE_NAME) " +
+									"LEFT OUTER JOIN SYSIBM.SQLCOLUMNS SQLCOLS " +
+									"ON " +
+									" (C.TABLE_SCHEMA = SQLCOLS.TABLE_SCHEM " +
+									" AND " +
+									" C.TABLE_NAME = SQLCOLS.TABLE_NAME AND " +
+									" C.COLUMN_NAME = SQLCOLS.COLUMN_NAME )) AS TEMP " + 
+									aFilter + 
+									" ORDER BY TABSCHEMA, TABNAME, ORDINAL_POSITION ";
 		}
 
-    
-        /// <summary>
-        /// Only runs when the new model has triggers, and hands both the old and new trigger lists
-        /// to the trigger provider so it can work out what changed.
-        /// </summary>
-        private string GenAlterTriggers(Table tPrev, Table tNew)
-        {
-            string ddlScript = "";
-            try
-            {
-                if (tNew.ListOfTriggers != null)
-                {
-                    if (tNew.ListOfTriggers.Count > 0)
-                    {
-                        VSTrigger trigCollection = conn.TriggerObjectProvider;
-                        if (trigCollection != null)
-                            ddlScript += trigCollection.GenerateAlterStatement(tPrev.ListOfTriggers, tNew.ListOfTriggers);
-                    }
-                }
-            }
-            catch (VSCreateDDLException e)
-            {
-                // A DDL exception with a message is recorded in validationErrors and its partial
-                // DDL kept in the output; one with an empty message is dropped, and any other
-                // exception is only traced.
-                if ((e.Message != null) && (e.Message.Length > 0))
-                {
-                    validationErrors += e.Message + "\r\n";
-                    ddlScript += e.DDL;
-                }
-            }
-            catch (Exception e)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TABLE).TraceError, e.Message);
-            }
-
-            return ddlScript;
-        }
-        
-        /// <summary>
-        /// Unlike triggers, only the new index list is given to the index provider, so it decides
-        /// from that list alone what to generate.
-        /// </summary>
-        private string GenCreateIndexStatement(Table tPrev, Table tNew)
-        {
-            string ddlScript = "";
-            try
-            {
-                if (tNew.ListOfIndexes != null)
-                {
-                    if (tNew.ListOfIndexes.Count > 0)
-                    {
-                        VSIndex indexCollection = conn.IndexObjectProvider;
-                        if (indexCollection != null)
-                            ddlScript += indexCollection.GenerateAlterStatement(tNew.ListOfIndexes);
-                    }
-                }
-            }
-            catch (VSCreateDDLException e)
-            {
-                if ((e.Message != null) && (e.Message.Length > 0))
-                {
-                    validationErrors += e.Message + "\r\n";
-                    ddlScript += e.DDL;
-                }
-            }
-            catch (Exception e)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TABLE).TraceError, e.Message);
-            }
-
-            return ddlScript;
-        }
-
-		private string GenGrantRevokeStatement(Table tPrev, Table tNew)
+		protected internal override void customizeVSDataTable(ref DataTable dt)
 		{
-			string ddlScript = "";
-			try
+			if (dt == null)
 			{
-				// Grants and revokes are only produced when the old model has a privilege list and
-				// the new one holds at least one entry; otherwise the result is empty.
-				if (tPrev.ListOfPrivileges != null)
+				throw new ArgumentException("customizeVSDataTable");				
+			}
+
+			base.customizeVSDataTable(ref dt);
+
+			// Adds columns that are missing from this server's result, with neutral values, so
+			// code that reads them does not fail.
+			if (dt.Columns["TBSPACE"] == null)
+			{
+				dt.Columns.Add("TBSPACE");
+
+				if (dt.Columns["TBSPACE"] != null)
 				{
-					if (tNew.ListOfPrivileges != null && tNew.ListOfPrivileges.Count > 0)
+					foreach (DataRow dr in dt.Rows)
+						dr["TBSPACE"] = "";
+				}
+			}
+			if (dt.Columns["COLCOUNT"] == null)
+			{
+				dt.Columns.Add("COLCOUNT");
+
+				if (dt.Columns["COLCOUNT"] != null)
+				{
+					foreach (DataRow dr in dt.Rows)
+						dr["COLCOUNT"] = 0;
+				}
+			}
+			
+		}
+
+		protected internal override void customizeVSDataTableDetails(ref DataTable dt)
+		{
+			if (dt == null)
+			{
+				throw new ArgumentException("customizeVSDataTableDetails");				
+			}
+
+			base.customizeVSDataTableDetails(ref dt);
+
+			if (dt.Columns["COLNO"] == null)
+			{
+				dt.Columns.Add("COLNO");
+
+				if (dt.Columns["COLNO"] != null)
+				{
+					foreach (DataRow dr in dt.Rows)
 					{
-						VSPrivilege priv = conn.PrivilegeTableObjectProvider;
-						if (priv != null)
-							ddlScript += priv.GetGrantRevokeStatement(tPrev.ListOfPrivileges, tNew.ListOfPrivileges, tNew);
+						// If ORDINAL_POSITION cannot be read, COLNO falls back to 0.
+						try
+						{
+							dr["COLNO"] = dr["ORDINAL_POSITION"];
+						}
+						catch
+						{
+							dr["COLNO"] = 0;
+						}
 					}
 				}
 			}
-			catch (VSCreateDDLException e)
+
+			if (dt.Columns["KEYSEQ"] == null)
 			{
-				if ( (e.Message != null) && (e.Message.Length > 0))
+				dt.Columns.Add("KEYSEQ");
+
+				if (dt.Columns["KEYSEQ"] != null)
 				{
-					// A localized heading line goes before the provider's message so the privilege
-					// errors stand apart in the combined text.
-					validationErrors += CNLS.loadString("USER_ERROR_PRIVILEGE_DEF") + "\r\n";
-					validationErrors += e.Message + "\r\n";
-					ddlScript += e.DDL;
+					foreach (DataRow dr in dt.Rows)
+						dr["KEYSEQ"] = 0;
+				}
+			}
+
+			if (dt.Columns["IDENTITY"] == null)
+			{
+				dt.Columns.Add("IDENTITY");
+
+				if (dt.Columns["IDENTITY"] != null)
+				{
+					foreach (DataRow dr in dt.Rows)
+						dr["IDENTITY"] = 0;
+				}
+			}
+
+			if (dt.Columns["SCALE"] == null)
+			{
+				dt.Columns.Add("SCALE");
+
+				if (dt.Columns["SCALE"] != null)
+				{
+					foreach (DataRow dr in dt.Rows)
+						dr["SCALE"] = 0;
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Builds an Alter DDL Statement for given Table 
+		/// </summary>
+		/// <param name="oldObj"></param>
+		/// <param name="newObj"></param>
+		/// <returns></returns>
+		public override string GetAlterDDL(ITable oldObj, ITable newObj)
+		{
+			string str = "";
+			string strBuffer = "";
+			// validationErrors is a public field that the construct* helpers add to during this
+			// call. It is cleared here so errors from an earlier call do not carry over.
+			validationErrors = "";
+
+			try
+			{				
+				Table oldTable = oldObj as Table;
+			
+				Table newTable = newObj as Table;
+
+				if (oldTable == null ||
+					newTable == null)
+				{
+					return strBuffer;
+				}
+
+				// The name comparison is case-sensitive. RENAME names the table by its old
+				// schema-qualified name and gives the new name unqualified. It comes first because
+				// the ALTER TABLE below already uses the new name.
+				if (String.Compare(oldTable.Name,newTable.Name,false) != 0)
+				{
+					str = "RENAME TABLE " + IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.CombineTheNames(oldTable.SchemaName, oldTable.Name, null) + " TO " + newTable.Name + "\n\r" + StatementSeparator + "\n\r";
+				}
+
+				string baseAlterDdlStmt = "ALTER TABLE " + IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.CombineTheNames(newTable.SchemaName, newTable.Name, null);
+				bool bContinueToGenerate = false;
+
+				string alteredColumnsSql;
+				alteredColumnsSql = constructAlterColumnsSql(oldTable, newTable);
+				string alterCol = "";
+				if (alteredColumnsSql != null &&
+					alteredColumnsSql.Length > 0)
+				{
+					alterCol = baseAlterDdlStmt + alteredColumnsSql;
+					bContinueToGenerate = true;
+				}
+
+				strBuffer = str;
+				if (alterCol != null &&
+					alterCol.Length > 0)
+				{
+					strBuffer = strBuffer + alterCol;
+				}
+
+                string alteredPrimaryKeySql;
+                alteredPrimaryKeySql = constructAlterPKeysSql(oldTable, newTable);
+                if (alteredPrimaryKeySql != null &&
+                    alteredPrimaryKeySql.Length > 0)
+                {
+                    // The ALTER TABLE prefix is written once, before the first clause that needs
+                    // it. The key and check-constraint clauses that follow are appended to that
+                    // same statement.
+                    if (bContinueToGenerate == false)
+                    {
+                        // Some primary key DDL already starts with a statement separator and its
+                        // own ALTER TABLE. In that case the base ALTER TABLE prefix is not added,
+                        // so it does not appear twice. The check expects "\r\n" around the
+                        // separator, not the "\n\r" used elsewhere in this class.
+                        if (!alteredPrimaryKeySql.StartsWith("\r\n" + StatementSeparator + "\r\n" + "ALTER TABLE"))
+                            strBuffer = strBuffer + baseAlterDdlStmt;
+                        bContinueToGenerate = true;
+                    }
+                    strBuffer = strBuffer + "\n\r" + alteredPrimaryKeySql;
+                }
+
+				string alteredUniqueKeyListSql;
+				alteredUniqueKeyListSql	= constructAlterUKeysSql(oldTable, newTable);
+				if (alteredUniqueKeyListSql != null &&
+					alteredUniqueKeyListSql.Length > 0)
+				{
+					if (bContinueToGenerate == false)
+					{
+						strBuffer = strBuffer + baseAlterDdlStmt;
+						bContinueToGenerate = true;
+					}
+					strBuffer = strBuffer + "\n\r" + alteredUniqueKeyListSql;
+				}
+
+				string alteredForeignKeyListSql;
+				alteredForeignKeyListSql = constructAlterFKeysSql(oldTable, newTable);
+				if (alteredForeignKeyListSql != null &&
+					alteredForeignKeyListSql.Length > 0)
+				{
+					if (bContinueToGenerate == false)
+					{
+						strBuffer = strBuffer + baseAlterDdlStmt;
+						bContinueToGenerate = true;
+					}
+					strBuffer = strBuffer + "\n\r" + alteredForeignKeyListSql;
+				}
+
+				string alteredConstraintListSql;
+				alteredConstraintListSql = constructAlterChkConstsSql(oldTable, newTable);
+				if (alteredConstraintListSql != null &&
+					alteredConstraintListSql.Length > 0)
+				{
+					if (bContinueToGenerate == false)
+					{
+						strBuffer = strBuffer + baseAlterDdlStmt;
+						bContinueToGenerate = true;
+					}
+					strBuffer = strBuffer + "\n\r" + alteredConstraintListSql;
+				}
+
+
+				// Index, trigger and privilege DDL are complete statements of their own. They are
+				// appended without the ALTER TABLE prefix and leave bContinueToGenerate unchanged.
+				string alteredIndexSql;
+				alteredIndexSql = constructAlterIndexSql(oldTable, newTable);
+				if (alteredIndexSql != null &&
+					alteredIndexSql.Trim().Length > 0)
+				{
+					strBuffer = strBuffer + "\n\r" + alteredIndexSql;
+				}
+
+				string alteredTriggerSql;
+				alteredTriggerSql = constructAlterTriggersSql(oldTable, newTable);
+				if (alteredTriggerSql != null &&
+					alteredTriggerSql.Trim().Length > 0)
+				{
+					strBuffer = strBuffer + "\n\r" + alteredTriggerSql;
+				}
+
+				string alteredPrivilegeSql;
+				alteredPrivilegeSql = constructAlterPrivilegesSql(oldTable, newTable);
+				if (alteredPrivilegeSql != null &&
+					alteredPrivilegeSql.Trim().Length > 0)
+				{
+					strBuffer = strBuffer + "\n\r" + alteredPrivilegeSql;
 				}
 			}
 			catch (Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TABLE).TraceError, e.Message);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ObjectsTable).TraceError,
+					e.Message);
+
+				VsaiDB2Trace.FncData(531, 
+					1, 
+					e.Message);
+
+			}
+			// Helpers report validation problems through validationErrors rather than by throwing.
+			// The exception thrown here carries both the messages and the partial DDL built so
+			// far.
+			if (validationErrors != null &&
+				validationErrors.Length > 0)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ObjectsTable).TraceError, validationErrors);
+				VsaiDB2Trace.FncData(531, 
+					2, 
+					validationErrors);
+				VsaiDB2Trace.FncData(531, 
+					3, 
+					strBuffer);
+
+				throw new VSCreateDDLException(validationErrors, strBuffer);
 			}
 
-			return ddlScript;
+			return strBuffer;
+
 		}
 
-		private string GetAlterPrimaryKeyStatement(Table tPrev, Table tNew)
+		/// <summary>
+		/// Build an Alter DDL for column changes in newTable
+		/// </summary>
+		/// <param name="oldTbl"></param>
+		/// <param name="newTbl"></param>
+		/// <returns></returns>
+		private string constructAlterColumnsSql(Table oldTbl, Table newTbl)
 		{
-			string ddlScript = "";
+			string strBuffer = "";
+			string getString = "";
 			try
 			{
-				VSPrimaryKey pkCollection = conn.PrimaryKeysObjectProvider;
-				if ( pkCollection != null )
+				if (newTbl.ListOfColumns == null ||
+					newTbl.ListOfColumns.Count == 0 ||
+					oldTbl.ListOfColumns == null ||
+					oldTbl.ListOfColumns.Count == 0)
 				{
-                    // The provider is only asked for DDL when ChkIfDropOfKeyIsNeeded finds a
-                    // difference, so an unchanged key yields no statement.
-                    if (ChkIfDropOfKeyIsNeeded(tPrev.localPK, tNew.localPK))
-                    {
-                        if (tNew != null && tNew.localPK != null)
-                            tNew.localPK.Parent = tNew;
-                        ddlScript += pkCollection.GetAlterDDL(tPrev.localPK, tNew.localPK);
-                    }
-                }
-			}
-			catch (VSCreateDDLException e)
-			{
-				if ((e.Message != null) && (e.Message.Length > 0))
-				{
-					validationErrors += CNLS.loadString("USER_ERROR_PRIMARY_KEY_DEF") + "\r\n";
-					validationErrors += e.Message + "\r\n";
-					// The partial DDL from a failed key is added after a comma and space instead
-					// of on a new line.
-					ddlScript = ddlScript + ", " + e.DDL;
+					return strBuffer;
 				}
-            }
-            catch (Exception e)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TABLE).TraceError, e.Message);
-            }
 
-            return ddlScript;
-        }
+				string strErrors = "";
+				IEnumerator enNewColList = newTbl.ListOfColumns.Keys.GetEnumerator();
+				bool bVarLength = vsConn.IsFeatureSupported(ProviderFeature.VariableLengthColumns);
 
-        /// <summary>
-        /// Returns true when exactly one side has a key, the names differ by case-sensitive
-        /// comparison, the column counts differ, or a column stored under the same list key has a
-        /// different name. Example: old key (ID) and new key (ID, CODE) gives counts 1 and 2, so
-        /// true. Two missing keys give false, and a key that is not a ColumnsCore counts as
-        /// missing.
-        /// </summary>
-        private bool ChkIfDropOfKeyIsNeeded(Core origKey, Core curKey)
-        {
-            bool dropNeeded = false;
-            try
-            {
-                ColumnsCore origKeyCols = origKey as ColumnsCore;
-                ColumnsCore curKeyCols = curKey as ColumnsCore;
-
-                if ((origKeyCols == null) && (curKeyCols == null))
-                {
-                    return false;
-                }
-                if ((origKeyCols == null) || (curKeyCols == null))
-                {
-                    return true;
-                }
-                if (string.Compare(origKey.Name, curKey.Name, false) != 0)
-                {
-                    return true;
-                }
-                if (origKeyCols.ListOfColumns.Count != curKeyCols.ListOfColumns.Count)
-                {
-                    return true;
-                }
-
-                IEnumerator key = curKeyCols.ListOfColumns.Keys.GetEnumerator();
-                while (key.MoveNext())
-                {
-                    Core origCol = origKeyCols.ListOfColumns[key.Current] as Core;
-                    Core curCol = curKeyCols.ListOfColumns[key.Current] as Core;
-                    // A list key present on only one side is skipped, so the counts above are the
-                    // only check for added or removed columns.
-                    if (origCol == null || curCol == null)
-                        continue;
-                    if (string.Compare(origCol.Name, curCol.Name, false) != 0)
-                        return true;
-                }
-            }
-            catch (Exception e)
-            {
-                // Any failure is traced and reported as no change, so no key DDL is generated.
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TABLE).TraceError, e.Message);
-            }
-
-            return dropNeeded;
-        }
-
-		private string GetAlterForeignKeysStatements(Table tPrev, Table tNew)
-		{
-			string ddlScript = "";
-			// Messages for the foreign keys are gathered here first, so the localized heading is
-			// written to validationErrors only once, however many keys fail.
-			string exceptions = "";
-			try
-			{
-				if (tNew.ListOfForeignKeys != null && tNew.ListOfForeignKeys.Count > 0)
+				while ( enNewColList.MoveNext() )
 				{
-					VSForeignKey fkCollection = conn.ForeignKeysObjectProvider;
-					IEnumerator key = tNew.ListOfForeignKeys.Keys.GetEnumerator();
-					while(key.MoveNext())
+					TableColumn curCol = (TableColumn) newTbl.ListOfColumns[ enNewColList.Current ];
+					if (curCol != null)
 					{
-						try
+						// ActionFlag is compared case-sensitively against the enum member names.
+						if (String.Compare(curCol.ActionFlag, BravoZa.ServerCore.ACTION_FLAG.CREATE.ToString(), false) == 0)
 						{
-							//will always return ForeignKey object now
-							string fkScript = "";
-							ForeignKey curFk = tNew.ListOfForeignKeys[key.Current] as ForeignKey;
-							if (fkCollection != null && curFk != null)
+							getString = " ADD COLUMN ";
+							getString = getString + curCol.GetString(vsConn, out strErrors);
+						}
+						else if (
+							String.Compare(curCol.ActionFlag, BravoZa.ServerCore.ACTION_FLAG.ALTER.ToString(), false) == 0 || 
+							String.Compare(curCol.ActionFlag, BravoZa.ServerCore.ACTION_FLAG.ALTER.ToString(), false) == 0 )
+						{
+							string getAlterString = "";
+							int colPosition = -1;
+							
+							// Finds the matching column in the old table. The position it returns
+							// is then used to look up the old column.
+							BravoZa.Core.ContainsMatch(oldTbl.ListOfColumns, curCol, out colPosition);
+
+							TableColumn oldCol = null;
+
+							if (colPosition >= 0)
 							{
-								// prevFk stays null for keys not flagged UPDATE, so the provider
-								// receives no old key and builds the new one from scratch.
-								ForeignKey prevFk = null;
-								if (curFk.ACTION_FLAG == ServerCore.ACTION_FLAG.UPDATE.ToString())
+								oldCol =  oldTbl.ListOfColumns.GetByIndex(oldTbl.ListOfColumns.IndexOfKey(colPosition)) as TableColumn; 
+							}
+
+
+							if (oldCol != null)
+							{
+								// if feature is supported, we need to compare DataType and 
+								// Length for both variable length and non-variable length types
+
+								if (vsConn.IsFeatureSupported(ProviderFeature.AlterColumnDataType))
 								{
-									int idx = -1;
-									// The old key is looked up by name in tPrev, and the position
-									// from ContainsMatch minus one is used with GetByIndex.
-									if (BravoZa.Core.ContainsMatch(tPrev.ListOfForeignKeys, curFk.Name, out idx))
+									if (String.Compare(oldCol.DataType.Trim(), curCol.DataType.Trim(), false) != 0 ||
+										oldCol.Length != curCol.Length)
 									{
-										if (idx >= 0)
-											prevFk = tPrev.ListOfForeignKeys.GetByIndex(idx - 1) as ForeignKey;
+										getAlterString = " ALTER COLUMN ";
+										getAlterString = getAlterString + curCol.Name
+											+ " SET DATA TYPE ";
+										getAlterString = getAlterString + curCol.GetDatatypeCode(vsConn, bVarLength);
 									}
 								}
-								fkScript += fkCollection.GetAlterDDL(prevFk, curFk);
-								if (fkScript != null && fkScript.Trim().Length > 0)
-									ddlScript += fkScript;
+								else
+								{
+									// if feature is not supported, we compare DataType and 
+									// Length only for variable length data types
+									string dataType = curCol.DataType.Trim();
+									
+									if (oldCol.Length != curCol.Length)
+									{
+										if (String.Compare(dataType, VSDataType.SQL_TYPE_VARCHAR) == 0	||
+											String.Compare(dataType, VSDataType.SQL_TYPE_CHAR) == 0		||
+											String.Compare(dataType, VSDataType.SQL_TYPE_CHARACTER) == 0) 
+										{
+											getAlterString = " ALTER COLUMN ";
+											getAlterString = getAlterString + curCol.Name + " SET DATA TYPE ";
+											getAlterString = getAlterString + curCol.GetDatatypeCode(vsConn, false);
+										}
+									}
+								} // else
+
+								// if identity is supported we need to compare the informations 
+								//
+								if (vsConn.IsFeatureSupported(ProviderFeature.Identity))
+								{
+									string getAlterIdentityStr;
+									getAlterIdentityStr = GetAlterIdentityString(oldCol, curCol);
+
+									if (getAlterIdentityStr != null &&
+										getAlterIdentityStr.Length > 0)
+									{
+										// When identity attributes differ, they follow any SET
+										// DATA TYPE built above in the same ALTER COLUMN clause,
+										// as a column is named in one clause only.
+										if (getAlterString.Length == 0)
+										{
+											getAlterString 	= 	" ALTER COLUMN ";
+											getAlterString 	= 	getAlterString + 
+																	curCol.Name ;
+										}
+
+										getAlterString	=	getAlterString +
+																getAlterIdentityStr;
+									}
+								}
 							}
-						}
-						catch (VSCreateDDLException e)
-						{
-							if ( (e.Message != null) && (e.Message.Length > 0))
+							// A column flagged Update or Modified that has no detected difference
+							// adds nothing.
+							if (getAlterString != null &&
+									getAlterString.Length > 0)
 							{
-								exceptions += e.Message + "\r\n";
-								ddlScript += e.DDL + ", ";
+								getString = getAlterString;
 							}
-							continue;
 						}
+
+						if (getString != null && getString.Length > 0)
+							strBuffer = strBuffer + getString + " \r\n";
+
+						// Validation errors from GetString are collected per column and fail the
+						// whole alter in GetAlterDDL.
+						if (strErrors != null && strErrors.Length > 0)
+							validationErrors = validationErrors + strErrors
+								+ "\r\n";
+
+						// Errors and clause text are reset for each column, so one column's output
+						// is never attached to the next.
+						strErrors = "";
+						getString = "";
 					}
-            }
-        }
-        catch (Exception e)
-        {
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TABLE).TraceError, e.Message);
-        }
+				}
+			}
+			catch (Exception e)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ObjectsTable).TraceError,
+					e.Message);
 
-        if (exceptions.Length > 0)
-        {
-            validationErrors += CNLS.loadString("USER_ERROR_FOREIGN_KEY_DEF") + "\r\n";
-            validationErrors += exceptions + "\r\n";
-        }
+				VsaiDB2Trace.FncData(530, 
+					1,
+					e.Message);
+			}
 
-        return ddlScript;
-        }
+			return strBuffer;
+		}
 
 		/// <summary>
-		/// Works like the foreign key pass, but also sets Parent on the current and previous
-		/// constraints so the provider can reach the owning table.
+		/// Returns identity clauses only when the column is an identity column both before and
+		/// after. Otherwise it returns an empty string.
 		/// </summary>
-		private string GetAlterCheckConstraintsStatements(Table tPrev, Table tNew)
+		public string GetAlterIdentityString(TableColumn origCol, TableColumn curCol)
 		{
-			string ddlScript = "";
-			string exceptions = "";
+			string strBuffer = "";
+			
 			try
 			{
-				if (tNew.ListOfCheckConstraints != null && tNew.ListOfCheckConstraints.Count > 0)
+				if (origCol.IsIdentity == curCol.IsIdentity && curCol.IsIdentity)
 				{
-					VSConstraint checkCollection = conn.ConstraintsObjectProvider;
-					IEnumerator key = tNew.ListOfCheckConstraints.Keys.GetEnumerator();
-					while(key.MoveNext())
+					if (origCol.IdentitySeed != curCol.IdentitySeed)
+					{
+						strBuffer = strBuffer +
+							" RESTART WITH " +
+							curCol.IdentitySeed;
+					}
+					if (origCol.IdentityIncrement != curCol.IdentityIncrement)
+					{
+						strBuffer = strBuffer +
+							" SET INCREMENT BY " +
+							curCol.IdentityIncrement;
+					}
+					// Turning persistence off gives SET NO CACHE. Otherwise, a changed cache size
+					// gives SET CACHE with the new count.
+					if (origCol.IsPersisted && !curCol.IsPersisted)
+					{
+						strBuffer = strBuffer +
+							" SET NO CACHE ";
+					}
+					else if (origCol.NumRowsToPersist != curCol.NumRowsToPersist)
+					{
+						strBuffer = strBuffer +
+							" SET CACHE " +
+							curCol.NumRowsToPersist;
+					}
+				}
+			}
+			catch (Exception e)
+			{
+
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ObjectsTable).TraceError,
+					e.Message);
+
+				VsaiDB2Trace.FncData(529, 
+					1,
+					e.Message);
+			}
+			
+			return strBuffer;
+		}
+
+		
+		private string constructAlterPKeysSql(Table oldTable, Table newTable)
+		{
+			string strBuffer = "";
+
+			try
+			{
+
+				VSPrimaryKey pkObjectProvider;
+				pkObjectProvider = vsConn.PrimaryKeysObjectProvider;
+
+				if (pkObjectProvider != null &&
+					isKeyAltered(oldTable.Primary_Key, newTable.Primary_Key))
+				{
+                    // The key's Parent is set to the new table before the provider builds DDL from
+                    // it.
+                    if (newTable != null
+                        && newTable.Primary_Key != null)
+                    {
+                        newTable.Primary_Key.Parent = newTable;
+                    }
+					strBuffer = strBuffer + pkObjectProvider.GetAlterDDL(oldTable.Primary_Key,
+						newTable.Primary_Key);
+
+				}
+			}
+			catch (VSCreateDDLException e )
+			{
+
+				if (e.Message != null &&
+					e.Message.Length != 0)
+				{
+					
+					validationErrors = validationErrors + CNLS.loadString("USER_ERROR_PRIMARY_KEY_DEF") + "\r\n";
+					validationErrors = validationErrors + e.Message + "\r\n";
+
+					// Partial DDL from the failed key is kept, after ", ", so it reaches the
+					// exception thrown by GetAlterDDL.
+					strBuffer = strBuffer + ", " + e.DDL;
+					VsaiDB2Trace.FncData(528, 
+						1,
+						validationErrors);
+				}
+			}
+			catch (Exception e)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ObjectsTable).TraceError,
+					e.Message);
+
+				VsaiDB2Trace.FncData(528, 
+					2,
+					e.Message);
+			}
+			
+			return strBuffer;
+		}
+
+		/// <summary>
+		/// Returns true when exactly one key exists, when the names differ, when the column counts
+		/// differ, or when a column at the same list key has a different name. Name comparisons are
+		/// case-sensitive. An exception gives false.
+		/// </summary>
+		private bool isKeyAltered(Core oldObj, Core newObj)
+		{
+			bool bModifiedKey = false;
+
+			try
+			{
+				ColumnsCore oldKey = oldObj as ColumnsCore;
+				ColumnsCore newKey = newObj as ColumnsCore;
+
+
+				if (oldKey == null && 
+					newKey == null)
+				{
+					return false;
+				}
+				else if (
+					(oldKey == null && newKey != null) ||
+					(oldKey != null && newKey == null) )
+				{
+					return true;
+				}
+			
+				if (String.Compare(oldObj.Name, newObj.Name, false) != 0)
+				{
+					return true;
+				}
+
+				if (oldKey.ListOfColumns.Count != newKey.ListOfColumns.Count)
+				{
+					return true;
+				}
+				else
+				{
+					IEnumerator enColList = newKey.ListOfColumns.Keys.GetEnumerator();
+					while (enColList.MoveNext())
+					{
+						Core oldCol =  oldKey.ListOfColumns[enColList.Current] as Core;
+						Core newCol =  newKey.ListOfColumns[enColList.Current] as Core;
+						
+						if (oldCol != null &&
+							newCol != null)
+						{
+							if (String.Compare(oldCol.Name,newCol.Name,false) != 0)
+							{
+								return true;
+							}
+						}
+					}
+				}
+			}
+			catch (Exception e)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ObjectsTable).TraceError,
+					e.Message);
+
+				VsaiDB2Trace.FncData(527, 
+					1,
+					e.Message);
+			}
+
+			return bModifiedKey;
+		}
+
+		/// <summary>
+		/// Builds unique key DDL for every key in the new table. Only keys flagged Update are
+		/// paired with an old key, found by OriginalName. Other keys are passed with no old key.
+		/// </summary>
+		private string constructAlterUKeysSql(Table oldTable, Table newTable)
+		{
+			string strBuffer = "";
+			string alterSql = "";
+			string tmpStrBuffer = "";
+
+			try
+			{
+				if (newTable.UniqueKeyList != null &&
+					newTable.UniqueKeyList.Count != 0)
+				{
+					VSUniqueKey ukObjectProvider;
+					ukObjectProvider = vsConn.UniqueKeysObjectProvider;
+
+					foreach (DictionaryEntry entNUKList in newTable.UniqueKeyList)
+					
 					{
 						try
 						{
-							//will always return Constraint object now
-							string fkScript = "";
-							Constraint curFk = tNew.ListOfCheckConstraints[key.Current] as Constraint;
-							if (checkCollection != null && curFk != null)
+							alterSql = "";
+							
+							BravoZa.UniqueKey newUKey = 
+								newTable.UniqueKeyList[entNUKList.Key] as BravoZa.UniqueKey;
+
+							if (ukObjectProvider != null &&
+								newUKey != null)
 							{
-								curFk.Parent = tNew;
-								Constraint prevFk = null;
-								if (curFk.ACTION_FLAG == ServerCore.ACTION_FLAG.UPDATE.ToString())
+								BravoZa.UniqueKey oldUKey = null;
+
+								if (String.Compare(newUKey.ActionFlag, BravoZa.ServerCore.ACTION_FLAG.ALTER.ToString(), false) == 0)
 								{
-									int idx = -1;
-									if (BravoZa.Core.ContainsMatch(tPrev.ListOfCheckConstraints, curFk.Name, out idx))
+									int pos = -1;
+									if (BravoZa.Core.ContainsMatch(oldTable.UniqueKeyList, newUKey.OriginalName, out pos))
 									{
-										if (idx >= 0)
-											prevFk = tPrev.ListOfCheckConstraints.GetByIndex(idx - 1) as Constraint;
-										if (prevFk != null)
-											prevFk.Parent = tPrev;
+										if (pos >= 0)
+										{
+											oldUKey = oldTable.UniqueKeyList.GetByIndex(pos-1) 
+												as BravoZa.UniqueKey;
+										}
 									}
 								}
-								fkScript += checkCollection.GetAlterDDL(prevFk, curFk);
-								if ( fkScript != null && fkScript.Trim().Length > 0 )
-									ddlScript += fkScript;
+								
+								alterSql = alterSql + 
+									ukObjectProvider.GetAlterDDL(oldUKey, newUKey);
+
+								if (alterSql != null &&
+									alterSql.Trim().Length > 0)
+								{
+									strBuffer = strBuffer + alterSql;
+								}
 							}
 						}
 						catch (VSCreateDDLException e)
 						{
-							if ( (e.Message != null) && (e.Message.Length > 0))
+							if (e.Message != null &&
+								e.Message.Length != 0)
 							{
-								exceptions += e.Message + "\r\n";
-								ddlScript += e.DDL + ", ";
+									
+								tmpStrBuffer	= tmpStrBuffer +
+									e.Message + "\r\n";
+
+								// Partial DDL is kept when a key fails, and the messages are
+								// reported once, under a single heading, after the loop.
+								strBuffer = strBuffer + e.DDL + ", ";
+
+								VsaiDB2Trace.FncData(526, 
+									1,
+									e.Message);
 							}
-							continue;
+						}
+			
+					}
+				}
+			}
+			catch (Exception e)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ObjectsTable).TraceError,
+					e.Message);
+
+				VsaiDB2Trace.FncData(526, 
+					2,
+					e.Message);
+			}
+
+			if (tmpStrBuffer != null &&
+				tmpStrBuffer.Length > 0)
+			{
+				validationErrors = validationErrors + CNLS.loadString("USER_ERROR_UNIQUE_KEY_DEF") + "\r\n";
+				validationErrors = validationErrors + tmpStrBuffer + "\r\n";
+				VsaiDB2Trace.FncData(526, 
+					3,
+					validationErrors);
+			}
+			
+			return strBuffer;
+		}
+
+		/// <summary>
+		/// Follows the same pattern as the unique keys: old keys are paired only for Update, and
+		/// errors are collected and reported after the loop.
+		/// </summary>
+		private string constructAlterFKeysSql(Table oldTable, Table newTable)
+		{
+			string strBuffer = "";
+			string alterSql = "";
+			string tmpStrBuffer = "";
+
+			try
+			{
+				if (newTable.ForeignKeyList != null &&
+					newTable.ForeignKeyList.Count != 0)
+				{
+					VSForeignKey fkObjectProvider;
+					fkObjectProvider = vsConn.ForeignKeysObjectProvider;
+
+					foreach (DictionaryEntry entNFKList in newTable.ForeignKeyList)
+					
+					{
+						try
+						{
+							alterSql = "";
+							BravoZa.ForeignKey newFKey = newTable.ForeignKeyList[entNFKList.Key] as BravoZa.ForeignKey;
+							if (fkObjectProvider != null &&
+								newFKey != null)
+							{
+								BravoZa.ForeignKey oldFKey = null;
+								if (String.Compare(newFKey.ActionFlag, BravoZa.ServerCore.ACTION_FLAG.ALTER.ToString(), false) == 0)
+								{
+									int pos = -1;
+									if (BravoZa.Core.ContainsMatch(oldTable.ForeignKeyList, newFKey.OriginalName, out pos))
+									{
+										if (pos >= 0)
+										{
+											oldFKey = oldTable.ForeignKeyList.GetByIndex(pos-1) as BravoZa.ForeignKey;
+										}
+									}
+								}
+								
+								alterSql = alterSql +
+									fkObjectProvider.GetAlterDDL(oldFKey, newFKey);
+
+								if (alterSql != null &&
+									alterSql.Trim().Length > 0)
+								{
+									strBuffer = strBuffer + alterSql;
+								}
+							}
+						}
+						catch (VSCreateDDLException e)
+						{
+							if (e.Message != null &&
+								e.Message.Length != 0)
+							{
+									
+								tmpStrBuffer	= tmpStrBuffer +
+									e.Message + "\r\n";
+
+								strBuffer = strBuffer + e.DDL + ", ";
+								VsaiDB2Trace.FncData(525,
+									1,
+									e.Message);
+
+							}
+						}
+			
+					}
+				}
+			}
+			catch (Exception e)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ObjectsTable).TraceError,
+					e.Message);
+
+				VsaiDB2Trace.FncData(525,
+					2,
+					e.Message);
+			}
+			if (tmpStrBuffer != null && tmpStrBuffer.Length > 0)
+			{
+				validationErrors = validationErrors + CNLS.loadString("USER_ERROR_FOREIGN_KEY_DEF") + "\r\n";
+				validationErrors = validationErrors + tmpStrBuffer + "\r\n";
+				VsaiDB2Trace.FncData(525,
+					3,
+					validationErrors);
+			}
+			
+			return strBuffer;
+		}
+
+		private string constructAlterChkConstsSql(Table oldTable, Table newTable)
+		{
+			string strBuffer = "";
+			string alterSql = "";
+			string tmpStrBuffer = "";
+
+			try
+			{
+				if (newTable.CheckConstraintList != null &&
+					newTable.CheckConstraintList.Count != 0)
+				{
+					VSConstraint chkConstObjectProvider;
+					chkConstObjectProvider = vsConn.ConstraintsObjectProvider;
+					foreach (DictionaryEntry entNCCList in newTable.CheckConstraintList)
+					{
+						try
+						{
+							alterSql = "";
+							BravoZa.CheckConstraint newCC = newTable.CheckConstraintList[entNCCList.Key] as BravoZa.CheckConstraint;
+							if (chkConstObjectProvider != null &&
+								newCC != null)
+							{
+                                // Both constraints get their table as Parent before the provider
+                                // builds DDL from them.
+                                newCC.Parent = newTable;
+								BravoZa.CheckConstraint oldCC = null;
+								if (String.Compare(newCC.ActionFlag, BravoZa.ServerCore.ACTION_FLAG.ALTER.ToString(), false) == 0)
+								{
+									int pos = -1;
+									if (BravoZa.Core.ContainsMatch(oldTable.CheckConstraintList, newCC.OriginalName, out pos))
+									{
+										if (pos >= 0)
+										{
+											oldCC = oldTable.CheckConstraintList.GetByIndex(pos-1) as BravoZa.CheckConstraint;
+										}
+                                        if (oldCC != null)
+                                        {
+                                            oldCC.Parent = oldTable;
+                                        }
+									}
+								}
+								
+								alterSql = alterSql + 
+									chkConstObjectProvider.GetAlterDDL(oldCC, newCC);
+
+								if (alterSql != null &&
+									alterSql.Trim().Length > 0)
+								{
+									strBuffer = strBuffer + alterSql;
+								}
+
+							}
+						}
+						catch (VSCreateDDLException e)
+						{
+							if (e.Message != null &&
+								e.Message.Length > 0)
+							{
+									
+								tmpStrBuffer	= tmpStrBuffer +
+									e.Message + "\r\n";
+
+								strBuffer = strBuffer + e.DDL + ", ";
+								VsaiDB2Trace.FncData(524,
+									3,
+									e.Message);
+
+							}
+						}
+			
+					}
+				}
+			}
+			catch (Exception e)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ObjectsTable).TraceError,
+					e.Message);
+
+				VsaiDB2Trace.FncData(524,
+					1,
+					e.Message);
+			}
+			if (tmpStrBuffer != null && tmpStrBuffer.Length > 0)
+			{
+				validationErrors = validationErrors + CNLS.loadString("USER_ERROR_CHECK_CONSTRAINT_DEF") + "\r\n";
+				validationErrors = validationErrors + tmpStrBuffer + "\r\n";
+				VsaiDB2Trace.FncData(524,
+					2,
+					validationErrors);
+			}
+			
+			return strBuffer;
+		}
+
+		
+		/// <summary>
+		/// The whole index list goes to the provider, which works out the statements. The old
+		/// table's indexes are not passed.
+		/// </summary>
+		private string constructAlterIndexSql(Table oldTable, Table newTable)
+		{
+			string strBuffer = "";
+
+			try
+			{
+				if (newTable.ListOfIndexes != null 
+					&& newTable.ListOfIndexes.Count > 0)
+				{
+					VSIndex idxObjectProvider;
+					idxObjectProvider = vsConn.IndexObjectProvider;
+
+					if (idxObjectProvider != null)
+					{
+						strBuffer = strBuffer + idxObjectProvider.GenerateAlterStatement(newTable.ListOfIndexes);
+					}
+				}
+			}
+			catch (VSCreateDDLException e )
+			{
+
+				if (e.Message != null &&
+					e.Message.Length != 0)
+				{
+					validationErrors = validationErrors + e.Message + "\r\n";
+
+					strBuffer = strBuffer + e.DDL ;
+					VsaiDB2Trace.FncData(523,
+						1,
+						e.Message);
+
+				}
+			}
+			catch (Exception e)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ObjectsTable).TraceError,
+					e.Message);
+
+				VsaiDB2Trace.FncData(523,
+					2,
+					e.Message);
+			}
+			
+			return strBuffer;
+		}
+
+		private string constructAlterTriggersSql(Table oldTable, Table newTable)
+		{
+			string strBuffer = "";
+
+			try
+			{
+				if (newTable.ListOfTriggers != null 
+					&& newTable.ListOfTriggers.Count > 0)
+				{
+					VSTrigger triggerObjectProvider;
+					triggerObjectProvider = vsConn.TriggerObjectProvider;
+
+					if (triggerObjectProvider != null)
+					{
+						strBuffer = strBuffer + triggerObjectProvider.GenerateAlterStatement(oldTable.ListOfTriggers, newTable.ListOfTriggers);
+					}
+				}
+			}
+			catch (VSCreateDDLException e )
+			{
+
+				if (e.Message != null &&
+					e.Message.Length != 0)
+				{
+					validationErrors = validationErrors + e.Message + "\r\n";
+
+					strBuffer = strBuffer + e.DDL ;
+					VsaiDB2Trace.FncData(522,
+						1,
+						e.Message);
+
+				}
+			}
+			catch (Exception e)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ObjectsTable).TraceError,
+					e.Message);
+
+				VsaiDB2Trace.FncData(522,
+					2,
+					e.Message);
+			}
+			
+			return strBuffer;
+		}
+
+		private string constructAlterPrivilegesSql(Table oldTable, Table newTable)
+		{
+			string strBuffer = "";
+
+			try
+			{
+				// Privileges are compared only when both lists exist and the new list is not
+				// empty.
+				if (oldTable.ListOfPrivileges != null && newTable.ListOfPrivileges != null
+					&& newTable.ListOfPrivileges.Count > 0 )
+				{
+					VSPrivilege priObjectProvider;
+					priObjectProvider = vsConn.PrivilegeTableObjectProvider;
+
+					if (priObjectProvider != null)
+					{
+						strBuffer = strBuffer + priObjectProvider.GetGrantRevokeStatement(oldTable.ListOfPrivileges, newTable.ListOfPrivileges, newTable);
+					}
+				}
+			}
+			catch (VSCreateDDLException e )
+			{
+
+				if (e.Message != null &&
+					e.Message.Length != 0)
+				{
+					validationErrors = validationErrors + CNLS.loadString("USER_ERROR_PRIVILEGE_DEF") + "\r\n";
+					validationErrors = validationErrors + e.Message + "\r\n";
+
+					strBuffer = strBuffer + e.DDL ;
+
+
+					VsaiDB2Trace.FncData(521,
+						1,
+						e.Message);
+				}
+			}
+			catch (Exception e)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ObjectsTable).TraceError,
+					e.Message);
+
+				VsaiDB2Trace.FncData(521,
+					2,
+					e.Message);
+			}
+			
+			return strBuffer;
+		}
+
+		///<summary>
+		/// 	Returns Drop DDL for the specified type
+		///</summary>
+		///<remarks>
+		/// 	Overriden to give the appropriate drop DDL 
+		///</remarks>
+		///<param name="obj">
+		///		The table to drop
+		///</param>
+		///<returns>
+		///		Drop DDL String
+		///</returns>
+		public override string GetDropSource(ITable obj)
+		{
+			if (obj == null)
+			{
+				throw new ArgumentException("GetDropSource");
+			}
+
+			ITable t = obj;
+			string DDL = "";
+			
+			if (t == null)
+				return DDL;
+
+            // Index and trigger drops are built only when the table's parent is a DataConn with a
+            // connection. Otherwise only the result of GenerateDrop on empty text is returned.
+            DataConn dbConn = t.Parent as DataConn;
+
+			if ( dbConn != null  
+				&& dbConn.VsConnInst != null 
+				)
+			{
+				if (dbConn.VsConnInst.IsFeatureSupported(ProviderFeature.Index))
+				{
+					VSIndex idxObjectProvider;
+					idxObjectProvider = dbConn.VsConnInst.IndexObjectProvider;
+
+					if (idxObjectProvider != null
+						&& t.ListOfIndexes != null
+						&& t.ListOfIndexes.Count > 0)
+					{
+						// All index drops come first, followed by one statement separator, and
+						// then the trigger drops.
+						foreach (IIndex idx in t.ListOfIndexes)
+						{
+							DDL = DDL + idxObjectProvider.GetDropSource(idx);
+						}
+						if (DDL != null &&
+							DDL.Length > 0)
+						{
+							DDL = DDL + "\r\n" + BravoZa.Core.StatementSeparator + "\r\n";
 						}
 					}
-            }
-        }
-        catch (Exception e)
-        {
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TABLE).TraceError, e.Message);
-        }
+				}
+				if (dbConn.VsConnInst.IsFeatureSupported(ProviderFeature.Trigger))
+				{
+					VSTrigger triggerObjectProvider;
+					triggerObjectProvider = dbConn.VsConnInst.TriggerObjectProvider;
 
-        if (exceptions.Length > 0)
-        {
-            validationErrors += CNLS.loadString("USER_ERROR_CHECK_CONSTRAINT_DEF") + "\r\n";
-            validationErrors += exceptions + "\r\n";
-        }
+					if (triggerObjectProvider != null
+						&& t.ListOfTriggers != null
+						&& t.ListOfTriggers.Count > 0)
+					{
+						foreach (ITrigger tg in t.ListOfTriggers)
+						{
+							DDL = DDL + triggerObjectProvider.GetDropSource(tg);
+						}
+						DDL = DDL + "\r\n" + BravoZa.Core.StatementSeparator + "\r\n";
+					}
+				}
 
-        return ddlScript;
-        }	
+					// The DROP TABLE line and the COMMIT line are written as SQL comments, so only
+					// the index and trigger drops are active statements.
+					DDL = DDL + "-- DROP TABLE " +  SQLIdentifierFormatter.CombineTheNames(t.SchemaName, t.Name, null);
 
-        /// <summary>
-        /// Builds the column clauses that follow "ALTER TABLE name", one per line. Returns empty
-        /// when either model has no columns, so the pass is skipped both for a table with no new
-        /// columns and for one whose old list is empty.
-        /// </summary>
-        private string GetAlterColumnsStatements(Table tPrev, Table tNew)
-        {
-            string alterStmt = "";
-            string colscript = "";
+					if (DDL != null &&
+						DDL.Length > 0)
+					{
+						DDL = DDL + "\r\n" + BravoZa.Core.StatementSeparator +
+							"\r\n" + "-- COMMIT\r\n" + BravoZa.Core.StatementSeparator +
+							"\r\n";
+					}
+			}
 
-            try
-            {
-                if (tNew.ListOfColumns == null || tNew.ListOfColumns.Count == 0)
-                    return alterStmt;
-                if (tPrev.ListOfColumns == null || tPrev.ListOfColumns.Count == 0)
-                    return alterStmt;
+			return VSProviderUtil.GenerateDrop(DDL);
+		}
+		
+		public override bool GetIdentityValue(string str)
+		{
+			// Only "YES", in any letter case, counts as an identity column.
+			if (String.Compare(str, "YES", true) == 0)
+			{
+				return true;
+			}
 
-                string stmt = "";
-                IEnumerator key = tNew.ListOfColumns.Keys.GetEnumerator();
+			return false;
+		}
+		
+		/// <summary>
+		/// Builds the quoted list for TABLE_TYPE IN (...) from the filter's TableTypesFilter text.
+		/// The list is "'T'" when there is no filter or no "(iSeries)" marker. Example:
+		/// "A,B(zOS),T,V(iSeries)" gives "'T', 'V'".
+		/// </summary>
+		public string getTableTypeFilter()
+		{
+			string types = "'T'"; //Default value, override if other selections were made
 
-                // Passed to GetSizeStatement when a full type change is allowed.
-                bool portedDB2Supported = conn.IsFeatureSupported(ProviderFeature.PORTEDDB2);
-                while (key.MoveNext())
-                {
-                    //will always return the corresponding column object
-                    Column newCol = tNew.ListOfColumns[key.Current] as Column;
-                    if (newCol == null)
-                        continue;
+			string filter = "";
+			filter = Filter != null ? Filter.TableTypesFilter : null;
+			if (filter != null)
+			{
+				int pos = filter.IndexOf("(iSeries)");
+				if (pos == -1)
+					return types;
+					
+				//Find the start of the table string
+				int startPos = 0;
+				// Walks the ')' characters that come before the marker. The last one found ends
+				// the previous segment, so this segment starts after it.
+				int closePos = filter.IndexOf(")", 0);
+				bool done = false;
+				if(closePos > -1)
+				{
+					done = false;
+					while(done == false)
+					{
+						if (closePos < pos)
+						{
+							startPos = closePos;
+							closePos = filter.IndexOf(")", closePos + 1);
+						}
+						else
+							done = true; 
+					}
+					// The +2 skips the closing ')' and the one separator after it. In the example,
+					// the ')' at index 7 gives a start of 9, where "T" begins.
+					if (startPos > 0)
+						startPos = startPos + 2;
+				}
+				
+				// This keeps only the comma list just before "(iSeries)", for example "T,V".
+				filter = filter.Substring(startPos, pos - startPos);
 
-                    //New columns will be added
-                    if (String.Compare(newCol.ACTION_FLAG, ServerCore.ACTION_FLAG.ADD.ToString(), false) == 0)
-                    {
-                        alterStmt = " ADD COLUMN ";
-                        // The out value holds a validation message from building the column, which
-                        // is appended to validationErrors after the clause is written.
-                        alterStmt += newCol.GenerateCreateStatement(conn, out stmt);
-                    }
-                    else if (String.Compare(newCol.ACTION_FLAG, ServerCore.ACTION_FLAG.UPDATE.ToString(), false) == 0)
-                    {
-                        int idx = -1;
-                        // The index found for the new column is looked up as a key of the old list
-                        // and turned into a position; a negative result leaves prevCol null, and
-                        // the column is skipped.
-                        BravoZa.Core.ContainsMatch(tPrev.ListOfColumns, newCol, out idx);
-                        Column prevCol = null;
-                        if (idx >= 0)
-                            prevCol = tPrev.ListOfColumns.GetByIndex(tPrev.ListOfColumns.IndexOfKey(idx)) as Column;
+				string quotedTypes = "";
+				int lastPos = 0;
+				int curPos = 0;
+				// Each comma-separated item is wrapped in single quotes and joined with "', ".
+				// Items are not trimmed, so any spaces in the filter end up inside the quotes.
+				while (curPos < filter.Length)
+				{
+					lastPos = filter.IndexOf(',', curPos);
+					if (lastPos > -1)
+					{
+						quotedTypes = quotedTypes + "'" + filter.Substring(curPos, lastPos - curPos) + "', ";
+						curPos = lastPos + 1;
+					}
+					else
+					{
+						quotedTypes = quotedTypes + "'" + filter.Substring(curPos) + "'";
+						curPos = filter.Length;
+					}
+				}
 
-                        if (prevCol != null)
-                        {
-                            // Without ALTERCOLUMNTYPE only a size change on VARCHAR, CHAR or
-                            // CHARACTER gives a clause. Example: NAME from VARCHAR(10) to
-                            // VARCHAR(20) gives " ALTER COLUMN NAME SET DATA TYPE " plus the new
-                            // size text. Type changes, and size changes on other types, produce
-                            // nothing.
-                            if (!conn.IsFeatureSupported(ProviderFeature.ALTERCOLUMNTYPE))
-                            {
-                                // Only the length of character columns can be changed.
-                                string colType = newCol.ColType.Trim();
-                                if (prevCol.ColumnSize != newCol.ColumnSize)
-                                {
-                                    if (colType.Equals(VSDataType.SQL_TYPE_VARCHAR) ||
-                                        colType.Equals(VSDataType.SQL_TYPE_CHAR) ||
-                                        colType.Equals(VSDataType.SQL_TYPE_CHARACTER))
-                                    {
-                                        alterStmt = " ALTER COLUMN ";
-                                        alterStmt = alterStmt + newCol.Name + " SET DATA TYPE ";
-                                        alterStmt += newCol.GetSizeStatement(conn, false);
-                                    }
-                                }
-                            }
-                            else if (string.Compare(prevCol.ColType.Trim(), newCol.ColType.Trim(), false) != 0
-                                || prevCol.ColumnSize != newCol.ColumnSize)
-                            {
-                                alterStmt = " ALTER COLUMN ";
-                                alterStmt = alterStmt + newCol.Name + " SET DATA TYPE ";
-                                alterStmt += newCol.GetSizeStatement(conn, portedDB2Supported);
-                            }
-
-                            // When identity clauses are present they follow any SET DATA TYPE
-                            // text built above in the same ALTER COLUMN clause, as a column is
-                            // named in one clause only.
-                            if (conn.IsFeatureSupported(ProviderFeature.COLUMNSSET))
-                            {
-                                string identityStmt = GetAlterIdentityString(prevCol, newCol);
-                                if (identityStmt != null && identityStmt.Length > 0)
-                                {
-                                    if (alterStmt.Length == 0)
-                                    {
-                                        alterStmt = " ALTER COLUMN ";
-                                        alterStmt += newCol.Name;
-                                    }
-                                    alterStmt += identityStmt;
-                                }
-                            }
-                        }
-                    }
-
-                    if ((alterStmt != null) && (alterStmt.Length > 0))
-                        colscript += alterStmt + " \r\n";
-                    if ((stmt != null) && (stmt.Length > 0))
-                        validationErrors += stmt + "\r\n";
-
-                    // Both values are cleared each pass so a clause or message never carries over
-                    // to the next column.
-                    stmt = "";
-                    alterStmt = "";
-                }
-            }
-            catch (Exception e)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TABLE).TraceError, e.Message);
-            }
-
-            return colscript;
-        }
-
-        /// <summary>
-        /// Returns the identity clauses that differ between the two columns, or "" if they are the same.
-        /// </summary>
-        /// <param name="origCol"></param>
-        /// <param name="curCol"></param>
-        /// <returns></returns>
-        public string GetAlterIdentityString(Column origCol, Column curCol)
-        {
-            string sIdStmt = "";
-
-            try
-            {
-
-                // Only runs when both columns are identity columns; turning identity on or off
-                // gives an empty string. Example: start 1 to 100, the same increment, and cache 20
-                // to 50 with caching still on gives " RESTART WITH 100 SET CACHE 50".
-                if (origCol.Identity == curCol.Identity)
-                {
-                    if (curCol.Identity)
-                    {
-                        //Required to proceed the statement.
-                        if (origCol.Start != curCol.Start)
-                            sIdStmt += " RESTART WITH " + curCol.Start;
-                        if (origCol.Increment != curCol.Increment)
-                            sIdStmt += " SET INCREMENT BY " + curCol.Increment;
-                        // Turning caching off wins over a changed cache size, so only SET NO CACHE
-                        // is written in that case.
-                        if (origCol.UseCache && !curCol.UseCache)
-                            sIdStmt += " SET NO CACHE ";
-                        else if (origCol.Cache != curCol.Cache)
-                            sIdStmt += " SET CACHE " + curCol.Cache;
-                    }
-                }
-
-            }
-            catch (Exception e)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.TABLE).TraceError, e.Message);
-            }  
-             
-
-            return sIdStmt;
-        }
-
-        /// <summary>
-        /// Builds the script in dependency order: index drops, then trigger drops, then the table
-        /// drop line and a COMMIT line, each group closed by the separator. The DROP TABLE and
-        /// COMMIT lines are written as SQL comments. The result goes through
-        /// VSProviderUtil.GenerateDrop.
-        /// </summary>
-        public override string GetDropSource(ITable obj)
-        {
-            if (obj != null)
-            {
-
-                ITable tbl = obj;
-                string dropddl = "";
-
-                DataConn dataConn = tbl.Parent as DataConn;
-                // When the parent is not a DataConn with a connection, dropddl stays empty and
-                // only that empty text is passed to GenerateDrop.
-                if ((dataConn != null) && (dataConn.VsConnInst != null))
-                {
-                    if (dataConn.VsConnInst.IsFeatureSupported(ProviderFeature.INDEX))
-                    {
-                        // drop the indexes before the table
-                        VSIndex indexObjects = dataConn.VsConnInst.IndexObjectProvider;
-                        if (indexObjects != null)
-                        {
-                            if (tbl.ListOfIndexes != null)
-                            {
-                                if (tbl.ListOfIndexes.Count > 0)
-                                {
-                                    foreach (IIndex index in tbl.ListOfIndexes)
-                                    {                                     
-                                        dropddl += indexObjects.GetDropSource(index);
-                                    }
-                                    // The separator after the index group is added only when some
-                                    // drop text came back, while the trigger group below always
-                                    // adds it once it has any triggers.
-                                    if (dropddl.Length > 0)
-                                        dropddl = dropddl + "\r\n" + BravoZa.Core.StatementSeparator + "\r\n" ;
-                                }
-                            }
-                        }
-                    }
-
-                    if (dataConn.VsConnInst.IsFeatureSupported(ProviderFeature.TRIGGER))
-                    {
-                        VSTrigger trigCollection = dataConn.VsConnInst.TriggerObjectProvider;
-                        if (trigCollection != null)
-                        {
-                            if (tbl.ListOfTriggers != null)
-                            {
-                                if (tbl.ListOfTriggers.Count > 0)
-                                {
-                                    foreach (ITrigger trigObject in tbl.ListOfTriggers)
-                                    {                                       
-                                        dropddl = dropddl + trigCollection.GetDropSource(trigObject);
-                                    }
-                                    dropddl = dropddl + "\r\n" + BravoZa.Core.StatementSeparator + "\r\n" ;
-                                }
-                            }
-                        }
-                    }
-
-                    // the drop ddl
-                    dropddl = dropddl + "-- DROP TABLE " + SQLIdentifierFormatter.CombineTheNames(tbl.SchemaName, tbl.Name, null);
-                
-                    if (dropddl.Length > 0)
-                        dropddl = dropddl + "\r\n" + BravoZa.Core.StatementSeparator + "\r\n-- COMMIT\r\n" + BravoZa.Core.StatementSeparator + "\r\n";
-                }
-                return VSProviderUtil.GenerateDrop(dropddl);
-            }
-            else
-            {
-                // A null table is rejected instead of returning an empty script.
-                throw new ArgumentException("GetDropSource");
-            }
-        }
-
-        public override bool GetIdentityValue(string str)
-        {
-            // Case-insensitive, so "yes" and "YES" are true; any other value, including null, is
-            // false.
-            if (String.Compare(str, "YES", true) == 0)
-                return true;
-            else
-                return false;
-        }
-        
-        /// <summary>
-        /// Returns a quoted, comma-separated list of table types for SQL IN clauses. With no
-        /// Filter, no filter text, or no "(iSeries)" marker in it, the list is just 'T'.
-        /// </summary>
-        public string getTableTypeFilter()
-        {
-            string baseTables = "'T'";
-            string tableTypes = "";
-
-            if (Filter != null)
-                tableTypes = Filter.TableTypesFilter;
-            
-            if (tableTypes != null)
-            {
-                int iSeriesIndex = tableTypes.IndexOf("(iSeries)");
-                if (iSeriesIndex == -1)
-                    return baseTables;
-
-                // Finds the group just before "(iSeries)" by stepping to the last ")" ahead of it
-                // and moving two characters past that. Example: "A,B(other);T,V(iSeries)" has the
-                // marker at 14 and a ")" at 9, so the group starts at 11 and reads "T,V". A marker
-                // in the first group keeps start_j at 0.
-                int start_j = 0;
-                int end_j = tableTypes.IndexOf(")", 0);
-                if (end_j > -1)
-                {
-                    while (end_j < iSeriesIndex)
-                    {
-                        start_j = end_j;
-                        end_j = tableTypes.IndexOf(")", end_j + 1);
-                    }
-                    if (start_j > 0)
-                        start_j += 2;
-                }
-                tableTypes = tableTypes.Substring(start_j, iSeriesIndex - start_j);
-
-                string typeList = "";
-                int commaIndex = 0, counter = 0;
-                // Quotes each comma-separated item. Example: "T,V" gives "'T', " and then "'V'",
-                // so the result is "'T', 'V'".
-                while (counter < tableTypes.Length)
-                {
-                    commaIndex = tableTypes.IndexOf(',', counter);
-                    if (commaIndex > -1)
-                    {
-                        typeList += "'" + tableTypes.Substring(counter, commaIndex - counter) + "', ";
-                        counter = commaIndex + 1;
-                    }
-                    else
-                    {
-                        typeList = typeList + "'" + tableTypes.Substring(counter) + "'";
-                        counter = tableTypes.Length;
-                    }
-                }
-                return typeList;
-            }
-
-            return baseTables;
-        }
-	}
+				return quotedTypes;
+			}
+			else
+				return types;
+		}
+}
 }

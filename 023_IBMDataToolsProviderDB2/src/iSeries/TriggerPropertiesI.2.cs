@@ -1,131 +1,121 @@
+/*
+ * Adjusts the generic trigger property page for this server. SetProviderDefaults narrows the
+ * trigger mode choices to ROW and STATEMENT and fills the trigger actions with a template built by
+ * GetTriggerBody. EnableDisableProperties_Alter makes the SQL editor and the name read-only and
+ * hides the column section when an existing trigger is altered. Failures in each method are traced
+ * with their stack trace and not rethrown, so the page keeps whatever state had been reached when
+ * the failure occurred.
+ */
 using System;
-using System.Windows.Forms;
-
-using Microsoft.VisualStudio.Data;
-
-using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Provider.DB2;
 using IBM.Data.Tools.Property;
-using IBM.Data.Tools.Designer;
 
 namespace IBM.Data.Tools.Provider.DB2.iSeries
 {
 	/// <summary>
-	/// This is the Data Provider for iSeries(AS400).
-	/// This class is responsible for creating triggers for tables on iSeries platforms.
+	/// 
 	/// </summary>
-	
-	public class TriggerPropertiesI:TriggerPropertiesDB2
+	public class TriggerPropertiesI : TriggerPropertiesDB2
 	{
 		/// <summary>
-		/// This function is the default constructor of this class.
+		/// 
 		/// </summary>
-		public		TriggerPropertiesI()
+		public TriggerPropertiesI():base()
 		{
-			return;
+		}
+		public TriggerPropertiesI(DataConn dataConn)
+			:base(dataConn)
+		{
 		}
 
 		/// <summary>
-		/// This function intializes the DataConn member for iSeries data base.
+		/// This method will be called when the default trigger body text must be set.
 		/// </summary>
-		/// <param name="dataConn">DataConn object initalizer.</param>
-		public		TriggerPropertiesI(DataConn dataConn):base(dataConn)
-		{
-			return;
-		}
-
-		/// <summary>
-		/// This function is responsible for setting up the default values to the self defined variables.
-		/// </summary>
-		override public void	SetProviderDefaults(string designer)
-		{
-		try
-		{
-			triggerModeList	=	new string[2];
-			// Each mode is stored at the index equal to its enum value, so the array of two
-			// assumes DB2SQL and DB2ROW are the values 0 and 1; a new mode or
-			// renumbered enum needs a larger array.
-			triggerModeList[(int)Trigger.TRIGGER_MODE.DB2SQL]	=	Trigger.TRIGGER_MODE.DB2SQL.ToString();
-			triggerModeList[(int)Trigger.TRIGGER_MODE.DB2ROW]	=	Trigger.TRIGGER_MODE.DB2ROW.ToString();
-			// The default trigger body is built after the mode list, and if building it fails the
-			// error is only logged and the trigger keeps whatever text it had.
-			m_trigger.TriggerText					= getADefaultTrigText();
-		}
-		catch(Exception exc)
-		{
-			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CommonWidgets).TraceError, exc.StackTrace);
-			// MyChange // Added for Logging Error
-			VsaiDB2Trace.FncData(538,(int)VsaiDB2Trace.Severity.ERROR,exc.StackTrace);
-		}
-		}
-
-		/// <summary>
-		/// Builds the placeholder body shown for a new trigger: a WHEN clause and a BEGIN ATOMIC
-		/// block, each filled from a localized resource string.
-		/// </summary>
-		private string getADefaultTrigText()
-		{
-			string localTrigDef ="" ;
+		public override void SetProviderDefaults(string designer)
+		{			
+			// The designer argument is not consulted, and the mode list is replaced outright,
+			// dropping any list the base had set.
 			try
 			{
-				// If loading a resource string throws, the partly built text is still returned, so
-				// the caller can receive an incomplete body such as only "WHEN( ".
-				localTrigDef="WHEN( ";
-				localTrigDef+= CNLS.loadString("TRIG_VIEW_TRIGGER_TEXT_DEFAULT0") + " )";
-				localTrigDef += "\nBEGIN ATOMIC";
-				localTrigDef += "\n"+CNLS.loadString("TRIG_VIEW_TRIGGER_TEXT_DEFAULT1")+";";
-				localTrigDef += "\nEND";
+				// Reset some of the values from within the generic base
+				triggerModeList = new string[2];
+				triggerModeList[0] = Trigger.TRIGGER_MODE.ROW.ToString();
+				triggerModeList[1] = Trigger.TRIGGER_MODE.STATEMENT.ToString();
+
+				//Set the default SQL Text
+				m_trigger.Actions = GetTriggerBody();
 			}
-			catch(Exception exc)
+			catch(Exception e)
 			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CommonWidgets).TraceError, exc.StackTrace);
-				//for logging error
-				VsaiDB2Trace.FncData(537,(int)VsaiDB2Trace.Severity.ERROR,exc.StackTrace);
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(((int)VSComponent.VSC_DC_VISUAL_COMPONENT)).TraceError, e.StackTrace );
 			}
-
-			return localTrigDef;
-
 		}
 
 		/// <summary>
-		/// This function overrides the base class method for enabling controls when alter is performed.
-		/// This controls if possible are altered during alter operations.
+		/// Produces "WHEN( text )", then "BEGIN ATOMIC", one statement ending in a semicolon, and
+		/// "END", with the lines joined by \n and the text taken from localized strings. If loading
+		/// a string fails, the partly built text is returned.
 		/// </summary>
-		public		override void	EnableDisableProperties_Alter()
+		private string GetTriggerBody()
 		{
-		try
-		{
-			// On alter the SQL editor, column section and name cell become read-only, and every
-			// listed property is marked with the same two flags.
-			SQLEditorReadOnly					=	true;
-			ColumnsSectionVisible				=	false;
-			NameInGridReadOnly					=	true;
+			//Build trigger body
+			String triggerBody = "";
+			try
+			{
+				triggerBody = "WHEN( ";
+				triggerBody += CNLS.loadString("TRIG_VIEW_TRIGGER_TEXT_DEFAULT0") + " )";
+				triggerBody += "\nBEGIN ATOMIC";
+				triggerBody += "\n" + CNLS.loadString("TRIG_VIEW_TRIGGER_TEXT_DEFAULT1") + ";";
+				triggerBody += "\nEND";
+			}
+			catch(Exception e)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(((int)VSComponent.VSC_DC_VISUAL_COMPONENT)).TraceError, e.StackTrace );
+			}
 
-			// Each call appends to PropertyCommands, so running this method twice leaves duplicate
-			// entries for the same property names.
-			base.PropertyCommands.Add(new PropertyCommand("Name",true,true));
-			base.PropertyCommands.Add(new PropertyCommand("SchemaName",true,true));
-			base.PropertyCommands.Add(new PropertyCommand("TriggerTime",true,true));
-			base.PropertyCommands.Add(new PropertyCommand("TriggerEvent",true,true));
-			base.PropertyCommands.Add(new PropertyCommand("TriggerFrequency",true,true));
-			base.PropertyCommands.Add(new PropertyCommand("TriggerMode",true,true));
-			base.PropertyCommands.Add(new PropertyCommand("CreationTime",true,true));
-			base.PropertyCommands.Add(new PropertyCommand("Definer",true,true));
-			base.PropertyCommands.Add(new PropertyCommand("Qualifier",true,true));
-			base.PropertyCommands.Add(new PropertyCommand("OldRowRef",true,true));
-			base.PropertyCommands.Add(new PropertyCommand("NewRowRef",true,true));
-			base.PropertyCommands.Add(new PropertyCommand("OldTableRef",true,true));
-			base.PropertyCommands.Add(new PropertyCommand("NewTableRef",true,true));
-		}
-		catch(Exception exc)
-		{
-			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CommonWidgets).TraceError, exc.StackTrace);
-			// MyChange // Added for Logging Error
-			VsaiDB2Trace.FncData(516,(int)VsaiDB2Trace.Severity.ERROR,exc.StackTrace);
-		}
-		}
+			return triggerBody;
+		}//GetTriggerBody
 
-	}
+		/// <summary>
+		/// 
+		/// </summary>
+		public override void EnableDisableProperties_Alter()
+		{
+			try
+			{
+
+				//We are dealing with an alter, so make sure the SQL edit window is not visible
+				SQLEditorReadOnly = true;
+
+				//We are dealing with an alter, so make sure the column editor is not visible
+				ColumnsSectionVisible = false;
+
+				//Trigger name is visible, but not modifiable
+				NameInGridReadOnly = true;
+
+				// Every property listed, from Name through NewTableRef, is registered with the
+				// same two flags set to true.
+				PropertyCommands.Add(new PropertyCommand("Name", true, true));
+				PropertyCommands.Add(new PropertyCommand("SchemaName", true, true));
+				PropertyCommands.Add(new PropertyCommand("TriggerTime", true, true));
+				PropertyCommands.Add(new PropertyCommand("TriggerEvent", true, true));
+				PropertyCommands.Add(new PropertyCommand("TriggerFrequency", true, true));
+				PropertyCommands.Add(new PropertyCommand("TriggerMode", true, true));
+				PropertyCommands.Add(new PropertyCommand("CreationTime", true, true));
+				PropertyCommands.Add(new PropertyCommand("Definer", true, true));
+				PropertyCommands.Add(new PropertyCommand("Qualifier", true, true));
+				PropertyCommands.Add(new PropertyCommand("OldRowRef", true, true));
+				PropertyCommands.Add(new PropertyCommand("NewRowRef", true, true));
+				PropertyCommands.Add(new PropertyCommand("OldTableRef", true, true));
+				PropertyCommands.Add(new PropertyCommand("NewTableRef", true, true));
+			}
+			catch(Exception e)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(((int)VSComponent.VSC_DC_VISUAL_COMPONENT)).TraceError, e.StackTrace );
+			}
+		}//EnableDisableProperties_Alter
+	}//TriggerPropertiesI
+
 }

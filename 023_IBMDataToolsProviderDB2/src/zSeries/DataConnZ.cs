@@ -1,128 +1,211 @@
-/*
- * Keeps connection settings for the z platform, saved as XML under a DATACONNECTION root, and adds
- * a zOptions object of build settings to what the base connection holds. InitializeModelConnection
- * runs the base setup first, then passes the z platform name and a version chosen from the leading
- * characters of ServerVersion to the model connection. DbPlatformName and DbPlatformVersion report
- * the same choices as strings, so the two version mappings must stay in step.
- */
 using System;
-using System.Xml.Serialization;
-
-using IBM.Data.Tools.Provider.DB2;
-using IBM.Data.Tools.Provider;
 using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Utilities;
+using System.Xml;
+using System.Xml.Serialization;
 using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.BravoZa;
 
 namespace IBM.Data.Tools.Provider.DB2.zSeries
 {
-	[XmlRoot("DATACONNECTION", IsNullable=false)]
-	public class DataConnZ : DataConnDB2
-	{
-
+    /// <summary>
+    /// Serialized with the root element DATACONNECTION; the two overridden platform properties
+    /// below are written as XML attributes.
+    /// </summary>
+    [XmlRoot("DATACONNECTION", IsNullable = false)]
+    public class DataConnZ : DataConnDB2
+    {
         /// <summary>
-        /// Only the three-argument constructor creates an empty zOptions; an object built through
-        /// the parameterless constructor, as XmlSerializer does, keeps null here unless the saved
-        /// XML supplies it.
+        /// Stays null when the parameterless constructor is used, which XmlSerializer needs, so
+        /// callers must handle a missing Options.
         /// </summary>
-        zOptions options = null;
+        private zOptions options = null;
 
         public zOptions Options
         {
-        	get 
-            { 
-                return options; 
-            }
-
-            set 
-            { 
-                options = value; 
-            }
+            get { return options; }
+            set { options = value; }
         }
 
         public DataConnZ()
+            : base()
         {
+
         }
 
-        public DataConnZ(VSConnectionZ vsConnDB2, String dbPlatformName, String dbPlatformVersion)
+        public DataConnZ(VSConnectionZ vsConnDB2, string dbPlatformName, string dbPlatformVersion)
             : base(vsConnDB2, dbPlatformName, dbPlatformVersion)
         {
-        	options = new zOptions();
+            // Only the connection-based constructor creates build options.
+            options = new zOptions();
         }
 
         /// <summary>
-        /// A null modelConn raises ArgumentException before any base setup runs. The version is
-        /// matched on the first two characters of ServerVersion, so "08.01.0005" picks V8; a
-        /// version outside 06 to 09 sets no version here, while DbPlatformVersion reports Default
-        /// for it.
+        /// Fills the model connection's platform name and version from this connection's server
+        /// version, after the base class has set its own fields.
         /// </summary>
-        public override void InitializeModelConnection(ref h modelConn)
+        public override void InitializeModelConnection(ref ModelConn modelConn)
         {
-            if (modelConn != null)
-            {
-                base.InitializeModelConnection(ref modelConn);
-
-                modelConn.a(IBM.Data.Tools.db2vcxml.DbPlatformName.z);
-
-                if (ServerVersion.StartsWith("06"))
-                {
-                    modelConn.a(IBM.Data.Tools.db2vcxml.DbPlatformVersion.V6);
-                }
-                else if (ServerVersion.StartsWith("07"))
-                {
-                    modelConn.a(IBM.Data.Tools.db2vcxml.DbPlatformVersion.V7);
-                }
-                else if (ServerVersion.StartsWith("08"))
-                {
-                    modelConn.a(IBM.Data.Tools.db2vcxml.DbPlatformVersion.V8);
-                }
-                else if (ServerVersion.StartsWith("09"))
-                {
-                    modelConn.a(IBM.Data.Tools.db2vcxml.DbPlatformVersion.V9);
-                }
-            }
-            else
+            if (modelConn == null)
             {
                 throw new ArgumentException("InitializeModelConnection");
             }
+
+            base.InitializeModelConnection(ref modelConn);
+
+            modelConn.PlatformName = IBM.Data.Tools.db2vcxml.DbPlatformName.OS390;
+            // Matching uses only the two-character prefix, so a server version like "08.01.0005"
+            // maps to DB_VERSION_8. A prefix other than 06 to 09 leaves whatever PlatformVersion the base
+            // call set.
+            if (this.ServerVersion.StartsWith("09"))
+            {
+                modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_9;
+            }
+            else if (this.ServerVersion.StartsWith("08"))
+            {
+                modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_8;
+            }
+            else if (this.ServerVersion.StartsWith("07"))
+            {
+                modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_7;
+            }
+            else if (this.ServerVersion.StartsWith("06"))
+            {
+                modelConn.PlatformVersion = IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_6;
+            }
         }
 
-
+        /// <summary>
+        /// Uses the same prefix mapping as InitializeModelConnection, but any unknown prefix gives
+        /// NONE instead of leaving a value in place. Keep the two lists in step.
+        /// </summary>
         [XmlAttribute("DBPLATFORMVERSION")]
-        public override String DbPlatformVersion
+        public override string DbPlatformVersion
         {
             get
             {
-                if (ServerVersion.StartsWith("06"))
+                if (this.ServerVersion.StartsWith("09"))
                 {
-                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.V6.ToString();
+                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_9.ToString();
                 }
-                else if (ServerVersion.StartsWith("07"))
+                else if (this.ServerVersion.StartsWith("08"))
                 {
-                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.V7.ToString();
+                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_8.ToString();
                 }
-                else if (ServerVersion.StartsWith("08"))
+                else if (this.ServerVersion.StartsWith("07"))
                 {
-                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.V8.ToString();
+                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_7.ToString();
                 }
-                else if (ServerVersion.StartsWith("09"))
+                else if (this.ServerVersion.StartsWith("06"))
                 {
-                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.V9.ToString();
+                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.DB_VERSION_6.ToString();
                 }
-                // Reached for any version that does not start with 06 to 09, for example one
-                // starting with "10".
-                return IBM.Data.Tools.db2vcxml.DbPlatformVersion.Default.ToString();
+                else
+                {
+                    return IBM.Data.Tools.db2vcxml.DbPlatformVersion.NONE.ToString();
+                }
             }
         }
 
         [XmlAttribute("DBPLATFORMNAME")]
-        public override String DbPlatformName
+        public override string DbPlatformName
         {
-			get 
-            {              
-                return IBM.Data.Tools.db2vcxml.DbPlatformName.z.ToString(); 
+            get
+            {
+                return IBM.Data.Tools.db2vcxml.DbPlatformName.OS390.ToString();
             }
         }
-	}
+    }
+
+    /// <summary>
+    /// Holds the build and runtime settings for routines as plain strings. Nothing here parses or
+    /// checks them.
+    /// </summary>
+    public class zOptions
+    {
+        private string runTimeOptions;
+        private string wLMEnv;
+        private string externalUtility;
+        private string stayResident;
+        private string buildOwner;
+        private string preCompileOptions;
+        private string compileOptions;
+        private string preLinkOptions;
+        private string linkOptions;
+        private string bindOptions;
+        private string buildUtilityList;
+        private string buildUtility;
+
+        #region getter/setter method
+        public string RunTimeOptions
+        {
+            get { return runTimeOptions; }
+            set { runTimeOptions = value; }
+        }
+        public string WLMEnv
+        {
+            get { return wLMEnv; }
+            set { wLMEnv = value; }
+        }
+        public string ExternalUtility
+        {
+            get { return externalUtility; }
+            set { externalUtility = value; }
+        }
+
+        public string StayResident
+        {
+            get { return stayResident; }
+            set { stayResident = value; }
+        }
+
+        public string BuildOwner
+        {
+            get { return buildOwner; }
+            set { buildOwner = value; }
+        }
+
+        public string PreCompileOptions
+        {
+            get { return preCompileOptions; }
+            set { preCompileOptions = value; }
+        }
+
+        public string CompileOptions
+        {
+            get { return compileOptions; }
+            set { compileOptions = value; }
+        }
+
+        public string PreLinkOptions
+        {
+            get { return preLinkOptions; }
+            set { preLinkOptions = value; }
+        }
+
+        public string LinkOptions
+        {
+            get { return linkOptions; }
+            set { linkOptions = value; }
+        }
+
+        public string BindOptions
+        {
+            get { return bindOptions; }
+            set { bindOptions = value; }
+        }
+
+        public string BuildUtilityList
+        {
+            get { return buildUtilityList; }
+            set { buildUtilityList = value; }
+        }
+
+        public string BuildUtility
+        {
+            get { return buildUtility; }
+            set { buildUtility = value; }
+        }
+        #endregion
+    }
 }

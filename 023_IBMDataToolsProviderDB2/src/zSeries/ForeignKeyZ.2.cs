@@ -1,116 +1,105 @@
+/*
+ * Specializes foreign-key handling for the z platform: it swaps in its own UI property object,
+ * overrides the details query to read the SYSIBM catalog tables, and maps the catalog's one-letter
+ * delete rules to DDL keywords. GetDbObjectDetails builds a filter for one table, GetFKeyDetail
+ * wraps it in the join query, and GetSQLCommand turns that text into a command. Update rules
+ * always convert to an empty string.
+ */
 using System;
-using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities;
+using System.Data.Common;
 using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.Provider;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Provider.DB2;
+using IBM.Data.Tools.Utilities;
+using IBM.Data.Tools.Utilities.Common;
 
-namespace IBM.Data.Tools.Provider.DB2.zSeries
+namespace IBM.Data.Tools.Provider.DB2.zSeries 
 {
     public class ForeignKeyZ : VSForeignKeyDB2
     {
-        #region VSForeignKeyZ methods
-
-        public ForeignKeyZ(VSConnection vsConnection)
-            :
-            base(vsConnection)
+        public ForeignKeyZ(VSConnection vsConnection) 
+            : base(vsConnection)
         {
         }
-        #endregion VSForeignKeyZ methods
 
         public override void CreateUIParamPropertyInst()
         {
-            this.UIParamPropertiesInst = new ForeignKeyPropertiesZ();
+            UIParamPropertiesInst = new ForeignKeyPropertiesZ();
         }
 
-        public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
+        public override VSCommand GetDbObjectDetails(String schemaName, String uniqueName)
         {
-            // Both names must be non-empty, because an empty value would build a filter that
-            // matches nothing.
-            if ((schemaName == null) || (schemaName.Length == 0) ||
-               (uniqueName == null) || (uniqueName.Length == 0))
+            // Both names are required; a null or empty one is traced and rejected with
+            // ArgumentException.
+            if (schemaName == null || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERBASE).TraceError, "ArgumentException: GetDbObjectDetails");
-                VsaiDB2Trace.FncData(607, 1, "ArgumentException: GetDbObjectDetails");
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONSOLE).TraceError, "ArgumentException: GetDbObjectDetails");
                 throw new ArgumentException("GetDbObjectDetails");
             }
-            // Single quotes are doubled so that a name such as O'BRIEN stays inside the SQL
-            // literal. This filter is spliced into the inner subquery, aliased a.
-            string aFilter = " and a.CREATOR='" + schemaName.Replace("'", "''") +
-                              "' and a.TBNAME = '" + uniqueName.Replace("'", "''") + "'";
-            return (base.GetSQLCommand(getSQLDetails(aFilter)));
+
+            // Single quotes are doubled so a name such as A'B stays inside its SQL literal; the
+            // filter begins with " and" because GetFKeyDetail appends it to an existing WHERE
+            // condition.
+            string whereClause = " and a.CREATOR='" + schemaName.Replace("'", "''") + "' and a.TBNAME = '" + uniqueName.Replace("'", "''") + "'";
+
+            return GetSQLCommand(GetFKeyDetail(whereClause));
         }
 
-        private string getSQLDetails(string aFilter)
+        private String GetFKeyDetail(String whereClause)
         {
-            // The foreign-key columns are paired with the referenced key columns by ordinal
-            // position (FKCOLSEQ = COLSEQ). The first FK column therefore matches the first key
-            // column of the referenced table.
-            string sql = "SELECT T1.CONSTNAME, T1.TABSCHEMA, T1.TABNAME, " +
-                          " T1.REFTABSCHEMA, T1.REFTABNAME, T1.DELETE_RULE, T1.FKCOLUMN_NAME ,T1.FKCOLSEQ, T2.COLNAME as PKCOLUMN_NAME " +
-                          ",T2.COLSEQ  as PKCOLSEQ FROM (SELECT a.RELNAME AS CONSTNAME,  a.CREATOR AS TABSCHEMA, a.TBNAME AS TABNAME, " +
-                          " a.REFTBCREATOR AS REFTABSCHEMA, a.REFTBNAME AS REFTABNAME, a.DELETERULE as DELETE_RULE, " +
-                          " b.COLNAME as FKCOLUMN_NAME ,b.COLSEQ as FKCOLSEQ FROM  SYSIBM.SYSRELS a ,SYSIBM.SYSFOREIGNKEYS b " +
-                          " where (a.RELNAME = b.RELNAME and a.CREATOR = b.CREATOR " +
-                          " and a.TBNAME = b.TBNAME " +
-                          aFilter +
-                          " )) AS T1, SYSIBM.SYSKEYCOLUSE T2 " +
-                          " where (T1.REFTABSCHEMA = T2.TBCREATOR and " +
-                          " T1.REFTABNAME = T2.TBNAME AND T1.FKCOLSEQ = T2.COLSEQ )";
-            // Keeps the rows of one constraint together and in column order, which callers that
-            // group rows by constraint depend on.
-            string orderBy = " ORDER BY T1.TABSCHEMA, T1.TABNAME, T1.CONSTNAME, T1.FKCOLSEQ";
+            // The inner query joins each relationship with its foreign-key columns for the
+            // filtered table; the outer query pairs every foreign-key column with the parent
+            // table's key column of the same sequence number, so FK column 2 lines up with parent
+            // key column 2. Rows come out grouped per constraint and ordered by column sequence.
+            String refTableDetails = 
+            "SELECT T1.CONSTNAME, T1.TABSCHEMA, T1.TABNAME,  T1.REFTABSCHEMA, T1.REFTABNAME, T1.DELETE_RULE, T1.FKCOLUMN_NAME ,T1.FKCOLSEQ, T2.COLNAME as PKCOLUMN_NAME ,T2.COLSEQ  as PKCOLSEQ FROM " +
+            "(SELECT a.RELNAME AS CONSTNAME,  a.CREATOR AS TABSCHEMA, a.TBNAME AS TABNAME,  a.REFTBCREATOR AS REFTABSCHEMA, a.REFTBNAME AS REFTABNAME, a.DELETERULE as DELETE_RULE,  b.COLNAME as FKCOLUMN_NAME ,b.COLSEQ as FKCOLSEQ FROM " + 
+            " SYSIBM.SYSRELS a ,SYSIBM.SYSFOREIGNKEYS b " +
+            " where (a.RELNAME = b.RELNAME and a.CREATOR = b.CREATOR " +
+            " and a.TBNAME = b.TBNAME " +  whereClause + " )) AS T1, SYSIBM.SYSKEYCOLUSE T2 " +
+            " where (T1.REFTABSCHEMA = T2.TBCREATOR and " + 
+            " T1.REFTABNAME = T2.TBNAME AND T1.FKCOLSEQ = T2.COLSEQ )";
 
-            return (sql + orderBy);
+            String orderBy = " ORDER BY T1.TABSCHEMA, T1.TABNAME, T1.CONSTNAME, T1.FKCOLSEQ";
+            return refTableDetails + orderBy;
         }
 
-        /// <summary>
-        /// Maps the catalog delete rule code to its SQL keyword. Only the first character is read.
-        /// Blank, null or unknown codes give an empty string.
-        /// </summary>
-        public override string ConvertOnDeleteRuleToString(string catalogStr)
+        public override String ConvertOnDeleteRuleToString(String catalogStr)
         {
-            string convertedStr = "";
+            String retStr = "";
             try
             {
-                if (catalogStr == null || catalogStr.Trim().Length == 0)
+                if (catalogStr != null && catalogStr.Trim().Length > 0)
                 {
-                    return convertedStr;
+                    // Only the first character counts, and it is not trimmed: "C" gives CASCADE,
+                    // while " C" passes the length check but falls to the default and gives an
+                    // empty string. Null or blank input also yields an empty string.
+                    char[] chArr = catalogStr.ToCharArray();
+                    switch (chArr[0])
+                    {
+                        case 'A': retStr = "NO ACTION"; break;
+                        case 'C': retStr = "CASCADE"; break;
+                        case 'N': retStr = "SET NULL"; break;
+                        case 'R': retStr = "RESTRICT"; break;
+                        default: retStr = ""; break;
+                    }
                 }
-                char[] ch = catalogStr.ToCharArray();
-                switch (ch[0])
-                {
-                    case 'A':
-                        convertedStr = "NO ACTION";
-                        break;
-                    case 'C':
-                        convertedStr = "CASCADE";
-                        break;
-                    case 'N':
-                        convertedStr = "SET NULL";
-                        break;
-                    case 'R':
-                        convertedStr = "RESTRICT";
-                        break;
-                    default:
-                        convertedStr = "";
-                        break;
-                };
             }
+
             catch (Exception e)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.FKEY).TraceError, "Error converting onDelete to string");
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.FKEY).TraceError, e.Message);
-                VsaiDB2Trace.FncData(606, 1, e.Message);
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.BRNG).TraceError, "Error converting onDelete to string");
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.BRNG).TraceError, e.Message);
             }
-            return convertedStr;
+
+            return retStr;
         }
 
-        /// <summary>
-        /// Always empty, so no ON UPDATE rule is reported for this platform.
-        /// </summary>
-        public override string ConvertOnUpdateRuleToString(string catalogStr)
+        public override String ConvertOnUpdateRuleToString(String catalogStr)
         {
             return "";
         }
+ 
     }
 }

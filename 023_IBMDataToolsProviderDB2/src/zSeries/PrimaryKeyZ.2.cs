@@ -1,58 +1,54 @@
-using System;
-using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Utilities;
-using IBM.Data.Tools.GUI;
-using IBM.Data.Tools.BravoZa;
-using System.Windows.Forms;
-
+/*
+ * Builds the catalog query that returns a table's primary key with its columns and their type
+ * names. GetDbObjectDetails checks the schema and table names, escapes them into a WHERE fragment
+ * and passes it to GetQuery, which joins the constraint, key-column and column catalogs. The
+ * finished text goes to the inherited GetSQLCommand.
+ */
 namespace IBM.Data.Tools.Provider.DB2.zSeries
 {
-    public class PrimaryKeyZ : VSPrimaryKeyDB2
-    {
-        #region VSPrimaryKeyZ methods
-        public PrimaryKeyZ(VSConnection vsConnection)
-            : 
-            base(vsConnection)
-        {
-        }
+  using System;
+  using IBM.Data.Tools.Provider.Common;
+  using IBM.Data.Tools.Utilities.Common;
+  using IBM.Data.Tools.Provider.DB2;
 
-        /// <summary>
-        /// Finds the primary-key columns for one table. Both names are required and are quoted with
-        /// doubled single quotes.
-        /// </summary>
+	public class PrimaryKeyZ : VSPrimaryKeyDB2
+	{
+		#region Constructors 
+		public PrimaryKeyZ( VSConnection vsConnection ): base(vsConnection) {}		
+		#endregion
+        
         public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
-        {
-            if ((schemaName == null) || (schemaName.Length == 0) ||
-               (uniqueName == null) || (uniqueName.Length == 0))
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERBASE).TraceError, "ArgumentException: GetDbObjectDetails");
-                VsaiDB2Trace.FncData(620, 1, "ArgumentException: GetDbObjectDetails");
-                throw new ArgumentException("GetDbObjectDetails");
-            }
-            // The filter is appended after the join conditions, so it must begin with " and". The
-            // column join to SYSCOLUMNS matches on creator.
-            string aFilter = " and a.TBCREATOR='" + schemaName.Replace("'", "''") +
-                             "'and a.TBNAME = '" + uniqueName.Replace("'", "''") + "'";
-            return (base.GetSQLCommand(getSQLDetails(aFilter)));
-        }
+		{
+			// Both names are needed because they become equality tests, and an empty one could
+			// never match.
+			if( schemaName == null || 
+				schemaName.Length == 0 || 
+				uniqueName == null ||
+				uniqueName.Length == 0 )
+			{
+                VSTrace.WriteLineIf( VSTrace.GetTraceSwitch(VSComponent.PRIMARYKEY).TraceError, "ArgumentException: GetDbObjectDetails");
+				throw new System.ArgumentException("GetDbObjectDetails");
+			} 
 
-        private string getSQLDetails(string aFilter)
+			// Quotes are doubled so a name such as A'B is sent as A''B. The fragment begins with
+			// "and" because GetQuery adds it after its own WHERE conditions.
+			string sql_where = " and a.TBCREATOR='" + schemaName.Replace("'", "''") + "'and a.TBNAME = '" + uniqueName.Replace("'", "''") + "'";
+			return base.GetSQLCommand( this.GetQuery(sql_where) );
+		}
+    
+        private string GetQuery(  string where_stmt )
         {
-            string sql = "SELECT a.CONSTNAME, a.TBCREATOR AS TABSCHEMA, " +
-                            "a.TBNAME AS TABNAME, a.CREATOR AS DEFINER, a.TYPE, " +
-                            "c.TYPENAME , b.COLNAME, b.COLSEQ " +
-                      " FROM SYSIBM.SYSTABCONST a, SYSIBM.SYSKEYCOLUSE b , SYSIBM.SYSCOLUMNS c " +
-                      " WHERE " +
-                      " a.TBCREATOR = b.TBCREATOR AND " +
-                      " a.TBNAME = b.TBNAME " +
-                      " AND " +
-                      " a.CONSTNAME = b.CONSTNAME AND a.TYPE IN ('P') " +
-                      " AND b.TBCREATOR = c.TBCREATOR AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME ";
-            // Sorting by COLSEQ gives the key columns in the order they are declared in the key.
-            string orderBy = " ORDER BY a.CONSTNAME, COLSEQ";
-            return (sql + aFilter + orderBy);
-        }
-        #endregion VSPKeyZ methods
+          // Only constraints of type 'P' are kept, with one row per key column. Ordering by COLSEQ
+          // keeps the columns in key order within each constraint.
+          string sql_stmt = "SELECT a.CONSTNAME, a.TBCREATOR AS TABSCHEMA, a.TBNAME AS TABNAME, a.CREATOR AS DEFINER, a.TYPE, c.TYPENAME , b.COLNAME, b.COLSEQ  " +
+              " FROM SYSIBM.SYSTABCONST a, SYSIBM.SYSKEYCOLUSE b , SYSIBM.SYSCOLUMNS c " +
+              " WHERE a.TBCREATOR = b.TBCREATOR AND  a.TBNAME = b.TBNAME " +        
+              " AND  a.CONSTNAME = b.CONSTNAME AND a.TYPE IN ('P') " +        
+              " AND b.TBCREATOR = c.TBCREATOR AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME ";
+        
+          string sql_order = " ORDER BY a.CONSTNAME, COLSEQ" ;
+
+          return sql_stmt + where_stmt + sql_order;
+        } 	    
     }
 }

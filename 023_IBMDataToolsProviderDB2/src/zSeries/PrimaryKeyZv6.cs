@@ -1,88 +1,101 @@
-/*
- * Uses the older primary key form, an unnamed PRIMARY KEY clause that is built only for new keys.
- * It keeps the same catalog lookup as PrimaryKeyZ. GetCreateDDL is overridden here, so the alter
- * text inherited from VSPrimaryKeyDB2 also uses this form after ADD. GetQuery in the base class is
- * private, so this class needs its own copy for GetDbObjectDetails to call.
- */
+using System;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.Utilities;
+using IBM.Data.Tools.GUI;
+using IBM.Data.Tools.BravoZa;
+using System.Windows.Forms;
+
 namespace IBM.Data.Tools.Provider.DB2.zSeries
 {
-  using System;
-  using IBM.Data.Tools.Provider.Common;
-  using IBM.Data.Tools.Property.Impl;
-  using IBM.Data.Tools.Utilities.Common;
-  using IBM.Data.Tools.Provider.DB2;
-
-	public class PrimaryKeyZv6 : PrimaryKeyZ
-	{
-		#region Constructors 
-		public PrimaryKeyZv6( VSConnection vsConnection ): base(vsConnection) {}		
-		#endregion
-    	public override string GetCreateDDL(IBM.Data.Tools.BravoZa.IPrimaryKey dbObject)
-	  {
-	    string retVal="";
-	    VSPrimaryKeyBase vsObj = dbObject as VSPrimaryKeyBase;
-	    // If the object is not a VSPrimaryKeyBase, the result stays "". If GetCreateCodeGen
-	    // returns null, that null is passed on.
-	    if (vsObj != null) retVal = GetCreateCodeGen(vsObj);
-	    return retVal;  
-	  }
-
-    /// <summary>
-    /// The column list comes from this object's ToString. An exception is shown in a message box
-    /// instead of being thrown, and the method then returns null.
-    /// </summary>
-    private string GetCreateCodeGen (VSPrimaryKeyBase primaryKey) 
+    public class PrimaryKeyZv6 : PrimaryKeyZ
     {
-      string codeGenPK = null;
-      string retVal_1=null;
-      try
-      {
-        // A key that already exists gives null. Inside the inherited alter text, that null adds
-        // nothing after " ADD ".
-        if ( primaryKey.IsNewObject() == false )
-          return null;
+        #region VSPrimaryKeyZv6 methods
+        public PrimaryKeyZv6(VSConnection vsConnection)
+            : 
+            base(vsConnection)
+        {
+        }
 
-        codeGenPK = this.ToString();
-        if (codeGenPK == null)
-          return null ;
-        retVal_1 = "\r\n	PRIMARY KEY ("+codeGenPK+")";
-      }
-      catch(Exception exc)
-      {
-        System.Windows.Forms.MessageBox.Show("In VSPrimaryKeyZv6 - GetPKCodeGen: " + exc.Message);
-      }
-      return retVal_1;
-    }
+        /// <summary>
+        /// Produces DDL only for a PrimaryKey instance. Any other IPrimaryKey gives an empty
+        /// string.
+        /// </summary>
+        public override string GetCreateDDL(IPrimaryKey dbObject)
+        {
+            string strSql = "";
+            if (dbObject is PrimaryKey)
+            {
+                strSql = GetPKCodeGen((PrimaryKey)dbObject);
+            }
+            return strSql;
+        }
 
-    public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
+		private string GetPKCodeGen(PrimaryKey pk)
 		{
-			if( schemaName == null || 
-				schemaName.Length == 0 || 
-				uniqueName == null ||
-				uniqueName.Length == 0 )
+			string columns = null;
+			string constraintText = null;
+
+			try
 			{
-        VSTrace.WriteLineIf( VSTrace.GetTraceSwitch(VSComponent.PRIMARYKEY).TraceError, "ArgumentException: GetDbObjectDetails");
-				throw new System.ArgumentException("GetDbObjectDetails");
-			} 
+				// A key that is not unique yields null, so this method can return null as well as
+				// an empty string.
+				if (pk.IsUnique == false)
+					return null;
 
-			// Quotes are escaped the same way as in PrimaryKeyZ. The leading "and" follows
-			// GetQuery's own conditions.
-			string sql_where = " and a.TBCREATOR='" + schemaName.Replace("'", "''") + "'and a.TBNAME = '" + uniqueName.Replace("'", "''") + "'";
-			return base.GetSQLCommand( this.GetQuery(sql_where) );
-		}
+				// The column list comes from this object's ToString(), not from pk.
+				columns = ToString();
 
-    private string GetQuery(  string where_stmt )
-    {
-      string sql_stmt = "SELECT a.CONSTNAME, a.TBCREATOR AS TABSCHEMA, a.TBNAME AS TABNAME, a.CREATOR AS DEFINER, a.TYPE, c.TYPENAME , b.COLNAME, b.COLSEQ  " +
-        " FROM SYSIBM.SYSTABCONST a, SYSIBM.SYSKEYCOLUSE b , SYSIBM.SYSCOLUMNS c " +
-        " WHERE a.TBCREATOR = b.TBCREATOR AND  a.TBNAME = b.TBNAME " +        
-        " AND  a.CONSTNAME = b.CONSTNAME AND a.TYPE IN ('P') " +        
-        " AND b.TBCREATOR = c.TBCREATOR AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME ";
-        
-      string sql_order = " ORDER BY a.CONSTNAME, COLSEQ" ;
+				if (columns == null)
+				{
+					return null;
+				}
 
-      return sql_stmt + where_stmt + sql_order;
-    }     
+				// The result is a constraint fragment starting with a newline and a tab, meant to
+				// be placed inside a CREATE or ALTER TABLE body.
+				constraintText = "\r\n\tPRIMARY KEY (" + columns + ")";
+			}
+			catch (Exception e)
+			{
+				// Errors are shown to the user and give null, not an exception.
+				MessageBox.Show("In VSPrimaryKeyZv6 - GetPKCodeGen: " + e.Message);
+			}
+			return constraintText;
+		}  
 
-	}
+        public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
+        {
+            if ((schemaName == null) || (schemaName.Length == 0) ||
+               (uniqueName == null) || (uniqueName.Length == 0))
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERBASE).TraceError, "ArgumentException: GetDbObjectDetails");
+                VsaiDB2Trace.FncData(621, 1, "ArgumentException: GetDbObjectDetails");
+                throw new ArgumentException("GetDbObjectDetails");
+            }
+            // Uses the same filter shape as PrimaryKeyZ, and it must begin with " and" because it
+            // is appended to the WHERE clause.
+            string aFilter = " and a.TBCREATOR='" + schemaName.Replace("'", "''") +
+                              "'and a.TBNAME = '" + uniqueName.Replace("'", "''") + "'";
+            return (base.GetSQLCommand(getSQLDetails(aFilter)));
+        }
+
+        private string getSQLDetails(string aFilter)
+        {
+            string sql = "SELECT a.CONSTNAME, a.TBCREATOR AS TABSCHEMA, " +
+                            "a.TBNAME AS TABNAME, a.CREATOR AS DEFINER, a.TYPE, " +
+                            "c.TYPENAME , b.COLNAME, b.COLSEQ " +
+                      " FROM SYSIBM.SYSTABCONST a, SYSIBM.SYSKEYCOLUSE b , SYSIBM.SYSCOLUMNS c " +
+                      " WHERE " +
+                      " a.TBCREATOR = b.TBCREATOR AND " +
+                      " a.TBNAME = b.TBNAME " +
+                      " AND " +
+                      " a.CONSTNAME = b.CONSTNAME AND a.TYPE IN ('P') " +
+                      " AND b.TBCREATOR = c.TBCREATOR AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME ";
+            string orderBy = " ORDER BY a.CONSTNAME, COLSEQ";
+
+            return (sql + aFilter + orderBy);
+        }
+
+        #endregion VSPKeyZv6 methods
+    }
 }

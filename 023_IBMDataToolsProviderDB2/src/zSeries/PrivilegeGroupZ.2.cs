@@ -1,15 +1,19 @@
+using IBM.Data.Tools.Provider.Common;
+
 namespace IBM.Data.Tools.Provider.DB2.zSeries
 {
-  using IBM.Data.Tools.Provider.Common;
-
-  /// <summary>
-  /// Adds nothing to PrivilegeGroupDB2; exists so the z/OS provider has its own type.
-  /// </summary>
-  public class PrivilegeGroupZ : PrivilegeGroupDB2
-  {
-    public PrivilegeGroupZ(VSConnection vsConnection)
-      : base(vsConnection)
+    /// <summary>
+    /// This class gets the list of groups on DB2/Z
+    /// </summary>
+    public class PrivilegeGroupZ : PrivilegeGroupDB2
     {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="PrivilegeGroupZ"/> class.
+        /// </summary>
+        /// <param name="vsConnection">The VS connection.</param>
+        public PrivilegeGroupZ(VSConnection vsConnection)
+            : base(vsConnection)
+        {
+        }
     }
-  }
 }

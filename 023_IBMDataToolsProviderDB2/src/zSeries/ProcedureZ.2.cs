@@ -1,1042 +1,1158 @@
+/*
+ * Queries the SYSIBM routine catalog for procedures, their parameters, source text and inactive
+ * versions, and turns a procedure model into CREATE, DROP, COMMENT and grant text. GetCreateDDL
+ * walks a fixed chain of getCodeFor helpers and then GetPrivilege; both share the inherited
+ * validationErrors field, and any error they collect ends in a VSCreateDDLException that carries
+ * the script built so far. ExecuteCreateObject and ExecuteAlterObject send a script to the
+ * connection, with optional XML options, and then add a tree node. CheckDebugLevel calls a server
+ * procedure once, parses its XML reply and caches the result for later calls on the same instance.
+ */
 using System;
-using System.Windows.Forms;
+using System.Data;
+using System.Data.Common;
 using System.Diagnostics;
-using System.Security;
-using System.Security.Permissions;
 using System.Xml;
-
-using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools;
 using IBM.Data.Tools.db2vcxml;
-
+using IBM.Data.Tools.BravoZa;
+using IBM.Data.DB2;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Utilities.Common;
 using Microsoft.VisualStudio.Data;
+
+
 
 namespace IBM.Data.Tools.Provider.DB2.zSeries
 {
-	/// <summary>
-	/// ProcedureZv11 handles database procedures on z/OS servers (by overriding the base class ProcedureZ)
-	/// </summary>
-	public class ProcedureZv11 : ProcedureZ
-	{
-		// Attribute section
-		private VSConnection	vsConnection;
+  /// <summary>
+  /// Stored procedure provider for DB2 on zSeries.
+  /// </summary>
+  [CLSCompliant(false)]
+	public class ProcedureZ : VSProcDB2
+	{ 
+       #region Implement IVSDBObject methods
 
-		// Operation section
-		/// <summary>
-		/// Default Constructor
-		/// </summary>
-		/// <param name="vsConnection">A VSConnection instance</param>
-		/// 
+	  /// <summary>
+	  /// Constructor
+	  /// </summary>
+	  /// <param name="vsConnection"></param>
+	  public ProcedureZ(VSConnection vsConnection) : base(vsConnection)
+		{	   
+		  // Ties the display name to the PROCNAME alias that the catalog queries below produce.
+		  this.NameColumnName = "PROCNAME";
+		  this.UIParamPropertiesInst = new SPPARAMOS390Properties(this.VsConnectionInst);
+		}// ProcedureZ
 
-		public ProcedureZv11(VSConnection vsConnection) : base (vsConnection)
+	  /// <summary>
+	  /// Rebuilds the parameter-properties object that the constructor also sets, against the
+	  /// current VsConnectionInst.
+	  /// </summary>
+	  public override void CreateUIParamPropertyInst()
 		{
-			this.vsConnection = vsConnection;
+		  this.UIParamPropertiesInst = new SPPARAMOS390Properties(this.VsConnectionInst);
 		}
 
-		/// <summary>
-		/// Doubles every single quote so a name can sit inside a quoted SQL literal; for example
-		/// O'BRIEN becomes O''BRIEN. A null input returns null, which then concatenates as an empty
-		/// literal.
-		/// </summary>
-		private static string EscapeLiteral(string value)
+	  /// <summary>
+	  /// doubles the single quotes of a value that is placed inside a SQL string literal
+	  /// </summary>
+	  /// <param name="value"></param>
+	  /// <returns></returns>
+	  private static string EscapeSqlLiteral(string value)
 		{
-			return value == null ? null : value.Replace("'", "''");
+		  // Doubling each quote keeps the value inside its literal, e.g. it's becomes it''s. Null
+		  // stays null, and concatenating null then gives the empty literal ''.
+		  return value == null ? null : value.Replace("'", "''");
 		}
 
-		private VSCommand getSQL(string aFilter)
-		{	
-			string sql;
-			// The inner query joins each procedure to its build options and Java options with
-			// outer joins, so procedures without rows in those tables still appear, with nulls in
-			// those columns. aFilter is appended after the derived table, so it must name the
-			// aliased columns (PROCSCHEMA, PROCNAME, SPECIFICNAME) and must begin with "where" or
-			// be empty.
-			sql = "SELECT  " + 
-					"PROCSCHEMA, PROCNAME, SPECIFICNAME, DEFINER, PARM_COUNT, " +
-					"FENCED, LANGUAGE,  IMPLEMENTATION, CREATEDBY, " + 
-					"CREATEDTS, CLASS, JAR_SCHEMA, JAR_ID, PARM_STYLE, " + 
-					"CONTAINS_SQL, PROGRAM_TYPE, RESULT_SETS, REMARKS, " + 
-					"COLLID, WLM_ENVIRONMENT, BUILDSCHEMA, BUILDNAME, " + 
-					"BUILDOWNER, PRECOMPILE_OPTS, COMPILE_OPTS, " + 
-					"PRELINK_OPTS, LINK_OPTS, BIND_OPTS, " + 
-					"JBUILDSCHEMA, JBUILDNAME, JBUILDOWNER, JBIND_OPTS, " + 
-					"DEBUG_MODE, DEBUG_MODE_EXT, " + 
-					"VERSION, ORIGIN, SPECIFICSCHEMA  ," +
-					"ASUTIME, ACTIVE, SQLDATAACCESS  ," +
-					"EXTERNAL_SECURITY, STAYRESIDENT, RUNOPTS  ," +
-					"BIND_OPTS, BUILDOWNER, BUILDNAME , " +
-					"COMPILE_OPTS, LINK_OPTS, PRECOMPILE_OPTS, PRELINK_OPTS " +
-					"FROM (SELECT PP.SCHEMA AS PROCSCHEMA, PP.NAME AS PROCNAME, " +
-					"SPECIFICNAME, PP.CREATEDBY AS DEFINER, PARM_COUNT, DETERMINISTIC, FENCED, " +
-					"LANGUAGE, EXTERNAL_NAME AS IMPLEMENTATION, CLASS, PP.JARSCHEMA AS JAR_SCHEMA, " +
-					"PP.JAR_ID, PARAMETER_STYLE AS PARM_STYLE, SQL_DATA_ACCESS AS CONTAINS_SQL, " +
-					"CREATEDBY, CREATEDTS, PROGRAM_TYPE, RESULT_SETS, " +
-					"REMARKS, PP.COLLID AS COLLID, WLM_ENVIRONMENT, " +
-					"OPTS.BUILDSCHEMA, OPTS.BUILDNAME, OPTS.BUILDOWNER, PRECOMPILE_OPTS, COMPILE_OPTS, " +
-					"PRELINK_OPTS, LINK_OPTS, OPTS.BIND_OPTS, " +
-					"JJ.BUILDSCHEMA AS JBUILDSCHEMA, JJ.BUILDNAME AS JBUILDNAME, JJ.BUILDOWNER AS JBUILDOWNER, JJ.BIND_OPTS AS JBIND_OPTS, " +
-					"PP.DEBUG_MODE, OPTS.DEBUG_MODE AS DEBUG_MODE_EXT, " +
-					"PP.VERSION, PP.ORIGIN, PP.SCHEMA AS SPECIFICSCHEMA  , " +
-					"PP.ASUTIME, PP.ACTIVE, PP.SQL_DATA_ACCESS AS SQLDATAACCESS ," +
-					"PP.EXTERNAL_SECURITY, PP.STAYRESIDENT, PP.RUNOPTS " + 
-					"FROM SYSIBM.SYSROUTINES PP LEFT OUTER JOIN SYSIBM.SYSROUTINES_OPTS OPTS " +
-					"ON (PP.SCHEMA = OPTS.SCHEMA AND PP.NAME = ROUTINENAME) " + 
-					"LEFT OUTER JOIN SYSIBM.SYSJAVAOPTS JJ " +
-					"ON (PP.JARSCHEMA = JJ.JARSCHEMA AND PP.JAR_ID = JJ.JAR_ID) " +
-					" where ROUTINETYPE = 'P' and (PP.ACTIVE = 'Y' or PP.ACTIVE = '')) AS TEMP " +
-					aFilter + " ORDER BY PROCNAME, PROCSCHEMA";
-			// A null aFilter concatenates as an empty string, which returns every active
-			// procedure.
-			return GetSQLCommand(sql);
+	  /// <summary>
+	  /// Matches one procedure by schema and SPECIFICNAME rather than PROCNAME. RTRIM drops
+	  /// trailing blanks from the catalog value, so a plain name compares equal.
+	  /// </summary>
+	  public override VSCommand GetDbObject(String schemaName, String uniqueName)
+		{
+			String addClause = " where RTRIM(PROCSCHEMA) = '" + EscapeSqlLiteral(schemaName) +
+				"' and RTRIM(SPECIFICNAME) = '" +
+				EscapeSqlLiteral(uniqueName) + "'";
+			return GetZSelectProcedureCommand(addClause);
 		}
 
 		/// <summary>
-		/// Gets the database procedure
+		/// The inner select renames SYSIBM.SYSROUTINES columns to the PROCSCHEMA and PROCNAME
+		/// aliases so that the outer addClause can filter on them. The two LEFT OUTER JOINs keep
+		/// procedures that have no build options or Java options, leaving those columns null. Only
+		/// ROUTINETYPE 'P' rows are returned, and addClause must be empty or start with a where.
 		/// </summary>
-		/// <param name="schemaName">The schema name</param>
-		/// <param name="uniqueName">The specific name</param>
-		/// <returns>The procedure</returns>
-		public			override VSCommand GetDbObject(string schemaName, string uniqueName)
+		private VSCommand GetZSelectProcedureCommand(string addClause)
 		{
-			string filter;
-
-			// Matches on the specific name rather than the procedure name, because overloaded
-			// procedures share a name but not a specific name.
-			filter = " where PROCSCHEMA = '" + EscapeLiteral(schemaName) + "' and SPECIFICNAME = '" + EscapeLiteral(uniqueName) + "'";
-			return getSQL(filter);
+			return GetSQLCommand("SELECT PROCSCHEMA, PROCNAME, SPECIFICNAME, DEFINER, PARM_COUNT, " +
+								 "FENCED, LANGUAGE, IMPLEMENTATION, CLASS, JAR_SCHEMA, JAR_ID, PARM_STYLE, " +
+								 "CONTAINS_SQL, PROGRAM_TYPE, RESULT_SETS, REMARKS, COLLID, WLM_ENVIRONMENT, "+
+								 "BUILDSCHEMA, BUILDNAME, BUILDOWNER, PRECOMPILE_OPTS, COMPILE_OPTS, "+
+								 "PRELINK_OPTS, LINK_OPTS, BIND_OPTS, JBUILDSCHEMA, JBUILDNAME, JBUILDOWNER, " +
+								 "JBIND_OPTS  "+
+								 ", ASUTIME, SQLDATAACCESS "+
+								 ",EXTERNAL_SECURITY, STAYRESIDENT, RUNOPTS "+
+								 "FROM (SELECT PP.SCHEMA AS PROCSCHEMA, PP.NAME AS PROCNAME, SPECIFICNAME, " +
+								 "PP.CREATEDBY AS DEFINER, PARM_COUNT,  DETERMINISTIC, " +
+								 "FENCED, LANGUAGE, EXTERNAL_NAME AS IMPLEMENTATION, CLASS, PP.JARSCHEMA AS JAR_SCHEMA, " +
+								 "PP.JAR_ID, PARAMETER_STYLE AS PARM_STYLE, SQL_DATA_ACCESS AS CONTAINS_SQL,  " +
+								 "PROGRAM_TYPE, RESULT_SETS, REMARKS, PP.COLLID AS COLLID, WLM_ENVIRONMENT, "+
+								 "OPTS.BUILDSCHEMA, OPTS.BUILDNAME, OPTS.BUILDOWNER, PRECOMPILE_OPTS, "+
+								 "COMPILE_OPTS, PRELINK_OPTS, LINK_OPTS, OPTS.BIND_OPTS, JJ.BUILDSCHEMA AS JBUILDSCHEMA, "+
+								 "JJ.BUILDNAME AS JBUILDNAME, JJ.BUILDOWNER AS JBUILDOWNER, JJ.BIND_OPTS AS JBIND_OPTS " +
+								 ", PP.ASUTIME, SQL_DATA_ACCESS AS SQLDATAACCESS "+
+								 ",PP.EXTERNAL_SECURITY, PP.STAYRESIDENT, PP.RUNOPTS "+
+								 "FROM SYSIBM.SYSROUTINES PP " +
+								 "LEFT OUTER JOIN SYSIBM.SYSROUTINES_OPTS OPTS " +
+								 "ON (PP.SCHEMA = OPTS.SCHEMA AND PP.NAME = ROUTINENAME) " +
+								 "LEFT OUTER JOIN SYSIBM.SYSJAVAOPTS JJ " +
+								 "ON (PP.JARSCHEMA = JJ.JARSCHEMA AND PP.JAR_ID = JJ.JAR_ID) " +
+								 " where ROUTINETYPE = 'P') AS TEMP " + addClause + " ORDER BY PROCNAME, PROCSCHEMA");
 		}
 
 		/// <summary>
-		/// Gets the drop statement for the object
+		/// Lists the procedures that the optional Filter allows. With no filter, addClause stays
+		/// null, which concatenates as empty, so every procedure is returned. This select list
+		/// leaves out IMPLEMENTATION, ASUTIME, SQLDATAACCESS, EXTERNAL_SECURITY, STAYRESIDENT and
+		/// RUNOPTS, which only the keyed lookup returns.
 		/// </summary>
-		/// <param name="schemaName">The schema name</param>
-		/// <param name="uniqueName">The unique name</param>
-		/// <returns>The drop statement</returns>
-		public			override VSCommand GetDbObjectDrop(string schemaName, string uniqueName)
+		public override VSCommand GetDbObject()
 		{
-			// Schema and name must both be non-empty; the error is traced before it is thrown.
-			if (schemaName == null || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError, "ArgumentException: GetDbObjectDrop");
-				VsaiDB2Trace.FncData(633, 1, "ArgumentException: GetDbObjectDrop");
-				throw new ArgumentException("GetDbObjectDrop");
-			}
-
-			string sql;
-
-			sql = "drop procedure ";
-			sql = sql + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(uniqueName);
-			return GetSQLCommand(sql);
+			String addClause = null;
+			if (this.Filter != null)
+				addClause = Filter.GetFilterString("PROCSCHEMA", "PROCNAME");
+			return GetSQLCommand("SELECT PROCSCHEMA, PROCNAME, SPECIFICNAME, DEFINER, PARM_COUNT, " +
+								 "FENCED, LANGUAGE, CLASS, JAR_SCHEMA, JAR_ID, PARM_STYLE, " +
+								 "CONTAINS_SQL, PROGRAM_TYPE, RESULT_SETS, REMARKS, COLLID, WLM_ENVIRONMENT, "+
+								 "BUILDSCHEMA, BUILDNAME, BUILDOWNER, PRECOMPILE_OPTS, COMPILE_OPTS, "+
+								 "PRELINK_OPTS, LINK_OPTS, BIND_OPTS, JBUILDSCHEMA, JBUILDNAME, JBUILDOWNER, " +
+								 "JBIND_OPTS "+
+								 "FROM (SELECT PP.SCHEMA AS PROCSCHEMA, PP.NAME AS PROCNAME, SPECIFICNAME, " +
+								 "PP.CREATEDBY AS DEFINER, PARM_COUNT,  DETERMINISTIC, " +
+								 "FENCED, LANGUAGE, EXTERNAL_NAME AS IMPLEMENTATION, CLASS, PP.JARSCHEMA AS JAR_SCHEMA, " +
+								 "PP.JAR_ID, PARAMETER_STYLE AS PARM_STYLE, SQL_DATA_ACCESS AS CONTAINS_SQL,  " +
+								 "PROGRAM_TYPE, RESULT_SETS, REMARKS, PP.COLLID AS COLLID, WLM_ENVIRONMENT, "+
+								 "OPTS.BUILDSCHEMA, OPTS.BUILDNAME, OPTS.BUILDOWNER, PRECOMPILE_OPTS, "+
+								 "COMPILE_OPTS, PRELINK_OPTS, LINK_OPTS, OPTS.BIND_OPTS, JJ.BUILDSCHEMA AS JBUILDSCHEMA, "+
+								 "JJ.BUILDNAME AS JBUILDNAME, JJ.BUILDOWNER AS JBUILDOWNER, JJ.BIND_OPTS AS JBIND_OPTS " +
+								 "FROM SYSIBM.SYSROUTINES PP " +
+								 "LEFT OUTER JOIN SYSIBM.SYSROUTINES_OPTS OPTS " +
+								 "ON (PP.SCHEMA = OPTS.SCHEMA AND PP.NAME = ROUTINENAME) " +
+								 "LEFT OUTER JOIN SYSIBM.SYSJAVAOPTS JJ " +
+								 "ON (PP.JARSCHEMA = JJ.JARSCHEMA AND PP.JAR_ID = JJ.JAR_ID) " +
+								 " where ROUTINETYPE = 'P') AS TEMP " + addClause + " ORDER BY PROCNAME, PROCSCHEMA");
 		}
-
-		public override VSCommand GetDbObjectDrop(string schemaName, string uniqueName, string versionID)
-		{
-			if (schemaName == null || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER).TraceError, "ArgumentException: GetDbObjectDrop");
-				VsaiDB2Trace.FncData(633, 2, "ArgumentException: GetDbObjectDrop");
-				throw new ArgumentException("GetDbObjectDrop");
-			}
-
-			string sql;
-			sql = "";
-
-			// Falls back to "@" when the user has not configured a statement separator.
-			string termChar = null;
-			bool fVal = UserSettingsUtil.getStatementSeparator(out termChar);
-			if (!fVal)
-				termChar = "@";
-
-			string schemaPart = schemaName;
-			if (schemaPart != null && schemaPart.Trim().Length > 0)
-				schemaPart = SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + ".";
-
-			// Without a schema the name stays unqualified. Passing an empty versionID gives an
-			// incomplete DROP VERSION clause.
-			sql = " ALTER PROCEDURE " + schemaPart + SQLIdentifierFormatter.FormatModelIdentifier(uniqueName)
-				+ " DROP VERSION " + versionID
-				+ "\r\n";
-
-			return GetSQLCommand(sql);
-		}
-
-		public override string GetDropSource(IProcedure dbObject, string version)
-		{
-			// The drop and commit lines start commented out, so running the generated script
-			// changes nothing until the user removes the comment markers.
-			string sql = "-- Uncomment drop and commit to drop the procedure \r\n\r\n --"; 
-
-			StoredProcedure sp = dbObject as StoredProcedure;
-
-			string termChar = null;
-			bool fVal = UserSettingsUtil.getStatementSeparator(out termChar);
-			if (!fVal)
-				termChar = "@";
-
-			string schemaPart = sp.SchemaName;
-			if (schemaPart != null && schemaPart.Trim().Length > 0)
-				schemaPart = schemaPart + ".";
-
-			sql = sql + " ALTER PROCEDURE " + schemaPart + sp.Name
-				+ " DROP VERSION " + version + "\r\n" + termChar + "\r\n-- COMMIT\r\n" + termChar + "\r\n";
-			
-			return VSProviderUtil.GenerateDrop(sql);
-		}
-
-        public override VSCommand GetSourceSQL(string owner, string uniqueName, string version)
-		{
-			// Source text is looked up only for a specific version; with a null or blank version
-			// the method returns null and no command is built.
-			if (version != null && version.Trim().Length > 0)
-				return GetSQLCommand("select TEXT from SYSIBM.SYSROUTINES where NAME = '" + EscapeLiteral(uniqueName) + "' and SCHEMA = '" + EscapeLiteral(owner) + "' and VERSION = '" + EscapeLiteral(version) + "'");
-
-			return null;
-		}
-
+	  
 		/// <summary>
-		/// With no filter set, every active procedure in the catalog is returned.
+		/// Parameter rows for every procedure the Filter allows, or for all procedures when Filter
+		/// is null.
 		/// </summary>
-		public		override VSCommand GetDbObject()
-		{			
-			string filter = null;
-			if (Filter != null)
-				filter = Filter.GetFilterString("PROCSCHEMA", "PROCNAME");
-
-			return getSQL(filter);
-		}
-	
-		/// <summary>
-		/// Gets the create statement for a stored procedure
-		/// </summary>
-		/// <param name="dbObject">Procedure</param>
-		/// <returns>Create string</returns>
-		public override string GetCreateDDL(IProcedure dbObject)
-		{			
-			// validationErrors is shared instance state that collects every problem found while
-			// building the script, so that all of them are reported in a single exception instead
-			// of stopping at the first one.
-			validationErrors = "";
-
-			string ddl;
-			StoredProcedure sp = dbObject as StoredProcedure;
-			DataConn dc = sp.Parent as DataConn;
-			
-			string schemaPart = sp.SchemaName;
-			if (schemaPart != null && schemaPart.Trim().Length > 0)
-				schemaPart = schemaPart + ".";
-
-			if (!StringUtil.bIsStringValid(sp.Name))
-			{
-				validationErrors += CNLS.loadString("USER_ERROR_PROC_NAME") + "\r\n";			
-			}
-
-			string procError = "";
-			
-			string paramString = sp.GetSignature(dc.VsConnInst, out procError);
-
-			if (procError != null && procError.Length != 0)
-				validationErrors += procError;
-			
-			// The order of the clauses below follows the layout of the CREATE statement. VERSION
-			// and DEBUG MODE are written only for SQL procedures; EXTERNAL NAME, FENCED, COLLID,
-			// RUN OPTIONS, STAY RESIDENT and SECURITY are written only for external ones.
-			bool external = IsExternal(sp);
-
-			ddl = "CREATE PROCEDURE " + paramString + "\r\n";
-
-			if (external == false)
-				ddl += getCodeForVersion(sp);
-			       
-			ddl += getCodeForResultSets(sp);      
-			
-			if (external == true)
-				ddl += getCodeForExternalName(sp);
-
-			if (external == true)
-				ddl = ddl + "FENCED " + "\r\n";
-
-			if (external == false)
-				ddl += getCodeForDebugMode(sp);       
-
-			ddl = ddl + "LANGUAGE SQL" + "\r\n";
-			      
-			if (external == true)
-				ddl += getCodeForCollid(sp); 
-
-			ddl += getCodeForWLMEnv(sp); 
-			      
-			if (sp.OS290SetupObject != null)  
-				ddl += getCodeForAsuTimeLimit(sp);
-			      
-			if (sp.OS290SetupObject != null && sp.OS290SetupObject.SQLDataAccess != null)  
-				ddl += getCodeForSQLDataAccess(sp);
-			      
-			if (external == true)  
-				ddl += getCodeForRunOptions(sp);
-			      
-			if (external == true)  
-				ddl += getCodeForStayResident(sp);
-			      
-			if (external == true)  		
-				ddl += getCodeForSecurity(sp);
-
-			// The body is followed by the statement separator so that any grant or revoke
-			// statements appended next run as separate statements.
-			ddl = ddl + sp.SQLBody + "\r\n" + statementSeparator + "\r\n";
-
-			string sTemp = generateGrantRevokeStatement_ForPrivileges(dc, sp);
-			if (StringUtil.bIsStringValid(sTemp))
-				ddl = ddl + sTemp;
-			
-			if (external == true)
-				ddl = ddl + GeneateTheWLMEnvScriptOption(sp);
-
-			// The exception carries the partly built script, so the caller can still show it next
-			// to the errors.
-			if (validationErrors != null && validationErrors.Length != 0)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CREATEDDL).TraceError, validationErrors);
-				VsaiDB2Trace.FncData(632, 1, validationErrors);
-				throw new VSCreateDDLException(validationErrors, ddl);
-			}
-
-			VsaiDB2Trace.FncData(632, 2, ddl);
-			return ddl;
-		}
-
-
-		/// <summary>
-		/// A VSCreateDDLException from the privilege provider is turned into validation errors, and
-		/// its partial DDL is kept in the returned script. Any other failure is only traced and
-		/// yields an empty string, so privileges never stop script generation.
-		/// </summary>
-		private string generateGrantRevokeStatement_ForPrivileges(DataConn dc, StoredProcedure sp)
+		public override VSCommand GetDbObjectDetails()
 		{
-			string sStmt = "";
-			try
-			{
-				if (dc != null && dc.VsConnInst != null)
-				{
-					VSPrivilege priv = dc.VsConnInst.PrivilegeRoutineObjectProvider;
-					if (priv != null)
-						sStmt = sStmt + priv.GetGrantRevokeStatement(sp.ListOfPrivileges, sp);
-				}
-			}
-			catch (VSCreateDDLException ddlEx)
-			{
-				if ((ddlEx.Message != null) && (ddlEx.Message.Length > 0))
-				{
-					validationErrors += (CNLS.loadString("USER_ERROR_PRIVILEGE_DEF") + "\r\n");
-					validationErrors += (ddlEx.Message + "\r\n");
-					sStmt += ddlEx.DDL;
-					VsaiDB2Trace.FncData(631, 1, validationErrors);
-				}
-			}
-			catch (Exception exc)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PRIVILEGE).TraceError, exc.StackTrace);
-				VsaiDB2Trace.FncData(631, 2, exc.StackTrace);
-			}
-
-			VsaiDB2Trace.FncData(631, 3, sStmt);
-			return sStmt;
+			String addClause = null;
+			if (this.Filter != null)
+				addClause = Filter.GetFilterString("PROCSCHEMA", "PROCNAME"); 
+			return GetSQLCommand(GetSQLDetails(addClause));
 		}
-		
-		public override void QueryStatusDebug(string procedureName, string procedureSchema, string specificName, out bool visible, out bool enabled)	
+	  
+		public override VSCommand GetDbObjectDetails(String schemaName, String uniqueName)
 		{
-			// Both outputs default to false, so the debug command stays hidden unless the
-			// connection supports the unified debugger.
-			visible = enabled = false;
-			if (procedureName != null)
-				procedureName = procedureName.Replace("\"", " ").Trim();
-			if (procedureSchema != null)
-				procedureSchema = procedureSchema.Replace("\"", " ").Trim();
-			if (specificName != null)
-				specificName = specificName.Replace("\"", " ").Trim();
-
-			if (VsConnectionInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.Unified_Debugger))
-				DebugLaunch.QueryStatusLaunchUnifiedDebugger(this, procedureName, procedureSchema, specificName, out visible, out enabled);	
-		}
-
-		public override void LaunchDebugger(string procedureName, string procedureSchema, string specificName)	
-		{	
-			if (procedureName != null)
-				procedureName = procedureName.Replace("\"", " ").Trim();
-			if (procedureSchema != null)
-				procedureSchema = procedureSchema.Replace("\"", " ").Trim();
-			if (specificName != null)
-				specificName = specificName.Replace("\"", " ").Trim();
-			
-			DebugLaunch.LaunchUnifiedDebugger(this, procedureName, procedureSchema, specificName);
-		}
-		
-		public override void LaunchDebugger(string procedureName, string procedureSchema, string specificName, string version)
-		{
-			if (procedureName != null)
-				procedureName = procedureName.Replace("\"", " ").Trim();
-			if (procedureSchema != null)
-				procedureSchema = procedureSchema.Replace("\"", " ").Trim();
-			if (specificName != null)
-				specificName = specificName.Replace("\"", " ").Trim();
-
-
-			DebugLaunch.LaunchUnifiedDebugger(this, procedureName, procedureSchema, specificName, version);
-		}
-
-		/// <summary>
-		/// Create the new procedure; this includes creating it in the server (updating Visual Studio) and adding it to the server explorer (updating the plugin)
-		/// </summary>
-		/// <param name="dbObject">Procedure</param>
-		/// <param name="sql">Create SQL</param>
-		/// <returns>Result node</returns>
-		public override int ExecuteCreateObject(IProcedure dbObject, string	sql)		
-		{	
-			// Blocks an empty script before any XML is built or any call is made to the server.
-			if (dbObject == null || sql == null || sql.Length == 0)
-				throw (new ArgumentException("ExecuteCreateObject"));
-					
-			int addNode = 0;
-			try
-			{					
-				string	jobMessage = null;
-				string dataOut = null;
-
-				StoredProcedure sp = dbObject as StoredProcedure;
-							
-				if (sp.OS290SetupObject != null)
-					jobMessage = sp.OS290SetupObject.ToXML(false);
-
-				XmlDocument xd = new XmlDocument();
-				xd.LoadXml(jobMessage);
-
-				//insert a debug mode input value to send the server in job message
-				if (dbObject.IntDebugMode == 0)
-				{
-					string dataString = "<" + CacheElem.CONFIG.ToString() + "><" + CacheElem.INPUT.ToString() + ">" + Boolean.TrueString + "</" + CacheElem.INPUT.ToString() + "></" + CacheElem.CONFIG.ToString() + ">";
-					XmlDocument paramDocument = new XmlDocument();
-					paramDocument.LoadXml(dataString);
-				
-					if (String.Compare(sp.OS290SetupObject.ProcedureType, "EXTERNAL", true) == 0)
-					{
-						XmlNode newNode = paramDocument.ImportNode(xd.DocumentElement, true);
-						
-						if(newNode != null)
-							paramDocument.DocumentElement.AppendChild(newNode);
-
-						dataOut = VsConnectionInst.ExecuteScript(sql, paramDocument.OuterXml);
-					}
-					else
-						dataOut = VsConnectionInst.ExecuteScriptNative(sql);
-				}
-				else if (String.Compare(sp.OS290SetupObject.ProcedureType, "EXTERNAL", true) == 0)
-				{
-					string dataString = "<" + CacheElem.CONFIG.ToString() + ">" + jobMessage + "</" + CacheElem.CONFIG.ToString() + ">";
-
-					dataOut = VsConnectionInst.ExecuteScript(sql, dataString);					
-				}
-				else
-				{
-					dataOut = VsConnectionInst.ExecuteScriptNative(sql);
-				}
-        
-				// An empty reply from the server is taken as success. Only then is a node added to
-				// the tree. If adding the node fails, the result is -1 and no exception is raised,
-				// because the object already exists on the server.
-				if (dataOut == null || dataOut.Length == 0)
-				{
-					try
-					{
-						addNode = AddNodeToTree();
-					}
-					catch
-					{
-						addNode = -1;
-					}
-				}		
-			}
-			catch (Exception exc)
+			// Both names are required; an empty schema or name throws before any SQL is built.
+			if ((null == schemaName) || (schemaName.Length == 0) ||
+				(null == uniqueName) || (uniqueName.Length == 0))
 			{
-				throw (new VSExecuteDDLException("Could not ExecuteCreateObject", exc));
-			}
-
-			return (addNode);
-		}
-		
-		/// <summary>
-		/// Alter the new procedure; this includes altering it in the server (updating Visual Studio) and update it in the server explorer (updating the plugin)
-		/// </summary>
-		/// <param name="oldDbObject">Old Procedure</param>
-		/// <param name="newDbObject">New Procedure</param>
-		/// <param name="sql">Create SQL</param>
-		/// <returns>Result node</returns>
-		public override int ExecuteAlterObject(IProcedure oldDbObject, IProcedure newDbObject,	string	sql)		
-		{	
-			if (oldDbObject == null || newDbObject == null)
-				throw (new ArgumentException("ExecuteAlterObject"));
-			
-			int	result = 0;
-
-			try
-			{						
-				string	jobMessage = null;
-				string dataOut = null;
-
-				StoredProcedure sp = newDbObject as StoredProcedure;
-				
-				if (sp.OS290SetupObject != null)
-					jobMessage = sp.OS290SetupObject.ToXML(false);
-
-				XmlDocument xd = new XmlDocument();
-				xd.LoadXml(jobMessage);
-				
-				//insert a debug mode input value to send in job message if needed
-				if (newDbObject.IntDebugMode == 0)
-				{
-					string dataString = "<" + CacheElem.CONFIG.ToString() + "><" + CacheElem.INPUT.ToString() + ">" + Boolean.TrueString + "</" + CacheElem.INPUT.ToString() + "></" + CacheElem.CONFIG.ToString() + ">";
-					XmlDocument paramDocument = new XmlDocument();
-					paramDocument.LoadXml(dataString);
-				
-					if (String.Compare(sp.OS290SetupObject.ProcedureType, "EXTERNAL", true) == 0)
-					{
-						XmlNode newNode = paramDocument.ImportNode(xd.DocumentElement, true);
-						
-						if(newNode != null)
-							paramDocument.DocumentElement.AppendChild(newNode);
-
-						dataOut = VsConnectionInst.ExecuteScript(sql, paramDocument.OuterXml);
-					}
-					else
-						dataOut = VsConnectionInst.ExecuteScriptNative(sql);
-				}
-				else if (String.Compare(sp.OS290SetupObject.ProcedureType, "EXTERNAL", true) == 0)
-				{
-					string dataString = "<" + CacheElem.CONFIG.ToString() + ">" + jobMessage + "</" + CacheElem.CONFIG.ToString() + ">";
-
-					dataOut = VsConnectionInst.ExecuteScript(sql, dataString);					
-				}
-				else
-					dataOut = VsConnectionInst.ExecuteScriptNative(sql);
-
-				if (dataOut == null || dataOut.Length == 0)
-				{
-					try
-					{
-						result = AddNodeToTree();
-					}
-					catch
-					{
-						result = -1;
-					}
-				}		
-			}
-			catch (Exception exc)
-			{
-				throw (new VSExecuteDDLException("Could not ExecuteAlterObject", exc));
-			}
-
-			return (result);
-		}
-
-		public	  string getCodeForDebugMode(StoredProcedure sp)
-		{
-			string sTemp = "";
-            			
-			if (sp == null)
-				return "";
-
-			if (sp.DebugMode == StoredProcedure.DebugModeOptions.ALLOW)   
-				sTemp = sTemp + "ALLOW DEBUG MODE " + "\r\n";
-			else if (sp.DebugMode == StoredProcedure.DebugModeOptions.DISABLE)   
-				sTemp = sTemp + "DISABLE DEBUG MODE "	+ "\r\n";
-			else if (sp.DebugMode == StoredProcedure.DebugModeOptions.DISALLOW)   
-				sTemp = sTemp + "DISALLOW DEBUG MODE " + "\r\n";
-			
-			return sTemp;		           
-		}
-
-		public	  string getCodeForVersion(StoredProcedure sp)
-		{        
-			string sTemp = "";
-			    
-			if (sp == null)
-				return "";
-
-			// The VERSION clause is left out when Version is null or empty, and the server then
-			// applies its default.
-			if ((sp.Version != null) && (sp.Version.Length != 0))
-				sTemp = sTemp + " VERSION " + sp.Version + " " + "\r\n";
-			
-			return sTemp;		           
-		}
-
-		public	  string getCodeForCollid(StoredProcedure sp)
-		{               
-			string sTemp = "";
-			
-			if ((sp.OS290SetupObject != null) && (sp.OS290SetupObject.OS390ColID != null && sp.OS290SetupObject.OS390ColID.Trim().Length != 0))
-				sTemp = sTemp + "COLLID " + sp.OS290SetupObject.OS390ColID + "\r\n";
-                        
-			return sTemp;
-		}
-
-		public	  string getCodeForSecurity(StoredProcedure sp)
-		{
-			string sTemp = "";
-                    
-			if ((sp.OS290SetupObject != null) && (sp.OS290SetupObject.OS390ExternalUtility != null && sp.OS290SetupObject.OS390ExternalUtility.Trim().Length != 0))
-				sTemp = sTemp + "SECURITY " + sp.OS290SetupObject.OS390ExternalUtility + "\r\n";
-
-			return sTemp;
-		}
-
-		public	  string getCodeForStayResident(StoredProcedure sp)
-		{
-			string sTemp = "";
-                    
-			// When setup options exist, a STAY RESIDENT clause is always written, YES or NO. When
-			// they are missing, nothing is written.
-			if (sp.OS290SetupObject != null)
-			{                        
-				if (sp.OS290SetupObject.OS390StayResident == true)               
-					sTemp = sTemp + " STAY RESIDENT YES" + "\r\n";
-				else               
-					sTemp = sTemp + " STAY RESIDENT NO " + "\r\n";
-			}
-
-			return sTemp;
-		}
-	
-		public	  string getCodeForWLMEnv(StoredProcedure sp)
-		{
-			string sTemp = "";
-			bool isExternal = false;               
-
-			// OS290SetupObject is dereferenced here before any null check. External procedures get
-			// a plain WLM ENVIRONMENT clause. SQL procedures get WLM ENVIRONMENT FOR DEBUG MODE,
-			// and only when debug mode is ALLOW or DISALLOW.
-			if (String.Compare(sp.OS290SetupObject.ProcedureType, OS390Settings.EXTERNAL, true) == 0)
-				isExternal = true;
-
-			if (isExternal == true)
-			{
-				if ((sp.OS290SetupObject != null) && (sp.OS290SetupObject.OS390WLMEnv != null && sp.OS290SetupObject.OS390WLMEnv.Trim().Length != 0))
-					sTemp = sTemp + "WLM ENVIRONMENT " + sp.OS290SetupObject.OS390WLMEnv	+ "\r\n";
-			}
-			else if (isExternal == false)
-			{                        
-				if (sp.DebugMode == StoredProcedure.DebugModeOptions.ALLOW ||
-					sp.DebugMode == StoredProcedure.DebugModeOptions.DISALLOW)
-				{
-					if ((sp.OS290SetupObject != null) && (sp.OS290SetupObject.OS390WLMEnv != null && sp.OS290SetupObject.OS390WLMEnv.Trim().Length != 0))
-						sTemp = sTemp + "WLM ENVIRONMENT FOR DEBUG MODE " + sp.OS290SetupObject.OS390WLMEnv + "\r\n";
-				}       
-			}
-
-			return sTemp;
-		}
-
-		/// <summary>
-		/// Turns errors off around the drop, so the script can continue even if the old procedure
-		/// is already gone, and turns them back on before the create.
-		/// </summary>
-		public string getDropAndRecreateDDL(StoredProcedure oldSP, StoredProcedure newSP)
-		{
-			string Stemp = "";
-
-			Stemp = Stemp + "\r\n" + statementSeparator + "\r\n";
-			Stemp += "-- <ScriptOptions errors= \"off\"/>";
-			Stemp = Stemp + "\r\n" + statementSeparator + "\r\n";
-			Stemp += GetDropDDL(oldSP); 
-			Stemp += "-- <ScriptOptions errors= \"on\"/>";
-			Stemp = Stemp + "\r\n" + statementSeparator + "\r\n";
-			Stemp += GetCreateDDL(newSP); 
-			
-			return Stemp;
-		}
-
-		public override string GetAlterDDL(IProcedure oldDbObject, IProcedure newDbObject)
-		{
-			string	sql = null;
-			validationErrors = "";
-			string  alterSql = "";
-			StoredProcedure sp_new, sp_old;
-						
-			try
-			{          
-				sp_new = newDbObject as StoredProcedure;
-				sp_old = oldDbObject as StoredProcedure;
-			
-				// Returns null when either side is not a StoredProcedure, before any validation
-				// runs.
-				if (sp_old == null || sp_new == null) return null;
-				
-				DataConn dc = sp_new.Parent as DataConn;	   
-				
-				if (!StringUtil.bIsStringValid(sp_new.Name))
-					validationErrors += (CNLS.loadString("USER_ERROR_PROC_NAME") + "\r\n");
-				
-				string procError = "";
-				string signature = sp_new.GetSignature(dc.VsConnInst, out procError);
-				
-				if (procError != null && procError.Length != 0)
-					validationErrors += procError;
-
-				//get schema name
-				string sp_new_FullName = "";
-				if (sp_new.SchemaName != null && sp_new.SchemaName.Trim().Length != 0)
-				{
-					sp_new_FullName = sp_new_FullName + sp_new.SchemaName + ".";
-				}
-
-				sp_new_FullName += sp_new.Name;
-	
-				//*********** for version alter menu ********** 
-				if (sp_new.MenuInvoked == StoredProcedure.InvocationMenus.ADD_VERSION)
-				{
-					sql = Get_AddVersionDDL(sp_old, sp_new, sp_new_FullName, signature);
-					return sql;
-				}
-				//*********** end of for version alter ********** 
-
-				//for all non version menu options
-				if (sp_old.isSPSignatureDirty(dc.VsConnInst, sp_new))
-				{
-					sql = sql + getDropAndRecreateDDL(sp_old, sp_new);
-				}
-				else
-				{
-					if (String.Compare(sp_old.OS290SetupObject.ProcedureType, OS390Settings.EXTERNAL, true) == 0)
-					{
-						VSProc	folder = dc.VsConnInst.ProceduresFolderProvider;
-
-						//for external procedures change related options
-						alterSql = "";
-						//if sql body or number of result sets changed
-						if ((sp_old.NumResultSets != sp_new.NumResultSets) || (isSQLBodyDirty(sp_old, sp_new)))
-							alterSql += getCodeForResultSets(sp_new);
-            
-						if (String.Compare(sp_old.OS290SetupObject.OS390WLMEnv, sp_new.OS290SetupObject.OS390WLMEnv, true) != 0)
-							alterSql = alterSql + " " + getCodeForWLMEnv(sp_new);
-
-						if (sp_old.OS290SetupObject.AsuTimeLimit != sp_new.OS290SetupObject.AsuTimeLimit)
-							alterSql = alterSql + getCodeForAsuTimeLimit(sp_new); 
-
-						if (sp_old.OS290SetupObject.SQLDataAccess != sp_new.OS290SetupObject.SQLDataAccess)
-							alterSql = alterSql + " " + getCodeForSQLDataAccess(sp_new);
-
-						if (sp_old.OS290SetupObject.OS390ExternalName != sp_new.OS290SetupObject.OS390ExternalName)
-							alterSql += getCodeForExternalName(sp_new); 
-
-						if (sp_old.OS290SetupObject.OS390ColID != sp_new.OS290SetupObject.OS390ColID)
-							alterSql += getCodeForCollid(sp_new);
-
-						if (sp_old.OS290SetupObject.OS390RunTimeOptions != sp_new.OS290SetupObject.OS390RunTimeOptions)
-							alterSql += getCodeForRunOptions(sp_new);
-
-						if (sp_old.OS290SetupObject.OS390StayResident != sp_new.OS290SetupObject.OS390StayResident)
-							alterSql += getCodeForStayResident(sp_new);	
-
-						if (sp_old.OS290SetupObject.OS390ExternalUtility != sp_new.OS290SetupObject.OS390ExternalUtility)
-							alterSql += getCodeForSecurity(sp_new); 
-
-						if (alterSql != null && alterSql.Trim().Length != 0)
-						{
-							sql = sql + " ALTER PROCEDURE "
-								+ sp_new_FullName
-								+ " " + "\r\n" + alterSql;
-						}
-					
-						//regenerate library if sql body or debug mode changes
-						if (isSQLBodyDirty(sp_old, sp_new) || sp_old.DebugMode != sp_new.DebugMode)
-						{
-							sql = sql + "\r\n" + statementSeparator + "\r\n" + GetCreateBuildUtilityDll(sp_new);				
-						}
-
-						if (sql != null && sql.Length != 0)
-							alterSql = sql;
-
-					}
-					else
-					{
-						//for SQL procedures check if version has changed
-						if (String.Compare(sp_old.Version, sp_new.Version, true) != 0)
-						{
-							sql = Get_AddVersionDDL(sp_old, sp_new, sp_new_FullName, signature);
-						}
-            
-						alterSql = "";         
-					
-						if (sp_old.DebugMode != sp_new.DebugMode)
-							alterSql += getCodeForDebugMode(sp_new);
-
-						if (sp_old.NumResultSets != sp_new.NumResultSets || isSQLBodyDirty(sp_old, sp_new))
-							alterSql += getCodeForResultSets(sp_new);  
-
-						if (String.Compare(sp_old.OS290SetupObject.OS390WLMEnv, sp_new.OS290SetupObject.OS390WLMEnv, true) != 0)
-							alterSql = alterSql + " " + getCodeForWLMEnv(sp_new); 
-
-						if (sp_old.OS290SetupObject.AsuTimeLimit != sp_new.OS290SetupObject.AsuTimeLimit)
-							alterSql = alterSql + getCodeForAsuTimeLimit(sp_new); 
-					
-						if (sp_old.OS290SetupObject.SQLDataAccess != sp_new.OS290SetupObject.SQLDataAccess)
-							alterSql = alterSql + " " + getCodeForSQLDataAccess(sp_new);
-
-						// A changed body needs ALTER ... REPLACE with the complete parameter list
-						// and body. Option changes alone use ALTER ... ALTER. Either one targets
-						// the active version when the old version is active, and otherwise the
-						// named new version.
-						if (isSQLBodyDirty(sp_old, sp_new))
-						{
-							string tempAlterBitActive = "";
-							if (sp_old.OS290SetupObject.IsActive == true)
-								tempAlterBitActive = " ACTIVE VERSION ";
-							else
-								tempAlterBitActive = " VERSION " + sp_new.Version;
-	
-							sql = sql 
-								+ " ALTER PROCEDURE " + sp_new_FullName
-								+ " REPLACE " + tempAlterBitActive 
-								+ "(" + sp_new.ParamDecl + ") " + "\r\n";
-						
-							if (alterSql != null && alterSql.Length != 0)
-								sql = sql + alterSql + "\r\n";
-						
-							sql = sql + sp_new.SQLBody 
-								+ "\r\n" + statementSeparator + "\r\n";
-						}
-						else if (alterSql != null && alterSql.Trim().Length != 0)
-						{
-							string tempAlterBitActive = "";
-							if (sp_old.OS290SetupObject.IsActive == true)
-								tempAlterBitActive = " ACTIVE VERSION ";
-							else
-								tempAlterBitActive = " VERSION " + sp_new.Version;
-
-							sql = sql 
-								+ " ALTER PROCEDURE " + sp_new_FullName
-								+ " ALTER " + tempAlterBitActive + "\r\n";
-						
-							sql = sql + alterSql;
-						
-							sql = sql + "\r\n" + statementSeparator + "\r\n";
-						}
-					
-					}
-
-					// Grant and revoke differences are appended after the alter statements on
-					// every path except drop and recreate and a changed SQL version, where
-					// GetCreateDDL or Get_AddVersionDDL already adds the privileges.
-					string compare = null;
-					if (String.Compare(sp_old.OS290SetupObject.ProcedureType, OS390Settings.EXTERNAL, true) == 0 || String.Compare(sp_old.Version, sp_new.Version, true) == 0)
-						compare = constructAlterPrivilegesSql(sp_old, sp_new);
-				
-					if (compare != null && compare.Trim().Length > 0)
-					{
-
-						sql = sql + "\n\r" + compare;
-					}
-					//end of code for AlterPrivileges
-				}
-
-			}
-			catch (VSCreateDDLException exc)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CREATEDDL).TraceError, exc.StackTrace);
-				sql += exc.DDL;
-				VsaiDB2Trace.FncData(630, 1, exc.StackTrace);
-			}
-			catch (Exception exc)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CREATEDDL).TraceError, exc.StackTrace);
-				VsaiDB2Trace.FncData(630, 2, exc.StackTrace);
-			}
-                  		
-			if (validationErrors != null && validationErrors.Length != 0)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CREATEDDL).TraceError, validationErrors);
-				VsaiDB2Trace.FncData(630, 3, validationErrors);
-				throw new VSCreateDDLException(validationErrors, sql);
-			}
-
-			VsaiDB2Trace.FncData(630, 4, sql);
-			return sql;
-		}
-
-		/*
-		Generate the ddl code that rebuilds the procedure library.
-		*/
-		
-		private string GetCreateBuildUtilityDll(StoredProcedure newSP)
-		{
-			string ddl = "";
-			
-			// Only DISALLOW rebuilds without debug support; every other debug mode rebuilds the
-			// debug variant.
-			if (newSP.DebugMode == StoredProcedure.DebugModeOptions.DISALLOW)
-				ddl = "ALTER REBUILD PROCEDURE ";
-			else
-				ddl = "ALTER REBUILD DEBUG PROCEDURE ";
-			
-			ddl = ddl + newSP.SchemaName + "." + newSP.Name + "()\r\n";
-			
-			ddl += " LANGUAGE SQL\r\n";
-			
-			ddl += newSP.SQLBody;
-
-			ddl += GeneateTheWLMEnvScriptOption(newSP);
-			return ddl;
-		}
-
-		public string Get_AddVersionDDL(StoredProcedure oldSP, StoredProcedure newSP, string newSP_FullName, string newSignature)
-		{
-			string	sql = "";
-			string alterSql = "";
-
-			alterSql += getCodeForDebugMode(newSP);
-			alterSql += getCodeForResultSets(newSP); 
-			alterSql += getCodeForWLMEnv(newSP);
-			alterSql += getCodeForAsuTimeLimit(newSP);
-                 
-			// The new version gets its full parameter declaration, its options and its body in one
-			// ADD VERSION statement.
-			sql = sql 
-				+ " ALTER PROCEDURE " + newSP_FullName
-				+ " ADD VERSION " + newSP.Version + " (" + newSP.ParamDecl + ") " + "\r\n";
-           
-			if (alterSql != null && alterSql.Length != 0)
-				sql += alterSql;
-
-					sql += newSP.SQLBody + "\r\n" + statementSeparator + "\r\n";
-			
-			string compare = constructAlterPrivilegesSql(oldSP, newSP);
-            if (compare != null && compare.Trim().Length > 0)
-            {
-                sql = sql + "\n\r" + compare;
-            }
-            //end of code for AlterPrivileges
-			return sql;
-		}
-
-        public override string GetDropDDL(IProcedure dbObject)		
-		{			
-			// Uses the user's statement separator, or "@" when none is configured. The Drop
-			// Version menu drops only sp.Version; any other menu drops the whole procedure. Each
-			// statement is followed by a COMMIT.
-			string  sVersionDDL = "DROP ";			
-            
-			StoredProcedure sp = dbObject as StoredProcedure;
-
-			string termChar = null;
-			bool fVal = UserSettingsUtil.getStatementSeparator(out termChar);
-			if (!fVal)
-				termChar = "@";
-                     
-			string schemaPart = sp.SchemaName;
-			if (schemaPart != null && schemaPart.Trim().Length > 0)
-				schemaPart = schemaPart + ".";
-
-			if (sp.MenuInvoked == StoredProcedure.InvocationMenus.DROP_VERSION)
-			{
-				sVersionDDL = " ALTER PROCEDURE " + schemaPart + sp.Name
-								+ " DROP VERSION " + sp.Version + "\r\n" + termChar + "\r\n"
-								+ "COMMIT\r\n" + termChar + "\r\n";
-			}
-			else
-				//regular drop option
-			{
-				sVersionDDL = sVersionDDL + "PROCEDURE " + schemaPart + sp.Name 
-					+ "\r\n" + termChar + "\r\n"
-					+ "COMMIT\r\n" + termChar + "\r\n";
-			}
-			return sVersionDDL;
-		}
-
-		public		override VSCommand GetDbObjectDetails()
-		{
-			string filter = null;
-			if (Filter != null)
-				filter = Filter.GetFilterString("PROCSCHEMA", "PROCNAME");
-
-			return GetSQLCommand(getSQLDetails(filter));
-		}
-
-		public		override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
-		{
-			if (schemaName == null || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.METADATA).TraceError, "ArgumentException: GetDbObjectDetails");
-				VsaiDB2Trace.FncData(629, 1, "ArgumentException: GetDbObjectDetails");
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.LockObjects).TraceError, "ArgumentException: GetDbObjectDetails");
 				throw new ArgumentException("GetDbObjectDetails");
 			}
-		
-			// RTRIM on both columns lets a padded catalog value such as 'MYSCHEMA  ' match the
-			// unpadded name passed in.
-			string aFilter = " where RTRIM(PROCSCHEMA) = '" + EscapeLiteral(schemaName) + "' and RTRIM(PROCNAME) = '" + EscapeLiteral(uniqueName) + "'";
-			return GetSQLCommand(getSQLDetails(aFilter));
+
+			// Filters on PROCNAME, so every specific routine that shares the name contributes its
+			// parameters.
+			string querySpec =  " where RTRIM(PROCSCHEMA) = '" + EscapeSqlLiteral(schemaName) +
+				"' and RTRIM(PROCNAME) = '" +
+				EscapeSqlLiteral(uniqueName) + "'";
+			return GetSQLCommand(GetSQLDetails(querySpec));
 		}
 
-		private string getSQLDetails(string aFilter)
-		{
-			if (aFilter == null)
-				aFilter = "";
-			
-			// One row per parameter, ordered by specific name and then ordinal, so the rows for
-			// each procedure arrive together and in declaration order. ROWTYPE maps 'P' to IN and
-			// 'O' to OUT; any other value is reported as INOUT.
-			return "SELECT PROCSCHEMA, PROCNAME, SPECIFICNAME, PARMNAME, TYPENAME, UDSCHEMA, TEMP.DATATYPEID, " +
-				"TEMP.SOURCETYPEID, cast(TEMP.LENGTH as int) AS LENGTH, cast(TEMP.SCALE as int) AS SCALE, " +
-				"PARM_MODE, COLLID, AS_LOCATOR, TEMP.ENCODING_SCHEME, ROWTYPE, ORDINAL, ISBINARYDATA, " +
-				"DT.SOURCETYPE AS SOURCETYPE, DT.LENGTH AS DATATYPE_LENGTH, DT.SCALE AS DATATYPE_SCALE, " +
-				"DT.ARRAYLENGTH AS ARRAY_LENGTH " +
-				"FROM (SELECT PARMS.SCHEMA AS PROCSCHEMA, PARMS.NAME AS PROCNAME, " + 
-				"PARMS.SPECIFICNAME AS SPECIFICNAME, PARMNAME, TYPENAME, TYPESCHEMA AS UDSCHEMA, " +
-				"DATATYPEID, SOURCETYPEID, LENGTH, SCALE, CASE ROWTYPE WHEN 'P' THEN 'IN' " +
-				"WHEN 'O' THEN 'OUT' ELSE 'INOUT' END AS PARM_MODE, ROUT.COLLID AS COLLID, " +
-				"LOCATOR AS AS_LOCATOR, ENCODING_SCHEME, ROWTYPE, ORDINAL, PARMS.SUBTYPE AS ISBINARYDATA " +
-				"FROM SYSIBM.SYSPARMS PARMS, SYSIBM.SYSROUTINES ROUT WHERE ROUT.ROUTINETYPE = 'P' " +
-				"AND ROUT.SPECIFICNAME = PARMS.SPECIFICNAME AND ROUT.VERSION = PARMS.VERSION And " +
-				"(ROUT.ACTIVE = 'Y' or ROUT.ACTIVE='') AND " +
-				"ROUT.SCHEMA = PARMS.SCHEMA ) AS TEMP  " + 
-                "LEFT OUTER JOIN SYSIBM.SYSDATATYPES DT " +
-                "ON (DT.NAME = TYPENAME AND DT.SCHEMA = UDSCHEMA) " +
-				aFilter + " ORDER BY TEMP.SPECIFICNAME, TEMP.ORDINAL ASC";
-		}
+    /// <summary>
+    /// returns the SQL to get the ProcParameters based on the WHERE clause passed in
+    /// </summary>
+    /// <param name="whereClause"></param>
+    /// <returns></returns>
+	  private string GetSQLDetails(string whereClause)
+	  {
+	    // A null clause becomes empty, so the query runs unfiltered.
+	    if (whereClause == null) 
+				whereClause = "";
+	    // SYSPARMS rows are paired with their routine by specific name and schema. PARM_MODE maps
+	    // ROWTYPE 'P' to IN, 'O' to OUT and every other value to INOUT. Sorting by SPECIFICNAME
+	    // and then ORDINAL keeps each routine's parameters together, in position order.
+	    return "SELECT PROCSCHEMA, PROCNAME, SPECIFICNAME, PARMNAME, TYPENAME, UDSCHEMA, DATATYPEID, " +
+				 "SOURCETYPEID, LENGTH, SCALE, PARM_MODE, COLLID, AS_LOCATOR, ENCODING_SCHEME, ROWTYPE, ORDINAL, " + 
+				 "ISBINARYDATA FROM (" +
+				 "SELECT PARMS.SCHEMA AS PROCSCHEMA, PARMS.NAME AS PROCNAME, PARMS.SPECIFICNAME AS SPECIFICNAME, " + 
+				 "PARMNAME, TYPENAME, TYPESCHEMA AS UDSCHEMA, DATATYPEID, SOURCETYPEID, LENGTH, "+
+				 "SCALE, CASE ROWTYPE WHEN 'P' THEN 'IN' WHEN 'O' THEN 'OUT' ELSE 'INOUT' END AS PARM_MODE, " +
+				 "ROUT.COLLID AS COLLID, LOCATOR AS AS_LOCATOR, ENCODING_SCHEME, ROWTYPE, ORDINAL, "+
+				 "PARMS.SUBTYPE AS ISBINARYDATA "+ 
+				 "FROM SYSIBM.SYSPARMS PARMS, SYSIBM.SYSROUTINES ROUT WHERE ROUT.ROUTINETYPE = 'P' " + 
+				 "AND ROUT.SPECIFICNAME = PARMS.SPECIFICNAME AND ROUT.SCHEMA = PARMS.SCHEMA ) AS TEMP " + whereClause +
+				 " ORDER BY TEMP.SPECIFICNAME, TEMP.ORDINAL ASC ";
+	  }
+    /// <summary>
+    /// adds an ORDINAL column at the end of the data table
+    /// </summary>
+    /// <param name="dt"></param>
+	  protected  override void customizeVSDataTableDetails(ref System.Data.DataTable dt)
+	  {
+	    // A null table is rejected before the base customization runs on it.
+	    if (dt == null) throw new ArgumentException("customizeVSDataTable");
+	    base.customizeVSDataTableDetails(ref dt);
+	    // When the query already supplied ORDINAL, as GetSQLDetails does, the column and its
+	    // values are left untouched.
+	    if (dt.Columns["ORDINAL"] != null) return;
+	    dt.Columns.Add("ORDINAL");
+	    // Columns.Add with only a name creates a string column, so each existing row gets the text
+	    // 0.
+	    if (dt.Columns["ORDINAL"] == null) return;
+      //initialize the ordinals
+		foreach (DataRow row in dt.Rows) 
+		  row["ORDINAL"] = 0;
+	  }
 
-        public override VSCommand GetSetCurrentRoutineVersion(string version)
-        {
-            // The version is bound as a parameter, not written into the SQL text. A null version
-            // is sent as an empty string.
-            VSCommand sqlCommand = VsConnectionInst.CreateCommand(
-                "SET CURRENT ROUTINE VERSION = ?");
-            VSParameter paramIn = sqlCommand.CreateParameter();
-            sqlCommand.DbCommandInst.Parameters.Add(paramIn.DbParameterInst);
-            paramIn.DbParameterInst.Value = version == null ? string.Empty : version;
-            return sqlCommand;
-        }
-		
-        public VSCommand GetDbArrayObjectDetails()
-		{			
-			// Only array types (ARRAYLENGTH greater than 0) whose source type is one of the listed
-			// built-in types are returned, sorted by name.
-			string sql = "SELECT NAME, SCHEMA, SOURCETYPE, LENGTH, SCALE, ARRAYLENGTH " +
-						 "FROM SYSIBM.SYSDATATYPES WHERE (ARRAYLENGTH > 0) AND" +
-						 "((SOURCETYPE = 'VARCHAR') OR (SOURCETYPE = 'INTEGER') OR (SOURCETYPE = 'DECIMAL') OR " + 
-						 "(SOURCETYPE = 'BIGINT') OR (SOURCETYPE = 'CHARACTER') OR " +
-						 "(SOURCETYPE = 'DATE') OR (SOURCETYPE = 'DECFLOAT') OR " + 
-						 "(SOURCETYPE = 'DOUBLE') OR (SOURCETYPE = 'DECIMAL') OR " + 
-						 "(SOURCETYPE = 'FLOAT') OR (SOURCETYPE = 'DYNARRAY') OR " + 
-						 "(SOURCETYPE = 'GRAPHIC') OR (SOURCETYPE = 'NUMERIC') OR " + 
-						 "(SOURCETYPE = 'REAL') OR (SOURCETYPE = 'SMALLINT') OR " + 
-						 "(SOURCETYPE = 'TIME') OR " + 
-						 "(SOURCETYPE = 'TIMESTAMP') OR (SOURCETYPE = 'VARGRAPHIC')) ORDER BY NAME";
-			
-			return GetSQLCommand(sql);
-		}
+    public override string GetCreateDDL(IProcedure dbObject)
+    {
+      // validationErrors is instance state that GetPrivilege also appends to. It must be cleared
+      // before each script is built, or errors from an earlier call would end up in this one.
+      validationErrors = "";
 
-		public override void CreateUIParamPropertyInst()
-		{
-			UIParamPropertiesInst = new SPParamPropZv11(this);
-		}
+      t sp = dbObject as t;
+      DataConn dataConn = sp.Parent as DataConn;
+
+      // A missing name is recorded but generation goes on, so the final exception can carry the
+      // partial script.
+      if (StringUtil.IsNullOrEmpty(sp.Name))
+        validationErrors += CNLS.loadString("USER_ERROR_PROC_NAME") + "\r\n";
+
+      String expDDL = "";
+      // Without a schema the bare name is used; otherwise CombineTheNames joins the schema and the
+      // name.
+      if (StringUtil.IsNullOrEmpty(sp.SchemaName))
+        expDDL = "CREATE PROCEDURE " + sp.Name + "\r\n";
+      else
+        expDDL = "CREATE PROCEDURE " + SQLIdentifierFormatter.CombineTheNames(sp.SchemaName, sp.Name) + "\r\n";
+
+	  // Clauses follow a fixed order: RESULT SETS, EXTERNAL NAME, LANGUAGE SQL, COLLID, WLM
+	  // ENVIRONMENT, ASUTIME, data access, run options, stay resident, security, then language
+	  // options. Each helper returns an empty string when its value is absent.
+	  expDDL += getCodeForResultSets(sp);
+	  expDDL += getCodeForExternalName(sp);
+      expDDL += "LANGUAGE SQL\r\n";
+
+      // A blank or missing COLLID becomes NO COLLID, so exactly one of the two forms is always
+      // written.
+      if (sp.PROCEDURE != null && sp.PROCEDURE.COLLID != null && sp.PROCEDURE.COLLID.Trim().Length != 0)
+        expDDL += "COLLID " + sp.PROCEDURE.COLLID + "\r\n";
+      else
+        expDDL += " NO COLLID \r\n";
+
+      // WLM ENVIRONMENT is written only when a non-blank value exists.
+      if (sp.PROCEDURE != null && sp.PROCEDURE.WLM_ENV != null && sp.PROCEDURE.WLM_ENV.Trim().Length != 0)
+        expDDL += "WLM ENVIRONMENT " + sp.PROCEDURE.WLM_ENV + "\r\n";
+
+      if (sp.PROCEDURE != null)
+      {
+        expDDL += getCodeForAsuTimeLimit(sp);
+      }
+      if (sp.PROCEDURE != null)
+      {
+        expDDL += getCodeForSQLDataAccess(sp);
+      }
+
+      expDDL += getCodeForRunOptions(sp);
+	  expDDL += getCodeForStayResident(sp);
+	  expDDL += getCodeForSecurity(sp);
+      expDDL += sp.GetLanguageOptions();
+
+      // Appended after the language options, so the WLM refresh option follows the statement as
+      // its own separated block.
+      expDDL += GeneateTheWLMEnvScriptOption(sp);
+
+      //for privilege statements
+      String expDDLPrivilege = GetPrivilege(dataConn, sp);
+      if (StringUtil.NotEmpty(expDDLPrivilege))
+        expDDL += expDDLPrivilege;
+
+      // The exception carries both the messages and the DDL built so far, so a caller can still
+      // show the script.
+      if (validationErrors != null && validationErrors.Length != 0)
+      {
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceError, validationErrors);
+        throw new VSCreateDDLException(validationErrors, expDDL);
+      }
+      
+      return expDDL;
     }
+
+    #region For Create Procedure Script Generation
+
+    /// <summary>
+    /// Generates the code for the wlm environment
+    /// </summary>
+    /// <param name="sp"></param>
+    /// <returns></returns>
+    public string GeneateTheWLMEnvScriptOption(t sp)
+    {
+      String scriptDDL = "";
+      // Written whenever PROCEDURE exists, even when WLM_ENV is null, which concatenates as empty
+      // and gives WLMRefresh="". The text opens with a line break, then statementSeparator on its
+      // own line, the -- option line, and statementSeparator again.
+      if(sp != null && sp.PROCEDURE != null)
+      {
+        scriptDDL = "\r\n" + statementSeparator+
+          "\r\n"+
+          "-- <ScriptOptions WLMRefresh=\"" +
+          sp.PROCEDURE.WLM_ENV + "\" />\r\n"+
+          statementSeparator;
+      }
+      return scriptDDL;
+    }
+    #endregion
+
+
+
+    /// <summary>
+    /// Gets the grant/revokes for the procedure object
+    /// </summary>
+    /// <param name="Z_dataConn"></param>
+    /// <param name="t_procedure"></param>
+    /// <returns></returns>
+    private string GetPrivilege(DataConn Z_dataConn, t t_procedure)
+    {
+      string expDDLPrivilege = "";
+      try
+      {
+        // Grant text comes from the connection's routine privilege provider. With no connection or
+        // no provider, the result stays empty.
+        if (null != Z_dataConn && Z_dataConn.VsConnInst != null)
+        {
+          VSPrivilege privilege = Z_dataConn.VsConnInst.PrivilegeRoutineObjectProvider;
+          if (privilege != null)
+            expDDLPrivilege += privilege.GetGrantRevokeStatement(t_procedure.Privilege, t_procedure);
+        }
+      }
+      catch (VSCreateDDLException ex) //Ignore exception as it will skip doing privilege DDL generation, otherwise we will lose entire DDL generation
+      {
+
+        // A VSCreateDDLException that has a message adds a localized heading and that message to
+        // validationErrors and keeps the exception's partial DDL. GetCreateDDL then both includes
+        // the grants and throws.
+        if (null != ex.Message && ex.Message.Length != 0)
+        {
+          validationErrors += CNLS.loadString("USER_ERROR_PRIVILEGE_DEF") + "\r\n";
+          validationErrors += ex.Message + "\r\n";
+          expDDLPrivilege += ex.DDL;
+        }
+        
+      }
+      catch (Exception ex)
+      {
+				// Any other failure is only traced, and whatever grant text was built is returned.
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPKG).TraceError, ex.StackTrace);
+      }
+      return expDDLPrivilege;
+    }
+
+    /// <summary>
+    /// Builds grant and revoke text from the difference between a target procedure's privilege list
+    /// and a reference procedure's list. The provider is asked only when both lists exist and are
+    /// non-empty. The connection comes from the reference procedure, and any exception is traced
+    /// and gives an empty string.
+    /// </summary>
+    private string GetPrivilege(t Tgt_procedure, t Ref_procedure)
+    {
+      String expDDLPrivilege = "";
+      DataConn dataConn = Ref_procedure.Parent as DataConn;
+      //
+      // Get the grant statements
+      //
+      try
+      {
+        if ((null != Tgt_procedure.Privilege) && (null != Ref_procedure.Privilege) &&
+            Tgt_procedure.Privilege.Count > 0 &&
+            Ref_procedure.Privilege.Count > 0)
+        {
+          VSPrivilege privilege = dataConn.VsConnInst.PrivilegeRoutineObjectProvider;
+          if (privilege != null)
+            expDDLPrivilege += privilege.GetGrantRevokeStatement(Tgt_procedure.Privilege,
+                                                                 Ref_procedure.Privilege,
+                                                                 Ref_procedure);
+        }
+      }
+      catch (Exception ex)
+      {
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPKG).TraceError, ex.Message);
+      }
+      return expDDLPrivilege;
+    }
+
+    /// <summary>
+    /// gets the db2 statement to drop a procedure
+    /// </summary>
+    /// <param name="schemaName"></param>
+    /// <param name="uniqueName"></param>
+    /// <returns></returns>
+    public override VSCommand GetDbObjectDrop(string schemaName, string uniqueName)
+    {
+      // Both parts are required. FormatModelIdentifier is applied to each part separately before
+      // they are joined with a dot.
+      if (null == schemaName || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
+      {
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CreateObjects).TraceError, "ArgumentException: GetDbObjectDrop");
+        throw new ArgumentException("GetDbObjectDrop");
+      }
+      string drpStmt = "drop procedure " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(uniqueName);
+      return GetSQLCommand(drpStmt);
+    }
+
+    /// <summary>
+    /// returns the DROP statement for the stored procedure
+    /// This method is not being called by DB2.NET's TreeView, it internally is being used
+    /// </summary>
+    /// <param name="dbObject">The Stored Procedure (IProcedure) object for which
+    /// the DROP statement has to be generated </param>
+    /// <returns>string</returns>
+    public override string GetDropDDL(IProcedure dbObject)
+    {
+      string stmtSep = null;
+      string retDDL = "DROP ";
+	  t spp = dbObject as t;
+      // db2vcxml.p.r fills in the separator; when it returns false, '@' is used.
+      if (!db2vcxml.p.r(ref stmtSep))
+	    stmtSep = "@";
+      String schema = spp.SchemaName;
+      if (schema != null && schema.Trim().Length != 0)
+       schema += ".";
+      // E.g. schema S, name P and separator @ give DROP PROCEDURE S.P, @, COMMIT, @ on four lines.
+      // The dot is added only for a non-blank schema, and a null schema concatenates as empty,
+      // giving DROP PROCEDURE P.
+      retDDL += "PROCEDURE " + schema + spp.Name + "\r\n" + stmtSep + "\r\nCOMMIT\r\n" + stmtSep + "\r\n";
+      return retDDL;
+    }
+
+    /// <summary>
+    /// returns the DROP statement for the stored procedure, the drop
+    /// statement is commented
+    /// 
+    /// </summary>
+    /// <param name="dbObject">The Stored Procedure (IProcedure) object for which
+    /// the DROP statement has to be generated </param>
+    /// <returns>string</returns>
+    public override string GetDropSource(IProcedure dbObject)
+    {
+      string stmtSep = null;
+      // The DROP and COMMIT lines are built with a leading --, while the separators are left as
+      // plain lines.
+      string retDDL = "-- Uncomment drop and commit to drop the procedure \r\n\r\n -- DROP ";
+	    t spp=dbObject as t;
+      // Same separator lookup and '@' fallback as GetDropDDL.
+      if (!db2vcxml.p.r(ref stmtSep))
+	      stmtSep = "@";
+      String schema = spp.SchemaName;
+      if (schema != null && schema.Trim().Length != 0)
+        schema += ".";
+      retDDL += "PROCEDURE " + schema + spp.Name + "\r\n" + stmtSep + "\r\n-- COMMIT\r\n" + stmtSep + "\r\n";
+      return VSProviderUtil.GenerateDrop(retDDL);
+    }
+
+    /// <summary>
+    /// Gets the definition/source SQL statement for the specified object.
+    /// This method needs to get implemented for the Visual Studio integration features
+    /// like SQL Query and Server Explorer etc to work properly
+    /// </summary>
+    /// <returns>VSCommand</returns>
+    public override VSCommand GetSourceSQL(string owner, string uniqueName)
+    {
+		// Reads CREATESTMT rows from SYSIBM.SYSROUTINES_SRC for the routine name, matching owner
+		// against SCHEMA. Rows with SEQNO 0 or below are skipped and the rest come back in SEQNO
+		// order. Both values pass through EscapeSqlLiteral.
+		string sql = "select CREATESTMT as TEXT from SYSIBM.SYSROUTINES_SRC" +
+		" where ROUTINENAME = '" + EscapeSqlLiteral(uniqueName) + "'" +
+		" and SCHEMA = '" + EscapeSqlLiteral(owner) + "'" + 
+		" and SEQNO > 0 order by SEQNO";
+		return GetSQLCommand(sql);
+    }
+
+    /// <summary>
+    /// Executes the create statement for the procedure on the database and
+    /// adds the new node to the tree
+    /// </summary>
+    /// <param name="dbObject">The procedure for which the create statement is executed</param>
+    /// <param name="sql"></param>
+    public override int ExecuteCreateObject(IProcedure dbObject, string sql)
+    {
+      // Requires the object and a non-empty script.
+      if (null == dbObject || null == sql || sql.Length == 0)
+        throw new ArgumentException("ExecuteCreateObject");
+
+      try
+      {
+        string resultMessages = null;
+        string supressvd = null;
+
+        // Suppress-version options take priority over debug mode, so only one XML options form is
+        // ever passed.
+        if (null != dbObject.OPTIONS)
+        {
+          supressvd = dbObject.OPTIONS.GetSuppressVersionDataString(false);
+        }
+        if (null != supressvd)
+        {
+          // Loading the string first makes malformed option text fail here. Its inner XML is then
+          // wrapped in a QueryDef element for ExecuteScript.
+          XmlDocument req = new XmlDocument();
+          req.LoadXml(supressvd);
+          string queryDef = "<" + CacheElem.QueryDef.ToString() + ">" +
+                              req.InnerXml +
+                              "</" + CacheElem.QueryDef.ToString() + ">";
+          resultMessages = VsConnectionInst.ExecuteScript(sql, queryDef);
+        }
+        else
+        {
+          // For the Debug mode
+          if (0 < dbObject.IntDebugMode)
+          {
+            // Concatenating the bool writes True, so the DebugMode element holds the text True.
+            // The request is parsed and re-serialized through OuterXml before it is sent.
+            string optionsReq = "<" + CacheElem.CreateOptions.ToString() + ">" +
+                                     "<" + CacheElem.DebugMode.ToString() + ">" + true + "</" + CacheElem.DebugMode.ToString() + ">" +
+                                  "</" + CacheElem.CreateOptions.ToString() + ">";
+            XmlDocument reqOptions = new XmlDocument();
+            reqOptions.LoadXml(optionsReq);
+            resultMessages = VsConnectionInst.ExecuteScript(sql, reqOptions.OuterXml);
+          }
+          else
+            resultMessages = VsConnectionInst.ExecuteScript(sql);
+        }
+
+        // A null reply means success and a non-empty one is an error. An empty string is neither
+        // and also goes on to AddNodeToTree.
+        if (null == resultMessages)
+        {
+          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CreateObjects).TraceInfo, "Successfully created ");
+        }
+        else if (0 < resultMessages.Length)
+        {
+          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CreateObjects).TraceInfo, "Execute create failed  " + resultMessages);
+          throw new VSExecuteDDLException("Execute create failed ", resultMessages);
+        }
+        return AddNodeToTree();
+      }
+      catch (Exception ex)
+      {
+        // Every failure, including the VSExecuteDDLException thrown above, is wrapped in a new
+        // VSExecuteDDLException that is given the caught exception.
+        throw new VSExecuteDDLException("Could not ExecuteCreateObject", ex);
+      }
+    } // end of ExecuteCreateObject
+
+    /// <summary>
+    /// Executes the ALTER DDL for the procedure represented by the oldDbObject based on
+    /// the values in the newDbObject
+    /// </summary>
+    /// <param name="oldDbObject"></param>
+    /// <param name="newDbObject"></param>
+    /// <param name="sql"></param>
+    /// <returns></returns>
+    public override int ExecuteAlterObject(IProcedure oldDbObject, IProcedure newDbObject, string sql)
+    {
+      // Only the two objects are checked; the options for the script come from newDbObject.
+      if (oldDbObject == null || newDbObject == null)
+        throw new ArgumentException("ExecuteAlterObject");
+
+      try
+      {
+        string resultMessages = null;
+        string supressvd = null;
+
+        // Same option handling as ExecuteCreateObject: suppress-version data first, then debug
+        // mode, otherwise a plain run.
+        if (null != newDbObject.OPTIONS)
+        {
+          supressvd = newDbObject.OPTIONS.GetSuppressVersionDataString(false);
+        }
+        if (null != supressvd)
+        {
+          XmlDocument req = new XmlDocument();
+          req.LoadXml(supressvd);
+          string queryDef = "<" + CacheElem.QueryDef.ToString() + ">" +
+                              req.InnerXml +
+                              "</" + CacheElem.QueryDef.ToString() + ">";
+          resultMessages = VsConnectionInst.ExecuteScript(sql, queryDef);
+        }
+        else
+        {
+          // For the Debug mode
+          if (0 < newDbObject.IntDebugMode)
+          {
+            string optionsReq = "<" + CacheElem.CreateOptions.ToString() + ">" +
+                                     "<" + CacheElem.DebugMode.ToString() + ">" + true + "</" + CacheElem.DebugMode.ToString() + ">" +
+                                  "</" + CacheElem.CreateOptions.ToString() + ">";
+            XmlDocument reqOptions = new XmlDocument();
+            reqOptions.LoadXml(optionsReq);
+            resultMessages = VsConnectionInst.ExecuteScript(sql, reqOptions.OuterXml);
+          }
+          else
+            resultMessages = VsConnectionInst.ExecuteScript(sql);
+        }
+
+        // A null reply is success, a non-empty reply throws, and an empty reply also reaches
+        // AddNodeToTree.
+        if (null == resultMessages)
+        {
+          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.AlterObjects).TraceInfo, "Successfully created");
+        }
+        else if (0 < resultMessages.Length)
+        {
+          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.AlterObjects).TraceInfo, "Execute alter failed " + resultMessages);
+          throw new VSExecuteDDLException("Execute alter failed " + resultMessages);
+        }
+        return AddNodeToTree();
+      }
+      catch (Exception ex)
+      {
+        // All failures come out as a VSExecuteDDLException that wraps the caught exception.
+        throw new VSExecuteDDLException("Could not ExecuteAlterObject", ex);
+      }
+    }
+
+    /// <summary>
+    /// builds and returns the comments string by comparing the 2 input dbobjects
+    /// </summary>
+    /// <param name="oldDbObject"></param>
+    /// <param name="newDbObject"></param>
+    /// <returns></returns>
+    public override string GetComments(IProcedure oldDbObject, IProcedure newDbObject)
+    {
+      string ret = null;
+      IProcedure oldDB = oldDbObject;
+      IProcedure newDB = newDbObject;
+      try
+      {
+        VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceInfo);
+        // Returns null when either object is missing, before any text is built.
+        if (null == oldDB || null == newDB)
+        { /*Object no longer available on database*/
+          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceError, "Procedure object is null ");
+          return null;
+        }
+        String strDelim = null;
+
+        // A COMMENT statement is produced only when IsPropertyChanged reports a changed Comment.
+        // ret starts null, and null plus a string gives that string, so the result is either the
+        // statement or null.
+        if (UIUtilities.IsPropertyChanged(oldDB.Comment, newDB.Comment))
+        {
+          // The separator comes from db2vcxml.p.r, with '@' when the call returns false.
+          if (!db2vcxml.p.r(ref strDelim))
+            strDelim = "@";
+          ret += GetCommentsNewValue(newDB, strDelim);
+        } // if Commment gets updated
+      }
+      catch (Exception ex)
+      {
+        // Errors are traced and swallowed, so the caller gets null or the text built before the
+        // failure.
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceError, "Error in code generation for comments");
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceError, ex.Message);
+      }
+
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceError, ret);
+      return ret;
+    }
+
+    /// <summary>
+    /// gets the comments for dbObject
+    /// </summary>
+    /// <param name="dbObject"></param>
+    /// <returns></returns>
+    public override string GetComments(IProcedure dbObject)
+    {
+      string ret = null;
+
+      try
+      {
+        VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceInfo);
+        IProcedure procedure = dbObject;
+
+        if (null == procedure)
+        {   /*Object no longer available on database*/
+          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceError, "Table object is null ");
+          return null;
+        }
+
+        string strDelim = null;
+        // Same separator lookup and '@' fallback as the two-object overload.
+        if (!db2vcxml.p.r(ref strDelim))
+          strDelim = "@";
+
+        // The statement is built only when db2vcxml.f.b accepts procedure.Comment; otherwise null
+        // is returned.
+        if (db2vcxml.f.b(procedure.Comment))
+          ret += GetCommentsNewValue(procedure, strDelim);
+
+      }
+      catch (Exception ex)
+      {
+        // Errors are traced and not rethrown, so generation failures show up only as a null
+        // result.
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceError, "Error in code generation for comments");
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceError, ex.Message);
+      } // catch
+
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceError, ret);
+      return ret;
+	}// end of GetComments()
+    
+    /// <summary>
+    /// returns the SQL DDL of the comments for the given procedure object
+    /// used by GetComments
+    /// </summary>
+    /// <param name="procedure"></param>
+    /// <param name="statementDelimiter"></param>
+    /// <returns></returns>
+    string GetCommentsNewValue(IProcedure procedure, string statementDelimiter)
+    {
+      if (null == procedure && null == statementDelimiter)
+        return null;
+      // The result is COMMENT ON PROCEDURE, the CombineTheNames output, IS and the
+      // FormatUserComment text in single quotes, followed by the delimiter on its own line.
+      string expDDLComments =
+          "COMMENT ON PROCEDURE " +
+          SQLIdentifierFormatter.CombineTheNames(
+          procedure.SchemaName, procedure.Name) +
+          " IS '" + SQLIdentifierFormatter.FormatUserComment(procedure.Comment) + "'\r\n" +
+          statementDelimiter + "\r\n";
+      return expDDLComments;
+    }
+
+
+    public string getCodeForAsuTimeLimit(t sp)
+    {
+      string ddl = "";
+      if (sp != null && sp.PROCEDURE != null)
+      {
+        // A zero or negative sp.PROCEDURE.ms gives ASUTIME NO LIMIT; a value of 500 gives ASUTIME
+        // LIMIT 500.
+        if (sp.PROCEDURE.ms <= 0)
+        {
+          ddl += "ASUTIME NO LIMIT \r\n";
+        }
+        else
+        { //cpu time limit
+          ddl += "ASUTIME LIMIT " + sp.PROCEDURE.ms.ToString() + "\r\n";
+        }
+      }
+      return ddl;
+    }
+
+
+    public string getCodeForSQLDataAccess(t sp)
+    {
+      string returnMsg = "";
+      // The stored value is written as is, with no keyword in front, so the clause keyword has to
+      // be part of the stored text.
+      if (sp != null && sp.PROCEDURE != null && sp.PROCEDURE.SQLDataAccess != null)
+        returnMsg = returnMsg + sp.PROCEDURE.SQLDataAccess + "\r\n";
+      return returnMsg;
+    }
+
+
+	public string getCodeForResultSets(t sp)
+    {
+      if (sp != null)
+      {
+		  string ddl = "";
+		  // Zero result sets writes nothing; 2 writes RESULT SETS 2 with a leading space.
+		  if (sp.PROCEDURE != null && sp.PROCEDURE.ResultSets != 0)
+            ddl += " RESULT SETS " + sp.PROCEDURE.ResultSets.ToString() + "\r\n";
+		  return ddl;
+      }
+      return "";
+    }
+
+   
+    public string getCodeForExternalName(t sp)
+    {
+      string ddl = "";
+
+	  // ImplementationLanguage supplies the EXTERNAL NAME text, which is written unquoted; a blank
+	  // value adds nothing.
+	  if (sp.PROCEDURE != null && sp.PROCEDURE.ImplementationLanguage != null)
+      {
+        if (sp.PROCEDURE.ImplementationLanguage.Trim().Length != 0)
+        {
+			ddl += "EXTERNAL NAME " + sp.PROCEDURE.ImplementationLanguage + " \r\n";
+        }
+      }
+
+      return ddl;
+    }
+
+
+
+    public string getCodeForRunOptions(t sp)
+    {
+      string ddl = "";
+
+	  if (sp.PROCEDURE != null && sp.PROCEDURE.RunOptions != null)
+      {
+        // Only an empty string is skipped, with no trimming, and the value goes inside single
+        // quotes unchanged.
+        if (sp.PROCEDURE.RunOptions.Length != 0)
+        {
+			ddl += "RUN OPTIONS '" + sp.PROCEDURE.RunOptions + "'\r\n";
+        }
+      }
+      return ddl;
+    }
+
+   
+    public string getCodeForSecurity(t sp)
+    {
+      string ddl = "";
+
+	  if (sp.PROCEDURE != null && sp.PROCEDURE.ESECURITY != null)
+      {
+        // A blank ESECURITY is skipped; otherwise SECURITY and the value are written.
+        if (sp.PROCEDURE.ESECURITY.Trim().Length != 0)
+        {
+			ddl += "SECURITY " + sp.PROCEDURE.ESECURITY + "\r\n";
+        }
+      }
+
+      return ddl;
+    }
+
+
+    
+    public string getCodeForStayResident(t sp)
+    {  
+      string ddl = "";
+
+	  if (sp.PROCEDURE != null)
+      {
+        // One of the two clauses is written whenever PROCEDURE exists: STRES false gives NO and
+        // true gives YES.
+        if (sp.PROCEDURE.STRES == false)
+        {
+          //NO
+          ddl += " STAY RESIDENT NO \r\n";
+        }
+        else
+        {
+          //YES
+          ddl += " STAY RESIDENT YES\r\n";
+        }
+      }
+
+      return ddl;
+    }
+
+    #region Get Version Routine Cmd
+    public override VSCommand GetVersionRoutineCmd(string schemaName, string routineName, string specificName)
+    {
+       VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.CreateObjects).TraceInfo);
+       // All three names are required, and an empty one throws before the command is created.
+       if (schemaName == null || schemaName.Length == 0 ||
+          routineName == null || routineName.Length == 0 ||
+          specificName == null || specificName.Length == 0 )
+       {
+          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CreateObjects).TraceError, "ArgumentException: GetRunRoutineCmd");
+          throw new ArgumentException("GetVersionRoutineCmd");
+       }
+
+       VSCommand command = null;
+       try
+       {
+          // Returns procedure rows for the owner and name whose ORIGIN is 'N' and ACTIVE is 'N',
+          // adding DEBUG_MODE, VERSION, CREATEDTS and ACTIVE to the usual catalog columns.
+          // schemaName is matched against OWNER, not SCHEMA.
+          command = VsConnectionInst.CreateCommand(  
+             "SELECT " + 
+		 "PROCSCHEMA, PROCNAME, SPECIFICNAME, DEFINER, PARM_COUNT, " +
+		 "CREATEDBY, CREATEDTS, FENCED, LANGUAGE, " + 
+		 "IMPLEMENTATION, CLASS, JAR_SCHEMA, JAR_ID, PARM_STYLE, " +
+		 "CONTAINS_SQL, PROGRAM_TYPE, RESULT_SETS, REMARKS, COLLID, WLM_ENVIRONMENT, BUILDSCHEMA, " +
+		 "BUILDNAME, BUILDOWNER, PRECOMPILE_OPTS, COMPILE_OPTS, PRELINK_OPTS, LINK_OPTS, BIND_OPTS, " +
+		 "JBUILDSCHEMA, JBUILDNAME, JBUILDOWNER, JBIND_OPTS, DEBUG_MODE, VERSION, ORIGIN, " +
+		 "SPECIFICSCHEMA " +
+		 ", ASUTIME, ACTIVE "+
+	   ",EXTERNAL_SECURITY, STAYRESIDENT, RUNOPTS "+
+	   ",BIND_OPTS, BUILDOWNER, BUILDNAME " +
+	   ", COMPILE_OPTS, LINK_OPTS, PRECOMPILE_OPTS, PRELINK_OPTS "+
+	   "FROM (" +
+		 "SELECT " + 
+		 "PP.SCHEMA AS PROCSCHEMA, " +
+		 "PP.NAME AS PROCNAME, " +
+		 "SPECIFICNAME, "+
+		 "PP.CREATEDBY AS DEFINER, " + 
+		 "PARM_COUNT, " +
+		 "DETERMINISTIC, " +
+		 "FENCED, "+
+		 "LANGUAGE, " +
+		 "EXTERNAL_NAME AS IMPLEMENTATION, " +
+		 "CLASS, " +
+		 "PP.JARSCHEMA AS JAR_SCHEMA, " +
+		 "PP.JAR_ID, " +
+		 "PARAMETER_STYLE AS PARM_STYLE, " +
+		 "SQL_DATA_ACCESS AS CONTAINS_SQL, " +
+		 "CREATEDBY, "+
+		 "CREATEDTS, "+
+		 "PROGRAM_TYPE, " +
+		 "RESULT_SETS, "+
+		 "REMARKS, "+
+		 "PP.COLLID AS COLLID, "+
+		 "WLM_ENVIRONMENT, "+
+		 "OPTS.BUILDSCHEMA, "+
+		 "OPTS.BUILDNAME, "+
+		 "OPTS.BUILDOWNER, "+
+		 "PRECOMPILE_OPTS, "+
+		 "COMPILE_OPTS, "+
+		 "PRELINK_OPTS, "+
+		 "LINK_OPTS, "+
+		 "OPTS.BIND_OPTS, "+
+		 "JJ.BUILDSCHEMA AS JBUILDSCHEMA, "+
+		 "JJ.BUILDNAME AS JBUILDNAME, "+
+		 "JJ.BUILDOWNER AS JBUILDOWNER, "+
+		 "JJ.BIND_OPTS AS JBIND_OPTS, "+
+		 "PP.DEBUG_MODE, "+
+		 "PP.VERSION, "+
+		 "PP.ORIGIN, "+
+		 "PP.SCHEMA AS SPECIFICSCHEMA "+
+		 ", PP.ASUTIME, "+
+		 "PP.ACTIVE "+
+	   ",PP.EXTERNAL_SECURITY, PP.STAYRESIDENT, PP.RUNOPTS "+
+	   "FROM " +
+		 "SYSIBM.SYSROUTINES PP " +
+		 "LEFT OUTER JOIN "+
+		 "SYSIBM.SYSROUTINES_OPTS OPTS "+
+		 "ON (PP.SCHEMA = OPTS.SCHEMA AND PP.NAME = ROUTINENAME) "+
+		 "LEFT OUTER JOIN "+
+		 "SYSIBM.SYSJAVAOPTS JJ "+
+		 "ON (PP.JARSCHEMA = JJ.JARSCHEMA AND PP.JAR_ID = JJ.JAR_ID) "+
+		 " where owner='" + EscapeSqlLiteral(schemaName) + "' and name='" + EscapeSqlLiteral(routineName) + "' and routinetype='P' and origin='N' and Active='N') " +
+		 "AS TEMP  ORDER BY PROCNAME, PROCSCHEMA");
+       }
+       catch (System.Exception e)
+       {
+          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CreateObjects).TraceError, "GetRunRoutineCmd failed:" + e.Message);
+          // Any failure while creating the command is traced and rethrown as a
+          // VSProviderException, so the exit trace runs only on success.
+          throw new VSProviderException("GetRunRoutineCmd failed:", e);
+       }
+       VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.CreateObjects).TraceInfo);
+       return command;
+    }
+    #endregion Get Version Routine Cmd
+
+    public override bool SupportsVersion(IProcedure sp)
+	{
+		// Only procedures of type t that are not external support versions; other IProcedure types
+		// defer to the base.
+		if (sp is t) return !IsExternal((t)sp);
+		return base.SupportsVersion(sp);
+    }
+
+	protected static bool IsExternal(t sp)
+	{
+		Boolean r=false;
+
+		// A case-insensitive match of ImplementationLanguageType against PROCEDUREV.ab counts as
+		// external.
+		if (String.Compare(sp.PROCEDURE.ImplementationLanguageType,PROCEDUREV.ab, true)==0) r=true;
+		return r;
+	}
+
+	public override string GetDefaultVersion(IProcedure sp)
+	{
+		if (sp is t)
+		{
+			// External procedures get an empty default version instead of the base value.
+			if (IsExternal((t)sp)) return "";
+		}
+		return base.GetDefaultVersion(sp);
+	}
+
+	// supress specific name supports
+	public override bool SupportsSpecificName()
+	{
+		// Returns false for every procedure, with no check of the connection.
+		return false;
+	}
+
+	/// <summary>
+	/// Per-instance cache of the debugger-level reply. valid starts false by default, so the first
+	/// CheckDebugLevel call queries the server and later calls reuse these fields.
+	/// </summary>
+	struct proceduredebuglevelz
+	{
+		public bool valid;
+		public int rc;
+		public string platform;
+		public string version;
+		public string level;
+		public string build;
+	}
+	proceduredebuglevelz proceduredebuglevel;
+
+	public virtual bool CheckDebugLevel(out int rc,out string platform,out string version,out string level,out string build)
+	{
+        Boolean r=false;
+        // The outputs start empty so that every return path leaves them assigned.
+        rc = 0;
+        platform = "";
+        version = "";
+        level = "";
+        build = "";
+
+        VSCommand command;
+
+		if (this.proceduredebuglevel.valid==false)
+		{
+			command=this.buildDebuggerLevelCommand();
+		}
+		else
+		{
+			// A cached reply answers without a round trip. It returns true with the stored strings
+			// only when the cached rc is 0; otherwise it returns false with the strings left
+			// empty.
+			if (r=(this.proceduredebuglevel.rc==0))
+			{
+				platform = this.proceduredebuglevel.platform;
+                version = this.proceduredebuglevel.version;
+                level = this.proceduredebuglevel.level;
+                build = this.proceduredebuglevel.build;
+			}
+			return r;
+		}
+		try
+		{
+			String reply;
+			// The request is an empty string. The reply XML is parsed into the outputs, which are
+			// then cached.
+			this.CallDebuggerLevelCommand(command,"",out reply);
+			ParseDebuggerLevelResponse(reply,out rc,out platform,out version,out level,out build);
+			// Cache the debuglevel for this conn
+			this.proceduredebuglevel.valid=true;
+			this.proceduredebuglevel.rc=rc;
+			this.proceduredebuglevel.platform=platform;
+			this.proceduredebuglevel.version=version;
+			this.proceduredebuglevel.level=level;
+			this.proceduredebuglevel.build=build;
+			r=(rc==0);
+		}
+		catch (DbException)
+		{
+			// A database or invalid-operation failure returns false and leaves valid unset, so the
+			// next call tries the server again.
+			r=false;
+		}
+		catch (System.InvalidOperationException)
+		{
+			r=false;
+		}
+
+		return r;
+	}
+
+	private void ParseDebuggerLevelResponse(string reply,out int rc,out string platform,
+		out string version,out string level, out string build)
+	{
+		Boolean r = false;
+		rc = 0;
+		platform = "";
+		version = "";
+		level = "";
+		build = "";
+
+		XmlDocument replyXml = new XmlDocument();
+		// LoadXml throws on a reply that is not XML.
+		replyXml.LoadXml(reply);
+
+		XmlNode rc_reply_attribute = replyXml.SelectSingleNode("/PSMDReply/Reply/@rc");
+		if (null != rc_reply_attribute)
+		{
+			String rcValue = rc_reply_attribute.Value;
+			// TryParse sets rc to 0 when the attribute is not a number, and parsing then stops
+			// with empty server fields.
+			r = Int32.TryParse(rcValue, out rc);
+		}
+
+		if (r == false) return;	// reply cannot possibly contain server info if rc non-valid
+		// A non-zero rc, e.g. rc="4", is returned with empty server fields.
+		if (rc != 0) return;
+
+		// Each ServerInfo attribute is optional; a missing one leaves its output as an empty
+		// string.
+		XmlNode platform_attribute = replyXml.SelectSingleNode("/PSMDReply/Reply/ServerInfo/@platform");
+		if (null != platform_attribute)
+			platform=platform_attribute.Value;
+		XmlNode version_attribute = replyXml.SelectSingleNode("/PSMDReply/Reply/ServerInfo/@version");
+		if (null != version_attribute)
+			version=version_attribute.Value;
+		XmlNode level_attribute = replyXml.SelectSingleNode("/PSMDReply/Reply/ServerInfo/@level");
+		if (null != level_attribute)
+			level=level_attribute.Value;
+		XmlNode build_attribute = replyXml.SelectSingleNode("/PSMDReply/Reply/ServerInfo/@build");
+		if (null != build_attribute)
+			build=build_attribute.Value;
+
+		return;
+	}
+
+	protected virtual VSCommand buildDebuggerLevelCommand()
+	{
+		VSCommand command;
+
+		// Calls DB2DEBUG.DEBUGGERLEVEL as a stored procedure with an input REQUESTXML and an
+		// output REPLYXML, each a VarChar of size 4000.
+		command=VsConnectionInst.CreateCommand("DB2DEBUG.DEBUGGERLEVEL");
+		command.DbCommandInst.CommandText = "DB2DEBUG.DEBUGGERLEVEL";
+		command.DbCommandInst.CommandType = System.Data.CommandType.StoredProcedure;
+
+		VSParameter parameter;
+
+		parameter = command.CreateParameter();
+		parameter.DbParameterInst.ParameterName = "REQUESTXML";
+		((DB2Parameter)parameter.DbParameterInst).DB2Type = DB2Type.VarChar;
+		parameter.DbParameterInst.Size = 4000;
+		parameter.DbParameterInst.Direction = ParameterDirection.Input;
+		parameter.DbParameterInst.Value = null;
+		command.DbCommandInst.Parameters.Add(parameter.DbParameterInst);
+
+		parameter = command.CreateParameter();
+		parameter.DbParameterInst.ParameterName = "REPLYXML";
+		((DB2Parameter)parameter.DbParameterInst).DB2Type = DB2Type.VarChar;
+		parameter.DbParameterInst.Size = 4000;
+		parameter.DbParameterInst.Direction = ParameterDirection.Output;
+		parameter.DbParameterInst.Value = null;
+		command.DbCommandInst.Parameters.Add(parameter.DbParameterInst);
+
+		return command;
+	}
+
+	protected virtual void CallDebuggerLevelCommand(VSCommand debuggerLevelCommand,string request,out string reply)
+	{
+		// Sets the request and clears any earlier reply so that it is not carried into this call.
+		// It then runs the procedure and reads REPLYXML as a string.
+		debuggerLevelCommand.DbCommandInst.Parameters["REQUESTXML"].Value = request;
+		debuggerLevelCommand.DbCommandInst.Parameters["REPLYXML"].Value = null;
+
+		debuggerLevelCommand.DbCommandInst.ExecuteNonQuery();
+
+		reply=(string)debuggerLevelCommand.DbCommandInst.Parameters["REPLYXML"].Value;
+	}
+
+    #endregion Implement IVSDBObject methods
+  } //end of ProcedureZ
 }

@@ -1,1158 +1,1609 @@
-/*
- * Queries the SYSIBM routine catalog for procedures, their parameters, source text and inactive
- * versions, and turns a procedure model into CREATE, DROP, COMMENT and grant text. GetCreateDDL
- * walks a fixed chain of getCodeFor helpers and then GetPrivilege; both share the inherited
- * validationErrors field, and any error they collect ends in a VSCreateDDLException that carries
- * the script built so far. ExecuteCreateObject and ExecuteAlterObject send a script to the
- * connection, with optional XML options, and then add a tree node. CheckDebugLevel calls a server
- * procedure once, parses its XML reply and caches the result for later calls on the same instance.
- */
-using System;
-using System.Data;
-using System.Data.Common;
-using System.Diagnostics;
-using System.Xml;
-using IBM.Data.Tools;
-using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.BravoZa;
-using IBM.Data.DB2;
-using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Utilities.Common;
-using Microsoft.VisualStudio.Data;
-
-
-
 namespace IBM.Data.Tools.Provider.DB2.zSeries
 {
-  /// <summary>
-  /// Stored procedure provider for DB2 on zSeries.
-  /// </summary>
-  [CLSCompliant(false)]
-	public class ProcedureZ : VSProcDB2
-	{ 
-       #region Implement IVSDBObject methods
+	using System;
+	using System.Data;
+	using System.Data.Common;
+	using System.Drawing;
+	using System.Windows.Forms;
+	using System.Xml;
+	using System.Resources;
 
-	  /// <summary>
-	  /// Constructor
-	  /// </summary>
-	  /// <param name="vsConnection"></param>
-	  public ProcedureZ(VSConnection vsConnection) : base(vsConnection)
-		{	   
-		  // Ties the display name to the PROCNAME alias that the catalog queries below produce.
-		  this.NameColumnName = "PROCNAME";
-		  this.UIParamPropertiesInst = new SPPARAMOS390Properties(this.VsConnectionInst);
-		}// ProcedureZ
+	using Microsoft.VisualStudio.Data;	
+    using VsShell = Microsoft.VisualStudio.Shell;
+    using VsShellInterop = Microsoft.VisualStudio.Shell.Interop;
 
-	  /// <summary>
-	  /// Rebuilds the parameter-properties object that the constructor also sets, against the
-	  /// current VsConnectionInst.
-	  /// </summary>
-	  public override void CreateUIParamPropertyInst()
-		{
-		  this.UIParamPropertiesInst = new SPPARAMOS390Properties(this.VsConnectionInst);
-		}
+    using IBM.Data.Tools.BravoZa;
 
-	  /// <summary>
-	  /// doubles the single quotes of a value that is placed inside a SQL string literal
-	  /// </summary>
-	  /// <param name="value"></param>
-	  /// <returns></returns>
-	  private static string EscapeSqlLiteral(string value)
-		{
-		  // Doubling each quote keeps the value inside its literal, e.g. it's becomes it''s. Null
-		  // stays null, and concatenating null then gives the empty literal ''.
-		  return value == null ? null : value.Replace("'", "''");
-		}
-
-	  /// <summary>
-	  /// Matches one procedure by schema and SPECIFICNAME rather than PROCNAME. RTRIM drops
-	  /// trailing blanks from the catalog value, so a plain name compares equal.
-	  /// </summary>
-	  public override VSCommand GetDbObject(String schemaName, String uniqueName)
-		{
-			String addClause = " where RTRIM(PROCSCHEMA) = '" + EscapeSqlLiteral(schemaName) +
-				"' and RTRIM(SPECIFICNAME) = '" +
-				EscapeSqlLiteral(uniqueName) + "'";
-			return GetZSelectProcedureCommand(addClause);
-		}
-
-		/// <summary>
-		/// The inner select renames SYSIBM.SYSROUTINES columns to the PROCSCHEMA and PROCNAME
-		/// aliases so that the outer addClause can filter on them. The two LEFT OUTER JOINs keep
-		/// procedures that have no build options or Java options, leaving those columns null. Only
-		/// ROUTINETYPE 'P' rows are returned, and addClause must be empty or start with a where.
-		/// </summary>
-		private VSCommand GetZSelectProcedureCommand(string addClause)
-		{
-			return GetSQLCommand("SELECT PROCSCHEMA, PROCNAME, SPECIFICNAME, DEFINER, PARM_COUNT, " +
-								 "FENCED, LANGUAGE, IMPLEMENTATION, CLASS, JAR_SCHEMA, JAR_ID, PARM_STYLE, " +
-								 "CONTAINS_SQL, PROGRAM_TYPE, RESULT_SETS, REMARKS, COLLID, WLM_ENVIRONMENT, "+
-								 "BUILDSCHEMA, BUILDNAME, BUILDOWNER, PRECOMPILE_OPTS, COMPILE_OPTS, "+
-								 "PRELINK_OPTS, LINK_OPTS, BIND_OPTS, JBUILDSCHEMA, JBUILDNAME, JBUILDOWNER, " +
-								 "JBIND_OPTS  "+
-								 ", ASUTIME, SQLDATAACCESS "+
-								 ",EXTERNAL_SECURITY, STAYRESIDENT, RUNOPTS "+
-								 "FROM (SELECT PP.SCHEMA AS PROCSCHEMA, PP.NAME AS PROCNAME, SPECIFICNAME, " +
-								 "PP.CREATEDBY AS DEFINER, PARM_COUNT,  DETERMINISTIC, " +
-								 "FENCED, LANGUAGE, EXTERNAL_NAME AS IMPLEMENTATION, CLASS, PP.JARSCHEMA AS JAR_SCHEMA, " +
-								 "PP.JAR_ID, PARAMETER_STYLE AS PARM_STYLE, SQL_DATA_ACCESS AS CONTAINS_SQL,  " +
-								 "PROGRAM_TYPE, RESULT_SETS, REMARKS, PP.COLLID AS COLLID, WLM_ENVIRONMENT, "+
-								 "OPTS.BUILDSCHEMA, OPTS.BUILDNAME, OPTS.BUILDOWNER, PRECOMPILE_OPTS, "+
-								 "COMPILE_OPTS, PRELINK_OPTS, LINK_OPTS, OPTS.BIND_OPTS, JJ.BUILDSCHEMA AS JBUILDSCHEMA, "+
-								 "JJ.BUILDNAME AS JBUILDNAME, JJ.BUILDOWNER AS JBUILDOWNER, JJ.BIND_OPTS AS JBIND_OPTS " +
-								 ", PP.ASUTIME, SQL_DATA_ACCESS AS SQLDATAACCESS "+
-								 ",PP.EXTERNAL_SECURITY, PP.STAYRESIDENT, PP.RUNOPTS "+
-								 "FROM SYSIBM.SYSROUTINES PP " +
-								 "LEFT OUTER JOIN SYSIBM.SYSROUTINES_OPTS OPTS " +
-								 "ON (PP.SCHEMA = OPTS.SCHEMA AND PP.NAME = ROUTINENAME) " +
-								 "LEFT OUTER JOIN SYSIBM.SYSJAVAOPTS JJ " +
-								 "ON (PP.JARSCHEMA = JJ.JARSCHEMA AND PP.JAR_ID = JJ.JAR_ID) " +
-								 " where ROUTINETYPE = 'P') AS TEMP " + addClause + " ORDER BY PROCNAME, PROCSCHEMA");
-		}
-
-		/// <summary>
-		/// Lists the procedures that the optional Filter allows. With no filter, addClause stays
-		/// null, which concatenates as empty, so every procedure is returned. This select list
-		/// leaves out IMPLEMENTATION, ASUTIME, SQLDATAACCESS, EXTERNAL_SECURITY, STAYRESIDENT and
-		/// RUNOPTS, which only the keyed lookup returns.
-		/// </summary>
-		public override VSCommand GetDbObject()
-		{
-			String addClause = null;
-			if (this.Filter != null)
-				addClause = Filter.GetFilterString("PROCSCHEMA", "PROCNAME");
-			return GetSQLCommand("SELECT PROCSCHEMA, PROCNAME, SPECIFICNAME, DEFINER, PARM_COUNT, " +
-								 "FENCED, LANGUAGE, CLASS, JAR_SCHEMA, JAR_ID, PARM_STYLE, " +
-								 "CONTAINS_SQL, PROGRAM_TYPE, RESULT_SETS, REMARKS, COLLID, WLM_ENVIRONMENT, "+
-								 "BUILDSCHEMA, BUILDNAME, BUILDOWNER, PRECOMPILE_OPTS, COMPILE_OPTS, "+
-								 "PRELINK_OPTS, LINK_OPTS, BIND_OPTS, JBUILDSCHEMA, JBUILDNAME, JBUILDOWNER, " +
-								 "JBIND_OPTS "+
-								 "FROM (SELECT PP.SCHEMA AS PROCSCHEMA, PP.NAME AS PROCNAME, SPECIFICNAME, " +
-								 "PP.CREATEDBY AS DEFINER, PARM_COUNT,  DETERMINISTIC, " +
-								 "FENCED, LANGUAGE, EXTERNAL_NAME AS IMPLEMENTATION, CLASS, PP.JARSCHEMA AS JAR_SCHEMA, " +
-								 "PP.JAR_ID, PARAMETER_STYLE AS PARM_STYLE, SQL_DATA_ACCESS AS CONTAINS_SQL,  " +
-								 "PROGRAM_TYPE, RESULT_SETS, REMARKS, PP.COLLID AS COLLID, WLM_ENVIRONMENT, "+
-								 "OPTS.BUILDSCHEMA, OPTS.BUILDNAME, OPTS.BUILDOWNER, PRECOMPILE_OPTS, "+
-								 "COMPILE_OPTS, PRELINK_OPTS, LINK_OPTS, OPTS.BIND_OPTS, JJ.BUILDSCHEMA AS JBUILDSCHEMA, "+
-								 "JJ.BUILDNAME AS JBUILDNAME, JJ.BUILDOWNER AS JBUILDOWNER, JJ.BIND_OPTS AS JBIND_OPTS " +
-								 "FROM SYSIBM.SYSROUTINES PP " +
-								 "LEFT OUTER JOIN SYSIBM.SYSROUTINES_OPTS OPTS " +
-								 "ON (PP.SCHEMA = OPTS.SCHEMA AND PP.NAME = ROUTINENAME) " +
-								 "LEFT OUTER JOIN SYSIBM.SYSJAVAOPTS JJ " +
-								 "ON (PP.JARSCHEMA = JJ.JARSCHEMA AND PP.JAR_ID = JJ.JAR_ID) " +
-								 " where ROUTINETYPE = 'P') AS TEMP " + addClause + " ORDER BY PROCNAME, PROCSCHEMA");
-		}
-	  
-		/// <summary>
-		/// Parameter rows for every procedure the Filter allows, or for all procedures when Filter
-		/// is null.
-		/// </summary>
-		public override VSCommand GetDbObjectDetails()
-		{
-			String addClause = null;
-			if (this.Filter != null)
-				addClause = Filter.GetFilterString("PROCSCHEMA", "PROCNAME"); 
-			return GetSQLCommand(GetSQLDetails(addClause));
-		}
-	  
-		public override VSCommand GetDbObjectDetails(String schemaName, String uniqueName)
-		{
-			// Both names are required; an empty schema or name throws before any SQL is built.
-			if ((null == schemaName) || (schemaName.Length == 0) ||
-				(null == uniqueName) || (uniqueName.Length == 0))
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.LockObjects).TraceError, "ArgumentException: GetDbObjectDetails");
-				throw new ArgumentException("GetDbObjectDetails");
-			}
-
-			// Filters on PROCNAME, so every specific routine that shares the name contributes its
-			// parameters.
-			string querySpec =  " where RTRIM(PROCSCHEMA) = '" + EscapeSqlLiteral(schemaName) +
-				"' and RTRIM(PROCNAME) = '" +
-				EscapeSqlLiteral(uniqueName) + "'";
-			return GetSQLCommand(GetSQLDetails(querySpec));
-		}
+    using IBM.Data.Tools.Provider.Common;
+	using IBM.Data.Tools.Utilities.Common;
+	using IBM.Data.Tools.db2vcxml;
+    using IBM.Data.DB2;
 
     /// <summary>
-    /// returns the SQL to get the ProcParameters based on the WHERE clause passed in
+    /// Summary description for Procedure.
     /// </summary>
-    /// <param name="whereClause"></param>
-    /// <returns></returns>
-	  private string GetSQLDetails(string whereClause)
-	  {
-	    // A null clause becomes empty, so the query runs unfiltered.
-	    if (whereClause == null) 
-				whereClause = "";
-	    // SYSPARMS rows are paired with their routine by specific name and schema. PARM_MODE maps
-	    // ROWTYPE 'P' to IN, 'O' to OUT and every other value to INOUT. Sorting by SPECIFICNAME
-	    // and then ORDINAL keeps each routine's parameters together, in position order.
-	    return "SELECT PROCSCHEMA, PROCNAME, SPECIFICNAME, PARMNAME, TYPENAME, UDSCHEMA, DATATYPEID, " +
-				 "SOURCETYPEID, LENGTH, SCALE, PARM_MODE, COLLID, AS_LOCATOR, ENCODING_SCHEME, ROWTYPE, ORDINAL, " + 
-				 "ISBINARYDATA FROM (" +
-				 "SELECT PARMS.SCHEMA AS PROCSCHEMA, PARMS.NAME AS PROCNAME, PARMS.SPECIFICNAME AS SPECIFICNAME, " + 
-				 "PARMNAME, TYPENAME, TYPESCHEMA AS UDSCHEMA, DATATYPEID, SOURCETYPEID, LENGTH, "+
-				 "SCALE, CASE ROWTYPE WHEN 'P' THEN 'IN' WHEN 'O' THEN 'OUT' ELSE 'INOUT' END AS PARM_MODE, " +
-				 "ROUT.COLLID AS COLLID, LOCATOR AS AS_LOCATOR, ENCODING_SCHEME, ROWTYPE, ORDINAL, "+
-				 "PARMS.SUBTYPE AS ISBINARYDATA "+ 
-				 "FROM SYSIBM.SYSPARMS PARMS, SYSIBM.SYSROUTINES ROUT WHERE ROUT.ROUTINETYPE = 'P' " + 
-				 "AND ROUT.SPECIFICNAME = PARMS.SPECIFICNAME AND ROUT.SCHEMA = PARMS.SCHEMA ) AS TEMP " + whereClause +
-				 " ORDER BY TEMP.SPECIFICNAME, TEMP.ORDINAL ASC ";
-	  }
-    /// <summary>
-    /// adds an ORDINAL column at the end of the data table
-    /// </summary>
-    /// <param name="dt"></param>
-	  protected  override void customizeVSDataTableDetails(ref System.Data.DataTable dt)
-	  {
-	    // A null table is rejected before the base customization runs on it.
-	    if (dt == null) throw new ArgumentException("customizeVSDataTable");
-	    base.customizeVSDataTableDetails(ref dt);
-	    // When the query already supplied ORDINAL, as GetSQLDetails does, the column and its
-	    // values are left untouched.
-	    if (dt.Columns["ORDINAL"] != null) return;
-	    dt.Columns.Add("ORDINAL");
-	    // Columns.Add with only a name creates a string column, so each existing row gets the text
-	    // 0.
-	    if (dt.Columns["ORDINAL"] == null) return;
-      //initialize the ordinals
-		foreach (DataRow row in dt.Rows) 
-		  row["ORDINAL"] = 0;
-	  }
+    public class ProcedureZ : VSProcDB2
+	{
+        #region Data Members
 
-    public override string GetCreateDDL(IProcedure dbObject)
-    {
-      // validationErrors is instance state that GetPrivilege also appends to. It must be cleared
-      // before each script is built, or errors from an earlier call would end up in this one.
-      validationErrors = "";
+        /// <summary>
+        /// Holds the cached result of the DEBUGGERLEVEL probe. It is a struct, so it starts as
+        /// all-false/zero/null until CheckDebugLevel fills it.
+        /// </summary>
+        private DebuggerSupport m_debuggerSupport;
 
-      t sp = dbObject as t;
-      DataConn dataConn = sp.Parent as DataConn;
-
-      // A missing name is recorded but generation goes on, so the final exception can carry the
-      // partial script.
-      if (StringUtil.IsNullOrEmpty(sp.Name))
-        validationErrors += CNLS.loadString("USER_ERROR_PROC_NAME") + "\r\n";
-
-      String expDDL = "";
-      // Without a schema the bare name is used; otherwise CombineTheNames joins the schema and the
-      // name.
-      if (StringUtil.IsNullOrEmpty(sp.SchemaName))
-        expDDL = "CREATE PROCEDURE " + sp.Name + "\r\n";
-      else
-        expDDL = "CREATE PROCEDURE " + SQLIdentifierFormatter.CombineTheNames(sp.SchemaName, sp.Name) + "\r\n";
-
-	  // Clauses follow a fixed order: RESULT SETS, EXTERNAL NAME, LANGUAGE SQL, COLLID, WLM
-	  // ENVIRONMENT, ASUTIME, data access, run options, stay resident, security, then language
-	  // options. Each helper returns an empty string when its value is absent.
-	  expDDL += getCodeForResultSets(sp);
-	  expDDL += getCodeForExternalName(sp);
-      expDDL += "LANGUAGE SQL\r\n";
-
-      // A blank or missing COLLID becomes NO COLLID, so exactly one of the two forms is always
-      // written.
-      if (sp.PROCEDURE != null && sp.PROCEDURE.COLLID != null && sp.PROCEDURE.COLLID.Trim().Length != 0)
-        expDDL += "COLLID " + sp.PROCEDURE.COLLID + "\r\n";
-      else
-        expDDL += " NO COLLID \r\n";
-
-      // WLM ENVIRONMENT is written only when a non-blank value exists.
-      if (sp.PROCEDURE != null && sp.PROCEDURE.WLM_ENV != null && sp.PROCEDURE.WLM_ENV.Trim().Length != 0)
-        expDDL += "WLM ENVIRONMENT " + sp.PROCEDURE.WLM_ENV + "\r\n";
-
-      if (sp.PROCEDURE != null)
-      {
-        expDDL += getCodeForAsuTimeLimit(sp);
-      }
-      if (sp.PROCEDURE != null)
-      {
-        expDDL += getCodeForSQLDataAccess(sp);
-      }
-
-      expDDL += getCodeForRunOptions(sp);
-	  expDDL += getCodeForStayResident(sp);
-	  expDDL += getCodeForSecurity(sp);
-      expDDL += sp.GetLanguageOptions();
-
-      // Appended after the language options, so the WLM refresh option follows the statement as
-      // its own separated block.
-      expDDL += GeneateTheWLMEnvScriptOption(sp);
-
-      //for privilege statements
-      String expDDLPrivilege = GetPrivilege(dataConn, sp);
-      if (StringUtil.NotEmpty(expDDLPrivilege))
-        expDDL += expDDLPrivilege;
-
-      // The exception carries both the messages and the DDL built so far, so a caller can still
-      // show the script.
-      if (validationErrors != null && validationErrors.Length != 0)
-      {
-        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceError, validationErrors);
-        throw new VSCreateDDLException(validationErrors, expDDL);
-      }
-      
-      return expDDL;
-    }
-
-    #region For Create Procedure Script Generation
-
-    /// <summary>
-    /// Generates the code for the wlm environment
-    /// </summary>
-    /// <param name="sp"></param>
-    /// <returns></returns>
-    public string GeneateTheWLMEnvScriptOption(t sp)
-    {
-      String scriptDDL = "";
-      // Written whenever PROCEDURE exists, even when WLM_ENV is null, which concatenates as empty
-      // and gives WLMRefresh="". The text opens with a line break, then statementSeparator on its
-      // own line, the -- option line, and statementSeparator again.
-      if(sp != null && sp.PROCEDURE != null)
-      {
-        scriptDDL = "\r\n" + statementSeparator+
-          "\r\n"+
-          "-- <ScriptOptions WLMRefresh=\"" +
-          sp.PROCEDURE.WLM_ENV + "\" />\r\n"+
-          statementSeparator;
-      }
-      return scriptDDL;
-    }
-    #endregion
-
-
-
-    /// <summary>
-    /// Gets the grant/revokes for the procedure object
-    /// </summary>
-    /// <param name="Z_dataConn"></param>
-    /// <param name="t_procedure"></param>
-    /// <returns></returns>
-    private string GetPrivilege(DataConn Z_dataConn, t t_procedure)
-    {
-      string expDDLPrivilege = "";
-      try
-      {
-        // Grant text comes from the connection's routine privilege provider. With no connection or
-        // no provider, the result stays empty.
-        if (null != Z_dataConn && Z_dataConn.VsConnInst != null)
+        /// <summary>
+        /// Snapshot of one DEBUGGERLEVEL reply. The known flag separates "not yet asked" from a
+        /// real rc of 0.
+        /// </summary>
+        private struct DebuggerSupport
         {
-          VSPrivilege privilege = Z_dataConn.VsConnInst.PrivilegeRoutineObjectProvider;
-          if (privilege != null)
-            expDDLPrivilege += privilege.GetGrantRevokeStatement(t_procedure.Privilege, t_procedure);
-        }
-      }
-      catch (VSCreateDDLException ex) //Ignore exception as it will skip doing privilege DDL generation, otherwise we will lose entire DDL generation
-      {
+            public bool known;
+            public int rc;
+            public string platform;
+            public string version;
+            public string level;
+            public string build;
+        };
 
-        // A VSCreateDDLException that has a message adds a localized heading and that message to
-        // validationErrors and keeps the exception's partial DDL. GetCreateDDL then both includes
-        // the grants and throws.
-        if (null != ex.Message && ex.Message.Length != 0)
+        #endregion
+
+        #region Construction & Destruction
+
+	    /// <summary>
+        /// Construct a DB2 procedure provider instance
+	    /// </summary>
+        /// <param name="vsConnection">A VSConnection object.</param>
+	    public ProcedureZ(VSConnection vsConnection) : base(vsConnection)
         {
-          validationErrors += CNLS.loadString("USER_ERROR_PRIVILEGE_DEF") + "\r\n";
-          validationErrors += ex.Message + "\r\n";
-          expDDLPrivilege += ex.DDL;
+            // Rows are named by the PROCNAME column of the queries below.
+            this.NameColumnName = "PROCNAME";
+
+            this.UIParamPropertiesInst = new SPPARAMOS390Properties(this.VsConnectionInst);
+            
+        }//constructor
+
+        /// <summary>
+        /// Create a new open storepproc paramater UI editor
+        /// </summary>
+        public override void CreateUIParamPropertyInst()
+        {
+            this.UIParamPropertiesInst = new SPPARAMOS390Properties(this.VsConnectionInst);
+
+        }//CreateUIParamPropertyInst
+
+        #endregion
+
+        #region Get DbObject
+
+        /// <summary>
+        /// Get db object by uniquename.
+        /// </summary>
+        /// <param name="schemaName">procedure schema</param>
+        /// <param name="uniqueName">procedure server name</param>
+        /// <returns>VSCommand object.</returns>
+        public override VSCommand GetDbObject(string schemaName, string uniqueName)
+        {
+            // Single quotes in the names are doubled before they are embedded in the literal. For
+            // example O'BRIEN becomes 'O''BRIEN'. RTRIM matches catalog values stored with
+            // trailing blanks.
+            string filter = " where RTRIM(PROCSCHEMA) = '" + escapeLiteral(schemaName) + "' and RTRIM(SPECIFICNAME) = '" + escapeLiteral(uniqueName) + "'";
+            return this.getSQL(filter);
+        }// GetDbObject
+
+        /// <summary>
+        /// Retrieves the "last" SQL statement that the database object should
+        /// execute when executed against the database.
+        /// </summary>
+        private VSCommand getSQL(string aFilter)
+        {
+            // The outer select reads from the derived table TEMP, so the filter and ORDER BY must
+            // use the aliases PROCSCHEMA, PROCNAME and SPECIFICNAME, not the SYSROUTINES column
+            // names.
+            string sql =
+                "SELECT PROCSCHEMA, " +
+                "PROCNAME, " +
+                "SPECIFICNAME, " +
+                "DEFINER, " +
+                "PARM_COUNT, " +
+                "FENCED, " +
+                "LANGUAGE, " +
+                "IMPLEMENTATION, " +
+                "CLASS, " +
+                "JAR_SCHEMA, " +
+                "JAR_ID, " +
+                "PARM_STYLE, " +
+                "CONTAINS_SQL, " +
+                "PROGRAM_TYPE, " +
+                "RESULT_SETS, " +
+                "REMARKS, " +
+                "COLLID, " +
+                "WLM_ENVIRONMENT, " +
+                "BUILDSCHEMA, " +
+                "BUILDNAME, " +
+                "BUILDOWNER, " +
+                "PRECOMPILE_OPTS, " +
+                "COMPILE_OPTS, " +
+                "PRELINK_OPTS, " +
+                "LINK_OPTS, " +
+                "BIND_OPTS, " +
+                "DEBUG_MODE, " +
+                "SPECIFICSCHEMA, " +
+                "JBUILDSCHEMA, " +
+                "JBUILDNAME, " +
+                "JBUILDOWNER, " +
+                "JBIND_OPTS, " +
+               "ASUTIME, " +
+               "SQLDATAACCESS " +
+                   ",EXTERNAL_SECURITY, STAYRESIDENT, RUNOPTS " +
+                   "FROM (SELECT PP.SCHEMA AS PROCSCHEMA, " +
+                   "PP.NAME AS PROCNAME, " +
+                   "SPECIFICNAME, " +
+                   "PP.CREATEDBY AS DEFINER, " +
+                   "PARM_COUNT, " +
+                   "DETERMINISTIC, " +
+                   "FENCED, " +
+                   "LANGUAGE, " +
+                   "EXTERNAL_NAME AS IMPLEMENTATION, " +
+                   "CLASS, " +
+                   "PP.JARSCHEMA AS JAR_SCHEMA, " +
+                   "PP.JAR_ID, " +
+                   "PARAMETER_STYLE AS PARM_STYLE, " +
+                   "SQL_DATA_ACCESS AS CONTAINS_SQL, " +
+                   "PROGRAM_TYPE, " +
+                   "RESULT_SETS, " +
+                   "REMARKS, " +
+                   "PP.COLLID AS COLLID, " +
+            "WLM_ENVIRONMENT, " +
+                   "OPTS.BUILDSCHEMA, " +
+                   "OPTS.BUILDNAME, " +
+                   "OPTS.BUILDOWNER, " +
+                   "PRECOMPILE_OPTS, " +
+                   "OPTS.DEBUG_MODE AS DEBUG_MODE, " +
+                   "PP.SCHEMA AS SPECIFICSCHEMA, " +
+            "COMPILE_OPTS, " +
+            "PRELINK_OPTS, " +
+            "LINK_OPTS, " +
+            "OPTS.BIND_OPTS, " +
+                   "JJ.BUILDSCHEMA AS JBUILDSCHEMA, " +
+                   "JJ.BUILDNAME AS JBUILDNAME, " +
+                   "JJ.BUILDOWNER AS JBUILDOWNER, " +
+                   "JJ.BIND_OPTS AS JBIND_OPTS " +
+                     " , PP.ASUTIME, " +
+                 "SQL_DATA_ACCESS AS SQLDATAACCESS " +
+                ",PP.EXTERNAL_SECURITY, PP.STAYRESIDENT, PP.RUNOPTS " +
+                  "FROM SYSIBM.SYSROUTINES PP "+
+                  "LEFT OUTER JOIN SYSIBM.SYSROUTINES_OPTS OPTS " +
+        "ON (PP.SCHEMA = OPTS.SCHEMA AND PP.NAME = ROUTINENAME) " +
+                  "LEFT OUTER JOIN SYSIBM.SYSJAVAOPTS JJ " +
+        "ON (PP.JARSCHEMA = JJ.JARSCHEMA AND PP.JAR_ID = JJ.JAR_ID) "+
+                  " where ROUTINETYPE = 'P') AS TEMP " +
+                aFilter + " ORDER BY PROCNAME, PROCSCHEMA";
+            return (base.GetSQLCommand(sql));
+        }//getSQL
+
+        /// <summary>
+        /// Get procedure instance.
+        /// </summary>
+        /// <returns>VSCommand object.</returns>
+        public override VSCommand GetDbObject()
+        {
+            // With no Filter, filterString stays null and concatenates as nothing, so every
+            // procedure in the catalog is listed.
+            string filterString = null; 
+            if (this.Filter != null)
+            {
+                filterString = this.Filter.GetFilterString("PROCSCHEMA", "PROCNAME");
+            }
+
+            // This listing exposes DEBUG_MODE as DEBUG_MODE_EXT and leaves out IMPLEMENTATION,
+            // ASUTIME and the security and run columns that getSQL returns. Consumers of the two
+            // result sets must not assume the same columns.
+            string sql =
+                "SELECT PROCSCHEMA, PROCNAME, SPECIFICNAME, DEFINER, PARM_COUNT, FENCED, "
+                + "LANGUAGE, CLASS, JAR_SCHEMA, JAR_ID, PARM_STYLE, CONTAINS_SQL, PROGRAM_TYPE, RESULT_SETS, "
+                + "REMARKS, COLLID, WLM_ENVIRONMENT, BUILDSCHEMA, BUILDNAME, BUILDOWNER, PRECOMPILE_OPTS, "
+                + "COMPILE_OPTS, PRELINK_OPTS, LINK_OPTS, BIND_OPTS, DEBUG_MODE_EXT,"
+                + "JBUILDSCHEMA, JBUILDNAME, JBUILDOWNER, JBIND_OPTS "
+                + "FROM (SELECT PP.SCHEMA AS PROCSCHEMA, PP.NAME AS PROCNAME, "
+                + "SPECIFICNAME, PP.CREATEDBY AS DEFINER, PARM_COUNT, DETERMINISTIC, FENCED, "
+                + "LANGUAGE, EXTERNAL_NAME AS IMPLEMENTATION, CLASS, PP.JARSCHEMA AS JAR_SCHEMA, "
+                + "PP.JAR_ID, PARAMETER_STYLE AS PARM_STYLE, "
+                + "SQL_DATA_ACCESS AS CONTAINS_SQL, PROGRAM_TYPE, RESULT_SETS, REMARKS, "
+                + "PP.COLLID AS COLLID, WLM_ENVIRONMENT, OPTS.BUILDSCHEMA, OPTS.BUILDNAME, "
+                + "OPTS.BUILDOWNER, PRECOMPILE_OPTS, COMPILE_OPTS, PRELINK_OPTS, LINK_OPTS, OPTS.BIND_OPTS, "
+                + "OPTS.DEBUG_MODE AS DEBUG_MODE_EXT,"
+                + "JJ.BUILDSCHEMA AS JBUILDSCHEMA, JJ.BUILDNAME AS JBUILDNAME, "
+                + "JJ.BUILDOWNER AS JBUILDOWNER, JJ.BIND_OPTS AS JBIND_OPTS "
+                + "FROM SYSIBM.SYSROUTINES PP LEFT OUTER JOIN SYSIBM.SYSROUTINES_OPTS OPTS ON "
+                + "(PP.SCHEMA = OPTS.SCHEMA AND PP.NAME = ROUTINENAME) "
+                + "LEFT OUTER JOIN SYSIBM.SYSJAVAOPTS JJ ON "
+                + "(PP.JARSCHEMA = JJ.JARSCHEMA AND PP.JAR_ID = JJ.JAR_ID) "
+            + " where ROUTINETYPE = 'P') AS TEMP " + filterString
+            + " ORDER BY PROCNAME, PROCSCHEMA";
+
+            return base.GetSQLCommand(sql);
+        }// procedure
+
+        /// <summary>
+        /// Retrieves the "last" SQL statement that the database object should
+        /// execute when executed against the database.
+        /// </summary>
+        public override VSCommand GetDbObjectDetails()
+        {
+            string filterString = null;
+            if (this.Filter != null)
+            {
+                filterString = this.Filter.GetFilterString("PROCSCHEMA", "PROCNAME");
+            }
+
+            return base.GetSQLCommand(getSQLDetails(filterString));
+        }// GetDbObjectDetails
+
+        /// <summary>
+        /// Get DbObjectDetails
+        /// Retrieves the "last" SQL statement that the database object should
+        /// execute when executed against the database.
+        /// </summary>
+        /// <param name="schemaName">Schema</param>
+        /// <param name="uniqueName">specific name</param>
+        /// <returns>generated SQL</returns>
+        public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
+        {
+            if (schemaName == null || schemaName.Length == 0 ||
+                uniqueName == null || uniqueName.Length == 0)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DdlRetr).TraceError,
+                    "ArgumentException: GetDbObjectDetails");
+                VsaiDB2Trace.FncData((int)zMsg.iProcedureGetDbObjectDetails, 1,
+                    "ArgumentException: GetDbObjectDetails");
+                throw new System.ArgumentException("GetDbObjectDetails");
+            }
+
+            // Despite the parameter name, this filter matches uniqueName against PROCNAME, not
+            // SPECIFICNAME as GetDbObject does.
+            string filter = " where RTRIM(PROCSCHEMA) = '" + escapeLiteral(schemaName) + "' and RTRIM(PROCNAME) = '" + escapeLiteral(uniqueName) + "'";
+
+            VsaiDB2Trace.FncData((int)zMsg.iProcedureGetDbObjectDetails, 2,
+                getSQLDetails(filter));
+
+            return GetSQLCommand(getSQLDetails(filter));
+
+        }// GetDbObjectDetails
+
+        /// <summary>
+        /// Retrieves the "last" SQL statement that the database object should
+        /// execute when executed against the database.
+        /// </summary>
+        private string getSQLDetails(string aFilter)
+        {
+            // A null filter becomes empty so the concatenation below yields a query with no WHERE
+            // on TEMP.
+            if (aFilter == null)
+            {
+                aFilter = "";
+            }
+
+            // ROWTYPE 'P' maps to IN and 'O' to OUT. Every other ROWTYPE value, including any
+            // non-parameter rows SYSPARMS holds for the procedure, is reported as INOUT.
+            return
+                "SELECT PROCSCHEMA, " +
+                    "PROCNAME, " +
+                    "SPECIFICNAME, " +
+                    "PARMNAME, " +
+                    "TYPENAME, " +
+                    "UDSCHEMA, " +
+                    "DATATYPEID, " +
+                    "SOURCETYPEID, " +
+                    "LENGTH, " +
+                    "SCALE, " +
+                    "PARM_MODE, " +
+                    "COLLID, " +
+                    "AS_LOCATOR, "+
+                    "ENCODING_SCHEME, " +
+                    "ROWTYPE, " +
+                    "ORDINAL, " +
+                    "ISBINARYDATA " +
+                "FROM (SELECT PARMS.SCHEMA AS PROCSCHEMA, " +
+                    "PARMS.NAME AS PROCNAME, " +
+                    "PARMS.SPECIFICNAME AS SPECIFICNAME, " +
+                    "PARMNAME, " +
+                    "TYPENAME, " +
+                    "TYPESCHEMA AS UDSCHEMA, " +
+                    "DATATYPEID, " +
+                    "SOURCETYPEID, " +
+                    "LENGTH, " +
+                    "SCALE, " +
+                "CASE ROWTYPE WHEN 'P' THEN 'IN' WHEN 'O' THEN 'OUT' ELSE 'INOUT' END AS PARM_MODE, "+
+                    "ROUT.COLLID AS COLLID, " +
+                    "LOCATOR AS AS_LOCATOR, " +
+            "ENCODING_SCHEME, " +
+                    "ROWTYPE, " + 
+                    "ORDINAL, " +
+                    "PARMS.SUBTYPE AS ISBINARYDATA " +
+            
+                "FROM SYSIBM.SYSPARMS PARMS, SYSIBM.SYSROUTINES ROUT "+
+
+            "WHERE ROUT.ROUTINETYPE = 'P' AND " +
+                    "ROUT.SPECIFICNAME = PARMS.SPECIFICNAME AND " +
+                    "ROUT.SCHEMA = PARMS.SCHEMA " +
+                ") AS TEMP " +
+                aFilter +
+                " ORDER BY TEMP.SPECIFICNAME, TEMP.ORDINAL ASC ";
         }
+
+        #endregion
+
+        /// <summary>
+        /// Adds the extra detail columns to the data table.
+        /// </summary>
+        protected internal override void customizeVSDataTableDetails(ref System.Data.DataTable dt)
+        {
+            // The base class receives dt by ref and could replace it, so the null check must come
+            // before that call.
+            if (dt == null)
+            {
+                throw new System.ArgumentException("customizeVSDataTable");
+            }
+
+            base.customizeVSDataTableDetails(ref dt);
+            // The Grid control will not display the field if it is missing.
+            VSProc.addVSDataTableItem(dt, "ORDINAL");
+            // These columns are added, even when empty, so the grid still shows the fields.
+            VSProc.addVSDataTableItem(dt, "MODULENAME");
+            VSProc.addVSDataTableItem(dt, "ARRAY_LENGTH");
+        }//customizeVSDataTableDetails
+
+        #region Generate Source DDL
+
+        /// <summary>
+        /// Get create source script.
+        /// </summary>
+        /// <param name="dbObject">Export (or shallow) copy of the DB2 source</param>
+        /// <returns>a string with the executable DDL</returns>
+        public override string GetCreateDDL(IProcedure dbObject)
+        {
+            // validationErrors is a member that accumulates across the helpers below, including
+            // the privilege helper. It must be reset at the start of each generation.
+            validationErrors = "";
+
+            // The "as" cast yields null for any IProcedure that is not a StoredProcedure, and the
+            // next line then throws NullReferenceException. Only StoredProcedure instances are
+            // supported.
+            StoredProcedure sp = dbObject as StoredProcedure;
+
+            DataConn dc = sp.Parent as DataConn;
+
+            string schemaName = sp.SchemaName;
+            if (schemaName != null && schemaName.Trim().Length != 0)
+            {
+                // The trailing dot is added only when a schema exists, so an unqualified name is
+                // written without a leading dot.
+                schemaName += ".";
+            }
+
+            if (!StringUtil.bIsStringValid(sp.Name))
+            {
+                validationErrors += CNLS.loadString("USER_ERROR_PROC_NAME") + "\r\n";
+            }
+
+            string errMsgReturnedEmpty = "";
+            // Signature errors are collected rather than thrown, so every validation problem is
+            // reported together at the end.
+            string signature = sp.GetSignature(dc.VsConnInst, out errMsgReturnedEmpty);
+
+            if (errMsgReturnedEmpty != null && errMsgReturnedEmpty.Length != 0)
+            {
+                validationErrors += errMsgReturnedEmpty;
+            }
+
+            /*comments addeed seprately*/
+            /*COMMENT ON PROCEDURE DOE.M1(INTEGER , INTEGER , INTEGER ) IS 'this is a test';*/
+            string ddl = "CREATE PROCEDURE " + signature + "\r\n";
+
+            // Clause order in the statement is: RESULT SETS, EXTERNAL NAME, LANGUAGE SQL, COLLID
+            // or NO COLLID, WLM, ASUTIME, SQL data access, RUN OPTIONS, STAY RESIDENT, SECURITY,
+            // then the body.
+            ddl += getCodeForResultSets(sp);
+
+            ddl += this.getCodeForExternalName(sp);
+
+            ddl += " LANGUAGE SQL\r\n";
+
+            // The branch emits exactly one of COLLID or NO COLLID, and emits NO COLLID
+            // whenever no collection id is set.
+            if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390ColID != null && sp.OS290SetupObject.OS390ColID.Trim().Length != 0)
+            {
+                ddl += " COLLID " + sp.OS290SetupObject.OS390ColID + "\r\n";
+            }
+            else
+            {
+                ddl += " NO COLLID \r\n";
+            }
+
+            if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390WLMEnv != null && sp.OS290SetupObject.OS390WLMEnv.Trim().Length != 0)
+            {
+                ddl += " WLM ENVIRONMENT " + sp.OS290SetupObject.OS390WLMEnv + "\r\n";
+            }
+
+            // ASUTIME
+            if (sp.OS290SetupObject != null) 
+            {
+                ddl += this.getCodeForAsuTimeLimit(sp);
+            }
+
+            /*  SQL DATA ACCESS */
+            if (sp.OS290SetupObject != null && sp.OS290SetupObject.SQLDataAccess != null) 
+            {
+                  ddl += this.getCodeForSQLDataAccess(sp);
+            }
+
+            //Run Time Options
+            ddl += this.getCodeForRunOptions(sp);
+
+            //Stay Resident
+            ddl += this.getCodeForStayResident(sp);
+
+            //Security Option tag 
+            ddl += this.getCodeForSecurity(sp);
+
+            // SQL Body
+            ddl += sp.SQLBody;
+
+            // The WLMRefresh script option comment follows the body and is bracketed by statement
+            // separators, so the executor sees it as its own segment.
+            ddl += GeneateTheWLMEnvScriptOption(sp);
+
+            //privs
+            string grantRevoke = this.generateGrantRevokeStatement_ForPrivileges(dc, sp);
+
+            // Privilege statements are appended only when the helper returns non-blank text.
+            if (StringUtil.bIsStringValid(grantRevoke))
+            {
+                ddl += grantRevoke;
+            }
+
+            // throw a exception if there are validation errors
+            if (validationErrors != null && validationErrors.Length != 0)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DdlGen).TraceError, validationErrors);
+                VsaiDB2Trace.FncData((int)zMsg.iProcedureGetCreateDDL, 1,
+                    validationErrors);
+                // On validation errors the partially built DDL travels with the exception, so the
+                // caller can still show the script.
+                throw new VSCreateDDLException(validationErrors, ddl);
+            }
+
+            VsaiDB2Trace.FncData((int)zMsg.iProcedureGetCreateDDL, 2,
+                ddl);
+            return ddl;
+
+        }//GetCreateDDL
+
+        /// <summary>
+        /// GeneateTheWLMEnvScriptOption.
+        /// </summary>
+        /// <param name="sp">stored proc</param>
+        /// <returns>sql generated</returns>
+        public string GeneateTheWLMEnvScriptOption(StoredProcedure sp)
+        {
+            string ddl = "";
+
+            if (sp != null && sp.OS290SetupObject != null)
+            {
+                // When OS390WLMEnv is null the option is written as WLMRefresh="" but is still
+                // emitted.
+                ddl = "\r\n" + statementSeparator + "\r\n" + "-- <ScriptOptions WLMRefresh=\"" + sp.OS290SetupObject.OS390WLMEnv + "\" />\r\n" + statementSeparator;
+            }
+
+            return ddl;
+        }
+
+        /// <summary>
+        /// Generate the grant/revoke statement for privileges.
+        /// </summary>
+        /// <param name="dc">connection object</param>
+        /// <param name="sp">procedure that we create statement for</param>
+        /// <returns></returns>
+        private string generateGrantRevokeStatement_ForPrivileges(DataConn dc, StoredProcedure sp)
+        {
+            //Get the privileges on the columns and construct the grant revoke statement
+            string grantRevoke = "";
+
+            try
+            {
+                if (dc != null && dc.VsConnInst != null)
+                {
+                    //Create instance of privileges
+
+                    VSPrivilege privs = dc.VsConnInst.PrivilegeRoutineObjectProvider;
+
+                    //If we got the instance
+                    if (privs != null)
+                    { 
+                        //Get Grant Revoke Privs
+                        grantRevoke += privs.GetGrantRevokeStatement(sp.ListOfPrivileges, sp);
+
+                    }//instance is valid
+                }
+
+            }//try
+
+            catch (VSCreateDDLException ex1)
+            {
+                // A privilege definition error is turned into a validation error, and the DDL
+                // carried by the exception is kept. This makes GetCreateDDL throw later with the
+                // full script.
+                if (ex1.Message != null && ex1.Message.Length != 0)
+                {
+                    validationErrors += CNLS.loadString("USER_ERROR_PRIVILEGE_DEF") + "\r\n";
+                    //the validation error message
+                    validationErrors += ex1.Message + "\r\n";
+                    //append the DDL we generated
+                    grantRevoke += ex1.DDL;
+                    VsaiDB2Trace.FncData((int)zMsg.iProcedureGetGenerateGrantRevokeStatementForPrivileges, 1, validationErrors);
+                } //null or empty
+
+            }
+
+            catch (Exception ex)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Privilege).TraceError, ex.StackTrace);
+                VsaiDB2Trace.FncData((int)zMsg.iProcedureGetGenerateGrantRevokeStatementForPrivileges, 2,
+                     ex.StackTrace);
+            }
+
+            VsaiDB2Trace.FncData((int)zMsg.iProcedureGetGenerateGrantRevokeStatementForPrivileges, 3,
+                grantRevoke);
+            return grantRevoke;
+        } //generateGrantRevokeStatement_ForPrivileges
+
+        /// <summary>
+        /// constructAlterPrivilegesSql
+        /// </summary>
+        /// <param name="oldsp"></param>
+        /// <param name="newsp"></param>
+        /// <returns></returns>
+        private string constructAlterPrivilegesSql(StoredProcedure oldsp, StoredProcedure newsp)
+        {
+            string grantRevoke = "";
+
+            DataConn dc = newsp.Parent as DataConn;
+
+            try
+            {
+                // Privileges are diffed only when both the old and the new lists are non-empty.
+                // Going from none to some, or from some to none, produces no grant or revoke here.
+                if (oldsp.ListOfPrivileges != null && oldsp.ListOfPrivileges.Count > 0 &&
+                    newsp.ListOfPrivileges != null && newsp.ListOfPrivileges.Count > 0)
+                {
+                    //Create instance of privileges
+                    VSPrivilege privs = dc.VsConnInst.PrivilegeRoutineObjectProvider;
+
+                    //If we got the instance
+                    if (privs != null)
+                    {
+                        //Get Grant Revoke Privs
+                        grantRevoke += privs.GetGrantRevokeStatement(oldsp.ListOfPrivileges, newsp.ListOfPrivileges, newsp);
+
+                    }//instance is valid
+                }
+
+            }//try
+
+            catch (Exception ex)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Privilege).TraceError, ex.Message);
+                VsaiDB2Trace.FncData((int)zMsg.iProcedureConstructAlterPrivilegesSql, 1,
+                    ex.Message);
+            }
+
+            VsaiDB2Trace.FncData((int)zMsg.iProcedureConstructAlterPrivilegesSql, 2,
+                grantRevoke);
+            return grantRevoke;
+        }//constructAlterPrivilegesSql
+
+        #endregion
+
+        #region Drop DDL generation
+
+        /// <summary>
+        /// Create a command object and set the drop DDL text
+        /// </summary>
+        /// <param name="schemaName">schema name</param>
+        /// <param name="uniqueName">SP specific name</param>
+        /// <returns>VSCommand object that is ready to drop</returns>
+        public override VSCommand GetDbObjectDrop(string schemaName, string uniqueName)
+        {
+            if (schemaName == null || schemaName.Length == 0 ||
+                uniqueName == null || uniqueName.Length == 0)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Procedure).TraceError,
+                    "ArgumentException: GetDbObjectDrop");
+                VsaiDB2Trace.FncData((int)zMsg.iProcedureGetDbObjectDrop, 1,
+                    "ArgumentException: GetDbObjectDrop");
+                throw new System.ArgumentException("GetDbObjectDrop");
+            }
+
+            string drop_sql = "drop procedure ";
+            //Format the schema and procedure
+            string schema_name = SQLIdentifierFormatter.FormatModelIdentifier(schemaName);
+            string proc_name = SQLIdentifierFormatter.FormatModelIdentifier(uniqueName);
+
+            return GetSQLCommand(drop_sql + schema_name + "." + proc_name);
+
+        }//GetDbObjectDrop
+
+        /// <summary>
+        /// Get drop DDL
+        /// </summary>
+        /// <param name="dbObject"></param>
+        /// <returns>drop ddl generated for the object</returns>
+        public override string GetDropDDL(IProcedure dbObject)
+        {
+            string drop = "DROP ";
+
+            StoredProcedure sp = dbObject as StoredProcedure;
+
+            string statementSeparator = null;
+
+            // "@" is the separator used whenever no user setting can be read. This same fallback
+            // is repeated in every script builder here.
+            if (!UserSettingsUtil.getStatementSeparator(out statementSeparator))
+            {
+                statementSeparator = "@";
+            }
+
+            string schemaName = sp.SchemaName;
+            if (schemaName != null && schemaName.Trim().Length != 0)
+            {
+                schemaName += ".";
+            }
+
+            // The script is DROP, separator, COMMIT, separator, each on its own line. For example,
+            // with "@": DROP PROCEDURE S.P, @, COMMIT, @.
+            drop += "PROCEDURE " + schemaName + sp.Name + "\r\n" + statementSeparator
+                + "\r\nCOMMIT\r\n" + statementSeparator + "\r\n";
+
+            return drop;
+        }//GetDropDDL
+
+        /// <summary>
+        /// Get drop DDL for source window, same thing as above with a few comment lines added
+        /// </summary>
+        /// <param name="dbObject"></param>
+        public override string GetDropSource(IProcedure dbObject)
+        {
+            // Both the DROP and the COMMIT are commented out, so running the source window text
+            // unchanged drops nothing.
+            string drop = "-- Uncomment drop and commit to drop the procedure \r\n\r\n -- DROP ";
+
+            StoredProcedure sp = dbObject as StoredProcedure;
+
+            string statementSeparator = null;
+
+            if (!UserSettingsUtil.getStatementSeparator(out statementSeparator))
+            {
+                statementSeparator = "@";
+            }
+
+            string schemaName = sp.SchemaName;
+            if (schemaName != null && schemaName.Trim().Length != 0)
+            {
+                schemaName += ".";
+            }
+
+            drop += "PROCEDURE " + schemaName + sp.Name + "\r\n" + statementSeparator
+                + "\r\n-- COMMIT\r\n" + statementSeparator + "\r\n";
+
+            return VSProviderUtil.GenerateDrop(drop);
+        }//GetDropSource
+
+        #endregion
+
+        #region Source SQL
+
+        /// <summary>
+        /// Get Source SQL
+        /// </summary>
+        /// <param name="owner">owner</param>
+        /// <param name="uniqueName">specific name</param>
+        /// <returns>command object with SQL set.</returns>
+        public override VSCommand GetSourceSQL(string owner, string uniqueName)
+        {
+            // SEQNO > 0 skips sequence 0. The remaining CREATESTMT rows are returned in SEQNO
+            // order, and joining them in that order rebuilds the source.
+            string sql = "select CREATESTMT as TEXT from SYSIBM.SYSROUTINES_SRC where ROUTINENAME = '" + 
+                escapeLiteral(uniqueName) + "' and SCHEMA = '" +
+                escapeLiteral(owner) +
+                "' and SEQNO > 0 order by SEQNO";
+
+            return base.GetSQLCommand(sql);
+        }//GetSourceSQL
+
+        #endregion
+
+        #region Execute Create DDL
+
+        /// <summary>
+        /// Add a node to the tree
+        /// </summary>
+        /// <param name="dbObject"></param>
+        /// <param name="sql"></param>
+        /// <returns></returns>
+        public override int ExecuteCreateObject(IProcedure dbObject, string sql)
+        {
+            // An empty script is rejected up front rather than sent to the server.
+            if (dbObject == null || sql == null || sql.Length == 0)
+            {
+                throw new System.ArgumentException("ExecuteCreateObject");
+            }
+
+            int iPos = 0;
+
+            try
+            {
+                string osXML = null;
+                OS390Settings os390 = ((StoredProcedure)dbObject).OS290SetupObject;
+                // With no OS390 settings, osXML stays null and LoadXml below throws. That error is
+                // rewrapped as VSExecuteDDLException, so a StoredProcedure with settings is
+                // required.
+                if (os390 != null) osXML = os390.ToXML(false);
+
+                XmlDocument os390XmlDoc = new XmlDocument();
+                os390XmlDoc.LoadXml(osXML);
+
+                string strDescribeResult = null;
+                // An IntDebugMode of 0 causes the request to set DebugOn true, with the OS390
+                // settings imported as a child of CONFIG. Other modes send the settings alone
+                // under CONFIG, where the connection's script reads the z/OS options.
+                if (dbObject.IntDebugMode == 0)
+                {
+                    string req = "<" + CacheElem.CONFIG + "><" 
+                        + CacheElem.DebugOn + ">"
+                        + Convert.ToString(true)
+                        + "</" + CacheElem.DebugOn + "></" 
+                        + CacheElem.CONFIG + ">";
+                    XmlDocument reqDoc = new XmlDocument();
+                    reqDoc.LoadXml(req);
+                    // ImportNode is needed because a node from one XmlDocument cannot be appended
+                    // to another.
+                    XmlNode importNode = reqDoc.ImportNode(os390XmlDoc.DocumentElement, true);
+                    if (importNode != null)
+                    {
+                        reqDoc.DocumentElement.AppendChild(importNode);
+                    }
+                    strDescribeResult = base.VsConnectionInst.ExecuteScript(sql, reqDoc.OuterXml);
+                }
+                else
+                {
+                    string req = "<" + CacheElem.CONFIG + ">" + osXML
+                        + "</" + CacheElem.CONFIG + ">";
+                    strDescribeResult = base.VsConnectionInst.ExecuteScript(sql, req);
+                }
+
+                // An empty result from ExecuteScript is taken as success. Any returned text means
+                // the node is not added and 0 is returned.
+                if (strDescribeResult == null || strDescribeResult.Length == 0)
+                {
+                    try
+                    {
+                        iPos = this.AddNodeToTree();
+                    }
+                    catch
+                    {
+                        // A failure adding the tree node, for example when the node already
+                        // exists, is reported as -1 rather than failing the create.
+                        iPos = -1;
+                    }
+                }
+            }
+
+            catch (Exception ex)
+            {
+                throw new VSExecuteDDLException("Could not ExecuteCreateObject",ex);
+            }
+
+            return iPos;
+        }//ExecuteCreateObject
+        #endregion
+
+        #region Execute Alter DDL
+
+        /// <summary>
+        /// Alter the procedure
+        /// </summary>
+        /// <param name="oldDbObject"></param>
+        /// <param name="newDbObject"></param>
+        /// <param name="sql"></param>
+        /// <returns></returns>
+        public override int ExecuteAlterObject(IProcedure oldDbObject, IProcedure newDbObject, string sql)
+        {
+            // Unlike create, a null or empty sql is not rejected here and is passed to
+            // ExecuteScript.
+            if (oldDbObject == null || newDbObject == null)
+            {
+                throw new System.ArgumentException("ExecuteAlterObject");
+            }
+
+            int iPos = 0;
+
+            try
+            {
+                string osXML = null;
+                OS390Settings os390 = ((StoredProcedure)newDbObject).OS290SetupObject;
+                // The new object's settings drive execution, with the same null-settings failure
+                // as in ExecuteCreateObject.
+                if (os390 != null) osXML = os390.ToXML(false);
+
+                XmlDocument os390XmlDoc = new XmlDocument();
+                os390XmlDoc.LoadXml(osXML);
+
+                //Execute statement
+                string strDescribeResult = null;
+                if (newDbObject.IntDebugMode == 0)
+                {
+                    string req = "<" + CacheElem.CONFIG + "><" 
+                        + CacheElem.DebugOn + ">"
+                        + Convert.ToString(true)
+                        + "</" + CacheElem.DebugOn + "></" 
+                        + CacheElem.CONFIG + ">";
+                    XmlDocument reqDoc = new XmlDocument();
+                    reqDoc.LoadXml(req);
+                    XmlNode importNode = reqDoc.ImportNode(os390XmlDoc.DocumentElement, true);
+                    if (importNode != null)
+                    {
+                        reqDoc.DocumentElement.AppendChild(importNode);
+                    }
+                    strDescribeResult = base.VsConnectionInst.ExecuteScript(sql, reqDoc.OuterXml);
+                }
+                else
+                {
+                    string req = "<" + CacheElem.CONFIG + ">" + osXML
+                        + "</" + CacheElem.CONFIG + ">";
+                    strDescribeResult = base.VsConnectionInst.ExecuteScript(sql, req);
+                }
+
+                if (strDescribeResult == null || strDescribeResult.Length == 0)
+                {
+                    //Now add this node to the tree explorer
+                    //if everything went well
+                    try
+                    {
+                        iPos = this.AddNodeToTree();
+                    }
+                    catch
+                    {
+                        //if the node already exists , then don't add node to the tree
+                        iPos = -1;
+                    }
+                }
+            }
+
+            catch (Exception ex)
+            {
+                throw new VSExecuteDDLException("Could not ExecuteAlterObject",ex);
+            }
+
+            return iPos;
+        }//ExecuteAlterObject
+
+        #endregion
+
+        #region Comments DDL
+
+        /// <summary>
+        /// Generates the comment DDL for a procedure.
+        /// </summary>
+        /// <param name="dbObject"></param>
+        /// <returns>a string with the executable DDL </returns>
+        public override string GetComments(IProcedure dbObject)
+        {
+            string ddl = null;
+            try
+            {
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DdlGen).TraceInfo);
+                VsaiDB2Trace.FncEntry((int)zMsg.iProcedureGetComments);
+
+                IProcedure proc = dbObject;
+
+                if (proc == null)
+                {
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DdlGen).TraceError,
+                        "Table object is null");
+                    VsaiDB2Trace.FncData((int)zMsg.iProcedureGetComments, 1,
+                         "Table object is null");
+                    return null;
+                }
+
+                string statementSeparator = null;
+
+                if (!UserSettingsUtil.getStatementSeparator(out statementSeparator))
+                {
+                    statementSeparator = "@";
+                }
+
+                // A blank or whitespace-only comment emits nothing and returns null, not an empty
+                // string.
+                if (proc.Comment != null && proc.Comment.Trim().Length != 0)
+                {
+                    ddl += getCommentForAStoredProcedure(proc, statementSeparator);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DdlGen).TraceError,
+                    "Error in code generation for comments");
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DdlGen).TraceError,
+                    ex.Message);
+                VsaiDB2Trace.FncData((int)zMsg.iProcedureGetComments, 2,
+                     ex.StackTrace);
+            }
+
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DdlGen).TraceError, ddl);
+            VsaiDB2Trace.FncData((int)zMsg.iProcedureGetComments, 3, ddl);
+            return ddl;
+        }//GetComments
+
+        /// <summary>
+        /// alter procedure comment
+        /// </summary>
+        /// <param name="oldDbObject"></param>
+        /// <param name="newDbObject"></param>
+        /// <returns>sql</returns>
+        public override string GetComments(IProcedure oldDbObject, IProcedure newDbObject)
+        {
+            string ddl = null;
+            try
+            {
+                VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DdlGen).TraceInfo);
+                VsaiDB2Trace.FncEntry((int)zMsg.iProcedureGetComments);
+
+                IProcedure proc = oldDbObject;
+                IProcedure newproc = newDbObject;
+
+                if (proc == null || newproc == null)
+                {
+                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DdlGen).TraceError,
+                        "Procedure object is null ");
+                    VsaiDB2Trace.FncData((int)zMsg.iProcedureGetComments, 4,
+                        "Procedure object is null ");
+                    return null;
+                }
+
+                string statementSeparator = null;
+
+                if (!UserSettingsUtil.getStatementSeparator(out statementSeparator))
+                {
+                    statementSeparator = "@";
+                }
+
+                // The comment is regenerated only when it changed, and then from the new object.
+                if (UIUtilities.IsPropertyChanged(proc.Comment, newproc.Comment))
+                {
+                    ddl += getCommentForAStoredProcedure(newproc, statementSeparator);
+
+                }
+
+            }
+            catch (Exception ex)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DdlGen).TraceError,
+                    "Error in code generation for comments");
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DdlGen).TraceError,
+                    ex.Message);
+                VsaiDB2Trace.FncData((int)zMsg.iProcedureGetComments, 5,
+                     ex.StackTrace);
+            }
+
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DdlGen).TraceError, ddl);
+            VsaiDB2Trace.FncData((int)zMsg.iProcedureGetComments, 6, ddl);
+            return ddl;
+        }//alter
+
+        /// <summary>
+        /// Generate the comment for a storedprocedure
+        /// </summary>
+        /// <param name="proc"></param>
+        /// <param name="seperator"></param>
+        private string getCommentForAStoredProcedure(IProcedure proc, string seperator)
+        {
+            string sql = null;
+            // The guard returns early only when both arguments are null. A null proc with a
+            // separator throws below.
+            if (proc == null && seperator == null)
+            {
+                return sql;
+            }
+            /*comments addeed seprately*/
+            /*COMMENT ON PROCEDURE m1(INTEGER , INTEGER , INTEGER ) IS 'this is a test';*/
+
+            sql += "COMMENT ON PROCEDURE " +
+                SQLIdentifierFormatter.CombineTheNames(proc.SchemaName, proc.Name, null) +
+                " IS '" + SQLIdentifierFormatter.FormatUserComment(proc.Comment) + "'\r\n" + seperator + "\r\n";
+
+            return sql;
+        }//getCommentForAStoredProcedure
+
+        #endregion
         
-      }
-      catch (Exception ex)
-      {
-				// Any other failure is only traced, and whatever grant text was built is returned.
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPKG).TraceError, ex.StackTrace);
-      }
-      return expDDLPrivilege;
-    }
+        #region Utility
 
-    /// <summary>
-    /// Builds grant and revoke text from the difference between a target procedure's privilege list
-    /// and a reference procedure's list. The provider is asked only when both lists exist and are
-    /// non-empty. The connection comes from the reference procedure, and any exception is traced
-    /// and gives an empty string.
-    /// </summary>
-    private string GetPrivilege(t Tgt_procedure, t Ref_procedure)
-    {
-      String expDDLPrivilege = "";
-      DataConn dataConn = Ref_procedure.Parent as DataConn;
-      //
-      // Get the grant statements
-      //
-      try
-      {
-        if ((null != Tgt_procedure.Privilege) && (null != Ref_procedure.Privilege) &&
-            Tgt_procedure.Privilege.Count > 0 &&
-            Ref_procedure.Privilege.Count > 0)
+        /// <summary>
+        /// Doubles the single quotes of a value that is placed inside a SQL string literal
+        /// </summary>
+        /// <param name="value">the value to escape</param>
+        /// <returns>the escaped value</returns>
+        private static string escapeLiteral(string value)
         {
-          VSPrivilege privilege = dataConn.VsConnInst.PrivilegeRoutineObjectProvider;
-          if (privilege != null)
-            expDDLPrivilege += privilege.GetGrantRevokeStatement(Tgt_procedure.Privilege,
-                                                                 Ref_procedure.Privilege,
-                                                                 Ref_procedure);
+            return value == null ? null : value.Replace("'", "''");
         }
-      }
-      catch (Exception ex)
-      {
-        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSPKG).TraceError, ex.Message);
-      }
-      return expDDLPrivilege;
-    }
 
-    /// <summary>
-    /// gets the db2 statement to drop a procedure
-    /// </summary>
-    /// <param name="schemaName"></param>
-    /// <param name="uniqueName"></param>
-    /// <returns></returns>
-    public override VSCommand GetDbObjectDrop(string schemaName, string uniqueName)
-    {
-      // Both parts are required. FormatModelIdentifier is applied to each part separately before
-      // they are joined with a dot.
-      if (null == schemaName || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
-      {
-        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CreateObjects).TraceError, "ArgumentException: GetDbObjectDrop");
-        throw new ArgumentException("GetDbObjectDrop");
-      }
-      string drpStmt = "drop procedure " + SQLIdentifierFormatter.FormatModelIdentifier(schemaName) + "." + SQLIdentifierFormatter.FormatModelIdentifier(uniqueName);
-      return GetSQLCommand(drpStmt);
-    }
-
-    /// <summary>
-    /// returns the DROP statement for the stored procedure
-    /// This method is not being called by DB2.NET's TreeView, it internally is being used
-    /// </summary>
-    /// <param name="dbObject">The Stored Procedure (IProcedure) object for which
-    /// the DROP statement has to be generated </param>
-    /// <returns>string</returns>
-    public override string GetDropDDL(IProcedure dbObject)
-    {
-      string stmtSep = null;
-      string retDDL = "DROP ";
-	  t spp = dbObject as t;
-      // db2vcxml.p.r fills in the separator; when it returns false, '@' is used.
-      if (!db2vcxml.p.r(ref stmtSep))
-	    stmtSep = "@";
-      String schema = spp.SchemaName;
-      if (schema != null && schema.Trim().Length != 0)
-       schema += ".";
-      // E.g. schema S, name P and separator @ give DROP PROCEDURE S.P, @, COMMIT, @ on four lines.
-      // The dot is added only for a non-blank schema, and a null schema concatenates as empty,
-      // giving DROP PROCEDURE P.
-      retDDL += "PROCEDURE " + schema + spp.Name + "\r\n" + stmtSep + "\r\nCOMMIT\r\n" + stmtSep + "\r\n";
-      return retDDL;
-    }
-
-    /// <summary>
-    /// returns the DROP statement for the stored procedure, the drop
-    /// statement is commented
-    /// 
-    /// </summary>
-    /// <param name="dbObject">The Stored Procedure (IProcedure) object for which
-    /// the DROP statement has to be generated </param>
-    /// <returns>string</returns>
-    public override string GetDropSource(IProcedure dbObject)
-    {
-      string stmtSep = null;
-      // The DROP and COMMIT lines are built with a leading --, while the separators are left as
-      // plain lines.
-      string retDDL = "-- Uncomment drop and commit to drop the procedure \r\n\r\n -- DROP ";
-	    t spp=dbObject as t;
-      // Same separator lookup and '@' fallback as GetDropDDL.
-      if (!db2vcxml.p.r(ref stmtSep))
-	      stmtSep = "@";
-      String schema = spp.SchemaName;
-      if (schema != null && schema.Trim().Length != 0)
-        schema += ".";
-      retDDL += "PROCEDURE " + schema + spp.Name + "\r\n" + stmtSep + "\r\n-- COMMIT\r\n" + stmtSep + "\r\n";
-      return VSProviderUtil.GenerateDrop(retDDL);
-    }
-
-    /// <summary>
-    /// Gets the definition/source SQL statement for the specified object.
-    /// This method needs to get implemented for the Visual Studio integration features
-    /// like SQL Query and Server Explorer etc to work properly
-    /// </summary>
-    /// <returns>VSCommand</returns>
-    public override VSCommand GetSourceSQL(string owner, string uniqueName)
-    {
-		// Reads CREATESTMT rows from SYSIBM.SYSROUTINES_SRC for the routine name, matching owner
-		// against SCHEMA. Rows with SEQNO 0 or below are skipped and the rest come back in SEQNO
-		// order. Both values pass through EscapeSqlLiteral.
-		string sql = "select CREATESTMT as TEXT from SYSIBM.SYSROUTINES_SRC" +
-		" where ROUTINENAME = '" + EscapeSqlLiteral(uniqueName) + "'" +
-		" and SCHEMA = '" + EscapeSqlLiteral(owner) + "'" + 
-		" and SEQNO > 0 order by SEQNO";
-		return GetSQLCommand(sql);
-    }
-
-    /// <summary>
-    /// Executes the create statement for the procedure on the database and
-    /// adds the new node to the tree
-    /// </summary>
-    /// <param name="dbObject">The procedure for which the create statement is executed</param>
-    /// <param name="sql"></param>
-    public override int ExecuteCreateObject(IProcedure dbObject, string sql)
-    {
-      // Requires the object and a non-empty script.
-      if (null == dbObject || null == sql || sql.Length == 0)
-        throw new ArgumentException("ExecuteCreateObject");
-
-      try
-      {
-        string resultMessages = null;
-        string supressvd = null;
-
-        // Suppress-version options take priority over debug mode, so only one XML options form is
-        // ever passed.
-        if (null != dbObject.OPTIONS)
+        /// <summary>
+        /// To generate the code for ASU time limit
+        /// </summary>
+        /// <param name="sp"></param>
+        public string getCodeForAsuTimeLimit(StoredProcedure sp)
         {
-          supressvd = dbObject.OPTIONS.GetSuppressVersionDataString(false);
+            string ddl = "";
+
+            if (sp != null && sp.OS290SetupObject != null)
+            {
+                // Zero or negative means no limit. For example, 0 gives ASUTIME NO LIMIT, and 500
+                // gives ASUTIME LIMIT 500.
+                if (sp.OS290SetupObject.AsuTimeLimit <= 0)
+                {
+                    ddl += " ASUTIME NO LIMIT \r\n";
+                }
+                else
+                {
+                    ddl += " ASUTIME LIMIT " + Convert.ToString(sp.OS290SetupObject.AsuTimeLimit) + "\r\n";
+                }
+            }
+
+            return ddl;
         }
-        if (null != supressvd)
+
+        /// <summary>
+        /// Generates the SQL Data Access code
+        /// </summary>
+        /// <param name="sp"></param>
+        public string getCodeForSQLDataAccess(StoredProcedure sp)
         {
-          // Loading the string first makes malformed option text fail here. Its inner XML is then
-          // wrapped in a QueryDef element for ExecuteScript.
-          XmlDocument req = new XmlDocument();
-          req.LoadXml(supressvd);
-          string queryDef = "<" + CacheElem.QueryDef.ToString() + ">" +
-                              req.InnerXml +
-                              "</" + CacheElem.QueryDef.ToString() + ">";
-          resultMessages = VsConnectionInst.ExecuteScript(sql, queryDef);
+            string ddl = "";
+
+            if (sp != null && sp.OS290SetupObject != null && sp.OS290SetupObject.SQLDataAccess != null)
+            {
+                // The SQLDataAccess value is emitted verbatim as a clause, so it must already hold
+                // valid clause text.
+                ddl += sp.OS290SetupObject.SQLDataAccess + "\r\n";
+            }
+
+            return ddl;
         }
-        else
+
+        /// <summary>
+        /// To generate the code for result sets
+        /// </summary>
+        /// <param name="sp"></param>
+        /// <returns></returns>
+        public string getCodeForResultSets(StoredProcedure sp)
         {
-          // For the Debug mode
-          if (0 < dbObject.IntDebugMode)
-          {
-            // Concatenating the bool writes True, so the DebugMode element holds the text True.
-            // The request is parsed and re-serialized through OuterXml before it is sent.
-            string optionsReq = "<" + CacheElem.CreateOptions.ToString() + ">" +
-                                     "<" + CacheElem.DebugMode.ToString() + ">" + true + "</" + CacheElem.DebugMode.ToString() + ">" +
-                                  "</" + CacheElem.CreateOptions.ToString() + ">";
-            XmlDocument reqOptions = new XmlDocument();
-            reqOptions.LoadXml(optionsReq);
-            resultMessages = VsConnectionInst.ExecuteScript(sql, reqOptions.OuterXml);
-          }
-          else
-            resultMessages = VsConnectionInst.ExecuteScript(sql);
+            if (sp == null)
+            {
+                return "";
+            }
+
+            string ddl = "";
+
+            //For result sets
+            ddl += " RESULT SETS " + sp.NumResultSets.ToString() + "\r\n";
+
+            return ddl;
         }
 
-        // A null reply means success and a non-empty one is an error. An empty string is neither
-        // and also goes on to AddNodeToTree.
-        if (null == resultMessages)
+        /// <summary>
+        /// To Generate the code ro external name specification
+        /// </summary>
+        /// <param name="sp"></param>
+        /// <returns></returns>
+        public string getCodeForExternalName(StoredProcedure sp)
         {
-          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CreateObjects).TraceInfo, "Successfully created ");
+            string ddl = "";
+
+            //For external name
+            if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390ExternalName != null && sp.OS290SetupObject.OS390ExternalName.Trim().Length != 0)
+            {
+                ddl += " EXTERNAL NAME " + sp.OS290SetupObject.OS390ExternalName + " \r\n";
+            }
+
+            return ddl;
         }
-        else if (0 < resultMessages.Length)
+
+        /// <summary>
+        /// To generate the code for run time options
+        /// </summary>
+        /// <param name="sp"></param>
+        /// <returns></returns>
+        public string getCodeForRunOptions(StoredProcedure sp)
         {
-          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CreateObjects).TraceInfo, "Execute create failed  " + resultMessages);
-          throw new VSExecuteDDLException("Execute create failed ", resultMessages);
+            string ddl = "";
+
+            if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390RunTimeOptions != null && sp.OS290SetupObject.OS390RunTimeOptions.Length != 0)
+            {
+                // The run options are wrapped in quotes without doubling any quotes they contain,
+                // so the value must hold no single quote.
+                ddl += " RUN OPTIONS '" + sp.OS290SetupObject.OS390RunTimeOptions + "'\r\n";
+            }
+
+            return ddl;
         }
-        return AddNodeToTree();
-      }
-      catch (Exception ex)
-      {
-        // Every failure, including the VSExecuteDDLException thrown above, is wrapped in a new
-        // VSExecuteDDLException that is given the caught exception.
-        throw new VSExecuteDDLException("Could not ExecuteCreateObject", ex);
-      }
-    } // end of ExecuteCreateObject
 
-    /// <summary>
-    /// Executes the ALTER DDL for the procedure represented by the oldDbObject based on
-    /// the values in the newDbObject
-    /// </summary>
-    /// <param name="oldDbObject"></param>
-    /// <param name="newDbObject"></param>
-    /// <param name="sql"></param>
-    /// <returns></returns>
-    public override int ExecuteAlterObject(IProcedure oldDbObject, IProcedure newDbObject, string sql)
-    {
-      // Only the two objects are checked; the options for the script come from newDbObject.
-      if (oldDbObject == null || newDbObject == null)
-        throw new ArgumentException("ExecuteAlterObject");
-
-      try
-      {
-        string resultMessages = null;
-        string supressvd = null;
-
-        // Same option handling as ExecuteCreateObject: suppress-version data first, then debug
-        // mode, otherwise a plain run.
-        if (null != newDbObject.OPTIONS)
+        /// <summary>
+        /// To generate the code for Security
+        /// </summary>
+        /// <param name="sp"></param>
+        /// <returns></returns>
+        public string getCodeForSecurity(StoredProcedure sp)
         {
-          supressvd = newDbObject.OPTIONS.GetSuppressVersionDataString(false);
+            string ddl = "";
+
+            if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390ExternalUtility != null && sp.OS290SetupObject.OS390ExternalUtility.Trim().Length != 0)
+            {
+                ddl += " SECURITY " + sp.OS290SetupObject.OS390ExternalUtility + "\r\n";
+            }
+
+            return ddl;
         }
-        if (null != supressvd)
+
+        /// <summary>
+        /// To generate the code for StayResident option
+        /// </summary>
+        /// <param name="sp"></param>
+        /// <returns></returns>
+        public string getCodeForStayResident(StoredProcedure sp)
         {
-          XmlDocument req = new XmlDocument();
-          req.LoadXml(supressvd);
-          string queryDef = "<" + CacheElem.QueryDef.ToString() + ">" +
-                              req.InnerXml +
-                              "</" + CacheElem.QueryDef.ToString() + ">";
-          resultMessages = VsConnectionInst.ExecuteScript(sql, queryDef);
+            string ddl = "";
+
+            // STAY RESIDENT is emitted whenever settings exist, either as YES or NO.
+            if (sp.OS290SetupObject != null)
+            {
+                if (sp.OS290SetupObject.OS390StayResident)
+                {
+                    ddl += " STAY RESIDENT YES\r\n";
+                }
+                else
+                {
+                    ddl += " STAY RESIDENT NO \r\n";
+                }
+            }
+
+            return ddl;
+
         }
-        else
+        #endregion
+
+        #region Versioning
+
+        /// <summary>
+        /// Get the command that lists the versions of a routine
+        /// </summary>
+        /// <param name="schemaName">The name of the schema in which the object resides. (qualifier)QUALIFIER</param>
+        /// <param name="routineName">The unqualified name of the routine</param>
+        /// <param name="specificName">specificName</param>
+        /// <returns>The version command </returns>
+        public override VSCommand GetVersionRoutineCmd(string schemaName, string routineName, string specificName)
         {
-          // For the Debug mode
-          if (0 < newDbObject.IntDebugMode)
-          {
-            string optionsReq = "<" + CacheElem.CreateOptions.ToString() + ">" +
-                                     "<" + CacheElem.DebugMode.ToString() + ">" + true + "</" + CacheElem.DebugMode.ToString() + ">" +
-                                  "</" + CacheElem.CreateOptions.ToString() + ">";
-            XmlDocument reqOptions = new XmlDocument();
-            reqOptions.LoadXml(optionsReq);
-            resultMessages = VsConnectionInst.ExecuteScript(sql, reqOptions.OuterXml);
-          }
-          else
-            resultMessages = VsConnectionInst.ExecuteScript(sql);
-        }
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Procedure).TraceInfo);
+            VsaiDB2Trace.FncEntry((int)zMsg.iProcedureGetPrepareRoutineCmd);
 
-        // A null reply is success, a non-empty reply throws, and an empty reply also reaches
-        // AddNodeToTree.
-        if (null == resultMessages)
+            // All three names are required, though the query below filters only on schema and name.
+            if (schemaName == null || schemaName.Length == 0 ||
+                routineName == null || routineName.Length == 0 ||
+                specificName == null || specificName.Length == 0)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Procedure).TraceError,
+                    "ArgumentException: GetRunRoutineCmd");
+                VsaiDB2Trace.FncData((int)zMsg.iProcedureGetPrepareRoutineCmd, 1,
+                     "ArgumentException: GetRunRoutineCmd");
+                throw new System.ArgumentException("GetVersionRoutineCmd");
+            }
+
+            VSCommand cmd = null;
+            try
+            {
+                // The inner filter keeps only native (origin 'N') versions that are not active, so
+                // the current version is never listed.
+                cmd = base.VsConnectionInst.CreateCommand(
+                                        "SELECT  PROCSCHEMA, " +
+                                            "PROCNAME, " +
+                                            "SPECIFICNAME, " +
+                                            "DEFINER, " +
+                                            "PARM_COUNT, " +
+                                            "CREATEDBY, "               +
+                                            "CREATEDTS, "               +
+                                            "FENCED, "                  +
+                                            "LANGUAGE,  "               +
+                                            "IMPLEMENTATION, "          +
+        "CLASS, "                   +
+                                            "JAR_SCHEMA, "              +
+                                            "JAR_ID, "                  +
+                                            "PARM_STYLE, "              +
+                                            "CONTAINS_SQL, "            +
+                                            "PROGRAM_TYPE, "            +
+                                            "RESULT_SETS, "             +
+                                            "REMARKS, "                 +
+                                            "COLLID, "                  +
+        "WLM_ENVIRONMENT, "         +
+                                            "BUILDSCHEMA, "             +
+                                            "BUILDNAME, "               +
+                                            "BUILDOWNER, "              +
+                                            "PRECOMPILE_OPTS, "         +
+                                            "COMPILE_OPTS, "            +
+                                            "PRELINK_OPTS, "            +
+                                            "LINK_OPTS, "               +
+                                            "BIND_OPTS, "               +
+                                            "JBUILDSCHEMA, "            +
+                                            "JBUILDNAME, "              +
+                                            "JBUILDOWNER, "             +
+                                            "JBIND_OPTS, "              +
+                                            "DEBUG_MODE, "              +
+                                            "VERSION, "                 +
+                                            "ORIGIN, "                  +
+                                            "SPECIFICSCHEMA "           +
+                                            " ,ASUTIME, "               +
+                                            "ACTIVE "                   +
+                                            " ,EXTERNAL_SECURITY, STAYRESIDENT, RUNOPTS "                          +
+                                            " ,BIND_OPTS, BUILDOWNER, BUILDNAME "                                  +
+      " , COMPILE_OPTS, LINK_OPTS, PRECOMPILE_OPTS, PRELINK_OPTS " +
+                                            "FROM (SELECT PP.SCHEMA AS PROCSCHEMA, " +
+                                            "PP.NAME AS PROCNAME, " +
+                                            "SPECIFICNAME, " +
+                                            "PP.CREATEDBY AS DEFINER, " +
+                                            "PARM_COUNT, " +
+                                            "DETERMINISTIC, " +
+                                            "FENCED, " +
+                                            "LANGUAGE, " +
+                                            "EXTERNAL_NAME AS IMPLEMENTATION, " +
+        "CLASS, " +
+                                            "PP.JARSCHEMA AS JAR_SCHEMA, " +
+                                            "PP.JAR_ID, " +
+                                            "PARAMETER_STYLE AS PARM_STYLE, " +
+                                            "SQL_DATA_ACCESS AS CONTAINS_SQL, " +
+                                            "CREATEDBY, CREATEDTS, " +
+                                            "PROGRAM_TYPE, " +
+                                            "RESULT_SETS, " +
+                                            "REMARKS, " +
+                                            "PP.COLLID AS COLLID, " +
+                                            "WLM_ENVIRONMENT, " +
+                                            "OPTS.BUILDSCHEMA, " +
+                                            "OPTS.BUILDNAME, " +
+                                            "OPTS.BUILDOWNER, " +
+                                            "PRECOMPILE_OPTS, " +
+                                            "COMPILE_OPTS, " +
+                                            "PRELINK_OPTS, " +
+                                            "LINK_OPTS, " +
+                                            "OPTS.BIND_OPTS, " +
+                                            "JJ.BUILDSCHEMA AS JBUILDSCHEMA, " +
+                                            "JJ.BUILDNAME AS JBUILDNAME, " +
+                                            "JJ.BUILDOWNER AS JBUILDOWNER, " +
+                                            "JJ.BIND_OPTS AS JBIND_OPTS, " +
+                                            "PP.DEBUG_MODE, " +
+                                            "PP.VERSION, " +
+                                            "PP.ORIGIN, " +
+                                            "PP.SCHEMA AS SPECIFICSCHEMA " +
+                                            " , PP.ASUTIME, " +
+"PP.ACTIVE " +
+                                            " ,PP.EXTERNAL_SECURITY, PP.STAYRESIDENT, PP.RUNOPTS " +
+                                              "FROM SYSIBM.SYSROUTINES PP "                        +
+                                              "LEFT OUTER JOIN SYSIBM.SYSROUTINES_OPTS OPTS "      +
+                                              "ON (PP.SCHEMA = OPTS.SCHEMA AND PP.NAME = ROUTINENAME) " +
+                                              "LEFT OUTER JOIN SYSIBM.SYSJAVAOPTS JJ " +
+                                              "ON (PP.JARSCHEMA = JJ.JARSCHEMA AND PP.JAR_ID = JJ.JAR_ID) " +
+                                              " where PP.SCHEMA='" + escapeLiteral(schemaName) + "' and name='" + escapeLiteral(routineName) +
+                                                   "' and routinetype='P' and origin='N' and Active='N') AS TEMP " +
+                                              " ORDER BY PROCNAME, PROCSCHEMA"
+                                    );
+
+
+            }//try
+            catch (Exception ex)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Procedure).TraceError,
+                    "GetRunRoutineCmd failed:" + ex.Message);
+                VsaiDB2Trace.FncData((int)zMsg.iProcedureGetPrepareRoutineCmd, 1,
+                    ex.Message);
+                throw new VSProviderException("GetRunRoutineCmd failed:", ex);
+            }
+
+            VsaiDB2Trace.FncData((int)zMsg.iProcedureGetPrepareRoutineCmd, 2,
+                cmd.DbCommandInst.CommandText);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Procedure).TraceInfo);
+
+            return cmd;
+        }// GetVersionRoutineCmd
+
+        /// <summary>
+        /// Flags if this particular subclass supports versioning. This allows the
+        /// schemaprovider tree to determine if a particular object such as an on SP
+        /// object supports versions. Based on this it would either show a static icon or
+        /// a dynamic icon of the version folder/node.
+        /// </summary>
+        /// <param name="sp">the external SP that we work with</param>
+        /// <returns>true if versioning is supported for the SP object</returns>
+        public override bool SupportsVersion(IProcedure sp)
         {
-          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.AlterObjects).TraceInfo, "Successfully created");
-        }
-        else if (0 < resultMessages.Length)
+            bool show = true;
+
+            if (sp is StoredProcedure)
+            {
+                // External procedures have no versions. Any other StoredProcedure, including one
+                // with no settings, reaches IsExternal, which throws NullReferenceException if
+                // OS290SetupObject is null.
+                show = !(ProcedureZ.IsExternal((StoredProcedure)sp));
+            }
+            else
+            {
+                show = base.SupportsVersion(sp);
+            }
+
+            return show;
+        }// SupportsVersion
+
+        /// <summary>
+        /// Is the stored procedure an external SP
+        /// </summary>
+        /// <param name="sp"></param>
+        protected static bool IsExternal(StoredProcedure sp)
         {
-          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.AlterObjects).TraceInfo, "Execute alter failed " + resultMessages);
-          throw new VSExecuteDDLException("Execute alter failed " + resultMessages);
-        }
-        return AddNodeToTree();
-      }
-      catch (Exception ex)
-      {
-        // All failures come out as a VSExecuteDDLException that wraps the caught exception.
-        throw new VSExecuteDDLException("Could not ExecuteAlterObject", ex);
-      }
-    }
+            bool external = false;
+            // The comparison ignores case, so "external" in any case counts as external.
+            if (String.Compare(sp.OS290SetupObject.ProcedureType,
+                OS390Settings.EXTERNAL, true) == 0)
+            {
+                external = true;
+            }
 
-    /// <summary>
-    /// builds and returns the comments string by comparing the 2 input dbobjects
-    /// </summary>
-    /// <param name="oldDbObject"></param>
-    /// <param name="newDbObject"></param>
-    /// <returns></returns>
-    public override string GetComments(IProcedure oldDbObject, IProcedure newDbObject)
-    {
-      string ret = null;
-      IProcedure oldDB = oldDbObject;
-      IProcedure newDB = newDbObject;
-      try
-      {
-        VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceInfo);
-        // Returns null when either object is missing, before any text is built.
-        if (null == oldDB || null == newDB)
-        { /*Object no longer available on database*/
-          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceError, "Procedure object is null ");
-          return null;
-        }
-        String strDelim = null;
+            return external;
+        }// IsExternal
 
-        // A COMMENT statement is produced only when IsPropertyChanged reports a changed Comment.
-        // ret starts null, and null plus a string gives that string, so the result is either the
-        // statement or null.
-        if (UIUtilities.IsPropertyChanged(oldDB.Comment, newDB.Comment))
+        /// <summary>
+        /// What is the default version for this object type, if any?
+        /// Each provider implements how they flag the default version
+        /// on a stored procedure (e.g. think on-server stored procedures should always
+        /// point to the default version)
+        /// </summary>
+        /// <param name="sp"></param>
+        /// <returns></returns>
+        public override string GetDefaultVersion(IProcedure sp)
         {
-          // The separator comes from db2vcxml.p.r, with '@' when the call returns false.
-          if (!db2vcxml.p.r(ref strDelim))
-            strDelim = "@";
-          ret += GetCommentsNewValue(newDB, strDelim);
-        } // if Commment gets updated
-      }
-      catch (Exception ex)
-      {
-        // Errors are traced and swallowed, so the caller gets null or the text built before the
-        // failure.
-        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceError, "Error in code generation for comments");
-        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceError, ex.Message);
-      }
+            if (sp is StoredProcedure)
+            {
+                if (ProcedureZ.IsExternal((StoredProcedure)sp))
+                {
+                    // External procedures have no default version, signalled by an empty string.
+                    return "";
+                }
+            }
 
-      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceError, ret);
-      return ret;
-    }
-
-    /// <summary>
-    /// gets the comments for dbObject
-    /// </summary>
-    /// <param name="dbObject"></param>
-    /// <returns></returns>
-    public override string GetComments(IProcedure dbObject)
-    {
-      string ret = null;
-
-      try
-      {
-        VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceInfo);
-        IProcedure procedure = dbObject;
-
-        if (null == procedure)
-        {   /*Object no longer available on database*/
-          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceError, "Table object is null ");
-          return null;
-        }
-
-        string strDelim = null;
-        // Same separator lookup and '@' fallback as the two-object overload.
-        if (!db2vcxml.p.r(ref strDelim))
-          strDelim = "@";
-
-        // The statement is built only when db2vcxml.f.b accepts procedure.Comment; otherwise null
-        // is returned.
-        if (db2vcxml.f.b(procedure.Comment))
-          ret += GetCommentsNewValue(procedure, strDelim);
-
-      }
-      catch (Exception ex)
-      {
-        // Errors are traced and not rethrown, so generation failures show up only as a null
-        // result.
-        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceError, "Error in code generation for comments");
-        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceError, ex.Message);
-      } // catch
-
-      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Div1DdlGen).TraceError, ret);
-      return ret;
-	}// end of GetComments()
-    
-    /// <summary>
-    /// returns the SQL DDL of the comments for the given procedure object
-    /// used by GetComments
-    /// </summary>
-    /// <param name="procedure"></param>
-    /// <param name="statementDelimiter"></param>
-    /// <returns></returns>
-    string GetCommentsNewValue(IProcedure procedure, string statementDelimiter)
-    {
-      if (null == procedure && null == statementDelimiter)
-        return null;
-      // The result is COMMENT ON PROCEDURE, the CombineTheNames output, IS and the
-      // FormatUserComment text in single quotes, followed by the delimiter on its own line.
-      string expDDLComments =
-          "COMMENT ON PROCEDURE " +
-          SQLIdentifierFormatter.CombineTheNames(
-          procedure.SchemaName, procedure.Name) +
-          " IS '" + SQLIdentifierFormatter.FormatUserComment(procedure.Comment) + "'\r\n" +
-          statementDelimiter + "\r\n";
-      return expDDLComments;
-    }
+            return base.GetDefaultVersion(sp);
+        }// GetDefaultVersion
 
 
-    public string getCodeForAsuTimeLimit(t sp)
-    {
-      string ddl = "";
-      if (sp != null && sp.PROCEDURE != null)
-      {
-        // A zero or negative sp.PROCEDURE.ms gives ASUTIME NO LIMIT; a value of 500 gives ASUTIME
-        // LIMIT 500.
-        if (sp.PROCEDURE.ms <= 0)
+        /// <summary>
+        /// Does this link object support a specific name
+        /// </summary>
+        /// <returns>false</returns>
+        public override bool SupportsSpecificName()
         {
-          ddl += "ASUTIME NO LIMIT \r\n";
-        }
-        else
-        { //cpu time limit
-          ddl += "ASUTIME LIMIT " + sp.PROCEDURE.ms.ToString() + "\r\n";
-        }
-      }
-      return ddl;
-    }
+            // Always false for this provider, so callers identify procedures by name rather than
+            // by specific name.
+            return false;
+        }// supportsSpecificName
 
-
-    public string getCodeForSQLDataAccess(t sp)
-    {
-      string returnMsg = "";
-      // The stored value is written as is, with no keyword in front, so the clause keyword has to
-      // be part of the stored text.
-      if (sp != null && sp.PROCEDURE != null && sp.PROCEDURE.SQLDataAccess != null)
-        returnMsg = returnMsg + sp.PROCEDURE.SQLDataAccess + "\r\n";
-      return returnMsg;
-    }
-
-
-	public string getCodeForResultSets(t sp)
-    {
-      if (sp != null)
-      {
-		  string ddl = "";
-		  // Zero result sets writes nothing; 2 writes RESULT SETS 2 with a leading space.
-		  if (sp.PROCEDURE != null && sp.PROCEDURE.ResultSets != 0)
-            ddl += " RESULT SETS " + sp.PROCEDURE.ResultSets.ToString() + "\r\n";
-		  return ddl;
-      }
-      return "";
-    }
-
-   
-    public string getCodeForExternalName(t sp)
-    {
-      string ddl = "";
-
-	  // ImplementationLanguage supplies the EXTERNAL NAME text, which is written unquoted; a blank
-	  // value adds nothing.
-	  if (sp.PROCEDURE != null && sp.PROCEDURE.ImplementationLanguage != null)
-      {
-        if (sp.PROCEDURE.ImplementationLanguage.Trim().Length != 0)
+        /// <summary>
+        /// Check if we are on a level that supports debugging
+        /// </summary>
+        /// <param name="rc">returns the return code - 0 is success</param>
+        /// <param name="platform">returns the platform</param>
+        /// <param name="version">returns the version</param>
+        /// <param name="level">returns the PTF level</param>
+        /// <param name="build">returns the build</param>
+        /// <returns>True if debugger is supported</returns>
+        public virtual bool CheckDebugLevel(out int rc, out string platform, out string version, out string level, out string build)
         {
-			ddl += "EXTERNAL NAME " + sp.PROCEDURE.ImplementationLanguage + " \r\n";
-        }
-      }
+            bool support = false;
 
-      return ddl;
-    }
+            rc = 0;
+            platform = "";
+            version = "";
+            level = "";
+            build = "";
 
+            // Debugger support is probed once per instance and cached in m_debuggerSupport. A
+            // failed call leaves known false, so the next call probes the server again, but a
+            // nonzero rc is cached and never re-queried.
+            if (this.m_debuggerSupport.known)
+            {
+                // Platform, version, level and build are only handed back when the cached rc is 0.
+                // A cached failure returns the cached rc with empty strings, because the out
+                // values are cleared above.
+                rc = this.m_debuggerSupport.rc;
+                support = (this.m_debuggerSupport.rc == 0);
+                if (support)
+                {
+                    platform = this.m_debuggerSupport.platform;
+                    version = this.m_debuggerSupport.version;
+                    level = this.m_debuggerSupport.level;
+                    build = this.m_debuggerSupport.build;
+                }
+            }
+            else
+            {
+                VSCommand debuggerLevelCommand = this.buildDebuggerLevelCommand();
+                try
+                {
+                    string reply;
+                    this.CallDebuggerLevelCommand(debuggerLevelCommand, "", out reply);
+                    this.ReadDebuggerLevelResults(reply, out rc, out platform, out version, out level, out build);
+                    // The cache is filled only after the reply parses. If the call or the XML load
+                    // throws, known stays false and the probe repeats on the next call.
+                    this.m_debuggerSupport.known = true;
+                    this.m_debuggerSupport.rc = rc;
+                    this.m_debuggerSupport.platform = platform;
+                    this.m_debuggerSupport.version = version;
+                    this.m_debuggerSupport.level = level;
+                    this.m_debuggerSupport.build = build;
+                    support = (rc == 0);
+                }
+                catch (System.Data.Common.DbException)
+                {
+                    support = false;
+                }
+                catch (System.InvalidOperationException)
+                {
+                    support = false;
+                }
+                catch (System.Xml.XmlException)
+                {
+                    support = false;
+                }
+                catch (System.ArgumentException)
+                {
+                    support = false;
+                }
+            }
 
+            return support;
 
-    public string getCodeForRunOptions(t sp)
-    {
-      string ddl = "";
+        }// CheckDebugLevel
 
-	  if (sp.PROCEDURE != null && sp.PROCEDURE.RunOptions != null)
-      {
-        // Only an empty string is skipped, with no trimming, and the value goes inside single
-        // quotes unchanged.
-        if (sp.PROCEDURE.RunOptions.Length != 0)
+        /// <summary>
+        /// Check if we are on a level that supports debugging
+        /// </summary>
+        /// <param name="rc">returns the return code - 0 is success</param>
+        /// <param name="platform">returns the platform</param>
+        /// <param name="version">returns the version</param>
+        /// <param name="level">returns the PTF level</param>
+        /// <param name="build">returns the build</param>
+        private void ReadDebuggerLevelResults(string reply, out int rc, out string platform, out string version, out string level, out string build)
         {
-			ddl += "RUN OPTIONS '" + sp.PROCEDURE.RunOptions + "'\r\n";
-        }
-      }
-      return ddl;
-    }
+            bool successful = false;
 
-   
-    public string getCodeForSecurity(t sp)
-    {
-      string ddl = "";
+            rc = 0;
+            platform = "";
+            version = "";
+            level = "";
+            build = "";
 
-	  if (sp.PROCEDURE != null && sp.PROCEDURE.ESECURITY != null)
-      {
-        // A blank ESECURITY is skipped; otherwise SECURITY and the value are written.
-        if (sp.PROCEDURE.ESECURITY.Trim().Length != 0)
+            XmlDocument document = new XmlDocument();
+            // Clearing the resolver keeps LoadXml from fetching any external DTD or entity named
+            // in the server reply.
+            document.XmlResolver = null;
+            document.LoadXml(reply);
+
+            // A missing rc attribute leaves successful false, the same outcome as an
+            // unparsable value.
+            XmlNode replyRcNode = document.SelectSingleNode("/PSMDReply/Reply/@rc");
+            if (replyRcNode != null)
+            {
+                string replyRc = replyRcNode.Value;
+                // If rc cannot be parsed, TryParse sets rc to 0 but successful is false, and
+                // the reply is rejected below as malformed.
+                successful = int.TryParse(replyRc, out rc);
+            }
+
+            if (!successful)
+            {
+                throw new XmlException("The reply holds no numeric rc attribute.");
+            }
+
+            // Server info is read only on a parsed rc of 0. For any other rc the method returns
+            // that rc with empty strings.
+            if (successful && rc == 0)
+            {
+                XmlNode serverInfoPlatformNode = document.SelectSingleNode("/PSMDReply/Reply/ServerInfo/@platform");
+                if (serverInfoPlatformNode != null)
+                {
+                    platform = serverInfoPlatformNode.Value;
+                }
+
+                XmlNode serverVersionNode = document.SelectSingleNode("/PSMDReply/Reply/ServerInfo/@version");
+                if (serverVersionNode != null)
+                {
+                    version = serverVersionNode.Value;
+                }
+
+                XmlNode serverLevelNode = document.SelectSingleNode("/PSMDReply/Reply/ServerInfo/@level");
+                if (serverLevelNode != null)
+                {
+                    level = serverLevelNode.Value;
+                }
+
+                // not strictly needed, but MD returns it, so lets read it in
+                XmlNode serverBuildNode = document.SelectSingleNode("/PSMDReply/Reply/ServerInfo/@build");
+                if (serverBuildNode != null)
+                {
+                    build = serverBuildNode.Value;
+                }
+            }
+        }// readDebuggerLevelResults
+
+        /// <summary>
+        /// Build the debugger level command
+        /// </summary>
+        protected virtual VSCommand buildDebuggerLevelCommand()
         {
-			ddl += "SECURITY " + sp.PROCEDURE.ESECURITY + "\r\n";
-        }
-      }
+            VSCommand cmd = this.VsConnectionInst.CreateCommand("DB2DEBUG.DEBUGGERLEVEL");
+            // The command text is set again after CreateCommand, and CommandType is
+            // StoredProcedure, so the provider issues a CALL rather than running the name as a
+            // statement.
+            cmd.DbCommandInst.CommandText = "DB2DEBUG.DEBUGGERLEVEL";
+            cmd.DbCommandInst.CommandType = System.Data.CommandType.StoredProcedure;
 
-      return ddl;
-    }
+            VSParameter request = cmd.CreateParameter();
+            request.DbParameterInst.ParameterName = "REQUESTXML";
+            ((DB2Parameter)request.DbParameterInst).DB2Type = DB2Type.VarChar;
+            // The reply is capped at 4000 characters. A longer REPLYXML from the server is
+            // truncated, and LoadXml then fails on the cut-off document.
+            request.DbParameterInst.Size = 4000;// max for VARCHAR
+            request.DbParameterInst.Direction = System.Data.ParameterDirection.Input;
+            request.DbParameterInst.Value = null;
+            cmd.DbCommandInst.Parameters.Add(request.DbParameterInst);
 
+            VSParameter reply = cmd.CreateParameter();
+            reply.DbParameterInst.ParameterName = "REPLYXML";
+            ((DB2Parameter)reply.DbParameterInst).DB2Type = DB2Type.VarChar;
+            reply.DbParameterInst.Size = 4000;// max for VARCHAR
+            reply.DbParameterInst.Direction = System.Data.ParameterDirection.Output;
+            reply.DbParameterInst.Value = null;
+            cmd.DbCommandInst.Parameters.Add(reply.DbParameterInst);
 
-    
-    public string getCodeForStayResident(t sp)
-    {  
-      string ddl = "";
+            return cmd;
+        }// buildDebuggerLevelCommand
 
-	  if (sp.PROCEDURE != null)
-      {
-        // One of the two clauses is written whenever PROCEDURE exists: STRES false gives NO and
-        // true gives YES.
-        if (sp.PROCEDURE.STRES == false)
+        /// <summary>
+        /// Call debugger level command
+        /// </summary>
+        /// <param name="debuggerLevelCommand">the debugger level command</param>
+        /// <param name="request">the input to the procedure</param>
+        /// <param name="reply">the results</param>
+        protected virtual void CallDebuggerLevelCommand(VSCommand debuggerLevelCommand, string request, out string reply)
         {
-          //NO
-          ddl += " STAY RESIDENT NO \r\n";
-        }
-        else
-        {
-          //YES
-          ddl += " STAY RESIDENT YES\r\n";
-        }
-      }
+            // set the input
+            debuggerLevelCommand.DbCommandInst.Parameters["REQUESTXML"].Value = request;
+            // Clearing the output before each execute means a call that returns nothing leaves
+            // reply null, not a value from an earlier call on the same command.
+            debuggerLevelCommand.DbCommandInst.Parameters["REPLYXML"].Value = null;
 
-      return ddl;
-    }
+            // call the function 
+            debuggerLevelCommand.DbCommandInst.ExecuteNonQuery();
 
-    #region Get Version Routine Cmd
-    public override VSCommand GetVersionRoutineCmd(string schemaName, string routineName, string specificName)
-    {
-       VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.CreateObjects).TraceInfo);
-       // All three names are required, and an empty one throws before the command is created.
-       if (schemaName == null || schemaName.Length == 0 ||
-          routineName == null || routineName.Length == 0 ||
-          specificName == null || specificName.Length == 0 )
-       {
-          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CreateObjects).TraceError, "ArgumentException: GetRunRoutineCmd");
-          throw new ArgumentException("GetVersionRoutineCmd");
-       }
+            // get the output 
+            reply = (string)debuggerLevelCommand.DbCommandInst.Parameters["REPLYXML"].Value;
+        }// callDebuggerLevelCommand
 
-       VSCommand command = null;
-       try
-       {
-          // Returns procedure rows for the owner and name whose ORIGIN is 'N' and ACTIVE is 'N',
-          // adding DEBUG_MODE, VERSION, CREATEDTS and ACTIVE to the usual catalog columns.
-          // schemaName is matched against OWNER, not SCHEMA.
-          command = VsConnectionInst.CreateCommand(  
-             "SELECT " + 
-		 "PROCSCHEMA, PROCNAME, SPECIFICNAME, DEFINER, PARM_COUNT, " +
-		 "CREATEDBY, CREATEDTS, FENCED, LANGUAGE, " + 
-		 "IMPLEMENTATION, CLASS, JAR_SCHEMA, JAR_ID, PARM_STYLE, " +
-		 "CONTAINS_SQL, PROGRAM_TYPE, RESULT_SETS, REMARKS, COLLID, WLM_ENVIRONMENT, BUILDSCHEMA, " +
-		 "BUILDNAME, BUILDOWNER, PRECOMPILE_OPTS, COMPILE_OPTS, PRELINK_OPTS, LINK_OPTS, BIND_OPTS, " +
-		 "JBUILDSCHEMA, JBUILDNAME, JBUILDOWNER, JBIND_OPTS, DEBUG_MODE, VERSION, ORIGIN, " +
-		 "SPECIFICSCHEMA " +
-		 ", ASUTIME, ACTIVE "+
-	   ",EXTERNAL_SECURITY, STAYRESIDENT, RUNOPTS "+
-	   ",BIND_OPTS, BUILDOWNER, BUILDNAME " +
-	   ", COMPILE_OPTS, LINK_OPTS, PRECOMPILE_OPTS, PRELINK_OPTS "+
-	   "FROM (" +
-		 "SELECT " + 
-		 "PP.SCHEMA AS PROCSCHEMA, " +
-		 "PP.NAME AS PROCNAME, " +
-		 "SPECIFICNAME, "+
-		 "PP.CREATEDBY AS DEFINER, " + 
-		 "PARM_COUNT, " +
-		 "DETERMINISTIC, " +
-		 "FENCED, "+
-		 "LANGUAGE, " +
-		 "EXTERNAL_NAME AS IMPLEMENTATION, " +
-		 "CLASS, " +
-		 "PP.JARSCHEMA AS JAR_SCHEMA, " +
-		 "PP.JAR_ID, " +
-		 "PARAMETER_STYLE AS PARM_STYLE, " +
-		 "SQL_DATA_ACCESS AS CONTAINS_SQL, " +
-		 "CREATEDBY, "+
-		 "CREATEDTS, "+
-		 "PROGRAM_TYPE, " +
-		 "RESULT_SETS, "+
-		 "REMARKS, "+
-		 "PP.COLLID AS COLLID, "+
-		 "WLM_ENVIRONMENT, "+
-		 "OPTS.BUILDSCHEMA, "+
-		 "OPTS.BUILDNAME, "+
-		 "OPTS.BUILDOWNER, "+
-		 "PRECOMPILE_OPTS, "+
-		 "COMPILE_OPTS, "+
-		 "PRELINK_OPTS, "+
-		 "LINK_OPTS, "+
-		 "OPTS.BIND_OPTS, "+
-		 "JJ.BUILDSCHEMA AS JBUILDSCHEMA, "+
-		 "JJ.BUILDNAME AS JBUILDNAME, "+
-		 "JJ.BUILDOWNER AS JBUILDOWNER, "+
-		 "JJ.BIND_OPTS AS JBIND_OPTS, "+
-		 "PP.DEBUG_MODE, "+
-		 "PP.VERSION, "+
-		 "PP.ORIGIN, "+
-		 "PP.SCHEMA AS SPECIFICSCHEMA "+
-		 ", PP.ASUTIME, "+
-		 "PP.ACTIVE "+
-	   ",PP.EXTERNAL_SECURITY, PP.STAYRESIDENT, PP.RUNOPTS "+
-	   "FROM " +
-		 "SYSIBM.SYSROUTINES PP " +
-		 "LEFT OUTER JOIN "+
-		 "SYSIBM.SYSROUTINES_OPTS OPTS "+
-		 "ON (PP.SCHEMA = OPTS.SCHEMA AND PP.NAME = ROUTINENAME) "+
-		 "LEFT OUTER JOIN "+
-		 "SYSIBM.SYSJAVAOPTS JJ "+
-		 "ON (PP.JARSCHEMA = JJ.JARSCHEMA AND PP.JAR_ID = JJ.JAR_ID) "+
-		 " where owner='" + EscapeSqlLiteral(schemaName) + "' and name='" + EscapeSqlLiteral(routineName) + "' and routinetype='P' and origin='N' and Active='N') " +
-		 "AS TEMP  ORDER BY PROCNAME, PROCSCHEMA");
-       }
-       catch (System.Exception e)
-       {
-          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CreateObjects).TraceError, "GetRunRoutineCmd failed:" + e.Message);
-          // Any failure while creating the command is traced and rethrown as a
-          // VSProviderException, so the exit trace runs only on success.
-          throw new VSProviderException("GetRunRoutineCmd failed:", e);
-       }
-       VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.CreateObjects).TraceInfo);
-       return command;
-    }
-    #endregion Get Version Routine Cmd
-
-    public override bool SupportsVersion(IProcedure sp)
-	{
-		// Only procedures of type t that are not external support versions; other IProcedure types
-		// defer to the base.
-		if (sp is t) return !IsExternal((t)sp);
-		return base.SupportsVersion(sp);
-    }
-
-	protected static bool IsExternal(t sp)
-	{
-		Boolean r=false;
-
-		// A case-insensitive match of ImplementationLanguageType against PROCEDUREV.ab counts as
-		// external.
-		if (String.Compare(sp.PROCEDURE.ImplementationLanguageType,PROCEDUREV.ab, true)==0) r=true;
-		return r;
-	}
-
-	public override string GetDefaultVersion(IProcedure sp)
-	{
-		if (sp is t)
-		{
-			// External procedures get an empty default version instead of the base value.
-			if (IsExternal((t)sp)) return "";
-		}
-		return base.GetDefaultVersion(sp);
-	}
-
-	// supress specific name supports
-	public override bool SupportsSpecificName()
-	{
-		// Returns false for every procedure, with no check of the connection.
-		return false;
-	}
-
-	/// <summary>
-	/// Per-instance cache of the debugger-level reply. valid starts false by default, so the first
-	/// CheckDebugLevel call queries the server and later calls reuse these fields.
-	/// </summary>
-	struct proceduredebuglevelz
-	{
-		public bool valid;
-		public int rc;
-		public string platform;
-		public string version;
-		public string level;
-		public string build;
-	}
-	proceduredebuglevelz proceduredebuglevel;
-
-	public virtual bool CheckDebugLevel(out int rc,out string platform,out string version,out string level,out string build)
-	{
-        Boolean r=false;
-        // The outputs start empty so that every return path leaves them assigned.
-        rc = 0;
-        platform = "";
-        version = "";
-        level = "";
-        build = "";
-
-        VSCommand command;
-
-		if (this.proceduredebuglevel.valid==false)
-		{
-			command=this.buildDebuggerLevelCommand();
-		}
-		else
-		{
-			// A cached reply answers without a round trip. It returns true with the stored strings
-			// only when the cached rc is 0; otherwise it returns false with the strings left
-			// empty.
-			if (r=(this.proceduredebuglevel.rc==0))
-			{
-				platform = this.proceduredebuglevel.platform;
-                version = this.proceduredebuglevel.version;
-                level = this.proceduredebuglevel.level;
-                build = this.proceduredebuglevel.build;
-			}
-			return r;
-		}
-		try
-		{
-			String reply;
-			// The request is an empty string. The reply XML is parsed into the outputs, which are
-			// then cached.
-			this.CallDebuggerLevelCommand(command,"",out reply);
-			ParseDebuggerLevelResponse(reply,out rc,out platform,out version,out level,out build);
-			// Cache the debuglevel for this conn
-			this.proceduredebuglevel.valid=true;
-			this.proceduredebuglevel.rc=rc;
-			this.proceduredebuglevel.platform=platform;
-			this.proceduredebuglevel.version=version;
-			this.proceduredebuglevel.level=level;
-			this.proceduredebuglevel.build=build;
-			r=(rc==0);
-		}
-		catch (DbException)
-		{
-			// A database or invalid-operation failure returns false and leaves valid unset, so the
-			// next call tries the server again.
-			r=false;
-		}
-		catch (System.InvalidOperationException)
-		{
-			r=false;
-		}
-
-		return r;
-	}
-
-	private void ParseDebuggerLevelResponse(string reply,out int rc,out string platform,
-		out string version,out string level, out string build)
-	{
-		Boolean r = false;
-		rc = 0;
-		platform = "";
-		version = "";
-		level = "";
-		build = "";
-
-		XmlDocument replyXml = new XmlDocument();
-		// LoadXml throws on a reply that is not XML.
-		replyXml.LoadXml(reply);
-
-		XmlNode rc_reply_attribute = replyXml.SelectSingleNode("/PSMDReply/Reply/@rc");
-		if (null != rc_reply_attribute)
-		{
-			String rcValue = rc_reply_attribute.Value;
-			// TryParse sets rc to 0 when the attribute is not a number, and parsing then stops
-			// with empty server fields.
-			r = Int32.TryParse(rcValue, out rc);
-		}
-
-		if (r == false) return;	// reply cannot possibly contain server info if rc non-valid
-		// A non-zero rc, e.g. rc="4", is returned with empty server fields.
-		if (rc != 0) return;
-
-		// Each ServerInfo attribute is optional; a missing one leaves its output as an empty
-		// string.
-		XmlNode platform_attribute = replyXml.SelectSingleNode("/PSMDReply/Reply/ServerInfo/@platform");
-		if (null != platform_attribute)
-			platform=platform_attribute.Value;
-		XmlNode version_attribute = replyXml.SelectSingleNode("/PSMDReply/Reply/ServerInfo/@version");
-		if (null != version_attribute)
-			version=version_attribute.Value;
-		XmlNode level_attribute = replyXml.SelectSingleNode("/PSMDReply/Reply/ServerInfo/@level");
-		if (null != level_attribute)
-			level=level_attribute.Value;
-		XmlNode build_attribute = replyXml.SelectSingleNode("/PSMDReply/Reply/ServerInfo/@build");
-		if (null != build_attribute)
-			build=build_attribute.Value;
-
-		return;
-	}
-
-	protected virtual VSCommand buildDebuggerLevelCommand()
-	{
-		VSCommand command;
-
-		// Calls DB2DEBUG.DEBUGGERLEVEL as a stored procedure with an input REQUESTXML and an
-		// output REPLYXML, each a VarChar of size 4000.
-		command=VsConnectionInst.CreateCommand("DB2DEBUG.DEBUGGERLEVEL");
-		command.DbCommandInst.CommandText = "DB2DEBUG.DEBUGGERLEVEL";
-		command.DbCommandInst.CommandType = System.Data.CommandType.StoredProcedure;
-
-		VSParameter parameter;
-
-		parameter = command.CreateParameter();
-		parameter.DbParameterInst.ParameterName = "REQUESTXML";
-		((DB2Parameter)parameter.DbParameterInst).DB2Type = DB2Type.VarChar;
-		parameter.DbParameterInst.Size = 4000;
-		parameter.DbParameterInst.Direction = ParameterDirection.Input;
-		parameter.DbParameterInst.Value = null;
-		command.DbCommandInst.Parameters.Add(parameter.DbParameterInst);
-
-		parameter = command.CreateParameter();
-		parameter.DbParameterInst.ParameterName = "REPLYXML";
-		((DB2Parameter)parameter.DbParameterInst).DB2Type = DB2Type.VarChar;
-		parameter.DbParameterInst.Size = 4000;
-		parameter.DbParameterInst.Direction = ParameterDirection.Output;
-		parameter.DbParameterInst.Value = null;
-		command.DbCommandInst.Parameters.Add(parameter.DbParameterInst);
-
-		return command;
-	}
-
-	protected virtual void CallDebuggerLevelCommand(VSCommand debuggerLevelCommand,string request,out string reply)
-	{
-		// Sets the request and clears any earlier reply so that it is not carried into this call.
-		// It then runs the procedure and reads REPLYXML as a string.
-		debuggerLevelCommand.DbCommandInst.Parameters["REQUESTXML"].Value = request;
-		debuggerLevelCommand.DbCommandInst.Parameters["REPLYXML"].Value = null;
-
-		debuggerLevelCommand.DbCommandInst.ExecuteNonQuery();
-
-		reply=(string)debuggerLevelCommand.DbCommandInst.Parameters["REPLYXML"].Value;
-	}
-
-    #endregion Implement IVSDBObject methods
-  } //end of ProcedureZ
-}
+        #endregion
+    }//class ProcedureZ
+}//namespace

@@ -1,116 +1,128 @@
+/*
+ * Adapts the DB2 table-column property sheet for zSeries. New columns default to a nullable
+ * VARCHAR of the default length, and the column's generation expression is exposed as Formula. For
+ * the data-type dropdown, only the current type is offered unless the column's generation code is
+ * CREATE or MODIFY. In those cases the connection's equivalent types are offered, or the full
+ * sorted list when it returns none. Units get a fixed localized list, Formula gets a text editor
+ * widget, and any other label goes to the base class hook.
+ */
 using System;
-using System.Collections.Generic;
-using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.DataType.Common;
-using IBM.Data.Tools.db2vcmui.nongui;
 using System.ComponentModel;
-using IBM.Data.Tools.Property;
+using System.Drawing.Design;
 using System.Windows.Forms;
+
+using IBM.Data.Tools.DataType.Common;
 using IBM.Data.Tools.BravoZa;
-using static IBM.Data.Tools.BravoZa.ServerCore;
+using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.GUI.Widgets;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Property;
+using IBM.Data.Tools.db2vcmui;
 
 namespace IBM.Data.Tools.Provider.DB2.zSeries
 {
-    public class TableColumnPropertiesZ : TableColumnPropertiesDB2
-    {
-        public string[] dtypes = IBM.Data.Tools.db2vcmui.nongui.IBMDB2DataType.DBTYPE_LIST;
-        
-        public TableColumnPropertiesZ(VSConnection vsConn)
-            : 
-            base(vsConn)
-        {            
-        }
-        /// <summary>
-        /// New columns start as nullable VARCHAR with the default length.
-        /// </summary>
-        protected override void setDefaults()
-        {
-            this.DataType = VSDataType.SQL_TYPE_VARCHAR;
-            this.Length = VSDataType.SQL_DEFAULT_VARCHAR_LENGTH;
-            this.AllowNulls = true;
-        }
+	public class TableColumnPropertiesZ : TableColumnPropertiesDB2 
+	{
 
-        #region Computed Columns
+		public String[] dtypes = nongui.DataTypeList.Names;
 
-        [Category("TABCOLS_WGT_COMPUTED_COL_SPEC")]
-        [Editor(typeof(PropertyCombo), typeof(System.Drawing.Design.UITypeEditor))]
-        [DisplayName("TABCOLS_WGT_FORMULA")]
-        [Browsable(false)]		
-        [Description("TABCOLS_WGT_FORMULA_Desc")]
-        public override string Formula
-        {
-            get
-            {
-                return m_col.Formula;
-            }            
-            set
-            {
-                m_col.Formula = value;
-            }
-        }        
-        #endregion Computed Columns
+		public TableColumnPropertiesZ(VSConnection vsConn) : base(vsConn)
+		{
+		}
 
-        public override Object QueryListBox(string whichProp)
-        {
-            ListBox whichLstBox = new ListBox();
-            if (whichProp.Equals(CNLS.loadString("TABCOLS_WGT_DATA_TYPE")))
-            {
-                // A column being modified may change only to one of the equivalent types. With no
-                // connection or no equivalents, it keeps its current type.
-                if (string.Compare(m_col.ActionFlag, ACTION_FLAG.ALTER.ToString(), true) == 0)
+
+		protected override void setDefaults()
+		{
+             this.DataType = VSDataType.SQL_TYPE_VARCHAR;
+			this.Length= VSDataType.SQL_DEFAULT_VARCHAR_LENGTH;
+			// Unlike the parameter defaults, a new column starts out nullable.
+			this.AllowNulls=true;
+		}
+
+
+		#region PropertyBrowser
+
+		[DisplayName("TABCOLS_WGT_FORMULA")]
+		[Category("TABCOLS_WGT_COMPUTED_COL_SPEC")]
+		[Description("TABCOLS_WGT_FORMULA_Desc")]
+		[Editor(typeof(PropertyCombo), typeof(UITypeEditor))]
+		[Browsable(false)]
+		public override string Formula
+		{
+			get
+			{
+				return m_col.GENERATIONEXPR;
+			}
+			set
+			{
+				m_col.SetGenerationExpr(value);
+			}
+		}
+
+		public override object QueryListBox(string whichProp)
+		{
+			ListBox lb = new ListBox();
+
+			if (whichProp.Equals(CNLS.loadString("TABCOLS_WGT_DATA_TYPE")))
+			{
+
+				// The comparison ignores case, so a code of "create" counts as CREATE. Any other
+				// code, including null, offers only the current type.
+				if ((String.Compare(m_col.GENERATIONCODE, DBObject.ACTION_FLAG.MODIFY.ToString(),true )!=0) 
+					&& (String.Compare(m_col.GENERATIONCODE, DBObject.ACTION_FLAG.CREATE.ToString(),true)!=0))
+				{
+					lb.Items.Add(DataType);
+					return lb;
+				}
+
+				string[] equiv = this.VsConnInst.GetEquivalentTypes(DataType);
+                // A null or empty result means no equivalence information, so every supported type is
+                // offered, sorted.
+                if (equiv == null || equiv.Length == 0)
+				{
+					System.Collections.Generic.List<string> types_V82 = this.vsConnInst.GetSupportedDataTypes();
+					types_V82.Sort();
+					lb.Items.AddRange(types_V82.ToArray());
+					return lb;				
+				}
+
+
+                // A non-empty array offers exactly the equivalent types.
+                if (equiv != null && equiv.Length > 0)
                 {
-                    string[] equivtypes = null;
-                    bool temp = false;
-                    if (this.VsConnInst != null)
-                    {
-                        equivtypes = this.VsConnInst.GetEquivalentTypes(this.DataType);
-                        if (equivtypes != null && equivtypes.Length > 0)
-                        {
-                            temp = true;
-                            whichLstBox.Items.AddRange(equivtypes);
-                            return whichLstBox;
-                        }
-                    }
-                    if (temp == false)
-                    {
-                        whichLstBox.Items.AddRange(new Object[] { this.DataType });
-                        return whichLstBox;
-                    }
-                }
-                else if (string.Compare(m_col.ActionFlag, ACTION_FLAG.CREATE.ToString(), false) == 0)
-                {
-                    // New columns can take any supported type, sorted for display.
-                    List<string> dtypeList = vsConnInst.GetSupportedDataTypes();
-                    dtypeList.Sort();
-                    whichLstBox.Items.AddRange(dtypeList.ToArray());
-                    return whichLstBox;
+                    lb.Items.AddRange(equiv);
+                    return lb;
                 }
             }
             else if (whichProp.Equals(CNLS.loadString("TABCOLS_WGT_UNITS")))
-            {
-                string[] strUnits = new string[3];
-                strUnits[0] = CNLS.loadString("BYTES");
-                strUnits[1] = CNLS.loadString("MEGA_BYTES");
-                strUnits[2] = CNLS.loadString("GIGA_BYTES");
-                return strUnits;
-            }
+			{
+				// Here units come back inside a ListBox, not as a bare array.
+				lb.Items.AddRange(new Object[]{CNLS.loadString("BYTES"), 
+											CNLS.loadString("MEGA_BYTES"), 
+											CNLS.loadString("GIGA_BYTES")});
+				return lb;
+			}
+			else if (whichProp.Equals(CNLS.loadString("TABCOLS_WGT_FORMULA")))
+			{
+				TextEditorWidget ted = new TextEditorWidget();
+				// The widget is given this object as its ContainedProperties.
+				ted.ContainedProperties = this;
 
-            else if (whichProp.Equals(CNLS.loadString("TABCOLS_WGT_FORMULA")))
-            {
-            
-                // Launch text editor for formula
-                GUI.Widgets.TextEditorWidget widget = new GUI.Widgets.TextEditorWidget();                 
-                widget.ContainedProperties = this;
-                return widget;
-            }
-            // Properties not handled above go to the subclass hook, which returns null here.
-            return CheckWithTheSubClass(whichProp);
-        }
+				return ted;
 
-        protected override object CheckWithTheSubClass(string whichProp)
-        {
-            return null;
-        }
-    }
+			}		
+
+			// Calls the base class's hook directly, not the override below, which always returns
+			// null.
+			object result = base.CheckWithTheSubClass(whichProp);
+			return result;
+		}
+
+		protected override object CheckWithTheSubClass(string whichProp)
+		{
+			return null;
+		}
+		#endregion
+
+	}
 }

@@ -1,69 +1,80 @@
+/*
+ * Looks up the unique-key constraints of one table in the mainframe catalog. GetDbObjectDetails
+ * checks both names, escapes them into a filter clause, appends that clause to a fixed catalog
+ * join and passes the text to the inherited GetSQLCommand. Rows come back one per key column,
+ * ordered by constraint name and then column position, so each constraint's columns arrive
+ * together and in key order.
+ */
 using System;
-using IBM.Data.Tools.BravoZa;
+using System.Windows.Forms;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Property;
+using IBM.Data.Tools.Provider.DB2;
+using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Utilities.Common;
 
 
 namespace IBM.Data.Tools.Provider.DB2.zSeries
 {
-	/// <summary>
-	/// Unique key support for zSeries.
-	/// </summary>
     public class UniqueKeyZ : VSUniqueKeyDB2
     {
-        #region Constructors
-
-        /// <summary>
-		/// Constructor to instantiate the Unique Key.
-		/// </summary>
-		/// <param name="vsConnection">Connection</param>
         public UniqueKeyZ(VSConnection vsConnection)
-			: base(vsConnection)
-		{
-
-		}
-
-		#endregion Constructors
-
-        public override void CreateUIParamPropertyInst()
+            : base(vsConnection)
         {
-            this.UIParamPropertiesInst = new UniqueKeyPropertiesZ();
         }
 
         /// <summary>
-        /// Both names are required; null or empty throws ArgumentException before any SQL is built.
+        /// Gives the designer a z-specific properties object for unique-key parameters in place of
+        /// the one the DB2 base class would create.
         /// </summary>
+        public override void CreateUIParamPropertyInst()
+        {
+            UIParamPropertiesInst = new UniqueKeyPropertiesZ();
+        }
+
         public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
-		{
-			if (schemaName == null || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
-			{
-				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UNIQUEKEY_P2).TraceError, "ArgumentException: GetDbObjectDetails");
-                VsaiDB2Trace.FncData(655, 1, "ArgumentException: GetDbObjectDetails");
-				throw new ArgumentException("GetDbObjectDetails");
-			}
+        {
+            // Null or empty names are rejected with a trace entry before any SQL is built, so the
+            // filter never compares against an empty literal.
+            if ((schemaName == null) || (schemaName.Length == 0) || (uniqueName == null) || (uniqueName.Length == 0))
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_DB2_Z).TraceError, "ArgumentException: GetDbObjectDetails");
+                throw new ArgumentException("GetDbObjectDetails");
+            }
 
-			// Single quotes are doubled so a name like O'B becomes 'O''B' in the literal. No space
-			// precedes the second "and", which is valid SQL because the literal's closing quote
-			// ends the token.
-			string strFilter = " and a.TBCREATOR='" + schemaName.Replace("'", "''") + "'" + "and a.TBNAME = '" + uniqueName.Replace("'", "''") + "'";
-			return GetSQLCommand(getSQLDetails(strFilter));
-		}
+            // The clause opens with " and" because it is appended after the fixed WHERE
+            // conditions. Each name has its quotes doubled first, so AB'C becomes 'AB''C'.
+            string filterClause = " and a.TBCREATOR='" + EscapeLiteral(schemaName) + "'" + "and a.TBNAME = '" + EscapeLiteral(uniqueName) + "'";
+
+            // Use the base class's method
+            return base.GetSQLCommand(GetSQLStatementDB2(filterClause));
 
 
-		/// <summary>
-		/// The filter must begin with " and ..." because it is appended straight after the last
-		/// join condition and before ORDER BY.
-		/// </summary>
-		private string getSQLDetails(string aFilter)
-		{
-			// Also the wherefilter for the select will be appended to this statement before setting the command object.
-			string whereSELECT = "SELECT a.CONSTNAME, a.TBCREATOR AS TABSCHEMA, a.TBNAME AS TABNAME, a.CREATOR AS DEFINER, a.TYPE, c.TYPENAME, b.COLNAME, b.COLSEQ  FROM SYSIBM.SYSTABCONST a, SYSIBM.SYSKEYCOLUSE b , SYSIBM.SYSCOLUMNS c WHERE a.TBCREATOR = b.TBCREATOR AND  a.TBNAME = b.TBNAME  AND  a.CONSTNAME = b.CONSTNAME AND a.TYPE IN ('U')  AND b.TBCREATOR = c.TBCREATOR AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME ";
-            // Sorting by constraint name, then column sequence, keeps each key's columns together
-            // and in key order.
-            string whereOrderBy = " ORDER BY a.CONSTNAME, COLSEQ";
-            VsaiDB2Trace.FncData(656, 1, whereSELECT + aFilter + whereOrderBy);
-			return whereSELECT + aFilter + whereOrderBy;
-		}
-	}
-}
+        }
+
+        private string GetSQLStatementDB2(string filterClause)
+        {
+            // a.TYPE IN ('U') keeps only unique constraints. Joining SYSCOLUMNS on creator, table
+            // and column name adds each key column's TYPENAME.
+            return
+                "SELECT a.CONSTNAME, a.TBCREATOR AS TABSCHEMA, " +
+                "a.TBNAME AS TABNAME, a.CREATOR AS DEFINER, " +
+                "a.TYPE, c.TYPENAME, " +
+                "b.COLNAME, b.COLSEQ " +
+                " FROM " +
+                "SYSIBM.SYSTABCONST a, SYSIBM.SYSKEYCOLUSE b , SYSIBM.SYSCOLUMNS c " +
+                "WHERE a.TBCREATOR = b.TBCREATOR AND " +
+                " a.TBNAME = b.TBNAME " +
+                " AND " +
+                " a.CONSTNAME = b.CONSTNAME AND a.TYPE IN ('U') " +
+                " AND b.TBCREATOR = c.TBCREATOR AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME "
+                         + filterClause + " ORDER BY a.CONSTNAME, COLSEQ";
+        }
+
+        private static string EscapeLiteral(string value)
+        {
+            return (value == null) ? null : value.Replace("'", "''");
+        }
+
+    }
+
+} // namespace IBM.Data.Tools.Provider.DB2.zSeries

@@ -1,116 +1,105 @@
-/*
- * Builds unique-key DDL whose constraint clause carries no name, and repeats the parent's catalog
- * lookup. GetUKCodeGen here hides the base method instead of overriding it. GetCreateDDL is
- * therefore overridden again so that calls made through the base type reach this version,
- * including the ADD steps of the inherited alter logic. The query and escaping helpers are
- * repeated because the parent's copies are private.
- */
 using System;
-using System.Windows.Forms;
-using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Provider.DB2;
 using IBM.Data.Tools.BravoZa;
+using IBM.Data.Tools.Property;
 using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.Tools.Provider.Common;
 
 namespace IBM.Data.Tools.Provider.DB2.zSeries
 {
-    public class UniqueKeyZv6 : UniqueKeyZ
-    {
-        public UniqueKeyZv6(VSConnection vsConnection)
-            : base(vsConnection)
-        {
-        }
+    /// <summary>
+    /// Unique key handling for zSeries v6, adding CREATE DDL generation to the catalog query.
+    /// </summary>
+    public class UniqueKeyZv6:UniqueKeyZ
+    {		
+		#region Constructors
+		/// <summary>
+		/// Constructor to instantiate the unique key.
+		/// </summary>
+		/// <param name="vsConnection">vsConnection</param>
+		public UniqueKeyZv6(VSConnection vsConnection):base(vsConnection){		}
+		#endregion Constructors
 
-        public override string GetCreateDDL(IUniqueKey dbObject)
-        {
+		#region Code generation overrides
 
-            string sql = "";
-            UniqueKey uk = dbObject as UniqueKey;
-            if (uk != null)
-                sql = GetUKCodeGen(uk);
+		#region Code gen
 
-            return sql;
-        }
-
-
-        public string GetUKCodeGen(UniqueKey uk)
-        {
-            string columns = null;
-            string statement = null;
-
-            try
-            {
-                // A key that is not schema-qualified produces null rather than an error.
-                if (!(uk.IsSchemaQualified()))
-                {
-                    return null;
-                }
-
-
-                // The column text comes from the key's ToString. A null there also yields null.
-                columns = uk.ToString();
-                if (columns == null)
-                    return null;
-
-                // Example: column text C1, C2 gives a new line, a tab and UNIQUE (C1, C2), with no
-                // CONSTRAINT name.
-                statement = Environment.NewLine + '\t' + "UNIQUE (" + columns + ")";
-
-            }
-            catch (Exception e)
-            {
-                // Errors are shown to the user in a message box, and whatever statement was built,
-                // usually null, is returned.
-                MessageBox.Show("In GetUKCodeGen: " + e.Message);
-            }
-
-            return statement;
-        }
+		/// <summary>
+		/// gets the code that creates this unique key.
+		/// </summary>
+		public override string GetCreateDDL(IUniqueKey dbObject)
+		{
+			// Returns an empty string when the object is not a UniqueKey, but null from
+			// GetUKCodeGen when the key is not unique.
+			string strReturnCode = "";
+			UniqueKey uk = dbObject as UniqueKey;
+			if (uk != null) 
+			{
+				strReturnCode = GetUKCodeGen(uk);
+			}
+			return strReturnCode;
+		}
 
 
+		public string GetUKCodeGen(UniqueKey uk)
+		{
+			string strColumns = null;
+			string strUKCreateCode = null;
 
-        /// <summary>
-        /// Uses the same validation and catalog query as UniqueKeyZ, rebuilt from this class's own
-        /// private helpers.
-        /// </summary>
-        public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
-        {
-            if ((schemaName == null) || (schemaName.Length == 0) || (uniqueName == null) || (uniqueName.Length == 0))
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_DB2_Z).TraceError, "ArgumentException: GetDbObjectDetails");
-                throw new ArgumentException("GetDbObjectDetails");
-            }
+			try
+			{
+				// Only unique keys produce DDL; the column list comes from the key's ToString.
+				if (!uk.IsUnique) return null;
+				strColumns = uk.ToString();
+				if (strColumns == null) return null;
+			
+				// Example: columns "A, B" produce "\r\n\tUNIQUE (A, B)", a fragment meant to sit
+				// inside a CREATE TABLE column list.
+				strUKCreateCode = "\r\n\tUNIQUE (" + strColumns +")";
+			}
+			catch (Exception e)
+			{
+				// On failure, a message box is shown and null is returned.
+				System.Windows.Forms.MessageBox.Show("In GetUKCodeGen: " + e.Message);
+			}
 
-            string filterClause = " and a.TBCREATOR='" + EscapeLiteral(schemaName) + "'" + "and a.TBNAME = '" + EscapeLiteral(uniqueName) + "'";
+			return strUKCreateCode;
+		}
+		#endregion Code gen
+	
+	
+		/// <summary>
+		/// Gets the SQL command with the specified filter to fetch the properties of the
+		/// required unique key.
+		/// </summary>
+		/// <param name="schemaName">Name of the schema.</param>
+		/// <param name="uniqueName">Name of the unique key.</param>
+		/// <returns>The SQL command object.</returns>
+		public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
+		{
+			// Both names are required; null or empty throws ArgumentException.
+			if (schemaName == null || schemaName.Length == 0 || uniqueName == null || uniqueName.Length == 0)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UNIQUEKEY_P2).TraceError, "ArgumentException: GetDbObjectDetails");
+                VsaiDB2Trace.FncData(657, 1, "ArgumentException: GetDbObjectDetails");
+				throw new ArgumentException("GetDbObjectDetails");
+			}
 
-            // Use the base class's method
-            return base.GetSQLCommand(GetSQLStatementDB2(filterClause));
+			string strFilter = " and a.TBCREATOR='" + schemaName.Replace("'", "''") + "'" + "and a.TBNAME = '" + uniqueName.Replace("'", "''") + "'";
+			return GetSQLCommand(getSQLDetails(strFilter));
+		}
 
 
-        }
-
-        private string GetSQLStatementDB2(string filterClause)
-        {
-            return
-                "SELECT a.CONSTNAME, a.TBCREATOR AS TABSCHEMA, " +
-                "a.TBNAME AS TABNAME, a.CREATOR AS DEFINER, " +
-                "a.TYPE, c.TYPENAME, " +
-                "b.COLNAME, b.COLSEQ " +
-                " FROM " +
-                "SYSIBM.SYSTABCONST a, SYSIBM.SYSKEYCOLUSE b , SYSIBM.SYSCOLUMNS c " +
-                "WHERE a.TBCREATOR = b.TBCREATOR AND " +
-                " a.TBNAME = b.TBNAME " +
-                " AND " +
-                " a.CONSTNAME = b.CONSTNAME AND a.TYPE IN ('U') " +
-                " AND b.TBCREATOR = c.TBCREATOR AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME "
-                         + filterClause + " ORDER BY a.CONSTNAME, COLSEQ";
-        }
-
-        private static string EscapeLiteral(string value)
-        {
-            return (value == null) ? null : value.Replace("'", "''");
-        }
+		/// <summary>
+		/// Same catalog join as the base class; the filter must start with " and".
+		/// </summary>
+		private string getSQLDetails(string aFilter)
+		{
+			// Also the wherefilter for the select will be appended to this statement before setting the command object.
+			string whereSELECT = "SELECT a.CONSTNAME, a.TBCREATOR AS TABSCHEMA, a.TBNAME AS TABNAME, a.CREATOR AS DEFINER, a.TYPE, c.TYPENAME, b.COLNAME, b.COLSEQ  FROM SYSIBM.SYSTABCONST a, SYSIBM.SYSKEYCOLUSE b , SYSIBM.SYSCOLUMNS c WHERE a.TBCREATOR = b.TBCREATOR AND  a.TBNAME = b.TBNAME  AND  a.CONSTNAME = b.CONSTNAME AND a.TYPE IN ('U')  AND b.TBCREATOR = c.TBCREATOR AND b.TBNAME = c.TBNAME AND b.COLNAME = c.NAME ";
+            string whereOrderBy = " ORDER BY a.CONSTNAME, COLSEQ";
+            VsaiDB2Trace.FncData(658, 1, whereSELECT + aFilter + whereOrderBy);
+			return whereSELECT + aFilter + whereOrderBy;
+		}
+		#endregion Code generation overrides
     }
-
-
-} // namespace IBM.Data.Tools.Provider.DB2.zSeries
+}

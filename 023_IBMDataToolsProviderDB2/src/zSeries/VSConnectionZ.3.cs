@@ -1,1329 +1,1219 @@
+/*
+ * Extends the DB2 design-time connection for z/OS. Scripts and commands carry the connection's
+ * OS390OPTIONS build options, and CREATE and DROP PROCEDURE statements go through the server's
+ * build procedure instead of running directly. The script overloads take the OS390OPTIONS node
+ * from the design-time connection XML, copy it into a new CONFIG document and pass that config on.
+ * ExecuteCommand handles one statement with such a config: it parses the statement with
+ * IsCreateDropProc and probes the build utility once through executeSQL390 with QUERYLEVEL. It
+ * then calls BuildProcedure and RunBuildUtility, which run executeSQL390 again and judge the
+ * result with IsBuildUtil9. The other members install the z/OS object providers, adjust the
+ * feature and data type lists, refresh folders, map catalog type names and supply routine
+ * templates.
+ */
 using System;
+using System.Collections.Generic;
 using System.Collections;
-using System.Data;
-using System.Data.Common;
-using System.Diagnostics;
 using System.Text;
-using System.Xml;
-
-using IBM.Data.Tools;
+using System.Diagnostics;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Extension.Common;
+using System.Resources;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.DataType.Common;
-using IBM.Data.DB2;
-using IBM.Data.Tools.Task.Common;
 using IBM.Data.Tools.Provider.Package.Common;
+using IBM.Data.Tools.Task.Common;
+using IBM.Data.Tools.Extension.Common;
+using IBM.Data.Tools.DataType.Common;
+using IBM.Data.Tools.ModelExtension.Common;
+
+using IBM.Data.Tools.Provider.DB2;
+using System.Data.Common;
+using System.Data;
+using System.Xml;
+using IBM.Data.Tools.db2vcxml;
+using Xml = IBM.Data.Tools.db2vcxml;
+using IBM.Data.DB2;
 
 namespace IBM.Data.Tools.Provider.DB2.zSeries
 {
-#region VSConnectionZ
-        public class VSConnectionZ : VSConnectionDB2 {
-
-            /// <summary>
-            /// Runs the script with only the OS390OPTIONS element of the connection XML, wrapped in
-            /// a fresh configuration root. When the connection has no XML or no OS390OPTIONS
-            /// element the script runs through the base execution. Any failure is reported through
-            /// errorMessage rather than thrown.
-            /// </summary>
-            public override ArrayList ExecuteScript(string script, VSTransactionOption transactionOption, out string errorMessage)
-            {
-                errorMessage = null;
-                ArrayList temp = new ArrayList();
-                try
-                {
-                    //Modify the argument passed to contain only 390 options to start with. If not found reinsert the complete xml argument
-                    string options = GetXml();
-                    if (options != null && options.Length != 0)
-                    {
-                      XmlDocument doc = new XmlDocument();
-                      doc.LoadXml(options);
-                      XmlNode node = doc.DocumentElement.SelectSingleNode("OS390OPTIONS");
-                      if (node != null)
-                      {
-                            XmlDocument m_xmldoc = new XmlDocument();
-                            XmlDeclaration xmldecl = m_xmldoc.CreateXmlDeclaration("1.0", "UTF-16", "");
-                            if (xmldecl != null)
-                            {
-                                m_xmldoc.AppendChild(xmldecl);
-
-                                XmlNode root = m_xmldoc.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), "");
-                                m_xmldoc.AppendChild(root);
-                                XmlNode os390options = m_xmldoc.ImportNode(node, true);
-                                if (os390options != null)
-                                {
-                                    m_xmldoc.DocumentElement.AppendChild(os390options);
-
-                                    try
-                                    {
-                                        // The string overload catches its own exceptions and
-                                        // returns null on failure, so this catch only sees errors
-                                        // raised before the call is made.
-                                        temp = ExecuteScript(script, m_xmldoc.OuterXml, out errorMessage);
-                                    }
-                                    catch (Exception e)
-                                    {
-                                        errorMessage = e.Message;
-                                    }
-                                }
-                            }
-                            else
-                            {
-                                 // Falls back to the base behaviour when the XML declaration
-                                 // could not be created, as when OS390OPTIONS is absent.
-                                 temp = base.ExecuteScript(script, transactionOption, out errorMessage);
-                            }
-                      }
-                      else
-                      {
-                            temp = base.ExecuteScript(script, transactionOption, out errorMessage);
-                      }
-                   }
-                   else
-                   {
-                        temp = base.ExecuteScript(script, transactionOption, out errorMessage);
-                   }
-                }
-                catch (Exception e)
-                {
-                    errorMessage = e.Message;
-                    VsaiDB2Trace.FncData(666, 1, e.Message);
-                  }
-                  return temp;
-            }
-
-            /// <summary>
-            /// Sends statements through the server's build utility when the config holds
-            /// OS390OPTIONS. Otherwise the command runs directly. On the build path it returns -1
-            /// when the statement is not a CREATE or DROP PROCEDURE form, and 0 after the utility
-            /// call. When the utility reports failure with a result but no readable error text can
-            /// be built from it, the result's XML is thrown.
-            /// </summary>
-            protected internal override int ExecuteCommand(VSCommand vsCmd, 
-                                                string config)
-            {
-            if (config.Contains("OS390OPTIONS"))
-            {                
-                // This requires the prerequisite of a xmlDocument text
-                // specifying all the options of the 390 build. The xmlDocument passed needs to contain
-                // an empty value resembling a null value where nothing is required for a value type.
-                DataSet 
-                    returnResults = null;
-                bool
-                    bHandled = false;
-                string 
-                    statementToExecute = vsCmd.DbCommandInst.CommandText;  
-                bool 
-                    bActionStatus = false;
-                string
-                    parseStmt = string.Copy(statementToExecute);
-                SPBuildOptions
-                    buildOptions = SPBuildOptions.NONE;
-
-                // Determine if this is a 390 SP operation...
-                if(getActionType(ref parseStmt, ref buildOptions))
-                {
-                     // The first build request on this connection probes the utility with a
-                     // QUERYLEVEL call. The flag is cleared only after the probe succeeds, so a
-                     // failed probe is tried again on the next request.
-                     if(bTestForBuildUtility)
-                     {                            
-                        XmlDocument doc = null;
-                        doc = new XmlDocument();
-                        doc.LoadXml(config);
-                        returnResults = executeSQL390(vsCmd, 
-                                                    null, 
-                                                    null, 
-                                                    doc,
-                                                    SPBuildOptions.QUERYLEVEL);
-                        bActionStatus = getExecStatus(vsCmd);
-                        if(!bActionStatus)
-                        {
-                            if(returnResults != null)
-                            {
-                                // Carries the raw result XML as the message, so the caller can see
-                                // what the utility returned.
-                                throw new Exception(returnResults.GetXml());
-                            }
-                            else
-                            {
-                                throw new Exception(CNLS.loadString("GeneralError"));
-                            }
-                        }
-                        bTestForBuildUtility = false;
-                        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, 
-                                    bTestForBuildUtility.ToString());
-                        VsaiDB2Trace.FncData(665, 1, bTestForBuildUtility.ToString());
-                     }
-                    // Cleared so that a failure inside the build call cannot be mistaken for
-                    // leftover probe output.
-                    returnResults = null;                
-                    bActionStatus = handle390SPOperations(vsCmd, 
-                                                          statementToExecute, 
-                                                          config,
-                                                          out returnResults,
-                                                          ref bHandled);
-
-                    // An error is thrown when the utility returned data: its text, else its XML.
-                    // A failure with a null result falls through and returns 0.
-                    if(!bActionStatus && returnResults != null)
-                    {
-                        string errorStr = displayMeaningfulRes(returnResults);
-                        if(StringUtil.bIsStringValid(errorStr))
-                        {
-                            throw new Exception(errorStr);
-                        }
-                        else
-                        {
-                            //We throw the whole error data in insurance case the error detection logic fails
-                            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, 
-                                returnResults.GetXml());
-                            VsaiDB2Trace.FncData(665, 2, returnResults.GetXml());
-                            throw new Exception(returnResults.GetXml());
-                        }
-                    }
-                }                            
-                else
-                {
-                    return -1; 
-                }
-                return 0;
-            }
-            else
-            {
-                // the command cannot be empty or a null object
-                if(vsCmd == null || vsCmd.DbCommandInst.CommandText == null || vsCmd.DbCommandInst.CommandText.Length == 0)
-                {
-                    throw new ArgumentException("ExecuteCommand");
-                }
-                return vsCmd.ExecuteCommand();
-            }//end of a if else clause
+    /// <summary>
+    /// Relies on inherited state such as bTestForBuildUtility, the folder provider fields and
+    /// DataConn. executeSQL390 casts DataConn to DataConnZ and reads its Options and UserName.
+    /// </summary>
+    public class VSConnectionZ : VSConnectionDB2
+    {
+        public VSConnectionZ()
+        {
         }
-        
 
         /// <summary>
-        /// This is the script execution function for zSeries routines
+        /// Runs a script with the connection's z/OS options and reports failures through
+        /// errorMessage rather than throwing. If the design-time connection XML is empty or has no
+        /// OS390OPTIONS node, nothing runs and an empty list comes back. transactionOption is used
+        /// only on the fallback to the base implementation.
         /// </summary>
-        /// <param name="script"></param>
-        /// <param name="config"></param>
-        /// <returns></returns>
-        public override string ExecuteScript(string script, string config)
+        public override ArrayList ExecuteScript(string script, VSTransactionOption transactionOption, out string errorMessage)
         {
-
-            // An empty script is rejected before the try block, so this is the only exception the
-            // caller sees.
-            if(script == null || script.Length == 0)
-            {
-                throw new ArgumentException("ExecuteScript");
-            }
-
-            string
-                result = null;
-
-            string
-                param = config;
-
+            // A null errorMessage means no error. data starts as an empty list, so callers never
+            // receive null.
+            errorMessage = null;
+            ArrayList data = new ArrayList();
             try
             {
-                string security = GetXml();
-                if(security != null && security.Length != 0)
+                string strXml = GetXml();
+
+                if (strXml != null && strXml.Length > 0)
                 {
-                  XmlDocument doc = new XmlDocument();
-                  doc.LoadXml(security);
-                  XmlNode node = doc.DocumentElement.SelectSingleNode("OS390OPTIONS");
-                  if (node != null)
-                  {
-                        XmlDocument m_xmldoc = new XmlDocument();
-                        XmlDeclaration xmldecl = m_xmldoc.CreateXmlDeclaration("1.0", "UTF-16", "");
-                        if (xmldecl != null)
+                    // create new config doc with the z/OS options node as the top node
+                    XmlDocument doc = new XmlDocument();
+                    doc.LoadXml(strXml);
+                    // OS390OPTIONS must be a direct child of the root element, because this
+                    // relative path does not search deeper.
+                    XmlNode osOptions = doc.DocumentElement.SelectSingleNode("OS390OPTIONS");
+                    if (null != osOptions)
+                    {
+                        XmlDocument newCfgDoc = null;
+                        try
                         {
-                            m_xmldoc.AppendChild(xmldecl);
-
-                            XmlNode root = m_xmldoc.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), "");
-                            m_xmldoc.AppendChild(root);
-                            XmlNode os390options = m_xmldoc.ImportNode(node, true);
-                            if (os390options != null)
+                            newCfgDoc = new XmlDocument();
+                            XmlDeclaration dec = newCfgDoc.CreateXmlDeclaration("1.0", "UTF-16", "");
+                            if (null != dec)
                             {
-                                m_xmldoc.DocumentElement.AppendChild(os390options);
-
-                                // The wrapper's children are appended just before the caller's
-                                // closing tag. For example, config "<CONFIG><A/></CONFIG>" plus
-                                // wrapper "<CONFIG><OS390OPTIONS>x</OS390OPTIONS></CONFIG>" gives
-                                // "<CONFIG><A/><OS390OPTIONS>x</OS390OPTIONS></CONFIG>". The
-                                // closing tag comes from updateSection.
-                                int  index = m_xmldoc.OuterXml.IndexOf("<CONFIG>");
-                                if(index >= 0)
+                                // The copy is rooted at CONFIG because executeSQL390 reads every
+                                // option through paths that begin with CONFIG/OS390OPTIONS/.
+                                newCfgDoc.AppendChild(dec);
+                                // add config node
+                                XmlNode cfg = newCfgDoc.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), "");
+                                newCfgDoc.AppendChild(cfg);
+                                // import z/OS options from connection config doc
+                                XmlNode importedNode = newCfgDoc.ImportNode(osOptions, true);
+                                if (null != importedNode)
                                 {
-                                    string updateSection = m_xmldoc.OuterXml.Substring(index+"<CONFIG>".Length, m_xmldoc.OuterXml.Length - index - "<CONFIG>".Length);
-                                    // If config lacks "</CONFIG>", LastIndexOf yields -1 and
-                                    // Substring throws. The outer catch then makes the method
-                                    // return null.
-                                    param = config.Substring(0,config.LastIndexOf("</CONFIG>")) + updateSection;
+                                    // The node appended here is the copy made by ImportNode with
+                                    // deep set to true. Appending osOptions itself would throw,
+                                    // because it belongs to a different XmlDocument.
+                                    newCfgDoc.DocumentElement.AppendChild(importedNode);
+
+                                    //Go execute the command
+                                    data = ExecuteScript(script, newCfgDoc.OuterXml, out errorMessage);
                                 }
                             }
+                            else
+                            {
+                                data = base.ExecuteScript(script, transactionOption, out errorMessage);
+                            }
                         }
-                  }
-                }
-                // param is the caller's config unchanged when the connection XML has no
-                // OS390OPTIONS element.
-                TaskServerDataAccess da = new TaskServerDataAccess();
-                // Create a task to execute the specified DDL
-                //
-                TaskExecuteScript task = da.createTaskExecuteScript(
-                    script, param, VSServiceProvider.TaskManagerInst, this);
-
-                // Execute the task synchronously, when this call is complete the DDL has been executed
-                if(task != null)
-                {
-                    task.RunSync(out result);                
+                        catch (Exception ex)
+                        {
+                            // A failure while building the copy or inside the called overload
+                            // becomes the error message, and data keeps whatever it held last.
+                            errorMessage = ex.Message;
+                        }
+                    }
                 }
             }
-            catch(Exception)
+            catch (Exception ex)
             {
+                // Failures while reading or parsing the connection XML end here, for example an
+                // XmlException from LoadXml on malformed XML.
+                errorMessage = ex.Message;
             }
-            return result;
-        }    
+            return data;
+        }
 
         /// <summary>
-        /// This is the script execution function for zSeries routines
+        /// Executes one statement. If the config text has no OS390OPTIONS, the command runs
+        /// directly and its result is returned. Otherwise only CREATE or DROP PROCEDURE statements
+        /// are handled, through the build utility, and any other statement returns -1 without
+        /// running. Contains is a plain substring test, so the name appearing anywhere in config
+        /// selects the build path. config must not be null, because Contains is called on it first.
         /// </summary>
-        /// <param name="script"></param>
-        /// <returns></returns>
+        protected override int ExecuteCommand(VSCommand vsCmd, string config)
+        {
+            if (!config.Contains("OS390OPTIONS"))
+            {
+                if (vsCmd == null || vsCmd.DbCommandInst.CommandText == null || vsCmd.DbCommandInst.CommandText.Length == 0)
+                {
+                    // These argument checks apply only to the direct path. The build path reads
+                    // the command text without them.
+                    throw new ArgumentException("ExecuteCommand");
+                }
+                // execute sql the standard way
+                return vsCmd.ExecuteCommand();
+            }
+            DataSet errorDataSet = null;
+            bool bRunOLD = false;
+            string sql = vsCmd.DbCommandInst.CommandText;
+            bool bResult = false;
+            // IsCreateDropProc rewrites its ref argument down to the procedure name, so it works
+            // on this copy and sql keeps the full statement for BuildProcedure.
+            string sTempSQL = string.Copy(sql);
+
+            // check if input sql is CREATE/ DROP PROCEDURE command
+            SPBuildOptions buildOptions = SPBuildOptions.NONE;
+            // For example, "DROP PROCEDURE P1" passes and leaves sTempSQL as "P1", while "SELECT 1
+            // FROM T" fails and returns -1. The build option found here is not passed on, because
+            // BuildProcedure parses the statement again.
+            if (!IsCreateDropProc(ref sTempSQL, ref buildOptions))
+            {
+                return -1;
+            }
+            // One-time probe: runs the build utility with QUERYLEVEL and no procedure, then checks
+            // the value it left behind with IsBuildUtil9. A failed probe throws with the error
+            // DataSet's XML, or with a general message if there was no DataSet. The flag then
+            // stays set, so the next statement probes again.
+            if (bTestForBuildUtility)
+            {
+                XmlDocument XMLDoc = null;
+                XMLDoc = new XmlDocument();
+                XMLDoc.LoadXml(config); // will throw if config contains errors
+
+                // The probe passes null for sql and procName, which executeSQL390 accepts only for
+                // QUERYLEVEL.
+                errorDataSet = executeSQL390(vsCmd, null, null, XMLDoc, SPBuildOptions.QUERYLEVEL);
+                bResult = IsBuildUtil9(vsCmd);
+
+                if (!bResult)
+                {
+                    if (errorDataSet == null)
+                    {
+                        throw new Exception(CNLS.loadString("GeneralError"));
+                    }
+                    throw new Exception(errorDataSet.GetXml());
+                }
+                // The flag is cleared only after a successful probe, so later statements skip it.
+                bTestForBuildUtility = false;
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, bTestForBuildUtility.ToString());
+            }
+
+            // run the build utility for the create/drop proc
+            errorDataSet = null;
+            // BuildProcedure sets bRunOLD to true only when the build succeeded.
+            bResult = BuildProcedure(vsCmd, sql, config, out errorDataSet, ref bRunOLD);
+            // If the build fails without an error DataSet, nothing is thrown and 0 is still
+            // returned; when the formatted message fails the Xml.f.b test, the DataSet's XML is
+            // traced and thrown.
+            if (!bResult && errorDataSet != null)
+            {
+                string errorMessage = GetStringFromSQL390DataSet(errorDataSet);
+                if (Xml.f.b(errorMessage))
+                {
+                    throw new Exception(errorMessage);
+                }
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, errorDataSet.GetXml());
+                throw new Exception(errorDataSet.GetXml());
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Runs a script synchronously through a TaskExecuteScript and returns the string the task
+        /// produces. If the design-time connection XML has OS390OPTIONS, the passed config is
+        /// rewritten to end with a copy of those options first. Every exception after the argument
+        /// check is swallowed, so null can mean no output, no task created, or a failure.
+        /// </summary>
+        public override string ExecuteScript(string script, string config)
+        {
+            string strReturn;
+            
+            if (script == null || script.Length == 0)
+            {
+                // A null or empty script is the only input that throws from this overload.
+                throw new ArgumentException("ExecuteScript");
+            }
+            strReturn = null;
+            try
+            {
+                string strXml = GetXml();
+                if (strXml != null && strXml.Length > 0)
+                {
+                    XmlDocument doc = new XmlDocument();
+                    doc.LoadXml(strXml);
+                    XmlNode osOptions = doc.DocumentElement.SelectSingleNode("OS390OPTIONS");
+                    if (null != osOptions)
+                    {
+                        // create new config doc with the z/OS options node as the top node
+                        XmlDocument newCfgDoc = null;
+                        newCfgDoc = new XmlDocument();
+                        XmlDeclaration dec = newCfgDoc.CreateXmlDeclaration("1.0", "UTF-16", "");
+                        if (null != dec)
+                        {
+                            newCfgDoc.AppendChild(dec);
+                            XmlNode cfg = newCfgDoc.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), "");
+                            newCfgDoc.AppendChild(cfg);
+                            XmlNode importedNode = newCfgDoc.ImportNode(osOptions, true);
+                            if (null != importedNode)
+                            {
+                                newCfgDoc.DocumentElement.AppendChild(importedNode);
+
+                                // modify passed in config (that probably also contains the z/OS options)
+                                // by replacing the z/OS options parameters with the parameters from this 
+                                // connection config that is settable in the project properties
+                                int nStart = newCfgDoc.OuterXml.IndexOf("<CONFIG>");
+                                // Example: newCfgDoc.OuterXml is the declaration followed by
+                                // "<CONFIG><OS390OPTIONS>…</OS390OPTIONS></CONFIG>". The 8 added
+                                // to nStart is the length of "<CONFIG>", so strNewCfgBody becomes
+                                // "<OS390OPTIONS>…</OS390OPTIONS></CONFIG>".
+                                if (nStart >= 0)
+                                {
+                                    string strNewCfgBody
+                                        = newCfgDoc.OuterXml.Substring(nStart + 8, newCfgDoc.OuterXml.Length - nStart - 8);
+                                    // config is cut just before its last "</CONFIG>" and the body
+                                    // is appended. The copied options become the last child of
+                                    // config's root, and the closing tag is restored. If config is
+                                    // null or has no "</CONFIG>", LastIndexOf or Substring throws,
+                                    // and the empty catch makes the method return null without
+                                    // running the script.
+                                    config = config.Substring(0, config.LastIndexOf("</CONFIG>")) + strNewCfgBody;
+                                }
+
+                            }
+                        }
+                    }
+                }
+                // When the connection XML has no OS390OPTIONS, config reaches the task unchanged.
+                TaskServerDataAccess srvobj = new TaskServerDataAccess();
+                TaskExecuteScript execTask = srvobj.createTaskExecuteScript(script, config, VSServiceProvider.TaskManagerInst, this);
+
+                if (execTask != null)
+                {
+                    // RunSync blocks until the script has finished. strReturn stays null when
+                    // createTaskExecuteScript returns null.
+                    execTask.RunSync(out strReturn);                        
+                }
+            }
+            catch (Exception) { }
+
+            return strReturn;
+            
+        }
+
+        /// <summary>
+        /// Runs a script with only the design-time connection's z/OS options as its config. It
+        /// returns null without running anything when that XML is empty or lacks OS390OPTIONS.
+        /// Parse errors from LoadXml are not caught here, unlike in the other overloads.
+        /// </summary>
         public override string ExecuteScript(string script)
         {
-            string
-                security = GetXml();
-            //If the package is used for 390 builds, modify the
-            //undelying call to include the 390 options
-            if(security != null && security.Length != 0)
+            // use connection info from design time connection
+            string strXml = GetXml();  // from design time connection
+            if (strXml != null && strXml.Length > 0)
             {
-              XmlDocument doc = new XmlDocument();
-              doc.LoadXml(security);
-              XmlNode node = doc.DocumentElement.SelectSingleNode("OS390OPTIONS");
-              if (node != null)
-              {
-                    XmlDocument m_xmldoc = new XmlDocument();
-                    XmlDeclaration xmldecl = m_xmldoc.CreateXmlDeclaration("1.0", "UTF-16", "");
-                    if (xmldecl != null)
+                XmlDocument doc = new XmlDocument();
+                doc.LoadXml(strXml);
+                XmlNode osOptions = doc.DocumentElement.SelectSingleNode("OS390OPTIONS");
+                if (null != osOptions)
+                {
+                    // create new config doc with the z/OS options node as the top node
+                    XmlDocument newCfgDoc = null;
+                    newCfgDoc = new XmlDocument();
+                    XmlDeclaration dec = newCfgDoc.CreateXmlDeclaration("1.0", "UTF-16", "");
+                    if (null != dec)
                     {
-                        m_xmldoc.AppendChild(xmldecl);
-
-                        XmlNode root = m_xmldoc.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), "");
-                        m_xmldoc.AppendChild(root);
-                        XmlNode os390options = m_xmldoc.ImportNode(node, true);
-                        if (os390options != null)
+                        newCfgDoc.AppendChild(dec);
+                        XmlNode cfg = newCfgDoc.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), "");
+                        newCfgDoc.AppendChild(cfg);
+                        XmlNode importedNode = newCfgDoc.ImportNode(osOptions, true);
+                        if (null != importedNode)
                         {
-                            m_xmldoc.DocumentElement.AppendChild(os390options);
-                            return this.ExecuteScript(script, m_xmldoc.OuterXml);
-                        }
+                            newCfgDoc.DocumentElement.AppendChild(importedNode);                            
+                            // The two-argument overload swallows its own exceptions, so failures
+                            // after this point surface only as a null result.
+                            return ExecuteScript(script, newCfgDoc.OuterXml);
+                        }                        
                     }
                     else
                     {
-                        // Reached only when the XML declaration could not be created. The script
-                        // then runs with a null config.
-                        return this.ExecuteScript(script, null);
+                        // The cast to string picks the two-argument overload, which then runs the
+                        // script with a null config.
+                        return ExecuteScript(script, (string)null);
                     }
-              }
+                }
             }
-            return base.ExecuteScript(script);
-        }       
+            return null;
+        }
 
         /// <summary>
-        /// This function returns meaningful string out of an exception generated while not executing actions on DB2 z/Os
+        /// Turns the DataSet returned by the build utility into a readable message. It starts with
+        /// a localized header line, then adds one line per child of the DataSet XML's root: the
+        /// element name, " : ", and each grandchild's text followed by a line break. Returns null
+        /// when the DataSet is null or Xml.i.a returns false.
         /// </summary>
-        /// <param name="ds"></param>
-        /// <returns></returns>
-        private string displayMeaningfulRes(DataSet ds)
+        private string GetStringFromSQL390DataSet(DataSet errordataset)
         {
-
-            string
-                errorMsg = null;
-
-            XmlDocument xmlDoc = new XmlDocument();
-
-            if(ds != null)
+            string ret = null;
+            if (errordataset != null)
             {
-
-                if(XmlUtil.bIsValidXml(ds.GetXml(), out xmlDoc))
+                XmlDocument xmlDoc = new XmlDocument();
+                if (Xml.i.a(errordataset.GetXml(), out xmlDoc))
                 {
-
-                    XmlNodeList xmlNodeLevel1 = xmlDoc.DocumentElement.ChildNodes;
-                    if(xmlNodeLevel1 != null)
+                    XmlNodeList nl = xmlDoc.DocumentElement.ChildNodes;
+                    if (nl != null)
                     {
-
-                        errorMsg = CNLS.loadString("SeeErrorDetails") + "\r\n";
-
-                        foreach(XmlNode xmlNodeResultSet in xmlNodeLevel1)
+                        // The header is added whenever the root has a child list, so a DataSet
+                        // without rows still yields the header alone.
+                        ret = CNLS.loadString("SeeErrorDetails") + "\r\n";                        
+                        string strLine = null;
+                        foreach (XmlNode node in nl)
                         {
-
-                            if(xmlNodeResultSet != null)
+                            if (node != null)
                             {
-                                string result = xmlNodeResultSet.Name + " : ";
-                                foreach(XmlNode xmlNodeResultCols in xmlNodeResultSet)
+                                strLine = node.Name + " : ";
+                                foreach (XmlNode childnode in node)
                                 {
-
-                                    if(xmlNodeResultCols != null)
+                                    if (childnode != null)
                                     {
-                                        if(String.Compare(CacheElem.PropCACHEELEM_NONE.ToString(), xmlNodeResultCols.Name) == 0 &&
-                                            !StringUtil.bIsStringValid(xmlNodeResultCols.InnerText))
+                                        // A child named CacheElem.sCN_NAME whose text fails the
+                                        // Xml.f.b test discards everything built for that row so
+                                        // far, including the name prefix. Children after it are
+                                        // still appended. Example: children A="x", then a failing
+                                        // sCN_NAME, then B="y" leave the row as "y" plus a line
+                                        // break.
+                                        if ((0 != String.Compare(CacheElem.sCN_NAME.ToString(), childnode.Name)) || Xml.f.b(childnode.InnerText))
                                         {
-                                                // Clearing result here discards the name and any
-                                                // values gathered so far for this node. Values that
-                                                // come after the placeholder are still appended.
-                                                result = "";
+                                            strLine += childnode.InnerText + "\r\n";        
                                         }
                                         else
                                         {
-                                                result = result + xmlNodeResultCols.InnerText + "\r\n";
+                                            strLine = "";
                                         }
                                     }
                                 }
-                                if(StringUtil.bIsStringValid(result))
+                                // Only rows whose built text passes Xml.f.b are added to the
+                                // message.
+                                if (Xml.f.b(strLine))
                                 {
-                                    errorMsg = errorMsg + result;
+                                    ret += strLine;
                                 }
                             }
                         }
                     }
                 }
             }
-            return errorMsg;
+            return ret;
         }
 
         /// <summary>
-        /// This internal function returns the statement to be executed
+        /// Recognizes statements of the form CREATE or DROP PROCEDURE name and cuts sqlStr down to
+        /// the name. CREATE sets BUILD; DROP followed by more text sets DESTROY. If neither keyword
+        /// leads, buildOptions keeps its incoming value, and a bare "PROCEDURE name" still returns
+        /// true. Keywords are matched case-insensitively but must be separated by a space, so
+        /// "CREATE OR REPLACE PROCEDURE" and CREATE followed by a newline return false. Any
+        /// exception yields false.
         /// </summary>
-        /// <param name="parseStmt"></param>
-        /// <param name="buildOptions"></param>
-        /// <returns></returns>
-        private bool getActionType(ref string parseStmt, ref SPBuildOptions buildOptions)
+        private bool IsCreateDropProc(ref string sqlStr, ref SPBuildOptions buildOptions)
         {
-            bool isSuccessful = false;
-            char[] sep = {' '};
-            string[] stmt = null;
-            //Check for action type - CREATE
-            //Ignore case for the keywords in questions
+            bool bRet = false;
+            // The only word separator is the space character; tabs and line breaks do not split
+            // words.
+            char[] delimiter = new char[] { (char)32 };
+            String[] words = null;
+            string w1 = "CREATE";
+            string w2 = "DROP";
+            string w3 = "PROCEDURE";
             try
             {
-                if(parseStmt != null && parseStmt.Length != 0)
+                if ((sqlStr != null) && (sqlStr.Length > 0))
                 {
-                    parseStmt = parseStmt.Trim();
-                    if(parseStmt != null && parseStmt.Length != 0)
-                    {                      
-                        // Splitting with a limit of 2 keeps the rest of the statement intact in
-                        // stmt[1]. Only the first word is tested.
-                        stmt = parseStmt.Split(sep, 2);
-                        if(stmt != null && stmt.Length != 0)
+                    sqlStr = sqlStr.Trim();
+                    if (sqlStr.Length > 0)
+                    {
+                        // take out CREATE or DROP key word
+                        words = sqlStr.Split(delimiter, 2);
+                        // Split with a count of 2 leaves the rest of the statement intact in the
+                        // second element, and only the first word is compared.
+                        if (words != null && words.Length > 0 && words[0] != null && words[0].Length > 0)
                         {
-                            if(stmt[0] != null && stmt[0].Length != 0)
+                            if (0 == String.Compare(words[0], w1, true))
                             {
-                                if(String.Compare(stmt[0], "CREATE", true) == 0)
+                                buildOptions = SPBuildOptions.BUILD;
+                                // Exactly the keyword length is cut from the string. The Trim
+                                // after the branch removes the space that followed the keyword.
+                                sqlStr = sqlStr.Substring(w1.Length);
+                            }
+                            else if (0 == String.Compare(words[0], w2, true))
+                            {
+                                sqlStr = sqlStr.Substring(w2.Length).Trim();
+                                // If "DROP" has nothing after it, sqlStr is now empty, so
+                                // buildOptions is not set and the length check below returns
+                                // false.
+                                if (sqlStr.Length > 0)
                                 {
-                                    buildOptions = SPBuildOptions.BUILD;
-                                    parseStmt = parseStmt.Substring("CREATE".Length); 
+                                    buildOptions = SPBuildOptions.DESTROY;
                                 }
-                                else if(String.Compare(stmt[0], "DROP", true) == 0)
+                            }
+                        }
+                        sqlStr = sqlStr.Trim();
+
+                        if (sqlStr.Length > 0)
+                        {
+                            // take out PROCEDURE key word
+                            words = sqlStr.Split(delimiter, 2);
+                            if (words != null && words.Length > 0 && words[0] != null && words[0].Length > 0
+                                && 0 == String.Compare(words[0], w3, true))
+                            {
+                                sqlStr = sqlStr.Substring(w3.Length).Trim();
+
+                                // now, take out the procedure name 
+                                if (sqlStr.Length > 0)
                                 {
-                                    //Check for further statements in the string so as to not error exit
-                                    parseStmt = parseStmt.Substring("DROP".Length);
-                                    parseStmt = parseStmt.Trim();
-                                    // "DROP" with nothing after it leaves parseStmt empty, so the
-                                    // later checks fail and false is returned.
-                                    if(parseStmt != null && parseStmt.Length != 0)
+                                    // The name ends at the first space, line feed or opening
+                                    // parenthesis. Example: "CREATE PROCEDURE S.P1(IN X INT) …"
+                                    // arrives here as "S.P1(IN X INT) …", nPos is 4, and "S.P1" is
+                                    // kept.
+                                    int nPos = sqlStr.IndexOfAny(new char[] { (char)32, (char)10, (char)40 });
+                                    if (nPos > 0)
                                     {
-                                        buildOptions = SPBuildOptions.DESTROY;
+                                        sqlStr = sqlStr.Substring(0, nPos).Trim();
+                                        bRet = (sqlStr.Length > 0);
+                                    }
+                                    else
+                                    {
+                                        // When no terminator is found, as in "DROP PROCEDURE P1",
+                                        // the whole remainder "P1" is the name.
+                                        bRet = true;
                                     }
                                 }
                             }
                         }
-                        //Check for action type - PROCEDURE
-                        if(parseStmt != null && parseStmt.Length != 0)
-                        {
-                            parseStmt = parseStmt.Trim();
-                            if(parseStmt != null && parseStmt.Length != 0)
-                            {
-                                stmt = parseStmt.Split(sep, 2);
-                                if(stmt != null && stmt.Length != 0)
-                                {
-                                    if(stmt[0] != null && stmt[0].Length != 0)
-                                    {
-                                        if(String.Compare(stmt[0], "PROCEDURE", true) == 0)
-                                        {
-                                            parseStmt = parseStmt.Substring("PROCEDURE".Length);
-                                            if(parseStmt != null && parseStmt.Length != 0)
-                                            {
-                                                parseStmt = parseStmt.Trim();                                
-                                                if(parseStmt != null && parseStmt.Length != 0)
-                                                {
-                                                    // The name ends at the first space, newline or
-                                                    // opening parenthesis. For "P1(X INT)" the name is
-                                                    // "P1".
-                                                    char[] splitPattern = {' ', '\n', '('};
-                                                    int index = parseStmt.IndexOfAny(splitPattern);
-                                                    // Index 0 is not possible here, because parseStmt
-                                                    // was trimmed and a leading '(' would leave an empty
-                                                    // name.
-                                                    if(index > 0)
-                                                    {
-                                                        parseStmt = parseStmt.Substring(0, index);
-                                                        if(parseStmt != null && parseStmt.Length != 0)
-                                                        {
-                                                            parseStmt = parseStmt.Trim();
-                                                            if(parseStmt != null && parseStmt.Length != 0)
-                                                            {
-                                                                isSuccessful = true;
-                                                            }
-                                                        }
-                                                    }
-                                                    else
-                                                    {
-                                                        isSuccessful = true;//index = -1, then no additional statements. true
-                                                    }                  
-                                                }
-                                            }
-                                        }
-                                    }
-                                }
-                            }                            
-                        }//string value
-                    }//end of string not-null checks
+                    }
                 }
             }
             catch
             {
-                isSuccessful = false;
+                bRet = false;
             }
-            return isSuccessful;
+            return bRet;
         }
 
         /// <summary>
-        /// Reads the utility's return code from the 13th parameter. It treats 0, 4, and any value
-        /// from 1.15 through 1.21 inclusive as success. It throws when the command does not have
-        /// exactly the 13 parameters that executeSQL390 adds.
+        /// Decides whether the value left in the parameter at index 12 counts as success. That is
+        /// the last of the 13 parameters executeSQL390 adds, the output message. Exactly 13
+        /// parameters are required; any other count throws a general error. The value goes through
+        /// Convert.ToDecimal, so a value that cannot convert throws.
         /// </summary>
-        private bool getExecStatus(VSCommand vsCmd)        
+        private bool IsBuildUtil9(VSCommand vsCmd)
         {
-            TraceSwitch
-                dbgTrace = VSTrace.GetTraceSwitch(VSComponent.DSPACE);
+            bool retVal = false;
+            TraceSwitch traceSwitch = VSTrace.GetTraceSwitch(VSComponent.MODELEXPLORERZSERIES);
 
-            VSTrace.EnterIf(dbgTrace != null && dbgTrace.TraceInfo);
-
-            bool isSuccess = false;
+            VSTrace.EnterIf(traceSwitch != null && traceSwitch.TraceInfo);
 
             try
-            {            
-                if(vsCmd == null)
+            {
+                if ((object)vsCmd == null)
                 {
-                    VSTrace.WriteLineIf(dbgTrace != null && dbgTrace.TraceError, "vsCmd == null");
-                    VsaiDB2Trace.FncData(664, 2, "vsCmd == null");
-                    throw new ArgumentNullException("vsCmd");//should never come here
+                    VSTrace.WriteLineIf(traceSwitch != null && traceSwitch.TraceError, "vsCmd == null");
+                    throw new ArgumentNullException("vsCmd");
                 }
-                // Parameter 12 is the only output parameter that executeSQL390 adds. Its position
-                // must stay last.
-                if(vsCmd.DbCommandInst.Parameters.Count == 13)
+
+                if (vsCmd.DbCommandInst.Parameters.Count == 13)
                 {
-                    decimal
-                        returnCode = Convert.ToDecimal(vsCmd.DbCommandInst.Parameters[12].Value, System.Globalization.CultureInfo.InvariantCulture);
-                    if(returnCode == 4 || returnCode == 0 ||
-                       ( returnCode >= Convert.ToDecimal(1.15) && returnCode <= Convert.ToDecimal(1.21)))
+                    decimal dDB2BuildEngine = System.Convert.ToDecimal(vsCmd.DbCommandInst.Parameters[12].Value, System.Globalization.CultureInfo.InvariantCulture);
+
+                    // Accepted values are 0, 4 and anything from 1.15 to 1.21 inclusive. For
+                    // example, 1.18 passes, while 1.22 and 1.1 fail.
+                    if (dDB2BuildEngine == 4m || dDB2BuildEngine == 0m)
                     {
-                       isSuccess = true;
+                        retVal = true;
+                    }
+                    else if (dDB2BuildEngine >= 1.15m)
+                    {
+                        retVal = (dDB2BuildEngine <= 1.21m);
+                    }
+                    else
+                    {
+                        retVal = false;
                     }
                 }
                 else
                 {
-                    VSTrace.WriteLineIf(dbgTrace != null && dbgTrace.TraceError, string.Format("Parameter count {0} is unexpected for z/OS build utility", vsCmd.DbCommandInst.Parameters.Count));
-                    VsaiDB2Trace.FncData(664, 1, string.Format("Parameter count {0} is unexpected for z/OS build utility", vsCmd.DbCommandInst.Parameters.Count));
-                    throw new Exception(CNLS.loadString("GeneralError"));//should never come here
-                }                          
+                    VSTrace.WriteLineIf(traceSwitch != null && traceSwitch.TraceError, String.Format("Parameter count {0} is unexpected for z/OS build utility", vsCmd.DbCommandInst.Parameters.Count));
+                    throw new Exception(CNLS.loadString("GeneralError"));
+                }
             }
             finally
             {
-                VSTrace.ExitIf(dbgTrace != null && dbgTrace.TraceInfo);
+                // The exit trace sits in finally, so it pairs with the enter trace even when an
+                // exception is thrown above.
+                VSTrace.ExitIf(traceSwitch != null && traceSwitch.TraceInfo);
             }
-            return isSuccess;
+            return retVal;
         }
 
         /// <summary>
-        /// Calls the WLM refresh procedure for the given environment
+        /// Calls SYSPROC.WLM_REFRESH for the named workload environment, reusing vsCmd. Its command
+        /// text and parameters are replaced and stay replaced afterwards. Only the command type is
+        /// restored, and only when the call does not throw. errMessage starts as "" and gets a
+        /// space plus the first OUTPUT value when the result has one.
         /// </summary>
-        /// <param name="vsCmd"></param>
-        /// <param name="wlmEnvName"></param>
-        /// <param name="errMessage"></param>
         public override void handleWLMRefresh(VSCommand vsCmd, string wlmEnvName, out string errMessage)
         {
             errMessage = "";
-            CommandType
-                savedCommandType = vsCmd.DbCommandInst.CommandType;
+            CommandType oldCommandType = vsCmd.DbCommandInst.CommandType;
             vsCmd.DbCommandInst.CommandText = "SYSPROC.WLM_REFRESH";
             vsCmd.DbCommandInst.CommandType = CommandType.StoredProcedure;
+            // Clearing first keeps the four parameters below as the only ones, in the order the
+            // procedure receives them: environment name, SSID, status message and return code.
             vsCmd.DbCommandInst.Parameters.Clear();
 
-            DB2Parameter
-                paramInst = new DB2Parameter();
-            paramInst.DB2Type = DB2Type.VarChar;
-            paramInst.Direction = ParameterDirection.Input;
-            paramInst.Value = wlmEnvName;
-            paramInst.Size = 32;
-            vsCmd.DbCommandInst.Parameters.Add(paramInst);
+            // WLM environment name
+            DB2Parameter p = new DB2Parameter();
+            p.DB2Type = DB2Type.VarChar;
+            p.Direction = ParameterDirection.Input;
+            p.Value = wlmEnvName;
+            p.Size = 32;
+            vsCmd.DbCommandInst.Parameters.Add(p);
 
-            paramInst = new DB2Parameter();
-            paramInst.DB2Type = DB2Type.VarChar;
-            paramInst.Size = 4;
-            paramInst.Direction = ParameterDirection.Input;
-            // A four-character value made of blanks is sent, not an empty string.
-            paramInst.Value = "    ";
-            vsCmd.DbCommandInst.Parameters.Add(paramInst);
+            // SSID
+            p = new DB2Parameter();
+            p.DB2Type = DB2Type.VarChar;
+            p.Size = 4;
+            p.Direction = ParameterDirection.Input;
+            // The SSID is sent as four blanks, filling its declared size of 4.
+            p.Value = "    ";
+            vsCmd.DbCommandInst.Parameters.Add(p);
 
-            paramInst = new DB2Parameter();
-            paramInst.DB2Type = DB2Type.VarChar;
-            paramInst.Size = 120;
-            paramInst.Direction = ParameterDirection.Output;
-            vsCmd.DbCommandInst.Parameters.Add(paramInst);
+            // status message
+            p = new DB2Parameter();
+            p.DB2Type = DB2Type.VarChar;
+            p.Size = 120;
+            p.Direction = ParameterDirection.Output;
+            vsCmd.DbCommandInst.Parameters.Add(p);
 
-            paramInst = new DB2Parameter();
-            paramInst.DB2Type = DB2Type.Integer;
-            paramInst.Direction = ParameterDirection.Output;
-            vsCmd.DbCommandInst.Parameters.Add(paramInst);
+            // return code
+            p = new DB2Parameter();
+            p.DB2Type = DB2Type.Integer;
+            p.Direction = ParameterDirection.Output;
+            vsCmd.DbCommandInst.Parameters.Add(p);
 
-            DataTable results = vsCmd.GetDataTable();
-            DataSet res = null;
-            if(results.DataSet == null)
+            // GetDataTable runs the call. The table is wrapped in a new DataSet only when it has
+            // none, because a DataTable can belong to just one DataSet.
+            DataTable dt = vsCmd.GetDataTable();
+            DataSet resultDataSet = null;
+            if (dt.DataSet != null)
             {
-                res = new DataSet();
-                res.Tables.Add(results);
+                resultDataSet = dt.DataSet;
             }
             else
             {
-                res = results.DataSet;
+                resultDataSet = new DataSet();
+                resultDataSet.Tables.Add(dt);
             }
-
-            // The message is read from the first row of the table named OUTPUT, column OUTPUT.
-            // When the message is present, errMessage starts with a space.
-            if(res != null && res.Tables.Count != 0 && res.Tables["OUTPUT"] != null && res.Tables["OUTPUT"].Rows.Count != 0)
+            if (resultDataSet != null && resultDataSet.Tables.Count > 0)
             {
-                DataRow rowInst = res.Tables["OUTPUT"].Rows[0];
-                if(rowInst["OUTPUT"] != null && !rowInst.IsNull("OUTPUT"))
+                // Only a table and column both named OUTPUT are read. The integer return code and
+                // any other result columns are ignored.
+                if (resultDataSet.Tables["OUTPUT"] != null && resultDataSet.Tables["OUTPUT"].Rows.Count > 0)
                 {
-                    errMessage = errMessage + " " + (string)rowInst["OUTPUT"];
-                }
-            }
-            // Not reached if GetDataTable throws, so the stored-procedure command type stays set
-            // in that case.
-            vsCmd.DbCommandInst.CommandType = savedCommandType;
-        }
-
-        /// <summary>
-        /// This internal function calls the SP execution utility on the z/Os side
-        /// 
-        /// </summary>
-        /// <param name="vsCmd"></param>
-        /// <param name="statementToExecute"></param>
-        /// <param name="config"></param>
-        /// <param name="ds"></param>
-        /// <param name="bHandled"></param>
-        /// <returns></returns>
-        private bool handle390SPOperations(VSCommand vsCmd, 
-                                            string statementToExecute,
-                                            string config,
-                                            out DataSet ds,
-                                            ref bool bHandled)
-            {
-            bool 
-                isSuccess = false;            
-            bHandled = false;
-            ds = null;
-            SPBuildOptions
-                buildOptions = SPBuildOptions.NONE;
-
-            if(statementToExecute == null || statementToExecute.Length == 0 || 
-                config == null || config.Length == 0)
-            {
-                return isSuccess;
-            }
-
-           string                 
-                    parseStmt = statementToExecute;
-
-                //On the parsed stmt return the action type, the procedure name and the sql body for action 
-
-                isSuccess = getActionType(ref parseStmt, ref buildOptions);
-
-                if(!isSuccess)
-                {
-                      return isSuccess;
-                 }
-
-                if(isSuccess)
-                {
-                    // parseStmt now holds just the procedure name, and it is passed as procName.
-                    isSuccess = perform390Handling(vsCmd, statementToExecute, parseStmt, config, buildOptions, out ds);                
-                    if(isSuccess)
+                    DataRow row = resultDataSet.Tables["OUTPUT"].Rows[0];
+                    if (row["OUTPUT"] != null && row["OUTPUT"] != DBNull.Value)
                     {
-                       bHandled = true;
+                        errMessage = errMessage + " " + (string)row["OUTPUT"];
                     }
                 }
-                return isSuccess;
-        }
-            
-        /// <summary>
-        /// Loads the config and runs one utility call. It returns false without calling the utility
-        /// when any input is empty.
-        /// </summary>
-        private bool perform390Handling(VSCommand vsCmd, 
-                                              string statementToExecute,
-                                              string procName,
-                                              string config,
-                                              SPBuildOptions buildOption,
-                                              out DataSet ds)                                          
-        {
-            bool 
-                isSuccess = false;
-            ds = null;
-
-            if(statementToExecute == null || statementToExecute.Length == 0 || 
-                procName == null || procName.Length == 0 ||
-                config == null || config.Length == 0)
-            {
-                return isSuccess;
             }
-                
-                XmlDocument doc = null;
-                doc = new XmlDocument();
-                doc.LoadXml(config);
-                ds = executeSQL390(vsCmd, statementToExecute, procName, doc, buildOption);
-                isSuccess = getExecStatus(vsCmd);
-            
-             return isSuccess;
+            vsCmd.DbCommandInst.CommandType = oldCommandType;
         }
 
         /// <summary>
-        /// Builds and runs "CALL &lt;utility&gt; (?,...)" with exactly 13 parameters, in the fixed
-        /// order the utility expects. The parameters are: action, qualified procedure name, SQL
-        /// body, path/runtime library, compile, link, bind and precompile options, two unused
-        /// values, build owner, utility name, and finally the output return code. It returns null,
-        /// without calling the utility, for NONE, for a missing name on any action other than
-        /// QUERYLEVEL, or for a missing document on the BUILD variants.
+        /// Reparses sql for the procedure name and build option, then hands both to
+        /// RunBuildUtility. It returns false without calling the server for empty sql or config, or
+        /// for a statement IsCreateDropProc rejects. bBuilt mirrors the return value, and
+        /// errorDataSet stays null on these early exits.
+        /// </summary>
+        private bool BuildProcedure(VSCommand vsCmd, string sql, string config, out DataSet errorDataSet, ref bool bBuilt)
+        {
+            bool bRet = false;
+            bBuilt = false;
+            errorDataSet = null;
+            if (sql == null || sql.Length == 0 || config == null || config.Length == 0)
+            {
+                return bRet;
+            }
+            // procName starts as the whole statement and IsCreateDropProc cuts it down to the bare
+            // name.
+            string procName = sql;
+            SPBuildOptions buildOptions = SPBuildOptions.NONE;
+            bRet = IsCreateDropProc(ref procName, ref buildOptions);
+            if (!bRet)
+            {
+                return bRet;
+            }
+            bRet = RunBuildUtility(vsCmd, sql, procName, config, buildOptions, out errorDataSet);
+            if (bRet)
+            {
+                bBuilt = true;
+            }
+            return bRet;
+        }
+
+        /// <summary>
+        /// Parses config and runs executeSQL390. Success is decided afterwards by IsBuildUtil9 on
+        /// the command's parameters, not by the returned DataSet, which is passed out only for
+        /// error reporting. Malformed config makes LoadXml throw an XmlException to the caller.
+        /// </summary>
+        private bool RunBuildUtility(VSCommand vsCmd, string sql, string procName, string config, SPBuildOptions buildOptions, out DataSet errorDataSet)
+        {
+            bool bRet = false;
+            errorDataSet = null;
+            if (sql == null || sql.Length == 0 || procName == null || procName.Length == 0 || config == null || config.Length == 0)
+            {
+                return bRet;
+            }
+            XmlDocument doc = null;
+            doc = new XmlDocument();
+            doc.LoadXml(config);
+            errorDataSet = executeSQL390(vsCmd, sql, procName, doc, buildOptions);
+            bRet = IsBuildUtil9(vsCmd);
+            return bRet;
+        }
+
+        /// <summary>
+        /// Builds and runs "CALL &lt;utility&gt; (?,…)" with 13 positional parameters in a fixed
+        /// order, which IsBuildUtil9 depends on. The order is: build option, qualified procedure
+        /// name, source, bind, compiler, precompiler, prelink and link options, alter statement,
+        /// source dataset name, build owner, utility name and an output message. It returns null
+        /// without calling anything for NONE, for a missing procName unless the option is
+        /// QUERYLEVEL, and for a build without an options document.
         /// </summary>
         public DataSet executeSQL390(VSCommand vsCmd, string sql, string procName, XmlDocument doc, SPBuildOptions buildOptions)
         {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceInfo);
-            VsaiDB2Trace.FncEntry(663);
-            DataSet res = null;
-            if(buildOptions == SPBuildOptions.NONE)
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceInfo);
+            DataSet errorDataSet = null;
+            if (buildOptions == SPBuildOptions.NONE)
             {
-                 return res;//cannot proceed - sql only option not supported
+                return errorDataSet;
             }
-            if(buildOptions != SPBuildOptions.QUERYLEVEL)
+            if (buildOptions != SPBuildOptions.QUERYLEVEL && (procName == null || procName.Length == 0))
             {
-                if(procName == null || procName.Length == 0)
+                return errorDataSet;
+            }
+            bool bBuild = (buildOptions == SPBuildOptions.BUILD || buildOptions == SPBuildOptions.REBUILD || buildOptions == SPBuildOptions.BUILD_DEBUG);
+            // building needs the z/OS options
+            if (bBuild && doc == null)
+            {
+                return errorDataSet;
+            }
+
+            // DataConn must be a DataConnZ, because its Options and UserName are read below
+            // without a null check.
+            DataConnZ dataConnZ = base.DataConn as DataConnZ;
+
+            // Each option is read from this base path plus the enum name. For example, bind
+            // options come from CONFIG/OS390OPTIONS/BINDOPTS, so doc must be rooted the way the
+            // ExecuteScript overloads build it.
+            string cfgBasePath = CacheElem.CONFIG.ToString() + "/" + Options390.OS390OPTIONS.ToString() + "/";
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, cfgBasePath);
+            if (doc != null)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, doc.OuterXml);
+            }
+            string xmlVal = null;
+
+            if (doc != null)
+            {
+                xmlVal = Xml.i.a(doc, cfgBasePath + Options390.BUILDUTILITY.ToString());
+            }
+            string sqlstmt = "CALL ";
+            // A configured BUILDUTILITY names the procedure to call. Otherwise xmlVal comes from
+            // Xml.p.q, and SYSPROC.DSNTPSMP is used when that returns false or leaves it empty.
+            if (xmlVal != null && xmlVal.Length > 0)
+            {
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, xmlVal);
+            }
+            else if (!Xml.p.q(ref xmlVal) || xmlVal == null || xmlVal.Length == 0)
+            {
+                xmlVal = "SYSPROC.DSNTPSMP";
+            }
+            sqlstmt += xmlVal;
+            // The number of markers must equal the 13 parameters added below, in the same order.
+            sqlstmt += " (?,?,?,?,?,?,?,?,?,?,?,?,?)";
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, sqlstmt);
+            // The command's existing parameters are cleared and rebuilt, so anything set on vsCmd
+            // before this call is lost.
+            DbParameterCollection parms = vsCmd.DbCommandInst.Parameters;
+
+            //Setup build option parameter.
+            parms.Clear();
+            DB2Parameter p;
+            p = new DB2Parameter();
+            p.DB2Type = DB2Type.VarChar;
+            p.Size = 20;
+            p.Direction = ParameterDirection.Input;
+            // The enum name itself is sent, for example BUILD, DESTROY or QUERYLEVEL.
+            p.Value = buildOptions.ToString();
+            parms.Add(p);
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, p.Value as string);
+
+            // Setup procedure name parameter.
+            p = new DB2Parameter();
+            p.DB2Type = DB2Type.VarChar;
+            p.Size = 27;
+            p.Direction = ParameterDirection.Input;
+            if (procName != null && procName.Length > 0)
+            {
+                int nPos = procName.IndexOf(".");
+                // A name with a dot after its first character is treated as already qualified.
+                // Otherwise it is prefixed with the build owner, or failing that the user name;
+                // for example, "P1" with build owner "DEV" becomes "DEV.P1". If neither is set,
+                // the parameter gets no value.
+                if (nPos > 0)
                 {
-                    return res;//cannot proceed - sql only option not supported
+                    p.Value = procName;
                 }
-            }
-            if(buildOptions == SPBuildOptions.BUILD ||
-               buildOptions == SPBuildOptions.REBUILD ||
-               buildOptions == SPBuildOptions.BUILD_DEBUG)
-            {
-                if(doc == null)
+                else if (dataConnZ.Options.BuildOwner != null && dataConnZ.Options.BuildOwner.Length > 0)
                 {
-                    return res;
+                    p.Value = dataConnZ.Options.BuildOwner + "." + procName;
                 }
-            }
-            DataConnZ dataConnInst = DataConn as DataConnZ;
-            
-            // Options are read from CONFIG/<options element>/<option>, so OS390OPTIONS must sit
-            // directly under CONFIG.
-            string prefix = CacheElem.PropCONFIG.ToString() + "/" + Options390.PropOPT390.ToString() + "/"; //Always configured as first child of CONFIG
-            //Debug
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, prefix);
-            VsaiDB2Trace.FncData(663, 17, prefix);
-            
-            if(doc != null)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, doc.OuterXml);            
-                VsaiDB2Trace.FncData(663, 16, doc.OuterXml);
-            }
-            //Set the command text - break into validation string and procedure name
-            string utilName = null;
-
-            if(doc != null)
-            {
-                // Utility name precedence: the REUSABLE_DSNTPSMP option first, then the user
-                // setting, then SYSPROC.DSNTPSMP.
-                utilName = XmlUtil.getXmlForTag(doc, prefix + Options390.PropREUSABLE_DSNTPSMP.ToString()); 
-            }
-            string funcCommand = "CALL ";
-            if(utilName != null && utilName.Length != 0)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, utilName);
-                funcCommand = funcCommand + utilName;//call the sql utility
-                VsaiDB2Trace.FncData(663, 15, funcCommand);
-            }
-            else
-            {
-                bool isOk = UserSettingsUtil.get390BuildUtility(out utilName);
-                if(!isOk || utilName == null || utilName.Length == 0)
+                else if (dataConnZ.UserName != null && dataConnZ.UserName.Length > 0)
                 {
-                    utilName = "SYSPROC.DSNTPSMP";
-                }
-                funcCommand = funcCommand + utilName;//call the sql utility
-            }
-
-            // The number of markers must equal the number of parameters added below. getExecStatus
-            // also depends on the count being 13.
-            funcCommand = funcCommand + " (?,?,?,?,?,?,?,?,?,?,?,?,?)";//FORM OF
-
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, funcCommand);
-            VsaiDB2Trace.FncData(663, 14, funcCommand);
-
-            //Create the stored procedure with all the parameters needed. This enables us to test the stored procedure
-            //and call a fully qualified build with values for the rest of the parameters
-
-             DbParameterCollection
-                 paramColnInst = vsCmd.DbCommandInst.Parameters;
-            paramColnInst.Clear();
-
-            //Passed as parameters in the call procedure statements
-            DB2Parameter
-                paramInst = new DB2Parameter();
-            paramInst.DB2Type = DB2Type.VarChar;
-            paramInst.Size = 20;
-            paramInst.Direction = ParameterDirection.Input;
-            // The enum name is sent as the action text, for example "BUILD" or "DESTROY".
-            paramInst.Value = buildOptions.ToString();  //Could be BUILD, REBUILD, VALIDATE, BUILD_DEBUG, REBUILD_DEBUG or any other string ACTION
-            paramColnInst.Add(paramInst);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, (string)paramInst.Value);
-            VsaiDB2Trace.FncData(663, 13, (string)paramInst.Value);
-    
-            paramInst = new DB2Parameter();
-            paramInst.DB2Type = DB2Type.VarChar;
-            paramInst.Size = 27;
-            paramInst.Direction = ParameterDirection.Input;
-            // A name that already contains a dot after its first character is kept as is.
-            // Otherwise it is qualified with the build owner or, failing that, the user name. For
-            // example, "P1" with owner "OWN" becomes "OWN.P1". With neither owner nor user name
-            // set, Value stays unassigned.
-            if(procName != null && procName.Length != 0)
-            {
-                int ibm = 0;
-                ibm = procName.IndexOf(".");
-                if(ibm > 0)
-                {
-                    paramInst.Value = procName;
-                }
-                else if(dataConnInst.Options.BuildOwner != null && dataConnInst.Options.BuildOwner.Length != 0)
-                {
-                    paramInst.Value = dataConnInst.Options.BuildOwner + "." + procName;
-                }
-                else if(dataConnInst.UserName != null && dataConnInst.UserName.Length != 0)
-                {
-                    paramInst.Value = dataConnInst.UserName + "." + procName;
+                    p.Value = dataConnZ.UserName + "." + procName;
                 }
             }
             else
             {
-                paramInst.Value = "";
+                p.Value = "";
             }
-            
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, (string)paramInst.Value);
-            VsaiDB2Trace.FncData(663, 12, (string)paramInst.Value);
-            paramColnInst.Add(paramInst);//just because we need it
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, p.Value as string);
+            parms.Add(p);
 
-            paramInst = new DB2Parameter();
-            paramInst.DB2Type = DB2Type.VarChar;
-            paramInst.Size = 32672;
-            paramInst.Direction = ParameterDirection.Input;
-            // The SQL body is sent only for BUILD, REBUILD and BUILD_DEBUG. Other actions send an
-            // empty string.
-            if(buildOptions == SPBuildOptions.BUILD || 
-               buildOptions == SPBuildOptions.REBUILD ||
-               buildOptions == SPBuildOptions.BUILD_DEBUG)
+            // Setup procedure source parameter
+            p = new DB2Parameter();
+            p.DB2Type = DB2Type.VarChar;
+            p.Size = 32672;
+            p.Direction = ParameterDirection.Input;
+            // Only the build options send the statement text as source. DESTROY and QUERYLEVEL
+            // send an empty string.
+            if (bBuild)
             {
-                paramInst.Value = sql;
+                p.Value = sql;
             }
             else
             {
-                paramInst.Value = "";//nothing is passed. Should not be a null
+                p.Value = "";
             }
-            paramColnInst.Add(paramInst);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, (string)paramInst.Value);
-            VsaiDB2Trace.FncData(663, 11, (string)paramInst.Value);
+            parms.Add(p);
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, p.Value as string);
 
-            paramInst = new DB2Parameter();
-            paramInst.DB2Type = DB2Type.VarChar;
-            paramInst.Size = 1024;
-            paramInst.Direction = ParameterDirection.Input;
-            if(doc != null)
+            // Setup bind options parameter
+            p = new DB2Parameter();
+            p.DB2Type = DB2Type.VarChar;
+            p.Size = 1024;
+            p.Direction = ParameterDirection.Input;
+            if (doc != null)
             {
-                utilName = XmlUtil.getXmlForTag(doc, prefix + Options390.PropPATH_LANG_RTS_LIB.ToString()); 
+                xmlVal = Xml.i.a(doc, cfgBasePath + Options390.BINDOPTS.ToString());
             }
-            if(utilName != null && utilName.Length != 0)
+            if (xmlVal != null && xmlVal.Length > 0)
             {
-                paramInst.Value = utilName;
+                p.Value = xmlVal;
             }
             else
             {
-                paramInst.Value = "";
+                p.Value = "";
             }
-            paramColnInst.Add(paramInst);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, (string)paramInst.Value);
-            VsaiDB2Trace.FncData(663, 10, (string)paramInst.Value);
+            parms.Add(p);
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, p.Value as string);
 
-            paramInst = new DB2Parameter();
-            paramInst.DB2Type = DB2Type.VarChar;
-            paramInst.Size = 225;
-            paramInst.Direction = ParameterDirection.Input;
-            if(doc != null)
+            // Setup compiler options parameter
+            p = new DB2Parameter();
+            p.DB2Type = DB2Type.VarChar;
+            p.Size = 225;
+            p.Direction = ParameterDirection.Input;
+            if (doc != null)
             {
-                utilName = XmlUtil.getXmlForTag(doc, prefix + Options390.PropCOMPILE_OPTIONS.ToString()); 
+                xmlVal = Xml.i.a(doc, cfgBasePath + Options390.COMPILEOPTS.ToString());
             }
-            if(utilName != null && utilName.Length != 0)
+            if (xmlVal != null && xmlVal.Length > 0)
             {
-                paramInst.Value = utilName;
+                p.Value = xmlVal;
             }
             else
             {
-                paramInst.Value = "";
+                p.Value = "";
             }
-            paramColnInst.Add(paramInst);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, (string)paramInst.Value);
-            VsaiDB2Trace.FncData(663, 9, (string)paramInst.Value);
+            parms.Add(p);
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, p.Value as string);
 
-            paramInst = new DB2Parameter();
-            paramInst.DB2Type = DB2Type.VarChar;
-            paramInst.Size = 225;
-            paramInst.Direction = ParameterDirection.Input;
-            if(doc != null)
+            // Setup precompiler options parameter
+            p = new DB2Parameter();
+            p.DB2Type = DB2Type.VarChar;
+            p.Size = 225;
+            p.Direction = ParameterDirection.Input;
+            if (doc != null)
             {
-                utilName = XmlUtil.getXmlForTag(doc, prefix + Options390.PropLINK_OPTIONS.ToString()); 
+                xmlVal = Xml.i.a(doc, cfgBasePath + Options390.PRECOMPILEOPTS.ToString());
             }
-            if(utilName != null && utilName.Length > 0)
+            if (xmlVal != null && xmlVal.Length > 0)
             {
-                paramInst.Value = utilName;
+                p.Value = xmlVal;
             }
             else
             {
-                paramInst.Value = "";
+                p.Value = "";
             }
-            paramColnInst.Add(paramInst);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, (string)paramInst.Value);
-            VsaiDB2Trace.FncData(663, 8, (string)paramInst.Value);
+            parms.Add(p);
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, p.Value as string);
 
-            paramInst = new DB2Parameter();
-            paramInst.DB2Type = DB2Type.VarChar;
-            paramInst.Size = 225;
-            paramInst.Direction = ParameterDirection.Input;
-            if(doc != null)
+            // Setup prelink options parameter
+            p = new DB2Parameter();
+            p.DB2Type = DB2Type.VarChar;
+            p.Size = 225;
+            p.Direction = ParameterDirection.Input;
+            if (doc != null)
             {
-                utilName = XmlUtil.getXmlForTag(doc, prefix + Options390.PropBIND_OPTIONS.ToString()); 
+                xmlVal = Xml.i.a(doc, cfgBasePath + Options390.PRELINKOPTS.ToString());
             }
-            if(utilName != null && utilName.Length > 0)
+            if (xmlVal != null && xmlVal.Length > 0)
             {
-                paramInst.Value = utilName;
+                p.Value = xmlVal;
             }
             else
             {
-                paramInst.Value = "";
+                p.Value = "";
             }
-            paramColnInst.Add(paramInst);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, (string)paramInst.Value);
-            VsaiDB2Trace.FncData(663, 7, (string)paramInst.Value);
+            parms.Add(p);
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, p.Value as string);
 
-            paramInst = new DB2Parameter();
-            paramInst.DB2Type = DB2Type.VarChar;
-            paramInst.Size = 225;
-            paramInst.Direction = ParameterDirection.Input;
-            if(doc != null)
+            // Setup link options parameter
+            p = new DB2Parameter();
+            p.DB2Type = DB2Type.VarChar;
+            p.Size = 225;
+            p.Direction = ParameterDirection.Input;
+            if (doc != null)
             {
-                utilName= XmlUtil.getXmlForTag(doc, prefix + Options390.PropRES401_OPTIONS.ToString()); 
+                xmlVal = Xml.i.a(doc, cfgBasePath + Options390.LINKOPTS.ToString());
             }
-            if(utilName != null && utilName.Length > 0)
+            if (xmlVal != null && xmlVal.Length > 0)
             {
-                paramInst.Value = utilName;
+                p.Value = xmlVal;
             }
             else
             {
-                paramInst.Value = "";
+                p.Value = "";
             }
-            paramColnInst.Add(paramInst);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, (string)paramInst.Value);
-            VsaiDB2Trace.FncData(663, 6, (string)paramInst.Value);
+            parms.Add(p);
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, p.Value as string);
 
-            paramInst = new DB2Parameter();
-            paramInst.DB2Type = DB2Type.VarChar;
-            paramInst.Size = 32672;
-            paramInst.Direction = ParameterDirection.Input; //IN
-            paramInst.Value = "";  //EXTERNAL ACTION
-            paramColnInst.Add(paramInst);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, (string)paramInst.Value);
-            VsaiDB2Trace.FncData(663, 5, (string)paramInst.Value);
+            // Setup alter statement parameter
+            p = new DB2Parameter();
+            p.DB2Type = DB2Type.VarChar;
+            p.Size = 32672;
+            p.Direction = ParameterDirection.Input;
+            // The alter statement and source dataset name are always sent empty.
+            p.Value = "";
+            parms.Add(p);
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, p.Value as string);
 
-            paramInst = new DB2Parameter();
-            paramInst.DB2Type = DB2Type.VarChar;
-            paramInst.Size = 80;
-            paramInst.Direction = ParameterDirection.Input; //IN
-            paramInst.Value = "";  //COMMIT ON RETURN ACTION
-            paramColnInst.Add(paramInst);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, (string)paramInst.Value);
-            VsaiDB2Trace.FncData(663, 4, (string)paramInst.Value);
+            // Setup source dataset name parameter
+            p = new DB2Parameter();
+            p.DB2Type = DB2Type.VarChar;
+            p.Size = 80;
+            p.Direction = ParameterDirection.Input;
+            p.Value = "";
+            parms.Add(p);
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, p.Value as string);
 
-            paramInst = new DB2Parameter();
-            paramInst.DB2Type = DB2Type.VarChar;
-            paramInst.Size = 8;
-            paramInst.Direction = ParameterDirection.Input;
-            // Build owner precedence: the connection option first, then the BUILD_OWNER element's
-            // text, then the user name, then an empty string. The value must fit in 8 characters.
-            if(dataConnInst.Options.BuildOwner != null && dataConnInst.Options.BuildOwner.Length != 0)
+            // Setup build owner parameter
+            p = new DB2Parameter();
+            p.DB2Type = DB2Type.VarChar;
+            p.Size = 8;
+            p.Direction = ParameterDirection.Input;
+            // Build owner precedence: the connection option first, then the BUILD_OWNER text in
+            // the config, then the user name, then an empty string.
+            if (dataConnZ.Options.BuildOwner != null && dataConnZ.Options.BuildOwner.Length > 0)
             {
-                //Map the build owner to defined SP create - default is "" if it is ""
-                paramInst.Value = dataConnInst.Options.BuildOwner;
+                p.Value = dataConnZ.Options.BuildOwner;
             }
             else if (doc != null && doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER") != null
                 && doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild != null)
             {
-                paramInst.Value = doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild.Value;
+                p.Value = doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild.Value;
             }
-            else if(dataConnInst.UserName != null && dataConnInst.UserName.Length != 0)
+            else if (dataConnZ.UserName != null && dataConnZ.UserName.Length > 0)
             {
-                paramInst.Value = dataConnInst.UserName;
+                p.Value = dataConnZ.UserName;
             }
             else
             {
-                paramInst.Value = "";
+                p.Value = "";
             }
-            paramColnInst.Add(paramInst);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, (string)paramInst.Value);
-            VsaiDB2Trace.FncData(663, 3, (string)paramInst.Value);
+            parms.Add(p);
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, p.Value as string);
 
-            paramInst = new DB2Parameter();
-            paramInst.DB2Type = DB2Type.VarChar;
-            paramInst.Size = 18;
-            paramInst.Direction = ParameterDirection.Input;
-            if(doc != null)
+            // Setup build utility parameter
+            p = new DB2Parameter();
+            p.DB2Type = DB2Type.VarChar;
+            p.Size = 18;
+            p.Direction = ParameterDirection.Input;
+            if (doc != null)
             {
-                utilName = XmlUtil.getXmlForTag(doc, prefix + Options390.PropREUSABLE_DSNTPSMP.ToString()); 
+                xmlVal = Xml.i.a(doc, cfgBasePath + Options390.BUILDUTILITY.ToString());
             }
-            if(utilName != null && utilName.Length != 0)
+            if (xmlVal != null && xmlVal.Length > 0)
             {
-                paramInst.Value = utilName; //SP utility
+                p.Value = xmlVal;
             }
             else
             {
-                paramInst.Value = "SYSPROC.DSNTPSMP";
+                // Falls back to SYSPROC.DSNTPSMP, the same default name used in the CALL text.
+                p.Value = "SYSPROC.DSNTPSMP";
             }
-            paramColnInst.Add(paramInst);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, (string)paramInst.Value);
-            VsaiDB2Trace.FncData(663, 2, (string)paramInst.Value);
-            
-            // The output return code must stay the last parameter, at index 12, for getExecStatus.
-            paramInst = new DB2Parameter();
-            paramInst.DB2Type = DB2Type.VarChar;
-            paramInst.Size = 225;
-            paramInst.Direction = ParameterDirection.Output;
-            paramColnInst.Add(paramInst);
+            parms.Add(p);
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, p.Value as string);
 
-            vsCmd.DbCommandInst.CommandText = funcCommand;
-            DataTable results = vsCmd.GetDataTable();
+            // Setup error message parameter
+            p = new DB2Parameter();
+            p.DB2Type = DB2Type.VarChar;
+            p.Size = 225;
+            // No value is set on this output; IsBuildUtil9 reads it back by index 12 after the
+            // call.
+            p.Direction = ParameterDirection.Output;
+            parms.Add(p);
 
-            // Wraps a table that has no DataSet, so callers always get a DataSet back.
-            if(results.DataSet == null)
+            // The command text is set only after all parameters exist, immediately before
+            // GetDataTable runs the call.
+            vsCmd.DbCommandInst.CommandText = sqlstmt;
+
+            DataTable dt = vsCmd.GetDataTable();
+            // The table is wrapped in a new DataSet only if it has none, because a DataTable can
+            // belong to just one DataSet.
+            if (dt.DataSet != null)
             {
-                res = new DataSet();
-                res.Tables.Add(results);
+                errorDataSet = dt.DataSet;
             }
             else
             {
-                res = results.DataSet;
+                errorDataSet = new DataSet();
+                errorDataSet.Tables.Add(dt);
             }
-
-            if(res != null)
+            if (errorDataSet != null)
             {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, res.GetXml());
-                VsaiDB2Trace.FncData(663, 1, res.GetXml());
+                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceError, errorDataSet.GetXml());
             }
 
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceInfo);
-            return res;
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDERZSERIES).TraceInfo);
+            return errorDataSet;
         }
 
         /// <summary>
-        /// Function can be used to create an instance of the class
+        /// Runs the base initialization first, then replaces the inherited object providers and
+        /// data type instance with the z/OS ones, overwriting anything the base set in these
+        /// fields. The procedure provider is kept in a local because it also queries the server's
+        /// debug level. Debug features switch on only when CheckDebugLevel returns true and the
+        /// server version text parses as a float.
         /// </summary>
-        public VSConnectionZ()
+        public override void InitializeConnection(VSProvider vsProvider, DbConnection dbConnection)
         {
-        }        
-        /// <param name="vsProvider"></param>
-        /// <param name="dbConnection"></param>
-        public override void InitializeConnection(VSProvider vsProvider, DbConnection dbConnection) {
-            // Replaces the base providers with the z/OS variants. It then turns on routine
-            // debugging from server level 8.2 and SP move from level 9.1. Any failure in either
-            // step is ignored and leaves the feature at its earlier setting.
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DSPACE).TraceInfo);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, "InitializeConnection -> VSConnectionZ.cs");
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.MODELEXPLORERZSERIES).TraceInfo);
             base.InitializeConnection(vsProvider, dbConnection);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.VSDBPROVIDER).TraceError, "InitializeConnection -> base.InitializeConnection(vsProvider, dbConnection)");
-            
-            // Created outside the try block because the level check below reuses it.
-            ProcedureZ
-                procInst = new ProcedureZ(this);
-            try {                
-                tablesFolderProvider = new TableZ(this);
-                viewsFolderProvider = new ViewZ(this);
-                procFolderProvider = procInst;
-                funcFolderProvider = new FunctionZ(this);
-                indexObjectProvider = new IndexZ(this);
-                triggerObjectProvider = new TriggerZ(this);
-                primaryKeysObjectProvider = new PrimaryKeyZ(this);
-                uniqueKeysObjectProvider = new UniqueKeyZ(this);
-                foreignKeysObjectProvider = new ForeignKeyZ(this);
-                constraintsObjectProvider = new ConstraintZ(this);
-                VsDataTypeInst = new VSDataTypeZ(this);
-                privilegeUserObjectProvider = new PrivilegeUserZ(this);
-                privilegeGroupObjectProvider = new PrivilegeGroupZ(this);
-                privilegeTableObjectProvider = new VSPrivilegeTableZ(this);
-                privilegeViewObjectProvider = new VSPrivilegeViewZ(this);
-                privilegeRoutineObjectProvider = new VSPrivilegeRoutineZ(this);
-                schemaObjectProvider = new SchemaZ(this);
-            }
-            catch{
-            }
-            //Check the server level. Debugging and SP move are enabled only for levels that support them
-            try
-            {
-                int
-                    version;
-                string
-                    vmodDesc,
-                    format,
-                    eformat,
-                    tformat;
-                float
-                    level;
 
-                bool isOk = procInst.CheckDebugLevel(out version, out vmodDesc, out format, out eformat, out tformat);
-                // The level comes from the format string returned by CheckDebugLevel. If it does
-                // not parse as a float, both features are left unchanged.
-                if (isOk && float.TryParse(format, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out level))
+            ProcedureZ procedureProvider = new ProcedureZ(this);
+            tablesFolderProvider = new TableZ(this);
+            viewsFolderProvider = new ViewZ(this);
+            procFolderProvider = procedureProvider;
+            funcFolderProvider = new FunctionZ(this);
+            indexObjectProvider = new IndexZ(this);
+            triggerObjectProvider = new TriggerZ(this);
+            primaryKeysObjectProvider = new PrimaryKeyZ(this);
+            uniqueKeysObjectProvider = new UniqueKeyZ(this);
+            foreignKeysObjectProvider = new ForeignKeyZ(this);
+            constraintsObjectProvider = new ConstraintZ(this);
+            base.VsDataTypeInst = new VSDataTypeZ(this);
+            privilegeUserObjectProvider = new PrivilegeUserZ(this);
+            privilegeGroupObjectProvider = new PrivilegeGroupZ(this);
+            privilegeTableObjectProvider = new VSPrivilegeTableZ(this);
+            privilegeViewObjectProvider = new VSPrivilegeViewZ(this);
+            privilegeRoutineObjectProvider = new VSPrivilegeRoutineZ(this);
+
+            // enable debugging features depending on the server level
+            int debugLevel;
+            string debugInfo, serverVersion, debugMode, debugOptions;
+            if (procedureProvider.CheckDebugLevel(out debugLevel, out debugInfo, out serverVersion, out debugMode, out debugOptions))
+            {
+                float version;
+                if (float.TryParse(serverVersion, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out version))
                 {
-                    if (level >= 8.2f)
-						ListOfFeatures.SetFeature(ProviderFeature.DebugRoutine, SupportEnum.Supported);							
-                    if (level >= 9.1f)
-						ListOfFeatures.SetFeature(ProviderFeature.SPMove, SupportEnum.Supported);							
+                    // Thresholds are checked separately: at least 8.2 enables the procedure
+                    // debugger, and at least 9.1 also enables the nested debugger. For example, a
+                    // parsed 8.5 enables only the first.
+                    if (version >= 8.2f)
+                    {
+                        base.ListOfFeatures.SetFeature(ProviderFeature.ProcedureDebugger, SupportEnum.Supported);
+                    }
+                    if (version >= 9.1f)
+                    {
+                        base.ListOfFeatures.SetFeature(ProviderFeature.NestedProcedureDebugger, SupportEnum.Supported);
+                    }
                 }
             }
-            catch
-            {
-                //fail silently
-            }
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DSPACE).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.MODELEXPLORERZSERIES).TraceInfo);
         }
 
         /// <summary>
-        /// Applies the z/OS feature overrides after the base list, so these settings take
-        /// precedence.
+        /// Starts from the base feature list and then overrides entries, so these settings win over
+        /// the base defaults.
         /// </summary>
         public override void SignUpFeatureList()
         {
             base.SignUpFeatureList();
-
-            ListOfFeatures.SetFeature(ProviderFeature.EditAlterColumn, SupportEnum.Supported);
-            ListOfFeatures.SetFeature(ProviderFeature.CreateView, SupportEnum.Supported);
-            ListOfFeatures.SetFeature(ProviderFeature.GenerateCaseExpressions, SupportEnum.Supported);
-            ListOfFeatures.SetFeature(ProviderFeature.Materialized, SupportEnum.Supported);
-
-            ListOfFeatures.SetFeature(ProviderFeature.DropDatabase, SupportEnum.NotSupported);
-            ListOfFeatures.SetFeature(ProviderFeature.AlterDatabase, SupportEnum.NotSupported);
-            ListOfFeatures.SetFeature(ProviderFeature.CreateDatabase, SupportEnum.NotSupported);
-
-            ListOfFeatures.SetFeature(ProviderFeature.ModifyProcedures, SupportEnum.NotSupported);
-
-            ListOfFeatures.SetFeature(ProviderFeature.DropBehaviourCASCADE, SupportEnum.Supported);
-            ListOfFeatures.SetFeature(ProviderFeature.DropBehaviourRESTRICT, SupportEnum.Supported);
-
-            ListOfFeatures.SetFeature(ProviderFeature.RebuildTable, SupportEnum.NotSupported);
-            ListOfFeatures.SetFeature(ProviderFeature.CreateSchema, SupportEnum.Supported);
-
-            ListOfModelFeatures.SetFeature(ModelExtension.Common.ModelFeature.Type2Refresh, SupportEnum.NotSupported);
+            base.ListOfFeatures.SetFeature(ProviderFeature.Sequences, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ProviderFeature.Aliases, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ProviderFeature.SqlFunctions, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ProviderFeature.Triggers, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ProviderFeature.XmlDataType, SupportEnum.NotSupported);
+            base.ListOfFeatures.SetFeature(ProviderFeature.XmlSchemaRepository, SupportEnum.NotSupported);
+            base.ListOfFeatures.SetFeature(ProviderFeature.XQuery, SupportEnum.NotSupported);
+            base.ListOfFeatures.SetFeature(ProviderFeature.Roles, SupportEnum.NotSupported);
+            base.ListOfFeatures.SetFeature(ProviderFeature.UserPrivileges, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ProviderFeature.GroupPrivileges, SupportEnum.Supported);
+            base.ListOfFeatures.SetFeature(ProviderFeature.ColumnPrivileges, SupportEnum.NotSupported);
+            base.ListOfFeatures.SetFeature(ProviderFeature.RoutinePrivileges, SupportEnum.Supported);
+            base.ListOfModelFeatures.SetFeature(ModelFeature.XmlIndexes, SupportEnum.NotSupported);
         }
 
         /// <summary>
-        /// Removes from the data type list the names this connection does not offer. Any exception
-        /// during removal is ignored, so the removals made before it still stand.
+        /// Removes data types the z/OS provider does not offer, after the base list has been built.
+        /// An empty or null list is left alone. All removals share one try with an empty catch, so
+        /// if one Remove throws, the ones after it are skipped silently.
         /// </summary>
         protected override void InitializeFeatureList()
         {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DSPACE).TraceInfo);
-
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.MODELEXPLORERZSERIES).TraceInfo);
             base.InitializeFeatureList();
-
-            if (ListOfDataTypeFeatures != null && ListOfDataTypeFeatures.Count != 0)
+            if (base.ListOfDataTypeFeatures != null && base.ListOfDataTypeFeatures.Count != 0)
             {
+                // data types not available on z/OS
                 try
                 {
-                    ListOfDataTypeFeatures.Remove("BIGINT");
-                    ListOfDataTypeFeatures.Remove(VSDataType.SQL_TYPE_BINARY);
-                    ListOfDataTypeFeatures.Remove(VSDataType.SQL_TYPE_LONGVARBINARY);
-                    ListOfDataTypeFeatures.Remove(VSDataType.SQL_TYPE_VARBINARY);
-                    ListOfDataTypeFeatures.Remove("XML");
-                    ListOfDataTypeFeatures.Remove("DATALINK");
-
-                    ListOfDataTypeFeatures.Remove("BIGSERIAL");
-                    ListOfDataTypeFeatures.Remove("TIMESTAMPWITHTIMEZONE");
-                    ListOfDataTypeFeatures.Remove("SERIAL");
-                    ListOfDataTypeFeatures.Remove("INT8");
-                    ListOfDataTypeFeatures.Remove("SERIAL8");
-                    ListOfDataTypeFeatures.Remove("MONEY");
-                    ListOfDataTypeFeatures.Remove("DATETIME");
-                    ListOfDataTypeFeatures.Remove("TEXT");
-                    ListOfDataTypeFeatures.Remove("BYTE");
-                    ListOfDataTypeFeatures.Remove("CHAR1");
-                    ListOfDataTypeFeatures.Remove("SMALLFLOAT");
-
-                    ListOfDataTypeFeatures.Remove("NULL");
-                    ListOfDataTypeFeatures.Remove("INTERVALYEARMONTH");
-                    ListOfDataTypeFeatures.Remove("INTERVALDAYFRACTION");
-                    ListOfDataTypeFeatures.Remove("NCHAR");
-                    ListOfDataTypeFeatures.Remove("NVARCHAR");
-                    ListOfDataTypeFeatures.Remove("SET");
-                    ListOfDataTypeFeatures.Remove("MULTISET");
-                    ListOfDataTypeFeatures.Remove("LIST");
-                    ListOfDataTypeFeatures.Remove("ROW");
-                    ListOfDataTypeFeatures.Remove("SQLUDTVAR");
-                    ListOfDataTypeFeatures.Remove("SQLUDTFIXED");
-                    ListOfDataTypeFeatures.Remove("SMARTLOBLOCATOR");
-                    ListOfDataTypeFeatures.Remove("BOOLEAN");
-                    ListOfDataTypeFeatures.Remove("OTHER");
+                    base.ListOfDataTypeFeatures.Remove("BIGINT");
+                    base.ListOfDataTypeFeatures.Remove(VSDataType.SQL_TYPE_BINARY);
+                    base.ListOfDataTypeFeatures.Remove(VSDataType.SQL_TYPE_LONGVARBINARY);
+                    base.ListOfDataTypeFeatures.Remove(VSDataType.SQL_TYPE_VARBINARY);
+                    base.ListOfDataTypeFeatures.Remove("XML");
+                    base.ListOfDataTypeFeatures.Remove("DATALINK");
                 }
                 catch
                 {
                 }
             }
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DSPACE).TraceInfo);
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.MODELEXPLORERZSERIES).TraceInfo);
         }
 
-        public override string SetCurrentSchemaSQL {
-            get {
-                // Ends with a space because the schema name is appended directly.
-                return "set current sqlid = ";
-            }
+        public override string SetCurrentSchemaSQL
+        {
+            // Returns only the statement prefix; the caller appends the schema value after the
+            // trailing space. The schema is switched by setting the current SQLID.
+            get { return "set current sqlid = "; }
         }
 
-        public override string GetCurrentSchemaSQL {
-            get {
-                return "values current sqlid ";
-            }
+        public override string GetCurrentSchemaSQL
+        {
+            // Query whose single value is the current SQLID.
+            get { return "values current sqlid "; }
         }
 
         /// <summary>
-        /// Pre-refreshes only the folders whose filter row is enabled. Column 0 holds the enabled
-        /// flag and column 1 the folder name. Without filter options, only tables, views and
-        /// procedures are pre-refreshed, not functions. Any failure is rethrown wrapped in
-        /// VSProviderException.
+        /// Prepares folder providers for a refresh. Without filter info or folder options, only the
+        /// tables, views and procedures folders are prepared, not functions. Any exception,
+        /// including a failed Convert.ToBoolean on a row, is rethrown as a VSProviderException
+        /// wrapping the original.
         /// </summary>
-        public override void PreRefresh() {
-            try {
-                FilterInfo 
-                    filterInfo = ConnFilterInfo;
-                if (filterInfo != null && filterInfo.FolderOptions != null) {
-                    foreach (DataRow rowInst in filterInfo.FolderOptions.Tables[0].Rows) {
-                        if (String.Compare(rowInst[1].ToString(), tablesFolderProvider.FolderName) == 0 &&
-                            Convert.ToBoolean(rowInst[0])) {
-                            tablesFolderProvider.PreRefresh();
-                        }
-
-                        if (String.Compare(rowInst[1].ToString(), viewsFolderProvider.FolderName) == 0 &&
-                            Convert.ToBoolean(rowInst[0])) {
-                            viewsFolderProvider.PreRefresh();
-                        }
-
-                        if (String.Compare(rowInst[1].ToString(), ProceduresFolderProvider.FolderName) == 0 &&
-                            Convert.ToBoolean(rowInst[0])) {
-                            ProceduresFolderProvider.PreRefresh();
-                        }
-
-                        if (String.Compare(rowInst[1].ToString(), FuncFolderProvider.FolderName) == 0 &&
-                            Convert.ToBoolean(rowInst[0])) {
-                            FuncFolderProvider.PreRefresh();
-                        }
-                    }
-                }
-                else {			
-                    //Refresh every single folder
+        public override void PreRefresh()
+        {
+            try
+            {
+                FilterInfo filterInfo = base.ConnFilterInfo;
+                if (filterInfo == null || filterInfo.FolderOptions == null)
+                {
                     tablesFolderProvider.PreRefresh();
                     viewsFolderProvider.PreRefresh();
                     procFolderProvider.PreRefresh();
                 }
+                else
+                {
+                    // Each row of the first table is read as column 0, an enabled flag, and column
+                    // 1, a folder name. Names are compared case-sensitively, and a folder named in
+                    // several enabled rows is prepared once per row.
+                    foreach (DataRow row in filterInfo.FolderOptions.Tables[0].Rows)
+                    {
+                        if (String.Compare(row[1].ToString(), tablesFolderProvider.FolderName) == 0 && Convert.ToBoolean(row[0]))
+                        {
+                            tablesFolderProvider.PreRefresh();
+                        }
+                        if (String.Compare(row[1].ToString(), viewsFolderProvider.FolderName) == 0 && Convert.ToBoolean(row[0]))
+                        {
+                            viewsFolderProvider.PreRefresh();
+                        }
+                        if (String.Compare(row[1].ToString(), base.ProceduresFolderProvider.FolderName) == 0 && Convert.ToBoolean(row[0]))
+                        {
+                            base.ProceduresFolderProvider.PreRefresh();
+                        }
+                        if (String.Compare(row[1].ToString(), base.FuncFolderProvider.FolderName) == 0 && Convert.ToBoolean(row[0]))
+                        {
+                            base.FuncFolderProvider.PreRefresh();
+                        }
+                    }
+                }
             }
-            catch (Exception e) {
-                throw new VSProviderException("Error executing table", e);
+            catch (Exception ex)
+            {
+                throw new VSProviderException("Error executing table", ex);
             }
         }
 
         /// <summary>
-        /// The database type in string is converted to object.
-        /// The derived class can override this to provide additional data types.
-        /// If the type was not found a -1 is expected.
+        /// Maps a catalog type name to the provider's type object. Null or empty input throws an
+        /// ArgumentException. The lookup key is always upper-cased, so matching ignores case.
         /// </summary>
-        /// <param name="databaseTypeStr"></param>
-        /// <returns></returns>
-        public override Object GetDbTypeAsObjectFromDatabaseType(
-            string databaseTypeStr) {
-            if (databaseTypeStr == null || databaseTypeStr.Length == 0) {
+        public override object GetDbTypeAsObjectFromDatabaseType(string databaseTypeStr)
+        {
+            if (databaseTypeStr == null || databaseTypeStr.Length == 0)
+            {
                 throw new ArgumentException("GetDbTypeFromDatabaseType");
             }
-
-            //For reverse engineering... map this correctly
-            if(string.Compare(databaseTypeStr.ToUpperInvariant(), "TIMESTMP") == 0)
+            // map z/OS catalog type names
+            if (String.Compare(databaseTypeStr.ToUpper(), "TIMESTMP") == 0)
             {
+                // The z/OS catalog spellings TIMESTMP, LONGVAR and DECFLOAT are rewritten to their
+                // longer names before the lookup; for example, "timestmp" becomes "TIMESTAMP".
                 databaseTypeStr = "TIMESTAMP";
             }
-            // The input is replaced by the constant's exact spelling, so any case difference does
-            // not reach the lookup.
-            if(string.Compare(databaseTypeStr.ToUpperInvariant(), VSDataType.SQL_TYPE_TIMESTAMP_WITH_TIMEZONE) == 0)
-            {
-                databaseTypeStr = VSDataType.SQL_TYPE_TIMESTAMP_WITH_TIMEZONE;
-            }
-            if (string.Compare(databaseTypeStr.ToUpperInvariant(), "LONGVAR") == 0)
+            if (String.Compare(databaseTypeStr.ToUpper(), "LONGVAR") == 0)
             {
                 databaseTypeStr = "LONGVARCHAR";
             }
-                
-            if (string.Compare(databaseTypeStr.ToUpperInvariant(), "DECFLOAT") == 0)
+            if (String.Compare(databaseTypeStr.ToUpper(), "DECFLOAT") == 0)
             {
                 databaseTypeStr = "DECIMALFLOAT";
             }
-
-            Object dbTypeAsObject = 0;
-            if (!VsProviderInst.ListOfDatabaseTypeToDbTypeAsObjectInst.TryGetValue(
-                databaseTypeStr.ToUpperInvariant(), out dbTypeAsObject))
-            {
-                dbTypeAsObject = -1;
-            }
-
-            return dbTypeAsObject;
+            object dbType = 0;
+            base.VsProviderInst.ListOfDatabaseTypeToDbTypeAsObjectInst.TryGetValue(databaseTypeStr.ToUpper(), out dbType);
+            return dbType;
         }
 
+        /// <summary>
+        /// Templates for a new procedure and a new UDF come from the z/OS resources. Any other
+        /// script type, including null, falls through to the base implementation.
+        /// </summary>
         public override string GenerateScript(string scriptType)
         {
-            // Only NEWPROCEDURE and NEWUDF use the z/OS templates. All other script types go to
-            // the base class.
-            switch(scriptType)
+            switch (scriptType)
             {
                 case "NEWPROCEDURE":
-                    return GetStringFromResource("zOSProcedure");
+                    return GetResourceString("zOSProcedure");
                 case "NEWUDF":
-                    return GetStringFromResource("zOSUDF");
-                default:
-                    return base.GenerateScript(scriptType);
-            }            
+                    return GetResourceString("zOSUDF");
+            }
+            return base.GenerateScript(scriptType);
         }
 
-        private static string GetStringFromResource(string resourceName)
+        /// <summary>
+        /// ResourceManager.GetString returns null for a name that is not in the resources, so a
+        /// missing template yields null.
+        /// </summary>
+        private static string GetResourceString(string name)
         {
-            return ScriptResources.ResourceManager.GetString(resourceName);
+            return ZSeriesResources.GetResourceManager().GetString(name);
         }
     }
-#endregion VSConnectionZ
 }

@@ -1,1095 +1,1306 @@
-/*
- * Runs scripts and commands for a z/OS version 8 connection, and sends CREATE and DROP PROCEDURE
- * statements to a build-utility stored procedure instead of running them directly. The
- * ExecuteScript overloads copy the OS390OPTIONS element of the connection's configuration XML into
- * a CONFIG document that travels with the script. ExecuteCommand probes the utility once, parses
- * the statement with ParseSQLToExtractProcname, then passes it through handleExternalCall to
- * executeSQL390, which loads thirteen parameters onto the same command and calls the utility;
- * checkIfExternalCall then judges the return code left in the last parameter, and validateBUdata
- * turns a rejected result into an exception message. The shared VSCommand has its text and
- * parameters overwritten by these calls and by handleWLMRefresh. The remaining members set debug
- * session information on the DB2Connection, adjust feature flags and add data-type equivalences.
- */
 using System;
-using System.Collections;
-using System.Collections.Generic;
+using System.Text;
 using System.Xml;
 using System.Data;
-using System.Data.Common;
 using System.Diagnostics;
-using IBM.Data.DB2;
+using System.Windows.Forms;
+using System.ComponentModel.Design;
+using System.Collections;
+using System.Collections.Generic;
+using Microsoft.Win32;
+using EnvDTE80;
+using EnvDTE;
 
-using IBM.Data.Tools;
-using IBM.Data.Tools.Extension;
-using IBM.Data.Tools.Extension.Common;
-using IBM.Data.Tools.Utilities;
-using IBM.Data.Tools.Utilities.Common;
+using IBM.Data.DB2;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Provider.Package.Common;
 using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Task.Common;
 using IBM.Data.Tools.DataType.Common;
+using IBM.Data.Tools.Task.Common;
+using IBM.Data.Tools.Extension.Common;
+using IBM.Data.Tools.Provider.Package.Common;
+using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.db2vcxml;
 
 namespace IBM.Data.Tools.Provider.DB2.zSeries
 {
-    /// <summary>
-    /// InitializeConnection replaces DataConn with a DataConnZ, and executeSQL390 casts DataConn
-    /// back to DataConnZ, so InitializeConnection must run before any build call.
-    /// </summary>
-    public class VSConnectionZv8:VSConnectionZ
-    {
+	public class VSConnectionZv8 : VSConnectionZ
+	{
         /// <summary>
-        /// Pulls the OS390OPTIONS element out of the connection's configuration XML and wraps a
-        /// copy of it in a fresh CONFIG document, which becomes the configuration for the
-        /// three-argument overload. When the configuration is empty or has no OS390OPTIONS element,
-        /// nothing runs: an empty list comes back and errorMessage stays null. Any exception, from
-        /// parsing or from the run, is returned as errorMessage rather than thrown.
+        /// Runs a script with the OS390OPTIONS section of this connection's settings attached.
+        /// When the settings are empty or have no OS390OPTIONS node the script runs through the
+        /// base class. Any exception is reported through errorMessage instead of being thrown.
         /// </summary>
-        public override ArrayList ExecuteScript(string script, VSTransactionOption transactionOption, out string errorMessage)
+        public override ArrayList ExecuteScript(String script, VSTransactionOption transactionOption, out String errorMessage)
         {
             errorMessage = null;
-            ArrayList result = new ArrayList();
+            ArrayList paramArray = new ArrayList();
+
             try
             {
-                string config = GetXml();
-                if (config != null && config.Length > 0)
+                //Use ExecuteScript instead of Command to add OS390Options
+
+                //First check if there are any options that need to be replaced in config.
+                String sConfigXml = GetXml();
+                // An empty or null settings string means there are no mainframe options to attach,
+                // so the script runs through the base class.
+                if ((null != sConfigXml) && (sConfigXml.Length != 0))
                 {
-                    XmlDocument config_doc = new XmlDocument();
-                    config_doc.LoadXml(config);
-                    XmlNode opt390Node = config_doc.DocumentElement.SelectSingleNode("OS390OPTIONS");
-                    if (opt390Node != null)
+                    XmlDocument xmlConfigDocument = new XmlDocument();
+                    xmlConfigDocument.LoadXml(sConfigXml);
+                    XmlNode nodeOS390Opt = xmlConfigDocument.DocumentElement.SelectSingleNode("OS390OPTIONS");
+                    if (null != nodeOS390Opt)
                     {
-                        XmlDocument doc = new XmlDocument();
-                        XmlDeclaration xmlDecl = doc.CreateXmlDeclaration("1.0", "UTF-16", "");
-                        if (xmlDecl != null)
+                        XmlDocument docConfigDoc = new XmlDocument();
+                        XmlDeclaration xmldecl;
+                        // The declaration is UTF-16 because the document is only serialized to an
+                        // in-memory .NET string, which is UTF-16.
+                        xmldecl = docConfigDoc.CreateXmlDeclaration("1.0", "UTF-16", "");
+
+                        if (null != xmldecl)
                         {
-                            doc.AppendChild(xmlDecl);
-                            // CONFIG becomes the root and OS390OPTIONS goes under it, which gives
-                            // the CONFIG/OS390OPTIONS/... paths that executeSQL390 reads.
-                            XmlNode CONFIGNode = doc.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), "");
-                            doc.AppendChild(CONFIGNode);
-                            // A node that belongs to config_doc cannot be appended to doc
-                            // directly, so it is imported first; deep set to true copies the whole
-                            // options subtree.
-                            XmlNode importNode = doc.ImportNode(opt390Node, true);
-                            if (importNode != null)
+                            //CDBA21-14
+                            docConfigDoc.AppendChild(xmldecl);
+                            // This builds a fresh CONFIG root that holds only a deep copy of
+                            // OS390OPTIONS, so no other settings travel with the script.
+                            XmlNode docElemConfigNode = docConfigDoc.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), "");
+
+                            docConfigDoc.AppendChild(docElemConfigNode);
+                            XmlNode tempNode = null;
+
+                            // ImportNode is required because a node cannot be appended to a
+                            // document other than the one that owns it.
+                            tempNode = docConfigDoc.ImportNode(nodeOS390Opt, true);
+                            if (null != tempNode)
                             {
-                                doc.DocumentElement.AppendChild(importNode);
+                                docConfigDoc.DocumentElement.AppendChild(tempNode);
                                 try
                                 {
-                                    result = ExecuteScript(script, doc.OuterXml, out errorMessage);
+                                    // Errors from the script call are caught here so that
+                                    // errorMessage carries the message and the caller still gets
+                                    // the list.
+                                    paramArray = ExecuteScript(script, docConfigDoc.OuterXml, out errorMessage);
+
                                 }
-                                catch (System.Exception e2)
+                                catch (Exception e)
                                 {
-                                    errorMessage = e2.Message;
+                                    errorMessage = e.Message;
                                 }
                             }
                         }
                         else
-                            result = base.ExecuteScript(script, transactionOption, out errorMessage);
+                        {
+                            // This fallback runs only when the declaration could not be created.
+                            // The script then runs through the base class without the mainframe
+                            // options.
+                            paramArray = base.ExecuteScript(script, transactionOption, out errorMessage);
+                        }
+                    }
+                    else
+                    {
+                        paramArray = base.ExecuteScript(script, transactionOption, out errorMessage);
                     }
                 }
-            }
-            catch (System.Exception e1)
-            {
-                errorMessage = e1.Message;
-            }
-            return result;
-        }
-
-        protected override int ExecuteCommand(VSCommand vsCmd, String config)
-        {
-            // Without OS390OPTIONS in the configuration, the command runs as is, and it must have
-            // non-empty text or an ArgumentException is raised.
-            if (!config.Contains("OS390OPTIONS"))
-            {
-                if (vsCmd != null &&
-                    vsCmd.DbCommandInst.CommandText != null &&
-                    vsCmd.DbCommandInst.CommandText.Length > 0)
-                    return vsCmd.ExecuteCommand();
-
-                throw new ArgumentException("ExecuteCommand");
-            }
-
-            DataSet counts = null;
-            Boolean bExternalCall = false;
-
-            String strCall = vsCmd.DbCommandInst.CommandText; 
-            Boolean bSession = false;
-
-            // Works on a copy because ParseSQLToExtractProcname cuts its ref argument down to the
-            // procedure name, while strCall must keep the full statement that is later sent as the
-            // procedure source.
-            String StrCallModified = string.Copy(strCall);
-            SPBuildOptions buildOptions = SPBuildOptions.NONE;
-            // Anything other than CREATE PROCEDURE, DROP PROCEDURE or a bare PROCEDURE statement
-            // returns -1 without touching the server.
-            if (!this.ParseSQLToExtractProcname(ref StrCallModified, ref buildOptions))
-                return -1; // application attempting to execute stored procedure or some other stmt type and not proc
-
-            // bTestForBuildUtility persists across calls. While it is true, the first eligible
-            // command probes the build utility with a QUERYLEVEL request that carries no SQL and
-            // no procedure name. The flag is cleared only when the probe's return code is
-            // accepted, so a failed probe is tried again on the next command.
-            if (bTestForBuildUtility)
-            {
-                XmlDocument config_doc = new XmlDocument();
-                config_doc.LoadXml(config);
-
-                counts = executeSQL390(vsCmd, null, null, config_doc, SPBuildOptions.QUERYLEVEL);
-
-                bExternalCall = checkIfExternalCall(vsCmd);
-
-                // A rejected probe throws, with the result set's XML as the message, or a generic
-                // error when no result came back; the statement itself is never sent.
-                if (!bExternalCall)
+                else
                 {
-                    if (counts == null)
-                        throw new Exception(CNLS.loadString("GeneralError"));
-
-                    throw new Exception(counts.GetXml());
+                    paramArray = base.ExecuteScript(script, transactionOption, out errorMessage);
                 }
 
-                bTestForBuildUtility = false;
 
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, bTestForBuildUtility.ToString());
+                
             }
-
-            counts = null;
-
-            // handleExternalCall parses the statement again, picks BUILD, BUILD_DEBUG or DESTROY
-            // and calls the build utility; counts receives the utility's result set.
-            bExternalCall = handleExternalCall(vsCmd, strCall, config, out counts, ref bSession);
-
-            // Only a rejected return code that comes with a result set raises here, with the
-            // message validateBUdata builds from the rows, else the set's XML; when counts is null
-            // the method falls through and still returns 0.
-            if (!bExternalCall && counts != null)
+            catch (Exception e)
             {
-                String errMessage;
-                errMessage = validateBUdata(counts);
-
-                if (!String.IsNullOrEmpty(errMessage))
-                    throw new Exception(errMessage);
-
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, counts.GetXml());
-                throw new Exception(counts.GetXml());
+                errorMessage = e.Message;
             }
 
-            // 0 comes back both for accepted calls and for calls that were rejected without a
-            // result set.
-            return 0;
+            return paramArray;
         }
 
-        /// <summary>
-        /// Merges the connection's OS390OPTIONS into the caller's configuration, then runs the
-        /// script synchronously through a TaskExecuteScript and returns its text result. A null or
-        /// empty script throws ArgumentException from outside the try. Any exception inside the try
-        /// is swallowed and null is returned.
-        /// </summary>
-        public override String ExecuteScript(String script, string config)
-        {
-            String scriptresults = null;
-
-            if( script != null )
+		/// <summary>
+		/// Returns 0 when a CREATE, DROP or ALTER REBUILD procedure statement was sent to the build
+		/// utility. Returns -1 for any other statement when OS390OPTIONS is present, which tells
+		/// the caller to use the base execution path. Without OS390OPTIONS, the command runs
+		/// directly.
+		/// </summary>
+		protected internal override int ExecuteCommand(VSCommand vsCmd, String config)
+		{
+            if (config.Contains("OS390OPTIONS"))
             {
-                if( script.Length > 0 )
+                DataSet returnCode = null;
+                bool executedSuccessfully = false;
+                String sql = vsCmd.DbCommandInst.CommandText;
+                bool bStatus = false;
+                // The statement is copied because getActionType trims it down to the bare
+                // procedure name by reference, and the full text is still needed in sql.
+                String procName = String.Copy(sql);
+                SPBuildOptions options = SPBuildOptions.NONE;
+
+                if (getActionType(ref procName, ref options))
                 {
-                    // When the connection has no OS390OPTIONS element, the caller's configuration
-                    // is used unchanged.
-                    string configToUse = config;			
-                    try
-                    {	
-                        String origXml = GetXml();
-                        if (origXml != null && origXml.Length > 0)
+
+                    // The build utility's level is queried only until the first success, after
+                    // which the flag is cleared. A failed query throws and leaves the flag set, so
+                    // the query is tried again on the next call.
+                    if (bTestForBuildUtility)
+                    {
+                        XmlDocument doc = null;
+
+                        doc = new XmlDocument();
+                        doc.LoadXml(config);
+
+                        returnCode = executeSQL390(vsCmd, null, null, doc, SPBuildOptions.QUERYLEVEL);
+
+                        bStatus = getExecStatus(vsCmd);
+
+                        if (bStatus == false)
                         {
-                            XmlDocument config_doc = new XmlDocument();
-                            config_doc.LoadXml(origXml);
-                            XmlNode opt390Node = config_doc.DocumentElement.SelectSingleNode("OS390OPTIONS");
-                            if (opt390Node != null)
+                            if (null != returnCode)
                             {
-                                XmlDocument doc = new XmlDocument();
-                                XmlDeclaration xmlDecl = doc.CreateXmlDeclaration("1.0", "UTF-16", "");
-                                if (xmlDecl != null)
+                                // The utility's result set, as XML, becomes the exception text so
+                                // the caller can see what the server returned.
+                                throw new Exception(returnCode.GetXml());
+                            }
+                            else
+                            {
+                                throw new Exception(CNLS.loadString("GeneralError"));
+                            }
+                        }
+                        else
+                        {
+                            bTestForBuildUtility = false;
+                            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, bTestForBuildUtility.ToString());
+                            VsaiDB2Trace.FncData(671, 1, bTestForBuildUtility.ToString());
+                        }
+                    }
+
+                    returnCode = null;
+                    // getActionType runs again inside this call on the untouched sql, because
+                    // procName above has already been reduced by reference.
+                    bStatus = handle390SPOperations(vsCmd, sql, config, out returnCode,ref executedSuccessfully);
+
+                    if (bStatus == false && returnCode != null)
+                    {
+                        String sKeyList;
+                        // A readable summary of the result is thrown when one can be built.
+                        // Otherwise the failure is traced and the result set, as XML, is thrown.
+                        sKeyList = displayMeaningfulRes(returnCode);
+                        if (StringUtil.bIsStringValid(sKeyList))
+                        {                           
+                            throw new Exception(sKeyList);
+                        }
+                        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, returnCode.GetXml());
+                        VsaiDB2Trace.FncData(671, 2, returnCode.GetXml());
+                        throw new Exception(returnCode.GetXml());
+                    }
+                
+                }
+                else
+                {
+                    //Go to the base class Execute Command.
+                    return -1;
+                }
+
+                return 0;
+            }
+            else
+            {
+                // Input checks happen only on this path. The OS390OPTIONS path reads vsCmd before
+                // checking it.
+                if (vsCmd == null || vsCmd.DbCommandInst.CommandText == null || vsCmd.DbCommandInst.CommandText.Length == 0)
+                {
+                    throw new ArgumentException("ExecuteCommand");
+                }
+
+                return vsCmd.ExecuteCommand();
+
+            }
+		}
+
+		/// <summary>
+		/// The OS390OPTIONS section from this connection's settings is spliced into the given
+		/// config before the task runs. Returns the task's status text, or null if the task could
+		/// not be created or any step threw, because all exceptions are swallowed.
+		/// </summary>
+		public override String ExecuteScript(string script, string config)
+		{
+			if (script == null || script.Length == 0)
+			{
+				throw new ArgumentException("ExecuteScript");
+			}
+
+			String opStatus = null;
+            String configToUse = config;
+			
+			try
+            {
+                //Use ExecuteScript instead of Command to add OS390Options and other options.
+
+                //First check if there are any options that need to be replaced in config.
+                String sConfigXml = GetXml();
+                if ((null != sConfigXml) && (sConfigXml.Length != 0))
+                {
+                    XmlDocument xmlConfigDocument = new XmlDocument();
+                    xmlConfigDocument.LoadXml(sConfigXml);
+                    XmlNode nodeOS390Opt = xmlConfigDocument.DocumentElement.SelectSingleNode("OS390OPTIONS");
+                    if (null != nodeOS390Opt)
+                    {
+                        XmlDocument docConfigDoc = new XmlDocument();
+                        XmlDeclaration xmldecl;
+                        xmldecl = docConfigDoc.CreateXmlDeclaration("1.0", "UTF-16", "");
+                        if (null != xmldecl)
+                        {
+                            //CDBA21-14
+                            docConfigDoc.AppendChild(xmldecl);
+                            XmlNode docElemConfigNode = docConfigDoc.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), "");
+
+                            docConfigDoc.AppendChild(docElemConfigNode);
+                            XmlNode tempNode = null;
+
+                            tempNode = docConfigDoc.ImportNode(nodeOS390Opt, true);
+                            if (null != tempNode)
+                            {
+                                docConfigDoc.DocumentElement.AppendChild(tempNode);
+                                // The string search depends on the new root being written as a
+                                // plain "<CONFIG>" start tag, without attributes or a namespace.
+                                int nIndexOfOldConfig = docConfigDoc.OuterXml.IndexOf("<CONFIG>");
+
+                                if (nIndexOfOldConfig >= 0)
                                 {
-                                    doc.AppendChild(xmlDecl);
-                                    XmlNode CONFIGNode = doc.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), "");
-                                    doc.AppendChild(CONFIGNode);
-                                    XmlNode importNode = doc.ImportNode(opt390Node, true);
-                                    if (importNode != null)
+                                    // Everything after "<CONFIG>" is kept, including the closing
+                                    // "</CONFIG>". For example, "<?xml
+                                    // ...?><CONFIG><OS390OPTIONS>..</OS390OPTIONS></CONFIG>"
+                                    // yields "<OS390OPTIONS>..</OS390OPTIONS></CONFIG>".
+                                    String nodeOuterXml = docConfigDoc.OuterXml.Substring(nIndexOfOldConfig + "<CONFIG>".Length,
+                                            docConfigDoc.OuterXml.Length - nIndexOfOldConfig - "<CONFIG>".Length);
+
+                                    // The caller's config is cut at its last "</CONFIG>" and the
+                                    // extracted text is appended, so the options become the last
+                                    // child and the closing tag comes back from the extracted
+                                    // text. For example, "<CONFIG><A/></CONFIG>" becomes
+                                    // "<CONFIG><A/><OS390OPTIONS>..</OS390OPTIONS></CONFIG>". The
+                                    // config must contain "</CONFIG>", otherwise Substring throws
+                                    // and the method returns null.
+                                    configToUse = config.Substring(0, config.LastIndexOf("</CONFIG>")) + nodeOuterXml;
+                                }
+                            }
+                        }
+                    }
+                }
+
+                TaskServerDataAccess taskServerDA = new TaskServerDataAccess();
+
+                TaskExecuteScript taskExecScript = taskServerDA.createTaskExecuteScript(script, configToUse, VSServiceProvider.TaskManagerInst, this);
+
+                if (null != taskExecScript)
+                {
+                    taskExecScript.RunSync(out opStatus);
+                }
+            }
+            catch (Exception)
+            {
+            }
+			return opStatus;
+		}
+
+		/// <summary>
+		/// Runs the script through the base class when the settings are empty or lack OS390OPTIONS.
+		/// </summary>
+		public override String ExecuteScript(string script)
+		{
+			String sConfigXml = GetXml();
+			if ((null != sConfigXml) && (sConfigXml.Length != 0))
+			{
+				XmlDocument xmlConfigDocument = new XmlDocument();
+				xmlConfigDocument.LoadXml(sConfigXml);
+				XmlNode nodeOS390Opt = xmlConfigDocument.DocumentElement.SelectSingleNode("OS390OPTIONS");
+				if (null != nodeOS390Opt)
+				{
+					XmlDocument docConfigDoc = new XmlDocument();
+					XmlDeclaration xmldecl;
+					xmldecl = docConfigDoc.CreateXmlDeclaration("1.0", "UTF-16", "");
+					if (null != xmldecl)
+					{
+						docConfigDoc.AppendChild(xmldecl);
+						XmlNode docElemConfigNode = docConfigDoc.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), "");
+
+						docConfigDoc.AppendChild(docElemConfigNode);
+						XmlNode tempNode = null;
+
+						tempNode = docConfigDoc.ImportNode(nodeOS390Opt, true);
+						if (null != tempNode)
+						{
+							docConfigDoc.DocumentElement.AppendChild(tempNode);
+
+                            VsaiDB2Trace.FncData(672, 1, script);
+                            VsaiDB2Trace.FncData(672, 2, docConfigDoc.OuterXml);
+							return this.ExecuteScript(script, docConfigDoc.OuterXml);
+						}
+					}
+					else
+					{
+                        VsaiDB2Trace.FncData(672, 3, script);
+						// The null is cast to string so that the two-string overload is chosen and
+						// the call is not ambiguous.
+						return this.ExecuteScript(script, null);
+					}
+				}
+			}
+			return base.ExecuteScript(script);
+		}
+
+		/// <summary>
+		/// Turns the build utility's result set into lines of the form "element : text". It returns
+		/// null when the data set is null or its XML cannot be parsed.
+		/// </summary>
+		private String displayMeaningfulRes(DataSet ds)
+		{
+			String keyList = null;
+
+			if (ds != null)
+			{
+                XmlDocument doc = new XmlDocument();
+                if (XmlUtil.bIsValidXml(ds.GetXml(), out doc))
+                {
+
+                    XmlNodeList nodeList = doc.DocumentElement.ChildNodes;
+
+                    if (null != nodeList)
+                    {
+
+                        keyList = CNLS.loadString("SeeErrorDetails") + "\r\n";
+
+                        foreach (XmlNode xItem in nodeList)
+                        {
+                            if (null != xItem)
+                            {
+                                String sKey = xItem.Name + " : ";
+                                foreach (XmlNode sPath in xItem)
+                                {
+                                    if (null != sPath)
                                     {
-                                        doc.DocumentElement.AppendChild(importNode);
-                                        // find <CONFIG> and strip off
-                                        String strScript = null;
-                                        int iStart;
-                                        // The serialized document reads "<?xml
-                                        // ...?><CONFIG><OS390OPTIONS>…</OS390OPTIONS></CONFIG>".
-                                        // Since 8 is the length of "<CONFIG>", strScript is
-                                        // everything after the opening tag, closing tag included.
-                                        iStart = doc.OuterXml.IndexOf("<CONFIG>");
-                                        if (iStart >= 0)
+                                        // A child named CacheElem.EmptyString with no text clears
+                                        // the line built so far, so that entry is left out unless
+                                        // later children add text.
+                                        if (String.Compare(CacheElem.EmptyString.ToString(), sPath.Name) == 0 && (!StringUtil.bIsStringValid(sPath.InnerText)))
                                         {
-                                            strScript = doc.OuterXml.Substring(iStart + 8, doc.OuterXml.Length - iStart - 8);
-                                            // Splices strScript in place of the caller's last
-                                            // closing tag, so config "<CONFIG><X/></CONFIG>"
-                                            // becomes
-                                            // "<CONFIG><X/><OS390OPTIONS>…</OS390OPTIONS></CONFIG>".
-                                            // A config without "</CONFIG>" makes LastIndexOf
-                                            // return -1 and Substring throw, and the catch below
-                                            // absorbs that.
-                                            configToUse = config.Substring(0, config.LastIndexOf("</CONFIG>")) + strScript;
+                                            sKey = "";
+                                        }
+                                        else
+                                        {
+                                            sKey += sPath.InnerText + "\r\n";
+                                        }
+                                    }
+
+                                }
+
+                                if (StringUtil.bIsStringValid(sKey))
+                                {
+                                    keyList += sKey;
+                                }
+                            }
+                        }
+                    }
+                }
+			}
+            return keyList;
+		}
+
+		/// <summary>
+		/// Reduces the statement by reference to the procedure name and reports the action in
+		/// buildOptions. For example, "CREATE PROCEDURE S.P (IN X INT)" gives "S.P" and BUILD. It
+		/// returns true only when a PROCEDURE name follows. A statement of another kind leaves
+		/// buildOptions as NONE, but it still returns true if it begins with "PROCEDURE".
+		/// </summary>
+		private bool getActionType(ref String parseStmt, ref SPBuildOptions buildOptions)
+		{
+			bool sqlResult = false;
+			char[] seps = { ' ' };
+			string[] tokens = null;
+
+            try
+            {
+                if (parseStmt != null && parseStmt.Length != 0)
+                {
+                    parseStmt = parseStmt.Trim();
+                    if (parseStmt != null && parseStmt.Length != 0)
+                    {
+                        tokens = parseStmt.Split(seps, 2);
+                        if (null != tokens && tokens.Length != 0 && tokens[0] != null && tokens[0].Length != 0)
+                        {
+                            if (String.Compare(tokens[0], "CREATE", true) == 0)
+                            {
+                                buildOptions = SPBuildOptions.BUILD;
+                                // 6 is the length of "CREATE". Only the keyword is removed, and
+                                // the check for "PROCEDURE" happens below.
+                                parseStmt = parseStmt.Substring(6);
+                            }
+                            else if (String.Compare(tokens[0], "DROP", true) == 0)
+                            {
+                                // 4 is the length of "DROP". DESTROY is set only when something
+                                // follows the keyword.
+                                parseStmt = parseStmt.Substring(4);
+                                parseStmt = parseStmt.Trim();
+                                if (parseStmt != null && parseStmt.Length != 0)
+                                {
+                                    buildOptions = SPBuildOptions.DESTROY;
+                                }
+                            }
+                            else
+                            {
+                                try
+                                {
+                                    // This split can produce fewer than four tokens. The resulting
+                                    // index errors are caught below, so short statements are
+                                    // simply not treated as ALTER REBUILD.
+                                    tokens = parseStmt.Split(seps, 5);
+                                    if (String.Compare(tokens[0], "ALTER", true) == 0 && String.Compare(tokens[1], "REBUILD", true) == 0 && String.Compare(tokens[2], "PROCEDURE", true) == 0)
+                                    {
+                                        buildOptions = SPBuildOptions.ALTER_REBUILD;
+                                        // 13 is the length of "ALTER REBUILD", so this cut assumes
+                                        // exactly one space between the words.
+                                        parseStmt = parseStmt.Substring(13);
+                                    }
+                                    else if (String.Compare(tokens[0], "ALTER", true) == 0 && String.Compare(tokens[1], "REBUILD", true) == 0 && String.Compare(tokens[2], "DEBUG", true) == 0 && String.Compare(tokens[3], "PROCEDURE", true) == 0)
+                                    {
+                                        buildOptions = SPBuildOptions.ALTER_REBUILD_DEBUG;
+                                        // 19 is the length of "ALTER REBUILD DEBUG", so this cut
+                                        // also assumes single spaces.
+                                        parseStmt = parseStmt.Substring(19);
+                                    }
+                                }
+                                catch
+                                {
+                                    // do nothing
+                                }
+                            }
+                        }
+
+                        if (parseStmt != null && parseStmt.Length != 0)
+                        {
+                            parseStmt = parseStmt.Trim();
+                            if (parseStmt != null && parseStmt.Length != 0)
+                            {
+                                tokens = parseStmt.Split(seps, 2);
+                                if (null != tokens && tokens.Length != 0 && tokens[0] != null && tokens[0].Length != 0 && String.Compare(tokens[0], "PROCEDURE", true) == 0)
+                                {
+                                    parseStmt = parseStmt.Substring("PROCEDURE".Length);
+                                    if (parseStmt != null && parseStmt.Length != 0)
+                                    {
+                                        parseStmt = parseStmt.Trim();
+                                        if (parseStmt != null && parseStmt.Length != 0)
+                                        {
+                                            // The name ends at a space, a newline or "(". Text
+                                            // with none of these is used whole as the name. A tab
+                                            // or carriage return does not end the name.
+                                            char[] nameEnd = { ' ', '\n', '(' };
+                                            int nameEndIndex = parseStmt.IndexOfAny(nameEnd);
+                                            // An index of 0 would mean an empty name, so in that
+                                            // case the method reports false.
+                                            if (nameEndIndex > 0)
+                                            {
+                                                parseStmt = parseStmt.Substring(0, nameEndIndex);
+                                                if (parseStmt != null && parseStmt.Length != 0)
+                                                {
+                                                    parseStmt = parseStmt.Trim();
+                                                    if (parseStmt != null && parseStmt.Length != 0)
+                                                    {
+                                                        sqlResult = true;
+                                                    }
+                                                }
+                                            }
+                                            else
+                                            {
+                                                sqlResult = true;
+                                            }
                                         }
                                     }
                                 }
                             }
                         }
-
-						TaskServerDataAccess taskDataAccess = new TaskServerDataAccess();
-						
-						// The task is created with this connection, so the script runs over it; a
-						// task that is not a TaskExecuteScript leaves scriptresults null.
-						TaskExecuteScript executeScriptTask = 
-							taskDataAccess.createTaskExecuteScript(script, configToUse, 
-							VSServiceProvider.TaskManagerInst, this) as TaskExecuteScript;
-						
-						if (executeScriptTask != null)
-						{	
-							// RunSync blocks until the script finishes and hands back its output
-							// text through scriptresults.
-							executeScriptTask.RunSync(out scriptresults);					
-						}
-					}
-					catch (System.Exception)
-					{
-					}
-				}
-				else
-					throw new ArgumentException("ExecuteScript");
-				
-			}
-			else
-				throw new ArgumentException("ExecuteScript");
-			
-			return scriptresults;
-		}
-
-        /// <summary>
-        /// Wraps the options the same way as the list-returning overload, but returns the text
-        /// result of the two-argument overload. It returns null when there is no configuration or
-        /// no OS390OPTIONS element; a null declaration sends a null configuration instead.
-        /// </summary>
-        public override String ExecuteScript(String script)
-        {
-            String config = GetXml();
-
-            if ((config != null) && (config.Length > 0))
-            {
-                XmlDocument config_doc = new XmlDocument();
-                config_doc.LoadXml(config);
-                XmlNode opt390Node = config_doc.DocumentElement.SelectSingleNode("OS390OPTIONS");
-
-                if (opt390Node != null)
-                {
-                    XmlDocument doc = new XmlDocument();
-                    XmlDeclaration xmlDecl = doc.CreateXmlDeclaration("1.0", "UTF-16", "");
-
-                    if (xmlDecl != null)
-                    {
-                        doc.AppendChild(xmlDecl);
-                        XmlNode CONFIGNode = doc.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), "");
-                        doc.AppendChild(CONFIGNode);
-                        XmlNode importNode = doc.ImportNode(opt390Node, true);
-
-                        if (importNode != null)
-                        {
-                            doc.DocumentElement.AppendChild(importNode);
-                            return ExecuteScript(script, doc.OuterXml);
-                        }
-                    }
-                    else
-                        return ExecuteScript(script, (String)null);
-                }
-            }
-
-            return null;
-        }
-
-        /// <summary>
-        /// Turns the build utility's result set into one message. Each child of the root element,
-        /// one per result row, adds its own name and " : ", then each of its child values on a
-        /// separate line: a row &lt;T&gt;&lt;A&gt;x&lt;/A&gt;&lt;B&gt;y&lt;/B&gt;&lt;/T&gt; gives
-        /// "T : x\r\ny\r\n". An element named RedirDDName with empty text resets that row's text,
-        /// which drops what was collected before it, and later values are still appended.
-        /// </summary>
-        private String validateBUdata(DataSet scriptResult)
-        {
-            String errMessage = null;
-
-            if (scriptResult != null)
-            {
-                XmlDocument doc = new XmlDocument();
-                if (xml.LoadXml(scriptResult.GetXml(), out doc))
-                {
-                    XmlNodeList parentNodes = doc.DocumentElement.ChildNodes;  // Diag Set Node
-                    if (parentNodes != null)
-                    {
-                        // ChildNodes is never null, so whenever the XML loads the message holds at
-                        // least this header line, and ExecuteCommand throws with it.
-                        errMessage = CNLS.loadString("SeeErrorDetails") + "\r\n";
-
-                        foreach (XmlNode parentNode in parentNodes)
-                        {
-                            if (parentNode != null)
-                            {
-                                string tmp = parentNode.Name + " : ";
-
-                                foreach (XmlNode node in parentNode)
-                                {
-                                    if (node != null)
-                                    {
-                                        if ((String.Compare(CacheElem.RedirDDName.ToString(), node.Name) == 0) &&
-                                            (String.IsNullOrEmpty(node.InnerText)))
-                                            tmp = "";
-                                        else
-                                            tmp = tmp + node.InnerText + "\r\n";
-                                    }
-                                }
-
-                                // A row whose text ended up empty adds nothing to the message.
-                                if (!String.IsNullOrEmpty(tmp))
-                                    errMessage += tmp;
-                            }
-                        }
                     }
                 }
-            }
-
-            return errMessage;
-        }
-
-        /// <summary>
-        /// Decides whether a statement is CREATE PROCEDURE, DROP PROCEDURE or a bare PROCEDURE
-        /// statement, and cuts the ref string down to the procedure name. It sets buildOptions to
-        /// BUILD or DESTROY and leaves it unchanged otherwise. Keywords match case-insensitively
-        /// and are split only on spaces. Trace: "CREATE PROCEDURE S.P1 (IN X INT)" sets BUILD,
-        /// leaves "PROCEDURE S.P1 (IN X INT)", then "S.P1 (IN X INT)"; the first space at index 4
-        /// gives "S.P1" and true. Any exception returns false.
-        /// </summary>
-        private bool ParseSQLToExtractProcname(ref String StrCallModified, ref SPBuildOptions buildOptions)
-        {
-            char[] spaceDelimiter = { ' ' };
-            String[] words = null;
-            bool bRetVal = false;
-
-            try
-            {
-                if (String.IsNullOrEmpty(StrCallModified))
-                    return false;
-
-                StrCallModified = StrCallModified.Trim();
-                if (StrCallModified.Length == 0)
-                    return false;
-
-                words = StrCallModified.Split(spaceDelimiter, 2);
-                if (words.Length > 0 && !String.IsNullOrEmpty(words[0]))
-                {
-                    if (String.Compare(words[0], "CREATE", true) == 0)
-                    {
-                        buildOptions = SPBuildOptions.BUILD;
-                        // The remainder keeps its leading space, which the Trim below removes.
-                        StrCallModified = StrCallModified.Substring("CREATE".Length);
-                    }
-                    else if (String.Compare(words[0], "DROP", true) == 0)
-                    {
-                        StrCallModified = StrCallModified.Substring("DROP".Length).Trim();
-                        // A bare "DROP" leaves an empty string, which the next check turns into
-                        // false.
-                        if (StrCallModified.Length > 0)
-                            buildOptions = SPBuildOptions.DESTROY;
-                    }
-                }
-
-                if (StrCallModified.Length == 0)
-                    return false;
-
-                StrCallModified = StrCallModified.Trim();
-                if (StrCallModified.Length == 0)
-                    return false;
-
-                words = StrCallModified.Split(spaceDelimiter, 2);
-                if (words.Length == 0 || String.IsNullOrEmpty(words[0]))
-                    return false;
-
-                // A statement whose next word is not PROCEDURE, such as CREATE TABLE or CALL, is
-                // rejected here.
-                if (String.Compare(words[0], "PROCEDURE", true) != 0)
-                    return false;
-
-                StrCallModified = StrCallModified.Substring("PROCEDURE".Length).Trim();
-                if (StrCallModified.Length == 0)
-                    return false;
-
-                // The name ends at the first space, newline or opening parenthesis, so "P1(X INT)"
-                // gives index 2 and the name "P1".
-                int index = StrCallModified.IndexOfAny(new char[3] { ' ', '\n', '(' });
-                // With no delimiter the index is -1 and the whole remainder is the name, as in
-                // "DROP PROCEDURE S.P1", which gives "S.P1".
-                if (index <= 0)
-                    return true;
-
-                StrCallModified = StrCallModified.Substring(0, index).Trim();
-                if (StrCallModified.Length > 0)
-                    bRetVal = true;
             }
             catch
             {
-                bRetVal = false;
+                sqlResult = false;
             }
-            return bRetVal;
-        }
 
-        /// <summary>
-        /// Reads the build utility's return code from the thirteenth parameter (index 12), which
-        /// executeSQL390 declares as output. The call counts as accepted for 0, 4 or any value from
-        /// 1.15 to 1.21 inclusive. Any parameter count other than 13 throws a generic error, and a
-        /// null command throws ArgumentNullException; the trace exit runs in the finally block
-        /// either way.
-        /// </summary>
-        bool checkIfExternalCall(VSCommand vsCmd)
-        {
-            TraceSwitch ts = VSTrace.GetTraceSwitch( VSComponent.ProviderDB2);
+			return sqlResult;
+		}
 
-            VSTrace.EnterIf(ts != null && ts.TraceInfo);
-            try
-            {
-                if (vsCmd != null)
+		/// <summary>
+		/// Reads the build utility's outcome from the 13th parameter, RESULT_CODE, which is set up
+		/// last by executeSQL390. It throws when the command does not have exactly those 13
+		/// parameters.
+		/// </summary>
+		private bool getExecStatus(VSCommand vsCmd)
+		{
+            TraceSwitch zSeriesSwitch = VSTrace.GetTraceSwitch(VSComponent.ProviderZSeries);
+            VSTrace.EnterIf((zSeriesSwitch == null) ? false : zSeriesSwitch.TraceInfo);
+
+			bool statusValue = false;
+			try
+			{
+                if (vsCmd == null)
                 {
-                    if (vsCmd.DbCommandInst.Parameters.Count == 13)
-                    {
-                        // The output parameter is a VarChar, so it goes through Convert.ToDecimal;
-                        // decimal comparison keeps bounds such as 1.15 exact.
-                        decimal RetCode = System.Convert.ToDecimal(vsCmd.DbCommandInst.Parameters[12].Value, System.Globalization.CultureInfo.InvariantCulture);
-                        if (RetCode == 4)
-                            return true;
-                        if (RetCode == 0)
-                            return true;
-                        if ((RetCode >= 1.15m) && (RetCode <= 1.21m))
-                            return true;
-                        else
-                            return false;
-                    }
-                    else
-                    {
-                        VSTrace.WriteLineIf(ts != null && ts.TraceError, String.Format("Parameter count {0} is unexpected for z/OS build utility", vsCmd.DbCommandInst.Parameters.Count));
-                        throw new Exception(CNLS.loadString("GeneralError"));
-                    }
+                    VSTrace.WriteLineIf((zSeriesSwitch == null) ? false : zSeriesSwitch.TraceError, "vsCmd == null");
+                    VsaiDB2Trace.FncData(670, 1, "vsCmd == null");
+                    throw new ArgumentNullException("vsCmd");
+                }
+
+                if (vsCmd.DbCommandInst.Parameters.Count == 13)
+                {
+                    // Check the return code of the build utility
+                    decimal sp_ReturnCode = Convert.ToDecimal(vsCmd.DbCommandInst.Parameters[12].Value, System.Globalization.CultureInfo.InvariantCulture);
+
+                    // Return codes 0 and 4 count as success, as does any value from 1.15 to 1.21
+                    // inclusive. The value is converted to decimal, so a non-numeric result
+                    // throws.
+                    statusValue = (sp_ReturnCode == 4 || sp_ReturnCode == 0 || ((sp_ReturnCode >= 1.15m) && (sp_ReturnCode <= 1.21m)));
                 }
                 else
                 {
-                    VSTrace.WriteLineIf(ts != null && ts.TraceError, "vsCmd == null");
-                    throw new ArgumentNullException("vsCmd");
+                    VSTrace.WriteLineIf((zSeriesSwitch == null) ? false : zSeriesSwitch.TraceError, string.Format("Parameter count {0} is unexpected for z/OS build utility", vsCmd.DbCommandInst.Parameters.Count));
+                    VsaiDB2Trace.FncData(670, 2, string.Format("Parameter count {0} is unexpected for z/OS build utility", vsCmd.DbCommandInst.Parameters.Count));
+                    throw (new Exception(CNLS.loadString("GeneralError")));
                 }
-            }
-            finally
-            {
-                VSTrace.ExitIf(ts != null && ts.TraceInfo);
-            }
-        }
-
-        /// <summary>
-        /// Calls SYSPROC.WLM_REFRESH for the named environment on the given command, replacing its
-        /// text and parameters, which stay set afterwards. errMessage starts empty. When the table
-        /// named OUTPUT has a row, it gains a space followed by that row's OUTPUT column.
-        /// </summary>
-        public override void handleWLMRefresh(VSCommand vsCmd, String wlmEnvName, out String errMessage)
-        {
-            errMessage = "";
-
-            //Refresh WLM
-            vsCmd.DbCommandInst.CommandText = "SYSPROC.WLM_REFRESH";
-            CommandType cmdType = vsCmd.DbCommandInst.CommandType;
-            vsCmd.DbCommandInst.CommandType = CommandType.StoredProcedure;
-            // Parameters are rebuilt from scratch in positional order: environment name, a
-            // four-space value, then a message output and an integer output.
-            vsCmd.DbCommandInst.Parameters.Clear();
-            DB2Parameter param = new DB2Parameter();
-
-            param.DB2Type = DB2Type.VarChar;
-            param.Direction = ParameterDirection.Input;
-            param.Value = wlmEnvName;
-            param.Size = 32;
-
-            vsCmd.DbCommandInst.Parameters.Add(param);
-
-            param = new DB2Parameter();
-            param.DB2Type = DB2Type.VarChar;
-            param.Size = 4;
-            param.Direction = ParameterDirection.Input;
-            param.Value = "    ";
-
-            vsCmd.DbCommandInst.Parameters.Add(param);
-
-            param = new DB2Parameter();
-            param.DB2Type = DB2Type.VarChar;
-            param.Size = 120;
-            param.Direction = ParameterDirection.Output;
-
-            vsCmd.DbCommandInst.Parameters.Add(param);
-
-            param = new DB2Parameter();
-            param.DB2Type = DB2Type.Integer;
-            param.Direction = ParameterDirection.Output;
-
-            vsCmd.DbCommandInst.Parameters.Add(param);
-
-            // GetDataTable runs the call. A table that is not already in a DataSet is wrapped in a
-            // new one, so the lookup by table name below works either way.
-            DataTable dt = vsCmd.GetDataTable();
-            DataSet ds = null;
-
-
-            if (dt.DataSet != null)
-                ds = dt.DataSet;
-            else
-            {
-                ds = new DataSet();
-                ds.Tables.Add(dt);
-            }
-
-            if (ds != null)
-            {
-                if (ds.Tables.Count > 0 && ds.Tables["OUTPUT"] != null)
-                {
-                    if (ds.Tables["OUTPUT"].Rows.Count > 0)
-                    {
-                        DataRow dr = ds.Tables["OUTPUT"].Rows[0];
-
-                        if (dr["OUTPUT"] != null && dr["OUTPUT"] != DBNull.Value)
-                        {
-                            errMessage = errMessage + " " + (String)dr["OUTPUT"];
-                        }
-                    }
-                }
-            }
-
-            vsCmd.DbCommandInst.CommandType = cmdType;
-        }
-
-        /// <summary>
-        /// Parses strCall, and when it is a procedure statement passes the statement, the extracted
-        /// name and the chosen build option to the six-argument overload. Debug mode in the
-        /// configuration turns BUILD into BUILD_DEBUG and leaves DESTROY alone. bSession becomes
-        /// true only when the return code is accepted. A null or empty strCall or config returns
-        /// false with retval null.
-        /// </summary>
-        bool handleExternalCall(VSCommand vsCmd, String strCall, String config, out DataSet retval, ref bool bSession)
-        {
-            bool bRetVal = false;
-            bSession = false;
-            retval = null;
-            if (strCall != null)
-            {
-                if (strCall.Length > 0)
-                {
-                    if (config != null)
-                    {
-                        if (config.Length > 0)
-                        {
-                            SPBuildOptions buildOptions = SPBuildOptions.NONE;
-                            String temp = strCall;
-                            // temp is cut down to the procedure name, while strCall keeps the full
-                            // text to send as source.
-                            bRetVal = ParseSQLToExtractProcname(ref temp, ref buildOptions);
-
-                            if (bRetVal)
-                            {
-                                if (isDebugMode(config))
-                                {
-                                    if (buildOptions == SPBuildOptions.BUILD)
-                                        buildOptions = SPBuildOptions.BUILD_DEBUG;
-                                }
-
-                                bRetVal = handleExternalCall(vsCmd, strCall, temp, config, buildOptions, out retval);
-                                if (bRetVal)
-                                    bSession = true;
-                            }
-                        }
-                    }
-                }
-            }
-            return bRetVal;
-        }
-
-        /// <summary>
-        /// Checks every string input for null or empty, loads config as XML, runs the build utility
-        /// through executeSQL390 and judges the outcome from the return-code parameter left on
-        /// vsCmd. Any empty input returns false with counts null, without calling the server.
-        /// </summary>
-        bool handleExternalCall(VSCommand vsCmd, String sql, String procName, String config, SPBuildOptions buildOptions, out DataSet counts)
-        {
-            bool retval = false;
-            counts = null;
-            if (sql != null)
-            {
-                if (sql.Length > 0)
-                {
-                    if (procName != null)
-                    {
-                        if (procName.Length > 0)
-                        {
-                            if (config != null)
-                            {
-                                if (config.Length > 0)
-                                {
-                                    XmlDocument doc = null;
-                                    doc = new XmlDocument();
-                                    doc.LoadXml(config);
-                                    counts = executeSQL390(vsCmd, sql, procName, doc, buildOptions);
-                                    retval = checkIfExternalCall(vsCmd);
-                                }
-                            }
-                        }
-                    }
-                }
-            }
-            return retval;
-        }
-
-        /// <summary>
-        /// Calls the build utility with thirteen positional parameters: request, qualified
-        /// procedure name, source, bind, compile, precompile, prelink and link options, an empty
-        /// alter statement, an empty source data set name, build owner, utility name and an output
-        /// return code. Option values come from CONFIG/OS390OPTIONS/... in doc, with empty strings
-        /// where they are missing. The command's text and parameters are overwritten, and
-        /// checkIfExternalCall must read the output from the same command afterwards.
-        /// </summary>
-        public DataSet executeSQL390(VSCommand vsCmd, string sql, string procName, XmlDocument doc, SPBuildOptions buildOptions)
-        {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DB2).TraceInfo);
-            DataSet result = null;
-
-            // Returns null without calling the server for NONE, for any request other than
-            // QUERYLEVEL that has no procedure name, and for build requests that have no
-            // configuration.
-            if (buildOptions == SPBuildOptions.NONE)
-                return result;
-
-            if (buildOptions != SPBuildOptions.QUERYLEVEL && String.IsNullOrEmpty(procName))
-                return result;
-
-            bool bBuild = buildOptions == SPBuildOptions.BUILD ||
-                          buildOptions == SPBuildOptions.REBUILD ||
-                          buildOptions == SPBuildOptions.BUILD_DEBUG;
-
-            if (bBuild && doc == null)
-                return result;
-
-            // InitializeConnection sets DataConn to a DataConnZ; con supplies the build owner and
-            // user name below.
-            DataConnZ con = base.DataConn as DataConnZ;
-
-            String tag = CacheElem.CONFIG + "/" + Options390.OS390OPTIONS + "/";
-            VSTrace.WriteLineIf( VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, tag);
-
-            if (doc != null)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, doc.OuterXml);
-            }
-
-            // Build utility name
-            String value = null;
-            if (doc != null)
-            {
-                value = xml.GetValue(doc, tag + Options390.BUILD_UTILITY);
-            }
-
-            // The utility to CALL comes from BUILD_UTILITY in the configuration, then from
-            // ParsingUtil.parseBuildUtility, and finally defaults to SYSPROC.DSNTPSMP. The
-            // thirteen markers must match the thirteen parameters added below, in order.
-            String edit = "CALL ";
-
-            if (!String.IsNullOrEmpty(value))
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, value);
-                edit += value;
-            }
-            else
-            {
-                if (!ParsingUtil.parseBuildUtility(ref value) || String.IsNullOrEmpty(value))
-                    value = "SYSPROC.DSNTPSMP";
-                edit += value;
-            }
-
-            edit += " (?,?,?,?,?,?,?,?,?,?,?,?,?)";
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, edit);
-
-            DbParameterCollection parameters = vsCmd.DbCommandInst.Parameters;
-            parameters.Clear();
-            DB2Parameter param;
-
-            // Function request
-            param = new DB2Parameter();
-            param.DB2Type = DB2Type.VarChar;
-            param.Size = 20;
-            param.Direction = ParameterDirection.Input;
-            param.Value = buildOptions.ToString();
-            parameters.Add(param);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, (string)param.Value);
-
-            // Procedure name
-            param = new DB2Parameter();
-            param.DB2Type = DB2Type.VarChar;
-            param.Size = 27;
-            param.Direction = ParameterDirection.Input;
-            // A dot after the first character means the name is already qualified. Otherwise the
-            // build owner, or failing that the user name, is prefixed: procName "P1" with
-            // BuildOwner "DEV" becomes "DEV.P1". If neither is set, the value is left unassigned.
-            if (!String.IsNullOrEmpty(procName))
-            {
-                int dotPosition = 0;
-                dotPosition = procName.IndexOf(".");
-
-                if (dotPosition > 0)
-                    param.Value = procName;
-                else if (!String.IsNullOrEmpty(con.Options.BuildOwner))
-                    param.Value = con.Options.BuildOwner + "." + procName;
-                else if (!String.IsNullOrEmpty(con.UserName))
-                    param.Value = con.UserName + "." + procName;
-            }
-            else
-                param.Value = "";
-
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, (string)param.Value);
-            parameters.Add(param);
-
-            // Procedure source
-            param = new DB2Parameter();
-            param.DB2Type = DB2Type.VarChar;
-            param.Size = 32672;
-            param.Direction = ParameterDirection.Input;
-            // Only build requests send the statement text as source; DESTROY and QUERYLEVEL send
-            // an empty string.
-            if (bBuild)
-                param.Value = sql;
-            else
-                param.Value = "";
-            parameters.Add(param);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, (string)param.Value);
-
-            // Bind options
-            param = new DB2Parameter();
-            param.DB2Type = DB2Type.VarChar;
-            param.Size = 1024;
-            param.Direction = ParameterDirection.Input;
-            if (doc != null)
-            {
-                // value is reused for every option lookup and is replaced only when doc is
-                // present.
-                value = xml.GetValue(doc, tag + Options390.BIND_OPTIONS);
-            }
-            param.Value = String.IsNullOrEmpty(value) ? "" : value;
-            parameters.Add(param);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, (string)param.Value);
-
-            // Compile options
-            param = new DB2Parameter();
-            param.DB2Type = DB2Type.VarChar;
-            param.Size = 225;
-            param.Direction = ParameterDirection.Input;
-            if (doc != null)
-            {
-                value = xml.GetValue(doc, tag + Options390.COMPILE_OPTIONS);
-            }
-            param.Value = String.IsNullOrEmpty(value) ? "" : value;
-            parameters.Add(param);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, (string)param.Value);
-
-            // Precompile options
-            param = new DB2Parameter();
-            param.DB2Type = DB2Type.VarChar;
-            param.Size = 225;
-            param.Direction = ParameterDirection.Input;
-            if (doc != null)
-            {
-                value = xml.GetValue(doc, tag + Options390.PRECOMPILE_OPTIONS);
-            }
-            param.Value = String.IsNullOrEmpty(value) ? "" : value;
-            parameters.Add(param);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, (string)param.Value);
-
-            // Prelink options
-            param = new DB2Parameter();
-            param.DB2Type = DB2Type.VarChar;
-            param.Size = 225;
-            param.Direction = ParameterDirection.Input;
-            if (doc != null)
-            {
-                value = xml.GetValue(doc, tag + Options390.PRELINK_OPTIONS);
-            }
-            param.Value = String.IsNullOrEmpty(value) ? "" : value;
-            parameters.Add(param);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, (string)param.Value);
-
-            // Link options
-            param = new DB2Parameter();
-            param.DB2Type = DB2Type.VarChar;
-            param.Size = 225;
-            param.Direction = ParameterDirection.Input;
-            if (doc != null)
-            {
-                value = xml.GetValue(doc, tag + Options390.LINK_OPTIONS);
-            }
-            param.Value = String.IsNullOrEmpty(value) ? "" : value;
-            parameters.Add(param);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, (string)param.Value);
-
-            // Alter statement
-            param = new DB2Parameter();
-            param.DB2Type = DB2Type.VarChar;
-            param.Size = 32672;
-            param.Direction = ParameterDirection.Input;
-            param.Value = "";
-            parameters.Add(param);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, (string)param.Value);
-
-            // Source data set name
-            param = new DB2Parameter();
-            param.DB2Type = DB2Type.VarChar;
-            param.Size = 80;
-            param.Direction = ParameterDirection.Input;
-            param.Value = "";
-            parameters.Add(param);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, (string)param.Value);
-
-            // Build owner
-            param = new DB2Parameter();
-            param.DB2Type = DB2Type.VarChar;
-            param.Size = 8;
-            param.Direction = ParameterDirection.Input;
-            // The build owner falls back from the connection option to the text of the BUILD_OWNER
-            // element, then to the user name, then to an empty string.
-            if (!String.IsNullOrEmpty(con.Options.BuildOwner))
-                param.Value = con.Options.BuildOwner;
-            else if (doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER") != null &&
-                     doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild != null)
-                param.Value = doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild.Value;
-            else if (!String.IsNullOrEmpty(con.UserName))
-                param.Value = con.UserName;
-            else
-                param.Value = "";
-            parameters.Add(param);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, (string)param.Value);
-
-            // Build utility
-            param = new DB2Parameter();
-            param.DB2Type = DB2Type.VarChar;
-            param.Size = 18;
-            param.Direction = ParameterDirection.Input;
-            if (doc != null)
-            {
-                value = xml.GetValue(doc, tag + Options390.BUILD_UTILITY);
-            }
-            // The utility name is sent again as a parameter, with the same SYSPROC.DSNTPSMP
-            // default.
-            param.Value = String.IsNullOrEmpty(value) ? "SYSPROC.DSNTPSMP" : value;
-            parameters.Add(param);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, (string)param.Value);
-
-            // Return code
-            param = new DB2Parameter();
-            // Index 12: the return code that checkIfExternalCall converts and tests.
-            param.DB2Type = DB2Type.VarChar;
-            param.Size = 225;
-            param.Direction = ParameterDirection.Output;
-            parameters.Add(param);
-
-            vsCmd.DbCommandInst.CommandText = edit;
-            // Runs the CALL; a lone table is wrapped in a new DataSet so callers always get a
-            // DataSet.
-            DataTable dt = vsCmd.GetDataTable();
-
-            if (dt.DataSet != null)
-                result = dt.DataSet;
-            else
-            {
-                result = new DataSet();
-                result.Tables.Add(dt);
-            }
-
-            if (result != null)
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceError, result.GetXml());
-
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch( VSComponent.DB2).TraceInfo);
-
-            return result;
-        }
-
-        public VSConnectionZv8()
-        {
-        }
-
-        /// <summary>
-        /// Base initialization runs first. DataConn is then replaced with a DataConnZ that carries
-        /// the provider name and the version string given here, and ProcedureZv8 serves the
-        /// procedure folder.
-        /// </summary>
-        public override void InitializeConnection( VSProvider vsProvider, System.Data.Common.DbConnection dbConnection )
-		{
-			VSTrace.EnterIf( VSTrace.GetTraceSwitch(VSComponent.ProviderDB2).TraceInfo );
-			base.InitializeConnection( vsProvider, dbConnection );
-			base.DataConn = new DataConnZ( this, "DB2", "08.01.0005");
-
-			procFolderProvider = new ProcedureZv8(this);
-
-			VSTrace.ExitIf( VSTrace.GetTraceSwitch(VSComponent.ProviderDB2).TraceInfo );
+			}
+			finally
+			{
+                VSTrace.ExitIf(zSeriesSwitch == null ? false : zSeriesSwitch.TraceInfo);
+			}
+			return statusValue;
 		}
 
         /// <summary>
-        /// Debug sessions are set up through connection properties, not SQL commands, so both
-        /// command outputs are null. The daemon host and port come from ParsingUtil and fall back
-        /// to the DebuggingSettings defaults. With sessionID 7, the workstation becomes "SESSION-7"
-        /// and the application information becomes "DB2DEBUGD-host:port". DbConnectionInst must be
-        /// a DB2Connection, or the cast throws InvalidCastException.
+        /// Calls SYSPROC.WLM_REFRESH for the given workload environment and appends its OUTPUT text
+        /// to errMessage after a space.
         /// </summary>
-        public override void InitializeDebug(int sessionID, out VSCommand setSessionCommand,
-            out VSCommand cleanupSessionCommand,
-         out String daemonHost, out System.UInt16 daemonPort)
-        {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(
-                                                VSComponent.ProviderDB2).TraceInfo);
-            // Provide default parameters so that we can
-            // receive a "out" parameters
-            daemonHost = null;
-            daemonPort = (ushort)0;
-            // nullify following for this provider
-            setSessionCommand = null;
-            cleanupSessionCommand = null;
+        public override void handleWLMRefresh(VSCommand vsCmd, string wlmEnvName, out string errMessage)
+		{
+			errMessage = "";
 
-            // Retrieve daemon host & port, falling back to the defaults
-            if (ParsingUtil.parseString(ref daemonHost) == false)
-                daemonHost = DebuggingSettings.DefaultDaemonHost;
-            if (ParsingUtil.parseUShort(ref daemonPort) == false)
-                daemonPort = DebuggingSettings.DefaultDaemonPort;
+            // This captures the type before it is set to StoredProcedure, so the restore
+            // at the end puts the original type back on the command.
+            CommandType origCommandType = vsCmd.DbCommandInst.CommandType;
 
-            // Build diagnostics information
-            String appInfo = String.Format("DB2DEBUGD-{0}:{1}",
-                daemonHost, daemonPort);
-            String sesInfo =
-                String.Format("SESSION-{0}", sessionID);
+            vsCmd.DbCommandInst.CommandText = "SYSPROC.WLM_REFRESH";
+            vsCmd.DbCommandInst.CommandType = System.Data.CommandType.StoredProcedure;
 
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(
-                        VSComponent.ProviderDB2).TraceInfo,
-                        String.Format("applicationInformation={0}", appInfo));
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(
-                        VSComponent.ProviderDB2).TraceInfo,
-                        String.Format("workstation={0}", sesInfo));
+            vsCmd.DbCommandInst.Parameters.Clear();
 
-            DB2Connection dbconn = (DB2Connection)this.DbConnectionInst;
-            dbconn.ClientApplicationInformation = appInfo;
-            dbconn.ClientWorkStation = sesInfo;
+            // WLM environment name parameter
+            DB2Parameter paramWLMName = new DB2Parameter();
+            paramWLMName.DB2Type = DB2Type.VarChar;
+            paramWLMName.Direction = ParameterDirection.Input;
+            paramWLMName.Value = wlmEnvName;
+            paramWLMName.Size = 32;
 
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(
-                                                VSComponent.ProviderDB2).TraceInfo);
+            vsCmd.DbCommandInst.Parameters.Add(paramWLMName);
 
+            // type param
+            DB2Parameter paramType = new DB2Parameter();
+            paramType.DB2Type = DB2Type.VarChar;
+            paramType.Size = 4;
+            paramType.Direction = ParameterDirection.Input;
+            // The type argument is four blanks, filling its VARCHAR(4) width.
+            paramType.Value = "    ";
+
+            vsCmd.DbCommandInst.Parameters.Add(paramType);
+
+            //Last parameter OUTPUT is a string.
+            DB2Parameter paramOutput1 = new DB2Parameter();
+            paramOutput1.DB2Type = DB2Type.VarChar;
+            paramOutput1.Size = 120;
+            paramOutput1.Direction = ParameterDirection.Output;
+            vsCmd.DbCommandInst.Parameters.Add(paramOutput1);
+
+            //Last parameter MESSAGE_RETURN_CODE is a integer.
+            DB2Parameter paramOutput2 = new DB2Parameter();
+            paramOutput2.DB2Type = DB2Type.Integer;
+            paramOutput2.Direction = ParameterDirection.Output;
+            vsCmd.DbCommandInst.Parameters.Add(paramOutput2);
+
+
+            DataTable dataTable = vsCmd.GetDataTable();
+            DataSet returnCode = null;
+
+            if (dataTable.DataSet == null)
+            {
+                returnCode = new DataSet();
+                returnCode.Tables.Add(dataTable);
+            }
+            else
+            {
+                returnCode = dataTable.DataSet;
+            }
+
+            if (returnCode != null && returnCode != null && returnCode.Tables.Count != 0 && returnCode.Tables["OUTPUT"] != null && returnCode.Tables["OUTPUT"].Rows.Count != 0)
+            {
+                DataRow dataRow = returnCode.Tables["OUTPUT"].Rows[0];
+                if (dataRow["OUTPUT"] != null && dataRow["OUTPUT"] != DBNull.Value)
+                {
+                    errMessage = errMessage + " " + (string)dataRow["OUTPUT"];
+                }
+            }
+
+            //restore to original values
+            vsCmd.DbCommandInst.CommandType = origCommandType;
         }
 
         /// <summary>
-        /// Base features are registered first, and these settings then override them: table
-        /// association, simple statement procedures, nested-procedure debugging and reverse
-        /// engineering are off, while build-and-destroy and build-and-run are on.
+        /// Works out the action from the statement and sends it to the build utility. In debug
+        /// mode, a plain BUILD is turned into BUILD_DEBUG. bHandled is set only when the utility
+        /// reports success.
         /// </summary>
+        private bool handle390SPOperations(VSCommand vsCmd, String statementToExecute, String config, out DataSet ds, ref bool bHandled)
+		{
+            bool status = false;
+            bHandled = false;
+            ds = null;
+
+			if (statementToExecute == null || statementToExecute.Length==0
+				|| config==null || config.Length == 0)
+			{
+                return status;
+			}
+
+			String procName = statementToExecute;
+
+			SPBuildOptions options = SPBuildOptions.NONE;
+
+			status = getActionType(ref procName, ref options);
+			if (false == status)
+			{
+				return status;
+			}
+
+			if (isDebugMode(config))
+			{
+				// Only CREATE is switched to its debug variant. DROP and ALTER REBUILD keep the
+				// option they were parsed with.
+				if (options == SPBuildOptions.BUILD) 
+					options = SPBuildOptions.BUILD_DEBUG;
+			}
+
+			status = perform390Handling(vsCmd, statementToExecute, procName, config, options, out ds);
+			if (status)
+			{
+				bHandled = true;
+			}
+
+			return status;
+		}
+
+        private bool perform390Handling(VSCommand vsCmd, String statementToExecute, String procName, String config, SPBuildOptions buildOption, out DataSet ds)
+		{
+			bool returnCode = false;
+            ds = null;
+			if (statementToExecute == null || statementToExecute.Length == 0 || procName == null || procName.Length == 0
+				|| config==null || config.Length == 0)
+			{
+				return returnCode;
+			}
+
+			XmlDocument doc = null;
+	    
+			doc = new XmlDocument();
+			doc.LoadXml(config);
+
+			// build to use all the default values with schema name specified
+			ds = executeSQL390(vsCmd, statementToExecute, procName, doc, buildOption);
+
+			returnCode = getExecStatus(vsCmd);
+
+			return returnCode;
+		}
+
+        /// <summary>
+        /// Calls the build utility with 13 positional arguments. Their order must match the
+        /// placeholders, and the 13th must stay the output RESULT_CODE that getExecStatus reads.
+        /// The method returns null for NONE, for a missing procedure name (except in QUERYLEVEL),
+        /// for a build without a config document, and in validate-only mode.
+        /// </summary>
+        public DataSet executeSQL390(VSCommand vsCmd, String sql, String procName, XmlDocument doc, SPBuildOptions buildOptions)
+		{
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceInfo);
+            VsaiDB2Trace.FncEntry(669);
+
+			DataSet returnCode = null;
+
+			if (SPBuildOptions.NONE == buildOptions)
+			{
+				return returnCode;
+			}
+
+			if (SPBuildOptions.QUERYLEVEL != buildOptions)
+			{
+				if (procName == null || procName.Length == 0)
+				{
+					return returnCode;
+				}
+			}
+
+			if (SPBuildOptions.BUILD == buildOptions ||
+				SPBuildOptions.REBUILD == buildOptions ||
+				SPBuildOptions.BUILD_DEBUG == buildOptions)
+			{
+				if (null == doc)
+				{
+					return returnCode;
+				}
+			}
+
+			DataConnZ dataConn = DataConn as DataConnZ;
+
+			String prefix = CacheElem.CONFIG + "/" + Options390.OS390OPTIONS + "/";
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, prefix);
+			VsaiDB2Trace.FncData(669, 17, prefix);
+
+			if (doc != null)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, doc.OuterXml);
+				VsaiDB2Trace.FncData(669, 16, doc.OuterXml);
+			}
+
+			String extraInfo = null;
+
+			if (doc != null)
+			{
+				extraInfo = XmlUtil.getXmlForTag(doc, prefix + Options390.BUILD_UTILITY);
+			}
+			// The procedure to call comes from the BUILD_UTILITY option, then from the user
+			// setting, then from SYSPROC.DSNTPSMP.
+			String sStatementToExecute = "CALL ";
+			if (extraInfo != null && extraInfo.Length != 0)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, extraInfo);
+				sStatementToExecute += extraInfo;
+				VsaiDB2Trace.FncData(669, 15, sStatementToExecute);
+			}
+			else
+			{
+				bool bUtilUserSettingsValid = UserSettingsUtil.get390BuildUtility(out extraInfo);
+				if (false == bUtilUserSettingsValid || null == extraInfo || extraInfo.Length == 0)
+				{
+					extraInfo = "SYSPROC.DSNTPSMP";
+				}
+
+				sStatementToExecute += extraInfo;
+			}
+						
+			sStatementToExecute += " (?,?,?,?,?,?,?,?,?,?,?,?,?)";
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, sStatementToExecute);
+			VsaiDB2Trace.FncData(669, 14, sStatementToExecute);
+
+			System.Data.Common.DbParameterCollection dParams = vsCmd.DbCommandInst.Parameters;
+			dParams.Clear();
+
+			//IN VARCHAR(20) OPTION 
+			DB2Parameter parameterOption = new DB2Parameter();
+			parameterOption.DB2Type = DB2Type.VarChar;
+			parameterOption.Size = 20;
+			parameterOption.Direction = ParameterDirection.Input;
+			// The enum name itself, such as "BUILD" or "DESTROY", is the option word sent to the
+			// utility, so renaming enum members changes what is sent.
+			parameterOption.Value = buildOptions.ToString();
+			dParams.Add(parameterOption);
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, (string)parameterOption.Value);
+			VsaiDB2Trace.FncData(669, 13, (string)parameterOption.Value);
+
+			//IN VARCHAR(27) PROCEDURE
+			DB2Parameter parameterSP = new DB2Parameter();
+			parameterSP.DB2Type = DB2Type.VarChar;
+			parameterSP.Size = 27;
+			parameterSP.Direction = ParameterDirection.Input;
+			if (null != procName && 0 != procName.Length)
+			{
+				int len = 0;
+				len = procName.IndexOf(".");
+                
+                //The search arguments are null due to an exception at the build utility side (CDBA23-32)
+                if (len>0) // > -1!
+				{
+					parameterSP.Value = procName;					
+				}
+				else if (dataConn.Options.BuildOwner != null &&
+					dataConn.Options.BuildOwner.Length!=0)  //build_owner specified in the server profile
+				{
+					parameterSP.Value = dataConn.Options.BuildOwner + "." + procName;
+				}
+				else //user id
+				{
+					if (dataConn.UserName != null && dataConn.UserName.Length != 0)
+					{
+						parameterSP.Value = dataConn.UserName + "." + procName;
+					}
+				}
+			}
+			else
+			{
+				parameterSP.Value = "";
+			}	
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, (string)parameterSP.Value);
+			VsaiDB2Trace.FncData(669, 12, (string)parameterSP.Value);
+			
+			dParams.Add(parameterSP);
+
+			//IN VARCHAR(32K) DDL 
+			DB2Parameter parameterDDL = new DB2Parameter();
+			parameterDDL.DB2Type = DB2Type.VarChar;
+			parameterDDL.Size = 32672;
+			parameterDDL.Direction = ParameterDirection.Input;
+			if (SPBuildOptions.BUILD == buildOptions ||
+				SPBuildOptions.REBUILD == buildOptions ||
+				SPBuildOptions.BUILD_DEBUG == buildOptions)
+			{
+				parameterDDL.Value = sql;
+			}
+			else if (SPBuildOptions.ALTER_REBUILD == buildOptions)
+			{
+				// This turns "ALTER REBUILD PROCEDURE X ..." into "CREATE PROCEDURE X ..." by
+				// replacing the first 13 characters.
+				sql = "CREATE" + sql.Substring(13);
+				parameterDDL.Value = sql;
+			}
+			else if (SPBuildOptions.ALTER_REBUILD_DEBUG == buildOptions)
+			{
+				// This turns "ALTER REBUILD DEBUG PROCEDURE X ..." into "CREATE PROCEDURE X ..."
+				// by replacing the first 19 characters.
+				sql = "CREATE" + sql.Substring(19);
+				parameterDDL.Value = sql;
+			}
+			else
+			{
+				parameterDDL.Value = "";
+			}
+			dParams.Add(parameterDDL);
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, (string)parameterDDL.Value);
+			VsaiDB2Trace.FncData(669, 11, (string)parameterDDL.Value);
+		
+			//IN VARCHAR(1K) FAILED_SQL
+			DB2Parameter parameterFAILSQL = new DB2Parameter();
+			parameterFAILSQL.DB2Type = DB2Type.VarChar;
+			parameterFAILSQL.Size = 1024;
+			parameterFAILSQL.Direction = ParameterDirection.Input;
+			if (doc != null)
+			{
+				// extraInfo is reused for each option. When doc is null, every option receives the
+				// value left over from the BUILD_UTILITY lookup or the user setting.
+				extraInfo = XmlUtil.getXmlForTag(doc, prefix + Options390.FAILED_SQL);
+			}
+			if (extraInfo != null && extraInfo.Length != 0)
+			{
+				parameterFAILSQL.Value = extraInfo;
+			}
+			else
+			{
+                parameterFAILSQL.Value = "";
+			}
+			dParams.Add(parameterFAILSQL);
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, (string)parameterFAILSQL.Value);
+			VsaiDB2Trace.FncData(669, 10, (string)parameterFAILSQL.Value);
+			
+			//IN VARCHAR(225) SCHEMA
+			DB2Parameter parameterSchema = new DB2Parameter();
+			parameterSchema.DB2Type = DB2Type.VarChar;
+			parameterSchema.Size = 225;
+			parameterSchema.Direction = ParameterDirection.Input;
+			if (doc != null)
+			{
+				extraInfo = (XmlUtil.getXmlForTag(doc, prefix + Options390.SCHEMA));
+			}
+			if (extraInfo != null && extraInfo.Length != 0)
+			{
+				parameterSchema.Value = extraInfo;
+			}
+			else
+			{
+				parameterSchema.Value = "";
+			}
+			dParams.Add(parameterSchema);
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, (string)parameterSchema.Value);
+			VsaiDB2Trace.FncData(669, 9, (string)parameterSchema.Value);
+					
+			//IN VARCHAR(225) OPTIONS_FILE
+			DB2Parameter parameterOptFile = new DB2Parameter();
+			parameterOptFile.DB2Type = DB2Type.VarChar;
+			parameterOptFile.Size = 225;
+			parameterOptFile.Direction = ParameterDirection.Input;
+			if (doc != null)
+			{
+				extraInfo = XmlUtil.getXmlForTag(doc, prefix + Options390.OPTIONS_FILE);
+			}
+            if (extraInfo != null && extraInfo.Length != 0)
+			{
+				parameterOptFile.Value = extraInfo;
+			}
+			else
+			{
+				parameterOptFile.Value = "";
+			}
+			dParams.Add(parameterOptFile);
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, (string)parameterOptFile.Value);
+			VsaiDB2Trace.FncData(669, 8, (string)parameterOptFile.Value);
+			
+			//IN VARCHAR(225) SECQUALIFIER
+			DB2Parameter parameterSecqualifier = new DB2Parameter();
+			parameterSecqualifier.DB2Type = DB2Type.VarChar;
+			parameterSecqualifier.Size = 225;
+			parameterSecqualifier.Direction = ParameterDirection.Input;
+			if (doc != null)
+			{
+				extraInfo = XmlUtil.getXmlForTag(doc, prefix + Options390.SECONDARY_FORMALIZER);
+			}
+			if (extraInfo != null && extraInfo.Length != 0)
+			{
+				parameterSecqualifier.Value = extraInfo;
+			} 
+			else 
+			{
+                parameterSecqualifier.Value = "";
+			}
+			dParams.Add(parameterSecqualifier);
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, (string)parameterSecqualifier.Value);
+			VsaiDB2Trace.FncData(669, 7, (string)parameterSecqualifier.Value);
+				
+			//IN VARCHAR(225) BUILD_SCRIPT
+			DB2Parameter parameterBuildScript = new DB2Parameter();
+			parameterBuildScript.DB2Type = DB2Type.VarChar;
+			parameterBuildScript.Size = 225;
+			parameterBuildScript.Direction = ParameterDirection.Input;		
+			if (doc != null)
+			{
+				extraInfo = XmlUtil.getXmlForTag(doc, prefix + Options390.FORMALIZER);
+			}
+            if (extraInfo != null && extraInfo.Length != 0)
+			{
+				parameterBuildScript.Value = extraInfo;
+			}
+			else
+			{
+                parameterBuildScript.Value = "";
+			}
+			dParams.Add(parameterBuildScript);
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, (string)parameterBuildScript.Value);
+			VsaiDB2Trace.FncData(669, 6, (string)parameterBuildScript.Value);
+			
+			//IN VARCHAR(32K) RUN_COMMANDS
+			DB2Parameter parameterRunCommands = new DB2Parameter();
+			parameterRunCommands.DB2Type = DB2Type.VarChar;
+            parameterRunCommands.Size = 32672;
+			parameterRunCommands.Direction = ParameterDirection.Input;
+			parameterRunCommands.Value = "";
+            dParams.Add(parameterRunCommands);
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, (string)parameterRunCommands.Value);
+			VsaiDB2Trace.FncData(669, 5, (string)parameterRunCommands.Value);
+						
+            //IN VARCHAR(80) MODE
+			DB2Parameter parameterMode = new DB2Parameter();
+			parameterMode.DB2Type = DB2Type.VarChar;
+			parameterMode.Size = 80;
+			parameterMode.Direction = ParameterDirection.Input;
+			parameterMode.Value = "";
+			dParams.Add(parameterMode);
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, (string)parameterMode.Value);
+			VsaiDB2Trace.FncData(669, 4, (string)parameterMode.Value);
+						
+			//IN VARCHAR(8)BUILD_OWNER
+			DB2Parameter parameterBuildOwner = new DB2Parameter();
+			parameterBuildOwner.DB2Type = DB2Type.VarChar;
+			parameterBuildOwner.Size = 8;
+			parameterBuildOwner.Direction = ParameterDirection.Input;
+			// The owner comes from the server profile first, then from the BUILD_OWNER option
+			// text, then from the user name.
+			if (dataConn.Options.BuildOwner != null && dataConn.Options.BuildOwner.Length != 0)
+			{
+				parameterBuildOwner.Value = dataConn.Options.BuildOwner;
+			}	       
+            else if (doc != null && doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER") != null && doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild != null)
+            {
+                parameterBuildOwner.Value = doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild.Value;
+            }
+            else if (dataConn.UserName != null && dataConn.UserName.Length != 0)
+			{
+				parameterBuildOwner.Value = dataConn.UserName;
+			}
+			else
+			{
+                parameterBuildOwner.Value = "";
+			}
+			dParams.Add(parameterBuildOwner);
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, (string)parameterBuildOwner.Value);
+			VsaiDB2Trace.FncData(669, 3, (string)parameterBuildOwner.Value);
+
+			//IN VARCHAR(18)BUILD_UTILITY
+			DB2Parameter parameterBuildUtil = new DB2Parameter();
+			parameterBuildUtil.DB2Type = DB2Type.VarChar;
+			parameterBuildUtil.Size = 18;
+			parameterBuildUtil.Direction = ParameterDirection.Input;
+			if (doc != null)
+			{
+				extraInfo = XmlUtil.getXmlForTag(doc, prefix + Options390.BUILD_UTILITY);
+			}
+            if (extraInfo != null && extraInfo.Length != 0)
+			{
+				parameterBuildUtil.Value = extraInfo;
+			}
+			else
+			{
+				// The BUILD_UTILITY argument defaults to SYSPROC.DSNTPSMP even when the user
+				// setting chose a different procedure for the CALL above.
+				parameterBuildUtil.Value = "SYSPROC.DSNTPSMP";
+			}
+			dParams.Add(parameterBuildUtil);
+			VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, (string)parameterBuildUtil.Value);
+			VsaiDB2Trace.FncData(669, 2, (string)parameterBuildUtil.Value);
+
+            //OUT VARCHAR(225) RESULT_CODE 
+			DB2Parameter parameterResultCode = new DB2Parameter();
+			parameterResultCode.DB2Type = DB2Type.VarChar;
+			parameterResultCode.Size = 225;
+			parameterResultCode.Direction = ParameterDirection.Output;
+			dParams.Add(parameterResultCode);
+
+			vsCmd.DbCommandInst.CommandText = sStatementToExecute;
+
+            // The statement runs only in execute mode. In any other mode it is only validated, and
+            // the result is appended to SQLValidateResult, so getExecStatus then reads an output
+            // parameter that was never set by a call.
+            if (VSDbCommandInstOption.Execute == vsDbCommandInstOption)
+			{
+				DataTable tempTable = vsCmd.GetDataTable();
+				if (tempTable.DataSet == null)
+				{
+					returnCode = new DataSet();
+					returnCode.Tables.Add(tempTable);
+				}
+				else
+				{
+					returnCode = tempTable.DataSet;
+				}
+			}
+			else 
+			{
+				if (null == SQLValidateResult)
+				{
+					SQLValidateResult = new StringBuilder();
+				}
+					
+				SQLValidateResult.Append(vsCmd.ValidateSQL());
+			}
+
+			if (returnCode != null)
+			{
+				VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, returnCode.GetXml());
+				VsaiDB2Trace.FncData(669, 1, returnCode.GetXml());
+			}
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceInfo);
+
+			return returnCode;
+		}
+
+		public override void InitializeConnection(VSProvider vsProvider, System.Data.Common.DbConnection dbConnection)
+		{
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.ProviderZSeries).TraceInfo);
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, "InitializeConnection -> VSConnectionDB2.cs");
+     
+			base.InitializeConnection(vsProvider, dbConnection);
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.Provider).TraceError, "InitializeConnection -> base.InitializeConnection");
+
+			// DataConnZ is created only after base initialization, so it replaces any data
+			// connection the base class set up.
+			DataConn = new DataConnZ(this, "DB2", "08.01.0005");
+            procFolderProvider = new ProcedureZv8(this);
+
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.ProviderZSeries).TraceInfo);
+		}
+
+        /// <summary>
+        /// InitializeDebug - Zseries
+        /// Do additional work, for a connection, to initialize and manage session identification info that goes to the debug daemon.
+        /// </summary>
+        /// <param name="sessionID">
+        /// Id value that identifies a session on the debug daemon.
+        /// </param>
+        /// <param name="setSessionCommand">
+        /// Always returned as null for this class of database server.
+        /// </param>
+        /// <param name="cleanupSessionCommand">
+        /// Always returned as null for this class of database server.
+        /// </param>
+        /// <param name="daemonHost">
+        /// Returns as output the current IP or other network identification that the debug daemon should use for its network connections.
+        /// </param>
+        /// <param name="daemonPort">
+        /// Returns as output the current IP port that the debug daemon should use for network connections.
+        /// </param>
+        public override void InitializeDebug(int sessionID, out VSCommand setSessionCommand, out VSCommand cleanupSessionCommand, out string daemonHost, out System.UInt16 daemonPort)
+        {
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.ProviderZSeries).TraceInfo);
+
+            // Obtain debug daemon network attributes
+            daemonHost = null;
+            daemonPort = 0;
+
+            // Output values are assigned first so that every out parameter is set before the
+            // settings lookups run.
+            setSessionCommand = null; //As per recommendation from C++ provider PM 
+            cleanupSessionCommand = null; //As per recommendation from C++ provider PM 
+
+            if (!UserSettingsUtil.getDebugDaemonHost(out daemonHost))
+            {
+                daemonHost = DebuggingSettings.DefaultDaemonHost;
+            }
+
+            if (!UserSettingsUtil.getDebugDaemonPort(out daemonPort))
+            {
+                daemonPort = DebuggingSettings.DefaultDaemonPort;
+            }
+
+            // The daemon's location and the session go to the server in the connection's client
+            // fields. For example, with host "h", port 8000 and session 5, the values are
+            // "DB2DEBUGD-h:8000" and "SESSION-5".
+            String appInfo = String.Format("DB2DEBUGD-{0}:{1}", daemonHost, daemonPort);
+            String workstation = String.Format("SESSION-{0}", sessionID);
+
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ProviderZSeries).TraceInfo, String.Format("applicationInformation={0}", appInfo));
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.ProviderZSeries).TraceInfo, String.Format("workstation={0}", workstation));
+            VsaiDB2Trace.FncData(668, 1, String.Format("applicationInformation={0}", appInfo));
+            VsaiDB2Trace.FncData(668, 2, String.Format("workstation={0}", workstation));
+
+            ((DB2Connection)(DbConnectionInst)).ClientApplicationInformation = appInfo;
+            ((DB2Connection)(DbConnectionInst)).ClientWorkStation = workstation;
+
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.ProviderZSeries).TraceInfo);
+        }
+
+        #region Connection Features
+
         public override void SignUpFeatureList()
         {
+            //ProviderZSeries specific features
             base.SignUpFeatureList();
-            ListOfFeatures.SetFeature(ProviderFeature.DebugTableAssociation, SupportEnum.NO);
-            ListOfFeatures.SetFeature(ProviderFeature.SimpleStatementProc, SupportEnum.NO);
-            ListOfFeatures.SetFeature(ProviderFeature.DebugNestedProcedures, SupportEnum.NO);
-            ListOfFeatures.SetFeature(ProviderFeature.DatabaseReverseEngineering, SupportEnum.NO);
-            ListOfFeatures.SetFeature(ProviderFeature.BuildAndDestroy, SupportEnum.YES);
-            ListOfFeatures.SetFeature(ProviderFeature.BuildAndRun, SupportEnum.YES);
-        }
 
-        /// <summary>
-        /// Adds data-type equivalences after the base list. Each key is added only when absent, so
-        /// entries the base already put in ListOfEquivalentTypes take precedence.
-        /// </summary>
-        protected override void InitializeFeatureList()
-        {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.ProviderDB2).TraceInfo);
+            // These object folders are turned off for this server level, after the base list has
+            // been registered.
+            ListOfFeatures.SetFeature(ProviderFeature.Catalog, SupportEnum.NotSupported); //Need s/p to list databases of a server in one go. Also region qualifier
+            ListOfFeatures.SetFeature(ProviderFeature.Schema, SupportEnum.NotSupported);
+            ListOfFeatures.SetFeature(ProviderFeature.Table, SupportEnum.NotSupported);
+            ListOfFeatures.SetFeature(ProviderFeature.View, SupportEnum.NotSupported);
+            ListOfFeatures.SetFeature(ProviderFeature.Trigger, SupportEnum.NotSupported);
 
+
+            //Table Data Editing: handling of binding parameters.
+            ListOfFeatures.SetFeature(ProviderFeature.TableDataEditing, SupportEnum.Supported);
+            ListOfFeatures.SetFeature(ProviderFeature.ConnectionlessTableDataEditing, SupportEnum.Supported);
+        }   
+
+		protected override void InitializeFeatureList()
+		{
+            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.ProviderZSeries).TraceInfo);
+
+            // An entry is added only when its key is absent, so equivalences already set by the
+            // base class are kept.
             base.InitializeFeatureList();
 
-            // Additional Data Conversions
-            List<string> rulesSmallint = new List<string>();
-            rulesSmallint.Add(VSDataType.SQL_TYPE_SMALLINIT);
-            rulesSmallint.Add(VSDataType.SQL_TYPE_INTEGER);
-            rulesSmallint.Add(VSDataType.SQL_TYPE_DECIMAL);
-            rulesSmallint.Add(VSDataType.SQL_TYPE_FLOAT);
-            if (ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_SMALLINIT) == false)
-                ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_SMALLINIT, rulesSmallint);
+			// Initialize the list of equivalent types
+			// These are the types that are supported in existing locations. Proc parm pg2, column list pg1, UDF pg1..
+			List<string> lSmallint = new List<string>();
+			// A SMALLINT can map to SMALLINT, INTEGER, DECIMAL or FLOAT. The reverse does not
+			// always hold, so this mapping is not symmetric.
+			lSmallint.Add(VSDataType.SQL_TYPE_SMALLINIT);
+			lSmallint.Add(VSDataType.SQL_TYPE_INTEGER);
+			lSmallint.Add(VSDataType.SQL_TYPE_DECIMAL);
+			lSmallint.Add(VSDataType.SQL_TYPE_FLOAT);
+			if (!ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_SMALLINIT))
+			{
+				ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_SMALLINIT, lSmallint);
+			}
 
-            List<string> rulesInteger = new List<string>();
-            rulesInteger.Add(VSDataType.SQL_TYPE_INTEGER);
-            rulesInteger.Add(VSDataType.SQL_TYPE_DECIMAL);
-            rulesInteger.Add(VSDataType.SQL_TYPE_FLOAT);
-            if (ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_INTEGER) == false)
-                ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_INTEGER, rulesInteger);
+			// Integer==> int, decimal, float
+			List<string> lInteger = new List<string>();
+			lInteger.Add(VSDataType.SQL_TYPE_INTEGER);
+			lInteger.Add(VSDataType.SQL_TYPE_DECIMAL);
+			lInteger.Add(VSDataType.SQL_TYPE_FLOAT);
+			if (!ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_INTEGER))
+			{
+				ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_INTEGER, lInteger);
+			}
 
-            List<string> rulesDecimal = new List<string>();
-            rulesDecimal.Add(VSDataType.SQL_TYPE_SMALLINIT);
-            rulesDecimal.Add(VSDataType.SQL_TYPE_INTEGER);
-            rulesDecimal.Add(VSDataType.SQL_TYPE_DECIMAL);
-            rulesDecimal.Add(VSDataType.SQL_TYPE_FLOAT);
-            if (ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_DECIMAL) == false)
-                ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_DECIMAL, rulesDecimal);
+			// DECIMAL ==> smallint, int, decimal, float
+			List<string> lDecimal = new List<string>();
+			lDecimal.Add(VSDataType.SQL_TYPE_SMALLINIT);
+			lDecimal.Add(VSDataType.SQL_TYPE_INTEGER);
+			lDecimal.Add(VSDataType.SQL_TYPE_DECIMAL);
+			lDecimal.Add(VSDataType.SQL_TYPE_FLOAT);
+			if (!ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_DECIMAL))
+			{
+				ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_DECIMAL, lDecimal);
+			}
 
-            List<string> rulesFloat = new List<string>();
-            rulesFloat.Add(VSDataType.SQL_TYPE_FLOAT);
-            if (ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_FLOAT) == false)
-                ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_FLOAT, rulesFloat);
+			// Float ==>Float
+			List<string> lFloat = new List<string>();
+			lFloat.Add(VSDataType.SQL_TYPE_FLOAT);
+			if (!ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_FLOAT))
+			{
+				ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_FLOAT, lFloat);
+			}
 
-            // The character types pair VARCHAR with CHAR, and the graphic types pair GRAPHIC with
-            // VARGRAPHIC, each in both directions.
-            List<string> rulesVarchar = new List<string>();
-            rulesVarchar.Add(VSDataType.SQL_TYPE_VARCHAR);
-            rulesVarchar.Add(VSDataType.SQL_TYPE_CHAR);
-            if (ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_VARCHAR) == false)
-                ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_VARCHAR, rulesVarchar);
+			// VarChar ==> VarChar, Char
+			List<string> lVarChar = new List<string>();
+			lVarChar.Add(VSDataType.SQL_TYPE_VARCHAR);
+			lVarChar.Add(VSDataType.SQL_TYPE_CHAR);
+			if (!ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_VARCHAR))
+			{
+				ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_VARCHAR, lVarChar);
+			}
 
-            List<string> rulesChar = new List<string>();
-            rulesChar.Add(VSDataType.SQL_TYPE_VARCHAR);
-            rulesChar.Add(VSDataType.SQL_TYPE_CHAR);
-            if (ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_CHAR) == false)
-                ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_CHAR, rulesChar);
+			// Char ==> VarChar, Char
+			List<string> lChar = new List<string>();
+			lChar.Add(VSDataType.SQL_TYPE_VARCHAR);
+			lChar.Add(VSDataType.SQL_TYPE_CHAR);
+			if (!ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_CHAR))
+			{
+				ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_CHAR, lChar);
+			}
 
-            List<string> rulesGraphic = new List<string>();
-            rulesGraphic.Add(VSDataType.SQL_TYPE_GRAPHIC);
-            rulesGraphic.Add(VSDataType.SQL_TYPE_VARGRAPHIC);
-            if (ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_GRAPHIC) == false)
-                ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_GRAPHIC, rulesGraphic);
+			// Graphic ==> Graphic, VarGraphic
+			List<string> lGraphic = new List<string>();
+			lGraphic.Add(VSDataType.SQL_TYPE_GRAPHIC);
+			lGraphic.Add(VSDataType.SQL_TYPE_VARGRAPHIC);
+			if (!ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_GRAPHIC))
+			{
+				ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_GRAPHIC, lGraphic);
+			}
 
-            List<string> rulesVargraphic = new List<string>();
-            rulesVargraphic.Add(VSDataType.SQL_TYPE_GRAPHIC);
-            rulesVargraphic.Add(VSDataType.SQL_TYPE_VARGRAPHIC);
-            if (ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_VARGRAPHIC) == false)
-                ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_VARGRAPHIC, rulesVargraphic);
+			// VarGraphic ==> Graphic, VarGraphic
+			List<string> lVarGraphic = new List<string>();
+			lVarGraphic.Add(VSDataType.SQL_TYPE_GRAPHIC);
+			lVarGraphic.Add(VSDataType.SQL_TYPE_VARGRAPHIC);
+			if (!ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_VARGRAPHIC))
+			{
+				ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_VARGRAPHIC, lVarGraphic);
+			}
+            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.ProviderZSeries).TraceInfo);
+		}
+        #endregion
 
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.ProviderDB2).TraceInfo);
+        #region Source Level Debugging
 
-        }
-
-        /// <summary>
-        /// Returns a Zv8UnifiedDebuggerCommandBuilder only when the Debug feature is supported;
-        /// otherwise callers get null and must handle it.
-        /// </summary>
         public override DebuggerCommandBuilder GetDebuggerCommandBuilder()
         {
-            if (ListOfFeatures.IsFeatureSupported(ProviderFeature.Debug))
+            // A debugger command builder exists only when attaching for debugging is listed as
+            // supported. Otherwise null is returned.
+            if (this.ListOfFeatures.IsFeatureSupported(ProviderFeature.DebugAttach))
+            {
                 return new Zv8UnifiedDebuggerCommandBuilder(this);
+            }
+
             return null;
         }
+
+        #endregion
+
     }
-
-
 }

@@ -1,1342 +1,1205 @@
+/*
+ * Routes stored-procedure CREATE, ALTER and DROP statements to a server-side build utility when
+ * the session configuration holds OS390OPTIONS, and otherwise runs commands directly between SET
+ * CURRENT DEBUG MODE statements. On the utility path, ExecuteCommand probes the utility once,
+ * determineBuildType and extractProcedureName reduce the statement to a procedure name, and
+ * executeDebugOrBuild and executeSProutine reach executeSQL390, which fills thirteen positional
+ * parameters. isValidBuildUtilityResult then judges the output parameter. The ExecuteScript
+ * overloads merge the stored OS390OPTIONS into the configuration they pass on. Every call
+ * overwrites the shared command's text and parameters, and bTestForBuildUtility limits the probe
+ * to the first successful run.
+ */
+#region
+
 using System;
-using System.Data;
-using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
-using System.Resources;
-using System.Text;
-using Microsoft.VisualStudio.Data;
+using System.Data;
+using System.Data.Common;
 using System.Diagnostics;
+using System.Xml;
+using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcxml;
+using IBM.Data.Tools.DataType.Common;
 using IBM.Data.Tools.Extension.Common;
 using IBM.Data.Tools.Task.Common;
-using IBM.Data.Tools.DataType.Common;
-using IBM.Data.Tools.BravoZa;
 using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Task;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.Package.Common;
-using System.Windows.Forms;
+using IBM.Data.Tools.BravoZa;
 
-namespace IBM.Data.Tools.Provider.DB2.zSeries
+#endregion
+
+namespace IBM.Data.Tools.Provider.DB2.zSeries 
 {
-    public class VSConnectionZv9 : VSConnectionZ
+  /// <summary>
+  /// Builds on VSConnectionZ, using its GetXml, CreateCommand and DataConn, and adds the
+  /// build-utility path for procedure statements.
+  /// </summary>
+  public class VSConnectionZv9 : VSConnectionZ
+  {
+    /// <summary>
+    /// Utility called when neither the configuration's BUILD_UTILITY nor the user settings name
+    /// one; also the fallback for the twelfth call parameter.
+    /// </summary>
+    private const string DEFAULT_BUILD_UTILITY = "SYSPROC.DSNTPSMP";
+
+    public VSConnectionZv9()
     {
-        /// <summary>
-        /// override for the case of z/OS external procedure creation
-        /// </summary>
-        /// <param name="script"></param>
-        /// <param name="transactionOption"></param>
-        /// <param name="errorMessage"></param>
-        /// <returns></returns>
-        public override ArrayList ExecuteScript(string script, VSTransactionOption transactionOption, out string errorMessage)
+    }
+
+    /// <summary>
+    /// Runs a script with the session's stored OS390OPTIONS. It reads the stored configuration XML,
+    /// copies that node under a new CONFIG root and passes the serialized result to the
+    /// three-argument ExecuteScript overload. When there is no stored configuration or it has no
+    /// OS390OPTIONS node, the script runs through base.ExecuteScript. Any exception ends up as its
+    /// message in errorMessage instead of propagating.
+    /// </summary>
+    public override ArrayList ExecuteScript(string script, VSTransactionOption transactionOption, out string errorMessage)
+    {
+      errorMessage = null;
+      ArrayList Error = new ArrayList();
+
+      try
+      {
+        //---------------------------------------
+        // Get Session Configuration if available
+        //---------------------------------------
+        string cfg = base.GetXml();
+        if (cfg != null && cfg.Length > 0)
         {
-            // Without project settings or an OS390OPTIONS node, the script is run by the base
-            // execution.
-            errorMessage = null;
-            ArrayList retList = new ArrayList();
-            try
-            {
-                string settings = GetXml();
-                if (null != settings && "" != settings)
-                {
-                    //Check whether the project level ZOSOPTIONS exist or not, if exist construct a option XML for CD zseries support. 
-                    XmlDocument projDoc = new XmlDocument();
-                    projDoc.LoadXml(settings);
-                    XmlNode projZOSOptions = projDoc.DocumentElement.SelectSingleNode("OS390OPTIONS");
-                    if (null != projZOSOptions)
-                    {
-                        XmlDocument optionsXML = new XmlDocument();
-                        // A CONFIG root is built holding a copy of the project OS390OPTIONS. It
-                        // has the same shape as the config that executeSQL390 reads through the
-                        // prefix CONFIG/OS390OPTIONS/.
-                        XmlDeclaration decl = optionsXML.CreateXmlDeclaration("1.0", "UTF-16", String.Empty);
-                        if (null != decl)
-                        {
-                            optionsXML.AppendChild(decl);
-                            XmlNode config = optionsXML.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), String.Empty);
-                            optionsXML.AppendChild(config);
-                            XmlNode importNode = optionsXML.ImportNode(projZOSOptions, true);
-                            if (null != importNode)
-                            {
-                                optionsXML.DocumentElement.AppendChild(importNode);
-                                try
-                                {
-                                    //Check if script contains external SP
-                                    string statementSeparator = null;
-                                    UserSettingsUtil.getStatementSeparator(out statementSeparator);
-                                    if (null == statementSeparator || 0 == statementSeparator.Length)
-                                    {
-                                        statementSeparator = "@";
-                                    }
-                                    // Only the first character of the configured separator is used
-                                    // for splitting. "@" is the fallback when the user setting is
-                                    // empty.
-                                    string[] scriptSplit = script.Split(statementSeparator[0]);
-                                    // The project options are passed only for a script flagged for
-                                    // a workload refresh. Other scripts get a null config, which
-                                    // makes the string overload fall back to the base execution.
-                                    if (isExternalSP(scriptSplit))
-                                    {
-                                        retList = this.ExecuteScript(script, optionsXML.OuterXml, out errorMessage);
-                                    }
-                                    else
-                                    {
-                                        retList = this.ExecuteScript(script, null, out errorMessage);
-                                    }
-                                }
-                                catch (Exception exce)
-                                {
-                                    errorMessage = exce.Message;
-                                }
-                            }
-                        }
-                        else
-                        {
-                            // This branch is reached only when no XML declaration could be
-                            // created.
-                            retList = base.ExecuteScript(script, transactionOption, out errorMessage);
-                        }
-                    }
-                    else
-                    {
-                        retList = base.ExecuteScript(script, transactionOption, out errorMessage);
-                    }
-                }
-                else
-                {
-                    retList = base.ExecuteScript(script, transactionOption, out errorMessage);
-                }
-            }
-            catch (Exception e)
-            {
-                errorMessage = e.Message;
-            }
-            return retList;
-        }
-        /// <summary>
-        /// True when any statement chunk contains both "ScriptOptions" and "WLMRefresh". The match
-        /// is case-sensitive and plain substring matching, so these words inside a comment or a
-        /// literal also count.
-        /// </summary>
-        private bool isExternalSP(string[] scriptSplit)
-        {
-            for (int i = 0; i < scriptSplit.Length; i++)
-            {
-                if (scriptSplit[i].IndexOf("ScriptOptions") > -1)
-                {
-                    if (scriptSplit[i].IndexOf("WLMRefresh") > -1)
-                        return true;
-                }
-            }
-            return false;
-        }
-        /// <summary>
-        /// Execute a command
-        /// </summary>
-        /// <param name="cmdInst">instance to VSCommand</param>
-        protected internal override int ExecuteCommand(VSCommand vsCmd, string config)
-        {
-            int res = -1;
-            // When the config carries OS390OPTIONS, procedure statements are sent to the build
-            // utility instead of being executed directly.
-            if (config.Contains("OS390OPTIONS"))
-            {
-                DataSet ds = null;
-                bool bHandled = false;
-                bool bExecStatus = false;
-                string sqlStmt = vsCmd.DbCommandInst.CommandText;
+          XmlDocument doc = new XmlDocument();
+          // A null resolver keeps LoadXml from fetching external DTDs or entities.
+          doc.XmlResolver = null;
+          doc.LoadXml(cfg);
 
-                string parseStmt = string.Copy(sqlStmt);
-                SPBuildOptions buildOptions = SPBuildOptions.NONE;
-                bool bRes = getActionType(ref parseStmt, ref buildOptions);
+          // Only the OS390OPTIONS child of the stored root is carried over; other stored settings
+          // are not passed on.
+          XmlNode options = doc.DocumentElement.SelectSingleNode("OS390OPTIONS");
 
-                // Statements that are not CREATE, DROP or ALTER REBUILD of a procedure return -1
-                // here without being executed.
-                if (!bRes)
-                {
-                    return res;
-                }
-                else
-                {
-                    //Query package level requirements for a connection for the first time only
-                    if (bTestForBuildUtility)
-                    {
-                        XmlDocument configXML = null;
-                        configXML = new XmlDocument();
-                        configXML.LoadXml(config);
-                        // sql and procName are null because QUERYLEVEL is the only option
-                        // executeSQL390 accepts without a name.
-                        ds = executeSQL390(vsCmd, null, null, configXML, SPBuildOptions.QUERYLEVEL);
-                        bExecStatus = getExecStatus(vsCmd);
-                        if (false == bExecStatus)
-                        {
-                            if (ds != null)
-                                throw new Exception(ds.GetXml());
-                            else
-                                throw new Exception(CNLS.loadString("GeneralError"));
-                        }
-                        bTestForBuildUtility = false;
-                        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, bTestForBuildUtility.ToString());
-                        VsaiDB2Trace.FncData(676, 1, bTestForBuildUtility.ToString());
-                    }
+          if (options != null)
+          {
+            XmlDocument configXml = new XmlDocument();
+            // UTF-16 matches the encoding of a .NET string, so the serialized OuterXml can be
+            // loaded again from memory without an encoding mismatch.
+            XmlDeclaration declaration = configXml.CreateXmlDeclaration("1.0", "UTF-16", String.Empty);
 
-                    ds = null;
-                    // A failure with no result DataSet still falls through to res = 0. Only a
-                    // failure that comes with a DataSet is inspected.
-                    bExecStatus = handle390SPOperations(vsCmd, sqlStmt, config, out ds, ref bHandled);
-                    if (!bExecStatus && ds != null)
-                    {
-                        string msg = displayMeaningfulRes(ds);
-                        // When no readable summary can be built, the raw XML is traced and thrown.
-                        if (StringUtil.bIsStringValid(msg))
-                        {
-                            throw new Exception(msg);
-                        }
-                        else
-                        {
-                            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, ds.GetXml());
-                            VsaiDB2Trace.FncData(676, 2, ds.GetXml());
-                            throw new Exception(ds.GetXml());
-                        }
-                    }
-                    res = 0;
-                }
-            }
-            else
+            if (declaration != null)
             {
-                // These argument checks apply only to direct execution. The build utility path
-                // reads CommandText without them.
-                if (null == vsCmd || null == vsCmd.DbCommandInst || null == vsCmd.DbCommandInst.CommandText || 0 == vsCmd.DbCommandInst.CommandText.Length)
-                {
-                    VsaiDB2Trace.FncData(676, 3, "ExecuteCommand");
-                    throw new System.ArgumentException("ExecuteCommand");
-                }
+              configXml.AppendChild(declaration);
 
-                bool isDebug = isDebugMode(config);
+              XmlNode configRootNode = configXml.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), String.Empty);
+              configXml.AppendChild(configRootNode);
+           
+              // ImportNode with deep set to true copies the whole options subtree into configXml;
+              // a node owned by doc cannot be appended to another document directly.
+              XmlNode newOptionsNode = configXml.ImportNode(options, true);
+              if (newOptionsNode != null)
+              {
+                configXml.DocumentElement.AppendChild(newOptionsNode);
+
                 try
                 {
-                    // A failure to allow debug mode is only traced, so the statement still runs.
-                    if (isDebug)
-                    {
-                        try
-                        {
-                            VSCommand cmdSetDebugMode = CreateCommand("SET CURRENT DEBUG MODE ALLOW");
-                            cmdSetDebugMode.DbCommandInst.CommandType = CommandType.Text;
-                            cmdSetDebugMode.DbCommandInst.Transaction = vsCmd.DbCommandInst.Transaction;
-                            cmdSetDebugMode.ExecuteCommand();
-                        }
-                        catch (VSCommandException e)
-                        {
-                            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, e.ToString());
-                            VsaiDB2Trace.FncData(676, 4, e.Message);
-                            //To get debug started, just set ignore the exception in this case
-                        }
-                    }
-                    res = vsCmd.ExecuteCommand();
+                  // If this throws, the message is kept and the list returned is still the empty
+                  // one created above.
+                  Error = ExecuteScript(script, configXml.OuterXml, out errorMessage);
                 }
-                finally
+                catch (Exception e)
                 {
-                    VSCommand cmdSetDebugModeOff = null;
-                    try
-                    {
-                        cmdSetDebugModeOff = CreateCommand("SET CURRENT DEBUG MODE DISALLOW");
-                        cmdSetDebugModeOff.DbCommandInst.CommandType = CommandType.Text;
-                        cmdSetDebugModeOff.DbCommandInst.Transaction = vsCmd.DbCommandInst.Transaction;
-                        cmdSetDebugModeOff.ExecuteCommand();
-                    }
-                    catch (VSCommandException e)
-                    {
-                        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, e.ToString());
-                        VsaiDB2Trace.FncData(676, 5, e.Message);
-                    }
-                }//finally
-
-
-            }// if simple version of execute command with full configxml 
-            return res;
+                  errorMessage = e.Message;
+                }
+              }
+            }
+          }
+          else
+          {
+            Error = base.ExecuteScript(script, transactionOption, out errorMessage);
+          }
         }
-
-        /// <summary>
-        ///  Execute the script and generate the message string which can be used later on for SP attach  
-        /// </summary>
-        /// <param name="script"></param>
-        /// <param name="configXML"></param>
-        /// <returns></returns>
-        public override String ExecuteScript(string script, string config)
+        else
         {
-            if ((null == script) || (0 == script.Length))
-            {
-                throw new System.ArgumentException("ExecuteScript");
-            }
-
-            // With no config, the project OS390OPTIONS are not merged in at all.
-            if ((null == config) || (0 == config.Length))
-            {
-                return base.ExecuteScript(script);
-            }
-
-            string res = null;
-            string configXML = config;
-            try
-            {
-                string settings = GetXml();
-                if (null != settings && "" != settings)
-                {
-                    //Check whether the project level ZOSOPTIONS exist or not, if exist construct a option XML for CD zseries support. 
-                    XmlDocument projDoc = new XmlDocument();
-                    projDoc.LoadXml(settings);
-                    XmlNode projZOSOptions = projDoc.DocumentElement.SelectSingleNode("OS390OPTIONS");
-                    if (null != projZOSOptions)
-                    {
-                        XmlDocument optionsXML = new XmlDocument();
-                        XmlDeclaration decl = optionsXML.CreateXmlDeclaration("1.0", "UTF-16", String.Empty);
-                        if (null != decl)
-                        {
-                            optionsXML.AppendChild(decl);
-                            XmlNode configNode = optionsXML.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), String.Empty);
-                            optionsXML.AppendChild(configNode);
-                            XmlNode importNode = optionsXML.ImportNode(projZOSOptions, true);
-                            if (null != importNode)
-                            {
-                                optionsXML.DocumentElement.AppendChild(importNode);
-                                // 8 is the length of "<CONFIG>". projConfig is the rest of the
-                                // built document, the OS390OPTIONS copy plus "</CONFIG>". That
-                                // text replaces the caller's closing tag. For example,
-                                // "<CONFIG><A/></CONFIG>" becomes
-                                // "<CONFIG><A/><OS390OPTIONS>...</OS390OPTIONS></CONFIG>".
-                                int config_start = optionsXML.OuterXml.IndexOf("<CONFIG>");
-                                if (config_start >= 0)
-                                {
-                                    string projConfig = optionsXML.OuterXml.Substring(config_start + 8, optionsXML.OuterXml.Length - config_start - 8);
-                                    // If config has no "</CONFIG>", LastIndexOf returns -1 and
-                                    // Substring throws. The empty catch below then makes the
-                                    // method return null.
-                                    configXML = config.Substring(0, config.LastIndexOf("</CONFIG>")) + projConfig;
-                                }
-                            }
-                        }
-                    }
-                }
-                TaskServerDataAccess tsda = new TaskServerDataAccess();
-                TaskExecuteScript execScript = tsda.createTaskExecuteScript(script, configXML, VSServiceProvider.TaskManagerInst, this);
-                if (execScript != null)
-                {
-                    // The task runs synchronously. res holds its message text, or null when the
-                    // task could not be created or any step threw.
-                    execScript.RunSync(out res);
-                }
-            }//try
-            catch (Exception)
-            {
-            }
-            return res;
+          Error = base.ExecuteScript(script, transactionOption, out errorMessage);
         }
-
-        public override String ExecuteScript(string script)
-        {
-            return ExecuteScript(script, null);
-        }
-
-        /// <summary>
-        /// Construct a string containing only the SP name, final result and retcode if available
-        /// </summary>
-        /// <param name="ds"></param>
-        /// <param name="msg"></param>
-        /// <returns></returns>
-        protected string displayMeaningfulRes(DataSet ds)
-        {
-            String msg = null;
-
-            if (null != ds)
-            {
-                XmlDocument doc = new XmlDocument();
-                if (XmlUtil.bIsValidXml(ds.GetXml(), out doc))
-                {
-                    XmlNodeList nl = doc.DocumentElement.ChildNodes;
-                    if (null != nl)
-                    {
-                        msg = CNLS.loadString("SeeErrorDetails") + "\r\n";
-                        foreach (XmlNode row in nl)
-                        {
-                            if (null != row)
-                            {
-                                String rowText = row.Name + " : ";
-                                foreach (XmlNode cell in row)
-                                {
-                                    if (null != cell)
-                                    {
-                                        // An empty RETCODE cell discards everything gathered so
-                                        // far for the row, including the row name. Cells after it
-                                        // are still appended, without that prefix.
-                                        if (0 == String.Compare(CacheElem.RETCODE.ToString(), cell.Name) && false == StringUtil.bIsStringValid(cell.InnerText))
-                                        {
-                                            rowText = "";
-                                            continue;
-                                        }
-                                        rowText += cell.InnerText + "\r\n";
-                                    }
-                                }
-                                // A row reduced to an empty string adds nothing to the message.
-                                if (StringUtil.bIsStringValid(rowText))
-                                {
-                                    msg += rowText;
-                                }
-                            }
-                        }
-                    }
-                }
-            }
-            return msg;
-        }
-
-        /// <summary>
-        /// Returns the type of SP operation based on the SQL script.
-        /// </summary>
-        /// <param name="stmt">For CREATE we will effectively return the SP name.</param>
-        /// <returns></returns>
-        protected bool getActionType(ref string parseStmt, ref SPBuildOptions buildOptions)
-        {
-            bool bRes = false;
-            char[] separators = new char[] { ' ' };
-            string[] sqlStmt = null;
-
-            try
-            {
-                if (null != parseStmt && 0 != parseStmt.Length)
-                {
-                    parseStmt = parseStmt.Trim();
-                    if (null != parseStmt && 0 != parseStmt.Length)
-                    {
-                        sqlStmt = parseStmt.Split(separators, 2);
-                        if (null != sqlStmt && 0 != sqlStmt.Length)
-                        {
-                            if (null != sqlStmt[0] && 0 != sqlStmt[0].Length)
-                            {
-                                if (0 == string.Compare(sqlStmt[0], "CREATE", true))
-                                {
-                                    buildOptions = SPBuildOptions.BUILD;
-                                    // Drops the 6 characters of "CREATE". The first token matched
-                                    // case-insensitively, so "create procedure" is accepted as
-                                    // well.
-                                    parseStmt = parseStmt.Substring(6);
-                                }
-                                else if (0 == string.Compare(sqlStmt[0], "DROP", true))
-                                {
-                                    parseStmt = parseStmt.Substring(4);
-                                    parseStmt = parseStmt.Trim();
-                                    if (null != parseStmt && 0 != parseStmt.Length)
-                                    {
-                                        buildOptions = SPBuildOptions.DESTROY;
-                                    }
-                                }
-                                else
-                                {
-                                    // Any statement with fewer than three or four tokens throws
-                                    // IndexOutOfRangeException on sqlStmt[1..3]. The empty catch
-                                    // treats that as "not an ALTER REBUILD", so buildOptions stays
-                                    // NONE.
-                                    try
-                                    {
-                                        sqlStmt = parseStmt.Split(separators, 5);
-                                        if (0 == string.Compare(sqlStmt[0], "ALTER", true) &&
-                                            0 == string.Compare(sqlStmt[1], "REBUILD", true) &&
-                                            0 == string.Compare(sqlStmt[2], "PROCEDURE", true))
-                                        {
-                                            buildOptions = SPBuildOptions.ALTER_REBUILD;
-                                            // Drops the 13 characters of "ALTER REBUILD", leaving
-                                            // " PROCEDURE name ...". The common PROCEDURE check
-                                            // below then handles it the same way as CREATE and
-                                            // DROP.
-                                            parseStmt = parseStmt.Substring(13);
-                                        }
-                                        else if (0 == string.Compare(sqlStmt[0], "ALTER", true) &&
-                                            0 == string.Compare(sqlStmt[1], "REBUILD", true) &&
-                                            0 == string.Compare(sqlStmt[2], "DEBUG", true) &&
-                                            0 == string.Compare(sqlStmt[3], "PROCEDURE", true))
-                                        {
-                                            buildOptions = SPBuildOptions.ALTER_REBUILD_DEBUG;
-                                            // Drops the 19 characters of "ALTER REBUILD DEBUG".
-                                            // The rest must then begin with PROCEDURE, or bRes
-                                            // stays false.
-                                            parseStmt = parseStmt.Substring(19);
-                                        }
-                                    }
-                                    catch
-                                    {
-                                    }
-                                }
-                            }
-                            // Whatever the verb, the remaining text must start with PROCEDURE for
-                            // the result to be true. A plain SELECT or a CREATE TABLE therefore
-                            // yields false and is not routed to the build utility.
-                            if (null != parseStmt && 0 != parseStmt.Length)
-                            {
-                                parseStmt = parseStmt.Trim();
-                                if (null != parseStmt && 0 != parseStmt.Length)
-                                {
-                                    sqlStmt = parseStmt.Split(separators, 2);
-                                    if (null != sqlStmt && 0 != sqlStmt.Length)
-                                    {
-                                        if (null != sqlStmt[0] && 0 != sqlStmt[0].Length)
-                                        {
-                                            if (0 == string.Compare(sqlStmt[0], "PROCEDURE", true))
-                                            {
-                                                parseStmt = parseStmt.Substring("PROCEDURE".Length);
-                                                if (null != parseStmt && 0 != parseStmt.Length)
-                                                {
-                                                    parseStmt = parseStmt.Trim();
-                                                    if (null != parseStmt && 0 != parseStmt.Length)
-                                                    {
-                                                        // The procedure name ends at the first space,
-                                                        // newline or '('. For example, "S.P1(IN A INT)"
-                                                        // gives "S.P1". A tab is not a terminator, so a name
-                                                        // followed by a tab keeps the tab and the text after
-                                                        // it.
-                                                        char[] nameTerminators = { ' ', '\n', '(' };
-                                                        int pos = parseStmt.IndexOfAny(nameTerminators);
-                                                        // pos is 0 only when the text after PROCEDURE starts
-                                                        // with '('. In that case no name exists, and bRes
-                                                        // stays false.
-                                                        if (pos > 0)
-                                                        {
-                                                            parseStmt = parseStmt.Substring(0, pos);
-                                                            if (null != parseStmt && 0 != parseStmt.Length)
-                                                            {
-                                                                parseStmt = parseStmt.Trim();
-                                                                if (null != parseStmt && 0 != parseStmt.Length)
-                                                                {
-                                                                    bRes = true;
-                                                                }
-                                                            }
-                                                        }
-                                                        else
-                                                        {
-                                                            // With no terminator at all, the whole remainder is
-                                                            // taken as the name. For example, "DROP PROCEDURE
-                                                            // S.P1" yields "S.P1".
-                                                            bRes = true;
-                                                        }
-                                                    }
-                                                }
-                                            }
-                                        }
-                                    }
-                                }
-                            }
-                        }
-                    } 
-                }
-            }
-            catch
-            {
-                bRes = false;
-            }
-
-            return bRes;
-        }
-
-        /// <summary>
-        /// Interpret the rc of the build utility or workflows to determine whetehr build/drop operaion was successful or not
-        /// </summary>
-        /// <param name="cmdParam"></param>
-        /// <returns>true/false</returns>
-        private bool getExecStatus(VSCommand vsCmd)
-        {
-            TraceSwitch traceSwitch = VSTrace.GetTraceSwitch(VSComponent.UDB);
-            VSTrace.EnterIf(traceSwitch != null && traceSwitch.TraceInfo);
-            bool bRes = false;
-            try
-            {
-                if (null == vsCmd)
-                {
-                    VSTrace.WriteLineIf(traceSwitch != null && traceSwitch.TraceError, "vsCmd == null");
-                    VsaiDB2Trace.FncData(675, 1, "vsCmd == null");
-                    throw new ArgumentNullException("vsCmd");
-                }
-
-                // executeSQL390 always binds exactly 13 parameters. Any other count means the
-                // command was not prepared by it, and that is reported as a general error instead
-                // of being read.
-                if (vsCmd.DbCommandInst.Parameters.Count == 13)
-                {
-                    // Parameter 12 is the thirteenth, the output bound as PARM13. Its value is
-                    // converted to decimal. The conversion throws if the text is not numeric, and
-                    // that exception propagates to the caller.
-                    decimal ctrlCd = Convert.ToDecimal(vsCmd.DbCommandInst.Parameters[12].Value, System.Globalization.CultureInfo.InvariantCulture);
-                    // The accepted values are exactly 0, 4, and the closed range 1.15 to 1.21. For
-                    // example, 1.2 passes and 1.22 fails. Every other value, including 8, counts
-                    // as a failed build or drop.
-                    if (4 == ctrlCd || 0 == ctrlCd || (1.15m <= ctrlCd && 1.21m >= ctrlCd))
-                    {
-                        bRes = true;
-                    }
-                    else
-                    {
-                        bRes = false;
-                    }
-                }
-                else
-                {
-                VSTrace.WriteLineIf(traceSwitch != null && traceSwitch.TraceError, String.Format("Parameter count {0} is unexpected for z/OS build utility", vsCmd.DbCommandInst.Parameters.Count));
-                VsaiDB2Trace.FncData(675, 2, String.Format("Parameter count {0} is unexpected for z/OS build utility", vsCmd.DbCommandInst.Parameters.Count));
-                    throw new Exception(CNLS.loadString("GeneralError"));
-            }
-            }
-            finally
-            {
-                VSTrace.ExitIf(traceSwitch != null && traceSwitch.TraceInfo);
-            }
-            return bRes;
-        }
-
-        /// <summary>
-        /// Workaround for defect 133509 : Classic View : Sample External SP is not working
-        /// STORED PROC 'FETCHSMTABLE' FAILED WITH SQLCODE: -805 
-        /// </summary>
-        /// <param name="vsCmd"></param>
-        /// <param name="errMessage"></param>
-        public override void handleWLMRefresh(VSCommand vsCmd, string wlmEnvName, out string errMessage)
-        {
-            errMessage = "";
-            // The shared command is repurposed to call WLM_REFRESH. Its previous parameters are
-            // cleared, so it cannot be reused for the earlier statement without being rebuilt.
-            vsCmd.DbCommandInst.CommandText = "SYSPROC.WLM_REFRESH";
-            CommandType cmdType = vsCmd.DbCommandInst.CommandType;
-            vsCmd.DbCommandInst.CommandType = CommandType.StoredProcedure;
-            vsCmd.DbCommandInst.Parameters.Clear();
-
-            // WLM Env Name
-            IBM.Data.DB2.DB2Parameter parameter = new IBM.Data.DB2.DB2Parameter();
-            parameter.DB2Type = IBM.Data.DB2.DB2Type.VarChar;
-            parameter.Direction = System.Data.ParameterDirection.Input;
-            parameter.Value = wlmEnvName;
-            parameter.Size = 32;
-            vsCmd.DbCommandInst.Parameters.Add(parameter);
-
-            // Refresh delay
-            parameter = new IBM.Data.DB2.DB2Parameter();
-            parameter.DB2Type = IBM.Data.DB2.DB2Type.VarChar;
-            parameter.Size = 4;
-            parameter.Direction = System.Data.ParameterDirection.Input;
-            // Four blanks fill the VARCHAR(4) delay input, so no delay value is sent.
-            parameter.Value = "    ";
-            vsCmd.DbCommandInst.Parameters.Add(parameter);
-
-            // Out parameter
-            parameter = new IBM.Data.DB2.DB2Parameter();
-            parameter.DB2Type = IBM.Data.DB2.DB2Type.VarChar;
-            parameter.Size = 120;
-            parameter.Direction = System.Data.ParameterDirection.Output;
-            vsCmd.DbCommandInst.Parameters.Add(parameter);
-
-            //Return code
-            parameter = new IBM.Data.DB2.DB2Parameter();
-            parameter.DB2Type = IBM.Data.DB2.DB2Type.Integer;
-            parameter.Direction = System.Data.ParameterDirection.Output;
-            vsCmd.DbCommandInst.Parameters.Add(parameter);
-
-            DataTable outTab = vsCmd.GetDataTable();
-            DataSet outResult = null;
-            // As in executeSQL390, a bare table is wrapped so the lookup below can go through a
-            // DataSet.
-            if (null == outTab.DataSet)
-            {
-                outResult = new DataSet();
-                outResult.Tables.Add(outTab);
-            }
-            else
-            {
-                outResult = outTab.DataSet;
-            }
-
-            if (null != outResult && null != outResult && 0 != outResult.Tables.Count)
-            {
-                // Only the first row of a table named "OUTPUT" is read. The text is appended after
-                // a space, so a non-empty message starts with " ".
-                if (null != outResult.Tables["OUTPUT"] && 0 != outResult.Tables["OUTPUT"].Rows.Count)
-                {
-                    DataRow row = outResult.Tables["OUTPUT"].Rows[0];
-                    if (null != row["OUTPUT"] && !row.IsNull("OUTPUT"))
-                    {
-                        errMessage = errMessage + " " + (string)row["OUTPUT"];
-                    }
-                }
-            }
-            vsCmd.DbCommandInst.CommandType = cmdType;
-        }
-
-        protected bool handle390SPOperations(VSCommand vsCmd, string statementToExecute, string config, out DataSet ds, ref bool bHandled)
-        {
-            bool bres = false;
-            bHandled = false;
-            ds = null;
-
-            if (null == statementToExecute || 0 == statementToExecute.Length || null == config || 0 == config.Length)
-            {
-                return bres;
-            }
-            string parseStmt = statementToExecute;
-            SPBuildOptions buildOptions = SPBuildOptions.NONE;
-            bres = getActionType(ref parseStmt, ref buildOptions);
-            if (false == bres)
-            {
-                return bres;
-            }
-
-            //PMR# 93443,999,000 QDEF/QLib/APAR#PQ99863
-            if (isDebugMode(config))
-            {
-                if (buildOptions == SPBuildOptions.BUILD)
-                {
-                    buildOptions = SPBuildOptions.BUILD_DEBUG;
-                }
-                if (buildOptions == SPBuildOptions.ALTER_REBUILD)
-                {
-                    buildOptions = SPBuildOptions.ALTER_REBUILD_DEBUG;
-                }
-            }
-
-            // procName here is the bare name that getActionType left in parseStmt, not the full
-            // statement.
-            bres = perform390Handling(vsCmd, statementToExecute, parseStmt, config, buildOptions, out ds);
-            if (bres == true)
-            {
-                bHandled = true;
-            }
-
-            return bres;
-        }
-        private bool perform390Handling(VSCommand vsCmd, string statementToExecute, string procName, string config, SPBuildOptions buildOption, out DataSet ds)
-        {
-            bool bres = false;
-            ds = null;
-            // Any empty argument returns false with a null DataSet, before any XML is parsed.
-            if (null == statementToExecute || 0 == statementToExecute.Length || null == procName || 0 == procName.Length || null == config || 0 == config.Length)
-            {
-                return bres;
-            }
-
-            XmlDocument configXML = null;
-
-            configXML = new XmlDocument();
-            configXML.LoadXml(config);
-
-            ds = executeSQL390(vsCmd, statementToExecute, procName, configXML, buildOption);
-            bres = getExecStatus(vsCmd);
-            return bres;
-        }
-        public DataSet executeSQL390(VSCommand vsCmd, string sql, string procName, XmlDocument doc, SPBuildOptions buildOptions)
-        {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceInfo);
-            VsaiDB2Trace.FncEntry(674);
-            DataSet retDataSet = null;
-
-            // NONE means getActionType found no procedure operation, so nothing is called and null
-            // is returned.
-            if (buildOptions == SPBuildOptions.NONE) return retDataSet;
-            if (buildOptions != SPBuildOptions.QUERYLEVEL)
-            {
-                // QUERYLEVEL is the only option that runs without a procedure name. ExecuteCommand
-                // uses it with null sql and procName to probe the build utility.
-                if (procName == null || procName.Length == 0) return retDataSet;
-            }
-            if (buildOptions == SPBuildOptions.BUILD ||
-                buildOptions == SPBuildOptions.REBUILD ||
-                buildOptions == SPBuildOptions.BUILD_DEBUG ||
-                buildOptions == SPBuildOptions.ALTER_REBUILD ||
-                buildOptions == SPBuildOptions.ALTER_REBUILD_DEBUG
-                )
-            {
-                // Build and rebuild variants need the config XML for their options. DESTROY and
-                // QUERYLEVEL may run with a null doc.
-                if (doc == null) return retDataSet;
-            }
-
-            DataConnZ dataConnZ = this.DataConn as DataConnZ;
-            String prefix = CacheElem.CONFIG.ToString() + "/" + Options390.OS390OPTIONS.ToString() + "/";
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, prefix);
-            VsaiDB2Trace.FncData(674, 17, prefix);
-            if (null != doc)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, doc.OuterXml);
-                VsaiDB2Trace.FncData(674, 16, doc.OuterXml);
-            }
-            String utility = null;
-            if (null != doc)
-            {
-                utility = XmlUtil.getXmlForTag(doc, prefix + Options390.BUILD_UTILITY.ToString());
-            }
-            StringBuilder call_stmt = new StringBuilder("CALL ");
-            if (null != utility && 0 < utility.Length)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, utility);
-                call_stmt.Append(utility);
-                VsaiDB2Trace.FncData(674, 15, call_stmt.ToString());
-            }
-            else
-            {
-                // The CALL target is resolved in this order: BUILD_UTILITY from the config XML,
-                // then the user setting, then SYSPROC.DSNTPSMP. An empty value at any level falls
-                // through to the next.
-                if (false == UserSettingsUtil.get390BuildUtility(out utility) || null == utility || 0 == utility.Length)
-                {
-                    utility = "SYSPROC.DSNTPSMP";
-                }
-                call_stmt.Append(utility);
-            }
-            // There are thirteen markers, and they must match the thirteen parameters added below
-            // in the same order. getExecStatus rejects any other parameter count.
-            call_stmt.Append(" (?,?,?,?,?,?,?,?,?,?,?,?,?)");
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, call_stmt.ToString());
-            VsaiDB2Trace.FncData(674, 14, call_stmt.ToString());
-            System.Data.Common.DbParameterCollection pColl = vsCmd.DbCommandInst.Parameters;
-            pColl.Clear();
-            IBM.Data.DB2.DB2Parameter parameter = new IBM.Data.DB2.DB2Parameter();
-
-            // PARM1 IN FUNC/PROC SUBTYPE
-            parameter.DB2Type = IBM.Data.DB2.DB2Type.VarChar;
-            parameter.Size = 20;
-            parameter.Direction = System.Data.ParameterDirection.Input;
-            // The enum name itself is sent as the function subtype. Renaming an SPBuildOptions
-            // member changes what the utility receives.
-            parameter.Value = buildOptions.ToString();
-            pColl.Add(parameter);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, (string)parameter.Value);
-            VsaiDB2Trace.FncData(674, 13, (string)parameter.Value);
-
-            // PARM2 IN SUBPROC
-            parameter = new IBM.Data.DB2.DB2Parameter();
-            parameter.DB2Type = IBM.Data.DB2.DB2Type.VarChar;
-            parameter.Size = 27;
-            parameter.Direction = System.Data.ParameterDirection.Input;
-            if (procName != null && 0 != procName.Length)
-            {
-                int index = 0;
-                index = procName.IndexOf(".");
-                // index > 0 means a schema qualifier is present. A leading dot, as in ".P1", is
-                // not treated as qualified and gets a prefix.
-                if (index > 0)
-                {
-                    parameter.Value = procName;
-                }
-                else
-                {
-                    // An unqualified name is prefixed with the build owner, or failing that with
-                    // the connection user name. For example, owner ADMIN and name P1 give
-                    // "ADMIN.P1". If both are empty, Value is left unset.
-                    if (null != dataConnZ.Options.BuildOwner && 0 != dataConnZ.Options.BuildOwner.Length)
-                    {
-                        parameter.Value = dataConnZ.Options.BuildOwner + "." + procName;
-                    }
-                    else
-                        if (null != dataConnZ.UserName && 0 != dataConnZ.UserName.Length)
-                    {
-                        parameter.Value = dataConnZ.UserName + "." + procName;
-                    }
-                }
-            }
-            else
-            {
-                parameter.Value = "";
-            }
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, (string)parameter.Value);
-            VsaiDB2Trace.FncData(674, 12, (string)parameter.Value);
-            pColl.Add(parameter);
-
-            // PARM3 IN SOURCE
-            string aux = null;
-            parameter = new IBM.Data.DB2.DB2Parameter();
-            parameter.DB2Type = IBM.Data.DB2.DB2Type.VarChar;
-            // 32672 is also used for PARM9 and bounds the statement text passed to the utility.
-            parameter.Size = 32672;
-            parameter.Direction = System.Data.ParameterDirection.Input;
-            if (buildOptions == SPBuildOptions.BUILD ||
-                buildOptions == SPBuildOptions.REBUILD ||
-                buildOptions == SPBuildOptions.BUILD_DEBUG
-                )
-            {
-                parameter.Value = sql;
-            }
-            else if (buildOptions == SPBuildOptions.ALTER_REBUILD)
-            {
-                // ALTER_REBUILD only comes from a statement whose text starts with "ALTER
-                // REBUILD", which is 13 characters. Replacing that prefix turns the statement back
-                // into a CREATE for the build utility. For example, "ALTER REBUILD PROCEDURE S.P1
-                // (...)" becomes "CREATE PROCEDURE S.P1 (...)". This offset assumes single spaces
-                // between the keywords, the same assumption getActionType makes.
-                sql = "CREATE" + sql.Substring(13);
-                parameter.Value = sql;
-            }
-            else if (buildOptions == SPBuildOptions.ALTER_REBUILD_DEBUG)
-            {
-                // Everything before the PROCEDURE keyword is replaced by CREATE. For example,
-                // "ALTER REBUILD DEBUG PROCEDURE S.P1" or "ALTER REBUILD PROCEDURE S.P1" in debug
-                // mode becomes "CREATE PROCEDURE S.P1".
-                sql = "CREATE " + sql.Substring(sql.IndexOf("PROCEDURE", StringComparison.OrdinalIgnoreCase));
-                parameter.Value = sql;
-            }
-            else
-            {
-                parameter.Value = "";
-            }
-            pColl.Add(parameter);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, (string)parameter.Value);
-            VsaiDB2Trace.FncData(674, 11, (string)parameter.Value);
-
-            // PARM4 IN EXTERNAL_OPTS
-            parameter = new IBM.Data.DB2.DB2Parameter();
-            parameter.DB2Type = IBM.Data.DB2.DB2Type.VarChar;
-            parameter.Size = 1024;
-            parameter.Direction = System.Data.ParameterDirection.Input;
-
-            if (null != doc)
-            {
-                utility = XmlUtil.getXmlForTag(doc, prefix + Options390.EXTERNAL_OPTIONS.ToString());
-            }
-            if (null != utility && 0 < utility.Length)
-            {
-                parameter.Value = utility;
-            }
-            else
-            {
-                parameter.Value = "";
-            }
-            pColl.Add(parameter);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, (string)parameter.Value);
-            VsaiDB2Trace.FncData(674, 10, (string)parameter.Value);
-
-            // PARM5 IN COMPILE_OPTS 
-            parameter = new IBM.Data.DB2.DB2Parameter();
-            parameter.DB2Type = IBM.Data.DB2.DB2Type.VarChar;
-            parameter.Size = 225;
-            parameter.Direction = System.Data.ParameterDirection.Input;
-
-            if (null != doc)
-            {
-                utility = XmlUtil.getXmlForTag(doc, prefix + Options390.COMPILE_OPTIONS.ToString());
-            }
-            if (null != utility && 0 < utility.Length)
-            {
-                parameter.Value = utility;
-            }
-            else
-            {
-                parameter.Value = "";
-            }
-            pColl.Add(parameter);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, (string)parameter.Value);
-            VsaiDB2Trace.FncData(674, 9, (string)parameter.Value);
-
-            // PARM6 IN LINK_OPTS
-            parameter = new IBM.Data.DB2.DB2Parameter();
-            parameter.DB2Type = IBM.Data.DB2.DB2Type.VarChar;
-            parameter.Size = 225;
-            parameter.Direction = System.Data.ParameterDirection.Input;
-
-            if (null != doc)
-            {
-                utility = XmlUtil.getXmlForTag(doc, prefix + Options390.LINK_OPTIONS.ToString());
-            }
-            if (null != utility && 0 < utility.Length)
-            {
-                parameter.Value = utility;
-            }
-            else
-            {
-                parameter.Value = "";
-            }
-            pColl.Add(parameter);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, (string)parameter.Value);
-            VsaiDB2Trace.FncData(674, 8, (string)parameter.Value);
-
-            // PARM7 IN BIND_OPTS
-            parameter = new IBM.Data.DB2.DB2Parameter();
-            parameter.DB2Type = IBM.Data.DB2.DB2Type.VarChar;
-            parameter.Size = 225;
-            parameter.Direction = System.Data.ParameterDirection.Input;
-
-            if (null != doc)
-            {
-                utility = XmlUtil.getXmlForTag(doc, prefix + Options390.BIND_OPTIONS.ToString());
-            }
-            if (null != utility && 0 < utility.Length)
-            {
-                parameter.Value = utility;
-            }
-            else
-            {
-                parameter.Value = "";
-            }
-            pColl.Add(parameter);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, (string)parameter.Value);
-            VsaiDB2Trace.FncData(674, 7, (string)parameter.Value);
-
-            // PARM8 IN RUN_OPTS
-            parameter = new IBM.Data.DB2.DB2Parameter();
-            parameter.DB2Type = IBM.Data.DB2.DB2Type.VarChar;
-            parameter.Size = 225;
-            parameter.Direction = System.Data.ParameterDirection.Input;
-
-            if (null != doc)
-            {
-                utility = XmlUtil.getXmlForTag(doc, prefix + Options390.RUN_OPTIONS.ToString());
-            }
-            if (null != utility && 0 < utility.Length)
-            {
-                parameter.Value = utility;
-            }
-            else
-            {
-                parameter.Value = "";
-            }
-            pColl.Add(parameter);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, (string)parameter.Value);
-            VsaiDB2Trace.FncData(674, 6, (string)parameter.Value);
-
-            // PARM9 IN CREATEPROC FRAGMENT
-            parameter = new IBM.Data.DB2.DB2Parameter();
-            parameter.DB2Type = IBM.Data.DB2.DB2Type.VarChar;
-            parameter.Size = 32672;
-            parameter.Direction = System.Data.ParameterDirection.Input;
-            if (null == aux)
-            {
-                aux = "";
-            }
-            parameter.Value = aux;
-            pColl.Add(parameter);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, (string)parameter.Value);
-            VsaiDB2Trace.FncData(674, 5, (string)parameter.Value);
-
-            // PARM10 IN Result set indicator
-            parameter = new IBM.Data.DB2.DB2Parameter();
-            parameter.DB2Type = IBM.Data.DB2.DB2Type.VarChar;
-            parameter.Size = 80;
-            parameter.Direction = System.Data.ParameterDirection.Input;
-            parameter.Value = "";
-            pColl.Add(parameter);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, (string)parameter.Value);
-            VsaiDB2Trace.FncData(674, 4, (string)parameter.Value);
-
-            // PARM11 IN OWNER/AUTHID
-            parameter = new IBM.Data.DB2.DB2Parameter();
-            parameter.DB2Type = IBM.Data.DB2.DB2Type.VarChar;
-            parameter.Size = 8;
-            parameter.Direction = System.Data.ParameterDirection.Input;
-            // The owner is resolved in this order: the connection's BuildOwner option, then the
-            // BUILD_OWNER element's text in the config, then the user name, then an empty string.
-            // The connection option takes precedence over the project config.
-            XmlNode ownerNode = (null != doc) ? doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER") : null;
-            if (null != dataConnZ.Options.BuildOwner && 0 != dataConnZ.Options.BuildOwner.Length)
-            {
-                parameter.Value = dataConnZ.Options.BuildOwner;
-            }
-            else if (null != ownerNode && ownerNode.FirstChild != null)
-            {
-                parameter.Value = ownerNode.FirstChild.Value;
-            }
-            else if (null != dataConnZ.UserName && 0 != dataConnZ.UserName.Length)
-            {
-                parameter.Value = dataConnZ.UserName;
-            }
-            else
-            {
-                parameter.Value = "";
-            }
-            pColl.Add(parameter);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, (string)parameter.Value);
-            VsaiDB2Trace.FncData(674, 3, (string)parameter.Value);
-
-            // PARM12 IN PARM12 IN qualifier for running BIND
-            parameter = new IBM.Data.DB2.DB2Parameter();
-            parameter.DB2Type = IBM.Data.DB2.DB2Type.VarChar;
-            parameter.Size = 18;
-            parameter.Direction = System.Data.ParameterDirection.Input;
-
-            if (null != doc)
-            {
-                utility = XmlUtil.getXmlForTag(doc, prefix + Options390.BUILD_UTILITY.ToString());
-            }
-            if (null != utility && 0 < utility.Length)
-            {
-                parameter.Value = utility;
-            }
-            else
-            {
-                parameter.Value = "SYSPROC.DSNTPSMP";
-            }
-            pColl.Add(parameter);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, (string)parameter.Value);
-            VsaiDB2Trace.FncData(674, 2, (string)parameter.Value);
-
-            // PARM13 OUT MESSAGE
-            parameter = new IBM.Data.DB2.DB2Parameter();
-            parameter.DB2Type = IBM.Data.DB2.DB2Type.VarChar;
-            parameter.Size = 225;
-            parameter.Direction = System.Data.ParameterDirection.Output;
-            pColl.Add(parameter);
-
-            vsCmd.DbCommandInst.CommandText = call_stmt.ToString();
-
-            // A DataSet is produced only in execute mode. Otherwise the call is validated, the
-            // text is appended to SQLValidateResult, and null is returned.
-            if (VSDbCommandInstOption.Execute == this.vsDbCommandInstOption)
-            {
-                DataTable dataTable = vsCmd.GetDataTable();
-                // A table that is not already in a DataSet is wrapped in a new one. Callers can
-                // then always use GetXml on the result.
-                if (null == dataTable.DataSet)
-                {
-                    retDataSet = new DataSet();
-                    retDataSet.Tables.Add(dataTable);
-                }
-                else
-                {
-                    retDataSet = dataTable.DataSet;
-                }
-                if (null != retDataSet)
-                {
-                    VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, retDataSet.GetXml());
-                    VsaiDB2Trace.FncData(674, 1, retDataSet.GetXml());
-                }
-            }
-            else
-            {
-                if (null == this.SQLValidateResult)
-                {
-                    this.SQLValidateResult = new System.Text.StringBuilder();
-                }
-                this.SQLValidateResult.Append(vsCmd.ValidateSQL());
-            }
-            if (null != retDataSet)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceError, retDataSet.GetXml());
-                VsaiDB2Trace.FncData(674, 1, retDataSet.GetXml());
-            }
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.DATA).TraceInfo);
-            return retDataSet;
-        }
-        #region Constructor
-        public VSConnectionZv9()
-            : base()
-        {
-        }
-        #endregion
-
-        #region Initialize functions
-        /// <summary>
-        /// Initialize the instance
-        /// </summary>
-        /// <param name="vsProvider">owning VSProvider instance</param>
-        /// <param name="dbConnection">underlying database connection</param>
-        public override void InitializeConnection(VSProvider vsProvider, System.Data.Common.DbConnection dbConnection)
-        {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.UDB).TraceInfo);
-            base.InitializeConnection(vsProvider, dbConnection);
-            // These providers are replaced only after base initialization, so the version-specific
-            // ones win over whatever the base set.
-            indexObjectProvider = new IndexZv9(this);
-            procFolderProvider = new ProcedureZv9(this);
-            tablesFolderProvider = new TableZv9(this);
-
-            // DataConn is replaced after base initialization. executeSQL390 casts it to DataConnZ
-            // for the owner and user name.
-            base.DataConn = new DataConnZ(this, "DB2", "09.01.0005");
-
-            #region Specific Features
-            // Each feature is enabled only if the connected server reports it, so the same class
-            // can expose different capabilities per server.
-            if (VSProviderFactory.isZOSFeatureSupported((IBM.Data.DB2.DB2Connection)this.DbConnectionInst, ProviderFeature.ZOS_IdentityCache.ToString().ToUpperInvariant()))
-            {
-                base.ListOfFeatures.SetFeature(ProviderFeature.Data_IdentityColumn, SupportEnum.enumSupported);
-            }
-            if (VSProviderFactory.isZOSFeatureSupported((IBM.Data.DB2.DB2Connection)this.DbConnectionInst, ProviderFeature.ZOS_ExternalRoutes.ToString().ToUpperInvariant()))
-            {
-                base.ListOfFeatures.SetFeature(ProviderFeature.Routine_ExternalRoutes, SupportEnum.enumSupported);
-            }
-            if (VSProviderFactory.isZOSFeatureSupported((IBM.Data.DB2.DB2Connection)this.DbConnectionInst, ProviderFeature.ZOS_ExternalSecurity.ToString().ToUpperInvariant()))
-            {
-                base.ListOfFeatures.SetFeature(ProviderFeature.Security_ExternalSecurity, SupportEnum.enumSupported);
-                base.ListOfFeatures.SetFeature(ProviderFeature.Security_ExternalSecExternalUser, SupportEnum.enumSupported);
-                base.ListOfFeatures.SetFeature(ProviderFeature.Security_ExternalSecDB2User, SupportEnum.enumSupported);
-            }
-
-            if (VSProviderFactory.isZOSFeatureSupported((IBM.Data.DB2.DB2Connection)this.DbConnectionInst, ProviderFeature.ZOS_GenerateUnicode.ToString().ToUpperInvariant()))
-            {
-                // Data type entries are added, not set, so they depend on ListOfDataTypeFeatures
-                // not already holding these keys.
-                ListOfDataTypeFeatures.Add("DECFLOAT", SupportEnum.enumSupported);
-            }
-            if (VSProviderFactory.isZOSFeatureSupported((IBM.Data.DB2.DB2Connection)this.DbConnectionInst, ProviderFeature.ZOS_ExternalSecurity.ToString().ToUpperInvariant()))
-            {
-                ListOfDataTypeFeatures.Add("XML", SupportEnum.enumSupported);
-            }
-            if (VSProviderFactory.isZOSFeatureSupported((IBM.Data.DB2.DB2Connection)this.DbConnectionInst, ProviderFeature.ZOS_BinaryDataTypes.ToString().ToUpperInvariant()))
-            {
-                ListOfDataTypeFeatures.Add(VSDataType.SQL_TYPE_BINARY, SupportEnum.enumSupported);
-                ListOfDataTypeFeatures.Add(VSDataType.SQL_TYPE_VARBINARY, SupportEnum.enumSupported);
-            }
-            #endregion
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.UDB).TraceInfo);
-        }
-        /// <summary>
-        /// No session commands are produced, so both out commands are always null. The debug
-        /// session is identified only through client information on the connection.
-        /// </summary>
-        public override void InitializeDebug(int sessionID, out VSCommand setSessionCommand, out VSCommand cleanupSessionCommand,
-            out string daemonHost, out ushort daemonPort)
-        {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.UDB).TraceInfo);
-            daemonHost = null;
-            daemonPort = 0;
-            setSessionCommand = null;
-            cleanupSessionCommand = null;
-            // Get the daemon host
-            if (!UserSettingsUtil.getDebugDaemonHost(out daemonHost))
-            {
-                // Stored user settings take precedence, and the defaults apply only when a setting
-                // cannot be read.
-                daemonHost = DebuggingSettings.DefaultDaemonHost;
-            }
-            // Get the daemon port
-            if (!UserSettingsUtil.getDebugDaemonPort(out daemonPort))
-            {
-                daemonPort = DebuggingSettings.DefaultDaemonPort;
-            }
-            // set appInfo
-            String applicationInformation = "DB2DEBUGD-" + daemonHost + ":" + daemonPort;
-            String workstation = "SESSION-" + sessionID;
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UDB).TraceInfo, "applicationInformation=" + applicationInformation);
-            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.UDB).TraceInfo, "workstation=" + workstation);
-            VsaiDB2Trace.FncData(673, 1, "applicationInformation=" + applicationInformation);
-            VsaiDB2Trace.FncData(673, 2, "workstation=" + workstation);
-            ((IBM.Data.DB2.DB2Connection)this.DbConnectionInst).ClientApplicationInformation = applicationInformation;
-            ((IBM.Data.DB2.DB2Connection)this.DbConnectionInst).ClientWorkStation = workstation;
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.UDB).TraceInfo);
-        }
-
-        /// <summary>
-        /// Initializes specific features for zSeries
-        /// </summary>
-        public override void SignUpFeatureList()
-        {
-            base.SignUpFeatureList();
-
-            // These settings run after the base list, so they override any base value for the same
-            // feature.
-            base.ListOfFeatures.SetFeature(ProviderFeature.Database_RequiresLookup, SupportEnum.enumSupported);
-            base.ListOfFeatures.SetFeature(ProviderFeature.Instances_DomainInstance, SupportEnum.enumSupported);
-            base.ListOfFeatures.SetFeature(ProviderFeature.Instances_Locales, SupportEnum.enumSupported);
-            base.ListOfFeatures.SetFeature(ProviderFeature.Instances_CharacterSets, SupportEnum.enumSupported);
-
-            base.ListOfFeatures.SetFeature(ProviderFeature.Data_ChangeWellPreserved, SupportEnum.enumNotSupported);
-            base.ListOfFeatures.SetFeature(ProviderFeature.Data_EBCDICInputMask, SupportEnum.enumNotSupported);
-
-
-            base.ListOfFeatures.SetFeature(ProviderFeature.Tables_IndexPriviledge, SupportEnum.enumNotSupported);
-
-            base.ListOfFeatures.SetFeature(ProviderFeature.Routine_IsDeterministicPropertyOptional, SupportEnum.enumSupported);
-
-            base.ListOfFeatures.SetFeature(ProviderFeature.Security_OptionalSecCDDB2UserId, SupportEnum.enumSupported);
-
-            base.ListOfFeatures.SetFeature(ProviderFeature.Data_TruncateTable, SupportEnum.enumSupported);
-        }
-        ///<summary>
-        /// Initializes InitializeFeatureList
-        /// </summary>
-        protected override void InitializeFeatureList()
-        {
-            VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.UDB).TraceInfo);
-            base.InitializeFeatureList();
-
-            #region Build Equivalent Types
-
-            // Each key maps to the types it may be treated as equivalent to, itself included. The
-            // mapping is one-directional. For example, SMALLINIT maps to INTEGER, DECIMAL and
-            // FLOAT, but FLOAT maps only to itself.
-            List<String> lstTmp = new List<String>();
-            lstTmp.Add(VSDataType.SQL_TYPE_SMALLINIT);
-            lstTmp.Add(VSDataType.SQL_TYPE_INTEGER);
-            lstTmp.Add(VSDataType.SQL_TYPE_DECIMAL);
-            lstTmp.Add(VSDataType.SQL_TYPE_FLOAT);
-            // ContainsKey guards keep any entry the base already registered, so these lists never
-            // replace it.
-            if (!ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_SMALLINIT))
-            {
-                ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_SMALLINIT, lstTmp);
-            }
-
-            lstTmp = new List<String>();
-            lstTmp.Add(VSDataType.SQL_TYPE_INTEGER);
-            lstTmp.Add(VSDataType.SQL_TYPE_DECIMAL);
-            lstTmp.Add(VSDataType.SQL_TYPE_FLOAT);
-            if (!ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_INTEGER))
-            {
-                ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_INTEGER, lstTmp);
-            }
-
-            lstTmp = new List<String>();
-            lstTmp.Add(VSDataType.SQL_TYPE_SMALLINIT);
-            lstTmp.Add(VSDataType.SQL_TYPE_INTEGER);
-            lstTmp.Add(VSDataType.SQL_TYPE_DECIMAL);
-            lstTmp.Add(VSDataType.SQL_TYPE_FLOAT);
-            if (!ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_DECIMAL))
-            {
-                ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_DECIMAL, lstTmp);
-            }
-
-            lstTmp = new List<String>();
-            lstTmp.Add(VSDataType.SQL_TYPE_FLOAT);
-            if (!ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_FLOAT))
-            {
-                ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_FLOAT, lstTmp);
-            }
-
-            lstTmp = new List<String>();
-            lstTmp.Add(VSDataType.SQL_TYPE_VARCHAR);
-            lstTmp.Add(VSDataType.SQL_TYPE_CHAR);
-            if (!ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_VARCHAR))
-            {
-                ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_VARCHAR, lstTmp);
-            }
-
-            lstTmp = new List<String>();
-            lstTmp.Add(VSDataType.SQL_TYPE_VARCHAR);
-            lstTmp.Add(VSDataType.SQL_TYPE_CHAR);
-            if (!ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_CHAR))
-            {
-                ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_CHAR, lstTmp);
-            }
-
-            lstTmp = new List<String>();
-            lstTmp.Add(VSDataType.SQL_TYPE_GRAPHIC);
-            lstTmp.Add(VSDataType.SQL_TYPE_VARGRAPHIC);
-            if (!ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_GRAPHIC))
-            {
-                ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_GRAPHIC, lstTmp);
-            }
-
-            lstTmp = new List<String>();
-            lstTmp.Add(VSDataType.SQL_TYPE_GRAPHIC);
-            lstTmp.Add(VSDataType.SQL_TYPE_VARGRAPHIC);
-            if (!ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_VARGRAPHIC))
-            {
-                ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_VARGRAPHIC, lstTmp);
-            }
-            #endregion
-            // Any exception from adding BIGINT is ignored, so feature initialization still
-            // completes and the trace exit runs.
-            try
-            {
-                ListOfDataTypeFeatures.Add(VSDataType.SQL_TYPE_BIGINT, SupportEnum.enumSupported);
-            }
-            catch
-            {
-            }
-            // The trace exit pairs with the enter above and is reached on every path, because the
-            // only throwing call is guarded.
-            VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.UDB).TraceInfo);
-        }
-        #endregion
+      }
+      catch (Exception e)
+      {
+        errorMessage = e.Message;
+      }
+
+      return Error;
     }
+
+    /// <summary>
+    /// Takes one of two paths. When config mentions OS390OPTIONS, the command text is treated as a
+    /// procedure statement and sent to the build utility; the result is -1 if it names no procedure
+    /// and 0 otherwise. Any other config runs the command directly and returns its own result.
+    /// config must be non-null, since Contains is called on it first.
+    /// </summary>
+    protected override int ExecuteCommand(VSCommand vsCmd, string config)
+    {
+      if (config.Contains("OS390OPTIONS")) // in this case, we will self format the call to the stored proc.
+      {
+        DataSet ds = null;
+        bool bExecuted = false;
+
+        // The untouched text goes to executeDebugOrBuild, which parses it again; the copy parsed
+        // here only serves to reject statements that name no procedure.
+        string sqlStatement = vsCmd.DbCommandInst.CommandText;
+
+        String strCommandText = String.Copy(sqlStatement);
+        SPBuildOptions bldOption = SPBuildOptions.NONE;
+        if (!determineBuildType(ref strCommandText, ref bldOption))
+          return -1;
+
+        // The flag is instance state. It is cleared only after a probe succeeds, so a failed probe
+        // is repeated on the next build.
+        if (bTestForBuildUtility)
+        {
+          XmlDocument xmlDoc = null;
+          xmlDoc = new XmlDocument();
+          xmlDoc.XmlResolver = null;
+          xmlDoc.LoadXml(config);
+
+          // The probe passes no SQL and no procedure name. executeSQL390 allows that only for
+          // QUERYLEVEL, so the utility receives an empty name and empty source.
+          ds = executeSQL390(vsCmd, null, null, xmlDoc, SPBuildOptions.QUERYLEVEL);
+
+          // A rejected probe raises the result set's XML as the exception text, or the general
+          // error text when no data set came back.
+          if (!isValidBuildUtilityResult(vsCmd))
+          {
+            if (ds == null)
+              throw new System.Exception(CNLS.loadString("GeneralError"));
+
+            throw new System.Exception(ds.GetXml());
+          }
+
+          bTestForBuildUtility = false;
+          VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, bTestForBuildUtility.ToString()); 
+        }
+
+        ds = null;
+        // This returns false both when the statement cannot be parsed and when the utility's
+        // return code is rejected; ds holds the utility's result only when the call was actually
+        // made.
+        if (!executeDebugOrBuild(vsCmd, sqlStatement, config, out ds, ref bExecuted))
+        {
+          if (ds != null)
+          {
+            // Error text collected from the result rows becomes the exception message, so a
+            // rejected build reaches the caller as an exception, not as a return code.
+            string sArgs = createScriptError(ds);
+
+            if (StringHelper.HasValue(sArgs))
+              throw new System.Exception(sArgs);
+
+            // Without error text the result's XML is traced and thrown.
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, ds.GetXml());
+            throw new System.Exception(ds.GetXml());
+          }
+        }
+
+        // 0 is also returned when the code was rejected without a result.
+        return 0;
+      }
+      else // Original call has entered the parameters on their own.
+      {
+        // On the direct path the command must carry non-empty text; otherwise ArgumentException is
+        // thrown.
+        if (vsCmd == null || vsCmd.DbCommandInst == null)
+          throw new System.ArgumentException("ExecuteCommand");
+
+        if (vsCmd.DbCommandInst.CommandText == null || vsCmd.DbCommandInst.CommandText.Length == 0)
+          throw new System.ArgumentException("ExecuteCommand");
+
+        bool bIsDebugMode = isDebugMode(config);
+
+        int irtCode;
+        VSCommand tempSetCmd;
+        VSCommand tempUnsetCmd;
+
+        try
+        {
+          if (bIsDebugMode)
+          {
+            try
+            {
+              // The mode is set inside the command's own transaction so that it applies to the
+              // statement that follows. A failure is only traced, and the command still runs.
+              tempSetCmd = base.CreateCommand("SET CURRENT DEBUG MODE ALLOW");
+              tempSetCmd.DbCommandInst.CommandType = CommandType.Text;
+              tempSetCmd.DbCommandInst.Transaction = vsCmd.DbCommandInst.Transaction;
+              tempSetCmd.ExecuteCommand();
+            }
+            catch (VSCommandException sce)
+            {
+              VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, sce.ToString());
+            }
+          }
+
+          irtCode = vsCmd.ExecuteCommand();  
+        }
+        finally
+        {
+          // DISALLOW runs in finally on every call, including calls not in debug mode and calls
+          // where the command threw, so debug mode is reset after each command. Its own failure is
+          // only traced.
+          try
+          {
+            // Turn off debug mode
+            tempUnsetCmd = base.CreateCommand("SET CURRENT DEBUG MODE DISALLOW");
+            tempUnsetCmd.DbCommandInst.CommandType = CommandType.Text;
+            tempUnsetCmd.DbCommandInst.Transaction = vsCmd.DbCommandInst.Transaction;
+            tempUnsetCmd.ExecuteCommand();
+          }
+          catch (VSCommandException sce)
+          {
+            VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, sce.ToString());
+          }
+        }
+       
+        return irtCode;
+      }
+    }
+
+    #region build with session options
+    /// <summary>
+    /// Runs a script through a synchronous TaskExecuteScript, with config extended by the session's
+    /// stored OS390OPTIONS. A null or empty script throws ArgumentException. A null or empty config
+    /// skips the task and uses base.ExecuteScript(script). The task's text result is returned, and
+    /// any exception during merging or running is swallowed and yields null.
+    /// </summary>
+    public override String ExecuteScript(String script, String config)
+    {
+      if (script == null)
+        throw new System.ArgumentException("ExecuteScript");
+
+      if (script.Length == 0)
+        throw new System.ArgumentException("ExecuteScript");
+
+      if (config == null || config.Length == 0)
+        return base.ExecuteScript(script);
+
+      string txrt = null;
+      String cfg = config;
+
+      try
+      {
+        string cfgOLDConfig = base.GetXml();
+
+        if (cfgOLDConfig != null && cfgOLDConfig.Length > 0)
+        {
+          XmlDocument doc = new XmlDocument();
+          doc.XmlResolver = null;
+          doc.LoadXml(cfgOLDConfig);
+
+          XmlNode SPOptions = doc.DocumentElement.SelectSingleNode("OS390OPTIONS");
+
+          if (SPOptions != null)
+          {
+            XmlDocument configXml = new XmlDocument();
+            XmlDeclaration declaration = configXml.CreateXmlDeclaration("1.0", "UTF-16", String.Empty);
+
+            if (declaration != null)
+            {
+              configXml.AppendChild(declaration);
+
+              XmlNode configRootNode = configXml.CreateNode(XmlNodeType.Element, CacheElem.CONFIG.ToString(), String.Empty);
+              configXml.AppendChild(configRootNode);
+
+              XmlNode newOptionsNode = configXml.ImportNode(SPOptions, true);
+              if (newOptionsNode != null)
+              {
+                configXml.DocumentElement.AppendChild(newOptionsNode);
+
+                // The merge is textual. OuterXml reads as the declaration plus
+                // <CONFIG><OS390OPTIONS>..</OS390OPTIONS></CONFIG>; skipping the 8 characters of
+                // <CONFIG> leaves the options node and the closing tag. That text replaces
+                // everything from the last </CONFIG> in config, so <CONFIG><X/></CONFIG> becomes
+                // <CONFIG><X/><OS390OPTIONS>..</OS390OPTIONS></CONFIG>.
+                int nPos = configXml.OuterXml.IndexOf("<CONFIG>");
+
+                if (nPos >= 0)
+                {
+                  string newConfigXml = configXml.OuterXml.Substring(nPos + 8, configXml.OuterXml.Length - nPos - 8);
+                  // A config without </CONFIG> makes LastIndexOf return -1, so Substring throws
+                  // and the method returns null.
+                  cfg = config.Substring(0, config.LastIndexOf("</CONFIG>")) + newConfigXml;
+                }
+              }
+            }
+          }
+        }
+
+        TaskServerDataAccess tsda = new TaskServerDataAccess();
+        // RunSync fills txrt; a null task leaves txrt null.
+        TaskExecuteScript task = tsda.createTaskExecuteScript(script, cfg, VSServiceProvider.TaskManagerInst, this);
+        if (task != null)
+          task.RunSync(out txrt);
+      }
+      catch (Exception)
+      {
+      }
+
+      return txrt;
+    }
+
+    /// <summary>
+    /// The cast selects the (String, String) overload, so after its argument checks the null config
+    /// sends the script to base.ExecuteScript(script).
+    /// </summary>
+    public override String ExecuteScript(String script)
+    {
+      return this.ExecuteScript(script, (string)null);
+    }
+    #endregion
+
+    #region help function for error message construction
+    /// <summary>
+    /// Builds one message from a result DataSet. It starts with a header line, then for each row
+    /// element of the set's XML adds the element name, " : " and each child's text on its own line.
+    /// Returns null when Error is null or its XML does not parse.
+    /// </summary>
+    private String createScriptError(DataSet Error)
+    {
+      String sArgs = null;
+
+      if (Error != null)
+      {
+        XmlDocument doc = new XmlDocument();
+
+        if (XmlHelper.ToXmlDoc(Error.GetXml(), out doc))
+        {   
+          XmlNodeList xnl = doc.DocumentElement.ChildNodes;
+
+          if (xnl != null)
+          {
+            sArgs = CNLS.loadString("SeeErrorDetails") + "\r\n"; 
+
+            foreach (XmlNode node1 in xnl)
+            {
+              // For example, <OUTPUT><RC>8</RC><ERRMSG>bad</ERRMSG></OUTPUT> yields "OUTPUT : 8",
+              // then "bad" on the next line.
+              string sNodeText = node1.Name + " : ";
+
+              foreach (XmlNode node2 in node1.ChildNodes)
+              {
+                // An empty ERRMSG clears the text collected so far for that row, but children
+                // after it are still appended. A row left empty is dropped.
+                if (String.Compare(CacheElem.ERRMSG.ToString(), node2.Name) == 0 && !StringHelper.HasValue(node2.InnerText))
+                  sNodeText = "";
+                else
+                  sNodeText += node2.InnerText + "\r\n";
+              }
+
+              if (StringHelper.HasValue(sNodeText))
+                sArgs += sNodeText;
+            }
+          }
+        } // if (XmlHelper.ToXmlDoc(
+      } // if (Error != null)
+
+      return sArgs;
+    }
+    #endregion
+
+    #region Script parsing functions and build type flag.
+    /// <summary>
+    /// Finds the statement kind and reduces sSqlStatement to the procedure name, returning true
+    /// only when a name was extracted. CREATE gives BUILD, DROP gives DESTROY, and ALTER gives
+    /// ALTER_REBUILD but succeeds only in the form "ALTER ...;CREATE PROCEDURE name". Other
+    /// statements leave buildType unchanged. Keywords match case-insensitively but must be followed
+    /// by a space, and any exception returns false.
+    /// </summary>
+    private bool determineBuildType(ref String sSqlStatement, ref SPBuildOptions buildType)
+    {
+      bool irtCode = false;
+      char[] delimiterChars = { ' ' };
+      string[] sKeyWords = null;
+
+      try
+      {
+        if (sSqlStatement == null || sSqlStatement.Length == 0)
+          return irtCode;
+
+        sSqlStatement = sSqlStatement.Trim();
+        if (sSqlStatement.Length == 0)
+          return irtCode;
+
+        sKeyWords = sSqlStatement.Split(delimiterChars, 2);
+
+        if (sKeyWords[0].Length > 0)
+        {
+          if (String.Compare(sKeyWords[0], "CREATE", true) == 0)
+          {
+            buildType = SPBuildOptions.BUILD;
+            // "CREATE PROCEDURE S.P1 (IN A INT) ..." loses its 6 keyword characters here, and the
+            // extraction at the end turns the rest into "S.P1".
+            sSqlStatement = sSqlStatement.Substring(6);
+          }
+          else if (String.Compare(sKeyWords[0], "DROP", true) == 0) // Hit DESTROY Proc
+          {
+            // "DROP PROCEDURE S.P1" becomes "PROCEDURE S.P1" and then "S.P1". buildType is set
+            // before the name is checked, so "DROP TABLE T" sets DESTROY while still returning
+            // false.
+            sSqlStatement = sSqlStatement.Substring(4);
+            sSqlStatement = sSqlStatement.Trim();
+            if (sSqlStatement.Length > 0)
+              buildType = SPBuildOptions.DESTROY;
+          }
+          else if (String.Compare(sKeyWords[0], "ALTER", true) == 0)
+          {
+            buildType = SPBuildOptions.ALTER_REBUILD;
+
+            // The text after the first ';' is taken as the CREATE part, and Remove(0, 6) drops its
+            // first six characters as the keyword. For example, "ALTER PROCEDURE P ...;CREATE
+            // PROCEDURE P(...)" yields "P" here.
+            string[] sKeyWords1 = sSqlStatement.Split(new char[] { ';' });
+            if (sKeyWords1.Length > 1 && sKeyWords1[0].Length > 0 && sKeyWords1[1].Length > 0)
+            {
+              sSqlStatement = sKeyWords1[1].Trim();
+              sSqlStatement = sSqlStatement.Remove(0, 6);
+              irtCode = extractProcedureName(ref sSqlStatement, delimiterChars);
+            }
+          }
+        }
+
+        // For CREATE and DROP this performs the extraction. After a successful ALTER the statement
+        // is already a bare name, so this call returns false and irtCode stays true. An ALTER
+        // without the ";CREATE" part fails here because its text still starts with ALTER.
+        if (extractProcedureName(ref sSqlStatement, delimiterChars))
+          irtCode = true;
+      }
+      catch
+      {
+        irtCode = false;
+      }
+
+      return irtCode;  
+    } // determineBuildType function
+
+    /// <summary>
+    /// Accepts text whose first word is PROCEDURE, followed by a space, and cuts it down to the
+    /// name: everything up to the first space, newline or '(' after the keyword. The statement is
+    /// changed in place even when false is returned.
+    /// </summary>
+    private bool extractProcedureName(ref String sSqlStatement, char[] delimiterChars)
+    {
+      if (sSqlStatement.Length == 0)
+        return false;
+
+      sSqlStatement = sSqlStatement.Trim();
+      if (sSqlStatement.Length == 0)
+        return false;
+
+      string[] sKeyWords = sSqlStatement.Split(delimiterChars, 2);
+      if (String.Compare(sKeyWords[0], "PROCEDURE", true) != 0) // Not build command
+        return false;
+
+      sSqlStatement = sSqlStatement.Substring("PROCEDURE".Length);
+      if (sSqlStatement.Length == 0)
+        return false;
+
+      sSqlStatement = sSqlStatement.Trim();
+      if (sSqlStatement.Length == 0)
+        return false;
+
+      /* remove parms & body */
+      char[] eliminatableChars = {' ', '\n', '('};
+      // With no delimiter, or one at index 0, the remainder is kept whole. A trailing carriage
+      // return before a newline is removed by the Trim that follows.
+      int i = sSqlStatement.IndexOfAny(eliminatableChars);
+      if (i > 0)
+      {
+        sSqlStatement = sSqlStatement.Substring(0, i);
+        if (sSqlStatement.Length == 0)
+          return false;
+
+        sSqlStatement = sSqlStatement.Trim();
+        if (sSqlStatement.Length == 0)
+          return false;
+      }
+
+      return true;
+    }
+
+    /// <summary>
+    /// Reads the utility's return code from the thirteenth parameter and accepts 0, 4, or any value
+    /// from 1.15 to 1.21 inclusive. For example, "1.18" passes while "1.3" and "8" do not. The
+    /// command must hold exactly 13 parameters, otherwise the general error is thrown.
+    /// </summary>
+    private bool isValidBuildUtilityResult(VSCommand vsCmd)
+    {
+      TraceSwitch traceSwitch = VSTrace.GetTraceSwitch(VSComponent.CONNECTION);
+      VSTrace.EnterIf(traceSwitch != null && traceSwitch.TraceInfo); 
+      bool irt = false;
+
+      try
+      {
+        if (vsCmd == null)
+        {
+          VSTrace.WriteLineIf(traceSwitch != null && traceSwitch.TraceError, "vsCmd == null");
+          throw new System.ArgumentNullException("vsCmd");
+        }
+
+        if (vsCmd.DbCommandInst.Parameters.Count != 13)
+        {
+          VSTrace.WriteLineIf(traceSwitch != null && traceSwitch.TraceError, String.Format("Parameter count {0} is unexpected for z/OS build utility", vsCmd.DbCommandInst.Parameters.Count));
+          throw new System.Exception(CNLS.loadString("GeneralError"));
+        }
+
+        // Index 12 is the output parameter added last by executeSQL390. Convert.ToDecimal turns a
+        // null value into 0, which is accepted, and throws on DBNull or on text that is not a
+        // number.
+        Decimal result = Convert.ToDecimal(vsCmd.DbCommandInst.Parameters[12].Value, System.Globalization.CultureInfo.InvariantCulture);
+
+        if (result == 4m || result == 0m)
+          irt = true;
+        else if (result >= 1.15m)
+          irt = result <= 1.21m;
+        else
+          irt = false;
+      }
+      finally
+      {
+        VSTrace.ExitIf(traceSwitch != null && traceSwitch.TraceInfo);	
+      }	
+
+      return irt;
+    }
+    #endregion
+
+    #region handleWLMRefresh
+    /// <summary>
+    /// Calls SYSPROC.WLM_REFRESH on the given command for the named environment. It appends the
+    /// OUTPUT column of the first row of the OUTPUT table to errMessage, prefixed with a space, and
+    /// errMessage stays empty when no such row comes back. The command's text and parameters are
+    /// replaced and stay replaced; only CommandType is restored.
+    /// </summary>
+    public override void handleWLMRefresh(VSCommand vsCmd, string wlmEnvName, out string errMessage)
+    {
+      errMessage = "";
+      DataTable dt;
+      DataSet ds = null;
+      CommandType oldCommandType = vsCmd.DbCommandInst.CommandType;
+
+      vsCmd.DbCommandInst.CommandText = "SYSPROC.WLM_REFRESH";
+      vsCmd.DbCommandInst.CommandType = CommandType.StoredProcedure;
+      vsCmd.DbCommandInst.Parameters.Clear();
+
+      DB2Parameter p1 = new DB2Parameter();
+      p1.DB2Type = DB2Type.VarChar;
+      p1.Direction = ParameterDirection.Input;
+      p1.Value = wlmEnvName;
+      // The four parameters are positional: the environment name, an input of four blanks, a
+      // 120-character output message and an integer output.
+      p1.Size = 32;
+      vsCmd.DbCommandInst.Parameters.Add(p1);
+
+      DB2Parameter p2 = new DB2Parameter();
+      p2.DB2Type = DB2Type.VarChar;
+      p2.Size = 4;
+      p2.Direction = ParameterDirection.Input;
+      p2.Value = "    ";
+      vsCmd.DbCommandInst.Parameters.Add(p2);
+
+      DB2Parameter p3 = new DB2Parameter();
+      p3.DB2Type = DB2Type.VarChar;
+      p3.Size = 120;
+      p3.Direction = ParameterDirection.Output;
+      vsCmd.DbCommandInst.Parameters.Add(p3);
+
+      DB2Parameter p4 = new DB2Parameter();
+      p4.DB2Type = DB2Type.Integer;
+      p4.Direction = ParameterDirection.Output;
+      vsCmd.DbCommandInst.Parameters.Add(p4);
+
+      // convert from datatable to dataset 
+      dt = vsCmd.GetDataTable();
+      // A table that already belongs to a DataSet is used through that set, because Tables.Add
+      // throws for a table owned by another DataSet.
+      if (dt.DataSet != null)
+      {
+        ds = dt.DataSet;
+      }
+      else
+      {
+        ds = new DataSet();
+        ds.Tables.Add(dt);
+      }
+
+      if (ds != null)
+      {
+        if (ds.Tables.Count > 0)
+        {
+          if (ds.Tables["OUTPUT"] != null)
+          {
+            if (ds.Tables["OUTPUT"].Rows.Count > 0)
+            {
+              DataRow r = ds.Tables["OUTPUT"].Rows[0];
+              if (!r.IsNull("OUTPUT"))
+              {
+                errMessage = errMessage + " " + (string)r["OUTPUT"];
+              }
+            }
+          }
+        }
+      }
+
+      vsCmd.DbCommandInst.CommandType = oldCommandType;
+    }
+    #endregion
+
+    #region execute build utility
+    /// <summary>
+    /// Parses the statement again into a procedure name and build option. It switches BUILD and
+    /// ALTER_REBUILD to their debug variants when isDebugMode(config) is true, then calls the
+    /// utility with the full, unmodified statement. Returns false on empty input, an unparsed
+    /// statement or a rejected return code; bExecuted mirrors the result.
+    /// </summary>
+    private bool executeDebugOrBuild(VSCommand vsCmd, string sSqlStatement, string config, out DataSet ds, ref bool bExecuted)
+    {
+      bool b = false;
+      bExecuted = false;
+      ds = null;
+
+      if (String.IsNullOrEmpty(sSqlStatement))
+        return b;
+
+      if (String.IsNullOrEmpty(config))
+        return b;
+
+      // procName is a copy that determineBuildType shrinks to the bare name, while sSqlStatement
+      // keeps the source the build needs.
+      String procName = sSqlStatement;
+      SPBuildOptions bldOption = SPBuildOptions.NONE;
+
+      b = determineBuildType(ref procName, ref bldOption);
+      if (!b)
+        return b;
+
+      if (isDebugMode(config))
+      {
+        if (bldOption == SPBuildOptions.BUILD) // need to change build type for debugging
+          bldOption = SPBuildOptions.BUILD_DEBUG; 
+      }
+
+      if (isDebugMode(config))
+      {
+        if (bldOption == SPBuildOptions.ALTER_REBUILD) // need to change build type for debugging
+          bldOption = SPBuildOptions.ALTER_REBUILD_DEBUG;
+      }
+
+      // Passed in statement has been modified so will execute off the full copy of the statement.
+      b = executeSProutine(vsCmd, sSqlStatement, procName, config, bldOption, out ds);
+      if (b)
+        bExecuted = true;
+
+      return b;
+    }
+
+    /// <summary>
+    /// Loads config as XML, so a malformed string throws out of this method. It then calls the
+    /// utility through executeSQL390 and judges the result by the command's output parameter. Empty
+    /// sql, procName or config returns false with ds null.
+    /// </summary>
+    private bool executeSProutine(VSCommand vsCmd, String sql, String procName, String config, SPBuildOptions buildOptions, out DataSet ds)
+    {
+      ds = null;
+      bool hmm = false;
+
+      if (String.IsNullOrEmpty(sql))
+        return hmm;
+
+      if (String.IsNullOrEmpty(procName))
+        return hmm;
+
+      if (String.IsNullOrEmpty(config))
+        return hmm;
+
+      XmlDocument doc = null;
+      doc = new XmlDocument();
+      doc.XmlResolver = null;
+      doc.LoadXml(config);
+      ds = executeSQL390(vsCmd, sql, procName, doc, buildOptions);
+      hmm = isValidBuildUtilityResult(vsCmd);
+      return hmm;
+    }
+
+    /// <summary>
+    /// Builds and runs "CALL &lt;utility&gt;" with thirteen markers on vsCmd, replacing its
+    /// parameters, and returns the result as a DataSet. Returns null without calling for NONE, for
+    /// a missing procName unless the option is QUERYLEVEL, and for a build option without doc. The
+    /// utility name comes from the configuration's BUILD_UTILITY, then from the user settings, then
+    /// from DEFAULT_BUILD_UTILITY.
+    /// </summary>
+    public DataSet executeSQL390(VSCommand vsCmd, String sql, String procName, XmlDocument doc, SPBuildOptions buildOptions)
+    {
+      VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceInfo); 
+
+      DataSet rt = null;
+
+      if (buildOptions == SPBuildOptions.NONE)
+        return rt;
+
+      if (buildOptions != SPBuildOptions.QUERYLEVEL && String.IsNullOrEmpty(procName))
+        return rt;
+
+      bool bIsBuild = buildOptions == SPBuildOptions.BUILD || buildOptions == SPBuildOptions.REBUILD
+        || buildOptions == SPBuildOptions.BUILD_DEBUG || buildOptions == SPBuildOptions.ALTER_REBUILD
+        || buildOptions == SPBuildOptions.ALTER_REBUILD_DEBUG;
+
+      // a build needs the session options
+      if (bIsBuild && doc == null)
+        return rt;
+
+      DataConnZ conn = base.DataConn as DataConnZ;
+
+      // Do the generic stuff
+      string configOptionsNode = string.Concat(CacheElem.CONFIG.ToString(), "/", Options390.OS390OPTIONS.ToString(), "/");
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, configOptionsNode);
+
+      if (doc != null)
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, doc.OuterXml);
+
+      String txrt = null;
+
+      if (doc != null)
+        txrt = XmlHelper.GetValueAsString(doc, string.Concat(configOptionsNode, Options390.BUILD_UTILITY.ToString()));
+
+      String executeCMD = "CALL ";
+
+      if (!String.IsNullOrEmpty(txrt))
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, txrt);
+      else if (!UserSettings.TryGetBuildUtility(ref txrt) || String.IsNullOrEmpty(txrt))
+        txrt = DEFAULT_BUILD_UTILITY;
+
+      executeCMD += txrt;
+      executeCMD += " (?,?,?,?,?,?,?,?,?,?,?,?,?)";  // Order is important
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, executeCMD);
+
+      DbParameterCollection pc = vsCmd.DbCommandInst.Parameters;
+      pc.Clear();
+
+      // function
+      DB2Parameter p1 = new DB2Parameter();
+      p1.DB2Type = DB2Type.VarChar;
+      p1.Size = 20;
+      p1.Direction = ParameterDirection.Input;
+      // The enum member's name, such as BUILD_DEBUG or DESTROY, is the function argument the
+      // utility receives, so renaming an SPBuildOptions member changes what is sent.
+      p1.Value = buildOptions.ToString();
+
+      pc.Add(p1);
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, (string)p1.Value);
+
+      // procedure name
+      DB2Parameter p2 = new DB2Parameter();
+      p2.DB2Type = DB2Type.VarChar;
+      p2.Size = 27;
+      p2.Direction = ParameterDirection.Input;
+
+      // A name with a dot after its first character is sent as is. An unqualified name is prefixed
+      // with the connection's BuildOwner, or else its UserName, so "P1" with BuildOwner "ADM"
+      // becomes "ADM.P1". With neither set, the value is left unassigned.
+      if (String.IsNullOrEmpty(procName))
+        p2.Value = "";
+      else if (procName.IndexOf(".") > 0)
+        p2.Value = procName;
+      else if (!String.IsNullOrEmpty(conn.Options.BuildOwner))
+        p2.Value = string.Concat(conn.Options.BuildOwner, ".", procName);
+      else if (!String.IsNullOrEmpty(conn.UserName))
+        p2.Value = string.Concat(conn.UserName, ".", procName);
+
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, (string)p2.Value);
+      pc.Add(p2);
+
+      String alterStatement = null;
+
+      // The utility takes the ALTER and the CREATE separately. The form "alter procedure;CREATE
+      // ..." (lowercase prefix, matched exactly) just loses its 16-character prefix. Otherwise the
+      // text is split on the case-sensitive ";CREATE": "ALTER PROCEDURE P X;CREATE PROCEDURE
+      // P(...)" gives alterStatement "ALTER PROCEDURE P X" and sql "CREATE  PROCEDURE P(...)", and
+      // pieces past the second are not used. Without a split, sql goes whole and the alter
+      // statement is empty.
+      if (buildOptions == SPBuildOptions.ALTER_REBUILD || buildOptions == SPBuildOptions.ALTER_REBUILD_DEBUG)
+      {
+        String s;
+        s = ";CREATE";
+        if (sql.StartsWith("alter procedure" + s)) 
+        {
+          sql = sql.Substring(16);
+        }
+        else
+        {
+          string[] sTestDrop;
+          sTestDrop = sql.Split(new string[]{";CREATE"}, StringSplitOptions.RemoveEmptyEntries);    
+          if (sTestDrop != null)
+            if (sTestDrop.Length > 1)
+              if (sTestDrop[0].Length != 0 && sTestDrop[1].Length != 0)
+              { 
+                alterStatement = sTestDrop[0];
+                sql = "CREATE " + sTestDrop[1];
+              }
+        }
+      }
+
+      // procedure source
+      DB2Parameter p3 = new DB2Parameter();
+      p3.DB2Type = DB2Type.VarChar;
+      p3.Size = 32672;
+      p3.Direction = ParameterDirection.Input;
+
+      // Only build options send the source; DESTROY and QUERYLEVEL send an empty string.
+      if (bIsBuild)
+        p3.Value = sql;
+      else
+        p3.Value = "";
+
+      pc.Add(p3);
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, (string)p3.Value);
+
+      // bind options
+      DB2Parameter p4 = new DB2Parameter();
+      p4.DB2Type = DB2Type.VarChar;
+      p4.Size = 1024;
+      p4.Direction = ParameterDirection.Input;
+
+      // txrt is reused for each option lookup. An option that reads as null or empty is sent as an
+      // empty string.
+      if (doc != null)
+        txrt = XmlHelper.GetValueAsString(doc, string.Concat(configOptionsNode, Options390.BIND_OPTIONS.ToString()));
+
+      if (String.IsNullOrEmpty(txrt))
+        p4.Value = "";
+      else
+        p4.Value = txrt;
+
+      pc.Add(p4);
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, (string)p4.Value);
+
+      // compiler options
+      DB2Parameter p5 = new DB2Parameter();
+      p5.DB2Type = DB2Type.VarChar;
+      p5.Size = 225;
+      p5.Direction = ParameterDirection.Input;
+
+      if (doc != null)
+        txrt = XmlHelper.GetValueAsString(doc, string.Concat(configOptionsNode, Options390.COMPILE_OPTIONS.ToString()));
+
+      if (String.IsNullOrEmpty(txrt))
+        p5.Value = "";
+      else
+        p5.Value = txrt;
+
+      pc.Add(p5);
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, (string)p5.Value);
+
+      // precompiler options
+      DB2Parameter p6 = new DB2Parameter();
+      p6.DB2Type = DB2Type.VarChar;
+      p6.Size = 225;
+      p6.Direction = ParameterDirection.Input;
+
+      if (doc != null)
+        txrt = XmlHelper.GetValueAsString(doc, string.Concat(configOptionsNode, Options390.PRECOMPILE_OPTIONS.ToString()));
+
+      if (String.IsNullOrEmpty(txrt))
+        p6.Value = "";
+      else
+        p6.Value = txrt;
+
+      pc.Add(p6);
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, (string)p6.Value);
+
+      // prelink options
+      DB2Parameter p7 = new DB2Parameter();
+      p7.DB2Type = DB2Type.VarChar;
+      p7.Size = 225;
+      p7.Direction = ParameterDirection.Input;
+
+      if (doc != null)
+        txrt = XmlHelper.GetValueAsString(doc, string.Concat(configOptionsNode, Options390.PRELINK_OPTIONS.ToString()));
+
+      if (String.IsNullOrEmpty(txrt))
+        p7.Value = "";        
+      else
+        p7.Value = txrt;
+
+      pc.Add(p7);
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, (string)p7.Value);
+
+      // link options
+      DB2Parameter p8 = new DB2Parameter();
+      p8.DB2Type = DB2Type.VarChar;
+      p8.Size = 225;
+      p8.Direction = ParameterDirection.Input;
+
+      if (doc != null)
+        txrt = XmlHelper.GetValueAsString(doc, string.Concat(configOptionsNode, Options390.LINK_OPTIONS.ToString()));
+
+      if (String.IsNullOrEmpty(txrt))
+        p8.Value = "";
+      else
+        p8.Value = txrt;
+
+      pc.Add(p8);
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, (string)p8.Value);
+
+      // alter statement
+      DB2Parameter p9 = new DB2Parameter();
+      p9.DB2Type = DB2Type.VarChar;
+      p9.Size = 32672;
+      p9.Direction = ParameterDirection.Input;
+
+      if (alterStatement == null)
+        alterStatement = "";
+
+      p9.Value = alterStatement;
+      pc.Add(p9);
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, (string)p9.Value);
+
+      // source data set name
+      DB2Parameter p10 = new DB2Parameter();
+      p10.DB2Type = DB2Type.VarChar;
+      p10.Size = 80;
+      p10.Direction = ParameterDirection.Input;
+      // The source data set name is always sent empty.
+      p10.Value = "";
+
+      pc.Add(p10);
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, (string)p10.Value);
+
+      // build owner
+      DB2Parameter p11 = new DB2Parameter();
+      p11.DB2Type = DB2Type.VarChar;
+      p11.Size = 8;
+      p11.Direction = ParameterDirection.Input;
+
+      // Owner precedence: the connection's BuildOwner, then the BUILD_OWNER text from the
+      // configuration, then the user name, then empty. The configuration value is used only when
+      // doc holds a BUILD_OWNER node with content.
+      if (!String.IsNullOrEmpty(conn.Options.BuildOwner))
+        p11.Value = conn.Options.BuildOwner;
+      else if (doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER") != null && doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild != null)
+        p11.Value = doc.SelectSingleNode("CONFIG/OS390OPTIONS/BUILD_OWNER").FirstChild.Value;
+      else if (!String.IsNullOrEmpty(conn.UserName))
+        p11.Value = conn.UserName;
+      else
+        p11.Value = "";
+
+      pc.Add(p11);
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, (string)p11.Value);             
+
+      // build utility
+      DB2Parameter p12 = new DB2Parameter();
+      p12.DB2Type = DB2Type.VarChar;
+      p12.Size = 18;
+      p12.Direction = ParameterDirection.Input;
+
+      // Unlike the CALL target, this value falls back straight to DEFAULT_BUILD_UTILITY when the
+      // configuration has none; user settings are not consulted here.
+      if (doc != null)
+        txrt = XmlHelper.GetValueAsString(doc, string.Concat(configOptionsNode, Options390.BUILD_UTILITY.ToString()));
+
+      if (String.IsNullOrEmpty(txrt))
+        p12.Value = DEFAULT_BUILD_UTILITY;
+      else
+        p12.Value = txrt;
+
+      pc.Add(p12);
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, (string)p12.Value);
+
+      // OUT Parameters
+      DB2Parameter p13 = new DB2Parameter();
+      p13.DB2Type = DB2Type.VarChar;
+      p13.Size = 225;
+      // This is the only output parameter, at index 12, and after the call it holds the code
+      // checked by isValidBuildUtilityResult.
+      p13.Direction = ParameterDirection.Output;
+
+      pc.Add(p13);
+
+      vsCmd.DbCommandInst.CommandText = executeCMD;
+
+      DataTable dt = vsCmd.GetDataTable();
+
+      // This uses the same DataSet wrapping as handleWLMRefresh.
+      if (dt.DataSet != null)
+      {
+        rt = dt.DataSet;
+      }
+      else
+      {
+        rt = new DataSet();
+        rt.Tables.Add(dt);
+      }
+
+      if (rt != null)
+        VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceError, rt.GetXml());
+
+      VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION_UTILS).TraceInfo);
+
+      return rt;
+    }
+    #endregion
+
+    #region initialization
+    /// <summary>
+    /// Runs the base initialization first, then assigns the procedure and table folder providers
+    /// for this server level and a DataConnZ. executeSQL390 later reads that DataConnZ through
+    /// base.DataConn for BuildOwner and UserName.
+    /// </summary>
+    public override void InitializeConnection(VSProvider vsProvider, DbConnection dbConnection)
+    {
+      VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION).TraceInfo);
+
+      base.InitializeConnection(vsProvider, dbConnection);
+      procFolderProvider = new ProcedureZv9(this);
+      tablesFolderProvider = new TableZv9(this);
+      base.DataConn = new DataConnZ(this, "DB2", "09.01.0005");
+
+      VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION).TraceInfo);
+    }
+
+    /// <summary>
+    /// Writes the debug daemon's address and the session ID into the DB2 client information fields
+    /// of the connection. Host and port come from user settings, or else from the DebuggingSettings
+    /// defaults. With host "dbg", port 8000 and session 7, the fields read "DB2DEBUGD-dbg:8000" and
+    /// "SESSION-7". Both command outputs are always returned null, and a connection that is not a
+    /// DB2Connection makes the cast throw.
+    /// </summary>
+    public override void InitializeDebug(int sessionID, out VSCommand setSessionCommand, out VSCommand cleanupSessionCommand, out string daemonHost, out ushort daemonPort)
+    {
+      VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION).TraceInfo);
+
+      daemonHost = null;
+      daemonPort = 0;
+      setSessionCommand = null;
+      cleanupSessionCommand = null;
+
+      if (!UserSettings.TryGetDebugDaemonHost(ref daemonHost))
+        daemonHost = DebuggingSettings.DefaultDaemonHost;
+
+      if (!UserSettings.TryGetDebugDaemonPort(ref daemonPort))
+        daemonPort = DebuggingSettings.DefaultDaemonPort;
+
+      string applicationInformation = string.Format("DB2DEBUGD-{0}:{1}", daemonHost, daemonPort);
+      string workstation = string.Format("SESSION-{0}", sessionID);
+
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION).TraceInfo, string.Format("applicationInformation={0}", applicationInformation));
+      VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION).TraceInfo, string.Format("workstation={0}", workstation));
+
+      ((DB2Connection)base.DbConnectionInst).ClientApplicationInformation = applicationInformation;
+      ((DB2Connection)base.DbConnectionInst).ClientWorkStation = workstation;
+
+      VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION).TraceInfo);
+    }
+
+    /// <summary>
+    /// Starts from the base feature list, then marks the features this server level has or lacks.
+    /// For example, native SQL procedures are supported and external SQL procedures are not.
+    /// </summary>
+    public override void SignUpFeatureList()
+    {
+      base.SignUpFeatureList();
+
+      base.ListOfFeatures.SetFeature(ProviderFeature.NativeSQLProcedures, SupportEnum.Supported);
+      base.ListOfFeatures.SetFeature(ProviderFeature.XMLColumns, SupportEnum.Supported);
+      base.ListOfFeatures.SetFeature(ProviderFeature.DecFloatColumns, SupportEnum.Supported);
+      base.ListOfFeatures.SetFeature(ProviderFeature.BinaryColumns, SupportEnum.Supported);
+      base.ListOfFeatures.SetFeature(ProviderFeature.ExternalSQLProcedures, SupportEnum.NotSupported);
+      base.ListOfFeatures.SetFeature(ProviderFeature.ExternalSQLProcedureDebug, SupportEnum.NotSupported);
+      base.ListOfFeatures.SetFeature(ProviderFeature.TruncateTable, SupportEnum.Supported);
+      base.ListOfFeatures.SetFeature(ProviderFeature.WLMEnvironmentRequired, SupportEnum.NotSupported);
+      base.ListOfFeatures.SetFeature(ProviderFeature.MergeStatement, SupportEnum.Supported);
+      base.ListOfFeatures.SetFeature(ProviderFeature.InsteadOfTriggers, SupportEnum.Supported);
+      base.ListOfFeatures.SetFeature(ProviderFeature.IndexOnExpression, SupportEnum.Supported);
+      base.ListOfFeatures.SetFeature(ProviderFeature.Roles, SupportEnum.Supported);
+      base.ListOfFeatures.SetFeature(ProviderFeature.TrustedContexts, SupportEnum.Supported);
+      base.ListOfFeatures.SetFeature(ProviderFeature.CloneTables, SupportEnum.Supported);
+    }
+
+    /// <summary>
+    /// Adds type equivalence lists, each keyed by a type and naming the types accepted as
+    /// equivalent to it. It also registers DECFLOAT, XML and VARBINARY as supported data types. A
+    /// list is added only when its key is absent, so one already set by the base initialization is
+    /// kept.
+    /// </summary>
+    protected override void InitializeFeatureList()
+    {
+      VSTrace.EnterIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION).TraceInfo);
+
+      base.InitializeFeatureList();
+
+      List<string> smallIntTypes = new List<string>();
+      smallIntTypes.Add(VSDataType.SQL_TYPE_SMALLINIT);
+      smallIntTypes.Add(VSDataType.SQL_TYPE_INTEGER);
+      smallIntTypes.Add(VSDataType.SQL_TYPE_DECIMAL);
+      smallIntTypes.Add(VSDataType.SQL_TYPE_FLOAT);
+      if (!base.ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_SMALLINIT))
+        base.ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_SMALLINIT, smallIntTypes);
+
+      // The lists are not symmetric: SMALLINIT lists INTEGER, but INTEGER does not list SMALLINIT,
+      // and FLOAT lists only itself.
+      List<string> integerTypes = new List<string>();
+      integerTypes.Add(VSDataType.SQL_TYPE_INTEGER);
+      integerTypes.Add(VSDataType.SQL_TYPE_DECIMAL);
+      integerTypes.Add(VSDataType.SQL_TYPE_FLOAT);
+      if (!base.ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_INTEGER))
+        base.ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_INTEGER, integerTypes);
+
+      List<string> decimalTypes = new List<string>();
+      decimalTypes.Add(VSDataType.SQL_TYPE_SMALLINIT);
+      decimalTypes.Add(VSDataType.SQL_TYPE_INTEGER);
+      decimalTypes.Add(VSDataType.SQL_TYPE_DECIMAL);
+      decimalTypes.Add(VSDataType.SQL_TYPE_FLOAT);
+      if (!base.ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_DECIMAL))
+        base.ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_DECIMAL, decimalTypes);
+
+      List<string> floatTypes = new List<string>();
+      floatTypes.Add(VSDataType.SQL_TYPE_FLOAT);
+      if (!base.ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_FLOAT))
+        base.ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_FLOAT, floatTypes);
+
+      List<string> varcharTypes = new List<string>();
+      varcharTypes.Add(VSDataType.SQL_TYPE_VARCHAR);
+      varcharTypes.Add(VSDataType.SQL_TYPE_CHAR);
+      if (!base.ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_VARCHAR))
+        base.ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_VARCHAR, varcharTypes);
+
+      List<string> charTypes = new List<string>();
+      charTypes.Add(VSDataType.SQL_TYPE_VARCHAR);
+      charTypes.Add(VSDataType.SQL_TYPE_CHAR);
+      if (!base.ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_CHAR))
+        base.ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_CHAR, charTypes);
+
+      List<string> graphicTypes = new List<string>();
+      graphicTypes.Add(VSDataType.SQL_TYPE_GRAPHIC);
+      graphicTypes.Add(VSDataType.SQL_TYPE_VARGRAPHIC);
+      if (!base.ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_GRAPHIC))
+        base.ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_GRAPHIC, graphicTypes);
+
+      List<string> vargraphicTypes = new List<string>();
+      vargraphicTypes.Add(VSDataType.SQL_TYPE_GRAPHIC);
+      vargraphicTypes.Add(VSDataType.SQL_TYPE_VARGRAPHIC);
+      if (!base.ListOfEquivalentTypes.ContainsKey(VSDataType.SQL_TYPE_VARGRAPHIC))
+        base.ListOfEquivalentTypes.Add(VSDataType.SQL_TYPE_VARGRAPHIC, vargraphicTypes);
+
+      // If one of these Add calls throws, the remaining ones are skipped and the exception is
+      // discarded.
+      try
+      {
+        base.ListOfDataTypeFeatures.Add("DECFLOAT", SupportEnum.Supported);
+        base.ListOfDataTypeFeatures.Add("XML", SupportEnum.Supported);
+        base.ListOfDataTypeFeatures.Add(VSDataType.SQL_TYPE_VARBINARY, SupportEnum.Supported);
+      }
+      catch
+      {
+      }
+
+      VSTrace.ExitIf(VSTrace.GetTraceSwitch(VSComponent.CONNECTION).TraceInfo);
+    }
+    #endregion
+  }
 }

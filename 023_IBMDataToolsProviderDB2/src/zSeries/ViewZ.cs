@@ -1,320 +1,353 @@
-/*
- * Supplies catalog queries and DDL for views on the mainframe database. The queries join
- * SYSIBM.SYSVIEWS or SYSIBM.SYSCOLUMNS with SYSIBM.SYSTABLES, restricted to TYPE 'V'. Where the
- * generic filter is used, catalog columns are renamed inside a derived table called TEMP so the
- * filter can refer to tabschema and tabname. GetAlterDDL either drops and recreates a changed view
- * or, when nothing structural changed, emits grant and revoke statements. GetPrivilegesDDL reports
- * privilege errors through the generatedStatements field, which GetAlterDDL clears first and
- * checks last.
- */
 using System;
 using System.Data;
-using IBM.Data.Tools.BravoZa;
-using IBM.Data.Tools.Provider.Common;
+
 using IBM.Data.Tools.Utilities.Common;
-using System.Windows.Forms;
+using IBM.Data.Tools.Utilities;
+using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.BravoZa;
 
 namespace IBM.Data.Tools.Provider.DB2.zSeries
 {
-    // Tables view  class
-    public class ViewZ : VSViewDB2
+  public class ViewZ : VSViewDB2
+  {
+    #region Fields
+
+    private String validationErrors;
+
+    #endregion
+
+    #region Constructor
+    public ViewZ(VSConnection vsConnection)
+      : base(vsConnection)
     {
-        /// <summary>
-        /// Collects user-facing error text during one GetAlterDDL call. A non-empty value makes
-        /// that call throw.
-        /// </summary>
-        private string generatedStatements;
+    }
+    #endregion
 
-        public ViewZ(VSConnection vsConnection) : base(vsConnection)
-        {
-        }
+    // Doubles single quotes so a value can be placed inside an SQL string literal.
+    protected static string EscapeLiteral(string value)
+    {
+      if (value == null)
+        return null;
+      return value.Replace("'", "''");
+    }
 
-        public override VSCommand GetDbObject(string schemaName, string uniqueName)
-        {
-            string filter = null;
+    public override VSCommand GetDbObject(string schemaName, string uniqueName)
+    {
+      
+      //Get the Filter String
+      String filterStr = null;
+      if(Filter!=null)
+        filterStr =Filter.GetFilterString("SYSIBM.SYSVIEWS.CREATOR","SYSIBM.SYSVIEWS.NAME");
 
-            // The filter is written against qualified SYSVIEWS columns here because this query has
-            // no derived table.
-            if (Filter != null)
-            {
-                filter = Filter.GetFilterString("SYSIBM.SYSVIEWS.CREATOR", "SYSIBM.SYSVIEWS.NAME");
-            }
+      // An empty filter starts the WHERE clause; a non-empty one already holds it, so the join and
+      // type conditions are appended with AND instead.
+      if (filterStr == null || filterStr.Length == 0)
+        filterStr = " Where " +
+            "SYSIBM.SYSVIEWS.Creator= SYSIBM.SYSTABLES.Creator " +
+            "AND SYSIBM.SYSVIEWS.NAME =  SYSIBM.SYSTABLES.NAME " +
+            " AND SYSIBM.SYSTABLES.TYPE IN ('V') ";
+      else
+        filterStr += " and " +
+            "SYSIBM.SYSVIEWS.Creator= SYSIBM.SYSTABLES.Creator " +
+            "AND SYSIBM.SYSVIEWS.NAME =  SYSIBM.SYSTABLES.NAME " +
+            " AND SYSIBM.SYSTABLES.TYPE IN ('V') ";
 
-            // Whether or not the filter supplied a WHERE, the view-to-table join and the TYPE 'V'
-            // restriction are added, opened by WHERE or AND as needed.
-            if (filter == null || filter.Length == 0)
-                filter = " Where SYSIBM.SYSVIEWS.Creator= SYSIBM.SYSTABLES.Creator AND SYSIBM.SYSVIEWS.NAME =  SYSIBM.SYSTABLES.NAME  AND SYSIBM.SYSTABLES.TYPE IN ('V') ";
-            else
-                filter += " and SYSIBM.SYSVIEWS.Creator= SYSIBM.SYSTABLES.Creator AND SYSIBM.SYSVIEWS.NAME =  SYSIBM.SYSTABLES.NAME  AND SYSIBM.SYSTABLES.TYPE IN ('V') ";
+      // The schema and name are compared on both catalog tables as escaped literals, so a name
+      // containing a quote stays inside its literal.
+      filterStr += "AND SYSIBM.SYSVIEWS.CREATOR = '" + EscapeLiteral(schemaName) +
+            "'  and " +
+            " SYSIBM.SYSTABLES.Creator ='" + EscapeLiteral(schemaName) +
+            "'  AND SYSIBM.SYSVIEWS.NAME ='" + EscapeLiteral(uniqueName) +
+            "' and " +
+            "  SYSIBM.SYSTABLES.NAME = '" + EscapeLiteral(uniqueName) + "'";
 
-            // The exact schema and name are then required on both catalog tables, each quoted
-            // after EscapeLiteral doubles its apostrophes.
-            filter += "AND SYSIBM.SYSVIEWS.CREATOR = '" + EscapeLiteral(schemaName) +
-                      "'  and  SYSIBM.SYSTABLES.Creator ='" + EscapeLiteral(schemaName) +
-                      "'  AND SYSIBM.SYSVIEWS.NAME ='" + EscapeLiteral(uniqueName) +
-                      "' and   SYSIBM.SYSTABLES.NAME = '" + EscapeLiteral(uniqueName) + "'";
-
-            // RTRIM removes trailing blanks from the schema and view names in the result.
-            return GetSQLCommand(
-                "SELECT RTRIM(SYSIBM.SYSVIEWS.CREATOR) as TABSCHEMA, RTRIM(SYSIBM.SYSVIEWS.NAME) as TABNAME,  CHECK as VIEWCHECK, TEXT  AS TEXT, COLCOUNT, REMARKS  FROM SYSIBM.SYSVIEWS, SYSIBM.SYSTABLES " +
-                filter +
-                " ORDER BY TABNAME, TABSCHEMA");
-        }
-
-        public override VSCommand GetDbObject()
-        {
-            string filter = null;
-
-            // Is a schema name specified?
-            if (Filter != null)
-            {
-                filter = Filter.GetFilterString("tabschema", "tabname");
-            }
-
-            // TYPE 'V' keeps only views among the SYSTABLES rows.
-            if (filter == null || filter.Length == 0)
-                filter = " WHERE TYPE IN ('V') ";
-            else
-                filter += " AND TYPE IN ('V') ";
-
-
-            // The renamed columns exist only in the TEMP derived table, which is why the filter on
-            // tabschema and tabname can be applied to this query.
-            return GetSQLCommand(
-
-
-                "SELECT TABSCHEMA, TABNAME, TYPE, TBSPACE, REMARKS FROM " +
-                "(SELECT CREATOR AS TABSCHEMA, NAME AS TABNAME, TYPE, TSNAME AS TBSPACE, REMARKS FROM SYSIBM.SYSTABLES) AS TEMP " +
-                filter +
-           " ORDER BY TABNAME, TABSCHEMA");
-
-        }
-
-        /// <summary>
-        /// Customize DataTable before it is databound to the Server Explorer
-        /// This dataTable will be direct child of a database
-        /// </summary>
-        /// <param name="dt">The DataTable to be customized</param>
-        protected override void customizeVSDataTable(ref DataTable dt)
-        {
-            // A null table is treated as an argument error rather than skipped.
-            if (dt == null)
-                throw new ArgumentException("customizeVSDataTable");
-
-            // First, let the super class do its customizations.
-            base.customizeVSDataTable(ref dt);
-
-            // Add TEXT column
-            if (dt.Columns.Contains("TEXT") == false)
-            {
-                // TEXT is added only when absent, and every existing row then gets 0 in it. A
-                // table that already has a TEXT column is left as it is.
-                dt.Columns.Add("TEXT");
-
-                if ((dt.Columns.Contains("TEXT") == true))
-                {
-                    foreach (DataRow dr in dt.Rows)
-                    {
-                        dr["TEXT"] = 0;
-                    }
-
-                }
-            }
-
-        }
-
-        public override VSCommand GetDbObjectDetails()
-        {
-            string filter = null;
-
-            // Is a schema name specified?
-            if (Filter != null)
-                filter = Filter.GetFilterString("tabschema", "tabname");
-            // Without a Filter, the statement lists the columns of every view, because
-            // GetSQLStatementDB2 turns the null filter into an empty string.
-            return GetSQLCommand(GetSQLStatementDB2(filter));
-        }
-
-        public override VSCommand GetDbObjectDetails(string schemaName, string uniqueName)
-        {
-            if ((schemaName == null) || (schemaName.Length == 0) || (uniqueName == null) || (uniqueName.Length == 0))
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_DB2_Z).TraceError, "ArgumentException: GetDbObjectDetails");
-                throw new ArgumentException("GetDbObjectDetails");
-            }
-            // The filter names columns of the TEMP derived table, so it opens with WHERE. Quotes
-            // are doubled, so AB'C becomes 'AB''C'.
-            string filterClause = " where tabschema='" + EscapeLiteral(schemaName) +
-                                  "' and tabname = '" + EscapeLiteral(uniqueName) + "'";
-
-            return GetSQLCommand(GetSQLStatementDB2(filterClause));
-        }
-
-        public override VSCommand GetSourceSQL(string owner, string uniqueName)
-        {
-            // Returns the stored view text for one owner and name. The join and the TYPE 'V'
-            // condition exclude a table of the same name.
-            string filter = " where sysibm.systables.creator='" + EscapeLiteral(owner) +
-                            "' and sysibm.systables.name = '" + EscapeLiteral(uniqueName) + "' and SYSIBM.SYSVIEWS.Creator= SYSIBM.SYSTABLES.Creator AND SYSIBM.SYSVIEWS.NAME =  SYSIBM.SYSTABLES.NAME  AND SYSIBM.SYSTABLES.TYPE IN ('V') ";
-            return GetSQLCommand(
-
-            "SELECT TEXT FROM SYSIBM.SYSVIEWS,  SYSIBM.SYSTABLES " + filter
-            );
-        }
-
-
-        private string GetSQLStatementDB2(string filterClause)
-        {
-            if (filterClause == null)
-                filterClause = "";
-
-            // COLNO-1 makes column numbers zero-based, so a view's first column, catalog number 1,
-            // comes back as 0. FOR FETCH ONLY asks for a read-only cursor.
-            return
-
-            "SELECT TABSCHEMA, TABNAME, COLNO, COLNAME, TYPESCHEMA, TYPENAME, UDSCHEMA, LENGTH,SCALE, SOURCETYPEID, DATATYPEID, NULLS, REMARKS FROM " +
-            "(SELECT C.TBCREATOR AS TABSCHEMA, C.TBNAME AS TABNAME, COLNO-1 as COLNO, C.NAME AS COLNAME, TYPESCHEMA, TYPENAME, " +
-            "TYPESCHEMA AS UDSCHEMA, C.LENGTH AS LENGTH, C.SCALE AS SCALE, SOURCETYPEID, DATATYPEID, C.NULLS AS NULLS, C.KEYSEQ, C.REMARKS AS REMARKS " +
-            "FROM SYSIBM.SYSCOLUMNS C  JOIN SYSIBM.SYSTABLES T ON (C.TBCREATOR = T.CREATOR AND C.TBNAME = T.NAME AND T.TYPE IN ('V'))) AS TEMP " +
-
-            filterClause
-            + " ORDER BY TABSCHEMA, TABNAME, COLNO FOR FETCH ONLY";
-        }
-
-
-        public override string GetAlterDDL(IView oldObj, IView newObj)
-        {
-            string alterDDL = "";
-            string dropDDL = "";
-            string tmpDDL = "";
-            generatedStatements = "";
-            View originalView = oldObj as View;
-            View newView = newObj as View;
-
-            // Structural comparison runs only when the original view has a CreateStmt. Text is
-            // compared trimmed and upper-cased, so a change of case or outer whitespace alone
-            // causes no rebuild. Remarks are compared exactly, and names after trimming.
-            if (originalView.CreateStmt != null)
-            {
-                if ((originalView.Text.Trim().ToUpper() != newView.Text.Trim().ToUpper())
-                    || (originalView.Remarks != newView.Remarks)
-                    || (originalView.Name.Trim() != newView.Name.Trim()))
-                {
-                    // When the original has an empty name and the new view has one, the drop is
-                    // generated from the new object.
-                    if ((originalView.Name.Length == 0) && (newView.Name.Length > 0))
-                        oldObj = newObj;
-
-                    dropDDL = GetDropDDL(oldObj);
-                    alterDDL = GetAlterDDL(newObj);
-
-
-                   // BgenNewLine decides whether a line break separates the drop from the
-                   // recreate.
-                   if ( BgenNewLine )
-                        tmpDDL = dropDDL + "\r\n" + alterDDL;
-                   else
-                        tmpDDL = dropDDL + alterDDL;
-                }
-            }
-
-            // Privilege changes are generated only when no drop and recreate was produced.
-            if ((tmpDDL == null) || (tmpDDL.Trim() == ""))
-            {
-                string privilegesDDL = GetPrivilegesDDL(originalView, newView);
-                if (privilegesDDL != null && privilegesDDL.Trim().Length > 0)
-                    tmpDDL += "\n\r" + privilegesDDL;
-            }
-
-            // Privilege errors recorded by GetPrivilegesDDL are raised together with the partial
-            // DDL, so the caller gets both.
-            if ((generatedStatements != null) && (generatedStatements.Trim().Length != 0))
-            {
-                throw new VSCreateDDLException(this.generatedStatements, tmpDDL);
-            }
-            return tmpDDL;
-        }
-
-        /// <summary>
-        /// Asks the connection's trigger provider to compare the two trigger lists. Returns null
-        /// when the parent is not a DataConn, when there is no provider, or after a traced error.
-        /// </summary>
-        private string GetTriggerStatement(View originalView, View newView)
-        {
-            string tableTriggerDDL = null;
-            try
-            {
-                DataConn pDataConn = newView.Parent as DataConn;
-                if (pDataConn != null && pDataConn.VsConnInst != null)
-                {
-                    VSTrigger pVSTrigger = pDataConn.VsConnInst.TriggerObjectProvider;
-                    if (pVSTrigger != null)
-                    {
-                        tableTriggerDDL = pVSTrigger.GenerateAlterStatement(
-                            originalView.ListOfTriggers, newView.ListOfTriggers);
-                    }
-
-                }
-            }
-            catch (Exception e)
-            {
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_DB2_ZVMAIN).TraceError, e.StackTrace);
-            }
-            return tableTriggerDDL;
-        }
-
-        private string GetPrivilegesDDL(View originalView, View newView)
-        {
-            string tableGrantsDDL = "";
-
-            DataConn pDataConn = newView.Parent as DataConn;
-            try
-            {
-                // Grants are compared only when both views have privilege objects and the new one
-                // is non-empty; otherwise the result stays empty.
-                if (originalView.PrivilegeViewObject != null)
-                {
-                    if ((newView.PrivilegeViewObject != null) && (newView.PrivilegeViewObject.Count > 0))
-                    {
-                        VSPrivilege pVSPrivilege = pDataConn.VsConnInst.PrivilegeViewObjectProvider;
-                        if (pVSPrivilege != null)
-                        {
-                            tableGrantsDDL += pVSPrivilege.GetGrantRevokeStatement(
-                                originalView.PrivilegeViewObject, newView.PrivilegeViewObject, (IServerCore)newView);
-
-                        }
-                    }
-                }
-            }
-
-
-            catch (VSCreateDDLException e)
-            {
-                // A DDL exception with a message adds a localized heading and that message to
-                // generatedStatements, and keeps the exception's partial DDL as the result, which
-                // makes GetAlterDDL throw.
-                if ((e.Message != null) && (e.Message.Length != 0))
-                {
-                    generatedStatements += CNLS.loadString("USER_ERROR_PRIVILEGE_DEF") + "\r\n";
-                    generatedStatements += e.Message;
-                    tableGrantsDDL = e.DDL;
-                }
-            }
-            catch (Exception e)
-            {
-                // Any other exception is traced and recorded in generatedStatements, and whatever
-                // grant text was built so far, normally empty, is returned.
-                VSTrace.WriteLineIf(VSTrace.GetTraceSwitch(VSComponent.PROVIDER_DB2_ZVIEW).TraceError, e.StackTrace);
-                generatedStatements += CNLS.loadString("USER_ERROR_PRIVILEGE_DEF") + "\r\n";
-                generatedStatements += e.Message;
-            }
-            return tableGrantsDDL;
-        }
-
-        private static string EscapeLiteral(string value)
-        {
-            return (value == null) ? null : value.Replace("'", "''");
-        }
+      // Creator and name are right-trimmed because the catalog returns them padded with blanks.
+      return GetSQLCommand(
+        "SELECT RTRIM(SYSIBM.SYSVIEWS.CREATOR) as TABSCHEMA, RTRIM(SYSIBM.SYSVIEWS.NAME) as TABNAME, "+ 
+        " CHECK as VIEWCHECK, TEXT  AS TEXT,"+
+        " COLCOUNT, REMARKS " +
+        " FROM SYSIBM.SYSVIEWS, SYSIBM.SYSTABLES " +
+        filterStr +
+        " ORDER BY TABNAME, TABSCHEMA");
 
     }
+
+    public override VSCommand GetDbObject()
+    {
+            //Get the Filter String
+      String filterStr = null;
+      if(Filter!=null)
+        filterStr = Filter.GetFilterString("tabschema", "tabname");
+
+      // The type condition is appended after any user filter, so only views are listed.
+      if (filterStr == null || filterStr.Length == 0)
+        filterStr = " WHERE TYPE IN ('V') ";
+      else
+        filterStr += " AND TYPE IN ('V') ";
+
+
+      return GetSQLCommand("SELECT TABSCHEMA, TABNAME, TYPE, TBSPACE, REMARKS" +
+                         " FROM (SELECT CREATOR AS TABSCHEMA, " +
+						 "NAME AS TABNAME, " +
+                         "TYPE, TSNAME AS TBSPACE, REMARKS" +
+                         " FROM SYSIBM.SYSTABLES) AS TEMP " +
+            filterStr +
+            " ORDER BY TABNAME, TABSCHEMA");
+    }
+
+    protected internal override void customizeVSDataTable(ref DataTable dt)
+    {
+      // The table is modified through the reference, so a null table is rejected before the base
+      // class sees it.
+      if (dt == null)
+      {
+        System.ArgumentException ex = new System.ArgumentException("customizeVSDataTable");
+        throw ex;
+      }
+
+      base.customizeVSDataTable(ref dt);
+
+      // Add 'TEXT' column, if not exists.
+      if (dt.Columns["TEXT"] == null)
+      {
+        dt.Columns.Add("TEXT");
+        if (dt.Columns["TEXT"] != null)
+        {
+          foreach (DataRow row in dt.Rows)
+          {
+            // Rows that existed before the column was added get 0 rather than staying null.
+            row["TEXT"] = 0;
+          }
+        }
+      }
+
+
+    }
+
+    public override VSCommand GetDbObjectDetails()
+    {
+      //Get the Filter String
+      String filterStr = null;
+      if(Filter!=null)
+        filterStr = Filter.GetFilterString("tabschema", "tabname");
+
+      //Condition with this functions is put inside getSQLDetails
+      VsaiDB2Trace.FncData(662, 3, getSQLDetails(filterStr));
+      return GetSQLCommand(getSQLDetails(filterStr));
+    }
+
+
+    /// <summary>
+    /// Both names must be non-empty, because they form the only filter of the details query.
+    /// </summary>
+    public override VSCommand GetDbObjectDetails(
+        string schemaName,
+        string uniqueName)
+    {
+        // validate parameters
+      if (schemaName == null || schemaName.Length == 0 ||
+          uniqueName == null || uniqueName.Length == 0)
+      {
+        VSTrace.WriteLineIf(
+          VSTrace.GetTraceSwitch(VSComponent.ProviderCore).TraceError,
+          "ArgumentException: GetDbObjectDetails");
+        VsaiDB2Trace.FncData(662, 1, "ArgumentException: GetDbObjectDetails");
+        throw new ArgumentException("GetDbObjectDetails");
+      }
+
+      // construct filter string
+      string filterStr = 
+            " where " + 
+            "tabschema='" + EscapeLiteral(schemaName) + 
+            "' and tabname = '" + EscapeLiteral(uniqueName) + "'";
+
+      VsaiDB2Trace.FncData(662, 2, getSQLDetails(filterStr));
+      return GetSQLCommand(getSQLDetails(filterStr));
+    }
+    public override VSCommand GetSourceSQL(string owner, string uniqueName)
+    {
+      String filterStr = " where " +
+            "sysibm.systables.creator='" + EscapeLiteral(owner) +
+            "' and sysibm.systables.name = '" + EscapeLiteral(uniqueName) + "'" +
+            " and " +
+            "SYSIBM.SYSVIEWS.Creator= SYSIBM.SYSTABLES.Creator " +
+            "AND SYSIBM.SYSVIEWS.NAME =  SYSIBM.SYSTABLES.NAME " +
+            " AND SYSIBM.SYSTABLES.TYPE IN ('V') ";
+
+      return GetSQLCommand("SELECT TEXT FROM SYSIBM.SYSVIEWS, " +
+        " SYSIBM.SYSTABLES " +
+        filterStr);
+    }
+
+    private string getSQLDetails(String aFilter)
+    {
+            // A null filter becomes empty so the subquery is queried unfiltered.
+            if(aFilter==null)
+                aFilter="";
+
+            // COLNO is shifted down by one so column numbers start at zero. Only columns of
+            // objects of type 'V' are returned.
+            return "SELECT TABSCHEMA, TABNAME, COLNO, COLNAME," +
+                         " TYPESCHEMA, TYPENAME, UDSCHEMA, LENGTH,SCALE," +
+                         " SOURCETYPEID, DATATYPEID, NULLS, REMARKS" +
+                         " FROM (SELECT C.TBCREATOR AS TABSCHEMA, " +
+                         "C.TBNAME AS TABNAME, COLNO-1 as COLNO, C.NAME AS COLNAME, " +
+                         "TYPESCHEMA, TYPENAME, " +
+                         "TYPESCHEMA AS UDSCHEMA, C.LENGTH AS LENGTH, C.SCALE AS SCALE, " +
+                         "SOURCETYPEID, DATATYPEID, C.NULLS AS NULLS, " +
+                         "C.KEYSEQ, C.REMARKS AS REMARKS" +
+                         " FROM SYSIBM.SYSCOLUMNS C  JOIN SYSIBM.SYSTABLES T ON"+
+                         " (C.TBCREATOR = T.CREATOR AND C.TBNAME = T.NAME AND"+
+                         " T.TYPE IN ('V'))"+
+                        ") AS TEMP " +
+                        aFilter +
+                        " ORDER BY TABSCHEMA, TABNAME, COLNO FOR FETCH ONLY";
+    }
+
+    /**
+     *  constructs ALTER DDL for view
+     */
+    public override String GetAlterDDL(IView oldObj, IView newObj)
+    {
+
+        String drop = "";
+        String create = "";
+        String returnString = "";
+        // Cleared on every call because the privilege step appends to it.
+        validationErrors = "";
+
+        BravoZa.View oldView = oldObj as BravoZa.View;
+        BravoZa.View newView = newObj as BravoZa.View;
+
+        //Check if this is not a wizard create mode
+        if (oldView.SQL != null)
+        {
+
+            // A changed check option, schema or name cannot be altered in place, so the view is
+            // dropped and recreated; the check option is compared trimmed and case-insensitively.
+            if ((oldView.Checkoption.Trim().ToUpperInvariant() != newView.Checkoption.Trim().ToUpperInvariant()) ||
+                (oldView.SchemaName != newView.SchemaName) || (oldView.Name.Trim() != newView.Name.Trim()))
+            {
+                // When the old view has no name yet, the drop is generated from the new view
+                // instead.
+                if (oldView.Name.Length == 0 && newView.Name.Length > 0)
+                    oldObj= newObj;
+                drop = GetDropDDL(oldObj);
+                create = GetAlterDDL(newObj);
+                if (BgenNewLine)
+                    returnString = drop + "\r\n" + create;
+                else
+                    returnString = drop + create;
+            }
+        }
+
+
+            // Grants and revokes are only produced when no drop and create was generated.
+            if (returnString == null || returnString.Trim() == "")
+            {
+                //Add any sql to grant or revoke.
+                string PartialDDL = constructAlterPrivilegesSql(oldView, newView);
+
+                if (PartialDDL != null && (PartialDDL.Trim().Length > 0))
+                    returnString = returnString + "\n\r" + PartialDDL;
+            }
+             // Privilege errors collected during generation are raised together with the DDL built
+             // so far, so the caller receives both.
+             if (validationErrors != null && validationErrors.Trim().Length != 0)
+            {
+                VsaiDB2Trace.FncData(661, 1, validationErrors);
+                VsaiDB2Trace.FncData(661, 2, returnString);
+                throw new VSCreateDDLException(validationErrors, returnString);
+            }
+
+            VsaiDB2Trace.FncData(661, 3, returnString);
+            return returnString;
+    
+    }
+
+
+
+    /// <summary>
+    /// Generate alter statements for the triggers associated with view
+    /// </summary>
+    /// <param name="oldView">view with old name, schema(database), comments, etc</param>
+    /// <param name="newView">view with new name, schema(database), comments, etc</param>
+    private string generateAlterStatement_ForTriggers( BravoZa.View oldView,BravoZa.View newView)
+    {
+        string text = null;
+        try
+        {
+            DataConn oParent = newView.Parent as DataConn;
+            if (oParent != null && oParent.VsConnInst != null)
+            {
+                VSTrigger oTriggerProvider = oParent.VsConnInst.TriggerObjectProvider;
+                if (oTriggerProvider != null)
+                {
+                    text = oTriggerProvider.GenerateAlterStatement(oldView.ListOfTriggers, newView.ListOfTriggers);
+                }
+            }
+        }
+        catch (Exception e)
+        {
+            VSTrace.WriteLineIf(
+                VSTrace.GetTraceSwitch(VSComponent.ProviderTable).TraceError,
+                e.StackTrace);
+            VsaiDB2Trace.FncData(660, 1, e.StackTrace);
+        }
+        VsaiDB2Trace.FncData(660, 2, text);
+        return text;
+    }
+
+    /// <summary>
+    /// Generates any grant or revoke statements needed for privileges.
+    /// </summary>
+    /// <param name="oldView">view with old name, schema(database), comments, etc</param>
+    /// <param name="newView">view with new name, schema(database), comments, etc</param>
+    private String constructAlterPrivilegesSql(BravoZa.View oldView, BravoZa.View newView)
+    {
+        String ddl = "";
+        DataConn conn = newView.Parent as DataConn;
+        try
+        {
+            // Nothing is generated when the new view has no privileges.
+            if (oldView.ListOfPrivileges != null
+                && newView.ListOfPrivileges != null && newView.ListOfPrivileges.Count > 0)
+            {
+                VSPrivilege priv = conn.VsConnInst.PrivilegeViewObjectProvider;
+                if (priv != null)
+                {
+                    ddl += priv.GetGrantRevokeStatement(
+                        oldView.ListOfPrivileges, newView.ListOfPrivileges, newView);
+
+                }
+            }
+        }
+        catch (VSCreateDDLException vce)
+        {
+            // A validation failure keeps the partial DDL carried by the exception and records its
+            // message; an exception with an empty message is ignored and the DDL stays as it was.
+            if (vce.Message != null && vce.Message.Length != 0)
+            {
+                validationErrors += CNLS
+                    .loadString("USER_ERROR_PRIVILEGE_DEF") + "\r\n";
+                validationErrors += vce.Message;
+                ddl = vce.DDL;
+                VsaiDB2Trace.FncData(659, 1, validationErrors);
+            }
+        }
+        catch (Exception e)
+        {
+            VSTrace.WriteLineIf(
+                VSTrace.GetTraceSwitch(VSComponent.ProviderView).TraceError,
+                e.StackTrace);
+            VsaiDB2Trace.FncData(659, 2, e.StackTrace);
+            validationErrors += CNLS.loadString("USER_ERROR_PRIVILEGE_DEF") + "\r\n";
+            validationErrors += e.Message;
+        }
+        VsaiDB2Trace.FncData(659, 3, ddl);
+        return ddl;
+    }
+
+
+  }
 }

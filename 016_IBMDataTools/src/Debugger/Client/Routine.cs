@@ -1,48 +1,70 @@
 namespace IBM.Data.Tools.Debugger.Client
 {
+    using IBM.Data.Tools.db2psmd;
+    using IBM.Data.Tools.db2vdbg;
     using System;
+    using System.Reflection;
+    using System.Runtime.InteropServices;
 
-    [System.Runtime.InteropServices.ComVisible(false)]
-    public class Routine : IBM.Data.Tools.db2vdbg.IRoutine
+    /// <summary>
+    /// Routine is a read-only value holder for one routine. Every field is set once in the
+    /// constructor and only exposed through getters, so an instance never changes after it is
+    /// built.
+    /// </summary>
+    [ComVisible(false), Obfuscation(Exclude=true, ApplyToMembers=true, Feature="renaming")]
+    public class Routine : IRoutine
     {
-        string m_RID;
-        string m_Name;
-        string m_Schema;
-        string m_Specific;
+        private string m_Name;
+        private string m_RID;
+        private IBM.Data.Tools.db2psmd.RoutineType m_RoutineType;
+        private string m_Schema;
+        private string m_Specific;
+        private string m_SpecificSchema;
+        private string m_Version;
 
-        IBM.Data.Tools.CommandManagement.RoutineType m_RoutineType;
-        string m_SpecificSchema;
-        string m_Version;
-
-        public Routine(string rid, string specific, string name,
-            string schema, IBM.Data.Tools.CommandManagement.RoutineType type,
-            string specificSchema, string version)
+        /// <summary>
+        /// The parameter order (rid, specific, name, schema, type, specificSchema, version) differs
+        /// from the order of the fields and properties. Five of the parameters are strings, so
+        /// swapping specific and name, or schema and specificSchema, still compiles but stores the
+        /// wrong values. No argument is checked: null or empty strings are stored and returned as
+        /// given.
+        /// </summary>
+        public Routine(string rid, string specific, string name, string schema, IBM.Data.Tools.db2psmd.RoutineType type, string specificSchema, string version)
         {
-            m_RID = rid;
-            m_Name = name;
-            m_Specific = specific;
-            m_Schema = schema;
-
-            m_RoutineType = type;
-            m_SpecificSchema = specificSchema;
-            m_Version = version;
-        }
-
-        #region IBM.Data.Tools.db2vdbg.IRoutine members
-
-        public string RID
-        {
-            get
-            {
-                return m_RID;
-            }
+            this.m_RID = rid;
+            this.m_Name = name;
+            this.m_Specific = specific;
+            this.m_Schema = schema;
+            this.m_RoutineType = type;
+            this.m_SpecificSchema = specificSchema;
+            this.m_Version = version;
         }
 
         public string Name
         {
             get
             {
-                return m_Name;
+                return this.m_Name;
+            }
+        }
+
+        public string RID
+        {
+            get
+            {
+                return this.m_RID;
+            }
+        }
+
+        /// <summary>
+        /// This property returns the db2psmd RoutineType. The fully qualified name is needed
+        /// because the file also imports db2vdbg.
+        /// </summary>
+        public IBM.Data.Tools.db2psmd.RoutineType RoutineType
+        {
+            get
+            {
+                return this.m_RoutineType;
             }
         }
 
@@ -50,7 +72,7 @@ namespace IBM.Data.Tools.Debugger.Client
         {
             get
             {
-                return m_Schema;
+                return this.m_Schema;
             }
         }
 
@@ -58,15 +80,7 @@ namespace IBM.Data.Tools.Debugger.Client
         {
             get
             {
-                return m_Specific;
-            }
-        }
-
-        public IBM.Data.Tools.CommandManagement.RoutineType RoutineType
-        {
-            get
-            {
-                return m_RoutineType;
+                return this.m_Specific;
             }
         }
 
@@ -74,7 +88,7 @@ namespace IBM.Data.Tools.Debugger.Client
         {
             get
             {
-                return m_SpecificSchema;
+                return this.m_SpecificSchema;
             }
         }
 
@@ -82,10 +96,8 @@ namespace IBM.Data.Tools.Debugger.Client
         {
             get
             {
-                return m_Version;
+                return this.m_Version;
             }
         }
-
-        #endregion
     }
 }

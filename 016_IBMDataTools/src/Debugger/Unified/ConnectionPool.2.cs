@@ -1,247 +1,225 @@
 using System;
-using System.Data;
-using IBM.Data.Tools.db2vutlx;
-using IBM.Data.Tools.Debugger;
-using IBM.Data.Tools.Provider;
+using System.Data.Common;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+
 using IBM.Data.Tools.Provider.Common;
+using IBM.Data.Tools.Common;
+using System.Threading;
+using IBM.Data.Tools.Debugger;
+using IBM.Data.Tools.db2vdbgi;
+using IBM.Data.Tools.db2vutlx;
+using System.Windows.Forms;
+using DebugTaskStatus = IBM.Data.Tools.Debugger.TaskStatus;
 
 namespace IBM.Data.Tools.Debugger.Unified
 {
-  /// <summary>
-  /// This pool manages a single connection to database, and provides DebuggerCommandBuilder
-  /// objects in a thread safe manner to the rest of the code.
-  /// The only databse that is expected to use the pool is DB2 Universal Database. If other
-  /// databases are used in coming days. Suitable changes for DebuggerCommandBuilder
-  /// may be necessary. Then again the probability of adding new database is low since
-  /// this debugging experience was built as proof of concept with limited investment.
-  /// </summary>
-  [System.Reflection.Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = true),
-  System.Runtime.InteropServices.ComVisible(false)]
-  public class ConnectionPool : IDisposable
-  {
-    private const string fileName = "ConnectionPool.cs";
-    const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
-
-    private string m_connectionString;
-    private string m_invariantName;
-
-    private VSConnection m_vsConnection;
-    private System.Data.Common.DbConnection m_vsDbConnection;
-
     /// <summary>
-    /// Constructor. Prepares the pool for a particular database. ConnectionPool provides 
-    /// this DBCommandBuilder for further use.
+    /// connection
     /// </summary>
-    /// 
-    public ConnectionPool(String connectionString, String providerName)
+    [ComVisible(false)]
+    public class ConnectionPool : IDisposable
     {
-      Trace trc = new Trace("ConnectionPool.ConnectionPool", traceDebugger, 4, fileName);
+        private const string fileName = "ConnectionPool.cs";
+        private const TraceWriter.TraceCategory traceDebugger = TraceWriter.TraceCategory.Debugger;
+        String m_connectionString = null;
+        String m_invariantName = null;
+        VSConnection m_vsConnection = null;
+        DbConnection m_vsDbConnection = null;
+       
 
-      // The string is stored after this call, so NewConnection opens with the same string as the
-      // pooled connection.
-      DebuggerPackage.ConnectionStringWithPasswordFromConnectionStringWithoutPassword(providerName, ref connectionString);
-
-      m_connectionString = connectionString;
-      m_invariantName = providerName;
-      VSProviderFactory factory = new VSProviderFactory();
-
-      m_vsConnection = factory.CreateConnection(connectionString, providerName);
-      m_vsDbConnection = m_vsConnection.DbConnectionInst;
-      // Only Closed or Broken connections are opened here; Executing or Fetching asserts, and
-      // other states are left as they are.
-      if (m_vsDbConnection.State != ConnectionState.Open)
-      {
-        if ((m_vsDbConnection.State == ConnectionState.Executing) ||
-          (m_vsDbConnection.State == ConnectionState.Fetching))
+        /// <summary>
+        /// create a connection
+        /// <param name="connectionString"> connection used to inital a connection</param>
+        /// </summary>
+        
+        public ConnectionPool(string connectionString, string providerName)
         {
-          trc.assert(false, 0, "Unexpected connection state " + m_vsDbConnection.State);
+            TraceScope trace = new TraceScope("2155", TraceWriter.TraceCategory.Debugger, 4, LoggingCategory.ConnectionPool);
+
+            DebuggerPackage.ConnectionStringWithPasswordFromConnectionStringWithoutPassword(providerName, ref connectionString);
+
+            m_connectionString = connectionString;
+            m_invariantName = providerName;
+
+            VSProviderFactory factory = new VSProviderFactory();
+            m_vsConnection = factory.CreateConnection(connectionString, providerName);
+            m_vsDbConnection = this.m_vsConnection.DbConnectionInst;
+
+            if (m_vsDbConnection.State != System.Data.ConnectionState.Open)
+            {
+                switch (m_vsDbConnection.State)
+                {
+                    case System.Data.ConnectionState.Executing:
+                    case System.Data.ConnectionState.Fetching:
+                        trace.TraceLineEventF(false, 0, "Connection state is " + m_vsDbConnection.State);
+                        break;
+                    case System.Data.ConnectionState.Closed:
+                    case System.Data.ConnectionState.Broken:
+                        trace.TraceWithIndentF(0, "open connection");
+                        m_vsDbConnection.Open();
+                        break;
+                    default:
+                        break;
+                }
+            }
+
+            trace.TraceWithOutdentF(0, 0);
         }
-        else if (m_vsDbConnection.State == ConnectionState.Broken ||
-          m_vsDbConnection.State == ConnectionState.Closed)
+
+        ~ConnectionPool()
         {
-          trc.text(0, "Opening connection");
-          m_vsDbConnection.Open();
+            Dispose();
         }
-      }
-      trc.exit(0, 0);
-    }
 
-    ~ConnectionPool()
-    {
-      Dispose();
-    }
-
-    /// <summary>
-    /// Create a new Connection to the database. The connection string given to
-    /// constructor is used.
-    /// </summary>
-    /// 
-    public System.Data.Common.DbConnection NewConnection()
-    {
-      Trace trc = new Trace("ConnectionPool.NewConnection()", traceDebugger, 4, fileName);
-
-      System.Data.Common.DbConnection conn = null;
-      // Manual reset keeps the event signalled once set, so the polling loop cannot miss the
-      // signal between waits.
-      System.Threading.EventWaitHandle waitEvent = new System.Threading.EventWaitHandle(false, System.Threading.EventResetMode.ManualReset);
-      NewConnectionTask task = new NewConnectionTask(m_connectionString, waitEvent, m_invariantName);
-      ITaskManager taskmanager = DebuggerPackage.s_Instance.GetService<ITaskManager>();
-      taskmanager.AddTask(task);
-
-      // Poll and Wait until task is complete. However make sure that
-      // UI remains available either using the interval parameter for
-      // waitEvent or using this construct.
-      while (!waitEvent.WaitOne(100, true))
-      {
-        // Pumps pending window messages between 100 ms waits, so the UI keeps responding while the
-        // task opens the connection elsewhere.
-        System.Windows.Forms.Application.DoEvents();
-      }
-      waitEvent.Close();
-
-      // Only a Completed task yields a connection; any other status returns null, so callers must
-      // check for null.
-      if (task.status == TaskStatus.Completed)
-      {
-        conn = task.Connection;
-      }
-
-      // Exit value is 1 when a connection was obtained, 0 otherwise.
-      trc.exit(0, conn == null ? 0 : 1);
-      return conn;
-    }
-
-    /// <summary>
-    /// Exposes debugger command builder from the pooled connection.
-    /// </summary>
-    public DebuggerCommandBuilder GetCommandBuilder()
-    {
-      DebuggerCommandBuilder builder = null;
-
-      // Null when wrapping fails, because AttachConnection traces the exception and returns null.
-      VSConnection conn = AttachConnection(m_vsDbConnection);
-      if (conn != null)
-      {
-        builder = conn.GetDebuggerCommandBuilder();
-      }
-
-      return builder;
-    }
-
-    public void ReturnConnection(System.Data.Common.DbConnection connection)
-    {
-      Trace trc = new Trace("ConnectionPool.ReturnConnection", traceDebugger, 4, fileName);
-
-      if (connection != null)
-      {
-        if (connection.State == ConnectionState.Open)
+        /// <summary>
+        /// get a new connection, not in the same transaction
+        /// </summary>
+        /// <returns>a new connection, not in the same transaction</returns>
+        public DbConnection NewConnection()
         {
+            TraceScope trace = new TraceScope("2145", TraceWriter.TraceCategory.Debugger, 4, LoggingCategory.ConnectionPool);
 
-          // Debugging is turned off while the connection is still open, before Close.
-          if (connection is IBM.Data.DB2.DB2Connection)
-          {
-            ((IBM.Data.DB2.DB2Connection)connection).DebugOn = false;
-          }
+            DbConnection connection = null;
 
-          if (connection is IBM.Data.Informix.IfxConnection)
-          {
-            ((IBM.Data.Informix.IfxConnection)connection).DebugOn = false;
-          }
+            //启动新线程去连接数据库
+            EventWaitHandle eventWaitHandle = new EventWaitHandle(false, EventResetMode.ManualReset);
+            ConnectionTask openConnectionTask = new ConnectionTask(m_connectionString, eventWaitHandle);
 
-          // Close failures are traced and swallowed, so returning a connection does not throw from
-          // Close.
-          try
-          {
-            trc.text(0, "Closing connection");
-            connection.Close();
-            trc.text(0, "Connection closed");
-          }
-          catch (Exception e)
-          {
-            trc.error(0, e.ToString(), System.Runtime.InteropServices.Marshal.GetHRForException(e));
-          }
+            ITaskManager taskManager = DebuggerPackage.s_Instance.GetService<ITaskManager>();
+            taskManager.AddTask(openConnectionTask);
+
+            while (eventWaitHandle.WaitOne(100, true) == false)
+            {
+                Application.DoEvents();
+            }
+
+            if (openConnectionTask.Execute() == DebugTaskStatus.Completed)
+                connection = openConnectionTask.GetOpenConnection();
+
+            trace.TraceWithOutdentF(0, connection == null ? 0 : 1);
+
+            return (connection);
         }
-        else
+
+        /// <summary>
+        /// get VSCommandBuilder object
+        /// </summary>
+        /// <returns>VSCommandBuilder</returns>
+        public DebuggerCommandBuilder GetCommandBuilder()
         {
-          trc.text(0, "Connection cannot be closed because it is in state " + connection.State);
-          // A connection that is not Open is not closed now; unless it is already Closed,
-          // ReturnConnection runs again on its next state change.
-          connection.StateChange -= new StateChangeEventHandler(connection_StateChange);
-          if (connection.State != ConnectionState.Closed)
-          {
-            connection.StateChange += new StateChangeEventHandler(connection_StateChange);
-          }
+            DebuggerCommandBuilder vsCommandBuilder=null;
+
+            VSConnection vsConnection = AttachConnection(m_vsDbConnection);
+
+            if (vsConnection != null)
+                vsCommandBuilder = vsConnection.GetDebuggerCommandBuilder();
+
+            return vsCommandBuilder;
         }
-      }
 
-      trc.exit(0, 0);
+        /// <summary>
+        /// return a connection, roll back all transactions, set the deferred prepare off 
+        /// </summary>
+        /// <param name="connection"></param>
+        public void ReturnConnection(DbConnection connection)
+        {
+            TraceScope trace = new TraceScope("2156", TraceWriter.TraceCategory.Debugger, 4, LoggingCategory.ConnectionPool);
+
+            if (connection != null)
+                if (connection.State == System.Data.ConnectionState.Open)
+                {
+                    ((DB2.DB2Connection)connection).DebugOn = false;
+                    //since there are different kind of connections and different kind of 
+                    //DbConnection, so we try to closed it only, but do not dispose it.
+                    try
+                    {
+                        trace.TraceWithIndentF(0, "close connection");
+                        connection.Close();
+                        trace.TraceWithIndentF(0, "connection closed");
+                    }
+                    catch (Exception ex)
+                    {
+                        trace.TraceLineEventF(0, ex.ToString(), Marshal.GetHRForException(ex));
+                    }
+                }
+                else
+                {
+                    trace.TraceWithIndentF(0, "Connection state is " + connection.State);
+
+                    connection.StateChange += new System.Data.StateChangeEventHandler(connection_StateChange); 
+                }
+
+            trace.TraceWithOutdentF(0, 0);
+        }
+
+        void connection_StateChange(object sender, System.Data.StateChangeEventArgs e)
+        {
+            TraceScope trace = new TraceScope("2154", TraceWriter.TraceCategory.Debugger, 2, LoggingCategory.ConnectionPool);
+
+            DbConnection connection=sender as DbConnection;
+            if (connection != null)
+                ReturnConnection(connection);
+
+            trace.TraceWithOutdentF(0, 0);
+        }
+
+
+        /// <summary>
+        /// attach a VSConnection
+        /// </summary>
+        /// <param name="connection"></param>
+        /// <returns></returns>
+        public VSConnection AttachConnection(DbConnection connection)
+        {
+            TraceScope trace = new TraceScope("2159", TraceWriter.TraceCategory.Debugger, 2, LoggingCategory.ConnectionPool);
+
+            VSConnection vsConnection = null;
+            try
+            {
+                VSProviderFactory vsFactory = new VSProviderFactory();
+                VSProvider vsProvider = vsFactory.CreateProvider(this.m_invariantName);
+                vsConnection = vsProvider.CreateConnection(connection);
+            }
+            catch (Exception ex)
+            {
+                trace.TraceLineEventF(0, ex.ToString(), Marshal.GetHRForException(ex));
+            }
+
+            trace.TraceWithOutdentF(0, vsConnection == null ? 0 : 1);
+            return (vsConnection);
+        }//end of AttachConnection
+
+
+        /// <summary>
+        /// Dettach the connection
+        /// </summary>
+        public void DetachConnection()
+        {
+            TraceScope trace = new TraceScope("2150", TraceWriter.TraceCategory.Debugger, 2, LoggingCategory.ConnectionPool);
+
+             AttachConnection(m_vsDbConnection);
+
+             trace.TraceWithOutdentF(0, 0);
+        }//end of  DetachConnection
+
+
+        /// <summary>
+        /// Performs application-defined tasks associated with freeing, releasing, or resetting unmanaged resources.
+        /// </summary>
+        public void Dispose()
+        {
+            TraceScope trace = new TraceScope("2138", TraceWriter.TraceCategory.Debugger, 2, LoggingCategory.ConnectionPool);
+
+            if (m_vsDbConnection != null)
+            {
+                ReturnConnection(m_vsDbConnection);
+                m_vsDbConnection = null;
+                m_vsConnection = null;
+            }
+
+            trace.TraceWithOutdentF(0, 0);
+        }
+
     }
-
-    void connection_StateChange(object sender, StateChangeEventArgs e)
-    {
-      Trace trc = new Trace("ConnectionPool.connection_StateChange(object, StateChangeEventArgs)", traceDebugger, 2, fileName);
-
-      // Senders that are not a DbConnection are ignored.
-      System.Data.Common.DbConnection connection = sender as System.Data.Common.DbConnection;
-      if (connection != null)
-      {
-        connection.StateChange -= new StateChangeEventHandler(connection_StateChange);
-        ReturnConnection(connection);
-      }
-
-      trc.exit(0, 0);
-    }
-
-    public VSConnection AttachConnection(System.Data.Common.DbConnection connection)
-    {
-      Trace trc = new Trace("ConnectionPool.AttachConnection(DbConnection)", traceDebugger, 2, fileName);
-      VSConnection newConnection = null;
-
-      try
-      {
-        VSProviderFactory providerFactory = new VSProviderFactory();
-        VSProvider provider = providerFactory.CreateProvider(m_invariantName);
-        newConnection = provider.CreateConnection(connection);
-      }
-      catch (Exception e)
-      {
-        trc.error(0, e.ToString(), System.Runtime.InteropServices.Marshal.GetHRForException(e));
-      }
-
-      trc.exit(0, newConnection == null ? 0 : 1);
-
-      return newConnection;
-    }
-
-    public void DetachConnection()
-    {
-      Trace trc = new Trace("ConnectionPool.DetachConnection()", traceDebugger, 2, fileName);
-
-      AttachConnection(m_vsDbConnection);
-
-      trc.exit(0, 0);
-    }
-
-    #region IDisposable Members
-
-    public void Dispose()
-    {
-      Trace trc = new Trace("ConnectionPool.Dispose()", traceDebugger, 2, fileName);
-
-      // Fields are nulled after closing, so a later call, such as from the finalizer, does
-      // nothing.
-      if (m_vsDbConnection != null)
-      {
-        // Closing through ReturnConnection turns debugging off first.
-        ReturnConnection(m_vsDbConnection);
-
-        m_vsDbConnection = null;
-        m_vsConnection = null;
-      }
-
-      trc.exit(0, 0);
-    }
-
-    #endregion
-  }
 }

@@ -1,814 +1,606 @@
 using System;
-using System.Xml;
-using System.Text;
+using System.Data;
+using System.Data.Common;
+using System.Diagnostics;
 using System.Runtime.InteropServices;
-using System.Reflection;
-using System.Security;
-
-using Microsoft.VisualStudio.Shell;
-using Microsoft.VisualStudio.Shell.Interop;
-
-using IBM.Data.DB2;
-using IBM.Data.Informix;
-
-using IBM.Data.Tools.Debugger;
-
+using System.Xml;
 using IBM.Data.Tools.db2vutlx;
+
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.Provider.Common;
-using IBM.Data.Tools.Utilities.Common;
-
-
-using DbConnection = System.Data.Common.DbConnection;
-using DbTransaction = System.Data.Common.DbTransaction;
 
 namespace IBM.Data.Tools.Debugger.Unified
 {
-   /// <summary>
-   /// Routines to assist with sending debug request.
-   /// </summary>
-   [ComVisible(false)]
-   [Obfuscation(Feature = "renaming", Exclude = true, ApplyToMembers = true)]
-   public class UnifiedDebugger : IDisposable
-   {
-      private const string fileName = "Debugger.cs";
-      private const CTrace.traceComponents traceDebugger = CTrace.traceComponents.Debugger;
-
-      private uint m_RefCount = 0;
-
-      private VSCommand initializeClientCommand;
-      private VSCommand recvClientReportsCommand;
-      private VSCommand sendClientCommandsCommand;
-      private VSCommand sendClientRequestsCommand;
-      private VSCommand terminateClientCommand;
-      private ConnectionPool m_connectionPool;
-      private DbConnection m_connection;
-      private DbTransaction m_transaction;
-      private DebuggingSettings m_settings;
-      private DebuggerCommandBuilder m_commandBuilder;
-
-      public UnifiedDebugger(DebuggingSettings settings, ConnectionPool connectionPool)
-      {
-         Trace trace = new Trace("UnifiedDebugger.UnifiedDebugger(DebuggingSettings, ConnectionPool)",
-            CTrace.traceComponents.Debugger, 3, "Debugger.cs");
-
-         this.m_settings = settings;
-         this.m_connectionPool = connectionPool;
-
-         trace.exit(0, 0);
-      }
-
-      /// <summary>
-      /// The finalizer only drops the pool reference. It does not roll back or return the
-      /// connection, so Dispose or Release must run for that to happen.
-      /// </summary>
-      ~UnifiedDebugger()
-      {
-         if (m_connectionPool != null)
-            m_connectionPool = null;
-      }
-
-      /// <summary>
-      /// The reference count is guarded by a lock on this instance. AddRef and Release must stay
-      /// paired.
-      /// </summary>
-      public uint AddRef()
-      {
-         lock (this)
-         {
-            return ++this.m_RefCount;
-         }
-      }
-
-      /// <summary>
-      /// Release the object, and get rid of it if it's reference count is 0
-      /// </summary>
-      public uint Release()
-      {
-         lock (this)
-         {
-            // When the count reaches zero, Dispose rolls back and returns the connection while the
-            // lock is still held. Calling Release more often than AddRef underflows the unsigned
-            // count and wraps it to uint.MaxValue, so Dispose is not reached again.
-            uint temp = --this.m_RefCount;
-            if (temp == 0)
-               Dispose();
-            return temp;
-         }
-      }
-
-      public void Initialize()
-      {
-         Trace trace = new Trace("UnifiedDebuger.Initialize()",
-            CTrace.traceComponents.Debugger, 5, "Debugger.cs");
-
-         OpenConnectionAndBeginTransaction(out m_connection, out m_transaction);
-
-         trace.exit(0, 0);
-      }
-
-      public void Uninitialize()
-      {
-         Trace trace = new Trace("UnifiedDebugger.Uninitialize()",
-            CTrace.traceComponents.Debugger, 5, "Debugger.cs");
-
-         trace.text(0, "Returning debugger connection");
-
-         RollbackAndClose(ref m_connection, ref m_transaction);
-
-         trace.exit(0, 0);
-      }
-
-      /// <summary>
-      /// This exposes the session transaction so callers can pass it to the public send and receive
-      /// methods.
-      /// </summary>
-      public DbTransaction ClientTransaction
-      {
-         get
-         {
-            return m_transaction;
-         }
-      }
-
-      public void EndClientSession(string clientID, string host, int port)
-      {
-         Trace trace = new Trace("UnifiedDebugger.EndClientSession(string, string, int)",
-            CTrace.traceComponents.Debugger, 5, "Debugger.cs");
-
-         string reply;
-         string request = "<?xml version=\"1.0\" encoding=\"UTF-8\" ?>"
-            + "<PSMDRequest version=\"1.0\">"
-            + "  <TerminateClient clientID=\"" + SecurityElement.Escape(clientID) + "\"/>"
-            + "</PSMDRequest>";
-
-         trace.xml(0, request);
-         
-         // Without a transaction, that is before Initialize or after Uninitialize, the terminate
-         // request is only traced and never sent.
-         if (m_transaction != null)
-         {
-            TerminateClient(m_transaction, host, port, request, out reply);
-
-            trace.xml(0, reply);
-
-            UnifiedDebugger.CheckReply(reply);
-         }
-         else
-         {
-            trace.error(0, "m_transaction == null", 0);
-         }
-
-         trace.exit(0, 0);
-      }
-
-      public void StartClientSession(string clientID, string host, int port)
-      {
-         Trace trace = new Trace("UnifiedDebugger.StartClientSession(string, string, int)",
-            CTrace.traceComponents.Debugger, 5, "Debugger.cs");
-
-         string reply = null;
-         // The client ID is XML-escaped, so quotes or angle brackets in it cannot break the
-         // attribute. The request is trimmed before it is traced and sent.
-         string request = "<?xml version=\"1.0\" encoding=\"UTF-8\" ?>"
-            + "<PSMDRequest version=\"1.0\">"
-            + "  <InitializeClient clientID=\"" + SecurityElement.Escape(clientID) + "\" >"
-            + "    <SupportedRoutines>"
-            + "      <Routine type=\"0\" language=\"0\" />\n" // SQL, SQL
-            + "      <Routine type=\"0\" language=\"3\" />\n" // SQL, CLR
-            + "      <Routine type=\"0\" language=\"4\" />\n" // SQL, C
-            + "    </SupportedRoutines>"
-            + "  </InitializeClient>"
-            + "</PSMDRequest>";
-         trace.xml(0, request.Trim());
-
-         // Unlike EndClientSession, there is no null check on m_transaction here. Initialize must
-         // have run first.
-         InitializeClient(m_transaction, host, port, request.Trim(), out reply);
-
-         trace.xml(0, reply);
-
-         UnifiedDebugger.CheckReply(reply);
-
-         trace.exit(0, 0);
-      }
-
-      internal static void CheckReply(string reply)
-      {
-         Trace trace = new Trace("UnifiedDebugger.CheckReply(string)",
-            CTrace.traceComponents.Debugger, 5, "Debugger.cs");
-         try
-         {
-            // <PSMDReply version="1.0">
-            //    <Reply rc="0" />
-            // </PSMDReply>
-            int rc = 0;
-            string message = null;
-            string messageToken = null;
-            if (reply != null && reply.Length > 0)
-            {
-               XmlDocument doc = new XmlDocument();
-               // Clearing the resolver stops the parser from fetching external DTDs or entities
-               // named in a server reply. Replies are parsed with no outside lookups.
-               doc.XmlResolver = null;
-               doc.LoadXml(reply);
-               XmlNode rcNode = doc.SelectSingleNode("/PSMDReply/Reply/@rc");
-               if (rcNode != null)
-               {
-                  string text = rcNode.Value;
-                  // int.Parse throws on a non-numeric rc. That exception is traced and rethrown by
-                  // the catch below, just like a protocol failure.
-                  rc = int.Parse(text);
-                  // Only rc 0 and rc -121 count as success; any other value raises
-                  // DebuggerProtocolException. A missing rc attribute or an empty or null reply
-                  // also passes silently, with rc left at 0.
-                  if (rc != 0 && rc != -121)
-                  {
-                     XmlNode messageNode = doc.SelectSingleNode("/PSMDReply/Reply/@message");
-                     if (messageNode != null)
-                        message = messageNode.Value;
-                     XmlNode node = doc.SelectSingleNode("/PSMDReply/Reply/MessageToken");
-                     if (node != null)
-                        messageToken = node.InnerText;
-                     // The MessageToken element picks the constructor. An empty token is treated
-                     // like a missing one, so only the rc and message reach the exception.
-                     if (messageToken != null && messageToken.Length > 0)
-                        throw new DebuggerProtocolException(rc, message, messageToken);
-                     else
-                        throw new DebuggerProtocolException(rc, message);
-                  }
-               }
-            }
-         }
-         catch (Exception e)
-         {
-            trace.error(0, e.ToString(), Marshal.GetHRForException(e));
-            throw e;
-         }
-         finally
-         {
-            trace.exit(0, 0);
-         }
-      }
-
-      private void OpenConnectionAndBeginTransaction(out DbConnection connection, out DbTransaction transaction)
-      {
-         Trace trace = new Trace("Debugger.OpenConnectionAndBeginTransaction(out DbConnection, out DbTransaction)",
-            CTrace.traceComponents.Debugger, 4, "Debugger.cs");
-
-         trace.text(0, "Getting debugger connection.");
-
-         connection = m_connectionPool.NewConnection();
-         // A null from the pool is turned into NoConnectionAvailableException, so the out
-         // parameters are never left holding a null connection on success.
-         if (connection == null)
-            throw new NoConnectionAvailableException();
-         // ReadUncommitted lets the debug procedures read state that other sessions have not
-         // committed yet. The transaction is never committed, only rolled back in
-         // RollbackAndClose.
-         transaction = connection.BeginTransaction(System.Data.IsolationLevel.ReadUncommitted);
-
-         trace.exit(0, 0);
-      }
-
-      private void RollbackAndClose(ref DbConnection connection, ref DbTransaction transaction)
-      {
-         Trace trace = new Trace("UnifiedDebugger.RollbackAndClose(ref DbConnection, ref DbTransaction)",
-            CTrace.traceComponents.Debugger, 4, "Debugger.cs");
-         try
-         {
-            if (transaction != null)
-            {
-               try
-               {
-                  // Rollback is tried only on an open connection. A rollback error is traced and
-                  // swallowed so that the connection is still returned to the pool below.
-                  if (transaction.Connection.State == System.Data.ConnectionState.Open)
-                  {
-                     trace.text(0, "Rolling back transaction");
-                     transaction.Rollback();
-                  }
-                  else
-                  {
-                     trace.text(0, "Connection state is " + transaction.Connection.State.ToString() + ".  Transaction cannot be rolled back.");
-                  }
-               }
-               catch (Exception e)
-               {
-                  trace.error(0, e.ToString(), Marshal.GetHRForException(e));
-               }
-               // Both references are cleared through ref, so a second call, for example from
-               // Release and then Dispose, sends nothing twice.
-               transaction = null;
-            }
-
-            if (connection != null)
-            {
-               // The connection goes back to the pool rather than being closed here, so the pool
-               // decides its lifetime.
-               m_connectionPool.ReturnConnection(connection);
-               connection = null;
-            }
-         }
-         catch (InvalidOperationException e)
-         {
-            trace.error(0, e.ToString(), 0);
-         }
-         catch (System.Data.Common.DbException e)
-         {
-            trace.error(0, e.ToString(), 0);
-         }
-         
-         trace.exit(0, 0);
-      }
-
-      /// <summary>
-      /// Builds the InitializeClient Debugger Command
-      /// </summary>
-      private void buildInitializeClientCommand()
-      {
-         Trace trace = new Trace("UnifiedDebugger.buildInitializeClientCommand()",
-            CTrace.traceComponents.Debugger, 4, "Debugger.cs");
-
-         // The command builder is fetched from the pool once and then reused. If the pool returns
-         // null, the command stays null.
-         if(this.m_commandBuilder == null)
-             this.m_commandBuilder = m_connectionPool.GetCommandBuilder();
-
-         if (this.m_commandBuilder != null)
-             this.initializeClientCommand = this.m_commandBuilder.GetInitializeClientCommand();
-
-         trace.exit(0, 0);
-      }
-
-      /// <summary>
-      /// Builds the RecvClientReports Debugger Command
-      /// </summary>
-      private void buildRecvClientReportsCommand()
-      {
-         Trace trace = new Trace("UnifiedDebugger.buildRecvClientReportsCommand()",
-            CTrace.traceComponents.Debugger, 4, "Debugger.cs");
-          
-         if(this.m_commandBuilder == null)
-             this.m_commandBuilder = m_connectionPool.GetCommandBuilder();
-
-         if (this.m_commandBuilder != null)
-             this.recvClientReportsCommand = this.m_commandBuilder.GetRecvClientReportsCommand();
-         
-
-         trace.exit(0, 0);
-      }
-
-      private static void SetTypeToBlob(VSParameter parameter)
-      {
-         // DB2 parameters get the provider-specific Blob type; any other provider falls back to
-         // the generic Binary DbType.
-         if (parameter.DbParameterInst is DB2Parameter)
-         {
-            ((DB2Parameter)parameter.DbParameterInst).DB2Type = DB2Type.Blob;
-         }
-         else
-         {
-            parameter.DbParameterInst.DbType = System.Data.DbType.Binary;
-         }
-      }
-
-      /// <summary>
-      /// Builds the SendClientCommands Debugger Command
-      /// </summary>
-      private void buildSendClientCommandsCommand()
-      {
-         Trace trace = new Trace("UnifiedDebugger.buildSendClientCommandsCommand()",
-            CTrace.traceComponents.Debugger, 4, "Debugger.cs");
-
-        if(this.m_commandBuilder == null)
-           this.m_commandBuilder = m_connectionPool.GetCommandBuilder();
-
-        if(this.m_commandBuilder != null)
-           this.sendClientCommandsCommand = m_commandBuilder.GetSendClientCommandsCommand();
-        
-         trace.exit(0, 0);
-      }
-
-      /// <summary>
-      /// Builds the SendClientRequests Debugger Command
-      /// </summary>
-      private void buildSendClientRequestsCommand()
-      {
-         Trace trace = new Trace("UnifiedDebugger.buildSendClientRequestsCommand()",
-            CTrace.traceComponents.Debugger, 4, "Debugger.cs");
-         
-         if(this.m_commandBuilder == null)
-            this.m_commandBuilder = m_connectionPool.GetCommandBuilder();
-
-         if(this.m_commandBuilder != null)
-            this.sendClientRequestsCommand = m_commandBuilder.GetSendClientRequestsCommand();
-
-         trace.exit(0, 0);
-      }
-
-      /// <summary>
-      /// Builds the TerminateClient Debugger Command
-      /// </summary>
-      private void buildTerminateClientCommand()
-      {
-         Trace trace = new Trace("UnifiedDebugger.buildTerminateClientCommand()",
-            CTrace.traceComponents.Debugger, 4, "Debugger.cs");
-
-         if(this.m_commandBuilder == null)
-            this.m_commandBuilder = m_connectionPool.GetCommandBuilder();
-         
-         if(this.m_commandBuilder != null)
-            this.terminateClientCommand = m_commandBuilder.GetTerminateClientCommand();
-      
-         trace.exit(0, 0);
-      }
-
-      private void InitializeClient(DbTransaction transaction, string host, int port, string request, out string reply)
-      {
-         Trace trace = new Trace("UnifiedDebugger.InitializeClient(DbTransaction, string, int, string, out string)",
-            CTrace.traceComponents.Debugger, 5, "Debugger.cs");
-
-         VsaiDB2Trace.FncEntry((int)VsaiDB2Trace.TraceFuncNames.DebuggerInitializeClient);
-
-         reply = "";
-
-         try
-         {
-            if (this.initializeClientCommand == null) 
-               buildInitializeClientCommand();
-
-            this.initializeClientCommand.DbCommandInst.Parameters["HOST"].Value = host;
-            this.initializeClientCommand.DbCommandInst.Parameters["PORT"].Value = port;
-            // Requests travel as UTF-8 bytes, and ByteArrayToString decodes replies the same way.
-            // Both ends must agree on this encoding.
-            this.initializeClientCommand.DbCommandInst.Parameters["XMLREQUEST"].Value = StringToByteArray(request);
-            // Output parameters are reset before each run, so a value left over from the previous
-            // call on this cached command is never returned.
-            this.initializeClientCommand.DbCommandInst.Parameters["XMLREPLY"].Value = null;
-
-            // The cached command is rebound to the given transaction's connection on every call,
-            // so one built command can serve whichever transaction the caller passes.
-            this.initializeClientCommand.DbCommandInst.Connection = transaction.Connection;
-            this.initializeClientCommand.DbCommandInst.Transaction = transaction;
-            // Each debug procedure call is given a 10-second command timeout. The same value is
-            // used for every client command.
-            this.initializeClientCommand.DbCommandInst.CommandTimeout = 10;
-            this.initializeClientCommand.DbCommandInst.ExecuteNonQuery();
-
-            reply = UnifiedDebugger.ByteArrayToString((byte[])this.initializeClientCommand.DbCommandInst.Parameters["XMLREPLY"].Value);
-
-            VsaiDB2Trace.FncData((int)VsaiDB2Trace.TraceFuncNames.DebuggerInitializeClient, 
-                                    (int)VsaiDB2Trace.TraceFuncDataLabels.RequestXML, 
-                                    reply);
-
-            VsaiDB2Trace.FncRetcode((int)VsaiDB2Trace.TraceFuncNames.DebuggerInitializeClient, 
-                                                (int)VsaiDB2Trace.ReturnCode.SQLOK);
-            trace.exit(0, 0);
-         }
-         catch(Exception e)
-         {
-            string traceMsg = e.Message;
-            VsaiDB2Trace.FncData((int)VsaiDB2Trace.TraceFuncNames.DebuggerInitializeClient,
-                                    (int)VsaiDB2Trace.TraceFuncDataLabels.Error,
-                                    traceMsg);
-            throw new Exception(traceMsg);
-         } 
-
-      }
-
-      public void RecvClientReports(DbTransaction transaction, string host, int port, string request, out string reply, out string xmlData, out byte[] binData)
-      {
-         Trace trace = new Trace("UnifiedDebugger.RecvClientReports(DbTransaction, string, int, string, out string, out string, out byte[])",
-            CTrace.traceComponents.Debugger, 8, "Debugger.cs");
-
-         VsaiDB2Trace.FncEntry((int)VsaiDB2Trace.TraceFuncNames.DebuggerRecvClientReports);
-
-         reply = "";
-         xmlData = "";
-
-         try
-         {
-            if(this.recvClientReportsCommand == null)
-               buildRecvClientReportsCommand();
-            
-            this.recvClientReportsCommand.DbCommandInst.Parameters["HOST"].Value = host;
-            this.recvClientReportsCommand.DbCommandInst.Parameters["PORT"].Value = port;
-            this.recvClientReportsCommand.DbCommandInst.Parameters["XMLREQUEST"].Value = StringToByteArray(request);
-            this.recvClientReportsCommand.DbCommandInst.Parameters["XMLREPLY"].Value = null;
-            this.recvClientReportsCommand.DbCommandInst.Parameters["XMLDATA"].Value = null;
-            this.recvClientReportsCommand.DbCommandInst.Parameters["BINDATA"].Value = null;
-
-            this.recvClientReportsCommand.DbCommandInst.Connection = transaction.Connection;
-            this.recvClientReportsCommand.DbCommandInst.Transaction = transaction;
-            this.recvClientReportsCommand.DbCommandInst.CommandTimeout = 10;
-            this.recvClientReportsCommand.DbCommandInst.ExecuteNonQuery();
-
-            reply = UnifiedDebugger.ByteArrayToString((byte[])this.recvClientReportsCommand.DbCommandInst.Parameters["XMLREPLY"].Value);
-            xmlData = UnifiedDebugger.ByteArrayToString((byte[])this.recvClientReportsCommand.DbCommandInst.Parameters["XMLDATA"].Value);
-            binData = (byte[])this.recvClientReportsCommand.DbCommandInst.Parameters["BINDATA"].Value;
-            
-            VsaiDB2Trace.FncData((int)VsaiDB2Trace.TraceFuncNames.DebuggerRecvClientReports, 
-                                    (int)VsaiDB2Trace.TraceFuncDataLabels.RequestXML,
-                                    xmlData);
-            VsaiDB2Trace.FncRetcode((int)VsaiDB2Trace.TraceFuncNames.DebuggerRecvClientReports,
-                                                 (int)VsaiDB2Trace.ReturnCode.SQLOK);
-            trace.exit(0, 0);
-         }
-         catch (Exception e)
-         {
-            VsaiDB2Trace.FncData((int)VsaiDB2Trace.TraceFuncNames.DebuggerRecvClientReports, 
-                                    (int)VsaiDB2Trace.TraceFuncDataLabels.Error, 
-                                    e.Message);
-
-            // On failure the binary output parameter is still read back, so any data the call
-            // produced is handed to the caller. No exception leaves this method.
-            binData = (byte[])this.recvClientReportsCommand.DbCommandInst.Parameters["BINDATA"].Value;
-         }
-      }
-
-      public void SendClientCommands(DbTransaction transaction, string host, int port, string request, string xmlData, byte[] binData, out string reply)
-      {
-         Trace trace = new Trace("UnifiedDebugger.SendClientCommands(DbTransaction, string, int, string, string, byte[], out string)",
-            CTrace.traceComponents.Debugger, 5, "Debugger.cs");
-
-         reply = "";
-
-         VsaiDB2Trace.FncEntry((int)VsaiDB2Trace.TraceFuncNames.DebuggerSendClientCommands);
-
-         try
-         {
-            if (this.sendClientCommandsCommand == null) 
-               buildSendClientCommandsCommand();
-
-            this.sendClientCommandsCommand.DbCommandInst.Parameters["HOST"].Value = host;
-            this.sendClientCommandsCommand.DbCommandInst.Parameters["PORT"].Value = port;
-            this.sendClientCommandsCommand.DbCommandInst.Parameters["XMLREQUEST"].Value = StringToByteArray(request);
-            this.sendClientCommandsCommand.DbCommandInst.Parameters["XMLDATA"].Value = StringToByteArray(xmlData);
-            this.sendClientCommandsCommand.DbCommandInst.Parameters["BINDATA"].Value = binData;
-            this.sendClientCommandsCommand.DbCommandInst.Parameters["XMLREPLY"].Value = null;
-
-            this.sendClientCommandsCommand.DbCommandInst.Connection = transaction.Connection;
-            this.sendClientCommandsCommand.DbCommandInst.Transaction = transaction;
-            this.sendClientCommandsCommand.DbCommandInst.CommandTimeout = 10;
-            this.sendClientCommandsCommand.DbCommandInst.ExecuteNonQuery();
-
-            reply = UnifiedDebugger.ByteArrayToString((byte[])this.sendClientCommandsCommand.DbCommandInst.Parameters["XMLREPLY"].Value);
-
-            trace.exit(0, 0);
-
-            VsaiDB2Trace.FncData((int)VsaiDB2Trace.TraceFuncNames.DebuggerSendClientCommands,
-                                    (int)VsaiDB2Trace.TraceFuncDataLabels.RequestXML,
-                                    reply);
-            VsaiDB2Trace.FncRetcode((int)VsaiDB2Trace.TraceFuncNames.DebuggerSendClientCommands, 
-                                                (int)VsaiDB2Trace.ReturnCode.SQLOK);
-         }
-         catch (Exception e)
-         {
-            VsaiDB2Trace.FncData((int)VsaiDB2Trace.TraceFuncNames.DebuggerSendClientCommands, 
-                                    (int)VsaiDB2Trace.TraceFuncDataLabels.Error, 
-                                    e.Message);
-         }
-      }
-
-      public void SendClientRequests(DbTransaction transaction, string host, int port, string request, out string reply)
-      {
-         Trace trace = new Trace("UnifiedDebugger.SendClientRequests(DbTransaction, string, int, string, out string)",
-            CTrace.traceComponents.Debugger, 5, "Debugger.cs");
-
-         reply = "";
-
-         // Line breaks and runs of one to four spaces between tags are stripped, so a
-         // pretty-printed request goes out compact. For example, "<A>\r\n  <B/>" becomes
-         // "<A><B/>". Runs of five or more spaces between tags are left in place.
-         request = request.Replace("\r\n", "");
-         request = request.Replace("> <", "><");
-         request = request.Replace(">  <", "><");
-         request = request.Replace(">   <", "><");
-         request = request.Replace(">    <", "><");
-         request = request.Trim();
-         VsaiDB2Trace.FncEntry((int)VsaiDB2Trace.TraceFuncNames.DebuggerSendClientRequests);
-
-         try
-         {
-            if (this.sendClientRequestsCommand == null) 
-                buildSendClientRequestsCommand();
-
-            this.sendClientRequestsCommand.DbCommandInst.Parameters["HOST"].Value = host;
-            this.sendClientRequestsCommand.DbCommandInst.Parameters["PORT"].Value = port;
-            this.sendClientRequestsCommand.DbCommandInst.Parameters["XMLREQUEST"].Value = StringToByteArray(request);
-            this.sendClientRequestsCommand.DbCommandInst.Parameters["XMLREPLY"].Value = null;
-
-            this.sendClientRequestsCommand.DbCommandInst.Connection = transaction.Connection;
-            this.sendClientRequestsCommand.DbCommandInst.Transaction = transaction;
-            this.sendClientRequestsCommand.DbCommandInst.CommandTimeout = 10;
-
-            this.sendClientRequestsCommand.DbCommandInst.ExecuteNonQuery();
-
-            reply = UnifiedDebugger.ByteArrayToString((byte[])this.sendClientRequestsCommand.DbCommandInst.Parameters["XMLREPLY"].Value);
-
-            trace.exit(0, 0);
-
-            VsaiDB2Trace.FncData((int)VsaiDB2Trace.TraceFuncNames.DebuggerSendClientRequests, 
-                                    (int)VsaiDB2Trace.TraceFuncDataLabels.RequestXML,
-                                    reply);
-            VsaiDB2Trace.FncRetcode((int)VsaiDB2Trace.TraceFuncNames.DebuggerSendClientRequests, 
-                                    (int)VsaiDB2Trace.ReturnCode.SQLOK);
-         }
-         catch (Exception e)
-         {
-            VsaiDB2Trace.FncData((int)VsaiDB2Trace.TraceFuncNames.DebuggerSendClientRequests,
-                                    (int)VsaiDB2Trace.TraceFuncDataLabels.Error,
-                                    e.Message);
-         }
-      }
-
-      private void TerminateClient(DbTransaction transaction, string host, int port, string request, out string reply)
-      {
-         Trace trace = new Trace("UnifiedDebugger.TerminateClient(DbTransaction, string, int, string, out string)",
-            CTrace.traceComponents.Debugger, 5, "Debugger.cs");
-         reply = "";
-
-         VsaiDB2Trace.FncEntry((int)VsaiDB2Trace.TraceFuncNames.DebuggerTerminateClient);
-         
-         try
-         {
-            if (this.terminateClientCommand == null) 
-                buildTerminateClientCommand();
-            
-            // Only the terminate path checks for a null command. When no builder is available, an
-            // empty reply is sent to CheckReply, which accepts it as success.
-            if(this.terminateClientCommand != null)
-            {
-              this.terminateClientCommand.DbCommandInst.Parameters["HOST"].Value = host;
-              this.terminateClientCommand.DbCommandInst.Parameters["PORT"].Value = port;
-              this.terminateClientCommand.DbCommandInst.Parameters["XMLREQUEST"].Value = StringToByteArray(request);
-              this.terminateClientCommand.DbCommandInst.Parameters["XMLREPLY"].Value = null;
-
-              this.terminateClientCommand.DbCommandInst.Connection = transaction.Connection;
-              this.terminateClientCommand.DbCommandInst.Transaction = transaction;
-              this.terminateClientCommand.DbCommandInst.CommandTimeout = 10;
-              this.terminateClientCommand.DbCommandInst.ExecuteNonQuery();
-
-              reply = UnifiedDebugger.ByteArrayToString((byte[])this.terminateClientCommand.DbCommandInst.Parameters["XMLREPLY"].Value);
-            }
-            else
-            {
-              reply = "";
-            }
-
-               trace.exit(0, 0);
-            VsaiDB2Trace.FncData((int)VsaiDB2Trace.TraceFuncNames.DebuggerTerminateClient,
-                                    (int)VsaiDB2Trace.TraceFuncDataLabels.RequestXML, reply);
-            VsaiDB2Trace.FncRetcode((int)VsaiDB2Trace.TraceFuncNames.DebuggerTerminateClient,
-                                                 (int)VsaiDB2Trace.ReturnCode.SQLOK);
-         }
-         catch (Exception e)
-         {
-            VsaiDB2Trace.FncData((int)VsaiDB2Trace.TraceFuncNames.DebuggerTerminateClient,
-                                    (int)VsaiDB2Trace.TraceFuncDataLabels.Error,
-                                    e.Message);
-         }
-
-
-
-      }
-
-      public static string ByteArrayToString(byte[] byteArray)
-      {
-         Trace trace = new Trace("UnifiedDebugger.ByteArrayToString(byte[])",
-            CTrace.traceComponents.Debugger, 8, "Debugger.cs");
-
-         trace.data(0, "Input array", byteArray);
-   
-         UTF8Encoding encoding = new UTF8Encoding();
-         // A null array throws here. The procedures are expected always to fill XMLREPLY.
-         string result = encoding.GetString(byteArray, 0, byteArray.Length);
-         trace.text(0, result);
-         trace.exit(0, 0);
-         return result;
-      }
-
-      public static byte[] StringToByteArray(string request)
-      {
-         Trace trace = new Trace("UnifedDebugger.StringToByteArray(string)",
-            CTrace.traceComponents.Debugger, 8, "Debugger.cs");
-
-         trace.text(0, request);
-         UTF8Encoding encoding = new UTF8Encoding();
-         // A null request becomes an empty byte array rather than a null parameter value.
-         byte[] result = (request != null) ? encoding.GetBytes(request) : new byte[] { };
-
-         trace.data(0, "Result: ", result);
-
-         trace.exit(0, 0);
-         return result;
-      }
-
-      public static void CrackDebugInfo(string debugInfo,
-                                       ref string host, ref ushort port, ref string clientID, 
-                                       ref uint processID, ref uint threadID, ref uint connectionID,
-                                       ref ushort diagnosticLevel)
-      {
-         Trace trace = new Trace("Debugger.CrackDebugInfo(string, ref string, ref int, ref string, ref uint, ref uint, ref uint, ref uint, ref int)",
-            CTrace.traceComponents.Debugger, 4, "Debugger.cs");
-         trace.text(0, debugInfo);
-         // Every output is reset first, so a field missing from debugInfo reads as "" or 0 rather
-         // than keeping the caller's value.
-         host = "";
-         port = 0;
-         clientID = "";
-         processID = 0;
-         threadID = 0;
-         connectionID = 0;
-         diagnosticLevel = 0;
-         string[] tokens = debugInfo.Split(',');
-         foreach (string token in tokens)
-         {
-            // Empty tokens, such as those from ",," or a trailing comma, are skipped.
-            if (token != null && token.Length > 0)
-            {
-               char c = token[0];
-               switch (c)
-               {
-                  case 'M':
-                     {
-                        // The split is limited to two parts, so only the first colon divides host
-                        // from port. Any later colons stay in the port text, and TryParse then
-                        // rejects it.
-                        string[] endpoint = token.Substring(1).Split(new char[] { ':' }, 2);
-                        host = endpoint[0];
-                        // On a failed parse, TryParse sets port to 0, and the fault is only
-                        // traced. The same holds for the other numeric fields.
-                        if (!ushort.TryParse(endpoint[1], out port))
-                        {
-                           trace.text(0, "Unrecognized M: " + endpoint[1]);
-                        }
-                        break;
-                     }
-                  case 'L':
-                     {
-                        if (!ushort.TryParse(token.Substring(1), out diagnosticLevel))
-                        {
-                           trace.text(0, "Unrecognized L: " + token.Substring(1));
-                        }
-                        break;
-                     }
-                  case 'I':
-                     {
-                        clientID = token.Substring(1);
-                        break;
-                     }
-                  case 'P':
-                     {
-                        if (!uint.TryParse(token.Substring(1), out processID))
-                        {
-                           trace.text(0, "Unrecognized P: " + token.Substring(1));
-                        }
-                        break;
-                     }
-                  case 'T':
-                     {
-                        if (!uint.TryParse(token.Substring(1), out threadID))
-                        {
-                           trace.text(0, "Unrecognized T: " + token.Substring(1));
-                        }
-                        break;
-                     }
-                  case 'C':
-                     {
-                        if (!uint.TryParse(token.Substring(1), out connectionID))
-                        {
-                           trace.text(0, "Unrecognized C: " + token.Substring(1));
-                        }
-                        break;
-                     }
-                  // Unknown tags are traced and ignored, so new fields in debugInfo do not break
-                  // parsing.
-                  default:
-                     {
-                        trace.text(0, "Unrecognized debug info component: " + c);
-                        break;
-                     }
-               }
-            }
-         }
-         trace.exit(0, 0);
-      }
-
-      #region IDisposable Members
-
-      /// <summary>
-      /// Dispose only uninitializes. It can run more than once, because RollbackAndClose clears
-      /// what it releases.
-      /// </summary>
-      public void Dispose()
-      {
-         Uninitialize();
-      }
-
-      #endregion
-
-
-   }
+	[ComVisible(false)]
+	public class UnifiedDebugger : IDisposable
+	{
+		private const string fileName = "Debugger.cs";       
+    private const TraceWriter.TraceCategory traceDebugger = TraceWriter.TraceCategory.Debugger;
+
+		private uint m_RefCount;
+
+		private VSCommand initializeClientCommand;
+		private VSCommand recvClientReportsCommand;
+		private VSCommand sendClientCommandsCommand;
+		private VSCommand sendClientRequestsCommand;
+		private VSCommand terminateClientCommand;
+		
+		private ConnectionPool m_connectionPool;
+		private DbConnection m_connection;
+		private DbTransaction m_transaction;
+		private DebuggingSettings m_settings;
+
+		private DebuggerCommandBuilder m_commandBuilder;
+
+
+		// Constructors
+
+		public UnifiedDebugger(DebuggingSettings settings, ConnectionPool connectionPool)
+		{
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg889, traceDebugger, 4, strings.UnifiedDebuggerMsg890);
+
+			m_settings = settings;
+			m_connectionPool = connectionPool;
+			trace.End(0, 0);
+		}
+
+		~UnifiedDebugger()
+		{
+			// Explicit destructor call to release the connection pool
+			if (m_connectionPool != null)
+				m_connectionPool = null;
+		}
+
+		// Internal Methods
+
+		#region Reference counting
+
+		public uint AddRef()
+		{
+			lock (this)
+			{
+				return ++m_RefCount;
+			}
+		}
+
+		public uint Release()
+		{
+			lock (this)
+			{
+				// Decrement ref count...set return code to local and member var
+				uint refCount = --m_RefCount;
+
+				if (refCount == 0)
+					// We are done...no more reference holders
+					Dispose();
+
+				return refCount;
+			}
+		}
+
+		#endregion
+		
+		public void Initialize()
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg891, traceDebugger, 2, strings.UnifiedDebuggerMsg892); 
+			OpenConnectionAndBeginTransaction(out m_connection, out m_transaction);
+			// Trace exit
+			trace.End(0, 0);
+		}
+
+		public void Uninitialize()
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg893, traceDebugger, 2, strings.UnifiedDebuggerMsg894); 
+			// Trace inputs
+
+			trace.Data(0, strings.UnifiedDebuggerMsg895);
+			RollbackAndClose(ref m_connection, ref m_transaction);
+			// Trace exit
+			trace.End(0, 0);
+		}
+
+		// Properties
+		public DbTransaction ClientTransaction
+		{
+			get { return m_transaction; }
+		}
+
+		public void EndClientSession(string clientID, string host, int port)
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg896, traceDebugger, 2, strings.UnifiedDebuggerMsg897); 
+			// Trace inputs
+
+			string request = strings.UnifiedDebuggerMsg898+clientID+strings.UnifiedDebuggerMsg899;
+			trace.Message(0, request);
+
+			if (m_transaction!=null)
+			{
+				String reply;
+				TerminateClient(m_transaction, host, port, request, out reply);
+				trace.Message(0, reply);
+				CheckReply(reply);
+			}
+			else
+				trace.Error(0, strings.UnifiedDebuggerMsg900, 0);
+			// Trace exit
+			trace.End(0, 0);
+		}
+
+
+		public void StartClientSession(string clientID, string host, int port)
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg901, traceDebugger, 2, strings.UnifiedDebuggerMsg902); 
+			// Trace inputs
+			String reply = null;
+			string request = strings.UnifiedDebuggerMsg903+clientID+strings.UnifiedDebuggerMsg904;
+			trace.Message(0, request);
+			InitializeClient(m_transaction, host, port, request, out reply);
+			trace.Message(0, reply);
+			CheckReply(reply);
+			// Trace exit
+			trace.End(0, 0);
+		}
+
+		// Internal Methods
+
+		// Checks the results of a command and throws a DebuggerProtocolException if the command failed
+		internal static void CheckReply(string reply)
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg905, traceDebugger, 2, strings.UnifiedDebuggerMsg906); 
+			try
+			{
+				int vscode = 0;
+				string vsmsg = null;
+				string vsinfo = null;
+				if (reply!=null && reply.Length>0)
+				{
+					XmlDocument xmlDoc = new XmlDocument();
+					xmlDoc.XmlResolver = null;
+					xmlDoc.LoadXml(reply);
+
+					XmlNode node = xmlDoc.SelectSingleNode(strings.UnifiedDebuggerMsg907);
+					if (node != null)
+					{
+						string value = node.Value;
+						vscode = int.Parse(value);
+						if (vscode != 0 && vscode != -121)
+						{
+							XmlNode descNode = xmlDoc.SelectSingleNode(strings.UnifiedDebuggerMsg908);
+							if (descNode != null)
+							{
+								vsinfo = descNode.Value;
+							}
+							XmlNode valNode = xmlDoc.SelectSingleNode(strings.UnifiedDebuggerMsg909);
+							if (valNode != null)
+							{
+								vsmsg = valNode.InnerText;
+							}
+							if (vsmsg!=null && vsmsg.Length>0)
+							throw new DebuggerProtocolException(vscode, vsinfo, vsmsg);
+							throw new DebuggerProtocolException(vscode, vsinfo);
+						}
+					}
+				}
+			}
+			catch (System.Exception  e)
+			{
+				// Trace error
+				trace.Error(0, e.ToString(), Marshal.GetHRForException(e));
+				throw e;
+			}
+			finally
+			{
+				// Trace exit
+				trace.End(0, 0);
+			}
+		}
+
+		// Private Methods
+
+		private void OpenConnectionAndBeginTransaction(out DbConnection connection, out DbTransaction transaction)
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg910, traceDebugger, 3, strings.UnifiedDebuggerMsg911); 
+			// Trace inputs
+			trace.Data(0, "");
+
+			connection = m_connectionPool.NewConnection();
+			if (connection == null) throw new NoConnectionAvailableException();
+
+			transaction = connection.BeginTransaction(IsolationLevel.ReadUncommitted);
+			// Trace exit
+			trace.End(0, 0);
+		}
+
+		private void RollbackAndClose(ref DbConnection connection, ref DbTransaction transaction)
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg912, traceDebugger, 3, strings.UnifiedDebuggerMsg913); 
+			try 
+			{
+				while (transaction != null)
+				{
+					try 
+					{
+						if (transaction.Connection.State == System.Data.ConnectionState.Open)
+						{
+							trace.Data(0,strings.UnifiedDebuggerMsg914); //Rollback transaction
+							transaction.Rollback();
+						}
+						else
+						{
+							trace.Data(0,strings.UnifiedDebuggerMsg915+transaction.Connection.State.ToString()+strings.UnifiedDebuggerMsg916);
+						}
+					} 
+					catch (Exception e)
+					{
+						trace.Error(0, e.ToString(), Marshal.GetHRForException(e));
+					}
+
+					transaction = null;
+				}
+     
+				while (connection != null)
+				{
+					m_connectionPool.ReturnConnection(connection);
+					connection = null;
+				} 
+			}
+			catch (InvalidOperationException e)
+			{
+				// Trace error
+				trace.Error(0, e.ToString(), 0);
+			}
+			catch (DbException e)
+			{
+				// Trace error
+				trace.Error(0, e.ToString(), 0);
+			}
+
+			// Trace exit
+			trace.End(0, 0);
+		}
+
+		// Methods for building VSCommands
+
+		private void buildInitializeClientCommand()
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg917, traceDebugger, 3, strings.UnifiedDebuggerMsg918); 
+			if (m_commandBuilder != null)
+				initializeClientCommand = m_commandBuilder.GetInitializeClientCommand();
+			else
+			{
+				if (m_commandBuilder == null)
+					m_commandBuilder = m_connectionPool.GetCommandBuilder();
+
+				if (m_commandBuilder != null)
+					initializeClientCommand = m_commandBuilder.GetInitializeClientCommand();
+			}
+			// Trace exit
+			trace.End(0, 0);
+		}
+	
+		private void buildRecvClientReportsCommand()
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg919, traceDebugger, 3, strings.UnifiedDebuggerMsg920); 
+			if (m_commandBuilder != null)
+				recvClientReportsCommand = m_commandBuilder.GetRecvClientReportsCommand();
+			else
+			{
+				if (m_commandBuilder == null)
+					m_commandBuilder = m_connectionPool.GetCommandBuilder();
+
+				if (m_commandBuilder != null)
+					recvClientReportsCommand = m_commandBuilder.GetRecvClientReportsCommand();
+			}
+			// Trace exit
+			trace.End(0, 0);
+		}
+
+		private static void SetTypeToBlob(VSParameter parameter)
+		{ 
+			if (parameter.DbParameterInst is DB2.DB2Parameter)
+			{ 
+				((DB2.DB2Parameter)parameter.DbParameterInst).DB2Type = DB2.DB2Type.Blob; 
+			}
+			else
+			{
+				parameter.DbParameterInst.DbType = DbType.Binary; 
+			}
+		} 
+
+
+		private void buildSendClientCommandsCommand()
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg921, traceDebugger, 3, strings.UnifiedDebuggerMsg921); 
+			if (m_commandBuilder != null)
+				sendClientCommandsCommand = m_commandBuilder.GetSendClientCommandsCommand();
+			else
+			{
+				if (m_commandBuilder == null)
+					m_commandBuilder = m_connectionPool.GetCommandBuilder();
+				if (m_commandBuilder != null)
+					sendClientCommandsCommand = m_commandBuilder.GetSendClientCommandsCommand();
+			}
+			// Trace exit
+			trace.End(0, 0);
+		}
+
+		private void buildSendClientRequestsCommand()
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg922, traceDebugger, 3, strings.UnifiedDebuggerMsg922); 
+			if (m_commandBuilder != null)
+				sendClientRequestsCommand = m_commandBuilder.GetSendClientRequestsCommand();
+			else
+			{
+				if (m_commandBuilder == null)
+					m_commandBuilder = m_connectionPool.GetCommandBuilder();
+
+				if (m_commandBuilder != null)
+					sendClientRequestsCommand = m_commandBuilder.GetSendClientRequestsCommand();
+			}
+			// Trace exit
+			trace.End(0, 0);
+		}
+
+		private void buildTerminateClientCommand()
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg923, traceDebugger, 3, strings.UnifiedDebuggerMsg923); 
+			if (m_commandBuilder != null)
+				terminateClientCommand = m_commandBuilder.GetTerminateClientCommand();
+			else
+			{
+				if (m_commandBuilder == null)
+					m_commandBuilder = m_connectionPool.GetCommandBuilder();
+
+				if (m_commandBuilder != null)
+					terminateClientCommand = m_commandBuilder.GetTerminateClientCommand();
+			}
+			// Trace exit
+			trace.End(0, 0);
+		}
+
+		// Stored Procedure Methods
+
+		// InitializeClient
+		private void InitializeClient(DbTransaction transaction, string host, int port, string request, out string reply)
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg924, traceDebugger, 2, strings.UnifiedDebuggerMsg925); 
+			reply = "";
+			// Execute Command
+			try
+			{
+				if (initializeClientCommand == null)
+					buildInitializeClientCommand();
+
+				initializeClientCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg926].Value = host;
+				initializeClientCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg927].Value = port;
+				initializeClientCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg928].Value = StringToByteArray(request);
+				initializeClientCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg929].Value = null;
+				initializeClientCommand.DbCommandInst.Connection = transaction.Connection;
+				initializeClientCommand.DbCommandInst.Transaction = transaction;
+				initializeClientCommand.DbCommandInst.CommandTimeout = 10;
+				initializeClientCommand.DbCommandInst.ExecuteNonQuery();
+				reply = ByteArrayToString((byte[])initializeClientCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg930].Value);
+			}
+			catch
+			{
+			}
+
+			// Trace exit
+			trace.End(0, 0);
+		}    
+		
+		// RecvClientReports
+		public void RecvClientReports(DbTransaction transaction, string host, int port, string request, out string reply, out string xmlData, out byte[] binData)
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg931, traceDebugger, 8, strings.UnifiedDebuggerMsg932); 
+			if (recvClientReportsCommand == null)
+				buildRecvClientReportsCommand();
+
+			recvClientReportsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg933].Value = host;
+			recvClientReportsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg934].Value = port;
+			recvClientReportsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg935].Value = StringToByteArray(request);
+			recvClientReportsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg936].Value = null;
+			recvClientReportsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg937].Value = null;
+			recvClientReportsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg938].Value = null;
+			recvClientReportsCommand.DbCommandInst.Connection = transaction.Connection;
+			recvClientReportsCommand.DbCommandInst.Transaction = transaction;
+			recvClientReportsCommand.DbCommandInst.CommandTimeout = 10;
+			recvClientReportsCommand.DbCommandInst.ExecuteNonQuery();
+			reply = ByteArrayToString((byte[])recvClientReportsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg939].Value); 
+			xmlData = ByteArrayToString((byte[])recvClientReportsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg940].Value); 
+			binData = (byte[])recvClientReportsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg941].Value;
+
+			// Trace exit
+			trace.End(0, 0);
+		} 
+		
+		// SendClientCommands
+		public void SendClientCommands(DbTransaction transaction, string host, int port, string request, string xmlData, byte[] binData, out string reply)
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg942, traceDebugger, 2, strings.UnifiedDebuggerMsg943); 
+			if (sendClientCommandsCommand == null)
+				buildSendClientCommandsCommand();
+
+			sendClientCommandsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg944].Value = host;
+			sendClientCommandsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg945].Value = port;
+			sendClientCommandsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg946].Value = StringToByteArray(request);
+			sendClientCommandsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg947].Value = StringToByteArray(xmlData);
+			sendClientCommandsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg948].Value = binData;
+			sendClientCommandsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg949].Value = null;
+			sendClientCommandsCommand.DbCommandInst.Connection = transaction.Connection;
+			sendClientCommandsCommand.DbCommandInst.Transaction = transaction;
+			sendClientCommandsCommand.DbCommandInst.CommandTimeout = 10;
+			sendClientCommandsCommand.DbCommandInst.ExecuteNonQuery();
+			reply = ByteArrayToString((byte[])sendClientCommandsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg950].Value); 
+
+			// Trace exit
+			trace.End(0, 0);
+		} 
+
+		// SendClientRequests
+		public void SendClientRequests(DbTransaction transaction, string host, int port, string request, out string reply)
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg951, traceDebugger, 2, strings.UnifiedDebuggerMsg952); 
+			if (sendClientRequestsCommand == null)
+				buildSendClientRequestsCommand();
+
+			sendClientRequestsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg953].Value = host;
+			sendClientRequestsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg954].Value = port;
+			sendClientRequestsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg955].Value = StringToByteArray(request);
+			sendClientRequestsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg956].Value = null;
+			sendClientRequestsCommand.DbCommandInst.Connection = transaction.Connection;
+			sendClientRequestsCommand.DbCommandInst.Transaction = transaction;
+			sendClientRequestsCommand.DbCommandInst.CommandTimeout = 10;
+			sendClientRequestsCommand.DbCommandInst.ExecuteNonQuery();
+			reply = ByteArrayToString((byte[])sendClientRequestsCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg957].Value); 
+
+			// Trace exit
+			trace.End(0, 0);
+		} 
+
+
+		// TerminateClient
+		private void TerminateClient(DbTransaction transaction, string host, int port, string request, out string reply)
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg958, traceDebugger, 2, strings.UnifiedDebuggerMsg959); 
+			if (terminateClientCommand == null)
+				buildTerminateClientCommand();
+
+			if (terminateClientCommand != null)
+			{	
+				terminateClientCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg960].Value = host;
+				terminateClientCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg961].Value = port;
+				terminateClientCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg962].Value = StringToByteArray(request);
+				terminateClientCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg963].Value = null;
+				terminateClientCommand.DbCommandInst.Connection = transaction.Connection;
+				terminateClientCommand.DbCommandInst.Transaction = transaction;
+				terminateClientCommand.DbCommandInst.CommandTimeout = 10;
+				terminateClientCommand.DbCommandInst.ExecuteNonQuery();
+				reply = ByteArrayToString((byte[])terminateClientCommand.DbCommandInst.Parameters[strings.UnifiedDebuggerMsg964].Value); 
+				
+			}
+			else
+				reply = "";
+
+			// Trace exit
+			trace.End(0, 0);
+		}
+
+		// Static Methods
+
+		public static string ByteArrayToString(byte[] byteArray)
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg965, traceDebugger, 8, strings.UnifiedDebuggerMsg966); 
+			
+			trace.Data(0, strings.UnifiedDebuggerMsg967, byteArray); 
+			System.Text.Encoding encoding = new System.Text.UTF8Encoding();
+			string result = encoding.GetString(byteArray, 0, byteArray.Length);
+			trace.Data(0, result);
+
+			// Trace exit
+			trace.End(0, 0);
+			return result;
+		}
+
+		public static byte[] StringToByteArray(string request)
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg968, traceDebugger, 8, strings.UnifiedDebuggerMsg969); 
+			trace.Data(0, request); 
+			System.Text.Encoding encoding = new System.Text.UTF8Encoding();
+			
+			byte[] result = request==null ? new byte[0] : encoding.GetBytes(request);
+			trace.Data(0, strings.UnifiedDebuggerMsg971,result); 
+
+			// Trace exit
+			trace.End(0, 0);
+			return result;
+		}
+
+
+		// CrackDebugInfo
+		public static void CrackDebugInfo(string debugInfo, ref string host, ref ushort port, ref string clientID, ref uint processID, ref uint threadID, 
+										  ref uint connectionID, ref ushort diagnosticLevel)
+		{
+			// Trace enter
+			TraceScope trace = new TraceScope(strings.UnifiedDebuggerMsg972, traceDebugger, 3, strings.UnifiedDebuggerMsg973); 
+			trace.Data(0, debugInfo); 
+
+			// Set values
+			host = "";
+			port = 0;
+			clientID = "";
+			processID = 0;
+			threadID = 0;
+			connectionID = 0;
+			diagnosticLevel = 0;
+
+			// Lets assume the first string signifies a local client debuggee
+			string[] types = debugInfo.Split(',');
+			foreach(string debugPair in types)
+			{
+				if (debugPair==null || debugPair.Length<=0) continue;
+				char debugType = debugPair[0];
+				switch(debugType)
+				{
+					case 'P':
+  
+						if (!uint.TryParse(debugPair.Substring(1), out processID))
+							trace.Data(0, strings.UnifiedDebuggerMsg976 + debugPair.Substring(1));
+						break;
+					case 'T':
+						if (!uint.TryParse(debugPair.Substring(1), out threadID))
+							trace.Data(0, strings.UnifiedDebuggerMsg978 + debugPair.Substring(1));
+						break;
+					case 'C':
+						if (!uint.TryParse(debugPair.Substring(1), out connectionID))
+							trace.Data(0, strings.UnifiedDebuggerMsg980 + debugPair.Substring(1));
+						break;
+					case 'L':
+						if (!ushort.TryParse(debugPair.Substring(1), out diagnosticLevel))
+							trace.Data(0, strings.UnifiedDebuggerMsg982 + debugPair.Substring(1));
+						break;
+					case 'M':
+						string[] ipAddress = debugPair.Substring(1).Split(new char[] { ':' }, 2);
+						host = ipAddress[0];
+						if (!ushort.TryParse(ipAddress[1], out port))
+							trace.Data(0, strings.UnifiedDebuggerMsg985 + ipAddress[1]);
+						break;
+					case 'I':
+						// should be last
+						clientID = debugPair.Substring(1);
+						break;
+					default:
+						trace.Data(0, strings.UnifiedDebuggerMsg987+debugType);
+						break;
+				}
+			}
+
+			// Trace exit
+			trace.End(0, 0);
+		}
+
+		public void Dispose()
+		{
+			Uninitialize();
+		}
+	}
 }

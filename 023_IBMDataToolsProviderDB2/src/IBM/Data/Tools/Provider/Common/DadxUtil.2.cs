@@ -1,902 +1,986 @@
+/*
+ * Builds the text of a DADX web-service document from a data adapter's commands and the choices
+ * held by the web-service dialog. generateDadx starts from the dialog's main template, and
+ * makeDadx then adds one operation element each for select (or stored-procedure call), insert,
+ * update and delete, in that order, and finally writes the service description. Each operation is
+ * built in its own small XmlDocument from a per-kind template. It gets its documentation, its SQL
+ * text with parameter markers rewritten to named references, and one parameter element per command
+ * parameter, and is then imported into the main document. For stored procedures the result-set
+ * shapes are derived and turned into metadata elements, and helper methods map parameter
+ * directions and database type names to XML schema type strings.
+ */
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Data;
-using System.Data.Common;
 using System.Text;
-using System.Windows.Forms;
 using System.Xml;
-using IBM.Data.DB2; 
-using IBM.Data.Tools.Common; 
-using IBM.Data.Tools.db2vcxml; 
-using IBM.Data.Tools.Utilities.Common;  
-using IBM.Data.Tools.WebService.Common; 
-
+using IBM.Data.DB2;
+using IBM.Data.Tools.Utilities.Common; 
+using IBM.Data.Tools.WebService.Common;
+using System.Data;using System.Reflection;
+using System.IO;using System.ComponentModel;using System.Drawing;
+using System.Windows.Forms;
+using System.Data.Common;using IBM.Data.Tools.db2vcuicommon;
+using System.Collections;
+using IBM.Data.Tools.db2vcxml;
 namespace IBM.Data.Tools.Provider.Common
 {
-	public class DadxUtil
-	{
-		internal static DB2DataAdapter da;
-
-		//Types Mapping
-		public class XmlType
-		{
-			public const string xml_long = "xsd:long";
-			public const string xml_string = "xsd:string";
-			public const string xml_date = "xsd:date";
-			public const string xml_decimal = "xsd:decimal";
-			public const string xml_double = "xsd:double";
-			public const string xml_int = "xsd:int";
-			public const string xml_float = "xsd:float";
-			public const string xml_short = "xsd:short";
-			public const string xml_time = "xsd:time";
-			public const string xml_dateTime = "xsd:dateTime";
-			public const string xml_byte = "xsd:byte";
-		}
-
-		/// <summary>
-		/// Loads the base template; the description goes into the first child of the root only when
-		/// that child is an operation element.
-		/// </summary>
-		internal static bool generateDadxTemplate(IBMWebServiceDlg wsUI, out XmlDocument doc)
-		{
-			bool bRet = false;
-			doc = null;
-			try
-			{
-				doc = null;
-				//Generate the DADX template.
-				if (XmlUtil.bIsValidXml(WebServiceUtil.dadxTemplate, out doc))
-				{
-					if (StringUtil.bIsStringValid(wsUI.WsCtl.WsdlDescr))
-					{
-						XmlNode docNode = doc.DocumentElement.FirstChild;
-						if (docNode != null && string.Compare(docNode.Name, "dadx:operation") == 0)
-							docNode.InnerText = wsUI.WsCtl.WsdlDescr;
-					}
-					bRet = true;
-				}
-				else
-				{
-					bRet = false;
-				}
-			}
-			catch
-			{
-				bRet = false; ;
-			}
-
-			return bRet;
-		}
-
-		/// <summary>
-		/// Returns false with a null string when there is no adapter or the template cannot be
-		/// loaded; otherwise the string is produced even if generating the operations failed.
-		/// </summary>
-		public static bool generateDadx(DB2DataAdapter db2Da, IBMWebServiceDlg wsUI, out string dadxStr)
-		{
-			bool bRet = false;
-			dadxStr = null;
-			try
-			{
-				if (db2Da == null)
-					return bRet;
-				XmlDocument doc = null;
-				//Generate the DADX template.
-				if (generateDadxTemplate(wsUI, out doc))
-				{
-					bRet = generateAdapterDadx(db2Da, wsUI, ref doc);
-					//Here doc is loaded with dadx file
-					dadxStr = doc.OuterXml;
-				}
-			}
-			catch
-			{
-				bRet = false;
-			}
-			return bRet;
-		}
-
-		/// <summary>
-		/// Appends the select, insert, update and delete operations in that order, each only when
-		/// it is included and its statement is not empty.
-		/// </summary>
-		internal static bool generateAdapterDadx(DB2DataAdapter da, IBMWebServiceDlg wsUI, ref XmlDocument dadxTemplateDoc)
-		{
-			bool bRet = false;
-			bool bAll = true;
-			try
-			{
-				// The method reports true only when nothing throws and every included step
-				// succeeded.
-				if (wsUI.WsCtl.IncudeSelect && StringUtil.bIsStringValid(wsUI.WsCtl.SelectStmt))
-				{
-					//SELECT. This will append queries to the template.
-					bAll &= generateSelectDadx(da.SelectCommand, wsUI, ref dadxTemplateDoc);
-				}
-
-				if (wsUI.WsCtl.IncludeInsert && StringUtil.bIsStringValid(wsUI.WsCtl.InsertStmt))
-				{
-					//INSERT. will append update statement
-					bAll &= generateCommandDadx(da.InsertCommand, wsUI, DACommandTypes.INSERT, ref dadxTemplateDoc);
-				}
-
-				if (wsUI.WsCtl.IncludeUpdate && StringUtil.bIsStringValid(wsUI.WsCtl.UpdateStmt))
-				{
-					//UPDATE. Will append update statement
-					bAll &= generateCommandDadx(da.UpdateCommand, wsUI, DACommandTypes.UPDATE, ref dadxTemplateDoc);
-				}
-
-				if (wsUI.WsCtl.IncludeDelete && StringUtil.bIsStringValid(wsUI.WsCtl.DeleteStmt))
-				{
-					//DELETE. Will append update statement
-					bAll &= generateCommandDadx(da.DeleteCommand, wsUI, DACommandTypes.DELETE, ref dadxTemplateDoc);
-				}
-
-
-				//The following is done since we generate SELECT first before we append all statements into doc
-				XmlNode node = dadxTemplateDoc.DocumentElement.FirstChild;
-				while (node != null)
-				{
-					if (string.Compare(node.Name, "dadx:documentation") == 0)
-					{
-						//set the ws desription
-						node.InnerText = wsUI.WsCtl.WsdlDescr;
-						break;
-					}
-					node = node.NextSibling;
-				}
-
-				bRet = bAll;
-			}
-			catch
-			{
-				bRet = false;
-			}
-			return bRet;
-		}//end of generateAdapterDadx
-
-		/// <summary>
-		/// Builds one "Select" operation, a query or a call for stored procedures, fills in its
-		/// statement and parameters, and appends it to the root of dadxTemplateDoc.
-		/// </summary>
-		internal static bool generateSelectDadx(DB2Command cmd, IBMWebServiceDlg wsUI, ref XmlDocument dadxTemplateDoc)
-		{
-			bool bRet = false;
-			if (wsUI == null)
-				return bRet;
-			try
-			{
-				XmlDocument docSelect = new XmlDocument();
-				string template = null;
-				if (cmd.CommandType == CommandType.StoredProcedure)
-					template = WebServiceUtil.dadxCallTemplate;
-				else
-					template = WebServiceUtil.dadxSelectTemplate;
-				if (XmlUtil.bIsValidXml(template, out docSelect))
-				{
-					bRet = false;
-					//get "query" node
-					XmlNode queryNode = docSelect.DocumentElement;
-					if (queryNode != null)
-					{
-						//check to see if we need to include select
-						if (queryNode.Attributes != null && queryNode.Attributes["name"] != null
-						    && wsUI.WsCtl.IncudeSelect)
-						{
-							queryNode.Attributes["name"].Value = "Select";
-
-							//Select the HelpList of the Query
-							if (StringUtil.bIsStringValid(wsUI.WsCtl.SelectStmtDescr))
-							{
-								XmlNode node = queryNode.FirstChild;
-								while (node != null)
-								{
-									if (string.Compare(node.Name, "dadx:documentation") == 0)
-									{
-										node.InnerText = wsUI.WsCtl.SelectStmtDescr;
-										break;
-									}
-									node = node.NextSibling;
-								}
-							}
-
-							//find the SQL_query node - simple
-							bool bFound = false;
-							XmlNode node1 = queryNode.FirstChild;
-							string querySt = "dadx:query";
-							string SQLqueryStr = "dadx:SQL_query";
-							if (cmd.CommandType == CommandType.StoredProcedure)
-							{
-								querySt = "dadx:call";
-								SQLqueryStr = "dadx:SQL_call";
-							}
-							XmlNode node2 = null;
-							while (node1 != null)
-							{
-								if (string.Compare(node1.Name, querySt) == 0)
-								{
-									node2 = node1.FirstChild;
-									while (node2 != null)
-									{
-										if (string.Compare(node2.Name, SQLqueryStr) == 0)
-										{
-											bFound = true;
-											break;
-										}
-										node2 = node2.NextSibling;
-									}
-								}//found node
-								if (bFound)
-									break;
-								node1 = node1.NextSibling;
-							}//end of while
-
-							//Add Query
-							if (node2 != null)
-							{
-								string selectStmt = wsUI.WsCtl.SelectStmt;
-
-								if (node1 != null)
-								{
-									// Parameters are added before the statement text is stored,
-									// because AddParams rewrites the text with named markers.
-									AddParams(docSelect, cmd, ref node1, ref selectStmt);
-								}
-
-								node2.InnerText = selectStmt;
-								// node1 is already a child of queryNode, so this only moves it to
-								// the end, after the documentation.
-								queryNode.AppendChild(node1);
-
-								//Remove the extra attribute tag
-								if (queryNode.Attributes != null)
-								{
-									System.Xml.XmlAttribute nameSpaceNode = queryNode.Attributes["xmlns:dadx"];
-									if (nameSpaceNode != null)
-										queryNode.Attributes.Remove(nameSpaceNode);
-								}
-							} //end if (node2 != null)
-
-							//find out on the result sets
-							if (cmd.CommandType == CommandType.StoredProcedure)
-							{
-								// The first two identifiers parsed from the procedure name are
-								// passed to derive its result sets.
-								ArrayList al = SQLIdentifierFormatter.ParseUserIdentifiers(cmd.CommandText);
-								DataSet result = wsUI.VsConnInst.ProceduresFolderProvider.DeriveResultSetsDS(
-									al[0].ToString(), al[1].ToString());
-								// Table names are gathered before the shape XML is parsed, because
-								// each name is used as an XPath step below.
-								List<string> tableNamesList = new List<string>();
-								//get the table names
-								foreach (DataTable table in result.Tables)
-								{
-									tableNamesList.Add(table.TableName);
-								}
-								XmlDocument rsShapeDoc = new XmlDocument();
-								string rsShapeXml = result.GetXml();
-								if (XmlUtil.bIsValidXml(rsShapeXml, out rsShapeDoc))
-								{
-									getResultSetSchema(tableNamesList, rsShapeDoc, ref docSelect, ref dadxTemplateDoc,
-									                   ref node1);
-								}//else failed to add the schema
-							}
-						}//Select will be included
-
-
-						//Append queryNode to the dadxTemplateDoc
-						XmlNode retNode = dadxTemplateDoc.ImportNode(queryNode, true);
-						if (retNode != null)
-						{
-							dadxTemplateDoc.DocumentElement.AppendChild(retNode);
-
-							bRet = true;
-						}
-
-
-					}
-				}
-			}
-			catch
-			{
-				bRet = false;
-			}
-			return bRet;
-		} //end of generateSelectDadx
-
-		/// <summary>
-		/// Builds one "Insert", "Update" or "Delete" operation from the matching template and
-		/// appends it to the root of dadxTemplateDoc; NONE or any other value returns false without
-		/// touching the document.
-		/// </summary>
-		internal static bool generateCommandDadx(DB2Command cmd, IBMWebServiceDlg wsUI,
-		                                         DACommandTypes commandType, ref XmlDocument dadxTemplateDoc)
-		{
-			bool bRet = false;
-			if (wsUI == null)
-				return bRet;
-
-			if (commandType == DACommandTypes.NONE)
-				return bRet;
-
-			try
-			{
-				string template = null;
-				bool process = false;
-				string nodeTag = null;
-				string docStr = null;
-				switch (commandType)
-				{
-					case DACommandTypes.INSERT:
-						process = true;
-						nodeTag = "Insert";
-						template = WebServiceUtil.dadxInsertTemplate;
-						docStr = wsUI.WsCtl.InsertStmtDescr;
-						break;
-					case DACommandTypes.UPDATE:
-						process = true;
-						nodeTag = "Update";
-						template = WebServiceUtil.dadxUpdateTemplate;
-						docStr = wsUI.WsCtl.UpdateStmtDescr;
-						break;
-					case DACommandTypes.DELETE:
-						process = true;
-						nodeTag = "Delete";
-						template = WebServiceUtil.dadxDeleteTemplate;
-						docStr = wsUI.WsCtl.DeleteStmtDescr;
-						break;
-				}
-				if (!process)
-					return bRet;
-
-				XmlDocument docCommand = new XmlDocument();
-				if (XmlUtil.bIsValidXml(template, out docCommand))
-				{
-					XmlNode queryNode = docCommand.DocumentElement;
-
-					if (queryNode != null && queryNode.Attributes != null && queryNode.Attributes["name"] != null)
-					{
-						queryNode.Attributes["name"].Value = nodeTag;
-
-						//Select the HelpList of the Query
-						XmlNode node = queryNode.FirstChild;
-						while (node != null)
-						{
-							if (string.Compare(node.Name, "dadx:documentation") == 0)
-							{
-								node.InnerText = docStr;
-								break;
-							}
-							node = node.NextSibling;
-						}
-
-						//find the SQL_update node
-						string updateStr = "dadx:call";
-						string SQLupdateStr = "dadx:SQL_call";
-						switch (commandType)
-						{
-							case DACommandTypes.INSERT:
-								updateStr = "dadx:update";
-								SQLupdateStr = "dadx:SQL_update";
-								break;
-							case DACommandTypes.UPDATE:
-								updateStr = "dadx:update";
-								SQLupdateStr = "dadx:SQL_update";
-								break;
-							case DACommandTypes.DELETE:
-								updateStr = "dadx:update";
-								SQLupdateStr = "dadx:SQL_update";
-								break;
-						}
-						bool bFound = false;
-						XmlNode node1 = queryNode.FirstChild;
-						XmlNode node2 = null;
-						while (node1 != null)
-						{
-							if (string.Compare(node1.Name, updateStr) == 0)
-							{
-								node2 = node1.FirstChild;
-								while (node2 != null)
-								{
-									if (string.Compare(node2.Name, SQLupdateStr) == 0)
-									{
-										bFound = true;
-										break;
-									}
-									node2 = node2.NextSibling;
-								}
-							} //found node
-							if (bFound)
-								break;
-							node1 = node1.NextSibling;
-						}
-
-						//Add Query
-						if (node2 != null)
-						{
-							// The statement comes from the command itself, unlike the select path,
-							// which takes it from the dialog.
-							string stmt = cmd.CommandText;
-
-							if (node1 != null)
-							{
-								AddParams(docCommand, cmd, ref node1, ref stmt);
-							}
-
-							node2.InnerText = stmt;
-							queryNode.AppendChild(node1);
-
-							//Remove the extra attribute tag
-							if (queryNode.Attributes != null)
-							{
-								System.Xml.XmlAttribute nameSpaceNode = queryNode.Attributes["xmlns:dadx"];
-
-								if (nameSpaceNode != null)
-									queryNode.Attributes.Remove(nameSpaceNode);
-							}
-						}
-					}
-
-
-					XmlNode retNode = dadxTemplateDoc.ImportNode(queryNode, true);
-					if (retNode != null)
-					{
-						dadxTemplateDoc.DocumentElement.AppendChild(retNode);
-
-
-						bRet = true;
-					}
-				}
-			}
-			catch
-			{
-				bRet = false;
-			}
-
-			return bRet;
-		}//end of generateCommandDadx
-
-		/// <summary>
-		/// Adds one parameter element per command parameter under queryNode and rewrites
-		/// commandText so its markers carry the parameter names; for a stored procedure the text is
-		/// wrapped as "call NAME(...)".
-		/// </summary>
-		internal static bool AddParams(XmlDocument dadxTempl, DB2Command cmd, ref XmlNode queryNode, ref string commandText)
-		{
-			bool bRet = false;
-			try
-			{
-				ArrayList al_parmList = null, al_typeList = null, al_parmModeList = null;
-
-				//for call we'll add "(" and ")" here
-				if (cmd.CommandType == CommandType.StoredProcedure)
-				{
-					// The opening parenthesis is added before the names are appended, and the
-					// closing one only after the loop, so named parameters land inside the call.
-					commandText = "call " + commandText + "(";
-				}
-				StringBuilder cmdSB = new StringBuilder(commandText);
-				if (getParamTypeList(cmd, out al_parmList, out al_typeList, out al_parmModeList))
-				{
-					for (int i = 0; i < al_parmList.Count; i++)
-					{
-						System.Xml.XmlDocument parmDoc = new System.Xml.XmlDocument();
-						parmDoc.LoadXml(WebServiceUtil.parameterTemplate);
-
-						System.Xml.XmlAttribute attrib = parmDoc.DocumentElement.Attributes["name"];
-						if (attrib != null)
-							attrib.Value = (string) al_parmList[i];
-
-						// A stored procedure's RETURN parameter gets no element and no marker;
-						// because this check comes before the '?' replacement, it does not use up
-						// a '?'.
-						if (cmd.CommandType == CommandType.StoredProcedure && attrib.Value == "RETURN")
-							continue;
-
-						attrib = parmDoc.DocumentElement.Attributes["type"];
-						if (attrib != null)
-							attrib.Value = (string) al_typeList[i];
-
-						attrib = parmDoc.DocumentElement.Attributes["kind"];
-						if (attrib != null)
-							attrib.Value = (string) al_parmModeList[i];
-
-						commandText = cmdSB.ToString();
-						// Each '?' is replaced with the next parameter name in order, so "A=? and
-						// B=?" with P1, P2 becomes "A=:P1 and B=:P2"; positional markers must
-						// match the parameter order.
-						int pos = commandText.IndexOf("?");
-						if (pos >= 0 && cmdSB != null)
-							cmdSB.Replace("?", ":" + (string) al_parmList[i], pos, 1);
-
-						//if not found the above, then we may use named 
-						//parameter
-						if (pos < 0)
-						{
-							if (cmd.CommandType == CommandType.StoredProcedure && cmdSB.Length > 0 && cmdSB[cmdSB.Length - 1] != '(')
-								cmdSB.Append(",");
-							cmdSB.Append(":" + (string) al_parmList[i]);
-						}//if (pos<0)
-
-
-						XmlNode parmNode = dadxTempl.ImportNode(parmDoc.DocumentElement, true);
-						if (parmNode != null)
-						{
-							if (parmNode.Attributes != null)
-							{
-								//Remove the extra attribute tag
-								attrib = parmNode.Attributes["xmlns:dadx"];
-
-								if (attrib != null)
-									parmNode.Attributes.Remove(attrib);
-							}
-							queryNode.AppendChild(parmNode);
-						}
-					} //end of for   
-				} //end of if getParamTypeILst
-
-
-				// Re-read after the loop because the last replacement is only in the builder.
-				commandText = cmdSB.ToString();
-				//for call we'll close the parenthesis
-				if (cmd.CommandType == CommandType.StoredProcedure)
-				{
-					commandText += ")";
-				}
-				bRet = true;
-			}
-			catch
-			{
-				bRet = false;
-			}
-			return bRet;
-		}
-
-		/// <summary>
-		/// Fills three parallel lists, one entry per parameter in command order: name, XML type and
-		/// mode. The lists are always created, so callers get empty lists rather than null.
-		/// </summary>
-		internal static bool getParamTypeList(DB2Command cmd, out ArrayList parmList, 
-		                                      out ArrayList typeList, out ArrayList parmModeList )
-		{
-			parmList = new ArrayList();
-			typeList = new ArrayList();
-			parmModeList = new ArrayList();
-
-			bool bRet = false;
-			try
-			{
-				// No parameters counts as success with empty lists.
-				if (cmd.Parameters.Count == 0)
-					return true;
-
-				foreach (DB2Parameter parm in cmd.Parameters)
-				{
-					// Unmapped types and directions add null entries, which keeps the three lists
-					// the same length.
-					string parmType = DAGetXmlType(parm.DB2Type.ToString());
-					string parmMode = DAGetDadxParmMode(parm.Direction.ToString());
-
-					typeList.Add(parmType);
-					parmList.Add(parm.ParameterName);
-					parmModeList.Add(parmMode);
-				}
-
-				bRet = true;
-			}
-			catch
-			{
-				bRet = false;
-			}
-
-			return bRet;
-		}
-
-		/// <summary>
-		/// For each result-set table, adds a result element to query_node that points to a row
-		/// metadata element added at the root of dadxTemplateDoc.
-		/// </summary>
-		public static bool getResultSetSchema(List<string> list, XmlDocument rsShapeDoc,
-		                                      ref XmlDocument dadxTempl, ref XmlDocument dadxTemplateDoc,
-		                                      ref XmlNode query_node)
-		{
-			bool bRet = false;
-
-			try
-			{
-				if (dadxTempl == null || rsShapeDoc == null || rsShapeDoc.DocumentElement == null || query_node == null)
-					return bRet;
-
-				XmlNode node = null;
-
-				foreach (string tableName in list)
-				{
-					//get the record template
-					XmlDocument resultSetMetaData = null;
-					if (XmlUtil.bIsValidXml(WebServiceUtil.rsMetaDataTemplate, out resultSetMetaData))
-					{
-						XmlNode retNode = null;
-						XmlAttribute attrib = null;
-
-						// The metadata is named after the table and its row after the table plus
-						// "1"; for table "T" the result element is named "T1" with metadata "T",
-						// so the two must stay in step.
-						resultSetMetaData.DocumentElement.Attributes["name"].Value = tableName;
-						resultSetMetaData.DocumentElement.Attributes["rowName"].Value = tableName + "1";
-
-						//now add result sets into result template
-						//resultTemplate
-						XmlDocument resultTemplate = null;
-						if (XmlUtil.bIsValidXml(WebServiceUtil.rsTemplate, out resultTemplate))
-						{
-							resultTemplate.DocumentElement.Attributes["name"].Value = tableName + "1";
-							resultTemplate.DocumentElement.Attributes["metadata"].Value = tableName;
-
-							//Remove the extra attribute tag
-							attrib = resultTemplate.DocumentElement.Attributes["xmlns:dadx"];
-
-							if (attrib != null)
-								resultTemplate.DocumentElement.Attributes.Remove(attrib);
-
-							retNode = dadxTempl.ImportNode(resultTemplate.DocumentElement, true);
-							if (retNode != null)
-							{
-								query_node.AppendChild(retNode);
-							}
-						}
-
-						//find out the resultsets
-						string schemaXPath = null;
-						// The result-set shape may have either root name, so the other path is
-						// tried when the first finds nothing.
-						schemaXPath = "NewDataSet/" + tableName;
-
-						XmlNodeList columns = rsShapeDoc.SelectNodes(schemaXPath);
-						if (columns == null || columns.Count == 0)
-						{
-							schemaXPath = "RESULTSETS/" + tableName;
-							columns = rsShapeDoc.SelectNodes(schemaXPath);
-						}
-
-						XmlDocument col_template = null;
-						foreach (XmlNode columnNode in columns)
-						{
-							// The column template is reloaded for every column so that values from
-							// the previous column do not carry over.
-							if (XmlUtil.bIsValidXml(WebServiceUtil.rsColumnTemplate, out col_template))
-							{
-								schemaXPath = "ColumnName";
-								node = columnNode.SelectSingleNode(schemaXPath);
-								if (node != null)
-								{
-									col_template.DocumentElement.Attributes["name"].Value = node.InnerText;
-									col_template.DocumentElement.Attributes["as"].Value = node.InnerText;
-								}
-
-								schemaXPath = "AllowDBNull";
-								node = columnNode.SelectSingleNode(schemaXPath);
-								if (node != null)
-									col_template.DocumentElement.Attributes["nullable"].Value =
-										WebServiceUtil.getBoolStr(Convert.ToBoolean(node.InnerText));
-
-								schemaXPath = "DataType";
-								node = columnNode.SelectSingleNode(schemaXPath);
-								// Every column node must have a DataType child; without one this
-								// throws and the remaining tables are skipped.
-								string dbType = getDBType(node.InnerText);
-								if (StringUtil.bIsStringValid(dbType))
-								{
-									node = columnNode.SelectSingleNode(schemaXPath);
-									if (node != null)
-										col_template.DocumentElement.Attributes["type"].Value = dbType;
-								}
-
-
-								//Remove the extra attribute tag
-								attrib = col_template.DocumentElement.Attributes["xmlns:dadx"];
-
-								if (attrib != null)
-									col_template.DocumentElement.Attributes.Remove(attrib);
-								retNode = resultSetMetaData.ImportNode(col_template.DocumentElement, true);
-								if (retNode != null)
-								{
-									resultSetMetaData.DocumentElement.AppendChild(retNode);
-								}
-							}
-						} //end of for
-
-						//Remove the extra attribute tag
-						attrib = resultSetMetaData.DocumentElement.Attributes["xmlns:dadx"];
-
-						if (attrib != null)
-							resultSetMetaData.DocumentElement.Attributes.Remove(attrib);
-
-						//now add the ResultSetRowMetaData node into DadxTempl
-						retNode = dadxTemplateDoc.ImportNode(resultSetMetaData.DocumentElement, true);
-						if (retNode != null)
-						{
-							dadxTemplateDoc.DocumentElement.AppendChild(retNode);
-						}
-					}
-				}//end of for
-
-				bRet = true;
-			}
-			catch
-			{
-				bRet = false;
-			}
-
-			return bRet;
-		}
-
-		/// <summary>
-		/// Compares the direction name without regard to case and returns null for any other
-		/// direction, such as a return value.
-		/// </summary>
-		internal static string DAGetDadxParmMode(string parmMode)
-		{
-			if (!StringUtil.bIsStringValid(parmMode))
-				return null;
-
-			if (string.Compare(parmMode, WebServiceUtil.ParamModes.Input, true) == 0)
-				return "in";
-			if (string.Compare(parmMode, WebServiceUtil.ParamModes.InputOutput, true) == 0)
-				return "inout";
-			if (string.Compare(parmMode, WebServiceUtil.ParamModes.Output, true) == 0)
-				return "out";
-
-			return null;
-		}//GetDadxParmMode
-
-		/// <summary>
-		/// Maps a DB2 type name to an XML schema type without regard to case; for example CHAR,
-		/// CHARACTER, VARCHAR and CLOB all give xsd:string, and an unlisted type gives null.
-		/// </summary>
-		internal static string DAGetXmlType(string typeName)
-		{
-			if (!StringUtil.bIsStringValid(typeName))
-				return null;
-
-			//bit smallint bigint int char nchar varchar nvarchar 
-			//time datetime decimal numeric 
-			//money float real	- not as DB2 es and xml es             
-			if (string.Compare(typeName, WebServiceUtil.DB2Types.SMALLINT, true) == 0)
-				return XmlType.xml_short;
-			else if (string.Compare(typeName, WebServiceUtil.DB2Types.BIGINT, true) == 0)
-				return XmlType.xml_long;
-			else if (string.Compare(typeName, WebServiceUtil.DB2Types.VARCHAR, true) == 0)
-				return XmlType.xml_string;
-			else if (string.Compare(typeName, WebServiceUtil.DB2Types.CHAR, true) == 0)
-				return XmlType.xml_string;
-			else if (string.Compare(typeName, WebServiceUtil.DB2Types.CHARACTER, true) == 0)
-				return XmlType.xml_string;
-			else if (string.Compare(typeName, WebServiceUtil.DB2Types.CLOB, true) == 0)
-				return XmlType.xml_string;
-			else if (string.Compare(typeName, WebServiceUtil.DB2Types.DATE, true) == 0)
-				return XmlType.xml_date;
-			else if (string.Compare(typeName, WebServiceUtil.DB2Types.DECIMAL, true) == 0)
-				return XmlType.xml_decimal;
-			else if (string.Compare(typeName, WebServiceUtil.DB2Types.FLOAT, true) == 0)
-				return XmlType.xml_double;
-			else if (string.Compare(typeName, WebServiceUtil.DB2Types.DOUBLE, true) == 0)
-				return XmlType.xml_double;
-			else if (string.Compare(typeName, WebServiceUtil.DB2Types.NUMERIC, true) == 0)
-				return XmlType.xml_decimal;
-			else if (string.Compare(typeName, WebServiceUtil.DB2Types.REAL, true) == 0)
-				return XmlType.xml_float;
-			else if (string.Compare(typeName, WebServiceUtil.DB2Types.TIME, true) == 0)
-				return XmlType.xml_time;
-			else if (string.Compare(typeName, WebServiceUtil.DB2Types.TIMESTAMP, true) == 0)
-				return XmlType.xml_dateTime;
-			else if (string.Compare(typeName, WebServiceUtil.DB2Types.TINYINT, true) == 0)
-				return XmlType.xml_byte;
-			else if (string.Compare(typeName, WebServiceUtil.DB2Types.INTEGER, true) == 0)
-				return XmlType.xml_int;
-
-			return null;
-		}
-
-		/// <summary>
-		/// Reverse mapping; because several DB2 types share one XML type, xsd:string always gives
-		/// VARCHAR and xsd:double always gives DOUBLE.
-		/// </summary>
-		internal static string DAGetDbType(string typeName)
-		{
-			if (!StringUtil.bIsStringValid(typeName))
-				return null;
-
-			//bit smallint bigint int char nchar varchar nvarchar 
-			//time datetime decimal numeric 
-			//money float real	- not as DB2 es and xml es             
-			if (string.Compare(typeName, "xsd:short", true) == 0)
-				return WebServiceUtil.DB2Types.SMALLINT;
-			else if (string.Compare(typeName, "xsd:long", true) == 0)
-				return WebServiceUtil.DB2Types.BIGINT;
-			else if (string.Compare(typeName, "xsd:string", true) == 0)
-				return WebServiceUtil.DB2Types.VARCHAR;
-			else if (string.Compare(typeName, "xsd:date", true) == 0)
-				return WebServiceUtil.DB2Types.DATE;
-			else if (string.Compare(typeName, "xsd:decimal", true) == 0)
-				return WebServiceUtil.DB2Types.DECIMAL;
-			else if (string.Compare(typeName, "xsd:double", true) == 0)
-				return WebServiceUtil.DB2Types.DOUBLE;
-			else if (string.Compare(typeName, "xsd:float", true) == 0)
-				return WebServiceUtil.DB2Types.REAL;
-			else if (string.Compare(typeName, "xsd:time", true) == 0)
-				return WebServiceUtil.DB2Types.TIME;
-			else if (string.Compare(typeName, "xsd:dateTime", true) == 0)
-				return WebServiceUtil.DB2Types.TIMESTAMP;
-			else if (string.Compare(typeName, "xsd:byte", true) == 0)
-				return WebServiceUtil.DB2Types.TINYINT;
-			else if (string.Compare(typeName, "xsd:int", true) == 0)
-				return WebServiceUtil.DB2Types.INTEGER;
-
-			return null;
-		}
-
-		/// <summary>
-		/// Only CHARACTER is renamed to CHAR; every other name is returned unchanged.
-		/// </summary>
-		internal static string getDBType(string typeName)
-		{
-			if (!StringUtil.bIsStringValid(typeName))
-				return null;
-
-			//bit smallint bigint int char nchar varchar nvarchar 
-			//time datetime decimal numeric 
-			//money float real	- not as DB2 es and xml es             
-			if (string.Compare(typeName, WebServiceUtil.DB2Types.CHARACTER, true) == 0)
-				return WebServiceUtil.DB2Types.CHAR;
-			else
-				return typeName;
-		}
-
-		internal static bool getGroupFromUrl(string url, out string dadxFileName, out string group)
-		{
-			dadxFileName = null;
-			group = null;
-
-			bool bRet = false;
-			try
-			{
-				// A null url throws here and is caught, giving false with both outputs null.
-				string[] sa = url.Split('/');
-				if (sa != null && sa.Length >= 6 &&
-				    StringUtil.bIsStringValid(sa[4]) && StringUtil.bIsStringValid(sa[5]))
-				{
-					group = sa[4];
-					dadxFileName = sa[5];
-					bRet = true;
-				}
-			}
-			catch
-			{
-				bRet = false;
-			}
-
-			return bRet;
-		}
-
-		internal static bool getWSDLUrlFromTestURL(string url, out string wsdlUrl)
-		{
-			wsdlUrl = null;
-
-			bool bRet = false;
-			try
-			{
-				// A url with no '/' makes LastIndexOf return -1, Substring throws, and the method
-				// returns false with a null wsdlUrl.
-				wsdlUrl = url.Substring(0, url.LastIndexOf("/")) + "/WSDL";
-				bRet = true;
-			}
-			catch
-			{
-				bRet = false;
-			}
-
-			return bRet;
-		}
-	}//class
-}//namespace
+    /// <summary>
+    /// Every member is static; the methods that build the document catch Exception and report
+    /// failure by returning false, while the small mapping helpers return null for input they do
+    /// not recognise.
+    /// </summary>
+    public class DadxUtil
+    {
+        /// <summary>
+        /// XML schema type names, with the xsd prefix, written into parameter type attributes;
+        /// getXmlType and getDB2Type translate between these and the names in
+        /// WebServiceUtil.DB2Types.
+        /// </summary>
+        public class XmlType
+        {
+            public const string xml_long = "xsd:long";
+            public const string xml_string = "xsd:string";
+            public const string xml_date = "xsd:date";
+            public const string xml_decimal = "xsd:decimal";
+            public const string xml_double = "xsd:double";
+            public const string xml_int = "xsd:int";
+            public const string xml_float = "xsd:float";
+            public const string xml_short = "xsd:short";
+            public const string xml_time = "xsd:time";
+            public const string xml_dateTime = "xsd:dateTime";
+            public const string xml_byte = "xsd:byte";
+        }
+         
+        internal static DB2DataAdapter db2Da;
+
+        /// <summary>
+        /// Function to the insert appropriate WSdl description to the dadx template
+        /// </summary>
+        internal static bool makeWsDescrInTemplate(IBMWebServiceDlg wsUI, out XmlDocument templateDoc)
+        {
+            // The result is true only when db2vcxml.i.a accepts WebServiceUtil.dadxTemplate and
+            // nothing throws afterwards; every later step appends to the root of the document
+            // produced here.
+            bool retVal = false;
+            templateDoc = null;
+            try
+            {
+                templateDoc = null;
+
+                if (db2vcxml.i.a(IBM.Data.Tools.WebService.Common.WebServiceUtil.dadxTemplate, out templateDoc))
+                {
+                    if (db2vcxml.f.b(wsUI.WsCtl.WsdlDescr))
+                    {
+                        // Only the root's first child is examined; if it is a dadx:operation
+                        // element its whole content is replaced by the description text, otherwise
+                        // the template stays as loaded.
+                        XmlNode templateRootElem = templateDoc.DocumentElement.FirstChild;
+
+                        if (templateRootElem != null && string.Compare(templateRootElem.Name, "dadx:operation") == 0)
+                        {
+                            templateRootElem.InnerText = wsUI.WsCtl.WsdlDescr;
+                        }
+                    }
+
+                    // True even when no description was applied, since the template itself loaded.
+                    retVal = true;
+                }
+                else
+                    retVal = false;
+            }
+            catch (Exception)
+            {
+                retVal = false;
+            }
+            return retVal;
+        }
+
+        /// <summary>
+        /// Function to generate the DADX file provided the DataAdapter obj
+        /// </summary>
+        public static bool generateDadx(DB2DataAdapter db2Da, IBMWebServiceDlg wsUI, out string dadxStr)
+        {
+            // A null adapter returns false with dadxStr left null.
+            bool retVal = false;
+            dadxStr = null;
+            try
+            {
+                //check if the data adapter is available
+                if (db2Da == null)
+                    return retVal;
+
+                // The template must exist before makeDadx runs because every operation is appended
+                // to its root element.
+                XmlDocument dadx = null;
+                if (makeWsDescrInTemplate(wsUI, out dadx))
+                {
+                    retVal = makeDadx(db2Da, wsUI, ref dadx);
+                    // The string is taken even when makeDadx returned false, so a caller can
+                    // receive XML together with a false result.
+                    dadxStr = dadx.OuterXml;
+                }
+            }
+            catch (Exception)
+            {
+                retVal = false;
+            }
+            return retVal;
+        }
+
+        /// <summary>
+        /// Adds the requested operations to dadxTemplateDoc and then writes the service description
+        /// into its documentation element; the document must already hold the template root
+        /// produced by makeWsDescrInTemplate.
+        /// </summary>
+        internal static bool makeDadx(DB2DataAdapter dataAdapter, IBMWebServiceDlg wsUI, ref XmlDocument dadxTemplateDoc)
+        {
+            bool retVal = false;
+            bool allApplied = true;
+            try
+            {
+                // Each operation is added only when its dialog flag is set and db2vcxml.f.b
+                // accepts the matching statement text; the calls run in select, insert, update,
+                // delete order, which is the order their elements end up under the root.
+                if (wsUI.WsCtl.IncudeSelect)
+                    if (db2vcxml.f.b(wsUI.WsCtl.SelectStmt))
+                        allApplied &= applyParamDescrInTemplateDoc(dataAdapter.SelectCommand, wsUI, ref dadxTemplateDoc);
+
+                if (wsUI.WsCtl.IncludeInsert)
+                    if (db2vcxml.f.b(wsUI.WsCtl.InsertStmt))
+                        allApplied &= applyParamDescrInTemplateDoc(dataAdapter.InsertCommand, wsUI, IBM.Data.Tools.WebService.Common.DACommandTypes.INSERT, ref dadxTemplateDoc);
+
+                if (wsUI.WsCtl.IncludeUpdate)
+                    if (db2vcxml.f.b(wsUI.WsCtl.UpdateStmt))
+                        allApplied &= applyParamDescrInTemplateDoc(dataAdapter.UpdateCommand, wsUI, IBM.Data.Tools.WebService.Common.DACommandTypes.UPDATE, ref dadxTemplateDoc);
+
+                if (wsUI.WsCtl.IncludeDelete)
+                    if (db2vcxml.f.b(wsUI.WsCtl.DeleteStmt))
+                        allApplied &= applyParamDescrInTemplateDoc(dataAdapter.DeleteCommand, wsUI, IBM.Data.Tools.WebService.Common.DACommandTypes.DELETE, ref dadxTemplateDoc);
+
+                // check and set the description 
+                XmlNode rootElem = dadxTemplateDoc.DocumentElement.FirstChild;
+                // Walks the root's children for the first dadx:documentation element and puts the
+                // service description there; any later element of that name is left alone.
+                while (rootElem != null)
+                {
+                    if (string.Compare(rootElem.Name, "dadx:documentation") == 0)
+                    {
+                        rootElem.InnerText = wsUI.WsCtl.WsdlDescr;
+                        break;
+                    }
+                    rootElem = rootElem.NextSibling;
+                }
+                // The result is true only when no exception occurred and every requested apply
+                // call succeeded.
+                retVal = allApplied;
+            }
+            catch {retVal = false;}
+            return retVal;
+        }
+
+        #region Template for SELECT/INSERT/UPDATE/DELETE statements
+        /// <summary>
+        /// Builds the select operation, or the call operation when the command is a stored
+        /// procedure, and appends it to the root of dadxTemplateDoc. The template is filled in only
+        /// when its root has a name attribute and the dialog's IncudeSelect flag is set; otherwise
+        /// it is imported unchanged. Returns true once the element is appended, and false for a
+        /// missing dialog, a template db2vcxml.i.a does not accept, or any exception.
+        /// </summary>
+        internal static bool applyParamDescrInTemplateDoc(DB2Command command, IBMWebServiceDlg wsUI, ref XmlDocument dadxTemplateDoc)
+        {
+            bool retVal = false;
+            if (wsUI == null)
+                return retVal;
+
+            try
+            {
+                XmlDocument templateDoc = new XmlDocument();
+                String templateString = null;
+
+                // The command type picks both the template and, further down, the element names
+                // searched for: dadx:query with dadx:SQL_query, or dadx:call with dadx:SQL_call.
+                if (command.CommandType == CommandType.StoredProcedure)
+                    templateString = IBM.Data.Tools.WebService.Common.WebServiceUtil.dadxCallTemplate;
+                else
+                    templateString = IBM.Data.Tools.WebService.Common.WebServiceUtil.dadxSelectTemplate;
+
+                if (db2vcxml.i.a(templateString, out templateDoc))
+                {
+                    XmlNode templateRootElem = templateDoc.DocumentElement;
+                    if (templateRootElem != null)
+                    {
+                        if (templateRootElem.Attributes != null && templateRootElem.Attributes["name"] != null && wsUI.WsCtl.IncudeSelect)
+                        {
+                            //set the select statemement in the template
+                            templateRootElem.Attributes["name"].Value = "Select";
+
+                            // set the description
+                            XmlNode reqRootElem = templateRootElem.FirstChild;
+                            // The description is written only when db2vcxml.f.b accepts
+                            // SelectStmtDescr; otherwise the template's documentation text stays
+                            // as it was.
+                            if (db2vcxml.f.b(wsUI.WsCtl.SelectStmtDescr))
+                                while (reqRootElem!=null)
+                                {
+                                    if (string.Compare(reqRootElem.Name, "dadx:documentation") == 0)
+                                    {
+                                        reqRootElem.InnerText = wsUI.WsCtl.SelectStmtDescr;
+                                        break;
+                                    }
+                                    reqRootElem = reqRootElem.NextSibling;
+                                }
+                        
+                            // Despite the names, sql_query_node ends on the outer dadx:query or
+                            // dadx:call element and query_node on its inner SQL text element; when
+                            // no such pair is found both end null.
+                            bool sqlQueryNodeFound = false;
+                            XmlNode sql_query_node = templateRootElem.FirstChild;
+                            XmlNode query_node = null;
+                            string query_node_str = "dadx:query";
+                            string sql_query_node_str = "dadx:SQL_query";
+                            // The statement text comes from the dialog's SelectStmt, not from the
+                            // command, while the parameters added below come from the command.
+                            string sql_qstmt = wsUI.WsCtl.SelectStmt;
+                            if (command.CommandType == CommandType.StoredProcedure)
+                            {
+                                query_node_str = "dadx:call";
+                                sql_query_node_str = "dadx:SQL_call";
+                            }
+                            while (sql_query_node != null)
+                            {
+                                if (string.Compare(sql_query_node.Name, query_node_str) == 0)
+                                {
+                                    query_node = sql_query_node.FirstChild;
+                                    while (query_node != null)
+                                    {
+                                        if (string.Compare(query_node.Name, sql_query_node_str) == 0)
+                                        {
+                                            sqlQueryNodeFound = true;
+                                            break;
+                                        }
+                                        query_node = query_node.NextSibling;
+                                    }
+                                }
+                                if (sqlQueryNodeFound)
+                                    break;
+                                sql_query_node = sql_query_node.NextSibling;
+                            }
+
+                            // Parameter elements are appended to the outer element after its
+                            // existing children, and the SQL text, with markers rewritten,
+                            // replaces the inner element's content.
+                            if (query_node != null)
+                            {
+                                if (sql_query_node != null)
+                                    appendParamDescrToXmlDoc(templateDoc, command, ref sql_query_node, ref sql_qstmt);
+                                query_node.InnerText = sql_qstmt;
+                                // The outer element is already a child of the root, so AppendChild
+                                // moves it to the last position rather than copying it.
+                                templateRootElem.AppendChild(sql_query_node);
+
+                                // remove the dadx namespace declaration from the root element
+                                if (templateRootElem.Attributes != null)
+                                {
+                                    // Dropping the xmlns:dadx attribute keeps the declaration off
+                                    // the fragment once it is imported; element names keep the
+                                    // namespace they were parsed with.
+                                    XmlAttribute isStandalone = templateRootElem.Attributes["xmlns:dadx"];
+                                    if (isStandalone != null)
+                                    {
+                                        templateRootElem.Attributes.Remove(isStandalone);
+                                    }
+                                }
+                            }
+
+                            //if result sets should be generated
+                            if (command.CommandType==CommandType.StoredProcedure)
+                            {
+                                // The procedure's command text is split into identifiers and the
+                                // first two are passed to DeriveResultSetsDS; fewer than two
+                                // identifiers throw here and the catch returns false.
+                                ArrayList qStmt = SQLIdentifierFormatter.ParseUserIdentifiers(command.CommandText);
+                                DataSet ds = wsUI.VsConnInst.ProceduresFolderProvider.DeriveResultSetsDS(qStmt[0].ToString(), qStmt[1].ToString());
+                                // Table names are collected first because getResultSetSchema looks
+                                // each one up by name in the XML form of the DataSet.
+                                List<string> tblNames = new List<string>();
+                                foreach (DataTable table in ds.Tables)
+                                {
+                                    tblNames.Add(table.TableName);
+                                }
+                                XmlDocument resultsDoc = new XmlDocument();
+                                // GetXml writes each table row as an element named after its
+                                // table, with one child element per column, under a root named
+                                // after the DataSet; the XPath lookups in getResultSetSchema rely
+                                // on that layout.
+                                string prt1 = ds.GetXml();
+                                if (db2vcxml.i.a(prt1, out resultsDoc))
+                                {
+                                    // The result-set metadata goes straight to the main document's
+                                    // root, so it comes before the operation element appended just
+                                    // below.
+                                    getResultSetSchema(tblNames, resultsDoc, ref templateDoc, ref dadxTemplateDoc, ref sql_query_node);
+                                }
+                            }
+                        }
+
+                        // The operation was built in its own XmlDocument, so it has to be imported
+                        // before dadxTemplateDoc can take it as a child.
+                        XmlNode rootElem = dadxTemplateDoc.ImportNode(templateRootElem, true);
+                        if (rootElem != null)
+                        {
+                            dadxTemplateDoc.DocumentElement.AppendChild(rootElem);
+                            retVal = true;
+                        }
+                    }
+                }
+                else
+                    retVal = false;
+            }
+            catch (Exception)
+            {
+                retVal = false;
+            }
+            return retVal;
+        }
+
+        /// <summary>
+        /// Builds an insert, update or delete operation from the matching template and appends it
+        /// to the root of dadxTemplateDoc. NONE or a missing dialog returns false at once; any
+        /// other value outside these three leaves commandTypeFlag false and also returns false.
+        /// </summary>
+        internal static bool applyParamDescrInTemplateDoc(DB2Command command, IBMWebServiceDlg wsUI, IBM.Data.Tools.WebService.Common.DACommandTypes commandType, ref XmlDocument dadxTemplateDoc)
+        {
+            bool retVal = false;
+            if (wsUI == null || commandType == IBM.Data.Tools.WebService.Common.DACommandTypes.NONE)
+                return retVal;
+            try
+            {
+                String templateString = null;
+                bool commandTypeFlag = false;
+                String desc = null;
+                String val_type = null;
+
+                // Each case fixes the template, the description and the value for the root's name
+                // attribute; for example UPDATE gives dadxUpdateTemplate, UpdateStmtDescr and
+                // "Update".
+                switch (commandType)
+                {
+                    case IBM.Data.Tools.WebService.Common.DACommandTypes.INSERT:
+                        commandTypeFlag = true;
+                        templateString = IBM.Data.Tools.WebService.Common.WebServiceUtil.dadxInsertTemplate;
+                        desc = wsUI.WsCtl.InsertStmtDescr;
+                        val_type = "Insert";
+                        break;
+                    case IBM.Data.Tools.WebService.Common.DACommandTypes.DELETE:
+                        commandTypeFlag = true;
+                        templateString = IBM.Data.Tools.WebService.Common.WebServiceUtil.dadxDeleteTemplate;
+                        desc = wsUI.WsCtl.DeleteStmtDescr;
+                        val_type = "Delete";
+                        break;
+                    case IBM.Data.Tools.WebService.Common.DACommandTypes.UPDATE:
+                        commandTypeFlag = true;
+                        templateString = IBM.Data.Tools.WebService.Common.WebServiceUtil.dadxUpdateTemplate;
+                        desc = wsUI.WsCtl.UpdateStmtDescr;
+                        val_type = "Update";
+                        break;
+                    default:
+                        break;
+                }
+                if (commandTypeFlag)
+                {
+                    XmlDocument templateDoc = new XmlDocument();
+                    if (db2vcxml.i.a(templateString, out templateDoc))
+                    {
+                        XmlNode templateRootElem = templateDoc.DocumentElement;
+                        //set the update, insert and delete statemement in the template
+                        if (templateRootElem != null && templateRootElem.Attributes != null && templateRootElem.Attributes["name"] != null)
+                        {
+                            templateRootElem.Attributes["name"].Value = val_type;
+
+                            // set the description
+                            XmlNode reqRootElemText = templateRootElem.FirstChild;
+                            // Unlike the select case, desc is written without a db2vcxml.f.b check
+                            // first.
+                            while (reqRootElemText!=null)
+                            {
+                                if (string.Compare(reqRootElemText.Name, "dadx:documentation") == 0)
+                                {
+                                    reqRootElemText.InnerText = desc;
+                                    break;
+                                }
+                                reqRootElemText = reqRootElemText.NextSibling;
+                            }
+                            bool sqlQueryNodeFound = false;
+                            XmlNode sql_query_node = templateRootElem.FirstChild;
+                            XmlNode query_node = null;
+                            string query_node_str = "dadx:call";
+                            string sql_query_node_str = "dadx:SQL_call";
+                            // All three kinds use dadx:update with dadx:SQL_update; the dadx:call
+                            // defaults are never used, because only these three kinds get this
+                            // far.
+                            switch (commandType)
+                            {
+                                case IBM.Data.Tools.WebService.Common.DACommandTypes.UPDATE:
+                                    query_node_str = "dadx:update";
+                                    sql_query_node_str = "dadx:SQL_update";
+                                    break;
+                                case IBM.Data.Tools.WebService.Common.DACommandTypes.DELETE:
+                                    query_node_str = "dadx:update";
+                                    sql_query_node_str = "dadx:SQL_update";
+                                    break;
+                                case IBM.Data.Tools.WebService.Common.DACommandTypes.INSERT:
+                                    query_node_str = "dadx:update";
+                                    sql_query_node_str = "dadx:SQL_update";
+                                    break;
+                                default:
+                                    break;
+                            }
+                            while (sql_query_node != null)
+                            {
+                                if (string.Compare(sql_query_node.Name, query_node_str) == 0)
+                                {
+                                    query_node = sql_query_node.FirstChild;
+                                    while (query_node != null)
+                                    {
+                                        if (string.Compare(query_node.Name, sql_query_node_str) == 0)
+                                        {
+                                            sqlQueryNodeFound = true;
+                                            break;
+                                        }
+                                        query_node = query_node.NextSibling;
+                                    }
+                                }
+                                if (sqlQueryNodeFound)
+                                    break;
+                                sql_query_node = sql_query_node.NextSibling;
+                            }
+                            // Here the SQL text comes from command.CommandText, whereas the select
+                            // operation takes the dialog's statement.
+                            String stmt = command.CommandText;
+                            if (query_node != null)
+                            {
+                                if (sql_query_node != null)
+                                    appendParamDescrToXmlDoc(templateDoc, command, ref sql_query_node, ref stmt);
+                                query_node.InnerText = stmt;
+                                // As in the select case, this moves the existing outer element to
+                                // the end of the root instead of duplicating it.
+                                templateRootElem.AppendChild(sql_query_node);
+
+                                // remove the dadx namespace declaration from the root element
+                                if (templateRootElem.Attributes != null)
+                                {
+                                    XmlAttribute isStandalone = templateRootElem.Attributes["xmlns:dadx"];
+                                    if (isStandalone != null)
+                                    {
+                                        templateRootElem.Attributes.Remove(isStandalone);
+                                    }
+                                }
+                            }
+                        }
+
+                        // Also reached when the root lacks a name attribute, in which case the
+                        // template is appended without being filled in.
+                        XmlNode rootElem = dadxTemplateDoc.ImportNode(templateRootElem, true);
+                        if (rootElem != null)
+                        {
+                            dadxTemplateDoc.DocumentElement.AppendChild(rootElem);
+                            retVal = true;
+                        }
+                    }
+                    else
+                        retVal = false;
+                }
+            }
+            catch (Exception)
+            {
+                retVal = false;
+            }
+            return retVal;
+        }
+
+        #endregion
+
+        #region Support methods for generating the .dadx file using template files
+
+        /// <summary>
+        /// Appends one parameter element per command parameter to newCommandNode and rewrites stmt
+        /// so that each parameter is referenced by name. Each element is parsed from
+        /// WebServiceUtil.parameterTemplate, gets name, type and kind from the parallel lists of
+        /// getParmsInTemplate, and is imported into tgtDoc, which must be the document that owns
+        /// newCommandNode. Returns true unless something throws; if getParmsInTemplate fails, stmt
+        /// keeps its text, wrapped as call NAME() for procedures.
+        /// </summary>
+        internal static bool appendParamDescrToXmlDoc(XmlDocument tgtDoc, DB2Command command, ref XmlNode newCommandNode, ref String stmt)
+        {
+            bool retVal = false;
+            try
+            {
+                ArrayList pramNameArray = null;
+                ArrayList paramTypeArray = null;
+                ArrayList paramModeArray = null;
+
+                // For stored procedures the text becomes call NAME( here and gets its closing
+                // parenthesis at the end; with no question marks in it, the name references go
+                // after the opening parenthesis, so procedure P with parameter A gives call P(:A).
+                if (command.CommandType == CommandType.StoredProcedure)
+                    stmt = "call " + stmt + "(";
+
+                StringBuilder stmtBuilder = new StringBuilder(stmt);
+                if (getParmsInTemplate(command, out pramNameArray, out paramTypeArray, out paramModeArray))
+                {
+
+                    //create the proper dadx param doc for each templated param element
+                    for (int idx = 0; idx < pramNameArray.Count; idx++)
+                    {
+                        // A fresh document is parsed on every pass, so each parameter gets its own
+                        // copy of the template element and attributes.
+                        XmlDocument tmpParamDoc = new XmlDocument();
+                        tmpParamDoc.LoadXml(IBM.Data.Tools.WebService.Common.WebServiceUtil.parameterTemplate);
+                        XmlNode tmpParamDocRootElem = tmpParamDoc.DocumentElement;
+                        XmlAttribute tmpParamDocAttrNode;
+                        // ParamName attribute
+                        tmpParamDocAttrNode = tmpParamDocRootElem.Attributes["name"];
+                        if (tmpParamDocAttrNode != null)
+                            tmpParamDocAttrNode.Value = (String)pramNameArray[idx];
+
+                        // the return value of a stored procedure is not a parameter
+                        if (command.CommandType == CommandType.StoredProcedure)
+                        {
+                            // The RETURN parameter is skipped before the marker step, so it
+                            // neither gets an element nor uses up a question mark.
+                            if (tmpParamDocAttrNode.Value == "RETURN")
+                                continue;
+                        }
+
+                        // ParamType attribute
+                        tmpParamDocAttrNode = tmpParamDocRootElem.Attributes["type"];
+                        if (tmpParamDocAttrNode != null)
+                            tmpParamDocAttrNode.Value = (String)paramTypeArray[idx];
+                        // ParamMode attribute
+                        tmpParamDocAttrNode = tmpParamDocRootElem.Attributes["kind"];
+                        if (tmpParamDocAttrNode != null)
+                            tmpParamDocAttrNode.Value = (String)paramModeArray[idx];
+
+                        
+                        // Replace the CommandText parameter marker with ":ParamName"
+                        stmt = stmtBuilder.ToString();
+                        // Each pass replaces only the first remaining question mark, and any
+                        // question mark counts, even one inside a quoted literal, so markers are
+                        // matched to parameters in order. For INSERT INTO T VALUES (?, ?) with
+                        // parameters A and B the text becomes INSERT INTO T VALUES (:A, :B). When
+                        // no question mark is left, :NAME is appended to the end instead.
+                        Int32 pos = stmt.IndexOf("?");
+                        if (pos >= 0)
+                        {
+                            if (stmtBuilder != null)
+                                stmtBuilder.Replace("?", ":" + (String)pramNameArray[idx], pos, 1);
+                        }
+                        else
+                        {
+                            if (command.CommandType == CommandType.StoredProcedure && !stmt.EndsWith("("))
+                                stmtBuilder.Append(", ");
+                            stmtBuilder.Append(":" + (String)pramNameArray[idx]);
+                        }
+
+                        // Importing copies the template element into tgtDoc so it can be appended
+                        // to newCommandNode, which belongs to that document.
+                        XmlNode paramElemNode = tgtDoc.ImportNode(tmpParamDocRootElem, true);
+                        if (paramElemNode != null)
+                        {
+                            if (paramElemNode.Attributes != null)
+                            {
+                                tmpParamDocAttrNode = paramElemNode.Attributes["xmlns:dadx"];
+                                if (tmpParamDocAttrNode != null)
+                                {
+                                    paramElemNode.Attributes.Remove(tmpParamDocAttrNode);
+                                }
+                            }
+                            newCommandNode.AppendChild(paramElemNode);
+                        }
+                    }
+                }
+
+                // The final text is read from the builder here, because stmt inside the loop
+                // served only to find the next marker.
+                stmt = stmtBuilder.ToString();
+
+                //close the parantheses
+                if (command.CommandType == CommandType.StoredProcedure)
+                    stmt = stmt + ")";
+
+                retVal = true;
+            }
+            catch (Exception)
+            {
+                retVal = false;
+            }
+            return retVal;
+        }
+        #endregion Support methods in applyParamDescrInTemplateDoc
+
+        #region Utility methods for generating the .dadx file using template files
+
+        /// <summary>
+        /// Fills three parallel lists with one entry per parameter in command order, so index i of
+        /// each list describes the same parameter. A null command returns false, a command with no
+        /// parameters returns true with empty lists, and an exception returns false with the lists
+        /// partly filled. Type and mode entries can be null when getXmlType or getParamMode finds
+        /// no match.
+        /// </summary>
+        internal static bool getParmsInTemplate(DB2Command command, out ArrayList paramNames, out ArrayList paramTypes, out ArrayList paramModes)
+        {
+            paramNames = new ArrayList();
+            paramTypes = new ArrayList();
+            paramModes = new ArrayList();
+
+            bool retVal = false;
+            if (command == null)
+                return retVal;
+
+            if (command.Parameters.Count == 0)
+                return true;
+
+            try
+            {
+                foreach (DB2Parameter param in command.Parameters)
+                {
+                    // Enum ToString gives the member name, which getXmlType and getParamMode
+                    // compare case-insensitively against the WebServiceUtil constants.
+                    String xmlType = getXmlType(param.DB2Type.ToString());
+                    String paramMode = getParamMode(param.Direction.ToString());
+                    paramTypes.Add(xmlType);
+                    paramNames.Add(param.ParameterName);
+                    paramModes.Add(paramMode);
+                }
+                retVal = true;
+            }
+            catch (Exception)
+            {
+                retVal = false;
+            }
+            return retVal;
+        }
+
+        /// <summary>
+        /// For each result-set table name, builds a metadata element listing that table's columns
+        /// and appends it to the root of dadxTemplateDoc, and appends a matching result-set
+        /// reference element to query_node, which must belong to dadxTempl. Nothing is added when
+        /// dadxTempl, rsShapeDoc, its root or query_node is null.
+        /// </summary>
+        public static bool getResultSetSchema(List<string> list, XmlDocument rsShapeDoc, ref XmlDocument dadxTempl, ref XmlDocument dadxTemplateDoc, ref XmlNode query_node)
+        {
+            bool retVal = false;
+            XmlDocument rsTemplateDoc;
+            XmlDocument rsColTemplateDoc;
+            XmlAttribute tmpParamDocAttrNode;
+            XmlNode rsReqRootElem;
+            XmlNode rsNode;
+            XmlNodeList rsColList;
+            String xpath_str;
+            String dataType;
+
+            try
+            {
+                if (dadxTempl != null)
+                {
+                    if (rsShapeDoc != null)
+                    {
+                        if (rsShapeDoc.DocumentElement != null && query_node != null)
+                        {
+                            rsNode = null;
+
+                            foreach (string table_name in list)
+                            {
+                                rsTemplateDoc = null;
+                                // A table whose metadata template db2vcxml.i.a does not accept is
+                                // skipped entirely, including its result-set reference.
+                                if (!db2vcxml.i.a(IBM.Data.Tools.WebService.Common.WebServiceUtil.rsMetaDataTemplate, out rsTemplateDoc))
+                                    continue;
+
+                                rsReqRootElem = null;
+                                tmpParamDocAttrNode = null;
+
+                                // The names tie the two elements together: for a table RESULT the
+                                // metadata gets name RESULT and rowName RESULT1, and the reference
+                                // gets name RESULT1 and metadata RESULT.
+                                rsTemplateDoc.DocumentElement.Attributes["name"].Value = table_name;
+                                rsTemplateDoc.DocumentElement.Attributes["rowName"].Value = table_name + "1";
+                                XmlDocument rsColDoc = null;
+
+                                if (db2vcxml.i.a(IBM.Data.Tools.WebService.Common.WebServiceUtil.rsTemplate, out rsColDoc))
+                                {
+                                    rsColDoc.DocumentElement.Attributes["name"].Value = table_name + "1";
+                                    rsColDoc.DocumentElement.Attributes["metadata"].Value = table_name;
+
+                                    tmpParamDocAttrNode = rsColDoc.DocumentElement.Attributes["xmlns:dadx"];
+                                    if (tmpParamDocAttrNode != null)
+                                        rsColDoc.DocumentElement.Attributes.Remove(tmpParamDocAttrNode);
+
+                                    // The reference is imported into dadxTempl because query_node
+                                    // belongs to that document.
+                                    rsReqRootElem = dadxTempl.ImportNode(rsColDoc.DocumentElement, true);
+                                    if (rsReqRootElem != null)
+                                        query_node.AppendChild(rsReqRootElem);
+                                }
+
+                                //search for the Shape node
+                                xpath_str = "NewDataSet/" + table_name;
+                                // Rows are looked up first under NewDataSet, the root GetXml uses
+                                // for a DataSet with the default name, and then under RESULTSETS;
+                                // a table with no rows under either one yields a metadata element
+                                // with no columns.
+                                rsColList = rsShapeDoc.SelectNodes(xpath_str);
+                                if (rsColList == null || rsColList.Count == 0)
+                                {
+                                    xpath_str = "RESULTSETS/" + table_name;
+                                    rsColList = rsShapeDoc.SelectNodes(xpath_str);
+                                }
+
+                                rsColTemplateDoc = null;
+                                // Each matched row describes one column of the result set through
+                                // its ColumnName, AllowDBNull and DataType child elements.
+                                foreach (XmlNode rsColNode in rsColList)
+                                {
+                                    if (!db2vcxml.i.a(IBM.Data.Tools.WebService.Common.WebServiceUtil.rsColumnTemplate, out rsColTemplateDoc))
+                                        continue;
+
+                                    xpath_str = "ColumnName";
+                                    rsNode = rsColNode.SelectSingleNode(xpath_str);
+                                    if (rsNode != null)
+                                    {
+                                        // The column name fills both the name and the as
+                                        // attributes.
+                                        rsColTemplateDoc.DocumentElement.Attributes["name"].Value = rsNode.InnerText;
+                                        rsColTemplateDoc.DocumentElement.Attributes["as"].Value = rsNode.InnerText;
+                                    }
+
+                                    xpath_str = "AllowDBNull";
+                                    rsNode = rsColNode.SelectSingleNode(xpath_str);
+                                    if (rsNode != null)
+                                    {
+                                        // AllowDBNull must read as true or false for
+                                        // Convert.ToBoolean; any other text throws, and the catch
+                                        // then ends processing of all remaining tables.
+                                        rsColTemplateDoc.DocumentElement.Attributes["nullable"].Value = WebServiceUtil.XsdBool(Convert.ToBoolean(rsNode.InnerText));
+                                    }
+
+                                    xpath_str = "DataType";
+                                    rsNode = rsColNode.SelectSingleNode(xpath_str);
+                                    // DataType is read without a null check, so a row lacking it
+                                    // throws and the remaining tables are not processed;
+                                    // getDB2TypeName shortens CHARACTER to CHAR and passes other
+                                    // names through.
+                                    dataType = getDB2TypeName(rsNode.InnerText);
+                                    if (db2vcxml.f.b(dataType))
+                                    {
+                                        rsNode = rsColNode.SelectSingleNode(xpath_str);
+                                        if (rsNode != null)
+                                            rsColTemplateDoc.DocumentElement.Attributes["type"].Value = dataType;
+                                    }
+
+                                    tmpParamDocAttrNode = rsColTemplateDoc.DocumentElement.Attributes["xmlns:dadx"];
+                                    if (tmpParamDocAttrNode != null)
+                                        rsColTemplateDoc.DocumentElement.Attributes.Remove(tmpParamDocAttrNode);
+
+                                    // Column elements are added under the metadata root inside
+                                    // rsTemplateDoc, and that root is imported into
+                                    // dadxTemplateDoc only once all its columns are in place.
+                                    rsReqRootElem = rsTemplateDoc.ImportNode(rsColTemplateDoc.DocumentElement, true);
+                                    if (rsReqRootElem != null)
+                                        rsTemplateDoc.DocumentElement.AppendChild(rsReqRootElem);
+                                }
+
+                                tmpParamDocAttrNode = rsTemplateDoc.DocumentElement.Attributes["xmlns:dadx"];
+                                if (tmpParamDocAttrNode != null)
+                                    rsTemplateDoc.DocumentElement.Attributes.Remove(tmpParamDocAttrNode);
+
+                                rsReqRootElem = dadxTemplateDoc.ImportNode(rsTemplateDoc.DocumentElement, true);
+                                if (rsReqRootElem != null)
+                                    dadxTemplateDoc.DocumentElement.AppendChild(rsReqRootElem);
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                retVal = false;
+            }
+            return retVal;
+        }
+
+        /// <summary>
+        /// Maps a direction name to the DADX kind value, comparing case-insensitively:
+        /// ParamModes.Input gives in, ParamModes.Output gives out and ParamModes.InputOutput gives
+        /// inout. Any other value, or one db2vcxml.f.b rejects, gives null.
+        /// </summary>
+        internal static string getParamMode(String direction)
+        {
+            String retVal = null;
+            if (db2vcxml.f.b(direction))
+            {
+                if (String.Compare(direction, IBM.Data.Tools.WebService.Common.WebServiceUtil.ParamModes.Input, true) == 0)
+                    retVal = "in";                
+                else if (String.Compare(direction, IBM.Data.Tools.WebService.Common.WebServiceUtil.ParamModes.Output, true) == 0)
+                    retVal = "out";
+                else if (String.Compare(direction, IBM.Data.Tools.WebService.Common.WebServiceUtil.ParamModes.InputOutput, true) == 0)
+                    retVal = "inout";
+            }
+            return retVal;
+        }
+
+        /// <summary>
+        /// Maps a database type name to an xsd type, comparing case-insensitively against the
+        /// WebServiceUtil.DB2Types names. Several names share a result: CHAR, CHARACTER, CLOB and
+        /// VARCHAR give xsd:string, DECIMAL and NUMERIC give xsd:decimal, and DOUBLE and FLOAT give
+        /// xsd:double, while REAL gives xsd:float. Unlisted names return null.
+        /// </summary>
+        internal static string getXmlType(String db2Type)
+        {
+            String retVal = null;
+            if (db2vcxml.f.b(db2Type))
+            {
+                if (String.Compare(db2Type, IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.CHAR, true) == 0)
+                    retVal = XmlType.xml_string;
+                else if (String.Compare(db2Type, IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.CHARACTER, true) == 0)
+                    retVal = XmlType.xml_string;
+                else if (String.Compare(db2Type, IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.CLOB, true) == 0)
+                    retVal = XmlType.xml_string;
+                else if (String.Compare(db2Type, IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.VARCHAR, true) == 0)
+                    retVal = XmlType.xml_string;
+                else if (String.Compare(db2Type, IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.DATE, true) == 0)
+                    retVal = XmlType.xml_date;
+                else if (String.Compare(db2Type, IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.DECIMAL, true) == 0)
+                    retVal = XmlType.xml_decimal;
+                else if (String.Compare(db2Type, IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.NUMERIC, true) == 0)
+                    retVal = XmlType.xml_decimal;
+                else if (String.Compare(db2Type, IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.DOUBLE, true) == 0)
+                    retVal = XmlType.xml_double;
+                else if (String.Compare(db2Type, IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.INTEGER, true) == 0)
+                    retVal = XmlType.xml_int;
+                else if (String.Compare(db2Type, IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.REAL, true) == 0)
+                    retVal = XmlType.xml_float;
+                else if (String.Compare(db2Type, IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.SMALLINT, true) == 0)
+                    retVal = XmlType.xml_short;
+                else if (String.Compare(db2Type, IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.TIME, true) == 0)
+                    retVal = XmlType.xml_time;
+                else if (String.Compare(db2Type, IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.TIMESTAMP, true) == 0)
+                    retVal = XmlType.xml_dateTime;
+                else if (String.Compare(db2Type, IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.TINYINT, true) == 0)
+                    retVal = XmlType.xml_byte;
+                else if (String.Compare(db2Type, IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.BIGINT, true) == 0)
+                    retVal = XmlType.xml_long;
+                else if (String.Compare(db2Type, IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.FLOAT, true) == 0)
+                    retVal = XmlType.xml_double;
+            }
+            return retVal;
+        }
+
+        /// <summary>
+        /// Reverse mapping that picks one database type per xsd type, so a round trip does not
+        /// always return the starting name: CHAR goes to xsd:string and back to VARCHAR, and FLOAT
+        /// goes to xsd:double and back to DOUBLE. Unlisted values return null.
+        /// </summary>
+        internal static string getDB2Type(String xmlType)
+        {
+            String retVal = null;
+            if (db2vcxml.f.b(xmlType))
+            {
+                if (String.Compare(xmlType, XmlType.xml_string, true) == 0)
+                    retVal = IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.VARCHAR;
+                else if (String.Compare(xmlType, XmlType.xml_date, true) == 0)
+                    retVal = IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.DATE;
+                else if (String.Compare(xmlType, XmlType.xml_decimal, true) == 0)
+                    retVal = IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.DECIMAL;
+                else if (String.Compare(xmlType, XmlType.xml_double, true) == 0)
+                    retVal = IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.DOUBLE;
+                else if (String.Compare(xmlType, XmlType.xml_int, true) == 0)
+                    retVal = IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.INTEGER;
+                else if (String.Compare(xmlType, XmlType.xml_float, true) == 0)
+                    retVal = IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.REAL;
+                else if (String.Compare(xmlType, XmlType.xml_short, true) == 0)
+                    retVal = IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.SMALLINT;
+                else if (String.Compare(xmlType, XmlType.xml_time, true) == 0)
+                    retVal = IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.TIME;
+                else if (String.Compare(xmlType, XmlType.xml_dateTime, true) == 0)
+                    retVal = IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.TIMESTAMP;
+                else if (String.Compare(xmlType, XmlType.xml_byte, true) == 0)
+                    retVal = IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.TINYINT;
+                else if (String.Compare(xmlType, XmlType.xml_long, true) == 0)
+                    retVal = IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.BIGINT;
+            }
+            return retVal;
+        }
+
+        /// <summary>
+        /// Normalises a type name read from the result-set shape: CHARACTER in any case becomes the
+        /// CHAR constant, any other accepted value is returned as given, and a value db2vcxml.f.b
+        /// rejects gives null.
+        /// </summary>
+        internal static string getDB2TypeName(String dataType)
+        {
+            String retVal = null;
+            if (db2vcxml.f.b(dataType))
+            {
+                if (String.Compare(dataType, IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.CHARACTER, true) == 0)
+                    retVal = IBM.Data.Tools.WebService.Common.WebServiceUtil.DB2Types.CHAR;
+                else
+                    retVal = dataType;
+            }
+            return retVal;
+        }
+
+        // Extract the service name and the item name from the given WSDL URL
+        internal static bool verifyWsdlUrl(String url, out String itemName, out String serviceName)
+        {
+            itemName = null;
+            serviceName = null;
+            bool retVal = false;
+            try
+            {
+                // The string is split on every slash, so after a scheme and a double slash the
+                // pieces are the scheme, an empty piece, the host and then the path segments;
+                // indexes 4 and 5 are therefore the second and third path segments. Fewer than six
+                // pieces, or a piece db2vcxml.f.b rejects, returns false with both outputs null;
+                // pieces after index 5 are ignored, and a null url is caught and returns false.
+                String[] urlArr = url.Split(new char[] { '/' });
+                if (urlArr != null && urlArr.Length >= 6)
+                {
+                    if ((db2vcxml.f.b(urlArr[4])) && (db2vcxml.f.b(urlArr[5])))
+                    {
+                        serviceName = urlArr[4];
+                        itemName = urlArr[5];
+                        retVal = true;
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                retVal = false;
+            }
+            return retVal;
+        }
+
+        internal static bool wsdlUrl(String url, out String result)
+        {
+            result = null;
+            bool retVal = false;
+            try
+            {
+                // Replaces everything after the last slash with WSDL, so a string ending in
+                // /svc/item becomes one ending in /svc/WSDL. A string with no slash makes
+                // Substring throw, and a null string throws too; both are caught and return false
+                // with result still null.
+                result = url.Substring(0, url.LastIndexOf("/")) + "/WSDL";
+                retVal = true;
+            }
+            catch (Exception)
+            {
+                retVal = false;
+            }
+            return retVal;
+        }
+        #endregion
+
+    }
+}

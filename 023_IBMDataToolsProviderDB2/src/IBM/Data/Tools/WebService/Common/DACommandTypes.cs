@@ -1,28 +1,33 @@
-/*
- * Lists data access command kinds, with NONE as 0 and the four SQL operations numbered 1 to 4.
- */
-using System;
-
-using System.Data.Common;
-
-
-using IBM.Data.Tools.Provider.DB2;
-using IBM.Data.Tools.Utilities;
-using IBM.Data.Tools.Utilities.Common;
-using IBM.Data.Tools.Provider.Common;
-
-
 namespace IBM.Data.Tools.WebService.Common
 {
+  /// <summary>
+  /// Types of commands that can be computed.
+  /// </summary>
+  public enum DACommandTypes
+  {
     /// <summary>
-    /// <para>Enum for the data access command type.</para>
+    /// Specifies the default type of no command type.
     /// </summary>
-    public enum DACommandTypes
-    {
-        NONE = 0,
-        INSERT = 1,
-        UPDATE = 2,
-        DELETE = 3,
-        SELECT = 4
-    }
+    NONE,
+
+    /// <summary>
+    /// Specifies the type of commands as an insert type
+    /// </summary>
+    INSERT,
+
+    /// <summary>
+    /// Specifies the type of commands as an update type
+    /// </summary>
+    UPDATE,
+
+    /// <summary>
+    /// Specifies the type of commands as a delete type
+    /// </summary>
+    DELETE,
+
+    /// <summary>
+    /// Specifies the type of commands as a select type
+    /// </summary>
+    SELECT
+  }
 }
