@@ -1,5 +1,5 @@
 -- Stand-in for the catalog of DB2 for IBM i: the QSYS2 views and the SYSIBM ODBC-style views the
--- add-in's IBM i classes (023_IBMDataToolsProviderDB2/src/iSeries) read, over PostgreSQL's catalog,
+-- add-in's IBM i classes (IBM.Data.Tools/Provider/DB2/iSeries) read, over PostgreSQL's catalog,
 -- with the columns those classes name. stubs/db2-server.sh loads it, after db2platforms.sql, into the
 -- IBM i database (SAMPLE_I), which a connection whose ServerType setting is AS or DB2AS400 works on.
 -- As on IBM i, where QSYS2 is in the library list, a catalog view named without its schema is found.

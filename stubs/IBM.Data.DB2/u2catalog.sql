@@ -1,5 +1,5 @@
 -- Stand-in for the catalog of U2 (UniVerse, UniData) as the add-in's U2 classes
--- (023_IBMDataToolsProviderDB2/src/U2) read it: the ODBC-style tables SQLTables, SQLColumns and
+-- (IBM.Data.Tools/Provider/DB2/U2) read it: the ODBC-style tables SQLTables, SQLColumns and
 -- SQLSpecialColumns, and the OLEDBINFO catalog program UniVerse lists accounts, tables, columns and
 -- keys with (CALL *HS.OLEDBINFO(...), which the stand-in provider runs as a query of the function
 -- hs.oledbinfo). stubs/db2-server.sh loads it, after db2platforms.sql, into the U2 database

@@ -1,5 +1,5 @@
 -- Stand-in for the catalog of DB2 for z/OS: the SYSIBM tables and the SYSPROC routines the add-in's
--- z/OS classes (023_IBMDataToolsProviderDB2/src/zSeries) read and call, as views over PostgreSQL's
+-- z/OS classes (IBM.Data.Tools/Provider/DB2/zSeries) read and call, as views over PostgreSQL's
 -- catalog, with the columns those classes name. stubs/db2-server.sh loads it, after db2platforms.sql,
 -- into the z/OS database (SAMPLE_ZOS), which a connection whose ServerType setting is DB2 works on.
 -- Catalog tables of things the server does not have (Java and build options, plans, privileges on

@@ -50,7 +50,7 @@ namespace IBM.Data.Tools.Tests
 
 		private static int Run002(string mode, string appData, string temp)
 		{
-			return Run(Program("002_CommonToolsRegistryComponent", "CommonToolsRegistryComponent.exe"), mode,
+			return Run(Program("CommonToolsRegistryComponent", "CommonToolsRegistryComponent.exe"), mode,
 				"APPDATA", appData, "TMPDIR", temp, "MONO_REGISTRY_PATH", Path.Combine(temp, "registry"), "MONO_IOMAP", "all");
 		}
 

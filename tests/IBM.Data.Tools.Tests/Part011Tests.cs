@@ -22,7 +22,7 @@ namespace IBM.Data.Tools.Tests
 			File.WriteAllText(machineConfig, "<configuration><runtime></runtime></configuration>");
 			File.WriteAllText(Path.Combine(key, "values.xml"), "<values><value name=\"InstallRoot\" type=\"string\">" + framework + "</value></values>");
 			File.WriteAllText(Path.Combine(key, "policy", "v2.0", "values.xml"), "<values><value name=\"50727\" type=\"string\">50727-50727</value></values>");
-			string program = Part002Tests.Program("011_IBMDataTools", "VsMacCfg.exe");
+			string program = Part002Tests.Program("VsMacCfg", "VsMacCfg.exe");
 			string[] environment = { "MONO_REGISTRY_PATH", Path.Combine(folder, "registry"), "MONO_IOMAP", "all" };
 
 			Assert.Equal(0, Part002Tests.Run(program, "-register -toolspath \"" + folder + "\"", environment));
