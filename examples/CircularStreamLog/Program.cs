@@ -1,4 +1,4 @@
-// Example for IBM.Selnetec.IO.CircularStream (part 013): one handle writes log lines into a ring
+// Example for IBM.Selnetec.IO.CircularStream (GuardVersion): one handle writes log lines into a ring
 // file, a second handle opened on the same file follows the writer and reads them back.
 //   mono CircularStreamLog.exe [file] [line ...]
 using System;

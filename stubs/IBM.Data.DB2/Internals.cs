@@ -1,4 +1,4 @@
-// Stand-in for internals of the DB2 ADO.NET provider that its own files in folders 028 and 017
+// Stand-in for internals of the DB2 ADO.NET provider that its own files in IBM.Data.DB2/
 // (DB2ConnectionStringBuilder, DB2Xml, DB2XsrComponent, DB2FetchScrollParameters) and the tools call:
 // errors (ADP, ODC), connection string keywords, XML value streams, fetch constants, resource attributes.
 using System;

@@ -1,5 +1,5 @@
 // Stand-in for the Informix ADO.NET provider's trace probe ids (IfxTraceId): one number per probe
-// of IfxConnectionStringBuilder (folder 005), in the order its file first names them.
+// of IfxConnectionStringBuilder (IBM.Data.Informix/), in the order its file first names them.
 namespace IBM.Data.Informix
 {
 	internal static class IfxTraceId

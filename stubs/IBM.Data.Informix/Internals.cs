@@ -1,4 +1,4 @@
-// Stand-in for internals of the Informix ADO.NET provider that its own file in folder 005
+// Stand-in for internals of the Informix ADO.NET provider that its own file in IBM.Data.Informix/
 // (IfxConnectionStringBuilder) calls: argument errors (ADP, ODC), the high precision fitting
 // setting, connection string keywords, session time zone offsets and resource attributes.
 using System;

@@ -1,3 +1,5 @@
+// Stand-in for the installer framework's page forms (IBM.Selnetec.BaseForms), which can't be had:
+// the base forms GimInstaller's pages derive from, written from those pages.
 using System.Drawing;
 using System.Windows.Forms;
 

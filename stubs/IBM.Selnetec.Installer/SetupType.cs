@@ -1,3 +1,5 @@
+// Stand-in for the installer framework's setup types (IBM.Selnetec.Installer), which can't be had,
+// written from GimInstaller's FormMode.
 namespace IBM.Selnetec.Installer
 {
 	/// <summary>

@@ -1,3 +1,5 @@
+// Stand-in for the installer framework's system queries (IBM.Selnetec.Interop), which can't be had,
+// written from GimInstaller's FormMode.
 using System.Net;
 
 namespace IBM.Selnetec.Interop

@@ -1,6 +1,6 @@
 // Stand-in for Microsoft.Xml.XMLGen's XmlSampleGenerator (the XSD sample instance generator):
 // writes a sample instance document for one global element of a schema, as the XML pattern
-// screens of 006 (OpenSourceForm) and 020 (XMLPatternGen) ask for. The schema is compiled in an
+// screens OpenSourceForm (RenbeVio.XML) and XMLPatternGen (db2vcmui) ask for. The schema is compiled in an
 // XmlSchemaSet, whose compiled element, type, particle and attribute structure drives the output.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for Visual J#'s java.util.Enumeration (vjslib): the Java-style iteration that the
-// add-in's EnumerationAdapter classes (022 DWS/MethodsForDelegates.cs, 024 TableDesignerXML.cs)
+// add-in's EnumerationAdapter classes (DWS/MethodsForDelegates.cs, TableDesignerXML.cs)
 // wrap for foreach loops, e.g. over the entries of a ZipFile.
 namespace java.util
 {

@@ -1,5 +1,5 @@
 // Stand-in for Visual J#'s java.util.zip.ZipFile (vjslib): an archive opened for reading from its
-// path (003 Table.cs, View.cs, XmlSchemas.cs), whose entries are enumerated as ZipEntry objects.
+// path (ModelExtension's Table.cs, View.cs, XmlSchemas.cs), whose entries are enumerated as ZipEntry objects.
 // It hands on to System.IO.Compression.
 using System;
 using System.Collections.Generic;

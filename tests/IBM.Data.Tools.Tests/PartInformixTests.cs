@@ -1,4 +1,4 @@
-// Informix (parts 004, 005, 007 and 023's Informix folder): the Informix provider's connection
+// Informix (Provider/Informix, IBM.Data.Informix, Provider/DB2/Informix): the Informix provider's connection
 // string builder, as the tools get it from the provider factory registered for IBM.Data.Informix.
 using System;
 using System.Data.Common;

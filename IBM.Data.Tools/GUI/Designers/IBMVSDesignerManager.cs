@@ -738,7 +738,7 @@ namespace IBM.Data.Tools.GUI.Designers
             }
 
             // Any path whose file name is landanex.dll, ignoring case, is redirected to the
-            // assembly of the designer framework: this build compiles the designers (022) into
+            // assembly of the designer framework: this build compiles the designers (GUI/Designers) into
             // it, and has no LandaNex.dll.
             if (Path.GetFileName(assemblyName).Equals("landanex.dll", StringComparison.OrdinalIgnoreCase))
             {
