@@ -1,4 +1,4 @@
-// Part 002: the registry component, run as its installer runs it (a process; the exit code is the
+// The registry component, run as its installer runs it (a process; the exit code is the
 // result): /backup moves userOptions.xml and each Visual Studio version's Server Explorer view to the
 // temp folder and /restore moves them back; /checkprovider finds the DB2 stand-in its config
 // registers and answers 9, its version being compatible.
@@ -43,7 +43,7 @@ namespace IBM.Data.Tools.Tests
 
 		private static string Folder()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "Part002" + Guid.NewGuid().ToString("N"));
+			string folder = Path.Combine(Path.GetTempPath(), "RegistryComponent" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
 			return folder;
 		}

@@ -1,4 +1,4 @@
-// Part 003: the Server Explorer commands. Their start is the extension list (each node id names
+// The Server Explorer commands. Their start is the extension list (each node id names
 // the 003 class whose Click_ handlers the command handler calls); a z/OS procedure's versions
 // folder, the drop of a version, and the procedure as its node's commands read it; a procedure's
 // clone, a z/OS procedure's added version deployed and activated, a z/OS native procedure's and
@@ -82,7 +82,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(new[] { "V2", "P003V", "P003V", "0" }, new[] { v2["VERSION"], v2["Routine"], v2["SPECIFICNAME"], v2["DEBUG_MODE"] });
 		}
 
-		// Delete on a z/OS procedure's version other than the active one (J35) drops it from the server.
+		// Delete on a z/OS procedure's version other than the active one drops it from the server.
 		[Fact]
 		public void AZOSProceduresOtherVersionIsDropped()
 		{
@@ -370,7 +370,7 @@ namespace IBM.Data.Tools.Tests
 		[Fact]
 		public void TheSampleOfASchemaWithOneRootIsThatRootWithItsChildren()
 		{
-			string xsd = Path.Combine(Path.GetTempPath(), "Part003Order.xsd");
+			string xsd = Path.Combine(Path.GetTempPath(), "ServerExplorerCommandOrder.xsd");
 			File.WriteAllText(xsd,
 				"<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' targetNamespace='urn:orders' xmlns='urn:orders' elementFormDefault='qualified'>" +
 				"<xs:element name='order'><xs:complexType><xs:sequence>" +

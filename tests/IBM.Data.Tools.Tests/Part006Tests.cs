@@ -1,10 +1,10 @@
-// Part 006: the designers' package's create and drop database commands (J14, J15) through the
+// The designers' package's create and drop database commands through the
 // tasks they start, on the DB2 server; the designer framework's model (values written by paths
 // under a manager's node, a nested section joining its manager's document, post-initialized once
-// when it joins during the manager's setup) and its code generation (J70: the separator option line,
+// when it joins during the manager's setup) and its code generation (the separator option line,
 // drop, body and grant in order); the project choice read back from a saved model; the SQL editor
 // taking text after a subscriber failed; the create database dialog; the XML column editor's check
-// against the registered XML schemas ticked (J21); a code editor's section expands once the code
+// against the registered XML schemas ticked; a code editor's section expands once the code
 // window is in its place, a section's mnemonic presses its button; the XLinq helper's test class
 // runs on its file (also for a root of repeated text elements).
 using System;
@@ -364,7 +364,7 @@ namespace IBM.Data.Tools.Tests
 		[Fact]
 		public void TheXLinqTestClassRunsOnItsFile()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "Part006" + Guid.NewGuid().ToString("N"));
+			string folder = Path.Combine(Path.GetTempPath(), "DesignerPackageCommand" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
 			string header = "using System.Xml.Serialization;\n[XmlType(AnonymousType = true)]\n[XmlRoot(Namespace = \"\", IsNullable = false)]\n";
 			string[][] cases = {

@@ -1,4 +1,4 @@
-// Part 009: the background database tasks (J106-J117) as the program starts them: made by the
+// The background database tasks as the program starts them: made by the
 // data-access task server, registered with the task manager, run on the DB2 stand-in server, with
 // their result sets, messages and completion reported to the requestor; then the script rules the
 // tasks rest on (the script options, comment lines before a statement, a failure rolling the script

@@ -1,4 +1,4 @@
-// Part 010: the IBMDatabase workflow activity run as the root of a workflow against the DB2
+// The IBMDatabase workflow activity run as the root of a workflow against the DB2
 // stand-in server: a query fills the DataSet (also in a workflow that subclasses the activity), a
 // statement without rows reports the rows it changed, a procedure run so gives back its output value,
 // a failing statement terminates the workflow, and no connection string skips the command; at design

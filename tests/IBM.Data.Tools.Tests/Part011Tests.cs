@@ -1,4 +1,4 @@
-// Part 011: VsMacCfg, run as the installer runs it, on a Framework 2.0 machine.config that the
+// VsMacCfg, run as the installer runs it, on a Framework 2.0 machine.config that the
 // registry (Mono's emulation) points at: -register adds the tools' and their satellites' binding
 // entries once, a second -register adds nothing, and -unregister takes them all out.
 using System;
@@ -13,7 +13,7 @@ namespace IBM.Data.Tools.Tests
 		[Fact]
 		public void RegisterAddsTheBindingEntriesOnceAndUnregisterTakesThemOut()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "Part011" + Guid.NewGuid().ToString("N"));
+			string folder = Path.Combine(Path.GetTempPath(), "VsMacCfg" + Guid.NewGuid().ToString("N"));
 			string framework = Path.Combine(folder, "Framework") + Path.DirectorySeparatorChar;
 			string machineConfig = Path.Combine(framework, "v2.0.50727", "CONFIG", "machine.config");
 			string key = Path.Combine(folder, "registry", "LocalMachine", "software", "microsoft", ".netframework");

@@ -1,5 +1,5 @@
-// Part 012: the utilities the other parts call: the locale helpers the dialogs and the NLS file
-// check use (J124), and the tracing every part calls (J123), which stays off without the native
+// The utilities the other parts call: the locale helpers the dialogs and the NLS file
+// check use, and the tracing every part calls, which stays off without the native
 // trace library.
 using System;
 using System.Collections;
@@ -71,14 +71,14 @@ namespace IBM.Data.Tools.Tests
 		public void WithoutTheNativeTraceLibraryTracingStaysOffAndItsCallsDoNothing()
 		{
 			TraceLogger logger = new TraceLogger();
-			logger.TraceEntry("Part012", TraceLogger.TraceKind.Default, 1, "Part012Tests.cs", 0);
+			logger.TraceEntry("Utility", TraceLogger.TraceKind.Default, 1, "Part012Tests.cs", 0);
 			logger.TraceText(0, "text");
 			logger.TraceExit(1, 0);
-			TraceScope scope = new TraceScope("Part012", TraceLogger.TraceKind.Default, 1, "Part012Tests.cs");
+			TraceScope scope = new TraceScope("Utility", TraceLogger.TraceKind.Default, 1, "Part012Tests.cs");
 			scope.RecordText(0, "text");
 			scope.RecordExit(1, 0);
 			CTrace trace = new CTrace();
-			trace.enter("Part012", CTrace.traceComponents.Misc, 1, "Part012Tests.cs", 1);
+			trace.enter("Utility", CTrace.traceComponents.Misc, 1, "Part012Tests.cs", 1);
 			trace.text(2, "text");
 			trace.exit(3, 0);
 

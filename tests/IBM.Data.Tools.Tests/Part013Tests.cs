@@ -1,4 +1,4 @@
-// Part 013: the circular log stream (J12). A writer appends to a ring file and a reader opened on
+// The circular log stream. A writer appends to a ring file and a reader opened on
 // the same file follows it; the header rules a handle opens by; the reader's seeks; and the ring
 // once the writer has gone round it, a write that reaches its end going on from its beginning.
 using System;
@@ -15,7 +15,7 @@ namespace IBM.Data.Tools.Tests
 		private const long RingEnd = 5 * 8L * 1024 * 1024;
 		private const int Header = 52;
 
-		private readonly string path = Path.Combine(Path.GetTempPath(), "Part013_" + Guid.NewGuid().ToString("N") + ".log");
+		private readonly string path = Path.Combine(Path.GetTempPath(), "CircularStream_" + Guid.NewGuid().ToString("N") + ".log");
 
 		public void Dispose()
 		{

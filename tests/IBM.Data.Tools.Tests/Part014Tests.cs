@@ -1,9 +1,9 @@
-// Part 014: the server object model (J101): a connection Server Explorer has shown reaches the model
+// The server object model: a connection Server Explorer has shown reaches the model
 // with its schemas and gives a procedure's source (the provider's cache file, which the model loads); a connection added to the model, the objects of a type
 // listed from the DB2 server through the model's task when the cache holds none, and answered from
 // the cache afterwards, or in the background to the model's listeners; a table matched by schema and name is that table alone,
 // not one whose name starts with it; an object dropped through the model leaves the server and the cache, and a
-// failed drop says so. The modelTest program (J103) lists the tables of DB2_CONNECTION_STRING's database to its
+// failed drop says so. The modelTest program lists the tables of DB2_CONNECTION_STRING's database to its
 // client and its task client prints a query's result.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Part 016: the unified debug launch (J83) finds the session
+// The unified debug launch finds the session
 // manager's host from the connection string, and reads the debug info string it builds and the
 // provider completes (session manager address, trace level, client, process, thread, connection);
 // a DB2 LUW 10.5 connection offers the unified debugger (the Debug command's status asks it), and a

@@ -1,6 +1,6 @@
-// Part 016: the debugger package as the shell sites it (J22) and its two menu commands: with no
-// project selected, the command that enables DB2 SQL debugging is hidden (J24); the task status
-// command opens the task status window, which tells that no task is running (J23), and its Cancel
+// The debugger package as the shell sites it and its two menu commands: with no
+// project selected, the command that enables DB2 SQL debugging is hidden; the task status
+// command opens the task status window, which tells that no task is running, and its Cancel
 // cancels the running task and not the one queued behind it; the debug launches (unified and DB2 v8)
 // hand Visual Studio's debugger a VsDebugTargetInfo laid out for the process's pointers; a package
 // closed takes no more debug output; the debugger's virtual project walks its documents on after

@@ -1,5 +1,5 @@
-// Part 016: a unified debug session (J83) through the program's own client, as the debug engine
-// drives it (J88): the session is started on the session manager as the launch does, the router
+// A unified debug session through the program's own client, as the debug engine
+// drives it: the session is started on the session manager as the launch does, the router
 // factory gives the engine its command composer, the routine called on the runner connection stops
 // on entry, a breakpoint set on one of its lines is reached and reported through the report
 // handler, and running on ends the session, also when the server signals its backends while the

@@ -1,4 +1,4 @@
-// Part 016: the debugger's COM pieces the native debug engine drives. The PSMD report handler turns
+// The debugger's COM pieces the native debug engine drives. The PSMD report handler turns
 // a session's reports into the engine's callbacks (a routine, the call stack, a variable and its
 // value, the breakpoint reached), and once the session has ended it passes nothing on; the moniker
 // factory makes a routine's moniker text and reads it back, and refuses text that is no moniker

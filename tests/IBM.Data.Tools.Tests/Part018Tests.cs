@@ -1,4 +1,4 @@
-// Part 018: the helpers the native DB2 add-in calls through their COM interfaces (strings, identifiers
+// The helpers the native DB2 add-in calls through their COM interfaces (strings, identifiers
 // and providers, the shared catalog, server tasks) and the item wizard of the DB2 script templates.
 // The wizard helpers' wizards are tested in Part021Tests.
 using System;
@@ -173,7 +173,7 @@ namespace IBM.Data.Tools.Tests
 		[Fact]
 		public void NewScriptWizardWritesTheDefaultScriptOfTheFirstScriptType()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "Part018" + Guid.NewGuid().ToString("N"));
+			string folder = Path.Combine(Path.GetTempPath(), "AddInHelper" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
 			try
 			{

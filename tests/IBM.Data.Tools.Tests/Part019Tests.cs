@@ -1,4 +1,4 @@
-// Part 019: the object model the designers fill. A function written on one line, opened, with
+// The object model the designers fill. A function written on one line, opened, with
 // its privileges; a procedure's OUT parameter and z/OS options read back from the XML they are
 // saved as; named parameter markers at a line's end. A table designer's table, its columns and unique
 // keys marked by their action flags, handed to the DB2 LUW table provider, which writes the ALTER

@@ -1,8 +1,8 @@
-// Part 020: a table's data view shows its Save button in its row of buttons; a command's named
+// A table's data view shows its Save button in its row of buttons; a command's named
 // markers become a "?" marker each as the data adapter wizard finishes, though one name starts
 // another; a foreign key the table wizard loads and saves again keeps its names as saved; the
-// data adapter wizard (J68) gives a DB2 data adapter the connection and the commands
-// typed on its pages, and the typed DataSet is generated from the adapter (J69); the rule it rests
+// data adapter wizard gives a DB2 data adapter the connection and the commands
+// typed on its pages, and the typed DataSet is generated from the adapter; the rule it rests
 // on: a statement the server rejects keeps the wizard on its page. A value typed into a grid widget
 // as the run dialog's parameter grid has it stays in its cell, its first letter the cell's, not the
 // Run button's mnemonic. A z/OS procedure's Define Packages binds a copy into the collection given
@@ -48,7 +48,7 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		/// <summary>
-		/// As the data adapter wizard's Finish leaves a command (J68): its parameters ":ID" and
+		/// As the data adapter wizard's Finish leaves a command: its parameters ":ID" and
 		/// ":IDX" named in its text.
 		/// </summary>
 		[Fact]
@@ -192,7 +192,7 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		/// <summary>
-		/// As Generate Dataset does with the configured adapter (J69): the typed DataSet's schema
+		/// As Generate Dataset does with the configured adapter: the typed DataSet's schema
 		/// holds a table of the adapter's mapping with its columns' types, written as the .xsd.
 		/// </summary>
 		[Fact]
@@ -361,7 +361,7 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		/// <summary>
-		/// Generate DataSet again on a DataSet made earlier (J69), for a table whose column has
+		/// Generate DataSet again on a DataSet made earlier, for a table whose column has
 		/// changed its type on the server since: the tables stay, with the relations that still
 		/// hold (one between tables whose names have a dot), and the one that no longer does goes.
 		/// </summary>

@@ -1,4 +1,4 @@
-// Part 021: the create wizards (J60-J64, J66) as the DB2 project helpers run them (GeneralWizHelper,
+// The create wizards as the DB2 project helpers run them (GeneralWizHelper,
 // SPWizHelper, UDFWizHelper): each on the connection's XML from the add-in's cache, its pages filled
 // in, and the script it generates; the rules under them: the script options page's drop (run with
 // errors off) and grant choices, quotes doubled in a comment, the index's comment after its own

@@ -1,4 +1,4 @@
-// Part 022, the table designer's columns, keys and index views, the triggers view and the
+// The table designer's columns, keys and index views, the triggers view and the
 // authorization view: the columns grid's rows in their columns (ColumnsGridWidget); the columns a
 // key, an index or a trigger takes (ColumnsSelectorWidget), as the views keep them in the model and
 // the DDL is generated from them, and each identifier's own privileges (PrivilegesWidget); the keys
@@ -99,7 +99,7 @@ namespace IBM.Data.Tools.Tests
 			}
 		}
 
-		// J71: the row typed last is in its column when the table is saved, with no other row
+		// The row typed last is in its column when the table is saved, with no other row
 		// selected after it; a column read from the server whose length is changed is altered.
 		[Fact]
 		public void TheColumnsGridsRowTypedLastIsInItsColumnAndAChangedColumnIsAltered()
@@ -215,7 +215,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.NotNull(foreignKeys.GetXmlNodeRelative("LIST_OF_FOREIGN_KEYS"));
 		}
 
-		// The data view of a table (Show Data, J36): an edited cell is written to the table (its
+		// The data view of a table (Show Data): an edited cell is written to the table (its
 		// row updated, an XML column's too), and the view reads the table again on Refresh.
 		[Fact]
 		public void TheDataViewOfATableSavesAnEditedCellAndShowsItAfterARefresh()

@@ -1,6 +1,6 @@
-// Part 022: the designers. Their toolbars and views take their images from one palette,
+// The designers. Their toolbars and views take their images from one palette,
 // DB2DesignerGraphics, whose image list comes from the assembly's resources. The web service
-// viewer (J81) lists a data adapter's statements as operations named after the adapter.
+// viewer lists a data adapter's statements as operations named after the adapter.
 using System;
 using System.Data;
 using System.Drawing;

@@ -1,5 +1,5 @@
-// Part 023: Server Explorer's folders of each platform's connection class, listed as the provider's
-// enumerator lists them (J29, J32; the enumerator itself asks the shell's DTE: examples/VsHost's
+// Server Explorer's folders of each platform's connection class, listed as the provider's
+// enumerator lists them (the enumerator itself asks the shell's DTE: examples/VsHost's
 // provider-objects and informix-objects jobs run it), the rules the listings rest on, an Informix
 // function's details read from its text, an Informix view's columns and procedure's drop, the grant
 // and revoke script of a table's privileges the designers save, the comment of a function a save
@@ -370,7 +370,7 @@ namespace IBM.Data.Tools.Tests
 		[Fact]
 		public void AWebServiceFunctionCallsItsOperationInTheNamespaceOfItsWsdl()
 		{
-			string wsdl = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Part023Calc.wsdl");
+			string wsdl = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "DB2ProviderCalc.wsdl");
 			System.IO.File.WriteAllText(wsdl,
 				"<definitions xmlns='http://schemas.xmlsoap.org/wsdl/' xmlns:soap='http://schemas.xmlsoap.org/wsdl/soap/' xmlns:s='http://www.w3.org/2001/XMLSchema' xmlns:tns='http://vf/calc' targetNamespace='http://vf/calc'>" +
 				"<types><s:schema elementFormDefault='qualified' targetNamespace='http://vf/calc'><s:element name='VfAdd'><s:complexType><s:sequence>" +
@@ -407,7 +407,7 @@ namespace IBM.Data.Tools.Tests
 		[Fact]
 		public void AWsdlsOperationsComeFromAllItsSoapPortsEachWithItsOwnBinding()
 		{
-			string wsdl = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Part023Ports.wsdl");
+			string wsdl = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "DB2ProviderPorts.wsdl");
 			string body = "<input><soap:body use='literal' namespace='urn:{0}'/></input><output><soap:body use='literal' namespace='urn:{0}'/></output>";
 			System.IO.File.WriteAllText(wsdl,
 				"<definitions xmlns='http://schemas.xmlsoap.org/wsdl/' xmlns:soap='http://schemas.xmlsoap.org/wsdl/soap/' xmlns:http='http://schemas.xmlsoap.org/wsdl/http/' xmlns:s='http://www.w3.org/2001/XMLSchema' xmlns:tns='http://vf/calc' targetNamespace='http://vf/calc'>" +
@@ -438,7 +438,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Null(consumer.WsdlParserInst);
 		}
 
-		// Generate Web Method on an annotated XML schema (J55): the decomposition procedure's web
+		// Generate Web Method on an annotated XML schema: the decomposition procedure's web
 		// method, Shred, takes the procedure's parameters (the document among them).
 		[Fact]
 		public void TheDecompositionWebMethodTakesTheProceduresParameters()
@@ -458,7 +458,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Contains("XMLDOC_param", shred.Parameters.Cast<System.CodeDom.CodeParameterDeclarationExpression>().Select(p => p.Name));
 		}
 
-		// IBM web service for a table (J41): the DADX's INSERT takes the parameters the command builder
+		// IBM web service for a table: the DADX's INSERT takes the parameters the command builder
 		// names after the columns, each at its :NAME marker.
 		[Fact]
 		public void ATablesIBMWebServiceInsertsAtTheColumnsNamedMarkers()
@@ -498,7 +498,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Contains("call DB2INST1.P023V(:A,:B)</dadx:SQL_call>", dadx);
 		}
 
-		// A table's IBM web service redeployed (J56) keeps the INSERT, UPDATE and DELETE the command
+		// A table's IBM web service redeployed keeps the INSERT, UPDATE and DELETE the command
 		// builder gave at deploy, their parameters named and typed after the columns.
 		[Fact]
 		public void ATablesIBMWebServiceRedeployedKeepsItsStatementsNamedAndTypedParameters()

@@ -1,4 +1,4 @@
-// Part 024: the data adapter manager the Data Adapter wizard hands its adapters to; the commands
+// The data adapter manager the Data Adapter wizard hands its adapters to; the commands
 // bound to an adapter are disposed with it. A routine's parameter as the run dialog writes it back.
 // The C# code bridge the wizard's code generation writes through: a connection's declaration,
 // creation and connection string as C#.

@@ -1,4 +1,4 @@
-// Part 025: the provider's start (its object factory, a data connection to the DB2 server through
+// The provider's start (its object factory, a data connection to the DB2 server through
 // it, its identifier services and data source information, Informix's too), the state of Server
 // Explorer's node commands in its command handler, the web service tasks, the password prompt before
 // code is generated, a table function's run command, a procedure's run with its scripts and result
@@ -294,7 +294,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(Enumerable.Repeat(Task.Common.TaskCompletionCode.FAIL, 2), completions);
 		}
 
-		// The password prompt before an ASP.NET web service's code is generated (J40): a password the
+		// The password prompt before an ASP.NET web service's code is generated: a password the
 		// server refuses is thrown to the caller, which reports it.
 		[Fact]
 		public void TheCodeGenerationPromptThrowsAPasswordTheServerRefuses()
@@ -309,7 +309,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.Throws<IBM.Data.DB2.DB2Exception>(() => prompt.ShowDialog());
 		}
 
-		// Show Data on a table function (J37) runs it as a table reference: its rows come back as
+		// Show Data on a table function runs it as a table reference: its rows come back as
 		// its columns, its CHAR parameter's value whole.
 		[Fact]
 		public void ATableFunctionsRunCommandGivesItsRowsAsItsColumns()

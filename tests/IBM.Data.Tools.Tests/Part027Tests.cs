@@ -1,4 +1,4 @@
-// Part 027: the GIM installer's setup-type page, shown modal as the installer shows it: Install with
+// The GIM installer's setup-type page, shown modal as the installer shows it: Install with
 // an empty field keeps the page open (its check marks the field), and with both addresses it closes
 // the page to go on. The settings an earlier install saved, read again by the next.
 using System.Windows.Forms;
@@ -33,7 +33,7 @@ namespace IBM.Data.Tools.Tests
 		[Fact]
 		public void AnEarlierInstallsSettingWithAnEqualsSignIsReadWhole()
 		{
-			string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Part027.ini");
+			string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Installer.ini");
 			System.IO.File.WriteAllText(path, "[GIM]\nSHARED_SECRET=c2VjcmV0=\n");
 			System.Type iniFile = typeof(FormMode).Assembly.GetType("GimInstaller.IniFile");
 			object ini = System.Activator.CreateInstance(iniFile, true);

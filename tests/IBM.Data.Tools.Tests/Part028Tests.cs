@@ -1,4 +1,4 @@
-// Part 028: the DB2 provider's own XML value (DB2Xml), as the provider's reader gives an XML
+// The DB2 provider's own XML value (DB2Xml), as the provider's reader gives an XML
 // column, and the rules of reading it (once unless cached, only on its row).
 using System;
 using System.Text;
