@@ -395,11 +395,11 @@ namespace IBM.Data.Tools.BravoZa
                 this.ParamList = parms;
                 // On OS390 connections a procedure read without a settings object gets the one the
                 // constructor makes for a new procedure; the OS390 options are read into it.
-                if (OS290SetupObject == null)
+                if (OS390SetupObject == null)
                 {
                     setXMLOS390_DefaultSettingsFromConn();
                 }
-                if (OS290SetupObject != null)
+                if (OS390SetupObject != null)
                 {
                     SetXMLFor_OS390_Options(node);
                 }
@@ -646,7 +646,7 @@ namespace IBM.Data.Tools.BravoZa
         /// </summary>
         private void SetXMLFor_OS390_Options(XmlNode node)
         {
-            if (OS290SetupObject == null)
+            if (OS390SetupObject == null)
             {
                 return;
             }
@@ -655,15 +655,15 @@ namespace IBM.Data.Tools.BravoZa
 
             String Collid_Str = Utilities.GetChildNodeToString(node, DB2Const.XML_COLLID_COL);
             // The collection id is applied only when the settings object already holds one.
-            if (OS290SetupObject.OS390ColID != null)
+            if (OS390SetupObject.OS390ColID != null)
             {
                 if (Collid_Str == null)
                 {
-                    OS290SetupObject.OS390ColID = ""; //Default
+                    OS390SetupObject.OS390ColID = ""; //Default
                 }
                 else //value could match "Possible Values"
                 {
-                    OS290SetupObject.OS390ColID = Collid_Str;
+                    OS390SetupObject.OS390ColID = Collid_Str;
                 }
             }
 
@@ -673,11 +673,11 @@ namespace IBM.Data.Tools.BravoZa
                 // "N" (any case) is native. Any other present value, including empty, is external.
                 if (0 == string.Compare(origin_Str, "N", true))
                 {
-                    OS290SetupObject.ProcedureType = OS390Settings.NATIVE;
+                    OS390SetupObject.ProcedureType = OS390Settings.NATIVE;
                 }
                 else
                 {
-                    OS290SetupObject.ProcedureType = OS390Settings.EXTERNAL;
+                    OS390SetupObject.ProcedureType = OS390Settings.EXTERNAL;
                 }
             }
             String asutime_Str = Utilities.GetChildNodeToString(node, DB2Const.XML_ASUTIME_COL);
@@ -685,13 +685,13 @@ namespace IBM.Data.Tools.BravoZa
             {
                 // Convert.ToInt32 throws on text that is not numeric, which abandons the remaining
                 // options.
-                OS290SetupObject.AsuTimeLimit = Convert.ToInt32(asutime_Str);
+                OS390SetupObject.AsuTimeLimit = Convert.ToInt32(asutime_Str);
             }
 
             String WLM_ENVIRONMENT_Str = Utilities.GetChildNodeToString(node, DB2Const.XML_WLM_ENVIRONMENT_COL);
             if (WLM_ENVIRONMENT_Str != null)
             {
-                OS290SetupObject.OS390WLMEnv = WLM_ENVIRONMENT_Str;
+                OS390SetupObject.OS390WLMEnv = WLM_ENVIRONMENT_Str;
             }
 
             String SQLDataAccess = Utilities.GetChildNodeToString(node, "SQLDATAACCESS");
@@ -701,15 +701,15 @@ namespace IBM.Data.Tools.BravoZa
                 // the current setting.
                 if (SQLDataAccess.Equals("M"))
                 {
-                    OS290SetupObject.SQLDataAccess = OS390Settings.MODIFIES_SQL_DATA;
+                    OS390SetupObject.SQLDataAccess = OS390Settings.MODIFIES_SQL_DATA;
                 }
                 if (SQLDataAccess.Equals("R"))
                 {
-                    OS290SetupObject.SQLDataAccess = OS390Settings.READS_SQL_DATA;
+                    OS390SetupObject.SQLDataAccess = OS390Settings.READS_SQL_DATA;
                 }
                 if (SQLDataAccess.Equals("C"))
                 {
-                    OS290SetupObject.SQLDataAccess = OS390Settings.CONTAINS_SQL;
+                    OS390SetupObject.SQLDataAccess = OS390Settings.CONTAINS_SQL;
                 }
             }
 
@@ -718,11 +718,11 @@ namespace IBM.Data.Tools.BravoZa
             {
                 if (0 == string.Compare(activeYorN, "Y", true))
                 {
-                    OS290SetupObject.IsActive = true;
+                    OS390SetupObject.IsActive = true;
                 }
                 else
                 {
-                    OS290SetupObject.IsActive = false;
+                    OS390SetupObject.IsActive = false;
                 }
             }
             String externalSecurity = Utilities.GetChildNodeToString(node, DB2Const.XML_EXTERNAL_SECURITY_COL);
@@ -732,17 +732,17 @@ namespace IBM.Data.Tools.BravoZa
                 // setting.
                 if (0 == string.Compare(externalSecurity, "D", true))
                 {
-                    OS290SetupObject.OS390ExternalUtility = OS390Settings.CTL_UTIL_DB2;
+                    OS390SetupObject.OS390ExternalUtility = OS390Settings.CTL_UTIL_DB2;
                 }
                 else
                     if (0 == string.Compare(externalSecurity, "U", true))
                     {
-                        OS290SetupObject.OS390ExternalUtility = OS390Settings.CTL_UTIL_USER;
+                        OS390SetupObject.OS390ExternalUtility = OS390Settings.CTL_UTIL_USER;
                     }
                     else
                         if (0 == string.Compare(externalSecurity, "C", true))
                         {
-                            OS290SetupObject.OS390ExternalUtility = OS390Settings.CTL_UTIL_DEFINER;
+                            OS390SetupObject.OS390ExternalUtility = OS390Settings.CTL_UTIL_DEFINER;
                         }
             }
 
@@ -751,11 +751,11 @@ namespace IBM.Data.Tools.BravoZa
             {
                 if (0 == string.Compare(stayResident, "Y", true))
                 {
-                    OS290SetupObject.OS390StayResident = true;
+                    OS390SetupObject.OS390StayResident = true;
                 }
                 else
                 {
-                    OS290SetupObject.OS390StayResident = false;
+                    OS390SetupObject.OS390StayResident = false;
                 }
             }
 
@@ -764,11 +764,11 @@ namespace IBM.Data.Tools.BravoZa
             {
                 if (runtimeOptions_Str == null)
                 {
-                    OS290SetupObject.OS390RunTimeOptions = ""; //Default
+                    OS390SetupObject.OS390RunTimeOptions = ""; //Default
                 }
                 else
                 {
-                    OS290SetupObject.OS390RunTimeOptions = runtimeOptions_Str;
+                    OS390SetupObject.OS390RunTimeOptions = runtimeOptions_Str;
                 }
             }
 
@@ -777,11 +777,11 @@ namespace IBM.Data.Tools.BravoZa
             {
                 if (implementation_Str == null)
                 {
-                    OS290SetupObject.OS390ExternalName = ""; //Default
+                    OS390SetupObject.OS390ExternalName = ""; //Default
                 }
                 else
                 {
-                    OS290SetupObject.OS390ExternalName = implementation_Str;
+                    OS390SetupObject.OS390ExternalName = implementation_Str;
                 }
             }
 
@@ -790,11 +790,11 @@ namespace IBM.Data.Tools.BravoZa
             {
                 if (bindOptions_Str == null)
                 {
-                    OS290SetupObject.OS390BindOptions = ""; //Default
+                    OS390SetupObject.OS390BindOptions = ""; //Default
                 }
                 else
                 {
-                    OS290SetupObject.OS390BindOptions = bindOptions_Str;
+                    OS390SetupObject.OS390BindOptions = bindOptions_Str;
                 }
             }
 
@@ -803,12 +803,12 @@ namespace IBM.Data.Tools.BravoZa
             {
                 if (buildOwner_Str == null)
                 {
-                    OS290SetupObject.OS390BuildOwner = ""; //Default
+                    OS390SetupObject.OS390BuildOwner = ""; //Default
                 }
                 else
                 {
                     // Trailing spaces are not handled by the UI
-                    OS290SetupObject.OS390BuildOwner = buildOwner_Str.Trim();
+                    OS390SetupObject.OS390BuildOwner = buildOwner_Str.Trim();
                 }
             }
             String buildName_Str = Utilities.GetChildNodeToString(node, "BUILDNAME");
@@ -816,11 +816,11 @@ namespace IBM.Data.Tools.BravoZa
             {
                 if (buildName_Str == null)
                 {
-                    OS290SetupObject.OS390BuildUtility = ""; //Default
+                    OS390SetupObject.OS390BuildUtility = ""; //Default
                 }
                 else
                 {
-                    OS290SetupObject.OS390BuildUtility = buildName_Str;
+                    OS390SetupObject.OS390BuildUtility = buildName_Str;
                 }
             }
             String compileOptions_Str = Utilities.GetChildNodeToString(node, DB2Const.XML_COMPILE_OPTS_COL);
@@ -828,11 +828,11 @@ namespace IBM.Data.Tools.BravoZa
             {
                 if (compileOptions_Str == null)
                 {
-                    OS290SetupObject.OS390CompileOptions = ""; //Default
+                    OS390SetupObject.OS390CompileOptions = ""; //Default
                 }
                 else
                 {
-                    OS290SetupObject.OS390CompileOptions = compileOptions_Str;
+                    OS390SetupObject.OS390CompileOptions = compileOptions_Str;
                 }
             }
             String linkOptions_Str = Utilities.GetChildNodeToString(node, DB2Const.XML_LINK_OPTS_COL);
@@ -840,11 +840,11 @@ namespace IBM.Data.Tools.BravoZa
             {
                 if (linkOptions_Str == null)
                 {
-                    OS290SetupObject.OS390LinkOptions = ""; //Default
+                    OS390SetupObject.OS390LinkOptions = ""; //Default
                 }
                 else
                 {
-                    OS290SetupObject.OS390LinkOptions = linkOptions_Str;
+                    OS390SetupObject.OS390LinkOptions = linkOptions_Str;
                 }
             }
             String precompileOptions_Str = Utilities.GetChildNodeToString(node, DB2Const.XML_PRECOMPILE_OPTS_COL);
@@ -852,11 +852,11 @@ namespace IBM.Data.Tools.BravoZa
             {
                 if (precompileOptions_Str == null)
                 {
-                    OS290SetupObject.OS390PreCompileOptions = ""; //Default
+                    OS390SetupObject.OS390PreCompileOptions = ""; //Default
                 }
                 else
                 {
-                    OS290SetupObject.OS390PreCompileOptions = precompileOptions_Str;
+                    OS390SetupObject.OS390PreCompileOptions = precompileOptions_Str;
                 }
             }
             String prelinkOptions_Str = Utilities.GetChildNodeToString(node, DB2Const.XML_PRELINK_OPTS_COL);
@@ -864,11 +864,11 @@ namespace IBM.Data.Tools.BravoZa
             {
                 if (prelinkOptions_Str == null)
                 {
-                    OS290SetupObject.OS390PreLinkOptions = ""; //Default
+                    OS390SetupObject.OS390PreLinkOptions = ""; //Default
                 }
                 else
                 {
-                    OS290SetupObject.OS390PreLinkOptions = prelinkOptions_Str;
+                    OS390SetupObject.OS390PreLinkOptions = prelinkOptions_Str;
                 }
             }
             #endregion
@@ -928,11 +928,11 @@ namespace IBM.Data.Tools.BravoZa
                 SpecificName = SpecificName.Replace("\"", "") + cloneNum;
                 SpecificName = SQLIdentifierFormatter.FormatModelIdentifier(SpecificName);
             }
-            if ((OS290SetupObject != null) && (OS290SetupObject.OS390ExternalName != null))
+            if ((OS390SetupObject != null) && (OS390SetupObject.OS390ExternalName != null))
             {
                 // The external name is blanked so the clone does not point at the original's load
                 // module.
-                OS290SetupObject.OS390ExternalName = ""; //When you clone an SP you need to blank out the ExternalName.
+                OS390SetupObject.OS390ExternalName = ""; //When you clone an SP you need to blank out the ExternalName.
             }
         } // end RenameObjectsForClone
         #endregion
@@ -1266,7 +1266,7 @@ namespace IBM.Data.Tools.BravoZa
         }
 
         #region Properties
-        public OS390Settings OS290SetupObject
+        public OS390Settings OS390SetupObject
         {
             get
             {
@@ -1303,7 +1303,7 @@ namespace IBM.Data.Tools.BravoZa
             XmlNode node_1 = node.SelectSingleNode("OS390OPTIONS"); //Register.zOSOptions
 
             m_OS390Settings = new OS390Settings();
-            setProcedureType(); //Must be after the m_OS290SetupObject instance is created.
+            setProcedureType(); //Must be after the OS390SetupObject instance is created.
             if ((null != node_1)) //Not a new zOS Connection
             {
                 m_OS390Settings.SetDefaultOS390Options(node_1);
@@ -1326,7 +1326,7 @@ namespace IBM.Data.Tools.BravoZa
                     doc1.LoadXml(zOSOptions_Str);
                     XmlNode node_2 = doc1.SelectSingleNode("/" + DB2Const.TAG_OS390OPTIONS);
                     m_OS390Settings = new OS390Settings();
-                    setProcedureType(); //Must be after the m_OS290SetupObject instance is created.
+                    setProcedureType(); //Must be after the OS390SetupObject instance is created.
                     if (null != node_2)
                     {
                         m_OS390Settings.SetDefaultOS390Options(node_2);
@@ -2037,11 +2037,11 @@ namespace IBM.Data.Tools.BravoZa
 
                 #region OS390 options
 
-                if (OS290SetupObject != null)
+                if (OS390SetupObject != null)
                 {
                     // The OS390 settings are appended as a sibling of SP under the root, not
                     // inside SP.
-                    string osSettings = OS290SetupObject.ToXML(false);
+                    string osSettings = OS390SetupObject.ToXML(false);
 
                     if (null != osSettings && osSettings.Length != 0)
                     {
@@ -2218,9 +2218,9 @@ namespace IBM.Data.Tools.BravoZa
 
                 #region OS390 options
 
-                if (OS290SetupObject != null)
+                if (OS390SetupObject != null)
                 {
-                    string osSettings = OS290SetupObject.ToXML(false);
+                    string osSettings = OS390SetupObject.ToXML(false);
 
                     if (null != osSettings && osSettings.Length != 0)
                     {
@@ -2436,7 +2436,7 @@ namespace IBM.Data.Tools.BravoZa
 
             try
             {
-                cloneSP.OS290SetupObject = this.OS290SetupObject.Clone() as OS390Settings;
+                cloneSP.OS390SetupObject = this.OS390SetupObject.Clone() as OS390Settings;
             }
             catch (Exception e)
             {
@@ -2448,7 +2448,7 @@ namespace IBM.Data.Tools.BravoZa
             return cloneSP;
         }
         /// <summary>
-        /// OS290SetupObject must already exist. iSeries routines are native and all others
+        /// OS390SetupObject must already exist. iSeries routines are native and all others
         /// external. Nothing is set without a connection.
         /// </summary>
         private void setProcedureType()
@@ -2458,13 +2458,13 @@ namespace IBM.Data.Tools.BravoZa
             {
                 if (tmpDataconn.VsConnInst.ListOfFeatures.IsFeatureSupported(ProviderFeature.ISeriesRoutines))
                 {
-                    OS290SetupObject.ProcedureType = OS390Settings.NATIVE;
+                    OS390SetupObject.ProcedureType = OS390Settings.NATIVE;
                 }
                 else
                 {
                     //This may or may not be true for OS390 but the folder is never displayed for anything but ISeries so this doesn't really matter
                     //The OS390 design view handles the OS390 Procedure Type radio button buttons.
-                    OS290SetupObject.ProcedureType = OS390Settings.EXTERNAL;
+                    OS390SetupObject.ProcedureType = OS390Settings.EXTERNAL;
                 }
             }
         }

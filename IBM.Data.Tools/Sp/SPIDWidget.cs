@@ -202,12 +202,12 @@ namespace IBM.Data.Tools.Sp
 				this.txtComment.Text = sp.Comment;
 				this.cmbDebugMode.SelectedItem = sp.DebugMode.ToString();
 				this.numResultSets.Value = Math.Max(0, Math.Min(sp.NumResultSets, (int)this.numResultSets.Maximum));
-				bool zOS = sp.OS390Platform && sp.OS290SetupObject != null;
+				bool zOS = sp.OS390Platform && sp.OS390SetupObject != null;
 				showZOSFields(zOS);
 				if (zOS)
 				{
-					this.cmbProcedureType.SelectedItem = sp.OS290SetupObject.ProcedureType;
-					this.txtWLMEnv.Text = sp.OS290SetupObject.OS390WLMEnv;
+					this.cmbProcedureType.SelectedItem = sp.OS390SetupObject.ProcedureType;
+					this.txtWLMEnv.Text = sp.OS390SetupObject.OS390WLMEnv;
 				}
 			}
 			finally
@@ -230,11 +230,11 @@ namespace IBM.Data.Tools.Sp
 			if (this.cmbDebugMode.SelectedItem != null)
 				sp.DebugMode = (RoutineCore.DebugModeOptions)Enum.Parse(typeof(RoutineCore.DebugModeOptions), this.cmbDebugMode.SelectedItem.ToString());
 			sp.NumResultSets = (int)this.numResultSets.Value;
-			if (this.cmbProcedureType.Visible && sp.OS290SetupObject != null)
+			if (this.cmbProcedureType.Visible && sp.OS390SetupObject != null)
 			{
 				if (this.cmbProcedureType.SelectedItem != null)
-					sp.OS290SetupObject.ProcedureType = this.cmbProcedureType.SelectedItem.ToString();
-				sp.OS290SetupObject.OS390WLMEnv = this.txtWLMEnv.Text.Trim();
+					sp.OS390SetupObject.ProcedureType = this.cmbProcedureType.SelectedItem.ToString();
+				sp.OS390SetupObject.OS390WLMEnv = this.txtWLMEnv.Text.Trim();
 			}
 		}
 

@@ -108,13 +108,13 @@ namespace IBM.Data.Tools.Widgets
                     if ((designerView != null) && objType.Equals("SP"))
                     {
                         StoredProcedure sp = (designerView.ParentDesigner.InputObject as StoredProcedure);
-                        if ((sp != null) && (sp.OS290SetupObject != null))
+                        if ((sp != null) && (sp.OS390SetupObject != null))
                         {
                             // External procedures lose the timestamp-with-time-zone and BIGINT
                             // types. Native procedures get them back only when
                             // enabletimestamp_timezone allows it, so switching the procedure type
                             // and calling again moves the list both ways.
-                            if (sp.OS290SetupObject.ProcedureType.ToUpperInvariant() == ("EXTERNAL"))
+                            if (sp.OS390SetupObject.ProcedureType.ToUpperInvariant() == ("EXTERNAL"))
                             {
                                 if (m_dataTypeList.Contains(VSDataType.SQL_TYPE_TIMESTAMP_WITH_TIMEZONE))
                                 {
@@ -125,7 +125,7 @@ namespace IBM.Data.Tools.Widgets
                                     m_dataTypeList.Remove(VSDataType.SQL_TYPE_BIGINT);
                                 }
                             }
-                            if (sp.OS290SetupObject.ProcedureType.ToUpperInvariant() == ("NATIVE"))
+                            if (sp.OS390SetupObject.ProcedureType.ToUpperInvariant() == ("NATIVE"))
                             {
                                 if (enabletimestamp_timezone())
                                 {

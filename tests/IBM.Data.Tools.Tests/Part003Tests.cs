@@ -108,7 +108,7 @@ namespace IBM.Data.Tools.Tests
 			sp.Parent = zos.DataConn;
 			sp.SetProcedureXML(zos.ProceduresFolderProvider.GetXmlDbObjectDetailsDeep("DB2INST1", "P003Z"), BravoZa.Core.DesignerOpenMode.Design);
 
-			Assert.Equal(BravoZa.OS390Settings.NATIVE, sp.OS290SetupObject.ProcedureType);
+			Assert.Equal(BravoZa.OS390Settings.NATIVE, sp.OS390SetupObject.ProcedureType);
 			Assert.True(zos.ProceduresFolderProvider.SupportsVersion(sp));
 		}
 
@@ -154,7 +154,7 @@ namespace IBM.Data.Tools.Tests
 			sp.SQLBody = GUI.Designers.IBMVSDesignerUtilities.LocateSPBody(sp.SQLBody);
 			sp.Name = sp.SpecificName = "P003K";
 			if (serverType.Length > 0)
-				sp.OS290SetupObject.ProcedureType = BravoZa.OS390Settings.EXTERNAL;
+				sp.OS390SetupObject.ProcedureType = BravoZa.OS390Settings.EXTERNAL;
 
 			string ddl = connection.ProceduresFolderProvider.GetCreateDDL(sp);
 			connection.ProceduresFolderProvider.ExecuteCreateObject(sp, ddl);
@@ -250,7 +250,7 @@ namespace IBM.Data.Tools.Tests
 			BravoZa.StoredProcedure clone = Procedure(zos, "P003B", BravoZa.Core.DesignerOpenMode.Clone);
 			clone.SQLBody = GUI.Designers.IBMVSDesignerUtilities.LocateSPBody(clone.SQLBody);
 			clone.Name = clone.SpecificName = "P003X";
-			clone.OS290SetupObject.ProcedureType = BravoZa.OS390Settings.EXTERNAL;
+			clone.OS390SetupObject.ProcedureType = BravoZa.OS390Settings.EXTERNAL;
 			zos.ProceduresFolderProvider.ExecuteCreateObject(clone, zos.ProceduresFolderProvider.GetCreateDDL(clone));
 
 			BravoZa.StoredProcedure original = Procedure(zos, "P003X", BravoZa.Core.DesignerOpenMode.Design);
@@ -258,7 +258,7 @@ namespace IBM.Data.Tools.Tests
 			sp.SQLBody = "BEGIN SET B = A * 20; END";
 			zos.ProceduresFolderProvider.ExecuteAlterObject(original, sp, zos.ProceduresFolderProvider.GetAlterDDL(original, sp));
 
-			Assert.Equal(BravoZa.OS390Settings.EXTERNAL, original.OS290SetupObject.ProcedureType);
+			Assert.Equal(BravoZa.OS390Settings.EXTERNAL, original.OS390SetupObject.ProcedureType);
 			Assert.Equal(80, Output(zos, "CALL DB2INST1.P003X(4, ?)"));
 		}
 

@@ -311,7 +311,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
                     xMan.PropertyCommands["ExternalName"].ReadOnly = true;
                 }
 
-                if (string.Compare(proc.OS290SetupObject.ProcedureType,CNLS.loadString("OS390_EXTERNAL"), true) == 0)
+                if (string.Compare(proc.OS390SetupObject.ProcedureType,CNLS.loadString("OS390_EXTERNAL"), true) == 0)
                 {
 
                     if (xMan.PropertyCommands.Contains("BindOptions"))
@@ -455,7 +455,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
                         Collapse(spParamWidge1, false);
                     }
 
-                    SPManager.OS390SetUpObject = sp.OS290SetupObject;
+                    SPManager.OS390SetUpObject = sp.OS390SetupObject;
                     if (dataConn.DbPlatformName.Equals("OS390") && dataConn.DbPlatformVersion.Equals("DB_VERSION_7"))
                     {
                         m_os390Properties = new OS390SPOptionPropertiesV7(SPManager.OS390SetUpObject);
@@ -734,7 +734,7 @@ namespace IBM.Data.Tools.GUI.Designers.SP
                 
                 if (m_os390Properties!=null)
                 {
-                    sp.OS290SetupObject = m_os390Properties.OS390SetupObject;
+                    sp.OS390SetupObject = m_os390Properties.OS390SetupObject;
                 }
             }
             catch (Exception e)

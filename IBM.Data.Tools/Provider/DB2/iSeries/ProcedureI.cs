@@ -497,13 +497,13 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
                 createStmt += " SPECIFIC " + schemaName + sp.SpecificName + "\r\n";
             }
 
-            if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390WLMEnv != null && sp.OS290SetupObject.OS390WLMEnv.Trim().Length > 0)
+            if (sp.OS390SetupObject != null && sp.OS390SetupObject.OS390WLMEnv != null && sp.OS390SetupObject.OS390WLMEnv.Trim().Length > 0)
             {
-                createStmt += "WLM ENVIRONMENT " + sp.OS290SetupObject.OS390WLMEnv + "\r\n";
+                createStmt += "WLM ENVIRONMENT " + sp.OS390SetupObject.OS390WLMEnv + "\r\n";
             }
-            if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390RunTimeOptions != null && sp.OS290SetupObject.OS390RunTimeOptions.Length > 0)
+            if (sp.OS390SetupObject != null && sp.OS390SetupObject.OS390RunTimeOptions != null && sp.OS390SetupObject.OS390RunTimeOptions.Length > 0)
             {
-                createStmt += "RUN OPTIONS '" + sp.OS290SetupObject.OS390RunTimeOptions + "'" + "\r\n";
+                createStmt += "RUN OPTIONS '" + sp.OS390SetupObject.OS390RunTimeOptions + "'" + "\r\n";
             }
 
             // append the routine body

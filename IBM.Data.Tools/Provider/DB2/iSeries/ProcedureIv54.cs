@@ -108,13 +108,13 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 
             // WLM ENVIRONMENT and RUN OPTIONS are written only when the setup object holds a
             // non-empty value.
-            if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390WLMEnv != null && sp.OS290SetupObject.OS390WLMEnv.Trim().Length > 0)
+            if (sp.OS390SetupObject != null && sp.OS390SetupObject.OS390WLMEnv != null && sp.OS390SetupObject.OS390WLMEnv.Trim().Length > 0)
             {
-                ret += "WLM ENVIRONMENT " + sp.OS290SetupObject.OS390WLMEnv+"\r\n";
+                ret += "WLM ENVIRONMENT " + sp.OS390SetupObject.OS390WLMEnv+"\r\n";
             }
-            if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390RunTimeOptions != null && sp.OS290SetupObject.OS390RunTimeOptions.Length > 0)
+            if (sp.OS390SetupObject != null && sp.OS390SetupObject.OS390RunTimeOptions != null && sp.OS390SetupObject.OS390RunTimeOptions.Length > 0)
             {
-                ret += "RUN OPTIONS '" + sp.OS290SetupObject.OS390RunTimeOptions+"'\r\n";
+                ret += "RUN OPTIONS '" + sp.OS390SetupObject.OS390RunTimeOptions+"'\r\n";
             }
             // Any other debug mode writes no clause.
             switch (sp.DebugMode)

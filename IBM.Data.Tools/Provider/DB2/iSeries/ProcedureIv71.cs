@@ -116,13 +116,13 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 
             // The WLM environment and run options are emitted only when the setup object exists
             // and the value is non-empty.
-            if (aProc.OS290SetupObject != null && aProc.OS290SetupObject.OS390WLMEnv != null && aProc.OS290SetupObject.OS390WLMEnv.Trim().Length != 0)
+            if (aProc.OS390SetupObject != null && aProc.OS390SetupObject.OS390WLMEnv != null && aProc.OS390SetupObject.OS390WLMEnv.Trim().Length != 0)
             {
-                script = script + "WLM ENVIRONMENT " + aProc.OS290SetupObject.OS390WLMEnv + "\r\n";
+                script = script + "WLM ENVIRONMENT " + aProc.OS390SetupObject.OS390WLMEnv + "\r\n";
             }
-            if (aProc.OS290SetupObject != null && aProc.OS290SetupObject.OS390RunTimeOptions != null && aProc.OS290SetupObject.OS390RunTimeOptions.Length != 0)
+            if (aProc.OS390SetupObject != null && aProc.OS390SetupObject.OS390RunTimeOptions != null && aProc.OS390SetupObject.OS390RunTimeOptions.Length != 0)
             {
-                script = script + "RUN OPTIONS '" + aProc.OS290SetupObject.OS390RunTimeOptions + "'\r\n";
+                script = script + "RUN OPTIONS '" + aProc.OS390SetupObject.OS390RunTimeOptions + "'\r\n";
             }
             // Any other debug mode adds no clause, leaving the server default.
             switch (aProc.DebugMode)

@@ -412,28 +412,28 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
             // The branch emits exactly one of COLLID or NO COLLID, and emits NO COLLID
             // whenever no collection id is set.
-            if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390ColID != null && sp.OS290SetupObject.OS390ColID.Trim().Length != 0)
+            if (sp.OS390SetupObject != null && sp.OS390SetupObject.OS390ColID != null && sp.OS390SetupObject.OS390ColID.Trim().Length != 0)
             {
-                ddl += " COLLID " + sp.OS290SetupObject.OS390ColID + "\r\n";
+                ddl += " COLLID " + sp.OS390SetupObject.OS390ColID + "\r\n";
             }
             else
             {
                 ddl += " NO COLLID \r\n";
             }
 
-            if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390WLMEnv != null && sp.OS290SetupObject.OS390WLMEnv.Trim().Length != 0)
+            if (sp.OS390SetupObject != null && sp.OS390SetupObject.OS390WLMEnv != null && sp.OS390SetupObject.OS390WLMEnv.Trim().Length != 0)
             {
-                ddl += " WLM ENVIRONMENT " + sp.OS290SetupObject.OS390WLMEnv + "\r\n";
+                ddl += " WLM ENVIRONMENT " + sp.OS390SetupObject.OS390WLMEnv + "\r\n";
             }
 
             // ASUTIME
-            if (sp.OS290SetupObject != null) 
+            if (sp.OS390SetupObject != null) 
             {
                 ddl += this.getCodeForAsuTimeLimit(sp);
             }
 
             /*  SQL DATA ACCESS */
-            if (sp.OS290SetupObject != null && sp.OS290SetupObject.SQLDataAccess != null) 
+            if (sp.OS390SetupObject != null && sp.OS390SetupObject.SQLDataAccess != null) 
             {
                   ddl += this.getCodeForSQLDataAccess(sp);
             }
@@ -489,11 +489,11 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         {
             string ddl = "";
 
-            if (sp != null && sp.OS290SetupObject != null)
+            if (sp != null && sp.OS390SetupObject != null)
             {
                 // When OS390WLMEnv is null the option is written as WLMRefresh="" but is still
                 // emitted.
-                ddl = "\r\n" + statementSeparator + "\r\n" + "-- <ScriptOptions WLMRefresh=\"" + sp.OS290SetupObject.OS390WLMEnv + "\" />\r\n" + statementSeparator;
+                ddl = "\r\n" + statementSeparator + "\r\n" + "-- <ScriptOptions WLMRefresh=\"" + sp.OS390SetupObject.OS390WLMEnv + "\" />\r\n" + statementSeparator;
             }
 
             return ddl;
@@ -744,7 +744,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             try
             {
                 string osXML = null;
-                OS390Settings os390 = ((StoredProcedure)dbObject).OS290SetupObject;
+                OS390Settings os390 = ((StoredProcedure)dbObject).OS390SetupObject;
                 // With no OS390 settings, osXML stays null and LoadXml below throws. That error is
                 // rewrapped as VSExecuteDDLException, so a StoredProcedure with settings is
                 // required.
@@ -831,7 +831,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             try
             {
                 string osXML = null;
-                OS390Settings os390 = ((StoredProcedure)newDbObject).OS290SetupObject;
+                OS390Settings os390 = ((StoredProcedure)newDbObject).OS390SetupObject;
                 // The new object's settings drive execution, with the same null-settings failure
                 // as in ExecuteCreateObject.
                 if (os390 != null) osXML = os390.ToXML(false);
@@ -1048,17 +1048,17 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         {
             string ddl = "";
 
-            if (sp != null && sp.OS290SetupObject != null)
+            if (sp != null && sp.OS390SetupObject != null)
             {
                 // Zero or negative means no limit. For example, 0 gives ASUTIME NO LIMIT, and 500
                 // gives ASUTIME LIMIT 500.
-                if (sp.OS290SetupObject.AsuTimeLimit <= 0)
+                if (sp.OS390SetupObject.AsuTimeLimit <= 0)
                 {
                     ddl += " ASUTIME NO LIMIT \r\n";
                 }
                 else
                 {
-                    ddl += " ASUTIME LIMIT " + Convert.ToString(sp.OS290SetupObject.AsuTimeLimit) + "\r\n";
+                    ddl += " ASUTIME LIMIT " + Convert.ToString(sp.OS390SetupObject.AsuTimeLimit) + "\r\n";
                 }
             }
 
@@ -1073,11 +1073,11 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         {
             string ddl = "";
 
-            if (sp != null && sp.OS290SetupObject != null && sp.OS290SetupObject.SQLDataAccess != null)
+            if (sp != null && sp.OS390SetupObject != null && sp.OS390SetupObject.SQLDataAccess != null)
             {
                 // The SQLDataAccess value is emitted verbatim as a clause, so it must already hold
                 // valid clause text.
-                ddl += sp.OS290SetupObject.SQLDataAccess + "\r\n";
+                ddl += sp.OS390SetupObject.SQLDataAccess + "\r\n";
             }
 
             return ddl;
@@ -1113,9 +1113,9 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             string ddl = "";
 
             //For external name
-            if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390ExternalName != null && sp.OS290SetupObject.OS390ExternalName.Trim().Length != 0)
+            if (sp.OS390SetupObject != null && sp.OS390SetupObject.OS390ExternalName != null && sp.OS390SetupObject.OS390ExternalName.Trim().Length != 0)
             {
-                ddl += " EXTERNAL NAME " + sp.OS290SetupObject.OS390ExternalName + " \r\n";
+                ddl += " EXTERNAL NAME " + sp.OS390SetupObject.OS390ExternalName + " \r\n";
             }
 
             return ddl;
@@ -1130,11 +1130,11 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         {
             string ddl = "";
 
-            if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390RunTimeOptions != null && sp.OS290SetupObject.OS390RunTimeOptions.Length != 0)
+            if (sp.OS390SetupObject != null && sp.OS390SetupObject.OS390RunTimeOptions != null && sp.OS390SetupObject.OS390RunTimeOptions.Length != 0)
             {
                 // The run options are wrapped in quotes without doubling any quotes they contain,
                 // so the value must hold no single quote.
-                ddl += " RUN OPTIONS '" + sp.OS290SetupObject.OS390RunTimeOptions + "'\r\n";
+                ddl += " RUN OPTIONS '" + sp.OS390SetupObject.OS390RunTimeOptions + "'\r\n";
             }
 
             return ddl;
@@ -1149,9 +1149,9 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         {
             string ddl = "";
 
-            if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390ExternalUtility != null && sp.OS290SetupObject.OS390ExternalUtility.Trim().Length != 0)
+            if (sp.OS390SetupObject != null && sp.OS390SetupObject.OS390ExternalUtility != null && sp.OS390SetupObject.OS390ExternalUtility.Trim().Length != 0)
             {
-                ddl += " SECURITY " + sp.OS290SetupObject.OS390ExternalUtility + "\r\n";
+                ddl += " SECURITY " + sp.OS390SetupObject.OS390ExternalUtility + "\r\n";
             }
 
             return ddl;
@@ -1167,9 +1167,9 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             string ddl = "";
 
             // STAY RESIDENT is emitted whenever settings exist, either as YES or NO.
-            if (sp.OS290SetupObject != null)
+            if (sp.OS390SetupObject != null)
             {
-                if (sp.OS290SetupObject.OS390StayResident)
+                if (sp.OS390SetupObject.OS390StayResident)
                 {
                     ddl += " STAY RESIDENT YES\r\n";
                 }
@@ -1340,7 +1340,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
             {
                 // External procedures have no versions. Any other StoredProcedure, including one
                 // with no settings, reaches IsExternal, which throws NullReferenceException if
-                // OS290SetupObject is null.
+                // OS390SetupObject is null.
                 show = !(ProcedureZ.IsExternal((StoredProcedure)sp));
             }
             else
@@ -1359,7 +1359,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         {
             bool external = false;
             // The comparison ignores case, so "external" in any case counts as external.
-            if (String.Compare(sp.OS290SetupObject.ProcedureType,
+            if (String.Compare(sp.OS390SetupObject.ProcedureType,
                 OS390Settings.EXTERNAL, true) == 0)
             {
                 external = true;

@@ -266,10 +266,10 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
 			ddl += getCodeForWLMEnv(sp); 
 			      
-			if (sp.OS290SetupObject != null)  
+			if (sp.OS390SetupObject != null)  
 				ddl += getCodeForAsuTimeLimit(sp);
 			      
-			if (sp.OS290SetupObject != null && sp.OS290SetupObject.SQLDataAccess != null)  
+			if (sp.OS390SetupObject != null && sp.OS390SetupObject.SQLDataAccess != null)  
 				ddl += getCodeForSQLDataAccess(sp);
 			      
 			if (external == true)  
@@ -404,8 +404,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
 				StoredProcedure sp = dbObject as StoredProcedure;
 							
-				if (sp.OS290SetupObject != null)
-					jobMessage = sp.OS290SetupObject.ToXML(false);
+				if (sp.OS390SetupObject != null)
+					jobMessage = sp.OS390SetupObject.ToXML(false);
 
 				XmlDocument xd = new XmlDocument();
 				xd.LoadXml(jobMessage);
@@ -417,7 +417,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 					XmlDocument paramDocument = new XmlDocument();
 					paramDocument.LoadXml(dataString);
 				
-					if (String.Compare(sp.OS290SetupObject.ProcedureType, "EXTERNAL", true) == 0)
+					if (String.Compare(sp.OS390SetupObject.ProcedureType, "EXTERNAL", true) == 0)
 					{
 						XmlNode newNode = paramDocument.ImportNode(xd.DocumentElement, true);
 						
@@ -429,7 +429,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 					else
 						dataOut = VsConnectionInst.ExecuteScriptNative(sql);
 				}
-				else if (String.Compare(sp.OS290SetupObject.ProcedureType, "EXTERNAL", true) == 0)
+				else if (String.Compare(sp.OS390SetupObject.ProcedureType, "EXTERNAL", true) == 0)
 				{
 					string dataString = "<" + CacheElem.CONFIG.ToString() + ">" + jobMessage + "</" + CacheElem.CONFIG.ToString() + ">";
 
@@ -484,8 +484,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
 				StoredProcedure sp = newDbObject as StoredProcedure;
 				
-				if (sp.OS290SetupObject != null)
-					jobMessage = sp.OS290SetupObject.ToXML(false);
+				if (sp.OS390SetupObject != null)
+					jobMessage = sp.OS390SetupObject.ToXML(false);
 
 				XmlDocument xd = new XmlDocument();
 				xd.LoadXml(jobMessage);
@@ -497,7 +497,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 					XmlDocument paramDocument = new XmlDocument();
 					paramDocument.LoadXml(dataString);
 				
-					if (String.Compare(sp.OS290SetupObject.ProcedureType, "EXTERNAL", true) == 0)
+					if (String.Compare(sp.OS390SetupObject.ProcedureType, "EXTERNAL", true) == 0)
 					{
 						XmlNode newNode = paramDocument.ImportNode(xd.DocumentElement, true);
 						
@@ -509,7 +509,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 					else
 						dataOut = VsConnectionInst.ExecuteScriptNative(sql);
 				}
-				else if (String.Compare(sp.OS290SetupObject.ProcedureType, "EXTERNAL", true) == 0)
+				else if (String.Compare(sp.OS390SetupObject.ProcedureType, "EXTERNAL", true) == 0)
 				{
 					string dataString = "<" + CacheElem.CONFIG.ToString() + ">" + jobMessage + "</" + CacheElem.CONFIG.ToString() + ">";
 
@@ -574,8 +574,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 		{               
 			string sTemp = "";
 			
-			if ((sp.OS290SetupObject != null) && (sp.OS290SetupObject.OS390ColID != null && sp.OS290SetupObject.OS390ColID.Trim().Length != 0))
-				sTemp = sTemp + "COLLID " + sp.OS290SetupObject.OS390ColID + "\r\n";
+			if ((sp.OS390SetupObject != null) && (sp.OS390SetupObject.OS390ColID != null && sp.OS390SetupObject.OS390ColID.Trim().Length != 0))
+				sTemp = sTemp + "COLLID " + sp.OS390SetupObject.OS390ColID + "\r\n";
                         
 			return sTemp;
 		}
@@ -584,8 +584,8 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 		{
 			string sTemp = "";
                     
-			if ((sp.OS290SetupObject != null) && (sp.OS290SetupObject.OS390ExternalUtility != null && sp.OS290SetupObject.OS390ExternalUtility.Trim().Length != 0))
-				sTemp = sTemp + "SECURITY " + sp.OS290SetupObject.OS390ExternalUtility + "\r\n";
+			if ((sp.OS390SetupObject != null) && (sp.OS390SetupObject.OS390ExternalUtility != null && sp.OS390SetupObject.OS390ExternalUtility.Trim().Length != 0))
+				sTemp = sTemp + "SECURITY " + sp.OS390SetupObject.OS390ExternalUtility + "\r\n";
 
 			return sTemp;
 		}
@@ -596,9 +596,9 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                     
 			// When setup options exist, a STAY RESIDENT clause is always written, YES or NO. When
 			// they are missing, nothing is written.
-			if (sp.OS290SetupObject != null)
+			if (sp.OS390SetupObject != null)
 			{                        
-				if (sp.OS290SetupObject.OS390StayResident == true)               
+				if (sp.OS390SetupObject.OS390StayResident == true)               
 					sTemp = sTemp + " STAY RESIDENT YES" + "\r\n";
 				else               
 					sTemp = sTemp + " STAY RESIDENT NO " + "\r\n";
@@ -612,24 +612,24 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 			string sTemp = "";
 			bool isExternal = false;               
 
-			// OS290SetupObject is dereferenced here before any null check. External procedures get
+			// OS390SetupObject is dereferenced here before any null check. External procedures get
 			// a plain WLM ENVIRONMENT clause. SQL procedures get WLM ENVIRONMENT FOR DEBUG MODE,
 			// and only when debug mode is ALLOW or DISALLOW.
-			if (String.Compare(sp.OS290SetupObject.ProcedureType, OS390Settings.EXTERNAL, true) == 0)
+			if (String.Compare(sp.OS390SetupObject.ProcedureType, OS390Settings.EXTERNAL, true) == 0)
 				isExternal = true;
 
 			if (isExternal == true)
 			{
-				if ((sp.OS290SetupObject != null) && (sp.OS290SetupObject.OS390WLMEnv != null && sp.OS290SetupObject.OS390WLMEnv.Trim().Length != 0))
-					sTemp = sTemp + "WLM ENVIRONMENT " + sp.OS290SetupObject.OS390WLMEnv	+ "\r\n";
+				if ((sp.OS390SetupObject != null) && (sp.OS390SetupObject.OS390WLMEnv != null && sp.OS390SetupObject.OS390WLMEnv.Trim().Length != 0))
+					sTemp = sTemp + "WLM ENVIRONMENT " + sp.OS390SetupObject.OS390WLMEnv	+ "\r\n";
 			}
 			else if (isExternal == false)
 			{                        
 				if (sp.DebugMode == StoredProcedure.DebugModeOptions.ALLOW ||
 					sp.DebugMode == StoredProcedure.DebugModeOptions.DISALLOW)
 				{
-					if ((sp.OS290SetupObject != null) && (sp.OS290SetupObject.OS390WLMEnv != null && sp.OS290SetupObject.OS390WLMEnv.Trim().Length != 0))
-						sTemp = sTemp + "WLM ENVIRONMENT FOR DEBUG MODE " + sp.OS290SetupObject.OS390WLMEnv + "\r\n";
+					if ((sp.OS390SetupObject != null) && (sp.OS390SetupObject.OS390WLMEnv != null && sp.OS390SetupObject.OS390WLMEnv.Trim().Length != 0))
+						sTemp = sTemp + "WLM ENVIRONMENT FOR DEBUG MODE " + sp.OS390SetupObject.OS390WLMEnv + "\r\n";
 				}       
 			}
 
@@ -706,7 +706,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 				}
 				else
 				{
-					if (String.Compare(sp_old.OS290SetupObject.ProcedureType, OS390Settings.EXTERNAL, true) == 0)
+					if (String.Compare(sp_old.OS390SetupObject.ProcedureType, OS390Settings.EXTERNAL, true) == 0)
 					{
 						VSProc	folder = dc.VsConnInst.ProceduresFolderProvider;
 
@@ -716,28 +716,28 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 						if ((sp_old.NumResultSets != sp_new.NumResultSets) || (isSQLBodyDirty(sp_old, sp_new)))
 							alterSql += getCodeForResultSets(sp_new);
             
-						if (String.Compare(sp_old.OS290SetupObject.OS390WLMEnv, sp_new.OS290SetupObject.OS390WLMEnv, true) != 0)
+						if (String.Compare(sp_old.OS390SetupObject.OS390WLMEnv, sp_new.OS390SetupObject.OS390WLMEnv, true) != 0)
 							alterSql = alterSql + " " + getCodeForWLMEnv(sp_new);
 
-						if (sp_old.OS290SetupObject.AsuTimeLimit != sp_new.OS290SetupObject.AsuTimeLimit)
+						if (sp_old.OS390SetupObject.AsuTimeLimit != sp_new.OS390SetupObject.AsuTimeLimit)
 							alterSql = alterSql + getCodeForAsuTimeLimit(sp_new); 
 
-						if (sp_old.OS290SetupObject.SQLDataAccess != sp_new.OS290SetupObject.SQLDataAccess)
+						if (sp_old.OS390SetupObject.SQLDataAccess != sp_new.OS390SetupObject.SQLDataAccess)
 							alterSql = alterSql + " " + getCodeForSQLDataAccess(sp_new);
 
-						if (sp_old.OS290SetupObject.OS390ExternalName != sp_new.OS290SetupObject.OS390ExternalName)
+						if (sp_old.OS390SetupObject.OS390ExternalName != sp_new.OS390SetupObject.OS390ExternalName)
 							alterSql += getCodeForExternalName(sp_new); 
 
-						if (sp_old.OS290SetupObject.OS390ColID != sp_new.OS290SetupObject.OS390ColID)
+						if (sp_old.OS390SetupObject.OS390ColID != sp_new.OS390SetupObject.OS390ColID)
 							alterSql += getCodeForCollid(sp_new);
 
-						if (sp_old.OS290SetupObject.OS390RunTimeOptions != sp_new.OS290SetupObject.OS390RunTimeOptions)
+						if (sp_old.OS390SetupObject.OS390RunTimeOptions != sp_new.OS390SetupObject.OS390RunTimeOptions)
 							alterSql += getCodeForRunOptions(sp_new);
 
-						if (sp_old.OS290SetupObject.OS390StayResident != sp_new.OS290SetupObject.OS390StayResident)
+						if (sp_old.OS390SetupObject.OS390StayResident != sp_new.OS390SetupObject.OS390StayResident)
 							alterSql += getCodeForStayResident(sp_new);	
 
-						if (sp_old.OS290SetupObject.OS390ExternalUtility != sp_new.OS290SetupObject.OS390ExternalUtility)
+						if (sp_old.OS390SetupObject.OS390ExternalUtility != sp_new.OS390SetupObject.OS390ExternalUtility)
 							alterSql += getCodeForSecurity(sp_new); 
 
 						if (alterSql != null && alterSql.Trim().Length != 0)
@@ -773,13 +773,13 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 						if (sp_old.NumResultSets != sp_new.NumResultSets || isSQLBodyDirty(sp_old, sp_new))
 							alterSql += getCodeForResultSets(sp_new);  
 
-						if (String.Compare(sp_old.OS290SetupObject.OS390WLMEnv, sp_new.OS290SetupObject.OS390WLMEnv, true) != 0)
+						if (String.Compare(sp_old.OS390SetupObject.OS390WLMEnv, sp_new.OS390SetupObject.OS390WLMEnv, true) != 0)
 							alterSql = alterSql + " " + getCodeForWLMEnv(sp_new); 
 
-						if (sp_old.OS290SetupObject.AsuTimeLimit != sp_new.OS290SetupObject.AsuTimeLimit)
+						if (sp_old.OS390SetupObject.AsuTimeLimit != sp_new.OS390SetupObject.AsuTimeLimit)
 							alterSql = alterSql + getCodeForAsuTimeLimit(sp_new); 
 					
-						if (sp_old.OS290SetupObject.SQLDataAccess != sp_new.OS290SetupObject.SQLDataAccess)
+						if (sp_old.OS390SetupObject.SQLDataAccess != sp_new.OS390SetupObject.SQLDataAccess)
 							alterSql = alterSql + " " + getCodeForSQLDataAccess(sp_new);
 
 						// A changed body needs ALTER ... REPLACE with the complete parameter list
@@ -789,7 +789,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 						if (isSQLBodyDirty(sp_old, sp_new))
 						{
 							string tempAlterBitActive = "";
-							if (sp_old.OS290SetupObject.IsActive == true)
+							if (sp_old.OS390SetupObject.IsActive == true)
 								tempAlterBitActive = " ACTIVE VERSION ";
 							else
 								tempAlterBitActive = " VERSION " + sp_new.Version;
@@ -808,7 +808,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 						else if (alterSql != null && alterSql.Trim().Length != 0)
 						{
 							string tempAlterBitActive = "";
-							if (sp_old.OS290SetupObject.IsActive == true)
+							if (sp_old.OS390SetupObject.IsActive == true)
 								tempAlterBitActive = " ACTIVE VERSION ";
 							else
 								tempAlterBitActive = " VERSION " + sp_new.Version;
@@ -828,7 +828,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 					// every path except drop and recreate and a changed SQL version, where
 					// GetCreateDDL or Get_AddVersionDDL already adds the privileges.
 					string compare = null;
-					if (String.Compare(sp_old.OS290SetupObject.ProcedureType, OS390Settings.EXTERNAL, true) == 0 || String.Compare(sp_old.Version, sp_new.Version, true) == 0)
+					if (String.Compare(sp_old.OS390SetupObject.ProcedureType, OS390Settings.EXTERNAL, true) == 0 || String.Compare(sp_old.Version, sp_new.Version, true) == 0)
 						compare = constructAlterPrivilegesSql(sp_old, sp_new);
 				
 					if (compare != null && compare.Trim().Length > 0)

@@ -349,7 +349,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                         }
                         else if (i == STAY_RESIDENT_ORD)
                         {
-                            if (newSP.OS290SetupObject.OS390StayResident == true)
+                            if (newSP.OS390SetupObject.OS390StayResident == true)
                                 alterDDL += "\r\n STAY RESIDENT YES";
                             else
                                 alterDDL += "\r\n STAY RESIDENT NO";
@@ -375,7 +375,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                         {
                             // A limit of zero or below is written as NO LIMIT; a positive limit
                             // uses the XML text.
-                            if (newSP.OS290SetupObject.AsuTimeLimit <= 0)
+                            if (newSP.OS390SetupObject.AsuTimeLimit <= 0)
                                 alterDDL += "\r\n ASUTIME NO LIMIT ";
                             else
                                 alterDDL += "\r\n ASUTIME LIMIT " + spOptions[i];

@@ -270,10 +270,10 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 
             ddlString = ddlString + getCodeForWLMEnv(sp);
 
-            if (sp.OS290SetupObject != null)
+            if (sp.OS390SetupObject != null)
                 ddlString = ddlString + getCodeForAsuTimeLimit(sp);
 
-            if (sp.OS290SetupObject != null && sp.OS290SetupObject.SQLDataAccess != null)
+            if (sp.OS390SetupObject != null && sp.OS390SetupObject.SQLDataAccess != null)
             {
                 ddlString = ddlString + getCodeForSQLDataAccess(sp);
             }
@@ -464,7 +464,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
                 
                 // get xml for os390 codes
                 string sXmlOS390 = null;
-                OS390Settings osSettings = ((StoredProcedure)dbObject).OS290SetupObject;
+                OS390Settings osSettings = ((StoredProcedure)dbObject).OS390SetupObject;
 
                 if (osSettings != null)
                 {
@@ -570,7 +570,7 @@ return (retVal);
             {
                 // get xml for os390 codes
                 string sXmlOS390 = null;
-                OS390Settings osSettings = ((StoredProcedure)newDbObject).OS290SetupObject;
+                OS390Settings osSettings = ((StoredProcedure)newDbObject).OS390SetupObject;
 
                 if (osSettings != null)
                 {
@@ -714,8 +714,8 @@ return (retVal);
         {
             string ddlString = "";
 
-            if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390ColID != null && sp.OS290SetupObject.OS390ColID.Trim().Length > 0)
-                ddlString = ddlString + "COLLID " + sp.OS290SetupObject.OS390ColID + "\r\n";
+            if (sp.OS390SetupObject != null && sp.OS390SetupObject.OS390ColID != null && sp.OS390SetupObject.OS390ColID.Trim().Length > 0)
+                ddlString = ddlString + "COLLID " + sp.OS390SetupObject.OS390ColID + "\r\n";
 
             return ddlString;
         }
@@ -729,8 +729,8 @@ return (retVal);
         {
             string ddlString = "";
 
-            if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390ExternalUtility != null && sp.OS290SetupObject.OS390ExternalUtility.Trim().Length > 0)
-                ddlString = ddlString + "SECURITY " + sp.OS290SetupObject.OS390ExternalUtility + "\r\n";
+            if (sp.OS390SetupObject != null && sp.OS390SetupObject.OS390ExternalUtility != null && sp.OS390SetupObject.OS390ExternalUtility.Trim().Length > 0)
+                ddlString = ddlString + "SECURITY " + sp.OS390SetupObject.OS390ExternalUtility + "\r\n";
 
             return ddlString;
         }
@@ -743,11 +743,11 @@ return (retVal);
         public string getCodeForStayResident(StoredProcedure sp)
         {
             string ddlString = "";
-            if (sp.OS290SetupObject != null)
+            if (sp.OS390SetupObject != null)
             {
 
                 // When settings exist, STAY RESIDENT is always emitted, either YES or NO.
-                if (sp.OS290SetupObject.OS390StayResident == true)
+                if (sp.OS390SetupObject.OS390StayResident == true)
                 {
                     ddlString = ddlString + " STAY RESIDENT YES\r\n";
                 }
@@ -769,16 +769,16 @@ return (retVal);
         {
             string ddlString = "";
             bool isExternal = false;
-            // ProcedureType is read before the null checks below, so OS290SetupObject must be set.
-            if (String.Compare(sp.OS290SetupObject.ProcedureType, IBM.Data.Tools.BravoZa.OS390Settings.EXTERNAL, true) == 0)
+            // ProcedureType is read before the null checks below, so OS390SetupObject must be set.
+            if (String.Compare(sp.OS390SetupObject.ProcedureType, IBM.Data.Tools.BravoZa.OS390Settings.EXTERNAL, true) == 0)
             {
                 isExternal = true;
             }
 
             if (isExternal == true)
             {
-                if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390WLMEnv != null && sp.OS290SetupObject.OS390WLMEnv.Trim().Length > 0)
-                    ddlString = ddlString + "WLM ENVIRONMENT " + sp.OS290SetupObject.OS390WLMEnv + "\r\n";
+                if (sp.OS390SetupObject != null && sp.OS390SetupObject.OS390WLMEnv != null && sp.OS390SetupObject.OS390WLMEnv.Trim().Length > 0)
+                    ddlString = ddlString + "WLM ENVIRONMENT " + sp.OS390SetupObject.OS390WLMEnv + "\r\n";
             }
             else if (isExternal == false)
             {
@@ -786,8 +786,8 @@ return (retVal);
                 // environment, and only when debug mode is ALLOW or DISALLOW.
                 if (sp.DebugMode == RoutineCore.DebugModeOptions.ALLOW || sp.DebugMode == RoutineCore.DebugModeOptions.DISALLOW)
                 {
-                    if (sp.OS290SetupObject != null && sp.OS290SetupObject.OS390WLMEnv != null && sp.OS290SetupObject.OS390WLMEnv.Trim().Length > 0)
-                        ddlString = ddlString + "WLM ENVIRONMENT FOR DEBUG MODE " + sp.OS290SetupObject.OS390WLMEnv + "\r\n";
+                    if (sp.OS390SetupObject != null && sp.OS390SetupObject.OS390WLMEnv != null && sp.OS390SetupObject.OS390WLMEnv.Trim().Length > 0)
+                        ddlString = ddlString + "WLM ENVIRONMENT FOR DEBUG MODE " + sp.OS390SetupObject.OS390WLMEnv + "\r\n";
                 }
             }
             return ddlString;
@@ -882,9 +882,9 @@ return (retVal);
                 else
                 {
                     // For external procedures, only the clauses whose values differ between old
-                    // and new are emitted. Comparisons use the old object's OS290SetupObject, so
+                    // and new are emitted. Comparisons use the old object's OS390SetupObject, so
                     // both objects need one.
-                    if (String.Compare(oldProc.OS290SetupObject.ProcedureType, IBM.Data.Tools.BravoZa.OS390Settings.EXTERNAL, true) == 0)
+                    if (String.Compare(oldProc.OS390SetupObject.ProcedureType, IBM.Data.Tools.BravoZa.OS390Settings.EXTERNAL, true) == 0)
                     {
 
                         object procFold = dc.VsConnInst.ProceduresFolderProvider;
@@ -897,41 +897,41 @@ return (retVal);
                         {
                             alterDDLString = alterDDLString + getCodeForResultSets(newProc) ;
                         }
-                        if (String.Compare(oldProc.OS290SetupObject.OS390WLMEnv, newProc.OS290SetupObject.OS390WLMEnv, true) != 0)
+                        if (String.Compare(oldProc.OS390SetupObject.OS390WLMEnv, newProc.OS390SetupObject.OS390WLMEnv, true) != 0)
                         {
                             alterDDLString = alterDDLString + " " + getCodeForWLMEnv(newProc);
                         }
-                        if (oldProc.OS290SetupObject.AsuTimeLimit != newProc.OS290SetupObject.AsuTimeLimit)
+                        if (oldProc.OS390SetupObject.AsuTimeLimit != newProc.OS390SetupObject.AsuTimeLimit)
                         {
                             alterDDLString = alterDDLString + getCodeForAsuTimeLimit(newProc);
                         }
 
-                        if (oldProc.OS290SetupObject.SQLDataAccess != newProc.OS290SetupObject.SQLDataAccess)
+                        if (oldProc.OS390SetupObject.SQLDataAccess != newProc.OS390SetupObject.SQLDataAccess)
                         {
                             alterDDLString = alterDDLString + " " + getCodeForSQLDataAccess(newProc);
                         }
 
-                        if (oldProc.OS290SetupObject.OS390ExternalName != newProc.OS290SetupObject.OS390ExternalName)
+                        if (oldProc.OS390SetupObject.OS390ExternalName != newProc.OS390SetupObject.OS390ExternalName)
                         {
                             alterDDLString = alterDDLString + getCodeForExternalName(newProc);
                         }
 
-                        if (oldProc.OS290SetupObject.OS390ColID != newProc.OS290SetupObject.OS390ColID)
+                        if (oldProc.OS390SetupObject.OS390ColID != newProc.OS390SetupObject.OS390ColID)
                         {
                             alterDDLString = alterDDLString + getCodeForCollid(newProc);
                         }
                         
-                        if (oldProc.OS290SetupObject.OS390RunTimeOptions != newProc.OS290SetupObject.OS390RunTimeOptions)
+                        if (oldProc.OS390SetupObject.OS390RunTimeOptions != newProc.OS390SetupObject.OS390RunTimeOptions)
                         {
                             alterDDLString = alterDDLString + getCodeForRunOptions(newProc);
                         }
 
-                        if (oldProc.OS290SetupObject.OS390StayResident != newProc.OS290SetupObject.OS390StayResident)
+                        if (oldProc.OS390SetupObject.OS390StayResident != newProc.OS390SetupObject.OS390StayResident)
                         {
                             alterDDLString = alterDDLString + getCodeForStayResident(newProc);
                         }
 
-                        if (oldProc.OS290SetupObject.OS390ExternalUtility != newProc.OS290SetupObject.OS390ExternalUtility)
+                        if (oldProc.OS390SetupObject.OS390ExternalUtility != newProc.OS390SetupObject.OS390ExternalUtility)
                         {
                             alterDDLString = alterDDLString + getCodeForSecurity(newProc);
                         }
@@ -976,16 +976,16 @@ return (retVal);
                         {
                             alterDDLString = alterDDLString + getCodeForResultSets(newProc) ;
                         }
-                        if (String.Compare(oldProc.OS290SetupObject.OS390WLMEnv, newProc.OS290SetupObject.OS390WLMEnv, true) != 0)
+                        if (String.Compare(oldProc.OS390SetupObject.OS390WLMEnv, newProc.OS390SetupObject.OS390WLMEnv, true) != 0)
                         {
                             alterDDLString = alterDDLString + " " + getCodeForWLMEnv(newProc);
                         }
-                        if (oldProc.OS290SetupObject.AsuTimeLimit != newProc.OS290SetupObject.AsuTimeLimit)
+                        if (oldProc.OS390SetupObject.AsuTimeLimit != newProc.OS390SetupObject.AsuTimeLimit)
                         {
                             alterDDLString = alterDDLString + getCodeForAsuTimeLimit(newProc);
                         }
 
-                        if (oldProc.OS290SetupObject.SQLDataAccess != newProc.OS290SetupObject.SQLDataAccess)
+                        if (oldProc.OS390SetupObject.SQLDataAccess != newProc.OS390SetupObject.SQLDataAccess)
                         {
                             alterDDLString = alterDDLString + " " + getCodeForSQLDataAccess(newProc);
                         }
@@ -993,7 +993,7 @@ return (retVal);
                         String activeString="";
                         // If the old version is active, the statement targets ACTIVE VERSION.
                         // Otherwise it targets the new object's version, for example VERSION V2.
-                        if(oldProc.OS290SetupObject.IsActive ==true)
+                        if(oldProc.OS390SetupObject.IsActive ==true)
                         {
                             activeString = " ACTIVE VERSION ";
 
