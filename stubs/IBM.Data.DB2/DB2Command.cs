@@ -220,6 +220,7 @@ namespace IBM.Data.DB2
 			int markers;
 			List<string> names;
 			_connection.Release();
+			_connection.Debugged |= text.IndexOf("PSMD_SET_SESSION", StringComparison.OrdinalIgnoreCase) >= 0;
 			NpgsqlCommand cmd = new NpgsqlCommand(ServerText(text, out markers, out names), _connection.ServerConnection);
 			// A command of a debug session never times out (DB2ConnPool.InternalOperation11).
 			cmd.CommandTimeout = DB2ConnPool.DebugCommandTimeout > 0 && _connection.InternalProperty2.Length > 0 ? 0 : _commandTimeout;

@@ -65,6 +65,9 @@ namespace IBM.Data.DB2
 			get { return _conn; }
 		}
 
+		/// <summary>Whether the server's debugger has debugged this connection's routines (it joined a DB2 v8 session, PSMD_SET_SESSION).</summary>
+		internal bool Debugged { get; set; }
+
 		/// <summary>The transaction begun on this connection last (done once committed or rolled back).</summary>
 		internal NpgsqlTransaction Transaction { get; private set; }
 
@@ -369,6 +372,10 @@ namespace IBM.Data.DB2
 		{
 			if (_conn != null)
 			{
+				// The PL/pgSQL debugger keeps a backend it debugged attached to that debugger, which
+				// has gone with the session, so that it can't be debugged again: it isn't pooled.
+				if (Debugged)
+					NpgsqlConnection.ClearPool(_conn);
 				_conn.Dispose();
 				_conn = null;
 			}
