@@ -258,7 +258,7 @@ namespace IBM.Data.Tools.CommandManagement
 		private XmlNode addCommand(string commandName)
 		{
 			s_addCommandTrace.Enter("CommandComposer.addCommand", TraceComponent, 4, SourceFile, TraceCodes.CloneTemplateEnter);
-			XmlNode commandTemplate = masterTemplate.SelectSingleNode("//TEMPLATE[@name='" + commandName);
+			XmlNode commandTemplate = masterTemplate.SelectSingleNode("//TEMPLATE[@name='" + commandName + "']");
 			commandTemplate = commandTemplate.CloneNode(true);
 
             s_addCommandTrace.Exit(TraceCodes.CloneTemplateExit, 0);
