@@ -4,8 +4,12 @@
 // a DB2 LUW 10.5 connection offers the unified debugger (the Debug command's status asks it), and a
 // new user's options, made from the registration template, hold the debugger's defaults.
 using System;
+using System.Collections.Concurrent;
+using System.Reflection;
+using System.Threading;
 using System.Xml;
 using IBM.Data.DB2;
+using IBM.Data.Tools.Debugger.IDE;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.Debugger.Unified;
 using IBM.Data.Tools.Provider.Common;
@@ -38,6 +42,38 @@ namespace IBM.Data.Tools.Tests
 			// What the string leaves out is reset, and a port that is no number reads as 0.
 			UnifiedDebugger.CrackDebugInfo("Mhost:port", ref host, ref port, ref client, ref process, ref thread, ref connection, ref level);
 			Assert.Equal(new object[] { "host", (ushort)0, (ushort)0, "", 0u, 0u, 0u }, new object[] { host, port, level, client, process, thread, connection });
+		}
+
+		private class ConnectionListener : IConnectionListener
+		{
+			public readonly BlockingCollection<string> Connections = new BlockingCollection<string>();
+			public void NewConnection(string debugInfo, string connectionString) { Connections.Add(debugInfo + " " + connectionString); }
+		}
+
+		[Fact]
+		public void TheDebugConnectionsListenerStartsAgainAfterATextItCannotRead()
+		{
+			// What the DB2 client hands the service for each connection opened with the debug info.
+			BlockingCollection<string> fromClient = (BlockingCollection<string>)typeof(DB2ConnPool).GetField("s_debugConnections", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			DebugSessionService service = DebugSessionService.getService();
+			ConnectionListener first = new ConnectionListener(), second = new ConnectionListener();
+			try
+			{
+				service.ConnectionListener = first;
+				Thread listening = (Thread)typeof(DebugSessionService).GetField("m_connectionListenerThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service);
+				fromClient.Add("Mhost:4553,L2");
+				Assert.True(listening.Join(10000));
+
+				service.ConnectionListener = second;
+				fromClient.Add("Mhost:4553,L2 Database=SAMPLE;UID=db2inst1");
+				string connection;
+				Assert.True(second.Connections.TryTake(out connection, 10000));
+				Assert.Equal("Mhost:4553,L2 Database=SAMPLE;UID=db2inst1", connection);
+			}
+			finally
+			{
+				service.ConnectionListener = null;
+			}
 		}
 
 		[Fact]

@@ -223,6 +223,10 @@ namespace IBM.Data.Tools.Debugger.IDE
             catch (Exception e)
             {
                 t.WriteError(0, e.ToString(), Marshal.GetHRForException(e));
+                lock (m_lock)
+                {
+                    m_connectionListenerThread = null;
+                }
             }
             t.Exit(0, 0);
         }

@@ -186,7 +186,7 @@ namespace IBM.Data.Tools.Debugger.IDE
           if (ret == 0)
           {
             // The returned text is the connection string, then one space, then the debug info. If
-            // no space is present, splitStr[1] throws and the loop ends.
+            // no space is present, splitStr[1] throws and the loop ends, clearing the thread field.
             string[] splitStr = debugInfo.Split(new char[] { ' ' }, 2);
             connectionString = splitStr[0];
             debugInfo = splitStr[1];
@@ -240,6 +240,7 @@ namespace IBM.Data.Tools.Debugger.IDE
       catch (Exception ex)
       {
         wT.error(0, ex.ToString(), System.Runtime.InteropServices.Marshal.GetHRForException(ex));
+        lock (m_lock) { m_connectionListenerThread = null; }
       }
       wT.exit(0, 0);
     }
