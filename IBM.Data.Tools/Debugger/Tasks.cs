@@ -315,7 +315,7 @@ namespace IBM.Data.Tools.Debugger
 			
 			connectionInformationMap.Clear();
 
-			list = node.SelectNodes("connection");
+			list = node.SelectNodes("connectionMap/connection");
 
 			foreach(XmlNode connectionNode in list)
 			{
@@ -325,7 +325,7 @@ namespace IBM.Data.Tools.Debugger
 
 				ConnectionInformation connectionInformation;
 
-				connectionNameNode = connectionNode.SelectSingleNode("connectionName");
+				connectionNameNode = connectionNode.SelectSingleNode("@connectionName");
 
 				string connection_name = null;
 				if(connectionNameNode!=null)
@@ -333,7 +333,7 @@ namespace IBM.Data.Tools.Debugger
 					connection_name = connectionNameNode.Value;
 				}
 
-				stateNode = connectionNode.SelectSingleNode("state");
+				stateNode = connectionNode.SelectSingleNode("@state");
 				DebuggerConnectionState state = DebuggerConnectionState.Unknown;
 				if(stateNode != null)
 				{
@@ -341,7 +341,7 @@ namespace IBM.Data.Tools.Debugger
 					state = DebuggerConnectionState.FromString(stateString);
 				}
 
-				idNode =  connectionNode.SelectSingleNode("connectionID");
+				idNode =  connectionNode.SelectSingleNode("@connectionID");
 
 				string connection_id = null;
 				if(idNode !=null)
