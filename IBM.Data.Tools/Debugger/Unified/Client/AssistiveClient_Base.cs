@@ -116,16 +116,16 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
                 XmlNode node = doc.SelectSingleNode("/ReplyData/RecordType");
                 if (node != null)
                 {
-                    record_type = int.Parse(node.Value.ToString());
+                    record_type = int.Parse(node.InnerText);
                 }
 
                 node = doc.SelectSingleNode("/ReplyData/MoreAvailable");
                 if (node != null)
                 {
                     bool more = false;
-                    if (string.Compare(bool.TrueString, node.Value.ToString(), ignoreCase: true) == 0)
+                    if (string.Compare(bool.TrueString, node.InnerText, ignoreCase: true) == 0)
                         more = true;
-                    if (string.Compare("MoreLess", node.Value.ToString(), ignoreCase: false) == 0)
+                    if (string.Compare("MoreLess", node.InnerText, ignoreCase: false) == 0)
                         more = true;
                     mSaveTargetIsAvailable = more;
                 }
