@@ -495,7 +495,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             {
                 lock (this.mRequestQueue)
                 {
-                    result = (mRequestQueue.Count > 0);
+                    result = (mRequestQueue.Count == 0);
                 }
             }
             else result = true;
