@@ -264,6 +264,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
                 catch (IBM.Data.Tools.Debugger.TaskFailedException exception)
                 {
                     trace.a(0, exception.ToString(), 0);
+                    this.StartLaunchThread(args);
                     WaitHandle[] handles = new WaitHandle[] { startedEvent, errorEvent };
                     int signaled = WaitHandle.WaitAny(handles);
                     if (signaled == 0)
@@ -381,6 +382,8 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
                                 }
                             }
                         }
+                        else
+                            break;
                     }
 
                     if (done)

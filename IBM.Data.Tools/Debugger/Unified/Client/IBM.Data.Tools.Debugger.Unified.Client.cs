@@ -199,6 +199,7 @@ namespace  IBM.Data.Tools.Debugger.Unified.Client
                 catch (TaskException e)
                 {
                     Trace.tr(1, e.ToString());
+                    StartDebuggingAsync(parameters);
                     var waitHandles = new WaitHandle[] { processCompletedEvent, abortEvent };
                     if (WaitHandle.WaitAny(waitHandles, -1, false) == 0)
                     {
@@ -280,7 +281,7 @@ namespace  IBM.Data.Tools.Debugger.Unified.Client
                     {
                         if (m_Transaction == null)
                         {
-                            continue;
+                            break;
                         }
                         string str4 = null;
                         Trace.tr(Level.Info, Resources.TraceTransactionAcquired);

@@ -397,7 +397,8 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
                 catch (DebuggerException debugException)
                 {
                     ras.error(0, debugException.ToString(), 0);
-                    // primed ping failed wait for event to be signaled
+                    // primed ping failed: start the session manager and wait for event to be signaled
+                    StartSessionManagerThread(conf);
                     int index = WaitHandle.WaitAny(new WaitHandle[] { sessionManagerStartedEvent, sessionManagerFailedEvent }, -1, false);
                     if (index == 0)
                     {
@@ -541,6 +542,10 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
                                 smStarted = true;
                                 ras.text(0, "Session manager ponged.");
                             }
+                        }
+                        else
+                        {
+                            break;
                         }
                     }
                     // Exactly one event is set here. Cancellation also leaves smStarted false, so
