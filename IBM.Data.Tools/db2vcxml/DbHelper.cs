@@ -258,10 +258,10 @@ namespace IBM.Data.Tools.db2vcxml
 				
 				if ( bAuthFailed ) 
 				{
-					// In that case the settings' dbUser and ClientName are cleared before
-					// Database is rewritten.
+					// In that case the settings' user (ServerVersion) and password (dbUser) are
+					// cleared, and the connection string (ClientName) loses both.
 					keys.dbUser = "";
-					keys.ClientName = "";
+					keys.ServerVersion = "";
 					tmpMsg = keys.ClientName;
 					if ( StringUtils.HasText(tmpMsg) )
 					{
@@ -276,7 +276,7 @@ namespace IBM.Data.Tools.db2vcxml
 						if ( pos > 0 )
 							tmpMsg = tmpMsg.Substring(0, pos);
 					}
-					keys.Database = tmpMsg;
+					keys.ClientName = tmpMsg;
 				}
 
 				retVal= false;

@@ -196,6 +196,14 @@ namespace IBM.Data.Tools.Tests
 			keys.dbUser = "wrong";
 			Assert.False(DbHelper.TryGetServerInfo(keys, out platform, out version, out target, out error));
 			Assert.Contains("SQL30082N", error);
+			// The refused password's handling clears the saved user and password (DBUSER, DBPASSWORD)
+			// and takes them out of the saved connection string (DBCONNSTRING); the server stays.
+			keys.ClientName = "Database=" + cs.Database + ";Connect Timeout=15;Password=wrong;user Id=" + cs.UserID;
+			Assert.False(DbHelper.HandleConnectionError(ref keys, ref error));
+			Assert.Equal(cs.Server, keys.Database);
+			Assert.Equal("Database=" + cs.Database + ";Connect Timeout=15", keys.ClientName);
+			Assert.Equal("", keys.ServerVersion);
+			Assert.Equal("", keys.dbUser);
 		}
 
 		[Fact]
