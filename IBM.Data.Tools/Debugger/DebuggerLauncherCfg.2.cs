@@ -485,7 +485,7 @@ namespace IBM.Data.Tools.Debugger
                                     //
                                     // Load the debugging status
                                     //
-                                    node = root . SelectSingleNode ( s_settingsElementName + "/" + s_enableDebuggerVariableName + "/" );
+                                    node = root . SelectSingleNode ( s_settingsElementName + "/" + s_enableDebuggerVariableName + "/@value" );
 
                                     if ( node != null )
                                     {
@@ -496,21 +496,21 @@ namespace IBM.Data.Tools.Debugger
                                     //
                                     // Load the data connection options
                                     //
-                                    node = root . SelectSingleNode ( s_settingsElementName + "/" + s_sessionManagerConnectionNameVariableName + "/" );
+                                    node = root . SelectSingleNode ( s_settingsElementName + "/" + s_sessionManagerConnectionNameVariableName + "/@value" );
                                     if ( node != null )
                                     {
                                         value = node . Value;
                                         sessionManagerConnectionName = value;
                                     }
 
-                                    node = root . SelectSingleNode ( s_settingsElementName + "/" + s_sessionManagerHostNameVariableName + "/" );
+                                    node = root . SelectSingleNode ( s_settingsElementName + "/" + s_sessionManagerHostNameVariableName + "/@value" );
                                     if ( node != null )
                                     {
                                         value = node . Value;
                                         sessionManagerHost = value;
                                     }
 
-                                    node = root . SelectSingleNode ( s_settingsElementName + "/" + s_sessionManagerPortVariableName + "/" );
+                                    node = root . SelectSingleNode ( s_settingsElementName + "/" + s_sessionManagerPortVariableName + "/@value" );
                                     if ( node != null )
                                     {
                                         value = node . Value;
