@@ -265,15 +265,19 @@ namespace IBM.Data.Tools.CacheExport
 		/// <summary>
 		/// Loads user options, the cache file and stored passwords, then publishes the cache to
 		/// DbObjectFinder. Returns true on success; any exception anywhere makes it false.
-		/// cacheDocument is replaced by a new empty document before anything is read.
+		/// Until cPlatformCacheLocation is set, cacheDocument is replaced by a new empty document
+		/// before anything is read; later calls keep the loaded cache.
 		/// </summary>
 		internal bool TryLoadCache()
 		{
 			bool res=false;
-			cacheDocument = new XmlDocument();
-			// A null resolver keeps Load from fetching external DTDs or entities; every document
-			// loaded in this method sets it.
-			cacheDocument.XmlResolver = null;
+			if( cPlatformCacheLocation == null || cPlatformCacheLocation.Length == 0 )
+			{
+				cacheDocument = new XmlDocument();
+				// A null resolver keeps Load from fetching external DTDs or entities; every
+				// document loaded in this method sets it.
+				cacheDocument.XmlResolver = null;
+			}
 			try
 			{
 				string cacheFileLoc = FileUtil.getDefaultRegFileLocation(true);

@@ -264,12 +264,15 @@ namespace IBM.Data.Tools.db2vmdlx
         {
             bool bRetVal = false;
 
-            // The document is replaced on every call, so all nodes taken from the previous
-            // document no longer belong to domInstance.
-            domInstance = new XmlDocument();
-            // A null resolver keeps Load from fetching external DTDs or entities that the file
-            // refers to.
-            domInstance.XmlResolver = null;
+            // The document is replaced only while cacheLocation is unset, so the call that loads
+            // the cache starts from an empty one; a later call keeps the loaded cache.
+            if (cacheLocation == null || cacheLocation.Length == 0)
+            {
+                domInstance = new XmlDocument();
+                // A null resolver keeps Load from fetching external DTDs or entities that the
+                // file refers to.
+                domInstance.XmlResolver = null;
+            }
             try
             {
                 string currentRegFileName = FileUtil.getDefaultRegFileLocation(true);

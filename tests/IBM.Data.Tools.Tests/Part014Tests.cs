@@ -73,6 +73,22 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
+		public void TheModelInitializedAgainKeepsTheConnectionsItHolds()
+		{
+			Model model = Model.createMaster(null);
+			model.addConnection(new ModelConn("PART014I", "SAMPLE", "db2inst1", "db2inst1", "DB2INST1"), new Filter());
+			try
+			{
+				Assert.True(model.Initialize());
+				Assert.Contains("DBCONNNAME=\"PART014I\"", model.getXMLForConn("PART014I"));
+			}
+			finally
+			{
+				model.removeConnection("PART014I");
+			}
+		}
+
+		[Fact]
 		public void TheModelListsTheTablesFromTheServerAndThenFromItsCache()
 		{
 			DB2ConnectionStringBuilder cs = new DB2ConnectionStringBuilder(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
