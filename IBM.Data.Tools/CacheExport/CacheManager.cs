@@ -1205,7 +1205,8 @@ namespace IBM.Data.Tools.CacheExport
 
 		/// <summary>
 		/// Removes the named connection element, then deletes the server files folder held in
-		/// serverFilesLocation, which belongs to the currently selected connection.
+		/// serverFilesLocation, which belongs to the currently selected connection, only when that
+		/// connection is the one removed.
 		/// </summary>
 		internal void RemoveConnection(string uniqueID)
 		{
@@ -1214,7 +1215,7 @@ namespace IBM.Data.Tools.CacheExport
 			string tgtXPath = cacheRootXPath + "[@DBCONNNAME=" + aQuote + uniqueID + aQuote + "]";
 			XmlNode connNode = cacheDocument.SelectSingleNode(tgtXPath);
 			if (connNode != null) connNode.ParentNode.RemoveChild(connNode);
-			DeleteCacheFiles();
+			if (uniqueID == connectionName) DeleteCacheFiles();
 		}
 
 		/// <summary>

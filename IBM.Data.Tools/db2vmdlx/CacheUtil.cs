@@ -1342,9 +1342,10 @@ namespace IBM.Data.Tools.db2vmdlx
             {
                 node.ParentNode.RemoveChild(node);
             }
-            // Files are removed from routineSourceLocation, which belongs to the connection last
-            // chosen with setConn, not necessarily to connName.
-            removeServerFiles();
+            // routineSourceLocation belongs to the connection last chosen with setConn, so its
+            // files are removed only when that connection is connName.
+            if (connName == this.connName)
+                removeServerFiles();
         }
 
         /// <summary>

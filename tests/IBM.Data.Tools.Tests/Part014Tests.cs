@@ -163,6 +163,34 @@ namespace IBM.Data.Tools.Tests
 		}
 
 		[Fact]
+		public void RemovingAConnectionTheModelDoesNotHoldLeavesTheRoutineSourcesOfTheOneItLastUsed()
+		{
+			DB2ConnectionStringBuilder cs = new DB2ConnectionStringBuilder(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			Run(cs.ConnectionString, "CREATE OR REPLACE PROCEDURE DB2INST1.P014KEEP ()\nSPECIFIC P014KEEP\nLANGUAGE SQL\nBEGIN\nEND");
+			Model model = Model.createMaster(null);
+			ModelConn mc = new ModelConn("PART014K", cs.Database, cs.UserID, cs.Password, "DB2INST1");
+			mc.ServerName = cs.Server;
+			mc.PlatformName = DbPlatformName.UW;
+			model.addConnection(mc, new Filter());
+			try
+			{
+				Assert.Contains("P014KEEP", model.getServerObjects(ObjectType.SP, new Filter(), "PART014K", false, true));
+				string error;
+				string file = model.getRoutineSource(ObjectType.SP, "DB2INST1", "P014KEEP", "P014KEEP", "PART014K", out error);
+				Assert.True(File.Exists(file));
+
+				model.removeConnection("PART014GONE");
+				Assert.True(File.Exists(file));
+			}
+			finally
+			{
+				model.removeConnection("PART014K");
+				Run(cs.ConnectionString, "DROP PROCEDURE DB2INST1.P014KEEP");
+			}
+		}
+
+		[Fact]
 		public void ObjectsListedInTheBackgroundReachTheModelsListenersAndItsCache()
 		{
 			DB2ConnectionStringBuilder cs = new DB2ConnectionStringBuilder(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
