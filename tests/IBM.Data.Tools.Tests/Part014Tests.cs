@@ -3,7 +3,8 @@
 // listed from the DB2 server through the model's task when the cache holds none, and answered from
 // the cache afterwards, or in the background to the model's listeners; a table matched by schema and name is that table alone,
 // not one whose name starts with it; an object dropped through the model leaves the server and the cache, and a
-// failed drop says so. The modelTest program lists the tables of DB2_CONNECTION_STRING's database to its
+// failed drop says so; the model initialized again keeps its connections, and removing a connection it
+// does not hold leaves the routine sources of the one it last used. The modelTest program lists the tables of DB2_CONNECTION_STRING's database to its
 // client and its task client prints a query's result.
 using System;
 using System.IO;

@@ -1,5 +1,5 @@
 // The user options as the tools read them from the user's saved options file, the
-// options' connection test of a new user, the connection description and filter as the caches write
+// options' connection test of a new user (and what a refused password clears), the connection description and filter as the caches write
 // and read them (a connection saved without the user's info, a filter an earlier version wrote), and
 // the routine monikers the debugger passes about.
 using System;

@@ -2,15 +2,16 @@
 // manager's host from the connection string, and reads the debug info string it builds and the
 // provider completes (session manager address, trace level, client, process, thread, connection);
 // a DB2 LUW 10.5 connection offers the unified debugger (the Debug command's status asks it), and a
-// new user's options, made from the registration template, hold the debugger's defaults.
+// new user's options, made from the registration template, hold the debugger's defaults; the
+// listener of debug connections starts again after a text it cannot read.
 using System;
 using System.Collections.Concurrent;
 using System.Reflection;
 using System.Threading;
 using System.Xml;
 using IBM.Data.DB2;
-using IBM.Data.Tools.Debugger.IDE;
 using IBM.Data.Tools.db2vcxml;
+using IBM.Data.Tools.Debugger.IDE;
 using IBM.Data.Tools.Debugger.Unified;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.Package.Common;

@@ -240,7 +240,10 @@ namespace IBM.Data.Tools.Debugger.IDE
       catch (Exception ex)
       {
         wT.error(0, ex.ToString(), System.Runtime.InteropServices.Marshal.GetHRForException(ex));
-        lock (m_lock) { m_connectionListenerThread = null; }
+        lock (m_lock)
+        {
+          m_connectionListenerThread = null;
+        }
       }
       wT.exit(0, 0);
     }

@@ -383,7 +383,9 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
                             }
                         }
                         else
+                        {
                             break;
+                        }
                     }
 
                     if (done)
