@@ -194,7 +194,7 @@ namespace IBMDatabaseActivity
       internal DB2Command CreateCommand()
       {
          DB2Command command = new DB2Command(this.commandText);
-         // This cast is an identity cast, because the property is already System.Data.CommandType.
+         // No cast is needed, because the property is already System.Data.CommandType.
          command.CommandType = this.CommandType;
 
 

@@ -279,7 +279,7 @@ namespace IBM.Data.Tools.db2vcxml
     }
     /// <summary>
     /// Compares two objects by the value a named public parameterless method returns, looked up on
-    /// each object's own type. For a property, qp must be the getter's name, such as get_Name. The
+    /// each object's own type. For a property, name must be the getter's name, such as get_Name. The
     /// returned values must implement IComparable.
     /// </summary>
     public class PropertyComparer : System.Collections.IComparer

@@ -83,7 +83,7 @@ namespace IBM.Data.Tools.ModelExtension.DbExtension
                         catch { }
 
                         string spName = null;
-                        // get the proc object and cast it to lower level object
+                        // get the proc object's row from the procedures provider
                         DataTable spData = vsConnection.ProceduresFolderProvider.GetDbObject(schemaName, spname).GetDataTable();
                         if (spData != null && spData.Rows != null && spData.Rows.Count > 0)
                         {

@@ -1001,8 +1001,6 @@ namespace IBM.Data.Tools.db2vcmui.nongui
                 wiz.WrapUpAndTakeCareOfTheComponentTray(vsCodeBridge, false, true, null);
                 this.IComponentObject = wiz.GetDb2DataAdapterInstance();
 
-                // The cast assumes the wizard returns a DB2DataAdapter; anything else throws
-                // InvalidCastException.
                 DB2DataAdapter da = wiz.GetDb2DataAdapterInstance();
                 if (null != da.SelectCommand)
                 {

@@ -339,8 +339,6 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 					else
 					{
                         VsaiDB2Trace.FncData(672, 3, script);
-						// The null is cast to string so that the two-string overload is chosen and
-						// the call is not ambiguous.
 						return this.ExecuteScript(script, null);
 					}
 				}
