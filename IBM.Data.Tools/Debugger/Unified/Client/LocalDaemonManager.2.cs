@@ -38,7 +38,7 @@ namespace IBM.Data.Tools.Debugger.Unified.Client
             {
                 object queueLock = new Object();
                 ProcessStartInfo processStartInfo = getStartInfo();
-                processStartInfo.Arguments += String.Format("-p {0}", m_Port);
+                processStartInfo.Arguments += String.Format(" -p {0}", m_Port);
 
                 string cmd = processStartInfo.FileName + " " + processStartInfo.Arguments;
                 trace.SendInfo(0, cmd);
