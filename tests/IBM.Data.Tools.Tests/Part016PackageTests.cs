@@ -4,13 +4,14 @@
 // cancels the running task and not the one queued behind it; the debug launches (unified and DB2 v8)
 // hand Visual Studio's debugger a VsDebugTargetInfo laid out for the process's pointers; a package
 // closed takes no more debug output; the debugger's virtual project walks its documents on after
-// one is added.
+// one is added; the value visualizer fills its form on the thread that shows the form.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using IBM.Data.Tools.Debugger;
+using IBM.Data.Tools.Debugger.Visualizers;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell.Interop;
@@ -235,6 +236,42 @@ namespace IBM.Data.Tools.Tests
 			object events = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(launch.GetType().GetNestedType("DebugEventsHandler", System.Reflection.BindingFlags.NonPublic));
 			launch.GetType().GetMethod("StartDebugger", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(launch, new object[] { settings, events });
 			Assert.Equal(new object[] { Marshal.SizeOf(typeof(VsDebugTargetInfo)), new Guid("6eaefbd5-888f-44d9-9197-8ba86a3a9482"), 512, "DB2INST1.P016", settings.asXML() }, Launched);
+		}
+
+		[Fact]
+		public void TheTextVisualizerFillsItsFormOnTheFormsThread()
+		{
+			// As the debug engine hands a variable's value over: in the file the viewer reads.
+			Microsoft.VisualStudio.Debugger.Interop.IDebugProperty3 property = Service.Of<Microsoft.VisualStudio.Debugger.Interop.IDebugProperty3>(("GetStringCharLength", a =>
+			{
+				System.IO.File.WriteAllText(DB2DebugCustomViewer.getVarValueSource(), "<staff/>");
+				a[0] = 8u;
+				return VSConstants.S_OK;
+			}));
+			bool check = System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls;
+			System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = true;
+			try
+			{
+				DB2DebugCustomViewer viewer = new DB2DebugCustomViewer();
+				viewer.DisplayValue(IntPtr.Zero, 2, null, property);
+				frmTextVisualizer form = viewer.getTextVisualizer();
+				System.Windows.Forms.Control value = form.Controls.Find("txtValue", true)[0];
+				string text = null;
+				for (int i = 0; i < 100 && text != "<staff/>"; i++)
+				{
+					System.Threading.Thread.Sleep(100);
+					if (form.IsHandleCreated)
+					{
+						form.Invoke((System.Windows.Forms.MethodInvoker)delegate { text = value.Text; });
+					}
+				}
+				form.Invoke((System.Windows.Forms.MethodInvoker)form.Close);
+				Assert.Equal("<staff/>", text);
+			}
+			finally
+			{
+				System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = check;
+			}
 		}
 	}
 }

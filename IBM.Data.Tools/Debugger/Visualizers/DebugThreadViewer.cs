@@ -70,9 +70,9 @@ namespace IBM.Data.Tools.Debugger.Visualizers
 
         /// <summary>
         /// Opens the image form on its own thread, then polls once a second on this thread until
-        /// the value file exists, and then loads it. There is no time limit: while the file is
-        /// absent the loop keeps running. The other get*Value methods follow the same steps, each
-        /// for its own form.
+        /// the value file exists, and then has the form's thread load it. There is no time limit:
+        /// while the file is absent the loop keeps running. The other get*Value methods follow the
+        /// same steps, each for its own form.
         /// </summary>
         public void getImageValue()
         {
@@ -88,15 +88,18 @@ namespace IBM.Data.Tools.Debugger.Visualizers
                 oThread.Start();
                 do
                 {
-                    // The expression name is read from a separate file. While the box is still
-                    // blank it is re-read on every pass, so a file written late is still picked
-                    // up.
-                    if (this.dB2DebugCustomViewer.getImageVisualizer().getTxtExpression().Text.Trim().Length == 0)
+                    OnFormThread(this.dB2DebugCustomViewer.getImageVisualizer(), delegate
                     {
-                        initTxtExpression();
-                    }
+                        // The expression name is read from a separate file. While the box is still
+                        // blank it is re-read on every pass, so a file written late is still picked
+                        // up.
+                        if (this.dB2DebugCustomViewer.getImageVisualizer().getTxtExpression().Text.Trim().Length == 0)
+                        {
+                            initTxtExpression();
+                        }
 
-                    this.dB2DebugCustomViewer.getImageVisualizer().UpdateProgressBar();
+                        this.dB2DebugCustomViewer.getImageVisualizer().UpdateProgressBar();
+                    });
                     
                     // One pass per second, so the progress label gains one bar per second.
                     Thread.Sleep(1000);
@@ -105,7 +108,7 @@ namespace IBM.Data.Tools.Debugger.Visualizers
                     // test then ends the loop, so the value is loaded once.
                     if (File.Exists(fileName))
                     {
-                        ShowImage(fileName);
+                        OnFormThread(this.dB2DebugCustomViewer.getImageVisualizer(), delegate { ShowImage(fileName); });
                     }
                 } while (!File.Exists(fileName));
             }
@@ -131,18 +134,21 @@ namespace IBM.Data.Tools.Debugger.Visualizers
 
                 do
                 {
-                    if (this.dB2DebugCustomViewer.getBinaryVisualizer().getTxtExpression().Text.Trim().Length == 0)
+                    OnFormThread(this.dB2DebugCustomViewer.getBinaryVisualizer(), delegate
                     {
-                        initTxtExpression();
-                    }
+                        if (this.dB2DebugCustomViewer.getBinaryVisualizer().getTxtExpression().Text.Trim().Length == 0)
+                        {
+                            initTxtExpression();
+                        }
 
-                    this.dB2DebugCustomViewer.getBinaryVisualizer().UpdateProgressBar();
+                        this.dB2DebugCustomViewer.getBinaryVisualizer().UpdateProgressBar();
+                    });
 
                     Thread.Sleep(1000);
 
                     if (File.Exists(sourceLocation))
                     {
-                        this.ShowBinary(sourceLocation);
+                        OnFormThread(this.dB2DebugCustomViewer.getBinaryVisualizer(), delegate { this.ShowBinary(sourceLocation); });
                     }
                 } while (!File.Exists(sourceLocation));
             }
@@ -168,18 +174,21 @@ namespace IBM.Data.Tools.Debugger.Visualizers
 
                 do
                 {
-                    if (this.dB2DebugCustomViewer.getTextVisualizer().getTxtExpression().Text.Trim().Length == 0)
+                    OnFormThread(this.dB2DebugCustomViewer.getTextVisualizer(), delegate
                     {
-                        initTxtExpression();
-                    }
+                        if (this.dB2DebugCustomViewer.getTextVisualizer().getTxtExpression().Text.Trim().Length == 0)
+                        {
+                            initTxtExpression();
+                        }
 
-                    this.dB2DebugCustomViewer.getTextVisualizer().UpdateProgressBar();
+                        this.dB2DebugCustomViewer.getTextVisualizer().UpdateProgressBar();
+                    });
 
                     Thread.Sleep(1000);
 
                     if (File.Exists(sourceLocation))
                     {
-                        this.ShowText(sourceLocation);
+                        OnFormThread(this.dB2DebugCustomViewer.getTextVisualizer(), delegate { this.ShowText(sourceLocation); });
                     }
                 } while (!File.Exists(sourceLocation));
             }
@@ -203,18 +212,21 @@ namespace IBM.Data.Tools.Debugger.Visualizers
                 oThread.Start();
                 do
                 {
-                    if (this.dB2DebugCustomViewer.getXmlVisualizer().getTxtExpression().Text.Trim().Length == 0)
+                    OnFormThread(this.dB2DebugCustomViewer.getXmlVisualizer(), delegate
                     {
-                        initTxtExpression();
-                    }
+                        if (this.dB2DebugCustomViewer.getXmlVisualizer().getTxtExpression().Text.Trim().Length == 0)
+                        {
+                            initTxtExpression();
+                        }
 
-                    this.dB2DebugCustomViewer.getXmlVisualizer().UpdateProgressBar();
+                        this.dB2DebugCustomViewer.getXmlVisualizer().UpdateProgressBar();
+                    });
 
                     Thread.Sleep(1000);
 
                     if (File.Exists(sourceLocation))
                     {
-                        this.ShowXml(sourceLocation);
+                        OnFormThread(this.dB2DebugCustomViewer.getXmlVisualizer(), delegate { this.ShowXml(sourceLocation); });
                     }
                 } while (!File.Exists(sourceLocation));
             }
@@ -239,24 +251,44 @@ namespace IBM.Data.Tools.Debugger.Visualizers
 
                 do
                 {
-                    if (this.dB2DebugCustomViewer.getVideoVisualizer().getTxtExpression().Text.Trim().Length == 0)
+                    OnFormThread(this.dB2DebugCustomViewer.getVideoVisualizer(), delegate
                     {
-                        initTxtExpression();
-                    }
+                        if (this.dB2DebugCustomViewer.getVideoVisualizer().getTxtExpression().Text.Trim().Length == 0)
+                        {
+                            initTxtExpression();
+                        }
 
-                    this.dB2DebugCustomViewer.getVideoVisualizer().UpdateProgressBar();
+                        this.dB2DebugCustomViewer.getVideoVisualizer().UpdateProgressBar();
+                    });
 
                     Thread.Sleep(1000);
 
                     if (File.Exists(sourceLocation))
                     {
-                        this.ShowMovie(sourceLocation);
+                        OnFormThread(this.dB2DebugCustomViewer.getVideoVisualizer(), delegate { this.ShowMovie(sourceLocation); });
                     }
                 } while (!File.Exists(sourceLocation));
             }
             catch (Exception e)
             {
                 System.Windows.Forms.MessageBox.Show(e.Message, "Error in getVideoAudioValue()", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// The form's controls belong to oThread, which shows it with ShowDialog, so the action is
+        /// posted to that thread once the form has its window; a form no longer shown is left as
+        /// it is.
+        /// </summary>
+        private void OnFormThread(Form form, MethodInvoker action)
+        {
+            while (!form.IsHandleCreated && oThread.IsAlive)
+            {
+                Thread.Sleep(100);
+            }
+            if (form.IsHandleCreated)
+            {
+                form.BeginInvoke(action);
             }
         }
 
