@@ -5,9 +5,9 @@
 // and revoke script of a table's privileges the designers save, the comment of a function a save
 // makes again, a function taking a REAL run, a z/OS function's changed body saved, the triggers a
 // script makes, a web service function's SOAP call, the web method that decomposes a document by an
-// annotated XML schema, a table's IBM web service description (DADX), deployed and redeployed, the
-// operations a WSDL lists, an IBM i table's triggers, a z/OS table's keys and indexes, and a z/OS
-// script that refreshes a WLM environment.
+// annotated XML schema and its web service's files reported as generated, a table's IBM web service
+// description (DADX), deployed and redeployed, the operations a WSDL lists, an IBM i table's
+// triggers, a z/OS table's keys and indexes, and a z/OS script that refreshes a WLM environment.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -458,6 +458,37 @@ namespace IBM.Data.Tools.Tests
 			Assert.Contains("XMLDOC_param", shred.Parameters.Cast<System.CodeDom.CodeParameterDeclarationExpression>().Select(p => p.Name));
 		}
 
+		// Generate Web Method on an annotated XML schema, into a web site: once its code, .asmx and
+		// Web.config are written and the code opened, the generation says it succeeded.
+		[Fact]
+		public void TheDecompositionWebServiceWrittenIsReportedGenerated()
+		{
+			DB2Connection conn = new DB2Connection(ConnectionString);
+			conn.Open();
+			DB2DataAdapter adapter = new DB2DataAdapter(new DB2Command("SYSPROC.XDBDECOMPXML", conn) { CommandType = CommandType.StoredProcedure });
+			DB2CommandBuilder.DeriveParameters(adapter.SelectCommand);
+			string site = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "P023WS");
+			if (System.IO.Directory.Exists(site))
+				System.IO.Directory.Delete(site, true);
+			System.IO.Directory.CreateDirectory(System.IO.Path.Combine(site, "App_Code"));
+			EnvDTE._DTE dte = VSServiceProvider.DteInst;
+			VSServiceProvider.DteInst = (EnvDTE._DTE)Shell.Of(typeof(EnvDTE._DTE));
+			try
+			{
+				object[] args = { "SYSPROC_XDBDECOMPXML", adapter, new Microsoft.CSharp.CSharpCodeProvider(), Shell.Of(typeof(EnvDTE.Project)),
+					site + "\\WebSite", "CSharp", "P023XSR", "DB2INST1^1", "P023X" };
+
+				object generated = typeof(VSConnection).Assembly.GetType("IBM.Data.Tools.WebService.DB2.DB2MSWebService").GetMethod("generateMethod").Invoke(null, args);
+
+				Assert.True(System.IO.File.Exists(System.IO.Path.Combine(site, "P023XSR.asmx")));
+				Assert.Equal(true, generated);
+			}
+			finally
+			{
+				VSServiceProvider.DteInst = dte;
+			}
+		}
+
 		// IBM web service for a table: the DADX's INSERT takes the parameters the command builder
 		// names after the columns, each at its :NAME marker.
 		[Fact]
@@ -599,6 +630,28 @@ namespace IBM.Data.Tools.Tests
 				new List<IPrivilege> { Grantee("\"ANNA\"", "Yes", "No"), Grantee("\"ANNA\"", "No", "Yes") }, table));
 
 			Assert.Contains("GRANT SELECT ON TABLE DB2INST1.DEPT TO USER \"ANNA\"", e.DDL);
+		}
+
+		/// <summary>
+		/// Visual Studio's side of a web site (the DTE, the project and its items): a project that
+		/// holds no items yet, and every other call answered with the next object, or nothing.
+		/// </summary>
+		private sealed class Shell : System.Runtime.Remoting.Proxies.RealProxy
+		{
+			private Shell(Type type) : base(type) { }
+
+			public static object Of(Type type)
+			{
+				return new Shell(type).GetTransparentProxy();
+			}
+
+			public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage message)
+			{
+				System.Runtime.Remoting.Messaging.IMethodCallMessage call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)message;
+				Type returned = ((System.Reflection.MethodInfo)call.MethodBase).ReturnType;
+				object result = call.MethodName == "GetEnumerator" ? new object[0].GetEnumerator() : returned.IsInterface ? Of(returned) : null;
+				return new System.Runtime.Remoting.Messaging.ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+			}
 		}
 	}
 }

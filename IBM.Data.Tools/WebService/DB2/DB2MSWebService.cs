@@ -696,6 +696,7 @@ namespace IBM.Data.Tools.WebService.DB2
                             proj.ProjectItems.AddFromFile(webconfigpath);
 
                             VSServiceProvider.DteInst.ItemOperations.OpenFile(fp, "{FFFFFFFF-FFFF-FFFF-FFFF-FFFFFFFFFFFF}");
+                            ret = true;
                         }
                     }
                 }
@@ -935,6 +936,7 @@ namespace IBM.Data.Tools.WebService.DB2
                             proj.ProjectItems.AddFromFile(webconfigpath);
 
                             VSServiceProvider.DteInst.ItemOperations.OpenFile(fp, "{FFFFFFFF-FFFF-FFFF-FFFF-FFFFFFFFFFFF}");
+                            ret = true;
                         }
                     }
                 }
