@@ -631,12 +631,10 @@ namespace IBM.Data.Tools.db2vc2cs
 				throw e;
 			    }
 			}
-			else
+
+			lock (this)
 			{
-			    lock (this)
-			    {
-			        m_localOutputMessages += TMSLArgsInst.Message;
-			    }
+			    m_localOutputMessages += TMSLArgsInst.Message;
 			}
 		    }
 		    else
