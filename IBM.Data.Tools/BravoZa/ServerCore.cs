@@ -101,8 +101,8 @@ namespace IBM.Data.Tools.BravoZa
         }
 
         /// <summary>
-        /// A null original counts as unchanged. A non-ServerCore original passes the base check and
-        /// then throws on the cast result, and a null SchemaName on the original also throws.
+        /// A null original counts as unchanged. A non-ServerCore original that passes the base check
+        /// counts as changed; two schema names that were never set count as equal.
         /// </summary>
         public override bool IsDirty(Core orig)
         {
@@ -114,7 +114,7 @@ namespace IBM.Data.Tools.BravoZa
             if (base.IsDirty(orig) == true)
                 return true;
 
-            if (origDbObject.SchemaName.Equals(SchemaName) == false)
+            if (origDbObject == null || String.Equals(origDbObject.SchemaName, SchemaName) == false)
                 return true;
 
             return false;

@@ -3,10 +3,10 @@
 // saved as; named parameter markers at a line's end. A table designer's table, its columns and unique
 // keys marked by their action flags, handed to the DB2 LUW table provider, which writes the ALTER
 // script from the flags (a changed key is found among the old ones by its original name; a changed
-// foreign key that no longer validates refuses the script); a new function's default body; a
-// table's unique key on two columns as its designer reads it; a new identity column's increment
-// and cache; a procedure statement's markers, a host variable before a parameter marker, each
-// given its own parameter.
+// foreign key that no longer validates refuses the script); a new function's default body, and the
+// schema then picked for it seen as a change; a table's unique key on two columns as its designer
+// reads it; a new identity column's increment and cache; a procedure statement's markers, a host
+// variable before a parameter marker, each given its own parameter.
 using System;
 using System.Collections;
 using System.IO;
@@ -147,6 +147,18 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.Contains("F1: BEGIN ATOMIC\r\n--\r\nRETURN ", body);
 			Assert.DoesNotContain("RETURN RETURN", body);
+		}
+
+		// A new function opened with no schema: the schema the user then picks is a change.
+		[Fact]
+		public void ANewFunctionsSchemaPickedIsAChange()
+		{
+			Function orig = new Function();
+			orig.Name = "FUNCTION1";
+			Function f = (Function)orig.Clone();
+			f.SchemaName = "DB2INST1";
+
+			Assert.True(f.IsDirty(orig));
 		}
 
 		private static UniqueKey Key(VSConnection vsConn, string name, string column, ServerCore.ACTION_FLAG flag)
