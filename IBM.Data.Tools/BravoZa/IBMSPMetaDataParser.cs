@@ -80,7 +80,7 @@ namespace IBM.Data.Tools.BravoZa
                 }
                 else
                 {
-                    if ((name.Equals(DbPlatformName.LUW) || (name.Equals(DbPlatformName.IDS))))
+                    if (name.Equals(DbPlatformName.LUW))
                     {
                         luw = true;
                     }

@@ -5,7 +5,8 @@
 // separator, the step in the title, the tables of the schema picked (with their columns) through the
 // connection, the trigger's condition (or the WHEN clause typed whole) as its WHEN clause, the index
 // name box keeping the focus, the script options page without the designer's generated-code button,
-// an index definition given to the wizard saved again with its key columns, the summary's title.
+// an index definition given to the wizard saved again with its key columns, the summary's title, an
+// Informix connection taken for IDS.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -265,6 +266,18 @@ namespace IBM.Data.Tools.Tests
 			string code = wizard.GetCode();
 
 			Assert.Contains(" IS 'it''s'", code);
+		}
+
+		// The platform the procedure wizard's manager reads from its connection: an Informix
+		// connection's is IDS, not DB2 for Linux, Unix and Windows.
+		[Fact]
+		public void AnInformixConnectionsPlatformIsIDS()
+		{
+			bool os390, as400, luw, ids;
+			BravoZa.IBMSPMetaDataParser.GetThePlatformDBInfo(new db2vcxml.ModelConn { PlatformName = db2vcxml.DbPlatformName.IDS }, out os390, out as400, out luw, out ids);
+
+			Assert.True(ids);
+			Assert.False(luw);
 		}
 
 		[Fact]
