@@ -109,7 +109,7 @@ namespace IBM.Data.Tools.BravoZa
                 if (platform != null) {
                     // This is an exact, case-sensitive string match against the text of the enum
                     // member, so a value that differs only in case gives false.
-                    return IBM.Data.Tools.db2vcxml.DbPlatformName.DB2_I.ToString().Equals(platform);
+                    return IBM.Data.Tools.db2vcxml.DbPlatformName.DB2_LUW.ToString().Equals(platform);
                 }
             }
             return false;
