@@ -173,8 +173,8 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 
             #region Retrieve view source from SYSVIEWS 
             // Copies every view's text chunks, cast to lvarchar, into the first temp table,
-            // ordered by tabid ascending and seqno descending.
-            base.ExecuteCommand(" select tabid, seqno, viewtext::lvarchar viewtext from sysviews order by tabid asc, seqno desc into temp ifx_vs_2005_view_enum_temp1; ");
+            // ordered by tabid and seqno ascending, so the chunks are joined from first to last.
+            base.ExecuteCommand(" select tabid, seqno, viewtext::lvarchar viewtext from sysviews order by tabid asc, seqno asc into temp ifx_vs_2005_view_enum_temp1; ");
             #endregion 
 
 

@@ -88,11 +88,11 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
               " with (class = 'CPU', not variant) external name '(lvarchar_concat)' language c;"
               );  
               
-           // Rows are ordered by seqno descending within each view so that the sum() aggregate
-           // below, which uses the plus function just created, joins the text pieces in a fixed
-           // order; changing this ORDER BY changes how the pieces of the view text are put
+           // Rows are ordered by seqno ascending within each view so that the sum() aggregate
+           // below, which uses the plus function just created, joins the text pieces from first to
+           // last; changing this ORDER BY changes how the pieces of the view text are put
            // together.
-           ExecuteCommand(" select tabid, seqno, viewtext::lvarchar viewtext from informix.sysviews order by tabid asc, seqno desc into temp ifx_vs_2005_view_enum_temp1; ");              
+           ExecuteCommand(" select tabid, seqno, viewtext::lvarchar viewtext from informix.sysviews order by tabid asc, seqno asc into temp ifx_vs_2005_view_enum_temp1; ");              
 
 
              // Groups the pieces of each view into one TEXT row; COLCOUNT is always 1 here, unlike
