@@ -79,10 +79,14 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 				}
 			}
 
-			// The original SQL is restored as plain text whether or not the compile-mode call
-			// succeeded.
+			// The original SQL is restored as plain text, without the compile-mode value, whether
+			// or not the compile-mode call succeeded.
 			vsCmd.DbCommandInst.CommandText = origSQL;
 			vsCmd.DbCommandInst.CommandType = CommandType.Text;
+			if (psmMode)
+			{
+				vsCmd.DbCommandInst.Parameters.Clear();
+			}
 			try
 			{
 				returnCode = base.ExecuteCommand(vsCmd);

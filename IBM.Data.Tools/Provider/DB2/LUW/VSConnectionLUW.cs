@@ -80,10 +80,14 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 				}
 			}
 
-			// The original text and type are restored even when setting compile mode failed. The
-			// parameters cleared earlier are not restored.
+			// The original text and type are restored even when setting compile mode failed, and
+			// the compile-mode value is taken off. The parameters cleared earlier are not restored.
 			vsCmd.DbCommandInst.CommandText = saveCmdText;
 			vsCmd.DbCommandInst.CommandType = CommandType.Text;
+			if (isCreateSp)
+			{
+				vsCmd.DbCommandInst.Parameters.Clear();
+			}
 			// execute actual query
 			try
 			{
