@@ -64,7 +64,12 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
 			{
 				return null;
 			}
-			// The value must be a byte array; any other type throws an invalid cast here.
+			// A string, such as a CLOB's value, is returned as is; otherwise the value is the byte
+			// array made by ConvertValue.
+			if (parameter.Value is string)
+			{
+				return (string)parameter.Value;
+			}
 			return Encoding.UTF8.GetString( (byte[]) parameter.Value);
 		} 
 		/// <summary>

@@ -71,7 +71,10 @@ namespace IBM.Data.Tools.Provider.DB2.Informix
                 return null;
             if (p.Value.Equals(System.DBNull.Value))
                 return null;
-            // The cast requires Value to hold a byte array; UTF-8 decoding here is the reverse of
+            // A string, such as a CLOB's value, is returned as is.
+            if (p.Value is string)
+                return (string)p.Value;
+            // Otherwise Value holds a byte array; UTF-8 decoding here is the reverse of
             // ConvertValue.
             return System.Text.Encoding.UTF8.GetString((byte[])p.Value);
         }
