@@ -6,7 +6,7 @@
 // connection, the trigger's condition (or the WHEN clause typed whole) as its WHEN clause, the index
 // name box keeping the focus, the script options page without the designer's generated-code button,
 // an index definition given to the wizard saved again with its key columns, the summary's title, an
-// Informix connection taken for IDS.
+// Informix connection taken for IDS, a CLR procedure parameter's saved DB2 name shown on its page.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -322,6 +322,53 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.Contains("CREATE FUNCTION FUNC1()\r\n\tRETURNS INTEGER\r\n\tSPECIFIC FUNC1", code);
 			Assert.Contains("RETURN ABS(-10);", code);
+		}
+
+		// The CLR procedure wizard opened again on a procedure: a parameter's DB2 name saved with it
+		// is the name its page shows the first time, and stays the parameter's.
+		[Fact]
+		public void TheCLRProcedureWizardShowsAParametersSavedDB2NameTheFirstTime()
+		{
+			EnvDTE.CodeParameter code = Answers.Of<EnvDTE.CodeParameter>("get_Name", "customerIdentifier",
+				"get_Type", Answers.Of<EnvDTE.CodeTypeRef>("get_AsFullName", "System.Int32", "get_TypeKind", EnvDTE.vsCMTypeRef.vsCMTypeRefInt),
+				"get_StartPoint", Answers.Of<EnvDTE.TextPoint>("CreateEditPoint", Answers.Of<EnvDTE.EditPoint>("GetText", "int custom")));
+			db2vcmui.nongui.IBMVSParamObject param = new db2vcmui.nongui.IBMVSParamObject(null, code, 0);
+			param.DB2ParamName = "CUSTID";
+			db2vwiz.clrsp.gui.CLRDBTypeWidget widget = new db2vwiz.clrsp.gui.CLRDBTypeWidget();
+			widget.Object = param;
+			widget.PopulateTheDataTypeComboBoxAccordingly(param);
+
+			widget.FillInTheFields("LUW");
+
+			Assert.Equal("CUSTID", widget.DB2NameTextField.Text);
+			Assert.Equal("CUSTID", param.DB2ParamName);
+		}
+
+		/// <summary>The code model's side (Visual Studio's): a T answering each member named, as in
+		/// (name, value, name, value, ...).</summary>
+		private sealed class Answers : System.Runtime.Remoting.Proxies.RealProxy
+		{
+			private readonly object[] answers;
+
+			private Answers(Type type, object[] answers)
+				: base(type)
+			{
+				this.answers = answers;
+			}
+
+			public static T Of<T>(params object[] answers)
+			{
+				return (T)new Answers(typeof(T), answers).GetTransparentProxy();
+			}
+
+			public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg)
+			{
+				System.Runtime.Remoting.Messaging.IMethodCallMessage call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)msg;
+				int i = 0;
+				while (i < answers.Length && (string)answers[i] != call.MethodName)
+					i += 2;
+				return new System.Runtime.Remoting.Messaging.ReturnMessage(i < answers.Length ? answers[i + 1] : null, null, 0, call.LogicalCallContext, call);
+			}
 		}
 	}
 }

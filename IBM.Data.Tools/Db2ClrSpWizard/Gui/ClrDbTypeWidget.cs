@@ -623,9 +623,6 @@ namespace IBM.Data.Tools.Db2ClrSpWizard.Gui
 		{
 			this.platformName = platform;
 			ClassInfo info = (ClassInfo)this.Payload;
-			// This runs before the boxes are filled, so it sees the name box's current text and
-			// only supplies a default name when that text is blank.
-			this.ApplyNameLength(platform, true);
 			this.suppressEvents = true;
 			this.dataTypeWidget.IBMDB2DataTypeDBTypeObject = info.b();
 			this.db2NameBox.Text = info.i();
@@ -634,6 +631,9 @@ namespace IBM.Data.Tools.Db2ClrSpWizard.Gui
 			this.clrModeBox.Text = info.l();
 			this.clrTypeBox.Text = info.h();
 			this.suppressEvents = false;
+			// This runs once the boxes are filled, so it sees this parameter's database name and
+			// only supplies a default name when that name is blank.
+			this.ApplyNameLength(platform, true);
 		}
 
 		private void OnDb2NameLostFocus(object sender, System.EventArgs e)

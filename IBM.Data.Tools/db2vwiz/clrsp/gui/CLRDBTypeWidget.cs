@@ -660,11 +660,6 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.gui
             m_platFormID = platformID;
             IBMVSParamObject param = (IBMVSParamObject)this.Object;
 
-            // Runs before the fields are filled, so on first display the text box may still hold
-            // its resource text; the name that counts is written just after from
-            // param.DB2ParamName.
-            AdjustTheParamName(platformID,true);
-
             // Fill up the DB2 param type
             m_ignoreEvent = true;
 
@@ -678,6 +673,9 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.gui
 
             m_ignoreEvent = false;
 
+            // Runs once the fields are filled, so it sees this parameter's DB2 name and only
+            // supplies the .NET name when that name is blank.
+            AdjustTheParamName(platformID,true);
 
         }
 
