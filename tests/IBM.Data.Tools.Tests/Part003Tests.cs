@@ -4,7 +4,8 @@
 // clone, a z/OS procedure's added version deployed and activated, a z/OS native procedure's and
 // an external one's (built by the SQL procedure processor) changed body saved (one that does not
 // compile refused), IBM i procedures' changed body, result sets and parameters saved, and one saved
-// opened again with the body saved; a function's clone, a z/OS function's changed body saved; a
+// opened again with the body saved, a procedure saved on a later LUW server taking the cursor
+// parameter it made as made; a function's clone, a z/OS function's changed body saved; a
 // result set's definition;
 // the rules the commands rest on: the XML schema's file (View), with its non-ASCII characters, and
 // its sample document (Generate Sample).
@@ -322,6 +323,25 @@ namespace IBM.Data.Tools.Tests
 			Save(i, "P003J", sp => sp.ParamList.Add(sp.ParamList.Count + 1, new Provider.DB2.SPParamPropertiesDB2(i) { Name = "T" }.ContainedObject));
 
 			Assert.Equal(80, Output(i, "CALL DB2INST1.P003J(4, ?, 'x')"));
+		}
+
+		// A procedure saved from its designer on a DB2 for Linux, UNIX and Windows server of 9.7 or
+		// later (the stand-in answers as 10.5): a cursor parameter it made is taken as made.
+		[Fact]
+		public void AProcedureSavedOnALaterLUWServerTakesItsNewCursorParameterAsMade()
+		{
+			VSConnection connection = ToolsConnection("");
+			BravoZa.StoredProcedure sp = new BravoZa.StoredProcedure { Parent = connection.DataConn, Name = "P003U" };
+			BravoZa.Parameter cursor = (BravoZa.Parameter)new Provider.DB2.SPParamPropertiesDB2(connection) { Name = "C" }.ContainedObject;
+			cursor.DataType = "CURSOR";
+			cursor.ActionFlag = "CREATE";
+			sp.ParamList.Add(sp.ParamList.Count + 1, cursor);
+			GUI.Designers.SP.SPDesigner designer = new GUI.Designers.SP.SPDesigner();
+			designer.SetObject(sp);
+
+			designer.OnSuccessfulScriptExecutionHandler_Method(null, null);
+
+			Assert.Equal("NONE", cursor.ActionFlag);
 		}
 
 		[Fact]

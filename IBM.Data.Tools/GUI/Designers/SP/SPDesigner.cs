@@ -573,9 +573,8 @@ namespace IBM.Data.Tools.GUI.Designers.SP
  					int major, minor;
 					IBM.Data.Tools.Utilities.Common.UIUtilities.getDBMajorMinorVersion(dc.VsConnInst.DbConnectionInst.ServerVersion, out major, out minor);
 
-		      // Both major >= 9 and minor >= 7 must hold, so a server at 10.1 fails this test
-		      // because its minor is 1.
-		      if (dc.DbPlatformName.Equals("UW") && major >= 9 && minor >= 7)
+		      // Version 9.7 or later, so a server at 10.1 passes this test though its minor is 1.
+		      if (dc.DbPlatformName.Equals("UW") && (major > 9 || (major == 9 && minor >= 7)))
 		      {
 		        setActionFlagForCURSORParams();
 		      }
