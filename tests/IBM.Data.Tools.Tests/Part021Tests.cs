@@ -6,7 +6,8 @@
 // connection, the trigger's condition (or the WHEN clause typed whole) as its WHEN clause, the index
 // name box keeping the focus, the script options page without the designer's generated-code button,
 // an index definition given to the wizard saved again with its key columns, the summary's title, an
-// Informix connection taken for IDS, a CLR procedure parameter's saved DB2 name shown on its page.
+// Informix connection taken for IDS, a CLR procedure parameter's saved DB2 name shown on its page,
+// the CLR procedure wizard's DB2 project page kept when asked for.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -342,6 +343,16 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.Equal("CUSTID", widget.DB2NameTextField.Text);
 			Assert.Equal("CUSTID", param.DB2ParamName);
+		}
+
+		// The CLR procedure wizard opened on its XML with the DB2 project page asked for keeps it.
+		[Fact]
+		public void TheCLRProcedureWizardOpenedOnItsXMLKeepsTheDB2ProjectPageAskedFor()
+		{
+			var wizard = new db2vwiz.clrsp.gui.IBMVSDB2CLRSPWizard("", false, false);
+
+			Assert.NotNull(Descendants(wizard).OfType<db2vwiz.clrsp.gui.IBMVSDB2CLRWidget>().Single().DB2ProjSelWidget);
+			wizard.Close();
 		}
 
 		/// <summary>The code model's side (Visual Studio's): a T answering each member named, as in

@@ -147,6 +147,7 @@ namespace IBM.Data.Tools.Db2ClrSpWizard.Gui
         {
             CLRSPWidget.IsScriptMode = bCMMode;
             CLRSPWidget.SolutionName = NameUtilities.GetEXELocation();
+            CLRSPWidget.SetAutoLoad(bSimpleMode);
 
             CLRSPWidget.Initialize(
                 "DB2_CLR_DESC",

@@ -141,6 +141,7 @@ namespace IBM.Data.Tools.db2vwiz.clrsp.gui
 
             ibmvsdB2CLRWidget1.ProcPageOnly = procPageOnly;
             ibmvsdB2CLRWidget1.VSSolutionName = Utilities.GetTheCurrentSolutionName();
+            ibmvsdB2CLRWidget1.HideDB2ProjSelPage = hideDB2ProjSelPage;
             ibmvsdB2CLRWidget1.Initialize("DB2_CLR_DESC", null, this,
                 "CLR");
             ibmvsdB2CLRWidget1.SetXML(oldXML);
