@@ -25,9 +25,10 @@ namespace IBM.Data.Tools.Tests
 		private static readonly Guid CommandSet = new Guid("eac6ae28-890e-4906-9ca0-cbb1bcce50c0");
 
 		/// <summary>
-		/// A shell service: each member answers S_OK, its out values empty, unless given here.
+		/// A shell service or another of Visual Studio's objects (the other parts' tests use it too): each
+		/// member answers S_OK, its out values empty, unless given here.
 		/// </summary>
-		private class Service : RealProxy
+		internal class Service : RealProxy
 		{
 			private readonly Dictionary<string, Func<object[], object>> members = new Dictionary<string, Func<object[], object>>();
 

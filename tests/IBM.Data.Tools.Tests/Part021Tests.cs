@@ -330,9 +330,9 @@ namespace IBM.Data.Tools.Tests
 		[Fact]
 		public void TheCLRProcedureWizardShowsAParametersSavedDB2NameTheFirstTime()
 		{
-			EnvDTE.CodeParameter code = Answers.Of<EnvDTE.CodeParameter>("get_Name", "customerIdentifier",
-				"get_Type", Answers.Of<EnvDTE.CodeTypeRef>("get_AsFullName", "System.Int32", "get_TypeKind", EnvDTE.vsCMTypeRef.vsCMTypeRefInt),
-				"get_StartPoint", Answers.Of<EnvDTE.TextPoint>("CreateEditPoint", Answers.Of<EnvDTE.EditPoint>("GetText", "int custom")));
+			EnvDTE.CodeParameter code = Part016PackageTests.Service.Of<EnvDTE.CodeParameter>(("get_Name", a => "customerIdentifier"),
+				("get_Type", a => Part016PackageTests.Service.Of<EnvDTE.CodeTypeRef>(("get_AsFullName", b => "System.Int32"), ("get_TypeKind", b => EnvDTE.vsCMTypeRef.vsCMTypeRefInt))),
+				("get_StartPoint", a => Part016PackageTests.Service.Of<EnvDTE.TextPoint>(("CreateEditPoint", b => Part016PackageTests.Service.Of<EnvDTE.EditPoint>(("GetText", c => "int custom"))))));
 			db2vcmui.nongui.IBMVSParamObject param = new db2vcmui.nongui.IBMVSParamObject(null, code, 0);
 			param.DB2ParamName = "CUSTID";
 			db2vwiz.clrsp.gui.CLRDBTypeWidget widget = new db2vwiz.clrsp.gui.CLRDBTypeWidget();
@@ -353,33 +353,6 @@ namespace IBM.Data.Tools.Tests
 
 			Assert.NotNull(Descendants(wizard).OfType<db2vwiz.clrsp.gui.IBMVSDB2CLRWidget>().Single().DB2ProjSelWidget);
 			wizard.Close();
-		}
-
-		/// <summary>The code model's side (Visual Studio's): a T answering each member named, as in
-		/// (name, value, name, value, ...).</summary>
-		private sealed class Answers : System.Runtime.Remoting.Proxies.RealProxy
-		{
-			private readonly object[] answers;
-
-			private Answers(Type type, object[] answers)
-				: base(type)
-			{
-				this.answers = answers;
-			}
-
-			public static T Of<T>(params object[] answers)
-			{
-				return (T)new Answers(typeof(T), answers).GetTransparentProxy();
-			}
-
-			public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg)
-			{
-				System.Runtime.Remoting.Messaging.IMethodCallMessage call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)msg;
-				int i = 0;
-				while (i < answers.Length && (string)answers[i] != call.MethodName)
-					i += 2;
-				return new System.Runtime.Remoting.Messaging.ReturnMessage(i < answers.Length ? answers[i + 1] : null, null, 0, call.LogicalCallContext, call);
-			}
 		}
 	}
 }

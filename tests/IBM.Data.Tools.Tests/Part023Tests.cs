@@ -472,10 +472,11 @@ namespace IBM.Data.Tools.Tests
 				System.IO.Directory.Delete(site, true);
 			System.IO.Directory.CreateDirectory(System.IO.Path.Combine(site, "App_Code"));
 			EnvDTE._DTE dte = VSServiceProvider.DteInst;
-			VSServiceProvider.DteInst = (EnvDTE._DTE)Shell.Of(typeof(EnvDTE._DTE));
+			VSServiceProvider.DteInst = Part016PackageTests.Service.Of<EnvDTE._DTE>(("get_ItemOperations", a => Part016PackageTests.Service.Of<EnvDTE.ItemOperations>()));
 			try
 			{
-				object[] args = { "SYSPROC_XDBDECOMPXML", adapter, new Microsoft.CSharp.CSharpCodeProvider(), Shell.Of(typeof(EnvDTE.Project)),
+				object[] args = { "SYSPROC_XDBDECOMPXML", adapter, new Microsoft.CSharp.CSharpCodeProvider(),
+					Part016PackageTests.Service.Of<EnvDTE.Project>(("get_ProjectItems", a => Part016PackageTests.Service.Of<EnvDTE.ProjectItems>(("GetEnumerator", b => new object[0].GetEnumerator())))),
 					site + "\\WebSite", "CSharp", "P023XSR", "DB2INST1^1", "P023X" };
 
 				object generated = typeof(VSConnection).Assembly.GetType("IBM.Data.Tools.WebService.DB2.DB2MSWebService").GetMethod("generateMethod").Invoke(null, args);
@@ -630,28 +631,6 @@ namespace IBM.Data.Tools.Tests
 				new List<IPrivilege> { Grantee("\"ANNA\"", "Yes", "No"), Grantee("\"ANNA\"", "No", "Yes") }, table));
 
 			Assert.Contains("GRANT SELECT ON TABLE DB2INST1.DEPT TO USER \"ANNA\"", e.DDL);
-		}
-
-		/// <summary>
-		/// Visual Studio's side of a web site (the DTE, the project and its items): a project that
-		/// holds no items yet, and every other call answered with the next object, or nothing.
-		/// </summary>
-		private sealed class Shell : System.Runtime.Remoting.Proxies.RealProxy
-		{
-			private Shell(Type type) : base(type) { }
-
-			public static object Of(Type type)
-			{
-				return new Shell(type).GetTransparentProxy();
-			}
-
-			public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage message)
-			{
-				System.Runtime.Remoting.Messaging.IMethodCallMessage call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)message;
-				Type returned = ((System.Reflection.MethodInfo)call.MethodBase).ReturnType;
-				object result = call.MethodName == "GetEnumerator" ? new object[0].GetEnumerator() : returned.IsInterface ? Of(returned) : null;
-				return new System.Runtime.Remoting.Messaging.ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-			}
 		}
 	}
 }
