@@ -130,40 +130,39 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
 
       base.customizeVSDataTableDetails(ref dt);
       
-      // Unlike the listing table, these three columns are written for every row even when they
-      // already exist: UDSCHEMA becomes an empty string and SCALE and LENGTH become 0, replacing
-      // the values from the detail query.
+      // As in the listing table, these three columns get their defaults only when the detail
+      // query did not return them: UDSCHEMA an empty string, SCALE and LENGTH 0.
       if (dt.Columns["UDSCHEMA"] == null)
       {
         dt.Columns.Add("UDSCHEMA");
-      }
 
-      if (dt.Columns["UDSCHEMA"] != null)
-      {
-        foreach (DataRow drow in dt.Rows)
-          drow["UDSCHEMA"] = "";
+        if (dt.Columns["UDSCHEMA"] != null)
+        {
+          foreach (DataRow drow in dt.Rows)
+            drow["UDSCHEMA"] = "";
+        }
       }
 
       if (dt.Columns["SCALE"] == null)
       {
         dt.Columns.Add("SCALE");
-      }
 
-      if (dt.Columns["SCALE"] != null)
-      {
-        foreach (DataRow drow in dt.Rows)
-          drow["SCALE"] = 0;
+        if (dt.Columns["SCALE"] != null)
+        {
+          foreach (DataRow drow in dt.Rows)
+            drow["SCALE"] = 0;
+        }
       }
 
       if (dt.Columns["LENGTH"] == null)
       {
         dt.Columns.Add("LENGTH");
-      }
 
-      if (dt.Columns["LENGTH"] != null)
-      {
-        foreach (DataRow drow in dt.Rows)
-          drow["LENGTH"] = 0;
+        if (dt.Columns["LENGTH"] != null)
+        {
+          foreach (DataRow drow in dt.Rows)
+            drow["LENGTH"] = 0;
+        }
       }
     }
 
