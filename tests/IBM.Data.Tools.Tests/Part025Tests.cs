@@ -510,6 +510,14 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal(platform, UIUtilities.getServerPlatformType(serverType));
 		}
 
+		// The framework type the provider's concept mapper gives a SERIAL column off Informix (as the
+		// web service generators ask it, to cast a parameter's value) is the name of its .NET type.
+		[Fact]
+		public void ASerialColumnsFrameworkTypeIsTheNameOfInt32()
+		{
+			Assert.Equal("System.Int32", new VSDataObjectConceptMapper().MapValuesToConcept("", "FRAMEWORKDATATYPE", new object[] { "SERIAL" }));
+		}
+
 		[Fact]
 		public void AMessageTakesItsInsertsInOrderAndAnUnknownOneSaysSo()
 		{

@@ -210,7 +210,7 @@ namespace IBM.Data.Tools.Provider.Package.Common
                 if (values != null && values.Length > 0)
                 {
                     // Same normalisation and Informix hand-off as the provider DbType branch; the
-                    // returned value is a type name string except in the SERIAL case.
+                    // switch below returns a type name string.
                     string sqlType = ((string)values[0]).ToUpperInvariant().Trim();
                     if (isIDS)
                     {
@@ -264,7 +264,6 @@ namespace IBM.Data.Tools.Provider.Package.Common
                         //162126 - IDS: Mapping is incorrect
                         case "SERIAL":
                             ret = "System.Int32";
-                            ret = typeof(Int16);
                             break;
                         case "SERIAL8":
                         case "BIGSERIAL": //163884 - LUW: IDS: Mapping is incorrect 
