@@ -344,6 +344,29 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal("NONE", cursor.ActionFlag);
 		}
 
+		// The array type of an IBM i procedure's parameter asked for in the property grid of a
+		// property page made from the parameter: the server has no array types, so the user is told
+		// so (the message box closed) and no dialog opens.
+		[Fact]
+		public void AnIBMiParametersArrayTypeAskedForTellsTheUserTheServerHasNone()
+		{
+			VSConnection i = ToolsConnection(";ServerType=AS");
+			BravoZa.Parameter parameter = (BravoZa.Parameter)new Provider.DB2.SPParamPropertiesDB2(i) { Name = "A" }.ContainedObject;
+			int told = 0;
+			EventHandler ok = (sender, e) => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList().ForEach(f => { told++; f.Close(); });
+			System.Windows.Forms.Application.Idle += ok;
+			try
+			{
+				Assert.Null(new Provider.DB2.iSeries.SPParamPropIv71(parameter).QueryDialog(CNLS.loadString("SPPARAM_WGT_ARRAY_TYPE")));
+			}
+			finally
+			{
+				System.Windows.Forms.Application.Idle -= ok;
+			}
+
+			Assert.Equal(1, told);
+		}
+
 		[Fact]
 		public void TheDefinitionOfAProceduresResultSetHasItsColumnsWithTheirTypes()
 		{

@@ -25,8 +25,8 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
         private ProcedureLUWv97 procLuw97;
 		
         /// <summary>
-        /// Only this constructor sets procLuw97. An instance built from a Parameter has procLuw97
-        /// null, so QueryDialog fails on it when the array type is picked.
+        /// Sets procLuw97, which QueryDialog needs when the array type is picked; an instance built
+        /// from a Parameter takes it from the parameter's connection.
         /// </summary>
         public SPParamPropLUW97(ProcedureLUWv97 procLuw97):base(procLuw97.VsConnectionInst)
 		{
@@ -37,6 +37,7 @@ namespace IBM.Data.Tools.Provider.DB2.LUW
 		public SPParamPropLUW97(IBM.Data.Tools.BravoZa.Parameter param):base(param)
 		{
 			this.param = param;
+			this.procLuw97 = param.VsConnInst.ProceduresFolderProvider as ProcedureLUWv97;
 		}
 		
 		[DisplayName("SPPARAM_WGT_ARRAY_ELEMENTS")]

@@ -21,8 +21,7 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
         private ProcedureIv71 procI71;
         #region constructors
         /// <summary>
-        /// Only this constructor stores procI71. QueryDialog dereferences procI71, so it needs an
-        /// instance built this way.
+        /// QueryDialog dereferences procI71, which both constructors set.
         /// </summary>
         public SPParamPropIv71(ProcedureIv71 procI71)
             : base(procI71.VsConnectionInst)
@@ -31,12 +30,13 @@ namespace IBM.Data.Tools.Provider.DB2.iSeries
             this.procI71 = procI71;
         }
         /// <summary>
-        /// Leaves procI71 null. Asking this instance for the array type dialog dereferences null.
+        /// Takes procI71 from the parameter's connection, whose procedures provider it is.
         /// </summary>
         public SPParamPropIv71(Parameter param)
             : base(param)
         {
             this.param = param;
+            this.procI71 = param.VsConnInst.ProceduresFolderProvider as ProcedureIv71;
         }
         #endregion
 

@@ -23,7 +23,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         private ProcedureZv11 procZ11;
 
         /// <summary>
-        /// Only this constructor sets procZ11, which QueryDialog needs to look up array types.
+        /// Sets procZ11, which QueryDialog needs to look up array types.
         /// </summary>
         public SPParamPropZv11(ProcedureZv11 procZ11)
             : base(procZ11.VsConnectionInst)
@@ -33,13 +33,13 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
         }
 
         /// <summary>
-        /// This constructor leaves procZ11 null, so opening the array type dialog on an instance
-        /// built this way throws.
+        /// Takes procZ11 from the parameter's connection, whose procedures provider it is.
         /// </summary>
         public SPParamPropZv11(Parameter param)
             : base(param)
         {
             this.param = param;
+            this.procZ11 = param.VsConnInst.ProceduresFolderProvider as ProcedureZv11;
         }
 
         [ReadOnly(true), DisplayName("SPPARAM_WGT_ARRAY_ELEMENTS"), Category("SPPARAM_WGT_GENERAL"), Description("SPPARAM_WGT_ARRAY_ELEMENTS_Desc"), Editor(typeof(int), typeof(int))]
