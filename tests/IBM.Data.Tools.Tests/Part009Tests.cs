@@ -575,5 +575,36 @@ namespace IBM.Data.Tools.Tests
 				Sql("DROP PROCEDURE " + p);
 			}
 		}
+
+		/// <summary>
+		/// A listener of the task manager that keeps the tasks it hears added.
+		/// </summary>
+		private class AddHeard : IBM.Data.Tools.Task.Common.TaskListener
+		{
+			public readonly List<IBM.Data.Tools.Task.Common.Task> Added = new List<IBM.Data.Tools.Task.Common.Task>();
+			public override bool TaskAdded(object sender, IBM.Data.Tools.Task.Common.AddRemoveTaskEventArgs e) { lock (Added) Added.Add(e.NewTask); return true; }
+		}
+
+		[Fact]
+		public void ATaskAddedIsHeardByTheListenersAfterTheOutputManager()
+		{
+			// The output manager as the provider's package subscribes it, here without its pane.
+			IBM.Data.Tools.Task.Common.OutputManager output = (IBM.Data.Tools.Task.Common.OutputManager)
+				System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(IBM.Data.Tools.Task.Common.OutputManager));
+			AddHeard heard = new AddHeard();
+			IBM.Data.Tools.Task.Common.TaskManager manager = IBM.Data.Tools.Task.Common.TaskManager.createTaskManager();
+			manager.AddListener(output);
+			manager.AddListener(heard);
+			try
+			{
+				IBM.Data.Tools.Task.Common.Task task = new IBM.Data.Tools.Task.Common.Task(null, null, manager, 0);
+				Assert.Contains(task, heard.Added);
+			}
+			finally
+			{
+				manager.RemoveListener(heard);
+				manager.RemoveListener(output);
+			}
+		}
 	}
 }

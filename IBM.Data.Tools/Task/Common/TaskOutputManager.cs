@@ -104,14 +104,14 @@ namespace IBM.Data.Tools.Task.Common
         }
 
         /// <summary>
-        /// Subscribes this manager to every task the manager adds. Returning false does not block
-        /// the add.
+        /// Subscribes this manager to every task the manager adds. Returning true lets the
+        /// listeners after it hear of the add too.
         /// </summary>
         public override bool TaskAdded(object sender, AddRemoveTaskEventArgs eventData)
 		{		
             Task task = eventData.NewTask;
             task.AddListener(this);
-            return false;
+            return true;
         }
 
         public override bool TaskRemoved(object sender, AddRemoveTaskEventArgs eventData)
