@@ -1,6 +1,6 @@
 // The utilities the other parts call: the locale helpers the dialogs and the NLS file
-// check use, and the tracing every part calls, which stays off without the native
-// trace library.
+// check use, the tracing every part calls, which stays off without the native
+// trace library, and the XML helpers that write objects and read them back.
 using System;
 using System.Collections;
 using System.IO;
@@ -83,6 +83,16 @@ namespace IBM.Data.Tools.Tests
 			trace.exit(3, 0);
 
 			Assert.False(logger.TraceActive);
+		}
+
+		[Fact]
+		public void AnObjectWrittenAsXmlIsReadBackAsItsType()
+		{
+			IBM.Data.Tools.Provider.Common.FilterInfo filter = new IBM.Data.Tools.Provider.Common.FilterInfo();
+			filter.SchemaFilter = "DB2INST1";
+			System.Xml.XmlDocument doc = IBM.Data.Tools.Utilities.Common.XmlObjectUtil.CreateXmlDocument(filter);
+
+			Assert.Equal("DB2INST1", IBM.Data.Tools.Utilities.Common.XmlObjectUtil.CreateObject<IBM.Data.Tools.Provider.Common.FilterInfo>(doc.DocumentElement).SchemaFilter);
 		}
 	}
 }

@@ -145,7 +145,7 @@ namespace IBM.Data.Tools.Utilities.Common
 		/// <param name="section">XmlNode containing XMl that is to be deserialized into the type given.</param>
 		/// <returns>Instance of type created.</returns>
 		public static T CreateObject<T>(XmlNode section)
-			where T : System.Type
+			where T : class
 		{
 			//make sure node is not null
 			if (section == null)
@@ -155,15 +155,13 @@ namespace IBM.Data.Tools.Utilities.Common
  
 			T obj;
 
-			// For this reference-type constraint default(T) is null, so obj.GetType() below throws
-			// NullReferenceException.
 			obj = default(T);
 
 			// Create a navigator.
 			section.CreateNavigator();
 
 
-			XmlSerializer serializer = new XmlSerializer(obj.GetType());
+			XmlSerializer serializer = new XmlSerializer(typeof(T));
             
 			XmlReader reader = new XmlNodeReader(section);
 
