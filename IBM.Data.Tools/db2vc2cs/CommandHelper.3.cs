@@ -387,13 +387,15 @@ namespace IBM.Data.Tools.db2vc2cs
                 System.IO.StringWriter writer =
                     new System.IO.StringWriter(builder);
 
-                System.IO.FileStream stream = new System.IO.FileStream(fileName, System.IO.FileMode.Open,
-                    System.IO.FileAccess.Read);
-                System.IO.StreamReader reader = new System.IO.StreamReader(stream);
-                string line = null;
-                while ((line = reader.ReadLine()) != null)
+                using (System.IO.FileStream stream = new System.IO.FileStream(fileName, System.IO.FileMode.Open,
+                    System.IO.FileAccess.Read))
+                using (System.IO.StreamReader reader = new System.IO.StreamReader(stream))
                 {
-                    writer.WriteLine(line);
+                    string line = null;
+                    while ((line = reader.ReadLine()) != null)
+                    {
+                        writer.WriteLine(line);
+                    }
                 }
 
                 text = builder.ToString(); //Return the stringbuilder as a string.
@@ -418,13 +420,15 @@ namespace IBM.Data.Tools.db2vc2cs
             }
             try
             {
-                System.IO.FileStream stream = new System.IO.FileStream(fileName, System.IO.FileMode.Open,
-                    System.IO.FileAccess.Read);
-                System.IO.StreamReader reader = new System.IO.StreamReader(stream);
-                string line = null;
-                while ((line = reader.ReadLine()) != null)
+                using (System.IO.FileStream stream = new System.IO.FileStream(fileName, System.IO.FileMode.Open,
+                    System.IO.FileAccess.Read))
+                using (System.IO.StreamReader reader = new System.IO.StreamReader(stream))
                 {
-                    writer.WriteLine(line);
+                    string line = null;
+                    while ((line = reader.ReadLine()) != null)
+                    {
+                        writer.WriteLine(line);
+                    }
                 }
             }
             catch (System.Exception ex)
