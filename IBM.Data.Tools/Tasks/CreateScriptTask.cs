@@ -256,9 +256,10 @@ namespace IBM.Data.Tools.Tasks
         }
 
         /// <summary>
-        /// Returns null unless the utility ran, produced output and a column name is set. errorMsg
-        /// stays null when the run is skipped, holds a failure text when output is empty, and holds
-        /// exception text when starting or reading the process throws.
+        /// Returns null unless the utility ran, exited with 0, produced output and a column name is
+        /// set. errorMsg stays null when the run is skipped, holds a failure text when output is empty
+        /// or the exit code is not 0, and holds exception text when starting or reading the process
+        /// throws.
         /// </summary>
         public DataSet ExecuteScript(out string errorMsg)
         {
@@ -290,6 +291,7 @@ namespace IBM.Data.Tools.Tasks
                     psI.ErrorDialog = false;
                     psI.RedirectStandardOutput = true;
                     psI.CreateNoWindow = true;
+                    int exitCode;
                     using (Process addProcess = Process.Start(psI))
                     {
                         // Reading to the end before WaitForExit drains the pipe first, so a utility
@@ -297,11 +299,12 @@ namespace IBM.Data.Tools.Tasks
                         // exit.
                         sOut = addProcess.StandardOutput.ReadToEnd();
                         addProcess.WaitForExit();
+                        exitCode = addProcess.ExitCode;
                     }
 
                     if (StringHelper.HasText(this.Close3()))
                     {
-                        if (!StringHelper.HasText(sOut))
+                        if (exitCode != 0 || !StringHelper.HasText(sOut))
                         {
                             errorMsg = CNLS.loadString("CreateScriptFailed", vsA);
                         }

@@ -267,18 +267,19 @@ namespace IBM.Data.Tools.db2vdbtk
                     startInfo.RedirectStandardOutput = true;                    
                     startInfo.CreateNoWindow = true;                                                            
                     String output;
+                    int exitCode;
                     using (Process proc = Process.Start(startInfo))
                     {
                         // Output is read fully before WaitForExit so a full output pipe cannot block
                         // the child while we wait on it.
                         output = proc.StandardOutput.ReadToEnd();
-                        // The exit code is not checked; success depends only on whether any output was
-                        // produced.
                         proc.WaitForExit();
+                        exitCode = proc.ExitCode;
                     }
                     if (StringUtil.bIsStringValid(DatasetName))
                     {
-                        if (StringUtil.bIsStringValid(output))
+                        // A nonzero exit code is a failure: the output is then the tool's error text.
+                        if (exitCode == 0 && StringUtil.bIsStringValid(output))
                         {
                             DataTable tbl = new DataTable(DatasetName);
                             // The column shares the table's name, so the script text is read back
