@@ -253,8 +253,8 @@ namespace IBM.Data.Tools.db2vdbtk
             try
             {                
                 // The executable path comes from the installation directory plus "bin" and the
-                // DB2Utils.DB2 name; cmdName only gates the call and is not used as the file name.
-                string pathName = CSystem.getDB2Path() + "\\bin\\" + DB2Utils.DB2.ToString();                                
+                // db2look name; cmdName only gates the call and is not used as the file name.
+                string pathName = CSystem.getDB2Path() + "\\bin\\" + DB2Utils.db2look.ToString();                                
                                 
                 ProcessStartInfo startInfo = new ProcessStartInfo();                
                 if (StringUtil.bIsStringValid(cmdName) && StringUtil.bIsStringValid(cmdArgs))
