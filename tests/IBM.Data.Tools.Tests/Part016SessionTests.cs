@@ -8,7 +8,7 @@
 // runner's connection, as the v8 launch's runner does; stepped over, it stops on each pass of a
 // loop, once on an OPEN and on a FETCH each time it runs, its variables of the types the routine
 // declares. A routine a unified session's report adds reaches the engine with the type the session
-// manager gives it.
+// manager gives it. The client's calls on a connection that was lost fail.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -234,6 +234,30 @@ namespace IBM.Data.Tools.Tests
 			new ReportHandler(engine).invoke("<PSMDReport><AddRoutine rid=\"16384\" name=\"P016\" schema=\"DB2INST1\" specificName=\"P016\" specificSchema=\"DB2INST1\" type=\"SP\" version=\"\"/></PSMDReport>", new byte[0], null);
 
 			Assert.Equal(RoutineType.SP, engine.Type);
+		}
+
+		// The debugger's connection lost: asking for a report, or sending a request or a command,
+		// fails, and no empty reply comes back as if the session manager had answered.
+		[Fact]
+		public void TheClientsCallsOnALostConnectionFail()
+		{
+			string cs = Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING") ?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1";
+			// The debugger's package sited as the shell does (Part016PackageTests): the pool asks its services.
+			Assert.NotNull(Part016PackageTests.Package);
+			using (ConnectionPool pool = new ConnectionPool(cs, "IBM.Data.DB2"))
+			using (DB2Connection conn = new DB2Connection(cs))
+			{
+				UnifiedDebugger debugger = new UnifiedDebugger(new DebuggingSettings(), pool);
+				conn.Open();
+				DB2Transaction transaction = conn.BeginTransaction();
+				conn.Close();
+				string reply, xmlData;
+				byte[] binData;
+
+				Assert.ThrowsAny<Exception>(() => debugger.RecvClientReports(transaction, "127.0.0.1", 4561, "<PSMDRequest/>", out reply, out xmlData, out binData));
+				Assert.ThrowsAny<Exception>(() => debugger.SendClientRequests(transaction, "127.0.0.1", 4561, "<PSMDRequest/>", out reply));
+				Assert.ThrowsAny<Exception>(() => debugger.SendClientCommands(transaction, "127.0.0.1", 4561, "<PSMDRequest/>", "", new byte[0], out reply));
+			}
 		}
 
 		/// <summary>

@@ -520,10 +520,7 @@ namespace IBM.Data.Tools.Debugger.Unified
             VsaiDB2Trace.FncData((int)VsaiDB2Trace.TraceFuncNames.DebuggerRecvClientReports, 
                                     (int)VsaiDB2Trace.TraceFuncDataLabels.Error, 
                                     e.Message);
-
-            // On failure the binary output parameter is still read back, so any data the call
-            // produced is handed to the caller. No exception leaves this method.
-            binData = (byte[])this.recvClientReportsCommand.DbCommandInst.Parameters["BINDATA"].Value;
+            throw;
          }
       }
 
@@ -568,6 +565,7 @@ namespace IBM.Data.Tools.Debugger.Unified
             VsaiDB2Trace.FncData((int)VsaiDB2Trace.TraceFuncNames.DebuggerSendClientCommands, 
                                     (int)VsaiDB2Trace.TraceFuncDataLabels.Error, 
                                     e.Message);
+            throw;
          }
       }
 
@@ -620,6 +618,7 @@ namespace IBM.Data.Tools.Debugger.Unified
             VsaiDB2Trace.FncData((int)VsaiDB2Trace.TraceFuncNames.DebuggerSendClientRequests,
                                     (int)VsaiDB2Trace.TraceFuncDataLabels.Error,
                                     e.Message);
+            throw;
          }
       }
 
