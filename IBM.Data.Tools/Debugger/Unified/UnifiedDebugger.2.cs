@@ -396,6 +396,7 @@ namespace IBM.Data.Tools.Debugger.Unified
 			}
 			catch
 			{
+				throw;
 			}
 
 			// Trace exit
