@@ -3,7 +3,8 @@
 // provider completes (session manager address, trace level, client, process, thread, connection);
 // a DB2 LUW 10.5 connection offers the unified debugger (the Debug command's status asks it), and a
 // new user's options, made from the registration template, hold the debugger's defaults; the
-// listener of debug connections starts again after a text it cannot read.
+// listener of debug connections starts again after a text it cannot read, and goes on after its
+// wait for the next one fails.
 using System;
 using System.Collections.Concurrent;
 using System.Reflection;
@@ -69,6 +70,32 @@ namespace IBM.Data.Tools.Tests
 				fromClient.Add("Mhost:4553,L2 Database=SAMPLE;UID=db2inst1");
 				string connection;
 				Assert.True(second.Connections.TryTake(out connection, 10000));
+				Assert.Equal("Mhost:4553,L2 Database=SAMPLE;UID=db2inst1", connection);
+			}
+			finally
+			{
+				service.ConnectionListener = null;
+			}
+		}
+
+		[Fact]
+		public void TheDebugConnectionsListenerGoesOnAfterItsWaitFails()
+		{
+			BlockingCollection<string> fromClient = (BlockingCollection<string>)typeof(DB2ConnPool).GetField("s_debugConnections", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			DebugSessionService service = DebugSessionService.getService();
+			ConnectionListener listener = new ConnectionListener();
+			try
+			{
+				service.ConnectionListener = listener;
+				Thread listening = (Thread)typeof(DebugSessionService).GetField("m_connectionListenerThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service);
+				// The wait for the DB2 client's next connection ends in an error.
+				while ((listening.ThreadState & ThreadState.WaitSleepJoin) == 0)
+					Thread.Sleep(10);
+				listening.Interrupt();
+
+				fromClient.Add("Mhost:4553,L2 Database=SAMPLE;UID=db2inst1");
+				string connection;
+				Assert.True(listener.Connections.TryTake(out connection, 10000));
 				Assert.Equal("Mhost:4553,L2 Database=SAMPLE;UID=db2inst1", connection);
 			}
 			finally

@@ -170,8 +170,9 @@ namespace IBM.Data.Tools.Debugger.IDE
                     {
                         nRetVal = GetDebugInfoAndConnectionString(ref strCreateString);
                     }
-                    catch
+                    catch (Exception e)
                     {
+                        nRetVal = Marshal.GetHRForException(e);
                     }
 
                     if (nRetVal != 0)

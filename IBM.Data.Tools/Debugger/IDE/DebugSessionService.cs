@@ -179,8 +179,9 @@ namespace IBM.Data.Tools.Debugger.IDE
           {
             ret = GetDebugInfoAndConnectionString(ref debugInfo);
           }
-          catch
+          catch (Exception e)
           {
+            ret = System.Runtime.InteropServices.Marshal.GetHRForException(e);
           }
 
           if (ret == 0)
