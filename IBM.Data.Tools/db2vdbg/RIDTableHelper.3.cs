@@ -159,6 +159,7 @@ namespace IBM.Data.Tools.db2vdbg
 			uint retValue = 0;
 			uint startLine = 1;
 			uint endLine = 1;
+			DbConnection ownConnection = null;
 
 			GetRoutineSourceTrace.a(CLS_FILENAME, CLS_TRACE, 2, "RIDTableHelper.GetFileNameAndLineRangeByRoutine(...)", 6);
 			sourceFileName = "";
@@ -207,7 +208,7 @@ namespace IBM.Data.Tools.db2vdbg
 					{
 						// use own ADO .NET connection
 						GetRoutineSourceTrace.c(0, "RIDTableHelper: Creating own internal connection" );
-						DbConnection ownConnection = p.CreateDbConnection();
+						ownConnection = p.CreateDbConnection();
 						ownConnection.ConnectionString = connectString;
 						ownConnection.Open() ;
 						cn = p.CreateConnection(ownConnection) ;
@@ -264,6 +265,8 @@ namespace IBM.Data.Tools.db2vdbg
 			}
 			finally
 			{
+				if ( ownConnection != null )
+					ownConnection.Close();
 				GetRoutineSourceTrace.a(0, (int) retValue );
 			}
 			return retValue;
