@@ -98,7 +98,7 @@ namespace IBM.Data.Tools.Debugger
             //Save our data.
             m_userSettings.DB2SQLDebuggingEnabled = chkb_EnableDB2Debugging.Checked;
             m_userSettings.SessionManagerConnectionName = cmb_SessionManagerConnectionList.Text;
-            m_userSettings.SessionManagerHost = txt_HostName.Text;
+            m_userSettings.SessionManagerHost = rbUserDefined.Checked ? txt_HostName.Text : "";
 
             //Now do those validations
             ushort port = 0;

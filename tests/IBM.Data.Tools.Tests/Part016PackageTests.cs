@@ -4,7 +4,8 @@
 // cancels the running task and not the one queued behind it; the debug launches (unified and DB2 v8)
 // hand Visual Studio's debugger a VsDebugTargetInfo laid out for the process's pointers; a package
 // closed takes no more debug output; the debugger's virtual project walks its documents on after
-// one is added; the value visualizer fills its form on the thread that shows the form.
+// one is added; the value visualizer fills its form on the thread that shows the form; the debugger's
+// property page, applied on the default connection, saves no host.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -237,6 +238,25 @@ namespace IBM.Data.Tools.Tests
 			object events = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(launch.GetType().GetNestedType("DebugEventsHandler", System.Reflection.BindingFlags.NonPublic));
 			launch.GetType().GetMethod("StartDebugger", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(launch, new object[] { settings, events });
 			Assert.Equal(new object[] { Marshal.SizeOf(typeof(VsDebugTargetInfo)), new Guid("6eaefbd5-888f-44d9-9197-8ba86a3a9482"), 512, "DB2INST1.P016", settings.asXML() }, Launched);
+		}
+
+		[Fact]
+		public void TheDebuggerPageAppliedOnTheDefaultConnectionKeepsNoHost()
+		{
+			// A project whose debugger settings name a remote host, shown on the debugger's property page.
+			Microsoft.VisualStudio.Shell.Interop.IVsCfg cfg = Service.Of<Microsoft.VisualStudio.Shell.Interop.IVsCfg>();
+			DebuggerLauncherCfg settings = new DebuggerLauncherCfg(cfg, null);
+			settings.SessionManagerHost = "remotehost";
+			object page = Activator.CreateInstance(typeof(DebuggerPackage).Assembly.GetType("IBM.Data.Tools.Debugger.DB2SQLDebuggerPropertyPage"), true);
+			Func<string, object> field = name => page.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(page);
+			page.GetType().GetField("m_userSettings", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(page, settings);
+			((System.Windows.Forms.TextBox)field("txt_HostName")).Text = "remotehost";
+			((System.Windows.Forms.RadioButton)field("rbUserDefined")).Checked = true;
+			// The user picks the default connection and applies.
+			((System.Windows.Forms.RadioButton)field("rbDefault")).Checked = true;
+			((IPropertyPage)page).Apply();
+
+			Assert.Equal("", settings.SessionManagerHost);
 		}
 
 		[Fact]
