@@ -641,7 +641,7 @@ namespace IBM.Data.Tools.Debugger
                         break;
                 }
             }
-            if ( innerCfg is IPersistXMLFragment )
+            if ( !IsMyFlavorGuid ( ref guidFlavor ) && innerCfg is IPersistXMLFragment )
                 return ( (IPersistXMLFragment)innerCfg ) . Save ( ref guidFlavor , storage , out pbstrXMLFragment , fClearDirty );
             return VSConstants.S_OK;
         }
