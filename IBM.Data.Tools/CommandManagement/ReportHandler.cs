@@ -273,7 +273,7 @@ namespace IBM.Data.Tools.CommandManagement
 		{
 			defineVariablesTrace.a(TRACE_FILE_NAME, TRACE_COMPONENT, 4, "ReportHandler::DefineVariables-->", TraceCodes.Trace12);
 			System.Xml.XmlNodeList varDefNodes = null;
-            varDefNodes = start_var_def.SelectNodes("*");
+            varDefNodes = start_var_def.SelectNodes("textvardef|largetextvardef|bitvardef|largebitvardef");
 			foreach(System.Xml.XmlNode varDefNode in varDefNodes)
 			{
 				//fetch the attributes and call the callback for each variable
