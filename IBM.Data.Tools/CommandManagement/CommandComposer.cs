@@ -343,10 +343,10 @@ namespace IBM.Data.Tools.CommandManagement
 			XmlNode node = addCommand("LIK_REGISTER");
 
             node.SelectSingleNode("SCHEMA").InnerText = strSchema;
-            node.SelectSingleNode("SCHEMA").Value     = strName;
-			node.SelectSingleNode("NAME").Value       = strSpecName;
-			node.SelectSingleNode("SPEC_NAME").Value  = strPath;
-			node.SelectSingleNode("PATYH").Value      = eType.ToString();
+            node.SelectSingleNode("NAME").InnerText      = strName;
+			node.SelectSingleNode("SPEC_NAME").InnerText = strSpecName;
+			node.SelectSingleNode("PATH").InnerText      = strPath;
+			node.SelectSingleNode("TYPE").InnerText      = eType.ToString();
 
 			s_registerRoutineTrace.Exit(TraceCodes.RegisterRoutineExit, 0);
         }
