@@ -87,8 +87,8 @@ namespace IBM.Selnetec.IO
         private short majorVersion;
         private short minorVersion;
         /// <summary>
-        /// This is set only by ValidateHeader, so it stays zero on the Create and CreateNew paths,
-        /// while Write wraps on the MaxFileLength constant instead.
+        /// This starts as the MaxFileLength constant, on which Write wraps, and ValidateHeader
+        /// replaces it with the length an existing file's header states.
         /// </summary>
         private long maxFileLength;
         /// <summary>
@@ -170,8 +170,12 @@ namespace IBM.Selnetec.IO
                               FileOptions _options)
             : base(_path, _mode, _access, _share, _bufferSize, _options)
         {
-            // Initialize the write file pointer to the beginning of the file.
+            // Initialize the write and read file pointers to the beginning of the file, and the
+            // wrap point to the length a fresh header states; ValidateHeader replaces them for an
+            // existing file.
             writeFilePointer = HeaderSize;
+            readFilePointer = HeaderSize;
+            maxFileLength = MaxFileLength;
 
             // Any failure during validation or header setup closes the handle before rethrowing,
             // so a half-opened file is not left locked by the share mode.

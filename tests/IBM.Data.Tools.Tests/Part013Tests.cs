@@ -1,4 +1,4 @@
-// The circular log stream. A writer appends to a ring file and a reader opened on
+// The circular log stream. A writer appends to a ring file and reads back what it wrote, and a reader opened on
 // the same file follows it; the header rules a handle opens by; the reader's seeks; and the ring
 // once the writer has gone round it, a write that reaches its end going on from its beginning.
 using System;
@@ -58,6 +58,20 @@ namespace IBM.Data.Tools.Tests
 				Assert.Equal("first line\nsecond line\n", ReadAll(reader));
 				Assert.Equal(0, reader.DataAvailable);
 				Assert.Equal(23, writer.Length);
+			}
+		}
+
+		[Fact]
+		public void AWriterThatMadeTheFileReadsBackWhatItWroteOnce()
+		{
+			using (CircularStream writer = Open(FileMode.Create, FileAccess.ReadWrite))
+			{
+				Write(writer, "first line\n");
+				byte[] buffer = new byte[64];
+				int read = writer.Read(buffer, 0, buffer.Length);
+
+				Assert.Equal("first line\n", Encoding.ASCII.GetString(buffer, 0, read));
+				Assert.Equal(0, writer.Read(buffer, 0, buffer.Length));
 			}
 		}
 
