@@ -2288,8 +2288,10 @@ namespace IBM.Data.Tools.CacheExport
 					&& cacheDocument != null && cacheDocument.OuterXml != null && cacheDocument.OuterXml.Length != 0)
 				{
 					string passwords = null;
-					CatalogNodeReader.ExtractPasswords(ref cacheDocument, ref passwords);
-					cacheDocument.Save(cPlatformCacheLocation);
+					// The passwords are taken out of a copy, so the cache in memory keeps them.
+					XmlDocument saveDoc = (XmlDocument)cacheDocument.CloneNode(true);
+					CatalogNodeReader.ExtractPasswords(ref saveDoc, ref passwords);
+					saveDoc.Save(cPlatformCacheLocation);
 					if (passwords != null && passwords.Length != 0)
 					{
 						string passwordFile = FileUtil.getDefaultCacheLocation(false) + "\\passwords.txt";

@@ -2819,10 +2819,12 @@ namespace IBM.Data.Tools.db2vmdlx
                     domInstance != null && domInstance.OuterXml != null && domInstance.OuterXml.Length != 0)
                 {
                     String passWordsString = null;
-                    // Passwords are taken out before saving so the XML file holds none; they are
-                    // written, encrypted, to passwords.txt instead.
-                    XmlObjectUtil.removePasswords(ref domInstance, out passWordsString);
-                    domInstance.Save(cacheLocation);
+                    // Passwords are taken out of a copy before saving so the XML file holds none
+                    // while the cache in memory keeps them; they are written, encrypted, to
+                    // passwords.txt instead.
+                    XmlDocument xDoc = (XmlDocument)domInstance.CloneNode(true);
+                    XmlObjectUtil.removePasswords(ref xDoc, out passWordsString);
+                    xDoc.Save(cacheLocation);
                     // retVal is true only when passwords were written. A cache saved without any
                     // passwords reports false.
                     if (passWordsString != null && passWordsString.Length != 0)

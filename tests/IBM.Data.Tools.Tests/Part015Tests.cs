@@ -1,6 +1,6 @@
 // The user options as the tools read them from the user's saved options file, the
 // options' connection test of a new user (and what a refused password clears), the connection description and filter as the caches write
-// and read them (a connection saved without the user's info, a filter an earlier version wrote), and
+// and read them (a connection saved without the user's info, a password the object model keeps once it saved, a filter an earlier version wrote), and
 // the routine monikers the debugger passes about.
 using System;
 using System.Collections;
@@ -154,6 +154,24 @@ namespace IBM.Data.Tools.Tests
 			finally
 			{
 				model.removeConnection("P015PWD");
+			}
+		}
+
+		[Fact]
+		public void TheObjectModelKeepsAConnectionsPasswordAfterItSavedTheCache()
+		{
+			SavedOptions("<DBAccess><SaveUserInfo val=\"True\"/></DBAccess>");
+			IBM.Data.Tools.db2vmdlx.Model model = IBM.Data.Tools.db2vmdlx.Model.createMaster(null);
+			model.addConnection(new ModelConn("P015KEEP", "SAMPLE", "db2inst1", "secret", "DB2INST1"), new Filter());
+			try
+			{
+				model.SaveToFileSystem();
+
+				Assert.Equal("secret", model.getConnectionInfo("P015KEEP").Password);
+			}
+			finally
+			{
+				model.removeConnection("P015KEEP");
 			}
 		}
 
