@@ -490,7 +490,7 @@ namespace IBM.Data.Tools.CacheExport
 			connectionName = uniqueID;
 			
 			FileUtil.fixNameToFileFriendly(ref uniqueID);			
-			serverFilesLocation = cPlatformCacheLocation+ "\\server_files\\" + uniqueID; 
+			serverFilesLocation = FileUtil.getDefaultCacheLocation(false)+ "\\server_files\\" + uniqueID; 
 		}
 		
 		/// <summary>

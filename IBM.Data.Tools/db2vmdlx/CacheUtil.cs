@@ -494,9 +494,9 @@ namespace IBM.Data.Tools.db2vmdlx
                     this.connName = connName;
                     FileUtil.fixNameToFileFriendly(ref  connName);
 
-                    // This folder is built straight from cacheLocation, while setConn builds it
-                    // from the folder that contains cacheLocation.
-                    routineSourceLocation = cacheLocation + "\\server_files\\" + connName;
+                    // Source files go into "server_files\<connection>" in the folder that holds
+                    // the cache file, as in setConn.
+                    routineSourceLocation = FileUtil.getDefaultCacheLocation(false) + "\\server_files\\" + connName;
                 }
             }
         }

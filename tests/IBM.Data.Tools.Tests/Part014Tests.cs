@@ -4,7 +4,7 @@
 // the cache afterwards, or in the background to the model's listeners; a table matched by schema and name is that table alone,
 // not one whose name starts with it; an object dropped through the model leaves the server and the cache, and a
 // failed drop says so; the model initialized again keeps its connections, and removing a connection it
-// does not hold leaves the routine sources of the one it last used. The modelTest program lists the tables of DB2_CONNECTION_STRING's database to its
+// does not hold leaves the routine sources of the one it last used, while a model made for one connection removes that connection's. The modelTest program lists the tables of DB2_CONNECTION_STRING's database to its
 // client and its task client prints a query's result.
 using System;
 using System.IO;
@@ -188,6 +188,37 @@ namespace IBM.Data.Tools.Tests
 			{
 				model.removeConnection("PART014K");
 				Run(cs.ConnectionString, "DROP PROCEDURE DB2INST1.P014KEEP");
+			}
+		}
+
+		[Fact]
+		public void AModelMadeForOneConnectionRemovesThatConnectionsRoutineSources()
+		{
+			DB2ConnectionStringBuilder cs = new DB2ConnectionStringBuilder(Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING")
+				?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1");
+			Run(cs.ConnectionString, "CREATE OR REPLACE PROCEDURE DB2INST1.P014ONE ()\nSPECIFIC P014ONE\nLANGUAGE SQL\nBEGIN\nEND");
+			Model model = Model.createMaster(null);
+			System.Xml.XmlDocument cache = CacheUtil.domInstance;
+			ModelConn mc = new ModelConn("PART014O", cs.Database, cs.UserID, cs.Password, "DB2INST1");
+			mc.ServerName = cs.Server;
+			mc.PlatformName = DbPlatformName.UW;
+			model.addConnection(mc, new Filter());
+			try
+			{
+				Assert.Contains("P014ONE", model.getServerObjects(ObjectType.SP, new Filter(), "PART014O", false, true));
+				string error;
+				string file = model.getRoutineSource(ObjectType.SP, "DB2INST1", "P014ONE", "P014ONE", "PART014O", out error);
+				Assert.True(File.Exists(file));
+
+				// A model made for the connection works on a copy of the cache holding it alone.
+				model.getInstance("PART014O").removeConnection("PART014O");
+				Assert.False(File.Exists(file));
+			}
+			finally
+			{
+				CacheUtil.domInstance = cache;
+				model.removeConnection("PART014O");
+				Run(cs.ConnectionString, "DROP PROCEDURE DB2INST1.P014ONE");
 			}
 		}
 
