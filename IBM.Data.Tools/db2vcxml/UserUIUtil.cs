@@ -330,8 +330,9 @@ namespace IBM.Data.Tools.db2vcxml
                     XmlNodeList subFolderList = potentialFolderNode.SelectNodes(pathStr);
                     ObjectFolder tFolderObj = null, folderObj = null;
 
-                    // Only the last subfolder and the last grandchild survive in tFolderObj and
-                    // tmpFolderObj; earlier ones are overwritten.
+                    // SubFolder links only the last subfolder and the last grandchild, so every
+                    // subfolder and grandchild also goes into folderList, where
+                    // getObjectFolderFromID finds it by its ID.
                     foreach (XmlNode tFolder in subFolderList)
                     {
                         pathStr = UserUIElem.Folder.ToString();
@@ -342,11 +343,19 @@ namespace IBM.Data.Tools.db2vcxml
                         {
                             setFolderInfo(node, out tmpFolderObj);
                             // A grandchild without an ID leaves tmpFolderObj null.
-                            if (tmpFolderObj != null) tmpFolderObj.SubFolder = null;
+                            if (tmpFolderObj != null)
+                            {
+                                tmpFolderObj.SubFolder = null;
+                                folderList.Add(tmpFolderObj);
+                            }
                         }
 
                         setFolderInfo(tFolder, out tFolderObj);
-                        if (tFolderObj != null) tFolderObj.SubFolder = tmpFolderObj;
+                        if (tFolderObj != null)
+                        {
+                            tFolderObj.SubFolder = tmpFolderObj;
+                            folderList.Add(tFolderObj);
+                        }
                     }
 
                     setFolderInfo(potentialFolderNode, out folderObj);

@@ -1,7 +1,7 @@
 // The user options as the tools read them from the user's saved options file, the
 // options' connection test of a new user (and what a refused password clears), the connection description and filter as the caches write
-// and read them (a connection saved without the user's info, a password the object model keeps once it saved, a filter an earlier version wrote), and
-// the routine monikers the debugger passes about.
+// and read them (a connection saved without the user's info, a password the object model keeps once it saved, a filter an earlier version wrote),
+// the routine monikers the debugger passes about, and the UserUI folders below a connection's folder, each found by its ID.
 using System;
 using System.Collections;
 using System.IO;
@@ -277,6 +277,20 @@ namespace IBM.Data.Tools.Tests
 			Assert.True(read.UseFilter);
 			Assert.Equal(new ArrayList { "DB2%" }, ((FilterElement)Assert.Single(read.FilterElements)).Values);
 			Assert.Empty(none.FilterElements);
+		}
+
+		[Fact]
+		public void EveryFolderBelowAConnectionsFolderIsFoundByItsID()
+		{
+			XmlDocument dom = new XmlDocument();
+			dom.LoadXml("<UserUI><DataConnections><Folder ID=\"P015ROOT\"><Folder ID=\"P015CONN\" type=\"CONNECTION\">"
+				+ "<Folder ID=\"P015TABLES\"><Folder ID=\"P015T1\"><Folder ID=\"P015C1\"/><Folder ID=\"P015C2\"/></Folder>"
+				+ "<Folder ID=\"P015T2\"/></Folder></Folder></Folder></DataConnections></UserUI>");
+
+			Assert.True(new UserUIUtil().setAllFolderInfo(dom));
+			Assert.Equal("P015T1", UserUIUtil.getObjectFolderFromID("P015T1").ID);
+			Assert.Equal("P015C1", UserUIUtil.getObjectFolderFromID("P015C1").ID);
+			Assert.Equal("P015T2", UserUIUtil.getObjectFolderFromID("P015T2").ID);
 		}
 
 		[Fact]
