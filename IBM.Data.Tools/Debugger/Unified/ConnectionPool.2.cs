@@ -94,7 +94,7 @@ namespace IBM.Data.Tools.Debugger.Unified
                 Application.DoEvents();
             }
 
-            if (openConnectionTask.Execute() == DebugTaskStatus.Completed)
+            if (openConnectionTask.status == DebugTaskStatus.Completed)
                 connection = openConnectionTask.GetOpenConnection();
 
             trace.TraceWithOutdentF(0, connection == null ? 0 : 1);
