@@ -275,8 +275,8 @@ namespace IBM.Data.Tools.BravoZa
 			mode = param.ParamXMLMode;
 			pName = param.paramName;
 			paramPromoted = param.SourceColumn;
-			// The provider parameter is always created as AnsiString, whatever the DB2 type is.
-			DbType mjrOravType = DbType.AnsiString;
+			// The provider parameter takes the DbType that the provider gives the DB2 type.
+			DbType mjrOravType = new IBM.Data.DB2.DB2Parameter (pName, db2vcmui.nongui.IBMDB2DataType.GetIBMDataDB2EquivalentDtypeEnum (type)).DbType;
 			// A null value is sent as DBNull.Value.
 			object ovalue = param.Db2ValueObject != null ? param.Db2ValueObject : DBNull.Value;
 			VSParameter vsParam = new VSParameter (pName, mjrOravType, 

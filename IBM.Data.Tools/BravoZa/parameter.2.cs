@@ -258,7 +258,7 @@ namespace IBM.Data.Tools.BravoZa
 			direction = param.i();
 			name =  param.f();
 			sourceColumn = param.SourceColumn;
-			DbType dbType = DbType.AnsiString;
+			DbType dbType = new IBM.Data.DB2.DB2Parameter(name, IBM.Data.Tools.db2vcmui.nongui.IBMDB2DataType.GetIBMDataDB2EquivalentDtypeEnum(typeName)).DbType;
 			Object value = param.a();
 			// A null a() is sent as DBNull.Value, so an unset value reaches the provider as a
 			// database null.

@@ -6,7 +6,8 @@
 // foreign key that no longer validates refuses the script); a new function's default body, and the
 // schema then picked for it seen as a change; a table's unique key on two columns as its designer
 // reads it; a new identity column's increment and cache; a procedure statement's markers, a host
-// variable before a parameter marker, each given its own parameter.
+// variable before a parameter marker, each given its own parameter; a procedure's INTEGER
+// parameter handed back to the provider as an integer.
 using System;
 using System.Collections;
 using System.IO;
@@ -272,6 +273,18 @@ namespace IBM.Data.Tools.Tests
 			statement.ReplaceTheQuestionMarks(parameters, "P019");
 
 			Assert.Equal("SELECT * FROM STAFF WHERE DEPT = DEPT AND JOB =  JOB_P2", statement.SQLStmntBody);
+		}
+
+		// A procedure's INTEGER parameter handed back to the provider: it goes as an integer.
+		[Fact]
+		public void AnIntegerParameterHandedToTheProviderIsAnInteger()
+		{
+			DB2Param param = new DB2Param("N");
+			param.Type = "INTEGER";
+
+			VSParameter converted = DB2Param.ConvertVSDB2ParamToVSParameter(param);
+
+			Assert.Equal(System.Data.DbType.Int32, converted.DbParameterInst.DbType);
 		}
 	}
 }
