@@ -353,11 +353,12 @@ namespace IBM.Data.Tools.BravoZa
                 }
 
                 node = xmlNode.SelectSingleNode("CREATE_TIME");
-                // Convert.ToDateTime parses with the current culture and throws on empty or
-                // unparsable text; the catch then skips the transition names and the action-flag
-                // reset.
-                if (node != null)
-                    SetCreateTime(Convert.ToDateTime(node.InnerXml));
+                // DateTime.TryParse parses with the current culture; empty or unparsable text
+                // leaves the creation time unset, and the transition names and the action-flag
+                // reset are still read.
+                DateTime createTime;
+                if (node != null && DateTime.TryParse(node.InnerXml, out createTime))
+                    SetCreateTime(createTime);
 
                 // The old-row, new-row, old-table and new-table names are each stored after
                 // CleanupSpecialChars, and a blank element keeps the previous value.

@@ -289,11 +289,12 @@ namespace IBM.Data.Tools.BravoZa
           Comment = st ;
         }
         trigNameNode = tNode.SelectSingleNode("CREATE_TIME");
-        if (trigNameNode != null)
+        // DateTime.TryParse uses the current culture; an empty value or one it cannot parse
+        // leaves the creation time unset, and the elements after this one are still read.
+        DateTime creationTime;
+        if (trigNameNode != null && DateTime.TryParse(trigNameNode.InnerXml, out creationTime))
         {
-          // Convert.ToDateTime uses the current culture; a value it cannot parse throws, and the
-          // catch skips every element read after this one.
-          CreationTime = Convert.ToDateTime(trigNameNode.InnerXml);
+          CreationTime = creationTime;
         }
         trigNameNode = tNode.SelectSingleNode("OLDROW");
         if (trigNameNode != null && trigNameNode.InnerXml.Trim().Length != 0)

@@ -7,7 +7,7 @@
 // schema then picked for it seen as a change; a table's unique key on two columns as its designer
 // reads it; a new identity column's increment and cache; a procedure statement's markers, a host
 // variable before a parameter marker, each given its own parameter; a procedure's INTEGER
-// parameter handed back to the provider as an integer.
+// parameter handed back to the provider as an integer; a trigger read with an empty creation time.
 using System;
 using System.Collections;
 using System.IO;
@@ -285,6 +285,20 @@ namespace IBM.Data.Tools.Tests
 			VSParameter converted = DB2Param.ConvertVSDB2ParamToVSParameter(param);
 
 			Assert.Equal(System.Data.DbType.Int32, converted.DbParameterInst.DbType);
+		}
+
+		// A table's trigger read with an empty creation time: what follows it, its new row's name,
+		// is still read.
+		[Fact]
+		public void ATriggerWithAnEmptyCreationTimeKeepsItsNewRowsName()
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml("<TRIGGER><TRIGNAME>G019</TRIGNAME><CREATE_TIME /><NEWROW>N</NEWROW></TRIGGER>");
+			Trigger trigger = new Trigger();
+
+			trigger.SetXML(doc.DocumentElement, Core.DesignerOpenMode.EDIT);
+
+			Assert.Equal("N", trigger.NewRowRef);
 		}
 	}
 }
