@@ -3,13 +3,17 @@
 // key, an index or a trigger takes (ColumnsSelectorWidget), as the views keep them in the model and
 // the DDL is generated from them, and each identifier's own privileges (PrivilegesWidget); the keys
 // view's foreign key widget; the texts of a designer's property grid; a table's data view, which
-// writes its edited rows back. The widgets run in a window, as in the views, so their buttons click.
+// writes its edited rows back; the procedure designer's syntax check, which leaves its connection
+// running statements when the script can't be made. The widgets run in a window, as in the views,
+// so their buttons click.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using IBM.Data.DB2;
 using IBM.Data.Tools.BravoZa;
@@ -17,8 +21,10 @@ using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.GUI.Designers;
 using IBM.Data.Tools.Provider.Common;
 using IBM.Data.Tools.Provider.DB2;
+using IBM.Data.Tools.Provider.Package.Common;
 using IBM.Data.Tools.Utilities.Common;
 using IBM.Data.Tools.Widgets;
+using Microsoft.VisualStudio.Data;
 using Xunit;
 
 namespace IBM.Data.Tools.Tests
@@ -269,6 +275,27 @@ namespace IBM.Data.Tools.Tests
 			PropertyDescriptor length = TypeDescriptor.GetProperties(new UDFParamPropertiesDB2(Connection()))["Length"];
 
 			Assert.Equal(new[] { "General", "Length", "The length of the data type." }, new[] { length.Category, length.DisplayName, length.Description });
+		}
+
+		// Check Syntax in the procedure designer on a procedure whose script can't be made (it has
+		// no name): the connection goes back to running statements, not only preparing them.
+		[Fact]
+		public void ASyntaxCheckWhoseScriptCannotBeMadeLeavesTheConnectionRunningStatements()
+		{
+			VSConnection connection = Connection();
+			Guid db2 = new Guid("39B21764-295F-4DA0-88AF-41EF43E72AFB");
+			DataProviderManager providers = new DataProviderManager(new DataProvider(db2, new Dictionary<string, object> { { "InvariantName", "IBM.Data.DB2" } }, new VSProviderObjectFactory()));
+			GUI.Designers.SP.SPDesigner designer = new GUI.Designers.SP.SPDesigner();
+			designer.DataViewHierarchy = new DataViewHierarchyAccessor(new DataExplorerConnectionManager(providers, new DataConnectionManager(new DataConnectionFactory(providers, null)))
+				.AddConnection("SAMPLE", db2, Environment.GetEnvironmentVariable("DB2_CONNECTION_STRING") ?? "Server=127.0.0.1:50000;Database=SAMPLE;UID=db2inst1;PWD=db2inst1", false).Hierarchy);
+			designer.ListOfDesignerViews.Add(new GUI.Designers.SP.SPMainView { ParentDesigner = designer });
+			designer.ListOfDesignerViews.Add(new AuthorizationView { ParentDesigner = designer });
+			designer.SetObject(new StoredProcedure { Parent = connection.DataConn });
+
+			// As the Check Syntax button on the designer's toolbar calls it.
+			typeof(GUI.Designers.SP.SPDesigner).GetMethod("SyntaxCheck_OnMenu2Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(designer, new object[] { null, EventArgs.Empty });
+
+			Assert.Equal(VSDbCommandInstOption.Execute, designer.getDataConnectionFromHierarchy().VsConnInst.vsDbCommandInstOption);
 		}
 	}
 }

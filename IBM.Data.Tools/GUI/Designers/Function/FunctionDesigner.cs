@@ -680,11 +680,17 @@ namespace IBM.Data.Tools.GUI.Designers.Function
                 {
                     String error = null;
                     // The command option is switched to Prepare only for the duration of the
-                    // syntax check and is then reset to Execute. If ExecuteScript throws, the
-                    // reset is skipped.
+                    // syntax check and is then reset to Execute, also when generating or running
+                    // the script throws.
                     dbObj.VsConnInst.vsDbCommandInstOption = VSDbCommandInstOption.Prepare;
-                    dbObj.VsConnInst.ExecuteScript(this.GenerateCode(), VSTransactionOption.None, out error);
-                    dbObj.VsConnInst.vsDbCommandInstOption = VSDbCommandInstOption.Execute;
+                    try
+                    {
+                        dbObj.VsConnInst.ExecuteScript(this.GenerateCode(), VSTransactionOption.None, out error);
+                    }
+                    finally
+                    {
+                        dbObj.VsConnInst.vsDbCommandInstOption = VSDbCommandInstOption.Execute;
+                    }
                     Form f = null;
                     f = new sqlValidationResult(dbObj.VsConnInst.SQLValidateResult.ToString().Trim());
                     f.ShowDialog();

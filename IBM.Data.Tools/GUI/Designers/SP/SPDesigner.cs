@@ -389,11 +389,16 @@ namespace IBM.Data.Tools.GUI.Designers.SP
         {
           String errorText =null;
           // The script is prepared (validated) in a transaction that is rolled back, and the
-          // option is set back to Execute afterwards. If the execute throws, the reset is skipped
-          // and the connection stays in prepare mode.
+          // option is set back to Execute afterwards, also when generating or running it throws.
           dc.VsConnInst.vsDbCommandInstOption = Provider.Common.VSDbCommandInstOption.Prepare;
-          dc.VsConnInst.ExecuteScript ( GenerateCode(), Provider.Common.VSTransactionOption.Rollback, out errorText );
-          dc.VsConnInst.vsDbCommandInstOption = Provider.Common.VSDbCommandInstOption.Execute;
+          try
+          {
+            dc.VsConnInst.ExecuteScript ( GenerateCode(), Provider.Common.VSTransactionOption.Rollback, out errorText );
+          }
+          finally
+          {
+            dc.VsConnInst.vsDbCommandInstOption = Provider.Common.VSDbCommandInstOption.Execute;
+          }
 
           Form sqlResultDialog = null;
           // SQLValidateResult is cleared and set to null after the dialog, so the next syntax
