@@ -8,7 +8,8 @@
 // Run button's mnemonic. A z/OS procedure's Define Packages binds a copy into the collection given
 // (none refused), which the dialog lists and offers when opened again. A DataSet generated again
 // keeps its tables and the relations that still hold when one no longer does. The documents an XML
-// schema includes are read from its folder, with those they include.
+// schema includes are read from its folder, with those they include. A name the list box's host lets
+// through twice is listed twice.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -45,6 +46,21 @@ namespace IBM.Data.Tools.Tests
 				Assert.True(save.Visible && save.Height > 0);
 				Assert.True(buttons.ClientRectangle.Contains(buttons.RectangleToClient(save.RectangleToScreen(save.ClientRectangle))));
 			}
+		}
+
+		// The host's handler answers false for a name the list already holds, which lets it through:
+		// it is listed again, the new entry's object kept under the name.
+		[Fact]
+		public void ANameTheListsHostLetsThroughTwiceIsListedTwice()
+		{
+			IBMVSNetListBox list = new IBMVSNetListBox();
+			list.OnDuplcateItemEncountered += (sender, name) => false;
+
+			list.AddToTheListBox("first", "C1");
+			list.AddToTheListBox("second", "C1");
+
+			Assert.Equal(new[] { "C1", "C1" }, list.m_IBMVSListBox.Items.Cast<string>());
+			Assert.Equal("second", list.GetTheObject("C1"));
 		}
 
 		/// <summary>

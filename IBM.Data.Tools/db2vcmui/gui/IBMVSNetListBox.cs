@@ -566,9 +566,9 @@ public class IBMVSNetListBox : System.Windows.Forms.UserControl
         if (checkForDuplicate(displayedLabelId, false))
             return;
 
-        // SortedList.Add throws ArgumentException on a key it already holds. Names must therefore
-        // stay unique in m_listBoxObjects even when DuplicateNotAllowed is false.
-        m_listBoxObjects.Add(displayedLabelId, o);
+        // A duplicate let through (DuplicateNotAllowed false, or the host's handler allowing it)
+        // is listed again, and its name now keys the object added last.
+        m_listBoxObjects[displayedLabelId] = o;
         m_IBMVSListBox.Items.Add(displayedLabelId);
 
         if (m_IBMVSListBox.Items.Count > 1)
