@@ -963,14 +963,20 @@ namespace IBM.Data.Tools.db2vc2cs
         {
             HasTaskCompletedTrace.enter("HasTaskCompleted", m_traceComp, 1, m_thisFile, 120);
 
-            // Only the client created by InstallCLRAssembly is checked. Before any install has
-            // run, this reports true.
+            // The task ExecuteTaskAsync started last (its client was given the task's guid) is
+            // checked first; an install and a blocking ExecuteTask have ended by the time they
+            // return. Before any task has started, this reports true.
+            if (null != vsTaskHelperClient && vsTaskHelperClient.m_taskGuidString.Length != 0)
+            {
+                HasTaskCompletedTrace.exit(120, 0);
+                return vsTaskHelperClient.HasTaskCompleted();
+            }
             if (null != m_taskHelperClient)
             {
                 HasTaskCompletedTrace.exit(120, 0);
                 return m_taskHelperClient.HasTaskCompleted(); 
             }
-            // With no install task started, nothing is pending, so this returns completed.
+            // With no task started, nothing is pending, so this returns completed.
             HasTaskCompletedTrace.exit(120, 0);
             return true;
         }

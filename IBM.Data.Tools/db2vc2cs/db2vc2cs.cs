@@ -288,6 +288,11 @@ namespace IBM.Data.Tools.db2vc2cs
 	public Boolean HasTaskCompleted()
 	{
 	    s_hasCompletedTrace.a ("TaskHelper::HasTaskCompleted", s_traceLevel, 1, s_traceComponent, 120);
+	    if (m_taskRequestor != null && m_taskRequestor.m_taskGuid.Length != 0)
+	    {
+	        s_hasCompletedTrace.a (120, 0);
+	        return m_taskRequestor.isTaskCompleted ();
+	    }
 	    if (m_taskListener != null)
 	    {
 	        s_hasCompletedTrace.a (120, 0);

@@ -114,7 +114,7 @@ namespace IBM.Data.Tools.Tests
 			Assert.True(helper.GetConnXML("NO SUCH CONNECTION", out connXml));
 			Assert.Equal("", connXml);
 			Assert.Throws<ArgumentException>(() => helper.ExecuteTask(connXml, "SELECT 1 FROM SYSIBM.SYSDUMMY1", "", "", "Test", out code, out messages));
-			// No install has run: nothing is pending.
+			// No task has started: nothing is pending.
 			Assert.True(helper.HasTaskCompleted());
 		}
 
