@@ -7,7 +7,8 @@
 // script makes, a web service function's SOAP call, the web method that decomposes a document by an
 // annotated XML schema and its web service's files reported as generated, a table's IBM web service
 // description (DADX), deployed and redeployed, the operations a WSDL lists, an IBM i table's
-// triggers, a z/OS table's keys and indexes, and a z/OS script that refreshes a WLM environment.
+// triggers, a z/OS table's keys and indexes, a z/OS script that refreshes a WLM environment, and a
+// VARBINARY or BINARY value typed as text, kept as its bytes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -41,6 +42,14 @@ namespace IBM.Data.Tools.Tests
 		static Part023Tests()
 		{
 			Installation.Register();
+		}
+
+		// A VARBINARY or BINARY value typed as text becomes its bytes, as a BLOB's does.
+		[Fact]
+		public void AVarbinaryOrBinaryValueTypedAsTextIsKeptAsItsBytes()
+		{
+			Assert.Equal(new byte[] { 0x41, 0x42 }, new IBM.Data.Tools.Provider.DB2.IBMDB2Varbinary().ConvertValue("AB"));
+			Assert.Equal(new byte[] { 0x31, 0x32 }, new IBMDB2Binary().ConvertValue("12"));
 		}
 
 		private static VSConnection ToolsConnection(string connectionString)

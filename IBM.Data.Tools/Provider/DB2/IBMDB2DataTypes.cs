@@ -512,10 +512,10 @@ namespace IBM.Data.Tools.Provider.DB2
         {
             try
             {
-                // Convert.ToInt32 parses whole numbers only. "42" gives 42 and null gives 0. "4.2"
-                // throws FormatException and "3000000000" throws OverflowException; both are
-                // caught and return null.
-                return Convert.ToInt32(val);
+                // The text is kept as its UTF-8 bytes, as BLOB and FOR BIT DATA values are: "AB"
+                // gives 0x41 0x42. Null text throws ArgumentNullException, which is caught and
+                // returns null.
+                return System.Text.Encoding.UTF8.GetBytes(val);
             }
             catch (Exception)
             {

@@ -29,9 +29,9 @@ namespace IBM.Data.Tools.Provider.DB2
             System.Object ret = null;
             try
             {
-                // Text that does not parse as an Int32 yields null instead of an exception; "12"
-                // gives 12, "0x1F" gives null.
-                ret = System.Convert.ToInt32(val);
+                // The text is kept as its UTF-8 bytes, as BLOB and FOR BIT DATA values are; "AB"
+                // gives 0x41 0x42, and null text gives null instead of an exception.
+                ret = System.Text.Encoding.UTF8.GetBytes(val);
             }
             catch (Exception)
             {
