@@ -874,9 +874,9 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
        VSCommand command = null;
        try
        {
-          // Returns procedure rows for the owner and name whose ORIGIN is 'N' and ACTIVE is 'N',
+          // Returns procedure rows for the schema and name whose ORIGIN is 'N' and ACTIVE is 'N',
           // adding DEBUG_MODE, VERSION, CREATEDTS and ACTIVE to the usual catalog columns.
-          // schemaName is matched against OWNER, not SCHEMA.
+          // schemaName is matched against SCHEMA, not OWNER.
           command = VsConnectionInst.CreateCommand(  
              "SELECT " + 
 		 "PROCSCHEMA, PROCNAME, SPECIFICNAME, DEFINER, PARM_COUNT, " +
@@ -940,7 +940,7 @@ namespace IBM.Data.Tools.Provider.DB2.zSeries
 		 "LEFT OUTER JOIN "+
 		 "SYSIBM.SYSJAVAOPTS JJ "+
 		 "ON (PP.JARSCHEMA = JJ.JARSCHEMA AND PP.JAR_ID = JJ.JAR_ID) "+
-		 " where owner='" + EscapeSqlLiteral(schemaName) + "' and name='" + EscapeSqlLiteral(routineName) + "' and routinetype='P' and origin='N' and Active='N') " +
+		 " where PP.SCHEMA='" + EscapeSqlLiteral(schemaName) + "' and name='" + EscapeSqlLiteral(routineName) + "' and routinetype='P' and origin='N' and Active='N') " +
 		 "AS TEMP  ORDER BY PROCNAME, PROCSCHEMA");
        }
        catch (System.Exception e)
