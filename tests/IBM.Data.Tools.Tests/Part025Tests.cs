@@ -518,6 +518,14 @@ namespace IBM.Data.Tools.Tests
 			Assert.Equal("System.Int32", new VSDataObjectConceptMapper().MapValuesToConcept("", "FRAMEWORKDATATYPE", new object[] { "SERIAL" }));
 		}
 
+		// A TIMESTAMP holds a date and a time of day: its types are those of a date and time.
+		[Fact]
+		public void ATimestampColumnsTypesAreThoseOfADateAndTime()
+		{
+			Assert.Equal(DbType.DateTime, new VSDataObjectConceptMapper().MapValuesToConcept("", "PROVIDERDBTYPE", new object[] { "TIMESTAMP" }));
+			Assert.Equal("System.DateTime", new VSDataObjectConceptMapper().MapValuesToConcept("", "FRAMEWORKDATATYPE", new object[] { "TIMESTAMP" }));
+		}
+
 		[Fact]
 		public void AMessageTakesItsInsertsInOrderAndAnUnknownOneSaysSo()
 		{

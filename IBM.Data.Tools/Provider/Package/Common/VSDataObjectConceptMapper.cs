@@ -129,13 +129,13 @@ namespace IBM.Data.Tools.Provider.Package.Common
                         //163884 - LUW: IDS: Mapping is incorrect
                         case "TIME":
                             ret = DbType.Time; break;
-                        // DATETIME and TIMESTAMP variants map to DbType.Time, the same as TIME,
-                        // and the framework branch maps them to System.TimeSpan, so the two
-                        // branches agree.
+                        // DATETIME and TIMESTAMP variants hold a date as well as a time, so
+                        // they map to DbType.DateTime, and the framework branch to
+                        // System.DateTime.
                         case "DATETIME":
                         case "TIMESTAMP":
                         case "TIMESTMP":
-                            ret = DbType.Time; break;
+                            ret = DbType.DateTime; break;
                         case "TIMESTAMP WITH TIME ZONE":
                         case "TIMESTAMPWITHTIMEZONE":
                         case "TIMESTZ":
@@ -272,11 +272,12 @@ namespace IBM.Data.Tools.Provider.Package.Common
                         #region TIMESTAMP TZ fix: 10/12/2012
                         //163884 - LUW: IDS: Mapping is incorrect
                         case "TIME":
+                            ret = "System.TimeSpan"; 
+                            break;
                         case "DATETIME":
                         case "TIMESTAMP":
                         case "TIMESTMP":
-                            ret = "System.TimeSpan"; 
-                            break;
+                            ret = "System.DateTime"; break;
                         case "TIMESTAMP WITH TIME ZONE":
                         case "TIMESTAMPWITHTIMEZONE":
                         case "TIMESTZ":
