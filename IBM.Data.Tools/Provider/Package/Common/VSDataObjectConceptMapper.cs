@@ -443,9 +443,8 @@ namespace IBM.Data.Tools.Provider.Package.Common
                         if (strName.Equals(strTypeName) == true)
                         {
                             // The DB2_400 query returns SOURCE_TYPE rather than SOURCETYPE, so
-                            // this lookup gives null on that platform and reading InnerXml then
-                            // throws.
-                            strTypeName = treeNode.SelectSingleNode("SOURCETYPE").InnerXml;
+                            // the source type is read from the column of that platform's name.
+                            strTypeName = treeNode.SelectSingleNode((vsConn.DataConn.DbPlatformName.Equals("AS400") == true) ? "SOURCE_TYPE" : "SOURCETYPE").InnerXml;
                             break;
                         }
                     }
